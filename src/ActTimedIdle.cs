@@ -1,0 +1,23 @@
+using System.Runtime.CompilerServices;
+using CG.Locomotion;
+using SYSALIN.Space;
+using DS.Variables;
+using Gameplay.NPC.AI;
+using Photon.Pun;
+using UnityEngine;
+using UnityEngine.AI;
+
+public class ActTimedIdle : ActTimer
+{
+    public FIStop stopFlight;
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public override void Tick()
+    {
+        //Air enemy
+        if (stopFlight != null)
+        {
+            stopFlight.Stop(ai.npc.idealSpeed, ai.simulationTickPeriod, OnComplete.Hover, 2);
+        }
+    }
+}

@@ -1,0 +1,99 @@
+using Boardroom.ExplorerViewer;
+using SYSALIN.Client.Common;
+using SYSALIN.Game.Quests.Objectives;
+using SYSALIN.Space;
+
+using Opsive.UltimateCharacterController.Traits;
+using Photon.Pun;
+using UI.Core;
+using UI.UserData;
+using UnityEngine.UI;
+using UnityEngine.UIElements;
+using TribeBase.Utils;
+
+/// <summary>
+/// A bar whose fill element width follows FillValue as a fraction, e.g. 0.4 gives 40%.
+/// </summary>
+public class BarFillVE : StateVE
+{
+    public VisualElement BarFill;
+    public float _fillValue;
+    public OrbitObject _tracking;
+    public float _maxValue;
+
+    public float FillValue
+    {
+        get => _fillValue;
+        set
+        {
+            _fillValue = value;
+            SetProgress(value);
+        }
+    }
+    public BarFillVE()
+    {
+        RegisterCallback<AttachToPanelEvent>(Setup);
+    }
+    /// <summary>
+    /// The fill is set again on attach so a value set before attaching, such as one from UXML, is
+    /// shown.
+    /// </summary>
+    public void Setup(AttachToPanelEvent ve)
+    {
+        SetProgress(FillValue);
+    }
+
+    public void SetProgress(float f)
+    {
+        // BarFill must be assigned before any fill is set, or this throws a
+        // NullReferenceException.
+        BarFill.style.width = new Length(f * 100, LengthUnit.Percent);
+    }
+
+    public void StartTracking(OrbitObject oo)
+    {
+        StopTracking();
+
+        _tracking = oo;
+        _tracking.MaxBar.RegisterValueChangedCallback(evt => OnTrackedMaxValueUpdated());
+        _tracking.BarFillValue.RegisterValueChangedCallback(evt => OnTrackedValueUpdated(evt.previousValue, evt.newValue));
+    }
+
+    public void StopTracking()
+    {
+        if (_tracking != null)
+        {
+            // These are new lambdas, not the ones registered in StartTracking, so the callbacks
+            // registered there keep firing after StopTracking.
+            _tracking.MaxBar.UnregisterValueChangedCallback(x => OnTrackedMaxValueUpdated());
+            _tracking.BarFillValue.UnregisterValueChangedCallback(x => OnTrackedValueUpdated(x.previousValue, x.newValue));
+            _tracking = null;
+        }
+    }
+
+    public void OnTrackedMaxValueUpdated()
+    {
+        _maxValue = _tracking.MaxBar.value;
+        // SafeDivision is used so a max of 0 does not feed an invalid ratio to the width.
+        FillValue = _tracking.BarFillValue.value.SafeDivision(_maxValue);
+    }
+
+    public void OnTrackedValueUpdated(float oldValue, float newValue)
+    {
+        FillValue = newValue.SafeDivision(_maxValue);
+    }
+
+    public new class UxmlTraits : VisualElement.UxmlTraits
+    {
+        public UxmlFloatAttributeDescription FillValue = new() { name = nameof(FillValue) };
+
+        public override void Init(VisualElement ve, IUxmlAttributes bag, CreationContext cc)
+        {
+            base.Init(ve, bag, cc);
+
+            float _fillValue = this.FillValue.GetValueFromBag(bag, cc);
+            if (ve is BarFillVE bfve)
+                bfve._fillValue = _fillValue;
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using System;
+using UnityEngine;
+
+namespace BufferedEvents
+{
+    /// <summary>
+    /// Reads events from its linked buffer. Its content type should match that buffer's.
+    /// </summary>
+    public abstract class EventsProcessor : MonoBehaviour
+    {
+        [SerializeField]
+        public EventBuffer LinkedBuffer;
+
+        public abstract Type GetContentType();
+        public abstract void Process();
+    }
+}

@@ -1,0 +1,10 @@
+using System;
+
+namespace BufferedEvents.Impacts
+{
+    [Serializable]
+    public class EffectPoolData
+    {
+        public PoolableImpactFX TemplateFX;
+    }
+}

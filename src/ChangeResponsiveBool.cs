@@ -1,0 +1,27 @@
+using System;
+using System.Runtime.CompilerServices;
+using TypeSerializer;
+using UnityEngine;
+
+/// <summary>
+/// Simple class for acting on small data changes with validation.
+/// Useful for networking.
+/// </summary>
+[System.Serializable]
+public class ChangeResponsiveBool : ChangeResponsive<bool>
+{
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public static implicit operator ChangeResponsiveBool(bool defaultValue) => new() {value = defaultValue};
+
+    public override Func<bool, bool, bool> ForceChangeValidator
+    {
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        get => (oldVal, newVal) => oldVal != newVal;
+    }
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public override byte[] GetBytes() =>
+        NetStreaming.Write(value);
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public override void SetFromBytes(byte[] bytes) =>
+        NetStreaming.Read(bytes, out value);
+}

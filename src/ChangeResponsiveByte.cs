@@ -1,0 +1,26 @@
+using System;
+using System.Runtime.CompilerServices;
+using TypeSerializer;
+using UnityEngine;
+
+/// <summary>
+/// Simple class for acting on small data changes with validation.
+/// Useful for networking.
+/// </summary>
+[System.Serializable]
+public class ChangeResponsiveByte : ChangeResponsive<byte>
+{
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public static implicit operator ChangeResponsiveByte(byte defaultValue) => new() {value = defaultValue};
+
+    public byte MaxValue;
+
+    public override Func<byte, byte, bool> ForceChangeValidator => (oldVal, newVal) => newVal <= MaxValue && oldVal != newVal;
+    
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public override byte[] GetBytes() =>
+        NetStreaming.WriteNumber(value);
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public override void SetFromBytes(byte[] bytes) =>
+        NetStreaming.ReadNumber(bytes, out value);
+}

@@ -1,0 +1,26 @@
+using System;
+using System.Runtime.CompilerServices;
+using TypeSerializer;
+using UnityEngine;
+
+/// <summary>
+/// Simple class for acting on small data changes with validation.
+/// Useful for networking.
+/// </summary>
+[System.Serializable]
+public class ChangeResponsiveInt : ChangeResponsive<int>
+{
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public static implicit operator ChangeResponsiveInt(int defaultValue) => new() {value = defaultValue};
+    
+    public int MaxValue;
+    
+    public override Func<int, int, bool> ForceChangeValidator => (oldVal, newVal) => newVal <= MaxValue && oldVal != newVal;
+    
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public override byte[] GetBytes() =>
+        NetStreaming.WriteNumber(value);
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public override void SetFromBytes(byte[] bytes) =>
+        NetStreaming.ReadNumber(bytes, out value);
+}

@@ -1,0 +1,30 @@
+using System;
+using SerializableDictionaryLib;
+using SYSALIN.Items;
+using SYSALIN.Ship.Loot;
+using UnityEngine;
+
+/// <summary>
+/// The container for drops pertaining to a campaign chapter, divided by difficulty.
+/// Contains a serialized dictionary of difficulty to combat item drops.
+/// </summary>
+[Serializable]
+public class ChapterDropConfig
+{
+    #region Difficulty-to-Drops Dictionary Serialized Class
+
+    /// <summary>
+    /// A concrete subclass is needed so that Unity can serialize the generic dictionary.
+    /// </summary>
+    [Serializable]
+    public class DifficultyDropsSerializedDictionary : SerializableDictionaryBase<GameplayDifficulty, DropBucket>
+    {
+    }
+    #endregion
+    public DifficultyDropsSerializedDictionary DifficultyDrops;
+    /// <summary>
+    /// Boss drops are kept separately and are not keyed by difficulty.
+    /// </summary>
+    public DropBucket BossDrops;
+
+}

@@ -1,0 +1,22 @@
+using SYSALIN.Client.Player;
+using CG.Player;
+using CGNetworkExtensions;
+using Opsive.UltimateCharacterController.Character;
+using Photon.Pun;
+using UnityEngine;
+
+public class ClassAbilityManager : MonoBehaviour
+{
+  [SerializeField]
+  public CustomCharacterLocomotion locomotion;
+
+  public void Start()
+  {
+    PhotonView photonView = GetComponent<PhotonView>();
+    // With no PhotonView the object is treated as local.
+    if (photonView == null || photonView.IsMine)
+    {
+      gameObject.AddComponent<PlayerSanityChecks>().locomotion = locomotion;
+    }
+  }
+}

@@ -1,0 +1,31 @@
+using SYSALIN.Client;
+using SYSALIN.Game.Scenarios;
+using SYSALIN.Game.Scenarios.Classifier;
+using SYSALIN.Game.SpaceObjects;
+using SYSALIN.Space;
+using TortaZaTools;
+using UnityEngine;
+using Pair = TortaZaTools.Pair;
+
+[CreateAssetMenu(menuName = "ScriptableObjects/Quests/Classifier Data", order = 51)]
+public class ClassifierData : ScriptableObject
+{
+    /// <summary>   The outcome classifier to activate when the specified condition is met. </summary>
+    public Classifier classifier;
+    
+    public string Id => classifier?.Id;
+    
+    public override string ToString()
+    {
+        return "Outcome trigger: " + name;
+    }
+
+    // called when variable modified in Editor, this isn't reliable when used as a library function and the values are loaded in with code
+    public void OnValidate()
+    {
+        if (classifier != null)
+        {
+            classifier.data = this;
+        }
+    }
+}

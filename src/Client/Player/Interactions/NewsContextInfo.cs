@@ -1,0 +1,48 @@
+using Content;
+using DG.Tweening;
+using Sirenix.Serialization;
+using System.Runtime.CompilerServices;
+using TypeSerializer;
+using UnityEngine;
+using UnityEngine.Networking;
+
+namespace Client.Player.Interactions {
+    /// <summary>
+    /// A news entry asset; its name combines language and title, for example "en_Update".
+    /// </summary>
+    [CreateAssetMenu(menuName = "CG/ContextInfo/News Context Info")]
+    public class NewsContextInfo : ContextInfo
+    {
+        [SerializeField]
+        public string lang;
+        [SerializeField]
+        public string Link;
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static NewsContextInfo Create(string title, string description, string link, string lang,
+            Texture2D image)
+        {
+            return new NewsContextInfo
+            {
+                name = "" + lang + "_" + title,
+                Title = title,
+                Description = description,
+                Icon = image,
+                Link = link,
+                lang = lang,
+            };
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public string GetLang()
+        {
+            return lang;
+        }
+        
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public string GetLink()
+        {
+            return Link;
+        }
+    }
+}

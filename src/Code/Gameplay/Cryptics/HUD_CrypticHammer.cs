@@ -1,0 +1,57 @@
+using FMODUnity;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+using System.Runtime.CompilerServices;
+
+namespace Code.Gameplay.Cryptics
+{
+    /// <summary>
+    /// HUD for the hammer game, showing progress on a slider and playing a sound on each accepted
+    /// tap.
+    /// </summary>
+    public class HUD_CrypticHammer : MonoBehaviour, IHUDCrypticCore
+    {
+        public CrypticHammer _hammerGame;
+        [SerializeField] public Slider _minigameField;
+        /// <summary>
+        /// Legacy FMOD path string. MigrateTo lets FMOD's migration tool move its value into the
+        /// EventReference field below.
+        /// </summary>
+        [SerializeField, EventRef(MigrateTo = nameof(_successfulInputSoundEventReference))] public string _successfulInputSoundEvent;
+        [SerializeField] public EventReference _successfulInputSoundEventReference;
+        [SerializeField] public HUD_CrypticInfo _crypticInfo;
+        [SerializeField] public TextMeshProUGUI _activityInfo;
+        [SerializeField] public TextMeshProUGUI _interactingInfo;
+        [SerializeField] public TextMeshProUGUI _quittingInfo;
+
+        public HUD_CrypticInfo CrypticInfo => _crypticInfo;
+
+        /// <summary>
+        /// Takes the base CrypticCore type to satisfy IHUDCrypticCore.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void Activate(CrypticCore core) {}
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void ApplyCrypticInfo() {}
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void OnSuccessfulInput() {}
+
+        /// <summary>
+        /// Success and Quit take the finished core, matching a callback signature.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void Success(CrypticCore obj) {}
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void Quit(CrypticCore obj) {}
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void Update() {}
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void Deactivate() {}
+    }
+}

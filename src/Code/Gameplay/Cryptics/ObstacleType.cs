@@ -1,0 +1,8 @@
+namespace Code.Gameplay.Cryptics
+{
+	public enum ObstacleType
+	{
+		W,
+		S
+	}
+}

@@ -1,0 +1,14 @@
+using System;
+using I2.Loc;
+
+namespace Code.Utilities.Attributes
+{
+	/// <summary>
+	/// Usable on fields and properties.
+	/// </summary>
+	[AttributeUsage(AttributeTargets.Field | AttributeTargets.Property)]
+	public class RichStringAttribute : Attribute
+	{
+		public bool MultiLinePreview;
+	}
+}

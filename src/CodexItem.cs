@@ -1,0 +1,21 @@
+using ResourceAssets;
+using System.Runtime.CompilerServices;
+using UnityEngine;
+
+[System.Serializable]
+public class CodexItem : ResourceAssets.ResourceAssetDef<Lore.Codex.CodexEntry>, ResourceAssets.IPresentableResourceAsset
+{
+    public bool DisplayAsFirstItem
+    {
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        get => false;
+    }
+
+    public IResourceAssetContextInfo ContextInfo
+    {
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        get => Context;
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        set => Context = value as global::Lore.Codex.CodexEntry;
+    }
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+[CreateAssetMenu(fileName = "PlayerColorPreset", menuName = "SYSALIN/Cosmetics/Player Color Preset")]
+public class ColorSchemeCosmetic : SelfReferencingScriptableObject
+{
+    /// <summary>
+    /// HDR and alpha are disabled, so only opaque standard-range colors can be picked.
+    /// </summary>
+    [ColorUsage(false, false)] public Color primary = default;
+    [ColorUsage(false, false)] public Color secondary = default;
+    [ColorUsage(false, false)] public Color tertiary = default;
+}

@@ -1,0 +1,63 @@
+using System.Linq;
+using SYSALIN.Space;
+using Photon.Pun;
+using UnityEngine;
+using System.Threading.Tasks;
+using System.Runtime.CompilerServices;
+
+public class CompositeSpacePlatformNetworkedNode : CompositeSpacePlatformNode, IPunInstantiateMagicCallback
+{
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public void OnPhotonInstantiate(PhotonMessageInfo info)
+    {
+        var compositeWreck  = GetComponentInParent<CompositeSpacePlatform>();
+        // Parent node lookup runs before the platform reference is set.
+        var parentComponent = TryFindParentNode();
+        SpacePlatform = compositeWreck;
+        TryFinalizeConstruction(parentComponent);
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public void OnDestroy()
+    {
+        // Only the loot initializer is released here, and it is the platform's shared one.
+        if (SpacePlatform)
+            SpacePlatform.lootInitializer?.Dispose();
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public CompositeSpacePlatformNode TryFindParentNode()
+    {
+        // Uses the first touching part; with none, logs and returns null.
+        var scene = TouchingParts.FirstOrDefault();
+        if (!scene)
+        {
+            Debug.LogError($"Could not find parent node for platform node at {LocalPosition}");
+            return null;
+        }
+
+        var parent = Parent;
+        if (!parent)
+        {
+            Debug.LogError($"Could not find sister node for platform {LocalPosition}-{Parent}");
+            return null;
+        }
+
+        // Returns null when the touching part has no networked node component.
+        var parentComponent = scene.GetComponent<CompositeSpacePlatformNetworkedNode>();
+        return parentComponent;
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public void TryFinalizeConstruction(CompositeSpacePlatformNode possibleParentNode)
+    {
+        FinalizeConstruction(possibleParentNode);
+    }
+    
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public async void FinalizeConstruction(CompositeSpacePlatformNode parentNode)
+    {
+        // Waits 2 s and does nothing else with the parent.
+        await Task.Delay(2000);
+    }
+}

@@ -1,0 +1,38 @@
+using System;
+using Code.Utilities.Attributes;
+using UnityEngine;
+using UnityEngine.Localization;
+using System.Text.RegularExpressions;
+
+[Serializable]
+public class DefaultableLocalizedString
+{
+    public static bool ShowLocTag = false;
+    public static bool ShowFallbackTag = false;
+
+    [RichString] [SerializeField] [TextArea(1, 15)]
+    public string _fallbackString;
+    [SerializeField] [RichLocalizedString]
+    public LocalizedString _string;
+
+    //Since language SHOULD change relatively infrequently, we store the cleaned up strings, rather than recalc each time requested
+    public string _cleanedString = null;
+
+    public string FallBackString { get => _fallbackString; set => _fallbackString = value; }
+    public LocalizedString LocalizedStr { get => _string; }
+    /// <summary>
+    /// An empty LocalizedString falls back to the serialized text. Otherwise ToString resolves the
+    /// entry for the current locale.
+    /// </summary>
+    public string String { get => _string.IsEmpty ? FallBackString : _string.ToString(); }
+    public string FallbackString => FallBackString;
+    /// <summary>
+    /// Strips anything between angle brackets, lazily, so "&lt;b&gt;Hi&lt;/b&gt;" becomes "Hi".
+    /// </summary>
+    public string StringWithoutTags => Regex.Replace(String, "<.*?>", string.Empty);
+
+    public string GetFallbackString()
+    {
+        return _fallbackString;
+    }
+}

@@ -1,0 +1,19 @@
+using System.Collections;
+using UnityEngine;
+using UnityEngine.Events;
+using Util;
+
+public class DelayedInvoke : MonoBehaviour
+{
+    [SerializeField] public float delaySeconds;
+    [SerializeField] public UnityEvent unityEvent;
+
+    /// <summary>
+    /// As a coroutine Start, the delay runs only once per component, not on each re-enable.
+    /// </summary>
+    public IEnumerator Start()
+    {
+        yield return new WaitForSeconds(delaySeconds);
+        unityEvent.Invoke();
+    }
+}

@@ -1,0 +1,6 @@
+using SYSALIN.Space;
+using UnityEngine;
+
+public class DestroyableComponentsRepairsProxy : MonoBehaviour
+{
+}

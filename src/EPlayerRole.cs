@@ -1,0 +1,15 @@
+/// <summary>
+/// Byte-sized role. None is 0, so a default or unassigned value reads as no role.
+/// </summary>
+public enum EPlayerRole: byte
+{
+    None = 0,
+    /// <summary>
+    /// The remaining values count up from 1 in order, so inserting an entry shifts the ones after
+    /// it.
+    /// </summary>
+    Gunner,
+    Pilot,
+    Engineer,
+    Scavenger
+}

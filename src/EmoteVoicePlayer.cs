@@ -1,0 +1,38 @@
+using FMODUnity;
+using CG.AudioManagement;
+using SYSALIN.Game.Player;
+using SYSALIN.Game.Subtitles;
+using SYSALIN.Input;
+using SYSALIN.Network;
+using SYSALIN.Network.Services.Vivox;
+using Obvious.Soap;
+using ScriptableObjects.AudioManager;
+using UnityEngine;
+
+    /// <summary>
+    /// Plays emote voice events at the attached transform.
+    /// </summary>
+    public class EmoteVoicePlayer : MonoBehaviour
+    {
+        [SerializeField] public Transform attachesToTransform;
+
+        public const string EMOTE_VARIATION_PARAMETER_NAME = "EmoteVariation";
+
+        public FMOD.Studio.EventInstance emoteEvent;
+
+        public void Start()
+        {
+        }
+
+        public void Play(EventReference emoteEventReference, float variation)
+        {
+            emoteEvent = AudioPlayer.instance.Play(emoteEventReference, attachesToTransform);
+            // The variation goes to the FMOD parameter on the instance just started; a later Play
+            // replaces the stored instance.
+            emoteEvent.setParameterByName(EMOTE_VARIATION_PARAMETER_NAME, variation);
+        }
+        public void Update()
+        {
+        }
+     
+    }

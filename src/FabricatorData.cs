@@ -1,0 +1,110 @@
+using System;
+using Client.Utilities;
+using SYSALIN.Game;
+using CG.Statistical;
+using SYSALIN.Ship.Modules;
+using SYSALIN.Ship.Repair;
+using SYSALIN.Game.DataContainers;
+using Client.Audio;
+using SYSALIN.Objects;
+using SYSALIN.Game.Player;
+using Gameplay.Factory;
+using JetBrains.Annotations;
+using UI.LoadoutTerminal;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.Serialization;
+using SYSALIN.Ship.Hull;
+using SYSALIN.Ship.Chambers;
+using Sirenix.OdinInspector;
+using Gameplay.Carryables;
+using CG.Statistical.Metrics;
+
+/// <summary>
+/// Holds a fabricator's craft data, socket item and operating flag; most of the operations below
+/// have empty bodies, so calling them does nothing.
+/// </summary>
+public class FabricatorData
+{
+    public CraftData CraftingData;
+    public CarryableFactoryLogic logic;
+
+    public Action<PurchasableItem> OnFabricatorSocketItemChanged;
+    public Action<bool> InsertedItemWasBlankCrate;
+    public PurchasableItem SocketItem;
+
+    public bool _operating;
+    public Action<bool> OnWorkingChanged;
+
+    public bool Operating
+    {
+        get => _operating;
+
+        set
+        {
+            // Guard so OnWorkingChanged fires only on a real change; setting the same value twice
+            // raises no event.
+            if (_operating != value)
+            {
+                _operating = value;
+                OnWorkingChanged?.Invoke(_operating);
+            }
+        }
+    }
+
+    public void TryRemove()
+    {
+    }
+
+    public void TryInsert(CarryableObject x)
+    {
+        
+    }
+
+    public void OnRecyclerStateChanged(CarryableFactoryProcessState obj)
+    {
+        // Any recycler state change drops the current craft data, whatever the new state is.
+        CraftingData = null;
+    }
+
+    public void OnPrintStateChanged(CarryableFactoryProcessState obj)
+    {
+        Operating = obj.InProgress;
+    }
+
+    public bool CanPrint(PurchasableItem item)
+    {
+        // Always false, so nothing can be printed through this class.
+        return false;
+    }
+
+    public void PrintNow(PurchasableItem item)
+    {
+    }
+
+    public void InscribeNow(PurchasableItem item, PurchasableItem socketItem)
+    {
+    }
+
+    public void RecyclableItemInserted(PurchasableItem item)
+    {
+        
+    }
+
+    public void RecycleNow(PurchasableItem item)
+    {
+    }
+
+    public void TryAddEntry(GUIDUnion carryableGuid)
+    {
+        
+    }
+
+    public void OnSocketCarryableRemoved(ICarrier a, CarryableObject b)
+    {
+    }
+
+    public void OnSocketCarryableAdded(ICarrier a, CarryableObject x, ICarrier b)
+    {
+    }
+}

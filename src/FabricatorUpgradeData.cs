@@ -1,0 +1,16 @@
+using System.Collections.Generic;
+using SYSALIN.Ship.Modules.FabricatorModule;
+using UnityEngine;
+
+/// <summary>
+/// Defines fabricator tiers and the tier at which auto-recycle unlocks.
+/// </summary>
+[CreateAssetMenu(fileName = "FabricatorUpgradeData", menuName = "ScriptableObjects/Quests/FabricatorUpgradeData")]
+public class FabricatorUpgradeData : ScriptableObject
+{
+    /// <summary>
+    /// The tier number at which auto-recycle becomes available.
+    /// </summary>
+    public int AutoRecycleUnlockTier;
+    public List<FabricatorTier> FabricatorTiers;
+}

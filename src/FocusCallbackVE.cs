@@ -1,0 +1,23 @@
+using System;
+using UnityEngine.UIElements;
+using User_Interface;
+
+/// <summary>
+/// Called by NavigatorVE when it is the focused element, and passes focus changes on to plain
+/// delegates.
+/// </summary>
+public class FocusCallbackVE : VisualElement, FocusableVE
+{
+	public Action Focused;
+	public Action Unfocused;
+
+	public void OnFocused(NavigatorVE nav)
+	{
+		Focused?.Invoke();
+	}
+
+	public void OnUnfocused(NavigatorVE nav)
+	{
+		Unfocused?.Invoke();
+	}
+}

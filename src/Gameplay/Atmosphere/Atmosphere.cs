@@ -1,0 +1,181 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
+using SYSALIN.Ship;
+using Gameplay.SpacePlatforms;
+using UnityEngine;
+
+namespace Gameplay.Atmosphere
+{
+	public class Atmosphere : RoomCollectionMonoBehaviour
+	{
+		public static AtmosphereType s_debugView;
+
+		public DictionarySerializable<Room, AtmosphereValues> RoomAtmospheres;
+
+		public List<AtmosphereValues>                                  _buffer             = new List<AtmosphereValues> { default, default, default };
+		public List<(Room, Atmosphere.EAtmosphereValueTypes, float)> _pressureChangeList = new List<(Room, Atmosphere.EAtmosphereValueTypes, float)>();
+
+		public DictionarySerializable<Room, AtmosphereValues> Atmospheres
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get => this.RoomAtmospheres;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public void OnDrawGizmos()
+		{
+			#if UNITY_EDITOR
+			foreach (RoomCollection rc in RoomCollection.s_roomCollections)
+			{
+				if (UnityEditor.Selection.activeObject == rc)
+				{
+					foreach (Room room in rc.Rooms)
+					{
+						AtmosphereValues atmosphericValues = this.GetAtmosphereValues(room);
+						Gizmos.color = AtmosphereUtility.GetDebugColor(atmosphericValues, Atmosphere.s_debugView);
+						Gizmos.DrawCube(room.Center, room.Size);
+
+						UnityEditor.Handles.color = Color.white;
+						UnityEditor.Handles.Label(room.Center, $"{atmosphericValues.ToString()}");
+					}
+				}
+			}
+			#endif
+		}
+
+		[ContextMenu("Refresh Room Collection")]
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public void RefreshRoomCollection()
+		{
+			foreach (RoomCollection rc in RoomCollection.s_roomCollections)
+			{
+				this.CheckRoomDictionary(rc);
+			}
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public void CheckRoomDictionary(RoomCollection roomCollection)
+		{
+			foreach (Room room in roomCollection.Rooms)
+			{
+				this.GetAtmosphereValues(room);
+			}
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public AtmosphereValues GetAtmosphereValues(Room room) => this.GetOrAddAtmosphereValues(room);
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public void SetAtmosphereValues(Room room, AtmosphereValues atmosphereValues)
+		{
+			if (room.RoomCollection == this.RoomCollectionParent.GetComponent<RoomCollection>())
+			{
+				if (this.RoomAtmospheres.ContainsKey(room))
+				{
+					this.RoomAtmospheres[room] = atmosphereValues;
+				}
+				else
+				{
+					this.RoomAtmospheres.Add(room, atmosphereValues);
+				}
+			}
+			else
+			{
+				Debug.LogError($"Attempted to set atmosphere values on room {room.name} that is not associated with this atmosphere.");
+			}
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public override void RoomsInitialize(RoomCollection roomCollection) { this.CheckRoomDictionary(roomCollection); }
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public override void RoomsShutdown(RoomCollection roomCollection) { }
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public override void RoomsUpdate(RoomCollection roomCollection)
+		{
+			SpacePlatform spacePlatform = this.PlatformResolved;
+			if (spacePlatform != null)
+			{
+				foreach (RoomPortal portal in roomCollection.Portals)
+				{
+					if (portal.RoomConnections.Count == 2)
+					{
+						try
+						{
+							Room roomA = portal.RoomConnections[0];
+							Room roomB = portal.RoomConnections[1];
+
+							AtmosphereValues atmosphereValuesA = this.GetAtmosphereValues(roomA);
+							AtmosphereValues atmosphereValuesB = this.GetAtmosphereValues(roomB);
+
+							this._buffer[0] = atmosphereValuesA;
+							this._buffer[2] = atmosphereValuesB;
+
+							AtmosphereValues bufferValuesA = this._buffer[0];
+							AtmosphereValues bufferValuesB = this._buffer[2];
+
+							this.EqualizeRooms(atmosphereValuesB, ref bufferValuesA, roomA, roomB, portal);
+							this.EqualizeRooms(atmosphereValuesA, ref bufferValuesB, roomB, roomA, portal);
+
+							this._buffer[0] = bufferValuesA;
+							this._buffer[2] = bufferValuesB;
+
+							this._buffer[1] = AtmosphereValues.Lerp(this._buffer[0], this._buffer[2], 0.5f);
+							this._buffer[0] = AtmosphereValues.Lerp(this._buffer[0], this._buffer[1], portal.Opening);
+							this._buffer[2] = AtmosphereValues.Lerp(this._buffer[2], this._buffer[1], portal.Opening);
+
+							this.SetAtmosphereValues(roomA, this._buffer[0]);
+							this.SetAtmosphereValues(roomB, this._buffer[2]);
+						}
+						catch (Exception e)
+						{
+							Debug.LogError($"Error in Atmosphere.PlatformUpdate: {e.Message}");
+						}
+					}
+				}
+			}
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public void LateUpdate() => this._pressureChangeList.Clear();
+
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public void EqualizeRooms(AtmosphereValues atmosphereValuesB, ref AtmosphereValues bufferValuesA, Room roomA, Room roomB, RoomPortal portal)
+		{
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public AtmosphereValues GetOrAddAtmosphereValues(Room room)
+		{
+			if (room.RoomCollection == this.RoomCollectionParent.GetComponent<RoomCollection>())
+			{
+				if (this.RoomAtmospheres.TryGetValue(room, out AtmosphereValues atmosphericState))
+				{
+					return atmosphericState;
+				}
+				else
+				{
+					AtmosphereValues state = new AtmosphereValues
+					{
+						Oxygen = 0f, Pressure = 0f, Temperature = 0f,
+					};
+					this.RoomAtmospheres.Add(room, state);
+					return state;
+				}
+			}
+
+			Debug.LogError($"Attempted to get atmosphere values on room {room} that is not associated with this atmosphere.");
+			return default;
+		}
+
+		public enum EAtmosphereValueTypes
+		{
+			Oxygen,
+			Pressure,
+			Temperature,
+		}
+	}
+}

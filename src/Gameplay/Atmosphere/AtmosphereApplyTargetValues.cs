@@ -1,0 +1,43 @@
+using System;
+using System.Runtime.CompilerServices;
+using NPC.AI;
+using UnityEngine;
+
+namespace Gameplay.Atmosphere
+{
+	/// <summary>
+	/// Drifts the point's room toward fixed target values each frame.
+	/// </summary>
+	public class AtmosphereApplyTargetValues : MonoBehaviour
+	{
+		public AtmospherePoint          atmospherePoint;
+		[Range(0f, 100f)]
+		public float percentPerSecond;
+		public AtmosphereValues values;
+		
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public void Update()
+		{
+			try
+			{
+				if (this.atmospherePoint.TryGetAtmosphereValues(out AtmosphereValues atmosphereValues))
+				{
+					// The factor is percentPerSecond times frame time, not divided by 100;
+					// Mathf.Lerp clamps it to 1, so at 100 and 0.02 s a frame the room snaps to
+					// the targets.
+					atmosphereValues.Oxygen      = Mathf.Lerp(atmosphereValues.Oxygen,      this.values.Oxygen,      this.percentPerSecond * GameplayUtilities.DeltaTime());
+					atmosphereValues.Temperature = Mathf.Lerp(atmosphereValues.Temperature, this.values.Temperature, this.percentPerSecond * GameplayUtilities.DeltaTime());
+					atmosphereValues.Pressure    = Mathf.Lerp(atmosphereValues.Pressure,    this.values.Pressure,    this.percentPerSecond * GameplayUtilities.DeltaTime());
+					this.atmospherePoint.SetAtmosphereValues(atmosphereValues);
+				}
+			}
+			catch (Exception e)
+			{
+				// Any exception, including a missing point or atmosphere, is logged every frame
+				// rather than stopping the component.
+				Debug.LogError($"{this.name} has an atmospherePoint that can't provide atmosphere values.");
+				Debug.LogException(e);
+			}
+		}
+	}
+}

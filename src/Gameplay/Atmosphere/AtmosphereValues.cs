@@ -1,0 +1,52 @@
+using System;
+using System.Runtime.CompilerServices;
+using Reese.Math;
+using UnityEngine;
+using UnityEngine.Serialization;
+
+namespace Gameplay.Atmosphere
+{
+	/// <summary>
+	/// Per-room state; the FormerlySerializedAs names keep old scene data loading.
+	/// </summary>
+	[Serializable]
+	public struct AtmosphereValues
+	{
+		[FormerlySerializedAs("pressure")] public float Pressure;
+		[FormerlySerializedAs("temperature")] public float Temperature;
+		[FormerlySerializedAs("oxygen")] public float Oxygen;
+		public  bool  PreventRecovery;
+
+		/// <summary>
+		/// Not serialized, so the force probe is never saved with the scene.
+		/// </summary>
+		[NonSerialized]
+		public AtmosphericForceProbe AtmosphericForce;
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public static AtmosphereValues Lerp(AtmosphereValues a, AtmosphereValues b, float mu)
+		{
+			// PreventRecovery and AtmosphericForce are not carried over; the result has them at
+			// their defaults.
+			return new AtmosphereValues
+			{
+				Oxygen      = MathUtil.Lerp(a.Oxygen, b.Oxygen, mu),
+				Temperature = MathUtil.Lerp(a.Temperature, b.Temperature, mu),
+				Pressure    = MathUtil.Lerp(a.Pressure, b.Pressure, mu),
+			};
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public void Clear()
+		{
+			// Resets only the force probe; gas values are untouched.
+			this.AtmosphericForce = new AtmosphericForceProbe();
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public void AddAtmosphericForce(Vector3 force)
+		{
+			this.AtmosphericForce.PressureDeltaVelocity  += force;
+		}
+	}
+}

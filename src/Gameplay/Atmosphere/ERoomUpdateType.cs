@@ -1,0 +1,24 @@
+using ResourceAssets;
+using UnityEngine;
+
+namespace Gameplay.Atmosphere
+{
+	public enum ERoomUpdateType
+	{
+		/// <summary>
+		/// Sets whether rooms update once or every frame.
+		/// </summary>
+		Once,
+		EveryFrame
+	}
+
+	/// <summary>
+	/// Subclasses must implement initialize, shutdown and update for a room collection.
+	/// </summary>
+	public abstract class RoomCollectionMonoBehaviour : MonoBehaviour
+	{
+		public abstract void RoomsInitialize(RoomCollection roomCollection);
+		public abstract void RoomsShutdown(RoomCollection roomCollection);
+		public abstract void RoomsUpdate(RoomCollection roomCollection);
+	}
+}

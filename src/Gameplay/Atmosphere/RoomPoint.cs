@@ -1,0 +1,66 @@
+using System.Runtime.CompilerServices;
+using UnityEngine;
+using UnityEngine.Serialization;
+
+namespace Gameplay.Atmosphere
+{
+	/// <summary>
+	/// Resolves which room a point sits in, either by searching or from a cached value.
+	/// </summary>
+	public class RoomPoint : MonoBehaviour
+	{
+		public ERoomUpdateType updateType;
+		public float radius;
+		public Room _cachedRoom;
+		
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public void OnDrawGizmosSelected()
+		{
+			Gizmos.color = Color.white;
+			Gizmos.DrawWireSphere(this.transform.position, this.radius);
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public bool TryGetRoom(out Room room, Vector3? overridePosition = null)
+		{
+			switch (this.updateType)
+			{
+				case ERoomUpdateType.Closest:
+				{
+					room = this.ClosestRoom();
+					// ClosestRoom returns null, so Closest never finds a room.
+					return room is not null;
+				}
+
+				case ERoomUpdateType.Method:
+				{
+					room = this._cachedRoom;
+					return room is not null;
+				}
+
+				// Unknown update types report no room.
+				default: room = null; return false;
+			}
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public bool TryGetAtmosphereValues(out AtmosphereValues atmosphereValues)
+		{
+			// Always fails, so AtmosphereForce never pushes anything.
+			atmosphereValues = default;
+			return false;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public bool TrySetAtmosphereValues(AtmosphereValues atmosphereValues)
+		{
+			return false;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public Room ClosestRoom()
+		{
+			return default(Room);
+		}
+	}
+}

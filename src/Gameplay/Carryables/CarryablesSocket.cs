@@ -1,0 +1,50 @@
+using SYSALIN.BufferedEvents;
+using SYSALIN.BufferedEvents.Carryable;
+using SYSALIN.Ship.Hull;
+using SYSALIN.Ship.Object;
+using SYSALIN.Space;
+using Gameplay.SpacePlatforms;
+using ResourceAssets;
+using RSG;
+using UnityEngine;
+using SYSALIN.Space.SpaceObjects;
+using ExitGames.Client.Photon.StructWrapping;
+using Photon.Pun;
+using SYSALIN.Ship.Modules;
+
+namespace Gameplay.Carryables
+{
+	/// <summary>
+	/// Separate from SocketState: lock and open/closed are tracked independently.
+	/// </summary>
+	public enum SocketLock
+	{
+		Unlocked,
+		Locked
+	}
+
+	/// <summary>
+	/// Byte-backed; Closed is first, so it is the default value.
+	/// </summary>
+	public enum SocketState : byte
+	{
+		Closed,
+		Open
+	}
+
+	public interface ICarryablesSocket : ICarrier
+	{
+		SocketState CurrentState { get; }
+		/// <summary>
+		/// Check before inserting into the socket.
+		/// </summary>
+		bool IsFull { get; }
+		CellModule Module { get; }
+		void DestroyStoredCarryable();
+		/// <summary>
+		/// Synced destroy variant, alongside the plain DestroyStoredCarryable.
+		/// </summary>
+		void RunDestroyCarryableSynced();
+		void SetState(SocketState state);
+	}
+}

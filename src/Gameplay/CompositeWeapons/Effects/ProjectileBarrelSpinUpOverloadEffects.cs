@@ -1,0 +1,82 @@
+using System.Runtime.CompilerServices;
+using UnityEngine;
+
+namespace Gameplay.CompositeWeapons.Effects
+{
+    /// <summary>
+    /// Turns module spin-up and overload-warning events into particles, camera shake and its own
+    /// UnityEvents for other listeners.
+    /// </summary>
+    public class ProjectileBarrelSpinUpOverloadEffects : ProjectileBarrelEffects
+    {
+        [Header("Overload refs")]
+        [SerializeField] public ParticleSystem warningParticle;
+        [SerializeField] public ParticleSystem endParticle;
+        [SerializeField] public CameraShakeEffectTrigger cameraShakeTrigger;
+        [SerializeField] public SYSALIN.Client.Ship.Views.Diode diode;
+
+        public UnityEngine.Events.UnityEvent OnOverloadStarted = new UnityEngine.Events.UnityEvent();
+        public UnityEngine.Events.UnityEvent OnOverloadWarned = new UnityEngine.Events.UnityEvent();
+        public UnityEngine.Events.UnityEvent OnOverloadWarnedEnded = new UnityEngine.Events.UnityEvent();
+        public UnityEngine.Events.UnityEvent OnOverloadEnded = new UnityEngine.Events.UnityEvent();
+
+
+        public HeatsinkMagazine _heatSink;
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public override void Start()
+        {
+            base.Start();
+            _barrel.AssignedModule.SpinUpStarted.AddListener(OnOverloadStart);
+            // The lambdas are new delegate instances, so the RemoveListener calls in OnDestroy do
+            // not match these.
+            _barrel.AssignedModule.OverloadWarningStarted.AddListener(() => OnOverloadWarning(true));
+            _barrel.AssignedModule.OverloadWarningStopped.AddListener(() => OnOverloadWarning(false));
+            _barrel.AssignedModule.SpinUpStopped.AddListener(OnOverloadEnd);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public override void OnDestroy()
+        {
+            base.OnDestroy();
+            _barrel.AssignedModule.SpinUpStarted.RemoveListener(OnOverloadStart);
+            // A newly created lambda does not equal the one added in Start.
+            _barrel.AssignedModule.OverloadWarningStarted.RemoveListener(() => OnOverloadWarning(true));
+            _barrel.AssignedModule.OverloadWarningStopped.RemoveListener(() => OnOverloadWarning(false));
+            _barrel.AssignedModule.SpinUpStopped.RemoveListener(OnOverloadEnd);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void OnOverloadStart()
+        {
+            OnOverloadStarted.Invoke();
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void OnOverloadWarning(bool showWarning)
+        {
+            if (showWarning)
+            {
+                warningParticle.gameObject.SetActive(true);
+                // Shake plays both when the warning starts and when it ends; the null-conditional
+                // skips it when Positional is null.
+                cameraShakeTrigger.Positional?.Play();
+                OnOverloadWarned.Invoke();
+            }
+            else
+            {
+                warningParticle.gameObject.SetActive(false);
+                cameraShakeTrigger.Positional?.Play();
+                OnOverloadWarnedEnded.Invoke();
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void OnOverloadEnd()
+        {
+            // Only activates the end particle; this class does not deactivate it again.
+            endParticle.gameObject.SetActive(true);
+            OnOverloadEnded.Invoke();
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using System.Collections.Generic;
+using SYSALIN.Ship.Hull;
+using SYSALIN.Ship.Object;
+
+namespace Gameplay.CompositeWeapons
+{
+    /// <summary>
+    /// Exposes socket proxies plus events; removal passes only the socket, not the payload that
+    /// left.
+    /// </summary>
+    public interface ISocketedWeaponMagazine
+    {
+        public List<SocketCallbackProxy> Sockets { get; }
+        public event System.Action OnMagazineUpdate;
+        public event System.Action<CarryablesSocket, ResourceContainer> OnSocketPayloadInserted;
+        public event System.Action<CarryablesSocket> OnSocketPayloadRemoved;
+    }
+}

@@ -1,0 +1,15 @@
+using SYSALIN.Ship.DroneControl.Doctrines;
+using SYSALIN.Ship.Modules;
+using SYSALIN.Ship.Modules.MissileLauncher;
+using UnityEngine;
+using UnityEngine.UIElements;
+using UnityEngine.VFX;
+
+namespace Gameplay.CompositeWeapons
+{
+    /// <summary>
+    /// Adds nothing to WeaponCasing; lets a plain casing be used as its own component type.
+    /// </summary>
+    public class SimpleWeaponCasing : WeaponCasing
+    {}
+}

@@ -1,0 +1,31 @@
+using System;
+using SYSALIN.Ship.Hull;
+using SYSALIN.Space;
+using Gameplay.Carryables;
+using Gameplay.Simulation;
+using Gameplay.Utilities;
+using UnityEngine;
+
+namespace Gameplay.CompositeWeapons
+{
+    /// <summary>
+    /// Turns socket callbacks into actions that pass this proxy along, so a handler knows which
+    /// socket raised them.
+    /// </summary>
+    public class SocketCallbackProxy
+    {
+        public CarryablesSocket socket;
+        public Action<SocketCallbackProxy> OnAcquireCarryable;
+        public Action<SocketCallbackProxy> OnRemoveCarryable;
+
+        public void OnRemoveCarryablePassthrough(ICarrier carrier, SYSALIN.Objects.CarryableObject carryable)
+        {
+            OnRemoveCarryable?.Invoke(this);
+        }
+
+        public void OnAcquireCarryablePassthrough(ICarrier carrier, SYSALIN.Objects.CarryableObject carryable, ICarrier arg3)
+        {
+            OnAcquireCarryable?.Invoke(this);
+        }
+    }
+}

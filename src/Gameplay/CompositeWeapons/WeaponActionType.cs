@@ -1,0 +1,14 @@
+namespace Gameplay.CompositeWeapons
+{
+    /// <summary>
+    /// Implicit values 0 to 4 follow declaration order; append new actions at the end.
+    /// </summary>
+    public enum WeaponActionType
+    {
+        Primary,
+        Secondary,
+        Tertiary,
+        AimMove,
+        AimSet
+    }
+}

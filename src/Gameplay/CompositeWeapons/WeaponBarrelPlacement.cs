@@ -1,0 +1,15 @@
+using UnityEngine;
+
+namespace Gameplay.CompositeWeapons
+{
+    /// <summary>
+    /// Mount point paired with a presentation type; assigning this struct copies both fields.
+    /// </summary>
+    [System.Serializable]
+    public struct WeaponBarrelPlacement 
+    {
+        public Transform BarrelMountPoint;
+        
+        public WeaponBarrelPresentationType Type;
+    }   
+}

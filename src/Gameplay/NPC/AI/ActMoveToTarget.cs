@@ -1,0 +1,20 @@
+using System;
+using SYSALIN.Space;
+using PALFusionCore.VirtualMachineInstructions;
+using UnityEngine;
+
+namespace Gameplay.NPC.AI
+{
+    /// <summary>
+    /// Moves towards an OrbitObject; Target is not serialized by Unity and must be assigned at
+    /// runtime.
+    /// </summary>
+    [Serializable]
+    public class ActMoveToTarget : ActBaseMove
+    {
+        [NonSerialized]
+        public OrbitObject                Target;
+        public DataPathCalculatorToTarget toTargetPathData;
+        public FITowardsTarget            towardsTargetInstruction;
+    }
+}

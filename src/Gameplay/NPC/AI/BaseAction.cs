@@ -1,0 +1,93 @@
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
+using Photon.Pun;
+
+namespace Gameplay.NPC.AI
+{
+    /// <summary>
+    /// One step run by a behaviour; its state is written by the owner and read by every client
+    /// through Photon.
+    /// </summary>
+    [System.Serializable]
+    public abstract class BaseAction : IPunSplitSerialize
+    {
+        /// <summary>
+        /// Runtime only; position of this action, so it can be matched up again across clients.
+        /// </summary>
+        [System.NonSerialized]
+        public int Index;
+        
+        public NpcAI            ai;
+        /// <summary>
+        /// Shared data entries that the action fetches through GetSharedData.
+        /// </summary>
+        public List<BaseData>   FetchedData;
+
+
+        public NpcAI   AI
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return default;
+            }
+        }
+
+        public bool    AmOwner
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return default;
+            }
+        }
+        
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public virtual void Initialize( NpcAI ai )
+        {
+        }
+        
+        /// <summary>
+        /// Returns shared data of type T, and may create it when missing, which the new()
+        /// constraint allows.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public T GetSharedData<T>() where T : BaseData, new()
+        {
+            return default;
+        }
+        
+        /// <summary>
+        /// Like GetSharedData, but without new() it cannot create the data, so the data has to be
+        /// assigned beforehand.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public T GetSharedPreassignedData<T>() where T : BaseData
+        {
+            return default;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public virtual void OnActionEnd()
+        {
+        }
+
+        /// <summary>
+        /// Called repeatedly while the action runs; IsDone tells when the action has finished.
+        /// </summary>
+        public abstract void Tick();
+
+        public abstract bool IsDone();
+        public abstract void Reset();
+
+        /// <summary>
+        /// write out all state to be sent to all clients
+        /// </summary>
+        public abstract void WriteData( PhotonStream stream, PhotonMessageInfo info );
+
+        /// <summary>
+        /// read in all the written state. Is called by all clients
+        /// </summary>
+        public abstract void ReadData( PhotonStream stream, PhotonMessageInfo info );
+    }
+}

@@ -1,0 +1,161 @@
+using System;
+using System.Runtime.CompilerServices;
+using Code.Gameplay.NPC.Abilities;
+using Code.Gameplay.Player.Interactions;
+using SYSALIN.Space;
+using Client.Player.Interactions;
+using Photon.Pun;
+
+namespace Gameplay.NPC.AI
+{
+    /// <summary>
+    /// An NPC ability with activate and deactivate phases whose state is synced to all players.
+    /// </summary>
+    [System.Serializable]
+    public abstract class BaseNpcAbility : IPunSplitSerialize
+    {
+        [System.NonSerialized]
+        public bool IsActive;
+        [System.NonSerialized]
+        public bool IsStarted;
+        /// <summary>
+        /// Whether this ability may run alongside other abilities.
+        /// </summary>
+        public bool ConcurrentUsage;
+        public bool IsHighPrioAbility;
+        /// <summary>
+        /// Context data stored with the ability.
+        /// </summary>
+        public ContextInfo ContextInfo;
+        
+        [System.NonSerialized]
+        public int  Index;
+        /// <summary>
+        /// Runtime only; marks an activation that happened after the last state sync.
+        /// </summary>
+        [System.NonSerialized]
+        public bool WasActivatedAfterLastNetworkSync;
+
+        public NpcAI ai;
+
+        /// <summary>
+        /// Raised on activation and deactivation so listeners can react.
+        /// </summary>
+        public Action<BaseNpcAbility> AbilityActivated;
+        public Action<BaseNpcAbility> AbilityDeactivated;
+
+        public NpcAI AI {[MethodImpl(MethodImplOptions.NoInlining)]get
+            {
+                return default;}}
+        public bool AmOwner {[MethodImpl(MethodImplOptions.NoInlining)]get
+            {
+                return default;}}
+
+        public OrbitObject OrbitObject {[MethodImpl(MethodImplOptions.NoInlining)]get
+            {
+                return default;}}
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public virtual void Initialize( NpcAI ai, int index )
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public virtual void OnEnable()
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public virtual void OnDisable()
+        {
+        }
+
+        /// <summary>
+        /// Tick is the update while active, PassiveTick the update regardless of activation.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public virtual void Tick()
+        {
+        }
+        
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public virtual void PassiveTick()
+        {
+        }
+
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public virtual bool CanActivateAbility()
+        {
+            return default;
+        }
+
+        /// <summary>
+        /// Passing force = true lets a caller request activation with the flag set; the bool result
+        /// tells whether it went ahead.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public virtual bool TryActivateAbility( bool force = false )
+        {
+            return default;
+        }
+
+        /// <summary>
+        /// ActivateAbility and DeactivateAbility are not virtual, so subclasses hook in through
+        /// OnAbilityActivated and OnAbilityDeactivated.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void ActivateAbility()
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public virtual void OnAbilityActivated()
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public virtual bool CanDeactivateAbility()
+        {
+            return default;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public virtual bool TryDeactivateAbility( bool force = false )
+        {
+            return default;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void DeactivateAbility()
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public virtual void OnAbilityDeactivated()
+        {
+        }
+        
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public virtual void Reset()
+        {
+        }
+        
+
+        /// <summary>
+        /// write out all state to be sent to all clients
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public virtual void WriteData( PhotonStream stream, PhotonMessageInfo info )
+        {
+        }
+
+        /// <summary>
+        /// read in all the written state. Is called by all clients
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public virtual void ReadData( PhotonStream stream, PhotonMessageInfo info )
+        {
+        }
+    }
+}

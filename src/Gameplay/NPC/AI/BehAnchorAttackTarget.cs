@@ -1,0 +1,70 @@
+using System.Runtime.CompilerServices;
+using SYSALIN.Space;
+using Photon.Pun;
+using Sirenix.OdinInspector;
+using Sirenix.Utilities;
+
+namespace Gameplay.NPC.AI
+{
+    /// <summary>
+    /// Attack behaviour made of an anchor action followed by an attack action on the target.
+    /// </summary>
+    [System.Serializable]
+    public class BehAnchorAttackTarget : BehAttack
+    {
+        public ActAnchorTarget anchorTargetAction;
+
+        public ActAttack attackAction;
+
+        /// <summary>
+        /// The target this behaviour reports for the attack.
+        /// </summary>
+        public override OrbitObject Target
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return default;
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public override void Initialize( NpcAI ai )
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public override void Tick()
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public override bool IsCompleted()
+        {
+            return default;
+        }
+
+        /// <summary>
+        /// Checks the command and may start this behaviour; the result tells whether to stop
+        /// evaluating the behaviours after it.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public override bool TryActivateBehaviour( BaseCommand command )
+        {
+            return default;
+        }
+
+        /// <summary>
+        /// Written by the owner so every client gets the same behaviour state.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public override void WriteData( PhotonStream stream, PhotonMessageInfo info )
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public override void ReadData( PhotonStream stream, PhotonMessageInfo info )
+        {
+        }
+    }
+}

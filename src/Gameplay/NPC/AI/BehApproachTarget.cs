@@ -1,0 +1,55 @@
+using System;
+using SYSALIN.Space;
+using UnityEngine;
+
+namespace Gameplay.NPC.AI
+{
+	[Serializable]
+	public class BehApproachTarget : BaseBehaviour
+	{
+		public ActMoveToTarget approachTargetAction;
+
+		public override NPCState State => NPCState.Approach;
+		public OrbitObject Target => approachTargetAction.Target;
+
+		public override void Initialize(NpcAI ai)
+		{
+			base.Initialize(ai);
+			approachTargetAction = new ActMoveToTarget();
+			approachTargetAction.Initialize(ai, null);
+		}
+
+		public override void Tick()
+		{
+			approachTargetAction.Tick();
+		}
+
+		public override bool IsCompleted()
+		{
+			return Target == null ||
+				   approachTargetAction.IsCompleted();
+		}
+
+		public override bool TryActivateBehaviour(BaseCommand command)
+		{
+			// A null result is not rejected; IsCompleted then reports completion right away.
+			approachTargetAction.target = command.data.target ?? ai.Agent.Target;
+			return base.TryActivateBehaviour(command);
+		}
+
+		/// Serialization
+		public override void WriteData(Photon.Pun.PhotonStream stream, Photon.Pun.PhotonMessageInfo info)
+		{
+			base.WriteData(stream, info);
+
+			approachTargetAction.WriteData(stream, info);
+		}
+
+		public override void ReadData(Photon.Pun.PhotonStream stream, Photon.Pun.PhotonMessageInfo info)
+		{
+			base.ReadData(stream, info);
+
+			approachTargetAction.ReadData(stream, info);
+		}
+	}
+}

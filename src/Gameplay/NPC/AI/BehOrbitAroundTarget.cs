@@ -1,0 +1,64 @@
+using System;
+using CG.Data;
+using SYSALIN.Game.Combat.Targeting;
+using SYSALIN.Objects;
+using SYSALIN.Space;
+using Gameplay.Effects.Actions;
+using Gameplay.NPC.AI.Data;
+using Photon.Pun;
+using Unity.Mathematics;
+using UnityEngine;
+
+namespace Gameplay.NPC.AI {
+	/// <summary>
+	/// Orbits the AI's current targetable object and scans for targets to attack while doing so.
+	/// </summary>
+	[Serializable]
+	public class BehOrbitAroundTarget : BaseBehaviour {
+
+		public ActOrbitTarget orbitAction;
+		public ActScanForTargets scanAction;
+
+		public override NPCState State { get { return NPCState.Orbiting; } }
+
+		public override void Initialize(NpcAI ai) {
+			base.Initialize(ai);
+		}
+
+		public override void Tick() {
+			var asTargetableObject = Ai.CurrentTargetableObject as OrbitObject;
+			// A failed orbit marks the behaviour complete, but scanning still runs for the rest of
+			// this tick.
+			if (!orbitAction.ExecuteBehaviour(asTargetableObject)) {
+				IsComplete = true;
+			}
+			ScanForTargetsToAttack();
+		}
+
+		public override bool IsCompleted() {
+			if (!(Ai.CurrentBeh is BehOrbitAroundTarget))
+				return true;
+			return false;
+		}
+
+		public override bool TryActivateBehaviour(BaseCommand command) {
+			var asTargetableObject = Ai.CurrentTargetableObject as OrbitObject;
+			// Activation needs the current target to be an OrbitObject. Any other target type is
+			// refused.
+			if (asTargetableObject == null) {
+				return false;
+			}
+			var found = orbitAction.TryActivateAction(asTargetableObject);
+			return found;
+		}
+
+		public override void WriteData(PhotonStream stream, PhotonMessageInfo info) {
+			orbitAction.WriteData(stream);
+		}
+
+		public override void ReadData(PhotonStream stream, PhotonMessageInfo info) {
+			orbitAction.ReadData(stream);
+		}
+
+	}
+}

@@ -1,0 +1,98 @@
+using CG.Combat.Normal;
+using SYSALIN.Objects;
+using SYSALIN.Space;
+using System;
+using System.Collections.Generic;
+using SYSALIN.Objects.Appliers;
+using CG.World;
+using Photon.Pun;
+using UnityEngine;
+
+namespace Gameplay.NPC.AI {
+	/// <summary>
+	/// Applies a stat modifier, plus an optional ranged channelled modifier, only while the AI is
+	/// within orbit range of its target.
+	/// </summary>
+	[Serializable]
+	public class BehStatModifyWhileOrbiting : BaseBehaviour {
+		public ActApplyStatMod statModAction;
+		public ActOrbitTarget orbitAction;
+        public List<StatMod> ChanneledEffectMods;
+		public float ChanneledEffectRange;
+		
+		public override NPCState State { get { return NPCState.Orbiting; } }
+
+		public override void Initialize(NpcAI ai) {
+			base.Initialize(ai);
+
+		}
+
+		public override void Tick() {
+			var asTargetableObject = Ai.CurrentTargetableObject as OrbitObject;
+			if (!orbitAction.ExecuteBehaviour(asTargetableObject)) {
+				IsComplete = true;
+			}
+
+			// Checked every tick, so the modifiers switch on and off as the AI enters and leaves
+			// range.
+			if (orbitAction.IsInOrbitRange(transform.position, Ai.TargetableObject)) {
+				statModAction.Apply(ref Ai.GetExtraData().stats);
+                // A range of 0 or less turns the channelled modifier off entirely.
+                if (ChanneledEffectRange > 0) {
+                    Ai.ApplyRangedChannelledMod(ref ChanneledEffectMods, ChanneledEffectRange);
+                }
+			} else {
+				statModAction.Remove(ref Ai.GetExtraData().stats);
+                if (ChanneledEffectRange > 0) {
+                    Ai.RemoveRangedChannelledMod();
+                }
+			}
+		}
+
+		public override bool IsCompleted() {
+			if (!(Ai.CurrentBeh is BehStatModifyWhileOrbiting))
+				return true;
+			return false;
+		}
+
+		public override bool TryActivateBehaviour(BaseCommand command) {
+			var asTargetableObject = Ai.CurrentTargetableObject as OrbitObject;
+			if (asTargetableObject == null) {
+				return false;
+			}
+			var found = orbitAction.TryActivateAction(asTargetableObject);
+			return found;
+		}
+
+		/// <summary>
+		/// On destroy, the mod is destroyed rather than just removed, which is different from
+		/// disable.
+		/// </summary>
+		public override void OnDestroy() {
+			statModAction.DestroyMod(ref Ai.GetExtraData().stats);
+            if (ChanneledEffectRange > 0) {
+                Ai.RemoveRangedChannelledMod();
+            }
+        }
+
+		/// <summary>
+		/// Disabling strips the modifiers so that stats do not keep the bonus while the behaviour
+		/// is inactive.
+		/// </summary>
+		public override void OnDisable() {
+			statModAction.Remove(ref Ai.GetExtraData().stats);
+            if (ChanneledEffectRange > 0) {
+                Ai.RemoveRangedChannelledMod();
+            }
+        }
+
+		public override void WriteData(PhotonStream stream, PhotonMessageInfo info) {
+			orbitAction.WriteData(stream);
+		}
+
+		public override void ReadData(PhotonStream stream, PhotonMessageInfo info) {
+			orbitAction.ReadData(stream);
+		}
+
+	}
+}

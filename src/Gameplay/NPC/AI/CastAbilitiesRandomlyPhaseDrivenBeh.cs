@@ -1,0 +1,55 @@
+using System;
+using Code;
+using Code.Utilities.Attributes;
+using SYSALIN.Client.Utils;
+using CG.Combat.Missile;
+using CG.Data;
+using SYSALIN.Game.Combat;
+using SYSALIN.Ship;
+using SYSALIN.Ship.Modules;
+using SYSALIN.Space;
+using CG.Utility;
+using Fmod;
+using Gameplay.Ship;
+using Gameplay.Ship.Modules;
+using Photon.Pun;
+using Sirenix.OdinInspector;
+using UnityEngine;
+using UnityEngine.Serialization;
+
+namespace Gameplay.NPC.AI {
+	/// <summary>
+	/// Activates every ready, inactive ability of the current phase on each tick.
+	/// </summary>
+	[Serializable]
+    public class CastAbilitiesRandomlyPhaseDrivenBeh : CastAbilitiesPhaseDrivenBeh {
+        
+        public override void Tick() {
+            // This also re-caches on every tick while there is no target.
+            if (Ai.TargetableObject == null || LastCachedPhaseIndex != PhaseData.Phase) {
+                CacheCurrentPhaseAbilities();
+            }
+
+            foreach (var index in CurrentPhaseAbilitiesIndices) {
+                var module = Ai.npcShip.ModuleBridge.Modules[index];
+                if (module is IActivatable activatableModule && !activatableModule.IsAbilityActive && activatableModule.IsReady) {
+                    // Throws when TargetableObject is null, since the cache check above does not
+                    // return early.
+                    activatableModule.ActivateAbility(Ai.TargetableObject.gameObject);
+                }
+            }
+        }
+        
+        public override bool IsCompleted() {
+            return false;
+        }
+
+        public override void WriteData(PhotonStream stream, PhotonMessageInfo info) {
+            // no need to cast specific abilities
+        }
+
+        public override void ReadData(PhotonStream stream, PhotonMessageInfo info) {
+            // no need to cast specific abilities
+        }
+    }
+}

@@ -1,0 +1,16 @@
+namespace Gameplay.NPC.AI
+{
+    /// <summary>
+    /// All the states the NPC's internal behavior tree can be in. 
+    /// </summary>
+    public enum NPCState
+    {
+        /// <summary>
+        /// Implicit values 0 to 3; Idle is zero and therefore the default state.
+        /// </summary>
+        Idle,
+        Investigating,
+        Jumping,
+        CombatEngaged
+    }
+}

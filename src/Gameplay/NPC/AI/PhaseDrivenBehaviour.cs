@@ -1,0 +1,33 @@
+using System;
+using Code;
+using SYSALIN.Client.Utils;
+using CG.Combat.Missile;
+using CG.Data;
+using SYSALIN.Game.Combat;
+using SYSALIN.Game.Combat.Targeting;
+using SYSALIN.Ship;
+using SYSALIN.Ship.Modules;
+using SYSALIN.Space;
+using CG.Utility;
+using Code.Utilities.Attributes;
+using Gameplay.Ship;
+using Gameplay.Ship.Modules;
+using Photon.Pun;
+using Sirenix.OdinInspector;
+using UnityEngine;
+using UnityEngine.Serialization;
+
+namespace Gameplay.NPC.AI {
+    /// <summary>
+    /// Base class for behaviours that act on the networked combat phase in PhaseData.
+    /// </summary>
+    [Serializable]
+    public abstract class PhaseDrivenBehaviour : BaseBehaviour {
+        
+        public DataNetworkedPhase PhaseData;
+
+        public override void Initialize(NpcAI ai) {
+            base.Initialize(ai);
+        }
+    }
+}

@@ -1,0 +1,138 @@
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
+using SYSALIN.Space;
+using ResourceAssets;
+
+namespace Gameplay.NPC.AI
+{
+    /// <summary>
+    /// Describes what one entry spawns, either a single prefab or a group of prefabs with amounts,
+    /// depending on SpawnType.
+    /// </summary>
+    [System.Serializable]
+    public class UnitEntry
+    {
+        /// <summary>
+        /// Chooses which of ObjectRef or Group is meant to be read for this entry.
+        /// </summary>
+        public SpawnerUnitSpawnType SpawnType;
+        [CloneStarObjectPicker]
+        public CloneStarObjectRef ObjectRef;
+        
+        public SpawnerEntryGroup Group;
+        
+        [System.Serializable]
+        public struct SpawnerEntry
+        {
+            [CloneStarObjectPicker]
+            public CloneStarObjectRef ObjectRef;
+            /// <summary>
+            /// How many copies of ObjectRef this group entry contributes.
+            /// </summary>
+            public int Amount;
+        }
+
+        [System.Serializable]
+        public enum SpawnerUnitSpawnType
+        {
+            Prefab,
+            Group
+        }
+
+        [System.Serializable]
+        public class SpawnerEntryGroup
+        {
+            public List<SpawnerEntry> ObjectEntries;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public bool SpawnableObject( CloneStarObjectRef obj )
+        {
+            return default;
+        }
+
+        public int CombinedIntensity
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return default;
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public int GetCombinedIntensity()
+        {
+            return default;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public override string ToString()
+        {
+            return default;
+        }
+    }
+    
+    /// <summary>
+    /// A unit entry with runtime spawn tracking and limiters that can hold back spawning of this
+    /// entry.
+    /// </summary>
+    [System.Serializable]
+    public class SpawnerUnitEntry : UnitEntry
+    {
+        /// <summary>
+        /// chosen ones will be limited in the SpawnerUnitPlanner
+        /// </summary>
+        [UnityEngine.SerializeReference]
+        public SpawnerUnitLimiter[] SpawnerUnitLimiters;
+
+        /// <summary>
+        /// Each inner list holds the units of one spawn, so a group spawn stays together as one
+        /// item.
+        /// </summary>
+        public readonly List<List<OrbitObject>> ActiveUnits = new List<List<OrbitObject>>();
+        
+        /// <summary>
+        /// Runtime only, not saved with the asset; compared against by the cooldown limiter.
+        /// </summary>
+        [System.NonSerialized]
+        public int LastDeathTimeStamp;
+        
+        /// <summary>
+        /// Runtime only; the intensity limiter compares its threshold against this value.
+        /// </summary>
+        [System.NonSerialized]
+        public float SpawnerTargetIntensity;
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void Initialize()
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public bool HasActiveLimiter()
+        {
+            return default;
+        }
+        
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void TrackSpawnedUnitEntry(List<OrbitObject> units)
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void OnSwarmDroneAdded(Drone drone)
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void UnitDestroyed(OrbitObject unit)
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void Dispose()
+        {
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using SYSALIN.Game.SpaceObjects.Controllers.ImpulseJumping;
+using SYSALIN.Space;
+using UnityEngine;
+
+namespace Gameplay.NPC.AI
+{
+    /// <summary>
+    /// Not Serializable; runtime record of one jump from OriginSector to TargetSector.
+    /// </summary>
+    public class VoidJumpInstanceData
+    {
+        public DataVoidJump JumpInfo;
+        public GameSessionSector OriginSector;
+        public GameSessionSector TargetSector;
+        public OrbitObject Jumper;
+        public StateType JumpState;
+        public Vector3 SectorEnterPosition;
+        public Transform SectorEnterPointTransform;
+    }
+}

@@ -1,0 +1,12 @@
+namespace Gameplay.Perks
+{
+    public enum PerkBuffTarget
+    {
+        Seat = 1 << 0,
+        Character = 1 << 1,
+        /// <summary>
+        /// Value 3 has both the Seat and Character bits set.
+        /// </summary>
+        SeatShip = 3
+    }
+}

@@ -1,0 +1,13 @@
+namespace Gameplay.Perks
+{
+    /// <summary>
+    /// Explicit byte values; Empty is 3, not the zero default.
+    /// </summary>
+    public enum PerkDisplayType : byte
+    {
+        Normal = 0,
+        Wide = 1,
+        Hero = 2,
+        Empty = 3
+    }
+}

@@ -1,0 +1,142 @@
+using ExitGames.Client.Photon;
+using Photon.Pun;
+using Photon.Realtime;
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
+using SYSALIN.Game.Player;
+using Newtonsoft.Json.Linq;
+using ResourceAssets;
+using UI.Token;
+using UnityEngine;
+using PlayFab.ClientModels;
+using PlayFab.ProfilesModels;
+using Hashtable = ExitGames.Client.Photon.Hashtable;
+
+namespace Gameplay.Perks {
+    /// <summary>
+    /// Holds this player's perk buff levels and tells listeners when they change.
+    /// </summary>
+    public class PlayerPerkLoader : MonoBehaviourPun, IInRoomCallbacks {
+        public Dictionary<GUIDUnion, int> PerkBuffLevels;
+        [SerializeField] public LocalPlayer  player;
+        public static Action OnPerkBuffLevelsUpdated;
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void Awake() 
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void Start()
+        {
+            
+        }
+        
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void AssignInitialPerks()
+        {
+            
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void OnEnable() 
+        {
+            // Subscribed while enabled, so room property callbacks arrive only for an active
+            // loader.
+            EventsAPI.Events.SubscribeToRoomPropertiesUpdate(this);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void OnDisable() 
+        {
+            EventsAPI.Events.UnsubscribeFromRoomPropertiesUpdate(this);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void UpdatePerkBuffLevels(int[] serializedPerkBuffLevels) 
+        {
+            // Replaces the whole dictionary; perks missing from the array are dropped, not kept.
+            PerkBuffLevels = DeserializePerkBuffLevels(serializedPerkBuffLevels);
+
+            OnPerkBuffLevelsUpdated?.Invoke();
+        }
+        
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static Dictionary<GUIDUnion, int> DeserializePerkBuffLevels(int[] serializedPerkBuffLevels) 
+        {
+            // Null is treated as empty, so resetting yields an empty dictionary.
+            if (serializedPerkBuffLevels == null) {
+                serializedPerkBuffLevels = new int[0];
+            }
+            var perkBuffLevels = new Dictionary<GUIDUnion, int>();
+            // Each entry is 5 ints: four GUID parts then a level; a length not divisible by 5
+            // throws IndexOutOfRangeException on the last entry.
+            for (int i = 0; i < serializedPerkBuffLevels.Length; i += 5) {
+                var guidUnion = new GUIDUnion {
+                    d0 = serializedPerkBuffLevels[i + 0],
+                    d1 = serializedPerkBuffLevels[i + 1],
+                    d2 = serializedPerkBuffLevels[i + 2],
+                    d3 = serializedPerkBuffLevels[i + 3]
+                };
+
+                int level = serializedPerkBuffLevels[i + 4];
+                // A repeated GUID keeps the later level.
+                perkBuffLevels[guidUnion] = level;
+            }
+
+            return perkBuffLevels;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void ResetPerks() 
+        {
+            UpdatePerkBuffLevels(null);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void ReApplyPerks()
+        {
+            // Re-raises the update without changing the levels, so listeners apply the current
+            // state again.
+            OnPerkBuffLevelsUpdated?.Invoke();
+        }
+        
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void SetupPlayerRolesRoomProperty()
+        {
+            
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void OnPlayerPropertiesUpdate(Player targetPlayer, Hashtable changedProps) 
+        {
+            
+        }
+        
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void OnPlayerEnteredRoom(Player newPlayer) 
+        {
+            
+        }
+        
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void OnPlayerLeftRoom(Player otherPlayer) 
+        {
+            
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void OnRoomPropertiesUpdate(Hashtable propertiesThatChanged) {
+            
+            
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void OnMasterClientSwitched(Player newMasterClient)
+        {
+            
+        }
+    }
+}

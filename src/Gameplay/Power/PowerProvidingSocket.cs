@@ -1,0 +1,97 @@
+#region
+
+using SYSALIN.Objects;
+using SYSALIN.Ship.Hull;
+using Gameplay.Carryables;
+using Gameplay.Utilities;
+using UnityEngine;
+
+#endregion
+
+namespace Gameplay.Power
+{
+    public class PowerProvidingSocket : CarryablesSocket
+    {
+        #region Static Methods
+
+        #endregion
+
+        #region Builder
+
+        #endregion }
+
+        #region Fields
+
+        public IntModifier PowerProvided;
+
+        public IModifierSource powerProvisionHook;
+
+        public PowerProvider ConnectedProvider;
+
+        public bool isProvidingPower;
+
+        #endregion
+
+        #region Methods
+
+        public override void Awake()
+        {
+            base.Awake();
+            WaitUntilInitialized();
+        }
+
+        public override void Start()
+        {
+            base.Start();
+        }
+
+        public override void OnEnable()
+        {
+            base.OnEnable();
+        }
+
+        public override void OnDisable()
+        {
+            base.OnDisable();
+        }
+
+        #endregion
+
+        #region Interactions
+
+        public void OnCarryableAcquired(ICarrier carrier, CarryableObject acquiredCarryable, ICarrier previousCarrier)
+        {
+            if (acquiredCarryable == null)
+                return;
+            ConnectedProvider = acquiredCarryable.GetComponent<PowerProvider>();
+            if (ConnectedProvider == null)
+                return;
+            PowerProvided.SetSource(ConnectedProvider.PowerProvided);
+            if (isProvidingPower)
+                ConnectedProvider.SetPowerProvidedExternallyBlocked(false);
+        }
+
+        public void OnCarryableRemoved(ICarrier carrier, CarryableObject removedCarryable)
+        {
+            if (ConnectedProvider != null)
+            {
+                ConnectedProvider.SetPowerProvidedExternallyBlocked(true);
+                PowerProvided.RemoveSource();
+                ConnectedProvider = null;
+            }
+        }
+
+        #endregion
+
+        #region PowerControl
+
+        public void TogglePowerProvide(bool shouldProvidePower)
+        {
+            isProvidingPower = shouldProvidePower;
+            if (ConnectedProvider != null)
+                ConnectedProvider.SetPowerProvidedExternallyBlocked(!shouldProvidePower);
+        }
+
+        #endregion
+    }
+}

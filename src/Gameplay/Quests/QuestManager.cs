@@ -1,0 +1,48 @@
+using Photon.Pun;
+using ResourceAssets;
+using UnityEngine;
+using Random = System.Random;
+using SYSALIN.Game.Scenarios;
+
+
+namespace Gameplay.Quests
+{
+    public partial class QuestManager : MonoBehaviourPun
+    {
+        public static QuestManager Instance;
+        public void Awake() => Instance = this;
+        public void OnDestroy() =>  Instance = null;
+
+        public void SetQuestObjectiveState(Objective objective, ObjectiveState state, bool giveReward = true) 
+        {
+            if (!_activeQuest)
+            {
+                return;
+            }
+            
+            
+            photonView.RPC(nameof(NotifyQuestObjectiveState),RpcTarget.All, 
+            objective.Guid.guid, 
+            objective.sector.sectorId, 
+            giveReward, 
+            state);
+        }
+
+        [PunRPC]
+        public void NotifyQuestObjectiveState(int[] objectiveGuid, int sectorId, bool giveReward, ObjectiveState state, PhotonMessageInfo msg)
+        {
+            _activeQuest.SetState(objectiveGuid, new AssetGUID{ guid = _activeQuest.QuestAssetRef.GUID},  sectorId, giveReward, state);
+        }
+
+        public void FailQuest()
+        {
+            photonView.RPC(nameof(NotifyFailQuest), RpcTarget.All);
+        }
+
+        [PunRPC]
+        public void NotifyFailQuest()
+        {
+            _activeQuest.FailQuest();
+        }
+    }
+}

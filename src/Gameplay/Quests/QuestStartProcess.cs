@@ -1,0 +1,123 @@
+using System;
+using System.Runtime.CompilerServices;
+using Cinemachine;
+using SYSALIN.Ship.Solar;
+using Events;
+using Sirenix.OdinInspector;
+using SYSALIN.Ship.Hull;
+using SYSALIN.Space;
+using SYSALIN.Space.Layers;
+using Code.Gameplay;
+using Code.Player.Character;
+using DemiLib.Physics;
+using FMODUnity;
+using Gameplay.Tags;
+using Gameplay.Pickups;
+using Gameplay.Weapons;
+using PlayFab;
+using PlayFab.ClientModels;
+using PLShipyard.Customization;
+using PLShipyard.Managers;
+using UnityEngine;
+using Shipyard;
+using Steam;
+using UnityEngine.Serialization;
+using Opsive.Shared.Events;
+using PLCommon;
+using System.Linq;
+using PL.SceneLoading;
+using SYSALIN.Objects;
+using Cysharp.Threading.Tasks;
+using Gameplay.Utilities;
+using DemiLib;
+using Photon.Pun;
+using Pathfinding;
+using PL.Effects.Grain;
+using Code.Gameplay.SolarSystems;
+using ResourceAssets;
+using SYSALIN.Rewards;
+using Gameplay.Hazards;
+using Gameplay.Scan;
+using Opsive.UltimateCharacterController.Events;
+using Unity.Burst.Intrinsics;
+using UnityEngine.InputSystem;
+using Quaternion = UnityEngine.Quaternion;
+using Random = System.Random;
+using Vector3 = UnityEngine.Vector3;
+using Ray = UnityEngine.Ray;
+using CG.OptionsPropertyMap;
+using CG.Changes;
+
+namespace Gameplay.Quests
+{
+    public class QuestStartProcess : IPunObservable
+    {
+        /// <summary>
+        /// Countdown length in seconds once every player in the room is in the zone.
+        /// </summary>
+        public const int START_PROCESS_DURATION_ALLPLAYERS = 6;
+        /// <summary>
+        /// Countdown length in seconds while only part of the room is in the zone.
+        /// </summary>
+        public const int START_PROCESS_DURATION = 30;
+
+        public float _timeLeft = 0;
+        public bool _allPlayersWereInZone = false;
+
+        public int SecondsLeft { get; set; }
+        
+        public void OnPhotonSerializeView(PhotonStream stream, PhotonMessageInfo info)
+        {
+            // Only the master client writes, so every other client follows one authoritative
+            // countdown.
+            if (stream.IsWriting && PhotonNetwork.LocalPlayer.IsMasterClient) //It's us sending to others
+            {
+                // The value is sent as an int, so the receiving side must read it back with an int
+                // cast in the same order.
+                stream.SendNext(SecondsLeft);
+            }
+
+            // The master never applies received values, so its own countdown cannot be overwritten
+            // by a stale copy.
+            if (!stream.IsWriting && !PhotonNetwork.IsMasterClient)
+            {
+                //It's the rest receiving from us
+                var secondsLeftNetworked = (int)stream.ReceiveNext();
+                // Received seconds go through SetSecondsLeft rather than straight to the property,
+                // so clients update the same way the master does.
+                SetSecondsLeft(secondsLeftNetworked);
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void StartProcess()
+        {
+
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void UpdateQuestProcess(int playersInZoneCount)
+        {
+
+        }
+
+
+        /// <summary>
+        /// Takes both the room total and the zone count so the decision can depend on their ratio;
+        /// it currently always returns true.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public bool HasEnoughPlayersToBeginCountdown(int totalPlayersInRoom, int playersInZoneCount)
+        {
+            return true;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void SetSecondsLeft(int secondsLeft)
+        {
+
+
+        }
+    }
+
+}

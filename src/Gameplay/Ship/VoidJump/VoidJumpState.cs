@@ -1,0 +1,60 @@
+using System;
+using Gameplay.Events;
+using Gameplay.Tools;
+using Photon.Pun;
+using UnityEngine;
+
+namespace Gameplay.Ship.VoidJump
+{
+    /// <summary>
+    /// Base for void jump states. It is owned by voidJumpSystem, which switches states and feeds
+    /// them signals.
+    /// </summary>
+    public abstract class VoidJumpState : IPunSplitSerialize
+    {
+        // The state machine this state belongs to
+        public VoidJumpSystem voidJumpSystem;
+
+        public System.Action OnEntered;
+        public System.Action OnExited;
+
+        public abstract void OnEnter(VoidJumpState previousState);
+
+        public abstract void OnExit(VoidJumpState nextState);
+
+        public abstract void ResolveSignal(VoidJumpSignal signal);
+
+        /// <summary>
+        /// OnEnter runs before OnEntered listeners, so listeners see the entered state.
+        /// </summary>
+        public void EnterState(VoidJumpState previousState)
+        {
+            OnEnter(previousState);
+
+            OnEntered?.Invoke();
+        }
+
+        /// <summary>
+        /// The argument is passed straight to OnExit, whose parameter is the next state.
+        /// </summary>
+        public void ExitState(VoidJumpState previousState)
+        {
+            OnExit(previousState);
+
+            OnExited?.Invoke();
+        }
+
+        public virtual void UpdateState() { }
+
+        public virtual void WriteData(PhotonStream stream, PhotonMessageInfo info)
+        {
+
+        }
+
+        public virtual void ReadData(PhotonStream stream, PhotonMessageInfo info)
+        {
+
+        }
+
+    }
+}

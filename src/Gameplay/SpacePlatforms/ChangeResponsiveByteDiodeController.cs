@@ -1,0 +1,72 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using SYSALIN.Client.Ship.Views;
+using Code.Utilities.Attributes;
+using UnityEngine;
+
+namespace Gameplay.SpacePlatforms
+{
+    /// <summary>
+    /// Lights one diode at the index given by the observed byte and turns off the one lit before
+    /// it.
+    /// </summary>
+    public class ChangeResponsiveByteDiodeController : ChangeResponsiveByteObserver
+    {
+        [SerializeField] public List<Diode> targetDiodes;
+        [SerializeField] [BoolToggleButtons("Blocked Diodes are Negative Color", "Blocked Diodes are Off")]
+        public bool negativeWhenBlocked = true;
+
+        public int currentActiveDiodeIndex = -1;
+
+        public override void UpdateState(byte value)
+        {
+            if (!isBlocked)
+            {
+                // Quickly deactivate previously active diodes
+                if (value >= 0 && value <= targetDiodes.Count)
+                {
+                    if (currentActiveDiodeIndex >= 0 && currentActiveDiodeIndex < targetDiodes.Count)
+                    {
+                        targetDiodes[currentActiveDiodeIndex].SetColor(DiodeSetting.ColorState.Off);
+                        targetDiodes[currentActiveDiodeIndex].SetAnimation(DiodeSetting.AnimState.IdleAllOff);
+                    }
+                }
+            
+                // Activate the new diode if within range
+                if (value >= 0 && value < targetDiodes.Count)
+                {
+                    targetDiodes[value].SetColor(DiodeSetting.ColorState.Blue);
+                    targetDiodes[value].SetAnimation(DiodeSetting.AnimState.AllOnDynamic);
+                    currentActiveDiodeIndex = value;
+                }
+                else if (value >= targetDiodes.Count)
+                {
+                    // Just reset if out of bounds
+                    currentActiveDiodeIndex = -1;
+                }
+            }
+            else
+            {
+                foreach (Diode d in targetDiodes)
+                {
+                    d.SetAnimation(DiodeSetting.AnimState.IdleAllOff);
+                    d.SetColor(negativeWhenBlocked ? DiodeSetting.ColorState.Red : DiodeSetting.ColorState.Off);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Whenever the blocker changes, every diode is reset to the blocked look, even if b means
+        /// unblocked.
+        /// </summary>
+        public override void UpdateAvailability(bool b)
+        {
+            foreach (Diode d in targetDiodes)
+            {
+                d.SetAnimation(DiodeSetting.AnimState.IdleAllOff);
+                d.SetColor(negativeWhenBlocked ? DiodeSetting.ColorState.Red : DiodeSetting.ColorState.Off);
+            }
+        }
+    }
+}

@@ -1,0 +1,155 @@
+namespace Gameplay.Utilities
+{
+    using System;
+    using UnityEngine;
+
+    [Serializable]
+    public class FloatModifier : PrimitiveModifier<float>
+    {
+        /// <summary>
+        /// Despite its name this is additive: RecalculateValue adds Amount to the base.
+        /// </summary>
+        public static FloatModifier ScalarModifier(float amount)
+        {
+            return new FloatModifier { Amount = amount, Type = ModifierType.Boost };
+        }
+
+        public override string Description(StatStructure.EStatDisplayType statStructureDisplayType, int stacks = 1)
+        {
+            return Amount + " NO DESCRIPTION"; 
+        }
+
+        public override string FormattedValue(float val, int stacks = 1, StatStructure.EStatDisplayType statStructureDisplayType = StatStructure.EStatDisplayType.Value)
+        {
+            // Always shows an x prefix to two decimals. Example: 1.5 becomes x1.5; stacks are not
+            // used.
+            return "x" + val.ToString("0.##");
+        }
+
+        public override bool IsPositiveValue()
+        {
+            return Amount > 0;
+        }
+
+        public override bool IsNegativeValue()
+        {
+            return Amount < 0;
+        }
+    }
+
+    [Serializable]
+    public class ModifiableFloat : ModifiablePrimitive<float, FloatModifier>
+    {
+        public static implicit operator ModifiableFloat(float defaultValue)
+        {
+            return new ModifiableFloat { BaseValue = defaultValue };
+        }
+
+        public static implicit operator float(ModifiableFloat x)
+        {
+            return x.GetValue();
+        }
+
+        /// <summary>
+        /// Sum of enabled amounts plus base, then the optional post processor. Example: base 10,
+        /// mods +2 and -3 (one disabled +5) gives 9.
+        /// </summary>
+        public override void RecalculateValue()
+        {
+            float oldValue = CalculatedValue;
+
+            float absolute = 0f;
+            foreach (var mod in modifiers)
+            {
+                if (mod.Enabled)
+                {
+                    absolute += mod.Amount;
+                }
+            }
+
+            float finalValue = BaseValue + absolute;
+
+            if (PostProcessor != null)
+            {
+                CalculatedValue = PostProcessor(finalValue);
+            }
+            else
+            {
+                CalculatedValue = finalValue;
+            }
+
+            // Exact comparison, so any tiny float drift still raises OnValueChange.
+            if (oldValue != CalculatedValue)
+            {
+                OnValueChange?.Invoke();
+            }
+        }
+
+        public override float GetValue()
+        {
+            // Lazy: stays stale until a read, so OnValueChange fires on read, not when a mod is
+            // added.
+            if (RequiresRecalculation)
+            {
+                RecalculateValue();
+                RequiresRecalculation = false;
+            }
+
+            return CalculatedValue;
+        }
+
+        public override void AddModifier(PrimitiveModifier mod, bool startEnabled = true)
+        {
+            if (mod is FloatModifier localMod)
+            {
+                // Calls the typed overload, not this one, since localMod is a FloatModifier.
+                AddModifier(localMod, startEnabled);
+            }
+            else
+            {
+                Debug.LogError($"Trying to assign {mod.GetType()} to Float");
+            }
+        }
+
+        //Custom
+        public static float operator *(ModifiableFloat a, float b)
+        {
+            return a.GetValue() * b;
+        }
+
+        public static float operator *(float a, ModifiableFloat b)
+        {
+            return b.GetValue() * a;
+        }
+
+        public static float operator /(ModifiableFloat a, float b)
+        {
+            return a.GetValue() / b;
+        }
+
+        public static float operator /(float a, ModifiableFloat b)
+        {
+            return a / b.GetValue();
+        }
+
+        public static float operator +(ModifiableFloat a, float b)
+        {
+            return a.GetValue() + b;
+        }
+
+        public static float operator +(float a, ModifiableFloat b)
+        {
+            return a + b.GetValue();
+        }
+
+        public static float operator -(ModifiableFloat a, float b)
+        {
+            return a.GetValue() - b;
+        }
+
+        public static float operator -(float a, ModifiableFloat b)
+        {
+            return a - b.GetValue();
+        }
+    }
+}

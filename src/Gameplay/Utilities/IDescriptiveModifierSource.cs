@@ -1,0 +1,13 @@
+using SYSALIN.UI.Dialog.Comic;
+
+namespace Gameplay.Utilities
+{
+    /// <summary>
+    /// Adds header and description text to a modifier source.
+    /// </summary>
+    public interface IDescriptiveModifierSource : IModifierSource
+    {
+        public string GetHeader(); 
+        public string GetDescription(); 
+    }
+}

@@ -1,0 +1,149 @@
+namespace Gameplay.Utilities
+{
+    using System;
+    using System.Linq;
+    using UnityEngine;
+
+    /// <summary>
+    /// Int is meant to be used as discrete values.
+    ///
+    /// E.G.
+    /// Health,
+    /// Oxygen (per second),
+    /// Speed
+    ///
+    /// NOT
+    /// Float is meant to be used as indiscrete values
+    ///
+    /// E.G.
+    /// Oxygen Percentage
+    ///
+    /// Int handles your base cost, or anything that directly maps to wherever your box starts
+    /// </summary>
+    [Serializable]
+    public class IntModifier : PrimitiveModifier<int>
+    {
+        public override string Description(StatStructure.EStatDisplayType statStructureDisplayType, int stacks = 1)
+        {
+            return Amount + " NO DESCRIPTION"; 
+        }
+
+        public override string FormattedValue(int val, int stacks = 1, StatStructure.EStatDisplayType statStructureDisplayType = StatStructure.EStatDisplayType.Value)
+        {
+            // With Reduction the sign is + for zero or positive stacks; any other type flips it.
+            var _int_id_char = Type == ModifierType.Reduction ? (stacks < 0 ? "-" : "+") : (stacks < 0 ? "+" : "-");
+
+            int val2 = val;
+
+            // Example: val 4 with stacks -3 gives 12 with its sign from the line above.
+            val2 *= Mathf.Abs(stacks);
+
+            return $"{_int_id_char}{val2}";
+        }
+
+        public override bool IsPositiveValue()
+        {
+            return Amount > 0;
+        }
+
+        public override bool IsNegativeValue()
+        {
+            return Amount < 0;
+        }
+    }
+
+    /// <summary>
+    /// Intended for discrete (integer,549,102,44) values! 
+    /// 
+    /// HP 53/98
+    /// 12 Oxygen Per Second
+    /// xx Ammo
+    /// 
+    /// Float is intended for indiscrete (per use) - e.g. 
+    /// 
+    /// 100% Oxygen used per second (of higher baser - int)
+    /// 
+    /// Clamping/Step Increments
+    /// Ints when modified, have to result in integers
+    /// 
+    /// Modifications to an int YOU WANT A CLAMP through the step increment
+    /// 
+    /// </summary>
+    [Serializable]
+    public class ModifiableInt : ModifiablePrimitive<int, IntModifier>
+    {
+        public static implicit operator ModifiableInt(int defaultValue)
+        {
+            return new ModifiableInt { BaseValue = defaultValue };
+        }
+
+        /// <summary>
+        /// Explicit, unlike the float version, so the int read is visible at call sites.
+        /// </summary>
+        public static explicit operator int(ModifiableInt x)
+        {
+            return x.GetValue();
+        }
+
+        public override void RecalculateValue()
+        {
+            int oldValue = CalculatedValue;
+
+            int absolute = 0;
+            foreach (var mod in modifiers)
+            {
+                if (mod.Enabled)
+                {
+                    // Can overflow int with no check.
+                    absolute += mod.Amount;
+                }
+            }
+
+            int finalValue = BaseValue + absolute;
+
+            if (PostProcessor != null)
+            {
+                CalculatedValue = PostProcessor(finalValue);
+            }
+            else
+            {
+                CalculatedValue = finalValue;
+            }
+
+            if (oldValue != CalculatedValue)
+            {
+                OnValueChange?.Invoke();
+            }
+        }
+
+        public override int GetValue()
+        {
+            if (RequiresRecalculation)
+            {
+                RecalculateValue();
+                RequiresRecalculation = false;
+            }
+
+            return CalculatedValue;
+        }
+
+        public int GetPositiveModifiersValue()
+        {
+            // Sums all amounts, disabled ones included, and only drops a negative total. Example:
+            // base 10, mods +5 and -8 gives 10.
+            return BaseValue + modifiers.Select(f => f.Amount).Sum().Apply(x => x > 0 ? x : 0);
+        }
+
+        public override void AddModifier(PrimitiveModifier mod, bool startEnabled = true)
+        {
+            if (mod is IntModifier localMod)
+            {
+                AddModifier(localMod, startEnabled);
+            }
+            else
+            {
+                Debug.LogError($"Trying to assign {mod.GetType()} to Int");
+            }
+        }
+    }
+}

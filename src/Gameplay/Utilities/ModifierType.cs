@@ -1,0 +1,13 @@
+namespace Gameplay.Utilities
+{
+    public enum ModifierType
+    {
+        /// <summary>
+        /// Explicit values 0 to 3 are what gets stored; keep them fixed.
+        /// </summary>
+        AdditiveMultiplier  = 0,
+        ExponentialMultiplier = 1,
+        PrimaryAddend = 2,
+        SecondaryAddend = 3
+    }
+}

@@ -1,0 +1,61 @@
+using System;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using Code.Utilities.Attributes;
+using UnityEngine;
+
+namespace Gameplay.Utilities
+{
+    [Serializable]
+    public class PipModifiableFloat : ModifiableFloat, IPipStat
+    {
+        public ModifiableInt Pips;
+        public int MaxPips;
+        public float MinValue;
+        public float MaxValue;
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public PipModifiableFloat()
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void Init()
+        {
+            Pips.Init();
+            MaxPips = Mathf.RoundToInt((MaxValue - MinValue) / 10);
+            OnUpdate += UpdateBaseValue;
+        }
+
+        public ref ModifiableInt PipStat
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get => ref Pips;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void UpdateBaseValue()
+        {
+            var pipValue = (Mathf.Clamp(Value, MinValue, MaxValue) - MinValue) / (MaxValue - MinValue) * MaxPips;
+            Pips.BaseValue = Mathf.RoundToInt(Pips.Value == 0 && _value > MinValue ? Mathf.Max(pipValue, 1) : pipValue);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public int CapPips(int val)
+        {
+            return Mathf.Min(MaxPips, val);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public int GetBuffPips()
+        {
+            return Pips.Multipliers.Any() ? Pips.CappedValue : 0;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public int GetDebuffPips()
+        {
+            return Pips.Multipliers.Any() ? Pips.UnCappedValue - Pips.CappedValue : 0;
+        }
+    }
+}

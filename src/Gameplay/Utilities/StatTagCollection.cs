@@ -1,0 +1,422 @@
+namespace Gameplay.Utilities
+{
+    using Gameplay.Tags;
+    using System;
+    using System.Collections.Generic;
+    using UnityEngine;
+
+    /// <summary>
+    /// A collection whose mods take effect only when its tags, and any dynamic condition, allow;
+    /// the rest wait in InactiveModifiers.
+    /// </summary>
+    public class StatTagCollection : StatCollection
+    {
+        public List<CsTag> initTags;
+        public List<CsTag> runtimeTags;
+        public List<StatMod> InactiveModifiers = new();
+
+        public StatTagCollection ParentCollection;
+        public Action OnActiveModsChange;
+
+        public StatTagCollection(IStatCollectionHolder holder)
+        {
+            collectionHolder = holder;
+        }
+
+        #region OVERRIDEN STATCOLLECTION FUNCTIONS
+
+        public override IModifierSource ApplyModifier(StatMod mod)
+        {
+            if (mod.Modifier != null)
+            {
+                //All values are initialized here to be in line with current scheduled update with StatModStack levels
+                InitDynamicMod(mod);
+
+                //Apply Modifiers should be Check Based
+                if (TagsValid(mod.Configuration))
+                {
+                    ref var data = ref GetStatData<ModifiablePrimitive>((int)mod.StatType);
+
+                    data?.AddModifier(mod.Modifier);
+
+                    // Set after AddModifier, so the information source comes from the mod, not a
+                    // caller argument.
+                    mod.Modifier.InformationSource = mod.Source;
+
+                    ActiveModifiers.Add(mod);
+                }
+                else
+                {
+                    // Kept so a later tag change can promote the mod in RefreshAttachedMods.
+                    InactiveModifiers.Add(mod);
+                }
+            }
+
+            return mod.Source;
+        }
+
+        public override void ApplyModifiers(IEnumerable<StatMod> mods, IModifierSource source = null, bool startEnabled = true)
+        {
+            foreach (var mod in mods)
+            {
+                // Mods without a dynamic value are left untouched.
+                InitDynamicMod(mod);
+
+                //Apply Modifiers should be Check Based
+                if (TagsValid(mod.Configuration))
+                {
+                    ref var dataStore = ref GetStatData<ModifiablePrimitive>((int)mod.StatType);
+
+                    mod.Modifier.InformationSource = source;
+                    dataStore.AddModifier(mod.Modifier, startEnabled);
+
+                    ActiveModifiers.Add(mod);
+                }
+                else
+                {
+                    InactiveModifiers.Add(mod);
+                }
+            }
+
+            OnModifiersChange?.Invoke();
+        }
+
+        public void InitDynamicMod(StatMod mod)
+        {
+            //Initialize Rule Values Here
+            if((mod.DynamicValue != null) && !mod.DynamicValue.IsInitialized)
+            {
+                mod.DynamicValue.Init(mod);
+                mod.DynamicValue.OnValueChange += CheckModValueUpdate;
+                mod.IsInitialized = true;
+            }
+        }
+
+        public void CheckDynamicModState(StatMod mod)
+        {
+        }
+
+        public void CheckModValueUpdate(StatMod mod)
+        {
+        }
+
+        public override void RemoveModifier(IModifierSource source)
+        {
+            // Inactive mods are cleared first; base then drops the active ones and the stat
+            // modifiers.
+            var sourceList = new HashSet<IModifierSource> { source };
+
+            var localModsToRemove = new List<StatMod>();
+            foreach (var modifier in InactiveModifiers)
+            {
+                if (sourceList.Contains(modifier.Source))
+                {
+                    localModsToRemove.Add(modifier);
+                }
+            }
+
+            foreach (var localModToRemove in localModsToRemove)
+            {
+                InactiveModifiers.Remove(localModToRemove);
+            }
+
+            base.RemoveModifier(source);
+        }
+
+        /// <summary>
+        /// Tag configurations are data, not stats, so they are never registered.
+        /// </summary>
+        public override void RegisterStat<T>(int typeId, ref T data)
+        {
+            if (typeof(T) == typeof(ModTagConfiguration))
+            {
+                return;
+            }
+
+            base.RegisterStat(typeId, ref data);
+        }
+
+        #endregion
+
+        #region CLASS LOGIC FUNCTIONS
+
+        /// <summary>
+        /// Moves mods between active and inactive to match current tags and dynamic values, then
+        /// does the same in every child.
+        /// </summary>
+        public void RefreshAttachedMods(bool firstInStack = false)
+        {
+            //Refresh this collection and all children collections
+            //this collection.
+
+            //On Call from Ruler Stat changes -> base stat chain reaction, rule dependent mods have to be checked, added, removed, swapped, etc
+            //use StatMod source
+            for (int i = ActiveModifiers.Count - 1; i >= 0; i--)
+            {
+                var mod = ActiveModifiers[i];
+
+                if (mod.Source.IsModStackBase == firstInStack)
+                {
+                    //Remap active to inactive if needed
+                    if (!ModShouldBeActive(mod))
+                    {
+                        // Only the list entry moves; the stat modifier stays in place here.
+                        ActiveModifiers.RemoveAt(i);
+                        InactiveModifiers.Add(mod);
+                    }
+                }
+                else
+                {
+                    //Remap inactive to active if needed
+                    if (ModShouldBeActive(mod))
+                    {
+                        //This will disable the stats associated with this mod (and needs refresh)
+                        RemoveModifier(mod.Source);
+                        ApplyModifier(mod);
+                    }
+                }
+            }
+
+            // A copy, since ApplyModifier and Remove change InactiveModifiers during the loop.
+            var localInactiveModders = InactiveModifiers.ToArray();
+            foreach (var mod in localInactiveModders)
+            {
+                //refresh if mod source is base
+                if (mod.Source.IsModStackBase == firstInStack)
+                {
+                    //Remap inactive to active if needed
+                    if (ModShouldBeActive(mod))
+                    {
+                        InactiveModifiers.Remove(mod);
+                        ApplyModifier(mod);
+                    }
+                }
+            }
+
+            OnModifiersChange?.Invoke();
+
+            foreach (var child in ChildCollections)
+            {
+                // Children refresh after this collection so inherited state is already settled.
+                child.RefreshAttachedMods(firstInStack);
+            }
+        }
+
+        /// <summary>
+        /// After sweeping base stat collection, can now sweep all child collections for their own required tags
+        /// calling UpdateMods will refresh all attached mods from child collections
+        /// </summary>
+        public void UpdateMods(List<StatMod> addedMods, List<StatMod> removedMods)
+        {
+            // Adds come before removes; a mod in both lists from the same source ends up removed.
+            ApplyModifiers(addedMods);
+
+            foreach (var removedMod in removedMods)
+            {
+                RemoveModifier(removedMod.Source);
+            }
+
+            foreach (var childCollection in ChildCollections)
+            {
+                childCollection.UpdateMods(addedMods, removedMods);
+            }
+        }
+
+        /// <summary>
+        /// Check Mod Against tags and dynamic values
+        /// </summary>
+        /// <param name="statMod"></param>
+        /// <returns></returns>
+        public bool ModShouldBeActive(StatMod statMod)
+        {
+            //determine modTags and collection tags
+            var statModConfiguration = statMod.Configuration;
+
+            if (TagsValid(statModConfiguration) && DynamicConditionValid(statMod))
+            {
+                return true;
+            }
+            else
+            {
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// No configuration means no tag rules, so the mod passes.
+        /// </summary>
+        public bool TagsValid(ModTagConfiguration modTagConfiguration)
+        {
+            var modTagConfig = modTagConfiguration;
+
+            if (modTagConfig != null)
+            {
+                //check Collection for required Tags
+                var requiredTags = new List<CsTag>(modTagConfig.RequiredCollectionTags);
+                var excludedTags = new List<CsTag>(modTagConfig.ExcludedCollectionTags);
+
+                foreach (var reqTag in requiredTags)
+                {
+                    // Each required tag must be present on this collection; inherited tags do not
+                    // count.
+                    if (!HasLocalTag(reqTag))
+                    {
+                        return false;
+                    }
+                }
+
+                foreach (var exclTag in excludedTags)
+                {
+                    if (HasLocalTag(exclTag))
+                    {
+                        return false;
+                    }
+                }
+            }
+
+            return true;
+        }
+
+        public bool HasLocalTag(CsTag tag)
+        {
+            // Throws when runtimeTags is null, while LocalTags allows null.
+            return runtimeTags.Contains(tag);
+        }
+
+        public bool HasLocalTags(CsTag[] tags)
+        {
+            foreach (var tag in tags)
+            {
+                if (HasLocalTag(tag))
+                {
+                    return true;
+                }
+            }
+
+            return false;
+        }
+
+        public bool DynamicConditionValid(StatMod statMod)
+        {
+            if (statMod.DynamicValue != null)
+            {
+                //Get Count for dynamicValue
+                return statMod.DynamicValue.GetValue() > 0;
+            }
+
+            return true;
+        }
+
+        /// <summary>
+        /// True if any required or excluded tag of the mod appears locally or in any parent. Throws
+        /// if the mod has no configuration.
+        /// </summary>
+        public bool IncludesTagConfig(StatMod mod)
+        {
+            var config = mod.Configuration;
+            var osTags = AllTags();
+
+            var relTags = new List<CsTag>();
+
+            relTags.AddRange(config.RequiredCollectionTags);
+            relTags.AddRange(config.ExcludedCollectionTags);
+
+            foreach (var relTag in relTags)
+            {
+                if (osTags.Contains(relTag))
+                {
+                    return true;
+                }
+            }
+
+            return false;
+        }
+
+        public List<CsTag> LocalTags()
+        {
+            var t = new List<CsTag>();
+
+            if (runtimeTags != null)
+            {
+                t.AddRange(runtimeTags);
+            }
+
+            return t;
+        }
+
+        public List<CsTag> InheritedTags()
+        {
+            var t = new List<CsTag>();
+
+            var collection = ParentCollection;
+
+            // Walks up to the root, so deeper collections collect more tags. A cycle would not
+            // end.
+            while (collection != null)
+            {
+                t.AddRange(collection.LocalTags());
+
+                collection = collection.ParentCollection;
+            }
+
+            return t;
+        }
+
+        public List<CsTag> AllTags()
+        {
+            var t = new List<CsTag>();
+
+            t.AddRange(LocalTags());
+            t.AddRange(InheritedTags());
+
+            return t;
+        }
+
+        public void OverrideInitTags(CsTag[] overrideTags)
+        {
+            // Replaces the tags but does not refresh mods; OnActiveModsChange listeners must do
+            // that.
+            runtimeTags.Clear();
+            runtimeTags.AddRange(overrideTags);
+
+            OnActiveModsChange?.Invoke();
+        }
+
+        public void RegisterChildCollection(StatTagCollection collection)
+        {
+            // The parent is set first so the refresh sees the new link.
+            collection.ParentCollection = this;
+            ChildCollections.Add(collection);
+
+            RefreshAttachedMods();
+        }
+
+        public void UnregisterChildCollection(StatTagCollection collection)
+        {
+            // ParentCollection on the removed child is left as is.
+            ChildCollections.Remove(collection);
+
+            RefreshAttachedMods();
+        }
+
+        #endregion
+
+        #region CLEANUP
+
+        public void OnDestroy()
+        {
+            // Only active mods are cleaned up here; dynamic values on inactive mods stay
+            // subscribed.
+            foreach (var mod in ActiveModifiers)
+            {
+                if (mod.Configuration.hasDynamicValue(out var dy))
+                {
+                    dy.Destroy();
+                }
+            }
+        }
+
+        #endregion
+    }
+
+}

@@ -1,0 +1,9 @@
+using Code.Game.Items;
+
+/// <summary>
+/// An effect that runs when an item is consumed.
+/// </summary>
+public interface IConsumptionEffect
+{
+    void OnConsume();
+}

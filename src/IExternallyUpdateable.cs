@@ -1,0 +1,25 @@
+using SYSALIN.Space;
+using FMODUnity;
+using SYSALIN.Audio;
+using SYSALIN.Ship.Doors;
+using SYSALIN.Ship.Modules;
+using Cinemachine;
+using ResourceAssets;
+using UnityEngine.Jobs;
+
+/// <summary>
+/// An object updated by an outside driver instead of its own Update.
+/// </summary>
+public interface IExternallyUpdateable
+{
+    /// <summary>
+    /// Identifies this object to the updater.
+    /// </summary>
+    public int ID { get; }
+    /// <summary>
+    /// The driver should only call RunUpdate while this is true.
+    /// </summary>
+    public bool ShouldExternallyUpdate { get; }
+    public OrbitObject OrbitObject { get; }
+    public void RunUpdate();
+}

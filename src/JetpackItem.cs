@@ -1,0 +1,42 @@
+using System.Runtime.CompilerServices;
+using SYSALIN.Game.Player;
+using SYSALIN.Ship.Customization;
+using CGExtensions;
+using Opsive.UltimateCharacterController;
+using Opsive.UltimateCharacterController.AddOns.Multiplayer.PhotonPUN;
+using Opsive.UltimateCharacterController.Character;
+using Opsive.UltimateCharacterController.Items;
+using ResourceAssets;
+using UnityEngine;
+using UnityEngine.Events;
+
+public class JetpackItem : CharacterItem, ISelfReferencingResourceAsset
+{
+    [SerializeField]
+    public GUIDUnion assetGUID;
+    
+    public UltimateCharacterLocomotion _characterLocomotion = null;
+    public FlyJetpack _flyAbility = null;
+
+    public LocalPlayer cachedLocalPlayer = null;
+
+    public GUIDUnion ContainerGuid { get => assetGUID; set => assetGUID = value; }
+    
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public override void Equip(bool immediateEquip)
+    {
+        base.Equip(immediateEquip);
+
+        if (InstantiatedGameObject.activeInHierarchy == false)
+            return;
+
+        _flyAbility?.EnableAbility();
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public override void Unequip()
+    {
+        base.Unequip();
+        _flyAbility?.DisableAbility();
+    }
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// How often a metaquest resets.
+/// </summary>
+public enum MetaquestCompletionInterval
+{
+    Daily,
+    Weekly
+}

@@ -1,0 +1,14 @@
+using FMODUnity;
+using Code.Game.Items;
+using UnityEngine;
+using Cinemachine;
+
+/// <summary>
+/// A serializable set of emphasized Mission Display elements
+/// </summary>
+[System.Serializable]
+public class MissionEmphasizedDisplayPrefabs
+{
+    public UnityEngine.UIElements.VisualTreeAsset FriendlyHealthBar;
+    public UnityEngine.UIElements.VisualTreeAsset EnemyHealthBar;
+}

@@ -1,0 +1,217 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UIElements;
+using SYSALIN.Game.Missions;
+using SYSALIN.Network;
+using CG.Objectives;
+using SYSALIN.Client.Utils;
+using SYSALIN.Client.Player.Interactions;
+using static SYSALIN.Game.Missions.MissionStatus;
+
+
+/// <summary>
+/// HUD controller that creates a MissionUIController for each mission as it is created and disposes
+/// it after the mission ends.
+/// </summary>
+public class MissionListUIController : HUDElement
+{
+    public UIDocument doc;
+    public VisualElement missionsListVE;
+    public VisualElement emphasizedObjectives;
+    public VisualElement emphasizedElementsRoot;
+
+    public SYSALIN.Network.AutoUnsubscribeCollection  listeners = new();
+
+    public bool uiToggled = false;
+
+    [SerializeField]
+    public MissionDisplayPrefabs missionPrefabs;
+
+    [SerializeField]
+    public MissionEmphasizedDisplayPrefabs missionEmphasizedPrefabs;
+
+    [SerializeField, EnumFlags]
+    public InteractionMode disabledModes;
+    public Dictionary<Mission, MissionUIController> missionViews = new();
+    
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public IEnumerator Start()
+    {
+        // Waits frame by frame until the objective controller exists before subscribing.
+        while (LocalClientObjectiveController.Instance == null)
+            yield return null;
+
+        listeners.Add(LocalClientObjectiveController.Instance.ListenForMissionCreated(true, CreateMission));
+        listeners.Add(LocalClientObjectiveController.Instance.ListenForMissionEnded(true, MissionEnded));
+
+        OnInteractionModeChanged(Client.Player.Interactions.Modes.CurrentMode);
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public void OnDestroy()
+    {
+        uiToggled = false;
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public void OnInteractionModeChanged(InteractionMode mode)
+    {
+        bool isModeEnabled = (disabledModes & mode) == 0;
+        // Only hides the UI; showing it again is done only through OnUIToggled.
+        if (!isModeEnabled) EnableUI(false);
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public void OnUIToggled(bool toggled)
+    {
+        if (uiToggled == toggled)
+            return;
+
+        uiToggled = toggled;
+
+        if (uiToggled)
+        {
+            EnableUI(true);
+        }
+        else
+        {
+            EnableUI(false);
+        }
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public void EnableUI(bool enable)
+    {
+        if (doc == null)
+        {
+            doc = GetComponent<UIDocument>();
+            missionsListVE = doc.rootVisualElement.Q<VisualElement>("missions-list");
+            doc.rootVisualElement.parent.parent.pickingMode = PickingMode.Ignore;
+        }
+
+        if (!enable)
+        {
+            doc.rootVisualElement.style.display = DisplayStyle.None;
+            doc.enabled = false;
+        }
+        else
+        {
+            doc.enabled = true;
+            doc.rootVisualElement.style.display = DisplayStyle.Flex;
+        }
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public void SetEmphasizedVisibility(bool visible)
+    {
+        if (emphasizedObjectives == null)
+        {
+            emphasizedObjectives = doc.rootVisualElement.Q<VisualElement>("emphasized");
+        }
+
+        if (visible)
+            emphasizedObjectives.RemoveFromClassList("hidden");
+        else
+            emphasizedObjectives.AddToClassList("hidden");
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public void CreateMission(Mission mission)
+    {
+        // Mission cannot be added to mission panel
+        if (mission is { cards_: { Count: 0 } })
+            return;
+
+        if (missionsListVE == null)
+        {
+            doc = GetComponent<UIDocument>();
+            missionsListVE = doc.rootVisualElement.Q<VisualElement>("missions-list");
+            emphasizedElementsRoot = doc.rootVisualElement.Q<VisualElement>("emphasized");
+            doc.rootVisualElement.pickingMode = PickingMode.Ignore;
+        }
+
+        MissionUIController missionView = new();
+        if (missionViews.Count == 0)
+        {
+            MonoSingleton<Mission_Singleton>.Instance.missionActiveSprite.gameObject.SetActive(true);
+        }
+
+        missionView.MissionTemplateContainer = missionPrefabs.missionHolder.Instantiate();
+        missionView.mission = mission;
+        missionView.missionsListVE = missionsListVE;
+        missionView.emphasizedElementsRoot = emphasizedElementsRoot;
+        // Throws if the same mission is created twice.
+        missionViews.Add(mission, missionView);
+        missionView.MissionTemplateContainer.RemoveFromHierarchy();
+        missionsListVE.Add(missionView.MissionTemplateContainer);
+        missionView.missionDisplay = new MissionDisplay
+        {
+            prefabs = missionPrefabs,
+            missionBody = missionView.MissionTemplateContainer.Q<VisualElement>(className: "mission-container")
+        };
+
+        missionView.emphasizedDisplay = new EmphasizedUIElementsDisplay()
+        {
+            prefabs = missionEmphasizedPrefabs};
+
+        missionView.missionDisplay.labelSizer = new LabelSizer(missionView.missionDisplay.missionBody, 30);
+        missionView.missionDisplay.missionNameLabel = missionView.MissionTemplateContainer.Q<UnityEngine.UIElements.Label>(className: "mission-name__label");
+        missionView.missionDisplay.missionNameLabel.text = mission.gameplayName.ToUpper();
+        // Each behaviour is mapped to the StateVE named after its params name, so the template
+        // must contain a StateVE with that name.
+        missionView.missionDisplay.missionBehs = mission.missionBehs.ToDictionary(key => key, _ => missionView.MissionTemplateContainer.Q<StateVE>(_.params_.name));
+
+        missionView.missionDisplay.behBlinks = new Dictionary<MissionBehaviour, MissionDisplay.AnimationStatus>();
+
+        foreach (var missionBeh in mission.missionBehs)
+        {
+            missionView.missionDisplay.behBlinks.Add(missionBeh, new MissionDisplay.AnimationStatus { BlinksLeft = MissionDisplay.NUMBER_OF_BLINKS, ActiveBlinkState = MissionDisplay.COMPLETED_BEHAVIOUR_CLASSNAME , InactiveBlinkState = MissionDisplay.INACTIVE_BEHAVIOUR_CLASSNAME});
+            missionView.missionDisplay.timers.Add(missionBeh, new TimerUIUpdater(missionBeh, missionView.missionDisplay.missionBehs[missionBeh]));
+            // Behaviours that already finished get their final state straight away, from the first
+            // state in states.
+            if (missionBeh.currentState is MissionBehaviourState.Success or MissionBehaviourState.Failed)
+            {
+                missionView.missionDisplay.BehStateChanged(missionBeh.states[0]);
+            }
+        }
+
+        // Overwritten on every mission, so the prefabs call the most recently created display.
+        missionEmphasizedPrefabs.OnHealthBarAdded = missionView.missionDisplay.CreateHealthBar;
+        mission.missionStateChange += missionView.MissionBehStateChanged;
+        mission.missionEnded += missionView.MissionEnd;
+        missionView.missionDisplay.OnMissionDisposed = _ => missionViews.Remove(mission);
+        missionView.missionDisplay.Animate();
+
+        missionView.emphasizedDisplay.CreateSectorEmphasizedUI();
+        // Added after OnMissionDisposed was assigned, so disposal both removes the view and
+        // disposes the highlighted display.
+        missionView.missionDisplay.OnMissionDisposed += _ => missionView.emphasizedDisplay.Dispose();
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public void MissionEnded(Mission mission, MissionResult missionResult)
+    {
+        if (mission == null) return;
+        if (!missionViews.ContainsKey(mission)) return;
+   
+        // The entry stays up for 15 s after a win and 5 s otherwise; an exception is logged so the
+        // scheduler is not stopped.
+        _ = RepeatTimeHandle.Schedule(() =>
+        {
+            try
+            {
+                missionViews[mission].Dispose();
+            }
+            catch (Exception e)
+            {
+                Debug.LogError(e.Message);
+            }
+        }, missionResult.success ? 15f : 5f);
+    }
+}

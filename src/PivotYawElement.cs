@@ -1,0 +1,12 @@
+using UnityEngine;
+using System.Runtime.CompilerServices;
+
+
+public class PivotYawElement : MonoBehaviour
+{
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public void SetYaw(float angle)
+    {
+        transform.localEulerAngles = new Vector3(0, -angle, 0);
+    }
+}

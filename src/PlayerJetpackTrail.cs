@@ -1,0 +1,18 @@
+using UnityEngine;
+using UnityEngine.VFX;
+using SYSALIN.Game.Player;
+using SYSALIN.Space;
+using SYSALIN;
+using Sirenix.OdinInspector;
+using Gameplay.VFX;
+using Sirenix.Utilities;
+using JetBrains.Annotations;
+
+/// <summary>
+/// Holds the visual effect used to draw the player's jetpack trail.
+/// </summary>
+public class PlayerJetpackTrail : MonoBehaviour
+{
+    [SerializeField]
+    public VisualEffect trailVFX;
+}

@@ -1,0 +1,4 @@
+using UnityEngine.InputSystem;
+
+public partial class PlayerSettingsMouseSensitivityProcessor : InputProcessor<float> {
+}

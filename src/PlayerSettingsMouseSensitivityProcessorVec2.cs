@@ -1,0 +1,5 @@
+using UnityEngine;
+using UnityEngine.InputSystem;
+
+public partial class PlayerSettingsMouseSensitivityProcessorVec2 : InputProcessor<Vector2> {
+}

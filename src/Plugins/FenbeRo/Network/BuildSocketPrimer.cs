@@ -1,0 +1,13 @@
+using SYSALIN.Network;
+using UnityEngine;
+
+namespace Plugins.FenbeRo.Network
+{
+    /// <summary>
+    /// Adds nothing to FenbeRoObjectPrimer; it only exists as a separate component type.
+    /// </summary>
+    public class BuildSocketPrimer : FenbeRoObjectPrimer
+    {
+        
+    }
+}

@@ -1,0 +1,21 @@
+using CG.Debugging;
+using UnityEngine;
+
+// Class that spawns a prefab to an offset upon Awake.
+public class PrefabSpawner : MonoBehaviour
+{
+    [SerializeField] public Vector3 offset;
+    [SerializeField] public GameObject[] prefabs;
+
+    /// <summary>
+    /// Each prefab becomes a child of this object and is placed at the local offset.
+    /// </summary>
+    public void Awake()
+    {
+        foreach (GameObject prefab in prefabs)
+        {
+            GameObject obj = Instantiate(prefab, transform);
+            obj.transform.localPosition = offset;
+        }
+    }
+}

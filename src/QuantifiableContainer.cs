@@ -1,0 +1,18 @@
+using Client.Tooltips;
+using ResourceAssets;
+using UnityEngine;
+using Text_LocalizationDatabase;
+using GameMode;
+using Lore.Codex;
+using System.Runtime.CompilerServices;
+[CreateAssetMenu(fileName = "QuantifiableContainer", menuName = "CG/Containers/QuantifiableContainer")]
+public class QuantifiableContainer : ResourceAssets.ResourceAssetContainer<QuantifiableContainer, Quantifiable, QuantifiableDef>, IContextInfoDataContainer, IResourceAssetContainer
+{
+    public Quantifiable Alloy, Biomass, Xp, GenePoint;
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public IResourceAssetContextInfo GetContext(GUIDUnion guid)
+    {
+        return GetItemDef((ulong)guid.Int1Union).Context;
+    }
+}

@@ -1,0 +1,5 @@
+using Photon.Pun;
+
+public abstract class QuestTypeManager : MonoBehaviourPun
+{
+}

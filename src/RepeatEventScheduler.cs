@@ -1,0 +1,118 @@
+using System;
+using System.Collections.Generic;
+
+using Sirenix.OdinInspector;
+using Sirenix.Serialization;
+
+using Unity.Profiling;
+
+using UnityEngine;
+
+
+/// <summary>
+/// Runs registered callbacks on a fixed timestep; the list is static, so every scheduler instance
+/// in a scene ticks the same events.
+/// </summary>
+public class RepeatEventScheduler : MonoBehaviour
+{
+  public static readonly List<RepeatEventHandle> ToInvokeEvents = new();
+
+  [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+
+  public void OnApplicationQuit()
+  {
+    // The static list outlives scenes and play sessions, so it is emptied here to stop stale
+    // handles carrying into the next run.
+    ToInvokeEvents.Clear();
+  }
+
+  [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+
+  public static RepeatEventHandle RegisterEvent(float interval, GameObject owner, Action function, float initialDelay = 0.0f)
+  {
+    var t = RegisterEvent(interval, function, initialDelay);
+    t.IsAlive = () => owner && owner.activeInHierarchy;
+    return t;
+  }
+
+  [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+
+  public static RepeatEventHandle RegisterEvent(float interval, Action function, float initialDelay = 0.0f)
+  {
+    return RegisterEvent(interval, () => true, function, initialDelay);
+  }
+
+  [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+
+  public static RepeatEventHandle RegisterEvent(float interval, Func<bool> isAlive, Action function, float initialDelay = 0.0f)
+  {
+    var currentTime = Time.time;
+    var t = new RepeatEventHandle
+    {
+      NextExecutionTime = currentTime + initialDelay,
+      ExecutionInterval = interval,
+      IsAlive = isAlive,
+      Function = function
+    };
+    ToInvokeEvents.Add(t);
+    return t;
+  }
+
+  [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+
+  public static void UnregisterEvent(RepeatEventHandle handle)
+  {
+    if (handle is null) return;
+    ToInvokeEvents.Remove(handle);
+  }
+
+  /*
+  FUNCTIONS
+  */
+
+  [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+
+  public void FixedUpdate()
+  {
+    // Reads Time.time, not fixedTime, so calls line up with frame time.
+    var currentTime = Time.time;
+    var indicesToRemove = new List<int>();
+    for (int i = 0; i < ToInvokeEvents.Count; ++i)
+    {
+      var eventHandle = ToInvokeEvents[i];
+      // Dead handles are only collected here and removed after the loop, so indices stay valid
+      // while iterating.
+      if (!eventHandle.IsAlive())
+      {
+        indicesToRemove.Add(i);
+        continue;
+      }
+      if (eventHandle.NextExecutionTime > currentTime) continue;
+      eventHandle.Function();
+      // The next time is counted from now rather than from the due time, so late calls drift and
+      // never catch up in a burst.
+      eventHandle.NextExecutionTime = currentTime + eventHandle.ExecutionInterval;
+    }
+    // Removes in reverse order so earlier removals do not shift the indices still to be removed.
+    for (int i = indicesToRemove.Count - 1; i >= 0; --i)
+    {
+      var indexToRemove = indicesToRemove[i];
+      ToInvokeEvents.RemoveAt(indexToRemove);
+    }
+  }
+
+  public class RepeatEventHandle
+  {
+    public float NextExecutionTime;
+    public float ExecutionInterval;
+    public Func<bool> IsAlive;
+    public Action Function;
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+
+    public override string ToString()
+    {
+      return $"(@{NextExecutionTime} +{ExecutionInterval}s={ExecutionInterval})";
+    }
+  }
+}

@@ -1,0 +1,7 @@
+using System;
+using UnityEngine;
+
+public class RequireInterfaceAttribute : PropertyAttribute
+{
+    public Type RequiredType { get; set; }
+}

@@ -1,0 +1,43 @@
+using System;
+using System.Runtime.CompilerServices;
+using UI.Ping;
+using UnityEngine;
+
+namespace ResourceAssets
+{
+    [Serializable]
+    public class PingDefinitionDef : ResourceAssetDef<PingDefinition>, IComparable<PingDefinitionDef>, IPresentableResourceAsset
+    {
+        [SerializeField] public Client.Player.Interactions.ContextInfo contextInfo = new Client.Player.Interactions.ContextInfo();
+
+        public bool DisplayAsFirstItem
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get => false;
+        }
+
+        public IResourceAssetContextInfo ContextInfo
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get => contextInfo;
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set => contextInfo = (Client.Player.Interactions.ContextInfo)value;
+        }
+
+        /// <summary>
+        /// Orders higher categories first; it never returns 0, so equal categories are not treated
+        /// as equal and their order is not stable.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public int CompareTo(PingDefinitionDef other)
+        {
+            // Reads other.asset without a null check, so a null other or unassigned asset throws.
+            if (asset.PingDefinitionCategory > other.asset.PingDefinitionCategory)
+            {
+                return -1;
+            }
+
+            return 1;
+        }
+    }
+}

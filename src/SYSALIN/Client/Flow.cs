@@ -1,0 +1,10 @@
+namespace SYSALIN.Client
+{
+    public enum Flow
+    {
+        Loading,
+        Lobby,
+        InGame,
+        Results,
+    }
+}

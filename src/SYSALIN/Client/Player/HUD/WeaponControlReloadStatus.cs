@@ -1,0 +1,15 @@
+using SYSALIN.Gameplay.CompositeWeapons;
+using UnityEngine;
+
+namespace SYSALIN.Client.Player.HUD
+{
+	/// <summary>
+	/// Not a MonoBehaviour, so it holds no Unity lifecycle and is not attached as a component.
+	/// </summary>
+	public class WeaponControlReloadStatus
+	{
+		public CompositeWeaponModule _activeWeaponModule;
+
+		public GameObject _reloadStatusVisuals;
+	}
+}

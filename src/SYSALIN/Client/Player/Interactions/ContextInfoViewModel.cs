@@ -1,0 +1,140 @@
+using System;
+using System.Collections.Generic;
+using Client.Player.Interactions;
+using SYSALIN.Game;
+using SYSALIN.Ship;
+using SYSALIN.Ship.Modules;
+using SYSALIN.Ship.Object;
+using Gameplay.Tags;
+using ResourceAssets;
+using UnityEngine;
+
+namespace SYSALIN.Client.Player.Interactions
+{
+    #region CONTEXT INTERACTION INFO CLASSES
+
+    
+    [Serializable]
+    public class RarityContextModifier : ContextInfoModifier {
+
+        public bool manualRarity;
+        public RarityType rarity;
+        public AbstractCloneStarObject cloneStarObject;
+
+        public RarityType pulledRarity;
+
+        /// <summary>
+        /// Pulls rarity from the asset database at init unless it is set manually. Pulled rarity is
+        /// only filled for empty matter cube info; otherwise it stays at its default.
+        /// </summary>
+        public override void Init(GameObject go)
+        {
+            if (!manualRarity)
+            {
+                PullRarity(go);
+            }
+        }
+
+        public override void Modify(ContextInfoViewModel c)
+        {
+            // Check if CloneStarObject overriding
+            if (cloneStarObject != null)
+            {
+                c.Rarity = cloneStarObject.Rarity;
+                return;
+            }
+
+            RarityType _rarity = manualRarity ? rarity : pulledRarity;
+
+            c.Rarity = _rarity;
+        }
+
+        public void PullRarity(GameObject go)
+        {
+            if (GameAssets.S.TryGetContextInfoByGameObject(go, out ResourceAssets.FoundContextInfoResult result))
+            {
+                switch (result.Value)
+                {
+                    case EmptyMatterCubeItemInfo emcInfo:
+                    {
+                        pulledRarity = emcInfo.Rarity;
+                        break;
+                    }
+                }
+            }
+        }
+    }
+
+    #endregion
+
+    /// <summary>
+    /// Readonly key/value pair with no constructor, so instances only ever hold null fields.
+    /// </summary>
+    public class ContextInfoParameter
+    {
+        public readonly string _key;
+        public readonly string _value;
+
+        public string Key => _key;
+        public string Value => _value;
+    }
+
+    /// <summary>
+    /// Data shown in an item hover tooltip.
+    /// </summary>
+    public class ContextInfoViewModel
+    {
+
+        public string Header;
+        public string Body;
+        public string Subtitle;
+        public Sprite Icon;
+
+        public RarityType Rarity;
+        public PurchasableItemSubCategory ItemSubCategory;
+        
+        public List<CsTag> Tags;
+
+        public bool CanBeRecycled;
+        
+        public bool IsLearnable;
+        public bool IsLearned;
+        public GUIDUnion _assetGuid;
+        
+        public CellModule Module;
+
+        public bool IncludeChildStatCollections;
+
+        public GUIDUnion AssetGuid
+        {
+            get => _assetGuid;
+            set => _assetGuid = value;
+        }
+
+        public IResourceAssetContextInfo _source;
+
+        public IResourceAssetContextInfo source
+        {
+            get => _source;
+            set => _source = value;
+        }
+
+
+        public void Relocalize()
+        {
+        }
+
+        public void OnBodyTextUpdated()
+        {
+        }
+
+        /// <summary>
+        /// The display mode is looked up by the runtime type, so a subclass can map to a different
+        /// mode.
+        /// </summary>
+        public ContextHoverData.ContextDisplay GetDisplayMode()
+        {
+            return ContextHoverData.GetContextDisplayMode(GetType());
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace SYSALIN.Client.Ship.Hull
+{
+    public interface ILightSourceReceiver
+    {
+        void OnLightEvent(LightEvent @event);
+    }
+}

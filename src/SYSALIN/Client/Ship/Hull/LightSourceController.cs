@@ -1,0 +1,339 @@
+using System;
+using System.Collections.Generic;
+using SYSALIN.Client.Combat;
+using SYSALIN.Client.Gameplay.Atmosphere;
+using SYSALIN.Client.Ship.Modules.Power;
+using SYSALIN.Core;
+using SYSALIN.Game;
+using SYSALIN.Network;
+using SYSALIN.Ship.Hull;
+using SYSALIN.Ship.Modules;
+using SYSALIN.Space;
+using Gameplay.Atmosphere;
+using Gameplay.Ship.VoidJump;
+using UnityEngine;
+using Random = UnityEngine.Random;
+
+namespace SYSALIN.Client.Ship.Hull
+{
+    /// <summary>
+    /// Responsible for sending commands to light sources to control them
+    /// </summary>
+    public class LightSourceController : MonoBehaviour, ILightSourceController
+    {
+        /// <summary>
+        /// Per-room light states with flash reasons, plus reactions to hits, tracking, pressure,
+        /// oxygen and void jump states.
+        /// </summary>
+        [SerializeField] public float impulseChargeThreshold;
+        [SerializeField] public float alarmCycleOnTime;
+        [SerializeField] public float alarmCycleOffTime;
+        [SerializeField] [Range(0f, 1f)] public float oxygenLevelTreshold;
+
+        public LightEvent currentLightEvent;
+
+        public readonly SYSALIN.Network.AutoUnsubscribeCollection _listeners = new();
+
+        // register list for room to lightsources
+        public readonly Dictionary<Room, LocationLightState> locationStates = new();
+
+        // shipHull reference
+        public ShipHull _hull;
+        public SilentModeState _silentModeState;
+
+
+        // used to check for damage changed
+        public float _lastHitPoints;
+
+        // references to player ships
+        public PlayerControlledShip _playerShip;
+        public VoidDriveModule _playerShipVoidDriveModule;
+
+        // determined if local ship is cruising
+        public bool _useImpulseLights;
+        public float _powerBreakerWarning;
+
+        // voidJumpSystem reference to gain info on VoidJump state
+        public VoidJumpSystem voidJumpSystem;
+
+        public void Awake()
+        {
+            _hull = GetComponent<ShipHull>();
+        }
+
+        public void OnDestroy()
+        {
+            _listeners.Clear();
+        }
+
+        public void PlayerShipHit(Damage damage)
+        {
+            AddFlashReason(_hull.info.Room, VoidJumpStateFlashReasons.playerShipHit, 3);
+        }
+
+        public void OnPlayerShipStartedBeingTracked()
+        {
+            AddFlashReason(_hull.info.Room, VoidJumpStateFlashReasons.playerShipTracked, 3);
+        }
+
+        public void Start()
+        {
+            // Needs a local player ship at Start. Without one, the GetComponent call below throws.
+            _lastHitPoints = _hull.currentHitpoints;
+
+            // store in local var to update player ship regularly
+            _playerShip = NetworkWorld.GetLocalPlayerShip();
+            _playerShipVoidDriveModule = _playerShip.GetComponent<VoidDriveModule>();
+
+            // listen for player ship to damage
+            _playerShip.onTakenDamage += PlayerShipHit;
+            _hull.onWarnedOfPresence += OnPlayerShipStartedBeingTracked;
+        }
+
+        public void Update()
+        {
+        }
+
+        public void Register(Room room, ILightSourceReceiver receiver)
+        {
+        }
+
+
+        public void Unregister(Room room, ILightSourceReceiver receiver)
+        {
+        }
+
+        public void UpdateShipHitpoints()
+        {
+            // Compares the hitpoints exactly against the last stored value, and _lastHitPoints is
+            // only set in Start.
+            if (_hull.currentHitpoints == _lastHitPoints) return;
+
+            if (_hull.currentHitpoints < _lastHitPoints)
+            {
+                // ship damaged!
+            }
+            else
+            {
+                // ship repaired
+            }
+        }
+        
+        /// <summary>
+        /// Throws for rooms that have no state, unlike RemoveFlashReason, which ignores them.
+        /// </summary>
+        public void AddFlashReason(Room room, FlashReason reason, float? flashLength = null)
+        {
+            if (locationStates.TryGetValue(room, out var state))
+                state.AddFlashReason(reason, flashLength);
+            else
+                throw new InvalidOperationException("Cannot add flash reason to non existent state");
+        }
+
+        [ContextMenu("Test Flash Reason DMG")]
+        public void TestFlashReason()
+        {
+            AddFlashReason(_hull.info.Room, new FlashReasonDMG(1, 3));
+        }
+
+        public void OnRoomFatallyDamaged(Room room)
+        {
+        }
+        
+        [ContextMenu("Test Flash Reason Power Breaker")]
+        public void OnPowerBreakerFlipped()
+        {
+            _powerBreakerWarning = FlashReasonPowerBreaker.TOTAL_FLASH_LENGTH;
+        }
+
+        //state change events
+        public void OnPlayerShipDangerState(ShipDangerState shipDangerState)
+        {
+            if (shipDangerState == ShipDangerState.Raider ||
+                shipDangerState == ShipDangerState.Elite)
+            {
+            }
+        }
+
+        public void OnOxygenLevelChanged(Room room, float value)
+        {
+            // check if the room is impacted by oxygen level
+            if (room.HasCategory(RoomCategory.Pressurized))
+            {
+                if (value < oxygenLevelTreshold)
+                {
+                    // Toggles only when the room is not powered and its oxygen is below the
+                    // threshold. A room that is already powered is left as it is.
+                    if (!this.locationStates[room].IsPowered)
+                        this.Toggle(room);
+                }
+            }
+        }
+        public void OnRoomPressureChanged(Room room, float value)
+        {
+            // check if the room is impacted by pressure
+            if (room.HasCategory(RoomCategory.HullAtmosphere))
+            {
+                // A breach starts at or below SAFE_PRESSURE_THRESHOLD. The room is toggled only
+                // when its breached flag differs from the current pressure reading, which keeps
+                // the toggles matched.
+                if (value <= Gameplay.Atmosphere.Atmosphere.SAFE_PRESSURE_THRESHOLD)
+                {
+                    if (!this.locationStates[room].AtmosphereBreached)
+                        this.Toggle(room);
+                }
+                else
+                {
+                    if (locationStates[room].AtmosphereBreached)
+                        this.Toggle(room);
+                }
+            }
+        }
+        
+
+        public void RemoveFlashReason(Room room, FlashReason reason)
+        {
+            // if room has no state, do nothing
+            if (locationStates.TryGetValue(room, out var state))
+                state.RemoveFlashReason(reason);
+        }
+
+        /// <summary>
+        /// Adds or removes the reason for every room that has a state. Rooms with no state are
+        /// skipped.
+        /// </summary>
+        public void SetGlobalFlashReason(bool shouldBeActive, FlashReason reason, float? flashLength = null)
+        {
+            if (shouldBeActive)
+                foreach (var roomState in locationStates)
+                    roomState.Value.AddFlashReason(reason, flashLength);
+            else
+                foreach (var roomState in locationStates)
+                    roomState.Value.RemoveFlashReason(reason);
+        }
+
+
+        public LocationLightState GetOrAddLocationState(Room room)
+        {
+            // if room is missing from locationState return a new one to avoid nullref exceptions
+            if (!locationStates.TryGetValue(room, out var locationState))
+            {
+                // New states start with a default reason, so a room that has not been seen gets
+                // the normal lighting.
+                locationState = new LocationLightState(addDefaultReason: true);
+                locationStates.Add(room, locationState);
+            }
+
+            return locationState;
+        }
+
+        public LightEvent ReactionToPlayerShipVoidJumpState()
+        {
+            // Any void jump state not listed here falls back to DefaultEvent.
+            switch (voidJumpSystem.voidJumpState)
+            {
+                case VoidJumpState.Cooldown:
+                    {
+                        // trigger on head to turn on red arrows flashing red
+                        return LightEvent.CooldownStateEvent;
+                    }
+
+                case VoidJumpState.JumpToRegion:
+                    {
+                        // trigger on head to turn on red arrows flashing red
+
+                        return LightEvent.JumpToRegionStateEvent;
+                    }
+
+                case VoidJumpState.WaitingForContract:
+                    {
+                        // trigger one time extra long stream of cyan blue arrows moving to left & right side 
+                        // one other time to turn them off on jump
+                        // darken imapulse engine room
+
+                        return LightEvent.WaitingForContractStateEvent;
+                    }
+
+
+                case VoidJumpState.WaitingForConfirmation:
+                    {
+                        // When clicked, flash blue and green on the right side panel, then flashing stationary arrows blue/green (1 one time cycle only)
+
+                        return LightEvent.WaitingForConfirmationStateEvent;
+                    }
+
+                case VoidJumpState.WaitingForCrew:
+                    {
+                        // Blue right panel -> flashing stationary arrows blue/green (1 one time cycle only)
+                        return LightEvent.WaitingForCrewStateEvent;
+                    }
+
+
+                case VoidJumpState.ChargingCapacitor:
+                    {
+                        // trigger to bring back imapulse engine light to normal, turn on cyan arrows moving left and right
+                        return LightEvent.ChargingCapacitorStateEvent;
+                    }
+
+                case VoidJumpState.WindToTransit:
+                    {
+                        // cyan arrows
+                        return LightEvent.WindToTransitStateEvent;
+                    }
+
+                case VoidJumpState.VoidTransit:
+                    {
+                        // cyan arrows
+                        return LightEvent.VoidTransitStateEvent;
+                    }
+
+                case VoidJumpState.WaitingForPlayerToEnterVoidJumpPod:
+                    {
+                        // cyan arrows
+                        return LightEvent.WaitingForPlayerToEnterVoidJumpPodStateEvent;
+                    }
+
+                case VoidJumpState.VoidJumpPodTransit:
+                    {
+                        // cyan arrows
+                        return LightEvent.VoidJumpPodTransitStateEvent;
+                    }
+            }
+
+            return LightEvent.DefaultEvent;
+        }
+
+        public void TriggerLightEvents()
+        {
+            if (voidJumpSystem == null)
+            {
+                Debug.LogWarning(this.gameObject.name + " doesn't have a voidjumpsystem.");
+                return;
+            }
+
+            LightEvent lightEvent = ReactionToPlayerShipVoidJumpState();
+
+            currentLightEvent = lightEvent;
+        }
+
+        /// <summary>
+        /// The power counts as off while the ship's engine events are playing.
+        /// </summary>
+        public bool IsShipPowerOn()
+        {
+            if (_playerShip.engineEvents.IsPlaying())
+                return false;
+
+            return true;
+        }
+
+        public void OnSilentModeChanged(SilentModeState state)
+        {
+            _silentModeState = state;
+        }
+
+        public void UpdateFlashingLocations()
+        {
+        }
+    }
+}

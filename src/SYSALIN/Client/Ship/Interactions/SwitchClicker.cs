@@ -1,0 +1,39 @@
+using Code.Utilities.Attributes;
+using UnityEngine;
+using UnityEngine.Events;
+
+namespace SYSALIN.Client.Ship.Interactions
+{
+	/// <summary>
+	/// Two-state switch built on the clicker, with separate events and hints for switching on and
+	/// off.
+	/// </summary>
+	public class SwitchClicker : ClickerInteractable
+	{
+		[SerializeField] public UnityEvent OnSwitchedOff = new();
+		[SerializeField] public UnityEvent OnSwitchedOn = new();
+
+		[SerializeField] public global::Client.Player.Interactions.InteractionInfo switchOnInteractionInfo;
+		[SerializeField] public global::Client.Player.Interactions.InteractionInfo switchOffInteractionInfo;
+
+		/// <summary>
+		/// Tracks whether the first event invoke has already happened.
+		/// </summary>
+		public bool _hasDoneFirstInvoke = false;
+
+		public ChangeResponsiveBool stateIndicator;
+
+		/// <summary>
+		/// Points at the bool this switch controls, chosen as a member reference in the inspector.
+		/// </summary>
+		public MemberReference<ChangeResponsiveBool> ControlledValue;
+		public MemberReference<ChangeResponsiveBool> ChangeBlocker;
+		/// <summary>
+		/// Chooses whether ChangeBlocker blocks switching when it is true or when it is false.
+		/// </summary>
+		[BoolToggleButtons("Block when True", "Block when False")]
+		public bool InverseBlocking = false;
+
+		public bool fis;
+	}
+}

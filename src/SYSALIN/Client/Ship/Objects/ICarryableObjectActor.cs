@@ -1,0 +1,10 @@
+namespace SYSALIN.Client.Ship.Objects
+{
+    public interface ICarryableObjectActor
+    {
+        /// <summary>
+        /// Turns the highlight on when true and off when false.
+        /// </summary>
+        void ToggleHighlight(bool isHighlighted);
+    }
+}

@@ -1,0 +1,9 @@
+namespace SYSALIN.Client.UserData
+{
+	/// <summary>
+	/// Declared static with no members yet.
+	/// </summary>
+	public static class RewardHelpers
+	{
+	}
+}

@@ -1,0 +1,223 @@
+using SYSALIN.Utils;
+using ResourceAssets;
+using System;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using SYSALIN.Game.Player.Character.CharacterCustomizer;
+using SYSALIN.ResourceManagement;
+using SYSALIN.Ship.Objects.Enemy;
+using SYSALIN.ShipSystems.Thrusters;
+using SYSALIN.Space.Sectors.Interactables;
+using SYSALIN.Ship.Gravity;
+using SYSALIN.Ship.Hangar;
+using SYSALIN.Game.Player.Shields;
+using SYSALIN.Ship.Repair;
+using SYSALIN.Space;
+using SYSALIN.Game.DataDef;
+using SYSALIN.Navigation;
+using SYSALIN.Ship.Interactable;
+using SYSALIN.Ship.Damage;
+using SYSALIN.Gameplay.SpaceParty;
+using SYSALIN.Client.Objects.Ship;
+using Gameplay.Interactables;
+using Gameplay.Ship.Gravity;
+using SYSALIN.Databank;
+using SYSALIN.Navigation.Destination;
+using Gameplay.Missions;
+using Gameplay.Ship.Salvage;
+using Gameplay.Salvage;
+using SYSALIN.Navigation.Destination.Entrance;
+using SYSALIN.Ship.Objects;
+using Utils;
+using UnityEngine;
+using UnityEngine.Serialization;
+using ResourceAssets.CloneStarObjectBank;
+#if UNITY_EDITOR
+using Gameplay.Ship.Signal;
+using ResourceAssetEditor;
+#endif
+
+namespace SYSALIN.Client.Utils
+{
+    [Serializable]
+    public class CsObjectReference
+       
+    {
+        [SerializeField]
+        public Comparison compareMethod = Comparison.None;
+
+        [CloneStarObjectPicker]
+        [SerializeField]
+        public ResourceAssets.CloneStarObjectRef orbitObjectRef;
+
+        [TypeReferences.ClassExtends(typeof(IBaseObject), AllowAbstract = true)]
+        [SerializeField]
+        public TypeReferences.ClassTypeReference type;
+
+        [FormerlySerializedAs("tag")] [SerializeField]
+        public Gameplay.Tags.CsTag csTag;
+
+        [SerializeField]
+        public int faction;
+
+
+        public bool IsInstanceOf(ISelfReferencingResourceAsset asset)
+        {
+
+            if (compareMethod == Comparison.Prefab && !orbitObjectRef.IsEmpty())
+            {
+                return orbitObjectRef.TargetGuid == asset.Guid.ToNetworkHack();
+            }
+
+            if (compareMethod == Comparison.Type && type != null)
+            {
+                if (asset is ICsObjectDef objectDef)
+                    return type.TypeMatch(objectDef.Type);
+            }
+
+            return false;
+        }
+
+        /// <summary>
+        /// Returns true if the given object GUID is a match for this reference, according to this reference's logic.
+        /// </summary>
+        public bool IsInstanceOf(GUIDUnion objectGuid)
+        {
+            if (compareMethod == Comparison.Prefab && !orbitObjectRef.IsEmpty())
+            {
+                return orbitObjectRef.TargetGuid == objectGuid;
+            }
+
+            if (compareMethod == Comparison.Type && type != null)
+            {                
+                return type.TypeMatch(ResourceAssetRegistry.GetReferenceObjectDef(this.orbitObjectRef)?.Type);
+            }
+
+            return false;
+        }
+
+        /// <summary>
+        /// Returns a comparison object that will return true for the given object name.
+        /// Used a lot in tests.
+        /// </summary>
+        public static CsObjectReference FromName(string objectName)
+        {
+#if UNITY_EDITOR
+            var def = ResourceAssetRegistry.All(typeof(CloneStarObjectDef))
+                .Cast<CloneStarObjectDef>()
+                .First(x => x.ObjectName == objectName);
+#else
+            var def = CloneStarObjectBank.Instance?.Assets.FirstOrDefault(x => x.ObjectName == objectName);
+#endif
+
+            if (def is null)
+                throw new Exception($"Invalid CloneStarObjectDef name: {objectName}");
+
+            return new CsObjectReference
+            {
+                orbitObjectRef = new ResourceAssets.CloneStarObjectRef(def),
+            };
+        }
+
+        /// <summary>
+        /// Returns a comparison object that will return true for any object whose type
+        /// matches the type provided
+        /// Used a lot in tests.
+        /// </summary>
+        public static CsObjectReference FromType(Type type)
+        {
+            return new CsObjectReference
+            {
+                compareMethod = Comparison.Type,
+            };
+        }
+
+        public static CsObjectReference ForNone()
+        {
+            return new CsObjectReference
+            {
+                compareMethod = Comparison.None,
+            };
+        }
+
+        public static CsObjectReference ForAny()
+        {
+            return new CsObjectReference()
+            {
+                compareMethod = Comparison.Any
+            };
+        }
+
+        public bool HasValue()
+        {
+            switch (compareMethod)
+            {
+                case Comparison.None:
+                    return false;
+                case Comparison.Type:
+                    return type != null;
+                case Comparison.Prefab:
+                    return !orbitObjectRef.IsEmpty();
+                case Comparison.Tag:
+                    return csTag != null;
+                case Comparison.Any:
+                    return true;
+            }
+
+            return false;
+        }
+
+        /// <summary>
+        /// Trivial to string method for logging.
+        /// </summary>
+        public override string ToString()
+        {
+            switch (compareMethod)
+            {
+                case Comparison.None:
+                {
+                    return "None";
+                }
+                case Comparison.Type:
+                {
+                    return type?.Type != null? type.Type.Name : "None";
+                }
+                case Comparison.Prefab:
+                {
+
+                    return $"[{orbitObjectRef.TargetGuid}]";
+                }
+                case Comparison.Tag:
+                {
+                    return $"[{csTag?.Name ?? "No Tag"}]";
+                }
+                case Comparison.Faction:
+                {
+                    return $"[{(Faction)faction}]";
+                }
+                case Comparison.Any:
+                {
+                    return "Any";
+                }
+            }
+
+            return "None -- this shouldn't happen";
+
+
+        }
+
+        [Serializable]
+        public enum Comparison
+        {
+            None = 0,
+            Type = 1,
+            Prefab = 2,
+            Tag = 3,
+            Faction = 4,
+            Any = 5
+        }
+
+       
+
+    }
+}

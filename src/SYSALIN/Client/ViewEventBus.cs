@@ -1,0 +1,235 @@
+using SYSALIN.Client.Controls.MouseKeyboard.Input.Struct;
+using SYSALIN.Client.Player.Interactions;
+using SYSALIN.Contexts;
+using SYSALIN.Game.Player;
+using SYSALIN.Game.Player.Character;
+using SYSALIN.Game.Scenarios;
+using SYSALIN.Game.Scenarios.Actions;
+using SYSALIN.Game.Scenarios.Actions.ShowHeader;
+using SYSALIN.Graphics;
+using SYSALIN.Network;
+using SYSALIN.Object;
+using TalviVo.Services;
+using Cysharp.Threading.Tasks;
+using Cysharp.Threading.Tasks.Linq;
+using Gameplay.CompositeWeapons;
+using Gameplay.Defects;
+using Gameplay.Helm;
+using UI.ObjectMarker;
+using UI.PersonalLoadout;
+using UnityEngine.UIElements;
+using VContainer;
+using static VoipPanelController;
+using UI.Core.Audio;
+using SYSALIN.Game.Scenarios.Actions.ShowHeader;
+using SYSALIN.Game.Scenarios.Events;
+using SYSALIN.Client.Ship.Modules.Mediators;
+using SYSALIN.Client.Ship.Power;
+using SYSALIN.Client.HealthScanner;
+using SYSALIN.Client.Player.Sensors;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UI;
+using UI.MainHUD;
+using UnityEngine.InputSystem;
+using SYSALIN.Services;
+using SYSALIN.Client.Ship.Damage;
+using SYSALIN.Client.Player.Death;
+using UI.Damage;
+using DG.Tweening;
+using SYSALIN.GameLoopStateMachine;
+using SYSALIN.Audio;
+using FMODUnity;
+using UI.MegaWidget;
+using System.Threading;
+using SYSALIN.Game.DataDef;
+using SYSALIN.Settings;
+using Menu;
+using UI.Tactical;
+using UI.End_Game;
+using VertexFragment;
+using SYSALIN.Client.Views.Player;
+using Gameplay.Missions.Syndicate.Events;
+using static SYSALIN.Events.CursorVisibilityChangedEvent;
+using SYSALIN.Client.Community;
+using UI.Core;
+using UI.Common.TextInHoverImage;
+using Gameplay.Enemy.Threat.Data;
+using Gameplay.Session.Actions;
+using Gameplay.Session.Actions.Boon;
+using UI.EndGame.Redux;
+using SYSALIN.Client.Quests.SectorTwists;
+using UI.LoadingScreen.Redux;
+using UI.MainHUD.Markers;
+using SYSALIN.Client.World.LightManagement;
+using Events;
+using UI.Onboarding;
+using SYSALIN.Client.Audio.Game;
+using SYSALIN.Game.Scenarios.Events.Actions;
+using Gameplay.Player;
+using Gameplay.Session.Steps;
+using SYSALIN.Player;
+using Gameplay.Session.Actions.ESpawnEvents;
+using Photon.Pun.UtilityScripts;
+using UnityEngine.Serialization;
+using Gameplay.Logging;
+using Gameplay.Player.Messages;
+using SYSALIN.Ship.Repair;
+using SYSALIN.Shutdown;
+using Photon.Pun;
+using Photon.Realtime;
+using Gameplay.Enemy.Threat;
+using Log.Model;
+using SYSALIN.Client.Services;
+using Services.GameFlow.InGame.Ui;
+using SYSALIN.Client.Ship.Hardpoint;
+using SYSALIN.Gear.NumericalStatSystem;
+using SYSALIN.Game;
+using SYSALIN.Indicators;
+
+namespace SYSALIN.Client
+{
+    /// <summary>
+    /// Shared hub of interface notifications, one public channel per event. OnEnable starts the two
+    /// redirect loops inherited from AbstractBus as coroutines, so they run only while this
+    /// component's GameObject is active.
+    /// </summary>
+    public class ViewEventBus : AbstractBus
+    {
+        public static ViewEventBus instance;
+        /// <summary>
+        /// Read-only access to the public static field; the getter does no lookup and returns null
+        /// until something assigns instance.
+        /// </summary>
+        public static ViewEventBus Instance { get => instance;}
+        public Channel OnPlayerHoveredNoInteractable;
+        public Channel OnGravityScoopFull;
+        public Channel OnGravityScoopItemRetrieved;
+        public Channel<AbstractInteractable> OnPlayerHoveredInteractable;
+        public Channel<string, short> OnSpeakerEventStarted;
+        public Channel OnSpeakerEventEnded;
+        /// <summary>
+        /// Qualified as Game.Player.Player because Photon.Realtime, also imported here, declares
+        /// its own Player type.
+        /// </summary>
+        public Channel<Game.Player.Player, string> OnPlayerShipZoneEnter;
+        public Channel<Game.Player.Player, string> OnPlayerShipZoneExit;
+        public Channel<OcclusionZoneType> OnPlayerShipZoneChanged;
+        public Channel<bool> OnMagneticBootsToggle;
+        public Channel<InteractionMode> OnInteractionModeChanged;
+        public Channel<bool> OnInGameMenuToggle;
+        public Channel<bool> OnLogbookToggle;
+        /// <summary>
+        /// global:: is required: inside SYSALIN.Client a bare Client would resolve to
+        /// SYSALIN.Client, not the top-level Client namespace.
+        /// </summary>
+        public Channel<global::Client.Player.Interactions.InteractionInfo> OnInteractionInfoUpdated;
+        public Channel<global::Client.Player.Interactions.InteractionInfo> OnUseInteractionInfoUpdated;
+        public Channel<global::Client.Player.Interactions.InteractionInfo> OnUseInteractionInfoRemoved;
+        public Channel<InputAction, float, bool> OnCustomHoldInteractionStarted;
+        public Channel<float, bool> OnHoldInteractionProgressSet;
+        public Channel<InputAction, bool> OnHoldInteractionStarted;
+        public Channel<InputAction> OnHoldInteractionCancelled;
+        public Channel<InputAction> OnHoldInteractionEnded;
+        public Channel OnNoInteractionInfo;
+        public Channel<ContextInfoViewModel> OnContextInfoUpdated;
+        public Channel<string> OnShowQuickWarning;
+        public Channel<EHubFlowMarkerTarget, Transform, global::Client.Player.Interactions.ContextInfo> OnHubFlowMarkerTargetRegistered;
+        public Channel<EUrgencyMarkerTargetSource, Transform> OnHintMarkerTargetRegistered;
+        public Channel<ShipExternalCamera.CameraType> OnShipExternalViewToggle;
+        public Channel OnThrusterBoostActivatePressed;
+        public Channel<SilentModeState> OnSilentModeChanged;
+        public Channel<CompositeWeaponModule, bool> OnWeaponControlToggle;
+        public Channel<CrypticCore> OnCrypticGameplayStarted;
+        public Channel OnCrypticGameplayStopped;
+        public Channel<float> OnDangerProximity;
+        public Channel OnWeaponControlDeactivate;
+        public Channel<bool> OnShipControlFreeLookChanged;
+        public Channel<TerminalModuleMediator, bool> OnTerminalModuleToggle;
+        public Channel<bool> OnGameTerminalToggle;
+        public Channel<bool> OnWeaponZoom;
+        public Channel<short, short> OnSystemMessage;
+        public Channel<string, EMessageType> OnSystemHeader;
+        public Channel<string, Sprite, int> OnWarningMessage;
+        public Channel<RepairObject> OnRepairObjectStateChanged;
+        public Channel<bool> OnLocalPlayerSpawnQueueChanged;
+        public Channel<bool> OnLocalPlayerWarnedAsDeserter;
+        public Channel<float> OnJetpackDash;
+        public Channel<bool> OnJetpackDashMalfunction;
+        public Channel OnLocalPlayerHitByEVAHunter;
+        public Channel<PlayerHUD> OnLocalPlayerHUDStarted;
+        public Channel OnNearSunArrivalWarning;
+        public Channel<SectorTwist> OnSectorTwistEnabled;
+        public Channel<AreaStatEffectApplier, bool> OnSectorAreaStatAffectChanged;
+        public Channel<int> OnNearSunTemperatureWarning;
+        /// <summary>
+        /// global:: selects the top-level Gameplay namespace; without it, Gameplay here would
+        /// resolve to SYSALIN.Gameplay first.
+        /// </summary>
+        public Channel<global::Gameplay.Quests.GameSessionSection, global::Gameplay.Quests.GameSessionSection> OnSectionsRefreshed;
+        public Channel OnRadiationPulseArrivalWarning;
+        public Channel OnRadiationPulseArrivalBuildup;
+        public Channel<ShipDangerState> OnPlayerShipDangerState;
+        public Channel<FocusCategoryInfo> OnPersonalLoadoutTerminalCloseUp;
+        public Channel<HullState> OnHullStateChanged;
+        public Channel<Defect> OnDefectStateChanged;
+        public Channel OnTokenChange;
+        public Channel OnCloneTubePlayerExit;
+        public Channel OnGameEnding;
+        public Channel OnNewRewardClaimed;
+        public Channel OnRewardsListChanged;
+        public Channel<bool> OnMarketingCameraToggle;
+        public Channel<bool> OnUIToggle;
+        public Channel<bool> OnExtendedInfoToggle;
+        public Channel<HullBreach> OnBreachRepaired;
+        public Channel<HullBreach> OnBreachUpdated;
+        public Channel OnSystemForcedShutdown;
+        public Channel OnMenuEnter;
+        public Channel<bool> OnMenuVisibilityChanged;
+        public Channel<bool> OnDropdownOpenChanged;
+        public Channel OnResolutionUpdated;
+        public Channel OnSettingsChanged;
+        public Channel OnInputDeviceChanged;
+        public Channel OnKeybindArrayRebuilt;
+        public Channel<bool, global::Client.Player.Interactions.ContextInfo> OnShowHint;
+        public Channel OnHideHintRequested;
+        public Channel<VisualElement, IPanel> VEAddedtoPanel;
+        public Channel<VisualElement, IPanel> VEUpdatedInPanel;
+        public Channel<UIAudioEventRef.ESoundType, string, IPanel> UIOneShot;
+        public Channel<VisualElement, DefaultableLocalizedString, IPanel> VEContextCoupled;
+        public Channel<int> OnPlayerRankedUp;
+        public Channel<int> OnPlayerXpChanged;
+        public Channel<bool, GUIDUnion, int> OnPlaythroughRewardUnlockAttempt;
+        /// <summary>
+        /// new hides a CursorVisibilityChanged member of AbstractBus; code that holds the bus as an
+        /// AbstractBus reaches the base member, not this channel.
+        /// </summary>
+        public new Channel<bool> CursorVisibilityChanged;
+        public Channel<bool> WheelMenuVisibilityChanged;
+        public Channel OnSavingGame;
+        public Channel<Metaquest> OnMetaquestCompleted;
+        public Channel WaitingForGameStart;
+        public Channel OnGameSessionStart;
+        public Channel<GameSessionSector> OnSectorEntered;
+        public Channel<IState, IState> OnGameStateChange;
+        public Channel OnPlayerListUpdated;
+        public Channel OnGameFadeOut;
+        public Channel OnGameFadeIn;
+        public Channel<VoipPanelShowStates, bool> VoipPanelConditionsChanged;
+
+        public void OnDisable()
+        {
+            StopCoroutine(RedirectEventsAsync(new CancellationToken()));
+            StopCoroutine(RedirectEventsAsyncStructs(new CancellationToken()));
+        }
+
+        public void OnEnable()
+        {
+            // A default CancellationToken can never be cancelled, so these loops are never ended
+            // through the token; Unity stops them when the GameObject is deactivated or destroyed,
+            // and OnEnable starts fresh ones.
+            StartCoroutine(RedirectEventsAsync(new CancellationToken()));
+            StartCoroutine(RedirectEventsAsyncStructs(new CancellationToken()));
+        }
+    }
+}

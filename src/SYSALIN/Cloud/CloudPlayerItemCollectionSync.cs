@@ -1,0 +1,43 @@
+using System.Collections.Generic;
+using Newtonsoft.Json;
+using PlayFab;
+using PlayFab.ClientModels;
+using ResourceAssets;
+using Utilities;
+using System.Runtime.CompilerServices;
+
+namespace SYSALIN.Cloud {
+	/// <summary>
+	/// Provides functionality to sync player item collection with cloud data.
+	/// </summary>
+	public class CloudPlayerItemCollectionSync : ChainOfResponsibility<SYSALIN.Profile.ICategorisedCollection>, SYSALIN.Profile.ICategorisedCollection, IResourceAssetCollection {
+        public  SYSALIN.Profile.CollectionEvents Events { [MethodImpl(MethodImplOptions.NoInlining)] get { return default; } }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void AddItem(IResourceAssetContainer container, GUIDUnion asset, bool persistant = true) { }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public IReadOnlyList<GUIDUnion> GetItems(bool persistentOnly = false) => null;
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+        public IReadOnlyList<GUIDUnion> GetItemsInCategory(IResourceAssetContainer container, bool onlyPersistent = false) => null;
+
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public bool HasItem(IResourceAssetContainer container, GUIDUnion asset) => false;
+		
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+        public void RemoveItem(IResourceAssetContainer container, GUIDUnion asset) { }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void RemoveItem(GUIDUnion item) { }
+
+
+        /// <summary>
+        /// Uploads only the given container's category rather than the whole collection.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void UploadCategory(IResourceAssetContainer container) { }
+	}
+}

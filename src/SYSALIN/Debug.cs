@@ -1,0 +1,77 @@
+using System;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+namespace SYSALIN
+{
+	public static class Debug
+	{
+		public const string UnityObjectProperty = "UnityObject";
+
+		public static bool ExtractStackTraces { get; set; }
+
+		public static void Assert(bool condition, Object context = null)
+		{
+			UnityEngine.Debug.Assert(condition, context);
+		}
+
+		public static void Assert(bool condition, object message, Object context = null)
+		{
+			UnityEngine.Debug.Assert(condition, message, context);
+		}
+
+		/// <summary>
+		/// Filtered logs and trace logs are dropped.
+		/// </summary>
+		public static void Log(string filter, object message, Object context = null)
+		{
+		}
+
+		public static void Log(object message, Object context = null)
+		{
+			// message.ToString() throws on a null message.
+			UnityEngine.Debug.Log(PrependFrameTime(message.ToString()), context);
+		}
+
+		public static void LogError(object message, Object context = null)
+		{
+			UnityEngine.Debug.LogError(PrependFrameTime(message.ToString()), context);
+		}
+
+		public static void LogException(Exception exception, Object context = null)
+		{
+			// Exceptions keep Unity's own formatting with no time prefix.
+			UnityEngine.Debug.LogException(exception, context);
+		}
+
+		public static void LogInfo(object message, Object context = null)
+		{
+			UnityEngine.Debug.Log(PrependFrameTime(message.ToString()), context);
+		}
+
+		public static void LogTrace(object message, Object context = null)
+		{
+		}
+
+		public static void LogWarning(object message, Object context = null)
+		{
+			UnityEngine.Debug.unityLogger.Log(LogType.Warning, PrependFrameTime(message.ToString()), context);
+		}
+
+
+		public static string PrependFrameNumber(string original)
+		{
+			return "[Frame: " + Time.frameCount + "]" + original;
+		}
+
+		public static string PrependFrameTime(string original)
+		{
+			// Adds milliseconds since the level loaded, e.g. 2.3456 s gives "[Time: 2346]".
+			return "[Time: " + Mathf.RoundToInt(Time.timeSinceLevelLoad * 1000) + "]" + original;
+		}
+
+		public static void PLog(params object[] objs)
+		{
+		}
+	}
+}

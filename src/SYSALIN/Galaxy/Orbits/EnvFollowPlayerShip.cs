@@ -1,0 +1,14 @@
+using SYSALIN.Network;
+using SYSALIN.Space.SpaceObjects;
+using SYSALIN.Ship;
+using UnityEngine;
+
+namespace SYSALIN.Galaxy.Orbits
+{
+	/// <summary>
+	/// Empty component with no fields or methods, so adding it changes no behaviour.
+	/// </summary>
+	public class EnvFollowPlayerShip : MonoBehaviour
+	{
+	}
+}

@@ -1,0 +1,13 @@
+namespace SYSALIN.Game
+{
+    /// <summary>
+    /// Ordered lifecycle: Preparing, Ready, Running, Ended.
+    /// </summary>
+    public enum ClientGameState
+    {
+        Preparing,
+        Ready,
+        Running,
+        Ended
+    }
+}

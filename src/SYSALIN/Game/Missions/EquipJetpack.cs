@@ -1,0 +1,72 @@
+using System;
+using System.Collections.Generic;
+using SYSALIN.Client.Ship;
+using SYSALIN.Game.Player;
+using SYSALIN.Game.Scanner;
+using Code.Core.Networking;
+using Code.Utilities.Attributes;
+using UnityEngine;
+
+namespace SYSALIN.Game.Missions
+{
+    /// <summary>
+    /// Completes when the current player's jetpack state matches isEquipped. It is re-checked on
+    /// the equip or unequip event chosen by isEquipped.
+    /// </summary>
+    [Serializable]
+    public class EquipJetpack : MissionBehaviour
+    {
+        [BoolToggleButtons("Equipped", "Unequipped")] [SerializeField] public bool isEquipped;
+
+        public override void Run()
+        {
+            base.Run();
+
+            if (isEquipped)
+            {
+                Player.Current.OnJetpackEquippedEvent.AddListener(OnPlayerJetpackEquipped);
+            }
+            else
+            { 
+                Player.Current.OnJetpackUnequippedEvent.AddListener(OnPlayerJetpackEquipped);
+            }
+        }
+
+        public static IEnumerable<Transform> GetJetpackRackPoints()
+        {
+            foreach (Airlock airlock in Missions.ObjectManager.ownShip.Airlocks)
+            {
+                foreach (Transform jetpackRack in airlock.JetpackRacks)
+                {
+                    yield return jetpackRack;
+                }
+            }
+        }
+
+        public void OnPlayerJetpackEquipped(Player.Player a, bool equipped)
+        {
+            CheckCompletionState();
+        }
+
+        public override IEnumerable<Transform> GetMarkerTargets()
+        {
+            //return jetpack rack points
+            IEnumerator<Transform> jetpackRacks = GetJetpackRackPoints().GetEnumerator();
+
+            while (jetpackRacks.MoveNext())
+            {
+                Transform jetpackRack = jetpackRacks.Current;
+                yield return jetpackRack;
+            }
+        }
+
+        public override void CheckCompletionState()
+        {
+            if(!Enabled) return;
+
+            // Completed is reassigned on every check, so it can revert to false if the state
+            // changes back.
+            Completed = Player.Current.HasAnyJetpack() == isEquipped;
+        }
+    }
+}

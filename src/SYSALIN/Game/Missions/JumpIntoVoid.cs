@@ -1,0 +1,58 @@
+using System;
+using SYSALIN.Space;
+using Events;
+using Gameplay.Ship.VoidJump;
+using UnityEngine;
+
+#pragma warning disable 649
+
+namespace SYSALIN.Game.Missions
+{
+	/// <summary>
+	/// Completion follows the PRIMED state, but the event handler only ever sets it true;
+	/// CheckCompletionState can set it back to false.
+	/// </summary>
+	[Serializable]
+	public class JumpIntoVoid : MissionBehaviour
+	{
+		public const string JUMP_INTO_VOID_KEYNAME = "behaviour_jump_into_void_objectivetext";
+
+		public override string ObjectiveText
+		{
+			get { return Localization.GetString(JUMP_INTO_VOID_KEYNAME); }
+		}
+
+		public override void Run()
+		{
+			GameEventDispatcher.AddListener<PlayerControlledShip, VoidJumpState, VoidJumpState>
+				(ShipEvents.VoidJump_State_Changed,
+					OnPlayerShipVoidJumpStateChanged);
+		}
+
+		public void OnPlayerShipVoidJumpStateChanged(PlayerControlledShip playerShip, VoidJumpState voidJumpState,
+			VoidJumpState previousState)
+		{
+			if (voidJumpState == VoidJumpState.PRIMED)
+			{
+				IsComplete = true;
+			}
+		}
+
+		public override void CheckCompletionState()
+		{
+			PlayerControlledShip ship = MissionController.Instance._currentPlayerShip;
+
+			if (ship != null)
+			{
+				if (ship.voidJump.CurrentState.Value == VoidJumpState.PRIMED)
+				{
+					IsComplete = true;
+					return;
+				}
+			}
+
+			// No ship or not primed both clear completion.
+			IsComplete = false;
+		}
+	}
+}

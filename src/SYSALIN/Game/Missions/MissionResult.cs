@@ -1,0 +1,13 @@
+using System;
+
+namespace SYSALIN.Game.Missions
+{
+    [Serializable]
+    public enum MissionResult
+    {
+        Accepted,
+        Cancelled,
+        Completed,
+        Failed
+    }
+}

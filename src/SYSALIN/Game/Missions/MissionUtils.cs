@@ -1,0 +1,45 @@
+using SYSALIN.Client.Ui.Minigames;
+using SYSALIN.Client.Utils;
+using SYSALIN.Game.Missions;
+using SYSALIN.Game.Scenarios;
+using SYSALIN.Game.SpaceObjects;
+using SYSALIN.Game.Terminals;
+using SYSALIN.Objects;
+using SYSALIN.Objects.Music;
+using SYSALIN.Ship.Repair;
+using SYSALIN.Space;
+using Gameplay.Upgrades;
+using Opsive.Shared.Events;
+using Photon.Pun;
+using UnityEngine;
+
+
+namespace SYSALIN.Game.Missions
+{
+    public static class MissionUtils
+    {
+        /// <summary>
+        /// True only when the object sits in an active sector and is neither indestructible nor
+        /// invincible.
+        /// </summary>
+        public static bool IsOrbitObjectAttackable(OrbitObject orbitObject)
+        {
+            return !(!orbitObject.IsInActiveSector || orbitObject.IsIndestructible || orbitObject.OpsInvincible);
+        }
+
+        public static bool IsOrbitObjectScannedInActiveSector(OrbitObject orbitObject)
+        {
+            return orbitObject.IsScanned && orbitObject.IsInActiveSector;
+        }
+
+
+        /// <summary>
+        /// Combines the scanned check with the attackable rules: scanned, in an active sector,
+        /// destructible and not invincible.
+        /// </summary>
+        public static bool IsOrbitObjectScannedAndActive(OrbitObject orbitObject)
+        {
+            return orbitObject.IsScanned && orbitObject.IsInActiveSector && !orbitObject.IsIndestructible && !orbitObject.OpsInvincible;
+        }
+    }
+}

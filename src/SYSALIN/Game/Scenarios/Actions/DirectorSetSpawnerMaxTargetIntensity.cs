@@ -1,0 +1,50 @@
+using System;
+using SYSALIN.Client.Utils;
+using ResourceAssets;
+using UnityEngine;
+using System.Runtime.CompilerServices;
+using Gameplay.Utilities;
+
+namespace SYSALIN.Game.Scenarios.Actions
+{
+	/// <summary>
+	/// Changes the maximum target intensity of every spawner with this identifier.
+	/// </summary>
+	[Serializable]
+	public class DirectorSetSpawnerMaxTargetIntensity : AbstractScenarioClassifierAction
+	{
+		[CsTagRef] public ScriptableObjectRef SpawnerIdentifier = default;
+
+		public Operation SelectedOperation = default;
+
+		public ModifiableInt MaxTargetIntensity;
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public override void Invoke(Classifier.ClassifierContext context)
+		{
+			Director.OutputInfo($"DirectorSetSpawnerMaxTargetIntensity for {SpawnerIdentifier}, modifiying MaxTargetIntensity with value {MaxTargetIntensity}");
+
+			foreach (Spawner spawner in GetAllSpawners(SpawnerIdentifier.ObjectRef))
+			{
+				// result starts at 0, so Increment and Decrement yield plus or minus the value
+				// rather than adjusting the current maximum.
+				int result = 0;
+
+				switch (SelectedOperation)
+				{
+					case Operation.Set:
+						result = MaxTargetIntensity.FinalValue;
+						break;
+					case Operation.Increment:
+						result += MaxTargetIntensity.FinalValue;
+						break;
+					case Operation.Decrement:
+						result -= MaxTargetIntensity.FinalValue;
+						break;
+				}
+
+				spawner.SpawnerMaxTargetIntensity = result;
+			}
+		}
+	}
+}

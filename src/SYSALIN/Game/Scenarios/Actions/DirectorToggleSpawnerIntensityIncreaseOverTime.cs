@@ -1,0 +1,73 @@
+using System;
+using SYSALIN.Client.Threats;
+using Code.Utilities.Attributes;
+using Gameplay.ScriptableObjectsRef;
+using Gameplay.Utilities;
+using ResourceAssets;
+using UnityEngine;
+
+namespace SYSALIN.Game.Scenarios.Actions
+{
+    /// <summary>
+    /// Scenario action that starts or stops the timed intensity increase on every running spawner
+    /// whose data has the same display name as the referenced spawner asset.
+    /// </summary>
+    [Serializable]
+    public class DirectorToggleSpawnerIntensityIncreaseOverTime : AbstractScenarioClassifierAction
+    {
+        // The identifier for the spawner
+        [CsTagRef]
+        public ScriptableObjectRef SpawnerIdentifier;
+
+        // Boolean to indicate if intensity should be increased over time (true) or stopped (false)
+        [BoolToggleButtons("On", "Off")]
+        public bool ToggleIncrease;
+
+        // The modifiable intensity increase per tick
+        public ModifiableInt IntensityIncreasePerTick;
+        /// <summary>
+        /// Passed through unchanged as the tick interval for the increase; this code applies no
+        /// range check.
+        /// </summary>
+        public float Interval;
+
+        // The invoked action method
+        public override void Invoke(Classifier.ClassifierContext context)
+        {
+            // If there is no director or no spawner list there is nothing to change, so the action
+            // only logs a warning and returns.
+            var spawnerDirector = SpawnersDirector.Instance;
+
+            if (spawnerDirector == null || spawnerDirector.Spawners == null)
+            {
+                Debug.LogWarning("spawnerDirector is null.");
+                return;
+            }
+
+            // Spawners are matched by DisplayName, not by reference, so every running spawner that
+            // shares the asset's display name is affected.
+            if (SpawnerIdentifier.TrySkinAsset(out ThreatSpawnerData spawner) == false)
+            {
+                Debug.LogWarning("Couldn't find any Spawner with the given SpawnerIdentifier.");
+                return;
+            }
+
+            foreach (var element in spawnerDirector.Spawners)
+            {
+                if(element.spawnerData.DisplayName != spawner.DisplayName)
+                    continue;
+                // Toggle the intensity increase
+                if (ToggleIncrease)
+                {
+                    // Start increasing the intensity over time
+                    element.StartIncreaseIntensityOverTime(IntensityIncreasePerTick.Value(), Interval);
+                }
+                else
+                {
+                    // Stop the increase of intensity
+                    element.StopIncreasingIntensityOverTime();
+                }
+            }
+        }
+    }
+}

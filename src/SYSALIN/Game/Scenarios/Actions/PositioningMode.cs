@@ -1,0 +1,18 @@
+using System;
+
+namespace SYSALIN.Game.Scenarios.Actions
+{
+    [Serializable]
+    public enum PositioningMode
+    {
+        /// <summary>
+        /// Absolute uses the given position as it stands.
+        /// </summary>
+        Absolute,
+        Trigger,
+        PlayerShip,
+        PlayerShipHeading,
+        SectorPoint,
+        Object
+    }
+}

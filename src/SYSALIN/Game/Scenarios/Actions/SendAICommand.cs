@@ -1,0 +1,54 @@
+using System;
+using SYSALIN.Client.Utils;
+using SYSALIN.Game.SpaceObjects;
+using SYSALIN.Space;
+using SYSALIN.Space.Utilities;
+using ResourceAssets;
+using UnityEngine;
+using Gameplay.NPC.AI;
+using Gameplay.NPC.AI.Commands;
+using Gameplay.Space;
+using UnityEngine.Serialization;
+using static SYSALIN.Game.Scenarios.Actions.SendAICommand;
+using System.Runtime.CompilerServices;
+
+namespace SYSALIN.Game.Scenarios.Actions
+{
+	/// <summary>
+	/// Base for actions that cancel each selected craft's current order and then issue the
+	/// subclass's command.
+	/// </summary>
+	[Serializable]
+	public abstract class SendAICommand : AbstractScenarioClassifierAction, IDynamicScenarioLogic
+	{
+		[SerializeField] public SpaceCraftSelection agentsToCommand;
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public override void Invoke(Classifier.ClassifierContext context)
+		{
+			foreach (var spaceCraft in agentsToCommand.GetSpaceCrafts(context))
+			{
+				Space.SpaceCraft craft = spaceCraft.GetComponent<Space.SpaceCraft>();
+				NpcAI ai = craft.AI;
+				// The current command is cancelled first so the new one replaces it instead of
+				// queuing behind it.
+				ai.CancelCurrentCommand();
+				SendSpecializedCommand(ai, context);
+			}
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		void IDynamicScenarioLogic.LoadDynamicContent(IScenario scenario)
+		{
+			if (scenario is null)
+			{
+				throw new ArgumentNullException(nameof(scenario));
+			}
+
+			// The craft selection must resolve its dynamic content before Invoke can find ships.
+			agentsToCommand.LoadDynamicContent(scenario);
+		}
+
+		public abstract void SendSpecializedCommand(NpcAI ai, Classifier.ClassifierContext context);
+	}
+}

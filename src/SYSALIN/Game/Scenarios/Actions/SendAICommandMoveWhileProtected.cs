@@ -1,0 +1,37 @@
+using System;
+using SYSALIN.Client.Utils;
+using SYSALIN.Game.SpaceObjects;
+using SYSALIN.Space;
+using Gameplay.NPC.AI;
+using Gameplay.NPC.AI.Commands;
+using Gameplay.Space;
+using ResourceAssets;
+using UnityEngine;
+using Gameplay.NPC.AI.Utilities;
+using System.Runtime.CompilerServices;
+using Space.NPC.Behaviors;
+
+namespace SYSALIN.Game.Scenarios.Actions
+{
+	/// <summary>
+	/// Orders craft to move to a position while protected by a target found for each AI.
+	/// </summary>
+	[Serializable]
+	public class SendAICommandMoveWhileProtected : SendAICommand
+	{
+		[SerializeField] public PositioningConfig positioningConfig;
+
+		[SerializeField] public ObjectTargetingConfig targetObjectConfig;
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public override void SendSpecializedCommand(NpcAI ai, Classifier.ClassifierContext context)
+		{
+			IOrbitObject target = targetObjectConfig.FindTarget(ai, context);
+			// A missing target throws after the craft's current command has been cancelled.
+			if (target == null)
+				throw new Exception(string.Format("{0}: Need target config for move while protected command type", typeof(SendAICommandMoveWhileProtected)));
+
+			ai.SendCommand(new MoveWhileProtectedCommand(ai.ShipAnchor, target as OrbitObject, positioningConfig.FindPosition(context)));
+		}
+	}
+}

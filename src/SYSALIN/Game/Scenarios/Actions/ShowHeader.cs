@@ -1,0 +1,66 @@
+using System;
+using SYSALIN.Client.UI;
+using Client.Networking;
+using SYSALIN.Game.Player;
+using SYSALIN.Space;
+using Code.Utilities.Attributes;
+using UnityEngine;
+
+namespace SYSALIN.Game.Scenarios.Actions
+{
+    /// <summary>
+    /// Shows a header message; the target player and message type are configured but not read by
+    /// Invoke.
+    /// </summary>
+    [Serializable]
+    public class ShowHeader : AbstractScenarioClassifierAction
+    {
+        [SerializeField]
+        public global::Client.Player.Interactions.ContextInfo Message;
+        
+        [SerializeField]
+        public EMessageType MessageType;
+        
+        [SerializeField]
+        public PlayerID TargetPlayer;
+
+        public override void Invoke(Classifier.ClassifierContext context)
+        {
+            Message.Show();
+        }
+
+        public override void Validate()
+        {
+            base.Validate();
+            
+            // Editor check only; Invoke still calls Show on the message.
+            if (Message is null)
+            {
+                Debug.LogWarning("No message is configured");
+            }
+
+            // Flags the default affected-area selection, which designers are not expected to set
+            // on this action.
+            if (TargetPlayer is {ReferenceType : PlayerID.PlayerType.AllPlayersInAffectedArea})
+            {
+                Debug.LogWarning($"Hmm, found a ShowHeader action with an impossible PlayerSelection - AllPlayersInAffectedArea is the default option for a scenario event, and the fact that this is configured isnt what the designer was to do. Please check this classifier {Owner} with the action {this}.");
+            }
+        }
+
+        /// <summary>
+        /// Shows the same message as Invoke; the player argument is not used.
+        /// </summary>
+        public void SendMessageTo(Player.Player p)
+        {
+            Message.Show();
+        }
+
+        public enum EMessageType : byte
+        {
+            warning,
+            error,
+            message,
+            reward
+        }
+    }
+}

@@ -1,0 +1,14 @@
+using System;
+
+namespace SYSALIN.Game.Scenarios.Actions
+{
+    [Serializable]
+    public enum TargetType
+    {
+        /// <summary>
+        /// Object aims at an object, and Position aims at a point.
+        /// </summary>
+        Object,
+        Position
+    }
+}

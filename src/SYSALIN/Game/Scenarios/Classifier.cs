@@ -1,0 +1,224 @@
+using SYSALIN.Client.Utils;
+using SYSALIN.Game.Scenarios.Actions;
+using SYSALIN.Game.Scenarios.Conditions;
+using SYSALIN.Game.Services;
+using SYSALIN.Game.SpaceObjects;
+using SYSALIN.Objects;
+using SYSALIN.Game.Player;
+using SYSALIN.Profiles;
+using SYSALIN.Ship.Modules;
+using SYSALIN.Ship.Robot;
+using SYSALIN.Space;
+using Client.Factions;
+using Client.GalaxyMap;
+using Client.Missions;
+using DG.Tweening;
+using Gameplay.Visuals;
+using Gameplay.Vehicles.Actors;
+using Newtonsoft.Json;
+using ResourceAssets;
+using Sirenix.OdinInspector;
+using Sirenix.Serialization;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using UnityEngine;
+using DemiLib;
+using Client.Dialogue;
+using SYSALIN.Ship.Data.Inventory;
+using SYSALIN.Ship.Data;
+using Gameplay.Tags;
+using SYSALIN.Client.Player;
+using SYSALIN.Ship;
+
+namespace SYSALIN.Game.Scenarios
+{
+    /// <summary>
+    /// Pairs a trigger condition with the actions it runs. Active and invoked flags are kept on the
+    /// instance and are also copied by Copy.
+    /// </summary>
+    [System.Serializable]
+    public class Classifier : IQuestLogic
+    {
+        [HideInInspector]
+        public string Id;
+        [HideInInspector]
+        public ClassifierData ClassifierOwner;
+
+        // Properties
+        public bool startActive;
+        public bool DeactivateUponCompletion;
+        public bool DeactivateWithObjective;
+
+        #region Editor Fields
+
+        [SerializeReference]
+        public AbstractScenarioClassifierCondition TriggerCondition;
+        [SerializeReference]
+        public AbstractScenarioClassifierCondition DeactivationCondition;
+        [SerializeReference]
+        public AbstractScenarioClassifierAction[] Actions;
+
+        #endregion
+
+        public bool active;
+        public bool hasBeenInvoked;
+
+        #region Properties
+
+        public bool IsActive { get { return active; } set { active = value; } }
+        public bool HasBeenInvoked { get { return hasBeenInvoked; } set { hasBeenInvoked = value; } }
+        public IScenario ScenarioOwner { get; set; }
+
+        #endregion
+
+        public string ActionsText
+        {
+            // Counts every slot, including null ones, but the joined text skips nulls and repeated
+            // descriptions. For example, three actions with two equal descriptions print "(3)"
+            // followed by two descriptions run together with no separator.
+            [MethodImpl(MethodImplOptions.NoInlining)] get => (Actions == null || Actions.Length <= 0) ? "(No Actions)" : $"({Actions.Length}) {string.Join("", Actions.Where(x => x != null).Select(x => x.Description).Distinct())}";
+        }
+
+        #region ICG
+
+        /// <summary>
+        /// Creates a copy of the classifier. Conditions and actions are shared with the original instance.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public Classifier Copy()
+        {
+            // Conditions are shared by reference. Only the action array is new, and its elements
+            // are still shared with the original.
+            Classifier classifier = new Classifier();
+            classifier.Id = this.Id;
+            classifier.IsActive = this.IsActive;
+            classifier.HasBeenInvoked = this.HasBeenInvoked;
+            classifier.startActive = this.startActive;
+            classifier.DeactivateUponCompletion = this.DeactivateUponCompletion;
+            classifier.DeactivateWithObjective = this.DeactivateWithObjective;
+            classifier.TriggerCondition = this.TriggerCondition;
+            classifier.DeactivationCondition = this.DeactivationCondition;
+            if (Actions != null)
+            {
+                classifier.Actions = new AbstractScenarioClassifierAction[Actions.Length];
+                Array.Copy(Actions, classifier.Actions, Actions.Length);
+            }
+            else
+            {
+                classifier.Actions = null;
+            }
+
+            return classifier;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void PassiveUpdate(bool active, bool used)
+        {
+            // Overwrites both runtime flags directly without any activation logic.
+            this.active = active;
+            this.hasBeenInvoked = used;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void Activate()
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void Deactivate()
+        {
+        }
+
+        #endregion
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static void ThrowIfInvalid<T>(T t, string name, Func<T, bool> f, string customError = null)
+        {
+            // The custom error is interpolated even when null, which leaves the message ending in
+            // "Error: ".
+            if (!f(t))
+                throw new Exception($"{name} is not valid! Error: {customError}");
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static void ThrowIfInvalid<T>(T t, string name)
+        {
+            // Uses the default comparer, so for a string only null fails here. An empty Id passes.
+            ThrowIfInvalid(t, name, IsNotNull);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public override string ToString()
+        {
+            return new ClassifierData()
+            {
+                name = $"Classifier: {Id}",
+
+            }.JsonPretty();
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void Validate()
+        {
+            ThrowIfInvalid(Id, nameof(Classifier.Id));
+            ThrowIfInvalid(TriggerCondition, nameof(Classifier.TriggerCondition));
+            // Actions must be non-null, non-empty, and contain no null slots.
+            ThrowIfInvalid(Actions, nameof(Classifier.Actions), (x) => x != null && x.Length > 0 && x.All(y => y != null), "At least 1 action must be defined");
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void Deactivate(bool gracefulShutdown)
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static bool IsNotNull<T>(T arg)
+        {
+            return !EqualityComparer<T>.Default.Equals(arg, default(T));
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void OnDeactivationConditionChanged(AbstractScenarioClassifierCondition abstractScenarioClassifierCondition, bool value, ClassifierContext context)
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void OnTriggerConditionChanged(AbstractScenarioClassifierCondition abstractScenarioClassifierCondition, bool value, ClassifierContext context)
+        {
+
+        }
+
+        [Serializable]
+        public enum ClassifierContextParameter
+        {
+            Game,
+            TriggeringPlayer,
+            TriggeringOrbitObject,
+            ContextSector,
+            TriggeringOrbitObjectObjectGuid,
+            TriggeringOrbitObjectObjectPosition,
+            ImpulseState
+        }
+
+        /// <summary>
+        /// Typed access over object values. Get throws KeyNotFoundException for a missing key and
+        /// InvalidCastException for a wrong type; a null stored for a value type also throws.
+        /// </summary>
+        public class ClassifierContext : Dictionary<ClassifierContextParameter, System.Object>
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            public T Get<T>(ClassifierContextParameter key)
+            {
+                return (T)this[key];
+            }
+
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            public void Set<T>(ClassifierContextParameter key, T value)
+            {
+                this[key] = value;
+            }
+        }
+    }
+}

@@ -1,0 +1,35 @@
+using System;
+using System.Runtime.CompilerServices;
+using Client.Player.Interactions;
+using UnityEngine;
+
+namespace SYSALIN.Game.Scenarios.Conditions
+{
+    [Serializable]
+    public class ContextInfoPoppedUp : AbstractScenarioClassifierCondition
+    {
+        [SerializeField]
+        public ContextInfo targetContextInfo;
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public override void Activate()
+        {
+            // Plain += subscription, so Deactivate does not remove it.
+            ContextInteractManager.OnContextInfoViewModelUpdated += ContextInfoUpdated;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public override void Validate()
+        {
+            IsTrue = false;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void ContextInfoUpdated(ContextInfoViewModel contextInfoViewModel)
+        {
+            // Never sets false; it stays true until Validate.
+            if (contextInfoViewModel.contextInfo == targetContextInfo)
+                SetValue(true, BuildContext(this));
+        }
+    }
+}

@@ -1,0 +1,39 @@
+using System;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using Gameplay.Quests;
+using UnityEngine;
+
+namespace SYSALIN.Game.Scenarios.Conditions
+{
+    [Serializable]
+    public class QuestFailed : AbstractScenarioClassifierCondition
+    {
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public override void Activate()
+        {
+            // Fires on any quest failing, not a particular quest. Plain += subscription, so
+            // Deactivate does not remove it.
+            QuestManager.OnQuestFailed += OnQuestFailed;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void OnQuestFailed(Quest obj)
+        {
+            SetValue(true, BuildContext(this));
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public override void Validate()
+        {
+            IsTrue = false;
+
+            // Only logs an error; more than one QuestFailed in a scenario does not stop loading.
+            if (classifierOwner.scenarioOwner
+                .GetClassifiers()
+                .SelectMany(c => c.logic)
+                .Count(c => c is QuestFailed) > 1)
+                Debug.LogError($"Scenario {classifierOwner.scenarioOwner.Asset.name} has more than one QuestFailed conditions!", classifierOwner.scenarioOwner.Asset);
+        }
+    }
+}

@@ -1,0 +1,14 @@
+using System;
+
+namespace SYSALIN.Game.Scenarios
+{
+    /// <summary>
+    /// Exploratory is 0.
+    /// </summary>
+    [Serializable]
+    public enum ObjectiveMood
+    {
+        Exploratory,
+        Combat
+    }
+}

@@ -1,0 +1,22 @@
+using System.Runtime.CompilerServices;
+using UnityEngine;
+
+namespace SYSALIN.Game.Scenarios
+{
+    [System.Serializable]
+    public enum ObjectiveType
+    {
+        Primary,
+        Secondary
+    }
+
+    public static class ObjectiveTypeExtensions
+    {
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static bool IsValid(this ObjectiveType objectiveType, Objective objective)
+        {
+            // A null asset never matches either type.
+            return objective.Asset != null && objective.Asset.ObjectiveMood == (objectiveType is ObjectiveType.Primary ? SYSALIN.Profiles.ObjectiveMood.Primary : SYSALIN.Profiles.ObjectiveMood.Secondary);
+        }
+    }
+}

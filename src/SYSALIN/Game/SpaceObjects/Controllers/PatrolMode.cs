@@ -1,0 +1,8 @@
+namespace SYSALIN.Game.SpaceObjects.Controllers
+{
+    public enum PatrolMode
+    {
+        OrbitObject = 1,
+        AroundPoint = 2,
+    }
+}

@@ -1,0 +1,28 @@
+using SYSALIN.Space;
+using SYSALIN.Utils.SimpleFsm;
+using UnityEngine;
+
+namespace SYSALIN.Game.SpaceObjects.Controllers {
+    public class PatrolStateLogic : AbstractStateLogic {
+        public const float WAYPOINT_COMPLETION_DISTANCE = 50f;
+
+        public PatrolCommand patrolCommand;
+        public readonly NpcShipMover shipMover;
+
+        public SpaceCraft SpaceCraft => shipMover.Driver as SpaceCraft;
+
+        public override void LogicEnter() {
+            // Falls back to patrolling around the ship's own craft when no orbit object has been
+            // set.
+            if (patrolCommand.orbitObject == null)
+                patrolCommand = PatrolCommand.AroundOrbitObject(SpaceCraft);
+        }
+
+        public override void LogicUpdate() {
+            // A new waypoint is issued only when the orbital direction differs from the patrol
+            // point by 8 degrees or more, so commands are not re-sent every frame.
+            if (Vector3.Angle(SpaceObjectOrbit.CalculateOrbitalDirection(SpaceCraft.SpaceObject.WorldPosition), patrolCommand.patrolPoint) >= 8f)
+                shipMover.SetCommand(MovementMode.Waypoint, PatrolCommand.AroundOrbitObject(SpaceCraft).patrolPoint);
+        }
+    }
+}

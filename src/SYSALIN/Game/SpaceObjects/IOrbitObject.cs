@@ -1,0 +1,37 @@
+using System.Collections.Generic;
+using UnityEngine;
+using SYSALIN.Utils;
+using SYSALIN.Object;
+using SYSALIN.Space;
+using ResourceAssets;
+
+namespace SYSALIN.Game.SpaceObjects
+{
+    /// <summary>
+    /// Object in orbit within a sector, with faction, collision and proximity data.
+    /// </summary>
+    public interface IOrbitObject : ICloneStarObject, ISelfReferencingResourceAsset
+    {
+        int Faction { get; }
+        string DisplayName { get; }
+        GameSessionSector Sector { get; set; }
+        /// <summary>
+        /// The override below adjusts the maximum distance used for proximity warnings.
+        /// </summary>
+        bool TriggerProximityWarning { get; }
+        float TriggerProximityWarningMaxDistanceOverride { get; }
+        float SignatureRadius { get; set; }
+        IEnumerable<Collider> Colliders { get; }
+        ICollisionComponent CollisionComponent { get; }
+
+        /// <summary>
+        /// Compares this object's faction with the other object's.
+        /// </summary>
+        bool IsObjectFromEnemyFaction(IOrbitObject other);
+
+        /// <summary>
+        /// Use this when object already dead and awaiting destroy
+        /// </summary>
+        void CollisionStartSpatialObject(IOrbitObject o, Collider collider);
+    }
+}

@@ -1,0 +1,43 @@
+using ExitGames.Client.Photon;
+using Photon.Pun;
+using Photon.Realtime;
+using Code.Core.Network;
+using Code.Core.Network.Payloads;
+using Code.Core.Util;
+using Code.Core.UI.View;
+using SYSALIN.Input;
+using SYSALIN.Client;
+using SYSALIN.Space.Sector;
+using SYSALIN.Ship.Doors;
+using SYSALIN.Server.Game.Encryption;
+using SYSALIN.Ship.Modules;
+using UnityEngine.Localization.Settings;
+using UnityEngine.SceneManagement;
+using SYSALIN.UI;
+using Debug = System.Diagnostics.Debug;
+using Hashtable = ExitGames.Client.Photon.Hashtable;
+using Gags = SYSALIN.Game.GameplaySettings;
+
+namespace SYSALIN.GameLoopStateMachine.GameStates
+{
+/// <summary>
+/// Describes the state in which the client starts joining a game.
+/// </summary>
+    public class GSClientStartGame : Code.Client.Game.GameLoopStateMachine.GameStates.GSStartFlow
+    {
+        public override void OnEnter(IState previous)
+        {
+            base.OnEnter(previous);
+            JoinGameSequence();
+        }
+
+        public void JoinGameSequence()
+        {
+            // Voice settings are checked first, then the loading screen goes up and the room-door
+            // loading is reset.
+            VivoxSingleton.Instance.CheckVivoxSettingsOnRoomJoined();
+            ClientState.LocalPlayer.SetLoadingScreen();
+            ModuleDoor.ResetAllRoomDoorLoading();
+        }
+    }
+}

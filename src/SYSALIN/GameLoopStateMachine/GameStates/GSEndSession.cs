@@ -1,0 +1,149 @@
+using System;
+using Code.Core.ResourceSys;
+using Code.Core.ResourceSys.Utils;
+using Code.Core.Network;
+using Code.Core.Util;
+using SYSALIN.Input;
+using SYSALIN.Client;
+using SYSALIN.Core.Utils;
+using SYSALIN.Game.Loot;
+using SYSALIN.Game.Player;
+using SYSALIN.Game.Skins;
+using Code.Player.Character;
+using SYSALIN.Ship.Hull.LifeSupport;
+using SYSALIN.Ship.Modules;
+using SYSALIN.Ship.Stats;
+using DataExtensions;
+using Newtonsoft.Json;
+using Opsive.Shared.Events;
+using Opsive.UltimateCharacterController.Character;
+using PlayFab.CloudScriptModels;
+using PlayFab.ServerModels;
+using ResourceAssets;
+using TMPro;
+using UnityEngine.SceneManagement;
+using Utility;
+using Debug = UnityEngine.Debug;
+using EventHandler = Opsive.Shared.Events.EventHandler;
+using User = SYSALIN.Game.Player.User;
+using UnityEngine;
+using RSG;
+using UnityEngine.Localization.Settings;
+using Random = UnityEngine.Random;
+using _0_CodeForCoop.Code.EncounterController;
+using SYSALIN.Data;
+using SYSALIN.Dialog;
+using SYSALIN.Player;
+using SYSALIN.Player.Module;
+using SYSALIN.Ship;
+using SYSALIN.Ship.Anomalies;
+using SYSALIN.Ship.Hull;
+using SYSALIN.Ship.Repair;
+using SYSALIN.Story.Dialog;
+using SYSALIN.Utilities;
+using Code.Player;
+using PlayFab;
+using UnityEngine.Localization;
+using UnityEngine.Localization.Tables;
+
+namespace SYSALIN.GameLoopStateMachine.GameStates
+{
+    /// <summary>
+    /// Describes the ending session state.
+    /// </summary>
+    public class GSEndSession : GSBase, IShowCursorSource
+    {
+        public float _timeShowingDialog;
+
+        [NonSerialized] public GameResults Results;
+
+        public override void OnEnter(IState previousState)
+        {
+            base.OnEnter(previousState);
+            // Results must be set through SetResults before this state is entered.
+            EndReason endReason = Results.EndReason;
+
+            //If we DC'd, just end the session
+            if (endReason == EndReason.DIED_AFTER_DC)
+            {
+                LocalGameManager.Instance.ChangeState<GSEndTallyScreen>();
+                return;
+            }
+
+            Debug.Log("Entering " + GetType().Name);
+            // Starts negative so that UpdateState counts up towards zero for the scoreboard
+            // duration.
+            _timeShowingDialog = -Configurations.TimeShowingScoreboard;
+            if (ClientState.LocalPlayerStats != null)
+            {
+                ClientState.LocalPlayerStats.IsPlaying.Value = false;
+                // Removed before adding so the handler is never attached twice; the next scene
+                // loaded moves the game to the tally screen.
+                SceneManager.sceneLoaded -= OnSceneLoaded;
+                SceneManager.sceneLoaded += OnSceneLoaded;
+            }
+            
+            SendAnalytics();
+            ApplyQuestBasedRewards(Results);
+        }
+
+        public void SetResults(GameResults gameResults)
+        {
+            Results = gameResults;
+        }
+
+        public void SendAnalytics()
+        {
+            Results.AddFriendSquad(Results.FriendSquad);
+            DataAnalyticsManager.SendGameCompletedEvent(ClientState.GameSession, ClientState.GetCurrentRoom(), Results);
+        }
+
+        public void ApplyQuestBasedRewards(GameResults results)
+        {
+            Tuple<bool, Item> rewards = SkinManager.Instance.GetSkinBasedOnQuestCompletion(results);
+
+            // A skin reward is stored only when the lookup returns a result with a true first
+            // value.
+            if (rewards != null && rewards.Item1)
+            {
+                SkinManager.Instance.SaveSkinRewardStatus(true);
+
+                ClientState.GameSession.QuestBasedReward = rewards.Item2;
+            }
+        }
+
+        public void LoadTallyScreen()
+        {
+            _timeShowingDialog = 0.0f;
+            // Resolving this promise lets whatever waits on it load the tally screen.
+            ClientState.GameSession.TallyScreenLoading.Resolve(true);
+        }
+
+        public void OnSceneLoaded(Scene scene, LoadSceneMode mode)
+        {
+            LocalGameManager.Instance.ChangeState<GSEndTallyScreen>();
+        }
+
+        public override void UpdateState()
+        {
+            //Wait for a bit before showing the dialog
+            if (_timeShowingDialog < 0.0f)
+            {
+                _timeShowingDialog += Time.deltaTime;
+            }
+
+            // Exact-zero check: it is met only after LoadTallyScreen sets the value to zero,
+            // because counting up from a negative value almost never lands on zero exactly.
+            if (_timeShowingDialog == 0.0f)
+            {
+                Debug.Log("Showing Results Dialog");
+                _timeShowingDialog += Time.deltaTime;
+            }
+        }
+
+        public override Flow GetFlowPhase()
+        {
+            return Flow.None;
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using System;
+using UnityEngine;
+using Sirenix.OdinInspector;
+
+namespace SYSALIN.Input
+{
+    [Flags]
+    public enum InputStateRequestType
+    {
+        UNDEFINED = 0,
+        GAMEPLAY = 1 << 0,
+        UI = 1 << 1,
+        ALWAYS = GAMEPLAY | UI,
+        CRYPTICS = 1 << 2,
+    }
+}

@@ -1,0 +1,31 @@
+using SYSALIN.Ship;
+using ResourceAssets;
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace SYSALIN.Profile
+{
+	/// <summary>
+	/// Public delegate fields rather than events, so any holder can invoke or overwrite them.
+	/// </summary>
+	public class CollectionEvents
+	{
+		public Action<IResourceAssetContainer, GUIDUnion> OnAdded;
+		public Action<IResourceAssetContainer, GUIDUnion> OnRemoved;
+	}
+
+	public interface ICategorisedCollection : IResourceAssetCollection
+	{
+		/// <summary>
+		/// Items are keyed by container plus asset; persistant defaults to true.
+		/// </summary>
+		void AddItem(IResourceAssetContainer container, GUIDUnion asset, bool persistant = true);
+		void RemoveItem(IResourceAssetContainer container, GUIDUnion asset);
+		bool HasItem(IResourceAssetContainer container, GUIDUnion asset);
+		/// <summary>
+		/// onlyPersistent filters out items added with persistant set to false.
+		/// </summary>
+		IReadOnlyList<GUIDUnion> GetItemsInCategory(IResourceAssetContainer container, bool onlyPersistent = false);
+	}
+}

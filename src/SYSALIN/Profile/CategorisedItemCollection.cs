@@ -1,0 +1,206 @@
+using System.Collections.Generic;
+using System.Security.Cryptography;
+using Newtonsoft.Json;
+using ResourceAssets;
+using System.Runtime.CompilerServices;
+
+namespace SYSALIN.Profile
+{
+    /// <summary>
+    /// Holds item GUIDs per container in two parts: persistent items and session-only items. Both
+    /// dictionaries must be assigned before use, since every method reads them without a null
+    /// check.
+    /// </summary>
+    public class CategorisedItemCollection : ICategorisedCollection, IResourceAssetCollection
+    {
+        public Dictionary<IResourceAssetContainer, List<GUIDUnion>> persistentItemCollection;
+        public Dictionary<IResourceAssetContainer, List<GUIDUnion>> sessionItemCollection;
+
+        public CollectionEvents Events
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get;
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set;
+        }
+
+
+        #region Mutating Operations
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void AddItem(IResourceAssetContainer container, GUIDUnion asset, bool persistant = true)
+        {
+            // An item already held in either part is not added again, and no event is raised for
+            // it.
+            if (!HasItem(container, asset))
+            {
+                // A persistent item also blocks adding the same item to the session part, and the
+                // reverse.
+                var dictToAddTo = persistant ? persistentItemCollection : sessionItemCollection;
+                if (!dictToAddTo.ContainsKey(container))
+                {
+                    dictToAddTo.Add(container, new List<GUIDUnion>());
+                }
+
+                dictToAddTo[container].Add(asset);
+                Events.Notification(ResourceAssetCollectionEvents.ItemAssigned, null, asset);
+            }
+        }
+
+        /// <summary>
+        /// Removes the item from the player profile item collection, if present.
+        /// This also removes any session-persistant equivalnets of the item.
+        /// </summary>
+        /// <param name="container">The container to remove the item from</param>
+        /// <param name="asset">The asset to remove</param>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void RemoveItem(IResourceAssetContainer container, GUIDUnion asset)
+        {
+            // Loops because List.Remove drops only the first match, so any duplicates are all
+            // cleared.
+            while (persistentItemCollection.ContainsKey(container) && persistentItemCollection[container].Contains(asset))
+            {
+                persistentItemCollection[container].Remove(asset);
+            }
+            while (sessionItemCollection.ContainsKey(container) && sessionItemCollection[container].Contains(asset))
+            {
+                sessionItemCollection[container].Remove(asset);
+            }
+
+            // Raised even when the item was not present in either part.
+            Events.Notification(ResourceAssetCollectionEvents.ItemRemoved, null, asset);
+
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public bool HasItem(GUIDUnion guid)
+        {
+            // Searches every container in one part, so a match in any category counts.
+            bool InnerCheck(System.Collections.Generic.Dictionary<IResourceAssetContainer, System.Collections.Generic.List<GUIDUnion>> dictToCheck)
+            {
+                foreach (var cat in dictToCheck.Values)
+                {
+                    if (cat.Contains(guid))
+                    {
+                        return true;
+                    }
+                }
+                return false;
+            }
+
+            return InnerCheck(persistentItemCollection) ||
+                    InnerCheck(sessionItemCollection);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public bool HasItem(IResourceAssetContainer container, GUIDUnion guid)
+        {
+            return (persistentItemCollection.ContainsKey(container) && persistentItemCollection[container].Contains(guid)) ||
+                    (sessionItemCollection.ContainsKey(container) && sessionItemCollection[container].Contains(guid));
+        }
+
+        #endregion
+
+        #region Access Operations
+
+
+        /// <summary>
+        /// Returns a new list, so callers may keep it while the collection changes; persistent
+        /// items come first.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public IReadOnlyList<GUIDUnion> GetItemsInCategory(IResourceAssetContainer container, bool onlyPersistent = false)
+        {
+            List<GUIDUnion> acc = new();
+
+            if (persistentItemCollection.ContainsKey(container))
+            {
+                acc.AddRange(persistentItemCollection[container]);
+            }
+
+            if (!onlyPersistent && sessionItemCollection.ContainsKey(container))
+            {
+                acc.AddRange(sessionItemCollection[container]);
+            }
+            return acc;
+
+        }
+
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public IReadOnlyList<GUIDUnion> GetItems(bool persistentOnly = false)
+        {
+            List<GUIDUnion> unionizedCategories = new();
+            // Only containers that have persistent entries are visited, so items held only in a
+            // session container are not returned.
+            foreach (var category in persistentItemCollection.Keys)
+            {
+                var relevantCategory = GetItemsInCategory(category, persistentOnly);
+
+                // Duplicates across containers are collapsed; the Contains check makes this
+                // quadratic in item count.
+                for (int i = 0; i < relevantCategory.Count; ++i)
+                {
+                    if (!unionizedCategories.Contains(relevantCategory[i]))
+                    {
+                        unionizedCategories.Add(relevantCategory[i]);
+                    }
+                }
+            }
+
+
+            return unionizedCategories;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public List<GUIDUnion> AllItems(bool persistentOnly = false)
+        {
+            // Unlike GetItems, duplicates across containers are kept.
+            List<GUIDUnion> acc = new();
+
+            foreach(var cat in persistentItemCollection.Values)
+            {
+                acc.AddRange(cat);
+            }
+            if (!persistentOnly)
+            {
+                foreach(var cat in sessionItemCollection.Values)
+                {
+                    acc.AddRange(cat);
+                }
+            }
+            return acc;
+        }
+
+        #endregion
+        #region Legacy Defunct Operations
+
+
+        /// <summary>
+        /// Only adds: items already in the container but missing from the list are kept.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void SetCategory(IResourceAssetContainer container, List<GUIDUnion> items)
+        {
+            foreach (var item in items)
+            {
+                AddItem(container, item, true);
+            }
+        }
+
+        #endregion
+        #region Convenience Operations
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void RemoveItem(GUIDUnion item)
+        {
+            // Only containers with persistent entries are visited, so a session-only container
+            // keeps the item.
+            foreach (var category in persistentItemCollection.Keys)
+            {
+                RemoveItem(category, item);
+            }
+        }
+        #endregion
+
+    }
+}

@@ -1,0 +1,38 @@
+using System.Collections.Generic;
+using SYSALIN.Client.UserData;
+using SYSALIN.Game.Player;
+using SYSALIN.Gameplay.Perks;
+using SYSALIN.MainGame;
+using Photon.Pun;
+
+namespace SYSALIN.Profile
+{
+	/// <summary>
+	/// Layer in the perk chain; PerkBuffLevels and Loadouts stay null and all setters do nothing.
+	/// </summary>
+	public class PhotonPerkSync : ChainOfResponsibility<IPlayerPerkData>, IPlayerPerkData
+	{
+		public Dictionary<PerkBuff, int> PerkBuffLevels { get; }
+		public int ActiveLoudoutIndex { get; }
+		public List<PerkLoadout> Loadouts { get; }
+
+		public void UpdatePerkBuffLevels()
+		{
+		}
+
+		public void SetPerkBuffLevel(PerkBuff perkBuff, int level)
+		{
+		}
+
+		public void LevelUpPerkBuff(PerkBuff perkBuff)
+		{
+		}
+
+		/// <summary>
+		/// The index is ignored; ActiveLoudoutIndex stays 0.
+		/// </summary>
+		public void SetActiveLoadoutIndex(int index)
+		{
+		}
+	}
+}

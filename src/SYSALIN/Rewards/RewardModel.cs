@@ -1,0 +1,65 @@
+using System;
+using System.Runtime.CompilerServices;
+using System.Text;
+using Client.Player.Interactions;
+using ResourceAssets;
+using UnityEngine;
+
+namespace SYSALIN.Rewards
+{
+    [Serializable]
+    public class RewardModel
+    {
+        public int Quantity;
+
+        public GUIDUnion Source;
+
+        /// <summary>
+        /// Setting a non-null value also refreshes itemRef; writing Source directly leaves itemRef
+        /// stale.
+        /// </summary>
+        public GUIDUnion Guid
+        {
+            get => Source;
+            set
+            {
+                Source = value;
+                if (value != null)
+                    InteractableItem.GetTaggedAssetReference(value, out itemRef);
+            }
+        }
+
+        [Newtonsoft.Json.JsonIgnore]
+        [SerializeField]
+        public ScriptableObjectRef itemRef;
+
+        /// <summary>
+        /// Fails with an exception, never returns null, when the source is null, empty or not found
+        /// as a tagged asset.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public ContextInfo GetContextInfo()
+        {
+            if (Source == null)
+                throw new Exception("Source is null");
+            if (Source.IsEmpty)
+                throw new Exception("Empty Source Guid");
+            var assetDef = Source.GetTaggedAsset(Source);
+            if (assetDef == null)
+                throw new Exception("Not in TaggedContent: " + Source);
+
+            return Source.GetContextInfo();
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public override string ToString()
+        {
+            var sb = new StringBuilder();
+            // Prints the id on one line and then the quantity followed by "x".
+            sb.AppendLine(Guid.ToString());
+            sb.Append(Quantity);
+            sb.Append("x");
+            return sb.ToString();
+        }
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+namespace SYSALIN.Ship.Hull
+{
+	public enum AirlockPressurizationType
+	{
+		Pressurize,
+		Depressurize
+	}
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+namespace SYSALIN.Ship.Hull
+{
+	public enum BuildSize
+	{
+		/// <summary>
+		/// Explicit values keep the numbers stable, e.g. Medium is 1.
+		/// </summary>
+		Small = 0,
+		Medium = 1,
+		Large = 2
+	}
+}

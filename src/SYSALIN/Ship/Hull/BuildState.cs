@@ -1,0 +1,14 @@
+namespace SYSALIN.Ship.Hull
+{
+	public enum BuildState : byte
+	{
+		/// <summary>
+		/// Byte-backed with explicit values, which stay stable when sent or stored.
+		/// </summary>
+		Idle = 0,
+		Warning = 1,
+		Building = 2,
+		BuildingUpgrade = 3,
+		CompletingUpgrade = 4
+	}
+}

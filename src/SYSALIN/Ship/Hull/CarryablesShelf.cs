@@ -1,0 +1,20 @@
+using UnityEngine;
+using SYSALIN.Gameplay.Power;
+using SYSALIN.Ship.Modules;
+using SYSALIN.Ship.Repair;
+using System.Runtime.CompilerServices;
+
+namespace SYSALIN.Ship.Hull
+{
+	/// <summary>
+	/// Cell module kept as its own type; it only runs the base Start.
+	/// </summary>
+	public class CarryablesShelf : CellModule
+	{
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public override void Start()
+		{
+			base.Start();
+		}
+	}
+}

@@ -1,0 +1,35 @@
+using UnityEngine;
+
+namespace SYSALIN.Ship.Hull
+{
+	public enum ConstructResult
+	{
+		/// <summary>
+		/// Valid is first and is the only success value listed.
+		/// </summary>
+		Valid,
+        SameStructure,
+        InvalidPlacement,
+		/// <summary>
+		/// A failure value kept separate from the specific reasons below.
+		/// </summary>
+		SilentFailure,
+		CannotRemoveExteriorWall,
+		BlockedByWalls,
+		BlockedByFacingDirectionWalls,
+		ObstructedByObjects,
+		BlockedByFullSockets,
+		BlockedByInstalledModule,
+		BlockedByActiveProbe,
+		BlockedBySeatedPlayer,
+		CannotRemoveDamagedStructure,
+		BlockedByCannotDeconstruct,
+		CannotBuildDuplicate,
+		InvalidCellType,
+		InvalidSocketType,
+		/// <summary>
+		/// Unity stores enum fields as ints, so append new results rather than insert them.
+		/// </summary>
+		InUse
+	}
+}

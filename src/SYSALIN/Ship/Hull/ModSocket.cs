@@ -1,0 +1,85 @@
+using System.Collections.Generic;
+using Achievements;
+using SYSALIN.Analytics;
+using SYSALIN.Client.Ship.Interactions;
+using SYSALIN.Ship.Modules;
+using SYSALIN.Space;
+using Gameplay.CompositeWeapons;
+using Overlord.Requests.Achievements;
+using UnityEngine;
+using UnityEngine.Serialization;
+using Gameplay.Carryables;
+
+namespace SYSALIN.Ship.Hull {
+  ///<summary>   Socket that applies carrier carryable as mods for weapons. </summary>
+  public class ModSocket : CarryablesSocket {
+    public OrbitObject StatObject;
+
+    /// <summary>
+    /// Self ownership lets the installing player own the payload directly. A SpacePlatform parent,
+    /// when one exists, replaces StatObject.
+    /// </summary>
+    public override void Start() {
+      base.Start();
+      CarryablesSocketActor.ownershipOperations = CarryablesSocketActor.OwnershipOperations.Self;
+
+      OnAcquireCarryable += OnCarryableAcquired;
+      OnRemoveCarryable += OnCarryableRemoved;
+
+      var sp = transform.GetComponentInParent<Gameplay.SpacePlatforms.SpacePlatform>();
+      if (sp != null) {
+        StatObject = sp;
+      }
+    }
+
+    /// <summary>
+    /// Returns early unless the held carryable has a CompositeWeaponAttachment, since its Config
+    /// supplies the mod that is reported.
+    /// </summary>
+    public void OnCarryableAcquired(ICarrier carrier, CarryableObject carryable, ICarrier previousCarrier) {
+      // Skip if no rand or stats. Prevents lint on spawns.
+      if (CarryablesSocketActor.carrier?.CarryableHandler?.Carryable == null ||
+         CarryablesSocketActor.carrier?.CarryableHandler?.Carryable?.GetComponent<CompositeWeaponAttachment>() == null)
+        return;
+
+      CarryableMod mod = carryable.GetComponent<CompositeWeaponAttachment>().Config;
+      SendAnalytics(mod, true);
+    }
+
+    public void SendAnalytics(CarryableMod mod, bool wasInstalled) {
+      PaintModifier.AnalyticsTracker(Module);
+      ClientAnalytics.TrackWeaponModded(Module.controller as SYSALIN.Space.PlayerControlledShip, mod, wasInstalled);
+    }
+
+    /// <summary>   Executes the 'carryable removed' action. </summary>
+    /// <param name="carrier">     The carrier. </param>
+    /// <param name="carryable">   The carryable. </param>
+    public void OnCarryableRemoved(ICarrier carrier, CarryableObject carryable) {
+
+      CarryableMod mod = carryable.GetComponent<CompositeWeaponAttachment>().Config;
+      SendAnalytics(mod, false);
+    }
+
+    /// <summary>
+    /// A null list only logs a warning. With createOrbitObject set, mods go to this object's own
+    /// collection; otherwise they go to every container in Stats.
+    /// </summary>
+    public void ApplyMods(List<StatMod> mods) {
+      // No TargetStats declared.
+      if (mods == null) {
+        Debug.LogWarning("No payload, applying ship stats as default!");
+        return;
+      }
+      // 1 Target Stats found.
+      else if (createOrbitObject) {
+        StatCollection?.ApplyModsAsync(mods);
+      }
+      else {
+        // GameSessionSector for Universe level, Asteroids
+        foreach (StatCollection send in Stats.GetStatContainers) {
+          send?.ApplyModsAsync(mods);
+        }
+      }
+    }
+  }
+}

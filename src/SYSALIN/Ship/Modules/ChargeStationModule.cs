@@ -1,0 +1,6 @@
+using UnityEngine;
+
+namespace SYSALIN.Ship.Modules
+{
+    public class ChargeStationModule : CellModule {}
+}

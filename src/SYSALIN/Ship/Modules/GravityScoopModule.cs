@@ -1,0 +1,126 @@
+using Client.Gameplay.Carryables;
+using SYSALIN.Network;
+using SYSALIN.Objects;
+using SYSALIN.Ship.Hull;
+using Gameplay.Carryables;
+using Gameplay.Persistence;
+using UnityEngine;
+using UnityEngine.Events;
+
+namespace SYSALIN.Ship.Modules
+{
+    public class GravityScoopModule : CellModule
+    {
+        public UnityEvent OnItemCaptured;
+
+        public UnityEvent OnSocketsFull;
+
+        public UnityEvent OnSocketsNotFull;
+        
+        [SerializeField]
+        public CarryableAttractor CarryableAttractor;
+
+        public bool _hasGameSessionSector;
+
+        public bool _hasPower;
+
+        public override void OnEnable()
+        {
+            base.OnEnable();
+        }
+
+        public override void OnDisable()
+        {
+            base.OnDisable();
+        }
+
+        public override void Start()
+        {
+            base.Start();
+        }
+
+        public void AttractorSocketsFull()
+        {
+            if (OnSocketsFull != null)
+                OnSocketsFull.Invoke();
+        }
+        
+        public void AttractorItemCaptured(Gameplay.Carryables.ICarrier newCarrier, CarryableObject carryable, Gameplay.Carryables.ICarrier oldCarrier)
+        {
+            if (OnItemCaptured != null)
+                OnItemCaptured.Invoke();
+        }
+
+        public override void OnDestroy()
+        {
+            base.OnDestroy();
+        }
+
+        public void OnRemoveCarryable(Gameplay.Carryables.ICarrier arg1, CarryableObject arg2)
+        {
+            UpdateAttractor();
+        }
+
+        public void OnAcquireCarryable(Gameplay.Carryables.ICarrier carrier, CarryableObject carryable, Gameplay.Carryables.ICarrier previousCarrier)
+        {
+            if (_hasPower)
+            {
+                UpdateAttractor();
+            }
+        }
+
+        public void OnPowerStateChanged(bool powerEnabled)
+        {
+            _hasPower = powerEnabled;
+            UpdateAttractor();
+        }
+
+        public void OnSectorExited(GameSessionSector sector)
+        {
+            _hasGameSessionSector = false;
+            
+            UpdateAttractor();
+        }
+
+        public void OnSectorEntered(GameSessionSector sector)
+        {
+            _hasGameSessionSector = true;
+            
+            UpdateAttractor();
+        }
+
+        public void UpdateAttractor()
+        {
+            if (_hasGameSessionSector)
+            {
+                if (_hasPower)
+                {
+                    CarryableAttractor.SetEnabled(AreSocketsFull() == false);
+                }
+                else
+                {
+                    CarryableAttractor.SetEnabled(false);
+                    AttractorSocketsFull();
+                }
+            }
+            else
+            {
+                CarryableAttractor.SetEnabled(false);
+                AttractorSocketsFull();
+            }
+        }
+        
+        public bool AreSocketsFull()
+        {
+            foreach (SocketAndCarryable socketAndCarryable in ParentPart.Carrier.CarryableSockets)
+            {
+                if (socketAndCarryable.IsEmpty)
+                {
+                    return false;
+                }
+            }
+            
+            return true;
+        }
+    }
+}

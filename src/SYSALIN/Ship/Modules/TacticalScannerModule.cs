@@ -1,0 +1,48 @@
+using SYSALIN.Ship.Abilities;
+using Gameplay.Carryables;
+using SYSALIN.Objects;
+using SYSALIN.Ship.Scanner;
+using Gameplay.Utilities;
+using Opsive.Shared.Events;
+using Photon.Pun;
+using UnityEngine;
+using UnityEngine.Events;
+
+namespace SYSALIN.Ship.Modules
+{
+    public class TacticalScannerModule : CellModule
+    {
+        public ModifiableFloat EffectRadius
+        {
+            get => ScanSweepRadius;
+            set => ScanSweepRadius = value;
+        }
+
+        public ModifiableFloat ScanSweepRadius = 300f;
+        public ModifiableFloat ScanSweepCooldownDuration = 4f;
+
+        public UnityEvent OnLaunched;
+
+        public override void Start()
+        {
+            base.Start();
+
+            EventHandler.RegisterEvent(gameObject, EventNames.c_CharacterA_OnUseOnNetwork_C_CarryableObject,
+                (Opsive.Shared.Game.Character character, CarryableObject carryableObject) =>
+                {
+                    if (!IsServer() || (carryableObject as IRaycastCarryable)?._raycastIgnore == true)
+                        return;
+
+                    if (!(IsServer() && _powered))
+                    {
+                        return;
+                    }
+
+                    DisableModule();
+                    Invoke(nameof(EnableModule), ScanSweepCooldownDuration);
+
+                    ScanSweepOnNetwork();
+                });
+        }
+    }
+}

@@ -1,0 +1,310 @@
+using System.Collections;
+using System.Collections.Generic;
+using SYSALIN.Active.Vfx;
+using SYSALIN.GameSave;
+using SYSALIN.Localization;
+using SYSALIN.Network;
+using SYSALIN.Network.Carryables.Bridge;
+using SYSALIN.Ship.Abilities;
+using SYSALIN.Ship.BoosterEffects;
+using SYSALIN.Ship.Hull;
+using SYSALIN.Ship.VoidMap;
+using SYSALIN.Ship.VoidMap.LockedByExperiment;
+using SYSALIN.Tweaks;
+using SYSALIN.Tweaks.Ability;
+using SYSALIN.Client.Ship.EliteBridge;
+using SYSALIN.Ship.Bridge;
+using SYSALIN.Web.Http;
+using Cinemachine;
+using DemiLib;
+using DG.Tweening;
+using SYSALIN.Audio;
+using SYSALIN.Test;
+using SYSALIN.Ship.Scanner;
+using Gameplay.Atmosphere;
+using Gameplay.Experiments.Application;
+using Gameplay.MapProcedural.System;
+using Gameplay.Missions;
+using Gameplay.Object;
+using Gameplay.Saving;
+using Gameplay.Ship;
+using Gameplay.Ship.VoidJump;
+using Gameplay.Values;
+using Newtonsoft.Json;
+using Opsive.Shared.Events;
+using Opsive.Shared.Input;
+using Opsive.Shared.Utility;
+using Opsive.UltimateCharacterController.Objects;
+using Opsive.UltimateCharacterController.Traits.Random;
+using Photon.Pun;
+using Sirenix.OdinInspector;
+using TMPro;
+using Traits;
+using UnityEngine.Events;
+using UnityEngine.InputSystem;
+
+namespace SYSALIN.Ship.Modules
+{
+    using UnityEngine;
+    using System;
+
+    public class ThrusterBoosterController : MonoBehaviour
+    {
+        [HideInInspector] public ThrusterBooster _activeThrusterBooster;
+
+        // Event that fires when a thruster booster is triggered
+        public System.Action<float> OnBoosterTriggeredLocal;
+        public System.Action onBoosterEnded;
+
+        public System.Action OnBoosterFired;
+        public System.Action<ThrusterBooster> OnBoosterAdded;
+        public System.Action<ThrusterBooster> OnBoosterRemoved;
+
+        public readonly AutoUnsubscribeCollection _listeners = new();
+        public List<ThrusterBooster> _thrusterBoosters = new();
+        public SilentModeState _silentModeState;
+        public int _thrusterBoosterUsed;
+        public Gameplay.Ship.VoidJump.VoidJumpSystem voidJumpSystem;
+        public Gameplay.Ship.VoidJump.VoidJumpState lastReceivedJumpState;
+
+        public List<ThrusterBooster> ThrusterBoosters => _thrusterBoosters;
+
+        public int TotalThrusterBoosterUsed
+        {
+            get
+            {
+                return _thrusterBoosterUsed;
+            }
+        }
+
+
+        public void Start()
+        {
+            var cell = GetComponentInParent<Cell>();
+            voidJumpSystem = cell.room.GetVoidJumpSystem();
+            voidJumpSystem.OnVoidJumpStateChanged += ShipJumpStateChanged;
+        }
+
+        public void OnDestroy()
+        {
+            voidJumpSystem.OnVoidJumpStateChanged -= ShipJumpStateChanged;
+            _listeners.Dispose();
+        }
+
+
+        public void ShipJumpStateChanged(VoidJumpState jumpState)
+        {
+            switch (jumpState)
+            {
+                case VoidJumpState.JUMP_VISION_ON:
+                    if (_activeThrusterBooster)
+                    {
+                        _activeThrusterBooster.ChangeState(ThrusterBoosterState.Discharging);
+                    }
+
+                    break;
+                case VoidJumpState.CHARGING_ENCOUNTER_ANIMATION:
+                    
+                    break;
+                case VoidJumpState.CHARGING_ENCOUNTER:
+                    if (_activeThrusterBooster && _activeThrusterBooster.State == ThrusterBoosterState.Discharging)
+                    {
+                        _activeThrusterBooster.ChangeState(ThrusterBoosterState.Cooldown);
+                    }
+
+                    UpdateThrusterBoosterState();
+                    break;
+                case VoidJumpState.JUMP_ANIMATION:
+                    break;
+                case VoidJumpState.JUMP_VISION_OFF:
+                    if (_activeThrusterBooster && _activeThrusterBooster.State == ThrusterBoosterState.Discharging)
+                    {
+                        _activeThrusterBooster.ChangeState(ThrusterBoosterState.Cooldown);
+                    }
+
+                    UpdateThrusterBoosterState();
+                    break;
+                case VoidJumpState.BACK_TO_NORMAL_ANIMATION:
+                    break;
+                case VoidJumpState.JUMP_COMPLETE:
+                    if ((lastReceivedJumpState == VoidJumpState.CHARGING_ENCOUNTER
+                         || lastReceivedJumpState == VoidJumpState.BACK_TO_NORMAL_ANIMATION
+                         || lastReceivedJumpState == VoidJumpState.BACK_TO_NORMAL_ANIMATION_END
+                         || lastReceivedJumpState == VoidJumpState.OPEN_VOID_MAP)
+                        && _activeThrusterBooster)
+                    {
+                        _activeThrusterBooster.ChangeState(ThrusterBoosterState.Cooldown);
+                    }
+                    
+                    break;
+            }
+
+            lastReceivedJumpState = jumpState;
+        }
+
+        public void Update()
+        {
+            if (!_activeThrusterBooster)
+                return;
+
+            var engine = _activeThrusterBooster;
+
+            if (engine.State == ThrusterBoosterState.Discharging)
+            {
+                _activeThrusterBooster.UpdateFeedback();
+
+                return;
+            }
+        }
+        
+        public bool HasActiveBooster()
+        {
+            return _activeThrusterBooster && _activeThrusterBooster.State == ThrusterBoosterState.Discharging;
+        }
+
+        public void Register(ThrusterBooster thrusterBooster)
+        {
+            if (_thrusterBoosters.Contains(thrusterBooster))
+                return;
+
+            _thrusterBoosters.Add(thrusterBooster);
+            OnBoosterAdded?.Invoke(thrusterBooster);
+
+            UpdateThrusterBoosterState();
+        }
+
+        public void Unregister(ThrusterBooster thrusterBooster)
+        {
+            _thrusterBoosters.Remove(thrusterBooster);
+            OnBoosterRemoved?.Invoke(thrusterBooster);
+
+            UpdateThrusterBoosterState();
+        }
+
+        public void OnModulePowerStatusChanged(CellModule module, bool powered) => UpdateBoosters();
+
+        public void UpdateBoosters()
+        {
+        }
+
+        public void OnSilentModeChanged(SilentModeState state)
+        {
+            _silentModeState = state;
+        }
+        
+        public void OnThrusterBoostActivatePressed()
+        {
+        }
+
+
+        public ThrusterBooster GetReadiedBooster(out int index)
+        {
+            List<int> readiedBoosterIndexes = new List<int>();
+
+            for (index = 0; index < _thrusterBoosters.Count; index++)
+            {
+                var thrusterBooster = _thrusterBoosters[index];
+                
+                if (thrusterBooster.State == ThrusterBoosterState.Charged)
+                {
+                    readiedBoosterIndexes.Add(index);
+                }
+            }
+            
+            if (readiedBoosterIndexes.IsEmpty())
+            {
+                Debug.LogWarning("ThrusterBooster is missing. The thruster booster should be charged and ready before discharging");
+                
+                index = -1;
+                return null;
+            }
+
+
+            
+            index = readiedBoosterIndexes.Random();
+
+            var thrusterBoosterReaded = _thrusterBoosters[index];
+
+            Debug.Log("CDM ACHIEVE 2");
+
+            return thrusterBoosterReaded;
+        }
+
+
+        public ThrusterBooster GetRandomUnchargedAndPoweredBooster()
+        {
+            List<int> poweredAndUnreadyBooster = new List<int>();
+
+            for (int index = 0; index < _thrusterBoosters.Count; index++)
+            {
+                var thrusterBooster = _thrusterBoosters[index];
+                
+                if (thrusterBooster.IsPowered() && thrusterBooster.State == ThrusterBoosterState.Uncharged)
+                {
+                    poweredAndUnreadyBooster.Add(index);
+                }
+            }
+            
+            if (poweredAndUnreadyBooster.IsEmpty())
+            {
+                return null;
+            }
+            
+            int index2 = poweredAndUnreadyBooster.Random();
+
+            var readedUnchargedPoweredThrusterBooster = _thrusterBoosters[index2];
+
+            return readedUnchargedPoweredThrusterBooster;
+        }
+
+
+        public void UpdateThrusterBoosterState()
+        {
+            _activeThrusterBooster = _thrusterBoosters.Find(t => t.State == ThrusterBoosterState.Discharging);
+        }
+
+
+        public void ApplyThrusterBooster(ThrusterBooster booster, float duration)
+        {
+            OnBoosterFired?.Invoke();
+
+            _activeThrusterBooster = booster;
+
+            Opsive.Shared.Events.EventHandler.ExecuteEvent(gameObject, EventNames.c_ShipElectricity_RemoveLoad_GameObjectInt,
+                booster.localPowerDrain.gameObject, 1);
+            
+            booster.TriggerBooster(duration);
+        }
+
+        public void RemoveThrusterBoosterEffect()
+        {
+            if (!_activeThrusterBooster)
+                return;
+
+            var booster = _activeThrusterBooster;
+            onBoosterEnded?.Invoke();
+
+            booster.ChangeState(ThrusterBoosterState.Cooldown);
+            _activeThrusterBooster = null;
+        }
+
+        public IEnumerator Booster(float duration)
+        {
+            var engine = GameObject.FindWithTag("Player Engine").GetComponent<ShipEngine>();
+            
+            engine.BoostSpeed(1, duration);
+            engine.SetBoosting(true);
+            engine.SetStabilizationSpeedMultiplier(0.8f);
+
+            yield return new WaitForSeconds(duration);
+
+            engine.BoostSpeed(0);
+            engine.SetBoosting(false);
+            engine.SetStabilizationSpeedMultiplier(1f);
+        }
+
+        public void PlayThrusterEffects(float duration)
+        {
+        }
+    }
+}

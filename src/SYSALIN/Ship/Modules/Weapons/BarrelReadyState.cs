@@ -1,0 +1,17 @@
+namespace SYSALIN.Ship.Modules.Weapons
+{
+    public enum BarrelReadyState
+    {
+        /// <summary>
+        /// Ready is the only listed state that allows firing; the others give a reason it cannot
+        /// fire.
+        /// </summary>
+        Ready,
+        NotPrimed,
+        MissingAmmo,
+        MissingLockTarget,
+        Unpowered, 
+        Cooling,
+        CannotShootYet
+    }
+}

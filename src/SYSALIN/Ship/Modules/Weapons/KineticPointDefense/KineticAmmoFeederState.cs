@@ -1,0 +1,13 @@
+namespace SYSALIN.Ship.Modules.Weapons.KineticPointDefense
+{
+    public enum KineticAmmoFeederState
+    {
+        /// <summary>
+        /// Settled states alternate with their transition states.
+        /// </summary>
+        Lowered,
+        Lowering,
+        Raised,
+        Raising
+    }
+}

@@ -1,0 +1,37 @@
+using SYSALIN.Ship;
+using Photon.Pun;
+using UnityEngine;
+
+namespace SYSALIN.Ship.Object
+{
+	/// <summary>
+	/// Serializable; as a Unity-serialized enum, reordering members changes stored values.
+	/// </summary>
+	[System.Serializable]
+	public enum LifeState
+	{
+		Alive,
+		Dead
+	}
+
+	public enum InscriptionType
+	{
+		None,
+		RequiringBlank,
+		IsBlank
+	}
+
+	/// <summary>
+	/// Byte-backed; Special is pinned at 255, so new rarities can take values after Legendary
+	/// without colliding.
+	/// </summary>
+	public enum RarityType : byte
+	{
+		None,
+		Common,
+		Rare,
+		Epic,
+		Legendary, 
+		Special = 255
+	}
+}

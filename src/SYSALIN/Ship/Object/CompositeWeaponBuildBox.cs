@@ -1,0 +1,104 @@
+using SYSALIN.Client.Ship;
+using SYSALIN.Ship.DroneControl.Doctrines;
+using SYSALIN.Ship.Hull;
+using SYSALIN.Ship.Modules;
+using SYSALIN.Ship.Modules.CompositeWeaponModule;
+using SYSALIN.Ship.Modules.Factories;
+using SYSALIN.Ship.Object;
+using SYSALIN.Ship.Modules;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using Photon.Pun;
+using ResourceAssets;
+using System;
+using UnityEngine;
+
+namespace SYSALIN.Ship.Object
+{
+    /// <summary>
+    /// Build box whose module, build size and context label all come from the referenced composite
+    /// weapon data asset.
+    /// </summary>
+    public class CompositeWeaponBuildBox : BuildBox
+    {
+        public CompositeWeaponDataRef WeaponDataRef;
+
+        public override SYSALIN.Client.Ship.Interactions.ContextInfoViewModel ContextInfo
+        {
+            get
+            {
+                // A missing weapon asset gives a null name rather than throwing.
+                var weaponName = WeaponDataRef.Get()?.WeaponName;
+                return new SYSALIN.Client.Ship.Interactions.ContextInfoViewModel(weaponName);
+            }
+        }
+
+        public override bool SerializeExtraData => true;
+
+        /// <summary>
+        /// Rebuilt on every read, so the stored keys always match the current weapon data and
+        /// linked barrel.
+        /// </summary>
+        public override JObject ExtraJData
+        {
+            get
+            {
+                if (extraJData == null)
+                    extraJData = new JObject();
+
+                // Empty string stands in when there is no weapon data, so the key is always
+                // written.
+                extraJData[drivingProgramKey] = WeaponDataRef.Get()?.DefaultDrivingProgramData.AssetKey ?? string.Empty;
+                
+                var currentWeaponData = WeaponDataRef.Get();
+                extraJData[currentWeaponDataKey] = currentWeaponData?.AssetKey ?? string.Empty;
+
+                // The barrel key is written only while a barrel is linked; a key left from an
+                // earlier read stays in the object.
+                if (LinkedBarrel != null)
+                {
+                    var barrelDataRef = new BarrelDataRef(LinkedBarrel);
+                    if (barrelDataRef != null)
+                    {
+                        extraJData[barrelDataKey] = barrelDataRef.AssetKey;
+                    }
+                }
+                return extraJData;
+            }
+
+            set => extraJData = value;
+        }
+
+        public override CellModule BuildModule(BuildSocket targetLocation)
+        {
+            CompositeWeaponModule moduleToSpawn;
+
+            // Unlike the properties above, this throws if the weapon data reference resolves to
+            // null.
+            WeaponDataRef.Get().BuildInstance(this, out moduleToSpawn);
+
+            ModuleLibrary moduleLibrary = targetLocation.AttachedHull.AttachedShip.MyModuleLibrary;
+            ModuleController moduleCreated = AddModuleFromPrefab(SYSALIN.Space.Simulation.MNetworkServerPlayer.playerId, moduleLibrary, moduleToSpawn, targetLocation);
+
+            // The part ID is replaced after spawning, so the prefab key names the weapon data
+            // asset and not the spawned prefab.
+            moduleCreated.CID = new ShipPartID();
+            moduleCreated.CID.prefabKey = WeaponDataRef.AssetKey;
+            moduleCreated.CID.libraryKey = moduleLibrary.LibraryKey;
+            return moduleCreated;
+        }   
+
+        public override void OnPhotonInstantiate(PhotonMessageInfo info)
+        {
+            base.OnPhotonInstantiate(info);
+        }
+
+        public override BuildSize GetBuildSize()
+        {
+            // Weapons are cubic: one cell count is used on all three axes, so a size of 2 gives a
+            // 2x2x2 build.
+            var size = WeaponDataRef.Get().SizeInCells;
+            return new BuildSize(size, size, size);
+        }
+    }
+}

@@ -1,0 +1,104 @@
+using SYSALIN.Client.Player.Interactions.Build;
+using SYSALIN.Game.SpaceObjects.Controllers;
+
+using Photon.Pun;
+using System;
+using UnityEngine;
+
+
+using SYSALIN.Ship.Player;
+using SYSALIN.Objects.Logic;
+using SYSALIN.Ship.Modules;
+using Debug = UnityEngine.Debug;
+using classes = ResourceAssets.GenerativeValue.Composed_Types;
+
+
+namespace SYSALIN.Ship.Object
+{
+    public class InteractiveCarryableModuleUpgrader : InteractiveCarryable
+    {
+        public float DistanceRayCast = 2f;
+        /// <summary>
+        /// Layer 20 only.
+        /// </summary>
+        public const int TARGET_MASK = 1 << 20;
+        public BuildProcessController buildProcessController;
+        public BuildSocketController buildSocketController;
+        [NonSerialized] public CellModule LookedAtModule;
+
+        public override Vector3? TargetPosition
+        {
+            get
+            {
+                if (LookedAtModule != null && IsInteracting)
+                {
+                    return LookedAtModule.gameObject.transform.position;
+                }
+                else
+                {
+                    return null;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Falls back to a scene search for controllers left unassigned in the inspector.
+        /// </summary>
+        public override void Start()
+        {
+            if (buildSocketController == null)
+                buildSocketController = FindObjectOfType<BuildSocketController>();
+
+            if (buildProcessController == null)
+                buildProcessController = FindObjectOfType<BuildProcessController>();
+        }
+
+        /// <summary>
+        /// Does not call base, so IsInteracting stays true after stopping.
+        /// </summary>
+        public override void StopInteraction()
+        {
+            OnCraftingHide();
+        }
+
+        /// <summary>
+        /// While interacting, casts from this tool, then, if a module is found and the sphere check
+        /// near it hits, casts again from just behind that module.
+        /// </summary>
+        public void LateUpdate()
+        {
+            if (IsInteracting)
+            {
+                RayCast(this.transform.position, transform.transform.forward, TARGET_MASK);
+                if (LookedAtModule != null)
+                {
+                    Ray ray = new Ray(LookedAtModule.transform.position - LookedAtModule.transform.forward, LookedAtModule.transform.forward);
+                    bool isObjectTarget = Physics.SphereCast(ray, 10, out _, 10, TARGET_MASK);
+                    if (isObjectTarget)
+                    {
+                        RayCast(LookedAtModule.transform.position - LookedAtModule.transform.forward, LookedAtModule.transform.forward, TARGET_MASK);
+                    }
+                }
+                // Add additional ray RayCastTarget based on the first RayCastTarget
+            }
+        }
+
+        /// <summary>
+        /// Base clears IsInteracting before crafting starts.
+        /// </summary>
+        public override void CompleteInteraction()
+        {
+            base.CompleteInteraction();
+            OnCraftingStart();
+        }
+
+        public override void OnDrawGizmos()
+        {
+            Debug.DrawRay(this.transform.position, transform.transform.forward, Color.white);
+            if (LookedAtModule)
+            {
+                Debug.DrawRay(LookedAtModule.transform.position - LookedAtModule.transform.forward, LookedAtModule.transform.forward, Color.red);
+            }
+        }
+    }
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+
+namespace SYSALIN.Ship.Repair
+{
+	[CreateAssetMenu(fileName = "HullDamageConfig", menuName = "ScriptableObjects/Hull Damage Config")]
+	public class HullDamageConfig : ScriptableObject
+	{
+		public float damagePercentageCausingBreach;
+		/// <summary>
+		/// Defaults apply only to newly created assets; existing assets keep their stored values.
+		/// </summary>
+		public int numberOfMinorBreachesPriorToMajor = 3;
+
+		/// <summary>
+		/// Percentages, so 15 means fifteen percent.
+		/// </summary>
+		public float damagePercentageRestoredFromMinorBreach = 15;
+
+		public float damagePercentageRestoredFromMajorBreach = 55;
+	}
+}

@@ -1,0 +1,23 @@
+using System;
+
+namespace SYSALIN.Ship.Scanning
+{
+	[Flags]
+	public enum ScanFlags : byte
+	{
+		/// <summary>
+		/// Flags with Invisible as 0, so Invisible can only be tested as no bits set, not with
+		/// HasFlag.
+		/// </summary>
+		Invisible = 0,
+
+		/// <summary>
+		/// Powers of two so states combine, e.g. Visible | Scanned gives 5.
+		/// </summary>
+		Visible = 1,
+		IsBeingScanned = 2,
+		Scanned = 4
+		
+
+	}
+}

@@ -1,0 +1,25 @@
+namespace SYSALIN.Ship.Scanning
+{
+    public class SignatureModifier
+    {
+        public float _amount;
+        public float? _timeToLive;
+        public string _displayDescription = "";
+
+        public float Amount
+        {
+            get => _amount;
+            set => _amount = value;
+        }
+        public float? TimeToLive
+        {
+            get => _timeToLive;
+            set => _timeToLive = value;
+        }
+        public string DisplayDescription
+        {
+            get => _displayDescription;
+            set => _displayDescription = value;
+        }
+    }
+}

@@ -1,0 +1,173 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel.Design;
+using System.Runtime.CompilerServices;
+using SYSALIN.Client;
+using SYSALIN.Client.Audio;
+using SYSALIN.Client.Utils;
+using SYSALIN.Network;
+using SYSALIN.Ship.LogEvents;
+using SYSALIN.Space;
+using UnityEngine;
+using UnityEngine.Serialization;
+
+namespace SYSALIN.Ship.Status
+{
+    /// <summary>
+    /// Base for data assets that listen on the model bus in Setup and raise OnFire; listeners are
+    /// dropped in OnDisable.
+    /// </summary>
+    public abstract class AbstractShipStatusEvent : ScriptableObject
+    {
+        public enum Context { OnlyInQuest, OnlyInHub, Always = 99 }
+        public enum NotificationEventPriority : byte { Critical, Important, Notification, Hint, Flavour }
+
+        public event Action<AbstractShipStatusEvent> OnFire;
+
+        /**
+         * gameplay-related
+         */
+        [SerializeField] public LogEventType eventType;
+        [SerializeField] public Context showContext = Context.OnlyInQuest;
+        /// <summary>
+        /// For example 30 means the event is suppressed if it fires again before enough time, as
+        /// judged by the log event gate, has passed.
+        /// </summary>
+        [Tooltip("Means: -1 'occurs once', 0 'occurs every time', any other value 'is suppressed if occurs more often than'")]
+        [SerializeField] public int maxFrequency = -1;
+
+        /**
+         * ui-related
+         */
+        [SerializeField] public NotificationEventPriority priority;
+
+        [FormerlySerializedAs("hasLogMessage")]
+        [SerializeField] public bool HasLogMessage;
+        [FormerlySerializedAs("eventLogMessage")]
+        [SerializeField] public DefaultableLocalizedString EventLogMessage;
+        [SerializeField] public bool logMessageIgnoresFrequency;
+        public bool Unqueueable;
+        [SerializeField] public float delay;
+
+        /**
+         * audio-related
+         */
+        [SpeakerEvent, SerializeField] public List<string> speakerEvents = new List<string>();
+
+        public readonly AutoUnsubscribeCollection _listeners = new AutoUnsubscribeCollection();
+
+        public DefaultableLocalizedString LogMessageLocalizedString => EventLogMessage;
+        public NotificationEventPriority EventPriority => priority;
+        public LogEventType EventType => eventType;
+        public float Delay => delay;
+        public int MaximumFrequency => maxFrequency;
+        /// <summary>
+        /// If the event has a speaker-event set randomly choose one of them.
+        /// </summary>
+        /// <returns>
+        /// A string contain a random speaker-even
+        /// </returns>
+        public string SpeakerEvent => GetRandomSpeakerEvent();
+        public bool LogMessageIgnoresFrequency => logMessageIgnoresFrequency;
+
+        public string GetRandomSpeakerEvent()
+        {
+            // Returns null when the list is null or empty.
+            if (speakerEvents is not { Count: > 0 })
+                return null;
+
+            // Integer Range excludes the upper bound, so the index stays inside the list.
+            var rnd = UnityEngine.Random.Range(0, speakerEvents.Count);
+
+            return speakerEvents[rnd];
+        }
+
+        public virtual string GetLogMessage()
+        {
+            return EventLogMessage.GetLocalizedString();
+        }
+
+
+        public virtual void Setup(ModelEventBus mb, ViewEventBus vb)
+        { 
+            
+        }
+
+        /// <summary>
+        /// Only positive maxFrequency consults the time gate; -1 and 0 both return true here.
+        /// </summary>
+        public bool IsValid()
+        {
+            // maxFrequency = -1: fire only once
+            if (maxFrequency < 0)
+                return true;
+
+            // maxFrequency = 0: always fine
+            if (maxFrequency == 0)
+                return true;
+
+            // maxFrequency > 0: fire within time limit
+            return ShipStatus.LogEventGate.HasBeenLongEnoughSinceLast(this);
+        }
+
+        public void Fire()
+        {
+            OnFire?.Invoke(this);
+        }
+
+        public virtual void OnDisable()
+        {
+            _listeners.UnsubscribeAll();
+        }
+    }
+
+
+    /// <summary>
+    /// Lets a log message carry the name of the object that triggered it.
+    /// </summary>
+    public abstract class AbstractShipStatusEventWithReplacement : AbstractShipStatusEvent
+    {
+        [SerializeField] public bool performReplacement = false;
+        public string chatLogMessageWithReplacement = null;
+
+        public override string GetLogMessage()
+        {
+            if(performReplacement && chatLogMessageWithReplacement != null)
+                return chatLogMessageWithReplacement;
+
+            return base.GetLogMessage();
+        }
+
+        public void ReplaceString(IEnvironmentalObject environmentalObject, Action onCompleted)
+        {
+            // The object's localized name is set first, and for a SpaceCraft it is overwritten by
+            // the ship name once that arrives.
+            if (environmentalObject is {LogInfo: { }})
+                EventLogMessage.SetReplacementVariable(environmentalObject.LogInfo?.LocalizedName);
+
+           
+            if (environmentalObject is SpaceCraft)
+            {
+                var playerControlledShip = LocalPlayer.GetPlayerShip(environmentalObject as SpaceCraft);
+                // The ship name arrives through a callback, so onCompleted may run later than this
+                // call; the message is only built inside that callback.
+                playerControlledShip.GetShipName(
+                    nickName =>
+                    {
+                        EventLogMessage.SetReplacementVariable(nickName);
+                        chatLogMessageWithReplacement = EventLogMessage.GetLocalizedString();
+                        performReplacement = true;
+                        onCompleted();
+                    }
+                );
+            }
+            else
+            {
+                chatLogMessageWithReplacement = EventLogMessage.GetLocalizedString();
+                performReplacement = true;
+                onCompleted();
+            }
+        }
+    }
+    
+}

@@ -1,0 +1,43 @@
+using SYSALIN.Client;
+using SYSALIN.Client.Core;
+using SYSALIN.Client.Utils;
+using SYSALIN.Game.Player;
+using SYSALIN.Network;
+using SYSALIN.Ship.Modules;
+using SYSALIN.Space;
+using Code;
+using Code.Utilities.Data.Notice;
+using FMODUnity;
+using UnityEngine;
+using static Code.Utilities.Data.Notice.ConsoleCommandData;
+
+namespace SYSALIN.Ship.Status
+{
+    public class HelmEvent : AbstractShipStatusEvent
+    {
+        [SerializeField]
+        public ImpulseJumpOutcome mode;
+
+        public override void Setup(ModelEventBus mb, ViewEventBus vb)
+        {
+            base.Setup(mb, vb);
+            // The handler is registered for the helm flight console command, not on either event
+            // bus, so both buses go unused here.
+            StandardMessageHandler.SetPlug<ImpulseJumpOutcome, Player>(ConsoleCommand.HELM_FLIGHT, OnHelmFlightMessage);
+        }
+
+        public void OnHelmFlightMessage(Player p, ImpulseJumpOutcome h)
+        {
+            // Only the configured jump outcome is considered; all others are ignored.
+            if (h != mode) return;
+            
+            if (CG_Client.IsIndividualClient)
+                CheckState(CheckResult.CheckTrue, CheckResult.CheckTrue, true);
+            else if (PlayerControlledShip.LocalPlayerShip != shipStatus.OwnerShipController)
+            {
+                Debug.LogWarning($"guh; {PlayerControlledShip.LocalPlayerShip} {shipStatus.OwnerShipController} {CG_Client.IsServer} {CG_Client.IsIndividualClient}");
+                CheckState(CheckResult.CheckTrue);
+            }
+        }
+    }
+}

@@ -1,0 +1,24 @@
+using System;
+using TypeReferences;
+using SYSALIN.Client;
+using SYSALIN.Ship.Modules;
+using Code;
+using UnityEngine;
+using static Code.Utilities.Data.Notice.ConsoleCommandData;
+
+namespace SYSALIN.Ship.Status
+{
+    /// <summary>
+    /// Only holds serialized configuration; there is no Setup, so it never fires.
+    /// </summary>
+    [Obsolete("Obsolete/Deprecated/Do not use")]
+    public class ModuleStateEvent : AbstractShipStatusEvent
+    {
+        [SerializeField] 
+        [ClassExtends(typeof(CellModule), AllowAbstract = true)]
+        public ClassTypeReference moduleType;
+        [SerializeField] 
+        public ModuleState stateRequired;
+
+    }
+}

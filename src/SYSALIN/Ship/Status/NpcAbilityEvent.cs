@@ -1,0 +1,85 @@
+using System;
+using SYSALIN.Client;
+using SYSALIN.Game.SpaceObjects;
+using SYSALIN.Game.SpaceObjects.AbilityData.NonPlayerEntity;
+using SYSALIN.Game.SpaceObjects.Controllers;
+using SYSALIN.Game.SpaceObjects.NonPlayerEntity;
+using SYSALIN.Game.SpaceObjects.NonPlayerEntity.AIControlled;
+using SYSALIN.Game.SpaceObjects.Notices;
+using SYSALIN.Game.SpaceObjects.Notices.NetObjControl;
+using SYSALIN.Network;
+using SYSALIN.Space;
+using Gameplay.NPC.AI;
+using UnityEngine;
+
+namespace SYSALIN.Ship.Status
+{
+    public class NpcAbilityEvent : AbstractShipStatusEvent
+    {
+        [SerializeField]
+        public Client.Utils.CsObjectReference abilityCaster;
+        [SerializeField]
+        [SerializeReference]
+        public BaseToggleableAbility npcAbility;
+        [SerializeField]
+        public NpcAbilityEventType mode;
+        [SerializeField]
+        public bool usesIndex;
+        public int abilityIndex;
+        
+        public override void Setup(ModelEventBus mb, ViewEventBus vb)
+        {
+            base.Setup(mb, vb);
+            
+            // Setup throws unless the caster reference resolves to an AI controller.
+            if (abilityCaster?.BaseObject is not AIController aiCaster) 
+                throw new ArgumentException("NOT SOS UCE");
+
+            if (!CG_Client.IsIndividualClient)
+            {
+                aiCaster.AIActionReceived += OnNpcAbilityEventFired;
+                // An interrupted ability arrives as a null ability, which is how the channel modes
+                // tell interruption apart from a real action.
+                aiCaster.UnitLiving.Subscribe("ability-interrupted", mb.ZeroPassThroughEvent(() => OnNpcAbilityEventFired(null)));
+            }
+            else
+            {
+                aiCaster.AIActionReceived += OnNpcAbilityEventFired;
+                aiCaster.UnitLiving.Subscribe("ability-interrupted", vb.ZeroPassThroughEvent(() => OnNpcAbilityEventFired(null)));
+            }
+        }
+
+        public void OnNpcAbilityEventFired(BaseToggleableAbility ability)
+        {
+            // In index mode a null ability never matches; otherwise the configured ability must be
+            // the same reference.
+            bool check = usesIndex ? ability is not null && abilityIndex == ability.ctx.abilityIndex : npcAbility == ability;
+            
+            switch (mode)
+            {
+                case NpcAbilityEventType.CastStart:
+                    CheckState(check);
+                    break;
+                case NpcAbilityEventType.AbilityStarted:
+                    CheckState(check, CheckResult.CheckTrue, true);
+                    break;
+                case NpcAbilityEventType.ChannelStart:
+                    // Channel start fires on the null call, while channel end fires on any
+                    // non-null ability, whatever the match check says.
+                    CheckState(ability is null, CheckResult.CheckTrue);
+                    break;
+                case NpcAbilityEventType.ChannelEnd:
+                    CheckState(ability is not null, CheckResult.CheckTrue);
+                    break;
+            }
+        }
+        
+        public enum NpcAbilityEventType
+        {
+            CastStart,
+            AbilityStarted,
+            ChannelStart,
+            ChannelEnd
+        }
+    }
+}

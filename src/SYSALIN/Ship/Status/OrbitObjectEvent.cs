@@ -1,0 +1,15 @@
+using SYSALIN.Game.Player;
+using SYSALIN.Game.Space;
+using SYSALIN.Game.SpaceObjects;
+using SYSALIN.Space.SpaceObjects;
+using UnityEngine;
+
+namespace SYSALIN.Ship.Status
+{
+    /// <summary>
+    /// Same event base, but carries any IOrbitObject rather than only spacecraft.
+    /// </summary>
+    public class OrbitObjectEvent : AbstractOrbitObjectEvent<IOrbitObject>
+    {
+    }
+}

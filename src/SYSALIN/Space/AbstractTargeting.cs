@@ -1,0 +1,24 @@
+using SYSALIN.Ship.Object;
+using Gameplay.Objects;
+using UnityEngine;
+
+namespace SYSALIN.Space
+{
+    /// <summary>
+    /// Base for target searches around targettingPosition; each FindAllTargets call is meant to
+    /// fill TargetCollection.
+    /// </summary>
+    public abstract class AbstractTargeting
+    {
+        public Vector3 targettingPosition;
+        public OrbitObject sourceObject;
+        public TargetCollection TargetCollection;
+
+        public abstract void FindAllTargets();
+        /// <summary>
+        /// Returns whatever the last FindAllTargets call stored; before the first call it may be
+        /// null.
+        /// </summary>
+        public TargetCollection GetTargetCollection() => TargetCollection;
+    }
+}

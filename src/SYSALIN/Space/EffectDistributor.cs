@@ -1,0 +1,33 @@
+using Cloning.StarObjectBehaviors;
+using Photon.Pun;
+using UnityEngine;
+
+namespace SYSALIN.Space
+{
+    
+    /// <summary>
+    /// Network-spawned holder that runs an effect on the OrbitObject it sits under.
+    /// </summary>
+    public class EffectDistributor : MonoBehaviourPun, IPunInstantiateMagicCallback
+    {
+        public int initTimestamp;
+        public int destroyTimestamp;
+        [SerializeReference] 
+        public Effect effect;
+
+        public void Update()
+        {
+            effect.Update(Time.deltaTime);
+        }
+
+        public void OnPhotonInstantiate(PhotonMessageInfo info)
+        {
+            //Target is the object parent
+            OrbitObject target = GetComponentInParent<OrbitObject>();
+            
+            // The target is passed as its own source, and the start time comes from the serialized
+            // initTimestamp.
+            effect.Activate(target, target, initTimestamp);
+        }
+    }
+}

@@ -1,0 +1,73 @@
+using BufferedEvents.Impacts;
+using SYSALIN.BufferedEvents;
+using SYSALIN.Client.Combat;
+using SYSALIN.Game.BufferEvent.Combat;
+using SYSALIN.Ship.Repair;
+using ExitGames.Client.Photon;
+using ExitGames.Client.Photon.StructWrapping;
+using Gameplay.Damage;
+using Gameplay.Tags;
+using Gameplay.Utilities;
+using Photon.Pun;
+using ResourceAssets;
+using UnityEngine;
+
+namespace SYSALIN.Space
+{
+	/// <summary>
+	/// Base hit entry point; friendlyFire defaults to false.
+	/// </summary>
+	public interface IHitReceiver
+	{
+		Transform Transform { get; }
+		GameObject GameObject { get; }
+		void ApplyHitDamage(float damage, OrbitObject source, DamageType damageType, Vector3 point, Quaternion rotation, bool friendlyFire = false);
+	}
+
+	/// <summary>
+	/// Extends hit handling with damage calculation, hit notification, healing and invulnerability.
+	/// </summary>
+	public interface IDamageReceiver : IHitReceiver, ISelfReferencingResourceAsset, IStatCollectionHolder, ITaggable
+	{
+		/// <summary>
+		/// Reference to the damageable element that takes the damage for this receiver.
+		/// </summary>
+		IDamageable DamageableElement { get; }
+		DefenseType DefenseType { get; }
+		bool IsInvulnerable { get; }
+		bool AmOwner { get; }
+		Vector3 CentralPosition { get; }
+		/// <summary>
+		/// Takes the same arguments as ApplyHitDamage and returns the raw damage as a float.
+		/// </summary>
+		float CalculateRawDamage(float damage, OrbitObject source, DamageType damageType, Vector3 point, Quaternion rotation, bool friendlyFire = false);
+		/// <summary>
+		/// Tells the receiver about a hit on a target; IsMine defaults to false.
+		/// </summary>
+		void InformOfHit(IDamageReceiver target, float damage, OrbitObject source, ImpactSize impactSize, DamageType damageType, Vector3 point, Quaternion rotation, bool IsMine = false);
+		/// <summary>
+		/// The source is optional and defaults to null.
+		/// </summary>
+		void Heal(float healAmount, OrbitObject source = null);
+	}
+
+	/// <summary>
+	/// Adds hit points and destruction state to the damage receiver.
+	/// </summary>
+	public interface IDamageable : IDamageReceiver
+	{
+		float MaxHitPointsValue { get; }
+		bool IsDestroyed { get; }
+		int GetViewID();
+		float HitPoints { get; }
+		/// <summary>
+		/// Settable, unlike HitPoints, so it can hold an estimate apart from the actual value.
+		/// </summary>
+		float EstimatedHitPoints { get; set; }
+		/// <summary>
+		/// Takes a damage amount directly, unlike ApplyHitDamage, which also takes a damage type
+		/// and impact point.
+		/// </summary>
+		void ApplyRawDamage(float damageGiven, OrbitObject attacker);
+	}
+}

@@ -1,0 +1,289 @@
+using System;
+using System.Collections.Generic;
+using AI.Motion;
+using BufferedEvents.Impacts;
+using SYSALIN.Core;
+using SYSALIN.Grid;
+using SYSALIN.Indicators.Finders;
+using SYSALIN.Space;
+using SYSALIN.Utils;
+using Gameplay.Damage;
+using Gameplay.Tags;
+using Gameplay.Utilities;
+using Photon.Pun;
+using ResourceAssets;
+using UnityEngine;
+using UnityEngine.Serialization;
+using UnityEngine.VFX;
+using Debug = UnityEngine.Debug;
+
+namespace SYSALIN.Space.Projectiles {
+	/// <summary>
+	/// Projectile component that deals damage, moves at Speed and expires after Lifetime; the
+	/// Action fields are hooks raised for explosion, damaging hits and expiry.
+	/// </summary>
+	public class SyncedProjectile : MonoBehaviour, IDamageReceiver, IHitReceiver, ISelfReferencingResourceAsset, IStatCollectionHolder, ITaggable, IBaseObject {
+		/// <summary>
+		/// Bit mask of layers a projectile treats as targets; keep it in step with the project's
+		/// layer setup when layers are renumbered.
+		/// </summary>
+		public const int TARGET_MASK = 13312;
+
+		#region Data
+
+		#region Public
+
+		#region Projectile
+
+		[SerializeField, Header("Projectile")] public ModifiableFloat Damage;
+
+		[SerializeField] public ModifiableFloat Speed;
+		[SerializeField] public ModifiableFloat Range;
+		/// <summary>
+		/// FormerlySerializedAs keeps values saved under the older field name; removing it drops
+		/// tags already set on existing prefabs.
+		/// </summary>
+		[FormerlySerializedAs("tags"), SerializeField] public CsTag[] csTags;
+		[SerializeField] public bool isInvulnerable;
+
+		[SerializeField] public DamageType DamageType;
+
+		[SerializeField] public Client.Combat.DefenseType defenseType;
+		[SerializeField] public ImpactSize ImpactSize;
+
+		public bool DestroysWhenShooterDestroyed;
+		public bool HasDesignatedLifetime;
+		public float DesignatedLifetime;
+
+		public Action<Vector3, Quaternion> OnExplode;
+
+		public Action<OrbitObject> OnDamagableHit;
+
+		public Action<Vector3, Quaternion> OnExpired;
+
+		public int ViableTargetCount;
+
+		public RaycastHit[] ViableTargets;
+
+		#endregion
+
+		[NonSerialized] public int ProjectileId;
+		[NonSerialized] public OrbitObject Source;
+		[NonSerialized] public Vector3 Velocity;
+		/// <summary>
+		/// Defaults to the spawned-NPC faction, so a projectile whose Faction is never set counts
+		/// as NPC fire in friendliness checks.
+		/// </summary>
+		[NonSerialized] public int Faction = Factions.SPAWN_NPC;
+		public bool UseMultiCast;
+		public GUIDUnion ead;
+
+
+		#endregion
+
+		#region Serialized
+
+		#region Projectile
+
+		/// <summary>
+		/// Both FormerlySerializedAs entries keep references saved under earlier names; removing
+		/// either loses the assigned transform on older assets.
+		/// </summary>
+		[FormerlySerializedAs("pivotCentralPosition"), FormerlySerializedAs("overridenAITargetingPosition"), SerializeField] public Transform centralPosition;
+		[SerializeField] public float lifetimeAugment;
+
+		#endregion
+
+		#region Spawning Projectiles
+
+		[SerializeField] public bool IsDestroyedOnImpact;
+		[SerializeField] public bool spawnProjectilesOnDeath;
+		public List<int> ProjectilesToSpawnIndices;
+		public int SpawnTime;
+
+		#endregion
+
+		public int localDestructionTimeStamp;
+		public int localDestructionTimeStampSetTime;
+
+		#endregion
+
+		#endregion
+
+		#region Public - Props
+
+		public Transform HolderTransform => null;
+
+		public CsTag[] CsTags => csTags;
+
+		public GUIDUnion ContainerGuid {
+			get => ead;
+			set => ead = value;
+		}
+
+		public IDamageable DamageableElement => null;
+
+		public Transform Transform => transform;
+
+		/// <summary>
+		/// Falls back to the root transform when no central point is assigned.
+		/// </summary>
+		public Vector3 CentralPosition => centralPosition ? centralPosition.position : transform.position;
+
+		/// <summary>
+		/// Unity's overloaded == reports a destroyed component as null, so this turns true once the
+		/// object is destroyed, not only for a true null reference.
+		/// </summary>
+		public bool IsDestroyed => this == null || gameObject == null;
+
+		public Vector3 WorldPosition {
+			get => transform.position;
+			set => transform.position = value;
+		}
+
+		public Quaternion WorldRotation {
+			get => transform.rotation;
+			set => transform.rotation = value;
+		}
+
+		public GameObject GameObject => gameObject;
+
+		public Client.Combat.DefenseType DefenseType => defenseType;
+
+		public bool IsInvulnerable => isInvulnerable;
+
+		/// <summary>
+		/// Throws if Initialize has not set Shooter yet.
+		/// </summary>
+		public bool AmOwner => Shooter.amOwner;
+		[NonSerialized] public SYSALIN.Game.SpaceObjects.Controllers.NpcShooter Shooter;
+
+		/// <summary>
+		/// Without a designated lifetime, lifetime is distance over speed plus the augment: Range
+		/// 600, Speed 200 and augment 0.5 give 3.5 seconds. A Speed of zero yields infinity.
+		/// </summary>
+		public virtual float Lifetime => (HasDesignatedLifetime ? DesignatedLifetime : Range.Value / Speed.Value) + lifetimeAugment;
+		/// <summary>
+		/// Truncates toward zero, so a lifetime shorter than one tick gives 0 ticks.
+		/// </summary>
+		public int LifetimeTicks => (int) (Lifetime / World.TICK_RATE);
+
+		public StatTagCollection Stats => eae;
+
+		#endregion
+
+		#region Private
+
+		public int viableTargetCount;
+		public RaycastHit[] viableTargets;
+
+		#endregion
+
+		#region Protected
+
+		public readonly StatTagCollection eae = new StatTagCollection();
+
+		#endregion
+
+		#region Methods
+
+		#region Public
+
+		public void Awake() {
+			// -1 marks that no local destruction time has been set yet.
+			localDestructionTimeStamp = -1;
+			localDestructionTimeStampSetTime = 0;
+		}
+
+		public virtual void Initialize(SYSALIN.Game.SpaceObjects.Controllers.NpcShooter shooter) {
+			Shooter = shooter;
+		}
+
+		public void OnDestroy() {
+		}
+
+		public virtual void OnShooterDestroyed(OrbitObject shooterOrbitObject) {}
+
+		public virtual void FixedUpdate() {
+		}
+
+		public void TrySpawnProjectilesOnDeath() {
+		}
+
+
+		public virtual bool OnImpact(IHitReceiver target, Vector3 impactPoint, Vector3 normal, float damage) {
+			return false;
+		}
+
+		#endregion
+
+
+		public virtual bool CheckForCollision(Vector3 startPoint, Vector3 direction) {
+			return false;
+		}
+
+        public virtual float GetProjectileDamage(IHitReceiver target) {
+	        return 0;
+        }
+
+
+		public bool ImpactTarget(IHitReceiver target, Vector3 point, Vector3 normal, float damage) {
+			return false;
+		}
+
+		/// <summary>
+		/// False for a null target, a target whose GameObject is gone, or a friendly faction;
+		/// otherwise true only when the target carries an OrbitObject, which is passed out for
+		/// damage.
+		/// </summary>
+		public bool ShouldDamageOrbitObject(IHitReceiver target, out OrbitObject hitOrbitObject){
+			hitOrbitObject = null;
+			if (target == null ||
+				target.GameObject == null ||
+				FactionData.IsFriendly(Faction, target.Faction)) {
+				return false;
+			}
+
+			hitOrbitObject = target.GameObject.GetComponent<OrbitObject>();
+			return hitOrbitObject != null;
+		}
+
+
+		public virtual void ImpactEnvironment(Vector3 impactPoint, Vector3 normal) {
+			return;
+		}
+
+
+		public void DestroyProjectile() {
+		}
+
+		public bool IsOutOfLifetime() {
+			return false;
+		}
+
+		public void ApplyHitDamage(float damage, OrbitObject source, DamageType damageType, Vector3 point, Quaternion rotation, bool friendlyFire = false) {
+			return;
+		}
+
+		public float CalculateRawDamage(float damage, OrbitObject source, DamageType damageType, Vector3 point, Quaternion rotation, bool friendlyFire = false) {
+			return 0;
+		}
+
+		public void InformOfHit(IDamageReceiver target, float damage, OrbitObject source, ImpactSize impactSize, DamageType damageType, Vector3 point, Quaternion rotation, bool isMine = false) {
+			return;
+		}
+
+
+		public void ExplodeEvent(Vector3 pos, Quaternion rot, bool overrideInvulnerable = false) {
+			return;
+		}
+		public void Heal(float healAmount, OrbitObject source = null) {
+			return;
+		}
+
+		public virtual void AdjustAngularMultiplier(float newSpeed) {
+		}
+
+		#endregion
+	}
+}

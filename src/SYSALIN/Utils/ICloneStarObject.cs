@@ -1,0 +1,19 @@
+using ResourceAssets;
+
+namespace SYSALIN.Utils
+{
+	/// <summary>
+	/// Networked object contract with a view ID and an ownership flag.
+	/// </summary>
+	public interface ICloneStarObject : ISelfReferencingResourceAsset
+	{
+		int ViewID { get; }
+		bool IsMine { get; }
+		/// <summary>
+		/// Settable flag, separate from the Destroy call itself.
+		/// </summary>
+		bool DestroyRequested { get; set; }
+		void Destroy();
+		void TriggerDestroyEffects();
+	}
+}

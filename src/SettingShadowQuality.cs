@@ -1,0 +1,49 @@
+using System.Collections.Generic;
+using UnityEngine.Rendering.HighDefinition;
+
+/// <summary>
+/// Option indices: 0 off, 1 low, 2 medium, 3 high.
+/// </summary>
+public class SettingShadowQuality : SettingFunction
+{
+    public static List<string> ShadowQualityList => new List<string> { "#settings_off", "#settings_low", "#settings_medium", "#settings_high" };
+
+    public override void Load()
+    {
+        GetSetting<StringListSetting>().Set(ShadowQualityList);
+    }
+
+    public override void Load(SettingsModel settingsModel)
+    {
+        GetSetting<StringListSetting>().Index = settingsModel.ShadowQuality;
+    }
+
+    public override void Save(SettingsModel settingsModel)
+    {
+        settingsModel.ShadowQuality = GetSetting<StringListSetting>().Index;
+    }
+
+    public override void ApplySetting()
+    {
+    }
+
+    public override void DeletePlayerPrefs()
+    {
+        base.DeletePlayerPrefs();
+        StringListSetting setting = GetSetting<StringListSetting>();
+        setting.SetWithoutBroadcast(setting.Index);
+        SetAsMemento();
+    }
+
+    public int SelectedIndex()
+    {
+        return GetSetting<StringListSetting>().Index;
+    }
+
+    public override void SetPreset(int index)
+    {
+        DevicePerformanceTier devicePerformanceTier = DevicePerformance.cache.GetDevicePerformanceTier();
+        // The tier's shadow quality is converted to a list index by GameSettings.
+        GetSetting<StringListSetting>().Index = GameSettings.GetShadowCascades(devicePerformanceTier.ShadowQuality);
+    }
+}

@@ -1,0 +1,121 @@
+using System.Collections;
+using System.Collections.Generic;
+using Newtonsoft.Json.Linq;
+using FMODUnity;
+using FMOD.Studio;
+using TMPro;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.Serialization;
+using UnityEngine.UI;
+
+using SYSALIN;
+using SYSALIN.Input.BindingPath;
+using PlatformAbstractionLayer;
+using Sirenix.OdinInspector;
+
+/// <summary>
+/// Service that owns the single GameSettings instance. The static accessors all go through
+/// Singleton, so they need the service to exist first.
+/// </summary>
+public class SettingsManager : ServiceBase<SettingsManager>
+{
+    public const    string      FILENAME    = "Settings.json";
+
+    /// <summary>
+    /// Static, and set only at the end of CreateAndLoadSettings. IsRunning reports it.
+    /// </summary>
+    public static  bool        _hasLoaded;
+
+    public GameSettings _currentSettings;
+    
+    public Queue<Coroutine> _writeQueue;
+
+
+    public static  GameSettings     CurrentSettings       { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.AggressiveInlining)] get { return Singleton._currentSettings; } }
+    public static  bool             IsRunning            { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.AggressiveInlining)] get { return _hasLoaded; } }
+
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.AggressiveInlining)]
+    public static void Save() => Singleton.InternalSave();
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.AggressiveInlining)]
+    public static void ApplySettings() => Singleton.InternalApplySettings();
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.AggressiveInlining)]
+    public override IEnumerator Initialize()
+    {
+        yield return CreateAndLoadSettings();
+
+        Debug.Log("Successfully Loaded: Settings Manager");
+    }
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.AggressiveInlining)]
+    public override void Tick(float dt)
+    {
+    }
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.AggressiveInlining)]
+    public override void Shutdown()
+    {
+    }
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.AggressiveInlining)]
+    public void InternalSave()
+    {
+        // Each call starts its own coroutine and does not wait, so several saves can be in flight
+        // at once.
+        _ = StartCoroutine(SaveWriterAsync());
+    }
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.AggressiveInlining)]
+    public void InternalApplySettings()
+    {
+        SetGameSettings(_currentSettings);
+    }
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.AggressiveInlining)]
+    public void SetGameSettings(GameSettings gameSettings)
+    {
+        gameSettings.ApplyAllSettings();
+    }
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.AggressiveInlining)]
+    public IEnumerator CreateAndLoadSettings()
+    {
+        // Order: create the settings, write them to the file, reset to defaults, apply them, then
+        // flag as loaded.
+        _currentSettings = new GameSettings();
+        
+        // Waits until the platform callback reports isDone before the settings are reset.
+        yield return SaveWriterAsync();
+        
+        _currentSettings.ResetToDefault();
+
+        InternalApplySettings();
+
+        // Set after applying, so IsRunning is true only once the settings are in effect.
+        _hasLoaded = true;
+
+        yield return null;
+    }
+    
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.AggressiveInlining)]
+    public IEnumerator SaveWriterAsync()
+    {
+        // The callback replaces this local result. The loop below polls it once per frame, so the
+        // coroutine ends only when a result with isDone arrives.
+        var result = new GameSaveResult();
+
+        void OnFileSystemResponse(GameSaveResult fileSystemResult) => result = fileSystemResult;
+
+        // The model is built from _currentSettings as they are at the moment of the call.
+        SettingsModel settingsModel = new SettingsModel(_currentSettings);
+        PlatformServices.SaveUserFile(FILENAME, settingsModel, OnFileSystemResponse);
+
+        while (!result.isDone)
+        {
+            yield return null;
+        }
+    }
+}

@@ -1,0 +1,72 @@
+using SYSALIN.Game.Scenarios.Classifier;
+using System;
+using SYSALIN.Game;
+using SYSALIN.Objects;
+using ResourceAssets;
+using static Unity.Mathematics.math;
+using UnityEngine;
+using Gameplay.Ship;
+using Gameplay.Ship.Weapons;
+using Gameplay;
+using SYSALIN.Network;
+using ExitGames.Client.Photon;
+using Photon.Pun;
+using Gameplay.Inventory;
+using SYSALIN.Objects.Void;
+using SYSALIN.Space;
+using CG.Utility;
+using SYSALIN.Game.Player;
+using SYSALIN.Game.Missions;
+using SYSALIN.Game.Scenarios;
+using SYSALIN.Game.SpaceObjects;
+using SYSALIN.Game.Scenarios.Actions;
+using CG.Ships.Modules;
+using Gameplay.Quests;
+using JetBrains.Annotations;
+using TortaZaTools;
+using Gameplay.Ship.Weapons.Projectiles;
+using NativeTrees;
+using Unity.Mathematics;
+using Unity.Profiling;
+using GUID = System.Guid;
+using AABB = SYSALIN.Network.ObjectHandler.LogicCullingAABB;
+using PrefabType = Gameplay.Ship.Weapons.Projectiles.PrefabType;
+using Random = UnityEngine.Random;
+
+public class SpawnPrefabInCurrentSector : AbstractScenarioClassifierAction
+{
+    public GameObjectRef prefabToSpawn;
+    /// <summary>   The position configuration. </summary>
+    public PositioningConfig PositionInSector;
+    public OrientationConfig RotationConfig;
+
+    public override void Invoke(ClassifierContext context)
+    {
+        if (EncounterMonitor.Instance == null)
+        {
+            return;
+        }
+
+        if (EncounterMonitor.Instance.IsServer())
+        {
+            var session = GameSession.Instance;
+            var newObjectSector = session.ActiveSector;
+            
+            var newObjectPos = newObjectSector.transform.position;
+            if(PositionInSector != PositioningConfig.Default)
+            {
+                (newObjectPos, _) = PositioningConfig.FindPosition(PositionInSector, context, newObjectSector, EncounterMonitor.Instance.RngCoordinator.spawning);
+
+                if (!newObjectPos.IsCalculated())
+                    return;
+            }
+            
+            var spawnRot = RotationConfig.SpawnRotation(context, EncounterMonitor.Instance.RngCoordinator.spawning) ?? quaternion.identity;
+            
+            var goal = PhotonNetwork.Instantiate(prefabToSpawn, 0u, newObjectPos, spawnRot, out var _);
+
+            EncounterManager.Instance.photonView.RPC(nameof(EncounterManager.AddToNewGoals),
+                                                        RpcTarget.AllBuffered, goal.photonView.ViewID);
+        }
+    }
+}

@@ -1,0 +1,244 @@
+using System;
+using SYSALIN;
+using SYSALIN.Objects.Enemies;
+using SYSALIN.Objects.Void;
+using SYSALIN.Space;
+using SYSALIN.Game;
+using SYSALIN.Game.Player;
+using SYSALIN.Game.Missions;
+using CG.Utility;
+using SYSALIN.Game.Scenarios;
+using SYSALIN.Game.SpaceObjects;
+using SYSALIN.Game.Scenarios.Actions;
+using CG.Ships.Modules;
+using SYSALIN.Network;
+using Gameplay.Quests;
+using NativeTrees;
+using Photon.Pun;
+using Unity.Mathematics;
+using UnityEngine;
+using UnityEngine.Events;
+using ExitGames.Client.Photon;
+using SYSALIN.Game.Scenarios.Classifier;
+using JetBrains.Annotations;
+using TortaZaTools;
+using static Unity.Mathematics.math;
+using Gameplay.Inventory;
+using Gameplay.Ship.Weapons;
+using Gameplay.Ship.Weapons.Projectiles;
+using ResourceAssets;
+using Unity.Profiling;
+using GUID = System.Guid;
+using AABB = SYSALIN.Network.ObjectHandler.LogicCullingAABB;
+using PrefabType = Gameplay.Ship.Weapons.Projectiles.PrefabType;
+
+/// <summary>   Handles player progression inside survivor quest. </summary>
+public class SurvivorQuestManager : QuestTypeManager, IPunObservable
+{
+	public static SurvivorQuestManager instance;
+	
+	public static SurvivorQuestManager Instance
+	{
+		get
+		{
+			return instance;
+		}
+		set
+		{
+			instance = value;
+		}
+	}
+
+	public GameSession gameSession;
+	public Quest quest;
+
+	public int2 currentSectorLevelOverride;
+	public int waveCount;
+
+	public Action<int> OnWaveChanged;
+
+	public void Awake()
+	{
+		if (instance == null)
+		{
+			instance = this;
+		}
+		else
+		{
+			Debug.LogError("ERROR - INSTANCE EXISTS ALREADY");
+		}
+	}
+
+	public void ActivateQuest(GameSession session, Quest q)
+	{
+		gameSession = session;
+		quest = q;
+		
+		currentSectorLevelOverride.x = 1;
+		gameSession.OnSectorEntered += SectorEntered;
+	}
+	
+	public void OnDestroy()
+	{
+		if (gameSession != null)
+		{
+			gameSession.OnSectorEntered -= SectorEntered;
+		}
+
+		instance = null;
+	}
+
+	public void SectorEntered(GameSessionSector obj)
+	{
+		if (!PhotonEngine.IsMasterClient())
+		{
+			return;
+		}
+
+		ModifyWaveCount(1);
+
+		// Avoid changing level for Sector 0, it sometimes breaks and becomes level 0
+		if (gameSession.ActiveSectorData.SectorIndex == 0)
+		{
+			return;
+		}
+
+		currentSectorLevelOverride = int2(clamp((int)mx(currentSectorLevelOverride) + 1, 1, 30000), clamp((int)my(currentSectorLevelOverride).RoundToNearest(2) + 2, 1, 30000));
+		UpdateSectorSpawnLevel();
+	}
+	
+	/// <summary>   Sets the NPC level. </summary>
+	///
+	/// <remarks>   Do not call unless you are the master client. </remarks>
+	public void SetNpcLevel(int2 level)
+	{
+		if (level.x < 1 || level.x > 30000 || level.y < 1 || level.y > 30000)
+		{
+			Debug.LogError("ERROR - TRIED TO SET LEVEL TO AN INVALID VALUE, ERRANT VALUE: " + level, this);
+			return;
+		}
+
+		currentSectorLevelOverride = level; 
+		UpdateSectorSpawnLevel();
+	}
+	
+	public void ModifyNpcLevel(int changeDelta)
+	{
+		ModifyNpcLevel(int2(changeDelta));
+	}
+	
+	/// <summary>   Modifies the NPC level. </summary>
+	///
+	/// <remarks>   Do not call unless you are the master client. </remarks>
+	public void ModifyNpcLevel(int2 changeDelta)
+	{
+		if ((changeDelta.x == 0 && changeDelta.y == 0) || (currentSectorLevelOverride.x < 2 && changeDelta.x < 0) || (currentSectorLevelOverride.y < 2 && changeDelta.y < 0))
+			return;
+
+		currentSectorLevelOverride += changeDelta;
+		if (currentSectorLevelOverride.x < 1 )
+			currentSectorLevelOverride.x = 1;
+		if (currentSectorLevelOverride.y < 1)
+			currentSectorLevelOverride.y = 1;
+
+		UpdateSectorSpawnLevel();
+	}
+
+	/// <summary>   Updates the sector spawn level. </summary>
+	///
+	/// <remarks>   Do not call unless you are the master client. </remarks>
+
+	public void UpdateSectorSpawnLevel()
+	{
+		if (!EncounterMonitor.Instance.IsServer())
+		{
+			return;
+		}
+
+		int2 syncedNumber = currentSectorLevelOverride;
+
+		GameSession.Instance.NpcSectorSpawnLevelOverride = syncedNumber;
+		GameSession.Instance.NpcSectorLevelOverride = syncedNumber;
+		
+		if(GameSession.Instance.ActiveSector != null)
+		{
+			var levelSettings = GameSession.Instance.ActiveSector.LevelSettings;
+			levelSettings.MinBossDeathPlacementLevel = mx(syncedNumber);
+			levelSettings.MaxBossDeathPlacementLevel = my(syncedNumber);
+			levelSettings.AsteroidLootLevelMin = mx(syncedNumber);
+			levelSettings.AsteroidLootLevelMax = my(syncedNumber);
+			levelSettings.AsteroidLootLevelOverride = syncedNumber;
+			levelSettings.GateLootLevelMin = mx(syncedNumber);
+			levelSettings.GateLootLevelMax = my(syncedNumber);
+			levelSettings.LootLevelOverride = syncedNumber;
+			levelSettings.NpcLevelMin = mx(syncedNumber);
+			levelSettings.NpcLevelMax = my(syncedNumber);
+
+			foreach (var o in GameSession.Instance.ActiveSector.spawnedObjects)
+			{
+				if (o is FenbeRoObject cso && levelSettings.OverrideObjectLevels)
+				{
+					if(cso.LogicObject is Enemy enemy)
+					{
+						enemy.ChangeNPCLevel(syncedNumber);
+					}
+				}
+			}
+		}
+	}
+	
+	
+	/// <summary>   Gets the wave count. </summary>
+	///
+	/// <returns>   The wave count. </returns>
+	public int GetWaveCount()
+	{
+		return waveCount;
+	}
+
+	/// <summary>   Sets the wave count. </summary>
+	///
+	/// <remarks>   Do not call unless you are the master client. </remarks>
+	///
+	/// <param name="count">	Number of. </param>
+	public void SetWaveCount(int count)
+	{
+		if (count < 1 || count > 30000)
+		{
+			Debug.LogError("ERROR - TRIED TO SET WAVE COUNT TO AN INVALID VALUE, ERRANT VALUE: " + count, this);
+			return;
+		}
+
+		waveCount = count;
+	}
+	
+	/// <summary>   Modify wave count. </summary>
+	///
+	/// <param name="changeDelta">	The change delta. </param>
+	public void ModifyWaveCount(int changeDelta)
+	{
+		//Adds the sent value to the current waveCount, and syncs it between players.
+
+		if (changeDelta == 0 || (waveCount < 2 && changeDelta < 0))
+			return;
+
+		waveCount += changeDelta;
+		if (waveCount < 1)
+			waveCount = 1;
+	}
+	
+	public void OnPhotonSerializeView(PhotonStream stream, PhotonMessageInfo info)
+	{
+		if (stream.IsWriting)
+		{
+			stream.SendNext(currentSectorLevelOverride);
+			stream.SendNext(waveCount);
+		}
+		else
+		{
+			currentSectorLevelOverride = (int2)stream.ReceiveNext();
+			waveCount = (int)stream.ReceiveNext();
+		}
+	}
+	
+}

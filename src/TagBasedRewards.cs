@@ -1,0 +1,20 @@
+using SYSALIN.Gameplay.Quests.ProceduralSections;
+using SYSALIN.Rewards;
+using Code.Gameplay.Quests;
+using Gameplay.Tags;
+using ResourceAssets;
+using UnityEngine;
+
+/// <summary>
+/// Rewards granted when the required tag is present.
+/// </summary>
+[System.Serializable]
+public class TagBasedRewards
+{
+    /// <summary>
+    /// The tag reference picker for this field.
+    /// </summary>
+    [CsTagRef]
+    public ScriptableObjectRef RewardRequiredTag;
+    public RewardConfiguration Rewards;
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Default is value 0, so a new or unset task shows as Default.
+/// </summary>
+public enum TaskVisualState
+{
+    Default,
+    Completed,
+    Claimed
+}

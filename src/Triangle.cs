@@ -1,0 +1,21 @@
+using System;
+using System.Runtime.CompilerServices;
+using Unity.Mathematics;
+using UnityEngine;
+
+[Serializable]
+public struct Triangle
+{
+  public float3 v0, v1, v2;
+  public float3 n0, n1, n2;
+  public float2 uv0, uv1, uv2;
+
+  /// <summary>
+  /// True only when all three vertices are exactly zero; normals and UVs are ignored.
+  /// </summary>
+  public bool IsNull
+  {
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    get => v0.Equals(float3.zero) && v1.Equals(float3.zero) && v2.Equals(float3.zero);
+  }
+}

@@ -1,0 +1,35 @@
+using System;
+using SYSALIN.Client.Containers.Extensions;
+using CG.StarSystem.Orbits;
+using Cinemachine;
+using Gameplay.CompositeWeapons;
+using Gameplay.SpacePlatforms;
+using Opsive.UltimateCharacterController.Character;
+using Opsive.UltimateCharacterController.Utility.ObjectPoolEditor;
+using UnityEngine;
+using UnityEngine.Serialization;
+
+/// <summary>
+/// Seat that drives a composite weapon turret and activates the turret ability.
+/// </summary>
+public class TurretChair : TakeoverChair, ITurretController
+{
+    [SerializeField]
+    public string[] controllingTurretStates { get; }
+
+    public CompositeWeaponModule Turret { get; }
+
+    public override Type[] ActivatedAbilityTypes => new[] { typeof(TurretAbility) };
+
+    public void SendInput(WeaponActionType type, object data)
+    {
+        // The button is enabled only for non Action input while the current weapon reports it can
+        // fire.
+        Clicker.SetButtonState(type != WeaponActionType.Action && Turret.CurrentPhysicalWeapon.CheckIfCanFire());
+    }
+
+    public void TogglePivot()
+    {
+        Turret.ChangeCameraMode();
+    }
+}

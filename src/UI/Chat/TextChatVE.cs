@@ -1,0 +1,139 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Client.GameState;
+using CustomInput;
+using CustomInput.Binds;
+using CustomInput.Enums;
+using Gameplay.Chat;
+using Gameplay.Chat.Emotes;
+using ResourceAssets;
+using UnityEngine;
+using UnityEngine.UIElements;
+
+namespace UI.Chat
+{
+	public class TextChatVE : VisualElement
+	{
+		public Action OnMessageSend;
+
+		public ScrollView logView;
+
+		public VisualTreeAsset logPrefab;
+
+		public TextField inputField;
+
+		public VisualElement textInputField;
+
+		public VisualElement inputContainer;
+
+		public VisualElement logViewContent;
+
+		/// <summary>
+		/// TrimLogs also uses 11, written as a literal.
+		/// </summary>
+		public const int LOG_LIMIT = 11;
+
+		public void Setup(VisualTreeAsset logPrefab, List<Log> logs)
+		{
+			this.logPrefab = logPrefab;
+			if (logs != null)
+			{
+				foreach (Log log in logs)
+				{
+					AddLog(log);
+				}
+			}
+			textInputField = inputContainer.Q("text-entry");
+			inputField = textInputField.Q<TextField>();
+			List<EmotePreset> list = LiveResources.GetDefaultValue<List<EmotePreset>>(default(int)).ToList();
+			List<string> list2 = new List<string>();
+			list2.AddRange(list.Select((EmotePreset e) => $"[{e.description.ToLower()}]"));
+			// Autocomplete offers every emote as "[description]", lowercased to match what
+			// ChatLogVE looks for.
+			inputField.AddRule<ChatField>(new AutocompleteRule(list2, 1, 0L));
+		}
+
+		public void SendClicked()
+		{
+			OnMessageSend?.Invoke();
+		}
+
+		public void AddLog(Log l)
+		{
+			VisualElement logElement = logPrefab.CloneTree();
+			logElement.Q("logcontainer").Q(null, "message-container")
+				.style.backgroundColor = l.chatReference switch
+			{
+				ChatContext.GLOBAL => new StyleColor(new Color32(42, 92, 222, 0)), 
+				ChatContext.PARTY => new StyleColor(new Color32(92, 193, 24, 0)), 
+				ChatContext.TEAM => new StyleColor(new Color32(187, 51, 182, 0)), 
+				_ => new StyleColor(new Color32(187, 51, 182, 0)), 
+			};
+			logElement.Q("logcontainer").dataSource = l;
+			logView.Add(logElement);
+			// A new handler is added for every log and is never removed. Handlers accumulate over
+			// a session.
+			StateManager.Instance.OnStateStackChange += delegate(bool x)
+			{
+				if (x)
+				{
+					logView.verticalScroller.value = Mathf.Infinity;
+				}
+			};
+			logViewContent.style.opacity = 0.66f;
+			if (InputDevices.lastUsedDevice.InputDeviceType == InputDeviceType.KeyboardAndMouse)
+			{
+				logView.Q("unity-content-and-vertical-scroll-container").style.height = 175;
+				logViewContent.style.height = 162;
+			}
+			else
+			{
+				logView.Q("unity-content-and-vertical-scroll-container").style.height = 175;
+				logViewContent.style.height = 150;
+			}
+			TrimLogs();
+		}
+
+		public void TrimLogs()
+		{
+			while (logView.childCount > 11)
+			{
+				// Removal starts at index 1, so the first child is always kept and the oldest log
+				// after it is dropped.
+				logView.ElementAt(1).RemoveFromHierarchy();
+			}
+		}
+
+		public void ShowInput()
+		{
+			inputContainer.style.display = DisplayStyle.Flex;
+			inputField.value = "";
+			textInputField.Query(null, "input-unfocused").ForEach(delegate(VisualElement x)
+			{
+				x.AddToClassList("input-focused");
+				x.RemoveFromClassList("input-unfocused");
+			});
+		}
+
+		public void HideInput()
+		{
+			inputContainer.style.display = DisplayStyle.None;
+			textInputField.Query(null, "input-focused").ForEach(delegate(VisualElement x)
+			{
+				x.AddToClassList("input-unfocused");
+				x.RemoveFromClassList("input-focused");
+			});
+		}
+
+		public string GetMessage()
+		{
+			return inputField.value;
+		}
+
+		public void SetMessage(string message)
+		{
+			inputField.value = message;
+		}
+	}
+}

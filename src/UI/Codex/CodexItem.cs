@@ -1,0 +1,51 @@
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
+using Client.Player.Interactions;
+using Gameplay.Tags;
+using UnityEngine;
+using UnityEngine.UIElements;
+
+namespace UI.Codex
+{
+	public class CodexItem
+	{
+		public ContextInfo CurrentView;
+
+		public VisualElement img;
+
+		public Label header;
+
+		public Label body;
+
+		public ScrollView scrollView;
+
+		public void Show(ContextInfo info)
+		{
+			string text = info.Body;
+			List<TagModifier> tagModifiers = info.TagModifiers;
+			if (tagModifiers != null && tagModifiers.Count > 0)
+			{
+				foreach (TagModifier tagModifier in info.TagModifiers)
+				{
+					// A body may contain <TagName/> placeholders. Each one is replaced
+					// case-insensitively with the tag label and, when present, its perk value.
+					string old = "<" + tagModifier.tag.name + "/>";
+					string text2 = "[" + tagModifier.tag.name + "]";
+					if (tagModifier.isModifying != null)
+					{
+						text2 = text2 + "\n" + tagModifier.GetPerkDescription() + ((tagModifier.isModifying.DefaultValue >= 0f) ? " <sprite name=\"green-plus-sm\" tint=1>" : " <sprite name=\"flat-up\" tint=1>");
+						// The int cast truncates, so 2.7 shows as "+ 2".
+						text2 = text2 + "<color=green><b>+ " + (int)tagModifier.isModifying.DefaultValue + tagModifier.isModifying.unit + "</b></color>";
+					}
+					text = Regex.Replace(text, old, text2, RegexOptions.IgnoreCase);
+				}
+			}
+			img.style.backgroundImage = info.icon;
+			header.text = info.Header;
+			body.text = text;
+			// The returned string is discarded. body.text stays as set above.
+			CodexTextFormatting.FormatText(body.text);
+			scrollView.scrollOffset = default(Vector2);
+		}
+	}
+}

@@ -1,0 +1,69 @@
+using Client.Player.Interactions;
+using CommandTerminal;
+using Ship.Modules;
+using UnityEngine;
+using UnityEngine.Assertions;
+using UnityEngine.UIElements;
+namespace UI.LoadoutTerminal
+{
+    /// <summary>
+    /// One shop entry: its GUID, category, craft rules, display context and unlock state.
+    /// </summary>
+    public class PurchasableItem
+    {
+        public ResourceAssets.CraftingRules CraftingRules;
+        public ContextInfoViewModel Context;
+        public bool IsUnlocked;
+        public SYSALIN.Client.UserData.UnlockOptions UnlockOptions;
+        public ResourceAssets.PurchasableItemSubCategory category;
+        public GUIDUnion guid;
+        [System.NonSerialized]
+        public bool SharedSessionUnlocked;
+        public ResourceAssets.PurchasableItemSubCategory Category
+        {
+            get
+            {
+                return category;
+            }
+
+            set
+            {
+                category = value;
+            }
+        }
+        public ResourceAssets.PurchasableItemParentCategory ParentCategory => Category.ParentCategory;
+        public GUIDUnion GUID
+        {
+            get
+            {
+                return guid;
+            }
+
+            set
+            {
+                guid = value;
+            }
+        }
+        /// <summary>
+        /// Builds an already unlocked entry for an item outside the fabricator list. It asserts
+        /// that the item's craft rules have exactly one cost entry.
+        /// </summary>
+        public static PurchasableItem GetNonFabricatorItem(GUIDUnion guid)
+        {
+            CarryableInteraction item = ItemManager.GetItem<ItemModule>(guid).GetComponent<Inventory>().GetCarryableInteraction();
+            ResourceAssets.PurchasableItemSubCategory orCreateItemCategory = ItemRevealer.GetOrCreateItemCategory(guid);
+            PurchasableItem obj = new PurchasableItem
+            {
+                GUID = guid,
+                Category = orCreateItemCategory,
+                IsUnlocked = true
+            };
+            ContextInfoViewModel contextInfoViewModel = new ContextInfoViewModel(item.Context);
+            obj.Context = contextInfoViewModel;
+            ResourceAssets.CraftingRules orCreateItemCraftRules = ItemRevealer.GetOrCreateItemCraftRules(guid);
+            Assert.AreEqual(orCreateItemCraftRules.Cost.Count, 1);
+            obj.CraftingRules = orCreateItemCraftRules;
+            return obj;
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using System;
+
+namespace UI.MainHUD
+{
+    /// <summary>
+    /// Several warnings can be active together, e.g. Oxygen | Radiation = 12.
+    /// </summary>
+    [Flags]
+    public enum JetpackWarnings
+    {
+        None = 0,
+        PersonLock = 1 << 0,
+        Deserter = 1 << 1,
+        Oxygen = 1 << 2,
+        Radiation = 1 << 3,
+        Dash = 1 << 4,
+        Malfunction = 1 << 5,
+        GravityZone = 1 << 6
+    }
+}

@@ -1,0 +1,84 @@
+using System.Collections;
+using SYSALIN.Ship.Doodads;
+using UnityEngine;
+using SYSALIN.Space;
+using System.Runtime.CompilerServices;
+using CG.Apps;
+using CG.App;
+using SYSALIN.Objects;
+using SolarSystemWormhole = Gameplay.Location.SolarSystemWormhole;
+using Sirenix.OdinInspector;
+using Gameplay.Location;
+using PrefabYeeter;
+
+public enum EUrgencyMarkerTargetSource
+{
+    UI,
+    Item,
+    Location,
+    StarSystem,
+    Wormhole
+}
+
+namespace UI.ObjectMarker
+{
+    public class UrgencyMarkerTarget : MonoBehaviour
+    {
+        public EUrgencyMarkerTargetSource TargetSourceType;
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public IEnumerator Start()
+        {
+            // Waits until prefab registration is done before reading the status components.
+            yield return new WaitUntil(() => PrefabYeetRepository.Instance.Registered);
+
+            switch (TargetSourceType)
+            {
+                // When the component is missing, the guarded case fails and the marker stays for
+                // good.
+                case EUrgencyMarkerTargetSource.StarSystem when TryGetComponent(out StarSystem sys):
+                    if (sys.Status.IsOpen)
+                        Destroy(gameObject);
+                    else
+                        sys.Status.Changed += (old, _) =>
+                        {
+                            // The old status is checked, so destruction happens on leaving Closed,
+                            // whatever the new state.
+                            if (old == StarSystemStatus.Closed)
+                                Destroy(gameObject);
+                        };
+                    break;
+                case EUrgencyMarkerTargetSource.UI:
+                    break;
+                case EUrgencyMarkerTargetSource.Item:
+                    break;
+                case EUrgencyMarkerTargetSource.Location when TryGetComponent(out Location lct):
+                {
+                    if (lct.IsOpen)
+                        Destroy(gameObject);
+                    else
+                        lct.Status.Changed += (old, _) =>
+                        {
+                            if (old == LocationStatus.Closed)
+                                Destroy(gameObject);
+                        };
+                    break;
+                }
+                case EUrgencyMarkerTargetSource.Wormhole when TryGetComponent(out SolarSystemWormhole wormhole):
+                {
+                    if (wormhole.Status.IsOpen)
+                        Destroy(gameObject);
+                    else
+                        wormhole.Status.Changed += (old, _) =>
+                        {
+                            // Wormhole status is compared with StarSystemStatus, not its own
+                            // status type.
+                            if (old == StarSystemStatus.Closed)
+                                Destroy(gameObject);
+                        };
+                    break;
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using ResourceAssets;
+using UnityEngine;
+
+namespace UI.PersonalLoadout
+{
+    /// <summary>
+    /// Struct, so a copy carries the offset and the Category reference together.
+    /// </summary>
+    public struct FocusCategoryInfo
+    {
+        public IUnlockableDataContainer Category;
+
+        public Vector3 ZoomInLocalOffset;
+    }
+}

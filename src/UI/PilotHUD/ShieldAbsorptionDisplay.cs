@@ -1,0 +1,109 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
+using SYSALIN.Ship.Shield;
+using UnityEngine;
+using UnityEngine.UIElements;
+
+namespace UI.PilotHUD
+{
+    /// <summary>
+    /// Shows the combined absorption of all tracked shields as a percentage label; listeners only
+    /// attach once Start has found the document elements.
+    /// </summary>
+    public class ShieldAbsorptionDisplay : MonoBehaviour
+    {
+        public UIDocument targetDoc;
+        public ShieldSystem _shieldSystem;
+        public VisualElement _container;
+        public Label _valueLabel;
+        public readonly List<ShieldDamagable> _shields = new();
+        public bool _ready;
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void OnEnable()
+        {
+            // Before Start has run, _shieldSystem has no listener to remove and the label does not
+            // exist yet.
+            if (_ready == false)
+                return;
+
+            _shieldSystem.onShieldCharged.AddListener(ShieldAdded);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void OnDisable()
+        {
+            if (_ready == false)
+                return;
+
+            _shieldSystem.onShieldCharged.RemoveListener(ShieldAdded);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void OnDestroy()
+        {
+            if (_ready == false)
+                return;
+
+            // Copied first because ShieldAdded removes the shield from _shields, which would break
+            // a live enumeration.
+            var shields = _shields.ToArray();
+            foreach (var shield in shields)
+            {
+                ShieldAdded(shield);
+                Debug.Log($"Force removed {shield.name}");
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public IEnumerator Start()
+        {
+            while (targetDoc == null)
+                yield return null;
+            
+            _container = targetDoc.rootVisualElement.Q("display-container");
+            _container.Clear();
+            _valueLabel = targetDoc.rootVisualElement.Q<Label>("shield-absorption-display");
+            _ready = true;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void ShieldAdded(ShieldDamagable shield)
+        {
+            // Acts as a toggle: a shield already tracked is removed, any other is added, so
+            // calling twice for the same shield undoes it.
+            if (_shields.Contains(shield))
+            {
+                _shields.Remove(shield);
+                // The removed delegate is a new instance, so the listener added earlier stays
+                // attached.
+                shield.onShieldDestroyed.RemoveListener(delegate { ShieldAdded(shield); });
+                shield.onShieldUpdated.RemoveListener(_ => UpdateAbsorptionLabel());
+            }
+            else
+            {
+                _shields.Add(shield);
+                shield.onShieldDestroyed.AddListener(delegate { ShieldAdded(shield); });
+                shield.onShieldUpdated.AddListener(_ => UpdateAbsorptionLabel());
+            }
+
+            UpdateAbsorptionLabel();
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void UpdateAbsorptionLabel()
+        {
+            float absorption = 0;
+            foreach (var shield in _shields)
+            {
+                // Multipliers add up: two shields at 0.25 give 0.5, shown as "+50%".
+                absorption += shield.Multiplier;
+            }
+
+            // The cast truncates, so 0.129 shows as "+12%".
+            _valueLabel.text = $"+{(int) (absorption * 100)}%";
+        }
+    }
+}

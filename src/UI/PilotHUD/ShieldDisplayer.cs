@@ -1,0 +1,128 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using SYSALIN.Ship.Shield;
+using UI.Core;
+using UnityEngine;
+using UnityEngine.UIElements;
+
+namespace UI.PilotHUD
+{
+    /// <summary>
+    /// Draws the shield pips and sizes the shield ring by the ship's total shield.
+    /// </summary>
+    public class ShieldDisplayer : MonoBehaviour, IDisposable
+    {
+        public SYSALIN.Ship.Modules.Shield.ShieldModule Module;
+
+        public float ResizeMultiplier = 4f;
+
+        public Vector2 StartScale = new Vector2(72, 72);
+
+        public Action<int> MaxValueChanged;
+
+        /// <summary>
+        /// Every assignment raises MaxValueChanged, even when the value is unchanged.
+        /// </summary>
+        public int MaxPips
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get { return _maxPips; }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+                _maxPips = value;
+                MaxValueChanged?.Invoke(value);
+            }
+        }
+
+        public int _maxPips;
+        public ShieldSystem shieldSystem;
+        public UnityEngine.UIElements.VisualElement root;
+        public List<ShieldDamagable> shields;
+        public Dictionary<ShieldDirection, RadialPipVE> visuals;
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public IEnumerator Start()
+        {
+            while (shieldSystem == null)
+                yield return null;
+
+            ScaleUI();
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void AddShield(ShieldDamagable obj)
+        {
+
+            // Toggles membership like ShieldAbsorptionDisplay.ShieldAdded; the destroy event calls
+            // back in here to remove the shield.
+            if (shields.Contains(obj))
+            {
+                shields.Remove(obj);
+                Dispose();
+                // The delegates passed here are new instances and do not match the ones added, so
+                // they stay attached.
+                obj.onShieldDestroyed.RemoveListener(delegate { AddShield(obj); });
+                obj.onShieldToggled.RemoveListener(delegate (bool state) { ShieldToggle(state, obj); });
+            }
+            else
+            {
+                shields.Add(obj);
+                Dispose();
+                obj.onShieldDestroyed.AddListener(delegate { AddShield(obj); });
+                obj.onShieldToggled.AddListener(delegate (bool state) { ShieldToggle(state, obj); });
+            }
+
+            // Pip count equals the number of tracked shields, so an empty list gives zero.
+            MaxPips = shields.Count;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void ShieldToggle(bool state, ShieldDamagable obj)
+        {
+            visuals[obj.Direction].ToggleEnable(state);
+            
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void OnShieldChanged(ShieldDamagable shield)
+        {
+            if (visuals.TryGetValue(shield.Direction, out var ve))
+            {
+                // The cast to float keeps this from being integer division, so 30 of 120 gives
+                // 0.25; a Max of zero gives infinity or NaN.
+                ve.SetSegment((float)shield.Current / (float)shield.Max);
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void ScaleUI()
+        {
+            if (root == null) return;
+            // Max throws on an empty shields list, so the module must hold at least one shield.
+            var maxValue = Module.shields.Max(x => x.Max);
+            foreach (var item in root.Children())
+            {
+                if (item is ShieldPipVE pip)
+                {
+                    pip.SetMaxLevel(pip.shield / maxValue);
+                }
+            }
+
+            // The total is measured in units of the largest single shield: three shields of 100
+            // give 3.
+            var shieldSize = ((float)Module.GetTotalShield() / maxValue);
+            // Width grows linearly from StartScale.x: with 72, multiplier 4 and size 3 it is 72 +
+            // 72*4*3*0.007503, about 78.5.
+            root.style.width = StartScale.x + (StartScale.x * ResizeMultiplier * shieldSize * 0.007503f);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void Dispose()
+        {
+        }
+    }
+}

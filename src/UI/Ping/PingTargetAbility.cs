@@ -1,0 +1,19 @@
+using Opsive.UltimateCharacterController.Camera;
+using Opsive.UltimateCharacterController.Character;
+using UnityEngine;
+using Opsive.Shared.Events;
+using UI.Core.Utils;
+
+namespace UI.Ping
+{
+    /// <summary>
+    /// A ping ability with no behaviour beyond the base PingAbility.
+    /// </summary>
+    public class PingTargetAbility : PingAbility
+    {
+        public override void Awake()
+        {
+            base.Awake();
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using System;
+using UnityEngine;
+
+namespace UI.Ping
+{
+    [Serializable]
+    public class RepairPingTarget : SeatedInModulePing
+    {
+
+        public override PingableItem GetTarget(out Vector3 localPos)
+        {
+            localPos = Vector3.zero;
+            return null;
+        }
+    }
+}

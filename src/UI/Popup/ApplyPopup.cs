@@ -1,0 +1,76 @@
+using System;
+using UnityEngine.UIElements;
+
+namespace UI.Popup
+{
+    /// <summary>
+    /// Popup with cancel, discard and apply buttons. All three close it after any event is raised.
+    /// </summary>
+    public class ApplyPopup : Popup
+    {
+        #region Event Handlers
+        private Action _onApplied;
+        private Action _onDiscarded;
+
+        /// <summary>
+        /// Raises when the user clicks on the "Apply" button of the popup.
+        /// </summary>
+        public event Action OnApplied
+        {
+            add => _onApplied += value;
+            remove => _onApplied -= value;
+        }
+
+        /// <summary>
+        /// Raises when the user clicks on the "Discard" button of the popup.
+        /// </summary>
+        public event Action OnDiscarded
+        {
+            add => _onDiscarded += value;
+            remove => _onDiscarded -= value;
+        }
+        #endregion
+
+        public Button _cancel;
+        public Button _discard;
+        public Button _apply;
+
+        public override void OnUpdate()
+        {
+
+        }
+
+        /// <summary>
+        /// The popup markup must contain buttons named cancel, discard and apply, or the click
+        /// subscriptions below fail.
+        /// </summary>
+        public override void OnInitialize()
+        {
+            _cancel = _popup.Q<Button>("cancel");
+            _cancel.clicked += HideButton;
+
+
+            _discard = _popup.Q<Button>("discard");
+            _discard.clicked += Discarded;
+
+
+            _apply = _popup.Q<Button>("apply");
+            _apply.clicked += Applied;
+        }
+
+        public void Applied()
+        {
+            // The listeners run before the popup hides, so they still see it open.
+            _onApplied?.Invoke();
+
+            HideButton();
+        }
+
+        public void Discarded()
+        {
+            _onDiscarded?.Invoke();
+
+            HideButton();
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using UI.Core;
+using UI.Group;
+
+namespace UI.Popup
+{
+	/// <summary>
+	/// Adds no behaviour of its own and works exactly like ConfirmPopup.
+	/// </summary>
+	public class GroupInvitePopup : ConfirmPopup
+	{
+	}
+}

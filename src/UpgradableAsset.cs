@@ -1,0 +1,11 @@
+using System;
+using ResourceAssets;
+
+/// <summary>
+/// Serializable struct. An array of asset refs lets one entry hold several upgrade steps.
+/// </summary>
+[Serializable]
+public struct UpgradableAsset
+{
+    public ResourceAssetRef[] Assets;
+}

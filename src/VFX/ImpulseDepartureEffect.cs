@@ -1,0 +1,60 @@
+using System.Collections;
+using SYSALIN.Game;
+using Opsive.Shared.Game;
+using UnityEngine;
+
+namespace VFX
+{
+    /// <summary>
+    /// Short-lived departure effect that removes its own object once the particle time has passed,
+    /// with an optional camera shake.
+    /// </summary>
+    public class ImpulseDepartureEffect : MonoBehaviour
+    {
+        public const string SHAKE_ID = "ImpulseDeparture";
+
+        [SerializeField] public float destructionDelay = 4f;
+        [SerializeField] public float particleDuration = 1f;
+        [SerializeField] public LineRenderer[] lineRenderers;
+        [SerializeField] public ParticleSystem[] particles;
+
+        [SerializeField][Header("Camera shake effects")]
+        public bool useCameraShakeOnDeparture;
+
+        /// <summary>
+        /// This is the maximum camera shake force strength.
+        /// </summary>
+        [SerializeField] public float maxAttenuation;
+
+        public bool _tweening;
+        public float _widthTimer;
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.AggressiveInlining)]
+        public IEnumerator Start()
+        {
+            // The object lives for particleDuration seconds; destructionDelay is not read here.
+            yield return new WaitForSeconds(particleDuration);
+            Destroy(this.gameObject);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.AggressiveInlining)]
+        public void Update()
+        {
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.AggressiveInlining)]
+        public void TriggerCameraShake()
+        {
+            var controller = Camera.main.GetComponent<CameraController>();
+
+            // Shake weakens as the camera pulls back: at the default distance the ratio is 1 and
+            // the shake is 0.01; at twice the default the ratio is 0.5, about halfway to
+            // maxAttenuation. Lerp clamps ratios above 1.
+            var attenuation =
+                Mathf.Lerp(maxAttenuation, 0.01f,
+                    Game.Instance.GameplayController.DefaultCameraDistance / controller.TrackDistance);
+
+            CameraController.StartShake(SHAKE_ID, attenuation, new Vector3(1f, 0.5f, 1.3f));
+        }
+    }
+}

@@ -1,0 +1,33 @@
+using Gameplay.Player;
+using UnityEngine;
+
+namespace VFX
+{
+    /// <summary>
+    /// Shows or hides a set of objects whenever a malfunction toggles.
+    /// </summary>
+    public class MalfunctionEffect : MonoBehaviour
+    {
+        [SerializeField] public GameObject[] malfunctionObjects;
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.AggressiveInlining)]
+        public void Start()
+        {
+            // Subscribes only when the launch state is not reused, and this handler is never
+            // removed.
+            if (!GameControl.DebugLaunchState.Reuused)
+            {
+                Malfunction.ToggleMalfunction += ToggleMalfunctionEffect;
+            }
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.AggressiveInlining)]
+        public void ToggleMalfunctionEffect(bool isActive)
+        {
+            for (var i = 0; i < malfunctionObjects.Length; i++)
+            {
+                malfunctionObjects[i].SetActive(isActive);
+            }
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace VFX
+{
+	/// <summary>
+	/// Marked obsolete, so any use of this type raises a compiler warning.
+	/// </summary>
+	[System.Obsolete]
+	public class ObjectScalerOverTime : UnityEngine.MonoBehaviour
+	{
+	}
+}

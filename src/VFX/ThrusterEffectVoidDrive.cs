@@ -1,0 +1,20 @@
+namespace VFX
+{
+	/// <summary>
+	/// Thruster effect for void drive jumps, with separate rates for rising and falling.
+	/// </summary>
+	public class ThrusterEffectVoidDrive : ThrusterEffectBase
+	{
+		[UnityEngine.SerializeField]
+		public float upSpeed;
+		[UnityEngine.SerializeField]
+		public float downSpeed;
+
+		/// <summary>
+		/// Value the effect is moving toward; _goingUp tells which of the two rates applies.
+		/// </summary>
+		public float _targetValue;
+
+		public bool _goingUp;
+	}
+}

@@ -1,0 +1,16 @@
+using System.Runtime.CompilerServices;
+using SYSALIN.Ship.Modules;
+using SYSALIN.Space;
+using UnityEngine;
+
+namespace VFX.Weapons
+{
+    public partial class KPDLockOnEffect : LockOnEffect
+    {
+        /// <summary>
+        /// Point-defense module whose target this effect follows.
+        /// </summary>
+        [SerializeField]
+        public KineticPointDefenseModule kpd;
+    }
+}

@@ -1,0 +1,24 @@
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
+using DS.Types;
+using Gameplay.CompositeWeapons;
+using Gameplay.NPC.AI;
+using UnityEngine;
+
+public class WeaponSpawnModifierModifyDamageType : Gameplay.Mutators.WeaponSpawnModifier
+{
+	public List<DamageTypeModification> DamageTypeModifications;
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public override void ApplyEffect(CompositeWeaponModule target)
+    {
+        if (target.WeaponData == null)
+            return;
+
+        foreach (DamageTypeModification modification in DamageTypeModifications)
+        {
+            target.WeaponData.DamageTypeModifiers[modification.damageType] *= modification.amount;
+            target.BallisticsSpawner.WeaponStats.DamageValue *= modification.amount;
+        }
+    }
+}
