@@ -1,5 +1,4 @@
 using System.Runtime.CompilerServices;
-using SYSALIN.Space.Weapons;
 using Gameplay.NPC.AI;
 using Photon.Pun;
 using UnityEngine;

@@ -2,15 +2,10 @@ using UnityEngine;
 using Opsive.UltimateCharacterController.Character.Abilities;
 using FMODUnity;
 using FMOD.Studio;
-using Gameplay.Audio;
 using Opsive.UltimateCharacterController.Items.Actions.Impact;
-using Gameplay.Audio.Combat;
-using SYSALIN.Ship.Idol;
 using Opsive.UltimateCharacterController.Items.Actions;
 using SYSALIN.Game.Player;
 using Gameplay.SpacePlatforms;
-using Gameplay.Environments;
-using SYSALIN.Location.Metric;
 using SYSALIN.Ship;
 
 /// <summary>

@@ -2,18 +2,14 @@ using SYSALIN;
 using SYSALIN.Game.SpaceObjects;
 using SYSALIN.Ship.Modules;
 using SYSALIN.Space;
-using SYSALIN.Space.NPC;
 using Cinemachine;
 using Gameplay.NPC.AI;
 using System;
 using System.Collections.Generic;
 using Gameplay.SpacePlatforms;
 using UnityEngine;
-using ZeroLag;
 using Random = UnityEngine.Random;
 using ResourceAssets;
-using Presentation.Audio;
-using Presentation.Splines.SplineLaneDecorators;
 
 /// <summary>
 /// Base for effects on orbit objects. Subclasses set themselves up in InitEffects, which is called

@@ -1,4 +1,3 @@
-using SYSALIN.Location.Metric;
 using UnityEngine;
 
 /// <summary>

@@ -1,4 +1,3 @@
-using StageLib;
 using System.Collections.Generic;
 
 using UnityEngine;

@@ -1,7 +1,5 @@
 using System.Runtime.CompilerServices;
-using CG.Locomotion;
 using SYSALIN.Space;
-using DS.Variables;
 using Gameplay.NPC.AI;
 using Photon.Pun;
 using UnityEngine;

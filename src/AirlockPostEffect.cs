@@ -6,7 +6,6 @@ using SYSALIN.Client.Player.Interactions;
 using SYSALIN.Client.Ship;
 using SYSALIN.Network;
 
-using SYSALIN.Ship.Systems;
 using Gameplay.Power;
 using Gameplay.Ship;
 using System.Runtime.CompilerServices;

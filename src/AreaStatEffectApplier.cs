@@ -4,7 +4,6 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Text;
 using SYSALIN.Game;
-using SYSALIN.Ship.Modifiers;
 using SYSALIN.Space;
 using Client.Player;
 using Client.Player.Interactions;

@@ -1,5 +1,4 @@
 using System.Runtime.CompilerServices;
-using Decentraland.Bff;
 using Newtonsoft.Json;
 using UnityEngine;
 

@@ -1,14 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
-using PAL;
 using RSG;
 using UnityEngine;
-using GameLoop_Events;
-using SYSALIN.GameLoopStateMachine.Internal;
-using SYSALIN.GameplayState;
 using ResourceAssets;
-using SmartPrefabs.Auxiliares;
 using UnityEngine.SceneManagement;
 
 /// <summary>

@@ -1,7 +1,6 @@
 using SYSALIN.Network;
 using SYSALIN.Ship;
 using SYSALIN.Ship.Modules;
-using SYSALIN.Ship.Modules.Shields;
 using SYSALIN.Space;
 using FMODUnity;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using SYSALIN.Game.VoidJump;
 using Gameplay.Ship.VoidJump;
 using Gameplay.CompositeWeapons;
 using SYSALIN.Ship.TargetLocking;
@@ -7,10 +6,7 @@ using UnityEngine;
 using System.Linq;
 using SYSALIN.Ship;
 using SYSALIN.Space;
-using SYSALIN.Space.Enums;
-using SYSALIN.Space.Utilities;
 using ExitGames.Client.Photon;
-using Gameplay.Ship.Scanning;
 using Photon.Pun;
 using Photon.Realtime;
 using Unity.Mathematics;

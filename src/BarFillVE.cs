@@ -1,15 +1,10 @@
-using Boardroom.ExplorerViewer;
-using SYSALIN.Client.Common;
-using SYSALIN.Game.Quests.Objectives;
 using SYSALIN.Space;
 
 using Opsive.UltimateCharacterController.Traits;
 using Photon.Pun;
 using UI.Core;
-using UI.UserData;
 using UnityEngine.UI;
 using UnityEngine.UIElements;
-using TribeBase.Utils;
 
 /// <summary>
 /// A bar whose fill element width follows FillValue as a fraction, e.g. 0.4 gives 40%.

@@ -1,22 +1,14 @@
-using SYSALIN.Game.DebugObjects;
 using System;
 using System.Numerics;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UIElements;
-using FSR_HDRP;
-using SYSALIN.Localization;
 using SYSALIN.Ship;
-using SYSALIN.Settings;
-using SYSALIN.Client.Menu;
 using RenderSettings = UnityEngine.RenderSettings;
-using UI.Extensions;
 using SYSALIN.Client.PlayerData;
 using SYSALIN.Ship.Hull;
 using UI.Core;
-using SYSALIN.UI.MainMenu.Components;
 using UI.MainHUD;
-using SYSALIN.UI.Widgets;
 using DG.Tweening.Plugins.Options;
 
 public partial class BasePlayerHUD : IDisposable

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Gameplay.Space;
 using UnityEngine;
 
 /// <summary>

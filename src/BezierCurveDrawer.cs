@@ -1,11 +1,8 @@
-using Code.Client.Utils;
 using SYSALIN.Objects;
-using SYSALIN.Space.Effects;
 using FMOD;
 using Unity.Mathematics;
 using UnityEngine;
 using Sirenix.OdinInspector;
-using Debugging.Debug_Graph;
 
 /// <summary>
 /// Runs in edit mode, so the curve follows the four transforms while editing. All four must be

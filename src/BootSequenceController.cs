@@ -4,16 +4,13 @@ using TMPro;
 using System.Collections;
 using System;
 using SYSALIN.GameLoopStateMachine;
-using CG.Business.Player;
 using SYSALIN.Client;
 using UnityEngine.PlayerLoop;
 using UnityEngine.UIElements;
 using Unity.Services.Core;
 using UnityEngine.Localization.Settings;
 using UnityEngine.Localization;
-using PlatformSystem;
 using System.Linq;
-using RecQueue;
 
 public class BootSequenceController : ToolClasses.Singleton<BootSequenceController>
 {

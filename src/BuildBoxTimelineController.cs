@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Client.Ship.Actor;
-using Client.Ship.Timelines;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.Playables;

@@ -1,11 +1,8 @@
 using SYSALIN;
 using FMOD.Studio;
 using FMODUnity;
-using Gameplay.Physics;
 using Gameplay.SpacePlatforms;
-using PlayerState;
 using UnityEngine;
-using ZeroLag;
 
 /// <summary>
 /// Plays a metal or flesh impact sound scaled by impact speed. Sound is muted just after load and

@@ -1,7 +1,6 @@
 using System;
 using ResourceAssets;
 using SYSALIN.Space;
-using ClientResourceLoading;
 using SYSALIN.Game;
 using SYSALIN.Ship.Hull;
 using SYSALIN.Ship.Modules;

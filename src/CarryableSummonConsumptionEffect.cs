@@ -1,7 +1,5 @@
 using SYSALIN.Game.Scenarios.Actions;
 using ResourceAssets;
-using SYSALIN.Space.Spawning;
-using DM;
 using Unity.Mathematics;
 using UnityEngine;
 

@@ -1,12 +1,9 @@
 using UnityEngine;
 using UnityEngine.Events;
 using SYSALIN.Client.Ship;
-using SYSALIN.Ship.Signaling;
-using SYSALIN.Ship.Systems;
 
 using Gameplay.Ship;
 using Gameplay.Ship.VoidJump;
-using sc.modules.effects;
 using System.Runtime.CompilerServices;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using SYSALIN.Network;
-using SYSALIN.Ship.Modules.Speaker;
 using UnityEngine;
 
 public class CentralShipComputerVoiceGizmo : MonoBehaviour

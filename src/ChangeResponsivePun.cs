@@ -1,10 +1,8 @@
 using System;
 using Photon.Pun;
-using Code.Networking;
 using UnityEngine;
 using System.Runtime.CompilerServices;
 using Sirenix.Serialization;
-using TypeSerializer;
 
 [RequireComponent(typeof(PhotonView))]
 public class ChangeResponsivePun : MonoBehaviourPun, IPunObservable

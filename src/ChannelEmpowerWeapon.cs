@@ -1,12 +1,7 @@
 using System;
 using SYSALIN.Game.Player;
-using SYSALIN.Ship.Interfaces;
-using CGTK.Utils;
-using CGTK.Utils.Extensions;
 using Gameplay.CompositeWeapons;
-using Gameplay.CustomizationSystem;
 using Gameplay.Damage;
-using Gameplay.Ship.Interactables;
 using Gameplay.Utilities;
 using Opsive.Shared.Events;
 using Opsive.UltimateCharacterController.Events;

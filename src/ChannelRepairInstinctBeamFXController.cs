@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using SYSALIN.Objects;
 using SYSALIN.Ship.Object;
-using CGTK.Utils.Extensions;
 using UnityEngine;
   [RequireComponent(typeof(RepairInstinctFX))]
 public class ChannelRepairInstinctBeamFXController : MonoBehaviour

@@ -1,7 +1,4 @@
 using System;
-using SerializableDictionaryLib;
-using SYSALIN.Items;
-using SYSALIN.Ship.Loot;
 using UnityEngine;
 
 /// <summary>

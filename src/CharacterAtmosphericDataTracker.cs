@@ -1,13 +1,10 @@
 using System;
-using SYSALIN.Client.Debugging;
-using SYSALIN.Client.ScriptableObjects;
 using SYSALIN.Game;
 using SYSALIN.Game.Player;
 using SYSALIN.GameLoopStateMachine;
 using SYSALIN.Network;
 using SYSALIN.Ship.Hull;
 using SYSALIN.Ship.Object;
-using SYSALIN.Ship.Tiles;
 using Cysharp.Threading.Tasks;
 using Gameplay.Atmosphere;
 using Gameplay.SpacePlatforms;

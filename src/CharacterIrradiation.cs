@@ -1,8 +1,6 @@
-using SYSALIN.Client.Rendering;
 using SYSALIN.Game.Player;
 using SYSALIN.GameLoopStateMachine;
 using SYSALIN.Network;
-using SYSALIN.Ship.Lifeform;
 using SYSALIN.Ship.Object;
 using SYSALIN.Ship.Hull;
 using Gameplay.Atmosphere;

@@ -1,4 +1,3 @@
-using SYSALIN.Client.Gameplay.Characters;
 using SYSALIN.Game;
 using SYSALIN.Game.Player;
 using Gameplay.Perks;

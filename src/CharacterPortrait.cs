@@ -1,6 +1,5 @@
 using FMODUnity;
 using Newtonsoft.Json;
-using RebalanceData;
 using Sirenix.OdinInspector;
 using UnityEngine;
 

@@ -1,7 +1,5 @@
-using SYSALIN.Client.Gameplay.Characters;
 using SYSALIN.Game;
 using SYSALIN.Game.Player;
-using SYSALIN.Ship.Targetables;
 using Gameplay.Damage;
 using UnityEngine;
 

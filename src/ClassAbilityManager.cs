@@ -1,6 +1,4 @@
 using SYSALIN.Client.Player;
-using CG.Player;
-using CGNetworkExtensions;
 using Opsive.UltimateCharacterController.Character;
 using Photon.Pun;
 using UnityEngine;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using SYSALIN.Client.Player;
 using SYSALIN.Game.Player;
-using CG.Player;
 using SYSALIN.Ship;
 using Sirenix.OdinInspector;
 

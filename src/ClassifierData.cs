@@ -1,9 +1,7 @@
 using SYSALIN.Client;
 using SYSALIN.Game.Scenarios;
-using SYSALIN.Game.Scenarios.Classifier;
 using SYSALIN.Game.SpaceObjects;
 using SYSALIN.Space;
-using TortaZaTools;
 using UnityEngine;
 using Pair = TortaZaTools.Pair;
 

@@ -3,8 +3,6 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using DG.Tweening;
 using FMODUnity;
-using Gameplay.Damagables;
-using Gameplay.Damagables.Health;
 using Opsive.UltimateCharacterController.Character;
 using Opsive.UltimateCharacterController.Game;
 using Opsive.UltimateCharacterController.Objects.ItemAssist;
@@ -24,14 +22,9 @@ using Opsive.UltimateCharacterController.Events;
 using SYSALIN.Ship.Modules;
 using Gameplay.SpacePlatforms;
 using ResourceAssets;
-using CG.StarSystem.ProceduralGeneration;
-using CG.Spaceship;
-using SYSALIN.UI.MenuScreen.AdminTerminalScreens;
-using SYSALIN.UI.MenuScreen.LoadoutScreens;
 using Opsive.UltimateCharacterController.ThirdPersonController.Character;
 using Opsive.Shared.Camera;
 using Opsive.UltimateCharacterController.Utility;
-using PotatoEngine;
 using SYSALIN.Game.Player;
 
 public class CloneTubeHealing : CloneTubeState

@@ -1,5 +1,4 @@
 using SYSALIN.Network;
-using Ship;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -7,7 +6,6 @@ using System.Runtime.CompilerServices;
 using UnityEngine;
 using UnityEngine.Assertions;
 using UnityEngine.UIElements;
-using UnityExtensions;
 using Gameplay.Utilities;
 
 public partial class ClonetubeUIController : MonoBehaviour

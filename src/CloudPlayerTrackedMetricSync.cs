@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using SYSALIN.Profile;
-using CoroutineHelper;
 using Opsive.UltimateCharacterController.Objects.CharacterAssist;
 using PlayFab.ClientModels;
 using UnityEngine;

@@ -2,10 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
-using API;
 using PlayFab;
 using PlayFab.ClientModels;
-using Service;
 using UnityEngine;
 
 public class CloudSyncController : MonoBehaviour

@@ -2,10 +2,8 @@ using Lore;
 using ResourceAssets;
 using UnityEngine;
 using UnityEngine.Serialization;
-using MenuNavigation;
 using System.Runtime.CompilerServices;
 using System.Collections.Generic;
-using GameMode;
 using Lore.Codex;
 [CreateAssetMenu(fileName = "CodexContainer", menuName = "CG/Containers/CodexContainer")]
 public class CodexContainer : ResourceAssets.ResourceAssetContainer<CodexContainer, Lore.Codex.CodexEntry, CodexItem>, IUnlockableDataContainer, IResourceAssetContainer, IContextInfoDataContainer

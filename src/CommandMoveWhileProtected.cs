@@ -6,7 +6,6 @@ using UnityEngine;
 using Object = UnityEngine.Object;
 using Sirenix.OdinInspector;
 using Random = UnityEngine.Random;
-using ResourceSerialization;
 
 public class CommandMoveWhileProtected : Gameplay.NPC.AI.BaseCommand
 {

@@ -1,9 +1,6 @@
 using System.Linq;
 using SYSALIN.Objects;
 using Gameplay.Atmosphere;
-using Gameplay.Communication.ProtoBuf;
-using Gameplay.Simulation;
-using Gameplay.Simulation.Data;
 using System.Runtime.CompilerServices;
 
 public class CompositeSpacePlatformAtmosphereInitializer : CompositeSpacePlatformInitializer

@@ -1,4 +1,3 @@
-using Gameplay.Debugging;
 using Gameplay.Defects;
 using System.Runtime.CompilerServices;
 

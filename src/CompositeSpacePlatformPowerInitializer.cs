@@ -1,8 +1,6 @@
 using System;
 using SYSALIN.Ship.Modules;
-using SYSALIN.Ship.Modules.Vent;
 using Gameplay.Power;
-using Gameplay.Ship.Piloting;
 using UnityEngine;
 using UnityEngine.Serialization;
 using System.Runtime.CompilerServices;

@@ -2,13 +2,9 @@ using System.Collections.Generic;
 using SYSALIN.Space;
 using SYSALIN.Ship.Modules;
 using Gameplay;
-using Gameplay.Procedural;
-using Gameplay.QuestSystem;
-using Gameplay.Ship.Piloting;
 using Gameplay.SpacePlatforms;
 using Photon.Pun;
 using UnityEngine;
-using ZLinq;
 using System.Runtime.CompilerServices;
 
 public class CompositeSpacePlatformSharedAggroInitializer : CompositeSpacePlatformInitializer

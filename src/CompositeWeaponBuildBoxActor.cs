@@ -1,16 +1,10 @@
 using Client.Ship.Actor;
-using CG.Checkers;
 using SYSALIN.Client.Ship.Interactions;
 using SYSALIN.Game;
-using SYSALIN.Game.DataContainers;
 using SYSALIN.Game.Player;
 using SYSALIN.Network;
-using SYSALIN.Ship.Chambers;
 using SYSALIN.Ship.Hull;
 using SYSALIN.Ship.Modules;
-using CG.Utility;
-using Client.Ship.Core;
-using Client.Ship.Timelines;
 using Gameplay.CompositeWeapons;
 using JetBrains.Annotations;
 using Photon.Pun;

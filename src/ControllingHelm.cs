@@ -1,21 +1,9 @@
 using System;
-using CG.AudioManagement;
 using SYSALIN.Client.Ship;
-using SYSALIN.Client.Ship.Drones;
-using SYSALIN.Client.Ship.Weapons;
 using SYSALIN.Input;
 using SYSALIN.Network;
-using SYSALIN.Ship.Cruise;
-using SYSALIN.Ship.Data;
-using SYSALIN.Ship.Direction;
-using SYSALIN.Ship.UI;
-using SYSALIN.Ship.Weapons;
 using FMODUnity;
-using SYSALIN.Ship.Doors;
-using SYSALIN.Ship.Dynamics;
 using SYSALIN.Game.Player;
-using SYSALIN.Ship.Scanner;
-using SYSALIN.Ship.State;
 using SYSALIN.Space;
 using SYSALIN.Space.SpaceObjects;
 using Cinemachine;
@@ -25,35 +13,17 @@ using Opsive.UltimateCharacterController.Character;
 using Opsive.UltimateCharacterController.Character.Abilities;
 using Opsive.UltimateCharacterController.Game;
 using Opsive.UltimateCharacterController.Objects.CharacterAssist;
-using ScriptableObjects.Systems.Sections;
-using UI.Crosshairs;
-using UI.Crypto;
 using UnityEngine;
 using UnityEngine.InputSystem;
 
 using UnityEngine.SceneManagement;
-using SYSALIN.Client.Ship.Drones;
 using SYSALIN.Game.SpaceObjects;
-using SYSALIN.Objects.Spacecraft.Capacitor;
-using SYSALIN.Objects.UI.Helm;
-using SYSALIN.Objects.Util;
 using SYSALIN.Ship.Hull;
-using SYSALIN.Ship.Locomotion;
 using SYSALIN.Ship.Modules;
-using SYSALIN.Ship.Modules.Power;
-using SYSALIN.Ship.Modules.Power.Data;
-using SYSALIN.Ship.Modules.Power.GameplayModule;
-using SYSALIN.Ship.Modules.Power.GameplaySystem;
-using SYSALIN.Ship.Modules.Radar.Data;
-using SYSALIN.Ship.Radar;
 using DG.Tweening;
 using Gameplay.Helm;
-using Obvious.Soap;
-using ScriptableObjects.Ship.Stats;
 using Opsive.UltimateCharacterController.Objects;
 using SYSALIN.Ship.Repair;
-using SYSALIN.Ship.Repair.GameplaySystem;
-using DynamicAttributes;
 
     /// <summary>
     /// Helm ability: while active it maps helm inputs to ship movement, cruise and launcher

@@ -1,11 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
-using SYSALIN.Client.Containers.Extensions;
 using UI.LoadoutTerminal;
-using CG.StarSystem.ProceduralGeneration;
 using UI.Core;
-using DebugGraph;
 using ResourceAssets;
 using Sirenix.Serialization;
 using UnityEngine;

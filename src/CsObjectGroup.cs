@@ -7,7 +7,6 @@ using SYSALIN.Game.Scenarios;
 using SYSALIN.Game.Scenarios.Actions;
 using JetBrains.Annotations;
 using UnityEngine.Serialization;
-using TortaZaTools;
 
 
 [CreateAssetMenu(menuName = "ScriptableObjects/Object Group")]

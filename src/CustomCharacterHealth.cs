@@ -2,17 +2,11 @@ using System;
 using System.Collections;
 using BufferedEvents;
 using BufferedEvents.Impacts;
-using CG.AnimalLib;
 using SYSALIN.Client.Combat;
-using SYSALIN.Client.Gameplay.Characters;
-using SYSALIN.Client.Systems.PlayerManagement;
 using SYSALIN.Core;
 using SYSALIN.Game;
 using SYSALIN.Game.Player;
-using CG.Serialization;
 using SYSALIN.Space;
-using SYSALIN.Ship.Tubes;
-using Drawing;
 using Gameplay.Damage;
 using Gameplay.Tags;
 using Gameplay.Utilities;
@@ -21,14 +15,10 @@ using Opsive.UltimateCharacterController.Character.MovementTypes;
 using Opsive.UltimateCharacterController.Events;
 using Opsive.UltimateCharacterController.Networking;
 using Opsive.UltimateCharacterController.Traits;
-using Phindie.Util2;
-using RepeatEventScheduler;
 using ResourceAssets;
 using UnityEngine;
 using UnityEngine.Serialization;
 using Attribute = Opsive.UltimateCharacterController.Traits.Attribute;
-using Gameplay.Vehicles.Cockpit;
-using Gameplay.Vehicles.Combat;
 
 /// <summary>
 /// Player health backed by the "Health" attribute; handles raw damage, passive healing, stat

@@ -1,6 +1,4 @@
 using System;
-using Gameplay.Inventory.Drops;
-using Gameplay.Inventory.Items;
 using UnityEngine;
 
 [Serializable]

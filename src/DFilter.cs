@@ -1,4 +1,3 @@
-using Debugging.Debug_Graph;
 
 /// <summary>
 /// All fields start as null until something assigns them.

@@ -2,7 +2,6 @@ using System;
 using SYSALIN.Client.Combat;
 using SYSALIN.Core;
 using SYSALIN.Game;
-using SYSALIN.Ship.Devices.Systems.Combat;
 using Gameplay.Damage;
 using UnityEngine;
 

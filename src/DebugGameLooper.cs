@@ -1,9 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
-using SYSALIN.Client.Menus;
 using SYSALIN.Game.Missions;
-using SYSALIN.Program;
-using CoroutineHelpers;
 using Photon.Pun;
 using Opsive.UltimateCharacterController.AddOns.Multiplayer.Game;
 using UnityEngine;

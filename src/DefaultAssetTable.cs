@@ -4,7 +4,6 @@ using Code.UI;
 using SYSALIN.Objects;
 using Cinemachine;
 using Gameplay.CompositeWeapons;
-using Gameplay.Quests.ProceduralSections;
 using Opsive.UltimateCharacterController.Objects;
 using Opsive.UltimateCharacterController.Traits;
 using Opsive.UltimateCharacterController.Utility;

@@ -1,6 +1,5 @@
 using UnityEngine.Events;
 using UnityEngine;
-using Util;
 
 public class DetachOnDeath : MonoBehaviour
 {

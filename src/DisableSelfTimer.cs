@@ -1,6 +1,5 @@
 using Photon.Pun;
 using UnityEngine;
-using Util;
 
 public class DisableSelfTimer : MonoBehaviour
 {

@@ -4,7 +4,6 @@ using SYSALIN.Graphics;
 using SYSALIN.Ship.Hull;
 using DG.Tweening;
 using FMODUnity;
-using Gameplay.Ship.Hull;
 using Photon.Pun;
 using UnityEngine;
 using AsyncOperation = UnityEngine.AsyncOperation;

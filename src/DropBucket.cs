@@ -1,7 +1,6 @@
 using ResourceAssets;
 using System;
 using System.Collections.Generic;
-using Gameplay.Perks.Modifiers;
 using UnityEngine;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using Client.Player;
-using Shared.Network;
 
 /// <summary>
 /// Explicit values keep each target's number stable when entries are reordered.

@@ -1,9 +1,6 @@
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using SYSALIN.Profile;
-using SYSALIN.Ship.Customization;
-using CGExtensions;
-using DS.Types;
 using FMODUnity;
 using Opsive.UltimateCharacterController.Character;
 using UnityEngine;

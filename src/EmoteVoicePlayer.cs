@@ -1,12 +1,7 @@
 using FMODUnity;
-using CG.AudioManagement;
 using SYSALIN.Game.Player;
-using SYSALIN.Game.Subtitles;
 using SYSALIN.Input;
 using SYSALIN.Network;
-using SYSALIN.Network.Services.Vivox;
-using Obvious.Soap;
-using ScriptableObjects.AudioManager;
 using UnityEngine;
 
     /// <summary>

@@ -1,8 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
-using CGExtensions;
-using DS.Variables;
 using UI.Core.Audio;
 using UI.Ping;
 using UnityEngine;

@@ -1,6 +1,4 @@
 using System.Runtime.CompilerServices;
-using CG.Locomotion;
-using CG.Task;
 using Gameplay;
 using UnityEngine;
 

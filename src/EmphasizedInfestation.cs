@@ -1,7 +1,6 @@
 using System.Runtime.CompilerServices;
 using SYSALIN.Game.Missions;
 using SYSALIN.Space;
-using Gameplay.Mining.ChunkComponents;
 using Gameplay.NPC.AI;
 using UnityEngine;
 using UnityEngine.UIElements;

@@ -5,7 +5,6 @@ using System.Runtime.CompilerServices;
 using SYSALIN.Game.Missions;
 using SYSALIN.Space;
 using DG.Tweening;
-using OpsiveUI;
 using UnityEngine;
 using UnityEngine.UIElements;
 

@@ -6,7 +6,6 @@ using SYSALIN.Game.Missions;
 using SYSALIN.Ship.Scanning;
 using SYSALIN.Space;
 using DG.Tweening;
-using OpsiveUI;
 using UnityEngine;
 using UnityEngine.UIElements;
 

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using SYSALIN.Game.Missions;
 using SYSALIN.Space;
-using OpsiveUI;
 using UnityEngine;
 using UnityEngine.UIElements;
 

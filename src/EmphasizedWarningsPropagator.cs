@@ -3,10 +3,7 @@ using DG.DemiLib;
 using FMODUnity;
 using UnityEngine;
 
-using UI.Core.Messaging;
-using UI.Shared.ContextInfo;
 
-using SYSALIN.Ship.Shields;
 
 public class EmphasizedWarningsPropagator : MonoBehaviour
 {

@@ -1,12 +1,8 @@
 using SYSALIN.Client.Ship.Interactions;
-using SYSALIN.Client.Ship.Weapons;
 using SYSALIN.Game.Player;
 using SYSALIN.Input;
 using SYSALIN.Network;
-using SYSALIN.Objects.UI.Helm;
 using SYSALIN.Space.SpaceObjects;
-using SYSALIN.Ship.UI;
-using SYSALIN.Ship.UI.Radar.Cameras;
 using Opsive.UltimateCharacterController.Character;
 using Opsive.UltimateCharacterController.Character.Abilities;
 using Opsive.UltimateCharacterController.Game;

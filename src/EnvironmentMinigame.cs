@@ -1,7 +1,6 @@
 using UnityEngine;
 using Opsive.UltimateCharacterController.Character.Abilities.Items;
 using Opsive.UltimateCharacterController.Character.Abilities;
-using UI.Utilities;
 using Opsive.UltimateCharacterController.Events;
 using Opsive.UltimateCharacterController.Objects.ItemAbilities;
 using Opsive.UltimateCharacterController.Objects.CharacterAssist;

@@ -1,8 +1,6 @@
-using CG.Checkers.Utility;
 using SYSALIN.Game;
 using SYSALIN.Game.Player;
 using SYSALIN.Ship;
-using Gameplay.Checkers;
 using UnityEngine;
 
 /// <summary>

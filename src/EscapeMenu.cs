@@ -3,15 +3,9 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UIElements;
 using SYSALIN.Network;
-using SYSALIN.Client.HUDElements;
-using UI.World;
 using PlayFab;
 using PlayFab.ClientModels;
-using UI.MenuBuilders;
-using ProgressionSystem;
 using SYSALIN.GameLoopStateMachine;
-using CG.SessionManagement;
-using Client.Controllers.Session;
 
 public class EscapeMenu : MenuScreen
 {

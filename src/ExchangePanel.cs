@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics.Contracts;
 using Client.Player;
 using SYSALIN.Ship.Object;
-using Tayx.Graphy.Utils;
 using UnityEngine;
 using UnityEngine.InputSystem.Utilities;
 using UnityEngine.UIElements;

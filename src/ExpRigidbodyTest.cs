@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using SYSALIN.Game.Player;
-using Gameplay.Inventory;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 

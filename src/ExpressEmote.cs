@@ -6,8 +6,6 @@ using UnityEngine;
 using Opsive.Shared.Game;
 using Opsive.UltimateCharacterController.Character.Abilities;
 using Opsive.UltimateCharacterController.Utility;
-using SYSALIN.Web.PlayFab.AddOns.MetaData;
-using Season;
 using Gameplay.Utilities;
 
 [DefaultStartType(AbilityStartType.ButtonDown), DefaultInputName("ExpressEmote")]

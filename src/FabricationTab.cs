@@ -1,17 +1,10 @@
 using System.Collections.Generic;
 using System.Linq;
-using Anomalous;
 using Client;
 using Client.Player;
-using Client.UI.Tutorial;
-using CoroutineHelper;
-using DemiLib;
-using Gameplay.Fabricator;
 using UI.Core;
 using UI.Fabricator;
-using UI.Inventory;
 using UI.LoadoutTerminal;
-using UI.Notifications;
 using UnityEngine.UIElements;
 
 /// <summary>

@@ -1,9 +1,7 @@
 using System;
 using UnityEngine.UIElements;
 using System.Collections.Generic;
-using Anomalous;
 using Client;
-using DemiLib;
 using UI.Core;
 using UI.LoadoutTerminal;
 

@@ -1,11 +1,7 @@
 using System;
-using Client.Utilities;
 using SYSALIN.Game;
-using CG.Statistical;
 using SYSALIN.Ship.Modules;
 using SYSALIN.Ship.Repair;
-using SYSALIN.Game.DataContainers;
-using Client.Audio;
 using SYSALIN.Objects;
 using SYSALIN.Game.Player;
 using Gameplay.Factory;
@@ -15,10 +11,8 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.Serialization;
 using SYSALIN.Ship.Hull;
-using SYSALIN.Ship.Chambers;
 using Sirenix.OdinInspector;
 using Gameplay.Carryables;
-using CG.Statistical.Metrics;
 
 /// <summary>
 /// Holds a fabricator's craft data, socket item and operating flag; most of the operations below

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using SYSALIN.Ship.Modules.FabricatorModule;
 using UnityEngine;
 
 /// <summary>

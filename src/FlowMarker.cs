@@ -1,9 +1,6 @@
 using System;
 using Client.Player.Interactions;
 using Cysharp.Threading.Tasks;
-using SYSALIN.Profiling;
-using SYSALIN.Tables;
-using Tables;
 using UI.ObjectMarker;
 using static UI.ObjectMarker.ObjectMarkerData;
 using UnityEngine;

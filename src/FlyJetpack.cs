@@ -17,8 +17,6 @@ using Gameplay.Utilities;
 using SYSALIN.Game.Player;
 using SYSALIN.Input;
 using SYSALIN.Client.UI;
-using SYSALIN.Snap;
-using Kittehface.Framework20;
 using SYSALIN.Network;
 using Photon.Pun;
 using Attribute = Opsive.UltimateCharacterController.Traits.Attribute;

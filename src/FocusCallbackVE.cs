@@ -1,6 +1,5 @@
 using System;
 using UnityEngine.UIElements;
-using User_Interface;
 
 /// <summary>
 /// Called by NavigatorVE when it is the focused element, and passes focus changes on to plain

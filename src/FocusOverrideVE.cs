@@ -4,8 +4,6 @@ using System.Runtime.CompilerServices;
 using UnityEngine;
 using UnityEngine.InputSystem;
 using UnityEngine.UIElements;
-using User_Interface;
-using Visual_Script;
 
 public class FocusOverrideVE : StateVE
 {

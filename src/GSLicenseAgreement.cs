@@ -1,6 +1,5 @@
 using SYSALIN.GameLoopStateMachine;
 using SYSALIN.GameLoopStateMachine.GameStates;
-using SYSALIN.UI.Loading;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 

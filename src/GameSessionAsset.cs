@@ -1,5 +1,4 @@
 using System;
-using Gameplay.Serialisation;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Photon.Pun;

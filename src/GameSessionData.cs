@@ -1,13 +1,10 @@
 using System;
-using SYSALIN.Data;
 using Gameplay.Quests;
-using Gameplay.Quests.ProceduralSections;
 using Opsive.UltimateCharacterController.Objects;
 using Opsive.UltimateCharacterController.Utility;
 using ResourceAssets;
 using UnityEngine;
 using Code.Gameplay;
-using SYSALIN.Ship.Repair.Provider;
 using Sirenix.OdinInspector;
 using Sirenix.Serialization;
 

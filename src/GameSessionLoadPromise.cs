@@ -1,7 +1,4 @@
 using System.Linq;
-using ClientMultiplayer;
-using Code.UI.AssetLoader;
-using CoroutineHelper;
 using Debugger = Code.Logging.Debugger;
 using ResourceAssets;
 using RSG;

@@ -1,5 +1,4 @@
 using Client;
-using I2.Loc;
 using Sirenix.OdinInspector;
 using Client.Player.Interactions;
 using UI.Core;

@@ -4,7 +4,6 @@ using Client.Player.Interactions;
 using SYSALIN.Client.Player.Interactions;
 using SYSALIN.Network;
 using Gameplay.Hub;
-using Gameplay.Miscellaneous;
 using Gameplay.Quests;
 using Photon.Pun;
 using Photon.Realtime;

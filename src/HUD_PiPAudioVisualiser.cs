@@ -1,7 +1,5 @@
-using com.ootii.Messages;
 using FMOD.Studio;
 using SYSALIN.Client.Player.HUD;
-using SYSALIN.Game.PostProcessing;
 using FMODUnity;
 using UnityEngine;
 

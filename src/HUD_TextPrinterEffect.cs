@@ -5,7 +5,6 @@ using UnityEngine.Events;
 using UnityEngine.UI;
 using FMODUnity;
 using TMPro;
-using CG.Managers;
 using SYSALIN;
 using System;
 

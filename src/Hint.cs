@@ -1,7 +1,6 @@
 using UnityEngine;
 using SYSALIN.Game.Scenarios.Conditions;
 using Client.Player.Interactions;
-using VoiceChat;
 using ResourceAssets;
 
 [CreateAssetMenu(fileName = "Hint", menuName = "ScriptableObjects/Hint")]

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Client.Player.Interactions;
-using UI.Core.Messaging;
 using UI.HUD;
 using UnityEngine;
 using Opsive.Shared.Game;

@@ -1,25 +1,16 @@
 using System.Collections.Generic;
 using Client.Player.Interactions;
 using SYSALIN.Game.Player;
-using CG.Ozela;
-using CG.UPlay;
-using Client.Player.Controller;
-using DoubleDip.Coroutines;
 using System;
 using System.Collections;
 using UnityEngine;
-using Client.Player.Interactions.Events;
 using DG.Tweening;
 using Client;
-using DoubleDip.Metric;
-using Tilaa.Functionals;
 using Sirenix.Utilities;
 using UnityEngine.InputSystem;
 using SYSALIN;
 using SYSALIN.GameLoopStateMachine;
 using Opsive.UltimateCharacterController.Traits;
-using CG.ToastMessages;
-using SYSALIN.Game.Scenarios.Classifier;
 
 #pragma warning disable 0168
 #pragma warning disable 0219

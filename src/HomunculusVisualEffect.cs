@@ -1,9 +1,7 @@
 using UnityEngine;
 using SYSALIN.Client.Ship.Views;
-using SYSALIN.Client.Systems.Dialogue;
 using SYSALIN.Network;
 using Gameplay.Carryables;
-using Gameplay.ModulePins;
 using Sirenix.OdinInspector;
 using System.Runtime.CompilerServices;
 

@@ -1,4 +1,3 @@
-using Code.Game.Items;
 
 /// <summary>
 /// An effect that runs when an item is consumed.

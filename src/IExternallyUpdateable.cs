@@ -1,7 +1,5 @@
 using SYSALIN.Space;
 using FMODUnity;
-using SYSALIN.Audio;
-using SYSALIN.Ship.Doors;
 using SYSALIN.Ship.Modules;
 using Cinemachine;
 using ResourceAssets;

@@ -1,5 +1,4 @@
 using Cinemachine;
-using Code.Gameplay.Quests;
 using SYSALIN.Input;
 using Opsive.Shared.Game;
 using Opsive.UltimateCharacterController.Character;
@@ -13,15 +12,12 @@ using SYSALIN.Space;
 using Photon.Pun;
 using Opsive.UltimateCharacterController.Game;
 using SYSALIN.Game;
-using SYSALIN.Ship.Weapons;
-using Code.Utilities.ObjectPool;
 using ResourceAssets;
 using SYSALIN.Client;
 using Cinemachine.Utility;
 using Opsive.UltimateCharacterController.Traits;
 using FMODUnity;
 using UnityEngine.Serialization;
-using SYSALIN.Client.Input;
 
 /// <summary>
 /// A module that a player takes over through a chair.

@@ -1,6 +1,5 @@
 using System;
 using System.Threading.Tasks;
-using Vivox;
 
 /// <summary>
 /// Voice chat service. It is disposable, so the owner must dispose it.

@@ -4,7 +4,6 @@ using Gameplay.Damage;
 using SYSALIN.Game;
 using SYSALIN.Game.Player;
 using SYSALIN.Objects;
-using Gameplay.Objects;
 using Gameplay;
 using UnityEngine;
 using BufferedEvents.Impacts;

@@ -1,15 +1,11 @@
 using System.Collections.Generic;
 using System.Linq;
-using Anomalous;
 using Client;
 using Client.Player;
 using Client.Player.Interactions;
-using DemiLib;
 using UI.Core;
 using UI.Fabricator;
-using UI.Inventory;
 using UI.LoadoutTerminal;
-using UI.Notifications;
 using UI.Settings;
 using UnityEngine;
 using UnityEngine.UIElements;

@@ -1,6 +1,5 @@
 using System;
 using Unity.Profiling;
-using Code.Utilities.StateMachineBehavioursScripts;
 using UnityEngine;
 using Sirenix.OdinInspector;
 using UnityEngine.Serialization;

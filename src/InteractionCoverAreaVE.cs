@@ -1,7 +1,5 @@
-using MetaProgression.Stattables.ProgressionStations.VE;
 using UnityEngine;
 using UnityEngine.UIElements;
-using Gameplay.Utilities.LayerManagement;
 using Unity.Mathematics;
 
 public class InteractionCoverAreaVE : VisualElement

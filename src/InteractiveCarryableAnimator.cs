@@ -1,11 +1,8 @@
 using SYSALIN.Client.Ship.Interactions;
 using SYSALIN.Game.Player;
 using SYSALIN.Ship;
-using SYSALIN.Ship.Object.Effect;
-using SYSALIN.Ship.Registry;
 using SYSALIN.Space;
 using DG.Tweening;
-using Gameplay.Tools;
 using Sirenix.OdinInspector;
 using UnityEngine;
 using UnityEngine.Serialization;

@@ -1,4 +1,3 @@
-using Fenbero.Generated;
 using SYSALIN.Client.Quests.SectorTwists;
 using FMODUnity;
 using UnityEngine;

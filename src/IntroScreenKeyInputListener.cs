@@ -1,7 +1,6 @@
 using System.Collections;
 using Sirenix.OdinInspector;
 using TMPro;
-using Tofunaut.TraumaInducer;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -10,11 +9,7 @@ using UnityEngine.InputSystem;
 using UnityEngine.Serialization;
 using SYSALIN.Input;
 using SYSALIN.Ship;
-using SYSALIN.Ship.Doors;
 using SYSALIN.Ship.Repair;
-using SYSALIN.Ship.Solutions;
-using SYSALIN.Ship.Utilities;
-using SYSALIN.Ship.Utilities.UI;
 using SYSALIN.Objects;
 using SYSALIN.Ship.Modules;
 using DG.Tweening;

@@ -1,7 +1,5 @@
 using System.Runtime.CompilerServices;
 using SYSALIN.Game.Player;
-using SYSALIN.Ship.Customization;
-using CGExtensions;
 using Opsive.UltimateCharacterController;
 using Opsive.UltimateCharacterController.AddOns.Multiplayer.PhotonPUN;
 using Opsive.UltimateCharacterController.Character;

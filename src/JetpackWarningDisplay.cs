@@ -1,8 +1,6 @@
 using System.Collections.Generic;
-using SYSALIN.Cameras.Modifiers;
 using SYSALIN.Game.Player;
 using SYSALIN.Ship;
-using UI.Core.Utilities;
 using UnityEngine;
 using UnityEngine.UIElements;
 

@@ -1,7 +1,5 @@
 using SYSALIN.Input;
-using SYSALIN.Input.BindingPath;
 using TMPro;
-using Tofunaut.TraumaInducer;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.InputSystem;

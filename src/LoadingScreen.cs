@@ -1,6 +1,5 @@
 using UnityEngine;
 using SYSALIN.Ship;
-using SYSALIN.Ship.Utilities;
 using TMPro;
 
 /// <summary>

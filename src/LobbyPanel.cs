@@ -12,20 +12,12 @@ using Opsive.Shared.Game;
 using Opsive.UltimateCharacterController.Character.Abilities;
 using PlatformAbstractionLayer;
 using UI.Core;
-using UI.ModeSelection;
 using UI.Settings;
-using UI.Settings.Gameplay;
-using UI.Tooltips;
 using SYSALIN.Game;
 using SYSALIN.Network;
-using SYSALIN.Network.Analytics;
-using SYSALIN.Network.Voip;
 using SYSALIN.Objects;
 using SYSALIN.Profile;
 using SYSALIN.Client;
-using SYSALIN.Client.Settings;
-using SYSALIN.UI.Framework;
-using SYSALIN.UI.Menus.QuickMatch;
 
 public partial class LobbyPanel : IInRoomCallbacks, IDisposable
 {

@@ -1,12 +1,5 @@
-using SYSALIN.Client.Endgame;
-using SYSALIN.Game.DebugObjects;
 using SYSALIN.Game.Player;
-using SYSALIN.Game.PowerSystem.UI;
-using SYSALIN.Network.Simulation;
-using SYSALIN.Ship.Doors;
 using SYSALIN.Ship.Hull;
-using Gameplay.Player.Spring;
-using Network.Voice;
 using System;
 using System.Collections;
 using System.Security.Principal;
@@ -16,12 +9,8 @@ using UnityEngine.UIElements;
 using SYSALIN.Ship.Modules;
 using Photon.Realtime;
 using static WorldData.RangeCheck;
-using SYSALIN.Client.Menu;
-using RepeatEventScheduler;
 using Photon.Pun;
 using DG.Tweening;
-using RuntimeDebugDraw;
-using Gameplay.Player.Damage;
 using SYSALIN.Client.PlayerData;
 using BufferedEvents.Impacts;
 

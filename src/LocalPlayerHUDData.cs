@@ -2,8 +2,6 @@ using System;
 using System.Numerics;
 using System.Security.Policy;
 using UnityEngine.Assertions;
-using SYSALIN.Ship.Crew;
-using SYSALIN.Settings;
 using UnityEngine.Events;
 using Gameplay.Damage;
 

@@ -1,21 +1,13 @@
 using UnityEngine;
 using UnityEngine.UIElements;
-using SYSALIN.Localization;
-using SYSALIN.Ship.Crew;
-using FSR_HDRP;
 using TMPro;
 using System;
-using SYSALIN.Network.Simulation;
 using SYSALIN.Game;
 using SYSALIN.Game.Player;
-using SYSALIN.Client.HUD;
-using SYSALIN.Client.HUD.RadialMenu;
 using SYSALIN.Ship.Hull;
 using Photon.Pun;
 using Gameplay.Damage;
 using UI.MainHUD;
-using SYSALIN.UI.Widgets;
-using SYSALIN.Game.PowerSystem.UI;
 
 public class LocalPlayerHUDView : BasePlayerHUD
 {

@@ -1,5 +1,4 @@
 using System;
-using CG.Checkers;
 using UI.Ping;
 using UnityEngine;
 

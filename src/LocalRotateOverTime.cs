@@ -2,9 +2,6 @@ using System;
 using Sirenix.OdinInspector;
 using UnityEngine;
 using Code.Utilities.Attributes;
-using Code.Utilities.Extensions;
-using Code.Utilities.Generic;
-using Code.Utilities.StateMachineBehavioursScripts;
 using Unity.Mathematics;
 using UnityEngine.Serialization;
 

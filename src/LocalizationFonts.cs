@@ -1,7 +1,5 @@
 using System;
 using System.Runtime.CompilerServices;
-using CG.Settings;
-using DemiLib;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Localization.Settings;

@@ -1,9 +1,6 @@
 using System;
 using SYSALIN.Game;
-using SYSALIN.Game.MoveablePlatform.Mono;
 using SYSALIN.GameLoopStateMachine;
-using SYSALIN.Localization;
-using SYSALIN.Session;
 using Cysharp.Threading.Tasks;
 using Photon.Pun;
 using UnityEngine;
@@ -11,31 +8,18 @@ using UnityEngine.InputSystem;
 using UnityEngine.SceneManagement;
 using UnityEngine.UIElements;
 
-using SYSALIN.AFKWatchdog;
 using SYSALIN.Game.Player;
 using SYSALIN.Network;
-using SYSALIN.Network.MatchMaking;
-using SYSALIN.Network.Party;
-using SYSALIN.Network.Simulation;
-using SYSALIN.Network.VoiceChat;
-using SYSALIN.Settings;
 using SYSALIN.Ship;
 using SYSALIN.Ship.Hull;
 using SYSALIN.UI;
-using SYSALIN.UI.MainMenu.Components;
 using DG.Tweening;
 using Opsive.Shared.Game;
-using RepeatEventScheduler;
-using RuntimeDebugDraw;
-using UI.Extensions;
 using UI.MainHUD;
 using UnityEngine.UI;
 using Button = UnityEngine.UIElements.Button;
 using Toggle = UnityEngine.UIElements.Toggle;
-using SYSALIN.Network.PlayFabWrapper;
-using SYSALIN.Localization;
 using System.Runtime.CompilerServices;
-using SYSALIN.Client.Menu;
 
 public partial class MainMenu : IDisposable
 {

@@ -1,30 +1,19 @@
 using System;
 using System.Threading.Tasks;
-using AccountLinking;
-using Assets.Scripts.Core.PlayerPersistence.Settings;
-using Assets.Scripts.CoreSystems.AssetLib;
-using Assets.Scripts.Lobbies;
-using Assets.Scripts.Menu.Spectate;
-using Assets.Scripts.PlayerPersistence.SessionInfo;
-using Assets.Scripts.Tutorial;
-using Assets.Scripts.UI.Loading;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using FMODUnity;
 using Photon.Pun;
 using Unity.Mathematics;
 using Unity.Services.Vivox;
-using PlayEveryWare.EpicOnlineServices;
 using Steamworks;
 using TMPro;
 using UI.Core;
 using UI.Matchmaking;
-using UI.NotificationCenter;
 using UI.Settings;
 using UnityEngine;
 using UnityEngine.Localization;
 using UnityEngine.UIElements;
-using UI.Popups;
 
 /// <summary>
 /// Drives the host and join panels, crossplay toggles, lobby-name entry and the start and solo

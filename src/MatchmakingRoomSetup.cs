@@ -1,6 +1,5 @@
 using Client.Player;
 using UI.Core;
-using UI.Fab.Terminal;
 using UI.Settings;
 using UnityEngine;
 using UnityEngine.UIElements;

@@ -8,7 +8,6 @@ using Photon.Pun;
 using Photon.Realtime;
 using PlayFab;
 using UI;
-using TPSBR;
 using UI.Popup;
 using UI.Settings;
 using UnityEngine;

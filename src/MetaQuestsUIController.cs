@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Code.Core.Network.Services;
 using Gameplay.Terminals;
 using ResourceAssets;
 using UI.Core;

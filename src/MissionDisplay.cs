@@ -5,9 +5,7 @@ using System.Runtime.CompilerServices;
 using SYSALIN.Space;
 using SYSALIN.Game.Missions;
 using SYSALIN.Ship.Modules;
-using Gameplay.Interaction;
 using Gameplay.NPC.AI;
-using OpsiveUI;
 using UnityEngine;
 using UnityEngine.UIElements;
 

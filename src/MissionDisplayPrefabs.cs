@@ -1,5 +1,4 @@
 using FMODUnity;
-using Code.Game.Items;
 using UnityEngine;
 using Cinemachine;
 

@@ -8,7 +8,6 @@ using UnityEngine;
 using UnityEngine.UIElements;
 using SYSALIN.Game.Missions;
 using SYSALIN.Network;
-using CG.Objectives;
 using SYSALIN.Client.Utils;
 using SYSALIN.Client.Player.Interactions;
 using static SYSALIN.Game.Missions.MissionStatus;

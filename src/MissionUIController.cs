@@ -3,7 +3,6 @@ using System.Runtime.CompilerServices;
 using SYSALIN.Space;
 using SYSALIN.Game.Missions;
 using SYSALIN.Ship;
-using OpsiveUI;
 using Sirenix.Utilities;
 using UnityEngine;
 using UnityEngine.UIElements;

@@ -1,6 +1,5 @@
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
-using SYSALIN.Game.Profiles;
 using PlayFab.ClientModels;
 using UnityEngine;
 using CloudSave = SYSALIN.Game.CloudSave;

@@ -1,12 +1,9 @@
 using System;
-using Modding;
 using Photon.Pun;
 using System.Collections;
-using Code.Networking;
 using Code.UI;
 using Code.Utilities;
 using ExitGames.Client.Photon;
-using PALNetworking;
 using UnityEngine;
 
 public static class ModdingUtils

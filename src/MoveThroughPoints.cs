@@ -1,18 +1,10 @@
-using CG.Assets;
-using SYSALIN.Client.ScriptableObjects.Ship;
-using SYSALIN.Client.UI.Upgrades;
-using CG.Data;
 using SYSALIN.Ship.Modules;
-using SYSALIN.Ship.Upgrades;
 using SYSALIN.Game.Player;
-using SYSALIN.Ship.Tiles;
 using DG.Tweening;
 using UnityEngine;
 using Opsive.UltimateCharacterController.Character.Abilities;
-using CG.InventoryProvider;
 using Sirenix.Serialization.Utilities;
 using SYSALIN.Network;
-using Gameplay.Upgrades.Interactables;
 
 
 /// <summary>

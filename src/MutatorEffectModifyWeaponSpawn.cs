@@ -1,5 +1,4 @@
 using System.Runtime.CompilerServices;
-using DS.Types;
 using Gameplay.NPC.AI;
 using ResourceAssets;
 using UnityEngine;

@@ -6,7 +6,6 @@ using System.Runtime.CompilerServices;
 using UnityEngine;
 using UnityEngine.InputSystem;
 using UnityEngine.UIElements;
-using Visual_Script;
 
 public partial class NavigatorVE : VisualElement
 {

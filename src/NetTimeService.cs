@@ -4,7 +4,6 @@ using System.Net.Sockets;
 using System.Threading.Tasks;
 using JetBrains.Annotations;
 using UnityEngine;
-using Util;
 
 public class NetTimeService : MonoBehaviour
 {

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 
 using ExitGames.Client.Photon;
 
-using Gameplay.Networking;
 
 using Photon.Pun;
 using Photon.Realtime;

@@ -1,4 +1,3 @@
-using Gameplay.DataTable;
 using ResourceAssets;
 using UnityEngine.Localization;
 

@@ -1,7 +1,5 @@
 using SYSALIN.Network;
-using CG.ObjectModel;
 using SYSALIN.Ship.Modules;
-using SYSALIN.Ship.Snapzones;
 using UnityEngine;
 using UnityEngine.Events;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.CompilerServices;
 using SYSALIN.Space;
-using OpsiveUI;
 using UnityEngine;
 using UnityEngine.UIElements;
 

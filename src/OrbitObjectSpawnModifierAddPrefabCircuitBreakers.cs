@@ -1,6 +1,5 @@
 using System.Runtime.CompilerServices;
 using SYSALIN.Space;
-using DS.Types;
 using Gameplay.NPC.AI;
 using ResourceAssets;
 using UnityEngine;

@@ -1,4 +1,3 @@
-using AOT;
 using FMOD;
 using FMOD.Studio;
 using FMODUnity;

@@ -1,11 +1,4 @@
-using SYSALIN.Client.Pings;
 using SYSALIN.Input;
-using SYSALIN.Ship.Objects;
-using SYSALIN.Ship.Player;
-using Client.UI;
-using Game.UI;
-using Multiplayer.Ping;
-using Ping;
 using ResourceAssets;
 using System.Collections.Generic;
 using UI;

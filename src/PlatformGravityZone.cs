@@ -6,7 +6,6 @@ using Opsive.UltimateCharacterController.Events;
 using Opsive.UltimateCharacterController.Game;
 using Opsive.UltimateCharacterController.Objects;
 using UnityEngine;
-using SYSALIN.Network.Headless;
 using SYSALIN.Objects;
 
 /// <summary>

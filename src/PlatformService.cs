@@ -1,16 +1,11 @@
 using System;
 using System.Threading.Tasks;
 using SYSALIN;
-using Gameplay.View.Hub;
-using ModIO.UI;
 using Photon.Pun;
 using PlatformAbstractionLayer;
-using PlatformAbstractionLayer.Extended.Vivox;
 using UI;
-using UI.Window;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using WorldSpace.ShipManagement;
 
 /// <summary>
 /// Bridges platform lobby events to Photon: invites, lobby entry, suspension rejoin, a full reset

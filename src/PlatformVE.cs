@@ -1,7 +1,6 @@
 using System.Collections;
 using UnityEngine;
 using UnityEngine.UIElements;
-using PlatformSystem;
 using System.Collections.Generic;
 using static PlatformSystem.PlatformAuthModule;
 

@@ -5,7 +5,6 @@ using DG.Tweening;
 using Opsive.UltimateCharacterController.Character;
 using UnityEngine;
 using SYSALIN.Game.SpaceObjects;
-using Code.CustomUltimateCharacterControllerTools.AIPathfinding.Core;
 using SYSALIN.Game.Player;
 using SYSALIN.Input;
 using SYSALIN.Ship.Hull;

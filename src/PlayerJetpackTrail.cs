@@ -4,7 +4,6 @@ using SYSALIN.Game.Player;
 using SYSALIN.Space;
 using SYSALIN;
 using Sirenix.OdinInspector;
-using Gameplay.VFX;
 using Sirenix.Utilities;
 using JetBrains.Annotations;
 

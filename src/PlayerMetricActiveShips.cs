@@ -1,9 +1,5 @@
-using SYSALIN.Client.Ships;
 using SYSALIN.Client.Utils;
 using SYSALIN.Space;
-using SYSALIN.Space.Telemetry;
-using Code.Space;
-using Debugging.Debug_Graph;
 using UnityEngine;
 
 public class PlayerMetricActiveShips : PlayerMetric

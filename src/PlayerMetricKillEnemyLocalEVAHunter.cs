@@ -1,5 +1,4 @@
 using SYSALIN.Game.SpaceObjects;
-using CG.Project.Archetypes;
 using SYSALIN.Space;
 using SYSALIN.Space.SpaceObjects;
 

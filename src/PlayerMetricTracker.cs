@@ -1,12 +1,7 @@
-using ClientResourceLoading;
-using Code.Core.Content;
-using Code.Core.ResourceManagement.API;
-using Code.Core.Saving;
 using SYSALIN.Game;
 using SYSALIN.Game.Player;
 using SYSALIN.Game.SpaceObjects;
 using SYSALIN.Space;
-using Gameplay.Events.Tasks;
 using PlayFab.ClientModels;
 using Unity.Mathematics;
 using UnityEngine;

@@ -1,4 +1,3 @@
-using Code.Core.Saving;
 using UnityEngine;
 
 /// <summary>

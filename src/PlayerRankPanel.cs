@@ -1,15 +1,11 @@
-using I2.Loc;
 using Newtonsoft.Json;
 using PlayFab;
 using PlayFab.ClientModels;
 using System;
 using System.Collections.Generic;
-using CG.GameMode;
 using SYSALIN.Profile;
 using Client;
-using DemiLib;
 using UI.Core;
-using UI.Modals;
 using UnityEngine;
 using UnityEngine.UIElements;
 using UnityEngine.UIElements.Experimental;

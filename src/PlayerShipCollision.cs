@@ -1,13 +1,9 @@
-using Gameplay.Player.HealthManagement;
-using Gameplay.Space.Collision;
 using System;
 using System.Collections.Generic;
 using SYSALIN.Space;
 using Gameplay.Damage;
-using Gameplay.Hazards.Asteroid;
 using Gameplay.Ship.VoidJump;
 using Gameplay.SpacePlatforms;
-using Gameplay.SpacePlatforms.Ship;
 using Photon.Pun;
 using UnityEngine;
 

@@ -3,7 +3,6 @@ using SYSALIN.Client.Combat;
 using SYSALIN.Ship;
 using SYSALIN.Ship.Modules;
 using FMODUnity;
-using PhotonCommunication;
 using UnityEngine;
 
 public class PlayerShipEffects : MonoBehaviour

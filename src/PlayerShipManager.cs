@@ -1,4 +1,3 @@
-using PhotonCommunication;
 using UnityEngine;
 
 public class PlayerShipManager : MonoBehaviour

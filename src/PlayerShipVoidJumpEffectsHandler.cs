@@ -1,8 +1,5 @@
 using UnityEngine;
-using SYSALIN.Space.PlayerCharacter;
-using SYSALIN.Game.Player.Ship;
 using SYSALIN.Space;
-using Gameplay.Utils;
 
 public class PlayerShipVoidJumpEffectsHandler : MonoBehaviour
 {

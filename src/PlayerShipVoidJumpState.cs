@@ -4,7 +4,6 @@ using Gameplay.Ship.VoidJump;
 using System;
 using SYSALIN.Game.Player;
 using SYSALIN.Game.Scenarios;
-using SYSALIN.Game.Scenarios.Classifier;
 using SYSALIN.Game.Scenarios.Conditions;
 using UnityEngine;
 using UnityEngine.Events;

@@ -1,18 +1,12 @@
 using SYSALIN.Client.Ship.Views;
 using SYSALIN.Network;
-using SYSALIN.Ship.Signaling;
-using SYSALIN.Ship.Systems;
-using SYSALIN.Ship.Views;
-using CG.VFX;
 using UnityEngine.Serialization;
-using Gameplay.All;
 using Gameplay.Carryables;
 using Gameplay.Defects;
 using Gameplay.Ship;
 using Gameplay.SpacePlatforms;
 using Photon.Pun;
 using PlayFab;
-using sc.modules.effects;
 using UnityEngine;
 using System.Runtime.CompilerServices;
 

@@ -1,10 +1,8 @@
 using UnityEngine;
 using System;
-using Gameplay.Combat.Components;
 using Gameplay.Utilities;
 using SYSALIN.Space;
 using SYSALIN.Ship.Modules.Weapons;
-using SYSALIN.Ship.AmmoSystem;
 using Random = UnityEngine.Random;
 using Sirenix.OdinInspector;
 

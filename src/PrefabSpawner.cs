@@ -1,4 +1,3 @@
-using CG.Debugging;
 using UnityEngine;
 
 // Class that spawns a prefab to an offset upon Awake.

@@ -4,7 +4,6 @@ using Unity.Mathematics;
 using UnityEngine;
 using Photon.Pun;
 using SYSALIN.Network;
-using Tools;
 
 using GUID = System.Guid;
 

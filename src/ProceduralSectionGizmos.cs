@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Code.Gameplay;
 using Gameplay.Quests;
-using Gameplay.Quests.ProceduralSections;
 using ResourceAssets;
 
 /// <summary>

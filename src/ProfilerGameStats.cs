@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
-using SYSALIN.Player;
-using DebugGraphInstruments;
 using Photon.Pun;
 using Unity.Profiling;
 using UnityEngine;

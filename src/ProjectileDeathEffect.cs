@@ -1,7 +1,6 @@
 using System;
 using SYSALIN;
 using SYSALIN.Space.Projectiles;
-using SYSALIN.Space.Utility;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.VFX;

@@ -2,10 +2,7 @@ using System.Collections.Generic;
 using UnityEngine.Events;
 using UnityEngine.SceneManagement;
 using UnityEngine;
-using SYSALIN.Client.Config;
-using SYSALIN.Client.Core;
 using SYSALIN.Client.Utils;
-using SYSALIN.Client.Voice;
 
 public class PropagateDestroy : MonoBehaviour
 {

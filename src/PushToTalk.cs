@@ -1,8 +1,6 @@
 using System.Collections;
 using System.Runtime.CompilerServices;
 using SYSALIN.Game.Player;
-using SYSALIN.Game.Profiles;
-using SYSALIN.Game.Settings;
 using SYSALIN.Input;
 using Opsive.Shared.Events;
 using UnityEngine;

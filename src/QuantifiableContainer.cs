@@ -1,8 +1,5 @@
-using Client.Tooltips;
 using ResourceAssets;
 using UnityEngine;
-using Text_LocalizationDatabase;
-using GameMode;
 using Lore.Codex;
 using System.Runtime.CompilerServices;
 [CreateAssetMenu(fileName = "QuantifiableContainer", menuName = "CG/Containers/QuantifiableContainer")]

@@ -1,4 +1,3 @@
-using GameplayUtilities;
 using UnityEngine;
 using UnityEngine.Serialization;
 

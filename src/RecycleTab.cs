@@ -1,9 +1,6 @@
-using Anomalous;
 using Client;
 using Client.Player.Interactions;
-using DemiLib;
 using UI.LoadoutTerminal;
-using UI.Notifications;
 using UI.Settings;
 using UnityEngine;
 using UnityEngine.UIElements;

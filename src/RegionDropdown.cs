@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
 using SYSALIN.Network;
-using SYSALIN.Network.PlayFabWrapper;
 using SYSALIN.UI;
 using Photon.Pun;
 using Photon.Realtime;
-using UI.Extensions;
 using UnityEngine;
 using UnityEngine.InputSystem;
 using UnityEngine.UIElements;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using SYSALIN.Input;
 
 using Gameplay.NPC.AI;
-using Gameplay.Controls;
 
 using UnityEngine;
 using UnityEngine.Events;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.Rendering;
 using UnityEngine.Rendering.HighDefinition;
-using TND.FSR;
 
 [CreateAssetMenu(menuName = "ScriptableObjects/Graphics/GraphicsServiceConfig")]
 public class GraphicsServiceConfig : ScriptableObject

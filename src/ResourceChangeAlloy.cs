@@ -1,19 +1,13 @@
-using Admin;
 using Code.Client.Player;
 using SYSALIN.Network;
 using UnityEngine;
 using Client.Player;
-using Player;
-using Code.Client.Game_Client_Server;
 using SYSALIN.UI;
 using ExitGames.Client.Photon;
 using Opsive.Shared.Events;
-using ParrelSync.NonCore;
 using Photon.Pun;
 using Photon.Realtime;
-using SharedPhysics;
 using SYSALIN.Client;
-using Code.Utilities.ObjectPool;
 using ResourceAssets;
 
 /// <summary>

@@ -2,7 +2,6 @@ using Code.Client.Player;
 using SYSALIN.Network;
 using ExitGames.Client.Photon;
 using UnityEngine;
-using Admin;
 using SYSALIN.UI;
 using SYSALIN.Client;
 using ResourceAssets;

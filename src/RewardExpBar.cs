@@ -1,11 +1,4 @@
 using SYSALIN.Rewards;
-using Client.UI.Analytics;
-using Client.UI.Events;
-using Client.UserData;
-using CoroutineSystem2;
-using CoroutineSystem2.Extensions;
-using Game.UI.Events;
-using Game.UI.UserData;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -5,7 +5,6 @@ using System.Linq;
 using UnityEngine.Localization;
 using UnityEngine.Localization.Settings;
 using Client.Player.Interactions;
-using Code.Unlocks;
 using SYSALIN.Ship.Object;
 using UnityEngine.Assertions;
 using SYSALIN.Rewards;

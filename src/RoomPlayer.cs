@@ -3,13 +3,9 @@ using Photon.Pun;
 using SYSALIN.Game;
 using SYSALIN.Space;
 using ResourceAssets;
-using SYSALIN.Gameplay;
 using SYSALIN.Objects;
-using SYSALIN.Player;
 using SYSALIN.Profile;
-using SYSALIN.Profile.Logbooks;
 using SYSALIN.Ship.Modules;
-using Code.Game;
 
 //useful when we need an individual player's data
 public class RoomPlayer

@@ -1,6 +1,5 @@
 using SYSALIN.Client;
 using SYSALIN.Client.UI;
-using SYSALIN.Ship.Modules.RepairStations;
 using System.Runtime.CompilerServices;
 using UnityEngine;
 

@@ -1,4 +1,3 @@
-using CG.Services;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.UIElements;

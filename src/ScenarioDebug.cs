@@ -4,8 +4,6 @@ using Sirenix.Serialization;
 using Unity.Mathematics;
 using UnityEngine;
 using Random = System.Random;
-using ScenarioEditor;
-using ScenarioLoading;
 using UnityEngine.SceneManagement;
 
 public static class ScenarioDebug

@@ -3,7 +3,6 @@ using SYSALIN.Client.Utils;
 using SYSALIN.Game.Player;
 using SYSALIN.Network;
 using SYSALIN.Space.SpaceObjects;
-using CG.Subsystems.Scout;
 
 public class ScoutEffectsController : MonoBehaviour
 {

@@ -1,4 +1,3 @@
-using DemiLib;
 using Sirenix.OdinInspector;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,5 +1,3 @@
-using FSR3;
-using PALCore.BaseClasses;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Rendering.HighDefinition;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using TND.FSR;
 using UnityEngine.Rendering;
 using UnityEngine.Rendering.HighDefinition;
 using System.Collections.Generic;

@@ -10,7 +10,6 @@ using UnityEngine.Serialization;
 using UnityEngine.UI;
 
 using SYSALIN;
-using SYSALIN.Input.BindingPath;
 using PlatformAbstractionLayer;
 using Sirenix.OdinInspector;
 

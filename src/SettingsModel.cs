@@ -1,7 +1,5 @@
 using System;
-using SYSALIN.Game.Settings;
 using JetBrains.Annotations;
-using Server;
 using Sirenix.OdinInspector;
 using UnityEngine;
 

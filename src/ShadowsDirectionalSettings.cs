@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Runtime.CompilerServices;
-using Ship.Traits;
 using UnityEngine;
 using UnityEngine.Rendering.HighDefinition;
 

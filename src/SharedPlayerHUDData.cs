@@ -2,12 +2,10 @@ using SYSALIN.Client;
 using SYSALIN.Client.Player;
 using SYSALIN.Client.PlayerData;
 using SYSALIN.Game;
-using SYSALIN.Runtime;
 using SYSALIN.Space;
 using FMOD.Studio;
 using FMODUnity;
 using Opsive.UltimateCharacterController.Camera;
-using Player;
 using Photon.Pun;
 
 /// <summary>

@@ -1,4 +1,3 @@
-using SYSALIN.Ship.Repair.Shield;
 using UnityEngine;
 using Sirenix.OdinInspector;
 using SYSALIN.Ship.Repair;

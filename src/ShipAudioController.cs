@@ -1,6 +1,5 @@
 using SYSALIN.Ship;
 using SYSALIN.Ship.Modules;
-using SYSALIN.Ship.Modules.Shields;
 using SYSALIN.Space;
 using FMODUnity;
 using UnityEngine;

@@ -5,7 +5,6 @@ using SYSALIN.Game.SpaceObjects.Controllers;
 using SYSALIN.Ship.Hull;
 using SYSALIN.Space;
 using Gameplay;
-using Gameplay.Serialisation;
 using JetBrains.Annotations;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

@@ -1,21 +1,15 @@
 using System;
 using System.Collections.Generic;
 using SYSALIN.Objects;
-using SYSALIN.Objects.CarryableObjects.Gadgets;
-using CG.ShipModules.Inventory;
 using Photon.Pun;
 using UnityEngine;
-using SYSALIN.Ship.Systems;
 using SYSALIN.Space;
 using SYSALIN.Ship.Modules;
 using SYSALIN.Ship.Modules.PayloadLauncher;
 using Gameplay.Defects;
 using Gameplay.Power;
-using Gameplay.Suits;
 using Opsive.UltimateCharacterController.Inventory;
-using PALPlayFab;
 
-using ZLinq;
 using System.Runtime.CompilerServices;
 
 public class ShipPayloadLaunchSystem : MonoBehaviour, ISpacecraftSystem

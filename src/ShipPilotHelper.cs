@@ -1,9 +1,7 @@
-using Client.Space.SpawningPools;
 using UnityEngine;
 using Gameplay.Ship;
 using Gameplay.Ship.VoidJump;
 using Gameplay.SpacePlatforms;
-using Code.Network;
 using SYSALIN.Space;
 
 public static class ShipPilotHelper

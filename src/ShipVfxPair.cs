@@ -1,4 +1,3 @@
-using SYSALIN.Ship.Shared;
 using ResourceAssets;
 using System;
 using UnityEngine;

@@ -1,13 +1,8 @@
-using CG.Checkers;
-using CG.Checkers.PlayerModifier;
 using SYSALIN.Client.Ship.Interactions;
 using SYSALIN.Network;
 using SYSALIN.Ship.Hull;
-using CG.Statistical.Metrics;
 using Gameplay;
-using Gameplay.Modifiable;
 using Gameplay.Utilities;
-using Gameplay.Utilities.Internal;
 using Photon.Pun;
 using UnityEngine;
 

@@ -1,4 +1,3 @@
-using StarterAssets;
 
 using Unity.Mathematics;
 

@@ -8,17 +8,10 @@ using UnityEngine.UIElements;
 using UnityEngine.VFX;
 using System.Linq;
 using UnityEngine.UI;
-using TwitchIntegration;
 using UnityEngine.Networking;
-using Serialization;
-using SaveSystem;
 using IngameDebugConsole;
-using DebugMenu;
-using system.scripts.TwitchIntegration;
 using UnityEngine.Rendering.HighDefinition;
-using CG.Environment;
 using System.IO;
-using ToolClasses.DrawingTools;
 
 public class SingleColorRenderer : MonoBehaviour
 {

@@ -1,12 +1,9 @@
 using System;
-using CG.Assets;
 using SYSALIN.Game.Player;
 using SYSALIN.Input;
 using SYSALIN.Network;
-using SYSALIN.Ship.Tiles;
 using Photon.Pun;
 using Sirenix.OdinInspector;
-using SoftMasking;
 using UnityEngine;
 using Opsive.UltimateCharacterController.Character.Abilities;
 using Opsive.UltimateCharacterController.Character.Abilities.Items;
@@ -14,8 +11,6 @@ using Opsive.UltimateCharacterController.Game;
 using Opsive.UltimateCharacterController.Objects;
 using Opsive.UltimateCharacterController.Physics;
 using UnityEngine.InputSystem;
-using Gameplay.Upgrades.Interactables;
-using SYSALIN.Input.Actions;
 using SYSALIN.Ship.Modules;
 
 /// <summary>

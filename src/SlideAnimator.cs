@@ -1,7 +1,5 @@
 using SYSALIN.Game;
 using SYSALIN.Object;
-using Tayx.Graphy.Stats;
-using TPSBR;
 using UnityEngine;
 using UnityEngine.Serialization;
 using UnityEngine.UI;

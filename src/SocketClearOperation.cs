@@ -1,7 +1,6 @@
 using System.Collections;
 using Gameplay.Carryables;
 using ResourceAssets;
-using ClientResourceLoading;
 using Photon.Pun;
 using Photon.Realtime;
 using UnityEngine;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using SYSALIN.Ship.Objects;
 using UI.Ping;
 using UnityEngine;
 

@@ -1,7 +1,6 @@
 using SYSALIN.Profile;
 using System.Collections.Generic;
 using Steamworks;
-using SellableContent;
 using System.Runtime.CompilerServices;
 
 /// <summary>

@@ -2,7 +2,6 @@ using FMODUnity;
 using UnityEngine;
 using UnityEngine.UIElements;
 using SYSALIN;
-using SYSALIN.Localization;
 using SYSALIN.Network;
 using FMOD.Studio;
 using DG.Tweening;

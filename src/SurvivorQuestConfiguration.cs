@@ -5,7 +5,6 @@ using Object = UnityEngine.Object;
 using ResourceAssets;
 using SYSALIN.Rewards;
 using Gameplay.Loot;
-using ToolClasses.Odin_Serializer.Serialization;
 
 /// <summary>
 /// This is a master grouping of survivor wave configs. This SO contains a list of survivor wave configs

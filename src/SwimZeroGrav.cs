@@ -2,8 +2,6 @@ using SYSALIN.Game.Player;
 using SYSALIN.Input;
 using SYSALIN.Network;
 using SYSALIN.Ship;
-using SYSALIN.Ship.Physics;
-using SYSALIN.Ship.Physics.Mediators;
 using Gameplay.SpacePlatforms;
 using Photon.Pun;
 using UnityEngine;

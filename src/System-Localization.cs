@@ -1,5 +1,3 @@
-using CG.Localization;
-using CG.Settings;
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;

@@ -1,7 +1,4 @@
 using System.Runtime.CompilerServices;
-using SYSALIN.Client.Utility;
-using SYSALIN.Game.UI;
-using CG.Settings;
 using ExitGames.Client.Photon;
 using Photon.Realtime;
 using UnityEngine;

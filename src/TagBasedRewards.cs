@@ -1,6 +1,4 @@
-using SYSALIN.Gameplay.Quests.ProceduralSections;
 using SYSALIN.Rewards;
-using Code.Gameplay.Quests;
 using Gameplay.Tags;
 using ResourceAssets;
 using UnityEngine;

@@ -1,7 +1,6 @@
 using System;
 using SYSALIN.Objects;
 using SYSALIN.Ship.Hull;
-using Gameplay.Effect.Modifiable;
 
 /// <summary>
 /// Kept only for existing references; new code should use CarryablesSocket.

@@ -3,8 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using SYSALIN.Ship.Modules;
-using CG.Spaceship;
-using SYSALIN.UI.MenuScreen.AdminTerminalScreens;
 using Gameplay.Carryables;
 using Opsive.UltimateCharacterController.Character;
 using Opsive.UltimateCharacterController.Game;

@@ -1,45 +1,28 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using UI.App.SocialTab;
 using System;
 using FMODUnity;
 using PlayFab;
 using PlayFab.ClientModels;
-using BaseEvents;
-using Client.Common;
-using SYSALIN.Client.Data;
 using SYSALIN.Client.UserData;
 using Gameplay.Quests;
-using Kino;
 using Photon.Pun;
 using Photon.Realtime;
 using Client;
 using Client.Player.Interactions;
 using static Gameplay.Quests.EndlessQuestExtensions;
-using SYSALIN.Client.Common;
-using SYSALIN.Client.Stations;
 using SYSALIN.Game.Scenarios;
 using SYSALIN.Rewards;
 using SYSALIN.Space;
-using Gameplay.Quests.Objectives;
 using Opsive.Shared.Utility;
-using TribeBase.Meta.Gameplay;
-using Displayframe;
 using ExitGames.Client.Photon;
-using GameplayFeedback;
-using TribeBase.Effects;
-using TribeBase.Progression;
-using Tayx.Graphy;
 using TMPro;
-using TribeBase.Meta;
 using UI.AstralMap;
 
 using UI.Core;
 using UI.Rewards;
 
-using UI.StarTreeTabs;
-using UI.UserData;
 using UnityEngine;
 using UnityEngine.Serialization;
 

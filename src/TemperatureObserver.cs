@@ -1,7 +1,6 @@
 using SYSALIN.Ship.Modules;
 using Presentation.PlayerDamageEffects;
 using UnityEngine;
-using ZeroLag;
 
 /// <summary>
 /// Drives the cold and heat screen effects and the temperature audio while the character is in a

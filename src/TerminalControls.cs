@@ -1,13 +1,10 @@
 using System;
 using SYSALIN.Client.UI.Terminals;
 using SYSALIN.Client.Ship.Modules.Mediators;
-using CG.Data;
-using CG.Debug;
 using SYSALIN.Game.Player;
 using SYSALIN.Input;
 using SYSALIN.Network;
 using SYSALIN.Ship.Modules;
-using SYSALIN.Ship.Object.Gun;
 using UnityEngine;
 using UnityEngine.Serialization;
 using Opsive.UltimateCharacterController.Character;

@@ -1,6 +1,4 @@
 using System.Runtime.CompilerServices;
-using CG.Settings;
-using DemiLib;
 using DG.Tweening;
 using Opsive.Shared.Utility;
 using TMPro;
@@ -13,7 +11,6 @@ using Cinemachine;
 using Logger = DemiLib.Logger;
 using UnityEngine.Timeline;
 using System;
-using CG.Localization;
 
 public class MainMenuTimelineController : MonoBehaviour, SYSALIN.Input.IShowCursorSource, SYSALIN.Input.IInputActionMapRequest{
 	#region Setup

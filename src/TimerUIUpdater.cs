@@ -1,8 +1,6 @@
 using SYSALIN;
 using SYSALIN.Game;
 using SYSALIN.Game.Missions;
-using Game.Events;
-using Game.Helpers;
 using UI.Core;
 using UI.ObjectMarker;
 using UnityEngine;

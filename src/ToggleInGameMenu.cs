@@ -7,7 +7,6 @@ using ToolClasses;
 using UnityEngine.Serialization;
 using SYSALIN.GameLoopStateMachine;
 using DG.Tweening;
-using CG.Runtime;
 using UnityEngine.Assertions;
 
 

@@ -1,6 +1,4 @@
 using System;
-using SYSALIN.Client.Containers.Extensions;
-using CG.StarSystem.Orbits;
 using Cinemachine;
 using Gameplay.CompositeWeapons;
 using Gameplay.SpacePlatforms;

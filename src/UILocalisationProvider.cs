@@ -2,8 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
-using Code.Core.Input;
-using Code.Core.Input.Util;
 using ResourceAssets;
 using Sirenix.OdinInspector;
 using UnityEngine;
@@ -12,8 +10,6 @@ using UnityEngine.Localization.Settings;
 using UnityEngine.Localization.Tables;
 using UnityEngine.UI;
 using UI.Core;
-using UI.Core.View;
-using UI.Experimental;
 using UnityEngine.UIElements;
 
 

@@ -1,11 +1,8 @@
 using System.Collections.Generic;
-using SYSALIN.Client.Rewards;
 using UI;
 using SYSALIN.Game;
-using SYSALIN.Network.API;
 using PlayFab;
 using PlayFab.ClientModels;
-using TPSBR;
 using UI.Popup;
 using UI.Settings;
 using UnityEngine;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using SYSALIN.Network;
-using SYSALIN.Profiling;
 using UnityEngine;
 using UnityEngine.UIElements;
 using BuildConfig = SYSALIN.BuildConfig;

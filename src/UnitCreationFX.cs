@@ -2,7 +2,6 @@ using SYSALIN.Game.Player;
 using SYSALIN.Space;
 using Gameplay.NPC.AI;
 using Gameplay.SectorGameplay;
-using Gameplay.Space;
 using Opsive.Shared.Events;
 using Sirenix.OdinInspector;
 using UnityEngine;

@@ -1,8 +1,6 @@
 using ResourceAssets;
 using UnityEngine;
 using UnityEngine.Serialization;
-using CGEditor;
-using CGExtensions;
 using System.Runtime.CompilerServices;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,13 +1,10 @@
 using System.Collections.Generic;
 using System.Linq;
-using Anomalous;
 using Client;
 using Client.Player;
 using Client.Player.Interactions;
 using SYSALIN.Ship.Modules;
-using DemiLib;
 using UI.LoadoutTerminal;
-using UI.Notifications;
 using UnityEngine.UIElements;
 
 public partial class UpgradeTab : FabricatorActionTab

@@ -1,6 +1,5 @@
 using UnityEngine;
 using SYSALIN.Game.Player;
-using Gameplay.Utils;
 using Opsive.UltimateCharacterController.Character;
 using Opsive.UltimateCharacterController.Objects;
 

@@ -1,6 +1,5 @@
 using System;
 using Opsive.Shared.Events;
-using ResourceAssets.UI;
 using Unity.Services.Vivox;
 using UnityEngine;
 

@@ -1,5 +1,4 @@
 using SYSALIN;
-using DebugGraph;
 using FMODUnity;
 using System;
 using System.Collections;

@@ -2,11 +2,8 @@ using SYSALIN.Client.Ship.Interactions;
 using SYSALIN.Client.Ship.Views;
 using SYSALIN.Game;
 using SYSALIN.Object;
-using SYSALIN.Ship.Lighting;
 using SYSALIN.Ship.Modules;
-using Code.Rendering.Dissolve;
 
-using Audio;
 
 using SampleState = SYSALIN.Ship.Telegram.VoidEngineSampleState;
 

@@ -1,11 +1,8 @@
 using SYSALIN.Client.Ship.Views;
 using SYSALIN.Ship.Modules;
-using SYSALIN.UI.Player.Elements;
 using Gameplay.Ship.VoidJump;
 using TMPro;
 using UI;
-using UI.Portable;
-using UI.Visuals;
 using UnityEngine;
 using Sirenix.OdinInspector;
 using System.Runtime.CompilerServices;

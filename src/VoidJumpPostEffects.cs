@@ -1,5 +1,3 @@
-using SYSALIN.Game.Player.Ship;
-using CG.Rendering;
 using UnityEngine;
 using UnityEngine.Rendering;
 using UnityEngine.Rendering.HighDefinition;

@@ -2,16 +2,12 @@ using UnityEngine;
 using UnityEngine.Serialization;
 
 using Gameplay.Ship.VoidJump;
-using Gameplay.Ship.VoidJump.States;
 using UnityEngine.Events;
 using System.Runtime.CompilerServices;
 using Client.Player.Interactions;
 using SYSALIN.Network;
-using UI.MenuBuilders;
 using SYSALIN.GameLoopStateMachine;
 using SYSALIN.Space;
-using UI.World;
-using SYSALIN.Client.HUDElements;
 
 /// <summary>
 /// Bridges the ship's jump state changes to UnityEvents wired in the inspector. Entry events fire

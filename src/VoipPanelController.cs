@@ -2,7 +2,6 @@ using SYSALIN.Client.Player.Interactions;
 using SYSALIN.GameLoopStateMachine;
 using Photon.Pun;
 using Photon.Realtime;
-using PlatformSystem;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,5 +1,4 @@
 using ResourceAssets;
-using UI.Experimental;
 using UnityEngine;
 using UnityEngine.UIElements;
 

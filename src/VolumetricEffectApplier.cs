@@ -1,5 +1,4 @@
 using System.Runtime.CompilerServices;
-using CG.Rendering;
 using UnityEngine;
 
 public class VolumetricEffectApplier : MonoBehaviour

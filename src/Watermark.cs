@@ -1,4 +1,3 @@
-using SYSALIN.Profiling;
 using UnityEngine;
 using UnityEngine.UIElements;
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
-using DS.Types;
 using Gameplay.CompositeWeapons;
 using Gameplay.NPC.AI;
 using UnityEngine;

@@ -2,9 +2,6 @@ using Unity.Profiling;
 using Sirenix.OdinInspector;
 using UnityEngine;
 using UnityEngine.Serialization;
-using Code.Utilities.Extensions;
-using Code.Utilities.Generic;
-using Code.Utilities.StateMachineBehavioursScripts;
 using Unity.Mathematics;
 
 /// <summary>

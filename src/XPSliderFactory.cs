@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Game.UI.UserData;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
 using UnityEngine.UIElements;

@@ -1,5 +1,3 @@
-using SYSALIN.Client.Settings;
-using CG.Settings;
 using UnityEngine;
 
 namespace BehaviourTreeComponents

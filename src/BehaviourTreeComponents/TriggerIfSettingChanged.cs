@@ -1,6 +1,4 @@
 using System.Collections;
-using SYSALIN.Client.Settings;
-using CG.Settings;
 using Opsive.Shared.Events;
 using UnityEngine;
 

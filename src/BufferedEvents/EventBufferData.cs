@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using Opsive.Shared.Events;
 using Opsive.UltimateCharacterController.Traits;
-using TypeSerialization;
 using UnityEngine;
 
 namespace BufferedEvents

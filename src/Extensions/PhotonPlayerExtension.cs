@@ -4,7 +4,6 @@ namespace Extensions
 	using System.Runtime.CompilerServices;
 	using Photon.Realtime;
 	using UnityEngine;
-	using Utility.User;
 
 	/// <summary>
 	/// Nickname lookups that show a name only when the account has UGC privilege and is not

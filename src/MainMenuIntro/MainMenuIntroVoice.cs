@@ -4,7 +4,6 @@ using FMOD;
 using FMOD.Studio;
 using FMODUnity;
 using UnityEngine;
-using AOT;
 
 namespace MainMenuIntro
 {

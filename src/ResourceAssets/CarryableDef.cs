@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.CompilerServices;
-using CG.Locale;
 using SYSALIN.Objects;
 
 namespace ResourceAssets

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using Client.Player.Interactions;
 using SYSALIN;
-using Code.Language;
 using UnityEngine;
 
 namespace ResourceAssets

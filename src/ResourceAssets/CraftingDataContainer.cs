@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using SYSALIN.Ship.Modules;
-using Code.Utilities.Extensions;
 using UnityEngine;
 
 namespace ResourceAssets

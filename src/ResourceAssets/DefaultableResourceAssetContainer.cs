@@ -1,6 +1,5 @@
 using System.Runtime.CompilerServices;
 using Client.Player.Interactions;
-using Code.Language;
 using UnityEngine;
 
 namespace ResourceAssets

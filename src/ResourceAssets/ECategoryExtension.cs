@@ -1,5 +1,4 @@
 using System.Runtime.CompilerServices;
-using CG.Locale;
 
 namespace ResourceAssets
 {

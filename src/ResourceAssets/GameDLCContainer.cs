@@ -1,6 +1,5 @@
 using System.Runtime.CompilerServices;
 using Client.Player.Interactions;
-using ClientServices.User;
 using SYSALIN;
 
 namespace ResourceAssets

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
-using Code.Network.Foundation;
 using Gameplay.Loot;
 using UnityEngine;
 

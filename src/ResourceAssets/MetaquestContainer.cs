@@ -2,7 +2,6 @@ using System.Runtime.CompilerServices;
 using Client.Player.Interactions;
 using UnityEngine;
 
-using Gameplay.Quest;
 
 namespace ResourceAssets
 {

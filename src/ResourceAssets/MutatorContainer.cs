@@ -1,6 +1,5 @@
 using System.Runtime.CompilerServices;
 using Client.Player.Interactions;
-using Code.Utilities.Extensions;
 using Gameplay.Mutators;
 using UnityEngine;
 using Mutator = Gameplay.Mutators.Mutator;

@@ -1,5 +1,4 @@
 using System.Runtime.CompilerServices;
-using Code.Utilities.Extensions;
 using UnityEngine;
 
 namespace ResourceAssets

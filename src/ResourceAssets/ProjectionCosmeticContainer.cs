@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using UnityEngine;
-using Code.Utilities.Extensions;
 
-using Code.Network.Transport;
 
 
 namespace ResourceAssets

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using SYSALIN.UI.MainMenu;
-using Code.GameCore.Utility;
 using SYSALIN.Ship.Object;
 using UnityEngine;
 

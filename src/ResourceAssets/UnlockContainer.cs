@@ -2,12 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using SYSALIN.Client.UserData;
-using Code.Gameplay.Configs;
-using Code.GameCore.Utility;
 using SYSALIN.Ship.Object;
-using Gameplay.Options;
-using Gameplay.Player.Skills;
-using UI.MainMenu.Builder;
 using UnityEngine;
 
 namespace ResourceAssets

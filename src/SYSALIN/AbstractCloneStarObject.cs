@@ -1,13 +1,9 @@
 using Cinemachine;
 using SYSALIN.Utils;
-using Client.ObjectSystem;
 using ExitGames.Client.Photon;
 using SYSALIN.Network;
 using SYSALIN.Objects;
-using SYSALIN.Player;
 using Client.Player.Interactions;
-using Client.Services;
-using SYSALIN.Client.Service;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Photon.Pun;

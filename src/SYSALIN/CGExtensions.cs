@@ -3,7 +3,6 @@ using Client.Player;
 using SYSALIN.Input;
 using SYSALIN.Space;
 using SYSALIN.Utils;
-using DemiLib;
 using Opsive.UltimateCharacterController.Inventory;
 using Sirenix.Serialization;
 

@@ -8,8 +8,6 @@ using SYSALIN.Client.Player;
 using Gameplay.Atmosphere;
 using ResourceAssets;
 using SYSALIN.Utils;
-using ItemSlotTypes;
-using Audio;
 
 namespace SYSALIN {
 public class DebugCamera : IDebug, SYSALIN.Input.IInputActionMapRequest

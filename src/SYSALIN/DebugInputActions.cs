@@ -1,5 +1,4 @@
 using System;
-using DemiLib;
 using IngameDebugConsole;
 using UnityEngine;
 using UnityEngine.InputSystem;

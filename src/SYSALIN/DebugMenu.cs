@@ -1,25 +1,13 @@
 using Cinemachine;
-using SYSALIN.Client.Game;
 using SYSALIN.Input;
-using DemiLib;
 using Gameplay.Atmosphere;
 using IngameDebugConsole;
 using SYSALIN.Space;
-using DebugHUD.PlayFab;
-using FischlWorks_FogWar;
 using UnityEngine;
 using UnityEngine.InputSystem;
 using UnityEngine.Rendering;
 using UnityEngine.SceneManagement;
-using plg.DebugHUD;
-using plg.Jetpack.UI;
-using plg.Steam;
-using plg.User;
-using plg.UserWallet;
-using SYSALIN.MessagingSystem;
 using ResourceAssets;
-using Utils;
-using Render.HDRP;
 using Sirenix.OdinInspector;
 
 namespace SYSALIN {

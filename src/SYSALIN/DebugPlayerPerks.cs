@@ -3,8 +3,6 @@ using Client.Player;
 using ResourceAssets;
 using UnityEngine;
 using UnityEngine.InputSystem;
-using SYSALIN.Player;
-using SYSALIN.Client.Service;
 
 namespace SYSALIN
 {

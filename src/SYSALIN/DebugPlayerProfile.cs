@@ -1,6 +1,4 @@
 using System;
-using SYSALIN.Client.Service;
-using SYSALIN.Data;
 using ResourceAssets;
 using UnityEngine;
 using Log = SYSALIN.Logger;

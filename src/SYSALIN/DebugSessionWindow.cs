@@ -1,8 +1,5 @@
 using System.Collections.Generic;
-using SYSALIN.Navigation;
-using SYSALIN.Quest;
 using SYSALIN.UI;
-using SYSALIN.UI.Launch;
 using Client.Player;
 using ResourceAssets;
 using UnityEngine;

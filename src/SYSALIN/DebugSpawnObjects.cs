@@ -1,16 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using SYSALIN.Objects.Spaceships;
 using ResourceAssets;
 using UnityEngine;
-using SYSALIN.Quest;
-using Sector.PCG;
 using System.IO;
-using SYSALIN.Client.Blueprints;
-using SYSALIN.Client.Service;
-using SYSALIN.Items;
-using SYSALIN.Spawnables;
 using SYSALIN.Utils;
 using Photon.Pun;
 

@@ -1,10 +1,8 @@
 namespace UI
 {
-    using Flags;
     using Gameplay.Mutators;
     using ResourceAssets;
     using UI.Core;
-    using UI.Crafting;
     using UnityEngine;
     using UnityEngine.UIElements;
     public static class UIToolkitDataExtensions

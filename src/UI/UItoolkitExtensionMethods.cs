@@ -2,7 +2,6 @@ namespace UI
 {
     using ResourceAssets;
     using UI.Core;
-    using UI.PropertyAttributes;
     using UnityEngine;
     using UnityEngine.Assertions;
     using UnityEngine.UIElements;
@@ -11,10 +10,7 @@ namespace UI
     using System;
     using System.Linq;
     using Gameplay.Mutators;
-    using Flags;
     using static Networking.CosmeticManager;
-    using TypeSerializer;
-    using Application;
 
     public static class UItoolkitExtensionMethods
     {

@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.CompilerServices;
 using SYSALIN.Ship;
-using SYSALIN.Ship.Input;
 using SYSALIN.Ship.Modules;
 using Gameplay.Atmosphere;
 using UnityEngine;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using SYSALIN.Ship;
 using DG.Tweening;
-using Search.SearchWindow;
 using UnityEngine;
 using UnityEngine.Serialization;
 

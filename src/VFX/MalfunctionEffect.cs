@@ -1,4 +1,3 @@
-using Gameplay.Player;
 using UnityEngine;
 
 namespace VFX

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using SYSALIN.Game.SpaceObjects.Controllers;
-using SYSALIN.Ship.State;
 using Cinemachine;
 using Gameplay.NPC.AI;
 using UnityEngine;

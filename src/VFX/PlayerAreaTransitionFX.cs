@@ -3,7 +3,6 @@ using SYSALIN;
 using SYSALIN.Game.Player;
 using UnityEngine;
 using UnityEngine.Events;
-using VInspector;
 
 namespace VFX
 {

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
-using Chroma;
 using SYSALIN.Objects;
-using Gameplay.Extensibility;
 using UnityEngine;
 
 namespace VFX

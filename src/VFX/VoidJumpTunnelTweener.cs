@@ -1,10 +1,7 @@
-using VInspector;
 using UnityEngine;
 using UnityEngine.Events;
 using VFX.Lights;
-using SYSALIN.Client.Systems;
 using Gameplay.Ship.VoidJump;
-using Gameplay.Client.Jumps;
 using SYSALIN.Space;
 using SYSALIN.Network;
 

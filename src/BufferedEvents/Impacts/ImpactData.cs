@@ -1,6 +1,5 @@
 using SYSALIN.Client.Combat;
 using SYSALIN.Space;
-using SYSALIN.Space.AI;
 using Gameplay.Damage;
 using Opsive.UltimateCharacterController.Game;
 using UnityEngine;

@@ -1,10 +1,7 @@
 using SYSALIN;
 using SYSALIN.Client.Combat;
-using CG.Common;
 using SYSALIN.Input;
-using CG.Output;
 using SYSALIN.Space;
-using SYSALIN.Space.AI;
 using DG.Tweening;
 using Gameplay.Damage;
 using Opsive.UltimateCharacterController.Game;

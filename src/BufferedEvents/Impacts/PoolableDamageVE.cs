@@ -1,5 +1,4 @@
 using System;
-using SYSALIN.Client.VFX;
 using UnityEngine;
 using UnityEngine.UIElements;
 

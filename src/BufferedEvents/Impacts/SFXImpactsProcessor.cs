@@ -1,13 +1,9 @@
 using System.Collections.Generic;
 using SYSALIN;
 using SYSALIN.Client.Combat;
-using CG.Common;
-using SYSALIN.Space.AI;
 using Gameplay.Damage;
-using PAL.Client.Combat;
 using UnityEngine;
 using SYSALIN.Space;
-using CG.Output;
 using Sirenix.Utilities;
 using UnityEngine.Assertions;
 using UnityEngine.Pool;

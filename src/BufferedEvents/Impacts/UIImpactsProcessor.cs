@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using SYSALIN;
 using SYSALIN.Client.Combat;
-using CG.Common;
 using SYSALIN.Input;
 using SYSALIN.Space;
-using SYSALIN.Space.AI;
 using DG.Tweening;
 using Gameplay.Damage;
 using Opsive.UltimateCharacterController.Game;

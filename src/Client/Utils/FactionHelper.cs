@@ -4,7 +4,6 @@ namespace Client.Utils
     using System.Runtime.CompilerServices;
     using Sirenix.OdinInspector;
     using Gameplay.Carryables;
-    using Gameplay.Enemy;
 
     /// <summary>
     /// Odin dropdown source that offers only the Player and Enemy values from

@@ -3,7 +3,6 @@ namespace Client.Utils
     using System;
     using System.Runtime.CompilerServices;
     using UnityEngine;
-    using Utility.User;
     using SYSALIN.Ship.Hull;
 
     // Hilfsklasse für das Anzeigen von Warnungen bzw. Nachrichten auf dem PopUp des Spielers

@@ -5,9 +5,6 @@ namespace Client.Utils
     using System.Runtime.CompilerServices;
     using Code.Utilities.Attributes;
     using JetBrains.Annotations;
-	using Mayhem.Conditions;
-    using Mayhem.Actions;
-    using Mayhem.PlayerGoal;
     using Sirenix.OdinInspector;
 
     public static class TypeHelper

@@ -1,21 +1,14 @@
 using System.Collections.Generic;
-using CG.Console;
 using SYSALIN.Core;
 using SYSALIN.Ship;
 using SYSALIN.Ship.Hull;
-using SYSALIN.Ship.Hull.Ports;
-using SYSALIN.Ship.Interfaces;
-using CG.Tools;
-using Code.Client.Effects;
 using Code.Client.Ship.Actor;
-using Code.Client.Ship.ShipControls.Controller;
 using Code.Utilities;
 using DG.DemiLib;
 using Gameplay.Atmosphere;
 using ResourceAssets;
 using UnityEngine;
 using UnityEngine.Serialization;
-using Utility;
 
 namespace Code.Gameplay
 {

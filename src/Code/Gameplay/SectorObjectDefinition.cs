@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using CG.Console;
 using SYSALIN.Utils;
 using Code.Utilities;
 using DG.DemiLib;

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using SYSALIN.Client;
-using SYSALIN.Client.Context;
-using SYSALIN.Client.ScriptableObjects;
 using SYSALIN.GameLoopStateMachine;
 using SYSALIN.GameLoopStateMachine.GameStates;
 using Code.Client.Player.Interactions;

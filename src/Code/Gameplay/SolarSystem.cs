@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using SYSALIN.Core;
-using CG.Rendering;
 using SYSALIN.Space;
 using Client.Player;
 using Code.Client.Game;
-using Code.Client.Ship.ShipControls.Controller;
 using Code.Utilities;
 using Code.Utilities.Attributes;
 using DG.DemiLib;
@@ -13,7 +11,6 @@ using ResourceAssets;
 using UnityEngine;
 using UnityEngine.Scripting.APIUpdating;
 using UnityEngine.Serialization;
-using Utility;
 
 namespace Code.Gameplay
 {

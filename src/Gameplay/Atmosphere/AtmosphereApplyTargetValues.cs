@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.CompilerServices;
-using NPC.AI;
 using UnityEngine;
 
 namespace Gameplay.Atmosphere

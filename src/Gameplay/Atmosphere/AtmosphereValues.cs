@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.CompilerServices;
-using Reese.Math;
 using UnityEngine;
 using UnityEngine.Serialization;
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
-using NPC.AI;
 using Unity.Mathematics;
 using UnityEngine;
 using UnityEngine.Serialization;

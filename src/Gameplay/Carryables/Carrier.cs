@@ -1,9 +1,6 @@
 using System;
 using System.Collections;
-using SYSALIN.Client.Misc;
-using SYSALIN.ClientInputActions;
 using SYSALIN.Game;
-using SYSALIN.Gameplay.Misc;
 using SYSALIN.Objects;
 using SYSALIN.Space;
 using Gameplay.Carryables;
@@ -12,7 +9,6 @@ using Photon.Pun;
 using Photon.Realtime;
 using RSG;
 using RSG.Exceptions;
-using TS3.ExtensionMethods;
 using UnityEngine;
 using Debug = SYSALIN.Debug;
 using Random = System.Random;

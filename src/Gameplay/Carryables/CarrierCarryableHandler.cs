@@ -1,6 +1,4 @@
 using System;
-using SYSALIN.Game.Network;
-using SYSALIN.Gameplay.Misc;
 using SYSALIN.Objects;
 using ExitGames.Client.Photon;
 using Photon.Pun;

@@ -1,5 +1,3 @@
-using SYSALIN.BufferedEvents;
-using SYSALIN.BufferedEvents.Carryable;
 using SYSALIN.Ship.Hull;
 using SYSALIN.Ship.Object;
 using SYSALIN.Space;

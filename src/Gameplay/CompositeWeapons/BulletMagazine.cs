@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using CG.AudioSystem;
-using SYSALIN.Ship.Objects;
 using Gameplay.CompositeWeapons;
 using Gameplay.Utilities;
 using Opsive.UltimateCharacterController.Audio;
@@ -12,7 +10,6 @@ using SYSALIN.Ship.Hull;
 using SYSALIN.Ship.Modules;
 using SYSALIN.Ship.Modules.Weapons;
 using SYSALIN.Ship.Object;
-using CG.Player;
 using Unity.Mathematics;
 using UnityEngine;
 

@@ -1,16 +1,11 @@
 using System.Collections.Generic;
-using BufferedEvents.Actions;
 using BufferedEvents.Impacts;
 using SYSALIN.Objects;
-using CG.SharedGliderUI;
 using SYSALIN.Ship.Hull;
 using SYSALIN.Space;
 using FMOD.Studio;
 using FMODUnity;
-using Gameplay.AlchOps;
 using Gameplay.Carryables;
-using Gameplay.Mining;
-using Gameplay.Simulation;
 using Gameplay.Utilities;
 using Photon.Pun;
 using UnityEngine;

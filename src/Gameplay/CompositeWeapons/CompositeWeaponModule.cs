@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using SYSALIN.Client.Combat;
-using CG.Networking;
 using SYSALIN.Ship.Modules;
 using SYSALIN.Ship.TargetLocking;
 using SYSALIN.Space;

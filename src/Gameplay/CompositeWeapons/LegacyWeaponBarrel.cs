@@ -1,7 +1,4 @@
-using CG.SharedGliderUI;
 using SYSALIN.Space;
-using Gameplay.FX.Ship.Weapons;
-using Gameplay.Simulation;
 using Photon.Pun;
 using UnityEngine;
 using UnityEngine.Events;

@@ -5,7 +5,6 @@ using SYSALIN;
 using UnityEngine.Profiling;
 using Gameplay.Utilities;
 using SYSALIN.Space;
-using CG.Player.Controller;
 
 namespace Gameplay.CompositeWeapons {
     public class RayProjectile : WeaponProjectile {

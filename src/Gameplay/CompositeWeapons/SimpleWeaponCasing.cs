@@ -1,6 +1,4 @@
-using SYSALIN.Ship.DroneControl.Doctrines;
 using SYSALIN.Ship.Modules;
-using SYSALIN.Ship.Modules.MissileLauncher;
 using UnityEngine;
 using UnityEngine.UIElements;
 using UnityEngine.VFX;

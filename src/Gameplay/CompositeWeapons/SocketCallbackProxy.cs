@@ -2,7 +2,6 @@ using System;
 using SYSALIN.Ship.Hull;
 using SYSALIN.Space;
 using Gameplay.Carryables;
-using Gameplay.Simulation;
 using Gameplay.Utilities;
 using UnityEngine;
 

@@ -1,5 +1,4 @@
 using Gameplay.CompositeWeapons.Effects;
-using Gameplay.FaceInfo;
 using Gameplay.Utilities;
 using UnityEngine;
 

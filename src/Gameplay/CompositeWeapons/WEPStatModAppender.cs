@@ -1,6 +1,4 @@
 using Gameplay.CompositeWeapons.Effects;
-using Gameplay.FaceInfo;
-using Gameplay.Simulation;
 using Gameplay.Utilities;
 using UnityEngine;
 

@@ -1,4 +1,3 @@
-using Gameplay.FaceInfo;
 using UnityEngine;
 
 namespace Gameplay.CompositeWeapons

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Collections.Generic;
-using Gameplay.UI;
 using UnityEngine;
 using UnityEngine.Events;
 using ResourceAssets;
@@ -9,9 +8,7 @@ using Gameplay.Utilities;
 using Photon.Pun;
 using UnityEngine.Serialization;
 using SYSALIN;
-using SYSALIN.Client.CompositeWeaponSystem;
 using Unity.Mathematics;
-using SYSALIN.Object.Effect;
 
 namespace Gameplay.CompositeWeapons {
     public struct WeaponHitInfo {

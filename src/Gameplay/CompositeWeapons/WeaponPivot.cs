@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
 using SYSALIN.Client;
-using CG.SharedGliderUI;
 using SYSALIN.Space;
-using Gameplay.FX.Ship.Weapons;
-using Gameplay.Simulation;
 using Photon.Pun;
 using UnityEngine;
 using UnityEngine.Serialization;

@@ -1,17 +1,8 @@
 using System;
-using Assets.Scripts.Game.Gameplay.Utilities;
-using BufferedEvents.Actions;
 using BufferedEvents.Impacts;
-using CG.SharedGliderUI;
 using SYSALIN.Space;
-using Core.MessageBus;
 using FMODUnity;
-using GG.SceneDirectors;
-using Gameplay.AlchOps;
 using Gameplay.Damage;
-using Gameplay.FaceInfo;
-using Gameplay.FX.Ship.Weapons;
-using Gameplay.Simulation;
 using Photon.Pun;
 using UnityEngine;
 using UnityEngine.Events;

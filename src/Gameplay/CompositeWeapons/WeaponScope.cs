@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
-using CG.SharedGliderUI;
 using SYSALIN.Space;
 using Cinemachine;
-using Ed;
-using Gameplay.Simulation;
 using Gameplay.Utilities;
 using UnityEngine;
 

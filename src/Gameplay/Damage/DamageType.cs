@@ -1,8 +1,6 @@
 using BufferedEvents.Impacts;
 using SYSALIN.Client.Combat;
-using SYSALIN.Client.Misc;
 using SYSALIN.Game;
-using SYSALIN.Game.Misc;
 using SYSALIN.Game.Player;
 using Gameplay.Damage;
 using Sirenix.OdinInspector;

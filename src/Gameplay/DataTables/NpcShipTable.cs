@@ -1,5 +1,4 @@
  using SYSALIN.Game.SpaceObjects.Controllers;
- using SYSALIN.Space.Controllers;
  using Gameplay.NPC.AI;
  using UnityEngine;
  using UnityEngine.Rendering;

@@ -1,7 +1,6 @@
  using System;
  using SYSALIN.Object;
  using DG.Tweening;
- using Legacy;
  using UnityEngine;
  using UnityEngine.Events;
  using UnityEngine.PlayerLoop;

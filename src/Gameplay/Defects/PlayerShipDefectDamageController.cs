@@ -5,11 +5,8 @@ using SYSALIN.Ship.Repair;
 using SYSALIN.Space;
 using UnityEngine;
 using SYSALIN.Ship;
-using Inventory;
 using Photon.Pun;
 using PlayFab.ProfilesModels;
-using Repair;
-using Repair.Subsystems;
 
 namespace Gameplay.Defects
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
-using Inventory;
 using UnityEngine;
 using Random = UnityEngine.Random;
 

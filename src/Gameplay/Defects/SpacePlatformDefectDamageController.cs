@@ -1,27 +1,18 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using CG.Conflict;
 using SYSALIN.Core;
-using SYSALIN.Game.InputSystem;
 using SYSALIN.Network;
 using SYSALIN.Object;
-using SYSALIN.Network.Infractions;
-using SYSALIN.Object.Turrets;
 using SYSALIN.Profile;
-using SYSALIN.Ship.Player;
-using SYSALIN.Ship.Stats;
 using SYSALIN.Space;
-using SYSALIN.Space.SolarBodies;
 using SYSALIN.Ship.Modules;
 using DG.Tweening;
-using Legacy;
 using Photon.Pun;
 using Photon.Realtime;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.Serialization;
-using Utility.Types;
 using Random = UnityEngine.Random;
 
 namespace Gameplay.Defects

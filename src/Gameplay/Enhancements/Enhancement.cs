@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using SYSALIN.Client.Ship.Interactions;
 using SYSALIN.Game.Player;
-using SYSALIN.Ship.Telemetry;
 using Code.Utilities;
 using Code.Utilities.Attributes;
 using Gameplay.Tags;
@@ -15,7 +14,6 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.Serialization;
 using IReadOnlyCollection = System.Collections.Generic.IReadOnlyCollection<Gameplay.Utilities.IStatCollectionHolder>;
-using SYSALIN.Game.Ship;
 
 
 

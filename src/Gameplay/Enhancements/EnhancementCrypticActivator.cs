@@ -1,5 +1,4 @@
 using SYSALIN.Client.Ship.Interactions;
-using SYSALIN.Ship.Interactions;
 using FMODUnity;
 using Opsive.Shared.Events;
 using UnityEngine;

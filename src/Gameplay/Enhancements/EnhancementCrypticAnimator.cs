@@ -1,5 +1,4 @@
 using SYSALIN.Client.Ship.Interactions;
-using SYSALIN.Ship.Interactions;
 using UnityEngine;
 using UnityEngine.Serialization;
 

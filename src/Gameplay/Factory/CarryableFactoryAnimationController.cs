@@ -1,4 +1,3 @@
-using Code.Identifiers;
 using Gameplay.Carryables;
 using SYSALIN.Objects;
 using SYSALIN.Ship.Modules;

@@ -6,7 +6,6 @@ using SYSALIN.Ship;
 using SYSALIN.Ship.Hull;
 using SYSALIN.Ship.Modules;
 using Gameplay.Carryables;
-using Gameplay.Data;
 using Newtonsoft.Json.Linq;
 using Opsive.UltimateCharacterController.Objects.CharacterAssist;
 using RSG;

@@ -1,13 +1,9 @@
 using System.Linq;
-using Code.Network.PlayFabData;
-using Code.Network.SinglePlayerRoomStructs;
 using Code.Utilities;
 using Photon.Pun;
 using Photon.Realtime;
 using Gameplay;
 using Gameplay.Carryables;
-using Code.Identifiers;
-using CG.Agency;
 using SYSALIN.Objects;
 using SYSALIN.Ship.Modules;
 using ExitGames.Client.Photon;

@@ -1,12 +1,10 @@
 using System;
 using System.Linq;
-using Code.PlayfabAssets;
 using Code.Utilities;
 using Gameplay.Carryables;
 using SYSALIN.Game;
 using SYSALIN.Ship.Hull;
 using SYSALIN.Ship.Modules;
-using Gameplay.Missions;
 using Opsive.UltimateCharacterController.Inventory;
 using UI.LoadoutTerminal;
 using UnityEngine;

@@ -5,23 +5,15 @@ using SYSALIN.Game;
 using SYSALIN.Game.Player;
 using SYSALIN.Game.Scenarios;
 using SYSALIN.Game.Scenarios.Conditions;
-using SYSALIN.Game.Scenarios.Effects;
-using SYSALIN.Game.Scenarios.Objects;
 using Cinemachine;
 using DG.Tweening;
 using ExitGames.Client.Photon;
-using PELRENIX.DothCore.Assets;
 using Gameplay.Quests;
-using Gameplay.Shrines;
-using SYSALIN.UI.Components.Photon;
 using Opsive.UltimateCharacterController.Traits;
-using StarterAssets;
 using Photon.Pun;
 using Photon.Realtime;
 using ResourceAssets;
-using UI.Hub.Diary.Surface;
 using UnityEngine;
-using Utils.Camera;
 using Random = System.Random;
 
 namespace Gameplay.Hub

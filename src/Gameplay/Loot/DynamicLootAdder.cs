@@ -1,5 +1,4 @@
  using System.Collections.Generic;
- using Legacy;
  using Sirenix.Utilities;
  using UnityEngine;
  

@@ -1,12 +1,9 @@
  using System.Collections;
  using System.Collections.Generic;
  using System.Linq;
- using SYSALIN.Game.Campaign;
  using SYSALIN.Game.Scenarios;
- using CG.Player;
  using SYSALIN.Profile;
  using SYSALIN.Space;
- using Legacy;
  using UnityEngine;
  using Random = UnityEngine.Random;
  

@@ -1,12 +1,8 @@
  using System.Collections.Generic;
- using SYSALIN.Client.Rooms;
  using SYSALIN.Object;
  using SYSALIN.Profile;
- using SYSALIN.Ship.Player;
  using SYSALIN.Space;
- using SYSALIN.Space.Controllers;
  using SYSALIN.Network;
- using Legacy;
  using Photon.Pun;
  using UnityEngine;
  using ResourceAssets;

@@ -1,5 +1,4 @@
 using System;
-using Legacy;
 using UnityEngine;
 using Random = UnityEngine.Random;
 

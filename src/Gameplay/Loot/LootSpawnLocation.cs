@@ -1,11 +1,6 @@
  using System.Collections.Generic;
  using System.Linq;
- using SYSALIN.Game.Interactables;
- using SYSALIN.Ship.Player;
- using SYSALIN.Ship.Stats;
  using SYSALIN.Space;
- using Gameplay.Chest;
- using Legacy;
  using ResourceAssets;
  using UnityEngine;
  using UnityEngine.Serialization;

@@ -1,6 +1,5 @@
 using System;
 using SYSALIN.Game.Scenarios;
-using Legacy;
 using ResourceAssets;
 using UnityEngine;
 using UnityEngine.Serialization;

@@ -4,7 +4,6 @@ using SYSALIN.Space;
 using VFX;
 using ResourceAssets;
 using Gameplay.Tags;
-using Gameplay.Modifiers;
 
 
 namespace Gameplay.Mutators

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
-using SYSALIN.Client.ContextModeling;
 using Gameplay.Utilities;
 using UI.Token;
 using UnityEngine;

@@ -5,7 +5,6 @@ using SYSALIN.Objects;
 using SYSALIN.Ship.Hull;
 using SYSALIN.Ship.Object;
 using Gameplay.Carryables;
-using Gameplay.Input;
 using Gameplay.Utilities;
 using UnityEngine;
 using UnityEngine.Events;

@@ -1,11 +1,6 @@
 using SYSALIN.Ship.Status;
 using Code.Utilities.Attributes;
-using Gameplay.Events;
-using Gameplay.Events.Conditions;
-using Gameplay.Sound;
 using Gameplay.Utilities;
-using Gameplay.Utilities.Audio;
-using Gameplay.Utilities.Extensions;
 using Photon.Pun;
 using Photon.Realtime;
 using System;

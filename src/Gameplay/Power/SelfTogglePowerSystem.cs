@@ -1,12 +1,6 @@
-using Gameplay.Events;
-using Gameplay.Events.Conditions;
-using Gameplay.Sound;
 using Gameplay.Utilities;
-using Gameplay.Utilities.Audio;
 using Photon.Pun;
 using UnityEngine;
-using SYSALIN.Performance;
-using Gameplay.Events.Instancing;
 
 namespace Gameplay.Power
 {

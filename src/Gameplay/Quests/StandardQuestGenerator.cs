@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using SYSALIN.Game.Scenarios;
 using SYSALIN.Game.Scenarios.Conditions;
-using PELRENIX.DothCore.Assets;
 using ResourceAssets;
 using UnityEngine;
 using Random = System.Random;

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using SYSALIN.Game.Scenarios;
 using SYSALIN.Game.Scenarios.Conditions;
-using PELRENIX.DothCore.Assets;
 using Gameplay.Quests;
 using ResourceAssets;
 using UnityEngine;

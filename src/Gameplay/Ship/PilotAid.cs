@@ -1,12 +1,9 @@
 using SYSALIN.Space;
 using SYSALIN.Ship.Status;
-using Gameplay.Space;
-using Gameplay.Space.WorldEvents;
 using Gameplay.SpacePlatforms;
 using Gameplay.Tags;
 using Gameplay.Utilities;
 using Photon.Pun;
-using UI.UI.HUD;
 using UnityEngine;
 using Cinemachine;
 using SYSALIN.Ship.Hull;

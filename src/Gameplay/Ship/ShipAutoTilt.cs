@@ -1,7 +1,6 @@
 using Gameplay.SpacePlatforms;
 using Opsive.Shared.Events;
 using UnityEngine;
-using SYSALIN.Performance;
 using Gameplay.Power;
 
 namespace Gameplay.Ship

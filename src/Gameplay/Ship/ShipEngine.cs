@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
 using SYSALIN.Ship.Modules;
-using Gameplay.Events;
-using Gameplay.Tools;
 using Gameplay.Utilities;
-using Gameplay.Utilities.Audio;
 using Photon.Pun;
 using UnityEngine;
 

@@ -1,6 +1,5 @@
 using System;
 using SYSALIN.Client.Ship.Views;
-using cherrydev;
 using Code.Utilities.Attributes;
 using UnityEngine;
 

@@ -1,4 +1,3 @@
-using SYSALIN.SimulationPhysics;
 using UnityEngine;
 
 namespace Gameplay.SpacePlatforms {

@@ -1,4 +1,3 @@
-using Client.Reactor;
 using SYSALIN.Ship;
 using SYSALIN.Ship.Scanning;
 using SYSALIN.Space;

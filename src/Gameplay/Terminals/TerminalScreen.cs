@@ -10,7 +10,6 @@ using SYSALIN.Client.Ship.Interactions;
 using SYSALIN.Client.UI.Terminals;
 using SYSALIN.Ship;
 using SYSALIN.Ship.Modules;
-using SYSALIN.Ship.Power;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UIElements;

@@ -1,16 +1,12 @@
 using SYSALIN.Game.Player;
 using SYSALIN.Ship;
-using SYSALIN.Ship.Power;
 using SYSALIN.Ship.Repair;
-using CG.Station;
 using Gameplay.CompositeWeapons;
-using Gameplay.Input;
 using Gameplay.Power;
 using Opsive.UltimateCharacterController.Networking.Game;
 using Steamworks;
 using System;
 using System.Runtime.CompilerServices;
-using UI.Radar;
 using UnityEngine;
 using Random = UnityEngine.Random;
 

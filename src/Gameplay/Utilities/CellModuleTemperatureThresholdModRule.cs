@@ -1,5 +1,4 @@
 using SYSALIN.Ship.Modules;
-using SYSALIN.Ship.Power;
 using Code.Utilities.Attributes;
 using Single = System.Single;
 

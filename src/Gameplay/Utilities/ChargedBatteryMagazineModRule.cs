@@ -1,6 +1,5 @@
 using SYSALIN.Ship.Modules;
 using Gameplay.CompositeWeapons;
-using Gameplay.Ship.Power.Batteries;
 using System;
 using System.Runtime.CompilerServices;
 using SYSALIN.Network;

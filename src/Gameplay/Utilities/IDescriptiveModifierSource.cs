@@ -1,4 +1,3 @@
-using SYSALIN.UI.Dialog.Comic;
 
 namespace Gameplay.Utilities
 {

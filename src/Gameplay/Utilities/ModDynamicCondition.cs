@@ -4,7 +4,6 @@ using Code.Utilities;
 using Code.Utilities.Attributes;
 using System;
 using System.Runtime.CompilerServices;
-using UI.Modifiers;
 using UnityEngine;
 
 namespace Gameplay.Utilities

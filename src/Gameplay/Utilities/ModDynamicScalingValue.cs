@@ -1,5 +1,4 @@
 using System.Runtime.CompilerServices;
-using Code.Utilities.AutoDataBinding;
 using UnityEngine;
 using UnityEngine.Serialization;
 

@@ -1,7 +1,6 @@
 namespace Gameplay.Utilities
 {
     using Code.Utilities.Attributes;
-    using Gameplay.Datums.Shared;
     using Gameplay.Power;
     using System;
     using UnityEngine;

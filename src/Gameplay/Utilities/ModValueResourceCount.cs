@@ -2,10 +2,8 @@ namespace Gameplay.Utilities
 {
     using SYSALIN.Client.UI;
     using SYSALIN.Ship.Object;
-    using SYSALIN.Ship.Objects;
     using SYSALIN.Space;
     using Code.Utilities.Attributes;
-    using Gameplay.Datums.Shared;
     using Gameplay.Power;
     using System;
     using UnityEngine;

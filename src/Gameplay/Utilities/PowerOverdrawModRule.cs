@@ -1,4 +1,3 @@
-using SYSALIN.Ship.Power;
 using Gameplay.Power;
 using System;
 using System.Runtime.CompilerServices;

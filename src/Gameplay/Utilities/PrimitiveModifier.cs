@@ -1,6 +1,5 @@
 namespace Gameplay.Utilities
 {
-    using CsCoreSharedLib.Utility;
     using System;
     using UnityEngine;
 

@@ -1,5 +1,4 @@
 using SYSALIN.Game.Player;
-using CG.Station;
 using System.Runtime.CompilerServices;
 using UI.ObjectMarker;
 using UnityEngine;

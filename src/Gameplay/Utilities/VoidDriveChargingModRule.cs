@@ -1,12 +1,10 @@
 using SYSALIN.Game.Player;
 using SYSALIN.Network;
-using CG.Station;
 using System.Runtime.CompilerServices;
 using Code.Utilities.Attributes;
 using UI.ObjectMarker;
 using UnityEngine;
 using SYSALIN.Ship.Modules;
-using Gameplay.Ship.Navigation;
 using System;
 
 namespace Gameplay.Utilities

@@ -1,12 +1,7 @@
-using Cooldown;
-using AlsaRo.Global.Constants;
-using AlsaRo.Global.Events;
 using Gameplay.Damage;
 using Sirenix.OdinInspector;
 using System;
 using System.Collections.Generic;
-using TNakedDev.Recipes;
-using TNakedDev.Recipes.Parameters;
 using UnityEngine;
 using UnityEngine.Experimental.GlobalIllumination;
 using UnityEngine.Rendering.HighDefinition;

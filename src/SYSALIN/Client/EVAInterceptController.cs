@@ -1,19 +1,9 @@
 using SYSALIN.Client.Modules;
-using SYSALIN.Debugging;
 using SYSALIN.Space;
-using SYSALIN.Ship.Gravity;
 using UnityEngine;
-using SYSALIN.Navigation;
 using Photon.Pun;
-using SYSALIN.Client.Systems;
-using SYSALIN.Hitpoints;
 using static SYSALIN.GameInfrastructureController;
 using Photon.Realtime;
-using SYSALIN.ShipSystems.Thrusters;
-using SYSALIN.Objects.Spacecraft;
-using SYSALIN.Objects.Spacecraft.Travis;
-using SYSALIN.Ship.Systems;
-using SYSALIN.Ship.Damage;
 
 namespace SYSALIN.Client
 {

@@ -1,4 +1,3 @@
-using SYSALIN.Session;
 
 namespace SYSALIN.Client
 {

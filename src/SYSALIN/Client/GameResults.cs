@@ -7,11 +7,9 @@ using Gameplay.MissionDifficulty;
 using Photon.Realtime;
 using Gameplay.Mutators;
 using Gameplay.Quests;
-using Gameplay.Session.Actions;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Runtime.CompilerServices;
-using SYSALIN.Session;
 
 namespace SYSALIN.Client
 {

@@ -1,6 +1,4 @@
-using Client.Settings;
 using Photon.Pun;
-using SwooshyFighter.AvatarUtils;
 using UnityEngine;
 
 namespace SYSALIN.Client

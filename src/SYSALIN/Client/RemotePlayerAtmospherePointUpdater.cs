@@ -1,4 +1,3 @@
-using SYSALIN.Client.Presentation;
 using UnityEngine;
 
 namespace SYSALIN.Client

@@ -1,5 +1,4 @@
 using System.Runtime.CompilerServices;
-using CoroutineHelper;
 using Gameplay.Perks;
 using Newtonsoft.Json;
 using PlayFab;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using SYSALIN.Client.UserData;
 using SYSALIN.Profile;
-using SYSALIN.Serialization;
 using UnityEngine;
 
 namespace SYSALIN.Cloud

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using SYSALIN.Profile;
 using SYSALIN.Rewards;
-using SYSALIN.Serialization;
 
 namespace SYSALIN.Cloud
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using SYSALIN.Defines;
 using SYSALIN.Ship.Hull;
 using SYSALIN.Ship.Modules;
 using SYSALIN.Game.Scenarios;

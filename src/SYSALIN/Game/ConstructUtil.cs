@@ -1,10 +1,8 @@
-using SYSALIN.Defines;
 using SYSALIN.Game.Configuration;
 using SYSALIN.Game.Scenarios;
 using SYSALIN.Ship.Hull;
 using SYSALIN.Ship.Modules;
 using SYSALIN.Ship.Object;
-using Code.Utilities.FSM;
 using UnityEngine;
 
 namespace SYSALIN.Game

@@ -1,5 +1,3 @@
-using Game.PlayerManagement;
-using Knife.HDRPOutline.Core;
 using UnityEngine;
 
 namespace SYSALIN.Game

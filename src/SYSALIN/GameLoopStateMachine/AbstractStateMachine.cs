@@ -1,7 +1,4 @@
 using System.Collections.Generic;
-using Code.Core.Network;
-using Code.Core.ResourceSys;
-using Code.Core.ResourceSys.Utils;
 using SYSALIN.GameLoopStateMachine.GameStates;
 using ToolClasses;
 using UnityEngine;

@@ -1,12 +1,8 @@
 using System.Runtime.CompilerServices;
 using SYSALIN.Client.Player;
-using Cloning;
-using Cloning.Events;
-using SYSALIN.Client.Scripts.GlobalEvents;
 using SYSALIN.Game;
 using SYSALIN.Game.Missions;
 using SYSALIN.Game.Player;
-using SYSALIN.Game.Space;
 using SYSALIN.GameLoopStateMachine.GameStates;
 using SYSALIN.Space;
 using ResourceAssets;

@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using SYSALIN.Game;
 using SYSALIN.Ship;
-using Gameplay.AcousticEnvironment;
 using UnityEngine;
 
 namespace SYSALIN.Graphics

@@ -1,13 +1,8 @@
 using System.Collections.Generic;
-using SYSALIN.Client.Ship.Interior;
 using SYSALIN.Game.Player;
 using SYSALIN.Ship.Object;
-using SYSALIN.Ship.Player;
 using SYSALIN.Ship.Repair;
 using Gameplay;
-using Gameplay.Cogs;
-using Gameplay.Cogs.Jobs;
-using Gameplay.DecimatorDefense;
 using UnityEngine;
 using UnityEngine.Playables;
 

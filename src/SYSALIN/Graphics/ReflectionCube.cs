@@ -1,13 +1,10 @@
-using SYSALIN.Ship.Enums;
 using SYSALIN.Ship.Hull;
-using SYSALIN.Ship.Interior;
 using UnityEngine;
 using UnityEngine.Rendering;
 using UnityEngine.Rendering.HighDefinition;
 using SYSALIN.Client.Ship.Hull;
 using SYSALIN.Game;
 using SYSALIN.Network;
-using SYSALIN.Ship.Home;
 
 namespace SYSALIN.Graphics
 {

@@ -4,19 +4,12 @@ using UnityEditor;
 using System;
 using System.Collections.Generic;
 using SYSALIN.Client.Ship.Hull;
-using CG.Metro;
 using SYSALIN.Network;
-using SYSALIN.Ship.Enums;
 using SYSALIN.Ship.Hull;
-using SYSALIN.Ship.Hull.Rooms;
-using SYSALIN.Ship.Interior;
-using SYSALIN.Ship.Player;
 using SYSALIN.Ship.Repair;
-using Gameplay.Cogs.Jobs;
 using UnityEngine;
 using UnityEngine.Rendering.HighDefinition;
 using System.Linq;
-using Misc.Plugins.SoftParent;
 
 namespace SYSALIN.Graphics
 {

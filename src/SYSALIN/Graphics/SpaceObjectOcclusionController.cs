@@ -3,7 +3,6 @@ using SYSALIN.Game;
 using SYSALIN.Network;
 using SYSALIN.Ship;
 using SYSALIN.Ship.Object;
-using SYSALIN.Ship.Player;
 using UnityEngine;
 
 namespace SYSALIN.Graphics

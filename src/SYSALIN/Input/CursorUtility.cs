@@ -1,4 +1,3 @@
-using PathologicalGames;
 using System.Runtime.CompilerServices;
 using UnityEngine;
 

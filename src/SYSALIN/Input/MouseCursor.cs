@@ -10,7 +10,6 @@ using UnityEngine.InputSystem.UI;
 using UnityEngine.Pool;
 using UnityEngine.UI;
 
-using CgGameLoop;
 using UnityEngine.SceneManagement;
 
 namespace SYSALIN.Input

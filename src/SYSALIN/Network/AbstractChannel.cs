@@ -1,4 +1,3 @@
-using PALPlayFab;
 namespace SYSALIN.Network
 {
     public abstract class AbstractChannel

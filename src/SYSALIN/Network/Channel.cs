@@ -1,5 +1,4 @@
 using System;
-using SYSALIN.Network.Analytics;
 
 namespace SYSALIN.Network
 {

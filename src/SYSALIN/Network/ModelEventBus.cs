@@ -9,8 +9,6 @@ using SYSALIN.Ship.Object;
 using SYSALIN.Space;
 using Gameplay.Carryables;
 using SYSALIN.Game.SpaceObjects;
-using SYSALIN.Game.Quests;
-using SYSALIN.Ship.Modules.FabricatorModule;
 using System.Collections.Generic;
 using SYSALIN.Galaxy;
 using SYSALIN.Ship.Hull;

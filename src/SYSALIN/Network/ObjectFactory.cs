@@ -1,5 +1,4 @@
 using SYSALIN.Utils;
-using SYSALIN.Web.PlayFab;
 using Photon.Pun;
 using Photon.Realtime;
 using System;

@@ -2,7 +2,6 @@ using System;
 using System.Runtime.CompilerServices;
 using SYSALIN.Space;
 using SYSALIN.Ship;
-using DevionGames;
 using Photon.Pun;
 using UnityEngine;
 

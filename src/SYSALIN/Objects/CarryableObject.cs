@@ -1,12 +1,9 @@
 using SYSALIN.Space;
-using Client.HUDs.Player.HandUI;
 using Cinemachine;
-using TalmeLia;
 using DG.Tweening;
 using Gameplay.Atmosphere;
 using Gameplay.Carryables;
 using Gameplay.SpacePlatforms;
-using Gameplay.WorldInteraction.Selection;
 using Photon.Pun;
 using Photon.Realtime;
 using ResourceAssets;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using SYSALIN.Client.UserData;
 using SYSALIN.Game.Player;
 using Photon.Pun;
-using SYSALIN.MainGame;
 
 namespace SYSALIN.Profile
 {

@@ -1,10 +1,7 @@
 using SYSALIN.Client.UserData;
 using SYSALIN.Objects;
-using SYSALIN.Profile.Ranks;
-using MoreMountains.Tools;
 using UnityEngine;
 using ResourceAssets;
-using GoogleSheetsPackage.Scripts.GoogleSheetPostProcessor;
 using SYSALIN.Ship;
 using PlayFab.Party;
 

@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using SYSALIN.Profile.Ranks;
-using TypeSerializer;
 using ResourceAssets;
 using SYSALIN.Client.UserData;
 

@@ -1,8 +1,5 @@
 using SYSALIN.Client.PlayerData;
 using SYSALIN.Game;
-using SYSALIN.GameServices;
-using SYSALIN.Ship.Hardpoint;
-using SYSALIN.Tables;
 using System;
 using UnityEngine;
 

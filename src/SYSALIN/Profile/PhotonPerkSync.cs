@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using SYSALIN.Client.UserData;
 using SYSALIN.Game.Player;
-using SYSALIN.Gameplay.Perks;
-using SYSALIN.MainGame;
 using Photon.Pun;
 
 namespace SYSALIN.Profile

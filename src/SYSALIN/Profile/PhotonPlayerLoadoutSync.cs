@@ -1,11 +1,7 @@
 using System.Collections.Generic;
 using SYSALIN.Game.Player;
-using SYSALIN.Profile.Modular;
-using SYSALIN.ResourceAssets;
 using Photon.Pun;
 using Photon.Realtime;
-using Kino;
-using SYSALIN.Player;
 
 using Random = UnityEngine.Random;
 

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using SYSALIN.Client.UserData;
 using SYSALIN.Game.Player;
 using SYSALIN.Objects;
-using SYSALIN.ResourceAssets;
 using Photon.Pun;
 using Photon.Realtime;
 using UnityEngine;

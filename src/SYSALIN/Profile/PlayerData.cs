@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Newtonsoft.Json;
 using ResourceAssets;
 using System.Runtime.CompilerServices;
-using CgGameLoop;
 
 namespace SYSALIN.Profile
 {

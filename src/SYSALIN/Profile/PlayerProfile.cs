@@ -1,5 +1,4 @@
 using SYSALIN.Client.PlayerData;
-using SYSALIN.Platform;
 using SYSALIN.Rewards;
 using RSG;
 using System;

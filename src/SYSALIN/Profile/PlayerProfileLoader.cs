@@ -1,5 +1,4 @@
 using SYSALIN.Game;
-using SYSALIN.Web.PlayFab;
 using UnityEngine;
 
 namespace SYSALIN.Profile

@@ -1,12 +1,7 @@
-using SYSALIN.BF;
 using SYSALIN.Client.PlayerData;
 using SYSALIN.Game;
-using SYSALIN.GameServices;
 using SYSALIN.Object;
-using SYSALIN.PF;
-using SYSALIN.Platform;
 using SYSALIN.Rewards;
-using SYSALIN.Tables;
 using SYSALIN.Ship;
 using ResourceAssets;
 using System;
@@ -14,7 +9,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using UnityEngine;
-using SYSALIN.Ship.Hardpoint;
 
 namespace SYSALIN.Profile
 {

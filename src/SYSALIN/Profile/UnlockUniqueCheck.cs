@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using SYSALIN.Game.Player;
-using SYSALIN.ResourceAssets;
 using Photon.Pun;
 
 namespace SYSALIN.Profile

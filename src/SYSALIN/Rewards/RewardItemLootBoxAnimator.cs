@@ -6,7 +6,6 @@ using ToolClasses;
 using UnityEngine;
 using UnityEngine.VFX;
 using VFX;
-using Utils;
 
 namespace SYSALIN.Rewards
 {

@@ -1,4 +1,3 @@
-using SYSALIN.BufferedEvents;
 using SYSALIN.Ship.Object;
 using SYSALIN.Ship;
 using SYSALIN.Ship.Modules;

@@ -1,9 +1,7 @@
 using System.Runtime.CompilerServices;
 using SYSALIN.Client.Utils;
 using SYSALIN.Space;
-using SYSALIN.Space.Factions;
 using SYSALIN.Space.SpaceObjects;
-using SYSALIN.Space.VesselModules;
 
 namespace SYSALIN.Ship
 {

@@ -1,5 +1,4 @@
 using SYSALIN.Ship.Object;
-using Gameplay.Objects;
 using UnityEngine;
 
 namespace SYSALIN.Space

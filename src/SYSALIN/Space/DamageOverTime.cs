@@ -1,7 +1,4 @@
 using Gameplay.Damage;
-using Gameplay.Player;
-using PlayerManager;
-using Utils.Photon;
 
 namespace SYSALIN.Space
 {

@@ -1,21 +1,15 @@
 using System;
 using System.Collections.Generic;
-using Cloning.Keepers;
-using Cloning.StarObjectBehaviors;
 using SYSALIN.Client.Combat;
-using CoroutineHelper;
 using FMODUnity;
 using Gameplay;
 using Gameplay.Damage;
-using Gameplay.Player;
 using Gameplay.Tags;
 using Gameplay.Utilities;
 using Photon.Pun;
 using ResourceAssets;
-using UI.Utilities;
 using UnityEngine;
 using UnityEngine.Serialization;
-using Utils;
 using VFX;
 
 namespace SYSALIN.Space

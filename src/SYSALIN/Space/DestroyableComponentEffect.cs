@@ -1,16 +1,10 @@
 using BufferedEvents.Impacts;
 using SYSALIN.Client.Player;
-using SYSALIN.PostProcessing;
-using Cloning.CoreNodes;
-using Cloning.GalaxyAssets;
-using Cloning.Keepers;
 using FMODUnity;
 using Gameplay;
 using Opsive.UltimateCharacterController.Traits;
 using Photon.Pun;
-using PlayerManager;
 using ResourceAssets;
-using UI.Loading;
 using UnityEngine;
 using UnityEngine.Events;
 using VFX;

@@ -1,11 +1,7 @@
 using System;
 using SYSALIN.Client.Player;
-using SYSALIN.PostProcessing;
-using Cloning.Keepers;
 using FMODUnity;
-using Gameplay.ObjectAspects;
 using Photon.Pun;
-using PlayerManager;
 using ResourceAssets;
 using UnityEngine;
 using UnityEngine.Assertions;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Cloning.Keepers;
 using ResourceAssets;
 using UnityEngine;
 using UnityEngine.Assertions;

@@ -1,7 +1,4 @@
 using System;
-using Client.Game.Space.ResourceNodes;
-using SYSALIN.Location;
-using CoroutineHelper;
 using FMOD.Studio;
 using FMODUnity;
 using Photon.Pun;

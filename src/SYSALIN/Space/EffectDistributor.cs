@@ -1,4 +1,3 @@
-using Cloning.StarObjectBehaviors;
 using Photon.Pun;
 using UnityEngine;
 

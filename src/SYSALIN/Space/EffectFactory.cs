@@ -1,4 +1,3 @@
-using Gameplay.ObjectAspects;
 using Photon.Pun;
 using ResourceAssets;
 using UnityEngine;

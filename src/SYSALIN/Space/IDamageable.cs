@@ -1,7 +1,5 @@
 using BufferedEvents.Impacts;
-using SYSALIN.BufferedEvents;
 using SYSALIN.Client.Combat;
-using SYSALIN.Game.BufferEvent.Combat;
 using SYSALIN.Ship.Repair;
 using ExitGames.Client.Photon;
 using ExitGames.Client.Photon.StructWrapping;

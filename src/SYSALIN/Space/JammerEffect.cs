@@ -1,9 +1,5 @@
-using SYSALIN.Client.Game.Space.Combat;
-using Cloning.Keepers;
 using Gameplay;
-using Gameplay.Player;
 using Gameplay.Tags;
-using Gameplay.VFX;
 using UnityEngine;
 using UnityEngine.Assertions;
 using VFX;

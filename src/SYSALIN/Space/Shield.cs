@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using SYSALIN.Game.SpaceObjects;
-using SYSALIN.Indicators;
 using SYSALIN.Ship.Modules;
 using Gameplay.Utilities;
 using Photon.Pun;

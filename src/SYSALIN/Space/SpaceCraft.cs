@@ -5,7 +5,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using System;
-using Game.World;
 using Gameplay;
 using Gameplay.Damage;
 using Gameplay.NPC;
@@ -15,7 +14,6 @@ using SYSALIN.Game;
 using Photon.Pun;
 using Photon.Realtime;
 using BufferedEvents.Impacts;
-using CoroutineHelper;
 using Opsive.Shared.Events;
 using EventHandler = Opsive.Shared.Events.EventHandler;
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
-using SYSALIN.Client.Networking;
 using SYSALIN.Game.SpaceObjects;
 using ExitGames.Client.Photon;
 using JetBrains.Annotations;

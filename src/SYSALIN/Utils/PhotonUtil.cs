@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
-using SYSALIN.Client.Networking;
 using PlayFab;
 using Photon.Pun;
 using Photon.Realtime;

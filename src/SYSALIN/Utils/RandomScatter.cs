@@ -1,4 +1,3 @@
-using Drawing;
 using ResourceAssets;
 using UnityEngine;
 using Random = UnityEngine.Random;

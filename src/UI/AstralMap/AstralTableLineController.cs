@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.Pool;
 using UnityEngine.UIElements;
 using SYSALIN.Game;
-using SYSALIN.Game.DataLookup;
 
 namespace UI.AstralMap
 {

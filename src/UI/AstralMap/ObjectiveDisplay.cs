@@ -10,7 +10,6 @@ using System.Collections.Generic;
 using UI.Core;
 using UnityEngine;
 using UnityEngine.UIElements;
-using CG.Locale;
 
 namespace UI.AstralMap
 {

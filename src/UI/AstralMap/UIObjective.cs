@@ -3,7 +3,6 @@ using SYSALIN.Game;
 using SYSALIN.Game.Scenarios;
 using Client.Player.Interactions;
 using Gameplay.Quests;
-using Knife.HDRPOutline.Core;
 using UI.Core;
 using UnityEngine;
 using UnityEngine.UIElements;

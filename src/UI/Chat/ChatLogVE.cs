@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using DG.Tweening;
 using FMODUnity;
 using Gameplay.Chat;
-using Gameplay.Chat.Emotes;
 using ResourceAssets;
 using UnityEngine.UIElements;
 

@@ -1,12 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Client.GameState;
-using CustomInput;
-using CustomInput.Binds;
-using CustomInput.Enums;
 using Gameplay.Chat;
-using Gameplay.Chat.Emotes;
 using ResourceAssets;
 using UnityEngine;
 using UnityEngine.UIElements;

@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
-using CustomNetworking;
 using DG.Tweening;
 using Lore.Codex;
 using ResourceAssets;
 using UI.Core;
-using UITK.Controls;
 using UnityEngine.UIElements;
 
 namespace UI.Codex

@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using SYSALIN.Input;
 using SYSALIN.Ship.Object;
 using Client;
-using Client.Audio;
-using Client.GameState;
 using DG.Tweening;
 using Gameplay.Chat;
 using ResourceAssets;

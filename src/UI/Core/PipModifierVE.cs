@@ -4,8 +4,6 @@ using System.Linq;
 using SYSALIN.Ship.Modules;
 using Client.Player.Interactions;
 using Gameplay.CompositeWeapons;
-using Gameplay.Enviroment;
-using Gameplay.Player.Interactions.Data;
 using Gameplay.Utilities;
 using UnityEngine.UIElements;
 using static Gameplay.Enviroment.StationVisit;

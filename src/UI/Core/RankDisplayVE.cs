@@ -1,17 +1,13 @@
-using CoroutineHelper;
 using Opsive.Shared.Audio;
 using System;
 using System.Kernel;
 using Times = System.Kernel.Times;
-using Tayx.Graphy.Utils;
-using UI.Core.Providers;
 using UnityEngine;
 using UnityEngine.UIElements;
 using static UI.Core.Audio.UIAudioEventRef;
 using FMODUnity;
 using Newtonsoft.Json;
 using PlayFab.ClientModels;
-using Kernel.Singleton;
 using FMOD;
 using Debug = UnityEngine.Debug;
 using Symbol = Kernel.Collections.Symbol;

@@ -2,13 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using Client.Collections.Legacy;
-using Client.CoreSystems.AudioSystem;
-using UI.Data;
-using UI.MapUI.AppElements;
 using UnityEngine;
 using UnityEngine.UIElements;
-using UI.SettingsUI;
 
 namespace UI.Core
 {

@@ -1,4 +1,3 @@
-using CoroutineHelper;
 using System.Collections.Generic;
 using Unity.Mathematics;
 using UnityEngine;

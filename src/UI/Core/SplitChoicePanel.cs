@@ -1,8 +1,5 @@
 using System;
-using Client.Gameplay.Run.NodeData;
-using Client.Perks;
 using UI.Core;
-using UI.Tooltips;
 using UnityEngine;
 using UnityEngine.UIElements;
 

@@ -1,5 +1,3 @@
-using CoroutineHelper;
-using Tayx.Graphy.Utils;
 using UI.Core.Audio;
 using UnityEngine;
 using UnityEngine.UIElements;

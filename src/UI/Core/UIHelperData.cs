@@ -1,11 +1,9 @@
 using System.Collections.Generic;
 using Client.Player.Interactions;
-using Client.UI.HUD.Chat.Controllers;
 using ResourceAssets;
 using UnityEngine;
 using UnityEngine.Serialization;
 using UnityEngine.InputSystem;
-using Client.Gameplay;
 
 namespace UI.Core
 {

@@ -1,11 +1,7 @@
-using EventServices;
-using Kernel.Collections;
-using MetaEmpire;
 using Opsive.Shared.Events;
 using System;
 using System.Linq;
 using UI.Core;
-using UI.Core.Providers;
 using UnityEngine;
 using UnityEngine.UIElements;
 

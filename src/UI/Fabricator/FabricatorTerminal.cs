@@ -1,13 +1,9 @@
 using System.Collections;
 using System.Collections.Generic;
-using Based._Code.Core;
 using SYSALIN.Ship.Modules;
 using Client.Player.Interactions;
-using cmdwtf.UnityTools;
-using CommandTerminal;
 using Gameplay.Factory;
 using Gameplay.Terminals;
-using Ship.Terminal;
 using UI;
 using UI.Core;
 using UI.LoadoutTerminal;

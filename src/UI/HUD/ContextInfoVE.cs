@@ -3,12 +3,8 @@ using System.Collections.Generic;
 using SYSALIN.Ship.Object;
 using Client;
 using DG.Tweening;
-using Gameplay.Ship.Overseer;
 using Gameplay.Tags;
 using ResourceAssets;
-using UITK.Controls;
-using UITK.Styles;
-using UITK.Themes;
 using UnityEngine;
 using UnityEngine.UIElements;
 

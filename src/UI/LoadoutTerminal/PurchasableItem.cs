@@ -1,6 +1,4 @@
 using Client.Player.Interactions;
-using CommandTerminal;
-using Ship.Modules;
 using UnityEngine;
 using UnityEngine.Assertions;
 using UnityEngine.UIElements;

@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Client;
-using CommandTerminal;
 using Opsive.Shared.Inventory;
-using UI.StorePanels;
 using UnityEngine;
 using UnityEngine.UIElements;
 namespace UI.LoadoutTerminal

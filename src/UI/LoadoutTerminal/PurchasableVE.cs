@@ -1,10 +1,6 @@
 using Client;
 using Client.Player.Interactions;
-using CommandTerminal;
-using Core;
 using UI.Core;
-using UI.Loadouts;
-using UI.StorePanels;
 using UnityEngine;
 using UnityEngine.Localization;
 using UnityEngine.UIElements;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UI.Core;
-using UI.StateMachine;
 using UnityEngine.UIElements;
 
 namespace UI.MainHUD

@@ -1,12 +1,10 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using _root.Scripts.Client.Player.Interactions;
 using SYSALIN.Client.Player.Interactions;
 using SYSALIN.Client.Utils;
 using SYSALIN.Game.Player;
 using SYSALIN.Game.SpaceObjects;
-using SYSALIN.Game.Spacecraft;
 using SYSALIN.Network;
 using SYSALIN.Ship;
 using SYSALIN.Ship.Modules.Weapons.SpacecraftTurrets;
@@ -17,10 +15,8 @@ using Gameplay.Helm;
 using Opsive.UltimateCharacterController.Game;
 using Opsive.UltimateCharacterController.Networking.Character;
 using UI.ObjectMarker;
-using UI.StateMachine;
 using UnityEngine;
 using UnityEngine.UIElements;
-using Utils;
 using FpsCharacterController = Client.Player.Interactions.FpsCharacterController;
 
 namespace UI.MainHUD

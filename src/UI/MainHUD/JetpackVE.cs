@@ -1,5 +1,4 @@
 using System.Collections;
-using SYSALIN.Client.Space.Sensors;
 using UnityEngine;
 using UnityEngine.UIElements;
 

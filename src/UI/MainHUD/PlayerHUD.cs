@@ -1,7 +1,6 @@
 using UnityEngine;
 using UI.Core;
 using UnityEngine.UIElements;
-using UI.Elements;
 using SYSALIN.Client.Player.Interactions;
 
 namespace UI.MainHUD

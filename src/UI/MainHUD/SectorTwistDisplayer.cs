@@ -5,7 +5,6 @@ using SYSALIN.Client.Quests.SectorTwists;
 using SYSALIN.Client.UI.Ingame;
 using SYSALIN.Game;
 using SYSALIN.Network;
-using Client.UI.DataDrivenUI;
 using UnityEngine;
 using UnityEngine.UIElements;
 using static SYSALIN.Client.Quests.SectorTwists.SectorTwist;

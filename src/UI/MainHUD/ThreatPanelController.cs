@@ -2,24 +2,17 @@ using System;
 using System.Collections;
 using SYSALIN.Client.UI.Ingame;
 using SYSALIN.Game.Missions;
-using SYSALIN.Ship.Doors;
 using SYSALIN.Space;
-using CG.Subsystems;
 using Gameplay.Ship.VoidJump;
 using UnityEngine;
 using UnityEngine.UIElements;
 using Gameplay.Power;
-using Gameplay.Scenario;
-using Localization.ScriptableObjects;
 using Gameplay.NPC.AI;
 using SYSALIN.Ship.Hull;
 using SYSALIN.Ship.Repair;
-using SYSALIN.Ship.Systems;
 using Client.Player.Interactions;
-using SYSALIN.Client.Interactivity;
 using System.Collections.Generic;
 using SYSALIN.Game.Scenarios.Actions;
-using SYSALIN.Ship.Systems.Data;
 
 namespace UI.MainHUD
 {

@@ -3,7 +3,6 @@ using SYSALIN.Client.UI.Ingame;
 using UnityEngine;
 using UnityEngine.UIElements;
 using Gameplay.Ship.VoidJump;
-using Gameplay.Scenario;
 using SYSALIN.Space;
 
 namespace UI.MainHUD

@@ -2,16 +2,10 @@ using UnityEngine;
 using SYSALIN.Client.UI.Ingame;
 using SYSALIN.Space;
 using Gameplay.NPC.AI;
-using Gameplay.VisualGraphHelper.Components;
 using SYSALIN.Game.Scenarios;
 using Client.Player.Interactions;
-using Client.Core;
 using System.Collections.Generic;
 using SYSALIN.Game.Scenarios.Actions;
-using Client.Core.DataDriven;
-using SYSALIN.Ship.Doors;
-using SYSALIN.Ship.Systems;
-using Player;
 using static SYSALIN.Game.Scenarios.Actions.ShowHeader;
 
 namespace UI.MainHUD

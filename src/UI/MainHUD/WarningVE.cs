@@ -4,7 +4,6 @@ using SYSALIN.Game.Scenarios.Actions;
 using Client.Player.Interactions;
 using Sirenix.Utilities;
 using UI.Core;
-using UI.StateMachine;
 using UnityEngine;
 using UnityEngine.UIElements;
 

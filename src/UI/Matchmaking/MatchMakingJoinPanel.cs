@@ -1,8 +1,6 @@
 using System;
 using System.Runtime.CompilerServices;
 using SYSALIN.Client;
-using SYSALIN.UI.Core;
-using SYSALIN.Web.MegaCorp.Infra;
 using FMODUnity;
 using PlayFab.ClientModels;
 using Unity.Collections;

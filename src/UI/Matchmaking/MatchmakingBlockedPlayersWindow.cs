@@ -1,9 +1,6 @@
 using System.Collections.Generic;
 using SYSALIN.UI;
-using SYSALIN.UI.Core;
-using SYSALIN.Web.MegaCorp.Infra;
 using FMODUnity;
-using RarityColor;
 using UnityEngine;
 using UnityEngine.UIElements;
 

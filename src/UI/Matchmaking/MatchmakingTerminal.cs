@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using Client.Player;
-using cmdwtf.UnityTools;
 using DG.Tweening;
 using Gameplay;
 using Gameplay.Terminals;

@@ -3,25 +3,19 @@ using SYSALIN.Game.Player;
 using UnityEngine;
 using SYSALIN.Network;
 using Opsive.Shared.Events;
-using CG.Locations.Data;
 using Gameplay;
-using SYSALIN.Game.Doodads;
 using Gameplay.Quests;
 using System;
-using Gameplay.Events;
 using System.Runtime.CompilerServices;
 using SYSALIN.Client.Utils;
 using Object = UnityEngine.Object;
 using EventHandler = Opsive.Shared.Events.EventHandler;
-using CG.App;
-using Gameplay.Location;
 using SYSALIN.Client;
 using Gameplay.Tags;
 using SYSALIN.Client.Player;
 using SYSALIN.Game.SpaceObjects;
 using SYSALIN.Ship.Modules.Weapons;
 using SYSALIN.Objects;
-using SYSALIN.Objects.Drones;
 
 namespace UI.ObjectMarker
 {

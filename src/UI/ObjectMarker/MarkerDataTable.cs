@@ -2,12 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using Client.Player.Interactions;
-using SYSALIN.Client.UIToolkit.Indicators;
 using SYSALIN.Client.Utils;
 using Photon.Pun;
 using Sirenix.OdinInspector;
 using UnityEngine;
-using VoidJumpSystem.Data;
 
 
 namespace UI.ObjectMarker

@@ -1,6 +1,5 @@
 using System.Linq;
 using SYSALIN.Ship.Modules;
-using SYSALIN.Ship.Modules.Dockyard;
 using SYSALIN.Ship.TargetLocking;
 using SYSALIN.Utils;
 using UI.Core;

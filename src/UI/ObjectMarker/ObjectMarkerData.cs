@@ -16,7 +16,6 @@ using SYSALIN.Ship;
 using SYSALIN.Client.Player;
 using SYSALIN.Ship.Modules.Weapons.SpacecraftTurrets;
 using SYSALIN.Input;
-using CG.Messaging;
 using SYSALIN.Client.UI;
 using Gameplay;
 using Gameplay.Tags;

@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using SYSALIN.Objects;
 using SYSALIN.Space;
 using SYSALIN.Network;
-using CG.Locations.Data;
 using System.Linq;
 using SYSALIN.Ship;
 using SYSALIN.Ship.Modules;
@@ -15,7 +14,6 @@ using SYSALIN.Ship.Modules.Weapons.SpacecraftTurrets;
 using SYSALIN.Client.Player;
 using SYSALIN.Game.SpaceObjects;
 using Gameplay.Tags;
-using SYSALIN.Ship.Doodads;
 
 namespace UI.ObjectMarker
 {

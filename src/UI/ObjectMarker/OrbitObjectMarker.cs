@@ -1,5 +1,4 @@
 using SYSALIN.Game.Player;
-using CG.Locations.Data;
 using SYSALIN.Objects;
 using SYSALIN.Ship.Modules;
 using SYSALIN.Ship.Scanning;
@@ -8,21 +7,13 @@ using System;
 using System.Runtime.CompilerServices;
 using SYSALIN.Game.SpaceObjects;
 using SYSALIN.Input;
-using CG.Messaging;
 using SYSALIN.Ship.Modules.Weapons.SpacecraftTurrets;
 using SYSALIN.Ship.Object;
 using SYSALIN.Ship.TargetLocking;
-using UI.Ingame.HUD.MaterialDisplay.MarkerSystem;
 using UnityEngine;
 using UnityEngine.Localization;
-using CG.Global;
-using SYSALIN.Ship.Doodads;
 using SYSALIN.Game;
 using SYSALIN.Network;
-using SYSALIN.Game.SpaceObjects.Weapons;
-using SYSALIN.Objects.Drones;
-using Gameplay.CargoDeposit;
-using Gameplay.Jammers;
 using System.Linq;
 
 namespace UI.ObjectMarker

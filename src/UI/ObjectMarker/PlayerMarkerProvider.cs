@@ -5,9 +5,7 @@ using SYSALIN.Client.Player.Interactions;
 using SYSALIN.Client.Utils;
 using SYSALIN.Game;
 using SYSALIN.Game.Player;
-using SYSALIN.Game.Subsystems;
 using ResourceAssets;
-using UI.PlayerPanel.Leaderboard;
 using UnityEngine;
 using UnityEngine.UIElements;
 

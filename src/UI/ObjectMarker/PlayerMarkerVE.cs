@@ -3,7 +3,6 @@ using SYSALIN.Client;
 using SYSALIN.Client.PlayerData;
 using SYSALIN.Game.Player;
 using SYSALIN.Space;
-using CG.Task;
 using Opsive.UltimateCharacterController.Game;
 using UI.Core;
 using UnityEngine;

@@ -1,14 +1,11 @@
 using System;
 using System.Collections.Generic;
 using SYSALIN.Game;
-using SYSALIN.Game.Subsystems;
 using SYSALIN.Objects;
 using SYSALIN.Space;
 using SYSALIN.Utils;
 using DG.Tweening;
 using UI.Core;
-using UI.PauseMenu;
-using UI.RewardsPopup;
 using UnityEngine;
 
 namespace UI.ObjectMarker

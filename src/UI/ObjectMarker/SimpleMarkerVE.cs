@@ -1,7 +1,6 @@
 using SYSALIN.Client;
 using SYSALIN.Game.Player;
 using SYSALIN.Space;
-using CG.Task;
 using Opsive.UltimateCharacterController.Game;
 using UI.Core;
 using UnityEngine;

@@ -1,15 +1,10 @@
 using System.Collections;
-using SYSALIN.Ship.Doodads;
 using UnityEngine;
 using SYSALIN.Space;
 using System.Runtime.CompilerServices;
-using CG.Apps;
-using CG.App;
 using SYSALIN.Objects;
 using SolarSystemWormhole = Gameplay.Location.SolarSystemWormhole;
 using Sirenix.OdinInspector;
-using Gameplay.Location;
-using PrefabYeeter;
 
 public enum EUrgencyMarkerTargetSource
 {

@@ -4,11 +4,9 @@ using SYSALIN.Client.Utils;
 using SYSALIN.GameLoopStateMachine;
 using SYSALIN.Network;
 using SYSALIN.Objects;
-using CG.Player;
 using SYSALIN.Ship.Modules;
 using Client.Player.Interactions;
 using Gameplay.Carryables;
-using Gameplay.Carryables.Interactions;
 using UI.Core;
 using UnityEngine;
 

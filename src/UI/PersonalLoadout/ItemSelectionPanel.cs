@@ -1,11 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Account;
 using SYSALIN.Ship.Object;
-using CI.Prefs;
 using Gameplay.Hub;
-using IxvoMex;
 using ResourceAssets;
 using UI.Core;
 using UnityEngine;

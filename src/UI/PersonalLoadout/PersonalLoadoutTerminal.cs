@@ -15,7 +15,6 @@ using SYSALIN.Client;
 using SYSALIN.Client.Player;
 using SYSALIN.Client.Player.HUD;
 using SYSALIN.Game.Player;
-using SYSALIN.Ability;
 using Unity.Mathematics;
 using ResourceAssets;
 using Photon.Pun;
@@ -23,7 +22,6 @@ using UI.Core;
 using ExitGames.Client.Photon;
 using Gameplay.Terminals;
 using PlayFab.ClientModels;
-using SerializableHashtableTypes;
 
 namespace UI.PersonalLoadout
 {

@@ -1,7 +1,6 @@
 using System.Runtime.CompilerServices;
 using SYSALIN.Client.Player;
 using SYSALIN.Client.Player.Interactions;
-using CG.Managers;
 using SYSALIN.Objects;
 using JetBrains.Annotations;
 using Opsive.UltimateCharacterController;

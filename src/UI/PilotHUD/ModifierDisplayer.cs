@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using CG.Data;
 using SYSALIN.Ship.Modules;
 using Gameplay.Utilities;
 using UI.Core;

@@ -1,9 +1,6 @@
 using System;
 using System.Runtime.CompilerServices;
-using CG.Indicators;
-using SYSALIN.Ship.Interactables;
 using SYSALIN.Ship.Modules;
-using SYSALIN.UI.Constants;
 using Gameplay.Ship.VoidJump;
 using Gameplay.Utilities;
 using Unity.Mathematics;

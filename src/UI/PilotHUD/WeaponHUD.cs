@@ -1,14 +1,10 @@
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using SYSALIN.Client.Player;
-using CG.Indicators;
-using SYSALIN.Ship.Interactables;
-using SYSALIN.UI.Constants;
 using Gameplay.CompositeWeapons;
 using Gameplay.Utilities;
 using Opsive.UltimateCharacterController.Character.Abilities;
 using UI.Core;
-using UI.PlayerHUD;
 using UnityEngine;
 using UnityEngine.UIElements;
 

@@ -1,12 +1,9 @@
 using SYSALIN.Client.Ship.Interactions;
 using SYSALIN.Objects;
-using CoroutineHelper;
 using Gameplay.Carryables;
-using Gameplay.Interactions;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Utility.Unity.Behaviour;
 
 namespace UI.Ping
 {

@@ -1,14 +1,9 @@
-using CG.Gameplay.Loading;
-using CG.Services;
-using CoroutineHelper;
-using Gameplay.Cam.TargetCamera.Cameras;
 using Photon.Pun;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using UI.ObjectMarker;
 using UnityEngine;
-using Utility.Unity.Behaviour;
 
 namespace UI.Ping
 {

@@ -1,10 +1,7 @@
-using CG.Services;
 using Newtonsoft.Json;
 using Opsive.UltimateCharacterController.Networking.Character;
 using Photon.Realtime;
 using System;
-using UI.Logger;
-using UI.Logger.Data;
 
 namespace UI.Ping
 {

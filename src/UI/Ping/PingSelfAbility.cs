@@ -1,7 +1,4 @@
-using SYSALIN.Extensions;
 using Gameplay;
-using Gameplay.Props;
-using Gameplay.ResourcesSystem;
 using UnityEngine;
 
 namespace UI.Ping

@@ -2,7 +2,6 @@ using Opsive.UltimateCharacterController.Camera;
 using Opsive.UltimateCharacterController.Character;
 using UnityEngine;
 using Opsive.Shared.Events;
-using UI.Core.Utils;
 
 namespace UI.Ping
 {

@@ -1,13 +1,9 @@
 using SYSALIN;
-using SYSALIN.Client.GUI.UITK.Panels;
-using Gameplay.Cam.TargetCamera.Cameras;
-using Gameplay.Utility;
 using Opsive.UltimateCharacterController.Traits.Damage;
 using System;
 using UI.ObjectMarker;
 using UnityEngine;
 using UnityEngine.UIElements;
-using Utility.UITK;
 
 namespace UI.Ping
 {

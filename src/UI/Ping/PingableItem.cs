@@ -1,12 +1,9 @@
 using Opsive.Shared.Inventory;
 using UnityEngine;
 using UnityEngine.UI;
-using SYSALIN.Extensions;
-using DemiLib;
 using UnityEngine.Localization;
 using UI.Core;
 using System;
-using Gameplay.ResourcesSystem;
 using Opsive.Shared.Events;
 using System.Linq;
 

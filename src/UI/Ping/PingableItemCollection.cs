@@ -1,5 +1,4 @@
 using SYSALIN.Client.Ship.Interactions;
-using CG.Gameplay.Loading;
 using SYSALIN.Space;
 using Gameplay.Defects;
 using Opsive.Shared.Utility;

@@ -1,6 +1,5 @@
 using SYSALIN.Ship.Modules;
 using Gameplay.Carryables;
-using Gameplay.Modules;
 using System;
 using UnityEngine;
 

@@ -1,5 +1,4 @@
 using SYSALIN.Client.Ship.Interactions;
-using CG.Gameplay.Loading;
 using SYSALIN.Objects;
 using SYSALIN.Ship.Repair;
 using Gameplay.Carryables;

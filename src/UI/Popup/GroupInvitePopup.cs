@@ -1,5 +1,4 @@
 using UI.Core;
-using UI.Group;
 
 namespace UI.Popup
 {

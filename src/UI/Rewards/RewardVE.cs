@@ -1,10 +1,8 @@
 using SYSALIN.Ship.Object;
-using UI.Manipulators;
 using UnityEngine;
 using UnityEngine.UIElements;
 
 using SYSALIN.Rewards;
-using CG.Task;
 
 namespace UI.Rewards
 {

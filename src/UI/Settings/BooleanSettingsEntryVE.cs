@@ -1,4 +1,3 @@
-using SaveSystem;
 using UI.Core;
 using UnityEngine;
 using UnityEngine.UIElements;

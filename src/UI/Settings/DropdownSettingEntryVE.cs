@@ -1,7 +1,5 @@
 using System;
 using System.Linq;
-using Client.Managers;
-using SaveSystem;
 using UI.Core;
 using UnityEngine;
 using UnityEngine.InputSystem;

@@ -5,7 +5,6 @@ using UnityEngine.UIElements;
 
 using Opsive.Shared.Input;
 using Opsive.Shared.Game;
-using UI.Core.Utils;
 
 using UnityEngine.Localization;
 using UnityEngine.Localization.Tables;

@@ -1,5 +1,4 @@
 using SYSALIN.Input;
-using SaveSystem;
 using UI.Core;
 using UnityEngine;
 using UnityEngine.UIElements;

@@ -1,6 +1,5 @@
 using Opsive.Shared.Input;
 using UI.Core;
-using UI.Core.Utils;
 using UI.Settings;
 using System.Linq;
 using System.Collections.Generic;

@@ -1,8 +1,5 @@
 using SYSALIN.Input;
-using Client.Managers;
-using Client.Networking;
 using DG.Tweening;
-using SaveSystem;
 using UI.Core;
 using UnityEngine;
 using UnityEngine.UIElements;

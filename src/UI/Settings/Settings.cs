@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using System;
 using System.Linq;
-using SYSALIN.Extensions;
 using Steamworks;
 using UnityEngine.UIElements;
 using UnityEngine.InputSystem.UI;

@@ -2,7 +2,6 @@ using FMODUnity;
 using Gameplay;
 using Opsive.Shared.Input;
 using UI.Core;
-using UI.Core.Utils;
 using UI.Settings;
 using System;
 using UnityEngine;
@@ -11,7 +10,6 @@ using UnityEngine.Localization.Settings;
 using UnityEngine.Localization.SmartFormat.PersistentVariables;
 using UnityEngine.UIElements;
 using UnityEngine.UIElements.Experimental;
-using SYSALIN.VisualElement;
 
 namespace UI.Settings
 {

@@ -1,9 +1,7 @@
-using SYSALIN.VisualElement;
 using FMODUnity;
 using Gameplay;
 using Opsive.Shared.Input;
 using UI.Core;
-using UI.Core.Utils;
 using UI.Settings;
 using System;
 using System.Linq;

@@ -6,7 +6,6 @@ using PlayFab.MultiplayerModels;
 using ResourceAssets;
 using UI.Core;
 using UI.Core.Audio;
-using UI.Graph;
 using UI.PowerTerminal;
 using UnityEngine;
 using UnityEngine.Localization;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Client.Player.Interactions;
-using Gameplay.HomonculusModule;
 using ResourceAssets;
 using UI;
 using UI.Core;
@@ -12,7 +11,6 @@ using UnityEngine.Assertions;
 using UnityEngine.Localization;
 using UnityEngine.Localization.Tables;
 using UnityEngine.UIElements;
-using Util;
 
 namespace UI.ShipLoadoutTerminal
 {

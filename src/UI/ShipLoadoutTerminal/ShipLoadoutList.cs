@@ -4,7 +4,6 @@ using System.Linq;
 using ResourceAssets;
 using UI.Core;
 using UI.Core.Audio;
-using UI.Store;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UIElements;

@@ -1,5 +1,4 @@
 using System;
-using Code.Gameplay.Token;
 
 namespace UI.Token
 {

@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Client.Player.Interactions;
-using Client.Player.Loadout;
-using ExternData;
 using Gameplay.Perks;
-using Gameplay.Player;
 using ResourceAssets;
 using FMODUnity;
 using Sirenix.OdinInspector;

@@ -1,13 +1,8 @@
 using System;
 using System.Collections.Generic;
 using Client.Player.Interactions;
-using Client.Player.Loadout;
-using ExternData;
 using Gameplay.Perks;
-using Localization;
 using UI.Core;
-using UI.Core.Backend;
-using UI.Replay;
 using UnityEngine;
 using UnityEngine.Localization;
 using UnityEngine.UIElements;

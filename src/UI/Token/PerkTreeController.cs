@@ -1,14 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Client.Player.Loadout;
 using DG.Tweening;
-using ExternData;
 using PlayFab.ClientModels;
 using Client.Player;
 using Client.Player.Interactions;
 using Gameplay.Perks;
-using Localization;
 using ResourceAssets;
 using UI.Core;
 using UnityEngine;

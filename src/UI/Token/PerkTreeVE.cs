@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
-using Client.Player.Loadout;
 using Gameplay;
 using Gameplay.Perks;
-using Localization;
 using UI.Core;
 using UnityEngine;
 using UnityEngine.UIElements;
@@ -11,8 +9,6 @@ using Debug = UnityEngine.Debug;
 using System;
 using Client.Player.Interactions;
 using PlayFab;
-using UI.Core.Backend;
-using UI.Replay;
 
 namespace UI.Token
 {

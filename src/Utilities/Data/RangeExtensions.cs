@@ -1,5 +1,4 @@
 using System;
-using Code.Utilities.Math;
 using Unity.Mathematics;
 
 namespace Utilities.Data

@@ -6,7 +6,6 @@ using SYSALIN.Ship.Modules;
 using SYSALIN.Space;
 using Gameplay.CompositeWeapons;
 using Gameplay.Defects;
-using Gameplay.NPC.Enemies;
 using UnityEngine;
 
 namespace VFX.Brain

@@ -1,11 +1,9 @@
 using System;
 using System.Runtime.CompilerServices;
 using SYSALIN.Client;
-using SYSALIN.Client.Asset.Planets;
 using SYSALIN.GameLoopStateMachine;
 using SYSALIN.Network;
 using SYSALIN.Ship.Object;
-using CG.Utility;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.Rendering;

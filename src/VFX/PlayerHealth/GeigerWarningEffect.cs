@@ -4,7 +4,6 @@ using SYSALIN.Client.Utils;
 using SYSALIN.Game;
 using SYSALIN.Game.Player;
 using SYSALIN.Ship.Object;
-using SYSALIN.Ship.Structure;
 using UnityEngine;
 
 namespace VFX.PlayerHealth

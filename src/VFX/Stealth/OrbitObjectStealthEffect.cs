@@ -1,11 +1,8 @@
 using System;
 using System.Collections.Generic;
-using SYSALIN.Client.Systems;
-using SYSALIN.Client.Ui;
 using SYSALIN.Game.SpaceObjects;
 using SYSALIN.Space;
 using SYSALIN.Ship.Object;
-using SYSALIN.Space.Telescanner;
 using Sirenix.OdinInspector;
 using UnityEngine;
 

@@ -1,5 +1,4 @@
 using System.Runtime.CompilerServices;
-using SYSALIN.Ship.Modules.Weapons.VFX;
 using Gameplay.NPC.AI;
 using UnityEngine;
 

@@ -1,4 +1,3 @@
-using GoogleSheetsPackage.Scripts.GoogleSheetPostProcessor;
 namespace Client.Player.Interactions
 {
 	/// <summary>

@@ -4,7 +4,6 @@ using UnityEngine;
 using Gameplay.Mutators;
 using SYSALIN.Game;
 using Gameplay.Power;
-using Gameplay.Space;
 using SYSALIN.Space;
 
 namespace Client.Player.Interactions

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
-using BatteryPolaritySwitch;
-using TypeSerializer;
 using UnityEngine;
 using UnityEngine.Localization.Settings;
 using Locale = UnityEngine.Localization.Locale;

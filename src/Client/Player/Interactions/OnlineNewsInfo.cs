@@ -1,4 +1,3 @@
-using BatteryPolaritySwitch;
 using DG.Tweening;
 using System;
 using System.Runtime.CompilerServices;

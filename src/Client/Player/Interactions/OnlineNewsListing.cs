@@ -1,19 +1,13 @@
 using System.Collections.Generic;
-using DefaultNamespace;
 using UnityEngine;
-using Content;
 using System.Collections.Immutable;
 using System;
 using System.Diagnostics;
-using BatteryPolaritySwitch;
-using PlayFabPlatform;
-using TypeSerializer;
 using UnityEngine.Localization.Settings;
 using Locale = UnityEngine.Localization.Locale;
 using Newtonsoft.Json;
 using UnityEngine.SocialPlatforms;
 using UnityEngine.Networking;
-using CoroutineHelper;
 using System.Runtime.CompilerServices;
 
 using Debug = Logging.Debug;

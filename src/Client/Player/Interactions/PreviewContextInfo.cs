@@ -1,8 +1,6 @@
-using Content;
 using DG.Tweening;
 using Sirenix.Serialization;
 using System.Runtime.CompilerServices;
-using TypeSerializer;
 using UnityEngine;
 using UnityEngine.Networking;
 

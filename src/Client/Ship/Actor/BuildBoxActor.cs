@@ -6,7 +6,6 @@ namespace Client.Ship.Actor
     using SYSALIN.Client.Ship.Objects;
     using SYSALIN.Client.Ship.Views;
     using SYSALIN.Ship.Object;
-    using GameConstants;
     using Gameplay.Carryables;
     using UnityEngine;
     using UnityEngine.VFX;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using SYSALIN.Ship.Hull;
-using Drawing;
 
 namespace Client.Ship.Actor
 {

@@ -1,6 +1,5 @@
 using System;
 using FMODUnity;
-using CoroutineHelper;
 using UnityEngine;
 using UnityEngine.Serialization;
 using System.Runtime.CompilerServices;

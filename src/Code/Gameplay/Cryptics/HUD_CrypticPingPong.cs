@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Code.Gameplay.StaticData;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

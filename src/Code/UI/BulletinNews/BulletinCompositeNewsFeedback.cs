@@ -1,5 +1,4 @@
 using SYSALIN.Client;
-using Code.Core.Managers;
 using FMODUnity;
 using UnityEngine;
 using UnityEngine.Serialization;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using SYSALIN.Client;
 using SYSALIN.Client.Ship.Interactions;
-using Code.Core.Managers;
 using Photon.Pun;
 using Photon.Realtime;
 using UnityEngine;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using SYSALIN.Client;
-using Code.Core.Managers;
 using UnityEngine;
 using Random = UnityEngine.Random;
 

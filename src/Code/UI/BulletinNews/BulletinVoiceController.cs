@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using AOT;
 using FMOD;
 using FMOD.Studio;
 using FMODUnity;

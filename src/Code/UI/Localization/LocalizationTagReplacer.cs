@@ -1,11 +1,9 @@
 using System.Collections.Generic;
 using SYSALIN.Client;
 using SYSALIN.Game;
-using Code.Core.Managers;
 using Opsive.Shared.Events;
 using Sirenix.Serialization;
 using TMPro;
-using UI.Localization;
 using UnityEngine;
 
 namespace Code.UI.Localization

@@ -1,11 +1,9 @@
 using SYSALIN.Ship.Hull;
-using SYSALIN.Ship.Player;
 using FMODUnity;
 using System.Runtime.CompilerServices;
 using UnityEngine.Events;
 using UnityEngine;
 using SYSALIN.Ship.Object;
-using Gameplay.ResourceManagement;
 
 namespace Gameplay.CompositeWeapons.Audio
 {

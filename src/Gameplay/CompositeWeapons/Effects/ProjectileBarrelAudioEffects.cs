@@ -1,6 +1,4 @@
 using FMODUnity;
-using Gameplay.CompositeWeapons.Ammo;
-using Gameplay.ResourceManagement;
 using System.Runtime.CompilerServices;
 using UnityEngine;
 

@@ -1,5 +1,3 @@
-using Gameplay.CompositeWeapons.Ammo;
-using Gameplay.ResourceManagement;
 using System.Runtime.CompilerServices;
 using UnityEngine;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using SYSALIN.Space;
-using Gameplay.Client.Sectors.Interactions;
 using Gameplay.Tags;
 using Gameplay.Utilities;
 using Opsive.Shared.Events;

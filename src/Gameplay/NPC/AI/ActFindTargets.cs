@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using SYSALIN.Game.SpaceObjects;
 using SYSALIN.Space;
-using Client.GameSession;
 using Gameplay.Tags;
 using Gameplay.Utilities;
 using Photon.Pun;

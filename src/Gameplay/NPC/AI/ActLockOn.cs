@@ -1,8 +1,6 @@
 using System.Runtime.CompilerServices;
 using SYSALIN.Game.SpaceObjects.Controllers;
 using SYSALIN.Space;
-using Code.Game.SpaceObjects.Controllers.Movements.Actions;
-using Code.Game.SpaceObjects.Controllers.Movements.Actions.MovementInstructions;
 using Gameplay.Tags;
 using Photon.Pun;
 using UnityEngine;

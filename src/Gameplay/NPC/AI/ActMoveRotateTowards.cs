@@ -1,5 +1,4 @@
 using SYSALIN.Space;
-using PALFusionCore.VirtualMachineInstructions;
 using UnityEngine;
 
 namespace Gameplay.NPC.AI

@@ -1,5 +1,4 @@
 using System;
-using PALFusionCore.VirtualMachineInstructions;
 using UnityEngine;
 
 namespace Gameplay.NPC.AI

@@ -1,6 +1,5 @@
 using System;
 using SYSALIN.Space;
-using PALFusionCore.VirtualMachineInstructions;
 using UnityEngine;
 
 namespace Gameplay.NPC.AI

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Gameplay.NPC.AI.StateData;
 using Photon.Pun;
 using UnityEngine;
 using SYSALIN.Space;

@@ -6,26 +6,12 @@ using System;
 using UnityEngine;
 using SYSALIN.Game.SpaceObjects;
 using Random = UnityEngine.Random;
-using Client.Gameplay.Views.Indicators;
-using Code.Gameplay.Views.Indicators;
-using Client.Game.SpaceObjects.Player;
-using Client.Gameplay.NavigationMap.Waypoints;
 using System.Linq;
 using Client.Player.Interactions;
-using Code.Game.SpaceObjects;
 using SYSALIN.Space;
-using SYSALIN.Space.Navigation;
-using Client.GameSession;
 using Gameplay;
-using Gameplay.Server.Games.Core;
 using Code.Utilities.Attributes;
-using Gameplay.Client.Game;
-using Gameplay.Client.Sectors.Jumps.Data;
-using Gameplay.Client.Utilities;
-using Gameplay.Server;
 using Opsive.Shared.Events;
-using Server.OrbitObjects;
-using Server.Utilities;
 
 namespace Gameplay.NPC.AI
 {

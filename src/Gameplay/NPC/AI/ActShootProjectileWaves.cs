@@ -1,9 +1,5 @@
 using System.Collections.Generic;
 using SYSALIN.Space;
-using Gameplay.NPC.SO;
-using PALFusionCore;
-using PALFusionCore.VirtualMachineInstructions;
-using PALFusionCore.VirtualMachineInstructions.VmParameters;
 using Photon.Pun;
 using Unity.Mathematics;
 using UnityEngine;

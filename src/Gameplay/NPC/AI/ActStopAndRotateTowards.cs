@@ -1,4 +1,3 @@
-using Gameplay.NPC.AI.StateData;
 using Photon.Pun;
 using UnityEngine;
 

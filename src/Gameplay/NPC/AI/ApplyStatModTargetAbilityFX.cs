@@ -1,6 +1,5 @@
 using SYSALIN.Client.Utils;
 using SYSALIN.Space;
-using Gameplay.AI;
 using Gameplay.Tags;
 using Gameplay.Utilities;
 using UnityEngine;

@@ -1,7 +1,5 @@
 using System;
 using System.Runtime.CompilerServices;
-using Code.Gameplay.NPC.Abilities;
-using Code.Gameplay.Player.Interactions;
 using SYSALIN.Space;
 using Client.Player.Interactions;
 using Photon.Pun;

@@ -1,6 +1,5 @@
 using SYSALIN.Game.SpaceObjects.Controllers;
 using SYSALIN.Space;
-using SYSALIN.Space.OOP;
 using Opsive.UltimateCharacterController.Traits;
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using AI;
 using SYSALIN.Space;
 using DG.Tweening;
 using System;

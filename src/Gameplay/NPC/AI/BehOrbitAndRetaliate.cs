@@ -1,9 +1,7 @@
 using System;
 using SYSALIN.Client.Utils;
-using CG.Data;
 using SYSALIN.Objects;
 using SYSALIN.Space;
-using Gameplay.NPC.AI.Signals;
 using Photon.Pun;
 using UnityEngine;
 

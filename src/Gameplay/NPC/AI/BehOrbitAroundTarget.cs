@@ -1,10 +1,6 @@
 using System;
-using CG.Data;
-using SYSALIN.Game.Combat.Targeting;
 using SYSALIN.Objects;
 using SYSALIN.Space;
-using Gameplay.Effects.Actions;
-using Gameplay.NPC.AI.Data;
 using Photon.Pun;
 using Unity.Mathematics;
 using UnityEngine;

@@ -2,11 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using SYSALIN.Client.Utils;
-using CG.Data;
 using SYSALIN.Objects;
 using SYSALIN.Space;
-using CG.World;
-using Gameplay.NPC.AI.Signals;
 using Photon.Pun;
 using UnityEngine;
 

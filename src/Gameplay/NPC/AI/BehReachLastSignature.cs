@@ -1,10 +1,6 @@
-using CG.Data;
-using SYSALIN.Game.Combat.Targeting;
 using SYSALIN.Objects;
 using SYSALIN.Space;
 using Gameplay.NPC.AI;
-using Gameplay.NPC.AI.Data;
-using Gameplay.NPC.AI.Signals;
 using Photon.Pun;
 using System;
 using UnityEngine;

@@ -1,8 +1,5 @@
 using System;
-using CG.Data;
 using SYSALIN.Space;
-using CG.World;
-using Gameplay.NPC.AI.Signals;
 using Photon.Pun;
 using UnityEngine;
 

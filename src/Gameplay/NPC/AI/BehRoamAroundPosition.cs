@@ -1,4 +1,3 @@
-using Gameplay.NPC.AI.Signals;
 using System;
 using UnityEngine;
 

@@ -1,7 +1,5 @@
 using System;
-using CG.Data;
 using SYSALIN.Space;
-using Gameplay.NPC.AI.Signals;
 using Photon.Pun;
 using UnityEngine;
 

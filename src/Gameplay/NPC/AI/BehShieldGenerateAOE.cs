@@ -1,9 +1,6 @@
 using System;
-using CG.Data;
-using SYSALIN.Game.Combat.Targeting;
 using SYSALIN.Space;
 using Gameplay.NPC.AI;
-using Gameplay.NPC.AI.Data;
 using Photon.Pun;
 using UnityEngine;
 

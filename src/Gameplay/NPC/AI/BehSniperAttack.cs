@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using SYSALIN.Game;
 using SYSALIN.Game.SpaceObjects.Controllers;
 using SYSALIN.Space;
-using CG.Weapons;
 using UnityEngine;
 using UnityEngine.Serialization;
 using Debug = UnityEngine.Debug;

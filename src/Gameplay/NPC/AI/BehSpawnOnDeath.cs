@@ -1,8 +1,6 @@
 using SYSALIN.Client.Utils;
 using Code.Utilities;
 using Code.Utilities.Attributes;
-using CoreModuleBlueprintRef.ResourceAssets;
-using Gameplay.QuestSystem;
 using Photon.Pun;
 using ResourceAssets;
 using System;

@@ -5,18 +5,12 @@ using SYSALIN;
 using SYSALIN.Client.Utils;
 using SYSALIN.Space;
 using Code.Utilities;
-using CoreModuleBlueprintRef.ResourceAssets;
 using Gameplay.Utilities;
 using Photon.Pun;
 using ResourceAssets;
 using UnityEngine;
 using Code.Utilities.Attributes;
-using Code.Core;
 using Client.Player.Interactions;
-using Client.Timer;
-using CoreModuleBlueprintRef.GameEvent;
-using CoreModuleBlueprintRef.Quest.References;
-using CoreModuleBlueprintRef.Timer.References;
 using Sirenix.OdinInspector;
 using Random = UnityEngine.Random;
 

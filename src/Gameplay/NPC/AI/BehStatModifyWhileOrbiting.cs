@@ -1,10 +1,7 @@
-using CG.Combat.Normal;
 using SYSALIN.Objects;
 using SYSALIN.Space;
 using System;
 using System.Collections.Generic;
-using SYSALIN.Objects.Appliers;
-using CG.World;
 using Photon.Pun;
 using UnityEngine;
 

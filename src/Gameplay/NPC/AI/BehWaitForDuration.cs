@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using SYSALIN.Client.Utils;
 using SYSALIN.Space;
-using CG.World;
-using Gameplay.NPC.AI.Signals;
 using Photon.Pun;
 using UnityEngine;
 using UnityEngine.Serialization;

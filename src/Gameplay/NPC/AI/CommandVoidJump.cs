@@ -1,4 +1,3 @@
-using SYSALIN.Game.Space;
 using SYSALIN.Space;
 using System.Runtime.CompilerServices;
 using UnityEngine;

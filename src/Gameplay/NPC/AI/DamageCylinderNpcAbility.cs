@@ -1,8 +1,6 @@
 using SYSALIN.Client.Utils;
 using SYSALIN.Space;
-using Gameplay.AI;
 using Gameplay.Damage;
-using Gameplay.Resources;
 using Gameplay.Tags;
 using Gameplay.Utilities;
 using System;

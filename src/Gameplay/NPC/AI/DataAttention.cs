@@ -1,6 +1,5 @@
 using SYSALIN.Client.Utils;
 using Gameplay.Utilities;
-using CoreModuleBlueprintRef.NpcAI.Tasks;
 
 
 namespace Gameplay.NPC.AI

@@ -4,7 +4,6 @@ using System.Runtime.CompilerServices;
 using SYSALIN;
 using SYSALIN.Space;
 using Code.Utilities;
-using Code.Utilities.Extensions;
 using ResourceAssets;
 using UnityEngine;
 using Random = UnityEngine.Random;

@@ -4,7 +4,6 @@ using SYSALIN.Space;
 using Gameplay.Damage;
 using Gameplay.Tags;
 using Gameplay.Utilities;
-using Kamgam.FloatingPointConsideredHarmful;
 using Photon.Pun;
 using System;
 using System.Collections.Generic;

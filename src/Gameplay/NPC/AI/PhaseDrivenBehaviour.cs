@@ -1,17 +1,11 @@
 using System;
 using Code;
 using SYSALIN.Client.Utils;
-using CG.Combat.Missile;
-using CG.Data;
-using SYSALIN.Game.Combat;
-using SYSALIN.Game.Combat.Targeting;
 using SYSALIN.Ship;
 using SYSALIN.Ship.Modules;
 using SYSALIN.Space;
-using CG.Utility;
 using Code.Utilities.Attributes;
 using Gameplay.Ship;
-using Gameplay.Ship.Modules;
 using Photon.Pun;
 using Sirenix.OdinInspector;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using SYSALIN.Space;
-using Gameplay.AI;
 using System;
 using UnityEngine;
 

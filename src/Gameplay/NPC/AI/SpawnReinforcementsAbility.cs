@@ -9,7 +9,6 @@ using Hashtable = ExitGames.Client.Photon.Hashtable;
 using Gameplay.Utilities;
 using System.Linq;
 using SYSALIN.Game;
-using CG.Combat.Vibration;
 
 namespace Gameplay.NPC.AI
 {

@@ -3,11 +3,9 @@ using System.Linq;
 using UnityEngine;
 using SYSALIN.Space;
 
-using EppisGizmos;
 using Photon.Pun;
 using ResourceAssets;
 using Gameplay.Tags;
-using SYSALIN.Client.Networking;
 using SYSALIN.Client.Utils;
 using System;
 using System.Diagnostics;
@@ -16,8 +14,6 @@ using SYSALIN.Game.Scenarios.Actions;
 using Photon.Realtime;
 using ExitGames.Client.Photon;
 using SYSALIN.Ship;
-using SYSALIN.Ship.OrbitPath;
-using ToolClasses.Utilities;
 using PhotonHashtable = ExitGames.Client.Photon.Hashtable;
 
 namespace Gameplay.NPC.AI {

@@ -8,7 +8,6 @@ using System;
 using System.Linq;
 using System.Reflection;
 using SYSALIN.Client.Utils;
-using OdinSerializer;
 using SYSALIN.Game.Scenarios.Conditions;
 
 namespace Gameplay.NPC.AI {

@@ -1,7 +1,3 @@
-using Gameplay.Events;
-using Gameplay.Space;
-using Gameplay.Space.WorldEvents;
-using Gameplay.Tools;
 using Photon.Pun;
 using UnityEngine;
 

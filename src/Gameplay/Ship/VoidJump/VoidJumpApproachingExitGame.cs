@@ -1,5 +1,3 @@
-using Gameplay.Events;
-using Gameplay.SpaceSimulation.Flight.Transit;
 using Gameplay.Utilities;
 using Photon.Pun;
 using UnityEngine;

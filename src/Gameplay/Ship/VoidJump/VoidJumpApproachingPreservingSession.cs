@@ -1,6 +1,3 @@
-using Gameplay.Events;
-using Gameplay.Space;
-using Gameplay.Tools;
 
 namespace Gameplay.Ship.VoidJump
 {

@@ -1,5 +1,3 @@
-using Gameplay.Events;
-using Gameplay.Tools;
 
 namespace Gameplay.Ship.VoidJump
 {

@@ -1,5 +1,3 @@
-using Gameplay.Events;
-using Gameplay.Space.WorldEvents;
 
 namespace Gameplay.Ship.VoidJump
 {

@@ -1,7 +1,4 @@
 using System.Linq;
-using Gameplay.Events;
-using Gameplay.Events.Conditions;
-using Gameplay.Space;
 using Gameplay.Utilities;
 
 namespace Gameplay.Ship.VoidJump

@@ -1,9 +1,5 @@
 using System;
 using System.Linq;
-using Gameplay.Events;
-using Gameplay.Player;
-using Gameplay.Space;
-using Gameplay.Tools;
 using Photon.Pun;
 using UnityEngine;
 

@@ -1,6 +1,4 @@
 using System;
-using Gameplay.Events;
-using Gameplay.Tools;
 using Photon.Pun;
 using UnityEngine;
 

@@ -1,13 +1,8 @@
 using System;
-using SYSALIN.Game.Space;
-using SYSALIN.Game.Spawning;
 using SYSALIN.Network;
 using SYSALIN.Client.Quests.SectorTwists;
 using SYSALIN.Ship;
-using SYSALIN.Ship.Navigation;
 using SYSALIN.Ship.Status;
-using SYSALIN.ValueTypes;
-using SYSALIN.Worlds;
 using FMODUnity;
 using UnityEngine;
 // ReSharper disable InconsistentNaming

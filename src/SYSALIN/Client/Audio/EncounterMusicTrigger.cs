@@ -1,8 +1,6 @@
-using DebugUI;
 using SYSALIN.Game.Scenarios;
 using SYSALIN.GameLoopStateMachine;
 using Gameplay.Ship.VoidJump;
-using SYSALIN.Ship.Navigation;
 using SYSALIN.Network;
 
 namespace SYSALIN.Client.Audio

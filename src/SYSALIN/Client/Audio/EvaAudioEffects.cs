@@ -1,5 +1,3 @@
-using SYSALIN.Client.Ship.Status;
-using SYSALIN.Game.Drones;
 using SYSALIN.Game.Player;
 using SYSALIN.Game.SpaceObjects;
 using SYSALIN.Network;

@@ -1,5 +1,3 @@
-using DebugGraph;
-using DebugUI;
 using SYSALIN.Game.Scenarios;
 using SYSALIN.GameLoopStateMachine;
 using Gameplay.Ship.VoidJump;

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using SYSALIN.Utils;
-using SYSALIN.Client.Space.Missions;
-using SYSALIN.Ship.Missions;
 using SYSALIN.Game.Player;
 
 namespace SYSALIN.Client.Audio

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using FMOD.Studio;
 using FMODUnity;
-using DebugUI;
 using SYSALIN.GameLoopStateMachine;
 using SYSALIN.Game.Scenarios;
 using SYSALIN.Network;

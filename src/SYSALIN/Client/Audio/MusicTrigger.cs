@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using SYSALIN.Space;
-using DebugUI;
 using SYSALIN.Network;
 using FMODUnity;
 using UnityEngine;

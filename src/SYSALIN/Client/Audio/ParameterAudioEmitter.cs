@@ -1,5 +1,3 @@
-using DebugGraph;
-using DebugUI;
 using FMODUnity;
 using UnityEngine;
 

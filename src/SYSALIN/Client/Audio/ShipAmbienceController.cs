@@ -1,8 +1,5 @@
-using SYSALIN.Audio;
 using SYSALIN.Ship;
-using SYSALIN.Ship.Damage;
 using SYSALIN.Ship.Status;
-using SYSALIN.ValueTypes;
 using FMODUnity;
 using UnityEngine;
 

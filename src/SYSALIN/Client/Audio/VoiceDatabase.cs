@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
-using SYSALIN.Client.UI.Tutorial;
-using SYSALIN.Core.Localization;
 using SYSALIN.Ship.Status;
-using Gameplay.Content;
 using UnityEngine;
 using UnityEngine.Localization;
 

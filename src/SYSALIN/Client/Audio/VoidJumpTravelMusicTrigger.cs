@@ -1,4 +1,3 @@
-using DebugUI;
 using SYSALIN.Game.Scenarios;
 using SYSALIN.GameLoopStateMachine;
 using Gameplay.Ship.VoidJump;

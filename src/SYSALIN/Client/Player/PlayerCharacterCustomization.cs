@@ -1,7 +1,6 @@
 using SYSALIN.Game;
 using SYSALIN.Game.Player;
 using SYSALIN.Network;
-using SYSALIN.Present;
 using SYSALIN.Ship.Object;
 using SYSALIN.Client.PlayerData;
 using ExitGames.Client.Photon;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
-using SYSALIN.Content;
 using SYSALIN.Game.Missions;
 using SYSALIN.Game.Scenarios;
 using Opsive.Shared.Game;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
-using SYSALIN.Content;
 using SYSALIN.Game.Scenarios;
 using Debug = SYSALIN.Debugging.Debug;
 

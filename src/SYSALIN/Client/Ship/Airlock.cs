@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using SYSALIN.Client.Gameplay.Atmosphere;
 using SYSALIN.Client.Ship.Interactions;
 using SYSALIN.Game;
 using SYSALIN.Game.Player;
@@ -9,7 +8,6 @@ using SYSALIN.Game.SpaceObjects.Controllers;
 using SYSALIN.Network;
 using SYSALIN.Ship.Hull;
 using Gameplay.Atmosphere;
-using Knife.HDRPOutline.Core;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Events;

@@ -4,7 +4,6 @@ using SYSALIN.Game;
 using SYSALIN.Game.SpaceObjects.Controllers;
 using SYSALIN.Network;
 using SYSALIN.Ship.Hull;
-using Knife.HDRPOutline.Core;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UIElements;

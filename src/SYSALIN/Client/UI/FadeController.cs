@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Cinemachine;
 using DG.Tweening;
 using FMODUnity;
-using Rewired;
 using SYSALIN.Client.UI.Terminals;
 using STOP_MODE = FMOD.Studio.STOP_MODE;
 using Sirenix.OdinInspector;

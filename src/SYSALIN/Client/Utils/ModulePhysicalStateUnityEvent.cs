@@ -1,4 +1,3 @@
-using FoundationInstallations.Modules.Health;
 using System;
 using SYSALIN.Ship.Modules;
 

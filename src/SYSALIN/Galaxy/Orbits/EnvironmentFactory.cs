@@ -1,10 +1,7 @@
 using System.Runtime.CompilerServices;
 using SYSALIN.Client.Utils;
 using SYSALIN.Game.SpaceObjects;
-using SYSALIN.Ship.Modules.Starship;
 using SYSALIN.Space;
-using Code.Gameplay.SolarSystem;
-using Code.Gameplay.SolarSystem.UI.Contents.Station;
 using Unity.Mathematics;
 using UnityEngine;
 using UnityEngine.Rendering.HighDefinition;

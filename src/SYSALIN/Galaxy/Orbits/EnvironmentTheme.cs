@@ -1,4 +1,3 @@
-using CG.Rendering;
 using UnityEngine;
 using UnityEngine.Rendering;
 using UnityEngine.Serialization;

@@ -1,12 +1,7 @@
 using System.Collections.Generic;
-using SYSALIN.Client.Interactions;
-using SYSALIN.Client.Missions;
 using SYSALIN.Client.Ship.Interactions;
-using SYSALIN.Client.Space.SpaceObjects;
-using SYSALIN.Game.Localization;
 using SYSALIN.Ship.Modules;
 using SYSALIN.Space.SpaceObjects;
-using SYSALIN.Ship.Interactions;
 using UnityEngine;
 
 namespace SYSALIN.Game.Missions

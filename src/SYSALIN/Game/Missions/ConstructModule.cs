@@ -1,24 +1,13 @@
 using System.Collections.Generic;
 using Code.Utilities.Attributes;
-using SYSALIN.Client.Missions;
 using SYSALIN.Client.Utils;
-using SYSALIN.Game.Database;
-using SYSALIN.Game.Localization;
 using SYSALIN.Game.SpaceObjects;
-using SYSALIN.Game.SpaceObjects.Cells;
-using SYSALIN.Game.Ships;
 using Gameplay.Carryables;
 using Gameplay.CompositeWeapons;
-using Gameplay.Inventory;
-using Gameplay.Loadout;
-using Gameplay.Loadout.Abilities;
 using SYSALIN.Objects;
 using SYSALIN.Space;
 using SYSALIN.Space.SpaceObjects;
-using SYSALIN.Ship.Cell;
-using SYSALIN.Ship.Interactions;
 using SYSALIN.Ship.Modules;
-using SYSALIN.Ship.Repurpose;
 using Sirenix.OdinInspector;
 using UnityEngine;
 

@@ -1,16 +1,12 @@
 using System;
 using System.Collections.Generic;
 using Code.Utilities.Attributes;
-using SYSALIN.Client.Missions;
-using SYSALIN.Client.Space.SpaceObjects;
 using SYSALIN.Client.Utils;
 using UnityEngine;
 
 using SYSALIN.Space;
 using SYSALIN.Space.SpaceObjects;
-using SYSALIN.Game.Spawn;
 using SYSALIN.Game.SpaceObjects;
-using SYSALIN.Units;
 
 namespace SYSALIN.Game.Missions
 {

@@ -1,11 +1,8 @@
 using System.Collections.Generic;
 
-using SYSALIN.Client.Space.SpaceObjects;
-using SYSALIN.Game.Spawn.Event;
 using SYSALIN.Game.SpaceObjects;
 using SYSALIN.Space;
 using SYSALIN.Space.SpaceObjects;
-using SYSALIN.Units;
 using UnityEngine;
 
 namespace SYSALIN.Game.Missions

@@ -1,13 +1,9 @@
 using System.Collections.Generic;
-using SYSALIN.Client.Missions;
-using SYSALIN.Client.Space;
 using SYSALIN.Client.Utils;
 using SYSALIN.Game;
-using SYSALIN.Game.Spawn;
 using SYSALIN.Game.SpaceObjects;
 using SYSALIN.Space;
 using SYSALIN.Space.SpaceObjects;
-using SYSALIN.Units;
 using UnityEngine;
 namespace SYSALIN.Game.Missions
 {

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using SYSALIN.Client.Utils;
 using SYSALIN.Ship.Modules.Weapons;
 using SYSALIN.Space;
-using Code.Core.Networking;
-using Code.Game.Tutorial;
 using UnityEngine;
 using UnityEngine.Serialization;
 

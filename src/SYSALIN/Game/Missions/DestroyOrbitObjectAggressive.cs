@@ -4,7 +4,6 @@ using SYSALIN.Client.Utils;
 using SYSALIN.Ship.Modules.Weapons;
 using SYSALIN.Space;
 using SYSALIN.Game.SpaceObjects;
-using Code.Core.Networking;
 using UnityEngine;
 
 namespace SYSALIN.Game.Missions

@@ -1,8 +1,6 @@
 using System;
 using SYSALIN.Client.Utils;
-using SYSALIN.Game.Npc.AI;
 using SYSALIN.Space;
-using Code.Core.Networking;
 using Gameplay.NPC.AI;
 using UnityEngine;
 

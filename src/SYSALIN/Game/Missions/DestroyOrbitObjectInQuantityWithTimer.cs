@@ -2,10 +2,7 @@ using System;
 using SYSALIN.Client.Utils;
 using SYSALIN.Utils;
 using SYSALIN.Game.SpaceObjects;
-using SYSALIN.Game.Utils;
 using SYSALIN.Space;
-using SYSALIN.Space.Stellar;
-using Code.Core.Networking;
 using Gameplay.NPC.AI;
 using UnityEngine;
 

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using SYSALIN.Client.Ship;
 using SYSALIN.Game.Player;
-using SYSALIN.Game.Scanner;
-using Code.Core.Networking;
 using Code.Utilities.Attributes;
 using UnityEngine;
 

@@ -4,7 +4,6 @@ using System.Linq;
 using SYSALIN.Client.Utils;
 using SYSALIN.Game.SpaceObjects;
 using SYSALIN.Space;
-using Code.Core.Networking;
 using UnityEngine;
 
 namespace SYSALIN.Game.Missions

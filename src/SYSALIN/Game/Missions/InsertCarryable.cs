@@ -1,19 +1,15 @@
 using System.Collections;
 using System.Collections.Generic;
-using SYSALIN.Client.TractorBeam;
 using SYSALIN.Client.Ship;
 using SYSALIN.Client.Utils;
 using SYSALIN.Game.SpaceObjects;
 using SYSALIN.Objects;
 using SYSALIN.Server.Game.Loot;
-using SYSALIN.Ship.Systems;
 using SYSALIN.Space;
 using Gameplay.Carryables;
 using UnityEngine;
-using SYSALIN.Server.Simulated;
 using Gameplay;
 using System.Resources;
-using Hydra.Game;
 
 namespace SYSALIN.Game.Missions
 {

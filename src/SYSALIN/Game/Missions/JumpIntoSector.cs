@@ -1,9 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using SYSALIN.Game.World;
 using SYSALIN.Space;
-using Events;
 using Gameplay.Ship.VoidJump;
 using UnityEngine;
 

@@ -1,6 +1,5 @@
 using System;
 using SYSALIN.Space;
-using Events;
 using Gameplay.Ship.VoidJump;
 using UnityEngine;
 

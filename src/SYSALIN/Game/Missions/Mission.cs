@@ -3,7 +3,6 @@ using System.Linq;
 using SYSALIN.Client.UserData;
 using SYSALIN.Game.Scenarios;
 using SYSALIN.Network;
-using SYSALIN.Serialization;
 using Photon.Pun;
 using UnityEngine;
 

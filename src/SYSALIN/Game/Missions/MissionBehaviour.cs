@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using SYSALIN.Network;
-using Code.Utilities.FSM;
 using Code.Utilities.Attributes;
 using UI.ObjectMarker;
 using UnityEngine;

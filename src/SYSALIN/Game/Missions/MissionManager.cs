@@ -1,9 +1,6 @@
 using SYSALIN.Game.Missions;
 using SYSALIN.Game.Scenarios;
-using SYSALIN.Game.Terminals;
-using SYSALIN.Gameplay;
 using SYSALIN.Network;
-using SYSALIN.Web;
 using Opsive.Shared.Events;
 using PlayFab;
 using Photon.Pun;

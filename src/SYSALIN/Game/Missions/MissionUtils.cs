@@ -1,14 +1,10 @@
-using SYSALIN.Client.Ui.Minigames;
 using SYSALIN.Client.Utils;
 using SYSALIN.Game.Missions;
 using SYSALIN.Game.Scenarios;
 using SYSALIN.Game.SpaceObjects;
-using SYSALIN.Game.Terminals;
 using SYSALIN.Objects;
-using SYSALIN.Objects.Music;
 using SYSALIN.Ship.Repair;
 using SYSALIN.Space;
-using Gameplay.Upgrades;
 using Opsive.Shared.Events;
 using Photon.Pun;
 using UnityEngine;

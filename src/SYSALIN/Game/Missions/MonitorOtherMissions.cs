@@ -2,12 +2,9 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using _Debug;
 using SYSALIN.Client.Utils;
 using SYSALIN.Game.SpaceObjects;
-using SYSALIN.Game.World;
 using SYSALIN.Space;
-using Gameplay.Triggers;
 using UnityEngine;
 
 #pragma warning disable 649

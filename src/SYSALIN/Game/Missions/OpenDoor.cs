@@ -1,8 +1,6 @@
 using System;
-using SYSALIN.Game.GameplayTriggers;
 using SYSALIN.Ship.Hull;
 using SYSALIN.Space;
-using Gameplay.Triggers;
 using UnityEngine;
 
 #pragma warning disable 649

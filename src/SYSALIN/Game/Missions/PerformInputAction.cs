@@ -5,7 +5,6 @@ using DebugVisual = Gameplay.Debug.DebugVisualizer;
 
 using SYSALIN.Client.Utils;
 using SYSALIN.Game.Player;
-using Code.Game.World.Tool;
 using UnityEngine.Localization;
 
 namespace SYSALIN.Game.Missions

@@ -1,9 +1,7 @@
 using System.Collections.Generic;
-using SYSALIN.Client.TractorBeam;
 using SYSALIN.Client.Ship;
 using SYSALIN.Client.Utils;
 using SYSALIN.Objects;
-using SYSALIN.Ship.Systems;
 using Gameplay.Carryables;
 using SYSALIN.Game.SpaceObjects;
 using SYSALIN.Space;

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using SYSALIN.Game.Player;
 using SYSALIN.Graphics;
-using Code.Core;
-using Code.Network;
 using Code.Utilities.Attributes;
 using UnityEngine;
 

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
-using Client.Core;
 using UnityEngine;
 using SYSALIN.Client.Ship.Interactions;
-using SYSALIN.Client.Ship.Interactions.Populators;
 using SYSALIN.Ship.Modules;
 using Code.Utilities.Attributes;
 using Opsive.UltimateCharacterController.Utility;

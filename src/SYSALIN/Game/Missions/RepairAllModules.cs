@@ -1,4 +1,3 @@
-using Gameplay.GameState;
 using UnityEngine;
 
 namespace SYSALIN.Game.Missions

@@ -3,7 +3,6 @@ using SYSALIN.Client.Ship;
 using SYSALIN.Game.SpaceObjects;
 using SYSALIN.Objects;
 using SYSALIN.Server.Game.Loot;
-using SYSALIN.Server.Simulated;
 using UnityEngine;
 using System.Collections;
 using SYSALIN.Space;

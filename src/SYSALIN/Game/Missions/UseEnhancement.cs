@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using SYSALIN.Client.Utils;
-using SYSALIN.Game.Station;
-using Code.Game.Enhancements;
 using Gameplay.Enhancements;
 using JetBrains.Annotations;
 using UnityEngine;

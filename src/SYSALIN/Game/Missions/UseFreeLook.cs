@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using SYSALIN.Game.Missions;
 using SYSALIN.Game.Player;
-using SYSALIN.Location;
 using SYSALIN.Ship.Modules;
 using Code.Utilities.Attributes;
 using UnityEngine;

@@ -1,5 +1,3 @@
-using Code.Game.Station.Guide;
-using Gameplay.GameplayObjects.Character.Movement.Abilities.Jetpack;
 using System;
 
 namespace SYSALIN.Game.Missions

@@ -1,7 +1,4 @@
 using SYSALIN.Game.SpaceObjects;
-using SYSALIN.Game.Terminals;
-using SYSALIN.Gameplay.Terminals;
-using SYSALIN.Web;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using SYSALIN.Game.Scenarios;
-using SYSALIN.Game.Utility;
 using SYSALIN.Network;
 using Photon.Pun;
 using System;

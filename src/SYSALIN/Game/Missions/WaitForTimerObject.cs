@@ -1,7 +1,4 @@
-using SYSALIN.Game.Players;
 using SYSALIN.Game.Scenarios;
-using SYSALIN.Gameplay;
-using SYSALIN.Gameplay.SpacePlatforms;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,6 +1,5 @@
 using SYSALIN.Game;
 using SYSALIN.Game.Player;
-using SYSALIN.Ship.Inventory;
 using SYSALIN.Ship.Modules;
 using Opsive.UltimateCharacterController.Traits;
 

@@ -1,7 +1,6 @@
 using System;
 using SYSALIN.Game;
 using SYSALIN.Game.Player;
-using SYSALIN.Ship.Inventory;
 using SYSALIN.Ship.Modules;
 using UnityEngine;
 

@@ -1,17 +1,13 @@
 using System;
 using System.Collections.Generic;
 using SYSALIN.Game.SpaceObjects;
-using SYSALIN.Scripts;
 using SYSALIN.Space;
 using SYSALIN.Client.Utils;
 using Gameplay.Tags;
 using UnityEngine;
-using Os;
 using TMPro;
 using SYSALIN.Game.Scenarios.Actions;
 using System.Runtime.CompilerServices;
-using SYSALIN.Factions;
-using SYSALIN.Ship.Robot;
 using SYSALIN.Game.Scenarios.Conditions;
 
 namespace SYSALIN.Game.Scenarios

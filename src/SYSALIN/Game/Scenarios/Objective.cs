@@ -1,5 +1,4 @@
 using SYSALIN.Game.Missions;
-using SYSALIN.Profiles;
 using SYSALIN.Rewards;
 using SYSALIN.Space;
 using ResourceAssets;
@@ -12,11 +11,9 @@ using System.Runtime.CompilerServices;
 using SYSALIN.Game.Player;
 using SYSALIN.Game.SpaceObjects;
 using Newtonsoft.Json;
-using SYSALIN.Ship.Data.Inventory;
 using SYSALIN.Client.Player;
 using SYSALIN.Client.Utils;
 using Gameplay.Tags;
-using SYSALIN.Game.Services;
 
 namespace SYSALIN.Game.Scenarios
 {

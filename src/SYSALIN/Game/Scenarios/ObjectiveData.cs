@@ -1,5 +1,4 @@
 using SYSALIN.Game.Missions;
-using SYSALIN.Profiles;
 using SYSALIN.Rewards;
 using ResourceAssets;
 using System.Collections.Generic;
@@ -8,7 +7,6 @@ using Sirenix.OdinInspector;
 using Client.Player.Interactions;
 using System.Runtime.CompilerServices;
 using SYSALIN.Game.Scenarios.Actions;
-using SYSALIN.Game.Services;
 using SYSALIN.Objects;
 using SYSALIN.Client.Utils;
 using Gameplay.Tags;

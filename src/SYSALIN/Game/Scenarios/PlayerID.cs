@@ -1,16 +1,12 @@
 using System;
 using SYSALIN.Game.Player;
-using SYSALIN.Ship.Robot;
 using Newtonsoft.Json;
 using Sirenix.Serialization;
 using UnityEngine;
 using UnityEngine.Serialization;
 using SYSALIN.Space;
-using SYSALIN.Ship.Survey;
-using SYSALIN.Game.Services;
 using System.Runtime.CompilerServices;
 using System.Collections;
-using SYSALIN.SessionData;
 
 namespace SYSALIN.Game.Scenarios
 {

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Client;
-using Code.Utilities.Extensions;
 using DG.Tweening;
 using Photon.Pun;
 using Photon.Realtime;

@@ -8,16 +8,11 @@ using Gameplay.NPC.AI;
 using SYSALIN.Space;
 using ResourceAssets;
 using SYSALIN.Game.SpaceObjects;
-using SYSALIN.Game.Scenarios.Spawns;
 using SYSALIN.Game.SpaceObjects.Controllers.ImpulseJumping;
-using SYSALIN.Space.Controllers.SteeringController;
 using SYSALIN.Input;
 using SYSALIN.Objects;
-using SYSALIN.ObjectModel.CloneStar;
-using SYSALIN.Server.Space;
 using Opsive.UltimateCharacterController.AddOns.Multiplayer.PhotonPUN;
 using SYSALIN.Game.Scenarios.Actions;
-using SYSALIN.Game.Space;
 
 namespace SYSALIN.Game.Scenarios
 {

@@ -7,7 +7,6 @@ using SYSALIN.Game.Scenarios.Actions;
 using SYSALIN.Space;
 using Photon.Pun;
 using Photon.Realtime;
-using SYSALIN.Game.Space;
 using ResourceAssets;
 using SYSALIN.Network;
 using SYSALIN.Game.SpaceObjects.Controllers.ImpulseJumping;

@@ -1,15 +1,8 @@
 using ExitGames.Client.Photon;
 using Photon.Pun;
 using Photon.Realtime;
-using Code.Core.Network;
-using Code.Core.Network.Payloads;
-using Code.Core.Util;
-using Code.Core.UI.View;
 using SYSALIN.Input;
 using SYSALIN.Client;
-using SYSALIN.Space.Sector;
-using SYSALIN.Ship.Doors;
-using SYSALIN.Server.Game.Encryption;
 using SYSALIN.Ship.Modules;
 using UnityEngine.Localization.Settings;
 using UnityEngine.SceneManagement;

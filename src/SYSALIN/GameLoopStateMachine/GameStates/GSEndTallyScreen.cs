@@ -1,37 +1,19 @@
-using Code.Core.ResourceSys.Utils;
-using Code.Core.Network;
-using Code.Core.Network.Async;
-using Code.Core.Util;
 using SYSALIN.Input;
 using SYSALIN.Client;
 using SYSALIN.Ship.Modules;
-using SYSALIN.Ship.Hull.Chests;
-using SYSALIN.Ship.Stats;
-using SYSALIN.Player;
-using SYSALIN.Ship.Hull.LifeSupport;
 using Opsive.Shared.Events;
 using Opsive.UltimateCharacterController.Character;
 using RSG;
 using ResourceAssets;
 using UnityEngine.Animations;
 using UnityEngine.SceneManagement;
-using Utility;
 using Photon.Pun;
-using Player;
-using Code.Player;
-using Code.Player.Character;
 using Code.UI;
 using SYSALIN.Ship.Repair;
 using SYSALIN.Input;
 using SYSALIN.Client;
-using SYSALIN.Dialog;
 using SYSALIN.Ship;
 using SYSALIN.Ship.Hull;
-using SYSALIN.Story.Dialog;
-using Code.Player.Character.Player;
-using Code.Player.Event.Visual;
-using CoroutineHelper;
-using DataExtensions;
 
 using UnityEngine;
 

@@ -1,15 +1,10 @@
 using Cinemachine;
-using Code.Core.ResourceSys.Utils;
-using Code.Input;
-using Code.Player;
 using FMODUnity;
 using Opsive.UltimateCharacterController.Character;
 using Opsive.UltimateCharacterController.Game;
-using RSG.Pending;
 using UnityEngine;
 using UnityEngine.Assertions;
 using UnityEngine.Events;
-using Utility;
 using Debug = UnityEngine.Debug;
 using UnityEngine.PlayerLoop;
 using Quaternion = UnityEngine.Quaternion;

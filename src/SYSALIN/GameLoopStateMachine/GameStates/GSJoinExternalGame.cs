@@ -1,24 +1,14 @@
 using ExitGames.Client.Photon;
 using Photon.Pun;
 using Photon.Realtime;
-using Code.Core.Network;
-using Code.Core.Network.Payloads;
-using Code.Core.Util;
-using Code.Core.UI.View;
 using SYSALIN.Input;
 using SYSALIN.Client;
-using SYSALIN.Space.Sector;
-using SYSALIN.Ship.Doors;
-using SYSALIN.Server.Game.Encryption;
 using SYSALIN.Ship.Modules;
 using SYSALIN.UI;
-using Code._1._Scripts;
 using Debug = System.Diagnostics.Debug;
 using Hashtable = ExitGames.Client.Photon.Hashtable;
 using Gags = SYSALIN.Game.GameplaySettings;
 using RSG;
-using Code.Core.Network.Payloads.Base;
-using Code.Core.UI;
 using UnityEngine.Localization.Settings;
 using UnityEngine.SceneManagement;
 

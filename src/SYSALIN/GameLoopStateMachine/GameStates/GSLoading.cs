@@ -1,8 +1,6 @@
 using System.Threading.Tasks;
 using SYSALIN.Client;
 using SYSALIN.Game;
-using SYSALIN.UI.Loading;
-using DemiLib.Extensions;
 using Photon.Realtime;
 using ResourceAssets;
 using UnityEngine;

@@ -1,16 +1,9 @@
-using Code.Core.ResourceSys;
-using Code.Core.ResourceSys.Utils;
-using Code.Core.Network;
-using Code.Input;
 using SYSALIN.Client;
-using SYSALIN.Core.Utils;
 using SYSALIN.Game.Player;
-using Code.Player;
 using Code.UI;
 using SYSALIN.UI;
 using Debug = UnityEngine.Debug;
 using UnityEngine.SceneManagement;
-using Utility;
 
 namespace SYSALIN.GameLoopStateMachine.GameStates
 {

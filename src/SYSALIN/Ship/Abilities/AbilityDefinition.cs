@@ -1,4 +1,3 @@
-using SYSALIN.Ship.Abilities.Restrictions;
 using System;
 using UnityEngine;
 

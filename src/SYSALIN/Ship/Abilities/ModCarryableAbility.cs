@@ -1,20 +1,8 @@
 using System;
 using UnityEngine;
 using Photon.Pun;
-using Player;
-using Gameplay.Interfaces;
 using SYSALIN.Ship.Modules;
 using SYSALIN.Space;
-using UI.InGame.Base;
-using SYSALIN.Ship.Abilities.Restrictions;
-using Gameplay.EquipmentSpace;
-using Gameplay.Death.Client;
-using UI.Atlas;
-using Gameplay.Extensions;
-using SYSALIN.Ship.Systems;
-using SYSALIN.Ship.Modules.LifeSupport;
-using Gameplay.Quests.Cross_Quests.MissionBoard.Missions;
-using Gameplay.RogueModule;
 
 namespace SYSALIN.Ship.Abilities
 {

@@ -1,7 +1,6 @@
 using System;
 using SYSALIN.Space;
 using UnityEngine;
-using SYSALIN.Gameplay.Atmosphere;
 using System.Runtime.CompilerServices;
 using UnityEngine.Serialization;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using SYSALIN.Gameplay.Atmosphere;
 using System.Runtime.CompilerServices;
 
 namespace SYSALIN.Ship.Hull

@@ -5,13 +5,9 @@ using System.Collections;
 using System.Collections.Generic;
 using SYSALIN.Game.Player;
 using SYSALIN.Ship.Modules;
-using SYSALIN.Ship.Modules.Hull;
 using SYSALIN.Objects;
-using SYSALIN.Gameplay.Power;
 using SYSALIN.Space;
-using SYSALIN.Task;
 using UnityEngine.Events;
-using SYSALIN.Gameplay.SpacePlatforms;
 using UnityEngine.Serialization;
 using System.Runtime.CompilerServices;
 

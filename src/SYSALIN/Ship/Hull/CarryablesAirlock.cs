@@ -1,5 +1,4 @@
 using UnityEngine;
-using SYSALIN.Gameplay.Atmosphere;
 using SYSALIN.Ship.Modules;
 using SYSALIN.Objects;
 using System.Runtime.CompilerServices;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using SYSALIN.Gameplay.Power;
 using SYSALIN.Ship.Modules;
 using SYSALIN.Ship.Repair;
 using System.Runtime.CompilerServices;

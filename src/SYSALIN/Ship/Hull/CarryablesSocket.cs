@@ -12,7 +12,6 @@ using SYSALIN.Space;
 using SYSALIN.Utils;
 using SYSALIN.Client.Utils;
 using SYSALIN.Client.Ship.Interactions;
-using SYSALIN.Overlord.Patches;
 using ExitGames.Client.Photon;
 using Gameplay.Carryables;
 using Gameplay.Utilities;

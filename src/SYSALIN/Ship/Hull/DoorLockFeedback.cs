@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using Knife.HDRPOutline.Core;
 
 using SYSALIN.Ship;
 using SYSALIN.Ship.Modules;

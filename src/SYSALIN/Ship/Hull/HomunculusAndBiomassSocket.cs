@@ -1,4 +1,3 @@
-using SYSALIN.Analytics;
 using SYSALIN.Client.Ship.Interactions;
 using SYSALIN.Client.Utils;
 using SYSALIN.Game.SpaceObjects;
@@ -8,17 +7,13 @@ using SYSALIN.Space;
 using SYSALIN.Utils;
 using Gameplay.Ship;
 using Photon.Pun;
-using Overlord.Requests.Payload;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.Localization;
 using UnityEngine.Serialization;
 using SYSALIN.Client.Ship;
 using SYSALIN.Game.Player;
-using SYSALIN.Overlord.Services;
-using Achievements;
 using Gameplay.Carryables;
-using Overlord.Requests.Achievements;
 using ResourceAssets;
 
 namespace SYSALIN.Ship.Hull {

@@ -1,11 +1,8 @@
 using System.Collections.Generic;
-using Achievements;
-using SYSALIN.Analytics;
 using SYSALIN.Client.Ship.Interactions;
 using SYSALIN.Ship.Modules;
 using SYSALIN.Space;
 using Gameplay.CompositeWeapons;
-using Overlord.Requests.Achievements;
 using UnityEngine;
 using UnityEngine.Serialization;
 using Gameplay.Carryables;

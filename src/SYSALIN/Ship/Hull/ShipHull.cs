@@ -1,6 +1,5 @@
 using SYSALIN.Space;
 using UnityEngine;
-using SYSALIN.Gameplay.Atmosphere;
 using System.Runtime.CompilerServices;
 
 namespace SYSALIN.Ship.Hull

@@ -1,6 +1,4 @@
-using Gameplay.Player;
 using Photon.Pun;
-using UI.InGame.ShipControlConsole.Systems.CombatLog;
 namespace SYSALIN.Ship.LogEvents
 {
     /// <summary>

@@ -1,23 +1,13 @@
-using Gameplay.Death.Client;
 using SYSALIN.Ship.Modules.AutoMechanic;
-using Gameplay.Player;
-using Player;
 using System;
-using Gameplay.Quests.Cross_Quests.MissionBoard;
 using UnityEngine;
-using Gameplay.Fleets;
 using System.Collections.Generic;
 using System.Linq;
-using UI.InGame.Base;
-using Gameplay.PlayFabConnectivity.Base;
 using Gameplay.Utilities;
-using Gameplay.Utilities.Extensions;
 using DG.Tweening;
 using Gameplay.Tags;
 using Photon.Pun;
 using SYSALIN.Object;
-using Services;
-using Services.VivoxChat;
 using SYSALIN.Ship.Abilities;
 using SYSALIN.Ship.Repair;
 

@@ -4,14 +4,9 @@ using System.Collections.Generic;
 using System.Linq;
 using SYSALIN.Game;
 using SYSALIN.Ship.Hull;
-using SYSALIN.Ship.Rooms;
-using SYSALIN.Ship.Rooms.ViewScreens;
 using Gameplay.Carryables;
-using Gameplay.LEDs;
 using Gameplay.Power;
-using Gameplay.SaveData;
 using Photon.Pun;
-using RelicsAndRelativity.Boons;
 using UnityEngine;
 
 namespace SYSALIN.Ship.Modules

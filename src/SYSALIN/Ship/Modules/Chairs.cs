@@ -3,7 +3,6 @@ using SYSALIN.Client;
 using SYSALIN.Game;
 using SYSALIN.Game.Player;
 using SYSALIN.Ship.Status;
-using SYSALIN.Ship.Utilities;
 using ExitGames.Client.Photon;
 using Photon.Pun;
 using Photon.Realtime;

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using SYSALIN.Profile;
-using SYSALIN.Quest;
-using SYSALIN.Status;
 using Gameplay.Utilities;
 using UnityEngine;
 using UnityEngine.Serialization;

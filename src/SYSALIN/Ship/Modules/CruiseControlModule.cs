@@ -1,6 +1,5 @@
 using SYSALIN.Game;
 using SYSALIN.Game.Player;
-using SYSALIN.Ship.Repulsion;
 using SYSALIN.Ship.Status;
 using SYSALIN.Space;
 using FMOD.Studio;

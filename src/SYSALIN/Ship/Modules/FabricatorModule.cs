@@ -5,7 +5,6 @@ using SYSALIN.Game;
 using SYSALIN.Game.Player;
 using SYSALIN.Objects;
 using SYSALIN.Profile;
-using SYSALIN.Quest;
 using SYSALIN.Ship.Hull;
 using Gameplay.Factory;
 using Gameplay.Utilities;

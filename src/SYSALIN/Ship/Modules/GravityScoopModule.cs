@@ -1,9 +1,7 @@
-using Client.Gameplay.Carryables;
 using SYSALIN.Network;
 using SYSALIN.Objects;
 using SYSALIN.Ship.Hull;
 using Gameplay.Carryables;
-using Gameplay.Persistence;
 using UnityEngine;
 using UnityEngine.Events;
 

@@ -5,7 +5,6 @@ using SYSALIN.Network;
 using SYSALIN.Ship.Hull;
 using SYSALIN.Space;
 using Gameplay.Carryables;
-using Gameplay.Persistence;
 using Gameplay.Utilities;
 using Photon.Pun;
 using UnityEngine;

@@ -4,7 +4,6 @@ using SYSALIN.Ship.Shield;
 using DG.Tweening;
 using Photon.Pun;
 using System;
-using DebugGraph;
 using Gameplay.Carryables;
 using Gameplay.Utilities;
 using UnityEngine;

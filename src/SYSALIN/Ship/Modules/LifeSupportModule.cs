@@ -5,12 +5,10 @@ using Gameplay.Atmosphere;
 using Gameplay.Carryables;
 using Gameplay.Tags;
 using Gameplay.Utilities;
-using ObjectVariables;
 using Opsive.Shared.Events;
 using Sirenix.OdinInspector;
 using Sirenix.Serialization;
 using UnityEngine;
-using ResponseMachine;
 using UnityEngine.Events;
 
 namespace SYSALIN.Ship.Modules

@@ -1,7 +1,6 @@
 using SYSALIN.Ship.Abilities;
 using Gameplay.Carryables;
 using SYSALIN.Objects;
-using SYSALIN.Ship.Scanner;
 using Gameplay.Utilities;
 using Opsive.Shared.Events;
 using Photon.Pun;

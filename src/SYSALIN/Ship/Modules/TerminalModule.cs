@@ -2,7 +2,6 @@ using System;
 using SYSALIN.Objects;
 using SYSALIN.Ship.Abilities;
 using SYSALIN.Ship.Hull;
-using SYSALIN.Ship.MonitoringSystem;
 using Gameplay.Carryables;
 using Gameplay.Tags;
 using UnityEngine;

@@ -1,16 +1,7 @@
-using SYSALIN.Client.Ship.EliteBridge;
 using SYSALIN.Network;
 using SYSALIN.Objects;
-using SYSALIN.Ship.Bridge;
-using SYSALIN.Ship.Extensions;
 using SYSALIN.Ship.Hull;
-using SYSALIN.Ship.Rotating;
-using SYSALIN.Ship.VoidMap;
-using SYSALIN.Tweaks;
-using SYSALIN.Utilities;
 using DG.Tweening;
-using SYSALIN.Audio;
-using Gameplay.MapProcedural;
 using Opsive.Shared.Inventory;
 
 namespace SYSALIN.Ship.Modules
@@ -26,7 +17,6 @@ namespace SYSALIN.Ship.Modules
     using Opsive.Shared.Utility;
     using Gameplay.Ship;
     using Gameplay.Power;
-    using Serilog;
 
     public class ThrusterBooster :
         MonoBehaviour,

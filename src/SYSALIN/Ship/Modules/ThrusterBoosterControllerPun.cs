@@ -5,7 +5,6 @@ namespace SYSALIN.Ship.Modules
     using UnityEngine;
     using Photon.Pun;
     using Gameplay.Ship;
-    using Serilog;
 
     [RequireComponent(typeof(ThrusterBoosterController))]
     public class ThrusterBoosterControllerPun : MonoBehaviourPun

@@ -1,5 +1,4 @@
 using System.Runtime.CompilerServices;
-using SYSALIN.Gameplay.Network;
 using UnityEngine;
 using Photon.Pun;
 

@@ -1,7 +1,5 @@
-using SYSALIN.Audio;
 using SYSALIN.Game.Player;
 using SYSALIN.Network;
-using SYSALIN.Ship.Interiors;
 using SYSALIN.Ship.Scanning;
 using Gameplay.Ship;
 using Gameplay.Utilities;
@@ -12,13 +10,9 @@ using UnityEngine.Serialization;
 using SYSALIN.Space;
 using DG.Tweening.Plugins;
 using FMOD;
-using Gameplay.Persistence;
 using Gameplay.Ship.VoidJump;
-using Gameplay.Space;
 using Sirenix.Serialization;
-using SYSALIN.Audio.Modules;
 using SYSALIN.Client.Ship.Interactions;
-using SYSALIN.Network.PhotonUtils;
 using UnityEngine.Events;
 
 

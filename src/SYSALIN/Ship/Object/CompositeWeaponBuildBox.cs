@@ -1,9 +1,6 @@
 using SYSALIN.Client.Ship;
-using SYSALIN.Ship.DroneControl.Doctrines;
 using SYSALIN.Ship.Hull;
 using SYSALIN.Ship.Modules;
-using SYSALIN.Ship.Modules.CompositeWeaponModule;
-using SYSALIN.Ship.Modules.Factories;
 using SYSALIN.Ship.Object;
 using SYSALIN.Ship.Modules;
 using Newtonsoft.Json;

@@ -1,8 +1,6 @@
 using SYSALIN.Space;
 using SYSALIN.Ship.Modules;
-using Drawing;
 using Gameplay.Atmosphere;
-using Gameplay.ResourcePods;
 using ResourceAssets;
 using UnityEngine;
 

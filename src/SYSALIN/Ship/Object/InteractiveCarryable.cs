@@ -6,15 +6,12 @@ using Photon.Pun.UtilityScripts;
 using Photon.Compression;
 
 using Gameplay.Carryables;
-using Gameplay.Interactions;
 using Gameplay.Utilities;
 
 using SYSALIN.Client.Player.Interactions.Build;
 using SYSALIN.Client.Ship.Interactions;
 using SYSALIN.Client.Ship.Modules;
-using SYSALIN.Client.Space.Interactions;
 
-using SYSALIN.Game.Character;
 using SYSALIN.Game.Player;
 using SYSALIN.Game.SpaceObjects;
 using SYSALIN.Game.SpaceObjects.Controllers;
@@ -23,8 +20,6 @@ using SYSALIN.Objects;
 
 using SYSALIN.Ship.Modules;
 using SYSALIN.Ship.Hull;
-using SYSALIN.Ship.Player;
-using Gameplay.Character.System;
 
 namespace SYSALIN.Ship.Object
 {

@@ -1,4 +1,3 @@
-using SYSALIN.Client.Ship.Data;
 using SYSALIN.Ship.Hull;
 using Gameplay.Carryables;
 using ResourceAssets;

@@ -1,6 +1,4 @@
-using SYSALIN.Client.Ship.Data;
 using SYSALIN.Ship.Modules;
-using Gameplay.Utility;
 using Opsive.UltimateCharacterController.Objects;
 using Opsive.UltimateCharacterController.Traits;
 using Photon.Pun;

@@ -1,36 +1,26 @@
 using UnityEngine;
 
 using SYSALIN.Client.Player.Interactions;
-using SYSALIN.Game.Character;
 using SYSALIN.Objects;
 
 using Photon.Compression;
 using Photon.Pun;
 using ResourceAssets;
-using ResourceAssets.Exceptions;
-using ResourceAssets.ValueTypes;
 using SYSALIN.Game.Player;
 using System;
 using SYSALIN.Client.Player.Interactions.Build;
-using SYSALIN.Game.Space.AsteroidField;
 using SYSALIN.Game.SpaceObjects;
 using SYSALIN.Game.SpaceObjects.Controllers;
 using SYSALIN.Ship.Modules;
 
 using DG.Tweening;
-using Gameplay.Character.System;
-using Gameplay.Interactions;
 using Gameplay.Utilities;
 
 using Photon.Pun.UtilityScripts;
 using SYSALIN.Client.Ship.Interactions;
 using SYSALIN.Client.Ship.Modules;
 using SYSALIN.Core;
-using SYSALIN.Core.Logging;
-using SYSALIN.Objects.Logic;
 using SYSALIN.Ship.Hull;
-using SYSALIN.Ship.Player;
-using SYSALIN.Client.Space.Interactions;
 using Debug = UnityEngine.Debug;
 
 namespace SYSALIN.Ship.Object

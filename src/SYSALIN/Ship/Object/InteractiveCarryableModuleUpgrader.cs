@@ -6,8 +6,6 @@ using System;
 using UnityEngine;
 
 
-using SYSALIN.Ship.Player;
-using SYSALIN.Objects.Logic;
 using SYSALIN.Ship.Modules;
 using Debug = UnityEngine.Debug;
 using classes = ResourceAssets.GenerativeValue.Composed_Types;

@@ -1,7 +1,3 @@
-using Gameplay.Respawn;
-using Gameplay.Resources.Health;
-using Gameplay.Resources.Irradiation;
-using Gameplay.Resources.OxygenDeposit;
 using Gameplay.Utilities;
 using Opsive.UltimateCharacterController.Objects.ItemAssist;
 using Opsive.UltimateCharacterController.Traits;

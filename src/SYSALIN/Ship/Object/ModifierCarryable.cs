@@ -4,12 +4,8 @@ using UnityEngine;
 using ResourceAssets;
 
 using Gameplay.Carryables;
-using Gameplay.Interactions;
-using Gameplay.Satchels.Storages;
 using Gameplay.Utilities;
 
-using SYSALIN.Game.Character;
-using SYSALIN.Game.Interactions;
 using SYSALIN.Game.Player;
 
 using SYSALIN.Objects;

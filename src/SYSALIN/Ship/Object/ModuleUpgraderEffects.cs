@@ -1,10 +1,7 @@
 using SYSALIN.Client.Player.Interactions.Build;
-using SYSALIN.Client.Ship.Interactions.Build;
-using CG.Facade;
 using SYSALIN.Game.SpaceObjects.Controllers;
 using SYSALIN.Ship.Hull;
 using SYSALIN.Ship.Modules;
-using SYSALIN.Space.Modules;
 using Gameplay.Carryables;
 using Opsive.UltimateCharacterController.Character;
 using UnityEngine;

@@ -1,6 +1,5 @@
 using SYSALIN.Ship.Hull;
 using SYSALIN.Ship.Modules;
-using Gameplay.Utility;
 using UnityEngine;
 using Ray = UnityEngine.Ray;
 

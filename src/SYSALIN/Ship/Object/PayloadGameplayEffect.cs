@@ -1,10 +1,5 @@
 using System;
-using CG.IO.Debug;
-using CG.Logging;
 using SYSALIN.Ship.Object;
-using SYSALIN.Ship.Object.Delivery;
-using SYSALIN.UI.AK;
-using CG.Web.Megacosm.Data;
 using ResourceAssets;
 using UnityEngine;
 using UnityEngine.Events;

@@ -1,8 +1,5 @@
-using CG.Ability;
 using SYSALIN.Space;
 using Gameplay.Damage;
-using Gameplay.Damage.Impact;
-using Gameplay.Player;
 using ResourceAssets;
 using System;
 using System.Collections.Generic;

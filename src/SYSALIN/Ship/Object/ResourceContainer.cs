@@ -1,7 +1,5 @@
 using SYSALIN.Client;
-using SYSALIN.Client.PlayerRules;
 using ExitGames.Client.Photon;
-using Gameplay.Resources;
 using Gameplay.Utilities;
 using Opsive.UltimateCharacterController.Objects.ItemAssist;
 using Photon.Pun;

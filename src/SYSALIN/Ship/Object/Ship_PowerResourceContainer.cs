@@ -1,10 +1,8 @@
 using UnityEngine;
 using ResourceAssets;
-using ResourceAssets.Exceptions;
 
 using Gameplay.Carryables;
 using Gameplay.Utilities;
-using Gameplay.Character.System;
 
 using FMODUnity;
 
@@ -13,9 +11,7 @@ using Sirenix.OdinInspector;
 using SYSALIN.Client.Player.Interactions;
 using SYSALIN.Ship.Abilities;
 using SYSALIN.Ship.Modules;
-using SYSALIN.Game.Character;
 using SYSALIN.Game.Player;
-using Gameplay.Interactions;
 using UnityEngine.Events;
 
 namespace SYSALIN.Ship.Object

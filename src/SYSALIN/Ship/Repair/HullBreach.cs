@@ -2,7 +2,6 @@ using System;
 using Client;
 using SYSALIN.Network;
 using Gameplay.Carryables;
-using Gameplay.Ship.Damaging;
 using Gameplay.Utilities;
 using SYSALIN.Objects;
 using FMODUnity;

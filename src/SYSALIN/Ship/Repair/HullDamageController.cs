@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using SYSALIN.SaveData;
 using SYSALIN.Space;
 using ExitGames.Client.Photon;
 using Gameplay.Damage;

@@ -1,4 +1,3 @@
-using SYSALIN.SaveData;
 using ExitGames.Client.Photon;
 using Photon.Pun;
 

@@ -1,7 +1,5 @@
 using System;
 using SYSALIN.Client.Ship.Interactions;
-using SYSALIN.Inventory.Extensions;
-using SYSALIN.Objects.Spaceships.Systems.Salvaging;
 using SYSALIN.Profile;
 using UnityEngine;
 using UnityEngine.Events;

@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using Client;
 using SYSALIN.Client;
-using SYSALIN.Client.Space;
 using SYSALIN.Game;
-using SYSALIN.Location.Data;
 using SYSALIN.Network;
 using SYSALIN.Ship.Status;
 using SYSALIN.Space;

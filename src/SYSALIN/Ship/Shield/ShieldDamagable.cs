@@ -2,7 +2,6 @@ using System;
 using System.Runtime.CompilerServices;
 using SYSALIN.Game.SpaceObjects;
 using SYSALIN.Object;
-using SYSALIN.Ship.Modules.Shield.Effects;
 using SYSALIN.Space;
 using ExitGames.Client.Photon;
 using Gameplay.Damage;

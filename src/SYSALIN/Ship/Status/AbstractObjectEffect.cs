@@ -11,7 +11,6 @@ using static SYSALIN.Ship.Enhancement.BrainStemInterface;
 using static SYSALIN.Space.SpaceObject;
 using SYSALIN.Game.SpaceObjects;
 using Gameplay;
-using Gameplay.Objects;
 
 namespace SYSALIN.Ship.Status
 {

@@ -4,7 +4,6 @@ using SYSALIN.Client.Utils;
 using SYSALIN.Game.SpaceObjects;
 using SYSALIN.Space;
 using SYSALIN.Network;
-using SYSALIN.Ship.Enhancement;
 using UnityEngine;
 
 namespace SYSALIN.Ship.Status

@@ -1,6 +1,5 @@
 using SYSALIN.Client;
 using SYSALIN.Client.Utils;
-using SYSALIN.Client.Views;
 using SYSALIN.Network;
 using SYSALIN.Objects;
 using Gameplay.Carryables;

@@ -3,7 +3,6 @@ using SYSALIN.Network;
 using SYSALIN.Objects;
 using SYSALIN.Space;
 using UnityEngine;
-using SYSALIN.PlayerCustomization;
 using SYSALIN.Client;
 
 

@@ -2,7 +2,6 @@ using System;
 using SYSALIN.Client;
 using SYSALIN.Game.Player;
 using SYSALIN.Network;
-using SYSALIN.Ship.Communications;
 using SYSALIN.Space;
 using UnityEngine;
 

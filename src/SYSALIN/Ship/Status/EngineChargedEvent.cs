@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using SYSALIN.Client;
-using SYSALIN.Client.Core;
 using SYSALIN.Network;
 using SYSALIN.Objects;
 using SYSALIN.Ship.Modules;

@@ -1,6 +1,5 @@
 using System.Linq;
 using SYSALIN.Client;
-using SYSALIN.Client.Core;
 using SYSALIN.Network;
 using SYSALIN.Ship.Modules;
 

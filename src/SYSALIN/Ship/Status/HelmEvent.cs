@@ -1,12 +1,10 @@
 using SYSALIN.Client;
-using SYSALIN.Client.Core;
 using SYSALIN.Client.Utils;
 using SYSALIN.Game.Player;
 using SYSALIN.Network;
 using SYSALIN.Ship.Modules;
 using SYSALIN.Space;
 using Code;
-using Code.Utilities.Data.Notice;
 using FMODUnity;
 using UnityEngine;
 using static Code.Utilities.Data.Notice.ConsoleCommandData;

@@ -1,12 +1,10 @@
 using System;
 using System.Linq;
 using SYSALIN.Client;
-using SYSALIN.Client.Core;
 using SYSALIN.Network;
 using SYSALIN.Ship.Modules;
 using SYSALIN.Ship.Object;
 using SYSALIN.Space;
-using Code.Utilities.Data.Notice;
 using UnityEngine;
 
 namespace SYSALIN.Ship.Status

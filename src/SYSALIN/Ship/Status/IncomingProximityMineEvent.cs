@@ -1,13 +1,10 @@
 using System;
 using SYSALIN.Client;
-using SYSALIN.Client.Core;
 using SYSALIN.Network;
 using Code;
 using SYSALIN.Game.SpaceObjects;
 using SYSALIN.Objects;
-using SYSALIN.Physics.MovementWarp;
 using SYSALIN.Space;
-using SYSALIN.SpaceObjects;
 using UnityEngine;
 
 namespace SYSALIN.Ship.Status

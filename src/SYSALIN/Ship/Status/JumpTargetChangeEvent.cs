@@ -1,10 +1,7 @@
 using SYSALIN.Client;
-using SYSALIN.Client.Core;
 using SYSALIN.Network;
 using SYSALIN.Objects;
-using SYSALIN.Physics.MovementWarp;
 using SYSALIN.Space;
-using SYSALIN.Space.Sector;
 using UnityEngine;
 
 namespace SYSALIN.Ship.Status

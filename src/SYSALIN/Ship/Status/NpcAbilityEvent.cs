@@ -1,12 +1,7 @@
 using System;
 using SYSALIN.Client;
 using SYSALIN.Game.SpaceObjects;
-using SYSALIN.Game.SpaceObjects.AbilityData.NonPlayerEntity;
 using SYSALIN.Game.SpaceObjects.Controllers;
-using SYSALIN.Game.SpaceObjects.NonPlayerEntity;
-using SYSALIN.Game.SpaceObjects.NonPlayerEntity.AIControlled;
-using SYSALIN.Game.SpaceObjects.Notices;
-using SYSALIN.Game.SpaceObjects.Notices.NetObjControl;
 using SYSALIN.Network;
 using SYSALIN.Space;
 using Gameplay.NPC.AI;

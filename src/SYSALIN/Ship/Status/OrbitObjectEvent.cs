@@ -1,5 +1,4 @@
 using SYSALIN.Game.Player;
-using SYSALIN.Game.Space;
 using SYSALIN.Game.SpaceObjects;
 using SYSALIN.Space.SpaceObjects;
 using UnityEngine;

@@ -1,11 +1,9 @@
 using SYSALIN.Client;
 using SYSALIN.Game.SpaceObjects;
 using SYSALIN.Game.SpaceObjects.Controllers;
-using SYSALIN.Game.SpaceObjects.Properties;
 using SYSALIN.Network;
 using SYSALIN.Objects;
 using SYSALIN.Space;
-using SYSALIN.Ship.Doors;
 using SYSALIN.Ship.Modules;
 using SYSALIN.Ship.Object;
 using Code;

@@ -1,8 +1,6 @@
 using SYSALIN.Client;
-using SYSALIN.Client.Core;
 using SYSALIN.Network;
 using SYSALIN.Objects;
-using SYSALIN.Physics.MovementWarp;
 using SYSALIN.Space;
 using UnityEngine;
 

@@ -1,9 +1,7 @@
 using System;
 using SYSALIN.Client;
-using SYSALIN.Client.Core;
 using SYSALIN.Network;
 using SYSALIN.Objects;
-using SYSALIN.Physics.MovementWarp;
 using SYSALIN.Space;
 using Code;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using SYSALIN.Client;
-using SYSALIN.Client.Core;
 using SYSALIN.Network;
 using SYSALIN.Space;
 using Gameplay.Power;

@@ -1,7 +1,4 @@
 using SYSALIN.Client;
-using SYSALIN.Game.SpaceObjects.Controllers.ReinforcementCaller;
-using SYSALIN.Game.SpaceObjects.NonPlayerEntity;
-using SYSALIN.Game.SpaceObjects.NonPlayerEntity.AIActionEffects.Summons;
 using SYSALIN.Network;
 using Gameplay.NPC.AI;
 using UnityEngine;

@@ -1,10 +1,7 @@
 using SYSALIN.Client;
-using SYSALIN.Client.Core;
 using SYSALIN.Network;
 using Code;
-using SYSALIN.Network.PlayerData;
 using SYSALIN.Space;
-using SYSALIN.Space.Sector;
 using UnityEngine;
 
 namespace SYSALIN.Ship.Status

@@ -1,9 +1,6 @@
 using System;
 using SYSALIN.Client;
 using SYSALIN.Game.Player;
-using SYSALIN.Game.Player.NewPrefs.Accessibility;
-using SYSALIN.Game.Player.NewPrefs.Accessibility.Audio;
-using SYSALIN.Game.Player.NewPrefs.Tutorial;
 using SYSALIN.Network;
 using SYSALIN.Objects;
 using SYSALIN.Ship.Object;

@@ -1,10 +1,6 @@
-using SYSALIN.Guild.Raid.AI;
 using SYSALIN.Game.Player;
-using SYSALIN.Game.Space;
 using SYSALIN.Game.SpaceObjects;
-using SYSALIN.Navigation.Scanning;
 using SYSALIN.Space.SpaceObjects;
-using strange.extensions.signal.impl;
 using UnityEngine;
 
 namespace SYSALIN.Ship.Status

@@ -1,4 +1,3 @@
-using Game.Messaging;
 using Gameplay;
 using SYSALIN.Client;
 using SYSALIN.Ship.Modules;

@@ -3,7 +3,6 @@ using SYSALIN.Game;
 using SYSALIN.Network;
 using SYSALIN.Space;
 using SYSALIN.Space.SpaceObjects;
-using SYSALIN.Ship.Jump;
 
 namespace SYSALIN.Ship.Status
 {

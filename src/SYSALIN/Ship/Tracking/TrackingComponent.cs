@@ -5,7 +5,6 @@ using SYSALIN.Network;
 using SYSALIN.Objects;
 using SYSALIN.Space;
 using SYSALIN.Space.SpaceObjects;
-using SYSALIN.Ship.Modules.Starship;
 using SYSALIN.Ship.Tracking;
 using Cinemachine;
 using FMODUnity;

@@ -1,7 +1,6 @@
 using System.Runtime.CompilerServices;
 using SYSALIN.Game.SpaceObjects;
 using SYSALIN.Game.SpaceObjects.Controllers;
-using SYSALIN.Objects.LootModules;
 using SYSALIN.Ship.Repair;
 using SYSALIN.Space.SpaceObjects;
 using SYSALIN.Utils;

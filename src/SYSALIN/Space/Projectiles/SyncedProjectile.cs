@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
-using AI.Motion;
 using BufferedEvents.Impacts;
 using SYSALIN.Core;
-using SYSALIN.Grid;
-using SYSALIN.Indicators.Finders;
 using SYSALIN.Space;
 using SYSALIN.Utils;
 using Gameplay.Damage;

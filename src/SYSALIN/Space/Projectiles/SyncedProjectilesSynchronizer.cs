@@ -1,8 +1,5 @@
 using System.Collections.Generic;
-using SYSALIN.Client.Space;
 using SYSALIN.GameLoopStateMachine;
-using SYSALIN.Space.Probes;
-using SYSALIN.Space.SpaceShips.Base;
 using ExitGames.Client.Photon;
 using Photon.Pun;
 using Photon.Realtime;

@@ -1,5 +1,4 @@
 using System.Runtime.CompilerServices;
-using LifeCyclePart.CGOnwards;
 using UnityEngine;
 
 namespace SYSALIN.UI.MainMenu

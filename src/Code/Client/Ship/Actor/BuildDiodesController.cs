@@ -1,6 +1,5 @@
 using SYSALIN.Client.Ship.Views;
 using SYSALIN.Ship.Hull;
-using SYSALIN.Ship.Systems;
 using ResourceAssets;
 using UnityEngine;
 

@@ -1,5 +1,4 @@
 using System;
-using CoroutineHelper;
 using UnityEngine;
 using UnityEngine.Localization;
 using UnityEngine.Localization.Settings;

@@ -1,17 +1,13 @@
 using SYSALIN.Client.Player.Input;
-using SYSALIN.Client.Ship.MachineLearning;
 using SYSALIN.Client.Ship.Modules;
 using SYSALIN.Client.Ship.Modules.Mediators;
-using SYSALIN.Client.Ship.Tweens;
 using SYSALIN.Ship;
 using SYSALIN.Ship.Modules;
-using SYSALIN.Ship.Modules.Factions;
 using DG.Tweening;
 using System.Collections.Pooled;
 using System.Runtime.CompilerServices;
 using VivoxUnity;
 using VivoxUnity.Common;
-using DistantEnvironment;
 using UnityEngine.AddressableAssets;
 using UnityEngine.Events;
 using UnityEngine.ResourceManagement.AsyncOperations;

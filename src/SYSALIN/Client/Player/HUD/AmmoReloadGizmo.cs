@@ -1,7 +1,6 @@
 using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
-using SYSALIN.Gameplay.CompositeWeapons;
 
 namespace SYSALIN.Client.Player.HUD
 {

@@ -2,8 +2,6 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using FMODUnity;
-using SYSALIN.Gameplay.CompositeWeapons;
-using Audio;
 
 namespace SYSALIN.Client.Player.HUD
 {

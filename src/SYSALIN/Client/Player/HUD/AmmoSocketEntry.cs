@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using SYSALIN.Client.Player.HUD.HUD_SequenceTask;
 using SYSALIN.Ship.Hull;
 using SYSALIN.Ship.Object;
 using DG.Tweening;

@@ -1,8 +1,6 @@
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using SYSALIN.Gameplay.CompositeWeapons;
-using Audio;
 
 namespace SYSALIN.Client.Player.HUD
 {

@@ -1,4 +1,3 @@
-using SYSALIN.Gameplay.CompositeWeapons;
 using UnityEngine;
 using UnityEngine.Rendering;
 using UnityEngine.Rendering.HighDefinition;

@@ -1,8 +1,5 @@
-using SYSALIN.Client.Animation;
-using SYSALIN.Client.Ship.MachineLearning;
 using SYSALIN.Game;
 using SYSALIN.Ship.Object;
-using SYSALIN.Ship.Solar;
 using DG.Tweening;
 using System;
 using System.Runtime.CompilerServices;

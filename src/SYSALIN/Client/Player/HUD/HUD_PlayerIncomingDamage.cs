@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using BufferedEvents.Impacts;
-using Client.Settings;
 using SYSALIN.Game;
 using SYSALIN.Game.Player;
 using SYSALIN.Ship;

@@ -2,8 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
 
-using SYSALIN.Gameplay.CompositeWeapons;
-using Audio;
 
 namespace SYSALIN.Client.Player.HUD
 {

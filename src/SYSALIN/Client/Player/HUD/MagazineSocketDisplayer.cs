@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using SYSALIN.Gameplay.CompositeWeapons;
 using SYSALIN.Ship.Hull;
 using SYSALIN.Ship.Object;
 namespace SYSALIN.Client.Player.HUD

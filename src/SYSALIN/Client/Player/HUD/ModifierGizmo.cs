@@ -1,5 +1,4 @@
 using System.Runtime.CompilerServices;
-using Components.Ship.RoomCapsule;
 using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;

@@ -1,36 +1,22 @@
 using System.Runtime.CompilerServices;
 using ResourceAssets;
-using CoroutineHelper;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using DG.Tweening;
 using UI;
-using UI.Extensions;
-using MyBox;
 using UI.PersonalLoadout;
 using UnityEngine;
-using WebSocketSharp;
 using SYSALIN.Client.Ship;
-using SYSALIN.Ship.Solar.Quests;
 using SYSALIN.Space;
 using SYSALIN.Game;
-using SYSALIN.Client.Player.Effects;
-using SYSALIN.Client.Player.Progression.Client;
-using SYSALIN.Client.Player.Progression.Shared;
-using SYSALIN.Client.Player.Ship;
 using SYSALIN.Network;
-using Components.Ship.NewBuilderHull;
-using DaggerfallConnect.Utility;
 using ExitGames.Client.Photon;
-using Gameplay.AmmunitionPool;
 using Gameplay.CompositeWeapons;
-using Gameplay.DistanceField.Object;
 using Photon.Pun;
 using Photon.Realtime;
 using PlayFab.ClientModels;
 using UnityEngine.PlayerLoop;
-using Events;
 
 namespace SYSALIN.Client.Player.HUD
 {

@@ -1,4 +1,3 @@
-using SYSALIN.Gameplay.CompositeWeapons;
 using System;
 using UnityEngine;
 

@@ -1,11 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
-using SYSALIN.Gameplay;
-using SYSALIN.Gameplay.CompositeWeapons;
-using SYSALIN.SO;
 using SYSALIN.Ship.Hull;
 using SYSALIN.Ship.Modules;
-using SYSALIN.Ship.Damage;
 
 namespace SYSALIN.Client.Player.HUD
 {

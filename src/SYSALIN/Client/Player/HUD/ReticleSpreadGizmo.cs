@@ -1,4 +1,3 @@
-using SYSALIN.Gameplay.CompositeWeapons;
 using UnityEngine;
 
 namespace SYSALIN.Client.Player.HUD

@@ -1,5 +1,4 @@
 using SYSALIN.Client.Combat;
-using SYSALIN.Gameplay.Damage;
 using FMODUnity;
 using UnityEngine;
 

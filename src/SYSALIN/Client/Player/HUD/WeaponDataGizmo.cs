@@ -1,4 +1,3 @@
-using SYSALIN.Gameplay.CompositeWeapons;
 using TMPro;
 using UnityEngine;
 

@@ -1,6 +1,5 @@
 using System.Runtime.CompilerServices;
 using SYSALIN.Client.Player.Interactions;
-using SYSALIN.Data;
 using UnityEngine;
 using IngameDebugConsole;
 using UnityEngine.InputSystem;

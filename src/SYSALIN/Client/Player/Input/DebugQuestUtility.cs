@@ -4,7 +4,6 @@ using ResourceAssets;
 using System;
 using System.Linq;
 using System.Runtime.CompilerServices;
-using UI.Extensions;
 using UnityEngine;
 
 namespace SYSALIN.Client.Player.Input

@@ -1,6 +1,5 @@
 using SYSALIN.Game.Player;
 using SYSALIN.Network;
-using SYSALIN.Present;
 using SYSALIN.Space;
 using UnityEngine;
 using UnityEngine.Rendering;

@@ -4,17 +4,9 @@ using SYSALIN.Client.Player.Interactions.Build;
 using SYSALIN.Client.Ship.Interactions;
 using SYSALIN.Ship.Modules;
 using SYSALIN.Core;
-using SYSALIN.Core.Detection;
-using SYSALIN.Data;
 using SYSALIN.Game;
-using SYSALIN.Game.Station;
 using SYSALIN.Objects;
-using SYSALIN.Objects.Packages;
-using SYSALIN.Ship.Drone;
-using SYSALIN.Ship.Enums;
 using SYSALIN.Ship.Object;
-using SYSALIN.Ship.Progression;
-using Player.InputHandling;
 using UnityEngine;
 
 namespace SYSALIN.Client.Player.Interactions

@@ -1,11 +1,8 @@
 using SYSALIN.Game;
 using SYSALIN.Network;
-using SYSALIN.Present;
-using SYSALIN.Ship.Docking;
 using FMOD.Studio;
 using FMODUnity;
 using UnityEngine;
-using Tayx.Graphy.Utils;
 using UnityEngine.Playables;
 using SYSALIN.Ship.Object;
 using Random = UnityEngine.Random;

@@ -2,9 +2,7 @@ using System;
 using System.Runtime.CompilerServices;
 using SYSALIN.Client.Ship.Interactions;
 using SYSALIN.Objects;
-using SYSALIN.Runtime;
 using Opsive.UltimateCharacterController.Game;
-using Player.Camera;
 using UnityEngine;
 
 namespace SYSALIN.Client.Player.Interactions

@@ -1,14 +1,12 @@
 using SYSALIN.Client.Utils;
 using SYSALIN.Game.Player;
 using SYSALIN.Network;
-using Deploy.ScriptableObjects.DataTable;
 using Gameplay.Hub;
 using ResourceAssets;
 using UnityEngine;
 using UnityEngine.Events;
 using static SYSALIN.Game.Settings.SettingsAccessor;
 using static SYSALIN.Network.NetworkNames;
-using Gameplay.UI;
 
 namespace SYSALIN.Client.Quests.Behaviours
 {

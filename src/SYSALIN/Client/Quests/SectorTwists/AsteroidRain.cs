@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using SYSALIN.Game;
 using SYSALIN.Game.SpaceObjects.Controllers;
-using Deploy.ScriptableObjects.DataTable;
 using UnityEngine;
 
 namespace SYSALIN.Client.Quests.SectorTwists

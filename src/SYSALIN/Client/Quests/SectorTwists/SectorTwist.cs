@@ -4,7 +4,6 @@ using SYSALIN.Client;
 using SYSALIN.Game;
 using SYSALIN.Ship;
 using SYSALIN.Ship.Modules;
-using SYSALIN.Rendering;
 using Photon.Pun;
 using ResourceAssets;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using SYSALIN.Client.Ship.Hull;
-using SYSALIN.Ship.Gameplay.Atmosphere;
 
 namespace SYSALIN.Client.Ship.Hull
 {

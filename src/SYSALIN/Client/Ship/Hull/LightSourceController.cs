@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using SYSALIN.Client.Combat;
-using SYSALIN.Client.Gameplay.Atmosphere;
-using SYSALIN.Client.Ship.Modules.Power;
 using SYSALIN.Core;
 using SYSALIN.Game;
 using SYSALIN.Network;

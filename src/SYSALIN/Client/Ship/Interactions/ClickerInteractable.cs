@@ -1,7 +1,6 @@
 using System;
 using Client.Player.Interactions;
 using SYSALIN.Client.Utils;
-using Knife.HDRPOutline.Core;
 using UnityEngine;
 using UnityEngine.Events;
 

@@ -1,7 +1,6 @@
 using Client.Player.Interactions;
 using SYSALIN.Ship.Hull;
 using Gameplay.Atmosphere;
-using Stable.BoxRendererHelpers;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
@@ -10,7 +9,6 @@ using SYSALIN.Client.Audio;
 using SYSALIN.Network;
 using Opsive.UltimateCharacterController.Traits;
 using SYSALIN.UI;
-using Shapes;
 
 namespace SYSALIN.Client.Ship.Interactions
 {

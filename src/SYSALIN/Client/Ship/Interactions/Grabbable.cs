@@ -1,10 +1,6 @@
 using SYSALIN.Ship.Scanning;
 using SYSALIN.Ship.Hull;
 using SYSALIN.Network;
-using ClientShip.Networking;
-using SYSALIN.Ship.Interactions;
-using SYSALIN.Ship.Objects;
-using SYSALIN.Ship.Repeater;
 using SYSALIN.Objects;
 using SYSALIN.Client.Player.Interactions;
 using Client.Player.Interactions;
@@ -14,7 +10,6 @@ using Opsive.UltimateCharacterController.Character;
 using Opsive.UltimateCharacterController.Objects.CharacterAssist;
 using System;
 using Opsive.UltimateCharacterController.Game;
-using Stable;
 using UnityEngine;
 using UnityEngine.Serialization;
 using ContinuousGameplayUtility = Opsive.UltimateCharacterController.Utility.ContinuousGameplayUtility;

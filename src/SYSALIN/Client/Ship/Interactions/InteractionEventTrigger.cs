@@ -1,4 +1,3 @@
-using ClientShip.Networking;
 using Networking;
 using ResourceAssets;
 using Client.Player.Interactions;

@@ -1,12 +1,9 @@
 using SYSALIN.Game;
 using SYSALIN.Game.Player;
 using SYSALIN.Network;
-using SYSALIN.Ship.WaitToPlay;
-using SYSALIN.Ship.WaitToPlay.Roles;
 using Client.Player.Interactions;
 using Gameplay.Power;
 using Gameplay.Atmosphere;
-using ProjectKeyboard.Common.UI;
 using UnityEngine;
 using UnityEngine.Serialization;
 using Opsive.UltimateCharacterController.Traits;

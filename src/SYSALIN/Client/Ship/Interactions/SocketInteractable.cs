@@ -1,4 +1,3 @@
-using SYSALIN.Ship.Interactions;
 using SYSALIN.Client.Player.Interactions;
 using Cysharp.Threading.Tasks;
 using Gameplay.Carryables;

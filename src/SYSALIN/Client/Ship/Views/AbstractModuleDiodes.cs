@@ -1,4 +1,3 @@
-using SYSALIN.Client.Ship.Lights;
 using SYSALIN.Ship.Modules;
 using Gameplay.Carryables;
 using SYSALIN.Game.Player;

@@ -1,5 +1,4 @@
 using SYSALIN.Ship.Object;
-using SYSALIN.Ship.Object.Delivery;
 using ResourceAssets;
 using UnityEngine;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using DG.Tweening;
 using UnityEngine.UIElements;
 using UnityEngine;
-using Utility;
 namespace SYSALIN.Client.UI.Terminals
 {
     public class HealthBarElement : VisualElement

@@ -1,7 +1,5 @@
 using System;
 using SYSALIN.Client.Utils;
-using SYSALIN.Game.Ships;
-using SYSALIN.Utils.SerializationInterface;
 using UnityEngine;
 
 namespace SYSALIN.Game.Scenarios.Actions

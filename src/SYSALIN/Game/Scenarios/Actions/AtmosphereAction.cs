@@ -1,6 +1,4 @@
 using System;
-using SYSALIN.Locality;
-using SYSALIN.Space.OrbitObjects;
 using Gameplay.Atmosphere;
 using UnityEngine;
 

@@ -1,9 +1,7 @@
 using System;
 using SYSALIN.Client.UI;
-using Client.Networking;
 using Client.Player.Interactions;
 using SYSALIN.Space;
-using SYSALIN.Utils.SerializationInterface;
 using UnityEngine;
 
 namespace SYSALIN.Game.Scenarios.Actions

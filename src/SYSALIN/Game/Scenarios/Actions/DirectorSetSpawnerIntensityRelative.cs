@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.CompilerServices;
 using SYSALIN.Client.Utils;
-using SYSALIN.Space.Utilities;
 using Gameplay.NPC.AI;
 using ResourceAssets;
 using UnityEngine;

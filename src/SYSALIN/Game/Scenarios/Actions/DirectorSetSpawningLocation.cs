@@ -1,12 +1,10 @@
 using System;
 using System.Runtime.CompilerServices;
 using SYSALIN.Client.Utils;
-using SYSALIN.Space.Utilities;
 using Code.Utilities.Attributes;
 using Gameplay.NPC.AI;
 using ResourceAssets;
 using UnityEngine;
-using Utilities.Probability;
 
 namespace SYSALIN.Game.Scenarios.Actions
 {

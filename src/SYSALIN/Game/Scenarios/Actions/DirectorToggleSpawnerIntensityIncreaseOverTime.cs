@@ -1,7 +1,5 @@
 using System;
-using SYSALIN.Client.Threats;
 using Code.Utilities.Attributes;
-using Gameplay.ScriptableObjectsRef;
 using Gameplay.Utilities;
 using ResourceAssets;
 using UnityEngine;

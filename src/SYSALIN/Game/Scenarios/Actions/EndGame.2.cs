@@ -1,7 +1,5 @@
 using System;
-using SYSALIN.Client.Networking;
 using SYSALIN.Client.UI;
-using SYSALIN.Client.UI.Pause;
 using SYSALIN.Game;
 using UnityEngine;
 

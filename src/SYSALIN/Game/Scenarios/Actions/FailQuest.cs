@@ -1,9 +1,6 @@
 using System;
-using SYSALIN.Client.Networking;
 using SYSALIN.Client.UI;
-using SYSALIN.Client.UI.Pause;
 using SYSALIN.Game;
-using SYSALIN.Utils.Serialization;
 using UnityEngine;
 
 namespace SYSALIN.Game.Scenarios.Actions

@@ -1,10 +1,5 @@
 using System;
-using SYSALIN.Client.Networking;
-using Client.Networking;
-using SYSALIN.Client.UI.Pause;
 using SYSALIN.Game;
-using SYSALIN.Utils.SerializationInterface;
-using DebugGraph;
 using UnityEngine;
 
 namespace SYSALIN.Game.Scenarios.Actions

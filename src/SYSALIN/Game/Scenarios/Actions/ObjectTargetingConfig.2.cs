@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using AI;
 using SYSALIN.Client.Utils;
 using SYSALIN.Game.SpaceObjects.Controllers;
 using SYSALIN.Space;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using AI;
 using SYSALIN.Client.Utils;
 using SYSALIN.Game.SpaceObjects.Controllers;
 using SYSALIN.Space;

@@ -3,10 +3,6 @@ using SYSALIN.Client.Utils;
 using SYSALIN.Game.SpaceObjects.Controllers.ImpulseJumping;
 using SYSALIN.Galaxy;
 using SYSALIN.Space;
-using CG.Ships.NPC.Factions;
-using SYSALIN.Utils.Jumps;
-using Client.Space;
-using Code.Client.Encounter.Groups.JumpPoints;
 using Code.Utilities.Attributes;
 using UnityEngine;
 

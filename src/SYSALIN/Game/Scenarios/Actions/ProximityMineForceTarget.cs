@@ -1,8 +1,5 @@
 using System;
-using Client.ScriptableObjects.RW;
-using SYSALIN.Client.Ships;
 using SYSALIN.Client.Utils;
-using SYSALIN.Game.Ships;
 using SYSALIN.Game.SpaceObjects.Controllers;
 using SYSALIN.Space;
 using Code.Utilities.Attributes;

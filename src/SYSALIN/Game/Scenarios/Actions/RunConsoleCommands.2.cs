@@ -2,11 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using SYSALIN.Client.UI;
-using Client.Networking;
-using Client.Utility;
 using SYSALIN.Space;
 using Code.Gameplay;
-using Code.Networking;
 using Code.Utilities.Attributes;
 using UnityEngine;
 

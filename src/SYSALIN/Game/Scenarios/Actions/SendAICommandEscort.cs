@@ -2,8 +2,6 @@ using System;
 using SYSALIN.Game.SpaceObjects;
 using SYSALIN.Space;
 using Gameplay.NPC.AI;
-using Gameplay.NPC.AI.Commands;
-using Gameplay.Space;
 using SYSALIN.Client.Utils;
 using ResourceAssets;
 using System.Runtime.CompilerServices;

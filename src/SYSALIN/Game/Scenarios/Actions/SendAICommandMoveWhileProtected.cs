@@ -3,13 +3,9 @@ using SYSALIN.Client.Utils;
 using SYSALIN.Game.SpaceObjects;
 using SYSALIN.Space;
 using Gameplay.NPC.AI;
-using Gameplay.NPC.AI.Commands;
-using Gameplay.Space;
 using ResourceAssets;
 using UnityEngine;
-using Gameplay.NPC.AI.Utilities;
 using System.Runtime.CompilerServices;
-using Space.NPC.Behaviors;
 
 namespace SYSALIN.Game.Scenarios.Actions
 {

@@ -3,8 +3,6 @@ using SYSALIN.Client.Utils;
 using SYSALIN.Game.SpaceObjects;
 using SYSALIN.Space;
 using Gameplay.NPC.AI;
-using Gameplay.NPC.AI.Commands;
-using Gameplay.Space;
 using ResourceAssets;
 using UnityEngine;
 using System.Runtime.CompilerServices;

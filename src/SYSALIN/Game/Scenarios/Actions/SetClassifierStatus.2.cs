@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using SYSALIN.Utils;
-using SYSALIN.Utils.SerializationInterface;
 using ResourceAssets;
 using UnityEngine;
 

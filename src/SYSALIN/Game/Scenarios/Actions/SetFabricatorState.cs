@@ -1,6 +1,5 @@
 using SYSALIN.Client.Utils;
 using Code.Utilities;
-using Ship.Fabricators;
 using System;
 using SYSALIN.Ship.Modules;
 using UnityEngine;

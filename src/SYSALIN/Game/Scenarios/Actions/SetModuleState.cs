@@ -1,14 +1,6 @@
 using SYSALIN.Client.Utils;
 using Code.Utilities.Attributes;
 using Gameplay;
-using Gameplay.Modules;
-using Screens;
-using Ship.CarryableItems;
-using Ship.CarryableItems.StorageTypes;
-using Ship.Fabricators;
-using Ship.Reactors;
-using Ship.Reactors.Cooling;
-using Tutorial.Steps.Objectives;
 using UI;
 using UnityEngine;
 

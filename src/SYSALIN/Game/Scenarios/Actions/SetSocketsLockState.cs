@@ -1,13 +1,9 @@
 using SYSALIN.Client.Utils;
-using SYSALIN.Effects;
 using SYSALIN.Ship.Hull;
 using Code.Utilities.Attributes;
 using Gameplay.Carryables;
 using Gameplay.Tags;
-using Ship.Carryables;
-using Ship.Modules;
 using System.Collections.Generic;
-using UI.Theming;
 using UnityEngine;
 
 namespace SYSALIN.Game.Scenarios.Actions

@@ -1,6 +1,5 @@
 using System;
 using SYSALIN.Client.UI;
-using Client.Networking;
 using SYSALIN.Game.Player;
 using SYSALIN.Space;
 using Code.Utilities.Attributes;

@@ -1,5 +1,4 @@
 using System;
-using SYSALIN.Client.Networking;
 using SYSALIN.Game.Player;
 using SYSALIN.Utils;
 using Code.Utilities.Attributes;

@@ -13,7 +13,6 @@ using Code.Utilities;
 using Sirenix.OdinInspector;
 using Sirenix.Serialization;
 
-using SYSALIN.Game.Tutorial;
 
 namespace SYSALIN.Game.Scenarios.Actions {
 	/// <summary>

@@ -1,6 +1,5 @@
 using SYSALIN.Client.Utils;
 using Code.Utilities.Attributes;
-using HighlightingSystem;
 using UnityEngine;
 
 namespace SYSALIN.Game.Scenarios.Actions

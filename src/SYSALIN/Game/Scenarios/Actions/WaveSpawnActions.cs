@@ -7,7 +7,6 @@ using Code.Utilities.Attributes;
 using SYSALIN.Client.Utils;
 using DG.DemiLib;
 using ResourceAssets;
-using SYSALIN.Game.Space;
 using Range = DG.DemiLib.Range;
 
 namespace SYSALIN.Game.Scenarios.Actions {

@@ -2,7 +2,6 @@ namespace SYSALIN.Game.Scenarios.Actions
 {
 	using System;
 	using UnityEngine;
-	using SYSALIN.Game.Space;
 	 
 	[Serializable]
 	public class WavesStart : AbstractScenarioClassifierAction

@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.CompilerServices;
 using SYSALIN.Game.Player;
-using SYSALIN.Ship.Tools;
 using UnityEngine;
 
 namespace SYSALIN.Game.Scenarios.Conditions

@@ -2,11 +2,9 @@ using System;
 using System.Collections.Generic;
 using SYSALIN.Client.Utils;
 using SYSALIN.Space;
-using Code.Core.ResourceSystem.Static;
 using UnityEngine;
 using SYSALIN.Game.SpaceObjects;
 using System.Runtime.CompilerServices;
-using Code.Core.ResourceSystem;
 
 namespace SYSALIN.Game.Scenarios.Conditions
 {

@@ -6,7 +6,6 @@ using ExitGames.Client.Photon;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using SYSALIN.Client.Ship;
-using SYSALIN.Logging;
 
 
 namespace SYSALIN.Game.SpaceObjects.Controllers

@@ -3,7 +3,6 @@ using SYSALIN.Game.Player;
 using SYSALIN.Space.SpaceObjects;
 using FMODUnity;
 using Gameplay.Damage;
-using MathUnity.ExtVector3;
 using Photon.Pun;
 using UnityEngine;
 

@@ -1,10 +1,8 @@
 using System;
 using SYSALIN.Game.Player;
 using SYSALIN.Space;
-using SYSALIN.Utils.Main;
 using SYSALIN.Utils.SimpleFsm;
 using Gameplay;
-using Gameplay.Bounty;
 using UnityEngine;
 using Random = UnityEngine.Random;
 

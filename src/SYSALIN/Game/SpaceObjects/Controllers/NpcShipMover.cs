@@ -1,9 +1,5 @@
 using System;
-using SYSALIN.Cameras;
-using SYSALIN.Client.Display.Utils;
 using SYSALIN.Game.Player;
-using SYSALIN.Game.SpaceObjects.Movement;
-using SYSALIN.Math.Easings;
 using SYSALIN.Network;
 using SYSALIN.Space;
 using Photon.Pun;

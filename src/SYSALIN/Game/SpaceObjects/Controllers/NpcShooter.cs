@@ -4,7 +4,6 @@ using SYSALIN.Game.Player;
 using SYSALIN.Game.SpaceObjects;
 using SYSALIN.Game.SpaceObjects.Controllers;
 using SYSALIN.Ship.Modules.Weapons.SpacecraftTurrets;
-using SYSALIN.Ship.Modules.Weapons.Turrets;
 using SYSALIN.Ship.Scanning;
 using SYSALIN.Space;
 using SYSALIN.Space.Projectiles;

@@ -1,11 +1,9 @@
 using SYSALIN.Client.UI;
 using SYSALIN.Game;
-using SYSALIN.Game.DEBUG;
 using SYSALIN.Game.Player;
 using SYSALIN.Game.SpaceObjects;
 using SYSALIN.Game.SpaceObjects.Controllers;
 using SYSALIN.Ship.Modules.Weapons.SpacecraftTurrets;
-using SYSALIN.Ship.Modules.Weapons.Turrets;
 using SYSALIN.Ship.Scanning;
 using SYSALIN.Space;
 using SYSALIN.Space.Projectiles;

@@ -3,18 +3,9 @@ using Gameplay.Utilities;
 using UnityEngine;
 using Gameplay.NPC.AI;
 using SYSALIN.Space;
-using SYSALIN.Space.Sector;
-using Gameplay.Commands;
 using SYSALIN.Space.SpaceObjects;
 using FMODUnity;
-using SYSALIN.Data;
-using SYSALIN.Game.Player.StatusEffects;
 using SYSALIN.Ship.Scanning;
-using Gameplay.Physics;
-using MathUnity.ExtVector3;
-using cakeslice;
-using Regions.SolarSystem;
-using Drawing;
 using Photon.Pun;
 using UnityEngine.Serialization;
 

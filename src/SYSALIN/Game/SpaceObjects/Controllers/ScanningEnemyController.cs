@@ -1,8 +1,6 @@
 using SYSALIN.Ship.Modules.Weapons.SpacecraftTurrets;
-using SYSALIN.Ship.Modules.Weapons.Turrets;
 using SYSALIN.Ship.Scanning;
 using SYSALIN.Space;
-using Drawing;
 using Gameplay;
 using Gameplay.Utilities;
 using UnityEngine;

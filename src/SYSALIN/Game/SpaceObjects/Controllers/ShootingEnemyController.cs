@@ -3,7 +3,6 @@ using SYSALIN.Ship.Modules.Weapons.SpacecraftTurrets;
 using SYSALIN.Space;
 using SYSALIN.Space.Projectiles;
 using SYSALIN.Space.SpaceObjects;
-using Drawing;
 using Gameplay.NPC.AI;
 using Gameplay.Utilities;
 using Photon.Pun;

@@ -1,8 +1,6 @@
 using System;
 using System.Linq;
 using Gameplay;
-using Gameplay.LogisticsController.MonoBehaviours;
-using Gameplay.LogisticsController.Stars;
 using Gameplay.Utilities;
 using UnityEngine;
 using UnityEngine.Serialization;

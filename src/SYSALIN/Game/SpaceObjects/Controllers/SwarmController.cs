@@ -6,7 +6,6 @@ using SYSALIN.Game.SpaceObjects.Controllers.ImpulseJumping;
 using SYSALIN.Objects;
 using SYSALIN.Space;
 using SYSALIN.Utils;
-using HyperCore;
 using ResourceAssets;
 using UnityEngine;
 using Random = UnityEngine.Random;

@@ -1,4 +1,3 @@
-using SYSALIN.Data.Shipyard;
 using SYSALIN.Space;
 using SYSALIN.Utils.SimpleFsm;
 using Sirenix.OdinInspector;

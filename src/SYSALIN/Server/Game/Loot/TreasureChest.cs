@@ -8,10 +8,6 @@ using Gameplay.Loot;
 using SYSALIN.Game.SpaceObjects;
 using SYSALIN.Objects;
 using SYSALIN.Space;
-using SYSALIN.Space.Sector;
-using SYSALIN.Station;
-using Code.Server;
-using Code.Server.Extensions;
 using ResourceAssets;
 
 namespace SYSALIN.Server.Game.Loot

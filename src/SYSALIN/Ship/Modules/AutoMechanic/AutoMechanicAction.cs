@@ -1,5 +1,4 @@
 using System;
-using SYSALIN.Ship.Substitutes;
 using UnityEngine;
 
 namespace SYSALIN.Ship.Modules.AutoMechanic

@@ -1,6 +1,4 @@
 using SYSALIN.Client.Ship.Views;
-using SYSALIN.Ship.Data;
-using SYSALIN.Ship.Substitutes;
 using UnityEngine;
 using UnityEngine.Events;
 

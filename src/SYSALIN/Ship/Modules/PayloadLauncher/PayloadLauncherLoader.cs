@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using SYSALIN.Objects;
-using SYSALIN.Ship.Substitutes;
 using Gameplay.Carryables;
 using Gameplay.Ship;
 using Photon.Pun;

@@ -3,8 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Gameplay.Ship;
 using SYSALIN.Objects;
-using SYSALIN.Ship.Data;
-using SYSALIN.Ship.Sound;
 using Photon.Pun;
 using UnityEngine;
 

@@ -1,13 +1,8 @@
 using System.Linq;
 using SYSALIN.Objects;
-using Gameplay.Carryable;
-using SYSALIN.Client.Space;
-using SYSALIN.Client.Substitutes;
-using SYSALIN.Client.Utility;
 using SYSALIN.Space;
 using SYSALIN.Space.Projectiles;
 using SYSALIN.Ship.Hull;
-using SYSALIN.Ship.Interactables.Modules;
 using Gameplay.Carryables;
 using Gameplay.CompositeWeapons;
 using Gameplay.Ship;

@@ -1,7 +1,6 @@
 using SYSALIN.Client.Ship.Views;
 using SYSALIN.Ship.Object;
 using DG.Tweening;
-using Gameplay.Objects;
 using UnityEngine;
 
 namespace SYSALIN.Ship.Object.PowerIndicator

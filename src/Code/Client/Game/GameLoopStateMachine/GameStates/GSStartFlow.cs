@@ -2,7 +2,6 @@ using SYSALIN.Game;
 using SYSALIN.GameLoopStateMachine;
 using SYSALIN.GameLoopStateMachine.GameStates;
 using Cinemachine;
-using Code.Client.Ship.ShipControls.Controller;
 using DG.Tweening;
 using Opsive.UltimateCharacterController.Traits;
 using RSG;

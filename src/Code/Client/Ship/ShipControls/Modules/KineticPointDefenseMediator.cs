@@ -1,6 +1,5 @@
 using SYSALIN.Client.Ship.Modules.Mediators;
 using SYSALIN.Ship.Modules;
-using Code.Client.Ship.ShipControls.Controller;
 using UnityEngine;
 
 namespace Code.Client.Ship.ShipControls.Modules

@@ -1,17 +1,12 @@
 using System;
 using System.Runtime.CompilerServices;
 using SYSALIN.Client.Utils;
-using SYSALIN.Data;
 using SYSALIN.Input;
 using SYSALIN.Objects;
-using SYSALIN.Objects.Packages;
 using SYSALIN.Game;
-using SYSALIN.Game.Station;
 using SYSALIN.Ship.Hull;
 using SYSALIN.Ship.Modules;
 using SYSALIN.Ship.Object;
-using SYSALIN.Ship.Progression;
-using Gameplay.View;
 using Photon.Pun;
 using System.Collections.Generic;
 using Opsive.UltimateCharacterController.Physics;

@@ -1,15 +1,11 @@
 using System.Runtime.CompilerServices;
 using SYSALIN.Client.Ship.Interactions;
 using SYSALIN.Ship.Hull;
-using SYSALIN.Data;
-using SYSALIN.Objects.Packages;
 using SYSALIN.Ship.Object;
 using SYSALIN.Ship.Modules;
 using SYSALIN.Game;
-using SYSALIN.Game.Station;
 using SYSALIN.Profile;
 using Gameplay.Carryables;
-using Gameplay.View;
 using Opsive.Shared.Game;
 using Opsive.Shared.Utility;
 using Opsive.UltimateCharacterController.Movement;

@@ -1,13 +1,10 @@
 using System.Runtime.CompilerServices;
 using SYSALIN.Client.Ship.Interactions;
 using SYSALIN.Ship.Hull;
-using SYSALIN.Data;
 using SYSALIN.Objects;
-using SYSALIN.Objects.Packages;
 using SYSALIN.Ship.Object;
 using SYSALIN.Ship.Modules;
 using SYSALIN.Game;
-using SYSALIN.Game.Station;
 using SYSALIN.Profile;
 using Gameplay.Carryables;
 using Opsive.Shared.Game;

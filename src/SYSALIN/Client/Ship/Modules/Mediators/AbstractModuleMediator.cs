@@ -3,14 +3,11 @@ using SYSALIN.Client.Ship.Interactions;
 using SYSALIN.Network;
 using SYSALIN.Ship.Hull;
 using SYSALIN.Ship.Modules;
-using ClientShip.Networking;
 using Networking;
 using ResourceAssets;
 using Gameplay.Power;
 using SYSALIN.Client.UI;
-using SYSALIN.Objects.Descriptors;
 using SYSALIN.UI;
-using SYSALIN.Client.Ship.UI;
 using UnityEngine;
 
 namespace SYSALIN.Client.Ship.Modules.Mediators

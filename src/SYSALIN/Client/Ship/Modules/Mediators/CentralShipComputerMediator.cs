@@ -1,6 +1,4 @@
-using SYSALIN.Ship.Lib;
 using SYSALIN.Ship.Modules;
-using UI.ShipUI;
 using UnityEngine;
 
 namespace SYSALIN.Client.Ship.Modules.Mediators

@@ -1,6 +1,5 @@
 using SYSALIN.Client.Ship.Interactions;
 using SYSALIN.Ship.Modules;
-using SYSALIN.Ship.Repeater;
 using UnityEngine;
 using SYSALIN.Game.SpaceObjects;
 using UnityEngine.Events;

@@ -1,6 +1,5 @@
 using SYSALIN.Client.Ship.Interactions;
 using SYSALIN.Ship.Modules;
-using SYSALIN.Ship.Repeater;
 using SYSALIN.UI;
 using UnityEngine;
 using UnityEngine.Events;
@@ -8,9 +7,7 @@ using UnityEngine.Serialization;
 using SYSALIN.Client.Ship.Hull;
 using Cinemachine;
 using Client.Player.Interactions;
-using SYSALIN.Ship.WaitToPlay;
 using System;
-using SYSALIN.Ship.WaitToPlay.Roles;
 
 namespace SYSALIN.Client.Ship.Modules.Mediators
 {

@@ -1,13 +1,8 @@
 using System.Runtime.CompilerServices;
 using System;
-using SYSALIN.Client.PlayerActions;
 using SYSALIN.Client.Utils;
 using SYSALIN.Game.Scenarios.Actions;
-using SYSALIN.Game.Scenarios.Classifier;
-using SYSALIN.Ship.MapData;
 using SYSALIN.Space;
-using Client.UI.HUD;
-using Client.UI.HUD.Map;
 using Gameplay.NPC;
 using Gameplay.NPC.AI;
 using UnityEngine;

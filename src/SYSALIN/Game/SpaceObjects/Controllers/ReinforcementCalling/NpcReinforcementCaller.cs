@@ -1,13 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
-using SYSALIN.Client.PlayerActions;
 using SYSALIN.Game.Scenarios.Actions;
 using SYSALIN.Ship.Modules.Weapons.SpacecraftTurrets;
 using SYSALIN.Space;
-using Client.Player.Inventory;
 using Client.Player.Interactions;
-using Client.UI.HUD;
 using Photon.Pun;
 using Photon.Realtime;
 using ResourceAssets;

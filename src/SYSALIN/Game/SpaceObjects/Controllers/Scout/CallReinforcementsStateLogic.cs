@@ -1,8 +1,6 @@
-using SYSALIN.Debug;
 using SYSALIN.Utils.SimpleFsm;
 using System.Runtime.CompilerServices;
 using Gameplay.Carryables;
-using SYSALIN.Logging;
 using SYSALIN.Ship.Tracking;
 using Photon.Pun;
 using UnityEngine;

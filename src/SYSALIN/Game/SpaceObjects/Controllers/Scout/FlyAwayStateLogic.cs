@@ -1,7 +1,6 @@
 using SYSALIN.Utils.SimpleFsm;
 using UnityEngine;
 using System.Runtime.CompilerServices;
-using SYSALIN.Debug;
 using SYSALIN.Space.SpaceObjects;
 
 namespace SYSALIN.Game.SpaceObjects.Controllers.Scout

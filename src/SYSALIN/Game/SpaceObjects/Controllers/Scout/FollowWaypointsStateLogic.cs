@@ -2,9 +2,7 @@ using System;
 using SYSALIN.Utils.SimpleFsm;
 using UnityEngine;
 using System.Runtime.CompilerServices;
-using SYSALIN.Debug;
 using Console = SYSALIN.Debug.Console;
-using SYSALIN.Logging;
 using SYSALIN.Space.SpaceObjects;
 
 namespace SYSALIN.Game.SpaceObjects.Controllers.Scout

@@ -3,7 +3,6 @@ using SYSALIN.Utils.SimpleFsm;
 using UnityEngine;
 using System;
 using System.Runtime.CompilerServices;
-using SYSALIN.Logging;
 
 namespace SYSALIN.Game.SpaceObjects.Controllers.Scout
 {

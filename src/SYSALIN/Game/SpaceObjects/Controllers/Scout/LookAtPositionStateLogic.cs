@@ -2,10 +2,7 @@ using SYSALIN.Space.SpaceObjects;
 using UnityEngine;
 using SYSALIN.Utils.SimpleFsm;
 using System;
-using SYSALIN.Debug;
-using SYSALIN.Space.Utils;
 using System.Runtime.CompilerServices;
-using SYSALIN.Logging;
 
 namespace SYSALIN.Game.SpaceObjects.Controllers.Scout
 {

@@ -1,10 +1,7 @@
 using SYSALIN.Space.SpaceObjects;
-using SYSALIN.Space.Utils;
-using SYSALIN.Utils.Extension;
 using SYSALIN.Utils.SimpleFsm;
 using System;
 using System.Runtime.CompilerServices;
-using SYSALIN.Logging;
 using UnityEngine;
 
 namespace SYSALIN.Game.SpaceObjects.Controllers.Scout

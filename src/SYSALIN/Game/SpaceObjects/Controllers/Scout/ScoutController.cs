@@ -3,7 +3,6 @@ using UnityEngine;
 using SYSALIN.Utils.SimpleFsm;
 using System;
 using System.Runtime.CompilerServices;
-using SYSALIN.Logging;
 using SYSALIN.Space.SpaceObjects;
 
 namespace SYSALIN.Game.SpaceObjects.Controllers.Scout

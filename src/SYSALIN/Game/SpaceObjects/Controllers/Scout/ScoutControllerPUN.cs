@@ -5,9 +5,7 @@ using Gameplay.Carryables;
 using SYSALIN.Ship.Tracking;
 using UnityEngine;
 using SYSALIN.Space.SpaceObjects;
-using SYSALIN.Logging;
 using SYSALIN.Ship.Modules;
-using SYSALIN.Ship.DynamicStates;
 using SYSALIN.Ship.Hull;
 
 namespace SYSALIN.Game.SpaceObjects.Controllers.Scout
