@@ -1,3 +1,4 @@
+using System;
 using System.Collections;
 
 namespace SYSALIN
@@ -10,13 +11,13 @@ namespace SYSALIN
         public static T _instance;
 
         /// <summary>
-        /// Nothing in this base sets _instance, so Instance stays at its default until something
-        /// assigns it.
+        /// The one instance of the service, created on first use.
         /// </summary>
         public static T Instance
         {
             get
             {
+                if (_instance == null) _instance = Activator.CreateInstance<T>();
                 return _instance;
             }
         }

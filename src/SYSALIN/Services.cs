@@ -29,6 +29,7 @@ namespace SYSALIN
 
             Log("Start initialization");
             _services.Add(SystemPlatform.Instance);
+            _services.Add(SYSALIN.Input.InputService.Instance);
 
             // Startup all the services!
             foreach (var svc in _services)
@@ -50,10 +51,9 @@ namespace SYSALIN
 
             Log("Services initialized!");
             Log("Log down the log, one by one...");
-            // Nothing in this class dequeues _log, so if entries remain, initialization waits
-            // here.
             while (_log.Count > 0)
             {
+                _log.Dequeue();
                 yield return null;
             }
             

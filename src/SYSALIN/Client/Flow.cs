@@ -2,9 +2,12 @@ namespace SYSALIN.Client
 {
     public enum Flow
     {
+        None,
         Loading,
         Lobby,
         InGame,
         Results,
+        Intro,
+        Game,
     }
 }

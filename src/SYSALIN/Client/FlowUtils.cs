@@ -14,17 +14,17 @@ namespace SYSALIN.Client
         /// </summary>
         public static string FlowToString(Flow flow)
         {
-            switch (flow.FlowState)
+            switch (flow)
             {
-                case FlowState.Loading:
+                case Flow.Loading:
                 {
                     return LoadingString;
                 }
-                case FlowState.Lobby:
+                case Flow.Lobby:
                 {
                     return LobbyString;
                 }
-                case FlowState.InGame:
+                case Flow.InGame:
                 {
                     return InGameString;
                 } 
