@@ -59,6 +59,14 @@ namespace SYSALIN.GameLoopStateMachine.GameStates
             return scenes.Count > 0;
         }
 
+        /// <summary>
+        /// Each state registers itself with the machine of its scene.
+        /// </summary>
+        public virtual void Awake()
+        {
+            GameStateMachine.Instance.RegisterState(this);
+        }
+
         public virtual void OnEnter(IState previousState)
         {
         }
