@@ -45,7 +45,7 @@ namespace SYSALIN.GameLoopStateMachine.GameStates
             //If we DC'd, just end the session
             if (endReason == EndReason.DIED_AFTER_DC)
             {
-                LocalGameManager.Instance.ChangeState<GSEndTallyScreen>();
+                GameStateMachine.Instance.ChangeState<GSEndTallyScreen>();
                 return;
             }
 
@@ -100,7 +100,7 @@ namespace SYSALIN.GameLoopStateMachine.GameStates
 
         public void OnSceneLoaded(Scene scene, LoadSceneMode mode)
         {
-            LocalGameManager.Instance.ChangeState<GSEndTallyScreen>();
+            GameStateMachine.Instance.ChangeState<GSEndTallyScreen>();
         }
 
         public override void UpdateState()

@@ -219,7 +219,7 @@ namespace SYSALIN.GameLoopStateMachine.GameStates
                 }
 
 
-                LocalGameManager.Instance.ChangeState<GSIngame>();
+                GameStateMachine.Instance.ChangeState<GSIngame>();
             });
         }
     }
