@@ -1,0 +1,482 @@
+// Stand-in for the Unity engine (UnityEngine): the native side: the registry of live objects, the messages' lifecycle and the frame loop that the example and the tests call.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    /// <summary>
+    /// The engine's frame loop and object registry. Call <see cref="RunFrame"/> or <see cref="RunFrames"/> to play;
+    /// <see cref="Reset"/> forgets every object and restarts time. Frame order: pending Start, FixedUpdate (as many
+    /// steps as time allows), Update, coroutines, Invoke, LateUpdate, WaitForEndOfFrame, pending Destroy, time advance.
+    /// </summary>
+    public static class Engine
+    {
+        private static readonly HashSet<Object> s_Objects = new HashSet<Object>();
+        private static readonly List<GameObject> s_GameObjects = new List<GameObject>();
+        private static readonly List<MonoBehaviour> s_Behaviours = new List<MonoBehaviour>();
+        private static readonly List<Object> s_PendingDestroy = new List<Object>();
+        private static readonly List<KeyValuePair<float, Object>> s_TimedDestroy = new List<KeyValuePair<float, Object>>();
+        private static float s_FixedAccumulator;
+        internal static GameObject s_ConstructingFor;
+
+        /// <summary>Set by Application.Quit.</summary>
+        public static bool QuitRequested { get; private set; }
+
+        /// <summary>Number of frames begun since the last Reset (0 before the first frame).</summary>
+        public static int FrameIndex { get; private set; }
+
+        /// <summary>Frame time used when Time.captureDeltaTime is not set.</summary>
+        public static float FrameDeltaTime { get; set; } = 1f / 60f;
+
+        /// <summary>When true, exceptions thrown by scripts' messages escape the frame loop instead of being logged.</summary>
+        public static bool RethrowExceptions { get; set; }
+
+        /// <summary>Every exception a script message threw (logged like the engine does).</summary>
+        public static event Action<Exception> ExceptionReported;
+
+        /// <summary>Hooks for the other stand-ins (tweens, UI schedulers, physics) at points of the frame.</summary>
+        public static event Action FixedUpdated;
+        public static event Action Updated;
+        public static event Action LateUpdated;
+        public static event Action FrameEnded;
+
+        /// <summary>Raised by Reset, so that other stand-ins forget their state.</summary>
+        public static event Action Resetting;
+
+        /// <summary>All live objects (for Resources.FindObjectsOfTypeAll and the like).</summary>
+        public static IEnumerable<Object> AllObjects => s_Objects.Where(o => !o.m_Destroyed).OrderBy(o => o.GetInstanceID()).ToArray();
+
+        /// <summary>All live game objects, in creation order.</summary>
+        public static IEnumerable<GameObject> GameObjects => s_GameObjects.ToArray();
+
+        /// <summary>The live root game objects, in creation order.</summary>
+        public static GameObject[] RootGameObjects => s_GameObjects.Where(go => (object)go.transform.m_Parent == null).ToArray();
+
+        public static void RunFrames(int n)
+        {
+            for (int i = 0; i < n && !QuitRequested; i++)
+            {
+                RunFrame();
+            }
+        }
+
+        public static void RunFrame()
+        {
+            FrameIndex++;
+            Time.BeginFrame();
+            RunStarts();
+            float fdt = Time.fixedDeltaTime;
+            if (fdt > 0f)
+            {
+                s_FixedAccumulator += Math.Min(Time.deltaTime, Time.maximumDeltaTime);
+                int steps = 0;
+                while (s_FixedAccumulator >= fdt - 1e-6f && steps < 100)
+                {
+                    s_FixedAccumulator -= fdt;
+                    steps++;
+                    Time.BeginFixedStep();
+                    CallOnAll("FixedUpdate");
+                    FixedUpdated?.Invoke();
+                    Time.EndFixedStep();
+                    Scheduler.RunPhase(Coroutine.WaitKind.FixedUpdate);
+                }
+            }
+            CallOnAll("Update");
+            Updated?.Invoke();
+            Scheduler.RunUpdatePhase();
+            Scheduler.RunInvokes();
+            CallOnAll("LateUpdate");
+            LateUpdated?.Invoke();
+            Scheduler.RunPhase(Coroutine.WaitKind.EndOfFrame);
+            ProcessDestroys();
+            Time.EndFrame();
+            FrameEnded?.Invoke();
+        }
+
+        /// <summary>Forgets every object (they compare equal to null afterwards), the coroutines, time and the quit flag.</summary>
+        public static void Reset()
+        {
+            foreach (Object o in s_Objects)
+            {
+                o.m_Destroyed = true;
+            }
+            s_Objects.Clear();
+            s_GameObjects.Clear();
+            s_Behaviours.Clear();
+            s_PendingDestroy.Clear();
+            s_TimedDestroy.Clear();
+            s_FixedAccumulator = 0f;
+            Scheduler.Reset();
+            Time.Reset();
+            QuitRequested = false;
+            FrameIndex = 0;
+            Resetting?.Invoke();
+        }
+
+        /// <summary>Called by Application.Quit: OnApplicationQuit on the scripts, then the quit flag that stops RunFrames.</summary>
+        public static void Quit()
+        {
+            if (QuitRequested)
+            {
+                return;
+            }
+            foreach (MonoBehaviour mb in s_Behaviours.ToArray())
+            {
+                if (!mb.m_Destroyed && mb.m_Awoken)
+                {
+                    Messages.Invoke(mb, "OnApplicationQuit");
+                }
+            }
+            QuitRequested = true;
+        }
+
+        /// <summary>Destroys, with their messages, the root objects that the filter picks (scene unloading).</summary>
+        public static void DestroyRoots(Func<GameObject, bool> filter)
+        {
+            foreach (GameObject go in RootGameObjects)
+            {
+                if (filter(go))
+                {
+                    DestroyNow(go);
+                }
+            }
+        }
+
+        /// <summary>Logs the exception like the engine does; rethrows when RethrowExceptions is set.</summary>
+        public static void ReportException(Exception e)
+        {
+            Debug.LogException(e);
+            ExceptionReported?.Invoke(e);
+            if (RethrowExceptions)
+            {
+                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e).Throw();
+            }
+        }
+
+        // ---- Registry ----
+
+        internal static void Register(Object o)
+        {
+            s_Objects.Add(o);
+        }
+
+        internal static void RegisterGameObject(GameObject go)
+        {
+            s_GameObjects.Add(go);
+        }
+
+        internal static void Unregister(Object o)
+        {
+            s_Objects.Remove(o);
+            if (o is GameObject go)
+            {
+                s_GameObjects.Remove(go);
+            }
+            else if (o is MonoBehaviour mb)
+            {
+                s_Behaviours.Remove(mb);
+            }
+        }
+
+        internal static IEnumerable<Object> FindObjects(Type type, bool includeInactive)
+        {
+            if (typeof(GameObject).IsAssignableFrom(type))
+            {
+                return s_GameObjects.Where(go => !go.m_Destroyed && (includeInactive || go.activeInHierarchy)).Cast<Object>().ToArray();
+            }
+            if (typeof(Component).IsAssignableFrom(type) || type.IsInterface)
+            {
+                List<Object> found = new List<Object>();
+                foreach (GameObject go in s_GameObjects.ToArray())
+                {
+                    if (go.m_Destroyed || (!includeInactive && !go.activeInHierarchy))
+                    {
+                        continue;
+                    }
+                    foreach (Component c in go.m_Components)
+                    {
+                        if (!c.m_Destroyed && type.IsInstanceOfType(c))
+                        {
+                            found.Add(c);
+                        }
+                    }
+                }
+                return found;
+            }
+            return s_Objects.Where(o => !o.m_Destroyed && type.IsInstanceOfType(o)).OrderBy(o => o.GetInstanceID()).ToArray();
+        }
+
+        // ---- Lifecycle ----
+
+        private static MonoBehaviour[] SortedBehaviours()
+        {
+            return s_Behaviours.OrderBy(b => Messages.ExecutionOrder(b.GetType())).ToArray();
+        }
+
+        private static void RunStarts()
+        {
+            for (int pass = 0; pass < 10; pass++)
+            {
+                bool any = false;
+                foreach (MonoBehaviour mb in SortedBehaviours())
+                {
+                    if (!mb.m_Started && !mb.m_Destroyed && mb.m_EnabledAndActive)
+                    {
+                        mb.m_Started = true;
+                        any = true;
+                        Messages.Invoke(mb, "Start");
+                    }
+                }
+                if (!any)
+                {
+                    return;
+                }
+            }
+        }
+
+        private static void CallOnAll(string message)
+        {
+            foreach (MonoBehaviour mb in SortedBehaviours())
+            {
+                if (mb.m_Started && !mb.m_Destroyed && mb.m_EnabledAndActive && mb.m_Enabled)
+                {
+                    Messages.Invoke(mb, message);
+                }
+            }
+        }
+
+        internal static void RegisterBehaviourOnly(Component c)
+        {
+            if (c is MonoBehaviour mb)
+            {
+                s_Behaviours.Add(mb);
+            }
+        }
+
+        internal static void NotifyComponentAdded(Component c)
+        {
+            if (c is MonoBehaviour mb)
+            {
+                s_Behaviours.Add(mb);
+            }
+            if (c.m_GameObject.activeInHierarchy)
+            {
+                Activate(c);
+            }
+        }
+
+        /// <summary>Awake (once) and OnEnable for a component whose object is active.</summary>
+        private static void Activate(Component c)
+        {
+            if (c.m_Destroyed)
+            {
+                return;
+            }
+            if (c is Behaviour b)
+            {
+                if (!b.m_Awoken)
+                {
+                    b.m_Awoken = true;
+                    Messages.Invoke(b, "Awake");
+                }
+                if (b.m_Enabled && !b.m_EnabledAndActive && !b.m_Destroyed && b.m_GameObject.activeInHierarchy)
+                {
+                    b.m_EnabledAndActive = true;
+                    b.EngineOnEnable();
+                    Messages.Invoke(b, "OnEnable");
+                }
+            }
+            else
+            {
+                c.EngineOnEnable();
+            }
+        }
+
+        private static void Deactivate(Component c)
+        {
+            if (c is Behaviour b)
+            {
+                if (b.m_EnabledAndActive)
+                {
+                    b.m_EnabledAndActive = false;
+                    Messages.Invoke(b, "OnDisable");
+                    b.EngineOnDisable();
+                }
+                if (b is MonoBehaviour mb)
+                {
+                    Scheduler.StopAll(mb);
+                }
+            }
+            else
+            {
+                c.EngineOnDisable();
+            }
+        }
+
+        /// <summary>The object became active in the hierarchy: Awake and OnEnable down the tree.</summary>
+        internal static void NotifyActivated(GameObject go)
+        {
+            foreach (Component c in go.m_Components.ToArray())
+            {
+                if (!go.activeInHierarchy)
+                {
+                    return;
+                }
+                Activate(c);
+            }
+            foreach (Transform child in go.transform.m_Children.ToArray())
+            {
+                if (child.m_GameObject.m_ActiveSelf && go.activeInHierarchy)
+                {
+                    NotifyActivated(child.m_GameObject);
+                }
+            }
+        }
+
+        /// <summary>The object stopped being active in the hierarchy: OnDisable down the tree, coroutines stopped.</summary>
+        internal static void NotifyDeactivated(GameObject go)
+        {
+            foreach (Component c in go.m_Components.ToArray())
+            {
+                Deactivate(c);
+            }
+            foreach (Transform child in go.transform.m_Children.ToArray())
+            {
+                if (child.m_GameObject.m_ActiveSelf)
+                {
+                    NotifyDeactivated(child.m_GameObject);
+                }
+            }
+        }
+
+        internal static void EnableBehaviour(Behaviour b)
+        {
+            Activate(b);
+        }
+
+        internal static void DisableBehaviour(Behaviour b)
+        {
+            if (b.m_EnabledAndActive)
+            {
+                b.m_EnabledAndActive = false;
+                Messages.Invoke(b, "OnDisable");
+                b.EngineOnDisable();
+            }
+        }
+
+        // ---- Destroy ----
+
+        internal static void ScheduleDestroy(Object obj, float t)
+        {
+            if (t > 0f)
+            {
+                s_TimedDestroy.Add(new KeyValuePair<float, Object>(Time.time + t, obj));
+                return;
+            }
+            if (!obj.m_DestroyRequested)
+            {
+                obj.m_DestroyRequested = true;
+                s_PendingDestroy.Add(obj);
+            }
+        }
+
+        private static void ProcessDestroys()
+        {
+            float now = Time.time + Time.deltaTime;
+            for (int i = s_TimedDestroy.Count - 1; i >= 0; i--)
+            {
+                if (s_TimedDestroy[i].Key <= now)
+                {
+                    ScheduleDestroy(s_TimedDestroy[i].Value, 0f);
+                    s_TimedDestroy.RemoveAt(i);
+                }
+            }
+            int guard = 0;
+            while (s_PendingDestroy.Count > 0 && guard++ < 1000)
+            {
+                Object[] batch = s_PendingDestroy.ToArray();
+                s_PendingDestroy.Clear();
+                foreach (Object o in batch)
+                {
+                    DestroyNow(o);
+                }
+            }
+        }
+
+        internal static void DestroyNow(Object obj)
+        {
+            if (obj.m_Destroyed)
+            {
+                return;
+            }
+            switch (obj)
+            {
+                case GameObject go:
+                    if (go.activeInHierarchy)
+                    {
+                        NotifyDeactivated(go);
+                    }
+                    DestroyTree(go);
+                    Transform parent = go.transform.m_Parent;
+                    if ((object)parent != null)
+                    {
+                        parent.m_Children.Remove(go.transform);
+                        go.transform.m_Parent = null;
+                    }
+                    break;
+                case Transform _:
+                    Debug.LogError("Destroying the transform component is not permitted. Destroy the GameObject instead.");
+                    return;
+                case Component c:
+                    Deactivate(c);
+                    DestroyComponent(c);
+                    c.m_GameObject.m_Components.Remove(c);
+                    break;
+                case ScriptableObject so:
+                    so.EngineDestroy();
+                    obj.m_Destroyed = true;
+                    Unregister(obj);
+                    break;
+                default:
+                    obj.m_Destroyed = true;
+                    Unregister(obj);
+                    break;
+            }
+        }
+
+        private static void DestroyComponent(Component c)
+        {
+            if (c.m_Destroyed)
+            {
+                return;
+            }
+            if (c is Behaviour b && b.m_Awoken)
+            {
+                Messages.Invoke(b, "OnDestroy");
+            }
+            c.EngineOnDestroy();
+            if (c is MonoBehaviour mb)
+            {
+                Scheduler.StopAll(mb);
+                Scheduler.CancelInvoke(mb, null);
+            }
+            c.m_Destroyed = true;
+            Unregister(c);
+        }
+
+        private static void DestroyTree(GameObject go)
+        {
+            foreach (Component c in go.m_Components.ToArray())
+            {
+                DestroyComponent(c);
+            }
+            foreach (Transform child in go.transform.m_Children.ToArray())
+            {
+                DestroyTree(child.m_GameObject);
+            }
+            go.m_Destroyed = true;
+            Unregister(go);
+        }
+    }
+}
