@@ -32,11 +32,20 @@ namespace Unity.Services.Authentication
 
     /// <summary>
     /// Signs in at once: a custom id always maps to the same player id; an anonymous player keeps
-    /// its id until a sign-out clears the credentials.
+    /// its id until a sign-out clears the credentials. Engine.Reset forgets both.
     /// </summary>
     internal class LocalAuthenticationService : IAuthenticationService
     {
         private string anonymousPlayerId;
+
+        public LocalAuthenticationService()
+        {
+            UnityEngine.Engine.Resetting += () =>
+            {
+                anonymousPlayerId = null;
+                PlayerId = null;
+            };
+        }
 
         public event Action SignedIn;
         public event Action SignedOut;

@@ -21,7 +21,8 @@ namespace Unity.Services.CloudSave
     }
 
     /// <summary>
-    /// Saves and loads the signed-in player's values by key; values are kept as JSON text.
+    /// Saves and loads the signed-in player's values by key; values are kept as JSON text until
+    /// Engine.Reset.
     /// </summary>
     public interface ICloudSaveDataClient
     {
@@ -32,6 +33,11 @@ namespace Unity.Services.CloudSave
     internal class LocalCloudSaveService : ICloudSaveService, ICloudSaveDataClient
     {
         private readonly Dictionary<string, Dictionary<string, string>> dataByPlayer = new Dictionary<string, Dictionary<string, string>>();
+
+        public LocalCloudSaveService()
+        {
+            UnityEngine.Engine.Resetting += dataByPlayer.Clear;
+        }
 
         public ICloudSaveDataClient Data => this;
 

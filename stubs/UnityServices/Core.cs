@@ -39,9 +39,19 @@ namespace Unity.Services.Core
 
     /// <summary>
     /// The services' entry: initialising completes at once; there is no service to reach.
+    /// Engine.Reset makes them uninitialised again.
     /// </summary>
     public static class UnityServices
     {
+        static UnityServices()
+        {
+            UnityEngine.Engine.Resetting += () =>
+            {
+                State = ServicesInitializationState.Uninitialized;
+                Options = null;
+            };
+        }
+
         public static ServicesInitializationState State { get; private set; }
 
         /// <summary>

@@ -43,13 +43,25 @@ namespace Unity.Services.Vivox
 
     /// <summary>
     /// Each joined channel holds the local player alone; its text messages are kept as its history.
-    /// There is no audio device on this machine.
+    /// There is no audio device on this machine. Engine.Reset forgets it all.
     /// </summary>
     internal class LocalVivoxService : IVivoxService
     {
         private readonly Dictionary<string, List<VivoxParticipant>> channels = new Dictionary<string, List<VivoxParticipant>>();
         private readonly Dictionary<string, List<VivoxMessage>> history = new Dictionary<string, List<VivoxMessage>>();
         private string displayName;
+
+        public LocalVivoxService()
+        {
+            UnityEngine.Engine.Resetting += () =>
+            {
+                channels.Clear();
+                history.Clear();
+                displayName = null;
+                IsLoggedIn = false;
+                ActiveInputDevice = null;
+            };
+        }
 
         public event Action LoggedIn;
         public event Action LoggedOut;
