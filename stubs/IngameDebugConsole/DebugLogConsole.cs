@@ -8,8 +8,8 @@ using System.Reflection;
 namespace IngameDebugConsole
 {
     /// <summary>
-    /// The commands: every static method marked [ConsoleMethod] in the loaded assemblies, found on
-    /// first use, plus those added by code. A command line runs the overload whose parameter count
+    /// The commands: every static method marked [ConsoleMethod] in the loaded assemblies (looked
+    /// for again when more are loaded), plus those added by code. A command line runs the overload whose parameter count
     /// matches, its arguments parsed from the words after the command.
     /// </summary>
     public static class DebugLogConsole
@@ -28,7 +28,7 @@ namespace IngameDebugConsole
         private static readonly object Gate = new object();
         private static readonly List<ConsoleMethodInfo> Methods = new List<ConsoleMethodInfo>();
         private static readonly List<string> LogLines = new List<string>();
-        private static bool scanned;
+        private static readonly HashSet<Assembly> ScannedAssemblies = new HashSet<Assembly>();
 
         /// <summary>
         /// Every line logged to the console, oldest first.
@@ -168,13 +168,12 @@ namespace IngameDebugConsole
         {
             lock (Gate)
             {
-                if (scanned)
-                {
-                    return;
-                }
-                scanned = true;
                 foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
                 {
+                    if (!ScannedAssemblies.Add(assembly))
+                    {
+                        continue;
+                    }
                     Type[] types;
                     try
                     {
