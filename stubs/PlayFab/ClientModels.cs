@@ -166,6 +166,55 @@ namespace PlayFab.ClientModels
         public ScriptExecutionError Error;
     }
 
+    public enum UserDataPermission
+    {
+        Private,
+        Public
+    }
+
+    /// <summary>
+    /// One stored user data value and who may read it.
+    /// </summary>
+    public class UserDataRecord
+    {
+        public string Value;
+        public DateTime LastUpdated;
+        public UserDataPermission? Permission;
+    }
+
+    /// <summary>
+    /// Reads user data: the given keys (all when none are given) of the signed-in player, or the
+    /// public ones of another player.
+    /// </summary>
+    public class GetUserDataRequest : PlayFabRequestCommon
+    {
+        public List<string> Keys;
+        public string PlayFabId;
+        public uint? IfChangedFromDataVersion;
+    }
+
+    public class GetUserDataResult : PlayFabResultCommon
+    {
+        public Dictionary<string, UserDataRecord> Data;
+        public uint DataVersion;
+    }
+
+    /// <summary>
+    /// Writes the signed-in player's data: each key set to its value (a null value removes it),
+    /// then the keys to remove.
+    /// </summary>
+    public class UpdateUserDataRequest : PlayFabRequestCommon
+    {
+        public Dictionary<string, string> Data;
+        public List<string> KeysToRemove;
+        public UserDataPermission? Permission;
+    }
+
+    public class UpdateUserDataResult : PlayFabResultCommon
+    {
+        public uint DataVersion;
+    }
+
     /// <summary>
     /// A player's report of an issue; src only names the type.
     /// </summary>

@@ -1,5 +1,5 @@
 // Stand-in for the PlayFab SDK: the namespaces that src imports but calls nothing from; each holds one plain model so the import stands.
-using System;
+using System.Collections.Generic;
 using Newtonsoft.Json;
 using PlayFab.SharedModels;
 
@@ -18,12 +18,13 @@ namespace PlayFab.ProfilesModels
 namespace PlayFab.ServerModels
 {
     /// <summary>
-    /// One stored user data value.
+    /// Grants catalog items to a player (a server call).
     /// </summary>
-    public class UserDataRecord
+    public class GrantItemsToUserRequest : PlayFabRequestCommon
     {
-        public string Value;
-        public DateTime LastUpdated;
+        public string PlayFabId;
+        public List<string> ItemIds;
+        public string CatalogVersion;
     }
 }
 

@@ -1,6 +1,7 @@
 // Stand-in for the PlayFab SDK (PlayFab): the client API calls that src makes, answered by the local account.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using PlayFab.ClientModels;
 using PlayFab.SharedModels;
 
@@ -47,6 +48,46 @@ namespace PlayFab
                     Entity = new EntityKey { Id = account.EntityId, Type = PlayFabLocalAccount.TitlePlayerEntityType },
                     EntityToken = account.SessionTicket
                 }
+            }, request, resultCallback, customData);
+        }
+
+        public static void GetUserData(GetUserDataRequest request, Action<GetUserDataResult> resultCallback, Action<PlayFabError> errorCallback, object customData = null, Dictionary<string, string> extraHeaders = null)
+        {
+            const string endpoint = "/Client/GetUserData";
+            if (!PlayFabCall.FindPlayer(endpoint, request?.PlayFabId, errorCallback, customData, out var account))
+            {
+                return;
+            }
+            bool publicOnly = account != PlayFabLocalAccount.Current;
+            var data = PlayFabLocalAccount.ReadUserData(account, request?.Keys, publicOnly, out uint dataVersion);
+            PlayFabCall.Succeed(new GetUserDataResult
+            {
+                Data = request?.IfChangedFromDataVersion != null && request.IfChangedFromDataVersion >= dataVersion ? new Dictionary<string, UserDataRecord>() : data,
+                DataVersion = dataVersion
+            }, request, resultCallback, customData);
+        }
+
+        public static void UpdateUserData(UpdateUserDataRequest request, Action<UpdateUserDataResult> resultCallback, Action<PlayFabError> errorCallback, object customData = null, Dictionary<string, string> extraHeaders = null)
+        {
+            const string endpoint = "/Client/UpdateUserData";
+            if (!PlayFabCall.CheckLoggedIn(endpoint, errorCallback, customData))
+            {
+                return;
+            }
+            if (request == null || ((request.Data == null || request.Data.Count == 0) && (request.KeysToRemove == null || request.KeysToRemove.Count == 0)))
+            {
+                PlayFabCall.Fail(endpoint, PlayFabErrorCode.InvalidParams, "Data or KeysToRemove is required.", errorCallback, customData);
+                return;
+            }
+            var keys = (request.Data?.Keys ?? Enumerable.Empty<string>()).Concat(request.KeysToRemove ?? Enumerable.Empty<string>());
+            if (keys.Any(string.IsNullOrEmpty))
+            {
+                PlayFabCall.Fail(endpoint, PlayFabErrorCode.InvalidParams, "A data key may not be empty.", errorCallback, customData);
+                return;
+            }
+            PlayFabCall.Succeed(new UpdateUserDataResult
+            {
+                DataVersion = PlayFabLocalAccount.WriteUserData(PlayFabLocalAccount.Current, request.Data, request.KeysToRemove, request.Permission ?? UserDataPermission.Private)
             }, request, resultCallback, customData);
         }
 

@@ -8,8 +8,8 @@ using PlayFab.ClientModels;
 namespace PlayFab
 {
     /// <summary>
-    /// The backend of the stand-in: the accounts made on this machine by custom id, the signed-in
-    /// one, the objects stored on entities and the telemetry events written. Tests may read it and
+    /// The backend of the stand-in: the accounts made on this machine by custom id (each with its
+    /// user data), the signed-in one, the objects stored on entities and the telemetry events written. Tests may read it and
     /// Reset it; nothing in src or the example does.
     /// </summary>
     public static class PlayFabLocalAccount
@@ -27,6 +27,8 @@ namespace PlayFab
             public string AvatarUrl;
             public DateTime Created;
             public DateTime? LastLogin;
+            public readonly Dictionary<string, UserDataRecord> UserData = new Dictionary<string, UserDataRecord>();
+            public uint DataVersion;
         }
 
         public const string TitlePlayerEntityType = "title_player_account";
@@ -134,6 +136,57 @@ namespace PlayFab
                     }
                 }
                 return null;
+            }
+        }
+
+        /// <summary>
+        /// The records of the given keys (all when null) that the reader may see.
+        /// </summary>
+        internal static Dictionary<string, UserDataRecord> ReadUserData(Account account, List<string> keys, bool publicOnly, out uint dataVersion)
+        {
+            lock (Gate)
+            {
+                var found = new Dictionary<string, UserDataRecord>();
+                foreach (var pair in account.UserData)
+                {
+                    if ((keys == null || keys.Count == 0 || keys.Contains(pair.Key)) &&
+                        (!publicOnly || pair.Value.Permission == UserDataPermission.Public))
+                    {
+                        found.Add(pair.Key, new UserDataRecord { Value = pair.Value.Value, LastUpdated = pair.Value.LastUpdated, Permission = pair.Value.Permission });
+                    }
+                }
+                dataVersion = account.DataVersion;
+                return found;
+            }
+        }
+
+        internal static uint WriteUserData(Account account, Dictionary<string, string> data, List<string> keysToRemove, UserDataPermission permission)
+        {
+            lock (Gate)
+            {
+                DateTime now = DateTime.UtcNow;
+                if (data != null)
+                {
+                    foreach (var pair in data)
+                    {
+                        if (pair.Value == null)
+                        {
+                            account.UserData.Remove(pair.Key);
+                        }
+                        else
+                        {
+                            account.UserData[pair.Key] = new UserDataRecord { Value = pair.Value, LastUpdated = now, Permission = permission };
+                        }
+                    }
+                }
+                if (keysToRemove != null)
+                {
+                    foreach (string key in keysToRemove)
+                    {
+                        account.UserData.Remove(key);
+                    }
+                }
+                return ++account.DataVersion;
             }
         }
 
