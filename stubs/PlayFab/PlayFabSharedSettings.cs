@@ -10,6 +10,5 @@ namespace PlayFab
     {
         public string TitleId;
         public bool PlayFabApiFocusTimeout;
-        public int TimeOut = 15000;
     }
 }
