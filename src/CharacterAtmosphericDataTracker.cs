@@ -5,7 +5,6 @@ using SYSALIN.GameLoopStateMachine;
 using SYSALIN.Network;
 using SYSALIN.Ship.Hull;
 using SYSALIN.Ship.Object;
-using Cysharp.Threading.Tasks;
 using Gameplay.Atmosphere;
 using Gameplay.SpacePlatforms;
 using Opsive.Shared.Events;

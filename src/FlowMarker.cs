@@ -1,6 +1,5 @@
 using System;
 using Client.Player.Interactions;
-using Cysharp.Threading.Tasks;
 using UI.ObjectMarker;
 using static UI.ObjectMarker.ObjectMarkerData;
 using UnityEngine;

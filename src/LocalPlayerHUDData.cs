@@ -1,6 +1,5 @@
 using System;
 using System.Numerics;
-using System.Security.Policy;
 using UnityEngine.Assertions;
 using UnityEngine.Events;
 using Gameplay.Damage;

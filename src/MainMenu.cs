@@ -1,7 +1,6 @@
 using System;
 using SYSALIN.Game;
 using SYSALIN.GameLoopStateMachine;
-using Cysharp.Threading.Tasks;
 using Photon.Pun;
 using UnityEngine;
 using UnityEngine.InputSystem;

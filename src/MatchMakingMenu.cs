@@ -1,6 +1,5 @@
 using System;
 using System.Threading.Tasks;
-using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using FMODUnity;
 using Photon.Pun;

@@ -8,11 +8,9 @@ using UnityEngine;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using PlayFab;
-using PlayFab.ProfilesModels;
 using SYSALIN.Game.Player;
 using SYSALIN.Game.Scenarios;
 using SYSALIN.Game;
-using PlayFab.Json;
 
 [Serializable]
 public class PreservedGameSession

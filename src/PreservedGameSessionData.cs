@@ -4,7 +4,6 @@ using SYSALIN.Utils;
 using PlayFab;
 using PlayFab.ClientModels;
 using PlayFab.DataModels;
-using PlayFab.ProfilesModels;
 using SYSALIN.Profile;
 using UnityEngine.SceneManagement;
 using PlayFab.SharedModels;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using System.Text.RegularExpressions;
 using TMPro;
-using Unity.Services.CloudSave;
 using UnityEngine;
 using UnityEngine.InputSystem;
 using UnityEngine.Localization;

@@ -2,7 +2,6 @@ using System;
 using Client.Player.Interactions;
 using DG.Tweening;
 using Photon.Pun;
-using PlayFab.ServerModels;
 using UnityEngine;
 using UnityEngine.Localization;
 using UnityEngine.Localization.Settings;

@@ -4,7 +4,6 @@ using SYSALIN.Client.Player.Interactions;
 using SYSALIN.Client.UI;
 using SYSALIN.Space;
 using SYSALIN.UI;
-using Cysharp.Threading.Tasks;
 using Sirenix.OdinInspector;
 using Sirenix.Utilities;
 using UI;

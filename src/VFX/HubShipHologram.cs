@@ -1,7 +1,6 @@
 using System.Runtime.CompilerServices;
 using SYSALIN.Profile;
 using Gameplay.Hub;
-using PlayFab.EconomyModels;
 using ResourceAssets;
 using UnityEngine;
 

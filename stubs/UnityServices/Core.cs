@@ -102,19 +102,3 @@ namespace Unity.Services.Core
         }
     }
 }
-
-namespace Unity.Services.Core.Environments
-{
-    /// <summary>
-    /// Names the services environment in the initialisation options.
-    /// </summary>
-    public static class EnvironmentsOptionsExtensions
-    {
-        public const string EnvironmentNameKey = "com.unity.services.core.environment-name";
-
-        public static InitializationOptions SetEnvironmentName(this InitializationOptions self, string environmentName)
-        {
-            return self.SetOption(EnvironmentNameKey, environmentName);
-        }
-    }
-}

@@ -6,7 +6,6 @@ using SYSALIN.Space;
 using UnityEngine;
 using SYSALIN.Ship;
 using Photon.Pun;
-using PlayFab.ProfilesModels;
 
 namespace Gameplay.Defects
 {

@@ -11,7 +11,6 @@ using ResourceAssets;
 using UI.Token;
 using UnityEngine;
 using PlayFab.ClientModels;
-using PlayFab.ProfilesModels;
 using Hashtable = ExitGames.Client.Photon.Hashtable;
 
 namespace Gameplay.Perks {

@@ -16,7 +16,6 @@ using PlayFab;
 using UnityEngine;
 using Random=System.Random;
 using System.Runtime.CompilerServices;
-using Cysharp.Threading.Tasks;
 using Gameplay.Utilities;
 using Gameplay.Mutators;
 using Opsive.BehaviorDesigner.Runtime.Tasks.Actions.Overrides;

@@ -14,7 +14,6 @@ using UnityEngine.Serialization;
 using Opsive.Shared.Events;
 using System.Linq;
 using SYSALIN.Objects;
-using Cysharp.Threading.Tasks;
 using Gameplay.Utilities;
 using Photon.Pun;
 using ResourceAssets;

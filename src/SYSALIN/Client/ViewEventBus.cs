@@ -5,8 +5,6 @@ using SYSALIN.Game.Scenarios.Actions;
 using SYSALIN.Graphics;
 using SYSALIN.Network;
 using SYSALIN.Object;
-using Cysharp.Threading.Tasks;
-using Cysharp.Threading.Tasks.Linq;
 using Gameplay.CompositeWeapons;
 using Gameplay.Defects;
 using Gameplay.Helm;

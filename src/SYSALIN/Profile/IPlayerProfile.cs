@@ -3,7 +3,6 @@ using SYSALIN.Objects;
 using UnityEngine;
 using ResourceAssets;
 using SYSALIN.Ship;
-using PlayFab.Party;
 
 namespace SYSALIN.Profile
 {

@@ -17,7 +17,6 @@ using ResourceAssets;
 using UnityEngine;
 using UnityEngine.Serialization;
 using VFX.Stealth;
-using VivoxUnity;
 using Random = UnityEngine.Random;
 
 namespace SYSALIN.Space

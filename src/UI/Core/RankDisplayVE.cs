@@ -1,6 +1,5 @@
 using Opsive.Shared.Audio;
 using System;
-using System.Kernel;
 using Times = System.Kernel.Times;
 using UnityEngine;
 using UnityEngine.UIElements;

@@ -11,7 +11,6 @@ using SYSALIN.Objects;
 using DG.Tweening;
 using ResourceAssets;
 using UI.Core;
-using Unity.VisualScripting;
 using UnityEngine;
 using UnityEngine.AddressableAssets;
 using UnityEngine.Localization;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Gameplay.Hub;
-using PlayFab.MultiplayerModels;
 using ResourceAssets;
 using UI.Core;
 using UI.Core.Audio;

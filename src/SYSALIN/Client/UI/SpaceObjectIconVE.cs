@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityEngine.UIElements;
 using static SYSALIN.Client.Controls.DpadInput;
-using Cysharp.Threading.Tasks;
-using Cysharp.Threading.Tasks.Linq;
 using static SYSALIN.Client.UI.Terminals.TacticalMap.MapIconConfig;
 using SYSALIN.Game.Scenarios;
 using UnityEngine.Scripting;

@@ -4,8 +4,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using Unity.Services.Authentication;
 using Unity.Services.Core;
-using Unity.Services.CloudSave;
-using Unity.Services.Core.Environments;
 using UnityEngine;
 using UnityEngine.VFX;
 

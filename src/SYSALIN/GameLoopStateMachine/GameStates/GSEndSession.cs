@@ -6,8 +6,6 @@ using SYSALIN.Ship.Modules;
 using Newtonsoft.Json;
 using Opsive.Shared.Events;
 using Opsive.UltimateCharacterController.Character;
-using PlayFab.CloudScriptModels;
-using PlayFab.ServerModels;
 using ResourceAssets;
 using TMPro;
 using UnityEngine.SceneManagement;

@@ -3,7 +3,6 @@ using Opsive.UltimateCharacterController.Inventory;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Kernel;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UIElements;

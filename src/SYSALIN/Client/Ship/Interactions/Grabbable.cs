@@ -4,7 +4,6 @@ using SYSALIN.Network;
 using SYSALIN.Objects;
 using SYSALIN.Client.Player.Interactions;
 using Client.Player.Interactions;
-using Cysharp.Threading.Tasks;
 using Gameplay.Carryables;
 using Opsive.UltimateCharacterController.Character;
 using Opsive.UltimateCharacterController.Objects.CharacterAssist;

@@ -1,5 +1,4 @@
 using SYSALIN.Client.Player.Interactions;
-using Cysharp.Threading.Tasks;
 using Gameplay.Carryables;
 using Client.Player.Interactions;
 using UnityEngine;
