@@ -169,7 +169,7 @@ namespace UnityEngine
             }
         }
 
-        private static bool IsSerialized(FieldInfo f)
+        internal static bool IsSerialized(FieldInfo f)
         {
             if (f.IsInitOnly || f.IsLiteral || f.IsNotSerialized)
             {

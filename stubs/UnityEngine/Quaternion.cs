@@ -172,6 +172,7 @@ namespace UnityEngine
             {
                 r += 360f;
             }
+            r += 0f;
             if (r >= 360f - 0.0001f)
             {
                 r = 0f;
