@@ -189,11 +189,11 @@ namespace FMODUnity
     public class RuntimeManager : MonoBehaviour
     {
         private static readonly List<KeyValuePair<EventInstance, Transform>> attached = new List<KeyValuePair<EventInstance, Transform>>();
-        private static readonly Dictionary<string, GlobalParameter> globalParameterByID = CreateGlobalParameters();
+        private static readonly Dictionary<string, GlobalParameter> globalParameterByID = new Dictionary<string, GlobalParameter>();
         private static bool muted;
         private static bool paused;
 
-        private static Dictionary<string, GlobalParameter> CreateGlobalParameters()
+        static RuntimeManager()
         {
             FMOD.Studio.System.GlobalParameterSet += (name, value) =>
             {
@@ -205,7 +205,6 @@ namespace FMODUnity
                 }
                 parameter.Value = value;
             };
-            return new Dictionary<string, GlobalParameter>();
         }
 
         public static FMOD.Studio.System StudioSystem => new FMOD.Studio.System(new IntPtr(1));
