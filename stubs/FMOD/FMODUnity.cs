@@ -586,14 +586,10 @@ namespace FMODUnity
 
         public void SetParameter(PARAMETER_ID id, float value, bool ignoreseekspeed = false)
         {
-            ParamRef cached = cachedParams.Find(p => p.ID == id);
-            if (cached != null)
+            string name = id.Name;
+            if (name != null)
             {
-                cached.Value = value;
-            }
-            if (instance.isValid())
-            {
-                instance.setParameterByID(id, value, ignoreseekspeed);
+                SetParameter(name, value, ignoreseekspeed);
             }
         }
 
