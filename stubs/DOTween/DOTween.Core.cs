@@ -382,118 +382,6 @@ namespace DG.Tweening
         internal abstract void MakeFrom(bool relative);
     }
 
-    /// <summary>
-    /// A tween from a getter's value to an end value through a setter. T1 is the property's
-    /// type, T2 the type the tween runs in (the same except for rotations run in euler angles).
-    /// </summary>
-    public class TweenerCore<T1, T2, TPlugOptions> : Tweener where TPlugOptions : struct
-    {
-        public T2 startValue;
-        public T2 endValue;
-        public T2 changeValue;
-        public TPlugOptions plugOptions;
-        public DOGetter<T1> getter;
-        public DOSetter<T1> setter;
-
-        internal Func<T1, T2> read;
-        internal Func<T2, T1> write;
-        internal Func<T2, T2, float, T2> lerp;
-        internal Func<T2, T2, T2> add;
-        internal Func<T2, T2, T2> subtract;
-        internal Func<T2, T2, float, T2> evaluate;
-        internal Func<T2, T2, T2> adjustEnd;
-        internal bool hasStartValue;
-        internal bool eased = true;
-
-        internal TweenerCore(DOGetter<T1> getter, DOSetter<T1> setter, T2 endValue, float duration)
-        {
-            this.getter = getter;
-            this.setter = setter;
-            this.endValue = endValue;
-            this.duration = duration;
-            read = v => (T2)(object)v;
-            write = v => (T1)(object)v;
-            lerp = ValueMath.Lerp<T2>;
-            add = ValueMath.Add<T2>;
-            subtract = ValueMath.Subtract<T2>;
-        }
-
-        internal override void Startup()
-        {
-            if (!hasStartValue)
-            {
-                startValue = read(getter());
-            }
-            if (isRelative && !isFrom)
-            {
-                endValue = add(startValue, endValue);
-            }
-            if (adjustEnd != null)
-            {
-                endValue = adjustEnd(startValue, endValue);
-            }
-            changeValue = subtract(endValue, startValue);
-        }
-
-        internal override void SpeedBasedDuration()
-        {
-            float distance = ValueMath.Distance(read(getter()), isRelative ? add(read(getter()), endValue) : endValue);
-            duration = distance / duration;
-        }
-
-        internal override void MakeFrom(bool relative)
-        {
-            T2 current = read(getter());
-            T2 from = relative ? add(current, endValue) : endValue;
-            endValue = current;
-            startValue = from;
-            hasStartValue = true;
-            isFrom = true;
-            setter(write(from));
-        }
-
-        internal override void ApplyLoopTime(float loopTime, int loopIndex, float previousElapsed)
-        {
-            T2 start = startValue;
-            T2 end = endValue;
-            if (loopType == LoopType.Incremental && loopIndex > 0)
-            {
-                for (int i = 0; i < loopIndex; i++)
-                {
-                    start = add(start, changeValue);
-                    end = add(end, changeValue);
-                }
-            }
-            float t = duration <= 0f ? 1f : loopTime / duration;
-            if (loopType == LoopType.Yoyo && loopIndex % 2 == 1)
-            {
-                t = 1f - t;
-                loopTime = duration - loopTime;
-            }
-            float e = eased ? EasedTime(loopTime) : t;
-            T2 value = evaluate != null ? evaluate(start, end, e) : lerp(start, end, e);
-            setter(write(value));
-        }
-
-        public override Tweener ChangeEndValue(object newEndValue, float newDuration = -1f, bool snapStartValue = false)
-        {
-            endValue = (T2)newEndValue;
-            if (newDuration > 0f)
-            {
-                duration = newDuration;
-            }
-            if (startupDone)
-            {
-                if (snapStartValue)
-                {
-                    startValue = read(getter());
-                }
-                changeValue = subtract(endValue, startValue);
-            }
-            return this;
-        }
-    }
-
     /// <summary>A timeline of tweens, intervals and callbacks, played as one tween.</summary>
     public sealed class Sequence : Tween
     {
@@ -1457,6 +1345,118 @@ namespace DG.Tweening
 
 namespace DG.Tweening.Core
 {
+    /// <summary>
+    /// A tween from a getter's value to an end value through a setter. T1 is the property's
+    /// type, T2 the type the tween runs in (the same except for rotations run in euler angles).
+    /// </summary>
+    public class TweenerCore<T1, T2, TPlugOptions> : Tweener where TPlugOptions : struct
+    {
+        public T2 startValue;
+        public T2 endValue;
+        public T2 changeValue;
+        public TPlugOptions plugOptions;
+        public DOGetter<T1> getter;
+        public DOSetter<T1> setter;
+
+        internal Func<T1, T2> read;
+        internal Func<T2, T1> write;
+        internal Func<T2, T2, float, T2> lerp;
+        internal Func<T2, T2, T2> add;
+        internal Func<T2, T2, T2> subtract;
+        internal Func<T2, T2, float, T2> evaluate;
+        internal Func<T2, T2, T2> adjustEnd;
+        internal bool hasStartValue;
+        internal bool eased = true;
+
+        internal TweenerCore(DOGetter<T1> getter, DOSetter<T1> setter, T2 endValue, float duration)
+        {
+            this.getter = getter;
+            this.setter = setter;
+            this.endValue = endValue;
+            this.duration = duration;
+            read = v => (T2)(object)v;
+            write = v => (T1)(object)v;
+            lerp = ValueMath.Lerp<T2>;
+            add = ValueMath.Add<T2>;
+            subtract = ValueMath.Subtract<T2>;
+        }
+
+        internal override void Startup()
+        {
+            if (!hasStartValue)
+            {
+                startValue = read(getter());
+            }
+            if (isRelative && !isFrom)
+            {
+                endValue = add(startValue, endValue);
+            }
+            if (adjustEnd != null)
+            {
+                endValue = adjustEnd(startValue, endValue);
+            }
+            changeValue = subtract(endValue, startValue);
+        }
+
+        internal override void SpeedBasedDuration()
+        {
+            float distance = ValueMath.Distance(read(getter()), isRelative ? add(read(getter()), endValue) : endValue);
+            duration = distance / duration;
+        }
+
+        internal override void MakeFrom(bool relative)
+        {
+            T2 current = read(getter());
+            T2 from = relative ? add(current, endValue) : endValue;
+            endValue = current;
+            startValue = from;
+            hasStartValue = true;
+            isFrom = true;
+            setter(write(from));
+        }
+
+        internal override void ApplyLoopTime(float loopTime, int loopIndex, float previousElapsed)
+        {
+            T2 start = startValue;
+            T2 end = endValue;
+            if (loopType == LoopType.Incremental && loopIndex > 0)
+            {
+                for (int i = 0; i < loopIndex; i++)
+                {
+                    start = add(start, changeValue);
+                    end = add(end, changeValue);
+                }
+            }
+            float t = duration <= 0f ? 1f : loopTime / duration;
+            if (loopType == LoopType.Yoyo && loopIndex % 2 == 1)
+            {
+                t = 1f - t;
+                loopTime = duration - loopTime;
+            }
+            float e = eased ? EasedTime(loopTime) : t;
+            T2 value = evaluate != null ? evaluate(start, end, e) : lerp(start, end, e);
+            setter(write(value));
+        }
+
+        public override Tweener ChangeEndValue(object newEndValue, float newDuration = -1f, bool snapStartValue = false)
+        {
+            endValue = (T2)newEndValue;
+            if (newDuration > 0f)
+            {
+                duration = newDuration;
+            }
+            if (startupDone)
+            {
+                if (snapStartValue)
+                {
+                    startValue = read(getter());
+                }
+                changeValue = subtract(endValue, startValue);
+            }
+            return this;
+        }
+    }
+
     public delegate T DOGetter<out T>();
 
     public delegate void DOSetter<in T>(T pNewValue);
