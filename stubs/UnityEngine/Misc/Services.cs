@@ -383,9 +383,6 @@ namespace UnityEngine.Animations
 {
     public enum AxisSpace { Local, World }
 
-    [Flags]
-    public enum Axis { None = 0, X = 1, Y = 2, Z = 4 }
-
     public struct ConstraintSource
     {
         public Transform sourceTransform { get; set; }

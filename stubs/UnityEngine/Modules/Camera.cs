@@ -369,8 +369,6 @@ namespace UnityEngine
         public Vector4 boundingSphereOverride { get; set; }
         public LightShadowCasterMode lightShadowCasterMode { get; set; }
         public void Reset() { }
-        public void AddCommandBuffer(LightEvent evt, CommandBuffer buffer) { }
-        public void RemoveCommandBuffer(LightEvent evt, CommandBuffer buffer) { }
     }
 
     public enum LightShadowCasterMode { Default, NonLightmappedOnly, Everything }
