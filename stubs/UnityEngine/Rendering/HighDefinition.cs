@@ -474,7 +474,9 @@ namespace UnityEngine.Rendering.HighDefinition
     public class HDProbe : MonoBehaviour
     {
         public Texture customTexture { get; set; }
-        public Texture bakedTexture { get; set; }
+
+        /// <summary>The baked cube map (the game reads it as a Cubemap).</summary>
+        public Cubemap bakedTexture { get; set; }
         public RenderTexture realtimeTexture { get; set; }
         public Texture texture => mode == ProbeSettingsMode.Custom ? customTexture : (mode == ProbeSettingsMode.Baked ? bakedTexture : realtimeTexture);
         public ProbeSettingsMode mode { get; set; }
@@ -488,7 +490,7 @@ namespace UnityEngine.Rendering.HighDefinition
             switch (targetMode)
             {
                 case ProbeSettingsMode.Custom: customTexture = texture; break;
-                case ProbeSettingsMode.Baked: bakedTexture = texture; break;
+                case ProbeSettingsMode.Baked: bakedTexture = texture as Cubemap; break;
                 default: realtimeTexture = texture as RenderTexture; break;
             }
             return texture;
@@ -645,6 +647,10 @@ namespace UnityEngine.Rendering.HighDefinition
         public ClampedFloatParameter nearMaxBlur = new ClampedFloatParameter(4f, 0f, 8f);
         public ClampedIntParameter farSampleCount = new ClampedIntParameter(7, 3, 16);
         public ClampedFloatParameter farMaxBlur = new ClampedFloatParameter(8f, 0f, 16f);
+        public MinFloatParameter gaussianStart = new MinFloatParameter(10f, 0f);
+        public MinFloatParameter gaussianEnd = new MinFloatParameter(30f, 0f);
+        public ClampedFloatParameter gaussianMaxRadius = new ClampedFloatParameter(1f, 0.5f, 1.5f);
+        public BoolParameter highQualitySampling = new BoolParameter(false);
         public bool IsActive() => focusMode.value != DepthOfFieldMode.Off;
     }
 
