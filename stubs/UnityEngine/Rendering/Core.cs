@@ -74,6 +74,7 @@ namespace UnityEngine.Rendering
         public bool done => true;
         public bool hasError => Data == null;
         public int layerCount => 1;
+        public int layer => 0;
         public int layerDataSize => 0;
         public int width { get; internal set; }
         public int height => 1;
