@@ -39,13 +39,6 @@ namespace UnityEngine
         public uint updateCount { get; private set; }
     }
 
-    public struct Hash128
-    {
-        public ulong u64_0;
-        public ulong u64_1;
-        public override string ToString() => u64_0.ToString("x16") + u64_1.ToString("x16");
-    }
-
     /// <summary>A 2D texture with its pixels kept in memory.</summary>
     public class Texture2D : Texture
     {
