@@ -44,6 +44,11 @@ namespace UnityEngine.AddressableAssets
         private static readonly ResourceManager s_ResourceManager = new ResourceManager();
         private static readonly Dictionary<GameObject, AsyncOperationHandle<GameObject>> s_Instances = new Dictionary<GameObject, AsyncOperationHandle<GameObject>>();
 
+        static Addressables()
+        {
+            Engine.Resetting += s_Instances.Clear;
+        }
+
         public static ResourceManager ResourceManager => s_ResourceManager;
 
         public static string RuntimePath => "Library/com.unity.addressables";

@@ -45,6 +45,25 @@ namespace UnityEngine.InputSystem
             RegisterInteraction<Interactions.HoldInteraction>();
             RegisterInteraction<Interactions.TapInteraction>();
             RegisterInteraction<Interactions.PressInteraction>();
+            Engine.Resetting += ResetDevices;
+        }
+
+        /// <summary>Engine.Reset: back to one released keyboard and mouse, default settings.</summary>
+        private static void ResetDevices()
+        {
+            foreach (var device in s_Devices.ToArray())
+            {
+                device.OnRemoved();
+            }
+            s_Devices.Clear();
+            Keyboard.current = null;
+            Mouse.current = null;
+            Pointer.current = null;
+            Gamepad.current = null;
+            Joystick.current = null;
+            Touchscreen.current = null;
+            s_Settings = null;
+            s_Initialized = false;
         }
 
         public static event Action<InputDevice, InputDeviceChange> onDeviceChange;

@@ -57,6 +57,11 @@ namespace UnityEngine.InputSystem
         private InputUser m_User;
         private readonly List<InputDevice> m_Devices = new List<InputDevice>();
 
+        static PlayerInput()
+        {
+            Engine.Resetting += s_AllActivePlayers.Clear;
+        }
+
         public event Action<InputAction.CallbackContext> onActionTriggered;
         public event Action<PlayerInput> onControlsChanged;
         public event Action<PlayerInput> onDeviceLost;

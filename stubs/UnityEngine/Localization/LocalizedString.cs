@@ -94,6 +94,11 @@ namespace UnityEngine.Localization
 
         public delegate void ChangeHandler(string value);
 
+        static LocalizedString()
+        {
+            Engine.Resetting += s_Listening.Clear;
+        }
+
         public LocalizedString()
         {
         }

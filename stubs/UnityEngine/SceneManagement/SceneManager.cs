@@ -247,7 +247,7 @@ namespace UnityEngine.SceneManagement
         private static Scene ToScene(SceneData data) => data == null ? default : new Scene(data.handle);
 
         /// <summary>The scene holding <paramref name="gameObject"/> (its root's scene); the default scene for a registered asset.</summary>
-        public static Scene GetSceneOf(GameObject gameObject)
+        internal static Scene GetSceneOf(GameObject gameObject)
         {
             if (gameObject is null)
             {
