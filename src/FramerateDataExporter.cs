@@ -6,7 +6,6 @@ using SYSALIN.Ship.Modules;
 using Code.Gameplay.Player;
 using Opsive.Shared.Utility;
 using Unity.Mathematics;
-using Unity.Profiling.LowLevel.Unsafe;
 using UnityEngine;
 using UnityEngine.InputSystem;
 using Vector3 = UnityEngine.Vector3;

@@ -90,16 +90,6 @@ namespace Unity.Profiling
         FrequencyHz = 5
     }
 
-    /// <summary>Options of a profiler marker.</summary>
-    [Flags]
-    public enum MarkerFlags : ushort
-    {
-        Default = 0,
-        Script = 2,
-        ScriptInvoke = 32,
-        ScriptDeepProfiler = 64
-    }
-
     /// <summary>A named profiler marker (inert).</summary>
     public struct ProfilerMarker
     {
@@ -111,8 +101,6 @@ namespace Unity.Profiling
 
         public ProfilerMarker(string name) { }
         public ProfilerMarker(ProfilerCategory category, string name) { }
-        public ProfilerMarker(string name, MarkerFlags flags) { }
-        public ProfilerMarker(ProfilerCategory category, string name, MarkerFlags flags) { }
 
         public IntPtr Handle => IntPtr.Zero;
 
