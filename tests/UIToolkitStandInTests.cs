@@ -182,6 +182,13 @@ public class UIToolkitStandInTests
         Assert.Equal(LengthUnit.Percent, ve.style.translate.value.x.unit);
         Assert.Equal(1f, new VisualElement().resolvedStyle.opacity);
 
+        var parent = new VisualElement();
+        parent.Add(ve);
+        parent.visible = false;
+        Assert.False(ve.visible);
+        ve.visible = true;
+        Assert.True(ve.visible);
+
         ve.style.width = StyleKeyword.Null;
         ve.layout = new Rect(0, 0, 30, 10);
         Assert.Equal(30f, ve.resolvedStyle.width);

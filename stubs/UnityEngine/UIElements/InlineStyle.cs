@@ -1,4 +1,4 @@
-// Stand-in for the engine's UI (UnityEngine.UIElements): the inline style an element keeps, and its resolved values read back from it.
+// Stand-in for the engine's UI (UnityEngine.UIElements): the inline style an element keeps, and its resolved values read back from it (visibility, color, font size and text align inherited from the parent).
 namespace UnityEngine.UIElements
 {
     /// <summary>The inline style of one element: each value kept as set.</summary>
@@ -26,7 +26,8 @@ namespace UnityEngine.UIElements
         public StyleLength borderTopRightRadius { get; set; }
         public StyleFloat borderTopWidth { get; set; }
         public StyleLength bottom { get; set; }
-        public StyleColor color { get; set; }
+        private StyleColor _color;
+        public StyleColor color { get => _color; set { _color = value; Set.Add(nameof(color)); } }
         public StyleCursor cursor { get; set; }
         public StyleEnum<DisplayStyle> display { get; set; }
         public StyleLength flexBasis { get; set; }
@@ -34,7 +35,8 @@ namespace UnityEngine.UIElements
         public StyleFloat flexGrow { get; set; }
         public StyleFloat flexShrink { get; set; }
         public StyleEnum<Wrap> flexWrap { get; set; }
-        public StyleLength fontSize { get; set; }
+        private StyleLength _fontSize;
+        public StyleLength fontSize { get => _fontSize; set { _fontSize = value; Set.Add(nameof(fontSize)); } }
         public StyleLength height { get; set; }
         public StyleEnum<Justify> justifyContent { get; set; }
         public StyleLength left { get; set; }
@@ -47,6 +49,8 @@ namespace UnityEngine.UIElements
         public StyleLength maxWidth { get; set; }
         public StyleLength minHeight { get; set; }
         public StyleLength minWidth { get; set; }
+        /// <summary>The inherited properties that were given a value (a keyword resets them to the inherited one).</summary>
+        internal readonly System.Collections.Generic.HashSet<string> Set = new System.Collections.Generic.HashSet<string>();
         private StyleFloat _opacity;
         internal bool opacitySet;
         public StyleFloat opacity { get => _opacity; set { _opacity = value; opacitySet = true; } }
@@ -72,10 +76,12 @@ namespace UnityEngine.UIElements
         public StyleEnum<ScaleMode> backgroundScaleMode { get; set; }
         public StyleFont unityFont { get; set; }
         public StyleEnum<FontStyle> unityFontStyleAndWeight { get; set; }
-        public StyleEnum<TextAnchor> unityTextAlign { get; set; }
+        private StyleEnum<TextAnchor> _unityTextAlign;
+        public StyleEnum<TextAnchor> unityTextAlign { get => _unityTextAlign; set { _unityTextAlign = value; Set.Add(nameof(unityTextAlign)); } }
         public StyleColor unityTextOutlineColor { get; set; }
         public StyleFloat unityTextOutlineWidth { get; set; }
-        public StyleEnum<Visibility> visibility { get; set; }
+        private StyleEnum<Visibility> _visibility;
+        public StyleEnum<Visibility> visibility { get => _visibility; set { _visibility = value; Set.Add(nameof(visibility)); } }
         public StyleEnum<WhiteSpace> whiteSpace { get; set; }
         public StyleLength width { get; set; }
         public StyleLength wordSpacing { get; set; }
@@ -99,12 +105,12 @@ namespace UnityEngine.UIElements
         public float borderRightWidth => S.borderRightWidth.value;
         public float borderTopWidth => S.borderTopWidth.value;
         public float bottom => HasLen(S.bottom) ? S.bottom.value.value : 0f;
-        public Color color => Has(S.color) && S.color != default(StyleColor) ? S.color.value : Color.black;
+        public Color color => Own(nameof(color)) && Has(S.color) ? S.color.value : _owner.parent?.resolvedStyle.color ?? Color.black;
         public DisplayStyle display => S.display.value;
         public FlexDirection flexDirection => S.flexDirection.value;
         public float flexGrow => S.flexGrow.value;
         public float flexShrink => Has(S.flexShrink) && S.flexShrink != default(StyleFloat) ? S.flexShrink.value : 1f;
-        public float fontSize => HasLen(S.fontSize) && S.fontSize != default(StyleLength) ? S.fontSize.value.value : 12f;
+        public float fontSize => Own(nameof(fontSize)) && HasLen(S.fontSize) ? S.fontSize.value.value : _owner.parent?.resolvedStyle.fontSize ?? 12f;
         public float height => HasLen(S.height) ? S.height.value.value : _owner.layout.height;
         public Justify justifyContent => S.justifyContent.value;
         public float left => HasLen(S.left) ? S.left.value.value : _owner.layout.x;
@@ -125,9 +131,10 @@ namespace UnityEngine.UIElements
         public Vector3 transformOrigin => Has(S.transformOrigin) && S.transformOrigin.value.x.unit == LengthUnit.Pixel ? new Vector3(S.transformOrigin.value.x.value, S.transformOrigin.value.y.value, S.transformOrigin.value.z) : new Vector3(_owner.layout.width / 2f, _owner.layout.height / 2f, 0f);
         public Vector3 translate => Has(S.translate) ? new Vector3(S.translate.value.x.value, S.translate.value.y.value, S.translate.value.z) : Vector3.zero;
         public Color unityBackgroundImageTintColor => Has(S.unityBackgroundImageTintColor) && S.unityBackgroundImageTintColor != default(StyleColor) ? S.unityBackgroundImageTintColor.value : Color.white;
-        public TextAnchor unityTextAlign => S.unityTextAlign.value;
-        public Visibility visibility => S.visibility.value;
+        public TextAnchor unityTextAlign => Own(nameof(unityTextAlign)) && Has(S.unityTextAlign) ? S.unityTextAlign.value : _owner.parent?.resolvedStyle.unityTextAlign ?? TextAnchor.UpperLeft;
+        public Visibility visibility => Own(nameof(visibility)) && Has(S.visibility) ? S.visibility.value : _owner.parent?.resolvedStyle.visibility ?? Visibility.Visible;
         public float width => HasLen(S.width) ? S.width.value.value : _owner.layout.width;
         private bool _opacitySet() => ((InlineStyle)S).opacitySet;
+        private bool Own(string property) => ((InlineStyle)S).Set.Contains(property);
     }
 }
