@@ -9,13 +9,13 @@ namespace UnityEngine.UIElements
         VisualElement target { get; set; }
     }
 
-    /// <summary>Behaviour attached to an element: registers its callbacks when given a target.</summary>
+    /// <summary>Behaviour attached to an element: registers its callbacks when given a target. The two hooks are public here, as most of the game's manipulators override them.</summary>
     public abstract class Manipulator : IManipulator
     {
         private VisualElement _target;
 
-        protected abstract void RegisterCallbacksOnTarget();
-        protected abstract void UnregisterCallbacksFromTarget();
+        public abstract void RegisterCallbacksOnTarget();
+        public abstract void UnregisterCallbacksFromTarget();
 
         public VisualElement target
         {
@@ -107,13 +107,13 @@ namespace UnityEngine.UIElements
         public Vector2 lastMousePosition { get; private set; }
         protected bool active { get; set; }
 
-        protected override void RegisterCallbacksOnTarget()
+        public override void RegisterCallbacksOnTarget()
         {
             target.RegisterCallback<ClickEvent>(OnClick);
             target.RegisterCallback<NavigationSubmitEvent>(OnSubmit);
         }
 
-        protected override void UnregisterCallbacksFromTarget()
+        public override void UnregisterCallbacksFromTarget()
         {
             target.UnregisterCallback<ClickEvent>(OnClick);
             target.UnregisterCallback<NavigationSubmitEvent>(OnSubmit);
