@@ -215,4 +215,24 @@ public class UIToolkitStandInTests
         Assert.Equal(paused, runs);
         Assert.False(item.isActive);
     }
+
+    [Fact]
+    public void ListViewMakesAndBindsAnItemPerEntryAndSelectsOnClick()
+    {
+        var source = new List<string> { "alpha", "beta", "gamma" };
+        var list = new ListView(source, 20f, () => new Label(), (item, i) => ((Label)item).text = source[i]);
+        object selected = null;
+        list.selectionChanged += items => selected = items.FirstOrDefault();
+
+        var labels = list.Query<Label>().ToList();
+        Assert.Equal(new[] { "alpha", "beta", "gamma" }, labels.Select(l => l.text));
+
+        labels[1].SendEvent(ClickEvent.GetPooled());
+        Assert.Equal(1, list.selectedIndex);
+        Assert.Equal("beta", selected);
+
+        source.Add("delta");
+        list.RefreshItems();
+        Assert.Equal("delta", list.Query<Label>().Last().text);
+    }
 }

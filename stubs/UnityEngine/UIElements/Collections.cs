@@ -140,6 +140,24 @@ namespace UnityEngine.UIElements
         {
             scrollView = new ScrollView { name = "unity-collection-view__scroll-view" };
             hierarchy.Add(scrollView);
+            focusable = true;
+            RegisterCallback<ClickEvent>(OnItemClicked);
+            RegisterCallback<NavigationSubmitEvent>(e => ChooseSelection());
+        }
+
+        /// <summary>A click on an item selects it; a double click chooses it.</summary>
+        private void OnItemClicked(ClickEvent evt)
+        {
+            if (!enabledInHierarchy || !(evt.target is VisualElement hit)) return;
+            var items = scrollView.contentContainer;
+            for (var e = hit; e != null && e != this; e = e.parent)
+            {
+                if (e.parent != items) continue;
+                int index = items.IndexOf(e);
+                SetSelection(index);
+                if (evt.clickCount >= 2) ChooseSelection();
+                return;
+            }
         }
 
         public ScrollView scrollView { get; }

@@ -205,7 +205,7 @@ namespace UnityEngine.UIElements
         public Color tintColor { get; set; } = Color.white;
     }
 
-    /// <summary>A control with a label and a value.</summary>
+    /// <summary>A control with a label and a value; the label element is in the tree only while it has text.</summary>
     public abstract class BaseField<TValueType> : BindableElement, INotifyValueChanged<TValueType>
     {
         public static readonly string ussClassName = "unity-base-field";
@@ -217,13 +217,12 @@ namespace UnityEngine.UIElements
         {
             AddToClassList(ussClassName);
             focusable = true;
-            labelElement = new Label(label ?? string.Empty) { name = "unity-label" };
+            labelElement = new Label { name = "unity-label" };
             labelElement.AddToClassList(labelUssClassName);
-            if (string.IsNullOrEmpty(label)) labelElement.style.display = DisplayStyle.None;
-            hierarchy.Add(labelElement);
             this.visualInput = visualInput ?? new VisualElement();
             this.visualInput.AddToClassList(inputUssClassName);
             hierarchy.Add(this.visualInput);
+            this.label = label;
         }
 
         protected VisualElement visualInput { get; set; }
@@ -235,7 +234,14 @@ namespace UnityEngine.UIElements
             set
             {
                 labelElement.text = value;
-                labelElement.style.display = string.IsNullOrEmpty(value) ? DisplayStyle.None : DisplayStyle.Flex;
+                if (!string.IsNullOrEmpty(value))
+                {
+                    if (labelElement.parent == null) hierarchy.Insert(0, labelElement);
+                }
+                else if (labelElement.parent == this)
+                {
+                    hierarchy.Remove(labelElement);
+                }
             }
         }
 
