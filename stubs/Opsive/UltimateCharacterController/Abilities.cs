@@ -44,6 +44,16 @@ namespace Opsive.UltimateCharacterController.Character.Abilities
             Axis,
         }
 
+        /// <summary>
+        /// Whether the ability's state is sent over the network.
+        /// </summary>
+        public enum SyncAbilityType
+        {
+            NeverSync,
+            SyncOnStartStop,
+            AlwaysSync,
+        }
+
         [SerializeField] protected bool m_Enabled = true;
         [SerializeField] protected AbilityStartType m_StartType = AbilityStartType.Automatic;
         [SerializeField] protected AbilityStopType m_StopType = AbilityStopType.Manual;
@@ -91,7 +101,8 @@ namespace Opsive.UltimateCharacterController.Character.Abilities
 
         public virtual bool IsConcurrent => false;
         public virtual bool CanStayActivatedOnDeath => false;
-        public virtual bool SyncAbilityState => false;
+        public SyncAbilityType SyncType { get; set; } = SyncAbilityType.NeverSync;
+        public virtual bool SyncAbilityState => SyncType != SyncAbilityType.NeverSync;
         public virtual int AbilityIntData => -1;
         public virtual float AbilityFloatData => -1;
         public virtual bool CanReceiveMultipleStarts => false;

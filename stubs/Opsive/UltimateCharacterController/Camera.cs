@@ -37,7 +37,10 @@ namespace Opsive.UltimateCharacterController.Camera
         public UnityEngine.Camera Camera { get; set; }
         public bool Transitioning { get; set; }
         public Vector3 ThirdPersonCrosshairsLocation { get; set; }
-        public Quaternion RotationDelta { get; set; } = Quaternion.identity;
+        /// <summary>
+        /// The look input of the last frame (yaw, pitch), as the camera read it.
+        /// </summary>
+        public Vector2 RotationDelta { get; set; }
         public float MouseSensitivityMultiplier => m_MouseSensitivityMultiplier;
         public IReadOnlyDictionary<int, Vector3> Shakes => m_Shakes;
 
