@@ -35,61 +35,8 @@ namespace UnityEngine.Profiling
     }
 }
 
-namespace Unity.Profiling
+namespace Unity.Profiling.LowLevel
 {
-    /// <summary>Profiler categories.</summary>
-    public readonly struct ProfilerCategory
-    {
-        private readonly ushort m_Id;
-
-        public ProfilerCategory(string categoryName)
-        {
-            m_Id = (ushort)(categoryName?.GetHashCode() ?? 0);
-            Name = categoryName;
-        }
-
-        private ProfilerCategory(ushort id, string name)
-        {
-            m_Id = id;
-            Name = name;
-        }
-
-        public string Name { get; }
-
-        public static ProfilerCategory Render => new ProfilerCategory(0, "Render");
-        public static ProfilerCategory Scripts => new ProfilerCategory(1, "Scripts");
-        public static ProfilerCategory Gui => new ProfilerCategory(2, "GUI");
-        public static ProfilerCategory Physics => new ProfilerCategory(3, "Physics");
-        public static ProfilerCategory Animation => new ProfilerCategory(4, "Animation");
-        public static ProfilerCategory Ai => new ProfilerCategory(5, "AI");
-        public static ProfilerCategory Audio => new ProfilerCategory(6, "Audio");
-        public static ProfilerCategory Video => new ProfilerCategory(7, "Video");
-        public static ProfilerCategory Particles => new ProfilerCategory(8, "Particles");
-        public static ProfilerCategory Lighting => new ProfilerCategory(9, "Lighting");
-        public static ProfilerCategory Network => new ProfilerCategory(10, "Network");
-        public static ProfilerCategory Loading => new ProfilerCategory(11, "Loading");
-        public static ProfilerCategory Vr => new ProfilerCategory(12, "VR");
-        public static ProfilerCategory Input => new ProfilerCategory(13, "Input");
-        public static ProfilerCategory Memory => new ProfilerCategory(14, "Memory");
-        public static ProfilerCategory VirtualTexturing => new ProfilerCategory(15, "Virtual Texturing");
-        public static ProfilerCategory FileIO => new ProfilerCategory(16, "File IO");
-        public static ProfilerCategory Internal => new ProfilerCategory(17, "Internal");
-
-        public override string ToString() { return Name; }
-        public static implicit operator ushort(ProfilerCategory category) { return category.m_Id; }
-    }
-
-    /// <summary>Unit of a profiler counter's data.</summary>
-    public enum ProfilerMarkerDataUnit : byte
-    {
-        Undefined = 0,
-        TimeNanoseconds = 1,
-        Bytes = 2,
-        Count = 3,
-        Percent = 4,
-        FrequencyHz = 5
-    }
-
     /// <summary>Options of a profiler marker.</summary>
     [Flags]
     public enum MarkerFlags : ushort
@@ -99,6 +46,11 @@ namespace Unity.Profiling
         ScriptInvoke = 32,
         ScriptDeepProfiler = 64
     }
+}
+
+namespace Unity.Profiling
+{
+    using Unity.Profiling.LowLevel;
 
     /// <summary>A named profiler marker (inert).</summary>
     public struct ProfilerMarker
@@ -110,9 +62,7 @@ namespace Unity.Profiling
         }
 
         public ProfilerMarker(string name) { }
-        public ProfilerMarker(ProfilerCategory category, string name) { }
         public ProfilerMarker(string name, MarkerFlags flags) { }
-        public ProfilerMarker(ProfilerCategory category, string name, MarkerFlags flags) { }
 
         public IntPtr Handle => IntPtr.Zero;
 
@@ -122,27 +72,10 @@ namespace Unity.Profiling
         public AutoScope Auto() { return default(AutoScope); }
     }
 
-    /// <summary>A counter shown in the profiler; keeps the last value sampled.</summary>
-    public struct ProfilerCounter<T> where T : unmanaged
-    {
-        private T m_Value;
-
-        public ProfilerCounter(ProfilerCategory category, string name, ProfilerMarkerDataUnit dataUnit)
-        {
-            m_Value = default(T);
-        }
-
-        public void Sample(T value)
-        {
-            m_Value = value;
-        }
-    }
-
     /// <summary>A counter value that resets each frame; keeps its value.</summary>
     public class ProfilerCounterValue<T> where T : unmanaged
     {
         public ProfilerCounterValue(string name) { }
-        public ProfilerCounterValue(ProfilerCategory category, string name, ProfilerMarkerDataUnit dataUnit) { }
         public T Value { get; set; }
     }
 
@@ -164,11 +97,10 @@ namespace Unity.Profiling
     public struct ProfilerRecorder : IDisposable
     {
         public ProfilerRecorder(string statName, int capacity = 1, ProfilerRecorderOptions options = ProfilerRecorderOptions.Default) { }
-        public ProfilerRecorder(ProfilerCategory category, string statName, int capacity = 1, ProfilerRecorderOptions options = ProfilerRecorderOptions.Default) { }
 
-        public static ProfilerRecorder StartNew(ProfilerCategory category, string statName, int capacity = 1, ProfilerRecorderOptions options = ProfilerRecorderOptions.Default)
+        public static ProfilerRecorder StartNew(string statName, int capacity = 1, ProfilerRecorderOptions options = ProfilerRecorderOptions.Default)
         {
-            return new ProfilerRecorder(category, statName, capacity, options);
+            return new ProfilerRecorder(statName, capacity, options);
         }
 
         public bool Valid => false;
@@ -179,7 +111,6 @@ namespace Unity.Profiling
         public double LastValueAsDouble => 0;
         public int Count => 0;
         public int Capacity => 0;
-        public ProfilerMarkerDataUnit UnitType => ProfilerMarkerDataUnit.Undefined;
 
         public void Start() { }
         public void Stop() { }
