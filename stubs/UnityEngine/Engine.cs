@@ -65,6 +65,7 @@ namespace UnityEngine
         {
             FrameIndex++;
             Time.BeginFrame();
+            Input.BeginFrame();
             RunStarts();
             float fdt = Time.fixedDeltaTime;
             if (fdt > 0f)
@@ -109,6 +110,7 @@ namespace UnityEngine
             s_FixedAccumulator = 0f;
             Scheduler.Reset();
             Time.Reset();
+            Input.Reset();
             QuitRequested = false;
             FrameIndex = 0;
             Resetting?.Invoke();
