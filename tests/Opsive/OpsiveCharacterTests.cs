@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Opsive.Shared.StateSystem;
 using Opsive.UltimateCharacterController.Character;
 using Opsive.UltimateCharacterController.Character.Abilities;
 using Opsive.UltimateCharacterController.Traits;
@@ -17,6 +18,8 @@ namespace Game.Tests.Opsive
         /// <summary>
         /// An ability that records the calls the locomotion makes and refuses to stop while held.
         /// </summary>
+        [DefaultStartType(Ability.AbilityStartType.Manual)]
+        [DefaultState("Recording")]
         private class RecordingAbility : Ability
         {
             public readonly List<string> Calls = new List<string>();
@@ -79,13 +82,16 @@ namespace Game.Tests.Opsive
         {
             var character = new GameObject("Character");
             var locomotion = character.AddComponent<UltimateCharacterLocomotion>();
-            var ability = new RecordingAbility { StartType = Ability.AbilityStartType.Manual };
+            var ability = new RecordingAbility();
             locomotion.AddAbility(ability);
             var changes = new List<bool>();
             System.Action<Ability, bool> onActive = (a, active) => changes.Add(active);
             EventHandler.RegisterEvent(character, "OnCharacterAbilityActive", onActive);
 
+            Engine.RunFrames(1);
+            Assert.False(ability.IsActive);
             Assert.True(locomotion.TryStartAbility(ability));
+            Assert.True(StateManager.IsStateActive(character, "Recording"));
             Engine.RunFrames(2);
             ability.Held = true;
             Assert.False(locomotion.TryStopAbility(ability));
@@ -96,6 +102,7 @@ namespace Game.Tests.Opsive
             Assert.Equal(new[] { "CanStartAbility", "AbilityStarted", "Update", "Update", "AbilityStopped" }, ability.Calls);
             Assert.Equal(new[] { true, false }, changes);
             Assert.False(ability.IsActive);
+            Assert.False(StateManager.IsStateActive(character, "Recording"));
             Assert.Same(ability, locomotion.GetAbility<RecordingAbility>());
             EventHandler.UnregisterEvent(character, "OnCharacterAbilityActive", onActive);
         }

@@ -72,6 +72,37 @@ namespace Opsive.UltimateCharacterController.Character.Abilities
         private int m_ActiveIndex = -1;
 
         /// <summary>
+        /// A new ability takes the defaults its type declares (start and stop type, input names, state), as the
+        /// editor gives them to an ability added to a character.
+        /// </summary>
+        protected Ability()
+        {
+            var type = GetType();
+            if (Attribute.GetCustomAttribute(type, typeof(DefaultStartTypeAttribute)) is DefaultStartTypeAttribute startType)
+            {
+                m_StartType = startType.StartType;
+            }
+            if (Attribute.GetCustomAttribute(type, typeof(DefaultStopTypeAttribute)) is DefaultStopTypeAttribute stopType)
+            {
+                m_StopType = stopType.StopType;
+            }
+            var inputNames = (DefaultInputNameAttribute[])Attribute.GetCustomAttributes(type, typeof(DefaultInputNameAttribute));
+            if (inputNames.Length > 0)
+            {
+                m_InputNames = new string[inputNames.Length];
+                foreach (var inputName in inputNames)
+                {
+                    var index = inputName.Index >= 0 && inputName.Index < inputNames.Length ? inputName.Index : 0;
+                    m_InputNames[index] = inputName.InputName;
+                }
+            }
+            if (Attribute.GetCustomAttribute(type, typeof(DefaultStateAttribute)) is DefaultStateAttribute state)
+            {
+                StateName = state.State;
+            }
+        }
+
+        /// <summary>
         /// Actions of the locomotion's ability events (started with true, stopped with false).
         /// </summary>
         public Action<Ability, bool> OnAbilityActiveChange;
@@ -88,6 +119,11 @@ namespace Opsive.UltimateCharacterController.Character.Abilities
         /// A state flag that a directly controlled ability keeps even while it is not active.
         /// </summary>
         public bool State { get; set; }
+
+        /// <summary>
+        /// The state the ability sets on its character while it is active.
+        /// </summary>
+        public string StateName { get; set; }
         public UltimateCharacterLocomotion CharacterLocomotion => m_CharacterLocomotion;
         public GameObject GameObject => m_GameObject;
         public Transform Transform => m_Transform;

@@ -635,6 +635,10 @@ namespace Opsive.UltimateCharacterController.Character
             }
             m_ActiveAbilities.Add(ability);
             ability.SetActive(true, m_ActiveAbilities.Count - 1);
+            if (!string.IsNullOrEmpty(ability.StateName))
+            {
+                StateManager.SetState(m_GameObject, ability.StateName, true);
+            }
             ability.AbilityStarted();
             ability.OnAbilityActiveChange?.Invoke(ability, true);
             EventHandler.ExecuteEvent(m_GameObject, "OnCharacterAbilityActive", ability, true);
@@ -678,6 +682,10 @@ namespace Opsive.UltimateCharacterController.Character
             }
             m_ActiveAbilities.Remove(ability);
             ability.SetActive(false, -1);
+            if (!string.IsNullOrEmpty(ability.StateName))
+            {
+                StateManager.SetState(m_GameObject, ability.StateName, false);
+            }
             ability.AbilityStopped(force);
             ability.OnAbilityActiveChange?.Invoke(ability, false);
             EventHandler.ExecuteEvent(m_GameObject, "OnCharacterAbilityActive", ability, false);
