@@ -891,6 +891,7 @@ namespace Opsive.UltimateCharacterController.Character
         [SerializeField] protected LayerMask m_SolidObjectLayers;
         [SerializeField] protected LayerMask m_CharacterLayer;
         [SerializeField] protected float m_SoundSpatialBlend = 1f;
+        [SerializeField] protected UnityEngine.Audio.AudioMixerGroup m_SoundMixerGroup;
 
         public static AudioSource PlayerSoundPrefab { get; set; }
         public static AudioSource AISoundPrefab { get; set; }
@@ -898,6 +899,7 @@ namespace Opsive.UltimateCharacterController.Character
         public LayerMask SolidObjectLayers { get => m_SolidObjectLayers; set => m_SolidObjectLayers = value; }
         public LayerMask CharacterLayer { get => m_CharacterLayer; set => m_CharacterLayer = value; }
         public float SoundSpatialBlend { get => m_SoundSpatialBlend; set => m_SoundSpatialBlend = value; }
+        public UnityEngine.Audio.AudioMixerGroup SoundMixerGroup { get => m_SoundMixerGroup; set => m_SoundMixerGroup = value; }
 
         public static bool IsInLayerMask(int layer, int layerMask)
         {
