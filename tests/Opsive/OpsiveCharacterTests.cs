@@ -6,6 +6,7 @@ using Opsive.UltimateCharacterController.Traits;
 using UnityEngine;
 using Xunit;
 using EventHandler = Opsive.Shared.Events.EventHandler;
+using Scheduler = Opsive.Shared.Game.Scheduler;
 
 namespace Game.Tests.Opsive
 {
@@ -105,6 +106,18 @@ namespace Game.Tests.Opsive
             Assert.False(StateManager.IsStateActive(character, "Recording"));
             Assert.Same(ability, locomotion.GetAbility<RecordingAbility>());
             EventHandler.UnregisterEvent(character, "OnCharacterAbilityActive", onActive);
+        }
+
+        [Fact]
+        public void ScheduledEventRunsWithTheFrameLoopUnlessCancelled()
+        {
+            var ran = new List<int>();
+            Scheduler.Schedule(0f, (int value) => ran.Add(value), 1);
+            var cancelled = Scheduler.Schedule(0f, () => ran.Add(2));
+            Scheduler.Cancel(cancelled);
+            Engine.RunFrames(1);
+
+            Assert.Equal(new[] { 1 }, ran);
         }
 
         [Fact]

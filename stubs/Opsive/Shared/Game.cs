@@ -194,6 +194,7 @@ namespace Opsive.Shared.Game
     public class SchedulerBase : MonoBehaviour
     {
         private static readonly List<ScheduledEventBase> s_Events = new List<ScheduledEventBase>();
+        private static SchedulerBase s_Instance;
 
         public static ScheduledEventBase Schedule(float delay, Action action)
         {
@@ -226,6 +227,11 @@ namespace Opsive.Shared.Game
             lock (s_Events)
             {
                 s_Events.Add(scheduledEvent);
+            }
+            if (s_Instance == null)
+            {
+                // Like the engine's scheduler object, one is created on first use so the frame loop runs it.
+                new GameObject("Scheduler").AddComponent<Scheduler>();
             }
             return scheduledEvent;
         }
@@ -271,9 +277,24 @@ namespace Opsive.Shared.Game
             }
         }
 
+        public virtual void Awake()
+        {
+            if (s_Instance == null)
+            {
+                s_Instance = this;
+            }
+        }
+
         public virtual void Update()
         {
-            Tick();
+            if (s_Instance == null)
+            {
+                s_Instance = this;
+            }
+            if (s_Instance == this)
+            {
+                Tick();
+            }
         }
     }
 
