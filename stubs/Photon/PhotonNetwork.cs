@@ -34,10 +34,35 @@ namespace Photon.Pun
 
         static PhotonNetwork()
         {
-            NetworkingClient = new LoadBalancingClient();
-            NetworkingClient.Enqueued = PhotonHandler.EnsureExists;
-            NetworkingClient.ConnectCompleted = () => NetworkingClient.Enqueue(EnterRoomAfterConnect);
-            NetworkingClient.AddCallbackTarget(new RoomCleanup());
+            NetworkingClient = CreateClient();
+            Engine.Resetting += ForgetEverything;
+        }
+
+        private static LoadBalancingClient CreateClient()
+        {
+            LoadBalancingClient client = new LoadBalancingClient();
+            client.Enqueued = PhotonHandler.EnsureExists;
+            client.ConnectCompleted = () => client.Enqueue(EnterRoomAfterConnect);
+            client.AddCallbackTarget(new RoomCleanup());
+            return client;
+        }
+
+        /// <summary>On Engine.Reset: a fresh, disconnected client with no views, as after a restart.</summary>
+        private static void ForgetEverything()
+        {
+            NetworkingClient = CreateClient();
+            photonViewList.Clear();
+            lastUsedViewSubId = 0;
+            lastUsedViewSubIdStatic = 0;
+            offlineMode = false;
+            prefabPool = null;
+            serverSettings = null;
+            gameVersion = null;
+            sendRate = 30;
+            serializationRate = 10;
+            IsMessageQueueRunning = true;
+            LoadedLevelName = null;
+            LevelLoadingProgress = 0f;
         }
 
         /// <summary>The client that PUN drives.</summary>

@@ -414,7 +414,7 @@ namespace Photon.Realtime
                     }
                     catch (Exception e)
                     {
-                        UnityEngine.Debug.LogException(e);
+                        UnityEngine.Engine.ReportException(e);
                     }
                 }
             }
@@ -765,7 +765,7 @@ namespace Photon.Realtime
                 }
                 catch (Exception e)
                 {
-                    UnityEngine.Debug.LogException(e);
+                    UnityEngine.Engine.ReportException(e);
                 }
             }
         }
