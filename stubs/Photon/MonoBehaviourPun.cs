@@ -278,6 +278,7 @@ namespace Photon.Pun
                 return;
             }
             GameObject go = new GameObject("PhotonMono");
+            go.hideFlags = HideFlags.HideInHierarchy;
             instance = go.AddComponent<PhotonHandler>();
             instance.Client = PhotonNetwork.NetworkingClient;
             UnityEngine.Object.DontDestroyOnLoad(go);

@@ -300,6 +300,7 @@ namespace Photon.Realtime
             }
             players[player.ActorNumber] = player;
             player.RoomReference = this;
+            base.PlayerCount = players.Count;
             if (masterClientId == 0)
             {
                 masterClientId = player.ActorNumber;
@@ -311,6 +312,7 @@ namespace Photon.Realtime
         {
             players.Remove(player.ActorNumber);
             player.RoomReference = null;
+            base.PlayerCount = players.Count;
         }
 
         public Player GetPlayer(int id, bool findMaster = false)
