@@ -190,6 +190,12 @@ namespace UnityEngine
         public static bool supportsInstancing => false;
         public static int maxTextureSize => 16384;
         public static bool supportsAsyncGPUReadback => false;
+
+        /// <summary>The uncompressed formats; no block-compressed ones without a GPU.</summary>
+        public static bool SupportsTextureFormat(TextureFormat format)
+        {
+            return format < TextureFormat.DXT1 || (format >= TextureFormat.RGBA4444 && format <= TextureFormat.RGBAFloat) || format == TextureFormat.R8 || format == TextureFormat.RG16;
+        }
     }
 
     /// <summary>Player preferences, kept in memory for the run.</summary>
