@@ -62,6 +62,8 @@ namespace UnityEngine
         public int layer { get; set; }
         public bool isStatic { get; set; }
         public bool activeSelf => m_ActiveSelf;
+        public SceneManagement.Scene scene => SceneManagement.SceneManager.GetSceneOf(this);
+        public ulong sceneCullingMask => ulong.MaxValue;
 
         public bool activeInHierarchy
         {
