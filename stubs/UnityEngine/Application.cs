@@ -159,11 +159,22 @@ namespace UnityEngine
             return false;
         }
 
-        /// <summary>Sets the focus and raises focusChanged (for tests).</summary>
+        /// <summary>Sets the focus, sends OnApplicationFocus to the scripts and raises focusChanged (for tests).</summary>
         public static void SetFocus(bool focus)
         {
+            if (isFocused == focus)
+            {
+                return;
+            }
             isFocused = focus;
+            Engine.SendToAll("OnApplicationFocus", focus);
             focusChanged?.Invoke(focus);
+        }
+
+        /// <summary>Sends OnApplicationPause to the scripts (for tests).</summary>
+        public static void SetPaused(bool paused)
+        {
+            Engine.SendToAll("OnApplicationPause", paused);
         }
 
         internal static void RaiseLogMessage(string condition, string stackTrace, LogType type)

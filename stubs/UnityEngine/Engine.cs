@@ -50,8 +50,44 @@ namespace UnityEngine
         /// <summary>All live game objects, in creation order.</summary>
         public static IEnumerable<GameObject> GameObjects => s_GameObjects.ToArray();
 
-        /// <summary>The live root game objects, in creation order.</summary>
-        public static GameObject[] RootGameObjects => s_GameObjects.Where(go => (object)go.transform.m_Parent == null).ToArray();
+        /// <summary>The live root game objects of the scenes (prefab assets left out), in creation order.</summary>
+        public static GameObject[] RootGameObjects => s_GameObjects.Where(go => (object)go.transform.m_Parent == null && !go.m_IsPrefabAsset).ToArray();
+
+        /// <summary>
+        /// A new game object that is a prefab asset rather than a scene object: it and what is added under it get no
+        /// messages (activeInHierarchy is false), Find and FindObjectsOfType skip it; Instantiate makes live copies.
+        /// </summary>
+        public static GameObject CreatePrefab(string name)
+        {
+            GameObject go = new GameObject(name);
+            go.m_IsPrefabAsset = true;
+            return go;
+        }
+
+        /// <summary>Turns a root game object into a prefab asset (see CreatePrefab); OnDisable runs if it was active.</summary>
+        public static void MarkAsPrefab(GameObject root)
+        {
+            if (root.m_IsPrefabAsset)
+            {
+                return;
+            }
+            if ((object)root.transform.m_Parent != null)
+            {
+                root.transform.SetParent(null, true);
+            }
+            bool wasActive = root.activeInHierarchy;
+            root.m_IsPrefabAsset = true;
+            if (wasActive)
+            {
+                NotifyDeactivated(root);
+            }
+        }
+
+        /// <summary>Whether the object is (part of) a prefab asset.</summary>
+        public static bool IsPrefabAsset(GameObject go)
+        {
+            return (object)go != null && go.transform.root.gameObject.m_IsPrefabAsset;
+        }
 
         public static void RunFrames(int n)
         {
@@ -133,6 +169,71 @@ namespace UnityEngine
             QuitRequested = true;
         }
 
+        /// <summary>
+        /// Calls the static [RuntimeInitializeOnLoadMethod] methods of the assembly whose load type is one of those given
+        /// (all when none), in the engine's order: SubsystemRegistration, AfterAssembliesLoaded, BeforeSplashScreen,
+        /// BeforeSceneLoad, AfterSceneLoad.
+        /// </summary>
+        public static void RunInitializeOnLoadMethods(System.Reflection.Assembly assembly, params RuntimeInitializeLoadType[] loadTypes)
+        {
+            RuntimeInitializeLoadType[] order =
+            {
+                RuntimeInitializeLoadType.SubsystemRegistration,
+                RuntimeInitializeLoadType.AfterAssembliesLoaded,
+                RuntimeInitializeLoadType.BeforeSplashScreen,
+                RuntimeInitializeLoadType.BeforeSceneLoad,
+                RuntimeInitializeLoadType.AfterSceneLoad
+            };
+            List<KeyValuePair<RuntimeInitializeLoadType, System.Reflection.MethodInfo>> found = new List<KeyValuePair<RuntimeInitializeLoadType, System.Reflection.MethodInfo>>();
+            Type[] types;
+            try
+            {
+                types = assembly.GetTypes();
+            }
+            catch (System.Reflection.ReflectionTypeLoadException e)
+            {
+                types = e.Types.Where(t => t != null).ToArray();
+            }
+            foreach (Type t in types)
+            {
+                foreach (System.Reflection.MethodInfo m in t.GetMethods(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
+                {
+                    RuntimeInitializeOnLoadMethodAttribute attr = (RuntimeInitializeOnLoadMethodAttribute)Attribute.GetCustomAttribute(m, typeof(RuntimeInitializeOnLoadMethodAttribute));
+                    if (attr != null && m.GetParameters().Length == 0 && !m.ContainsGenericParameters && (loadTypes.Length == 0 || Array.IndexOf(loadTypes, attr.loadType) >= 0))
+                    {
+                        found.Add(new KeyValuePair<RuntimeInitializeLoadType, System.Reflection.MethodInfo>(attr.loadType, m));
+                    }
+                }
+            }
+            foreach (RuntimeInitializeLoadType loadType in order)
+            {
+                foreach (KeyValuePair<RuntimeInitializeLoadType, System.Reflection.MethodInfo> pair in found)
+                {
+                    if (pair.Key == loadType)
+                    {
+                        Messages.Call(null, pair.Value, null);
+                    }
+                }
+            }
+        }
+
+        /// <summary>Sends a message (OnApplicationFocus, OnApplicationPause, ...) to every active MonoBehaviour that has it.</summary>
+        public static void SendToAll(string message, object value)
+        {
+            foreach (MonoBehaviour mb in SortedBehaviours())
+            {
+                if (mb.m_Destroyed || !mb.m_Awoken || !mb.m_GameObject.activeInHierarchy)
+                {
+                    continue;
+                }
+                System.Reflection.MethodInfo method = Messages.Find(mb.GetType(), message, value);
+                if (method != null)
+                {
+                    Messages.Call(mb, method, value);
+                }
+            }
+        }
+
         /// <summary>Destroys, with their messages, the root objects that the filter picks (scene unloading).</summary>
         public static void DestroyRoots(Func<GameObject, bool> filter)
         {
@@ -185,14 +286,14 @@ namespace UnityEngine
         {
             if (typeof(GameObject).IsAssignableFrom(type))
             {
-                return s_GameObjects.Where(go => !go.m_Destroyed && (includeInactive || go.activeInHierarchy)).Cast<Object>().ToArray();
+                return s_GameObjects.Where(go => !go.m_Destroyed && (includeInactive || go.activeInHierarchy) && !IsPrefabAsset(go)).Cast<Object>().ToArray();
             }
             if (typeof(Component).IsAssignableFrom(type) || type.IsInterface)
             {
                 List<Object> found = new List<Object>();
                 foreach (GameObject go in s_GameObjects.ToArray())
                 {
-                    if (go.m_Destroyed || (!includeInactive && !go.activeInHierarchy))
+                    if (go.m_Destroyed || (!includeInactive && !go.activeInHierarchy) || IsPrefabAsset(go))
                     {
                         continue;
                     }

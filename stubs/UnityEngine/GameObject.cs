@@ -30,6 +30,9 @@ namespace UnityEngine
         internal bool m_ActiveSelf = true;
         internal bool m_DontDestroyOnLoad;
 
+        /// <summary>Set on the root of a prefab asset (Engine.MarkAsPrefab): its hierarchy is never active and receives no messages.</summary>
+        internal bool m_IsPrefabAsset;
+
         /// <summary>Handle of the scene that holds this object, for the SceneManagement stand-in (0: the active scene).</summary>
         internal int m_SceneHandle;
 
@@ -75,7 +78,7 @@ namespace UnityEngine
                 }
                 for (Transform t = m_Transform; (object)t != null; t = t.m_Parent)
                 {
-                    if (!t.m_GameObject.m_ActiveSelf)
+                    if (!t.m_GameObject.m_ActiveSelf || t.m_GameObject.m_IsPrefabAsset)
                     {
                         return false;
                     }
