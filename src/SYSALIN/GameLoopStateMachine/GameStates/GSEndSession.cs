@@ -6,8 +6,6 @@ using SYSALIN.Ship.Modules;
 using Newtonsoft.Json;
 using Opsive.Shared.Events;
 using Opsive.UltimateCharacterController.Character;
-using PlayFab.CloudScriptModels;
-using PlayFab.ServerModels;
 using ResourceAssets;
 using TMPro;
 using UnityEngine.SceneManagement;
@@ -45,7 +43,7 @@ namespace SYSALIN.GameLoopStateMachine.GameStates
             //If we DC'd, just end the session
             if (endReason == EndReason.DIED_AFTER_DC)
             {
-                LocalGameManager.Instance.ChangeState<GSEndTallyScreen>();
+                GameStateMachine.Instance.ChangeState<GSEndTallyScreen>();
                 return;
             }
 
@@ -100,7 +98,7 @@ namespace SYSALIN.GameLoopStateMachine.GameStates
 
         public void OnSceneLoaded(Scene scene, LoadSceneMode mode)
         {
-            LocalGameManager.Instance.ChangeState<GSEndTallyScreen>();
+            GameStateMachine.Instance.ChangeState<GSEndTallyScreen>();
         }
 
         public override void UpdateState()
