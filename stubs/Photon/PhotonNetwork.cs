@@ -42,7 +42,7 @@ namespace Photon.Pun
         {
             LoadBalancingClient client = new LoadBalancingClient();
             client.Enqueued = PhotonHandler.EnsureExists;
-            client.ConnectCompleted = () => client.Enqueue(EnterRoomAfterConnect);
+            client.ConnectCompleted = EnterRoomAfterConnect;
             client.AddCallbackTarget(new RoomCleanup());
             return client;
         }
