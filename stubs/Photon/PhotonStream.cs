@@ -95,6 +95,18 @@ namespace Photon.Pun
             writeData.Add(obj);
         }
 
+        /// <summary>The game's call form for writing a byte block: the same as SendNext.</summary>
+        public void Write(byte[] data)
+        {
+            SendNext(data);
+        }
+
+        /// <summary>True while a reading stream has values left.</summary>
+        public bool HasNext()
+        {
+            return IsReading && currentItem < readData.Length;
+        }
+
         public bool CopyToListAndClear(List<object> target)
         {
             if (!IsWriting)
