@@ -164,6 +164,14 @@ namespace UnityEngine
                 ReplaceTransform(replacement);
                 return replacement;
             }
+            foreach (Component existing in m_Components)
+            {
+                if (!existing.m_Destroyed && HasDisallowingBase(existing.GetType(), componentType))
+                {
+                    Debug.LogError("Can't add component '" + componentType.Name + "' to " + m_Name + " because such a component is already added to the game object!");
+                    return null;
+                }
+            }
             foreach (RequireComponent req in componentType.GetCustomAttributes(typeof(RequireComponent), true))
             {
                 foreach (Type required in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
@@ -193,6 +201,19 @@ namespace UnityEngine
             m_Components.Add(component);
             Engine.NotifyComponentAdded(component);
             return component;
+        }
+
+        /// <summary>Whether both types share the class that carries [DisallowMultipleComponent].</summary>
+        private static bool HasDisallowingBase(Type existing, Type added)
+        {
+            for (Type t = added; t != null && t != typeof(Component); t = t.BaseType)
+            {
+                if (t.IsDefined(typeof(DisallowMultipleComponent), false) && t.IsAssignableFrom(existing))
+                {
+                    return true;
+                }
+            }
+            return false;
         }
 
         public T GetComponent<T>()

@@ -99,7 +99,7 @@ namespace UnityEngine
 
         public override string ToString()
         {
-            return name + " (" + GetType().FullName + ")";
+            return m_Destroyed ? "null" : name + " (" + GetType().FullName + ")";
         }
 
         private static bool CompareBaseObjects(Object lhs, Object rhs)
