@@ -18,7 +18,6 @@ namespace UnityEngine
         private static readonly List<Object> s_PendingDestroy = new List<Object>();
         private static readonly List<KeyValuePair<float, Object>> s_TimedDestroy = new List<KeyValuePair<float, Object>>();
         private static float s_FixedAccumulator;
-        internal static GameObject s_ConstructingFor;
 
         /// <summary>Set by Application.Quit.</summary>
         public static bool QuitRequested { get; private set; }

@@ -183,7 +183,6 @@ namespace UnityEngine
                 }
             }
             Component component;
-            Engine.s_ConstructingFor = this;
             try
             {
                 component = (Component)Activator.CreateInstance(componentType, true);
@@ -192,10 +191,6 @@ namespace UnityEngine
             {
                 Debug.LogException(e.InnerException ?? e);
                 return null;
-            }
-            finally
-            {
-                Engine.s_ConstructingFor = null;
             }
             component.m_GameObject = this;
             m_Components.Add(component);

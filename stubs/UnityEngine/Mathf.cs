@@ -229,7 +229,7 @@ namespace UnityEngine
             if (originalTo - current > 0f == output > originalTo)
             {
                 output = originalTo;
-                currentVelocity = (output - originalTo) / deltaTime;
+                currentVelocity = deltaTime > 0f ? (output - originalTo) / deltaTime : 0f;
             }
             return output;
         }
@@ -349,7 +349,7 @@ namespace UnityEngine
             float nx0 = LerpUnclamped(n00, n10, u);
             float nx1 = LerpUnclamped(n01, n11, u);
             float n = LerpUnclamped(nx0, nx1, v);
-            return Clamp01(n * 0.7071f + 0.5f);
+            return Clamp01(n * 0.5f + 0.5f);
         }
 
         public static float PerlinNoise1D(float x)
