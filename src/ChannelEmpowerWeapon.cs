@@ -9,6 +9,7 @@ using Opsive.UltimateCharacterController.Objects;
 using Sirenix.OdinInspector;
 using UnityEngine;
 using UnityEngine.Events;
+using EventHandler = Opsive.Shared.Events.EventHandler;
 
 /// <summary>
 /// Adds a damage-type modifier to the current weapon and a percent fire-rate stat mod while the

@@ -14,6 +14,7 @@ using Gameplay;
 using Gameplay.MissionDifficulty;
 using Gameplay.Tags;
 using UnityEngine;
+using UnityEngine.Pool;
 using Debugger = Code.Logging.Debugger;
 using Photon.Pun;
 using ResourceAssets;

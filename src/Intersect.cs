@@ -81,7 +81,7 @@ public static class Intersect
     [MethodImpl(MethodImplOptions.NoInlining)]
     public static float3 NearestPointAABB(float3 p, float3 bbmin, float3 bbmax)
     {
-        var nearestPoint = float3.zero;
+        var nearestPoint = Unity.Mathematics.float3.zero;
 
         for(var i = 0; i < 3; i++)
         {
@@ -165,7 +165,7 @@ public static class Intersect
 
         if (abs(det) < e)
         {
-            uv = float2.zero;
+            uv = Unity.Mathematics.float2.zero;
             return false;
         }
 
@@ -175,7 +175,7 @@ public static class Intersect
 
         if (uv.x < 0.0f || uv.x > 1.0f)
         {
-            uv = float2.zero;
+            uv = Unity.Mathematics.float2.zero;
             return false;
         }
 
@@ -183,7 +183,7 @@ public static class Intersect
         uv.y = dot(ray.direction, qVec) * invDet;
         if (uv.y < 0.0f || uv.x + uv.y > 1.0f)
         {
-            uv = float2.zero;
+            uv = Unity.Mathematics.float2.zero;
             return false;
         }
 

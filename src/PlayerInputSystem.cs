@@ -150,7 +150,7 @@ public class PlayerInputSystem : Opsive.Shared.Input.PlayerInput
                 EnableCursorWithEscape = false;
             }
 
-            var keyboard = InputSystem.GetDevice<Keyboard>();
+            var keyboard = UnityEngine.InputSystem.InputSystem.GetDevice<Keyboard>();
             if (!MultiplayerEventSystem.IsPointerOverGameObject() && keyboard != null && keyboard.escapeKey.wasPressedThisFrame)
             {
                 // Show and unlock the cursor if escape key is pressed and it was not set to be visible.
@@ -170,7 +170,7 @@ public class PlayerInputSystem : Opsive.Shared.Input.PlayerInput
                 }
             }
 
-            var keyboard = InputSystem.GetDevice<Keyboard>();
+            var keyboard = UnityEngine.InputSystem.InputSystem.GetDevice<Keyboard>();
             if (!MultiplayerEventSystem.IsPointerOverGameObject() && keyboard != null && keyboard.escapeKey.wasPressedThisFrame)
             {
                 // Show and unlock the cursor if escape key is pressed and it was not set to be visible.
@@ -196,7 +196,7 @@ public class PlayerInputSystem : Opsive.Shared.Input.PlayerInput
             // trigger.
             if (name.Contains("Fire"))
             {
-                var pad = InputSystem.GetDevice<Gamepad>();
+                var pad = UnityEngine.InputSystem.InputSystem.GetDevice<Gamepad>();
                 if (pad != null) return pad.rightTrigger.isPressed;
             }
         }
@@ -221,7 +221,7 @@ public class PlayerInputSystem : Opsive.Shared.Input.PlayerInput
             // is fully pressed.
             if (name.Contains("Holding"))
             {
-                var pad = InputSystem.GetDevice<Gamepad>();
+                var pad = UnityEngine.InputSystem.InputSystem.GetDevice<Gamepad>();
                 if (pad == null) return 0;
                 float value = pad.rightTrigger.ReadValue();
                 if (value.Approx(1))

@@ -52,7 +52,7 @@ public class SpawnPrefabInCurrentSector : AbstractScenarioClassifierAction
                     return;
             }
             
-            var spawnRot = RotationConfig.SpawnRotation(context, EncounterMonitor.Instance.RngCoordinator.spawning) ?? quaternion.identity;
+            var spawnRot = RotationConfig.SpawnRotation(context, EncounterMonitor.Instance.RngCoordinator.spawning) ?? Unity.Mathematics.quaternion.identity;
             
             var goal = PhotonNetwork.Instantiate(prefabToSpawn, 0u, newObjectPos, spawnRot, out var _);
 

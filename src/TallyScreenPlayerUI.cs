@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using FMODUnity;
 using Photon.Pun;
+using Photon.Pun.UtilityScripts;
 using Photon.Realtime;
 using SYSALIN.Client.UI.Tally;
 using ExitGames.Client.Photon;

@@ -13,6 +13,7 @@ using Photon.Realtime;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.Serialization;
+using System.Reflection;
 using Random = UnityEngine.Random;
 
 namespace Gameplay.Defects

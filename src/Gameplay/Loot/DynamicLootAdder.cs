@@ -1,3 +1,4 @@
+using System.Reflection;
  using System.Collections.Generic;
  using Sirenix.Utilities;
  using UnityEngine;

@@ -10,6 +10,7 @@ using JetBrains.Annotations;
 using Photon.Pun;
 using ResourceAssets;
 using UnityEngine;
+using System.Reflection;
 using Random = UnityEngine.Random;
 
 namespace Gameplay.Loot

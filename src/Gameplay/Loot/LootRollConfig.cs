@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using System.Reflection;
 using Random = UnityEngine.Random;
 
 namespace Gameplay.Loot

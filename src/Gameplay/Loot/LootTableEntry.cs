@@ -3,6 +3,7 @@ using SYSALIN.Game.Scenarios;
 using ResourceAssets;
 using UnityEngine;
 using UnityEngine.Serialization;
+using System.Reflection;
 
 namespace Gameplay.Loot
 {

@@ -6,6 +6,7 @@ using Gameplay.Utilities;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using Photon.Pun;
 
 namespace Gameplay.NPC.AI
 {

@@ -3,7 +3,6 @@ using UnityEngine;
 
 using Photon.Pun;
 using Photon.Pun.UtilityScripts;
-using Photon.Compression;
 
 using Gameplay.Carryables;
 using Gameplay.Utilities;

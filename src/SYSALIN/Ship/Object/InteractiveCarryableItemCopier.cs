@@ -3,7 +3,6 @@ using UnityEngine;
 using SYSALIN.Client.Player.Interactions;
 using SYSALIN.Objects;
 
-using Photon.Compression;
 using Photon.Pun;
 using ResourceAssets;
 using SYSALIN.Game.Player;
