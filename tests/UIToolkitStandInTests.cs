@@ -139,6 +139,18 @@ public class UIToolkitStandInTests
         Assert.Same(attachedTo, inner.panel);
         Assert.Same(root.panel.visualTree, root.parent);
 
+        int geometry = 0;
+        inner.RegisterCallback<GeometryChangedEvent>(e => geometry++);
+        Engine.RunFrames(2);
+        Assert.Equal(1, geometry);
+        root.Add(new VisualElement());
+        panel.Add(new Label());
+        var late = new Label();
+        late.RegisterCallback<GeometryChangedEvent>(e => geometry++);
+        panel.Add(late);
+        Engine.RunFrames(2);
+        Assert.Equal(2, geometry);
+
         panel.RemoveFromHierarchy();
         Assert.Equal(1, detached);
         Assert.Null(inner.panel);

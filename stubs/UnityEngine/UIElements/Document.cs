@@ -23,12 +23,48 @@ namespace UnityEngine.UIElements
     /// <summary>A runtime panel: a root element that the documents sharing one PanelSettings are added to.</summary>
     public sealed class RuntimePanel : IPanel
     {
+        private static readonly List<RuntimePanel> s_Panels = new List<RuntimePanel>();
+        private readonly List<VisualElement> _newlyAttached = new List<VisualElement>();
+
         public RuntimePanel(PanelSettings settings)
         {
             panelSettings = settings;
             focusController = new FocusController(this);
             visualTree = new VisualElement { name = "PanelRoot", pickingMode = PickingMode.Ignore };
             visualTree.SetPanel(this);
+            s_Panels.Add(this);
+            UIElementsScheduler.EnsureRegistered();
+        }
+
+        internal void OnAttached(VisualElement e)
+        {
+            _newlyAttached.Add(e);
+            if (!s_Panels.Contains(this)) s_Panels.Add(this);
+        }
+
+        /// <summary>The layout pass of every panel: elements attached since the last one get their first GeometryChangedEvent, as after the engine's first layout.</summary>
+        internal static void UpdateAll()
+        {
+            foreach (var panel in s_Panels.ToArray()) panel.RunLayoutPass();
+        }
+
+        internal static void ForgetAll() => s_Panels.Clear();
+
+        private void RunLayoutPass()
+        {
+            if (_newlyAttached.Count == 0) return;
+            var pending = _newlyAttached.ToArray();
+            _newlyAttached.Clear();
+            var unset = new Rect(float.NaN, float.NaN, float.NaN, float.NaN);
+            foreach (var e in pending)
+            {
+                if (e.panel != this) continue;
+                using (var evt = GeometryChangedEvent.GetPooled(unset, e.layout))
+                {
+                    evt.target = e;
+                    e.SendEvent(evt);
+                }
+            }
         }
 
         public PanelSettings panelSettings { get; }

@@ -145,7 +145,7 @@ namespace UnityEngine.UIElements
         }
     }
 
-    /// <summary>Runs every active scheduled item of every element. Registered with the engine's frame loop (Engine.Updated), which calls Tick once a frame.</summary>
+    /// <summary>Runs every active scheduled item of every element, then the panels' layout pass. Registered with the engine's frame loop (Engine.Updated), which calls Tick once a frame.</summary>
     public static class UIElementsScheduler
     {
         private static readonly List<ScheduledItem> s_Items = new List<ScheduledItem>();
@@ -174,11 +174,12 @@ namespace UnityEngine.UIElements
         /// <summary>The number of items waiting to run.</summary>
         public static int ActiveCount => s_Items.Count;
 
-        /// <summary>Runs the items that are due now.</summary>
+        /// <summary>Runs the items that are due now, then the panels' layout pass.</summary>
         public static void Tick()
         {
             long now = NowMs;
             foreach (var item in s_Items.ToArray()) item.Tick(now);
+            RuntimePanel.UpdateAll();
         }
 
         /// <summary>Runs the items that are due at the given time of the UI clock (for tests and tools that drive time themselves).</summary>
@@ -199,6 +200,7 @@ namespace UnityEngine.UIElements
         public static void Reset()
         {
             s_Items.Clear();
+            RuntimePanel.ForgetAll();
             PointerCaptureHelper.Clear();
         }
     }

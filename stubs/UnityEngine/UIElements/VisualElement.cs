@@ -236,6 +236,7 @@ namespace UnityEngine.UIElements
             {
                 foreach (var e in subtree)
                 {
+                    (newPanel as RuntimePanel)?.OnAttached(e);
                     using (var evt = AttachToPanelEvent.GetPooled(old, newPanel))
                     {
                         evt.target = e;
