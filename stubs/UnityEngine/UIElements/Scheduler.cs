@@ -78,6 +78,7 @@ namespace UnityEngine.UIElements
             isActive = true;
             _startMs = UIElementsScheduler.NowMs;
             _lastRunMs = _startMs;
+            _firstRunMs = -1;
             UIElementsScheduler.Add(this);
         }
 
@@ -121,7 +122,7 @@ namespace UnityEngine.UIElements
             return this;
         }
 
-        /// <summary>Runs the action when it is due; returns false once the item is done.</summary>
+        /// <summary>Runs the action when it is due; a one-shot item stops after its run.</summary>
         internal void Tick(long nowMs)
         {
             if (!isActive || element?.panel == null) return;
