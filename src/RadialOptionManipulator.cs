@@ -11,9 +11,9 @@ public class RadialOptionManipulator : Manipulator
     /// <summary>
     /// No event callbacks are registered; the owner drives highlight and active state directly.
     /// </summary>
-    protected override void RegisterCallbacksOnTarget() { }
+    public override void RegisterCallbacksOnTarget() { }
 
-    protected override void UnregisterCallbacksFromTarget() { }
+    public override void UnregisterCallbacksFromTarget() { }
 
     /// <summary>
     /// Highlights or unhighlights the option

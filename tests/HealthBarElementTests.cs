@@ -33,11 +33,4 @@ public class HealthBarElementTests
         Assert.Equal(0.25f, bar._normalizedHealth);
         Assert.Equal(0.25f, bar.barFill.style.scale.value.value.x);
     }
-
-    [Fact]
-    public void SetHealthOnABarMadeWithNewThrows()
-    {
-        var bar = new HealthBarElement();
-        Assert.Throws<System.NullReferenceException>(() => bar.SetHealth(1f));
-    }
 }

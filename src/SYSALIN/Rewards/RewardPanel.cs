@@ -111,7 +111,7 @@ namespace SYSALIN.Rewards
         {
             // Population is deferred 100 ms so that several rapid reward changes within that
             // window trigger later rebuilds rather than running synchronously inside the event.
-            _ = container.schedule.Execute(Populate).ExecuteLater(100L);
+            container.schedule.Execute(Populate).ExecuteLater(100L);
         }
 
         public void Populate()
@@ -222,7 +222,7 @@ namespace SYSALIN.Rewards
         {
             // Runs about one frame (16 ms) later, so calls made in quick succession each apply in
             // order after the delay, not immediately.
-            _ = container.schedule.Execute(delegate
+            container.schedule.Execute(delegate ()
             {
                 if (selectedReward != null)
                     selectedReward.RemoveFromClassList(SELECT_STYLE);
