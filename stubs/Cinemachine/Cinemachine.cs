@@ -37,11 +37,27 @@ namespace Cinemachine
         public static readonly string kVersionString = "2.8.9";
 
         private static CinemachineCore instance;
+        private static bool hooked;
         private readonly List<CinemachineBrain> brains = new List<CinemachineBrain>();
         private readonly List<CinemachineVirtualCameraBase> cameras = new List<CinemachineVirtualCameraBase>();
         private int activationCounter;
 
-        public static CinemachineCore Instance => instance ?? (instance = new CinemachineCore());
+        public static CinemachineCore Instance
+        {
+            get
+            {
+                if (instance == null)
+                {
+                    if (!hooked)
+                    {
+                        hooked = true;
+                        Engine.Resetting += () => instance = null;
+                    }
+                    instance = new CinemachineCore();
+                }
+                return instance;
+            }
+        }
 
         public static float UniformDeltaTimeOverride = -1f;
         public static float CurrentTimeOverride = -1f;
@@ -666,8 +682,6 @@ namespace Cinemachine
         }
 
         public CameraState CurrentCameraState { get; private set; } = CameraState.Default;
-
-        public Camera OutputCamera => GetComponent<Camera>();
 
         public Vector3 DefaultWorldUp => m_WorldUpOverride != null ? m_WorldUpOverride.up : Vector3.up;
 

@@ -1228,6 +1228,21 @@ namespace DG.Tweening
         internal static readonly List<Tween> Active = new List<Tween>();
         private static DOTweenComponent component;
 
+        static TweenManager()
+        {
+            // A reset engine forgets its objects; the tweens on them go too, without callbacks.
+            Engine.Resetting += () =>
+            {
+                foreach (Tween tween in Active)
+                {
+                    tween.active = false;
+                    tween.isPlaying = false;
+                }
+                Active.Clear();
+                component = null;
+            };
+        }
+
         internal static void EnsureComponent()
         {
             if (component == null)

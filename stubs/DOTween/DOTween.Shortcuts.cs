@@ -191,31 +191,6 @@ namespace DG.Tweening
             return DOTween.Punch(() => target.localPosition, x => target.localPosition = x, punch, duration, vibrato, elasticity).Targeted(target);
         }
 
-        public static TweenerCore<Color, Color, ColorOptions> DOColor(this Material target, Color endValue, float duration)
-        {
-            return DOTween.To(() => target.color, x => target.color = x, endValue, duration).Targeted(target);
-        }
-
-        public static TweenerCore<Color, Color, ColorOptions> DOColor(this Material target, Color endValue, string property, float duration)
-        {
-            return DOTween.To(() => target.GetColor(property), x => target.SetColor(property, x), endValue, duration).Targeted(target);
-        }
-
-        public static TweenerCore<Color, Color, ColorOptions> DOFade(this Material target, float endValue, float duration)
-        {
-            return DOTween.To(() => target.color, x => target.color = x, WithAlpha(target.color, endValue), duration).Alpha(() => target.color, endValue).Targeted(target);
-        }
-
-        public static TweenerCore<float, float, FloatOptions> DOFloat(this Material target, float endValue, string property, float duration)
-        {
-            return DOTween.To(() => target.GetFloat(property), x => target.SetFloat(property, x), endValue, duration).Targeted(target);
-        }
-
-        public static TweenerCore<Color, Color, ColorOptions> DOColor(this Light target, Color endValue, float duration)
-        {
-            return DOTween.To(() => target.color, x => target.color = x, endValue, duration).Targeted(target);
-        }
-
         public static TweenerCore<float, float, FloatOptions> DOIntensity(this Light target, float endValue, float duration)
         {
             return DOTween.To(() => target.intensity, x => target.intensity = x, endValue, duration).Targeted(target);
@@ -235,11 +210,6 @@ namespace DG.Tweening
         }
 
         public static int DOKill(this Component target, bool complete = false)
-        {
-            return DOTween.Kill(target, complete);
-        }
-
-        public static int DOKill(this Material target, bool complete = false)
         {
             return DOTween.Kill(target, complete);
         }

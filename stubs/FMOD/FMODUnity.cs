@@ -340,11 +340,6 @@ namespace FMODUnity
             FMOD.Studio.System.LoadBank(bankName);
         }
 
-        public static void LoadBank(TextAsset asset, bool loadSamples = false)
-        {
-            FMOD.Studio.System.LoadBank(asset.name);
-        }
-
         public static void UnloadBank(string bankName)
         {
             if (StudioSystem.getBank(bankName, out Bank bank) == RESULT.OK)
