@@ -195,6 +195,9 @@ namespace FMODUnity
 
         static RuntimeManager()
         {
+            // Like the integration's own update: attached instances follow their transforms each frame.
+            Engine.LateUpdated += UpdateAttachedInstances;
+            Engine.Resetting += () => attached.Clear();
             FMOD.Studio.System.GlobalParameterSet += (name, value) =>
             {
                 if (!globalParameterByID.TryGetValue(name, out GlobalParameter parameter))
@@ -316,6 +319,15 @@ namespace FMODUnity
         public static void AttachInstanceToGameObject(EventInstance instance, GameObject gameObject)
         {
             AttachInstanceToGameObject(instance, gameObject.transform);
+        }
+
+        private static void UpdateAttachedInstances()
+        {
+            attached.RemoveAll(p => !p.Key.isValid() || p.Value == null);
+            foreach (KeyValuePair<EventInstance, Transform> pair in attached)
+            {
+                pair.Key.set3DAttributes(pair.Value.To3DAttributes());
+            }
         }
 
         public static void DetachInstanceFromGameObject(EventInstance instance)
