@@ -256,7 +256,10 @@ namespace FMOD.Studio
             return RESULT.OK;
         }
 
-        /// <summary>Destroys the instance once it is stopped (at once when it is not playing).</summary>
+        /// <summary>
+        /// Destroys the instance. FMOD lets a playing instance finish first; nothing sounds here, so
+        /// a playing instance finishes at once (STOPPED, then DESTROYED) and the handle is invalid after.
+        /// </summary>
         public RESULT release()
         {
             InstanceState state = State;
@@ -265,10 +268,11 @@ namespace FMOD.Studio
                 return RESULT.ERR_INVALID_HANDLE;
             }
             state.Released = true;
-            if (state.State == PLAYBACK_STATE.STOPPED)
+            if (state.State != PLAYBACK_STATE.STOPPED)
             {
-                Destroy(state);
+                return stop(STOP_MODE.ALLOWFADEOUT);
             }
+            Destroy(state);
             return RESULT.OK;
         }
 
