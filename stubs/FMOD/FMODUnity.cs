@@ -195,6 +195,9 @@ namespace FMODUnity
 
         static RuntimeManager()
         {
+            // Like the integration's own update: attached instances follow their transforms each frame.
+            Engine.LateUpdated += UpdateAttachedInstances;
+            Engine.Resetting += () => attached.Clear();
             FMOD.Studio.System.GlobalParameterSet += (name, value) =>
             {
                 if (!globalParameterByID.TryGetValue(name, out GlobalParameter parameter))
@@ -318,6 +321,15 @@ namespace FMODUnity
             AttachInstanceToGameObject(instance, gameObject.transform);
         }
 
+        private static void UpdateAttachedInstances()
+        {
+            attached.RemoveAll(p => !p.Key.isValid() || p.Value == null);
+            foreach (KeyValuePair<EventInstance, Transform> pair in attached)
+            {
+                pair.Key.set3DAttributes(pair.Value.To3DAttributes());
+            }
+        }
+
         public static void DetachInstanceFromGameObject(EventInstance instance)
         {
             attached.RemoveAll(p => p.Key.handle == instance.handle);
@@ -338,11 +350,6 @@ namespace FMODUnity
         public static void LoadBank(string bankName, bool loadSamples = false)
         {
             FMOD.Studio.System.LoadBank(bankName);
-        }
-
-        public static void LoadBank(TextAsset asset, bool loadSamples = false)
-        {
-            FMOD.Studio.System.LoadBank(asset.name);
         }
 
         public static void UnloadBank(string bankName)
