@@ -93,7 +93,7 @@ namespace UnityEngine.SceneManagement
         public bool isDirty => false;
         public bool isSubScene => false;
         public int rootCount => GetRootGameObjects().Length;
-        public LocalPhysicsMode localPhysicsMode => Data?.physicsMode ?? LocalPhysicsMode.None;
+        internal LocalPhysicsMode localPhysicsMode => Data?.physicsMode ?? LocalPhysicsMode.None;
 
         public bool IsValid() => Data != null;
 
