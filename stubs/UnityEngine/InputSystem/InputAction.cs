@@ -168,11 +168,17 @@ namespace UnityEngine.InputSystem
         /// <summary>
         /// Stand-in entry point: a control of this action now has <paramref name="value"/>. An actuated value
         /// starts the action (if it was waiting) and performs it; a released value (null, false, 0, zero vector) cancels it.
+        /// A pass-through action performs on every value.
         /// </summary>
         public void Trigger(object value, InputControl control = null)
         {
             if (!m_Enabled)
             {
+                return;
+            }
+            if (m_Type == InputActionType.PassThrough)
+            {
+                SimulatePerformed(value, control);
                 return;
             }
             if (InputValueConversion.Magnitude(value) > 0f)
