@@ -30,6 +30,9 @@ namespace UnityEngine
         internal bool m_ActiveSelf = true;
         internal bool m_DontDestroyOnLoad;
 
+        /// <summary>Set on the root of a prefab asset (Engine.MarkAsPrefab): its hierarchy is never active and receives no messages.</summary>
+        internal bool m_IsPrefabAsset;
+
         /// <summary>Handle of the scene that holds this object, for the SceneManagement stand-in (0: the active scene).</summary>
         internal int m_SceneHandle;
 
@@ -62,6 +65,8 @@ namespace UnityEngine
         public int layer { get; set; }
         public bool isStatic { get; set; }
         public bool activeSelf => m_ActiveSelf;
+        public SceneManagement.Scene scene => SceneManagement.SceneManager.GetSceneOf(this);
+        public ulong sceneCullingMask => ulong.MaxValue;
 
         public bool activeInHierarchy
         {
@@ -73,7 +78,7 @@ namespace UnityEngine
                 }
                 for (Transform t = m_Transform; (object)t != null; t = t.m_Parent)
                 {
-                    if (!t.m_GameObject.m_ActiveSelf)
+                    if (!t.m_GameObject.m_ActiveSelf || t.m_GameObject.m_IsPrefabAsset)
                     {
                         return false;
                     }
@@ -159,6 +164,14 @@ namespace UnityEngine
                 ReplaceTransform(replacement);
                 return replacement;
             }
+            foreach (Component existing in m_Components)
+            {
+                if (!existing.m_Destroyed && HasDisallowingBase(existing.GetType(), componentType))
+                {
+                    Debug.LogError("Can't add component '" + componentType.Name + "' to " + m_Name + " because such a component is already added to the game object!");
+                    return null;
+                }
+            }
             foreach (RequireComponent req in componentType.GetCustomAttributes(typeof(RequireComponent), true))
             {
                 foreach (Type required in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
@@ -170,7 +183,6 @@ namespace UnityEngine
                 }
             }
             Component component;
-            Engine.s_ConstructingFor = this;
             try
             {
                 component = (Component)Activator.CreateInstance(componentType, true);
@@ -180,14 +192,23 @@ namespace UnityEngine
                 Debug.LogException(e.InnerException ?? e);
                 return null;
             }
-            finally
-            {
-                Engine.s_ConstructingFor = null;
-            }
             component.m_GameObject = this;
             m_Components.Add(component);
             Engine.NotifyComponentAdded(component);
             return component;
+        }
+
+        /// <summary>Whether both types share the class that carries [DisallowMultipleComponent].</summary>
+        private static bool HasDisallowingBase(Type existing, Type added)
+        {
+            for (Type t = added; t != null && t != typeof(Component); t = t.BaseType)
+            {
+                if (t.IsDefined(typeof(DisallowMultipleComponent), false) && t.IsAssignableFrom(existing))
+                {
+                    return true;
+                }
+            }
+            return false;
         }
 
         public T GetComponent<T>()
