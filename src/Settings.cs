@@ -5,21 +5,6 @@ using UnityEngine;
 /// <summary>
 /// Common contract that lets settings of different value types be compared and copied.
 /// </summary>
-public interface ISetting
-{
-    /// <summary>
-    /// Check if equals.
-    /// </summary>
-    bool IsEqualTo(ISetting otherSetting);
-
-    /// <summary>
-    /// Copies values in other setting to this setting.
-    /// </summary>
-    /// <param name="otherSetting">Setting to copy from.</param>
-    /// <param name="onlyValues">Copies only values if true, otherwise copies entire object.</param>
-    void CopyFrom(ISetting otherSetting, bool onlyValues = true);
-}
-
 /// <summary>
 /// Holds three values: the current value, a memento to revert to, and the default.
 /// </summary>
