@@ -1,10 +1,10 @@
 // Stand-in for the Input System package (UnityEngine.InputSystem.UI): the UI input module and the virtual mouse, keeping their settings.
-using System;
+using UnityEngine.EventSystems;
 
 namespace UnityEngine.InputSystem.UI
 {
     /// <summary>The UI input module driven by input actions; it keeps its actions and settings, and reads no devices.</summary>
-    public class InputSystemUIInputModule : MonoBehaviour
+    public class InputSystemUIInputModule : BaseInputModule
     {
         /// <summary>Who drives the module's update.</summary>
         public enum UpdateMode
@@ -92,7 +92,7 @@ namespace UnityEngine.InputSystem.UI
             return action == null ? null : InputActionReference.Create(action);
         }
 
-        public virtual void UpdateModule()
+        public override void UpdateModule()
         {
         }
 
@@ -100,13 +100,13 @@ namespace UnityEngine.InputSystem.UI
         {
         }
 
-        public virtual void Process()
+        public override void Process()
         {
             processCount++;
         }
 
         /// <summary>No pointer is over any UI here.</summary>
-        public bool IsPointerOverGameObject(int pointerOrTouchId = -1) => false;
+        public override bool IsPointerOverGameObject(int pointerOrTouchId) => false;
     }
 
     /// <summary>A software mouse driven by gamepad actions; it adds a virtual <see cref="Mouse"/> while enabled.</summary>
@@ -119,7 +119,7 @@ namespace UnityEngine.InputSystem.UI
             HardwareCursorIfAvailable
         }
 
-        [SerializeField] private Transform m_CursorTransform;
+        [SerializeField] private RectTransform m_CursorTransform;
         [SerializeField] private CursorMode m_CursorMode;
         [SerializeField] private float m_CursorSpeed = 400f;
         [SerializeField] private float m_ScrollSpeed = 45f;
@@ -133,7 +133,7 @@ namespace UnityEngine.InputSystem.UI
         [SerializeField] private InputActionProperty m_ScrollWheelAction;
         private Mouse m_VirtualMouse;
 
-        public Transform cursorTransform { get => m_CursorTransform; set => m_CursorTransform = value; }
+        public RectTransform cursorTransform { get => m_CursorTransform; set => m_CursorTransform = value; }
         public CursorMode cursorMode { get => m_CursorMode; set => m_CursorMode = value; }
         public float cursorSpeed { get => m_CursorSpeed; set => m_CursorSpeed = value; }
         public float scrollSpeed { get => m_ScrollSpeed; set => m_ScrollSpeed = value; }
