@@ -1,0 +1,28 @@
+using UnityEngine;
+
+namespace Gameplay.Mutators
+{
+    /// <summary>
+    /// A rule change the crew runs a session with: a bonus or a penalty, known by its asset id.
+    /// Its effects are components beside it on the same object.
+    /// </summary>
+    public class Mutator : MonoBehaviour
+    {
+        public GUIDUnion GUID;
+
+        [SerializeField] public bool isBonus;
+
+        public bool IsBonus()
+        {
+            return isBonus;
+        }
+
+        /// <summary>
+        /// The achievement this mutator grants when a carryable is destroyed, or null.
+        /// </summary>
+        public AddAchievementOnDestroyCarryable GetAchievementOnDestroyCarryable()
+        {
+            return GetComponent<AddAchievementOnDestroyCarryable>();
+        }
+    }
+}
