@@ -1,4 +1,5 @@
 using UI.Core;
+using SYSALIN.Client.Player.Interactions;
 
 public class ContextHoverData
 {

@@ -13,6 +13,7 @@ using Sirenix.Serialization;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.InputSystem;
+using SYSALIN.Ship.Object;
 
 /// <summary>
 /// Menu entry under which new instances of this table are created in the editor.

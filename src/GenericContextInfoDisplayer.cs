@@ -3,6 +3,7 @@ using Sirenix.OdinInspector;
 using Client.Player.Interactions;
 using UI.Core;
 using UnityEngine.UIElements;
+using SYSALIN.Client.Player.Interactions;
 
 /// <summary>
 /// Display information for user when placing something in a socket

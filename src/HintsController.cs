@@ -11,6 +11,7 @@ using UnityEngine.InputSystem;
 using SYSALIN;
 using SYSALIN.GameLoopStateMachine;
 using Opsive.UltimateCharacterController.Traits;
+using static SYSALIN.Game.Scenarios.Classifier;
 
 #pragma warning disable 0168
 #pragma warning disable 0219

@@ -32,6 +32,7 @@ using AABB = SYSALIN.Network.ObjectHandler.LogicCullingAABB;
 using Debug = UnityEngine.Debug;
 using Hashtable = ExitGames.Client.Photon.Hashtable;
 using Random = UnityEngine.Random;
+using static SYSALIN.Game.Scenarios.Classifier;
 
 public struct TimerData
 {

@@ -23,6 +23,7 @@ using GUID = System.Guid;
 using AABB = SYSALIN.Network.ObjectHandler.LogicCullingAABB;
 using PrefabType = Gameplay.Ship.Weapons.Projectiles.PrefabType;
 using Random = UnityEngine.Random;
+using static SYSALIN.Game.Scenarios.Classifier;
 
 public class SpawnPrefabInCurrentSector : AbstractScenarioClassifierAction
 {

@@ -12,6 +12,7 @@ using UnityEngine;
 using UnityEngine.Serialization;
 using Logger = SYSALIN.Logger;
 using Object = UnityEngine.Object;
+using SYSALIN.Client.Player.Interactions;
 
 namespace SYSALIN
 {

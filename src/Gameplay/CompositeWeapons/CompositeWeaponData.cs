@@ -5,6 +5,7 @@ using PlayFab.ClientModels;
 using ResourceAssets;
 using UnityEngine;
 using UnityEngine.Serialization;
+using SYSALIN.Ship.Object;
 
 namespace Gameplay.CompositeWeapons
 {

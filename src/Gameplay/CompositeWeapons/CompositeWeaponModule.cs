@@ -17,6 +17,7 @@ using UI;
 using UnityEngine;
 using UnityEngine.Serialization;
 using Player = Photon.Realtime.Player;
+using SYSALIN.Client.Player.Interactions;
 
 namespace Gameplay.CompositeWeapons
 {

@@ -11,6 +11,7 @@ using Gameplay.Utilities;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.Serialization;
+using SYSALIN.Client.Player.Interactions;
 
 namespace Gameplay.Defects
 {

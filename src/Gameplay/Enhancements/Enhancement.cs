@@ -13,6 +13,7 @@ using Client.Player.Interactions;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.Serialization;
+using SYSALIN.Client.Player.Interactions;
 using IReadOnlyCollection = System.Collections.Generic.IReadOnlyCollection<Gameplay.Utilities.IStatCollectionHolder>;
 
 

@@ -6,6 +6,7 @@ using Gameplay.Quests;
 using UI.Core;
 using UnityEngine;
 using UnityEngine.UIElements;
+using SYSALIN.Client.Player.Interactions;
 
 namespace UI.AstralMap
 {

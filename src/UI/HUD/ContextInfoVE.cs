@@ -7,6 +7,7 @@ using Gameplay.Tags;
 using ResourceAssets;
 using UnityEngine;
 using UnityEngine.UIElements;
+using SYSALIN.Client.Player.Interactions;
 
 namespace UI.HUD
 {

@@ -2,6 +2,7 @@ using Client.Player.Interactions;
 using UnityEngine;
 using UnityEngine.Assertions;
 using UnityEngine.UIElements;
+using SYSALIN.Client.Player.Interactions;
 namespace UI.LoadoutTerminal
 {
     /// <summary>

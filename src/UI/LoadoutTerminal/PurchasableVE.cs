@@ -4,6 +4,7 @@ using UI.Core;
 using UnityEngine;
 using UnityEngine.Localization;
 using UnityEngine.UIElements;
+using SYSALIN.Client.Player.Interactions;
 namespace UI.LoadoutTerminal
 {
     /// <summary>

@@ -11,6 +11,7 @@ using UnityEngine.Assertions;
 using UnityEngine.Localization;
 using UnityEngine.Localization.Tables;
 using UnityEngine.UIElements;
+using SYSALIN.Client.Player.Interactions;
 
 namespace UI.ShipLoadoutTerminal
 {

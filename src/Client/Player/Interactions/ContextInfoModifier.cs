@@ -1,6 +1,7 @@
 using System;
 using System.Runtime.CompilerServices;
 using UnityEngine;
+using SYSALIN.Client.Player.Interactions;
 
 namespace Client.Player.Interactions
 {

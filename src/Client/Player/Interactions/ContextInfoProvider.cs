@@ -11,6 +11,7 @@ namespace Client.Player.Interactions
     using Sirenix.OdinInspector;
     using UnityEngine;
     using UnityEngine.Serialization;
+using SYSALIN.Client.Player.Interactions;
 
     /// <summary>
     /// Exposes the context info of another IContextInfoItem found in Awake and relays its update

@@ -3,6 +3,7 @@ using System;
 using System.Runtime.CompilerServices;
 using UnityEngine;
 using UnityEngine.Serialization;
+using SYSALIN.Client.Player.Interactions;
 
 namespace Client.Player.Interactions
 {

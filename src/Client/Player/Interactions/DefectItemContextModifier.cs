@@ -2,6 +2,7 @@ using Gameplay.Defects;
 using System;
 using System.Runtime.CompilerServices;
 using UnityEngine;
+using SYSALIN.Client.Player.Interactions;
 
 namespace Client.Player.Interactions
 {

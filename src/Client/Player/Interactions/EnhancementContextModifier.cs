@@ -6,6 +6,7 @@ using System.Runtime.CompilerServices;
 using UnityEngine;
 using UnityEngine.Localization.Settings;
 using UnityEngine.Serialization;
+using SYSALIN.Client.Player.Interactions;
 
 namespace Client.Player.Interactions
 {

@@ -1,3 +1,4 @@
+using SYSALIN.Client.Player.Interactions;
 namespace Client.Player.Interactions
 {
 	public interface IContextInfoItem

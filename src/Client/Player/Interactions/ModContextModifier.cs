@@ -3,6 +3,7 @@ using Gameplay.CompositeWeapons;
 using System;
 using System.Runtime.CompilerServices;
 using UnityEngine;
+using SYSALIN.Client.Player.Interactions;
 
 namespace Client.Player.Interactions
 {

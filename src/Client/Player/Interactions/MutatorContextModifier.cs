@@ -5,6 +5,7 @@ using Gameplay.Mutators;
 using SYSALIN.Game;
 using Gameplay.Power;
 using SYSALIN.Space;
+using SYSALIN.Client.Player.Interactions;
 
 namespace Client.Player.Interactions
 {

@@ -2,6 +2,7 @@ using System.Runtime.CompilerServices;
 using System.Text;
 using Gameplay.CompositeWeapons.Effects;
 using UnityEngine;
+using SYSALIN.Client.Player.Interactions;
 
 namespace Client.Player.Interactions
 {

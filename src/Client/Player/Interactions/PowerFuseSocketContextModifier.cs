@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using UnityEngine;
+using SYSALIN.Client.Player.Interactions;
 
 namespace Client.Player.Interactions
 {

@@ -6,6 +6,7 @@ using Gameplay.Power;
 using System;
 using System.Runtime.CompilerServices;
 using UnityEngine;
+using SYSALIN.Client.Player.Interactions;
 
 namespace Client.Player.Interactions
 {

@@ -2,6 +2,7 @@ using SYSALIN.Ship.Object;
 using System;
 using System.Runtime.CompilerServices;
 using UnityEngine;
+using SYSALIN.Client.Player.Interactions;
 
 namespace Client.Player.Interactions
 {

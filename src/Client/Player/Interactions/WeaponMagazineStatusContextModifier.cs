@@ -3,6 +3,7 @@ using System;
 using System.Runtime.CompilerServices;
 using System.Text;
 using UnityEngine;
+using SYSALIN.Client.Player.Interactions;
 
 namespace Client.Player.Interactions
 {

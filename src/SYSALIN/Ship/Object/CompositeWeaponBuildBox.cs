@@ -9,6 +9,7 @@ using Photon.Pun;
 using ResourceAssets;
 using System;
 using UnityEngine;
+using SYSALIN.Client.Player.Interactions;
 
 namespace SYSALIN.Ship.Object
 {

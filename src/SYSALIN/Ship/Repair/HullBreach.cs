@@ -9,6 +9,7 @@ using Client.Player.Interactions;
 using SYSALIN.Client.Ship.Interactions;
 using SYSALIN.Space;
 using UnityEngine;
+using SYSALIN.Client.Player.Interactions;
 
 namespace SYSALIN.Ship.Repair
 {

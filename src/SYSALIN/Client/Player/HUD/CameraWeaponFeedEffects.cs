@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.Rendering;
 using UnityEngine.Rendering.HighDefinition;
+using Gameplay.CompositeWeapons;
 
 namespace SYSALIN.Client.Player.HUD
 {

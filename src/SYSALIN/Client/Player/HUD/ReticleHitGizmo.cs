@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using SYSALIN.Ship.Hull;
 using SYSALIN.Ship.Modules;
+using Gameplay.CompositeWeapons;
 
 namespace SYSALIN.Client.Player.HUD
 {

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Gameplay.CompositeWeapons;
 
 namespace SYSALIN.Client.Player.HUD
 {

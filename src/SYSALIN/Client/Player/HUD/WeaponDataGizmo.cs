@@ -1,5 +1,6 @@
 using TMPro;
 using UnityEngine;
+using Gameplay.CompositeWeapons;
 
 namespace SYSALIN.Client.Player.HUD
 {

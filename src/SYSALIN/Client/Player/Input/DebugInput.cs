@@ -28,6 +28,7 @@ using UnityEngine.UIElements;
 using Button = UnityEngine.UIElements.Button;
 using UnityEngine.Rendering.HighDefinition;
 using Gameplay.Utilities;
+using SYSALIN.Ship.Object;
 
 namespace SYSALIN.Client.Player.Input
 {

@@ -1,4 +1,5 @@
 using SYSALIN.Client.Ship.Hull;
+using Gameplay.Atmosphere;
 
 namespace SYSALIN.Client.Ship.Hull
 {

@@ -2,6 +2,7 @@ using System;
 using System.Runtime.CompilerServices;
 using Client.Player.Interactions;
 using UnityEngine;
+using SYSALIN.Client.Player.Interactions;
 
 namespace SYSALIN.Game.Scenarios.Conditions
 {

@@ -7,6 +7,7 @@ using Gameplay.NPC;
 using Gameplay.NPC.AI;
 using UnityEngine;
 using UnityEngine.Serialization;
+using static SYSALIN.Game.Scenarios.Classifier;
 
 namespace SYSALIN.Game.SpaceObjects.Controllers.ImpulseJumping
 {
