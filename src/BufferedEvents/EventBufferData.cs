@@ -8,6 +8,13 @@ using UnityEngine;
 
 namespace BufferedEvents
 {
+    /// <summary>
+    /// Base of one buffered event's data (an impact, say); buffers keep events by this type.
+    /// </summary>
+    public abstract class EventBufferData
+    {
+    }
+
     public abstract class EventBuffer<B,D> : EventBuffer where B : EventBuffer where D : EventBufferData
     { 
         /// <summary>

@@ -3,6 +3,7 @@ using SYSALIN.Space;
 using UnityEngine;
 using System.Runtime.CompilerServices;
 using UnityEngine.Serialization;
+using Gameplay.Atmosphere;
 
 namespace SYSALIN.Ship.Hull
 {

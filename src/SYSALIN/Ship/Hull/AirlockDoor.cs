@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Runtime.CompilerServices;
+using Gameplay.Atmosphere;
 
 namespace SYSALIN.Ship.Hull
 {

@@ -15,6 +15,7 @@ using SYSALIN.Client.Ship;
 using SYSALIN.Game.Player;
 using Gameplay.Carryables;
 using ResourceAssets;
+using SYSALIN.Objects;
 
 namespace SYSALIN.Ship.Hull {
   /// <summary>

@@ -6,6 +6,7 @@ using Gameplay.CompositeWeapons;
 using UnityEngine;
 using UnityEngine.Serialization;
 using Gameplay.Carryables;
+using SYSALIN.Objects;
 
 namespace SYSALIN.Ship.Hull {
   ///<summary>   Socket that applies carrier carryable as mods for weapons. </summary>

@@ -7,6 +7,7 @@ using System;
 using Gameplay.Carryables;
 using Gameplay.Utilities;
 using UnityEngine;
+using SYSALIN.Objects;
 
 namespace SYSALIN.Ship.Modules
 {

@@ -1,6 +1,7 @@
 using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
+using Gameplay.CompositeWeapons;
 
 namespace SYSALIN.Client.Player.HUD
 {
