@@ -8,7 +8,6 @@ using Gameplay.Ship;
 using Gameplay.SpacePlatforms;
 using UnityEngine;
 using Random = UnityEngine.Random;
-using ResourceManager = ClientResourceLoading.ResourceManager;
 
 /// <summary>
 /// Eject and Awake do nothing. Reset only fills Socket and the platform from children when the

@@ -5,7 +5,6 @@ using SYSALIN.Space;
 using PlayFab.ClientModels;
 using Unity.Mathematics;
 using UnityEngine;
-using ResourceManager = ClientResourceLoading.ResourceManager;
 
 /// <summary>
 /// Activates all metrics at Start and finalizes them exactly once. The flag makes the later calls
