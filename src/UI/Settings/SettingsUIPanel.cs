@@ -19,6 +19,7 @@ using UnityEngine.InputSystem;
 
 using static ProfanityList;
 using PlayFab;
+using SYSALIN.Math;
 
 namespace UI.Settings
 {
