@@ -29,6 +29,6 @@ public class CraftableItem : ICraftableResourceAsset, IPresentableResourceAsset,
     /// No asset or GUID is behind this item; both are null.
     /// </summary>
     public UnityEngine.Object Asset => null;
-    public GUIDUnion AssetGuid => null;
+    public GUIDUnion AssetGuid => default;
     
 }

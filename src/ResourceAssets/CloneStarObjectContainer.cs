@@ -25,12 +25,12 @@ namespace ResourceAssets
             var vAssets = Assets;
             var vOutput = new List<ResourceAssetRef>();
 
-            for (int i = 0; i < vAssets.Count; i++)
+            for (int i = 0; i < vAssets.Length; i++)
             {
                 // Index i is used for save_uuids as well, so Assets and save_uuids must stay in
                 // the same order and length.
                 if (vAssets[i].PreloadAsset)
-                    vOutput.Add(save_uuids.GetResourceAssetRef(i));
+                    vOutput.Add(new ResourceAssetRef(vAssets[i].GUID));
             }
             return vOutput;
         }

@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+using ResourceAssets;
+
+/// <summary>
+/// A container whose player loadout has several slots, each filled by default from a list.
+/// </summary>
+public interface IDefaultableMultiSlotContainer
+{
+    List<IPresentableResourceAsset> GetDefaultAssets();
+}

@@ -1,0 +1,10 @@
+namespace ResourceAssets
+{
+    /// <summary>
+    /// An asset that carries the id its container lists it under.
+    /// </summary>
+    public interface ISelfReferencingResourceAsset
+    {
+        GUIDUnion ContainerGuid { get; set; }
+    }
+}

@@ -1,0 +1,23 @@
+/// <summary>
+/// A container whose assets a player unlocks, by category.
+/// </summary>
+public interface IUnlockableDataContainer
+{
+    /// <summary>The kinds of unlockable asset.</summary>
+    public enum EUnlockCategory
+    {
+        None,
+        Ship,
+        Module,
+        Carryable,
+        Weapon,
+        Cosmetic,
+        Emote,
+        Quest,
+        Reward,
+        Codex,
+        Other
+    }
+
+    EUnlockCategory Category { get; }
+}

@@ -1,0 +1,12 @@
+using System;
+
+namespace ResourceAssets
+{
+    /// <summary>
+    /// A reference to ArmorPatternCosmetic asset by its id.
+    /// </summary>
+    [Serializable]
+    public class ArmorPatternCosmeticRef : TypedAssetRef<ArmorPatternCosmetic>
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace ResourceAssets
+{
+    /// <summary>
+    /// Marks a field for the editor's asset picker; inert at run time.
+    /// </summary>
+    public class FeederStatDescriptorRefAttribute : PropertyAttribute
+    {
+    }
+}

@@ -1,0 +1,12 @@
+using System;
+
+namespace ResourceAssets
+{
+    /// <summary>
+    /// A reference to FenbeRoObject asset by its id.
+    /// </summary>
+    [Serializable]
+    public class FenbeRoObjectRef : TypedAssetRef<UnityEngine.GameObject>
+    {
+    }
+}

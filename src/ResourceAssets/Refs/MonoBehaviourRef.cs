@@ -1,0 +1,12 @@
+using System;
+
+namespace ResourceAssets
+{
+    /// <summary>
+    /// A reference to MonoBehaviour asset by its id.
+    /// </summary>
+    [Serializable]
+    public class MonoBehaviourRef : TypedAssetRef<UnityEngine.MonoBehaviour>
+    {
+    }
+}

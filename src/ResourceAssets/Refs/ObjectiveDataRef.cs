@@ -1,0 +1,12 @@
+using System;
+
+namespace ResourceAssets
+{
+    /// <summary>
+    /// A reference to ObjectiveData asset by its id.
+    /// </summary>
+    [Serializable]
+    public class ObjectiveDataRef : ResourceAssetRef<ObjectiveDataContainer, SYSALIN.Game.Scenarios.ObjectiveData, ObjectiveDataDef>
+    {
+    }
+}

@@ -1,0 +1,12 @@
+using System;
+
+namespace ResourceAssets
+{
+    /// <summary>
+    /// A reference to QuestAsset asset by its id.
+    /// </summary>
+    [Serializable]
+    public class QuestAssetRef : ResourceAssetRef<QuestAssetContainer, Gameplay.Quests.QuestAsset, QuestAssetDef>
+    {
+    }
+}

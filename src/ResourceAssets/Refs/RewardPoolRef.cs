@@ -1,0 +1,12 @@
+using System;
+
+namespace ResourceAssets
+{
+    /// <summary>
+    /// A reference to RewardPool asset by its id.
+    /// </summary>
+    [Serializable]
+    public class RewardPoolRef : ResourceAssetRef<RewardPoolContainer, RewardPool, RewardPoolDef>
+    {
+    }
+}

@@ -1,0 +1,12 @@
+using System;
+
+namespace ResourceAssets
+{
+    /// <summary>
+    /// A reference to SuitCosmetic asset by its id.
+    /// </summary>
+    [Serializable]
+    public class SuitCosmeticRef : TypedAssetRef<SuitCosmetic>
+    {
+    }
+}

@@ -1,0 +1,32 @@
+using System;
+using UnityEngine;
+
+namespace ResourceAssets
+{
+    /// <summary>
+    /// One entry of a container: the asset and the id it is listed under.
+    /// </summary>
+    [Serializable]
+    public class ResourceAssetDef<T> : IResourceAsset where T : UnityEngine.Object
+    {
+        [SerializeField] public GUIDUnion assetGuid;
+        [SerializeField] public T resource;
+
+        public GUIDUnion GUID
+        {
+            get => assetGuid;
+            set => assetGuid = value;
+        }
+
+        public GUIDUnion AssetGuid => assetGuid;
+
+        public T Asset => resource;
+
+        UnityEngine.Object IResourceAsset.Asset => resource;
+
+        /// <summary>The asset's object name, or empty while it has none.</summary>
+        public string DisplayName => resource != null ? resource.name : string.Empty;
+
+        public override string ToString() => $"{typeof(T).Name} {assetGuid} ({DisplayName})";
+    }
+}

@@ -1,0 +1,139 @@
+using System;
+using UnityEngine;
+
+namespace ResourceAssets
+{
+    /// <summary>
+    /// A serialisable reference to a resource asset by its id, resolved through the containers.
+    /// </summary>
+    [Serializable]
+    public class ResourceAssetRef
+    {
+        [SerializeField] public GUIDUnion guid;
+
+        public ResourceAssetRef()
+        {
+        }
+
+        public ResourceAssetRef(GUIDUnion guid)
+        {
+            this.guid = guid;
+        }
+
+        public GUIDUnion GUID
+        {
+            get => guid;
+            set => guid = value;
+        }
+
+        /// <summary>True while no id is set.</summary>
+        public bool IsNoneOrNull => guid.IsUnassigned();
+
+        /// <summary>True when an id is set and an enabled container lists it.</summary>
+        public bool IsValidRef => !IsNoneOrNull && GUIDUnion.GetAssetFromGUID(guid) != null;
+
+        public bool IsValid => IsValidRef;
+
+        /// <summary>The def with this id in the container U; null if none.</summary>
+        public V GetAsset<U, T, V>()
+            where U : ResourceAssetContainerBase
+            where T : UnityEngine.Object
+            where V : ResourceAssetDef<T>
+        {
+            return IsNoneOrNull ? null : ResourceAssetContainer<U, T, V>.Instance?.Get(guid);
+        }
+
+        /// <summary>The def with this id in any enabled container; null if none.</summary>
+        public IResourceAsset GetAsset() => IsNoneOrNull ? null : GUIDUnion.GetAssetFromGUID(guid);
+
+        public override string ToString() => guid.ToString();
+    }
+
+    /// <summary>
+    /// A reference to an asset of the container U, whose defs are V and assets T.
+    /// </summary>
+    [Serializable]
+    public class ResourceAssetRef<U, T, V> : ResourceAssetRef
+        where U : ResourceAssetContainerBase
+        where T : UnityEngine.Object
+        where V : ResourceAssetDef<T>
+    {
+        public ResourceAssetRef()
+        {
+        }
+
+        public ResourceAssetRef(GUIDUnion guid) : base(guid)
+        {
+        }
+
+        /// <summary>The def this refers to; null if none.</summary>
+        public V Def => GetAsset<U, T, V>();
+
+        /// <summary>The asset this refers to; null if none.</summary>
+        public T Asset => Def?.resource;
+
+        public T Item => Asset;
+
+        public T Resource => Asset;
+
+        public T Value => Asset;
+
+        public T Get() => Asset;
+    }
+
+    /// <summary>
+    /// A reference to an asset of type T in whichever container lists it.
+    /// </summary>
+    [Serializable]
+    public class TypedAssetRef<T> : ResourceAssetRef where T : UnityEngine.Object
+    {
+        public TypedAssetRef()
+        {
+        }
+
+        public TypedAssetRef(GUIDUnion guid) : base(guid)
+        {
+        }
+
+        /// <summary>The asset this refers to when it is a T (a component of it, for a game object); null if none.</summary>
+        public T Asset
+        {
+            get
+            {
+                UnityEngine.Object obj = GetAsset()?.Asset;
+                if (obj is T asset)
+                {
+                    return asset;
+                }
+
+                if (obj is GameObject go && typeof(Component).IsAssignableFrom(typeof(T)))
+                {
+                    return go.GetComponent(typeof(T)) as T;
+                }
+
+                if (obj is Component component)
+                {
+                    if (typeof(T) == typeof(GameObject))
+                    {
+                        return component.gameObject as T;
+                    }
+
+                    if (typeof(Component).IsAssignableFrom(typeof(T)))
+                    {
+                        return component.GetComponent(typeof(T)) as T;
+                    }
+                }
+
+                return null;
+            }
+        }
+
+        public T Item => Asset;
+
+        public T Resource => Asset;
+
+        public T Value => Asset;
+
+        public T Get() => Asset;
+    }
+}
