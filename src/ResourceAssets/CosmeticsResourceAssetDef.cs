@@ -21,7 +21,7 @@ namespace ResourceAssets
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void SetIcon(Sprite icon)
         {
-            icons[0] = icon;
+            contextInfo.icon = icon;
             MarkContextInfoDirty();
         }
         [MethodImpl(MethodImplOptions.NoInlining)]

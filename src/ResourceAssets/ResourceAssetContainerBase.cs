@@ -91,6 +91,13 @@ namespace ResourceAssets
             {
                 Publish(asset);
             }
+
+            OnContainerInstanceLoaded();
+        }
+
+        /// <summary>Called once the container is enabled and its entries are findable.</summary>
+        public virtual void OnContainerInstanceLoaded()
+        {
         }
 
         public virtual void OnDisable()

@@ -72,6 +72,8 @@ namespace ResourceAssets
         /// <summary>The asset this refers to; null if none.</summary>
         public T Asset => Def?.resource;
 
+        public T resource => Asset;
+
         public T Item => Asset;
 
         public T Resource => Asset;
@@ -127,6 +129,8 @@ namespace ResourceAssets
                 return null;
             }
         }
+
+        public T resource => Asset;
 
         public T Item => Asset;
 

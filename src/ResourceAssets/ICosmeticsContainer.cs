@@ -1,0 +1,9 @@
+namespace ResourceAssets
+{
+    /// <summary>
+    /// A container of player cosmetics.
+    /// </summary>
+    public interface ICosmeticsContainer
+    {
+    }
+}

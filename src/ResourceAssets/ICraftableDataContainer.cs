@@ -1,0 +1,9 @@
+namespace ResourceAssets
+{
+    /// <summary>
+    /// A container whose assets can be bought or crafted.
+    /// </summary>
+    public interface ICraftableDataContainer
+    {
+    }
+}
