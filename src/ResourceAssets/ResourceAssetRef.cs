@@ -40,7 +40,7 @@ namespace ResourceAssets
             where T : UnityEngine.Object
             where V : ResourceAssetDef<T>
         {
-            return IsNoneOrNull ? null : ResourceAssetContainer<U, T, V>.Instance?.Get(guid);
+            return IsNoneOrNull ? null : (ResourceAssetContainer<U, T, V>.Instance as ResourceAssetContainer<U, T, V>)?.Get(guid);
         }
 
         /// <summary>The def with this id in any enabled container; null if none.</summary>
