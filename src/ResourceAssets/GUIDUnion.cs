@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Runtime.InteropServices;
+using Newtonsoft.Json;
 using ResourceAssets;
 
 /// <summary>
@@ -31,8 +32,8 @@ public struct GUIDUnion : IEquatable<GUIDUnion>, IComparable<GUIDUnion>
     }
 
     [FieldOffset(0)] public long Int1Union;
-    [FieldOffset(0)] public int Instance;
-    [FieldOffset(4)] public int Derived;
+    [FieldOffset(0), JsonIgnore] public int Instance;
+    [FieldOffset(4), JsonIgnore] public int Derived;
 
     private static readonly Dictionary<long, string> Names = new Dictionary<long, string>();
 
@@ -69,6 +70,14 @@ public struct GUIDUnion : IEquatable<GUIDUnion>, IComparable<GUIDUnion>
         Int1Union = 0;
         Derived = derived;
         Instance = instance;
+    }
+
+    /// <summary>The id the asset carries; Empty for none.</summary>
+    public GUIDUnion(ISelfReferencingResourceAsset asset)
+    {
+        Instance = 0;
+        Derived = 0;
+        Int1Union = asset == null ? 0 : asset.ContainerGuid.Int1Union;
     }
 
     /// <summary>Parses the text as Parse does; null or empty text gives Empty.</summary>

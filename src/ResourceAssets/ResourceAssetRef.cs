@@ -46,6 +46,29 @@ namespace ResourceAssets
         /// <summary>The def with this id in any enabled container; null if none.</summary>
         public IResourceAsset GetAsset() => IsNoneOrNull ? null : GUIDUnion.GetAssetFromGUID(guid);
 
+        public GUIDUnion GetGUID() => guid;
+
+        /// <summary>
+        /// The context info of the referred asset: from its def, or from the asset itself when it
+        /// presents itself; null if none.
+        /// </summary>
+        public IResourceAssetContextInfo GetContextInfo()
+        {
+            IResourceAsset def = GetAsset();
+            if (def is IPresentableResourceAsset presentable)
+            {
+                return presentable.ContextInfo;
+            }
+
+            UnityEngine.Object asset = def?.Asset;
+            if (asset is IPresentableResourceAsset presentableAsset)
+            {
+                return presentableAsset.ContextInfo;
+            }
+
+            return asset as IResourceAssetContextInfo;
+        }
+
         public override string ToString() => guid.ToString();
     }
 

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using ResourceAssets;
 using SYSALIN.Game.Player;
 using Photon.Pun;
 using Photon.Realtime;

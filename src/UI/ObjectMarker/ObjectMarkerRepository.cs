@@ -151,7 +151,7 @@ namespace UI.ObjectMarker
                 }
                 else
                 {
-                    lockedObjGuid = new GUIDUnion(null);
+                    lockedObjGuid = new GUIDUnion((string)null);
                     scObjName = "";
                 }
 
