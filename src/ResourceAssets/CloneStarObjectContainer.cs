@@ -25,7 +25,7 @@ namespace ResourceAssets
             var vAssets = Assets;
             var vOutput = new List<ResourceAssetRef>();
 
-            for (int i = 0; i < vAssets.Length; i++)
+            for (int i = 0; i < vAssets.Count; i++)
             {
                 // Index i is used for save_uuids as well, so Assets and save_uuids must stay in
                 // the same order and length.

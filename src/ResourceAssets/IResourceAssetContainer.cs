@@ -7,4 +7,5 @@ public interface IResourceAssetContainer
 {
     bool HasAssetWithGuid(GUIDUnion guid);
     IResourceAsset GetAsset(GUIDUnion guid);
+    ResourceAssetContainerEntry GetAssetFromGuid(GUIDUnion guid);
 }

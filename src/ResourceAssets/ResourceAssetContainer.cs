@@ -17,7 +17,7 @@ namespace ResourceAssets
     {
         private static U _instance;
 
-        [SerializeField] public V[] Assets = Array.Empty<V>();
+        [SerializeField] public ResourceAssetList<V> Assets = new ResourceAssetList<V>();
 
         public static U Instance
         {
@@ -33,7 +33,7 @@ namespace ResourceAssets
             set => _instance = value;
         }
 
-        public override IEnumerable<IResourceAsset> AllAssets => Assets ?? Array.Empty<V>();
+        public override IEnumerable<IResourceAsset> AllAssets => (IEnumerable<IResourceAsset>)Assets ?? Array.Empty<IResourceAsset>();
 
         /// <summary>The def with this id; null if none.</summary>
         public V Get(GUIDUnion guid)
@@ -107,10 +107,8 @@ namespace ResourceAssets
             }
             else
             {
-                V[] assets = Assets ?? Array.Empty<V>();
-                Array.Resize(ref assets, assets.Length + 1);
-                assets[assets.Length - 1] = def;
-                Assets = assets;
+                Assets ??= new ResourceAssetList<V>();
+                Assets.Add(def);
             }
 
             Publish(def);

@@ -61,8 +61,23 @@ namespace ResourceAssets
 
         public abstract IResourceAsset GetAsset(GUIDUnion guid);
 
+        /// <summary>The entry with this id; null if none.</summary>
+        public ResourceAssetContainerEntry GetAssetFromGuid(GUIDUnion guid) => GetAsset(guid) as ResourceAssetContainerEntry;
+
         /// <summary>Adds an entry for the object; false if it is not of this container's kind or already listed.</summary>
         public abstract bool TryRegisterAsset(Object targetObject);
+
+        /// <summary>Reports, as an assertion, a value outside min..max (both included); true when inside.</summary>
+        protected static bool AssertRangeInclusive(int value, int min, int max, string context)
+        {
+            if (value < min || value > max)
+            {
+                Debug.LogError($"{context}: {value} is outside {min}..{max}");
+                return false;
+            }
+
+            return true;
+        }
 
         protected static void Publish(IResourceAsset asset)
         {

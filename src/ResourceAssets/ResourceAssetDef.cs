@@ -7,7 +7,7 @@ namespace ResourceAssets
     /// One entry of a container: the asset and the id it is listed under.
     /// </summary>
     [Serializable]
-    public class ResourceAssetDef<T> : IResourceAsset where T : UnityEngine.Object
+    public class ResourceAssetDef<T> : ResourceAssetContainerEntry where T : UnityEngine.Object
     {
         [SerializeField] public GUIDUnion assetGuid;
         [SerializeField] public T resource;
@@ -18,11 +18,11 @@ namespace ResourceAssets
             set => assetGuid = value;
         }
 
-        public GUIDUnion AssetGuid => assetGuid;
+        public override GUIDUnion AssetGuid => assetGuid;
 
         public T Asset => resource;
 
-        UnityEngine.Object IResourceAsset.Asset => resource;
+        public override UnityEngine.Object AssetObject => resource;
 
         /// <summary>The asset's object name, or empty while it has none.</summary>
         public string DisplayName => resource != null ? resource.name : string.Empty;
