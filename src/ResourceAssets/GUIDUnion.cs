@@ -91,6 +91,12 @@ public struct GUIDUnion : IEquatable<GUIDUnion>, IComparable<GUIDUnion>
     /// <summary>The id as text: its name where it was made from one, else "Derived:Instance".</summary>
     public string Guid => ToString();
 
+    /// <summary>The id as text, as Guid.</summary>
+    public string guid => ToString();
+
+    /// <summary>The id itself, for code that reads it as a wrapped value.</summary>
+    public GUIDUnion Value => this;
+
     public bool IsEmpty => Int1Union == 0;
 
     public bool IsInvalid => Int1Union == -1L;

@@ -7,4 +7,7 @@ using ResourceAssets;
 public interface IDefaultableMultiSlotContainer
 {
     List<IPresentableResourceAsset> GetDefaultAssets();
+
+    /// <summary>The number of slots: one for each default.</summary>
+    int Limit => GetDefaultAssets()?.Count ?? 0;
 }

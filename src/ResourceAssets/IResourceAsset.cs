@@ -7,5 +7,8 @@ namespace ResourceAssets
     {
         UnityEngine.Object Asset { get; }
         GUIDUnion AssetGuid { get; }
+
+        /// <summary>The same id as AssetGuid.</summary>
+        GUIDUnion AssetGUID => AssetGuid;
     }
 }

@@ -48,6 +48,17 @@ namespace ResourceAssets
 
         public GUIDUnion GetGUID() => guid;
 
+        /// <summary>The name under which the referred asset is instantiated over the network.</summary>
+        public string ResourcePath => guid.ToResourceName();
+
+        public string AsSimpleString() => ResourcePath;
+
+        /// <summary>The referred asset when it is a TAsset; null if none.</summary>
+        public TAsset GetResourceAsset<TAsset>() where TAsset : UnityEngine.Object
+        {
+            return GetAsset()?.Asset as TAsset;
+        }
+
         /// <summary>
         /// The context info of the referred asset: from its def, or from the asset itself when it
         /// presents itself; null if none.

@@ -1,12 +1,15 @@
 using System;
+using UnityEngine;
 
 namespace ResourceAssets
 {
     /// <summary>
-    /// A reference to ScriptableObject asset by its id.
+    /// A reference to a data asset by its id.
     /// </summary>
     [Serializable]
-    public class ScriptableObjectRef : TypedAssetRef<UnityEngine.ScriptableObject>
+    public class ScriptableObjectRef : TypedAssetRef<ScriptableObject>
     {
+        /// <summary>The data asset this refers to; null if none.</summary>
+        public ScriptableObject aqquiredObjectReference => Asset;
     }
 }
