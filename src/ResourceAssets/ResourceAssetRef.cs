@@ -81,6 +81,9 @@ namespace ResourceAssets
         }
 
         public override string ToString() => guid.ToString();
+
+        /// <summary>True when the reference is there and names an asset.</summary>
+        public static implicit operator bool(ResourceAssetRef reference) => reference != null && !reference.IsNoneOrNull;
     }
 
     /// <summary>
