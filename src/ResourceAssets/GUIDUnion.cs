@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Globalization;
 using System.Runtime.InteropServices;
 using Newtonsoft.Json;
@@ -13,6 +14,8 @@ using ResourceAssets;
 /// </summary>
 [Serializable]
 [StructLayout(LayoutKind.Explicit)]
+[JsonConverter(typeof(GUIDUnionJsonConverter))]
+[TypeConverter(typeof(GUIDUnionTypeConverter))]
 public struct GUIDUnion : IEquatable<GUIDUnion>, IComparable<GUIDUnion>
 {
     /// <summary>The whole id as one number, as it is stored in custom properties.</summary>
@@ -149,7 +152,10 @@ public struct GUIDUnion : IEquatable<GUIDUnion>, IComparable<GUIDUnion>
 
         lock (Names)
         {
-            Names[guid.Int1Union] = text;
+            if (!Names.ContainsKey(guid.Int1Union))
+            {
+                Names[guid.Int1Union] = text;
+            }
         }
 
         return guid;
