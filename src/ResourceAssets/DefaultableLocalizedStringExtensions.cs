@@ -1,0 +1,29 @@
+using UnityEngine.Localization;
+
+namespace ResourceAssets
+{
+    /// <summary>
+    /// Plain text in and out of the localisable strings of context info.
+    /// </summary>
+    public static class DefaultableLocalizedStringExtensions
+    {
+        /// <summary>Sets plain text, which from then on stands in place of any localised entry.</summary>
+        public static void SetRaw(this DefaultableLocalizedString text, string raw)
+        {
+            text._string = new LocalizedString();
+            text._cleanedString = null;
+            text.FallBackString = raw;
+        }
+
+        /// <summary>The localised entry where one is set, else the plain text; empty for none.</summary>
+        public static string Get(this DefaultableLocalizedString text)
+        {
+            if (text == null)
+            {
+                return string.Empty;
+            }
+
+            return text.LocalizedStr == null ? text.FallBackString ?? string.Empty : text.String ?? string.Empty;
+        }
+    }
+}
