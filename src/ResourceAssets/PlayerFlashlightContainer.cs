@@ -15,7 +15,7 @@ namespace ResourceAssets
         {
             foreach (var vFlashlightDef in Assets)
             {
-                var vTexture = vFlashlightDef.resource.LastTiledTexture.GetThumbnailAsTexture2D();
+                var vTexture = vFlashlightDef.resource.lightCookie.GetThumbnailAsTexture2D();
                 // A missing thumbnail leaves the old icon in place rather than clearing it.
                 if (vTexture == null)
                     continue;
