@@ -8,4 +8,5 @@ public interface IResourceAssetContainer
     bool HasAssetWithGuid(GUIDUnion guid);
     IResourceAsset GetAsset(GUIDUnion guid);
     ResourceAssetContainerEntry GetAssetFromGuid(GUIDUnion guid);
+    GUIDUnion GetGUIDAtIndex(int index);
 }

@@ -61,6 +61,21 @@ namespace ResourceAssets
 
         public abstract IResourceAsset GetAsset(GUIDUnion guid);
 
+        /// <summary>The id of the entry at this place in the list; Empty when out of range.</summary>
+        public GUIDUnion GetGUIDAtIndex(int index)
+        {
+            int i = 0;
+            foreach (IResourceAsset asset in AllAssets)
+            {
+                if (i++ == index)
+                {
+                    return asset?.AssetGuid ?? GUIDUnion.Empty;
+                }
+            }
+
+            return GUIDUnion.Empty;
+        }
+
         /// <summary>The entry with this id; null if none.</summary>
         public ResourceAssetContainerEntry GetAssetFromGuid(GUIDUnion guid) => GetAsset(guid) as ResourceAssetContainerEntry;
 
