@@ -53,6 +53,16 @@ namespace ResourceAssets
 
         public string AsSimpleString() => ResourcePath;
 
+        /// <summary>The key the referred asset is found by at run time: its id as text.</summary>
+        public string ToRuntimeKey() => guid.ToString();
+
+        /// <summary>The name of the referred asset, or its id as text while none is listed.</summary>
+        public string GetAssetName()
+        {
+            UnityEngine.Object asset = GetAsset()?.Asset;
+            return asset != null ? asset.name : guid.ToString();
+        }
+
         /// <summary>The referred asset when it is a TAsset; null if none.</summary>
         public TAsset GetResourceAsset<TAsset>() where TAsset : UnityEngine.Object
         {
@@ -118,6 +128,8 @@ namespace ResourceAssets
         public T Value => Asset;
 
         public T Get() => Asset;
+
+        public T GetObject() => Asset;
     }
 
     /// <summary>
@@ -176,5 +188,7 @@ namespace ResourceAssets
         public T Value => Asset;
 
         public T Get() => Asset;
+
+        public T GetObject() => Asset;
     }
 }

@@ -11,5 +11,11 @@ namespace ResourceAssets
     {
         /// <summary>The data asset this refers to; null if none.</summary>
         public ScriptableObject aqquiredObjectReference => Asset;
+
+        /// <summary>A reference to the asset whose id is written in the text.</summary>
+        public static ScriptableObjectRef GetReferenceImmediate(string guidText)
+        {
+            return new ScriptableObjectRef { GUID = GUIDUnion.Parse(guidText) };
+        }
     }
 }
