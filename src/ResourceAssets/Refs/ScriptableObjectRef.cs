@@ -1,0 +1,21 @@
+using System;
+using UnityEngine;
+
+namespace ResourceAssets
+{
+    /// <summary>
+    /// A reference to a data asset by its id.
+    /// </summary>
+    [Serializable]
+    public class ScriptableObjectRef : TypedAssetRef<ScriptableObject>
+    {
+        /// <summary>The data asset this refers to; null if none.</summary>
+        public ScriptableObject aqquiredObjectReference => Asset;
+
+        /// <summary>A reference to the asset whose id is written in the text.</summary>
+        public static ScriptableObjectRef GetReferenceImmediate(string guidText)
+        {
+            return new ScriptableObjectRef { GUID = GUIDUnion.Parse(guidText) };
+        }
+    }
+}
