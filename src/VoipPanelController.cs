@@ -1,3 +1,4 @@
+using SYSALIN.Network;
 using SYSALIN.Client.Player.Interactions;
 using SYSALIN.GameLoopStateMachine;
 using Photon.Pun;

@@ -1,0 +1,13 @@
+using System;
+using UnityEngine.Events;
+
+namespace SYSALIN.Client.Utils
+{
+    /// <summary>
+    /// Inspector-wired event carrying a true/false value; [Serializable] lets Unity serialize fields of this type.
+    /// </summary>
+    [Serializable]
+    public class BoolEvent : UnityEvent<bool>
+    {
+    }
+}

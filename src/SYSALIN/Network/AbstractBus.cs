@@ -1,0 +1,36 @@
+using System.Collections;
+using System.Threading;
+using UnityEngine;
+
+namespace SYSALIN.Network
+{
+    /// <summary>
+    /// Base of the model and view event buses: a component whose public channel fields carry the
+    /// game's events. The root bus is the one the others hand on to.
+    /// </summary>
+    public abstract class AbstractBus : MonoBehaviour
+    {
+        protected bool isRoot;
+
+        public bool IsRoot => isRoot;
+
+        public Channel<bool> CursorVisibilityChanged;
+
+        /// <summary>
+        /// Loop a bus runs as a coroutine while it is enabled; it waits one frame a turn until the
+        /// token is cancelled. Events reach subscribers directly through the channels, so there is
+        /// nothing queued to redirect here.
+        /// </summary>
+        protected IEnumerator RedirectEventsAsync(CancellationToken token)
+        {
+            while (!token.IsCancellationRequested)
+                yield return null;
+        }
+
+        protected IEnumerator RedirectEventsAsyncStructs(CancellationToken token)
+        {
+            while (!token.IsCancellationRequested)
+                yield return null;
+        }
+    }
+}
