@@ -4,7 +4,7 @@ using System.Net.Mime;
 using ResourceAssets;
 using UnityEngine;
 using UnityEngine.Profiling;
-using Logger = Code.Utilities.Logger;
+using Logger = SYSALIN.Debug;
 using Object = UnityEngine.Object;
 
 [CreateAssetMenu(fileName = "DataRef", menuName = "CG/Data Tables/DataRef", order = -50)]

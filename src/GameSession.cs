@@ -14,7 +14,7 @@ using Gameplay;
 using Gameplay.MissionDifficulty;
 using Gameplay.Tags;
 using UnityEngine;
-using Debugger = Code.Logging.Debugger;
+using Debugger = SYSALIN.Debug;
 using Photon.Pun;
 using ResourceAssets;
 using Sirenix.Utilities;

@@ -1,5 +1,5 @@
 using System.Linq;
-using Debugger = Code.Logging.Debugger;
+using Debugger = SYSALIN.Debug;
 using ResourceAssets;
 using RSG;
 using RSG.Exceptions;

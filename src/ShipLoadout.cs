@@ -10,7 +10,7 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using ResourceAssets;
 using UnityEngine;
-using Debugger = Code.Logging.Debugger;
+using Debugger = SYSALIN.Debug;
 
 /// <summary>
 /// Loadout of a player ship: which payload sits in which socket, saved and restored as JSON.

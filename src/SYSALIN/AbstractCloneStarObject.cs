@@ -10,7 +10,7 @@ using Photon.Pun;
 using ResourceAssets;
 using UnityEngine;
 using UnityEngine.Serialization;
-using Logger = SYSALIN.Logger;
+using Logger = SYSALIN.Debug;
 using Object = UnityEngine.Object;
 
 namespace SYSALIN

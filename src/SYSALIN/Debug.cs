@@ -59,6 +59,8 @@ namespace SYSALIN
 		}
 
 
+		public static void AtWarning(Object context, object message) => LogWarning(message, context);
+
 		public static string PrependFrameNumber(string original)
 		{
 			return "[Frame: " + Time.frameCount + "]" + original;

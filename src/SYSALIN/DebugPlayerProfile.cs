@@ -1,7 +1,7 @@
 using System;
 using ResourceAssets;
 using UnityEngine;
-using Log = SYSALIN.Logger;
+using Log = SYSALIN.Debug;
 
 namespace SYSALIN
 {

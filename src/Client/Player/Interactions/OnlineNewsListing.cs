@@ -10,7 +10,7 @@ using UnityEngine.SocialPlatforms;
 using UnityEngine.Networking;
 using System.Runtime.CompilerServices;
 
-using Debug = Logging.Debug;
+using Debug = SYSALIN.Debug;
 
 namespace Client.Player.Interactions {
 	public partial class OnlineNewsListing : MonoBehaviour

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using SYSALIN.Game.Scenarios;
-using Debug = SYSALIN.Debugging.Debug;
+using Debug = SYSALIN.Debug;
 
 namespace SYSALIN.Client.Quests
 {

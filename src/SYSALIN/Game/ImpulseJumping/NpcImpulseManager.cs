@@ -8,7 +8,7 @@ using Photon.Pun;
 using UnityEngine;
 using UnityEngine.Assertions;
 using UnityEngine.Profiling;
-using Debug = SYSALIN.Debugging.CGDebug;
+using Debug = SYSALIN.Debug;
 
 namespace SYSALIN.Game.ImpulseJumping
 {

@@ -2,6 +2,7 @@ using Cinemachine;
 using FMODUnity;
 using Opsive.UltimateCharacterController.Character;
 using Opsive.UltimateCharacterController.Game;
+using SYSALIN.Input;
 using UnityEngine;
 using UnityEngine.Assertions;
 using UnityEngine.Events;

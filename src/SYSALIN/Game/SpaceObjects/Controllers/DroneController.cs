@@ -2,7 +2,7 @@ using System;
 using SYSALIN.Game.SpaceObjects.Controllers.ImpulseJumping;
 using SYSALIN.Space;
 using SYSALIN.Utils.SimpleFsm;
-using Debug = SYSALIN.Debugging.CGDebug;
+using Debug = SYSALIN.Debug;
 
 namespace SYSALIN.Game.SpaceObjects.Controllers
 {

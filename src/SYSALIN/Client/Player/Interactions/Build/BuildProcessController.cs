@@ -12,7 +12,7 @@ using System.Collections.Generic;
 using Opsive.UltimateCharacterController.Physics;
 using UnityEngine;
 using Gameplay.Carryables;
-using Logger = SYSALIN.Client.Utils.Logger;
+using Logger = SYSALIN.Debug;
 
 namespace SYSALIN.Client.Player.Interactions.Build
 {

@@ -1,0 +1,32 @@
+using UnityEngine;
+
+namespace SYSALIN
+{
+    /// <summary>
+    /// Logging for the game loop states: writes through UnityEngine.Debug, with the channel tag
+    /// (e.g. "OSES") and the calling context in front of the message.
+    /// </summary>
+    public static class CgDebug
+    {
+        public static void Log(string message, Object context = null, string tag = null)
+        {
+            UnityEngine.Debug.Log(Format(tag, null, message), context);
+        }
+
+        /// <summary>
+        /// Logs a call made on behalf of context; caller names the calling method when given.
+        /// </summary>
+        public static void LogCall(Object context, string tag, string caller, string message)
+        {
+            UnityEngine.Debug.Log(Format(tag, string.IsNullOrEmpty(caller) ? (context != null ? context.name : null) : caller, message), context);
+        }
+
+        private static string Format(string tag, string caller, string message)
+        {
+            var prefix = string.IsNullOrEmpty(tag) ? "" : "[" + tag + "] ";
+            if (!string.IsNullOrEmpty(caller))
+                prefix += caller + ": ";
+            return prefix + message;
+        }
+    }
+}
