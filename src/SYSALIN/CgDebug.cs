@@ -1,5 +1,3 @@
-using UnityEngine;
-
 namespace SYSALIN
 {
     /// <summary>
@@ -8,7 +6,7 @@ namespace SYSALIN
     /// </summary>
     public static class CgDebug
     {
-        public static void Log(string message, Object context = null, string tag = null)
+        public static void Log(string message, UnityEngine.Object context = null, string tag = null)
         {
             UnityEngine.Debug.Log(Format(tag, null, message), context);
         }
@@ -16,7 +14,7 @@ namespace SYSALIN
         /// <summary>
         /// Logs a call made on behalf of context; caller names the calling method when given.
         /// </summary>
-        public static void LogCall(Object context, string tag, string caller, string message)
+        public static void LogCall(UnityEngine.Object context, string tag, string caller, string message)
         {
             UnityEngine.Debug.Log(Format(tag, string.IsNullOrEmpty(caller) ? (context != null ? context.name : null) : caller, message), context);
         }

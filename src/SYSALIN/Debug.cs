@@ -1,9 +1,10 @@
 using System;
 using UnityEngine;
-using Object = UnityEngine.Object;
 
 namespace SYSALIN
 {
+	using Object = UnityEngine.Object;
+
 	public static class Debug
 	{
 		public const string UnityObjectProperty = "UnityObject";
@@ -55,7 +56,7 @@ namespace SYSALIN
 
 		public static void LogWarning(object message, Object context = null)
 		{
-			UnityEngine.Debug.unityLogger.Log(LogType.Warning, PrependFrameTime(message.ToString()), context);
+			UnityEngine.Debug.unityLogger.Log(LogType.Warning, (object)PrependFrameTime(message.ToString()), context);
 		}
 
 
