@@ -1,0 +1,66 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+/// <summary>
+/// All of the player's settings: the settings groups, applied, compared with their memento, reset
+/// and copied as one. SettingsManager owns the instance in use.
+/// </summary>
+[Serializable]
+public class GameSettings
+{
+    public List<SettingsBase> Groups = new List<SettingsBase>();
+
+    /// <summary>
+    /// The settings in use, once SettingsManager has loaded them; null before.
+    /// </summary>
+    public static GameSettings get => SettingsManager.IsRunning ? SettingsManager.CurrentSettings : null;
+
+    /// <summary>
+    /// True when any setting differs from the value kept at the last memento.
+    /// </summary>
+    public bool HasChanges => AllSettings().Any(setting => setting.HasChanges());
+
+    public static void SaveSettingsToFile() => SettingsManager.Save();
+
+    /// <summary>
+    /// Applies every group and keeps the applied values as the memento.
+    /// </summary>
+    public void ApplyAllSettings()
+    {
+        foreach (var group in Groups)
+            group.OnApplySettings();
+        foreach (var group in Groups)
+            group.SetAsMemento();
+    }
+
+    public void Apply() => ApplyAllSettings();
+
+    public void ResetToDefault()
+    {
+        foreach (var group in Groups)
+            group.DeletePlayerPrefs();
+    }
+
+    /// <summary>
+    /// Puts every setting back to its memento value.
+    /// </summary>
+    public void Reset()
+    {
+        foreach (var setting in AllSettings())
+            setting.RevertValue();
+    }
+
+    /// <summary>
+    /// A copy holding the same groups, for the settings panel to edit and apply or drop.
+    /// </summary>
+    public GameSettings Clone()
+    {
+        return new GameSettings { Groups = new List<SettingsBase>(Groups) };
+    }
+
+    private IEnumerable<ISetting> AllSettings()
+    {
+        return Groups.SelectMany(group => group.Settings).SelectMany(function => function.settings);
+    }
+}
