@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Reflection;
 using System.Threading;
 using UnityEngine;
 
@@ -15,6 +16,18 @@ namespace SYSALIN.Network
         public bool IsRoot => isRoot;
 
         public Channel<bool> CursorVisibilityChanged;
+
+        /// <summary>
+        /// Drops every subscriber of every channel; the bus and its channels stay the same objects.
+        /// </summary>
+        public void UnregisterAll()
+        {
+            foreach (var field in GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+            {
+                if (field.GetValue(this) is AbstractChannel channel)
+                    channel.GetType().GetField("_actionEvent", BindingFlags.NonPublic | BindingFlags.Instance)?.SetValue(channel, null);
+            }
+        }
 
         /// <summary>
         /// Loop a bus runs as a coroutine while it is enabled; it waits one frame a turn until the

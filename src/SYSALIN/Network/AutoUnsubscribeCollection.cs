@@ -72,7 +72,11 @@ namespace SYSALIN.Network
                 autoUnsubscribe.Add(subscription.Dispose);
         }
 
-        public void Subscribe(IDisposable subscription) => Add(subscription);
+        public AutoUnsubscribeCollection Subscribe(IDisposable subscription)
+        {
+            Add(subscription);
+            return this;
+        }
 
         public void Bind(IDisposable subscription) => Add(subscription);
 
@@ -181,6 +185,11 @@ namespace SYSALIN.Network
         public void Subscribe<T, TU>(AbstractBus bus, string eventName, Action<T, TU> handler) => SubscribeByName(bus, eventName, handler);
 
         public void Subscribe<T, TU, TV>(AbstractBus bus, string eventName, Action<T, TU, TV> handler) => SubscribeByName(bus, eventName, handler);
+
+        /// <summary>
+        /// Subscribes to the named channel of the current game's model bus.
+        /// </summary>
+        public void Subscribe<T>(string eventName, Action<T> handler) => SubscribeByName(SYSALIN.Game.ClientGame.Current?.ModelEventBus, eventName, handler);
 
         /// <summary>
         /// Runs a subscription whose undo the caller keeps itself; an exception is logged rather
