@@ -1,9 +1,10 @@
 using System;
 using UnityEngine;
-using Object = UnityEngine.Object;
 
 namespace SYSALIN
 {
+	using Object = UnityEngine.Object;
+
 	public static class Debug
 	{
 		public const string UnityObjectProperty = "UnityObject";
@@ -55,9 +56,11 @@ namespace SYSALIN
 
 		public static void LogWarning(object message, Object context = null)
 		{
-			UnityEngine.Debug.unityLogger.Log(LogType.Warning, PrependFrameTime(message.ToString()), context);
+			UnityEngine.Debug.unityLogger.Log(LogType.Warning, (object)PrependFrameTime(message.ToString()), context);
 		}
 
+
+		public static void AtWarning(Object context, object message) => LogWarning(message, context);
 
 		public static string PrependFrameNumber(string original)
 		{
