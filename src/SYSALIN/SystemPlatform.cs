@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using UnityEngine;
 using PlatformAbstractionLayer;
-using SystemInfo = UnityEngine.Device.SystemInfo;
+using SystemInfo = UnityEngine.SystemInfo;
 
 namespace SYSALIN
 {

@@ -2,7 +2,6 @@ using System.Runtime.CompilerServices;
 using SYSALIN.Client.Player;
 using SYSALIN.Game;
 using SYSALIN.Game.Missions;
-using SYSALIN.Game.Player;
 using SYSALIN.GameLoopStateMachine.GameStates;
 using SYSALIN.Space;
 using ResourceAssets;

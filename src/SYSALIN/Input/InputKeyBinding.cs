@@ -6,7 +6,6 @@ using Sirenix.OdinInspector;
 using UnityEngine.InputSystem.UI;
 using UnityEngine.Localization;
 using UnityEngine.Localization.Settings;
-using KeyBinds = SYSALIN.Ship.Input.KeyBinds;
 
 namespace SYSALIN.Input
 {

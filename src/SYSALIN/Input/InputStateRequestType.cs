@@ -12,5 +12,7 @@ namespace SYSALIN.Input
         UI = 1 << 1,
         ALWAYS = GAMEPLAY | UI,
         CRYPTICS = 1 << 2,
+        Active = 1 << 3,
+        Inactive = 1 << 4,
     }
 }

@@ -16,7 +16,6 @@ using SYSALIN.Ship.Hull;
 using SYSALIN.Ship.Modules;
 using SYSALIN.Client;
 using SYSALIN.Game;
-using SYSALIN.Game.Player;
 using Code.UI;
 using Debug = System.Diagnostics.Debug;
 using Hashtable = ExitGames.Client.Photon.Hashtable;

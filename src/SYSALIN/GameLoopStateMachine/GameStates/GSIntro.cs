@@ -1,3 +1,4 @@
+using SYSALIN.Client;
 using Cinemachine;
 using FMODUnity;
 using Opsive.UltimateCharacterController.Character;

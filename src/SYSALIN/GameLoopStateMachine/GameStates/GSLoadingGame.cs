@@ -1,7 +1,5 @@
 using SYSALIN.Client;
-using SYSALIN.Game.Player;
 using Code.UI;
-using SYSALIN.UI;
 using Debug = UnityEngine.Debug;
 using UnityEngine.SceneManagement;
 
