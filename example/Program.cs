@@ -1,17 +1,114 @@
 using System;
+using ResourceAssets;
+using SYSALIN.GameLoopStateMachine;
+using SYSALIN.GameLoopStateMachine.GameStates;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 /// <summary>
-/// The start: does the engine's part and no more. It creates what the scenes hold, with the project's
-/// real classes, and runs the stand-in engine's frame loop.
+/// The start: does the engine's part and no more. It registers the two build scenes with what they
+/// hold (the project's real classes), loads the boot scene and runs the frame loop, printing each
+/// state change of the game state machine until the flow is in game.
 /// </summary>
 public static class Program
 {
+    const int FrameLimit = 3000;
+    const string BootSceneServices = "SYSALIN.Services";
+
+    static bool s_Subscribed;
+    static bool s_Done;
+
     public static int Main(string[] args)
     {
-        Console.WriteLine("example: starting");
-        Engine.RunFrames(10);
-        Console.WriteLine($"example: ran {Engine.FrameIndex} frames");
-        return 0;
+        SceneManager.RegisterBuildScene(0, "Boot", CreateBootScene);
+        SceneManager.RegisterBuildScene(1, "Main", CreateMainScene);
+        SceneManager.sceneLoaded += (scene, mode) => Console.WriteLine($"example: scene {scene.buildIndex} '{scene.name}' loaded");
+
+        SceneManager.LoadScene(0);
+        while (!s_Done && Engine.FrameIndex < FrameLimit)
+        {
+            Engine.RunFrame();
+        }
+
+        var current = s_Subscribed ? GameStateMachine.Instance.CurrentState : null;
+        Console.WriteLine($"example: ran {Engine.FrameIndex} frames; current state: {current?.GetType().Name ?? "none"}");
+        return s_Done ? 0 : 1;
+    }
+
+    /// <summary>
+    /// Scene 0 holds Services, which starts the services and loads scene 1. While Services is not
+    /// in the build yet, scene 1 is loaded in its place.
+    /// </summary>
+    static void CreateBootScene()
+    {
+        var servicesType = Type.GetType(BootSceneServices + ", Game");
+        if (servicesType != null)
+        {
+            new GameObject("Services").AddComponent(servicesType);
+        }
+        else
+        {
+            Console.WriteLine("example: Services is not in the build; loading scene 1 directly");
+            SceneManager.LoadScene(1);
+        }
+    }
+
+    /// <summary>
+    /// Scene 1: the GameStateMachine with its states as children (startState = GSLoading), the
+    /// Photon connector and the main asset controller that GSLoading waits for.
+    /// </summary>
+    static void CreateMainScene()
+    {
+        var machineObject = new GameObject("GameStateMachine");
+        var machine = machineObject.AddComponent<GameStateMachine>();
+
+        var loading = AddState<GSLoading>(machineObject);
+        var intro = AddState<GSIntro>(machineObject);
+        AddState<GSLoadingGame>(machineObject);
+        foreach (var name in new[] { "GSIngame", "GSEndSession", "GSEndTallyScreen", "GSJoinExternalGame", "GSClientStartGame" })
+        {
+            var type = Type.GetType("SYSALIN.GameLoopStateMachine.GameStates." + name + ", Game");
+            if (type != null)
+            {
+                new GameObject(name).transform.SetParent(machineObject.transform);
+                machineObject.transform.Find(name).gameObject.AddComponent(type);
+            }
+            else
+            {
+                Console.WriteLine($"example: {name} is not in the build");
+            }
+        }
+
+        loading.UseIntroState = true;
+        intro._introTime = 5f;
+        machine.startState = loading;
+
+        var photon = new GameObject("PhotonConnector").AddComponent<PhotonConnector>();
+        photon.loadingState = loading;
+
+        var assets = new GameObject("RSGAssetController").AddComponent<RSGAssetController>();
+        assets.isMain = true;
+
+        if (!s_Subscribed)
+        {
+            GameStateMachine.Instance.OnStateChanged += OnStateChanged;
+            s_Subscribed = true;
+        }
+    }
+
+    static T AddState<T>(GameObject machineObject) where T : GSBase
+    {
+        var stateObject = new GameObject(typeof(T).Name);
+        stateObject.transform.SetParent(machineObject.transform);
+        return stateObject.AddComponent<T>();
+    }
+
+    static void OnStateChanged(IState oldState, IState newState)
+    {
+        Console.WriteLine($"example: frame {Engine.FrameIndex}, t={Time.time:0.00}s: {oldState?.GetType().Name ?? "none"} -> {newState?.GetType().Name ?? "none"}");
+        if (newState != null && newState.GetType().Name == "GSIngame")
+        {
+            s_Done = true;
+        }
     }
 }
