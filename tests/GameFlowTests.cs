@@ -1,0 +1,137 @@
+using System;
+using System.Collections.Generic;
+using ResourceAssets;
+using SYSALIN.GameLoopStateMachine;
+using SYSALIN.GameLoopStateMachine.GameStates;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The game loop's start: the states from GSLoading on, as scene 1 joins them, and the rules of the
+/// state machine that the flow rests on.
+/// </summary>
+[Collection("Engine")]
+public class GameFlowTests
+{
+    /// <summary>A view under a state: enabled only while its state is current.</summary>
+    public class TestView : MonoBehaviour, IView
+    {
+    }
+
+    /// <summary>A state of its own type that derives from GSIntro.</summary>
+    public class GSIntroVariant : GSIntro
+    {
+    }
+
+    static GameStateMachine CreateMachine()
+    {
+        return new GameObject("GameStateMachine").AddComponent<GameStateMachine>();
+    }
+
+    static T AddState<T>(GameStateMachine machine) where T : GSBase
+    {
+        var stateObject = new GameObject(typeof(T).Name);
+        stateObject.transform.SetParent(machine.transform);
+        return stateObject.AddComponent<T>();
+    }
+
+    [Fact]
+    public void FlowGoesFromLoadingThroughIntroIntoTheGame()
+    {
+        Engine.Reset();
+        var machine = CreateMachine();
+        var loading = AddState<GSLoading>(machine);
+        var intro = AddState<GSIntro>(machine);
+        AddState<GSLoadingGame>(machine);
+        var ingameType = Type.GetType("SYSALIN.GameLoopStateMachine.GameStates.GSIngame, Game");
+        if (ingameType != null)
+        {
+            var ingameObject = new GameObject("GSIngame");
+            ingameObject.transform.SetParent(machine.transform);
+            ingameObject.AddComponent(ingameType);
+        }
+        machine.startState = loading;
+        intro._introTime = 1f;
+        new GameObject("PhotonConnector").AddComponent<PhotonConnector>().loadingState = loading;
+        new GameObject("RSGAssetController").AddComponent<RSGAssetController>();
+
+        var entered = new List<string>();
+        machine.OnStateChanged += (oldState, newState) => entered.Add(newState.GetType().Name);
+        Engine.RunFrames(200);
+
+        var expected = new List<string> { "GSLoading", "GSIntro", "GSLoadingGame" };
+        if (ingameType != null) expected.Add("GSIngame");
+        Assert.Equal(expected, entered.GetRange(0, Math.Min(entered.Count, expected.Count)));
+        Assert.Equal(expected[expected.Count - 1], machine.CurrentState.GetType().Name);
+    }
+
+    [Fact]
+    public void ChangeStateEnablesOnlyTheCurrentStateAndItsViews()
+    {
+        Engine.Reset();
+        var machine = CreateMachine();
+        var intro = AddState<GSIntro>(machine);
+        var loadingGame = AddState<GSLoadingGame>(machine);
+        var introView = new GameObject("IntroView").AddComponent<TestView>();
+        introView.transform.SetParent(intro.transform);
+        var gameView = new GameObject("GameView").AddComponent<TestView>();
+        gameView.transform.SetParent(loadingGame.transform);
+
+        machine.ChangeState(intro);
+
+        Assert.True(intro.enabled);
+        Assert.True(introView.enabled);
+        Assert.False(loadingGame.enabled);
+        Assert.False(gameView.enabled);
+        Assert.Same(intro, machine.CurrentState);
+    }
+
+    [Fact]
+    public void IsInStateMatchesTheExactType()
+    {
+        Engine.Reset();
+        var machine = CreateMachine();
+        var variant = AddState<GSIntroVariant>(machine);
+
+        machine.ChangeState(variant);
+
+        Assert.True(machine.IsInState<GSIntroVariant>());
+        Assert.False(machine.IsInState<GSIntro>());
+        Assert.Null(machine.GetState<GSIntro>());
+    }
+
+    [Fact]
+    public void IntroEndsOnlyOnceItsTimeHasRunOut()
+    {
+        Engine.Reset();
+        var machine = CreateMachine();
+        var intro = AddState<GSIntro>(machine);
+        AddState<GSLoadingGame>(machine);
+        intro._introTime = 0.5f;
+        machine.startState = intro;
+
+        Engine.RunFrames(20);
+        Assert.True(machine.IsInState<GSIntro>());
+
+        Engine.RunFrames(30);
+        Assert.True(machine.IsInState<GSLoadingGame>());
+    }
+
+    [Fact]
+    public void TransitionIfValidIsRefusedWhilePaused()
+    {
+        Engine.Reset();
+        var machine = CreateMachine();
+        var loading = AddState<GSLoading>(machine);
+        AddState<GSSuccess>(machine);
+        machine.ChangeState(loading);
+
+        machine.Paused = true;
+        Assert.False(machine.TransitionIfValid<GSSuccess>());
+        Assert.True(machine.IsInState<GSLoading>());
+
+        machine.Paused = false;
+        Assert.True(machine.TransitionIfValid<GSSuccess>());
+        Assert.True(machine.IsInState<GSSuccess>());
+    }
+}
