@@ -7,5 +7,7 @@ public enum ControllerTypes
 {
     Other,
     Playstation,
-    Xbox
+    Xbox,
+    KeyboardMouse,
+    Gamepad
 }

@@ -6,5 +6,6 @@ public enum IconStyle
     Square = 0,
     WideRect = 1,
     TallRect = 2,
-    Trigger = 3
+    Trigger = 3,
+    NON_EXCLUSIVE = 4
 }

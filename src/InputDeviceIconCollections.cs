@@ -9,6 +9,7 @@ public class InputDeviceIconCollections : ScriptableObject
 {
     public const string KEYBIND_ICON_STYLE = "keybind-icon-style";
     public const string STEAMDECK_DEVICE_ID = "SteamOS";
+    public const string FILL_MASK_NAME = "fill-mask";
 
     public Sprite FillMaskFallback;
     public ControllerIconCollection GamePadFallbackIconCollection;
@@ -47,15 +48,15 @@ public class InputDeviceIconCollections : ScriptableObject
                 SetBackgroundSprite(targetVE, icon.Sprite);
                 // Only gamepad icons styled NON_EXCLUSIVE get a fill mask, and the fallback mask
                 // is used when the icon has none.
-                if (IconStyle.AreEqual(icon.IconStyle, IconStyle.NON_EXCLUSIVE) && iconCollection.ControllerType == ControllerTypes.Gamepad)
+                if (icon.IconStyle == IconStyle.NON_EXCLUSIVE && iconCollection.ControllerType == ControllerTypes.Gamepad)
                 {
                     if (icon.FillMask != null)
                     {
-                        SetBackgroundSprite(targetVE.Q(IconStyle.FILL_MASK_NAME), icon.FillMask);
+                        SetBackgroundSprite(targetVE.Q(FILL_MASK_NAME), icon.FillMask);
                     }
                     else
                     {
-                        SetBackgroundSprite(targetVE.Q(IconStyle.FILL_MASK_NAME), FillMaskFallback);
+                        SetBackgroundSprite(targetVE.Q(FILL_MASK_NAME), FillMaskFallback);
                     }
                 }
                 targetVE.visible = true;
@@ -82,15 +83,15 @@ public class InputDeviceIconCollections : ScriptableObject
             if (icon != null)
             {
                 SetBackgroundSprite(targetVE, icon.Sprite);
-                if(IconStyle.AreEqual(icon.IconStyle, IconStyle.NON_EXCLUSIVE) && iconCollection.ControllerType == ControllerTypes.Gamepad)
+                if(icon.IconStyle == IconStyle.NON_EXCLUSIVE && iconCollection.ControllerType == ControllerTypes.Gamepad)
                 {
                     if (icon.FillMask != null)
                     {
-                        SetBackgroundSprite(targetVE.Q(IconStyle.FILL_MASK_NAME), icon.FillMask);
+                        SetBackgroundSprite(targetVE.Q(FILL_MASK_NAME), icon.FillMask);
                     }
                     else
                     {
-                        SetBackgroundSprite(targetVE.Q(IconStyle.FILL_MASK_NAME), FillMaskFallback);
+                        SetBackgroundSprite(targetVE.Q(FILL_MASK_NAME), FillMaskFallback);
                     }
                 }
                 targetVE.visible = true;
@@ -179,7 +180,7 @@ public class InputDeviceIconCollections : ScriptableObject
 
     public ControllerIconCollection FindIconCollectionByPalPlatform()
     {
-        Platform platform = PlatformHelper.Instance.ActivePlatform;
+        Platform platform = SYSALIN.SystemPlatform.Instance.DetectedSystemOS();
         foreach (var collection in collections)
         {
             if (collection.ContainsPlatform(platform))
