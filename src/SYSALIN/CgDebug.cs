@@ -1,14 +1,14 @@
 namespace SYSALIN
 {
     /// <summary>
-    /// Logging for the game loop states: writes through UnityEngine.Debug, with the channel tag
-    /// (e.g. "OSES") and the calling context in front of the message.
+    /// Logging for the game loop states: writes through UnityEngine.Debug with the channel tag
+    /// (e.g. "OSES") in front of the message and the object concerned as the log's context.
     /// </summary>
     public static class CgDebug
     {
-        public static void Log(string message, UnityEngine.Object context = null, string tag = null)
+        public static void Log(string message, object context = null, string tag = null)
         {
-            UnityEngine.Debug.Log(Format(tag, null, message), context);
+            UnityEngine.Debug.Log(Format(tag, null, message), context as UnityEngine.Object);
         }
 
         /// <summary>
