@@ -3,20 +3,18 @@ using UnityEngine;
 
 namespace SYSALIN
 {
-	using Object = UnityEngine.Object;
-
 	public static class Debug
 	{
 		public const string UnityObjectProperty = "UnityObject";
 
 		public static bool ExtractStackTraces { get; set; }
 
-		public static void Assert(bool condition, Object context = null)
+		public static void Assert(bool condition, UnityEngine.Object context = null)
 		{
 			UnityEngine.Debug.Assert(condition, context);
 		}
 
-		public static void Assert(bool condition, object message, Object context = null)
+		public static void Assert(bool condition, object message, UnityEngine.Object context = null)
 		{
 			UnityEngine.Debug.Assert(condition, message, context);
 		}
@@ -24,43 +22,43 @@ namespace SYSALIN
 		/// <summary>
 		/// Filtered logs and trace logs are dropped.
 		/// </summary>
-		public static void Log(string filter, object message, Object context = null)
+		public static void Log(string filter, object message, UnityEngine.Object context = null)
 		{
 		}
 
-		public static void Log(object message, Object context = null)
+		public static void Log(object message, UnityEngine.Object context = null)
 		{
 			// message.ToString() throws on a null message.
 			UnityEngine.Debug.Log(PrependFrameTime(message.ToString()), context);
 		}
 
-		public static void LogError(object message, Object context = null)
+		public static void LogError(object message, UnityEngine.Object context = null)
 		{
 			UnityEngine.Debug.LogError(PrependFrameTime(message.ToString()), context);
 		}
 
-		public static void LogException(Exception exception, Object context = null)
+		public static void LogException(Exception exception, UnityEngine.Object context = null)
 		{
 			// Exceptions keep Unity's own formatting with no time prefix.
 			UnityEngine.Debug.LogException(exception, context);
 		}
 
-		public static void LogInfo(object message, Object context = null)
+		public static void LogInfo(object message, UnityEngine.Object context = null)
 		{
 			UnityEngine.Debug.Log(PrependFrameTime(message.ToString()), context);
 		}
 
-		public static void LogTrace(object message, Object context = null)
+		public static void LogTrace(object message, UnityEngine.Object context = null)
 		{
 		}
 
-		public static void LogWarning(object message, Object context = null)
+		public static void LogWarning(object message, UnityEngine.Object context = null)
 		{
 			UnityEngine.Debug.unityLogger.Log(LogType.Warning, (object)PrependFrameTime(message.ToString()), context);
 		}
 
 
-		public static void AtWarning(Object context, object message) => LogWarning(message, context);
+		public static void AtWarning(UnityEngine.Object context, object message) => LogWarning(message, context);
 
 		public static string PrependFrameNumber(string original)
 		{
