@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.InputSystem;
@@ -122,38 +121,6 @@ namespace SYSALIN.Network
 
         public void Disable() => IsEnabled = false;
 
-        public void Subscribe(Channel channel, Action handler)
-        {
-            channel?.Subscribe(handler, this);
-        }
-
-        public void Subscribe<T>(Channel<T> channel, Action<T> handler)
-        {
-            channel?.Subscribe(handler, this);
-        }
-
-        public void Subscribe<T, TU>(Channel<T, TU> channel, Action<T, TU> handler)
-        {
-            channel?.Subscribe(handler, this);
-        }
-
-        public void Subscribe<T, TU, TV>(Channel<T, TU, TV> channel, Action<T, TU, TV> handler)
-        {
-            channel?.Subscribe(handler, this);
-        }
-
-        /// <summary>
-        /// Reads the channel when subscribing, so a source that is not there yet (a singleton not
-        /// yet created) is skipped instead of throwing.
-        /// </summary>
-        public void Subscribe(Func<Channel> channel, Action handler) => Subscribe(SafeGet(channel), handler);
-
-        public void Subscribe<T>(Func<Channel<T>> channel, Action<T> handler) => Subscribe(SafeGet(channel), handler);
-
-        public void Subscribe<T, TU>(Func<Channel<T, TU>> channel, Action<T, TU> handler) => Subscribe(SafeGet(channel), handler);
-
-        public void Subscribe<T, TU, TV>(Func<Channel<T, TU, TV>> channel, Action<T, TU, TV> handler) => Subscribe(SafeGet(channel), handler);
-
         public void Subscribe(UnityEvent unityEvent, UnityAction handler)
         {
             if (unityEvent == null)
@@ -173,23 +140,6 @@ namespace SYSALIN.Network
         public void Subscribe(Func<UnityEvent> unityEvent, UnityAction handler) => Subscribe(SafeGet(unityEvent), handler);
 
         public void Subscribe<T>(Func<UnityEvent<T>> unityEvent, UnityAction<T> handler) => Subscribe(SafeGet(unityEvent), handler);
-
-        /// <summary>
-        /// Subscribes to the bus channel named by the last part of eventName ("SfxBus.SystemMessage"
-        /// finds the channel SystemMessage or OnSystemMessage).
-        /// </summary>
-        public void Subscribe(AbstractBus bus, string eventName, Action handler) => SubscribeByName(bus, eventName, handler);
-
-        public void Subscribe<T>(AbstractBus bus, string eventName, Action<T> handler) => SubscribeByName(bus, eventName, handler);
-
-        public void Subscribe<T, TU>(AbstractBus bus, string eventName, Action<T, TU> handler) => SubscribeByName(bus, eventName, handler);
-
-        public void Subscribe<T, TU, TV>(AbstractBus bus, string eventName, Action<T, TU, TV> handler) => SubscribeByName(bus, eventName, handler);
-
-        /// <summary>
-        /// Subscribes to the named channel of the current game's model bus.
-        /// </summary>
-        public void Subscribe<T>(string eventName, Action<T> handler) => SubscribeByName(SYSALIN.Game.ClientGame.Current?.ModelEventBus, eventName, handler);
 
         /// <summary>
         /// Runs a subscription whose undo the caller keeps itself; an exception is logged rather
@@ -245,29 +195,7 @@ namespace SYSALIN.Network
 
         public void Dispose() => UnsubscribeAll();
 
-        public override string ToString()
-        {
-            return $"{DebugNameOverride ?? nameof(AutoUnsubscribeCollection)} ({autoUnsubscribe.Count} subscriptions)";
-        }
-
-        private void SubscribeByName(AbstractBus bus, string eventName, Delegate handler)
-        {
-            if (bus == null || string.IsNullOrEmpty(eventName) || handler == null)
-                return;
-            var name = eventName.Substring(eventName.LastIndexOf('.') + 1);
-            var field = bus.GetType().GetField(name, BindingFlags.Public | BindingFlags.Instance)
-                ?? bus.GetType().GetField("On" + name, BindingFlags.Public | BindingFlags.Instance);
-            var channel = field?.GetValue(bus);
-            var subscribe = channel?.GetType().GetMethod("Subscribe", new[] { handler.GetType(), typeof(AutoUnsubscribeCollection) });
-            if (subscribe == null)
-            {
-                Debug.LogWarning($"{this}: {bus.GetType().Name} has no channel {eventName} taking {handler.GetType().Name}");
-                return;
-            }
-            subscribe.Invoke(channel, new object[] { handler, this });
-        }
-
-        private static T SafeGet<T>(Func<T> getter) where T : class
+        internal static T SafeGet<T>(Func<T> getter) where T : class
         {
             try
             {
@@ -277,6 +205,11 @@ namespace SYSALIN.Network
             {
                 return null;
             }
+        }
+
+        public override string ToString()
+        {
+            return $"{DebugNameOverride ?? nameof(AutoUnsubscribeCollection)} ({autoUnsubscribe.Count} subscriptions)";
         }
     }
 }
