@@ -139,6 +139,18 @@ public class UIToolkitStandInTests
         Assert.Same(attachedTo, inner.panel);
         Assert.Same(root.panel.visualTree, root.parent);
 
+        int geometry = 0;
+        inner.RegisterCallback<GeometryChangedEvent>(e => geometry++);
+        Engine.RunFrames(2);
+        Assert.Equal(1, geometry);
+        root.Add(new VisualElement());
+        panel.Add(new Label());
+        var late = new Label();
+        late.RegisterCallback<GeometryChangedEvent>(e => geometry++);
+        panel.Add(late);
+        Engine.RunFrames(2);
+        Assert.Equal(2, geometry);
+
         panel.RemoveFromHierarchy();
         Assert.Equal(1, detached);
         Assert.Null(inner.panel);
@@ -214,5 +226,25 @@ public class UIToolkitStandInTests
         Engine.RunFrames(30);
         Assert.Equal(paused, runs);
         Assert.False(item.isActive);
+    }
+
+    [Fact]
+    public void ListViewMakesAndBindsAnItemPerEntryAndSelectsOnClick()
+    {
+        var source = new List<string> { "alpha", "beta", "gamma" };
+        var list = new ListView(source, 20f, () => new Label(), (item, i) => ((Label)item).text = source[i]);
+        object selected = null;
+        list.selectionChanged += items => selected = items.FirstOrDefault();
+
+        var labels = list.Query<Label>().ToList();
+        Assert.Equal(new[] { "alpha", "beta", "gamma" }, labels.Select(l => l.text));
+
+        labels[1].SendEvent(ClickEvent.GetPooled());
+        Assert.Equal(1, list.selectedIndex);
+        Assert.Equal("beta", selected);
+
+        source.Add("delta");
+        list.RefreshItems();
+        Assert.Equal("delta", list.Query<Label>().Last().text);
     }
 }

@@ -78,6 +78,7 @@ namespace UnityEngine.UIElements
             isActive = true;
             _startMs = UIElementsScheduler.NowMs;
             _lastRunMs = _startMs;
+            _firstRunMs = -1;
             UIElementsScheduler.Add(this);
         }
 
@@ -121,7 +122,7 @@ namespace UnityEngine.UIElements
             return this;
         }
 
-        /// <summary>Runs the action when it is due; returns false once the item is done.</summary>
+        /// <summary>Runs the action when it is due; a one-shot item stops after its run.</summary>
         internal void Tick(long nowMs)
         {
             if (!isActive || element?.panel == null) return;
@@ -145,7 +146,7 @@ namespace UnityEngine.UIElements
         }
     }
 
-    /// <summary>Runs every active scheduled item of every element. Registered with the engine's frame loop (Engine.Updated), which calls Tick once a frame.</summary>
+    /// <summary>Runs every active scheduled item of every element, then the panels' layout pass. Registered with the engine's frame loop (Engine.Updated), which calls Tick once a frame.</summary>
     public static class UIElementsScheduler
     {
         private static readonly List<ScheduledItem> s_Items = new List<ScheduledItem>();
@@ -174,11 +175,12 @@ namespace UnityEngine.UIElements
         /// <summary>The number of items waiting to run.</summary>
         public static int ActiveCount => s_Items.Count;
 
-        /// <summary>Runs the items that are due now.</summary>
+        /// <summary>Runs the items that are due now, then the panels' layout pass.</summary>
         public static void Tick()
         {
             long now = NowMs;
             foreach (var item in s_Items.ToArray()) item.Tick(now);
+            RuntimePanel.UpdateAll();
         }
 
         /// <summary>Runs the items that are due at the given time of the UI clock (for tests and tools that drive time themselves).</summary>
@@ -199,6 +201,7 @@ namespace UnityEngine.UIElements
         public static void Reset()
         {
             s_Items.Clear();
+            RuntimePanel.ForgetAll();
             PointerCaptureHelper.Clear();
         }
     }
