@@ -21,7 +21,7 @@ public class ToggleInGameMenu : Singleton<ToggleInGameMenu>, IInputActionMapRequ
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.AggressiveInlining)]
     public void OnEnable()
     {
-        GameLoopStateMachine.OnStateChanged += OnGameStateChanged;
+        GameStateMachine.I.OnStateChanged += OnGameStateChanged;
         _toggleGameMenuAction.started += TryToggleMenu;
         
     }
@@ -29,7 +29,7 @@ public class ToggleInGameMenu : Singleton<ToggleInGameMenu>, IInputActionMapRequ
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.AggressiveInlining)]
     public void OnDisable()
     {
-        GameLoopStateMachine.OnStateChanged -= OnGameStateChanged;
+        GameStateMachine.I.OnStateChanged -= OnGameStateChanged;
         if (_toggleGameMenuAction != null)
             _toggleGameMenuAction.started -= TryToggleMenu;
     }

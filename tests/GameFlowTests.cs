@@ -4,6 +4,7 @@ using ResourceAssets;
 using SYSALIN.GameLoopStateMachine;
 using SYSALIN.GameLoopStateMachine.GameStates;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>
@@ -133,5 +134,32 @@ public class GameFlowTests
         machine.Paused = false;
         Assert.True(machine.TransitionIfValid<GSSuccess>());
         Assert.True(machine.IsInState<GSSuccess>());
+    }
+
+    [Fact]
+    public void LicenceAgreementIsPassedOnlyWhenTheUserAccepts()
+    {
+        Engine.Reset();
+        SceneManager.RegisterBuildScene(2, "MenuAfterLicence");
+        var machine = CreateMachine();
+        var licence = AddState<GSLicenseAgreement>(machine);
+        AddState<GSSuccess>(machine);
+        AddState<GSLoading>(machine);
+        machine.startState = licence;
+        new GameObject("LoadingScreen").AddComponent<LoadingScreenController>().nextSceneBuildIndex = 2;
+
+        Engine.RunFrames(2);
+        Assert.True(machine.Paused);
+        SceneManager.LoadScene(2, LoadSceneMode.Additive);
+        Engine.RunFrames(60);
+        Assert.True(machine.IsInState<GSLicenseAgreement>());
+
+        Input.SetKey(KeyCode.Return, true);
+        Engine.RunFrames(1);
+        Input.SetKey(KeyCode.Return, false);
+        Engine.RunFrames(3);
+
+        Assert.False(machine.Paused);
+        Assert.True(machine.IsInState<GSLoading>());
     }
 }
