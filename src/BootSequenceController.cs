@@ -11,6 +11,7 @@ using Unity.Services.Core;
 using UnityEngine.Localization.Settings;
 using UnityEngine.Localization;
 using System.Linq;
+using PlatformSystem;
 
 public class BootSequenceController : ToolClasses.Singleton<BootSequenceController>
 {
