@@ -89,11 +89,52 @@ public static class Program
         var assets = new GameObject("RSGAssetController").AddComponent<RSGAssetController>();
         assets.isMain = true;
 
+        // The objects the states and menus talk to, as far as their classes are in the build.
+        AddIfInBuild("SYSALIN.Cloud.Authenticate.CloudAuthenticate");
+        AddIfInBuild("SYSALIN.Profile.PlayerProfileLoader");
+        AddIfInBuild("SYSALIN.Client.ViewEventBus");
+        var fade = AddIfInBuild("SYSALIN.Client.UI.FadeController");
+        if (fade != null)
+        {
+            SetField(fade, "_blackImage", fade.gameObject.AddComponent<UnityEngine.UI.Image>());
+            SetField(fade, "_black", new UnityEngine.UIElements.VisualElement());
+        }
+        AddIfInBuild("SYSALIN.Client.Audio.MusicController");
+        AddIfInBuild("SYSALIN.Client.EffectUpdater");
+        var factory = AddIfInBuild("SYSALIN.Network.ObjectFactory");
+        if (factory != null)
+        {
+            factory.gameObject.AddComponent<Photon.Pun.PhotonView>();
+            AddIfInBuild("SYSALIN.Utils.ObjectRegistry", factory.gameObject);
+        }
+
         if (!s_Subscribed)
         {
             GameStateMachine.Instance.OnStateChanged += OnStateChanged;
             s_Subscribed = true;
         }
+    }
+
+    /// <summary>
+    /// Adds the component of this name on a new object (or on the given one) when its class is in
+    /// the build; says so when it is not.
+    /// </summary>
+    static Component AddIfInBuild(string typeName, GameObject target = null)
+    {
+        var type = Type.GetType(typeName + ", Game");
+        if (type == null)
+        {
+            Console.WriteLine($"example: {typeName} is not in the build");
+            return null;
+        }
+
+        target ??= new GameObject(type.Name);
+        return target.AddComponent(type);
+    }
+
+    static void SetField(object target, string name, object value)
+    {
+        target.GetType().GetField(name)?.SetValue(target, value);
     }
 
     static T AddState<T>(GameObject machineObject) where T : GSBase
