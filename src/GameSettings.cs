@@ -21,6 +21,11 @@ public class GameSettings
     /// </summary>
     public bool HasChanges => AllSettings().Any(setting => setting.HasChanges());
 
+    /// <summary>
+    /// Raised after settings were applied, so whatever reads them can read them again.
+    /// </summary>
+    public static event Action SettingsChanged;
+
     public static void SaveSettingsToFile() => SettingsManager.Save();
 
     /// <summary>
@@ -32,6 +37,7 @@ public class GameSettings
             group.OnApplySettings();
         foreach (var group in Groups)
             group.SetAsMemento();
+        SettingsChanged?.Invoke();
     }
 
     public void Apply() => ApplyAllSettings();
