@@ -4,7 +4,8 @@ using UnityEngine.Events;
 namespace SYSALIN.Client.Utils
 {
     /// <summary>
-    /// Inspector-wired event carrying a float value; [Serializable] lets Unity serialize fields of this type.
+    /// Inspector-wired event carrying a float value; [Serializable] lets Unity
+    /// serialize fields of this type.
     /// </summary>
     [Serializable]
     public class FloatEvent : UnityEvent<float>
