@@ -5,6 +5,7 @@ using Photon.Pun;
 using PlatformAbstractionLayer;
 using UI;
 using UnityEngine;
+using Debug = UnityEngine.Debug;
 using UnityEngine.SceneManagement;
 
 /// <summary>

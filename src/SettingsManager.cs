@@ -5,6 +5,7 @@ using FMODUnity;
 using FMOD.Studio;
 using TMPro;
 using UnityEngine;
+using Debug = UnityEngine.Debug;
 using UnityEngine.SceneManagement;
 using UnityEngine.Serialization;
 using UnityEngine.UI;

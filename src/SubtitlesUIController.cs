@@ -1,5 +1,6 @@
 using FMODUnity;
 using UnityEngine;
+using Debug = UnityEngine.Debug;
 using UnityEngine.UIElements;
 using SYSALIN;
 using SYSALIN.Network;

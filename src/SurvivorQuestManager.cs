@@ -12,6 +12,7 @@ using Gameplay.Quests;
 using Photon.Pun;
 using Unity.Mathematics;
 using UnityEngine;
+using Debug = UnityEngine.Debug;
 using UnityEngine.Events;
 using ExitGames.Client.Photon;
 using JetBrains.Annotations;

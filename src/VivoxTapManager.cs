@@ -5,6 +5,7 @@ using System.Collections;
 using System.Collections.Generic;
 using Unity.Services.Vivox;
 using UnityEngine;
+using Debug = UnityEngine.Debug;
 
 /// <summary>
 /// Creates and tracks one FMOD voice event per remote Vivox participant, keyed by cloud ID.

@@ -3,6 +3,7 @@ using SYSALIN;
 using SYSALIN.Client.Combat;
 using Gameplay.Damage;
 using UnityEngine;
+using Debug = UnityEngine.Debug;
 using SYSALIN.Space;
 using Sirenix.Utilities;
 using UnityEngine.Assertions;

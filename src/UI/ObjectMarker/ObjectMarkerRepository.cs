@@ -1,6 +1,7 @@
 using SYSALIN;
 using UI.ObjectMarker;
 using UnityEngine;
+using Debug = UnityEngine.Debug;
 using System;
 using System.Runtime.CompilerServices;
 using System.Collections.Generic;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Photon.Pun;
 using ResourceAssets;
 using UnityEngine;
+using Debug = UnityEngine.Debug;
 
 using Gameplay.Tags;
 using ToolClasses;

@@ -9,6 +9,7 @@ using Gameplay.Utilities;
 using Photon.Pun;
 using ResourceAssets;
 using UnityEngine;
+using Debug = UnityEngine.Debug;
 using Code.Utilities.Attributes;
 using Client.Player.Interactions;
 using Sirenix.OdinInspector;

@@ -6,6 +6,7 @@ using SYSALIN.Space;
 using Code.Utilities;
 using ResourceAssets;
 using UnityEngine;
+using Debug = UnityEngine.Debug;
 using Random = UnityEngine.Random;
 
 
