@@ -1,7 +1,9 @@
+using SYSALIN.Client;
 using Cinemachine;
 using FMODUnity;
 using Opsive.UltimateCharacterController.Character;
 using Opsive.UltimateCharacterController.Game;
+using SYSALIN.Input;
 using UnityEngine;
 using UnityEngine.Assertions;
 using UnityEngine.Events;
