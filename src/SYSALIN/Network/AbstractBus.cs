@@ -13,8 +13,6 @@ namespace SYSALIN.Network
     {
         protected bool isRoot;
 
-        public bool IsRoot => isRoot;
-
         public Channel<bool> CursorVisibilityChanged;
 
         /// <summary>

@@ -33,8 +33,6 @@ namespace SYSALIN.Network
         /// </summary>
         public bool IsEnabled { get; private set; } = true;
 
-        public int Count => autoUnsubscribe.Count;
-
         public static AutoUnsubscribeCollection Obtain(object owner)
         {
             return new AutoUnsubscribeCollection { DebugNameOverride = owner?.ToString() };
@@ -69,6 +67,20 @@ namespace SYSALIN.Network
         {
             if (subscription != null)
                 autoUnsubscribe.Add(subscription.Dispose);
+        }
+
+        /// <summary>
+        /// Disposes one subscription handle added earlier and forgets it.
+        /// </summary>
+        public void Unbind(IDisposable subscription)
+        {
+            if (subscription == null)
+                return;
+            var index = autoUnsubscribe.FindIndex(undo => ReferenceEquals(undo.Target, subscription));
+            if (index < 0)
+                return;
+            autoUnsubscribe.RemoveAt(index);
+            subscription.Dispose();
         }
 
         public AutoUnsubscribeCollection Subscribe(IDisposable subscription)
@@ -188,6 +200,10 @@ namespace SYSALIN.Network
         public void ReleaseAll() => UnsubscribeAll();
 
         public void UnbindAll() => UnsubscribeAll();
+
+        public void UnregisterAll() => UnsubscribeAll();
+
+        public void DestroyAndRemove() => UnsubscribeAll();
 
         public void DisconnectListeners() => UnsubscribeAll();
 
