@@ -152,7 +152,7 @@ namespace UI.ObjectMarker
                 }
                 else
                 {
-                    lockedObjGuid = new GUIDUnion(null);
+                    lockedObjGuid = new GUIDUnion((string)null);
                     scObjName = "";
                 }
 
