@@ -24,6 +24,6 @@ public class AIBehaviourFX<T> : MonoBehaviour where T : Gameplay.NPC.AI.BaseBeha
         if (ai == null)
             ai = GetComponent<Gameplay.NPC.AI.NpcAI>();
 
-        Behaviour = (T)ai.FactionAI.GetBehaviour(typeof(T));
+        Behaviour = (T)ai.GetBehaviour(typeof(T));
     }
 }

@@ -1,0 +1,276 @@
+using System;
+using System.Collections.Generic;
+using Photon.Pun;
+using UnityEngine;
+
+namespace Gameplay.NPC.AI
+{
+    /// <summary>
+    /// The AI of one NPC. It holds the behaviours in priority order (the last one is the default,
+    /// as BehIdle), routes each command to the first behaviour that accepts it, ticks the active
+    /// behaviour on the owner and falls back to the default when it completes, passes signals on,
+    /// and keeps the data the behaviours and actions share.
+    /// </summary>
+    public partial class NpcAI : MonoBehaviourPun, IPunObservable, IPunSplitSerialize
+    {
+        /// <summary>
+        /// Behaviours in priority order; the last one is the default that never completes.
+        /// </summary>
+        [SerializeReference]
+        public List<BaseBehaviour> behaviours = new List<BaseBehaviour>();
+
+        /// <summary>
+        /// Data shared by the behaviours and actions, one entry per type.
+        /// </summary>
+        [SerializeReference]
+        public List<BaseData> sharedData = new List<BaseData>();
+
+        [NonSerialized]
+        public bool initialized;
+
+        public BaseBehaviour ActiveBehaviour { get; private set; }
+
+        public BaseBehaviour CurrentBeh => ActiveBehaviour;
+
+        /// <summary>
+        /// The command that made the active behaviour start; null while the default runs.
+        /// </summary>
+        public BaseCommand CurrentCommand { get; private set; }
+
+        public NPCState State => ActiveBehaviour != null ? ActiveBehaviour.State : NPCState.Idle;
+
+        public BaseBehaviour DefaultBehaviour => behaviours.Count > 0 ? behaviours[behaviours.Count - 1] : null;
+
+        /// <summary>
+        /// Only the owner decides; the other clients read the state it writes.
+        /// </summary>
+        public bool AmOwner => photonView == null || photonView.IsMine;
+
+        public event Action<BaseBehaviour> OnAIBehaviourChanged;
+
+        public virtual void Awake()
+        {
+            Initialize();
+        }
+
+        /// <summary>
+        /// Binds every behaviour to this AI and starts the default one. Runs once.
+        /// </summary>
+        public void Initialize()
+        {
+            if (initialized)
+            {
+                return;
+            }
+            initialized = true;
+
+            for (int i = 0; i < behaviours.Count; i++)
+            {
+                BindBehaviour(behaviours[i], i);
+            }
+            SwitchBehaviour(DefaultBehaviour);
+        }
+
+        public void BindBehaviour(BaseBehaviour behaviour, int index)
+        {
+            behaviour.ai = this;
+            behaviour.Index = index;
+            behaviour.Initialize(this);
+        }
+
+        /// <summary>
+        /// Adds a behaviour just before the default one, so the default stays last.
+        /// </summary>
+        public void AddNewBehaviour(BaseBehaviour behaviour)
+        {
+            InsertBehaviour(Math.Max(0, behaviours.Count - 1), behaviour);
+        }
+
+        public void InsertBehaviour(int index, BaseBehaviour behaviour)
+        {
+            behaviours.Insert(index, behaviour);
+            for (int i = 0; i < behaviours.Count; i++)
+            {
+                behaviours[i].Index = i;
+            }
+            if (initialized)
+            {
+                BindBehaviour(behaviour, index);
+            }
+        }
+
+        public BaseBehaviour GetBehaviour(Type type)
+        {
+            return behaviours.Find(type.IsInstanceOfType);
+        }
+
+        public T GetBehaviour<T>() where T : BaseBehaviour
+        {
+            return (T)GetBehaviour(typeof(T));
+        }
+
+        /// <summary>
+        /// Offers the command to the behaviours in priority order; the first that accepts it becomes
+        /// the active behaviour. False when none takes it.
+        /// </summary>
+        public bool ExecuteCommand(BaseCommand command)
+        {
+            Initialize();
+            foreach (BaseBehaviour behaviour in behaviours)
+            {
+                if (behaviour.TryActivateBehaviour(command))
+                {
+                    CurrentCommand = command;
+                    SwitchBehaviour(behaviour);
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Gives the AI a command; the owner carries it out.
+        /// </summary>
+        public void SendCommand(BaseCommand command)
+        {
+            ExecuteCommand(command);
+        }
+
+        /// <summary>
+        /// Drops the current command and goes back to the default behaviour.
+        /// </summary>
+        public void CancelCurrentCommand()
+        {
+            CurrentCommand = null;
+            SwitchBehaviour(DefaultBehaviour);
+        }
+
+        /// <summary>
+        /// Offers the signal to the active behaviour first, then to the others in priority order,
+        /// until one handles it.
+        /// </summary>
+        public bool SendSignal(BaseSignal signal)
+        {
+            if (ActiveBehaviour != null && ActiveBehaviour.HandleSignal(signal))
+            {
+                return true;
+            }
+            foreach (BaseBehaviour behaviour in behaviours)
+            {
+                if (behaviour != ActiveBehaviour && behaviour.HandleSignal(signal))
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        public void SwitchBehaviour(BaseBehaviour next)
+        {
+            BaseBehaviour previous = ActiveBehaviour;
+            previous?.OnBehaviourEnd();
+            ActiveBehaviour = next;
+            next?.OnBehaviourStart();
+            if (previous != next)
+            {
+                OnAIBehaviourChanged?.Invoke(next);
+            }
+        }
+
+        /// <summary>
+        /// One step of the AI: the active behaviour runs, and once it is completed the command is
+        /// done and the default behaviour takes over.
+        /// </summary>
+        public void Tick()
+        {
+            Initialize();
+            if (ActiveBehaviour == null)
+            {
+                return;
+            }
+            ActiveBehaviour.Tick();
+            if (ActiveBehaviour != DefaultBehaviour && ActiveBehaviour.IsCompleted())
+            {
+                CurrentCommand = null;
+                SwitchBehaviour(DefaultBehaviour);
+            }
+        }
+
+        public virtual void Update()
+        {
+            if (AmOwner)
+            {
+                Tick();
+            }
+        }
+
+        /// <summary>
+        /// Returns the shared data of type T, creating it when missing.
+        /// </summary>
+        public T GetSharedData<T>() where T : BaseData, new()
+        {
+            T data = GetSharedPreassignedData<T>();
+            if (data == null)
+            {
+                data = new T();
+                sharedData.Add(data);
+            }
+            return data;
+        }
+
+        /// <summary>
+        /// Returns the shared data of type T that was assigned beforehand, or null.
+        /// </summary>
+        public T GetSharedPreassignedData<T>() where T : BaseData
+        {
+            foreach (BaseData data in sharedData)
+            {
+                if (data is T found)
+                {
+                    return found;
+                }
+            }
+            return null;
+        }
+
+        public void OnDestroy()
+        {
+            foreach (BaseBehaviour behaviour in behaviours)
+            {
+                behaviour.OnDestroy();
+            }
+        }
+
+        /// <summary>
+        /// The owner writes the active behaviour's index and then that behaviour's state.
+        /// </summary>
+        public void WriteData(PhotonStream stream, PhotonMessageInfo info)
+        {
+            stream.SendNext(ActiveBehaviour != null ? ActiveBehaviour.Index : -1);
+            ActiveBehaviour?.WriteData(stream, info);
+        }
+
+        public void ReadData(PhotonStream stream, PhotonMessageInfo info)
+        {
+            int index = (int)stream.ReceiveNext();
+            BaseBehaviour next = index >= 0 && index < behaviours.Count ? behaviours[index] : null;
+            if (next != ActiveBehaviour)
+            {
+                SwitchBehaviour(next);
+            }
+            next?.ReadData(stream, info);
+        }
+
+        public void OnPhotonSerializeView(PhotonStream stream, PhotonMessageInfo info)
+        {
+            if (stream.IsWriting)
+            {
+                WriteData(stream, info);
+            }
+            else
+            {
+                ReadData(stream, info);
+            }
+        }
+    }
+}
