@@ -30,7 +30,7 @@ namespace ResourceAssets
                 // Index i is used for save_uuids as well, so Assets and save_uuids must stay in
                 // the same order and length.
                 if (vAssets[i].PreloadAsset)
-                    vOutput.Add(save_uuids.GetResourceAssetRef(i));
+                    vOutput.Add(new ResourceAssetRef(vAssets[i].GUID));
             }
             return vOutput;
         }
