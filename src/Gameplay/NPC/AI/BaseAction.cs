@@ -29,7 +29,7 @@ namespace Gameplay.NPC.AI
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return default;
+                return ai;
             }
         }
 
@@ -38,13 +38,14 @@ namespace Gameplay.NPC.AI
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return default;
+                return ai != null && ai.AmOwner;
             }
         }
         
         [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual void Initialize( NpcAI ai )
         {
+            this.ai = ai;
         }
         
         /// <summary>
@@ -54,7 +55,7 @@ namespace Gameplay.NPC.AI
         [MethodImpl(MethodImplOptions.NoInlining)]
         public T GetSharedData<T>() where T : BaseData, new()
         {
-            return default;
+            return ai.GetSharedData<T>();
         }
         
         /// <summary>
@@ -64,7 +65,7 @@ namespace Gameplay.NPC.AI
         [MethodImpl(MethodImplOptions.NoInlining)]
         public T GetSharedPreassignedData<T>() where T : BaseData
         {
-            return default;
+            return ai.GetSharedPreassignedData<T>();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -25,7 +25,7 @@ namespace Gameplay.NPC.AI
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return default;
+                return ai;
             }
         }
         
@@ -34,7 +34,7 @@ namespace Gameplay.NPC.AI
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return default;
+                return ai != null && ai.AmOwner;
             }
         }
         
@@ -46,6 +46,7 @@ namespace Gameplay.NPC.AI
         [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual void Initialize( NpcAI ai )
         {
+            this.ai = ai;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -66,7 +67,7 @@ namespace Gameplay.NPC.AI
         [MethodImpl(MethodImplOptions.NoInlining)]
         public T GetSharedData<T>() where T : BaseData, new()
         {
-            return default;
+            return ai.GetSharedData<T>();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -9,7 +9,8 @@ namespace Gameplay.NPC.AI
     /// The AI of one NPC. It holds the behaviours in priority order (the last one is the default,
     /// as BehIdle), routes each command to the first behaviour that accepts it, ticks the active
     /// behaviour on the owner and falls back to the default when it completes, passes signals on,
-    /// and keeps the data the behaviours and actions share.
+    /// and keeps the data the behaviours and actions share. Signals reach the behaviours through
+    /// their HandleSignal.
     /// </summary>
     public partial class NpcAI : MonoBehaviourPun, IPunObservable, IPunSplitSerialize
     {
@@ -26,7 +27,7 @@ namespace Gameplay.NPC.AI
         public List<BaseData> sharedData = new List<BaseData>();
 
         [NonSerialized]
-        public bool initialized;
+        private bool initialized;
 
         public BaseBehaviour ActiveBehaviour { get; private set; }
 
@@ -37,9 +38,7 @@ namespace Gameplay.NPC.AI
         /// </summary>
         public BaseCommand CurrentCommand { get; private set; }
 
-        public NPCState State => ActiveBehaviour != null ? ActiveBehaviour.State : NPCState.Idle;
-
-        public BaseBehaviour DefaultBehaviour => behaviours.Count > 0 ? behaviours[behaviours.Count - 1] : null;
+        private BaseBehaviour DefaultBehaviour => behaviours.Count > 0 ? behaviours[behaviours.Count - 1] : null;
 
         /// <summary>
         /// Only the owner decides; the other clients read the state it writes.
@@ -56,7 +55,7 @@ namespace Gameplay.NPC.AI
         /// <summary>
         /// Binds every behaviour to this AI and starts the default one. Runs once.
         /// </summary>
-        public void Initialize()
+        private void Initialize()
         {
             if (initialized)
             {
@@ -71,21 +70,22 @@ namespace Gameplay.NPC.AI
             SwitchBehaviour(DefaultBehaviour);
         }
 
-        public void BindBehaviour(BaseBehaviour behaviour, int index)
+        private void BindBehaviour(BaseBehaviour behaviour, int index)
         {
             behaviour.ai = this;
             behaviour.Index = index;
             behaviour.Initialize(this);
         }
 
-        /// <summary>
-        /// Adds a behaviour just before the default one, so the default stays last.
-        /// </summary>
-        public void AddNewBehaviour(BaseBehaviour behaviour)
+        public void AddNewBehaviour(BaseBehaviour behaviour, int index)
         {
-            InsertBehaviour(Math.Max(0, behaviours.Count - 1), behaviour);
+            InsertBehaviour(index, behaviour);
         }
 
+        /// <summary>
+        /// Puts a behaviour at the given priority (0 first); it is bound to this AI at once when
+        /// the AI already runs.
+        /// </summary>
         public void InsertBehaviour(int index, BaseBehaviour behaviour)
         {
             behaviours.Insert(index, behaviour);
@@ -102,11 +102,6 @@ namespace Gameplay.NPC.AI
         public BaseBehaviour GetBehaviour(Type type)
         {
             return behaviours.Find(type.IsInstanceOfType);
-        }
-
-        public T GetBehaviour<T>() where T : BaseBehaviour
-        {
-            return (T)GetBehaviour(typeof(T));
         }
 
         /// <summary>
@@ -145,27 +140,7 @@ namespace Gameplay.NPC.AI
             SwitchBehaviour(DefaultBehaviour);
         }
 
-        /// <summary>
-        /// Offers the signal to the active behaviour first, then to the others in priority order,
-        /// until one handles it.
-        /// </summary>
-        public bool SendSignal(BaseSignal signal)
-        {
-            if (ActiveBehaviour != null && ActiveBehaviour.HandleSignal(signal))
-            {
-                return true;
-            }
-            foreach (BaseBehaviour behaviour in behaviours)
-            {
-                if (behaviour != ActiveBehaviour && behaviour.HandleSignal(signal))
-                {
-                    return true;
-                }
-            }
-            return false;
-        }
-
-        public void SwitchBehaviour(BaseBehaviour next)
+        private void SwitchBehaviour(BaseBehaviour next)
         {
             BaseBehaviour previous = ActiveBehaviour;
             previous?.OnBehaviourEnd();
@@ -181,12 +156,16 @@ namespace Gameplay.NPC.AI
         /// One step of the AI: the active behaviour runs, and once it is completed the command is
         /// done and the default behaviour takes over.
         /// </summary>
-        public void Tick()
+        private void Tick()
         {
             Initialize();
             if (ActiveBehaviour == null)
             {
-                return;
+                SwitchBehaviour(DefaultBehaviour);
+                if (ActiveBehaviour == null)
+                {
+                    return;
+                }
             }
             ActiveBehaviour.Tick();
             if (ActiveBehaviour != DefaultBehaviour && ActiveBehaviour.IsCompleted())
