@@ -6,6 +6,13 @@ namespace Code.Utilities.Attributes
     {
         public readonly string textTrue;
         public readonly string textFalse;
+
+        public BoolToggleButtonsAttribute(string textTrue, string textFalse)
+        {
+            this.textTrue = textTrue;
+            this.textFalse = textFalse;
+        }
+
         /// <summary>
         /// An empty or missing text falls back to True/False.
         /// </summary>

@@ -38,7 +38,7 @@ namespace Gameplay.NPC.AI
                 return nextMove.normalized;
         }
 
-        public override (Vector3 nextNearTarget, Vector3 nextFarTarget) GetDirectionData()
+        public override (Vector3 Direction, Vector3 PointPosition) GetDirectionData()
         {
             return (GetNextNearDirection(), GetNextFarDirection());
         }
