@@ -19,7 +19,7 @@ namespace SYSALIN.Game.Scenarios.Actions
 		public override void SendSpecializedCommand(NpcAI ai, Classifier.ClassifierContext context)
 		{
 			OrbitObject target = GetDynamicTarget(context);
-			ai.SendCommand(new EscortCommand(ai.ShipAnchor, target));
+			ai.SendCommand(new CommandEscort(target));
 		}
 	}
 }

@@ -18,7 +18,7 @@ namespace SYSALIN.Game.Scenarios.Actions
 		public override void SendSpecializedCommand(NpcAI ai, Classifier.ClassifierContext context)
 		{
 			OrbitObject target = GetDynamicTarget(context);
-			ai.SendCommand(new FleeCommand(ai.ShipAnchor, target));
+			ai.SendCommand(new CommandFleeFromTarget(target));
 		}
 	}
 }

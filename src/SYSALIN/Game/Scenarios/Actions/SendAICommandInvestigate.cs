@@ -27,7 +27,7 @@ namespace SYSALIN.Game.Scenarios.Actions
 				throw new Exception(string.Format("{0}: Need positioning config for investigate command type", typeof(SendAICommandInvestigate)));
 			}
 
-			ai.SendCommand(new InvestigateCommand(ai.ShipAnchor, positioningConfig.FindPosition(context)));
+			ai.SendCommand(new CommandInvestigate(positioningConfig.FindPosition(context)));
 		}
 	}
 }

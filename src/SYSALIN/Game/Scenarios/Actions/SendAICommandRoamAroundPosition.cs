@@ -35,7 +35,7 @@ namespace SYSALIN.Game.Scenarios.Actions
 				throw new Exception($"{GetType().Name}: has no dynamic sector assigned!");
 			}
 
-			ai.SendCommand(new RoamAroundPositionCommand(ai.ShipAnchor, positioningConfig.FindPosition(context), sector.ReferencedGameSessionSector, Distance, true));
+			ai.SendCommand(new CommandRoamAroundPosition(true, positioningConfig.FindPosition(context), Distance));
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

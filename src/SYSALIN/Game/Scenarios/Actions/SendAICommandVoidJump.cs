@@ -30,7 +30,7 @@ namespace SYSALIN.Game.Scenarios.Actions
 			}
 
 			// Without a positioning config the jump targets the origin, Vector3.zero.
-			ai.SendCommand(new VoidJumpCommand(ai.ShipAnchor, positioningConfig == null ? Vector3.zero : positioningConfig.FindPosition(context), sector.ReferencedGameSessionSector));
+			ai.SendCommand(new CommandVoidJump(sector.ReferencedGameSessionSector, positioningConfig == null ? Vector3.zero : positioningConfig.FindPosition(context)));
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
