@@ -19,7 +19,7 @@ namespace Gameplay.NPC.AI
         {
             AbilityFX.OnAbilityStarted.RemoveListener(AbilityStarted);
         }
-        public void AbilityStarted(ToggleableAOEStatModifyAbility ability)
+        public void AbilityStarted(DurationAOEStatModifyNpcAbility ability)
         {
             float min = ability.MinimumDistanceRadius;
             float max = ability.MaximumDistanceRadius;

@@ -125,7 +125,7 @@ namespace Gameplay.NPC.AI
     /// A ability that deals damage and also applies over time modifiers to it's target like slows/dots etc.
     /// </summary>
     [Serializable]
-    public class AOEDamageAndStatModifyAbility : ToggleableAOEStatModifyAbility, IStatCollectionHolder, ITaggable
+    public class AOEDamageAndStatModifyAbility : DurationAOEStatModifyNpcAbility, IStatCollectionHolder, ITaggable
     {
         public ModifiableFloat ResidualDamagePerSecond;
         public DamageType DamageType;

@@ -3,7 +3,7 @@ using SYSALIN.Space;
 
 namespace Gameplay.NPC.AI
 {
-    public class ToggleableAOEStatModifyAbilityFX : ToggleableNpcAbilityFX<ToggleableAOEStatModifyAbility>
+    public class ToggleableAOEStatModifyAbilityFX : ToggleableNpcAbilityFX<DurationAOEStatModifyNpcAbility>
     {
         [SerializeField]
         public float destroyTime;
