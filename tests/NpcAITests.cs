@@ -49,6 +49,23 @@ public class NpcAITests
         public override void ReadData(PhotonStream stream, PhotonMessageInfo info) => Frames = (int)stream.ReceiveNext();
     }
 
+    /// <summary>
+    /// Takes every command but CommandAwait and hands it back to the AI, as BehSpawnReinforcements
+    /// does.
+    /// </summary>
+    private class Reinforce : Idle
+    {
+        public override bool TryActivateBehaviour(BaseCommand command)
+        {
+            if (command is CommandAwait)
+            {
+                return false;
+            }
+            command.ExecuteOn(ai);
+            return true;
+        }
+    }
+
     private static NpcAI CreateNpc(params BaseBehaviour[] behaviours)
     {
         var ai = new GameObject("Npc").AddComponent<NpcAI>();
@@ -169,5 +186,20 @@ public class NpcAITests
 
         Assert.Same(clientMove, client.ActiveBehaviour);
         Assert.Equal(ownerMove.Frames, clientMove.Frames);
+    }
+
+    [Fact]
+    public void ABehaviourThatHandsTheCommandBackToTheAIDoesNotLoop()
+    {
+        UnityEngine.Engine.Reset();
+        var reinforce = new Reinforce();
+        var move = new MoveTo();
+        var ai = CreateNpc(reinforce, move, new Idle());
+
+        ai.SendCommand(new CommandMoveTo(Vector3.left));
+        Assert.Same(reinforce, ai.ActiveBehaviour);
+
+        Assert.False(ai.ExecuteCommand(new CommandAwait()));
+        Assert.Same(reinforce, ai.ActiveBehaviour);
     }
 }

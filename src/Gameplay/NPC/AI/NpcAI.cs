@@ -29,6 +29,9 @@ namespace Gameplay.NPC.AI
         [NonSerialized]
         private bool initialized;
 
+        [NonSerialized]
+        private BaseCommand routedCommand;
+
         public BaseBehaviour ActiveBehaviour { get; private set; }
 
         public BaseBehaviour CurrentBeh => ActiveBehaviour;
@@ -110,17 +113,32 @@ namespace Gameplay.NPC.AI
         /// </summary>
         public bool ExecuteCommand(BaseCommand command)
         {
-            Initialize();
-            foreach (BaseBehaviour behaviour in behaviours)
+            // A behaviour may hand the command it is offered back to the AI (command.ExecuteOn);
+            // that inner call takes no part, so the routing does not run in circles.
+            if (command == routedCommand)
             {
-                if (behaviour.TryActivateBehaviour(command))
-                {
-                    CurrentCommand = command;
-                    SwitchBehaviour(behaviour);
-                    return true;
-                }
+                return false;
             }
-            return false;
+            Initialize();
+            BaseCommand outer = routedCommand;
+            routedCommand = command;
+            try
+            {
+                foreach (BaseBehaviour behaviour in behaviours)
+                {
+                    if (behaviour.TryActivateBehaviour(command))
+                    {
+                        CurrentCommand = command;
+                        SwitchBehaviour(behaviour);
+                        return true;
+                    }
+                }
+                return false;
+            }
+            finally
+            {
+                routedCommand = outer;
+            }
         }
 
         /// <summary>
