@@ -8,9 +8,8 @@ namespace Gameplay.NPC.AI
     /// <summary>
     /// The AI of one NPC. It holds the behaviours in priority order (the last one is the default,
     /// as BehIdle), routes each command to the first behaviour that accepts it, ticks the active
-    /// behaviour on the owner and falls back to the default when it completes, passes signals on,
-    /// and keeps the data the behaviours and actions share. Signals reach the behaviours through
-    /// their HandleSignal.
+    /// behaviour on the owner and falls back to the default when it completes, keeps the data the
+    /// behaviours and actions share, and syncs the active behaviour to the other clients.
     /// </summary>
     public partial class NpcAI : MonoBehaviourPun, IPunObservable, IPunSplitSerialize
     {
