@@ -11,4 +11,5 @@ public enum BuildType
     Release = 0,
     Staging = 1,
     Editor = 2,
+    Steam = 3,
 }

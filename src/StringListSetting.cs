@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 
 [Serializable]
-public class StringListSetting : ListSetting<string>
+public partial class StringListSetting : ListSetting<string>
 {
     public bool addNone;
     public bool hasNone;

@@ -10,6 +10,13 @@ public struct Triangle
   public float3 n0, n1, n2;
   public float2 uv0, uv1, uv2;
 
+  public Triangle(float3 v0, float3 v1, float3 v2) : this()
+  {
+    this.v0 = v0;
+    this.v1 = v1;
+    this.v2 = v2;
+  }
+
   /// <summary>
   /// True only when all three vertices are exactly zero; normals and UVs are ignored.
   /// </summary>
