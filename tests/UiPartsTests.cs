@@ -1,0 +1,226 @@
+using System.Collections.Generic;
+using System.Linq;
+using UI.Core;
+using UnityEngine;
+using UnityEngine.UIElements;
+using Xunit;
+
+/// <summary>
+/// The UI parts: a popup and a page scroller that set themselves up on attach, and the rules they
+/// and the terminals rest on (tab ribbon pages, grid selection, tooltip targets).
+/// </summary>
+public class UiPartsTests
+{
+    private static VisualElement NewDocumentRoot()
+    {
+        return new GameObject("ui").AddComponent<UIDocument>().rootVisualElement;
+    }
+
+    private static void Click(VisualElement element)
+    {
+        using (ClickEvent evt = ClickEvent.GetPooled())
+        {
+            evt.target = element;
+            element.SendEvent(evt);
+        }
+    }
+
+    private static void Submit(VisualElement element)
+    {
+        using (NavigationSubmitEvent evt = NavigationSubmitEvent.GetPooled())
+        {
+            evt.target = element;
+            element.SendEvent(evt);
+        }
+    }
+
+    [Fact]
+    public void PopupSetsItselfUpOnAttachAndConfirmRunsItsCallbackOnce()
+    {
+        Engine.Reset();
+        VisualElement root = NewDocumentRoot();
+        var popup = new PopUpVE();
+        popup.Add(new Label { name = PopUpVE.POPUP_HEADER });
+        popup.Add(new Button { name = PopUpVE.POPUP_CONFIRM_BUTTON });
+        popup.Add(new Button { name = PopUpVE.POPUP_CANCEL_BUTTON });
+
+        root.Add(popup);
+        popup.bodyLabel = new Label();
+        int confirmed = 0, cancelled = 0;
+        popup.ShowPopup("Leave the run?", "Progress is lost.", () => confirmed++, () => cancelled++);
+
+        Assert.Same(popup.Q<Button>(PopUpVE.POPUP_CONFIRM_BUTTON), popup.confirmButton);
+        Assert.Equal("Leave the run?", popup.headerLabel.text);
+        Assert.True(popup.ClassListContains(PopUpVE.POPUP_VISIBLE));
+
+        Click(popup.confirmButton);
+        Click(popup.confirmButton);
+
+        Assert.Equal(1, confirmed);
+        Assert.Equal(0, cancelled);
+        Assert.True(popup.ClassListContains(PopUpVE.POPUP_HIDDEN));
+        Assert.False(popup.ClassListContains(PopUpVE.POPUP_VISIBLE));
+    }
+
+    [Fact]
+    public void PageScrollerStepsOnGamepadSubmitAndSelectLightsOneDot()
+    {
+        Engine.Reset();
+        VisualElement root = NewDocumentRoot();
+        var scroller = new ContentScrollerVE
+        {
+            prev = new VisualElement(),
+            next = new VisualElement(),
+            container = new VisualElement(),
+            dots = new List<VisualElement>(),
+            hasStartPage = true,
+            startPage = 0
+        };
+        scroller.Spawn(3);
+        var pages = new List<int>();
+        scroller.OnPageChanged += pages.Add;
+
+        root.Add(scroller);
+        Submit(scroller.next);
+        scroller.Select(2);
+
+        Assert.Equal(new[] { 0, 1, 2 }, pages);
+        Assert.Equal(2, scroller.current);
+        Assert.Equal(new[] { false, false, true }, scroller.dots.Select(d => d.ClassListContains("dot__active")));
+    }
+
+    [Fact]
+    public void TogglerSetsClearsOrFlipsOneClassOnEveryElement()
+    {
+        var a = new VisualElement();
+        var b = new VisualElement();
+        b.AddToClassList("on");
+        var both = new[] { a, b };
+
+        Toggler.ToggleClass(both, null, "on");
+        Assert.Equal(new[] { true, false }, both.Select(e => e.ClassListContains("on")));
+
+        Toggler.ToggleClass(both, true, "on");
+        Assert.True(both.All(e => e.ClassListContains("on")));
+
+        Toggler.ToggleClass(both, false, "on");
+        Assert.True(both.All(e => !e.ClassListContains("on")));
+    }
+
+    [Fact]
+    public void TabRibbonShowsThePageOfTheClickedHeaderOnly()
+    {
+        Engine.Reset();
+        var ribbon = new TabsRibbon();
+        var pages = new[] { new VisualElement(), new VisualElement(), new VisualElement() };
+        foreach (VisualElement page in pages)
+            ribbon.Add(page);
+        var headers = new[] { new VisualElement(), new VisualElement(), new VisualElement() };
+        foreach (VisualElement header in headers)
+            ribbon.AddTab(header);
+        var selected = new List<int>();
+        ribbon.OnTabSelection += selected.Add;
+
+        Click(headers[2]);
+
+        Assert.Equal(2, ribbon.CurrentTabIndex);
+        Assert.Equal(new[] { 2 }, selected);
+        Assert.Equal(new[] { DisplayStyle.None, DisplayStyle.None, DisplayStyle.Flex }, pages.Select(p => p.style.display.value));
+        Assert.True(headers[2].ClassListContains(TabsRibbon.TAB_SELECTED_STYLE));
+        Assert.False(headers[0].ClassListContains(TabsRibbon.TAB_SELECTED_STYLE));
+        Assert.Equal(pages, ribbon.Tabs);
+    }
+
+    [Fact]
+    public void TabRibbonSkipsDisabledTabsWrapsAndStaysSilentUntilToldToFinish()
+    {
+        var ribbon = new TabsRibbon();
+        for (int i = 0; i < 3; i++)
+            ribbon.AddTab(new VisualElement(), i);
+        var selected = new List<int>();
+        ribbon.OnTabSelection += selected.Add;
+        ribbon.SetActiveTab(0);
+
+        ribbon.SetTabState(1, false);
+        ribbon.SetActiveTab(1);
+        Assert.Equal(0, ribbon.selectedIndex);
+
+        ribbon.Next();
+        Assert.Equal(2, ribbon.selectedIndex);
+        ribbon.Next();
+        Assert.Equal(0, ribbon.selectedIndex);
+        ribbon.Prev();
+        Assert.Equal(2, ribbon.selectedIndex);
+
+        ribbon.DoNotFinishCallback();
+        ribbon.Next();
+        Assert.Equal(0, ribbon.selectedIndex);
+
+        Assert.Equal(new[] { 0, 2, 0, 2 }, selected);
+        Assert.Equal(new[] { 0, 2 }, ribbon.activatedTabs);
+        Assert.Equal(new[] { 1 }, ribbon.disabledTabs);
+        Assert.Equal(1, ribbon.tabs[1].userData);
+    }
+
+    [Fact]
+    public void GridMakesAndBindsItsItemsAndAClickSelectsAndReports()
+    {
+        var grid = new GridScrollView { Columns = 2 };
+        grid.makeGridItem = () => new Label();
+        grid.bindGridItem = (item, index) => ((Label)item).text = "reward " + index;
+        var clicks = new List<(int, VisualElement)>();
+        grid.itemClicked += (index, item) => clicks.Add((index, item));
+
+        grid.gridItemsSource = new List<string> { "a", "b", "c" };
+
+        Assert.Equal(3, grid.ItemCount);
+        Assert.Equal("reward 2", ((Label)grid.BaseView.contentContainer[2]).text);
+        Assert.Equal(0, grid.SelectedIndex);
+
+        VisualElement third = grid.BaseView.contentContainer[2];
+        Click(third);
+        Assert.Equal(2, grid.SelectedIndex);
+        Assert.Same(third, grid.SelectedItem);
+        Assert.Equal(0, grid.SelectedSlot);
+        Assert.Equal((2, third), clicks.Single());
+        Assert.True(third.ClassListContains(GridScrollView.SELECTED_STYLE));
+        Assert.False(grid.BaseView.contentContainer[0].ClassListContains(GridScrollView.SELECTED_STYLE));
+
+        grid.FocusItem(3);
+        Assert.Equal(2, grid.SelectedIndex);
+        grid.SelectRow(0);
+        Assert.Equal(0, grid.SelectedIndex);
+        grid.SelectedIndex = -1;
+        Assert.Null(grid.SelectedItem);
+    }
+
+    [Fact]
+    public void TooltipResolvesAnyChildToItsOutermostElementBelowTheTarget()
+    {
+        Engine.Reset();
+        VisualElement root = NewDocumentRoot();
+        var tooltip = new TooltipBaseVE();
+        root.Add(tooltip);
+        var card = new VisualElement();
+        var icon = new VisualElement();
+        card.Add(icon);
+        root.Add(card);
+
+        Assert.Same(tooltip, TooltipBaseVE.Instance);
+        Assert.Same(root.panel.visualTree, tooltip.Target);
+        Assert.Same(root, tooltip.GetLastElement(icon));
+        tooltip.Target = root;
+        Assert.Same(card, tooltip.GetLastElement(icon));
+        Assert.Same(card, tooltip.GetLastElement(card));
+
+        tooltip.AdjustTarget(card);
+        tooltip.Setup((object)"context");
+        Assert.True(tooltip.isShowing);
+        Assert.Same(card, tooltip.CurrentElement);
+        Assert.Equal(DisplayStyle.Flex, tooltip.style.display.value);
+
+        tooltip.Hide();
+        Assert.False(tooltip.isShowing);
+        Assert.Equal(DisplayStyle.None, tooltip.style.display.value);
+    }
+}
