@@ -1,0 +1,84 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace UI.ObjectMarker
+{
+    /// <summary>
+    /// Shows the markers of the marker repository on the cockpit screen, filtered by marker type:
+    /// a marker is hidden while any of its type flags is hidden. Markers added later get the
+    /// filter too. Also names the events that announce a threat to a marker and its end.
+    /// </summary>
+    public class ObjectMarkerViewer : MonoBehaviour
+    {
+        public const string ThreatIdentifiedForMarkerKey = "ObjectMarkerViewer.ThreatIdentifiedForMarker";
+        public const string ThreatNoLongerForMarkerKey = "ObjectMarkerViewer.ThreatNoLongerForMarker";
+
+        public ObjectMarkerData.EMarkerType _hiddenTypes = ObjectMarkerData.EMarkerType.None;
+        /// <summary>The markers this viewer hid, so showing them again leaves other hiding alone.</summary>
+        public readonly HashSet<ObjectMarkerData> _hiddenByFilter = new HashSet<ObjectMarkerData>();
+
+        public void OnEnable()
+        {
+            if (ObjectMarkerRepository.Instance != null)
+                ObjectMarkerRepository.Instance.OnMarkerAdded += ApplyFilter;
+            ApplyFilterToAll();
+        }
+
+        public void OnDisable()
+        {
+            if (ObjectMarkerRepository.Instance != null)
+                ObjectMarkerRepository.Instance.OnMarkerAdded -= ApplyFilter;
+        }
+
+        public void SetEnableAllMarkers(bool enable)
+        {
+            _hiddenTypes = ObjectMarkerData.EMarkerType.None;
+            if (!enable)
+            {
+                foreach (ObjectMarkerData.EMarkerType type in Enum.GetValues(typeof(ObjectMarkerData.EMarkerType)))
+                    _hiddenTypes |= type;
+            }
+            ApplyFilterToAll();
+        }
+
+        public void SetEnableSpecificMarkerTypes(List<ObjectMarkerData.EMarkerType> types)
+        {
+            foreach (ObjectMarkerData.EMarkerType type in types)
+                _hiddenTypes &= ~type;
+            ApplyFilterToAll();
+        }
+
+        public void SetDisableSpecificMarkerTypes(List<ObjectMarkerData.EMarkerType> types)
+        {
+            foreach (ObjectMarkerData.EMarkerType type in types)
+                _hiddenTypes |= type;
+            ApplyFilterToAll();
+        }
+
+        public bool IsHidden(ObjectMarkerData.EMarkerType type) => (type & _hiddenTypes) != 0;
+
+        public void ApplyFilterToAll()
+        {
+            if (ObjectMarkerRepository.Instance == null)
+                return;
+            foreach (ObjectMarkerData marker in ObjectMarkerRepository.Instance.GetMarkers())
+                ApplyFilter(marker);
+        }
+
+        public void ApplyFilter(ObjectMarkerData marker)
+        {
+            if (marker == null)
+                return;
+            if (IsHidden(marker.MarkerType))
+            {
+                if (!marker.MarkerHidden && _hiddenByFilter.Add(marker))
+                    marker.MarkerHidden = true;
+            }
+            else if (_hiddenByFilter.Remove(marker))
+            {
+                marker.MarkerHidden = false;
+            }
+        }
+    }
+}
