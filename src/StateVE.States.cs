@@ -8,6 +8,17 @@ using UnityEngine.UIElements;
 /// </summary>
 public partial class StateVE
 {
+    public const string STATE_KEY = "state";
+    public const string ActiveState = "active";
+    public const string NormalState = "normal";
+
+    /// <summary>On or off: the element carries the active class while on and the normal class while off.</summary>
+    public bool State
+    {
+        get => HasClassState(STATE_KEY, ActiveState);
+        set => SetClassState(STATE_KEY, value ? ActiveState : NormalState);
+    }
+
     /// <summary>The value each removed key had when its class was taken off.</summary>
     public readonly Dictionary<string, string> _removedStates = new Dictionary<string, string>();
 

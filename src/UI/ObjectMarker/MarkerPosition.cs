@@ -9,7 +9,7 @@ namespace UI.ObjectMarker
         public EventVariable<Sprite> Icon;
         public string Text;
         public Transform FollowTarget;
-        public EMarkerSortOrder SortOrder = EMarkerSortOrder.None;
+        public EMarkerSortOrder SortOrder = EMarkerSortOrder.Default;
 
         public bool isFollowingTransform = false;
         public Vector3 position;
