@@ -43,7 +43,7 @@ namespace UI.Settings
                 if(string.IsNullOrEmpty(t.Key))
                     continue;
 
-                if(string.IsNullOrEmpty(t.TooltipText.Text.Text))
+                if(string.IsNullOrEmpty(t.TooltipText.String))
                     continue;
 
                 if(Tooltips.ContainsKey(t.Key)) continue;
