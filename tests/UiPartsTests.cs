@@ -92,6 +92,7 @@ public class UiPartsTests
     [Fact]
     public void TogglerSetsClearsOrFlipsOneClassOnEveryElement()
     {
+        Engine.Reset();
         var a = new VisualElement();
         var b = new VisualElement();
         b.AddToClassList("on");
@@ -134,6 +135,7 @@ public class UiPartsTests
     [Fact]
     public void TabRibbonSkipsDisabledTabsWrapsAndStaysSilentUntilToldToFinish()
     {
+        Engine.Reset();
         var ribbon = new TabsRibbon();
         for (int i = 0; i < 3; i++)
             ribbon.AddTab(new VisualElement(), i);
@@ -165,6 +167,7 @@ public class UiPartsTests
     [Fact]
     public void GridMakesAndBindsItsItemsAndAClickSelectsAndReports()
     {
+        Engine.Reset();
         var grid = new GridScrollView { Columns = 2 };
         grid.makeGridItem = () => new Label();
         grid.bindGridItem = (item, index) => ((Label)item).text = "reward " + index;
@@ -222,5 +225,35 @@ public class UiPartsTests
         tooltip.Hide();
         Assert.False(tooltip.isShowing);
         Assert.Equal(DisplayStyle.None, tooltip.style.display.value);
+    }
+    [Fact]
+    public void StateKeepsOneClassPerKeyAndRemovedStatesStayOffUntilAddedBack()
+    {
+        Engine.Reset();
+        var pip = new StateVE("pip-state");
+
+        pip.SetClassState("health", "full");
+        pip.SetClassState("health", "low");
+        Assert.True(pip.ClassListContains("pip-state"));
+        Assert.True(pip.ClassListContains("low"));
+        Assert.False(pip.ClassListContains("full"));
+
+        pip.RemoveState("health");
+        Assert.False(pip.ClassListContains("low"));
+        Assert.True(pip.HasClassState("health", "low"));
+
+        pip.SetClassState("shield", "up");
+        Assert.False(pip.ClassListContains("low"));
+
+        pip.AddStates();
+        Assert.True(pip.ClassListContains("low"));
+
+        pip.State = true;
+        Assert.True(pip.State);
+        Assert.True(pip.ClassListContains(StateVE.ActiveState));
+        pip.State = false;
+        Assert.False(pip.State);
+        Assert.True(pip.ClassListContains(StateVE.NormalState));
+        Assert.False(pip.ClassListContains(StateVE.ActiveState));
     }
 }
