@@ -13,8 +13,6 @@ using UnityEngine.InputSystem.UI;
 using SYSALIN.Network;
 using ResourceAssets;
 
-using PlayerLight = SYSALIN.Ship.Modules.ShipLightModule;
-using ShipLight = SYSALIN.Ship.Modules.ShipLightModule;
 using SYSALIN.Client.UI;
 using SYSALIN.Space;
 using UnityEngine.SceneManagement;

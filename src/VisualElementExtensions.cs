@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UIElements;
 
 //might add some extensions around here
-public static class VisualElementExtensions
+public static partial class VisualElementExtensions
 {
     public static void PlayAudio(this VisualElement ve, DelayedAudio audio)
     {
