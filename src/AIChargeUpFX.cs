@@ -26,13 +26,13 @@ public partial class AIChargeUpFX : AIBehaviourFX<BehSniperAttack>
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void OnEnable()
     {
-        ai.OnAIBehChanged += OnAIBehChanged;
+        ai.OnAIBehaviourChanged += OnAIBehChanged;
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void OnDisable()
     {
-        ai.OnAIBehChanged -= OnAIBehChanged;
+        ai.OnAIBehaviourChanged -= OnAIBehChanged;
     }
     
     [MethodImpl(MethodImplOptions.NoInlining)]

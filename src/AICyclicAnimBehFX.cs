@@ -14,13 +14,13 @@ public abstract class AICyclicAnimBehFX<T> : AIBehaviourFX<T> where T : BaseBeha
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void OnEnable()
     {
-        ai.OnAIBehChanged += OnAIBehChanged;
+        ai.OnAIBehaviourChanged += OnAIBehChanged;
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void OnDisable()
     {
-        ai.OnAIBehChanged -= OnAIBehChanged;
+        ai.OnAIBehaviourChanged -= OnAIBehChanged;
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]

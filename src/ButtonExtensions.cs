@@ -9,6 +9,6 @@ public static class ButtonExtensions
     /// <summary>
     /// Selected and viewing are independent classes and can both be on at once.
     /// </summary>
-    public static void SetSelected(this Button button, bool state) => button.ToggleClassActive(BUTTON_SELECTED, state);
-    public static void SetViewing(this Button button, bool state) => button.ToggleClassActive(BUTTON_VIEWING, state);
+    public static void SetSelected(this Button button, bool state) => button.EnableInClassList(BUTTON_SELECTED, state);
+    public static void SetViewing(this Button button, bool state) => button.EnableInClassList(BUTTON_VIEWING, state);
 }

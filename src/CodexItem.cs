@@ -14,8 +14,8 @@ public class CodexItem : ResourceAssets.ResourceAssetDef<Lore.Codex.CodexEntry>,
     public IResourceAssetContextInfo ContextInfo
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
-        get => Context;
+        get => resource;
         [MethodImpl(MethodImplOptions.NoInlining)]
-        set => Context = value as global::Lore.Codex.CodexEntry;
+        set => resource = value as global::Lore.Codex.CodexEntry;
     }
 }

@@ -1,5 +1,5 @@
 /// <summary>
 /// Self-referencing generic, so each table type T is bound to itself as its own table.
 /// </summary>
-public abstract class DataTable<T> : DataTable where T : DataTable <T> {
+public abstract partial class DataTable<T> : DataTable where T : DataTable <T> {
 }

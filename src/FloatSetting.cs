@@ -10,6 +10,11 @@ using Serializer = Sirenix.Serialization.Serializer;
 [Serializable]
 public class FloatSetting : ClampedSetting<float>
 {
+    public FloatSetting(float defaultValue = default, float min = default, float max = default, bool useDefaultValue = false)
+        : base(defaultValue, min, max, useDefaultValue)
+    {
+    }
+
     public float Value        { [MethodImpl(MethodImplOptions.NoInlining)] get { return 0; } }
     public float DefaultValue { [MethodImpl(MethodImplOptions.NoInlining)] get { return 0; } }
 

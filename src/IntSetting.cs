@@ -10,6 +10,11 @@ using Serializer = Sirenix.Serialization.Serializer;
 [Serializable]
 public class IntSetting : ClampedSetting<int>
 {
+    public IntSetting(int defaultValue = default, int min = default, int max = default, bool useDefaultValue = false)
+        : base(defaultValue, min, max, useDefaultValue)
+    {
+    }
+
     public int  Value        { [MethodImpl(MethodImplOptions.NoInlining)] get { return 0; } }
     public int  DefaultValue { [MethodImpl(MethodImplOptions.NoInlining)] get { return 0; } }
     /// <summary>

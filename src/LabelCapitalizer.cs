@@ -77,7 +77,7 @@ public class LabelCapitalizer : VisualElement
         {
             // Setting text inside a change handler for the same label can raise a new ChangeEvent;
             // already capitalized text yields the same value.
-            label.text = label.text.Capitalize();
+            label.text = label.text.ToUpper();
             label.MarkDirtyRepaint();
         }
     }
