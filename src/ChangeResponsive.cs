@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.Serialization;
 
 [Serializable]
-public abstract class ChangeResponsive<T> : ChangeResponsiveBase where T : IComparable {
+public abstract partial class ChangeResponsive<T> : ChangeResponsiveBase where T : IComparable {
 	[UnityEngine.SerializeField]
 	public T currentValue;
 	/// <summary>

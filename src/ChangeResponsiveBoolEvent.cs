@@ -22,7 +22,7 @@ public class ChangeResponsiveBoolEvent : MonoBehaviour
         }
 
         OnChange(val.Value);
-        val.OnValueChanged += OnChange;
+        val.OnChange += OnChange;
     }
 
     public void OnChange(bool obj)

@@ -1,0 +1,81 @@
+using System;
+using System.Collections.Generic;
+
+public abstract partial class ChangeResponsive<T>
+{
+    [NonSerialized]
+    private bool delayActions;
+
+    [NonSerialized]
+    private bool hasDelayedChange;
+
+    /// <summary>
+    /// While set, changes are stored but the reactions wait; they run once with the latest value
+    /// when it is cleared.
+    /// </summary>
+    public bool DelayActions
+    {
+        get => delayActions;
+        set
+        {
+            delayActions = value;
+            if (!delayActions && hasDelayedChange)
+            {
+                hasDelayedChange = false;
+                OnChange?.Invoke(currentValue);
+            }
+        }
+    }
+
+    public T Get() => currentValue;
+
+    /// <summary>
+    /// Takes the new value if every registered condition allows the change from the current one,
+    /// then lets the reactions know; a refused change calls OnChangeDeclined. skipValidation
+    /// takes it without asking the conditions.
+    /// </summary>
+    public void Set(T newValue, bool skipValidation = false)
+    {
+        T oldValue = currentValue;
+        if (!skipValidation && ChangeValidators != null)
+        {
+            foreach (var validator in ChangeValidators)
+            {
+                if (!validator(oldValue, newValue))
+                {
+                    OnChangeDeclined?.Invoke();
+                    return;
+                }
+            }
+        }
+
+        currentValue = ChangeApplier != null ? ChangeApplier(oldValue, newValue) : newValue;
+        if (Equals(oldValue, currentValue))
+            return;
+
+        if (delayActions)
+            hasDelayedChange = true;
+        else
+            OnChange?.Invoke(currentValue);
+    }
+
+    /// <summary>
+    /// Sets the value back to the type's default.
+    /// </summary>
+    public void Reset() => Set(default);
+
+    /// <summary>
+    /// Adds a condition that a change from the old to the new value must pass.
+    /// </summary>
+    public void Register(Func<T, T, bool> condition)
+    {
+        ChangeValidators ??= new List<Func<T, T, bool>>();
+        ChangeValidators.Add(condition);
+    }
+
+    public void UnregisterCondition(Func<T, T, bool> condition) => ChangeValidators?.Remove(condition);
+
+    public void ReactToChange(Action<T> reaction) => OnChange += reaction;
+
+    public void UnregisterReaction(Action<T> reaction) => OnChange -= reaction;
+}
