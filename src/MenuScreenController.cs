@@ -14,7 +14,6 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.InputSystem;
 using UnityEngine.Profiling;
-using AddressableKeys = TPSBR.AddressableKeys;
 
 using Input = SYSALIN.Input.Input;
 

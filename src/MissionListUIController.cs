@@ -10,7 +10,6 @@ using SYSALIN.Game.Missions;
 using SYSALIN.Network;
 using SYSALIN.Client.Utils;
 using SYSALIN.Client.Player.Interactions;
-using static SYSALIN.Game.Missions.MissionStatus;
 
 
 /// <summary>

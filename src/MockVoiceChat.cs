@@ -2,7 +2,6 @@ using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using PlayFab.ClientModels;
 using UnityEngine;
-using CloudSave = SYSALIN.Game.CloudSave;
 using SYSALIN.Game.Player;
 using Opsive.Shared.Events;
 

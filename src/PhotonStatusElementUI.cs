@@ -3,11 +3,10 @@ using UnityEngine;
 using FMODUnity;
 using TMPro;
 using SYSALIN;
-using Logger = DemiLib.Logger;
 using SYSALIN.Game;
 using UnityEngine.UI;
 using UI = SYSALIN.Game.UI;
-using PhotonNetworking = SYSALIN.Network.Photon.PhotonNetworking;
+using PhotonNetworking = Photon.Pun.PhotonNetwork;
 
 public class PhotonStatusElementUI : MonoBehaviour{
 	public Color disconnectedCol;

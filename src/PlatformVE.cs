@@ -2,7 +2,6 @@ using System.Collections;
 using UnityEngine;
 using UnityEngine.UIElements;
 using System.Collections.Generic;
-using static PlatformSystem.PlatformAuthModule;
 
 public class PlatformVE : VisualElement
 {

@@ -6,7 +6,6 @@ using Gameplay.NPC.AI;
 
 using UnityEngine;
 using UnityEngine.Events;
-using static Gameplay.LifeForm;
 
 /// <summary>
 /// Turns reinforcement state changes from the acting NPC into inspector events.

@@ -28,7 +28,6 @@ using ExitGames.Client.Photon;
 using static Unity.Mathematics.math;
 using static UnityEngine.Physics;
 using static UnityEngine.Vector3;
-using AABB = SYSALIN.Network.ObjectHandler.LogicCullingAABB;
 using Debug = UnityEngine.Debug;
 using Hashtable = ExitGames.Client.Photon.Hashtable;
 using Random = UnityEngine.Random;

@@ -6,7 +6,6 @@ using SYSALIN.Network;
 using SYSALIN.Ship.Modules;
 using Gameplay.Utilities;
 using UnityEngine;
-using ModuleModifierUtility = SYSALIN.Ship.Modules.ModuleModifierUtility;
 
 public partial class SilentMode : MonoBehaviour
 {

@@ -20,8 +20,6 @@ using JetBrains.Annotations;
 using Unity.Mathematics;
 using Unity.Profiling;
 using GUID = System.Guid;
-using AABB = SYSALIN.Network.ObjectHandler.LogicCullingAABB;
-using PrefabType = Gameplay.Ship.Weapons.Projectiles.PrefabType;
 using Random = UnityEngine.Random;
 using static SYSALIN.Game.Scenarios.Classifier;
 

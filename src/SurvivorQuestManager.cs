@@ -20,8 +20,6 @@ using static Unity.Mathematics.math;
 using ResourceAssets;
 using Unity.Profiling;
 using GUID = System.Guid;
-using AABB = SYSALIN.Network.ObjectHandler.LogicCullingAABB;
-using PrefabType = Gameplay.Ship.Weapons.Projectiles.PrefabType;
 
 /// <summary>   Handles player progression inside survivor quest. </summary>
 public class SurvivorQuestManager : QuestTypeManager, IPunObservable

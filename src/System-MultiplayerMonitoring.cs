@@ -6,7 +6,6 @@ using Photon.Pun;
 using TMPro;
 using UnityEngine.UI;
 using PEvent = ExitGames.Client.Photon.EventData;
-using PhotonNetworking = SYSALIN.Network.Photon.PhotonNetworking;
 using Logger = DemiLib.Logger;
 using PlayFab;
 using PlayFab.ClientModels;

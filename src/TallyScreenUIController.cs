@@ -11,7 +11,6 @@ using Photon.Pun;
 using Photon.Realtime;
 using Client;
 using Client.Player.Interactions;
-using static Gameplay.Quests.EndlessQuestExtensions;
 using SYSALIN.Game.Scenarios;
 using SYSALIN.Rewards;
 using SYSALIN.Space;
@@ -28,7 +27,6 @@ using UnityEngine.Serialization;
 
 using UnityEngine.UIElements;
 using Random = UnityEngine.Random;
-using VP = VisualProperties;
 
 /// <summary>
 /// Runs the tally sequence: intro, XP, objectives one by one with their rewards, then session stats

@@ -8,7 +8,6 @@ using UnityEngine.UI;
 using UnityEngine.Localization;
 using UnityEngine.InputSystem;
 using Cinemachine;
-using Logger = DemiLib.Logger;
 using UnityEngine.Timeline;
 using System;
 

@@ -9,8 +9,6 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.Serialization;
 using UnityEngine.UI;
-using ConsoleCmd = CG.Debugging.ConsoleCmd;
-using Login = SYSALIN.Network.API.Login;
 using ReportSubmitIssueRequest = PlayFab.ClientModels.ReportSubmitIssueRequest;
 
 [CreateAssetMenu(fileName = "UIPrefabs", menuName = "ScriptableObjects/UI/UIPrefabs")]

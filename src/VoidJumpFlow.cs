@@ -17,7 +17,6 @@ using Gameplay.Ship.VoidJump;
 using Sirenix.Serialization;
 using UnityEngine.Localization;
 using UnityEngine.UIElements.Experimental;
-using GlobalSerializationConfig = Tables.GlobalSerializationConfig;
 using Object = UnityEngine.Object;
 
 /// <summary>
