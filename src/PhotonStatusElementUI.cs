@@ -5,7 +5,6 @@ using TMPro;
 using SYSALIN;
 using SYSALIN.Game;
 using UnityEngine.UI;
-using UI = SYSALIN.Game.UI;
 using PhotonNetworking = Photon.Pun.PhotonNetwork;
 
 public class PhotonStatusElementUI : MonoBehaviour{

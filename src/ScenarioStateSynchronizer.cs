@@ -341,7 +341,7 @@ public class ScenarioStateSynchronizer : MonoBehaviourPun, IPunObservable, IInRo
         }
     }
 
-    public void OnMasterClientSwitched(Player newMasterClient)
+    public void OnMasterClientSwitched(Photon.Realtime.Player newMasterClient)
 	{
     }
 
@@ -358,12 +358,12 @@ public class ScenarioStateSynchronizer : MonoBehaviourPun, IPunObservable, IInRo
         
     }
     
-    public void OnPlayerEnteredRoom(Player newPlayer)
+    public void OnPlayerEnteredRoom(Photon.Realtime.Player newPlayer)
     {
         EncounterManager.Instance.OnPlayerEnteredRoom(newPlayer);
     }
 	
-	public void OnPlayerLeftRoom(Player otherPlayer)
+	public void OnPlayerLeftRoom(Photon.Realtime.Player otherPlayer)
 	{
         EncounterManager.Instance.OnPlayerLeftRoom(otherPlayer);
 	}
@@ -373,7 +373,7 @@ public class ScenarioStateSynchronizer : MonoBehaviourPun, IPunObservable, IInRo
         EncounterManager.Instance.OnRoomPropertiesUpdate(propertiesThatChanged);
     }
 
-    public void OnPlayerPropertiesUpdate(Player targetPlayer, Hashtable changedProps)
+    public void OnPlayerPropertiesUpdate(Photon.Realtime.Player targetPlayer, Hashtable changedProps)
     {
         if (changedProps.TryGetValue(StringKeys.PlayerDif, out var difValue))
         {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using SYSALIN.Game.Scenarios;
 using SYSALIN.Client.Player.Interactions;
 using SYSALIN.Rewards;
+using ContextInfo = Client.Player.Interactions.ContextInfo;
 
 /// <summary>
 /// One card on the tally screen. It is Serializable so it can be set up and viewed in the
