@@ -6,7 +6,7 @@ using SYSALIN.Game;
 /// directly is not.
 /// </summary>
 [Serializable]
-public abstract class PlayerMetric
+public abstract partial class PlayerMetric
 {
     public int progress;
     public Action<PlayerMetric, int> OnProgressChange;
