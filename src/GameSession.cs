@@ -15,7 +15,7 @@ using Gameplay.MissionDifficulty;
 using Gameplay.Tags;
 using UnityEngine;
 using UnityEngine.Pool;
-using Debugger = Code.Logging.Debugger;
+using Debugger = SYSALIN.Debug;
 using Photon.Pun;
 using ResourceAssets;
 using Sirenix.Utilities;
