@@ -52,7 +52,7 @@ namespace SYSALIN.Client.Audio
 			UpdateThrusterSound();
 		}
 
-		public void OnDroneTargetingPlayer(IDrone drone, Player player)
+		public void OnDroneTargetingPlayer(IDrone drone, SYSALIN.Game.Player.Player player)
 		{
 			if (player == null)
 				return;
