@@ -1,0 +1,83 @@
+using System.Collections.Generic;
+using SYSALIN;
+using SYSALIN.Client.UI;
+using SYSALIN.Network;
+using SYSALIN.Utils;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// The SYSALIN core systems: the message hubs listeners subscribe through, the screen fade and
+/// the debug camera's input smoothing.
+/// </summary>
+public class SysalinCoreTests
+{
+    public SysalinCoreTests()
+    {
+        Engine.Reset();
+    }
+
+    [Fact]
+    public void MessageHubDeliversByNameUntilTheListenersAreUnbound()
+    {
+        var listeners = new AutoUnsubscribeCollection();
+        var received = new List<string>();
+        listeners.Bind(MessageHub.GlobalInstance.Subscribe<string, bool>("ChatterMsgComplete", (message, complete) => received.Add(message + complete)));
+
+        MessageHub.Instance.Publish("hull breach", true, "ChatterMsgComplete");
+        MessageHub.Instance.Publish("ignored", true, "ChatterMsgBegin");
+        listeners.Unsubscribe();
+        MessageHub.Instance.Publish("after unbind", true, "ChatterMsgComplete");
+
+        Assert.Equal(new[] { "hull breachTrue" }, received);
+    }
+
+    [Fact]
+    public void HubEventReachesEachSubscriberUntilItsSubscriptionIsDisposed()
+    {
+        var zoneChanged = new HubEvent<int>();
+        var first = new List<int>();
+        var second = new List<int>();
+        var subscription = zoneChanged.Subscribe(first.Add);
+        zoneChanged.Subscribe(second.Add);
+
+        zoneChanged.Publish(1);
+        subscription.Dispose();
+        subscription.Dispose();
+        zoneChanged.Publish(2);
+
+        Assert.Equal(new[] { 1 }, first);
+        Assert.Equal(new[] { 1, 2 }, second);
+    }
+
+    [Fact]
+    public void FadeToBlackDarkensTheScreenThenCallsBack()
+    {
+        var fade = new GameObject("Fade").AddComponent<FadeController>();
+        fade._blackImage = new GameObject("Black").AddComponent<Image>();
+        fade._blackImage.color = new Color(0, 0, 0, 0);
+        bool calledBack = false;
+
+        fade.FadeToBlack(() => calledBack = true, 0.5f);
+        Assert.True(fade.isFadedOut);
+        Engine.RunFrames(60);
+
+        Assert.True(calledBack);
+        Assert.Equal(1f, fade._blackImage.color.a, 3);
+    }
+
+    [Fact]
+    public void DebugCameraInputIsTheMeanOfItsLastValues()
+    {
+        var input = new SmoothingQueueVector3(2);
+
+        input.RecordNewValue(new Vector3(2, 0, 0));
+        Assert.Equal(2f, input.smoothedReadout.x, 4);
+        input.RecordNewValue(new Vector3(4, 0, 0));
+        input.RecordNewValue(new Vector3(8, 2, 0));
+
+        Assert.Equal(6f, input.smoothedReadout.x, 4);
+        Assert.Equal(1f, input.smoothedReadout.y, 4);
+    }
+}
