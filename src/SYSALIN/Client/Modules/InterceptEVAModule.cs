@@ -27,7 +27,7 @@ namespace SYSALIN.Client.Modules
 
         public DebugInfo debugInfo;
 
-        public Player _targetedPlayer = null;
+        public SYSALIN.Game.Player.Player _targetedPlayer = null;
 
         public ISwarm _interceptingSwarm = null;
 
@@ -39,7 +39,7 @@ namespace SYSALIN.Client.Modules
 
         public List<ISwarm> _enemySwarms = new List<ISwarm>();
 
-        public List<Player> _potentialTargets = new List<Player>();
+        public List<SYSALIN.Game.Player.Player> _potentialTargets = new List<SYSALIN.Game.Player.Player>();
 
         public void RegisterSwarm(ISwarm swarm)
         {
@@ -155,7 +155,7 @@ namespace SYSALIN.Client.Modules
             return hasEVATargets && _enemySwarms.Count > 0;
         }
 
-        public void GetCandidateSwarmAndTarget(out ISwarm threatSwarm, out Player targetEVA)
+        public void GetCandidateSwarmAndTarget(out ISwarm threatSwarm, out SYSALIN.Game.Player.Player targetEVA)
         {
             // Both picks use UnityEngine.Random, so they are not driven by the swarm seed and can
             // differ from client to client.
@@ -165,7 +165,7 @@ namespace SYSALIN.Client.Modules
             DevConsole.Log(DebugStatus.Info, $"GetCandidateAndSwarm -- swarm: {threatSwarm} target space: {_potentialTargets.Count}. ");
         }
 
-        public bool DiceRollForTarget(ISwarm swarm, Player player)
+        public bool DiceRollForTarget(ISwarm swarm, SYSALIN.Game.Player.Player player)
         {
             var evaPos = player.VisibleRoot.transform.position;
             var swarmPos = swarm.VisibleRoot.transform.position;

@@ -52,7 +52,7 @@ namespace SYSALIN.Client.Player.Input
         /// reads from it.
         /// </summary>
         public static List<PersistEnemy> storedPersistEnemies = new();
-        public static RepeatEventHandle respawnEnemiesHandle;
+        public static RepeatEventScheduler.RepeatEventHandle respawnEnemiesHandle;
         public static AsyncOperation unloadAssetsTask = null;
         public static GUIDUnion spawnTagGuid;
         /// <summary>

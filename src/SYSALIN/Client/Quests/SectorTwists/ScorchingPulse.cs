@@ -52,7 +52,7 @@ namespace SYSALIN.Client.Quests.SectorTwists
         /// </summary>
         /// <param name="player"></param>
         /// <returns></returns>
-        public bool IsPlayerEligibleForDamage(Player player)
+        public bool IsPlayerEligibleForDamage(SYSALIN.Game.Player.Player player)
         {
             // Players in stasis or under external control are skipped, so ticks pass over them
             // without damage.

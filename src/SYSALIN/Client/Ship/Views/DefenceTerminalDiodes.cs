@@ -34,7 +34,7 @@ namespace SYSALIN.Client.Ship.Views
         }
 
 
-        public void OnCarryableInserted(ICarryablesSocket socket, Player __, CarryableObject ___)
+        public void OnCarryableInserted(ICarryablesSocket socket, SYSALIN.Game.Player.Player __, CarryableObject ___)
         {
             MarkDiodesForUpdate();
         }
