@@ -1,6 +1,9 @@
 using System.Collections.Generic;
 using SYSALIN;
 using SYSALIN.Client.UI;
+using SYSALIN.Cloud;
+using PlayFab;
+using PlayFab.ClientModels;
 using SYSALIN.Network;
 using SYSALIN.Utils;
 using UnityEngine;
@@ -8,8 +11,8 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// The SYSALIN core systems: the message hubs listeners subscribe through, the screen fade and
-/// the debug camera's input smoothing.
+/// The SYSALIN core systems: the message hubs listeners subscribe through, the cloud profile's
+/// storage, the screen fade and the debug camera's input smoothing.
 /// </summary>
 public class SysalinCoreTests
 {
@@ -79,5 +82,24 @@ public class SysalinCoreTests
 
         Assert.Equal(6f, input.smoothedReadout.x, 4);
         Assert.Equal(1f, input.smoothedReadout.y, 4);
+    }
+
+    [Fact]
+    public void CloudProfileDataPushedUnderAKeyIsReadBack()
+    {
+        PlayFabClientAPI.LoginWithCustomID(new LoginWithCustomIDRequest { CustomId = "local-player", CreateAccount = true }, _ => { }, _ => { });
+        Engine.RunFrames(2);
+
+        PlayFabResultHandler.PushDataRequest(CloudPlayerKeys.ActivePlayerLoadout, "2");
+        PlayFabResultHandler.PushDataRequest(CloudPlayerKeys.ShipLoadoutProfileIDs, CloudSerializer.Serializer(new List<string> { "a", "b" }));
+        Engine.RunFrames(2);
+        var active = PlayFabResultHandler.GetPlayerData<string>(CloudPlayerKeys.ActivePlayerLoadout);
+        var missing = PlayFabResultHandler.GetPlayerData<string>(CloudPlayerKeys.Rewards);
+        var ids = PlayFabResultHandler.GetPlayerData<string>(CloudPlayerKeys.ShipLoadoutProfileIDs);
+        Engine.RunFrames(2);
+
+        Assert.Equal("2", active.Result);
+        Assert.Null(missing.Result);
+        Assert.Equal(new List<string> { "a", "b" }, CloudSerializer.Deserializer(ids.Result) as List<string>);
     }
 }
