@@ -5,6 +5,7 @@ using SYSALIN.Cloud;
 using PlayFab;
 using PlayFab.ClientModels;
 using SYSALIN.Network;
+using SYSALIN.Profile;
 using SYSALIN.Utils;
 using UnityEngine;
 using UnityEngine.UI;
@@ -12,7 +13,7 @@ using Xunit;
 
 /// <summary>
 /// The SYSALIN core systems: the message hubs listeners subscribe through, the cloud profile's
-/// storage, the screen fade and the debug camera's input smoothing.
+/// storage, the local profile's saved sections, the screen fade and the debug camera's input smoothing.
 /// </summary>
 public class SysalinCoreTests
 {
@@ -101,5 +102,28 @@ public class SysalinCoreTests
         Assert.Equal("2", active.Result);
         Assert.Null(missing.Result);
         Assert.Equal(new List<string> { "a", "b" }, CloudSerializer.Deserializer(ids.Result) as List<string>);
+    }
+
+    [System.Serializable]
+    public class SavedSection
+    {
+        public int level;
+        public string nickname;
+    }
+
+    [Fact]
+    public void ProfileSectionSavedUnderItsNameIsLoadedBackIntoAFreshSection()
+    {
+        SaveDataUtility.Save("playerProfileData", SaveDataUtility.CreateData(new SavedSection { level = 7, nickname = "Vega" }));
+
+        var loaded = new SavedSection();
+        SaveDataUtility.LoadAssetData("playerProfileData").Populate(loaded);
+        var untouched = new SavedSection { level = 1 };
+        SaveDataUtility.LoadAssetData("neverSaved").Populate(untouched);
+
+        Assert.Equal(7, loaded.level);
+        Assert.Equal("Vega", loaded.nickname);
+        Assert.Equal(1, untouched.level);
+        Assert.StartsWith("{", PlayerPrefs.GetString("_SAVE_playerProfileData"));
     }
 }

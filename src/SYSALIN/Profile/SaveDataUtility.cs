@@ -1,0 +1,71 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace SYSALIN.Profile
+{
+    /// <summary>
+    /// Builds and reads the saved sections of the local profile. A section stands in PlayerPrefs
+    /// under "_SAVE_" and its name, the names PlayerProfileLocalSave writes.
+    /// </summary>
+    public static class SaveDataUtility
+    {
+        private const string KeyPrefix = "_SAVE_";
+
+        /// <summary>
+        /// The name each section type is saved under by PlayerProfileLocalSave.
+        /// </summary>
+        private static readonly Dictionary<string, string> SectionNames = new Dictionary<string, string>
+        {
+            { "PlayerUnlocksCollection", "unlocks" },
+            { "PlayerPerks", "playerPerksData" },
+            { "PlayerLoadout", "playerLoadout" },
+            { "PlayerShipLoadoutData", "playerLoadouts" },
+            { "PlayerUnseenCollection", "unseen" },
+            { "PlayerRewardsCollection", "playerRewards" },
+            { "PlayerAchievements", "profileAchievements" },
+            { "PlayerTrackedMetrics_v2", "profileMetrics" },
+            { "PlayerPreservedSessionData", "PreservedGameSession" },
+            { "PlayerBlockListData", "blockedplayers" },
+            { "KeyStorage", "customKeybinds" },
+        };
+
+        public static SaveDataAsset CreateData()
+        {
+            return new SaveDataAsset();
+        }
+
+        public static SaveDataAsset CreateData(object section)
+        {
+            return new SaveDataAsset { json = JsonUtility.ToJson(section) };
+        }
+
+        public static SaveDataAsset CreateJsonData(string json)
+        {
+            return new SaveDataAsset { json = json };
+        }
+
+        /// <summary>
+        /// The saved section of that name, or an empty one when nothing is saved under it.
+        /// </summary>
+        public static SaveDataAsset LoadAssetData(string name)
+        {
+            string saved = PlayerPrefs.GetString(KeyPrefix + name, "");
+            return string.IsNullOrEmpty(saved) ? new SaveDataAsset() : JsonUtility.FromJson<SaveDataAsset>(saved);
+        }
+
+        public static SaveDataAsset LoadAssetData<T>()
+        {
+            return LoadAssetData(SectionNames.TryGetValue(typeof(T).Name, out var name) ? name : typeof(T).Name);
+        }
+
+        public static SaveDataAsset LoadAssetData<T>(string name)
+        {
+            return LoadAssetData(name);
+        }
+
+        public static void Save(string name, SaveDataAsset save)
+        {
+            PlayerPrefs.SetString(KeyPrefix + name, JsonUtility.ToJson(save, true));
+        }
+    }
+}
