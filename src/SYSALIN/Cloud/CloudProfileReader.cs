@@ -79,10 +79,10 @@ namespace SYSALIN.Cloud
 			return achievements;
 		}
 
-		public static async Task<PlayerTrackedMetrics> LoadMetrics()
+		public static async Task<PlayerTrackedMetrics_v2> LoadMetrics()
 		{
 			var result = await GetPlayerData<string>(CloudPlayerKeys.Metrics);
-			var metrics = PlayerTrackedMetrics.FromJson(result);
+			var metrics = PlayerTrackedMetrics_v2.FromJson(result);
 			return metrics;
 		}
 		

@@ -100,7 +100,7 @@ namespace SYSALIN.Profile
 			PlayerProfileLocalSave.SaveRewards(Rewards.GetAllItems());
 			PlayerProfileLocalSave.SavePlayerAchievements(Achievements);
 			PlayerProfileLocalSave.SavePlayerMetrics(Metrics);
-			PlayerProfileLocalSave.SavePreservedSession(PreservedSession.Session);
+			PlayerProfileLocalSave.SavePreservedSession(PreservedSession.PreservedSession);
 			PlayerProfileLocalSave.SaveBlockList(PlayerBlockList.Items);
 			PlayerProfileLocalSave.SaveCustomKeybinds(JsonUtility.ToJson(KeyStorage.Instance));
 

@@ -1,3 +1,4 @@
+using Gameplay.Perks;
 using System.Collections.Generic;
 using SYSALIN.Client.UserData;
 using SYSALIN.Game.Player;

@@ -1,0 +1,9 @@
+namespace SYSALIN.Profile
+{
+    /// <summary>
+    /// The items the player has unlocked, by category.
+    /// </summary>
+    public class PlayerUnlocksCollection : CategorisedItemCollection
+    {
+    }
+}
