@@ -6,6 +6,7 @@ using PlayFab;
 using PlayFab.ClientModels;
 using SYSALIN.Network;
 using SYSALIN.Profile;
+using SYSALIN.UI.MainMenu;
 using SYSALIN.Utils;
 using UnityEngine;
 using UnityEngine.UI;
@@ -13,7 +14,7 @@ using Xunit;
 
 /// <summary>
 /// The SYSALIN core systems: the message hubs listeners subscribe through, the cloud profile's
-/// storage, the local profile's saved sections, the screen fade and the debug camera's input smoothing.
+/// storage, the local profile's saved sections, the main menu music, the screen fade and the debug camera's input smoothing.
 /// </summary>
 public class SysalinCoreTests
 {
@@ -125,5 +126,23 @@ public class SysalinCoreTests
         Assert.Equal("Vega", loaded.nickname);
         Assert.Equal(1, untouched.level);
         Assert.StartsWith("{", PlayerPrefs.GetString("_SAVE_playerProfileData"));
+    }
+
+    [Fact]
+    public void MainMenuTurnsTheMusicToItsStateEachTimeItIsEnabled()
+    {
+        var music = new GameObject("Music").AddComponent<CGOnwards_MusicHandler>();
+        var menu = new GameObject("MainMenu");
+        menu.SetActive(false);
+        menu.AddComponent<MainMenuMusicTrigger>();
+        Assert.Equal(CGOnwards_MusicHandler.AudioState.None, music.CurrentAudioState);
+
+        menu.SetActive(true);
+        Assert.Equal(CGOnwards_MusicHandler.AudioState.MainMenu, music.CurrentAudioState);
+
+        music.SetAudioState(CGOnwards_MusicHandler.AudioState.None);
+        menu.SetActive(false);
+        menu.SetActive(true);
+        Assert.Equal(CGOnwards_MusicHandler.AudioState.MainMenu, music.CurrentAudioState);
     }
 }
