@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using SYSALIN;
 using SYSALIN.Client.UI;
 using SYSALIN.Cloud;
+using SYSALIN.Galaxy.Orbits;
 using PlayFab;
 using PlayFab.ClientModels;
 using SYSALIN.Network;
@@ -14,7 +15,7 @@ using Xunit;
 
 /// <summary>
 /// The SYSALIN core systems: the message hubs listeners subscribe through, the cloud profile's
-/// storage, the local profile's saved sections, the main menu music, the screen fade and the debug camera's input smoothing.
+/// storage, the local profile's saved sections, the sector background lists, the main menu music, the screen fade and the debug camera's input smoothing.
 /// </summary>
 public class SysalinCoreTests
 {
@@ -144,5 +145,20 @@ public class SysalinCoreTests
         menu.SetActive(false);
         menu.SetActive(true);
         Assert.Equal(CGOnwards_MusicHandler.AudioState.MainMenu, music.CurrentAudioState);
+    }
+
+    [Fact]
+    public void SectorBackgroundObjectsAreFoundByTheSystemGuidInTheLoadedList()
+    {
+        var objects = ScriptableObject.CreateInstance<BackgroundObjectList>();
+        objects.list.Add(new BackgroundObjectList.Entry
+        {
+            guid = "system-1",
+            objectListB = { new BackgroundObjectPrefab { filepath = "Nebula", objectName = "Nebula", position = new Vector3(2, -1, 0.5f) } }
+        });
+
+        Assert.True(BackgroundObjectList.TryForGuid("system-1", out var entry));
+        Assert.Equal("Nebula", entry.objectListB[0].objectName);
+        Assert.False(BackgroundObjectList.TryForGuid("system-2", out _));
     }
 }
