@@ -331,3 +331,12 @@ namespace UnityEngine
         public static bool operator >(Hash128 x, Hash128 y) { return x.CompareTo(y) > 0; }
     }
 }
+
+namespace UnityEngine.Device
+{
+    /// <summary>The device's system information; in a player the same as UnityEngine.SystemInfo.</summary>
+    public static class SystemInfo
+    {
+        public static OperatingSystemFamily operatingSystemFamily => UnityEngine.SystemInfo.operatingSystemFamily;
+    }
+}
