@@ -13,7 +13,7 @@ using SYSALIN.Game.Scenarios;
 using SYSALIN.Game;
 
 [Serializable]
-public class PreservedGameSession
+public partial class PreservedGameSession
 {
     /// <summary>
     /// Version tag so that a restore can match the client that saved the session.

@@ -13,7 +13,7 @@ using System.Runtime.CompilerServices;
 
 namespace SYSALIN.Client
 {
-    public class GameResults
+    public partial class GameResults
     {
         public readonly QuestResult PlayersQuestResult;
         public readonly Quest Quest;
@@ -25,7 +25,7 @@ namespace SYSALIN.Client
         public readonly ReadOnlyCollection<Mutator> Mutators;
         public readonly int PlayerRankUpStart;
         public readonly long PlayerXpBegin;
-        public readonly Dictionary<Player, int> PlayerIndexRankAtStart;
+        public readonly Dictionary<Photon.Realtime.Player, int> PlayerIndexRankAtStart;
         public int WavesSurvived = 0;
 
         public bool DidPlayersWin()
@@ -46,9 +46,9 @@ namespace SYSALIN.Client
         /// Keyed by the same players as PlayerIndexRankAtStart, but each value is read now from the
         /// player's profile, not copied from the start ranks.
         /// </summary>
-        public Dictionary<Player, int> GetPlayerIndexAndRanks()
+        public Dictionary<Photon.Realtime.Player, int> GetPlayerIndexAndRanks()
         {
-            var ranks = new Dictionary<Player, int>();
+            var ranks = new Dictionary<Photon.Realtime.Player, int>();
             for (var index = 0; index < PlayerIndexRankAtStart.Count; index++)
             {
                 var player = PlayerIndexRankAtStart.Keys.ToList()[index];

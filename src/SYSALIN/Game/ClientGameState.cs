@@ -8,6 +8,8 @@ namespace SYSALIN.Game
         Preparing,
         Ready,
         Running,
-        Ended
+        Ended,
+        Success,
+        Failure
     }
 }

@@ -46,7 +46,7 @@ namespace SYSALIN.Game.Player
     /// The LocalPlayer is the component of the player controlled on this client. It sets up
     /// the camera, input and interaction handlers and keeps the HUD up to date for that player.
     /// </summary>
-    public class LocalPlayer : Player, IShowCursorSource, IInputActionMapRequest
+    public partial class LocalPlayer : Player, IShowCursorSource, IInputActionMapRequest
     {
         public readonly Dictionary<AbstractInteractionHandler, Action<bool>> interactionHandlerEnablers = new Dictionary<AbstractInteractionHandler, Action<bool>>();
         public readonly List<AbstractInteractionHandler> interactionHandlers = new List<AbstractInteractionHandler>();

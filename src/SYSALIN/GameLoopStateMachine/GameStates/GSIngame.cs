@@ -127,12 +127,12 @@ namespace SYSALIN.GameLoopStateMachine.GameStates
         
         public void EnableCursorControl()
         {
-            CursorControl.ShowCursor(this);
+            CursorUtility.ShowCursor(this, true);
         }
 
         public void DisableCursorControl()
         {
-            CursorControl.HideCursor(this);
+            CursorUtility.ShowCursor(this, false);
         }
 
         public void OnGameEnded(ClientGameState state)

@@ -1,0 +1,8 @@
+using ToolClasses;
+
+/// <summary>
+/// The object that controls the game in the scene; logs of the game name it as their context.
+/// </summary>
+public class GameControl : Singleton<GameControl>
+{
+}

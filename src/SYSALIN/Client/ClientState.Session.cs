@@ -1,0 +1,97 @@
+using Gameplay.MissionDifficulty;
+using Photon.Pun;
+using SYSALIN.GameLoopStateMachine;
+using SYSALIN.GameLoopStateMachine.GameStates;
+using UnityEngine;
+using SYSALIN.Game.Player;
+
+namespace SYSALIN.Client
+{
+    /// <summary>
+    /// ClientState's game session and local player: the session the client plays, the player it
+    /// controls with its stats, the server time, and the steps in and out of a session.
+    /// </summary>
+    public static partial class ClientState
+    {
+        /// <summary>
+        /// The session the client plays; null outside a game.
+        /// </summary>
+        public static GameSession GameSession { get; private set; }
+
+        /// <summary>
+        /// The player this client controls, once it has been set as the local player.
+        /// </summary>
+        public static LocalPlayer LocalPlayer => LocalPlayer.Instance;
+
+        public static PlayerStatsComponent LocalPlayerStats => LocalPlayer != null ? LocalPlayer.Stats : null;
+
+        /// <summary>
+        /// The server's time in milliseconds.
+        /// </summary>
+        public static int ServerTimeMs => PhotonNetwork.ServerTimestamp;
+
+        /// <summary>
+        /// The difficulty the session is played at.
+        /// </summary>
+        public static DifficultyState ChaosState => GameSession?.difficultyState;
+
+        /// <summary>
+        /// The view id of the local player's network view; 0 while there is no local player.
+        /// </summary>
+        public static int LocalGKID
+        {
+            get
+            {
+                var view = LocalPlayer != null ? LocalPlayer.GetComponent<PhotonView>() : null;
+                return view != null ? view.ViewID : 0;
+            }
+        }
+
+        public static PhotonView GetEntityView(int gkid)
+        {
+            return PhotonView.Find(gkid);
+        }
+
+        /// <summary>
+        /// The sector of the session the client is in; null outside a game.
+        /// </summary>
+        public static GameSessionSector GetCurrentRoom()
+        {
+            return GameSession?.ActiveSector;
+        }
+
+        public static Photon.Realtime.Player[] GetAllPlayers()
+        {
+            return PhotonNetwork.PlayerList;
+        }
+
+        /// <summary>
+        /// Makes this the session the client plays.
+        /// </summary>
+        public static void InitiateGameSession(GameSession gameSession)
+        {
+            GameSession = gameSession;
+        }
+
+        /// <summary>
+        /// Ends the session in progress, if any, so that another can start.
+        /// </summary>
+        public static void TryEndCurrentGame()
+        {
+            if (GameSession == null) return;
+            GameSession.IsEnding = true;
+            GameSession = null;
+        }
+
+        /// <summary>
+        /// Leaves the game for the end of session, which shows the tally screen, handing it the
+        /// results the session holds.
+        /// </summary>
+        public static void InitiateTallyScreen()
+        {
+            var machine = GameStateMachine.Instance;
+            machine.GetState<GSEndSession>().SetResults(GameSession.Results.GameResults);
+            machine.ChangeState<GSEndSession>();
+        }
+    }
+}
