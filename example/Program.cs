@@ -101,6 +101,13 @@ public static class Program
         }
         AddIfInBuild("SYSALIN.Client.Audio.MusicController");
         AddIfInBuild("SYSALIN.Client.EffectUpdater");
+        // The objects GSIngame talks to when the game is entered.
+        foreach (var name in new[] { "SYSALIN.Game.LevelManager", "SYSALIN.Game.RoomManager", "SYSALIN.Game.StatusManager",
+            "SYSALIN.UI.DialogSystem", "SYSALIN.UI.OverwatchLoadingUI", "SYSALIN.Client.CameraViewController",
+            "SYSALIN.Configurations", "GameControl", "SYSALIN.NetRunner" })
+        {
+            AddIfInBuild(name);
+        }
         var factory = AddIfInBuild("SYSALIN.Network.ObjectFactory");
         if (factory != null)
         {

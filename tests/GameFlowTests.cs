@@ -2,7 +2,10 @@ using System;
 using System.Collections.Generic;
 using ResourceAssets;
 using SYSALIN.GameLoopStateMachine;
+using SYSALIN.Client;
+using SYSALIN.Game;
 using SYSALIN.GameLoopStateMachine.GameStates;
+using SYSALIN.UI;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -55,6 +58,15 @@ public class GameFlowTests
         intro._introTime = 1f;
         new GameObject("PhotonConnector").AddComponent<PhotonConnector>().loadingState = loading;
         new GameObject("RSGAssetController").AddComponent<RSGAssetController>();
+        // What GSIngame talks to when it is entered.
+        var level = new GameObject("LevelManager").AddComponent<LevelManager>();
+        new GameObject("RoomManager").AddComponent<RoomManager>();
+        new GameObject("StatusManager").AddComponent<StatusManager>();
+        new GameObject("DialogSystem").AddComponent<DialogSystem>();
+        new GameObject("OverwatchLoadingUI").AddComponent<OverwatchLoadingUI>();
+        new GameObject("CameraViewController").AddComponent<CameraViewController>();
+        new GameObject("Configurations").AddComponent<SYSALIN.Configurations>();
+        new GameObject("GameControl").AddComponent<GameControl>();
 
         var entered = new List<string>();
         machine.OnStateChanged += (oldState, newState) => entered.Add(newState.GetType().Name);
@@ -64,6 +76,7 @@ public class GameFlowTests
         if (ingameType != null) expected.Add("GSIngame");
         Assert.Equal(expected, entered.GetRange(0, Math.Min(entered.Count, expected.Count)));
         Assert.Equal(expected[expected.Count - 1], machine.CurrentState.GetType().Name);
+        Assert.Equal(ingameType != null, level.IsLevelStarted);
     }
 
     [Fact]
