@@ -1,7 +1,7 @@
 namespace SYSALIN.Game
 {
     /// <summary>
-    /// Ordered lifecycle: Preparing, Ready, Running, Ended.
+    /// Ordered lifecycle: Preparing, Ready, Running, Ended; a game ends in Success or Failure.
     /// </summary>
     public enum ClientGameState
     {
