@@ -1,13 +1,15 @@
 namespace SYSALIN.Game
 {
     /// <summary>
-    /// Ordered lifecycle: Preparing, Ready, Running, Ended.
+    /// Ordered lifecycle: Preparing, Ready, Running, Ended; a game ends in Success or Failure.
     /// </summary>
     public enum ClientGameState
     {
         Preparing,
         Ready,
         Running,
-        Ended
+        Ended,
+        Success,
+        Failure
     }
 }
