@@ -3,7 +3,6 @@ using SYSALIN.Game.Scenarios;
 using SYSALIN.Game.SpaceObjects;
 using SYSALIN.Space;
 using UnityEngine;
-using Pair = TortaZaTools.Pair;
 
 [CreateAssetMenu(menuName = "ScriptableObjects/Quests/Classifier Data", order = 51)]
 public class ClassifierData : ScriptableObject

@@ -98,7 +98,7 @@ public class CustomCharacterHealth : StateBehavior, IDamageable, IDamageReceiver
     public Transform Transform => transform;
     public GameObject GameObject => gameObject;
 
-    public RepeatEventHandle passiveHealingEventHandle;
+    public RepeatEventScheduler.RepeatEventHandle passiveHealingEventHandle;
 
     public override void Awake()
     {

@@ -11,5 +11,5 @@ public class FabricatorUpgradeData : ScriptableObject
     /// The tier number at which auto-recycle becomes available.
     /// </summary>
     public int AutoRecycleUnlockTier;
-    public List<FabricatorTier> FabricatorTiers;
+    public List<SYSALIN.Ship.Modules.FabricatorModule.FabricatorTier> FabricatorTiers;
 }

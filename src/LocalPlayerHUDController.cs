@@ -8,7 +8,6 @@ using UnityEngine.Events;
 using UnityEngine.UIElements;
 using SYSALIN.Ship.Modules;
 using Photon.Realtime;
-using static WorldData.RangeCheck;
 using Photon.Pun;
 using DG.Tweening;
 using SYSALIN.Client.PlayerData;

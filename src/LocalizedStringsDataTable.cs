@@ -3,7 +3,6 @@ using UnityEngine.Localization;
 using Sirenix.OdinInspector;
 using Object = UnityEngine.Object;
 using SYSALIN.Game;
-using static UnityEngine.Rendering.VirtualTexturing.Debugging;
 using UnityEngine.XR;
 using ResourceAssets;
 

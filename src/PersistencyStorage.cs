@@ -9,7 +9,6 @@ using Code.Gameplay;
 using ResourceAssets;
 using Newtonsoft.Json.Linq;
 using Opsive.Shared.StateSystem;
-using static ResourceAssets.GItemSet.Restricted;
 
 /// <summary>
 /// The saved state of a quest: its asset, its seed and its finished sectors.

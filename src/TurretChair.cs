@@ -12,7 +12,7 @@ using UnityEngine.Serialization;
 /// </summary>
 public class TurretChair : TakeoverChair, ITurretController
 {
-    [SerializeField]
+    [field: SerializeField]
     public string[] controllingTurretStates { get; }
 
     public CompositeWeaponModule Turret { get; }

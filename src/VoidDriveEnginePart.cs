@@ -5,7 +5,6 @@ using SYSALIN.Object;
 using SYSALIN.Ship.Modules;
 
 
-using SampleState = SYSALIN.Ship.Telegram.VoidEngineSampleState;
 
 using UnityEngine;
 using UnityEngine.VFX;

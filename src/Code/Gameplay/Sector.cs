@@ -7,7 +7,6 @@ using Gameplay.Atmosphere;
 using ResourceAssets;
 using UnityEngine;
 using UnityEngine.Rendering;
-using static ResourceAssets.ResourceLoadAsync;
 using Random = UnityEngine.Random;
 
 namespace Code.Gameplay

@@ -6,7 +6,6 @@ using Code.Utilities;
 using DG.DemiLib;
 using ResourceAssets;
 using UnityEngine;
-using static ResourceAssets.ResourceLoadAsync;
 using Random = UnityEngine.Random;
 using Vector3 = UnityEngine.Vector3;
 

@@ -1,4 +1,5 @@
 using System;
+using Utilities;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using SYSALIN.Ship;
@@ -11,12 +12,12 @@ namespace Gameplay.Atmosphere
 	{
 		public static AtmosphereType s_debugView;
 
-		public DictionarySerializable<Room, AtmosphereValues> RoomAtmospheres;
+		public SerializedDictionary<Room, AtmosphereValues> RoomAtmospheres;
 
 		public List<AtmosphereValues>                                  _buffer             = new List<AtmosphereValues> { default, default, default };
 		public List<(Room, Atmosphere.EAtmosphereValueTypes, float)> _pressureChangeList = new List<(Room, Atmosphere.EAtmosphereValueTypes, float)>();
 
-		public DictionarySerializable<Room, AtmosphereValues> Atmospheres
+		public SerializedDictionary<Room, AtmosphereValues> Atmospheres
 		{
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get => this.RoomAtmospheres;

@@ -8,7 +8,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Serialization;
-using AudioSettings = SYSALIN.Client.Misc.AudioSettings;
 
 namespace Gameplay.Damage
 {

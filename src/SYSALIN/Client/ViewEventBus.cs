@@ -23,7 +23,6 @@ using DG.Tweening;
 using SYSALIN.GameLoopStateMachine;
 using FMODUnity;
 using System.Threading;
-using static SYSALIN.Events.CursorVisibilityChangedEvent;
 using UI.Core;
 using SYSALIN.Client.Quests.SectorTwists;
 using Photon.Pun.UtilityScripts;
@@ -95,7 +94,7 @@ namespace SYSALIN.Client
         public Channel<bool> OnGameTerminalToggle;
         public Channel<bool> OnWeaponZoom;
         public Channel<short, short> OnSystemMessage;
-        public Channel<string, EMessageType> OnSystemHeader;
+        public Channel<string, ShowHeader.EMessageType> OnSystemHeader;
         public Channel<string, Sprite, int> OnWarningMessage;
         public Channel<RepairObject> OnRepairObjectStateChanged;
         public Channel<bool> OnLocalPlayerSpawnQueueChanged;

@@ -155,7 +155,7 @@ namespace SYSALIN.Network
 
         public Channel OnPlayerShipDeathInitiated;
 
-        public Channel<SpaceObjects.IProximityMine> OnProximityMineTargetPlayership;
+        public Channel<IProximityMine> OnProximityMineTargetPlayership;
 
         public Channel<IDamageable, float> OnHitPointsChanged;
 
@@ -268,7 +268,7 @@ namespace SYSALIN.Network
         /// <summary>
         /// Raised for general alerts when an item joins the shared unlock pool.
         /// </summary>
-        public Channel<GUIDUnion, ItemUnlockType> OnItemAddedToSharedUnlockPool; // for general alert purposes
+        public Channel<GUIDUnion, FabricatorModule.ItemUnlockType> OnItemAddedToSharedUnlockPool; // for general alert purposes
         #endregion
 
         public Channel<SpaceCraft, OrbitObject> OnSpaceCraftAggressiveTowards;

@@ -10,7 +10,6 @@ using ResourceAssets;
 using System;
 using System.Runtime.CompilerServices;
 using UnityEngine;
-using static Gameplay.SpacePlatforms.SpacePlatformsMaster;
 
 namespace SYSALIN.Objects
 {
@@ -75,7 +74,7 @@ namespace SYSALIN.Objects
 
         public RepeatEventScheduler.RepeatEventHandle atmosphereUpdateHandle;
         public RoomPoint roomPoint = null;
-        public Room room = null;
+        public Gameplay.Atmosphere.Room room = null;
 
         public Gameplay.SpacePlatforms.SpacePlatform _parentPlatform = null;
 

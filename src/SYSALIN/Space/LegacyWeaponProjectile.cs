@@ -9,7 +9,6 @@ using System.Runtime.CompilerServices;
 using Gameplay.Damage;
 using UnityEngine.Serialization;
 using UnityEngine.VFX;
-using static wvSpacePhysics.DumbRigidbody;
 using SYSALIN.Game;
 using Photon.Pun;
 using Photon.Realtime;

@@ -1,3 +1,4 @@
+using Knife.HDRPOutline.Core;
 using System.Collections.Generic;
 using SYSALIN.Game;
 using SYSALIN.Game.Scenarios;

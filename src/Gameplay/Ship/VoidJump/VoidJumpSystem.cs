@@ -10,7 +10,6 @@ using Gameplay.Utilities;
 using Photon.Pun;
 using Photon.Realtime;
 using UnityEngine;
-using Player = Opsive.UltimateCharacterController.Traits.Player;
 
 namespace Gameplay.Ship.VoidJump
 {

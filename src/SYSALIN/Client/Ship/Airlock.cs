@@ -191,7 +191,7 @@ namespace SYSALIN.Client.Ship
             }
         }
 
-        public bool IsPlayerInOuterArea(Player player)
+        public bool IsPlayerInOuterArea(SYSALIN.Game.Player.Player player)
         {
             return outerAirlockArea.Contains(player.AnchorPoint.position);
         }

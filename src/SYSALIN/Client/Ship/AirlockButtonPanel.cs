@@ -1,3 +1,4 @@
+using Knife.HDRPOutline.Core;
 using SYSALIN.Client.Ship.Interactions;
 using SYSALIN.Client.Ship.Views;
 using SYSALIN.Game;
@@ -7,7 +8,6 @@ using SYSALIN.Ship.Hull;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UIElements;
-using Switch = SYSALIN.Client.Ship.Interactions.Switch;
 
 namespace SYSALIN.Client.Ship
 {

@@ -1,3 +1,5 @@
+using Gameplay.Power;
+using Gameplay.SpacePlatforms;
 using System;
 using Photon.Pun;
 using UnityEngine;

@@ -1,3 +1,4 @@
+using Knife.HDRPOutline.Core;
 using UnityEngine;
 
 

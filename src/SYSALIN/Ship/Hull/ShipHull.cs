@@ -1,3 +1,4 @@
+using Gameplay.Atmosphere;
 using SYSALIN.Space;
 using UnityEngine;
 using System.Runtime.CompilerServices;

@@ -3,9 +3,7 @@ using UnityEngine.Events;
 
 using SYSALIN.Ship.Object;
 using SYSALIN.Ship.Modules;
-using Attributes = ResourceAssets.Attributes.Attributes;
 using Abilities = ResourceAssets.Attributes.Abilities;
-using Debilities = ResourceAssets.Attributes.Debilities;
 
 using Gameplay.Carryables;
 

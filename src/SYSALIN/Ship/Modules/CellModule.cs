@@ -30,7 +30,7 @@ namespace SYSALIN.Ship.Modules
         [FormerlySerializedAs("buildingConstraints")]
         public BuildingConstraints BuildingConstraints;
 
-        public BuildSocketCollider ToDisableColliders;
+        public BuildSocket.BuildSocketCollider ToDisableColliders;
 
         [FormerlySerializedAs("timeToBoot")]
         public float TimeToBoot = 1.5f;

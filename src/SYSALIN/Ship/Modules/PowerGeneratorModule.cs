@@ -2,7 +2,6 @@ using Gameplay.Power;
 using Photon.Pun;
 using Sirenix.OdinInspector;
 using UnityEngine;
-using PowerState = Gameplay.Power.PowerState;
 
 namespace SYSALIN.Ship.Modules
 {

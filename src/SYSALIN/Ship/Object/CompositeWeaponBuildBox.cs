@@ -21,7 +21,7 @@ namespace SYSALIN.Ship.Object
     {
         public CompositeWeaponDataRef WeaponDataRef;
 
-        public override SYSALIN.Client.Ship.Interactions.ContextInfoViewModel ContextInfo
+        public override SYSALIN.Client.Player.Interactions.ContextInfoViewModel ContextInfo
         {
             get
             {

@@ -8,7 +8,6 @@ using UnityEngine;
 
 using SYSALIN.Ship.Modules;
 using Debug = UnityEngine.Debug;
-using classes = ResourceAssets.GenerativeValue.Composed_Types;
 
 
 namespace SYSALIN.Ship.Object

@@ -6,7 +6,6 @@ using System;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.Serialization;
-using static Gameplay.Resources.Temperature.TemperatureParameters;
 
 
 

@@ -1,14 +1,10 @@
 using UnityEngine;
-using static SYSALIN.Ship.Status.AbstractLifeformEvent;
 using SYSALIN.Client;
-using static SYSALIN.Ship.Hull.OpenableDoor;
 using SYSALIN.Network;
 using SYSALIN.Ship.Object;
 using SYSALIN.Game;
 using SYSALIN.Game.Player;
 using SYSALIN.Objects;
-using static SYSALIN.Ship.Enhancement.BrainStemInterface;
-using static SYSALIN.Space.SpaceObject;
 using SYSALIN.Game.SpaceObjects;
 using Gameplay;
 

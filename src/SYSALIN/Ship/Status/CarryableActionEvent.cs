@@ -1,3 +1,4 @@
+using SYSALIN.Network;
 using SYSALIN.Client;
 using SYSALIN.Client.Utils;
 using SYSALIN.Game.Player;

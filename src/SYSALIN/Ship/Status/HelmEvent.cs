@@ -7,7 +7,6 @@ using SYSALIN.Space;
 using Code;
 using FMODUnity;
 using UnityEngine;
-using static Code.Utilities.Data.Notice.ConsoleCommandData;
 
 namespace SYSALIN.Ship.Status
 {

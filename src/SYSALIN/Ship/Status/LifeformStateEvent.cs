@@ -4,7 +4,6 @@ using SYSALIN.Network;
 using SYSALIN.Ship.Modules;
 using SYSALIN.Ship.Object;
 using UnityEngine;
-using static Code.Utilities.Data.Notice.ConsoleCommandData;
 
 namespace SYSALIN.Ship.Status
 {

@@ -4,7 +4,6 @@ using SYSALIN.Client;
 using SYSALIN.Ship.Modules;
 using Code;
 using UnityEngine;
-using static Code.Utilities.Data.Notice.ConsoleCommandData;
 
 namespace SYSALIN.Ship.Status
 {

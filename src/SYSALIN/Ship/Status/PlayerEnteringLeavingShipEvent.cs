@@ -9,7 +9,6 @@ using SYSALIN.Ship.Object;
 using Code;
 using Code.Utilities.Attributes;
 using UnityEngine;
-using static Code.Utilities.Data.Notice.ConsoleCommandData;
 
 namespace SYSALIN.Ship.Status
 {

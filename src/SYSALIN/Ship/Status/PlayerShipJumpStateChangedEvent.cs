@@ -5,7 +5,6 @@ using SYSALIN.Objects;
 using SYSALIN.Space;
 using Code;
 using UnityEngine;
-using static Code.Utilities.Data.Notice.ConsoleCommandData;
 
 namespace SYSALIN.Ship.Status
 {

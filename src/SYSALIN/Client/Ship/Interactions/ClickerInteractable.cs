@@ -1,3 +1,4 @@
+using Knife.HDRPOutline.Core;
 using System;
 using Client.Player.Interactions;
 using SYSALIN.Client.Utils;
@@ -41,5 +42,30 @@ namespace SYSALIN.Client.Ship.Interactions
 		public event System.Action ClickEnded;
 
 		public bool Initialized;
+
+		/// <summary>
+		/// Press: runs the subclass's handling, then tells the inspector events and listeners.
+		/// </summary>
+		public virtual void StartClick()
+		{
+			HandleClickStart();
+			buttonPressed?.Invoke();
+			ClickStarted?.Invoke();
+		}
+
+		public virtual void EndClick()
+		{
+			HandleClickEnd();
+			buttonReleased?.Invoke();
+			ClickEnded?.Invoke();
+		}
+
+		public virtual void HandleClickStart()
+		{
+		}
+
+		public virtual void HandleClickEnd()
+		{
+		}
 	}
 }

@@ -11,7 +11,6 @@ using System;
 using Opsive.UltimateCharacterController.Game;
 using UnityEngine;
 using UnityEngine.Serialization;
-using ContinuousGameplayUtility = Opsive.UltimateCharacterController.Utility.ContinuousGameplayUtility;
 using SYSALIN.Client.Ship.Objects;
 
 namespace SYSALIN.Client.Ship.Interactions

@@ -35,5 +35,37 @@ namespace SYSALIN.Client.Ship.Interactions
 		public bool InverseBlocking = false;
 
 		public bool fis;
+
+		public bool OnState => ControlledValue?.RetrieveAttribute()?.Value ?? stateIndicator?.Value ?? false;
+
+		/// <summary>
+		/// A click flips the switch.
+		/// </summary>
+		public override void HandleClickStart()
+		{
+			HandleFlipState();
+		}
+
+		public virtual void HandleFlipState()
+		{
+			UpdateState(!OnState);
+		}
+
+		/// <summary>
+		/// Asks the controlled value to take the new state, unless the blocker forbids it, and
+		/// raises the matching event.
+		/// </summary>
+		public void UpdateState(bool newState)
+		{
+			var blocker = ChangeBlocker?.RetrieveAttribute();
+			if (blocker != null && blocker.Value != InverseBlocking)
+				return;
+			ControlledValue?.RetrieveAttribute()?.RequestChange(newState);
+			if (newState)
+				OnSwitchedOn?.Invoke();
+			else
+				OnSwitchedOff?.Invoke();
+			_hasDoneFirstInvoke = true;
+		}
 	}
 }

@@ -125,13 +125,13 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
         /// IInRoomCallbacks.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void OnPlayerEnteredRoom(Player newPlayer)
+        public void OnPlayerEnteredRoom(Photon.Realtime.Player newPlayer)
         {
 
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void OnPlayerLeftRoom(Player otherPlayer)
+        public void OnPlayerLeftRoom(Photon.Realtime.Player otherPlayer)
         {
 
         }
@@ -143,13 +143,13 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void OnPlayerPropertiesUpdate(Player targetPlayer, Hashtable changedProps)
+        public void OnPlayerPropertiesUpdate(Photon.Realtime.Player targetPlayer, Hashtable changedProps)
         {
 
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void OnMasterClientSwitched(Player newMasterClient)
+        public void OnMasterClientSwitched(Photon.Realtime.Player newMasterClient)
         {
 
         }

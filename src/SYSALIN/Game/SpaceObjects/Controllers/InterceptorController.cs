@@ -1,3 +1,4 @@
+using SimpleFsm = SYSALIN.Utils.SimpleFsm;
 using System;
 using SYSALIN.Utils;
 using Photon.Pun;

@@ -1,3 +1,4 @@
+using static SYSALIN.Math.Easings;
 using System;
 using SYSALIN.Game.Player;
 using SYSALIN.Network;

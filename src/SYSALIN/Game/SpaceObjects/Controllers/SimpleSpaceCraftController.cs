@@ -6,7 +6,6 @@ using Gameplay;
 using Gameplay.Utilities;
 using UnityEngine;
 using UnityEngine.Serialization;
-using TimeManager = SYSALIN.Space.TimeManager;
 
 namespace SYSALIN.Game.SpaceObjects.Controllers
 {

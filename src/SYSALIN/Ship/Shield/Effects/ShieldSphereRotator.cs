@@ -3,7 +3,6 @@ using System.Runtime.CompilerServices;
 using SYSALIN.Ship.Modules.Shield;
 using Gameplay.Damage;
 using UnityEngine;
-using Object = SYSALIN.Game.SpaceObjects.Object;
 
 namespace SYSALIN.Ship.Shield.Effects {
 	/// <summary>

@@ -304,7 +304,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers.ReinforcementCalling
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public override void OnMasterClientSwitched(Player newMasterClient)
+        public override void OnMasterClientSwitched(Photon.Realtime.Player newMasterClient)
         {
             // After the master client changes, a call still in progress is cancelled on the new
             // master.

@@ -2,7 +2,6 @@ using System;
 using SYSALIN.Utils.SimpleFsm;
 using UnityEngine;
 using System.Runtime.CompilerServices;
-using Console = SYSALIN.Debug.Console;
 using SYSALIN.Space.SpaceObjects;
 
 namespace SYSALIN.Game.SpaceObjects.Controllers.Scout
