@@ -14,7 +14,7 @@ public class ChapterDropConfig
     /// A concrete subclass is needed so that Unity can serialize the generic dictionary.
     /// </summary>
     [Serializable]
-    public class DifficultyDropsSerializedDictionary : SerializableDictionaryBase<GameplayDifficulty, DropBucket>
+    public class DifficultyDropsSerializedDictionary : SerializableDictionaryBase<DifficultyModifier, DropBucket>
     {
     }
     #endregion
@@ -23,5 +23,10 @@ public class ChapterDropConfig
     /// Boss drops are kept separately and are not keyed by difficulty.
     /// </summary>
     public DropBucket BossDrops;
+    /// <summary>
+    /// Weight of each enemy level and each difficulty when a drop is rolled; clamped at both ends.
+    /// </summary>
+    public AnimationCurve LevelWeightDistribution = new AnimationCurve();
+    public AnimationCurve DifficultyWeightDistribution = new AnimationCurve();
 
 }

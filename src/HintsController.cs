@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Client.Player.Interactions;
 using SYSALIN.Game.Player;
 using System;
+using SYSALIN.Game.Scenarios.Conditions;
 using System.Collections;
 using UnityEngine;
 using DG.Tweening;

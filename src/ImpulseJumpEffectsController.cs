@@ -23,4 +23,12 @@ public class ImpulseJumpEffectsController : MonoBehaviour
 	/// </summary>
 	public VFX.ImpulseDepartureEffect departureFx;
 	public VFX.ImpulsePreArrivalEffect preArrivalEffect;
+
+	public virtual void Awake()
+	{
+	}
+
+	public virtual void OnDestroy()
+	{
+	}
 }

@@ -1,5 +1,4 @@
 using System;
-using Utilities;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using SYSALIN.Ship;
@@ -12,12 +11,12 @@ namespace Gameplay.Atmosphere
 	{
 		public static AtmosphereType s_debugView;
 
-		public SerializedDictionary<Room, AtmosphereValues> RoomAtmospheres;
+		public DictionarySerializable<Room, AtmosphereValues> RoomAtmospheres;
 
 		public List<AtmosphereValues>                                  _buffer             = new List<AtmosphereValues> { default, default, default };
 		public List<(Room, Atmosphere.EAtmosphereValueTypes, float)> _pressureChangeList = new List<(Room, Atmosphere.EAtmosphereValueTypes, float)>();
 
-		public SerializedDictionary<Room, AtmosphereValues> Atmospheres
+		public DictionarySerializable<Room, AtmosphereValues> Atmospheres
 		{
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get => this.RoomAtmospheres;

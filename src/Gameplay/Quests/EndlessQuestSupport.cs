@@ -1,4 +1,5 @@
 using System;
+using Code.Utilities.Attributes;
 using System.Collections;
 using SYSALIN.Client.UserData;
 using System.Collections.Generic;

@@ -175,7 +175,7 @@ namespace SYSALIN.Client.Quests.SectorTwists
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        [Tooltip("Triggering this via Inspector will not sync all values over network.")]
+        // Triggering this via Inspector will not sync all values over network.
         public void FadeInVolumetrics()
         {
             // Fades fog from 0 to 7 over FadeInDuration with an ease-in-out curve, along the
@@ -185,7 +185,7 @@ namespace SYSALIN.Client.Quests.SectorTwists
 
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        [Tooltip("Triggering this via Inspector will not sync all values over network.")]
+        // Triggering this via Inspector will not sync all values over network.
         public void FadeOutVolumetrics()
         {
             VolumetricFogTransitionManager.FadeOut(this.FadeOutDuration, AnimationCurve.EaseInOut(0,1,1,0));

@@ -124,6 +124,16 @@ namespace SYSALIN.Client.Ship.Views
 
 		public bool hasDoneFirstPhysicalStateInvoke;
 
+		/// <summary>
+		/// Follows the given module: its current state is reported at once.
+		/// </summary>
+		public void Initialize(SYSALIN.Ship.Modules.CellModule module)
+		{
+			ownerModule = module;
+			OnModuleStateChanged?.Invoke(module.CurrentState);
+			hasDoneFirstModuleStateInvoke = true;
+		}
+
 		public UnityEngine.Coroutine delayedOnCoroutine;
 	}
 	/// <summary>

@@ -8,6 +8,9 @@ namespace SYSALIN.Ship.Modules.Weapons.KineticPointDefense
         Lowered,
         Lowering,
         Raised,
-        Raising
+        Raising,
+        NotUsed,
+        GoingToBarrel,
+        OnBarrel
     }
 }

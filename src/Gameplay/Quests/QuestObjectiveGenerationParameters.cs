@@ -1,0 +1,9 @@
+namespace Gameplay.Quests
+{
+    /// <summary>
+    /// Input for generating one objective of a section (see QuestObjectiveGenerationResults).
+    /// </summary>
+    public struct QuestObjectiveGenerationParameters
+    {
+    }
+}
