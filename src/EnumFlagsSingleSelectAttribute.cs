@@ -11,6 +11,12 @@ public class EnumFlagsSingleSelectAttribute : PropertyAttribute
     /// </summary>
     public bool isEnumValid;
 
+    public EnumFlagsSingleSelectAttribute(Type enumType)
+    {
+        this.enumType = enumType;
+        isEnumValid = enumType != null && enumType.IsEnum;
+    }
+
     public Type EnumType
     {
         [MethodImpl(MethodImplOptions.NoInlining)]

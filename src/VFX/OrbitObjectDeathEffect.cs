@@ -15,5 +15,26 @@ namespace VFX
 		/// </summary>
 		[UnityEngine.Serialization.FormerlySerializedAs("deathVfxPrefabs")]
 		public HitVfxWithPositions[] DeathVfxPrefabs;
+	
+		public override void InitEffects()
+		{
+			_orbitObject = GetObjectOwner();
+			if (_orbitObject == null)
+			{
+				return;
+			}
+			_orbitObject.OnDestroyed += dead =>
+			{
+				if (!AllowNullSector && dead.Sector == null)
+				{
+					return;
+				}
+				OnDeath?.Invoke();
+				foreach (var vfx in DeathVfxPrefabs ?? new HitVfxWithPositions[0])
+				{
+					SpawnVfxInOrbitSpace(vfx.prefab, vfx.spawnTransform != null ? vfx.spawnTransform : transform);
+				}
+			};
+		}
 	}
 }

@@ -27,6 +27,37 @@ namespace VFX
 		/// <summary>
 		/// Spawned follow effects, kept so they can be managed after spawning.
 		/// </summary>
-		public readonly System.Collections.Generic.List<AbstractFollowTarget> _followEffects;
+		public readonly System.Collections.Generic.List<AbstractFollowTarget> _followEffects = new();
+	
+		public override void InitEffects()
+		{
+			_orbitObject = GetObjectOwner();
+			var target = overrideTransform != null ? overrideTransform
+				: isProjectileTrail && projectile != null ? projectile.transform
+				: _orbitObject != null ? _orbitObject.transform : transform;
+			foreach (var prefab in followEffectPrefabs ?? new AbstractFollowTarget[0])
+			{
+				var effect = SpawnFollowEffect(prefab, target);
+				if (effect != null)
+				{
+					_followEffects.Add(effect);
+				}
+			}
+			if (detachOnDeath && _orbitObject != null)
+			{
+				_orbitObject.OnDestroyed += _ =>
+				{
+					foreach (var effect in _followEffects)
+					{
+						if (effect != null)
+						{
+							effect.FollowTarget = null;
+							UnityEngine.Object.Destroy(effect.gameObject, secondsUntilSelfDestroy);
+						}
+					}
+					_followEffects.Clear();
+				};
+			}
+		}
 	}
 }

@@ -18,5 +18,23 @@ namespace VFX
 
 		[UnityEngine.SerializeField]
 		public OrbitObjectSpawnSimpleDebrisOnDeath.DebrisTypeAndDirection[] debrisTypes;
+	
+		public override void InitEffects()
+		{
+			_orbitObject = GetObjectOwner();
+			if (_orbitObject == null)
+			{
+				return;
+			}
+			_orbitObject.OnDestroyed += _ =>
+			{
+				foreach (var debris in debrisTypes ?? new DebrisTypeAndDirection[0])
+				{
+					var spawn = debris.SpawnTransform != null ? debris.SpawnTransform : transform;
+					var direction = debris.MovementDirectionTransform != null ? debris.MovementDirectionTransform.rotation : spawn.rotation;
+					SpawnVfxInOrbitSpace(debris.Prefab, spawn.position, direction);
+				}
+			};
+		}
 	}
 }

@@ -9,6 +9,7 @@ using UI.Chat;
 using UI.Core;
 using SYSALIN;
 using SYSALIN.Game.Player;
+using Player = Photon.Realtime.Player;
 using SYSALIN.Input;
 using SYSALIN.Network;
 using SYSALIN.UI;

@@ -6,6 +6,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using SYSALIN.Game.Player;
+using Player = Photon.Realtime.Player;
 using Newtonsoft.Json.Linq;
 using ResourceAssets;
 using UI.Token;

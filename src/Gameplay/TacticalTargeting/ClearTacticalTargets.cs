@@ -7,7 +7,7 @@ namespace Gameplay.TacticalTargeting {
     public class ClearTacticalTargets : InputActionAbility, IRequiresActivationSource {
         
         public TargetLockComponent targetLockComponent;
-        public Helm helm;
+        public SYSALIN.Ship.Modules.Helm helm;
 
         public IAbilityActivator AbilityActivator { get; set; }
 

@@ -14,7 +14,7 @@ namespace Gameplay.TacticalTargeting {
         
         public ObjectMarkerData.EAffiliation lockingTargets;
         public TargetLockComponent targetLockComponent;
-        public Helm helm;
+        public SYSALIN.Ship.Modules.Helm helm;
 
         public IAbilityActivator AbilityActivator { get; set; }
         

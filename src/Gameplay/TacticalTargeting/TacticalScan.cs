@@ -22,7 +22,7 @@ namespace Gameplay.TacticalTargeting {
         public OrbitObjectMarker lookedMarker;
         public OrbitObjectMarker scanTarget;
 
-        public Helm helm;
+        public SYSALIN.Ship.Modules.Helm helm;
 
         public IAbilityActivator AbilityActivator { get; set; }
         

@@ -16,6 +16,14 @@ namespace Gameplay.Utilities {
         [Tooltip("For diminishing returns scaling, this is the asymptotic limit (e.g., 0.95 to never reach 100%).")]
         [SerializeField] public float diminishingCap = 0.95f;
         public abstract int GetCount();
+
+        /// <summary>
+        /// The count is read on demand, so recalculating tells the owning StatMod to read it again.
+        /// </summary>
+        public override void RecalculateValue()
+        {
+            InformValueChange();
+        }
         /// <summary>
         /// This uses CalculateScaledValue directly, skipping the Enabled and non-positive count
         /// checks that GetValue applies.
@@ -43,7 +51,7 @@ namespace Gameplay.Utilities {
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override float GetValue() {
-            if (!Enabled) return 1f;
+            if (!Mod.Enabled) return 1f;
             var count = GetCount();
             // Zero or negative counts give no bonus, so a negative count never shrinks the value
             // under Linear.

@@ -8,6 +8,12 @@ namespace Gameplay.Utilities
         AdditiveMultiplier  = 0,
         ExponentialMultiplier = 1,
         PrimaryAddend = 2,
-        SecondaryAddend = 3
+        SecondaryAddend = 3,
+
+        /// <summary>
+        /// Description directions that dynamic values set from the sign of the amount.
+        /// </summary>
+        Boost = 4,
+        Reduction = 5
     }
 }

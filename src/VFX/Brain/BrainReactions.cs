@@ -100,5 +100,11 @@ namespace VFX.Brain
 		public bool _isActive;
 
 		public CellModule ownerModule;
+	
+		public void Initialize(CellModule module)
+		{
+			ownerModule = module;
+			_isActive = module != null;
+		}
 	}
 }

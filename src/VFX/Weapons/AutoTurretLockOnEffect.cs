@@ -21,5 +21,15 @@ namespace VFX.Weapons
         /// Only the active element drives the line.
         /// </summary>
         public bool isActiveElement;
+    
+        public override void TrackTarget()
+        {
+            var target = isActiveElement && trackedTarget.TargetedUnit != null ? trackedTarget.TargetedUnit.transform : null;
+            line.isActive = target != null;
+            if (target != null)
+            {
+                (thisTransform != null ? thisTransform : transform).LookAt(target);
+            }
+        }
     }
 }

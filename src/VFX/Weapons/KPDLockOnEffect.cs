@@ -12,5 +12,15 @@ namespace VFX.Weapons
         /// </summary>
         [SerializeField]
         public KineticPointDefenseModule kpd;
+    
+        public override void TrackTarget()
+        {
+            var target = kpd != null && kpd.HasValidTarget ? kpd.TargetTransform : null;
+            line.isActive = target != null;
+            if (target != null)
+            {
+                (thisTransform != null ? thisTransform : transform).LookAt(target);
+            }
+        }
     }
 }
