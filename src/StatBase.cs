@@ -16,4 +16,14 @@ public class StatBase
     /// </summary>
     [SerializeReference]
     public ModifiablePrimitive Data;
+
+    public StatBase()
+    {
+    }
+
+    public StatBase(int type, ModifiablePrimitive data)
+    {
+        Type = type;
+        Data = data;
+    }
 }

@@ -36,6 +36,34 @@ public class StatMod : IModifierSource {
 	[SerializeReference]
 	public ModDynamicValue DynamicValue;
 
+	[NonSerialized]
+	public IModifierSource _source;
+
+	/// <summary>
+	/// Set once a collection has initialised the mod's dynamic value.
+	/// </summary>
+	[NonSerialized]
+	public bool IsInitialized;
+
+	public PrimitiveModifier Modifier => Mod;
+
+	public int StatType => Type;
+
+	public ModTagConfiguration Configuration => TagConfiguration;
+
+	/// <summary>
+	/// Whatever applied this mod; the modifier carries the same source.
+	/// </summary>
+	public IModifierSource Source => _source;
+
+	/// <summary>
+	/// Re-checks the dynamic condition, which tells its listeners when the mod turns on or off.
+	/// </summary>
+	public void UpdateCondition()
+	{
+		DynamicCondition?.CheckIfActive();
+	}
+
 	public bool IsDynamic {
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		get { return default; }
@@ -52,7 +80,14 @@ public class StatMod : IModifierSource {
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
-	public void SetSource(IModifierSource source) { }
+	public void SetSource(IModifierSource source)
+	{
+		_source = source;
+		if (Mod != null)
+		{
+			Mod.Source = source;
+		}
+	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public void InitDynamicElements() { }

@@ -17,5 +17,15 @@ namespace Gameplay.Tags
         public CsTag[] DisablingTags;
         
         public CsTag[] TagsToAdd;
+
+        /// <summary>
+        /// Tags the collection must carry for the mod to apply.
+        /// </summary>
+        public CsTag[] RequiredCollectionTags => RequiredTags ?? new CsTag[0];
+
+        /// <summary>
+        /// Tags that keep the mod from applying when the collection carries one of them.
+        /// </summary>
+        public CsTag[] ExcludedCollectionTags => DisablingTags ?? new CsTag[0];
     }
 }

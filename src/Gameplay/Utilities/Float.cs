@@ -40,6 +40,16 @@ namespace Gameplay.Utilities
     [Serializable]
     public class ModifiableFloat : ModifiablePrimitive<float, FloatModifier>
     {
+        public ModifiableFloat()
+        {
+        }
+
+        public ModifiableFloat(float baseValue)
+        {
+            BaseValue = baseValue;
+            MarkDirty();
+        }
+
         public static implicit operator ModifiableFloat(float defaultValue)
         {
             return new ModifiableFloat { BaseValue = defaultValue };

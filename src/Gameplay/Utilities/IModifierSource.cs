@@ -7,5 +7,9 @@ namespace Gameplay.Utilities
     /// </summary>
     public interface IModifierSource
     {
+        /// <summary>
+        /// True for a source at the base of a mod stack, whose mods are refreshed first.
+        /// </summary>
+        bool IsModStackBase => false;
     }
 }

@@ -72,6 +72,16 @@ namespace Gameplay.Utilities
     [Serializable]
     public class ModifiableInt : ModifiablePrimitive<int, IntModifier>
     {
+        public ModifiableInt()
+        {
+        }
+
+        public ModifiableInt(int baseValue)
+        {
+            BaseValue = baseValue;
+            MarkDirty();
+        }
+
         public static implicit operator ModifiableInt(int defaultValue)
         {
             return new ModifiableInt { BaseValue = defaultValue };

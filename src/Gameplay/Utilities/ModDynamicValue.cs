@@ -52,7 +52,7 @@ namespace Gameplay.Utilities
 
         public void InformValueChange()
         {
-            Debug.Log("Mod Value Changed! - " + RuleOwner.Config.TypeLabel);
+            Debug.Log("Mod Value Changed! - " + RuleOwner.Type);
 
             // Passes the owning StatMod so one handler can serve every mod in a collection.
             OnValueChange?.Invoke(RuleOwner);
@@ -62,6 +62,13 @@ namespace Gameplay.Utilities
         {
             return "";
         }
+
+        /// <summary>
+        /// The current value as a float, whatever the value type.
+        /// </summary>
+        public float GetValue() => Convert.ToSingle(GetBoxedValue());
+
+        public abstract object GetBoxedValue();
 
         public abstract void RecalculateValue();
         public abstract void ValidateType();
@@ -82,7 +89,9 @@ namespace Gameplay.Utilities
         /// </summary>
         public T Mod => ModifierPrimitive as T;
 
-        public abstract V GetValue();
+        public new abstract V GetValue();
+
+        public override object GetBoxedValue() => GetValue();
 
         /// <summary>
         /// Sets mod.Type from the sign before describing it, so the description shows a boost or

@@ -48,6 +48,13 @@ namespace Gameplay.Utilities
             set => SetBaseValue(value);
         }
 
+        public T CurrentValue => GetValue();
+
+        /// <summary>
+        /// True while any enabled modifier changes the base value.
+        /// </summary>
+        public bool HasModifiedValue => modifiers.Exists(m => m.Enabled);
+
         /// <summary>
         /// The same instance can be added twice and then counts twice.
         /// </summary>

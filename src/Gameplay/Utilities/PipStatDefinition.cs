@@ -8,5 +8,12 @@ namespace Gameplay.Utilities
         public int PipStatType;
         public ModifiablePrimitive PipStat;
         public ModifiablePrimitive BaseStat;
+        public int BaseStatType;
+
+        public PipStatDefinition(StatType baseType, StatType pipType)
+        {
+            BaseStatType = (int)baseType;
+            PipStatType = (int)pipType;
+        }
     }
 }

@@ -49,7 +49,7 @@ namespace Gameplay.Utilities
             ref ModifiableInt maxSlotStat = ref GetStatData<ModifiableInt>((int)StatType.MaxEquippableStatSlots);
 
             //Max level stat is specified to always be at 0 index.
-            maxSlotStat.SetBaseValue(levelStats[0].LevelValue);
+            maxSlotStat.SetBaseValue(((LevelStatInt)levelStats[0]).GetValueAtLevel(level));
 
         }
 

@@ -18,6 +18,10 @@ namespace Gameplay.Utilities
         public StatTagCollection ParentCollection;
         public Action OnActiveModsChange;
 
+        public StatTagCollection()
+        {
+        }
+
         public StatTagCollection(IStatCollectionHolder holder)
         {
             collectionHolder = holder;
@@ -409,7 +413,7 @@ namespace Gameplay.Utilities
             // subscribed.
             foreach (var mod in ActiveModifiers)
             {
-                if (mod.Configuration.hasDynamicValue(out var dy))
+                if (mod.DynamicValue is ModDynamicValue dy && dy.IsInitialized)
                 {
                     dy.Destroy();
                 }
