@@ -11,5 +11,10 @@ public enum ColliderType
     Box = 1,
     Sphere = 2,
     Capsule = 3,
-    Mesh = 4
+    Mesh = 4,
+
+    /// <summary>
+    /// An axis-aligned box: the name the atmosphere rooms give a box collider.
+    /// </summary>
+    AABB = Box
 }

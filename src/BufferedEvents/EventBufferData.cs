@@ -30,11 +30,11 @@ namespace BufferedEvents
         }
         public override void ClearBuffer()
         {
-            buffer.Clear();
+            Buffer.Clear();
         }
         public override void AddEvent(EventBufferData eventData)
         {
-            buffer.Add(eventData as D);
+            Buffer.Add(eventData as D);
         }
     }
 
@@ -43,6 +43,29 @@ namespace BufferedEvents
     {
         public EventsProcessor()
         {
+        }
+
+        /// <summary>
+        /// Handles one buffered event.
+        /// </summary>
+        public virtual void ProcessEvent(D eventData)
+        {
+        }
+
+        /// <summary>
+        /// Handles up to maxEvents events from the front of the linked buffer.
+        /// </summary>
+        public void ProcessEvents(int maxEvents)
+        {
+            var events = LinkedBuffer.Buffer;
+            LastProcessedCount = Math.Min(maxEvents, events.Count);
+            for (int i = 0; i < LastProcessedCount; i++)
+            {
+                if (events[i] is D data)
+                {
+                    ProcessEvent(data);
+                }
+            }
         }
 
         public override Type GetContentType()

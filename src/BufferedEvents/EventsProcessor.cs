@@ -11,6 +11,11 @@ namespace BufferedEvents
         [SerializeField]
         public EventBuffer LinkedBuffer;
 
+        /// <summary>
+        /// How many events from the front of the linked buffer the last Process call handled.
+        /// </summary>
+        public int LastProcessedCount;
+
         public abstract Type GetContentType();
         public abstract void Process();
     }

@@ -25,7 +25,7 @@ namespace BufferedEvents.Impacts
         {
             // The hash uses the same two fields as Equals; keep the two in step or dictionary
             // lookups will miss.
-            return ((int) DamageType, (int) ImpactSize).GetHashCode();
+            return (DamageType, ImpactSize).GetHashCode();
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -6,5 +6,9 @@ namespace BufferedEvents.Impacts
     public class EffectPoolData
     {
         public PoolableImpactFX TemplateFX;
+
+        public PoolableImpactSound SFXToInstantiate => TemplateFX as PoolableImpactSound;
+
+        public PoolableImpactVisual VFXToInstantiate => TemplateFX as PoolableImpactVisual;
     }
 }

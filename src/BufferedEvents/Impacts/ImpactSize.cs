@@ -7,6 +7,11 @@ namespace BufferedEvents.Impacts
     {
         Small,
         Medium,
-        Large
+        Large,
+
+        /// <summary>
+        /// No entry for the defense type, as opposed to a weak hit.
+        /// </summary>
+        Undefined
     }
 }

@@ -1,5 +1,4 @@
 using SYSALIN;
-using SYSALIN.Client.Combat;
 using SYSALIN.Input;
 using SYSALIN.Space;
 using DG.Tweening;
@@ -19,6 +18,8 @@ namespace BufferedEvents.Impacts
     {
         public const int MAX_PRECESSED_EVENTS_SIZE = 5;
         public abstract void ProcessImpact(ImpactData impactData);
+
+        public override void ProcessEvent(ImpactData impactData) => ProcessImpact(impactData);
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public override void Process()

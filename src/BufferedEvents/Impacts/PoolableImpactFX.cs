@@ -34,6 +34,14 @@ namespace BufferedEvents.Impacts
             if (IsDurationManuallyDefined) _manualReleaseTimeStamp = Time.time + _manuallyDefinedEffectDuration;
         }
 
+        /// <summary>
+        /// Back in the pool: no release is pending.
+        /// </summary>
+        public virtual void OnDisable()
+        {
+            _manualReleaseTimeStamp = 0f;
+        }
+
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public virtual void ReleaseFromPool()
         {

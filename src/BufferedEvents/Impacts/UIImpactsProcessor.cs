@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using SYSALIN;
-using SYSALIN.Client.Combat;
 using SYSALIN.Input;
 using SYSALIN.Space;
 using DG.Tweening;

@@ -9,7 +9,17 @@ namespace Gameplay.Atmosphere
 		/// Sets whether rooms update once or every frame.
 		/// </summary>
 		Once,
-		EveryFrame
+		EveryFrame,
+
+		/// <summary>
+		/// The point takes the room closest to it.
+		/// </summary>
+		Closest,
+
+		/// <summary>
+		/// The point keeps the room that a method last gave it.
+		/// </summary>
+		Method
 	}
 
 	/// <summary>

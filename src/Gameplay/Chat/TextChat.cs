@@ -8,7 +8,6 @@ using UnityEngine.InputSystem;
 using UI.Chat;
 using UI.Core;
 using SYSALIN;
-using SYSALIN.Game.Player;
 using Player = Photon.Realtime.Player;
 using SYSALIN.Input;
 using SYSALIN.Network;

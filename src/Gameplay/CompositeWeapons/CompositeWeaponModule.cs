@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using SYSALIN.Client.Combat;
 using SYSALIN.Ship.Modules;
 using SYSALIN.Ship.TargetLocking;
 using SYSALIN.Space;

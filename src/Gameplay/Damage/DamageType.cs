@@ -1,14 +1,12 @@
 using BufferedEvents.Impacts;
 using SYSALIN.Client.Combat;
 using SYSALIN.Game;
-using SYSALIN.Game.Player;
 using Gameplay.Damage;
 using Sirenix.OdinInspector;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Serialization;
-using AudioSettings = SYSALIN.Client.Misc.AudioSettings;
 
 namespace Gameplay.Damage
 {
@@ -56,7 +54,7 @@ namespace Gameplay.Damage
 			if (_damageMultiplier.ContainsKey(defenseType)) return;
 			// New armour gets 1 when it is the default type, otherwise 0, which is no damage until
 			// edited.
-			_damageMultiplier.Add(defenseType, DefenseTypesTable.reference.defaultDefenseType == defenseType ? 1 : 0);
+			_damageMultiplier.Add(defenseType, DefenseTypesTable.Instance.defaultDefenseType == defenseType ? 1 : 0);
 		}
 
 		public ImpactSize GetVFXIntensity(DefenseType defenseType)

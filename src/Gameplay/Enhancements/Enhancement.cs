@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using SYSALIN.Client.Ship.Interactions;
-using SYSALIN.Game.Player;
 using Code.Utilities;
 using Code.Utilities.Attributes;
 using Gameplay.Tags;

@@ -6,7 +6,6 @@ using SYSALIN.Game;
 using SYSALIN.Ship.Hull;
 using SYSALIN.Ship.Modules;
 using Opsive.UltimateCharacterController.Inventory;
-using UI.LoadoutTerminal;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Runtime.CompilerServices;

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using SYSALIN.Game;
-using SYSALIN.Game.Player;
 using Player = Photon.Realtime.Player;
 using SYSALIN.Game.Scenarios;
 using SYSALIN.Game.Scenarios.Conditions;

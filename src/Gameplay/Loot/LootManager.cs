@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using SYSALIN.Game.Scenarios;
-using SYSALIN.Object;
 using SYSALIN.Ship;
 using SYSALIN.Ship.Modules;
 using SYSALIN.Space;

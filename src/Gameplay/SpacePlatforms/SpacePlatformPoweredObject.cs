@@ -1,4 +1,3 @@
-using SYSALIN.Client.Ship.Interactions;
 using Gameplay.Power;
 using Gameplay.Tags;
 using UnityEngine;

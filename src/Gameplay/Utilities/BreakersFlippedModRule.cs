@@ -1,4 +1,3 @@
-using SYSALIN.Game.Player;
 using SYSALIN.Ship;
 using SYSALIN.Ship.Repair;
 using Gameplay.CompositeWeapons;

@@ -1,4 +1,3 @@
-using SYSALIN.Game.Player;
 using SYSALIN.Network;
 using Code.Utilities;
 using Code.Utilities.Attributes;

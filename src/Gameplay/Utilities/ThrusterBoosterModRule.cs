@@ -2,7 +2,6 @@ using Code.Utilities.Attributes;
 using Gameplay.Ship;
 using System;
 using System.Runtime.CompilerServices;
-using SYSALIN.Game.Player;
 using SYSALIN.Network;
 using SYSALIN.Ship;
 using SYSALIN.Ship.Modules;

@@ -1,4 +1,3 @@
-using SYSALIN.Game.Player;
 using SYSALIN.Network;
 using System.Runtime.CompilerServices;
 using Code.Utilities.Attributes;

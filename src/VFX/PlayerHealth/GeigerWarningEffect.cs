@@ -2,7 +2,6 @@ using System.Runtime.CompilerServices;
 using SYSALIN.Client;
 using SYSALIN.Client.Utils;
 using SYSALIN.Game;
-using SYSALIN.Game.Player;
 using SYSALIN.Ship.Object;
 using UnityEngine;
 
