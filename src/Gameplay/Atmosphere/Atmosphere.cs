@@ -16,6 +16,25 @@ namespace Gameplay.Atmosphere
 		public List<AtmosphereValues>                                  _buffer             = new List<AtmosphereValues> { default, default, default };
 		public List<(Room, Atmosphere.EAtmosphereValueTypes, float)> _pressureChangeList = new List<(Room, Atmosphere.EAtmosphereValueTypes, float)>();
 
+		/// <summary>
+		/// The object whose RoomCollection this atmosphere serves; its own object when unset.
+		/// </summary>
+		[SerializeField] public Transform roomCollectionParent;
+
+		public Transform RoomCollectionParent => this.roomCollectionParent != null ? this.roomCollectionParent : this.transform;
+
+		/// <summary>
+		/// The platform that the served room collection is connected to, or null.
+		/// </summary>
+		public SpacePlatform PlatformResolved
+		{
+			get
+			{
+				RoomCollection roomCollection = this.RoomCollectionParent.GetComponent<RoomCollection>();
+				return roomCollection != null ? roomCollection.ConnectedSpacePlatform : null;
+			}
+		}
+
 		public DictionarySerializable<Room, AtmosphereValues> Atmospheres
 		{
 			[MethodImpl(MethodImplOptions.NoInlining)]

@@ -29,9 +29,9 @@ namespace Gameplay.Atmosphere
 			// their defaults.
 			return new AtmosphereValues
 			{
-				Oxygen      = MathUtil.Lerp(a.Oxygen, b.Oxygen, mu),
-				Temperature = MathUtil.Lerp(a.Temperature, b.Temperature, mu),
-				Pressure    = MathUtil.Lerp(a.Pressure, b.Pressure, mu),
+				Oxygen      = Mathf.Lerp(a.Oxygen, b.Oxygen, mu),
+				Temperature = Mathf.Lerp(a.Temperature, b.Temperature, mu),
+				Pressure    = Mathf.Lerp(a.Pressure, b.Pressure, mu),
 			};
 		}
 
