@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using UnityEngine;
 using PlatformAbstractionLayer;
-using SystemInfo = UnityEngine.SystemInfo;
+using SystemInfo = UnityEngine.Device.SystemInfo;
 
 namespace SYSALIN
 {
