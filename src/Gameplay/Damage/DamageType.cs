@@ -1,7 +1,6 @@
 using BufferedEvents.Impacts;
 using SYSALIN.Client.Combat;
 using SYSALIN.Game;
-using SYSALIN.Game.Player;
 using Gameplay.Damage;
 using Sirenix.OdinInspector;
 using System;
@@ -55,7 +54,7 @@ namespace Gameplay.Damage
 			if (_damageMultiplier.ContainsKey(defenseType)) return;
 			// New armour gets 1 when it is the default type, otherwise 0, which is no damage until
 			// edited.
-			_damageMultiplier.Add(defenseType, DefenseTypesTable.reference.defaultDefenseType == defenseType ? 1 : 0);
+			_damageMultiplier.Add(defenseType, DefenseTypesTable.Instance.defaultDefenseType == defenseType ? 1 : 0);
 		}
 
 		public ImpactSize GetVFXIntensity(DefenseType defenseType)
