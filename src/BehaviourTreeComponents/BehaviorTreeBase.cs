@@ -8,7 +8,7 @@ namespace BehaviourTreeComponents
     public enum BehaviourResult
     {
         FAILED,
-        COMPLETE
+        Success
     }
 
     public abstract class BehaviourTreeBase : MonoBehaviour

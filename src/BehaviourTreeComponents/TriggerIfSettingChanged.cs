@@ -33,6 +33,14 @@ namespace BehaviourTreeComponents
             TriggerBehaviourTargets();
         }
 
+        public void TriggerBehaviourTargets()
+        {
+            foreach (BehaviourTreeBase target in triggerTargets)
+            {
+                target.Trigger(this);
+            }
+        }
+
         public IEnumerator AttachToEvent()
         {
             // Waits for the end of the current frame before registering the handler.

@@ -55,7 +55,7 @@ namespace UI.Core
                     if (typeof(IToolTipDataProvider<DataType>).IsAssignableFrom(dp.GetType()))
                     {
                         targetDataProvider = (dp as IToolTipDataProvider<DataType>);
-                        Data = targetDataProvider.GetData();
+                        Data = targetDataProvider.TooltipData;
                         toolTipElement.AdjustTarget(parent);
                         _currentTarget = parent;
                         toolTipElement.Setup(Data);

@@ -9,7 +9,7 @@ using Opsive.Shared.Game;
 using UnityEngine.Localization;
 using UnityEngine.Localization.Tables;
 using UnityEngine.Localization.Settings;
-using static UI.Settings.SettingsControlList;
+using static SettingsControlList;
 using UnityEngine.UIElements.Experimental;
 
 using UnityEngine.InputSystem;
