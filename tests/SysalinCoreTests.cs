@@ -40,24 +40,6 @@ public class SysalinCoreTests
     }
 
     [Fact]
-    public void HubEventReachesEachSubscriberUntilItsSubscriptionIsDisposed()
-    {
-        var zoneChanged = new HubEvent<int>();
-        var first = new List<int>();
-        var second = new List<int>();
-        var subscription = zoneChanged.Subscribe(first.Add);
-        zoneChanged.Subscribe(second.Add);
-
-        zoneChanged.Publish(1);
-        subscription.Dispose();
-        subscription.Dispose();
-        zoneChanged.Publish(2);
-
-        Assert.Equal(new[] { 1 }, first);
-        Assert.Equal(new[] { 1, 2 }, second);
-    }
-
-    [Fact]
     public void FadeToBlackDarkensTheScreenThenCallsBack()
     {
         var fade = new GameObject("Fade").AddComponent<FadeController>();

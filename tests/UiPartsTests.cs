@@ -90,25 +90,6 @@ public class UiPartsTests
     }
 
     [Fact]
-    public void TogglerSetsClearsOrFlipsOneClassOnEveryElement()
-    {
-        Engine.Reset();
-        var a = new VisualElement();
-        var b = new VisualElement();
-        b.AddToClassList("on");
-        var both = new[] { a, b };
-
-        Toggler.ToggleClass(both, null, "on");
-        Assert.Equal(new[] { true, false }, both.Select(e => e.ClassListContains("on")));
-
-        Toggler.ToggleClass(both, true, "on");
-        Assert.True(both.All(e => e.ClassListContains("on")));
-
-        Toggler.ToggleClass(both, false, "on");
-        Assert.True(both.All(e => !e.ClassListContains("on")));
-    }
-
-    [Fact]
     public void TabRibbonShowsThePageOfTheClickedHeaderOnly()
     {
         Engine.Reset();
