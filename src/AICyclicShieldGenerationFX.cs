@@ -16,4 +16,17 @@ public class AICyclicShieldGenerationFX : AICyclicAnimBehFX<Gameplay.NPC.AI.BehS
 	public bool _isBehaviourActive;
 	public bool _hasPassedPlayMark;
 	public bool _isTriggered;
+
+	public override void BehaviourStarted()
+	{
+		_isBehaviourActive = true;
+		_hasPassedPlayMark = false;
+		_isTriggered = false;
+	}
+
+	public override void BehaviourStopped()
+	{
+		_isBehaviourActive = false;
+		_isTriggered = false;
+	}
 }

@@ -1,6 +1,5 @@
 using SYSALIN.Space;
 using ResourceAssets;
-using static MissionSetupHandler;
 using FMODUnity;
 using UnityEngine;
 

@@ -1,0 +1,77 @@
+using Photon.Pun;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Root files A to L: small values synced over Photon, settings' starting values, data tables.
+/// </summary>
+public class RootFilesATests
+{
+    /// <summary>
+    /// A component whose public fields a ChangeResponsivePun syncs, as ship switches hold them.
+    /// </summary>
+    public class SwitchBoard : MonoBehaviour
+    {
+        public ChangeResponsiveBool IsOn = false;
+        public ChangeResponsiveInt Level = 0;
+    }
+
+    private static ChangeResponsivePun MakeSync(SwitchBoard board)
+    {
+        var go = new GameObject("Sync");
+        go.SetActive(false);
+        go.AddComponent<PhotonView>();
+        var sync = go.AddComponent<ChangeResponsivePun>();
+        sync.ChangeResponsives = new[]
+        {
+            new ChangeResponsivePun.ChangeResponsiveWrapper { changeResponsive = new MemberReference<ChangeResponsiveBase> { Component = board, Member = nameof(SwitchBoard.IsOn) } },
+            new ChangeResponsivePun.ChangeResponsiveWrapper { changeResponsive = new MemberReference<ChangeResponsiveBase> { Component = board, Member = nameof(SwitchBoard.Level) } },
+        };
+        go.SetActive(true);
+        return sync;
+    }
+
+    [Fact]
+    public void ChangeResponsivePunCarriesTheOwnersValuesToAnotherClient()
+    {
+        Engine.Reset();
+        var ownerBoard = new GameObject("Owner").AddComponent<SwitchBoard>();
+        var remoteBoard = new GameObject("Remote").AddComponent<SwitchBoard>();
+        ownerBoard.IsOn.Set(true);
+        ownerBoard.Level.Set(1234567);
+
+        var writing = new PhotonStream(true, null);
+        MakeSync(ownerBoard).OnPhotonSerializeView(writing, default);
+        var reading = new PhotonStream(false, writing.ToArray());
+        MakeSync(remoteBoard).OnPhotonSerializeView(reading, default);
+
+        Assert.True(remoteBoard.IsOn.Get());
+        Assert.Equal(1234567, remoteBoard.Level.Get());
+    }
+
+    [Fact]
+    public void ASettingStartsAtItsDefaultWithItsBounds()
+    {
+        Engine.Reset();
+        var setting = new IntSetting(3, 1, 10);
+
+        Assert.Equal(3, setting.currentValue);
+        Assert.Equal(1, setting.MinValue);
+        Assert.Equal(10, setting.MaxValue);
+        Assert.False(setting.HasChanges());
+    }
+
+    [Fact]
+    public void ADataTableReadsTheTableFoundUnderDataTables()
+    {
+        Engine.Reset();
+        var table = ScriptableObject.CreateInstance<FontTable>();
+        table.mainFontDefaultMaterial = new Material(Shader.Find("TextMeshPro/Distance Field"));
+        Resources.Register("DataTables/FontTable", table);
+        FontTable.Current = null;
+
+        Assert.Same(table, FontTable.Current);
+        Assert.Same(table.mainFontDefaultMaterial, FontTable.Instance.mainFontDefaultMaterial);
+        Resources.Unregister("DataTables/FontTable");
+    }
+}
