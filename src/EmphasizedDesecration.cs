@@ -63,7 +63,7 @@ public class EmphasizedDesecration : EmphasizedObjectiveUIBase
         float progress = 
             (float)_spawner.wavePeriod.nextWaveCounter / (float)_spawner.wavePeriod.nextWaveThreshold;
 
-        _progressBar.FillPercent = progress;
+        _progressBar.FillValue = progress;
         _iconLabel.text = _spawner.spawnedShips.Count.ToString();
     }
 

@@ -47,7 +47,7 @@ public class EmphasizedDownload : EmphasizedObjectiveUIBase
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void ProgressUpdated(float f)
     {
-        _progressBar.FillPercent = f;
+        _progressBar.FillValue = f;
         // Truncates rather than rounds, for example 0.999 shows as 99.
         _percentLabel.text = ((int)(f * 100)).ToString();
     }

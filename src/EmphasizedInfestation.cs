@@ -49,7 +49,7 @@ public class EmphasizedInfestation : EmphasizedObjectiveUIBase
         float progress = 
             (float)_spawner.wavePeriod.nextWaveCounter / (float)_spawner.wavePeriod.nextWaveThreshold;
 
-        _progressBar.FillPercent = progress;
+        _progressBar.FillValue = progress;
         _iconLabel.text = _spawner.spawnedShips.Count.ToString();
     }
 

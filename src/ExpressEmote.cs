@@ -215,6 +215,20 @@ public abstract class FiniteDurationClassAbility : ClassAbility
 
     public virtual float ResolvedTimeDuration => FiniteTimeDuration.Value;
 
+    /// <summary>
+    /// Puts on the effect that the ability gives while it is selected; each ability adds its own.
+    /// </summary>
+    public virtual void ApplyClassAbilityEffect()
+    {
+    }
+
+    /// <summary>
+    /// Takes off what ApplyClassAbilityEffect put on.
+    /// </summary>
+    public virtual void UnapplyClassAbilityEffect()
+    {
+    }
+
     public override void Awake()
     {
         base.Awake();

@@ -234,6 +234,14 @@ public class FlyJetpack : Ability, ISyncAbility
     {
         base.SetEnabled(enabled);
     }
+
+    /// <summary>
+    /// The jetpack item turns flight on when equipped and off when put away.
+    /// </summary>
+    public void EnableAbility() => SetEnabled(true);
+
+    public void DisableAbility() => SetEnabled(false);
+
     public void SetIsGrounded(bool grounded)
     {
         if (grounded)

@@ -1,7 +1,6 @@
 using SYSALIN.Space;
 using System.Collections.Generic;
 using System;
-using static SubsystemGeometricShootingPattern;
 using Sirenix.OdinInspector;
 using UnityEngine;
 
