@@ -1,9 +1,11 @@
 using Photon.Pun;
+using ResourceAssets;
 using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Root files A to L: small values synced over Photon, settings' starting values, data tables.
+/// Root files A to L: small values synced over Photon, settings' starting values, data tables,
+/// NPC shoot patterns and saved session assets.
 /// </summary>
 public class RootFilesATests
 {
@@ -73,5 +75,43 @@ public class RootFilesATests
         Assert.Same(table, FontTable.Current);
         Assert.Same(table.mainFontDefaultMaterial, FontTable.Instance.mainFontDefaultMaterial);
         Resources.Unregister("DataTables/FontTable");
+    }
+
+    [Fact]
+    public void AListedShootPatternFiresEachEntryTurnedTowardTheTarget()
+    {
+        Engine.Reset();
+        var pattern = new ListOfPositionsAndDirectionsToTargetShootPattern
+        {
+            positionsAndDirections = new System.Collections.Generic.List<ListOfPositionsAndDirectionsToTargetShootPattern.PositionAndDirection>
+            {
+                new ListOfPositionsAndDirectionsToTargetShootPattern.PositionAndDirection { Position = Vector3.zero, Direction = Vector3.forward },
+                new ListOfPositionsAndDirectionsToTargetShootPattern.PositionAndDirection { Position = new Vector3(1, 0, 0), Direction = Vector3.forward },
+            },
+        };
+
+        var shots = pattern.GetShootDirections(new Vector3(0, 0, 10), Vector3.right);
+
+        Assert.Equal(2, pattern.TotalProjectilesToShoot());
+        Assert.Equal(2, shots.Count);
+        Assert.True(Vector3.Distance(new Vector3(0, 0, 10), shots[0].Item1) < 0.001f);
+        Assert.True(Vector3.Distance(Vector3.right, shots[0].Item2) < 0.001f);
+        // The right-hand offset of the target frame turns to world -z when aiming along +x.
+        Assert.True(Vector3.Distance(new Vector3(0, 0, 9), shots[1].Item1) < 0.001f);
+    }
+
+    [Fact]
+    public void ASavedSessionAssetComesBackWithItsAsset()
+    {
+        Engine.Reset();
+        var asset = new GameSessionAsset
+        {
+            AssetDescription = new GameObjectRef { guid = new GUIDUnion(123456789L) },
+        };
+
+        var json = asset.AsJObject();
+        var restored = GameSessionAsset.FromJObject(json);
+
+        Assert.Equal(asset.AssetDescription.GUID, restored.AssetDescription.GUID);
     }
 }
