@@ -16,6 +16,6 @@ public class AlloyRewardContainer : ResourceAssets.ResourceAssetContainer<AlloyR
     [MethodImpl(MethodImplOptions.NoInlining)]
     public IResourceAssetContextInfo GetContext(GUIDUnion guid)
     {
-        return GetItemDef((ulong)guid.Int1Union).Context;
+        return Get(guid)?.ContextInfo;
     }
 }

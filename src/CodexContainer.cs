@@ -20,20 +20,20 @@ public class CodexContainer : ResourceAssets.ResourceAssetContainer<CodexContain
     [MethodImpl(MethodImplOptions.NoInlining)]
     public IResourceAssetContextInfo GetContext(GUIDUnion guid)
     {
-        return GetItemDef((ulong)guid.Int1Union).Context;
+        return Get(guid)?.ContextInfo;
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     public int GetTotalAmountUnlockableEntries()
     {
-        if (itemDefs == null)
+        if (Assets == null)
         {
             return 0;
         }
 
         int result = 0;
 
-        foreach (CodexItem itemDef in itemDefs)
+        foreach (CodexItem itemDef in Assets)
         {
             if (itemDef.InitialUnlock)
             {
@@ -73,14 +73,14 @@ public class CodexContainer : ResourceAssets.ResourceAssetContainer<CodexContain
     [MethodImpl(MethodImplOptions.NoInlining)]
     public int GetLocalAmountUnlockedEntries()
     {
-        if (itemDefs == null)
+        if (Assets == null)
         {
             return 0;
         }
 
         int result = 0;
 
-        foreach (CodexItem itemDef in itemDefs)
+        foreach (CodexItem itemDef in Assets)
         {
             if (itemDef.Context.MinimalGameMode == EGameModeOverride.None)
             {

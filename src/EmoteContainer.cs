@@ -17,14 +17,14 @@ public class EmoteContainer : ResourceAssets.ResourceAssetContainer<EmoteContain
     [MethodImpl(MethodImplOptions.NoInlining)]
     public IResourceAssetContextInfo GetContext(GUIDUnion guid)
     {
-        return GetItemDef((ulong)guid.Int1Union).Context;
+        return Get(guid).Context;
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     public List<(string, GUIDUnion, string)> GetItemEntries()
     {
         List<(string, GUIDUnion, string)> list = new List<(string, GUIDUnion, string)>();
-        foreach (EmoteDef itemDef in itemDefs)
+        foreach (EmoteDef itemDef in Assets)
         {
             list.Add((itemDef.Name, itemDef.GUID, itemDef.Context.Description));
         }
@@ -41,7 +41,7 @@ public class EmoteContainer : ResourceAssets.ResourceAssetContainer<EmoteContain
     public List<IPresentableResourceAsset> GetDefaultAssets()
     {
         List<IPresentableResourceAsset> list = new List<IPresentableResourceAsset>();
-        foreach (EmoteDef itemDef in itemDefs)
+        foreach (EmoteDef itemDef in Assets)
         {
             itemDef.IsDefault = false;
         }
@@ -51,7 +51,7 @@ public class EmoteContainer : ResourceAssets.ResourceAssetContainer<EmoteContain
         }
         foreach (Emote defaultEmoteSlot in DefaultEmoteSlots)
         {
-            EmoteDef itemDef2 = GetItemDef(defaultEmoteSlot.GUID.GUID);
+            EmoteDef itemDef2 = Get(defaultEmoteSlot.GUID.GUID);
             if (itemDef2.Context == null)
             {
                 Debug.LogError("Tried to access emote default asset without context. " + defaultEmoteSlot.GUID.GUID + " - " + defaultEmoteSlot.Name + " - unlock source: " + defaultEmoteSlot.UnlockSourceFriendlyName + " - " + GetType().Name);
