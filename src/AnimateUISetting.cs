@@ -13,4 +13,17 @@ public class AnimateUISetting : ScriptableObject
     public float StartDelay;
     public float SiblingIndexDelay;
     public float TransitionDuration;
+
+    /// <summary>
+    /// When set, an image's alpha is tweened from originfloat0To1 to targetfloat0To1.
+    /// </summary>
+    public bool useAlpha;
+    public float originfloat0To1;
+    public float targetfloat0To1;
+
+    /// <summary>
+    /// How many times the tween plays (-1 for endless) and how each loop restarts.
+    /// </summary>
+    public int loops = 1;
+    public LoopType loopType;
 }

@@ -115,7 +115,7 @@ public partial class ClonetubeUIController : MonoBehaviour
 		if (CircuitManager.TryGetBiomass(out _biomassAmount))
 		{
 			OnBiomassUpdated(_biomassAmount.Value);
-			_biomassAmount.Changed += OnBiomassUpdated;
+			_biomassAmount.OnChanged += OnBiomassUpdated;
 		}
 
 		else if (CircuitManager._localCircuit is not null)
@@ -125,7 +125,7 @@ public partial class ClonetubeUIController : MonoBehaviour
 				if (CircuitManager.TryGetBiomass(out _biomassAmount))
 				{
 					OnBiomassUpdated(_biomassAmount.Value);
-					_biomassAmount.Changed += OnBiomassUpdated;
+					_biomassAmount.OnChanged += OnBiomassUpdated;
 				}
 			};
 		}
@@ -135,7 +135,7 @@ public partial class ClonetubeUIController : MonoBehaviour
 	public void OnDisable()
 	{
 		if (_biomassAmount is not null)
-			_biomassAmount.Changed -= OnBiomassUpdated;
+			_biomassAmount.OnChanged -= OnBiomassUpdated;
 	}
 	
 	[MethodImpl(MethodImplOptions.NoInlining)]

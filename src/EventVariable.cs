@@ -55,4 +55,28 @@ public class EventVariable<T> : IDisposable
     {
         Value = v;
     }
+
+    public EventVariable()
+    {
+    }
+
+    public EventVariable(T initialValue)
+    {
+        value = initialValue;
+    }
+
+    public void Subscribe(Action<T> action) => OnChanged += action;
+
+    public void SubscribeToAction(Action<T> action) => OnChanged += action;
+
+    public void Unsubscribe(Action<T> action) => OnChanged -= action;
+
+    public void UnsubscribeToAction(Action<T> action) => OnChanged -= action;
+
+    /// <summary>
+    /// Stores the value and lets every listener know, as setting Value does.
+    /// </summary>
+    public void SendEvent(T v) => Value = v;
+
+    public void ClearListeners() => onChanged = null;
 }
