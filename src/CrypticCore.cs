@@ -79,7 +79,7 @@ public abstract class CrypticCore : MonoBehaviour, IAbilityActivator, IStatColle
         [MethodImpl(MethodImplOptions.NoInlining)]
         get
         {
-            return new[] { typeof(CrypticAbility) };
+            return new[] { typeof(CrypticInteract) };
         }
     }
 
