@@ -9,7 +9,7 @@ public abstract class WeaponStatDescriptor : ScriptableObject
 {
     public List<StatMod> StatModifiers;
     /// <summary>
-    /// Abstract getter, so each subclass decides where its base list comes from.
+    /// A new empty list on each read; each subclass adds its own base stats to it.
     /// </summary>
-    public abstract List<StatBase> BaseStats { get; }
+    public virtual List<StatBase> BaseStats => new List<StatBase>();
 }
