@@ -142,7 +142,7 @@ public class MockVoiceChat : IVoipService, System.IDisposable
     {
         // Always connected, so callers never wait on a connection with the mock.
         [MethodImpl(MethodImplOptions.NoInlining)]
-        get => IVoipService.VoiceChatConnectionState.CONNECTED;
+        get => IVoipService.VoiceChatConnectionState.Connected;
     }
 
 	/// <summary>
