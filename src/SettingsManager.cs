@@ -16,7 +16,7 @@ using Sirenix.OdinInspector;
 
 /// <summary>
 /// Service that owns the single GameSettings instance. The static accessors all go through
-/// Singleton, so they need the service to exist first.
+/// Instance, which makes the service on first use.
 /// </summary>
 public class SettingsManager : ServiceBase<SettingsManager>
 {
@@ -32,15 +32,15 @@ public class SettingsManager : ServiceBase<SettingsManager>
     public Queue<Coroutine> _writeQueue;
 
 
-    public static  GameSettings     CurrentSettings       { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.AggressiveInlining)] get { return Singleton._currentSettings; } }
+    public static  GameSettings     CurrentSettings       { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.AggressiveInlining)] get { return Instance._currentSettings; } }
     public static  bool             IsRunning            { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.AggressiveInlining)] get { return _hasLoaded; } }
 
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.AggressiveInlining)]
-    public static void Save() => Singleton.InternalSave();
+    public static void Save() => Instance.InternalSave();
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.AggressiveInlining)]
-    public static void ApplySettings() => Singleton.InternalApplySettings();
+    public static void ApplySettings() => Instance.InternalApplySettings();
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.AggressiveInlining)]
     public override IEnumerator Initialize()
@@ -65,7 +65,7 @@ public class SettingsManager : ServiceBase<SettingsManager>
     {
         // Each call starts its own coroutine and does not wait, so several saves can be in flight
         // at once.
-        _ = StartCoroutine(SaveWriterAsync());
+        _ = CoroutineHelper.Current.StartCoroutine(SaveWriterAsync());
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.AggressiveInlining)]

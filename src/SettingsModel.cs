@@ -9,7 +9,7 @@ using UnityEngine;
 /// mirrored object of non-serialized ISettings on application wide session start.
 /// </summary>
 [Serializable]
-public class SettingsModel {
+public partial class SettingsModel {
 	/// <summary>
 	/// Many on or off options are stored as int.
 	/// </summary>

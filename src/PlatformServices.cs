@@ -1,0 +1,20 @@
+using System;
+using System.Collections.Generic;
+using Newtonsoft.Json;
+
+/// <summary>
+/// The platform's user file storage, kept on this machine: a saved file is held as JSON text under
+/// its name, and the save answers at once.
+/// </summary>
+public static class PlatformServices
+{
+    private static readonly Dictionary<string, string> Files = new Dictionary<string, string>();
+
+    public static IReadOnlyDictionary<string, string> SavedFiles => Files;
+
+    public static void SaveUserFile(string fileName, object data, Action<GameSaveResult> onDone)
+    {
+        Files[fileName] = JsonConvert.SerializeObject(data);
+        onDone?.Invoke(new GameSaveResult { isDone = true, success = true });
+    }
+}
