@@ -1,11 +1,12 @@
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.InputSystem;
 using Xunit;
 
 /// <summary>
-/// Jobs of the root files M to Z: the controls' settings processors (job 12), the player metrics
-/// (job 31) and the NPC shoot patterns (job 47).
+/// Jobs of the root files M to Z: the settings service (job 10), the controls' settings processors
+/// (job 12), the player metrics (job 31) and the NPC shoot patterns (job 47).
 /// </summary>
 [Collection("Engine")]
 public class RootFilesMTests
@@ -117,5 +118,36 @@ public class RootFilesMTests
         Assert.Equal(4, shots.Count);
         Assert.Contains(shots, s => (s.Item1 - new Vector3(0f, 2f, 0f)).sqrMagnitude < 1e-6f);
         Assert.Contains(shots, s => (s.Item1 - new Vector3(2f, 0f, 0f)).sqrMagnitude < 1e-6f);
+    }
+
+    static void RunToEnd(IEnumerator routine)
+    {
+        var stack = new Stack<IEnumerator>();
+        stack.Push(routine);
+        while (stack.Count > 0)
+        {
+            var top = stack.Peek();
+            if (!top.MoveNext())
+            {
+                stack.Pop();
+            }
+            else if (top.Current is IEnumerator inner)
+            {
+                stack.Push(inner);
+            }
+        }
+    }
+
+    [Fact]
+    public void SettingsManagerStartsWithSettingsAndWritesThemToTheSettingsFile()
+    {
+        Engine.Reset();
+
+        RunToEnd(SettingsManager.Instance.Initialize());
+
+        Assert.True(SettingsManager.IsRunning);
+        Assert.NotNull(GameSettings.get);
+        Assert.Same(SettingsManager.CurrentSettings, GameSettings.get);
+        Assert.True(PlatformServices.SavedFiles.ContainsKey(SettingsManager.FILENAME));
     }
 }
