@@ -12,7 +12,7 @@ using IDamageReceiver = SYSALIN.Space.IDamageReceiver;
 /// Per-part damage target with its own defense type, stats and tags, linked back to its owning
 /// orbit object.
 /// </summary>
-public class OrbitObjectPart : MonoBehaviour, IDamageReceiver, IHitReceiver, ISelfReferencingResourceAsset, IStatCollectionHolder, ITaggable {
+public partial class OrbitObjectPart : MonoBehaviour, IDamageReceiver, IHitReceiver, ISelfReferencingResourceAsset, IStatCollectionHolder, ITaggable {
     [SerializeField] public DefenseType _defenseType;
     [SerializeField] public OrbitObject _orbitObject;
     public ModifiableInt Invulnerability;

@@ -40,6 +40,40 @@ namespace Gameplay.Utilities
     [Serializable]
     public class ModifiableFloat : ModifiablePrimitive<float, FloatModifier>
     {
+        /// <summary>
+        /// How enabled modifiers combine with the base: added to it, or multiplying it.
+        /// </summary>
+        public enum ModOp
+        {
+            Add,
+            Multiply
+        }
+
+        public ModOp Operation = ModOp.Add;
+
+        public ModifiableFloat()
+        {
+        }
+
+        public ModifiableFloat(float baseValue)
+        {
+            SetBaseValue(baseValue);
+        }
+
+        public ModifiableFloat(float baseValue, ModOp operation) : this(baseValue)
+        {
+            Operation = operation;
+        }
+
+        /// <summary>
+        /// Multiplies the base value; a multiplying float whose base is still unset takes the
+        /// factor as its base.
+        /// </summary>
+        public void Mul(float factor)
+        {
+            SetBaseValue(Operation == ModOp.Multiply && BaseValue == 0f ? factor : BaseValue * factor);
+        }
+
         public static implicit operator ModifiableFloat(float defaultValue)
         {
             return new ModifiableFloat { BaseValue = defaultValue };
@@ -51,7 +85,8 @@ namespace Gameplay.Utilities
         }
 
         /// <summary>
-        /// Sum of enabled amounts plus base, then the optional post processor. Example: base 10,
+        /// Sum of enabled amounts plus base (with ModOp.Multiply: base times their product), then the
+        /// optional post processor. Example (Add): base 10,
         /// mods +2 and -3 (one disabled +5) gives 9.
         /// </summary>
         public override void RecalculateValue()
@@ -59,15 +94,17 @@ namespace Gameplay.Utilities
             float oldValue = CalculatedValue;
 
             float absolute = 0f;
+            float factor = 1f;
             foreach (var mod in modifiers)
             {
                 if (mod.Enabled)
                 {
                     absolute += mod.Amount;
+                    factor *= mod.Amount;
                 }
             }
 
-            float finalValue = BaseValue + absolute;
+            float finalValue = Operation == ModOp.Multiply ? BaseValue * factor : BaseValue + absolute;
 
             if (PostProcessor != null)
             {

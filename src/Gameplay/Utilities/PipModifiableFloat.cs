@@ -19,6 +19,10 @@ namespace Gameplay.Utilities
         {
         }
 
+        public PipModifiableFloat(float baseValue) : base(baseValue)
+        {
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Init()
         {

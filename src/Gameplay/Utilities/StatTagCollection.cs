@@ -18,6 +18,10 @@ namespace Gameplay.Utilities
         public StatTagCollection ParentCollection;
         public Action OnActiveModsChange;
 
+        public StatTagCollection()
+        {
+        }
+
         public StatTagCollection(IStatCollectionHolder holder)
         {
             collectionHolder = holder;

@@ -15,6 +15,19 @@ namespace SYSALIN.Objects
 {
     public class CarryableObject : AbstractEnvironmentalObject, IOnPhotonViewOwnerChange, ISimulatedBody, IConnectedSimulationObject
     {
+        /// <summary>
+        /// How rare the item is, in rising order; item lists sort by it before cost.
+        /// </summary>
+        public enum EnemyRarity : byte
+        {
+            Common,
+            Rare,
+            Epic,
+            Legendary,
+            Special
+        }
+
+        [SerializeField] public EnemyRarity rarity;
 
         [SerializeField] public bool isPersistent = false;
         public ICarrier carrier;

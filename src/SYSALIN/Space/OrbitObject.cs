@@ -210,6 +210,8 @@ namespace SYSALIN.Space
 		public Vector3 CentralPosition => centralPosition == null ? transform.position : centralPosition.position;
 		public System.Collections.Generic.List<IDamageReceiver> TargetableParts => targetableParts;
 
+		public Vector3 Position => transform.position;
+
 		public bool AmOwner
 		{
 			get { return obj.HasControl; }

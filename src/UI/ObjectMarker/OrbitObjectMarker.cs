@@ -4,6 +4,8 @@ using SYSALIN.Ship.Modules;
 using SYSALIN.Ship.Scanning;
 using SYSALIN.Space;
 using System;
+using Gameplay.Tags;
+using VFX.Stealth;
 using System.Runtime.CompilerServices;
 using SYSALIN.Game.SpaceObjects;
 using SYSALIN.Input;

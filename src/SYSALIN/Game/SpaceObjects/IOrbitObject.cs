@@ -13,6 +13,7 @@ namespace SYSALIN.Game.SpaceObjects
     public interface IOrbitObject : ICloneStarObject, ISelfReferencingResourceAsset
     {
         int Faction { get; }
+        Vector3 Position { get; }
         string DisplayName { get; }
         GameSessionSector Sector { get; set; }
         /// <summary>

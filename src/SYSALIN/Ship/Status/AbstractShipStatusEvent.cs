@@ -115,6 +115,39 @@ namespace SYSALIN.Ship.Status
             OnFire?.Invoke(this);
         }
 
+        /// <summary>
+        /// The outcome of checking an event's condition: met, not met, or met and at once re-armed
+        /// so that the next check may fire again.
+        /// </summary>
+        public enum CheckResult { CheckTrue, CheckFalse, CheckAndReverse }
+
+        /// <summary>
+        /// CheckTrue once the event has fired and is waiting for its condition to drop.
+        /// </summary>
+        public CheckResult _checkedState = CheckResult.CheckFalse;
+
+        /// <summary>
+        /// Fires when the result is CheckTrue or CheckAndReverse and the frequency gate allows it.
+        /// After a CheckTrue the held state becomes stateAfterFire (CheckFalse re-arms at once);
+        /// any other result re-arms. With onlyOnChange, a result equal to the held state does
+        /// nothing.
+        /// </summary>
+        public void CheckState(CheckResult result, CheckResult stateAfterFire = CheckResult.CheckTrue, bool onlyOnChange = false)
+        {
+            if (onlyOnChange && result == _checkedState)
+                return;
+
+            if (result != CheckResult.CheckFalse && IsValid())
+                Fire();
+
+            _checkedState = result == CheckResult.CheckTrue ? stateAfterFire : CheckResult.CheckFalse;
+        }
+
+        public void CheckState(bool condition, CheckResult stateAfterFire = CheckResult.CheckTrue, bool onlyOnChange = false)
+        {
+            CheckState(condition ? CheckResult.CheckTrue : CheckResult.CheckFalse, stateAfterFire, onlyOnChange);
+        }
+
         public virtual void OnDisable()
         {
             _listeners.UnsubscribeAll();
