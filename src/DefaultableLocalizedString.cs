@@ -27,6 +27,10 @@ public class DefaultableLocalizedString
     public string String { get => _string.IsEmpty ? FallBackString : _string.ToString(); }
     public string FallbackString => FallBackString;
     /// <summary>
+    /// The text the string falls back to, as written in the asset.
+    /// </summary>
+    public string Default => FallBackString;
+    /// <summary>
     /// Strips anything between angle brackets, lazily, so "&lt;b&gt;Hi&lt;/b&gt;" becomes "Hi".
     /// </summary>
     public string StringWithoutTags => Regex.Replace(String, "<.*?>", string.Empty);

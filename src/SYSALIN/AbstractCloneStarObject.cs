@@ -23,6 +23,10 @@ namespace SYSALIN
     public abstract class AbstractCloneStarObject : MonoBehaviourPun, IPunObservable, ICloneStarObject, ISelfReferencingResourceAsset, IStoresExtraData, IContextInfoItem
     {
         public readonly AutoUnsubscribeCollection listeners = new AutoUnsubscribeCollection();
+        /// <summary>
+        /// What the object costs to print or buy; lists of assets sort by it.
+        /// </summary>
+        [SerializeField] public int cost;
         public bool IsBeingDestroyed { get; set; }
         public bool DestroyRequested { get; set; }
         public bool IsActive => !IsDestroyed && isActiveAndEnabled;

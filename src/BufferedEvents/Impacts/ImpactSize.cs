@@ -7,6 +7,7 @@ namespace BufferedEvents.Impacts
     {
         Small,
         Medium,
-        Large
+        Large,
+        Undefined
     }
 }

@@ -40,6 +40,11 @@ namespace Gameplay.Utilities
 
         public List<M> Modifiers => modifiers;
 
+        /// <summary>
+        /// True while the modifiers move the value away from the base value.
+        /// </summary>
+        public bool HasModifiedValue => !EqualityComparer<T>.Default.Equals(Value, BaseValue);
+
         public Func<T, T> PostProcessor;
 
         public T Value

@@ -8,6 +8,8 @@ namespace Gameplay.Utilities
         AdditiveMultiplier  = 0,
         ExponentialMultiplier = 1,
         PrimaryAddend = 2,
-        SecondaryAddend = 3
+        SecondaryAddend = 3,
+        Boost = 4,
+        Reduction = 5
     }
 }

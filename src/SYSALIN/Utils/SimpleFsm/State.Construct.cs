@@ -1,0 +1,15 @@
+namespace SYSALIN.Utils.SimpleFsm
+{
+    public partial class State
+    {
+        /// <summary>
+        /// A state is its three callbacks; any of them may be null.
+        /// </summary>
+        public State(StateDelegate onEnter, StateDelegate onUpdate, StateDelegate onExit)
+        {
+            this.onEnter = onEnter;
+            this.onUpdate = onUpdate;
+            this.onExit = onExit;
+        }
+    }
+}
