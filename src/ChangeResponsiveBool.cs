@@ -10,7 +10,7 @@ using UnityEngine;
 public class ChangeResponsiveBool : ChangeResponsive<bool>
 {
     [MethodImpl(MethodImplOptions.NoInlining)]
-    public static implicit operator ChangeResponsiveBool(bool defaultValue) => new() {value = defaultValue};
+    public static implicit operator ChangeResponsiveBool(bool defaultValue) => new() {currentValue = defaultValue};
 
     public override Func<bool, bool, bool> ForceChangeValidator
     {
@@ -19,8 +19,8 @@ public class ChangeResponsiveBool : ChangeResponsive<bool>
     }
     [MethodImpl(MethodImplOptions.NoInlining)]
     public override byte[] GetBytes() =>
-        NetStreaming.Write(value);
+        NetStreaming.Write(currentValue);
     [MethodImpl(MethodImplOptions.NoInlining)]
     public override void SetFromBytes(byte[] bytes) =>
-        NetStreaming.Read(bytes, out value);
+        NetStreaming.Read(bytes, out currentValue);
 }

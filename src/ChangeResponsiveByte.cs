@@ -10,7 +10,7 @@ using UnityEngine;
 public class ChangeResponsiveByte : ChangeResponsive<byte>
 {
     [MethodImpl(MethodImplOptions.NoInlining)]
-    public static implicit operator ChangeResponsiveByte(byte defaultValue) => new() {value = defaultValue};
+    public static implicit operator ChangeResponsiveByte(byte defaultValue) => new() {currentValue = defaultValue};
 
     public byte MaxValue;
 
@@ -18,8 +18,8 @@ public class ChangeResponsiveByte : ChangeResponsive<byte>
     
     [MethodImpl(MethodImplOptions.NoInlining)]
     public override byte[] GetBytes() =>
-        NetStreaming.WriteNumber(value);
+        NetStreaming.WriteNumber(currentValue);
     [MethodImpl(MethodImplOptions.NoInlining)]
     public override void SetFromBytes(byte[] bytes) =>
-        NetStreaming.ReadNumber(bytes, out value);
+        NetStreaming.ReadNumber(bytes, out currentValue);
 }

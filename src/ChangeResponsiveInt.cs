@@ -10,7 +10,7 @@ using UnityEngine;
 public class ChangeResponsiveInt : ChangeResponsive<int>
 {
     [MethodImpl(MethodImplOptions.NoInlining)]
-    public static implicit operator ChangeResponsiveInt(int defaultValue) => new() {value = defaultValue};
+    public static implicit operator ChangeResponsiveInt(int defaultValue) => new() {currentValue = defaultValue};
     
     public int MaxValue;
     
@@ -18,8 +18,8 @@ public class ChangeResponsiveInt : ChangeResponsive<int>
     
     [MethodImpl(MethodImplOptions.NoInlining)]
     public override byte[] GetBytes() =>
-        NetStreaming.WriteNumber(value);
+        NetStreaming.WriteNumber(currentValue);
     [MethodImpl(MethodImplOptions.NoInlining)]
     public override void SetFromBytes(byte[] bytes) =>
-        NetStreaming.ReadNumber(bytes, out value);
+        NetStreaming.ReadNumber(bytes, out currentValue);
 }

@@ -30,6 +30,22 @@ public class DefaultableLocalizedString
     /// The text the string falls back to, as written in the asset.
     /// </summary>
     public string Default => FallBackString;
+
+    /// <summary>
+    /// Filled into the "{0}" placeholder of the text by GetLocalizedString.
+    /// </summary>
+    public string replacementVariable;
+
+    public void SetReplacementVariable(string value)
+    {
+        replacementVariable = value;
+    }
+
+    public string GetLocalizedString()
+    {
+        var text = String;
+        return replacementVariable == null || text == null ? text : text.Replace("{0}", replacementVariable);
+    }
     /// <summary>
     /// Strips anything between angle brackets, lazily, so "&lt;b&gt;Hi&lt;/b&gt;" becomes "Hi".
     /// </summary>

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 
 /// <summary>
-/// Small helpers on sequences and values: pick a random element, join as text, pass a value
+/// Small helpers on sequences and numbers: pick a random element, join as text, pass a number
 /// through a function.
 /// </summary>
 public static class EnumerableExtensions
@@ -29,7 +29,10 @@ public static class EnumerableExtensions
         return source == null ? string.Empty : string.Join(separator, source);
     }
 
-    public static TResult Apply<T, TResult>(this T value, Func<T, TResult> func)
+    /// <summary>
+    /// Passes a number through a function, so a clamp or filter can end a chain of calls.
+    /// </summary>
+    public static int Apply(this int value, Func<int, int> func)
     {
         return func(value);
     }

@@ -66,6 +66,21 @@ public class RepeatEventScheduler : MonoBehaviour
     ToInvokeEvents.Remove(handle);
   }
 
+  /// <summary>
+  /// Runs the function once after the delay, or every delay seconds when repeat is set, until
+  /// the handle is stopped.
+  /// </summary>
+  public static RepeatEventHandle InvokeHandler(Action function, float delay, bool repeat)
+  {
+    bool done = false;
+    return RegisterEvent(delay, () => !done, () =>
+    {
+      function();
+      if (!repeat)
+        done = true;
+    }, delay);
+  }
+
   /*
   FUNCTIONS
   */
@@ -107,6 +122,14 @@ public class RepeatEventScheduler : MonoBehaviour
     public float ExecutionInterval;
     public Func<bool> IsAlive;
     public Action Function;
+
+    /// <summary>
+    /// The scheduler stops calling this handle.
+    /// </summary>
+    public void Stop()
+    {
+      RepeatEventScheduler.UnregisterEvent(this);
+    }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 

@@ -72,6 +72,25 @@ namespace Gameplay.Utilities
     [Serializable]
     public class ModifiableInt : ModifiablePrimitive<int, IntModifier>
     {
+        public ModifiableInt()
+        {
+        }
+
+        public ModifiableInt(int baseValue)
+        {
+            SetBaseValue(baseValue);
+        }
+
+        public void RegisterOnIntChange(Action onChange)
+        {
+            OnValueChange += onChange;
+        }
+
+        public void UnregisterOnIntChange(Action onChange)
+        {
+            OnValueChange -= onChange;
+        }
+
         public static implicit operator ModifiableInt(int defaultValue)
         {
             return new ModifiableInt { BaseValue = defaultValue };

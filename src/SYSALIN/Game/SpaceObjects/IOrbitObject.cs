@@ -14,6 +14,7 @@ namespace SYSALIN.Game.SpaceObjects
     {
         int Faction { get; }
         Vector3 Position { get; }
+        bool IsDestroyed { get; }
         string DisplayName { get; }
         GameSessionSector Sector { get; set; }
         /// <summary>
