@@ -10,4 +10,7 @@ public enum VoidJumpSignal
     RotationAligned,
     PoweredOff,
     EngineDischarged,
+    BreakingSwitchPressed,
+    BreakingSwitchReleased,
+    Deactivate,
 }

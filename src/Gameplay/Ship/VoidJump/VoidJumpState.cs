@@ -16,9 +16,9 @@ namespace Gameplay.Ship.VoidJump
         public System.Action OnEntered;
         public System.Action OnExited;
 
-        public abstract void OnEnter(VoidJumpState previousState);
+        public virtual void OnEnter(VoidJumpState previousState) { }
 
-        public abstract void OnExit(VoidJumpState nextState);
+        public virtual void OnExit(VoidJumpState nextState) { }
 
         public abstract void ResolveSignal(VoidJumpSignal signal);
 

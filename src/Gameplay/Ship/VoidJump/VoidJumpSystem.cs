@@ -87,31 +87,31 @@ namespace Gameplay.Ship.VoidJump
             {
                 new VoidJumpInactive
                 {
-                    System = this
+                    voidJumpSystem = this
                 },
                 new VoidJumpSpinningUp()
                 {
-                    System = this
+                    voidJumpSystem = this
                 },
                 new VoidJumpTravellingStable()
                 {
-                    System = this
+                    voidJumpSystem = this
                 },
                 new VoidJumpTravellingUnstable()
                 {
-                    System = this
+                    voidJumpSystem = this
                 },
                 new VoidJumpInterdiction()
                 {
-                    System = this
+                    voidJumpSystem = this
                 },
                 new VoidJumpSpinningDown()
                 {
-                    System = this
+                    voidJumpSystem = this
                 },
                 new VoidJumpApproachingDestination()
                 {
-                    System = this
+                    voidJumpSystem = this
                 },
             };
 
