@@ -27,6 +27,26 @@ public class DefaultableLocalizedString
     public string String { get => _string.IsEmpty ? FallBackString : _string.ToString(); }
     public string FallbackString => FallBackString;
     /// <summary>
+    /// The text the string falls back to, as written in the asset.
+    /// </summary>
+    public string Default => FallBackString;
+
+    /// <summary>
+    /// Filled into the "{0}" placeholder of the text by GetLocalizedString.
+    /// </summary>
+    public string replacementVariable;
+
+    public void SetReplacementVariable(string value)
+    {
+        replacementVariable = value;
+    }
+
+    public string GetLocalizedString()
+    {
+        var text = String;
+        return replacementVariable == null || text == null ? text : text.Replace("{0}", replacementVariable);
+    }
+    /// <summary>
     /// Strips anything between angle brackets, lazily, so "&lt;b&gt;Hi&lt;/b&gt;" becomes "Hi".
     /// </summary>
     public string StringWithoutTags => Regex.Replace(String, "<.*?>", string.Empty);

@@ -13,6 +13,8 @@ namespace SYSALIN.Game.SpaceObjects
     public interface IOrbitObject : ICloneStarObject, ISelfReferencingResourceAsset
     {
         int Faction { get; }
+        Vector3 Position { get; }
+        bool IsDestroyed { get; }
         string DisplayName { get; }
         GameSessionSector Sector { get; set; }
         /// <summary>
