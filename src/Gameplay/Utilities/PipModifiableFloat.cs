@@ -9,7 +9,7 @@ namespace Gameplay.Utilities
     [Serializable]
     public class PipModifiableFloat : ModifiableFloat, IPipStat
     {
-        public ModifiableInt Pips;
+        public ModifiableInt Pips = new ModifiableInt();
         public int MaxPips;
         public float MinValue;
         public float MaxValue;
@@ -19,12 +19,16 @@ namespace Gameplay.Utilities
         {
         }
 
+        public PipModifiableFloat(float baseValue) : base(baseValue)
+        {
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Init()
         {
-            Pips.Init();
+            Pips.MarkDirty();
             MaxPips = Mathf.RoundToInt((MaxValue - MinValue) / 10);
-            OnUpdate += UpdateBaseValue;
+            OnValueChange += UpdateBaseValue;
         }
 
         public ref ModifiableInt PipStat
@@ -37,7 +41,7 @@ namespace Gameplay.Utilities
         public void UpdateBaseValue()
         {
             var pipValue = (Mathf.Clamp(Value, MinValue, MaxValue) - MinValue) / (MaxValue - MinValue) * MaxPips;
-            Pips.BaseValue = Mathf.RoundToInt(Pips.Value == 0 && _value > MinValue ? Mathf.Max(pipValue, 1) : pipValue);
+            Pips.BaseValue = Mathf.RoundToInt(Pips.Value == 0 && CalculatedValue > MinValue ? Mathf.Max(pipValue, 1) : pipValue);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -49,13 +53,13 @@ namespace Gameplay.Utilities
         [MethodImpl(MethodImplOptions.NoInlining)]
         public int GetBuffPips()
         {
-            return Pips.Multipliers.Any() ? Pips.CappedValue : 0;
+            return Pips.Modifiers.Any() ? CapPips(Pips.Value) : 0;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public int GetDebuffPips()
         {
-            return Pips.Multipliers.Any() ? Pips.UnCappedValue - Pips.CappedValue : 0;
+            return Pips.Modifiers.Any() ? Pips.Value - CapPips(Pips.Value) : 0;
         }
     }
 }
