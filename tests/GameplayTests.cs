@@ -1,14 +1,16 @@
 using System.Collections.Generic;
 using System.Linq;
+using BufferedEvents.Impacts;
 using Gameplay;
+using Gameplay.Damage;
 using Gameplay.Tags;
 using Gameplay.Utilities;
 using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The gameplay jobs as the program joins them: tag-scoped stats and modifiers, and seeded set
-/// dressing.
+/// The gameplay jobs as the program joins them: tag-scoped stats and modifiers, seeded set
+/// dressing, and damage against defense types.
 /// </summary>
 [Collection("Engine")]
 public class GameplayTests
@@ -75,5 +77,33 @@ public class GameplayTests
 
         randomizer.Randomize();
         Assert.Equal(first, props.Where(p => p.activeSelf).ToList());
+    }
+
+    [Fact]
+    public void DamageTypesScaleByDefenseTypeAndPickAnImpactSize()
+    {
+        UnityEngine.Engine.Reset();
+        var armour = ScriptableObject.CreateInstance<SYSALIN.Client.Combat.DefenseType>();
+        armour.name = "Armour";
+        var shield = ScriptableObject.CreateInstance<SYSALIN.Client.Combat.DefenseType>();
+        var unlisted = ScriptableObject.CreateInstance<SYSALIN.Client.Combat.DefenseType>();
+        var defenses = ScriptableObject.CreateInstance<DefenseTypesTable>();
+        defenses.DefenseTypes = new List<SYSALIN.Client.Combat.DefenseType> { armour, shield };
+        defenses.defaultDefenseType = armour;
+        DefenseTypesTable.Current = defenses;
+
+        var laser = ScriptableObject.CreateInstance<DamageType>();
+        laser.AddNewDefenseType(armour);
+        laser.AddNewDefenseType(shield);
+
+        Assert.Equal(1f, laser.GetDamageMultiplier(armour));
+        Assert.Equal(0f, laser.GetDamageMultiplier(shield));
+        Assert.Equal(1f, laser.GetDamageMultiplier(unlisted));
+
+        laser.DamageMultipliers[shield] = 1.5f;
+        Assert.Equal(ImpactSize.Large, laser.GetVFXIntensity(shield));
+        Assert.Equal(ImpactSize.Medium, laser.GetVFXIntensity(armour));
+        Assert.Equal(ImpactSize.Undefined, laser.GetVFXIntensity(unlisted));
+        Assert.Same(armour, defenses.GetDefenseTypeByName("Armour"));
     }
 }
