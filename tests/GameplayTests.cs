@@ -3,6 +3,7 @@ using System.Linq;
 using BufferedEvents.Impacts;
 using Gameplay;
 using Gameplay.Damage;
+using Gameplay.MissionDifficulty;
 using Gameplay.Tags;
 using Gameplay.Utilities;
 using UnityEngine;
@@ -10,7 +11,7 @@ using Xunit;
 
 /// <summary>
 /// The gameplay jobs as the program joins them: tag-scoped stats and modifiers, seeded set
-/// dressing, and damage against defense types.
+/// dressing, damage against defense types, and difficulty by player count.
 /// </summary>
 [Collection("Engine")]
 public class GameplayTests
@@ -105,5 +106,37 @@ public class GameplayTests
         Assert.Equal(ImpactSize.Medium, laser.GetVFXIntensity(armour));
         Assert.Equal(ImpactSize.Undefined, laser.GetVFXIntensity(unlisted));
         Assert.Same(armour, defenses.GetDefenseTypeByName("Armour"));
+    }
+
+    [Fact]
+    public void DifficultyFollowsThePlayerCount()
+    {
+        UnityEngine.Engine.Reset();
+        var table = ScriptableObject.CreateInstance<DifficultyPlayerCountTable>();
+        table.setups = new List<DifficultyPlayerCountTable.DifficultySetup>
+        {
+            new DifficultyPlayerCountTable.DifficultySetup
+            {
+                playerCount = 1,
+                config = new DifficultyConfig { SpawnGroupAmountMultiplier = new FloatModifier { Amount = 0f }, XpRewardMultiplier = new FloatModifier { Amount = 0f } },
+            },
+            new DifficultyPlayerCountTable.DifficultySetup
+            {
+                playerCount = 3,
+                config = new DifficultyConfig { SpawnGroupAmountMultiplier = new FloatModifier { Amount = 0.5f }, XpRewardMultiplier = new FloatModifier { Amount = 0.25f } },
+            },
+        };
+
+        var state = new DifficultyState
+        {
+            spawnGroupAmountMultiplier = new ModifiableFloat(1f),
+            xpRewardMultiplier = new ModifiableFloat(1f),
+            enemyLevel = 4,
+        };
+        state.AddConfig(table.GetConfig(3));
+
+        Assert.Equal(1.5f, state.GetSpawnGroupAmountMultiplier());
+        Assert.Equal(1.25f, state.xpRewardMultiplier.Value);
+        Assert.Equal(4, state.GetEnemyBaseLevel());
     }
 }
