@@ -50,7 +50,7 @@ namespace Gameplay.Tags
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override string ToString()
         {
-            return DisplayProperties.Name.Default;
+            return DisplayProperties.Name.String;
         }
     }
 }

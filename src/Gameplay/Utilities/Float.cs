@@ -11,7 +11,7 @@ namespace Gameplay.Utilities
         /// </summary>
         public static FloatModifier ScalarModifier(float amount)
         {
-            return new FloatModifier { Amount = amount, Type = ModifierType.Boost };
+            return new FloatModifier { Amount = amount, Type = ModifierType.PrimaryAddend };
         }
 
         public override string Description(StatStructure.EStatDisplayType statStructureDisplayType, int stacks = 1)

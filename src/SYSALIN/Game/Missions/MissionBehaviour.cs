@@ -20,7 +20,7 @@ namespace SYSALIN.Game.Missions
         [SerializeField] public DefaultableLocalizedString objectiveTextDefaultable;
         public virtual DefaultableLocalizedString DefaultableText => objectiveTextDefaultable;
 
-        public virtual string ObjectiveText => objectiveTextDefaultable.GetText();
+        public virtual string ObjectiveText => objectiveTextDefaultable.String;
 
         public Sprite overrideMarkerIcon;
         public virtual Sprite ObjectiveIcon => overrideMarkerIcon;
