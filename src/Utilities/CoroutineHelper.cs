@@ -69,4 +69,36 @@ public class CoroutineHelper : MonoBehaviour
     {
         Current.RunCoroutine(DoAfterFramesCo(frames, action));
     }
+
+    /// <summary>
+    /// Starts the routine on the runner and does not wait for it.
+    /// </summary>
+    public static void FireAndForget(Func<IEnumerator> routine)
+    {
+        Current.RunCoroutine(routine());
+    }
+
+    /// <summary>
+    /// Waits delayMs of real time; calls onCancelled as soon as cancel answers true, else
+    /// onElapsed at the end of the wait.
+    /// </summary>
+    public static IEnumerator Pause(Action onElapsed, Action onCancelled, Func<bool> cancel, int delayMs)
+    {
+        float end = Time.realtimeSinceStartup + delayMs / 1000f;
+        while (Time.realtimeSinceStartup < end)
+        {
+            if (cancel != null && cancel())
+            {
+                onCancelled?.Invoke();
+                yield break;
+            }
+            yield return null;
+        }
+        if (cancel != null && cancel())
+        {
+            onCancelled?.Invoke();
+            yield break;
+        }
+        onElapsed?.Invoke();
+    }
 }

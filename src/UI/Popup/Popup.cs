@@ -15,7 +15,6 @@ namespace UI.Popup
 		
 		public override void OnInitialize()
 		{
-			base.OnInitialize();
 		}
 
 		/// <summary>
