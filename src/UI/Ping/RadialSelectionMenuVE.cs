@@ -136,7 +136,7 @@ namespace UI.Ping
             {
                 // Each manipulator's position in the list is checked against the values in Source,
                 // so Source must hold option indices.
-                option.visible = Source.Contains(index);
+                option.target.visible = Source.Contains(index);
             }
         }
     }

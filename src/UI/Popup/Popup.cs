@@ -12,9 +12,26 @@ namespace UI.Popup
 		public NavigatorVE popupNav;
 
 		public Action OnCanceled;
+
+		public UILocalizationProvider localization;
 		
 		public override void OnInitialize()
 		{
+		}
+
+		/// <summary>
+		/// Sets the popup up on first use, puts it on the navigator's stack and shows it.
+		/// </summary>
+		public void Open()
+		{
+			Initialize();
+			OnEnter();
+			SetVisibility(true);
+		}
+
+		public void RegisterButtonNAction(Button button, Action action)
+		{
+			button.clicked += action;
 		}
 
 		/// <summary>
