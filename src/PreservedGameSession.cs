@@ -56,7 +56,7 @@ public partial class PreservedGameSession
         // The delegates read PreservedQuest when they are called, not when they are created.
         GameSessionManager.Instance.onQuestStart = new GameSessionManager.getQuestData(delegate
         {
-            return PreservedQuest.Quest.GetAsQuestRef();
+            return PreservedQuest.QuestAsset.GetAsQuestRef();
         });
 
         GameSessionManager.Instance.onUseExisting = new GameSessionManager.getExistingSessionData(delegate
@@ -64,6 +64,6 @@ public partial class PreservedGameSession
             return PreservedQuest;
         });
 
-        return new GameSession(PreservedQuest.Quest.GetAsQuestRef(), new List<GUIDUnion>(), Ship.GetAsShipRef());
+        return new GameSession(PreservedQuest.QuestAsset.GetAsQuestRef(), new List<GUIDUnion>(), Ship.GetAsShipRef());
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Gameplay.MissionDifficulty;
 using Photon.Pun;
 using SYSALIN.GameLoopStateMachine;
@@ -16,7 +17,25 @@ namespace SYSALIN.Client
         /// <summary>
         /// The session the client plays; null outside a game.
         /// </summary>
-        public static GameSession GameSession { get; private set; }
+        public static GameSession GameSession
+        {
+            get
+            {
+                var manager = GameSessionManager._instance;
+                return manager != null && manager.GameSession != null ? manager.GameSession : s_GameSession;
+            }
+            private set
+            {
+                s_GameSession = value;
+                var manager = GameSessionManager._instance;
+                if (manager != null)
+                {
+                    manager.GameSession = value;
+                }
+            }
+        }
+
+        static GameSession s_GameSession;
 
         /// <summary>
         /// The player this client controls, once it has been set as the local player.
@@ -71,6 +90,26 @@ namespace SYSALIN.Client
         public static void InitiateGameSession(GameSession gameSession)
         {
             GameSession = gameSession;
+        }
+
+        /// <summary>
+        /// Has the spawn system spawn this client's player, in a free clone tube of the scene,
+        /// unless it is already there.
+        /// </summary>
+        static partial void SpawnLocalPlayer()
+        {
+            var spawner = SpawnSystem.Instance;
+            if (LocalPlayer != null || spawner == null)
+            {
+                return;
+            }
+
+            if (spawner.clonetubes == null || spawner.clonetubes.Count == 0)
+            {
+                spawner.RegisterCloneTubes(new List<CloneTube>(Object.FindObjectsOfType<CloneTube>()));
+            }
+
+            spawner.RequestSpawn();
         }
 
         /// <summary>

@@ -27,6 +27,7 @@ namespace SYSALIN.Client
             {
                 CurrentSave = save;
                 SaveGUID = save.Guid;
+                SpawnLocalPlayer();
             }
 
             EnterIngame();
@@ -41,6 +42,7 @@ namespace SYSALIN.Client
             SaveState.Store(CurrentSave);
             SaveGUID = CurrentSave.Guid;
             Debug.Log($"[{nameof(ClientState)}] new game {SaveGUID}");
+            SpawnLocalPlayer();
         }
 
         public static void RaiseLocalPlayerAdded()
@@ -49,5 +51,7 @@ namespace SYSALIN.Client
         }
 
         static partial void EnterIngame();
+
+        static partial void SpawnLocalPlayer();
     }
 }
