@@ -44,62 +44,6 @@ public abstract partial class ChangeResponsive<T> : ChangeResponsiveBase where T
 	/// These are declared abstract override, so every concrete subclass has to provide its own byte
 	/// form.
 	/// </summary>
-	public bool _delayActions;
-	public bool _hasDelayedChange;
-
-	/// <summary>
-	/// While set, reactions to a change wait; clearing it runs them once with the value then held.
-	/// </summary>
-	public bool DelayActions {
-		get => _delayActions;
-		set {
-			_delayActions = value;
-			if (!value && _hasDelayedChange) {
-				_hasDelayedChange = false;
-				OnChange?.Invoke(currentValue);
-			}
-		}
-	}
-
-	public T Get() => currentValue;
-
-	/// <summary>
-	/// Takes the new value when every registered condition allows the change from the old one,
-	/// then runs the reactions (or keeps them for later while DelayActions is set).
-	/// </summary>
-	public void Set(T newValue) {
-		var oldValue = currentValue;
-		if (ChangeValidators != null) {
-			foreach (var validator in ChangeValidators.ToArray()) {
-				if (!validator(oldValue, newValue)) {
-					OnChangeDeclined?.Invoke();
-					return;
-				}
-			}
-		}
-		currentValue = ChangeApplier != null ? ChangeApplier(oldValue, newValue) : newValue;
-		if (DelayActions)
-			_hasDelayedChange = true;
-		else
-			OnChange?.Invoke(currentValue);
-	}
-
-	public void Register(Func<T, T, bool> condition) {
-		(ChangeValidators ??= new List<Func<T, T, bool>>()).Add(condition);
-	}
-
-	public void UnregisterCondition(Func<T, T, bool> condition) {
-		ChangeValidators?.Remove(condition);
-	}
-
-	public void ReactToChange(Action<T> reaction) {
-		OnChange += reaction;
-	}
-
-	public void UnregisterReaction(Action<T> reaction) {
-		OnChange -= reaction;
-	}
-
 	public abstract override byte[] GetBytes();
 	public abstract override void SetFromBytes(byte[] bytes);
 }

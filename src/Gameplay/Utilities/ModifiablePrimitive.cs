@@ -40,16 +40,6 @@ namespace Gameplay.Utilities
 
         public List<M> Modifiers => modifiers;
 
-        /// <summary>
-        /// The value with its modifiers applied, the same as Value.
-        /// </summary>
-        public T CurrentValue => GetValue();
-
-        /// <summary>
-        /// True while the modifiers move the value away from the base value.
-        /// </summary>
-        public bool HasModifiedValue => !EqualityComparer<T>.Default.Equals(Value, BaseValue);
-
         public Func<T, T> PostProcessor;
 
         public T Value
