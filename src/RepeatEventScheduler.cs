@@ -13,7 +13,7 @@ using UnityEngine;
 /// Runs registered callbacks on a fixed timestep; the list is static, so every scheduler instance
 /// in a scene ticks the same events.
 /// </summary>
-public class RepeatEventScheduler : MonoBehaviour
+public partial class RepeatEventScheduler : MonoBehaviour
 {
   public static readonly List<RepeatEventHandle> ToInvokeEvents = new();
 
