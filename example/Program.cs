@@ -108,6 +108,38 @@ public static class Program
         {
             AddIfInBuild(name);
         }
+        // The session manager and the spawn system on their views, the routine runner the spawn
+        // queue is checked by, a clone tube to spawn in, and the player's character prefab in the
+        // Photon prefab pool, as the scene holds them.
+        AddIfInBuild("SceneRoutineRunner");
+        AddIfInBuild("SYSALIN.Client.PlayerProfileManager");
+        foreach (var name in new[] { "GameSessionManager", "SYSALIN.Game.Player.SpawnSystem" })
+        {
+            var networked = AddIfInBuild(name);
+            if (networked != null && networked.GetComponent<Photon.Pun.PhotonView>() == null)
+            {
+                networked.gameObject.AddComponent<Photon.Pun.PhotonView>();
+            }
+        }
+        var tube = AddIfInBuild("CloneTube");
+        if (tube != null)
+        {
+            tube.gameObject.AddComponent<Photon.Pun.PhotonView>();
+            var spawnPoint = new GameObject("SpawnPosition").transform;
+            spawnPoint.SetParent(tube.transform);
+            SetField(tube, "SpawnPosition", spawnPoint);
+        }
+        var playerType = Type.GetType("SYSALIN.Game.Player.LocalPlayer, Game");
+        var prefabName = Type.GetType("SYSALIN.Game.Player.Config, Game")?.GetField("PLAYER_CHARACTER_PREFAB_PATH")?.GetValue(null) as string;
+        if (playerType != null && prefabName != null && Photon.Pun.PhotonNetwork.PrefabPool is Photon.Pun.DefaultPool pool)
+        {
+            var prefab = new GameObject(prefabName);
+            prefab.SetActive(false);
+            prefab.AddComponent<Photon.Pun.PhotonView>();
+            prefab.AddComponent(playerType);
+            pool.ResourceCache[prefabName] = prefab;
+        }
+
         var factory = AddIfInBuild("SYSALIN.Network.ObjectFactory");
         if (factory != null)
         {
