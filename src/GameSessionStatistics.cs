@@ -1,6 +1,5 @@
 using System;
 using ExitGames.Client.Photon;
-using Gameplay.Ship;
 
 /// <summary>
 /// Running totals for one quest.
