@@ -214,7 +214,7 @@ public partial class MainMenu : IDisposable
 
     #region Force Respawn
     public bool respawnOnCooldown = false;
-    public RepeatEventHandle respawnReenableHandle = null;
+    public RepeatEventScheduler.RepeatEventHandle respawnReenableHandle = null;
     public const float RESPAWN_COOLDOWN = 60f;
     /// <summary>
     /// At most one respawn request per 60 s; the button stays disabled until ReenableRespawn or a

@@ -203,6 +203,34 @@ public class DebugCamera : IDebug, SYSALIN.Input.IInputActionMapRequest
 
 	}
 
+	/// <summary>
+	/// Leaves the free camera with depth of field off, so the player camera is not left blurred.
+	/// </summary>
+	public void OnExit()
+	{
+		if(_virtualCamera == null)
+			return;
+		_useDof = false;
+		UpdateDepthOfField();
+	}
+
+	public void OnGUI()
+	{
+		if(!HasMarketingCamera)
+		{
+			GUILayout.Label("No marketing camera");
+			return;
+		}
+		_invertPitch = GUILayout.Toggle(_invertPitch, "Invert pitch");
+		_gamepadControlPlayer = GUILayout.Toggle(_gamepadControlPlayer, "Gamepad controls player");
+		GUILayout.Label($"Exposure {_exposureValue01:0.00}");
+		_exposureValue01 = GUILayout.HorizontalSlider(_exposureValue01, 0f, 1f);
+		UpdateExposure();
+		_useDof = GUILayout.Toggle(_useDof, "Depth of field");
+		_dofValue = GUILayout.HorizontalSlider(_dofValue, 0f, 1f);
+		UpdateDepthOfField();
+	}
+
 	public bool EnabledInActiveScene(string activeSceneName)
 	{
 		return activeSceneName == SceneNames.LEVEL_INITIAL_SETUP || activeSceneName == SceneNames.TESTING_ENVIRONMENT_2022 || activeSceneName == SceneNames.TESTING_ENVIRONMENT_2023 || activeSceneName == SceneNames.TESTING_ENVIRONMENT_2024

@@ -10,7 +10,7 @@ namespace SYSALIN.Client.Ship.Interactions
 	/// </summary>
 	[RequireComponent(typeof(Collider))]
 	[DisallowMultipleComponent]
-	public class Lever : ClickerInteractable
+	public partial class Lever : ClickerInteractable
 	{
 		public static readonly int HighlightMaterialId;
 
