@@ -66,13 +66,13 @@ namespace SYSALIN.Game {
             return null;
         }
 
-        public void OnMasterClientSwitched(Player newMasterClient) {}
+        public void OnMasterClientSwitched(Photon.Realtime.Player newMasterClient) {}
 
-        public void OnPlayerEnteredRoom(Player newPlayer) {}
+        public void OnPlayerEnteredRoom(Photon.Realtime.Player newPlayer) {}
 
-        public void OnPlayerLeftRoom(Player otherPlayer) {}
+        public void OnPlayerLeftRoom(Photon.Realtime.Player otherPlayer) {}
 
-        public void OnPlayerPropertiesUpdate(Player targetPlayer, ExitGames.Client.Photon.Hashtable changedProps) {
+        public void OnPlayerPropertiesUpdate(Photon.Realtime.Player targetPlayer, ExitGames.Client.Photon.Hashtable changedProps) {
             // A result of 0 means the Photon player is not mapped to a game player, and the update
             // is ignored.
             int player = CGPlayerManager.GetPlayer(targetPlayer);

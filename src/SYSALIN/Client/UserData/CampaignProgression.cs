@@ -21,7 +21,16 @@ namespace SYSALIN.Client.UserData
     {
         Victory = 0,
         Defeat = 1,
-        Preserve = 2
+        Preserve = 2,
+        None,
+        Draw,
+        Success,
+        FinalBossDefeatedEarly,
+        Success_1_of_2,
+        Success_2_of_2,
+        HubWin,
+        StationWin,
+        SurvivorWin
     }
 
     [Serializable]

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using UnityEngine.InputSystem;
-using DebugVisual = Gameplay.Debug.DebugVisualizer;
 
 using SYSALIN.Client.Utils;
 using SYSALIN.Game.Player;

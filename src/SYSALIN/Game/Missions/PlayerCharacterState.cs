@@ -7,8 +7,6 @@ using SYSALIN.Ship.Modules;
 using SYSALIN.Space;
 using Code.Utilities.Attributes;
 using UnityEngine;
-using Fabricator = Code.Game.Station.Fabricator;
-using Symbiote = Code.Game.World.Symbiote;
 
 namespace SYSALIN.Game.Missions
 {

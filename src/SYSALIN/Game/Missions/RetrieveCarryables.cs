@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using SYSALIN.Client.Ship;
+using SYSALIN.Client.Utils;
 using SYSALIN.Game.SpaceObjects;
 using SYSALIN.Objects;
 using SYSALIN.Server.Game.Loot;

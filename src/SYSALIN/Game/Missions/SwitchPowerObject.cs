@@ -12,7 +12,6 @@ using SYSALIN.Game.Missions;
 using SYSALIN.Game.Player;
 using UnityEngine;
 using UnityEngine.Localization;
-using AstroidWorldManager = SYSALIN.Space.AstroidWorldManager;
 using LocalizationSettings = UnityEngine.Localization.Settings.LocalizationSettings;
 
 namespace SYSALIN.Game.Missions

@@ -1,6 +1,7 @@
 using SYSALIN.Game.Scenarios;
 using System;
 using System.Collections.Generic;
+using Gameplay.SpacePlatforms;
 using UnityEngine;
 
 namespace SYSALIN.Game.Missions

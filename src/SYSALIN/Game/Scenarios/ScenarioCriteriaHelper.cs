@@ -4,9 +4,12 @@ using Client;
 using DG.Tweening;
 using Photon.Pun;
 using Photon.Realtime;
+using SYSALIN.Client.UserData;
 
 namespace SYSALIN.Game.Scenarios
 {
+   using Player = Photon.Realtime.Player;
+
    /// <summary>
    /// Reads session values for the criteria; each method returns 0 or null when there is no room.
    /// </summary>

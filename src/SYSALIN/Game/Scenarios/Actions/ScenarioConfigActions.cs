@@ -16,7 +16,6 @@ using Debug = UnityEngine.Debug;
 using Object = UnityEngine.Object;
 using float3 = Unity.Mathematics.float3;
 using int2 = Unity.Mathematics.int2;
-using Light = SYSALIN.Ship.Lighting.Light;
 using Random = UnityEngine.Random;
 
 namespace SYSALIN.Game.Scenarios.Actions
