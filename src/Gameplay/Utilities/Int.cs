@@ -78,8 +78,22 @@ namespace Gameplay.Utilities
 
         public ModifiableInt(int baseValue)
         {
+<<<<<<< HEAD
             BaseValue = baseValue;
             MarkDirty();
+=======
+            SetBaseValue(baseValue);
+        }
+
+        public void RegisterOnIntChange(Action onChange)
+        {
+            OnValueChange += onChange;
+        }
+
+        public void UnregisterOnIntChange(Action onChange)
+        {
+            OnValueChange -= onChange;
+>>>>>>> session2
         }
 
         public static implicit operator ModifiableInt(int defaultValue)
