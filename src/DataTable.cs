@@ -1,10 +1,7 @@
 /// <summary>
 /// Self-referencing generic, so each table type T is bound to itself as its own table.
 /// </summary>
-<<<<<<< HEAD
 public abstract partial class DataTable<T> : DataTable where T : DataTable <T> {
-=======
-public abstract class DataTable<T> : DataTable where T : DataTable <T> {
     /// <summary>
     /// The table in use: the asset registered under the type's name, or an empty table.
     /// </summary>
@@ -12,8 +9,7 @@ public abstract class DataTable<T> : DataTable where T : DataTable <T> {
 
     public static T GetTable() {
         if (reference == null)
-            reference = UnityEngine.Resources.Load<T>(typeof(T).Name) ?? UnityEngine.ScriptableObject.CreateInstance<T>();
+            reference = Current;
         return reference;
     }
->>>>>>> session2
 }

@@ -8,13 +8,10 @@ namespace BufferedEvents.Impacts
         Small,
         Medium,
         Large,
-<<<<<<< HEAD
 
         /// <summary>
         /// No entry for the defense type, as opposed to a weak hit.
         /// </summary>
-=======
->>>>>>> session2
         Undefined
     }
 }

@@ -78,10 +78,6 @@ namespace Gameplay.Utilities
 
         public ModifiableInt(int baseValue)
         {
-<<<<<<< HEAD
-            BaseValue = baseValue;
-            MarkDirty();
-=======
             SetBaseValue(baseValue);
         }
 
@@ -93,7 +89,6 @@ namespace Gameplay.Utilities
         public void UnregisterOnIntChange(Action onChange)
         {
             OnValueChange -= onChange;
->>>>>>> session2
         }
 
         public static implicit operator ModifiableInt(int defaultValue)

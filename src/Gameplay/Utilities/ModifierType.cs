@@ -9,13 +9,10 @@ namespace Gameplay.Utilities
         ExponentialMultiplier = 1,
         PrimaryAddend = 2,
         SecondaryAddend = 3,
-<<<<<<< HEAD
 
         /// <summary>
         /// Description directions that dynamic values set from the sign of the amount.
         /// </summary>
-=======
->>>>>>> session2
         Boost = 4,
         Reduction = 5
     }
