@@ -61,7 +61,7 @@ namespace SYSALIN.Game.Scenarios.Actions
 						Debug.LogError(customError ?? $"ERROR validating action ({name})");
 						break;
 					default:
-						Debug.LogError(customError ?? $"ERROR validating action (Classifier Owner: {classifierOwner.Classifier.name} Action: {name})");
+						Debug.LogError(customError ?? $"ERROR validating action (Classifier Owner: {classifierOwner.name} Action: {name})");
 						break;
 				}
 			}
@@ -82,7 +82,7 @@ namespace SYSALIN.Game.Scenarios.Actions
 							Debug.LogError($"ERROR validating null action of name ({name})");
 							break;
 						default:
-							Debug.LogError($"ERROR validating classifier data owner Classifier: {classifierOwner.Classifier}");
+							Debug.LogError($"ERROR validating classifier data owner Classifier: {classifierOwner.classifier}");
 							Debug.LogError($"ERROR validating null action of name ({name})");
 							break;
 					}
@@ -96,7 +96,7 @@ namespace SYSALIN.Game.Scenarios.Actions
 						Debug.LogError($"ERROR validating null action of name ({name})");
 						break;
 					default:
-						Debug.LogError($"ERROR validating classifier data owner Classifier: {classifierOwner.Classifier}");
+						Debug.LogError($"ERROR validating classifier data owner Classifier: {classifierOwner.classifier}");
 						Debug.LogError($"ERROR validating null action of name ({name})");
 						break;
 				}
