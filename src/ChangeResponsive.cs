@@ -64,12 +64,13 @@ public abstract class ChangeResponsive<T> : ChangeResponsiveBase where T : IComp
 	public T Get() => currentValue;
 
 	/// <summary>
-	/// Takes the new value when every registered condition allows the change from the old one,
-	/// then runs the reactions (or keeps them for later while DelayActions is set).
+	/// Takes the new value when every registered condition allows the change from the old one
+	/// (or at once with skipValidation), then runs the reactions (or keeps them for later while
+	/// DelayActions is set).
 	/// </summary>
-	public void Set(T newValue) {
+	public void Set(T newValue, bool skipValidation = false) {
 		var oldValue = currentValue;
-		if (ChangeValidators != null) {
+		if (!skipValidation && ChangeValidators != null) {
 			foreach (var validator in ChangeValidators.ToArray()) {
 				if (!validator(oldValue, newValue)) {
 					OnChangeDeclined?.Invoke();
@@ -82,6 +83,13 @@ public abstract class ChangeResponsive<T> : ChangeResponsiveBase where T : IComp
 			_hasDelayedChange = true;
 		else
 			OnChange?.Invoke(currentValue);
+	}
+
+	/// <summary>
+	/// Back to the type's default value, without asking the conditions.
+	/// </summary>
+	public void Reset() {
+		Set(default, true);
 	}
 
 	public void Register(Func<T, T, bool> condition) {

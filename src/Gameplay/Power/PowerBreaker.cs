@@ -58,8 +58,8 @@ namespace Gameplay.Power
 
         public void OnPowerStateChange(bool isOn)
         {
-            PowerSystem.UpdateChildPowerState(isOn);
-            BreakerDiode.IsOn = isOn;
+            PowerSystem.UpdatePowerState(isOn);
+            BreakerDiode.SetPowerState(isOn);
           
         }
 
