@@ -1,38 +1,37 @@
 using System;
 
 /// <summary>
-/// Turns the small values that change-responsive fields sync into bytes and back: a bool is one
-/// byte, a number its little-endian bytes.
+/// Turns the small values that ChangeResponsive fields sync into bytes and back: one byte for a
+/// bool or a byte, four little-endian bytes for an int.
 /// </summary>
 public static class NetStreaming
 {
-    public static byte[] Write(bool value)
-    {
-        return new[] { value ? (byte)1 : (byte)0 };
-    }
+    public static byte[] Write(bool value) => new[] { value ? (byte)1 : (byte)0 };
 
-    public static void Read(byte[] bytes, out bool value)
-    {
-        value = bytes != null && bytes.Length > 0 && bytes[0] != 0;
-    }
+    public static void Read(byte[] bytes, out bool value) => value = bytes != null && bytes.Length > 0 && bytes[0] != 0;
 
-    public static byte[] WriteNumber(byte value)
-    {
-        return new[] { value };
-    }
+    public static byte[] WriteNumber(byte value) => new[] { value };
+
+    public static void ReadNumber(byte[] bytes, out byte value) => value = bytes != null && bytes.Length > 0 ? bytes[0] : (byte)0;
 
     public static byte[] WriteNumber(int value)
     {
-        return BitConverter.GetBytes(value);
-    }
-
-    public static void ReadNumber(byte[] bytes, out byte value)
-    {
-        value = bytes != null && bytes.Length > 0 ? bytes[0] : (byte)0;
+        byte[] bytes = BitConverter.GetBytes(value);
+        if (!BitConverter.IsLittleEndian)
+            Array.Reverse(bytes);
+        return bytes;
     }
 
     public static void ReadNumber(byte[] bytes, out int value)
     {
-        value = bytes != null && bytes.Length >= 4 ? BitConverter.ToInt32(bytes, 0) : 0;
+        if (bytes == null || bytes.Length < 4)
+        {
+            value = 0;
+            return;
+        }
+        byte[] copy = (byte[])bytes.Clone();
+        if (!BitConverter.IsLittleEndian)
+            Array.Reverse(copy, 0, 4);
+        value = BitConverter.ToInt32(copy, 0);
     }
 }

@@ -8,6 +8,10 @@ namespace BufferedEvents.Impacts
         Small,
         Medium,
         Large,
+
+        /// <summary>
+        /// No entry for the defense type, as opposed to a weak hit.
+        /// </summary>
         Undefined
     }
 }

@@ -1,15 +1,15 @@
-using UnityEngine;
-
 namespace Gameplay.Utilities
 {
+    using UnityEngine;
+
     /// <summary>
-    /// A recipe that builds an item from parts placed on a grid; the modifiers it grants name it
-    /// as their source.
+    /// A recipe that builds an item into a slot of a build grid. As a modifier source, the mods
+    /// of a recipe are described to the player unless it sits in the "HDD" grid.
     /// </summary>
     public class ItemBuilderRecipe : ScriptableObject, IModifierSource
     {
         /// <summary>
-        /// The grid the recipe's parts are placed on.
+        /// The grid whose slot this recipe fills.
         /// </summary>
         public ScriptableObject GridAssignment;
     }

@@ -40,16 +40,6 @@ namespace Gameplay.Utilities
 
         public List<M> Modifiers => modifiers;
 
-        /// <summary>
-        /// The value with its modifiers applied, the same as Value.
-        /// </summary>
-        public T CurrentValue => GetValue();
-
-        /// <summary>
-        /// True while the modifiers move the value away from the base value.
-        /// </summary>
-        public bool HasModifiedValue => !EqualityComparer<T>.Default.Equals(Value, BaseValue);
-
         public Func<T, T> PostProcessor;
 
         public T Value
@@ -57,6 +47,13 @@ namespace Gameplay.Utilities
             get => GetValue();
             set => SetBaseValue(value);
         }
+
+        public T CurrentValue => GetValue();
+
+        /// <summary>
+        /// True while any enabled modifier changes the base value.
+        /// </summary>
+        public bool HasModifiedValue => modifiers.Exists(m => m.Enabled);
 
         /// <summary>
         /// The same instance can be added twice and then counts twice.

@@ -50,6 +50,15 @@ namespace SYSALIN.Game.Scenarios
 
         #endregion
 
+        /// <summary>
+        /// The set trigger and deactivation conditions, in that order.
+        /// </summary>
+        public IEnumerable<AbstractScenarioClassifierCondition> ConditionsToCheck =>
+            new[] { TriggerCondition, DeactivationCondition }.Where(c => c != null);
+
+        public IEnumerable<AbstractScenarioClassifierAction> ActionsToCheck =>
+            (Actions ?? Array.Empty<AbstractScenarioClassifierAction>()).Where(a => a != null);
+
         public bool active;
         public bool hasBeenInvoked;
 
@@ -66,7 +75,7 @@ namespace SYSALIN.Game.Scenarios
             // Counts every slot, including null ones, but the joined text skips nulls and repeated
             // descriptions. For example, three actions with two equal descriptions print "(3)"
             // followed by two descriptions run together with no separator.
-            [MethodImpl(MethodImplOptions.NoInlining)] get => (Actions == null || Actions.Length <= 0) ? "(No Actions)" : $"({Actions.Length}) {string.Join("", Actions.Where(x => x != null).Select(x => x.Description).Distinct())}";
+            [MethodImpl(MethodImplOptions.NoInlining)] get => (Actions == null || Actions.Length <= 0) ? "(No Actions)" : $"({Actions.Length}) {string.Join("", Actions.Where(x => x != null).Select(x => x.GetDescription()).Distinct())}";
         }
 
         #region ICG
@@ -112,11 +121,29 @@ namespace SYSALIN.Game.Scenarios
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Activate()
         {
+            // Listens to the trigger (and the deactivation condition, when set) and starts them;
+            // a second call while active does nothing.
+            if (active)
+                return;
+
+            active = true;
+            if (TriggerCondition != null)
+            {
+                TriggerCondition.OnConditionChanged += OnTriggerConditionChanged;
+                TriggerCondition.Activate();
+            }
+
+            if (DeactivationCondition != null)
+            {
+                DeactivationCondition.OnConditionChanged += OnDeactivationConditionChanged;
+                DeactivationCondition.Activate();
+            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Deactivate()
         {
+            Deactivate(true);
         }
 
         #endregion
@@ -159,6 +186,27 @@ namespace SYSALIN.Game.Scenarios
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Deactivate(bool gracefulShutdown)
         {
+            if (!active)
+                return;
+
+            active = false;
+            if (TriggerCondition != null)
+            {
+                TriggerCondition.OnConditionChanged -= OnTriggerConditionChanged;
+                TriggerCondition.Deactivate(gracefulShutdown);
+            }
+
+            if (DeactivationCondition != null)
+            {
+                DeactivationCondition.OnConditionChanged -= OnDeactivationConditionChanged;
+                DeactivationCondition.Deactivate(gracefulShutdown);
+            }
+
+            if (Actions != null)
+            {
+                foreach (var action in Actions)
+                    action?.Deactivate(gracefulShutdown);
+            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -170,12 +218,27 @@ namespace SYSALIN.Game.Scenarios
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void OnDeactivationConditionChanged(AbstractScenarioClassifierCondition abstractScenarioClassifierCondition, bool value, ClassifierContext context)
         {
+            if (value)
+                Deactivate(true);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void OnTriggerConditionChanged(AbstractScenarioClassifierCondition abstractScenarioClassifierCondition, bool value, ClassifierContext context)
         {
+            // Actions run each time the trigger turns true while the classifier is active; with
+            // DeactivateUponCompletion they run once and the classifier switches itself off.
+            if (!value || !active)
+                return;
 
+            hasBeenInvoked = true;
+            if (Actions != null)
+            {
+                foreach (var action in Actions)
+                    action?.Invoke(context ?? new ClassifierContext());
+            }
+
+            if (DeactivateUponCompletion)
+                Deactivate(true);
         }
 
         [Serializable]
@@ -196,6 +259,72 @@ namespace SYSALIN.Game.Scenarios
         /// </summary>
         public class ClassifierContext : Dictionary<ClassifierContextParameter, System.Object>
         {
+            public ClassifierContext()
+            {
+            }
+
+            /// <summary>
+            /// A context for a condition of a classifier: the triggering player, orbit object and
+            /// sector are kept under their parameters, with the ids that ScenarioStateSynchronizer sends.
+            /// </summary>
+            public ClassifierContext(string classifierDataId, string conditionId, SYSALIN.Game.Player.Player triggerPlayer, IOrbitObject orbitObject, GameSessionSector sector)
+            {
+                ClassifierDataId = classifierDataId;
+                ConditionId = conditionId;
+                if (triggerPlayer != null)
+                {
+                    Set(ClassifierContextParameter.TriggeringPlayer, triggerPlayer);
+                    PlayerId = triggerPlayer.ViewID;
+                }
+
+                if (orbitObject != null)
+                {
+                    Set(ClassifierContextParameter.TriggeringOrbitObject, orbitObject);
+                    OrbitObjectId = orbitObject.ViewID;
+                    OrbitObjectGUID = orbitObject.ContainerGuid;
+                    OrbitObjectPosition = orbitObject.Position;
+                }
+
+                if (sector != null)
+                {
+                    Set(ClassifierContextParameter.ContextSector, sector);
+                    SectorId = sector.Index;
+                }
+            }
+
+            public string ClassifierDataId { get; set; }
+            public string ConditionId { get; set; }
+            public int PlayerId { get; set; }
+            public int OrbitObjectId { get; set; }
+            public GUIDUnion OrbitObjectGUID
+            {
+                get => TryGetValue(ClassifierContextParameter.TriggeringOrbitObjectObjectGuid, out var v) && v is GUIDUnion g ? g : default;
+                set => this[ClassifierContextParameter.TriggeringOrbitObjectObjectGuid] = value;
+            }
+            public Vector3 OrbitObjectPosition
+            {
+                get => TryGetValue(ClassifierContextParameter.TriggeringOrbitObjectObjectPosition, out var v) && v is Vector3 p ? p : default;
+                set => this[ClassifierContextParameter.TriggeringOrbitObjectObjectPosition] = value;
+            }
+            public int SectorId { get; set; }
+
+            public GameSessionSector CurrentSector => TryGetValue(ClassifierContextParameter.ContextSector, out var v) ? v as GameSessionSector : null;
+
+            /// <summary>
+            /// The triggering orbit object, or else the triggering player.
+            /// </summary>
+            public UnityEngine.Object RelevantObject
+            {
+                get
+                {
+                    if (TryGetValue(ClassifierContextParameter.TriggeringOrbitObject, out var o) && o is UnityEngine.Object orbitObject)
+                        return orbitObject;
+                    return TryGetValue(ClassifierContextParameter.TriggeringPlayer, out var p) ? p as UnityEngine.Object : null;
+                }
+            }
+
+            public GameObject Trigger => (RelevantObject as Component)?.gameObject;
+
             [MethodImpl(MethodImplOptions.NoInlining)]
             public T Get<T>(ClassifierContextParameter key)
             {
