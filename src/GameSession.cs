@@ -404,14 +404,14 @@ public partial class GameSession {
 	public List<GameSessionAsset> NetAssets;
 
 	public void LoadPreservedData(){
-		if(preservedQuestData != null && preservedQuestData.AssetPath != ""){
-			SessionQuestAsset = new QuestAssetRef(preservedQuestData.AssetPath);
+		if(preservedQuestData != null && !preservedQuestData.QuestAsset.IsUnassigned()){
+			SessionQuestAsset = preservedQuestData.QuestAsset.GetAsQuestRef();
 			Seed = preservedQuestData.Seed;
 			activeQuestManager = null;
 			// Sectors must exist before completed ones are marked; an unknown sector id throws.
 			createInitialPreserveSectors();
 			foreach(var sector in preservedQuestData.CompletedSectors){
-				AvailableSectors[sector].MarkClear();
+				AvailableSectors[sector.SectorId].MarkClear();
 			}
 			if(AvailableSectors.ContainsKey(preservedQuestData.CurrentSector)){
 				ActiveSectorId = preservedQuestData.CurrentSector;

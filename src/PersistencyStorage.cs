@@ -34,6 +34,11 @@ public class PreservedQuest
     /// This is a plain list to make sure the simpleJson library serializes this properly.
     /// </summary>
     public List<CompletedSector> CompletedSectors;
+
+    /// <summary>
+    /// The sector the quest was in when it was preserved.
+    /// </summary>
+    public int CurrentSector;
 }
 
 /// <summary>
