@@ -9,6 +9,9 @@ public class ClassifierData : ScriptableObject
 {
     /// <summary>   The outcome classifier to activate when the specified condition is met. </summary>
     public Classifier classifier;
+
+    [HideInInspector] public string classifierId;
+    [System.NonSerialized] public Gameplay.Quests.Quest scenarioOwner;
     
     public string Id => classifier?.Id;
     
@@ -22,7 +25,7 @@ public class ClassifierData : ScriptableObject
     {
         if (classifier != null)
         {
-            classifier.data = this;
+            classifier.ClassifierOwner = this;
         }
     }
 }
