@@ -106,7 +106,7 @@ namespace SYSALIN.Client
 
             if (spawner.clonetubes == null || spawner.clonetubes.Count == 0)
             {
-                spawner.RegisterCloneTubes(new List<CloneTube>(Object.FindObjectsOfType<CloneTube>()));
+                spawner.RegisterCloneTubes(new List<CloneTube>(UnityEngine.Object.FindObjectsOfType<CloneTube>()));
             }
 
             spawner.RequestSpawn();
