@@ -78,8 +78,17 @@ namespace Gameplay.Utilities
 
         public ModifiableInt(int baseValue)
         {
-            BaseValue = baseValue;
-            MarkDirty();
+            SetBaseValue(baseValue);
+        }
+
+        public void RegisterOnIntChange(Action onChange)
+        {
+            OnValueChange += onChange;
+        }
+
+        public void UnregisterOnIntChange(Action onChange)
+        {
+            OnValueChange -= onChange;
         }
 
         public static implicit operator ModifiableInt(int defaultValue)
