@@ -9,7 +9,7 @@ using UnityEngine.Serialization;
 namespace SYSALIN.Game.Missions
 {
     [Serializable]
-    public abstract class MissionBehaviour
+    public abstract partial class MissionBehaviour
     {
         public Action<MissionBehaviour> OnInitialized;
         public event Action<MissionBehaviour> Updated;

@@ -8,6 +8,12 @@ namespace SYSALIN.Game.Missions
         Accepted,
         Cancelled,
         Completed,
-        Failed
+        Failed,
+        Available,
+        Declined,
+        Discussed,
+        Success,
+        PASS,
+        FAIL
     }
 }

@@ -45,5 +45,52 @@ namespace SYSALIN.Game.Scenarios
         /// Throws if waves was never assigned.
         /// </summary>
         public int WaveCount => waves.Count;
+
+        /// <summary>
+        /// Whether the running collection advances by itself; without a WavesSpawnManager the
+        /// asset's own autoProgress is read.
+        /// </summary>
+        public bool AutoProgressFlag
+        {
+            get => WavesSpawnManager.Instance != null ? WavesSpawnManager.Instance.GetState(this).autoProgress : autoProgress;
+            set
+            {
+                if (WavesSpawnManager.Instance != null)
+                    WavesSpawnManager.Instance.ToggleAutoProgress(this, value);
+            }
+        }
+
+        /// <summary>
+        /// The index of the next wave to spawn; raising it spawns the waves up to the new index.
+        /// </summary>
+        public int CurrentProgress
+        {
+            get => WavesSpawnManager.Instance != null ? WavesSpawnManager.Instance.GetState(this).currentWaveIdx : 0;
+            set
+            {
+                var manager = WavesSpawnManager.Instance;
+                if (manager == null)
+                    return;
+
+                var state = manager.GetState(this);
+                while (state.currentWaveIdx < value && state.currentWaveIdx < waves.Count)
+                    manager.ProgressToNextWave(state);
+            }
+        }
+
+        /// <summary>
+        /// Starts the collection from its first wave; the manager spawns in the current sector.
+        /// </summary>
+        public void StartWave(SpawnHandle spawnHandle)
+        {
+            if (WavesSpawnManager.Instance != null)
+                WavesSpawnManager.Instance.StartWaves(this);
+        }
+
+        public void StopAllWaves()
+        {
+            if (WavesSpawnManager.Instance != null)
+                WavesSpawnManager.Instance.StopWaves(this);
+        }
     }
 }

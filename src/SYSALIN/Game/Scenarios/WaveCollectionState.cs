@@ -10,7 +10,7 @@ namespace SYSALIN.Game.Scenarios
         /// <summary>
         /// Null when the guid is unset or its asset is not a WaveCollectionData.
         /// </summary>
-        public WaveCollectionData WaveCollectionData => wavesDataGuid?.Asset as WaveCollectionData;
+        public WaveCollectionData WaveCollectionData => GUIDUnion.GetAssetFromGUID(wavesDataGuid) as WaveCollectionData;
 
         public bool IsWave(WaveCollectionData waveCollectionData, int requiredIndex)
         {

@@ -13,6 +13,7 @@ namespace SYSALIN.Game.Scenarios.Actions
         PlayerShip,
         PlayerShipHeading,
         SectorPoint,
-        Object
+        Object,
+        TargetObject
     }
 }

@@ -27,7 +27,7 @@ namespace SYSALIN.Game.Scenarios.Actions {
 		/// Unlike ToString, throws when tags is null.
 		/// </summary>
 		public string GetTagNames() {
-			return tags.Select(x => x.aqquiredObjectReference.name).JoinToString(", ");
+			return EnumerableExtensions.JoinToString(tags.Select(x => x.aqquiredObjectReference.name), ", ");
 		}
 	}
 }

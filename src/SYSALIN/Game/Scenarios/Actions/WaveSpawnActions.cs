@@ -141,6 +141,21 @@ namespace SYSALIN.Game.Scenarios.Actions {
 		public readonly bool JumpBeginsCharged;
 		public GameSessionSector SessionSector { get; set; }
 
+		public SpawnHandle() {
+			Rotation = Quaternion.identity;
+			InstantiationData = new Dictionary<byte, object>();
+		}
+
+		/// <summary>
+		/// A spawn in sector; a context object that is an orbit object also counts as the trigger.
+		/// </summary>
+		public SpawnHandle(GameSessionSector sector, DistributionSettings overrideDistribution, UnityEngine.Object contextObject) : this() {
+			SessionSector = sector;
+			OverrideDistribution = overrideDistribution;
+			ContextObject = contextObject;
+			TriggerOrbitObject = contextObject as SYSALIN.Space.OrbitObject;
+		}
+
 		public void SetSector(GameSessionSector sector) {
 			SessionSector = sector;
 		}

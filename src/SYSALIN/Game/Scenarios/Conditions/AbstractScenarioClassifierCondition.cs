@@ -37,6 +37,17 @@ namespace SYSALIN.Game.Scenarios.Conditions
             set;
         }
 
+        /// <summary>
+        /// Writing it sets IsTrue and tells the classifier, with a context that names this condition.
+        /// </summary>
+        public bool IsTriggered
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get => IsTrue;
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set => SetValue(value, classifierOwner != null ? BuildContext(this) : new Classifier.ClassifierContext());
+        }
+
         public string ClassifierId
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
@@ -124,7 +135,9 @@ namespace SYSALIN.Game.Scenarios.Conditions
         }
 
         public abstract void Activate();
-        public abstract void Validate();
+        public virtual void Validate()
+        {
+        }
 
         public event Action<AbstractScenarioClassifierCondition, bool, Classifier.ClassifierContext> OnConditionChanged;
 
