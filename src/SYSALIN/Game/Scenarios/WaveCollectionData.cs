@@ -87,6 +87,30 @@ namespace SYSALIN.Game.Scenarios
                 WavesSpawnManager.Instance.StartWaves(this);
         }
 
+        public int GetNumWaves() => WaveCount;
+
+        /// <summary>
+        /// Raised with this collection and a wave index when the WavesSpawnManager spawns a wave or
+        /// a wave arrives; listeners filter by collection.
+        /// </summary>
+        public event System.Action<WaveCollectionData, int> OnEvent
+        {
+            add
+            {
+                if (WavesSpawnManager.Instance == null)
+                    return;
+                WavesSpawnManager.Instance.WaveSpawned += value;
+                WavesSpawnManager.Instance.WaveArrived += value;
+            }
+            remove
+            {
+                if (WavesSpawnManager.Instance == null)
+                    return;
+                WavesSpawnManager.Instance.WaveSpawned -= value;
+                WavesSpawnManager.Instance.WaveArrived -= value;
+            }
+        }
+
         public void StopAllWaves()
         {
             if (WavesSpawnManager.Instance != null)
