@@ -3,13 +3,7 @@
 /// </summary>
 public abstract partial class DataTable<T> : DataTable where T : DataTable <T> {
     /// <summary>
-    /// The table in use: the asset registered under the type's name, or an empty table.
+    /// The table in use (Current).
     /// </summary>
-    public static T reference;
-
-    public static T GetTable() {
-        if (reference == null)
-            reference = Current;
-        return reference;
-    }
+    public static T GetTable() => Current;
 }

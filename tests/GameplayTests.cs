@@ -1,14 +1,17 @@
 using System.Collections.Generic;
 using System.Linq;
+using BufferedEvents.Impacts;
 using Gameplay;
+using Gameplay.Damage;
+using Gameplay.MissionDifficulty;
 using Gameplay.Tags;
 using Gameplay.Utilities;
 using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The gameplay jobs as the program joins them: tag-scoped stats and modifiers, and seeded set
-/// dressing.
+/// The gameplay jobs as the program joins them: tag-scoped stats and modifiers, seeded set
+/// dressing, damage against defense types, and difficulty by player count.
 /// </summary>
 [Collection("Engine")]
 public class GameplayTests
@@ -75,5 +78,65 @@ public class GameplayTests
 
         randomizer.Randomize();
         Assert.Equal(first, props.Where(p => p.activeSelf).ToList());
+    }
+
+    [Fact]
+    public void DamageTypesScaleByDefenseTypeAndPickAnImpactSize()
+    {
+        UnityEngine.Engine.Reset();
+        var armour = ScriptableObject.CreateInstance<SYSALIN.Client.Combat.DefenseType>();
+        armour.name = "Armour";
+        var shield = ScriptableObject.CreateInstance<SYSALIN.Client.Combat.DefenseType>();
+        var unlisted = ScriptableObject.CreateInstance<SYSALIN.Client.Combat.DefenseType>();
+        var defenses = ScriptableObject.CreateInstance<DefenseTypesTable>();
+        defenses.DefenseTypes = new List<SYSALIN.Client.Combat.DefenseType> { armour, shield };
+        defenses.defaultDefenseType = armour;
+        DefenseTypesTable.Current = defenses;
+
+        var laser = ScriptableObject.CreateInstance<DamageType>();
+        laser.AddNewDefenseType(armour);
+        laser.AddNewDefenseType(shield);
+
+        Assert.Equal(1f, laser.GetDamageMultiplier(armour));
+        Assert.Equal(0f, laser.GetDamageMultiplier(shield));
+        Assert.Equal(1f, laser.GetDamageMultiplier(unlisted));
+
+        laser.DamageMultipliers[shield] = 1.5f;
+        Assert.Equal(ImpactSize.Large, laser.GetVFXIntensity(shield));
+        Assert.Equal(ImpactSize.Medium, laser.GetVFXIntensity(armour));
+        Assert.Equal(ImpactSize.Undefined, laser.GetVFXIntensity(unlisted));
+        Assert.Same(armour, defenses.GetDefenseTypeByName("Armour"));
+    }
+
+    [Fact]
+    public void DifficultyFollowsThePlayerCount()
+    {
+        UnityEngine.Engine.Reset();
+        var table = ScriptableObject.CreateInstance<DifficultyPlayerCountTable>();
+        table.setups = new List<DifficultyPlayerCountTable.DifficultySetup>
+        {
+            new DifficultyPlayerCountTable.DifficultySetup
+            {
+                playerCount = 1,
+                config = new DifficultyConfig { SpawnGroupAmountMultiplier = new FloatModifier { Amount = 0f }, XpRewardMultiplier = new FloatModifier { Amount = 0f } },
+            },
+            new DifficultyPlayerCountTable.DifficultySetup
+            {
+                playerCount = 3,
+                config = new DifficultyConfig { SpawnGroupAmountMultiplier = new FloatModifier { Amount = 0.5f }, XpRewardMultiplier = new FloatModifier { Amount = 0.25f } },
+            },
+        };
+
+        var state = new DifficultyState
+        {
+            spawnGroupAmountMultiplier = new ModifiableFloat(1f),
+            xpRewardMultiplier = new ModifiableFloat(1f),
+            enemyLevel = 4,
+        };
+        state.AddConfig(table.GetConfig(3));
+
+        Assert.Equal(1.5f, state.GetSpawnGroupAmountMultiplier());
+        Assert.Equal(1.25f, state.xpRewardMultiplier.Value);
+        Assert.Equal(4, state.GetEnemyBaseLevel());
     }
 }
