@@ -1,3 +1,4 @@
+using Gameplay.Terminals;
 using SYSALIN.Game.SpaceObjects;
 using System;
 using System.Collections.Generic;
