@@ -68,6 +68,13 @@ namespace SYSALIN.Game.Scenarios
         public bool HasBeenInvoked { get { return hasBeenInvoked; } set { hasBeenInvoked = value; } }
         public IScenario ScenarioOwner { get; set; }
 
+        public ClassifierData Owner => ClassifierOwner;
+
+        /// <summary>
+        /// The owning asset's name, or the Id for a classifier without one.
+        /// </summary>
+        public string name => ClassifierOwner != null ? ClassifierOwner.name : Id;
+
         #endregion
 
         public string ActionsText
@@ -207,6 +214,18 @@ namespace SYSALIN.Game.Scenarios
                 foreach (var action in Actions)
                     action?.Deactivate(gracefulShutdown);
             }
+        }
+
+        /// <summary>
+        /// Switches target on or off, as SetClassifierStatus asks.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void SetActive(Classifier target, bool active, ClassifierContext context)
+        {
+            if (active)
+                target.Activate();
+            else
+                target.Deactivate(true);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -18,5 +18,9 @@ namespace SYSALIN.Game.Scenarios
         /// </summary>
         public abstract bool IsCriteriaMet();
         public abstract string ActionText();
+
+        public virtual void Validate()
+        {
+        }
     }
 }

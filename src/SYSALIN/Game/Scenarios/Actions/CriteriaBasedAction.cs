@@ -10,7 +10,7 @@ namespace SYSALIN.Game.Scenarios.Actions
     /// criteria.
     /// </summary>
     [Serializable]
-    public class CriteriaBasedAction : AbstractScenarioClassifierAction
+    public class CriteriaBasedAction : AbstractScenarioClassifierAction, IScenarioActionLogicContainer
     {
         /// <summary>
         /// Represents a list of actions along with the criteria under which they can be invoked.
@@ -26,6 +26,8 @@ namespace SYSALIN.Game.Scenarios.Actions
         }
 
         public List<ActionEntry> Actions = new List<ActionEntry>();
+
+        public IEnumerable<AbstractScenarioClassifierAction> ActionLogic => Actions.Select(x => x.Action).Where(x => x != null);
 
         public string ActionsText => Actions.Any() ? $"Evaluates Subactions: {string.Join(",", Actions.Select(x => x.Action?.GetType().Name ?? "null"))}" : "";
 
@@ -45,7 +47,7 @@ namespace SYSALIN.Game.Scenarios.Actions
             foreach (ActionEntry action in Actions)
             {
                 // Each entry is checked on its own, so several sub-actions can run in one invoke.
-                if (action.InvocationCriteria.All(c => c.Evaluate()))
+                if (action.InvocationCriteria.All(c => c.IsCriteriaMet()))
                 {
                     action.Action.Invoke(context);
                 }

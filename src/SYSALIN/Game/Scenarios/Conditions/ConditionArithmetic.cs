@@ -11,7 +11,7 @@ namespace SYSALIN.Game.Scenarios.Conditions
     /// Evaluate Conditions in AND or OR mode together (like a logical proposition)
     /// </summary>
     [Serializable]
-    public class ConditionArithmetic : AbstractScenarioClassifierCondition
+    public class ConditionArithmetic : AbstractScenarioClassifierCondition, IScenarioConditionLogicContainer
     {
         /// <summary>
         /// Mode is read on every child change, not cached.
@@ -28,6 +28,8 @@ namespace SYSALIN.Game.Scenarios.Conditions
 
         [SerializeReference]
         public List<AbstractScenarioClassifierCondition> Conditions;
+
+        IEnumerable<AbstractScenarioClassifierCondition> IScenarioConditionLogicContainer.Conditions => Conditions ?? new List<AbstractScenarioClassifierCondition>();
 
         public bool TriggerStaysTrue;
         public override Type LocalActivationGameState
