@@ -10,7 +10,7 @@ namespace SYSALIN.Game.Scenarios.Actions
     /// collection based on probability
     /// </summary>
     [Serializable]
-    public class RandomAction : AbstractScenarioClassifierAction, IClassifierActionPropagator
+    public class RandomAction : AbstractScenarioClassifierAction, IClassifierActionPropagator, IScenarioActionLogicContainer
     {
         /// <summary>
         /// This serializable class `ActionEntry` represents an action entry with a specific probability.
@@ -25,6 +25,8 @@ namespace SYSALIN.Game.Scenarios.Actions
         }
         
         public List<ActionEntry> Actions = new List<ActionEntry>();
+
+        public IEnumerable<AbstractScenarioClassifierAction> ActionLogic => Actions.Select(x => x.Action).Where(x => x != null);
 
         public string ActionsText => Actions.Any() ? $"Randomly Evaluates One Of: {string.Join(",", Actions.Select(x => x.Action?.GetType().Name ?? "null"))}" : "";
 
@@ -79,7 +81,7 @@ namespace SYSALIN.Game.Scenarios.Actions
                 // gives NaN and no warning.
                 if (Actions[i].Probability / totalProbability < 0.01f)
                 {
-                    Debug.LogWarning($"{nameof(RandomAction)} probability is small and may be indicative of a mistake: \"{Actions[i].Action?.ToString() ?? "null"}\" ({(Actions[i].Probability / totalProbability) * 100.0f}%): \n{this.gameObject.FindDeepestFolder()}", this.gameObject);
+                    Debug.LogWarning($"{nameof(RandomAction)} probability is small and may be indicative of a mistake: \"{Actions[i].Action?.ToString() ?? "null"}\" ({(Actions[i].Probability / totalProbability) * 100.0f}%): \n{classifierOwner}", classifierOwner);
                 }
             }
         }
