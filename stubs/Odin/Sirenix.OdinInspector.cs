@@ -22,6 +22,12 @@ namespace Sirenix.OdinInspector
         Gigantic = 62,
     }
 
+    /// <summary>Marks a field that must be assigned in the inspector; inert.</summary>
+    [AttributeUsage(AttributeTargets.All, AllowMultiple = false, Inherited = true)]
+    public class RequiredAttribute : Attribute
+    {
+    }
+
     /// <summary>Shows a method as a button in the inspector.</summary>
     [AttributeUsage(AttributeTargets.Method, AllowMultiple = false, Inherited = true)]
     public class ButtonAttribute : Attribute

@@ -66,6 +66,9 @@ namespace Photon.Pun
 
         public bool IsRoomView => CreatorActorNr == 0;
 
+        /// <summary>The older name of <see cref="IsRoomView"/>.</summary>
+        public bool IsSceneView => IsRoomView;
+
         public int OwnerActorNr
         {
             get { return ownerActorNr; }

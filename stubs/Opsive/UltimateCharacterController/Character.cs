@@ -375,6 +375,9 @@ namespace Opsive.UltimateCharacterController.Character
         private bool m_Alive = true;
         private int m_LastAbilityUpdateFrame = -1;
 
+        /// <summary>The character's stance as the project's own extension of the locomotion sets it; kept as set.</summary>
+        public EMovingStateType MovingState { get; set; } = EMovingStateType.Standing;
+
         public Ability[] Abilities { get => m_Abilities; set { m_Abilities = value ?? new Ability[0]; InitializeAbilities(); } }
         public Ability[] ItemAbilities { get => m_ItemAbilities; set => m_ItemAbilities = value ?? new Ability[0]; }
         public Ability[] ActiveAbilities => m_ActiveAbilities.ToArray();
@@ -980,4 +983,13 @@ namespace Opsive.UltimateCharacterController.Character.MovementTypes.Flying
             return space != null ? space.TransformPoint(localPosition) : localPosition;
         }
     }
+}
+
+/// <summary>
+/// The stance that <see cref="Opsive.UltimateCharacterController.Character.UltimateCharacterLocomotion.MovingState"/>
+/// reports. In the global namespace: its users import no Opsive namespace that would hold it.
+/// </summary>
+public enum EMovingStateType
+{
+    Standing,
 }

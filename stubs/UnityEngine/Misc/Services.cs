@@ -548,10 +548,10 @@ namespace UnityEngine.Rendering.VirtualTexturing.Debugging
     }
 }
 
-namespace UnityEngine.Rendering.DebugUI
+namespace UnityEngine.Rendering
 {
-    /// <summary>Placeholder so that `using UnityEngine.Rendering.DebugUI;` resolves; the code uses nothing from it.</summary>
-    public static class DebugUINamespace
+    /// <summary>The render pipeline's debug window widgets; `using static` of it resolves, the code uses none of them.</summary>
+    public class DebugUI
     {
     }
 }

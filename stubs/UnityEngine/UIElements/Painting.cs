@@ -73,6 +73,7 @@ namespace UnityEngine.UIElements
 
         public MeshWriteData Allocate(int vertexCount, int indexCount, Texture texture = null) => new MeshWriteData(vertexCount, indexCount);
         public void DrawText(string text, Vector2 pos, float fontSize, Color color, FontAsset font = null) { }
+        public void DrawVectorImage(VectorImage vectorImage, Vector2 offset, Angle rotationAngle, Vector2 scale) { }
     }
 
     /// <summary>A font asset of the text core.</summary>
