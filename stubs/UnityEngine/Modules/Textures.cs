@@ -676,6 +676,12 @@ namespace UnityEngine
         public Vector2[] vertices => new Vector2[0];
         public ushort[] triangles => new ushort[0];
 
+        /// <summary>
+        /// A sprite set as an element's background image. Declared here rather than on StyleBackground so
+        /// that `backgroundImage = null` still finds the Texture2D conversion alone.
+        /// </summary>
+        public static implicit operator UIElements.StyleBackground(Sprite sprite) => new UIElements.StyleBackground(sprite);
+
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => Create(texture, rect, pivot, 100f);
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit) => Create(texture, rect, pivot, pixelsPerUnit, 0, SpriteMeshType.Tight, Vector4.zero);
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit, uint extrude) => Create(texture, rect, pivot, pixelsPerUnit, extrude, SpriteMeshType.Tight, Vector4.zero);
