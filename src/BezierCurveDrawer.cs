@@ -33,6 +33,6 @@ public class BezierCurveDrawer : MonoBehaviour
     public void OnDrawGizmos()
     {
         Gizmos.color = Color.white;
-        CubicBezierCurve.DebugDraw(curve);
+        curve.DrawGizmosPath();
     }
 }

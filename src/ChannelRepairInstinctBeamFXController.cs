@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using SYSALIN.Utils;
 using SYSALIN.Objects;
 using SYSALIN.Ship.Object;
 using UnityEngine;
@@ -42,7 +43,7 @@ public class ChannelRepairInstinctBeamFXController : MonoBehaviour
     ChannelRepairInstinctBeamFX FX;
     if (FXsReserve.Count > 0)
     {
-      FX = FXsReserve.PullLast();
+      FX = FXsReserve.PopLast();
       FX.transform.position = target.transform.position;
     }
     else
