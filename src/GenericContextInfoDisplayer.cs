@@ -34,8 +34,8 @@ public class GenericContextInfoDisplayer
         }
         else
         {
-            body.text = c.Description;
-            header.text = c.Name;
+            body.text = c.BodyText;
+            header.text = c.HeaderText;
             icon.RemoveFromClassList("fabricator-socket-empty");
         }
     }
