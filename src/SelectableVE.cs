@@ -6,7 +6,7 @@ using UnityEngine.UIElements;
 /// Selectable menu item: routes clicks and pointer enter/leave to OnClick and OnHover, and moves
 /// the state manipulator onto Selectable when selected.
 /// </summary>
-public class SelectableVE : StateVE
+public partial class SelectableVE : StateVE
 {
     public bool TabBehavior
     {
