@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.Events;
+using Sirenix.OdinInspector;
 using VFX.Lights;
 using Gameplay.Ship.VoidJump;
 using SYSALIN.Space;
