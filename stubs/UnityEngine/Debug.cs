@@ -270,3 +270,15 @@ namespace UnityEngine
         public static void ClearDeveloperConsole() { }
     }
 }
+
+namespace UnityEngine
+{
+    /// <summary>Stack traces as text.</summary>
+    public static class StackTraceUtility
+    {
+        public static string ExtractStackTrace()
+        {
+            return System.Environment.StackTrace;
+        }
+    }
+}

@@ -21,6 +21,8 @@ namespace Opsive.UltimateCharacterController.Items
         public GameObject Character => m_Character;
         public IItemIdentifier ItemIdentifier { get; set; }
         public ItemDefinitionBase ItemDefinition { get; set; }
+        /// <summary>The item's object in the scene: the item's own GameObject.</summary>
+        public GameObject InstantiatedGameObject => gameObject;
 
         public override void Awake()
         {
