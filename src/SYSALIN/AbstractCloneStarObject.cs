@@ -68,6 +68,8 @@ namespace SYSALIN
         public virtual string DisplayName => gameObject.name;
         public virtual bool PersistantObject => false;
         public virtual ContextInfoViewModel ContextInfo => default;
+        /// <summary>Rarity shown in the object's context info; objects without one are None.</summary>
+        public virtual SYSALIN.Ship.Object.RarityType Rarity => SYSALIN.Ship.Object.RarityType.None;
 
         public virtual Vector3 WorldPosition
         {

@@ -14,7 +14,7 @@ namespace SYSALIN.Objects{
     public bool _isInSpace = false;
     public Action<bool> OnIsInSpaceChanged;
 
-    public virtual PlayerControlledShip Ship => applicationController.Ship;
+    public virtual PlayerControlledShip Ship => PlayerControlledShip.Instance;
 
     public bool IsInSpace{
       [MethodImpl(MethodImplOptions.NoInlining)]

@@ -13,6 +13,16 @@ namespace SYSALIN.Profile
 	{
 		public Action<IResourceAssetContainer, GUIDUnion> OnAdded;
 		public Action<IResourceAssetContainer, GUIDUnion> OnRemoved;
+		/// <summary>
+		/// Told of every change of the collection: its kind, the category's GUID when known, and
+		/// the item's.
+		/// </summary>
+		public Action<ResourceAssetCollectionEvents, GUIDUnion?, GUIDUnion?> OnNotification;
+
+		public void Notification(ResourceAssetCollectionEvents kind, GUIDUnion? category, GUIDUnion? item)
+		{
+			OnNotification?.Invoke(kind, category, item);
+		}
 	}
 
 	public interface ICategorisedCollection : IResourceAssetCollection

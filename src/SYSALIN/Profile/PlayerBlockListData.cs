@@ -116,7 +116,7 @@ namespace SYSALIN.Profile
             {
                 UnityEngine.Debug.LogWarning($"Error: While attempting to block {player.ToString()}, there was already an entry for the player!");
             }
-            onPlayerBlockUpdate?.Invoke(player, true);
+            onPlayerBlockUpdate?.Invoke(player.PlayFabID, true);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -135,7 +135,7 @@ namespace SYSALIN.Profile
                 UnityEngine.Debug.LogWarning($"Error: While attempting to unblock {player.ToString()}, no player entry existed!");
             }
             // Listeners are told of the unblock whether or not an entry was removed.
-            onPlayerBlockUpdate?.Invoke(player, false);
+            onPlayerBlockUpdate?.Invoke(player.PlayFabID, false);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -14,7 +14,7 @@ namespace SYSALIN.Client.PlayerData
         {
             // The inverse of LevelToExperience; truncation can give one level lower near
             // boundaries, for example 344 gives sqrt(99.76), which truncates to 9.
-            return (int)Math.Sqrt(experience * 5.8 / 20);
+            return (int)System.Math.Sqrt(experience * 5.8 / 20);
         }
     }
 }

@@ -48,6 +48,14 @@ namespace SYSALIN.Client.Ship.Objects
 		/// Module this object is currently inserted into, if any.
 		/// </summary>
 		public SYSALIN.Ship.Modules.CellModule connectedModule;
+
+		public void ToggleHighlight(bool isHighlighted)
+		{
+			if (baseOutlineObject != null)
+				baseOutlineObject.enabled = isHighlighted;
+			if (highlightObject != null)
+				highlightObject.gameObject.SetActive(isHighlighted);
+		}
 	}
 	public class ResourceContainerActor : AbstractCarryableObjectActor<SYSALIN.Ship.Object.ResourceContainer>
 	{
