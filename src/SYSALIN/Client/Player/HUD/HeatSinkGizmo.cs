@@ -1,3 +1,4 @@
+using Gameplay.CompositeWeapons;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;

@@ -1,3 +1,4 @@
+using Gameplay.CompositeWeapons;
 using System.Collections.Generic;
 using UnityEngine;
 using SYSALIN.Ship.Hull;

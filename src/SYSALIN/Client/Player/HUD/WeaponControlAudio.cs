@@ -1,3 +1,4 @@
+using Gameplay.Damage;
 using SYSALIN.Client.Combat;
 using FMODUnity;
 using UnityEngine;
