@@ -15,7 +15,7 @@ namespace SYSALIN.Client
             // mid-loop throws.
             foreach(var effectUpdate in effectUpdates)
             {
-                effectUpdate.CustomUpdate();
+                effectUpdate.UpdateEffect(Time.deltaTime);
             }
         }
     }

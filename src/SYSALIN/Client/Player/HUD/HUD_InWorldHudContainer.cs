@@ -28,7 +28,7 @@ namespace SYSALIN.Client.Player.HUD
         public void OnDestroy()
         {
             // Copies that were already destroyed read as false and are skipped.
-            screens
+            screens.ToList()
                 .ForEach(row =>
                 {
                     if (row)
