@@ -69,6 +69,14 @@ namespace SYSALIN.Profile
         {
             return GetPlayerSharedUnlock(player, key) as List<byte>;
         }
+
+        /// <summary>
+        /// The player's custom property stored under key, or null when the player has none.
+        /// </summary>
+        public static object GetPlayerSharedUnlock(Photon.Realtime.Player player, string key)
+        {
+            return player != null && player.CustomProperties.TryGetValue(key, out var value) ? value : null;
+        }
         
         public void CopyToCustomProperties(IResourceAssetContainer container, string key)
         {

@@ -24,7 +24,7 @@ namespace SYSALIN.Rewards
         {
             foreach (var criteria in scenarioCriteria)
             {
-                if (!criteria.GetResult())
+                if (!criteria.IsCriteriaMet())
                 {
                     return false;
                 }
