@@ -69,6 +69,14 @@ namespace SYSALIN.Math
             }
         }
 
+        /// <summary>
+        /// The value eased by the chosen curve, as an extension of the value itself.
+        /// </summary>
+        public static float SimpleAveaging(this float p, Functions function)
+        {
+            return Interpolate(p, function);
+        }
+
         public static float ExpoEaseInOut(float p)
         {
             if (p <= 0f || p >= 1f) return Mathf.Clamp01(p);

@@ -293,7 +293,7 @@ namespace SYSALIN.Client.PlayerData
             {
                 // Get the current values of the tiling and offset properties
                 var tiling = material.GetVector("_TilingTileScrollAnim");
-                var x = Random.Range(-offsetRange.x, offsetRange.x),
+                float x = Random.Range(-offsetRange.x, offsetRange.x),
                     y = Random.Range(-offsetRange.y, offsetRange.y);
                 // Divides by the current tiling so the offset is kept in tiled units, the same way
                 // SineAnimationModifier scales it.
