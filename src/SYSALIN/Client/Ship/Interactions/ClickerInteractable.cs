@@ -21,6 +21,10 @@ namespace SYSALIN.Client.Ship.Interactions
 		/// Defaults to an empty array so iterating it never meets null when nothing is assigned.
 		/// </summary>
 		[SerializeField] public OutlineObject[] outlineObjects = Array.Empty<OutlineObject>();
+		/// <summary>
+		/// Point that an object placed through this control rests at, e.g. the jetpack on its rack.
+		/// </summary>
+		[SerializeField] public Transform anchorPoint;
 
 		/// <summary>
 		/// Flags field, so several modes can be combined; zero means none.
