@@ -186,6 +186,7 @@ namespace UnityEngine
             try
             {
                 component = (Component)Activator.CreateInstance(componentType, true);
+                SerializedFields.Fill(component);
             }
             catch (System.Reflection.TargetInvocationException e)
             {

@@ -26,6 +26,7 @@ namespace UnityEngine
                 return null;
             }
             ScriptableObject so = (ScriptableObject)Activator.CreateInstance(type, true);
+            SerializedFields.Fill(so);
             so.EngineAwake();
             return so;
         }
