@@ -28,6 +28,16 @@ namespace Gameplay.Damage
 		public const float STRONG_VFX_THRESHOLD = 1.2f, WEAK_VFX_THRESHOLD = .8f;
 
 		public DamageType sourceType;
+		private static DamageType heal, antiheal;
+		/// <summary>Healing and its opposite, passed as the damage type of a heal; made on first use.</summary>
+		public static DamageType Heal => heal != null ? heal : (heal = CreateNamed("Heal"));
+		public static DamageType Antiheal => antiheal != null ? antiheal : (antiheal = CreateNamed("Antiheal"));
+		private static DamageType CreateNamed(string typeName)
+		{
+			var type = CreateInstance<DamageType>();
+			type.name = typeName;
+			return type;
+		}
 
 		public Dictionary<DefenseType, float> DamageMultipliers => _damageMultiplier;
 

@@ -12,6 +12,8 @@ namespace SYSALIN.Space
         public OrbitObject _target;
         public Material debugMaterial;
         public int Duration;
+        public Vector3 CurrentOffset;
+        public Color Color = Color.white;
 
         public bool TimerExpired { get; set; } = false;
 

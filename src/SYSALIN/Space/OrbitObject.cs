@@ -212,6 +212,11 @@ namespace SYSALIN.Space
 
 		public Vector3 Position => transform.position;
 
+		private NetworkObject _obj;
+		public NetworkObject obj => photonView == null ? null : (_obj != null && _obj.View == photonView ? _obj : (_obj = new NetworkObject(photonView)));
+		// The network side, or null for an object without a PhotonView.
+		public NetworkObject iNet => obj;
+
 		public bool AmOwner
 		{
 			get { return obj.HasControl; }
@@ -254,6 +259,12 @@ namespace SYSALIN.Space
 			// returns isEnemy.
 			get { return IsVisible || ForceVisible; }
 		}
+
+		[SerializeField] public bool isEnemy;
+		[NonSerialized] public bool isPrefab;
+		[SerializeField] public bool deactivateUnlessLocal;
+		[NonSerialized] public bool isInitialized;
+		public string Name => DisplayName;
 
 		public virtual bool ForceVisible {
 			get { return isEnemy; }
@@ -304,6 +315,7 @@ namespace SYSALIN.Space
 			// position, because SetSectorLocal only acts on the master.
 			if (!isPrefab && (iNet == null || iNet.IsRemoteInstance))
 			{
+				var position = transform.position;
 				sector = GameModeController.Instance?.GetSectorFromPosition(position, true);
 			}
 		}
@@ -325,11 +337,12 @@ namespace SYSALIN.Space
 					hideHealthBar = true;
 				}
 			}
+			isInitialized = true;
 		}
 
 		public virtual void RegisterStats()
 		{
-			MaxHitPoints.AddParams(statCollection, Stat.MaxHitPoints, StatPriorityGroup.Base);
+			statCollection.RegisterStat(Gameplay.StatType.HullPoints, ref MaxHitPoints);
 			// Hit points start full once the max stat is registered. OnStatsLoaded fires after
 			// that, so listeners see the initial value.
 			hitPoints = MaxHitPoints.CurrentValue;
@@ -348,7 +361,7 @@ namespace SYSALIN.Space
 			if (_collisionComponent != null) return;
 
 			_collisionComponent = gameObject.AddComponent<CollisionComponent>();
-			_collisionComponent.owner = this;
+			_collisionComponent.MyObject = this;
 		}
 
 		public virtual void OnPhotonInstantiate(PhotonMessageInfo info)
@@ -705,7 +718,7 @@ namespace SYSALIN.Space
 			}
 
 
-			DestroyObject();
+			Destroy();
 		}
 
 		public override string ToString()

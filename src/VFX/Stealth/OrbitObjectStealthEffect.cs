@@ -163,6 +163,19 @@ namespace VFX.Stealth
             _lastStealthValue = Mathf.Clamp01(_lastStealthValue);
         }
 
+        /// <summary>
+        /// Turns the stealth effect on or off; off leaves the object fully shown.
+        /// </summary>
+        public void TriggerEffects(bool active)
+        {
+            enabled = active;
+            if (!active)
+            {
+                _currentStealthValue = 0f;
+                _lastStealthValue = 0f;
+            }
+        }
+
         public bool IsVisible()
         {
             return Mathf.Approximately(_lastStealthValue, 0f);

@@ -35,6 +35,16 @@ namespace SYSALIN.Client.Combat
 
         // ex: Bussard Collector Defense Power cells are better for enemies without shields
         public string Description;
+        private static DefenseType shield;
+        /// <summary>The shield defense, made on first use.</summary>
+        public static DefenseType Shield => shield != null ? shield : (shield = CreateNamed("Shield"));
+        private static DefenseType CreateNamed(string defenseName)
+        {
+            var type = CreateInstance<DefenseType>();
+            type.name = defenseName;
+            type.Name = defenseName;
+            return type;
+        }
 
         // To help with visualizing damage type
         [FormerlySerializedAs("DefenseColor")] public Color DefenseColor_GizmoTools;

@@ -16,7 +16,9 @@ namespace SYSALIN.Ship.Scanning
 		/// </summary>
 		Visible = 1,
 		IsBeingScanned = 2,
-		Scanned = 4
+		Scanned = 4,
+		Enemy = 8,
+		Ally = 16
 		
 
 	}
