@@ -1,5 +1,3 @@
-using UnityEngine;
-
 namespace SYSALIN.Space
 {
     /// <summary>
@@ -24,8 +22,16 @@ namespace SYSALIN.Space
         {
             if (EnabledFlags.Contains(flag))
             {
-                Debug.Log($"[{flag}] {message}");
+                UnityEngine.Debug.Log($"[{flag}] {message}");
             }
+        }
+
+        /// <summary>
+        /// A general debug message, written under <see cref="FeatureFlag.BasicInfo"/>.
+        /// </summary>
+        public static void Debug(string message)
+        {
+            Log(FeatureFlag.BasicInfo, message);
         }
     }
 }

@@ -12,5 +12,18 @@ namespace SYSALIN.Space
         {
             ID = id;
         }
+
+        /// <summary>
+        /// A faction number read as its entry in the faction table.
+        /// </summary>
+        public static explicit operator Faction(int id)
+        {
+            return FactionData.s_Instance.FactionysLUTintoMbType[id];
+        }
+
+        public override string ToString()
+        {
+            return ID.ToString();
+        }
     }
 }

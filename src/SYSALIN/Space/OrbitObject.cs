@@ -264,7 +264,11 @@ namespace SYSALIN.Space
 		[NonSerialized] public bool isPrefab;
 		[SerializeField] public bool deactivateUnlessLocal;
 		[NonSerialized] public bool isInitialized;
-		public string Name => DisplayName;
+		public string Name
+		{
+			get => DisplayName;
+			set => gameObject.name = value;
+		}
 
 		public virtual bool ForceVisible {
 			get { return isEnemy; }
