@@ -27,6 +27,7 @@ namespace SYSALIN
         /// What the object costs to print or buy; lists of assets sort by it.
         /// </summary>
         [SerializeField] public int cost;
+        public string prefabPath;
         public bool IsBeingDestroyed { get; set; }
         public bool DestroyRequested { get; set; }
         public bool IsActive => !IsDestroyed && isActiveAndEnabled;

@@ -280,6 +280,7 @@ namespace SYSALIN.Space
 		}
 
 		public OrbitObjectStealthEffect stealthEffect;
+		public EventVariable<bool> IsInStealth = new EventVariable<bool>();
 
 		public Color32 GizmoColor = new Color32(255, 50, 50, 40);
 
@@ -752,6 +753,21 @@ namespace SYSALIN.Space
 					Physics.IgnoreCollision(myCollider, otherCollider, false);
 				}
 			}
+		}
+
+		public OrbitObject Parent => spatialParent;
+
+		/// <summary>
+		/// <see cref="SetSpatialParent"/> for any orbit object; null clears the parent.
+		/// </summary>
+		public void SetParent(IOrbitObject parent)
+		{
+			if (parent == null)
+			{
+				spatialParent = null;
+				return;
+			}
+			SetSpatialParent((OrbitObject)parent);
 		}
 
 		public OrbitObject GetSpatialParent()

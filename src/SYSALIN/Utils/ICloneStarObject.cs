@@ -8,6 +8,7 @@ namespace SYSALIN.Utils
 	public interface ICloneStarObject : ISelfReferencingResourceAsset
 	{
 		int ViewID { get; }
+		Photon.Pun.PhotonView photonView { get; }
 		bool IsMine { get; }
 		/// <summary>
 		/// Settable flag, separate from the Destroy call itself.

@@ -25,6 +25,9 @@ namespace SYSALIN.Game.SpaceObjects
         float SignatureRadius { get; set; }
         IEnumerable<Collider> Colliders { get; }
         ICollisionComponent CollisionComponent { get; }
+        OrbitObject Parent { get; }
+
+        void SetParent(IOrbitObject parent);
 
         /// <summary>
         /// Compares this object's faction with the other object's.
