@@ -755,7 +755,8 @@ namespace SYSALIN.Space
 			}
 		}
 
-		public OrbitObject Parent => spatialParent;
+		// Explicit, so subclasses keep the name Parent for their own holder (a module's cell).
+		OrbitObject IOrbitObject.Parent => spatialParent;
 
 		/// <summary>
 		/// <see cref="SetSpatialParent"/> for any orbit object; null clears the parent.
