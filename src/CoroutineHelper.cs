@@ -29,6 +29,11 @@ public class CoroutineHelper : MonoBehaviour
 
     public Coroutine RunCoroutine(IEnumerator routine) => StartCoroutine(routine);
 
+    /// <summary>
+    /// Starts the coroutine on the runner, as RunCoroutine.
+    /// </summary>
+    public Coroutine InvokeAction(IEnumerator routine) => RunCoroutine(routine);
+
     public void Stop(Coroutine coroutine)
     {
         if (coroutine != null)

@@ -12,7 +12,7 @@ using Random = UnityEngine.Random;
 namespace Code.Gameplay
 {
     [CreateAssetMenu(menuName = "CG/Galaxy/Sector", order = 3)]
-    public class Sector : UniverseLocation
+    public partial class Sector : UniverseLocation
     {
         /// <summary>
         /// Places an object group asset at a position inside the sector.
