@@ -1,0 +1,29 @@
+namespace SYSALIN.Space
+{
+    /// <summary>
+    /// One faction's rules as the faction table holds them: whether its members can be attacked.
+    /// </summary>
+    public class Faction
+    {
+        public int ID;
+        public FactionData.AttackState attackState = FactionData.AttackState.attackable;
+
+        public Faction(int id)
+        {
+            ID = id;
+        }
+
+        /// <summary>
+        /// A faction number read as its entry in the faction table.
+        /// </summary>
+        public static explicit operator Faction(int id)
+        {
+            return FactionData.s_Instance.FactionysLUTintoMbType[id];
+        }
+
+        public override string ToString()
+        {
+            return ID.ToString();
+        }
+    }
+}
