@@ -24,7 +24,7 @@ using Attribute = Opsive.UltimateCharacterController.Traits.Attribute;
 /// Player health backed by the "Health" attribute; handles raw damage, passive healing, stat
 /// modifiers and remote death sync.
 /// </summary>
-public class CustomCharacterHealth : StateBehavior, IDamageable, IDamageReceiver, IHitReceiver, ISelfReferencingResourceAsset, IStatCollectionHolder, ITaggable
+public partial class CustomCharacterHealth : StateBehavior, IDamageable, IDamageReceiver, IHitReceiver, ISelfReferencingResourceAsset, IStatCollectionHolder, ITaggable
 {
     [SerializeField] private DefenseType _defenseType;
     public AttributeManager AttributeManager;

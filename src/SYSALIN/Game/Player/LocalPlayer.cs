@@ -766,7 +766,7 @@ namespace SYSALIN.Game.Player
                 return;
             }
 
-            if (status.status == LifeState.DEAD)
+            if (status.status == LifeState.Dead)
             {
                 if (status.graceGiven)
                 {

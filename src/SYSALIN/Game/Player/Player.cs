@@ -200,7 +200,7 @@ namespace SYSALIN.Game.Player
         public bool
             IsDead
         {
-            get { return State == LifeState.DEAD; }
+            get { return State == LifeState.Dead; }
         }
 
         public bool
@@ -359,7 +359,7 @@ namespace SYSALIN.Game.Player
         {
             base.Awake();
 
-            State = LifeState.ALIVE;
+            State = LifeState.Alive;
 
             Carrier = new Carrier(this);
             CarryableHandler.SetPickupForce(this.Locomotion.PlacementForce);
@@ -384,17 +384,17 @@ namespace SYSALIN.Game.Player
         {
             base.Start();
 
-            passiveScanRadius.Set(Parameters.PassiveScanRadius.Value);
-            AsphyxiationVulnerability.Set(Parameters.AsphyxiationVulnerability.Value);
-            KineticVulnerability.Set(Parameters.KineticVulnerability.Value);
-            ElectricVulnerability.Set(Parameters.ElectricVulnerability.Value);
-            EnergyVulnerability.Set(Parameters.EnergyVulnerability.Value);
-            FireVulnerability.Set(Parameters.FireVulnerability.Value);
-            FreezingVulnerability.Set(Parameters.FreezingVulnerability.Value);
-            PhysicalVulnerability.Set(Parameters.PhysicalVulnerability.Value);
-            RadiationVulnerability.Set(Parameters.RadiationVulnerability.Value);
-            VoidVulnerability.Set(Parameters.VoidVulnerability.Value);
-            Vulnerability.Set(Parameters.Vulnerability.Value);
+            passiveScanRadius.SetBaseValue(Parameters.PassiveScanRadius.Value);
+            AsphyxiationVulnerability.SetBaseValue(Parameters.AsphyxiationVulnerability.Value);
+            KineticVulnerability.SetBaseValue(Parameters.KineticVulnerability.Value);
+            ElectricVulnerability.SetBaseValue(Parameters.ElectricVulnerability.Value);
+            EnergyVulnerability.SetBaseValue(Parameters.EnergyVulnerability.Value);
+            FireVulnerability.SetBaseValue(Parameters.FireVulnerability.Value);
+            FreezingVulnerability.SetBaseValue(Parameters.FreezingVulnerability.Value);
+            PhysicalVulnerability.SetBaseValue(Parameters.PhysicalVulnerability.Value);
+            RadiationVulnerability.SetBaseValue(Parameters.RadiationVulnerability.Value);
+            VoidVulnerability.SetBaseValue(Parameters.VoidVulnerability.Value);
+            Vulnerability.SetBaseValue(Parameters.Vulnerability.Value);
         }
 
         public virtual void Update()
@@ -506,7 +506,7 @@ namespace SYSALIN.Game.Player
         /// <param name="deathCause">Specific cause of this Player's death.</param>
         public void Die(DeathCause deathCause)
         {
-            if (this.State == LifeState.DEAD)
+            if (this.State == LifeState.Dead)
             {
                 return;
             }
