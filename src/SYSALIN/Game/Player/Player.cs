@@ -236,7 +236,7 @@ namespace SYSALIN.Game.Player
         /// </summary>
         public void ClearPayload()
         {
-            Carrier.RemoveCarryableMessage(true);
+            Carrier.ClearPayload();
         }
 
         /// <summary>
@@ -361,7 +361,7 @@ namespace SYSALIN.Game.Player
 
             State = LifeState.Alive;
 
-            Carrier = new Carrier(this);
+            Carrier = gameObject.AddComponent<Carrier>();
             CarryableHandler.SetPickupForce(this.Locomotion.PlacementForce);
             CarryableHandler.OnReleaseCarryable += DropPayload;
             OnAcquireCarryable += PickUpPayload;

@@ -1,6 +1,8 @@
 using SYSALIN.Space;
 using SYSALIN.Ship.Modules;
 using Gameplay.Atmosphere;
+using Gameplay.Utilities;
+using SYSALIN.Game;
 using ResourceAssets;
 using UnityEngine;
 
@@ -24,5 +26,27 @@ namespace SYSALIN.Ship.Object
 		float IrradiationAbsorption { get; set; }
 		float OxygenDeposit { get; set; }
 		float OxygenMaxDeposit { get; set; }
+
+		/// <summary>
+		/// The scan radius and vulnerabilities a player's parameters carry; other lifeforms have none.
+		/// </summary>
+		ModifiableFloat PassiveScanRadius => null;
+		ModifiableFloat AsphyxiationVulnerability => null;
+		ModifiableFloat KineticVulnerability => null;
+		ModifiableFloat ElectricVulnerability => null;
+		ModifiableFloat EnergyVulnerability => null;
+		ModifiableFloat FireVulnerability => null;
+		ModifiableFloat FreezingVulnerability => null;
+		ModifiableFloat PhysicalVulnerability => null;
+		ModifiableFloat RadiationVulnerability => null;
+		ModifiableFloat VoidVulnerability => null;
+		ModifiableFloat Vulnerability => null;
+
+		/// <summary>
+		/// Tell the parameters that their lifeform died.
+		/// </summary>
+		void NotifyDeath(DeathCause cause)
+		{
+		}
 	}
 }
