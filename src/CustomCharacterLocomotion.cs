@@ -17,7 +17,7 @@ using UnityEngine;
 /// Locomotion that hands physics, transform, gravity-up and position updates to a simulated
 /// character when one is set, and tracks the grounded and zoned space platforms.
 /// </summary>
-public class CustomCharacterLocomotion : Opsive.UltimateCharacterController.Character.UltimateCharacterLocomotion, ISimulatedCollisionListener
+public partial class CustomCharacterLocomotion : Opsive.UltimateCharacterController.Character.UltimateCharacterLocomotion, ISimulatedCollisionListener
 {
     public const float MINIMUM_FORCE_MAGNITUDE = 0.01f;
     public SpacePlatform zonedSpacePlatform;

@@ -11,7 +11,7 @@ using UnityEngine.Serialization;
 namespace Gameplay.Damage
 {
 	[CreateAssetMenu(fileName = "DamageType", menuName = "ScriptableObjects/DamageType")]
-	public class DamageType : SerializedScriptableObject
+	public partial class DamageType : SerializedScriptableObject
 	{
 		[SerializeField] public Sprite Icon;
 		public DefaultableLocalizedString Description;

@@ -40,7 +40,7 @@ namespace SYSALIN.Game.Player
     /// <summary>
     /// A player controlled by a player.
     /// </summary>
-    public class Player:
+    public partial class Player:
         AbstractEnvironmentalObject,
         IModifierSource,
         ISimulatedCharacter
@@ -600,7 +600,7 @@ namespace SYSALIN.Game.Player
         [PunRPC]
         public virtual void ApplyHitDamageInternal(float damage, OrbitObject attacker, int damageTypeIndex, Vector3 point, Quaternion rotation, bool friendlyFire)
         {
-            DamageType damageType = DamageTypes.Instance;
+            DamageType damageType = DamageTypesTable.Instance.DamageTypes[damageTypeIndex];
             //we set the health damage system
             characterHealth.enabled = true;
             if (!SpaceObjectsAll.Singleton.GodMode)
