@@ -1047,7 +1047,7 @@ namespace SYSALIN.Game.Player
         public override void SetInSpace(bool isInSpace)
         {
             // The old state is read before the base call overwrites it.
-            bool wasInSpace = this.isInSpace;
+            bool wasInSpace = this.IsInSpace;
 
             base.SetInSpace(isInSpace);
 

@@ -40,6 +40,8 @@ namespace SYSALIN.Game.Player
 
         public PhotonView PhotonView => photonView;
 
+        public bool IsAlive => !IsDead;
+
         /// <summary>
         /// Raise ownerChange when the owning Photon player differs from the last one seen.
         /// </summary>
