@@ -840,7 +840,7 @@ namespace SYSALIN.Game.Player
             // destroyed player.
             if (batteryRechargeHandle != null)
             {
-                RepeatEventScheduler.I?.RemoveEvent(batteryRechargeHandle);
+                RepeatEventScheduler.Instance?.Remove(batteryRechargeHandle);
             }
 
             PlayerVideoChatManager.RequestSessionDissolve();
@@ -866,7 +866,7 @@ namespace SYSALIN.Game.Player
             {
                 OxygenDeposit.onValueUpdated -= OnOxygenUpdate;
 
-                attributeManager.Destroy();
+                Destroy(attributeManager);
             }
 
             // Everything below only applies to the locally owned player.
@@ -1017,7 +1017,7 @@ namespace SYSALIN.Game.Player
             }
 
             // Repeats every 0.05 s, moving the flashlight charge toward the max-capacity stat.
-            batteryRechargeHandle = RepeatEventScheduler.I.ScheduleEvent(() =>
+            batteryRechargeHandle = RepeatEventScheduler.Instance.AddRepeatEvent(() =>
                 RubberBandUtils.I.RubberBand
                 (
                     localStats.FlashlightCapacity,

@@ -1,0 +1,10 @@
+namespace SYSALIN.Game
+{
+    /// <summary>
+    /// The places a player can be in, as the Photon zone handler tracks them.
+    /// </summary>
+    public enum PhotonZoneLocation
+    {
+        PLAYERSHIP
+    }
+}
