@@ -778,9 +778,9 @@ namespace SYSALIN.Game.Player
                 }
                 else
                 {
-                    if (TutorialHandler.I.HasTutorial(TutorialId.Tut_CMD_DeathTutorial))
+                    if (TutorialHandler.I.HasTutorial(Tutorial.TutorialId.Tut_CMD_DeathTutorial))
                     {
-                        TutorialHandler.I.StartTutorial(TutorialId.Tut_CMD_DeathTutorial);
+                        TutorialHandler.I.StartTutorial(Tutorial.TutorialId.Tut_CMD_DeathTutorial);
                     }
                 }
 

@@ -1,0 +1,35 @@
+using System;
+using UnityEngine;
+
+namespace SYSALIN.Game
+{
+    /// <summary>
+    /// The gameplay scene's manager: the local player, whether a menu is open (with its notice),
+    /// the UI parent and whether the briefing is still running.
+    /// </summary>
+    public class GameplayManager : MonoBehaviour
+    {
+        public static GameplayManager gameplayManager;
+
+        public static GameplayManager Instance => gameplayManager;
+
+        /// <summary>
+        /// True until the briefing has been done; the local player waits for it.
+        /// </summary>
+        public static bool briefingNotDone;
+
+        /// <summary>
+        /// Raised with true when a menu opens and false when it closes.
+        /// </summary>
+        public static event Action<bool> OnOpenOrCloseMenu;
+
+        public SYSALIN.Game.Player.LocalPlayer localPlayer;
+        public Transform UIParent;
+        public bool isUiOpen;
+
+        public void Awake()
+        {
+            gameplayManager = this;
+        }
+    }
+}
