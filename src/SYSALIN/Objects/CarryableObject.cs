@@ -13,7 +13,7 @@ using UnityEngine;
 
 namespace SYSALIN.Objects
 {
-    public class CarryableObject : AbstractEnvironmentalObject, IOnPhotonViewOwnerChange, ISimulatedBody, IConnectedSimulationObject
+    public partial class CarryableObject : AbstractEnvironmentalObject, IOnPhotonViewOwnerChange, ISimulatedBody, IConnectedSimulationObject
     {
         /// <summary>
         /// How rare the item is, in rising order; item lists sort by it before cost.
