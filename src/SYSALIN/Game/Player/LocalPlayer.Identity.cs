@@ -45,6 +45,14 @@ namespace SYSALIN.Game.Player
         public ulong lastSignatureStrength;
 
         /// <summary>
+        /// Put the captain's command in this mode.
+        /// </summary>
+        public void SetCommandMode(CaptainHand.CommandState mode)
+        {
+            CaptainHand.I.State = mode;
+        }
+
+        /// <summary>
         /// Logs the player's health with the moment it was taken at.
         /// </summary>
         public void LogHealth(string moment)

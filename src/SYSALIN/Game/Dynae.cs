@@ -1,0 +1,9 @@
+namespace SYSALIN.Game
+{
+    /// <summary>
+    /// The Dynae platform: an exploration platform.
+    /// </summary>
+    public class Dynae : GamePlatform
+    {
+    }
+}
