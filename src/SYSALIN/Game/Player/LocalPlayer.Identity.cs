@@ -45,6 +45,14 @@ namespace SYSALIN.Game.Player
         public ulong lastSignatureStrength;
 
         /// <summary>
+        /// A system message's header is posted on the HUD's warning panel.
+        /// </summary>
+        public void OnSystemMessageReceived(CgGlobal.SystemMessageEventArgs args)
+        {
+            HUD.I?.warningPanel?.PostWarning(args.Header, null);
+        }
+
+        /// <summary>
         /// Put the captain's command in this mode.
         /// </summary>
         public void SetCommandMode(CaptainHand.CommandState mode)
