@@ -766,7 +766,7 @@ namespace SYSALIN.Game.Player
                 return;
             }
 
-            if (status.status == LifeState.DEAD)
+            if (status.status == LifeState.Dead)
             {
                 if (status.graceGiven)
                 {
@@ -778,9 +778,9 @@ namespace SYSALIN.Game.Player
                 }
                 else
                 {
-                    if (TutorialHandler.I.HasTutorial(TutorialId.Tut_CMD_DeathTutorial))
+                    if (TutorialHandler.I.HasTutorial(Tutorial.TutorialId.Tut_CMD_DeathTutorial))
                     {
-                        TutorialHandler.I.StartTutorial(TutorialId.Tut_CMD_DeathTutorial);
+                        TutorialHandler.I.StartTutorial(Tutorial.TutorialId.Tut_CMD_DeathTutorial);
                     }
                 }
 
@@ -840,7 +840,7 @@ namespace SYSALIN.Game.Player
             // destroyed player.
             if (batteryRechargeHandle != null)
             {
-                RepeatEventScheduler.I?.RemoveEvent(batteryRechargeHandle);
+                RepeatEventScheduler.Instance?.Remove(batteryRechargeHandle);
             }
 
             PlayerVideoChatManager.RequestSessionDissolve();
@@ -866,7 +866,7 @@ namespace SYSALIN.Game.Player
             {
                 OxygenDeposit.onValueUpdated -= OnOxygenUpdate;
 
-                attributeManager.Destroy();
+                Destroy(attributeManager);
             }
 
             // Everything below only applies to the locally owned player.
@@ -1017,7 +1017,7 @@ namespace SYSALIN.Game.Player
             }
 
             // Repeats every 0.05 s, moving the flashlight charge toward the max-capacity stat.
-            batteryRechargeHandle = RepeatEventScheduler.I.ScheduleEvent(() =>
+            batteryRechargeHandle = RepeatEventScheduler.Instance.AddRepeatEvent(() =>
                 RubberBandUtils.I.RubberBand
                 (
                     localStats.FlashlightCapacity,
@@ -1047,7 +1047,7 @@ namespace SYSALIN.Game.Player
         public override void SetInSpace(bool isInSpace)
         {
             // The old state is read before the base call overwrites it.
-            bool wasInSpace = this.isInSpace;
+            bool wasInSpace = this.IsInSpace;
 
             base.SetInSpace(isInSpace);
 

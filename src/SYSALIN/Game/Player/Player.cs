@@ -40,7 +40,7 @@ namespace SYSALIN.Game.Player
     /// <summary>
     /// A player controlled by a player.
     /// </summary>
-    public class Player:
+    public partial class Player:
         AbstractEnvironmentalObject,
         IModifierSource,
         ISimulatedCharacter
@@ -200,7 +200,7 @@ namespace SYSALIN.Game.Player
         public bool
             IsDead
         {
-            get { return State == LifeState.DEAD; }
+            get { return State == LifeState.Dead; }
         }
 
         public bool
@@ -236,7 +236,7 @@ namespace SYSALIN.Game.Player
         /// </summary>
         public void ClearPayload()
         {
-            Carrier.RemoveCarryableMessage(true);
+            Carrier.ClearPayload();
         }
 
         /// <summary>
@@ -359,9 +359,9 @@ namespace SYSALIN.Game.Player
         {
             base.Awake();
 
-            State = LifeState.ALIVE;
+            State = LifeState.Alive;
 
-            Carrier = new Carrier(this);
+            Carrier = gameObject.AddComponent<Carrier>();
             CarryableHandler.SetPickupForce(this.Locomotion.PlacementForce);
             CarryableHandler.OnReleaseCarryable += DropPayload;
             OnAcquireCarryable += PickUpPayload;
@@ -384,17 +384,17 @@ namespace SYSALIN.Game.Player
         {
             base.Start();
 
-            passiveScanRadius.Set(Parameters.PassiveScanRadius.Value);
-            AsphyxiationVulnerability.Set(Parameters.AsphyxiationVulnerability.Value);
-            KineticVulnerability.Set(Parameters.KineticVulnerability.Value);
-            ElectricVulnerability.Set(Parameters.ElectricVulnerability.Value);
-            EnergyVulnerability.Set(Parameters.EnergyVulnerability.Value);
-            FireVulnerability.Set(Parameters.FireVulnerability.Value);
-            FreezingVulnerability.Set(Parameters.FreezingVulnerability.Value);
-            PhysicalVulnerability.Set(Parameters.PhysicalVulnerability.Value);
-            RadiationVulnerability.Set(Parameters.RadiationVulnerability.Value);
-            VoidVulnerability.Set(Parameters.VoidVulnerability.Value);
-            Vulnerability.Set(Parameters.Vulnerability.Value);
+            passiveScanRadius.SetBaseValue(Parameters.PassiveScanRadius.Value);
+            AsphyxiationVulnerability.SetBaseValue(Parameters.AsphyxiationVulnerability.Value);
+            KineticVulnerability.SetBaseValue(Parameters.KineticVulnerability.Value);
+            ElectricVulnerability.SetBaseValue(Parameters.ElectricVulnerability.Value);
+            EnergyVulnerability.SetBaseValue(Parameters.EnergyVulnerability.Value);
+            FireVulnerability.SetBaseValue(Parameters.FireVulnerability.Value);
+            FreezingVulnerability.SetBaseValue(Parameters.FreezingVulnerability.Value);
+            PhysicalVulnerability.SetBaseValue(Parameters.PhysicalVulnerability.Value);
+            RadiationVulnerability.SetBaseValue(Parameters.RadiationVulnerability.Value);
+            VoidVulnerability.SetBaseValue(Parameters.VoidVulnerability.Value);
+            Vulnerability.SetBaseValue(Parameters.Vulnerability.Value);
         }
 
         public virtual void Update()
@@ -506,7 +506,7 @@ namespace SYSALIN.Game.Player
         /// <param name="deathCause">Specific cause of this Player's death.</param>
         public void Die(DeathCause deathCause)
         {
-            if (this.State == LifeState.DEAD)
+            if (this.State == LifeState.Dead)
             {
                 return;
             }
@@ -600,7 +600,7 @@ namespace SYSALIN.Game.Player
         [PunRPC]
         public virtual void ApplyHitDamageInternal(float damage, OrbitObject attacker, int damageTypeIndex, Vector3 point, Quaternion rotation, bool friendlyFire)
         {
-            DamageType damageType = DamageTypes.Instance;
+            DamageType damageType = DamageTypesTable.Instance.DamageTypes[damageTypeIndex];
             //we set the health damage system
             characterHealth.enabled = true;
             if (!SpaceObjectsAll.Singleton.GodMode)
