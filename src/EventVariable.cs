@@ -65,6 +65,12 @@ public class EventVariable<T> : IDisposable
         value = initialValue;
     }
 
+    public EventVariable(T initialValue, Action<T> onChanged)
+    {
+        value = initialValue;
+        this.onChanged = onChanged;
+    }
+
     public void Subscribe(Action<T> action) => OnChanged += action;
 
     public void SubscribeToAction(Action<T> action) => OnChanged += action;

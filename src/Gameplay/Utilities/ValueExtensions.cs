@@ -3,8 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Small conversions on plain values: degrees to radians, range remapping, clamping, joining a
-/// sequence into text, and passing a value through a function inline.
+/// Small conversions on plain values: degrees to radians, range remapping, clamping, and passing a value through a function inline.
 /// </summary>
 public static class ValueExtensions
 {
@@ -43,10 +42,5 @@ public static class ValueExtensions
     public static float Clamp(this float value, float min, float max)
     {
         return Mathf.Clamp(value, min, max);
-    }
-
-    public static string JoinToString<T>(this IEnumerable<T> items, string separator = ", ")
-    {
-        return string.Join(separator, items);
     }
 }

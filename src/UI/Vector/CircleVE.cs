@@ -67,7 +67,7 @@ namespace UI.Vector
 
         public float Angle
         {
-            get { return _angle.CurrentValue; }
+            get { return _angle.Value; }
             set
             {
                 _angle.SetValue(value);

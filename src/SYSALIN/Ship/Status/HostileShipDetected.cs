@@ -12,6 +12,8 @@ namespace SYSALIN.Ship.Status
         fileName = "HostileShipsDetectedEvent", order = 10)]
     public class HostileShipDetected : AbstractOrbitObjectEvent<ISpaceCraft>
     {
+        public HostileShipDetected() : base(ship => SYSALIN.Space.PlayerControlledShip.LocalPlayerShip != null
+            && ship.IsHostile(SYSALIN.Space.PlayerControlledShip.LocalPlayerShip)) { }
 
     }
 }

@@ -10,5 +10,6 @@ namespace SYSALIN.Ship.Status
     /// </summary>
     public class OrbitObjectEvent : AbstractOrbitObjectEvent<IOrbitObject>
     {
+        public OrbitObjectEvent() : base(orbitObject => true) { }
     }
 }

@@ -11,5 +11,6 @@ namespace SYSALIN.Ship.Status
     /// </summary>
     public class StealthShipDetected : AbstractOrbitObjectEvent<ISpaceCraft>
     {
+        public StealthShipDetected() : base(ship => ship.IsStealth) { }
     }
 }

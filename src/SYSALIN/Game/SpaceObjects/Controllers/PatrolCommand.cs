@@ -39,7 +39,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers {
         public static PatrolCommand AroundOrbitObject(OrbitObject orbitObject, float minPatrolDistance = DEFAULT_MIN_PATROL_DISTANCE,
             float maxPatrolDistance = DEFAULT_MAX_PATROL_DISTANCE,
             float maxWaypointRotation = DEFAULT_MAX_WAYPOINT_ROTATION) =>
-            new(PatrolMode.AroundOrbitObject, orbitObject, default, maxWaypointRotation, minPatrolDistance, maxPatrolDistance);
+            new(PatrolMode.OrbitObject, orbitObject, default, maxWaypointRotation, minPatrolDistance, maxPatrolDistance);
 
         public static PatrolCommand AroundPoint(Vector3 patrolPoint, float minPatrolDistance = DEFAULT_MIN_PATROL_DISTANCE,
             float maxPatrolDistance = DEFAULT_MAX_PATROL_DISTANCE,
@@ -54,6 +54,6 @@ namespace SYSALIN.Game.SpaceObjects.Controllers {
         /// returns the fixed point.
         /// </summary>
         public Vector3 GetPatrolPoint() =>
-            mode == PatrolMode.AroundOrbitObject ? orbitObject.WorldPosition : patrolPoint;
+            mode == PatrolMode.OrbitObject ? orbitObject.WorldPosition : patrolPoint;
     }
 }
