@@ -75,5 +75,5 @@ public abstract class CharacterAtmosphericAttribute : StateBehavior
         }
     }
 
-    public abstract void OnUpdateAttribute();
+    public virtual void OnUpdateAttribute() { }
 }

@@ -25,7 +25,7 @@ public class SittingInChairAbilityFX : AbilityFX<SittingInChair>
     /// </summary>
     public override void SubscribeToAbility()
     {
-        Ability.OnChairChange += OnChairChanged;
+        Ability.OnChairChanged += OnChairChanged;
     }
 
     /// <summary>
@@ -33,7 +33,7 @@ public class SittingInChairAbilityFX : AbilityFX<SittingInChair>
     /// </summary>
     public override void UnsubscribeToAbility()
     {
-        Ability.OnChairChange -= OnChairChanged;
+        Ability.OnChairChanged -= OnChairChanged;
     }
 
     public void OnChairChanged(TakeoverChair chair)

@@ -25,7 +25,7 @@ namespace Gameplay.CompositeWeapons {
         /// <summary>
         /// TriggerFire consumes the magazine's ammo for the projectiles shot.
         /// </summary>
-		public abstract bool TriggerFire(int projectilesShot);
+		public virtual bool TriggerFire(int projectilesShot) => true;
         /// <summary>
         /// CanFire returns the amount of projectiles the gun is capable of shooting. Either 0, 1, or the amount of shots left in the magazine.
         /// </summary>

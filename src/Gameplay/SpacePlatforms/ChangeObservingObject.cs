@@ -19,7 +19,7 @@ namespace Gameplay.SpacePlatforms
 
         public bool _initialized = false;
 
-        public abstract void UpdateState(bool b);
+        public virtual void UpdateState(bool b) { }
         /// <summary>
         /// Blocked only when a blocker is assigned and valid and its value matches the mode: with
         /// inverseBlocking false it blocks on true, with it true it blocks on false.

@@ -95,7 +95,7 @@ namespace UI.Settings
         }
 
         public abstract void Reload();
-        public abstract void Init(ISetting setting);
+        public virtual void Init(ISetting setting) => this.setting = setting;
 
         public void AddOrUpdateTooltip(string settingName)
         {

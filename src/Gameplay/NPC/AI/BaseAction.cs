@@ -79,16 +79,16 @@ namespace Gameplay.NPC.AI
         public abstract void Tick();
 
         public abstract bool IsDone();
-        public abstract void Reset();
+        public virtual void Reset() { }
 
         /// <summary>
         /// write out all state to be sent to all clients
         /// </summary>
-        public abstract void WriteData( PhotonStream stream, PhotonMessageInfo info );
+        public virtual void WriteData( PhotonStream stream, PhotonMessageInfo info ) { }
 
         /// <summary>
         /// read in all the written state. Is called by all clients
         /// </summary>
-        public abstract void ReadData( PhotonStream stream, PhotonMessageInfo info );
+        public virtual void ReadData( PhotonStream stream, PhotonMessageInfo info ) { }
     }
 }

@@ -61,7 +61,7 @@ namespace Gameplay.NPC.AI
         /// will be called in order of priority
         /// </summary>
         /// <returns>wether to stop evaluating further</returns>
-        public abstract bool TryActivateBehaviour( BaseCommand command );
+        public virtual bool TryActivateBehaviour( BaseCommand command ) => true;
         
         
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -92,12 +92,12 @@ namespace Gameplay.NPC.AI
         /// <summary>
         /// write out all state to be sent to all clients
         /// </summary>
-        public abstract void WriteData( PhotonStream stream, PhotonMessageInfo info );
+        public virtual void WriteData( PhotonStream stream, PhotonMessageInfo info ) { }
 
         /// <summary>
         /// read in all the written state. Is called by all clients
         /// </summary>
-        public abstract void ReadData( PhotonStream stream, PhotonMessageInfo info );
+        public virtual void ReadData( PhotonStream stream, PhotonMessageInfo info ) { }
 
         /// <summary>
         /// OnDestroy and OnDisable give subclasses a point to release what they applied.

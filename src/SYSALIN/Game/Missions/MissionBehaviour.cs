@@ -59,7 +59,7 @@ namespace SYSALIN.Game.Missions
         /// Called by <see cref="MissionBehaviourState.Begin"/>. Called whenever
         /// the phase enters this state.
         /// </summary>
-        public abstract void Run();
+        public virtual void Run() { }
         public Dictionary<int, List<ObjectMarkerData>> marks;
 
         /// <summary>

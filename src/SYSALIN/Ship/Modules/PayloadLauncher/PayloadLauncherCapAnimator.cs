@@ -20,7 +20,7 @@ namespace SYSALIN.Ship.Modules.PayloadLauncher
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void Awake() {
-			longPressSwitchClicker.OnLongPressHoldProgressChange += OnHoldProgressChange;
+			longPressSwitchClicker.OnHoldProgressChange += OnHoldProgressChange;
 		}
 
 		/**
@@ -28,7 +28,7 @@ namespace SYSALIN.Ship.Modules.PayloadLauncher
 		*/
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void OnDestroy() {
-			longPressSwitchClicker.OnLongPressHoldProgressChange -= OnHoldProgressChange;
+			longPressSwitchClicker.OnHoldProgressChange -= OnHoldProgressChange;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
