@@ -54,7 +54,7 @@ namespace Gameplay.Ship
 
         public void ApplyRoll()
         {
-            float Amount = engine.ShipMovementController.currentAngularVelocity.y;
+            float Amount = engine.ShipMovementController.angularVelocity.y;
             // The curve value is used as a percentage of the turn amount.
             float YTorquePercent = (Amount*(rollYRatio.Evaluate(Amount/maxAngularVelocity.y)*0.01f));
             // localRotation.z is a quaternion component, not an angle in degrees.
@@ -69,7 +69,7 @@ namespace Gameplay.Ship
         public void ApplyPitch()
         {
             // The absolute value means climbing and diving tilt the same way.
-            float Amount = Mathf.Abs(engine.ShipMovementController.currentVelocity.y);
+            float Amount = Mathf.Abs(engine.ShipMovementController.velocity.y);
             float YForcePercent = (Amount*(pitchYRatio.Evaluate(Amount/maxVelocity.y)*0.01f));
             float offsetRotationAmount = (YForcePercent * pitchLimit) - transform.localRotation.x;
             float offsetRotationAmountNormal = Mathf.InverseLerp(-pitchLimit, pitchLimit, offsetRotationAmount);

@@ -1,6 +1,5 @@
 using SYSALIN.Space;
 using System.Runtime.CompilerServices;
-using Space = SYSALIN.Space.Space;
 using UnityEngine;
 
 namespace SYSALIN.Client.Player.HUD

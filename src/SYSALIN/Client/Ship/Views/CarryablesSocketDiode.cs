@@ -30,8 +30,8 @@ namespace SYSALIN.Client.Ship.Views
         /// </summary>
         public void OnDestroy()
         {
-            socket.onCarryableInserted -= OnAcquireCarryable;
-            socket.onCarryableEjected -= OnRemoveCarryable;
+            socket.OnAcquireCarryable -= OnAcquireCarryable;
+            socket.OnRemoveCarryable -= OnRemoveCarryable;
         }
 
         public void OnAcquireCarryable(ICarrier a, CarryableObject carryable, ICarrier __)
