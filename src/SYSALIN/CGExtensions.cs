@@ -23,5 +23,13 @@ namespace SYSALIN
         [MethodImpl(MethodImplOptions.AggressiveInlining)]
         public static bool Valid(this OrbitObject baseObj) { return baseObj != null && baseObj.BodyType != OrbitObject.CosmicBodyState.BeingDestroyed; }
         #endregion
+
+        /// <summary>
+        /// Formats a number the same way on every machine, e.g. 12.5f with "F1" gives "12.5".
+        /// </summary>
+        public static string ToStringInvariantCulture(this float value, string format)
+        {
+            return value.ToString(format, System.Globalization.CultureInfo.InvariantCulture);
+        }
     }
 }

@@ -193,7 +193,7 @@ namespace Gameplay.CompositeWeapons {
         }
 
         public void ProjectileTick(WeaponProjectile proj, float timeOffset) {
-            proj.SourceShootTick(timeOffset);
+            proj.ShootTick(timeOffset);
         }
 
         /// <summary>
