@@ -17,6 +17,15 @@ public class ChangeResponsiveBool : ChangeResponsive<bool>
         [MethodImpl(MethodImplOptions.NoInlining)]
         get => (oldVal, newVal) => oldVal != newVal;
     }
+    /// <summary>
+    /// Sets the value through the change conditions; true when it now holds newVal.
+    /// </summary>
+    public bool SetBoolState(bool newVal)
+    {
+        Set(newVal);
+        return currentValue == newVal;
+    }
+
     [MethodImpl(MethodImplOptions.NoInlining)]
     public override byte[] GetBytes() =>
         NetStreaming.Write(currentValue);

@@ -28,6 +28,11 @@ namespace SYSALIN.Math {
             return (float)rand_normal;
         }
         
+        /// <summary>
+        /// The longer side of a size, e.g. (400, 300) gives 400.
+        /// </summary>
+        public static float BiggestEdge(UnityEngine.Vector2 size) => System.Math.Max(size.x, size.y);
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static float Remap(float value, float aLow, float aHigh, float bLow, float bHigh) {
             // Not clamped, so values outside a extrapolate: 5 from [0,10] to [0,100] gives 50.

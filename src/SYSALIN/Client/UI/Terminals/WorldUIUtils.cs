@@ -1,4 +1,5 @@
 using UnityEngine;
+using SYSALIN.Math;
 
 namespace SYSALIN.Client.UI.Terminals
 {
