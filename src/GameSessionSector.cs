@@ -58,6 +58,13 @@ public class GameSessionSector
         Definition = definition;
     }
 
+    /// <summary>
+    /// The players' damage receivers in this sector, told of every hit; they add themselves.
+    /// </summary>
+    public readonly List<IDamageReceiver> playersDamageReceivers = new List<IDamageReceiver>();
+
+    public IEnumerable<IDamageReceiver> AllPlayersDamageReceivers() => playersDamageReceivers;
+
     public List<OrbitObject> SpaceObjects => spaceObjects;
     public int Index => SectorIndex;
     public bool IsClear => _isClear;

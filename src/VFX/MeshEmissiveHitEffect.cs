@@ -10,6 +10,21 @@ namespace VFX
 		public UnityEngine.GameObject prefab;
 		[UnityEngine.SerializeField]
 		public UnityEngine.Transform spawnTransform;
+
+		/// <summary>
+		/// Spawns the prefab at the position, moved by spawnTransform's local offset and turned
+		/// as it when set; nothing without a prefab.
+		/// </summary>
+		public void SpawnVfxWithOffset(UnityEngine.Vector3 position)
+		{
+			if (prefab == null)
+			{
+				return;
+			}
+			var offset = spawnTransform != null ? spawnTransform.localPosition : UnityEngine.Vector3.zero;
+			var rotation = spawnTransform != null ? spawnTransform.rotation : UnityEngine.Quaternion.identity;
+			UnityEngine.Object.Instantiate(prefab, position + offset, rotation);
+		}
 	}
 
 	/// <summary>

@@ -39,7 +39,7 @@ namespace SYSALIN.Space
             /// </summary>
             public void SpawnVfx(DestroyableComponent destroyableComponent)
             {
-                if (deathVfx)
+                if (deathVfx != null)
                 {
                     deathVfx.SpawnVfxWithOffset(destroyableComponent.CentralPosition);
                 }
@@ -204,8 +204,8 @@ namespace SYSALIN.Space
         /// </summary>
         public float ParentHealthAmount()
         {
-            return onDestroyOptions.parentDamageAmount.useFixedValue ? onDestroyOptions.parentDamageAmount.fixedValue:
-                onDestroyOptions.parentDamageAmount.multiplicativeValue * _orbitObject.parentStars.MaxHitPoints;
+            return onDestroyOptions.parentDamageAmount.valueType == FixedOrGradientValue.Type.Fixed ? onDestroyOptions.parentDamageAmount.fixedValue:
+                onDestroyOptions.parentDamageAmount.gradientValue * _orbitObject.parentStars.MaxHitPoints;
         }
 
         public float HitPoints
@@ -261,7 +261,7 @@ namespace SYSALIN.Space
         /// Works like ParentHealthAmount. With useFixedValue off, a multiplier of 0.5 on a parent
         /// with 1000 max hit points gives 500.
         /// </summary>
-        public float StartingMaxHitPoints => startingMaxHitPoints.useFixedValue ? startingMaxHitPoints.fixedValue : _orbitObject.parentStars.MaxHitPoints * startingMaxHitPoints.multiplicativeValue;
+        public float StartingMaxHitPoints => startingMaxHitPoints.valueType == FixedOrGradientValue.Type.Fixed ? startingMaxHitPoints.fixedValue : _orbitObject.parentStars.MaxHitPoints * startingMaxHitPoints.gradientValue;
 
         public float EstimatedHitPoints
         {
@@ -422,7 +422,7 @@ namespace SYSALIN.Space
                 return;
             }
 
-            CoroutineRunner.StartCoroutine(DestroyCoroutine());
+            CoroutineHelper.Current.RunCoroutine(DestroyCoroutine());
         }
 
         public OrbitObject GetParentObject()

@@ -21,7 +21,7 @@ using Random = UnityEngine.Random;
 
 namespace SYSALIN.Space
 {
-    public class OrbitObject : AbstractCloneStarObject, IOrbitObject, IPunInstantiateMagicCallback, IDamageable, IDamageReceiver, IHitReceiver, IStatCollectionHolder, ITaggable, SYSALIN.Client.IEffectUpdate
+    public partial class OrbitObject : AbstractCloneStarObject, IOrbitObject, IPunInstantiateMagicCallback, IDamageable, IDamageReceiver, IHitReceiver, IStatCollectionHolder, ITaggable, SYSALIN.Client.IEffectUpdate
     {
 	    //=========== Events ===========
 	    //Called by data during OnPhotonInstantiate, iff the data is instantiating over the network.
