@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using UnityEngine;
+using Gameplay;
 using Gameplay.Utilities;
 
 [CreateAssetMenu(fileName = "Barrel", menuName = "CG/Composite Weapons/Weapon Stats/Barrel")]
@@ -15,7 +16,7 @@ public class BarrelStatDescriptor : WeaponStatDescriptor
         {
             List<StatBase> stats = base.BaseStats;
 
-            stats.Add(Accuracy);
+            stats.Add(new StatBase((int)StatType.Accuracy, Accuracy));
 
             return stats;
         }

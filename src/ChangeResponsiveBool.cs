@@ -12,6 +12,11 @@ public class ChangeResponsiveBool : ChangeResponsive<bool>
     [MethodImpl(MethodImplOptions.NoInlining)]
     public static implicit operator ChangeResponsiveBool(bool defaultValue) => new() {currentValue = defaultValue};
 
+    /// <summary>
+    /// Reads as its current value; no value reads as the default.
+    /// </summary>
+    public static implicit operator bool(ChangeResponsiveBool value) => value != null ? value.currentValue : default;
+
     public override Func<bool, bool, bool> ForceChangeValidator
     {
         [MethodImpl(MethodImplOptions.NoInlining)]

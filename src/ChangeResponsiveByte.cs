@@ -12,6 +12,11 @@ public class ChangeResponsiveByte : ChangeResponsive<byte>
     [MethodImpl(MethodImplOptions.NoInlining)]
     public static implicit operator ChangeResponsiveByte(byte defaultValue) => new() {currentValue = defaultValue};
 
+    /// <summary>
+    /// Reads as its current value; no value reads as the default.
+    /// </summary>
+    public static implicit operator byte(ChangeResponsiveByte value) => value != null ? value.currentValue : default;
+
     public byte MaxValue;
 
     public override Func<byte, byte, bool> ForceChangeValidator => (oldVal, newVal) => newVal <= MaxValue && oldVal != newVal;

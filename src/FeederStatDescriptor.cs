@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using UnityEngine;
+using Gameplay;
 using Gameplay.Utilities;
 
 [CreateAssetMenu(fileName = "Feeder", menuName = "CG/Composite Weapons/Weapon Stats/Feeder")]
@@ -15,7 +16,7 @@ public class FeederStatDescriptor : WeaponStatDescriptor
         {
             List<StatBase> stats = base.BaseStats;
 
-            stats.Add(FireRate);
+            stats.Add(new StatBase((int)StatType.FireRate, FireRate));
 
             return stats;
         }

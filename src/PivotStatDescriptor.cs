@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using UnityEngine;
+using Gameplay;
 using Gameplay.Utilities;
 
 [CreateAssetMenu(fileName = "Pivot", menuName = "CG/Composite Weapons/Weapon Stats/Pivot")]
@@ -15,7 +16,7 @@ public class PivotStatDescriptor : WeaponStatDescriptor
         {
             List<StatBase> stats = base.BaseStats;
 
-            stats.Add(RotationSpeed);
+            stats.Add(new StatBase((int)StatType.RotationSpeed, RotationSpeed));
 
             return stats;
         }

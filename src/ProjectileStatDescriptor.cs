@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using UnityEngine;
+using Gameplay;
 using Gameplay.Utilities;
 
 [CreateAssetMenu(fileName = "Projectile", menuName = "CG/Composite Weapons/Weapon Stats/Projectile")]
@@ -17,9 +18,9 @@ public class ProjectileStatDescriptor : WeaponStatDescriptor
         {
             List<StatBase> stats = base.BaseStats;
 
-            stats.Add(ProjectileSpeed);
-            stats.Add(Range);
-            stats.Add(Damage);
+            stats.Add(new StatBase((int)StatType.ProjectileSpeed, ProjectileSpeed));
+            stats.Add(new StatBase((int)StatType.Range, Range));
+            stats.Add(new StatBase((int)StatType.Damage, Damage));
 
             return stats;
         }

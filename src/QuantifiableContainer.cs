@@ -10,6 +10,6 @@ public class QuantifiableContainer : ResourceAssets.ResourceAssetContainer<Quant
     [MethodImpl(MethodImplOptions.NoInlining)]
     public IResourceAssetContextInfo GetContext(GUIDUnion guid)
     {
-        return GetItemDef((ulong)guid.Int1Union).Context;
+        return Get(guid)?.ContextInfo;
     }
 }

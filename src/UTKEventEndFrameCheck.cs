@@ -8,6 +8,6 @@ public class UTKEventEndFrameCheck : MonoBehaviour
     /// </summary>
     public void LateUpdate()
     {
-        EventCoordinator.CheckEndFrame();
+        UTKSceneEventRegister.CheckEndFrameEvents();
     }
 }

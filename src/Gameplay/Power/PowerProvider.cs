@@ -135,6 +135,18 @@ namespace Gameplay.Power
             powerProvidedExternallyBlocked = value;
         }
 
+        /// <summary>
+        /// Provides power (true) or blocks it (false), then lets the connected system recheck its state.
+        /// </summary>
+        public void SetPowerState(bool providesPower)
+        {
+            SetPowerProvidedExternallyBlocked(!providesPower);
+            if (ConnectedToSystem != null)
+            {
+                ConnectedToSystem.CheckPowerState();
+            }
+        }
+
         #endregion
     }
 }

@@ -28,6 +28,7 @@ namespace Gameplay
         WeaponDamage,
         WeaponProximity,
         WeaponSpeed,
-        Double
+        Double,
+        RotationSpeed
     }
 }

@@ -4,9 +4,9 @@ using UnityEngine;
 namespace Plugins.FenbeRo.Network
 {
     /// <summary>
-    /// Adds nothing to FenbeRoObjectPrimer; it only exists as a separate component type.
+    /// Adds nothing to CloneStarObjectPrimer; it only exists as a separate component type.
     /// </summary>
-    public class BuildSocketPrimer : FenbeRoObjectPrimer
+    public class BuildSocketPrimer : CloneStarObjectPrimer
     {
         
     }
