@@ -17,14 +17,5 @@ namespace SDF {
         public float4[] volume; // resolution 3D dimension SDF and its vector
         public float3 Size { get { return bbmax - bbmin; } }
         public float3 Center { get { return (bbmin + bbmax) * .5f; } }
-
-        /// <summary>
-        /// The signed distance stored at a local point (the x of its sample); far outside the grid
-        /// it is very large.
-        /// </summary>
-        public float GetValue(Vector3 localPoint)
-        {
-            return SDFUtility.GetSDFValue(localPoint, this, out _).x;
-        }
     }
 }

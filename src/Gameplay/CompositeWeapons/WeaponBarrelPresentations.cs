@@ -16,7 +16,7 @@ namespace Gameplay.CompositeWeapons
         {
             for (int i = 0; i < WeaponBarrelDescriptions.Count; i++)
                 if (WeaponBarrelDescriptions[i].Type == type)
-                    return WeaponBarrelDescriptions[i].BarrelElement;
+                    return WeaponBarrelDescriptions[i].Presentation;
 
             return default;
         }
