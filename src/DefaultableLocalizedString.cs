@@ -18,6 +18,24 @@ public class DefaultableLocalizedString
     //Since language SHOULD change relatively infrequently, we store the cleaned up strings, rather than recalc each time requested
     public string _cleanedString = null;
 
+    public DefaultableLocalizedString()
+    {
+    }
+
+    /// <summary>
+    /// A text with its own fallback that keeps the given table entry.
+    /// </summary>
+    public DefaultableLocalizedString(string fallbackString, LocalizedString localizedString)
+    {
+        _fallbackString = fallbackString;
+        _string = localizedString ?? new LocalizedString();
+    }
+
+    /// <summary>
+    /// The table entry this text is looked up by.
+    /// </summary>
+    public LocalizedString localizedHash => _string;
+
     public string FallBackString { get => _fallbackString; set => _fallbackString = value; }
     public LocalizedString LocalizedStr { get => _string; }
     /// <summary>

@@ -26,7 +26,7 @@ public class Emote : SelfReferencingScriptableObject
     [MethodImpl(MethodImplOptions.NoInlining)]
     public int GetVariantIndex(int exclude)
     {
-        var selected = The.Dice.RandomWeightedSelect(Variations.ConvertAll(x => x.weight), exclude);
+        var selected = The.Dice.RandomWeightedSelect(Variations.ConvertAll(x => x.Weight), exclude);
 
         Assert.IsTrue(selected >= 0 && selected < Variations.Count, $"Emote [{name}] failed to get variation");
 
@@ -36,7 +36,7 @@ public class Emote : SelfReferencingScriptableObject
     [MethodImpl(MethodImplOptions.NoInlining)]
     public int GetVariantIndex()
     {
-        var selected = The.Dice.RandomWeightedSelect(Variations.ConvertAll(x => x.weight));
+        var selected = The.Dice.RandomWeightedSelect(Variations.ConvertAll(x => x.Weight));
 
         Assert.IsTrue(selected >= 0 && selected < Variations.Count, $"Emote [{name}] failed to get variation");
 
@@ -50,7 +50,7 @@ public class Emote : SelfReferencingScriptableObject
 
         foreach (var variant in Variations)
         {
-            weightSum += variant.weight;
+            weightSum += variant.Weight;
         }
     }
 }

@@ -14,15 +14,15 @@ public class RandomEncounterTable : ScriptableObject
     
     public ScriptableObjectRef GetRandomEncounter()
     {
-        var totalWeight = Encounters.Sum(c => c.Weight) + Mathf.Clamp(NoEncounterWeight, 0, Int32.MaxValue);
+        var totalWeight = Encounters.Sum(c => c.weight) + Mathf.Clamp(NoEncounterWeight, 0, Int32.MaxValue);
         var encounterNumber = EncounterMonitor.Instance.RngCoordinator.sectorWideEncounterSelection.Next(0, totalWeight);
         
         foreach (var encounter in Encounters)
         {
-            encounterNumber -= encounter.Weight;
+            encounterNumber -= encounter.weight;
             if (encounterNumber < 0)
             {
-                return encounter.EncounterRef;
+                return encounter.Encounter;
             }
         }
         return null;
