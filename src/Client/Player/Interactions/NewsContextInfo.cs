@@ -23,9 +23,9 @@ namespace Client.Player.Interactions {
             return new NewsContextInfo
             {
                 name = "" + lang + "_" + title,
-                Title = title,
-                Description = description,
-                Icon = image,
+                HeaderText = title,
+                BodyText = description,
+                Icon = image != null ? Sprite.Create(image, new Rect(0, 0, image.width, image.height), new Vector2(0.5f, 0.5f)) : null,
                 Link = link,
                 lang = lang,
             };
