@@ -16,6 +16,7 @@ namespace Networking.Events
         BeginScenario = 0x7,
         
         EndTallyScreen = 0x8,
+        InteractionEvent = 0x9,
         
         PlayerKicked = 0xCB,
     }
