@@ -77,5 +77,10 @@ public abstract partial class ChangeResponsive<T>
 
     public void ReactToChange(Action<T> reaction) => OnChange += reaction;
 
+    /// <summary>
+    /// Adds a reaction on behalf of owner, naming the value it watches; the same as ReactToChange.
+    /// </summary>
+    public void Register(object owner, Action<T> reaction, string valueName) => ReactToChange(reaction);
+
     public void UnregisterReaction(Action<T> reaction) => OnChange -= reaction;
 }

@@ -32,9 +32,9 @@ namespace Gameplay.Damage
         {
             foreach (var audioEvent in WarpInAudioBySizes)
             {
-                if (audioEvent.SpaceCraftSize == spaceCraftSize)
+                if (audioEvent.Size == spaceCraftSize)
                 {
-                    return audioEvent.EventReference;
+                    return audioEvent.AudioEventReference;
                 }
             }
 
@@ -45,9 +45,9 @@ namespace Gameplay.Damage
         {
             foreach (var audioEvent in DeathAudioBySizes)
             {
-                if (audioEvent.SpaceCraftSize == spaceCraftSize)
+                if (audioEvent.Size == spaceCraftSize)
                 {
-                    return audioEvent.EventReference;
+                    return audioEvent.AudioEventReference;
                 }
             }
 
