@@ -84,6 +84,11 @@ public class MemberReference<T> : MemberReference where T : class
         }
     }
 
+    /// <summary>
+    /// The referenced object itself.
+    /// </summary>
+    public T Ref() => Value;
+
     public static implicit operator T(MemberReference<T> reference) => reference?.Value;
 
     public T RetrieveAttribute()
