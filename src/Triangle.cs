@@ -18,6 +18,13 @@ public struct Triangle
   }
 
   /// <summary>
+  /// The corners by letter: a is v0, b is v1, c is v2.
+  /// </summary>
+  public float3 a => v0;
+  public float3 b => v1;
+  public float3 c => v2;
+
+  /// <summary>
   /// True only when all three vertices are exactly zero; normals and UVs are ignored.
   /// </summary>
   public bool IsNull
