@@ -51,9 +51,9 @@ namespace SYSALIN.Client.Player
 
                 // Reading .material gives this renderer its own material instance, so the shared
                 // asset is not changed.
-                rend.material.SetTexture(PatternShaderID, armorPattern.Texture);
+                rend.material.SetTexture(PatternShaderID, armorPattern.PatternTexture);
             }
-            Shader.SetGlobalTexture(PatternShaderID, armorPattern.Texture);
+            Shader.SetGlobalTexture(PatternShaderID, armorPattern.PatternTexture);
         }
 
         public static void ApplyColorScheme(List<SkinnedMeshRenderer> skinnedMeshRenderers, ColorSchemeCosmetic colorScheme)
@@ -63,13 +63,13 @@ namespace SYSALIN.Client.Player
                 {
                     if (rend == null) continue;
 
-                    rend.material.SetColor(PrimaryColorShaderID, colorScheme.PrimaryColor);
-                    rend.material.SetColor(SecondaryColorShaderID, colorScheme.SecondaryColor);
-                    rend.material.SetColor(TertiaryColorShaderID, colorScheme.TertiaryColor);
+                    rend.material.SetColor(PrimaryColorShaderID, colorScheme.primary);
+                    rend.material.SetColor(SecondaryColorShaderID, colorScheme.secondary);
+                    rend.material.SetColor(TertiaryColorShaderID, colorScheme.tertiary);
                 }
-            Shader.SetGlobalColor(PrimaryColorShaderID, colorScheme.PrimaryColor);
-            Shader.SetGlobalColor(SecondaryColorShaderID, colorScheme.SecondaryColor);
-            Shader.SetGlobalColor(TertiaryColorShaderID, colorScheme.TertiaryColor);
+            Shader.SetGlobalColor(PrimaryColorShaderID, colorScheme.primary);
+            Shader.SetGlobalColor(SecondaryColorShaderID, colorScheme.secondary);
+            Shader.SetGlobalColor(TertiaryColorShaderID, colorScheme.tertiary);
         }
 
         /// <summary>
@@ -82,7 +82,7 @@ namespace SYSALIN.Client.Player
             {
                 foreach (var rend in set)
                 {
-                    rend.sharedMesh = item.Mesh;
+                    rend.sharedMesh = item.Mesh[0];
                     // These are the renderer's own material instances, so setting properties on
                     // them needs no reassignment.
                     var rends = rend.materials;
@@ -91,19 +91,19 @@ namespace SYSALIN.Client.Player
                         // Materials whose shader lacks a property are skipped for that property.
                         if (rends[i].HasProperty(PrimaryColorShaderID))
                         {
-                            rends[i].SetColor(PrimaryColorShaderID, colorScheme.PrimaryColor);
+                            rends[i].SetColor(PrimaryColorShaderID, colorScheme.primary);
                         }
                         if (rends[i].HasProperty(SecondaryColorShaderID))
                         {
-                            rends[i].SetColor(SecondaryColorShaderID, colorScheme.SecondaryColor);
+                            rends[i].SetColor(SecondaryColorShaderID, colorScheme.secondary);
                         }
                         if (rends[i].HasProperty(TertiaryColorShaderID))
                         {
-                            rends[i].SetColor(TertiaryColorShaderID, colorScheme.TertiaryColor);
+                            rends[i].SetColor(TertiaryColorShaderID, colorScheme.tertiary);
                         }
                         if (rends[i].HasProperty(PatternShaderID))
                         {
-                            rends[i].SetTexture(PatternShaderID, armorPattern.Texture);
+                            rends[i].SetTexture(PatternShaderID, armorPattern.PatternTexture);
                         }
                     }
                 }
