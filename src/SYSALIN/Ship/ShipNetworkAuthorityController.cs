@@ -1,0 +1,33 @@
+using System;
+using SYSALIN.Client.Audio;
+
+namespace SYSALIN.Ship
+{
+    /// <summary>
+    /// Ship-wide state as the client holding network authority over the ship announces it, for
+    /// listeners anywhere on the ship (ambience, lights).
+    /// </summary>
+    public static class ShipNetworkAuthorityController
+    {
+        /// <summary>
+        /// Raised with the ship's new power state (true when powered).
+        /// </summary>
+        public static event Action<bool> OnPowerStateChange;
+
+        /// <summary>
+        /// The calamity ambience of the ship; null while none is loaded.
+        /// </summary>
+        public static CalamityAmbienceController CalamityAmbienceController;
+
+        public static bool IsPowered { get; private set; } = true;
+
+        /// <summary>
+        /// Records the ship's power state and tells the listeners.
+        /// </summary>
+        public static void SetPowerState(bool isOn)
+        {
+            IsPowered = isOn;
+            OnPowerStateChange?.Invoke(isOn);
+        }
+    }
+}
