@@ -1,5 +1,4 @@
 using System;
-using SYSALIN.Client.Audio;
 
 namespace SYSALIN.Ship
 {
@@ -13,11 +12,6 @@ namespace SYSALIN.Ship
         /// Raised with the ship's new power state (true when powered).
         /// </summary>
         public static event Action<bool> OnPowerStateChange;
-
-        /// <summary>
-        /// The calamity ambience of the ship; null while none is loaded.
-        /// </summary>
-        public static CalamityAmbienceController CalamityAmbienceController;
 
         public static bool IsPowered { get; private set; } = true;
 
