@@ -449,5 +449,60 @@ namespace UI
             ve.RegisterCallback(newEvent);
             return newEvent;
         }
+
+        /// <summary>
+        /// Hides or shows the scroll view's viewport; hiding and showing again makes a virtualized
+        /// view lay its items out anew.
+        /// </summary>
+        public static void SetVirtualizedVisible(this ScrollView view, bool visible)
+        {
+            view.contentViewport.style.visibility = visible ? Visibility.Visible : Visibility.Hidden;
+            view.contentContainer.visible = visible;
+        }
+
+        /// <summary>
+        /// The size the text would take in this element at its resolved font size, without wrapping.
+        /// </summary>
+        public static Vector2 GetTextSize(this TextElement element, string text)
+        {
+            return element.MeasureTextSize(text, 0f, MeasureMode.Undefined, 0f, MeasureMode.Undefined);
+        }
+
+        /// <summary>
+        /// The font size at which the label's current text is as tall as the given height.
+        /// </summary>
+        public static float GetBufferSizeByHeight(this Label label, float height)
+        {
+            float fontSize = label.resolvedStyle.fontSize;
+            float measured = label.GetTextSize(label.text)[1];
+            return measured > 0f ? fontSize * height / measured : fontSize;
+        }
+
+        private static readonly System.Runtime.CompilerServices.ConditionalWeakTable<IStyle, Dictionary<string, string>> StyleAttributes =
+            new System.Runtime.CompilerServices.ConditionalWeakTable<IStyle, Dictionary<string, string>>();
+
+        /// <summary>
+        /// Sets a named attribute on the style; null removes it.
+        /// </summary>
+        public static void SetAttr(this IStyle style, string attribute, string value)
+        {
+            var attributes = StyleAttributes.GetOrCreateValue(style);
+            if (value == null)
+            {
+                attributes.Remove(attribute);
+            }
+            else
+            {
+                attributes[attribute] = value;
+            }
+        }
+
+        /// <summary>
+        /// The attribute last set on the style with SetAttr, or null.
+        /// </summary>
+        public static string GetAttr(this IStyle style, string attribute)
+        {
+            return StyleAttributes.TryGetValue(style, out var attributes) && attributes.TryGetValue(attribute, out var value) ? value : null;
+        }
     }
 }

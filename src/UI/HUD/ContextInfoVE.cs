@@ -150,11 +150,11 @@ namespace UI.HUD
 			style.opacity = 0f;
 			parent.style.opacity = 0f;
 			panel.visualTree.RemoveFromClassList("constrained-by-height");
-			SetItemCategory(info.itemCategory);
+			SetItemCategory(info.ItemSubCategory);
 			SetRarity(info.Rarity);
 			SetRecyclabilityState(info);
-			header.text = info.header;
-			body.text = info.body;
+			header.text = info.Header;
+			body.text = info.Body;
 			FMODUnity.RuntimeManager.PlayOneShot(info.sound, base.transform.position);
 			useCoroutine = true;
 			WaitForPanelRepaintCoroutine(delegate
@@ -387,7 +387,7 @@ namespace UI.HUD
 			tagsContainer.style.height = 0;
 			subTitle.style.display = DisplayStyle.None;
 			parent.style.width = 25f;
-			SetItemCategory(Current.itemCategory);
+			SetItemCategory(Current.ItemSubCategory);
 			SetRarity(Current.Rarity);
 			SetRecyclabilityState(Current);
 			parent.style.SetAttr("context-info-expanded", null);
@@ -405,7 +405,7 @@ namespace UI.HUD
 			{
 				return;
 			}
-			SetItemCategory(Current.itemCategory);
+			SetItemCategory(Current.ItemSubCategory);
 			SetRarity(Current.Rarity);
 			SetRecyclabilityState(Current);
 			if (!ShowModifierContainer())
@@ -430,7 +430,7 @@ namespace UI.HUD
 			// "widest".
 			if ((num4 + num5 + num6) / base.resolvedStyle.height >= 0.82f)
 			{
-				SetItemCategory(Current.itemCategory);
+				SetItemCategory(Current.ItemSubCategory);
 				SetRarity(Current.Rarity);
 				SetRecyclabilityState(Current);
 				if (!ShowModifierContainer())

@@ -58,7 +58,7 @@ namespace Client.Player.Interactions
                     contextInfo.Icon = this.targetCarryableMod.ItemIcon.texture;
                 }
 
-                contextInfo.Name = this.targetCarryableMod.Tooltip;
+                contextInfo.Header = this.targetCarryableMod.Tooltip;
             }
         }
 

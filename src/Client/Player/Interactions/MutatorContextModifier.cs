@@ -34,7 +34,7 @@ namespace Client.Player.Interactions
         {
             if (this._mutator != null && this._mutator.BaseData != null)
             {
-                contextInfo.Name = this._mutator.BaseData.Name;
+                contextInfo.Header = this._mutator.BaseData.Name;
                 contextInfo.Subtitle = this._mutator.BaseData.ContextInfoDescription;
 
                 // Power core data overrides the subtitle with the module's text and clears the

@@ -35,9 +35,9 @@ namespace UI.Core.Audio
             doc = GetComponent<UIDocument>();
             // Waits a frame so the UIDocument panel exists before handlers use its panel settings.
             yield return new WaitForEndOfFrame();
-            EventHandler.RegisterEvent(this, "HoverAudio", OnOneShot);
-            EventHandler.RegisterEvent(this, "ClickAudio", OnOneShot);
-            EventHandler.RegisterEvent(this, "ErrorAudio", OnOneShot);
+            EventHandler.RegisterEvent<UIAudioEventRef.ESoundType, string, IPanel>(this, "HoverAudio", OnOneShot);
+            EventHandler.RegisterEvent<UIAudioEventRef.ESoundType, string, IPanel>(this, "ClickAudio", OnOneShot);
+            EventHandler.RegisterEvent<UIAudioEventRef.ESoundType, string, IPanel>(this, "ErrorAudio", OnOneShot);
             // The audio table is rebuilt whenever the panel's tree asset changes.
             doc.panelSettings.visualTreeAssetChanged += ((PanelSettings p, VisualTreeAsset ve) => { Reload(); });
 
@@ -200,9 +200,9 @@ namespace UI.Core.Audio
 
         public void OnDestroy()
         {
-            EventHandler.UnregisterEvent(this, "HoverAudio", OnOneShot);
-            EventHandler.UnregisterEvent(this, "ClickAudio", OnOneShot);
-            EventHandler.UnregisterEvent(this, "ErrorAudio", OnOneShot);
+            EventHandler.UnregisterEvent<UIAudioEventRef.ESoundType, string, IPanel>(this, "HoverAudio", OnOneShot);
+            EventHandler.UnregisterEvent<UIAudioEventRef.ESoundType, string, IPanel>(this, "ClickAudio", OnOneShot);
+            EventHandler.UnregisterEvent<UIAudioEventRef.ESoundType, string, IPanel>(this, "ErrorAudio", OnOneShot);
         }
 
         public static void ValidateAudioElements()

@@ -105,6 +105,62 @@ namespace SYSALIN.Client.Player.Interactions
 
         public bool IncludeChildStatCollections;
 
+        /// <summary>
+        /// Whether recycling the item is known to be possible; Unknown when the item never said.
+        /// </summary>
+        public enum Recyclability
+        {
+            Unknown,
+            NonRecyclable,
+            Recyclable
+        }
+
+        public Recyclability recyclability;
+
+        /// <summary>
+        /// The tag the recycler matches to decide whether the item dissolves into a learnable
+        /// blueprint.
+        /// </summary>
+        public CsTag RecyclabilityTag;
+
+        /// <summary>
+        /// Second line under the header (a mutator's secondary name); null hides it.
+        /// </summary>
+        public string SecondaryName;
+
+        /// <summary>
+        /// Action text of a purchasable entry ("equip", "unlock", "Locked"...), shown as its name.
+        /// </summary>
+        public string Text;
+
+        public EContextInfoState State;
+
+        /// <summary>
+        /// An override context always shows as affordable in shop lists.
+        /// </summary>
+        public bool Override;
+
+        public ActivityViewModel[] Activities;
+
+        /// <summary>
+        /// The model behind the context (a weapon's view model for a turret).
+        /// </summary>
+        public object Data;
+
+        public bool ShouldBeShown = true;
+
+        public ModuleBoosterType? boosterType;
+
+        /// <summary>
+        /// Played when the context popup shows this model.
+        /// </summary>
+        public FMODUnity.EventReference sound;
+
+        /// <summary>
+        /// Runs when the popup stops showing this model.
+        /// </summary>
+        public Action FinishCallback = delegate { };
+
         public GUIDUnion AssetGuid
         {
             get => _assetGuid;

@@ -95,10 +95,10 @@ namespace SYSALIN.Client.Ship.Views
 
             if (useColorTweening == false)
             {
-                if (IsDiodePositive) { UpdateMaterials(setting.On_Color); }
-                else if (IsDiodeNeutral) { UpdateMaterials(setting.ZeroState_Color); }
-                else if (IsDiodeNegative) { UpdateMaterials(setting.Off_Color); }
-                else { UpdateMaterials(setting.Off_Color); }
+                if (IsDiodePositive) { UpdateMaterials(setting.positiveColor); }
+                else if (IsDiodeNeutral) { UpdateMaterials(setting.neutralColor); }
+                else if (IsDiodeNegative) { UpdateMaterials(setting.offColor); }
+                else { UpdateMaterials(setting.offColor); }
             }
             else
             {
@@ -198,28 +198,28 @@ namespace SYSALIN.Client.Ship.Views
         public void StartBlinkRandom()
         {
             if (!Application.isPlaying) { return; }
-            SetDiodeAnimState(DiodeSetting.AnimState.BlinkRandomTo);
+            SetDiodeAnimState(DiodeSetting.AnimState.Random);
         }
 
         [ContextMenu("StartBlinkFast")]
         public void StartBlinkFast()
         {
             if (!Application.isPlaying) { return; }
-            SetDiodeAnimState(DiodeSetting.AnimState.BlinkFast);
+            SetDiodeAnimState(DiodeSetting.AnimState.FastBlink);
         }
 
         [ContextMenu("StartBlinkSlow")]
         public void StartBlinkSlow()
         {
             if (!Application.isPlaying) { return; }
-            SetDiodeAnimState(DiodeSetting.AnimState.BlinkSlow);
+            SetDiodeAnimState(DiodeSetting.AnimState.SlowBlink);
         }
 
         [ContextMenu("StopBlink")]
         public void StopBlink()
         {
             if (!Application.isPlaying) { return; }
-            SetDiodeAnimState(DiodeSetting.AnimState.None);
+            SetDiodeAnimState(DiodeSetting.AnimState.Constant);
         }
 
         [ContextMenu("SetPoweredColorPositive")]
@@ -247,7 +247,7 @@ namespace SYSALIN.Client.Ship.Views
         public void SetPoweredColorOff()
         {
             if (!Application.isPlaying) { return; }
-            SetPoweredColor(DiodeSetting.ColorState.Off);
+            SetPoweredColor(DiodeSetting.ColorState.PowerOff);
         }
 
         /// <summary>
@@ -293,7 +293,7 @@ namespace SYSALIN.Client.Ship.Views
             if (!Application.isPlaying) { return; }
             onPowerOff.Invoke();
 
-            currentPoweredAnimState = DiodeSetting.AnimState.None;
+            currentPoweredAnimState = DiodeSetting.AnimState.Constant;
             _currentShownColorState = DiodeSetting.ColorState.None;
             if (hdLight)
             {
@@ -306,7 +306,7 @@ namespace SYSALIN.Client.Ship.Views
         /// </summary>
         public void TurnPowerOn()
         {
-            currentPoweredAnimState = DiodeSetting.AnimState.None;
+            currentPoweredAnimState = DiodeSetting.AnimState.Constant;
             if (!Application.isPlaying) { return; }
             onPowerOn.Invoke();
         }
@@ -315,7 +315,7 @@ namespace SYSALIN.Client.Ship.Views
         {
             // A powered, non-Off diode that is not random-blinking switches to a fast blink
             // instead of changing color.
-            if (isDiodePowered && poweredColorState != DiodeSetting.ColorState.Off && currentPoweredAnimState != DiodeSetting.AnimState.BlinkRandomTo)
+            if (isDiodePowered && poweredColorState != DiodeSetting.ColorState.PowerOff && currentPoweredAnimState != DiodeSetting.AnimState.Random)
             {
                 StartBlinkFast();
                 return;
@@ -327,22 +327,22 @@ namespace SYSALIN.Client.Ship.Views
             {
                 if (currentColorState == DiodeSetting.ColorState.Positive)
                 {
-                    _targetColor = setting.On_Color;
+                    _targetColor = setting.positiveColor;
                 }
 
                 if (currentColorState == DiodeSetting.ColorState.Neutral)
                 {
-                    _targetColor = setting.ZeroState_Color;
+                    _targetColor = setting.neutralColor;
                 }
 
                 if (currentColorState == DiodeSetting.ColorState.Negative)
                 {
-                    _targetColor = setting.Broken_Color;
+                    _targetColor = setting.negativeColor;
                 }
 
-                if (currentColorState == DiodeSetting.ColorState.Off)
+                if (currentColorState == DiodeSetting.ColorState.PowerOff)
                 {
-                    _targetColor = setting.Off_Color;
+                    _targetColor = setting.offColor;
                 }
 
                 if (!Application.isPlaying) { return; }
@@ -368,7 +368,7 @@ namespace SYSALIN.Client.Ship.Views
 
             currentPoweredAnimState = blinkState;
 
-            if (blinkState == DiodeSetting.AnimState.None)
+            if (blinkState == DiodeSetting.AnimState.Constant)
             {
                 // StopBlink leads back here with None and returns at the same-state check, so it
                 // does not recurse.
@@ -378,7 +378,7 @@ namespace SYSALIN.Client.Ship.Views
                 if (hdLight)
                 {
                     // The HDRP light stays on unless the color state is Off.
-                    hdLight.enabled = poweredColorState != DiodeSetting.ColorState.Off;
+                    hdLight.enabled = poweredColorState != DiodeSetting.ColorState.PowerOff;
                 }
 
                 onPowerOn.Invoke();
@@ -396,7 +396,7 @@ namespace SYSALIN.Client.Ship.Views
         public void AnimateDiode()
         {
             if (!Application.isPlaying) { return; }
-            if (currentPoweredAnimState == DiodeSetting.AnimState.BlinkSlow)
+            if (currentPoweredAnimState == DiodeSetting.AnimState.SlowBlink)
             {
                 // PingPong at double speed repeats every second; cubing makes the lamp stay bright
                 // longer and fade quickly.
@@ -404,13 +404,13 @@ namespace SYSALIN.Client.Ship.Views
                 float expFade = 1 - Mathf.Pow(t, 3);
                 UpdateMaterials(_targetColor * expFade);
             }
-            else if (currentPoweredAnimState == DiodeSetting.AnimState.BlinkFast)
+            else if (currentPoweredAnimState == DiodeSetting.AnimState.FastBlink)
             {
                 // Sine mapped to 0..1, so brightness swings fully between dark and full color.
                 float t = (Mathf.Sin(Time.time * setting.fastBlinkFrequency) + 1) / 2f; // Values from 0 to 1
                 UpdateMaterials(_targetColor * t);
             }
-            else if (currentPoweredAnimState == DiodeSetting.AnimState.BlinkRandomTo)
+            else if (currentPoweredAnimState == DiodeSetting.AnimState.Random)
             {
                 if (Time.time > _blinkTimeStamp)
                 {
@@ -438,8 +438,8 @@ namespace SYSALIN.Client.Ship.Views
                         SetPoweredColor(DiodeSetting.ColorState.Negative);
                     }
 
-                    _currentBlinkSpeedOn = UnityEngine.Random.Range(setting.minSlowBlinkTime, setting.maxSlowBlinkTime);
-                    _currentBlinkSpeedOff = UnityEngine.Random.Range(setting.minSlowBlinkTime, setting.maxSlowBlinkTime);
+                    _currentBlinkSpeedOn = UnityEngine.Random.Range(setting.randomBlinkSpeedOn.x, setting.randomBlinkSpeedOn.y);
+                    _currentBlinkSpeedOff = UnityEngine.Random.Range(setting.randomBlinkSpeedOff.x, setting.randomBlinkSpeedOff.y);
 
                     SetDiodeColorState();
 
@@ -464,15 +464,15 @@ namespace SYSALIN.Client.Ship.Views
         public void TriggerBlinkEvent()
         {
             if (!Application.isPlaying) { return; }
-            if (currentPoweredAnimState == DiodeSetting.AnimState.BlinkRandomTo)
+            if (currentPoweredAnimState == DiodeSetting.AnimState.Random)
                 return;
 
-            if (currentPoweredAnimState == DiodeSetting.AnimState.BlinkSlow)
+            if (currentPoweredAnimState == DiodeSetting.AnimState.SlowBlink)
             {
                 SetDiodeColorState();
                 return;
             }
-            if (currentPoweredAnimState == DiodeSetting.AnimState.BlinkFast)
+            if (currentPoweredAnimState == DiodeSetting.AnimState.FastBlink)
             {
                 SetDiodeColorState();
                 return;

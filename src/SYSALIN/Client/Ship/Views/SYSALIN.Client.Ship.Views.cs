@@ -19,7 +19,8 @@ namespace SYSALIN.Client.Ship.Views
 			Neutral,
 			Negative,
 			BlinkOff,
-			PowerOff
+			PowerOff,
+			None
 		}
 
 		/// <summary>
@@ -81,6 +82,28 @@ namespace SYSALIN.Client.Ship.Views
 
 		[UnityEngine.SerializeField]
 		public UnityEngine.Vector2 randomBlinkSpeedOff;
+
+		/// <summary>
+		/// Index of the renderer material that carries the emission.
+		/// </summary>
+		[UnityEngine.SerializeField]
+		public int emissionMaterial;
+
+		/// <summary>
+		/// Percent chances (0 to 100) that a Random blink picks the positive or the neutral colour;
+		/// the rest goes to the negative colour.
+		/// </summary>
+		[UnityEngine.SerializeField]
+		public int chanceOn = 60;
+
+		[UnityEngine.SerializeField]
+		public int chanceZero = 30;
+
+		/// <summary>
+		/// Angular frequency (radians per second) of the fast blink: one full cycle per fast on and
+		/// off period.
+		/// </summary>
+		public float fastBlinkFrequency => 2f * UnityEngine.Mathf.PI / UnityEngine.Mathf.Max(0.01f, fastBlinkSpeedOn + fastBlinkSpeedOff);
 	}
 	/// <summary>
 	/// Translates module state changes into inspector-wired UnityEvents.
