@@ -237,7 +237,7 @@ public class HintsController : MonoBehaviour
         {
             var parameters = new Dictionary<string, string>();
             if (hintInfo.Hint.ContextInfo != null)
-                parameters["context_guid"] = hintInfo.Hint.ContextInfo.BaseContextInfo.guid.ToString();
+                parameters["context_guid"] = hintInfo.Hint.ContextInfo.BaseContextInfo.assetGuid.ToString();
             DoubleDip.Metric.UserMetrics_UI.Instance.RecordUI("showHint", uiName, 0, parameters);
             DoubleDip.Metric.UserMetrics_UI.Instance.SetChainActive(true);
         }
@@ -264,7 +264,7 @@ public class HintsController : MonoBehaviour
         {
             var parameters = new Dictionary<string, string>();
             if (hint.ContextInfo != null)
-                parameters["context_guid"] = hint.ContextInfo.BaseContextInfo.guid.ToString();
+                parameters["context_guid"] = hint.ContextInfo.BaseContextInfo.assetGuid.ToString();
             DoubleDip.Metric.UserMetrics_UI.Instance.RecordUI("hideHint", uiName, 0, parameters);
             DoubleDip.Metric.UserMetrics_UI.Instance.SetChainActive(false);
         }

@@ -22,6 +22,39 @@ namespace VFX
         public Material[] _rendererMaterials;
 
         /// <summary>
+        /// The block the emission colour is written through, so the shared materials stay untouched.
+        /// </summary>
+        public readonly MaterialPropertyBlock MaterialPropertyBlock;
+
+        /// <summary>
+        /// The emission colour the renderer had when it was recorded; effects scale it.
+        /// </summary>
+        [ColorUsage(false, true)]
+        public Color Off;
+
+        /// <summary>
+        /// Records the renderer's emissive material slots and their colours.
+        /// </summary>
+        public RendererSourceData(Renderer renderer, MaterialPropertyBlock materialPropertyBlock)
+        {
+            RenderSource = renderer;
+            MaterialPropertyBlock = materialPropertyBlock ?? new MaterialPropertyBlock();
+            _materialBuffer = new List<Material>();
+            int emissionId = Shader.PropertyToID("_EmissiveColor");
+            MaterialIndexes = renderer != null ? MaterialUtils.GetMaterialIndexesUsingProperty(renderer, emissionId) : new int[0];
+            OriginalMaterialColors = renderer != null ? MaterialUtils.GetPropertyColorsByIndexes(renderer, emissionId, MaterialIndexes) : new Color[0];
+            Off = OriginalMaterialColors.Length > 0 ? OriginalMaterialColors[0] : Color.black;
+        }
+
+        /// <summary>
+        /// Records the renderer with a given emission colour instead of the materials' own.
+        /// </summary>
+        public RendererSourceData(Renderer renderer, Color emissiveColor) : this(renderer, (MaterialPropertyBlock)null)
+        {
+            Off = emissiveColor;
+        }
+
+        /// <summary>
         /// Retrieves the shared materials from the renderer.
         /// </summary>
         public Material[] Materials

@@ -46,6 +46,17 @@ namespace Client.Utils
 		}
 
         [MethodImpl(MethodImplOptions.NoInlining)]
+        /// <summary>
+        /// Runs the action on every element in order.
+        /// </summary>
+        public static void ForEach<T>(this T[] array, Action<T> action)
+        {
+            for (int i = 0; i < array.Length; i++)
+            {
+                action(array[i]);
+            }
+        }
+
         public static void ForEach(this Array array, Action<Array, int[]> action)
         {
             // An empty array never calls action.

@@ -71,6 +71,18 @@ namespace SYSALIN.Input
         public InputActionReference SkipAnimation;
         public InputActionReference ShowExtendedInfo;
 
+        [Header("Cryptics")]
+        /// <summary>
+        /// Console (cryptic) controls: primary directions, rotation and leaving the console.
+        /// </summary>
+        public InputActionReference Up;
+        public InputActionReference Down;
+        public InputActionReference Left;
+        public InputActionReference Right;
+        public InputActionReference RotateUp;
+        public InputActionReference RotateDown;
+        public InputActionReference Out;
+
         [Header("Controller")]
         public InputActionReference LeftStick;
         public InputActionReference RightStick;

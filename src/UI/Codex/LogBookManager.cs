@@ -8,6 +8,7 @@ using DG.Tweening;
 using Gameplay.Chat;
 using ResourceAssets;
 using UI.Core;
+using Client.Utils;
 using UI.PilotHUD;
 using UI.Token;
 using UnityEngine;

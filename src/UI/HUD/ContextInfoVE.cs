@@ -8,6 +8,7 @@ using ResourceAssets;
 using UnityEngine;
 using UnityEngine.UIElements;
 using SYSALIN.Client.Player.Interactions;
+using Client.Utils;
 
 namespace UI.HUD
 {
@@ -16,7 +17,7 @@ namespace UI.HUD
 	/// before it fades in. It also shows rarity, category and recyclability classes and an optional
 	/// module boost group.
 	/// </summary>
-	public class ContextInfoVE : StateVE, IDisposable
+	public partial class ContextInfoVE : StateVE, IDisposable
 	{
 		public enum RecyclabilityStyleStates
 		{
@@ -99,9 +100,9 @@ namespace UI.HUD
 				if (hasModifierProvider)
 				{
 					modifierDisplayer = new PilotHUD.ModifierDisplayer();
-					modifierDisplayer.Init(visual, element);
+					modifierDisplayer.Init(visual, element.Module);
 					hasModuleSubscription = true;
-					SYSALIN.Ship.State.Module module = element.Module;
+					var module = element.Module;
 					module.OnPowerStateChanged = (Action<bool>)Delegate.Combine(module.OnPowerStateChanged, new Action<bool>(OnModulePowerStateChanged));
 					// If the displayer has nothing to show, the early return leaves the divider
 					// visible. Only the no-provider branch hides it.
@@ -165,10 +166,10 @@ namespace UI.HUD
 				ClearTags();
 				AddTags(info.Tags);
 				CheckConstraints();
-				if (!string.IsNullOrEmpty(info.subHeader))
+				if (!string.IsNullOrEmpty(info.Subtitle))
 				{
 					subTitle.style.display = DisplayStyle.Flex;
-					subTitle.text = info.subHeader;
+					subTitle.text = info.Subtitle;
 				}
 				else
 				{
@@ -178,7 +179,7 @@ namespace UI.HUD
 			{
 				// The classes are set again because CheckConstraints may already have toggled them
 				// on parent during the second pass.
-				SetItemCategory(info.itemCategory);
+				SetItemCategory(info.ItemSubCategory);
 				SetRarity(info.Rarity);
 				SetRecyclabilityState(info);
 				// The 15 ms delay lets the second-pass layout resolve before the size is declared
@@ -304,7 +305,7 @@ namespace UI.HUD
 			}
 			try
 			{
-				SYSALIN.Ship.State.Module module = element.Module;
+				var module = element.Module;
 				module.OnPowerStateChanged = (Action<bool>)Delegate.Remove(module.OnPowerStateChanged, new Action<bool>(OnModulePowerStateChanged));
 				hasModuleSubscription = false;
 				modifierDisplayer?.StopSubscription();

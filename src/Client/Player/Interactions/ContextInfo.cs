@@ -12,7 +12,7 @@ namespace Client.Player.Interactions
     /// saved with the asset.
     /// </summary>
     [CreateAssetMenu(menuName = "CG/ContextInfo/ContextInfo")]
-    public class ContextInfo : SelfReferencingScriptableObject, IResourceAssetContextInfo
+    public partial class ContextInfo : SelfReferencingScriptableObject, IResourceAssetContextInfo
     {
         [SerializeField]
         public Sprite icon;

@@ -273,16 +273,16 @@ namespace SYSALIN.Client.Ship.Hull
                     RendererSourceData data = materialData[i];
 
                     Color color = data.Off * amount * Setting.globalEmissionIntensity;
-                    if (data.Render == null)
+                    if (data.RenderSource == null)
                     {
                         continue;
                     }
 
                     // Reads the current block first so other properties on the emission material
                     // slot are kept when the color is written.
-                    data.Render.GetPropertyBlock(data.MaterialPropertyBlock, Setting.emissionMaterial);
+                    data.RenderSource.GetPropertyBlock(data.MaterialPropertyBlock, Setting.emissionMaterial);
                     data.MaterialPropertyBlock.SetColor("_EmissiveColor", color);
-                    data.Render.SetPropertyBlock(data.MaterialPropertyBlock, Setting.emissionMaterial);
+                    data.RenderSource.SetPropertyBlock(data.MaterialPropertyBlock, Setting.emissionMaterial);
                 }
             }
         }

@@ -9,7 +9,7 @@ namespace SYSALIN.Client.Ship.Interactions
 	/// Scene-side actor for a ship item socket, holding the events, hints and references that
 	/// present a hull-side CarryablesSocket.
 	/// </summary>
-	public class CarryablesSocketActor : MonoBehaviour
+	public partial class CarryablesSocketActor : MonoBehaviour
 	{
 		/// <summary>
 		/// Collection of listeners; as its type name says, they unsubscribe automatically, so

@@ -155,16 +155,16 @@ namespace SYSALIN.Client.Ship.Views
                 for (int i = 0; i < _materialData.Count; i++)
                 {
                     RendererSourceData data = _materialData[i];
-                    if (data.Render == null)
+                    if (data.RenderSource == null)
                         continue;
 
-                    data.Render.GetPropertyBlock(data.MaterialPropertyBlock, setting.emissionMaterial);
+                    data.RenderSource.GetPropertyBlock(data.MaterialPropertyBlock, setting.emissionMaterial);
                     data.MaterialPropertyBlock.SetColor("_EmissiveColor", color);
 
                     // Records what was last written so the tween continues from the shown color.
                     _currentColor = color;
 
-                    data.Render.SetPropertyBlock(data.MaterialPropertyBlock, setting.emissionMaterial);
+                    data.RenderSource.SetPropertyBlock(data.MaterialPropertyBlock, setting.emissionMaterial);
                     if (hdLight)
                     {
                         // Example: a color whose largest component is 0.4 gives a light intensity
