@@ -87,7 +87,7 @@ public class ShipLoadout
 
 	public PlayerControlledShip InitializeShip(Vector3 Position, Quaternion Rotation)
 	{
-		Logger.LogClient($"[ShipLoadout] Creating Ship {ReferenceShip.GetResourceAssetPath()}");
+		Debugger.LogClient($"[ShipLoadout] Creating Ship {ReferenceShip.GetResourceAssetPath()}");
 		
 		// The prefab must carry a PlayerControlledShip component, or GetComponent returns null and
 		// Instantiate throws.

@@ -52,6 +52,19 @@ namespace SYSALIN
 		{
 		}
 
+		/// <summary>
+		/// A log line about this client's own work (as opposed to the host's).
+		/// </summary>
+		public static void LogClient(object message, UnityEngine.Object context = null)
+		{
+			UnityEngine.Debug.Log(PrependFrameTime("[Client] " + message), context);
+		}
+
+		/// <summary>
+		/// True in development builds, as UnityEngine.Debug reports it.
+		/// </summary>
+		public static bool isDebugBuild => UnityEngine.Debug.isDebugBuild;
+
 		public static void LogWarning(object message, UnityEngine.Object context = null)
 		{
 			UnityEngine.Debug.unityLogger.Log(LogType.Warning, (object)PrependFrameTime(message.ToString()), context);

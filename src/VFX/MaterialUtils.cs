@@ -72,6 +72,14 @@ namespace VFX
 
     public static class MaterialUtils
     {
+        /// <summary>
+        /// The source colour at the given brightness amount (0 dark, 1 as recorded).
+        /// </summary>
+        public static IntensityAdjustment Intensity(Color source, float amount)
+        {
+            return new IntensityAdjustment(source, amount);
+        }
+
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.AggressiveInlining)]
         public static int[] GetMaterialIndexesUsingProperty(
             Renderer renderer,
@@ -180,15 +188,15 @@ namespace VFX
                     // intensity.
                     switch (style)
                     {
-                        case LightFlickerEffect.Weaken:
+                        case LightFlickerEffect weaken when weaken == LightFlickerEffect.Weaken:
                             adjustment = Intensity(sourceColor, amount);
                             break;
 
-                        case LightFlickerEffect.Strengthen:
+                        case LightFlickerEffect strengthen when strengthen == LightFlickerEffect.Strengthen:
                             adjustment = Intensity(sourceColor, amount);
                             break;
 
-                        case LightFlickerEffect.None:
+                        case LightFlickerEffect none when none == LightFlickerEffect.None:
                             adjustment = Intensity(sourceColor, amount);
                             break;
 
@@ -271,14 +279,14 @@ namespace VFX
             {
                 // Any amount of zero or less turns the light off completely rather than committing
                 // a black color.
-                lightSource.SourceLight.enabled = !(amount <= 0);
+                lightSource.LightSource.enabled = !(amount <= 0);
 
                 var adjustment = style switch
                 {
-                    LightFlickerEffect.Weaken => Intensity(lightSource.OriginalColor, amount),
-                    LightFlickerEffect.Strengthen => Intensity(lightSource.OriginalColor, amount),
-                    LightFlickerEffect.None => Intensity(lightSource.OriginalColor, amount),
-                    _ => Intensity(lightSource.OriginalColor, 1)
+                    var weaken when weaken == LightFlickerEffect.Weaken => Intensity(lightSource.OriginalLightColor, amount),
+                    var strengthen when strengthen == LightFlickerEffect.Strengthen => Intensity(lightSource.OriginalLightColor, amount),
+                    var none when none == LightFlickerEffect.None => Intensity(lightSource.OriginalLightColor, amount),
+                    _ => Intensity(lightSource.OriginalLightColor, 1)
                 };
 
                 lightSource.Commit(adjustment.Red, adjustment.Green, adjustment.Blue);

@@ -115,6 +115,43 @@ namespace SYSALIN.Network
         }
 
         /// <summary>
+        /// Subscribes the handler to the channel; it is unsubscribed with the rest of the collection.
+        /// </summary>
+        public void Add(Channel channel, Action handler) => channel?.Subscribe(handler, this);
+
+        public void Add<T>(Channel<T> channel, Action<T> handler) => channel?.Subscribe(handler, this);
+
+        public void Add<T, TU>(Channel<T, TU> channel, Action<T, TU> handler) => channel?.Subscribe(handler, this);
+
+        public void Register(Channel channel, Action handler) => Add(channel, handler);
+
+        public void Register<T>(Channel<T> channel, Action<T> handler) => Add(channel, handler);
+
+        public void Register<T, TU>(Channel<T, TU> channel, Action<T, TU> handler) => Add(channel, handler);
+
+        /// <summary>
+        /// Registers the handler for the named global event (Opsive's event bus); it is
+        /// unregistered with the rest of the collection.
+        /// </summary>
+        public void Register(string eventName, Action handler)
+        {
+            Opsive.Shared.Events.EventHandler.RegisterEvent(eventName, handler);
+            autoUnsubscribe.Add(() => Opsive.Shared.Events.EventHandler.UnregisterEvent(eventName, handler));
+        }
+
+        public void Register<T>(string eventName, Action<T> handler)
+        {
+            Opsive.Shared.Events.EventHandler.RegisterEvent(eventName, handler);
+            autoUnsubscribe.Add(() => Opsive.Shared.Events.EventHandler.UnregisterEvent(eventName, handler));
+        }
+
+        public void Register<T1, T2>(string eventName, Action<T1, T2> handler)
+        {
+            Opsive.Shared.Events.EventHandler.RegisterEvent(eventName, handler);
+            autoUnsubscribe.Add(() => Opsive.Shared.Events.EventHandler.UnregisterEvent(eventName, handler));
+        }
+
+        /// <summary>
         /// Removes every handler that Add subscribed to this input action.
         /// </summary>
         public void Remove(InputAction action)

@@ -32,6 +32,35 @@ namespace UI.Core
             return element.schedule.Execute(() => action(element)).StartingIn((long)(delayBy * 1000f));
         }
 
+        public const string BLUR_TOOLTIP_CLASS = "blur-tooltip";
+        public const string BLURRED_CLASS = "blurred";
+
+        /// <summary>
+        /// Shows the tooltip over the whole document with the rest blurred behind it; the tooltip
+        /// replaces any blur tooltip shown before and removes the blur when it leaves the panel.
+        /// </summary>
+        public static void RequireElementBlurTooltip(this VisualElement root, VisualElement tooltip)
+        {
+            if (root == null || tooltip == null)
+            {
+                return;
+            }
+
+            foreach (var old in root.Query(className: BLUR_TOOLTIP_CLASS).ToList())
+            {
+                if (old != tooltip)
+                {
+                    old.RemoveFromHierarchy();
+                }
+            }
+
+            tooltip.AddToClassList(BLUR_TOOLTIP_CLASS);
+            root.AddToClassList(BLURRED_CLASS);
+            tooltip.RegisterCallback<DetachFromPanelEvent>(_ => root.RemoveFromClassList(BLURRED_CLASS));
+            root.Add(tooltip);
+            tooltip.BringToFront();
+        }
+
         /// <summary>
         /// Adds or removes the class only when its presence changes.
         /// </summary>

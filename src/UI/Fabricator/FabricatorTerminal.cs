@@ -146,7 +146,7 @@ namespace UI.Fabricator
         }
         public void ChangedWorking(bool obj)
         {
-            UIDoc.rootVisualElement.root.ToggleInClassListIfNew("fabricator-state__working", Fabricator.IsWorking == 1);
+            UIDoc.rootVisualElement.GetRoot().ToggleInClassListIfNew("fabricator-state__working", Fabricator.IsWorking == 1);
             Refresh(false);
         }
         public void OnEnterUI()

@@ -71,6 +71,25 @@ namespace Opsive.Shared.Input
         public bool GameplayInputEnabled => m_GameplayInputEnabled;
         public virtual bool CanCheckForController => true;
 
+        /// <summary>
+        /// Raised when an input action map is requested (start) or released (stop), with the map's
+        /// name; the game's input request stack raises them through RaiseInputActionMapRequest.
+        /// </summary>
+        public event System.Action<string> InputActionMapRequestStart;
+        public event System.Action<string> InputActionMapRequestStop;
+
+        public void RaiseInputActionMapRequest(string mapName, bool start)
+        {
+            if (start)
+            {
+                InputActionMapRequestStart?.Invoke(mapName);
+            }
+            else
+            {
+                InputActionMapRequestStop?.Invoke(mapName);
+            }
+        }
+
         public virtual void Awake()
         {
             if (Instance == null)

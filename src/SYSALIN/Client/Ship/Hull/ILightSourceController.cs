@@ -13,5 +13,15 @@ namespace SYSALIN.Client.Ship.Hull
         /// Unregister with the same room used to register.
         /// </summary>
         void Unregister(Room room, ILightSourceReceiver poweredLightSource);
+
+        /// <summary>
+        /// The light state shared by the controller's rooms (alarm cycle, flash reasons).
+        /// </summary>
+        LocationLightState LocationState { get; }
+
+        /// <summary>
+        /// Registers the light source for the room it stands in.
+        /// </summary>
+        void RegisterLightSource(PoweredLightSource lightSource);
     }
 }

@@ -17,5 +17,6 @@ namespace SYSALIN.Client.Ship.Hull
         SilentMode,
         ImpulseCharge,
         PowerFailure,
+        None,
     }
 }

@@ -17,7 +17,7 @@ namespace SYSALIN.Client.Ship.Hull
     /// <summary>
     /// Responsible for sending commands to light sources to control them
     /// </summary>
-    public class LightSourceController : MonoBehaviour, ILightSourceController
+    public partial class LightSourceController : MonoBehaviour, ILightSourceController
     {
         /// <summary>
         /// Per-room light states with flash reasons, plus reactions to hits, tracking, pressure,

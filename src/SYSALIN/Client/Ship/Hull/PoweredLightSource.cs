@@ -258,7 +258,7 @@ namespace SYSALIN.Client.Ship.Hull
 
                     // Final color is the stored off color scaled by amount and by the global
                     // intensity; amount 0 gives black.
-                    Color color = data.Off * amount * Setting.globalLightIntensity;
+                    Color color = data.OriginalLightColor * amount * Setting.globalLightIntensity;
                     source.color = color;
                 }
             }

@@ -8,7 +8,7 @@ namespace SYSALIN.Client.Ship.Interactions
 	/// Two-state switch built on the clicker, with separate events and hints for switching on and
 	/// off.
 	/// </summary>
-	public class SwitchClicker : ClickerInteractable
+	public partial class SwitchClicker : ClickerInteractable
 	{
 		[SerializeField] public UnityEvent OnSwitchedOff = new();
 		[SerializeField] public UnityEvent OnSwitchedOn = new();
