@@ -10,7 +10,6 @@ namespace UI
     using System;
     using System.Linq;
     using Gameplay.Mutators;
-    using static Networking.CosmeticManager;
 
     public static class UItoolkitExtensionMethods
     {
