@@ -237,7 +237,7 @@ namespace ResourceAssets
                     continue;
                 }
 
-                if (def.UnlockOptions.UnlockCriteria == UnlockCriteriaType.Rank)
+                if (def.UnlockOptions.UnlockCriteria == UnlockCriteriaType.PlayerRank)
                 {
                     if (rank == def.UnlockOptions.RankToUnlock)
                     {

@@ -158,7 +158,7 @@ namespace Gameplay.Defects
 			{
 				if (this.clicker != null)
 				{
-					this.clicker.Interactable = true;
+					this.clicker.IsInteractive = true;
 				}
 
 				this.HasBeenActivated = true;
@@ -287,7 +287,7 @@ namespace Gameplay.Defects
 				this.HasBeenActivated = false;
 				if (this.clicker is not null)
 				{
-					this.clicker.Interactable = false;
+					this.clicker.IsInteractive = false;
 				}
 			}
 			else

@@ -142,7 +142,7 @@ namespace Gameplay.Terminals {
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void OnPowerStateChange(bool isOn) {
             if (uiDoc is null) return;
-            interactClicker.IsInteractable = isOn;
+            interactClicker.IsInteractive = isOn;
             
             // The overlay also shows while powered if the UI root is not enabled in the hierarchy.
             offlineOverlay.SetActive(!isOn || !uiDoc.rootVisualElement.enabledInHierarchy);

@@ -56,5 +56,15 @@ namespace SYSALIN.Client.Player
             LockedModes &= ~mode;
             UpdateInteractionMode(mode, false);
         }
+
+        public void ActivateMode(Interactions.InteractionMode mode)
+        {
+            SetInteractionMode(mode, true);
+        }
+
+        public void DeactivateMode(Interactions.InteractionMode mode)
+        {
+            SetInteractionMode(mode, false);
+        }
     }
 }

@@ -26,7 +26,11 @@ namespace SYSALIN.Client.UserData
         /// <summary>
         /// Manual leaves the unlock to explicit code rather than a rule.
         /// </summary>
-        Manual
+        Manual,
+        /// <summary>
+        /// Unlocked by the rank reached in the lobby (the rank shown to other players).
+        /// </summary>
+        LobbyRank
     }
 
     public interface IUnlockRequirementOptions

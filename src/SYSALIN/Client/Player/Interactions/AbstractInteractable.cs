@@ -128,6 +128,27 @@ namespace SYSALIN.Client.Player.Interactions
         /// The "this != null" check uses Unity's overloaded equality, so a destroyed component
         /// reports false.
         /// </summary>
+        public bool _activated;
+
+        /// <summary>
+        /// True while the player is within reach of this interactable; the interactable is
+        /// highlighted exactly while activated.
+        /// </summary>
+        public bool Activated
+        {
+            get => _activated;
+            set
+            {
+                if (_activated == value)
+                {
+                    return;
+                }
+
+                _activated = value;
+                SetHighlighted(value);
+            }
+        }
+
         public bool CanShowContextInfo => ShowContextInfo && this != null && ContextInfo != null && ClickerCollider != null;
 
         public ContextInfoProvider ContextInfoProvider;

@@ -84,6 +84,31 @@ namespace SYSALIN.Client.Player.Interactions
     /// </summary>
     public class ContextInfoViewModel
     {
+        public ContextInfoViewModel()
+        {
+        }
+
+        /// <summary>
+        /// A copy of the original model with the modifier applied to the copy; the original stays
+        /// as it was.
+        /// </summary>
+        public ContextInfoViewModel(ContextInfoViewModel original, ContextInfoModifier modifier = null)
+        {
+            if (original != null)
+            {
+                foreach (var field in typeof(ContextInfoViewModel).GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic))
+                {
+                    field.SetValue(this, field.GetValue(original));
+                }
+
+                if (original.Tags != null)
+                {
+                    Tags = new List<CsTag>(original.Tags);
+                }
+            }
+
+            modifier?.Modify(this);
+        }
 
         public string Header;
         public string Body;

@@ -48,5 +48,10 @@ namespace SYSALIN.Client.Player.Interactions
         /// The highest bit is 25, well inside the 31 bits an int flag can use.
         /// </summary>
         WorldSpaceUI = 1 << 25, // 0x2000000 World space UI, such as periscope screen
+        Apartment = 1 << 26, // 0x4000000 in the apartment (hub) area
+        Ship = 1 << 27, // 0x8000000 on board the ship
+        ApartmentActive = 1 << 28, // 0x10000000 apartment interactions running
+        ShipActive = 1 << 29, // 0x20000000 ship interactions running
+        NoInteraction = 1 << 30, // 0x40000000 interactions switched off
     }
 }

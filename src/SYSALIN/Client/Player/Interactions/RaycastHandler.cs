@@ -3,6 +3,7 @@ using System.Runtime.CompilerServices;
 using SYSALIN.Client.Ship.Interactions;
 using SYSALIN.Objects;
 using Opsive.UltimateCharacterController.Game;
+using Opsive.UltimateCharacterController.Camera;
 using UnityEngine;
 
 namespace SYSALIN.Client.Player.Interactions
@@ -93,7 +94,7 @@ namespace SYSALIN.Client.Player.Interactions
                 return true;
             }
 
-            Vector3 playerPos = Player.Player.Local.transform.position;
+            Vector3 playerPos = SYSALIN.Game.Player.Player.Local.transform.position;
             Vector3 hitPoint = hit.point;
 
             bool withinRange = (playerPos - hitPoint).sqrMagnitude < DEFAULT_INTERACT_DISTANCE * DEFAULT_INTERACT_DISTANCE;

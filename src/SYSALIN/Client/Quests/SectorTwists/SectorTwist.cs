@@ -55,7 +55,7 @@ namespace SYSALIN.Client.Quests.SectorTwists
         [NonSerialized]
         public int _nextStageTimestamp = 0;
 
-        public TwistState _currentState   = TwistState.Restart;
+        public TwistState _currentState   = TwistState.Idle;
 
         public GUIDUnion ContainerGuid { get; set; }
         public Occurence Occurence => occurence;
@@ -101,11 +101,11 @@ namespace SYSALIN.Client.Quests.SectorTwists
             // global restart event.
             switch (_currentState)
             {
-                case TwistState.Restart:
+                case TwistState.Idle:
                     break;
                 case TwistState.Warning:
                     break;
-                case TwistState.Constant:
+                case TwistState.Active:
                     UpdateConstantTwist();
                     break;
             }
@@ -143,7 +143,7 @@ namespace SYSALIN.Client.Quests.SectorTwists
                 case TwistState.Warning:
                     RunEffectWarning();
                     break;
-                case TwistState.Restart:
+                case TwistState.Idle:
                     RunEffect();
                     break;
             }
@@ -197,7 +197,7 @@ namespace SYSALIN.Client.Quests.SectorTwists
         {
             // State changes before the fade begins, so FixedUpdate starts the constant update at
             // once.
-            this.SetState(TwistState.Constant);
+            this.SetState(TwistState.Active);
             
             FadeInVolumetrics();
         }

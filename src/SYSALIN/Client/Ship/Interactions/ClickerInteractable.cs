@@ -11,7 +11,7 @@ namespace SYSALIN.Client.Ship.Interactions
 	/// Base clickable control, exposing press, release, highlight and clickability as inspector
 	/// events and C# events.
 	/// </summary>
-	public class ClickerInteractable : SYSALIN.Client.Player.Interactions.AbstractInteractable
+	public partial class ClickerInteractable : SYSALIN.Client.Player.Interactions.AbstractInteractable
 	{
 		[SerializeField] public BoolEvent canBeClicked = new();
 		[SerializeField] public BoolEvent clickerHighlighted = new();

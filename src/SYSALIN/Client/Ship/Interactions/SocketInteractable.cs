@@ -14,5 +14,27 @@ namespace SYSALIN.Client.Ship.Interactions
         public CarryablesSocketActor SocketActor { get; set; }
 
         public void SetSocketActor(CarryablesSocketActor carryablesSocketActor) => SocketActor = carryablesSocketActor;
+
+        public bool _hovering;
+
+        public event System.Action<bool> HoveringChanged;
+
+        /// <summary>
+        /// True while the player points at this socket with something to put in.
+        /// </summary>
+        public bool Hovering
+        {
+            get => _hovering;
+            set
+            {
+                if (_hovering == value)
+                {
+                    return;
+                }
+
+                _hovering = value;
+                HoveringChanged?.Invoke(value);
+            }
+        }
     }
 }
