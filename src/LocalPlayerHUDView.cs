@@ -59,17 +59,17 @@ public class LocalPlayerHUDView : BasePlayerHUD
 
     public void ToggleOxygenTank(bool state)
     {
-        oxygenResource.text.text = state ? "-Attaching-" : "[Oxygen Tank]";
+        oxygenResource.valueLabel.text = state ? "-Attaching-" : "[Oxygen Tank]";
 
         // Shows "-Attaching-" for 2 s, then rewrites the label every second from the exposure
         // state; the schedule runs until a false state pauses it.
-        if (state) barReturnToNormal = oxygenResource.text.schedule.Execute(() => oxygenResource.text.text = data.ExposureState.State.Equals("jetpack") ? UIColorSettings.GetResourceName(EResourceName.Jetpack) : UIColorSettings.GetResourceName(EResourceName.Oxygen)).Every(1 * 1000).StartingIn(2 * 1000); //Needs to return to normal after 2 seconds
+        if (state) barReturnToNormal = oxygenResource.valueLabel.schedule.Execute(() => oxygenResource.valueLabel.text = data.ExposureState.State.Equals("jetpack") ? UIColorSettings.GetResourceName(EResourceName.Jetpack) : UIColorSettings.GetResourceName(EResourceName.Oxygen)).Every(1 * 1000).StartingIn(2 * 1000); //Needs to return to normal after 2 seconds
         else barReturnToNormal?.Pause();
     }
 
     public void UpdateTemperature(int obj)
     {
-        temperature.text.text = UIColorSettings.GetTemperatureResourceName(obj);
+        temperature.valueLabel.text = UIColorSettings.GetTemperatureResourceName(obj);
     }
     #endregion
 
@@ -113,8 +113,8 @@ public class LocalPlayerHUDView : BasePlayerHUD
         // loses the "low" class.
         if (data.JetpackTank.Value < 0.0f) //there is no tank
         {
-            oxygenResource.text.text = UIColorSettings.GetResourceName(EResourceName.Oxygen);
-            oxygenResource.ClassRemove("low");
+            oxygenResource.valueLabel.text = UIColorSettings.GetResourceName(EResourceName.Oxygen);
+            oxygenResource.RemoveFromClassList("low");
         }
 
         // ox is a 0..1 fraction; 0.5 gives a half-height bar.

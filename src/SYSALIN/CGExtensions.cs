@@ -15,7 +15,7 @@ namespace SYSALIN
         /// Is an object either missing (false) or has <see cref="CGBaseObject.IsBeingDestroyed"/> (false).
         /// </summary>
         [MethodImpl(MethodImplOptions.AggressiveInlining)]
-        public static bool Valid(this IBaseObject baseObj) { return baseObj != null && !baseObj.IsBeingDestroyed; }
+        public static bool Valid(this IBaseObject baseObj) { return baseObj != null && !baseObj.IsDestroyed; }
         
         /// <summary>
         /// Is an object either missing (false) or <see cref="OrbitObject.BodyType"/> has state Being Destroyed (false).

@@ -1,3 +1,5 @@
+using ResourceAssets;
+
 namespace SYSALIN
 {
     /// <summary>
@@ -11,6 +13,21 @@ namespace SYSALIN
         public static void SendGameStartedEvent(GameSession gameSession)
         {
             AnalyticsManager.Instance.SendGameSessionStart(gameSession?.ActiveQuest?.AssetName ?? "None");
+        }
+
+        /// <summary>
+        /// Sends the end of a session: whether the players won, the mission time in seconds and
+        /// the quest asset's guid.
+        /// </summary>
+        public static void SendGameCompletedEvent(GameSession gameSession, GameSessionSector room, SYSALIN.Client.GameResults results)
+        {
+            if (results == null)
+            {
+                return;
+            }
+
+            var questGuid = gameSession?.ActiveQuest != null ? gameSession.ActiveQuest.assetGuid : default;
+            AnalyticsManager.Instance.SendGameSessionEnd(results.DidPlayersWin(), results.MissionTime.TotalSeconds, questGuid);
         }
     }
 }

@@ -13,6 +13,18 @@ namespace SYSALIN
         public static readonly NetRunnerConfiguration Configuration = new NetRunnerConfiguration();
 
         /// <summary>
+        /// Destroys the runner's container object (the networked game's scene root) once the game
+        /// is left; the next game makes a new one.
+        /// </summary>
+        public void DestroyContainer()
+        {
+            if (this != null && gameObject != null)
+            {
+                UnityEngine.Object.Destroy(gameObject);
+            }
+        }
+
+        /// <summary>
         /// The networked game's configuration: the local player its assets are assigned to.
         /// </summary>
         public class NetRunnerConfiguration

@@ -121,7 +121,7 @@ namespace SYSALIN.Profile
 
 			foreach (var blockedPlayer in blockedPlayers)
 			{
-				save.data.Add(blockedPlayer.Id);
+				save.data.Add(blockedPlayer.PlayFabID);
 			}
 
 			string serializedData = JsonUtility.ToJson(save, true);

@@ -7,5 +7,20 @@ namespace UI.Core
     {
         void Activate();
         void Deactivate();
+
+        /// <summary>
+        /// Activates or deactivates to match the owner's new state.
+        /// </summary>
+        void OnActivateUpdate(bool active)
+        {
+            if (active)
+            {
+                Activate();
+            }
+            else
+            {
+                Deactivate();
+            }
+        }
     }
 }

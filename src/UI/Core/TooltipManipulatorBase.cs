@@ -8,9 +8,28 @@ namespace UI.Core
     {
         public IToolTipDataProvider<DataType> targetDataProvider;
         public VisualElement _currentTarget;
-        public TooltipVEType toolTipElement => TooltipBaseVE.Instance as TooltipVEType;
+        public TooltipVEType toolTipElement => Provider ?? TooltipBaseVE.Instance as TooltipVEType;
         public DataType Data;
         public DataType AdditionalData;
+
+        /// <summary>
+        /// The tooltip element this manipulator shows its data in; the shared tooltip when unset.
+        /// </summary>
+        public TooltipVEType Provider;
+
+        /// <summary>
+        /// Raised when the manipulator takes new data from its target.
+        /// </summary>
+        public UnityEngine.Events.UnityEvent OnInfoModified = new UnityEngine.Events.UnityEvent();
+
+        public TooltipManipulatorBase()
+        {
+        }
+
+        public TooltipManipulatorBase(DataType data)
+        {
+            Data = data;
+        }
 
         public override void RegisterCallbacksOnTarget()
         {
@@ -56,6 +75,7 @@ namespace UI.Core
                     {
                         targetDataProvider = (dp as IToolTipDataProvider<DataType>);
                         Data = targetDataProvider.TooltipData;
+                        OnInfoModified.Invoke();
                         toolTipElement.AdjustTarget(parent);
                         _currentTarget = parent;
                         toolTipElement.Setup(Data);

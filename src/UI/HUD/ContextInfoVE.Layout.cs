@@ -26,6 +26,17 @@ namespace UI.HUD
 		public Tweener tweener;
 
 		/// <summary>
+		/// Shows the view model that the hover data carries; nothing when it carries none.
+		/// </summary>
+		public void Setup(ContextHoverData data)
+		{
+			if (data?.ContextInfo != null)
+			{
+				Show(data.ContextInfo);
+			}
+		}
+
+		/// <summary>
 		/// The module description element on this panel that provides the stat modifiers; false when
 		/// there is none or it has no module.
 		/// </summary>

@@ -34,11 +34,11 @@ namespace UI.ObjectMarker
         {
             {
                 EMarkerModifiers.Highlight,
-                new[] { Style.FromUSS("marker-mod-highlight") }
+                "marker-mod-highlight"
             },
             {
                 EMarkerModifiers.Elite,
-                new[] { Style.FromUSS("marker-mod-elite") }
+                "marker-mod-elite"
             }
         };
         /// <summary>

@@ -19,7 +19,7 @@ namespace UI.ObjectMarker
 {
     public class UrgencyMarkerTarget : MonoBehaviour
     {
-        public EUrgencyMarkerTargetSource TargetSourceType;
+        public global::EUrgencyMarkerTargetSource TargetSourceType;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public IEnumerator Start()
@@ -31,7 +31,7 @@ namespace UI.ObjectMarker
             {
                 // When the component is missing, the guarded case fails and the marker stays for
                 // good.
-                case EUrgencyMarkerTargetSource.StarSystem when TryGetComponent(out StarSystem sys):
+                case global::EUrgencyMarkerTargetSource.StarSystem when TryGetComponent(out StarSystem sys):
                     if (sys.Status.IsOpen)
                         Destroy(gameObject);
                     else
@@ -43,11 +43,11 @@ namespace UI.ObjectMarker
                                 Destroy(gameObject);
                         };
                     break;
-                case EUrgencyMarkerTargetSource.UI:
+                case global::EUrgencyMarkerTargetSource.UI:
                     break;
-                case EUrgencyMarkerTargetSource.Item:
+                case global::EUrgencyMarkerTargetSource.Item:
                     break;
-                case EUrgencyMarkerTargetSource.Location when TryGetComponent(out Location lct):
+                case global::EUrgencyMarkerTargetSource.Location when TryGetComponent(out Location lct):
                 {
                     if (lct.IsOpen)
                         Destroy(gameObject);
@@ -59,7 +59,7 @@ namespace UI.ObjectMarker
                         };
                     break;
                 }
-                case EUrgencyMarkerTargetSource.Wormhole when TryGetComponent(out SolarSystemWormhole wormhole):
+                case global::EUrgencyMarkerTargetSource.Wormhole when TryGetComponent(out SolarSystemWormhole wormhole):
                 {
                     if (wormhole.Status.IsOpen)
                         Destroy(gameObject);

@@ -316,7 +316,7 @@ namespace UI.ObjectMarker
                     && !_shipPowered) 
                     || _lastBreakerStateChange && !_breakersWarningThrown)
             {
-                UpdateMarker(_markerTargets[EUrgencyMarkerTargetSource.ButtonPanel], MarkerOnPowerButtonInfo);
+                UpdateMarker(_markerTargets[EUrgencyMarkerTargetSource.ShipPowerButton], MarkerOnPowerButtonInfo);
             
                 if (_lastBreakerStateChange && !_breakersWarningThrown)
                     _breakersWarningThrown = true;
@@ -335,7 +335,7 @@ namespace UI.ObjectMarker
                 // passed; with no breakers known it never shows.
                 if ((_totalBreakers != 0 && _flippedBreakers != _totalBreakers) && Time.time > _disableMarkerTimeStamp)
                 {
-                    UpdateMarker(_markerTargets[EUrgencyMarkerTargetSource.Breakers], MarkerOnBreakersInfo);
+                    UpdateMarker(_markerTargets[EUrgencyMarkerTargetSource.ShipPowerBreaker], MarkerOnBreakersInfo);
                     return true;
                 }
             }
@@ -429,10 +429,10 @@ namespace UI.ObjectMarker
 
             // Both checks run and the later match wins the position.
             if (MarkerOnBreakers())
-                _markerVe.WorldPos = _markerTargets[EUrgencyMarkerTargetSource.Breakers].position;
+                _markerVe.WorldPos = _markerTargets[EUrgencyMarkerTargetSource.ShipPowerBreaker].position;
             
             if (MarkerOnPowerButton())
-                _markerVe.WorldPos = _markerTargets[EUrgencyMarkerTargetSource.ButtonPanel].position;  
+                _markerVe.WorldPos = _markerTargets[EUrgencyMarkerTargetSource.ShipPowerButton].position;  
         }
         
         public void OnPowerBreakerStateChanged(bool breakerOn)

@@ -28,6 +28,12 @@ namespace Client.Player.Interactions
 
         public string ContextInfoName => name;
 
+        /// <summary>
+        /// How rare the described item is; lists sort by it.
+        /// </summary>
+        [SerializeField]
+        public SYSALIN.Ship.Object.RarityType Rarity;
+
         [NonSerialized]
         public ContextPriority ContextInfoPriority = ContextPriority.Default;
 

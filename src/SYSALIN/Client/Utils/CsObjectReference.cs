@@ -88,7 +88,7 @@ namespace SYSALIN.Client.Utils
 
             return new CsObjectReference
             {
-                orbitObjectRef = new ResourceAssets.CloneStarObjectRef(def),
+                orbitObjectRef = new ResourceAssets.CloneStarObjectRef { guid = def.GUID },
             };
         }
 
@@ -177,6 +177,25 @@ namespace SYSALIN.Client.Utils
             return "None -- this shouldn't happen";
 
 
+        }
+
+        /// <summary>
+        /// The asset the reference names by prefab (its definition's item data); null for the other
+        /// comparisons or an unknown guid.
+        /// </summary>
+        public object ItemData =>
+            compareMethod == Comparison.Prefab && orbitObjectRef != null ? GUIDUnion.GetAssetFromGUID(orbitObjectRef.GUID) : null;
+
+        /// <summary>
+        /// A reference to the object with that asset guid (a prefab comparison).
+        /// </summary>
+        public static implicit operator CsObjectReference(GUIDUnion guid)
+        {
+            return new CsObjectReference
+            {
+                compareMethod = Comparison.Prefab,
+                orbitObjectRef = new CloneStarObjectRef { guid = guid }
+            };
         }
 
         [Serializable]

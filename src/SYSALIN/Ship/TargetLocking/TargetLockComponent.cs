@@ -111,7 +111,7 @@ namespace SYSALIN.Ship.TargetLocking
 
             _listeners.UnsubscribeAll();
             NetworkEventBus.Unsubscribe(_listeners);
-            ViewEventBus.Local.Unsubscribe(_listeners);
+            ViewEventBus.Instance?.Unsubscribe(_listeners);
 
             MonoBehaviourPT.Instance.StopCoroutines(this);
         }

@@ -23,6 +23,26 @@ namespace SYSALIN.UI.MainMenu
         public VisualTreeAsset ModuleSlotLayout;
 
         /// <summary>
+        /// The context info of the ship itself; this entry's own info when none is set.
+        /// </summary>
+        [SerializeField]
+        public ContextInfo shipContextInfo;
+
+        /// <summary>
+        /// The asset guid of the ship this entry stands for.
+        /// </summary>
+        [SerializeField]
+        public ResourceAssets.GUIDUnion shipGuid;
+
+        public ContextInfo ShipContextInfo
+        {
+            get => shipContextInfo != null ? shipContextInfo : this;
+            set => shipContextInfo = value;
+        }
+
+        public ResourceAssets.GUIDUnion ShipGuid => shipGuid;
+
+        /// <summary>
         /// The property is read-only, so the prefab is set through the serialized field in the
         /// inspector.
         /// </summary>
