@@ -55,7 +55,7 @@ namespace Client.Player.Interactions
             {
                 if (this.targetCarryableMod.ItemIcon != null)
                 {
-                    contextInfo.Icon = this.targetCarryableMod.ItemIcon.texture;
+                    contextInfo.Icon = this.targetCarryableMod.ItemIcon;
                 }
 
                 contextInfo.Header = this.targetCarryableMod.Tooltip;

@@ -43,7 +43,7 @@ namespace Client.Player.Interactions
                 {
                     PowerCoreModule prefabModule = data.Module;
 
-                    contextInfo.Icon = prefabModule.IconSprite.texture;
+                    contextInfo.Icon = prefabModule.IconSprite;
                     contextInfo.SecondaryName = null;
                     contextInfo.Subtitle = prefabModule.DescriptionText;
                     return;

@@ -112,7 +112,7 @@ namespace SYSALIN.Client.Player.Interactions
                 bool hitIsAbovePlayer = (hit.point.y - playerPos.y) > 1.8f;
                 bool horizontalDistance = Vector3.Dot((playerPos - hit.point).normalized, hit.normal) > upperDeckInteractable.DOT_THRESHOLD;
                 bool flatSurface = !withinRange && hasNormal && horizontalDistance && hitIsAbovePlayer;
-                bool weirdCaseIveFixedButStillHappens = Math.Abs(hit.normal.y) is > 0.95f and < 1f;
+                bool weirdCaseIveFixedButStillHappens = System.Math.Abs(hit.normal.y) is > 0.95f and < 1f;
 
                 if (!withinRange && !flatSurface && !weirdCaseIveFixedButStillHappens)
                 {
