@@ -8,7 +8,7 @@ namespace UI.MainHUD
     /// <summary>
     /// HUD element for the local player; pushes controller values to the view every frame.
     /// </summary>
-    public class PlayerHUD : HUDElement
+    public partial class PlayerHUD : HUDElement
     {
         public LocalPlayerHUDView view;
         public LocalPlayerHUDController controller;

@@ -162,7 +162,7 @@ namespace UI.ObjectMarker
         public bool ShowHealthBarCondition
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => (ShowHealthBar.Value && HasReceivedDamage) || LockedOn || Ve.Focused;
+            get => (ShowHealthBar.Value && HasReceivedDamage) || LockedOn || IsFocused;
         }
         
         [MethodImpl(MethodImplOptions.NoInlining)]

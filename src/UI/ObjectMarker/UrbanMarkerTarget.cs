@@ -3,6 +3,7 @@ using UnityEngine;
 using SYSALIN.Space;
 using System.Runtime.CompilerServices;
 using SYSALIN.Objects;
+using Gameplay.Location;
 using SolarSystemWormhole = Gameplay.Location.SolarSystemWormhole;
 using Sirenix.OdinInspector;
 

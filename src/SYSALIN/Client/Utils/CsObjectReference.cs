@@ -80,7 +80,7 @@ namespace SYSALIN.Client.Utils
                 .Cast<CloneStarObjectDef>()
                 .First(x => x.ObjectName == objectName);
 #else
-            var def = CloneStarObjectBank.Instance?.Assets.FirstOrDefault(x => x.ObjectName == objectName);
+            var def = CloneStarObjectContainer.Instance?.Assets.FirstOrDefault(x => x.ObjectName == objectName);
 #endif
 
             if (def is null)
