@@ -32,6 +32,19 @@ namespace UI
                 = (data).MakeTooltip(root, TooltipDirection.Relative);
             return tool;
         }
+
+        /// <summary>
+        /// Shows the hover data as a tooltip when the pointer enters the element.
+        /// </summary>
+        public static TooltipManipulatorBase<ContextInfoTooltipVE, ContextHoverData> MakeTooltip(this ContextHoverData data, VisualElement root, TooltipDirection direction = TooltipDirection.Relative)
+        {
+            var tool = new TooltipManipulatorBase<ContextInfoTooltipVE, ContextHoverData>(data)
+            {
+                Direction = direction
+            };
+            root?.AddManipulator(tool);
+            return tool;
+        }
         #endregion CONTEXT INFO
     }
 }

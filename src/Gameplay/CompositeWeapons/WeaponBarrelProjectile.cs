@@ -216,12 +216,12 @@ namespace Gameplay.CompositeWeapons
 			{
 				// continuousDelayDiode is used without a null check here, unlike in the continuous
 				// setup.
-				continuousDelayDiode.Deactivate();
+				continuousDelayDiode.TurnPowerOff();
 			});
 			
 			BeamFeeder.OnMaxFire?.AddListener(delegate
 			{
-				continuousDelayDiode.Activate();
+				continuousDelayDiode.TurnPowerOn();
 			});
 		}
 		public void SetupContinuousEffects()
@@ -229,7 +229,7 @@ namespace Gameplay.CompositeWeapons
 			ContinuousFireFeeder.OnMaxFire.AddListener(delegate
 			{
 				if (continuousDelayDiode)
-					continuousDelayDiode.Activate();
+					continuousDelayDiode.TurnPowerOn();
 
 				foreach (var effect in ContinuousFireFeeder.OnStartContinuousFireEffect)
 				{
@@ -240,7 +240,7 @@ namespace Gameplay.CompositeWeapons
 			ContinuousFireFeeder.OnPostFireRecover.AddListener(delegate
 			{
 				if (continuousDelayDiode)
-					continuousDelayDiode.Deactivate();
+					continuousDelayDiode.TurnPowerOff();
 			});
 		}
 		
@@ -279,7 +279,7 @@ namespace Gameplay.CompositeWeapons
 
 					foreach (var diode in chargeUpDiodes)
 					{
-						diode.Activate();
+						diode.TurnPowerOn();
 					}
 				}
 				else
@@ -296,7 +296,7 @@ namespace Gameplay.CompositeWeapons
 					
 					foreach (var diode in chargeUpDiodes)
 					{
-						diode.Deactivate();
+						diode.TurnPowerOff();
 					}
 				}
 			});

@@ -16,6 +16,15 @@ namespace SYSALIN.Network
         public Channel<bool> CursorVisibilityChanged;
 
         /// <summary>
+        /// Drops the subscriptions the owner of the collection made on this bus's channels (the
+        /// channels handed their undo steps to the collection).
+        /// </summary>
+        public void Unsubscribe(AutoUnsubscribeCollection listeners)
+        {
+            listeners?.UnsubscribeAll();
+        }
+
+        /// <summary>
         /// Drops every subscriber of every channel; the bus and its channels stay the same objects.
         /// </summary>
         public void UnregisterAll()

@@ -10,9 +10,9 @@ namespace SYSALIN
         /// <summary>
         /// The first active object of type T in the loaded scenes; false when there is none.
         /// </summary>
-        public static bool FindFirstObject<T>(out T found) where T : Object
+        public static bool FindFirstObject<T>(out T found) where T : UnityEngine.Object
         {
-            found = Object.FindObjectOfType<T>();
+            found = UnityEngine.Object.FindObjectOfType<T>();
             return found != null;
         }
     }

@@ -18,6 +18,11 @@ namespace UI.Core
         public TooltipVEType Provider;
 
         /// <summary>
+        /// Where the tooltip opens relative to its element.
+        /// </summary>
+        public TooltipDirection Direction = TooltipDirection.Relative;
+
+        /// <summary>
         /// Raised when the manipulator takes new data from its target.
         /// </summary>
         public UnityEngine.Events.UnityEvent OnInfoModified = new UnityEngine.Events.UnityEvent();

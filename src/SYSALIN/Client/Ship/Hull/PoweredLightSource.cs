@@ -214,7 +214,7 @@ namespace SYSALIN.Client.Ship.Hull
                 ConnectedPowerDrain.onIsOnStateChanged.AddListener(OnPowerDrainStateChange);
                 // Pushes the current power state immediately instead of waiting for the next
                 // change.
-                OnPowerDrainStateChange(ConnectedPowerDrain.IsOn);
+                OnPowerDrainStateChange(ConnectedPowerDrain.IsOn.Value);
             }
         }
         // Called on materials separately to check the setting and flags, allows childs to modify.
