@@ -55,10 +55,10 @@ namespace Client.Player.Interactions
             {
                 if (this.targetCarryableMod.ItemIcon != null)
                 {
-                    contextInfo.Icon = this.targetCarryableMod.ItemIcon.texture;
+                    contextInfo.Icon = this.targetCarryableMod.ItemIcon;
                 }
 
-                contextInfo.Name = this.targetCarryableMod.Tooltip;
+                contextInfo.Header = this.targetCarryableMod.Tooltip;
             }
         }
 
