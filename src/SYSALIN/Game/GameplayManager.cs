@@ -27,6 +27,11 @@ namespace SYSALIN.Game
         public Transform UIParent;
         public bool isUiOpen;
 
+        /// <summary>
+        /// The ship the local player is on.
+        /// </summary>
+        public PlayerShip currentShip;
+
         public void Awake()
         {
             gameplayManager = this;

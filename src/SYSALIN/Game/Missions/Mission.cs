@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using SYSALIN.Client.UserData;
@@ -18,6 +19,12 @@ namespace SYSALIN.Game.Missions
         public readonly MissionData MyMissionData;
 
         public IScenario ScenarioOwner { get; set; }
+
+        /// <summary>
+        /// Raised when any mission starts, and when it ends.
+        /// </summary>
+        public static event Action<Mission> OnMissionStart;
+        public static event Action<Mission> OnMissionEnd;
 
         public void UpdateAutoUpdateBehaviours()
         {
@@ -41,6 +48,7 @@ namespace SYSALIN.Game.Missions
                 state.OnPhaseStarted += OnBehaviourStatePhaseChanged;
                 state.OnPhaseEnded += OnBehaviourStatePhaseChanged;
             }
+            OnMissionStart?.Invoke(this);
         }
 
         public void EndMission(MissionResult result)
@@ -49,6 +57,7 @@ namespace SYSALIN.Game.Missions
             {
                 state.End(result);
             }
+            OnMissionEnd?.Invoke(this);
         }
 
         public void TearDown()

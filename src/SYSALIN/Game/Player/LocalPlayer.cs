@@ -39,6 +39,8 @@ using SYSALIN.Game;
 using SYSALIN.Input;
 using Gameplay.Quests;
 using Opsive.UltimateCharacterController.Camera.ViewTypes;
+using PlatformSystem;
+using Menu;
 
 namespace SYSALIN.Game.Player
 {
@@ -213,8 +215,8 @@ namespace SYSALIN.Game.Player
             GameplayManager.OnOpenOrCloseMenu += OnMenuChanged;
             GameDirector.OnInventoryOpenNotify += OnInventoryModeSwitch;
             GameDirector.OnCraftingOpenNotify += OnInventoryModeSwitch;
-            Gameplay.Missions.Mission.OnMissionStart += OnMissionStart;
-            Gameplay.Missions.Mission.OnMissionEnd += OnMissionEnd;
+            SYSALIN.Game.Missions.Mission.OnMissionStart += OnMissionStart;
+            SYSALIN.Game.Missions.Mission.OnMissionEnd += OnMissionEnd;
 
             InventorySector.OnCarryableLoad += OnInventorySectorAdded;
             InventorySector.OnCarryablePickedUp += OnInventorySectorRemoved;
@@ -440,8 +442,8 @@ namespace SYSALIN.Game.Player
                 if (BaseLifeform.I.PressedOnTargetLock
                     && BaseLifeform.I.PressedOnTargetLockAt == 0)
                 {
-                    PressedOnTargetlockCounter.I.ProvokedPlatformCaptain = new KeyValuePair<Ship, float>(
-                        platformFoe.GetComponent<Ship>(),
+                    PressedOnTargetlockCounter.I.ProvokedPlatformCaptain = new KeyValuePair<PlayerShip, float>(
+                        platformFoe.GetComponent<PlayerShip>(),
                         Mathf.Max(
                             PressedOnTargetlockCounter.I.ProvokedPlatformCaptain.Value,
                             Time.time)
@@ -784,7 +786,7 @@ namespace SYSALIN.Game.Player
                     }
                 }
 
-                Ship ship = GameplayManager.gameplayManager.currentShip;
+                PlayerShip ship = GameplayManager.gameplayManager.currentShip;
                 // The damage vignette is shown only when the current ship has a recorded impact
                 // location.
                 if (ship != null && ship.LastImpactLocation != null)
@@ -851,8 +853,8 @@ namespace SYSALIN.Game.Player
 
             GameDirector.OnInventoryOpenNotify -= OnInventoryModeSwitch;
             GameDirector.OnCraftingOpenNotify -= OnInventoryModeSwitch;
-            Gameplay.Missions.Mission.OnMissionStart -= OnMissionStart;
-            Gameplay.Missions.Mission.OnMissionEnd -= OnMissionEnd;
+            SYSALIN.Game.Missions.Mission.OnMissionStart -= OnMissionStart;
+            SYSALIN.Game.Missions.Mission.OnMissionEnd -= OnMissionEnd;
 
             CrypticCore.OnCrypticDestroyed -= OnItemDeactivated;
             CrypticCore.OnCrypticsDestroyed -= OnItemsDeactivated;

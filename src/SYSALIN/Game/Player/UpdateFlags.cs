@@ -10,5 +10,7 @@ namespace SYSALIN.Game.Player
     {
         None = 0,
         InteractionMode = 1 << 0,
+        Inventory = 1 << 1,
+        Oxygen = 1 << 2,
     }
 }
