@@ -121,7 +121,7 @@ namespace SYSALIN.Game.Scenarios
             var wave = state.waveCollectionData.waves[state.currentWaveIdx];
 
             // Then spawn new wave
-            var spawnHandle = new SpawnHandle(GameSessionSectorManager.Instance.CurrentSector, DistributionSettings.DEFAULT, null);
+            var spawnHandle = new SpawnHandle(GameSessionSectorManager.Instance.CurrentSector, DistributionSettings.Default, null);
             // Spawns in the session's current sector with default distribution.
             var spawnedShips = SpawnWave(wave, spawnHandle);
 

@@ -244,7 +244,7 @@ namespace SYSALIN.Game.Scenarios.Actions
     }
 
     [Serializable]
-    public class SpawnSetup
+    public partial class SpawnSetup
     {
         [Serializable]
         public enum SpawnType

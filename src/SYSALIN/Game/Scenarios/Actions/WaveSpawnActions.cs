@@ -28,6 +28,9 @@ namespace SYSALIN.Game.Scenarios.Actions {
 		public bool                    isVerticalPlane;
 		public float                   distributionRadius;
 		public Vector3                 orientationJitter;
+		public DistributionMode        distributionMode;
+		public int                     distributionAmount = 8;
+		public bool                    avoidBlockedPositions;
 
 		
 		/// <summary>
@@ -130,7 +133,7 @@ namespace SYSALIN.Game.Scenarios.Actions {
 	/// <summary>
 	/// Per-spawn request data; only Position and SessionSector can change after creation.
 	/// </summary>
-	public class SpawnHandle {
+	public partial class SpawnHandle {
 		public Vector3 Position;
 		public readonly Quaternion Rotation;
 		public readonly Dictionary<byte, object> InstantiationData;

@@ -1,0 +1,73 @@
+using System.Collections.Generic;
+using Gameplay.NPC.AI;
+
+namespace SYSALIN.Game.Scenarios.Actions
+{
+    /// <summary>
+    /// A spawn request as a spawner keeps it: the sector it targets, its range, and the unit
+    /// entries waiting to spawn with the views of the units they spawned.
+    /// </summary>
+    public partial class SpawnHandle
+    {
+        public enum SpawnType
+        {
+            DEFAULT,
+            WAVE,
+        }
+
+        /// <summary>
+        /// A unit entry of this request and the view ids of the units it spawned.
+        /// </summary>
+        public class SpawnHandleEntry
+        {
+            public SpawnerUnitEntry entry;
+            public readonly List<int> instanceIDs = new List<int>();
+            public bool spawned;
+
+            public SpawnHandleEntry(SpawnerUnitEntry entry)
+            {
+                this.entry = entry;
+            }
+        }
+
+        public SpawnType spawnType;
+        public string targetSectorTag;
+        public float spawnRange;
+        public readonly List<SpawnHandleEntry> spawnEntries = new List<SpawnHandleEntry>();
+
+        /// <summary>
+        /// Adds the entry unless one of its limiters holds it back; true when it was added.
+        /// </summary>
+        public bool AddSpawnUnitEntry(SpawnerUnitEntry unitEntry)
+        {
+            if (unitEntry == null || unitEntry.HasActiveLimiter())
+            {
+                return false;
+            }
+            spawnEntries.Add(new SpawnHandleEntry(unitEntry));
+            return true;
+        }
+
+        /// <summary>
+        /// The first entry not spawned yet, now marked spawned; null when all have spawned.
+        /// </summary>
+        public SpawnerUnitEntry TryToSpawn()
+        {
+            foreach (var spawnEntry in spawnEntries)
+            {
+                if (!spawnEntry.spawned)
+                {
+                    spawnEntry.spawned = true;
+                    return spawnEntry.entry;
+                }
+            }
+            return null;
+        }
+
+        public void Dispose()
+        {
+            spawnEntries.Clear();
+            TakenPositions.Clear();
+        }
+    }
+}
