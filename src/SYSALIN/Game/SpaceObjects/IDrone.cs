@@ -24,5 +24,26 @@ namespace SYSALIN.Game.SpaceObjects
         /// </summary>
         Rigidbody Rigidbody { get; }
         EVAShootingController EvaShootingController { get; set; }
+
+        Transform transform => this is Component component ? component.transform : null;
+
+        /// <summary>
+        /// The drone as a spacecraft.
+        /// </summary>
+        SpaceCraft SpaceCraft => this as SpaceCraft;
+
+        /// <summary>
+        /// Where the drone sits in its swarm: its position seen from the swarm.
+        /// </summary>
+        Vector3 SwarmPosition => ParentSwarm != null ? ParentSwarm.transform.InverseTransformPoint(Position) : Vector3.zero;
+
+        /// <summary>
+        /// The point, relative to the swarm's root, the drone steers toward while intercepting.
+        /// </summary>
+        Vector3 node
+        {
+            get => DroneNodes.Get(this);
+            set => DroneNodes.Set(this, value);
+        }
     }
 }

@@ -38,5 +38,20 @@ namespace SYSALIN.Game.SpaceObjects
         /// Use this when object already dead and awaiting destroy
         /// </summary>
         void CollisionStartSpatialObject(IOrbitObject o, Collider collider);
+
+        /// <summary>
+        /// How fast the object moves; objects that do not move keep still.
+        /// </summary>
+        Vector3 Velocity => Vector3.zero;
+
+        /// <summary>
+        /// The transform of the object's root.
+        /// </summary>
+        Transform Root => this is Component component ? component.transform : null;
+
+        /// <summary>
+        /// The id the network knows the object by: its view id.
+        /// </summary>
+        int NetworkId => ViewID;
     }
 }

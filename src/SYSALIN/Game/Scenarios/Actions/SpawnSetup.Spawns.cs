@@ -27,7 +27,7 @@ namespace SYSALIN.Game.Scenarios.Actions
 
             public bool IsValidRef()
             {
-                return objectRef != null && objectRef.IsValidRef();
+                return objectRef != null && objectRef.IsValidRef;
             }
 
             public CloneStarObjectRef GetRef()

@@ -15,6 +15,34 @@ namespace SYSALIN.Game.SpaceObjects.Controllers {
             set => _orbitObject = value;
         }
 
+        /// <summary>
+        /// The controlled object, under the names the space-object controllers use.
+        /// </summary>
+        public T SpaceObject => OrbitObject;
+
+        public T Space => OrbitObject;
+
+        /// <summary>
+        /// Where the controlled object is (this object's position when none is found).
+        /// </summary>
+        public UnityEngine.Vector3 Position => OrbitObject != null ? OrbitObject.Position : transform.position;
+
+        public bool IsMine => photonView != null && photonView.IsMine;
+
+        public Photon.Pun.PhotonView PV => photonView;
+
+        public NetHook NetHook => NetHook.Instance;
+
+        /// <summary>
+        /// Seconds between two decisions of the controller.
+        /// </summary>
+        public float ThoughtInterval = 0.5f;
+
+        /// <summary>
+        /// The transform of the controlled object (this one's when none is found).
+        /// </summary>
+        public UnityEngine.Transform Root => OrbitObject != null ? OrbitObject.transform : transform;
+
         public virtual void Awake() { OrbitObject = GetComponent<T>(); }
 
         public virtual void Start() {

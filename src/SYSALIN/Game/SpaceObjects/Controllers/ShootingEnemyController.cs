@@ -119,6 +119,25 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
             return orbitObject.Velocity;
         }
 
+        /// <summary>
+        /// The nearest player ship within range, or null when none is.
+        /// </summary>
+        public virtual IOrbitObject GetTarget()
+        {
+            IOrbitObject best = null;
+            float bestSqr = this.range * this.range;
+            foreach (var ship in UnityEngine.Object.FindObjectsOfType<PlayerControlledShip>())
+            {
+                float sqr = (ship.Position - this.Position).sqrMagnitude;
+                if (sqr <= bestSqr)
+                {
+                    bestSqr = sqr;
+                    best = ship;
+                }
+            }
+            return best;
+        }
+
         public void SetNextTimeToShoot()
         {
             this.nextAvailableTimeToShoot = Time.time + this.cooldown;
