@@ -79,12 +79,12 @@ namespace SYSALIN.Game.Missions
             }
         }
 
-        public MissionResult GetMissionResult()
+        public MissionOutcome GetMissionResult()
         {
-            MissionResult finalResult = default;
+            MissionOutcome finalResult = default;
             foreach (var missionBehaviourState in BehaviourStates)
             {
-                MissionResult localResult = default;
+                MissionOutcome localResult = default;
                 bool prematureExitWithNoResult = false;
                 foreach (var behaviour in missionBehaviourState.Behaviours)
                 {
@@ -98,7 +98,7 @@ namespace SYSALIN.Game.Missions
                     // Republic supercedes Trianon supercedes Regressor. 
                     if (behaviour.OwnerBehaviourState.CompletionState > localResult.Winner)
                     {
-                        localResult = new MissionResult {
+                        localResult = new MissionOutcome {
                             Winner = behaviour.OwnerBehaviourState.CompletionState
                         };
                     }
@@ -108,7 +108,7 @@ namespace SYSALIN.Game.Missions
                         // then this is a draw. Also consider this a draw if we
                         // left the behaviour in a non-terminal state.
 
-                        localResult = new MissionResult {
+                        localResult = new MissionOutcome {
                             Winner = QuestResult.Draw
                         };
                     }
@@ -116,7 +116,7 @@ namespace SYSALIN.Game.Missions
 
                 if (prematureExitWithNoResult)
                 {
-                    localResult = new MissionResult {
+                    localResult = new MissionOutcome {
                         Winner = QuestResult.Draw
                     };
                 }

@@ -5,7 +5,7 @@ namespace SYSALIN.Game.Missions
     /// <summary>
     /// Holds one behaviour's phase in a mission and notifies listeners when the phase changes.
     /// </summary>
-    public class MissionBehaviourState
+    public partial class MissionBehaviourState
     {
         public event Action<MissionBehaviourState> PhaseChanged;
 

@@ -61,5 +61,38 @@ namespace SYSALIN.Game.Scenarios
 
             return true;
         }
+
+        /// <summary>
+        /// The key the world knows the sector by: the required sector's name, or "Dynamic" and
+        /// the index in Dynamic mode.
+        /// </summary>
+        public static string GetSectorType(this DynamicSector dynamicSector)
+        {
+            if (dynamicSector.mode == DynamicSector.Mode.Dynamic)
+            {
+                return $"Dynamic{dynamicSector.sectorIndex}";
+            }
+            return dynamicSector.sectorRequired != null ? dynamicSector.sectorRequired.Name : string.Empty;
+        }
+
+        /// <summary>
+        /// True when no sector of its own is set, so the sector comes from the context.
+        /// </summary>
+        public static bool IsDependent(this DynamicSector dynamicSector)
+        {
+            return !dynamicSector.IsValid();
+        }
+
+        /// <summary>
+        /// Looks the sector up in the world; it stays null when the world does not have it.
+        /// </summary>
+        public static void Load(this DynamicSector dynamicSector, BaseScenario scenario)
+        {
+            if (dynamicSector.IsDependent())
+            {
+                return;
+            }
+            SYSALIN.Space.Worlds.OrbitManager.Instance.Sectors.TryGetValue(dynamicSector.GetSectorType(), out dynamicSector.sector);
+        }
     }
 }

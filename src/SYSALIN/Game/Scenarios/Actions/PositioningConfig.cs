@@ -11,7 +11,7 @@ namespace SYSALIN.Game.Scenarios.Actions
     /// older serialized data loading.
     /// </summary>
     [Serializable]
-    public struct PositioningConfig
+    public partial struct PositioningConfig
     {
         [FormerlySerializedAs("positionMode")] public PositioningMode PositionMode;
         [FormerlySerializedAs("positionOffset")] public Vector3 PositionOffset;
@@ -23,7 +23,7 @@ namespace SYSALIN.Game.Scenarios.Actions
         /// <summary>
         /// Every field is set explicitly, as a struct constructor must assign all of them.
         /// </summary>
-        public PositioningConfig(PositioningMode mode, Vector3 offset, Vector3 jitter, bool relativeToHeading, CsObjectReference targetObject, SectorPoint point)
+        public PositioningConfig(PositioningMode mode, Vector3 offset, Vector3 jitter, bool relativeToHeading, CsObjectReference targetObject, SectorPoint point) : this()
         {
             PositionMode = mode;
             PositionOffset = offset;

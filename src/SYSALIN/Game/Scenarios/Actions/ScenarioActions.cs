@@ -21,6 +21,8 @@ using float3 = Unity.Mathematics.float3;
 using int2 = Unity.Mathematics.int2;
 using Random = UnityEngine.Random;
 
+using SYSALIN.Space.Worlds;
+
 namespace SYSALIN.Game.Scenarios.Actions
 {
     [Serializable]

@@ -12,6 +12,12 @@ namespace SYSALIN.Game.Scenarios.Actions
         TriggerSector,
         ActiveSector,
         SpecificSector,
-        Void
+        Void,
+        CurrentSector,
+        Specific,
+        Random,
+        Prime,
+        Executor,
+        Static,
     }
 }
