@@ -11,7 +11,7 @@ namespace SYSALIN.Game {
     /// Keeps per-player scenario state in player custom properties under ClassName and tells active
     /// scenarios when it changes.
     /// </summary>
-    public class CGScenarioState : AbstractCloneStarObject, ICGScenarioState, IInRoomCallbacks {
+    public partial class CGScenarioState : AbstractCloneStarObject, ICGScenarioState, IInRoomCallbacks {
         /// <summary>
         /// Property names set aside for other uses.
         /// </summary>
@@ -40,7 +40,7 @@ namespace SYSALIN.Game {
             // Never allow direct access to custom properties.
             if(IsCustomProperty(id)) {return null;}
             
-            var hashtable = GetCustomProperties(ClassName, Client.Client.Instance.CGPlayerManager.GetUser(player));
+            var hashtable = GetCustomProperties(ClassName, CGPlayerManager.GetUser(player));
             if(hashtable.TryGetValue(id, out var value)) {
                 // The cast throws if a non-string value was stored under this id.
                 return (string)value;

@@ -14,6 +14,8 @@ namespace SYSALIN.Game
         Immolation,
         Penetration,
         Radiation,
-        Vaporization
+        Vaporization,
+        ExitedBoundary,
+        None
     }
 }
