@@ -16,6 +16,11 @@ namespace SYSALIN.Game.Scenarios.Actions
 
 		[HideInInspector] public string classifierId;
 
+		/// <summary>
+		/// The classifier data this action belongs to.
+		/// </summary>
+		public ClassifierData Owner => classifierOwner;
+
 		public int localIndex;
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
