@@ -58,7 +58,7 @@ namespace SYSALIN.Game.Missions
             if(!Enabled)
                 return;
 
-            CsObject requiredObject = objectRequired.LinkedObject;
+            AbstractCloneStarObject requiredObject = objectRequired.LinkedObject;
             OrbitObject orbitObject = orbitObj as OrbitObject;
             if (requiredObject == null || orbitObject == null)
                 return;
@@ -140,7 +140,7 @@ namespace SYSALIN.Game.Missions
         {
             // This uses the current player's position, not the EVA players', so only the local
             // player's distance is checked.
-            Vector3 shipPosition = Player.Current.transform.position;
+            Vector3 shipPosition = Player.LocalPlayer.Instance.transform.position;
             float distance = (targetPosition - shipPosition).magnitude;
             
             return distance <= distanceRequired;

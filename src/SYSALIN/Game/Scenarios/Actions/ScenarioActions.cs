@@ -326,7 +326,7 @@ namespace SYSALIN.Game.Scenarios.Actions
                                                  );
             var distributionSettings = this.overrideDistributionSettings ? this.distribution : null;
 
-            void DoSpawn(CsObject instantiatedObject)
+            void DoSpawn(AbstractCloneStarObject instantiatedObject)
             {
                 #if USE_SHADER_FIELDS
                 // Make sure currentSector has shaderfields
@@ -338,7 +338,7 @@ namespace SYSALIN.Game.Scenarios.Actions
             switch (this.spawn.spawnType)
             {
                 case SpawnSetup.SpawnType.Prefab:
-                    CsObject asset = this.spawn.objectRef.GetValue<CsObject>();
+                    AbstractCloneStarObject asset = this.spawn.objectRef.GetValue<AbstractCloneStarObject>();
 
                     this.positioningConfig.GetObjectPosition(sector, context.RelevantObject as OrbitObject, out var spawnPosition, out var parent);
                     parent.TryAddChildWithAnimation((orbitObject) =>
@@ -461,7 +461,7 @@ namespace SYSALIN.Game.Scenarios.Actions
 
 
 
-            void spawnCompositeBuildBox(CsObject co)
+            void spawnCompositeBuildBox(AbstractCloneStarObject co)
             {
 
                 if (co is not OrbitObject)

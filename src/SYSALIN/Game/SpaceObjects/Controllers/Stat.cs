@@ -1,0 +1,32 @@
+using System;
+
+namespace SYSALIN.Game.SpaceObjects.Controllers
+{
+    /// <summary>
+    /// A named stat of an NPC's level (damage and the like): its base value, with a notice on this
+    /// client when the value changes.
+    /// </summary>
+    public class Stat
+    {
+        public string Name;
+        public float BaseValue;
+
+        public event Action<Stat> OnStatChangedLocal;
+
+        public Stat(string name, float baseValue)
+        {
+            Name = name;
+            BaseValue = baseValue;
+        }
+
+        public void SetBaseValue(float value)
+        {
+            if (BaseValue == value)
+            {
+                return;
+            }
+            BaseValue = value;
+            OnStatChangedLocal?.Invoke(this);
+        }
+    }
+}
