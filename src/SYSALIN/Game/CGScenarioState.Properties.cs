@@ -12,6 +12,14 @@ namespace SYSALIN.Game
     public partial class CGScenarioState
     {
         /// <summary>
+        /// The mission manager of the scene.
+        /// </summary>
+        public SYSALIN.Game.Missions.MissionManager GetMissionManager()
+        {
+            return FindObjectOfType<SYSALIN.Game.Missions.MissionManager>();
+        }
+
+        /// <summary>
         /// The key of this state's table in the players' custom properties.
         /// </summary>
         public string ClassName => GetType().Name;

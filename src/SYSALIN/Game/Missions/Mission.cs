@@ -21,6 +21,11 @@ namespace SYSALIN.Game.Missions
         public IScenario ScenarioOwner { get; set; }
 
         /// <summary>
+        /// The mission's data asset.
+        /// </summary>
+        public MissionData Asset => MyMissionData;
+
+        /// <summary>
         /// Raised when any mission starts, and when it ends.
         /// </summary>
         public static event Action<Mission> OnMissionStart;
@@ -75,7 +80,7 @@ namespace SYSALIN.Game.Missions
             // Once all behaviours are complete, end the mission
             if (BehaviourStates.All(b => b.HasRun))
             {
-                ScenarioOwner.GetState<CGScenarioState>().GetMissionManager().EndMission(this);
+                ScenarioOwner.GetState<CGScenarioState>().GetMissionManager().EndMission(Id, MissionResult.Completed);
             }
         }
 

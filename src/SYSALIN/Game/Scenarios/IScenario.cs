@@ -11,5 +11,15 @@ namespace SYSALIN.Game.Scenarios
         /// The sector used when off-world. It can be reassigned.
         /// </summary>
         GameSessionSector OffWorldSector { get; set; }
+
+        /// <summary>
+        /// The scenario's state object of the given kind in the scene, or null.
+        /// </summary>
+        T GetState<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectOfType<T>();
+
+        /// <summary>
+        /// Keeps content the scenario brings in while it runs (selections, object groups).
+        /// </summary>
+        void LoadDynamicContent(object content) => ScenarioContent.Add(this, content);
     }
 }

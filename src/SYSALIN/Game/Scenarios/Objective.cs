@@ -36,6 +36,11 @@ namespace SYSALIN.Game.Scenarios
         [JsonIgnore]
         public ObjectiveData Asset;
 
+        /// <summary>
+        /// The name of the objective's data asset.
+        /// </summary>
+        public string name => Asset != null ? Asset.name : string.Empty;
+
         [NonSerialized]
         [JsonIgnore]
         public List<GameSessionSector> ObjectiveSectors;

@@ -22,5 +22,31 @@ namespace SYSALIN.Game.Scenarios
         public virtual void Validate()
         {
         }
+
+        /// <summary>
+        /// Whether the criteria holds for the runner asking.
+        /// </summary>
+        public virtual bool CheckCriterion(object runner)
+        {
+            return IsCriteriaMet();
+        }
+
+        /// <summary>
+        /// As a limiter, the criteria holds something back while it is not met.
+        /// </summary>
+        public virtual bool HasLimiterActive()
+        {
+            return !IsCriteriaMet();
+        }
+
+        /// <summary>
+        /// As a limiter: the amount passes while the criteria is met; otherwise nothing passes and
+        /// the remaining limiters are skipped.
+        /// </summary>
+        public virtual int ApplyLimiter(int amount, out bool skip)
+        {
+            skip = !IsCriteriaMet();
+            return skip ? 0 : amount;
+        }
     }
 }

@@ -19,11 +19,11 @@ namespace SYSALIN.Game.Scenarios
         {
             get
             {
-                if (objectRef != null && objectRef.IsValidRef())
+                if (objectRef != null && objectRef.IsValidRef)
                 {
                     return objectRef.Asset;
                 }
-                else if (group != null && group.IsValidRef())
+                else if (group != null && group.IsValidRef)
                 {
                     return group.Asset;
                 }
@@ -40,7 +40,7 @@ namespace SYSALIN.Game.Scenarios
         {
             SpawnSetup spawnSetup = new SpawnSetup();
 
-            if (objectRef != null && objectRef.IsValidRef())
+            if (objectRef != null && objectRef.IsValidRef)
             {
                 spawnSetup.spawns.Add(new SpawnSetup.Spawn(this));
             }

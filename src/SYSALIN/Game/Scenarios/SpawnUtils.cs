@@ -145,7 +145,7 @@ namespace SYSALIN.Game.Scenarios
                 case DistributionMode.None:
                     for (int i = 0; i < spawnEntries.Count; i++)
                     {
-                        if (!spawnEntries[i].objectRef.IsValidRef()) { continue; }
+                        if (!spawnEntries[i].objectRef.IsValidRef) { continue; }
                         return spawnEntries[i].position;
                     }
                     // No valid entry, or an empty list, falls back to Vector3.zero.

@@ -11,6 +11,10 @@ namespace SYSALIN.Game.Scenarios.Actions
         Absolute,
         PointAtTrigger,
         PointAtObject,
-        PointAtPlayerShip
+        PointAtPlayerShip,
+        Random,
+        MovingForward,
+        LookAtPlayer,
+        ObjectRef
     }
 }

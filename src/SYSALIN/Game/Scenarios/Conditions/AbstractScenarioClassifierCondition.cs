@@ -48,6 +48,14 @@ namespace SYSALIN.Game.Scenarios.Conditions
             set => SetValue(value, classifierOwner != null ? BuildContext(this) : new Classifier.ClassifierContext());
         }
 
+        /// <summary>
+        /// Checks the condition's own predicate for the context: whether it holds now.
+        /// </summary>
+        public virtual bool CheckCondition(object context)
+        {
+            return IsTrue;
+        }
+
         public string ClassifierId
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
