@@ -15,7 +15,7 @@ namespace SYSALIN.Game.Scenarios
     /// below.
     /// </summary>
     [Serializable]
-    public struct PlayerID
+    public partial struct PlayerID
     {
         public const int AllPlayers = 0;
         public const int AnyPlayer = 1;

@@ -5,7 +5,7 @@ namespace SYSALIN.Game.Scenarios.Actions
     /// </summary>
     public static class NPC
     {
-        public static int npcLevel;
+        public static Unity.Mathematics.int2 npcLevel;
         public static int waveCount;
     }
 }

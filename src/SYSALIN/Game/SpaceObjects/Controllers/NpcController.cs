@@ -34,6 +34,16 @@ namespace SYSALIN.Game.SpaceObjects.Controllers {
         public NetHook NetHook => NetHook.Instance;
 
         /// <summary>
+        /// The body of the controlled object (this object's when none is found).
+        /// </summary>
+        public UnityEngine.Rigidbody Rigidbody => OrbitObject != null ? OrbitObject.GetComponent<UnityEngine.Rigidbody>() : GetComponent<UnityEngine.Rigidbody>();
+
+        /// <summary>
+        /// The length of one physics step of the scene, in seconds.
+        /// </summary>
+        public float sceneRouteRunnerFixedTimestep => UnityEngine.Time.fixedDeltaTime;
+
+        /// <summary>
         /// Seconds between two decisions of the controller.
         /// </summary>
         public float ThoughtInterval = 0.5f;

@@ -21,7 +21,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
     /// Setup for one shot pattern; the fields marked non-serialized are filled in at runtime.
     /// </summary>
     [System.Serializable]
-    public class ShotConfig
+    public partial class ShotConfig
     {
         public bool SpawnRelativeToTarget = false;
 
@@ -69,7 +69,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
     }
 
     [DisallowMultipleComponent]
-    public class NpcShooter : NpcController<SpaceCraft>
+    public partial class NpcShooter : NpcController<SpaceCraft>
     {
         /// <summary>
         /// Weapon index values are sent over the network, so the order of this list must match on

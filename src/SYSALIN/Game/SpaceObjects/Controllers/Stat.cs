@@ -13,6 +13,11 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
 
         public event Action<Stat> OnStatChangedLocal;
 
+        /// <summary>
+        /// Listeners of every change of the stat, local or from the network.
+        /// </summary>
+        public readonly UnityEngine.Events.UnityEvent<Stat> OnStatChanged = new UnityEngine.Events.UnityEvent<Stat>();
+
         public Stat(string name, float baseValue)
         {
             Name = name;
@@ -27,6 +32,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
             }
             BaseValue = value;
             OnStatChangedLocal?.Invoke(this);
+            OnStatChanged.Invoke(this);
         }
     }
 }

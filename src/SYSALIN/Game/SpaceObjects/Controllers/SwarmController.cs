@@ -256,7 +256,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
 
         public void UpdateEVAIntercept()
         {
-            if (_interceptDrone == null || _interceptDrone.IsDestroyed) //pick a new target drone if old one destroyed
+            if (_interceptDrone == null || ((IOrbitObject)_interceptDrone).IsDestroyed) //pick a new target drone if old one destroyed
             {
                 // A new intercept drone is picked at random and only when the swarm has drones.
                 if (SpaceObject.Swarm.Count > 0)
@@ -266,7 +266,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
 
         public void BreakOffEVAAttack()
         {
-            if (_interceptDrone == null || _interceptDrone.IsDestroyed || DroneShouldBreakAttack())
+            if (_interceptDrone == null || ((IOrbitObject)_interceptDrone).IsDestroyed || DroneShouldBreakAttack())
             {
                 _interceptPlayer = null;
             }

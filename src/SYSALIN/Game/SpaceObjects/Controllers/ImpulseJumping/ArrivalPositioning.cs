@@ -10,5 +10,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers.ImpulseJumping
         /// </summary>
         Default,
         Advanced,
+        Jump,
+        RandomlyInSector,
     }
 }
