@@ -50,6 +50,11 @@ namespace SYSALIN.Game.Player
         public readonly List<string> unlockData = new List<string>();
 
         /// <summary>
+        /// The body parts of the player's pawn, each with its own health.
+        /// </summary>
+        public readonly List<PlayerGeo> GeosLocal = new List<PlayerGeo>();
+
+        /// <summary>
         /// The player's state as the game tracks it (clone tube, integrity, healings, wallet).
         /// </summary>
         public PlayerState PlayerState;

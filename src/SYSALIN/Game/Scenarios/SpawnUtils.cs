@@ -556,7 +556,7 @@ namespace SYSALIN.Game.Scenarios
                 float angle = angleIncrement * i;
                 Vector3 dir = new Vector3(Mathf.Cos(angle), Mathf.Sin(angle));
                 dir.Normalize();
-                dir *= (float)(orbitRadius * Math.Sqrt(i / pointsIncrement));
+                dir *= (float)(orbitRadius * System.Math.Sqrt(i / pointsIncrement));
 
                 Vector3 position = spawnHandle.ReferenceCoordinates + dir;
 

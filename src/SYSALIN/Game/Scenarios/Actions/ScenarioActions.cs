@@ -406,7 +406,7 @@ namespace SYSALIN.Game.Scenarios.Actions
                                                                       }, null,
                                                                       activeObjects: ShipSlot.SlotType.LassoGun | ShipSlot.SlotType.LongGun | ShipSlot.SlotType.Launcher | ShipSlot.SlotType.Booster);
 
-                    Object.Destroy(objectToRespawn.gameObject);
+                    UnityEngine.Object.Destroy(objectToRespawn.gameObject);
 
 
                     break;
