@@ -94,11 +94,11 @@ namespace Gameplay.CompositeWeapons {
 
         public float AdjustedSpreadBase {
             // Example: a SpreadBase of 0.5 with an Accuracy of 2 gives 1.0.
-            get => SpreadBase * Accuracy.FloatValue;
+            get => SpreadBase * Accuracy.Value;
         }
 
         public float AdjustedSpreadMax {
-            get => SpreadMax * Accuracy.FloatValue;
+            get => SpreadMax * Accuracy.Value;
         }
 
         public override bool ListenForInput {

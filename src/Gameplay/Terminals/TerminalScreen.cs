@@ -49,6 +49,8 @@ namespace Gameplay.Terminals {
         public bool PowerDependant = false;
 
         public HDAdditionalCameraData cameraData;
+        [SerializeField] public Type[] _activatedAbilityTypes = Array.Empty<Type>();
+        [SerializeField] public string[] _activatedCharacterStates = Array.Empty<string>();
         public Type[] ActivatedAbilityTypes {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get => _activatedAbilityTypes;

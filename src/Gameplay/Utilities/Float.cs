@@ -95,16 +95,26 @@ namespace Gameplay.Utilities
 
             float absolute = 0f;
             float factor = 1f;
+            float? setTo = null;
+            float kindFactor = 1f;
             foreach (var mod in modifiers)
             {
-                if (mod.Enabled)
+                if (mod.Enabled && mod.Type == ModifierType.Set)
+                {
+                    setTo = mod.Amount;
+                }
+                else if (mod.Enabled && mod.Type == ModifierType.Multiply)
+                {
+                    kindFactor *= mod.Amount;
+                }
+                else if (mod.Enabled)
                 {
                     absolute += mod.Amount;
                     factor *= mod.Amount;
                 }
             }
 
-            float finalValue = Operation == ModOp.Multiply ? BaseValue * factor : BaseValue + absolute;
+            float finalValue = setTo ?? (Operation == ModOp.Multiply ? BaseValue * factor : BaseValue + absolute) * kindFactor;
 
             if (PostProcessor != null)
             {

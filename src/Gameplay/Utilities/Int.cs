@@ -109,16 +109,26 @@ namespace Gameplay.Utilities
             int oldValue = CalculatedValue;
 
             int absolute = 0;
+            int? setTo = null;
+            int kindFactor = 1;
             foreach (var mod in modifiers)
             {
-                if (mod.Enabled)
+                if (mod.Enabled && mod.Type == ModifierType.Set)
+                {
+                    setTo = mod.Amount;
+                }
+                else if (mod.Enabled && mod.Type == ModifierType.Multiply)
+                {
+                    kindFactor *= mod.Amount;
+                }
+                else if (mod.Enabled)
                 {
                     // Can overflow int with no check.
                     absolute += mod.Amount;
                 }
             }
 
-            int finalValue = BaseValue + absolute;
+            int finalValue = setTo ?? (BaseValue + absolute) * kindFactor;
 
             if (PostProcessor != null)
             {

@@ -24,6 +24,42 @@ namespace Gameplay.Utilities
         }
 
         public abstract IEnumerable<PrimitiveModifier> GetAllModifiers();
+
+        /// <summary>
+        /// The base value as an int, before modifiers.
+        /// </summary>
+        public abstract int StartingValue { get; }
+
+        /// <summary>
+        /// The current value as a float.
+        /// </summary>
+        public abstract float value { get; }
+
+        private Action<ModifiablePrimitive> _onBuff;
+        private bool _watchingValue;
+
+        /// <summary>
+        /// Raised with this primitive whenever its value changes.
+        /// </summary>
+        public event Action<ModifiablePrimitive> OnBuff
+        {
+            add
+            {
+                if (!_watchingValue)
+                {
+                    _watchingValue = true;
+                    WatchValue(() => _onBuff?.Invoke(this));
+                }
+
+                _onBuff += value;
+            }
+            remove => _onBuff -= value;
+        }
+
+        /// <summary>
+        /// Calls the action after each change of the value.
+        /// </summary>
+        protected abstract void WatchValue(Action onChange);
     }
 
     //T - Value Type - EG - float - ModifiableFloat.BaseValue
@@ -50,6 +86,39 @@ namespace Gameplay.Utilities
 
         public T CurrentValue => GetValue();
 
+        protected override void WatchValue(Action onChange)
+        {
+            OnValueChange += onChange;
+        }
+
+        public override int StartingValue => Convert.ToInt32(BaseValue);
+
+        public override float value => Convert.ToSingle(GetValue());
+
+        /// <summary>
+        /// Modifiers that stay for the object's whole life, as opposed to timed ones.
+        /// </summary>
+        public List<M> PermanentMods = new List<M>();
+
+        private UnityEngine.Events.UnityEvent _onValueChanged;
+
+        /// <summary>
+        /// OnValueChange as a UnityEvent for listeners that add and remove themselves.
+        /// </summary>
+        public UnityEngine.Events.UnityEvent OnValueChanged
+        {
+            get
+            {
+                if (_onValueChanged == null)
+                {
+                    _onValueChanged = new UnityEngine.Events.UnityEvent();
+                    OnValueChange += _onValueChanged.Invoke;
+                }
+
+                return _onValueChanged;
+            }
+        }
+
         /// <summary>
         /// True while any enabled modifier changes the base value.
         /// </summary>
@@ -72,6 +141,37 @@ namespace Gameplay.Utilities
             MarkDirty();
 
             return mod.Source;
+        }
+
+        /// <summary>
+        /// Makes a modifier of the given kind and amount under a name (or a source), keeps it
+        /// in the group given and adds it.
+        /// </summary>
+        public M AddModifier(object source, ModifierType type, T amount, List<M> group, int order = 0, bool startEnabled = true)
+        {
+            M mod = Activator.CreateInstance<M>();
+            mod.Amount = amount;
+            mod.Type = type;
+            mod.Source = source as IModifierSource;
+            mod.name = source as string ?? source?.ToString();
+            if (group != null && !ReferenceEquals(group, modifiers))
+            {
+                group.Insert(Mathf.Clamp(order, 0, group.Count), mod);
+            }
+
+            AddModifier(mod, startEnabled);
+            return mod;
+        }
+
+        /// <summary>
+        /// Removes every modifier listed under the name.
+        /// </summary>
+        public void Remove(string modifierName)
+        {
+            PermanentMods.RemoveAll(m => m.name == modifierName);
+            modifiers.RemoveAll(m => m.name == modifierName);
+
+            MarkDirty();
         }
 
         public void SetBaseValue(T val)

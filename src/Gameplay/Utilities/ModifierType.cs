@@ -14,6 +14,21 @@ namespace Gameplay.Utilities
         /// Description directions that dynamic values set from the sign of the amount.
         /// </summary>
         Boost = 4,
-        Reduction = 5
+        Reduction = 5,
+
+        /// <summary>
+        /// Added to the value.
+        /// </summary>
+        Flat = 6,
+
+        /// <summary>
+        /// Multiplies the value.
+        /// </summary>
+        Multiply = 7,
+
+        /// <summary>
+        /// Replaces the value.
+        /// </summary>
+        Set = 8
     }
 }

@@ -44,6 +44,36 @@ namespace Gameplay.Utilities
             Pips.BaseValue = Mathf.RoundToInt(Pips.Value == 0 && CalculatedValue > MinValue ? Mathf.Max(pipValue, 1) : pipValue);
         }
 
+        private Action<int, int> _onPipsBuff;
+        private bool _watchingPips;
+
+        /// <summary>
+        /// Raised with the buff and debuff pip counts whenever the pips change.
+        /// </summary>
+        public new event Action<int, int> OnBuff
+        {
+            add
+            {
+                if (!_watchingPips)
+                {
+                    _watchingPips = true;
+                    Pips.OnValueChange += () => _onPipsBuff?.Invoke(totalBuffed, totalDebuffed);
+                }
+
+                _onPipsBuff += value;
+            }
+            remove => _onPipsBuff -= value;
+        }
+
+        public int totalBuffed => GetBuffPips();
+
+        public int totalDebuffed => GetDebuffPips();
+
+        /// <summary>
+        /// The pips the value fills before any pip modifier.
+        /// </summary>
+        public int baseValue => Pips.BaseValue;
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         public int CapPips(int val)
         {

@@ -22,6 +22,51 @@ namespace Gameplay.Utilities
         public abstract bool IsPositiveValue();
         public abstract bool IsNegativeValue();
 
+        /// <summary>
+        /// How the modifier combines with the stat, as the stat lists show it.
+        /// </summary>
+        public enum Operation
+        {
+            Flat,
+            Multiply
+        }
+
+        private string _name;
+
+        /// <summary>
+        /// The label the modifier is listed under: the name given, else its source's.
+        /// </summary>
+        public string name
+        {
+            get => _name ?? (InformationSource ?? Source)?.ToString() ?? Type.ToString();
+            set => _name = value;
+        }
+
+        /// <summary>
+        /// The unit written after the value.
+        /// </summary>
+        [NonSerialized] public string statName = "";
+
+        /// <summary>
+        /// How the value is shown: 0 percent (or plain for bounding boxes), 1 plain, 2 percent.
+        /// </summary>
+        [NonSerialized] public int statType;
+
+        public Operation operation =>
+            Type == ModifierType.AdditiveMultiplier || Type == ModifierType.ExponentialMultiplier
+                ? Operation.Multiply
+                : Operation.Flat;
+
+        /// <summary>
+        /// The value this modifier changes.
+        /// </summary>
+        public ModifiablePrimitive parent => AffectedMod;
+
+        /// <summary>
+        /// The amount as a float.
+        /// </summary>
+        public abstract float value { get; }
+
         public bool IsDescriptive()
         {
             if (Source != null && Source is ItemBuilderRecipe rez)
@@ -39,6 +84,8 @@ namespace Gameplay.Utilities
     public abstract class PrimitiveModifier<T> : PrimitiveModifier
     {
         public T Amount;
+
+        public override float value => Convert.ToSingle(Amount);
 
         public abstract string FormattedValue(T val, int stacks = 1, StatStructure.EStatDisplayType statStructureDisplayType = StatStructure.EStatDisplayType.Value);
 

@@ -54,6 +54,8 @@ namespace Gameplay.Utilities
                     // Kept so a later tag change can promote the mod in RefreshAttachedMods.
                     InactiveModifiers.Add(mod);
                 }
+
+                onStatApplied?.Invoke();
             }
 
             return mod.Source;
@@ -125,6 +127,7 @@ namespace Gameplay.Utilities
             }
 
             base.RemoveModifier(source);
+            onStatRemoved?.Invoke();
         }
 
         /// <summary>
@@ -401,6 +404,166 @@ namespace Gameplay.Utilities
             ChildCollections.Remove(collection);
 
             RefreshAttachedMods();
+        }
+
+        #endregion
+
+        #region TAGS, LOOKUPS AND LISTS
+
+        /// <summary>
+        /// A stat modifier as the modifier lists show it: the mod and the key it is listed by.
+        /// </summary>
+        public class CachedStat
+        {
+            public int hash;
+            public StatMod mod;
+        }
+
+        /// <summary>
+        /// Stats of a weapon reachable by their owner type and field name.
+        /// </summary>
+        public Dictionary<AccessPath, PrimaryStat> PrimaryStats;
+
+        /// <summary>
+        /// Stats worked out from the primary ones, by the same paths.
+        /// </summary>
+        public Dictionary<AccessPath, PrimaryStat> DerivedStats;
+
+        /// <summary>
+        /// Raised after a mod is applied to this collection.
+        /// </summary>
+        public event Action onStatApplied;
+
+        /// <summary>
+        /// Raised after mods of a source are removed from this collection.
+        /// </summary>
+        public event Action onStatRemoved;
+
+        private readonly Dictionary<string, int> _stringTags = new Dictionary<string, int>();
+
+        public List<StatTagCollection> subCollections => ChildCollections;
+
+        /// <summary>
+        /// The collections that take mods sent to this one: its children.
+        /// </summary>
+        public IEnumerable<StatCollection> GetStatContainers => ChildCollections;
+
+        /// <summary>
+        /// The active mods, each listed once.
+        /// </summary>
+        public CachedStat[] modifiedCache
+        {
+            get
+            {
+                var cache = new CachedStat[ActiveModifiers.Count];
+                for (int i = 0; i < cache.Length; i++)
+                {
+                    cache[i] = new CachedStat { hash = ActiveModifiers[i].GetHashCode(), mod = ActiveModifiers[i] };
+                }
+
+                return cache;
+            }
+        }
+
+        /// <summary>
+        /// Sets a named state tag; tags set twice must be cleared twice.
+        /// </summary>
+        public void Tag(string tag)
+        {
+            _stringTags.TryGetValue(tag, out int count);
+            _stringTags[tag] = count + 1;
+        }
+
+        public void Untag(string tag)
+        {
+            if (!_stringTags.TryGetValue(tag, out int count))
+            {
+                return;
+            }
+
+            if (count <= 1)
+            {
+                _stringTags.Remove(tag);
+            }
+            else
+            {
+                _stringTags[tag] = count - 1;
+            }
+        }
+
+        /// <summary>
+        /// True when any of the named state tags is set.
+        /// </summary>
+        public bool Taggeds(params string[] tags)
+        {
+            foreach (string tag in tags)
+            {
+                if (_stringTags.ContainsKey(tag))
+                {
+                    return true;
+                }
+            }
+
+            return false;
+        }
+
+        /// <summary>
+        /// The current value of a registered stat as T, or the default when it is not registered.
+        /// </summary>
+        public T GetOrDefault<T>(int typeId, T defaultValue)
+        {
+            if (!Stats.TryGetValue(typeId, out StatBase stat) || stat?.Data == null)
+            {
+                return defaultValue;
+            }
+
+            float value = stat.Data.value;
+            if (typeof(T).IsEnum)
+            {
+                return (T)Enum.ToObject(typeof(T), (int)value);
+            }
+
+            return (T)Convert.ChangeType(value, typeof(T));
+        }
+
+        /// <summary>
+        /// Applies a mod that arrives with its tag, which the collection keeps as a state tag.
+        /// </summary>
+        public void Add<TTag, TValue>(TTag tagType, TValue tagValue, StatMod mod)
+        {
+            Tag($"{tagType}:{tagValue}");
+            ApplyModifier(mod);
+        }
+
+        public void Remove(IModifierSource source)
+        {
+            RemoveModifier(source);
+        }
+
+        /// <summary>
+        /// Removes the damage-taken mods listed under the damage type's name.
+        /// </summary>
+        public void RemoveAllResistancesOfDamageType(Gameplay.Damage.DamageType damageType)
+        {
+            string typeName = damageType?.ToString();
+            if (string.IsNullOrEmpty(typeName))
+            {
+                return;
+            }
+
+            var sources = new List<IModifierSource>();
+            foreach (StatMod mod in ActiveModifiers)
+            {
+                if (mod.StatType == (int)StatType.DamageTakenMod && mod.Modifier != null && mod.Modifier.name == typeName)
+                {
+                    sources.Add(mod.Source);
+                }
+            }
+
+            foreach (IModifierSource source in sources)
+            {
+                Remove(source);
+            }
         }
 
         #endregion

@@ -527,10 +527,10 @@ namespace UI.Core
                 {
                     // Labels are rebuilt only when the modifier count differs from the number of
                     // label elements. A change of values at the same count keeps the old text.
-                    if (_statModifierElements.Count != f._modifiers.Count)
+                    if (_statModifierElements.Count != f.modifiers.Count)
                     {
                         statModifiers.Clear();
-                        MakeStatModifierLabels(f._modifiers, true);
+                        MakeStatModifierLabels(f.modifiers, true);
                     }
 
                     return;
@@ -538,10 +538,10 @@ namespace UI.Core
 
                 if (prim is ModifiableInt i)
                 {
-                    if (_statModifierElements.Count != i._modifiers.Count)
+                    if (_statModifierElements.Count != i.modifiers.Count)
                     {
                         statModifiers.Clear();
-                        MakeStatModifierLabels(i._modifiers, true);
+                        MakeStatModifierLabels(i.modifiers, true);
                     }
 
                     return;
@@ -656,7 +656,7 @@ namespace UI.Core
                         statModifiers.Remove(statModifiers[i]);
                     }
                     _statModifierElements.Clear();
-                    MakeStatModifierLabels(f._modifiers, true);
+                    MakeStatModifierLabels(f.modifiers, true);
 
                     return;
                 }
@@ -670,7 +670,7 @@ namespace UI.Core
                     // The lookup is emptied along with the visuals so that MakeStatModifierLabel
                     // creates fresh elements with stacks starting at zero.
                     _statModifierElements.Clear();
-                    MakeStatModifierLabels(intPrim._modifiers, true);
+                    MakeStatModifierLabels(intPrim.modifiers, true);
 
                     return;
                 }
@@ -683,7 +683,7 @@ namespace UI.Core
             }
             _statModifierElements.Clear();
 
-            MakeStatModifierLabels(pipModifiable._modifiers);
+            MakeStatModifierLabels(pipModifiable.modifiers);
         }
 
         public void OnShowModifiersChanged(bool show)

@@ -77,7 +77,7 @@ namespace UI.PilotHUD
 			{
 				Queue<StatTagCollection> queue = new Queue<StatTagCollection>();
 
-				foreach (Object o in targetStats.subCollections)
+				foreach (object o in targetStats.subCollections)
 				{
 					if(o is StatTagCollection statTagCollection)
 						queue.Enqueue(statTagCollection);
@@ -89,7 +89,7 @@ namespace UI.PilotHUD
 					// Add throws if the same collection turns up twice in the tree.
 					targetStatsDictionary.Add(current.GetHashCode(), current);
 
-					foreach (Object o in current.subCollections)
+					foreach (object o in current.subCollections)
 					{
 						if(o is StatTagCollection statTagCollection)
 							queue.Enqueue(statTagCollection);
