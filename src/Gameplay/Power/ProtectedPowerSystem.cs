@@ -41,6 +41,11 @@ namespace Gameplay.Power
 
         public int lastPowerOverloadAmount;
         public int overloadAmount;
+
+        /// <summary>
+        /// The overload level, as hazards are graded by it.
+        /// </summary>
+        public int OverloadVal => overloadAmount;
         public float currentTemperature;
 
         /// <summary>

@@ -233,7 +233,7 @@ namespace Gameplay.Ship
                 thrust.x * strifeDif,
                 thrust.y * elevationDif,
                 thrust.z * forwardDif)
-                     * ShipMovementController.RigidBody.mass;
+                     * ShipMovementController.Rigidbody.mass;
             
             // Inertia divides only when it is positive, so zero means no damping.
             if (ShipMovementController.positionalInertia > 0.0f)
@@ -243,7 +243,7 @@ namespace Gameplay.Ship
                 thrust.z /= ShipMovementController.positionalInertia;
             }
 
-            ShipMovementController.RigidBody.AddRelativeForce(thrust, ShipMovementController.ForceMode);
+            ShipMovementController.Rigidbody.AddRelativeForce(thrust, ShipMovementController.ForceMode);
             ShipMovementController.linearThrust = thrust;
             
             UnityEngine.Profiling.Profiler.EndSample();
@@ -262,7 +262,7 @@ namespace Gameplay.Ship
             torque = new Vector3(
                 0.1f * pitchDif * torque.x,
                 0.1f * yawDif * torque.y,
-                0.1f * rollDif * torque.z) * ShipMovementController.RigidBody.mass;
+                0.1f * rollDif * torque.z) * ShipMovementController.Rigidbody.mass;
 
             torque.x = float.IsNaN(torque.x) ? 0.0f : torque.x;
             torque.y = float.IsNaN(torque.y) ? 0.0f : torque.y;
@@ -277,7 +277,7 @@ namespace Gameplay.Ship
 
             if (float.IsNaN(torque.x)==false && float.IsNaN(torque.y) == false && float.IsNaN(torque.z) == false)
             {
-                ShipMovementController.RigidBody.AddRelativeTorque(torque, ShipMovementController.ForceMode);
+                ShipMovementController.Rigidbody.AddRelativeTorque(torque, ShipMovementController.ForceMode);
                 ShipMovementController.rotateThrust = torque;
             }
 

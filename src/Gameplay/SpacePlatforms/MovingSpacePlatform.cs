@@ -4,13 +4,14 @@ using Opsive.UltimateCharacterController.Objects;
 using Photon.Pun;
 using UnityEngine;
 using UnityEngine.Serialization;
+using Player = SYSALIN.Game.Player;
 
 namespace Gameplay.SpacePlatforms {
     /// <summary>
     /// Platform that owns a private physics scene for its carried bodies and mirrors its motion
     /// between a visible transform and a rigidbody inside that scene.
     /// </summary>
-    public class MovingSpacePlatform : SpacePlatform, IRigidbodyMovingPlatform {
+    public partial class MovingSpacePlatform : SpacePlatform, IRigidbodyMovingPlatform {
         public float TeleportDistance = 25f;
         public float TeleportSpeedAdjustMult = 1f;
         public float TeleportMaxAngleDelta = 10f;

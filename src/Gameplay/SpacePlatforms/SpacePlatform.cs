@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Serialization;
+using Player = SYSALIN.Game.Player;
 
 namespace Gameplay.SpacePlatforms {
     public partial class SpacePlatform : MonoBehaviour {

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using Photon.Pun;
 using UnityEngine;
+using Player = SYSALIN.Game.Player;
 
 namespace Gameplay.Ship.VoidJump
 {
@@ -63,7 +64,7 @@ namespace Gameplay.Ship.VoidJump
 
                 localPlayer.CameraDirector.PlayCinematic
                 (
-                    nameof(Gameplay.Player.CinematicId.VoidJumpDeparture)
+                    "VoidJumpDeparture"
                 );
             }
         }
@@ -92,9 +93,9 @@ namespace Gameplay.Ship.VoidJump
                     ping.PlayerController.Move(voidJumpSystem.transform.forward * -INTERDICTION_INERTIA_PLAYERS_PUSH * (1.0f + powerMultiplier));
                 }
 
-                voidJumpSystem.ship.controller.RigidBody.AddForce(voidJumpSystem.transform.forward * -INTERDICTION_INERTIA_PLATFORM_PUSH);
+                voidJumpSystem.ship.Rigidbody.AddForce(voidJumpSystem.transform.forward * -INTERDICTION_INERTIA_PLATFORM_PUSH);
 
-                voidJumpSystem.ship.controller.RigidBody.AddTorque
+                voidJumpSystem.ship.Rigidbody.AddTorque
                 (new Vector3
                 (
                     UnityEngine.Random.Range(-1.0f, 1.0f),
@@ -118,13 +119,13 @@ namespace Gameplay.Ship.VoidJump
         /// </summary>
         public override void WriteData(PhotonStream stream, PhotonMessageInfo info)
         {
-            Space.FlightDestination destination = voidJumpSystem.TargetedDestination;
+            SYSALIN.Space.FlightDestination destination = voidJumpSystem.TargetedDestination;
 
-            Space.FlightDestinationSector destinationSector = destination as Space.FlightDestinationSector;
+            SYSALIN.Space.FlightDestinationSector destinationSector = destination as SYSALIN.Space.FlightDestinationSector;
 
             if (destinationSector is null)
             {
-                if (destination is Space.FlightExitPosition flightExit)
+                if (destination is SYSALIN.Space.FlightExitPosition flightExit)
                 {
                     destinationSector = flightExit.Sector;
                 }

@@ -2,6 +2,7 @@ using System;
 using Gameplay.Utilities;
 using Photon.Pun;
 using UnityEngine;
+using Player = SYSALIN.Game.Player;
 
 namespace Gameplay.Ship.VoidJump
 {
@@ -50,7 +51,7 @@ namespace Gameplay.Ship.VoidJump
                         )
                 );
 
-                voidJumpSystem.ship.controller.RigidBody.AddForce
+                voidJumpSystem.ship.Rigidbody.AddForce
                 (
                     (UnityEngine.Random.insideUnitSphere + voidJumpSystem.transform.forward)
                   * -SPIN_DOWN_INERTIA_PLATFORM_PUSH

@@ -42,6 +42,28 @@ namespace Gameplay.Ship.VoidJump
             OnExited?.Invoke();
         }
 
+        /// <summary>
+        /// The system this state belongs to, by its short name.
+        /// </summary>
+        protected VoidJumpSystem System => voidJumpSystem;
+
+        protected GameSessionSector FromSector => voidJumpSystem.FromSector;
+
+        protected GameSessionSector DestinationSector => voidJumpSystem.DestinationSector;
+
+        /// <summary>
+        /// The room's shared clock in milliseconds, the same on every client.
+        /// </summary>
+        protected int GetNetworkTimestamp()
+        {
+            return PhotonNetwork.ServerTimestamp;
+        }
+
+        protected void ChangeState<S>() where S : VoidJumpState
+        {
+            voidJumpSystem.ChangeActiveState<S>();
+        }
+
         public virtual void UpdateState() { }
 
         public virtual void WriteData(PhotonStream stream, PhotonMessageInfo info)

@@ -22,7 +22,7 @@ namespace Gameplay.Ship.VoidJump
             base.OnEnter(previousState);
             System.SpinRates = Vector3.zero;
             
-            Debug.Log("Play Star Line Animations", this);
+            Debug.Log("Play Star Line Animations", voidJumpSystem);
 
             // Random.Range with int arguments excludes the maximum, so the result falls between
             // 15000 and 44999.

@@ -21,7 +21,7 @@ namespace Gameplay.Ship.VoidJump
             DurationUntilInterdiction = Random.Range(MIN_TRAVEL_UNSTABLE_DURATION_MS, MAX_TRAVEL_UNSTABLE_DURATION_MS);
             enterTimestamp = GetNetworkTimestamp();
             
-            Debug.Log("Play Star Line Animations", this);
+            Debug.Log("Play Star Line Animations", voidJumpSystem);
         }
 
         public override void OnExit( VoidJumpState nextState )

@@ -1,0 +1,9 @@
+namespace SYSALIN.Space
+{
+    /// <summary>
+    /// Where a flight or jump is headed.
+    /// </summary>
+    public abstract class FlightDestination
+    {
+    }
+}
