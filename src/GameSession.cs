@@ -210,8 +210,8 @@ public partial class GameSession {
 	
 	public void ApplyGlobalWeaponSpawnProperties(Gameplay.CompositeWeapons.CompositeWeaponModule weapon){
 		foreach(var modifier in globalWeaponSpawnModifiers){
-			if(weapon.HasTags(modifier.RequiredTags) && !weapon.HasTags(modifier.ExcludedTags)){
-				modifier.ModifyWeapon(weapon);
+			if(weapon.HasTags(modifier.RequiredLocalTags) && !weapon.HasTags(modifier.ExcludedLocalTags)){
+				modifier.ApplyEffect(weapon);
 			}
 		}
 	}

@@ -11,5 +11,9 @@ namespace Gameplay.Loot
         Floating = 1,
         Chest = 2,
         LoreTerminal = 4,
+        Asteroid = 8,
+        Container = 16,
+        NpcDrop = 32,
+        None = 0,
     }
 }

@@ -38,17 +38,17 @@ namespace Gameplay.Loot
 				{
 					// Uses seed 0, so the printed odds are one deterministic sample rather than an
 					// average.
-					debugOut.AppendLine($"	any asteroid chance:  1 {lootTableEntry.LootRarity.GetName()} out of {GetMaxIndexForRarity(lootTableEntry.LootRarity, 0)+1} drops");
+					debugOut.AppendLine($"	any asteroid chance:  1 {lootTableEntry.LootRarity.ToString()} out of {GetMaxIndexForRarity(lootTableEntry.LootRarity, 0)+1} drops");
 				}
 				
 				if((lootTableEntry.PossibleSpawnLocationTypes & LootSpawnLocationType.Container) != LootSpawnLocationType.None)
 				{
-					debugOut.AppendLine($"	container chance:  1 {lootTableEntry.LootRarity.GetName()} out of {GetMaxIndexForRarity(lootTableEntry.LootRarity, 0)+1} drops");
+					debugOut.AppendLine($"	container chance:  1 {lootTableEntry.LootRarity.ToString()} out of {GetMaxIndexForRarity(lootTableEntry.LootRarity, 0)+1} drops");
 				}
 				
 				if((lootTableEntry.PossibleSpawnLocationTypes & LootSpawnLocationType.NpcDrop) != LootSpawnLocationType.None)
 				{
-					debugOut.AppendLine($"	npc drop chance:  1 {lootTableEntry.LootRarity.GetName()} out of {GetMaxIndexForRarity(lootTableEntry.LootRarity, 0)+1} drops");
+					debugOut.AppendLine($"	npc drop chance:  1 {lootTableEntry.LootRarity.ToString()} out of {GetMaxIndexForRarity(lootTableEntry.LootRarity, 0)+1} drops");
 				}
 			}
 			
@@ -82,13 +82,13 @@ namespace Gameplay.Loot
 				
 				var randomLootDrop = UnityEngine.Random.Range(0, maxIndex+1);
 				
-				debug.Log($"{nameof(AttemptRetrieveLoot)}, {randomLootDrop} more than {allLootOfRarity.Count} ? {randomLootDrop >= allLootOfRarity.Count}" );
+				UnityEngine.Debug.Log($"{nameof(AttemptRetrieveLoot)}, {randomLootDrop} more than {allLootOfRarity.Count} ? {randomLootDrop >= allLootOfRarity.Count}" );
 				if(randomLootDrop >= allLootOfRarity.Count)
 				{
 					continue;
 				}
 				
-				debug.Log($"{nameof(AttemptRetrieveLoot)}, Rarity: {lootRarity}, maxIndex: {maxIndex}, randomLootDrop: {randomLootDrop}");
+				UnityEngine.Debug.Log($"{nameof(AttemptRetrieveLoot)}, Rarity: {lootRarity}, maxIndex: {maxIndex}, randomLootDrop: {randomLootDrop}");
 				var attemptedRetrievedItem = allLootOfRarity[randomLootDrop];
 	
 				if(attemptedRetrievedItem.HasLimiterActive())

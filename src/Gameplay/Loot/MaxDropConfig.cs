@@ -12,5 +12,15 @@ namespace Gameplay.Loot
         /// </summary>
         [FormerlySerializedAs("MaxDropAmountJitter")] 
         public int MaxDropAmountPositiveJitter;
+
+        /// <summary>
+        /// The fewest drops allowed: the base amount.
+        /// </summary>
+        public int MinMaxDrop => MaxDropAmountBase;
+
+        /// <summary>
+        /// The most drops allowed: the base amount plus its jitter.
+        /// </summary>
+        public int MaxDrop => MaxDropAmountBase + MaxDropAmountPositiveJitter;
     }
 }

@@ -12,6 +12,11 @@ namespace Gameplay.Mutators
 
         [SerializeField] public bool isBonus;
 
+        /// <summary>
+        /// The mutator's definition: its name and the text shown for it.
+        /// </summary>
+        public MutatorData BaseData;
+
         public bool IsBonus()
         {
             return isBonus;

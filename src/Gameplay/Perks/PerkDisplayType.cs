@@ -8,6 +8,9 @@ namespace Gameplay.Perks
         Normal = 0,
         Wide = 1,
         Hero = 2,
-        Empty = 3
+        Empty = 3,
+        Mastery = 4,
+        Amp = 5,
+        Hacker = 6
     }
 }

@@ -41,6 +41,13 @@ namespace Gameplay.Tags
         
         
         public PlayerFacingProperties DisplayProperties;
+
+        /// <summary>
+        /// The tag's own name, as lists and logs show it.
+        /// </summary>
+        public string Name => name;
+
+        public string tagText => name;
         
         [SerializeField]
         public GUIDUnion containerGuid;

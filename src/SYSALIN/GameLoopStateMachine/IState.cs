@@ -22,5 +22,22 @@ namespace SYSALIN.GameLoopStateMachine
         /// Returns the flow phase that this state belongs to.
         /// </summary>
         SYSALIN.Client.Flow GetFlowPhase();
+
+        /// <summary>
+        /// The state's name without its "GS" or "GameState" prefix, e.g. "Ingame" for GSIngame.
+        /// </summary>
+        string StateName
+        {
+            get
+            {
+                string typeName = GetType().Name;
+                if (typeName.StartsWith("GameState") && typeName.Length > "GameState".Length)
+                {
+                    return typeName.Substring("GameState".Length);
+                }
+
+                return typeName.StartsWith("GS") && typeName.Length > 2 ? typeName.Substring(2) : typeName;
+            }
+        }
     }
 }

@@ -16,5 +16,10 @@ namespace Gameplay.NPC.AI
         public StateType JumpState;
         public Vector3 SectorEnterPosition;
         public Transform SectorEnterPointTransform;
+
+        /// <summary>
+        /// The object the jump is about: the one jumping.
+        /// </summary>
+        public OrbitObject FocusedOrbitObject => Jumper;
     }
 }

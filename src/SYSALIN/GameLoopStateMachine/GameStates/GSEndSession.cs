@@ -11,7 +11,7 @@ using TMPro;
 using UnityEngine.SceneManagement;
 using Debug = UnityEngine.Debug;
 using EventHandler = Opsive.Shared.Events.EventHandler;
-using User = SYSALIN.Game.Player.User;
+using User = PlatformAbstractionLayer.User;
 using UnityEngine;
 using RSG;
 using UnityEngine.Localization.Settings;

@@ -45,7 +45,7 @@ namespace SYSALIN.GameLoopStateMachine.GameStates
             ClientState.LocalPlayer.Stats.IsPlaying.Value = false;
 
             // The next scene load ends the game and leaves the tally screen after half a second.
-            this.Delay(0.5f,LeaveTallyScreen);
+            StartCoroutine(CoroutineHelper.RunAfterDelay(LeaveTallyScreen, 0.5f));
         }
 
         public void LeaveTallyScreen()
