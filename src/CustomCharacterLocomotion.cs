@@ -394,7 +394,7 @@ public partial class CustomCharacterLocomotion : Opsive.UltimateCharacterControl
         if(this.previousGroundedSpacePlatform != null)
         {
            // Falls back to zero when no previous platform has been recorded.
-           return previousGroundedSpacePlatform.velocity;
+           return previousGroundedSpacePlatform.Velocity;
         }
         else
         {

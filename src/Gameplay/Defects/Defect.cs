@@ -227,9 +227,9 @@ namespace Gameplay.Defects
 			}
 
 			this.OnAnyEscalation?.Invoke();
-			stage.Activated?.Invoke();
+			stage.onActivated?.Invoke();
 
-			this.CurrentContextInfo = stage.contextInfo;
+			this.CurrentContextInfo = stage.ContextInfoOverride;
 
 			// DefectSystem routes this to FireEvent, which broadcasts the stage when running on
 			// the master client.
@@ -312,7 +312,7 @@ namespace Gameplay.Defects
 				// broadcasts the stage, even though this is a step down.
 				this.SetDefectStage(this.activeStageIndex);
 
-				this.CurrentContextInfo = repaired.contextInfo;
+				this.CurrentContextInfo = repaired.ContextInfoOverride;
 			}
 
 			// Raised again here, so a partial repair reports twice: once inside SetDefectStage and
@@ -361,7 +361,7 @@ namespace Gameplay.Defects
 			// always comes last.
 			foreach (var modifier in stage.Modifiers)
 			{
-				if (modifier is IDescriptiveModifier descriptiveModifier)
+				if (modifier is IDescriptiveModifierSource descriptiveModifier)
 				{
 					stringBuilder.AppendLine(descriptiveModifier.GetDescription());
 				}

@@ -15,7 +15,7 @@ namespace Gameplay.Defects
 	/// Groups defects for one object, wires their callbacks and mirrors stage changes from the
 	/// master to the other clients through RPC.
 	/// </summary>
-	public class DefectSystem : MonoBehaviourPunSync
+	public partial class DefectSystem : MonoBehaviourPunSync
 	{
 		public Action<Defect> OnDefectStateChanged;
 

@@ -14,7 +14,7 @@ namespace Gameplay.Power
     /// <summary>
     ///     Component which consumes power from the network.
     /// </summary>
-    public class PowerDrain : MonoBehaviourPun, IPunObservable
+    public partial class PowerDrain : MonoBehaviourPun, IPunObservable
     {
         #region Static Methods
 

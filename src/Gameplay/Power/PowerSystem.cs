@@ -15,7 +15,7 @@ namespace Gameplay.Power
     /// <summary>
     ///     Central Propagator which acts as core for power calculations
     /// </summary>
-    public class PowerSystem : PowerDistributor, IPunObservable, ISpacecraftSystem, IStatCollectionHolder, ITaggable
+    public partial class PowerSystem : PowerDistributor, IPunObservable, ISpacecraftSystem, IStatCollectionHolder, ITaggable
     {
         public event Action<PowerDrain, IPowerDrainUser> OnDrainUserAttached = delegate { };
         public event Action<PowerDrain, IPowerDrainUser> OnDrainUserRemoved = delegate { };
@@ -61,6 +61,11 @@ namespace Gameplay.Power
         public StatTagCollection Stats => statCollection;
 
         public virtual bool AllowsOverload => false;
+
+        /// <summary>
+        /// How far the system is overloaded; none for a system that cannot overload.
+        /// </summary>
+        public virtual int OverloadVal => 0;
 
         public virtual void Awake()
         {

@@ -45,7 +45,7 @@ namespace Gameplay.Power
         /// <summary>
         /// The overload level, as hazards are graded by it.
         /// </summary>
-        public int OverloadVal => overloadAmount;
+        public override int OverloadVal => overloadAmount;
         public float currentTemperature;
 
         /// <summary>

@@ -69,5 +69,13 @@ namespace Gameplay.SpacePlatforms
         /// Mode overload, matching the ForceMode parameter of Rigidbody.AddForce.
         /// </summary>
         public void AddForce(Vector3 force, ForceMode mode);
+
+        /// <summary>
+        /// The game object of the body.
+        /// </summary>
+        public GameObject GetGameObject()
+        {
+            return this is Component component ? component.gameObject : null;
+        }
     }
 }

@@ -60,5 +60,55 @@ namespace Gameplay.SpacePlatforms
         public Action<bool> OnEnterSimulation { get; set; }
         public GameObject[]SimulatedColliderGameObjects { get; set; }
         public bool SkipSimulationFrame{ get; set; }
+
+        /// <summary>
+        /// The physics scene the character's collisions are checked in.
+        /// </summary>
+        public PhysicsScene CollisionPhysicsScene { get; }
+
+        /// <summary>
+        /// The transform that moves with the simulated body.
+        /// </summary>
+        public Transform PhysicsTransform { get; }
+
+        /// <summary>
+        /// The character's up direction in the simulation.
+        /// </summary>
+        public Vector3 Up { get; set; }
+
+        /// <summary>
+        /// True when the character's own locomotion runs the core simulation.
+        /// </summary>
+        public bool RunCoreSimulation { get; }
+
+        public Vector3 WorldSpaceVelocity { get; }
+
+        /// <summary>
+        /// The colliders that take part in collisions now.
+        /// </summary>
+        public Collider[] ActiveColliders { get; }
+
+        /// <summary>
+        /// The rigidbody that stands for the character in the platform's simulation scene.
+        /// </summary>
+        public Rigidbody CharacterSimulationRigidbody { get; }
+
+        /// <summary>
+        /// The object the character is anchored by (its root).
+        /// </summary>
+        public GameObject Anchor { get; }
+
+        public void UpdateMotion();
+
+        public void ProcessFixedAdditiveForces();
+
+        public void ApplyPosition();
+
+        public void SetLocalPositionAndRotation(Vector3 position, Quaternion rotation);
+
+        /// <summary>
+        /// Hands the character to the simulation's controller (true) or back to its own (false).
+        /// </summary>
+        public void ReplaceController(bool useSimulationController);
     }
 }

@@ -86,7 +86,7 @@ namespace Gameplay.Ship.VoidJump
 
                 // For example, overloadAmount 5 gives 0.5, so pushes and spin are 1.5 times as
                 // strong.
-                float powerMultiplier = voidJumpSystem.PowerCoordinationSystem.overloadAmount / 10.0f;
+                float powerMultiplier = voidJumpSystem.PowerCoordinationSystem.OverloadVal / 10.0f;
 
                 foreach (Player.Player ping in voidJumpSystem.PlayersInDestination)
                 {

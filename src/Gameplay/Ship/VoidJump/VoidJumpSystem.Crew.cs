@@ -30,7 +30,7 @@ namespace Gameplay.Ship.VoidJump
         /// </summary>
         public readonly VoidJumpSequenceEvent voidJumpSequenced = new VoidJumpSequenceEvent();
 
-        public ProtectedPowerSystem PowerCoordinationSystem;
+        public PowerSystem PowerCoordinationSystem;
 
         /// <summary>
         /// Where the jump leaves the ship; holds the fade effect played on interdiction.

@@ -1,0 +1,94 @@
+using System;
+using UnityEngine.Events;
+
+namespace Gameplay.Power
+{
+    /// <summary>
+    /// The drain's power state as its users follow it: whether it is powered, listeners of its
+    /// changes, and whether it is connected to a power system.
+    /// </summary>
+    public partial class PowerDrain
+    {
+        /// <summary>
+        /// Kept with the dungeon level when the drain leaves its power system.
+        /// </summary>
+        [NonSerialized] public bool PersistToDungeonLevel;
+
+        private UnityEvent<bool> _onIsOnStateChanged;
+        private Func<bool, bool, bool> _addedToPowerSystemChanged;
+        private bool? _lastReportedState;
+
+        /// <summary>
+        /// Raised with the new state whenever the drain is switched on or off.
+        /// </summary>
+        public UnityEvent<bool> onIsOnStateChanged
+        {
+            get
+            {
+                if (_onIsOnStateChanged == null)
+                {
+                    _onIsOnStateChanged = new UnityEvent<bool>();
+                    IsOn.ReactToChange(_onIsOnStateChanged.Invoke);
+                }
+
+                return _onIsOnStateChanged;
+            }
+        }
+
+        /// <summary>
+        /// True while the drain is connected to a power system.
+        /// </summary>
+        public bool AddedToPowerSystem => Propagator != null;
+
+        /// <summary>
+        /// A check that can refuse a change of the power state (old state, new state); setting it
+        /// replaces the check set before.
+        /// </summary>
+        public Func<bool, bool, bool> AddedToPowerSystemChanged
+        {
+            get => _addedToPowerSystemChanged;
+            set
+            {
+                if (_addedToPowerSystemChanged != null)
+                {
+                    IsOn.UnregisterCondition(_addedToPowerSystemChanged);
+                }
+
+                _addedToPowerSystemChanged = value;
+                if (value != null)
+                {
+                    IsOn.Register(value);
+                }
+            }
+        }
+
+        /// <summary>
+        /// True when the power state differs from the one seen at the last ask.
+        /// </summary>
+        public bool StatusChanged
+        {
+            get
+            {
+                bool current = IsOn.Get();
+                bool changed = _lastReportedState != current;
+                _lastReportedState = current;
+                return changed;
+            }
+        }
+
+        public bool IsPowered()
+        {
+            return IsOn.Get();
+        }
+
+        public void AddPowerStateChangeListener(Action<bool> listener)
+        {
+            IsOn.ReactToChange(listener);
+        }
+
+        public void RemovePowerStateChangeListener(Action<bool> listener)
+        {
+            IsOn.UnregisterReaction(listener);
+        }
+    }
+}
