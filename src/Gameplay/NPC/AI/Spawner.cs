@@ -55,7 +55,7 @@ namespace Gameplay.NPC.AI {
     /// </summary>
     public void InitSpawner(ScriptableObjectRef identifier) {
       this.Identifier = identifier;
-      SpawnerProfile profile = identifier.Get<SpawnerProfile>();
+      SpawnerProfile profile = (SpawnerProfile)identifier.Get();
       this.possibleUnitsToSpawn = profile.ProfileData.PossibleUnitsToSpawn;
       this.targetIntensity = profile.ProfileData.InitialTargetIntensity;
       this.maxTargetIntensity = profile.ProfileData.MaxTargetIntensity;
@@ -129,7 +129,7 @@ namespace Gameplay.NPC.AI {
           DebugLogger.Debug(
               $"'{this.targetIntensity}': " +
               $"'{this.Identifier.GetAssetName()}' is attempting to spawn a " +
-              $"'{toSpawn.unitReference.GetAssetName()}'"
+              $"'{toSpawn.ObjectRef.GetAssetName()}'"
           );
           this.AddSpawnerUnitEntry(toSpawn);
           return;
@@ -187,7 +187,7 @@ namespace Gameplay.NPC.AI {
       SpawnerUnitEntry entry = this.spawnHandle.TryToSpawn();
       if (entry != null) {
         // currentIntensity only goes up here; nothing shown lowers it when units are destroyed.
-        this.currentIntensity += entry.unitIntensity;
+        this.currentIntensity += entry.CombinedIntensity;
         entry.SetSpawner(this);
       }
     }
@@ -204,7 +204,7 @@ namespace Gameplay.NPC.AI {
     public void TrackedUnitDestroyed(OrbitObject unit) {
       UnitEntry targetUnitEntry = spawnHandle.spawnEntries[0].entry;
 
-      if (targetUnitEntry.unitReference == unit.ArchetypeCSRef()) {
+      if (targetUnitEntry.ObjectRef == unit.ArchetypeCSRef()) {
         RemoveSpawnEntryUnit(unit, targetUnitEntry);
       } else {
         bool hasSelectedUnit(VirtualPathingUnit u) {
@@ -241,7 +241,7 @@ namespace Gameplay.NPC.AI {
         this.targetIntensityIncreasePerInterval = intensityIncrease;
         this.intensityIncreaseInterval = interval;
         this.intensityIncreaseHandle =
-            RepeatEventScheduler.Schedule(IncreaseTargetIntensityIntervaled, interval);
+            RepeatEventScheduler.Instance.Schedule(IncreaseTargetIntensityIntervaled, interval);
         return;
       }
 

@@ -212,7 +212,7 @@ namespace Gameplay.NPC.AI {
     public SpawnerDecisionNode AboveNode;
 
     public override NodeUnitEntry EvaluateNode() {
-      float current = Tree.spawner.TargetIntensity;
+      float current = Tree.Spawner.TargetIntensity;
 
       // Ties go to LessOrEqualNode, so a threshold of 5 sends intensity 5 down that branch.
       return current <= TargetIntensity
@@ -245,7 +245,7 @@ namespace Gameplay.NPC.AI {
     public SpawnerDecisionNode AboveNode;
 
     public override NodeUnitEntry EvaluateNode() {
-      float current = Tree.spawner.CurrentIntensity;
+      float current = Tree.Spawner.CurrentIntensity;
 
       return current <= CurrentIntensity
           ? LessOrEqualNode.EvaluateNode()
@@ -327,7 +327,7 @@ namespace Gameplay.NPC.AI {
     public override NodeUnitEntry EvaluateNode() {
       int count = 0;
 
-      foreach (OrbitObject obj in Tree.spawner.targetSector.GetMainObjects()) {
+      foreach (OrbitObject obj in Tree.Spawner.targetSector.GetMainObjects()) {
         if (obj.ArchetypeCSRef() == UnitType) {
           count++;
         }

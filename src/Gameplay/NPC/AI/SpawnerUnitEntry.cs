@@ -43,7 +43,62 @@ namespace Gameplay.NPC.AI
         public class SpawnerEntryGroup
         {
             public List<SpawnerEntry> ObjectEntries;
+
+            /// <summary>
+            /// How far apart the group's objects are scattered around their spawn point.
+            /// </summary>
+            public float spawnScatterRadius;
+
+            /// <summary>
+            /// The entry this group belongs to; set when the entry hands the group out.
+            /// </summary>
+            [System.NonSerialized]
+            public UnitEntry unitEntry;
+
+            /// <summary>
+            /// The object the group spawns first; none for an empty group.
+            /// </summary>
+            public CloneStarObjectRef guid =>
+                ObjectEntries != null && ObjectEntries.Count > 0 ? ObjectEntries[0].ObjectRef : null;
         }
+
+        /// <summary>
+        /// What an entry spawns, as the spawn helpers name it: one object, an object group, or a
+        /// group of entries.
+        /// </summary>
+        public enum UnitSpawnType
+        {
+            ObjectRef,
+            ObjectGroup,
+            SpawnerEntryGroup
+        }
+
+        /// <summary>
+        /// A prefab entry spawns its object; a group entry spawns its group of entries.
+        /// </summary>
+        public UnitSpawnType spawnType =>
+            SpawnType == SpawnerUnitSpawnType.Group ? UnitSpawnType.SpawnerEntryGroup : UnitSpawnType.ObjectRef;
+
+        /// <summary>
+        /// The entry's group, linked back to the entry.
+        /// </summary>
+        public SpawnerEntryGroup spawnerEntryGroup
+        {
+            get
+            {
+                if (Group != null)
+                {
+                    Group.unitEntry = this;
+                }
+
+                return Group;
+            }
+        }
+
+        /// <summary>
+        /// An object group to spawn whole; entries made in the editor leave it empty.
+        /// </summary>
+        public CsObjectGroup objectGroup;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool SpawnableObject( CloneStarObjectRef obj )
@@ -104,9 +159,26 @@ namespace Gameplay.NPC.AI
         [System.NonSerialized]
         public float SpawnerTargetIntensity;
 
+        /// <summary>
+        /// The spawner this entry spawns for; set when the spawner takes the entry.
+        /// </summary>
+        [System.NonSerialized]
+        public Spawner Spawner;
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Initialize()
         {
+        }
+
+        public void Initialize(Spawner spawner)
+        {
+            SetSpawner(spawner);
+            Initialize();
+        }
+
+        public void SetSpawner(Spawner spawner)
+        {
+            Spawner = spawner;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

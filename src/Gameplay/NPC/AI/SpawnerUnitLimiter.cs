@@ -34,7 +34,13 @@ namespace Gameplay.NPC.AI
     [System.Serializable]
     public abstract class SpawnerUnitDecisionNodeCompatibleLimiter : SpawnerUnitLimiter
     {
-        
+        /// <summary>
+        /// The limiter's answer when a decision node asks: true while its limit holds.
+        /// </summary>
+        public virtual bool HandleDecision()
+        {
+            return IsLimitActive();
+        }
     }
     
     [System.Serializable]

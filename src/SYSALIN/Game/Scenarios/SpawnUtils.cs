@@ -175,7 +175,7 @@ namespace SYSALIN.Game.Scenarios
             {
                 return new List<OrbitObject>(1)
                 {
-                    SpawnObject(spawn.objectRef, handle),
+                    SpawnObject(spawn.ObjectRef, handle),
                 };
             }
             else if (spawn.spawnType.Equals(UnitEntry.UnitSpawnType.ObjectGroup))
