@@ -63,6 +63,11 @@ namespace Gameplay.NPC
 
         public ProjectileSpawnConfig ProjectileConfig;
 
+        /// <summary>
+        /// The shots one firing makes, each with its own spread and damage.
+        /// </summary>
+        public List<ShotConfig> Shots = new List<ShotConfig>();
+
         public CsTag[] CsTags => csTags;
 
         public StatTagCollection Stats => statCollection;

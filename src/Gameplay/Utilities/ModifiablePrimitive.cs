@@ -13,6 +13,11 @@ namespace Gameplay.Utilities
         /// </summary>
         public bool RequiresRecalculation = false;
 
+        /// <summary>
+        /// The stat type the value was registered under in a stat collection; -1 before that.
+        /// </summary>
+        [NonSerialized] public int StatTypeId = -1;
+
         public abstract void RecalculateValue();
 
         public abstract void AddModifier(PrimitiveModifier mod, bool startEnabled = true);

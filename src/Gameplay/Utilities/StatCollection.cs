@@ -61,6 +61,7 @@ namespace Gameplay.Utilities
             // A duplicate id is logged and the first registration is kept.
             if (!Stats.ContainsKey((int)type))
             {
+                data.StatTypeId = (int)type;
                 Stats.Add((int)type, new StatBase((int)type, data));
             }
             else
@@ -73,6 +74,7 @@ namespace Gameplay.Utilities
         {
             if (!Stats.ContainsKey(typeId))
             {
+                data.StatTypeId = typeId;
                 Stats.Add(typeId, new StatBase(typeId, data));
             }
             else

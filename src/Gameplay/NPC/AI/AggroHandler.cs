@@ -31,6 +31,23 @@ namespace Gameplay.NPC.AI {
     public float highestAggroAmount;
     public NpcAI ai;
 
+    /*! What the aggro is kept for: in general, or for one kind of source.
+     */
+    public enum InfoType {
+      General,
+      Damage,
+      Proximity
+    }
+
+    public InfoType Info = InfoType.General;
+
+    public AggroHandler() {
+    }
+
+    public AggroHandler(InfoType info) {
+      Info = info;
+    }
+
     public void Initialize(NpcAI ai) {
       AggroEntries = new Dictionary<OrbitObject, float>();
       this.ai = ai;

@@ -16,6 +16,20 @@ namespace Gameplay.NPC.AI
 
         public OrbitObject CurrentTarget => Target;
 
+        /// <summary>
+        /// What the NPC's current state lets it turn on.
+        /// </summary>
+        [Serializable]
+        public class TargetingStateData
+        {
+            /// <summary>
+            /// The archetype names the NPC may take aggro against.
+            /// </summary>
+            public System.Collections.Generic.List<string> CompatibleArchetypes = new System.Collections.Generic.List<string>();
+        }
+
+        public TargetingStateData activeStateData = new TargetingStateData();
+
         public OrbitObject CurrentTargetObject => Target;
 
         /// <summary>

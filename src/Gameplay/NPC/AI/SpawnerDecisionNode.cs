@@ -8,6 +8,7 @@ using System;
 using System.Linq;
 using System.Reflection;
 using SYSALIN.Client.Utils;
+using SYSALIN.Game;
 using SYSALIN.Game.Scenarios.Conditions;
 
 namespace Gameplay.NPC.AI {
