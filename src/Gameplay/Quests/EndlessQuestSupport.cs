@@ -61,7 +61,7 @@ namespace Gameplay.Quests
     /// rather than saved; State, QuestType and AssetName are serialized.
     /// </summary>
     [Serializable]
-    public class Quest : IScenario
+    public partial class Quest : IScenario
     {
         public string? AssetName;
 

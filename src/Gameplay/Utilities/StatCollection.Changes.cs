@@ -112,6 +112,25 @@ namespace Gameplay.Utilities
         }
 
         /// <summary>
+        /// The registered stats by the name of their stat type (the id for types without a
+        /// name).
+        /// </summary>
+        public Dictionary<string, ModifiablePrimitive> stats
+        {
+            get
+            {
+                var byName = new Dictionary<string, ModifiablePrimitive>();
+                foreach (KeyValuePair<int, StatBase> stat in Stats)
+                {
+                    string statName = Enum.IsDefined(typeof(StatType), stat.Key) ? ((StatType)stat.Key).ToString() : stat.Key.ToString();
+                    byName[statName] = stat.Value?.Data;
+                }
+
+                return byName;
+            }
+        }
+
+        /// <summary>
         /// The current value of a registered stat; zero when it is not registered.
         /// </summary>
         public float ValueOf(int typeId)
