@@ -13,7 +13,7 @@ namespace Gameplay.Atmosphere
 	/// A Collider is required because GetValuesFromCollider reads its bounds.
 	/// </summary>
 	[RequireComponent(typeof(Collider))]
-	public class Room : MonoBehaviour
+	public partial class Room : MonoBehaviour
 	{
 		[FormerlySerializedAs("occlusionZoneType")] public OcclusionZoneType OcclusionZoneType;
 

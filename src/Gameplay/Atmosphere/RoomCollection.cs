@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.CompilerServices;
 using Gameplay.SpacePlatforms;
 using Unity.Mathematics;
@@ -101,7 +102,7 @@ namespace Gameplay.Atmosphere
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public T FindRoomCollectionMonoBehaviour<T>() where T : RoomCollectionMonoBehaviour
 		{
-			return this._roomCollectionSystems.GetComponentAssignableFromType<T>();
+			return this._roomCollectionSystems.OfType<T>().FirstOrDefault();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

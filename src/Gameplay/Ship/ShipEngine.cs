@@ -12,6 +12,12 @@ namespace Gameplay.Ship
         public SpacePlatforms.MovingSpacePlatform ShipMovementController;
 
         /// <summary>
+        /// The two booster nozzles; a canister in either boosts the ship.
+        /// </summary>
+        public BoosterNozzle boosterNozzle;
+        public BoosterNozzle boosterNozzle2;
+
+        /// <summary>
         /// Named input sources that are summed each refresh. Writing a key replaces that source,
         /// and removing it drops the source.
         /// </summary>
