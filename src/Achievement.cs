@@ -45,11 +45,11 @@ public partial class Achievement : ScriptableObject, ISelfReferencingResourceAss
     {
         switch (Source)
         {
-            case AchievementSource.Local:
+            case AchievementSource.LocalMetric:
                 LocalMetric?.Load();
                 LocalMetric?.RegisterOnProgressUpdate(OnLocalMetricProgressChange);
                 break;
-            case AchievementSource.Host:
+            case AchievementSource.TrackedMetric:
                 ExternalMetric.Load();
                 if (ExternalMetric.TryGetMetric(out var metric))
                     metric.RegisterOnProgressUpdate(OnTrackedMetricProgressChange);
@@ -88,11 +88,11 @@ public partial class Achievement : ScriptableObject, ISelfReferencingResourceAss
     {
         switch (Source)
         {
-            case AchievementSource.Local:
+            case AchievementSource.LocalMetric:
                 LocalMetric?.RegisterOnProgressUpdate(OnLocalMetricProgressChange, false);
                 LocalMetric?.Unload();
                 break;
-            case AchievementSource.Host:
+            case AchievementSource.TrackedMetric:
                 ExternalMetric.Unload();
                 if (ExternalMetric.TryGetMetric(out var metric))
                     metric.RegisterOnProgressUpdate(OnTrackedMetricProgressChange, false);
@@ -116,15 +116,15 @@ public partial class Achievement : ScriptableObject, ISelfReferencingResourceAss
     {
         // The assert expects a host context, but the Local branch still returns a value if it is
         // reached.
-        Debug.Assert(Source == AchievementSource.Host,
+        Debug.Assert(Source == AchievementSource.TrackedMetric,
             $"Calling overload of GetCurrentProgress for {name} in incorrect context. Expected a host context");
 
         switch (Source)
         {
-            case AchievementSource.Local:
+            case AchievementSource.LocalMetric:
                 // ReSharper disable once Unity.PerformanceCriticalCodeInvocation
                 return LocalMetric.GetProgress(profile);
-            case AchievementSource.Host:
+            case AchievementSource.TrackedMetric:
                 if (ExternalMetric.TryGetMetric(out var localMetric))
                     return localMetric.GetProgress(profile);
                 break;
@@ -141,10 +141,10 @@ public partial class Achievement : ScriptableObject, ISelfReferencingResourceAss
     {
         switch (Source)
         {
-            case AchievementSource.Local:
+            case AchievementSource.LocalMetric:
                 // ReSharper disable once Unity.PerformanceCriticalCodeInvocation
                 return LocalMetric.GetProgress();
-            case AchievementSource.Host:
+            case AchievementSource.TrackedMetric:
                 // With no InstallationManager, the result is 0 rather than the -1 sentinel.
                 if (InstallationManager.Instance == null)
                     return 0;

@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Runtime.CompilerServices;
+using System.Threading.Tasks;
 using Client.Player.Interactions;
 using SYSALIN.Game;
 using UnityEngine;
@@ -27,6 +29,24 @@ namespace ResourceAssets
             contextInfo;
 
         public bool DisplayAsFirstItem => false;
+
+        /// <summary>
+        /// The items claiming this achievement unlocks; empty while it has no asset.
+        /// </summary>
+        public List<UnlockItemDef> Rewards => resource != null && resource.UnlockableItem != null ? resource.UnlockableItem : new List<UnlockItemDef>();
+
+        /// <summary>
+        /// Whether the achievement's metric has reached what completion requires.
+        /// </summary>
+        public Task<bool> ValidateAchievement()
+        {
+            if (resource == null)
+            {
+                return Task.FromResult(false);
+            }
+
+            return Task.FromResult(resource.GetCurrentProgress() >= resource.RequiredForCompletion);
+        }
 
         public IResourceAssetContextInfo ContextInfo
         {

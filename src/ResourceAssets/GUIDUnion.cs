@@ -100,6 +100,15 @@ public struct GUIDUnion : IEquatable<GUIDUnion>, IComparable<GUIDUnion>
     /// <summary>The id itself, for code that reads it as a wrapped value.</summary>
     public GUIDUnion Value => this;
 
+    /// <summary>The id as text, the form the save files store.</summary>
+    public string Id => ToString();
+
+    /// <summary>Takes the id that the text names, as Parse reads it.</summary>
+    public void Set(string id)
+    {
+        Int1Union = Parse(id).Int1Union;
+    }
+
     public bool IsEmpty => Int1Union == 0;
 
     public bool IsInvalid => Int1Union == -1L;
@@ -205,6 +214,23 @@ public struct GUIDUnion : IEquatable<GUIDUnion>, IComparable<GUIDUnion>
         }
 
         return Derived.ToString(CultureInfo.InvariantCulture) + ":" + Instance.ToString(CultureInfo.InvariantCulture);
+    }
+
+    /// <summary>True for an assigned id; an empty or invalid id counts as unset.</summary>
+    public static implicit operator bool(GUIDUnion guid) => !guid.IsUnassigned();
+
+    /// <summary>
+    /// The id an asset is listed under: its own id for a self-referencing asset, else the one
+    /// its container holds it under; null gives Empty.
+    /// </summary>
+    public static implicit operator GUIDUnion(UnityEngine.Object asset)
+    {
+        if (asset is ISelfReferencingResourceAsset selfReferencing)
+        {
+            return selfReferencing.ContainerGuid;
+        }
+
+        return From(asset);
     }
 
     public static bool operator ==(GUIDUnion a, GUIDUnion b) => a.Int1Union == b.Int1Union;

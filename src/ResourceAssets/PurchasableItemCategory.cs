@@ -10,6 +10,10 @@ namespace ResourceAssets
         /// </summary>
         Mods = 3 << 4,
         Special = 1 << 6,
+        /// <summary>
+        /// The fabricator's crafting shop, whose sub-categories carry plain names.
+        /// </summary>
+        Crafting = 5 << 4,
     }
     
     /// <summary>
@@ -34,6 +38,21 @@ namespace ResourceAssets
         
         Special_Quest = 65,
         Special_Unique = 66,
+
+        Data = 81,
+        Components = 82,
+        Shell = 83,
+        Armour = 84,
+        WeaponComponents = 85,
+        SpacecraftComponents = 86,
+        Firearms = 87,
+        ToolGadgets = 88,
+        Nanotools = 89,
+        Gel = 90,
+        Currency = 91,
+        Cosmetic = 92,
+        Blueprint = 93,
+        Craftable = 94,
     }
 
 }

@@ -20,6 +20,8 @@ namespace ResourceAssets
 
         public override GUIDUnion AssetGuid => assetGuid;
 
+        public GUIDUnion Guid => assetGuid;
+
         public T Asset => resource;
 
         public override UnityEngine.Object AssetObject => resource;

@@ -13,4 +13,6 @@ public class SelfReferencingScriptableObject : ScriptableObject, ISelfReferencin
         get => assetGuid;
         set => assetGuid = value;
     }
+
+    public GUIDUnion guid => assetGuid;
 }

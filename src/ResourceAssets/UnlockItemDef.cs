@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using SYSALIN.Ship.Object;
 using SYSALIN.Client.UserData;
@@ -7,8 +8,15 @@ using UnityEngine.Serialization;
 namespace ResourceAssets
 {
     [System.Serializable]
-    public class UnlockItemDef : ResourceAssetDef<UnityEngine.Object>, IUnlockRequirementOptions
+    public class UnlockItemDef : ResourceAssetDef<UnityEngine.Object>, IUnlockRequirementOptions, SYSALIN.Profile.ItemDef
     {
+        /// <summary>
+        /// What equipping the item takes from a loadout's limit.
+        /// </summary>
+        public int cost;
+
+        public int Cost => cost;
+
         [UnityEngine.SerializeField] public UnlockOptions unlockOptions;
         /// <summary>
         /// New entries default to Common rarity.
@@ -19,6 +27,46 @@ namespace ResourceAssets
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get => unlockOptions;
+        }
+
+        /// <summary>
+        /// Takes the id from the asset itself while the entry has none yet.
+        /// </summary>
+        public void Init()
+        {
+            if (assetGuid.IsUnassigned() && resource != null)
+            {
+                assetGuid = resource;
+            }
+        }
+
+        /// <summary>
+        /// The achievements that hand this item out as a reward.
+        /// </summary>
+        public List<AchievementDef> FindAchievements()
+        {
+            List<AchievementDef> found = new List<AchievementDef>();
+            AchievementContainer container = AchievementContainer.Instance;
+
+            if (container == null)
+            {
+                return found;
+            }
+
+            foreach (AchievementDef achievement in container.Assets)
+            {
+                if (achievement == null)
+                {
+                    continue;
+                }
+
+                if (achievement.Rewards.Exists(reward => reward != null && reward.Guid == Guid))
+                {
+                    found.Add(achievement);
+                }
+            }
+
+            return found;
         }
     }
 }

@@ -18,6 +18,8 @@ namespace SYSALIN.Profile
 		/// the item's.
 		/// </summary>
 		public Action<ResourceAssetCollectionEvents, GUIDUnion?, GUIDUnion?> OnNotification;
+		public Action<GUIDUnion> ItemAdded;
+		public Action<GUIDUnion> ItemRemoved;
 
 		public void Notification(ResourceAssetCollectionEvents kind, GUIDUnion? category, GUIDUnion? item)
 		{
@@ -37,5 +39,43 @@ namespace SYSALIN.Profile
 		/// onlyPersistent filters out items added with persistant set to false.
 		/// </summary>
 		IReadOnlyList<GUIDUnion> GetItemsInCategory(IResourceAssetContainer container, bool onlyPersistent = false);
+
+		/// <summary>
+		/// Whether the item is held in any category.
+		/// </summary>
+		bool IsUnlocked(GUIDUnion guid)
+		{
+			IReadOnlyList<GUIDUnion> items = GetItems();
+			return items != null && System.Linq.Enumerable.Contains(items, guid);
+		}
+
+		/// <summary>
+		/// Adds the item under the container that lists it; false when it is held already or no
+		/// loaded container lists it.
+		/// </summary>
+		bool TryUnlock(GUIDUnion guid)
+		{
+			if (IsUnlocked(guid))
+			{
+				return false;
+			}
+
+			IResourceAssetContainer container = ResourceAssetContainerBase.FindContainer(guid);
+			if (container == null)
+			{
+				return false;
+			}
+
+			AddItem(container, guid);
+			return true;
+		}
+
+		/// <summary>
+		/// Takes the item out of every category.
+		/// </summary>
+		void Lock(GUIDUnion guid)
+		{
+			RemoveItem(guid);
+		}
 	}
 }

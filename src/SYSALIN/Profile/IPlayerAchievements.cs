@@ -27,5 +27,21 @@ namespace SYSALIN.Profile
 		/// </summary>
 		void Save();
 		void Reset();
+
+		bool IsUnlocked(GUIDUnion achievement) => IsCompleted(achievement);
+
+		void Unlock(GUIDUnion achievement)
+		{
+			SetAchievementComplete(achievement);
+		}
+
+		/// <summary>
+		/// Takes the achievement back: it is neither completed nor claimed afterwards.
+		/// </summary>
+		void Revoke(GUIDUnion achievement)
+		{
+			CompletedAchievements?.Remove(achievement);
+			ClaimedAchievements?.Remove(achievement);
+		}
 	}
 }

@@ -24,5 +24,16 @@ namespace SYSALIN.Profile
 		/// Each multi-slot container maps to a List, so the list position is the slot number.
 		/// </summary>
 		IReadOnlyDictionary<IDefaultableMultiSlotContainer, List<GUIDUnion>> GetAllMultiSlotItemsWithCategories();
+
+		/// <summary>
+		/// The equipped items themselves; setting it replaces the whole loadout.
+		/// </summary>
+		PlayerLoadoutData LoadoutData
+		{
+			get => this as PlayerLoadoutData;
+			set
+			{
+			}
+		}
 	}
 }

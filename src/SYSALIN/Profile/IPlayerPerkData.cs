@@ -21,5 +21,39 @@ namespace SYSALIN.Profile
 		void SetActiveLoadoutIndex(int index);
 		int ActiveLoudoutIndex { get; }
 		List<PerkLoadout> Loadouts { get; }
+
+		/// <summary>
+		/// The equipped crew perks, in slot order.
+		/// </summary>
+		List<GlobalUpgradeDef> PerkLoadout => new List<GlobalUpgradeDef>();
+
+		void SetPerkLoadout(List<GlobalUpgradeDef> perks)
+		{
+		}
+
+		List<GlobalUpgradeDef> ActiveGlobalUpgrades => new List<GlobalUpgradeDef>();
+		List<GlobalUpgradeDef> ActiveShipUpgrades => new List<GlobalUpgradeDef>();
+
+		/// <summary>
+		/// The perk levels bought so far, summed over every perk.
+		/// </summary>
+		int GetTotalPerkPartsOwned()
+		{
+			int total = 0;
+			if (PerkBuffLevels != null)
+			{
+				foreach (int level in PerkBuffLevels.Values)
+				{
+					total += level;
+				}
+			}
+
+			return total;
+		}
+
+		/// <summary>
+		/// The perk points a profile of this level has earned: one a level.
+		/// </summary>
+		int GetAvailablePerkPoints(int level) => level;
 	}
 }

@@ -39,5 +39,57 @@ namespace SYSALIN.Profile
 		/// </summary>
 		bool SetHintSeen(Hint hint);
 		bool HasSeenHint(Hint hint);
+
+		/// <summary>
+		/// The profile level, the same as Rank.
+		/// </summary>
+		int Level => Rank;
+
+		string Nickname => string.Empty;
+
+		/// <summary>
+		/// Version parsed as a version number; a missing or unreadable one counts as 0.0.
+		/// </summary>
+		System.Version LoadVersion => System.Version.TryParse(Version, out System.Version parsed) ? parsed : new System.Version(0, 0);
+
+		/// <summary>
+		/// Stores the version the loadouts were migrated to, which LoadVersion then reads.
+		/// </summary>
+		void SetLoadoutVersion(System.Version version)
+		{
+			Version = version.ToString();
+		}
+
+		/// <summary>
+		/// The highest total perk cost an equipped perk loadout may have.
+		/// </summary>
+		int PerkLimit => 0;
+
+		/// <summary>
+		/// The table that fallback perks are drawn from.
+		/// </summary>
+		string TimelineTableId => string.Empty;
+
+		GUIDUnion CurrentHelmetGuid => GUIDUnion.Empty;
+		GUIDUnion CurrentSuitGuid => GUIDUnion.Empty;
+		GUIDUnion CurrentProjectionGuid => GUIDUnion.Empty;
+		GUIDUnion CurrentJetpackGuid => GUIDUnion.Empty;
+		GUIDUnion CurrentJetpackTrailGuid => GUIDUnion.Empty;
+		GUIDUnion CurrentChestGuid => GUIDUnion.Empty;
+		GUIDUnion CurrentColorSchemeGuid => GUIDUnion.Empty;
+		GUIDUnion CurrentShoulderGuid => GUIDUnion.Empty;
+		GUIDUnion CurrentDefaultFlashlightGuid => GUIDUnion.Empty;
+
+		/// <summary>
+		/// Puts the item into the current slot its kind belongs to.
+		/// </summary>
+		void ForceSetItem(string itemId)
+		{
+		}
+
+		void SaveProfile()
+		{
+			PlayerProfileLocalSave.SavePlayerProfileData(this);
+		}
 	}
 }

@@ -35,7 +35,7 @@ namespace SYSALIN.Profile
 			SaveDataAsset unlocks = SaveDataUtility.LoadAssetData<PlayerUnlocksCollection>();
 			unlocks.Populate(UnlockedItems);
 
-			SaveDataAsset perks = SaveDataUtility.LoadAssetData<PlayerPerks>("playerPerksData");
+			SaveDataAsset perks = SaveDataUtility.LoadAssetData<PlayerPerkData>("playerPerksData");
 			perks.Populate(Perks);
 
 			SaveDataAsset loadout = SaveDataUtility.LoadAssetData<PlayerLoadout>();

@@ -14,6 +14,17 @@ namespace SYSALIN.Profile
 		public Dictionary<PerkBuff, int> PerkBuffLevels { get; }
 		public int ActiveLoudoutIndex { get; }
 		public List<PerkLoadout> Loadouts { get; }
+		public List<GlobalUpgradeDef> PerkLoadout { get; } = new List<GlobalUpgradeDef>();
+		public List<GlobalUpgradeDef> ActiveGlobalUpgrades { get; } = new List<GlobalUpgradeDef>();
+		public List<GlobalUpgradeDef> ActiveShipUpgrades { get; } = new List<GlobalUpgradeDef>();
+
+		/// <summary>
+		/// Passes the loadout on to the next layer, where there is one.
+		/// </summary>
+		public void SetPerkLoadout(List<GlobalUpgradeDef> perks)
+		{
+			_successor?.SetPerkLoadout(perks);
+		}
 
 		public void UpdatePerkBuffLevels()
 		{

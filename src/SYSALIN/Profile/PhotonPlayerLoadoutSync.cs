@@ -16,6 +16,12 @@ namespace SYSALIN.Profile
     {
         public CollectionEvents Events { get; }
 
+        public PlayerLoadoutData LoadoutData
+        {
+            get => _successor.LoadoutData;
+            set => _successor.LoadoutData = value;
+        }
+
         public IPresentableResourceAsset GetLoadoutItemForContainer(IUnlockableDataContainer container)
         {
             return _successor.GetLoadoutItemForContainer(container);

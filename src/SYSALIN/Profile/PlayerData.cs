@@ -42,7 +42,7 @@ namespace SYSALIN.Profile
         public CategorisedItemCollection UnlockedItems;
         public PlayerPerkData Perks;
         public PlayerLoadoutData PlayerLoadout;
-        public ShipLoadoutController ShipLoadouts;
+        public PlayerShipLoadoutData ShipLoadouts;
         public CategorisedItemCollection Unseen;
         public PlayerRewardsCollection Rewards;
         public PlayerAchievements Achievements;
@@ -52,6 +52,36 @@ namespace SYSALIN.Profile
         public IPlayerBlockListData PlayerBlockList;
 
         public Dictionary<string, object> MigrationData;
+
+        public string playFabID;
+        public string uniqueID;
+        public string UnityID;
+        public string platformUserID;
+        public PlatformAbstractionLayer.Platform Platform;
+        public string PlatformSessionTicket;
+
+        /// <summary>
+        /// The rarity of the ship the player flies, as an index into per-rarity prefab lists.
+        /// </summary>
+        public static int ShipRarity;
+
+        /// <summary>
+        /// The profile data of the loaded player profile; null before one is loaded.
+        /// </summary>
+        public static PlayerData Instance => PlayerProfile.instance?.localProfile;
+
+        /// <summary>
+        /// The loaded player profile this data belongs to.
+        /// </summary>
+        public IPlayerProfile ActiveProfile => PlayerProfile.instance;
+
+        /// <summary>
+        /// Writes the active profile to the local save.
+        /// </summary>
+        public void Save()
+        {
+            PlayerProfileLocalSave.SaveProfile(ActiveProfile);
+        }
 
         #region Loadout
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -19,12 +19,59 @@ namespace SYSALIN.Profile
 
         public readonly Dictionary<IDefaultableMultiSlotContainer, List<IPresentableResourceAsset>> loadoutSlots = new();
 
+        public HelmetCosmetic helmet;
+        public SuitCosmetic suit;
+        public SYSALIN.Client.PlayerData.ProjectionCosmetic projection;
+        public JetpackItem jetPack;
+        public PlayerJetpackTrail jetpackTrail;
+        public ChestCosmetic chest;
+        public ColorSchemeCosmetic colorScheme;
+        public ShoulderCosmetic shoulder;
+        public PlayerFlashlight flashLight;
+
         public CollectionEvents Events
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set;
+        }
+
+        /// <summary>
+        /// This loadout itself; setting it copies the other loadout's items in.
+        /// </summary>
+        public PlayerLoadoutData LoadoutData
+        {
+            get => this;
+            set
+            {
+                if (value == null || ReferenceEquals(value, this))
+                {
+                    return;
+                }
+
+                loadout.Clear();
+                foreach (var item in value.loadout)
+                {
+                    loadout[item.Key] = item.Value;
+                }
+
+                loadoutSlots.Clear();
+                foreach (var slots in value.loadoutSlots)
+                {
+                    loadoutSlots[slots.Key] = new List<IPresentableResourceAsset>(slots.Value);
+                }
+
+                helmet = value.helmet;
+                suit = value.suit;
+                projection = value.projection;
+                jetPack = value.jetPack;
+                jetpackTrail = value.jetpackTrail;
+                chest = value.chest;
+                colorScheme = value.colorScheme;
+                shoulder = value.shoulder;
+                flashLight = value.flashLight;
+            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -67,6 +114,26 @@ namespace SYSALIN.Profile
         {
             // Throws when the container is unknown or the slot is out of range.
             return loadoutSlots[container][slot];
+        }
+
+        /// <summary>
+        /// The ids of the cosmetic slots, always in the order helmet, suit, projection, jetpack,
+        /// jetpack trail, chest, colour scheme, shoulder, flashlight; an empty slot gives Empty.
+        /// </summary>
+        public List<GUIDUnion> Get()
+        {
+            return new List<GUIDUnion>
+            {
+                helmet,
+                suit,
+                projection,
+                jetPack,
+                jetpackTrail,
+                chest,
+                colorScheme,
+                shoulder,
+                flashLight
+            };
         }
 
         #region Metadata Operations

@@ -109,7 +109,7 @@ namespace SYSALIN.Profile
             Profile = new PlayerProfileData();
             UnlockedItems = new PlayerUnlocksCollection();
             PlayerLoadout = new PlayerLoadout(new PlayerLoadoutData());
-            Perks = new PlayerPerks();
+            Perks = new PlayerPerkData();
             ShipLoadouts = new PlayerShipLoadoutData();
             Unseen = new PlayerUnseenCollection();
             Rewards = new PlayerRewardsCollection();

@@ -24,6 +24,18 @@ namespace SYSALIN.Profile
         [JsonProperty] public int GDPRVersionAccepted { get; set; }
         [JsonProperty] public int Tokens { get; set; }
         [JsonProperty] public int ChallengeRunSeed { get; private set; }
+        [JsonProperty] public int PerkLimit { get; set; } = 5;
+        [JsonProperty] public string TimelineTableId { get; set; } = string.Empty;
+
+        [JsonProperty] public GUIDUnion CurrentHelmetGuid { get; set; }
+        [JsonProperty] public GUIDUnion CurrentSuitGuid { get; set; }
+        [JsonProperty] public GUIDUnion CurrentProjectionGuid { get; set; }
+        [JsonProperty] public GUIDUnion CurrentJetpackGuid { get; set; }
+        [JsonProperty] public GUIDUnion CurrentJetpackTrailGuid { get; set; }
+        [JsonProperty] public GUIDUnion CurrentChestGuid { get; set; }
+        [JsonProperty] public GUIDUnion CurrentColorSchemeGuid { get; set; }
+        [JsonProperty] public GUIDUnion CurrentShoulderGuid { get; set; }
+        [JsonProperty] public GUIDUnion CurrentDefaultFlashlightGuid { get; set; }
 
         [JsonProperty] private List<QuestProgression> _questProgressions = new List<QuestProgression>();
         [JsonProperty] private List<GUIDUnion> _seenHints = new List<GUIDUnion>();
@@ -86,6 +98,47 @@ namespace SYSALIN.Profile
             if (hint == null || HasSeenHint(hint)) return false;
             _seenHints.Add(hint.assetGuid);
             return true;
+        }
+
+        /// <summary>
+        /// Puts the item into the current slot of its kind; an id that resolves to no cosmetic
+        /// changes nothing.
+        /// </summary>
+        public void ForceSetItem(string itemId)
+        {
+            GUIDUnion guid = GUIDUnion.Parse(itemId);
+            UnityEngine.Object asset = GUIDUnion.GetAssetFromGUID(guid)?.Asset;
+
+            switch (asset)
+            {
+                case HelmetCosmetic _:
+                    CurrentHelmetGuid = guid;
+                    break;
+                case SuitCosmetic _:
+                    CurrentSuitGuid = guid;
+                    break;
+                case SYSALIN.Client.PlayerData.ProjectionCosmetic _:
+                    CurrentProjectionGuid = guid;
+                    break;
+                case JetpackItem _:
+                    CurrentJetpackGuid = guid;
+                    break;
+                case PlayerJetpackTrail _:
+                    CurrentJetpackTrailGuid = guid;
+                    break;
+                case ChestCosmetic _:
+                    CurrentChestGuid = guid;
+                    break;
+                case ColorSchemeCosmetic _:
+                    CurrentColorSchemeGuid = guid;
+                    break;
+                case ShoulderCosmetic _:
+                    CurrentShoulderGuid = guid;
+                    break;
+                case PlayerFlashlight _:
+                    CurrentDefaultFlashlightGuid = guid;
+                    break;
+            }
         }
 
         public bool HasSeenHint(Hint hint)

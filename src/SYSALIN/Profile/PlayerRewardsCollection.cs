@@ -62,7 +62,7 @@ namespace SYSALIN.Profile
 
         public bool CanExchange(LootExchangeInfo exchange)
         {
-            foreach (LootExchangeInfo.Entry entry in exchange.Inputs)
+            foreach (var entry in exchange.Inputs)
             {
                 int owned = GetAmountOf(entry.ItemGuid);
 
@@ -81,7 +81,7 @@ namespace SYSALIN.Profile
         {
             if (!CanExchange(exchange)) return false;
 
-            foreach (LootExchangeInfo.Entry entry in exchange.Inputs)
+            foreach (var entry in exchange.Inputs)
             {
                 int owned = GetAmountOf(entry.ItemGuid);
 
@@ -92,7 +92,7 @@ namespace SYSALIN.Profile
             }
 
             // Rewards are granted only after every input has been taken.
-            foreach (LootExchangeInfo.Entry entry in exchange.Rewards)
+            foreach (var entry in exchange.Rewards)
             {
                 AddItem(new RewardModel(entry.ItemGuid, entry.Amount));
             }

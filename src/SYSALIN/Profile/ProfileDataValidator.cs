@@ -233,7 +233,8 @@ namespace SYSALIN.Profile
 			else
 			{
 				List<WeaponDef> weaponDefs = ObjectManager.instance.weaponDb;
-				guid.Set(weaponDefs.Find((def) => def.prefab == items.items[index]).Guid.Id);
+				GameObject prefab = items.items[index];
+				guid.Set(weaponDefs.Find((def) => def.prefab == prefab).Guid.Id);
 			}
 
 			items.guids[index] = guid;

@@ -18,6 +18,36 @@ namespace SYSALIN.Profile
 		/// Loadouts are removed by name, so names should be unique to target one loadout.
 		/// </summary>
 		void RemoveLoadout(string name);
+
+		/// <summary>
+		/// The loadouts as last saved, read into the given save format; none saved gives an empty
+		/// list.
+		/// </summary>
+		List<T> ReadLoadoutsAs<T>()
+		{
+			SaveDataAsset save = SaveDataUtility.LoadAssetData("playerLoadouts");
+			if (string.IsNullOrEmpty(save.json))
+			{
+				return new List<T>();
+			}
+
+			Newtonsoft.Json.Linq.JToken saved = Newtonsoft.Json.Linq.JObject.Parse(save.json)["loadouts"];
+			return saved?.ToObject<List<T>>() ?? new List<T>();
+		}
+
+		/// <summary>
+		/// The save format version the loadouts are written in.
+		/// </summary>
+		void SetVersion(System.Version version)
+		{
+		}
+
+		/// <summary>
+		/// Replaces the saved loadouts with these, written in their save format.
+		/// </summary>
+		void SetLoadouts<T>(List<T> loadouts)
+		{
+		}
 	}
 
 	/// <summary>

@@ -15,6 +15,44 @@ namespace SYSALIN.Rewards
         public GUIDUnion Source;
 
         /// <summary>
+        /// What kind of reward this is; rewards made from an id are an achievement token when the
+        /// id names an achievement and an unlock otherwise.
+        /// </summary>
+        public RewardTypes RewardType = RewardTypes.UNLOCK;
+
+        public RewardModel()
+        {
+        }
+
+        public RewardModel(GUIDUnion guid, int amount)
+        {
+            Guid = guid;
+            Quantity = amount;
+            AchievementContainer achievements = AchievementContainer.Instance;
+            RewardType = achievements != null && achievements.HasAssetWithGuid(guid) ? RewardTypes.ACHIEVEMENT : RewardTypes.UNLOCK;
+        }
+
+        public RewardModel(RewardTypes rewardType, int amount)
+        {
+            RewardType = rewardType;
+            Quantity = amount;
+        }
+
+        /// <summary>
+        /// The same count as Quantity.
+        /// </summary>
+        public int Amount
+        {
+            get => Quantity;
+            set => Quantity = value;
+        }
+
+        /// <summary>
+        /// The rewarded asset's id as text, for logs.
+        /// </summary>
+        public string assetReference => Source.ToString();
+
+        /// <summary>
         /// Setting a non-null value also refreshes itemRef; writing Source directly leaves itemRef
         /// stale.
         /// </summary>

@@ -174,7 +174,7 @@ namespace UI.Fabricator
 
                 foreach (PurchasableItemSubCategory key in categoriesIndexedByItems.Keys)
                 {
-                    if (key.Name == ItemRevealer.ModsCategory.Name)
+                    if (key.ToString() == ItemRevealer.ModsCategory.ToString())
                     {
                         // Iterates a copy because type 8 items are moved to the end of the same
                         // list.

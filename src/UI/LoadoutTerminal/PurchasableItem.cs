@@ -30,7 +30,7 @@ namespace UI.LoadoutTerminal
                 category = value;
             }
         }
-        public ResourceAssets.PurchasableItemParentCategory ParentCategory => Category.ParentCategory;
+        public ResourceAssets.PurchasableItemParentCategory ParentCategory => (ResourceAssets.PurchasableItemParentCategory)((byte)Category & 0xF0);
         public GUIDUnion GUID
         {
             get

@@ -4,7 +4,7 @@ using ResourceAssets;
 namespace SYSALIN.Client.UserData
 {
     [Serializable]
-    public struct UnlockOptions
+    public class UnlockOptions
     {
         public UnlockCriteriaType UnlockCriteria;
         public int RankRequirement;
