@@ -279,7 +279,7 @@ public class AnalyticsManager
         var twist = ScenarioManagerProper.current != null ? ScenarioManagerProper.current.GetTwist() : null;
         if (twist != null)
         {
-            var mut = twist.GetComponent<CrypticCore.Mutator>();
+            var mut = twist.GetComponent<Gameplay.Mutators.Mutator>();
             if (mut != null)
             {
                 if (objList == "")

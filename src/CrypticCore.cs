@@ -137,4 +137,170 @@ public abstract class CrypticCore : MonoBehaviour, IAbilityActivator, IStatColle
     public virtual void SetDifficulty(int value)
     {
     }
+
+    #region Session Reporting
+
+    /// <summary>
+    /// Raised when a cryptic is destroyed, and once more without arguments when it was the last.
+    /// </summary>
+    public static event Action<CrypticCore> OnCrypticDestroyed;
+    public static event Action OnCrypticsDestroyed;
+    public static event Action<CrypticCore> OnCrypticActivated;
+
+    public static int LiveCryptics;
+
+    /// <summary>
+    /// The ship system this cryptic guards, and the cryptic's own id.
+    /// </summary>
+    public GUIDUnion MySystemGuid;
+    public GUIDUnion GUID;
+
+    /// <summary>
+    /// The game time the current hack started at.
+    /// </summary>
+    public float HackTime;
+
+    public GameObject triggerableItem;
+
+    public UnityEngine.Events.UnityEvent<CrypticCore> CompletionSuccess = new UnityEngine.Events.UnityEvent<CrypticCore>();
+    public UnityEngine.Events.UnityEvent<CrypticCore> CompletionFail = new UnityEngine.Events.UnityEvent<CrypticCore>();
+    public UnityEngine.Events.UnityEvent<CrypticCore> OnTriggered = new UnityEngine.Events.UnityEvent<CrypticCore>();
+
+    [SerializeField] public SYSALIN.Input.InputActionReferences inputActionReferences;
+
+    public CrypticView Crypyic = new CrypticView();
+
+    public SpacecraftLink AttachedSpacecraft;
+
+    /// <summary>
+    /// Set when the repair was paid for with upgraded ore.
+    /// </summary>
+    public bool _circuteOreUpgraded;
+
+    public Component playerController;
+
+    public int CombinationWordCount;
+    public int CombinationMaxDigits;
+    public int CombinationComplexity;
+    public int FailsLeft;
+    public bool InputEnabled;
+
+    public string Name => name;
+
+    public bool SystemCompleted => _completionSuccess;
+
+    public SYSALIN.Input.InputActionReferences InputActionReferences => inputActionReferences;
+
+    public void OnEnable()
+    {
+        LiveCryptics++;
+    }
+
+    public void OnDestroy()
+    {
+        LiveCryptics = Math.Max(0, LiveCryptics - 1);
+        OnCrypticDestroyed?.Invoke(this);
+
+        if (LiveCryptics == 0)
+        {
+            OnCrypticsDestroyed?.Invoke();
+        }
+    }
+
+    public void EnableInput()
+    {
+        InputEnabled = true;
+    }
+
+    public void DisableInput()
+    {
+        InputEnabled = false;
+    }
+
+    /// <summary>
+    /// Sets up a fresh puzzle of that many words, digits and complexity.
+    /// </summary>
+    public void NewCombination(int wordCount, int maxDigits, int complexity)
+    {
+        CombinationWordCount = wordCount;
+        CombinationMaxDigits = maxDigits;
+        CombinationComplexity = complexity;
+        _completionSuccess = false;
+    }
+
+    public void ResetFailCount(int allowedFails)
+    {
+        FailsLeft = allowedFails;
+    }
+
+    /// <summary>
+    /// Starts the repair hack: the clock starts and listeners hear that it was triggered.
+    /// </summary>
+    public void StartRepair()
+    {
+        HackTime = Time.time;
+        _completionSuccess = false;
+        OnCrypticActivated?.Invoke(this);
+        OnTriggered.Invoke(this);
+        StartCrypticGameplay(null);
+    }
+
+    /// <summary>
+    /// Ends the hack as failed and tells the listeners.
+    /// </summary>
+    public void OnFailure()
+    {
+        _completionSuccess = false;
+        OnFail?.Invoke(this);
+        CompletionFail.Invoke(this);
+    }
+
+    /// <summary>
+    /// Ends the hack as solved and tells the listeners.
+    /// </summary>
+    public void OnCompletion()
+    {
+        _completionSuccess = true;
+        OnSuccess?.Invoke(this);
+        CompletionSuccess.Invoke(this);
+        _onCompleted?.Invoke();
+    }
+
+    /// <summary>
+    /// The console camera's angles while the player works the cryptic.
+    /// </summary>
+    [Serializable]
+    public class CrypticView
+    {
+        public float pitch;
+        public float yaw;
+    }
+
+    /// <summary>
+    /// The spacecraft whose helm this cryptic is mounted at.
+    /// </summary>
+    [Serializable]
+    public class SpacecraftLink
+    {
+        public HelmOperators helmOperators = new HelmOperators();
+    }
+
+    /// <summary>
+    /// The helm's crew events: the helm opening and closing, and a player entering or leaving the
+    /// cryptic.
+    /// </summary>
+    public class HelmOperators
+    {
+        public event Action OnOpenHelm;
+        public event Action OnCloseHelm;
+        public event Action OnCrypticEntry;
+        public event Action OnCrypticExit;
+
+        public void ThrowOpenHelmEvent() => OnOpenHelm?.Invoke();
+        public void ThrowCloseHelmEvent() => OnCloseHelm?.Invoke();
+        public void ThrowCrypticEntryEvent() => OnCrypticEntry?.Invoke();
+        public void ThrowCrypticExitEvent() => OnCrypticExit?.Invoke();
+    }
+
+    #endregion
 }

@@ -15,6 +15,12 @@ public class CsObjectGroup : ScriptableObject
     /// <summary>   List of spawn groups. </summary>
     public List<CsSpawnGroup> spawnGroups;
 
+    /// <summary>   The spawn groups as an array, in list order. </summary>
+    public CsSpawnGroup[] SpawnGroups => spawnGroups != null ? spawnGroups.ToArray() : Array.Empty<CsSpawnGroup>();
+
+    /// <summary>   How the whole group is laid out: the first spawn group's distribution. </summary>
+    public DistributionSettings distributionSettings => spawnGroups != null && spawnGroups.Count > 0 ? spawnGroups[0].distribution : null;
+
     /// <summary>
     /// A struct representing an object that can be spawned in a quest sector or in the game world
     /// through scenario.
@@ -47,6 +53,15 @@ public class CsObjectGroup : ScriptableObject
         /// <summary>   Settings for the distribution.  </summary>
         public DistributionSettings distribution;
 
+        /// <summary>   The object this group spawns. </summary>
+        public CloneStarObjectRef objectRef;
+
+        /// <summary>   How far each spawned object may be scattered from its position. </summary>
+        public float spawnScatterRadius;
+
+        /// <summary>   The same count as Amount. </summary>
+        public int amount => Amount;
+
         /// <summary>   Determines whether the scenario requirements for spawning are met or not. </summary>
         /// <returns>	True or not. </returns>
         public bool AreCriteriaMet()
@@ -60,7 +75,7 @@ public class CsObjectGroup : ScriptableObject
                     continue;
                 }
 
-                if (!c.CheckCriterion(ScenarioRunner.Shared))
+                if (!c.IsCriteriaMet())
                 {
 
                     allCriteriaMet = false;

@@ -38,6 +38,9 @@ public struct GUIDUnion : IEquatable<GUIDUnion>, IComparable<GUIDUnion>
     [FieldOffset(0), JsonIgnore] public int Instance;
     [FieldOffset(4), JsonIgnore] public int Derived;
 
+    /// <summary>The whole 64-bit value again, for code that sends it over the network by reference.</summary>
+    [FieldOffset(0), JsonIgnore] public long _inst;
+
     private static readonly Dictionary<long, string> Names = new Dictionary<long, string>();
 
     public static readonly GUIDUnion Empty = default;
@@ -54,6 +57,7 @@ public struct GUIDUnion : IEquatable<GUIDUnion>, IComparable<GUIDUnion>
 
     public GUIDUnion(long value)
     {
+        _inst = 0;
         Instance = 0;
         Derived = 0;
         Int1Union = value;
@@ -70,6 +74,7 @@ public struct GUIDUnion : IEquatable<GUIDUnion>, IComparable<GUIDUnion>
     /// <summary>An id of the given kind and number.</summary>
     public GUIDUnion(int derived, int instance)
     {
+        _inst = 0;
         Int1Union = 0;
         Derived = derived;
         Instance = instance;
@@ -78,6 +83,7 @@ public struct GUIDUnion : IEquatable<GUIDUnion>, IComparable<GUIDUnion>
     /// <summary>The id the asset carries; Empty for none.</summary>
     public GUIDUnion(ISelfReferencingResourceAsset asset)
     {
+        _inst = 0;
         Instance = 0;
         Derived = 0;
         Int1Union = asset == null ? 0 : asset.ContainerGuid.Int1Union;
@@ -86,6 +92,7 @@ public struct GUIDUnion : IEquatable<GUIDUnion>, IComparable<GUIDUnion>
     /// <summary>Parses the text as Parse does; null or empty text gives Empty.</summary>
     public GUIDUnion(string text)
     {
+        _inst = 0;
         Instance = 0;
         Derived = 0;
         Int1Union = Parse(text).Int1Union;
@@ -99,6 +106,12 @@ public struct GUIDUnion : IEquatable<GUIDUnion>, IComparable<GUIDUnion>
 
     /// <summary>The id itself, for code that reads it as a wrapped value.</summary>
     public GUIDUnion Value => this;
+
+    /// <summary>The whole 64-bit value.</summary>
+    public long guidWidth => Int1Union;
+
+    /// <summary>The id itself, for code that reads it as an asset's id.</summary>
+    public GUIDUnion assetGUID => this;
 
     /// <summary>The id as text, the form the save files store.</summary>
     public string Id => ToString();

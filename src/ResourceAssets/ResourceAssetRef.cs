@@ -92,6 +92,78 @@ namespace ResourceAssets
 
         public override string ToString() => guid.ToString();
 
+        /// <summary>True while an id is set.</summary>
+        public bool HasRef => !IsNoneOrNull;
+
+        public bool IsEmpty() => IsNoneOrNull;
+
+        /// <summary>The id this refers to.</summary>
+        public GUIDUnion TargetGuid => guid;
+
+        public GUIDUnion AssetGUID => guid;
+
+        /// <summary>The referred asset's name, or its id as text while none is listed.</summary>
+        public string Name => GetAssetName();
+
+        public string ScriptableObjectName => GetAssetName();
+
+        /// <summary>The key the referred asset is found by at run time.</summary>
+        public string AssetKey => ToRuntimeKey();
+
+        /// <summary>
+        /// The referred asset as a TValue: the asset itself, or a component of it when it is a
+        /// game object or a component; null if none.
+        /// </summary>
+        public TValue GetValue<TValue>() where TValue : class
+        {
+            UnityEngine.Object obj = GetAsset()?.Asset;
+            if (obj is TValue value)
+            {
+                return value;
+            }
+
+            if (obj is GameObject go)
+            {
+                return go.GetComponent(typeof(TValue)) as TValue;
+            }
+
+            if (obj is Component component)
+            {
+                return component.GetComponent(typeof(TValue)) as TValue;
+            }
+
+            return null;
+        }
+
+        public TValue TryResolveValue<TValue>() where TValue : class => GetValue<TValue>();
+
+        /// <summary>The referred prefab: the asset when it is a game object, else the object of the component; null if none.</summary>
+        public GameObject GameObject
+        {
+            get
+            {
+                UnityEngine.Object obj = GetAsset()?.Asset;
+                if (obj is GameObject go)
+                {
+                    return go;
+                }
+
+                return obj is Component component ? component.gameObject : null;
+            }
+        }
+
+        public GameObject GetResourceGameObject() => GameObject;
+
+        public GameObject FetchAssetReferenceLocal() => GameObject;
+
+        public string GetResourceAssetPath() => ResourcePath;
+
+        /// <summary>Points the reference at the asset the object is listed as.</summary>
+        public void SetObject(UnityEngine.Object obj)
+        {
+            guid = obj;
+        }
+
         /// <summary>True when the reference is there and names an asset.</summary>
         public static implicit operator bool(ResourceAssetRef reference) => reference != null && !reference.IsNoneOrNull;
     }

@@ -17,6 +17,11 @@ namespace ResourceAssets
 
         public int Cost => cost;
 
+        /// <summary>
+        /// Set on rewards that only the server hands out.
+        /// </summary>
+        public UnityEngine.Object axiom;
+
         [UnityEngine.SerializeField] public UnlockOptions unlockOptions;
         /// <summary>
         /// New entries default to Common rarity.

@@ -7,5 +7,7 @@ namespace ResourceAssets
     /// </summary>
     public class CarryableItemPickerAttribute : PropertyAttribute
     {
+        /// <summary>The carryable the picker points at.</summary>
+        public GUIDUnion GUID;
     }
 }

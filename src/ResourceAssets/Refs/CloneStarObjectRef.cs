@@ -8,5 +8,6 @@ namespace ResourceAssets
     [Serializable]
     public class CloneStarObjectRef : ResourceAssetRef<CloneStarObjectContainer, SYSALIN.AbstractCloneStarObject, CloneStarObjectDef>
     {
+        public SYSALIN.AbstractCloneStarObject CloneStarObject => Asset;
     }
 }

@@ -8,5 +8,6 @@ namespace ResourceAssets
     [Serializable]
     public class MonoBehaviourRef : TypedAssetRef<UnityEngine.MonoBehaviour>
     {
+        public UnityEngine.MonoBehaviour Component => Asset;
     }
 }
