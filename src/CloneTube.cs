@@ -246,6 +246,7 @@ public class CloneTube : MonoBehaviourPun, IAbilityActivator, IPunObservable
         _currentState = newState;
         CurrentState.CloneTube = this;
         CurrentState.OnEnter(this);
+        OnTubeStatusChange?.Invoke(this);
 
         int newStateIndex = CurrentState != null ? (byte)Array.IndexOf(CloneTubeHatchStates, CurrentState) : -1;
 
@@ -372,7 +373,23 @@ public class CloneTube : MonoBehaviourPun, IAbilityActivator, IPunObservable
     public void ReleaseOccupant()
     {
         _occupant = null;
+        OnTubeExited?.Invoke();
     }
+
+    /// <summary>
+    /// Raised when the tube changes state, and when its occupant leaves it.
+    /// </summary>
+    public event Action<CloneTube> OnTubeStatusChange;
+    public event Action OnTubeExited;
+
+    /// <summary>
+    /// The tube's number in the ship's list of tubes.
+    /// </summary>
+    public int tubeIndex => Index;
+
+    public Vector3 GetSpawnPosition() => SpawnPosition.position;
+
+    public Quaternion GetSpawnRotation() => SpawnPosition.rotation;
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     public bool IsAvailable()

@@ -11,5 +11,7 @@ namespace ResourceAssets
         /// </summary>
         Resource = 1 << 1, //Using resources to craft an asset.
         ItemExchange = 1 << 2, //Using others assets to craft an asset.
+        PrintDrone = 1 << 3, //Printed by the fabricator's drone.
+        Insription = 1 << 4, //Inscribed onto an existing asset.
     }
 }

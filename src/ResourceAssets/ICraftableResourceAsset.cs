@@ -7,5 +7,11 @@ namespace ResourceAssets
     {
         PurchasableItemSubCategory Category { get; }
         CraftingRules CraftingRules { get; }
+
+        /// <summary>The id the craftable is listed under.</summary>
+        GUIDUnion GUID => AssetGuid;
+
+        /// <summary>The shop sub-category it is sold in: its Category.</summary>
+        PurchasableItemSubCategory SubCategory => Category;
     }
 }
