@@ -20,5 +20,9 @@ public enum AudioTableType
     Tabs,
     TitleNews,
     Token,
-    Undefined
+    Undefined,
+    /// <summary>
+    /// Sounds shared by every table, used when a sound has no table of its own.
+    /// </summary>
+    Global
 }

@@ -58,7 +58,7 @@ public partial class BasePlayerHUD : IDisposable
         this.data.Rank.SubscribeToAction(SetRank);
 
         // A value above -1 counts as max rank here; with -1 the roleState is left unchanged.
-        UpdateRankVisuals(data.EndgameRank > -1);
+        UpdateRankVisuals(data.EndgameRank.Value > -1);
     }
 
     public void CursorOut(bool obj) => root.SwitchState(PlayerHUDWidget.NORMAL_STATE);

@@ -387,6 +387,11 @@ public class CloneTube : MonoBehaviourPun, IAbilityActivator, IPunObservable
     /// </summary>
     public int tubeIndex => Index;
 
+    /// <summary>
+    /// True while a player lies in the tube.
+    /// </summary>
+    public bool IsOccupied => GetOccupant() is not null;
+
     public Vector3 GetSpawnPosition() => SpawnPosition.position;
 
     public Quaternion GetSpawnRotation() => SpawnPosition.rotation;

@@ -36,6 +36,18 @@ public class DefaultableLocalizedString
     /// </summary>
     public string replacementVariable;
 
+    /// <summary>
+    /// The table and entry the localized string is read from, as text; empty while no localized
+    /// string is set.
+    /// </summary>
+    public string localizationTable => _string == null ? string.Empty : _string.TableReference.ToString();
+    public string localizationKey => _string == null ? string.Empty : _string.TableEntryReference.ToString();
+
+    /// <summary>
+    /// The entry key the text is translated under, or the fallback text while there is none.
+    /// </summary>
+    public string TranslationKey => _string == null || _string.IsEmpty ? FallBackString : localizationKey;
+
     public void SetReplacementVariable(string value)
     {
         replacementVariable = value;

@@ -11,5 +11,9 @@ public enum EPlayerRole: byte
     Gunner,
     Pilot,
     Engineer,
-    Scavenger
+    Scavenger,
+    /// <summary>
+    /// The crew member in command of the ship.
+    /// </summary>
+    CAPTAIN
 }

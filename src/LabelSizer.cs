@@ -315,10 +315,10 @@ public partial class LabelSizer : VisualElement, IDisposable
 
     public void SettingUpdated(FloatSetting floatSetting)
     {
-        _minSettingValue = floatSetting.minF;
-        _maxSettingValue = floatSetting.maxF;
+        _minSettingValue = floatSetting.MinValue;
+        _maxSettingValue = floatSetting.MaxValue;
         _defaultSettingValue = floatSetting.defaultValue;
-        UpdateLabelSizes(floatSetting.value);
+        UpdateLabelSizes(floatSetting.currentValue);
     }
 
     public void CustomSettings(float minSetting, float maxSetting)

@@ -47,6 +47,9 @@ namespace ResourceAssets
         [SerializeField] public bool preloadAsset;
 
         public bool DisplayAsFirstItem => false;
+
+        /// <summary>The runtime type of the object; null while the def has none.</summary>
+        public System.Type Type => resource != null ? resource.GetType() : null;
         public IResourceAssetContextInfo ContextInfo
         {
             get => contextInfo;

@@ -10,5 +10,9 @@ namespace ResourceAssets
         string HeaderText { get; set; }
         string BodyText { get; set; }
         Sprite Icon { get; }
+
+        /// <summary>The header and body as a token shows them.</summary>
+        string TokenName => HeaderText;
+        string TokenText => BodyText;
     }
 }

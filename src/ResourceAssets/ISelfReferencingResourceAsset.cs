@@ -6,5 +6,8 @@ namespace ResourceAssets
     public interface ISelfReferencingResourceAsset
     {
         GUIDUnion ContainerGuid { get; set; }
+
+        /// <summary>The same id as ContainerGuid.</summary>
+        GUIDUnion Guid => ContainerGuid;
     }
 }

@@ -8,8 +8,21 @@ using UnityEngine.Serialization;
 namespace ResourceAssets
 {
     [System.Serializable]
-    public class UnlockItemDef : ResourceAssetDef<UnityEngine.Object>, IUnlockRequirementOptions, SYSALIN.Profile.ItemDef
+    public class UnlockItemDef : ResourceAssetDef<UnityEngine.Object>, IUnlockRequirementOptions, SYSALIN.Profile.ItemDef, IPresentableResourceAsset
     {
+        [UnityEngine.SerializeField] public Client.Player.Interactions.ContextInfo contextInfo;
+
+        public bool DisplayAsFirstItem => false;
+
+        /// <summary>
+        /// Only a ContextInfo asset can be stored; setting anything else clears it.
+        /// </summary>
+        public IResourceAssetContextInfo ContextInfo
+        {
+            get => contextInfo;
+            set => contextInfo = value as Client.Player.Interactions.ContextInfo;
+        }
+
         /// <summary>
         /// What equipping the item takes from a loadout's limit.
         /// </summary>

@@ -26,7 +26,7 @@ namespace Code.Gameplay
         public IEnumerator Instantiate(int seed, Transform parentTranform, Vector3 positionOffset, Quaternion rotation)
         {
             // A seeded PRNG so the same seed gives the same positions and rotation choices.
-            var prng = new PRNG(seed);
+            var prng = new PRNG { m_rnd = new System.Random(seed) };
             
             for (int i = 0; i < spawnCount; i++)
             {
@@ -51,7 +51,7 @@ namespace Code.Gameplay
                     focusedPrefab.transform.localPosition = positionOffset + totalOffset;
                     // About half of the spawns take a random rotation from UnityEngine.Random,
                     // which the seed does not control.
-                    focusedPrefab.transform.rotation = prng.NextFloat(0, 1) > 0.5f ? Random.rotation : rotation;
+                    focusedPrefab.transform.rotation = prng.NextFloat() > 0.5f ? Random.rotation : rotation;
                     
                     var cachedRend = focusedPrefab.GetComponentsInChildren<MeshRenderer>();
                     foreach (var childMesh in cachedRend) 
@@ -72,7 +72,7 @@ namespace Code.Gameplay
             var i = 0;
             while (i < 1)
             {
-                var focusedPrefab = prefabs[prng.NextInt(0, prefabs.Length)];
+                var focusedPrefab = prefabs[prng.NextInt() % prefabs.Length];
                 
                 var pObjName = UnityUtilities.GetResourceName(focusedPrefab.AssetGUID);
 

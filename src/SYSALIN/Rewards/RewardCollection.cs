@@ -6,6 +6,9 @@ namespace SYSALIN.Rewards
 {
     public class RewardCollection
     {
+        /// <summary>The collection itself, for code that adds to it through this name.</summary>
+        public RewardCollection Rewards => this;
+
         public Dictionary<GUIDUnion, int> rewards = new Dictionary<GUIDUnion, int>();
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -63,7 +63,7 @@ namespace SYSALIN.Ship.Modules
         }
 
         public List<FabricatorTier> ResolvedFabricatorTiers =>
-            OverridenUpgradeData != null ? OverridenUpgradeData.upgradeTiers : upgradeTiers;
+            OverridenUpgradeData != null ? OverridenUpgradeData.FabricatorTiers : upgradeTiers;
 
         public int AutoRecycleUnlockTier
         {
@@ -71,7 +71,7 @@ namespace SYSALIN.Ship.Modules
             {
                 if (OverridenUpgradeData != null)
                 {
-                    return OverridenUpgradeData.autoRecycleUnlockTier;
+                    return OverridenUpgradeData.AutoRecycleUnlockTier;
                 }
 
                 return -1;

@@ -7,6 +7,8 @@ namespace Code.Client.Ship.Actor
 {
     public partial class BuildDiodesController : MonoBehaviour
     {
+        [SerializeField] public Diode diode;
+
         public Diode Diode => diode;
 
         /// <summary>
