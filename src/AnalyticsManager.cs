@@ -712,13 +712,13 @@ public class AnalyticsManager
     public void SendQuestStart(ResourceAssets.QuestAssetRef quest, int seed)
     {
         var data = new Dictionary<string, object>();
-        data.Add("questName", quest.GetAsset<ResourceAssets.QuestAsset>().FileName);
+        data.Add("questName", quest.GetAssetName());
         data.Add("seed", seed);
         SendPlayfabEvent("QuestStart", data);
 
         // After the quest start, sends one DatalogAcquired event for each datalog already on a
         // shelf of the player ship.
-        var playerShip = GameSceneAssetsSyncer.current.PlayerShip as PlayerShip;
+        var playerShip = GameSceneAssetsSyncer.current.PlayerShip as PlayerControlledShip;
         if (playerShip)
         {
             foreach (var item in FindShelves(playerShip))

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using SYSALIN.Client.UserData;
 using SYSALIN.Ship.Object;
+using SYSALIN.ZalvaNor.Logger;
 using UnityEngine;
 
 namespace ResourceAssets
@@ -108,6 +109,25 @@ namespace ResourceAssets
         public List<GUIDUnion> GetRewardPool()
         {
             return new List<GUIDUnion>();
+        }
+
+        /// <summary>
+        /// Whether the item unlocks by this kind of criterion; a missing def or missing options
+        /// count as not available.
+        /// </summary>
+        public bool AssetAvailable(UnlockItemDef def, UnlockCriteriaType unlockType)
+        {
+            return def != null && def.UnlockOptions != null && def.UnlockOptions.UnlockCriteria == unlockType;
+        }
+
+        /// <summary>
+        /// As above, and the rank the item needs lies from fromRank to toRank inclusive.
+        /// </summary>
+        public bool AssetAvailable(UnlockItemDef def, UnlockCriteriaType unlockType, int fromRank, int toRank)
+        {
+            return AssetAvailable(def, unlockType)
+                && def.UnlockOptions.RankRequirement >= fromRank
+                && def.UnlockOptions.RankRequirement <= toRank;
         }
 
         /// <summary>

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// A nanotool ability the fabricator can print.
+/// </summary>
+public class ScriptableAbility : ScriptableObject
+{
+}

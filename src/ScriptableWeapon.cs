@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// A complete firearm the fabricator can print.
+/// </summary>
+public class ScriptableWeapon : ScriptableObject
+{
+}
