@@ -325,7 +325,7 @@ public class AnalyticsManager
         if (Main.instance._attemptingQuest && Main.instance._quest != null)
         {
             // Sends the quest asset's file name, not the GUID.
-            questName = Main.instance._quest.Guid.GetAsset<ResourceAssets.QuestAsset>().FileName;
+            questName = Main.instance._quest.Guid.GetAssetName();
             return true;
         }
 

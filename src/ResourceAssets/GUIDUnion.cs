@@ -107,6 +107,9 @@ public struct GUIDUnion : IEquatable<GUIDUnion>, IComparable<GUIDUnion>
     /// <summary>The id itself, for code that reads it as a wrapped value.</summary>
     public GUIDUnion Value => this;
 
+    /// <summary>The id in the form the platform's DLC records use: its text.</summary>
+    public string Redirect(DLCTag tag) => ToString();
+
     /// <summary>The id in the form it is sent over the network, which is the id itself.</summary>
     public GUIDUnion ToNetworkHack() => this;
 

@@ -1,0 +1,10 @@
+namespace ResourceAssets
+{
+    /// <summary>
+    /// Anything known by an asset id.
+    /// </summary>
+    public interface IGUIDable
+    {
+        GUIDUnion AssetGUID { get; }
+    }
+}
