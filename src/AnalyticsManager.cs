@@ -279,7 +279,7 @@ public class AnalyticsManager
         var twist = ScenarioManagerProper.current != null ? ScenarioManagerProper.current.GetTwist() : null;
         if (twist != null)
         {
-            var mut = twist.GetComponent<CrypticCore.Mutator>();
+            var mut = twist.GetComponent<Gameplay.Mutators.Mutator>();
             if (mut != null)
             {
                 if (objList == "")
@@ -325,7 +325,7 @@ public class AnalyticsManager
         if (Main.instance._attemptingQuest && Main.instance._quest != null)
         {
             // Sends the quest asset's file name, not the GUID.
-            questName = Main.instance._quest.Guid.GetAsset<ResourceAssets.QuestAsset>().FileName;
+            questName = Main.instance._quest.Guid.GetAssetName();
             return true;
         }
 
@@ -712,13 +712,13 @@ public class AnalyticsManager
     public void SendQuestStart(ResourceAssets.QuestAssetRef quest, int seed)
     {
         var data = new Dictionary<string, object>();
-        data.Add("questName", quest.GetAsset<ResourceAssets.QuestAsset>().FileName);
+        data.Add("questName", quest.GetAssetName());
         data.Add("seed", seed);
         SendPlayfabEvent("QuestStart", data);
 
         // After the quest start, sends one DatalogAcquired event for each datalog already on a
         // shelf of the player ship.
-        var playerShip = GameSceneAssetsSyncer.current.PlayerShip as PlayerShip;
+        var playerShip = GameSceneAssetsSyncer.current.PlayerShip as PlayerControlledShip;
         if (playerShip)
         {
             foreach (var item in FindShelves(playerShip))
