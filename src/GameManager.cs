@@ -6,7 +6,7 @@ using UnityEngine.Events;
 /// Runs the game's front end: initialises once, then shows the main menu and tells listeners
 /// when the main menu is entered.
 /// </summary>
-public class GameManager : Singleton<GameManager>
+public partial class GameManager : Singleton<GameManager>
 {
     public static GameManager Singleton => Instance;
 

@@ -106,7 +106,7 @@ public partial class GameSession {
 
 	public void InitStartingMutators(){
 		foreach(var mutatorId in StartingMutators){
-			var mutator = ResourceManager.GetAsset<Mutator>(mutatorId);
+			var mutator = (GUIDUnion.GetAssetFromGUID(mutatorId)?.Asset as GameObject)?.GetComponent<Mutator>();
 			AddMutator(mutator);
 		}
 		// Quest mutators come after starting mutators; a duplicate GUID keeps whichever was added
@@ -381,11 +381,11 @@ public partial class GameSession {
 			SessionQuestAsset = activeQuestManager.GetFirstQuestAsset();
 			SetDifficultyState();
 		}else{
-			difficultyState = SessionQuestAsset.GetResourceAsset().GetDifficultyState(seed.NextUInt());
+			difficultyState = SessionQuestAsset.Asset.GetDifficultyState(seed.NextUInt());
 		}
 
 		// Load the assets from before
-		ActiveQuest = UnityEngine.Object.Instantiate(SessionQuestAsset.GetResourceAsset());
+		ActiveQuest = StandardQuestGenerator.CreateStandardQuest(SessionQuestAsset.Asset, Seed);
 
 		// A preserved quest restores its state; otherwise it gets a new seed and difficulty from
 		// the RNG.
@@ -425,7 +425,7 @@ public partial class GameSession {
 	}
 
 	public void SetDifficultyState(){
-		difficultyState = SessionQuestAsset.GetResourceAsset().GetDifficultyState(activeQuestManager.GenerateSessionSeed());
+		difficultyState = SessionQuestAsset.Asset.GetDifficultyState(activeQuestManager.GenerateSessionSeed());
 	}
 	
 	// NET & SAVE FUNCTIONALITY
@@ -504,9 +504,9 @@ public partial class GameSession {
 		var preservedSession = new PreservedGameSession();
 		preservedSession.assetRef = SessionQuestAsset.ResourcePath;
 		preservedSession.Seed = Seed;
-		var quest = UnityEngine.Object.FindObjectOfType<Quest>();
+		var quest = ActiveQuest;
 		if(quest is not null){
-			preservedSession.CurrentQuestData = quest.GetPreservableData();
+			preservedSession.CurrentQuestData = quest.GetProgress();
 		}
 
 		preservedSession.currentSector = ActiveSectorId;
@@ -524,13 +524,13 @@ public partial class GameSession {
 		get {
 			// The session override wins over the loadout's homunculus when it is not the default
 			// GUID.
-			if (!Equals(HomunculusOverride, default(GUIDUnion))) return new CarryableRef(HomunculusOverride);
+			if (!Equals(HomunculusOverride, default(GUIDUnion))) return new CarryableRef { GUID = HomunculusOverride };
 			return ToLoadShipData?.HomunculusOverride;
 		}
 	}
 
 	public void SetupProgressTracker() {
-		var missionBrief = ResourceManager.GetAsset<QuestBrief>("8de4c865790f4a6887cadd708446510f");
+		var missionBrief = GUIDUnion.GetAssetFromGUID(GUIDUnion.Parse("8de4c865790f4a6887cadd708446510f"))?.Asset as QuestBrief;
 		var progressTracker = GameObject.FindObjectOfType<SessionProgressTracker>();
 		if (progressTracker != null) {
 			progressTracker.QuestBrief = missionBrief;
@@ -560,7 +560,7 @@ public partial class GameSession {
 			// None Shelves
 			foreach (var newResourceSocket in ship.BuildSocketController.EmbeddableResources) 
 			{
-				if (socket.Socket == newResourceSocket.Socket) {
+				if (socket.SocketId == newResourceSocket.Socket) {
 					found = true;
 					break;
 				}
@@ -569,20 +569,20 @@ public partial class GameSession {
 			{
 				// A payload whose socket is not among the embeddable resources is put into the
 				// core socket with the same id, or null if none exists.
-				ship.AddPayloadToSocket(embeddedResource, ship.BuildSocketController.CoreSystemSockets.FirstOrDefault(x => x.ReferenceId == socket.Socket), true);
+				ship.AddPayloadToSocket(embeddedResource, ship.BuildSocketController.CoreSystemSockets.FirstOrDefault(x => x.ReferenceId == socket.SocketId), true);
 				continue;
 			}
 			found = false;
 			// Core Shelves
 			foreach (var newCoreResourceSocket in ship.CoreResourceShelf.CachedFixedSockets) {
-				if (socket.Socket == newCoreResourceSocket.Socket) {
+				if (socket.SocketId == newCoreResourceSocket.Socket) {
 					found = true;
 					break;
 				}
 			}
 			if(found == false) 
 			{
-				ship.AddPayloadToSocket(embeddedResource, ship.BuildSocketController.CoreSystemSockets.FirstOrDefault(x => x.ReferenceId == socket.Socket), true);
+				ship.AddPayloadToSocket(embeddedResource, ship.BuildSocketController.CoreSystemSockets.FirstOrDefault(x => x.ReferenceId == socket.SocketId), true);
 			}
 		}
 		

@@ -7,7 +7,7 @@ using UnityEngine;
 
 [Serializable]
 [JsonObject(MemberSerialization.OptIn)]
-public class GameSessionAsset
+public partial class GameSessionAsset
 {
 	/// <summary>
 	/// Opt-in serialisation: only members marked JsonProperty go into JSON, here only
@@ -65,7 +65,7 @@ public class GameSessionAsset
 
 	public GameObject InstantiateLocal(Vector3? position = null, Quaternion? rotation = null)
 	{
-		return UnityEngine.Object.Instantiate(AssetDescription.GetResourceAsset<GameObject>(), position ?? Position, rotation ?? Rotation);
+		return Track(UnityEngine.Object.Instantiate(AssetDescription.GetResourceAsset<GameObject>(), position ?? Position, rotation ?? Rotation));
 	}
 
 	public GameObject InstantiateNetworked(Vector3? position = null, Quaternion? rotation = null)

@@ -9,7 +9,7 @@ using SYSALIN.Space;
 /// One sector of the running session: the sector definition it was made from, its place in the
 /// session, the space objects now in it and whether the crew has cleared it.
 /// </summary>
-public class GameSessionSector
+public partial class GameSessionSector
 {
     /// <summary>
     /// The sector the local client's ship is in.

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class PlayerShipManager : MonoBehaviour
+public partial class PlayerShipManager : MonoBehaviour
 {
     /// <summary>
     /// Single active manager; later duplicates remove themselves in Awake.

@@ -1,5 +1,5 @@
 using Photon.Pun;
 
-public abstract class QuestTypeManager : MonoBehaviourPun
+public abstract partial class QuestTypeManager : MonoBehaviourPun
 {
 }

@@ -116,7 +116,7 @@ public partial class RepeatEventScheduler : MonoBehaviour
     }
   }
 
-  public class RepeatEventHandle
+  public partial class RepeatEventHandle
   {
     public float NextExecutionTime;
     public float ExecutionInterval;

@@ -30,7 +30,7 @@ public class ShipLoadout
 	[JsonIgnore]
 	public List<GameSessionAsset> AdditionalAssets;
 
-	public void LoadShipData(PlayerShip ship)
+	public void LoadShipData(PlayerControlledShip ship)
 	{
 	}
 
@@ -50,7 +50,7 @@ public class ShipLoadout
 				continue;
 			// Entries whose socket id no longer exists on the active hull are skipped without
 			// logging.
-			var socket = ship.ActiveHull.CoreSystemSockets.Find(item => item.ReferenceId == entry.Socket);
+			var socket = ship.ActiveHull.CoreSystemSockets.Find(item => item.ReferenceId == entry.SocketId);
 
 			if (!socket)
 				continue;
@@ -75,10 +75,10 @@ public class ShipLoadout
 		socketController.BuildSockets.CachedFixedSockets = CarryablesSocket.GetCarryablesFixedSockets(socketController.gameObject);
 		foreach (var shipSocketEntry in Sockets)
 		{
-			socketController.OverrideIndex = shipSocketEntry.Socket;
+			socketController.OverrideIndex = shipSocketEntry.SocketId;
 			// The index is looked up in this loadout's Sockets list, so it is always found;
 			// PayloadSocket becomes the entry's position in that list.
-			if (TryGetIndexOfSocketId(Sockets, shipSocketEntry.Socket, out int index))
+			if (TryGetIndexOfSocketId(Sockets, shipSocketEntry.SocketId, out int index))
 				socketController.PayloadSocket = index;
 			if (shipSocketEntry.Payload != null)
 				socketController.SetPayloadToSocket(shipSocketEntry.Payload);
@@ -185,14 +185,14 @@ public class ShipLoadout
 	{
 		foreach (var socket in playerShipDefinition.Sockets)
 		{
-			if (TryGetIndexOfSocketId(Sockets, socket.Socket, out var index))
+			if (TryGetIndexOfSocketId(Sockets, socket.SocketId, out var index))
 				Sockets[index] = socket;
 			else
 				Sockets.Add(socket);
 		}
 		foreach (var socket in playerShipDefinition.CoreSystemSockets)
 		{
-			if (TryGetIndexOfSocketId(CoreSystemSockets, socket.Socket, out var index))
+			if (TryGetIndexOfSocketId(CoreSystemSockets, socket.SocketId, out var index))
 				CoreSystemSockets[index] = socket;
 			else
 				CoreSystemSockets.Add(socket);
@@ -204,7 +204,7 @@ public class ShipLoadout
 	{
 		for (int i = 0; i < socketList.Count; i++)
 		{
-			if (socketList[i].Socket == socketId)
+			if (socketList[i].SocketId == socketId)
 			{
 				index = i;
 				return true;
@@ -246,7 +246,7 @@ public class ShipLoadout
 
 		foreach (var socket in Sockets) {
 			// Socket -1 marks an unplaced entry, which is left out.
-			if (socket.Socket != -1)
+			if (socket.SocketId != -1)
 			{
 				if (socket.Payload is CarryableModulePayload { ModuleSource: CarryableItemPickerAttribute sourceObject })
 					allGUIDs.Add(sourceObject.GUID);
@@ -254,7 +254,7 @@ public class ShipLoadout
 		}
 		
 		foreach (ShipSocketEntry coreSocket in CoreSystemSockets) {
-			if (coreSocket.Socket != -1)
+			if (coreSocket.SocketId != -1)
 			{
 				if(coreSocket.Payload is CarryableModulePayload { ModuleSource: CarryableItemPickerAttribute sourceObject })
 				allGUIDs.Add(sourceObject.GUID);

@@ -7,7 +7,7 @@ using UnityEngine;
 using UnityEngine.Serialization;
 
 [Serializable]
-public class StatMod : IModifierSource {
+public partial class StatMod : IModifierSource {
 	/// <summary>
 	/// SerializeReference keeps the concrete PrimitiveModifier subtype.
 	/// </summary>
