@@ -51,7 +51,7 @@ public partial class BasePlayerHUD : IDisposable
         this.data = data;
 
         this.data.OnCursorOut.SubscribeToAction(CursorOut);
-        this.data.OnTalking.SubscribeToAction(ToggleTalking);
+        this.data.IsTalking.SubscribeToAction(ToggleTalking);
 
         this.data.Role.SubscribeToAction(ChangeRole);
         this.data.ProjectionColor.SubscribeToAction(UpdateProjectionColor);
@@ -188,7 +188,7 @@ public partial class BasePlayerHUD : IDisposable
     {
         // Null-conditional so Dispose is harmless when Init never ran.
         data?.OnCursorOut.UnsubscribeToAction(CursorOut);
-        data?.OnTalking.UnsubscribeToAction(ToggleTalking);
+        data?.IsTalking.UnsubscribeToAction(ToggleTalking);
 
         data?.Role.UnsubscribeToAction(ChangeRole);
         data?.ProjectionColor.UnsubscribeToAction(UpdateProjectionColor);

@@ -4,7 +4,7 @@ using Gameplay.Power;
 using Photon.Pun;
 using UnityEngine;
 
-public class GravityController : MonoBehaviour
+public partial class GravityController : MonoBehaviour
 {
     public PowerSystem GravityProvider;
     public Func<bool> gravityOverride;

@@ -7,7 +7,7 @@ using UnityEngine.InputSystem;
 /// Hold-to-complete clicker: listens for the Interact action's performed phase only while a click
 /// is in progress.
 /// </summary>
-public class HoldClickerInteractable : ClickerInteractable
+public partial class HoldClickerInteractable : ClickerInteractable
 {
     public RepeatEventScheduler.RepeatEventHandle clickEndHandle;
 

@@ -12,4 +12,10 @@ public interface IAbilityActivator
     /// Defaults to instant activation unless an implementer overrides it.
     /// </summary>
     public bool InstantAbilityActivation => true;
+
+    /// <summary>
+    /// Tells activators apart: the engine id of the object that implements this, or 0 for a
+    /// plain object.
+    /// </summary>
+    public int InstanceID => this is UnityEngine.Object unityObject ? unityObject.GetInstanceID() : 0;
 }

@@ -15,6 +15,21 @@ public interface IResourceAssetCollection
     void RemoveItem(GUIDUnion item);
 
     /// <summary>
+    /// The asset of an item the collection holds; null when it does not hold it.
+    /// </summary>
+    IResourceAsset GetItem(GUIDUnion item)
+    {
+        foreach (GUIDUnion held in GetItems())
+        {
+            if (held.Equals(item))
+            {
+                return GUIDUnion.GetAssetFromGUID(item);
+            }
+        }
+        return null;
+    }
+
+    /// <summary>
     /// Events raised when the collection changes.
     /// </summary>
     CollectionEvents Events { get; }

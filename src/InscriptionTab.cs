@@ -111,7 +111,7 @@ public class InscriptionTab : FabricatorActionTab
             return;
         }
 
-        socket.Show(item);
+        socket.Show(item.Context);
 
         // Check if is a crate first thing
         var inputIsCorrect = item.FabricateableAsset.Type == "Crate";

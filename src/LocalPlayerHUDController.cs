@@ -33,7 +33,7 @@ public partial class LocalPlayerHUDController : IInRoomCallbacks, IDisposable
     /// </summary>
     public void SpeechDetected(string cloudID, bool state)
     {
-        Data.OnTalking.SendEvent(state);
+        Data.IsTalking.SendEvent(state);
     }
 
     #region Updates
@@ -41,7 +41,7 @@ public partial class LocalPlayerHUDController : IInRoomCallbacks, IDisposable
     {
         // Reads HP from customHealth rather than the callback arguments, so the value sent is
         // always the current one.
-        Data.HP.SendEvent(customHealth.HP);
+        Data.Hp.SendEvent(customHealth.HP);
     }
 
     public void JetpackStateChanged(SYSALIN.Game.Player.Player player, bool arg2)
@@ -124,7 +124,7 @@ public partial class LocalPlayerHUDController : IInRoomCallbacks, IDisposable
 
         Data.JetpackTank?.ClearListeners();
         Data.AtmosphericOxygen?.ClearListeners();
-        Data.IsMuted?.ClearListeners();
+        Data.VoiceMuted?.ClearListeners();
 
         Data.HasJetpack?.ClearListeners();
         Data.Temperature?.ClearListeners();

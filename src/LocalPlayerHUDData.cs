@@ -5,7 +5,7 @@ using UnityEngine.Events;
 using Gameplay.Damage;
 
 [Serializable]
-public class LocalPlayerHUDData : SharedPlayerHUDData
+public partial class LocalPlayerHUDData : SharedPlayerHUDData
 {
     public EventVariable<float> AtmosphericOxygen;
     public EventVariable<int> Temperature;

@@ -97,7 +97,7 @@ public class LocalPlayerHUDView : BasePlayerHUD
         oxygenLabel = container.Q<UnityEngine.UIElements.Label>("LBL_Oxygen");
         oxygenPanel.EnableInClassList(OXYGEN_DEPLETED, false); //default state
 
-        data.HP.SubscribeToAction(UpdateHealthVisual);
+        data.Hp.SubscribeToAction(UpdateHealthVisual);
 
         data.AtmosphericOxygen.SubscribeToAction(UpdateAtmosphericOxygen);
         data.JetpackTank.SubscribeToAction(UpdateOxygenTank);

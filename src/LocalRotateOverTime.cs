@@ -8,7 +8,7 @@ using UnityEngine.Serialization;
 /// <summary>
 /// Spins the local rotation by direction times turns per second.
 /// </summary>
-public class LocalRotateOverTime : MonoBehaviour
+public partial class LocalRotateOverTime : MonoBehaviour
 {
   /// <summary>
   /// The game object will rotate on all axis

@@ -7,7 +7,7 @@ using UnityEngine;
 /// Trade of RequiredQuantity of one pool for RewardedQuantity of another.
 /// </summary>
 [Serializable]
-public class LootExchangeInfo
+public partial class LootExchangeInfo
 {
     /// <summary>
     /// For example, 3 of RequiredItem could give 1 of RewardedItem.

@@ -12,4 +12,10 @@ public interface NavigatableUI
     /// </summary>
     void OnNext(InputAction.CallbackContext _);
     void OnPrev(InputAction.CallbackContext _);
+
+    /// <summary>
+    /// Whether the screen takes navigation input; the screens are components, whose enabled flag
+    /// this is.
+    /// </summary>
+    bool enabled { get; set; }
 }

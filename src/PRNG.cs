@@ -4,7 +4,7 @@ using System;
 /// Custom Random Number Generator (we can use this instead of the built in c# one when we want to be deterministic between clients).
 /// Easier to call and has easier to adjust how much precision we want (rather then always returning floating point values between 0 and 1).
 /// </summary>
-public class PRNG
+public partial class PRNG
 {
     public int m_modulo = int.MaxValue;
     /// <summary>

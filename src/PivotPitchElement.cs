@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Runtime.CompilerServices;
 
 
-public class PivotPitchElement : MonoBehaviour
+public partial class PivotPitchElement : MonoBehaviour
 {
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void SetPitch(float angle)

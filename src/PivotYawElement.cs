@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Runtime.CompilerServices;
 
 
-public class PivotYawElement : MonoBehaviour
+public partial class PivotYawElement : MonoBehaviour
 {
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void SetYaw(float angle)

@@ -54,7 +54,7 @@ public class RecycleTab : FabricatorActionTab
             return;
         }
 
-        _socket.Show(item);
+        _socket.Show(item.Context);
 
         // An empty crate can be recycled even when its asset does not allow recycling.
         bool isEmptyCrate = item is CratePurchaseItem { Empty: true };

@@ -43,15 +43,15 @@ public partial class RewardPool : ScriptableObject, ISelfReferencingResourceAsse
     /// </summary>
     public RarityType DetermineRarity()
     {
-        float totalWeight = rarityDropChancesList.Sum(r => r.weight);
+        float totalWeight = rarityDropChancesList.Sum(r => r.DropChance);
 
         float randomWeight = Random.Range(0, totalWeight);
         foreach (var rarityDropChance in rarityDropChancesList)
         {
-            randomWeight -= rarityDropChance.weight;
+            randomWeight -= rarityDropChance.DropChance;
             if (randomWeight <= 0)
             {
-                return rarityDropChance.rarity;
+                return rarityDropChance.Rarity;
             }
         }
 
@@ -248,7 +248,7 @@ public partial class RewardPool : ScriptableObject, ISelfReferencingResourceAsse
 
     public Dictionary<RarityType, float> GetRarityDropChances()
     {
-        return rarityDropChancesList.ToDictionary(r => r.rarity, r => r.weight);
+        return rarityDropChancesList.ToDictionary(r => r.Rarity, r => r.DropChance);
     }
 
     /// <summary>

@@ -12,7 +12,7 @@ using Photon.Pun;
 /// Player values that the HUD watches for change events.
 /// </summary>
 [System.Serializable]
-public class SharedPlayerHUDData
+public partial class SharedPlayerHUDData
 {
     /// <summary>
     /// Each field is an EventVariable, so changes notify listeners.

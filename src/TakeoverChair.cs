@@ -19,7 +19,7 @@ using UnityEngine.Serialization;
 /// Seat taken over by handing the PhotonView's ownership to the requesting player; ownership change
 /// drives the occupied and freed events.
 /// </summary>
-public class TakeoverChair : ChairBase, IOnPhotonViewOwnerChange, IInRoomCallbacks, IAbilityActivator
+public partial class TakeoverChair : ChairBase, IOnPhotonViewOwnerChange, IInRoomCallbacks, IAbilityActivator
 {
     public enum TakeoverRequestBlockage
     {

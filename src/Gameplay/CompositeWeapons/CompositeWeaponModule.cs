@@ -504,7 +504,7 @@ namespace Gameplay.CompositeWeapons
 
 		public void SendInput(WeaponActionType inputType, object data)
 		{
-			TakeoverChair?.SendInput(inputType, data);
+			Chair?.SendInput(inputType, data);
 		}
 
 

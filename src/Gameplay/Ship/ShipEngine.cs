@@ -34,7 +34,7 @@ namespace Gameplay.Ship
         public Vector3 AppliedTorque;
 
         public float SilentModeMultiplier=0.5f;
-        public SilentModeState silentMode = SilentModeState.Off;
+        public SilentModeState silentMode = SilentModeState.Inactive;
 
         public bool boosted = false;
 
@@ -98,7 +98,7 @@ namespace Gameplay.Ship
         {
             base.Start();
 
-            SilentModeChange(SilentModeState.Off);
+            SilentModeChange(SilentModeState.Inactive);
             
             // Inputs are summed on a fixed timer at PhysicsRefresh instead of in FixedUpdate.
             InvokeRepeating(nameof(CalculateInputSum), 0,PhysicsUtility.PhysicsRefresh);
@@ -116,7 +116,7 @@ namespace Gameplay.Ship
                 silentMode = obj;
             }
 
-            if (silentMode == SilentModeState.On)
+            if (silentMode == SilentModeState.Active)
             {
                 // Snapshots the velocity at call time; the value is not updated afterward.
                 ThrustInputs["SilentModeInput"]=ShipMovementController.currentVelocity*SilentModeMultiplier;

@@ -91,13 +91,13 @@ namespace Gameplay.NPC.AI {
       // With AND and no limiters, the result is true; with OR and no limiters, it is false. Other
       // modes return false.
       bool conditionRet = this.ConditionArithmethicMode ==
-      ConditionArithmetic.Mode.AND;
+      ConditionArithmetic.Mode.And;
       foreach (SpawnerUnitDecisionNodeCompatibleLimiter limiter in Limiters) {
-        if (this.ConditionArithmethicMode == ConditionArithmetic.Mode.AND &&
+        if (this.ConditionArithmethicMode == ConditionArithmetic.Mode.And &&
         (bool) limiter.HandleDecision() == false) {
           return false;
         } else if (this.ConditionArithmethicMode ==
-          ConditionArithmetic.Mode.OR &&
+          ConditionArithmetic.Mode.Or &&
         (bool) limiter.HandleDecision() == true) {
           return true;
         }
