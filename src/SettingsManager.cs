@@ -18,7 +18,7 @@ using Sirenix.OdinInspector;
 /// Service that owns the single GameSettings instance. The static accessors all go through
 /// Instance, which makes the service on first use.
 /// </summary>
-public class SettingsManager : ServiceBase<SettingsManager>
+public partial class SettingsManager : ServiceBase<SettingsManager>
 {
     public const    string      FILENAME    = "Settings.json";
 

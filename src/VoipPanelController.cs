@@ -329,7 +329,7 @@ public class VoipPanelController : MonoBehaviour, IInRoomCallbacks
             Debug.LogWarning($"Player {targetPlayer.NickName} was in previous VoipID list but no longer sending ID.");
             _playerVoipIDs.Remove(targetPlayer);
 
-            PlatformManager.Instance.Voip.RemovePlayerFromTable(targetPlayer);
+            PlatformSystem.PlatformManager.Instance.Voip.RemovePlayerFromTable(targetPlayer);
 
             RemovePlayerFromPanel(targetPlayer);
             return;
@@ -350,7 +350,7 @@ public class VoipPanelController : MonoBehaviour, IInRoomCallbacks
             }
 
             // Set the ID as we didn't set it on join
-            PlatformManager.Instance.Voip.SetIDToPlayer((string)voipProp, targetPlayer);
+            PlatformSystem.PlatformManager.Instance.Voip.SetIDToPlayer((string)voipProp, targetPlayer);
 
             AddPlayerToPanel(targetPlayer);
         }       

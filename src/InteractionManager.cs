@@ -1,0 +1,46 @@
+using System.Collections.Generic;
+using UnityEngine.Events;
+
+namespace SYSALIN.Client.Player.Interactions
+{
+    /// <summary>
+    /// The local player's way of interacting: the mode it is in, who is told when the mode or the
+    /// menus change, and the prompts shown to the player.
+    /// </summary>
+    public class InteractionManager
+    {
+        private static InteractionManager s_Instance;
+
+        public static InteractionManager SingleInstance => s_Instance ??= new InteractionManager();
+
+        public static readonly UnityEvent<InteractionMode> OnInteractionModeChanged = new UnityEvent<InteractionMode>();
+
+        public static readonly UnityEvent<bool> OnMenuVisibilityChanged = new UnityEvent<bool>();
+
+        private InteractionMode _interactionMode;
+
+        /// <summary>
+        /// The mode the local player interacts in; setting another tells OnInteractionModeChanged.
+        /// </summary>
+        public InteractionMode InteractionMode
+        {
+            get => _interactionMode;
+            set
+            {
+                if (EqualityComparer<InteractionMode>.Default.Equals(_interactionMode, value)) return;
+                _interactionMode = value;
+                OnInteractionModeChanged.Invoke(value);
+            }
+        }
+
+        /// <summary>
+        /// The prompts triggered so far, in order.
+        /// </summary>
+        public readonly List<string> TriggeredPrompts = new List<string>();
+
+        public void TriggerPrompt(string promptName)
+        {
+            TriggeredPrompts.Add(promptName);
+        }
+    }
+}

@@ -1,0 +1,42 @@
+using System;
+using System.Collections.Generic;
+
+/// <summary>
+/// SettingsManager's settings by id, each starting at its default choice, and the event told when
+/// the settings are applied.
+/// </summary>
+public partial class SettingsManager
+{
+    private static readonly Dictionary<SettingsId, string> s_DefaultChoices = new Dictionary<SettingsId, string>
+    {
+        { SettingsId.Gameplay_ToggleHints, "On" }
+    };
+
+    private readonly Dictionary<SettingsId, SettingChoice> _choices = new Dictionary<SettingsId, SettingChoice>();
+
+    /// <summary>
+    /// Told each time the settings are applied.
+    /// </summary>
+    public event Action OnSettingsChanged
+    {
+        add => GameSettings.SettingsChanged += value;
+        remove => GameSettings.SettingsChanged -= value;
+    }
+
+    /// <summary>
+    /// The setting of the id; made at its default choice the first time it is asked for.
+    /// </summary>
+    public SettingChoice GetSetting(SettingsId id)
+    {
+        if (!_choices.TryGetValue(id, out var choice))
+        {
+            choice = new SettingChoice
+            {
+                Id = id,
+                CurrentValueID = s_DefaultChoices.TryGetValue(id, out var value) ? value : string.Empty
+            };
+            _choices[id] = choice;
+        }
+        return choice;
+    }
+}
