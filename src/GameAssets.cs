@@ -7,7 +7,7 @@ using UnityEngine;
 /// GameAssets, else an empty one; it maps scene objects to the context info of the asset they
 /// show.
 /// </summary>
-public class GameAssets : ScriptableObject
+public partial class GameAssets : ScriptableObject
 {
     private static GameAssets s_current;
 

@@ -49,7 +49,7 @@ public partial class GameSession {
 	/// Defaults to 1 when no GameCore exists, so offline scaling still sees one player.
 	/// </summary>
 	[JsonIgnore]
-	public int PlayerCount => GameCore.current?.Players.Count ?? 1;
+	public int PlayerCount => ClientGame.Current?.Players?.Count ?? 1;
 
 	// Mutators
 	[JsonProperty]

@@ -23,4 +23,12 @@ public partial class LocalPlayerHUDController
             UpdateOxygenTank();
         }
     }
+
+    /// <summary>
+    /// The local player's object was replaced by a new one: the HUD follows the new one.
+    /// </summary>
+    public void ReplacedBy(SYSALIN.Game.Player.Player newPlayer)
+    {
+        player = newPlayer;
+    }
 }

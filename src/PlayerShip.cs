@@ -19,7 +19,7 @@ using Opsive.UltimateCharacterController.Camera;
 /// <summary>
 /// Holds the moving platforms and gravity zone objects of a ship.
 /// </summary>
-public class PlayerShip : MonoBehaviour
+public partial class PlayerShip : MonoBehaviour
 {
     /// <summary>
     /// These are set in the inspector.

@@ -8,6 +8,7 @@ using Client.Player.Interactions;
 using SYSALIN.Ship.Object;
 using UnityEngine.Assertions;
 using SYSALIN.Rewards;
+using SYSALIN.Profile;
 using Code.Utilities.Attributes;
 
 [CreateAssetMenu(menuName = "ScriptableObjects/Quests/RewardPool")]
@@ -36,7 +37,7 @@ public partial class RewardPool : ScriptableObject, ISelfReferencingResourceAsse
         set => containerGuid = value;
     }
 
-    public ContextInfo ContextInfo => new ContextInfo(this.RewardPoolIdentifier.GetGUID(), this.name);
+    public ContextInfo ContextInfo => CreateContextInfo();
     /// <summary>
     /// Picks a rarity by weight. For example, with weights 70, 25 and 5 the total is 100, and a
     /// draw of 80 falls into the second entry because 80-70 is still positive and 10-25 is not.
@@ -69,7 +70,7 @@ public partial class RewardPool : ScriptableObject, ISelfReferencingResourceAsse
     {
         var pool = this.Rewards.Where(r =>
         {
-            switch (IsServer)
+            switch (SYSALIN.Client.CG_Client.IsServer)
             {
                 case false:
                     return r.Axiom == null;
