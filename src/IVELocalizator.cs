@@ -8,4 +8,19 @@ public interface IVELocalizator
     /// </summary>
     void Setup();
     void Localize();
+
+    /// <summary>
+    /// The provider whose table the texts come from.
+    /// </summary>
+    ILocalizationProvider localizator { get; set; }
+
+    /// <summary>
+    /// The panel the localized element is shown in.
+    /// </summary>
+    LocalizatorPanel Panel { get; }
+
+    /// <summary>
+    /// Sets up and localizes the element, and hands back this localizator.
+    /// </summary>
+    IVELocalizator Initialize();
 }

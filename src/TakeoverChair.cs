@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using SYSALIN.Ship.Modules;
+using SYSALIN.StarSystem.Orbits;
 using Gameplay.Carryables;
 using Opsive.UltimateCharacterController.Character;
 using Opsive.UltimateCharacterController.Game;

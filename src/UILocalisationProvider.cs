@@ -23,7 +23,7 @@ using UnityEngine.UIElements;
 /// keybank looks up key hints by name. Keep in mind this is one large table with localization for all projects that share this file, so use new key names sparingly.
 /// localizationBank must already exist and will look up values from the shared Localization file.
 /// </summary>
-public class UILocalizationProvider : MonoBehaviour, ILocalizationProvider
+public partial class UILocalizationProvider : MonoBehaviour, ILocalizationProvider
 {
     public Dictionary<VisualElement, IVELocalizator> itemLocalizations = new();
     
@@ -273,10 +273,10 @@ public class UILocalizationProvider : MonoBehaviour, ILocalizationProvider
     #endregion
 }
 
-public abstract class VELocalizator<T> : IVELocalizator
+public abstract partial class VELocalizator<T> : IVELocalizator
 {
     public T ve;
-    public ILocalizationProvider localizator;
+    public ILocalizationProvider localizator { get; set; }
     
     public abstract void Setup();
     public abstract void Localize();
