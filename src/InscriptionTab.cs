@@ -15,7 +15,7 @@ using UnityEngine.UIElements;
 /// Tab for opening crates in exchange for Circuits. Only items of type "Crate" are accepted in the
 /// socket.
 /// </summary>
-public class InscriptionTab : FabricatorActionTab
+public partial class InscriptionTab : FabricatorActionTab
 {
     public const string ERROR_NO_CRATE = "#Fabricator_Error_NoCrate";
     public const string NO_CRATE_STYLE = "inscription-no-crate";

@@ -8,7 +8,7 @@ using UnityEngine.UIElements;
 /// <summary>
 /// This is the recycle tab sub-class for the fabricator terminal.
 /// </summary>
-public class RecycleTab : FabricatorActionTab
+public partial class RecycleTab : FabricatorActionTab
 {
     public const string WARNING_EMPTY = "#Fabricator_Error_Empty";
     public const string WARNING_WRONG_ITEM = "#Fabricator_Error_Cant_Recycle";
