@@ -40,7 +40,7 @@ namespace Gameplay.Ship
         public Vector3 AppliedTorque;
 
         public float SilentModeMultiplier=0.5f;
-        public SilentModeState silentMode = SilentModeState.Off;
+        public SilentModeState silentMode = SilentModeState.Inactive;
 
         public bool boosted = false;
 
@@ -104,7 +104,7 @@ namespace Gameplay.Ship
         {
             base.Start();
 
-            SilentModeChange(SilentModeState.Off);
+            SilentModeChange(SilentModeState.Inactive);
             
             // Inputs are summed on a fixed timer at PhysicsRefresh instead of in FixedUpdate.
             InvokeRepeating(nameof(CalculateInputSum), 0,PhysicsUtility.PhysicsRefresh);
@@ -122,7 +122,7 @@ namespace Gameplay.Ship
                 silentMode = obj;
             }
 
-            if (silentMode == SilentModeState.On)
+            if (silentMode == SilentModeState.Active)
             {
                 // Snapshots the velocity at call time; the value is not updated afterward.
                 ThrustInputs["SilentModeInput"]=ShipMovementController.currentVelocity*SilentModeMultiplier;
