@@ -63,7 +63,7 @@ public class FabricatorData
 
     public void OnPrintStateChanged(CarryableFactoryProcessState obj)
     {
-        Operating = obj.InProgress;
+        Operating = obj != CarryableFactoryProcessState.Idle;
     }
 
     public bool CanPrint(PurchasableItem item)

@@ -150,7 +150,7 @@ public partial class RewardPool : ScriptableObject, ISelfReferencingResourceAsse
                         // Only EPIC and LEGENDARY are searched. A rarity at or above LEGENDARY
                         // skips the upward block, but the second block still checks these same two
                         // rarities.
-                        var rarityList = new List<RarityType>() {RarityType.EPIC, RarityType.LEGENDARY};
+                        var rarityList = new List<RarityType>() {RarityType.Epic, RarityType.Legendary};
                         foreach (var raritySearch in rarityList)
                         {
                             if (raritySearch > rarity)

@@ -9,5 +9,12 @@ namespace SYSALIN.Ship
 		/// </summary>
 		public SYSALIN.Ship.Repair.BreachCondition condition;
 		public SYSALIN.Ship.Repair.BreachCondition previousCondition;
+
+		/// <summary>
+		/// The three states a hull breach shows; compared by reference.
+		/// </summary>
+		public static readonly BreachState NoBreach = new BreachState { condition = SYSALIN.Ship.Repair.BreachCondition.Intact };
+		public static readonly BreachState MinorBreachActive = new BreachState { condition = SYSALIN.Ship.Repair.BreachCondition.Minor };
+		public static readonly BreachState MajorBreachActive = new BreachState { condition = SYSALIN.Ship.Repair.BreachCondition.Major };
 	}
 }

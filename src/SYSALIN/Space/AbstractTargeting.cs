@@ -19,5 +19,10 @@ namespace SYSALIN.Space
         /// null.
         /// </summary>
         public TargetCollection GetTargetCollection() => TargetCollection;
+
+        /// <summary>
+        /// The targets the last search found; empty before the first.
+        /// </summary>
+        public System.Collections.Generic.List<OrbitObject> Targets => TargetCollection?.targets ?? new System.Collections.Generic.List<OrbitObject>();
     }
 }

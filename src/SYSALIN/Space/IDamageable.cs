@@ -20,6 +20,32 @@ namespace SYSALIN.Space
 		Transform Transform { get; }
 		GameObject GameObject { get; }
 		void ApplyHitDamage(float damage, OrbitObject source, DamageType damageType, Vector3 point, Quaternion rotation, bool friendlyFire = false);
+
+		/// <summary>
+		/// The faction the receiver fights for: that of the orbit object it is part of, or
+		/// neutral (0).
+		/// </summary>
+		int Faction
+		{
+			get
+			{
+				var owner = GameObject != null ? GameObject.GetComponentInParent<OrbitObject>() : null;
+				return owner != null ? owner.Faction : Factions.NEUTRAL_ID;
+			}
+		}
+
+		/// <summary>
+		/// The hit description a weapon hands on for this receiver: its defence and itself as
+		/// the target, with no weapon or damage filled in yet.
+		/// </summary>
+		Gameplay.CompositeWeapons.WeaponHitInfo DamageInterfaceProxy
+		{
+			get
+			{
+				var receiver = this as IDamageReceiver;
+				return new Gameplay.CompositeWeapons.WeaponHitInfo(null, default, receiver != null ? receiver.DefenseType : default, receiver);
+			}
+		}
 	}
 
 	/// <summary>

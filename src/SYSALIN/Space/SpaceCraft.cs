@@ -24,7 +24,7 @@ using UnityEditor;
 
 namespace SYSALIN.Space
 {
-    public class SpaceCraft : OrbitObject, ISpaceCraft, ILevelScalingObject
+    public partial class SpaceCraft : OrbitObject, ISpaceCraft, ILevelScalingObject
     {
         public Dictionary<Type, ISpacecraftSystem> spacecraftSystems =
             new Dictionary<Type, ISpacecraftSystem>();
@@ -271,7 +271,7 @@ namespace SYSALIN.Space
          System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void OnOrbitSpaceObjectRemoved(GameSessionSector sector, OrbitObject orbitObject)
         {
-            if (isMine) sector.RemoveAllOrbitObject(orbitObject);
+            if (IsMine) sector.RemoveAllOrbitObject(orbitObject);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(
@@ -297,7 +297,7 @@ namespace SYSALIN.Space
             EventHandler.ExecuteEvent<DamageStringEvent>(source.gameObject,
                 "DamageTargetEventName", damageMessage);
             if (target.GetHealth() - (target.GetShields() + damage) <= 0 &&
-                !((SpaceCraft)target).isMine)
+                !((SpaceCraft)target).IsMine)
             {
                 EventHandler.ExecuteEvent(gameObject,
                     "InformOtherOfKill", this, (SpaceCraft)target);

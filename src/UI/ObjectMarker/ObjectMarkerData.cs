@@ -136,7 +136,7 @@ namespace UI.ObjectMarker
             {
                 if (TargetLock is null) return false;
 
-                return TargetLock.Status is TargetLockStatus.Locked;
+                return TargetLock.State is TargetLockState.Locked;
             }
         }
 

@@ -128,7 +128,7 @@ namespace SYSALIN.Game.Scenarios
 
                 void AddToSectorWhenArrived(JumpInController jic)
                 {
-                    GameSessionSectorManager.Instance.PopularSectorFinder.AddToSector(obj, obj.CurrentSector, false);
+                    GameSessionSectorManager.Instance.PopularSectorFinder.AddToSector(obj, obj.Sector, false);
                 }
             }
         }

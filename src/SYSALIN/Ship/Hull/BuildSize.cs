@@ -9,6 +9,11 @@ namespace SYSALIN.Ship.Hull
 		/// </summary>
 		Small = 0,
 		Medium = 1,
-		Large = 2
+		Large = 2,
+
+		/// <summary>
+		/// Nothing to build.
+		/// </summary>
+		None = -1
 	}
 }

@@ -9,6 +9,14 @@ namespace SYSALIN.Ship.Hull
 		Warning = 1,
 		Building = 2,
 		BuildingUpgrade = 3,
-		CompletingUpgrade = 4
+		CompletingUpgrade = 4,
+
+		/// <summary>
+		/// A socket's own build state: nothing built yet, being upgraded (the same value as
+		/// BuildingUpgrade), or built.
+		/// </summary>
+		Unbuilt = 5,
+		Upgrading = BuildingUpgrade,
+		Built = 6
 	}
 }

@@ -11,5 +11,13 @@ namespace SYSALIN.Ship.Modules
         Closing,
         Working,
         Opening,
+
+        /// <summary>
+        /// The print and recycle cycle: Idle (the same value as Inactive), Waiting while the work
+        /// runs, Finishing while the result is handed out.
+        /// </summary>
+        Idle = Inactive,
+        Waiting = 4,
+        Finishing = 5,
     }
 }

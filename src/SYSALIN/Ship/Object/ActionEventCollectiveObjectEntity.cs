@@ -32,6 +32,11 @@ namespace SYSALIN.Ship.Object
 		Rare,
 		Epic,
 		Legendary, 
+
+		/// <summary>
+		/// One past the highest ordinary rarity: rarities are raised only below it.
+		/// </summary>
+		MAX,
 		Special = 255
 	}
 }

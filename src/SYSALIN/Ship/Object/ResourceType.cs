@@ -9,6 +9,6 @@ namespace SYSALIN.Ship.Object
 		/// Unity stores enum fields as ints, so inserting members mid-list shifts every later
 		/// value.
 		/// </summary>
-		Oxygen,Biomass,Alloys,RadiationWaste,Tech,SmallAmmo,MediumAmmo,BigAmmo,Missiles,EnergyCore,Fuel,Credits,Energy
+		Oxygen,Biomass,Alloys,RadiationWaste,Tech,SmallAmmo,MediumAmmo,BigAmmo,Missiles,EnergyCore,Fuel,Credits,Energy,CirclineOre
 	};
 }

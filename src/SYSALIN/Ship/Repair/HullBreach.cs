@@ -59,21 +59,25 @@ namespace SYSALIN.Ship.Repair
             {
                 if (_state == BreachState.MinorBreachActive)
                 {
-                    return minorContextInfo;
+                    return ToViewModel(minorContextInfo);
                 }
 
                 if (_state == BreachState.MajorBreachActive)
                 {
-                    return majorContextInfo;
+                    return ToViewModel(majorContextInfo);
                 }
 
                 return new ContextInfoViewModel
-                (
-                    displayName: "",
-                    faceIconName: "",
-                    bodyIconName: ""
-                );
+                {
+                    Header = "",
+                    Body = ""
+                };
             }
+        }
+
+        private static ContextInfoViewModel ToViewModel(ContextInfo info)
+        {
+            return info == null ? null : new ContextInfoViewModel { Header = info.HeaderText, Body = info.BodyText, Icon = info.Icon, source = info };
         }
 
         public BreachState State
@@ -131,9 +135,9 @@ namespace SYSALIN.Ship.Repair
         public void SetCondition(BreachCondition newCondition)
         {
             BreachState newState =
-                newCondition == BreachCondition.Fine
+                newCondition == BreachCondition.Intact
                 ? BreachState.NoBreach
-                : newCondition == BreachCondition.MinorBreach
+                : newCondition == BreachCondition.Minor
                     ? BreachState.MinorBreachActive
                     : BreachState.MajorBreachActive;
 

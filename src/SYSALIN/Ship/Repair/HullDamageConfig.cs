@@ -17,5 +17,11 @@ namespace SYSALIN.Ship.Repair
 		public float damagePercentageRestoredFromMinorBreach = 15;
 
 		public float damagePercentageRestoredFromMajorBreach = 55;
+
+		/// <summary>
+		/// How many replicator repairs close a minor and a major breach.
+		/// </summary>
+		public int minorRepairRequiredReplicatorTasks = 1;
+		public int majorRepairRequiredReplicatorTasks = 3;
 	}
 }

@@ -1,6 +1,7 @@
 using System;
 using SYSALIN.Client.Ship.Interactions;
 using SYSALIN.Profile;
+using SYSALIN.Ship.Object;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
@@ -93,7 +94,30 @@ namespace SYSALIN.Ship.Repair {
 		public void NotifyBroken( bool broken)
 		{
 			_repaired?.Invoke();
+			if (!broken)
+			{
+				// A finished repair task counts towards the breach's requirement.
+				performedCount++;
+				_repairPerformed?.Invoke();
+			}
 		}
+
+		/// <summary>
+		/// Repair tasks that close this repair, and how many are done.
+		/// </summary>
+		public int requiredCount = 1;
+		public int performedCount;
+
+		private Action _repairPerformed;
+		public event Action RepairPerformed
+		{
+			add => _repairPerformed += value;
+			remove => _repairPerformed -= value;
+		}
+
+		public float Progress => requiredCount <= 0 ? 1f : (float)performedCount / requiredCount;
+
+		public bool IsRepaired => performedCount >= requiredCount;
 
 		public void SetRequirement(string message) {
 			_hasRequirement = true;

@@ -12,6 +12,11 @@ namespace SYSALIN.Ship.Scanning
 		Invisible = 0,
 
 		/// <summary>
+		/// No flags set; the same value as Invisible.
+		/// </summary>
+		None = Invisible,
+
+		/// <summary>
 		/// Powers of two so states combine, e.g. Visible | Scanned gives 5.
 		/// </summary>
 		Visible = 1,

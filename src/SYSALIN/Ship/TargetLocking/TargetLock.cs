@@ -10,7 +10,7 @@ namespace SYSALIN.Ship.TargetLocking
     /// This is a plain class, not a Component, so it cannot be a PhotonView's observed component.
     /// An owning component must forward OnPhotonSerializeView to it.
     /// </summary>
-    public class TargetLock : IPunObservable
+    public partial class TargetLock : IPunObservable
     {
         public readonly TargetLockComponent _targetLockComponent;
         public int Index;

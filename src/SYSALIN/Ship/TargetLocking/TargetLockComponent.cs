@@ -86,14 +86,14 @@ namespace SYSALIN.Ship.TargetLocking
         public void OnEnable()
         {
             if (!GameDebugConfiguration.Instance.UseCheats)
-                scanComponent = LocalPlayer.LocalPlayerShip.ScanComponent;
+                scanComponent = PlayerControlledShip.LocalPlayerShip.ScanComponent;
 
             SubscribeToMasterLogic();
         }
 
         public void SubscribeToMasterLogic()
         {
-            var ownShip = gameObject.GetComponentInParent<OwnShip>();
+            var ownShip = gameObject.GetComponentInParent<PlayerControlledShip>();
             if (!ownShip)
                 return;
 
@@ -127,7 +127,7 @@ namespace SYSALIN.Ship.TargetLocking
                 for (int i = 0; i < TargetLocks.Length; i++)
                 {
                     var targetLock = TargetLocks[i];
-                    var orbitObjectId = targetLock.Target != null ? targetLock.Target.NetworkId : -1;
+                    var orbitObjectId = targetLock.TargetObject != null ? targetLock.TargetObject.NetworkId : -1;
                     stream.SendNext(orbitObjectId);
                 }
             }
@@ -176,7 +176,7 @@ namespace SYSALIN.Ship.TargetLocking
             if (isTargetLocked)
             {
                 var targetLock = GetTargetLockOnObject(orbitObject);
-                TryClearTargetLock(targetLock.LockIndex);
+                TryClearTargetLock(targetLock.Index);
                 return;
             }
             TrySetTargetLock(orbitObject, lockIndex);
@@ -220,7 +220,7 @@ namespace SYSALIN.Ship.TargetLocking
                 return;
             }
 
-            TryClearTargetLock(lockOnObject.LockIndex);
+            TryClearTargetLock(lockOnObject.Index);
         }
 
         [PunRPC]
@@ -252,8 +252,8 @@ namespace SYSALIN.Ship.TargetLocking
         /// </summary>
         public void SetTargetLock(TargetLock targetLock, OrbitObject orbitObject)
         {
-            if (targetLock.Target != null)
-                ClearTargetCache(targetLock.Target);
+            if (targetLock.TargetObject != null)
+                ClearTargetCache(targetLock.TargetObject);
             targetLock.Apply(orbitObject);
             if (orbitObject != null)
                 SetTargetCache(orbitObject, targetLock);
@@ -261,8 +261,8 @@ namespace SYSALIN.Ship.TargetLocking
 
         public void ClearTargetLock(TargetLock targetLock)
         {
-            if (targetLock.Target != null)
-                ClearTargetCache(targetLock.Target);
+            if (targetLock.TargetObject != null)
+                ClearTargetCache(targetLock.TargetObject);
             targetLock.Clear();
             // Destroys the slot's clone object; the slot data itself is kept and reused.
             Destroy(targetLock.TargetLockClone);
@@ -314,7 +314,7 @@ namespace SYSALIN.Ship.TargetLocking
 
         public static bool IsTargetLockValidMissileTarget(TargetLock targetLock)
         {
-            return targetLock.State == TargetLockState.Locked && targetLock.Target != null;
+            return targetLock.State == TargetLockState.Locked && targetLock.TargetObject != null;
         }
 
         /// <summary>
@@ -331,14 +331,14 @@ namespace SYSALIN.Ship.TargetLocking
                     continue;
 
                 // Assumes every slot in the Locked state has a non-null Target.
-                var directionToTarget = (targetLock.Target.Position - worldPosition).normalized;
+                var directionToTarget = (targetLock.TargetObject.Position - worldPosition).normalized;
                 var angle = Vector3.Angle(worldDirection, directionToTarget);
                 if (angle > fovDegrees)
                     continue;
 
                 if (target == null || angle < minAngle)
                 {
-                    target = targetLock.Target;
+                    target = targetLock.TargetObject;
                     minAngle = angle;
                 }
             }
@@ -351,7 +351,7 @@ namespace SYSALIN.Ship.TargetLocking
             foreach (var lk in TargetLocks)
             {
                 if (IsTargetLockValidMissileTarget(lk))
-                    return lk.Target;
+                    return lk.TargetObject;
             }
 
             return null;
@@ -418,7 +418,7 @@ namespace SYSALIN.Ship.TargetLocking
         public void OnOrbitObjectScanChanged(OrbitObject orbitObject)
         {
             // Locks survive scan changes only while the object still has an identity.
-            if (orbitObject.ScanState.HasIdentity())
+            if (orbitObject.ScanFlags.HasIdentity())
                 return;
 
             TryClearTargetForObject(orbitObject);
@@ -509,6 +509,14 @@ namespace SYSALIN.Ship.TargetLocking
             }
 
             return currentLockAmount;
+        }
+
+        /// <summary>
+        /// Dropping the jump anchor takes the ship out of the sector, so every lock is lost.
+        /// </summary>
+        public void OnJumpAnchorDropped()
+        {
+            ClearLocks();
         }
 
         public void ClearLocks()

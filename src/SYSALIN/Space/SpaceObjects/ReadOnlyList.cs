@@ -9,6 +9,11 @@ namespace SYSALIN.Space.SpaceObjects
     {
         public List<T> _list;
 
+        public ReadOnlyList(List<T> list)
+        {
+            _list = list;
+        }
+
         public T this[int index] => _list[index];
         public int Count => _list.Count;
     }

@@ -109,7 +109,7 @@ namespace SYSALIN.Game.Scenarios.Actions
             {
                 if (o.IsAsteroid)
                 {
-                    if (o.Invulnerable)
+                    if (o.IsInvulnerable)
                     {
                         continue;
                     }
@@ -128,7 +128,7 @@ namespace SYSALIN.Game.Scenarios.Actions
         {
             if (o.IsAsteroid)
             {
-                if (o.Invulnerable)
+                if (o.IsInvulnerable)
                 {
                     return false;
                 }

@@ -7,6 +7,15 @@ namespace SYSALIN.Ship.Modules.Weapons
         /// </summary>
         Simultaneous,
         Sequential,
-        Alternating
+        Alternating,
+
+        /// <summary>
+        /// The names the weapon feeders use: a salvo is every barrel at once, linear fire one
+        /// barrel after another, continuous fire a steady stream while the trigger is held.
+        /// </summary>
+        SalvoFire = Simultaneous,
+        LinearFire = Sequential,
+        AlternatingFire = Alternating,
+        ContinousFire = 3
     }
 }

@@ -1,0 +1,99 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace SYSALIN.Space
+{
+    /// <summary>
+    /// What other parts ask of a spacecraft: its presence, targets, body, sectors, owner and sync
+    /// state.
+    /// </summary>
+    public partial class SpaceCraft
+    {
+        /// <summary>
+        /// What the craft is attacking now.
+        /// </summary>
+        [System.NonSerialized] public OrbitObject _currentTarget;
+
+        [System.NonSerialized] public ObjectSyncedState SyncedState = ObjectSyncedState.Active;
+
+        /// <summary>
+        /// Search radius of the default targeting.
+        /// </summary>
+        public float targetingRadius = AGGRESSION_RANGE;
+
+        private AbstractTargeting _targeting;
+
+        public OrbitObject CurrentTarget
+        {
+            get => _currentTarget;
+            set => _currentTarget = value;
+        }
+
+        /// <summary>
+        /// The spacecraft that owns <paramref name="collider"/>.
+        /// </summary>
+        public static SpaceCraft ResolveComponentInChildrenFromCollider(Collider collider)
+        {
+            return collider != null ? collider.GetComponentInParent<SpaceCraft>() : null;
+        }
+
+        /// <summary>
+        /// True while the craft is in the world: active and not being destroyed.
+        /// </summary>
+        public bool IsPresent => IsActive && !IsBeingDestroyed;
+
+        /// <summary>
+        /// The craft's target search: a radial one around the craft unless another was set.
+        /// </summary>
+        public AbstractTargeting Targeting
+        {
+            get
+            {
+                if (_targeting == null)
+                {
+                    _targeting = new RadialTargeting { radius = targetingRadius, sourceObject = this };
+                }
+                _targeting.targettingPosition = transform.position;
+                return _targeting;
+            }
+            set => _targeting = value;
+        }
+
+        public OrbitLogic BodyWrapper => OrbitLogic;
+
+        /// <summary>
+        /// The sectors the craft is in now.
+        /// </summary>
+        public List<GameSessionSector> CurrentSectorsList
+        {
+            get
+            {
+                var list = new List<GameSessionSector>();
+                if (Sector != null) list.Add(Sector);
+                return list;
+            }
+        }
+
+        /// <summary>
+        /// The network player that owns this craft.
+        /// </summary>
+        public Photon.Realtime.Player NetPlayer => photonView != null ? photonView.Owner : null;
+
+        /// <summary>
+        /// The destroyable part that takes this craft's damage, if it has one.
+        /// </summary>
+        public DestroyableComponent Destroyable => GetComponent<DestroyableComponent>();
+
+        /// <summary>
+        /// Marks the craft as synced or asleep; an inactive craft is switched off.
+        /// </summary>
+        public void SetSynchState(ObjectSyncedState state)
+        {
+            SyncedState = state;
+            if (state == ObjectSyncedState.InActive)
+            {
+                gameObject.SetActive(false);
+            }
+        }
+    }
+}
