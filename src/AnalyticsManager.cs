@@ -582,7 +582,7 @@ public class AnalyticsManager
         var activeCell = module.Charges.Max(s => s.Percent);
         var data = new Dictionary<string, object>();
         data.Add("batteryType", activeCell);
-        data.Add("moduleId", module.GUID.ToString());
+        data.Add("moduleId", module.ContainerGuid.ToString());
 
         SendPlayfabEvent("Battery", data);
     }
@@ -594,7 +594,7 @@ public class AnalyticsManager
     public void SendDatalog(SYSALIN.Objects.CarryableObject datalog)
     {
         var data = new Dictionary<string, object>();
-        data.Add("datalogId", datalog.GUID.ToString());
+        data.Add("datalogId", datalog.ContainerGuid.ToString());
 
         SendPlayfabEvent("Datalog", data);
     }

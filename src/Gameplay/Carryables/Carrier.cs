@@ -289,7 +289,7 @@ namespace Gameplay.Carryables
 			yield return new WaitForSeconds(1);
 			// Collisions come back after one second only if the object is still held by the same
 			// carrier.
-			if (payload != null && payload.Owner == carrier)
+			if (payload != null && payload.Carrier == carrier)
 			{
 				payload.CarryCollider.enabled = true;
 			}

@@ -190,7 +190,7 @@ namespace SYSALIN.Objects
             {
                 if (IsHoming && _myTargetPlayer != null)
                 {
-                    SetSector(_myTargetPlayer.Sector);
+                    SetSectorLocal(_myTargetPlayer.Sector);
                 }
                 else
                 {
@@ -201,7 +201,7 @@ namespace SYSALIN.Objects
                         // children still in the parent's new sector are re-sectored.
                         OrbitObject[] myChildren = GetComponentsInChildren<OrbitObject>(true);
 
-                        SetSector(closestSectorFor);
+                        SetSectorLocal(closestSectorFor);
 
                         for (int i = 0; i < myChildren.Length; i++)
                         {
@@ -211,7 +211,7 @@ namespace SYSALIN.Objects
                             {
                                 GameSessionSector closestSectorFor2 = GameSession.instance.GetClosestSectorFor(child);
                                 if (child.Sector != closestSectorFor2 && child.Sector == Sector)
-                                    child.SetSector(closestSectorFor2);
+                                    child.SetSectorLocal(closestSectorFor2);
                             }
                         }
                     }

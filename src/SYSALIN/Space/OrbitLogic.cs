@@ -18,6 +18,11 @@ namespace SYSALIN.Space
 
         private Rigidbody Body => _owner.GetComponent<Rigidbody>();
 
+        /// <summary>
+        /// The object this motion belongs to.
+        /// </summary>
+        public OrbitObject OrbitObject => _owner;
+
         public Vector3 ObjectPosition => _owner.transform.position;
 
         public Vector3 Position => ObjectPosition;

@@ -12,7 +12,7 @@ namespace SYSALIN.Space
     /// The crew's ship: the spacecraft that the players fly, with its modules, power and void
     /// jump systems, defects and the void jump state that the HUD and the session follow.
     /// </summary>
-    public class PlayerControlledShip : SpaceCraft
+    public partial class PlayerControlledShip : SpaceCraft
     {
         /// <summary>
         /// The local players' ship: the first one awake, until it is destroyed.

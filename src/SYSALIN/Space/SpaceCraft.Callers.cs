@@ -22,6 +22,9 @@ namespace SYSALIN.Space
         public float targetingRadius = AGGRESSION_RANGE;
 
         private AbstractTargeting _targeting;
+        private SpaceCraftInfo _info;
+
+        public SpaceCraftInfo Info => _info ??= new SpaceCraftInfo(this);
 
         public OrbitObject CurrentTarget
         {

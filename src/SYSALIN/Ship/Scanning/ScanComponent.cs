@@ -23,7 +23,7 @@ namespace SYSALIN.Ship.Scanning
 
         public const float INVISIBLE_TO_VISIBLE_RANGE_MULTIPLIER = 9f; // 3x 
         public const float VISIBLE_TO_INVISIBLE_RANGE_MULTIPLIER = 18f; // 2x the visible range
-        public FloatModifier silentModeScanModifier = new FloatModifier(0f); // 0x (100% reduction)
+        public FloatModifier silentModeScanModifier = new FloatModifier { Amount = 0f, Type = ModifierType.ExponentialMultiplier }; // 0x (100% reduction)
         public readonly Dictionary<OrbitObject, ScanFlags> _scanFlags = new();
                 
         public readonly AutoUnsubscribeCollection _listeners = new();

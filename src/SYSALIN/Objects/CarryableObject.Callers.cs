@@ -1,0 +1,131 @@
+using System;
+using Gameplay.Atmosphere;
+using Gameplay.Carryables;
+using SYSALIN.Space;
+using UnityEngine;
+
+namespace SYSALIN.Objects
+{
+    /// <summary>
+    /// What carriers, sockets, platforms and factories ask of a carryable: its collider, its
+    /// carrier on the network, dropping, gravity, homing and the room it lies in.
+    /// </summary>
+    public partial class CarryableObject
+    {
+        /// <summary>
+        /// The collider that touches the world while the object is carried; the first one on the
+        /// object unless set.
+        /// </summary>
+        [SerializeField] public Collider carryCollider;
+
+        /// <summary>
+        /// True while the object flies towards <see cref="_myTargetPlayer"/>.
+        /// </summary>
+        [NonSerialized] public bool IsHoming;
+        [NonSerialized] public OrbitObject _myTargetPlayer;
+
+        /// <summary>
+        /// The carrier that holds this object as its network payload.
+        /// </summary>
+        [NonSerialized] public ICarrierComponent NetworkedCarrier;
+
+        private Action<CarryableObject> _entityDestroyed;
+
+        /// <summary>
+        /// Raised with this object when it is destroyed.
+        /// </summary>
+        public event Action<CarryableObject> EntityDestroyed
+        {
+            add
+            {
+                _entityDestroyed -= value;
+                _entityDestroyed += value;
+            }
+            remove => _entityDestroyed -= value;
+        }
+
+        public CarryableObject objRef => this;
+
+        public Collider CarryCollider
+        {
+            get
+            {
+                if (carryCollider == null) carryCollider = GetComponentInChildren<Collider>();
+                return carryCollider;
+            }
+        }
+
+        public override void TriggerDestroyEffects()
+        {
+            _entityDestroyed?.Invoke(this);
+            base.TriggerDestroyEffects();
+        }
+
+        /// <summary>
+        /// Attaches the object to <paramref name="holder"/> as its payload, without the placing
+        /// step a player's insert goes through.
+        /// </summary>
+        public void PlaceCarryableWithoutBeginPlace(ICarrierComponent holder)
+        {
+            NetworkedCarrier = holder;
+            if (holder is ICarrier carrierHolder)
+            {
+                Carrier = carrierHolder;
+            }
+        }
+
+        /// <summary>
+        /// Lets go of the object at <paramref name="position"/>, facing <paramref name="rotation"/>.
+        /// </summary>
+        public void Drop(Vector3 position, Quaternion rotation)
+        {
+            ReleaseFromCarrier();
+            transform.SetPositionAndRotation(position, rotation);
+            if (rigidBody != null)
+            {
+                rigidBody.velocity = Vector3.zero;
+                rigidBody.WakeUp();
+            }
+        }
+
+        /// <summary>
+        /// Turns gravity on the object on or off, as the platform's gravity field asks.
+        /// </summary>
+        public void RequestGravityState<TLayers>(bool gravityOn, TLayers gravityLayers)
+        {
+            if (rigidBody != null)
+            {
+                UseGravity = gravityOn;
+            }
+        }
+
+        /// <summary>
+        /// Wakes the body after a change of space or gravity, so it settles where it now falls.
+        /// </summary>
+        public void UpdatePositionDown()
+        {
+            if (rigidBody != null)
+            {
+                rigidBody.WakeUp();
+            }
+        }
+
+        /// <summary>
+        /// Finds the room the object lies in, through its room point or its position.
+        /// </summary>
+        public void ComputeRoom()
+        {
+            room = null;
+            var point = roomPoint != null ? roomPoint.transform.position : transform.position;
+            foreach (var collection in RoomCollection.s_roomCollections)
+            {
+                var found = collection != null ? collection.FindRoomAtPoint(point) : null;
+                if (found != null)
+                {
+                    room = found;
+                    return;
+                }
+            }
+        }
+    }
+}
