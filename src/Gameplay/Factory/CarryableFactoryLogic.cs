@@ -126,7 +126,7 @@ namespace Gameplay.Factory
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Start()
         {
-            RecycleSocket.OnCarryableInserted += TryAutoRecyclePassthrough;
+            RecycleSocket.OnAcquireCarryable += TryAutoRecyclePassthrough;
 
             Fabricator.OnTierChange += OnFabricatorUpgraded;
         }
@@ -137,7 +137,7 @@ namespace Gameplay.Factory
             if (!socketProvider) return;
             try
             {
-                RecycleSocket.OnCarryableInserted -= TryAutoRecyclePassthrough;
+                RecycleSocket.OnAcquireCarryable -= TryAutoRecyclePassthrough;
             }
             catch (MissingReferenceException ex)
             {
@@ -225,7 +225,7 @@ namespace Gameplay.Factory
 
             interactable.SetSocketState(true, false, SocketState.Unavailable, SocketState.Provider, false);
             PrintState = CarryableFactoryProcessState.Finishing;
-            var copiedCarryable = PrintSocket.CarryableObject;
+            var copiedCarryable = PrintSocket.Payload;
             var state = copiedCarryable.GetComponent<CarryableFabricationState>();
 
             CarryableObjectInfo carryableObjectInfo =
@@ -262,7 +262,7 @@ namespace Gameplay.Factory
             RecycleState = CarryableFactoryProcessState.Waiting;
 
             OutputSocket interactable = RecycleSocket;
-            AlloyContainer alloyContainer = socketProvider.InputCarryablesSocket.CarryableObject.GetComponent<AlloyContainer>();
+            AlloyContainer alloyContainer = socketProvider.InputCarryablesSocket.Payload.GetComponent<AlloyContainer>();
             alloyContainer.AlloyAmount += amount;
 
             yield return new WaitForSeconds(CarryableFactoryUtils.GetRecycleAnimationDuration(

@@ -66,6 +66,13 @@ namespace SYSALIN.Space
         /// </summary>
         [NonSerialized] public float TerrainLevel;
 
+        /// <summary>
+        /// Set on asteroids.
+        /// </summary>
+        [SerializeField] public bool isAsteroid;
+
+        public bool IsAsteroid => isAsteroid;
+
         private OrbitLogic _orbitLogic;
 
         public PhotonView PV => photonView;

@@ -738,7 +738,7 @@ namespace SYSALIN.Space
 			{
 				foreach (var otherCollider in otherColliders)
 				{
-					Physics.IgnoreCollision(myCollider, otherCollider, true);
+					UnityEngine.Physics.IgnoreCollision(myCollider, otherCollider, true);
 				}
 			}
 		}
@@ -750,7 +750,7 @@ namespace SYSALIN.Space
 			{
 				foreach (var otherCollider in otherColliders)
 				{
-					Physics.IgnoreCollision(myCollider, otherCollider, false);
+					UnityEngine.Physics.IgnoreCollision(myCollider, otherCollider, false);
 				}
 			}
 		}

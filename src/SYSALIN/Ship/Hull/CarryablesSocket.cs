@@ -27,7 +27,7 @@ namespace SYSALIN.Ship.Hull {
   /// release and eject calls to that carrier's handler. It also tracks its platform and state and
   /// listens for Photon room and ownership callbacks.
   /// </summary>
-  public class CarryablesSocket : OrbitObject, ICarryablesSocket, ICarrier, ICarrierComponent, IInRoomCallbacks, IOnPhotonViewOwnerChange {
+  public partial class CarryablesSocket : OrbitObject, ICarryablesSocket, ICarrier, ICarrierComponent, IInRoomCallbacks, IOnPhotonViewOwnerChange {
     /// <summary>
     /// Entries are dropped in OnPlayerLeftRoom when their photon owner leaves the room, so stale
     /// hover entries do not outlive a player.
@@ -323,6 +323,7 @@ namespace SYSALIN.Ship.Hull {
         payload.IsPlacementProcessing = false;
         payload.SetCarrier(null);
         payload.IsPlaced = true;
+        OnObjectEjected.Invoke(payload.ContainerGuid);
     }
 
     /// <summary>

@@ -30,6 +30,32 @@ namespace SYSALIN.Ship.Hull
 			set => ship = value;
 		}
 
+		/// <summary>
+		/// The silhouette the hull shows on the crew's displays.
+		/// </summary>
+		public int Silhouette;
+
+		/// <summary>
+		/// The core system sockets of this hull.
+		/// </summary>
+		public System.Collections.Generic.List<CarryablesSocket> CoreSystemSockets => CarryablesSocket.GetCarryablesFixedSockets(gameObject);
+
+		/// <summary>
+		/// How whole the hull is, from the ship's hit points: above two thirds intact, above one
+		/// third damaged, else critical.
+		/// </summary>
+		public HullIntegrity Integrity
+		{
+			get
+			{
+				var owner = ship != null ? ship : GetComponentInParent<PlayerControlledShip>();
+				if (owner == null || owner.MaxHitPointsValue <= 0) return HullIntegrity.Intact;
+				var fraction = owner.HitPoints / owner.MaxHitPointsValue;
+				if (fraction > 2f / 3f) return HullIntegrity.Intact;
+				return fraction > 1f / 3f ? HullIntegrity.Damaged : HullIntegrity.Critical;
+			}
+		}
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void Start()
 		{

@@ -33,7 +33,7 @@ namespace SYSALIN.Ship.Modules
             {
                 if (initialState.useInitialState)
                 {
-                    socket.SocketState = initialState.state;
+                    socket.CurrentState = initialState.state;
                 }
             }
         }
@@ -67,8 +67,8 @@ namespace SYSALIN.Ship.Modules
 
             foreach (CarryablesSocket e in Sockets)
             {
-                e.AllowInput = initialState.allowInput;
-                e.AllowOutput = initialState.allowOutput;
+                e.IsInput = initialState.allowInput;
+                e.IsOutput = initialState.allowOutput;
             }
         }
 

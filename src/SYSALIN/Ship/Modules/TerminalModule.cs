@@ -59,7 +59,7 @@ namespace SYSALIN.Ship.Modules
         {
             foreach (var socket in GetComponentsInChildren<CarryablesSocket>(true))
             {
-                socket.SocketState = isOn ? SocketState.READY : SocketState.DISABLE;
+                socket.CurrentState = isOn ? SocketState.READY : SocketState.DISABLE;
             }
         }
 
@@ -72,11 +72,11 @@ namespace SYSALIN.Ship.Modules
                     if (socket.name[^1] != nameIndex)
                         continue;
 
-                    var c = socket.GetCarryable();
+                    var c = socket.Payload;
                     if (!c)
                         continue;
 
-                    OnSocketAcquireCarryable(socket.GetParent(), c, null);
+                    OnSocketAcquireCarryable(socket, c, null);
                     break;
                 }
             }

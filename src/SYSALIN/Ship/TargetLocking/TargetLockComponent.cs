@@ -554,7 +554,7 @@ namespace SYSALIN.Ship.TargetLocking
 
             // The object at that network id must still carry the expected object id; otherwise the
             // id now refers to a different object and the slot is cleared instead.
-            if (orbitObject.ObjectId == targetLockObjectRefState.Id)
+            if (orbitObject.NetworkId == targetLockObjectRefState.NetId)
             {
                 SetTargetLock(TargetLocks[targetLockObjectRefState.LockIndex], orbitObject);
 

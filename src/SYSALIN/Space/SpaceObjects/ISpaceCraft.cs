@@ -36,5 +36,6 @@ namespace SYSALIN.Space.SpaceObjects
 		bool IsHostile(OrbitObject target);
 		void AddHostile(OrbitObject hostile);
 		void RemoveHostile(OrbitObject hostile);
+		OrbitLogic OrbitLogic { get; }
 	}
 }

@@ -1,0 +1,12 @@
+namespace SYSALIN.Ship.Hull
+{
+    /// <summary>
+    /// How whole a ship's hull is.
+    /// </summary>
+    public enum HullIntegrity
+    {
+        Intact,
+        Damaged,
+        Critical
+    }
+}
