@@ -55,7 +55,7 @@ public class CloneTubeHealing : CloneTubeState
         _healingFxTriggered = false;
         _onEnterDelayTimeStamp = Time.time;
         _lastBiomassAmount = CloneTube.CloneTubeModule._biomassAmount;
-        _stepTimer = CloneTubeModule.BaseHealSpeed;
+        _stepTimer = CloneTube.CloneTubeModule.BaseHealSpeed;
         CloneTube.SetDoorState(false);
         if (CloneTube.photonView.IsMine) {
             var occupant = CloneTube.GetOccupant();
@@ -125,23 +125,23 @@ public class CloneTubeHealing : CloneTubeState
         if (!healthAttribute.IsFull) {
             for (int i = 0; i < (int)(delta / CloneTube.CloneTubeModule.BaseHealSpeed); i++) {
                 if (RemainingBiomass() <= 0) {
-                    _stepTimer = CloneTubeModule.BaseHealSpeed;
+                    _stepTimer = CloneTube.CloneTubeModule.BaseHealSpeed;
                     break;
                 }
                 if (CloneTube.ValidateCanEnter()) {
                     break;
                 }
-                CloneTube.HealPlayer(occupant, (float)Math.Ceiling(CloneTubeModule.HealingSpeedPerSecond));
+                CloneTube.HealPlayer(occupant, (float)Math.Ceiling(CloneTube.CloneTubeModule.HealingSpeedPerSecond));
                 if (occupant.GeosLocal.Count >= 1) {
                     foreach (var geo in occupant.GeosLocal) {
                         geo.SetHealth(Mathf.Clamp(geo.CurrentHealth + 17f, 0f, geo.CachedPawnHealth.CurrentHealthData.MaxHealth.Value));
                         geo.EvaluateBreaching();
                     }
                 }
-                DeductBiomass((int)Math.Ceiling(CloneTubeModule.HealingSpeedPerTick));
+                DeductBiomass((int)Math.Ceiling(CloneTube.CloneTubeModule.HealingSpeedPerTick));
 #if !MAKE_NUTRIENT_BOOST_TIME_BASED
                 var wallet = CloneTube.GetOccupant().PlayerState.ServerWallet;
-                wallet.Credits -= (int)Mathf.Ceil(CloneTubeModule.HealingSpeedPerTick);
+                wallet.Credits -= (int)Mathf.Ceil(CloneTube.CloneTubeModule.HealingSpeedPerTick);
                 wallet.Unclaimed = wallet.Credits;
 #endif
             }
@@ -164,7 +164,7 @@ public class CloneTubeHealing : CloneTubeState
                 
 #if !MAKE_NUTRIENT_BOOST_TIME_BASED
                 var wallet = CloneTube.GetOccupant().PlayerState.ServerWallet;
-                wallet.Credits -= (int)Mathf.Ceil(CloneTubeModule.HealingSpeedPerTick);
+                wallet.Credits -= (int)Mathf.Ceil(CloneTube.CloneTubeModule.HealingSpeedPerTick);
                 wallet.Unclaimed = wallet.Credits;
 #endif
 

@@ -6,7 +6,7 @@ using UnityEngine.Serialization;
 
 namespace SYSALIN.Ship.Modules
 {
-    public class CloneTubeModule : CellModule
+    public partial class CloneTubeModule : CellModule
     {
         public List<CloneTube> CloneTubes;
 
