@@ -85,6 +85,7 @@ namespace SYSALIN.Space
         {
             base.Awake();
             if (Instance == null) Instance = this;
+            SYSALIN.Ship.Modules.SpaceShipManager.NotifyPlayerControlledShipAlive();
         }
 
         public override void OnDestroy()

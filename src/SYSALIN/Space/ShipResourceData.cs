@@ -11,6 +11,11 @@ namespace SYSALIN.Space
         /// Takes <paramref name="amount"/> when there is that much; false (and nothing taken)
         /// otherwise.
         /// </summary>
+        public void Add(int amount)
+        {
+            Amount += amount;
+        }
+
         public bool TryConsume(int amount)
         {
             if (amount < 0 || Amount < amount) return false;

@@ -38,7 +38,7 @@ namespace UI.Fabricator
         {
             DisposeOfTabs();
             // Unsubscribes from the upgrade event that SetupNewData subscribed to.
-            Fabricator.EventUpgradeEnded -= OnFabricatorUpgradeEnded;
+            Fabricator.OnFabricatorUpgradeEnded -= OnFabricatorUpgradeEnded;
         }
         public void DisposeOfTabs()
         {
@@ -90,7 +90,7 @@ namespace UI.Fabricator
             Data.ShelfStation = Data.Revealer.CreateDummyStation();
             alloy = Localization.ProvideContextInfo("Materials/CommonAlloys");
             EmptyShelfInfo = Localization.ProvideContextInfo("Reveal/Empty");
-            Fabricator.EventUpgradeEnded += OnFabricatorUpgradeEnded;
+            Fabricator.OnFabricatorUpgradeEnded += OnFabricatorUpgradeEnded;
         }
         public void SetupNewTabs()
         {

@@ -24,11 +24,11 @@ namespace UI.PilotHUD
 		public void SetNewTarget(CellModule targetModule, bool includeChildStatCollections)
 		{
 			// get old stat collection
-			StatTagCollection previousStatCollection = this.module == null ? null : this.module.statTagCollection;
+			StatTagCollection previousStatCollection = this.module == null ? null : this.module.statCollection;
 
 			Setup(targetModule, includeChildStatCollections);
 			
-			StatTagCollection targetStatCollection = this.module == null ? null : this.module.statTagCollection;
+			StatTagCollection targetStatCollection = this.module == null ? null : this.module.statCollection;
 			if (previousStatCollection == targetStatCollection)
 				return;
 
@@ -123,7 +123,7 @@ namespace UI.PilotHUD
 			
 			// Assigns the collection as part of the null check. On failure the existing pips are
 			// left in place.
-			if (module == null || (statTagCollection = module.statTagCollection) == null)
+			if (module == null || (statTagCollection = module.statCollection) == null)
 			{
 				">>P<< Target module is either null, or its statTagCollection is null".Log();
 				return;

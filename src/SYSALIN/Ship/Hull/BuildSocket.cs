@@ -107,6 +107,21 @@ namespace SYSALIN.Ship.Hull
 
 		public MovingSpacePlatform movingSpacePlatform;
 
+		/// <summary>
+		/// While false, nothing can be placed on the socket.
+		/// </summary>
+		public bool AllowDisplace = true;
+
+		/// <summary>
+		/// The kind of module the socket takes: modules of its size.
+		/// </summary>
+		public BuildSize socketType => Size;
+
+		/// <summary>
+		/// The socket as a carryable socket.
+		/// </summary>
+		public CarryablesSocket CarryablesSocket => this;
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override void Awake()
 		{

@@ -82,7 +82,7 @@ namespace SYSALIN.Ship.Hull {
     public CarryableObject Payload => _carrier.Carryable;
     public CarryableObject NetworkedPayload => Payload;
     public bool IsInSpace => Ship?.CurrentState == PlayerControlledShipState.Void;
-    public PlayerControlledShip Ship => _module.controller;
+    public PlayerControlledShip Ship => _module.Ship;
 
     // Manual caching is necessary due to platform type
     // changing while OnDisable is still in effect and stuff.

@@ -46,7 +46,7 @@ namespace SYSALIN.Ship.Hull {
 
     public void SendAnalytics(CarryableMod mod, bool wasInstalled) {
       PaintModifier.AnalyticsTracker(Module);
-      ClientAnalytics.TrackWeaponModded(Module.controller as SYSALIN.Space.PlayerControlledShip, mod, wasInstalled);
+      ClientAnalytics.TrackWeaponModded(Module.Ship, mod, wasInstalled);
     }
 
     /// <summary>   Executes the 'carryable removed' action. </summary>

@@ -21,7 +21,7 @@ namespace SYSALIN.Ship.Modules
     /// Base for powered ship modules; ties a power drain, an optional defect system, sockets and a
     /// room together.
     /// </summary>
-    public class CellModule : AbstractEnvironmentalObject, IPowerDrainUser
+    public partial class CellModule : AbstractEnvironmentalObject, IPowerDrainUser
     {
         public bool AvoidRegisteringPowerStat;
 
@@ -198,7 +198,7 @@ namespace SYSALIN.Ship.Modules
             
             // Defects register only for finished modules, on exactly one side: server-only on the
             // master client, client-only elsewhere.
-            if (defectSystem != null && IsDeconstructing == false && IsConstructing == false)
+            if (defectSystem != null && IsBeingDeconstructed == false && IsConstructing == false)
             {
                 if (SpaceShipManager.IsMasterClient)
                 {
@@ -217,7 +217,7 @@ namespace SYSALIN.Ship.Modules
                 defectSystem.OnPowerStateChanged(PowerDrain.AddedToPowerSystem, false);
             }
 
-            _connectedDoors = transform.GetComponentsInChildren<Door>();
+            _connectedDoors = transform.GetComponentsInChildren<AbstractDoor>();
 
             // Doors reach the light controller only if a player ship exists at Start.
             if (SpaceShipManager.PlayerControlledShip)

@@ -14,7 +14,7 @@ using UnityEngine;
 
 namespace SYSALIN.Ship.Modules
 {
-    public class FabricatorModule : TerminalModule, IModifierSource
+    public partial class FabricatorModule : TerminalModule, IModifierSource
     {
         [System.Serializable]
         public struct FabricatorTier
@@ -176,14 +176,14 @@ namespace SYSALIN.Ship.Modules
                     SessionBasedUnlockPool.Add(carryableGuid);
                     photonView.RPC(nameof(ItemAddedToSharedUnlockPool),
                                    RpcTarget.Others,
-                                   new[] { (int)carryableGuid },
+                                   new[] { carryableGuid.Instance },
                                    unlockType);
                 }
                 else
                 {
                     photonView.RPC(nameof(ItemAddedToSharedUnlockPool),
                                    photonView.Owner,
-                                   new[] { (int)carryableGuid },
+                                   new[] { carryableGuid.Instance },
                                    unlockType);
                 }
             }
@@ -214,10 +214,10 @@ namespace SYSALIN.Ship.Modules
             {
                 var carryableGuid = filteredGuidArray[i];
                 // Don't add duplicates
-                if (SessionBasedUnlockPool.Contains(carryableGuid) == false)
+                if (SessionBasedUnlockPool.Contains(new GUIDUnion(carryableGuid)) == false)
                 {
-                    SessionBasedUnlockPool.Add(carryableGuid);
-                    SessionBasedUnlockPoolItemAdded?.Invoke(carryableGuid);
+                    SessionBasedUnlockPool.Add(new GUIDUnion(carryableGuid));
+                    SessionBasedUnlockPoolItemAdded?.Invoke(new GUIDUnion(carryableGuid));
                 }
                 else
                 {
@@ -415,7 +415,7 @@ namespace SYSALIN.Ship.Modules
                     for (int i = 0; i < data.Count; ++i)
                     {
                         var carryableGuid = data[i];
-                        stream.Serialize(ref carryableGuid._inst);
+                        stream.Serialize(ref carryableGuid.Instance);
                     }
                 }
                 else
@@ -437,8 +437,8 @@ namespace SYSALIN.Ship.Modules
                 int count = (int)stream.ReceiveNext();
                 for (int i = 0; i < count; ++i)
                 {
-                    GUIDUnion carryableGuid = 0;
-                    stream.Serialize(ref carryableGuid._inst);
+                    GUIDUnion carryableGuid = default;
+                    stream.Serialize(ref carryableGuid.Instance);
                     if (!SessionBasedUnlockPool.Contains(carryableGuid))
                     {
                         SessionBasedUnlockPool.Add(carryableGuid);

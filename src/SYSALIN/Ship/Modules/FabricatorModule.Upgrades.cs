@@ -1,0 +1,97 @@
+using System;
+using System.Collections.Generic;
+using RSG;
+using SYSALIN.Space;
+using UnityEngine;
+
+namespace SYSALIN.Ship.Modules
+{
+    /// <summary>
+    /// The fabricator's tiers and alloy: its own tier list, the alloy it holds and pays from, and
+    /// how its upgrade stands.
+    /// </summary>
+    public partial class FabricatorModule
+    {
+        /// <summary>
+        /// The tiers used when no upgrade data overrides them.
+        /// </summary>
+        [SerializeField] public List<FabricatorTier> upgradeTiers = new List<FabricatorTier>();
+
+        /// <summary>
+        /// True once the scene around the fabricator has loaded, so it can sync on enable.
+        /// </summary>
+        [NonSerialized] public bool sceneLoaded;
+
+        /// <summary>
+        /// The alloy the fabricator holds.
+        /// </summary>
+        public readonly ShipResourceData Alloy = new ShipResourceData();
+
+        /// <summary>
+        /// Raised with the new tier whenever the fabricator's tier changes.
+        /// </summary>
+        public event Action<int> OnTierChange;
+
+        /// <summary>
+        /// 1 while the fabricator upgrades, 0 when idle.
+        /// </summary>
+        public int IsWorking => isUpgrading ? 1 : 0;
+
+        /// <summary>
+        /// Pays <paramref name="cost"/> alloy: resolved when paid, rejected when there is not
+        /// enough.
+        /// </summary>
+        public IPromise TryPayAlloy(int cost)
+        {
+            if (Alloy.TryConsume(cost))
+            {
+                return Promise.Resolved();
+            }
+            return Promise.Rejected(new InvalidOperationException($"Not enough alloy: {cost} needed, {Alloy.Amount} held."));
+        }
+
+        /// <summary>
+        /// Alloy needed for the next tier, or 0 at the top tier.
+        /// </summary>
+        public int GetUpgradeCost()
+        {
+            var tiers = ResolvedFabricatorTiers;
+            var next = CurrentTier + 1;
+            return next < tiers.Count ? tiers[next].AlloyCost : 0;
+        }
+
+        public bool IsFullyUpgraded()
+        {
+            return CurrentTier >= ResolvedFabricatorTiers.Count - 1;
+        }
+
+        /// <summary>
+        /// How far the running upgrade has come, from 0 to 1; 1 when none runs.
+        /// </summary>
+        public float FormatOperationalWithPenalty()
+        {
+            if (!isUpgrading || UpgradeProcessDuration <= 0f) return 1f;
+            var elapsed = (Photon.Pun.PhotonNetwork.ServerTimestamp - upgradeStartTimestamp) / 1000f;
+            return Mathf.Clamp01(elapsed / UpgradeProcessDuration);
+        }
+
+        /// <summary>
+        /// What the next upgrade gives, for the upgrade tab.
+        /// </summary>
+        public string GetUpgradeModuleString()
+        {
+            return IsFullyUpgraded() ? "Fully upgraded" : $"Upgrade to tier {CurrentTier + 2} for {GetUpgradeCost()} alloy";
+        }
+
+        /// <summary>
+        /// The socket handed out an object, so it is free: the crew may use it again.
+        /// </summary>
+        public void OnObjectEjected(GUIDUnion itemGuid)
+        {
+            if (Socket != null)
+            {
+                Socket.Open = true;
+            }
+        }
+    }
+}
