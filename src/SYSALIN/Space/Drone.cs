@@ -37,6 +37,32 @@ namespace SYSALIN.Space
         public Rigidbody Rigidbody => _rigidbody;
         public Rigidbody _rigidbody;
 
+        /// <summary>
+        /// Where the drone flies now, and the server time it spawned at.
+        /// </summary>
+        [System.NonSerialized] public Vector3 TargetPosition;
+        [System.NonSerialized] public int spawnTimeStamp;
+
+        /// <summary>
+        /// Steers the drone around what it orbits.
+        /// </summary>
+        [System.NonSerialized] public DroneThrottleHandler throttleHandler = new DroneThrottleHandler();
+
+        /// <summary>
+        /// True once the drone is destroyed or going.
+        /// </summary>
+        public bool IsDead => IsDestroyed || IsBeingDestroyed;
+
+        /// <summary>
+        /// The orbit object that hosts this drone in its sector: the drone itself.
+        /// </summary>
+        public OrbitObject HostingObject => this;
+
+        public DroneThrottleHandler GetOpenThrottleHandler()
+        {
+            return throttleHandler;
+        }
+
         EVAShootingController IDrone.EvaShootingController
         {
             get => _evaShootingController;

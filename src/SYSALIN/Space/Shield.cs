@@ -15,7 +15,7 @@ namespace SYSALIN.Space
     /// Enemy shield with break, reboot and ease-out recharge; restore delay and recharge fraction
     /// can be overridden, with -1 meaning no override.
     /// </summary>
-    public class Shield : DestroyableComponent
+    public partial class Shield : DestroyableComponent
     {
         public ModifiableInt ShieldGenerationEnabled;
         public ModifiableInt Invulnerability;
@@ -221,7 +221,7 @@ namespace SYSALIN.Space
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void GenerateShield()
         {
-            if (ShieldGenerationEnabled)
+            if (ShieldGenerationEnabled != null && ShieldGenerationEnabled.Value > 0)
             {
                 normalizedHpRegenPerTick = NormalizedPercentHPOnRechargeOverride;
                 // Target HP is max HP times the recharge fraction, e.g. 200 × 0.5 = 100.

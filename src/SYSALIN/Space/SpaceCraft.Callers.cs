@@ -26,6 +26,25 @@ namespace SYSALIN.Space
 
         public SpaceCraftInfo Info => _info ??= new SpaceCraftInfo(this);
 
+        /// <summary>
+        /// The craft's combat figures, and its per-run stat bonuses by name.
+        /// </summary>
+        public SpaceCraftStatsPackage StatsPackage = new SpaceCraftStatsPackage();
+        public readonly LotStatTable LotStats = new LotStatTable();
+
+        /// <summary>
+        /// True once the craft's stats are registered.
+        /// </summary>
+        public bool StatsFinalized => IsParentLoaded;
+
+        /// <summary>
+        /// Marks the craft's state as live and in sync after a change its parts made.
+        /// </summary>
+        public void SetSynchedState()
+        {
+            SetSynchState(ObjectSyncedState.Active);
+        }
+
         public OrbitObject CurrentTarget
         {
             get => _currentTarget;

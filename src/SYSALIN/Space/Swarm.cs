@@ -63,6 +63,25 @@ namespace SYSALIN.Space
         }
 
         public Action<Drone> DroneAdded;
+
+        [NonSerialized] public GameSessionSector _sector;
+
+        /// <summary>
+        /// Compensates forces for the swarm's scale; negative until worked out.
+        /// </summary>
+        [NonSerialized] public float _unityScaleCompensation = -1f;
+
+        /// <summary>
+        /// How far drones may stray from the swarm's lock target before they are pulled back.
+        /// </summary>
+        public float maxDistance = 500f;
+
+        /// <summary>
+        /// What the swarm holds its drones around; the swarm itself unless set.
+        /// </summary>
+        [SerializeField] public Transform lockTarget;
+
+        public Transform lockTargetTransform => lockTarget != null ? lockTarget : transform;
         
         public override GameSessionSector Sector
         {
@@ -123,7 +142,7 @@ namespace SYSALIN.Space
             base.Awake();
             // Scale compensation shrinks with the two-thirds power of the x scale, e.g. scale 8
             // gives 8^0.6666 ≈ 4 and a factor of about 0.25.
-            _unityScaleCompensation = 1 / (float)Math.Pow(transform.localScale.x, 0.6666);
+            _unityScaleCompensation = 1 / (float)System.Math.Pow(transform.localScale.x, 0.6666);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -143,7 +162,7 @@ namespace SYSALIN.Space
             // positive scales.
             if (_unityScaleCompensation < 0)
             {
-                _unityScaleCompensation = 1 / (float)Math.Pow(transform.localScale.x, 0.6666);
+                _unityScaleCompensation = 1 / (float)System.Math.Pow(transform.localScale.x, 0.6666);
             }
             
         }
@@ -189,8 +208,8 @@ namespace SYSALIN.Space
             // players never reach the drones.
             foreach (var e in Drones)
             {
-                if (player != (player as PlayerController)) break;
-                e.InterceptPlayer((player as PlayerController).PlayerShip);
+                if (!(player is SYSALIN.Game.Player.LocalPlayer)) break;
+                e.InterceptPlayer(PlayerControlledShip.LocalPlayerShip);
             }
         }
         
