@@ -19,6 +19,20 @@ namespace SYSALIN.Ship.Abilities
         public virtual float TimeLeftFraction => 0.0f;
 
         /// <summary>
+        /// The mod starts working on <paramref name="target"/>, which it remembers until
+        /// <see cref="EndApplyToModule"/>.
+        /// </summary>
+        public virtual void StartApplyToModule(CellModule target)
+        {
+            Module = target;
+        }
+
+        public virtual void EndApplyToModule()
+        {
+            Module = null;
+        }
+
+        /// <summary>
         /// Normalized string value '1.0f' -> '100.0%'
         /// </summary>
         public static string NormalizedValueToPercentage(float value) =>

@@ -49,7 +49,7 @@ namespace SYSALIN.Ship.Modules
         {
             foreach (var modifierCarryable in _modifierCarryables)
             {
-                foreach (var ability in modifierCarryable.Modifiables)
+                foreach (var ability in modifierCarryable.Abilities)
                 {
                     if (ability is T o)
                         yield return o;

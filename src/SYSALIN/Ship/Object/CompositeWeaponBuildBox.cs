@@ -10,6 +10,7 @@ using ResourceAssets;
 using System;
 using UnityEngine;
 using SYSALIN.Client.Player.Interactions;
+using Gameplay.CompositeWeapons;
 
 namespace SYSALIN.Ship.Object
 {
@@ -21,13 +22,23 @@ namespace SYSALIN.Ship.Object
     {
         public CompositeWeaponDataRef WeaponDataRef;
 
+        /// <summary>
+        /// Keys of the weapon's driving program, its weapon data and its linked barrel in the
+        /// extra data.
+        /// </summary>
+        public const string drivingProgramKey = "drivingProgram";
+        public const string currentWeaponDataKey = "weaponData";
+        public const string barrelDataKey = "barrelData";
+
+        [NonSerialized] public JObject extraJData;
+
         public override SYSALIN.Client.Player.Interactions.ContextInfoViewModel ContextInfo
         {
             get
             {
                 // A missing weapon asset gives a null name rather than throwing.
                 var weaponName = WeaponDataRef.Get()?.WeaponName;
-                return new SYSALIN.Client.Ship.Interactions.ContextInfoViewModel(weaponName);
+                return new SYSALIN.Client.Player.Interactions.ContextInfoViewModel { Header = weaponName };
             }
         }
 
@@ -96,7 +107,7 @@ namespace SYSALIN.Ship.Object
             // Weapons are cubic: one cell count is used on all three axes, so a size of 2 gives a
             // 2x2x2 build.
             var size = WeaponDataRef.Get().SizeInCells;
-            return new BuildSize(size, size, size);
+            return (BuildSize)Mathf.Clamp(size - 1, (int)BuildSize.Small, (int)BuildSize.Large);
         }
     }
 }

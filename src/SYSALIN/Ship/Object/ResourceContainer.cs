@@ -33,6 +33,21 @@ namespace SYSALIN.Ship.Object
         public event Action OnResourceUpdated;
 
         /// <summary>
+        /// The table the amount travels in.
+        /// </summary>
+        [NonSerialized] public readonly ResourceSerializedData serializedData = new ResourceSerializedData();
+
+        /// <summary>
+        /// A starting value stored with the object's extra data under <paramref name="key"/>, or
+        /// the serialized starting amount when none is stored.
+        /// </summary>
+        public object GetInitialData(string key)
+        {
+            var stored = _extraData?[key];
+            return stored != null ? stored.ToObject<float>() : (object)startingAmount;
+        }
+
+        /// <summary>
         /// Every assignment fires OnResourceUpdated, even when the value is unchanged, so listeners
         /// such as the gauge refresh on each write.
         /// </summary>
