@@ -13,7 +13,7 @@ namespace SYSALIN.Ship.Hull
         /// </summary>
         public static SpacePlatform GetVoidFixedPlatform(Component requester)
         {
-            foreach (var platform in Object.FindObjectsOfType<SpacePlatform>())
+            foreach (var platform in UnityEngine.Object.FindObjectsOfType<SpacePlatform>())
             {
                 if (!(platform is MovingSpacePlatform)) return platform;
             }
