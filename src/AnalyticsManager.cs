@@ -732,7 +732,7 @@ public class AnalyticsManager
                     {
                         var data2 = new Dictionary<string, object>();
                         data2.Add("datalogName", cargo.Name);
-                        data2.Add("file_id", cargo.GUID.ToString());
+                        data2.Add("file_id", cargo.ContainerGuid.ToString());
                         SendPlayfabEvent("DatalogAcquired", data2);
                     }
                 }

@@ -109,7 +109,7 @@ namespace Gameplay.Factory
 
         public CarryablesSocket PrintSocket
         {
-            [MethodImpl(MethodImplOptions.NoInlining)] get => socketProvider.CarryablesSockets[printSocketIndex];
+            [MethodImpl(MethodImplOptions.NoInlining)] get => socketProvider.Sockets[printSocketIndex];
         }
 
         public CarryablesSocket RecycleSocket
@@ -229,7 +229,7 @@ namespace Gameplay.Factory
             var state = copiedCarryable.GetComponent<CarryableFabricationState>();
 
             CarryableObjectInfo carryableObjectInfo =
-                SceneManager.GetActiveScene().FindObject(copiedCarryable.Guid);
+                SceneManager.GetActiveScene().FindObject(copiedCarryable.ContainerGuid);
             if (carryableObjectInfo)
                 carryableObjectInfo.OnInfoLoaded(() =>
                 {

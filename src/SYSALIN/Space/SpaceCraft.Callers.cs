@@ -45,6 +45,13 @@ namespace SYSALIN.Space
             SetSynchState(ObjectSyncedState.Active);
         }
 
+        /// <summary>
+        /// Set on derelict space hulks, which turrets leave alone.
+        /// </summary>
+        [SerializeField] public bool isSpaceHulk;
+
+        public bool IsSpaceHulk => isSpaceHulk;
+
         public OrbitObject CurrentTarget
         {
             get => _currentTarget;

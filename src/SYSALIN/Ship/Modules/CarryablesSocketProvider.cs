@@ -7,7 +7,7 @@ using UnityEngine;
 
 namespace SYSALIN.Ship.Modules
 {
-    public class CarryablesSocketProvider : MonoBehaviour
+    public partial class CarryablesSocketProvider : MonoBehaviour
     {
         [SerializeField] public InitialState initialState;
 

@@ -67,6 +67,12 @@ namespace SYSALIN.Space.Projectiles {
 		[NonSerialized] public int ProjectileId;
 		[NonSerialized] public OrbitObject Source;
 		[NonSerialized] public Vector3 Velocity;
+
+		/// <summary>
+		/// The speed the projectile is launched with, and its scale.
+		/// </summary>
+		[NonSerialized] public float InitialForce;
+		[NonSerialized] public float Size = 1f;
 		/// <summary>
 		/// Defaults to the spawned-NPC faction, so a projectile whose Faction is never set counts
 		/// as NPC fire in friendliness checks.

@@ -59,7 +59,7 @@ namespace SYSALIN.Client.Ship.Modules.Mediators
 
             //Disable EscapePod stuff
             var worldSpace = HullManager.Instance.WorldSpace;
-            var descriptor = worldSpace.SpaceObjectCollection.Get<SYSALIN.Objects.Descriptors.TerminalDescriptor>(Module.Id);
+            var descriptor = worldSpace.SpaceObjectCollection.Get<SYSALIN.Objects.Descriptors.TerminalDescriptor>(Module.NetworkId);
 
             if (descriptor != null)
             {

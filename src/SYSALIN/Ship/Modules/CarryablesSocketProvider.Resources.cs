@@ -1,0 +1,140 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using Photon.Pun;
+using SYSALIN.Objects;
+using SYSALIN.Ship.Hull;
+using SYSALIN.Ship.Object;
+using UnityEngine;
+
+namespace SYSALIN.Ship.Modules
+{
+    /// <summary>
+    /// The provider's sockets as a resource supply: what they hold, taking resources from the
+    /// containers in them, and finding the socket that holds an object.
+    /// </summary>
+    public partial class CarryablesSocketProvider
+    {
+        /// <summary>
+        /// The first socket that takes input.
+        /// </summary>
+        public CarryablesSocket InputCarryablesSocket => Sockets?.Find(socket => socket != null && socket.IsInput);
+
+        /// <summary>
+        /// The object in the first filled socket, or null.
+        /// </summary>
+        public CarryableObject CurrentCarryable
+        {
+            get
+            {
+                if (Sockets == null) return null;
+                foreach (var socket in Sockets)
+                {
+                    if (socket != null && socket.Payload != null) return socket.Payload;
+                }
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// Calls <paramref name="onArrived"/> once for each socket as an object arrives in it,
+        /// checking every frame while the coroutine runs.
+        /// </summary>
+        public IEnumerator NotifySocketWhenObjectArrives(Action<CarryablesSocket> onArrived)
+        {
+            var notified = new HashSet<CarryablesSocket>();
+            while (true)
+            {
+                if (Sockets != null)
+                {
+                    foreach (var socket in Sockets)
+                    {
+                        if (socket == null) continue;
+                        if (socket.Payload == null)
+                        {
+                            notified.Remove(socket);
+                        }
+                        else if (notified.Add(socket))
+                        {
+                            onArrived?.Invoke(socket);
+                        }
+                    }
+                }
+                yield return null;
+            }
+        }
+
+        /// <summary>
+        /// The resource held by the containers in <paramref name="socketObjects"/>.
+        /// </summary>
+        public static float GetPayload(List<GameObject> socketObjects)
+        {
+            var total = 0f;
+            foreach (var container in ContainersIn(socketObjects))
+            {
+                total += container.Amount;
+            }
+            return total;
+        }
+
+        /// <summary>
+        /// Takes up to <paramref name="amountWanted"/> from the containers in
+        /// <paramref name="socketObjects"/>; answers the part of the wanted amount it got, from 0
+        /// to 1.
+        /// </summary>
+        public static float ConsumeResource(List<GameObject> socketObjects, float amountWanted)
+        {
+            if (amountWanted <= 0f) return 0f;
+            var taken = 0f;
+            foreach (var container in ContainersIn(socketObjects))
+            {
+                var take = Mathf.Min(container.Amount, amountWanted - taken);
+                if (take <= 0f) continue;
+                container.Amount -= take;
+                taken += take;
+                if (taken >= amountWanted) break;
+            }
+            return taken / amountWanted;
+        }
+
+        /// <summary>
+        /// The socket holding <paramref name="carryable"/>, among the sockets that are active
+        /// (or inactive) as asked.
+        /// </summary>
+        public static CarryablesSocket MatchSocketFromCarryable(GameObject carryable, bool active)
+        {
+            if (carryable == null) return null;
+            foreach (var socket in UnityEngine.Object.FindObjectsOfType<CarryablesSocket>(!active))
+            {
+                if (socket.Payload != null && socket.Payload.gameObject == carryable) return socket;
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// Destroys a used-up resource container over the network, once this client owns it.
+        /// </summary>
+        public static IEnumerator DestroyResource(PhotonView view)
+        {
+            while (view != null && !view.IsMine)
+            {
+                yield return null;
+            }
+            if (view != null)
+            {
+                PhotonNetwork.Destroy(view.gameObject);
+            }
+        }
+
+        private static IEnumerable<ResourceContainer> ContainersIn(List<GameObject> socketObjects)
+        {
+            if (socketObjects == null) yield break;
+            foreach (var socketObject in socketObjects)
+            {
+                var socket = socketObject != null ? socketObject.GetComponent<CarryablesSocket>() : null;
+                var container = socket != null && socket.Payload != null ? socket.Payload.GetComponent<ResourceContainer>() : null;
+                if (container != null) yield return container;
+            }
+        }
+    }
+}
