@@ -26,7 +26,7 @@ namespace SYSALIN.Objects
         /// </summary>
         public SpacePlatform FindPlatformContainingPoint(Vector3 point, PlayerControlledShip ship)
         {
-            foreach (var platform in Object.FindObjectsOfType<SpacePlatform>())
+            foreach (var platform in UnityEngine.Object.FindObjectsOfType<SpacePlatform>())
             {
                 foreach (var collider in platform.GetComponentsInChildren<Collider>())
                 {

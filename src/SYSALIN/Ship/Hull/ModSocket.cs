@@ -7,11 +7,17 @@ using UnityEngine;
 using UnityEngine.Serialization;
 using Gameplay.Carryables;
 using SYSALIN.Objects;
+using Gameplay.Utilities;
 
 namespace SYSALIN.Ship.Hull {
   ///<summary>   Socket that applies carrier carryable as mods for weapons. </summary>
   public class ModSocket : CarryablesSocket {
     public OrbitObject StatObject;
+
+    /// <summary>
+    /// When set, mods go to this socket's own stat collection instead of its stat containers.
+    /// </summary>
+    public bool createOrbitObject;
 
     /// <summary>
     /// Self ownership lets the installing player own the payload directly. A SpacePlatform parent,
@@ -26,7 +32,7 @@ namespace SYSALIN.Ship.Hull {
 
       var sp = transform.GetComponentInParent<Gameplay.SpacePlatforms.SpacePlatform>();
       if (sp != null) {
-        StatObject = sp;
+        StatObject = sp.GetComponentInParent<OrbitObject>();
       }
     }
 
@@ -70,7 +76,7 @@ namespace SYSALIN.Ship.Hull {
       }
       // 1 Target Stats found.
       else if (createOrbitObject) {
-        StatCollection?.ApplyModsAsync(mods);
+        statCollection?.ApplyModsAsync(mods);
       }
       else {
         // GameSessionSector for Universe level, Asteroids

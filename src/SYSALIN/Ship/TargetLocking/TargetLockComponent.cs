@@ -197,7 +197,7 @@ namespace SYSALIN.Ship.TargetLocking
             if (!CanBeTargetLocked(orbitObject as OrbitObject))
                 return;
 
-            photonView.RPC(nameof(TrySetTargetLock), RpcTarget.MasterClient, lockIdx, orbitObject.NetworkId);
+            photonView.RPC(nameof(TrySetTargetLock), RpcTarget.MasterClient, lockIdx, ((OrbitObject)orbitObject).NetworkId);
         }
 
         [PunRPC]
