@@ -84,6 +84,35 @@ namespace SYSALIN.Ship.Modules
         }
 
         /// <summary>
+        /// The tier the fabricator's panel counter shows.
+        /// </summary>
+        [NonSerialized] public int VisualCounter;
+
+        public void UpdateVisualCounter(int level)
+        {
+            VisualCounter = level;
+        }
+
+        /// <summary>
+        /// Sends the fabricator's tier and upgrade state to the other clients.
+        /// </summary>
+        public void Sync()
+        {
+            if (photonView != null && photonView.IsMine)
+            {
+                photonView.RPC(nameof(SyncState), Photon.Pun.RpcTarget.Others, currentTier, isUpgrading, upgradeStartTimestamp);
+            }
+        }
+
+        [Photon.Pun.PunRPC]
+        public void SyncState(int tier, bool upgrading, int startTimestamp)
+        {
+            currentTier = tier;
+            isUpgrading = upgrading;
+            upgradeStartTimestamp = startTimestamp;
+        }
+
+        /// <summary>
         /// The socket handed out an object, so it is free: the crew may use it again.
         /// </summary>
         public void OnObjectEjected(GUIDUnion itemGuid)
