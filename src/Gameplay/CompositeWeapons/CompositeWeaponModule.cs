@@ -24,7 +24,7 @@ namespace Gameplay.CompositeWeapons
 	/// A ship turret assembled from composite parts. It syncs which pivot is active and which
 	/// target it holds, and tracks local control and ownership.
 	/// </summary>
-	public class CompositeWeaponModule : CellModule,
+	public partial class CompositeWeaponModule : CellModule,
 		ITakeoverModule, IOnPhotonViewOwnerChange, IInRoomCallbacks, IModifierSource
 	{
 		public Transform TopPivotMountPoint;
@@ -227,7 +227,7 @@ namespace Gameplay.CompositeWeapons
 			}
 		}
 
-		public DamageType instantiatedDamageType = new(0);
+		public DamageType instantiatedDamageType = ScriptableObject.CreateInstance<DamageType>();
 
 		public bool IsLocalOwned
 		{
@@ -289,7 +289,7 @@ namespace Gameplay.CompositeWeapons
 
 		public void ModifyInstantiatedDamageType(SYSALIN.Client.Combat.DefenseType defenseType, float newMultiplier)
 		{
-			instantiatedDamageType[(int)defenseType] = newMultiplier;
+			instantiatedDamageType._damageMultiplier[defenseType] = newMultiplier;
 		}
 
 		public override bool SerializeExtraData => true;
@@ -313,7 +313,7 @@ namespace Gameplay.CompositeWeapons
 			where T : Gameplay.Utilities.ModifiablePrimitive
 
 		{
-			var matchingStat = stats.First(x => x.Type == type);
+			var matchingStat = stats.First(x => x.Type == (int)type);
 			return matchingStat.Primary.Copy<T>();
 		}
 
@@ -351,8 +351,8 @@ namespace Gameplay.CompositeWeapons
 
 			// The module's own view comes first in the list of extra views.
 			extraPhotonViews = new List<PhotonView>();
-			if (PhotonView != null)
-				extraPhotonViews.Add(PhotonView);
+			if (photonView != null)
+				extraPhotonViews.Add(photonView);
 
 			for (int i = 0; i < TopElementsCollection.Barrels.Length; i++)
 			{
@@ -407,7 +407,7 @@ namespace Gameplay.CompositeWeapons
 			// The pivot's fire rate is also added as a percentage modifier. The final clamp is
 			// registered last so that it bounds the combined value.
 			float weaponRateOfFire =
-				GetWeaponRateOfFire(RetrieveCopyOfMainStat<ModifiableFloat>(data.PivotStats, StatType.FireRate));
+				GetWeaponRateOfFire(RetrieveCopyOfMainStat<ModifiableFloat>(GetPivotStats(data.PivotStats), StatType.FireRate));
 			
 			StatCollection.AddOrModifyStat(FireRate, weaponRateOfFire, StatModType.Percentage, this,
 			                               new StatCollectionScope(StatScope.Self));
@@ -648,9 +648,9 @@ namespace Gameplay.CompositeWeapons
 
 			// Adds the boost index by index, with no cap. Unapplying it does not subtract these
 			// values.
-			for (int i = 0; i < instantiatedDamageType.Length; i++)
+			foreach (var pair in modifiedDamageType.DamageMultipliers)
 			{
-				instantiatedDamageType[i] += modifiedDamageType[i];
+				instantiatedDamageType._damageMultiplier[pair.Key] = instantiatedDamageType.GetDamageMultiplier(pair.Key) + pair.Value;
 			}
 		}
 

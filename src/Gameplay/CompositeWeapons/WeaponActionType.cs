@@ -9,6 +9,13 @@ namespace Gameplay.CompositeWeapons
         Secondary,
         Tertiary,
         AimMove,
-        AimSet
+        AimSet,
+        Action,
+        Shoot,
+        AltSecondary,
+        TorpedoWeapon,
+        TorpedoWeaponPitch,
+        TorpedoWeaponYaw,
+        TorpedoScopeControls
     }
 }

@@ -105,6 +105,30 @@ namespace Gameplay.CompositeWeapons {
         public virtual void BarrelUpdate(float deltaTime) {
         }
 
+        /// <summary>
+        /// The component that makes this barrel's bullets: its projectile.
+        /// </summary>
+        public WeaponProjectile _bulletComponent => _projectile;
+
+        /// <summary>
+        /// Whether the barrel's feeder lets it shoot now; a barrel without a feeder always can.
+        /// </summary>
+        public bool CanFire() {
+            return weaponFeeder == null || weaponFeeder.MagazineValidateShoot() > 0;
+        }
+
+        /// <summary>
+        /// Fires one volley of the barrel's projectiles through its feeder's magazine and returns
+        /// how many projectiles went out.
+        /// </summary>
+        public int TriggerFire() {
+            if (!CanFire()) return 0;
+            int limit = weaponFeeder == null ? Mathf.Max(1, _projectileCount) : Mathf.Min(Mathf.Max(1, _projectileCount), weaponFeeder.MagazineValidateShoot());
+            int shot = Shoot(limit);
+            if (weaponFeeder != null) weaponFeeder.ConsumeMagazineAmmo(shot);
+            return shot;
+        }
+
         public void SetProjectile(WeaponProjectile proj) {
             _projectile = proj;
         }

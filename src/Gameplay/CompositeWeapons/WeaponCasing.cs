@@ -8,6 +8,11 @@ namespace Gameplay.CompositeWeapons {
     /// here are used only when the feeder brings none of its own.
     /// </summary>
     public class WeaponCasing : WeaponElement {
+        /// <summary>
+        /// The prefab the weapon builds this element from: the element itself.
+        /// </summary>
+        public WeaponCasing ElementPrefab => this;
+
         public List<WeaponBarrelPlacement> WeaponBarrelPlacements;
         public Transform ScopeMountPoint;
         public Transform FeederMountPoint;

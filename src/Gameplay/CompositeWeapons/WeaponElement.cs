@@ -17,6 +17,11 @@ namespace Gameplay.CompositeWeapons {
         [SerializeField] public CompositeWeaponModule WeaponBase; //This MonoBehavior lives on localPlayer -> Character Model -> Anim Model
 
         /// <summary>
+        /// The module this element is mounted on; the same as WeaponBase.
+        /// </summary>
+        public CompositeWeaponModule CompositeWeaponModule => WeaponBase;
+
+        /// <summary>
         /// GUID unique to this element for the sync objects system
         /// </summary>
         [SerializeField] public GUIDUnion assetGUID;
@@ -35,7 +40,7 @@ namespace Gameplay.CompositeWeapons {
         /// <summary>
         /// Throws if WeaponBase or its Owner is unset, so this must only be read after Init.
         /// </summary>
-        public bool IsTaken => SYSALIN.Ship.Modulesv2.PlayerMaster.GetPlayerModulev2(WeaponBase.Owner.ActorNumber).localEntryPoint.IsTaken;
+        public bool IsTaken => WeaponBase.IsTaken;
 
         /// <summary>
         /// Toggles if the weapon responds to input by default or not.
@@ -64,6 +69,23 @@ namespace Gameplay.CompositeWeapons {
         /// The body is empty, so the stat fields are never assigned here.
         /// </summary>
         public void RegisterStat<T>(StatType type, ref T statData) where T : ModifiablePrimitive {
+        }
+
+        /// <summary>
+        /// Mounts the element on the ship's weapon module, initialising it once.
+        /// </summary>
+        public void AttachToShip(CompositeWeaponModule module) {
+            if (Initialized && WeaponBase == module) return;
+            Init(module);
+            Initialized = true;
+            OnInitialized?.Invoke();
+        }
+
+        /// <summary>
+        /// Shows or hides the element with its game object.
+        /// </summary>
+        public virtual void EnableElement(bool enable) {
+            gameObject.SetActive(enable);
         }
 
         //Resourc Asset Methods

@@ -34,6 +34,11 @@ namespace Gameplay.CompositeWeapons {
     /// </summary>
     public abstract class WeaponFeederBase : WeaponElement, IReceiveWeaponInput {
         /// <summary>
+        /// The prefab the weapon builds this element from: the element itself.
+        /// </summary>
+        public WeaponFeederBase ElementPrefab => this;
+
+        /// <summary>
         /// If true, shooting will change player speed
         /// </summary>
         [SerializeField] public bool shootingModifiesRotationSpeed;
@@ -310,6 +315,13 @@ namespace Gameplay.CompositeWeapons {
             }
         }
         #endregion
+
+        /// <summary>
+        /// Whether the magazine, if any, holds enough for a shot.
+        /// </summary>
+        public bool CheckIfCanFire() {
+            return MagazineValidateShoot() > 0;
+        }
 
         #region magazine
         /// <summary>

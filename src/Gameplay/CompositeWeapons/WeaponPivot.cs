@@ -16,6 +16,11 @@ namespace Gameplay.CompositeWeapons
         : WeaponElement, IPunObservable, IPunSplitSerialize, IReceiveWeaponInput, IWeaponMirrorAware
     {
         /// <summary>
+        /// The prefab the weapon builds this element from: the element itself.
+        /// </summary>
+        public WeaponPivot ElementPrefab => this;
+
+        /// <summary>
         /// One instance is shared by reference between mirrored pivots once SetMirrorPosition runs,
         /// so a write from either side is seen by both.
         /// </summary>
@@ -252,6 +257,7 @@ namespace Gameplay.CompositeWeapons
 
         public void OnWeaponInput(WeaponActionType type, object data)
         {
+            ForwardWeaponInput(type, data);
             // All three torpedo inputs carry a Vector2 payload; any other payload type would fail
             // the cast below.
             if (type != WeaponActionType.TorpedoWeaponPitch &&
@@ -707,6 +713,56 @@ namespace Gameplay.CompositeWeapons
 
             var angleDelta = orbitObjectPerspectivePosition - towards;
             return angleDelta;
+        }
+
+        /// <summary>
+        /// Elements mounted on this pivot that take the same input, such as the scope.
+        /// </summary>
+        [NonSerialized]
+        public List<IReceiveWeaponInput> weaponInputReceivers = new List<IReceiveWeaponInput>();
+
+        /// <summary>
+        /// Bonus the pivot gets when it is one of a double pivot pair.
+        /// </summary>
+        [NonSerialized]
+        public float DoublePivotAddition;
+
+        /// <summary>
+        /// The root of the composite weapon this pivot belongs to.
+        /// </summary>
+        public GameObject CWPrefab => WeaponBase != null ? WeaponBase.gameObject : transform.root.gameObject;
+
+        /// <summary>
+        /// Half the firing arc in degrees: the widest yaw limit, or all around when yaw is free.
+        /// </summary>
+        public float maxAngle => UnlockedYaw ? 180f : Mathf.Max(Mathf.Abs(MinAngleYaw), Mathf.Abs(MaxAngleYaw));
+
+        public void AddWeaponInputReceiver(IReceiveWeaponInput receiver)
+        {
+            if (receiver != null && !weaponInputReceivers.Contains(receiver))
+                weaponInputReceivers.Add(receiver);
+        }
+
+        public void RemoveWeaponInputReceiver(IReceiveWeaponInput receiver)
+        {
+            weaponInputReceivers.Remove(receiver);
+        }
+
+        public void ForwardWeaponInput(WeaponActionType type, object data)
+        {
+            foreach (var receiver in weaponInputReceivers.ToArray())
+                receiver.OnWeaponInput(type, data);
+        }
+
+        /// <summary>
+        /// Turns the pivot so that its up axis points along the 2D direction.
+        /// </summary>
+        public void SetLookDirection(Vector2 direction)
+        {
+            if (direction.sqrMagnitude < Mathf.Epsilon)
+                return;
+
+            SetRotationWorldSpace(Quaternion.LookRotation(Vector3.forward, new Vector3(direction.x, direction.y, 0f)));
         }
     }
 }

@@ -14,6 +14,11 @@ namespace Gameplay.CompositeWeapons
     public class WeaponScope
         : WeaponElement, IReceiveWeaponInput, IModifierSource, IWeaponMirrorAware
     {
+        /// <summary>
+        /// The prefab the weapon builds this element from: the element itself.
+        /// </summary>
+        public WeaponScope ElementPrefab => this;
+
         public StatMod[] ZoomedInStatModifiers;
         public Action<Vector2> OnScopeInput;
 
