@@ -11,5 +11,10 @@ namespace Gameplay.CompositeWeapons
         public Transform BarrelMountPoint;
         
         public WeaponBarrelPresentationType Type;
+
+        /// <summary>
+        /// The barrel prefab placed at the mount point.
+        /// </summary>
+        public WeaponBarrelBase Barrel;
     }   
 }

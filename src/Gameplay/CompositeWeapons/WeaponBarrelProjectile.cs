@@ -46,6 +46,71 @@ namespace Gameplay.CompositeWeapons
 		[SerializeField]
 		public WeaponFeederBeam _beamFeeder;
 
+		/// <summary>
+		/// The beam's line and its volume, hidden while the beam is off.
+		/// </summary>
+		[SerializeField]
+		public LineRenderer LinearBeam;
+		[SerializeField]
+		public Renderer VolumeBeam;
+
+		/// <summary>
+		/// Particles whose speed follows the spin when there is no spinning barrel.
+		/// </summary>
+		[SerializeField]
+		public ParticleSystem _spinningParticles;
+
+		/// <summary>
+		/// Kicks back on every shot and settles at RecoverPerSecond.
+		/// </summary>
+		public class RecoilTracker
+		{
+			public float KickPerShot = 1f;
+			public float RecoverPerSecond = 4f;
+			private float recoil;
+			private float lastUpdate;
+
+			public float Recoil
+			{
+				get
+				{
+					recoil = Mathf.Max(0f, recoil - (Time.time - lastUpdate) * RecoverPerSecond);
+					lastUpdate = Time.time;
+					return recoil;
+				}
+			}
+
+			public void Kick()
+			{
+				recoil = Recoil + KickPerShot;
+			}
+		}
+
+		private RecoilTracker _barrelMover;
+
+		public RecoilTracker barrelMover
+		{
+			get
+			{
+				if (_barrelMover == null)
+				{
+					_barrelMover = new RecoilTracker();
+					OnFire?.AddListener(_barrelMover.Kick);
+				}
+				return _barrelMover;
+			}
+		}
+
+		public void StartSpinUpEffect()
+		{
+			foreach (var effect in SpinUpFeeder.ShootingWhileSpinningBeginEffect)
+			{
+				effect.Play();
+			}
+
+			OnSpinUpStart?.Invoke();
+		}
+
 		public LocalRotateOverTime SpinBarrel => spinBarrel;
 		public WeaponFeederContinous ContinuousFireFeeder => _continuousFireFeeder;
 		public WeaponFeederChargeUp ChargeUpFeeder => _chargeUpFeeder;

@@ -256,7 +256,7 @@ namespace Gameplay.CompositeWeapons {
             var barrelPresentationsArr = new WeaponBarrelBase[barrelPlacements.Count];
             int i = 0;
             foreach (var barrelPlacement in barrelPlacements) {
-                GameObject barrelPresentationGO = Instantiate(barrelPlacement.Barrel.gameObject, barrelPlacement.PlacementTransform.position, barrelPlacement.PlacementTransform.rotation);
+                GameObject barrelPresentationGO = Instantiate(barrelPlacement.Barrel.gameObject, barrelPlacement.BarrelMountPoint.position, barrelPlacement.BarrelMountPoint.rotation);
                 // Barrels always go on the "Weapon" layer and are parented to the feeder, keeping
                 // their placement world pose.
                 barrelPresentationGO.layer = LayerMask.NameToLayer("Weapon");
@@ -321,6 +321,34 @@ namespace Gameplay.CompositeWeapons {
         /// </summary>
         public bool CheckIfCanFire() {
             return MagazineValidateShoot() > 0;
+        }
+
+        /// <summary>
+        /// The physics step, the time each FixedUpdate covers.
+        /// </summary>
+        public float deltaTime => Time.fixedDeltaTime;
+
+        /// <summary>
+        /// Whether there are barrels and the magazine, if any, allows a shot.
+        /// </summary>
+        public bool CanFire => Barrels != null && Barrels.Count > 0 && MagazineValidateShoot() > 0;
+
+        /// <summary>
+        /// Fires every barrel once and widens the spread for the shot.
+        /// </summary>
+        public virtual void Shoot(float power = 1f) {
+            if (Barrels == null || Barrels.Count == 0) return;
+            FireAllBarrels(0f);
+            IncreaseSpread(Mathf.Max(1, Mathf.RoundToInt(power)));
+            OnFire?.Invoke();
+        }
+
+        /// <summary>
+        /// Fires when the weapon can; a single shot fires exactly once.
+        /// </summary>
+        public virtual void TryShoot(bool singleShot = false) {
+            if (!CanFire) return;
+            Shoot();
         }
 
         #region magazine

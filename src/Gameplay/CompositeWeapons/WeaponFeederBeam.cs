@@ -9,6 +9,22 @@ namespace Gameplay.CompositeWeapons
 	/// </summary>
 	public class WeaponFeederBeam : WeaponFeederBase
 	{
+		/// <summary>
+		/// Set while the trigger asks the beam to fire.
+		/// </summary>
+		[System.NonSerialized]
+		public bool _shouldFire;
+
+		/// <summary>
+		/// The beam's look: its width.
+		/// </summary>
+		public BeamProjectileSettings ProjectileFab;
+
+		public UnityEvent OnStartShootEffect = new UnityEvent();
+		public UnityEvent OnStopShootEffect = new UnityEvent();
+		public System.Collections.Generic.List<ParticleSystem> OnStartContinuousFireEffect = new System.Collections.Generic.List<ParticleSystem>();
+		public System.Collections.Generic.List<ParticleSystem> OnStopContinuousFireEffect = new System.Collections.Generic.List<ParticleSystem>();
+
 		public UnityEvent OnMaxFire;
 		public UnityEvent OnPostFireRecover;
 

@@ -9,6 +9,9 @@ namespace Gameplay.CompositeWeapons
 	/// </summary>
 	public class WeaponFeederChargeUp : WeaponFeederBase
 	{
+		public System.Collections.Generic.List<ParticleSystem> OnStartChargeUpEffect = new System.Collections.Generic.List<ParticleSystem>();
+		public System.Collections.Generic.List<ParticleSystem> OnChargeUpEffect = new System.Collections.Generic.List<ParticleSystem>();
+
 		public UnityEvent<bool, int> OnChargeUpAndFire;
 
 		public float ChargeGainSpeed = 1;

@@ -14,6 +14,13 @@ namespace Gameplay.CompositeWeapons
 	/// </summary>
 	public class WeaponFeederContinous : WeaponFeederBase
 	{
+		/// <summary>
+		/// Raised when continuous fire hits its time limit, and when it has recovered from it.
+		/// </summary>
+		public UnityEngine.Events.UnityEvent OnMaxFire = new UnityEngine.Events.UnityEvent();
+		public UnityEngine.Events.UnityEvent OnPostFireRecover = new UnityEngine.Events.UnityEvent();
+		public System.Collections.Generic.List<ParticleSystem> OnStartContinuousFireEffect = new System.Collections.Generic.List<ParticleSystem>();
+
 		public BarrelFireMode FireMode = BarrelFireMode.SalvoFire;
 
 		// Alternating fire
@@ -41,7 +48,7 @@ namespace Gameplay.CompositeWeapons
 
 			// With ContinuousFire on and a parent module, the first shot is left to FixedUpdate;
 			// otherwise this fires once right away.
-			if (this._parentModule == null || !ContinuousFire)
+			if (this.WeaponBase == null || !ContinuousFire)
 			{
 				TryShoot();
 			}

@@ -9,7 +9,7 @@ namespace Gameplay.CompositeWeapons
 	/// Feeder that must spin up to 1.0 before firing. It raises warning events at SpinUpThreshold
 	/// and overload events at 1.0.
 	/// </summary>
-	public class WeaponFeederSpinUp : WeaponFeederBase
+	public partial class WeaponFeederSpinUp : WeaponFeederBase
 	{
 		public UnityEvent<bool> OnOverloadWarning;
 		public UnityEvent OnOverloadStart;
