@@ -51,6 +51,30 @@ namespace Gameplay.Carryables
 		/// Check before inserting a carryable.
 		/// </summary>
 		bool DoesAccept(CarryableObject carryable);
+
+		/// <summary>
+		/// The photon view that identifies this carrier on the network.
+		/// </summary>
+		public PhotonView ObjRef => this is Component component ? component.GetComponent<PhotonView>() : null;
+
+		/// <summary>
+		/// The carrier that holds this component; itself when it is one.
+		/// </summary>
+		public ICarrier SelfCarrier => this as ICarrier;
+
+		/// <summary>
+		/// Raised with the new payload when it changes; components that keep no payload of their
+		/// own have none.
+		/// </summary>
+		public Action<CarryableObject> PayloadChanged { get => null; set { } }
+
+		/// <summary>
+		/// Stores the payload without the insert handshake. A component that keeps its payload in
+		/// a wrapped carrier stores nothing itself.
+		/// </summary>
+		public void SetPayLoadInternal(CarryableObject carryable)
+		{
+		}
 	}
 
 	/// <summary>
@@ -68,5 +92,23 @@ namespace Gameplay.Carryables
 		IPromise TryReleaseCarryable();
 		IPromise TryEjectCarryable(Vector3 velocity);
 		CarrierCarryableHandler CarryableHandler { get; }
+
+		/// <summary>
+		/// The carryable this carrier holds; setting it is done through inserting.
+		/// </summary>
+		public CarryableObject MyCarryable { get => Payload; set { } }
+
+		/// <summary>
+		/// The carryable this carrier is itself part of, if any.
+		/// </summary>
+		public CarryableObject CarryableObject => this is Component component ? component.GetComponentInParent<CarryableObject>() : null;
+
+		/// <summary>
+		/// Told by the payload when it leaves the carrier; the payload is forgotten.
+		/// </summary>
+		public void Dropped()
+		{
+			ClearPayload();
+		}
 	}
 }

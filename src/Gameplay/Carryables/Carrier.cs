@@ -22,7 +22,7 @@ namespace Gameplay.Carryables
 		}
 	}
 
-	public class Carrier : MonoBehaviourPunCallbacks, IPunOwnershipCallbacks, IPunObservable, ICarrierComponent, IOnPhotonViewOwnerChange
+	public partial class Carrier : MonoBehaviourPunCallbacks, IPunOwnershipCallbacks, IPunObservable, ICarrierComponent, IOnPhotonViewOwnerChange
 	{
 		private Action<ICarrier, CarryableObject, ICarrier>
 			onObjectAcquired;

@@ -148,7 +148,7 @@ namespace Gameplay.Carryables
 					if (photonView == null ||carrier.ObjRef.ViewID != carrierId) return;
 					// Uses the stored object, not anything in the event; the stored promise and
 					// object are then cleared.
-					CarryableInserted(null, insertingCarryable, carrier);
+					CarryableInserted(null, insertingCarryable, carrier.SelfCarrier);
 					break;
 				}
 

@@ -1,4 +1,5 @@
 using SYSALIN.Ship.Hull;
+using SYSALIN.Objects;
 using SYSALIN.Ship.Object;
 using SYSALIN.Space;
 using Gameplay.SpacePlatforms;
@@ -27,7 +28,22 @@ namespace Gameplay.Carryables
 	public enum SocketState : byte
 	{
 		Closed,
-		Open
+		Open,
+		Unavailable,
+		Provider,
+		Full,
+		Empty,
+		OutOfService,
+		READY,
+		DISABLE,
+		Operational,
+		Locked,
+		Idle,
+		Equipped,
+		Free,
+		Occupied,
+		Building,
+		Removed
 	}
 
 	public interface ICarryablesSocket : ICarrier
@@ -44,5 +60,18 @@ namespace Gameplay.Carryables
 		/// </summary>
 		void RunDestroyCarryableSynced();
 		void SetState(SocketState state);
+
+		/// <summary>
+		/// The stored carryable.
+		/// </summary>
+		public CarryableObject Carryable => Payload;
+
+		/// <summary>
+		/// Lets go of the stored carryable.
+		/// </summary>
+		public void OnObjectReleased()
+		{
+			ReleaseCarryable();
+		}
 	}
 }

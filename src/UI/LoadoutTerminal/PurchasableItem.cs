@@ -8,7 +8,7 @@ namespace UI.LoadoutTerminal
     /// <summary>
     /// One shop entry: its GUID, category, craft rules, display context and unlock state.
     /// </summary>
-    public class PurchasableItem
+    public partial class PurchasableItem
     {
         public ResourceAssets.CraftingRules CraftingRules;
         public ContextInfoViewModel Context;

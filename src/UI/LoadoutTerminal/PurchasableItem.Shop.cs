@@ -1,0 +1,70 @@
+using ResourceAssets;
+using UI.Core;
+
+namespace UI.LoadoutTerminal
+{
+    /// <summary>
+    /// What the fabricator's shop reads of an entry: its definition, name, categories, trade
+    /// terms and recycling value.
+    /// </summary>
+    public partial class PurchasableItem
+    {
+        /// <summary>
+        /// Holds the asset that defines the item, such as a weapon or an ability.
+        /// </summary>
+        public class ItemDefinitionHolder
+        {
+            public UnityEngine.ScriptableObject itemDefinition;
+        }
+
+        /// <summary>
+        /// The craftable definition the shop listed this entry from.
+        /// </summary>
+        public object itemDef;
+
+        /// <summary>
+        /// Set for entries that only computer-run players use; the shop leaves them out.
+        /// </summary>
+        public bool AI;
+
+        public FreeOrFor FreeOrFor;
+
+        public ItemCategorySupplementary Supplementary;
+
+        public ResourceAssets.PurchasableItemCategory ItemCategory;
+
+        /// <summary>
+        /// Used when the definition is not itself the fabricateable asset.
+        /// </summary>
+        public Fabricateable fabricateableAsset;
+
+        public UnityEngine.ScriptableObject ScriptableObject => itemDef as UnityEngine.ScriptableObject;
+
+        public ItemDefinitionHolder SO => new ItemDefinitionHolder { itemDefinition = ScriptableObject };
+
+        public Fabricateable FabricateableAsset => itemDef is Fabricateable fabricateable ? fabricateable : fabricateableAsset;
+
+        public GUIDUnion ItemID => GUID;
+
+        public PurchasableItemSubCategory ItemSubCategory => Category;
+
+        public string Name => Context != null && !string.IsNullOrEmpty(Context.Header) ? Context.Header : GUID.ToString();
+
+        /// <summary>
+        /// Unlocks the entry for the local player.
+        /// </summary>
+        public void UnlockLocalPlayer()
+        {
+            IsUnlocked = true;
+        }
+
+        /// <summary>
+        /// What recycling the item pays back: its recycle amount, or nothing when it cannot be
+        /// recycled.
+        /// </summary>
+        public int RecalculateAuctionProfit()
+        {
+            return CraftingRules.CanBeRecycled ? CraftingRules.Recycle.Amount : 0;
+        }
+    }
+}
