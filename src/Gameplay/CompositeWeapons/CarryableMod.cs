@@ -17,7 +17,7 @@ namespace Gameplay.CompositeWeapons
     /// Carried item whose stat modifiers are added on Awake and removed on OnDestroy, keyed by the
     /// hash of each stat key.
     /// </summary>
-    public class CarryableMod
+    public partial class CarryableMod
         : CarryableObject, IDescriptiveModifierSource, IModifierSource, IConnectedModifierSource
     {
         public List<StatMod> Modifiers;

@@ -9,9 +9,9 @@ using UnityEngine;
 namespace Gameplay.CompositeWeapons
 {
 	[Serializable]
-	public class CompositeWeapon
+	public partial class CompositeWeapon
 	{
-		public DamageType DamageType = new DamageType(0);
+		public DamageType DamageType = ScriptableObject.CreateInstance<DamageType>();
 
 		[CoreStatDescriptorRef] public WeaponStatDescriptorRef CoreStats;
 
@@ -85,7 +85,7 @@ namespace Gameplay.CompositeWeapons
 		public T RetrieveCopyOfMainStat<T>(List<StatBase> stats, StatType type)
 			where T : Utilities.ModifiablePrimitive
 		{
-			var matchingStat = stats.First(x => x.Type == type);
+			var matchingStat = stats.First(x => x.Type == (int)type);
 			return matchingStat.Primary.Copy<T>();
 		}
 

@@ -36,6 +36,47 @@ namespace Gameplay.CompositeWeapons
 		}
 
 		public string DisplayName => name;
-		
+
+		/// <summary>
+		/// A driving program asset by its key; empty when the weapon has none.
+		/// </summary>
+		[System.Serializable]
+		public struct DrivingProgramReference
+		{
+			public string AssetKey;
+		}
+
+		/// <summary>
+		/// The name players see; the asset's name when none is set.
+		/// </summary>
+		public string friendlyName;
+
+		/// <summary>
+		/// The module prefab a build box of this weapon builds.
+		/// </summary>
+		public CompositeWeaponModule ModulePrefab;
+
+		/// <summary>
+		/// Edge length of the weapon's cubic build size, in cells.
+		/// </summary>
+		public int SizeInCells = 1;
+
+		public DrivingProgramReference DefaultDrivingProgramData;
+
+		public string WeaponName => string.IsNullOrEmpty(friendlyName) ? name : friendlyName;
+
+		/// <summary>
+		/// The key the asset is saved under: its GUID.
+		/// </summary>
+		public string AssetKey => assetGuid.ToString();
+
+		/// <summary>
+		/// Hands out the module prefab that the build box places for this weapon.
+		/// </summary>
+		public void BuildInstance(CompositeWeaponBuildBox buildBox, out CompositeWeaponModule module)
+		{
+			module = ModulePrefab;
+		}
+
 	}
 }

@@ -163,6 +163,11 @@ namespace Gameplay.CompositeWeapons
 		public WeaponMagazine MagazineModule => InsideElementsCollection.Magazine;
 
 		/// <summary>
+		/// The weapon data the module was built from.
+		/// </summary>
+		public CompositeWeapon CompositeWeapon => CompositeDataRef?.Value?.Data;
+
+		/// <summary>
 		/// The other weapon of a double pivot pair, or this weapon when it stands alone.
 		/// </summary>
 		public CompositeWeaponModule PairedWeaponModule => pairedWeaponModule != null ? pairedWeaponModule : this;

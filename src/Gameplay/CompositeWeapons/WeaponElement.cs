@@ -22,6 +22,11 @@ namespace Gameplay.CompositeWeapons {
         public CompositeWeaponModule CompositeWeaponModule => WeaponBase;
 
         /// <summary>
+        /// The weapon data of the module this element is mounted on.
+        /// </summary>
+        public CompositeWeapon CompositeWeapon => WeaponBase != null ? WeaponBase.CompositeWeapon : null;
+
+        /// <summary>
         /// GUID unique to this element for the sync objects system
         /// </summary>
         [SerializeField] public GUIDUnion assetGUID;

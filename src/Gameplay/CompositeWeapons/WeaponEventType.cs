@@ -11,6 +11,7 @@ namespace Gameplay.CompositeWeapons
         StartSecondary,
         StopSecondary,
         Steer,
-        Aim
+        Aim,
+        Impact
     }
 }

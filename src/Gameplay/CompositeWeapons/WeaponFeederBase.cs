@@ -19,6 +19,11 @@ namespace Gameplay.CompositeWeapons {
         public readonly SYSALIN.Space.IDamageReceiver Target;
         public float Damage;
 
+        /// <summary>
+        /// No hit: no weapon, damage type, defense or target.
+        /// </summary>
+        public static readonly WeaponHitInfo Null = default;
+
         public WeaponHitInfo(CompositeWeaponModule sourceWeapon, Damage.DamageType damageType, SYSALIN.Client.Combat.DefenseType defenseType, SYSALIN.Space.IDamageReceiver target) {
             SourceWeapon = sourceWeapon;
             DamageType = damageType;

@@ -42,7 +42,7 @@ namespace Gameplay.CompositeWeapons {
 		/// </summary>
 		/// <return> returns the magazine display name. </return>
 		public string GetHeader() {
-			return Localization.LocalizationManager.GetValueFromTables(magazineName.localizationTable, magazineName.localizationKey);
+			return magazineName.String;
 		}
 
 		/// <summary>

@@ -11,7 +11,7 @@ namespace Gameplay.CompositeWeapons
     /// Scope that zooms the control-feed camera and gathers aim-assist targets; it gets input by
     /// registering with its pivot.
     /// </summary>
-    public class WeaponScope
+    public partial class WeaponScope
         : WeaponElement, IReceiveWeaponInput, IModifierSource, IWeaponMirrorAware
     {
         /// <summary>
