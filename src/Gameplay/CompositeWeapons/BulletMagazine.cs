@@ -26,7 +26,7 @@ namespace Gameplay.CompositeWeapons
 	/// 	from smallest to largest container size, with the smallest container being consumed first.
 	/// 7. Only one reload can happen at a time
 	/// </summary>
-	public class BulletMagazine : WeaponMagazine, IPunSplitSerialize, IMultiPhotonViewDependant, IReceiveWeaponInput,
+	public partial class BulletMagazine : WeaponMagazine, IPunSplitSerialize, IMultiPhotonViewDependant, IReceiveWeaponInput,
 		ISocketedWeaponMagazine
 	{
 		public float MaxLoadedBullets = 1.0f;
@@ -214,7 +214,7 @@ namespace Gameplay.CompositeWeapons
 				{
 					var barrel = CompositeWeaponModule.barrelList[barrelIndex];
 					var barrelPrefab =
-						CompositeWeaponModule.PairedWeaponModule.attachmentInfo.Barrels[barrelIndex].prefab.GetComponent<WeaponBarrel>();
+						CompositeWeaponModule.PairedWeaponModule.attachmentInfo.Barrels[barrelIndex].prefab.GetComponent<WeaponBarrelBase>();
 					var barrelAmmoConsumed = 1.0f;
 					if (ObjectDatabase.Instance.GetObject(barrelPrefab is CustomizableWeaponBarrel cwb
 						? cwb.ItemId

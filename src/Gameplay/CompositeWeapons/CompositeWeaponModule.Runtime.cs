@@ -176,6 +176,30 @@ namespace Gameplay.CompositeWeapons
 
 		public Player Owner => photonView != null ? photonView.Owner : PhotonNetwork.LocalPlayer;
 
+		/// <summary>
+		/// The sound of a shot, and the object it plays from; the module itself when none is set.
+		/// </summary>
+		public AudioClip FireSfx;
+		public GameObject fireSfxLocation;
+
+		public GameObject CurrentFireSFXLocation => fireSfxLocation;
+
+		public void PlayFireSound()
+		{
+			FxManager.Instance.FireSfx(CurrentFireSFXLocation != null ? CurrentFireSFXLocation : gameObject, FireSfx, this);
+		}
+
+		/// <summary>
+		/// The worn socket the weapon feeds from, if it has one.
+		/// </summary>
+		public Component GetCarryablesSocket() => GetComponentInChildren<AttachableSocket>();
+
+		public bool HasSocketAttached()
+		{
+			var socket = GetComponentInChildren<AttachableSocket>();
+			return socket != null && socket.IsAttached;
+		}
+
 		public void SignalStartSalvo()
 		{
 			OnSalvoStarted?.Invoke(barrelList.Count);

@@ -17,6 +17,21 @@ namespace Gameplay.CompositeWeapons
         public Action<SocketCallbackProxy> OnAcquireCarryable;
         public Action<SocketCallbackProxy> OnRemoveCarryable;
 
+        /// <summary>
+        /// Raised when this client stops having authority over the socket.
+        /// </summary>
+        public UnityEngine.Events.UnityEvent AuthorityLostEvent = new UnityEngine.Events.UnityEvent();
+
+        /// <summary>
+        /// The game object of the socket the proxy stands for.
+        /// </summary>
+        public GameObject LinkedSocket => socket != null ? socket.gameObject : null;
+
+        public T GetComponent<T>()
+        {
+            return socket != null ? socket.GetComponent<T>() : default;
+        }
+
         public void OnRemoveCarryablePassthrough(ICarrier carrier, SYSALIN.Objects.CarryableObject carryable)
         {
             OnRemoveCarryable?.Invoke(this);

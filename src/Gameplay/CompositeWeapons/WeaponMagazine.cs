@@ -31,6 +31,13 @@ namespace Gameplay.CompositeWeapons {
         /// </summary>
         public abstract int CanFire();
 
+		/// <summary>
+		/// Whether the trigger is held; the feeder passes it on as it changes.
+		/// </summary>
+		[NonSerialized] public bool ShootEngaged;
+
+		public virtual void ShootEngageState(bool engaged) => ShootEngaged = engaged;
+
 		public void DisableMagazineRequirements() => MagazineRequired = false;
 
 		public void ReenableMagazineRequirements() => MagazineRequired = true;

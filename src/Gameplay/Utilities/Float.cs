@@ -66,6 +66,25 @@ namespace Gameplay.Utilities
         }
 
         /// <summary>
+        /// The name the stat is known by to modifiers that name it, such as profile upgrades.
+        /// </summary>
+        public string StatName;
+
+        public ModifiableFloat(string statName, float baseValue) : this(baseValue)
+        {
+            StatName = statName;
+        }
+
+        /// <summary>
+        /// A named stat registered in the collection under its name's hash.
+        /// </summary>
+        public ModifiableFloat(StatCollection stats, string statName, float baseValue) : this(statName, baseValue)
+        {
+            var self = this;
+            stats?.RegisterStat(statName.GetHashCode(), ref self);
+        }
+
+        /// <summary>
         /// Multiplies the base value; a multiplying float whose base is still unset takes the
         /// factor as its base.
         /// </summary>
