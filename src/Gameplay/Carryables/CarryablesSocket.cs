@@ -66,6 +66,8 @@ namespace Gameplay.Carryables
 		/// </summary>
 		public CarryableObject Carryable => Payload;
 
+		public bool IsOccupied => Payload != null;
+
 		/// <summary>
 		/// Lets go of the stored carryable.
 		/// </summary>

@@ -47,6 +47,16 @@ namespace Gameplay.CompositeWeapons
 			}
 		}
 
+		/// <summary>
+		/// Uses up the container whose payload socket ran empty.
+		/// </summary>
+		public void ConsumeContainer(PayloadSocket payloadSocket)
+		{
+			var socket = payloadSocket != null ? payloadSocket.GetComponentInParent<SYSALIN.Ship.Hull.CarryablesSocket>() : null;
+			if (socket != null)
+				ConsumeContainer(socket);
+		}
+
 		public void TriggerChargedFire(object chargeData)
 		{
 			OnChargedFire?.Invoke(chargeData);

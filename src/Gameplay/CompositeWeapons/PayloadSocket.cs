@@ -42,6 +42,20 @@ namespace Gameplay.CompositeWeapons
         public class CarryContainer
         {
             public ResourceContainer carryPayload;
+
+            /// <summary>
+            /// Lets the container fall out of the socket.
+            /// </summary>
+            public void Drop()
+            {
+                if (carryPayload != null)
+                    carryPayload.transform.SetParent(null, true);
+            }
+
+            /// <summary>
+            /// What is left in the container; nothing when there is none.
+            /// </summary>
+            public float GetPayload() => carryPayload != null ? carryPayload.Amount : 0f;
         }
 
         /// <summary>

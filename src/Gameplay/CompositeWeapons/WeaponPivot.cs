@@ -737,6 +737,11 @@ namespace Gameplay.CompositeWeapons
         /// </summary>
         public float maxAngle => UnlockedYaw ? 180f : Mathf.Max(Mathf.Abs(MinAngleYaw), Mathf.Abs(MaxAngleYaw));
 
+        /// <summary>
+        /// The barrels mounted under this pivot.
+        /// </summary>
+        public List<MonoBehaviour> RegisteredBarrels => new List<MonoBehaviour>(GetComponentsInChildren<WeaponBarrelBase>());
+
         public void AddWeaponInputReceiver(IReceiveWeaponInput receiver)
         {
             if (receiver != null && !weaponInputReceivers.Contains(receiver))

@@ -116,7 +116,7 @@ namespace Gameplay.CompositeWeapons
             );
 
             OnImpact(
-                target,
+                target as IDamageReceiver,
                 params2.damage,
                 params2.Sender,
                 params2.damageType,

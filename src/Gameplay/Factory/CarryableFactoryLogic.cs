@@ -16,7 +16,7 @@ using System.Runtime.CompilerServices;
 
 namespace Gameplay.Factory
 {
-    public class CarryableFactoryLogic : MonoBehaviour
+    public partial class CarryableFactoryLogic : MonoBehaviour
     {
         public enum BlankClearProcessState
         {
@@ -214,7 +214,7 @@ namespace Gameplay.Factory
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
         public IEnumerator PostInsertProcess()
         {
-            OutputSocket interactable = PrintSocket;
+            CarryablesSocket interactable = PrintSocket;
             interactable.SetSocketState(true, false, SocketState.Unavailable, SocketState.Unavailable, false);
             interactable.BlockNextTaker(false);
 
@@ -261,7 +261,7 @@ namespace Gameplay.Factory
         {
             RecycleState = CarryableFactoryProcessState.Waiting;
 
-            OutputSocket interactable = RecycleSocket;
+            CarryablesSocket interactable = RecycleSocket;
             AlloyContainer alloyContainer = socketProvider.InputCarryablesSocket.CarryableObject.GetComponent<AlloyContainer>();
             alloyContainer.AlloyAmount += amount;
 

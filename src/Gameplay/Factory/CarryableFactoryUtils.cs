@@ -104,8 +104,8 @@ namespace Gameplay.Factory
         public static bool IsBlankCrate(GUIDUnion payloadContainerGuid)
         {
             var isBlankCrate =
-                (payloadContainerGuid == "b219fb1fc89f18f4ca438b6c7a028aab" ||
-                 payloadContainerGuid == "acf264a9612433d4c9e9d3612a7d4960");
+                (payloadContainerGuid.Equals(GUIDUnion.Parse("b219fb1fc89f18f4ca438b6c7a028aab")) ||
+                 payloadContainerGuid.Equals(GUIDUnion.Parse("acf264a9612433d4c9e9d3612a7d4960")));
             return isBlankCrate;
         }
 
