@@ -69,7 +69,7 @@ namespace UI.LoadoutTerminal
                 {
                     SYSALIN.Client.UserData.UnlockOptions unlockOptions = lastSelection.UnlockOptions;
                     // Items that cannot be unlocked and have operations stay silent.
-                    if (unlockOptions != null && !unlockOptions.CanUnlock && lastSelection.UnlockOptions.Operations != null)
+                    if (!unlockOptions.CanUnlock && lastSelection.UnlockOptions.Operations != null)
                     {
                         return;
                     }
@@ -115,6 +115,14 @@ namespace UI.LoadoutTerminal
                 }
             }
         }
+        /// <summary>
+        /// Makes one empty row of the list.
+        /// </summary>
+        public VisualElement MakeItem()
+        {
+            return new PurchasableVE();
+        }
+
         public void BindItem(VisualElement item, PurchasableItem data)
         {
             PurchasableVE purchasableVE = (item as PurchasableVE);

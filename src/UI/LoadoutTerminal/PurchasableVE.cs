@@ -5,13 +5,14 @@ using UnityEngine;
 using UnityEngine.Localization;
 using UnityEngine.UIElements;
 using SYSALIN.Client.Player.Interactions;
+using UI.Fabricator;
 namespace UI.LoadoutTerminal
 {
     /// <summary>
     /// One shop row. The affordance state drives its style class, and hovering shows a tooltip with
     /// the item's context or lock info.
     /// </summary>
-    public class PurchasableVE : StateVE
+    public partial class PurchasableVE : StateVE
     {
         public enum EAffordance
         {
@@ -53,7 +54,7 @@ namespace UI.LoadoutTerminal
             UnregisterCallback<AttachToPanelEvent>(Setup);
             this.Q<Label>("purchasable-item-name_label");
             this.Q<Label>("purchasable-item-name_label");
-            Localization.OnLocaleChanged += Relocalize;
+            UnityEngine.Localization.Settings.LocalizationSettings.SelectedLocaleChanged += Relocalize;
         }
         public void Init(PurchasableItem data)
         {
