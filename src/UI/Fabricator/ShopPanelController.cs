@@ -4,6 +4,7 @@ using System.Linq;
 using Client;
 using Client.Player.Interactions;
 using Opsive.Shared.Inventory;
+using Opsive.UltimateCharacterController.Inventory;
 using ResourceAssets;
 using UI.Core;
 using UI.LoadoutTerminal;
@@ -15,7 +16,7 @@ namespace UI.Fabricator
     /// <summary>
     /// Builds the per-category item lists once and keeps a single selection across all categories.
     /// </summary>
-    public class ShopPanelController
+    public partial class ShopPanelController
     {
         public System.Action<PurchasableItem> OnItemSelected;
         public Dictionary<PurchasableItemSubCategory, PurchasableListVE> shopCategories;

@@ -34,6 +34,11 @@ namespace UI.LoadoutTerminal
         public ResourceAssets.PurchasableItemCategory ItemCategory;
 
         /// <summary>
+        /// How a crate entry is made up; Standard for everything else.
+        /// </summary>
+        public CrateType crateType;
+
+        /// <summary>
         /// Used when the definition is not itself the fabricateable asset.
         /// </summary>
         public Fabricateable fabricateableAsset;

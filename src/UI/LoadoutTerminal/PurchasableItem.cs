@@ -1,4 +1,5 @@
 using Client.Player.Interactions;
+using Opsive.UltimateCharacterController.Inventory;
 using UnityEngine;
 using UnityEngine.Assertions;
 using UnityEngine.UIElements;
