@@ -10,6 +10,21 @@ namespace SYSALIN.Network
     /// </summary>
     public static class AutoUnsubscribeCollectionChannels
     {
+        /// <summary>
+        /// Subscribes the handler to the channel; it is unsubscribed with the rest of the collection.
+        /// </summary>
+        public static void Add(this AutoUnsubscribeCollection listeners, Channel channel, Action handler) => channel?.Subscribe(handler, listeners);
+
+        public static void Add<T>(this AutoUnsubscribeCollection listeners, Channel<T> channel, Action<T> handler) => channel?.Subscribe(handler, listeners);
+
+        public static void Add<T, TU>(this AutoUnsubscribeCollection listeners, Channel<T, TU> channel, Action<T, TU> handler) => channel?.Subscribe(handler, listeners);
+
+        public static void Register(this AutoUnsubscribeCollection listeners, Channel channel, Action handler) => listeners.Add(channel, handler);
+
+        public static void Register<T>(this AutoUnsubscribeCollection listeners, Channel<T> channel, Action<T> handler) => listeners.Add(channel, handler);
+
+        public static void Register<T, TU>(this AutoUnsubscribeCollection listeners, Channel<T, TU> channel, Action<T, TU> handler) => listeners.Add(channel, handler);
+
         public static void Subscribe(this AutoUnsubscribeCollection listeners, Channel channel, Action handler)
         {
             channel?.Subscribe(handler, listeners);
