@@ -29,7 +29,7 @@ namespace Gameplay.SpacePlatforms
         [SerializeField] public UnityEvent onPoweredOff;
         #endregion
         #region Tags
-        public CsTag[] Tags = new CsTag[] { new ("Power") };
+        public CsTag[] Tags = new CsTag[] { new () { name = "Power" } };
         #endregion
         
         #region State
@@ -51,7 +51,7 @@ namespace Gameplay.SpacePlatforms
         /// <summary>
         /// Counts as powered only when the current level has reached the maximum.
         /// </summary>
-        public bool IsPowered => PowerDrain.PowerLevel.Current >= PowerDrain.PowerLevel.Maximum;
+        public bool IsPowered => PowerDrain.PowerUsed() >= PowerDrain.PowerWanted.Value;
         /// <summary>
         /// Unity calls Reset in the editor; the last PowerDrain found among the children wins.
         /// </summary>
@@ -75,7 +75,7 @@ namespace Gameplay.SpacePlatforms
         {
             if (ignorePowerSystem == false)
             {
-                PowerDrain.OnValueChanged += SetState;
+                PowerDrain.IsOn.OnChange += SetState;
             }
 
             // startOff runs after subscribing, so a drain event later on can still switch the
