@@ -6,5 +6,10 @@ namespace SYSALIN
     public static class Tags
     {
         public const string Player = "Player";
+
+        /// <summary>
+        /// The root of the player's ship.
+        /// </summary>
+        public const string SHIP_TAG_NAME = "Player Ship";
     }
 }
