@@ -290,6 +290,11 @@ namespace VFX
     {
         public Dictionary<InstancedRenderID, InstancedRenderGroup> _groups;
 
+        /// <summary>
+        /// The LOD compute shader; each new group runs its own copy of it.
+        /// </summary>
+        public ComputeShader _instanceRenderLodCS;
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override IEnumerator Initialize()
         {
@@ -340,9 +345,9 @@ namespace VFX
                     _asyncRequestCount = 3,
                     _cmb = new CommandBuffer()
                     {
-                        name = $"Instance Rendering Command Buffer : {this.gameObject.name}",
+                        name = $"Instance Rendering Command Buffer : {GetType().Name}",
                     },
-                    _instanceRenderLodCS = Instantiate(_instanceRenderLodCS),
+                    _instanceRenderLodCS = UnityEngine.Object.Instantiate(_instanceRenderLodCS),
                     _objectList = new List<IInstancedRenderObject>(),
 
                     _meshLod0 = o.GetMesh(),
