@@ -4,7 +4,7 @@
 /// </summary>
 public static class SpeakerManager
 {
-    public static readonly SpeakerSignal<string, short> onPlayEvent = new SpeakerSignal<string, short>();
+    public static readonly GameSignal<string, short> onPlayEvent = new GameSignal<string, short>();
 
-    public static readonly SpeakerSignal onPlayEnd = new SpeakerSignal();
+    public static readonly GameSignal onPlayEnd = new GameSignal();
 }

@@ -33,8 +33,8 @@ namespace UI.HUD
 				return;
 			}
 			Current = info;
-			header.text = info.Header;
-			body.text = info.Body;
+			header.text = info.HeaderText;
+			body.text = info.BodyText;
 			// The icon is set even when it is null. In that case the previous background is
 			// replaced.
 			icon.style.backgroundImage = info.icon;

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 /// A list of listeners without arguments; AddListener hands back the subscription, whose Dispose
 /// removes the listener again.
 /// </summary>
-public class SpeakerSignal
+public class GameSignal
 {
     private readonly List<Action> listeners = new List<Action>();
 
@@ -14,6 +14,10 @@ public class SpeakerSignal
         listeners.Add(listener);
         return new Subscription(() => listeners.Remove(listener));
     }
+
+    public void Register(Action listener) => listeners.Add(listener);
+
+    public void Unregister(Action listener) => listeners.Remove(listener);
 
     public void Invoke()
     {
