@@ -1,5 +1,7 @@
+using UnityEngine;
+
 /// <summary>
-/// Values the fabricator uses everywhere.
+/// Values the fabricator uses everywhere, and small conversions shared by the game's code.
 /// </summary>
 public static class Globals
 {
@@ -7,4 +9,12 @@ public static class Globals
     /// The alloy an item gives back when its own recycle value is not known.
     /// </summary>
     public static int _defaultRecycleValue = 1;
+
+    /// <summary>
+    /// The x and y of a vector, dropping z (a camera-space vector becomes its screen direction).
+    /// </summary>
+    public static Vector2 ToVector2(Vector3 vector)
+    {
+        return new Vector2(vector.x, vector.y);
+    }
 }
