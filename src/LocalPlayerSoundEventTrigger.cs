@@ -1,3 +1,4 @@
+using Opsive.UltimateCharacterController.Game;
 using UnityEngine;
 using FMODUnity;
 using Cinemachine.PostFX;

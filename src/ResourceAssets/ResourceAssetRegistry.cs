@@ -6,11 +6,8 @@ namespace ResourceAssets
     /// <summary>
     /// Every def of the enabled containers, by kind.
     /// </summary>
-    public static class ResourceAssetRegistry
+    public static partial class ResourceAssetRegistry
     {
-        /// <summary>The def of the object the reference points at; null if none.</summary>
-        public static CloneStarObjectDef GetReferenceObjectDef(CloneStarObjectRef reference) => reference?.Def;
-
         /// <summary>The defs of type T in every enabled container, in container order.</summary>
         public static IEnumerable<T> AllDefs<T>()
         {

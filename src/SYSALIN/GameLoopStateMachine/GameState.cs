@@ -9,14 +9,6 @@ namespace SYSALIN.GameLoopStateMachine
     /// </summary>
     public partial class GameState
     {
-        /// <summary>
-        /// Puts the client's flow back at its start, where it joins a game.
-        /// </summary>
-        public static void StartClientState()
-        {
-            GameStateMachine.Current.TransitionTo<GameStates.GSClientStartGame>();
-        }
-
         public static void Send(GameObject target, string eventName)
         {
             EventHandler.ExecuteEvent(target, eventName);

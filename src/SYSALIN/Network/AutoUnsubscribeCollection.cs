@@ -115,21 +115,6 @@ namespace SYSALIN.Network
         }
 
         /// <summary>
-        /// Subscribes the handler to the channel; it is unsubscribed with the rest of the collection.
-        /// </summary>
-        public void Add(Channel channel, Action handler) => channel?.Subscribe(handler, this);
-
-        public void Add<T>(Channel<T> channel, Action<T> handler) => channel?.Subscribe(handler, this);
-
-        public void Add<T, TU>(Channel<T, TU> channel, Action<T, TU> handler) => channel?.Subscribe(handler, this);
-
-        public void Register(Channel channel, Action handler) => Add(channel, handler);
-
-        public void Register<T>(Channel<T> channel, Action<T> handler) => Add(channel, handler);
-
-        public void Register<T, TU>(Channel<T, TU> channel, Action<T, TU> handler) => Add(channel, handler);
-
-        /// <summary>
         /// Registers the handler for the named global event (Opsive's event bus); it is
         /// unregistered with the rest of the collection.
         /// </summary>

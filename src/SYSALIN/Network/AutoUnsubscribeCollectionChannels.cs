@@ -31,6 +31,21 @@ namespace SYSALIN.Network
         }
 
         /// <summary>
+        /// Add and Register are the other names callers use for subscribing to a channel.
+        /// </summary>
+        public static void Add(this AutoUnsubscribeCollection listeners, Channel channel, Action handler) => listeners.Subscribe(channel, handler);
+
+        public static void Add<T>(this AutoUnsubscribeCollection listeners, Channel<T> channel, Action<T> handler) => listeners.Subscribe(channel, handler);
+
+        public static void Add<T, TU>(this AutoUnsubscribeCollection listeners, Channel<T, TU> channel, Action<T, TU> handler) => listeners.Subscribe(channel, handler);
+
+        public static void Register(this AutoUnsubscribeCollection listeners, Channel channel, Action handler) => listeners.Subscribe(channel, handler);
+
+        public static void Register<T>(this AutoUnsubscribeCollection listeners, Channel<T> channel, Action<T> handler) => listeners.Subscribe(channel, handler);
+
+        public static void Register<T, TU>(this AutoUnsubscribeCollection listeners, Channel<T, TU> channel, Action<T, TU> handler) => listeners.Subscribe(channel, handler);
+
+        /// <summary>
         /// Reads the channel when subscribing, so a source that is not there yet (a singleton not
         /// yet created) is skipped instead of throwing.
         /// </summary>

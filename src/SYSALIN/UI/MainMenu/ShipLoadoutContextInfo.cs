@@ -32,7 +32,7 @@ namespace SYSALIN.UI.MainMenu
         /// The asset guid of the ship this entry stands for.
         /// </summary>
         [SerializeField]
-        public ResourceAssets.GUIDUnion shipGuid;
+        public GUIDUnion shipGuid;
 
         public ContextInfo ShipContextInfo
         {
@@ -40,7 +40,7 @@ namespace SYSALIN.UI.MainMenu
             set => shipContextInfo = value;
         }
 
-        public ResourceAssets.GUIDUnion ShipGuid => shipGuid;
+        public GUIDUnion ShipGuid => shipGuid;
 
         /// <summary>
         /// The property is read-only, so the prefab is set through the serialized field in the
