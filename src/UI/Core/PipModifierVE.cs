@@ -14,7 +14,7 @@ namespace UI.Core
     /// Stat row that draws a module stat as a bar of pips, or as a plain number when a named stat
     /// is found in the attached collection. Pips are shown only while capacity is 25 or less.
     /// </summary>
-    public class PipModifierVE : StateVE
+    public partial class PipModifierVE : StateVE
     {
         public class PipModifierTraits : UxmlTraits
         {
@@ -230,7 +230,7 @@ namespace UI.Core
         public PipModifierVE()
         {
             var pipNumber = NextUniqueVEID++;
-            ID = $"pip-modifier-{pipNumber}";
+            name = $"pip-modifier-{pipNumber}";
 
             SetupContainers();
         }
@@ -242,7 +242,7 @@ namespace UI.Core
         public PipModifierVE(PipModifiableFloat pipModifiable, CellModule module, StatCollection childCollection, int statType)
         {
             var pipNumber = NextUniqueVEID++;
-            ID = $"pip-modifier-{pipNumber}";
+            name = $"pip-modifier-{pipNumber}";
 
             SetupContainers();
 
@@ -255,7 +255,7 @@ namespace UI.Core
         public PipModifierVE(ModifiablePrimitive modifiablePrimitive, CellModule module, StatCollection childCollection, int statType)
         {
             var pipNumber = NextUniqueVEID++;
-            ID = $"pip-modifier-{pipNumber}";
+            name = $"pip-modifier-{pipNumber}";
 
             SetupContainers();
 
@@ -331,8 +331,8 @@ namespace UI.Core
         /// </summary>
         public void UpdateVisibility()
         {
-            if (capacity <= 25) SetVisibility(true);
-            else SetVisibility(false);
+            if (capacity <= 25) this.SetVisibility(true);
+            else this.SetVisibility(false);
         }
 
         /// <summary>
@@ -365,8 +365,8 @@ namespace UI.Core
 
         public void UpdatePips(PipModifiableFloat modifiable)
         {
-            if (capacity <= 25) SetVisibility(true);
-            else SetVisibility(false);
+            if (capacity <= 25) this.SetVisibility(true);
+            else this.SetVisibility(false);
 
             // Worked example: capacity 10, totalBuffed -3, totalDebuffed -2 and baseValue 5 give
             // good 7, mixed min(5, 3) = 3, empty 2 and bad 10 - 7 - 2 = 1.
@@ -466,7 +466,7 @@ namespace UI.Core
                     else if (context is BasicContextInfo)
                     {
                         _auxWatcherStarted = true;
-                        otherStat = module.CurrentStats.GetCoolantEffect(Environment.ExternalCoolantIndex);
+                        otherStat = module.CurrentStats.GetCoolantEffect(Gameplay.Enviroment.Environment.ExternalCoolantIndex);
                         
                         valueLabel.text = CapacityAdjuster.GetConvectionCoolant(module, 0).ToString("F2");
                         return;
