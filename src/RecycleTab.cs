@@ -8,7 +8,7 @@ using UnityEngine.UIElements;
 /// <summary>
 /// This is the recycle tab sub-class for the fabricator terminal.
 /// </summary>
-public class RecycleTab : FabricatorActionTab
+public partial class RecycleTab : FabricatorActionTab
 {
     public const string WARNING_EMPTY = "#Fabricator_Error_Empty";
     public const string WARNING_WRONG_ITEM = "#Fabricator_Error_Cant_Recycle";
@@ -54,7 +54,7 @@ public class RecycleTab : FabricatorActionTab
             return;
         }
 
-        _socket.Show(item);
+        _socket.Show(item.Context);
 
         // An empty crate can be recycled even when its asset does not allow recycling.
         bool isEmptyCrate = item is CratePurchaseItem { Empty: true };

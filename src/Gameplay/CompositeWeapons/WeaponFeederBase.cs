@@ -19,6 +19,11 @@ namespace Gameplay.CompositeWeapons {
         public readonly SYSALIN.Space.IDamageReceiver Target;
         public float Damage;
 
+        /// <summary>
+        /// No hit: no weapon, damage type, defense or target.
+        /// </summary>
+        public static readonly WeaponHitInfo Null = default;
+
         public WeaponHitInfo(CompositeWeaponModule sourceWeapon, Damage.DamageType damageType, SYSALIN.Client.Combat.DefenseType defenseType, SYSALIN.Space.IDamageReceiver target) {
             SourceWeapon = sourceWeapon;
             DamageType = damageType;
@@ -33,6 +38,11 @@ namespace Gameplay.CompositeWeapons {
     /// It holds a magazine, manages spread, and fires projectiles.
     /// </summary>
     public abstract class WeaponFeederBase : WeaponElement, IReceiveWeaponInput {
+        /// <summary>
+        /// The prefab the weapon builds this element from: the element itself.
+        /// </summary>
+        public WeaponFeederBase ElementPrefab => this;
+
         /// <summary>
         /// If true, shooting will change player speed
         /// </summary>
@@ -94,11 +104,11 @@ namespace Gameplay.CompositeWeapons {
 
         public float AdjustedSpreadBase {
             // Example: a SpreadBase of 0.5 with an Accuracy of 2 gives 1.0.
-            get => SpreadBase * Accuracy.FloatValue;
+            get => SpreadBase * Accuracy.Value;
         }
 
         public float AdjustedSpreadMax {
-            get => SpreadMax * Accuracy.FloatValue;
+            get => SpreadMax * Accuracy.Value;
         }
 
         public override bool ListenForInput {
@@ -251,7 +261,7 @@ namespace Gameplay.CompositeWeapons {
             var barrelPresentationsArr = new WeaponBarrelBase[barrelPlacements.Count];
             int i = 0;
             foreach (var barrelPlacement in barrelPlacements) {
-                GameObject barrelPresentationGO = Instantiate(barrelPlacement.Barrel.gameObject, barrelPlacement.PlacementTransform.position, barrelPlacement.PlacementTransform.rotation);
+                GameObject barrelPresentationGO = Instantiate(barrelPlacement.Barrel.gameObject, barrelPlacement.BarrelMountPoint.position, barrelPlacement.BarrelMountPoint.rotation);
                 // Barrels always go on the "Weapon" layer and are parented to the feeder, keeping
                 // their placement world pose.
                 barrelPresentationGO.layer = LayerMask.NameToLayer("Weapon");
@@ -310,6 +320,41 @@ namespace Gameplay.CompositeWeapons {
             }
         }
         #endregion
+
+        /// <summary>
+        /// Whether the magazine, if any, holds enough for a shot.
+        /// </summary>
+        public bool CheckIfCanFire() {
+            return MagazineValidateShoot() > 0;
+        }
+
+        /// <summary>
+        /// The physics step, the time each FixedUpdate covers.
+        /// </summary>
+        public float deltaTime => Time.fixedDeltaTime;
+
+        /// <summary>
+        /// Whether there are barrels and the magazine, if any, allows a shot.
+        /// </summary>
+        public bool CanFire => Barrels != null && Barrels.Count > 0 && MagazineValidateShoot() > 0;
+
+        /// <summary>
+        /// Fires every barrel once and widens the spread for the shot.
+        /// </summary>
+        public virtual void Shoot(float power = 1f) {
+            if (Barrels == null || Barrels.Count == 0) return;
+            FireAllBarrels(0f);
+            IncreaseSpread(Mathf.Max(1, Mathf.RoundToInt(power)));
+            OnFire?.Invoke();
+        }
+
+        /// <summary>
+        /// Fires when the weapon can; a single shot fires exactly once.
+        /// </summary>
+        public virtual void TryShoot(bool singleShot = false) {
+            if (!CanFire) return;
+            Shoot();
+        }
 
         #region magazine
         /// <summary>

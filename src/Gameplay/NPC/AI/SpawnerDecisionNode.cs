@@ -8,6 +8,7 @@ using System;
 using System.Linq;
 using System.Reflection;
 using SYSALIN.Client.Utils;
+using SYSALIN.Game;
 using SYSALIN.Game.Scenarios.Conditions;
 
 namespace Gameplay.NPC.AI {
@@ -91,13 +92,13 @@ namespace Gameplay.NPC.AI {
       // With AND and no limiters, the result is true; with OR and no limiters, it is false. Other
       // modes return false.
       bool conditionRet = this.ConditionArithmethicMode ==
-      ConditionArithmetic.Mode.AND;
+      ConditionArithmetic.Mode.And;
       foreach (SpawnerUnitDecisionNodeCompatibleLimiter limiter in Limiters) {
-        if (this.ConditionArithmethicMode == ConditionArithmetic.Mode.AND &&
+        if (this.ConditionArithmethicMode == ConditionArithmetic.Mode.And &&
         (bool) limiter.HandleDecision() == false) {
           return false;
         } else if (this.ConditionArithmethicMode ==
-          ConditionArithmetic.Mode.OR &&
+          ConditionArithmetic.Mode.Or &&
         (bool) limiter.HandleDecision() == true) {
           return true;
         }
@@ -212,7 +213,7 @@ namespace Gameplay.NPC.AI {
     public SpawnerDecisionNode AboveNode;
 
     public override NodeUnitEntry EvaluateNode() {
-      float current = Tree.spawner.TargetIntensity;
+      float current = Tree.Spawner.TargetIntensity;
 
       // Ties go to LessOrEqualNode, so a threshold of 5 sends intensity 5 down that branch.
       return current <= TargetIntensity
@@ -245,7 +246,7 @@ namespace Gameplay.NPC.AI {
     public SpawnerDecisionNode AboveNode;
 
     public override NodeUnitEntry EvaluateNode() {
-      float current = Tree.spawner.CurrentIntensity;
+      float current = Tree.Spawner.CurrentIntensity;
 
       return current <= CurrentIntensity
           ? LessOrEqualNode.EvaluateNode()
@@ -327,7 +328,7 @@ namespace Gameplay.NPC.AI {
     public override NodeUnitEntry EvaluateNode() {
       int count = 0;
 
-      foreach (OrbitObject obj in Tree.spawner.targetSector.GetMainObjects()) {
+      foreach (OrbitObject obj in Tree.Spawner.targetSector.GetMainObjects()) {
         if (obj.ArchetypeCSRef() == UnitType) {
           count++;
         }
