@@ -141,18 +141,18 @@ public class FlyJetpack : Ability, ISyncAbility
         _thrustDown = 0;
         // Every subscription here has a matching removal in AbilityStopped; keep the two lists in
         // step. Dash only listens to performed.
-        localPlayer.inputActionReferences.UI.Ascend.performed += UpdateThrustAscent;
-        localPlayer.inputActionReferences.UI.Ascend.canceled += UpdateThrustAscent;
+        localPlayer.inputActionReferences.EVAAscend.action.performed += UpdateThrustAscent;
+        localPlayer.inputActionReferences.EVAAscend.action.canceled += UpdateThrustAscent;
 
-        localPlayer.inputActionReferences.UI.Descend.performed += UpdateThrustDescent;
-        localPlayer.inputActionReferences.UI.Descend.canceled += UpdateThrustDescent;
+        localPlayer.inputActionReferences.EVADescend.action.performed += UpdateThrustDescent;
+        localPlayer.inputActionReferences.EVADescend.action.canceled += UpdateThrustDescent;
 
-        localPlayer.inputActionReferences.Movement.MovementHorizontal.performed += UpdateThrustHorizontal;
-        localPlayer.inputActionReferences.Movement.MovementHorizontal.canceled += UpdateThrustHorizontal;
-        localPlayer.inputActionReferences.Movement.MovementVertical.performed += UpdateThrustVertical;
-        localPlayer.inputActionReferences.Movement.MovementVertical.canceled += UpdateThrustVertical;
+        localPlayer.inputActionReferences.Horizontal.action.performed += UpdateThrustHorizontal;
+        localPlayer.inputActionReferences.Horizontal.action.canceled += UpdateThrustHorizontal;
+        localPlayer.inputActionReferences.Vertical.action.performed += UpdateThrustVertical;
+        localPlayer.inputActionReferences.Vertical.action.canceled += UpdateThrustVertical;
 
-        localPlayer.inputActionReferences.UI.Dash.performed += StartDashInput;
+        localPlayer.inputActionReferences.EVADash.action.performed += StartDashInput;
 
         var slot = EquipmentSlot.Head;
         int[] indices = PlayerHandsSystem.JetpackArray;
@@ -176,18 +176,18 @@ public class FlyJetpack : Ability, ISyncAbility
     public override void AbilityStopped(bool force)
     {
         base.AbilityStopped(force);
-        localPlayer.inputActionReferences.UI.Dash.performed -= StartDashInput;
+        localPlayer.inputActionReferences.EVADash.action.performed -= StartDashInput;
 
-        localPlayer.inputActionReferences.UI.Ascend.performed -= UpdateThrustAscent;
-        localPlayer.inputActionReferences.UI.Ascend.canceled -= UpdateThrustAscent;
+        localPlayer.inputActionReferences.EVAAscend.action.performed -= UpdateThrustAscent;
+        localPlayer.inputActionReferences.EVAAscend.action.canceled -= UpdateThrustAscent;
 
-        localPlayer.inputActionReferences.UI.Descend.performed -= UpdateThrustDescent;
-        localPlayer.inputActionReferences.UI.Descend.canceled -= UpdateThrustDescent;
+        localPlayer.inputActionReferences.EVADescend.action.performed -= UpdateThrustDescent;
+        localPlayer.inputActionReferences.EVADescend.action.canceled -= UpdateThrustDescent;
 
-        localPlayer.inputActionReferences.Movement.MovementHorizontal.performed -= UpdateThrustHorizontal;
-        localPlayer.inputActionReferences.Movement.MovementHorizontal.canceled -= UpdateThrustHorizontal;
-        localPlayer.inputActionReferences.Movement.MovementVertical.performed -= UpdateThrustVertical;
-        localPlayer.inputActionReferences.Movement.MovementVertical.canceled -= UpdateThrustVertical;
+        localPlayer.inputActionReferences.Horizontal.action.performed -= UpdateThrustHorizontal;
+        localPlayer.inputActionReferences.Horizontal.action.canceled -= UpdateThrustHorizontal;
+        localPlayer.inputActionReferences.Vertical.action.performed -= UpdateThrustVertical;
+        localPlayer.inputActionReferences.Vertical.action.canceled -= UpdateThrustVertical;
 
         var slot = EquipmentSlot.Head;
         ushort equipmentTypeIndex = (ushort)AvatarType.Jetpack;

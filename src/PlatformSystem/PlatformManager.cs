@@ -7,7 +7,7 @@ namespace PlatformSystem
     /// The platform the game runs on (its store and online services): whether it is available,
     /// and who is told when that changes.
     /// </summary>
-    public class PlatformManager : Singleton<PlatformManager>
+    public partial class PlatformManager : Singleton<PlatformManager>
     {
         public event Action<bool> AvailabilityUpdated;
 

@@ -64,6 +64,11 @@ namespace SYSALIN
             set { return; }
         }
 
+        /// <summary>
+        /// The asset guid the object was made from.
+        /// </summary>
+        public GUIDUnion GetGuid() => assetGuid;
+
         public GUIDUnion ContainerGuid
         {
             get { return assetGuid; }

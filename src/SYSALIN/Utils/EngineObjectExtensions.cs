@@ -53,6 +53,37 @@ public static class EngineObjectExtensions
         return transform.GetComponentInParent<T>();
     }
 
+    /// <summary>
+    /// Sets whether the collider is a trigger; nothing for a missing collider.
+    /// </summary>
+    public static void ChangeIsTrigger(this Collider collider, bool isTrigger)
+    {
+        if (collider != null)
+        {
+            collider.isTrigger = isTrigger;
+        }
+    }
+
+    /// <summary>
+    /// Runs the action on the object's component of type T when it has one.
+    /// </summary>
+    public static void With<T>(this GameObject gameObject, System.Action<T> action) where T : class
+    {
+        if (gameObject != null && gameObject.GetComponent<T>() is { } component)
+        {
+            action(component);
+        }
+    }
+
+    /// <summary>
+    /// The first component of type T anywhere under the transform's root (inactive objects
+    /// included).
+    /// </summary>
+    public static T GetComponentWithinRoot<T>(this Transform transform) where T : class
+    {
+        return transform != null ? transform.root.GetComponentInChildren<T>(true) : null;
+    }
+
     public static GameObject GetGameObject<T>(this T component) where T : Component
     {
         return component != null ? component.gameObject : null;

@@ -552,7 +552,7 @@ namespace UI.Core
             if (pipModifiable == null)
                 return;
 
-            OnShowModifiersChanged(StationVisit.Instance.ShowStatesJson);
+            OnShowModifiersChanged(Gameplay.Enviroment.StationVisit.Instance.ShowStatesJson);
         }
 
         public void MakeStatModifierLabels(IEnumerable<PrimitiveModifier> activeModifiers, bool useOtherStat = false)

@@ -282,11 +282,11 @@ namespace UI.HUD
 			{
 				state = RecyclabilityStyleStates.NonRecyclable;
 			}
-			else if (info.recyclability == ContextInfoViewModel.Recyclability.Recyclable && Client.Player.Interactions.InteractionManager.IsDissolvable(info.RecyclabilityTag))
+			else if (info.recyclability == ContextInfoViewModel.Recyclability.Recyclable && SYSALIN.Client.Player.Interactions.InteractionManager.IsDissolvable(info.RecyclabilityTag))
 			{
 				state = RecyclabilityStyleStates.Learnable;
 			}
-			else if (info.recyclability == ContextInfoViewModel.Recyclability.Recyclable && !Client.Player.Interactions.InteractionManager.IsDissolvable(info.RecyclabilityTag))
+			else if (info.recyclability == ContextInfoViewModel.Recyclability.Recyclable && !SYSALIN.Client.Player.Interactions.InteractionManager.IsDissolvable(info.RecyclabilityTag))
 			{
 				state = RecyclabilityStyleStates.Learned;
 			}

@@ -20,6 +20,11 @@ namespace SYSALIN.Client.PlayerData
 
         [NonSerialized]
         public int IconFPS;
+
+        /// <summary>
+        /// The prefab this cosmetic spawns, one per ship rarity (indexed by the rarity value).
+        /// </summary>
+        [SerializeField] public GameObject[] spawnPrefab = new GameObject[0];
         
         
         /// <summary>

@@ -180,6 +180,21 @@ namespace SYSALIN.Client.Utils
         }
 
         /// <summary>
+        /// An extra test the objects a scenario action picks through this reference must pass (for
+        /// example only damageable objects); null accepts every match.
+        /// </summary>
+        [NonSerialized]
+        public Func<OrbitObject, bool> FilterMethod;
+
+        public bool PassesFilter(OrbitObject orbitObject) => FilterMethod == null || FilterMethod(orbitObject);
+
+        /// <summary>
+        /// The prefab object the reference names by prefab; null for the other comparisons.
+        /// </summary>
+        public AbstractCloneStarObject LinkedObject =>
+            compareMethod == Comparison.Prefab && orbitObjectRef != null ? orbitObjectRef.GetValue<AbstractCloneStarObject>() : null;
+
+        /// <summary>
         /// The asset the reference names by prefab (its definition's item data); null for the other
         /// comparisons or an unknown guid.
         /// </summary>
