@@ -12,7 +12,7 @@ namespace SYSALIN.Client.Ship.Views
     /// <summary>
     /// One status lamp driven through emissive property blocks and an optional HDRP light.
     /// </summary>
-    public class Diode : MonoBehaviour
+    public partial class Diode : MonoBehaviour
     {
         [SerializeField] public Renderer[] diodeRenderers;
 
