@@ -12,9 +12,9 @@ namespace SYSALIN.Client.Ship.Hull
         public readonly List<PoweredLightSource> registeredLightSources = new List<PoweredLightSource>();
 
         /// <summary>
-        /// The state shared by all rooms of the ship; made with the default reason on first use.
+        /// The state shared by all rooms of the ship; made on first use, for no particular room.
         /// </summary>
-        public LocationLightState LocationState => _sharedLocationState ??= new LocationLightState(addDefaultReason: true);
+        public LocationLightState LocationState => _sharedLocationState ??= new LocationLightState(null);
 
         public void RegisterLightSource(PoweredLightSource lightSource)
         {

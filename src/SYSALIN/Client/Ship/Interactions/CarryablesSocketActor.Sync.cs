@@ -60,7 +60,7 @@ namespace SYSALIN.Client.Ship.Interactions
 		/// <summary>
 		/// The player who owns the socket's state; the master client when none was set.
 		/// </summary>
-		public Player owner;
+		public Photon.Realtime.Player owner;
 
 		/// <summary>
 		/// True once the clients were sent the socket's current state.
@@ -113,7 +113,7 @@ namespace SYSALIN.Client.Ship.Interactions
 		/// Sends the socket state to the clients; in the offline room this machine is every client,
 		/// so the state is recorded as synced here.
 		/// </summary>
-		public void UpdateStateOnClients(Player stateOwner, SocketState state, bool animate)
+		public void UpdateStateOnClients(Photon.Realtime.Player stateOwner, SocketState state, bool animate)
 		{
 			owner = stateOwner ?? PhotonNetwork.MasterClient;
 			syncedState = state;
