@@ -333,7 +333,7 @@ namespace Gameplay.CompositeWeapons
 			                                          TopPivotMountPoint.rotation,
 			                                          TopPivotMountPoint.transform);
 
-			TopElementsCollection.Feeder = Instantiate(data.FeederElement.Value.ElementPrefab,
+			TopElementsCollection.Feeder = Instantiate(((WeaponFeederBase)data.FeederElement.Value).ElementPrefab,
 			                                           TopPivotMountPoint.position,
 			                                           TopPivotMountPoint.rotation,
 			                                           TopPivotMountPoint.transform);

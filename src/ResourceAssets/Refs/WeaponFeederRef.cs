@@ -6,7 +6,7 @@ namespace ResourceAssets
     /// A reference to WeaponFeeder asset by its id.
     /// </summary>
     [Serializable]
-    public class WeaponFeederRef : TypedAssetRef<Gameplay.CompositeWeapons.WeaponFeederBase>
+    public class WeaponFeederRef : TypedAssetRef<UnityEngine.MonoBehaviour>
     {
     }
 }
