@@ -31,6 +31,19 @@ namespace SYSALIN.Game.Scenarios.Actions {
 		public DistributionMode        distributionMode;
 		public int                     distributionAmount = 8;
 		public bool                    avoidBlockedPositions;
+		public DistributionStyle       style;
+
+		public DistributionSettings() {
+		}
+
+		/// <summary>
+		/// A spread in one plane (vertical or horizontal) of the given style and radius.
+		/// </summary>
+		public DistributionSettings(bool isVertical, DistributionStyle distributionStyle, float radius) {
+			isVerticalPlane = isVertical;
+			style = distributionStyle;
+			distributionRadius = radius;
+		}
 
 		
 		/// <summary>

@@ -85,7 +85,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
                 Vector3 spawnPos = this.Position + (direction.normalized * 0.2f);
                 var rotation = Quaternion.LookRotation(direction) * GetRandomRotation(this.spreadVertical, this.spreadHorizontal);
 
-                CloneStarObject spawned = this.projectileRef.GetObject();
+                AbstractCloneStarObject spawned = this.projectileRef.GetObject();
                 
                 SyncedProjectile syncedProjectile = spawned.GetComponent<SyncedProjectile>();
                 syncedProjectile.enabled = false;
