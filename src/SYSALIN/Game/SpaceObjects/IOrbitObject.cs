@@ -53,5 +53,10 @@ namespace SYSALIN.Game.SpaceObjects
         /// The id the network knows the object by: its view id.
         /// </summary>
         int NetworkId => ViewID;
+
+        /// <summary>
+        /// The reference to the prefab the object was made from.
+        /// </summary>
+        CloneStarObjectRef CloneStarObjectRef => this is AbstractCloneStarObject cloneStarObject ? new CloneStarObjectRef { guid = cloneStarObject.assetGuid } : null;
     }
 }
