@@ -20,7 +20,7 @@ namespace SYSALIN.Game.Scenarios
         public static OrbitObject GetObject(CloneStarObjectRef objectRef)
         {
             var prefab = objectRef?.GetObject();
-            return prefab == null ? null : Object.Instantiate(prefab) as OrbitObject;
+            return prefab == null ? null : UnityEngine.Object.Instantiate(prefab) as OrbitObject;
         }
 
         /// <summary>
@@ -34,7 +34,7 @@ namespace SYSALIN.Game.Scenarios
             {
                 return null;
             }
-            var copy = Object.Instantiate(prefab, position, rotation);
+            var copy = UnityEngine.Object.Instantiate(prefab, position, rotation);
             Spawned.Add(copy);
             return copy;
         }

@@ -67,6 +67,21 @@ namespace SYSALIN.Game.Scenarios
         }
 
         /// <summary>
+        /// The positions for a group of an object group: its copies spread by the handle's
+        /// distribution.
+        /// </summary>
+        public static List<Vector3> GetSpawnPositions(CsObjectGroup.CsSpawnGroup spawnGroup, SpawnHandle handle)
+        {
+            var setup = new SpawnSetup
+            {
+                distributionSettings = handle.distributionSettings,
+                spawnScatterRadius = spawnGroup.spawnScatterRadius,
+            };
+            setup.spawns.Add(new SpawnSetup.Spawn(spawnGroup, spawnGroup.Amount));
+            return GetSpawnPositions(setup, handle);
+        }
+
+        /// <summary>
         /// The largest side of the box, leaving out its height when ignoreY is set.
         /// </summary>
         public static float Largest(this Bounds bounds, bool ignoreY = false)

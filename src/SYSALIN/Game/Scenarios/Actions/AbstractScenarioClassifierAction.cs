@@ -23,6 +23,11 @@ namespace SYSALIN.Game.Scenarios.Actions
 
 		public int localIndex;
 
+		/// <summary>
+		/// Actions of one entry run in order of this number, lowest first.
+		/// </summary>
+		public int Priority;
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual void Deactivate(bool gracefulShutdown)
 		{

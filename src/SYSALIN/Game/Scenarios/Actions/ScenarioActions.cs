@@ -453,7 +453,7 @@ namespace SYSALIN.Game.Scenarios.Actions
         {
             // Spawn the defined prefab object
             (context.RelevantObject as OrbitObject).TryAddChildWithAnimation(
-                                                                             this.spawnCompositeBuildBox,
+                                                                             spawnCompositeBuildBox,
                                                                              this.positioningConfig.position,
                                                                              this.orientationConfig.orientation, 
                                                                              this.weaponComposition.GetObject().name +  "($)", weaponComposition.GameObject, true, this
@@ -544,7 +544,7 @@ namespace SYSALIN.Game.Scenarios.Actions
             var playerProgression = context.RelevantObject as PlayerProgression;
             if (playerProgression == null)
             {
-                "No Player Progression Info Found".LogWarning();
+                Debug.LogWarning("No Player Progression Info Found");
                 return;
             }
             

@@ -75,6 +75,11 @@ namespace SYSALIN.Game.Scenarios.Actions {
 		public CsObjectReference        orientationObjectRequired;
 		public float                    orientationOffset;
 		public float                    orientationJitter;
+
+		/// <summary>
+		/// A turn about the vertical axis by the offset, give or take the jitter, in degrees.
+		/// </summary>
+		public Quaternion orientation => Quaternion.Euler(0f, orientationOffset + UnityEngine.Random.Range(-orientationJitter, orientationJitter), 0f);
 		
 		public OrientationConfig(
 			OrientationMode mode, 

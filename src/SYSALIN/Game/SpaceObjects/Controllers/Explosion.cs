@@ -19,7 +19,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
             OrbitObject sourceObject = source != null ? source.GetComponent<OrbitObject>() : null;
             Quaternion rotation = direction == Vector3.zero ? Quaternion.identity : Quaternion.LookRotation(direction);
             int hits = 0;
-            foreach (var target in Object.FindObjectsOfType<OrbitObject>())
+            foreach (var target in UnityEngine.Object.FindObjectsOfType<OrbitObject>())
             {
                 if (target == sourceObject || target.IsDestroyed)
                 {

@@ -99,7 +99,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers.Scout
             {
                 foreach (var callReinforcementsState in scoutController.fsm.GetAllOfType<CallReinforcementsStateLogic>())
                 {
-                    Object.Destroy(scoutController.PlayerTrackingComponent.networkObject.gameObject);
+                    UnityEngine.Object.Destroy(scoutController.PlayerTrackingComponent.networkObject.gameObject);
                     callReinforcementsState.nextTimeToSpawnTracker = 0;
                     callReinforcementsState.TrackerPlaced          = false;
                 }
