@@ -109,6 +109,16 @@ namespace SYSALIN.Game.Player
             return GetComponentInParent<BaseSpaceship>();
         }
 
+        public PlayerNetwork _network;
+
+        /// <summary>
+        /// This player as the network shows it, made on first use.
+        /// </summary>
+        public PlayerNetwork GetLocalPlayerNetwork()
+        {
+            return _network ??= new PlayerNetwork(this);
+        }
+
         public void CameraSetup()
         {
             SetUpCamera();
@@ -168,7 +178,7 @@ namespace SYSALIN.Game.Player
         /// </summary>
         public void ExternalForcePush(Vector3 force)
         {
-            var body = MainRigidbody;
+            var body = Locomotion != null ? MainRigidbody : null;
             if (body != null)
             {
                 body.AddForce(force, ForceMode.VelocityChange);

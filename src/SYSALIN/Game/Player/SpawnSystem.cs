@@ -9,6 +9,7 @@ using UnityEngine;
 using ResourceAssets;
 using SYSALIN.Network;
 using Opsive.UltimateCharacterController.AddOns.Multiplayer.PhotonPUN;
+using ThirdPersonController = Opsive.UltimateCharacterController.ThirdPersonController;
 
 namespace SYSALIN.Game.Player
 {

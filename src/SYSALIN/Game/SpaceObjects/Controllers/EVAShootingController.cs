@@ -155,6 +155,21 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
         }
         
         
+        /// <summary>
+        /// Where the engaged player will be in 0.3 s, from its position and speed; this
+        /// shooter's own position while no player is engaged.
+        /// </summary>
+        public Vector3 CalculateAimingPrediction()
+        {
+            if (this._evaTarget == null)
+            {
+                return this.Position;
+            }
+            var body = this._evaTarget.Locomotion != null ? this._evaTarget.MainRigidbody : null;
+            Vector3 velocity = body != null ? body.velocity : Vector3.zero;
+            return this._evaTarget.transform.position + velocity * 0.3f;
+        }
+
         public float CalculateTimeBurstStrikesPlayer(Player.Player evaTarget)
         {
             Camera cam = evaTarget.PawnCamera;
