@@ -41,6 +41,13 @@ namespace SYSALIN.Game.Scenarios
         /// </summary>
         public string name => Asset != null ? Asset.name : string.Empty;
 
+        /// <summary>
+        /// The sector twists running with this objective.
+        /// </summary>
+        [NonSerialized]
+        [JsonIgnore]
+        public List<SYSALIN.Client.Quests.SectorTwists.SectorTwist> Twists = new List<SYSALIN.Client.Quests.SectorTwists.SectorTwist>();
+
         [NonSerialized]
         [JsonIgnore]
         public List<GameSessionSector> ObjectiveSectors;
@@ -158,7 +165,7 @@ namespace SYSALIN.Game.Scenarios
                 if (gameStartupConfiguration.UsingFlowState(FlowStates.Combat, true))
                 {
                     // Check if position is within combat volume
-                    if (!CrewGame.Instance.Session.ContextSector.Sector.Sector.IsPositionInEncounter(playerShipSector, potentialPos, ShipConstants.COMBAT_SAFE_ZONE_RADIUS))
+                    if (!GameSessionSector.Sector.IsPositionInEncounter(playerShipSector, potentialPos, ShipConstants.COMBAT_SAFE_ZONE_RADIUS))
                     {
                         validPos = potentialPos;
                         break;

@@ -609,7 +609,7 @@ namespace SYSALIN.Game.Scenarios.Actions
             
             public AbstractScenarioClassifierAction AddAction()
             {
-                return new AbstractScenarioClassifierAction();
+                return new NullAction();
             }
         }
         
