@@ -18,6 +18,24 @@ public class DefaultableLocalizedString
     //Since language SHOULD change relatively infrequently, we store the cleaned up strings, rather than recalc each time requested
     public string _cleanedString = null;
 
+    public DefaultableLocalizedString()
+    {
+    }
+
+    /// <summary>
+    /// A text with its own fallback that keeps the given table entry.
+    /// </summary>
+    public DefaultableLocalizedString(string fallbackString, LocalizedString localizedString)
+    {
+        _fallbackString = fallbackString;
+        _string = localizedString ?? new LocalizedString();
+    }
+
+    /// <summary>
+    /// The table entry this text is looked up by.
+    /// </summary>
+    public LocalizedString localizedHash => _string;
+
     public string FallBackString { get => _fallbackString; set => _fallbackString = value; }
     public LocalizedString LocalizedStr { get => _string; }
     /// <summary>
@@ -35,6 +53,18 @@ public class DefaultableLocalizedString
     /// Filled into the "{0}" placeholder of the text by GetLocalizedString.
     /// </summary>
     public string replacementVariable;
+
+    /// <summary>
+    /// The table and entry the localized string is read from, as text; empty while no localized
+    /// string is set.
+    /// </summary>
+    public string localizationTable => _string == null ? string.Empty : _string.TableReference.ToString();
+    public string localizationKey => _string == null ? string.Empty : _string.TableEntryReference.ToString();
+
+    /// <summary>
+    /// The entry key the text is translated under, or the fallback text while there is none.
+    /// </summary>
+    public string TranslationKey => _string == null || _string.IsEmpty ? FallBackString : localizationKey;
 
     public void SetReplacementVariable(string value)
     {

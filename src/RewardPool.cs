@@ -8,6 +8,7 @@ using Client.Player.Interactions;
 using SYSALIN.Ship.Object;
 using UnityEngine.Assertions;
 using SYSALIN.Rewards;
+using SYSALIN.Profile;
 using Code.Utilities.Attributes;
 
 [CreateAssetMenu(menuName = "ScriptableObjects/Quests/RewardPool")]
@@ -36,22 +37,22 @@ public partial class RewardPool : ScriptableObject, ISelfReferencingResourceAsse
         set => containerGuid = value;
     }
 
-    public ContextInfo ContextInfo => new ContextInfo(this.RewardPoolIdentifier.GetGUID(), this.name);
+    public ContextInfo ContextInfo => CreateContextInfo();
     /// <summary>
     /// Picks a rarity by weight. For example, with weights 70, 25 and 5 the total is 100, and a
     /// draw of 80 falls into the second entry because 80-70 is still positive and 10-25 is not.
     /// </summary>
     public RarityType DetermineRarity()
     {
-        float totalWeight = rarityDropChancesList.Sum(r => r.weight);
+        float totalWeight = rarityDropChancesList.Sum(r => r.DropChance);
 
         float randomWeight = Random.Range(0, totalWeight);
         foreach (var rarityDropChance in rarityDropChancesList)
         {
-            randomWeight -= rarityDropChance.weight;
+            randomWeight -= rarityDropChance.DropChance;
             if (randomWeight <= 0)
             {
-                return rarityDropChance.rarity;
+                return rarityDropChance.Rarity;
             }
         }
 
@@ -69,7 +70,7 @@ public partial class RewardPool : ScriptableObject, ISelfReferencingResourceAsse
     {
         var pool = this.Rewards.Where(r =>
         {
-            switch (IsServer)
+            switch (SYSALIN.Client.CG_Client.IsServer)
             {
                 case false:
                     return r.Axiom == null;
@@ -150,7 +151,7 @@ public partial class RewardPool : ScriptableObject, ISelfReferencingResourceAsse
                         // Only EPIC and LEGENDARY are searched. A rarity at or above LEGENDARY
                         // skips the upward block, but the second block still checks these same two
                         // rarities.
-                        var rarityList = new List<RarityType>() {RarityType.EPIC, RarityType.LEGENDARY};
+                        var rarityList = new List<RarityType>() {RarityType.Epic, RarityType.Legendary};
                         foreach (var raritySearch in rarityList)
                         {
                             if (raritySearch > rarity)
@@ -248,7 +249,7 @@ public partial class RewardPool : ScriptableObject, ISelfReferencingResourceAsse
 
     public Dictionary<RarityType, float> GetRarityDropChances()
     {
-        return rarityDropChancesList.ToDictionary(r => r.rarity, r => r.weight);
+        return rarityDropChancesList.ToDictionary(r => r.Rarity, r => r.DropChance);
     }
 
     /// <summary>

@@ -16,7 +16,7 @@ using System.Runtime.CompilerServices;
 
 namespace Gameplay.Factory
 {
-    public class CarryableFactoryLogic : MonoBehaviour
+    public partial class CarryableFactoryLogic : MonoBehaviour
     {
         public enum BlankClearProcessState
         {
@@ -109,7 +109,7 @@ namespace Gameplay.Factory
 
         public CarryablesSocket PrintSocket
         {
-            [MethodImpl(MethodImplOptions.NoInlining)] get => socketProvider.CarryablesSockets[printSocketIndex];
+            [MethodImpl(MethodImplOptions.NoInlining)] get => socketProvider.Sockets[printSocketIndex];
         }
 
         public CarryablesSocket RecycleSocket
@@ -126,7 +126,7 @@ namespace Gameplay.Factory
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Start()
         {
-            RecycleSocket.OnCarryableInserted += TryAutoRecyclePassthrough;
+            RecycleSocket.OnAcquireCarryable += TryAutoRecyclePassthrough;
 
             Fabricator.OnTierChange += OnFabricatorUpgraded;
         }
@@ -137,7 +137,7 @@ namespace Gameplay.Factory
             if (!socketProvider) return;
             try
             {
-                RecycleSocket.OnCarryableInserted -= TryAutoRecyclePassthrough;
+                RecycleSocket.OnAcquireCarryable -= TryAutoRecyclePassthrough;
             }
             catch (MissingReferenceException ex)
             {
@@ -214,7 +214,7 @@ namespace Gameplay.Factory
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
         public IEnumerator PostInsertProcess()
         {
-            OutputSocket interactable = PrintSocket;
+            CarryablesSocket interactable = PrintSocket;
             interactable.SetSocketState(true, false, SocketState.Unavailable, SocketState.Unavailable, false);
             interactable.BlockNextTaker(false);
 
@@ -225,11 +225,11 @@ namespace Gameplay.Factory
 
             interactable.SetSocketState(true, false, SocketState.Unavailable, SocketState.Provider, false);
             PrintState = CarryableFactoryProcessState.Finishing;
-            var copiedCarryable = PrintSocket.CarryableObject;
+            var copiedCarryable = PrintSocket.Payload;
             var state = copiedCarryable.GetComponent<CarryableFabricationState>();
 
             CarryableObjectInfo carryableObjectInfo =
-                SceneManager.GetActiveScene().FindObject(copiedCarryable.Guid);
+                SceneManager.GetActiveScene().FindObject(copiedCarryable.ContainerGuid);
             if (carryableObjectInfo)
                 carryableObjectInfo.OnInfoLoaded(() =>
                 {
@@ -261,8 +261,8 @@ namespace Gameplay.Factory
         {
             RecycleState = CarryableFactoryProcessState.Waiting;
 
-            OutputSocket interactable = RecycleSocket;
-            AlloyContainer alloyContainer = socketProvider.InputCarryablesSocket.CarryableObject.GetComponent<AlloyContainer>();
+            CarryablesSocket interactable = RecycleSocket;
+            AlloyContainer alloyContainer = socketProvider.InputCarryablesSocket.Payload.GetComponent<AlloyContainer>();
             alloyContainer.AlloyAmount += amount;
 
             yield return new WaitForSeconds(CarryableFactoryUtils.GetRecycleAnimationDuration(

@@ -3,6 +3,7 @@ using UnityEngine;
 using SYSALIN.Space;
 using System.Runtime.CompilerServices;
 using SYSALIN.Objects;
+using Gameplay.Location;
 using SolarSystemWormhole = Gameplay.Location.SolarSystemWormhole;
 using Sirenix.OdinInspector;
 
@@ -19,7 +20,7 @@ namespace UI.ObjectMarker
 {
     public class UrgencyMarkerTarget : MonoBehaviour
     {
-        public EUrgencyMarkerTargetSource TargetSourceType;
+        public global::EUrgencyMarkerTargetSource TargetSourceType;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public IEnumerator Start()
@@ -31,7 +32,7 @@ namespace UI.ObjectMarker
             {
                 // When the component is missing, the guarded case fails and the marker stays for
                 // good.
-                case EUrgencyMarkerTargetSource.StarSystem when TryGetComponent(out StarSystem sys):
+                case global::EUrgencyMarkerTargetSource.StarSystem when TryGetComponent(out StarSystem sys):
                     if (sys.Status.IsOpen)
                         Destroy(gameObject);
                     else
@@ -43,11 +44,11 @@ namespace UI.ObjectMarker
                                 Destroy(gameObject);
                         };
                     break;
-                case EUrgencyMarkerTargetSource.UI:
+                case global::EUrgencyMarkerTargetSource.UI:
                     break;
-                case EUrgencyMarkerTargetSource.Item:
+                case global::EUrgencyMarkerTargetSource.Item:
                     break;
-                case EUrgencyMarkerTargetSource.Location when TryGetComponent(out Location lct):
+                case global::EUrgencyMarkerTargetSource.Location when TryGetComponent(out Location lct):
                 {
                     if (lct.IsOpen)
                         Destroy(gameObject);
@@ -59,7 +60,7 @@ namespace UI.ObjectMarker
                         };
                     break;
                 }
-                case EUrgencyMarkerTargetSource.Wormhole when TryGetComponent(out SolarSystemWormhole wormhole):
+                case global::EUrgencyMarkerTargetSource.Wormhole when TryGetComponent(out SolarSystemWormhole wormhole):
                 {
                     if (wormhole.Status.IsOpen)
                         Destroy(gameObject);

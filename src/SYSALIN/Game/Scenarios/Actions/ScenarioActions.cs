@@ -111,7 +111,7 @@ namespace SYSALIN.Game.Scenarios.Actions
             {
                 if (o.IsAsteroid)
                 {
-                    if (o.Invulnerable)
+                    if (o.IsInvulnerable)
                     {
                         continue;
                     }
@@ -130,7 +130,7 @@ namespace SYSALIN.Game.Scenarios.Actions
         {
             if (o.IsAsteroid)
             {
-                if (o.Invulnerable)
+                if (o.IsInvulnerable)
                 {
                     return false;
                 }
