@@ -81,7 +81,7 @@ namespace Gameplay.Perks
             // Mastery, Amp and Hacker perks use the local user's mod logo; others use an icon for
             // their current level.
             return buff.DisplayType is PerkDisplayType.Mastery or PerkDisplayType.Amp or PerkDisplayType.Hacker
-                ? SYSALIN.Objects.ItemRef.GetModLogoFromLocalUserId(GameSession.Player.LocalPlayer.GetCloudID())
+                ? SYSALIN.Objects.ItemRef.GetModLogoFromLocalUserId(GameSession.Player.GetCloudID())
                 : buff.GetBuffLevel().ToSprite();
         }
     }

@@ -9,6 +9,18 @@ namespace SYSALIN.Game
     /// </summary>
     public class GameplayManager : MonoBehaviour
     {
+        /// <summary>
+        /// How hard the game is played.
+        /// </summary>
+        public enum Difficulty
+        {
+            NORMAL,
+            HARD,
+            INSANE,
+        }
+
+        public Difficulty currentDifficulty = Difficulty.NORMAL;
+
         public static GameplayManager gameplayManager;
 
         public static GameplayManager Instance => gameplayManager;

@@ -105,7 +105,7 @@ namespace SYSALIN.Game.Player
         /// Another source asked for the input maps: a request stopping or starting gives them back
         /// to the player only when no menu is open.
         /// </summary>
-        public void OnInputActionMapRequestStop(IInputActionMapRequest request)
+        public void OnInputActionMapRequestStop(string actionMapName)
         {
             if (!MenuOpen && !InventoryOpen)
             {
@@ -167,12 +167,12 @@ namespace SYSALIN.Game.Player
             }
         }
 
-        public void OnItemsDeactivated(CrypticCore[] cryptics)
+        /// <summary>
+        /// Every cryptic was destroyed: the player works at none.
+        /// </summary>
+        public void OnItemsDeactivated()
         {
-            foreach (var cryptic in cryptics)
-            {
-                OnItemDeactivated(cryptic);
-            }
+            Cryptic = null;
         }
 
         /// <summary>

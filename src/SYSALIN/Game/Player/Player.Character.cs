@@ -151,6 +151,7 @@ namespace SYSALIN.Game.Player
             {
                 Locomotion.enabled = ImmobilizationCount == 0;
             }
+            ReleaseWaitingActions();
         }
 
         /// <summary>

@@ -1,4 +1,5 @@
 using Gameplay.SpacePlatforms;
+using UnityEngine;
 
 namespace SYSALIN.Game.Player
 {
@@ -22,6 +23,31 @@ namespace SYSALIN.Game.Player
         public PlayerMovementController(Player owner)
         {
             this.owner = owner;
+        }
+
+        /// <summary>
+        /// Puts the player at the position; snapping also stops its motion.
+        /// </summary>
+        public void SetPosition(Vector3 position, bool snap)
+        {
+            owner.transform.position = position;
+            if (snap)
+            {
+                var body = owner.Locomotion != null ? owner.MainRigidbody : null;
+                if (body != null)
+                {
+                    body.position = position;
+                    body.velocity = Vector3.zero;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Pushes the player by the given change of velocity.
+        /// </summary>
+        public void Move(Vector3 velocityChange)
+        {
+            owner.ExternalForcePush(velocityChange);
         }
 
         /// <summary>

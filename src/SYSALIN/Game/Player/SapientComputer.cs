@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 
 namespace SYSALIN.Game.Player
@@ -12,27 +11,28 @@ namespace SYSALIN.Game.Player
 
         public static SapientComputer I => _instance ??= new SapientComputer();
 
-        public readonly List<Action> listened = new List<Action>();
+        public readonly List<UnityEngine.Events.UnityEvent<CrypticCore>> listened = new List<UnityEngine.Events.UnityEvent<CrypticCore>>();
         public int TriggerCount;
+        public CrypticCore LastTriggered;
 
         /// <summary>
-        /// Keeps the trigger; when it fires through Trigger, the count goes up.
+        /// Listens to the cryptic's trigger: each time it fires, the count goes up and the
+        /// cryptic is kept as the last triggered.
         /// </summary>
-        public void ListenTo(Action trigger)
+        public void ListenTo(UnityEngine.Events.UnityEvent<CrypticCore> trigger)
         {
-            if (trigger != null)
+            if (trigger == null || listened.Contains(trigger))
             {
-                listened.Add(trigger);
+                return;
             }
+            listened.Add(trigger);
+            trigger.AddListener(OnTriggered);
         }
 
-        public void Trigger()
+        public void OnTriggered(CrypticCore cryptic)
         {
             TriggerCount++;
-            foreach (var action in listened.ToArray())
-            {
-                action();
-            }
+            LastTriggered = cryptic;
         }
     }
 }
