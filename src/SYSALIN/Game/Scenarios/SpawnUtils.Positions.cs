@@ -82,6 +82,23 @@ namespace SYSALIN.Game.Scenarios
         }
 
         /// <summary>
+        /// The positions for a spawner's entry group: every entry's copies spread by the handle's
+        /// distribution.
+        /// </summary>
+        public static List<Vector3> GetSpawnPositions(Gameplay.NPC.AI.UnitEntry.SpawnerEntryGroup entryGroup, SpawnHandle handle)
+        {
+            var setup = new SpawnSetup { distributionSettings = handle.distributionSettings };
+            if (entryGroup?.ObjectEntries != null)
+            {
+                foreach (var entry in entryGroup.ObjectEntries)
+                {
+                    setup.spawns.Add(new SpawnSetup.Spawn(entry.ObjectRef, entry.Amount));
+                }
+            }
+            return GetSpawnPositions(setup, handle);
+        }
+
+        /// <summary>
         /// The largest side of the box, leaving out its height when ignoreY is set.
         /// </summary>
         public static float Largest(this Bounds bounds, bool ignoreY = false)

@@ -247,7 +247,7 @@ namespace SYSALIN.Game.Scenarios
         {
             var prefabRef = triggerOrbitObject.CloneStarObjectRef;
 
-            GenericObjectSpawner spawner = OrbitObject.IsDevelopmentStudioSpawned(triggerOrbitObject) ? CloneStarSpawner.Instance : GameSpawner.Instance;
+            GenericObjectSpawner spawner = OrbitObject.IsDevelopmentStudioSpawned(triggerOrbitObject as OrbitObject) ? CloneStarSpawner.Instance : GameSpawner.Instance;
             var spawnedObject = spawner.SpawnByGUID(prefabRef, handle.ReferenceCoordinates, handle.ReferenceRotation) as OrbitObject;
 
             return spawnedObject;
@@ -266,7 +266,7 @@ namespace SYSALIN.Game.Scenarios
             for (int i = 0; i < spawnEntries.Count; i++)
             {
                 // An invalid reference stops the whole sequence, before any object is spawned.
-                if (!spawnGroup.objectRef.IsValidRef()) { yield break; }
+                if (!spawnGroup.objectRef.IsValidRef) { yield break; }
 
                 OrbitObject originalSpawnedObject = SpawnObject(spawnGroup.objectRef, handle, true);
                 OrbitObject spawnedObject = originalSpawnedObject;
@@ -295,7 +295,7 @@ namespace SYSALIN.Game.Scenarios
 
             for (int i = 0; i < spawnEntries.Count; i++)
             {
-                if (!spawnGroup.objectRef.IsValidRef()) { yield break; }
+                if (!spawnGroup.objectRef.IsValidRef) { yield break; }
 
                 var spawnedObject = SpawnObject(spawnGroup.objectRef, handle);
 
@@ -323,7 +323,7 @@ namespace SYSALIN.Game.Scenarios
 
             for (int i = 0; i < spawnEntries.Count; i++)
             {
-                if (!spawnGroup.guid.IsValidRef()) { yield break; }
+                if (!spawnGroup.guid.IsValidRef) { yield break; }
 
                 OrbitObject originalSpawnedObject = SpawnObject(spawnGroup.guid, handle, true);
                 OrbitObject spawnedObject = originalSpawnedObject;

@@ -51,6 +51,12 @@ namespace SYSALIN.Game.Scenarios.Actions
                 spawnReference = new SpawnRef(reference.objectRef);
             }
 
+            public Spawn(CloneStarObjectRef objectRef, int amount)
+            {
+                spawnReference = new SpawnRef(objectRef);
+                this.amount = amount;
+            }
+
             public Spawn(CsObjectGroup.CsSpawnGroup spawnGroup, int amount)
             {
                 spawnReference = new SpawnRef(spawnGroup.objectRef);

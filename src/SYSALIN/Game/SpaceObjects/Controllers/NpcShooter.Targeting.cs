@@ -1,3 +1,4 @@
+using Gameplay.Utilities;
 using SYSALIN.Space;
 using UnityEngine;
 
@@ -8,6 +9,12 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
     /// </summary>
     public partial class ShotConfig
     {
+        /// <summary>
+        /// The projectile's launch speed and size.
+        /// </summary>
+        public ModifiableFloat Speed = new ModifiableFloat(200f);
+        public ModifiableFloat Size = new ModifiableFloat(0.75f);
+
         /// <summary>
         /// The next shot may come after the cooldown plus a random part of its jitter.
         /// </summary>
