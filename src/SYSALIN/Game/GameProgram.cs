@@ -15,7 +15,7 @@ namespace SYSALIN.Game
         public static bool TryFind(CsObjectReference reference, out OrbitObject found)
         {
             found = reference == null ? null : UnityEngine.Object.FindObjectsOfType<OrbitObject>()
-                .FirstOrDefault(o => !o.IsDestroyed && reference.IsInstanceOf(o));
+                .FirstOrDefault(o => !o.IsDestroyed && reference.IsInstanceOf((ResourceAssets.ISelfReferencingResourceAsset)o));
             return found != null;
         }
     }

@@ -16,7 +16,7 @@ namespace SYSALIN.Game.Missions
         public override void CheckCompletionState()
         {
             bool targetLeft = target != null && UnityEngine.Object.FindObjectsOfType<OrbitObject>()
-                .Any(o => !o.IsDestroyed && target.IsInstanceOf(o));
+                .Any(o => !o.IsDestroyed && target.IsInstanceOf((ResourceAssets.ISelfReferencingResourceAsset)o));
             if (Enabled && !targetLeft)
             {
                 IsComplete = true;

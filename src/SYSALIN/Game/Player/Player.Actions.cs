@@ -49,6 +49,10 @@ namespace SYSALIN.Game.Player
 
         public CameraDirector CameraDirector => _cameraDirector ??= new CameraDirector();
 
+        public BlackoutNotifier _blackoutNotifier;
+
+        public BlackoutNotifier BlackoutNotifier => _blackoutNotifier ??= new BlackoutNotifier();
+
         /// <summary>
         /// True when the player is alive and none of the kinds of action is barred; a physical
         /// action also needs the player to be free to move.

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Gameplay.SpacePlatforms;
 using Opsive.UltimateCharacterController.Traits;
 using Photon.Pun;
+using SYSALIN.Client.Player.Interactions;
 using UnityEngine;
 
 namespace SYSALIN.Game.Player

@@ -50,7 +50,7 @@ namespace SYSALIN.Game.Scenarios.Actions
                 case PositioningMode.Object:
                 case PositioningMode.TargetObject:
                     var wanted = ObjectRef;
-                    reference = wanted == null ? null : UnityEngine.Object.FindObjectsOfType<OrbitObject>().FirstOrDefault(o => wanted.IsInstanceOf(o));
+                    reference = wanted == null ? null : UnityEngine.Object.FindObjectsOfType<OrbitObject>().FirstOrDefault(o => wanted.IsInstanceOf((ResourceAssets.ISelfReferencingResourceAsset)o));
                     break;
                 case PositioningMode.SectorPoint:
                     if (SectorPoint != null && sector != null)
