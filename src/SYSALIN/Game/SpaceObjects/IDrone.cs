@@ -38,6 +38,17 @@ namespace SYSALIN.Game.SpaceObjects
         Vector3 SwarmPosition => ParentSwarm != null ? ParentSwarm.transform.InverseTransformPoint(Position) : Vector3.zero;
 
         /// <summary>
+        /// Sends the drone after the player ship: the ship's position becomes its target.
+        /// </summary>
+        void InterceptPlayer(PlayerControlledShip ship)
+        {
+            if (ship != null)
+            {
+                RandomTargetPosition = ship.Position;
+            }
+        }
+
+        /// <summary>
         /// The point, relative to the swarm's root, the drone steers toward while intercepting.
         /// </summary>
         Vector3 node

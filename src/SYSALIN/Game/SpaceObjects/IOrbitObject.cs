@@ -55,6 +55,11 @@ namespace SYSALIN.Game.SpaceObjects
         int NetworkId => ViewID;
 
         /// <summary>
+        /// The object's motion in its orbit.
+        /// </summary>
+        OrbitLogic OrbitLogic => this is OrbitObject orbitObject ? orbitObject.OrbitLogic : null;
+
+        /// <summary>
         /// The reference to the prefab the object was made from.
         /// </summary>
         CloneStarObjectRef CloneStarObjectRef => this is AbstractCloneStarObject cloneStarObject ? new CloneStarObjectRef { guid = cloneStarObject.assetGuid } : null;
