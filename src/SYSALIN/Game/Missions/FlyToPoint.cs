@@ -104,7 +104,7 @@ namespace SYSALIN.Game.Missions
 
             if (checkEVAPlayers)
             {
-                var evaPlayers = Missions.ObjectManager.ownShip.Airlocks.Select(s => s.PlayerInside).Where(p => p != null);
+                var evaPlayers = PlayerControlledShip.LocalPlayerShip.Airlocks.Select(s => s.PlayerInside).Where(p => p != null);
 
                 anyEvaPlayers = evaPlayers.Any();
             }
@@ -130,7 +130,7 @@ namespace SYSALIN.Game.Missions
 
         public bool IsPlayerShipWithinTargetRange(Vector3 targetPosition)
         {
-            Vector3 shipPosition = Missions.ObjectManager.ownShip.transform.position;
+            Vector3 shipPosition = PlayerControlledShip.LocalPlayerShip.transform.position;
             float distance = (targetPosition - shipPosition).magnitude;
             
             return distance <= distanceRequired;
