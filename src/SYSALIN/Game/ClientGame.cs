@@ -21,7 +21,7 @@ namespace SYSALIN.Game
     /// <summary>
     /// Represents the state of the game on the client, and expose function on it.
     /// </summary>
-    public class ClientGame : AbstractCloneStarObject, IOnEventCallback, IInRoomCallbacks
+    public partial class ClientGame : AbstractCloneStarObject, IOnEventCallback, IInRoomCallbacks
     {
         public event Action OnAfterFrame;
 

@@ -24,6 +24,11 @@ namespace SYSALIN.Game.Player
         /// </summary>
         public PlayerShip clientShip => GameplayManager.gameplayManager != null ? GameplayManager.gameplayManager.currentShip : null;
 
+        /// <summary>
+        /// The ship the player flies: the game's player ship, else the local player ship.
+        /// </summary>
+        public SYSALIN.Space.PlayerControlledShip ActiveShip => ClientGame.Current != null && ClientGame.Current.PlayerShip != null ? ClientGame.Current.PlayerShip : SYSALIN.Space.PlayerControlledShip.LocalPlayerShip;
+
         public bool OnShip => IsOnPlayerShip();
 
         public bool IsOnShip => IsOnPlayerShip();

@@ -311,6 +311,11 @@ namespace SYSALIN.Game.Scenarios
                 }
             }
 
+            /// <summary>
+            /// The game being played.
+            /// </summary>
+            public ClientGame game => ClientGame.Current;
+
             public string ClassifierDataId { get; set; }
             public string ConditionId { get; set; }
             public int PlayerId { get; set; }
