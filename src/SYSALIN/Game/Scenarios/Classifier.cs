@@ -312,6 +312,11 @@ namespace SYSALIN.Game.Scenarios
             }
 
             /// <summary>
+            /// The scenario being played.
+            /// </summary>
+            public ScenarioSession session => ScenarioSession.Current;
+
+            /// <summary>
             /// The game being played.
             /// </summary>
             public ClientGame game => ClientGame.Current;
