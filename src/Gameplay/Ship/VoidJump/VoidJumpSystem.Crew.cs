@@ -54,6 +54,25 @@ namespace Gameplay.Ship.VoidJump
         /// </summary>
         public Vector3 SpinRates;
 
+        /// <summary>
+        /// The jump countdown as the world event shares it.
+        /// </summary>
+        public JumpSequencing jumpSequencing = new JumpSequencing();
+
+        public ShipLightController shipLightController = new ShipLightController();
+
+        public ShipJumpController shipJumpController = new ShipJumpController();
+
+        /// <summary>
+        /// The crew's side of the jump: the arrival alerts they are shown.
+        /// </summary>
+        public readonly JumpPlayerHandler PlayerHandler = new JumpPlayerHandler();
+
+        /// <summary>
+        /// The system itself, as the states reach it through the ship's jump system.
+        /// </summary>
+        public VoidJumpSystem jumpSystem => this;
+
         public MovingSpacePlatform MovingPlatform => PlayerShipPlatform;
 
         public MovingSpacePlatform ship => PlayerShipPlatform;
@@ -118,6 +137,17 @@ namespace Gameplay.Ship.VoidJump
         public ShipHatchLink shipHatch => _shipHatch ??= new ShipHatchLink { ReferenceObject = this };
 
         /// <summary>
+        /// Passes the signal to the jump drive; the lights turn red while the drive is on.
+        /// </summary>
+        public void SendControllerSignal(ShipJumpController.ShipJumpSignal signal)
+        {
+            shipJumpController.ReceiveSignal(signal);
+            shipLightController.lightingState = shipJumpController.IsDriveOn
+                ? ShipLightController.LightingState.RedJumpState
+                : ShipLightController.LightingState.Normal;
+        }
+
+        /// <summary>
         /// Switches to the given state; a state not yet in the list is added at its end.
         /// </summary>
         public void SetState(VoidJumpState state)
@@ -157,6 +187,14 @@ namespace Gameplay.Ship.VoidJump
             }
 
             return state;
+        }
+
+        /// <summary>
+        /// The crew's side of a jump.
+        /// </summary>
+        public class JumpPlayerHandler
+        {
+            public readonly DestinationArrivalAlertsHandler DestinationArrivalAlertsHandler = new DestinationArrivalAlertsHandler();
         }
 
         /// <summary>
