@@ -10,7 +10,7 @@ namespace Gameplay.Perks
 {
     [Serializable]
     [CreateAssetMenu(menuName = "SYSALIN/Player Profile/PerkBuff")]
-    public class PerkBuff : SelfReferencingScriptableObject, IDescriptiveModifierSource {
+    public partial class PerkBuff : SelfReferencingScriptableObject, IDescriptiveModifierSource {
         /// <summary>
         /// Shows the asset GUID, not a readable name.
         /// </summary>

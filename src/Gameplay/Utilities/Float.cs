@@ -51,6 +51,41 @@ namespace Gameplay.Utilities
 
         public ModOp Operation = ModOp.Add;
 
+        /// <summary>
+        /// The names of the level stats that set this value, in order.
+        /// </summary>
+        public string[] levelModStatStringNames = Array.Empty<string>();
+
+        [NonSerialized] private SYSALIN.Game.SpaceObjects.Controllers.Stat[] _levelModStats;
+
+        /// <summary>
+        /// The level stats found for the names, one slot per name; empty slots are not yet
+        /// looked up.
+        /// </summary>
+        public SYSALIN.Game.SpaceObjects.Controllers.Stat[] levelModStats
+        {
+            get
+            {
+                if (_levelModStats == null || _levelModStats.Length != ModCount)
+                {
+                    var resized = new SYSALIN.Game.SpaceObjects.Controllers.Stat[ModCount];
+                    if (_levelModStats != null)
+                    {
+                        Array.Copy(_levelModStats, resized, Math.Min(_levelModStats.Length, resized.Length));
+                    }
+
+                    _levelModStats = resized;
+                }
+
+                return _levelModStats;
+            }
+        }
+
+        /// <summary>
+        /// How many level stats set this value.
+        /// </summary>
+        public int ModCount => levelModStatStringNames?.Length ?? 0;
+
         public ModifiableFloat()
         {
         }
