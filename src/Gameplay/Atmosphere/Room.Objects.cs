@@ -13,6 +13,16 @@ namespace Gameplay.Atmosphere
         /// </summary>
         public AtmosphereValues AtmosphereValues;
 
+        /// <summary>
+        /// No room: what a point outside every room is held in.
+        /// </summary>
+        public static Room NoRoom => null;
+
+        /// <summary>
+        /// The grid cells of the room, as positions in the ship's space.
+        /// </summary>
+        public readonly HashSet<Vector3> ShipPoints = new HashSet<Vector3>();
+
         private readonly List<Object> _registeredObjects = new List<Object>();
 
         public IReadOnlyList<Object> RegisteredObjects => _registeredObjects;

@@ -7,7 +7,7 @@ namespace Gameplay.Atmosphere
 	/// <summary>
 	/// Resolves which room a point sits in, either by searching or from a cached value.
 	/// </summary>
-	public class RoomPoint : MonoBehaviour
+	public partial class RoomPoint : MonoBehaviour
 	{
 		public ERoomUpdateType updateType;
 		public float radius;
