@@ -6,6 +6,7 @@ using SYSALIN.Ship.Modules;
 using Newtonsoft.Json;
 using Opsive.Shared.Events;
 using Opsive.UltimateCharacterController.Character;
+using Opsive.UltimateCharacterController.Items;
 using ResourceAssets;
 using TMPro;
 using UnityEngine.SceneManagement;
