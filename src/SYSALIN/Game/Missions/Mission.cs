@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using SYSALIN.Client.UserData;
@@ -18,6 +19,17 @@ namespace SYSALIN.Game.Missions
         public readonly MissionData MyMissionData;
 
         public IScenario ScenarioOwner { get; set; }
+
+        /// <summary>
+        /// The mission's data asset.
+        /// </summary>
+        public MissionData Asset => MyMissionData;
+
+        /// <summary>
+        /// Raised when any mission starts, and when it ends.
+        /// </summary>
+        public static event Action<Mission> OnMissionStart;
+        public static event Action<Mission> OnMissionEnd;
 
         public void UpdateAutoUpdateBehaviours()
         {
@@ -41,6 +53,7 @@ namespace SYSALIN.Game.Missions
                 state.OnPhaseStarted += OnBehaviourStatePhaseChanged;
                 state.OnPhaseEnded += OnBehaviourStatePhaseChanged;
             }
+            OnMissionStart?.Invoke(this);
         }
 
         public void EndMission(MissionResult result)
@@ -49,6 +62,7 @@ namespace SYSALIN.Game.Missions
             {
                 state.End(result);
             }
+            OnMissionEnd?.Invoke(this);
         }
 
         public void TearDown()
@@ -66,16 +80,16 @@ namespace SYSALIN.Game.Missions
             // Once all behaviours are complete, end the mission
             if (BehaviourStates.All(b => b.HasRun))
             {
-                ScenarioOwner.GetState<CGScenarioState>().GetMissionManager().EndMission(this);
+                ScenarioOwner.GetState<CGScenarioState>().GetMissionManager().EndMission(Id, MissionResult.Completed);
             }
         }
 
-        public MissionResult GetMissionResult()
+        public MissionOutcome GetMissionResult()
         {
-            MissionResult finalResult = default;
+            MissionOutcome finalResult = default;
             foreach (var missionBehaviourState in BehaviourStates)
             {
-                MissionResult localResult = default;
+                MissionOutcome localResult = default;
                 bool prematureExitWithNoResult = false;
                 foreach (var behaviour in missionBehaviourState.Behaviours)
                 {
@@ -89,7 +103,7 @@ namespace SYSALIN.Game.Missions
                     // Republic supercedes Trianon supercedes Regressor. 
                     if (behaviour.OwnerBehaviourState.CompletionState > localResult.Winner)
                     {
-                        localResult = new MissionResult {
+                        localResult = new MissionOutcome {
                             Winner = behaviour.OwnerBehaviourState.CompletionState
                         };
                     }
@@ -99,7 +113,7 @@ namespace SYSALIN.Game.Missions
                         // then this is a draw. Also consider this a draw if we
                         // left the behaviour in a non-terminal state.
 
-                        localResult = new MissionResult {
+                        localResult = new MissionOutcome {
                             Winner = QuestResult.Draw
                         };
                     }
@@ -107,7 +121,7 @@ namespace SYSALIN.Game.Missions
 
                 if (prematureExitWithNoResult)
                 {
-                    localResult = new MissionResult {
+                    localResult = new MissionOutcome {
                         Winner = QuestResult.Draw
                     };
                 }

@@ -214,7 +214,7 @@ namespace SYSALIN.Client.Ship.Hull
                 ConnectedPowerDrain.onIsOnStateChanged.AddListener(OnPowerDrainStateChange);
                 // Pushes the current power state immediately instead of waiting for the next
                 // change.
-                OnPowerDrainStateChange(ConnectedPowerDrain.IsOn);
+                OnPowerDrainStateChange(ConnectedPowerDrain.IsOn.Value);
             }
         }
         // Called on materials separately to check the setting and flags, allows childs to modify.
@@ -258,7 +258,7 @@ namespace SYSALIN.Client.Ship.Hull
 
                     // Final color is the stored off color scaled by amount and by the global
                     // intensity; amount 0 gives black.
-                    Color color = data.Off * amount * Setting.globalLightIntensity;
+                    Color color = data.OriginalLightColor * amount * Setting.globalLightIntensity;
                     source.color = color;
                 }
             }
@@ -273,16 +273,16 @@ namespace SYSALIN.Client.Ship.Hull
                     RendererSourceData data = materialData[i];
 
                     Color color = data.Off * amount * Setting.globalEmissionIntensity;
-                    if (data.Render == null)
+                    if (data.RenderSource == null)
                     {
                         continue;
                     }
 
                     // Reads the current block first so other properties on the emission material
                     // slot are kept when the color is written.
-                    data.Render.GetPropertyBlock(data.MaterialPropertyBlock, Setting.emissionMaterial);
+                    data.RenderSource.GetPropertyBlock(data.MaterialPropertyBlock, Setting.emissionMaterial);
                     data.MaterialPropertyBlock.SetColor("_EmissiveColor", color);
-                    data.Render.SetPropertyBlock(data.MaterialPropertyBlock, Setting.emissionMaterial);
+                    data.RenderSource.SetPropertyBlock(data.MaterialPropertyBlock, Setting.emissionMaterial);
                 }
             }
         }

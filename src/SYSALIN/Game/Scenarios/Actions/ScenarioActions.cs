@@ -21,6 +21,8 @@ using float3 = Unity.Mathematics.float3;
 using int2 = Unity.Mathematics.int2;
 using Random = UnityEngine.Random;
 
+using SYSALIN.Space.Worlds;
+
 namespace SYSALIN.Game.Scenarios.Actions
 {
     [Serializable]
@@ -109,7 +111,7 @@ namespace SYSALIN.Game.Scenarios.Actions
             {
                 if (o.IsAsteroid)
                 {
-                    if (o.Invulnerable)
+                    if (o.IsInvulnerable)
                     {
                         continue;
                     }
@@ -128,7 +130,7 @@ namespace SYSALIN.Game.Scenarios.Actions
         {
             if (o.IsAsteroid)
             {
-                if (o.Invulnerable)
+                if (o.IsInvulnerable)
                 {
                     return false;
                 }
@@ -244,7 +246,7 @@ namespace SYSALIN.Game.Scenarios.Actions
     }
 
     [Serializable]
-    public class SpawnSetup
+    public partial class SpawnSetup
     {
         [Serializable]
         public enum SpawnType
@@ -324,7 +326,7 @@ namespace SYSALIN.Game.Scenarios.Actions
                                                  );
             var distributionSettings = this.overrideDistributionSettings ? this.distribution : null;
 
-            void DoSpawn(CsObject instantiatedObject)
+            void DoSpawn(AbstractCloneStarObject instantiatedObject)
             {
                 #if USE_SHADER_FIELDS
                 // Make sure currentSector has shaderfields
@@ -336,7 +338,7 @@ namespace SYSALIN.Game.Scenarios.Actions
             switch (this.spawn.spawnType)
             {
                 case SpawnSetup.SpawnType.Prefab:
-                    CsObject asset = this.spawn.objectRef.GetValue<CsObject>();
+                    AbstractCloneStarObject asset = this.spawn.objectRef.GetValue<AbstractCloneStarObject>();
 
                     this.positioningConfig.GetObjectPosition(sector, context.RelevantObject as OrbitObject, out var spawnPosition, out var parent);
                     parent.TryAddChildWithAnimation((orbitObject) =>
@@ -404,7 +406,7 @@ namespace SYSALIN.Game.Scenarios.Actions
                                                                       }, null,
                                                                       activeObjects: ShipSlot.SlotType.LassoGun | ShipSlot.SlotType.LongGun | ShipSlot.SlotType.Launcher | ShipSlot.SlotType.Booster);
 
-                    Object.Destroy(objectToRespawn.gameObject);
+                    UnityEngine.Object.Destroy(objectToRespawn.gameObject);
 
 
                     break;
@@ -459,7 +461,7 @@ namespace SYSALIN.Game.Scenarios.Actions
 
 
 
-            void spawnCompositeBuildBox(CsObject co)
+            void spawnCompositeBuildBox(AbstractCloneStarObject co)
             {
 
                 if (co is not OrbitObject)
