@@ -148,7 +148,7 @@ namespace Gameplay.Atmosphere
 		{
 			// Both corners are multiplied by the matrix, so under rotation the box is not re-fit
 			// around the transformed shape.
-			return new BBox(mat * this._sdfData._sdfData.Bounds.Min, mat * _sdfData._sdfData.Bounds.Max);
+			return new BBox(mat.MultiplyPoint(this._sdfData._sdfData.Bounds.Min), mat.MultiplyPoint(_sdfData._sdfData.Bounds.Max));
 		}
 
 		#region Editor

@@ -17,6 +17,11 @@ namespace Gameplay.Mutators
         /// </summary>
         public MutatorData BaseData;
 
+        /// <summary>
+        /// The mutator's name: its definition's, else the object's.
+        /// </summary>
+        public string MutatorName => BaseData != null && !string.IsNullOrEmpty(BaseData.Name) ? BaseData.Name : name;
+
         public bool IsBonus()
         {
             return isBonus;

@@ -23,6 +23,26 @@ namespace Gameplay.Perks {
         [SerializeField] public LocalPlayer  player;
         public static Action OnPerkBuffLevelsUpdated;
 
+        /// <summary>
+        /// The ability perks the player has equipped, by perk name.
+        /// </summary>
+        public readonly Dictionary<string, object> AbilityPerkMap = new Dictionary<string, object>();
+
+        public bool PerkIsEquipped(string perkName)
+        {
+            return perkName != null && AbilityPerkMap.ContainsKey(perkName);
+        }
+
+        public void EquipAbilityPerk(string perkName, object abilityPerk)
+        {
+            AbilityPerkMap[perkName] = abilityPerk;
+        }
+
+        public void UnequipAbilityPerk(string perkName)
+        {
+            AbilityPerkMap.Remove(perkName);
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Awake() 
         {

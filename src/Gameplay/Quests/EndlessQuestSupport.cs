@@ -271,7 +271,7 @@ namespace Gameplay.Quests
     }
 
     [CreateAssetMenu(menuName = "ScriptableObjects/Quests/Quest", order = 51)]
-    public class QuestAsset : ScriptableObject, ISelfReferencingResourceAsset
+    public partial class QuestAsset : ScriptableObject, ISelfReferencingResourceAsset
     {
         [SerializeField]
         public GUIDUnion assetGuid;

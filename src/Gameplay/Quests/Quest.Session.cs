@@ -26,6 +26,12 @@ namespace Gameplay.Quests
         [JsonIgnore]
         public bool IsLoaded { get; private set; }
 
+        /// <summary>
+        /// The id of the quest's asset; unassigned without one.
+        /// </summary>
+        [JsonIgnore]
+        public GUIDUnion assetGuid => Asset != null ? Asset.assetGuid : default;
+
         [JsonIgnore]
         public bool IsStarted { get; private set; }
 

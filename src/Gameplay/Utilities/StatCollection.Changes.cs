@@ -99,6 +99,17 @@ namespace Gameplay.Utilities
         }
 
         /// <summary>
+        /// Applies the mods sent to this collection.
+        /// </summary>
+        public void ApplyModsAsync(List<StatMod> mods)
+        {
+            if (mods != null)
+            {
+                ApplyModifiers(mods);
+            }
+        }
+
+        /// <summary>
         /// Applies the mods to this collection under the source, for one element of a range.
         /// </summary>
         public void AddRangeStat(List<StatMod> mods, object element, IModifierSource source, StatCollectionScope scope)

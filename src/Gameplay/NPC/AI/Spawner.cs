@@ -204,7 +204,7 @@ namespace Gameplay.NPC.AI {
     public void TrackedUnitDestroyed(OrbitObject unit) {
       UnitEntry targetUnitEntry = spawnHandle.spawnEntries[0].entry;
 
-      if (targetUnitEntry.ObjectRef == unit.ArchetypeCSRef()) {
+      if (unit.ArchetypeCSRef().IsInstanceOf(targetUnitEntry.ObjectRef.GUID)) {
         RemoveSpawnEntryUnit(unit, targetUnitEntry);
       } else {
         bool hasSelectedUnit(VirtualPathingUnit u) {

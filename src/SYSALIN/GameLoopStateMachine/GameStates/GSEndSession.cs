@@ -57,8 +57,8 @@ namespace SYSALIN.GameLoopStateMachine.GameStates
                 ClientState.LocalPlayerStats.IsPlaying.Value = false;
                 // Removed before adding so the handler is never attached twice; the next scene
                 // loaded moves the game to the tally screen.
-                SceneManager.sceneLoaded -= OnSceneLoaded;
-                SceneManager.sceneLoaded += OnSceneLoaded;
+                UnityEngine.SceneManagement.SceneManager.sceneLoaded -= OnSceneLoaded;
+                UnityEngine.SceneManagement.SceneManager.sceneLoaded += OnSceneLoaded;
             }
             
             SendAnalytics();
