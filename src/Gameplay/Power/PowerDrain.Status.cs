@@ -16,6 +16,7 @@ namespace Gameplay.Power
 
         private UnityEvent<bool> _onIsOnStateChanged;
         private Func<bool, bool, bool> _addedToPowerSystemChanged;
+        private Func<bool, bool, bool> _allowChange;
         private bool? _lastReportedState;
 
         /// <summary>
@@ -41,23 +42,25 @@ namespace Gameplay.Power
         public bool AddedToPowerSystem => Propagator != null;
 
         /// <summary>
-        /// A check that can refuse a change of the power state (old state, new state); setting it
-        /// replaces the check set before.
+        /// A check asked on each change of the power state (old state, new state) that answers
+        /// true to prevent the change; setting it replaces the check set before.
         /// </summary>
         public Func<bool, bool, bool> AddedToPowerSystemChanged
         {
             get => _addedToPowerSystemChanged;
             set
             {
-                if (_addedToPowerSystemChanged != null)
+                if (_allowChange != null)
                 {
-                    IsOn.UnregisterCondition(_addedToPowerSystemChanged);
+                    IsOn.UnregisterCondition(_allowChange);
+                    _allowChange = null;
                 }
 
                 _addedToPowerSystemChanged = value;
                 if (value != null)
                 {
-                    IsOn.Register(value);
+                    _allowChange = (oldState, newState) => !value(oldState, newState);
+                    IsOn.Register(_allowChange);
                 }
             }
         }
