@@ -1,7 +1,5 @@
 using System.Collections.Generic;
-using SYSALIN.Client.Ship.Hull;
 using UnityEngine;
-using UnityEngine.Events;
 
 namespace Gameplay.Atmosphere
 {
@@ -24,21 +22,6 @@ namespace Gameplay.Atmosphere
         /// The grid cells of the room, as positions in the ship's space.
         /// </summary>
         public readonly HashSet<Vector3> ShipPoints = new HashSet<Vector3>();
-
-        /// <summary>
-        /// Raised when a light source controller of some room is ready, so lights that found
-        /// none can look again.
-        /// </summary>
-        public static readonly UnityEvent onControllerInitialized = new UnityEvent();
-
-        /// <summary>
-        /// The light source controller that serves the room: the nearest one above it in the
-        /// hierarchy; none for no room.
-        /// </summary>
-        public static ILightSourceController GetRelatedController(Room room)
-        {
-            return room != null ? room.GetComponentInParent<ILightSourceController>() : null;
-        }
 
         private readonly List<Object> _registeredObjects = new List<Object>();
 
