@@ -31,6 +31,37 @@ namespace ResourceAssets
         public bool DisplayAsFirstItem => false;
 
         /// <summary>
+        /// Tokens paid out when the achievement is claimed.
+        /// </summary>
+        [UnityEngine.SerializeField] public int tokens;
+
+        /// <summary>
+        /// The asset handed out when the achievement is claimed; null for none.
+        /// </summary>
+        [UnityEngine.SerializeField] public UnityEngine.Object reward;
+
+        /// <summary>
+        /// Set when claiming must not also unlock the starting items.
+        /// </summary>
+        [UnityEngine.SerializeField] public bool forceStartsUnlocked;
+
+        /// <summary>
+        /// The achievement's id on Steam.
+        /// </summary>
+        public string SteamAPIName => resource != null ? resource.AchievementID : string.Empty;
+
+        public int Tokens => tokens;
+
+        public UnityEngine.Object Reward => reward;
+
+        /// <summary>
+        /// The type of the reward; null while there is none.
+        /// </summary>
+        public System.Type RewardType => reward != null ? reward.GetType() : null;
+
+        public bool ForceStartsUnlocked => forceStartsUnlocked;
+
+        /// <summary>
         /// The items claiming this achievement unlocks; empty while it has no asset.
         /// </summary>
         public List<UnlockItemDef> Rewards => resource != null && resource.UnlockableItem != null ? resource.UnlockableItem : new List<UnlockItemDef>();

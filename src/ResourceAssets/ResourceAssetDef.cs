@@ -22,6 +22,8 @@ namespace ResourceAssets
 
         public GUIDUnion Guid => assetGuid;
 
+        public GUIDUnion AssetGUID => assetGuid;
+
         public T Asset => resource;
 
         public override UnityEngine.Object AssetObject => resource;
