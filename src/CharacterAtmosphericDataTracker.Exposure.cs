@@ -45,3 +45,14 @@ public partial class CharacterAtmosphericDataTracker
         }
     }
 }
+
+public partial class CharacterAtmosphericDataTracker
+{
+    /// <summary>
+    /// Whether the point lies on a room's edge rather than inside a room: it belongs to no room.
+    /// </summary>
+    public bool IsOnBoundry(Gameplay.Atmosphere.RoomPoint point)
+    {
+        return point != null && point._cachedRoom == null;
+    }
+}

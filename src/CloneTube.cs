@@ -426,7 +426,7 @@ public class CloneTube : MonoBehaviourPun, IAbilityActivator, IPunObservable
              var diPossibleGuids = ResourceManager.Instance.PurchasableItems.Where((KeyValuePair<GUIDUnion, PurchasableItem> x) =>
              {
                  var item = ResourceManager.Instance.GetCarryableResourceAsset(x.Key);
-                 return item != null && x.Value.ItemCategory == ResourceAssets.PurchasableItemCategory.Crafting && x.Value.ItemSubCategory == ResourceAssets.PurchasableItemSubCategory.Data;
+                 return item != null && x.Value.ItemCategory == ResourceAssets.PurchasableItemParentCategory.Crafting && x.Value.ItemSubCategory == ResourceAssets.PurchasableItemSubCategory.Data;
              });
 
              var list = diPossibleGuids.Select(x => x.Key).ToList();

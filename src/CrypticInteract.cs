@@ -38,6 +38,7 @@ using UnityEngine.InputSystem;
         public override bool IsConcurrent => true;
         
         public InputActionReferences InputActionReferences => _cryptic.InputActionReferences;
+        public IAbilityActivator MainAbilityActivator;
         public IAbilityActivator AbilityActivator { get => MainAbilityActivator; set => MainAbilityActivator = value; }
         public float MaxInteractionDistance { get => maxInteractionDistance; set => maxInteractionDistance = value; }
 

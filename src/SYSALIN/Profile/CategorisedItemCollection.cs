@@ -99,6 +99,26 @@ namespace SYSALIN.Profile
                     (sessionItemCollection.ContainsKey(container) && sessionItemCollection[container].Contains(guid));
         }
 
+        /// <summary>
+        /// Whether the item is held under any container of that unlock category.
+        /// </summary>
+        public bool HasItem(IUnlockableDataContainer.EUnlockCategory category, GUIDUnion guid)
+        {
+            bool InnerCheck(Dictionary<IResourceAssetContainer, List<GUIDUnion>> dictToCheck)
+            {
+                foreach (var entry in dictToCheck)
+                {
+                    if (entry.Key is IUnlockableDataContainer unlockable && unlockable.Category == category && entry.Value.Contains(guid))
+                    {
+                        return true;
+                    }
+                }
+                return false;
+            }
+
+            return InnerCheck(persistentItemCollection) || InnerCheck(sessionItemCollection);
+        }
+
         #endregion
 
         #region Access Operations

@@ -1,0 +1,28 @@
+using Photon.Pun;
+using UnityEngine;
+
+/// <summary>
+/// The network identity of a synced object: the view id of the PhotonView on it. Objects that are
+/// not synced have no valid key.
+/// </summary>
+public struct CGInstanceKey
+{
+    public int ViewId;
+
+    public static CGInstanceKey FromGameObject(GameObject gameObject)
+    {
+        PhotonView view = gameObject != null ? gameObject.GetComponent<PhotonView>() : null;
+        return new CGInstanceKey { ViewId = view != null ? view.ViewID : 0 };
+    }
+
+    public bool IsValid() => ViewId > 0;
+
+    /// <summary>
+    /// The object the key stands for, where its view is known here; null otherwise.
+    /// </summary>
+    public GameObject RetrieveAuthorativeObject()
+    {
+        PhotonView view = IsValid() ? PhotonView.Find(ViewId) : null;
+        return view != null ? view.gameObject : null;
+    }
+}
