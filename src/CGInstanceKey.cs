@@ -18,6 +18,16 @@ public struct CGInstanceKey
     public bool IsValid() => ViewId > 0;
 
     /// <summary>
+    /// The T on the object the key stands for; null when the object or the component is not
+    /// there. The scene is where the object is looked for; its views are all known here.
+    /// </summary>
+    public T ResolveComponent<T>(object scene) where T : class
+    {
+        GameObject target = RetrieveAuthorativeObject();
+        return target != null ? target.GetComponent(typeof(T)) as T : null;
+    }
+
+    /// <summary>
     /// The object the key stands for, where its view is known here; null otherwise.
     /// </summary>
     public GameObject RetrieveAuthorativeObject()

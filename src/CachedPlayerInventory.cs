@@ -7,4 +7,9 @@ using UnityEngine;
 public class CachedPlayerInventory : MonoBehaviour
 {
     public readonly List<GUIDUnion> Items = new List<GUIDUnion>();
+
+    public void AddItem(GUIDUnion item)
+    {
+        Items.Add(item);
+    }
 }

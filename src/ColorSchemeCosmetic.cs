@@ -9,4 +9,9 @@ public class ColorSchemeCosmetic : SelfReferencingScriptableObject
     [ColorUsage(false, false)] public Color primary = default;
     [ColorUsage(false, false)] public Color secondary = default;
     [ColorUsage(false, false)] public Color tertiary = default;
+
+    /// <summary>
+    /// The prefab the scheme is shown on, one per ship rarity.
+    /// </summary>
+    public GameObject[] spawnPrefab = new GameObject[0];
 }

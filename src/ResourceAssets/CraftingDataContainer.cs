@@ -30,7 +30,7 @@ namespace ResourceAssets
             var vGuidSource = sourceItem.unionType;
             foreach (var vItemExchangeType in itemExchangeRulesList)
             {
-                if ((ResourceAssetRef)vGuidSource == (ResourceAssetRef)vItemExchangeType.SourceItemType) //is a source we allow
+                if ((long)vGuidSource == (long)vItemExchangeType.SourceItemType) //is a source we allow
                 {
                     foreach (var vExchangeableItem in vItemExchangeType.ItemRef)
                     {
@@ -69,6 +69,11 @@ namespace ResourceAssets
         IPresentableResourceAsset
     {
         [SerializeField] public CraftingRules crafting;
+
+        /// <summary>
+        /// The tag a player earns by turning the craftable in.
+        /// </summary>
+        [SerializeField] public CsTagRef craftTag;
         public readonly PurchasableItemSubCategory cox;
 
         public PurchasableItemSubCategory Category => PurchasableItemSubCategory.Blueprint;
@@ -95,6 +100,11 @@ namespace ResourceAssets
         [Code.Utilities.Attributes.BoolToggleButtons("Can be Recycled", "Cannot be Recycled")]
         public bool CanBeRecycled;
         public ResourceCurrency Recycle;
+
+        /// <summary>
+        /// What creating the item costs, one entry per resource.
+        /// </summary>
+        public List<ResourceCurrency> Cost => new List<ResourceCurrency> { Creation };
 
         public bool CanBePrinted => CraftingMethod == CraftMethod.PrintDrone;
         public bool CanBeExchanged => CraftingMethod == CraftMethod.ItemExchange;

@@ -113,6 +113,15 @@ public struct GUIDUnion : IEquatable<GUIDUnion>, IComparable<GUIDUnion>
     /// <summary>The id in the form it is sent over the network, which is the id itself.</summary>
     public GUIDUnion ToNetworkHack() => this;
 
+    /// <summary>The kind part of the id (its Derived half) as a union type.</summary>
+    public GUIDType unionType => (GUIDType)Derived;
+
+    /// <summary>The id of the kind itself: the Derived half with no instance.</summary>
+    public GUIDUnion Base => new GUIDUnion(Derived, 0);
+
+    /// <summary>How the asset with this id is shown: its icon and rarity.</summary>
+    public AssetAppearance AppearanceData => AssetAppearance.For(this);
+
     /// <summary>The whole 64-bit value.</summary>
     public long guidWidth => Int1Union;
 

@@ -100,6 +100,9 @@ namespace ResourceAssets
         /// <summary>The id this refers to.</summary>
         public GUIDUnion TargetGuid => guid;
 
+        /// <summary>The kind part of the id this refers to.</summary>
+        public GUIDUnion.GUIDType unionType => guid.unionType;
+
         public GUIDUnion AssetGUID => guid;
 
         /// <summary>The referred asset's name, or its id as text while none is listed.</summary>

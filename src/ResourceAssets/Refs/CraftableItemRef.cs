@@ -7,4 +7,9 @@ using ResourceAssets;
 [Serializable]
 public class CraftableItemRef : ResourceAssetRef<CraftingDataContainer, UnityEngine.Object, CraftableItemDef>
 {
+    /// <summary>The id of the craftable as text.</summary>
+    public string Id => guid.Id;
+
+    /// <summary>The tag turning the craftable in earns; null while it resolves to none.</summary>
+    public CsTagRef CraftTagRef => Def?.craftTag;
 }
