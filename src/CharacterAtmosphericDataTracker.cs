@@ -103,7 +103,7 @@ public partial class CharacterAtmosphericDataTracker : MonoBehaviour
         {
             Room = newRoom.Get(newPoint);
         }
-        else if (!Room.ShipPoints.Contains(newPoint + newRoom.transform.position))
+        else if (!Room.ShipPoints.Contains(newPoint.transform.localPosition + newRoom.transform.position))
         {
             Room = newRoom.Get(newPoint);
         }

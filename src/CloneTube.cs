@@ -13,6 +13,7 @@ using UnityEngine.Events;
 using Opsive.UltimateCharacterController.AddOns.Multiplayer.Demo;
 using Opsive.UltimateCharacterController.Events;
 using SYSALIN.Ship.Modules;
+using SYSALIN.Network;
 using Opsive.UltimateCharacterController.Traits;
 using Gameplay.Carryables;
 using UI.LoadoutTerminal;

@@ -14,4 +14,9 @@ public static class FmodEventPathExtensions
     /// A new instance of the event at the path.
     /// </summary>
     public static EventInstance EventInstance(this string eventPath) => FMODUnity.RuntimeManager.CreateInstance(eventPath);
+
+    /// <summary>
+    /// A new instance of the referenced event.
+    /// </summary>
+    public static EventInstance EventInstance(this FMODUnity.EventReference eventReference) => FMODUnity.RuntimeManager.CreateInstance(eventReference);
 }
