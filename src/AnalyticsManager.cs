@@ -582,7 +582,7 @@ public class AnalyticsManager
         var activeCell = module.Charges.Max(s => s.Percent);
         var data = new Dictionary<string, object>();
         data.Add("batteryType", activeCell);
-        data.Add("moduleId", module.GUID.ToString());
+        data.Add("moduleId", module.ContainerGuid.ToString());
 
         SendPlayfabEvent("Battery", data);
     }
@@ -594,7 +594,7 @@ public class AnalyticsManager
     public void SendDatalog(SYSALIN.Objects.CarryableObject datalog)
     {
         var data = new Dictionary<string, object>();
-        data.Add("datalogId", datalog.GUID.ToString());
+        data.Add("datalogId", datalog.ContainerGuid.ToString());
 
         SendPlayfabEvent("Datalog", data);
     }
@@ -732,7 +732,7 @@ public class AnalyticsManager
                     {
                         var data2 = new Dictionary<string, object>();
                         data2.Add("datalogName", cargo.Name);
-                        data2.Add("file_id", cargo.GUID.ToString());
+                        data2.Add("file_id", cargo.ContainerGuid.ToString());
                         SendPlayfabEvent("DatalogAcquired", data2);
                     }
                 }

@@ -1,8 +1,8 @@
 /// <summary>
-/// What a fabricator terminal is used for: printing items or inscribing them.
+/// What the fabricator's shop panel is used for.
 /// </summary>
 public enum FabricatorMode
 {
-    Fabricator = 0,
-    Inscription,
+    Fabricator,
+    Inscription
 }

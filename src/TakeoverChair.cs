@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using SYSALIN.Ship.Modules;
+using SYSALIN.StarSystem.Orbits;
 using Gameplay.Carryables;
 using Opsive.UltimateCharacterController.Character;
 using Opsive.UltimateCharacterController.Game;
@@ -19,7 +20,7 @@ using UnityEngine.Serialization;
 /// Seat taken over by handing the PhotonView's ownership to the requesting player; ownership change
 /// drives the occupied and freed events.
 /// </summary>
-public class TakeoverChair : ChairBase, IOnPhotonViewOwnerChange, IInRoomCallbacks, IAbilityActivator
+public partial class TakeoverChair : ChairBase, IOnPhotonViewOwnerChange, IInRoomCallbacks, IAbilityActivator
 {
     public enum TakeoverRequestBlockage
     {

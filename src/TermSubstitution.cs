@@ -1,18 +1,19 @@
-using System.Collections.Generic;
+using System.Text.RegularExpressions;
+using UnityEngine.Localization.Settings;
 
 /// <summary>
-/// Game terms written into texts as [[Key]], replaced by the term's display name.
+/// Puts the localized text in place of the term keys a string holds ("#Fabricator_Error_NoCrate").
 /// </summary>
 public static class TermSubstitution
 {
     /// <summary>
-    /// The display name of each term, by key.
+    /// A term key: '#', a letter, and a name with at least one underscore, so colour codes such
+    /// as "#EC1E24FF" are left alone.
     /// </summary>
-    public static readonly Dictionary<string, string> Terms = new Dictionary<string, string>();
+    private static readonly Regex TermPattern = new Regex(@"#[A-Za-z][A-Za-z0-9]*_[A-Za-z0-9_]*");
 
     /// <summary>
-    /// The text with every [[Key]] of a known term replaced by its display name; unknown terms
-    /// stay as written.
+    /// The text with each term key replaced by its entry in the default string table.
     /// </summary>
     public static string TermSubstitute(this string text)
     {
@@ -20,12 +21,7 @@ public static class TermSubstitution
         {
             return text;
         }
-
-        foreach (KeyValuePair<string, string> term in Terms)
-        {
-            text = text.Replace("[[" + term.Key + "]]", term.Value);
-        }
-
-        return text;
+        string table = LocalizationSettings.StringDatabase.DefaultTable;
+        return TermPattern.Replace(text, match => match.Value.GetLocalized(table));
     }
 }

@@ -257,7 +257,7 @@ namespace ResourceAssets
                     continue;
                 }
 
-                if (def.UnlockOptions.UnlockCriteria == UnlockCriteriaType.Rank)
+                if (def.UnlockOptions.UnlockCriteria == UnlockCriteriaType.PlayerRank)
                 {
                     if (rank == def.UnlockOptions.RankToUnlock)
                     {

@@ -11,9 +11,14 @@ namespace Gameplay.CompositeWeapons
     /// Scope that zooms the control-feed camera and gathers aim-assist targets; it gets input by
     /// registering with its pivot.
     /// </summary>
-    public class WeaponScope
+    public partial class WeaponScope
         : WeaponElement, IReceiveWeaponInput, IModifierSource, IWeaponMirrorAware
     {
+        /// <summary>
+        /// The prefab the weapon builds this element from: the element itself.
+        /// </summary>
+        public WeaponScope ElementPrefab => this;
+
         public StatMod[] ZoomedInStatModifiers;
         public Action<Vector2> OnScopeInput;
 

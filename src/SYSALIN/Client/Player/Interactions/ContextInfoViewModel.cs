@@ -84,6 +84,31 @@ namespace SYSALIN.Client.Player.Interactions
     /// </summary>
     public class ContextInfoViewModel
     {
+        public ContextInfoViewModel()
+        {
+        }
+
+        /// <summary>
+        /// A copy of the original model with the modifier applied to the copy; the original stays
+        /// as it was.
+        /// </summary>
+        public ContextInfoViewModel(ContextInfoViewModel original, ContextInfoModifier modifier = null)
+        {
+            if (original != null)
+            {
+                foreach (var field in typeof(ContextInfoViewModel).GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic))
+                {
+                    field.SetValue(this, field.GetValue(original));
+                }
+
+                if (original.Tags != null)
+                {
+                    Tags = new List<CsTag>(original.Tags);
+                }
+            }
+
+            modifier?.Modify(this);
+        }
 
         public string Header;
         public string Body;
@@ -104,6 +129,62 @@ namespace SYSALIN.Client.Player.Interactions
         public CellModule Module;
 
         public bool IncludeChildStatCollections;
+
+        /// <summary>
+        /// Whether recycling the item is known to be possible; Unknown when the item never said.
+        /// </summary>
+        public enum Recyclability
+        {
+            Unknown,
+            NonRecyclable,
+            Recyclable
+        }
+
+        public Recyclability recyclability;
+
+        /// <summary>
+        /// The tag the recycler matches to decide whether the item dissolves into a learnable
+        /// blueprint.
+        /// </summary>
+        public CsTag RecyclabilityTag;
+
+        /// <summary>
+        /// Second line under the header (a mutator's secondary name); null hides it.
+        /// </summary>
+        public string SecondaryName;
+
+        /// <summary>
+        /// Action text of a purchasable entry ("equip", "unlock", "Locked"...), shown as its name.
+        /// </summary>
+        public string Text;
+
+        public EContextInfoState State;
+
+        /// <summary>
+        /// An override context always shows as affordable in shop lists.
+        /// </summary>
+        public bool Override;
+
+        public ActivityViewModel[] Activities;
+
+        /// <summary>
+        /// The model behind the context (a weapon's view model for a turret).
+        /// </summary>
+        public object Data;
+
+        public bool ShouldBeShown = true;
+
+        public ModuleBoosterType? boosterType;
+
+        /// <summary>
+        /// Played when the context popup shows this model.
+        /// </summary>
+        public FMODUnity.EventReference sound;
+
+        /// <summary>
+        /// Runs when the popup stops showing this model.
+        /// </summary>
+        public Action FinishCallback = delegate { };
 
         public GUIDUnion AssetGuid
         {
