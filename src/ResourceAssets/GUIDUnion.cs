@@ -248,10 +248,15 @@ public struct GUIDUnion : IEquatable<GUIDUnion>, IComparable<GUIDUnion>
     public static implicit operator bool(GUIDUnion guid) => !guid.IsUnassigned();
 
     /// <summary>
-    /// The id an asset is listed under: its own id for a self-referencing asset, else the one
+    /// The id a self-referencing data asset carries; null gives Empty.
+    /// </summary>
+    public static implicit operator GUIDUnion(SelfReferencingScriptableObject asset) => asset == null ? Empty : asset.ContainerGuid;
+
+    /// <summary>
+    /// The id an object is listed under: its own id for a self-referencing asset, else the one
     /// its container holds it under; null gives Empty.
     /// </summary>
-    public static implicit operator GUIDUnion(UnityEngine.Object asset)
+    public static GUIDUnion Of(UnityEngine.Object asset)
     {
         if (asset is ISelfReferencingResourceAsset selfReferencing)
         {

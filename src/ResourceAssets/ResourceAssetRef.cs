@@ -164,7 +164,7 @@ namespace ResourceAssets
         /// <summary>Points the reference at the asset the object is listed as.</summary>
         public void SetObject(UnityEngine.Object obj)
         {
-            guid = obj;
+            guid = GUIDUnion.Of(obj);
         }
 
         /// <summary>True when the reference is there and names an asset.</summary>

@@ -54,7 +54,7 @@ namespace ResourceAssets
         {
             if (assetGuid.IsUnassigned() && resource != null)
             {
-                assetGuid = resource;
+                assetGuid = GUIDUnion.Of(resource);
             }
         }
 

@@ -29,7 +29,7 @@ namespace SYSALIN.Profile
                     collection.TryUnlock(asset.ContainerGuid);
                     break;
                 case UnityEngine.Object obj when obj != null:
-                    collection.TryUnlock(obj);
+                    collection.TryUnlock(GUIDUnion.Of(obj));
                     break;
             }
 

@@ -448,8 +448,8 @@ namespace SYSALIN.Profile
 			helmet = (HelmetCosmetic) ValidateLoadoutGuid(current.helmet, def1.helmet);
 			suit = (SuitCosmetic) ValidateLoadoutGuid(current.suit, def1.suit);
 			projection = (SYSALIN.Client.PlayerData.ProjectionCosmetic) ValidateLoadoutGuid(current.projection, def1.projection);
-			jetPack = (JetpackItem) ValidateLoadoutGuid(current.jetPack, def1.jetPack);
-			jetpackTrail = (PlayerJetpackTrail) ValidateLoadoutGuid(current.jetpackTrail, def1.jetpackTrail);
+			jetPack = (JetpackItem) ValidateLoadoutGuid(GUIDUnion.Of(current.jetPack), GUIDUnion.Of(def1.jetPack));
+			jetpackTrail = (PlayerJetpackTrail) ValidateLoadoutGuid(GUIDUnion.Of(current.jetpackTrail), GUIDUnion.Of(def1.jetpackTrail));
 			chest = (ChestCosmetic) ValidateLoadoutGuid(current.chest, def1.chest);
 			colorScheme = (ColorSchemeCosmetic) ValidateLoadoutGuid(current.colorScheme, def1.colorScheme);
 			shoulder = (ShoulderCosmetic) ValidateLoadoutGuid(current.shoulder, def1.shoulder);
@@ -483,8 +483,8 @@ namespace SYSALIN.Profile
 				new Tuple<GUIDUnion, GUIDUnion>(data.PlayerLoadout.LoadoutData.helmet, data.Profile.CurrentHelmetGuid),
 				new Tuple<GUIDUnion, GUIDUnion>(data.PlayerLoadout.LoadoutData.suit, data.Profile.CurrentSuitGuid),
 				new Tuple<GUIDUnion, GUIDUnion>(data.PlayerLoadout.LoadoutData.projection, data.Profile.CurrentProjectionGuid),
-				new Tuple<GUIDUnion, GUIDUnion>(data.PlayerLoadout.LoadoutData.jetPack, data.Profile.CurrentJetpackGuid),
-				new Tuple<GUIDUnion, GUIDUnion>(data.PlayerLoadout.LoadoutData.jetpackTrail, data.Profile.CurrentJetpackTrailGuid),
+				new Tuple<GUIDUnion, GUIDUnion>(GUIDUnion.Of(data.PlayerLoadout.LoadoutData.jetPack), data.Profile.CurrentJetpackGuid),
+				new Tuple<GUIDUnion, GUIDUnion>(GUIDUnion.Of(data.PlayerLoadout.LoadoutData.jetpackTrail), data.Profile.CurrentJetpackTrailGuid),
 				new Tuple<GUIDUnion, GUIDUnion>(data.PlayerLoadout.LoadoutData.chest, data.Profile.CurrentChestGuid),
 				new Tuple<GUIDUnion, GUIDUnion>(data.PlayerLoadout.LoadoutData.colorScheme, data.Profile.CurrentColorSchemeGuid),
 				new Tuple<GUIDUnion, GUIDUnion>(data.PlayerLoadout.LoadoutData.shoulder, data.Profile.CurrentShoulderGuid),
