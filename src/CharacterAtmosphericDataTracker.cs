@@ -55,7 +55,7 @@ public partial class CharacterAtmosphericDataTracker : MonoBehaviour
             // All cached location data is cleared on a platform change so no room from the old
             // platform is used.
             CollectionPoint = null;
-            AtmosphereData = null;
+            AtmosphereData = default;
             Room = null;
             ConnectedSpacePlatform = platform;
             OnUpdateSpacePlatform?.Invoke(platform);

@@ -14,6 +14,11 @@ public class ClassifierData : ScriptableObject
     [System.NonSerialized] public Gameplay.Quests.Quest scenarioOwner;
     
     public string Id => classifier?.Id;
+
+    /// <summary>
+    /// The checks that must all pass for the classifier's actions to be chosen.
+    /// </summary>
+    [System.NonSerialized] public System.Collections.Generic.List<System.Func<Classifier.ClassifierContext, bool>> Conditions = new System.Collections.Generic.List<System.Func<Classifier.ClassifierContext, bool>>();
     
     public override string ToString()
     {

@@ -30,6 +30,17 @@ public class CoroutineHelper : MonoBehaviour
     public Coroutine RunCoroutine(IEnumerator routine) => StartCoroutine(routine);
 
     /// <summary>
+    /// Runs the action once the seconds have passed.
+    /// </summary>
+    public Coroutine WaitForSeconds(float seconds, Action action) => StartCoroutine(WaitThenRun(seconds, action));
+
+    private static IEnumerator WaitThenRun(float seconds, Action action)
+    {
+        yield return new WaitForSeconds(seconds);
+        action?.Invoke();
+    }
+
+    /// <summary>
     /// Starts the coroutine on the runner, as RunCoroutine.
     /// </summary>
     public Coroutine InvokeAction(IEnumerator routine) => RunCoroutine(routine);

@@ -43,6 +43,17 @@ public class CraftData
 
     public CraftableDataList craftableDataList;
 
+    /// <summary>
+    /// The crafting rules of the craftable with this id; the default rules when the crafting
+    /// container is not loaded or does not list it.
+    /// </summary>
+    public CraftingRules GetCraftRules(GUIDUnion guid)
+    {
+        CraftingDataContainer container = CraftingDataContainer.Instance;
+        CraftableItemDef def = container != null ? container.Get(guid) : null;
+        return def != null ? def.CraftingRules : default;
+    }
+
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void FillShop()
     {

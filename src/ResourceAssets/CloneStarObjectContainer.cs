@@ -48,6 +48,9 @@ namespace ResourceAssets
 
         public bool DisplayAsFirstItem => false;
 
+        /// <summary>The object's name; empty while the def has none.</summary>
+        public string ObjectName => resource != null ? resource.name : string.Empty;
+
         /// <summary>The runtime type of the object; null while the def has none.</summary>
         public System.Type Type => resource != null ? resource.GetType() : null;
         public IResourceAssetContextInfo ContextInfo

@@ -66,6 +66,20 @@ namespace SYSALIN.Profile
         public static int ShipRarity;
 
         /// <summary>
+        /// What the player has drawn from each metagame container (reward pools), by the
+        /// container's id.
+        /// </summary>
+        public static readonly Dictionary<GUIDUnion, MetagameData> metagameDataContainers = new Dictionary<GUIDUnion, MetagameData>();
+
+        /// <summary>
+        /// The unlockable items drawn from one metagame container.
+        /// </summary>
+        public class MetagameData
+        {
+            public List<UnlockItemRef> UnlockedUnlockableItemRefs = new List<UnlockItemRef>();
+        }
+
+        /// <summary>
         /// The profile data of the loaded player profile; null before one is loaded.
         /// </summary>
         public static PlayerData Instance => PlayerProfile.instance?.localProfile;
