@@ -74,6 +74,13 @@ namespace ResourceAssets
         /// The tag a player earns by turning the craftable in.
         /// </summary>
         [SerializeField] public CsTagRef craftTag;
+
+        /// <summary>
+        /// The item this craftable upgrades; empty when it upgrades none.
+        /// </summary>
+        [SerializeField] public GUIDUnion upgradesItem;
+
+        public TaskCampaignData GetTaskCampaignData() => upgradesItem.IsUnassigned() ? null : new TaskCampaignData { GUIDItemToUpgrade = upgradesItem };
         public readonly PurchasableItemSubCategory cox;
 
         public PurchasableItemSubCategory Category => PurchasableItemSubCategory.Blueprint;

@@ -100,6 +100,9 @@ namespace ResourceAssets
         /// <summary>The id this refers to.</summary>
         public GUIDUnion TargetGuid => guid;
 
+        /// <summary>Holds once the reference names an asset an enabled container lists.</summary>
+        public ResolveCondition OnResolve => new ResolveCondition(() => IsValidRef);
+
         /// <summary>The kind part of the id this refers to.</summary>
         public GUIDUnion.GUIDType unionType => guid.unionType;
 
