@@ -255,6 +255,36 @@ public class FabricationTab : FabricatorActionTab
         }
     }
 
+    /// <summary>
+    /// Shows the alloy the pending order costs and checks the tab's errors again.
+    /// </summary>
+    public void UpdateStats()
+    {
+        if (alloyCost != null && ShopPanel != null)
+        {
+            alloyCost.text = ShopPanel.PendingCost.ToString();
+        }
+
+        CheckErrors();
+    }
+
+    /// <summary>
+    /// Shows the alloy the fabricator's current tier needs, read straight from the document,
+    /// for when the tab itself is not set up yet. A tier with no entry shows 0.
+    /// </summary>
+    public static void UpdateStatsNow(UIDocument document, SYSALIN.Ship.Modules.FabricatorModule fabricator, List<int> metalsRequiredByIndex)
+    {
+        Label cost = document != null ? document.rootVisualElement?.Q<Label>("alloyCost") : null;
+        if (cost == null)
+        {
+            return;
+        }
+
+        int tier = fabricator != null ? fabricator.CurrentTier : 0;
+        int required = metalsRequiredByIndex != null && tier >= 0 && tier < metalsRequiredByIndex.Count ? metalsRequiredByIndex[tier] : 0;
+        cost.text = required.ToString();
+    }
+
     #region Items and Market Events
 
     public void UpdateAlloyLabel(int obj)

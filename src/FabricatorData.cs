@@ -27,6 +27,52 @@ public class FabricatorData
     public Action<bool> InsertedItemWasBlankCrate;
     public PurchasableItem SocketItem;
 
+    /// <summary>
+    /// Reveals the shop's items to the players as the fabricator unlocks them.
+    /// </summary>
+    public ItemRevealer Revealer;
+
+    /// <summary>
+    /// The alloy each fabricator tier needs, by tier index.
+    /// </summary>
+    public System.Collections.Generic.List<int> metalsRequiredByIndex = new System.Collections.Generic.List<int>();
+
+    /// <summary>
+    /// The state of each tier's printing slot, by tier index.
+    /// </summary>
+    public System.Collections.Generic.List<TierHandler> tierHandlers = new System.Collections.Generic.List<TierHandler>();
+
+    /// <summary>
+    /// The least of each material that printing an item from the source has used, by source.
+    /// </summary>
+    public readonly System.Collections.Generic.Dictionary<GUIDUnion, System.Collections.Generic.List<double>> materialMinimumUseds =
+        new System.Collections.Generic.Dictionary<GUIDUnion, System.Collections.Generic.List<double>>();
+
+    /// <summary>
+    /// The recorded minimum material uses of the source; null when none are recorded.
+    /// </summary>
+    public System.Collections.Generic.List<double> GetMaterialMinimumUseds(GUIDUnion source)
+    {
+        materialMinimumUseds.TryGetValue(source, out var uses);
+        return uses;
+    }
+
+    /// <summary>
+    /// One tier's printing slot and what it holds.
+    /// </summary>
+    public class TierHandler
+    {
+        public TierState state = new TierState();
+    }
+
+    /// <summary>
+    /// Whether a tier's slot holds only the default item.
+    /// </summary>
+    public class TierState
+    {
+        public bool IsDefaultItem = true;
+    }
+
     public bool _operating;
     public Action<bool> OnWorkingChanged;
 
