@@ -162,13 +162,13 @@ public partial class InscriptionTab : FabricatorActionTab
         if (!canAfford)
             DisplayError(FabricationTab.ERROR_CANT_AFFORD_MESSAGE.TermSubstitute(), "fabrication-cant-afford");
 
-        socket.Show(crate);
+        socket.Show(crate.Context);
 
         ProcessDuration = crate.FabricateableAsset.FabricationSpeed;
 
         #region Price Checking
 
-        output.Show(crate);
+        output.Show(crate.Context);
 
         OnActionRequested = () =>
         {
