@@ -6,7 +6,7 @@ namespace ResourceAssets
     /// <summary>
     /// Every def of the enabled containers, by kind.
     /// </summary>
-    public static class ResourceAssetRegistry
+    public static partial class ResourceAssetRegistry
     {
         /// <summary>The defs of type T in every enabled container, in container order.</summary>
         public static IEnumerable<T> AllDefs<T>()

@@ -49,6 +49,8 @@ namespace Gameplay.Terminals {
         public bool PowerDependant = false;
 
         public HDAdditionalCameraData cameraData;
+        [SerializeField] public Type[] _activatedAbilityTypes = Array.Empty<Type>();
+        [SerializeField] public string[] _activatedCharacterStates = Array.Empty<string>();
         public Type[] ActivatedAbilityTypes {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get => _activatedAbilityTypes;
@@ -142,7 +144,7 @@ namespace Gameplay.Terminals {
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void OnPowerStateChange(bool isOn) {
             if (uiDoc is null) return;
-            interactClicker.IsInteractable = isOn;
+            interactClicker.IsInteractive = isOn;
             
             // The overlay also shows while powered if the UI root is not enabled in the hierarchy.
             offlineOverlay.SetActive(!isOn || !uiDoc.rootVisualElement.enabledInHierarchy);

@@ -115,6 +115,28 @@ namespace SYSALIN.Network
         }
 
         /// <summary>
+        /// Registers the handler for the named global event (Opsive's event bus); it is
+        /// unregistered with the rest of the collection.
+        /// </summary>
+        public void Register(string eventName, Action handler)
+        {
+            Opsive.Shared.Events.EventHandler.RegisterEvent(eventName, handler);
+            autoUnsubscribe.Add(() => Opsive.Shared.Events.EventHandler.UnregisterEvent(eventName, handler));
+        }
+
+        public void Register<T>(string eventName, Action<T> handler)
+        {
+            Opsive.Shared.Events.EventHandler.RegisterEvent(eventName, handler);
+            autoUnsubscribe.Add(() => Opsive.Shared.Events.EventHandler.UnregisterEvent(eventName, handler));
+        }
+
+        public void Register<T1, T2>(string eventName, Action<T1, T2> handler)
+        {
+            Opsive.Shared.Events.EventHandler.RegisterEvent(eventName, handler);
+            autoUnsubscribe.Add(() => Opsive.Shared.Events.EventHandler.UnregisterEvent(eventName, handler));
+        }
+
+        /// <summary>
         /// Removes every handler that Add subscribed to this input action.
         /// </summary>
         public void Remove(InputAction action)

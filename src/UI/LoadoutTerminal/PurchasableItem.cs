@@ -1,4 +1,5 @@
 using Client.Player.Interactions;
+using Opsive.UltimateCharacterController.Inventory;
 using UnityEngine;
 using UnityEngine.Assertions;
 using UnityEngine.UIElements;
@@ -8,7 +9,7 @@ namespace UI.LoadoutTerminal
     /// <summary>
     /// One shop entry: its GUID, category, craft rules, display context and unlock state.
     /// </summary>
-    public class PurchasableItem
+    public partial class PurchasableItem
     {
         public ResourceAssets.CraftingRules CraftingRules;
         public ContextInfoViewModel Context;
@@ -30,7 +31,7 @@ namespace UI.LoadoutTerminal
                 category = value;
             }
         }
-        public ResourceAssets.PurchasableItemParentCategory ParentCategory => Category.ParentCategory;
+        public ResourceAssets.PurchasableItemParentCategory ParentCategory => (ResourceAssets.PurchasableItemParentCategory)((byte)Category & 0xF0);
         public GUIDUnion GUID
         {
             get

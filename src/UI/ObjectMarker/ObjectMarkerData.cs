@@ -34,11 +34,11 @@ namespace UI.ObjectMarker
         {
             {
                 EMarkerModifiers.Highlight,
-                new[] { Style.FromUSS("marker-mod-highlight") }
+                "marker-mod-highlight"
             },
             {
                 EMarkerModifiers.Elite,
-                new[] { Style.FromUSS("marker-mod-elite") }
+                "marker-mod-elite"
             }
         };
         /// <summary>
@@ -136,7 +136,7 @@ namespace UI.ObjectMarker
             {
                 if (TargetLock is null) return false;
 
-                return TargetLock.Status is TargetLockStatus.Locked;
+                return TargetLock.State is TargetLockState.Locked;
             }
         }
 
@@ -162,7 +162,7 @@ namespace UI.ObjectMarker
         public bool ShowHealthBarCondition
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => (ShowHealthBar.Value && HasReceivedDamage) || LockedOn || Ve.Focused;
+            get => (ShowHealthBar.Value && HasReceivedDamage) || LockedOn || IsFocused;
         }
         
         [MethodImpl(MethodImplOptions.NoInlining)]
