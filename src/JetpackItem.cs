@@ -12,6 +12,12 @@ public class JetpackItem : CharacterItem, ISelfReferencingResourceAsset
 {
     [SerializeField]
     public GUIDUnion assetGUID;
+
+    /// <summary>
+    /// The jetpack object put on the player.
+    /// </summary>
+    [SerializeField]
+    public GameObject spawnPrefab;
     
     public UltimateCharacterLocomotion _characterLocomotion = null;
     public FlyJetpack _flyAbility = null;

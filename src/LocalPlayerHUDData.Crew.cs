@@ -9,6 +9,17 @@ public partial class LocalPlayerHUDData
     public EventVariable<bool> RedAlertState = new EventVariable<bool>();
 
     /// <summary>
+    /// Where the player's air comes from: "atmosphere", or "jetpack" while breathing from the
+    /// jetpack's tank.
+    /// </summary>
+    public class OxygenExposure
+    {
+        public string State = "atmosphere";
+    }
+
+    public OxygenExposure ExposureState = new OxygenExposure();
+
+    /// <summary>
     /// Whether the local player has muted the other players.
     /// </summary>
     public EventVariable<bool> MuteOthers = new EventVariable<bool>();

@@ -10,4 +10,9 @@ public class PlayerFlashlight : SelfReferencingScriptableObject
     /// The texture used as the light cookie.
     /// </summary>
     public Texture2D lightCookie;
+
+    /// <summary>
+    /// The flashlight the player carries.
+    /// </summary>
+    public GameObject prefab;
 }

@@ -14,4 +14,9 @@ public class PlayerJetpackTrail : MonoBehaviour
 {
     [SerializeField]
     public VisualEffect trailVFX;
+
+    /// <summary>
+    /// The trail object put on the player's jetpack.
+    /// </summary>
+    public GameObject trailPrefab;
 }

@@ -15,4 +15,9 @@ public partial class PlayerShip
     }
 
     public ShipInfo MyShipInfo = new ShipInfo();
+
+    /// <summary>
+    /// Where the ship was last hit, in world space.
+    /// </summary>
+    public UnityEngine.Vector3 LastImpactLocation;
 }

@@ -27,6 +27,11 @@ public class ArmorPatternCosmetic : SelfReferencingScriptableObject
 [CreateAssetMenu(fileName = "HelmetCosmetic", menuName = "SYSALIN/Cosmetics/Helmet Cosmetic")]
 public class HelmetCosmetic : SelfReferencingScriptableObject, IMeshCosmetic
 {
+    /// <summary>
+    /// The prefab that shows the cosmetic, one per ship rarity.
+    /// </summary>
+    public GameObject[] spawnPrefab;
+
     public Mesh mesh;
     public Material material;
     public Material[] materials;
@@ -50,6 +55,11 @@ public class HelmetCosmetic : SelfReferencingScriptableObject, IMeshCosmetic
 [CreateAssetMenu(fileName = "ChestCosmetic", menuName = "SYSALIN/Cosmetics/Chest Cosmetic")]
 public class ChestCosmetic : SelfReferencingScriptableObject, IMeshCosmetic
 {
+    /// <summary>
+    /// The prefab that shows the cosmetic, one per ship rarity.
+    /// </summary>
+    public GameObject[] spawnPrefab;
+
     public Mesh mesh;
     public Material material;
     public Material[] materials;
@@ -67,6 +77,11 @@ public class ChestCosmetic : SelfReferencingScriptableObject, IMeshCosmetic
 [CreateAssetMenu(fileName = "ShoulderCosmetic_", menuName = "SYSALIN/Cosmetics/Shoulder Cosmetic")]
 public class ShoulderCosmetic : SelfReferencingScriptableObject, IMeshCosmetic
 {
+    /// <summary>
+    /// The prefab that shows the cosmetic, one per ship rarity.
+    /// </summary>
+    public GameObject[] spawnPrefab;
+
     public Mesh mesh;
     public Material material;
     public Material[] materials;
@@ -86,6 +101,11 @@ public class ShoulderCosmetic : SelfReferencingScriptableObject, IMeshCosmetic
 [CreateAssetMenu(fileName = "PlayerSuitVariation_", menuName = "SYSALIN/Cosmetics/Suit Cosmetic")]
 public class SuitCosmetic : SelfReferencingScriptableObject, IMeshCosmetic
 {
+    /// <summary>
+    /// The prefab that shows the cosmetic, one per ship rarity.
+    /// </summary>
+    public GameObject[] spawnPrefab;
+
     public Mesh body;
     public Mesh arm;
     public Material material;

@@ -86,7 +86,7 @@ namespace Gameplay.CompositeWeapons
 			where T : Utilities.ModifiablePrimitive
 		{
 			var matchingStat = stats.First(x => x.Type == (int)type);
-			return matchingStat.Primary.Copy<T>();
+			return matchingStat.Data.Copy<T>();
 		}
 
 

@@ -314,7 +314,7 @@ namespace Gameplay.CompositeWeapons
 
 		{
 			var matchingStat = stats.First(x => x.Type == (int)type);
-			return matchingStat.Primary.Copy<T>();
+			return matchingStat.Data.Copy<T>();
 		}
 
 		/// <summary>

@@ -158,7 +158,7 @@ namespace SYSALIN.Space
         {
             if (o)
             {
-                HostingObject.sector.orbitObjectsInSector.Remove(HostingObject);
+                HostingObject.sector.spaceObjects.Remove(HostingObject);
                 Destroy(HostingObject.gameObject);
             }
         }
