@@ -2,8 +2,8 @@ using System;
 using System.Collections.Generic;
 
 /// <summary>
-/// SettingsManager's settings by id, each starting at its default choice, and the event told when
-/// the settings are applied.
+/// SettingsManager's settings by id, each starting at its default choice, the HUD customisation,
+/// and the event told when the settings are applied.
 /// </summary>
 public partial class SettingsManager
 {
@@ -13,6 +13,16 @@ public partial class SettingsManager
     };
 
     private readonly Dictionary<SettingsId, SettingChoice> _choices = new Dictionary<SettingsId, SettingChoice>();
+
+    private readonly CustomisationSettings _customisationSettings = new CustomisationSettings();
+
+    /// <summary>
+    /// The player's HUD customisation, kept for the session.
+    /// </summary>
+    public CustomisationSettings GetCustomisationSettings()
+    {
+        return _customisationSettings;
+    }
 
     /// <summary>
     /// Told each time the settings are applied.
