@@ -325,7 +325,7 @@ namespace SYSALIN.Ship.Modules
                 SessionBasedUnlockPool != null && SessionBasedUnlockPool.Contains(guid);
             var isTierFull = CanAutoRecycleOnTier(CurrentTier);
             var isRecycleableByDefault =
-                autoRecycleItems.Contains(guid);
+                autoRecycleItems.Exists(item => item != null && item.IsInstanceOf(guid));
             return (isTierFull && hasItemAlreadyBeenUsed) || isRecycleableByDefault;
         }
 
@@ -342,7 +342,7 @@ namespace SYSALIN.Ship.Modules
 
                     if (outcome && !isUpgrading && socketedObject.ItemData.canDestroy &&
                         (FactoryLogic.IsCraftableAvailable(socketedObject.ItemData) ||
-                         CanAutoRecycleItem(socketedObject)))
+                         CanAutoRecycleItem(socketedObject.ContainerGuid)))
                     {
                         Socket.ReturnHeldObject();
                     }

@@ -1,7 +1,7 @@
 using FMOD.Studio;
 using FMODUnity;
 
-namespace UI
+namespace SYSALIN.UI
 {
     /// <summary>
     /// The looping pulse heard while the dock works: started once, stopped on demand.

@@ -1,6 +1,6 @@
 using FMODUnity;
 
-namespace UI
+namespace SYSALIN.UI
 {
     /// <summary>
     /// The interface's lasting sounds.
