@@ -117,6 +117,14 @@ namespace SYSALIN.Ship.Hull
             OnRemoveCarryablePassthrough(this, payload);
         }
 
+        /// <summary>
+        /// The held object is let go, as when it is used up or dropped.
+        /// </summary>
+        public void HandleDrop()
+        {
+            RemoveToCarrier();
+        }
+
         public void ReturnHeldObject()
         {
             RemoveToCarrier();

@@ -58,7 +58,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
             {
                 if (socket.CarryablesSocket == null)
                     return;
-                onCarryableStateChanged(socket.CarryablesSocket, socket.CarryablesSocket.CarryableState);
+                onCarryableStateChanged(socket.CarryablesSocket, socket.CarryablesSocket.CurrentState);
             }
         }
 
