@@ -73,6 +73,11 @@ namespace SYSALIN.Space
 
         public bool IsAsteroid => isAsteroid;
 
+        /// <summary>
+        /// The spawn configuration the object was made from, kept so it can be respawned alike.
+        /// </summary>
+        [NonSerialized] public object Config;
+
         private OrbitLogic _orbitLogic;
 
         public PhotonView PV => photonView;
