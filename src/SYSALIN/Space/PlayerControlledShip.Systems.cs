@@ -97,6 +97,8 @@ namespace SYSALIN.Space
 
         public ScanComponent ScanComponent => GetComponentInChildren<ScanComponent>();
 
+        public Gameplay.Ship.ShipLightController LightController => GetComponentInChildren<Gameplay.Ship.ShipLightController>();
+
         /// <summary>
         /// The ship's fixed resource sockets, gathered once.
         /// </summary>
