@@ -27,6 +27,20 @@ namespace SYSALIN.Ship
             Add(eventName, owner, handler);
         }
 
+        /// <summary>
+        /// Listens on <paramref name="eventName"/> with a handler of any shape; it hears what is
+        /// published with the matching arguments.
+        /// </summary>
+        public void SubscribeDelegate(string eventName, object owner, Delegate handler)
+        {
+            Add(eventName, owner, handler);
+        }
+
+        public void UnsubscribeDelegate(string eventName, object owner, Delegate handler)
+        {
+            Remove(eventName, owner, handler);
+        }
+
         public void Unsubscribe(string eventName, object owner, Action<SilentModeState> handler)
         {
             Remove(eventName, owner, handler);
@@ -47,6 +61,18 @@ namespace SYSALIN.Ship
             foreach (var (_, handler) in listeners.ToArray())
             {
                 (handler as Action<T>)?.Invoke(value);
+            }
+        }
+
+        /// <summary>
+        /// Tells every listener on <paramref name="eventName"/> that takes these two values.
+        /// </summary>
+        public void Publish<T1, T2>(string eventName, T1 first, T2 second)
+        {
+            if (!_channels.TryGetValue(eventName, out var listeners)) return;
+            foreach (var (_, handler) in listeners.ToArray())
+            {
+                (handler as Action<T1, T2>)?.Invoke(first, second);
             }
         }
 
