@@ -12,6 +12,12 @@ namespace Gameplay.Ship
         public SpacePlatforms.MovingSpacePlatform ShipMovementController;
 
         /// <summary>
+        /// The two booster nozzles; a canister in either boosts the ship.
+        /// </summary>
+        public BoosterNozzle boosterNozzle;
+        public BoosterNozzle boosterNozzle2;
+
+        /// <summary>
         /// Named input sources that are summed each refresh. Writing a key replaces that source,
         /// and removing it drops the source.
         /// </summary>
@@ -34,7 +40,7 @@ namespace Gameplay.Ship
         public Vector3 AppliedTorque;
 
         public float SilentModeMultiplier=0.5f;
-        public SilentModeState silentMode = SilentModeState.Off;
+        public SilentModeState silentMode = SilentModeState.Inactive;
 
         public bool boosted = false;
 
@@ -98,7 +104,7 @@ namespace Gameplay.Ship
         {
             base.Start();
 
-            SilentModeChange(SilentModeState.Off);
+            SilentModeChange(SilentModeState.Inactive);
             
             // Inputs are summed on a fixed timer at PhysicsRefresh instead of in FixedUpdate.
             InvokeRepeating(nameof(CalculateInputSum), 0,PhysicsUtility.PhysicsRefresh);
@@ -116,7 +122,7 @@ namespace Gameplay.Ship
                 silentMode = obj;
             }
 
-            if (silentMode == SilentModeState.On)
+            if (silentMode == SilentModeState.Active)
             {
                 // Snapshots the velocity at call time; the value is not updated afterward.
                 ThrustInputs["SilentModeInput"]=ShipMovementController.currentVelocity*SilentModeMultiplier;
@@ -233,7 +239,7 @@ namespace Gameplay.Ship
                 thrust.x * strifeDif,
                 thrust.y * elevationDif,
                 thrust.z * forwardDif)
-                     * ShipMovementController.RigidBody.mass;
+                     * ShipMovementController.Rigidbody.mass;
             
             // Inertia divides only when it is positive, so zero means no damping.
             if (ShipMovementController.positionalInertia > 0.0f)
@@ -243,7 +249,7 @@ namespace Gameplay.Ship
                 thrust.z /= ShipMovementController.positionalInertia;
             }
 
-            ShipMovementController.RigidBody.AddRelativeForce(thrust, ShipMovementController.ForceMode);
+            ShipMovementController.Rigidbody.AddRelativeForce(thrust, ShipMovementController.ForceMode);
             ShipMovementController.linearThrust = thrust;
             
             UnityEngine.Profiling.Profiler.EndSample();
@@ -262,7 +268,7 @@ namespace Gameplay.Ship
             torque = new Vector3(
                 0.1f * pitchDif * torque.x,
                 0.1f * yawDif * torque.y,
-                0.1f * rollDif * torque.z) * ShipMovementController.RigidBody.mass;
+                0.1f * rollDif * torque.z) * ShipMovementController.Rigidbody.mass;
 
             torque.x = float.IsNaN(torque.x) ? 0.0f : torque.x;
             torque.y = float.IsNaN(torque.y) ? 0.0f : torque.y;
@@ -277,7 +283,7 @@ namespace Gameplay.Ship
 
             if (float.IsNaN(torque.x)==false && float.IsNaN(torque.y) == false && float.IsNaN(torque.z) == false)
             {
-                ShipMovementController.RigidBody.AddRelativeTorque(torque, ShipMovementController.ForceMode);
+                ShipMovementController.Rigidbody.AddRelativeTorque(torque, ShipMovementController.ForceMode);
                 ShipMovementController.rotateThrust = torque;
             }
 
