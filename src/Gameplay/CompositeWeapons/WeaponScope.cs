@@ -180,7 +180,7 @@ namespace Gameplay.CompositeWeapons
                 if (CompositeWeapon.Target)
                 {
                     var loc =
-                        CompositeWeapon.Target.transform.position + CompositeWeapon.Target.Orbit.Velocity * 2;
+                        CompositeWeapon.Target.transform.position + CompositeWeapon.Target.OrbitLogic.Velocity * 2;
 
                     AimAssistTargets = new Dictionary<SpaceCraft, Vector3>();
                     AimAssistTargets.Add(CompositeWeapon.Target, loc);
@@ -193,7 +193,7 @@ namespace Gameplay.CompositeWeapons
                 {
                     var loc =
                         CompositeWeapon.TargetAimAssist.transform.position +
-                        CompositeWeapon.TargetAimAssist.Orbit.Velocity * AimAssist.LocationPrediction;
+                        CompositeWeapon.TargetAimAssist.OrbitLogic.Velocity * AimAssist.LocationPrediction;
 
                     AimAssistTargets = new Dictionary<SpaceCraft, Vector3>();
                     AimAssistTargets.Add(CompositeWeapon.TargetAimAssist, loc);

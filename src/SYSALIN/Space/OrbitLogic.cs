@@ -25,6 +25,19 @@ namespace SYSALIN.Space
 
         public Vector3 ObjectPosition => _owner.transform.position;
 
+        /// <summary>
+        /// How fast the object moves.
+        /// </summary>
+        public float speed => Velocity.magnitude;
+
+        /// <summary>
+        /// True when <paramref name="candidate"/> launched this object or carries it.
+        /// </summary>
+        public bool IsOwnedBy(OrbitObject candidate)
+        {
+            return candidate != null && (_owner.sourceSpacecraft == candidate || _owner.spatialParent == candidate);
+        }
+
         public Vector3 Position => ObjectPosition;
 
         public Vector3 Velocity

@@ -52,6 +52,11 @@ namespace SYSALIN.Space
 
         public bool IsSpaceHulk => isSpaceHulk;
 
+        /// <summary>
+        /// The spacecraft that launched this one, if any.
+        /// </summary>
+        public SpaceCraft Owner => sourceSpacecraft;
+
         public OrbitObject CurrentTarget
         {
             get => _currentTarget;

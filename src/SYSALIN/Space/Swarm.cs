@@ -29,7 +29,7 @@ namespace SYSALIN.Space
     /// Network-synced group of drones; AllDrones holds every drone ever added, Drones holds only
     /// the active ones.
     /// </summary>
-    public class Swarm : SpaceCraft, ISwarm
+    public partial class Swarm : SpaceCraft, ISwarm
     {
         public List<IDrone> _allDrones = new List<IDrone>();
         public List<IDrone> _activeDrones = new List<IDrone>();

@@ -31,6 +31,24 @@ namespace SYSALIN.Ship.Hull
 		}
 
 		/// <summary>
+		/// Parts of other objects that stay with this hull when it is rebuilt.
+		/// </summary>
+		public readonly System.Collections.Generic.List<Transform> PreservedElements = new System.Collections.Generic.List<Transform>();
+
+		/// <summary>
+		/// Keeps <paramref name="element"/> with the hull, or lets it go again.
+		/// </summary>
+		public void AddElementToPreserve(Transform element, bool preserve)
+		{
+			if (element == null) return;
+			PreservedElements.Remove(element);
+			if (preserve)
+			{
+				PreservedElements.Add(element);
+			}
+		}
+
+		/// <summary>
 		/// The silhouette the hull shows on the crew's displays.
 		/// </summary>
 		public int Silhouette;

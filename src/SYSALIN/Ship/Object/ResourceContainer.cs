@@ -41,6 +41,26 @@ namespace SYSALIN.Ship.Object
         /// A starting value stored with the object's extra data under <paramref name="key"/>, or
         /// the serialized starting amount when none is stored.
         /// </summary>
+        /// <summary>
+        /// Takes the container out of play: it leaves any carrier and holds nothing.
+        /// </summary>
+        public void ResetCarryable()
+        {
+            ReleaseFromCarrier();
+            Amount = 0f;
+        }
+
+        /// <summary>
+        /// Stops sending the container's state over the network.
+        /// </summary>
+        public void StopAsyncSync()
+        {
+            if (photonView != null)
+            {
+                photonView.Synchronization = ViewSynchronization.Off;
+            }
+        }
+
         public object GetInitialData(string key)
         {
             var stored = _extraData?[key];

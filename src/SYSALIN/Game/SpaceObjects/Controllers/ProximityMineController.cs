@@ -348,7 +348,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
         {
             // The mine leaves the orbit system before the explosion is created at its position.
             this.Space.OrbitLogic.System.RootOrbit.RemoveOrbiter(this.Space);
-            Explosion.Create(this.Space.ObjectPosition, this.blastRadius, default, this.damage.Value, this, false, this.DamageType);
+            Explosion.Create(this.Space.OrbitLogic.ObjectPosition, this.blastRadius, default, this.damage.Value, this, false, this.DamageType);
 
             ProxyService.LogisticsClientService().AddTutorialLogistic("MineExplosion");
         }

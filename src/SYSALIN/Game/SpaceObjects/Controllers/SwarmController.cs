@@ -138,17 +138,17 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
         public void CreateSwarm()
         {
             // Clears the list before refilling it so rebuilding never doubles the drones.
-            SpaceObject.Swarm.Clear();
+            SpaceObject.AllDrones.Clear();
             for (var i = 0; i < InitialDroneCount; i++)
             {
                 IOrbitObject drone = SpaceObject.MakeElement(droneRef.CloneStarObject, droneSpeed);
-                SpaceObject.Swarm.Add((Drone)drone);
+                SpaceObject.AllDrones.Add((Drone)drone);
             }
         }
 
         public void DronesMove()
         {
-            foreach (var drone in SpaceObject.Swarm)
+            foreach (var drone in SpaceObject.AllDrones)
             {
                 FlyDroneForwards(drone);
 
@@ -224,7 +224,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
 
         public void RefreshSwarmState(IOrbitObject latestDestroyedDrone)
         {
-            SpaceObject.Swarm.Clear();
+            SpaceObject.AllDrones.Clear();
 
             if (latestDestroyedDrone != null)
             {
@@ -259,8 +259,8 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
             if (_interceptDrone == null || ((IOrbitObject)_interceptDrone).IsDestroyed) //pick a new target drone if old one destroyed
             {
                 // A new intercept drone is picked at random and only when the swarm has drones.
-                if (SpaceObject.Swarm.Count > 0)
-                    _interceptDrone = SpaceObject.Swarm[Random.Range(0, SpaceObject.Swarm.Count)];
+                if (SpaceObject.AllDrones.Count > 0)
+                    _interceptDrone = SpaceObject.AllDrones[Random.Range(0, SpaceObject.AllDrones.Count)];
             }
         }
 
