@@ -29,6 +29,12 @@ namespace SYSALIN.Objects
         /// </summary>
         [NonSerialized] public ICarrierComponent NetworkedCarrier;
 
+        /// <summary>
+        /// True while a placement of the object is being worked out, and once it has been placed.
+        /// </summary>
+        [NonSerialized] public bool IsPlacementProcessing;
+        [NonSerialized] public bool IsPlaced;
+
         private Action<CarryableObject> _entityDestroyed;
 
         /// <summary>

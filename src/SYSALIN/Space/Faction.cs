@@ -8,6 +8,11 @@ namespace SYSALIN.Space
         public int ID;
         public FactionData.AttackState attackState = FactionData.AttackState.attackable;
 
+        /// <summary>
+        /// The kind of faction, as the faction table sets it.
+        /// </summary>
+        public FactionEnum FactionType = FactionEnum.None;
+
         public Faction(int id)
         {
             ID = id;

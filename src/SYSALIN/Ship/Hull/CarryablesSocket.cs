@@ -321,7 +321,7 @@ namespace SYSALIN.Ship.Hull {
         var payload = _carrier.Carryable;
         _carrier.StartEject(velocity, Enums.CarryableEjectMethod.JumpIntoSocket);
         payload.IsPlacementProcessing = false;
-        payload.SetCarrier(null);
+        payload.Carrier = null;
         payload.IsPlaced = true;
         OnObjectEjected.Invoke(payload.ContainerGuid);
     }
@@ -333,7 +333,7 @@ namespace SYSALIN.Ship.Hull {
     public void ReleaseCarryable() {
         var payload = _carrier.Carryable;
         payload.IsPlacementProcessing = false;
-        payload.SetCarrier(null);
+        payload.Carrier = null;
         payload.IsPlaced = true;
     }
 

@@ -43,6 +43,11 @@ namespace SYSALIN.Ship.Modules
         /// </summary>
         public event Action<CellModule> StateChanged;
 
+        /// <summary>
+        /// Told true when the module turns on and false when it turns off.
+        /// </summary>
+        public Action<bool> OnPowerStateChanged;
+
         public BuildSize SocketType => socketType;
 
         /// <summary>
@@ -97,6 +102,7 @@ namespace SYSALIN.Ship.Modules
         {
             _currentState = PowerDrain != null && PowerDrain.enabled ? ModuleState.On : ModuleState.Off;
             StateChanged?.Invoke(this);
+            OnPowerStateChanged?.Invoke(_currentState == ModuleState.On);
         }
     }
 }

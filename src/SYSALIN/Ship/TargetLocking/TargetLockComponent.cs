@@ -24,7 +24,7 @@ namespace SYSALIN.Ship.TargetLocking
     /// clients through the Photon stream, and drops locks when their target is destroyed, jumps
     /// away, loses its scanned identity or changes aggression.
     /// </summary>
-    public class TargetLockComponent : MonoBehaviourPun, IPunObservable, IInRoomCallbacks
+    public partial class TargetLockComponent : MonoBehaviourPun, IPunObservable, IInRoomCallbacks
     {
         /// <summary>
         /// Number of lock slots; TargetLockIdentifier below has one display label per slot, so the
