@@ -126,9 +126,9 @@ namespace SYSALIN.Space
                 int sleepyDroneCount = (int)stream.ReceiveNext();
                 // Both the missing-key case and the empty-list case count as nothing received for
                 // the star yet.
-                if (sleepyDroneCount > 0 && (!CreaturesManager.Instance.PhotonReceievedOrbitObjects.ContainsKey(Sector.Star.PhotonViewID) 
+                if (sleepyDroneCount > 0 && (!CreaturesManager.Instance.PhotonReceievedOrbitObjects.ContainsKey(Sector.Star.ViewID) 
                                          ||
-                                         CreaturesManager.Instance.PhotonReceievedOrbitObjects[Sector.Star.PhotonViewID].Count == 0))
+                                         CreaturesManager.Instance.PhotonReceievedOrbitObjects[Sector.Star.ViewID].Count == 0))
                 {
                     SetSynchState(ObjectSyncedState.InActive);
                     Debug_PhotonNetwork.LogSomething($"Swarm {name} has {sleepyDroneCount} active drones, from secondary");
