@@ -20,6 +20,13 @@ namespace SYSALIN.Space
         /// </summary>
         public TargetSelector TargetSelector { get; set; }
 
+        /// <summary>
+        /// The drones lost since the swarm last regrouped, and the latest of them.
+        /// </summary>
+        public readonly DroneSet Droneset = new DroneSet();
+
+        [System.NonSerialized] public Drone LastDrone;
+
         public Quaternion Rotation => transform.rotation;
 
         /// <summary>
@@ -39,9 +46,21 @@ namespace SYSALIN.Space
             if (drone == null) return instance as IOrbitObject;
             drone.ParentSwarm = this;
             drone.TargetSpeed = speed;
+            drone.OnDestroyed += OnDroneDestroyed;
             _activeDrones.Add(drone);
             DroneAdded?.Invoke(drone);
             return drone;
+        }
+
+        /// <summary>
+        /// Remembers a lost drone until the swarm regroups.
+        /// </summary>
+        public void OnDroneDestroyed(OrbitObject destroyed)
+        {
+            if (!(destroyed is Drone drone)) return;
+            _activeDrones.Remove(drone);
+            Droneset.Add(drone);
+            LastDrone = drone;
         }
 
         /// <summary>
