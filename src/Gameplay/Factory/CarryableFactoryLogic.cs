@@ -270,7 +270,7 @@ namespace Gameplay.Factory
                 Fabricator));
 
             // If no blank was collected
-            if (interactable.CarryableObject == null)
+            if (interactable.Payload == null)
             {
                 RecycleState = CarryableFactoryProcessState.Idle;
             }
@@ -288,9 +288,9 @@ namespace Gameplay.Factory
                 // reset overheat prevention measure
                 _recycleInterrupted = false;
 
-                if (interactable.CarryableObject != null)
+                if (interactable.Payload != null)
                 {
-                    var carriedCarryable = interactable.CarryableObject;
+                    var carriedCarryable = interactable.Payload;
                     if (CarryableFactoryUtils.IsBlankCrate(carriedCarryable.Guid))
                     {
                         _onRecyclerCarryableChanged?.Invoke(carriedCarryable);

@@ -91,6 +91,40 @@ namespace SYSALIN.Ship.Hull
         }
 
         /// <summary>
+        /// Sets the input and output roles and the state, without locks.
+        /// </summary>
+        public void SetSocketState(bool isInputSocket, bool isOutputSocket, SocketState fallbackState, SocketState state, bool notify)
+        {
+            SetSocketState(isInputSocket, false, isOutputSocket, false, fallbackState, state, notify);
+        }
+
+        /// <summary>
+        /// The carryable waiting to go into this socket once it is free.
+        /// </summary>
+        [NonSerialized] public CarryableObject QueuedObject;
+
+        /// <summary>
+        /// While set, the next one to take from the socket is turned away.
+        /// </summary>
+        [NonSerialized] public bool IsTakerBlocked;
+
+        public void BlockNextTaker(bool block)
+        {
+            IsTakerBlocked = block;
+        }
+
+        /// <summary>
+        /// Empties the socket so the next carryable can go in.
+        /// </summary>
+        public void FreeCarryablesSocket()
+        {
+            if (Payload != null)
+            {
+                ClearPayload();
+            }
+        }
+
+        /// <summary>
         /// Puts <paramref name="carryable"/> into the socket at once, without an insert animation.
         /// </summary>
         public void InsertImmediate(CarryableObject carryable, bool notify)

@@ -16,6 +16,41 @@ namespace SYSALIN.Ship.Modules
     public partial class CarryablesSocketProvider
     {
         /// <summary>
+        /// While set, queued carryables wait and are not put into sockets.
+        /// </summary>
+        [NonSerialized] public bool IsQueueBlocked;
+
+        public void BlockQueue(bool block)
+        {
+            IsQueueBlocked = block;
+        }
+
+        /// <summary>
+        /// Puts <paramref name="carryable"/> into the first free socket, or queues it on the first
+        /// socket when none is free; then blocks or unblocks the queue as asked.
+        /// </summary>
+        public void QueuedOrSocket(CarryableObject carryable, bool blockQueue)
+        {
+            if (carryable != null && Sockets != null)
+            {
+                foreach (var socket in Sockets)
+                {
+                    if (socket != null && socket.QueuedObject == carryable) socket.QueuedObject = null;
+                }
+                var free = Sockets.Find(socket => socket != null && socket.Payload == null);
+                if (free != null)
+                {
+                    free.InsertImmediate(carryable, true);
+                }
+                else if (Sockets.Count > 0 && Sockets[0] != null)
+                {
+                    Sockets[0].QueuedObject = carryable;
+                }
+            }
+            IsQueueBlocked = blockQueue;
+        }
+
+        /// <summary>
         /// The first socket that takes input.
         /// </summary>
         public CarryablesSocket InputCarryablesSocket => Sockets?.Find(socket => socket != null && socket.IsInput);
