@@ -5,6 +5,7 @@ using Photon.Pun;
 using SYSALIN.Objects;
 using SYSALIN.Ship.Hull;
 using SYSALIN.Ship.Object;
+using Gameplay.CompositeWeapons;
 using UnityEngine;
 
 namespace SYSALIN.Ship.Modules
@@ -54,6 +55,28 @@ namespace SYSALIN.Ship.Modules
         /// The first socket that takes input.
         /// </summary>
         public CarryablesSocket InputCarryablesSocket => Sockets?.Find(socket => socket != null && socket.IsInput);
+
+        /// <summary>
+        /// The first socket that holds something, or null.
+        /// </summary>
+        public CarryablesSocket CurrentSocketed => Sockets?.Find(socket => socket != null && socket.Payload != null);
+
+        /// <summary>
+        /// Wraps the socket on <paramref name="socketObject"/> in a proxy that calls
+        /// <paramref name="onPayloadChanged"/> whenever a carryable enters or leaves it.
+        /// </summary>
+        public static SocketCallbackProxy SetupSocketProxy(GameObject socketObject, Action<SocketCallbackProxy> onPayloadChanged)
+        {
+            var proxy = new SocketCallbackProxy { socket = socketObject != null ? socketObject.GetComponent<CarryablesSocket>() : null };
+            if (proxy.socket != null)
+            {
+                proxy.socket.OnAcquireCarryable += proxy.OnAcquireCarryablePassthrough;
+                proxy.socket.OnRemoveCarryable += proxy.OnRemoveCarryablePassthrough;
+            }
+            proxy.OnAcquireCarryable += onPayloadChanged;
+            proxy.OnRemoveCarryable += onPayloadChanged;
+            return proxy;
+        }
 
         /// <summary>
         /// The object in the first filled socket, or null.
