@@ -291,14 +291,14 @@ namespace Gameplay.Factory
                 if (interactable.Payload != null)
                 {
                     var carriedCarryable = interactable.Payload;
-                    if (CarryableFactoryUtils.IsBlankCrate(carriedCarryable.Guid))
+                    if (CarryableFactoryUtils.IsBlankCrate(carriedCarryable.ContainerGuid))
                     {
                         _onRecyclerCarryableChanged?.Invoke(carriedCarryable);
                     }
                     else
                     {
-                        this.Log("Recycled: " + carriedCarryable.Guid, LogCategoryConstants.Performance);
-                        OnCarryableRecycled?.Invoke(carriedCarryable.Guid);
+                        this.Log("Recycled: " + carriedCarryable.ContainerGuid, LogCategoryConstants.Performance);
+                        OnCarryableRecycled?.Invoke(carriedCarryable.ContainerGuid);
                     }
 
                     interactable.RemoveToCarrier();

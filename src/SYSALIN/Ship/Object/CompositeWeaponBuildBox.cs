@@ -42,6 +42,14 @@ namespace SYSALIN.Ship.Object
             }
         }
 
+        /// <summary>
+        /// Makes this box carry <paramref name="data"/>'s weapon.
+        /// </summary>
+        public void SetData(Gameplay.CompositeWeapons.CompositeWeaponData data)
+        {
+            WeaponDataRef = new CompositeWeaponDataRef { guid = data != null ? data.ContainerGuid : GUIDUnion.Empty };
+        }
+
         public override bool SerializeExtraData => true;
 
         /// <summary>

@@ -192,6 +192,18 @@ namespace SYSALIN.Space.Projectiles {
 
 		#region Public
 
+		/// <summary>
+		/// Readies the projectile as fired by <paramref name="source"/>, which it takes its
+		/// faction from, under <paramref name="projectileId"/>.
+		/// </summary>
+		public void Init(OrbitObject source, int projectileId) {
+			Source = source;
+			ProjectileId = projectileId;
+			if (source != null) {
+				Faction = source.Faction;
+			}
+		}
+
 		public void Awake() {
 			// -1 marks that no local destruction time has been set yet.
 			localDestructionTimeStamp = -1;
