@@ -23,6 +23,11 @@ namespace SYSALIN.Ship.Modules
         [NonSerialized] public bool sceneLoaded;
 
         /// <summary>
+        /// Where the fabricator keeps the metals crew members feed it.
+        /// </summary>
+        [SerializeField] public ElementsModule elementsModule;
+
+        /// <summary>
         /// The alloy the fabricator holds.
         /// </summary>
         public readonly ShipResourceData Alloy = new ShipResourceData();

@@ -362,7 +362,7 @@ namespace SYSALIN.Ship.Modules
                             CanAutoRecycleItem(recyclable.guid))
                         {
                             PhotonView.Get(recyclable.pickup.Clickable.Ref)
-                                      .RPC(Client.Constants.ExecRpcName, RpcTarget.MasterClient, 0, null);
+                                      .RPC(global::Client.Constants.ExecRpcName, RpcTarget.MasterClient, 0, null);
 
                             // Check if we should start to upgrade
                             if (MoreUpgradeTiersAvailable() is false)
@@ -393,7 +393,7 @@ namespace SYSALIN.Ship.Modules
                             }
 
                             PhotonView.Get(recyclable.pickup.Clickable.Ref)
-                                      .RPC(Client.Constants.ExecRpcName, RpcTarget.MasterClient, 0, null);
+                                      .RPC(global::Client.Constants.ExecRpcName, RpcTarget.MasterClient, 0, null);
                         }
                     }
                 }
