@@ -191,17 +191,17 @@ namespace SYSALIN.Space
         }
 
         /// <summary>
-        /// True when the object carries any of <paramref name="tags"/>, like
-        /// <see cref="StatTagCollection.HasLocalTags"/>.
+        /// True when the object carries every one of <paramref name="tags"/>; an empty or missing
+        /// list names no tags, so it is false.
         /// </summary>
         public bool HasTags(CsTag[] tags)
         {
-            if (tags == null || csTags == null) return false;
+            if (tags == null || tags.Length == 0 || csTags == null) return false;
             foreach (var tag in tags)
             {
-                if (Array.IndexOf(csTags, tag) >= 0) return true;
+                if (Array.IndexOf(csTags, tag) < 0) return false;
             }
-            return false;
+            return true;
         }
 
         public T GetClosestInHierarchy<T>() where T : Component
