@@ -10,6 +10,7 @@ namespace SYSALIN.Space
     {
         private readonly OrbitObject _owner;
         private Vector3 _velocity;
+        private OrbitSystemLogic _system;
 
         public OrbitLogic(OrbitObject owner)
         {
@@ -17,6 +18,11 @@ namespace SYSALIN.Space
         }
 
         private Rigidbody Body => _owner.GetComponent<Rigidbody>();
+
+        /// <summary>
+        /// The star system the object moves in.
+        /// </summary>
+        public OrbitSystemLogic System => _system ??= new OrbitSystemLogic(_owner);
 
         /// <summary>
         /// The object this motion belongs to.
