@@ -15,7 +15,7 @@ namespace SYSALIN.Space
         public OrbitSystemLogic(OrbitObject owner)
         {
             _owner = owner;
-            RootOrbit = new OrbitRoot();
+            RootOrbit = new OrbitRoot(this);
         }
 
         /// <summary>
