@@ -270,7 +270,7 @@ namespace Gameplay.Factory
                 Fabricator));
 
             // If no blank was collected
-            if (interactable.CarryableObject == null)
+            if (interactable.Payload == null)
             {
                 RecycleState = CarryableFactoryProcessState.Idle;
             }
@@ -288,17 +288,17 @@ namespace Gameplay.Factory
                 // reset overheat prevention measure
                 _recycleInterrupted = false;
 
-                if (interactable.CarryableObject != null)
+                if (interactable.Payload != null)
                 {
-                    var carriedCarryable = interactable.CarryableObject;
-                    if (CarryableFactoryUtils.IsBlankCrate(carriedCarryable.Guid))
+                    var carriedCarryable = interactable.Payload;
+                    if (CarryableFactoryUtils.IsBlankCrate(carriedCarryable.ContainerGuid))
                     {
                         _onRecyclerCarryableChanged?.Invoke(carriedCarryable);
                     }
                     else
                     {
-                        this.Log("Recycled: " + carriedCarryable.Guid, LogCategoryConstants.Performance);
-                        OnCarryableRecycled?.Invoke(carriedCarryable.Guid);
+                        this.Log("Recycled: " + carriedCarryable.ContainerGuid, LogCategoryConstants.Performance);
+                        OnCarryableRecycled?.Invoke(carriedCarryable.ContainerGuid);
                     }
 
                     interactable.RemoveToCarrier();
