@@ -464,7 +464,7 @@ namespace Gameplay.CompositeWeapons
 			{
 				var socketProvider = socket.GetComponent<CarryablesSocketProvider>();
 					
-				if(socketProvider.CheckPayloadType() == ResourceContainer.ResourceType.Ammunition)
+				if(socketProvider.CheckPayloadType().IsAmmunition())
 					containers.Add(socket);
 			}
 
@@ -534,7 +534,7 @@ namespace Gameplay.CompositeWeapons
 		{
 			if (socket.GetComponent<PayloadSocket>() is PayloadSocket carryPayload)
 			{
-				if (carryPayload.GetCarryContainer().carryPayload.resourceType == ResourceContainer.ResourceType.Ammunition)
+				if (carryPayload.GetCarryContainer().carryPayload.resourceType.IsAmmunition())
 				{
 					var resourceContainers = carryPayload.ResourceContainers;
 					

@@ -444,7 +444,7 @@ namespace Gameplay.CompositeWeapons
 			var activeTarget = PhotonView.Find(targetsPhotonViewIds[0])?.GetComponent<ITargetable>();
 
 			if (activeTarget is not null)
-				ActiveTargets = new List<WeaponTarget>() { new WeaponTarget(activeTarget) };
+				ActiveTargets = new List<WeaponTarget>() { new WeaponTarget((activeTarget as Component)?.transform) };
 		}
 
 		public override void OnPhotonSerializeView(PhotonStream stream, PhotonMessageInfo info)

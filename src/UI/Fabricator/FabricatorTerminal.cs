@@ -95,10 +95,10 @@ namespace UI.Fabricator
         public void SetupNewTabs()
         {
             // The tab order in the ribbon is fixed: fabricate, inscribe, recycle, upgrade.
-            fabricationTab = new FabricationTab(tabs.Tabs[0], this);
-            inscriptionTab = new InscriptionTab(tabs.Tabs[1], this);
-            recycleTab = new RecycleTab(tabs.Tabs[2], this);
-            upgradeTab = new UpgradeTab(tabs.Tabs[3], this);
+            fabricationTab = new FabricationTab { root = tabs.Tabs[0], data = Data };
+            inscriptionTab = new InscriptionTab { root = tabs.Tabs[1], data = Data };
+            recycleTab = new RecycleTab { root = tabs.Tabs[2], data = Data };
+            upgradeTab = new UpgradeTab { root = tabs.Tabs[3], data = Data };
         }
         public void PrintNow()
         {

@@ -29,7 +29,7 @@ namespace UI.LoadoutTerminal
         }
         public void Setup(AttachToPanelEvent evt)
         {
-            scrollList = scroll.Q<ScrollList<PurchasableItem>>();
+            scrollList = new ScrollList<PurchasableItem> { ve = scroll };
             // Binding happens once, on first attach, because the ScrollList child only exists
             // after the layout is attached.
             UnregisterCallback<AttachToPanelEvent>(Setup);
