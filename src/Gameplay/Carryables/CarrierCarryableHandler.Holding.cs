@@ -17,6 +17,8 @@ namespace Gameplay.Carryables
 
 		public CarryableObject Held => carrier?.Payload;
 
+		public CarryableObject Carryable => carrier?.Payload;
+
 		public CarryableObject NetworkedCarryable => carrier?.NetworkedPayload;
 
 		/// <summary>

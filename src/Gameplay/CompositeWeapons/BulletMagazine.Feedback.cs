@@ -57,6 +57,16 @@ namespace Gameplay.CompositeWeapons
 				ConsumeContainer(socket);
 		}
 
+		/// <summary>
+		/// Whether the socket holds a container of ammunition.
+		/// </summary>
+		public bool CheckSocketAmmoPayload(GameObject socket)
+		{
+			var payloadSocket = socket != null ? socket.GetComponent<PayloadSocket>() : null;
+			var container = payloadSocket != null ? payloadSocket.GetCarryContainer().carryPayload : null;
+			return container != null && container.resourceType.IsAmmunition();
+		}
+
 		public void TriggerChargedFire(object chargeData)
 		{
 			OnChargedFire?.Invoke(chargeData);

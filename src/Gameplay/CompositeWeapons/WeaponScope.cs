@@ -57,7 +57,7 @@ namespace Gameplay.CompositeWeapons
             {
                 // Each modifier is stored inverted, so a stat value of 2 contributes 0.5 to the
                 // zoom factor.
-                ZoomInModifier.AddModifier(mod.key, 1.0f / mod.value);
+                ZoomInModifier.AddModifier(FloatModifier.ScalarModifier(1.0f / mod.value));
             }
         }
 
@@ -175,7 +175,7 @@ namespace Gameplay.CompositeWeapons
             // then a general search; only the first match is sent over RPC.
             if (InputManager.IsBarrelCenterTemporaryRotationLimitDown())
             {
-                var ort = CompositeWeapon.Target.SharedComponent<SYSALIN.Objects.OrbitRigidbody>();
+                var ort = CompositeWeapon.Target.transform.SharedComponent<SYSALIN.Objects.OrbitRigidbody>();
 
                 if (CompositeWeapon.Target)
                 {
