@@ -109,7 +109,7 @@ namespace Gameplay.Factory
 
         public CarryablesSocket PrintSocket
         {
-            [MethodImpl(MethodImplOptions.NoInlining)] get => socketProvider.CarryablesSockets[printSocketIndex];
+            [MethodImpl(MethodImplOptions.NoInlining)] get => socketProvider.Sockets[printSocketIndex];
         }
 
         public CarryablesSocket RecycleSocket
@@ -126,7 +126,7 @@ namespace Gameplay.Factory
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Start()
         {
-            RecycleSocket.OnCarryableInserted += TryAutoRecyclePassthrough;
+            RecycleSocket.OnAcquireCarryable += TryAutoRecyclePassthrough;
 
             Fabricator.OnTierChange += OnFabricatorUpgraded;
         }
@@ -137,7 +137,7 @@ namespace Gameplay.Factory
             if (!socketProvider) return;
             try
             {
-                RecycleSocket.OnCarryableInserted -= TryAutoRecyclePassthrough;
+                RecycleSocket.OnAcquireCarryable -= TryAutoRecyclePassthrough;
             }
             catch (MissingReferenceException ex)
             {
@@ -225,11 +225,11 @@ namespace Gameplay.Factory
 
             interactable.SetSocketState(true, false, false, false, SocketState.Unavailable, SocketState.Provider, false);
             PrintState = CarryableFactoryProcessState.Finishing;
-            var copiedCarryable = PrintSocket.CarryableObject;
+            var copiedCarryable = PrintSocket.Payload;
             var state = copiedCarryable.GetComponent<CarryableFabricationState>();
 
             CarryableObjectInfo carryableObjectInfo =
-                SceneManager.GetActiveScene().FindObject(copiedCarryable.Guid);
+                SceneManager.GetActiveScene().FindObject(copiedCarryable.ContainerGuid);
             if (carryableObjectInfo)
                 carryableObjectInfo.OnInfoLoaded(() =>
                 {
@@ -262,7 +262,7 @@ namespace Gameplay.Factory
             RecycleState = CarryableFactoryProcessState.Waiting;
 
             CarryablesSocket interactable = RecycleSocket;
-            AlloyContainer alloyContainer = socketProvider.InputCarryablesSocket.CarryableObject.GetComponent<AlloyContainer>();
+            AlloyContainer alloyContainer = socketProvider.InputCarryablesSocket.Payload.GetComponent<AlloyContainer>();
             alloyContainer.AlloyAmount += amount;
 
             yield return new WaitForSeconds(CarryableFactoryUtils.GetRecycleAnimationDuration(
