@@ -13,6 +13,7 @@ using UI.LoadoutTerminal;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using System.Runtime.CompilerServices;
+using OutputSocket = SYSALIN.Ship.Hull.CarryablesSocket;
 
 namespace Gameplay.Factory
 {
@@ -214,7 +215,7 @@ namespace Gameplay.Factory
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
         public IEnumerator PostInsertProcess()
         {
-            CarryablesSocket interactable = PrintSocket;
+            OutputSocket interactable = PrintSocket;
             interactable.SetSocketState(true, false, false, false, SocketState.Unavailable, SocketState.Unavailable, false);
             interactable.BlockNextTaker(false);
 
@@ -261,7 +262,7 @@ namespace Gameplay.Factory
         {
             RecycleState = CarryableFactoryProcessState.Waiting;
 
-            CarryablesSocket interactable = RecycleSocket;
+            OutputSocket interactable = RecycleSocket;
             AlloyContainer alloyContainer = socketProvider.InputCarryablesSocket.Payload.GetComponent<AlloyContainer>();
             alloyContainer.AlloyAmount += amount;
 
