@@ -51,14 +51,14 @@ public partial class BasePlayerHUD : IDisposable
         this.data = data;
 
         this.data.OnCursorOut.SubscribeToAction(CursorOut);
-        this.data.OnTalking.SubscribeToAction(ToggleTalking);
+        this.data.IsTalking.SubscribeToAction(ToggleTalking);
 
         this.data.Role.SubscribeToAction(ChangeRole);
         this.data.ProjectionColor.SubscribeToAction(UpdateProjectionColor);
         this.data.Rank.SubscribeToAction(SetRank);
 
         // A value above -1 counts as max rank here; with -1 the roleState is left unchanged.
-        UpdateRankVisuals(data.EndgameRank > -1);
+        UpdateRankVisuals(data.EndgameRank.Value > -1);
     }
 
     public void CursorOut(bool obj) => root.SwitchState(PlayerHUDWidget.NORMAL_STATE);
@@ -188,7 +188,7 @@ public partial class BasePlayerHUD : IDisposable
     {
         // Null-conditional so Dispose is harmless when Init never ran.
         data?.OnCursorOut.UnsubscribeToAction(CursorOut);
-        data?.OnTalking.UnsubscribeToAction(ToggleTalking);
+        data?.IsTalking.UnsubscribeToAction(ToggleTalking);
 
         data?.Role.UnsubscribeToAction(ChangeRole);
         data?.ProjectionColor.UnsubscribeToAction(UpdateProjectionColor);

@@ -38,6 +38,9 @@ public struct GUIDUnion : IEquatable<GUIDUnion>, IComparable<GUIDUnion>
     [FieldOffset(0), JsonIgnore] public int Instance;
     [FieldOffset(4), JsonIgnore] public int Derived;
 
+    /// <summary>The whole 64-bit value again, for code that sends it over the network by reference.</summary>
+    [FieldOffset(0), JsonIgnore] public long _inst;
+
     private static readonly Dictionary<long, string> Names = new Dictionary<long, string>();
 
     public static readonly GUIDUnion Empty = default;
@@ -54,6 +57,7 @@ public struct GUIDUnion : IEquatable<GUIDUnion>, IComparable<GUIDUnion>
 
     public GUIDUnion(long value)
     {
+        _inst = 0;
         Instance = 0;
         Derived = 0;
         Int1Union = value;
@@ -70,6 +74,7 @@ public struct GUIDUnion : IEquatable<GUIDUnion>, IComparable<GUIDUnion>
     /// <summary>An id of the given kind and number.</summary>
     public GUIDUnion(int derived, int instance)
     {
+        _inst = 0;
         Int1Union = 0;
         Derived = derived;
         Instance = instance;
@@ -78,6 +83,7 @@ public struct GUIDUnion : IEquatable<GUIDUnion>, IComparable<GUIDUnion>
     /// <summary>The id the asset carries; Empty for none.</summary>
     public GUIDUnion(ISelfReferencingResourceAsset asset)
     {
+        _inst = 0;
         Instance = 0;
         Derived = 0;
         Int1Union = asset == null ? 0 : asset.ContainerGuid.Int1Union;
@@ -86,6 +92,7 @@ public struct GUIDUnion : IEquatable<GUIDUnion>, IComparable<GUIDUnion>
     /// <summary>Parses the text as Parse does; null or empty text gives Empty.</summary>
     public GUIDUnion(string text)
     {
+        _inst = 0;
         Instance = 0;
         Derived = 0;
         Int1Union = Parse(text).Int1Union;
@@ -99,6 +106,27 @@ public struct GUIDUnion : IEquatable<GUIDUnion>, IComparable<GUIDUnion>
 
     /// <summary>The id itself, for code that reads it as a wrapped value.</summary>
     public GUIDUnion Value => this;
+
+    /// <summary>The id in the form the platform's DLC records use: its text.</summary>
+    public string Redirect(DLCTag tag) => ToString();
+
+    /// <summary>The id in the form it is sent over the network, which is the id itself.</summary>
+    public GUIDUnion ToNetworkHack() => this;
+
+    /// <summary>The whole 64-bit value.</summary>
+    public long guidWidth => Int1Union;
+
+    /// <summary>The id itself, for code that reads it as an asset's id.</summary>
+    public GUIDUnion assetGUID => this;
+
+    /// <summary>The id as text, the form the save files store.</summary>
+    public string Id => ToString();
+
+    /// <summary>Takes the id that the text names, as Parse reads it.</summary>
+    public void Set(string id)
+    {
+        Int1Union = Parse(id).Int1Union;
+    }
 
     public bool IsEmpty => Int1Union == 0;
 
@@ -205,6 +233,23 @@ public struct GUIDUnion : IEquatable<GUIDUnion>, IComparable<GUIDUnion>
         }
 
         return Derived.ToString(CultureInfo.InvariantCulture) + ":" + Instance.ToString(CultureInfo.InvariantCulture);
+    }
+
+    /// <summary>True for an assigned id; an empty or invalid id counts as unset.</summary>
+    public static implicit operator bool(GUIDUnion guid) => !guid.IsUnassigned();
+
+    /// <summary>
+    /// The id an asset is listed under: its own id for a self-referencing asset, else the one
+    /// its container holds it under; null gives Empty.
+    /// </summary>
+    public static implicit operator GUIDUnion(UnityEngine.Object asset)
+    {
+        if (asset is ISelfReferencingResourceAsset selfReferencing)
+        {
+            return selfReferencing.ContainerGuid;
+        }
+
+        return From(asset);
     }
 
     public static bool operator ==(GUIDUnion a, GUIDUnion b) => a.Int1Union == b.Int1Union;

@@ -281,12 +281,12 @@ namespace Gameplay.CompositeWeapons
 			{
 				// continuousDelayDiode is used without a null check here, unlike in the continuous
 				// setup.
-				continuousDelayDiode.Deactivate();
+				continuousDelayDiode.TurnPowerOff();
 			});
 			
 			BeamFeeder.OnMaxFire?.AddListener(delegate
 			{
-				continuousDelayDiode.Activate();
+				continuousDelayDiode.TurnPowerOn();
 			});
 		}
 		public void SetupContinuousEffects()
@@ -294,7 +294,7 @@ namespace Gameplay.CompositeWeapons
 			ContinuousFireFeeder.OnMaxFire.AddListener(delegate
 			{
 				if (continuousDelayDiode)
-					continuousDelayDiode.Activate();
+					continuousDelayDiode.TurnPowerOn();
 
 				foreach (var effect in ContinuousFireFeeder.OnStartContinuousFireEffect)
 				{
@@ -305,7 +305,7 @@ namespace Gameplay.CompositeWeapons
 			ContinuousFireFeeder.OnPostFireRecover.AddListener(delegate
 			{
 				if (continuousDelayDiode)
-					continuousDelayDiode.Deactivate();
+					continuousDelayDiode.TurnPowerOff();
 			});
 		}
 		
@@ -344,7 +344,7 @@ namespace Gameplay.CompositeWeapons
 
 					foreach (var diode in chargeUpDiodes)
 					{
-						diode.Activate();
+						diode.TurnPowerOn();
 					}
 				}
 				else
@@ -361,7 +361,7 @@ namespace Gameplay.CompositeWeapons
 					
 					foreach (var diode in chargeUpDiodes)
 					{
-						diode.Deactivate();
+						diode.TurnPowerOff();
 					}
 				}
 			});

@@ -13,7 +13,6 @@ using UI.LoadoutTerminal;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using System.Runtime.CompilerServices;
-using OutputSocket = SYSALIN.Ship.Hull.CarryablesSocket;
 
 namespace Gameplay.Factory
 {
@@ -215,7 +214,7 @@ namespace Gameplay.Factory
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
         public IEnumerator PostInsertProcess()
         {
-            OutputSocket interactable = PrintSocket;
+            CarryablesSocket interactable = PrintSocket;
             interactable.SetSocketState(true, false, false, false, SocketState.Unavailable, SocketState.Unavailable, false);
             interactable.BlockNextTaker(false);
 
@@ -262,7 +261,7 @@ namespace Gameplay.Factory
         {
             RecycleState = CarryableFactoryProcessState.Waiting;
 
-            OutputSocket interactable = RecycleSocket;
+            CarryablesSocket interactable = RecycleSocket;
             AlloyContainer alloyContainer = socketProvider.InputCarryablesSocket.Payload.GetComponent<AlloyContainer>();
             alloyContainer.AlloyAmount += amount;
 

@@ -128,7 +128,7 @@ namespace SYSALIN.Game.Scenarios
 
                 void AddToSectorWhenArrived(JumpInController jic)
                 {
-                    GameSessionSectorManager.Instance.PopularSectorFinder.AddToSector(obj, obj.CurrentSector, false);
+                    GameSessionSectorManager.Instance.PopularSectorFinder.AddToSector(obj, obj.Sector, false);
                 }
             }
         }
@@ -145,7 +145,7 @@ namespace SYSALIN.Game.Scenarios
                 case DistributionMode.None:
                     for (int i = 0; i < spawnEntries.Count; i++)
                     {
-                        if (!spawnEntries[i].objectRef.IsValidRef()) { continue; }
+                        if (!spawnEntries[i].objectRef.IsValidRef) { continue; }
                         return spawnEntries[i].position;
                     }
                     // No valid entry, or an empty list, falls back to Vector3.zero.
@@ -175,7 +175,7 @@ namespace SYSALIN.Game.Scenarios
             {
                 return new List<OrbitObject>(1)
                 {
-                    SpawnObject(spawn.objectRef, handle),
+                    SpawnObject(spawn.ObjectRef, handle),
                 };
             }
             else if (spawn.spawnType.Equals(UnitEntry.UnitSpawnType.ObjectGroup))
@@ -556,7 +556,7 @@ namespace SYSALIN.Game.Scenarios
                 float angle = angleIncrement * i;
                 Vector3 dir = new Vector3(Mathf.Cos(angle), Mathf.Sin(angle));
                 dir.Normalize();
-                dir *= (float)(orbitRadius * Math.Sqrt(i / pointsIncrement));
+                dir *= (float)(orbitRadius * System.Math.Sqrt(i / pointsIncrement));
 
                 Vector3 position = spawnHandle.ReferenceCoordinates + dir;
 

@@ -27,7 +27,7 @@ namespace SYSALIN.Ship.Hull {
   /// release and eject calls to that carrier's handler. It also tracks its platform and state and
   /// listens for Photon room and ownership callbacks.
   /// </summary>
-  public class CarryablesSocket : OrbitObject, ICarryablesSocket, ICarrier, ICarrierComponent, IInRoomCallbacks, IOnPhotonViewOwnerChange {
+  public partial class CarryablesSocket : OrbitObject, ICarryablesSocket, ICarrier, ICarrierComponent, IInRoomCallbacks, IOnPhotonViewOwnerChange {
     /// <summary>
     /// Entries are dropped in OnPlayerLeftRoom when their photon owner leaves the room, so stale
     /// hover entries do not outlive a player.
@@ -82,7 +82,7 @@ namespace SYSALIN.Ship.Hull {
     public CarryableObject Payload => _carrier.Carryable;
     public CarryableObject NetworkedPayload => Payload;
     public bool IsInSpace => Ship?.CurrentState == PlayerControlledShipState.Void;
-    public PlayerControlledShip Ship => _module.controller;
+    public PlayerControlledShip Ship => _module.Ship;
 
     // Manual caching is necessary due to platform type
     // changing while OnDisable is still in effect and stuff.
@@ -323,6 +323,7 @@ namespace SYSALIN.Ship.Hull {
         payload.IsPlacementProcessing = false;
         payload.SetCarrier(null);
         payload.IsPlaced = true;
+        OnObjectEjected.Invoke(payload.ContainerGuid);
     }
 
     /// <summary>
