@@ -1,18 +1,27 @@
 using Gameplay.Terminals;
+using UnityEngine.UIElements;
 
 namespace UI.Fabricator
 {
     /// <summary>
-    /// A hint that one of the fabricator's actions is ready; emitting it sends the terminal's
-    /// screen to the view of that action.
+    /// A hint shown over the terminal that one of the fabricator's actions is ready; clicking it
+    /// emits it, which sends the terminal's screen to the view of that action, and closes it.
     /// </summary>
-    public abstract class FabricatorEmitTooltip
+    public abstract class FabricatorEmitTooltip : VisualElement
     {
+        public const string EMIT_TOOLTIP_CLASS = "fabricator-emit-tooltip";
+
         public FabricatorTerminal Terminal;
 
         protected FabricatorEmitTooltip(FabricatorTerminal terminal)
         {
             Terminal = terminal;
+            AddToClassList(EMIT_TOOLTIP_CLASS);
+            RegisterCallback<ClickEvent>(_ =>
+            {
+                Emit();
+                RemoveFromHierarchy();
+            });
         }
 
         public abstract TerminalScreen.EScreen Screen { get; }
