@@ -15,7 +15,7 @@ namespace Gameplay.CompositeWeapons
 	/// Magazine that draws charge from socketed batteries. On clients it reports charge as present
 	/// and leaves consumption to the owner.
 	/// </summary>
-	public class BatteryMagazine : WeaponMagazine, IMultiPhotonViewDependant, ISocketedWeaponMagazine
+	public partial class BatteryMagazine : WeaponMagazine, IMultiPhotonViewDependant, ISocketedWeaponMagazine
 	{
 		[SerializeField]
 		public float ammoChargeConsumption = 1;

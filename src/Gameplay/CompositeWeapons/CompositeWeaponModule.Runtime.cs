@@ -65,6 +65,27 @@ namespace Gameplay.CompositeWeapons
 		}
 
 		/// <summary>
+		/// Tells when the weapon's salvos start and stop.
+		/// </summary>
+		public class FireEvents
+		{
+			public event Action OnFireStartedEvent;
+			public event Action OnFireStoppedEvent;
+
+			public void RaiseFireStarted() => OnFireStartedEvent?.Invoke();
+
+			public void RaiseFireStopped() => OnFireStoppedEvent?.Invoke();
+		}
+
+		/// <summary>
+		/// Tells of each shot.
+		/// </summary>
+		public class ShotEvents
+		{
+			public UnityEngine.Events.UnityEvent onFireTriggered = new UnityEngine.Events.UnityEvent();
+		}
+
+		/// <summary>
 		/// Bullets a magazine holds when its prefab leaves the count at zero.
 		/// </summary>
 		public const float MagazineDefaultCapacity = 30f;
@@ -126,6 +147,24 @@ namespace Gameplay.CompositeWeapons
 		public bool mountForgiveness;
 
 		public TurretBlackboard blackboard;
+
+		private FireEvents cwPrefab;
+		private ShotEvents onFireEvent;
+
+		/// <summary>
+		/// The weapon's salvo start and stop events.
+		/// </summary>
+		public FireEvents CWPrefab => cwPrefab ??= new FireEvents();
+
+		/// <summary>
+		/// The weapon's shot events; each salvo counts as a shot.
+		/// </summary>
+		public ShotEvents OnFireEvent => onFireEvent ??= new ShotEvents();
+
+		/// <summary>
+		/// The unit the weapon aims at: the first active target's.
+		/// </summary>
+		public OrbitObject Target => activeTargets.Count > 0 ? activeTargets[0].TargetedUnit : null;
 		public AttachmentInfo attachmentInfo = new();
 		public WeaponDatabaseReference weaponDatabaseReference => new WeaponDatabaseReference { Module = this };
 
@@ -203,11 +242,14 @@ namespace Gameplay.CompositeWeapons
 		public void SignalStartSalvo()
 		{
 			OnSalvoStarted?.Invoke(barrelList.Count);
+			CWPrefab.RaiseFireStarted();
+			OnFireEvent.onFireTriggered.Invoke();
 		}
 
 		public void SignalEndSalvo()
 		{
 			OnSalvoEnded?.Invoke(barrelList.Count);
+			CWPrefab.RaiseFireStopped();
 		}
 
 		/// <summary>

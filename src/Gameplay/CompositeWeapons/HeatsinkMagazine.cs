@@ -8,7 +8,7 @@ namespace Gameplay.CompositeWeapons
 	/// Magazine that allows fire until heat reaches MaxHeat, then blocks it until heat drops below
 	/// MaxHeat.
 	/// </summary>
-	public class HeatsinkMagazine : WeaponMagazine
+	public partial class HeatsinkMagazine : WeaponMagazine
 	{
 		public float MaxHeat = 1.0f;
 		public ModifiableFloat HeatDissipationPerSec = new ModifiableFloat(CommonModifierNames.WeaponHeatDissipationMultiplier, 0.5f);

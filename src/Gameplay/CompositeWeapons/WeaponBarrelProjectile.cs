@@ -101,6 +101,74 @@ namespace Gameplay.CompositeWeapons
 			}
 		}
 
+		private UnityEngine.Events.UnityEvent onSpinupStarted;
+		private UnityEngine.Events.UnityEvent<float> onSpinupUpdated;
+		private UnityEngine.Events.UnityEvent onSpinupEnded;
+		private UnityEngine.Events.UnityEvent<float> onChargeupUpdated;
+
+		/// <summary>
+		/// The spin and charge notices as events for the barrel's effects; they follow the
+		/// OnSpinUpStart, OnSpinUpChanged, OnSpinUpEnd and OnChargeUpChanged actions.
+		/// </summary>
+		public UnityEngine.Events.UnityEvent OnSpinupStarted
+		{
+			get
+			{
+				if (onSpinupStarted == null)
+				{
+					onSpinupStarted = new UnityEngine.Events.UnityEvent();
+					OnSpinUpStart += onSpinupStarted.Invoke;
+				}
+				return onSpinupStarted;
+			}
+		}
+
+		public UnityEngine.Events.UnityEvent<float> OnSpinupUpdated
+		{
+			get
+			{
+				if (onSpinupUpdated == null)
+				{
+					onSpinupUpdated = new UnityEngine.Events.UnityEvent<float>();
+					OnSpinUpChanged += onSpinupUpdated.Invoke;
+				}
+				return onSpinupUpdated;
+			}
+		}
+
+		public UnityEngine.Events.UnityEvent OnSpinupEnded
+		{
+			get
+			{
+				if (onSpinupEnded == null)
+				{
+					onSpinupEnded = new UnityEngine.Events.UnityEvent();
+					OnSpinUpEnd += onSpinupEnded.Invoke;
+				}
+				return onSpinupEnded;
+			}
+		}
+
+		public UnityEngine.Events.UnityEvent<float> OnChargeupUpdated
+		{
+			get
+			{
+				if (onChargeupUpdated == null)
+				{
+					onChargeupUpdated = new UnityEngine.Events.UnityEvent<float>();
+					OnChargeUpChanged += onChargeupUpdated.Invoke;
+				}
+				return onChargeupUpdated;
+			}
+		}
+
+		/// <summary>
+		/// Firing at this barrel starting and stopping: its engage and disengage events.
+		/// </summary>
+		public UnityEngine.Events.UnityEvent OnFireStarted => OnFireEngaged;
+
+		public UnityEngine.Events.UnityEvent OnFireStopped => OnFireDissengage;
+
 		public void StartSpinUpEffect()
 		{
 			foreach (var effect in SpinUpFeeder.ShootingWhileSpinningBeginEffect)

@@ -11,7 +11,7 @@ namespace Gameplay.CompositeWeapons {
 	/// CanFire must return 0 or less to block firing; feeders treat any positive value as the
 	/// projectile allowance.
 	/// </summary>
-	public abstract class WeaponMagazine : WeaponElement, IDescriptiveModifierSource {
+	public abstract partial class WeaponMagazine : WeaponElement, IDescriptiveModifierSource {
         /// <summary>
         /// Name of the magazine, how it shows up in the UI.
         /// </summary>
