@@ -8,7 +8,7 @@ namespace Gameplay.CompositeWeapons
 	/// colliders without relying on rigidbody collision.
 	/// </summary>
 	[RequireComponent(typeof(Rigidbody))]
-	public class ForwardWeaponProjectile : WeaponProjectile
+	public partial class ForwardWeaponProjectile : WeaponProjectile
 	{
 		public float raycastDistance;
 		public Rigidbody Body;

@@ -7,7 +7,7 @@ using Gameplay.Utilities;
 using SYSALIN.Space;
 
 namespace Gameplay.CompositeWeapons {
-    public class RayProjectile : WeaponProjectile {
+    public partial class RayProjectile : WeaponProjectile {
         /// <summary>
         /// Triggers when the ray is fired. Used to trigger effects from sounds to particles.
         /// </summary>
