@@ -86,6 +86,23 @@ namespace Gameplay.CompositeWeapons
 		}
 
 		/// <summary>
+		/// How far the turret's seat is stretched, along its two axes.
+		/// </summary>
+		public struct StretchUV
+		{
+			public float U;
+			public float V;
+
+			public StretchUV(float u, float v)
+			{
+				U = u;
+				V = v;
+			}
+
+			public static implicit operator Vector2(StretchUV stretch) => new Vector2(stretch.U, stretch.V);
+		}
+
+		/// <summary>
 		/// Bullets a magazine holds when its prefab leaves the count at zero.
 		/// </summary>
 		public const float MagazineDefaultCapacity = 30f;
@@ -147,6 +164,20 @@ namespace Gameplay.CompositeWeapons
 		public bool mountForgiveness;
 
 		public TurretBlackboard blackboard;
+
+		public RotationMethod TurretMethod = RotationMethod.Local;
+
+		/// <summary>
+		/// The seat's stretch at rest, which turning adds to.
+		/// </summary>
+		public StretchUV TargetStretch;
+
+		/// <summary>
+		/// The seat's stretch now, eased toward its target.
+		/// </summary>
+		public Vector2 Stretch;
+
+		public WeaponPivot pivot => pivotRoot;
 
 		private FireEvents cwPrefab;
 		private ShotEvents onFireEvent;
