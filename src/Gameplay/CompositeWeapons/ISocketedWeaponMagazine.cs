@@ -14,5 +14,16 @@ namespace Gameplay.CompositeWeapons
         public event System.Action OnMagazineUpdate;
         public event System.Action<CarryablesSocket, ResourceContainer> OnSocketPayloadInserted;
         public event System.Action<CarryablesSocket> OnSocketPayloadRemoved;
+
+        /// <summary>
+        /// Raised when what the magazine holds changes: the magazine's update notice.
+        /// </summary>
+        public event System.Action OnValueChanged
+        {
+            add => OnMagazineUpdate += value;
+            remove => OnMagazineUpdate -= value;
+        }
+
+        public SocketCallbackProxy[] sockets => Sockets != null ? Sockets.ToArray() : new SocketCallbackProxy[0];
     }
 }

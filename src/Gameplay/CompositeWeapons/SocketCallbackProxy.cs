@@ -27,6 +27,40 @@ namespace Gameplay.CompositeWeapons
         /// </summary>
         public GameObject LinkedSocket => socket != null ? socket.gameObject : null;
 
+        /// <summary>
+        /// The socket itself, for displays that show it.
+        /// </summary>
+        public CarryablesSocket socketReference => socket;
+
+        /// <summary>
+        /// The carryable the socket holds.
+        /// </summary>
+        public SYSALIN.Objects.CarryableObject LoadedCarryable => socket != null ? socket.Payload : null;
+
+        /// <summary>
+        /// A payload arriving and leaving, under the names the loaders use.
+        /// </summary>
+        public event Action<SocketCallbackProxy> OnPayloadAdded
+        {
+            add => OnAcquireCarryable += value;
+            remove => OnAcquireCarryable -= value;
+        }
+
+        public event Action<SocketCallbackProxy> OnPayloadRemoved
+        {
+            add => OnRemoveCarryable += value;
+            remove => OnRemoveCarryable -= value;
+        }
+
+        /// <summary>
+        /// Lets go of the carryable the socket holds.
+        /// </summary>
+        public void UnloadCarryable()
+        {
+            if (socket != null)
+                socket.ReleaseCarryable();
+        }
+
         public T GetComponent<T>()
         {
             return socket != null ? socket.GetComponent<T>() : default;

@@ -24,7 +24,28 @@ namespace Gameplay.CompositeWeapons {
         /// </summary>
         public static readonly WeaponHitInfo Null = default;
 
-        public WeaponHitInfo(CompositeWeaponModule sourceWeapon, Damage.DamageType damageType, SYSALIN.Client.Combat.DefenseType defenseType, SYSALIN.Space.IDamageReceiver target) {
+        /// <summary>
+        /// What a hit did to its target.
+        /// </summary>
+        public enum RESULT
+        {
+            HIT,
+            KILL
+        }
+
+        public RESULT result;
+        public bool isCritical;
+        /// <summary>
+        /// Set when the hit struck a weak point.
+        /// </summary>
+        public bool isLitheVulnerable;
+        public WeaponDistribution.TYPE distributionType;
+        /// <summary>
+        /// The projectile that hit; null for hits without one.
+        /// </summary>
+        public WeaponProjectile Projectile;
+
+        public WeaponHitInfo(CompositeWeaponModule sourceWeapon, Damage.DamageType damageType, SYSALIN.Client.Combat.DefenseType defenseType, SYSALIN.Space.IDamageReceiver target) : this() {
             SourceWeapon = sourceWeapon;
             DamageType = damageType;
             DefenseType = defenseType;

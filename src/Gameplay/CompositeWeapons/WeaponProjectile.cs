@@ -15,7 +15,7 @@ namespace Gameplay.CompositeWeapons
     /// Base for fired shots. Only the owning client resolves hits; impacts are routed to hit
     /// receivers, damage receivers or the environment, in that order.
     /// </summary>
-    public abstract class WeaponProjectile : MonoBehaviour
+    public abstract partial class WeaponProjectile : MonoBehaviour
     {
         public const int TARGET_MASK = 13312;
 
@@ -45,6 +45,11 @@ namespace Gameplay.CompositeWeapons
         public bool LocalOwned;
 
         public abstract bool PersistentProjectile { get; }
+
+        /// <summary>
+        /// The projectile's rigidbody, if it moves by one.
+        /// </summary>
+        public Rigidbody Rigidbody => GetComponent<Rigidbody>();
 
         [NonSerialized]
         public DamageType ModifiedDamageType;
