@@ -103,6 +103,20 @@ namespace Gameplay.CompositeWeapons
 		}
 
 		/// <summary>
+		/// The fire buttons as a remote player holds them.
+		/// </summary>
+		public class WeaponInputState
+		{
+			public bool Fire1Pressed;
+			public bool Fire2Pressed;
+		}
+
+		/// <summary>
+		/// Seconds the trigger must be held for a held shot, for every weapon.
+		/// </summary>
+		public static float HoldTriggerDownTime = 0.5f;
+
+		/// <summary>
 		/// Bullets a magazine holds when its prefab leaves the count at zero.
 		/// </summary>
 		public const float MagazineDefaultCapacity = 30f;
@@ -166,6 +180,41 @@ namespace Gameplay.CompositeWeapons
 		public TurretBlackboard blackboard;
 
 		public RotationMethod TurretMethod = RotationMethod.Local;
+
+		/// <summary>
+		/// Seconds the trigger must be held on this weapon before it counts as held down.
+		/// </summary>
+		public float TriggerDownTime = 0.2f;
+
+		/// <summary>
+		/// Set while a player on another client controls the weapon; its aim and fire buttons
+		/// then come over the network.
+		/// </summary>
+		[NonSerialized]
+		public bool IsPlayerMultiplayerControlled;
+
+		[NonSerialized]
+		public float AimYaw;
+
+		[NonSerialized]
+		public float AimPitch;
+
+		public readonly WeaponInputState InputState = new WeaponInputState();
+
+		/// <summary>
+		/// Raised when outside power is applied (true) or taken off (false): the external power
+		/// notice.
+		/// </summary>
+		public event Action<bool> OnPoweredOn
+		{
+			add => OnExternalPowerUp += value;
+			remove => OnExternalPowerUp -= value;
+		}
+
+		/// <summary>
+		/// The weapon asset the module was built from.
+		/// </summary>
+		public CompositeWeaponData WeaponData => CompositeDataRef?.Value;
 
 		/// <summary>
 		/// The seat's stretch at rest, which turning adds to.
