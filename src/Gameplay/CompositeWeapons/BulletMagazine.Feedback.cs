@@ -1,20 +1,12 @@
-using System;
-using Gameplay.Utilities;
 using UnityEngine;
 
 namespace Gameplay.CompositeWeapons
 {
 	/// <summary>
-	/// The magazine's recoil between shots, its sounds and effects, and the weapon it serves.
+	/// The magazine's reload sound, its consume effect, and using up an emptied container.
 	/// </summary>
 	public partial class BulletMagazine
 	{
-		/// <summary>
-		/// Recoil a shot leaves goes down by this much a second; the magazine fires again once it
-		/// is gone.
-		/// </summary>
-		public float RecoilRecoveryPerSecond = 10f;
-
 		public AudioClip ReloadSfx;
 
 		/// <summary>
@@ -22,28 +14,50 @@ namespace Gameplay.CompositeWeapons
 		/// </summary>
 		public GameObject vfx;
 
-		/// <summary>
-		/// Raised when a charged shot goes off, with the charge data if there is any.
-		/// </summary>
-		public Action<object> OnChargedFire;
-
-		[NonSerialized] private float _recoil;
-		[NonSerialized] private float _recoilTime;
+		private UnityEngine.Events.UnityEvent _onSocketPayloadConsumed;
+		private UnityEngine.Events.UnityEvent<SYSALIN.Ship.Hull.CarryablesSocket, SYSALIN.Ship.Object.ResourceContainer> _onSocketPayloadInserted;
+		private UnityEngine.Events.UnityEvent<SYSALIN.Ship.Hull.CarryablesSocket> _onSocketPayloadRemoved;
 
 		/// <summary>
-		/// The stats the magazine's own modifiable values belong to.
+		/// The socket payload notices as events for the magazine's sounds; they follow
+		/// OnSocketPayloadConsumed, OnSocketPayloadInserted and OnSocketPayloadRemoved.
 		/// </summary>
-		[NonSerialized] public StatCollection Stats = new StatCollection();
-
-		public CompositeWeaponModule _weaponModule => WeaponBase;
-
-		public float recoilAmount
+		public UnityEngine.Events.UnityEvent onSocketPayloadConsumed
 		{
-			get => Mathf.Max(0f, _recoil - (Time.time - _recoilTime) * RecoilRecoveryPerSecond);
-			set
+			get
 			{
-				_recoil = Mathf.Max(0f, value);
-				_recoilTime = Time.time;
+				if (_onSocketPayloadConsumed == null)
+				{
+					_onSocketPayloadConsumed = new UnityEngine.Events.UnityEvent();
+					OnSocketPayloadConsumed += _onSocketPayloadConsumed.Invoke;
+				}
+				return _onSocketPayloadConsumed;
+			}
+		}
+
+		public UnityEngine.Events.UnityEvent<SYSALIN.Ship.Hull.CarryablesSocket, SYSALIN.Ship.Object.ResourceContainer> onSocketPayloadInserted
+		{
+			get
+			{
+				if (_onSocketPayloadInserted == null)
+				{
+					_onSocketPayloadInserted = new UnityEngine.Events.UnityEvent<SYSALIN.Ship.Hull.CarryablesSocket, SYSALIN.Ship.Object.ResourceContainer>();
+					OnSocketPayloadInserted += _onSocketPayloadInserted.Invoke;
+				}
+				return _onSocketPayloadInserted;
+			}
+		}
+
+		public UnityEngine.Events.UnityEvent<SYSALIN.Ship.Hull.CarryablesSocket> onSocketPayloadRemoved
+		{
+			get
+			{
+				if (_onSocketPayloadRemoved == null)
+				{
+					_onSocketPayloadRemoved = new UnityEngine.Events.UnityEvent<SYSALIN.Ship.Hull.CarryablesSocket>();
+					OnSocketPayloadRemoved += _onSocketPayloadRemoved.Invoke;
+				}
+				return _onSocketPayloadRemoved;
 			}
 		}
 
@@ -55,11 +69,6 @@ namespace Gameplay.CompositeWeapons
 			var socket = payloadSocket != null ? payloadSocket.GetComponentInParent<SYSALIN.Ship.Hull.CarryablesSocket>() : null;
 			if (socket != null)
 				ConsumeContainer(socket);
-		}
-
-		public void TriggerChargedFire(object chargeData)
-		{
-			OnChargedFire?.Invoke(chargeData);
 		}
 	}
 }
