@@ -215,7 +215,7 @@ namespace Gameplay.Factory
         public IEnumerator PostInsertProcess()
         {
             CarryablesSocket interactable = PrintSocket;
-            interactable.SetSocketState(true, false, SocketState.Unavailable, SocketState.Unavailable, false);
+            interactable.SetSocketState(true, false, false, false, SocketState.Unavailable, SocketState.Unavailable, false);
             interactable.BlockNextTaker(false);
 
             //Wait for duration of print process
@@ -223,7 +223,7 @@ namespace Gameplay.Factory
                 CarryableFactoryProcessState.Waiting,
                 Fabricator));
 
-            interactable.SetSocketState(true, false, SocketState.Unavailable, SocketState.Provider, false);
+            interactable.SetSocketState(true, false, false, false, SocketState.Unavailable, SocketState.Provider, false);
             PrintState = CarryableFactoryProcessState.Finishing;
             var copiedCarryable = PrintSocket.Payload;
             var state = copiedCarryable.GetComponent<CarryableFabricationState>();
@@ -270,7 +270,7 @@ namespace Gameplay.Factory
                 Fabricator));
 
             // If no blank was collected
-            if (interactable.CarryableObject == null)
+            if (interactable.Payload == null)
             {
                 RecycleState = CarryableFactoryProcessState.Idle;
             }
@@ -279,7 +279,7 @@ namespace Gameplay.Factory
                 // Update alloy
                 Fabricator.Alloy.Add(amount);
 
-                interactable.SetSocketState(false, true, SocketState.Provider, SocketState.Provider, false);
+                interactable.SetSocketState(false, false, true, false, SocketState.Provider, SocketState.Provider, false);
                 RecycleState = CarryableFactoryProcessState.Finishing;
 
                 // Wait out windup duration
@@ -288,17 +288,17 @@ namespace Gameplay.Factory
                 // reset overheat prevention measure
                 _recycleInterrupted = false;
 
-                if (interactable.CarryableObject != null)
+                if (interactable.Payload != null)
                 {
-                    var carriedCarryable = interactable.CarryableObject;
-                    if (CarryableFactoryUtils.IsBlankCrate(carriedCarryable.Guid))
+                    var carriedCarryable = interactable.Payload;
+                    if (CarryableFactoryUtils.IsBlankCrate(carriedCarryable.ContainerGuid))
                     {
                         _onRecyclerCarryableChanged?.Invoke(carriedCarryable);
                     }
                     else
                     {
-                        this.Log("Recycled: " + carriedCarryable.Guid, LogCategoryConstants.Performance);
-                        OnCarryableRecycled?.Invoke(carriedCarryable.Guid);
+                        this.Log("Recycled: " + carriedCarryable.ContainerGuid, LogCategoryConstants.Performance);
+                        OnCarryableRecycled?.Invoke(carriedCarryable.ContainerGuid);
                     }
 
                     interactable.RemoveToCarrier();

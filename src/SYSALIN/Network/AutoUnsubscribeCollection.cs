@@ -114,7 +114,6 @@ namespace SYSALIN.Network
             autoUnsubscribe.Add(undo);
         }
 
-
         /// <summary>
         /// Registers the handler for the named global event (Opsive's event bus); it is
         /// unregistered with the rest of the collection.

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Gameplay.SpacePlatforms;
 using Opsive.UltimateCharacterController.Traits;
 using Photon.Pun;
+using SYSALIN.Client.Player.Interactions;
 using UnityEngine;
 
 namespace SYSALIN.Game.Player
@@ -109,6 +110,16 @@ namespace SYSALIN.Game.Player
             return GetComponentInParent<BaseSpaceship>();
         }
 
+        public PlayerNetwork _network;
+
+        /// <summary>
+        /// This player as the network shows it, made on first use.
+        /// </summary>
+        public PlayerNetwork GetLocalPlayerNetwork()
+        {
+            return _network ??= new PlayerNetwork(this);
+        }
+
         public void CameraSetup()
         {
             SetUpCamera();
@@ -141,6 +152,7 @@ namespace SYSALIN.Game.Player
             {
                 Locomotion.enabled = ImmobilizationCount == 0;
             }
+            ReleaseWaitingActions();
         }
 
         /// <summary>
@@ -168,7 +180,7 @@ namespace SYSALIN.Game.Player
         /// </summary>
         public void ExternalForcePush(Vector3 force)
         {
-            var body = MainRigidbody;
+            var body = Locomotion != null ? MainRigidbody : null;
             if (body != null)
             {
                 body.AddForce(force, ForceMode.VelocityChange);

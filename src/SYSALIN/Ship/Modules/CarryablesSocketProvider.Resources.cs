@@ -5,6 +5,7 @@ using Photon.Pun;
 using SYSALIN.Objects;
 using SYSALIN.Ship.Hull;
 using SYSALIN.Ship.Object;
+using Gameplay.CompositeWeapons;
 using UnityEngine;
 
 namespace SYSALIN.Ship.Modules
@@ -16,9 +17,66 @@ namespace SYSALIN.Ship.Modules
     public partial class CarryablesSocketProvider
     {
         /// <summary>
+        /// While set, queued carryables wait and are not put into sockets.
+        /// </summary>
+        [NonSerialized] public bool IsQueueBlocked;
+
+        public void BlockQueue(bool block)
+        {
+            IsQueueBlocked = block;
+        }
+
+        /// <summary>
+        /// Puts <paramref name="carryable"/> into the first free socket, or queues it on the first
+        /// socket when none is free; then blocks or unblocks the queue as asked.
+        /// </summary>
+        public void QueuedOrSocket(CarryableObject carryable, bool blockQueue)
+        {
+            if (carryable != null && Sockets != null)
+            {
+                foreach (var socket in Sockets)
+                {
+                    if (socket != null && socket.QueuedObject == carryable) socket.QueuedObject = null;
+                }
+                var free = Sockets.Find(socket => socket != null && socket.Payload == null);
+                if (free != null)
+                {
+                    free.InsertImmediate(carryable, true);
+                }
+                else if (Sockets.Count > 0 && Sockets[0] != null)
+                {
+                    Sockets[0].QueuedObject = carryable;
+                }
+            }
+            IsQueueBlocked = blockQueue;
+        }
+
+        /// <summary>
         /// The first socket that takes input.
         /// </summary>
         public CarryablesSocket InputCarryablesSocket => Sockets?.Find(socket => socket != null && socket.IsInput);
+
+        /// <summary>
+        /// The first socket that holds something, or null.
+        /// </summary>
+        public CarryablesSocket CurrentSocketed => Sockets?.Find(socket => socket != null && socket.Payload != null);
+
+        /// <summary>
+        /// Wraps the socket on <paramref name="socketObject"/> in a proxy that calls
+        /// <paramref name="onPayloadChanged"/> whenever a carryable enters or leaves it.
+        /// </summary>
+        public static SocketCallbackProxy SetupSocketProxy(GameObject socketObject, Action<SocketCallbackProxy> onPayloadChanged)
+        {
+            var proxy = new SocketCallbackProxy { socket = socketObject != null ? socketObject.GetComponent<CarryablesSocket>() : null };
+            if (proxy.socket != null)
+            {
+                proxy.socket.OnAcquireCarryable += proxy.OnAcquireCarryablePassthrough;
+                proxy.socket.OnRemoveCarryable += proxy.OnRemoveCarryablePassthrough;
+            }
+            proxy.OnAcquireCarryable += onPayloadChanged;
+            proxy.OnRemoveCarryable += onPayloadChanged;
+            return proxy;
+        }
 
         /// <summary>
         /// The object in the first filled socket, or null.

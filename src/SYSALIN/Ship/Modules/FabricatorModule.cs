@@ -325,7 +325,7 @@ namespace SYSALIN.Ship.Modules
                 SessionBasedUnlockPool != null && SessionBasedUnlockPool.Contains(guid);
             var isTierFull = CanAutoRecycleOnTier(CurrentTier);
             var isRecycleableByDefault =
-                autoRecycleItems.Contains(guid);
+                autoRecycleItems.Exists(item => item != null && item.IsInstanceOf(guid));
             return (isTierFull && hasItemAlreadyBeenUsed) || isRecycleableByDefault;
         }
 
@@ -342,7 +342,7 @@ namespace SYSALIN.Ship.Modules
 
                     if (outcome && !isUpgrading && socketedObject.ItemData.canDestroy &&
                         (FactoryLogic.IsCraftableAvailable(socketedObject.ItemData) ||
-                         CanAutoRecycleItem(socketedObject)))
+                         CanAutoRecycleItem(socketedObject.ContainerGuid)))
                     {
                         Socket.ReturnHeldObject();
                     }
@@ -362,7 +362,7 @@ namespace SYSALIN.Ship.Modules
                             CanAutoRecycleItem(recyclable.guid))
                         {
                             PhotonView.Get(recyclable.pickup.Clickable.Ref)
-                                      .RPC(Client.Constants.ExecRpcName, RpcTarget.MasterClient, 0, null);
+                                      .RPC(global::Client.Constants.ExecRpcName, RpcTarget.MasterClient, 0, null);
 
                             // Check if we should start to upgrade
                             if (MoreUpgradeTiersAvailable() is false)
@@ -393,7 +393,7 @@ namespace SYSALIN.Ship.Modules
                             }
 
                             PhotonView.Get(recyclable.pickup.Clickable.Ref)
-                                      .RPC(Client.Constants.ExecRpcName, RpcTarget.MasterClient, 0, null);
+                                      .RPC(global::Client.Constants.ExecRpcName, RpcTarget.MasterClient, 0, null);
                         }
                     }
                 }
