@@ -1,4 +1,4 @@
-using Opsive.UltimateCharacterController.Game;
+using Opsive.UltimateCharacterController.Utility;
 using UnityEngine;
 using FMODUnity;
 using Cinemachine.PostFX;
