@@ -118,6 +118,15 @@ public static class EngineObjectExtensions
     }
 
     /// <summary>
+    /// The rotation that looks along the direction, keeping the world up; identity for a zero
+    /// direction (where Quaternion.LookRotation has no answer).
+    /// </summary>
+    public static Quaternion LookRotationToRotationOnly(this Vector3 direction)
+    {
+        return direction.sqrMagnitude > 1E-10f ? Quaternion.LookRotation(direction) : Quaternion.identity;
+    }
+
+    /// <summary>
     /// A new FMOD event instance of the referenced event.
     /// </summary>
     public static FMOD.Studio.EventInstance EventInstance(this EventReference reference)

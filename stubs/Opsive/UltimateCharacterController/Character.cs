@@ -413,6 +413,26 @@ namespace Opsive.UltimateCharacterController.Character
             }
         }
 
+        /// <summary>
+        /// Turns the character to the rotation at once (no animator here to blend).
+        /// </summary>
+        public void RotateTowards(Quaternion rotation, bool animatorRotation = false, bool immediateRelativeToZero = false)
+        {
+            SetRotation(rotation);
+        }
+
+        /// <summary>
+        /// Turns the character to face the direction along its up axis; a zero direction keeps it.
+        /// </summary>
+        public void LookForward(Vector3 direction, bool immediate = false)
+        {
+            var flat = Vector3.ProjectOnPlane(direction, Transform.up);
+            if (flat.sqrMagnitude > 0f)
+            {
+                SetRotation(Quaternion.LookRotation(flat, Transform.up));
+            }
+        }
+
         public override void Awake()
         {
             base.Awake();

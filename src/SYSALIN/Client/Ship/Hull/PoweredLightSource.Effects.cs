@@ -58,17 +58,14 @@ namespace SYSALIN.Client.Ship.Hull
         }
 
         /// <summary>
-        /// A controller appeared for the room: register with it if none was found before.
+        /// A room announced its light controller: register with it if none was found before.
         /// </summary>
-        public void OnControllerInitialized(ILightSourceController controller)
+        public void OnControllerInitialized()
         {
-            if (lightSourceController != null)
+            if (lightSourceController == null)
             {
-                return;
+                GetAndRegisterController();
             }
-
-            lightSourceController = controller;
-            lightSourceController?.RegisterLightSource(this);
         }
     }
 }
