@@ -39,6 +39,11 @@ namespace SYSALIN.Game.SpaceObjects.Controllers {
         public UnityEngine.Rigidbody Rigidbody => OrbitObject != null ? OrbitObject.GetComponent<UnityEngine.Rigidbody>() : GetComponent<UnityEngine.Rigidbody>();
 
         /// <summary>
+        /// The orbit system the controlled object moves in; null without one.
+        /// </summary>
+        public OrbitSystemLogic OrbitSystem => OrbitObject != null ? OrbitObject.OrbitLogic.System : null;
+
+        /// <summary>
         /// The length of one physics step of the scene, in seconds.
         /// </summary>
         public float sceneRouteRunnerFixedTimestep => UnityEngine.Time.fixedDeltaTime;
