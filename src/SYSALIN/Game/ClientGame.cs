@@ -45,7 +45,7 @@ namespace SYSALIN.Game
         public List<Game.Player.Player> Players;
         public Player.Player GetPlayerByID(int actorID)
         {
-            return Players.Find(x => x.ActorID == actorID);
+            return Players.Find(x => x.ActorId == actorID);
         }
         public QuestResult PlayersQuestResult { get; set; }
 
@@ -134,7 +134,7 @@ namespace SYSALIN.Game
         }
         public Game.Player.Player GetPlayer(int playerId)
         {
-            return Players.FirstOrDefault((player) => player.ActorID == playerId);
+            return Players.FirstOrDefault((player) => player.ActorId == playerId);
         }
 
         public void OnEvent(EventData photonEvent)
@@ -158,8 +158,8 @@ namespace SYSALIN.Game
         /// </summary>
         public void RemovePlayer(Game.Player.Player player)
         {
-            RemovePlayerInternal(player.ActorID);
-            PhotonNetwork.RaiseEvent(PhotonEventCodes.RemovePlayer, player.ActorID, RaiseEventOptions.Default, SendOptions.SendReliable);
+            RemovePlayerInternal(player.ActorId);
+            PhotonNetwork.RaiseEvent(PhotonEventCodes.RemovePlayer, player.ActorId, RaiseEventOptions.Default, SendOptions.SendReliable);
         }
 
         /// <summary>
@@ -173,7 +173,7 @@ namespace SYSALIN.Game
             for (var i = 0; i < playerList.Count; i++)
             {
                 var playerObj = playerList[i];
-                if (playerObj.ActorID != playerIndex)
+                if (playerObj.ActorId != playerIndex)
                 {
                     continue;
                 }
@@ -223,7 +223,7 @@ namespace SYSALIN.Game
             for (var i = 0; i < Players.Count; i++)
             {
                 var tempPlayer = Players[i];
-                if (tempPlayer.ActorID == actorNumber)
+                if (tempPlayer.ActorId == actorNumber)
                 {
                     return tempPlayer;
                 }

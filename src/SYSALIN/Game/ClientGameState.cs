@@ -10,6 +10,11 @@ namespace SYSALIN.Game
         Running,
         Ended,
         Success,
-        Failure
+        Failure,
+        GameStateNetwork,
+        GameStateWarping,
+        GameStateActive,
+        GameStateEnding,
+        Starting,
     }
 }

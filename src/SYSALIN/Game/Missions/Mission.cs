@@ -9,7 +9,7 @@ using UnityEngine;
 
 namespace SYSALIN.Game.Missions
 {
-    public class Mission : IQuestLogic, IPunSplitSerialize
+    public partial class Mission : IQuestLogic, IPunSplitSerialize
     {
         public int Id;
         public readonly DefaultableLocalizedString MissionName;

@@ -45,6 +45,11 @@ namespace SYSALIN.Game.Player
 
         public GameObject Body => UCCGameObject;
 
+        /// <summary>
+        /// The spacecraft the player is aboard, or null.
+        /// </summary>
+        public SpaceCraft CurrentShip => GetComponentInParent<SpaceCraft>();
+
         public PlayerMovementController PlayerController => PlayerMovementController;
 
         public CameraDirector CameraDirector => _cameraDirector ??= new CameraDirector();
