@@ -34,6 +34,84 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
     {
         public OrbitObject _currentTarget;
 
+        /// <summary>
+        /// The weapon the shooter fires now.
+        /// </summary>
+        public int CurrentWeaponIndex;
+
+        /// <summary>
+        /// Shots fired in the current burst, by weapon.
+        /// </summary>
+        public readonly System.Collections.Generic.Dictionary<int, int> BurstShotCount = new System.Collections.Generic.Dictionary<int, int>();
+
+        /// <summary>
+        /// True when the next shoot request may fire at once.
+        /// </summary>
+        public bool CanShootNextFrame = true;
+
+        /// <summary>
+        /// The shoot sequence each weapon follows, when one was set.
+        /// </summary>
+        public readonly System.Collections.Generic.Dictionary<int, CustomNpcWeaponShootSequence> ShootSequences = new System.Collections.Generic.Dictionary<int, CustomNpcWeaponShootSequence>();
+
+        public readonly System.Collections.Generic.HashSet<int> StoppedWeapons = new System.Collections.Generic.HashSet<int>();
+        public readonly System.Collections.Generic.HashSet<object> AutomaticTargetingRequests = new System.Collections.Generic.HashSet<object>();
+
+        /// <summary>
+        /// True while anything asks the shooter to pick its targets itself.
+        /// </summary>
+        public bool UsesAutomaticTargeting => AutomaticTargetingRequests.Count > 0;
+
+        /// <summary>
+        /// The current weapon follows the sequence from its start.
+        /// </summary>
+        public void InitializeAndChangeShootSequence(CustomNpcWeaponShootSequence sequence)
+        {
+            ShootSequences[CurrentWeaponIndex] = sequence;
+            BurstShotCount[CurrentWeaponIndex] = 0;
+        }
+
+        /// <summary>
+        /// Fires the weapon forward as many times as asked, when it may shoot now; the shots
+        /// count toward the burst.
+        /// </summary>
+        public void RequestShoot<TUsage>(TUsage usage, int weaponIndex, int shots)
+        {
+            if (!CanShootNextFrame || Weapons == null || weaponIndex < 0 || weaponIndex >= Weapons.Count)
+            {
+                return;
+            }
+            StoppedWeapons.Remove(weaponIndex);
+            for (int i = 0; i < shots; i++)
+            {
+                FireDirectional((byte)weaponIndex, transform.position + transform.forward, transform.forward);
+            }
+            BurstShotCount.TryGetValue(weaponIndex, out int fired);
+            BurstShotCount[weaponIndex] = fired + shots;
+            CanShootNextFrame = false;
+        }
+
+        public void StopShooting(int weaponIndex)
+        {
+            StoppedWeapons.Add(weaponIndex);
+            BurstShotCount[weaponIndex] = 0;
+        }
+
+        /// <summary>
+        /// The requester asks (true) or stops asking (false) for automatic targeting.
+        /// </summary>
+        public void RequestToUseAutomaticTargeting(bool use, object requester)
+        {
+            if (use)
+            {
+                AutomaticTargetingRequests.Add(requester);
+            }
+            else
+            {
+                AutomaticTargetingRequests.Remove(requester);
+            }
+        }
+
         public SpaceCraft SpaceCraft => OrbitObject;
 
         /// <summary>
