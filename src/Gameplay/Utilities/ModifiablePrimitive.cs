@@ -65,6 +65,26 @@ namespace Gameplay.Utilities
         /// Calls the action after each change of the value.
         /// </summary>
         protected abstract void WatchValue(Action onChange);
+
+        /// <summary>
+        /// A copy with the same base value, post processor and modifiers (the modifier objects
+        /// are shared) but none of the listeners.
+        /// </summary>
+        public T Copy<T>() where T : ModifiablePrimitive
+        {
+            var copy = (ModifiablePrimitive)MemberwiseClone();
+            copy._onBuff = null;
+            copy._watchingValue = false;
+            copy.DetachCopy();
+            return (T)copy;
+        }
+
+        /// <summary>
+        /// Gives a fresh copy its own lists and drops the listeners it took over.
+        /// </summary>
+        protected virtual void DetachCopy()
+        {
+        }
     }
 
     //T - Value Type - EG - float - ModifiableFloat.BaseValue
@@ -94,6 +114,14 @@ namespace Gameplay.Utilities
         protected override void WatchValue(Action onChange)
         {
             OnValueChange += onChange;
+        }
+
+        protected override void DetachCopy()
+        {
+            modifiers = new List<M>(modifiers);
+            PermanentMods = new List<M>(PermanentMods);
+            OnValueChange = null;
+            _onValueChanged = null;
         }
 
         public override int StartingValue => Convert.ToInt32(BaseValue);

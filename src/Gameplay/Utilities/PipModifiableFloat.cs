@@ -65,6 +65,14 @@ namespace Gameplay.Utilities
             remove => _onPipsBuff -= value;
         }
 
+        protected override void DetachCopy()
+        {
+            base.DetachCopy();
+            Pips = Pips.Copy<ModifiableInt>();
+            _onPipsBuff = null;
+            _watchingPips = false;
+        }
+
         public int totalBuffed => GetBuffPips();
 
         public int totalDebuffed => GetDebuffPips();
