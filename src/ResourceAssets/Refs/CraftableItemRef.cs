@@ -7,6 +7,9 @@ using ResourceAssets;
 [Serializable]
 public class CraftableItemRef : ResourceAssetRef<CraftingDataContainer, UnityEngine.Object, CraftableItemDef>
 {
+    /// <summary>The craftable's rarity as drops read it.</summary>
+    public ItemRarity Rarity => ItemRarity.For(guid);
+
     /// <summary>The id of the craftable as text.</summary>
     public string Id => guid.Id;
 
