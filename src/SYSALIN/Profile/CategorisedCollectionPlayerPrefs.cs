@@ -30,5 +30,10 @@ namespace SYSALIN.Profile
 		/// Read-only view; change the list through BlockPlayer and UnblockPlayer.
 		/// </summary>
 		IReadOnlyList<BlockedPlayerEntry> GetAllBlockedPlayers();
+
+		/// <summary>
+		/// The blocked players, as GetAllBlockedPlayers gives them.
+		/// </summary>
+		IReadOnlyList<BlockedPlayerEntry> Items => GetAllBlockedPlayers();
 	}
 }

@@ -41,6 +41,11 @@ namespace SYSALIN.Profile
 		IReadOnlyList<GUIDUnion> GetItemsInCategory(IResourceAssetContainer container, bool onlyPersistent = false);
 
 		/// <summary>
+		/// Every item held, as GetItems gives them.
+		/// </summary>
+		IReadOnlyList<GUIDUnion> Items => GetItems();
+
+		/// <summary>
 		/// Whether the item is held in any category.
 		/// </summary>
 		bool IsUnlocked(GUIDUnion guid)

@@ -28,6 +28,11 @@ namespace SYSALIN.Profile
 		/// <summary>
 		/// The equipped items themselves; setting it replaces the whole loadout.
 		/// </summary>
+		/// <summary>
+		/// The ids of every equipped item, for saving.
+		/// </summary>
+		IReadOnlyList<GUIDUnion> ReadLoadout() => GetItems();
+
 		PlayerLoadoutData LoadoutData
 		{
 			get => this as PlayerLoadoutData;

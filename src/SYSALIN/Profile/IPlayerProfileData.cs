@@ -48,9 +48,10 @@ namespace SYSALIN.Profile
 		string Nickname => string.Empty;
 
 		/// <summary>
-		/// Version parsed as a version number; a missing or unreadable one counts as 0.0.
+		/// The version the saved loadouts are in: Version read as a version number. A profile
+		/// with none has nothing older to migrate, so it counts as the running game's version.
 		/// </summary>
-		System.Version LoadVersion => System.Version.TryParse(Version, out System.Version parsed) ? parsed : new System.Version(0, 0);
+		System.Version LoadVersion => System.Version.TryParse(Version, out System.Version parsed) ? parsed : PlayerProfileData.RunningVersion();
 
 		/// <summary>
 		/// Stores the version the loadouts were migrated to, which LoadVersion then reads.
@@ -86,6 +87,16 @@ namespace SYSALIN.Profile
 		void ForceSetItem(string itemId)
 		{
 		}
+
+		/// <summary>
+		/// When the player last logged in and out, how many games they started, and whether the
+		/// last save failed and why. Layers that keep none of these read the defaults.
+		/// </summary>
+		System.DateTime LastLoggedIn { get => default; set { } }
+		System.DateTime LastLoggedOut { get => default; set { } }
+		int GameStarts { get => 0; set { } }
+		bool LastSaveError { get => false; set { } }
+		string LastSaveErrorMessage { get => string.Empty; set { } }
 
 		void SaveProfile()
 		{

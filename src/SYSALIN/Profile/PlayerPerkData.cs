@@ -68,7 +68,7 @@ namespace SYSALIN.Profile
 		/// </summary>
 		public void SetActiveLoadoutIndex(int index)
 		{
-			activeLoadoutIndex = Math.Max(0, index);
+			activeLoadoutIndex = System.Math.Max(0, index);
 			PerkLoadout active = ActiveLoadout();
 
 			perkBuffLevels.Clear();

@@ -25,6 +25,11 @@ namespace SYSALIN.Profile
         [JsonProperty] public int Tokens { get; set; }
         [JsonProperty] public int ChallengeRunSeed { get; private set; }
         [JsonProperty] public int PerkLimit { get; set; } = 5;
+        [JsonProperty] public DateTime LastLoggedIn { get; set; }
+        [JsonProperty] public DateTime LastLoggedOut { get; set; }
+        [JsonProperty] public int GameStarts { get; set; }
+        [JsonProperty] public bool LastSaveError { get; set; }
+        [JsonProperty] public string LastSaveErrorMessage { get; set; } = string.Empty;
         [JsonProperty] public string TimelineTableId { get; set; } = string.Empty;
 
         [JsonProperty] public GUIDUnion CurrentHelmetGuid { get; set; }
@@ -43,6 +48,30 @@ namespace SYSALIN.Profile
         /// <summary>
         /// The rank the claimed experience gives.
         /// </summary>
+        /// <summary>
+        /// The version the saved loadouts were last migrated to; unset for a profile that never
+        /// needed a migration.
+        /// </summary>
+        [JsonProperty] public string LoadoutVersion;
+
+        /// <summary>
+        /// LoadoutVersion as a version number; unset counts as the running game's version.
+        /// </summary>
+        [JsonIgnore] public System.Version LoadVersion => System.Version.TryParse(LoadoutVersion, out System.Version parsed) ? parsed : RunningVersion();
+
+        public void SetLoadoutVersion(System.Version version)
+        {
+            LoadoutVersion = version?.ToString();
+        }
+
+        /// <summary>
+        /// The running game's version; 0.0 when it cannot be read.
+        /// </summary>
+        public static System.Version RunningVersion()
+        {
+            return System.Version.TryParse(UnityEngine.Application.version, out System.Version running) ? running : new System.Version(0, 0);
+        }
+
         [JsonIgnore] public int Rank => ExperienceFunctions.ExperienceToLevel(Xp);
         [JsonIgnore] public int Level => Rank;
 
