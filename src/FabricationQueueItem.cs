@@ -1,5 +1,5 @@
 /// <summary>
-/// One blueprint in the fabricator's print queue and how many more prints of it are ordered.
+/// One blueprint waiting in the fabricator's queue, with how many of it are queued.
 /// </summary>
 public class FabricationQueueItem
 {

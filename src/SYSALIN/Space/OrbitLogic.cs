@@ -10,6 +10,7 @@ namespace SYSALIN.Space
     {
         private readonly OrbitObject _owner;
         private Vector3 _velocity;
+        private OrbitSystemLogic _system;
 
         public OrbitLogic(OrbitObject owner)
         {
@@ -19,11 +20,29 @@ namespace SYSALIN.Space
         private Rigidbody Body => _owner.GetComponent<Rigidbody>();
 
         /// <summary>
+        /// The star system the object moves in.
+        /// </summary>
+        public OrbitSystemLogic System => _system ??= new OrbitSystemLogic(_owner);
+
+        /// <summary>
         /// The object this motion belongs to.
         /// </summary>
         public OrbitObject OrbitObject => _owner;
 
         public Vector3 ObjectPosition => _owner.transform.position;
+
+        /// <summary>
+        /// How fast the object moves.
+        /// </summary>
+        public float speed => Velocity.magnitude;
+
+        /// <summary>
+        /// True when <paramref name="candidate"/> launched this object or carries it.
+        /// </summary>
+        public bool IsOwnedBy(OrbitObject candidate)
+        {
+            return candidate != null && (_owner.sourceSpacecraft == candidate || _owner.spatialParent == candidate);
+        }
 
         public Vector3 Position => ObjectPosition;
 

@@ -31,6 +31,19 @@ namespace SYSALIN.Game.Scenarios.Actions {
 		public DistributionMode        distributionMode;
 		public int                     distributionAmount = 8;
 		public bool                    avoidBlockedPositions;
+		public DistributionStyle       style;
+
+		public DistributionSettings() {
+		}
+
+		/// <summary>
+		/// A spread in one plane (vertical or horizontal) of the given style and radius.
+		/// </summary>
+		public DistributionSettings(bool isVertical, DistributionStyle distributionStyle, float radius) {
+			isVerticalPlane = isVertical;
+			style = distributionStyle;
+			distributionRadius = radius;
+		}
 
 		
 		/// <summary>
@@ -62,6 +75,11 @@ namespace SYSALIN.Game.Scenarios.Actions {
 		public CsObjectReference        orientationObjectRequired;
 		public float                    orientationOffset;
 		public float                    orientationJitter;
+
+		/// <summary>
+		/// A turn about the vertical axis by the offset, give or take the jitter, in degrees.
+		/// </summary>
+		public Quaternion orientation => Quaternion.Euler(0f, orientationOffset + UnityEngine.Random.Range(-orientationJitter, orientationJitter), 0f);
 		
 		public OrientationConfig(
 			OrientationMode mode, 
