@@ -16,7 +16,7 @@ using ResourceAssets;
 [StructLayout(LayoutKind.Explicit)]
 [JsonConverter(typeof(GUIDUnionJsonConverter))]
 [TypeConverter(typeof(GUIDUnionTypeConverter))]
-public struct GUIDUnion : IEquatable<GUIDUnion>, IComparable<GUIDUnion>
+public partial struct GUIDUnion : IEquatable<GUIDUnion>, IComparable<GUIDUnion>
 {
     /// <summary>The whole id as one number, as it is stored in custom properties.</summary>
     public enum GUIDType : long
@@ -118,9 +118,6 @@ public struct GUIDUnion : IEquatable<GUIDUnion>, IComparable<GUIDUnion>
 
     /// <summary>The id of the kind itself: the Derived half with no instance.</summary>
     public GUIDUnion Base => new GUIDUnion(Derived, 0);
-
-    /// <summary>How the asset with this id is shown: its icon and rarity.</summary>
-    public AssetAppearance AppearanceData => AssetAppearance.For(this);
 
     /// <summary>The whole 64-bit value.</summary>
     public long guidWidth => Int1Union;
