@@ -19,6 +19,10 @@ public static class Constants
     /// <summary>Seconds before a temperature warning sound may play again.</summary>
     public const float cTemperatureSfxDelay = 10f;
 
+    /// <summary>The share of full thrust and of full turning a ship keeps in cruise mode.</summary>
+    public const float PROPULSION_SPEED_CRUISE_MODE = 1f;
+    public const float TURN_SPEED_CRUISE_MODE = 1f;
+
     /// <summary>The character state a player is in while working the return monitoring system.</summary>
     public const string k_ReturnMonitoringSystem_Ob = "ReturnMonitoringSystem";
 }

@@ -16,6 +16,13 @@ public class ContextHoverData
     public UnityEngine.Sprite IconSprite;
 
     /// <summary>
+    /// The style state of the tooltip (such as "bonus" or "penalty") and the icon shown when
+    /// what it describes is locked.
+    /// </summary>
+    public string State;
+    public UnityEngine.Sprite LockIconSprite;
+
+    /// <summary>
     /// The item's own context, read when the tooltip opens, and the lock notice shown beside it.
     /// </summary>
     public System.Func<ContextInfoViewModel> ItemInfo;

@@ -8,3 +8,23 @@ public enum FactionEnum
     Pirate,
     SpaceHulk,
 }
+
+/// <summary>
+/// How factions stand towards each other.
+/// </summary>
+public static class FactionEnumExtensions
+{
+    /// <summary>
+    /// Whether crafts of this faction are friendly to crafts of the other: the same faction
+    /// always is, and with includeNeutral set so is a craft of no faction.
+    /// </summary>
+    public static bool DoesFactionLikeSpaceCrafts(this FactionEnum faction, bool includeNeutral, FactionEnum other)
+    {
+        if (faction == other)
+        {
+            return true;
+        }
+
+        return includeNeutral && (faction == FactionEnum.None || other == FactionEnum.None);
+    }
+}

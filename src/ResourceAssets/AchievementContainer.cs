@@ -62,6 +62,16 @@ namespace ResourceAssets
         public bool ForceStartsUnlocked => forceStartsUnlocked;
 
         /// <summary>
+        /// True while the loaded profile has not completed the achievement, or no profile is
+        /// loaded.
+        /// </summary>
+        public bool IsLocked()
+        {
+            SYSALIN.Profile.IPlayerAchievements achievements = SYSALIN.Profile.PlayerProfile.instance?.Achievements;
+            return achievements == null || !achievements.IsCompleted(Guid);
+        }
+
+        /// <summary>
         /// The items claiming this achievement unlocks; empty while it has no asset.
         /// </summary>
         public List<UnlockItemDef> Rewards => resource != null && resource.UnlockableItem != null ? resource.UnlockableItem : new List<UnlockItemDef>();

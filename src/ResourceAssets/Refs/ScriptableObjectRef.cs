@@ -12,6 +12,9 @@ namespace ResourceAssets
         /// <summary>The data asset this refers to; null if none.</summary>
         public ScriptableObject aqquiredObjectReference => Asset;
 
+        /// <summary>The data asset this refers to, loaded at once; null if none.</summary>
+        public ScriptableObject LoadAssetBlocking() => Asset;
+
         /// <summary>A reference to the asset whose id is written in the text.</summary>
         public static ScriptableObjectRef GetReferenceImmediate(string guidText)
         {
