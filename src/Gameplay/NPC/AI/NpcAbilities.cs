@@ -293,6 +293,12 @@ namespace Gameplay.NPC.AI
     [System.Serializable]
     public abstract class BaseDurationAbility : BaseToggleableAbility
     {
+        /// <summary>
+        /// The transform the ability acts from in place of the NPC's hull; null uses the hull.
+        /// </summary>
+        [System.NonSerialized]
+        public Transform OverridenCallerTransform;
+
 
         public ModifiableFloat Duration;
 
