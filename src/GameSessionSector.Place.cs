@@ -13,6 +13,11 @@ public partial class GameSessionSector
     /// </summary>
     public PlacedSector PlacedSector;
 
+    /// <summary>
+    /// The sector in the scene's world: where it was placed; null until it is opened.
+    /// </summary>
+    public PlacedSector world => PlacedSector;
+
     public readonly SectorGrid Grid = new SectorGrid();
 
     /// <summary>
