@@ -100,6 +100,12 @@ namespace ResourceAssets
         /// <summary>The id this refers to.</summary>
         public GUIDUnion TargetGuid => guid;
 
+        /// <summary>Holds once the reference names an asset an enabled container lists.</summary>
+        public ResolveCondition OnResolve => new ResolveCondition(() => IsValidRef);
+
+        /// <summary>The kind part of the id this refers to.</summary>
+        public GUIDUnion.GUIDType unionType => guid.unionType;
+
         public GUIDUnion AssetGUID => guid;
 
         /// <summary>The referred asset's name, or its id as text while none is listed.</summary>
@@ -161,7 +167,7 @@ namespace ResourceAssets
         /// <summary>Points the reference at the asset the object is listed as.</summary>
         public void SetObject(UnityEngine.Object obj)
         {
-            guid = obj;
+            guid = GUIDUnion.Of(obj);
         }
 
         /// <summary>True when the reference is there and names an asset.</summary>

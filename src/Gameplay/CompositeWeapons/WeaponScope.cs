@@ -57,7 +57,7 @@ namespace Gameplay.CompositeWeapons
             {
                 // Each modifier is stored inverted, so a stat value of 2 contributes 0.5 to the
                 // zoom factor.
-                ZoomInModifier.AddModifier(mod.key, 1.0f / mod.value);
+                ZoomInModifier.AddModifier(FloatModifier.ScalarModifier(1.0f / mod.value));
             }
         }
 
@@ -175,12 +175,12 @@ namespace Gameplay.CompositeWeapons
             // then a general search; only the first match is sent over RPC.
             if (InputManager.IsBarrelCenterTemporaryRotationLimitDown())
             {
-                var ort = CompositeWeapon.Target.SharedComponent<SYSALIN.Objects.OrbitRigidbody>();
+                var ort = CompositeWeapon.Target.transform.SharedComponent<SYSALIN.Objects.OrbitRigidbody>();
 
                 if (CompositeWeapon.Target)
                 {
                     var loc =
-                        CompositeWeapon.Target.transform.position + CompositeWeapon.Target.Orbit.Velocity * 2;
+                        CompositeWeapon.Target.transform.position + CompositeWeapon.Target.OrbitLogic.Velocity * 2;
 
                     AimAssistTargets = new Dictionary<SpaceCraft, Vector3>();
                     AimAssistTargets.Add(CompositeWeapon.Target, loc);
@@ -193,7 +193,7 @@ namespace Gameplay.CompositeWeapons
                 {
                     var loc =
                         CompositeWeapon.TargetAimAssist.transform.position +
-                        CompositeWeapon.TargetAimAssist.Orbit.Velocity * AimAssist.LocationPrediction;
+                        CompositeWeapon.TargetAimAssist.OrbitLogic.Velocity * AimAssist.LocationPrediction;
 
                     AimAssistTargets = new Dictionary<SpaceCraft, Vector3>();
                     AimAssistTargets.Add(CompositeWeapon.TargetAimAssist, loc);
