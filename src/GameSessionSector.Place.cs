@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using ResourceAssets;
 using SYSALIN.Space;
 using UnityEngine;
 
@@ -60,6 +61,44 @@ public partial class GameSessionSector
     public Transform GetMainRoot()
     {
         return PlacedSector != null ? PlacedSector.transform : null;
+    }
+
+    /// <summary>
+    /// Whether the position is within the radius of a ship that no player flies, in the given
+    /// sector (this one when none is given): inside a fight.
+    /// </summary>
+    public bool IsPositionInEncounter(GameSessionSector sector, Vector3 position, float radius)
+    {
+        var inSector = sector ?? this;
+        foreach (var craft in inSector.spaceCraft)
+        {
+            if (craft == null || craft is PlayerControlledShip) continue;
+            if ((craft.transform.position - position).sqrMagnitude <= radius * radius)
+            {
+                return true;
+            }
+        }
+        return false;
+    }
+
+    /// <summary>
+    /// Puts an object made from the asset of the id into this sector at the pose, over the
+    /// network when networked; null when the id names no object prefab.
+    /// </summary>
+    public OrbitObject SpawnCompoundAtPosition(GUIDUnion guid, Vector3 position, Quaternion rotation, bool networked)
+    {
+        var asset = GUIDUnion.GetAssetFromGUID(guid)?.Asset;
+        var prefab = asset is Component component ? component.gameObject : asset as GameObject;
+        if (prefab == null) return null;
+        var spawned = networked
+            ? Photon.Pun.PhotonNetwork.Instantiate(guid.ToResourceName(), position, rotation)
+            : Object.Instantiate(prefab, position, rotation);
+        var orbitObject = spawned != null ? spawned.GetComponent<OrbitObject>() : null;
+        if (orbitObject != null)
+        {
+            AddOrbitObject(orbitObject);
+        }
+        return orbitObject;
     }
 
     /// <summary>

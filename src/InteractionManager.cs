@@ -5,7 +5,7 @@ namespace SYSALIN.Client.Player.Interactions
 {
     /// <summary>
     /// The local player's way of interacting: the mode it is in, who is told when the mode or the
-    /// menus change, and the prompts shown to the player.
+    /// menus change, the prompts shown to the player, and the recyclables it has learned.
     /// </summary>
     public class InteractionManager
     {
@@ -41,6 +41,20 @@ namespace SYSALIN.Client.Player.Interactions
         public void TriggerPrompt(string promptName)
         {
             TriggeredPrompts.Add(promptName);
+        }
+
+        /// <summary>
+        /// The recyclability tags whose blueprints the player has already learned by dissolving.
+        /// </summary>
+        public static readonly HashSet<Gameplay.Tags.CsTag> LearnedTags = new HashSet<Gameplay.Tags.CsTag>();
+
+        /// <summary>
+        /// Whether dissolving an item of the tag still teaches its blueprint: it has a tag not
+        /// yet learned.
+        /// </summary>
+        public static bool IsDissolvable(Gameplay.Tags.CsTag recyclabilityTag)
+        {
+            return recyclabilityTag != null && !LearnedTags.Contains(recyclabilityTag);
         }
     }
 }
