@@ -7,7 +7,7 @@ using System.Linq;
 /// and copied as one. SettingsManager owns the instance in use.
 /// </summary>
 [Serializable]
-public class GameSettings
+public partial class GameSettings
 {
     public List<SettingsBase> Groups = new List<SettingsBase>();
 

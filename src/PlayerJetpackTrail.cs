@@ -16,6 +16,12 @@ public class PlayerJetpackTrail : MonoBehaviour
     public VisualEffect trailVFX;
 
     /// <summary>
+    /// The id of the trail as a resource asset.
+    /// </summary>
+    [SerializeField]
+    public GUIDUnion guid;
+
+    /// <summary>
     /// The trail object put on the player's jetpack.
     /// </summary>
     public GameObject trailPrefab;

@@ -1,4 +1,5 @@
 using System;
+using UnityEngine;
 
 /// <summary>
 /// RepeatEventScheduler's counted events (delays in milliseconds, a number of runs, cancelled
@@ -39,8 +40,50 @@ public partial class RepeatEventScheduler
         return handle;
     }
 
+    /// <summary>
+    /// Calls action every interval seconds, the first time at once when executeImmediately is
+    /// set, else after one interval, until the handle is cancelled.
+    /// </summary>
+    public static RepeatEventHandle ScheduleActionRepeating(float interval, bool executeImmediately, Action action)
+    {
+        return RegisterEvent(interval, action, executeImmediately ? 0f : interval);
+    }
+
+    public static void CancelActionRepeating(RepeatEventHandle handle) => UnregisterEvent(handle);
+
+    /// <summary>
+    /// Calls action once, after delay seconds.
+    /// </summary>
+    public static RepeatEventHandle ScheduleEvent(float delay, Action action)
+    {
+        return InvokeHandler(action, delay, false);
+    }
+
+    /// <summary>
+    /// Checks the condition every interval seconds for at most timeout seconds, the first check
+    /// at once when forceDoNow is set; the first time it holds, calls action and stops.
+    /// </summary>
+    public static RepeatEventHandle DoUntil(Func<bool> condition, Action action, float timeout, float interval, bool forceDoNow = false)
+    {
+        float giveUpAt = Time.time + timeout;
+        bool done = false;
+        return RegisterEvent(interval, () => !done && Time.time <= giveUpAt, () =>
+        {
+            if (condition())
+            {
+                done = true;
+                action();
+            }
+        }, forceDoNow ? 0f : interval);
+    }
+
     public partial class RepeatEventHandle
     {
+        /// <summary>
+        /// What the handle runs.
+        /// </summary>
+        public Action RepeatEvent => Function;
+
         /// <summary>
         /// Set to stop the event; the scheduler drops it on its next tick.
         /// </summary>

@@ -17,6 +17,22 @@ public partial class SettingsManager
     private readonly CustomisationSettings _customisationSettings = new CustomisationSettings();
 
     /// <summary>
+    /// The player's control settings.
+    /// </summary>
+    public static ControlSettings Settings { get; } = new ControlSettings();
+
+    /// <summary>
+    /// How the player's controls respond.
+    /// </summary>
+    public class ControlSettings
+    {
+        /// <summary>
+        /// Degrees the external camera turns per unit of look input.
+        /// </summary>
+        public float ExternalCameraSpeed = 1f;
+    }
+
+    /// <summary>
     /// The player's HUD customisation, kept for the session.
     /// </summary>
     public CustomisationSettings GetCustomisationSettings()

@@ -54,7 +54,7 @@ namespace SYSALIN.Profile
 				helmet.guid,
 				suit.guid,
 				projection.guid,
-				jetPack.guid,
+				jetPack.assetGUID,
 				jetpackTrail.guid,
 				chest.guid,
 				colorScheme.guid,

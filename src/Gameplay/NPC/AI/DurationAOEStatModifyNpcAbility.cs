@@ -98,8 +98,8 @@ namespace Gameplay.NPC.AI
                         int oldModId = mod.Id;
                         mod.Id = ai.ModCount;
                         bool conditionMet = true;
-                        if (mod.condition != null)
-                            conditionMet = mod.condition.Passes();
+                        if (mod.DynamicCondition != null)
+                            conditionMet = mod.DynamicCondition.Passes();
                         if (conditionMet)
                             candidateTarget.AddModifier(mod);
                         mod.Id = oldModId;

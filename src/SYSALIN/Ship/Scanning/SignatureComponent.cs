@@ -31,7 +31,7 @@ namespace SYSALIN.Ship.Scanning
         
         public readonly List<SignatureModifier> _signatureModifiers = new();
         
-        public SilentModeState silentMode = SilentModeState.On;
+        public SilentModeState silentMode = SilentModeState.Active;
         public float maxSpeed = 45;
 
         /// <summary>
@@ -105,7 +105,7 @@ namespace SYSALIN.Ship.Scanning
                 isInScanSweepRange = true;
             }
             
-            if (silentMode == SilentModeState.On
+            if (silentMode == SilentModeState.Active
                 || engine == null)
             {
                 return;
