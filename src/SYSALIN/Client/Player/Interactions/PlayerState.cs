@@ -3,7 +3,7 @@ namespace SYSALIN.Client.Player.Interactions
     /// <summary>
     /// Observable facts about the local player's surroundings that interactions check.
     /// </summary>
-    public class PlayerState
+    public partial class PlayerState
     {
         public static PlayerState Local { get; } = new PlayerState();
 
