@@ -32,7 +32,7 @@ namespace SYSALIN.Space
         public List<OrbitObject> GetValidTargets(AggroHandler aggroHandler)
         {
             var targets = new List<OrbitObject>();
-            foreach (var candidate in Object.FindObjectsOfType<OrbitObject>())
+            foreach (var candidate in UnityEngine.Object.FindObjectsOfType<OrbitObject>())
             {
                 if (candidate == _owner || candidate.IsDestroyed || candidate.IsBeingDestroyed) continue;
                 if (!candidate.IsTargetable || candidate.Sector != _owner.Sector) continue;
