@@ -58,8 +58,8 @@ namespace SYSALIN.Space
         /// <summary>
         /// The planet and star behaviours of a celestial body; null on everything else.
         /// </summary>
-        [NonSerialized] public MonoBehaviour PlanetLogic;
-        [NonSerialized] public MonoBehaviour StarLogic;
+        public PlanetLogic PlanetLogic => GetComponent<PlanetLogic>();
+        public StarLogic StarLogic => GetComponent<StarLogic>();
 
         /// <summary>
         /// The height level the object stands at, kept as the spawner worked it out.
