@@ -21,6 +21,14 @@ namespace SYSALIN.Space
         public DynamicHull DynamicHull => _craft != null ? _craft.GetComponentInChildren<DynamicHull>() : null;
 
         /// <summary>
+        /// The craft's registered system of type <typeparamref name="T"/>, or null.
+        /// </summary>
+        public T GetSystem<T>() where T : class, ISpacecraftSystem
+        {
+            return _craft != null ? _craft.GetSystem<T>() : null;
+        }
+
+        /// <summary>
         /// True for an info that exists and belongs to a craft.
         /// </summary>
         public static implicit operator bool(SpaceCraftInfo info)

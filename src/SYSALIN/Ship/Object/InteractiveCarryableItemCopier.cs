@@ -93,7 +93,7 @@ namespace SYSALIN.Ship.Object
                 Ray ray = new Ray(lookedAtCarryable.transform.position - lookedAtCarryable.transform.forward, lookedAtCarryable.transform.forward);
                 // Sphere cast of radius 10 and length 10, starting one unit behind the current
                 // target along its forward, restricted to the carryable layer.
-                bool isObjectTarget = Physics.SphereCast(ray, 10, out RaycastHit hit, 10, 1 << CarryableObject.CarryableMask);
+                bool isObjectTarget = UnityEngine.Physics.SphereCast(ray, 10, out RaycastHit hit, 10, 1 << CarryableObject.CarryableMask);
                 if (isObjectTarget && hit.collider.TryGetComponentInParent(out CarryableObject carryableObject) && carryableObject.IsCarryable && carryableObject.AllowCopyGeneration)
                 {
                     lookedAtCarryable = carryableObject;

@@ -70,7 +70,7 @@ namespace SYSALIN.Ship.Object
                 if (LookedAtModule != null)
                 {
                     Ray ray = new Ray(LookedAtModule.transform.position - LookedAtModule.transform.forward, LookedAtModule.transform.forward);
-                    bool isObjectTarget = Physics.SphereCast(ray, 10, out _, 10, TARGET_MASK);
+                    bool isObjectTarget = UnityEngine.Physics.SphereCast(ray, 10, out _, 10, TARGET_MASK);
                     if (isObjectTarget)
                     {
                         RayCast(LookedAtModule.transform.position - LookedAtModule.transform.forward, LookedAtModule.transform.forward, TARGET_MASK);
