@@ -30,6 +30,13 @@ namespace SYSALIN.Objects
         [NonSerialized] public ICarrierComponent NetworkedCarrier;
 
         /// <summary>
+        /// The item this carryable is, as the fabricator knows it.
+        /// </summary>
+        [SerializeField] public CrewableItemDefinition itemData;
+
+        public CrewableItemDefinition ItemData => itemData;
+
+        /// <summary>
         /// True while a placement of the object is being worked out, and once it has been placed.
         /// </summary>
         [NonSerialized] public bool IsPlacementProcessing;
