@@ -1,6 +1,7 @@
 using System;
 using Gameplay.Atmosphere;
 using Gameplay.Carryables;
+using ResourceAssets;
 using SYSALIN.Space;
 using UnityEngine;
 
@@ -35,6 +36,11 @@ namespace SYSALIN.Objects
         [SerializeField] public CrewableItemDefinition itemData;
 
         public CrewableItemDefinition ItemData => itemData;
+
+        /// <summary>
+        /// A reference to the asset this carryable was made from.
+        /// </summary>
+        public ResourceAssetRef SourceObject => new CloneStarObjectRef { guid = ContainerGuid };
 
         /// <summary>
         /// True while a placement of the object is being worked out, and once it has been placed.
