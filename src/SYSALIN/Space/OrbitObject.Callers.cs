@@ -204,6 +204,25 @@ namespace SYSALIN.Space
             return true;
         }
 
+        /// <summary>
+        /// Spawns <paramref name="prefab"/> as a child of this object at the world
+        /// <paramref name="position"/>, turned by <paramref name="rotation"/> (a Quaternion, or
+        /// Euler angles as a Vector3), named <paramref name="childName"/>, and hands the new
+        /// object to <paramref name="onSpawned"/>. The arrival animation is not played here: the
+        /// child is in place at once. False when nothing was spawned.
+        /// </summary>
+        public bool TryAddChildWithAnimation(Action<AbstractCloneStarObject> onSpawned, Vector3 position, object rotation, string childName, GameObject prefab, bool animate, object requester)
+        {
+            if (prefab == null) return false;
+            var turn = rotation is Quaternion quaternion ? quaternion : rotation is Vector3 euler ? Quaternion.Euler(euler) : Quaternion.identity;
+            var instance = Instantiate(prefab, position, transform.rotation * turn, transform);
+            if (!string.IsNullOrEmpty(childName)) instance.name = childName;
+            var spawned = instance.GetComponent<AbstractCloneStarObject>();
+            if (spawned is OrbitObject child) child.SetSpatialParent(this);
+            onSpawned?.Invoke(spawned);
+            return spawned != null;
+        }
+
         public T GetClosestInHierarchy<T>() where T : Component
         {
             return GetComponentInParent<T>();
