@@ -13,6 +13,11 @@ namespace SYSALIN.Ship.Modules
         public readonly List<GUIDUnion> PerkUnlocks = new List<GUIDUnion>();
 
         /// <summary>
+        /// The kind of quest loaded now, or null.
+        /// </summary>
+        public QuestCategory currentQuestCategory;
+
+        /// <summary>
         /// The items a player's perks unlock: a new list of the loaded perk unlocks.
         /// </summary>
         public List<GUIDUnion> GetUnlocksFromPerks<TUnlockData>(TUnlockData unlockData)
