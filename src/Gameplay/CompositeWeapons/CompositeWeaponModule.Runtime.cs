@@ -65,6 +65,58 @@ namespace Gameplay.CompositeWeapons
 		}
 
 		/// <summary>
+		/// Tells when the weapon's salvos start and stop.
+		/// </summary>
+		public class FireEvents
+		{
+			public event Action OnFireStartedEvent;
+			public event Action OnFireStoppedEvent;
+
+			public void RaiseFireStarted() => OnFireStartedEvent?.Invoke();
+
+			public void RaiseFireStopped() => OnFireStoppedEvent?.Invoke();
+		}
+
+		/// <summary>
+		/// Tells of each shot.
+		/// </summary>
+		public class ShotEvents
+		{
+			public UnityEngine.Events.UnityEvent onFireTriggered = new UnityEngine.Events.UnityEvent();
+		}
+
+		/// <summary>
+		/// How far the turret's seat is stretched, along its two axes.
+		/// </summary>
+		public struct StretchUV
+		{
+			public float U;
+			public float V;
+
+			public StretchUV(float u, float v)
+			{
+				U = u;
+				V = v;
+			}
+
+			public static implicit operator Vector2(StretchUV stretch) => new Vector2(stretch.U, stretch.V);
+		}
+
+		/// <summary>
+		/// The fire buttons as a remote player holds them.
+		/// </summary>
+		public class WeaponInputState
+		{
+			public bool Fire1Pressed;
+			public bool Fire2Pressed;
+		}
+
+		/// <summary>
+		/// Seconds the trigger must be held for a held shot, for every weapon.
+		/// </summary>
+		public static float HoldTriggerDownTime = 0.5f;
+
+		/// <summary>
 		/// Bullets a magazine holds when its prefab leaves the count at zero.
 		/// </summary>
 		public const float MagazineDefaultCapacity = 30f;
@@ -126,6 +178,73 @@ namespace Gameplay.CompositeWeapons
 		public bool mountForgiveness;
 
 		public TurretBlackboard blackboard;
+
+		public RotationMethod TurretMethod = RotationMethod.Local;
+
+		/// <summary>
+		/// Seconds the trigger must be held on this weapon before it counts as held down.
+		/// </summary>
+		public float TriggerDownTime = 0.2f;
+
+		/// <summary>
+		/// Set while a player on another client controls the weapon; its aim and fire buttons
+		/// then come over the network.
+		/// </summary>
+		[NonSerialized]
+		public bool IsPlayerMultiplayerControlled;
+
+		[NonSerialized]
+		public float AimYaw;
+
+		[NonSerialized]
+		public float AimPitch;
+
+		public readonly WeaponInputState InputState = new WeaponInputState();
+
+		/// <summary>
+		/// Raised when outside power is applied (true) or taken off (false): the external power
+		/// notice.
+		/// </summary>
+		public event Action<bool> OnPoweredOn
+		{
+			add => OnExternalPowerUp += value;
+			remove => OnExternalPowerUp -= value;
+		}
+
+		/// <summary>
+		/// The weapon asset the module was built from.
+		/// </summary>
+		public CompositeWeaponData WeaponData => CompositeDataRef?.Value;
+
+		/// <summary>
+		/// The seat's stretch at rest, which turning adds to.
+		/// </summary>
+		public StretchUV TargetStretch;
+
+		/// <summary>
+		/// The seat's stretch now, eased toward its target.
+		/// </summary>
+		public Vector2 Stretch;
+
+		public WeaponPivot pivot => pivotRoot;
+
+		private FireEvents cwPrefab;
+		private ShotEvents onFireEvent;
+
+		/// <summary>
+		/// The weapon's salvo start and stop events.
+		/// </summary>
+		public FireEvents CWPrefab => cwPrefab ??= new FireEvents();
+
+		/// <summary>
+		/// The weapon's shot events; each salvo counts as a shot.
+		/// </summary>
+		public ShotEvents OnFireEvent => onFireEvent ??= new ShotEvents();
+
+		/// <summary>
+		/// The unit the weapon aims at: the first active target's.
+		/// </summary>
+		public OrbitObject Target => activeTargets.Count > 0 ? activeTargets[0].TargetedUnit : null;
 		public AttachmentInfo attachmentInfo = new();
 		public WeaponDatabaseReference weaponDatabaseReference => new WeaponDatabaseReference { Module = this };
 
@@ -203,11 +322,14 @@ namespace Gameplay.CompositeWeapons
 		public void SignalStartSalvo()
 		{
 			OnSalvoStarted?.Invoke(barrelList.Count);
+			CWPrefab.RaiseFireStarted();
+			OnFireEvent.onFireTriggered.Invoke();
 		}
 
 		public void SignalEndSalvo()
 		{
 			OnSalvoEnded?.Invoke(barrelList.Count);
+			CWPrefab.RaiseFireStopped();
 		}
 
 		/// <summary>

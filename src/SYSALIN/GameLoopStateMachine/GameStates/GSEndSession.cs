@@ -6,6 +6,7 @@ using SYSALIN.Ship.Modules;
 using Newtonsoft.Json;
 using Opsive.Shared.Events;
 using Opsive.UltimateCharacterController.Character;
+using Opsive.UltimateCharacterController.Items;
 using ResourceAssets;
 using TMPro;
 using UnityEngine.SceneManagement;
@@ -56,8 +57,8 @@ namespace SYSALIN.GameLoopStateMachine.GameStates
                 ClientState.LocalPlayerStats.IsPlaying.Value = false;
                 // Removed before adding so the handler is never attached twice; the next scene
                 // loaded moves the game to the tally screen.
-                SceneManager.sceneLoaded -= OnSceneLoaded;
-                SceneManager.sceneLoaded += OnSceneLoaded;
+                UnityEngine.SceneManagement.SceneManager.sceneLoaded -= OnSceneLoaded;
+                UnityEngine.SceneManagement.SceneManager.sceneLoaded += OnSceneLoaded;
             }
             
             SendAnalytics();

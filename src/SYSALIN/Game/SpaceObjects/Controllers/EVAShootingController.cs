@@ -155,6 +155,21 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
         }
         
         
+        /// <summary>
+        /// Where the engaged player will be in 0.3 s, from its position and speed; this
+        /// shooter's own position while no player is engaged.
+        /// </summary>
+        public Vector3 CalculateAimingPrediction()
+        {
+            if (this._evaTarget == null)
+            {
+                return this.Position;
+            }
+            var body = this._evaTarget.Locomotion != null ? this._evaTarget.MainRigidbody : null;
+            Vector3 velocity = body != null ? body.velocity : Vector3.zero;
+            return this._evaTarget.transform.position + velocity * 0.3f;
+        }
+
         public float CalculateTimeBurstStrikesPlayer(Player.Player evaTarget)
         {
             Camera cam = evaTarget.PawnCamera;
@@ -204,7 +219,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
         public override Vector3 GetTargetVector(IOrbitObject target, Vector3 targetVelocity, in float defaultSpeed, out float correctedSpeed)
         {
             correctedSpeed = defaultSpeed + targetVelocity.magnitude;
-            return (NpcSpaceCraft.Position - target.Position + PredictShipMovement(target as ISpaceCraft, 0.3f)).normalized;
+            return (SpaceObject.Position - target.Position + PredictShipMovement(target as ISpaceCraft, 0.3f)).normalized;
         }
 
         public override Vector3 GetTargetVelocity(IOrbitObject orbitObject)

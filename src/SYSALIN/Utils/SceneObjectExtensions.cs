@@ -1,14 +1,17 @@
+using Gameplay.Factory;
+using ResourceAssets;
 using UnityEngine.SceneManagement;
 
 namespace Gameplay.Factory
 {
     /// <summary>
-    /// Looks carryable items up in a scene by their GUID.
+    /// Finds what a scene knows of a carryable item by its asset guid.
     /// </summary>
-    public static class SceneItemLookup
+    public static class SceneObjectExtensions
     {
         /// <summary>
-        /// The scene's info of the item with the GUID, or null when the scene has none.
+        /// The first item info in the scene (inactive objects included) with that guid; null when
+        /// the scene has none.
         /// </summary>
         public static CarryableObjectInfo FindObject(this Scene scene, GUIDUnion guid)
         {
@@ -17,7 +20,9 @@ namespace Gameplay.Factory
                 foreach (var info in root.GetComponentsInChildren<CarryableObjectInfo>(true))
                 {
                     if (info.Guid == guid)
+                    {
                         return info;
+                    }
                 }
             }
 
