@@ -79,6 +79,12 @@ namespace SYSALIN.Space
         [NonSerialized] public object Config;
 
         private OrbitLogic _orbitLogic;
+        private OrbitObjectControllers _controllers;
+
+        /// <summary>
+        /// Where controllers are added to this object.
+        /// </summary>
+        public OrbitObjectControllers Controller => _controllers ??= new OrbitObjectControllers(this);
 
         public PhotonView PV => photonView;
 

@@ -51,6 +51,16 @@ namespace SYSALIN.Ship.Modules
         public BuildSize SocketType => socketType;
 
         /// <summary>
+        /// The module's kind, and its effect figures now.
+        /// </summary>
+        [SerializeField] public CellModuleDefinition moduleDefinition = new CellModuleDefinition();
+        [SerializeField] public global::Client.Player.Interactions.EffectCore currentStats = new global::Client.Player.Interactions.EffectCore();
+
+        public CellModuleDefinition Module => moduleDefinition;
+
+        public global::Client.Player.Interactions.EffectCore CurrentStats => currentStats;
+
+        /// <summary>
         /// The power system the module draws from: the one above it in the hierarchy.
         /// </summary>
         public PowerSystem PowerSystem => GetComponentInParent<PowerSystem>();

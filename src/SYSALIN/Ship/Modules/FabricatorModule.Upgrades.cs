@@ -28,6 +28,13 @@ namespace SYSALIN.Ship.Modules
         [SerializeField] public ElementsModule elementsModule;
 
         /// <summary>
+        /// The item the fabricator's upgrade is offered as in the shop.
+        /// </summary>
+        [SerializeField] public CrewableItemDefinition upgradeItem;
+
+        public CrewableItemDefinition Item => upgradeItem;
+
+        /// <summary>
         /// The alloy the fabricator holds.
         /// </summary>
         public readonly ShipResourceData Alloy = new ShipResourceData();
