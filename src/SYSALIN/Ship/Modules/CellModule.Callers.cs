@@ -51,12 +51,9 @@ namespace SYSALIN.Ship.Modules
         public BuildSize SocketType => socketType;
 
         /// <summary>
-        /// The module's kind, and its effect figures now.
+        /// The module's effect figures now.
         /// </summary>
-        [SerializeField] public CellModuleDefinition moduleDefinition = new CellModuleDefinition();
         [SerializeField] public global::Client.Player.Interactions.EffectCore currentStats = new global::Client.Player.Interactions.EffectCore();
-
-        public CellModuleDefinition Module => moduleDefinition;
 
         public global::Client.Player.Interactions.EffectCore CurrentStats => currentStats;
 
