@@ -8,6 +8,19 @@ namespace SYSALIN.Ship.Modules
         None,
         TimerStart,
         SyncFail,
-        SyncSuccess
+        SyncSuccess,
+
+        /// <summary>
+        /// The engine's charging as the sync follows it; Off is the same as None, Success and
+        /// Synced the same as SyncSuccess, Failure the same as SyncFail.
+        /// </summary>
+        Off = None,
+        Charging = 4,
+        EngineStartedCharging = 5,
+        EngineStopCharging = 6,
+        EngineFullyCharged = 7,
+        Success = SyncSuccess,
+        Synced = SyncSuccess,
+        Failure = SyncFail
     }
 }

@@ -16,6 +16,14 @@ namespace SYSALIN.Ship.Modules
 		InTransit,
 		CantFlyNoHelm,
 		CantFlyImpulseNotCharging,
-		CantFlyImpulsePartiallyCharging
+		CantFlyImpulsePartiallyCharging,
+
+		/// <summary>
+		/// What an attempted jump came to: the engines discharged, a void jump started, or the
+		/// request was not a jump at all.
+		/// </summary>
+		DischargeEngines,
+		StartVoidJump,
+		NotAJump
 	}
 }

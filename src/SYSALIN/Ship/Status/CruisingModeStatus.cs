@@ -13,6 +13,16 @@ namespace SYSALIN.Ship.Status
 		DisengagedNormally = 1 << 1,
 		DisengagedCollision = 1 << 2,
 		DisengagedPlayersFar = 1 << 3,
-		DisengagedPowerOff = 1 << 4
+		DisengagedPowerOff = 1 << 4,
+
+		/// <summary>
+		/// Cruise (the same as Engaged) and its modes: holding a locked-on target or matching its
+		/// speed; INACTIVE is the same as None; Uninteruppted marks a cruise nothing broke off.
+		/// </summary>
+		Cruise = Engaged,
+		INACTIVE = None,
+		Uninteruppted = 1 << 5,
+		LockedOn = 1 << 6,
+		MatchSpeed = 1 << 7
 	}
 }
