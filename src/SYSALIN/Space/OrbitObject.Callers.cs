@@ -58,8 +58,8 @@ namespace SYSALIN.Space
         /// <summary>
         /// The planet and star behaviours of a celestial body; null on everything else.
         /// </summary>
-        [NonSerialized] public MonoBehaviour PlanetLogic;
-        [NonSerialized] public MonoBehaviour StarLogic;
+        public PlanetLogic PlanetLogic => GetComponent<PlanetLogic>();
+        public StarLogic StarLogic => GetComponent<StarLogic>();
 
         /// <summary>
         /// The height level the object stands at, kept as the spawner worked it out.
@@ -79,6 +79,12 @@ namespace SYSALIN.Space
         [NonSerialized] public object Config;
 
         private OrbitLogic _orbitLogic;
+        private OrbitObjectControllers _controllers;
+
+        /// <summary>
+        /// Where controllers are added to this object.
+        /// </summary>
+        public OrbitObjectControllers Controller => _controllers ??= new OrbitObjectControllers(this);
 
         public PhotonView PV => photonView;
 
@@ -202,6 +208,25 @@ namespace SYSALIN.Space
                 if (Array.IndexOf(csTags, tag) < 0) return false;
             }
             return true;
+        }
+
+        /// <summary>
+        /// Spawns <paramref name="prefab"/> as a child of this object at the world
+        /// <paramref name="position"/>, turned by <paramref name="rotation"/> (a Quaternion, or
+        /// Euler angles as a Vector3), named <paramref name="childName"/>, and hands the new
+        /// object to <paramref name="onSpawned"/>. The arrival animation is not played here: the
+        /// child is in place at once. False when nothing was spawned.
+        /// </summary>
+        public bool TryAddChildWithAnimation(Action<AbstractCloneStarObject> onSpawned, Vector3 position, object rotation, string childName, GameObject prefab, bool animate, object requester)
+        {
+            if (prefab == null) return false;
+            var turn = rotation is Quaternion quaternion ? quaternion : rotation is Vector3 euler ? Quaternion.Euler(euler) : Quaternion.identity;
+            var instance = Instantiate(prefab, position, transform.rotation * turn, transform);
+            if (!string.IsNullOrEmpty(childName)) instance.name = childName;
+            var spawned = instance.GetComponent<AbstractCloneStarObject>();
+            if (spawned is OrbitObject child) child.SetSpatialParent(this);
+            onSpawned?.Invoke(spawned);
+            return spawned != null;
         }
 
         public T GetClosestInHierarchy<T>() where T : Component
