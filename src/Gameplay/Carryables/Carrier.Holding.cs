@@ -24,6 +24,14 @@ namespace Gameplay.Carryables
 
 		public CarryableObject Carryable => payload;
 
+		public bool HasCarryable => payload != null;
+
+		/// <summary>
+		/// Raised after a carryable was set into the carrier, and after the carrier was cleared.
+		/// </summary>
+		public UnityEngine.Events.UnityEvent OnInserted = new UnityEngine.Events.UnityEvent();
+		public UnityEngine.Events.UnityEvent OnCleared = new UnityEngine.Events.UnityEvent();
+
 		public ICarrier SelfCarrier => owner;
 
 		/// <summary>
@@ -61,6 +69,7 @@ namespace Gameplay.Carryables
 			SetPayLoadInternal(carryable);
 			transitionStartTime = Time.time;
 			PayloadChanged?.Invoke(carryable);
+			OnInserted.Invoke();
 		}
 
 		public void ClearCarryable()
@@ -68,6 +77,7 @@ namespace Gameplay.Carryables
 			ClearPayload();
 			transitionStartTime = float.NegativeInfinity;
 			PayloadChanged?.Invoke(null);
+			OnCleared.Invoke();
 		}
 
 		/// <summary>

@@ -19,6 +19,11 @@ namespace Gameplay.Carryables
 
 		public CarryableObject Carryable => carrier?.Payload;
 
+		/// <summary>
+		/// A closed handler takes no carryables: set while the socket is shut.
+		/// </summary>
+		public bool Closed;
+
 		public CarryableObject NetworkedCarryable => carrier?.NetworkedPayload;
 
 		/// <summary>

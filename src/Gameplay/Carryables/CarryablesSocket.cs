@@ -69,6 +69,31 @@ namespace Gameplay.Carryables
 		public bool IsOccupied => Payload != null;
 
 		/// <summary>
+		/// Whether the socket only takes carryables of its allowed kinds; open sockets take any.
+		/// </summary>
+		public bool UseRestricted => false;
+
+		/// <summary>
+		/// How many carryables the socket holds: one while it holds a payload.
+		/// </summary>
+		public int CarryableCount => Payload != null ? 1 : 0;
+
+		/// <summary>
+		/// The held carryable by index; only index 0 holds one.
+		/// </summary>
+		public CarryableObject GetCarryableAtIndex(int index) => index == 0 ? Payload : null;
+
+		/// <summary>
+		/// The socket's game object, for log lines to point at.
+		/// </summary>
+		public UnityEngine.Object DebugInfo() => this as UnityEngine.Object;
+
+		/// <summary>
+		/// The socket's network id: its photon view's.
+		/// </summary>
+		public int SocketId => ObjRef != null ? ObjRef.ViewID : 0;
+
+		/// <summary>
 		/// Lets go of the stored carryable.
 		/// </summary>
 		public void OnObjectReleased()
