@@ -5,7 +5,7 @@ using UnityEngine.Serialization;
 
 namespace Gameplay.CompositeWeapons
 {
-	public class WeaponBarrelProjectile : WeaponBarrelBase
+	public partial class WeaponBarrelProjectile : WeaponBarrelBase
 	{
 		public Action<float> OnRecoilChanged;
 
