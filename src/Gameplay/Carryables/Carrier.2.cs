@@ -104,6 +104,17 @@ namespace Gameplay.Carryables
 		public CarryableObject CarryableObject => this is Component component ? component.GetComponentInParent<CarryableObject>() : null;
 
 		/// <summary>
+		/// The component that carries: the carrier itself.
+		/// </summary>
+		public Component Owner => this as Component;
+
+		/// <summary>
+		/// The carryables held: the payload, if any.
+		/// </summary>
+		public System.Collections.Generic.List<CarryableObject> Carryables =>
+			Payload != null ? new System.Collections.Generic.List<CarryableObject> { Payload } : new System.Collections.Generic.List<CarryableObject>();
+
+		/// <summary>
 		/// Told by the payload when it leaves the carrier; the payload is forgotten.
 		/// </summary>
 		public void Dropped()

@@ -29,6 +29,20 @@ namespace Gameplay.CompositeWeapons
 		public Action<Vector3, SpaceCraft, SpaceCraft> OnAimAssistTarget;
 
 		/// <summary>
+		/// The loaded weapon asset that holds this weapon data; null when none does.
+		/// </summary>
+		public CompositeWeaponData GetCompositeWeaponData()
+		{
+			foreach (var asset in Resources.FindObjectsOfTypeAll<CompositeWeaponData>())
+			{
+				if (asset != null && ReferenceEquals(asset.Data, this))
+					return asset;
+			}
+
+			return null;
+		}
+
+		/// <summary>
 		/// Takes the aim-assist point and the target it belongs to; a null target keeps the one
 		/// held.
 		/// </summary>

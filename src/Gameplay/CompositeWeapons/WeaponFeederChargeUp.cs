@@ -7,7 +7,7 @@ namespace Gameplay.CompositeWeapons
 	/// <summary>
 	/// A charge feeder. Holding fire builds up charge, and releasing fires with the amount stored.
 	/// </summary>
-	public class WeaponFeederChargeUp : WeaponFeederBase
+	public partial class WeaponFeederChargeUp : WeaponFeederBase
 	{
 		public System.Collections.Generic.List<ParticleSystem> OnStartChargeUpEffect = new System.Collections.Generic.List<ParticleSystem>();
 		public System.Collections.Generic.List<ParticleSystem> OnChargeUpEffect = new System.Collections.Generic.List<ParticleSystem>();

@@ -742,6 +742,11 @@ namespace Gameplay.CompositeWeapons
         /// </summary>
         public List<MonoBehaviour> RegisteredBarrels => new List<MonoBehaviour>(GetComponentsInChildren<WeaponBarrelBase>());
 
+        /// <summary>
+        /// How fast the pivot turns, from its smoothed rotation velocity.
+        /// </summary>
+        public float smoothedDampeningRotationSpeed => rotationVelocity.magnitude;
+
         public void AddWeaponInputReceiver(IReceiveWeaponInput receiver)
         {
             if (receiver != null && !weaponInputReceivers.Contains(receiver))

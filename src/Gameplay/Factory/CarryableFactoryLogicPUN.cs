@@ -16,7 +16,7 @@ using System.Runtime.CompilerServices;
 
 namespace Gameplay.Factory
 {
-    public class CarryableFactoryLogicPUN : MonoBehaviourPun, IPunObservable, IInRoomCallbacks
+    public partial class CarryableFactoryLogicPUN : MonoBehaviourPun, IPunObservable, IInRoomCallbacks
     {
         [SerializeField]
         public FabricatorTerminal fabricator;
