@@ -13,6 +13,7 @@ using UnityEngine.Events;
 using Opsive.UltimateCharacterController.AddOns.Multiplayer.Demo;
 using Opsive.UltimateCharacterController.Events;
 using SYSALIN.Ship.Modules;
+using SYSALIN.Network;
 using Opsive.UltimateCharacterController.Traits;
 using Gameplay.Carryables;
 using UI.LoadoutTerminal;
@@ -426,7 +427,7 @@ public class CloneTube : MonoBehaviourPun, IAbilityActivator, IPunObservable
              var diPossibleGuids = ResourceManager.Instance.PurchasableItems.Where((KeyValuePair<GUIDUnion, PurchasableItem> x) =>
              {
                  var item = ResourceManager.Instance.GetCarryableResourceAsset(x.Key);
-                 return item != null && x.Value.ItemCategory == ResourceAssets.PurchasableItemCategory.Crafting && x.Value.ItemSubCategory == ResourceAssets.PurchasableItemSubCategory.Data;
+                 return item != null && x.Value.ItemCategory == ResourceAssets.PurchasableItemParentCategory.Crafting && x.Value.ItemSubCategory == ResourceAssets.PurchasableItemSubCategory.Data;
              });
 
              var list = diPossibleGuids.Select(x => x.Key).ToList();

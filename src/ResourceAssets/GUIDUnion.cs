@@ -113,6 +113,15 @@ public struct GUIDUnion : IEquatable<GUIDUnion>, IComparable<GUIDUnion>
     /// <summary>The id in the form it is sent over the network, which is the id itself.</summary>
     public GUIDUnion ToNetworkHack() => this;
 
+    /// <summary>The kind part of the id (its Derived half) as a union type.</summary>
+    public GUIDType unionType => (GUIDType)Derived;
+
+    /// <summary>The id of the kind itself: the Derived half with no instance.</summary>
+    public GUIDUnion Base => new GUIDUnion(Derived, 0);
+
+    /// <summary>How the asset with this id is shown: its icon and rarity.</summary>
+    public AssetAppearance AppearanceData => AssetAppearance.For(this);
+
     /// <summary>The whole 64-bit value.</summary>
     public long guidWidth => Int1Union;
 
@@ -239,10 +248,15 @@ public struct GUIDUnion : IEquatable<GUIDUnion>, IComparable<GUIDUnion>
     public static implicit operator bool(GUIDUnion guid) => !guid.IsUnassigned();
 
     /// <summary>
-    /// The id an asset is listed under: its own id for a self-referencing asset, else the one
+    /// The id a self-referencing data asset carries; null gives Empty.
+    /// </summary>
+    public static implicit operator GUIDUnion(SelfReferencingScriptableObject asset) => asset == null ? Empty : asset.ContainerGuid;
+
+    /// <summary>
+    /// The id an object is listed under: its own id for a self-referencing asset, else the one
     /// its container holds it under; null gives Empty.
     /// </summary>
-    public static implicit operator GUIDUnion(UnityEngine.Object asset)
+    public static GUIDUnion Of(UnityEngine.Object asset)
     {
         if (asset is ISelfReferencingResourceAsset selfReferencing)
         {

@@ -10,7 +10,7 @@ namespace Gameplay.Perks
 {
     [Serializable]
     [CreateAssetMenu(menuName = "SYSALIN/Player Profile/PerkBuff")]
-    public class PerkBuff : SelfReferencingScriptableObject, IDescriptiveModifierSource {
+    public partial class PerkBuff : SelfReferencingScriptableObject, IDescriptiveModifierSource {
         /// <summary>
         /// Shows the asset GUID, not a readable name.
         /// </summary>
@@ -81,7 +81,7 @@ namespace Gameplay.Perks
             // Mastery, Amp and Hacker perks use the local user's mod logo; others use an icon for
             // their current level.
             return buff.DisplayType is PerkDisplayType.Mastery or PerkDisplayType.Amp or PerkDisplayType.Hacker
-                ? SYSALIN.Objects.ItemRef.GetModLogoFromLocalUserId(GameSession.Player.LocalPlayer.GetCloudID())
+                ? SYSALIN.Objects.ItemRef.GetModLogoFromLocalUserId(GameSession.Player.GetCloudID())
                 : buff.GetBuffLevel().ToSprite();
         }
     }

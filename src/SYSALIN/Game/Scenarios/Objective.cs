@@ -28,7 +28,7 @@ namespace SYSALIN.Game.Scenarios
     }
 
     [System.Serializable]
-    public class Objective : IScenario
+    public class Objective : BaseScenario, IScenario
     {
         public ObjectiveState State;
 
@@ -40,6 +40,13 @@ namespace SYSALIN.Game.Scenarios
         /// The name of the objective's data asset.
         /// </summary>
         public string name => Asset != null ? Asset.name : string.Empty;
+
+        /// <summary>
+        /// The sector twists running with this objective.
+        /// </summary>
+        [NonSerialized]
+        [JsonIgnore]
+        public List<SYSALIN.Client.Quests.SectorTwists.SectorTwist> Twists = new List<SYSALIN.Client.Quests.SectorTwists.SectorTwist>();
 
         [NonSerialized]
         [JsonIgnore]
@@ -158,7 +165,7 @@ namespace SYSALIN.Game.Scenarios
                 if (gameStartupConfiguration.UsingFlowState(FlowStates.Combat, true))
                 {
                     // Check if position is within combat volume
-                    if (!CrewGame.Instance.Session.ContextSector.Sector.Sector.IsPositionInEncounter(playerShipSector, potentialPos, ShipConstants.COMBAT_SAFE_ZONE_RADIUS))
+                    if (!GameSessionSector.Sector.IsPositionInEncounter(playerShipSector, potentialPos, ShipConstants.COMBAT_SAFE_ZONE_RADIUS))
                     {
                         validPos = potentialPos;
                         break;
