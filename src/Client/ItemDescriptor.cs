@@ -11,9 +11,9 @@ namespace Client
         public GUIDUnion Guid;
 
         /// <summary>
-        /// The asset the item is made from.
+        /// The item it is made from.
         /// </summary>
-        public UnityEngine.Object Source;
+        public GUIDUnion Source;
 
         /// <summary>
         /// What making the item takes, per factory; null for items no factory makes.

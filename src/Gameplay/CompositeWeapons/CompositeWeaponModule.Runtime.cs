@@ -319,6 +319,16 @@ namespace Gameplay.CompositeWeapons
 			return socket != null && socket.IsAttached;
 		}
 
+		/// <summary>
+		/// The container of that kind on the module's ship: on the module or one of its parents,
+		/// else added to the ship's root.
+		/// </summary>
+		public T GetContainer<T>() where T : Component
+		{
+			var container = GetComponentInParent<T>();
+			return container != null ? container : transform.root.gameObject.AddComponent<T>();
+		}
+
 		public void SignalStartSalvo()
 		{
 			OnSalvoStarted?.Invoke(barrelList.Count);

@@ -58,9 +58,23 @@ namespace Gameplay.CompositeWeapons
 		public bool IsClient => PhotonNetwork.InRoom && !PhotonNetwork.IsMasterClient;
 
 		/// <summary>
+		/// Raised when a socket's payload changed, with whether it now holds ammunition.
+		/// </summary>
+		public event Action<SocketCallbackProxy, bool> OnAmmoPayloadChanged;
+
+		/// <summary>
+		/// Told by a socket proxy that its payload changed; tells the listeners whether the socket
+		/// now holds ammunition.
+		/// </summary>
+		public void CheckSocketAmmoPayload(SocketCallbackProxy socketProxy)
+		{
+			OnAmmoPayloadChanged?.Invoke(socketProxy, HoldsAmmunition(socketProxy != null ? socketProxy.LinkedSocket : null));
+		}
+
+		/// <summary>
 		/// Whether the socket holds a container of ammunition.
 		/// </summary>
-		public bool CheckSocketAmmoPayload(GameObject socket)
+		public bool HoldsAmmunition(GameObject socket)
 		{
 			var payloadSocket = socket != null ? socket.GetComponent<PayloadSocket>() : null;
 			var container = payloadSocket != null ? payloadSocket.GetCarryContainer().carryPayload : null;

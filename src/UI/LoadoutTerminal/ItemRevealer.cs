@@ -31,6 +31,14 @@ namespace UI.LoadoutTerminal
             Logic = logic;
         }
 
+        /// <summary>
+        /// A shelf station with nothing on it, shown until the real stock is revealed.
+        /// </summary>
+        public ShelfStation CreateDummyStation()
+        {
+            return new ShelfStation();
+        }
+
         public static void SetItemCategory(GUIDUnion guid, PurchasableItemSubCategory category) => categories[guid] = category;
 
         public static void SetItemCraftRules(GUIDUnion guid, CraftingRules rules) => craftRules[guid] = rules;

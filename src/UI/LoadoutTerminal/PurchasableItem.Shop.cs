@@ -1,4 +1,5 @@
 using ResourceAssets;
+using SYSALIN.Client.Player.Interactions;
 using UI.Core;
 
 namespace UI.LoadoutTerminal
@@ -31,7 +32,10 @@ namespace UI.LoadoutTerminal
 
         public ItemCategorySupplementary Supplementary;
 
-        public ResourceAssets.PurchasableItemCategory ItemCategory;
+        /// <summary>
+        /// The shop section the entry belongs to: its category's parent.
+        /// </summary>
+        public PurchasableItemParentCategory ItemCategory => ParentCategory;
 
         /// <summary>
         /// How a crate entry is made up; Standard for everything else.
@@ -54,6 +58,17 @@ namespace UI.LoadoutTerminal
         public PurchasableItemSubCategory ItemSubCategory => Category;
 
         public string Name => Context != null && !string.IsNullOrEmpty(Context.Header) ? Context.Header : GUID.ToString();
+
+        /// <summary>
+        /// A copy of the entry with its own context, so that changing the copy leaves this one.
+        /// </summary>
+        public PurchasableItem DeepClone()
+        {
+            var copy = (PurchasableItem)MemberwiseClone();
+            if (Context != null)
+                copy.Context = new ContextInfoViewModel(Context);
+            return copy;
+        }
 
         /// <summary>
         /// Unlocks the entry for the local player.
