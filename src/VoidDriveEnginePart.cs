@@ -77,7 +77,7 @@ public class VoidDriveEnginePart : MonoBehaviour
 
     public int EngineIndex { get; set; }
 
-    public bool IsCharging => _isCharging;
+    public bool IsCharging { get => _isCharging; set => _isCharging = value; }
 
     public bool IsCharged => _void.IsEngineCharged(EngineIndex);
 

@@ -18,7 +18,7 @@ using UnityEngine.Events;
 
 namespace SYSALIN.Ship.Modules
 {
-    public class VoidDriveModule : CellModule, IDescriptiveModifierSource, IModifierSource, IVoidJumpSystemHook
+    public partial class VoidDriveModule : CellModule, IDescriptiveModifierSource, IModifierSource, IVoidJumpSystemHook
     {
         #region Constants
 
