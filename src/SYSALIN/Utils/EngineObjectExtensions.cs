@@ -54,6 +54,37 @@ public static class EngineObjectExtensions
     }
 
     /// <summary>
+    /// True for a missing or destroyed engine object (the engine's null).
+    /// </summary>
+    public static bool IsNull(this Object obj)
+    {
+        return obj == null;
+    }
+
+    public static bool IsNotNull(this Object obj)
+    {
+        return obj != null;
+    }
+
+    /// <summary>
+    /// Writes the value to the stream as one serialized entry (its fields as JSON).
+    /// </summary>
+    public static void ToStream<T>(this Photon.Pun.PhotonStream stream, T value, Photon.Pun.PhotonMessageInfo info)
+    {
+        stream.SendNext(Newtonsoft.Json.JsonConvert.SerializeObject(value));
+    }
+
+    /// <summary>
+    /// Reads back a value written with ToStream; byteCount is the length of the serialized entry.
+    /// </summary>
+    public static T FromStreamOdin<T>(this Photon.Pun.PhotonStream stream, Photon.Pun.PhotonMessageInfo info, out int byteCount)
+    {
+        var serialized = stream.ReceiveNext() as string;
+        byteCount = serialized?.Length ?? 0;
+        return string.IsNullOrEmpty(serialized) ? default : Newtonsoft.Json.JsonConvert.DeserializeObject<T>(serialized);
+    }
+
+    /// <summary>
     /// Sets whether the collider is a trigger; nothing for a missing collider.
     /// </summary>
     public static void ChangeIsTrigger(this Collider collider, bool isTrigger)

@@ -11,5 +11,28 @@ namespace Client.Player.Interactions
         public int baseCapacity;
         public int baseEffect;
         public int baseResistance;
+
+        /// <summary>
+        /// Coolant taken in from each coolant source (by the environment's coolant indexes).
+        /// </summary>
+        public float[] coolantEffects = new float[2];
+
+        /// <summary>
+        /// Coolant given off by radiation.
+        /// </summary>
+        public float radiativeCoolant;
+
+        /// <summary>
+        /// The coolant from the source at that index; 0 for an unknown source.
+        /// </summary>
+        public float GetCoolantEffect(int coolantIndex)
+        {
+            return coolantEffects != null && coolantIndex >= 0 && coolantIndex < coolantEffects.Length ? coolantEffects[coolantIndex] : 0f;
+        }
+
+        public float GetRadiativeCoolant()
+        {
+            return radiativeCoolant;
+        }
     }
 }

@@ -195,6 +195,11 @@ namespace SYSALIN.Client.Utils
             compareMethod == Comparison.Prefab && orbitObjectRef != null ? orbitObjectRef.GetValue<AbstractCloneStarObject>() : null;
 
         /// <summary>
+        /// The object archetype the reference stands for (its linked prefab object).
+        /// </summary>
+        public AbstractCloneStarObject CsObject => LinkedObject;
+
+        /// <summary>
         /// The asset the reference names by prefab (its definition's item data); null for the other
         /// comparisons or an unknown guid.
         /// </summary>
