@@ -48,6 +48,31 @@ namespace Gameplay.Enhancements
             {
                 Value = (EnhancementState)bytes[0];
             }
+
+            /// <summary>
+            /// The enhancement whose state this is.
+            /// </summary>
+            public Enhancement root;
+
+            public event Action<EnhancementState> Changed
+            {
+                add => OnChange += value;
+                remove => OnChange -= value;
+            }
+
+            public static implicit operator EnhancementState(ChangeResponsiveEnhancementState state) => state != null ? state.Value : default;
+
+            public void WritePun(PhotonStream stream, bool requestFullSync = false)
+            {
+                stream.SendNext((int)Value);
+            }
+
+            public void ReadPun(PhotonStream stream, double sendTime)
+            {
+                Value = (EnhancementState)(int)stream.ReceiveNext();
+            }
+
+            public string GetDescription() => Value.ToString();
         }
         
         
@@ -74,7 +99,7 @@ namespace Gameplay.Enhancements
         [SerializeField] UnityEvent onInactive;
         [SerializeField] UnityEvent onDisabled;
         [SerializeField] UnityEvent onCoolingDown;
-        public ContextInfoViewModel ContextInfo => contextInfo;
+        public ContextInfoViewModel ContextInfo => contextInfo != null ? contextInfo.GetViewModel() : null;
         public UnityEvent OnActivated => onActivated;
         public UnityEvent OnInactive => onInactive;
         public UnityEvent OnDisabled => onDisabled;
@@ -136,6 +161,11 @@ namespace Gameplay.Enhancements
                 }
             }
         }
+
+        /// <summary>
+        /// The stat holder at the root of this enhancement's object (its ship or station).
+        /// </summary>
+        public IStatCollectionHolder RootStatCollectionHolder => transform.root.GetComponentInChildren<IStatCollectionHolder>(true);
 
         public Transform InteractableTransform => Interactable.transform;
         #region Unity methods

@@ -14,7 +14,7 @@ namespace Gameplay.Enhancements
     /// Data for one module: the modifiers for each grade tier, the modifiers on failure, and the
     /// base durations with their jitter ranges.
     /// </summary>
-    public class EnhancementEffectAsset : ScriptableObject
+    public partial class EnhancementEffectAsset : ScriptableObject
     {
         [Serializable]
         public class Effect

@@ -54,6 +54,18 @@ public static class EngineObjectExtensions
     }
 
     /// <summary>
+    /// Takes the network object's ownership for this client unless it has it already.
+    /// </summary>
+    public static void EnsureOwnership(this Photon.Pun.MonoBehaviourPun behaviour)
+    {
+        var view = behaviour != null ? behaviour.photonView : null;
+        if (view != null && !view.IsMine)
+        {
+            view.RequestOwnership();
+        }
+    }
+
+    /// <summary>
     /// True for a missing or destroyed engine object (the engine's null).
     /// </summary>
     public static bool IsNull(this Object obj)
