@@ -68,7 +68,7 @@ namespace SYSALIN.Graphics
         public void OnTriggerEnter(Collider other)
         {
 	        // Only the local player's collider updates zone occupancy; remote players are ignored.
-	        if (other.CompareTag("Player") && other.GetComponentInParent<GameplayPlayer>() is LocalGameplayPlayer)
+	        if (other.CompareTag("Player") && other.GetComponentInParent<SYSALIN.Game.Player.Player>() is LocalPlayer)
 	        {
 		        // Keyed by the zone's int value, so entering the same zone twice adds nothing and
 		        // fires no change. The stored flag is true only for CenterCorridor.
@@ -83,7 +83,7 @@ namespace SYSALIN.Graphics
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void OnTriggerExit(Collider other)
         {
-	        if (other.CompareTag("Player") && other.GetComponentInParent<GameplayPlayer>() is LocalGameplayPlayer)
+	        if (other.CompareTag("Player") && other.GetComponentInParent<SYSALIN.Game.Player.Player>() is LocalPlayer)
 	        {
 		        // Removal is guarded the same way, so an exit without a matching enter is a no-op.
 		        if (OccupancyController.Instance.CurrentZoneType.ContainsKey((int)zoneType))

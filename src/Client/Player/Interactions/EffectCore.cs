@@ -15,22 +15,22 @@ namespace Client.Player.Interactions
         /// <summary>
         /// Coolant taken in from each coolant source (by the environment's coolant indexes).
         /// </summary>
-        public float[] coolantEffects = new float[2];
+        public int[] coolantEffects = new int[2];
 
         /// <summary>
         /// Coolant given off by radiation.
         /// </summary>
-        public float radiativeCoolant;
+        public int radiativeCoolant;
 
         /// <summary>
         /// The coolant from the source at that index; 0 for an unknown source.
         /// </summary>
-        public float GetCoolantEffect(int coolantIndex)
+        public int GetCoolantEffect(int coolantIndex)
         {
-            return coolantEffects != null && coolantIndex >= 0 && coolantIndex < coolantEffects.Length ? coolantEffects[coolantIndex] : 0f;
+            return coolantEffects != null && coolantIndex >= 0 && coolantIndex < coolantEffects.Length ? coolantEffects[coolantIndex] : 0;
         }
 
-        public float GetRadiativeCoolant()
+        public int GetRadiativeCoolant()
         {
             return radiativeCoolant;
         }
