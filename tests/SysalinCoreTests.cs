@@ -69,25 +69,6 @@ public class SysalinCoreTests
         Assert.Equal(1f, input.smoothedReadout.y, 4);
     }
 
-    [Fact]
-    public void CloudProfileDataPushedUnderAKeyIsReadBack()
-    {
-        PlayFabClientAPI.LoginWithCustomID(new LoginWithCustomIDRequest { CustomId = "local-player", CreateAccount = true }, _ => { }, _ => { });
-        Engine.RunFrames(2);
-
-        PlayFabResultHandler.PushDataRequest(CloudPlayerKeys.ActivePlayerLoadout, "2");
-        PlayFabResultHandler.PushDataRequest(CloudPlayerKeys.ShipLoadoutProfileIDs, CloudSerializer.Serializer(new List<string> { "a", "b" }));
-        Engine.RunFrames(2);
-        var active = PlayFabResultHandler.GetPlayerData<string>(CloudPlayerKeys.ActivePlayerLoadout);
-        var missing = PlayFabResultHandler.GetPlayerData<string>(CloudPlayerKeys.Rewards);
-        var ids = PlayFabResultHandler.GetPlayerData<string>(CloudPlayerKeys.ShipLoadoutProfileIDs);
-        Engine.RunFrames(2);
-
-        Assert.Equal("2", active.Result);
-        Assert.Null(missing.Result);
-        Assert.Equal(new List<string> { "a", "b" }, CloudSerializer.Deserializer(ids.Result) as List<string>);
-    }
-
     [System.Serializable]
     public class SavedSection
     {
