@@ -153,10 +153,10 @@ namespace Gameplay.Enhancements
         {
             // Failure is set twice, 0.75 s apart, so listeners that register after the first set
             // still see Failure.
-            CurrentState.Value = EnhancementState.Failure;
+            CurrentState.Value = EnhancementState.Failed;
             yield return new WaitForSeconds(.75f);
             
-            CurrentState.Value = EnhancementState.Failure;
+            CurrentState.Value = EnhancementState.Failed;
             
         }
 
@@ -181,7 +181,7 @@ namespace Gameplay.Enhancements
                 SetCooldownTimer();
                 return;
             }
-            if (state.HasFlagDebug(EnhancementState.Failure))
+            if (state.HasFlagDebug(EnhancementState.Failed))
             {
                 if (Time.time < _failureEndTime)
                     return;
@@ -262,8 +262,8 @@ namespace Gameplay.Enhancements
                 }
                 else
                 {
-                    SendTelemetry(EnhancementState.Active, EnhancementState.Failure, 1f, 1f);
-                    SetState(EnhancementState.Failure, 1f, 1f);
+                    SendTelemetry(EnhancementState.Active, EnhancementState.Failed, 1f, 1f);
+                    SetState(EnhancementState.Failed, 1f, 1f);
                 }
 
                 return true;
@@ -297,7 +297,7 @@ namespace Gameplay.Enhancements
             {
                 if ((newState & EnhancementState.Inactive) > 0 ||
                     (newState & EnhancementState.Cooldown) > 0 ||
-                    (newState & EnhancementState.Failure) > 0)
+                    (newState & EnhancementState.Failed) > 0)
                 {
                     modifiers = null;
                 }
@@ -402,7 +402,7 @@ namespace Gameplay.Enhancements
         {
             return CurrentState == EnhancementState.Inactive
                    || CurrentState.Value.HasFlag(EnhancementState.Disabled)
-                   || (CurrentState.Value.HasFlag(EnhancementState.Failure) &&
+                   || (CurrentState.Value.HasFlag(EnhancementState.Failed) &&
                        int.Parse(StatTargets.GetFloatStat(ModifiableEnhancementStat.RepairMultiplier).ToString("F0")) >=2);
         }
 

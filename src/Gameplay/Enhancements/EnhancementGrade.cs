@@ -11,5 +11,13 @@ namespace Gameplay.Enhancements
         /// Float with no Range attribute, so any value, including negative, can be entered.
         /// </summary>
         public float RequiredScore;
+
+        /// <summary>
+        /// True when this grade asks at least as high a score as the other.
+        /// </summary>
+        public bool MoreOrEqual(EnhancementGrade other)
+        {
+            return RequiredScore >= other.RequiredScore;
+        }
     }
 }

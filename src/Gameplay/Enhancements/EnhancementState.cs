@@ -32,6 +32,16 @@ namespace Gameplay.Enhancements
         /// <summary>
         /// Enhancement failed and cannot be used until a later stage.
         /// </summary>
-        Failed
+        Failed,
+
+        /// <summary>
+        /// Enhancement was pushed past its limit and is overloaded.
+        /// </summary>
+        Overloaded,
+
+        /// <summary>
+        /// Enhancement collapsed under overload.
+        /// </summary>
+        Implosion
     }
 }

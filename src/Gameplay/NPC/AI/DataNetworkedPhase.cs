@@ -15,6 +15,26 @@ namespace Gameplay.NPC.AI
         
         public Action<int> OnPhaseChanged;
 
+        /// <summary>
+        /// The tick clock time (ms) at which the phase next changes, and at which the next tick
+        /// of the phase is due.
+        /// </summary>
+        [NonSerialized] public int NextPhaseChange;
+        [NonSerialized] public int NextTick;
+
+        /// <summary>
+        /// How many phase changes a late client is behind, and by how much time (ms).
+        /// </summary>
+        [NonSerialized] public int PhasesLagged;
+        [NonSerialized] public float TimeLag;
+
+        [NonSerialized] private int _lastChangeTime;
+
+        /// <summary>
+        /// Seconds on the tick clock since the phase last changed.
+        /// </summary>
+        public float TimeSinceLastChange => (DeterministicTickRate.ElapsedTimeMilliseconds - _lastChangeTime) / 1000f;
+
         public int CurrentPhase
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
@@ -28,6 +48,7 @@ namespace Gameplay.NPC.AI
                     return;
 
                 currentPhase = value;
+                _lastChangeTime = DeterministicTickRate.ElapsedTimeMilliseconds;
                 OnPhaseChanged?.Invoke(currentPhase);
             }
         }

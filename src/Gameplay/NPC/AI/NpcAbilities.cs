@@ -621,7 +621,7 @@ namespace Gameplay.NPC.AI
         [MethodImpl(MethodImplOptions.NoInlining)]
         public PhaseDrivenConeData GetCurrentPhaseData()
         {
-            return phaseDrivenConeDatas[phaseData.PhaseIndex];
+            return phaseDrivenConeDatas[phaseData.CurrentPhase];
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -631,7 +631,7 @@ namespace Gameplay.NPC.AI
             // The phase effect is applied at start and reversed in PassiveTick before the index
             // advances.
             GetCurrentPhaseData().ApplyPhaseChangeOnTarget(AI);
-            OnDamagePhase(phaseData.PhaseIndex);
+            OnDamagePhase(phaseData.CurrentPhase);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void OnDisable()
@@ -647,27 +647,27 @@ namespace Gameplay.NPC.AI
         {
             var phaseData = this.phaseData;
             // The active mod depends on how long the current phase has run.
-            StatMod mod = phaseDrivenConeDatas[phaseData.PhaseIndex].ConeData.GetActiveMod(phaseData.TimeSinceLastChange);
+            StatMod mod = phaseDrivenConeDatas[phaseData.CurrentPhase].ConeData.GetActiveMod(phaseData.TimeSinceLastChange);
 
             if (mod != null && InstancedCones != null)
             {
-                mod.Apply(InstancedCones[phaseData.PhaseIndex].statCollection);
+                mod.Apply(InstancedCones[phaseData.CurrentPhase].statCollection);
             }
 
             if (DeterministicTickRate.ElapsedTimeMilliseconds >= phaseData.NextPhaseChange)
             {
                 GetCurrentPhaseData().InversePhaseChangeOnTarget(AI);
-                phaseData.PhaseIndex++;
-                if (phaseData.PhaseIndex >= phaseDrivenConeDatas.Count)
+                phaseData.CurrentPhase++;
+                if (phaseData.CurrentPhase >= phaseDrivenConeDatas.Count)
                 {
-                    phaseData.PhaseIndex = 0;
+                    phaseData.CurrentPhase = 0;
                 }
                 // The next change is pushed forward by the new phase's DamageAngle in
                 // milliseconds, so a phase with angle 30 lasts 30000 ms.
                 phaseData.NextPhaseChange +=
-                    (int)(InstancedCones[phaseData.PhaseIndex].statCollection.DamageAngle * 1000.0f);
+                    (int)(InstancedCones[phaseData.CurrentPhase].statCollection.DamageAngle * 1000.0f);
 
-                OnDamagePhase(phaseData.PhaseIndex);
+                OnDamagePhase(phaseData.CurrentPhase);
             }
 
             var normalizedDirectionConeBeingCasted = Vector3.zero;
@@ -683,19 +683,19 @@ namespace Gameplay.NPC.AI
                 normalizedDirectionConeBeingCasted = ModelsParent.parent.InverseTransformDirection(direction).normalized;
             }
 
-            var coneAngle = InstancedCones[phaseData.PhaseIndex].statCollection.DamageAngle;
+            var coneAngle = InstancedCones[phaseData.CurrentPhase].statCollection.DamageAngle;
             var radius = GetConeBaseRadius(coneAngle);
             // Cone position and damage are re-evaluated at most every 100 ms.
             if (DeterministicTickRate.ElapsedTimeMilliseconds >= phaseData.NextTick)
             {
                 var instantDamage = residualDamageStatCollection.DamageTakenMod.Apply(InstantDamage);
 
-                InstancedCones[phaseData.PhaseIndex].UpdatePositionData(ControllerOwner.Parent.Position, radius, AI.MovementController.Forward);
+                InstancedCones[phaseData.CurrentPhase].UpdatePositionData(ControllerOwner.Parent.Position, radius, AI.MovementController.Forward);
 
-                InstancedCones[phaseData.PhaseIndex].InstantDamage = instantDamage;
-                ConeBeingCastedData = InstancedCones[phaseData.PhaseIndex];
+                InstancedCones[phaseData.CurrentPhase].InstantDamage = instantDamage;
+                ConeBeingCastedData = InstancedCones[phaseData.CurrentPhase];
                 
-                EvaluateResidualDamageTarget(InstancedCones[phaseData.PhaseIndex], false);
+                EvaluateResidualDamageTarget(InstancedCones[phaseData.CurrentPhase], false);
 
                 phaseData.NextTick = DeterministicTickRate.ElapsedTimeMilliseconds + 100;
 
@@ -735,7 +735,7 @@ namespace Gameplay.NPC.AI
             }
             if (ShowCone == true)
             {
-                InstancedCones[phaseData.PhaseIndex].UpdatePositionDataPassive(ControllerOwner.Parent.Position, radius, AI.MovementController.Forward);
+                InstancedCones[phaseData.CurrentPhase].UpdatePositionDataPassive(ControllerOwner.Parent.Position, radius, AI.MovementController.Forward);
             }
 
             timeCounter += DeterministicTickRate.DeltaTime;
@@ -801,10 +801,10 @@ namespace Gameplay.NPC.AI
             base.WriteData(stream, info);
             // The order written here must match ReadData exactly: index, then per phase a
             // tick-damage float, an instant-damage float and a damage-dealt value.
-            stream.SendNext(phaseData.PhaseIndex);
+            stream.SendNext(phaseData.CurrentPhase);
             for (int i = 0; i < phaseDrivenConeDatas.Count; i++)
             {
-                DamageConeData forData = InstancedCones[phaseData.PhaseIndex];
+                DamageConeData forData = InstancedCones[phaseData.CurrentPhase];
 
                 if (forData == ConeBeingCastedData)
                 {
@@ -828,7 +828,7 @@ namespace Gameplay.NPC.AI
         public override void ReadData(PhotonStream stream, PhotonMessageInfo info)
         {
             base.ReadData(stream, info);
-            phaseData.PhaseIndex = (int)stream.ReceiveNext();
+            phaseData.CurrentPhase = (int)stream.ReceiveNext();
             for (int i = 0; i < phaseDrivenConeDatas.Count; i++)
             {
                 // Every cone is overwritten, so cones not being cast receive zero damage values.
