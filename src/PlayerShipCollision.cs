@@ -229,7 +229,7 @@ public class PlayerShipCollision : MonoBehaviour
                 // The sweep length grows with speed. At a speed of 20, it reaches 20*0.3 = 6 units
                 // along the direction of travel. The same sweep is repeated once for each ship
                 // collider, so its hits are handled several times.
-                validColliderRaycastHits = _spacePlatform.CachedRigidbody.SweepTestAll(_spacePlatform.CachedRigidbody.velocity.normalized, _spacePlatform.Speed * CAST_RANGE_SPEED_MULTIPLIER);
+                validColliderRaycastHits = _spacePlatform.Rigidbody.SweepTestAll(_spacePlatform.Rigidbody.velocity.normalized, _spacePlatform.Speed * CAST_RANGE_SPEED_MULTIPLIER);
                 validColliderRaycastCount = validColliderRaycastHits.Length;
 
                 for (int c = 0; c < validColliderRaycastCount; ++c)
@@ -269,11 +269,11 @@ public class PlayerShipCollision : MonoBehaviour
 
         Vector3 collisionLocalPointOnShip = Vector3.zero;
 
-        var gizmoOriginOffsetA = otherPlatform.CachedRigidbody.gameObject.transform.right * 0.2f;
-        var gizmoOffsetA = otherPlatform.CachedRigidbody.velocity;
+        var gizmoOriginOffsetA = otherPlatform.Rigidbody.gameObject.transform.right * 0.2f;
+        var gizmoOffsetA = otherPlatform.Rigidbody.velocity;
 
-        var gizmoOriginOffsetB = playerShipPlatform.CachedRigidbody.gameObject.transform.right * 0.2f;
-        var gizmoOffsetB = playerShipPlatform.CachedRigidbody.velocity;
+        var gizmoOriginOffsetB = playerShipPlatform.Rigidbody.gameObject.transform.right * 0.2f;
+        var gizmoOffsetB = playerShipPlatform.Rigidbody.velocity;
         
         if (otherPlatform.platformType == PlatformType.PLAYER)
         {
@@ -281,13 +281,13 @@ public class PlayerShipCollision : MonoBehaviour
 
             var other_x = otherPlatform.transform.position;
             // BUG: otherPlatform.Rigidbody.velocity is NaN if velocity is bogus on platform...sanatize that.
-            var other_v = otherPlatform.CachedRigidbody.velocity;
+            var other_v = otherPlatform.Rigidbody.velocity;
             var other_m = otherPlatform.Rigidbody.mass;
 
             // Conservation of Momentum and Conservation of Kinetic Energy;
             GetCollisionVelocities(
                 playerShipPlatform.transform.position,
-                playerShipPlatform.CachedRigidbody.velocity,
+                playerShipPlatform.Rigidbody.velocity,
                 playerShipPlatform.Rigidbody.mass,
                 other_x,
                 other_v,
@@ -305,7 +305,7 @@ public class PlayerShipCollision : MonoBehaviour
             // 07/14/2023 - Actually Player Only Control of things can work 
             // is if the player cannot get hit by something at a certain speed.
             // Otherwise, your mercy, your mercy.
-            playerShipPlatform.CachedRigidbody.velocity = y_1_new;
+            playerShipPlatform.Rigidbody.velocity = y_1_new;
 
             // A ship-to-ship hit deals the same random damage, from collisionDamage to
             // maxCollisionDamage, to both ships. The speed check skips ships that are almost at
@@ -343,9 +343,9 @@ public class PlayerShipCollision : MonoBehaviour
             var other_x = worldCollider.transform.position;
             // BUG: otherPlatform.Rigidbody.velocity is NaN if velocity is bogus on platform...sanatize that.
             Vector3 other_v = otherPlatform.platformType != PlatformType.GROUP
-                ? otherPlatform.CachedRigidbody.velocity
+                ? otherPlatform.Rigidbody.velocity
                 // Should technically be based on other_x, not center of mass.
-                : otherPlatform.CachedRigidbody.GetPointVelocity(other_x);
+                : otherPlatform.Rigidbody.GetPointVelocity(other_x);
             var other_m = otherPlatform.platformType != PlatformType.GROUP
                 ? otherPlatform.Rigidbody.mass
                 : 1f;
@@ -353,7 +353,7 @@ public class PlayerShipCollision : MonoBehaviour
             // Conservation of Momentum and Conservation of Kinetic Energy;
             GetCollisionVelocities(
                 playerShipPlatform.transform.position,
-                playerShipPlatform.CachedRigidbody.velocity,
+                playerShipPlatform.Rigidbody.velocity,
                 playerShipPlatform.Rigidbody.mass,
                 other_x,
                 other_v,
@@ -365,13 +365,13 @@ public class PlayerShipCollision : MonoBehaviour
 
             if (playerShipPlatform.ShouldOwnOtherPlatform)
             {
-                _playerShip.spacePlatform.CachedRigidbody.velocity = playerShipPlatform.ConstrainToPlatform(v_1_new);
+                _playerShip.spacePlatform.Rigidbody.velocity = playerShipPlatform.ConstrainToPlatform(v_1_new);
             }
 
             // Apply transformation on the side of the other object.
             if (otherPlatform.ShouldOwnOtherPlatform)
             {
-                otherPlatform.CachedRigidbody.velocity = otherPlatform.ConstrainToPlatform(v_2_new);
+                otherPlatform.Rigidbody.velocity = otherPlatform.ConstrainToPlatform(v_2_new);
             }
             
             Debug.DrawRay(playerShipPlatform.transform.position + gizmoOriginOffsetA, gizmoOffsetA, Color.black, 5.0f);

@@ -102,7 +102,7 @@ public class RepulsionSystem : MonoBehaviour
         {
             // The settings turn this body's velocity into a velocity change on the ship, which
             // ignores the ship's mass.
-            shipPlatform.RB.AddForce(velocity, ForceMode.VelocityChange);
+            shipPlatform.Rigidbody.AddForce(velocity, ForceMode.VelocityChange);
         }
     }
 

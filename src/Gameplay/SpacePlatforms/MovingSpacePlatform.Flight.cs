@@ -59,6 +59,46 @@ namespace Gameplay.SpacePlatforms
         public Vector3 currentAngularVelocity => AngularVelocity;
 
         /// <summary>
+        /// What kind of platform this is: a player's ship, a group or an asteroid.
+        /// </summary>
+        public PlatformType platformType = PlatformType.PLAYER;
+
+        /// <summary>
+        /// The collisions switched between this platform and others it meets.
+        /// </summary>
+        public readonly PlatformCollisionHandler collisionHandler = new PlatformCollisionHandler();
+
+        /// <summary>
+        /// The platform's speed.
+        /// </summary>
+        public float Speed => Velocity.magnitude;
+
+        /// <summary>
+        /// True on the client that owns the platform, which settles its side of a collision.
+        /// </summary>
+        public bool ShouldOwnOtherPlatform
+        {
+            get
+            {
+                PhotonView view = GetComponent<PhotonView>();
+                return view == null || view.IsMine;
+            }
+        }
+
+        /// <summary>
+        /// The world velocity held within the platform's maximum speed along each of its axes.
+        /// </summary>
+        public Vector3 ConstrainToPlatform(Vector3 worldVelocity)
+        {
+            Vector3 local = transform.InverseTransformDirection(worldVelocity);
+            local = new Vector3(
+                Mathf.Clamp(local.x, -maximumVelocity.x, maximumVelocity.x),
+                Mathf.Clamp(local.y, -maximumVelocity.y, maximumVelocity.y),
+                Mathf.Clamp(local.z, -maximumVelocity.z, maximumVelocity.z));
+            return transform.TransformDirection(local);
+        }
+
+        /// <summary>
         /// The visible part of the platform, which follows the simulated body.
         /// </summary>
         public GameObject VisualRoot => gameObject;
