@@ -10,7 +10,7 @@ namespace Gameplay.Atmosphere
 	/// <summary>
 	/// Doorway between rooms; Opening scales how far their values blend each tick.
 	/// </summary>
-	public class RoomPortal : MonoBehaviour
+	public partial class RoomPortal : MonoBehaviour
 	{
 		[FormerlySerializedAs("opening")]
 		[Range(0f, 1f)]

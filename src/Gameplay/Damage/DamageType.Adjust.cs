@@ -13,7 +13,7 @@ namespace Gameplay.Damage
         /// </summary>
         public static DamageType RealityHole;
 
-        private static DamageType explosive, vehicle, eva;
+        private static DamageType explosive, vehicle, eva, collision;
 
         /// <summary>
         /// Blast damage, and the damage dealt to a player in a vehicle or on a space walk; made on
@@ -22,6 +22,11 @@ namespace Gameplay.Damage
         public static DamageType Explosive => explosive != null ? explosive : (explosive = CreateNamed("Explosive"));
         public static DamageType Vehicle => vehicle != null ? vehicle : (vehicle = CreateNamed("Vehicle"));
         public static DamageType EVA => eva != null ? eva : (eva = CreateNamed("EVA"));
+
+        /// <summary>
+        /// The damage of a collision between ships or platforms; made on first use.
+        /// </summary>
+        public static DamageType kCollision => collision != null ? collision : (collision = CreateNamed("Collision"));
 
         public DamageType()
         {

@@ -94,7 +94,7 @@ namespace Gameplay.Enhancements
                 // A copy is returned so callers can't alter the cached tier list.
                 return LastActiveStatModsCache == null ? null : LastActiveStatModsCache.ToList();
             }
-            if ((state & EnhancementState.Failure) != 0)
+            if ((state & EnhancementState.Failed) != 0)
             {
                 return FailedModifiers;
             }

@@ -91,16 +91,16 @@ namespace SYSALIN.Ship.Shield {
 		}
 
 		public override void OnDisable() {
-			RechargeSpeed.RemoveModifier(this);
-			RechargeDelay.RemoveModifier(this);
-			Absorption.RemoveModifier(this);
+			RechargeSpeed.RemoveModsFromSource(this);
+			RechargeDelay.RemoveModsFromSource(this);
+			Absorption.RemoveModsFromSource(this);
 			base.OnDisable();
 		}
 
 		public override void OnDestroy() {
-			RechargeSpeed.ClearModifiers();
-			RechargeDelay.ClearModifiers();
-			Absorption.ClearModifiers();
+			RechargeSpeed.ClearAllModiers();
+			RechargeDelay.ClearAllModiers();
+			Absorption.ClearAllModiers();
 			base.OnDestroy();
 		}
 
@@ -223,9 +223,9 @@ namespace SYSALIN.Ship.Shield {
 		}
 
 		public void RemoveShieldModifier(IModifierSource modSource) {
-			RechargeSpeed.RemoveModifier(modSource);
-			RechargeDelay.RemoveModifier(modSource);
-			Absorption.RemoveModifier(modSource);
+			RechargeSpeed.RemoveModsFromSource(modSource);
+			RechargeDelay.RemoveModsFromSource(modSource);
+			Absorption.RemoveModsFromSource(modSource);
 		}
 
 		public enum State {
