@@ -133,7 +133,7 @@ namespace Gameplay.NPC.AI
         }
         public string GetHeader()
         {
-            return name + "\n<sprite=3> AOE Statmod Ability <sprite=3>";
+            return abilityName + "\n<sprite=3> AOE Statmod Ability <sprite=3>";
         }
         public string GetDescription()
         {

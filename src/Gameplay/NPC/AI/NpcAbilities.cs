@@ -299,6 +299,11 @@ namespace Gameplay.NPC.AI
         [System.NonSerialized]
         public Transform OverridenCallerTransform;
 
+        /// <summary>
+        /// The name the ability is shown under.
+        /// </summary>
+        public string abilityName;
+
 
         public ModifiableFloat Duration;
 
