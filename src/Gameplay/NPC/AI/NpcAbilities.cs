@@ -745,6 +745,19 @@ namespace Gameplay.NPC.AI
 
             timeCounter += DeterministicTickRate.DeltaTime;
         }
+        /// <summary>
+        /// A damage phase has begun: its cone deals its instant damage to the target inside it.
+        /// </summary>
+        public void OnDamagePhase(int phaseIndex)
+        {
+            if (InstancedCones == null || phaseIndex < 0 || phaseIndex >= InstancedCones.Count)
+            {
+                return;
+            }
+
+            EvaluateInstantDamageTarget(InstancedCones[phaseIndex]);
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void EvaluateInstantDamageTarget(DamageConeData coneData)
         {
