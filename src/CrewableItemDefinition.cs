@@ -5,4 +5,11 @@ using UnityEngine;
 /// </summary>
 public class CrewableItemDefinition : ScriptableObject
 {
+    [SerializeField] public GUIDUnion assetGuid;
+    /// <summary>
+    /// Whether the fabricator may recycle (destroy) an item of this kind.
+    /// </summary>
+    public bool canDestroy = true;
+
+    public GUIDUnion Guid => assetGuid;
 }

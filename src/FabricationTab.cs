@@ -292,7 +292,7 @@ public class FabricationTab : FabricatorActionTab
         var controller = GameManager.Instance.LocalPlayer?.InventoryController;
         // Returns early when there is no local player controller or no Alloy entry in the
         // inventory.
-        if (!controller || !controller.Inventory.Contains("Alloy"))
+        if (controller == null || !controller.Inventory.Contains("Alloy"))
         {
             return;
         }

@@ -33,6 +33,11 @@ public class FabricatorData
     public ItemRevealer Revealer;
 
     /// <summary>
+    /// The station the revealer shows the fabricator's items on.
+    /// </summary>
+    public ShelfStation ShelfStation;
+
+    /// <summary>
     /// The alloy each fabricator tier needs, by tier index.
     /// </summary>
     public System.Collections.Generic.List<int> metalsRequiredByIndex = new System.Collections.Generic.List<int>();

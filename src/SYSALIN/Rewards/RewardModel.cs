@@ -90,6 +90,15 @@ namespace SYSALIN.Rewards
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
+        /// <summary>
+        /// Puts this reward into a shown reward list.
+        /// </summary>
+        public void Add(ListReward<RewardModel> list)
+        {
+            if (!list.Items.Contains(this))
+                list.Items.Add(this);
+        }
+
         public override string ToString()
         {
             var sb = new StringBuilder();
