@@ -513,6 +513,10 @@ namespace Gameplay.NPC.AI
         public List<DamageConeData> InstancedCones;
         [NonSerialized]
         public DamageConeData ConeBeingCastedData;
+        /// <summary>
+        /// The model whose parent's space the cast direction is measured in.
+        /// </summary>
+        public Transform ModelsParent;
 
         public OrbitObject Target { get { return AI.Target; } }
         public DataNetworkedPhase phaseData;
