@@ -22,6 +22,8 @@ public class DataManager
 
         public bool HasValue => Value != null;
 
+        public bool IsSuccess => Value != null;
+
         public SpacePlatform GetValueOrDefault()
         {
             return Value;
