@@ -299,6 +299,11 @@ namespace Gameplay.NPC.AI
         [System.NonSerialized]
         public Transform OverridenCallerTransform;
 
+        /// <summary>
+        /// The name the ability is shown under.
+        /// </summary>
+        public string abilityName;
+
 
         public ModifiableFloat Duration;
 
@@ -508,6 +513,10 @@ namespace Gameplay.NPC.AI
         public List<DamageConeData> InstancedCones;
         [NonSerialized]
         public DamageConeData ConeBeingCastedData;
+        /// <summary>
+        /// The model whose parent's space the cast direction is measured in.
+        /// </summary>
+        public Transform ModelsParent;
 
         public OrbitObject Target { get { return AI.Target; } }
         public DataNetworkedPhase phaseData;
@@ -740,6 +749,19 @@ namespace Gameplay.NPC.AI
 
             timeCounter += DeterministicTickRate.DeltaTime;
         }
+        /// <summary>
+        /// A damage phase has begun: its cone deals its instant damage to the target inside it.
+        /// </summary>
+        public void OnDamagePhase(int phaseIndex)
+        {
+            if (InstancedCones == null || phaseIndex < 0 || phaseIndex >= InstancedCones.Count)
+            {
+                return;
+            }
+
+            EvaluateInstantDamageTarget(InstancedCones[phaseIndex]);
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void EvaluateInstantDamageTarget(DamageConeData coneData)
         {
