@@ -11,7 +11,7 @@ namespace SYSALIN.Ship.Hull
 	/// Shared door state: open and locked flags, doorway pressure, the linked portal and a
 	/// controller built in Awake.
 	/// </summary>
-	public class AbstractDoor : MonoBehaviour
+	public partial class AbstractDoor : MonoBehaviour
 	{
 		public Action DoorStateChanged;
 		[FormerlySerializedAs("portal")] public RoomPortal Portal;
