@@ -97,6 +97,16 @@ namespace SYSALIN.Space
 
         public ScanComponent ScanComponent => GetComponentInChildren<ScanComponent>();
 
+        /// <summary>
+        /// The moving platform the crew ship carries its interior on.
+        /// </summary>
+        public Gameplay.SpacePlatforms.MovingSpacePlatform spacePlatform => GetComponentInChildren<Gameplay.SpacePlatforms.MovingSpacePlatform>();
+
+        /// <summary>
+        /// True while the ship exists and has hit points left.
+        /// </summary>
+        public bool IsAlive => !IsDestroyed && !IsBeingDestroyed && HitPoints > 0f;
+
         public Gameplay.Ship.ShipLightController LightController => GetComponentInChildren<Gameplay.Ship.ShipLightController>();
 
         /// <summary>

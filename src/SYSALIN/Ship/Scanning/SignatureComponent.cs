@@ -97,10 +97,10 @@ namespace SYSALIN.Ship.Scanning
             
             if (isInScanSweepRange)
             {
-                PlayerShip.scan.nextScanSweepTime = Time.time + 1f;
+                PlayerShip.ScanComponent.nextScanSweepTime = Time.time + 1f;
             }
 
-            if (Time.time < PlayerShip.scan.nextScanSweepTime)
+            if (Time.time < PlayerShip.ScanComponent.nextScanSweepTime)
             {
                 isInScanSweepRange = true;
             }
