@@ -17,7 +17,7 @@ namespace SYSALIN.Ship.Shield {
 	/// One directional shield segment; its own Hull holds the shield HP, and it recharges after a
 	/// delay once hits stop.
 	/// </summary>
-	public class ShieldDamagable : OrbitObject, ICollisionComponent {
+	public partial class ShieldDamagable : OrbitObject, ICollisionComponent {
 		private Action _shieldChanged;
 		private Action<bool> _isAuxiliaryActive;
 		private Action<bool> _shieldStateChanged;
