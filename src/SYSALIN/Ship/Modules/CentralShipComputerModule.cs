@@ -49,12 +49,12 @@ namespace SYSALIN.Ship.Modules
             yield return 0; // to let sockets initialize before turning on
             
             CarryablesSocket socket = GetComponentInChildren<CarryablesSocket>();
-            socket.OnAcquiredCarryable += OnAcquireCarryable;
+            socket.OnAcquireCarryable += OnAcquireCarryable;
             socket.OnRemoveCarryable += OnRemoveCarryable;
             // An item already docked before subscribing gets the acquire path, with null carriers.
-            if (socket.AcquiredCarryableObject != null)
+            if (socket.Payload != null)
             {
-                OnAcquireCarryable(null, socket.AcquiredCarryableObject, null);
+                OnAcquireCarryable(null, socket.Payload, null);
             }
 
             yield break;
@@ -75,9 +75,9 @@ namespace SYSALIN.Ship.Modules
             if (isPowered == true)
             {
                 CarryablesSocket socket = GetComponentInChildren<CarryablesSocket>();
-                if (socket.AcquiredCarryableObject != null)
+                if (socket.Payload != null)
                 {
-                    OnAcquireCarryable(null, socket.AcquiredCarryableObject, null);
+                    OnAcquireCarryable(null, socket.Payload, null);
                 }
             }
         }
@@ -141,7 +141,7 @@ namespace SYSALIN.Ship.Modules
         public bool HasHomunculusPayload(bool throwWarning = true)
         {
             // A locked item counts as no payload.
-            if (HomunculusSocket == null || HomunculusSocket.AcquiredCarryableObject == null || HomunculusSocket.AcquiredCarryableObject.IsLocked == true || HomunculusSocket.AcquiredCarryableObject.carryableName.Contains("Homunculus") == false)
+            if (HomunculusSocket == null || HomunculusSocket.Payload == null || HomunculusSocket.Payload.IsLocked == true || HomunculusSocket.Payload.carryableName.Contains("Homunculus") == false)
             {
                 if(throwWarning)
                     Log.Warning($"Computer tried to access homunculus, but socket is empty, the socket is null, the carryable is null, the carryable is locked, OR is not an NPC Homunculus");
