@@ -38,6 +38,15 @@ namespace SYSALIN.Space
         public bool StatsFinalized => IsParentLoaded;
 
         /// <summary>
+        /// Takes a hit described by <paramref name="damage"/>, as any hit on the craft is taken.
+        /// </summary>
+        public void TakeHit(Gameplay.Damage.DamageInfo damage)
+        {
+            if (damage == null) return;
+            ApplyHitDamage(damage.Amount, damage.Attacker, damage.DamageType, damage.Point, damage.Rotation);
+        }
+
+        /// <summary>
         /// Marks the craft's state as live and in sync after a change its parts made.
         /// </summary>
         public void SetSynchedState()
