@@ -98,9 +98,9 @@ namespace SYSALIN.Ship.Shield {
 		}
 
 		public override void OnDestroy() {
-			RechargeSpeed.ClearModifiers();
-			RechargeDelay.ClearModifiers();
-			Absorption.ClearModifiers();
+			RechargeSpeed.ClearAllModiers();
+			RechargeDelay.ClearAllModiers();
+			Absorption.ClearAllModiers();
 			base.OnDestroy();
 		}
 
