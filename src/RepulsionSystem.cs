@@ -79,7 +79,7 @@ public class RepulsionSystem : MonoBehaviour
         VoidJumpState voidJumpState,
         VoidJumpState oldState)
     {
-        if (voidJumpState == VoidJumpState.ENTERING_VOID)
+        if (voidJumpState?.StateKind == VoidJumpStateKind.Void)
         {
             // Once this is set by the void entry, nothing shown turns repulsion back on.
             disableRepusion = true;

@@ -7,7 +7,7 @@ using UnityEngine;
 
 namespace Gameplay.Ship
 {
-    public class ShipEngine : CellModule
+    public partial class ShipEngine : CellModule
     {
         public SpacePlatforms.MovingSpacePlatform ShipMovementController;
 
@@ -144,6 +144,7 @@ namespace Gameplay.Ship
         public void SetBooster()
         {
             boosted=true;
+            timesThrusterBoosterActivated++;
             ThrustInputs["BoosterInput"] = boosterNozzle.CurrentFuelCanister.Data.FuelProperties.ForwardThrust;
             TorqueInputs["BoosterInput"] = boosterNozzle.CurrentFuelCanister.Data.FuelProperties.AngularThrust;
             
@@ -153,6 +154,7 @@ namespace Gameplay.Ship
         public void ClearBooster()
         {
             boosted=false;
+            timesThrusterBoosterDeactivated++;
             ThrustInputs.Remove("BoosterInput");
             TorqueInputs.Remove("BoosterInput");
 

@@ -64,6 +64,23 @@ namespace Gameplay.Ship.VoidJump
             voidJumpSystem.ChangeActiveState<S>();
         }
 
+        /// <summary>
+        /// The stage of the jump this state stands for, by the kind of state: spin-up is the
+        /// engines engaging, stable travel the void, unstable travel (exit vector set) the
+        /// autopilot, the approach states approaching, spin-down the arrival.
+        /// </summary>
+        public virtual VoidJumpStateKind StateKind => this switch
+        {
+            VoidJumpAligning or VoidJumpSpinningUp => VoidJumpStateKind.Engaging,
+            VoidJumpTravellingStable or VoidJumpInterdiction => VoidJumpStateKind.Void,
+            VoidJumpTravellingUnstable => VoidJumpStateKind.Autopilot,
+            VoidJumpApproachingDestination or VoidJumpApproachingExitGame => VoidJumpStateKind.Approaching,
+            VoidJumpExitVectorSet => VoidJumpStateKind.ExitHold,
+            VoidJumpEndRun => VoidJumpStateKind.Relocating,
+            VoidJumpSpinningDown => VoidJumpStateKind.Arriving,
+            _ => VoidJumpStateKind.Inactive,
+        };
+
         public virtual void UpdateState() { }
 
         public virtual void WriteData(PhotonStream stream, PhotonMessageInfo info)

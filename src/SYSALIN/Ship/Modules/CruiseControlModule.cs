@@ -63,7 +63,7 @@ namespace SYSALIN.Ship.Modules
 
             if (voidJumpSystem)
             {
-                voidJumpSystem.OnPlayerShipVoidJumpStateChange +=
+                voidJumpSystem.OnVoidJumpStateEnter +=
                     PlayerShipVoidJumpStateChanged;
             }
         }
@@ -74,7 +74,7 @@ namespace SYSALIN.Ship.Modules
 
             if (voidJumpSystem)
             {
-                voidJumpSystem.OnPlayerShipVoidJumpStateChange -=
+                voidJumpSystem.OnVoidJumpStateEnter -=
                     PlayerShipVoidJumpStateChanged;
             }
         }
@@ -96,15 +96,15 @@ namespace SYSALIN.Ship.Modules
 
         public void PlayerShipVoidJumpStateChanged(VoidJumpState voidJumpState)
         {
-            switch (voidJumpState)
+            switch (voidJumpState?.StateKind)
             {
-                case VoidJumpState.Starting:
+                case VoidJumpStateKind.Engaging:
                     EnableCruiseControl(true);
                     break;
-                case VoidJumpState.Spooling:
+                case VoidJumpStateKind.Void:
                     SetCruisingMode(false);
                     break;
-                case VoidJumpState.Ended:
+                case VoidJumpStateKind.Inactive:
                     EnableCruiseControl(false);
                     break;
                 default:

@@ -282,7 +282,7 @@ namespace SYSALIN.Ship.Modules
 
         public void SetRotationInput(float value)
         {
-            Engine.RotationInput = value;
+            Engine.RotationInput = new Vector2(value, 0f);
         }
 
         public void SetMouseDeltaX(InputAction.CallbackContext obj)

@@ -407,7 +407,7 @@ namespace SYSALIN.Ship.TargetLocking
 
         public void OnNpcVoidJumpChanged(VoidJumpInstanceData voidJumpInstanceData)
         {
-            if (voidJumpInstanceData.State != VoidJumpState.TargetHyperspace)
+            if (voidJumpInstanceData.JumpState != SYSALIN.Game.SpaceObjects.Controllers.ImpulseJumping.StateType.InImpulse)
             {
                 return;
             }
@@ -439,7 +439,7 @@ namespace SYSALIN.Ship.TargetLocking
 
         public void OnPlayerShipVoidJumpStateChanged(PlayerControlledShip playerControlledShip, VoidJumpState voidJumpState, VoidJumpState previousState)
         {
-            if (voidJumpState == VoidJumpState.TargetHyperspace)
+            if (voidJumpState?.StateKind == Gameplay.Ship.VoidJump.VoidJumpStateKind.Void)
                 TryClearTargetForObject(playerControlledShip.CurrentTarget);
         }
 

@@ -75,10 +75,10 @@ namespace SYSALIN.Client.Player.Interactions
 
         public void OnPlayerShipVoidJumpStateChanged(PlayerControlledShip playerShip, VoidJumpState jumpState, VoidJumpState a)
         {
-            SFX sFX = jumpState switch
+            SFX sFX = jumpState?.StateKind switch
             {
-                VoidJumpState.JumpEnterStarting => _enterVoidSFX,
-                VoidJumpState.JumpExitStarting => _exitVoidSFX,
+                VoidJumpStateKind.Engaging => _enterVoidSFX,
+                VoidJumpStateKind.Arriving => _exitVoidSFX,
                 _ => null,
             };
 
@@ -297,8 +297,8 @@ namespace SYSALIN.Client.Player.Interactions
             {
                 var state = _localPlayer.GetVoidJumpState();
 
-                return state.ToState is VoidJumpState.JumpEnterOngoing or VoidJumpState.JumpEnterStarting or
-                                        VoidJumpState.JumpExitOngoing or VoidJumpState.JumpExitStarting;
+                return state?.StateKind is VoidJumpStateKind.Engaging or VoidJumpStateKind.Relocating or
+                                        VoidJumpStateKind.FetchSectorState or VoidJumpStateKind.Arriving;
             }
 
             return false;
@@ -306,7 +306,7 @@ namespace SYSALIN.Client.Player.Interactions
 
         public bool VoidJumpOnGoing()
         {
-            if (_localPlayer.StateHasTransitionedTo(VoidJumpState.JumpEnteredVoid) || _localPlayer.StateHasTransitionedTo(VoidJumpState.JumpEnteredVoidSpace) || _localPlayer.StateHasTransitionedTo(VoidJumpState.JumpEnteredHomeSpace))
+            if (_localPlayer.StateHasTransitionedTo(_localPlayer.GetVoidJumpState()) && _localPlayer.GetVoidJumpState()?.StateKind is VoidJumpStateKind.Void or VoidJumpStateKind.Autopilot or VoidJumpStateKind.Arriving)
                 return true;
 
             return false;
