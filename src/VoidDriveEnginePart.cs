@@ -12,7 +12,7 @@ using System;
 using SYSALIN.Space;
 using FMODUnity;
 
-public class VoidDriveEnginePart : MonoBehaviour
+public partial class VoidDriveEnginePart : MonoBehaviour
 {
     public const string SHAKE_ID_START = "ImpulseEngineStart";
     public const string SHAKE_ID_CHARGING = "ImpulseEngineCharging";
