@@ -16,7 +16,7 @@ using Player = Photon.Realtime.Player;
 
 namespace SYSALIN.Ship.Modules
 {
-    public class CruiseControlModule : CellModule, IDescriptiveModifierSource, IInRoomCallbacks
+    public partial class CruiseControlModule : CellModule, IDescriptiveModifierSource, IInRoomCallbacks
     {
         public ShipEngine Engine;
 
