@@ -18,7 +18,7 @@ using DG.Tweening;
 
 namespace SYSALIN.Ship.Modules
 {
-    public class Helm : CellModule, IAbilityActivator
+    public partial class Helm : CellModule, IAbilityActivator
     {
 
         #region Constants

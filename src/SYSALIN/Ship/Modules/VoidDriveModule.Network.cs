@@ -98,6 +98,36 @@ namespace SYSALIN.Ship.Modules
 
         public void RaiseEngineFullyCharged(int engineIndex) => OnEngineFullyCharged?.Invoke(engineIndex);
 
+        /// <summary>
+        /// Starts the jump at once, for a drive without networking: the helm must be there and
+        /// every engine charged.
+        /// </summary>
+        public ImpulseJumpOutcome StartImpulseJump()
+        {
+            if (helm == null)
+                return ImpulseJumpOutcome.CantFlyNoHelm;
+
+            if (!IsFullyCharged)
+                return IsChargingAnyEngine ? ImpulseJumpOutcome.CantFlyImpulsePartiallyCharging : ImpulseJumpOutcome.CantFlyImpulseNotCharging;
+
+            if (voidJumpSystem == null)
+                return ImpulseJumpOutcome.CantFlyNoImpulse;
+
+            voidJumpSystem.Local_StartVoidTravel();
+            return ImpulseJumpOutcome.ImpulseFlightStarted;
+        }
+
+        /// <summary>
+        /// The engine's place among all the engines of the bank, from 0.
+        /// </summary>
+        public int IndexOfTotalInCargo(int engineIndex, int engineCount)
+        {
+            if (engineCount <= 0)
+                return 0;
+
+            return UnityEngine.Mathf.Clamp(engineIndex, 0, engineCount - 1);
+        }
+
         public void SetVoidJumpSystemHookIndex(int index)
         {
             _voidJumpSystemHookIndex = index;
