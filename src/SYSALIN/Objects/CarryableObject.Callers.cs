@@ -1,6 +1,7 @@
 using System;
 using Gameplay.Atmosphere;
 using Gameplay.Carryables;
+using ResourceAssets;
 using SYSALIN.Space;
 using UnityEngine;
 
@@ -28,6 +29,18 @@ namespace SYSALIN.Objects
         /// The carrier that holds this object as its network payload.
         /// </summary>
         [NonSerialized] public ICarrierComponent NetworkedCarrier;
+
+        /// <summary>
+        /// The item this carryable is, as the fabricator knows it.
+        /// </summary>
+        [SerializeField] public CrewableItemDefinition itemData;
+
+        public CrewableItemDefinition ItemData => itemData;
+
+        /// <summary>
+        /// A reference to the asset this carryable was made from.
+        /// </summary>
+        public ResourceAssetRef SourceObject => new CloneStarObjectRef { guid = ContainerGuid };
 
         /// <summary>
         /// True while a placement of the object is being worked out, and once it has been placed.
