@@ -128,6 +128,14 @@ namespace SYSALIN.Ship.Modules
             return UnityEngine.Mathf.Clamp(engineIndex, 0, engineCount - 1);
         }
 
+        /// <summary>
+        /// Follows the ship computer's power: the engines are on while it is powered.
+        /// </summary>
+        public void ComputerState(bool isPowered)
+        {
+            engineOnState = isPowered;
+        }
+
         public void SetVoidJumpSystemHookIndex(int index)
         {
             _voidJumpSystemHookIndex = index;
