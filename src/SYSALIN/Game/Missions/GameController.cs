@@ -1,0 +1,34 @@
+namespace SYSALIN.Game.Missions
+{
+    /// <summary>
+    /// The mission side's view of the game: whether the scenes have loaded, and the session's
+    /// objective state.
+    /// </summary>
+    public class GameController
+    {
+        /// <summary>
+        /// The session's state: which objective results are flagged now.
+        /// </summary>
+        public class SessionState
+        {
+            public int ObjectiveStateMask;
+        }
+
+        /// <summary>
+        /// The session as the missions read it.
+        /// </summary>
+        public class SessionView
+        {
+            public readonly SessionState State = new SessionState();
+        }
+
+        public static GameController Instance = new GameController();
+
+        /// <summary>
+        /// True once the game's scenes have finished loading.
+        /// </summary>
+        public bool LoadUnityCompleted;
+
+        public readonly SessionView GameSession = new SessionView();
+    }
+}
