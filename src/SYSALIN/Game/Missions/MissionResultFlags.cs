@@ -13,5 +13,6 @@ namespace SYSALIN.Game.Missions
         Cancelled = 1 << 2,
         Completed = 1 << 3,
         Failed = 1 << 4,
+        OutOfBounds = 1 << 5,
     }
 }

@@ -19,7 +19,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
         {
             base.Start();
             // Looks up turrets in Start, so they are null before Start runs.
-            this.turrets = this.NpcSpaceCraft.GetControllers<Ship.Modules.Weapons.SpacecraftTurrets.Turret>();
+            this.turrets = this.SpaceObject.GetControllers<Ship.Modules.Weapons.SpacecraftTurrets.Turret>();
         }
 
         public bool HasActiveTurrets()

@@ -16,7 +16,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
 // <summary>
 // decides targets based on self, target, proximity, whatever.
 // </summary>
-    public class TargetSelector
+    public partial class TargetSelector
     {
         /// <summary>
         /// Seconds between checks for a closer target after the main think.
