@@ -36,7 +36,7 @@ namespace SYSALIN.Game.Missions
         {
             bool sceneLoaded = false;
 
-            foreach (Sector sector in SectorManager.ActiveSectors)
+            foreach (GameSessionSector sector in SectorManager.ActiveSectors)
             {
                 // Completion checks wait until at least one active sector is both active and
                 // loaded.
