@@ -70,7 +70,7 @@ namespace SYSALIN.Game.Scenarios.Actions {
 	/// <summary>
 	/// Configuration data for orientation mode settings.
 	/// </summary>
-	public struct OrientationConfig {
+	public partial struct OrientationConfig {
 		public OrientationMode          orientationMode;
 		public CsObjectReference        orientationObjectRequired;
 		public float                    orientationOffset;
