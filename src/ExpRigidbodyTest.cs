@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using SYSALIN.Game.Player;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using SceneManager = UnityEngine.SceneManagement.SceneManager;
 
 public class ExpRigidbodyTest : MonoBehaviour
 {

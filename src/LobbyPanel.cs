@@ -78,7 +78,7 @@ public partial class LobbyPanel : IInRoomCallbacks, IDisposable
         public void UpdateMic(bool muted) { if (_isSelf) MicLabel.SetMicReady(muted); }
         public void UpdateMicLabel() { MicLabel.SetMicReady(_isSelf || _mutedRemote); }
         public void MicTogglePressed(ChangeEvent<bool> evt) { if (VoipManager.Instance.Muted == evt.newValue) return; VoipManager.Instance.ChangeMute(); }
-        public void ProjectionChanged(PlayerData.ProjectionCosmetic playerProjection) { VoipIcon.Icon.RemoveFromClassList(playerProjection.ProjectionCosmeticType.ToString().ToLower()); VoipIcon.Icon.AddToClassList(playerProjection.ProjectionCosmeticTypeString.ToLower()); }
+        public void ProjectionChanged(SYSALIN.Client.PlayerData.ProjectionCosmetic playerProjection) { VoipIcon.Icon.RemoveFromClassList(playerProjection.ProjectionCosmeticType.ToString().ToLower()); VoipIcon.Icon.AddToClassList(playerProjection.ProjectionCosmeticTypeString.ToLower()); }
         public void ProjectionColorChanged(ProjectionColorCosmetic preset) { VoipIcon.Icon.style.unityBackgroundImageTintColor = preset.Color; }
         public void CloseActionsMenu() { ActionsMenuContainer.SetOpacity(0f); PlayerActionsMenuToggle.TestPlayerActionsMenuClosed(); ActionMenuNav.Close(); }
         public void Dispose()

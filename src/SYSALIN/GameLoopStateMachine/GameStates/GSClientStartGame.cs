@@ -10,6 +10,7 @@ using SYSALIN.UI;
 using Debug = System.Diagnostics.Debug;
 using Hashtable = ExitGames.Client.Photon.Hashtable;
 using Gags = SYSALIN.Game.GameplaySettings;
+using ClientState = SYSALIN.Client.ClientState;
 
 namespace SYSALIN.GameLoopStateMachine.GameStates
 {

@@ -1,0 +1,37 @@
+using Gameplay.Power;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The ship's power grid: providers feed the system, propagators pass power on to drains.
+/// </summary>
+[Collection("Engine")]
+public class ShipPowerTests
+{
+    [Fact]
+    public void ADrainRunsOnlyWhileTheSystemIsOnAndShutdownTurnsItOff()
+    {
+        Engine.Reset();
+        var system = new GameObject("PowerSystem").AddComponent<PowerSystem>();
+        var provider = new GameObject("Reactor").AddComponent<PowerProvider>();
+        provider.PowerProvided = new ModifiableInt(10);
+        provider.ConnectToSystem(system);
+        var propagator = new GameObject("Conduit").AddComponent<PowerPropagator>();
+        propagator.ConnectToPowerSystem(system);
+        var drain = new GameObject("Lights").AddComponent<PowerDrain>();
+        drain.PowerWanted = new ModifiableInt(4);
+        drain.ConnectToPowerSystem(propagator);
+        bool shutdown = false;
+        system.OnShutdown += () => shutdown = true;
+
+        system.RequestPowerChange(true);
+        drain.RequestSetPowerState(true);
+        Assert.True(propagator.IsPowered());
+        Assert.True(drain.IsOn.Get());
+        Assert.Equal(4, system.PowerUsed());
+
+        system.RequestPowerChange(false);
+        Assert.False(drain.IsOn.Get());
+        Assert.True(shutdown);
+    }
+}
