@@ -6,7 +6,7 @@ using UnityEngine;
 /// A fabricator terminal: the blueprints it offers and the ones queued for printing, the crates
 /// it holds, and what the player has selected and filtered on its screen.
 /// </summary>
-public class Terminal : MonoBehaviour
+public partial class Terminal : MonoBehaviour
 {
     /// <summary>
     /// The blueprints the terminal offers, by index.
