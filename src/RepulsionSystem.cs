@@ -79,7 +79,7 @@ public class RepulsionSystem : MonoBehaviour
         VoidJumpState voidJumpState,
         VoidJumpState oldState)
     {
-        if (voidJumpState == VoidJumpState.ENTERING_VOID)
+        if (voidJumpState?.StateKind == VoidJumpStateKind.Void)
         {
             // Once this is set by the void entry, nothing shown turns repulsion back on.
             disableRepusion = true;
@@ -102,7 +102,7 @@ public class RepulsionSystem : MonoBehaviour
         {
             // The settings turn this body's velocity into a velocity change on the ship, which
             // ignores the ship's mass.
-            shipPlatform.RB.AddForce(velocity, ForceMode.VelocityChange);
+            shipPlatform.Rigidbody.AddForce(velocity, ForceMode.VelocityChange);
         }
     }
 

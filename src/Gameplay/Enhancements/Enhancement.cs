@@ -48,6 +48,31 @@ namespace Gameplay.Enhancements
             {
                 Value = (EnhancementState)bytes[0];
             }
+
+            /// <summary>
+            /// The enhancement whose state this is.
+            /// </summary>
+            public Enhancement root;
+
+            public event Action<EnhancementState> Changed
+            {
+                add => OnChange += value;
+                remove => OnChange -= value;
+            }
+
+            public static implicit operator EnhancementState(ChangeResponsiveEnhancementState state) => state != null ? state.Value : default;
+
+            public void WritePun(PhotonStream stream, bool requestFullSync = false)
+            {
+                stream.SendNext((int)Value);
+            }
+
+            public void ReadPun(PhotonStream stream, double sendTime)
+            {
+                Value = (EnhancementState)(int)stream.ReceiveNext();
+            }
+
+            public string GetDescription() => Value.ToString();
         }
         
         
@@ -74,7 +99,7 @@ namespace Gameplay.Enhancements
         [SerializeField] UnityEvent onInactive;
         [SerializeField] UnityEvent onDisabled;
         [SerializeField] UnityEvent onCoolingDown;
-        public ContextInfoViewModel ContextInfo => contextInfo;
+        public ContextInfoViewModel ContextInfo => contextInfo != null ? contextInfo.GetViewModel() : null;
         public UnityEvent OnActivated => onActivated;
         public UnityEvent OnInactive => onInactive;
         public UnityEvent OnDisabled => onDisabled;
@@ -137,6 +162,11 @@ namespace Gameplay.Enhancements
             }
         }
 
+        /// <summary>
+        /// The stat holder at the root of this enhancement's object (its ship or station).
+        /// </summary>
+        public IStatCollectionHolder RootStatCollectionHolder => transform.root.GetComponentInChildren<IStatCollectionHolder>(true);
+
         public Transform InteractableTransform => Interactable.transform;
         #region Unity methods
         public void Awake()
@@ -153,10 +183,10 @@ namespace Gameplay.Enhancements
         {
             // Failure is set twice, 0.75 s apart, so listeners that register after the first set
             // still see Failure.
-            CurrentState.Value = EnhancementState.Failure;
+            CurrentState.Value = EnhancementState.Failed;
             yield return new WaitForSeconds(.75f);
             
-            CurrentState.Value = EnhancementState.Failure;
+            CurrentState.Value = EnhancementState.Failed;
             
         }
 
@@ -181,7 +211,7 @@ namespace Gameplay.Enhancements
                 SetCooldownTimer();
                 return;
             }
-            if (state.HasFlagDebug(EnhancementState.Failure))
+            if (state.HasFlagDebug(EnhancementState.Failed))
             {
                 if (Time.time < _failureEndTime)
                     return;
@@ -262,8 +292,8 @@ namespace Gameplay.Enhancements
                 }
                 else
                 {
-                    SendTelemetry(EnhancementState.Active, EnhancementState.Failure, 1f, 1f);
-                    SetState(EnhancementState.Failure, 1f, 1f);
+                    SendTelemetry(EnhancementState.Active, EnhancementState.Failed, 1f, 1f);
+                    SetState(EnhancementState.Failed, 1f, 1f);
                 }
 
                 return true;
@@ -297,7 +327,7 @@ namespace Gameplay.Enhancements
             {
                 if ((newState & EnhancementState.Inactive) > 0 ||
                     (newState & EnhancementState.Cooldown) > 0 ||
-                    (newState & EnhancementState.Failure) > 0)
+                    (newState & EnhancementState.Failed) > 0)
                 {
                     modifiers = null;
                 }
@@ -402,7 +432,7 @@ namespace Gameplay.Enhancements
         {
             return CurrentState == EnhancementState.Inactive
                    || CurrentState.Value.HasFlag(EnhancementState.Disabled)
-                   || (CurrentState.Value.HasFlag(EnhancementState.Failure) &&
+                   || (CurrentState.Value.HasFlag(EnhancementState.Failed) &&
                        int.Parse(StatTargets.GetFloatStat(ModifiableEnhancementStat.RepairMultiplier).ToString("F0")) >=2);
         }
 

@@ -14,7 +14,7 @@ namespace Gameplay.Enhancements
     /// Data for one module: the modifiers for each grade tier, the modifiers on failure, and the
     /// base durations with their jitter ranges.
     /// </summary>
-    public class EnhancementEffectAsset : ScriptableObject
+    public partial class EnhancementEffectAsset : ScriptableObject
     {
         [Serializable]
         public class Effect
@@ -94,7 +94,7 @@ namespace Gameplay.Enhancements
                 // A copy is returned so callers can't alter the cached tier list.
                 return LastActiveStatModsCache == null ? null : LastActiveStatModsCache.ToList();
             }
-            if ((state & EnhancementState.Failure) != 0)
+            if ((state & EnhancementState.Failed) != 0)
             {
                 return FailedModifiers;
             }

@@ -299,6 +299,11 @@ namespace Gameplay.NPC.AI
         [System.NonSerialized]
         public Transform OverridenCallerTransform;
 
+        /// <summary>
+        /// The name the ability is shown under.
+        /// </summary>
+        public string abilityName;
+
 
         public ModifiableFloat Duration;
 
@@ -508,6 +513,10 @@ namespace Gameplay.NPC.AI
         public List<DamageConeData> InstancedCones;
         [NonSerialized]
         public DamageConeData ConeBeingCastedData;
+        /// <summary>
+        /// The model whose parent's space the cast direction is measured in.
+        /// </summary>
+        public Transform ModelsParent;
 
         public OrbitObject Target { get { return AI.Target; } }
         public DataNetworkedPhase phaseData;
@@ -621,7 +630,7 @@ namespace Gameplay.NPC.AI
         [MethodImpl(MethodImplOptions.NoInlining)]
         public PhaseDrivenConeData GetCurrentPhaseData()
         {
-            return phaseDrivenConeDatas[phaseData.PhaseIndex];
+            return phaseDrivenConeDatas[phaseData.CurrentPhase];
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -631,7 +640,7 @@ namespace Gameplay.NPC.AI
             // The phase effect is applied at start and reversed in PassiveTick before the index
             // advances.
             GetCurrentPhaseData().ApplyPhaseChangeOnTarget(AI);
-            OnDamagePhase(phaseData.PhaseIndex);
+            OnDamagePhase(phaseData.CurrentPhase);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void OnDisable()
@@ -647,27 +656,27 @@ namespace Gameplay.NPC.AI
         {
             var phaseData = this.phaseData;
             // The active mod depends on how long the current phase has run.
-            StatMod mod = phaseDrivenConeDatas[phaseData.PhaseIndex].ConeData.GetActiveMod(phaseData.TimeSinceLastChange);
+            StatMod mod = phaseDrivenConeDatas[phaseData.CurrentPhase].ConeData.GetActiveMod(phaseData.TimeSinceLastChange);
 
             if (mod != null && InstancedCones != null)
             {
-                mod.Apply(InstancedCones[phaseData.PhaseIndex].statCollection);
+                mod.Apply(InstancedCones[phaseData.CurrentPhase].statCollection);
             }
 
             if (DeterministicTickRate.ElapsedTimeMilliseconds >= phaseData.NextPhaseChange)
             {
                 GetCurrentPhaseData().InversePhaseChangeOnTarget(AI);
-                phaseData.PhaseIndex++;
-                if (phaseData.PhaseIndex >= phaseDrivenConeDatas.Count)
+                phaseData.CurrentPhase++;
+                if (phaseData.CurrentPhase >= phaseDrivenConeDatas.Count)
                 {
-                    phaseData.PhaseIndex = 0;
+                    phaseData.CurrentPhase = 0;
                 }
                 // The next change is pushed forward by the new phase's DamageAngle in
                 // milliseconds, so a phase with angle 30 lasts 30000 ms.
                 phaseData.NextPhaseChange +=
-                    (int)(InstancedCones[phaseData.PhaseIndex].statCollection.DamageAngle * 1000.0f);
+                    (int)(InstancedCones[phaseData.CurrentPhase].statCollection.DamageAngle * 1000.0f);
 
-                OnDamagePhase(phaseData.PhaseIndex);
+                OnDamagePhase(phaseData.CurrentPhase);
             }
 
             var normalizedDirectionConeBeingCasted = Vector3.zero;
@@ -683,19 +692,19 @@ namespace Gameplay.NPC.AI
                 normalizedDirectionConeBeingCasted = ModelsParent.parent.InverseTransformDirection(direction).normalized;
             }
 
-            var coneAngle = InstancedCones[phaseData.PhaseIndex].statCollection.DamageAngle;
+            var coneAngle = InstancedCones[phaseData.CurrentPhase].statCollection.DamageAngle;
             var radius = GetConeBaseRadius(coneAngle);
             // Cone position and damage are re-evaluated at most every 100 ms.
             if (DeterministicTickRate.ElapsedTimeMilliseconds >= phaseData.NextTick)
             {
                 var instantDamage = residualDamageStatCollection.DamageTakenMod.Apply(InstantDamage);
 
-                InstancedCones[phaseData.PhaseIndex].UpdatePositionData(ControllerOwner.Parent.Position, radius, AI.MovementController.Forward);
+                InstancedCones[phaseData.CurrentPhase].UpdatePositionData(ControllerOwner.Parent.Position, radius, AI.MovementController.Forward);
 
-                InstancedCones[phaseData.PhaseIndex].InstantDamage = instantDamage;
-                ConeBeingCastedData = InstancedCones[phaseData.PhaseIndex];
+                InstancedCones[phaseData.CurrentPhase].InstantDamage = instantDamage;
+                ConeBeingCastedData = InstancedCones[phaseData.CurrentPhase];
                 
-                EvaluateResidualDamageTarget(InstancedCones[phaseData.PhaseIndex], false);
+                EvaluateResidualDamageTarget(InstancedCones[phaseData.CurrentPhase], false);
 
                 phaseData.NextTick = DeterministicTickRate.ElapsedTimeMilliseconds + 100;
 
@@ -735,11 +744,24 @@ namespace Gameplay.NPC.AI
             }
             if (ShowCone == true)
             {
-                InstancedCones[phaseData.PhaseIndex].UpdatePositionDataPassive(ControllerOwner.Parent.Position, radius, AI.MovementController.Forward);
+                InstancedCones[phaseData.CurrentPhase].UpdatePositionDataPassive(ControllerOwner.Parent.Position, radius, AI.MovementController.Forward);
             }
 
             timeCounter += DeterministicTickRate.DeltaTime;
         }
+        /// <summary>
+        /// A damage phase has begun: its cone deals its instant damage to the target inside it.
+        /// </summary>
+        public void OnDamagePhase(int phaseIndex)
+        {
+            if (InstancedCones == null || phaseIndex < 0 || phaseIndex >= InstancedCones.Count)
+            {
+                return;
+            }
+
+            EvaluateInstantDamageTarget(InstancedCones[phaseIndex]);
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void EvaluateInstantDamageTarget(DamageConeData coneData)
         {
@@ -801,10 +823,10 @@ namespace Gameplay.NPC.AI
             base.WriteData(stream, info);
             // The order written here must match ReadData exactly: index, then per phase a
             // tick-damage float, an instant-damage float and a damage-dealt value.
-            stream.SendNext(phaseData.PhaseIndex);
+            stream.SendNext(phaseData.CurrentPhase);
             for (int i = 0; i < phaseDrivenConeDatas.Count; i++)
             {
-                DamageConeData forData = InstancedCones[phaseData.PhaseIndex];
+                DamageConeData forData = InstancedCones[phaseData.CurrentPhase];
 
                 if (forData == ConeBeingCastedData)
                 {
@@ -828,7 +850,7 @@ namespace Gameplay.NPC.AI
         public override void ReadData(PhotonStream stream, PhotonMessageInfo info)
         {
             base.ReadData(stream, info);
-            phaseData.PhaseIndex = (int)stream.ReceiveNext();
+            phaseData.CurrentPhase = (int)stream.ReceiveNext();
             for (int i = 0; i < phaseDrivenConeDatas.Count; i++)
             {
                 // Every cone is overwritten, so cones not being cast receive zero damage values.

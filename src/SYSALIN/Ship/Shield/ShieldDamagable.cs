@@ -17,7 +17,7 @@ namespace SYSALIN.Ship.Shield {
 	/// One directional shield segment; its own Hull holds the shield HP, and it recharges after a
 	/// delay once hits stop.
 	/// </summary>
-	public class ShieldDamagable : OrbitObject, ICollisionComponent {
+	public partial class ShieldDamagable : OrbitObject, ICollisionComponent {
 		private Action _shieldChanged;
 		private Action<bool> _isAuxiliaryActive;
 		private Action<bool> _shieldStateChanged;
@@ -91,16 +91,16 @@ namespace SYSALIN.Ship.Shield {
 		}
 
 		public override void OnDisable() {
-			RechargeSpeed.RemoveModifier(this);
-			RechargeDelay.RemoveModifier(this);
-			Absorption.RemoveModifier(this);
+			RechargeSpeed.RemoveModsFromSource(this);
+			RechargeDelay.RemoveModsFromSource(this);
+			Absorption.RemoveModsFromSource(this);
 			base.OnDisable();
 		}
 
 		public override void OnDestroy() {
-			RechargeSpeed.ClearModifiers();
-			RechargeDelay.ClearModifiers();
-			Absorption.ClearModifiers();
+			RechargeSpeed.ClearAllModiers();
+			RechargeDelay.ClearAllModiers();
+			Absorption.ClearAllModiers();
 			base.OnDestroy();
 		}
 
@@ -223,9 +223,9 @@ namespace SYSALIN.Ship.Shield {
 		}
 
 		public void RemoveShieldModifier(IModifierSource modSource) {
-			RechargeSpeed.RemoveModifier(modSource);
-			RechargeDelay.RemoveModifier(modSource);
-			Absorption.RemoveModifier(modSource);
+			RechargeSpeed.RemoveModsFromSource(modSource);
+			RechargeDelay.RemoveModsFromSource(modSource);
+			Absorption.RemoveModsFromSource(modSource);
 		}
 
 		public enum State {
