@@ -19,6 +19,16 @@ public partial class GameSessionSector
     /// </summary>
     public PlacedSector world => PlacedSector;
 
+    /// <summary>
+    /// Whether the sector is in play: placed in the scene and switched on there.
+    /// </summary>
+    public bool IsActive => PlacedSector != null && PlacedSector.gameObject.activeInHierarchy;
+
+    /// <summary>
+    /// Whether the sector is placed and its definition has no asset still loading.
+    /// </summary>
+    public bool IsLoaded => PlacedSector != null && (Definition == null || !Definition.IsLoading);
+
     public readonly SectorGrid Grid = new SectorGrid();
 
     /// <summary>
