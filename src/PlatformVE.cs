@@ -2,6 +2,7 @@ using System.Collections;
 using UnityEngine;
 using UnityEngine.UIElements;
 using System.Collections.Generic;
+using PlatformSystem;
 
 public class PlatformVE : VisualElement
 {

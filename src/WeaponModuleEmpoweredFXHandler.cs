@@ -60,7 +60,7 @@ public class WeaponModuleEmpoweredFXHandler : MonoBehaviour
 
         foreach (var vfxHandlerSet in classAbilityVFXHandlers)
         {
-            vfxHandlerSet.FadeIn(isFadeIn);
+            vfxHandlerSet.Fade(isFadeIn);
         }
     }
 }

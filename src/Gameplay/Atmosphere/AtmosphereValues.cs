@@ -17,6 +17,11 @@ namespace Gameplay.Atmosphere
 		public  bool  PreventRecovery;
 
 		/// <summary>
+		/// Radiation a character takes in per second here; CharacterIrradiation scales it by its intake multiplier.
+		/// </summary>
+		public float Irradiation;
+
+		/// <summary>
 		/// Not serialized, so the force probe is never saved with the scene.
 		/// </summary>
 		[NonSerialized]
