@@ -13,4 +13,17 @@ public static class AudioSystem
     {
         RuntimeManager.PlayOneShot(sound, position);
     }
+
+    /// <summary>
+    /// Plays a delayed sound's event once at the point (the world origin for UI sounds, which
+    /// FMOD plays without position); a sound with no event set plays nothing.
+    /// </summary>
+    public static void PlayAtPoint(DelayedAudio audio, Vector3 point = default)
+    {
+        if (audio == null || audio.fmod.IsNull)
+        {
+            return;
+        }
+        PlayOneShot(audio.fmod, point);
+    }
 }

@@ -20,4 +20,9 @@ public class DelayedAudio
     [FMODUnity.EventRef(MigrateTo = nameof(eventReference))]
     public string eventRef;
     public FMODUnity.EventReference eventReference;
+
+    /// <summary>
+    /// The FMOD event this plays (eventReference).
+    /// </summary>
+    public FMODUnity.EventReference fmod => eventReference;
 }
