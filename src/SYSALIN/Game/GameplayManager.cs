@@ -26,6 +26,11 @@ namespace SYSALIN.Game
         public static GameplayManager Instance => gameplayManager;
 
         /// <summary>
+        /// True once the scene's GameplayManager has woken; nodes that cache scene objects wait for it.
+        /// </summary>
+        public static bool HasBootStrapped => gameplayManager != null;
+
+        /// <summary>
         /// True until the briefing has been done; the local player waits for it.
         /// </summary>
         public static bool briefingNotDone;

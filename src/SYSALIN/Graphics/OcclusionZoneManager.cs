@@ -18,6 +18,11 @@ namespace SYSALIN.Graphics
         public Vector3 WorldPosition { get; }
 
         /// <summary>
+        /// The node this one is registered under (null at the root of the tree).
+        /// </summary>
+        public IOcclusionNode ParentOcclusionNode { get; set; }
+
+        /// <summary>
         /// Passing false hides the renderers and true shows them.
         /// </summary>
         public void ToggleRenderers(bool show);
