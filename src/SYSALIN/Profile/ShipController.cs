@@ -8,5 +8,10 @@ namespace SYSALIN.Profile
 	public class ShipController : MonoBehaviour
 	{
 		public GameObject[] startWeaponPrefabs = new GameObject[0];
+
+		/// <summary>
+		/// The rarity this ship prefab is; its rarity-specific visuals are turned on from it.
+		/// </summary>
+		public SYSALIN.Ship.Object.RarityType Rarity;
 	}
 }

@@ -1,5 +1,6 @@
 using System;
 using SYSALIN.Ship.Object;
+using SYSALIN.Profile;
 using UnityEngine;
 
 namespace VFX.Rarity
