@@ -9,6 +9,12 @@ public abstract partial class ChangeResponsive<T>
     [NonSerialized]
     private bool hasDelayedChange;
 
+    [NonSerialized]
+    private bool isValidating;
+
+    [NonSerialized]
+    private T pendingValue;
+
     /// <summary>
     /// While set, changes are stored but the reactions wait; they run once with the latest value
     /// when it is cleared.
@@ -32,20 +38,35 @@ public abstract partial class ChangeResponsive<T>
     /// <summary>
     /// Takes the new value if every registered condition allows the change from the current one,
     /// then lets the reactions know; a refused change calls OnChangeDeclined. skipValidation
-    /// takes it without asking the conditions.
+    /// takes it without asking the conditions. A condition that asks for the same change again
+    /// while it is being checked does not start it a second time.
     /// </summary>
     public void Set(T newValue, bool skipValidation = false)
     {
         T oldValue = currentValue;
         if (!skipValidation && ChangeValidators != null)
         {
-            foreach (var validator in ChangeValidators)
+            if (isValidating && Equals(pendingValue, newValue))
+                return;
+            bool wasValidating = isValidating;
+            T wasPending = pendingValue;
+            isValidating = true;
+            pendingValue = newValue;
+            try
             {
-                if (!validator(oldValue, newValue))
+                foreach (var validator in ChangeValidators.ToArray())
                 {
-                    OnChangeDeclined?.Invoke();
-                    return;
+                    if (!validator(oldValue, newValue))
+                    {
+                        OnChangeDeclined?.Invoke();
+                        return;
+                    }
                 }
+            }
+            finally
+            {
+                isValidating = wasValidating;
+                pendingValue = wasPending;
             }
         }
 

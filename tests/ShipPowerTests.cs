@@ -1,4 +1,5 @@
 using Gameplay.Power;
+using Gameplay.Utilities;
 using UnityEngine;
 using Xunit;
 
