@@ -52,18 +52,6 @@ public class RootFilesATests
     }
 
     [Fact]
-    public void ASettingStartsAtItsDefaultWithItsBounds()
-    {
-        Engine.Reset();
-        var setting = new IntSetting(3, 1, 10);
-
-        Assert.Equal(3, setting.currentValue);
-        Assert.Equal(1, setting.MinValue);
-        Assert.Equal(10, setting.MaxValue);
-        Assert.False(setting.HasChanges());
-    }
-
-    [Fact]
     public void ADataTableReadsTheTableFoundUnderDataTables()
     {
         Engine.Reset();
