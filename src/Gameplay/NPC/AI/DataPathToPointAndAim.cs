@@ -14,6 +14,20 @@ namespace Gameplay.NPC.AI
         public float MaxDistanceOffset;
         public float MoveRange;
         public float RotatedOffsetRange;
+        /// <summary>
+        /// The NPC flying this path; its forward stands in for an aim too short to use.
+        /// </summary>
+        public NpcAI AI;
+
+        /// <summary>
+        /// From FromPoint to the move point.
+        /// </summary>
+        public Vector3 Next => TargetMovePoint - FromPoint;
+
+        /// <summary>
+        /// From FromPoint to the aim point.
+        /// </summary>
+        public Vector3 Aim => TargetAimPoint - FromPoint;
 
         public override Vector3 GetNextNearDirection()
         {
