@@ -12,4 +12,8 @@ public class HUD_TextPrintMessage : ScriptableObject
     [Tooltip("Settings for this particular message. Leave blank to use default")]
     public PrintTextSettings Settings;
     public DefaultableLocalizedString Text;
+    /// <summary>
+    /// The kind of message, as system headers carry it.
+    /// </summary>
+    public byte messageType;
 }

@@ -131,6 +131,14 @@ public class HUD_TextPrinterEffect : MonoBehaviour
 
     }
 
+    /// <summary>
+    /// Prints the message's text with its own settings; the printer shows every message type alike.
+    /// </summary>
+    public void PrintText(HUD_TextPrintMessage message, byte messageType)
+    {
+        Run(message.Text.String, null, message.Settings);
+    }
+
     public void Run(string text, System.Action onPrintCompleteCallback = null, PrintTextSettings newSettings = null)
     {
         // Settings are chosen before the lines are split and before Run(), because Run() reads
