@@ -17,6 +17,10 @@ public abstract partial class ChangeResponsive<T> : ChangeResponsiveBase where T
 
 	public Action<T> OnChange;
 	public Action OnChangeDeclined;
+	/// <summary>
+	/// A label naming this value for people reading logs and the inspector.
+	/// </summary>
+	public string Name;
 
 	public T Value {
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -42,7 +42,7 @@ namespace Gameplay.SpacePlatforms {
 
         public virtual void InitializeObservedBools() {
             foreach (var ob in ObservedBools) {
-                ob.input.Ref().OutputBool.Subscribe(EvaluateAndInvoke);
+                ob.BoolReference.Ref().Subscribe(EvaluateAndInvoke);
             }
         }
 
@@ -55,23 +55,23 @@ namespace Gameplay.SpacePlatforms {
         public bool EvaluateBools() {
             bool a = true;
             foreach (var ob in ObservedBools) {
-                if (!ob.invertInput) {
-                    a = Operator.Eval(a, ob.input.Ref().OutputBool.value);
+                if (!ob.Invert) {
+                    a = Operator.Eval(a, ob.BoolReference.Ref().value);
                 } else {
-                    a = Operator.Eval(a, !ob.input.Ref().OutputBool.value);
+                    a = Operator.Eval(a, !ob.BoolReference.Ref().value);
                 }
             }
 
             // Only the first two inputs decide the result. The fold above does not reach the
             // return. The default branch reads index 1, so AND with a single input throws.
             return Operator switch {
-                LogicalOperator.OR when ObservedBools.Length < 2 => ObservedBools[0].input.Ref().OutputBool.value,
-                LogicalOperator.OR => ObservedBools[0].input.Ref().OutputBool.value ||
-                                      ObservedBools[1].input.Ref().OutputBool.value,
-                LogicalOperator.XOR when ObservedBools.Length < 2 => ObservedBools[0].input.Ref().OutputBool.value,
-                LogicalOperator.XOR => ObservedBools[0].input.Ref().OutputBool.value !=
-                                       ObservedBools[1].input.Ref().OutputBool.value,
-                _ => ObservedBools[0].input.Ref().OutputBool.value && ObservedBools[1].input.Ref().OutputBool.value
+                LogicalOperator.OR when ObservedBools.Length < 2 => ObservedBools[0].BoolReference.Ref().value,
+                LogicalOperator.OR => ObservedBools[0].BoolReference.Ref().value ||
+                                      ObservedBools[1].BoolReference.Ref().value,
+                LogicalOperator.XOR when ObservedBools.Length < 2 => ObservedBools[0].BoolReference.Ref().value,
+                LogicalOperator.XOR => ObservedBools[0].BoolReference.Ref().value !=
+                                       ObservedBools[1].BoolReference.Ref().value,
+                _ => ObservedBools[0].BoolReference.Ref().value && ObservedBools[1].BoolReference.Ref().value
             };
         }
     }

@@ -5,6 +5,6 @@ namespace Gameplay.SpacePlatforms
         /// <summary>
         /// AND is value 0, so an unset operator means AND.
         /// </summary>
-        AND, OR
+        AND, OR, XOR
     }
 }
