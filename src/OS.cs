@@ -24,6 +24,11 @@ public static class OS
     public static class SteamManager
     {
         /// <summary>
+        /// Whether the game runs on a Steam Deck, as the environment Steam starts the game with says.
+        /// </summary>
+        public static bool IsSteamDeck => Environment.GetEnvironmentVariable("SteamDeck") == "1";
+
+        /// <summary>
         /// Whether the game runs on a Steam Deck in Big Picture mode, as the environment Steam
         /// starts the game with says.
         /// </summary>

@@ -22,7 +22,7 @@ namespace SYSALIN.Client.UI.Ingame
         /// </summary>
         public void SetSteamDeckSize()
         {
-            if (Player.Player.IsSteamDeck && DifferentOnSteamDeck)
+            if (OS.SteamManager.IsSteamDeck && DifferentOnSteamDeck)
             {
                 if (_textMeshPro != null)
                 {
