@@ -35,6 +35,12 @@ namespace UI.Popup
         public Button _discard;
         public Button _apply;
 
+        /// <summary>The root of the popup's markup, which holds its buttons.</summary>
+        public VisualElement _popup => doc.rootVisualElement;
+
+        /// <summary>Closes the popup, as the cancel button does.</summary>
+        public void HideButton() => OnExit();
+
         public override void OnUpdate()
         {
 
