@@ -464,6 +464,7 @@ namespace UnityEngine
         public static RenderBuffer activeDepthBuffer => default;
         public static void Blit(Texture source, RenderTexture dest) { }
         public static void Blit(Texture source, RenderTexture dest, Material mat, int pass = -1) { }
+        public static void Blit(Texture source, RenderTexture dest, Material mat, int pass, int destDepthSlice) { }
         public static void Blit(Texture source, Material mat, int pass = -1) { }
         public static void Blit(Texture source, RenderTexture dest, Vector2 scale, Vector2 offset) { }
         public static void CopyTexture(Texture src, Texture dst)
