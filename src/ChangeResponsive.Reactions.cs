@@ -54,7 +54,7 @@ public abstract partial class ChangeResponsive<T>
             pendingValue = newValue;
             try
             {
-                foreach (var validator in ChangeValidators.ToArray())
+                foreach (var validator in ChangeValidators)
                 {
                     if (!validator(oldValue, newValue))
                     {
