@@ -10,7 +10,7 @@ using UnityEngine.Serialization;
 
 
 [CreateAssetMenu(menuName = "ScriptableObjects/Object Group")]
-public class CsObjectGroup : ScriptableObject
+public partial class CsObjectGroup : ScriptableObject
 {
     /// <summary>   List of spawn groups. </summary>
     public List<CsSpawnGroup> spawnGroups;

@@ -87,7 +87,7 @@ namespace SYSALIN.Utils {
 		public static Player GetPhotonPlayerFromPlayFabID(string playFabID) {
 			foreach (var player in PhotonNetwork.PlayerList) {
 				// Returns the first match, or null when no player has that PlayFab ID.
-				if (player.GetPlayFabID() == playFabID) {
+				if (BlockList.GetPlayerPlayFabID(player) == playFabID) {
 					return player;
 				}
 			}

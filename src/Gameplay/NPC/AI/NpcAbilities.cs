@@ -93,7 +93,7 @@ namespace Gameplay.NPC.AI
                 shooter.RequestShoot(usage, WeaponIndices[i], 1);
                 if (ShootPatternOverride != null)
                 {
-                    shooter._simpleWeapons.Weapons[WeaponIndices[i]].ActiveTask.ShootPatternOverride = ShootPatternOverride;
+                    shooter.Weapons[WeaponIndices[i]].SetPatternOverride(ShootPatternOverride);
                 }
             }
             shooter.CurrentWeaponIndex = WeaponIndex;

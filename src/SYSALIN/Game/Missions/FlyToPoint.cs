@@ -87,11 +87,11 @@ namespace SYSALIN.Game.Missions
         {
             foreach (IOrbitObject orbitObject in _targetObjects)
             {
-                // Targets without a location source get no marker.
-                if(orbitObject.LocationSource == null)
+                // Targets without a root transform get no marker.
+                if(orbitObject.Root == null)
                     continue;
                 
-                yield return orbitObject.LocationSource.OrbitRadar.DefaultMarker.Marker.Transform;
+                yield return orbitObject.Root;
             }
         }
 

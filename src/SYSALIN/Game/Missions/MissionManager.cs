@@ -141,7 +141,7 @@ namespace SYSALIN.Game.Missions
 
                     if (behaviourState.Phase != MissionPhase.None)
                     {
-                        MissionResult result = new MissionResult(missionResult.flags, behaviourState.Phase);
+                        MissionResult result = missionResult;
                         // Buffered, so players joining later still receive the end of the mission.
                         photonView.RPC("EndMission", RpcTarget.AllBuffered, new object[2] { mission.Id, result });
                     }

@@ -313,7 +313,7 @@ namespace SYSALIN.Game.Player
             chrCons.LookForward(rotation * Vector3.forward, true);
             // The rotation is reset to identity after RotateTowards and LookForward. Keep this
             // order when changing it.
-            chrCons.Rotation = Quaternion.identity;
+            chrCons.SetRotation(Quaternion.identity);
 
             UIPanelManager.Instance.gameObject.SetActive(true);
         }

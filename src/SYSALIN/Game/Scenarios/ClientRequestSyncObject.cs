@@ -1,4 +1,5 @@
 using SYSALIN.Space;
+using UnityEngine;
 
 namespace SYSALIN.Game.Scenarios
 {
@@ -8,6 +9,11 @@ namespace SYSALIN.Game.Scenarios
     public class ClientRequestSyncObject : OrbitObject
     {
         public const string CloneSuffix = "(Clone)";
+
+        /// <summary>
+        /// The rotation the object now stands at, kept when it is moved to new coordinates.
+        /// </summary>
+        public Quaternion ReferenceRotation => transform.rotation;
 
         /// <summary>
         /// Keeping the original name drops the copy suffix the spawn gave it.

@@ -122,7 +122,7 @@ namespace SYSALIN.Game.Scenarios
                         {
                             if (inventorySlot.Item.Id == CompletionDrop.Id)
                             {
-                                PersistentTagManager.AddTag(new CsTag(CompletionDrop.CraftTagRef.Value.ContainerGuid, 1));
+                                PersistentTagManager.AddTag(CompletionDrop.CraftTagRef.Value);
                             }
                         }
                     }

@@ -38,7 +38,7 @@ namespace SYSALIN.Game.Scenarios
         /// <summary>
         /// Builds a new info object on every read, with text such as "Primary Objective".
         /// </summary>
-        public PreviewContextInfo ObjectiveInfo { [MethodImpl(MethodImplOptions.NoInlining)] get { return new PreviewContextInfo($"{ObjectiveMood} Objective", null, Color.white, null, ""); } }
+        public PreviewContextInfo ObjectiveInfo { [MethodImpl(MethodImplOptions.NoInlining)] get { return new PreviewContextInfo(ContextInfo.Create($"{ObjectiveMood} Objective", "")); } }
         public GUIDUnion ContainerGuid { [MethodImpl(MethodImplOptions.NoInlining)] get { return assetGuid; } [MethodImpl(MethodImplOptions.NoInlining)] set { assetGuid = value; } }
         public string DisplayName { [MethodImpl(MethodImplOptions.NoInlining)] get { return name; } }
 

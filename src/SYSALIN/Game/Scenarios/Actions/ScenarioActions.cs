@@ -363,7 +363,7 @@ namespace SYSALIN.Game.Scenarios.Actions
 
                     this.positioningConfig.GetObjectPosition(sector, context.RelevantObject as OrbitObject, out var groupSpawnPosition, out var parentObject);
 
-                    var group = this.spawn.group.GetValue<ShipGroup>();
+                    var group = this.spawn.group.GetValue<CsObjectGroup>();
                     var scenarioObjectReferences = (context.RelevantObject as OrbitObject).Registration.GetScenarioObjectReferences();
                     group.NestInWorld(sector.GetMainRoot(), groupSpawnPosition, 0, jumpIn, 1e9, jumpBeginsCharged,
                                       orbit =>
