@@ -5,6 +5,7 @@ using SYSALIN.Game.Scenarios;
 using SYSALIN.Game.Scenarios.Conditions;
 using ResourceAssets;
 using UnityEngine;
+using PELRENIX.DothCore.Assets;
 using Random = System.Random;
 
 namespace Gameplay.Quests
@@ -14,7 +15,7 @@ namespace Gameplay.Quests
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static Quest CreateStandardQuest(QuestAsset questAsset, int randomSeed)
         {
-            Quest quest = ScriptableObject.CreateInstance<Quest>();
+            Quest quest = new Quest();
 
             //load pilgrimage asset
             Random random = new Random(randomSeed);
@@ -25,7 +26,7 @@ namespace Gameplay.Quests
             }
 
             //generate currentSession
-            quest.sectorSequence = new List<GameSessionSector>(CreateSessionSectors(pilgrimageAsset.sectorRefs, random));
+            quest.sectorSequence = new List<GameSessionSector>(CreateSessionSectors(pilgrimageAsset.SectorAssets, random));
             var randomChallengeSector = DyLoader.instance.GetRandom<ChallengeSector>(random);
             quest.challengeSector = (ChallengeSector)randomChallengeSector.LoadAssetBlocking();
 
@@ -67,7 +68,7 @@ namespace Gameplay.Quests
             for (int i = 0; i < questSectorCount; i++)
             {
                 var idx = random.Next(sectorRefs.Count);
-                var next = (GameSessionSector)sectorRefs[idx].LoadAssetBlocking();
+                var next = sectorRefs[idx].LoadAssetBlocking() is Code.Gameplay.Sector definition ? new GameSessionSector(definition.name, i + 1, definition) : null;
                 if (next == null)
                 {
                     throw new Exception("No valid sector/challenge assets were found! Please check if these assets are properly tagged with given tags!");

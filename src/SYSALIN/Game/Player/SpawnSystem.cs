@@ -275,7 +275,7 @@ namespace SYSALIN.Game.Player
             // The character object is stored as the local player's TagObject so other code can
             // reach it through the Player.
             PhotonNetwork.LocalPlayer.TagObject = localEvent.O;
-            ThirdPersonController.View.Character cTemp = (ThirdPersonController.View.Character)localEvent.O;
+            Component cTemp = (Component)localEvent.O;
             Character temp = cTemp.GetComponent<Character>();
             temp.GetPlayer = () => { return FindObjectOfType<Player>(); };
             temp.Setup();
