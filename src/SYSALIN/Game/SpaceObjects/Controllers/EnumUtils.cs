@@ -25,5 +25,13 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
             }
             return result;
         }
+
+        /// <summary>
+        /// Every value of the enum, in declaration order.
+        /// </summary>
+        public static T[] GetValues<T>() where T : struct, Enum
+        {
+            return (T[])Enum.GetValues(typeof(T));
+        }
     }
 }

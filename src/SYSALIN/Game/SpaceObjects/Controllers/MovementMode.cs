@@ -9,6 +9,9 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
     {
         GoTo,
         LookAt,
-        None
+        None,
+        Waypoint,
+        MoveTowards,
+        Cleared
     }
 }

@@ -6,6 +6,7 @@ using SYSALIN.Space;
 using Photon.Pun;
 using Sirenix.OdinInspector;
 using UnityEngine;
+using ToolClasses;
 
 namespace SYSALIN.Game.SpaceObjects.Controllers {
     public partial class NpcShipMover : NpcController<SpaceCraft> {

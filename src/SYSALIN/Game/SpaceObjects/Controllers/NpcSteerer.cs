@@ -45,7 +45,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers {
         public readonly Dictionary<Orientation, float> finalDangers = new();
         public readonly Dictionary<Orientation, float> staticObstacleDistances = new();
         public readonly Dictionary<Orientation, float> dynamicObstacleDistances = new();
-        public readonly Orientation[] allOrientations = EnumUtil.GetValues<Orientation>();
+        public readonly Orientation[] allOrientations = EnumUtils.GetValues<Orientation>();
         public int currentCheckIndex;
         public float lastDistanceCheckTime;
         public const float FULL_CHECK_INTERVAL = 4f; // Time to check all directions
