@@ -10,6 +10,11 @@ namespace Gameplay.Quests
     public partial class QuestManager : MonoBehaviourPun
     {
         public static QuestManager Instance;
+
+        /// <summary>
+        /// Raised with the active quest on every client once it has failed.
+        /// </summary>
+        public static event System.Action<Quest> OnQuestFailed;
         public void Awake() => Instance = this;
         public void OnDestroy() =>  Instance = null;
 
@@ -43,6 +48,7 @@ namespace Gameplay.Quests
         public void NotifyFailQuest()
         {
             _activeQuest.FailQuest();
+            OnQuestFailed?.Invoke(_activeQuest);
         }
     }
 }
