@@ -22,6 +22,16 @@ namespace SYSALIN.Game.Scenarios.Actions
             set => _rotation = value;
         }
 
+        /// <summary>
+        /// The position for the classifier's context: in its sector (the client's when it names
+        /// none), relative to its relevant object.
+        /// </summary>
+        public Vector3 FindPosition(Classifier.ClassifierContext context)
+        {
+            var sector = context?.CurrentSector ?? GameSessionSector.ClientSector;
+            return GetObjectPosition(sector, context?.RelevantObject as OrbitObject);
+        }
+
         public Vector3 GetObjectPosition(GameSessionSector sector, OrbitObject relevantObject)
         {
             GetObjectPosition(sector, relevantObject, out var result, out _);

@@ -22,7 +22,7 @@ namespace SYSALIN.Game.Scenarios.Actions
 		{
 			// The check is per craft, so the first craft already has its order cancelled before
 			// this throws.
-			if (positioningConfig == null)
+			if (positioningConfig.Equals(default(PositioningConfig)))
 			{
 				throw new Exception(string.Format("{0}: Need positioning config for investigate command type", typeof(SendAICommandInvestigate)));
 			}

@@ -30,7 +30,7 @@ namespace SYSALIN.Game.Scenarios.Actions
 			}
 
 			// Without a positioning config the jump targets the origin, Vector3.zero.
-			ai.SendCommand(new CommandVoidJump(sector.ReferencedGameSessionSector, positioningConfig == null ? Vector3.zero : positioningConfig.FindPosition(context)));
+			ai.SendCommand(new CommandVoidJump(sector.ReferencedGameSessionSector, positioningConfig.Equals(default(PositioningConfig)) ? Vector3.zero : positioningConfig.FindPosition(context)));
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

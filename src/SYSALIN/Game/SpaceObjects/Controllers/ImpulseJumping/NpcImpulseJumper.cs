@@ -111,7 +111,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers.ImpulseJumping
     /// Drives an NPC ship through Idle, MoveToJumpPoint, Rotating, Charging and Jumping. Think runs
     /// no more often than once every thinkInterval seconds.
     /// </summary>
-    public class NpcImpulseJumper : MonoBehaviour, IExternallyUpdateable
+    public partial class NpcImpulseJumper : MonoBehaviour, IExternallyUpdateable
     {
         public event Action<VoidJumpInstanceData> StateChanged;
 
