@@ -59,12 +59,12 @@ namespace SYSALIN.Ship.Modules
         {
             var cell = GetComponentInParent<Cell>();
             voidJumpSystem = cell.room.GetVoidJumpSystem();
-            voidJumpSystem.OnVoidJumpStateChanged += ShipJumpStateChanged;
+            voidJumpSystem.OnVoidJumpStateEnter += ShipJumpStateChanged;
         }
 
         public void OnDestroy()
         {
-            voidJumpSystem.OnVoidJumpStateChanged -= ShipJumpStateChanged;
+            voidJumpSystem.OnVoidJumpStateEnter -= ShipJumpStateChanged;
             _listeners.Dispose();
         }
 
