@@ -45,7 +45,7 @@ namespace SYSALIN.Game.Scenarios.Actions
 			}
 
 			// No resolved sector falls back to the client's current sector.
-			GameSessionSector targetSector = targetDynamicSector == null ? GameSessionSector.ClientSector : targetDynamicSector.ReferencedGameSessionSector;
+			GameSessionSector targetSector = targetDynamicSector == null ? GameSessionSector.ClientSector : targetDynamicSector.sector;
 			foreach (Spawner spawner in GetAllSpawners(SpawnerIdentifier.ObjectRef))
 			{
 				// The position is found again for each spawner, so several spawners may get
@@ -65,7 +65,7 @@ namespace SYSALIN.Game.Scenarios.Actions
 
 			if (sectorMode == SectorSelectionMode.Static && sector)
 			{
-				int matchedSectorIndex = scenario.GetSectorOrderIndex(sector.ReferencedGameSessionSector);
+				int matchedSectorIndex = scenario.GetSectorOrderIndex(sector.sector);
 				if (matchedSectorIndex < 0)
 				{
 					Debug.LogWarning($"Found no matching sector index for sector {sector} while loading dynamic simulated content in event {GetType().Name} (checkpoint {scenario.GetActiveCheckpoint()}).");

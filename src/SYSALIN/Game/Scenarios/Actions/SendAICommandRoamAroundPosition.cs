@@ -48,7 +48,7 @@ namespace SYSALIN.Game.Scenarios.Actions
 
 			if (sectorMode == SectorSelectionMode.Static && sector)
 			{
-				int matchedSectorIndex = scenario.GetSectorOrderIndex(sector.ReferencedGameSessionSector);
+				int matchedSectorIndex = scenario.GetSectorOrderIndex(sector.sector);
 				if (matchedSectorIndex < 0)
 				{
 					Debug.LogWarning($"Found no matching sector index for sector {sector} while loading dynamic simulated content in event {GetType().Name} (checkpoint {scenario.GetActiveCheckpoint()}).");

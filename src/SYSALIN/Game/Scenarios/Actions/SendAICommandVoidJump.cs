@@ -30,7 +30,7 @@ namespace SYSALIN.Game.Scenarios.Actions
 			}
 
 			// Without a positioning config the jump targets the origin, Vector3.zero.
-			ai.SendCommand(new CommandVoidJump(sector.ReferencedGameSessionSector, positioningConfig.Equals(default(PositioningConfig)) ? Vector3.zero : positioningConfig.FindPosition(context)));
+			ai.SendCommand(new CommandVoidJump(sector.sector, positioningConfig.Equals(default(PositioningConfig)) ? Vector3.zero : positioningConfig.FindPosition(context)));
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -43,7 +43,7 @@ namespace SYSALIN.Game.Scenarios.Actions
 
 			if (sectorMode == SectorSelectionMode.Static && sector)
 			{
-				int matchedSectorIndex = scenario.GetSectorOrderIndex(sector.ReferencedGameSessionSector);
+				int matchedSectorIndex = scenario.GetSectorOrderIndex(sector.sector);
 				if (matchedSectorIndex < 0)
 				{
 					Debug.LogWarning($"Found no matching sector index for sector {sector} while loading dynamic simulated content in event {GetType().Name} (checkpoint {scenario.GetActiveCheckpoint()}).");

@@ -65,7 +65,7 @@ namespace SYSALIN.Game.Scenarios.Conditions
 		{
 			// Static mode accepts only the one referenced sector; the dynamicSector truthiness
 			// check keeps an unassigned sector from matching.
-			bool isCorrectStaticSector = dynamicSector && sectorMode == SectorPropertyMode.Static && dynamicSector.ReferencedGameSessionSector == sector;
+			bool isCorrectStaticSector = dynamicSector && sectorMode == SectorPropertyMode.Static && dynamicSector.sector == sector;
 
 			// Dynamic mode applies only when sectorMode equals the active checkpoint's local mode,
 			// and that checkpoint must contain the sector.
@@ -112,10 +112,10 @@ namespace SYSALIN.Game.Scenarios.Conditions
 			// not stop loading.
 			if (sectorMode == SectorPropertyMode.Static && dynamicSector)
 			{
-				int matchedSectorIndex = scenario.GetSectorOrderIndex(dynamicSector.ReferencedGameSessionSector);
+				int matchedSectorIndex = scenario.GetSectorOrderIndex(dynamicSector.sector);
 				if (matchedSectorIndex < 0)
 				{
-					Debug.LogWarning($"Found no matching sector index for sector {dynamicSector.ReferencedGameSessionSector} while loading dynamic simulated content in event {GetType().Name} (checkpoint {scenario.GetActiveCheckpoint()}).");
+					Debug.LogWarning($"Found no matching sector index for sector {dynamicSector.sector} while loading dynamic simulated content in event {GetType().Name} (checkpoint {scenario.GetActiveCheckpoint()}).");
 				}
 			}
 		}

@@ -67,7 +67,7 @@ namespace SYSALIN.Game.Scenarios.Conditions
 
 			// The destination sector is filtered here and again in TriggerIfTypeMatches, so both
 			// checks must stay in step.
-			bool isCorrectStaticSector = dynamicSector && sectorMode == SectorPropertyMode.Static && dynamicSector.ReferencedGameSessionSector == toSector;
+			bool isCorrectStaticSector = dynamicSector && sectorMode == SectorPropertyMode.Static && dynamicSector.sector == toSector;
 			bool isDynamicSector = scenario.GetActiveCheckpoint() is { } checkpoint && sectorMode == checkpoint.LocalSectorMode;
 			bool isCorrectDynamicSector = isDynamicSector && scenario.GetActiveCheckpoint().ContainsGameSessionSector(toSector);
 
@@ -79,7 +79,7 @@ namespace SYSALIN.Game.Scenarios.Conditions
 
 			// The origin sector gets its own mode and sector so a move can be restricted on both
 			// ends.
-			bool isCorrectStaticFromSector = fromDynamicSector && fromSectorMode == SectorPropertyMode.Static && fromDynamicSector.ReferencedGameSessionSector == fromSector;
+			bool isCorrectStaticFromSector = fromDynamicSector && fromSectorMode == SectorPropertyMode.Static && fromDynamicSector.sector == fromSector;
 			bool isDynamicFromSector = scenario.GetActiveCheckpoint() is { } fromCheckpoint && fromSectorMode == fromCheckpoint.LocalSectorMode;
 			bool isCorrectDynamicFromSector = isDynamicFromSector && scenario.GetActiveCheckpoint().ContainsGameSessionSector(fromSector);
 
@@ -94,7 +94,7 @@ namespace SYSALIN.Game.Scenarios.Conditions
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void TriggerIfTypeMatches(IOrbitObject orbitObject, GameSessionSector sector)
 		{
-			bool isCorrectStaticSector = dynamicSector && sectorMode == SectorPropertyMode.Static && dynamicSector.ReferencedGameSessionSector == sector;
+			bool isCorrectStaticSector = dynamicSector && sectorMode == SectorPropertyMode.Static && dynamicSector.sector == sector;
 			bool isDynamicSector = scenario.GetActiveCheckpoint() is { } checkpoint && sectorMode == checkpoint.LocalSectorMode;
 			bool isCorrectDynamicSector = isDynamicSector && scenario.GetActiveCheckpoint().ContainsGameSessionSector(sector);
 
@@ -145,7 +145,7 @@ namespace SYSALIN.Game.Scenarios.Conditions
 			// warning.
 			if (mode == SectorPropertyMode.Static && sector)
 			{
-				int matchedSectorIndex = scenario.GetSectorOrderIndex(sector.ReferencedGameSessionSector);
+				int matchedSectorIndex = scenario.GetSectorOrderIndex(sector.sector);
 				if (matchedSectorIndex < 0)
 				{
 					Debug.LogWarning($"Found no matching sector index for sector {sector} while loading dynamic simulated content in event {GetType().Name} (checkpoint {scenario.GetActiveCheckpoint()}).");

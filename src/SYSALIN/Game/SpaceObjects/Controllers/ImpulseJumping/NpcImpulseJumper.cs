@@ -94,7 +94,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers.ImpulseJumping
             {
                 return new ImpulseState
                 {
-                    stateType = StateType.Idle,
+                    stateType = StateType.Inactive,
                     NextStateSectorPosition = Vector3.zero,
                     NextStateEndTimeStamp = 0,
                     jumpFromSector = null,
@@ -217,10 +217,10 @@ namespace SYSALIN.Game.SpaceObjects.Controllers.ImpulseJumping
 
             switch (state.stateType)
             {
-                case StateType.Idle:
+                case StateType.Inactive:
                     UpdateGoal();
                     break;
-                case StateType.MoveToJumpPoint:
+                case StateType.MovingToJumpPoint:
                     RunMovingToJumpPoint(thinkDeltaTime);
                     break;
                 case StateType.Rotating:
@@ -229,7 +229,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers.ImpulseJumping
                 case StateType.Charging:
                     RunCharging();
                     break;
-                case StateType.Jumping:
+                case StateType.InImpulse:
                     RunInImpulse();
                     break;
                 default:
@@ -263,7 +263,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers.ImpulseJumping
                         // We have found a valid orbit object target. Or our target OrbitObject has changed sectors.
                         // Go jump there
                         SetSectorTarget(newSector);
-                        SetState(StateType.MoveToJumpPoint);
+                        SetState(StateType.MovingToJumpPoint);
                     }
                     break;
                 }
@@ -272,7 +272,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers.ImpulseJumping
                     // JumpToSector sets the target and restarts MoveToJumpPoint on every Idle
                     // think.
                     SetSectorTarget(command.targetSector);
-                    SetState(StateType.MoveToJumpPoint);
+                    SetState(StateType.MovingToJumpPoint);
                     break;
                 }
             }
@@ -429,7 +429,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers.ImpulseJumping
             // jumpDuration is in seconds. For example, 2 s with a time of 10000 ms gives an end of
             // 12000 ms.
             state.NextStateEndTimeStamp = currentTimestamp + (int)(jumpDuration * 1000);
-            SetState(StateType.Jumping);
+            SetState(StateType.InImpulse);
             
             _shipMover.TargetSpeed = 0;
             
@@ -472,18 +472,18 @@ namespace SYSALIN.Game.SpaceObjects.Controllers.ImpulseJumping
                 // If UpdateGoal left the state as Jumping, no goal moved it on, so the ship falls
                 // back to the best prioritised jump point and moves toward it.
                 UpdateGoal();
-                if (state.stateType == StateType.Jumping)
+                if (state.stateType == StateType.InImpulse)
                 {
                     JumpPoints backupJumpPoint = state.nextSectorTarget.GetBestJumpPrioritizedSector(_spaceCraft.GetSector(), this.SpaceCraft.FactionName);
                     SetSectorTarget(backupJumpPoint.SectorPtr);
-                    SetState(StateType.MoveToJumpPoint);
+                    SetState(StateType.MovingToJumpPoint);
                 }
 
                 if(NetworkManager.IsServer)
                 {
                     // The server forces Idle, overriding the state set above, so the next think
                     // re-evaluates the goal.
-                    state.stateType = StateType.Idle;
+                    state.stateType = StateType.Inactive;
                 }
 
                 // Thinks right away instead of waiting for the next interval.
@@ -501,7 +501,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers.ImpulseJumping
                 // point's position.
                 _spaceCraft.SetSector(_spaceCraft.Sector, jumpPoint.sectorPosition);
 
-                SetState(StateType.Idle);
+                SetState(StateType.Inactive);
             }
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -580,7 +580,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers.ImpulseJumping
             }
 
 
-            SetImpulseCommand(newCommand, StateType.Idle);
+            SetImpulseCommand(newCommand, StateType.Inactive);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void TEST_SetCommand_PingPongToPlayerSector()
@@ -603,7 +603,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers.ImpulseJumping
             newCommand.goal = ImpulseGoal.JumpToSector;
             newCommand.targetSector = targetSector;
             
-            SetImpulseCommand(newCommand, StateType.Idle);
+            SetImpulseCommand(newCommand, StateType.Inactive);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -11,6 +11,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers.ImpulseJumping
         RotationAligned,
         Charging,
         Charged,
-        InImpulse
+        InImpulse,
+        Simulated
     }
 }
