@@ -146,7 +146,7 @@ public partial class UpgradeTab : FabricatorActionTab
         // ship. That module can be the same one.
         if (_module.IsFullyUpgraded())
         {
-            _module = _screen.CurrentTerminal._ship.Modules.OfType<FabricatorModule>().FirstOrDefault();
+            _module = _screen.CurrentTerminal._ship.ShipModules.OfType<FabricatorModule>().FirstOrDefault();
         }
 
         ShopPanel.Selected = new ItemVariation(_module.Item, 0, GameManager.Instance.LocalPlayer.InventoryController.Inventory);

@@ -179,12 +179,17 @@ namespace SYSALIN.Space
             if (mod == null) return;
             mod._source = source;
             statCollection.ApplyModifier(mod);
+            _modifierApplied?.Invoke(mod);
         }
 
         public void AddStatModifiers(IEnumerable<StatMod> mods)
         {
             if (mods == null) return;
             statCollection.ApplyModifiers(mods);
+            foreach (var mod in mods)
+            {
+                _modifierApplied?.Invoke(mod);
+            }
         }
 
         /// <summary>

@@ -47,6 +47,15 @@ namespace SYSALIN.Space
         }
 
         /// <summary>
+        /// A motion for <paramref name="orbitObject"/> of its own, tied to no orbit of this system:
+        /// what a shot leaves its shooter with.
+        /// </summary>
+        public OrbitLogic CreateOrbitDetached(OrbitObject orbitObject)
+        {
+            return new OrbitLogic(orbitObject);
+        }
+
+        /// <summary>
         /// Logs where <paramref name="orbit"/> heads, for debugging its steering.
         /// </summary>
         public void DEBUG_LookForwardConstrained(OrbitLogic orbit)

@@ -90,6 +90,17 @@ namespace SYSALIN.Space
             }
         }
 
+        /// <summary>
+        /// The current HP stat changed: hands its old and new value to OnHitPointsChanged.
+        /// </summary>
+        public void OnCurrentHPChanged()
+        {
+            if (currentHPModifiable != null)
+            {
+                OnHitPointsChanged(Currenthp, currentHPModifiable.Value);
+            }
+        }
+
         public void OnRestoreDelayChanged()
         {
             if (shieldRestoreDelay != null)

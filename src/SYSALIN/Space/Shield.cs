@@ -150,7 +150,7 @@ namespace SYSALIN.Space
         {
             if (currentHPModifiable != null)
             {
-                currentHPModifiable.OnValueChanged.RemoveListener(OnHitPointsChanged);
+                currentHPModifiable.OnValueChanged.RemoveListener(OnCurrentHPChanged);
             }
 
             if (ShieldGenerationEnabled != null)

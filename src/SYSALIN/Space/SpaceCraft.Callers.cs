@@ -64,7 +64,33 @@ namespace SYSALIN.Space
         /// <summary>
         /// The spacecraft that launched this one, if any.
         /// </summary>
-        public SpaceCraft Owner => sourceSpacecraft;
+        public new SpaceCraft Owner => sourceSpacecraft;
+
+        /// <summary>
+        /// The side the craft is on, as the target selectors compare it.
+        /// </summary>
+        SYSALIN.Game.SpaceObjects.AlignmentGroup SpaceObjects.ISpaceCraft.Owner => AlignmentGroup;
+
+        /// <summary>
+        /// The key the craft is filed under across the network: its view id.
+        /// </summary>
+        public int Key => NetworkId;
+
+        /// <summary>
+        /// True while the craft is still there to be dealt with: not destroyed, not being destroyed.
+        /// </summary>
+        public bool IsValid()
+        {
+            return this != null && !IsDestroyed && !IsBeingDestroyed;
+        }
+
+        /// <summary>
+        /// The controllers of type <typeparamref name="T"/> on the craft and its parts.
+        /// </summary>
+        public T[] GetControllers<T>()
+        {
+            return GetComponentsInChildren<T>();
+        }
 
         public OrbitObject CurrentTarget
         {

@@ -164,10 +164,9 @@ namespace Gameplay.NPC.AI
             if (candidateDamageable == null || ((ITaggable)this).AreTypesMisaligned(candidateDamageable, ref ControllerOwner.IffTagsDict))
                 return;
 
-            candidateDamageable.TakeDamage(
-                    DamageInstance.Instantiate(
+            DamageInstance.Instantiate(
                     ResidualDamagePerSecond * (float)DeterministicTickRate.DeltaTime,
-                    ControllerOwner.NpcAI, this));
+                    ControllerOwner.NpcAI, this).ApplyDamageTo(candidateDamageable);
         }
     }
 

@@ -53,7 +53,7 @@ namespace SYSALIN.Ship.Modules
 
             if (Node && Node.Ship)
             {
-                voidJumpSystem = Node.Ship.VoidJumpSystem;
+                voidJumpSystem = Node.Ship.ControlledVoidJumpSystem;
             }
         }
 

@@ -204,6 +204,25 @@ namespace SYSALIN.Space.Projectiles {
 			}
 		}
 
+		/// <summary>
+		/// The motion the projectile set out with, and what it was fired at (null for a free shot).
+		/// </summary>
+		[NonSerialized] public OrbitLogic Orbit;
+		[NonSerialized] public OrbitObject AimedTarget;
+
+		/// <summary>
+		/// Readies the projectile as fired by <paramref name="source"/>: it takes the shooter's
+		/// faction, and starts from the shooter's motion as <paramref name="createOrbit"/> makes it.
+		/// </summary>
+		public void Configure(OrbitObject source, Func<OrbitObject, OrbitLogic> createOrbit, OrbitObject target) {
+			Init(source, ProjectileId);
+			AimedTarget = target;
+			if (source != null && createOrbit != null) {
+				Orbit = createOrbit(source);
+				Velocity = Orbit.Velocity;
+			}
+		}
+
 		public void Awake() {
 			// -1 marks that no local destruction time has been set yet.
 			localDestructionTimeStamp = -1;

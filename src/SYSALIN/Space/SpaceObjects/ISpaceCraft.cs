@@ -37,5 +37,13 @@ namespace SYSALIN.Space.SpaceObjects
 		void AddHostile(OrbitObject hostile);
 		void RemoveHostile(OrbitObject hostile);
 		OrbitLogic OrbitLogic { get; }
+		/// <summary>
+		/// The side the craft is on.
+		/// </summary>
+		SYSALIN.Game.SpaceObjects.AlignmentGroup Owner { get; }
+		/// <summary>
+		/// The key the craft is filed under across the network.
+		/// </summary>
+		int Key { get; }
 	}
 }

@@ -1,0 +1,216 @@
+using System;
+using System.Collections.Generic;
+using Gameplay.NPC.AI;
+using SYSALIN.Game.SpaceObjects;
+using UnityEngine;
+
+namespace SYSALIN.Space
+{
+    /// <summary>
+    /// What the NPC abilities, missions, scenarios and target selectors ask of an orbit object:
+    /// its archetype, its side, the mods put on it, how far it reaches and what wraps it.
+    /// </summary>
+    public partial class OrbitObject
+    {
+        /// <summary>
+        /// The side this object is on.
+        /// </summary>
+        [SerializeField] public AlignmentGroup alignmentGroup;
+
+        /// <summary>
+        /// The sides this object attacks.
+        /// </summary>
+        [SerializeField] public AlignmentGroup hostileTargets;
+
+        /// <summary>
+        /// Set on a part that broke away from the ship it belonged to.
+        /// </summary>
+        [NonSerialized] public bool IsDetached;
+
+        private Action<StatMod> _modifierApplied;
+        private readonly List<StatMod> _addedModifiers = new List<StatMod>();
+        private ObjectDefinition _definition;
+        private ICraftWrapper _craftWrapper;
+        private ObjectCaptureUtility _captureUtility;
+
+        /// <summary>
+        /// Raised with each stat mod put on this object.
+        /// </summary>
+        public event Action<StatMod> ModifierApplied
+        {
+            add => _modifierApplied += value;
+            remove => _modifierApplied -= value;
+        }
+
+        public AlignmentGroup AlignmentGroup
+        {
+            get => alignmentGroup;
+            set => alignmentGroup = value;
+        }
+
+        public AlignmentGroup HostileTargets
+        {
+            get => hostileTargets;
+            set => hostileTargets = value;
+        }
+
+        /// <summary>
+        /// The archetype this object is an instance of, as the spawner named it.
+        /// </summary>
+        public AbstractCloneStarObject CsArchetype => archetypeReference?.CsObject;
+
+        /// <summary>
+        /// The object that takes what hits this one: the topmost object it is part of, else itself.
+        /// </summary>
+        public OrbitObject Owner
+        {
+            get
+            {
+                var root = GetRootSpatialParent();
+                return root != null ? root : this;
+            }
+        }
+
+        /// <summary>
+        /// How far the object reaches out from its centre.
+        /// </summary>
+        public float size => Radius > 0f ? Radius : signatureRadius;
+
+        /// <summary>
+        /// What the object was made from.
+        /// </summary>
+        public ObjectDefinition definition => _definition ??= new ObjectDefinition(this);
+
+        /// <summary>
+        /// The scenario references the object is filed under; added when the object has none yet.
+        /// </summary>
+        public Registration Registration
+        {
+            get
+            {
+                var registration = GetComponent<Registration>();
+                return registration != null ? registration : gameObject.AddComponent<Registration>();
+            }
+        }
+
+        /// <summary>
+        /// What wraps this craft: a wrapper component on the object, else one over its own bounds.
+        /// </summary>
+        public ICraftWrapper CraftWrapper
+        {
+            get
+            {
+                var wrapper = GetComponent<ICraftWrapper>();
+                return wrapper ?? (_craftWrapper ??= new OrbitObjectCraftWrapper(this));
+            }
+        }
+
+        /// <summary>
+        /// The magnet mine that holds this object, if any.
+        /// </summary>
+        public ObjectCaptureUtility CaptureUtility => _captureUtility ??= new ObjectCaptureUtility();
+
+        /// <summary>
+        /// True when a watcher with <paramref name="detectionPower"/> sees this object: it is not in
+        /// stealth, or its stealth is no deeper than the watcher can see through.
+        /// </summary>
+        public bool IsVis(float detectionPower)
+        {
+            if (ForceVisible || !IsInStealth.Value || stealthEffect == null) return true;
+            return stealthEffect._currentStealthValue <= detectionPower;
+        }
+
+        /// <summary>
+        /// Puts <paramref name="mod"/> on this object under the source it carries, or under the
+        /// mod itself when it carries none.
+        /// </summary>
+        public void AddModifier(StatMod mod)
+        {
+            if (mod == null) return;
+            if (mod._source == null) mod._source = mod;
+            statCollection.ApplyModifier(mod);
+            _addedModifiers.Add(mod);
+            _modifierApplied?.Invoke(mod);
+        }
+
+        /// <summary>
+        /// Takes off the mods put on through <see cref="AddModifier"/>, which only the area
+        /// abilities of an AI such as <paramref name="ai"/> use.
+        /// </summary>
+        public void RemoveModifiers(NpcAI ai)
+        {
+            foreach (var mod in _addedModifiers)
+            {
+                statCollection.RemoveModifier(mod.Source);
+            }
+            _addedModifiers.Clear();
+        }
+
+        /// <summary>
+        /// What an orbit object was made from: the archetype asset and, for a station, the station
+        /// archetype.
+        /// </summary>
+        public sealed class ObjectDefinition
+        {
+            private readonly OrbitObject _object;
+
+            public ObjectDefinition(OrbitObject orbitObject)
+            {
+                _object = orbitObject;
+            }
+
+            /// <summary>
+            /// The archetype the object was spawned from; the object's own asset id without one.
+            /// </summary>
+            public DefinitionSource Source
+            {
+                get
+                {
+                    var archetype = _object.CsArchetype;
+                    return new DefinitionSource(archetype != null ? archetype.GetGuid() : _object.GetGuid());
+                }
+            }
+
+            /// <summary>
+            /// The station archetype when the object is a space station, else null.
+            /// </summary>
+            public AbstractCloneStarObject SpaceStation => _object.StationArchetype;
+        }
+
+        /// <summary>
+        /// The asset an object definition names.
+        /// </summary>
+        public readonly struct DefinitionSource
+        {
+            public readonly GUIDUnion Guid;
+
+            public DefinitionSource(GUIDUnion guid)
+            {
+                Guid = guid;
+            }
+        }
+
+        /// <summary>
+        /// The station archetype this object was built from, set by the spawner on stations.
+        /// </summary>
+        [NonSerialized] public AbstractCloneStarObject StationArchetype;
+
+        /// <summary>
+        /// The magnet mine latched on an object.
+        /// </summary>
+        public sealed class ObjectCaptureUtility
+        {
+            public MagnetMineLink magnetMine;
+
+            public MagnetMineLink MagnetMine => magnetMine ??= new MagnetMineLink();
+        }
+
+        /// <summary>
+        /// A magnet mine and whether a player holds its other end.
+        /// </summary>
+        public sealed class MagnetMineLink
+        {
+            public bool isLinkedToPlayer;
+        }
+    }
+}
