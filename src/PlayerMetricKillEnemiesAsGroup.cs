@@ -28,7 +28,7 @@ public class PlayerMetricKillEnemiesAsGroup : PlayerMetric
         if (EnemyArchetypes.Count <= 0)
             return;
 
-        if (EnemyArchetypes.Contains(orbitObject.Archetype))
+        if (EnemyArchetypes.Contains(orbitObject.ArchetypeCSRef()))
             AddProgress(1);
     }
 }

@@ -27,8 +27,8 @@ namespace SYSALIN.Space
 
             // Destroyer is set first so it is already in place if the damage below destroys the
             // parent.
-            _orbitObjectParent.SetDestroyer(destroyableComponent.Killer);
-            _orbitObjectParent.ApplyRawDamage(damageToParent, _orbitObjectParent.OrbitObject);
+            _orbitObjectParent.SetDestroyer(destroyableComponent.lastDamagingPlayer);
+            _orbitObjectParent.ApplyRawDamage(damageToParent, _orbitObjectParent);
         }
     }
 }

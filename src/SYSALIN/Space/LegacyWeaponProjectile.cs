@@ -155,7 +155,7 @@ namespace SYSALIN.Space
                         var parent = transform.parent.GetComponent<SpaceCraft>();
                         if (parent)
                         {
-                            Destroyable.Killer = parent.NetPlayer;
+                            Destroyable.lastDamagingPlayer = parent.NetPlayer;
                         }
                     }
                 }

@@ -34,6 +34,68 @@ namespace SYSALIN.Space
         private ObjectCaptureUtility _captureUtility;
 
         /// <summary>
+        /// Set on objects that can never be destroyed.
+        /// </summary>
+        [SerializeField] public bool isIndestructible;
+
+        private Action<IDamageable, float> _onHitPointsChangedTo;
+        private ObjectIdentity _identity;
+
+        /// <summary>
+        /// Raised with this object and its new hit points whenever they change.
+        /// </summary>
+        public event Action<IDamageable, float> OnHitPointsChanged
+        {
+            add => _onHitPointsChangedTo += value;
+            remove => _onHitPointsChangedTo -= value;
+        }
+
+        public bool IsIndestructible => isIndestructible;
+
+        /// <summary>
+        /// The player who destroyed this object, once known.
+        /// </summary>
+        [NonSerialized] public Photon.Realtime.Player Destroyer;
+
+        public void SetDestroyer(Photon.Realtime.Player destroyer)
+        {
+            Destroyer = destroyer;
+        }
+
+        /// <summary>
+        /// True while an invulnerability modifier is on the object.
+        /// </summary>
+        public bool OpsInvincible => IsInvulnerable;
+
+        /// <summary>
+        /// True when the object is in a sector that is placed and active.
+        /// </summary>
+        public bool IsInActiveSector => Sector != null && Sector.IsActive;
+
+        /// <summary>
+        /// True when the local player's ship has scanned this object.
+        /// </summary>
+        public bool IsScanned
+        {
+            get
+            {
+                var ship = PlayerControlledShip.LocalPlayerShip;
+                var scanner = ship != null ? ship.ScanComponent : null;
+                return scanner != null && scanner.IsScanned(this);
+            }
+        }
+
+        /// <summary>
+        /// The radius in kilometres.
+        /// </summary>
+        public float RadiusKilometers => size / 1000f;
+
+        /// <summary>
+        /// Who this object is on the network and who can see it.
+        /// </summary>
+        public ObjectIdentity Identity => _identity ??= new ObjectIdentity(this);
+
+        /// <summary>
         /// Raised with each stat mod put on this object.
         /// </summary>
         public event Action<StatMod> ModifierApplied
@@ -194,6 +256,37 @@ namespace SYSALIN.Space
         /// The station archetype this object was built from, set by the spawner on stations.
         /// </summary>
         [NonSerialized] public AbstractCloneStarObject StationArchetype;
+
+        /// <summary>
+        /// An orbit object as the network sees it: the players who observe it, and its end.
+        /// </summary>
+        public sealed class ObjectIdentity
+        {
+            private readonly OrbitObject _object;
+
+            public ObjectIdentity(OrbitObject orbitObject)
+            {
+                _object = orbitObject;
+            }
+
+            /// <summary>
+            /// Raised with the object when it is destroyed.
+            /// </summary>
+            public event Action<OrbitObject> OnThisObjectDestroyed
+            {
+                add => _object.OnDestroyed += value;
+                remove => _object.OnDestroyed -= value;
+            }
+
+            /// <summary>
+            /// True when both objects are seen from the same sector, so whoever observes one
+            /// observes the other.
+            /// </summary>
+            public bool ObserverIntersects(ObjectIdentity other)
+            {
+                return other != null && _object.Sector != null && _object.Sector == other._object.Sector;
+            }
+        }
 
         /// <summary>
         /// The magnet mine latched on an object.

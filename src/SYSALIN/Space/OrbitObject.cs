@@ -901,6 +901,7 @@ namespace SYSALIN.Space
 		public void FireHpChangedEvent(float prev, float curr)
 		{
 			onHitPointsChanged?.Invoke(prev, curr);
+			_onHitPointsChangedTo?.Invoke(this, curr);
 		}
 
 		public IDamageable DamageableElement => this;

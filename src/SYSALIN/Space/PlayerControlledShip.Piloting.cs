@@ -16,6 +16,11 @@ namespace SYSALIN.Space
         public readonly ShipSteering Steering = new ShipSteering();
 
         /// <summary>
+        /// The hull's temperature, which hits and heat sources shift.
+        /// </summary>
+        public readonly EventVariable<float> Temperature = new EventVariable<float>();
+
+        /// <summary>
         /// The ship's airlocks.
         /// </summary>
         public IEnumerable<Airlock> Airlocks => GetComponentsInChildren<Airlock>();

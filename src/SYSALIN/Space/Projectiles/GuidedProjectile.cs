@@ -43,6 +43,11 @@ namespace SYSALIN.Space.Projectiles
 
         public float _shootStartTime;
 
+        /// <summary>
+        /// The projectile this one steers for, as the synchronizer last set it.
+        /// </summary>
+        [System.NonSerialized] public SyncedProjectile navTarget;
+
         public float angularMultiplier;
 
         /// <summary>

@@ -19,7 +19,7 @@ namespace SYSALIN.Space.Projectiles {
 	/// Projectile component that deals damage, moves at Speed and expires after Lifetime; the
 	/// Action fields are hooks raised for explosion, damaging hits and expiry.
 	/// </summary>
-	public class SyncedProjectile : MonoBehaviour, IDamageReceiver, IHitReceiver, ISelfReferencingResourceAsset, IStatCollectionHolder, ITaggable, IBaseObject {
+	public partial class SyncedProjectile : MonoBehaviour, IDamageReceiver, IHitReceiver, ISelfReferencingResourceAsset, IStatCollectionHolder, ITaggable, IBaseObject {
 		/// <summary>
 		/// Bit mask of layers a projectile treats as targets; keep it in step with the project's
 		/// layer setup when layers are renumbered.

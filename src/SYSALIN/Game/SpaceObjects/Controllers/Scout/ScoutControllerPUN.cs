@@ -27,7 +27,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers.Scout
                 // value leaves any earlier reference in place.
                 if ((bool)stream.ReceiveNext())
                 {
-                    PlayerTrackingComponent = PlayerShip.GetComponentInChildren<TrackingComponent>();
+                    PlayerTrackingComponent = PlayerShip.GameObject.GetComponentInChildren<TrackingComponent>();
                 }
             }
         }
