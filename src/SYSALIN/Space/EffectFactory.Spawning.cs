@@ -18,7 +18,7 @@ namespace SYSALIN.Space
             {
                 if (target == null) continue;
 
-                var holder = Object.Instantiate(effect, target.transform);
+                var holder = UnityEngine.Object.Instantiate(effect, target.transform);
                 holder.initTimestamp = PhotonNetwork.ServerTimestamp;
                 if (holder.effect != null)
                 {

@@ -25,11 +25,6 @@ namespace SYSALIN.Space
         public class ShipPlatformMeshHandler
         {
             public event Action OnRenderersInvalidated;
-
-            public void InvalidateRenderers()
-            {
-                OnRenderersInvalidated?.Invoke();
-            }
         }
     }
 }

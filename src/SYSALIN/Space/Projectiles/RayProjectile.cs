@@ -14,22 +14,6 @@ namespace SYSALIN.Space.Projectiles
         public float DecayTime;
         
         public UnityEngine.Events.UnityEvent<Vector3> OnFire;
-
-        /// <summary>
-        /// Raised when the ray starts, on each cast with the distance it reached and whether it hit
-        /// something, and when it stops.
-        /// </summary>
-        public UnityEngine.Events.UnityEvent onRayStarted = new UnityEngine.Events.UnityEvent();
-        public UnityEngine.Events.UnityEvent<float, bool> onRayTick = new UnityEngine.Events.UnityEvent<float, bool>();
-        public UnityEngine.Events.UnityEvent onRayStopped = new UnityEngine.Events.UnityEvent();
-
-        /// <summary>
-        /// How far the ray is cast, where it last hit, and where (and from what) it was fired.
-        /// </summary>
-        public float raycastLength = 200f;
-        [System.NonSerialized] public Vector3 LastHitPoint;
-        [System.NonSerialized] public Vector3 spawnPosition;
-        [System.NonSerialized] public Transform spawnTransform;
         
         /// <summary>
         /// Lasts one fixed step: it checks for a hit once, then destroys itself.
