@@ -192,7 +192,7 @@ namespace SYSALIN.Space
             // instance.
             Initialize();
             
-            if(_isInit && EnemyShield.ShieldGenerationEnabled)
+            if(_isInit && EnemyShield.ShieldGenerationEnabled.Value != 0)
             {
                 EnemyShield.OnShieldGenerated();
             }
@@ -214,7 +214,7 @@ namespace SYSALIN.Space
             if (invulnerableShieldSetting != null)
                 _materialCopy.SetColor(EnemyShieldFXSetting.ColorTintID, invulnerableShieldSetting.LowHealthColor);
 
-            UpdateShieldRebootColor(EnemyShield.Invulnerability);
+            UpdateShieldRebootColor(EnemyShield.Invulnerability.Value != 0);
         }
         
         /// <summary>
@@ -240,7 +240,7 @@ namespace SYSALIN.Space
             // The 35% low-health tint applies only when a recharge override is set (not -1).
             if (EnemyShield != null && EnemyShield.NormalizedPercentHPOnRechargeOverride != -1)
             {
-                if ((EnemyShield.currenthpModifiable.Value / EnemyShield.MaxShieldHp) <= 0.35f)
+                if ((EnemyShield.currentHPModifiable.Value / EnemyShield.MaxShieldHp) <= 0.35f)
                 {
                     _materialCopy?.SetColor(EnemyShieldFXSetting.ColorTintID, _currentSetting.LowHealthColor);
                 }
@@ -261,7 +261,7 @@ namespace SYSALIN.Space
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void UpdateInterval()
         {
-            if (EnemyShield.ShieldGenerationEnabled && AnimatorComponent != null &&
+            if (EnemyShield.ShieldGenerationEnabled.Value != 0 && AnimatorComponent != null &&
                 AnimatorComponent.GetBool(ShieldAnimActive))
             {
                 float previousClipping = _currentSetting.clippingDefault;
@@ -274,7 +274,7 @@ namespace SYSALIN.Space
 
             // Here the threshold is 50%, unlike the 35% used on hit and invulnerability change,
             // and runs every interval.
-            if (EnemyShield.currenthpModifiable.Value / EnemyShield.MaxShieldHp <= 0.5f)
+            if (EnemyShield.currentHPModifiable.Value / EnemyShield.MaxShieldHp <= 0.5f)
             {
                 _materialCopy.SetColor(EnemyShieldFXSetting.ColorTintID, _currentSetting.LowHealthColor);
             }
@@ -293,13 +293,13 @@ namespace SYSALIN.Space
                     _currentSetting.shieldFresnelMultiplier);
             }
 
-            if (EnemyShield.Invulnerability)
+            if (EnemyShield.Invulnerability.Value != 0)
             {
                 // A timestamp of 0 means no reboot was started, so the colour is not updated.
                 if (StarSystemOrbitManager.Instance.CurrentFixedUpdateTime >= _timeStampToReboot &&
                     _timeStampToReboot > 0)
                 {
-                    UpdateShieldRebootColor(EnemyShield.Invulnerability);
+                    UpdateShieldRebootColor(EnemyShield.Invulnerability.Value != 0);
                 }
             }
         }
@@ -327,7 +327,7 @@ namespace SYSALIN.Space
         public void OnShieldKilled()
         {
             // The break sound plays only for a normal shield.
-            if (!EnemyShield.Invulnerability)
+            if (EnemyShield.Invulnerability.Value == 0)
             {
                 AudioBreak.enabled = true;
                 AudioBreak.Play();
@@ -350,7 +350,7 @@ namespace SYSALIN.Space
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void OnShieldRestored()
         {
-            if (EnemyShield.Invulnerability)
+            if (EnemyShield.Invulnerability.Value != 0)
             {
                 UpdateShieldVisualsToInvulnerableShield();
                 _materialCopy?.SetColor(EnemyShieldFXSetting.ColorTintID, invulnerableShieldSetting.BaseShieldColor);
@@ -362,7 +362,7 @@ namespace SYSALIN.Space
             }
 
             // Repeats the tint from above, but only when the matching setting is assigned.
-            if (EnemyShield.Invulnerability)
+            if (EnemyShield.Invulnerability.Value != 0)
             {
                 if (invulnerableShieldSetting != null)
                     _materialCopy.SetColor(EnemyShieldFXSetting.ColorTintID, invulnerableShieldSetting.BaseShieldColor);
