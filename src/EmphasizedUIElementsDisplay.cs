@@ -267,7 +267,7 @@ public class EmphasizedUIElementsDisplay
 
         // The destroy handler reads the dictionary when it fires, so bars are cleaned up even
         // after CreateSectorEmphasizedUI has cleared it.
-        orbitObject.destroyed += beh => 
+        orbitObject.OnDestroyed += beh => 
         {
             if (hpBarsUpdaters.ContainsKey(missionBeh))
             {

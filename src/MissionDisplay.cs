@@ -186,7 +186,7 @@ public class MissionDisplay
             hud.healthBarVE.AddToClassList("hp-visible");
         }
         
-        orbitObject.destroyed += beh => 
+        orbitObject.OnDestroyed += beh => 
         {
             if (hpBars.ContainsKey(missionBeh))
             {

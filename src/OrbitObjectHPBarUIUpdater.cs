@@ -38,7 +38,7 @@ public class OrbitObjectHPBarUIUpdater
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void OnInvulnerabilityChanged()
     {
-        if (TrackedOrbitObject.invulnerable)
+        if (TrackedOrbitObject.IsInvulnerable)
         {
             invulnerableShield.AddToClassList("hp-visible");
         }
@@ -60,8 +60,8 @@ public class OrbitObjectHPBarUIUpdater
         // Unsubscribing is safe even when the handlers were never added, so Dispose can run more
         // than once; a null TrackedOrbitObject throws.
         TrackedOrbitObject.maxHealthChanged -= UpdateHPBar;
-        TrackedOrbitObject.currentHealthChanged -= UpdateHPBar;
-        TrackedOrbitObject.destroyed -= Destroyed;
+        TrackedOrbitObject.HitPointsChanged -= UpdateHPBar;
+        TrackedOrbitObject.OnDestroyed -= Destroyed;
         TrackedOrbitObject.invulnerableChanged -= OnInvulnerabilityChanged;
 
         // The check covers a bar whose element was never created.

@@ -146,7 +146,7 @@ using System.Reflection;
              
              // Only the local owner of the orbit object drops loot, so one client produces each
              // drop.
-             if(enabled == false || orbitObject == null || !orbitObject.isLocal)
+             if(enabled == false || orbitObject == null || !orbitObject.IsMine)
              {
                  return;
              }

@@ -35,6 +35,14 @@ namespace SYSALIN.Space
             {
                 return RepeatEventScheduler.Instance.CreateRepeatEvent(action, delaySeconds, false, true);
             }
+
+            /// <summary>
+            /// Runs <paramref name="action"/> once, <paramref name="delayMilliseconds"/> from now.
+            /// </summary>
+            public RepeatEventScheduler.RepeatEventHandle Schedule(int delayMilliseconds, int priority, Action action)
+            {
+                return Schedule(priority, delayMilliseconds / 1000f, action, null);
+            }
         }
     }
 }

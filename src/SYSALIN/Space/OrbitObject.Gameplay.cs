@@ -96,6 +96,132 @@ namespace SYSALIN.Space
         public ObjectIdentity Identity => _identity ??= new ObjectIdentity(this);
 
         /// <summary>
+        /// The aggro the object has drawn, which emitters and shared-aggro platforms add to.
+        /// </summary>
+        [NonSerialized] public float Aggro;
+
+        /// <summary>
+        /// Set while the object is blowing itself up.
+        /// </summary>
+        [NonSerialized] public bool _isSelfDestructing;
+
+        /// <summary>
+        /// Set while the craft rolls out of the line of fire.
+        /// </summary>
+        [NonSerialized] public bool IsBarrelRolling;
+
+        private readonly Dictionary<Action<float, float>, UnityEngine.Events.UnityAction> _maxHealthListeners = new Dictionary<Action<float, float>, UnityEngine.Events.UnityAction>();
+
+        /// <summary>
+        /// The object the local player flies, if any.
+        /// </summary>
+        public static OrbitObject Local => PlayerControlledShip.LocalPlayerShip;
+
+        /// <summary>
+        /// The object's network id.
+        /// </summary>
+        public int Id => GetId();
+
+        /// <summary>
+        /// How fast and which way the object moves.
+        /// </summary>
+        public Vector3 velocity => OrbitLogic.Velocity;
+
+        /// <summary>
+        /// How far out others circle this object: its reach.
+        /// </summary>
+        public float OrbitRadius => size;
+
+        public float orbitRadius => OrbitRadius;
+
+        public bool IsDead => IsDestroyed || IsBeingDestroyed;
+
+        public bool IsPendingDestroy => IsBeingDestroyed || DestroyRequested;
+
+        /// <summary>
+        /// The topmost object this one is part of, else itself.
+        /// </summary>
+        public OrbitObject _rootSpaceObject => Owner;
+
+        /// <summary>
+        /// The name and kind of the object, as the debug search matches it.
+        /// </summary>
+        public string _fullString => $"{name} {GetType().Name}";
+
+        /// <summary>
+        /// Raised with the old and new maximum whenever the maximum hit points change.
+        /// </summary>
+        public event Action<float, float> maxHealthChanged
+        {
+            add
+            {
+                if (value == null || _maxHealthListeners.ContainsKey(value)) return;
+                float last = MaxHitPointsValue;
+                UnityEngine.Events.UnityAction listener = () =>
+                {
+                    float previous = last;
+                    last = MaxHitPointsValue;
+                    value(previous, last);
+                };
+                _maxHealthListeners[value] = listener;
+                MaxHitPoints.OnValueChanged.AddListener(listener);
+            }
+            remove
+            {
+                if (value == null || !_maxHealthListeners.TryGetValue(value, out var listener)) return;
+                _maxHealthListeners.Remove(value);
+                MaxHitPoints.OnValueChanged.RemoveListener(listener);
+            }
+        }
+
+        /// <summary>
+        /// Raised whenever the object's invulnerability changes.
+        /// </summary>
+        public event Action invulnerableChanged
+        {
+            add
+            {
+                if (value == null) return;
+                Invulnerability.OnValueChanged.AddListener((UnityEngine.Events.UnityAction)Delegate.CreateDelegate(typeof(UnityEngine.Events.UnityAction), value.Target, value.Method));
+            }
+            remove
+            {
+                if (value == null) return;
+                Invulnerability.OnValueChanged.RemoveListener((UnityEngine.Events.UnityAction)Delegate.CreateDelegate(typeof(UnityEngine.Events.UnityAction), value.Target, value.Method));
+            }
+        }
+
+        public void AddAggro(float amount)
+        {
+            Aggro += amount;
+        }
+
+        /// <summary>
+        /// The straight-line distance from the object to <paramref name="position"/>.
+        /// </summary>
+        public float DistanceTo(Vector3 position)
+        {
+            return Vector3.Distance(transform.position, position);
+        }
+
+        /// <summary>
+        /// The hit points the object has left.
+        /// </summary>
+        public float GetCurrentWorkingHealth()
+        {
+            return HitPoints;
+        }
+
+        /// <summary>
+        /// Blows the object up.
+        /// </summary>
+        public void DOKillselfDestruct()
+        {
+            _isSelfDestructing = true;
+            Kill();
+        }
+
+        /// <summary>
         /// Raised with each stat mod put on this object.
         /// </summary>
         public event Action<StatMod> ModifierApplied

@@ -77,6 +77,16 @@ namespace SYSALIN.Space
         public int Key => NetworkId;
 
         /// <summary>
+        /// How far the craft's signature reaches: what others can see it from.
+        /// </summary>
+        public float Signature => SignatureRadius;
+
+        /// <summary>
+        /// True for the players' own ship.
+        /// </summary>
+        public bool IsPlayerShip => this is PlayerControlledShip;
+
+        /// <summary>
         /// True while the craft is still there to be dealt with: not destroyed, not being destroyed.
         /// </summary>
         public bool IsValid()

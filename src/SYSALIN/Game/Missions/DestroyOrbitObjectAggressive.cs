@@ -74,7 +74,7 @@ namespace SYSALIN.Game.Missions
                         // The {difficulty} placeholder in the mission name is filled with the
                         // current difficulty before the failure is shown.
                         log.NotificationDisplayMessage(Mission.Name.Replace("{difficulty}", Difficulty.ToString()) + " FAILED!", true);
-                        log.NotificationDisplayMessage("[" + aggressionSource.OrbitObjectName + "] turned aggressive towards [" + aggressionTarget.OrbitObjectName + "]");
+                        log.NotificationDisplayMessage("[" + aggressionSource.Name + "] turned aggressive towards [" + aggressionTarget.Name + "]");
                     }
                 }
                 

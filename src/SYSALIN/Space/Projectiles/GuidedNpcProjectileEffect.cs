@@ -34,7 +34,7 @@ namespace SYSALIN.Space.Projectiles
             ToggleVisuals(false);
             
             // The delay in seconds is passed to the scheduler as milliseconds.
-            GameActions.Schedule((int)(_delay*1000), 0, OnDelayEnded);
+            GameDef.GameActions.Schedule((int)(_delay*1000), 0, OnDelayEnded);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -45,5 +45,9 @@ namespace SYSALIN.Space.SpaceObjects
 		/// The key the craft is filed under across the network.
 		/// </summary>
 		int Key { get; }
+		/// <summary>
+		/// How far the craft's signature reaches.
+		/// </summary>
+		float Signature { get; }
 	}
 }

@@ -26,7 +26,7 @@ namespace SYSALIN.Game.Scenarios.Actions
 			foreach (var spaceCraft in agentsToCommand.GetSpaceCrafts(context))
 			{
 				Space.SpaceCraft craft = spaceCraft.GetComponent<Space.SpaceCraft>();
-				NpcAI ai = craft.AI;
+				NpcAI ai = craft.SSAI;
 				// The current command is cancelled first so the new one replaces it instead of
 				// queuing behind it.
 				ai.CancelCurrentCommand();

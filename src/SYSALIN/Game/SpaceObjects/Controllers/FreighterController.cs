@@ -57,7 +57,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers {
             // Escape only triggers on the owning client while an investigated target is active and
             // the hull fraction is below the threshold, e.g. 60/100 = 0.6 < 0.7.
             return investigateLogic._target is { isActiveAndEnabled: true } enemy
-                   && OrbitObject.IsLocal
+                   && OrbitObject.IsMine
                    && ((float)OrbitObject.SpaceObject.HullCurrent / OrbitObject.SpaceObject.HullMax < escapeJumpWhenBelowHealth);
         }
     }

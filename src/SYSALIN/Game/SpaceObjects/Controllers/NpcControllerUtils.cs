@@ -34,7 +34,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
         public static bool IsShipInAttentionRange(Space.SpaceCraft ship, Space.OrbitObject targetOrbitObject)
         {
             // Strict comparison, so a target at exactly AttentionRange is out of range.
-            return ship.AttentionRange >
+            return ship.targetingRadius >
                    Vector3.Distance(ship.transform.position, targetOrbitObject.transform.position);
         }
 

@@ -78,7 +78,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers.Scout
             var trackingBeacon = PhotonNetwork.InstantiateRoomObject(Resources.TrackerPath,
                 scoutController.PlayerShip.Position, Quaternion.identity).GetComponentInChildren<TrackingModule>();
             trackingBeacon.Init();
-            scoutController.PlayerTrackingComponent = scoutController.PlayerShip.GetComponentInChildren<TrackingComponent>();
+            scoutController.PlayerTrackingComponent = scoutController.PlayerShip.GameObject.GetComponentInChildren<TrackingComponent>();
             // float.MaxValue keeps the tracking component from expiring on its own.
             scoutController.PlayerTrackingComponent.EndTime = float.MaxValue;
             TrackerPlaced = true;
