@@ -73,6 +73,33 @@ namespace SYSALIN.Space
 		/// The source is optional and defaults to null.
 		/// </summary>
 		void Heal(float healAmount, OrbitObject source = null);
+
+		/// <summary>
+		/// The transform hit points are given relative to: the receiver's own.
+		/// </summary>
+		Transform HitBoxRootTransform => Transform;
+
+		/// <summary>
+		/// The most hit points the receiver's damageable element can have; 0 without one.
+		/// </summary>
+		float MaxHealth => DamageableElement != null ? DamageableElement.MaxHitPointsValue : 0f;
+
+		/// <summary>
+		/// True while the receiver can still be hit: its damageable element is not destroyed and
+		/// has hit points left, or, without one, its object still exists.
+		/// </summary>
+		bool IsAlive
+		{
+			get
+			{
+				var damageable = DamageableElement;
+				if (damageable != null)
+				{
+					return !damageable.IsDestroyed && damageable.HitPoints > 0f;
+				}
+				return GameObject != null;
+			}
+		}
 	}
 
 	/// <summary>

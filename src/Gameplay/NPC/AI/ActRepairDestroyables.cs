@@ -26,7 +26,7 @@ namespace Gameplay.NPC.AI
                 {
                     // The percent is divided as a float so small values keep their fraction:
                     // HpPercentPerCast 25 on MaxIntegrity 400 repairs 100.
-                    Destroyables[i].Repair(Destroyables[i].MaxIntegrity * (HpPercentPerCast / 100f));
+                    Destroyables[i].AddHitPoints(Destroyables[i].MaxHitPointsValue * (HpPercentPerCast / 100f));
                 }
 
                 DestroyablesRepaired?.Invoke(Destroyables);

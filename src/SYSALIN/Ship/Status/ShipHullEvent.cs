@@ -40,14 +40,14 @@ namespace SYSALIN.Ship.Status
             {
                 // Fires only when a drop crosses the threshold, e.g. 50 with max 200 fires from
                 // 110 to 90, but not from 90 to 80.
-                if (value / affectedObject.MaxHitPoints < upperThresholdPercentage / 100f &&
-                    _previousHitpoints / affectedObject.MaxHitPoints >= upperThresholdPercentage / 100f)
+                if (value / affectedObject.MaxHitPointsValue < upperThresholdPercentage / 100f &&
+                    _previousHitpoints / affectedObject.MaxHitPointsValue >= upperThresholdPercentage / 100f)
                     CheckState(CheckResult.CheckAndReverse);
             }
             else
             {
-                if (value / affectedObject.MaxHitPoints < lowerThresholdPercentage / 100f &&
-                    _previousHitpoints / affectedObject.MaxHitPoints >= lowerThresholdPercentage / 100f)
+                if (value / affectedObject.MaxHitPointsValue < lowerThresholdPercentage / 100f &&
+                    _previousHitpoints / affectedObject.MaxHitPointsValue >= lowerThresholdPercentage / 100f)
                     CheckState(CheckResult.CheckAndReverse);
             }
 
