@@ -48,6 +48,32 @@ namespace SYSALIN.Space.Projectiles
         /// </summary>
         [System.NonSerialized] public SyncedProjectile navTarget;
 
+        /// <summary>
+        /// How far off its target the projectile may aim.
+        /// </summary>
+        [SerializeField] public float TargetImprecision;
+
+        /// <summary>
+        /// True once the projectile seeks: from then on it steers for a target.
+        /// </summary>
+        public bool NeedsTarget()
+        {
+            return GameDef.Ticks.Value >= _startSeekTime;
+        }
+
+        /// <summary>
+        /// Sends the projectile's course to the other clients; the aim and speed values travel
+        /// with the projectile's own state.
+        /// </summary>
+        public void SendProjectileData(string targetImprecision, object droneImprecisionSource, string speed, object speedImprecisionSource, string targetViewId)
+        {
+            if (SyncedProjectilesSynchronizer.Instance != null)
+            {
+                SyncedProjectilesSynchronizer.Instance.SendGuidedProjectileData(this);
+            }
+            _sentDataToHost = true;
+        }
+
         public float angularMultiplier;
 
         /// <summary>

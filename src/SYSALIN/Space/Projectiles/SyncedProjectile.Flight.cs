@@ -15,6 +15,27 @@ namespace SYSALIN.Space.Projectiles
 		public UnityEngine.Events.UnityEvent<OrbitObject> DamagableHitEvent = new UnityEngine.Events.UnityEvent<OrbitObject>();
 
 		/// <summary>
+		/// When each projectile was received, as the server's timestamp in milliseconds.
+		/// </summary>
+		public static readonly System.Collections.Generic.Dictionary<SyncedProjectile, int> TimestampReceivedDictionary = new System.Collections.Generic.Dictionary<SyncedProjectile, int>();
+
+		/// <summary>
+		/// Set on projectiles that wait where they were spawned until their shot starts.
+		/// </summary>
+		[SerializeField] public bool _stationaryStart;
+
+		/// <summary>
+		/// Where the projectile moves from this step, and where it was the step before.
+		/// </summary>
+		[System.NonSerialized] public Vector3 _origin;
+		[System.NonSerialized] public Vector3 _lastPosition;
+
+		/// <summary>
+		/// Set once the projectile's data has gone out to the other clients.
+		/// </summary>
+		[System.NonSerialized] public bool _sentDataToHost;
+
+		/// <summary>
 		/// How many fixed steps the projectile lives.
 		/// </summary>
 		[System.NonSerialized] public int LifeDurationTicks;
