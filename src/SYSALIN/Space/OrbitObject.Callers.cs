@@ -180,6 +180,7 @@ namespace SYSALIN.Space
             mod._source = source;
             statCollection.ApplyModifier(mod);
             _modifierApplied?.Invoke(mod);
+            _onModifiersChanged?.Invoke();
         }
 
         public void AddStatModifiers(IEnumerable<StatMod> mods)
@@ -190,6 +191,7 @@ namespace SYSALIN.Space
             {
                 _modifierApplied?.Invoke(mod);
             }
+            _onModifiersChanged?.Invoke();
         }
 
         /// <summary>
@@ -199,6 +201,7 @@ namespace SYSALIN.Space
         public void RemoveModifier<TStat>(TStat stat, IModifierSource source)
         {
             statCollection.RemoveModifier(source);
+            _onModifiersChanged?.Invoke();
         }
 
         /// <summary>

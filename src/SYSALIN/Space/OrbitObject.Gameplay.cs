@@ -319,6 +319,7 @@ namespace SYSALIN.Space
             statCollection.ApplyModifier(mod);
             _addedModifiers.Add(mod);
             _modifierApplied?.Invoke(mod);
+            _onModifiersChanged?.Invoke();
         }
 
         /// <summary>
@@ -332,6 +333,7 @@ namespace SYSALIN.Space
                 statCollection.RemoveModifier(mod.Source);
             }
             _addedModifiers.Clear();
+            _onModifiersChanged?.Invoke();
         }
 
         /// <summary>

@@ -62,7 +62,7 @@ namespace UI.ObjectMarker
             CsTag[] objCsTags = null;
 
             if (obj is OrbitObjectMarker { AssociatedOrbitObject : not null } objectMarker)
-                objCsTags = objectMarker.AssociatedOrbitObject.GetAllCsTags();
+                objCsTags = objectMarker.AssociatedOrbitObject.CsTags;
 
             if (objCsTags == null)
                 return;

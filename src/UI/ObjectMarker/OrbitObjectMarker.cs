@@ -82,7 +82,7 @@ namespace UI.ObjectMarker
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void SubscribeEvents()
         {
-            AssociatedOrbitObject.OriginAutomator.OnChanged += ChangeStealth;
+            AssociatedOrbitObject.IsInStealth.OnChanged += ChangeStealth;
             AssociatedOrbitObject.Marking.OnChanged += Relocalize;
 
             // Starts from embodiment alone; IsActive is only folded in once an embodiment or
@@ -94,7 +94,7 @@ namespace UI.ObjectMarker
 
             AssociatedOrbitObject.OnDestroyed += Dispose;
 
-            AssociatedOrbitObject.OnHpChangeApprox += UpdateHealth;
+            AssociatedOrbitObject.HitPointsChanged += UpdateHealth;
             
             AssociatedOrbitObject.OnShieldsRechargeChangeApprox += ChangeMaxShield;
             AssociatedOrbitObject.OnShieldEnergyChangeApprox += UpdateShield;
@@ -566,7 +566,7 @@ namespace UI.ObjectMarker
             if (AssociatedOrbitObject is null)
                 return;
 
-            AssociatedOrbitObject.OriginAutomator.OnChanged -= ChangeStealth;
+            AssociatedOrbitObject.IsInStealth.OnChanged -= ChangeStealth;
             AssociatedOrbitObject.Marking.OnChanged -= Relocalize;
             AssociatedOrbitObject.OnEmbodimentChange -= OnActiveChanged;
             AssociatedOrbitObject.OnActivationChange -= OnActiveChanged;
@@ -576,7 +576,7 @@ namespace UI.ObjectMarker
 
             AssociatedOrbitObject.OnDestroyed -= Dispose;
 
-            AssociatedOrbitObject.OnHpChangeApprox -= UpdateHealth;
+            AssociatedOrbitObject.HitPointsChanged -= UpdateHealth;
 
             AssociatedOrbitObject.OnShieldsRechargeChangeApprox -= ChangeMaxShield;
             AssociatedOrbitObject.OnShieldEnergyChangeApprox -= UpdateShield;

@@ -100,10 +100,9 @@ namespace SYSALIN.Space.Projectiles
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void OnShooterDestroyed(OrbitObject shooterOrbitObject)
         {
-            if (GetComponent<Gameplay.Destructable>())
+            if (GetComponent<DestroyableComponent>())
             {
-                GetComponent<Gameplay.Destructable>().ApplyDamage(new Gameplay.DamageData(1, shooterOrbitObject),
-                    shooterOrbitObject.WorldPosition);
+                GetComponent<DestroyableComponent>().ApplyRawDamage(1, shooterOrbitObject);
             }
         }
 
