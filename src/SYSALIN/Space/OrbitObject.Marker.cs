@@ -116,6 +116,52 @@ namespace SYSALIN.Space
             _onEmbodimentChange?.Invoke(false);
         }
 
+        private DamageState _damage;
+
+        /// <summary>
+        /// How damaged the object is, for its marker's icon.
+        /// </summary>
+        public DamageState Damage => _damage ??= new DamageState(this);
+
+        /// <summary>
+        /// The share of its hit points an object has left, and notice when that changes.
+        /// </summary>
+        public sealed class DamageState
+        {
+            private readonly OrbitObject _object;
+            private readonly Dictionary<Action, Action<float, float>> _listeners = new Dictionary<Action, Action<float, float>>();
+
+            public DamageState(OrbitObject orbitObject)
+            {
+                _object = orbitObject;
+            }
+
+            /// <summary>
+            /// Hit points left as a share of the maximum, from 0 to 1; 0 without a maximum.
+            /// </summary>
+            public float Percentage => _object.MaxHitPointsValue > 0f ? Mathf.Clamp01(_object.HitPoints / _object.MaxHitPointsValue) : 0f;
+
+            /// <summary>
+            /// Raised whenever the object's hit points change.
+            /// </summary>
+            public event Action OnChange
+            {
+                add
+                {
+                    if (value == null || _listeners.ContainsKey(value)) return;
+                    Action<float, float> listener = (previous, current) => value();
+                    _listeners[value] = listener;
+                    _object.HitPointsChanged += listener;
+                }
+                remove
+                {
+                    if (value == null || !_listeners.TryGetValue(value, out var listener)) return;
+                    _listeners.Remove(value);
+                    _object.HitPointsChanged -= listener;
+                }
+            }
+        }
+
         /// <summary>
         /// The squared distance from the object to <paramref name="position"/>.
         /// </summary>

@@ -86,6 +86,38 @@ namespace SYSALIN.Space
         /// </summary>
         public bool IsPlayerShip => this is PlayerControlledShip;
 
+        private ShieldEnergyState _shieldEnergy;
+
+        /// <summary>
+        /// The energy of the craft's shield.
+        /// </summary>
+        public ShieldEnergyState ShieldEnergy => _shieldEnergy ??= new ShieldEnergyState(this);
+
+        /// <summary>
+        /// The module of type <typeparamref name="T"/> the craft carries, if any.
+        /// </summary>
+        public T GetModuleInSlot<T>() where T : Component
+        {
+            return GetComponentInChildren<T>();
+        }
+
+        /// <summary>
+        /// A shield's most and current energy; both 0 on a craft without a shield.
+        /// </summary>
+        public sealed class ShieldEnergyState
+        {
+            private readonly SpaceCraft _craft;
+
+            public ShieldEnergyState(SpaceCraft craft)
+            {
+                _craft = craft;
+            }
+
+            public float Maximum => _craft.Shield != null ? _craft.Shield.MaxHp : 0f;
+
+            public float Current => _craft.Shield != null ? _craft.Shield.Currenthp : 0f;
+        }
+
         /// <summary>
         /// True while the craft is still there to be dealt with: not destroyed, not being destroyed.
         /// </summary>

@@ -337,7 +337,7 @@ namespace UI.ObjectMarker
         {
             // The player's spacecraft returns here without becoming a SpaceCraft marker or getting
             // shields set.
-            if (spaceCraft.IsPlayer())
+            if (spaceCraft.IsPlayerShip)
                 return;
             // With this slot id, a craft counts as a spacecraft only if it holds a GameMaster or
             // AncientPilot module.
