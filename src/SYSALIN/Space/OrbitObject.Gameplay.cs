@@ -191,6 +191,38 @@ namespace SYSALIN.Space
             }
         }
 
+        private readonly Dictionary<Action<IOrbitObject, GameSessionSector>, Action<OrbitObject>> _destroyedWithSectorListeners = new Dictionary<Action<IOrbitObject, GameSessionSector>, Action<OrbitObject>>();
+
+        /// <summary>
+        /// Raised with the object and the sector it was in when it is destroyed.
+        /// </summary>
+        public event Action<IOrbitObject, GameSessionSector> Destroyed_WithSector
+        {
+            add
+            {
+                if (value == null || _destroyedWithSectorListeners.ContainsKey(value)) return;
+                Action<OrbitObject> listener = destroyed => value(destroyed, destroyed.Sector);
+                _destroyedWithSectorListeners[value] = listener;
+                OnDestroyed += listener;
+            }
+            remove
+            {
+                if (value == null || !_destroyedWithSectorListeners.TryGetValue(value, out var listener)) return;
+                _destroyedWithSectorListeners.Remove(value);
+                OnDestroyed -= listener;
+            }
+        }
+
+        /// <summary>
+        /// Calls <paramref name="listener"/> with the object's faction and the player who
+        /// destroyed it, once it is destroyed.
+        /// </summary>
+        public void AddListener_OnKilled(Action<int, Photon.Realtime.Player> listener)
+        {
+            if (listener == null) return;
+            OnDestroyed += destroyed => listener(destroyed.Faction, destroyed.Destroyer);
+        }
+
         public void AddAggro(float amount)
         {
             Aggro += amount;

@@ -89,6 +89,25 @@ namespace SYSALIN.Space
         private ShieldEnergyState _shieldEnergy;
 
         /// <summary>
+        /// The mover that steers the craft, if an NPC drives it.
+        /// </summary>
+        public SYSALIN.Game.SpaceObjects.Controllers.NpcShipMover Driver => GetComponent<SYSALIN.Game.SpaceObjects.Controllers.NpcShipMover>();
+
+        /// <summary>
+        /// The craft as the object in space its controllers move: itself.
+        /// </summary>
+        public SpaceCraft SpaceObject => this;
+
+        public Vector3 LocalPosition => transform.localPosition;
+
+        /// <summary>
+        /// The hull's hit points now and at most.
+        /// </summary>
+        public float HullCurrent => HitPoints;
+
+        public float HullMax => MaxHitPointsValue;
+
+        /// <summary>
         /// The energy of the craft's shield.
         /// </summary>
         public ShieldEnergyState ShieldEnergy => _shieldEnergy ??= new ShieldEnergyState(this);

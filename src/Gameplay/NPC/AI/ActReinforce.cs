@@ -172,7 +172,7 @@ namespace Gameplay.NPC.AI
                 {
                     if (unit)
                     {
-                        unit.DestroyedEvent += UnitDestroyed;
+                        unit.OnDestroyed += UnitDestroyed;
                     }
                 }
 
@@ -198,7 +198,7 @@ namespace Gameplay.NPC.AI
                     {
                         if (unit)
                         {
-                            unit.DestroyedEvent -= UnitDestroyed;
+                            unit.OnDestroyed -= UnitDestroyed;
                         }
                     }
                 }
