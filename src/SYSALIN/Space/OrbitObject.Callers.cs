@@ -179,12 +179,19 @@ namespace SYSALIN.Space
             if (mod == null) return;
             mod._source = source;
             statCollection.ApplyModifier(mod);
+            _modifierApplied?.Invoke(mod);
+            _onModifiersChanged?.Invoke();
         }
 
         public void AddStatModifiers(IEnumerable<StatMod> mods)
         {
             if (mods == null) return;
             statCollection.ApplyModifiers(mods);
+            foreach (var mod in mods)
+            {
+                _modifierApplied?.Invoke(mod);
+            }
+            _onModifiersChanged?.Invoke();
         }
 
         /// <summary>
@@ -194,6 +201,7 @@ namespace SYSALIN.Space
         public void RemoveModifier<TStat>(TStat stat, IModifierSource source)
         {
             statCollection.RemoveModifier(source);
+            _onModifiersChanged?.Invoke();
         }
 
         /// <summary>

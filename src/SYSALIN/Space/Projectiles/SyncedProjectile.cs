@@ -19,7 +19,7 @@ namespace SYSALIN.Space.Projectiles {
 	/// Projectile component that deals damage, moves at Speed and expires after Lifetime; the
 	/// Action fields are hooks raised for explosion, damaging hits and expiry.
 	/// </summary>
-	public class SyncedProjectile : MonoBehaviour, IDamageReceiver, IHitReceiver, ISelfReferencingResourceAsset, IStatCollectionHolder, ITaggable, IBaseObject {
+	public partial class SyncedProjectile : MonoBehaviour, IDamageReceiver, IHitReceiver, ISelfReferencingResourceAsset, IStatCollectionHolder, ITaggable, IBaseObject {
 		/// <summary>
 		/// Bit mask of layers a projectile treats as targets; keep it in step with the project's
 		/// layer setup when layers are renumbered.
@@ -201,6 +201,25 @@ namespace SYSALIN.Space.Projectiles {
 			ProjectileId = projectileId;
 			if (source != null) {
 				Faction = source.Faction;
+			}
+		}
+
+		/// <summary>
+		/// The motion the projectile set out with, and what it was fired at (null for a free shot).
+		/// </summary>
+		[NonSerialized] public OrbitLogic Orbit;
+		[NonSerialized] public OrbitObject AimedTarget;
+
+		/// <summary>
+		/// Readies the projectile as fired by <paramref name="source"/>: it takes the shooter's
+		/// faction, and starts from the shooter's motion as <paramref name="createOrbit"/> makes it.
+		/// </summary>
+		public void Configure(OrbitObject source, Func<OrbitObject, OrbitLogic> createOrbit, OrbitObject target) {
+			Init(source, ProjectileId);
+			AimedTarget = target;
+			if (source != null && createOrbit != null) {
+				Orbit = createOrbit(source);
+				Velocity = Orbit.Velocity;
 			}
 		}
 
