@@ -63,6 +63,24 @@ namespace SYSALIN.Objects
             remove => _entityDestroyed -= value;
         }
 
+        /// <summary>
+        /// The object's name as the ship's systems read it; docks recognise items by it.
+        /// </summary>
+        public string carryableName => name;
+
+        /// <summary>
+        /// A locked object stays where it is: attractors skip it and docks do not count it as
+        /// their payload.
+        /// </summary>
+        [NonSerialized] public bool IsLocked;
+
+        private CarryableManipulation _manipulation;
+
+        /// <summary>
+        /// Whether a client is working on the object at the moment.
+        /// </summary>
+        public CarryableManipulation Manipulation => _manipulation ??= new CarryableManipulation();
+
         public CarryableObject objRef => this;
 
         public Collider CarryCollider

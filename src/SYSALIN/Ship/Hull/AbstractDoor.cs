@@ -59,7 +59,8 @@ namespace SYSALIN.Ship.Hull
 		{
 			// The controller is created in Awake so it exists before any Start, including the
 			// AirlockDoor override.
-			doorController = new DoorController(this);
+			doorController = GetComponentInParent<DoorController>();
+			doorController?.RegisterDoor(this);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -23,7 +23,7 @@ namespace SYSALIN.Ship.Hull
 	/// Socket that accepts carried cell modules, tracks build state and links to nearby sockets for
 	/// rotation checks.
 	/// </summary>
-	public class BuildSocket : CarryablesSocket
+	public partial class BuildSocket : CarryablesSocket
 	{
 
 		[Flags]

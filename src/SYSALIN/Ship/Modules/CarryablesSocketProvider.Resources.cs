@@ -123,6 +123,27 @@ namespace SYSALIN.Ship.Modules
         }
 
         /// <summary>
+        /// The resource type of the first container in the provider's sockets; with none,
+        /// the default type (Oxygen), which is no ammunition.
+        /// </summary>
+        public ResourceType CheckPayloadType()
+        {
+            var socketObjects = new List<GameObject>();
+            if (Sockets != null)
+            {
+                foreach (var socket in Sockets)
+                {
+                    if (socket != null) socketObjects.Add(socket.gameObject);
+                }
+            }
+            foreach (var container in ContainersIn(socketObjects))
+            {
+                return container.ResourceType;
+            }
+            return default;
+        }
+
+        /// <summary>
         /// The resource held by the containers in <paramref name="socketObjects"/>.
         /// </summary>
         public static float GetPayload(List<GameObject> socketObjects)

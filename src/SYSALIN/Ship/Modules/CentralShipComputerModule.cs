@@ -14,7 +14,7 @@ namespace SYSALIN.Ship.Modules
     /// <summary>
     /// Comes online only while an AI core item is docked in its child socket.
     /// </summary>
-    public class CentralShipComputerModule : CellModule
+    public partial class CentralShipComputerModule : CellModule
     {
         [SerializeField]
         public PowerProvider powerProvider;

@@ -1,0 +1,45 @@
+using System;
+using Gameplay.Carryables;
+
+namespace SYSALIN.Ship.Hull
+{
+    /// <summary>
+    /// The hull a build socket sits on, and the item states it reports to its controller.
+    /// </summary>
+    public partial class BuildSocket
+    {
+        private Action<CarryablesSocket> _iPocketableUpdated;
+        private bool _forwardsItemStates;
+
+        /// <summary>
+        /// The hull among the socket's parents, or null.
+        /// </summary>
+        public ShipHull AttachedHull => GetComponentInParent<ShipHull>();
+
+        /// <summary>
+        /// Raised with the socket when its item becomes idle or equipped, or the socket empty.
+        /// </summary>
+        public event Action<CarryablesSocket> iPocketableUpdated
+        {
+            add
+            {
+                if (_forwardsItemStates == false)
+                {
+                    _forwardsItemStates = true;
+                    OnSocketStateChanged += ForwardItemState;
+                }
+                _iPocketableUpdated -= value;
+                _iPocketableUpdated += value;
+            }
+            remove => _iPocketableUpdated -= value;
+        }
+
+        private void ForwardItemState(CarryablesSocket socket, SocketState state)
+        {
+            if (state == SocketState.Idle || state == SocketState.Equipped || state == SocketState.Empty)
+            {
+                _iPocketableUpdated?.Invoke(socket);
+            }
+        }
+    }
+}
