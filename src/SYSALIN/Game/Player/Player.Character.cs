@@ -48,7 +48,7 @@ namespace SYSALIN.Game.Player
         /// <summary>
         /// The unlocks that the player's perks grant.
         /// </summary>
-        public readonly List<string> unlockData = new List<string>();
+        public readonly PerkUnlockData unlockData = new PerkUnlockData();
 
         /// <summary>
         /// The body parts of the player's pawn, each with its own health.

@@ -22,7 +22,7 @@ namespace SYSALIN.Ship.Object
     /// The RPC methods only raise local events; views subscribe to play activation and fold
     /// animations.
     /// </summary>
-    public class BuildBox : CarryableObject
+    public partial class BuildBox : CarryableObject
     {
         public event Action<bool> Activated;
         public event Action FoldOutStarted;

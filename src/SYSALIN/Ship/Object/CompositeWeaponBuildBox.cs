@@ -32,6 +32,11 @@ namespace SYSALIN.Ship.Object
 
         [NonSerialized] public JObject extraJData;
 
+        /// <summary>
+        /// The barrel linked to the weapon in this box, or null.
+        /// </summary>
+        [NonSerialized] public WeaponBarrelBase LinkedBarrel;
+
         public override SYSALIN.Client.Player.Interactions.ContextInfoViewModel ContextInfo
         {
             get
@@ -94,7 +99,7 @@ namespace SYSALIN.Ship.Object
             // null.
             WeaponDataRef.Get().BuildInstance(this, out moduleToSpawn);
 
-            ModuleLibrary moduleLibrary = targetLocation.AttachedHull.AttachedShip.MyModuleLibrary;
+            ModuleLibrary moduleLibrary = targetLocation.AttachedHull.Ship.MyModuleLibrary;
             ModuleController moduleCreated = AddModuleFromPrefab(SYSALIN.Space.Simulation.MNetworkServerPlayer.playerId, moduleLibrary, moduleToSpawn, targetLocation);
 
             // The part ID is replaced after spawning, so the prefab key names the weapon data

@@ -117,7 +117,7 @@ namespace SYSALIN.Ship.Scanning
 
                         if (scannedShip != null)
                         {
-                            var scanTargetShip = scannedShip.GetComponent<ShipOrbitObject>();
+                            var scanTargetShip = scannedShip.GetComponent<SYSALIN.Space.SpaceCraft>();
                             
                             if (scanTargetShip != null)
                             {

@@ -1,6 +1,6 @@
 namespace SYSALIN.Ship.Scanning
 {
-    public class SignatureModifier
+    public partial class SignatureModifier
     {
         public float _amount;
         public float? _timeToLive;

@@ -49,7 +49,7 @@ namespace SYSALIN.Ship.Shield {
 		}
 
 		public void AddShield(ShieldDamagable shield) {
-			shield._spaceCraftOwner = SpaceCraft;
+			shield._spaceCraftOwner = _spaceCraft as PlayerControlledShip;
 			_shields.Add(shield);
 			_shieldAdded?.Invoke(shield);
 		}
