@@ -81,6 +81,13 @@ namespace SYSALIN.Objects
         /// </summary>
         public CarryableManipulation Manipulation => _manipulation ??= new CarryableManipulation();
 
+        private CarryablePickup _pickup;
+
+        /// <summary>
+        /// The object's pickup; players click the object itself.
+        /// </summary>
+        public CarryablePickup pickup => _pickup ??= new CarryablePickup(gameObject);
+
         public CarryableObject objRef => this;
 
         public Collider CarryCollider

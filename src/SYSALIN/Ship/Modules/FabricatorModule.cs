@@ -354,12 +354,12 @@ namespace SYSALIN.Ship.Modules
                                  transform.position,
                                  20f * this.transform.localScale.x))
                     {
-                        if (recyclable.IsCarried || recyclable.pickup.Clickable.Ref == null ||
+                        if (recyclable.IsBeingCarried || recyclable.pickup.Clickable.Ref == null ||
                             recyclable.ItemData.canDestroy is false)
                             continue;
 
                         if (CurrentCraftableDataList.allItems.Contains((CrewableItemDefinition)recyclable.ItemData) ||
-                            CanAutoRecycleItem(recyclable.guid))
+                            CanAutoRecycleItem(recyclable.ContainerGuid))
                         {
                             PhotonView.Get(recyclable.pickup.Clickable.Ref)
                                       .RPC(global::Client.Constants.ExecRpcName, RpcTarget.MasterClient, 0, null);
@@ -372,7 +372,7 @@ namespace SYSALIN.Ship.Modules
                             }
                         }
 
-                        else if (recyclable.IsCarried == false &&
+                        else if (recyclable.IsBeingCarried == false &&
                                  !CarryableObjectMgr.Instance.IsObjectOnSpawn(recyclable) &&
                                  Vector3.Distance(
                                      this.transform.position,

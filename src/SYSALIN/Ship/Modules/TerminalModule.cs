@@ -8,7 +8,7 @@ using UnityEngine;
 
 namespace SYSALIN.Ship.Modules
 {
-    public class TerminalModule : CellModule, IAbilityActivator
+    public partial class TerminalModule : CellModule, IAbilityActivator
     {
         private Action<bool> _powerStateChanged;
         private Action<CarryableObject> _carryableInserted;
