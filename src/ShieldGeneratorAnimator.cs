@@ -42,7 +42,7 @@ public class ShieldGeneratorAnimator : MonoBehaviour
         trans.Rotate(direction, currentSpeed * Time.deltaTime);
     }
 
-    public void SetIsOn(CellModule m, ModuleState newState) => SetIsOn(newState.IsOn);
+    public void SetIsOn(CellModule m, ModuleState newState) => SetIsOn(newState == ModuleState.On);
 
     public void SetIsOn(bool isOn)
     {

@@ -25,7 +25,7 @@ namespace SYSALIN.Objects
         {
             _inRadius.Clear();
             var radiusSquared = radius * radius;
-            foreach (var carryable in Object.FindObjectsOfType<CarryableObject>())
+            foreach (var carryable in UnityEngine.Object.FindObjectsOfType<CarryableObject>())
             {
                 if ((carryable.transform.position - position).sqrMagnitude <= radiusSquared)
                 {

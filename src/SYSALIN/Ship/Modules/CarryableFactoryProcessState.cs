@@ -19,5 +19,16 @@ namespace SYSALIN.Ship.Modules
         Idle = Inactive,
         Waiting = 4,
         Finishing = 5,
+
+        /// <summary>
+        /// The printer's and the recycler's own steps, and the outcome of a failed run.
+        /// </summary>
+        Printing = 6,
+        Ready = 7,
+        Activating = 8,
+        Deactivating = 9,
+        Failed = 10,
+        WARM_UP = 11,
+        STARTED = 12,
     }
 }

@@ -123,6 +123,23 @@ namespace SYSALIN.Ship.Modules
         }
 
         /// <summary>
+        /// The objects held in the provider's sockets, in socket order.
+        /// </summary>
+        public List<GameObject> socketedCarryables
+        {
+            get
+            {
+                var held = new List<GameObject>();
+                if (Sockets == null) return held;
+                foreach (var socket in Sockets)
+                {
+                    if (socket != null && socket.Payload != null) held.Add(socket.Payload.gameObject);
+                }
+                return held;
+            }
+        }
+
+        /// <summary>
         /// The resource type of the first container in the provider's sockets; with none,
         /// the default type (Oxygen), which is no ammunition.
         /// </summary>

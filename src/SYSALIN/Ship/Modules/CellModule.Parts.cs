@@ -25,6 +25,21 @@ namespace SYSALIN.Ship.Modules
         /// </summary>
         [System.NonSerialized] public ShipPartID CID = new ShipPartID();
 
+        /// <summary>
+        /// Whether the module is switched on.
+        /// </summary>
+        public bool IsOn { get; set; }
+
+        /// <summary>
+        /// Set once the crew has been told to repair the module, so the call goes out once.
+        /// </summary>
+        [System.NonSerialized] public bool hasBeenCalledForRepair;
+
+        /// <summary>
+        /// The build socket the module is installed in, among its parents, or null.
+        /// </summary>
+        public BuildSocket ParentSocket => GetComponentInParent<BuildSocket>();
+
         private NetworkObjectSupportComponent _networkObjectSupport;
 
         /// <summary>

@@ -34,11 +34,11 @@ namespace SYSALIN.Ship.Object
 
         public CellModule TryGetModule()
         {
-            var c = buildSocket.AttachedModule;
+            var c = buildSocket.InstalledModule;
             // Radar cells are excluded, so they never count as upgrade targets.
             if (c && c.CID.prefabKey != "RadarCell")
             {
-                return buildSocket.AttachedModule;
+                return buildSocket.InstalledModule;
             }
 
             return null;
