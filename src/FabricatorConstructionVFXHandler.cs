@@ -163,10 +163,10 @@ public class FabricatorConstructionVFXHandler : MonoBehaviour
         }
         else
         {
-            socket.SetCarryable(null);
+            socket.SetPayload(null);
             srcInteractor.enabled = true;
             StartMaterializationWithCarryable(isFabricating, carryable);
-            socket.SetCarryable(carryable);
+            socket.SetPayload(carryable);
         }
     }
     

@@ -52,7 +52,7 @@ namespace Gameplay.Factory
             if (_factoryLogic.PrintState != CarryableFactoryProcessState.Idle)
             {
                 // Destroy unused blank
-                var blank = _factoryLogic.PrintSocket.CarryableObject;
+                var blank = _factoryLogic.PrintSocket.Payload;
                 if (blank != null)
                     Destroy(blank.gameObject);
                 _factoryLogic.ObjectToPrint = null;

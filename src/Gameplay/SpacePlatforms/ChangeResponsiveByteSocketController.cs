@@ -22,14 +22,14 @@ namespace Gameplay.SpacePlatforms
                 {
                     if (currentOpenSocketIndex >= 0 && currentOpenSocketIndex < targetSockets.Count)
                     {
-                        targetSockets[currentOpenSocketIndex].Available = false;
+                        targetSockets[currentOpenSocketIndex].Open = false;
                     }
                 }
             
                 // Activate the new socket if within range
                 if (b >= 0 && b < targetSockets.Count)
                 {
-                    targetSockets[b].Available = true;
+                    targetSockets[b].Open = true;
                     currentOpenSocketIndex = b;
                 }
                 else if (b >= targetSockets.Count)
@@ -42,7 +42,7 @@ namespace Gameplay.SpacePlatforms
             {
                 foreach (CarryablesSocket cs in targetSockets)
                 {
-                    cs.Available = false;
+                    cs.Open = false;
                 }
             }
         }
@@ -56,7 +56,7 @@ namespace Gameplay.SpacePlatforms
             {
                 foreach (CarryablesSocket cs in targetSockets)
                 {
-                    cs.Available = false;
+                    cs.Open = false;
                 }
             }
             else

@@ -83,14 +83,14 @@ namespace UI.PilotHUD
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void ShieldToggle(bool state, ShieldDamagable obj)
         {
-            visuals[obj.Direction].ToggleEnable(state);
+            visuals[obj.direction].ToggleEnable(state);
             
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void OnShieldChanged(ShieldDamagable shield)
         {
-            if (visuals.TryGetValue(shield.Direction, out var ve))
+            if (visuals.TryGetValue(shield.direction, out var ve))
             {
                 // The cast to float keeps this from being integer division, so 30 of 120 gives
                 // 0.25; a Max of zero gives infinity or NaN.

@@ -61,7 +61,7 @@ namespace Client.Player.Interactions
             }
             var text = new StringBuilder();
 
-            if (this.socket.ConnectedCarryable is CarryableObject carryable)
+            if (this.socket.Payload is CarryableObject carryable)
             {
                 if (carryable.TryGetComponent<WeaponStats>(out var weaponStats))
                 {

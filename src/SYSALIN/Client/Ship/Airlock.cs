@@ -202,7 +202,7 @@ namespace SYSALIN.Client.Ship
         public void SetDoorOpen(AirlockDoorType type, bool open)
         {
             if (airlockDoors == null) return;
-            var airlockDoor = airlockDoors.Find(e => e.AirlockDoorType == type);
+            var airlockDoor = airlockDoors.Find(e => e.airlockDoorType == type);
             if (airlockDoor != null)
                 airlockDoor.IsOpen = open;
         }
@@ -317,7 +317,7 @@ namespace SYSALIN.Client.Ship
             if (airlockDoors == null) return false;
 
             foreach (var airlockDoor in airlockDoors)
-                if (airlockDoor.AirlockDoorType == AirlockDoorType.Exterior && airlockDoor.IsOpen)
+                if (airlockDoor.airlockDoorType == AirlockDoorType.Exterior && airlockDoor.IsOpen)
                     return true;
 
             return false;

@@ -127,7 +127,7 @@ namespace SYSALIN.Client.Ship
 
             // A local player standing in the outer area can use the exterior button only while
             // that door is already open.
-            if (airlockDoor.AirlockDoorType == AirlockDoorType.Exterior && _airlock.IsPlayerInOuterArea(NetworkWorld.GetLocalPlayer))
+            if (airlockDoor.airlockDoorType == AirlockDoorType.Exterior && _airlock.IsPlayerInOuterArea(NetworkWorld.GetLocalPlayer))
                 if(_airlock.IsExteriorDoorOpen() == false)
                     return;
 
@@ -137,14 +137,14 @@ namespace SYSALIN.Client.Ship
 
             if (airlockDoor.IsBusy()) return;
 
-            if (airlockDoor.AirlockDoorType == AirlockDoorType.Interior)
+            if (airlockDoor.airlockDoorType == AirlockDoorType.Interior)
             {
                 var exteriorDoor = GetAirlockDoorOfType(AirlockDoorType.Exterior);
 
                 if (exteriorDoor != null && exteriorDoor.IsOpen)
                     return;
             }
-            else if (airlockDoor.AirlockDoorType == AirlockDoorType.Exterior)
+            else if (airlockDoor.airlockDoorType == AirlockDoorType.Exterior)
             {
                 var interiorDoor = GetAirlockDoorOfType(AirlockDoorType.Interior);
 

@@ -77,7 +77,7 @@ namespace SYSALIN.Game.Missions
 
 			// Reads the abundance of resourceType, not the changed count; any of the five watched
 			// slots triggers a check.
-			float count1 = _factoryModule.factoryLogic.GetResourceOfType(resourceType).abundance;
+			float count1 = _factoryModule.FactoryLogic.GetResourceOfType(resourceType).abundance;
 
 			// If we have any thresholds to satisfy, check them
 			if (useThresholds != Thresholds.None)

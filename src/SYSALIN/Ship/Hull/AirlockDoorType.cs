@@ -8,6 +8,11 @@ namespace SYSALIN.Ship.Hull
 		/// Inner and outer doors of an airlock.
 		/// </summary>
 		Inner,
-		Outer
+		Outer,
+		/// <summary>
+		/// The same doors seen from the ship: interior is the inner door, exterior the outer.
+		/// </summary>
+		Interior = Inner,
+		Exterior = Outer
 	}
 }

@@ -17,6 +17,16 @@ namespace SYSALIN.Ship.Hull
         public ShipHull AttachedHull => GetComponentInParent<ShipHull>();
 
         /// <summary>
+        /// The build box lying in the socket, or null.
+        /// </summary>
+        public SYSALIN.Ship.Object.BuildBox CurrentBuildBox => Payload as SYSALIN.Ship.Object.BuildBox;
+
+        /// <summary>
+        /// True while a module is installed in the socket.
+        /// </summary>
+        public bool HasCellModule => InstalledModule != null;
+
+        /// <summary>
         /// Raised with the socket when its item becomes idle or equipped, or the socket empty.
         /// </summary>
         public event Action<CarryablesSocket> iPocketableUpdated

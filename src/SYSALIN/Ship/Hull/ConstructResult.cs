@@ -30,6 +30,22 @@ namespace SYSALIN.Ship.Hull
 		/// <summary>
 		/// Unity stores enum fields as ints, so append new results rather than insert them.
 		/// </summary>
-		InUse
+		InUse,
+		/// <summary>
+		/// No objection: the same value as Valid.
+		/// </summary>
+		None = Valid,
+		CellModuleConstraint_NotMet = InUse + 1,
+		CellModule_BuildLimitReached,
+		CellModule_DuplicateFlag,
+		CellModule_FullMultiSocket,
+		CellModule_FullSocket,
+		CellModule_Protected,
+		GateTooCloseToAnotherGate,
+		HullTooLarge,
+		OnlyMyBodyTypeConstruct,
+		OutsideSphere,
+		SocketHasWall_InTheWay,
+		SocketUnderNonFriendlyTerritory
 	}
 }

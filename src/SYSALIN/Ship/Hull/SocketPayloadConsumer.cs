@@ -105,8 +105,8 @@ namespace SYSALIN.Ship.Hull
         /// </summary>
         public void ReleasePayload()
         {
-            socket.Carryable.GetComponent<PowerSourceContainer>().DisposePowerSource();
-            socket.carryable = null;
+            socket.Payload.GetComponent<PowerSourceContainer>().DisposePowerSource();
+            socket.ClearPayload();
             onCooledDown.Invoke();
         }
     }

@@ -292,7 +292,7 @@ namespace SYSALIN.Ship.Modules
                 AttractObjectList.Remove(carryable);
                 foreach (var socketLink in _carryablesSocketProvider.Sockets)
                 {
-                    if (socketLink.AcquiredCarryableObject == carryable)
+                    if (socketLink.Payload == carryable)
                         socketLink.InitiateReleaseCarryable();
                 }
             }
@@ -480,7 +480,7 @@ namespace SYSALIN.Ship.Modules
                 }
 
                 var sock = _carryablesSocketProvider.Sockets[freeSocketIndex];
-                var carryables = sock.carryableHandler;
+                var carryables = sock.CarryableHandler;
                 if (sock != null && (carryables == null || carryables.AreAllSlotsEmpty()))
                 {
                     CarryableAttractorLink link =
@@ -621,7 +621,7 @@ namespace SYSALIN.Ship.Modules
 
                 CarryablesSocket socket = _carryablesSocketProvider.Sockets[socketIndex];
                 CarryableAttractorLink link =
-                    new CarryableAttractorLink(socket, carryable, socket.carryableHandler);
+                    new CarryableAttractorLink(socket, carryable, socket.CarryableHandler);
 
                 link.SetCarryableCollidersEnabled(false);
                 link.socket.LinkState = CarryablesSocket.SocketLinkState.Linked;
@@ -658,8 +658,8 @@ namespace SYSALIN.Ship.Modules
                 if (_carryablesSocketProvider.Sockets[i].acceptingCarryableTags.ValidateConditionsCheckNull(
                         _carryablesSocketProvider.Sockets[i].CarryableTags, carryable.CsTags))
                 {
-                    if (_carryablesSocketProvider.Sockets[i].carryableHandler == null ||
-                        _carryablesSocketProvider.Sockets[i].carryableHandler.AreAllSlotsEmpty())
+                    if (_carryablesSocketProvider.Sockets[i].CarryableHandler == null ||
+                        _carryablesSocketProvider.Sockets[i].CarryableHandler.AreAllSlotsEmpty())
                         foundFreeSocket = true;
                 }
             }

@@ -9,6 +9,14 @@ namespace SYSALIN.Ship.Modules
         Charging,
         Charged,
         Discharging,
-        Cooldown
+        Cooldown,
+        /// <summary>
+        /// Empty and waiting to charge, a charge or discharge held while power is off, and charged
+        /// and ready to boost.
+        /// </summary>
+        Uncharged,
+        ChargingPaused,
+        DischargingPaused,
+        Ready
     }
 }

@@ -23,7 +23,12 @@ namespace SYSALIN.Ship.Scanning
 		IsBeingScanned = 2,
 		Scanned = 4,
 		Enemy = 8,
-		Ally = 16
+		Ally = 16,
+		/// <summary>
+		/// The scan also tells the target's level and its position.
+		/// </summary>
+		Level = 32,
+		Position = 64
 		
 
 	}

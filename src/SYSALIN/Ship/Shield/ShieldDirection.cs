@@ -12,5 +12,20 @@ namespace SYSALIN.Ship.Shield
 		Right,
 		Rear,
 		Left,
+		/// <summary>
+		/// The same sides by their ship names.
+		/// </summary>
+		Forward = Front,
+		Bow = Front,
+		SB = Right,
+		Backward = Rear,
+		Stern = Rear,
+		Port = Left,
+		/// <summary>
+		/// Every side at once, and the two ways the shield turns.
+		/// </summary>
+		All = 4,
+		Clockwise = 5,
+		CounterClockwise = 6,
 	}
 }

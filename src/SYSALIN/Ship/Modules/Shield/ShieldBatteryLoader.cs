@@ -120,7 +120,7 @@ namespace SYSALIN.Ship.Modules.Shield
 			
 			// The inserted event fires only for power containers; other carryables update the
 			// boost silently.
-			if(socketProxy.socket._carryable is PowerResourceContainer powerResourceContainer)
+			if(socketProxy.socket.Payload is PowerResourceContainer powerResourceContainer)
 			{
 				OnSocketPayloadInserted?.Invoke(socketProxy.socket, powerResourceContainer);
 			}
@@ -131,7 +131,7 @@ namespace SYSALIN.Ship.Modules.Shield
 		{
 			// Only the first socket decides whether the boost is on; _sockets must contain at
 			// least one entry.
-			ToggleBoosts(_sockets[0].socket.HasMountedCarryable);
+			ToggleBoosts(_sockets[0].socket.IsFull);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -140,7 +140,7 @@ namespace SYSALIN.Ship.Modules.Shield
 			// Lazy iterator; each enumeration scans the sockets again.
 			foreach(var socketProxy in _sockets)
 			{
-				if( socketProxy.socket._carryable is PowerResourceContainer powerResource)
+				if( socketProxy.socket.Payload is PowerResourceContainer powerResource)
 				{
 					yield return powerResource;
 				}

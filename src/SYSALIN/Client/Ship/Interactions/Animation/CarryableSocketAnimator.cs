@@ -41,13 +41,13 @@ namespace SYSALIN.Client.Ship.Interactions.Animation
         public void OnCarryableRemoved(ICarrier arg1, CarryableObject arg2)
         {
             // Reads the socket after the change, so the target matches its new content.
-            float goal = socket.HasCarryable ? 0.0f : 1.0f;
+            float goal = socket.IsFull ? 0.0f : 1.0f;
             PlayAnimation(goal);
         }
 
         public void OnCarryableAcquired(ICarrier arg1, CarryableObject arg2, ICarrier arg3)
         {
-            float goal = socket.HasCarryable ? 0.0f : 1.0f;
+            float goal = socket.IsFull ? 0.0f : 1.0f;
             PlayAnimation(goal);
         }
 
@@ -57,14 +57,14 @@ namespace SYSALIN.Client.Ship.Interactions.Animation
             // sets more than 1.
             if (this._currentNormalizedTime > 1.0)
             {
-                if (socket.HasCarryable)
+                if (socket.IsFull)
                 {
                     socket.Carryable.Interactable.RequestRelease?.Invoke();
                 }
             }
 
             // An occupied socket at the end of the clip is reset to the start.
-            if (this._currentNormalizedTime >= 1.0 && socket.State == SocketState.Occupied)
+            if (this._currentNormalizedTime >= 1.0 && socket.CurrentState == SocketState.Occupied)
             {
                 this._currentNormalizedTime = 0.0f;
             }
