@@ -33,7 +33,7 @@ public partial class HomunculusVisualEffect : MonoBehaviour
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void CarryableObjectOnOnCarried(Gameplay.Carryables.ICarrier obj)
     {
-        bool isCarried = carryableObject.IsCarried;
+        bool isCarried = carryableObject.IsBeingCarried;
         
         // When dropped, both speaker visuals and eject feedback are hidden and the warning diode
         // turned off.
@@ -82,7 +82,7 @@ public partial class HomunculusVisualEffect : MonoBehaviour
     public void OnSpeakerEvent(string voiceKey, short characterPortraitIndex)
     {
         // Speaker events are ignored while the object is not carried.
-        if (!carryableObject.IsCarried)
+        if (!carryableObject.IsBeingCarried)
             return;
         
         // A blank voice key counts as silence: unlit speaker on, lit speaker off.
@@ -93,7 +93,7 @@ public partial class HomunculusVisualEffect : MonoBehaviour
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void OnSpeakerInterrupted()
     {
-        if (!carryableObject.IsCarried)
+        if (!carryableObject.IsBeingCarried)
             return;
         
         speakerLit.SetActive(false);

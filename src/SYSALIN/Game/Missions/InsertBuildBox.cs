@@ -160,9 +160,9 @@ namespace SYSALIN.Game.Missions
 			{
 				BuildSocket buildSocket;
 
-				if (o.CurrentSocket is BuildSocket)
+				if (o.Carrier is BuildSocket)
 				{
-					buildSocket = (BuildSocket)o.CurrentSocket;
+					buildSocket = (BuildSocket)o.Carrier;
 				
 					// Found our carryable object, flag complete
 					if (_validBuildBoxes.Contains(buildSocket.CurrentBuildBox))

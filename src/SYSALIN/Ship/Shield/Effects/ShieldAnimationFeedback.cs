@@ -25,8 +25,8 @@ namespace SYSALIN.Ship.Shield.Effects
             // right away.
             _shieldDamagable = GetComponent<ShieldDamagable>();
 
-            _shieldDamagable.onShieldHit += ShieldHit;
-            _shieldDamagable.onShieldStateChanged += ShieldStateChanged;
+            _shieldDamagable.ShieldHit += ShieldHit;
+            _shieldDamagable.ShieldStateChanged += ShieldStateChanged;
 
             _shieldEnabled = Animator.StringToHash(onShieldEnabled);
             _shieldHit = Animator.StringToHash(onShieldHit);
@@ -35,8 +35,8 @@ namespace SYSALIN.Ship.Shield.Effects
 
         public void OnDestroy()
         {
-            _shieldDamagable.onShieldHit -= ShieldHit;
-            _shieldDamagable.onShieldStateChanged -= ShieldStateChanged;
+            _shieldDamagable.ShieldHit -= ShieldHit;
+            _shieldDamagable.ShieldStateChanged -= ShieldStateChanged;
         }
 
         public void ShieldStateChanged(bool active)

@@ -41,7 +41,7 @@ namespace SYSALIN.Ship.Shield.Effects
             // throws in Awake.
             _shieldDamagable = GetComponent<ShieldDamagable>();
 
-            _shieldDamagable.onShieldHit += ShieldHit;
+            _shieldDamagable.ShieldHit += ShieldHit;
         }
 
         public void Update()
@@ -50,7 +50,7 @@ namespace SYSALIN.Ship.Shield.Effects
             if (!_shieldDamagable)
                 return;
 
-            var current = _shieldDamagable.hitpoints;
+            var current = _shieldDamagable.HitPoints;
             // Compares against the last frame's hitpoints, so any drop or rise plays a sound on
             // every frame the value moves. The first frame starts from 0, so a shield that already
             // has hitpoints plays the charge sound once.
@@ -64,7 +64,7 @@ namespace SYSALIN.Ship.Shield.Effects
 
         public void OnDestroy()
         {
-            _shieldDamagable.onShieldHit -= ShieldHit;
+            _shieldDamagable.ShieldHit -= ShieldHit;
         }
         
         /// <summary>
@@ -82,7 +82,7 @@ namespace SYSALIN.Ship.Shield.Effects
                 {
                     // With nativeHitpoints of 100 the scale is fixed at 1. Otherwise it is
                     // hitpoints / 100; for example, 250 hitpoints gives a scale of 2.5.
-                    var scale = _shieldDamagable.shield.nativeHitpoints == 100 ? 1.0f : _shieldDamagable.hitpoints / 100;
+                    var scale = _shieldDamagable.shield.nativeHitpoints == 100 ? 1.0f : _shieldDamagable.HitPoints / 100;
                     go.transform.localScale = new Vector3(scale, scale, scale);
                 }
             }

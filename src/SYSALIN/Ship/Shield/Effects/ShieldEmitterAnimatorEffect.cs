@@ -82,7 +82,7 @@ namespace SYSALIN.Ship.Shield.Effects {
             // Reads segments through the property, so parentModule must already be assigned by
             // this point.
             foreach (var segment in ShieldSegments)
-                segment.onShieldHit += ShieldHit;
+                segment.ShieldHit += ShieldHit;
 
             ShieldChanged();
         }
@@ -98,7 +98,7 @@ namespace SYSALIN.Ship.Shield.Effects {
                 result =>
                 {
                     foreach (var segment in ShieldSegments)
-                        segment.onShieldHit += ShieldHit;
+                        segment.ShieldHit += ShieldHit;
 
                     ShieldChanged();
                 },
@@ -144,7 +144,7 @@ namespace SYSALIN.Ship.Shield.Effects {
         {
             if (_shieldSegments != null)
                 foreach (var segment in _shieldSegments)
-                    segment.onShieldHit -= ShieldHit;
+                    segment.ShieldHit -= ShieldHit;
 
             if (_isProp)
             {
@@ -165,7 +165,7 @@ namespace SYSALIN.Ship.Shield.Effects {
         {
             // Divides total current hitpoints by total native hitpoints; a list with no segments,
             // or zero native hitpoints, gives a non-finite ratio.
-            var percentage = ShieldSegments.Sum(o => o.Hitpoints) / ShieldSegments.Sum(o => o.shield.nativeHitpoints);
+            var percentage = ShieldSegments.Sum(o => o.HitPoints) / ShieldSegments.Sum(o => o.shield.nativeHitpoints);
             return percentage > _lowThreshold ? setting.normal : setting.toLow;
         }
 
