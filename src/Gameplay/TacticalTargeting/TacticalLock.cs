@@ -30,7 +30,7 @@ namespace Gameplay.TacticalTargeting {
         public void ScanChanged(OrbitObject obj) {
             if ( !CanLock(lookedMarker) ) return;
             if ( obj == null ) return;
-            targetLockComponent.AddLock(obj);
+            targetLockComponent.TrySetTargetLock(obj);
             StopAbility();
         }
 

@@ -233,7 +233,7 @@ namespace UI.ObjectMarker
 
         public void SetLockOn(TargetLock targetLock)
         {
-            if (targetLock != null && targetLock.active && LockOn != null)
+            if (targetLock != null && targetLock.IsEmpty() == false && LockOn != null)
             {
                 LockOn.visible = true;
             }

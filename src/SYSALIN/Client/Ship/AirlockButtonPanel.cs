@@ -133,9 +133,9 @@ namespace SYSALIN.Client.Ship
 
             // The checks run in order. Safety blocks any press, a door that is moving ignores it,
             // and the inner door cannot open while the exterior door is open.
-            if (airlockDoor.SafetyOn) return;
+            if (airlockDoor.IsSafetyOn) return;
 
-            if (airlockDoor.IsBusy()) return;
+            if (airlockDoor.IsTransitioning) return;
 
             if (airlockDoor.airlockDoorType == AirlockDoorType.Interior)
             {

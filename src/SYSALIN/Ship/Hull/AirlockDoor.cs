@@ -7,7 +7,7 @@ namespace SYSALIN.Ship.Hull
 	/// <summary>
 	/// Door variant carrying an airlock type and a safe flag; it checks its portal on Start.
 	/// </summary>
-	public class AirlockDoor : AbstractDoor
+	public partial class AirlockDoor : AbstractDoor
 	{
 		public AirlockDoorType airlockDoorType;
 		public bool _isSafe;

@@ -123,6 +123,18 @@ namespace SYSALIN.Ship.Modules
         }
 
         /// <summary>
+        /// The provider's socket: its first one, or the first among its children.
+        /// </summary>
+        public CarryablesSocket CarryablesSocket => Sockets != null && Sockets.Count > 0 && Sockets[0] != null ? Sockets[0] : GetComponentInChildren<CarryablesSocket>();
+
+        [SerializeField] public Transform socketAttachmentTransform;
+
+        /// <summary>
+        /// Where a held object sits: the set attachment point, else the provider itself.
+        /// </summary>
+        public Transform SocketAttachmentTransform => socketAttachmentTransform != null ? socketAttachmentTransform : transform;
+
+        /// <summary>
         /// The objects held in the provider's sockets, in socket order.
         /// </summary>
         public List<GameObject> socketedCarryables

@@ -19,13 +19,14 @@ using Sirenix.OdinInspector;
 using TMPro;
 using UnityEngine.Events;
 using UnityEngine.InputSystem;
+using SYSALIN.Utils;
 
 namespace SYSALIN.Ship.Modules
 {
     using UnityEngine;
     using System;
 
-    public class ThrusterBoosterController : MonoBehaviour
+    public partial class ThrusterBoosterController : MonoBehaviour
     {
         [HideInInspector] public ThrusterBooster _activeThrusterBooster;
 
@@ -188,7 +189,7 @@ namespace SYSALIN.Ship.Modules
                 }
             }
             
-            if (readiedBoosterIndexes.IsEmpty())
+            if (readiedBoosterIndexes.Count == 0)
             {
                 Debug.LogWarning("ThrusterBooster is missing. The thruster booster should be charged and ready before discharging");
                 
@@ -222,7 +223,7 @@ namespace SYSALIN.Ship.Modules
                 }
             }
             
-            if (poweredAndUnreadyBooster.IsEmpty())
+            if (poweredAndUnreadyBooster.Count == 0)
             {
                 return null;
             }

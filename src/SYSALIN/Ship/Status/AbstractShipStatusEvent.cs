@@ -17,7 +17,7 @@ namespace SYSALIN.Ship.Status
     /// Base for data assets that listen on the model bus in Setup and raise OnFire; listeners are
     /// dropped in OnDisable.
     /// </summary>
-    public abstract class AbstractShipStatusEvent : ScriptableObject
+    public abstract partial class AbstractShipStatusEvent : ScriptableObject
     {
         public enum Context { OnlyInQuest, OnlyInHub, Always = 99 }
         public enum NotificationEventPriority : byte { Critical, Important, Notification, Hint, Flavour }

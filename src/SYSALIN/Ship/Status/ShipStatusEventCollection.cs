@@ -1,3 +1,4 @@
+using FMODUnity;
 using UnityEngine;
 
 namespace SYSALIN.Ship.Status
@@ -9,5 +10,10 @@ namespace SYSALIN.Ship.Status
 		/// Event definitions are assigned on the asset.
 		/// </summary>
 		public AbstractShipStatusEvent[] EventDefinitions;
+
+		/// <summary>
+		/// The sound played with every system message.
+		/// </summary>
+		public EventReference onSystemMessageEvent;
 	}
 }

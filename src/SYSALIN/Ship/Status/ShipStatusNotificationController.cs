@@ -48,7 +48,7 @@ namespace SYSALIN.Ship.Status
         {
             var localScene = NetworkManager.LocalSceneRegistry.Get<GameSessionScene>();
 
-            foreach (var statusEvent in eventCollection.events)
+            foreach (var statusEvent in eventCollection.EventDefinitions)
             {
                 statusEvent.Setup(localScene.mainContext.modelEventBus, localScene.mainContext.viewEventBus);
                 statusEvent.OnCreate();
@@ -57,7 +57,7 @@ namespace SYSALIN.Ship.Status
 
         public void OnDestroy()
         {
-            foreach (var statusEvent in eventCollection.events)
+            foreach (var statusEvent in eventCollection.EventDefinitions)
             {
                 statusEvent.OnDestroy();
             }
@@ -65,7 +65,7 @@ namespace SYSALIN.Ship.Status
 
         public void InitializeShipStatusEvents()
         {
-            foreach (var statusEvent in eventCollection.events)
+            foreach (var statusEvent in eventCollection.EventDefinitions)
             {
                 statusEvent.OnInitialize(this);
             }

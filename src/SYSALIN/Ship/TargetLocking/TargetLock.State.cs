@@ -1,5 +1,6 @@
 using SYSALIN.Space;
 using UnityEngine;
+using UnityEngine.Events;
 
 namespace SYSALIN.Ship.TargetLocking
 {
@@ -13,7 +14,26 @@ namespace SYSALIN.Ship.TargetLocking
         /// </summary>
         public GameObject TargetLockClone;
 
-        public TargetLockState State { get; set; }
+        private TargetLockState _state;
+
+        /// <summary>
+        /// Raised with the new state whenever the slot's lock state changes.
+        /// </summary>
+        public readonly UnityEvent<TargetLockState> OnStatusChange = new UnityEvent<TargetLockState>();
+
+        public TargetLockState State
+        {
+            get => _state;
+            set
+            {
+                if (_state == value)
+                {
+                    return;
+                }
+                _state = value;
+                OnStatusChange.Invoke(value);
+            }
+        }
 
         /// <summary>
         /// Locks the slot on <paramref name="target"/>; a null target empties it.

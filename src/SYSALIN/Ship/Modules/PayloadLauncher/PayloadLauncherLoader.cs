@@ -30,20 +30,20 @@ namespace SYSALIN.Ship.Modules.PayloadLauncher
         /// <summary>
         /// Reads straight through the socket, so this is null whenever the socket is empty.
         /// </summary>
-        public CarryableObject Payload => socketProvider.CarryablesSocket.CarryableObject;
+        public CarryableObject Payload => socketProvider.CarryablesSocket.Payload;
 
         public void Awake()
         {
             // Registered in Awake and removed in OnDestroy, so the socket must already exist when
             // this component wakes.
-            socketProvider.CarryablesSocket.AddPayloadCallback(OnSocketPayloadAdded);
-            socketProvider.CarryablesSocket.AddPayloadRemovedCallback(OnSocketPayloadRemoved);
+            socketProvider.CarryablesSocket.OnAcquireCarryable += OnSocketPayloadAdded;
+            socketProvider.CarryablesSocket.OnRemoveCarryable += OnSocketPayloadRemoved;
         }
 
         public void OnDestroy()
         {
-            socketProvider.CarryablesSocket.RemovePayloadCallback(OnSocketPayloadAdded);
-            socketProvider.CarryablesSocket.RemovePayloadRemovedCallback(OnSocketPayloadRemoved);
+            socketProvider.CarryablesSocket.OnAcquireCarryable -= OnSocketPayloadAdded;
+            socketProvider.CarryablesSocket.OnRemoveCarryable -= OnSocketPayloadRemoved;
         }
 
         public bool IsLoaded() => socketProvider.CarryablesSocket.IsFull;
@@ -77,7 +77,7 @@ namespace SYSALIN.Ship.Modules.PayloadLauncher
 
             // The payload has to leave the socket before it is reparented to the ship, or the
             // socket would still hold it.
-            socketProvider.CarryablesSocket.TryToRemove(null);
+            socketProvider.CarryablesSocket.TryReleaseCarryable();
 
             payload.transform.SetParent(payloadLauncherModule.Ship.transform);
 
