@@ -183,8 +183,8 @@ namespace UI.ObjectMarker
                 Level.Value = lvl;
             }
 
-            scan.ObjectScanned += OnScanned;
-            scan.ScanFlags.OnChanged += OnFlagChange;
+            scan.ScanFlagsChanged += OnScanned;
+            scan.ScanFlagsChanged += (_, flags) => OnFlagChange(flags);
             if (scan.ModuleDesiredFlags.HasValue)
                 scan.ModuleDesiredFlags.OnChanged += OnFlagChange;
             scan.ScanWindow.OnChanged += OnScanWindowChange;

@@ -12,7 +12,7 @@ using UnityEngine;
 
 namespace SYSALIN.Ship.Scanning
 {
-    public class ScanComponent : MonoBehaviourPun, IInRoomCallbacks
+    public partial class ScanComponent : MonoBehaviourPun, IInRoomCallbacks
     {
         private Action<OrbitObject, ScanFlags> _onScanFlagsChanged;
         public event Action<OrbitObject, ScanFlags> ScanFlagsChanged
