@@ -99,7 +99,7 @@ public partial class VoidDriveEnginePart : MonoBehaviour
     public void Start()
     {
         // Uses the first non-null VoidDriveModule. The list indexer throws if none exists.
-        _void = AreaModuleManager.GetAllModulesOfType<VoidDriveModule>().FindAll(module => module != null)[0];
+        _void = new System.Collections.Generic.List<VoidDriveModule>(FindObjectsOfType<VoidDriveModule>()).FindAll(module => module != null)[0];
 
         // Handlers are kept in fields so the same delegate instances can be removed in OnDisable.
         _handleImpulseDriveEngineStartChargeDelegate = _ => onChargingStart.Play();
@@ -145,10 +145,8 @@ public partial class VoidDriveEnginePart : MonoBehaviour
 
     public void OnEnable()
     {
-        listeners
-            .Subscribe(SYSALIN.Core.Events.Ship.IsDriveCharging.On(OnImpulseDriveEngineStateChanged))
-            .Subscribe((GameEvents.OnModulePowerStateChange as IModuleListener<ShipComputerModule>)
-                .On(OnPowerStateChange));
+        ClientGame.Current?.ModelEventBus?.OnImpulseDriveEngineStateChanged?.Subscribe(OnImpulseDriveEngineStateChanged, listeners);
+        listeners.Subscribe(GetComponentInParent<PowerInputComponent>()?.OnPowerStateChange, OnPowerStateChange);
 
         // Re-subscribes only after Start has found the module.
         if (_void != null)
@@ -194,10 +192,10 @@ public partial class VoidDriveEnginePart : MonoBehaviour
     {
         // Turret shaking runs only where the local side holds authority, each frame while
         // charging.
-        if (_isCharging && NetworkCoordinator.LocalHasAuthority)
+        if (_isCharging && Photon.Pun.PhotonNetwork.IsMasterClient)
         {
-            SYSALIN.Portable.PlayerControlMoveout.Instance.PlayerControlledShip
-                .GetXPModule<TurretPowerModule>()
+            SpaceShipManager.PlayerControlledShip?
+                .GetComponentInChildren<SYSALIN.Ship.Modules.Weapons.SpacecraftTurrets.TurretPowerModule>()?
                 .ShakeTurrets(shakeIntensityMultiplier, maxAttenuation);
         }
     }

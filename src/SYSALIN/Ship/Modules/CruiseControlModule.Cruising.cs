@@ -1,3 +1,4 @@
+using SYSALIN.Ship.Status;
 using UnityEngine;
 
 namespace SYSALIN.Ship.Modules
@@ -48,6 +49,31 @@ namespace SYSALIN.Ship.Modules
         {
             var factor = TweakFactorThrust > 0f ? TweakFactorThrust : 1f;
             targetLockedVelocity = translationInput * factor;
+        }
+
+        /// <summary>
+        /// The reasons that hold cruising off now, one flag each.
+        /// </summary>
+        public CruisingModeStatus cruisingModeDisablers = CruisingModeStatus.None;
+
+        /// <summary>
+        /// Holds cruising off for the given reason: the velocity lock is let go.
+        /// </summary>
+        public void AddCruisingModeDisabler(CruisingModeStatus reason)
+        {
+            cruisingModeDisablers |= reason;
+            if (VelocityLocked != null)
+            {
+                VelocityLocked.Value = false;
+            }
+        }
+
+        /// <summary>
+        /// Forgets every reason that held cruising off.
+        /// </summary>
+        public void ClearCruisingModeDisablers()
+        {
+            cruisingModeDisablers = CruisingModeStatus.None;
         }
     }
 }

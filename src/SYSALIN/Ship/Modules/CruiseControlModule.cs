@@ -164,7 +164,7 @@ namespace SYSALIN.Ship.Modules
         {
             if ( collisionOcurred ) return;
 
-            ShipStatus shipStatus = Node.Ship.ShipStatus;
+            ShipStatus shipStatus = ShipStatus.Of(Node.Ship);
 
             var modeToSwitchTo = shipStatus.Status is not CruisingModeStatus cruisingModeStatus ? CruisingModeStatus.MatchSpeed :
                 cruisingModeStatus == CruisingModeStatus.MatchSpeed                             ? CruisingModeStatus.LockedOn : CruisingModeStatus.MatchSpeed;
@@ -173,7 +173,7 @@ namespace SYSALIN.Ship.Modules
 
             if (shouldEnable)
             {
-                (PlayerMA.Instance.AdvancedController as PlayerController)?.ClearCruisingModeDisablers();
+                ClearCruisingModeDisablers();
                 shipStatus.Status = modeToSwitchTo;
             }
             
@@ -193,8 +193,8 @@ namespace SYSALIN.Ship.Modules
                 SetCruisingMode(isEnabled);
                 if (isEnabled)
                 {
-                    NetworkNotifyEnableCruiseMode(CachedSharedModels.ShipPhysicsModel.Velocity,
-                                                 CachedSharedModels.ShipPhysicsModel.AngularVelocity);
+                    NetworkNotifyEnableCruiseMode(Node.Ship.OrbitLogic.Velocity,
+                                                 Node.Ship.GetComponent<Rigidbody>()?.angularVelocity ?? Vector3.zero);
                     return;
                 }
 
@@ -210,14 +210,14 @@ namespace SYSALIN.Ship.Modules
             this.targetLockedVelocity        = targetLockedVelocity;
             this.targetLockedAngularVelocity = targetLockedAngularVelocity;
             Debug.Log("Setting cruise control to true " + this.VelocityLocked.Value + " " + this.targetLockedVelocity + " " + this.targetLockedAngularVelocity);
-            (PlayerMA.Instance.AdvancedController as PlayerController)?.ClearCruisingModeDisablers();
+            ClearCruisingModeDisablers();
         }
 
         [PunRPC]
         public void NetworkNotifyDisableCruiseMode(byte cruisingModeStatus)
         {
             Debug.Log("Cruise Mode Disable from network");
-            (PlayerMA.Instance.AdvancedController as PlayerController)?.AddCruisingModeDisabler((CruisingModeStatus)cruisingModeStatus);
+            AddCruisingModeDisabler((CruisingModeStatus)cruisingModeStatus);
         }
 
         #endregion
@@ -246,7 +246,7 @@ namespace SYSALIN.Ship.Modules
                 return;
             }
 
-            (PlayerMA.Instance.AdvancedController as PlayerController)?.AddCruisingModeDisabler(lastCruisingModeStatus);
+            AddCruisingModeDisabler(lastCruisingModeStatus);
         }
 
         public bool CheckDisableDueToPlayersFar()
@@ -257,7 +257,7 @@ namespace SYSALIN.Ship.Modules
                 return true;
             }
 
-            var players = NetworkRoomManager.Instance.Players;
+            var players = SpaceObjectsAll.Singleton.ActivePlayers;
             if (players == null)
             {
                 return true;

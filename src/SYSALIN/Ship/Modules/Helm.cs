@@ -86,7 +86,7 @@ namespace SYSALIN.Ship.Modules
             get
 
             {
-                Type[] abiltyTypes = { typeof(LockOnAbility) };
+                Type[] abiltyTypes = { typeof(Gameplay.TacticalTargeting.TacticalLock) };
                 return abiltyTypes;
             }
         }
@@ -121,8 +121,8 @@ namespace SYSALIN.Ship.Modules
                 status = CruiseAutopilotStatus.Cruise;
             }
 
-            Parent.OnCruiseControlStatusChanged(status);
-            Parent.OnCruiseControlChanged += OnCruiseControlStatusChanged;
+            CruiseStatusChannel?.Publish(Ship, status == CruiseAutopilotStatus.Cruise ? CruisingModeStatus.Cruise : CruisingModeStatus.INACTIVE);
+            CruiseStatusChannel?.Subscribe(OnCruiseControlStatusChanged);
         }
 
         public void Update()
@@ -146,7 +146,7 @@ namespace SYSALIN.Ship.Modules
 
         public void RotateExternalCameraController()
         {
-            Vector2 rotationInput = StickRotationInput * 100;
+            Vector2 rotationInput = _controllerDelta * 100;
 
             rotationInput.x = MathUtilities.RemovePseudoZeroValue(rotationInput.x, 0.1f);
             rotationInput.y = MathUtilities.RemovePseudoZeroValue(rotationInput.y, 0.1f);
@@ -318,10 +318,10 @@ namespace SYSALIN.Ship.Modules
 
         public void HandleAnalytics()
         {
-            ShipAnalyticsEvent analyticEvents = Parent.Parent.ConstructAnalyticEventFromStored(
-                PlayerController.LocalController.AvatarMasterReference.PairedPlayerActor.ActorNumber);
+            ShipAnalyticsEvent analyticEvents = ConstructAnalyticEventFromStored(
+                Photon.Pun.PhotonNetwork.LocalPlayer.ActorNumber);
             analyticEvents.Current_Subzone = "Unknown";
-            Segment playerSegment = PlayerController.LocalController.AvatarMasterReference.Parent_InCell.parentSegment;
+            Segment playerSegment = PlayerAnalyticsController.BuildPlayerAnalyticEvent().Segment;
             if (playerSegment != null && playerSegment.HabZoneRef.IsNotNullRef() &&
                 playerSegment.HabZoneRef.Target != null)
             {
@@ -338,7 +338,7 @@ namespace SYSALIN.Ship.Modules
             analyticEvents.SendEvent();
 
             CellJourneyAnalyticEvent cellJourney = new CellJourneyAnalyticEvent();
-            cellJourney.Cell_Name = GetComponentInParent<CellNetworkIDManager>().EquipmentAssetName;
+            cellJourney.Cell_Name = Ship != null ? Ship.shipName : name;
             for (int i = 0; i < PlayerMovementAnalyticsController.AnalyticsEvents.Count; i++)
             {
                 if (PlayerMovementAnalyticsController.AnalyticsEvents[i].Position != (Vector3.zero))

@@ -100,7 +100,7 @@ namespace SYSALIN.Ship.Modules
             }
         }
 
-        public Lever VoidJumpLever => ParentPart.VoidJumpLever;
+        public Lever VoidJumpLever => helm != null ? helm.VoidJumpLever : null;
 
         public bool IsFullyCharged => _jumpCharge >= 1;
 
@@ -189,10 +189,10 @@ namespace SYSALIN.Ship.Modules
 
         public void GetReferences()
         {
-            CellPart part = GetComponentInParent<CellPart>();
-            helm = GetComponentInParent<ShipInterior>().CellEquipment_Master.GetCellComponent<Helm>();
-            shipEngine = GetComponentInParent<ShipInterior>().ShipEngine;
-            parentShip = (SYSALIN.Space.PlayerControlledShip)part.ParentCell.Spatial;
+            PlayerControlledShip part = GetComponentInParent<PlayerControlledShip>();
+            helm = part.GetComponentInChildren<Helm>();
+            shipEngine = part.GetComponentInChildren<ShipEngine>();
+            parentShip = part;
         }
         public override void OnDisable()
         {
@@ -309,8 +309,8 @@ namespace SYSALIN.Ship.Modules
             if (_initListeners)
                 return;
             GetComponentInParent<PowerInputComponent>().OnPowerStateChange.AddListener(ComputerState);
-            GetComponentInParent<CellzRadarModule>().signatureComponent.onSilentModeChanged
-                .AddListener(OnSilentModeChanged);
+            NetworkManager.LocalSceneRegistry.Get<GameSessionScene>()?.mainContext.viewEventBus
+                .SubscribeProducer<SilentModeState>("SfxBus.OnSilentModeChanged", this, OnSilentModeChanged);
             _shipComputer = GetComponentInParent<CentralShipComputerModule>();
 
             _initListeners = true;
@@ -336,7 +336,7 @@ namespace SYSALIN.Ship.Modules
 
             if ((PhotonView.IsNull() || PhotonView.IsMine == true) && helm.IsPiloting && Enabled == true)
             {
-                if (PlayerActionsController.Instance.inGame.FireMain.triggered)
+                if (SYSALIN.Input.InputService.Instance.InputActionReferences?.Fire1?.action?.triggered == true)
                 {
                     int engineIdx = -1;
                     if (VoidJumpLever.IsMine)
@@ -455,10 +455,10 @@ namespace SYSALIN.Ship.Modules
                     {
                         if (module.Cell_NetworkObjectSupportComponent.IsNull())
                             continue;
-                        if (_shipComputer.CargoComp.PartitionByCell(_shipComputer.CargoComp.shipPlayerList, PlayerController.LocalController.Player.ActorNumber).Count == 0 && PlayersChargingDriveActorNumbers != null && PlayersChargingDriveActorNumbers.Length > 0) continue;
+                        if (_shipComputer.CargoComp.PartitionByCell(_shipComputer.CargoComp.shipPlayerList, PhotonNetwork.LocalPlayer.ActorNumber).Count == 0 && PlayersChargingDriveActorNumbers != null && PlayersChargingDriveActorNumbers.Length > 0) continue;
                         if (IndexOfTotalInCargo(Engines[0].index, Engines.Length) >= _shipComputer.CargoComp.shipPlayerList.Count) continue;
                         if (PlayersChargingDriveActorNumbers != null)
-                            if (PlayersChargingDriveActorNumbers[_shipComputer.CargoComp.shipPlayerList.Count - 1] == PlayerController.LocalController.Player.ActorNumber == false) continue;
+                            if (PlayersChargingDriveActorNumbers[_shipComputer.CargoComp.shipPlayerList.Count - 1] == PhotonNetwork.LocalPlayer.ActorNumber == false) continue;
                         var comp = module.Cell_NetworkObjectSupportComponent;
 
                         comp.Switch_Over_To_Class_Mods_Active_Overdrive();
@@ -471,7 +471,7 @@ namespace SYSALIN.Ship.Modules
                         if (module.Cell_NetworkObjectSupportComponent.IsNull())
                             continue;
                         if (PlayersChargingDriveActorNumbers == null) continue;
-                        if (PlayersChargingDriveActorNumbers[_shipComputer.CargoComp.shipPlayerList.Count - 1] == PlayerController.LocalController.Player.ActorNumber == false) continue;
+                        if (PlayersChargingDriveActorNumbers[_shipComputer.CargoComp.shipPlayerList.Count - 1] == PhotonNetwork.LocalPlayer.ActorNumber == false) continue;
                         var comp = module.Cell_NetworkObjectSupportComponent;
 
                         comp.Switch_Back_from_Ovedrive_Active_To_Desired_Mods();
@@ -485,7 +485,7 @@ namespace SYSALIN.Ship.Modules
 
         public void UpdateSignatureAmount()
         {
-            if (_signatureEmission.IsNull())
+            if (_signatureEmission == null)
                 return;
 
             float signature = JumpCharge * signatureWhenMaxJumpCharge;
