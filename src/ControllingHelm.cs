@@ -104,7 +104,7 @@ using SYSALIN.Ship.Repair;
 
         public void ToggleCruiseMode(InputAction.CallbackContext callbackCtx)
         {
-            _cruiseControl.ToggleCruiseState();
+            _cruiseControl.ToggleCruiseMode();
         }
         
         

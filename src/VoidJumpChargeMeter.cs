@@ -105,7 +105,7 @@ public partial class VoidJumpChargeMeter : MonoBehaviour
         
         // Only a change in charge triggers a color update, so a steady charge costs one comparison
         // per frame.
-        float charge = _voidDriveModule.CurrentCharge;
+        float charge = _voidDriveModule.JumpCharge;
         
         if (charge == _lastCharge)
             return;

@@ -114,6 +114,7 @@ namespace SYSALIN.Ship.Modules
                 return ImpulseJumpOutcome.CantFlyNoImpulse;
 
             voidJumpSystem.Local_StartVoidTravel();
+            MarkUsed();
             return ImpulseJumpOutcome.ImpulseFlightStarted;
         }
 

@@ -521,6 +521,7 @@ namespace SYSALIN.Ship.Modules
         public void SetEngineChargingLocal(int index, bool state)
         {
             Engines[index].IsCharging = state;
+            OnEngineChargingSet(index, state);
             if (PhotonView.IsNotNull() && PhotonView.IsMine == false)
             {
                 ChargingChanged();

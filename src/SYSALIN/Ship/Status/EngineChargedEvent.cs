@@ -53,7 +53,7 @@ namespace SYSALIN.Ship.Status
             
             // Charge is scaled to a whole percentage before comparing, so 0.734 becomes 73 and a
             // threshold of 73.5 is only met at 74.
-            var charge = Mathf.RoundToInt(_voidDriveModule.Value.Charge * 100f);
+            var charge = Mathf.RoundToInt(_voidDriveModule.JumpCharge * 100f);
 
             // This branch runs on every update at or above the threshold, not just when crossing
             // it.
