@@ -13,6 +13,27 @@ namespace Gameplay.CompositeWeapons
 	public class CompositeWeaponData : ScriptableObject, ISelfReferencingResourceAsset
 	{
 		public CompositeWeapon Data;
+
+		/// <summary>
+		/// Multiplies the weapon's damage of one damage type; 1 for a type none was set for.
+		/// </summary>
+		public class DamageMultipliers
+		{
+			private readonly System.Collections.Generic.Dictionary<Gameplay.Damage.DamageType, float> _multipliers =
+				new System.Collections.Generic.Dictionary<Gameplay.Damage.DamageType, float>();
+
+			public float this[Gameplay.Damage.DamageType damageType]
+			{
+				get => damageType != null && _multipliers.TryGetValue(damageType, out var multiplier) ? multiplier : 1f;
+				set => _multipliers[damageType] = value;
+			}
+		}
+
+		/// <summary>
+		/// The damage multipliers by damage type that mutators set on the weapon.
+		/// </summary>
+		[System.NonSerialized]
+		public DamageMultipliers DamageTypeModifiers = new DamageMultipliers();
 		[SerializeField]
 		public GUIDUnion assetGuid;
 		

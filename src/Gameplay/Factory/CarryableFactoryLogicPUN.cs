@@ -148,7 +148,7 @@ namespace Gameplay.Factory
                 }
                 Debug.LogWarning("[Factory] Socketing " + cobj.name + " into " + carryable.name + " on input!", cobj.gameObject);
                 fabricator.AutoPrintItem(cobj, ingredientSlots);
-                cobj.gameObject.SetLayerRecursively((int) Layer.Default);
+                cobj.gameObject.SetLayerRecursively(LayerMask.NameToLayer("Default"));
                 
                 var payment = fabricator.terminal.carryablesSockets.Where(data => data is IFactoryIngredientSocket)
                     .Select(data => data as IFactoryIngredientSocket)
@@ -188,7 +188,7 @@ namespace Gameplay.Factory
         [MethodImpl(MethodImplOptions.NoInlining)]
         public PurchasableItem FabricatorCraftInfo(GUIDUnion printTargetContainerGuid)
         {
-            var item = PurchasableItem.FromGuid(printTargetContainerGuid);
+            var item = PurchasableItem.GetNonFabricatorItem(printTargetContainerGuid);
             item.recommendedLevel = 1;
 
             item.data.description = "PRINT_TO_FABRICATE_OBJECT_NAME";
