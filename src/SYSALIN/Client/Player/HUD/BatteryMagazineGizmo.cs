@@ -48,7 +48,7 @@ namespace SYSALIN.Client.Player.HUD
     {
       // The charged sound plays only when chargeup reaches at least half of the main trigger's
       // hold time. For example, with a hold time of 2 it needs chargeup of 1 or more.
-      if (_magazine.chargeup < _magazine.compositeWeapon.triggerInfo.mainTrigger.WeaponHoldTime / 2.0f)
+      if (_magazine.chargeup < _magazine.CompositeWeapon.triggerInfo.mainTrigger.WeaponHoldTime / 2.0f)
       {
         return;
       }
