@@ -54,7 +54,7 @@ namespace Gameplay.Defects
 		{
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get => this.clicker != null
-				? this.clicker
+				? GUIDUnion.Of(this.clicker)
 				: throw new CGExceptionBase("No clicker found in defect");
 		}
 		public bool IsActive

@@ -19,5 +19,13 @@ namespace Gameplay.Enhancements
         {
             return RequiredScore >= other.RequiredScore;
         }
+
+        /// <summary>
+        /// True when the score is at least what this grade asks.
+        /// </summary>
+        public bool MoreOrEqual(float score)
+        {
+            return score >= RequiredScore;
+        }
     }
 }

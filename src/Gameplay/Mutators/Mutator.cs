@@ -1,3 +1,4 @@
+using ResourceAssets;
 using UnityEngine;
 
 namespace Gameplay.Mutators
@@ -33,6 +34,23 @@ namespace Gameplay.Mutators
         public AddAchievementOnDestroyCarryable GetAchievementOnDestroyCarryable()
         {
             return GetComponent<AddAchievementOnDestroyCarryable>();
+        }
+
+        /// <summary>
+        /// The mutator as its token shows it, with the achievement it is tied to.
+        /// </summary>
+        public MutatorDisplayData GetMutatorDisplayData()
+        {
+            Achievement achievement = GetAchievementOnDestroyCarryable()?.Achievement;
+            AchievementContainer achievements = AchievementContainer.Instance;
+            return new MutatorDisplayData
+            {
+                TokenName = MutatorName,
+                TokenText = BaseData != null ? BaseData.ContextInfoDescription : string.Empty,
+                DisplaySprite = BaseData != null ? BaseData.Icon : null,
+                LockSprite = BaseData != null ? BaseData.LockIcon : null,
+                connectedAchievement = achievement != null && achievements != null ? achievements.Get(achievement.ContainerGuid) : null
+            };
         }
     }
 }

@@ -10,5 +10,11 @@ namespace Gameplay.Mutators
     {
         public string Name;
         public string ContextInfoDescription;
+
+        /// <summary>
+        /// The mutator's icon, and the one shown while it is locked.
+        /// </summary>
+        public Sprite Icon;
+        public Sprite LockIcon;
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 #region
 
 using Gameplay.Tags;
@@ -103,6 +104,22 @@ namespace Gameplay.Power
         #endregion
 
         #region Connections
+
+        /// <summary>
+        /// The power systems this provider feeds: the one it is connected to, or none.
+        /// </summary>
+        public List<PowerSystem> ConnectedPowerSystems
+        {
+            get
+            {
+                var systems = new List<PowerSystem>();
+                if (ConnectedToSystem != null)
+                {
+                    systems.Add(ConnectedToSystem);
+                }
+                return systems;
+            }
+        }
 
         public void ConnectToSystem(PowerSystem system)
         {

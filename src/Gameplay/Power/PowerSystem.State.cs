@@ -24,6 +24,11 @@ namespace Gameplay.Power
         public bool PowerState => IsOn.Get();
 
         /// <summary>
+        /// The power the system gives now: what its providers generate while it is on, else 0.
+        /// </summary>
+        public int CurrentPower => IsPowered() ? PowerGenerated() : 0;
+
+        /// <summary>
         /// Raised with the new state whenever the system is switched on or off.
         /// </summary>
         public event Action<bool> OnPowerChange

@@ -128,6 +128,30 @@ namespace Gameplay.Utilities
             SetBaseValue(Operation == ModOp.Multiply && BaseValue == 0f ? factor : BaseValue * factor);
         }
 
+        /// <summary>
+        /// The value with its enabled modifiers applied.
+        /// </summary>
+        public float ModifiedValue => GetValue();
+
+        /// <summary>
+        /// The ability whose modifiers this value carries, as set from ClearAbility.
+        /// </summary>
+        [NonSerialized] public IModifierSource AbilityReference;
+
+        /// <summary>
+        /// Drops the modifiers that the ability put on this value and hands the ability back, so it
+        /// can be kept as the value's new AbilityReference.
+        /// </summary>
+        public IModifierSource ClearAbility(IModifierSource ability)
+        {
+            if (ability != null)
+            {
+                RemoveModsFromSource(ability);
+            }
+
+            return ability;
+        }
+
         public static implicit operator ModifiableFloat(float defaultValue)
         {
             return new ModifiableFloat { BaseValue = defaultValue };

@@ -91,6 +91,15 @@ namespace Gameplay.Utilities
             OnValueChange -= onChange;
         }
 
+        /// <summary>
+        /// Raised whenever the value changes.
+        /// </summary>
+        public event Action Event
+        {
+            add => OnValueChange += value;
+            remove => OnValueChange -= value;
+        }
+
         public static implicit operator ModifiableInt(int defaultValue)
         {
             return new ModifiableInt { BaseValue = defaultValue };

@@ -57,6 +57,11 @@ namespace Gameplay.Utilities
         [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual string Description() => "Failed Description";
 
+        /// <summary>
+        /// True when the condition holds now, with the inversion applied.
+        /// </summary>
+        public bool Passes() => WillApply();
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool WillApply() => invertApplication ? !ShouldApply() : ShouldApply();
     }

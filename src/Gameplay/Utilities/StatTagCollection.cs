@@ -9,7 +9,7 @@ namespace Gameplay.Utilities
     /// A collection whose mods take effect only when its tags, and any dynamic condition, allow;
     /// the rest wait in InactiveModifiers.
     /// </summary>
-    public class StatTagCollection : StatCollection
+    public partial class StatTagCollection : StatCollection
     {
         public List<CsTag> initTags;
         public List<CsTag> runtimeTags;

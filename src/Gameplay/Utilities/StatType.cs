@@ -29,6 +29,7 @@ namespace Gameplay
         WeaponProximity,
         WeaponSpeed,
         Double,
-        RotationSpeed
+        RotationSpeed,
+        DamageAngle
     }
 }

@@ -8,7 +8,7 @@ namespace Gameplay.NPC.AI
     /// primary reference location used as an origin location. 
     /// </summary>
     [Serializable]
-    public class DamageConeData
+    public partial class DamageConeData
     {
         /// <summary>
         /// Hidden yet still serialized, unlike the cylinder direction, which is NonSerialized.

@@ -38,6 +38,11 @@ namespace Gameplay.NPC.AI
         public Quaternion Rotation { get { return Transform.rotation; } set { Transform.rotation = value; } }
         public Vector3 Position { get { return Transform.position; } set { Transform.position = value; } }
 
+        /// <summary>
+        /// The way the NPC faces.
+        /// </summary>
+        public Vector3 Forward => Rotation * Vector3.forward;
+
         public void Validate()
         {
 

@@ -1,5 +1,7 @@
 using System;
+using SYSALIN.Game.SpaceObjects.Controllers;
 using SYSALIN.Space;
+using UnityEngine;
 
 namespace Gameplay.NPC.AI
 {
@@ -31,6 +33,54 @@ namespace Gameplay.NPC.AI
         public TargetingStateData activeStateData = new TargetingStateData();
 
         public OrbitObject CurrentTargetObject => Target;
+
+        /// <summary>
+        /// The NPC's own orbit object, found on this object or above it the first time it is asked for.
+        /// </summary>
+        [NonSerialized]
+        public OrbitObject orbitObject;
+
+        public OrbitObject OrbitObject
+        {
+            get
+            {
+                if (orbitObject == null)
+                {
+                    orbitObject = GetComponentInParent<OrbitObject>();
+                }
+                return orbitObject;
+            }
+        }
+
+        /// <summary>
+        /// The controller that flies the NPC's craft, on this object or on its orbit object's.
+        /// </summary>
+        public NpcController<SpaceCraft> Ship
+        {
+            get
+            {
+                var controller = GetComponent<NpcController<SpaceCraft>>();
+                if (controller == null && OrbitObject != null)
+                {
+                    controller = OrbitObject.GetComponent<NpcController<SpaceCraft>>();
+                }
+                return controller;
+            }
+        }
+
+        /// <summary>
+        /// Moves and turns the NPC.
+        /// </summary>
+        [SerializeReference]
+        public MovementController MovementController;
+
+        [NonSerialized]
+        private int modIdsHandedOut;
+
+        /// <summary>
+        /// A fresh id for a modifier the NPC hands to a target: each read counts one more.
+        /// </summary>
+        public int ModCount => ++modIdsHandedOut;
 
         /// <summary>
         /// Offered an object that could be attacked; a listener answers whether it is a fit target.
