@@ -35,6 +35,39 @@ namespace Gameplay.Utilities
         public float DamageAngle => GetOrDefault((int)StatType.DamageAngle, 0f);
 
         /// <summary>
+        /// The change to the damage that the holder deals, as a stat of the collection: made
+        /// (at 0) when first read; setting it puts another value in its place.
+        /// </summary>
+        public ModifiableFloat ModifyDamageDealt
+        {
+            get
+            {
+                int typeId = (int)StatType.DamageDealtMod;
+                if (Stats.TryGetValue(typeId, out StatBase stat) && stat?.Data is ModifiableFloat existing)
+                {
+                    return existing;
+                }
+
+                var created = new ModifiableFloat();
+                created.StatTypeId = typeId;
+                Stats[typeId] = new StatBase(typeId, created);
+                return created;
+            }
+            set
+            {
+                int typeId = (int)StatType.DamageDealtMod;
+                if (value == null)
+                {
+                    Stats.Remove(typeId);
+                    return;
+                }
+
+                value.StatTypeId = typeId;
+                Stats[typeId] = new StatBase(typeId, value);
+            }
+        }
+
+        /// <summary>
         /// Empties the collection: its stats and every mod, active or waiting.
         /// </summary>
         public void ClearCollection()

@@ -30,6 +30,7 @@ namespace Gameplay
         WeaponSpeed,
         Double,
         RotationSpeed,
-        DamageAngle
+        DamageAngle,
+        DamageDealtMod
     }
 }
