@@ -11,6 +11,15 @@ namespace Gameplay.Atmosphere
     public partial class RoomCollection
     {
         /// <summary>
+        /// Whether the collection runs: the component's enabled flag, as the network syncs it.
+        /// </summary>
+        public bool IsEnabled
+        {
+            get => enabled;
+            set => enabled = value;
+        }
+
+        /// <summary>
         /// Finds the rooms, portals and room systems under the collection again, numbers the
         /// rooms and refits the bounds.
         /// </summary>

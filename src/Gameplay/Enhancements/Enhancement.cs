@@ -93,6 +93,33 @@ namespace Gameplay.Enhancements
             remove => CurrentState.Changed -= value;
         }
 
+        /// <summary>
+        /// Adds a listener's handler to the changes of the named member; only CurrentState can be
+        /// followed.
+        /// </summary>
+        public void Register(object listener, Action<EnhancementState> onChange, string memberName)
+        {
+            if (memberName == nameof(CurrentState))
+            {
+                CurrentState.Changed += onChange;
+            }
+            else
+            {
+                Debug.LogError($"{name}: {memberName} cannot be followed; only {nameof(CurrentState)} can.");
+            }
+        }
+
+        /// <summary>
+        /// Removes a handler added with Register; a handler that was never added changes nothing.
+        /// </summary>
+        public void Unregister(object listener, Action<EnhancementState> onChange, string memberName)
+        {
+            if (memberName == nameof(CurrentState))
+            {
+                CurrentState.Changed -= onChange;
+            }
+        }
+
         #region Events
         [SerializeField] UnityEvent onActivated;
         [SerializeField] UnityEvent onFailedActivation;

@@ -14,6 +14,15 @@ namespace Gameplay.Power
         /// </summary>
         [NonSerialized] public bool PersistToDungeonLevel;
 
+        /// <summary>
+        /// Raised with the new state whenever the drain is switched on or off.
+        /// </summary>
+        public event Action<bool> PowerStateChanged
+        {
+            add => IsOn.ReactToChange(value);
+            remove => IsOn.UnregisterReaction(value);
+        }
+
         private UnityEvent<bool> _onIsOnStateChanged;
         private Func<bool, bool, bool> _addedToPowerSystemChanged;
         private Func<bool, bool, bool> _allowChange;

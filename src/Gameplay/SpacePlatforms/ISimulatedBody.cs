@@ -71,6 +71,36 @@ namespace Gameplay.SpacePlatforms
         public void AddForce(Vector3 force, ForceMode mode);
 
         /// <summary>
+        /// A collision of the body's simulated copy, handed to every listener.
+        /// </summary>
+        public void OnCollisionEnter(Collision collision)
+        {
+            if (CollisionListeners == null)
+            {
+                return;
+            }
+            foreach (ISimulatedCollisionListener listener in CollisionListeners)
+            {
+                listener?.OnSimulatedCollisionEnter(collision);
+            }
+        }
+
+        /// <summary>
+        /// A trigger entered by the body's simulated copy, handed to every listener.
+        /// </summary>
+        public void OnTriggerEnter(Collider collider)
+        {
+            if (CollisionListeners == null)
+            {
+                return;
+            }
+            foreach (ISimulatedCollisionListener listener in CollisionListeners)
+            {
+                listener?.OnSimulatedTriggerEnter(collider);
+            }
+        }
+
+        /// <summary>
         /// The game object of the body.
         /// </summary>
         public GameObject GetGameObject()

@@ -122,7 +122,7 @@ namespace Gameplay.NPC.AI
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool IsInRange()
         {
-            var distance = Vector3.Distance(Target.Position, parentAI.SpaceCraft.Physics.Position);
+            var distance = Vector3.Distance(Target.Position, ai.SpaceCraft.Physics.Position);
             // Inclusive: a target exactly at EffectRange counts as in range.
             return distance <= EffectRange;
         }

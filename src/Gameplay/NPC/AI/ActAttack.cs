@@ -33,7 +33,7 @@ namespace Gameplay.NPC.AI
             // Starts from the shooter's overall fire range, squared for cheap distance
             // comparisons. UpdateFiredProjectile replaces it with the range of the selected
             // weapon.
-            fireRangeSq = parentAI.SpaceCraft.ArmedSpacecraft.NpcShooter.CurrentFireRange;
+            fireRangeSq = ai.SpaceCraft.ArmedSpacecraft.NpcShooter.CurrentFireRange;
             fireRangeSq *= fireRangeSq;
         }
 

@@ -42,7 +42,7 @@ namespace Gameplay.NPC.AI
         public override void Initialize(NpcAI ai)
         {
             base.Initialize(ai);
-            shooter = parentAI.SpaceCraft.ArmedSpacecraft.NpcShooter;
+            shooter = ai.SpaceCraft.ArmedSpacecraft.NpcShooter;
             UpdateFiredProjectile();
         }
 
@@ -110,8 +110,8 @@ namespace Gameplay.NPC.AI
                 {
                     var targetOrigin = Target.Physics.Position;
 
-                    var lookOutDir = parentAI.View.transform.forward;
-                    var lookOutUp = parentAI.View.transform.up;
+                    var lookOutDir = ai.View.transform.forward;
+                    var lookOutUp = ai.View.transform.up;
 
                     // Builds an orthonormal basis from the view so the target's position and
                     // relative velocity can be expressed in the shooter's local frame.

@@ -24,14 +24,14 @@ namespace Gameplay.NPC.AI
         public override void Initialize(NpcAI ai)
         {
             base.Initialize(ai);
-            rotateTowardsInstruction = new FIStopAndRotateTo(parentAI.SpaceCraft);
-            stopInstruction = new FIStop(parentAI.SpaceCraft);
+            rotateTowardsInstruction = new FIStopAndRotateTo(ai.SpaceCraft);
+            stopInstruction = new FIStop(ai.SpaceCraft);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void Tick()
         {
-            var orbit = parentAI.SpaceCraft.OrbitObject;
+            var orbit = ai.SpaceCraft.OrbitObject;
             var deltaTime = Bridges.SceneOverride.TimeVariable.MasterDeltaTime;
 
             Vector3 directionToLookAt = Target.Physics.Position - orbit.Physics.Position;

@@ -134,7 +134,7 @@ namespace Gameplay.NPC.AI
 
             for (int i = 0; i < spawnerUnitEntry.PredefinedArrivalSpots.Count; i++)
             {
-                results.Add(parentAI.SpaceCraft.Transform.position +
+                results.Add(ai.SpaceCraft.Transform.position +
                             this.transform.rotation *
                             spawnerUnitEntry.PredefinedArrivalSpots[i]);
             }
@@ -157,7 +157,7 @@ namespace Gameplay.NPC.AI
             float arrivalDistance = Random.Range(MinReinforceDistance, MaxReinforceDistance);
             Vector2 circlePoint = UnityEngine.Random.insideUnitCircle;
             Vector3 preArrivalPos = new Vector3(circlePoint.x, 0, circlePoint.y);
-            arrivalPosition = parentAI.SpaceCraft.Transform.position + parentAI.SpaceCraft.Transform.rotation * preArrivalPos.normalized * arrivalDistance;
+            arrivalPosition = ai.SpaceCraft.Transform.position + ai.SpaceCraft.Transform.rotation * preArrivalPos.normalized * arrivalDistance;
             return arrivalPosition;
         }
 
@@ -224,8 +224,8 @@ namespace Gameplay.NPC.AI
                         SpawnedUnit = NetworkSpawningManager.Rand.Next(),
                         Prefab = SpawnableUnits[i].Identifier,
                         Position = currentReinforcingArrivalSpots[j],
-                        Team = parentAI.SpaceCraft.TeamAlignment.Team,
-                        Level = parentAI.SpaceCraft.ObjectLevel,
+                        Team = ai.SpaceCraft.TeamAlignment.Team,
+                        Level = ai.SpaceCraft.ObjectLevel,
                         SpawnId = 3,
                         Rotation = new CompactRotation(0, 0, 0),
                         LocalEntryIndex = (byte)i

@@ -23,6 +23,12 @@ namespace Gameplay.NPC.AI
         /// </summary>
         public List<BaseData>   FetchedData;
 
+        /// <summary>
+        /// Where the action stands; the action sets it as it runs.
+        /// </summary>
+        [System.NonSerialized]
+        public ActionState State;
+
 
         public NpcAI   AI
         {
@@ -32,6 +38,13 @@ namespace Gameplay.NPC.AI
                 return ai;
             }
         }
+
+        /// <summary>
+        /// The object and transform of the AI that runs the action.
+        /// </summary>
+        public UnityEngine.GameObject gameObject => ai != null ? ai.gameObject : null;
+
+        public UnityEngine.Transform transform => ai != null ? ai.transform : null;
 
         public bool    AmOwner
         {
@@ -46,6 +59,21 @@ namespace Gameplay.NPC.AI
         public virtual void Initialize( NpcAI ai )
         {
             this.ai = ai;
+        }
+
+        /// <summary>
+        /// The behaviour that runs this action; null when none was given.
+        /// </summary>
+        [System.NonSerialized]
+        public BaseBehaviour Behaviour;
+
+        /// <summary>
+        /// Binds the action to the AI on behalf of the behaviour that runs it.
+        /// </summary>
+        public void Initialize( NpcAI ai, BaseBehaviour behaviour )
+        {
+            Behaviour = behaviour;
+            Initialize(ai);
         }
         
         /// <summary>

@@ -27,13 +27,13 @@ namespace Gameplay.NPC.AI
 		public override bool IsCompleted()
 		{
 			return Target == null ||
-				   approachTargetAction.IsCompleted();
+				   approachTargetAction.IsDone();
 		}
 
 		public override bool TryActivateBehaviour(BaseCommand command)
 		{
 			// A null result is not rejected; IsCompleted then reports completion right away.
-			approachTargetAction.target = command.data.target ?? ai.Agent.Target;
+			approachTargetAction.Target = command.data.target ?? ai.Agent.Target;
 			return base.TryActivateBehaviour(command);
 		}
 

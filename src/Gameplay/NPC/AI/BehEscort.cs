@@ -33,34 +33,34 @@ namespace Gameplay.NPC.AI
 			{
 				if (_ai.CostlyGetNearbyPlanet() != null)
 				{
-					anchorAction.targetObject = _ai.CostlyGetNearbyPlanet();
+					anchorAction.Target = _ai.CostlyGetNearbyPlanet();
 					ai.agent.IsAnchoringResources = false;
-					ai.agent.ActiveAnchoringTarget = anchorAction.targetObject;
+					ai.agent.ActiveAnchoringTarget = anchorAction.Target;
 					_ai.SectorMask |= _ai.CostlyGetNearbyPlanet().GetMask();
 				}
 				else if (_ai.CostlyGetNearbyAsteroid() != null)
 				{
-					anchorAction.targetObject = _ai.CostlyGetNearbyAsteroid();
+					anchorAction.Target = _ai.CostlyGetNearbyAsteroid();
 					ai.agent.IsAnchoringResources = true;
-					ai.agent.ActiveAnchoringTarget = anchorAction.targetObject;
+					ai.agent.ActiveAnchoringTarget = anchorAction.Target;
 					_ai.SectorMask |= _ai.CostlyGetNearbyAsteroid().GetMask();
 				}
 			}
 
 			// After anchoring completes, the attack target is cleared.
-			if (anchorAction.IsCompleted())
+			if (anchorAction.IsDone())
 			{
 				attackAction.Target = null;
 			}
 
 			// Attacking takes priority; anchoring runs only when no attack is in progress.
-			if (attackAction.IsCompleted() == false)
+			if (attackAction.IsDone() == false)
 			{
 				attackAction.Tick();
 				return;
 			}
 			
-			if (anchorAction.targetObject && anchorAction.IsCompleted() == false)
+			if (anchorAction.Target && anchorAction.IsDone() == false)
 			{
 				anchorAction.Tick();
 				return;
@@ -77,7 +77,7 @@ namespace Gameplay.NPC.AI
 			if(command.data.target == null)
 				return false;
 			
-			anchorAction.targetObject = command.data.target;
+			anchorAction.Target = command.data.target;
 			return base.TryActivateBehaviour(command);
 		}
 

@@ -28,7 +28,7 @@ namespace Gameplay.NPC.AI
 		public float durationJitter;
 		
 		public override NPCState State => NPCState.Flee;
-		public OrbitObject Target => fleeAction.target;
+		public OrbitObject Target => fleeAction.Target;
 
 		public override void Initialize(NpcAI ai)
 		{
@@ -45,12 +45,12 @@ namespace Gameplay.NPC.AI
 
 		public override bool IsCompleted()
 		{
-			return Target == null || fleeAction.IsCompleted();
+			return Target == null || fleeAction.IsDone();
 		}
 
 		public override bool TryActivateBehaviour(BaseCommand command)
 		{
-			fleeAction.target = command.data.target ?? ai.Agent.Target;
+			fleeAction.Target = command.data.target ?? ai.Agent.Target;
 			
 
 			// A non-positive setting falls back to 500 for the max and 1.5× the ship's orbit

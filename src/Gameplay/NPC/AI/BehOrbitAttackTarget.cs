@@ -13,7 +13,7 @@ namespace Gameplay.NPC.AI
 		public ActOrbitTarget orbitTargetAction;
 		public ActAttack attackAction;
 
-		public override OrbitObject Target => orbitTargetAction.target;
+		public override OrbitObject Target => orbitTargetAction.Target;
 
 		public override void Initialize(NpcAI ai)
 		{
@@ -47,7 +47,7 @@ namespace Gameplay.NPC.AI
 			// same command keeps action state.
 			if(Target != command.data.target)
 			{
-				orbitTargetAction.target = command.data.target;
+				orbitTargetAction.Target = command.data.target;
 				attackAction.Target = command.data.target;
 			}
 

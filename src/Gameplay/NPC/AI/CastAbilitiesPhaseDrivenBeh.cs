@@ -49,7 +49,7 @@ namespace Gameplay.NPC.AI {
         public List<int> GetCurrentPhaseAbilitiesIndices() {
             // If the phase is not configured, or configured with no abilities, every module index
             // is used.
-            int currentPhaseIndex = abilitiesSetup.FindIndex(x => x.Phase == PhaseData.Phase);
+            int currentPhaseIndex = abilitiesSetup.FindIndex(x => x.Phase == PhaseData.CurrentPhase);
             if (currentPhaseIndex == -1 || abilitiesSetup[currentPhaseIndex].Abilities.Count == 0) {
                 return Enumerable.Range(0, Ai.npcShip.ModuleBridge.Modules.Count).ToList();
             }
@@ -69,7 +69,7 @@ namespace Gameplay.NPC.AI {
         }
 
         public void CacheCurrentPhaseAbilities() {
-            LastCachedPhaseIndex = PhaseData.Phase;
+            LastCachedPhaseIndex = PhaseData.CurrentPhase;
             CurrentPhaseAbilitiesIndices = GetCurrentPhaseAbilitiesIndices();
         }
     }

@@ -20,7 +20,7 @@ namespace Gameplay.NPC.AI {
         
         public override void Tick() {
             // This also re-caches on every tick while there is no target.
-            if (Ai.TargetableObject == null || LastCachedPhaseIndex != PhaseData.Phase) {
+            if (Ai.TargetableObject == null || LastCachedPhaseIndex != PhaseData.CurrentPhase) {
                 CacheCurrentPhaseAbilities();
             }
 

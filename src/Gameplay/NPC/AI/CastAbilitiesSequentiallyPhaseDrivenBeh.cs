@@ -25,7 +25,7 @@ namespace Gameplay.NPC.AI {
 
         public override void Tick() {
 
-            if (Ai.TargetableObject == null || LastCachedPhaseIndex != PhaseData.Phase) {
+            if (Ai.TargetableObject == null || LastCachedPhaseIndex != PhaseData.CurrentPhase) {
                 CacheCurrentPhaseAbilities();
                 // The phase change can shrink the list, so an index past the end is reset to -1
                 // and the next tick starts from the first ability.

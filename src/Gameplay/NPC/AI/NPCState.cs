@@ -11,6 +11,34 @@ namespace Gameplay.NPC.AI
         Idle,
         Investigating,
         Jumping,
-        CombatEngaged
+        CombatEngaged,
+
+        /// <summary>
+        /// The states the behaviours report while they run.
+        /// </summary>
+        AOE,
+        Aggressive,
+        Approach,
+        Attack,
+        Attacking,
+        Await,
+        CastingAbility,
+        Chase,
+        Escort,
+        Flee,
+        Investigate,
+        JumpToSector,
+        MaintainRange,
+        MineResource,
+        Orbiting,
+        OrbitingAndRetaliating,
+        Patrol,
+        Pursuing,
+        Reinforce,
+        Return,
+        Roaming,
+        Spawn,
+        Stop,
+        Traveling
     }
 }

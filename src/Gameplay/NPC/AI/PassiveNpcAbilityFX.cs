@@ -10,14 +10,14 @@ namespace Gameplay.NPC.AI
         public UnityEvent<T> OnAbilityDeactivated;
         public override void SubscribeToAbility()
         {
-            Ability.OnAbilityActivated += AbilityActivated;
-            Ability.OnAbilityDeactivated += AbilityDeactivated;
+            Ability.AbilityActivated += AbilityActivated;
+            Ability.AbilityDeactivated += AbilityDeactivated;
         }
 
         public override void UnsubscribeToAbility()
         {
-            Ability.OnAbilityActivated -= AbilityActivated;
-            Ability.OnAbilityDeactivated -= AbilityDeactivated;
+            Ability.AbilityActivated -= AbilityActivated;
+            Ability.AbilityDeactivated -= AbilityDeactivated;
         }
         public void AbilityActivated(BaseNpcAbility ability)
         {
