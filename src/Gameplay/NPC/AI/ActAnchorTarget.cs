@@ -16,5 +16,34 @@ namespace Gameplay.NPC.AI
         public float                    ReachDistance;
         public DataPathCalculatorAnchor anchorData;
         public FITowardsTarget          towardsTargetInstruction;
+
+        /// <summary>
+        /// Flies to the target and keeps close to it.
+        /// </summary>
+        public override void Tick()
+        {
+            if (Target == null)
+            {
+                return;
+            }
+
+            towardsTargetInstruction ??= new FITowardsTarget();
+            towardsTargetInstruction.NearTarget = Target.Position;
+            towardsTargetInstruction.FarTarget = Target.Position;
+            FlyBy(towardsTargetInstruction);
+        }
+
+        /// <summary>
+        /// True without a target; with DoneWhenReachedDestination, also once the target lies within
+        /// ReachDistance. Otherwise the anchoring goes on.
+        /// </summary>
+        public override bool IsDone()
+        {
+            if (Target == null)
+            {
+                return true;
+            }
+            return DoneWhenReachedDestination && Vector3.Distance(CurrentPosition, Target.Position) <= ReachDistance;
+        }
     }
 }

@@ -52,6 +52,18 @@ namespace Gameplay.NPC.AI
             return Targets != null;
         }
 
+        /// <summary>
+        /// Starts a fresh search for the AI: the earlier targets are dropped.
+        /// </summary>
+        public void Activate(NpcAI ai)
+        {
+            if (this.ai != ai)
+            {
+                Initialize(ai);
+            }
+            Reset();
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void Reset()
         {

@@ -15,5 +15,44 @@ namespace Gameplay.NPC.AI
         public DataPathCalculatorToTarget toTargetPathData;
         public FITowardsTarget            towardsTargetInstruction;
         public FIStop                     stopInstruction;
+
+        /// <summary>
+        /// Starts the move to the point; any point can be flown to.
+        /// </summary>
+        public bool TryActivateAction(Vector3 point)
+        {
+            TargetPoint = point;
+            return true;
+        }
+
+        /// <summary>
+        /// Flies towards the point, and comes to rest once it is reached.
+        /// </summary>
+        public override void Tick()
+        {
+            toTargetPathData ??= new DataPathCalculatorToTarget();
+            toTargetPathData.FromPoint = CurrentPosition;
+            toTargetPathData.ToPoint = TargetPoint;
+            if (IsDone())
+            {
+                stopInstruction ??= new FIStop();
+                FlyBy(stopInstruction);
+                return;
+            }
+
+            towardsTargetInstruction ??= new FITowardsTarget();
+            towardsTargetInstruction.NearTarget = TargetPoint;
+            towardsTargetInstruction.FarTarget = TargetPoint;
+            FlyBy(towardsTargetInstruction);
+        }
+
+        /// <summary>
+        /// True once the point lies within the path's reach distance.
+        /// </summary>
+        public override bool IsDone()
+        {
+            float reach = toTargetPathData != null ? toTargetPathData.ReachDistance : 0f;
+            return Vector3.Distance(CurrentPosition, TargetPoint) <= reach;
+        }
     }
 }

@@ -145,5 +145,13 @@ namespace Gameplay.NPC.AI {
       base.ReadData(stream, info);
       this.orbitingPathData.ReadData(stream, info);
     }
+
+    /// <summary>
+    /// Starts orbiting the target; false without one.
+    /// </summary>
+    public bool TryActivateAction(OrbitObject target) {
+      this.Target = target;
+      return target != null;
+    }
   }
 }

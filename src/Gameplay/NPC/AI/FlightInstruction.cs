@@ -5,7 +5,7 @@ namespace Gameplay.NPC.AI
     /// <summary>
     /// What the movement controller is told to do next; the kinds are in FlightInstructions.cs.
     /// </summary>
-    public abstract class FlightInstruction
+    public abstract partial class FlightInstruction
     {
         /// <summary>
         /// The far direction to face: the far target when heading somewhere, the forward of the
