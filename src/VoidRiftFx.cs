@@ -23,14 +23,14 @@ public class VoidRiftFx : MonoBehaviour
   {
     // Subscribes in Start and unsubscribes in OnDestroy, so the rift must be set before Start
     // runs.
-    rift.OnStateChange += StateChanged;
+    rift.OnStateChanged += StateChanged;
   }
 
   [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
   public void OnDestroy()
   {
-    rift.OnStateChange -= StateChanged;
+    rift.OnStateChanged -= StateChanged;
   }
 
   [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

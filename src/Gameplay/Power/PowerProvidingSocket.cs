@@ -59,6 +59,17 @@ namespace Gameplay.Power
 
         #region Interactions
 
+        /// <summary>
+        /// Follows the carryables put into and taken out of the socket from now on, once each.
+        /// </summary>
+        public void WaitUntilInitialized()
+        {
+            OnAcquireCarryable -= OnCarryableAcquired;
+            OnAcquireCarryable += OnCarryableAcquired;
+            OnRemoveCarryable -= OnCarryableRemoved;
+            OnRemoveCarryable += OnCarryableRemoved;
+        }
+
         public void OnCarryableAcquired(ICarrier carrier, CarryableObject acquiredCarryable, ICarrier previousCarrier)
         {
             if (acquiredCarryable == null)

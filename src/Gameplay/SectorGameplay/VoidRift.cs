@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using SYSALIN.Game.Player;
@@ -23,6 +24,7 @@ namespace Gameplay.SectorGameplay
             Opening = 1,
             Stable  = 2,
             Closing = 3,
+            Destroyed = 4,
         }
 
         [SerializeField] public float           damagePerSec;
@@ -181,6 +183,31 @@ namespace Gameplay.SectorGameplay
             }
 		}
 		
+        /// <summary>
+        /// Opens the rift: it is opening for OpeningDuration seconds, then stable.
+        /// </summary>
+        public IEnumerator OpenRift()
+        {
+            this.SetState(RiftState.Opening);
+            yield return new WaitForSeconds(this.OpeningDuration);
+            this.SetState(RiftState.Stable);
+        }
+
+        /// <summary>
+        /// Switches the rift's component off after the given seconds; its coroutines run on.
+        /// </summary>
+        public IEnumerator DisableAfterSec(float seconds)
+        {
+            yield return new WaitForSeconds(seconds);
+            this.enabled = false;
+        }
+
+        public IEnumerator SetStateAfterSec(RiftState state, float seconds)
+        {
+            yield return new WaitForSeconds(seconds);
+            this.SetState(state);
+        }
+
         /// <summary>
         /// Use to start the closing animation for disabling and enabling rifts.
         /// </summary>

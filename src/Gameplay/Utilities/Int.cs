@@ -41,6 +41,43 @@ namespace Gameplay.Utilities
             return $"{_int_id_char}{val2}";
         }
 
+        [NonSerialized] private ModifiableInt _valueSource;
+
+        /// <summary>
+        /// Makes the amount follow the value: it takes the value now and again at each change.
+        /// </summary>
+        public void SetSource(ModifiableInt valueSource)
+        {
+            RemoveSource();
+            _valueSource = valueSource;
+            if (valueSource != null)
+            {
+                valueSource.OnValueChange += FollowSource;
+                Amount = valueSource.GetValue();
+                AffectedMod?.MarkDirty();
+            }
+        }
+
+        /// <summary>
+        /// Stops following the value; the amount goes back to 0.
+        /// </summary>
+        public void RemoveSource()
+        {
+            if (_valueSource != null)
+            {
+                _valueSource.OnValueChange -= FollowSource;
+                _valueSource = null;
+            }
+            Amount = 0;
+            AffectedMod?.MarkDirty();
+        }
+
+        private void FollowSource()
+        {
+            Amount = _valueSource.CalculatedValue;
+            AffectedMod?.MarkDirty();
+        }
+
         public override bool IsPositiveValue()
         {
             return Amount > 0;
