@@ -11,6 +11,16 @@ namespace Gameplay.Atmosphere
 	{
 		public static AtmosphereType s_debugView;
 
+		/// <summary>
+		/// Full pressure, in pascals: one standard atmosphere. Pressures are read against it.
+		/// </summary>
+		public const float MAX_PRESSURE = 101325f;
+
+		/// <summary>
+		/// The temperature of open space, in kelvin.
+		/// </summary>
+		public const float SPACE_TEMPERATURE = 2.7f;
+
 		public DictionarySerializable<Room, AtmosphereValues> RoomAtmospheres;
 
 		public List<AtmosphereValues>                                  _buffer             = new List<AtmosphereValues> { default, default, default };

@@ -27,6 +27,36 @@ namespace Gameplay.Atmosphere
 		[NonSerialized]
 		public AtmosphericForceProbe AtmosphericForce;
 
+		/// <summary>
+		/// Values of the given pressure and temperature, with the composition's oxygen.
+		/// </summary>
+		public AtmosphereValues(float pressure, float temperature, AtmosphereComposition composition) : this()
+		{
+			Pressure = pressure;
+			Temperature = temperature;
+			Oxygen = composition.Oxygen;
+		}
+
+		/// <summary>
+		/// A copy of what a room's atmosphere holds now.
+		/// </summary>
+		public AtmosphereValues(RoomAtmosphere atmosphere) : this()
+		{
+			if (atmosphere != null)
+			{
+				this = atmosphere.Values;
+			}
+		}
+
+		/// <summary>
+		/// The gas mix: the oxygen share.
+		/// </summary>
+		public AtmosphereComposition Composition
+		{
+			get => new AtmosphereComposition(Oxygen);
+			set => Oxygen = value.Oxygen;
+		}
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static AtmosphereValues Lerp(AtmosphereValues a, AtmosphereValues b, float mu)
 		{

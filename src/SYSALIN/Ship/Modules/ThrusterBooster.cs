@@ -88,7 +88,7 @@ namespace SYSALIN.Ship.Modules
 
         public void Start()
         {
-            localPowerDrain.PowerStateChange += UpdateFeedback;
+            localPowerDrain.PowerStateChanged += _ => UpdateFeedback();
 
             _engine = GameObject.FindWithTag("Player Engine").GetComponent<ShipEngine>();
             _controller = GameObject.FindWithTag(Tags.SHIP_TAG_NAME).GetComponentInChildren<ThrusterBoosterController>();
@@ -242,7 +242,7 @@ namespace SYSALIN.Ship.Modules
 
         public bool IsPowered()
         {
-            return localPowerDrain.PowerState;
+            return localPowerDrain.IsPowered();
         }
 
         public void OnGrabLever()
