@@ -19,6 +19,17 @@ namespace Gameplay.TacticalTargeting
         }
 
         /// <summary>
+        /// Pushes a step that answers whether it could be taken; the answer is not needed here.
+        /// </summary>
+        public static void Push(Func<bool> back)
+        {
+            if (back != null)
+            {
+                s_steps.Push(() => back());
+            }
+        }
+
+        /// <summary>
         /// Runs the step pushed last; false when there is none.
         /// </summary>
         public static bool Back()
