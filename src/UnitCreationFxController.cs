@@ -33,7 +33,7 @@ public class UnitCreationFxController : MonoBehaviour
 
       var unitCreationFx = UnitCreationFxs[i];
       // Every line starts from the NPC's controlled ship.
-      unitCreationFx.PlayEffect(NpcAI.NpcControlledShip, positions[i]);
+      unitCreationFx.PlayEffect(NpcAI.OrbitObject, positions[i]);
     }
   }
 

@@ -1,3 +1,4 @@
+using System.Collections;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Serialization;
@@ -36,6 +37,39 @@ namespace Gameplay.Enhancements
 
         public void Inactive()
         {
+        }
+
+        /// <summary>
+        /// While the enhancement stays in the chosen state, shows the whole seconds left in it,
+        /// every updateInterval seconds.
+        /// </summary>
+        public IEnumerator DurationTimer()
+        {
+            while (enhancement != null && enhancement.State == stateToShow)
+            {
+                _timer = Mathf.Max(0f, TimeLeft());
+                if (timer != null)
+                {
+                    timer.text = Mathf.CeilToInt(_timer).ToString();
+                }
+                yield return new WaitForSeconds(updateInterval > 0f ? updateInterval : 1f);
+            }
+            Inactive();
+        }
+
+        private float TimeLeft()
+        {
+            switch (stateToShow)
+            {
+                case EnhancementState.Active:
+                    return enhancement.GetActivationTimeLeft;
+                case EnhancementState.Cooldown:
+                    return enhancement.GetCooldownTimeLeft;
+                case EnhancementState.Failed:
+                    return enhancement.GetFailureTimeLeft;
+                default:
+                    return 0f;
+            }
         }
 
         public void Update()

@@ -52,7 +52,7 @@ namespace Gameplay.NPC.AI
             {
                 OnIdleState.Invoke();
             }
-            else if (ai.ActiveBehaviour.GetType() == typeof(BehInvestigateTarget))
+            else if (ai.ActiveBehaviour.GetType() == typeof(BehInvestigate))
             {
                 OnInvestigatingState.Invoke();
             }
@@ -60,7 +60,7 @@ namespace Gameplay.NPC.AI
             {
                 OnJumpingState.Invoke();
             }
-            else if (ai.ActiveBehaviour.GetType() == typeof(BehAttackTarget))
+            else if (ai.ActiveBehaviour is BehAttack)
             {
                 OnCombatEngagedState.Invoke();
             }

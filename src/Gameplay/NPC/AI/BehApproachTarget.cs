@@ -33,7 +33,7 @@ namespace Gameplay.NPC.AI
 		public override bool TryActivateBehaviour(BaseCommand command)
 		{
 			// A null result is not rejected; IsCompleted then reports completion right away.
-			approachTargetAction.Target = command.data.target ?? ai.Agent.Target;
+			approachTargetAction.Target = command.data.target ?? ai.Target;
 			return base.TryActivateBehaviour(command);
 		}
 

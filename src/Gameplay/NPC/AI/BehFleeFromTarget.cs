@@ -50,7 +50,7 @@ namespace Gameplay.NPC.AI
 
 		public override bool TryActivateBehaviour(BaseCommand command)
 		{
-			fleeAction.Target = command.data.target ?? ai.Agent.Target;
+			fleeAction.Target = command.data.target ?? ai.Target;
 			
 
 			// A non-positive setting falls back to 500 for the max and 1.5× the ship's orbit

@@ -264,7 +264,7 @@ namespace Gameplay.NPC.AI
         {
             // Command target takes priority; the agent's own target is the fallback, and with
             // neither the behaviour refuses to start.
-            OrbitObject target = command.data.target ?? ai.Agent.Target;
+            OrbitObject target = command.data.target ?? ai.Target;
 
             if (target == null)
                 return false;

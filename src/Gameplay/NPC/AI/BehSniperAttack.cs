@@ -170,7 +170,7 @@ namespace Gameplay.NPC.AI
 
 		public override bool TryActivateBehaviour(BaseCommand command)
 		{
-			OrbitObject target = command.data.target ?? ai.Agent.Target;
+			OrbitObject target = command.data.target ?? ai.Target;
 
 			if (target == null)
 				return false;
