@@ -16,6 +16,11 @@ using System.Reflection;
      /// </summary>
      public class LootOnDeathDropper : MonoBehaviour, ISelfReferencingResourceAsset, IPunInstantiateMagicCallback
      {
+         /// <summary>
+         /// The dropper's loot trace.
+         /// </summary>
+         public LootDebug debug = new LootDebug(nameof(LootOnDeathDropper));
+
          [SerializeField]
          public OrbitObject orbitObject;
          [SerializeField]
