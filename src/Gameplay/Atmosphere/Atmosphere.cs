@@ -95,6 +95,60 @@ namespace Gameplay.Atmosphere
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public AtmosphereValues GetAtmosphereValues(Room room) => this.GetOrAddAtmosphereValues(room);
 
+		/// <summary>
+		/// The mean temperature (K) of the rooms; setting it moves every room by the same amount.
+		/// </summary>
+		public float Temperature
+		{
+			get => this.MeanOf(v => v.Temperature);
+			set => this.ShiftAll(value - this.Temperature, (v, d) => { v.Temperature += d; return v; });
+		}
+
+		/// <summary>
+		/// The mean pressure (Pa) of the rooms; setting it moves every room by the same amount.
+		/// </summary>
+		public float Pressure
+		{
+			get => this.MeanOf(v => v.Pressure);
+			set => this.ShiftAll(value - this.Pressure, (v, d) => { v.Pressure += d; return v; });
+		}
+
+		/// <summary>
+		/// The mean oxygen share of the rooms in percent; setting it moves every room by the same
+		/// amount.
+		/// </summary>
+		public float OxygenPercentage
+		{
+			get => this.MeanOf(v => v.Oxygen) * 100f;
+			set => this.ShiftAll((value - this.OxygenPercentage) / 100f, (v, d) => { v.Oxygen += d; return v; });
+		}
+
+		private float MeanOf(System.Func<AtmosphereValues, float> read)
+		{
+			if (this.RoomAtmospheres == null || this.RoomAtmospheres.Count == 0)
+			{
+				return 0f;
+			}
+			float sum = 0f;
+			foreach (DictionarySerializable<Room, AtmosphereValues>.Pair pair in this.RoomAtmospheres.Pairs)
+			{
+				sum += read(pair.Value);
+			}
+			return sum / this.RoomAtmospheres.Count;
+		}
+
+		private void ShiftAll(float delta, System.Func<AtmosphereValues, float, AtmosphereValues> shift)
+		{
+			if (this.RoomAtmospheres == null)
+			{
+				return;
+			}
+			foreach (DictionarySerializable<Room, AtmosphereValues>.Pair pair in this.RoomAtmospheres.Pairs)
+			{
+				pair.Value = shift(pair.Value, delta);
+			}
+		}
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void SetAtmosphereValues(Room room, AtmosphereValues atmosphereValues)
 		{
