@@ -214,6 +214,7 @@ namespace UnityEngine
             hitInfo = default;
             return false;
         }
+        public RaycastHit[] SweepTestAll(Vector3 direction, float maxDistance = float.PositiveInfinity, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => new RaycastHit[0];
     }
 
     /// <summary>The result of a query; the stand-in's queries hit nothing, so these stay default.</summary>

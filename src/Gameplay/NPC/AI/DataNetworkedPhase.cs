@@ -31,6 +31,20 @@ namespace Gameplay.NPC.AI
         [NonSerialized] private int _lastChangeTime;
 
         /// <summary>
+        /// How many phases the owner cycles through; 0 when not given.
+        /// </summary>
+        [NonSerialized] public int PhaseCount;
+
+        public DataNetworkedPhase()
+        {
+        }
+
+        public DataNetworkedPhase(int phaseCount)
+        {
+            PhaseCount = phaseCount;
+        }
+
+        /// <summary>
         /// Seconds on the tick clock since the phase last changed.
         /// </summary>
         public float TimeSinceLastChange => (DeterministicTickRate.ElapsedTimeMilliseconds - _lastChangeTime) / 1000f;

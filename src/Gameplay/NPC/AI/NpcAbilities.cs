@@ -58,7 +58,7 @@ namespace Gameplay.NPC.AI
             for(int i =0; i< WeaponIndices.Count; i++)
             {
                 var weaponIndex = WeaponIndices[i];
-                ControllerOwner.Ship._Entity.AvailableWeapons.Weapons[weaponIndex].ActiveTask.OnWeaponProjectileSpawned +=
+                ControllerOwner.Shooter._simpleWeapons.Weapons[weaponIndex].ActiveTask.OnWeaponProjectileSpawned +=
     (projectile) =>
     {
         OnShotFired?.Invoke(projectile.Transform.position);
@@ -186,7 +186,7 @@ namespace Gameplay.NPC.AI
                 // Without a caller transform, the ship's own orbit object is the target. The
                 // caller's Ship component must exist, or GetComponent returns null and the
                 // property access fails.
-                return OverridenCallerTransform == null ? ControllerOwner.Parent : OverridenCallerTransform.GetComponent<Ship>().ParentOrbitObject;
+                return OverridenCallerTransform == null ? ControllerOwner.Parent : OverridenCallerTransform.GetComponentInParent<OrbitObject>();
             }
         }
     }
@@ -248,7 +248,7 @@ namespace Gameplay.NPC.AI
                 return false;
             // Range is measured to the target's surface, by subtracting its size from the
             // controller's distance.
-            return ControllerOwner.Ship.Controller.DistanceToTarget - Target.size < ChanneledEffectRange;
+            return Vector3.Distance(ControllerOwner.Parent.Position, Target.Position) - Target.size < ChanneledEffectRange;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -403,6 +403,11 @@ namespace Gameplay.NPC.AI
         public bool IsOnCooldown { get { return DeterministicTickRate.ElapsedTimeMilliseconds < NextCooldownFinishTimestamp; } }
         
 
+        /// <summary>
+        /// The NPC this ability acts for, found on the AI's object.
+        /// </summary>
+        public NpcControllerOwner ControllerOwner => NpcControllerOwner.Of(ai);
+
         virtual public int TotalCooldownSinceCastStart { get { return HasCastTime ? ((int)(CastTime * 1000) + (int)(Cooldown * 1000)) : ((int)(Cooldown * 1000)); } }
 
 
@@ -486,13 +491,43 @@ namespace Gameplay.NPC.AI
     }
 
     [Serializable]
-    public class PhaseDrivenConeData : NpcAbilityPhaseData
+    public class PhaseDrivenConeData : NpcAbilityPhaseData, IModifierSource
     {
         public DamageConeData ConeData;
+
+        /// <summary>
+        /// Mods the casting NPC carries while this phase runs.
+        /// </summary>
+        public List<StatMod> PhaseMods = new List<StatMod>();
 
         public PhaseDrivenConeData()
         {
             ConeData = new DamageConeData();
+        }
+
+        /// <summary>
+        /// The phase begins: the NPC of the AI takes on the phase's mods.
+        /// </summary>
+        public void ApplyPhaseChangeOnTarget(NpcAI target)
+        {
+            StatTagCollection stats = NpcControllerOwner.Of(target)?.Stats;
+            if (stats == null || PhaseMods == null)
+            {
+                return;
+            }
+            foreach (StatMod mod in PhaseMods)
+            {
+                mod.SetSource(this);
+                stats.ApplyModifier(mod);
+            }
+        }
+
+        /// <summary>
+        /// The phase ends: the mods it gave the NPC are taken back.
+        /// </summary>
+        public void InversePhaseChangeOnTarget(NpcAI target)
+        {
+            NpcControllerOwner.Of(target)?.Stats?.RemoveModifier(this);
         }
     }
     [Serializable]
@@ -585,7 +620,7 @@ namespace Gameplay.NPC.AI
                 {
                     // Mods are added on every activation, so repeated activations register each
                     // residual mod again into the same collections.
-                    cone.residualAreaCollection ??= new StatTagCollection(cone);
+                    cone.residualAreaCollection ??= new StatTagCollection(this);
                     cone.residualAreaCollection.RegisterToStats(mod);
                 }
             }
