@@ -14,6 +14,7 @@ using SYSALIN.Ship.Hull;
 using SYSALIN.UI;
 using DG.Tweening;
 using Opsive.Shared.Game;
+using UI.Core;
 using UI.MainHUD;
 using UnityEngine.UI;
 using Button = UnityEngine.UIElements.Button;

@@ -1,4 +1,5 @@
 using SYSALIN.Ship.Modules;
+using Opsive.Shared.Game;
 using Opsive.UltimateCharacterController.Objects;
 using Opsive.UltimateCharacterController.Traits;
 using Photon.Pun;
