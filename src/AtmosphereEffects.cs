@@ -26,6 +26,14 @@ public partial class AtmosphereEffects : Ability
     // Push force multiplier
     public const float FORCE_PUSH_MULT = 4f;
 
+    /// <summary>
+    /// A force as a fraction of a full push (100 units), from 0 to 1.
+    /// </summary>
+    public static float CalculatePushForcePercentage(float force)
+    {
+        return Mathf.Clamp01(force / 100f);
+    }
+
     // Damage delay variables
     public float damageEnabledTime = 0f;
     /// <summary>

@@ -231,7 +231,25 @@ namespace SYSALIN.Network
 
         public void Cleanup() => UnsubscribeAll();
 
-        public void Dispose() => UnsubscribeAll();
+        /// <summary>
+        /// Undoes every subscription; afterwards <see cref="IsAnyDisposed"/> tells late callbacks
+        /// that their owner is gone.
+        /// </summary>
+        public void Dispose()
+        {
+            IsAnyDisposed = true;
+            UnsubscribeAll();
+        }
+
+        /// <summary>
+        /// True once the collection has been disposed.
+        /// </summary>
+        public bool IsAnyDisposed { get; private set; }
+
+        /// <summary>
+        /// Keeps the subscription handle so it is disposed with the rest.
+        /// </summary>
+        public void Notify(IDisposable subscription) => Add(subscription);
 
         internal static T SafeGet<T>(Func<T> getter) where T : class
         {

@@ -52,6 +52,11 @@ namespace SYSALIN.Network
                 BusIPC.AddValue(Id, t);
         }
 
+        /// <summary>
+        /// Subscribes the handler, unsubscribed with the collection when one is given.
+        /// </summary>
+        public void Listen(Action<T> a, AutoUnsubscribeCollection listeners = null) => Subscribe(a, listeners);
+
         public void Subscribe(Action<T> a, AutoUnsubscribeCollection listeners = null)
         {
             // Adding the same delegate twice registers it twice, so it is called twice per
@@ -129,6 +134,11 @@ namespace SYSALIN.Network
             _actionEvent?.Invoke(t, tu);
         }
 
+        /// <summary>
+        /// Subscribes the handler, unsubscribed with the collection when one is given.
+        /// </summary>
+        public void Listen(Action<T, TU> a, AutoUnsubscribeCollection listeners = null) => Subscribe(a, listeners);
+
         public void Subscribe(Action<T, TU> a, AutoUnsubscribeCollection listeners = null)
         {
             _actionEvent += a;
@@ -197,6 +207,11 @@ namespace SYSALIN.Network
         {
             return _actionEvent?.GetInvocationList().Length ?? 0;
         }
+
+        /// <summary>
+        /// Subscribes the handler, unsubscribed with the collection when one is given.
+        /// </summary>
+        public void Listen(Action<T, TU, TV> a, AutoUnsubscribeCollection listeners = null) => Subscribe(a, listeners);
 
         public void Subscribe(Action<T, TU, TV> a, AutoUnsubscribeCollection listeners = null)
         {

@@ -25,6 +25,11 @@ namespace SYSALIN.Network
             _actionEvent?.Invoke();
         }
 
+        /// <summary>
+        /// Subscribes the handler, unsubscribed with the collection when one is given.
+        /// </summary>
+        public void Listen(Action a, AutoUnsubscribeCollection listeners = null) => Subscribe(a, listeners);
+
         public void Subscribe(Action a, AutoUnsubscribeCollection listeners = null)
         {
             _actionEvent += a;

@@ -50,7 +50,7 @@ namespace Client.Player.Interactions
 
             // Appends to the name rather than replacing it, so the object's own name stays on the
             // first line. A progress of 42.6 prints as "43%".
-            c.Name += $"\n<color=red>{currentDefect.DefectName} ({currentDefect.ResolutionProgressInPercentage.ToString("0")}%)</color>";
+            c.Header += $"\n<color=red>{currentDefect.DefectName} ({currentDefect.ResolutionProgressInPercentage.ToString("0")}%)</color>";
             c.Subtitle = currentDefect.DefectDescription;
             // Both amounts are rounded up, so 3.2 of 7.5 material shows as "4/8".
             c.CostsBlock += $"{Environment.NewLine}" +

@@ -49,7 +49,7 @@ namespace Client.Player.Interactions
             {
                 c.Icon = icon.texture;
             }
-            c.Name = defect.DefectName;
+            c.Header = defect.DefectName;
             c.Subtitle = defect.DefectDescription;
             // The cost line appears only while the defect can be resolved; in any other state it
             // is cleared to null.

@@ -32,7 +32,7 @@ namespace Client.Player.Interactions
         {
             if(this.index == 0)
             {
-                c.Name += $" {this.text}";
+                c.Header += $" {this.text}";
             }
             else if(this.index == 1)
             {

@@ -31,7 +31,7 @@ namespace Client.Player.Interactions
         {
             if (this.payloadEffect != null && this.payloadEffect.TooltipModel != null)
             {
-                contextInfo.Name = $"{this.payloadEffect.TooltipModel.EffectName}";
+                contextInfo.Header = $"{this.payloadEffect.TooltipModel.EffectName}";
                 contextInfo.Subtitle = this.payloadEffect.TooltipModel.ShortDescription;
                 var stringBuilder = new StringBuilder();
                 foreach (string text in this.payloadEffect.TooltipModel.ListData)

@@ -31,7 +31,7 @@ namespace SYSALIN.Ship.Status
             switch (mode)
             {
                 case ObjectEffectMode.Spawned:
-                    mb.EnvironmentalObjectEntered.Listen(OnObjectEnteredSpace, _listeners);
+                    mb.OnObjectEnteredSpace.Listen(OnObjectEnteredSpace, _listeners);
                     break;
                 case ObjectEffectMode.Ejected:
                     mb.ObjectEjected.Listen((o, l) =>
@@ -48,7 +48,7 @@ namespace SYSALIN.Ship.Status
                     }, _listeners);
                     break;
                 case ObjectEffectMode.Destroyed:
-                    mb.EnvironmentalObjectDestroyed.Listen(OnObjectLeftSpace, _listeners);
+                    mb.OnObjectLeftSpace.Listen(OnObjectLeftSpace, _listeners);
                     break;
                 case ObjectEffectMode.ChangedCell:
                     mb.ObjectChangedMaintenanceCell.Listen((o) => 
@@ -59,13 +59,13 @@ namespace SYSALIN.Ship.Status
                     break;
                 case ObjectEffectMode.Cloned:
                     // Cloned fires for any cloned player without a type check.
-                    mb.PlayerCloned.Listen((o) =>
+                    mb.OnPlayerCloned.Listen((o) =>
                     {
                         Fire();
                     }, _listeners);
                     break;
                 case ObjectEffectMode.Deceased:
-                    mb.LifeformStateChanged.Listen((ILifeform lifeform, LifeState ls, DeathCause dc) =>
+                    mb.OnLifeformStateChanged.Listen((ILifeform lifeform, LifeState ls, DeathCause dc) =>
                     {
                         // Fires only if both the type matches and the death cause equals the
                         // configured one.

@@ -31,10 +31,10 @@ namespace SYSALIN.Ship.Status
             switch (triggerCondition)
             {
                 case TriggerCondition.ObjectAdded:
-                    mb.OrbitObjectAdded.Listen(OnOrbitObjectAdded, _listeners);
+                    mb.OnSectorOrbitObjectAdded.Listen(OnOrbitObjectAdded, _listeners);
                     break;
                 case TriggerCondition.ObjectDestroyed:
-                    mb.SpaceObjectDestroyed.Listen(OnOrbitObjectDestroyed, _listeners);
+                    mb.OnOrbitObjectDestroyed.Listen(OnOrbitObjectDestroyed, _listeners);
                     break;
             }
 

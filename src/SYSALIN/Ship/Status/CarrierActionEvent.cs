@@ -22,10 +22,10 @@ namespace SYSALIN.Ship.Status
             switch (triggerAction)
             {
                 case TriggerAction.PickedUp:
-                    mb.CarryablePickUp.Listen(OnCarryablePickUp, _listeners);
+                    mb.OnCarrierPayloadChanged.Listen(OnCarryablePickUp, _listeners);
                     break;
                 case TriggerAction.Dropped:
-                    mb.CarryableDropped.Listen(OnCarryableDropped, _listeners);
+                    mb.OnCarrierPayloadChangedToNull.Listen(OnCarryableDropped, _listeners);
                     break;
                 default:
                     break;

@@ -28,10 +28,10 @@ namespace SYSALIN.Ship.Status
             switch (triggerAction)
             {
                 case TriggerAction.Inserted:
-                    mb.CarryableSocketCarryableInserted.Listen(OnCarryableInserted, _listeners);
+                    mb.OnCarryableInserted.Listen(OnCarryableInserted, _listeners);
                     break;
                 case TriggerAction.Ejected:
-                    mb.CarryableSocketCarryableEjected.Listen(OnCarryableEjected, _listeners);
+                    mb.OnCarryableEjected.Listen(OnCarryableEjected, _listeners);
                     break;
                 default:
                     break;

@@ -14,7 +14,7 @@ namespace SYSALIN.Ship.Status
 
         public override void Setup(ModelEventBus mb, ViewEventBus vb)
         {
-            mb.CarryableConsumed.Listen(OnCarryableConsumed, _listeners);
+            mb.OnCarryableConsumed.Listen(OnCarryableConsumed, _listeners);
             base.Setup(mb, vb);
         }
 

@@ -12,7 +12,7 @@ namespace SYSALIN.Ship.Status
          
         public override void Setup(ModelEventBus mb, ViewEventBus vb)
         {
-            mb.CruisingModeChanged.Listen(OnCruisingModeStatusChanged, _listeners);
+            mb.OnCruisingModeStatusChanged.Listen(OnCruisingModeStatusChanged, _listeners);
 
             base.Setup(mb, vb);
         }

@@ -201,6 +201,50 @@ namespace SYSALIN.Client.Player.Interactions
         }
 
 
+        /// <summary>
+        /// Extra lines the modifiers add: what it costs or needs, and the stats it gives.
+        /// </summary>
+        public string CostsBlock;
+
+        public System.Text.StringBuilder StatsBlock = new System.Text.StringBuilder();
+
+        /// <summary>
+        /// Short status texts shown on the left and right of the popup; null shows none.
+        /// </summary>
+        public string StatusTextLeft;
+
+        public string StatusTextRight;
+
+        /// <summary>
+        /// The interaction prompt: the action as a whole, or its verb and noun.
+        /// </summary>
+        public string Action;
+
+        public string Verb;
+
+        public string Noun;
+
+        /// <summary>
+        /// The context info this model was made from.
+        /// </summary>
+        public ContextInfo contextInfo;
+
+        /// <summary>
+        /// The object in the world the model describes.
+        /// </summary>
+        public GameObject DataSource;
+
+        /// <summary>
+        /// Empties the texts the modifiers add.
+        /// </summary>
+        public void Clear()
+        {
+            CostsBlock = null;
+            StatsBlock.Clear();
+            StatusTextLeft = null;
+            StatusTextRight = null;
+        }
+
         public void Relocalize()
         {
         }
