@@ -37,6 +37,21 @@ namespace SYSALIN
 			UnityEngine.Debug.LogError(PrependFrameTime(message.ToString()), context);
 		}
 
+		public static void LogErrorFormat(string format, params object[] args)
+		{
+			UnityEngine.Debug.LogError(PrependFrameTime(string.Format(format, args)));
+		}
+
+		public static void DrawLine(Vector3 start, Vector3 end, Color color = default, float duration = 0f, bool depthTest = true)
+		{
+			UnityEngine.Debug.DrawLine(start, end, color, duration, depthTest);
+		}
+
+		public static void DrawRay(Vector3 start, Vector3 direction, Color color = default, float duration = 0f, bool depthTest = true)
+		{
+			UnityEngine.Debug.DrawRay(start, direction, color, duration, depthTest);
+		}
+
 		public static void LogException(Exception exception, UnityEngine.Object context = null)
 		{
 			// Exceptions keep Unity's own formatting with no time prefix.
