@@ -171,7 +171,7 @@ namespace UI.AstralMap
         /// </summary>
         public void UpdateState()
         {
-            if(SectorState.UniqueValue == MapObjectState.Discarded || isStarting || isExiting)
+            if(SectorState.Value == MapObjectState.Discarded || isStarting || isExiting)
             {
                 return;
             }
@@ -186,7 +186,7 @@ namespace UI.AstralMap
             // A main objective counts as completed when either the section or the objective state
             // reports complete or exited; non-main objectives are hidden.
             if (IsMainObjective)
-                SectorState.Value = Section.Complete || Section.Exited || ObjectiveState.UniqueValue == SYSALIN.Game.Scenarios.ObjectiveState.COMPLETE || ObjectiveState.UniqueValue == SYSALIN.Game.Scenarios.ObjectiveState.EXITED ? MapObjectState.Completed : MapObjectState.Active;
+                SectorState.Value = Section.Complete || Section.Exited || ObjectiveState.Value == SYSALIN.Game.Scenarios.ObjectiveState.COMPLETE || ObjectiveState.Value == SYSALIN.Game.Scenarios.ObjectiveState.EXITED ? MapObjectState.Completed : MapObjectState.Active;
             else
                 SectorState.Value = MapObjectState.Hidden;
         }
@@ -197,7 +197,7 @@ namespace UI.AstralMap
         /// </summary>
         public bool DoNotShowHologram()
         {
-            return (SectorState.UniqueValue == MapObjectState.Completed || SectorState.UniqueValue == MapObjectState.Hidden || !isStarting);
+            return (SectorState.Value == MapObjectState.Completed || SectorState.Value == MapObjectState.Hidden || !isStarting);
         }
     }
 }

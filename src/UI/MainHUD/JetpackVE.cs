@@ -68,11 +68,11 @@ namespace UI.MainHUD
                 // remain.
                 ve.ClearClassList();
 
-                (ve as JetpackVE).DashPercent.SetValueSilently(Dash_Percent.GetValueFromBag(bag, cc));
-                (ve as JetpackVE).HUDState.SetValueSilently(HUD_State.GetValueFromBag(bag, cc));
-                (ve as JetpackVE).ColorOverride.SetValueSilently(Color_Override.GetValueFromBag(bag, cc));
-                (ve as JetpackVE)._warnings.SetValueSilently((int)Warning_Show.GetValueFromBag(bag, cc));
-                (ve as JetpackVE)._blinkState.SetValueSilently(Blink_State.GetValueFromBag(bag, cc));
+                (ve as JetpackVE).DashPercent.SetNoNotify(Dash_Percent.GetValueFromBag(bag, cc));
+                (ve as JetpackVE).HUDState.SetNoNotify(HUD_State.GetValueFromBag(bag, cc));
+                (ve as JetpackVE).ColorOverride.SetNoNotify(Color_Override.GetValueFromBag(bag, cc));
+                (ve as JetpackVE)._warnings.SetNoNotify((int)Warning_Show.GetValueFromBag(bag, cc));
+                (ve as JetpackVE)._blinkState.SetNoNotify(Blink_State.GetValueFromBag(bag, cc));
             }
         }
 
@@ -80,11 +80,11 @@ namespace UI.MainHUD
         {
             // Handlers are registered here so every later change to these variables restyles the
             // element.
-            HUDState.WhileModified(SetHUDState);
-            DashPercent.WhileModified(SetDashBarWidth);
-            ColorOverride.WhileModified(SetColorOverride);
-            _warnings.WhileModified(OnWarningSet);
-            _blinkState.WhileModified(SetBlinkState);
+            HUDState.SubscribeAndCall(SetHUDState);
+            DashPercent.SubscribeAndCall(SetDashBarWidth);
+            ColorOverride.SubscribeAndCall(SetColorOverride);
+            _warnings.SubscribeAndCall(OnWarningSet);
+            _blinkState.SubscribeAndCall(SetBlinkState);
         }
 
         #region Visual Stuff

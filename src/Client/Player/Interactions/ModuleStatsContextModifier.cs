@@ -145,7 +145,7 @@ namespace Client.Player.Interactions
             foreach (var entry in collectedDescribingStats)
             {
                 // Within a source, lines are sorted by stat type priority, ascending.
-                entry.Value.Sort((a, b) => StatTypeUtils.GetPriority((StatType)a.TypeId).CompareTo(StatTypeUtils.GetPriority((StatType)b.TypeId)));
+                entry.Value.Sort((a, b) => StatTypeUtils.GetPriority((StatType)a.StatType).CompareTo(StatTypeUtils.GetPriority((StatType)b.StatType)));
                 foreach (var source in entry.Value)
                 {
                     contextInfo.StatsBlock.AppendLine(source.TooltipLine);
@@ -177,7 +177,7 @@ namespace Client.Player.Interactions
                 // A type filter applies only when a list exists and composite weapon mode is off;
                 // in that mode every type passes.
                 if (this._data.WhiteListedTypes != null
-                    && this._data.WhiteListedTypes.Contains(mod.TypeId) == false
+                    && this._data.WhiteListedTypes.Contains(mod.StatType) == false
                     && this._data.CompositeWeaponMode == false)
                 {
                     continue;
@@ -195,7 +195,7 @@ namespace Client.Player.Interactions
                 }
                 else
                 {
-                    nonDescriptiveLines.Add($"    {mod.Source.GetTooltip()}   {StatTypeUtils.ToValueString((StatType)mod.TypeId, mod.Value)}");
+                    nonDescriptiveLines.Add($"    {mod.Source.GetTooltip()}   {StatTypeUtils.ToValueString((StatType)mod.StatType, mod.Value)}");
                 }
             }
         }

@@ -62,7 +62,7 @@ namespace SYSALIN.Game.Scenarios
                   foreach (KeyValuePair<GUIDUnion, List<Player>> pair2 in mutators)
                   {
                      // Keep track of each time we find this skill, but don't re-count the local player here, which will always exist
-                     if (pair.Key.EquivalentTo(pair2.Key) && player != PhotonNetwork.LocalPlayer)
+                     if (pair.Key.Equals(pair2.Key) && player != PhotonNetwork.LocalPlayer)
                      {
                         sharedMutators.IncrementListCount(pair2.Key, player);
                      }
