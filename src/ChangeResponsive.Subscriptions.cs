@@ -20,4 +20,14 @@ public abstract partial class ChangeResponsive<T>
     public void Subscribe(Action<T> reaction) => OnChange += reaction;
 
     public void Unread(Action<T> reaction) => OnChange -= reaction;
+
+    /// <summary>
+    /// Subscribes the reaction and runs it once at once with the current value, so the
+    /// subscriber starts in sync.
+    /// </summary>
+    public void Bind(Action<T> reaction)
+    {
+        Subscribe(reaction);
+        reaction?.Invoke(currentValue);
+    }
 }

@@ -24,11 +24,11 @@ public class MultiOptionClicker : ClickerInteractable
     /// Resolved once and cached; later changes to ControlledValue are not picked up while
     /// memValueCache is set.
     /// </summary>
-    public ChangeResponsiveByte MemberValue => memValueCache ??= ControlledValue.GetMemberValue();
+    public ChangeResponsiveByte MemberValue => memValueCache ??= ControlledValue.Value;
 
     public override void CheckDynamicInitialization()
     {
-        var blockerValue = (bool)ChangeBlocker.GetMemberValue();
+        var blockerValue = (bool)ChangeBlocker.Value;
         SetClickable(blockerValue);
 
         // The initial visual state is pushed only on the first dynamic initialization.

@@ -14,7 +14,7 @@ namespace SYSALIN.Ship.Modules
 
         public void Start()
         {
-            ChangeResponsive.Get().Bind(OnChange);
+            ChangeResponsive.Value.Bind(OnChange);
         }
 
         public void OnChange(byte value)

@@ -5,7 +5,7 @@ using System.Runtime.CompilerServices;
 
 namespace SYSALIN.Utils.SimpleFsm
 {
-    public class SimpleFsm
+    public partial class SimpleFsm
     {
         public readonly IDictionary<State, ICollection<Transition>> states = new Dictionary<State, ICollection<Transition>>();
 

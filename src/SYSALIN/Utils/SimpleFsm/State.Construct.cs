@@ -11,5 +11,14 @@ namespace SYSALIN.Utils.SimpleFsm
             this.onUpdate = onUpdate;
             this.onExit = onExit;
         }
+
+        /// <summary>
+        /// A named state, for logs and lookups by name.
+        /// </summary>
+        public State(string name, StateDelegate onEnter, StateDelegate onUpdate, StateDelegate onExit = null)
+            : this(onEnter, onUpdate, onExit)
+        {
+            this.name = name;
+        }
     }
 }

@@ -1,3 +1,4 @@
+using SimpleFsm = SYSALIN.Utils.SimpleFsm;
 using System;
 using SYSALIN.Game.SpaceObjects.Controllers.ImpulseJumping;
 using SYSALIN.Utils;
