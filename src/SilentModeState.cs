@@ -1,5 +1,6 @@
 /// <summary>
-/// Whether silent mode is on.
+/// Whether silent mode is on, and where its cover stands: Open (the switch reachable, silent
+/// mode off) or Closed (covered, silent mode off and its mods removed).
 /// </summary>
 public enum SilentModeState
 {
@@ -7,5 +8,7 @@ public enum SilentModeState
     /// Inactive is the default value.
     /// </summary>
     Inactive,
-    Active
+    Active,
+    Open,
+    Closed
 }

@@ -39,6 +39,46 @@ public partial class StatMod : IModifierSource {
 	[NonSerialized]
 	public IModifierSource _source;
 
+	public StatMod()
+	{
+	}
+
+	/// <summary>
+	/// A mod of the stat with that id by the amount, combined as the mod type says; tag names the
+	/// stat collection it is meant for.
+	/// </summary>
+	public StatMod(int statType, StatModType modType, float amount, string tag)
+	{
+		Type = statType;
+		Mod = new FloatModifier { Amount = amount, Type = ToModifierType(modType), statType = statType };
+		TargetTag = tag;
+	}
+
+	/// <summary>
+	/// The name of the stat collection the mod is meant for; null for any.
+	/// </summary>
+	[NonSerialized]
+	public string TargetTag;
+
+	/// <summary>
+	/// Flat adds, a percentage adds that share of the base, a percent multiplier multiplies, and a
+	/// final clamp sets the value.
+	/// </summary>
+	public static ModifierType ToModifierType(StatModType modType)
+	{
+		switch (modType)
+		{
+			case StatModType.Percentage:
+				return ModifierType.AdditiveMultiplier;
+			case StatModType.PercentMultiplier:
+				return ModifierType.Multiply;
+			case StatModType.FinalClamp:
+				return ModifierType.Set;
+			default:
+				return ModifierType.Flat;
+		}
+	}
+
 	/// <summary>
 	/// Set once a collection has initialised the mod's dynamic value.
 	/// </summary>

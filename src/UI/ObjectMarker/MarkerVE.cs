@@ -197,7 +197,7 @@ namespace UI.ObjectMarker
             ToggleContainer(false);
             // Data must not be null from here on, though the check above allows it.
             UpdateAffiliation(data.Affiliation, false);
-            if (icon != null && data.Icon != null) icon.style.backgroundImage = data.Icon.texture;
+            if (icon != null && data.Icon != null) icon.style.backgroundImage = data.Icon.Value.texture;
 
             if (border == null)
                 Debug.Log("Failed Init on " + ToString() + " marker");

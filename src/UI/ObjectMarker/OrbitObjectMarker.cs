@@ -105,7 +105,7 @@ namespace UI.ObjectMarker
 
             stealthEffect = AssociatedOrbitObject.GetComponentInChildren<OrbitObjectStealthEffect>();
             if (stealthEffect != null)
-                stealthEffect.OnChanged += ChangeStealth;
+                stealthEffect.OnStealthStateChanged += ChangeStealth;
 
             if (AssociatedOrbitObject.Level != null)
             {
@@ -439,14 +439,14 @@ namespace UI.ObjectMarker
                 if (AssociatedOrbitObject.spaceCraft != null && global::SYSALIN.Client.Player.Player.LocalPlayer.SpaceCraftId !=
                     AssociatedOrbitObject.spaceCraft.Owner.SpaceCraftId)
                 {
-                    stealthEffect.OnChanged -= ChangeStealth;
+                    stealthEffect.OnStealthStateChanged -= ChangeStealth;
                     MarkerHidden = true;
                 }
             }
             else
             {
                 MarkerHidden = false;
-                stealthEffect.OnChanged += ChangeStealth;
+                stealthEffect.OnStealthStateChanged += ChangeStealth;
             }
         }
         
@@ -586,7 +586,7 @@ namespace UI.ObjectMarker
             AssociatedOrbitObject.OnModifiersChanged -= UpdateMaxHP;
 
             if (stealthEffect && stealthEffect != null)
-                stealthEffect.OnChanged -= ChangeStealth;
+                stealthEffect.OnStealthStateChanged -= ChangeStealth;
             
             if (AssociatedOrbitObject.Damage != null)
                 AssociatedOrbitObject.Damage.OnChange -= UpdateIcon;

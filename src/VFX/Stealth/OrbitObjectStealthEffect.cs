@@ -180,5 +180,15 @@ namespace VFX.Stealth
         {
             return Mathf.Approximately(_lastStealthValue, 0f);
         }
+
+        /// <summary>
+        /// True once the effect's object has been destroyed.
+        /// </summary>
+        public bool IsDestroyed => this == null;
+
+        /// <summary>
+        /// True while the effect runs and has hidden its object.
+        /// </summary>
+        public bool IsTrulyActive => enabled && !visible;
     }
 }

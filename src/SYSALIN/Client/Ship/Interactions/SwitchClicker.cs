@@ -65,6 +65,7 @@ namespace SYSALIN.Client.Ship.Interactions
 				OnSwitchedOn?.Invoke();
 			else
 				OnSwitchedOff?.Invoke();
+			onSwitched?.Invoke(newState);
 			_hasDoneFirstInvoke = true;
 		}
 	}

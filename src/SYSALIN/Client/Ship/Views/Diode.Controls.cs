@@ -13,6 +13,21 @@ namespace SYSALIN.Client.Ship.Views
             set => SetPowerState(value);
         }
 
+        /// <summary>
+        /// The level a stepped indicator shows; 0 powers the diode off, any higher level on.
+        /// </summary>
+        public int Power
+        {
+            get => _powerLevel;
+            set
+            {
+                _powerLevel = value;
+                SetPowerState(value > 0);
+            }
+        }
+
+        private int _powerLevel;
+
         public void ToggleDiode(bool on) => SetPowerState(on);
 
         public void SetActive(bool active) => SetPowerState(active);

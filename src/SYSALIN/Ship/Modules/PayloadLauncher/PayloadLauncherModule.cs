@@ -54,7 +54,7 @@ namespace SYSALIN.Ship.Modules.PayloadLauncher
 
             // Hooked up in Start, after every Awake has run, so the indicator exists by then. It
             // is the same method the RPCs call.
-            LaunchStateIndicator.Handler += Change;
+            LaunchStateIndicator.OnChange += Change;
         }
 
         /// <summary>
@@ -62,7 +62,7 @@ namespace SYSALIN.Ship.Modules.PayloadLauncher
         /// </summary>
         public override void OnDestroy()
         {
-            LaunchStateIndicator.Handler -= Change;
+            LaunchStateIndicator.OnChange -= Change;
             Loaders[0].OnPayloadAdded.RemoveListener(OnLoaderPayloadAdded);
             Loaders[0].OnPayloadRemoved.RemoveListener(OnLoaderPayloadRemoved);
         }
@@ -81,7 +81,7 @@ namespace SYSALIN.Ship.Modules.PayloadLauncher
 
         public void Change(bool newVal)
         {
-            LaunchStateIndicator.Val = newVal;
+            LaunchStateIndicator.value = newVal;
         }
 
         public IEnumerator LaunchAllLoadersDelayed()
@@ -104,7 +104,7 @@ namespace SYSALIN.Ship.Modules.PayloadLauncher
                 // A tick with nothing to send writes nothing at all.
                 if (waitingForNextSerialize)
                 {
-                    stream.SendNext(DirectionState.Val);
+                    stream.SendNext(DirectionState.value);
                     waitingForNextSerialize = false;
                 }
             }
@@ -112,7 +112,7 @@ namespace SYSALIN.Ship.Modules.PayloadLauncher
             {
                 // The reader always expects a byte, even on ticks where the writer sent nothing
                 // because waitingForNextSerialize was false.
-                DirectionState.SetValue((byte)stream.ReceiveNext());
+                DirectionState.Set((byte)stream.ReceiveNext());
             }
         }
 
