@@ -21,8 +21,8 @@ public class FlowMarker : MonoBehaviour
     public void Awake()
     {
         this.marker = new ObjectMarkerData(context);
-        this.marker.Type = markerType;
-        this.marker.affiliation = affiliation;
+        this.marker.MarkerType = markerType;
+        this.marker.Affiliation = affiliation;
     }
 
     public void Relocalize(Locale locale)

@@ -35,7 +35,7 @@ namespace Gameplay.TacticalTargeting {
         }
 
         public void OnFocusedItem(MarkerVE ve) {
-            lookedMarker = ve.marker ? ve.marker : null;
+            lookedMarker = ve.marker;
         }
 
         public override void ActionPerformed(InputAction.CallbackContext context) {

@@ -27,6 +27,25 @@ namespace UI.ObjectMarker
 
         public bool Completed = false;
 
+        public Label distanceLabel;
+        public Label labelLabel;
+        public VisualElement uniqueParent;
+
+        public string title;
+        public bool shouldWarn;
+        public string distanceString;
+
+        /// <summary>
+        /// Keeps the objective element's state classes in step with this marker.
+        /// </summary>
+        public void UpdateUniqueParent()
+        {
+            if (uniqueParent == null)
+                return;
+
+            uniqueParent.EnableInClassList("marker-completed", Completed);
+        }
+
         public ExitMarkerVE()
         {
             var assetHandle = Core.Instance.Resources.Loader.LoadAssetSync<VisualTreeAsset>("ExitMarkerVE", "UI");

@@ -65,6 +65,30 @@ namespace UI.ObjectMarker
 
         public ObjectMarkerData Data { get; set; }
 
+        /// <summary>
+        /// The data this element shows; Reset clears it while Data keeps its own reference.
+        /// </summary>
+        public ObjectMarkerData data;
+
+        /// <summary>
+        /// The orbit object marker this element belongs to, if any.
+        /// </summary>
+        public OrbitObjectMarker marker;
+        public object _owner;
+
+        public Vector3 worldPos;
+        public bool cachedPreview;
+        public int health = 1;
+        public bool isInit;
+        public bool destroyed;
+        public bool wasInViewport;
+        public bool removed;
+        public bool disabled;
+        public bool CrewMemberCanCarry;
+        public Label distanceLabel;
+        public Label labelLabel;
+        public VisualElement urgencyIcon;
+
         public override Vector3 WorldPos
         {
             get => worldPos;
@@ -82,7 +106,7 @@ namespace UI.ObjectMarker
 
             // Activity markers get a dashed progress circle; a positive localization key also
             // replaces the icon and marker names with the activity name.
-            if (data != null && data.ObjectMarkerType == ObjectMarkerData.EMarkerType.Activity && data.DataCarrier is Activity activityData)
+            if (data != null && data.MarkerType == ObjectMarkerData.EMarkerType.Activity && data.DataCarrier is Activity activityData)
             {
                 CircleVE circleVE = new CircleVE();
                 circleVE.pickingMode = PickingMode.Ignore;
@@ -191,13 +215,13 @@ namespace UI.ObjectMarker
             if (data != null)
             {
                 this.SetVisibility(data.IsVisible == Tri.Yes);
-                UpdateIcon(data.Icon);
+                UpdateIcon(data.Icon?.Value);
             }
 
             ToggleContainer(false);
             // Data must not be null from here on, though the check above allows it.
             UpdateAffiliation(data.Affiliation, false);
-            if (icon != null && data.Icon != null) icon.style.backgroundImage = data.Icon.texture;
+            if (icon != null && data.Icon != null) icon.style.backgroundImage = data.Icon.Value.texture;
 
             if (border == null)
                 Debug.Log("Failed Init on " + ToString() + " marker");
@@ -268,7 +292,7 @@ namespace UI.ObjectMarker
 
         public virtual void UpdateScanned(bool scanned)
         {
-            data.IsScanned = scanned;
+            data.Scanned.Value = scanned;
 
             if (data.MarkerType == ObjectMarkerData.EMarkerType.NPC)
                 ChangeAggro(scanned ? data.AggroState : ObjectMarkerData.EAggro.Neutral);
@@ -353,6 +377,45 @@ namespace UI.ObjectMarker
             Data.Sprite = null;
         }
 
+        /// <summary>
+        /// Shows or hides the icon container of the marker.
+        /// </summary>
+        public void ToggleContainer(bool state)
+        {
+            _markerContainer?.EnableInClassList(MARKER_CONTAINER_HIDDEN, !state);
+        }
+
+        /// <summary>
+        /// Stores the affiliation and styles the marker with its class; the previous affiliation's
+        /// class is removed.
+        /// </summary>
+        public void UpdateAffiliation(ObjectMarkerData.EAffiliation affiliation, bool animate)
+        {
+            if (data != null)
+            {
+                RemoveFromClassList(data.Affiliation.ToString());
+                data.Affiliation = affiliation;
+            }
+
+            AddToClassList(affiliation.ToString());
+        }
+
+        public void UpdateLabel(string text)
+        {
+            if (labelLabel != null)
+                labelLabel.text = text;
+        }
+
+        public void ToggleUrgencyIcon(bool state)
+        {
+            if (urgencyIcon != null)
+                urgencyIcon.visible = state;
+        }
+
+        public void ShowUrgencyIcon() => ToggleUrgencyIcon(true);
+
+        public void HideUrgencyIcon() => ToggleUrgencyIcon(false);
+
         public void StopAllAnimations()
         {
             StopAbilityAnimation();
@@ -380,7 +443,7 @@ namespace UI.ObjectMarker
             // Markers without a targetable component keep their icon.
             if (targetableComponent == null) return;
 
-            if(data.ObjectMarkerType != ObjectMarkerData.EMarkerType.Vehicle) {
+            if(data.MarkerType != ObjectMarkerData.EMarkerType.Vehicle) {
                 this.icon.style.backgroundImage = new StyleBackground(icon);
                 return;
             }
@@ -415,10 +478,10 @@ namespace UI.ObjectMarker
                 var handle = Core.Directory.GetService<AssetBundleCacheService>().GetSpriteFromBundle(this.Data.IconName);
 
                 if (handle.Result != null) {
-                    this.Data.Icon = handle.Result;
+                    this.Data.Icon.Value = handle.Result;
                 }
 
-                this.icon.style.backgroundImage = new StyleBackground(this.Data.Icon);
+                this.icon.style.backgroundImage = new StyleBackground(this.Data.Icon.Value);
 
                 return;
             }
@@ -442,7 +505,7 @@ namespace UI.ObjectMarker
 
         public void StartAbilityAnimation(ObjectMarkerData markerData)
         {
-            if (markerData.ObjectMarkerType == ObjectMarkerData.EMarkerType.Ability)
+            if (markerData.MarkerType == ObjectMarkerData.EMarkerType.Ability)
             {
                 SetAbilityVisibility(true);
                 abilityBarFill.visible = true;
@@ -515,7 +578,7 @@ namespace UI.ObjectMarker
             if (empoweredLockOnLabel != null) empoweredLockOnLabel.RemoveFromHierarchy();
 
             // The id is the integer part of the target's x position, or -1 without a label.
-            data.lockOnTargetId = lockOnLabel == null ? -1 : (int) data.Transform.position.x;
+            data.lockOnTargetId = lockOnLabel == null ? -1 : (int) data.FollowTarget.position.x;
 
             if (lockOnLabel == null)
                 Debug.LogError($"lock on label i an orbit object marker is null for {data.MarkerName}, it can crash the game");

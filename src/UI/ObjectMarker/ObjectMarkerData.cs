@@ -64,6 +64,17 @@ namespace UI.ObjectMarker
             HullBreach = 1 << 9,
             CarePackage = 1 << 10,
             Urgency = 1 << 11,
+            Activity = 1 << 12,
+            PlayerShip = 1 << 13,
+            NPCShip = 1 << 14,
+            NPCDerelict = 1 << 15,
+            NPC = 1 << 16,
+            Vehicle = 1 << 17,
+            Power = 1 << 18,
+            PiraEncounter = 1 << 19,
+            InProgress = 1 << 20,
+            GhostShip = 1 << 21,
+            DEFAULT = None,
         }
         public EMarkerType MarkerType;
 
@@ -79,6 +90,9 @@ namespace UI.ObjectMarker
             Metem = 1 << 6,
             Wreck = 1 << 7,
             Urgency = 1 << 8,
+            Friendly = 1 << 9,
+            Test = 1 << 10,
+            Any = ~0,
         }
         public EAffiliation Affiliation;
 
@@ -96,7 +110,8 @@ namespace UI.ObjectMarker
             None,
             Player,
             Other,
-            Investigating
+            Investigating,
+            Neutral
         }
         public EAggro AggroState = EAggro.None;
 
@@ -124,6 +139,88 @@ namespace UI.ObjectMarker
         public DefaultableLocalizedString AdditionalText;
 
         public GUIDUnion FollowTargetGuid;
+
+        /// <summary>
+        /// Unique id of the marked object, -1 once looked up and none was found; 0 until looked
+        /// up (see IsCached).
+        /// </summary>
+        public int Id;
+        public int lockOnTargetId = -1;
+        public Tri IsVisible = Tri.Yes;
+        public bool SpawnMarker;
+        public float AbilityTime;
+        public float DistanceToObject;
+
+        /// <summary>
+        /// What the marker stands for (an Activity, a spawner...), read back with pattern tests.
+        /// </summary>
+        public object DataCarrier;
+
+        public string MarkerName;
+        public string IconName;
+        public string SpriteName;
+        public string WorldSpriteName;
+        public string IconBundle;
+        public string SpriteBundle;
+        public string WorldSpriteBundle;
+        public string AdditionalIconPath;
+        public Sprite Sprite;
+
+        public bool shouldScan;
+        public string bestName;
+        public string description;
+        public MarkerCluster cluster;
+
+        public bool DistanceVisibility;
+        public UIDocument Doc;
+        public bool IsInRange;
+        public string MarkerPath;
+        public Transform MarkerTarget;
+        public bool Visibility;
+        public Client.Player.Interactions.ContextInfo ContextInfo;
+
+        /// <summary>
+        /// Markers grouped together on screen; outOfRange tells the tooltip to show the out of
+        /// range text.
+        /// </summary>
+        public class MarkerCluster
+        {
+            public bool outOfRange;
+        }
+
+        public ObjectMarkerData()
+        {
+        }
+
+        /// <summary>
+        /// A marker described by a context info; its name and description follow the info's texts.
+        /// </summary>
+        public ObjectMarkerData(Client.Player.Interactions.ContextInfo contextInfo)
+        {
+            ContextInfo = contextInfo;
+            Localize(null);
+        }
+
+        /// <summary>
+        /// Takes the name and description again from the context info's texts, for the current
+        /// locale.
+        /// </summary>
+        public void Localize(Locale locale)
+        {
+            if (ContextInfo == null)
+                return;
+
+            bestName = ContextInfo.headerTextDefaultable?.GetLocalizedString();
+            description = ContextInfo.bodyTextDefaultable?.GetLocalizedString();
+            MarkerName = bestName;
+        }
+
+        public bool IsNPC => MarkerType.HasFlag(EMarkerType.NPC);
+
+        /// <summary>
+        /// True once the unique id of the marked object has been looked up.
+        /// </summary>
+        public bool IsCached() => Id != 0;
 
         /// <summary>
         /// True only when a lock exists and has reached Locked; a marker with no TargetLock never

@@ -158,7 +158,7 @@ namespace UI.ObjectMarker
             // later.
             UpdateDistanceLabel(d);
 
-            _currentMarkerScanned = d.scanned;
+            _currentMarkerScanned = d.Scanned.Value;
 
             if (d != null && d.shouldScan)
             {
@@ -166,7 +166,7 @@ namespace UI.ObjectMarker
                 levelLabel.style.display = DisplayStyle.Flex;
                 // Replaces the "{0}" token literally instead of using string.Format, so a level of
                 // 3 yields "LVL 3".
-                levelLabel.SetText(levelString.Replace("{0}", d.level.ToString()));
+                levelLabel.SetText(levelString.Replace("{0}", d.Level.Value.ToString()));
             }
             else
             {

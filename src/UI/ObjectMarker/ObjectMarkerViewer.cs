@@ -14,6 +14,28 @@ namespace UI.ObjectMarker
         public const string ThreatIdentifiedForMarkerKey = "ObjectMarkerViewer.ThreatIdentifiedForMarker";
         public const string ThreatNoLongerForMarkerKey = "ObjectMarkerViewer.ThreatNoLongerForMarker";
 
+        /// <summary>
+        /// Icons markers fall back to, by the damage state of their object.
+        /// </summary>
+        public static MarkerDefaultAssets DefaultAssets = new MarkerDefaultAssets();
+
+        /// <summary>
+        /// The fallback icon set; each entry holds the texture drawn as the marker's background.
+        /// </summary>
+        [Serializable]
+        public class MarkerDefaultAssets
+        {
+            public MarkerIcon IconUndamaged = new MarkerIcon();
+            public MarkerIcon IconDamaged = new MarkerIcon();
+            public MarkerIcon IconDestroyed = new MarkerIcon();
+        }
+
+        [Serializable]
+        public class MarkerIcon
+        {
+            public Texture2D Icon;
+        }
+
         public ObjectMarkerData.EMarkerType _hiddenTypes = ObjectMarkerData.EMarkerType.None;
         /// <summary>The markers this viewer hid, so showing them again leaves other hiding alone.</summary>
         public readonly HashSet<ObjectMarkerData> _hiddenByFilter = new HashSet<ObjectMarkerData>();

@@ -30,6 +30,17 @@ namespace UI.ObjectMarker
         public Vector2 _textScaleRange = new Vector2(0.5f, 1f);
         public Photon.Realtime.Player _player;
         public bool _blocked = false;
+        public bool growWhenCentered = true;
+        public bool destroyed;
+        public bool isPlayer;
+
+        /// <summary>
+        /// The document whose template every part of the marker is instantiated from.
+        /// </summary>
+        public UIDocument uIE;
+        public VisualElement container = new VisualElement();
+        public List<VisualElement> _labels = new List<VisualElement>();
+        public VisualElement _logo = new VisualElement();
 
         public ObjectMarkerData Data
         {
@@ -41,7 +52,7 @@ namespace UI.ObjectMarker
         {
             get
             {
-                return HelperVEController.Instance.GetWorldPosition(_data.point, Offset);
+                return HelperVEController.Instance.GetWorldPosition(_data.WorldPos, Offset);
             }
         }
 
@@ -185,7 +196,7 @@ namespace UI.ObjectMarker
             {
                 container.visible = state;
                 container.SetEnabled(state);
-                PickingMode = state ? PickingMode.Ignore : PickingMode.Ignore;
+                pickingMode = state ? PickingMode.Ignore : PickingMode.Ignore;
             }
             else
             {

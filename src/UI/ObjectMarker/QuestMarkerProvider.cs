@@ -115,15 +115,15 @@ namespace UI.ObjectMarker
 
                     // Ghost ships are reset by clearing Investigated; other objects get their id
                     // reset to -1 and are reactivated.
-                    if (objectMarkerData.ObjectMarkerType == ObjectMarkerData.EMarkerType.GhostShip)
+                    if (objectMarkerData.MarkerType == ObjectMarkerData.EMarkerType.GhostShip)
                     {
-                        var gs = objectMarkerData.Transform.GetComponent<GhostShip>();
+                        var gs = objectMarkerData.FollowTarget.GetComponent<GhostShip>();
                         gs.Investigated = false;
                     }
                     else
                     {
                         objectMarkerData.Id = -1;
-                        objectMarkerData.Transform.gameObject.SetActive(true);
+                        objectMarkerData.FollowTarget.gameObject.SetActive(true);
                     }
                 }
             }
@@ -158,7 +158,7 @@ namespace UI.ObjectMarker
             {
                 if (markerData == null) continue;
 
-                switch (markerData.ObjectMarkerType)
+                switch (markerData.MarkerType)
                 {
                     // Markers for NPC spawners that are already destroyed get no memento and stay
                     // in the list.
@@ -169,7 +169,7 @@ namespace UI.ObjectMarker
                     case ObjectMarkerData.EMarkerType.NPCShip:
                     case ObjectMarkerData.EMarkerType.NPCDerelict:
                         CreateMemento(obj, markerData, ObjectMarkerData.EAffiliation.Neutral,
-                            obj.markerText, markerData.ObjectMarkerType switch
+                            obj.markerText, markerData.MarkerType switch
                             {
                                 ObjectMarkerData.EMarkerType.PlayerShip => obj.iconPlayer,
                                 ObjectMarkerData.EMarkerType.NPCShip => obj.iconNPC,
@@ -210,7 +210,7 @@ namespace UI.ObjectMarker
                     }
                 }
 
-                if (markerData.ObjectMarkerType == ObjectMarkerData.EMarkerType.Activity)
+                if (markerData.MarkerType == ObjectMarkerData.EMarkerType.Activity)
                 {
                     if (markerData.DataCarrier is Activity activityData)
                     {
@@ -277,9 +277,9 @@ namespace UI.ObjectMarker
             // transform, or -1 if none.
             if (!data.IsCached())
             {
-                if (data.Transform == null) return;
+                if (data.FollowTarget == null) return;
                 
-                PlatformUniqueIDComponent obj = data.Transform != null ? data.Transform.GetComponentInChildren<PlatformUniqueIDComponent>() : null;
+                PlatformUniqueIDComponent obj = data.FollowTarget != null ? data.FollowTarget.GetComponentInChildren<PlatformUniqueIDComponent>() : null;
                 data.Id = obj != null ? obj.UID : -1;
             }
             
@@ -349,7 +349,7 @@ namespace UI.ObjectMarker
 
             // Pira encounter markers are kept and shown again instead of removed, with a memento
             // of their type.
-            if (value.ObjectMarkerType == ObjectMarkerData.EMarkerType.PiraEncounter)
+            if (value.MarkerType == ObjectMarkerData.EMarkerType.PiraEncounter)
             {
                 markerMementos.TryAdd(value, new MarkerMemento
                 {
@@ -426,7 +426,7 @@ namespace UI.ObjectMarker
             MementoObject.AdditionalText = additionalText;
 
             // A null old icon leaves the current icon in place.
-            if (oldIcon != null) MementoObject.Icon = oldIcon;
+            if (oldIcon != null) MementoObject.Icon.Value = oldIcon;
             MementoObject.MarkerType = markerType;
             MementoObject.Affiliation = affiliation;
         }

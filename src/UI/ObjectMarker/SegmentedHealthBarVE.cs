@@ -10,7 +10,7 @@ namespace UI.ObjectMarker
     /// Health bar split into pips of pipCapacity points each. Pips are pooled and reused as the
     /// maximum value changes.
     /// </summary>
-    public class SegmentedHealthBarVE : VisualElement
+    public partial class SegmentedHealthBarVE : VisualElement
     {
         public class SegmentedUxmlTraits : VisualElement.UxmlTraits
         {

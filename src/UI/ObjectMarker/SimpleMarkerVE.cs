@@ -22,7 +22,7 @@ namespace UI.ObjectMarker
         {
             get
             {
-                return HelperVEController.Instance.GetWorldPosition(_data.point, Vector3.zero);
+                return HelperVEController.Instance.GetWorldPosition(_data.WorldPos, Vector3.zero);
             }
         }
         

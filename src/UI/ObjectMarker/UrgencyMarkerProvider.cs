@@ -225,8 +225,8 @@ namespace UI.ObjectMarker
             if (_markerVe == null)
                 CreateMarker();
             
-            _markerData.Transform = target;
-            _markerVe.WorldPos = target.position;
+            _markerData.FollowTarget = target;
+            _markerVe.worldPos = target.position;
             
             _markerVe.UpdateIcon(info.Icon);
             _markerVe.UpdateLabel(info.Label);
@@ -367,7 +367,7 @@ namespace UI.ObjectMarker
                         Vector3 worldPos = _markerVe.WorldPos;
                         Vector3 trans = _markerTargets[EUrgencyMarkerTargetSource.ShipCore].position;
                         if (worldPos != trans)
-                            _markerVe.WorldPos = _markerTargets[EUrgencyMarkerTargetSource.ShipCore].position;
+                            _markerVe.worldPos = _markerTargets[EUrgencyMarkerTargetSource.ShipCore].position;
                     }
                     
                     return;
@@ -379,7 +379,7 @@ namespace UI.ObjectMarker
                 CheckConditions();
 
                 if (MarkerOnShipCore())
-                    _markerVe.WorldPos = _markerTargets[EUrgencyMarkerTargetSource.ShipCore].position;
+                    _markerVe.worldPos = _markerTargets[EUrgencyMarkerTargetSource.ShipCore].position;
             }
 
         }
@@ -397,7 +397,7 @@ namespace UI.ObjectMarker
                 CheckConditions();
                 
                 if (MarkerOnHomunculus())
-                    _markerVe.WorldPos = carryable.transform.position;
+                    _markerVe.worldPos = carryable.transform.position;
             }
         }
         
@@ -429,10 +429,10 @@ namespace UI.ObjectMarker
 
             // Both checks run and the later match wins the position.
             if (MarkerOnBreakers())
-                _markerVe.WorldPos = _markerTargets[EUrgencyMarkerTargetSource.ShipPowerBreaker].position;
+                _markerVe.worldPos = _markerTargets[EUrgencyMarkerTargetSource.ShipPowerBreaker].position;
             
             if (MarkerOnPowerButton())
-                _markerVe.WorldPos = _markerTargets[EUrgencyMarkerTargetSource.ShipPowerButton].position;  
+                _markerVe.worldPos = _markerTargets[EUrgencyMarkerTargetSource.ShipPowerButton].position;  
         }
         
         public void OnPowerBreakerStateChanged(bool breakerOn)
@@ -471,7 +471,7 @@ namespace UI.ObjectMarker
                 if (MarkerOnShipCore())
                 {
                     if (_markerVe.WorldPos != _markerTargets[EUrgencyMarkerTargetSource.ShipCore].position)
-                        _markerVe.WorldPos = _markerTargets[EUrgencyMarkerTargetSource.ShipCore].position;
+                        _markerVe.worldPos = _markerTargets[EUrgencyMarkerTargetSource.ShipCore].position;
                 }
             }
             else
@@ -480,12 +480,12 @@ namespace UI.ObjectMarker
                 CheckConditions();
                 
                 if (MarkerOnHomunculus())
-                    _markerVe.WorldPos = _homunculus.transform.position;
+                    _markerVe.worldPos = _homunculus.transform.position;
                 
                 if (MarkerOnShipCore())
                 {
                     if (_markerVe.WorldPos != _markerTargets[EUrgencyMarkerTargetSource.ShipCore].position)
-                        _markerVe.WorldPos = _markerTargets[EUrgencyMarkerTargetSource.ShipCore].position;
+                        _markerVe.worldPos = _markerTargets[EUrgencyMarkerTargetSource.ShipCore].position;
                 }
 
             }
