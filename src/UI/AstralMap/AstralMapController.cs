@@ -251,7 +251,7 @@ namespace UI.AstralMap
         {
             foreach (UIObjective o in _uiObjectives)
             {
-                if (o.sector != _selector._current)
+                if (o.Sector != _selector._current)
                 {
                     o.SetState(UIObjective.MapObjectState.Default);
                     continue;
@@ -464,7 +464,7 @@ namespace UI.AstralMap
                     break;
             }
 
-            UIObjective oo = _uiObjectives.Find(x => x.sector == ServiceLocator.Instance.Get<ScenarioService>().CurrentObjective.owner.sector);
+            UIObjective oo = _uiObjectives.Find(x => x.Sector == ServiceLocator.Instance.Get<ScenarioService>().CurrentObjective.owner.sector);
             if (oo != null)
             {
                 oo.SetState(updatedState);
@@ -476,13 +476,13 @@ namespace UI.AstralMap
                     GameSessionSection s = _startingSector ? ServiceLocator.Instance.Get<QuestProgressService>().First : ServiceLocator.Instance.Get<QuestProgressService>().Last;
                     for (int index = _currentProgressionHistory.Count - 1; index >= 0; index--)
                     {
-                        if (s.context != _currentProgressionHistory[index].sector.name)
+                        if (s.context != _currentProgressionHistory[index].Sector.name)
                         {
                             continue;
                         }
 
                         _currentProgressionHistory[index].SetState(updatedState);
-                        oo = _uiObjectives.Find(x => x.sector == _currentProgressionHistory[index].sector);
+                        oo = _uiObjectives.Find(x => x.Sector == _currentProgressionHistory[index].Sector);
                         if (oo != null)
                         {
                             oo.SetState(updatedState);
@@ -508,7 +508,7 @@ namespace UI.AstralMap
                 {
                     bool state = _sectorDisplay.GetInstance(ServiceLocator.Instance.Get<ScenarioService>().CurrentObjective.owner).GetState(ObjectiveState.Reveal);
 
-                    if (uiObjective.sector == ServiceLocator.Instance.Get<ScenarioService>().CurrentObjective.owner.sector)
+                    if (uiObjective.Sector == ServiceLocator.Instance.Get<ScenarioService>().CurrentObjective.owner.sector)
                         continue;
 
                     // While the current objective is revealed, every other sector shows Seen;
@@ -608,7 +608,7 @@ namespace UI.AstralMap
         {
             foreach (UIObjective objective in _currentProgressionHistory)
             {
-                objective.SetState(current.context == objective.sector.name ? UIObjective.MapObjectState.Selected : UIObjective.MapObjectState.Default);
+                objective.SetState(current.context == objective.Sector.name ? UIObjective.MapObjectState.Selected : UIObjective.MapObjectState.Default);
             }
 
             if (_endless)
@@ -680,14 +680,14 @@ namespace UI.AstralMap
             // applied, so earlier highlights do not remain.
             _uiObjectives.ForEach(x => x.SetState(UIObjective.MapObjectState.Default));
 
-            _exitSector = target.sector;
+            _exitSector = target.Sector;
 
             if (next != null)
             {
                 Debug.Log("NEXT InitSections next");
                 string name = next.context;
-                UIObjective currentObjective = _uiObjectives.Find(x => x.sector == ServiceLocator.Instance.Get<QuestProgressService>().Current.objective.owner.sector);
-                UIObjective nextObjective = _uiObjectives.Find(x => x.sector.name == name);
+                UIObjective currentObjective = _uiObjectives.Find(x => x.Sector == ServiceLocator.Instance.Get<QuestProgressService>().Current.objective.owner.sector);
+                UIObjective nextObjective = _uiObjectives.Find(x => x.Sector.name == name);
                 if (currentObjective != null && nextObjective != null)
                 {
                     switch (currentObjective.ObjectiveType)
@@ -720,7 +720,7 @@ namespace UI.AstralMap
 
                         // Section context names may contain spaces that sector names lack, so they
                         // are removed before comparing.
-                        UIObjective previousObjective = _uiObjectives.Find(x => x.sector.name == current.progression.Sections[_progressionPanel._sectionIndex - 1].context.Replace(" ", string.Empty));
+                        UIObjective previousObjective = _uiObjectives.Find(x => x.Sector.name == current.progression.Sections[_progressionPanel._sectionIndex - 1].context.Replace(" ", string.Empty));
                         if (previousObjective != null)
                         {
                             previousObjective.State = UIObjective.MapObjectState.Selected;
@@ -996,7 +996,7 @@ namespace UI.AstralMap
 
                 foreach (SpaceStationComponent spaceStationComponent in SolarSystemComponent.ForSoleStation)
                 {
-                    UIObjective uio = UIObjectives.Find(x => x.sector == spaceStationComponent.Sector);
+                    UIObjective uio = UIObjectives.Find(x => x.Sector == spaceStationComponent.Sector);
 
                     // Throws if a station's sector has no map object, because Find returns null.
                     if (uio.Scanned)
@@ -1062,7 +1062,7 @@ namespace UI.AstralMap
         public void Focus(UIObjective obj, bool zoomIn)
         {
             // An exit sector that has not been seen yet cannot be focused.
-            if (obj.ObjectiveType == global::UIObjective.ObjType.Exit && obj.sector && obj.sector.ad_map != null && !obj.sector.ad_map.seen)
+            if (obj.ObjectiveType == UIObjective.ObjType.Exit && obj.Sector && obj.Sector.ad_map != null && !obj.Sector.ad_map.seen)
                 return;
 
             //if this function is used when not in session, dont reset preview focused objs
@@ -1125,7 +1125,7 @@ namespace UI.AstralMap
         
         public UIObjective GetObjective(GameSessionSector sector)
         {
-            return _uiObjectives.Find(s => s.sector == sector);
+            return _uiObjectives.Find(s => s.Sector == sector);
         }
 
         public bool IsObjectiveCompleted(UIObjective obj)

@@ -37,13 +37,13 @@ namespace UI.AstralMap
 
             foreach (UIObjective sector in objs)
             {
-                if (sector.PreviewObject)
+                if (sector.Preview)
                 {
-                    _activePreviews.Add(sector.PreviewObject);
+                    _activePreviews.Add(sector.Preview);
 
-                    sector.PreviewObject.transform.localScale = new Vector3(UnselectedScale, UnselectedScale, UnselectedScale);
+                    sector.Preview.transform.localScale = new Vector3(UnselectedScale, UnselectedScale, UnselectedScale);
 
-                    sector.PreviewObject.SetActive(false);
+                    sector.Preview.SetActive(false);
 
                     continue;
                 }
@@ -81,7 +81,7 @@ namespace UI.AstralMap
 
         public void UpdateState(UIObjective a)
         {
-            GameObject preview = _activePreviews.Find(x => x == a.PreviewObject);
+            GameObject preview = _activePreviews.Find(x => x == a.Preview);
 
             if (!preview)
                 return;
@@ -130,7 +130,7 @@ namespace UI.AstralMap
 
             preview.GetComponent<Animator>().SetBool(HOVERED_STATE, false);
 
-            obj.PreviewObject = preview;
+            obj.Preview = preview;
 
             preview.GetComponent<ItemHover>()._localSpaceTarget = obj.transform.position;
             preview.GetComponent<ItemHover>()._setToTransform = true;
@@ -146,12 +146,12 @@ namespace UI.AstralMap
 
             AstralMapModelColorHandler amh = preview.GetComponent<AstralMapModelColorHandler>();
             if (SceneGeneration.Get._isSolarRunning)
-                amh.UpdateColor(obj.sector.system_mod.SolarSystemDifficulty);
+                amh.UpdateColor(obj.Sector.system_mod.SolarSystemDifficulty);
         }
 
         public void SetAtRotPos(UIObjective obj)
         {
-            GameObject prev = obj.PreviewObject;
+            GameObject prev = obj.Preview;
             prev.transform.position = ExitAnchor.position;
             prev.transform.SetParent(ExitAnchor);
         }
@@ -162,7 +162,7 @@ namespace UI.AstralMap
                 return;
 
             // When obj has no active preview, preview is null and reading its components throws.
-            GameObject preview = _activePreviews.Find(x => x == obj.PreviewObject);
+            GameObject preview = _activePreviews.Find(x => x == obj.Preview);
 
             foreach (GameObject previews in _activePreviews)
             {
@@ -183,7 +183,7 @@ namespace UI.AstralMap
             // tint updates apply to it.
             _currentSun.transform.localScale = new Vector3(FocusScale, FocusScale, FocusScale);
 
-            if (_focusedObj && preview == _focusedObj.PreviewObject)
+            if (_focusedObj && preview == _focusedObj.Preview)
             {
                 preview.SetActive(true);
             }
@@ -199,7 +199,7 @@ namespace UI.AstralMap
         public void Highlight(UIObjective obj, bool state)
         {
             UIObjective.MapObjectState s = obj._objState;
-            SetPreviewState(obj.PreviewObject, s == UIObjective.MapObjectState.Selected || s == UIObjective.MapObjectState.Completed);
+            SetPreviewState(obj.Preview, s == UIObjective.MapObjectState.Selected || s == UIObjective.MapObjectState.Completed);
         }
 
         public void InSectorUnfocus()
@@ -212,7 +212,7 @@ namespace UI.AstralMap
 
         public void TargetFocus(UIObjective obj)
         {
-            GameObject preview = _activePreviews.Find(x => x == obj.PreviewObject);
+            GameObject preview = _activePreviews.Find(x => x == obj.Preview);
             if(preview)
                 preview.transform.localScale = new Vector3(FocusScale, FocusScale, FocusScale);
 
@@ -222,7 +222,7 @@ namespace UI.AstralMap
         public void TargetUnfocus()
         {
             // Throws when nothing is focused, because _focusedObj is null.
-            GameObject preview = _activePreviews.Find(x => x == _focusedObj.PreviewObject);
+            GameObject preview = _activePreviews.Find(x => x == _focusedObj.Preview);
             if (preview)
             {
                 // The selected preview keeps its size when focus leaves it.

@@ -48,18 +48,18 @@ namespace UI.AstralMap
                         var edge = objective1.edges[i];
                         if(edge.field != null)
                         {
-                            if (objective1.sector == (GameSessionSector)edge.field)
+                            if (objective1.Sector == (GameSessionSector)edge.field)
                             {
                                 for (int j = 0; j < 8; j++)
                                 {
                                     var edge2 = objective2.edges[j];
                                     if (edge2.field != null || !objective1.posCandidateHistory.ContainsKey(j))
                                     {
-                                        if (objective2.sector == (GameSessionSector)edge2.field)
+                                        if (objective2.Sector == (GameSessionSector)edge2.field)
                                         {
                                             // Pairs that share the same original definition are
                                             // not linked.
-                                            if (edge2.field.original_definition == objective1.sector.original_definition)
+                                            if (edge2.field.original_definition == objective1.Sector.original_definition)
                                             {
                                                 continue;
                                             }
@@ -85,11 +85,11 @@ namespace UI.AstralMap
                 item.Hide();
 
                 // Throws if an endpoint's sector has no objective in _objectives.
-                _objectives.Find(x => x.sector == item._from.sector)._outPath = item;
-                _objectives.Find(x => x.sector == item._to.sector)._inPath = item;
+                _objectives.Find(x => x.Sector == item._from.sector)._outPath = item;
+                _objectives.Find(x => x.Sector == item._to.sector)._inPath = item;
 
-                item.UpdateConnection(_objectives.Find(x => x.sector == item._from.sector),
-                    _objectives.Find(x => x.sector == item._to.sector), _container, false);
+                item.UpdateConnection(_objectives.Find(x => x.Sector == item._from.sector),
+                    _objectives.Find(x => x.Sector == item._to.sector), _container, false);
             }
         }
 

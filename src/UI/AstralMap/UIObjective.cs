@@ -16,7 +16,7 @@ namespace UI.AstralMap
     /// views can react when it changes.
     /// </summary>
     [System.Serializable]
-    public class UIObjective
+    public partial class UIObjective
     {
         public enum MapObjectState
         {
@@ -25,7 +25,11 @@ namespace UI.AstralMap
             Inactive,
             Hidden,
             Discarded,
-            Target
+            Target,
+            None,
+            Default,
+            Seen,
+            Selected
         }
 
         public EventVariable<Vector2> RadialPos;
