@@ -246,7 +246,7 @@ public class MutatorsSelectionMenu : IInRoomCallbacks
                 
                 var info = metaItem.AssetRef.GetContextInfo();
                 
-                tooltip.hoverData = new ContextHoverData(info, EContextInteractionType.Hover);
+                tooltip.Data = new ContextHoverData(info, EContextInteractionType.Hover);
             }
             
             // The toggle is cleared only for a locked, non-claimable, non-forced mutator that is
@@ -482,7 +482,7 @@ public class MutatorsSelectionMenu : IInRoomCallbacks
 
         _mainMutatorTooltips[guid] = e.AttachTooltip(new MutatorTooltipVE());
 
-        _mainMutatorTooltips[guid].hoverData = new ContextHoverData(info, EContextInteractionType.Hover);
+        _mainMutatorTooltips[guid].Data = new ContextHoverData(info, EContextInteractionType.Hover);
         
         return toggle;
     }

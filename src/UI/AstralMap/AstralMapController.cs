@@ -204,7 +204,7 @@ namespace UI.AstralMap
 
             // Throws if no map object has the Exit type, because Find returns null before .sector
             // is read.
-            _exitSector = _uiObjectives.Find(x => x.ObjectiveType == UIObjective.ObjType.Exit).sector;
+            _exitSector = _uiObjectives.Find(x => x.ObjectiveType == UIObjective.ObjType.Exit).Sector;
         }
 
         /// <summary>
@@ -837,7 +837,7 @@ namespace UI.AstralMap
                     this._gameStart = true;
                 }
                 // Throws if no map object has the Exit type.
-                this._exitSector = this._uiObjectives.Find((UIObjective x) => x.ObjectiveType == UIObjective.ObjType.Exit).sector;
+                this._exitSector = this._uiObjectives.Find((UIObjective x) => x.ObjectiveType == UIObjective.ObjType.Exit).Sector;
             }
         }
 

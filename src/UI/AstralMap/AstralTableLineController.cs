@@ -85,11 +85,11 @@ namespace UI.AstralMap
                 item.Hide();
 
                 // Throws if an endpoint's sector has no objective in _objectives.
-                _objectives.Find(x => x.Sector == item._from.sector)._outPath = item;
-                _objectives.Find(x => x.Sector == item._to.sector)._inPath = item;
+                _objectives.Find(x => x.Sector == item._from.Sector)._outPath = item;
+                _objectives.Find(x => x.Sector == item._to.Sector)._inPath = item;
 
-                item.UpdateConnection(_objectives.Find(x => x.Sector == item._from.sector),
-                    _objectives.Find(x => x.Sector == item._to.sector), _container, false);
+                item.UpdateConnection(_objectives.Find(x => x.Sector == item._from.Sector),
+                    _objectives.Find(x => x.Sector == item._to.Sector), _container, false);
             }
         }
 

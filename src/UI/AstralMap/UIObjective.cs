@@ -144,7 +144,7 @@ namespace UI.AstralMap
         /// Null without a section; with one, MainObjectiveIndex must be within the section's
         /// objective list.
         /// </summary>
-        public Objective Objective => Section ? Section.Objectives[MainObjectiveIndex] : null;
+        public Objective Objective => Section != null ? Section.Objectives[MainObjectiveIndex] : null;
 
         public GameObject Preview
         {

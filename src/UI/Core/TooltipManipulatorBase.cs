@@ -4,7 +4,7 @@ using UnityEngine.UIElements;
 
 namespace UI.Core
 {
-    public class TooltipManipulatorBase<TooltipVEType, DataType> : Manipulator where TooltipVEType : TooltipBaseVE
+    public partial class TooltipManipulatorBase<TooltipVEType, DataType> : Manipulator where TooltipVEType : TooltipBaseVE
     {
         public IToolTipDataProvider<DataType> targetDataProvider;
         public VisualElement _currentTarget;

@@ -19,6 +19,8 @@ namespace UI.MainHUD
         CodexRewards,
         JetpackWarning,
         ClassAbility,
-        ThreatPanel
+        ThreatPanel,
+        Keybinds,
+        PirateBounty
     }
 }

@@ -9,6 +9,14 @@ namespace UI.MainHUD
         InPlayerShip,
         InSpace,
         InWreck,
-        InDanger
+        InDanger,
+        Locked,
+        OutSide,
+        Upside,
+        Downside,
+        Upward,
+        Horizontal,
+        SemiDownward,
+        Downward
     }
 }

@@ -15,6 +15,16 @@ namespace UI.MainHUD
         Radiation = 1 << 3,
         Dash = 1 << 4,
         Malfunction = 1 << 5,
-        GravityZone = 1 << 6
+        GravityZone = 1 << 6,
+        TargetLocked = 1 << 7,
+        CantFly = 1 << 8,
+        LocalPlayerWarnedAsDeserter = 1 << 9,
+        LowPlayerOxygen = 1 << 10,
+        SpaceLocation = 1 << 11,
+        ExceedingLimits = 1 << 12,
+        Overspeed = 1 << 13,
+        PlayerEad = 1 << 14,
+        Power = 1 << 15,
+        SpaceEad = 1 << 16
     }
 }

@@ -111,7 +111,7 @@ namespace UI.ObjectMarker
                 CircleVE circleVE = new CircleVE();
                 circleVE.pickingMode = PickingMode.Ignore;
                 circleVE.segments = 1;
-                circleVE.thickness = 1.7f;
+                circleVE.LineWidth = 1.7f;
                 circleVE.dashedLine = true;
                 circleVE.SetStartEnd(5, 4.7f);
                 circleVE.AddToClassList(nameof(progressCircle));

@@ -102,7 +102,7 @@ namespace UI.Ping
 
         public void SharePing(PingDefinition pingDefinition, PingTargetInfo pingTargetInfo)
         {
-            Debug.Log($"Call RPC SharedPing {photonView.ViewID} {pingTargetInfo.Item.ParentCollection.photonView.ViewID}");
+            Debug.Log($"Call RPC SharedPing {photonView.ViewID} {pingTargetInfo.Item.Parent.photonView.ViewID}");
 
             // This copy is used only on the offline path.
             PingTargetInfo info = new PingTargetInfo { Item = pingTargetInfo.Item, PingDefinitionIndex = pingTargetInfo.PingDefinitionIndex, Position = pingTargetInfo.Position };
@@ -115,7 +115,7 @@ namespace UI.Ping
                     // The item is sent as its collection's ViewID plus its list index, because
                     // object references cannot cross the network. Every client must therefore hold
                     // the same item order.
-                    photonView.RPC(nameof(SharedPing), RpcTarget.All, pingTargetInfo.Item.ParentCollection.photonView.ViewID, pingTargetInfo.Item.ParentCollection.items.IndexOf(pingTargetInfo.Item), pingTargetInfo.PingDefinitionIndex, pingTargetInfo.Position);
+                    photonView.RPC(nameof(SharedPing), RpcTarget.All, pingTargetInfo.Item.Parent.photonView.ViewID, pingTargetInfo.Item.ParentCollection.items.IndexOf(pingTargetInfo.Item), pingTargetInfo.PingDefinitionIndex, pingTargetInfo.Position);
                 });
             }
             else

@@ -17,6 +17,16 @@ namespace UI.Ping
         [SerializeField] public Transform pingLocation;
         [SerializeField] public int index;
         [SerializeReference] public System.Collections.Generic.List<PingClearCondition> clearConditions;
+
+        /// <summary>
+        /// Lower values win when several items are hit by one ping.
+        /// </summary>
+        [SerializeField] public int priority;
+
+        /// <summary>
+        /// The pings this item offers, picked by index.
+        /// </summary>
+        [SerializeField] public System.Collections.Generic.List<PingDefinition> PingDefinitons = new System.Collections.Generic.List<PingDefinition>();
         #endregion
 
         #region properties
@@ -51,6 +61,18 @@ namespace UI.Ping
         }
 
         public string DisplayText { get { return null; } }
+
+        /// <summary>
+        /// The object the item belongs to and is pinged on: its collection.
+        /// </summary>
+        public PingableItemCollection container => Parent;
+
+        /// <summary>
+        /// A destroyed item counts as dead, so its pings are taken down.
+        /// </summary>
+        public virtual bool Dead => IsDestroyed();
+
+        public bool IsDestroyed() => this == null;
         #endregion
 
         public void Start()

@@ -37,7 +37,7 @@ namespace UI.Ping
 
         public override void Pinged()
         {
-            item.ClearCondition();
+            item.ClearPing();
         }
 
         public override void Dispose()
@@ -80,7 +80,7 @@ namespace UI.Ping
             // may already be gone.
             if (d && d.IsRepaired)
             {
-                item.ClearCondition();
+                item.ClearPing();
             }
         }
     }
@@ -112,7 +112,7 @@ namespace UI.Ping
 
         public override void Pinged()
         {
-            item.ClearCondition();
+            item.ClearPing();
         }
     }
 
@@ -146,7 +146,7 @@ namespace UI.Ping
             // the repair completes leaves the ping in place.
             if (hullbreach && hullbreach.repaired)
             {
-                item.ClearCondition();
+                item.ClearPing();
             }
         }
     }
@@ -211,7 +211,7 @@ namespace UI.Ping
 
         public override void Pinged()
         {
-            item.ClearCondition();
+            item.ClearPing();
         }
 
         public override void Dispose()
@@ -246,7 +246,7 @@ namespace UI.Ping
 
         public override void Pinged()
         {
-            item.ClearCondition();
+            item.ClearPing();
         }
 
         public override void Dispose()
@@ -279,7 +279,7 @@ namespace UI.Ping
                 // time later.
                 item.container.StopCoroutine(c);
             }
-            item.ClearCondition();
+            item.ClearPing();
         }
 
         public override void Dispose()
@@ -293,7 +293,7 @@ namespace UI.Ping
         public IEnumerator Delay(float time)
         {
             yield return new WaitForSeconds(time);
-            item.ClearCondition();
+            item.ClearPing();
         }
     }
 }

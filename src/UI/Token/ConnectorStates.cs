@@ -11,6 +11,9 @@ namespace UI.Token
         Down = 1 << 0,
         DownLong = 1 << 1,
         DownLeft = 1 << 2,
-        DownRight = 1 << 3
+        DownRight = 1 << 3,
+        NONE = 0,
+        UP = 1 << 4,
+        UPDOWN = UP | Down
     }
 }

@@ -35,7 +35,7 @@ namespace UI.Token
         public readonly StyleFlagDictionary<ConnectorStates> ConnectorClasses = new StyleFlagDictionary<ConnectorStates>
         {
             [ConnectorStates.UP] = new StyleFlagState(CONNECTOR: "connector-up"),
-            [ConnectorStates.DOWN] = new StyleFlagState(CONNECTOR: "connector-down"),
+            [ConnectorStates.Down] = new StyleFlagState(CONNECTOR: "connector-down"),
             [ConnectorStates.UPDOWN] = new StyleFlagState(CONNECTOR: "connector-both"),
             [ConnectorStates.NONE] = new StyleFlagState(CONNECTOR: "connector-none")
         };
@@ -798,7 +798,7 @@ namespace UI.Token
 
             public UxmlEnumAttributeDescription<ConnectorStates> ConnectorsAttr =
                 new UxmlEnumAttributeDescription<ConnectorStates>
-                    { name = CONNECTOR, defaultValue = ConnectorStates.DOWN };
+                    { name = CONNECTOR, defaultValue = ConnectorStates.Down };
 
             public UxmlBoolAttributeDescription HUDAbilityAttr = new UxmlBoolAttributeDescription
                 { name = "is-hud-buff", defaultValue = false };

@@ -300,7 +300,7 @@ namespace UI.Token
                 _perksVEs.FindAll(ve => ve.PerkData.PerkRequired == perk.PerkData);
 
             var connection = ConnectorStates.NONE;
-            connection |= ConnectorStates.DOWN;
+            connection |= ConnectorStates.Down;
 
             var currentRow = perk.Row;
 

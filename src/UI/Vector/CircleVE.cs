@@ -10,7 +10,7 @@ namespace UI.Vector
     /// Arc or ring drawn with Painter2D into a VectorImage, then drawn as one image in
     /// GenerateVisualContent.
     /// </summary>
-    public class CircleVE : VectorVE
+    public partial class CircleVE : VectorVE
     {
         public class CircleTraits : VectorTraits
         {

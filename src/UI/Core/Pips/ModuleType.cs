@@ -7,6 +7,8 @@ namespace SYSALIN.Ship.Modules
     public enum ModuleType
     {
         None,
-        Thruster
+        Thruster,
+        Hack,
+        Transponder
     }
 }
