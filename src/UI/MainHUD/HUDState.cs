@@ -17,6 +17,9 @@ namespace UI.MainHUD
         Upward,
         Horizontal,
         SemiDownward,
-        Downward
+        Downward,
+        Alwaysvisible,
+        VisibleOnDash,
+        Alwayshidden
     }
 }

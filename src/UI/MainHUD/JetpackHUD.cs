@@ -153,14 +153,14 @@ namespace UI.MainHUD
             // Horizontal feedback shows only when pushing forward while Upside, or backward while
             // Downside, and only once the dash cooldown has run out.
             _jetpackVe.SetHorizontalFeedbackVisibility(
-                ((_jetpackAbility.CharacterInput.RawMovement.y > 0 && _jetpackVe.HUDState == HUDState.Upside) ||
-                 (_jetpackAbility.CharacterInput.RawMovement.y < 0 && _jetpackVe.HUDState == HUDState.Downside)) &&
+                ((_jetpackAbility.CharacterInput.RawMovement.y > 0 && _jetpackVe.HUDState.Value == HUDState.Upside) ||
+                 (_jetpackAbility.CharacterInput.RawMovement.y < 0 && _jetpackVe.HUDState.Value == HUDState.Downside)) &&
                 _jetpackDashTimer >= _jetpackDashDuration);
         }
 
         public void Activate(bool active)
         {
-            _jetpackVe.EnableInClassList(JetpackVE.JETPACK_HIDDEN, !active);
+            _jetpackVe.EnableInClassList(JetpackVE.HIDDEN, !active);
         }
 
         public void SetHUDState(HUDState state)

@@ -38,6 +38,29 @@ namespace UI.MainHUD
         public const string THRUST_Y_NEG = "jetpack-thrust-y-neg";
         public const string THRUST_Z_POS = "jetpack-thrust-z-pos";
         public const string THRUST_Z_NEG = "jetpack-thrust-z-neg";
+        public const string JETPACK_WARNING_HIDDEN = "jetpack-warning-hidden";
+        public const string JetpackOutsideShip = "jetpack-outside-ship";
+
+        /// <summary>
+        /// The warning box: hidden by JETPACK_WARNING_HIDDEN, its label tells the warning.
+        /// </summary>
+        public class JetpackWarningVE : VisualElement
+        {
+            public Label text = new Label();
+
+            public JetpackWarningVE()
+            {
+                AddToClassList(WARNING);
+                Add(text);
+            }
+        }
+
+        public JetpackWarningVE warning = new JetpackWarningVE();
+
+        /// <summary>
+        /// False until a HUD state has been set for the first time.
+        /// </summary>
+        public bool HUDInitialized { get; set; }
 
         public VisualElement Border;
         public VisualElement MovementFeedback;
@@ -130,19 +153,20 @@ namespace UI.MainHUD
 
         public void SetHUDState(HUDState state)
         {
+            HUDInitialized = true;
             switch (state)
             {
-                case UI.HUDState.Alwaysvisible:
+                case UI.MainHUD.HUDState.Alwaysvisible:
                     SetDisplay(MovementFeedback, true);
                     SetDisplay(Border, true);
                     break;
                 // VisibleOnDash starts hidden like Alwayshidden; the two cases differ only in code
                 // that shows the lines during a dash.
-                case UI.HUDState.VisibleOnDash:
+                case UI.MainHUD.HUDState.VisibleOnDash:
                     SetDisplay(MovementFeedback, false);
                     SetDisplay(Border, false);
                     break;
-                case UI.HUDState.Alwayshidden:
+                case UI.MainHUD.HUDState.Alwayshidden:
                     SetDisplay(MovementFeedback, false);
                     SetDisplay(Border, false);
                     break;
@@ -266,6 +290,44 @@ namespace UI.MainHUD
             SetDisplay(this.Q<VisualElement>(THRUST_Y_NEG), thrust.y < -.1f);
             SetDisplay(this.Q<VisualElement>(THRUST_Z_POS), thrust.z > .1f);
             SetDisplay(this.Q<VisualElement>(THRUST_Z_NEG), thrust.z < -.1f);
+        }
+
+        /// <summary>
+        /// Turns the HUD's line border to the given angle in degrees.
+        /// </summary>
+        public void SetHUDRotation(float angle)
+        {
+            if (Border != null)
+                Border.style.rotate = new StyleRotate(new Rotate(new Angle(angle, AngleUnit.Degree)));
+        }
+
+        /// <summary>
+        /// Horizontal feedback is the X and Z thrust lines.
+        /// </summary>
+        public void SetHorizontalFeedbackVisibility(bool visible)
+        {
+            SetDisplay(this.Q<VisualElement>(THRUST_X_POS), visible);
+            SetDisplay(this.Q<VisualElement>(THRUST_X_NEG), visible);
+            SetDisplay(this.Q<VisualElement>(THRUST_Z_POS), visible);
+            SetDisplay(this.Q<VisualElement>(THRUST_Z_NEG), visible);
+        }
+
+        /// <summary>
+        /// Vertical feedback is the Y thrust lines.
+        /// </summary>
+        public void SetVerticalFeedbackVisibility(bool visible)
+        {
+            SetDisplay(this.Q<VisualElement>(THRUST_Y_POS), visible);
+            SetDisplay(this.Q<VisualElement>(THRUST_Y_NEG), visible);
+        }
+
+        /// <summary>
+        /// Switches the class on or off, then waits seconds before the next step.
+        /// </summary>
+        public IEnumerator AnimateClassToggle(string className, float seconds)
+        {
+            ToggleInClassList(className);
+            yield return WaitForSecondsCache.Wait(seconds);
         }
 
         #endregion

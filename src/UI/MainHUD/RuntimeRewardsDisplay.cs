@@ -217,13 +217,13 @@ namespace UI.MainHUD
             // PlayAudio is called with the ID 3000.
             UIManager.Instance.PlayAudio(3000);
 
-            reward.RewardName.Set(rewardVe.rewardNameLabel);
+            reward.RewardName.Set(rewardVe.nameLabel);
             reward.RewardDescription.Set(rewardVe.rewardDescriptionLabel);
             reward.RewardName.UpdateLocalizedString();
             reward.RewardDescription.UpdateLocalizedString();
             
-            reward.RewardImage.Set(rewardVe.rewardImage);
-            reward.LoadedIcon = rewardVe.rewardImage;
+            reward.RewardImage.Set(rewardVe.icon);
+            reward.LoadedIcon = rewardVe.icon;
             
             reward.RewardRarity.Set(rewardVe.rewardRarityLabel);
             

@@ -20,6 +20,11 @@ namespace UI.Ping
         public PhotonView photonView;
         public OrbitObject orbit;
 
+        /// <summary>
+        /// The ping last put on one of the items, so an item can take it off again.
+        /// </summary>
+        public PingComponent.PingTargetInfo pingInfo;
+
         public PhotonView PhotonView => photonView;
         public OrbitObject Orbit => orbit;
 

@@ -164,6 +164,16 @@ namespace UI.Ping
         //NullCheck is important because when a Ship is destroyed it does not call Dispose
         public abstract void Pinged();
 
+        /// <summary>
+        /// Hooks the condition to the pinged item; from then on the condition clears the item's
+        /// ping (onCleared) once it is met.
+        /// </summary>
+        public void StartListeners(PingableItem pingedItem, Action onCleared)
+        {
+            Init(pingedItem);
+            Pinged();
+        }
+
         public abstract void Dispose();
     }
 

@@ -104,10 +104,39 @@ namespace UI.Rewards
         public Label nameLabel;
 
         public Label quantityLabel;
+
+        public Label rewardDescriptionLabel = new Label();
+
+        public Label rewardRarityLabel = new Label();
         #endregion
 
         #region Data
         public RewardModel Data;
+
+        /// <summary>
+        /// Set when the shown reward is one the player already had.
+        /// </summary>
+        public bool IsDuplicate;
+
+        /// <summary>
+        /// Raised each time a reward is shown through RewardModel.
+        /// </summary>
+        public event System.Action ModelChanged;
+
+        /// <summary>
+        /// The shown reward; setting it shows the new reward and raises ModelChanged.
+        /// </summary>
+        public RewardModel RewardModel
+        {
+            get => Data;
+            set
+            {
+                Init(value);
+                ModelChanged?.Invoke();
+            }
+        }
+
+        public static RewardVE Create(RewardModel data) => new RewardVE(data);
 
         #endregion
 
