@@ -11,7 +11,7 @@ namespace UI.Settings
     /// Base settings row: label on the left, tooltip icon and input on the right, sliding sideways
     /// when focused.
     /// </summary>
-    public abstract class SettingEntryVE : VisualElement, FocusableVE
+    public abstract partial class SettingEntryVE : VisualElement, FocusableVE
     {
         public const string SETTINGS_LABEL = "settings-label";
         public const string SETTINGS_CONTAINER = "settings-input-container";

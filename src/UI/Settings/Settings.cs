@@ -44,7 +44,7 @@ namespace UI.Settings
         {
             settings.ForEach(x =>
             {
-                if (x._setting == settingName)
+                if (x.settingName == settingName)
                 {
                     x.panel.EnableInClassList(SettingEntryVE.SETTINGS_ENTRY_HIDDEN, !visible);
                 }
@@ -55,7 +55,7 @@ namespace UI.Settings
         {
             settings.ForEach(x =>
             {
-                if (x._setting == settingName)
+                if (x.settingName == settingName)
                 {
                     x.Init(setting);
                 }

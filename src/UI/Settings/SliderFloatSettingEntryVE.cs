@@ -39,6 +39,19 @@ namespace UI.Settings
         public NumberDisplayMode _mode = NumberDisplayMode.Value;
         public string _culture = "";
 
+        /// <summary>
+        /// The setting of Init as a float setting; null when Init got another kind.
+        /// </summary>
+        public FloatSetting _cachedSetting;
+
+        /// <summary>
+        /// Writes the slider's new value into the setting.
+        /// </summary>
+        public void OnValueChanged(float value)
+        {
+            _cachedSetting?.SetValue(value);
+        }
+
         public enum NumberDisplayMode
         {
             Range,
@@ -65,8 +78,8 @@ namespace UI.Settings
 
                 slider.RegisterValueChangedCallback(ValueChanged);
 
-                controlContainer.Add(slider);
-                controlContainer.EnableInClassList(SETTINGS_ENTRY_TYPE_SLIDER, true);
+                inputContainer.Add(slider);
+                inputContainer.EnableInClassList(SETTINGS_ENTRY_TYPE_SLIDER, true);
             }
         }
 
@@ -183,7 +196,7 @@ namespace UI.Settings
                     break;
             }
 
-            controlContainer.Q<Label>("entry-value").text = string.IsNullOrWhiteSpace(_culture) ? $"{first}" : $"{first}";
+            inputContainer.Q<Label>("entry-value").text = string.IsNullOrWhiteSpace(_culture) ? $"{first}" : $"{first}";
 
             // The range label exists only when showLabel is set. The range text in brackets is
             // appended only when a culture override is set.

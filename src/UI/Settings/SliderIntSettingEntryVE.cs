@@ -34,6 +34,19 @@ namespace UI.Settings
         public int _step = 10;
         public NumberDisplayMode _mode = NumberDisplayMode.Range;
 
+        /// <summary>
+        /// The setting of Init as an int setting; null when Init got another kind.
+        /// </summary>
+        public IntSetting _cachedSetting;
+
+        /// <summary>
+        /// Writes the slider's new value into the setting.
+        /// </summary>
+        public void OnValueChanged(int value)
+        {
+            _cachedSetting?.SetValue(value);
+        }
+
         public enum NumberDisplayMode
         {
             Range,
@@ -59,8 +72,8 @@ namespace UI.Settings
 
                 slider.RegisterValueChangedCallback(ValueChanged);
 
-                controlContainer.Add(slider);
-                controlContainer.EnableInClassList(SETTINGS_ENTRY_TYPE_SLIDER, true);
+                inputContainer.Add(slider);
+                inputContainer.EnableInClassList(SETTINGS_ENTRY_TYPE_SLIDER, true);
             }
         }
 
@@ -146,7 +159,7 @@ namespace UI.Settings
 
             if (_mode != NumberDisplayMode.ValueWithSteps && _mode != NumberDisplayMode.RangeWithSteps)
             {
-                controlContainer.Q<Label>("entry-value").text = $"{first}";
+                inputContainer.Q<Label>("entry-value").text = $"{first}";
                 if (showLabel) holder.Q<Label>("range_range").text = $"{(first)} <alpha=#ff>";
             }
             else
