@@ -44,7 +44,7 @@ public abstract class MarkerPositioner : MonoBehaviour
         MarkerVisibility.focusRadius = FocusRadius;
 
         foreach (var vis in Visibility)
-            markerVisibilities.Add(vis.ObjectMarkerType, vis);
+            markerVisibilities.Add(vis.MarkerType, vis);
     }
 
     public virtual void OnClampChanged(BaseMarkerVE marker, bool state)

@@ -257,7 +257,7 @@ namespace Gameplay.Chat {
                 SendMsg();
                 // Input is cleared by SendMsg when the text is non-empty, so this reflects the
                 // field after sending.
-                bool didMessageSend = string.IsNullOrEmpty(_chatUI.TextChatInput) == false;
+                bool didMessageSend = string.IsNullOrEmpty(_chatUI.GetMessage()) == false;
                 
                 if (didMessageSend)
                 {
@@ -346,7 +346,7 @@ namespace Gameplay.Chat {
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void SendMsg()
         {
-            var text = _chatUI.TextChatInput;
+            var text = _chatUI.GetMessage();
             SendUserMessage(text);
         }
 

@@ -130,5 +130,58 @@ namespace UI.Chat
 		{
 			inputField.value = message;
 		}
+
+		public const string ALTERNATIVE_BACKGROUND = "text-chat--alternative";
+
+		/// <summary>
+		/// Puts the chat under the document's root, once.
+		/// </summary>
+		public void SetDocument(UIDocument document)
+		{
+			if (document == null || document.rootVisualElement == null || parent == document.rootVisualElement)
+				return;
+
+			document.rootVisualElement.Add(this);
+		}
+
+		public void SetTextingEnabled(bool enabled)
+		{
+			inputContainer?.SetEnabled(enabled);
+		}
+
+		/// <summary>
+		/// Opens the text entry (emptied) or closes it.
+		/// </summary>
+		public void SetTextInput(bool open)
+		{
+			if (open)
+				ShowInput();
+			else
+				HideInput();
+		}
+
+		public void SetAlternativeBackground(bool state)
+		{
+			EnableInClassList(ALTERNATIVE_BACKGROUND, state);
+		}
+
+		/// <summary>
+		/// True while the text field has the keyboard focus.
+		/// </summary>
+		public bool ChatIsFocused()
+		{
+			return inputField != null && inputField.focusController != null && inputField.focusController.focusedElement == inputField;
+		}
+
+		public void TryFocus()
+		{
+			inputField?.Focus();
+		}
+
+		public void ClearTextInput()
+		{
+			if (inputField != null)
+				inputField.value = string.Empty;
+		}
 	}
 }

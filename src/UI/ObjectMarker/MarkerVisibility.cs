@@ -44,6 +44,14 @@ namespace UI.ObjectMarker
         }
 
         public ObjectMarkerData.EMarkerType MarkerType;
+
+        /// <summary>
+        /// Shared by every marker type: the player's marker size setting and the radii the
+        /// marker positioner last set.
+        /// </summary>
+        public static float markerMultiplierSetting = 1f;
+        public static float fadeoutRadius;
+        public static float focusRadius;
         public EMarkerSortOrder SortOrder;
         
         [EnumFlags]

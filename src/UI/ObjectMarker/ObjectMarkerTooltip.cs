@@ -40,6 +40,30 @@ namespace UI.ObjectMarker
         public float _scanAbilityTime = 5f;
 
         /// <summary>
+        /// The tooltip's box, placed by MoveTo and faded through its opacity.
+        /// </summary>
+        public class TooltipContainer : VisualElement
+        {
+            public float opacity
+            {
+                get => resolvedStyle.opacity;
+                set => style.opacity = value;
+            }
+        }
+
+        public TooltipContainer container = new TooltipContainer();
+
+        /// <summary>
+        /// The element the labels are looked up in: the tooltip itself.
+        /// </summary>
+        public VisualElement e => this;
+
+        /// <summary>
+        /// Right edge, in panel pixels, that the tooltip is kept inside: the panel's own.
+        /// </summary>
+        public float right => panel == null ? 0f : panel.visualTree.layout.xMax;
+
+        /// <summary>
         /// The container is given a fixed absolute size of 268 by 397, so MoveTo can clamp against
         /// its layout before content has been measured.
         /// </summary>

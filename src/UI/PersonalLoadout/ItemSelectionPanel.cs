@@ -66,6 +66,21 @@ namespace UI.PersonalLoadout
         }
         public IUnlockableDataContainer _container;
 
+        /// <summary>
+        /// The entries shown for the current category, in grid order.
+        /// </summary>
+        public List<IPresentableResourceAsset> _items;
+
+        /// <summary>
+        /// The panel made last; the loadout terminal works with it.
+        /// </summary>
+        public static ItemSelectionPanel Instance { get; set; }
+
+        public ItemSelectionPanel()
+        {
+            Instance = this;
+        }
+
         public void ItemsSelected(int index)
         {
             IUnlockableDataContainer container = _container;
