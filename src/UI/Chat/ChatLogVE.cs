@@ -7,6 +7,8 @@ using UnityEngine.UIElements;
 
 namespace UI.Chat
 {
+	using Log = Gameplay.Chat.Log;
+
 	public class ChatLogVE : VisualElement
 	{
 		public void Init(Log log)

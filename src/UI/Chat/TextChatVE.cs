@@ -8,6 +8,8 @@ using UnityEngine.UIElements;
 
 namespace UI.Chat
 {
+	using Log = Gameplay.Chat.Log;
+
 	public class TextChatVE : VisualElement
 	{
 		public Action OnMessageSend;
@@ -88,6 +90,11 @@ namespace UI.Chat
 				logViewContent.style.height = 150;
 			}
 			TrimLogs();
+		}
+
+		public void AddLog(string sender, string message)
+		{
+			AddLog(new Log(sender, message));
 		}
 
 		public void TrimLogs()
