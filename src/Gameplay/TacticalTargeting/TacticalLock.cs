@@ -58,12 +58,12 @@ namespace Gameplay.TacticalTargeting {
         public bool CanLock(OrbitObjectMarker data) {
             if (data == null) return false;
             // if we are not showing them, we can't lock them in
-            if (!data.showMarker) return false;
+            if (data.MarkerHidden) return false;
             // if we have no master we cannot lock targets
             var masterNetwork = helm.GetMasterModuleNetwork();
             if (masterNetwork is null || !masterNetwork.HasContext) return false;
             // If we should always lock do so always
-            if (lockingTargets.HasFlag(data.obj.Affiliation)) return true;
+            if (lockingTargets.HasFlag(data.Affiliation)) return true;
             if (Input.GetKeyDown(ControlSettings.Def.targetLockKey)) {
                 return true;
             }

@@ -115,7 +115,7 @@ namespace Gameplay.TacticalTargeting {
             if (scanning && ScanDone()) {
                 // Succesfull scan
                 
-                scanTarget.obj.IsScanned = true;
+                scanTarget.AssociatedOrbitObject.IsScanned = true;
                 SFXManager.PlaySoundOneShot(ScanSuccesReference);
             }
         }
@@ -128,7 +128,7 @@ namespace Gameplay.TacticalTargeting {
         public bool CanScan(OrbitObjectMarker data) {
             if ( data == null ) return false;
 
-            OrbitObject obj = data.obj;
+            OrbitObject obj = data.AssociatedOrbitObject;
             // Objects already scanned and satellites are never scannable; ScanNode objects always
             // are.
             if (obj.IsScanned) return false;

@@ -14,5 +14,11 @@ namespace UI.ObjectMarker
         void Clear();
 
         bool CanAddNewMarkers { get; set; }
+
+        /// <summary>
+        /// The repository's list of every marker, handed to the provider when the repository
+        /// takes it.
+        /// </summary>
+        List<ObjectMarkerData> Data { get; set; }
     }
 }

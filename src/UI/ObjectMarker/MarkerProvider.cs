@@ -20,6 +20,8 @@ namespace UI.ObjectMarker
 
         public bool CanAddNewMarkers { get; set; } = true;
 
+        public List<ObjectMarkerData> Data { get; set; }
+
         public List<ObjectMarkerData> GetMarkers()
         {
             return new List<ObjectMarkerData>(markers.Values);

@@ -55,7 +55,7 @@ namespace UI.ObjectMarker
         {
             get
             {
-                MarkerPosition tooltipData = MarkerPosition.Left;
+                MarkerPosition tooltipData = Data;
                 return tooltipData;
             }
         }
@@ -88,6 +88,11 @@ namespace UI.ObjectMarker
         public Label distanceLabel;
         public Label labelLabel;
         public VisualElement urgencyIcon;
+
+        /// <summary>
+        /// The state the marker shows health, energy and shield of.
+        /// </summary>
+        public IMarkerTargetable targetableComponent;
 
         public override Vector3 WorldPos
         {

@@ -16,6 +16,8 @@ namespace UI.ObjectMarker
 
         public bool CanAddNewMarkers { get; set; } = true;
 
+        public List<ObjectMarkerData> Data { get; set; }
+
         public List<ObjectMarkerData> GetMarkers()
         {
             var all = new List<ObjectMarkerData>();

@@ -67,7 +67,7 @@ namespace UI.ObjectMarker
             if (objCsTags == null)
                 return;
 
-            if (objCsTags.Matches(nameof(Quest)))
+            if (objCsTags.Matches("Quest"))
                 SetupMarkerForQuest(obj);
         }
 
@@ -101,7 +101,7 @@ namespace UI.ObjectMarker
         public void SetNewMarkersAllowed(bool allowed)
         {
             var prov = GetProvider<OrbitObjectMarkerData>();
-            prov.NewMarkersAllowed = allowed;
+            prov.CanAddNewMarkers = allowed;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

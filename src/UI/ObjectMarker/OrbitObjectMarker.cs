@@ -31,17 +31,17 @@ namespace UI.ObjectMarker
         public void Initialize(OrbitObject obj)
         {
             AssociatedOrbitObject = obj;
-            Level = new EventVariable<int>("Level", 0, ref Ve.Level);
-            MaxHp = new EventVariable<float>("Max-HP", 0, ref Ve.MaxHp);
-            HitPoints = new EventVariable<float>("Hit-points", 0, ref Ve.CurrentHp);
-            Distance = new EventVariable<float>("Distance", 0, null);
-            DistanceLabel = new EventVariable<string>("Distance-label", "", ref Ve.DistanceLabel);
-            ShowHealthBar = new EventVariable<bool>("Show-health-bar", false, visual: Ve.HealthVE.HealthBar);
-            Invulnerable = new EventVariable<bool>("Invulnerable", false, visual: Ve.HealthVE.Shield);
-            MaxShieldEnergy = new EventVariable<float>("Max-shield-energy", 0, visual: Ve.HealthVE.Shield);
-            ShieldEnergy = new EventVariable<float>("Shield-energy", 0, visual: Ve.HealthVE.Shield);
-            Icon = new EventVariable<Sprite>("Icon", null, ref Ve.Icon);
-            Scanned = new EventVariable<bool>("Scanned", false);
+            Level = new EventVariable<int>(0, Ve.Level.Set);
+            MaxHp = new EventVariable<float>(0, Ve.MaxHp.Set);
+            HitPoints = new EventVariable<float>(0, Ve.CurrentHp.Set);
+            Distance = new EventVariable<float>(0);
+            DistanceLabel = new EventVariable<string>("", Ve.DistanceLabel.Set);
+            ShowHealthBar = new EventVariable<bool>(false, Ve.HealthVE.HealthBar.SetVisible);
+            Invulnerable = new EventVariable<bool>(false, Ve.HealthVE.Shield.SetVisible);
+            MaxShieldEnergy = new EventVariable<float>(0, Ve.HealthVE.Shield.SetMaxEnergy);
+            ShieldEnergy = new EventVariable<float>(0, Ve.HealthVE.Shield.SetEnergy);
+            Icon = new EventVariable<Sprite>(null, Ve.Icon.SetIcon);
+            Scanned = new EventVariable<bool>(false);
 
             SubscribeEvents();
 
@@ -87,7 +87,7 @@ namespace UI.ObjectMarker
 
             // Starts from embodiment alone; IsActive is only folded in once an embodiment or
             // activation change fires.
-            Enabled = new EventVariable<bool>("Enabled", AssociatedOrbitObject.embodiment, ref Ve.TargetDestroyed);
+            Enabled = new EventVariable<bool>(AssociatedOrbitObject.embodiment, Ve.TargetDestroyed.Set);
             AssociatedOrbitObject.OnEmbodimentChange += OnActiveChanged;
             AssociatedOrbitObject.OnActivationChange += OnActiveChanged;
             void OnActiveChanged(bool _) => Enabled.Value = AssociatedOrbitObject.embodiment && AssociatedOrbitObject.IsActive;
@@ -259,9 +259,9 @@ namespace UI.ObjectMarker
                     switch (obj)
                     {
                         case Gate:
-                        case Artifact<Location>:
+                        case Artifact<Gameplay.Location.Location>:
                         case Artifact<StarSystem>:
-                        case Location:
+                        case OrbitObject when obj.TryGetComponent(out Gameplay.Location.Location _):
                         case InteractableProp:
                         case RefuelStation:
                         case Shop:
@@ -275,11 +275,11 @@ namespace UI.ObjectMarker
                             break;
                         // Weapon projectiles that are drones are not marked as abilities and drop
                         // to the default Structure.
-                        case IDrone when obj is not WeaponProjectile:
+                        case IDrone when !obj.TryGetComponent(out Gameplay.CompositeWeapons.WeaponProjectile _):
                             MarkerType = EMarkerType.Ability;
                             break;
 
-                        case Turret:
+                        case OrbitObject when obj.TryGetComponent(out Turret _):
                             {
                                 MarkerType = EMarkerType.Turret | EMarkerType.Structure;
                                 break;
@@ -328,7 +328,7 @@ namespace UI.ObjectMarker
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void CheckTags(CsTag[] objCsTags)
         {
-            if (objCsTags.Matches(nameof(Infestation)))
+            if (objCsTags.Matches("Infestation"))
                 MarkerType = EMarkerType.Ability;
         }
 
@@ -403,7 +403,7 @@ namespace UI.ObjectMarker
             
             // Turrets that have a status provider skip the health-bar setup.
             if (!AssociatedOrbitObject.TryGetComponent(out TurretStatusProvider _))
-                Ve.HealthVE.HealthBar.SetAsHealthBar(AssociatedOrbitObject.HitPoints.Base);
+                Ve.HealthVE.HealthBar.SetAsHealthBar(AssociatedOrbitObject.MaxHitPointsValue);
 
             Ve.Icon.SetIcon(
                 AssociatedOrbitObject.TryGetComponent(out CustomGameAssetReferenceHolder iconContainer)
@@ -416,7 +416,7 @@ namespace UI.ObjectMarker
         {
             // Max HP takes the current hit points, so any later drop counts as damage relative to
             // this value.
-            MaxHp.Value = AssociatedOrbitObject.HitPoints.Current;
+            MaxHp.Value = AssociatedOrbitObject.HitPoints;
             Ve.HealthVE.HealthBar.MaxHP = (int)MaxHp.Value;
             
             // This is a squared distance, so a target 10 m away stores 100.
@@ -436,7 +436,7 @@ namespace UI.ObjectMarker
             // hidden and resubscribes when stealth ends.
             if (obj)
             {
-                if (AssociatedOrbitObject.spaceCraft != null && global::SYSALIN.Client.Player.Player.LocalPlayer.SpaceCraftId !=
+                if (AssociatedOrbitObject.spaceCraft != null && SYSALIN.Game.Player.Player.Local.SpaceCraftId !=
                     AssociatedOrbitObject.spaceCraft.Owner.SpaceCraftId)
                 {
                     stealthEffect.OnChanged -= ChangeStealth;
@@ -512,8 +512,8 @@ namespace UI.ObjectMarker
                 EAggro.None :
                 (AssociatedOrbitObject.TryGetComponent(out Aggressive aggressive) && 
                  aggressive.AssociatedHostileOrbitObject?.spaceCraft?.Owner is not null && 
-                 global::SYSALIN.Client.Player.Player.LocalPlayer.IsNotNull() && 
-                 aggressive.AssociatedHostileOrbitObject.spaceCraft.Owner != global::SYSALIN.Client.Player.Player.LocalPlayer) ? EAggro.Player : EAggro.None;
+                 SYSALIN.Game.Player.Player.Local.IsNotNull() && 
+                 aggressive.AssociatedHostileOrbitObject.spaceCraft.Owner != SYSALIN.Game.Player.Player.Local) ? EAggro.Player : EAggro.None;
             
             if (AggroState.HasFlag(EAggro.Player) == false)
                 return;
@@ -526,10 +526,10 @@ namespace UI.ObjectMarker
         public void SetupShields(SpaceCraft spaceCraft)
         {
             MaxShieldEnergy.Value = spaceCraft.ShieldEnergy.Maximum;
-            Invulnerable.Value = spaceCraft.Invulnerability;
+            Invulnerable.Value = (int)spaceCraft.Invulnerability > 0;
             ShieldEnergy.Value = spaceCraft.ShieldEnergy.Current;
 
-            MaxHp.Value = spaceCraft.HitPoints.Current;
+            MaxHp.Value = spaceCraft.HitPoints;
             Ve.HealthVE.HealthBar.MaxHP = (int)MaxHp.Value;
         }
 

@@ -1,0 +1,9 @@
+namespace SYSALIN.Space
+{
+    /// <summary>
+    /// A resource node ships mine.
+    /// </summary>
+    public class MiningNode : OrbitObject
+    {
+    }
+}

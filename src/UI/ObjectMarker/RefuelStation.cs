@@ -1,0 +1,9 @@
+namespace SYSALIN.Space
+{
+    /// <summary>
+    /// A station where ships take on fuel.
+    /// </summary>
+    public class RefuelStation : OrbitObject
+    {
+    }
+}

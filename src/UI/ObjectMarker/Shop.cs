@@ -1,0 +1,9 @@
+namespace SYSALIN.Space
+{
+    /// <summary>
+    /// A trading station in a sector.
+    /// </summary>
+    public class Shop : OrbitObject
+    {
+    }
+}
