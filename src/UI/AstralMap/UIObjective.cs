@@ -16,7 +16,7 @@ namespace UI.AstralMap
     /// views can react when it changes.
     /// </summary>
     [System.Serializable]
-    public class UIObjective
+    public partial class UIObjective
     {
         public enum MapObjectState
         {
@@ -25,7 +25,11 @@ namespace UI.AstralMap
             Inactive,
             Hidden,
             Discarded,
-            Target
+            Target,
+            None,
+            Default,
+            Seen,
+            Selected
         }
 
         public EventVariable<Vector2> RadialPos;
@@ -140,7 +144,7 @@ namespace UI.AstralMap
         /// Null without a section; with one, MainObjectiveIndex must be within the section's
         /// objective list.
         /// </summary>
-        public Objective Objective => Section ? Section.Objectives[MainObjectiveIndex] : null;
+        public Objective Objective => Section != null ? Section.Objectives[MainObjectiveIndex] : null;
 
         public GameObject Preview
         {

@@ -37,7 +37,7 @@ namespace UI.Ping
 
         public override void Pinged()
         {
-            item.ClearCondition();
+            item.ClearPing();
         }
 
         public override void Dispose()
@@ -80,7 +80,7 @@ namespace UI.Ping
             // may already be gone.
             if (d && d.IsRepaired)
             {
-                item.ClearCondition();
+                item.ClearPing();
             }
         }
     }
@@ -112,7 +112,7 @@ namespace UI.Ping
 
         public override void Pinged()
         {
-            item.ClearCondition();
+            item.ClearPing();
         }
     }
 
@@ -146,7 +146,7 @@ namespace UI.Ping
             // the repair completes leaves the ping in place.
             if (hullbreach && hullbreach.repaired)
             {
-                item.ClearCondition();
+                item.ClearPing();
             }
         }
     }
@@ -163,6 +163,16 @@ namespace UI.Ping
 
         //NullCheck is important because when a Ship is destroyed it does not call Dispose
         public abstract void Pinged();
+
+        /// <summary>
+        /// Hooks the condition to the pinged item; from then on the condition clears the item's
+        /// ping (onCleared) once it is met.
+        /// </summary>
+        public void StartListeners(PingableItem pingedItem, Action onCleared)
+        {
+            Init(pingedItem);
+            Pinged();
+        }
 
         public abstract void Dispose();
     }
@@ -211,7 +221,7 @@ namespace UI.Ping
 
         public override void Pinged()
         {
-            item.ClearCondition();
+            item.ClearPing();
         }
 
         public override void Dispose()
@@ -246,7 +256,7 @@ namespace UI.Ping
 
         public override void Pinged()
         {
-            item.ClearCondition();
+            item.ClearPing();
         }
 
         public override void Dispose()
@@ -279,7 +289,7 @@ namespace UI.Ping
                 // time later.
                 item.container.StopCoroutine(c);
             }
-            item.ClearCondition();
+            item.ClearPing();
         }
 
         public override void Dispose()
@@ -293,7 +303,7 @@ namespace UI.Ping
         public IEnumerator Delay(float time)
         {
             yield return new WaitForSeconds(time);
-            item.ClearCondition();
+            item.ClearPing();
         }
     }
 }
