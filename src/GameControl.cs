@@ -3,6 +3,6 @@ using ToolClasses;
 /// <summary>
 /// The object that controls the game in the scene; logs of the game name it as their context.
 /// </summary>
-public class GameControl : Singleton<GameControl>
+public partial class GameControl : Singleton<GameControl>
 {
 }

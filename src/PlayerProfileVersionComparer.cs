@@ -1,3 +1,4 @@
+using SYSALIN;
 using UnityEngine;
 using PlayFab.ClientModels;
 using System;

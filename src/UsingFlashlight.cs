@@ -13,7 +13,7 @@ using EventHandler = Opsive.Shared.Events.EventHandler;
 /// Concurrent ability. It announces flashlight on and off through Opsive's named events, plays on
 /// and off sounds, and aims the light in LateUpdate.
 /// </summary>
-public class UsingFlashlight : Opsive.UltimateCharacterController.Character.Abilities.Ability
+public partial class UsingFlashlight : Opsive.UltimateCharacterController.Character.Abilities.Ability
 {
     [SerializeField]
     public StudioEventEmitter flashlightOnSfx;

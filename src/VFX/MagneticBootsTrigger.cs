@@ -21,13 +21,13 @@ namespace VFX
         {
             // Unsubscribes on disable so a disabled or destroyed object receives no boot events.
             listeners.Clear();
-            Gameplay.Player.GearLoadout.ToggleMagBoots -= OnMagneticBootsToggle;
+            GearLoadout.ToggleMagBoots -= OnMagneticBootsToggle;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.AggressiveInlining)]
         public void OnEnable()
         {
-            Gameplay.Player.GearLoadout.ToggleMagBoots += OnMagneticBootsToggle;
+            GearLoadout.ToggleMagBoots += OnMagneticBootsToggle;
         }
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.AggressiveInlining)]

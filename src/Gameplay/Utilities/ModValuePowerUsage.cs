@@ -33,7 +33,7 @@ namespace Gameplay.Utilities
         public override int GetCount()
         {
             // The power state is returned as the count unchanged, with no clamping.
-            return _powerSystem.PowerState;
+            return _powerSystem.PowerState ? 1 : 0;
         }
 
         public override string Description()

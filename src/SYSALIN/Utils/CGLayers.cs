@@ -5,7 +5,7 @@ namespace SYSALIN
     /// <summary>
     /// The physics layers the game's raycasts look at.
     /// </summary>
-    public static class CGLayers
+    public static partial class CGLayers
     {
         public const string INTERACTABLE_LAYER_NAME = "Interactable";
 

@@ -1,0 +1,31 @@
+using UnityEngine;
+
+namespace Gameplay.NPC.AI
+{
+    public partial class NpcAI
+    {
+        /// <summary>
+        /// The simulation clock of an NPC: the number of simulation ticks since the game started.
+        /// </summary>
+        public class SimulationAgent
+        {
+            private readonly NpcAI _ai;
+
+            public SimulationAgent(NpcAI ai)
+            {
+                _ai = ai;
+            }
+
+            public int tick => Mathf.FloorToInt(Time.time / _ai.simulationTickPeriod);
+        }
+
+        private SimulationAgent _agent;
+
+        /// <summary>
+        /// Seconds between two simulation ticks: the engine's fixed time step.
+        /// </summary>
+        public float simulationTickPeriod => Time.fixedDeltaTime;
+
+        public SimulationAgent agent => _agent ??= new SimulationAgent(this);
+    }
+}
