@@ -15,12 +15,12 @@ public partial class SettingVolumetric : SettingFunction
 
     public override void Load(SettingsModel settingsModel)
     {
-        GetSetting<StringListSetting>().Index = settingsModel.Volumetric;
+        GetSetting<StringListSetting>().Index = settingsModel.VolumetricRendering;
     }
 
     public override void Save(SettingsModel settingsModel)
     {
-        settingsModel.Volumetric = GetSetting<StringListSetting>().Index;
+        settingsModel.VolumetricRendering = GetSetting<StringListSetting>().Index;
     }
 
     public override void ApplySetting()

@@ -28,13 +28,13 @@ namespace Gameplay.SpacePlatforms
         #endregion
         public void OnEnable()
         {
-            IsOpen.OnValueChange += ToggleDoorState;
+            IsOpen.OnChange += ToggleDoorState;
         }
 
     
         public void OnDisable()
         {
-            IsOpen.OnValueChange -= ToggleDoorState;
+            IsOpen.OnChange -= ToggleDoorState;
         }
     
         /// <summary>

@@ -10,7 +10,13 @@ namespace SYSALIN.Game.Scenarios
         public enum MeasurementType : byte
         {
             LessOrEqual = 0,
-            Above = 1
+            Above = 1,
+            Undefined = 2,
+            IsEqual = 3,
+            LessThan = 4,
+            GreaterThanOrEqual = 5,
+            GreaterThan = Above,
+            LessThanOrEqual = LessOrEqual
         }
 
         /// <summary>
