@@ -4,7 +4,7 @@ using UnityEngine.UIElements;
 /// <summary>
 /// Base class for all HUD elements.
 /// </summary>
-public abstract class HUDElement : MonoBehaviour
+public abstract partial class HUDElement : MonoBehaviour
 {
     // Variables
     [Tooltip("A deactivated HUD element will stay hidden regardless of interaction mode.")]

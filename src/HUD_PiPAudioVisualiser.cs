@@ -78,7 +78,7 @@ public class HUD_PiPAudioVisualiser : AbstractHUDGizmo
     public override void Start()
     {
         base.Start();
-        listeners.Add(LocalMessenger.SpeakerChannel.Subscribe<string, short>("SPEAKER_SAY_FMOD", OnSpeakerEvent));
+        _listeners.Add(LocalMessenger.SpeakerChannel.Subscribe<string, short>("SPEAKER_SAY_FMOD", OnSpeakerEvent));
     }
 
     public void Update()

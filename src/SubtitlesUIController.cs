@@ -7,7 +7,7 @@ using SYSALIN.Network;
 using FMOD.Studio;
 using DG.Tweening;
 
-public class SubtitlesUIController : HUDElement
+public partial class SubtitlesUIController : HUDElement
 {
     #region Variables
 
@@ -24,7 +24,7 @@ public class SubtitlesUIController : HUDElement
 
     public void Start()
     {
-        _listeners.AddAction<bool>(SYSALIN.UI.EventConstants.SHIP_UI_ENABLE_CURSOR, OnUIToggle);
+        _listeners.Register<bool>(SYSALIN.UI.EventConstants.SHIP_UI_ENABLE_CURSOR, OnUIToggle);
     }
 
     /// <summary>

@@ -10,7 +10,7 @@ namespace VFX
     /// Per-renderer record of the material slots to tint and their original colors;
     /// OriginalMaterialColors must match MaterialIndexes one for one.
     /// </summary>
-    public class RendererSourceData
+    public partial class RendererSourceData
     {
         public readonly Renderer RenderSource;
         public readonly int[] MaterialIndexes;

@@ -6,6 +6,7 @@ using ToolClasses;
 using UnityEngine;
 using UnityEngine.VFX;
 using VFX;
+using RSG.Promises;
 
 namespace SYSALIN.Rewards
 {
@@ -76,8 +77,8 @@ namespace SYSALIN.Rewards
             vfxOpenGlow?.SetVector3("RockColor", (Vector4)boxColor);
             this.finishCallback = finishCallback;
 
-            _emissiveMaterialData?.DoFor(x => x.ChangeMaterialsColour((Vector4)rewardColor, true));
-            _glowMaterialData?.DoFor(x => x.ChangeMaterialsColour((Vector4)rewardColor, true));
+            _emissiveMaterialData?.Each(x => x.ChangeMaterialsColour((Vector4)rewardColor, true));
+            _glowMaterialData?.Each(x => x.ChangeMaterialsColour((Vector4)rewardColor, true));
             vfxOpenGlow?.ResetIntensity();
         }
 
@@ -139,13 +140,13 @@ namespace SYSALIN.Rewards
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void ToggleActive(bool enabled)
         {
-            activeToggledObjects?.DoFor(x => x.SetActive(enabled));
+            activeToggledObjects?.Each(x => x.SetActive(enabled));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void ToggleRendering(bool enabled)
         {
-            renderingToggledObjects?.DoFor(x => x.GetComponentsInChildren<MeshRenderer>().DoFor(r => r.enabled = enabled));
+            renderingToggledObjects?.Each(x => x.GetComponentsInChildren<MeshRenderer>().Each(r => r.enabled = enabled));
         }
 
         #endregion
