@@ -6,9 +6,9 @@ public static class Ext
     /// <summary>
     /// The smallest power of two holding targetSamples, at most one second of samples.
     /// </summary>
-    public static uint GetBestSampleBufferSize(int sampleRate, int targetSamples)
+    public static uint GetBestSampleBufferSize(int sampleRate, uint targetSamples)
     {
-        uint size = NextPowerOfTwo(targetSamples);
+        uint size = NextPowerOfTwo(targetSamples > int.MaxValue ? int.MaxValue : (int)targetSamples);
         return sampleRate > 0 && size > (uint)sampleRate ? (uint)sampleRate : size;
     }
 

@@ -156,6 +156,7 @@ namespace UnityEngine.InputSystem
         public bool IsPressed() => m_IsPressed;
 
         public bool IsInProgress() => m_Phase == InputActionPhase.Started || m_Phase == InputActionPhase.Performed;
+        public bool inProgress => IsInProgress();
 
         public bool WasPressedThisFrame() => m_PressedFrame == Time.frameCount;
 
