@@ -1,7 +1,7 @@
 using System;
 
 [Serializable]
-public class EnumListSetting<T> : StringListSetting where T : Enum
+public partial class EnumListSetting<T> : StringListSetting where T : Enum
 {
     /// <summary>
     /// Constructor for EnumListSetting.

@@ -19,13 +19,13 @@ public class SettingSsao : SettingFunction
     public override void Load(SettingsModel settingsModel)
     {
         Debug.Log("SSAO Setting loaded: " + settingsModel.Ssao);
-        GetSetting<BoolSetting>().Value = settingsModel.Ssao;
+        GetSetting<BoolSetting>().Value = settingsModel.Ssao != 0;
     }
 
     public override void Save(SettingsModel settingsModel)
     {
         Debug.Log("Saving SSAO Setting: " + GetSetting<BoolSetting>().Value);
-        settingsModel.Ssao = GetSetting<BoolSetting>().Value;
+        settingsModel.Ssao = GetSetting<BoolSetting>().Value ? 1 : 0;
     }
 
     public override void ApplySetting()

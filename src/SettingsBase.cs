@@ -6,7 +6,7 @@ using System.Collections.Generic;
 /// and the load, save and apply steps that it hands to every entry.
 /// </summary>
 [Serializable]
-public abstract class SettingsBase
+public abstract partial class SettingsBase
 {
     public List<SettingFunction> Settings = new List<SettingFunction>();
 

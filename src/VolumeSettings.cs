@@ -10,7 +10,7 @@ using UnityEngine;
 /// save and apply to its child settings.
 /// </summary>
 [Serializable]
-public class VolumeSettings : SettingsBase
+public partial class VolumeSettings : SettingsBase
 {
     public enum EImmersiveEffectIntensity
     {
@@ -151,14 +151,14 @@ public class VolumeSettings : SettingsBase
 
     public override void Load(SettingsModel settingsModel)
     {
-        base.MusicVolumeSetting.Power = settingsModel.Music;
-        base.SoundFxVolumeSetting.Power = settingsModel.SoundFx;
-        base.AmbianceVolumeSetting.Power = settingsModel.Ambiance;
-        base.VoipVolumeSetting.Power = settingsModel.Voip;
-        base.MissionVolumeSetting.Power = settingsModel.Mission;
-        base.EmoteWheelVolumeSetting.Power = settingsModel.EmoteWheel;
-        ImmersiveEffectIntensity.Index = settingsModel.ImmersiveEffect;
-        VoipActivation.Index = settingsModel.VoiceActivation;
+        base.MusicVolumeSetting.Power = settingsModel.MusicVolume;
+        base.SoundFxVolumeSetting.Power = settingsModel.SfxVolume;
+        base.AmbianceVolumeSetting.Power = settingsModel.AmbienceVolume;
+        base.VoipVolumeSetting.Power = settingsModel.VoiceChatVolume;
+        base.MissionVolumeSetting.Power = settingsModel.MissionSpeechVolume;
+        base.EmoteWheelVolumeSetting.Power = settingsModel.PlayerEmotesVolume;
+        ImmersiveEffectIntensity.Index = settingsModel.ImmersiveEffectIntensity;
+        VoipActivation.Index = settingsModel.VoipActivation;
         // Child settings load after the volume values, so their own handlers see the restored
         // powers.
         foreach (SettingFunction setting in Settings)
@@ -174,14 +174,14 @@ public class VolumeSettings : SettingsBase
             setting.Save(settingsModel);
         }
 
-        settingsModel.Music = base.MusicVolumeSetting.Power;
-        settingsModel.SoundFx = base.SoundFxVolumeSetting.Power;
-        settingsModel.Ambiance = base.AmbianceVolumeSetting.Power;
-        settingsModel.Voip = base.VoipVolumeSetting.Power;
-        settingsModel.Mission = base.MissionVolumeSetting.Power;
-        settingsModel.EmoteWheel = base.EmoteWheelVolumeSetting.Power;
-        settingsModel.ImmersiveEffect = ImmersiveEffectIntensity.Index;
-        settingsModel.VoiceActivation = VoipActivation.Index;
+        settingsModel.MusicVolume = base.MusicVolumeSetting.Power;
+        settingsModel.SfxVolume = base.SoundFxVolumeSetting.Power;
+        settingsModel.AmbienceVolume = base.AmbianceVolumeSetting.Power;
+        settingsModel.VoiceChatVolume = base.VoipVolumeSetting.Power;
+        settingsModel.MissionSpeechVolume = base.MissionVolumeSetting.Power;
+        settingsModel.PlayerEmotesVolume = base.EmoteWheelVolumeSetting.Power;
+        settingsModel.ImmersiveEffectIntensity = ImmersiveEffectIntensity.Index;
+        settingsModel.VoipActivation = VoipActivation.Index;
     }
 
     public List<string> GetInputDevices()
