@@ -10,6 +10,10 @@ namespace SYSALIN.Game.Scenarios.Actions
     {
         TriggeringObject,
         ByObjectType,
-        ByFactionId
+        ByFactionId,
+        All,
+        Executor,
+        SpecificFaction,
+        SpecificTarget
     }
 }

@@ -10,6 +10,8 @@ namespace SYSALIN.Game.Scenarios.Conditions
         /// </summary>
         AnySector,
         ActiveSector,
-        SpecificSector
+        SpecificSector,
+        None,
+        Static
     }
 }

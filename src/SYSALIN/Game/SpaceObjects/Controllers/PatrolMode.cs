@@ -4,5 +4,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
     {
         OrbitObject = 1,
         AroundPoint = 2,
+        OrbitObjectCircle,
+        RandomSectorPosition
     }
 }

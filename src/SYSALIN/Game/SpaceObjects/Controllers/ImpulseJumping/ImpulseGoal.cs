@@ -10,6 +10,11 @@ namespace SYSALIN.Game.SpaceObjects.Controllers.ImpulseJumping
         /// </summary>
         None,
         GoToSector,
-        ChaseObject
+        ChaseObject,
+        JumpToSector,
+        JumpToOrbitObject,
+        NearOrbitObject,
+        NearJumpPointToTargetOrbitObject,
+        ToJumpPoint
     }
 }
