@@ -17,6 +17,11 @@ namespace SYSALIN.Game.SpaceObjects.Controllers.Scout
         /// </summary>
         public readonly ScoutController scoutController;
 
+        public CallReinforcementsStateLogic(ScoutController scoutController)
+        {
+            this.scoutController = scoutController;
+        }
+
         /// <summary>
         /// When this would be finished and reset back to normal scouting patterns.
         /// </summary>

@@ -20,6 +20,11 @@ namespace SYSALIN.Game.SpaceObjects.Controllers.Scout
         /// </summary>
         public readonly ScoutController scoutController;
 
+        public FlyAwayStateLogic(ScoutController scoutController)
+        {
+            this.scoutController = scoutController;
+        }
+
         /// <summary>
         /// Current direction that the scout should be opposite to the player in.
         /// </summary>

@@ -25,6 +25,13 @@ namespace SYSALIN.Game.SpaceObjects.Controllers.Scout
         /// Waypoints that the scout will try to reach a position within and move to the next.
         /// </summary>
         public readonly Vector3[] waypoints;
+
+        public FollowWaypointsStateLogic(ScoutController scoutController)
+        {
+            this.scoutController = scoutController;
+            waypointCompletionDistance = scoutController.waypointCompletionDistance;
+            waypoints = scoutController.Waypoints;
+        }
         
         /// <summary>
         /// The current index of the <see cref="waypoints"/>.

@@ -21,6 +21,12 @@ namespace SYSALIN.Game.SpaceObjects.Controllers.Scout
         /// </summary>
         public readonly ISpaceCraft   thisSpaceCraft;
 
+        public IsLookingAtPositionTransitionLogic(ScoutController scoutController, Func<Vector3> position)
+        {
+            thisSpaceCraft = scoutController.ThisShip;
+            this.position = position;
+        }
+
         /// <summary>
         /// Checks if this scout is looking at its currently focused point.
         /// </summary>

@@ -21,6 +21,12 @@ namespace SYSALIN.Game.SpaceObjects.Controllers.Scout
         /// </summary>
         public readonly ScoutController scoutController;
 
+        public LookAtPositionStateLogic(ScoutController scoutController, Func<Vector3> positionToLookAt)
+        {
+            this.scoutController = scoutController;
+            this.positionToLookAt = positionToLookAt;
+        }
+
         /// <summary>
         /// When this state enters, directly jumps to the position this scout is currently supposed to be looking at.
         /// </summary>

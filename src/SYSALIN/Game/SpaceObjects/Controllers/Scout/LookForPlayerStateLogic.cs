@@ -28,6 +28,12 @@ namespace SYSALIN.Game.SpaceObjects.Controllers.Scout
         /// Current scout controller performing this state.
         /// </summary>
         public readonly ScoutController scoutController;
+
+        public LookForPlayerStateLogic(ScoutController scoutController)
+        {
+            this.scoutController = scoutController;
+            random = new System.Random();
+        }
         
         /// <summary>
         /// The last known angle the scout controller was looking at before defaulting to <see cref="LookState.GoingToLastPosition"/>.
