@@ -16,7 +16,7 @@ namespace UI.AstralMap
     /// views can react when it changes.
     /// </summary>
     [System.Serializable]
-    public class UIObjective
+    public partial class UIObjective
     {
         public enum MapObjectState
         {
@@ -25,7 +25,11 @@ namespace UI.AstralMap
             Inactive,
             Hidden,
             Discarded,
-            Target
+            Target,
+            None,
+            Default,
+            Seen,
+            Selected
         }
 
         public EventVariable<Vector2> RadialPos;
@@ -140,7 +144,7 @@ namespace UI.AstralMap
         /// Null without a section; with one, MainObjectiveIndex must be within the section's
         /// objective list.
         /// </summary>
-        public Objective Objective => Section ? Section.Objectives[MainObjectiveIndex] : null;
+        public Objective Objective => Section != null ? Section.Objectives[MainObjectiveIndex] : null;
 
         public GameObject Preview
         {
@@ -171,7 +175,7 @@ namespace UI.AstralMap
         /// </summary>
         public void UpdateState()
         {
-            if(SectorState.UniqueValue == MapObjectState.Discarded || isStarting || isExiting)
+            if(SectorState.Value == MapObjectState.Discarded || isStarting || isExiting)
             {
                 return;
             }
@@ -186,7 +190,7 @@ namespace UI.AstralMap
             // A main objective counts as completed when either the section or the objective state
             // reports complete or exited; non-main objectives are hidden.
             if (IsMainObjective)
-                SectorState.Value = Section.Complete || Section.Exited || ObjectiveState.UniqueValue == SYSALIN.Game.Scenarios.ObjectiveState.COMPLETE || ObjectiveState.UniqueValue == SYSALIN.Game.Scenarios.ObjectiveState.EXITED ? MapObjectState.Completed : MapObjectState.Active;
+                SectorState.Value = Section.Complete || Section.Exited || ObjectiveState.Value == SYSALIN.Game.Scenarios.ObjectiveState.COMPLETE || ObjectiveState.Value == SYSALIN.Game.Scenarios.ObjectiveState.EXITED ? MapObjectState.Completed : MapObjectState.Active;
             else
                 SectorState.Value = MapObjectState.Hidden;
         }
@@ -197,7 +201,7 @@ namespace UI.AstralMap
         /// </summary>
         public bool DoNotShowHologram()
         {
-            return (SectorState.UniqueValue == MapObjectState.Completed || SectorState.UniqueValue == MapObjectState.Hidden || !isStarting);
+            return (SectorState.Value == MapObjectState.Completed || SectorState.Value == MapObjectState.Hidden || !isStarting);
         }
     }
 }

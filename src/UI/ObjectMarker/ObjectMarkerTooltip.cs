@@ -40,6 +40,30 @@ namespace UI.ObjectMarker
         public float _scanAbilityTime = 5f;
 
         /// <summary>
+        /// The tooltip's box, placed by MoveTo and faded through its opacity.
+        /// </summary>
+        public class TooltipContainer : VisualElement
+        {
+            public float opacity
+            {
+                get => resolvedStyle.opacity;
+                set => style.opacity = value;
+            }
+        }
+
+        public TooltipContainer container = new TooltipContainer();
+
+        /// <summary>
+        /// The element the labels are looked up in: the tooltip itself.
+        /// </summary>
+        public VisualElement e => this;
+
+        /// <summary>
+        /// Right edge, in panel pixels, that the tooltip is kept inside: the panel's own.
+        /// </summary>
+        public float right => panel == null ? 0f : panel.visualTree.layout.xMax;
+
+        /// <summary>
         /// The container is given a fixed absolute size of 268 by 397, so MoveTo can clamp against
         /// its layout before content has been measured.
         /// </summary>
@@ -158,7 +182,7 @@ namespace UI.ObjectMarker
             // later.
             UpdateDistanceLabel(d);
 
-            _currentMarkerScanned = d.scanned;
+            _currentMarkerScanned = d.Scanned.Value;
 
             if (d != null && d.shouldScan)
             {
@@ -166,7 +190,7 @@ namespace UI.ObjectMarker
                 levelLabel.style.display = DisplayStyle.Flex;
                 // Replaces the "{0}" token literally instead of using string.Format, so a level of
                 // 3 yields "LVL 3".
-                levelLabel.SetText(levelString.Replace("{0}", d.level.ToString()));
+                levelLabel.SetText(levelString.Replace("{0}", d.Level.Value.ToString()));
             }
             else
             {

@@ -123,6 +123,56 @@ namespace SYSALIN.Ship.Modules
         }
 
         /// <summary>
+        /// The provider's socket: its first one, or the first among its children.
+        /// </summary>
+        public CarryablesSocket CarryablesSocket => Sockets != null && Sockets.Count > 0 && Sockets[0] != null ? Sockets[0] : GetComponentInChildren<CarryablesSocket>();
+
+        [SerializeField] public Transform socketAttachmentTransform;
+
+        /// <summary>
+        /// Where a held object sits: the set attachment point, else the provider itself.
+        /// </summary>
+        public Transform SocketAttachmentTransform => socketAttachmentTransform != null ? socketAttachmentTransform : transform;
+
+        /// <summary>
+        /// The objects held in the provider's sockets, in socket order.
+        /// </summary>
+        public List<GameObject> socketedCarryables
+        {
+            get
+            {
+                var held = new List<GameObject>();
+                if (Sockets == null) return held;
+                foreach (var socket in Sockets)
+                {
+                    if (socket != null && socket.Payload != null) held.Add(socket.Payload.gameObject);
+                }
+                return held;
+            }
+        }
+
+        /// <summary>
+        /// The resource type of the first container in the provider's sockets; with none,
+        /// the default type (Oxygen), which is no ammunition.
+        /// </summary>
+        public ResourceType CheckPayloadType()
+        {
+            var socketObjects = new List<GameObject>();
+            if (Sockets != null)
+            {
+                foreach (var socket in Sockets)
+                {
+                    if (socket != null) socketObjects.Add(socket.gameObject);
+                }
+            }
+            foreach (var container in ContainersIn(socketObjects))
+            {
+                return container.ResourceType;
+            }
+            return default;
+        }
+
+        /// <summary>
         /// The resource held by the containers in <paramref name="socketObjects"/>.
         /// </summary>
         public static float GetPayload(List<GameObject> socketObjects)
