@@ -36,6 +36,13 @@ namespace Gameplay.Quests
         public bool IsStarted { get; private set; }
 
         /// <summary>
+        /// Whether the quest is running, as markers show it.
+        /// </summary>
+        [JsonIgnore]
+        [NonSerialized]
+        public readonly QuestStatus Status = new QuestStatus();
+
+        /// <summary>
         /// Adds the quest's mutators to the list given.
         /// </summary>
         public void GetMutators(List<Mutator> mutators)
@@ -75,6 +82,7 @@ namespace Gameplay.Quests
         public void Start()
         {
             IsStarted = true;
+            Status.SetInactive(false);
         }
 
         /// <summary>
