@@ -38,6 +38,12 @@ namespace Gameplay.Ship.VoidJump
 
         public bool IsChargingState => activeState?.StateKind == VoidJumpStateKind.Engaging;
 
+        /// <summary>
+        /// True from the engines engaging until the ship has arrived and the jump system is idle
+        /// again.
+        /// </summary>
+        public bool IsJumpInProgress => activeState != null && activeState.StateKind != VoidJumpStateKind.Inactive;
+
         public bool IsOnExitHoldState => activeState?.StateKind == VoidJumpStateKind.ExitHold;
 
         /// <summary>
