@@ -20,6 +20,11 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
         /// Waits out what is left of the network delay of a shot fired elsewhere, then puts the
         /// projectile at the spawn point facing the fire direction and gives the command back.
         /// </summary>
+        /// <summary>
+        /// Raised with the command and its projectile once a delayed spawn has put it in place.
+        /// </summary>
+        public static event System.Action<ShootCommand, SYSALIN.Space.Projectiles.SyncedProjectile> ProjectileSpawned;
+
         public static IEnumerator DelaySpawn(ShootCommand command)
         {
             if (!command.LocalFiredProjectile && command.PmiTimeStamp > 0)
@@ -44,6 +49,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
                     projectile.transform.rotation = Quaternion.LookRotation(command.FireDirection);
                 }
                 projectile.enabled = true;
+                ProjectileSpawned?.Invoke(command, projectile);
             }
             command.Release();
         }
