@@ -57,7 +57,7 @@ public class EmphasizedUIElementsDisplay
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void BehStateChanged(MissionBehaviourState missionBeh)
     {
-        ActiveBehaviourUpdated(missionBeh.behaviour);
+        ActiveBehaviourUpdated(missionBeh.Behaviour);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]

@@ -60,19 +60,19 @@ public class MissionDisplay
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void BehStateChanged(MissionBehaviourState missionBeh) 
     {
-        StateVE behBG = missionBehs[missionBeh.behaviour];
+        StateVE behBG = missionBehs[missionBeh.Behaviour];
         MissionBehaviourResult behResult = (MissionBehaviourResult)missionBeh.result;
         // A final result sets the colour and replaces the blink classes. Any other state change
         // only refreshes the HUD.
         if (behResult != MissionBehaviourResult.none)
         {
             behBG.SetState(behResult == MissionBehaviourResult.success ? (int)MissionObjectiveState.Success : (int)MissionObjectiveState.Fail);
-            behBlinks[missionBeh.behaviour].ActiveBlinkState = behResult == MissionBehaviourResult.success ? SUCCESS_BEHAVIOUR_CLASSNAME : FAILED_BEHAVIOUR_CLASSNAME;
-            behBlinks[missionBeh.behaviour].InactiveBlinkState = INACTIVE_BEHAVIOUR_CLASSNAME;
+            behBlinks[missionBeh.Behaviour].ActiveBlinkState = behResult == MissionBehaviourResult.success ? SUCCESS_BEHAVIOUR_CLASSNAME : FAILED_BEHAVIOUR_CLASSNAME;
+            behBlinks[missionBeh.Behaviour].InactiveBlinkState = INACTIVE_BEHAVIOUR_CLASSNAME;
             return;
         }
        
-        MonoSingleton<Canvas_HUD>.Instance.GetComponentInChildren<MissionListUIController>()?.UpdateHUDState(missionBeh.behaviour);
+        MonoSingleton<Canvas_HUD>.Instance.GetComponentInChildren<MissionListUIController>()?.UpdateHUDState(missionBeh.Behaviour);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]

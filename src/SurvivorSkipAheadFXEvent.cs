@@ -25,7 +25,7 @@ public class SurvivorSkipAheadFXEvent : MonoBehaviour
     
     public void DoSkipAheadFX(Mission mission)
     {
-        if (mission.Data == SurviveWaveMission.Target().IsNotNull())
+        if (mission.Asset == SurviveWaveMission.Target().IsNotNull())
         {
             Animator.SetTrigger(SkipAhead);
         }   

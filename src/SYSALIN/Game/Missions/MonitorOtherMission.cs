@@ -38,7 +38,7 @@ namespace SYSALIN.Game.Missions
 
 		public void OnOtherMissionEnded(Mission mission, MissionResult result)
 		{
-			if (mission.Data == monitoredMission)
+			if (mission.Asset == monitoredMission)
 			{
 				IsComplete = true;
 			}

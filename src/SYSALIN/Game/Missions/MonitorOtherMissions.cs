@@ -58,7 +58,7 @@ namespace SYSALIN.Game.Missions
 			foreach (var missionObservance in observedMissions)
 			{
 				// Check if a mission has ended that we are observing
-				if (endedMission.Data == missionObservance.MissionData)
+				if (endedMission.Asset == missionObservance.MissionData)
 				{
 					// Mirror its state if it fits our needs
 					if (missionObservance.MirroredStates.HasFlag(result.Flags))

@@ -60,6 +60,11 @@ namespace SYSALIN.Game.SpaceObjects
         OrbitLogic OrbitLogic => this is OrbitObject orbitObject ? orbitObject.OrbitLogic : null;
 
         /// <summary>
+        /// The object as an orbit object; null for objects that are none.
+        /// </summary>
+        OrbitObject OrbitObject => this as OrbitObject;
+
+        /// <summary>
         /// The reference to the prefab the object was made from.
         /// </summary>
         CloneStarObjectRef CloneStarObjectRef => this is AbstractCloneStarObject cloneStarObject ? new CloneStarObjectRef { guid = cloneStarObject.assetGuid } : null;

@@ -95,7 +95,7 @@ namespace SYSALIN.Game.Scenarios.Actions
             /// </summary>
             public ImpulseCommand GetImpulseCommand(ClassifierData owner, Classifier.ClassifierContext context)
             {
-                var sector = SelectOrbit(sectorSelection, dynamicSector.Sector, context);
+                var sector = SelectOrbit(sectorSelection, dynamicSector.sector, context);
                 var targetObject = targetOrbitObject.GetFirst(context, true);
                 
                 var clearInteractions = JumpUtils.CreateClearInteractiveCommand(1000);

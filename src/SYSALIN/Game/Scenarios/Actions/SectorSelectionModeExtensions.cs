@@ -14,7 +14,7 @@ namespace SYSALIN.Game.Scenarios.Actions
             switch (mode)
             {
                 case SectorSelectionMode.Specific:
-                    return dynamicSector.Sector;
+                    return dynamicSector.sector;
                 case SectorSelectionMode.Executor:
                     // Executor mode uses the trigger cause's current sector, and returns null when
                     // the trigger has no SectorInhabitant.

@@ -24,7 +24,7 @@ namespace SYSALIN.Game.Scenarios.Actions
         #region Overrides of Scenario.Action
         public override void Invoke(Classifier.ClassifierContext context)
         {
-            var sector = dynamicSector.Sector;
+            var sector = dynamicSector.sector;
             // An unresolved dynamic sector is logged and skipped rather than applied.
             if (sector == null)
             {
@@ -37,7 +37,7 @@ namespace SYSALIN.Game.Scenarios.Actions
 
         public override string GetDescription()
         {
-            return $"<b>Set Visibility</b> {dynamicSector.Sector}: {visibility}";
+            return $"<b>Set Visibility</b> {dynamicSector.sector}: {visibility}";
         }
         #endregion
 
