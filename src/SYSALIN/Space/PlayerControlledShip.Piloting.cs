@@ -21,6 +21,28 @@ namespace SYSALIN.Space
         public readonly EventVariable<float> Temperature = new EventVariable<float>();
 
         /// <summary>
+        /// The power the ship's system makes and the power its users draw; 0 without one.
+        /// </summary>
+        public int AvailablePower => ControlledPowerSystem != null ? ControlledPowerSystem.PowerGenerated() : 0;
+
+        public int UsedPower => ControlledPowerSystem != null ? ControlledPowerSystem.PowerUsed() : 0;
+
+        /// <summary>
+        /// Raised whenever the ship's power system refreshes its state.
+        /// </summary>
+        public event System.Action OnPowerUpdated
+        {
+            add
+            {
+                if (ControlledPowerSystem != null) ControlledPowerSystem.OnPowerStateRefresh += value;
+            }
+            remove
+            {
+                if (ControlledPowerSystem != null) ControlledPowerSystem.OnPowerStateRefresh -= value;
+            }
+        }
+
+        /// <summary>
         /// The ship's airlocks.
         /// </summary>
         public IEnumerable<Airlock> Airlocks => GetComponentsInChildren<Airlock>();
