@@ -89,6 +89,11 @@ namespace SYSALIN.Space
         private ShieldEnergyState _shieldEnergy;
 
         /// <summary>
+        /// Set while the craft follows up a detection: it goes to look where something was seen.
+        /// </summary>
+        [System.NonSerialized] public bool IsDetectionInvestigationActive;
+
+        /// <summary>
         /// The mover that steers the craft, if an NPC drives it.
         /// </summary>
         public SYSALIN.Game.SpaceObjects.Controllers.NpcShipMover Driver => GetComponent<SYSALIN.Game.SpaceObjects.Controllers.NpcShipMover>();

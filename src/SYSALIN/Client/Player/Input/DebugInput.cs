@@ -1287,7 +1287,7 @@ namespace SYSALIN.Client.Player.Input
         {
             foreach (var t in candidates)
             {
-                t.Destroyed = true;
+                t.IsBeingDestroyed = true;
                 UnityEngine.Object.Destroy(t.gameObject);
             }
         }
@@ -1299,7 +1299,7 @@ namespace SYSALIN.Client.Player.Input
         {
             if (candidates.Count < 1) return;
             var candidate = candidates[UnityEngine.Random.Range(0, candidates.Count)];
-            candidate.Destroyed = true;
+            candidate.IsBeingDestroyed = true;
             UnityEngine.Object.Destroy(candidate.gameObject);
         }
 

@@ -75,7 +75,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers {
             var velocity = previousVelocity;
             // When the stored velocity is near zero (below 0.1 in length) the ship's forward axis
             // is used, so the probe always has a direction.
-            if (velocity.sqrMagnitude < 0.01f) velocity = SpaceCraft.transform.forward;
+            if (velocity.sqrMagnitude < 0.01f) velocity = SpaceCraft.Transform.forward;
             Vector3 direction = velocity.normalized;
             // The probe sphere is shifted ahead and grown with speed; for example a speed of 10
             // gives a multiplier of 500, a radius of 150 + 50 = 200 and a centre 250 units ahead.

@@ -266,7 +266,7 @@ namespace SYSALIN.Ship.Modules.Weapons
             for (int i = 0; i < validTargets.Count; i++)
             {
                 var iTarget = validTargets[i];
-                var iDistToPivot = Vector3.Distance(iTarget.transform.position, fromPosition);
+                var iDistToPivot = Vector3.Distance(iTarget.Transform.position, fromPosition);
                 if (iDistToPivot < bestDistance)
                 {
                     bestDistance = iDistToPivot;
@@ -285,7 +285,7 @@ namespace SYSALIN.Ship.Modules.Weapons
             for (int i = 0; i < validTargets.Count; i++)
             {
                 var iTarget = validTargets[i];
-                var iPosition = iTarget.transform.position;
+                var iPosition = iTarget.Transform.position;
                 var iDistToPivot = Vector3.Distance(iPosition, fromPosition);
                 if (iDistToPivot < bestDistance
                     && ExtendedMath.IsAngleLessThan90Degrees(forwardDirection, iPosition - fromPosition))
