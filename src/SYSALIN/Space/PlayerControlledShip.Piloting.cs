@@ -21,6 +21,16 @@ namespace SYSALIN.Space
         public readonly EventVariable<float> Temperature = new EventVariable<float>();
 
         /// <summary>
+        /// Set while the ship is inside a danger zone.
+        /// </summary>
+        [System.NonSerialized] public bool InDangerZone;
+
+        /// <summary>
+        /// True while the ship is in a sector rather than in the void between them.
+        /// </summary>
+        public bool InSector => Sector != null;
+
+        /// <summary>
         /// The power the ship's system makes and the power its users draw; 0 without one.
         /// </summary>
         public int AvailablePower => ControlledPowerSystem != null ? ControlledPowerSystem.PowerGenerated() : 0;
