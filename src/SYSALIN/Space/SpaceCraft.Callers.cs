@@ -99,6 +99,12 @@ namespace SYSALIN.Space
         public SYSALIN.Game.SpaceObjects.Controllers.NpcShipMover Driver => GetComponent<SYSALIN.Game.SpaceObjects.Controllers.NpcShipMover>();
 
         /// <summary>
+        /// The name of the craft's faction, as jump points are kept per faction; its number when
+        /// the factions are not loaded.
+        /// </summary>
+        public string FactionName => FactionData.s_Instance != null ? MyFaction.FactionType.ToString() : faction.ToString();
+
+        /// <summary>
         /// The craft as the object in space its controllers move: itself.
         /// </summary>
         public SpaceCraft SpaceObject => this;
