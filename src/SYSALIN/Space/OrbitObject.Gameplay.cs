@@ -113,6 +113,11 @@ namespace SYSALIN.Space
         private readonly Dictionary<Action<float, float>, UnityEngine.Events.UnityAction> _maxHealthListeners = new Dictionary<Action<float, float>, UnityEngine.Events.UnityAction>();
 
         /// <summary>
+        /// The share of its speed the object is held to by slowing effects; 1 when none holds it.
+        /// </summary>
+        public readonly EventVariable<float> forcedVelocityScale = new EventVariable<float>(1f);
+
+        /// <summary>
         /// The object the local player flies, if any.
         /// </summary>
         public static OrbitObject Local => PlayerControlledShip.LocalPlayerShip;

@@ -79,7 +79,7 @@ namespace Gameplay.NPC.AI
             {
                 if (AI && AI.CurrentTarget != null)
                 {
-                    stream.SendNext(AI.CurrentTargetObject.CsId);
+                    stream.SendNext(AI.CurrentTargetObject.Id);
                 }
                 else
                 {
