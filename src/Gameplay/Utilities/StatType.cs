@@ -29,6 +29,8 @@ namespace Gameplay
         WeaponProximity,
         WeaponSpeed,
         Double,
-        RotationSpeed
+        RotationSpeed,
+        DamageAngle,
+        DamageDealtMod
     }
 }
