@@ -124,6 +124,14 @@ namespace SYSALIN.Space
         public ShieldEnergyState ShieldEnergy => _shieldEnergy ??= new ShieldEnergyState(this);
 
         /// <summary>
+        /// The controller of type <typeparamref name="T"/> on the craft or its parts, if any.
+        /// </summary>
+        public T GetControllerInChildren<T>() where T : Component
+        {
+            return GetComponentInChildren<T>();
+        }
+
+        /// <summary>
         /// The module of type <typeparamref name="T"/> the craft carries, if any.
         /// </summary>
         public T GetModuleInSlot<T>() where T : Component

@@ -1,0 +1,48 @@
+using SYSALIN.Ship.Modules;
+using UnityEngine;
+
+namespace SYSALIN.Space
+{
+    /// <summary>
+    /// What the whole ship shares: its module library, and the common module that keeps the
+    /// ship's node fuel and the fabricator's alloy.
+    /// </summary>
+    public partial class PlayerControlledShip
+    {
+        [SerializeField] public ModuleLibrary myModuleLibrary;
+
+        /// <summary>
+        /// The library the ship builds its modules from.
+        /// </summary>
+        public ModuleLibrary MyModuleLibrary => myModuleLibrary;
+
+        /// <summary>
+        /// The resources every module of the ship draws on.
+        /// </summary>
+        public readonly ShipCommonModule CommonModule = new ShipCommonModule();
+
+        /// <summary>
+        /// The ship's shared resources: the fuel its nodes burn and the fabricator's alloy.
+        /// </summary>
+        public class ShipCommonModule
+        {
+            public readonly CommonResource NodeResource = new CommonResource();
+            public readonly CommonResource FabricatorAlloyResource = new CommonResource();
+        }
+
+        /// <summary>
+        /// One shared resource: how much there is, and how much there is forecast to be in three
+        /// steps' time.
+        /// </summary>
+        public class CommonResource
+        {
+            public readonly EventVariable<float> Amount = new EventVariable<float>();
+            public readonly EventVariable<float> FlatlineForecast3 = new EventVariable<float>();
+
+            /// <summary>
+            /// True once nothing is left.
+            /// </summary>
+            public bool IsExhausted => Amount.Value <= 0f;
+        }
+    }
+}
