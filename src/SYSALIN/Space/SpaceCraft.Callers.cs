@@ -89,6 +89,12 @@ namespace SYSALIN.Space
         private ShieldEnergyState _shieldEnergy;
 
         /// <summary>
+        /// The id of the object in the craft's module slot; <see cref="OrbitObject.MaxId"/> while
+        /// none is set.
+        /// </summary>
+        [System.NonSerialized] public int ModuleSlotObjectId = int.MaxValue;
+
+        /// <summary>
         /// Set while the craft follows up a detection: it goes to look where something was seen.
         /// </summary>
         [System.NonSerialized] public bool IsDetectionInvestigationActive;
