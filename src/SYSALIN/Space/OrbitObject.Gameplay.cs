@@ -132,6 +132,8 @@ namespace SYSALIN.Space
         /// </summary>
         public Vector3 velocity => OrbitLogic.Velocity;
 
+        public Vector3 WorldVelocity => velocity;
+
         /// <summary>
         /// How far out others circle this object: its reach.
         /// </summary>
