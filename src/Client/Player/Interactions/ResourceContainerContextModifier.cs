@@ -30,7 +30,7 @@ namespace Client.Player.Interactions
                 return;
             }
 
-            c.Subtitle = $"{this.container.CurrentFill}/{this.container.MaxFillVisual}";   
+            c.Subtitle = $"{this.container.Amount}/{this.container.MaxAmount.Value}";   
         }
     }
 }

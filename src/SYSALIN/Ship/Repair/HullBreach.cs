@@ -14,7 +14,7 @@ using SYSALIN.Client.Player.Interactions;
 namespace SYSALIN.Ship.Repair
 {
     [Serializable]
-    public class HullBreach : MonoBehaviour, IContextInfoItem
+    public partial class HullBreach : MonoBehaviour, IContextInfoItem
     {
         private Action<HullBreach> _onRepaired;
         public event Action<HullBreach> Repaired
