@@ -77,7 +77,7 @@ namespace Gameplay.Power
         public bool HasCorrectPayloadState()
         {
             // Full means at least one loaded payload; empty means none.
-            return validateWhenFull ? targetSocket.LoadedPayloads >= 1 : targetSocket.LoadedPayloads < 1;
+            return validateWhenFull ? targetSocket.IsFull : !targetSocket.IsFull;
         }
         #endregion
         #endregion

@@ -175,7 +175,7 @@ namespace SYSALIN.Ship.Modules
             this.EnableAttraction();
             foreach (CarryablesSocket s in _carryablesSocketProvider.LocalSockets)
             {
-                s.OnAcquiredCarryable -= OnSocketAcquiredCarryable;
+                s.OnAcquireCarryable -= OnSocketAcquiredCarryable;
             }
         }
 
@@ -293,7 +293,7 @@ namespace SYSALIN.Ship.Modules
                 foreach (var socketLink in _carryablesSocketProvider.Sockets)
                 {
                     if (socketLink.Payload == carryable)
-                        socketLink.InitiateReleaseCarryable();
+                        socketLink.TryReleaseCarryable();
                 }
             }
         }

@@ -40,6 +40,11 @@ namespace SYSALIN.Ship.Modules
         /// </summary>
         public BuildSocket ParentSocket => GetComponentInParent<BuildSocket>();
 
+        /// <summary>
+        /// How the module may be taken down.
+        /// </summary>
+        [SerializeField] public DeconstructionRule DeconstructionRule = new DeconstructionRule();
+
         private NetworkObjectSupportComponent _networkObjectSupport;
 
         /// <summary>

@@ -41,7 +41,7 @@ namespace SYSALIN.Server.Game.Loot
                 {
                     // Each removal reports back here so single-withdrawal stations can stop
                     // rolling loot.
-                    itemSocket.OnCarryableRemoved += ItemRemoved;
+                    itemSocket.OnRemoveCarryable += ItemRemoved;
                 }
             }
 

@@ -52,7 +52,7 @@ namespace SYSALIN.Server.Game.Loot
                     mr.enabled = false;
                 }
                 
-                chestSocket.Clear();
+                chestSocket.ClearPayload();
                 OnTreasureOpen?.Invoke();
             }
 

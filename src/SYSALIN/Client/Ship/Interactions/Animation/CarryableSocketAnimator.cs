@@ -28,14 +28,14 @@ namespace SYSALIN.Client.Ship.Interactions.Animation
         public void Start()
         {
             _normalizedTimeAnimatorHash = Animator.StringToHash(NORMALIZED_TIME_ANIMATOR);
-            socket.OnCarryableRemoved += OnCarryableRemoved;
-            socket.OnCarryableAcquired += OnCarryableAcquired;
+            socket.OnRemoveCarryable += OnCarryableRemoved;
+            socket.OnAcquireCarryable += OnCarryableAcquired;
         }
 
         public void OnDestroy()
         {
-            socket.OnCarryableRemoved -= OnCarryableRemoved;
-            socket.OnCarryableAcquired -= OnCarryableAcquired;
+            socket.OnRemoveCarryable -= OnCarryableRemoved;
+            socket.OnAcquireCarryable -= OnCarryableAcquired;
         }
 
         public void OnCarryableRemoved(ICarrier arg1, CarryableObject arg2)
