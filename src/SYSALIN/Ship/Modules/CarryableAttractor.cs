@@ -24,7 +24,7 @@ namespace SYSALIN.Ship.Modules
     /// <summary>
     /// Module that pulls nearby items into attached CarryablesSockets.
     /// </summary>
-    public class CarryableAttractor : MonoBehaviourPun, IStatCollectionHolder, ITaggable, IInRoomCallbacks
+    public partial class CarryableAttractor : MonoBehaviourPun, IStatCollectionHolder, ITaggable, IInRoomCallbacks
     {
         public static bool VERBOSE;
         public const bool ADD_LINK = true;
