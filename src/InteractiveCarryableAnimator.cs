@@ -36,9 +36,9 @@ public class InteractiveCarryableAnimator : MonoBehaviour
   {
     // Sets the index early so the animator is in the right state before the first interaction.
     itemAnimator?.SetInteger(CARRYABLE_ID, carryableIndex);
-    interactiveCarryable.StartInteractionEvent += StartedInteraction;
-    interactiveCarryable.StopInteractionEvent += StoppedInteraction;
-    interactiveCarryable.CompletedInteractionEvent += CompletedInteraction;
+    interactiveCarryable.OnStartedInteraction.AddListener(StartedInteraction);
+    interactiveCarryable.OnStoppedInteraction.AddListener(StoppedInteraction);
+    interactiveCarryable.OnCompletedInteraction.AddListener(CompletedInteraction);
   }
 
   [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -47,9 +47,9 @@ public class InteractiveCarryableAnimator : MonoBehaviour
   {
     // Unsubscribes the handlers added in Start, so the carryable keeps no callbacks to a destroyed
     // object.
-    interactiveCarryable.StartInteractionEvent -= StartedInteraction;
-    interactiveCarryable.StopInteractionEvent -= StoppedInteraction;
-    interactiveCarryable.CompletedInteractionEvent -= CompletedInteraction;
+    interactiveCarryable.OnStartedInteraction.RemoveListener(StartedInteraction);
+    interactiveCarryable.OnStoppedInteraction.RemoveListener(StoppedInteraction);
+    interactiveCarryable.OnCompletedInteraction.RemoveListener(CompletedInteraction);
   }
 
   [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

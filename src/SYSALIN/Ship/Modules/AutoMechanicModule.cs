@@ -19,7 +19,7 @@ namespace SYSALIN.Ship.Modules
     /// </summary>
     public class AutoMechanicModule : CellModule
     {
-        public enum SwitchMode : byte { Defect, Trim, ThrusterBooster }
+        public enum SwitchMode : byte { Defect, Trim, ThrusterBooster, Off, Reduced, Run, Overdrive }
 
         [SerializeField] public List<AutoMechanicAction> actions;
         public ModifiableFloat Effectivity;

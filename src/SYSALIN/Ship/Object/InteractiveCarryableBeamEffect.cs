@@ -21,12 +21,12 @@ namespace SYSALIN.Ship.Object
         {
             // Only the start handler is subscribed; StopBeingCarried is never attached here, so
             // the target stays set after a drop.
-            Carryable.OnCarrierChange += StartBeingCarried;
+            Carryable.OnCarried += StartBeingCarried;
         }
 
         public void OnDisable()
         {
-            Carryable.OnCarrierChange -= StartBeingCarried;
+            Carryable.OnCarried -= StartBeingCarried;
         }
 
         public void StopBeingCarried(ICarrier obj)
