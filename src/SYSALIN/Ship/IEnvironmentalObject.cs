@@ -22,5 +22,10 @@ namespace SYSALIN.Ship
 		/// Reports whether the object is currently in space.
 		/// </summary>
 		public bool IsInSpace { get; }
+
+		/// <summary>
+		/// What ship log messages say about the object, or null for objects they do not name.
+		/// </summary>
+		public EnvironmentalObjectLogInfo LogInfo => null;
 	}
 }

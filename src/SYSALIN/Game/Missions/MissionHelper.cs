@@ -82,7 +82,7 @@ namespace SYSALIN.Game.Missions
             foreach (BuildSocket buildSocket in WSZSingleton<SessionProvider>.Instance.ObjData.AbstractCloneStarObjectData.EnumerateDeepWithLimit<BuildSocket>(-1, 200))
             {
                 // empty: skip
-                if (buildSocket.IsEmptyCarryable())
+                if (buildSocket.IsFull == false)
                     continue;
 
                 // not valid: skip

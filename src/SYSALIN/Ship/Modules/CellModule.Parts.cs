@@ -45,6 +45,44 @@ namespace SYSALIN.Ship.Modules
         /// </summary>
         [SerializeField] public DeconstructionRule DeconstructionRule = new DeconstructionRule();
 
+        /// <summary>
+        /// The ship cell the module sits in, among its parents.
+        /// </summary>
+        public Cell myShipCell => GetComponentInParent<Cell>();
+
+        /// <summary>
+        /// True when the socket of <paramref name="module"/> already holds a build box, so a
+        /// second one cannot be made for it.
+        /// </summary>
+        public static bool AlreadyHasBuildBox(CellModule module)
+        {
+            var socket = module != null ? module.ParentSocket : null;
+            return socket != null && socket.CurrentBuildBox != null;
+        }
+
+        /// <summary>
+        /// Removes the module's object: over the network when this client owns it, else here.
+        /// </summary>
+        public void DestroyView()
+        {
+            if (photonView != null && photonView.IsMine)
+            {
+                Photon.Pun.PhotonNetwork.Destroy(gameObject);
+            }
+            else
+            {
+                Destroy(gameObject);
+            }
+        }
+
+        /// <summary>
+        /// Switches the module off as a defect does.
+        /// </summary>
+        public void SwitchOffModuleByDefect()
+        {
+            TurnOff();
+        }
+
         private NetworkObjectSupportComponent _networkObjectSupport;
 
         /// <summary>

@@ -33,6 +33,11 @@ namespace SYSALIN.Ship.Scanning
             return SubscribeByName(listeners, source, eventPath, handler);
         }
 
+        public static AutoUnsubscribeCollection Subscribe(this AutoUnsubscribeCollection listeners, object source, string eventPath, Action<short, short> handler)
+        {
+            return SubscribeByName(listeners, source, eventPath, handler);
+        }
+
         /// <summary>
         /// Adds <paramref name="handler"/> to the named channel or event; nothing happens when the
         /// source has no event of that name and shape.

@@ -10,6 +10,7 @@ using SYSALIN.Ship.LogEvents;
 using SYSALIN.Space;
 using UnityEngine;
 using UnityEngine.Serialization;
+using LocalPlayer = SYSALIN.Game.Player.LocalPlayer;
 
 namespace SYSALIN.Ship.Status
 {

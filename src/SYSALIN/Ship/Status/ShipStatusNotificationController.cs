@@ -7,6 +7,7 @@ using SYSALIN.Game;
 using SYSALIN.Network;
 using SYSALIN.Space;
 using SYSALIN.Ship.Modules;
+using SYSALIN.Ship.Scanning;
 using FMODUnity;
 using Gameplay;
 using Gameplay.Ship.VoidJump;
@@ -50,7 +51,7 @@ namespace SYSALIN.Ship.Status
 
             foreach (var statusEvent in eventCollection.EventDefinitions)
             {
-                statusEvent.Setup(localScene.mainContext.modelEventBus, localScene.mainContext.viewEventBus);
+                statusEvent.Setup(FindObjectOfType<ModelEventBus>(), ViewEventBus.Instance);
                 statusEvent.OnCreate();
             }
         }
