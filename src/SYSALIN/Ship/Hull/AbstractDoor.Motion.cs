@@ -23,6 +23,11 @@ namespace SYSALIN.Ship.Hull
         public bool IsClosed => isOpen == false && IsTransitioning == false;
 
         /// <summary>
+        /// Open or closed, from <see cref="IsOpen"/>.
+        /// </summary>
+        public DoorState DoorState => IsOpen ? DoorState.Open : DoorState.Closed;
+
+        /// <summary>
         /// The door's colliders, found among its children.
         /// </summary>
         public Collider[] colliders => GetComponentsInChildren<Collider>();
