@@ -16,6 +16,11 @@ using System.Reflection;
      /// </summary>
      public class LootOnDeathDropper : MonoBehaviour, ISelfReferencingResourceAsset, IPunInstantiateMagicCallback
      {
+         /// <summary>
+         /// The dropper's loot trace.
+         /// </summary>
+         public LootDebug debug = new LootDebug(nameof(LootOnDeathDropper));
+
          [SerializeField]
          public OrbitObject orbitObject;
          [SerializeField]
@@ -146,7 +151,7 @@ using System.Reflection;
              
              // Only the local owner of the orbit object drops loot, so one client produces each
              // drop.
-             if(enabled == false || orbitObject == null || !orbitObject.isLocal)
+             if(enabled == false || orbitObject == null || !orbitObject.IsMine)
              {
                  return;
              }
