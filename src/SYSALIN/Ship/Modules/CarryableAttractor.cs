@@ -24,7 +24,7 @@ namespace SYSALIN.Ship.Modules
     /// <summary>
     /// Module that pulls nearby items into attached CarryablesSockets.
     /// </summary>
-    public class CarryableAttractor : MonoBehaviourPun, IStatCollectionHolder, ITaggable, IInRoomCallbacks
+    public partial class CarryableAttractor : MonoBehaviourPun, IStatCollectionHolder, ITaggable, IInRoomCallbacks
     {
         public static bool VERBOSE;
         public const bool ADD_LINK = true;
@@ -175,7 +175,7 @@ namespace SYSALIN.Ship.Modules
             this.EnableAttraction();
             foreach (CarryablesSocket s in _carryablesSocketProvider.LocalSockets)
             {
-                s.OnAcquiredCarryable -= OnSocketAcquiredCarryable;
+                s.OnAcquireCarryable -= OnSocketAcquiredCarryable;
             }
         }
 
@@ -293,7 +293,7 @@ namespace SYSALIN.Ship.Modules
                 foreach (var socketLink in _carryablesSocketProvider.Sockets)
                 {
                     if (socketLink.Payload == carryable)
-                        socketLink.InitiateReleaseCarryable();
+                        socketLink.TryReleaseCarryable();
                 }
             }
         }
