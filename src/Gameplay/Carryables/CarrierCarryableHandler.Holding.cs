@@ -27,6 +27,11 @@ namespace Gameplay.Carryables
 		public CarryableObject NetworkedCarryable => carrier?.NetworkedPayload;
 
 		/// <summary>
+		/// True while the carrier holds nothing and nothing is on its way in.
+		/// </summary>
+		public bool AreAllSlotsEmpty() => Held == null && insertingCarryable == null;
+
+		/// <summary>
 		/// Raised when the carrier lets go of its carryable.
 		/// </summary>
 		public event Action<ICarrier, CarryableObject> OnReleaseCarryable

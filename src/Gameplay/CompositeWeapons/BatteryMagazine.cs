@@ -75,7 +75,7 @@ namespace Gameplay.CompositeWeapons
 				var proxyAuthLost = new UnityAction(() => { OnRemoveCarryable(socketProxy); });
 				socketProxy.AuthorityLostEvent.AddListener(proxyAuthLost);
 				
-				socketProvider.socketedCarryables.Add(socketProvider.CurrentCarryable);
+				socketProvider.socketedCarryables.Add(socketProvider.CurrentCarryable?.gameObject);
 			}));
 		}
 

@@ -86,7 +86,7 @@ namespace SYSALIN.Ship.Modules
         
         public bool ValidateIsPowered(bool oldVal, bool newVal)
         {
-            return Module.IsPowered.Value;
+            return Module.IsPowered;
         }
 
         public bool ValidateNotActivelyColliding(bool oldVal, bool newVal)
@@ -238,7 +238,7 @@ namespace SYSALIN.Ship.Modules
 
             if (!isModeDisabled)
             {
-                isModeDisabled = !Module.IsPowered.Value;
+                isModeDisabled = !Module.IsPowered;
             }
 
             if (!isModeDisabled)
