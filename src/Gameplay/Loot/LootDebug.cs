@@ -33,9 +33,22 @@ namespace Gameplay.Loot
             }
         }
 
+        public void LogWarning(object message, Object context)
+        {
+            if (Enabled)
+            {
+                Debug.LogWarning($"[{Tag}] {message}", context);
+            }
+        }
+
         public void LogError(object message)
         {
             Debug.LogError($"[{Tag}] {message}");
+        }
+
+        public void LogError(object message, Object context)
+        {
+            Debug.LogError($"[{Tag}] {message}", context);
         }
     }
 }
