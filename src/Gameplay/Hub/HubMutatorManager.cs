@@ -52,7 +52,7 @@ namespace Gameplay.Hub
             if (PhotonNetwork.IsMasterClient)
             {
                 SelectedMutators = new List<GUIDUnion>();
-                var mutatorsIntList = SelectedMutators.SelectMany(m => (int[])m).ToArray();
+                var mutatorsIntList = SelectedMutators.SelectMany(m => m.GetAsArray()).ToArray();
                 photonView.RPC(nameof(UpdateMutatorList), RpcTarget.All, mutatorsIntList);
             }
             else
@@ -70,7 +70,7 @@ namespace Gameplay.Hub
             if (!SelectedMutators.Contains(mutatorGuid))
                 SelectedMutators.Add(mutatorGuid);
 
-            var mutatorIntParams = (int[])mutatorGuid;
+            var mutatorIntParams = mutatorGuid.GetAsArray();
 
             photonView.RPC(nameof(AddMutator), RpcTarget.Others, mutatorIntParams);
 
@@ -81,7 +81,7 @@ namespace Gameplay.Hub
 
         [PunRPC]
         public void AddMutator(int[] mutatorGuid) {
-            var mutator = (GUIDUnion)mutatorGuid;
+            var mutator = GUIDUnion.FromArray(mutatorGuid);
 
             Debug.Log(photonView.IsRoomView);
 
@@ -103,7 +103,7 @@ namespace Gameplay.Hub
             // Remove mutator from the client's list of mutators
             SelectedMutators.Remove(mutatorGuid);
 
-            var mutatorIntParams = (int[])mutatorGuid;
+            var mutatorIntParams = mutatorGuid.GetAsArray();
 
             photonView.RPC(nameof(RemoveMutator), RpcTarget.Others, mutatorIntParams);
 
@@ -114,7 +114,7 @@ namespace Gameplay.Hub
 
         [PunRPC]
         public void RemoveMutator(int[] mutatorGuid) {
-            var mutator = (GUIDUnion)mutatorGuid;
+            var mutator = GUIDUnion.FromArray(mutatorGuid);
 
             SelectedMutators.Remove(mutator);
 
@@ -128,9 +128,9 @@ namespace Gameplay.Hub
         [PunRPC]
         public void UpdateMutatorList(int[] mutators)
         {
-            SelectedMutators = new List<GUIDUnion>(mutators.Length / 4);
-            for (int i = 0; i + 4 <= mutators.Length; i += 4)
-                SelectedMutators.Add((GUIDUnion)mutators.Skip(i).Take(4).ToArray());
+            SelectedMutators = new List<GUIDUnion>(mutators.Length / 2);
+            for (int i = 0; i + 2 <= mutators.Length; i += 2)
+                SelectedMutators.Add(GUIDUnion.FromArray(mutators.Skip(i).Take(2).ToArray()));
         }
 
         /// <summary>

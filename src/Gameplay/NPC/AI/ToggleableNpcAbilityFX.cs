@@ -18,21 +18,19 @@ namespace Gameplay.NPC.AI
         public UnityEvent<T> OnAbilityEnded;
         public override void SubscribeToAbility()
         {
-            // Both cast handlers are attached to the same npcEvent, so start and end fire together
-            // on each event.
-            Ability.npcEvent += AbilityCastStart;
-            Ability.npcEvent += AbilityCastEnd;
-            Ability.OnAbilityActivated += AbilityStart;
-            Ability.OnAbilityDeactivated += AbilityEnd;
+            Ability.OnAbilityCastStart += AbilityCastStart;
+            Ability.OnAbilityCastEnd += AbilityCastEnd;
+            Ability.OnAbilityStart += AbilityStart;
+            Ability.OnAbilityEnd += AbilityEnd;
 
         }
 
         public override void UnsubscribeToAbility()
         {
-            Ability.npcEvent -= AbilityCastStart;
-            Ability.npcEvent -= AbilityCastEnd;
-            Ability.OnAbilityActivated -= AbilityStart;
-            Ability.OnAbilityDeactivated -= AbilityEnd;
+            Ability.OnAbilityCastStart -= AbilityCastStart;
+            Ability.OnAbilityCastEnd -= AbilityCastEnd;
+            Ability.OnAbilityStart -= AbilityStart;
+            Ability.OnAbilityEnd -= AbilityEnd;
         }
         public virtual void AbilityCastStart(BaseToggleableAbility ability)
         {
