@@ -115,6 +115,20 @@ namespace Gameplay.Defects
 			}
 		}
 
+		/// <summary>
+		/// The stages reached by the active defects, added up: a defect at its third stage counts
+		/// three.
+		/// </summary>
+		public int DefectStackCount()
+		{
+			int count = 0;
+			foreach (Defect defect in this.GetActiveDefects())
+			{
+				count += defect.activeStageIndex + 1;
+			}
+			return count;
+		}
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public float GetHullHealthFraction()
 		{

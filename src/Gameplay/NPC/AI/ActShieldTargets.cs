@@ -27,8 +27,8 @@ namespace Gameplay.NPC.AI
                 {
                     // Every target needs a ShieldController on itself or a child; the result is
                     // used without a null check.
-                    ShieldController shieldController = target.GetComponentInChildren<ShieldController>();
-                    shieldController.CurrentHp += ShieldHpPerCast;
+                    Shield shieldController = target.GetComponentInChildren<Shield>();
+                    shieldController.HitPoints += ShieldHpPerCast;
                 }
                 TargetsShielded?.Invoke(Targets);
             }

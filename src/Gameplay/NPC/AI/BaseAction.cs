@@ -29,6 +29,12 @@ namespace Gameplay.NPC.AI
         [System.NonSerialized]
         public ActionState State;
 
+        /// <summary>
+        /// Set when the action has work to do on its next tick; the action clears it once done.
+        /// </summary>
+        [System.NonSerialized]
+        public bool mustUpdate;
+
 
         public NpcAI   AI
         {
