@@ -26,6 +26,24 @@ namespace Gameplay.NPC.AI
         }
 
         /// <summary>
+        /// Runs one step of the move; false once the point is reached and the move has stopped.
+        /// </summary>
+        public bool ExecuteBehaviour()
+        {
+            Tick();
+            return !IsDone();
+        }
+
+        /// <summary>
+        /// Runs one step of the move to the given point; false once it is reached.
+        /// </summary>
+        public bool ExecuteBehaviour(Vector3 point)
+        {
+            TargetPoint = point;
+            return ExecuteBehaviour();
+        }
+
+        /// <summary>
         /// Flies towards the point, and comes to rest once it is reached.
         /// </summary>
         public override void Tick()

@@ -81,7 +81,7 @@ namespace Gameplay.NPC.AI
                         // stops short instead of passing through the centre.
                         Vector3 pointAtTargetPerimeter = (agent.position - target.transform.position).normalized * targetReachPerimeter + target.transform.position;
 
-                        moveToPointAction.destination = pointAtTargetPerimeter;
+                        moveToPointAction.TargetPoint = pointAtTargetPerimeter;
                         moveToPointAction.Tick();
 
                         float distanceToPerimeterPoint = Vector3.Distance(agent.position, pointAtTargetPerimeter);
@@ -153,7 +153,7 @@ namespace Gameplay.NPC.AI
                         else if (areRaycastHits && ReferenceEquals(hit.rigidbody.gameObject.GetComponent<OrbitObject>(),
                                      toTargetPathData._orbitObject))
                         {
-                            moveToPointAction.destination = anchorAction.Target.transform.position;
+                            moveToPointAction.TargetPoint = anchorAction.Target.transform.position;
                             // Flee duration is set from the path object's orbit radius, so larger
                             // objects give a longer flee.
                             fleeAction.duration = toTargetPathData._orbitObject.OrbitRadius;
@@ -170,10 +170,10 @@ namespace Gameplay.NPC.AI
                         var direction = moveToTargetAction.Target.transform.position - agent.position;
                         // Destination is three times the offset to the target, projected from the
                         // agent's position.
-                        fleeAction.destination = agent.position + direction * 3;
+                        fleeAction.TargetPoint = agent.position + direction * 3;
                         fleeAction.Tick();
 
-                        if (fleeAction.IsCompleted())
+                        if (fleeAction.IsDone())
                         {
                             ChangeBehaviourStep(InterceptorAttackStep.TurningAround);
                         }
@@ -205,7 +205,7 @@ namespace Gameplay.NPC.AI
                             // threshold, ending the turn-around setting applied above.
                             shipAgent.Mover.ChangeMultiplierValue(agent.SpaceObject);
 
-                            moveToPointAction.destination = agent.position + agent.forward * 5;
+                            moveToPointAction.TargetPoint = agent.position + agent.forward * 5;
 
                             // After fleeing, the previous behaviour's flee sub-action is re-aimed
                             // and that behaviour resumes; this cast assumes its active sub-action
@@ -234,7 +234,7 @@ namespace Gameplay.NPC.AI
                                     action.StartWaitCountdown();
                                     ChangeBehaviourStep(InterceptorAttackStep.MovingToTarget);
                                 }
-                                else if (moveToPointAction.IsCompleted())
+                                else if (moveToPointAction.IsDone())
                                 {
                                     ChangeBehaviourStep(InterceptorAttackStep.MovingToTarget);
                                 }
@@ -257,7 +257,7 @@ namespace Gameplay.NPC.AI
 
         public override bool IsCompleted()
         {
-            return Target == null || (moveToTargetAction.IsCompleted() && attackAction.IsCompleted());
+            return Target == null || (moveToTargetAction.IsDone() && attackAction.IsDone());
         }
 
         public override bool TryActivateBehaviour(BaseCommand command)
@@ -303,7 +303,7 @@ namespace Gameplay.NPC.AI
 
             // Destination is the perimeter distance along the chosen direction; when neither
             // branch sets a direction it stays zero, so the destination is the origin.
-            moveToPointAction.destination = directionTowardsEndObject.normalized * (target.OrbitRadius * (1f + ReachDistancePercentOffset));
+            moveToPointAction.TargetPoint = directionTowardsEndObject.normalized * (target.OrbitRadius * (1f + ReachDistancePercentOffset));
             toTargetPathData = _ai.RegenerateToTargetPathData(target);
 
             // Steps are set directly here rather than through ChangeBehaviourStep, which is local

@@ -26,7 +26,7 @@ namespace Gameplay.NPC.AI
 			if (moveAction != null)
 			{
 				// Scanning starts only once the move has finished.
-				if (moveAction.IsCompleted())
+				if (moveAction.IsDone())
 					scanAction.Tick();
 				else
 					moveAction.Tick();
@@ -64,7 +64,7 @@ namespace Gameplay.NPC.AI
 			moveAction = new ActMoveToPoint();
 			moveAction.Initialize(ai, null);
 			if (command.data.targetPosition != null)
-				moveAction.destination = command.data.targetPosition.Value;
+				moveAction.TargetPoint = command.data.targetPosition.Value;
 
 			scanAction.Reset();
 			return base.TryActivateBehaviour(command);

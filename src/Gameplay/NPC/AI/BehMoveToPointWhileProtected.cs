@@ -76,7 +76,7 @@ namespace Gameplay.NPC.AI
 
 		public override bool IsCompleted()
 		{
-			return Target == null || moveAction.IsCompleted();
+			return Target == null || moveAction.IsDone();
 		}
 
 		public override bool TryActivateBehaviour(BaseCommand command)
