@@ -61,7 +61,7 @@ namespace UI.Ping
             d = item.container.GetComponent<Defect>();
 
             // This assumes the container has a Defect; if it does not, this line throws.
-            d.OnRepair.AddListener(UpdatePing);
+            d.Repaired.AddListener(UpdatePing);
         }
 
         public void UpdatePing(Defect obj)
@@ -71,14 +71,14 @@ namespace UI.Ping
 
         public override void Dispose()
         {
-            d.OnRepair.RemoveListener(UpdatePing);
+            d.Repaired.RemoveListener(UpdatePing);
         }
 
         public override void Pinged()
         {
             // The null check matters because a destroyed ship never calls Dispose, so the Defect
             // may already be gone.
-            if (d && d.IsRepaired)
+            if (d && !d.IsActive)
             {
                 item.ClearCondition();
             }

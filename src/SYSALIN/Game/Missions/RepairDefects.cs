@@ -55,7 +55,7 @@ namespace SYSALIN.Game.Missions
 
             foreach (var defect in _defects)
             {
-                if (defect.IsDisabled)
+                if (!defect.IsActive)
                 {
                     RepairsCompleted++;
                 }
