@@ -16,18 +16,4 @@ namespace Reese.Math
             this.size = size;
         }
     }
-
-    /// <summary>
-    /// Reads of box sides.
-    /// </summary>
-    public static class VolumeExtensions
-    {
-        /// <summary>
-        /// The longer of the two sides.
-        /// </summary>
-        public static float Axis(this float2 sides)
-        {
-            return math.cmax(sides);
-        }
-    }
 }
