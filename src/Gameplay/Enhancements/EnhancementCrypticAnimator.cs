@@ -80,7 +80,7 @@ namespace Gameplay.Enhancements
                 CoolingDown();
             else if (enhancementState.HasFlag(EnhancementState.Active))
                 Activated();
-            else if (enhancementState.HasFlag(EnhancementState.Failure))
+            else if (enhancementState.HasFlag(EnhancementState.Failed))
                 FailedActivation();
         }
 

@@ -40,7 +40,7 @@ namespace Gameplay.Utilities
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override bool ShouldApply()
         {
-            return voidEngine.IsCharging();
+            return voidEngine.IsCharging;
         }
     }
 }

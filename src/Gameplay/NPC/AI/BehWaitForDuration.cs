@@ -92,11 +92,11 @@ namespace Gameplay.NPC.AI {
         }
 
         public override void WriteData(PhotonStream stream, PhotonMessageInfo info) {
-            stopAction.WriteData(stream);
+            stopAction.WriteData(stream, info);
         }
 
         public override void ReadData(PhotonStream stream, PhotonMessageInfo info) {
-            stopAction.ReadData(stream);
+            stopAction.ReadData(stream, info);
         }
     }
 }

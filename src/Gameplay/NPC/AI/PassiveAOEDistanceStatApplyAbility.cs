@@ -18,6 +18,11 @@ namespace Gameplay.NPC.AI
     public class PassiveAOEDistanceStatApplyAbility : BasePassiveAbility, IDescriptiveModifierSource
     {
         /// <summary>
+        /// The name the ability is shown under.
+        /// </summary>
+        public string name;
+
+        /// <summary>
         /// The minimum distance to the AI at which the buff/debuff will be applied to targets.
         /// Determines the minimum radius of a sphere centered around the AI casting it.
         /// </summary>
