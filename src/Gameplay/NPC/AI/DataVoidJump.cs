@@ -11,7 +11,7 @@ namespace Gameplay.NPC.AI
     /// Tuning for a void jump; JumpContextInfo is also where the AI transform gets placed.
     /// </summary>
     [System.Serializable]
-    public class DataVoidJump : BaseData
+    public partial class DataVoidJump : BaseData
     {
         public float MaxRotationDegreeOffset;
         public float ChargeDuration;
