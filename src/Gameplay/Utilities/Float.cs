@@ -152,6 +152,40 @@ namespace Gameplay.Utilities
             return ability;
         }
 
+        [NonSerialized] private IModifierSource _primaryModSource;
+
+        /// <summary>
+        /// Makes the mod this value's primary one: the modifiers of the previous primary mod are
+        /// taken off and the mod's modifier is added, with the mod as its source.
+        /// </summary>
+        public void SetPrimaryModSource(StatMod mod)
+        {
+            if (_primaryModSource != null)
+            {
+                RemoveModsFromSource(_primaryModSource);
+                _primaryModSource = null;
+            }
+            if (mod?.Modifier == null)
+            {
+                return;
+            }
+            mod.Modifier.Source = mod;
+            AddModifier(mod.Modifier);
+            _primaryModSource = mod;
+        }
+
+        /// <summary>
+        /// Takes off the modifiers of the source; it stops being the primary one if it was.
+        /// </summary>
+        public void RemovePrimaryModSource(IModifierSource source)
+        {
+            RemoveModsFromSource(source);
+            if (_primaryModSource == source)
+            {
+                _primaryModSource = null;
+            }
+        }
+
         public static implicit operator ModifiableFloat(float defaultValue)
         {
             return new ModifiableFloat { BaseValue = defaultValue };

@@ -205,7 +205,7 @@ namespace SYSALIN.Ship.Modules
 
             if (possibleItems == null || (possibleItems != null && possibleItems.Count <= 0))
             {
-                float maxRange = MaxRange.Result();
+                float maxRange = MaxRange.GetValue();
                 possibleItems = ObjectActivationSystem.Instance.GetCarryablesWithinRadius(
                     _carryablesSocketProvider.transform.position,
                     maxRange * maxRange + BufferRange);
@@ -397,7 +397,7 @@ namespace SYSALIN.Ship.Modules
             Gizmos.DrawSphere(_carryablesSocketProvider.transform.position, 0.07f);
 
             float coneAngleRadians = Mathf.Deg2Rad * _coneAngle;
-            float maxRadius = MaxRange.Result() / Mathf.Cos(coneAngleRadians);
+            float maxRadius = MaxRange.GetValue() / Mathf.Cos(coneAngleRadians);
             Gizmos.DrawLine(_carryablesSocketProvider.transform.position,
                 _attractPoint.position + _attractPoint.forward * (maxRadius - BufferRange));
 
