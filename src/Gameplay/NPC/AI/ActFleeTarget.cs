@@ -23,5 +23,78 @@ namespace Gameplay.NPC.AI
         public bool          HasLimitedDuration;
         public int           MaximumFleeTime;
         public int           ActivationTime;
+
+        /// <summary>
+        /// Whether the flee time still gets a random spread of its own.
+        /// </summary>
+        public bool hasJitter = true;
+
+        /// <summary>
+        /// Seconds the flight lasts; 0 for no limit. Kept as HasLimitedDuration and
+        /// MaximumFleeTime (milliseconds).
+        /// </summary>
+        public float duration
+        {
+            get => HasLimitedDuration ? MaximumFleeTime / 1000f : 0f;
+            set
+            {
+                HasLimitedDuration = value > 0f;
+                MaximumFleeTime = HasLimitedDuration ? Mathf.RoundToInt(value * 1000f) : 0;
+            }
+        }
+
+        /// <summary>
+        /// The distance band the NPC keeps from the target: within the lower one the close-by
+        /// modifiers apply, beyond the upper one it stops fleeing.
+        /// </summary>
+        public float minDistanceToKeepFromTarget
+        {
+            get => CloseByDistance;
+            set => CloseByDistance = value;
+        }
+
+        public float maxDistanceToKeepFromTarget
+        {
+            get => MaximumFleeDistance;
+            set => MaximumFleeDistance = value;
+        }
+
+        /// <summary>
+        /// A change the NPC gets while within MaxDistance of the target: DistanceModifier, plus
+        /// ModifierPerMeter for each metre closer.
+        /// </summary>
+        [Serializable]
+        public struct CloseToTargetModifier
+        {
+            public float MaxDistance;
+            public float DistanceModifier;
+            public float ModifierPerMeter;
+
+            /// <summary>
+            /// The change at the given distance; 0 beyond MaxDistance.
+            /// </summary>
+            public float At(float distance)
+            {
+                return distance > MaxDistance ? 0f : DistanceModifier + ModifierPerMeter * (MaxDistance - distance);
+            }
+        }
+
+        [NonSerialized]
+        public List<CloseToTargetModifier> modifiersWhenCloseToTarget = new List<CloseToTargetModifier>();
+
+        public void ResetModifiersWhenCloseToTarget()
+        {
+            modifiersWhenCloseToTarget.Clear();
+        }
+
+        public void AddModifierWhenCloseToTarget(float maxDistance, float distanceModifier, float modifierPerMeter)
+        {
+            modifiersWhenCloseToTarget.Add(new CloseToTargetModifier
+            {
+                MaxDistance = maxDistance,
+                DistanceModifier = distanceModifier,
+                ModifierPerMeter = modifierPerMeter
+            });
+        }
     }
 }
