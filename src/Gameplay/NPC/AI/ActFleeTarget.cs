@@ -69,14 +69,6 @@ namespace Gameplay.NPC.AI
             public float MaxDistance;
             public float DistanceModifier;
             public float ModifierPerMeter;
-
-            /// <summary>
-            /// The change at the given distance; 0 beyond MaxDistance.
-            /// </summary>
-            public float At(float distance)
-            {
-                return distance > MaxDistance ? 0f : DistanceModifier + ModifierPerMeter * (MaxDistance - distance);
-            }
         }
 
         [NonSerialized]
