@@ -145,7 +145,7 @@ using SYSALIN.Ship.Repair;
 
         public void ToggleExternalThirdPersonShipView(InputAction.CallbackContext obj)
         {
-            ToggleExternalView(ShipExternalCamera.CameraType.ThirdPerson);
+            ToggleExternalView(ShipExternalCamera.CameraType.ThirdPersonCamera);
         }
 
         public void ToggleExternalView(ShipExternalCamera.CameraType type)

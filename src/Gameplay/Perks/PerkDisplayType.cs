@@ -11,6 +11,10 @@ namespace Gameplay.Perks
         Empty = 3,
         Mastery = 4,
         Amp = 5,
-        Hacker = 6
+        Hacker = 6,
+        Signature = 7,
+        Aeon = 8,
+        Kinetic = 9,
+        Shared = 10
     }
 }

@@ -57,7 +57,7 @@ namespace SYSALIN.Graphics
         {
             // Counts as third person at the helm only when both the camera type and the local
             // station match.
-            _isPlayerInHelm3rdPersonMode = cameraType == ShipExternalCamera.CameraType.ShipThird && GameplayManager.Instance?.MyStation == StationType.Helm;
+            _isPlayerInHelm3rdPersonMode = cameraType == ShipExternalCamera.CameraType.ThirdPersonCamera && GameplayManager.Instance?.MyStation == StationType.Helm;
             UpdateOcclusion();
         }
 

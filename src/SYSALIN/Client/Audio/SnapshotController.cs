@@ -279,7 +279,7 @@ namespace SYSALIN.Client.Audio
         {
             // Only the Third camera type counts as external. Every other camera type selects the
             // internal pilot view.
-            if (cameraType == ShipExternalCamera.CameraType.Third)
+            if (cameraType == ShipExternalCamera.CameraType.ThirdPersonCamera)
             {
                 // external view
                 pilotExternalViewTrigger.Value = 1.0f;
