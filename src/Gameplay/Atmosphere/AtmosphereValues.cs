@@ -27,6 +27,25 @@ namespace Gameplay.Atmosphere
 		[NonSerialized]
 		public AtmosphericForceProbe AtmosphericForce;
 
+		/// <summary>
+		/// What the air is made of.
+		/// </summary>
+		public AtmosphereComposition Composition;
+
+		/// <summary>
+		/// Air at that pressure and temperature, of that make-up.
+		/// </summary>
+		public AtmosphereValues(float pressure, float temperature, AtmosphereComposition composition)
+		{
+			Pressure = pressure;
+			Temperature = temperature;
+			Oxygen = 0f;
+			PreventRecovery = false;
+			Irradiation = 0f;
+			AtmosphericForce = default;
+			Composition = composition;
+		}
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static AtmosphereValues Lerp(AtmosphereValues a, AtmosphereValues b, float mu)
 		{
