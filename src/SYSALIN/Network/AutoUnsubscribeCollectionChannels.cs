@@ -19,6 +19,18 @@ namespace SYSALIN.Network
 
         public static void Add<T, TU>(this AutoUnsubscribeCollection listeners, Channel<T, TU> channel, Action<T, TU> handler) => channel?.Subscribe(handler, listeners);
 
+        /// <summary>
+        /// Subscribes the handler to the hub event; the subscription is disposed with the rest of
+        /// the collection.
+        /// </summary>
+        public static void Add(this AutoUnsubscribeCollection listeners, HubEvent hubEvent, Action handler) => listeners.Add(hubEvent?.Subscribe(handler));
+
+        public static void Add<T>(this AutoUnsubscribeCollection listeners, HubEvent<T> hubEvent, Action<T> handler) => listeners.Add(hubEvent?.Subscribe(handler));
+
+        public static void Add<T1, T2>(this AutoUnsubscribeCollection listeners, HubEvent<T1, T2> hubEvent, Action<T1, T2> handler) => listeners.Add(hubEvent?.Subscribe(handler));
+
+        public static void Add<T1, T2, T3>(this AutoUnsubscribeCollection listeners, HubEvent<T1, T2, T3> hubEvent, Action<T1, T2, T3> handler) => listeners.Add(hubEvent?.Subscribe(handler));
+
         public static void Register(this AutoUnsubscribeCollection listeners, Channel channel, Action handler) => listeners.Add(channel, handler);
 
         public static void Register<T>(this AutoUnsubscribeCollection listeners, Channel<T> channel, Action<T> handler) => listeners.Add(channel, handler);
