@@ -12,6 +12,16 @@ public partial class GameManager
     public static GameManager instance => Instance;
 
     /// <summary>
+    /// The game loop's state machine.
+    /// </summary>
+    public GameStateMachine StateMachine => GameStateMachine.Instance;
+
+    /// <summary>
+    /// True while this client plays in a networked room rather than offline.
+    /// </summary>
+    public static bool IsPhotonMultiplayerGame => Photon.Pun.PhotonNetwork.InRoom && !Photon.Pun.PhotonNetwork.OfflineMode;
+
+    /// <summary>
     /// Set while a scene is being left or the application quits, so objects that go away with it
     /// skip their reset.
     /// </summary>

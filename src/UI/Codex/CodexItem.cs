@@ -21,7 +21,7 @@ namespace UI.Codex
 
 		public void Show(ContextInfo info)
 		{
-			string text = info.Body;
+			string text = info.BodyText;
 			List<TagModifier> tagModifiers = info.TagModifiers;
 			if (tagModifiers != null && tagModifiers.Count > 0)
 			{
@@ -41,7 +41,7 @@ namespace UI.Codex
 				}
 			}
 			img.style.backgroundImage = info.icon;
-			header.text = info.Header;
+			header.text = info.HeaderText;
 			body.text = text;
 			// The returned string is discarded. body.text stays as set above.
 			CodexTextFormatting.FormatText(body.text);

@@ -48,5 +48,45 @@ namespace SYSALIN.Client.Ship.Views
         }
 
         public void SetAnimation(DiodeSetting.AnimState animState) => SetDiodeAnimState(animState);
+
+        /// <summary>
+        /// How bright the diode glows, 0 (dark) to 1; any glow powers it on.
+        /// </summary>
+        public float Emissive
+        {
+            get => isDiodePowered ? 1f : 0f;
+            set => SetPowerState(value > 0f);
+        }
+
+        /// <summary>
+        /// The states of a component the diode stands for: off while inactive, neutral while it
+        /// cools down, positive while active.
+        /// </summary>
+        public void InActiveComponentDiode() => SetPoweredColorOff();
+
+        public void CoolingDownComponentDiode() => SetPoweredColorNeutral();
+
+        public void ActivatedComponentDiode() => SetPoweredColorPositive();
+
+        /// <summary>
+        /// An event happened: a blinking diode refreshes its blink color.
+        /// </summary>
+        public void Trigger() => TriggerBlinkEvent();
+
+        /// <summary>
+        /// The color <see cref="DisplayAndFadeOut"/> shows.
+        /// </summary>
+        public Color NewColor;
+
+        /// <summary>
+        /// Lights up in <see cref="NewColor"/> at once, then tweens back to the setting's off color.
+        /// </summary>
+        public void DisplayAndFadeOut()
+        {
+            _currentColor = NewColor;
+            UpdateMaterials(NewColor);
+            _targetColor = setting != null ? setting.offColor : Color.black;
+            _tweenProgress = 0f;
+        }
     }
 }
