@@ -46,6 +46,18 @@ namespace SYSALIN.Utils {
 			return (T) iter.Current;
 		}
 
+		/// <summary>
+		/// An element picked at random; with a seed, the same seed picks the same element of the
+		/// same list on every client. The default of T for an empty list.
+		/// </summary>
+		public static T GetRandomElement<T>(this IReadOnlyList<T> list, int? seed = null) {
+			if (list == null || list.Count == 0) {
+				return default;
+			}
+			int index = seed.HasValue ? new System.Random(seed.Value).Next(list.Count) : UnityEngine.Random.Range(0, list.Count);
+			return list[index];
+		}
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static T RandomUsing<T>(this IEnumerable<T> enumerable, System.Random rand) {
 			var count = enumerable.Count();

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using SYSALIN.Client;
+using SYSALIN.Utils;
 using UnityEngine;
 using Random = UnityEngine.Random;
 
