@@ -72,6 +72,22 @@ public class CoroutineHelper : MonoBehaviour
         action?.Invoke();
     }
 
+    /// <summary>
+    /// Calls action after the given seconds.
+    /// </summary>
+    public static IEnumerator DoAfter(float seconds, Action action) => RunAfterDelay(action, seconds);
+
+    /// <summary>
+    /// Asks the attempt once a frame until it answers true.
+    /// </summary>
+    public static IEnumerator TryUntil(Func<bool> attempt)
+    {
+        while (attempt != null && !attempt())
+        {
+            yield return null;
+        }
+    }
+
     public static IEnumerator RunAfterDelay(Action action, float seconds)
     {
         yield return new WaitForSeconds(seconds);

@@ -159,6 +159,6 @@ public class MultiProjectileTurret : Turret
     public override SyncedProjectile GetProjectilePrefab()
     {
         // The cast throws if the referenced behaviour is not a SyncedProjectile.
-        return (SyncedProjectile)projectile.behaviour;
+        return (SyncedProjectile)projectile.Component;
     }
 }

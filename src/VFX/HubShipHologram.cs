@@ -51,12 +51,12 @@ namespace VFX
                     case QuestObjectiveTypeID.CameraQuestObjective:
                         DefaultLight.SetActive(false);
                         SpecialQuestLight.SetActive(true);
-                        questHologram.objectReference.SetActive(true);
+                        questHologram.Asset.SetActive(true);
                         break;
                     default:
                         DefaultLight.SetActive(true);
                         SpecialQuestLight.SetActive(false);
-                        questHologram.objectReference.SetActive(false);
+                        questHologram.Asset.SetActive(false);
                         break;
                 }
 
@@ -67,7 +67,7 @@ namespace VFX
             // the hologram is hidden.
             DefaultLight.SetActive(true);
             SpecialQuestLight.SetActive(false);
-            questHologram.objectReference.SetActive(false);
+            questHologram.Asset.SetActive(false);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
