@@ -32,7 +32,7 @@ namespace ResourceAssets
         public int CompareTo(PingDefinitionDef other)
         {
             // Reads other.asset without a null check, so a null other or unassigned asset throws.
-            if (asset.PingDefinitionCategory > other.asset.PingDefinitionCategory)
+            if (Asset.PingDefinitionCategory > other.Asset.PingDefinitionCategory)
             {
                 return -1;
             }

@@ -13,7 +13,7 @@ namespace Gameplay.SpacePlatforms
         {
             // The button's on/off value is forwarded to the door's auto open/close rule; there is
             // no unsubscribe.
-            button.On.OnValueChange += Door.AutoUpdateDoorState;
+            button.ControlledValue.OnValueChange += Door.AutoUpdateDoorState;
         }
 
         public void Reset()
