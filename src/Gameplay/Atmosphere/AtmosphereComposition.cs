@@ -3,30 +3,30 @@ using UnityEngine;
 
 namespace Gameplay.Atmosphere
 {
-    /// <summary>
-    /// What a room's air is made of: the share of oxygen in it, from 0 (none) to 1 (pure).
-    /// </summary>
-    [Serializable]
-    public struct AtmosphereComposition
-    {
-        public float OxygenShare;
+	/// <summary>
+	/// The mix of gases in an atmosphere: its oxygen share.
+	/// </summary>
+	[Serializable]
+	public struct AtmosphereComposition
+	{
+		public float Oxygen;
 
-        public AtmosphereComposition(float oxygenShare)
-        {
-            OxygenShare = Mathf.Clamp01(oxygenShare);
-        }
+		public AtmosphereComposition(float oxygen)
+		{
+			Oxygen = oxygen;
+		}
 
-        /// <summary>
-        /// Air with no oxygen in it, as in space.
-        /// </summary>
-        public static AtmosphereComposition ZeroTwo => new AtmosphereComposition(0f);
+		/// <summary>
+		/// A mix without oxygen, as in open space.
+		/// </summary>
+		public static AtmosphereComposition ZeroTwo => new AtmosphereComposition(0f);
 
-        /// <summary>
-        /// The mix a fraction t of the way from the current air to the aimed-for one.
-        /// </summary>
-        public static AtmosphereComposition LerpToAimTarget(AtmosphereComposition current, AtmosphereComposition aim, float t)
-        {
-            return new AtmosphereComposition(Mathf.Lerp(current.OxygenShare, aim.OxygenShare, t));
-        }
-    }
+		/// <summary>
+		/// The mix a share t of the way from one mix to the aimed one (t clamped to 0..1).
+		/// </summary>
+		public static AtmosphereComposition LerpToAimTarget(AtmosphereComposition from, AtmosphereComposition aim, float t)
+		{
+			return new AtmosphereComposition(Mathf.Lerp(from.Oxygen, aim.Oxygen, t));
+		}
+	}
 }

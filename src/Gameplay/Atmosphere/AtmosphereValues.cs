@@ -28,22 +28,33 @@ namespace Gameplay.Atmosphere
 		public AtmosphericForceProbe AtmosphericForce;
 
 		/// <summary>
-		/// What the air is made of.
+		/// Values of the given pressure and temperature, with the composition's oxygen.
 		/// </summary>
-		public AtmosphereComposition Composition;
-
-		/// <summary>
-		/// Air at that pressure and temperature, of that make-up.
-		/// </summary>
-		public AtmosphereValues(float pressure, float temperature, AtmosphereComposition composition)
+		public AtmosphereValues(float pressure, float temperature, AtmosphereComposition composition) : this()
 		{
 			Pressure = pressure;
 			Temperature = temperature;
-			Oxygen = 0f;
-			PreventRecovery = false;
-			Irradiation = 0f;
-			AtmosphericForce = default;
-			Composition = composition;
+			Oxygen = composition.Oxygen;
+		}
+
+		/// <summary>
+		/// A copy of what a room's atmosphere holds now.
+		/// </summary>
+		public AtmosphereValues(RoomAtmosphere atmosphere) : this()
+		{
+			if (atmosphere != null)
+			{
+				this = atmosphere.Values;
+			}
+		}
+
+		/// <summary>
+		/// The gas mix: the oxygen share.
+		/// </summary>
+		public AtmosphereComposition Composition
+		{
+			get => new AtmosphereComposition(Oxygen);
+			set => Oxygen = value.Oxygen;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -93,7 +93,7 @@ namespace Gameplay.NPC.AI
                 shooter.RequestShoot(usage, WeaponIndices[i], 1);
                 if (ShootPatternOverride != null)
                 {
-                    shooter._simpleWeapons.Weapons[WeaponIndices[i]].ActiveTask.ShootPatternOverride = ShootPatternOverride;
+                    shooter.Weapons[WeaponIndices[i]].SetPatternOverride(ShootPatternOverride);
                 }
             }
             shooter.CurrentWeaponIndex = WeaponIndex;
@@ -164,10 +164,9 @@ namespace Gameplay.NPC.AI
             if (candidateDamageable == null || ((ITaggable)this).AreTypesMisaligned(candidateDamageable, ref ControllerOwner.IffTagsDict))
                 return;
 
-            candidateDamageable.TakeDamage(
-                    DamageInstance.Instantiate(
+            DamageInstance.Instantiate(
                     ResidualDamagePerSecond * (float)DeterministicTickRate.DeltaTime,
-                    ControllerOwner.NpcAI, this));
+                    ControllerOwner.NpcAI, this).ApplyDamageTo(candidateDamageable);
         }
     }
 
