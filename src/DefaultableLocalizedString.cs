@@ -44,6 +44,11 @@ public class DefaultableLocalizedString
     /// </summary>
     public string String { get => _string.IsEmpty ? FallBackString : _string.ToString(); }
     public string FallbackString => FallBackString;
+
+    /// <summary>
+    /// True when there is something to show: a localized entry or a fallback text.
+    /// </summary>
+    public bool IsValid => (_string != null && !_string.IsEmpty) || !string.IsNullOrEmpty(_fallbackString);
     /// <summary>
     /// The text the string falls back to, as written in the asset.
     /// </summary>

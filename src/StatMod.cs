@@ -55,6 +55,27 @@ public partial class StatMod : IModifierSource {
 	}
 
 	/// <summary>
+	/// Puts the mod on the collection, unless it is already active there.
+	/// </summary>
+	public void Apply(StatCollection stats)
+	{
+		if (stats != null && !stats.ActiveModifiers.Contains(this))
+		{
+			stats.ApplyModifier(this);
+		}
+	}
+
+	/// <summary>
+	/// Ties the mod to the ability as its source, in place of an earlier one, and hands the
+	/// ability back.
+	/// </summary>
+	public IModifierSource ClearAbility(IModifierSource ability)
+	{
+		SetSource(ability);
+		return ability;
+	}
+
+	/// <summary>
 	/// The name of the stat collection the mod is meant for; null for any.
 	/// </summary>
 	[NonSerialized]

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
+using Reese.Math;
 using Unity.Mathematics;
 using UnityEngine;
 using UnityEngine.Serialization;

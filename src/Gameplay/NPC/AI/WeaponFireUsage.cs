@@ -1,4 +1,4 @@
-using UnityEngine;
+using Unity.Mathematics;
 
 namespace Gameplay.NPC.AI
 {
@@ -9,9 +9,9 @@ namespace Gameplay.NPC.AI
     public class WeaponFireUsage
     {
         public readonly TargetData Target;
-        public readonly Vector3 ShooterVelocity;
+        public readonly float3 ShooterVelocity;
 
-        public WeaponFireUsage(TargetData target, Vector3 shooterVelocity)
+        public WeaponFireUsage(TargetData target, float3 shooterVelocity)
         {
             Target = target;
             ShooterVelocity = shooterVelocity;

@@ -197,6 +197,18 @@ namespace SYSALIN.Client.Ship
         }
 
         /// <summary>
+        /// This client's player while it stands in the airlock's outer area; null otherwise.
+        /// </summary>
+        public SYSALIN.Game.Player.Player PlayerInside
+        {
+            get
+            {
+                var player = NetworkWorld.GetLocalPlayer;
+                return player != null && outerAirlockArea != null && IsPlayerInOuterArea(player) ? player : null;
+            }
+        }
+
+        /// <summary>
         /// Only the first door of the given type is changed, and a missing type is ignored.
         /// </summary>
         public void SetDoorOpen(AirlockDoorType type, bool open)
