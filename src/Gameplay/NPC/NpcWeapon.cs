@@ -68,6 +68,13 @@ namespace Gameplay.NPC
         /// </summary>
         public List<ShotConfig> Shots = new List<ShotConfig>();
 
+        /// <summary>
+        /// Raised for each projectile the weapon fires, as it is spawned.
+        /// </summary>
+        public event Action<SyncedProjectile> OnWeaponProjectileSpawned;
+
+        public void NotifyProjectileSpawned(SyncedProjectile projectile) => OnWeaponProjectileSpawned?.Invoke(projectile);
+
         public CsTag[] CsTags => csTags;
 
         public StatTagCollection Stats => statCollection;

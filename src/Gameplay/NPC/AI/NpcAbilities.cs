@@ -58,7 +58,7 @@ namespace Gameplay.NPC.AI
             for(int i =0; i< WeaponIndices.Count; i++)
             {
                 var weaponIndex = WeaponIndices[i];
-                ControllerOwner.Shooter._simpleWeapons.Weapons[weaponIndex].ActiveTask.OnWeaponProjectileSpawned +=
+                ControllerOwner.Shooter.Weapons[weaponIndex].OnWeaponProjectileSpawned +=
     (projectile) =>
     {
         OnShotFired?.Invoke(projectile.Transform.position);

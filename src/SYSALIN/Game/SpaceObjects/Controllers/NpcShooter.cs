@@ -336,6 +336,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
                 // The sender's server time lets DelaySpawn make up for network delay.
                 cmd.PmiTimeStamp = pmi.SentServerTime;
                 this.StartCoroutine(CombatUtils.DelaySpawn(cmd));
+                npcWeapon.NotifyProjectileSpawned(syncedProjectile);
             }
         }
 
