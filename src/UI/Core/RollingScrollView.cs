@@ -92,6 +92,28 @@ namespace UI.Core
             UnsortableData = new List<ElementType>();
         }
 
+        /// <summary>
+        /// How many entries can be selected at once.
+        /// </summary>
+        public SelectionType SelectionType = SelectionType.Single;
+
+        /// <summary>
+        /// Shows the given entries: the list becomes the view's data and the rows are rebuilt.
+        /// </summary>
+        public void SetupCount(List<ElementType> data)
+        {
+            SortableData = data ?? new List<ElementType>();
+            Refresh();
+        }
+
+        /// <summary>
+        /// While inactive the view takes no input.
+        /// </summary>
+        public void SetScrollActive(bool active)
+        {
+            Ve?.SetEnabled(active);
+        }
+
         public void Refresh()
         {
             Sort(_activeSort);

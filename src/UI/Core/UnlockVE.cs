@@ -15,6 +15,17 @@ namespace UI.Core
         public const string BACKGROUND_STYLE = "metem-unlock-background";
         public const string QUANTITY_STYLE = "metem-reward-quantity";
         public Manipulator hoverManipulator;
+        public const string NEW_STYLE = "metem-unlock--new";
+
+        /// <summary>
+        /// Marks an unlock the player has not seen yet.
+        /// </summary>
+        public bool IsNew
+        {
+            get => ClassListContains(NEW_STYLE);
+            set => EnableInClassList(NEW_STYLE, value);
+        }
+
         public VisualElement icon;
         public Label quantityLabel;
         public int quantity;

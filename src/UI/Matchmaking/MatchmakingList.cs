@@ -51,7 +51,7 @@ namespace UI.Matchmaking
             // empty list it falls back to MatchMaker.QuickJoin.
             vE.OnClicked = (System.Action)System.Delegate.Combine(vE.OnClicked, new System.Action(delegate
             {
-                if (scrollList.CurrentData.Count > 0)
+                if (scrollList.SortableData.Count > 0)
                 {
                     PopUpNextUpdate = true;
                 }
@@ -143,10 +143,10 @@ namespace UI.Matchmaking
             if (PopUpNextUpdate)
             {
                 PopUpNextUpdate = false;
-                MatchmakingRoom matchmakingRoom = scrollList.GetCurrentSelection();
-                if (matchmakingRoom == null && scrollList.CurrentData.Count > 0)
+                MatchmakingRoom matchmakingRoom = scrollList.SelectedItem;
+                if (matchmakingRoom == null && scrollList.SortableData.Count > 0)
                 {
-                    matchmakingRoom = scrollList.CurrentData[0];
+                    matchmakingRoom = scrollList.SortableData[0];
                 }
 
                 // Joins only when the room is in the current region and its peak ping is at most
@@ -337,7 +337,7 @@ namespace UI.Matchmaking
 
         public MatchmakingRoom GetSelectedRoom()
         {
-            return scrollList.GetCurrentSelection();
+            return scrollList.SelectedItem;
         }
 
         public int SortByName(MatchmakingRoom a, MatchmakingRoom b)

@@ -304,7 +304,7 @@ namespace UI.ObjectMarker
                 additionalText = marker.Data.AdditionalText,
                 markerType = marker.Data.MarkerType,
                 affiliation = marker.Data.Affiliation,
-                oldIcon = marker.Data.Icon,
+                oldIcon = marker.Data.Icon?.Value,
                 newIcon = newIcon
             });
             marker.Data.AdditionalText = additionalText;
@@ -314,11 +314,11 @@ namespace UI.ObjectMarker
             // Only a cached marker refreshes its affiliation styling at once.
             if (marker.Data.IsCached())
             {
-                marker.OnAffiliationChanged(marker.Data.Affiliation, false);
+                marker.UpdateAffiliation(marker.Data.Affiliation, false);
             }
 
             // A null icon keeps the existing one.
-            marker.Data.Icon = newIcon != null ? newIcon : marker.Data.Icon;
+            marker.Data.Icon.Value = newIcon != null ? newIcon : marker.Data.Icon.Value;
             if (newIcon != null) marker.UpdateIcon(newIcon);
         }
 

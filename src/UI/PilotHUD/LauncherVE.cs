@@ -13,7 +13,7 @@ namespace UI.PilotHUD
     /// <summary>
     /// Launcher slot showing the loaded payload's icon, or an empty icon when nothing is loaded.
     /// </summary>
-    public class LauncherVE : StateVE
+    public partial class LauncherVE : StateVE
     {
         public const string LAUNCHER_STATE_STYLE = "launcher-state";
 

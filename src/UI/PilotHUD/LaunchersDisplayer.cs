@@ -83,7 +83,7 @@ namespace UI.PilotHUD
 				var ve = launchersUIElements[i];
 				// Compares against each element's own index instead of its list position, so the
 				// indexes stay correct even after null launchers were skipped.
-				ve.SetIsActive(activeIndex == ve.index);
+				ve.SetSelected(activeIndex == ve.index);
 			}
 		}
 		

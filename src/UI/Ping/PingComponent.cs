@@ -33,6 +33,19 @@ namespace UI.Ping
             }
         }
 
+        /// <summary>
+        /// Takes down the pings on the pinged item; without ping info, the item is the one on the
+        /// given transform.
+        /// </summary>
+        public static void Unping(PingTargetInfo info, Transform pinged)
+        {
+            if (Instance == null)
+                return;
+
+            PingableItem item = info != null ? info.Item : pinged != null ? pinged.GetComponent<PingableItem>() : null;
+            Instance.RemovePing(item);
+        }
+
         public static void ClearAllActivePings()
         {
             while (_activePings.Count > 0)

@@ -14,6 +14,12 @@ namespace UI.Ping
         public VisualElement icon;
 
         /// <summary>
+        /// The ping's text, and the arrow turned towards its target on the map.
+        /// </summary>
+        public Label pingText = new Label();
+        public VisualElement arrow = new VisualElement();
+
+        /// <summary>
         /// The marker follows the data's anchor each frame, so Data must be set by Init before
         /// layout.
         /// </summary>

@@ -87,7 +87,7 @@ namespace UI.Ping
         public void ClearPing()
         {
             PingComponent.PingTargetInfo info = Parent.GetComponent<PingableItemCollection>().pingInfo;
-            UI.PingComponent.Unping(info, transform);
+            PingComponent.Unping(info, transform);
         }
 
         /// <summary>
