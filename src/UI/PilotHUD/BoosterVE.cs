@@ -16,6 +16,20 @@ namespace UI.PilotHUD
 
         public IVisualElementScheduledItem boosterAnimation;
 
+        /// <summary>
+        /// The booster this gizmo stands for.
+        /// </summary>
+        public Transform target;
+
+        /// <summary>
+        /// Fills the bar to a 0 to 1 share at once.
+        /// </summary>
+        public void SetProgress(float progress)
+        {
+            if (fill != null)
+                fill.style.width = Length.Percent(Mathf.Clamp01(progress) * 100f);
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Init()
         {

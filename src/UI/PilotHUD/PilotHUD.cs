@@ -65,11 +65,11 @@ namespace UI.PilotHUD
             {
                 LoggedStats = new List<int>()
                 {
-                    StatType.HullPoints, StatType.ShieldPoints,
-                    StatType.ShieldPointsAbsorbed, StatType.FighterPoints,
-                    StatType.MovementSpeedMod, StatType.PlayerTorqueMod, StatType.CooldownRateMod,
-                    StatType.ResourceRegenRate, StatType.TimeToClime, StatType.ExhaustionChargeTimeLimit,
-                    StatType.SmallHopeTime, StatType.GrantedHopeTime
+                    (int)Gameplay.StatType.HullPoints, (int)Gameplay.StatType.ShieldPoints,
+                    (int)Gameplay.StatType.ShieldPointsAbsorbed, (int)Gameplay.StatType.FighterPoints,
+                    (int)Gameplay.StatType.MovementSpeedMod, (int)Gameplay.StatType.PlayerTorqueMod, (int)Gameplay.StatType.CooldownRateMod,
+                    (int)Gameplay.StatType.ResourceRegenRate, (int)Gameplay.StatType.TimeToClime, (int)Gameplay.StatType.ExhaustionChargeTimeLimit,
+                    (int)Gameplay.StatType.SmallHopeTime, (int)Gameplay.StatType.GrantedHopeTime
                 };
             }
 

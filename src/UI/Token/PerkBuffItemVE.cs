@@ -58,6 +58,11 @@ namespace UI.Token
         [NonSerialized] public EventVariable<int> Connectors;
         [NonSerialized] public EventVariable<float> PerkFill;
 
+        /// <summary>
+        /// The tile's own inline style.
+        /// </summary>
+        public IStyle css => style;
+
         public List<PerkBuffItemVE> RequiredPerks = new List<PerkBuffItemVE>();
         public List<PerkBuffItemVE> ConnectedPerks = new List<PerkBuffItemVE>();
         [NonSerialized] public TooltipManipulatorBase<ContextInfoTooltipVE, ContextHoverData> TooltipManipulator;
