@@ -114,11 +114,11 @@ namespace UI.MainHUD
             // surroundings are.
             if (!ReferenceHolder.Instance.fpsLifeformPawn.IsLocalAuthority)
             {
-                SetState(HUDState.OutSide);
+                SetHUDState(HUDState.OutSide);
             }
             else
             {
-                SetState(GetPlayerLocationState());
+                SetHUDState(GetPlayerLocationState());
             }
         }
 
@@ -234,11 +234,11 @@ namespace UI.MainHUD
 
                     if (!ReferenceHolder.Instance.fpsLifeformPawn.IsLocalAuthority)
                     {
-                        SetState(HUDState.OutSide);
+                        SetHUDState(HUDState.OutSide);
                     }
                     else
                     {
-                        SetState(state);
+                        SetHUDState(state);
                     }
                 }
                 else
@@ -270,7 +270,7 @@ namespace UI.MainHUD
         {
             if (ReferenceHolder.Instance.fpsLifeformPawn.IsLocalAuthority)
             {
-                SetState(GetPlayerLocationState());
+                SetHUDState(GetPlayerLocationState());
             }
         }
 
@@ -360,7 +360,7 @@ namespace UI.MainHUD
         {
             if (ReferenceHolder.Instance.fpsLifeformPawn.IsLocalAuthority)
             {
-                SetState(GetPlayerLocationState());
+                SetHUDState(GetPlayerLocationState());
             }
         }
 
