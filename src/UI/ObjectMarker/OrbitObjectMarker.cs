@@ -82,7 +82,7 @@ namespace UI.ObjectMarker
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void SubscribeEvents()
         {
-            AssociatedOrbitObject.OriginAutomator.OnChanged += ChangeStealth;
+            AssociatedOrbitObject.IsInStealth.OnChanged += ChangeStealth;
             AssociatedOrbitObject.Marking.OnChanged += Relocalize;
 
             // Starts from embodiment alone; IsActive is only folded in once an embodiment or
@@ -94,7 +94,7 @@ namespace UI.ObjectMarker
 
             AssociatedOrbitObject.OnDestroyed += Dispose;
 
-            AssociatedOrbitObject.OnHpChangeApprox += UpdateHealth;
+            AssociatedOrbitObject.HitPointsChanged += UpdateHealth;
             
             AssociatedOrbitObject.OnShieldsRechargeChangeApprox += ChangeMaxShield;
             AssociatedOrbitObject.OnShieldEnergyChangeApprox += UpdateShield;
@@ -105,7 +105,7 @@ namespace UI.ObjectMarker
 
             stealthEffect = AssociatedOrbitObject.GetComponentInChildren<OrbitObjectStealthEffect>();
             if (stealthEffect != null)
-                stealthEffect.OnChanged += ChangeStealth;
+                stealthEffect.OnStealthStateChanged += ChangeStealth;
 
             if (AssociatedOrbitObject.Level != null)
             {
@@ -183,8 +183,8 @@ namespace UI.ObjectMarker
                 Level.Value = lvl;
             }
 
-            scan.ObjectScanned += OnScanned;
-            scan.ScanFlags.OnChanged += OnFlagChange;
+            scan.ScanFlagsChanged += OnScanned;
+            scan.ScanFlagsChanged += (_, flags) => OnFlagChange(flags);
             if (scan.ModuleDesiredFlags.HasValue)
                 scan.ModuleDesiredFlags.OnChanged += OnFlagChange;
             scan.ScanWindow.OnChanged += OnScanWindowChange;
@@ -337,7 +337,7 @@ namespace UI.ObjectMarker
         {
             // The player's spacecraft returns here without becoming a SpaceCraft marker or getting
             // shields set.
-            if (spaceCraft.IsPlayer())
+            if (spaceCraft.IsPlayerShip)
                 return;
             // With this slot id, a craft counts as a spacecraft only if it holds a GameMaster or
             // AncientPilot module.
@@ -439,14 +439,14 @@ namespace UI.ObjectMarker
                 if (AssociatedOrbitObject.spaceCraft != null && SYSALIN.Game.Player.Player.Local.SpaceCraftId !=
                     AssociatedOrbitObject.spaceCraft.Owner.SpaceCraftId)
                 {
-                    stealthEffect.OnChanged -= ChangeStealth;
+                    stealthEffect.OnStealthStateChanged -= ChangeStealth;
                     MarkerHidden = true;
                 }
             }
             else
             {
                 MarkerHidden = false;
-                stealthEffect.OnChanged += ChangeStealth;
+                stealthEffect.OnStealthStateChanged += ChangeStealth;
             }
         }
         
@@ -566,7 +566,7 @@ namespace UI.ObjectMarker
             if (AssociatedOrbitObject is null)
                 return;
 
-            AssociatedOrbitObject.OriginAutomator.OnChanged -= ChangeStealth;
+            AssociatedOrbitObject.IsInStealth.OnChanged -= ChangeStealth;
             AssociatedOrbitObject.Marking.OnChanged -= Relocalize;
             AssociatedOrbitObject.OnEmbodimentChange -= OnActiveChanged;
             AssociatedOrbitObject.OnActivationChange -= OnActiveChanged;
@@ -576,7 +576,7 @@ namespace UI.ObjectMarker
 
             AssociatedOrbitObject.OnDestroyed -= Dispose;
 
-            AssociatedOrbitObject.OnHpChangeApprox -= UpdateHealth;
+            AssociatedOrbitObject.HitPointsChanged -= UpdateHealth;
 
             AssociatedOrbitObject.OnShieldsRechargeChangeApprox -= ChangeMaxShield;
             AssociatedOrbitObject.OnShieldEnergyChangeApprox -= UpdateShield;
@@ -586,7 +586,7 @@ namespace UI.ObjectMarker
             AssociatedOrbitObject.OnModifiersChanged -= UpdateMaxHP;
 
             if (stealthEffect && stealthEffect != null)
-                stealthEffect.OnChanged -= ChangeStealth;
+                stealthEffect.OnStealthStateChanged -= ChangeStealth;
             
             if (AssociatedOrbitObject.Damage != null)
                 AssociatedOrbitObject.Damage.OnChange -= UpdateIcon;
