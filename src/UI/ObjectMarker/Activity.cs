@@ -1,7 +1,10 @@
+using UnityEngine;
+
 namespace UI.ObjectMarker
 {
     /// <summary>
-    /// A timed world activity a marker can stand for; its timer data names it.
+    /// A timed world activity a marker can stand for; its timer data names it, and its icons
+    /// are shown while it is in progress and in the world.
     /// </summary>
     public class Activity
     {
@@ -15,6 +18,19 @@ namespace UI.ObjectMarker
             public string ActivityName;
         }
 
+        /// <summary>
+        /// The scene object running the activity, held so its destruction can be told.
+        /// </summary>
+        public class ReferenceWrapper
+        {
+            public Object Value;
+
+            public bool IsNotDestroyed => Value != null;
+        }
+
         public TimerData WorldActivityTimerData = new TimerData();
+        public Sprite ProgressMarkerIcon;
+        public Sprite WorldIcon;
+        public ReferenceWrapper activityReferenceWrapper = new ReferenceWrapper();
     }
 }

@@ -16,6 +16,7 @@ using SYSALIN.Client.Player;
 using SYSALIN.Game.SpaceObjects;
 using SYSALIN.Ship.Modules.Weapons;
 using SYSALIN.Objects;
+using SYSALIN.Space;
 
 namespace UI.ObjectMarker
 {

@@ -12,6 +12,11 @@ namespace UI.ObjectMarker
         public OrbitObjectMarkerVE _ve;
 
         /// <summary>
+        /// The marker's data: the marker itself.
+        /// </summary>
+        public ObjectMarkerData Data => this;
+
+        /// <summary>
         /// The element showing this marker, made on first use.
         /// </summary>
         public OrbitObjectMarkerVE Ve

@@ -15,7 +15,7 @@ namespace UI.ObjectMarker
         public bool isActive;
 
         public VisualElement container = new VisualElement();
-        public readonly Dictionary<ObjectMarkerData, MarkerVE> _markers = new Dictionary<ObjectMarkerData, MarkerVE>();
+        public readonly Dictionary<ObjectMarkerData, MarkerVE> markers = new Dictionary<ObjectMarkerData, MarkerVE>();
 
         public TacticalSceneViewManager()
         {
@@ -28,7 +28,7 @@ namespace UI.ObjectMarker
         /// </summary>
         public void AddObjectMarker(ObjectMarkerData data, bool visible, bool showHealthBar)
         {
-            if (data == null || _markers.ContainsKey(data))
+            if (data == null || markers.ContainsKey(data))
                 return;
 
             var ve = new MarkerVE
@@ -37,14 +37,27 @@ namespace UI.ObjectMarker
                 data = data,
             };
             ve.IsVisible = visible;
-            _markers.Add(data, ve);
+            markers.Add(data, ve);
             container.Add(ve);
             ve.ShowHealthBar(showHealthBar);
         }
 
         public MarkerVE GetMarker(ObjectMarkerData data)
         {
-            return data != null && _markers.TryGetValue(data, out MarkerVE ve) ? ve : null;
+            return data != null && markers.TryGetValue(data, out MarkerVE ve) ? ve : null;
+        }
+
+        /// <summary>
+        /// Takes the data's element off the view and forgets the data.
+        /// </summary>
+        public void RemoveObjectMarker(ObjectMarkerData data)
+        {
+            MarkerVE ve = GetMarker(data);
+            if (ve != null)
+                ve.RemoveFromHierarchy();
+
+            if (data != null)
+                markers.Remove(data);
         }
 
         /// <summary>
@@ -62,7 +75,7 @@ namespace UI.ObjectMarker
                 return;
 
             ObjectMarkerData key = null;
-            foreach (var pair in _markers)
+            foreach (var pair in markers)
             {
                 if (pair.Value == marker)
                 {
@@ -72,7 +85,7 @@ namespace UI.ObjectMarker
             }
 
             if (key != null)
-                _markers.Remove(key);
+                markers.Remove(key);
         }
     }
 }

@@ -119,7 +119,7 @@ namespace UI.ObjectMarker
         {
             // Marker data is created at runtime; the marker element for it may not exist yet, in
             // which case nothing is subscribed.
-            _markerData = ScriptableObject.CreateInstance("ObjectMarkerData") as ObjectMarkerData;
+            _markerData = new ObjectMarkerData();
             _markerData.MarkerType = ObjectMarkerData.EMarkerType.Power;
             _markerData.SpawnMarker = true;
             
@@ -187,7 +187,7 @@ namespace UI.ObjectMarker
             _markerVe.AddToClassList(MARKER_SHRINK_TRANSITION);
             _markerVe.ShowHealthBar(false);
             
-            _markerVe.Data.AdditionalText = string.Empty;
+            _markerVe.Data.AdditionalText = new DefaultableLocalizedString(string.Empty, null);
             _markerVe.Toggle(_showUrgencyMarkers);
         }
         
