@@ -60,17 +60,17 @@ public class SettingUpscaling : SettingFunction
     public override void Load(SettingsModel settingsModel)
     {
         // An unknown or missing saved code yields -1, which maps to DefaultTypeIndex.
-        int typeIndex = _upscaleTypeCodeList.IndexOf(settingsModel.UpscaleType);
+        int typeIndex = _upscaleTypeCodeList.IndexOf(settingsModel.UpscaleKind);
         UpscalingTypeSetting.Index = (typeIndex >= 0) ? typeIndex : DefaultTypeIndex;
-        UpscalingQualitySetting.Index = settingsModel.DLSSQuality;
+        UpscalingQualitySetting.Index = settingsModel.UpscaleQuality;
     }
 
     public override void Save(SettingsModel settingsModel)
     {
         // Saves the type code rather than the index, so reordering the lists keeps saved choices
         // valid.
-        settingsModel.UpscaleType = _upscaleTypeCodeList[UpscalingTypeSetting.Index];
-        settingsModel.DLSSQuality = UpscalingQualitySetting.Index;
+        settingsModel.UpscaleKind = _upscaleTypeCodeList[UpscalingTypeSetting.Index];
+        settingsModel.UpscaleQuality = UpscalingQualitySetting.Index;
     }
 
     public override void DeletePlayerPrefs()

@@ -12,6 +12,11 @@ public class VolumetricExtras : MonoBehaviour
 
     [SerializeField] public Volume PostFx;
 
+    /// <summary>
+    /// The camera's temporal anti-aliasing and upscaling pass.
+    /// </summary>
+    [SerializeField] public TemporalUpscaler TAA;
+
     public void Awake()
     {
         cache = this;
