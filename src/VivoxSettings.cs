@@ -5,7 +5,7 @@ using UnityEngine;
 /// edits.
 /// </summary>
 [CreateAssetMenu(fileName = "VivoxSettings", menuName = "CG/Cloud/VivoxSettings")]
-public class VivoxSettings : ScriptableObject
+public partial class VivoxSettings : ScriptableObject
 {
     /// <summary>
     /// These defaults apply only until the asset is edited. The inspector value overrides them.

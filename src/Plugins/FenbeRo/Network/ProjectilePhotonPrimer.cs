@@ -45,7 +45,7 @@ namespace Plugins.FenbeRo.Network
         {
             // Velocity counts per physics step: 2 with fixedDeltaTime 0.02 gives 100 per second,
             // plus a bonus of 5 gives 105.
-            return projectileData.projectileVelocity * 1.0f/Time.fixedDeltaTime + projectileData.shotSpeedBonus;
+            return projectileData.overrideSpeed * 1.0f/Time.fixedDeltaTime + projectileData.shipSpeedContribution;
         }
     }
 }
