@@ -1,8 +1,9 @@
+using PlatformSystem;
 using System;
 using UnityEngine;
 using UnityEngine.UIElements;
 
-public class PlatformIcon : StateVE
+public partial class PlatformIcon : StateVE
 {
 	public const string PLATFORM_ICON_STYLE = "platform-icon";
 
@@ -42,10 +43,10 @@ public class PlatformIcon : StateVE
 	{
 		PlatformIcons icon = platform switch
 		{
-			PlatformAbstractionLayer.Platform.Win => PlatformIcons.Windows,
+			PlatformAbstractionLayer.Platform.Win => PlatformIcons.PC,
 			PlatformAbstractionLayer.Platform.PS => PlatformIcons.Playstation,
 			PlatformAbstractionLayer.Platform.Xbox => PlatformIcons.Xbox,
-			_ => PlatformIcons.Windows
+			_ => PlatformIcons.PC
 		};
 		Log($"Setting icon to {icon}");
 		RemoveFromClassList(PLATFORM_ICON_STYLE);

@@ -30,6 +30,14 @@ namespace SYSALIN.Ship.Hull
 		/// <summary>
 		/// Unity stores enum fields as ints, so append new results rather than insert them.
 		/// </summary>
-		InUse
+		InUse,
+		TargetHullDoesNotAllowModule,
+		OccupationStateMismatch,
+		HullsNotReady,
+		OccupationValidate,
+		/// <summary>
+		/// The construction succeeded and the ship still validates; the same as Valid.
+		/// </summary>
+		SuccessAndShipValidates = Valid
 	}
 }

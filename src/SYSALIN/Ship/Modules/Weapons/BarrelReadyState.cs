@@ -12,6 +12,15 @@ namespace SYSALIN.Ship.Modules.Weapons
         MissingLockTarget,
         Unpowered, 
         Cooling,
-        CannotShootYet
+        CannotShootYet,
+        NoHeat,
+        /// <summary>
+        /// The barrel is cooling down; the same as Cooling.
+        /// </summary>
+        CoolDown = Cooling,
+        /// <summary>
+        /// The barrel has no energy; the same as Unpowered.
+        /// </summary>
+        NoEnergy = Unpowered
     }
 }

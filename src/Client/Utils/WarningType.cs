@@ -1,0 +1,12 @@
+namespace Client.Utils
+{
+    /// <summary>
+    /// The kinds of warning the player's popup shows.
+    /// </summary>
+    public enum WarningType
+    {
+        Info,
+        Warning,
+        Error
+    }
+}
