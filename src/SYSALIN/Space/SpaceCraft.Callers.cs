@@ -64,7 +64,94 @@ namespace SYSALIN.Space
         /// <summary>
         /// The spacecraft that launched this one, if any.
         /// </summary>
-        public SpaceCraft Owner => sourceSpacecraft;
+        public new SpaceCraft Owner => sourceSpacecraft;
+
+        /// <summary>
+        /// The side the craft is on, as the target selectors compare it.
+        /// </summary>
+        SYSALIN.Game.SpaceObjects.AlignmentGroup SpaceObjects.ISpaceCraft.Owner => AlignmentGroup;
+
+        /// <summary>
+        /// The key the craft is filed under across the network: its view id.
+        /// </summary>
+        public int Key => NetworkId;
+
+        /// <summary>
+        /// How far the craft's signature reaches: what others can see it from.
+        /// </summary>
+        public float Signature => SignatureRadius;
+
+        /// <summary>
+        /// True for the players' own ship.
+        /// </summary>
+        public bool IsPlayerShip => this is PlayerControlledShip;
+
+        private ShieldEnergyState _shieldEnergy;
+
+        /// <summary>
+        /// The mover that steers the craft, if an NPC drives it.
+        /// </summary>
+        public SYSALIN.Game.SpaceObjects.Controllers.NpcShipMover Driver => GetComponent<SYSALIN.Game.SpaceObjects.Controllers.NpcShipMover>();
+
+        /// <summary>
+        /// The craft as the object in space its controllers move: itself.
+        /// </summary>
+        public SpaceCraft SpaceObject => this;
+
+        public Vector3 LocalPosition => transform.localPosition;
+
+        /// <summary>
+        /// The hull's hit points now and at most.
+        /// </summary>
+        public float HullCurrent => HitPoints;
+
+        public float HullMax => MaxHitPointsValue;
+
+        /// <summary>
+        /// The energy of the craft's shield.
+        /// </summary>
+        public ShieldEnergyState ShieldEnergy => _shieldEnergy ??= new ShieldEnergyState(this);
+
+        /// <summary>
+        /// The module of type <typeparamref name="T"/> the craft carries, if any.
+        /// </summary>
+        public T GetModuleInSlot<T>() where T : Component
+        {
+            return GetComponentInChildren<T>();
+        }
+
+        /// <summary>
+        /// A shield's most and current energy; both 0 on a craft without a shield.
+        /// </summary>
+        public sealed class ShieldEnergyState
+        {
+            private readonly SpaceCraft _craft;
+
+            public ShieldEnergyState(SpaceCraft craft)
+            {
+                _craft = craft;
+            }
+
+            public float Maximum => _craft.Shield != null ? _craft.Shield.MaxHp : 0f;
+
+            public float Current => _craft.Shield != null ? _craft.Shield.Currenthp : 0f;
+        }
+
+        /// <summary>
+        /// True while the craft is still there to be dealt with: not destroyed, not being destroyed.
+        /// </summary>
+        public bool IsValid()
+        {
+            return this != null && !IsDestroyed && !IsBeingDestroyed;
+        }
+
+        /// <summary>
+        /// The controllers of type <typeparamref name="T"/> on the craft and its parts.
+        /// </summary>
+        public T[] GetControllers<T>()
+        {
+            return GetComponentsInChildren<T>();
+        }
 
         public OrbitObject CurrentTarget
         {
