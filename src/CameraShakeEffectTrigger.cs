@@ -8,7 +8,7 @@ using UnityEngine;
 /// Used to create different types of shaking,
 /// as well as to provide automatic triggering of shaking when the game is launched
 /// </summary>
-public class CameraShakeEffectTrigger : MonoBehaviour
+public partial class CameraShakeEffectTrigger : MonoBehaviour
 {
     /// <summary>
     /// triggerOnEnable sends a shake on enable. stopOnDisable only cancels a delayed shake that has

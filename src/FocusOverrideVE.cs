@@ -1,4 +1,5 @@
 using System;
+using UI.Core;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using UnityEngine;

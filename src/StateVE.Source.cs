@@ -8,4 +8,9 @@ public partial class StateVE
 {
     public VisualElement controller;
     public UnityEngine.Object SourceData;
+
+    /// <summary>
+    /// The element that stands for this one when focus is handed on (for example the control inside a row).
+    /// </summary>
+    public VisualElement style_this;
 }

@@ -9,4 +9,16 @@ public static partial class VisualElementExtensions
     {
         ve.BringToFront();
     }
+
+    /// <summary>
+    /// Takes the classes off the element and hands it back.
+    /// </summary>
+    public static T RemoveClasses<T>(this T ve, params string[] classNames) where T : VisualElement
+    {
+        foreach (var className in classNames)
+        {
+            ve.RemoveFromClassList(className);
+        }
+        return ve;
+    }
 }
