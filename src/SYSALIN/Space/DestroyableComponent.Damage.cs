@@ -17,5 +17,14 @@ namespace SYSALIN.Space
             lastDamagingPlayer = killer;
             ApplyRawDamage(damageGiven, attacker);
         }
+
+        /// <summary>
+        /// Takes <paramref name="amount"/> of damage from <paramref name="source"/>; the damage
+        /// type does not change how much a part takes.
+        /// </summary>
+        public void Damage(float amount, Gameplay.Damage.DamageType damageType, OrbitObject source)
+        {
+            ApplyRawDamage(amount, source);
+        }
     }
 }

@@ -135,6 +135,16 @@ namespace SYSALIN.Space
         public Vector3 WorldVelocity => velocity;
 
         /// <summary>
+        /// The destroyable part that takes damage for this object, if it has one.
+        /// </summary>
+        public DestroyableComponent host => GetComponent<DestroyableComponent>();
+
+        /// <summary>
+        /// The part of space the object is in: its sector.
+        /// </summary>
+        public GameSessionSector SpaceZone => Sector;
+
+        /// <summary>
         /// How far out others circle this object: its reach.
         /// </summary>
         public float OrbitRadius => size;
