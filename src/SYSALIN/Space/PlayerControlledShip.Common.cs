@@ -17,9 +17,22 @@ namespace SYSALIN.Space
         public ModuleLibrary MyModuleLibrary => myModuleLibrary;
 
         /// <summary>
+        /// The ship's docking module and the state it is in.
+        /// </summary>
+        public readonly DockingModuleMachine DockingModuleStateMachine = new DockingModuleMachine();
+
+        /// <summary>
         /// The resources every module of the ship draws on.
         /// </summary>
         public readonly ShipCommonModule CommonModule = new ShipCommonModule();
+
+        /// <summary>
+        /// Keeps the docking module's state; it starts idle, undocked.
+        /// </summary>
+        public class DockingModuleMachine
+        {
+            public DockingModuleState DockingModuleState = DockingModuleState.IdleUndocking;
+        }
 
         /// <summary>
         /// The ship's shared resources: the fuel its nodes burn and the fabricator's alloy.
