@@ -165,7 +165,7 @@ namespace SYSALIN.Client.Ship
             if (_airlock.airlockDoors == null) return null;
             foreach (var tKVP in _airlockShipController.AirlockDoors)
             {
-                if (tKVP.Value.AirlockDoorType == type)
+                if (tKVP.Value.airlockDoorType == type)
                 {
                     if (tKVP.Value as AirlockDoor != null)
                         return tKVP.Value;

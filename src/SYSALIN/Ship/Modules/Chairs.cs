@@ -194,7 +194,7 @@ namespace SYSALIN.Ship.Modules
             if (ShipDoorsModule.GetPlayerRoomIndex(chairIdx) == 0)
             {
                 // if this is an operator chair, treat our current config as valid.
-                Module.Node.Ship.ShipStatus.CachedOperatorId = newPlayer.UserId;
+                ShipStatus.Of(Module.Node.Ship).CachedOperatorId = newPlayer.UserId;
             }
         }
 

@@ -56,7 +56,7 @@ namespace SYSALIN.Ship.Modules
         {
             CurrentTier = tier;
             OnFabricatorTierForceSet?.Invoke(tier);
-            if (CachedBoundContext().Terminal == Module.Node.Ship.ShipStatus.ActiveTerminal)
+            if (CachedBoundContext().Terminal == ShipStatus.Of(Module.Node.Ship).ActiveTerminal)
             {
                 CachedBoundContext().Factory.CopyShipResourceFactoryDataFrom(Module.Node.Ship);
             }
