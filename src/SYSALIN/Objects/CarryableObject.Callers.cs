@@ -101,6 +101,7 @@ namespace SYSALIN.Objects
 
         public override void TriggerDestroyEffects()
         {
+            NotifyTryToDestroy();
             _entityDestroyed?.Invoke(this);
             base.TriggerDestroyEffects();
         }

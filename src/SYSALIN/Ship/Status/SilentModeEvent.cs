@@ -1,5 +1,6 @@
 using SYSALIN.Client;
 using SYSALIN.Network;
+using SYSALIN.Ship.Scanning;
 using UnityEngine;
 
 namespace SYSALIN.Ship.Status
