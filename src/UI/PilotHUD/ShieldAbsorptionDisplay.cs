@@ -99,7 +99,7 @@ namespace UI.PilotHUD
             foreach (var shield in _shields)
             {
                 // Multipliers add up: two shields at 0.25 give 0.5, shown as "+50%".
-                absorption += shield.Multiplier;
+                absorption += shield.Absorption;
             }
 
             // The cast truncates, so 0.129 shows as "+12%".

@@ -118,7 +118,7 @@ namespace SYSALIN.Client.Player.Interactions.Build
             
             process.SetState(ConstructionState.Waiting);
 
-            if (!buildBox.ViewIsMine)
+            if (!buildBox.photonView.IsMine)
             {
                 Destroy(buildBox.gameObject);
             }
