@@ -29,7 +29,7 @@ namespace UI.PilotHUD
             if (_ready == false)
                 return;
 
-            _shieldSystem.onShieldCharged.AddListener(ShieldAdded);
+            _shieldSystem.ShieldAdded += ShieldAdded;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -38,7 +38,7 @@ namespace UI.PilotHUD
             if (_ready == false)
                 return;
 
-            _shieldSystem.onShieldCharged.RemoveListener(ShieldAdded);
+            _shieldSystem.ShieldAdded -= ShieldAdded;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
