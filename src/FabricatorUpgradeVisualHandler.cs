@@ -23,7 +23,7 @@ public class FabricatorUpgradeVisualHandler : MonoBehaviour
 
     public void Start()
     {
-        fabricatorModule.OnForceTierValueSet += FabricatorForceTierSet;
+        fabricatorModule.OnFabricatorTierForceSet += FabricatorForceTierSet;
         // FabricationStarted fires once on Start, before any upgrade has run.
         FabricationStarted.Invoke();
     }
@@ -31,7 +31,7 @@ public class FabricatorUpgradeVisualHandler : MonoBehaviour
     public void OnDestroy()
     {
         // Unsubscribes so the module does not call back into a destroyed handler.
-        fabricatorModule.OnForceTierValueSet -= FabricatorForceTierSet;
+        fabricatorModule.OnFabricatorTierForceSet -= FabricatorForceTierSet;
     }
 
     public void FabricatorForceTierSet(int tier)
