@@ -374,7 +374,7 @@ namespace SYSALIN.Ship.Modules
                         _platform.PlatformNetworkId);
                     LinkItemsAndSocketsForPulling();
                 }
-                else if (item is NPCHomunculus)
+                else if (item is CarryableAiHomunculus)
                 {
                     // Do nothing with custom carryables such as the NPCHomunculus
                 }

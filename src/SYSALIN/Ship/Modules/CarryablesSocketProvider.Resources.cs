@@ -127,6 +127,11 @@ namespace SYSALIN.Ship.Modules
         /// </summary>
         public CarryablesSocket CarryablesSocket => Sockets != null && Sockets.Count > 0 && Sockets[0] != null ? Sockets[0] : GetComponentInChildren<CarryablesSocket>();
 
+        /// <summary>
+        /// The sockets found on the object this provider serves, as its attractor set them.
+        /// </summary>
+        [NonSerialized] public CarryablesSocket[] LocalSockets = new CarryablesSocket[0];
+
         [SerializeField] public Transform socketAttachmentTransform;
 
         /// <summary>
