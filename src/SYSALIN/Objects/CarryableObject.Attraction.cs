@@ -67,6 +67,15 @@ namespace SYSALIN.Objects
         }
 
         /// <summary>
+        /// True when <paramref name="tags"/>, the object's tags, include <paramref name="tag"/>,
+        /// the one <paramref name="source"/> looks for.
+        /// </summary>
+        public bool ExecuteAllConditions(object source, Gameplay.Tags.CsTag tag, Gameplay.Tags.CsTag[] tags)
+        {
+            return tag != null && tags != null && Array.IndexOf(tags, tag) >= 0;
+        }
+
+        /// <summary>
         /// Tells the listeners that the object is about to be destroyed.
         /// </summary>
         public void NotifyTryToDestroy()

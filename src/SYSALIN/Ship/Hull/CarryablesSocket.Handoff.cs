@@ -23,6 +23,12 @@ namespace SYSALIN.Ship.Hull
         public CarryablesSocketProvider CarryablesSocketProvider;
         public Transform SocketAttachmentTransform;
 
+        /// <summary>
+        /// The socket's own tags, and the tag conditions a carryable must meet to be pulled in.
+        /// </summary>
+        public Gameplay.Tags.CsTag[] CarryableTags;
+        public CarryableTagConditions acceptingCarryableTags = new CarryableTagConditions();
+
         private Action<ICarrier> _postRemove;
         private bool _forwardsPostRemove;
 

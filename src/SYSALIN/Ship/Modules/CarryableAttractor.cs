@@ -164,7 +164,7 @@ namespace SYSALIN.Ship.Modules
 
                 foreach (CarryablesSocket s in _carryablesSocketProvider.LocalSockets)
                 {
-                    s.OnAcquiredCarryable += OnSocketAcquiredCarryable;
+                    s.OnAcquireCarryable += OnSocketAcquiredCarryable;
                 }
             };
         }
