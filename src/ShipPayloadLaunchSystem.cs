@@ -52,7 +52,7 @@ public class ShipPayloadLaunchSystem : MonoBehaviour, ISpacecraftSystem
       if (module is not PayloadLauncherModule launcher)
          return;
 
-      launcher.OnContentChanged += LauncherContentChanged;
+      launcher.OnActiveLoaderPayloadChanged += LauncherContentChanged;
       Launchers.Add(launcher);
       OnLauncherListUpdate?.Invoke(Launchers);
    }
@@ -63,7 +63,7 @@ public class ShipPayloadLaunchSystem : MonoBehaviour, ISpacecraftSystem
       if (module is not PayloadLauncherModule launcher)
          return;
       
-      launcher.OnContentChanged -= LauncherContentChanged;
+      launcher.OnActiveLoaderPayloadChanged -= LauncherContentChanged;
       var index = Launchers.IndexOf(launcher);
       // Removing a launcher that was never added changes nothing.
       if (index == -1) return;
