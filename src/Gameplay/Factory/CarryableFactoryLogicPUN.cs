@@ -100,7 +100,7 @@ namespace Gameplay.Factory
             var bundle = InventoryManager.Instance.CreateBundleWithUniqueId(BundleIdentity.All);
             
             var item1 = item;
-            var ingredientSlots = bundle.carryablesSockets.SafeConvert(data => data as BundleIngredientSlot)
+            var ingredientSlots = bundle.carryablesSockets.Select(data => data as BundleIngredientSlot)
                 .Where(data => data != null)
                 .ToList();
 
@@ -175,7 +175,7 @@ namespace Gameplay.Factory
                     .Where(data => data != null)
                     .SelectMany(data => data.ContainedCarryableObjects)
                     .Select(data => data as CarryableObject)
-                    .Consume(data => data.Destroy());
+                    .ToList().ForEach(data => data.Destroy());
             }
         }
 

@@ -5,7 +5,7 @@ namespace Gameplay.Factory
     /// <summary>
     /// The player's items as the fabricator sees them: the ones sold and the ones owned.
     /// </summary>
-    public class InventoryManager
+    public partial class InventoryManager
     {
         private static InventoryManager instance;
 
