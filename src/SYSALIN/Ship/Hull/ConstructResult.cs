@@ -46,6 +46,14 @@ namespace SYSALIN.Ship.Hull
 		OnlyMyBodyTypeConstruct,
 		OutsideSphere,
 		SocketHasWall_InTheWay,
-		SocketUnderNonFriendlyTerritory
+		SocketUnderNonFriendlyTerritory,
+		TargetHullDoesNotAllowModule,
+		OccupationStateMismatch,
+		HullsNotReady,
+		OccupationValidate,
+		/// <summary>
+		/// The construction succeeded and the ship still validates; the same as Valid.
+		/// </summary>
+		SuccessAndShipValidates = Valid
 	}
 }

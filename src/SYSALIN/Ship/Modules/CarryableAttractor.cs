@@ -24,7 +24,7 @@ namespace SYSALIN.Ship.Modules
     /// <summary>
     /// Module that pulls nearby items into attached CarryablesSockets.
     /// </summary>
-    public class CarryableAttractor : MonoBehaviourPun, IStatCollectionHolder, ITaggable, IInRoomCallbacks
+    public partial class CarryableAttractor : MonoBehaviourPun, IStatCollectionHolder, ITaggable, IInRoomCallbacks
     {
         public static bool VERBOSE;
         public const bool ADD_LINK = true;
@@ -175,7 +175,7 @@ namespace SYSALIN.Ship.Modules
             this.EnableAttraction();
             foreach (CarryablesSocket s in _carryablesSocketProvider.LocalSockets)
             {
-                s.OnAcquiredCarryable -= OnSocketAcquiredCarryable;
+                s.OnAcquireCarryable -= OnSocketAcquiredCarryable;
             }
         }
 
@@ -205,7 +205,7 @@ namespace SYSALIN.Ship.Modules
 
             if (possibleItems == null || (possibleItems != null && possibleItems.Count <= 0))
             {
-                float maxRange = MaxRange.Result();
+                float maxRange = MaxRange.GetValue();
                 possibleItems = ObjectActivationSystem.Instance.GetCarryablesWithinRadius(
                     _carryablesSocketProvider.transform.position,
                     maxRange * maxRange + BufferRange);
@@ -293,7 +293,7 @@ namespace SYSALIN.Ship.Modules
                 foreach (var socketLink in _carryablesSocketProvider.Sockets)
                 {
                     if (socketLink.Payload == carryable)
-                        socketLink.InitiateReleaseCarryable();
+                        socketLink.TryReleaseCarryable();
                 }
             }
         }
@@ -397,7 +397,7 @@ namespace SYSALIN.Ship.Modules
             Gizmos.DrawSphere(_carryablesSocketProvider.transform.position, 0.07f);
 
             float coneAngleRadians = Mathf.Deg2Rad * _coneAngle;
-            float maxRadius = MaxRange.Result() / Mathf.Cos(coneAngleRadians);
+            float maxRadius = MaxRange.GetValue() / Mathf.Cos(coneAngleRadians);
             Gizmos.DrawLine(_carryablesSocketProvider.transform.position,
                 _attractPoint.position + _attractPoint.forward * (maxRadius - BufferRange));
 
