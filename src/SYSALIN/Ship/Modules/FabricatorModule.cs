@@ -116,7 +116,7 @@ namespace SYSALIN.Ship.Modules
             }
 
             if (CachedBoundContext().Factory)
-                CachedBoundContext().Factory.autoAccelerateRefiningRatio.RemoveAllModifiersFrom(this);
+                CachedBoundContext().Factory.autoAccelerateRefiningRatio.RemoveModsFromSource(this);
 
             CurrentTier = 0;
         }
