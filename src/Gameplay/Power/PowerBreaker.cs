@@ -27,6 +27,15 @@ namespace Gameplay.Power
 
         public ChangeResponsiveBool IsOn = new ChangeResponsiveBool();
 
+        /// <summary>
+        /// Raised with the new state whenever the breaker is switched on or off.
+        /// </summary>
+        public event System.Action<bool> OnToggledChange
+        {
+            add => IsOn.ReactToChange(value);
+            remove => IsOn.UnregisterReaction(value);
+        }
+
         public System.Func<PowerBreaker, bool, bool, bool> PowerBreakerStatusChangeRequest;
 
         public SYSALIN.Client.Ship.Views.Diode breakerDiode;

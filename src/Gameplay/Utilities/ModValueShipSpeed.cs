@@ -19,7 +19,7 @@ namespace Gameplay.Utilities
         public override void OnInitialize()
         {
             // Polled every 3 seconds with no initial delay, as there is no speed change event.
-            _speedCheckHandle = RepeatEventScheduler.ScheduleEvent<ModValueShipSpeed>(SpeedCheck, this, 0.0f, 3.0f);
+            _speedCheckHandle = RepeatEventScheduler.ScheduleActionRepeating(3.0f, true, SpeedCheck);
         }
 
         public void SpeedCheck()

@@ -97,7 +97,7 @@ namespace SYSALIN.Game.Missions
         {
             foreach (PowerBreaker breaker in circuitBreakers)
             {
-                if (breaker.IsPowered)
+                if (breaker.IsOn)
                 {
                     return false;
                 }
