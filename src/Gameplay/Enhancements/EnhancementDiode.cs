@@ -41,6 +41,25 @@ namespace Gameplay.Enhancements
             diodeController.ActivatedComponentDiode();
         }
 
+        /// <summary>
+        /// Shows the state on the diode: active, cooling down, or off for every other state.
+        /// </summary>
+        public void ApplyEnhancementState(EnhancementState state)
+        {
+            switch (state)
+            {
+                case EnhancementState.Active:
+                    Activated();
+                    break;
+                case EnhancementState.Cooldown:
+                    CoolingDown();
+                    break;
+                default:
+                    Inactive();
+                    break;
+            }
+        }
+
         public void OnDisable()
         {
             enhancement.Unregister(this, ApplyEnhancementState, nameof(enhancement.CurrentState));
