@@ -33,7 +33,7 @@ namespace Gameplay.NPC.AI
                 {
                     towardsTargetInstruction.DirectionOfTarget3D = Gun.GetPositionWithSpread(Target.Position);
                     
-                    Ai.PushMoveTarget(towardsTargetInstruction.RelativePosition);
+                    AI.PushMoveTarget(towardsTargetInstruction.RelativePosition);
                 }
 
                 // The timestamp is stamped and the start index chosen only while onCooldown is

@@ -23,7 +23,7 @@ namespace Gameplay.NPC.AI {
 		}
 
 		public override void Tick() {
-			var hBeh = Ai.CurrentBeh as BehHostile;
+			var hBeh = AI.CurrentBeh as BehHostile;
 			var target = hBeh.ActiveTarget as OrbitObject;
 			// The attack fires only on ticks where the orbit action reports it is still running.
 			// ActiveTarget is checked again because the orbit call runs in between.
@@ -38,7 +38,7 @@ namespace Gameplay.NPC.AI {
 		/// from that behaviour.
 		/// </summary>
 		public override bool IsCompleted() {
-			var hBeh = Ai.CurrentBeh as BehHostile;
+			var hBeh = AI.CurrentBeh as BehHostile;
 			if (hBeh == null)
 				return true;
 			return false;
@@ -47,10 +47,10 @@ namespace Gameplay.NPC.AI {
 		public override bool TryActivateBehaviour(BaseCommand command) {
 			// Without a hostile behaviour there is no ActiveTarget to orbit, so activation is
 			// refused.
-			if (!(Ai.CurrentBeh is BehHostile)) {
+			if (!(AI.CurrentBeh is BehHostile)) {
 				return false;
 			}
-			var target = (Ai.CurrentBeh as BehHostile).ActiveTarget;
+			var target = (AI.CurrentBeh as BehHostile).ActiveTarget;
 			return orbitAction.TryActivateAction(target as OrbitObject);
 		}
 

@@ -22,7 +22,7 @@ namespace Gameplay.NPC.AI {
 		}
 
 		public override void Tick() {
-			var asTargetableObject = Ai.CurrentTargetableObject as OrbitObject;
+			var asTargetableObject = AI.CurrentTargetObject as OrbitObject;
 			// A failed orbit marks the behaviour complete, but scanning still runs for the rest of
 			// this tick.
 			if (!orbitAction.ExecuteBehaviour(asTargetableObject)) {
@@ -32,13 +32,13 @@ namespace Gameplay.NPC.AI {
 		}
 
 		public override bool IsCompleted() {
-			if (!(Ai.CurrentBeh is BehOrbitAroundTarget))
+			if (!(AI.CurrentBeh is BehOrbitAroundTarget))
 				return true;
 			return false;
 		}
 
 		public override bool TryActivateBehaviour(BaseCommand command) {
-			var asTargetableObject = Ai.CurrentTargetableObject as OrbitObject;
+			var asTargetableObject = AI.CurrentTargetObject as OrbitObject;
 			// Activation needs the current target to be an OrbitObject. Any other target type is
 			// refused.
 			if (asTargetableObject == null) {

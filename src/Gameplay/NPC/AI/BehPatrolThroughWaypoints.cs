@@ -257,11 +257,11 @@ namespace Gameplay.NPC.AI {
 			foreach(PatrolWaypoint waypoint in notVisitedWaypoints) {
 				if (bestTransform == null) {
 					bestTransform = waypoint;
-					bestDistance = Vector3.Distance(waypoint.WorldPosition, Ai.transform.position);
+					bestDistance = Vector3.Distance(waypoint.WorldPosition, AI.transform.position);
 					continue;
 				}
 
-				var distance = Vector3.Distance(waypoint.WorldPosition, Ai.transform.position);
+				var distance = Vector3.Distance(waypoint.WorldPosition, AI.transform.position);
 				if(distance < bestDistance) {
 					bestTransform = waypoint;
 					bestDistance = distance;
@@ -277,7 +277,7 @@ namespace Gameplay.NPC.AI {
 		/// <returns></returns>
 		public float GetDistanceToCurrentWaypoint() {
 			// Uses the cached position and throws if no current waypoint is set.
-			return Vector3.Distance(Ai.transform.position, currentTargetWayPoint.waypointWorldPosition);
+			return Vector3.Distance(AI.transform.position, currentTargetWayPoint.waypointWorldPosition);
 		}
 
 		public override bool IsCompleted() {

@@ -29,16 +29,16 @@ namespace Gameplay.NPC.AI
 
 			// The stored position is set only here, when a signature exists at initialization. If
 			// none exists, it stays at its default value.
-			if (Ai.currentSignature != null)
-				_lastKnownPosition = Ai.currentSignature.transform.position;
+			if (AI.currentSignature != null)
+				_lastKnownPosition = AI.currentSignature.transform.position;
 		}
 
 		public override void Tick()
 		{
 			// The stored position is never updated in Tick. Once the signature is more than 5
 			// units from it, a move is issued on every tick.
-			if (Ai.currentSignature != null && Vector3.Distance(_lastKnownPosition, Ai.currentSignature.transform.position) > 5)
-				actMoveAction.ExecuteBehaviour(Ai.currentSignature.transform.position);
+			if (AI.currentSignature != null && Vector3.Distance(_lastKnownPosition, AI.currentSignature.transform.position) > 5)
+				actMoveAction.ExecuteBehaviour(AI.currentSignature.transform.position);
 		}
 
 		public override bool IsCompleted()

@@ -30,9 +30,9 @@ namespace Gameplay.NPC.AI {
         public override bool IsCompleted() {
             // Returns false, not true, when another behaviour is current. This behaviour never
             // reports completion while it is not the active one.
-            if (!(Ai.CurrentBeh is BehReachPoint))
+            if (!(AI.CurrentBeh is BehReachPoint))
                 return false;
-            return Ai.HasReachedCurrentDestination();
+            return AI.HasReachedCurrentDestination();
         }
 
         public override bool TryActivateBehaviour(BaseCommand command) {

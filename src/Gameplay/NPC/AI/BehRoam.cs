@@ -75,7 +75,7 @@ namespace Gameplay.NPC.AI {
 			// Normalising makes the distance exactly a value in [min, max] whatever the sphere
 			// sample's length. For example, min 100 and max 300 give points 100 to 300 units away.
 			var offset = randomVector.normalized * UnityEngine.Random.Range(randomDistanceMin, randomDistanceMax);
-			return Ai.transform.position + offset;
+			return AI.transform.position + offset;
 		}
 
 		public Vector3 GenerateRandomRoamTarget() {
@@ -83,7 +83,7 @@ namespace Gameplay.NPC.AI {
 			randomVector.y *= yWaypointMultiplier;
 			// The offset is not scaled, so this point lies within about one unit of the AI, or
 			// within |yWaypointMultiplier| units vertically.
-			return Ai.transform.position + randomVector;
+			return AI.transform.position + randomVector;
 		}
 
 		public override bool IsCompleted() {

@@ -28,7 +28,7 @@ namespace Gameplay.NPC.AI {
 			// previousIntervalModule is passed by ref, so the action can track interval state
 			// across ticks. It starts at -1.
 			if(findTargetsAction.TryExecuteActionWithInterval(timeNow, TargetFindingIntervalMs, ref previousIntervalModule)) {
-				findTargetsAction.ExecuteAction(Ai);
+				findTargetsAction.ExecuteAction(AI);
 			}
 		}
 

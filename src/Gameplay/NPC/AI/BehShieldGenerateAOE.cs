@@ -45,11 +45,11 @@ namespace Gameplay.NPC.AI {
         }
 
         public override void Tick() {
-			var timeNow = Ai.World.SceneState.Timestamp;
+			var timeNow = AI.World.SceneState.Timestamp;
             // All movement handling below runs only on ticks where the cooldown allows a cast.
             if(shieldTargetsAction.TryExecuteActionWithInterval(timeNow, CooldownMs, ref previousModuleTime)) {
                 AbilityStartTime = timeNow;
-                findTargetsAction.ExecuteAction(Ai);
+                findTargetsAction.ExecuteAction(AI);
                 isDone = false;
 
                 if (StopsMovingWhileCasting) {
@@ -58,23 +58,23 @@ namespace Gameplay.NPC.AI {
                         FacadeController.Instance.SetMute(EffectID.NpcClosingDistance, true);
 
                         // Sets movement velocity = 0f
-                        if (Ai.CurrentBeh is BehHostile hostileBeh) {
-                            Ai.SetMoveVelocity(0f, hostileBeh.NormalVelocity, hostileBeh.NormalAccel, hostileBeh.NormalTurnSpeed);
+                        if (AI.CurrentBeh is BehHostile hostileBeh) {
+                            AI.SetMoveVelocity(0f, hostileBeh.NormalVelocity, hostileBeh.NormalAccel, hostileBeh.NormalTurnSpeed);
                         } else {
-                            Ai.SetMoveVelocity(0f, Ai.data.velocityNormal, Ai.data.accelNormal, Ai.data.turnSpeedNormal);
+                            AI.SetMoveVelocity(0f, AI.data.velocityNormal, AI.data.accelNormal, AI.data.turnSpeedNormal);
                         }
                     }
 
                     // start moving again after cast or if was stopped before
-                    var hBeh = Ai.CurrentBeh as BehHostile;
+                    var hBeh = AI.CurrentBeh as BehHostile;
                     // isDone was set to false just above. Only a deactivated stop instruction
                     // resumes movement here, with the hostile normal velocity when available.
                     if (isDone || stopInstruction?.Deactivate() == true) {
-                        Ai.SetMoveVelocity(
-                            hBeh != null ? hBeh.NormalVelocity : Ai.data.velocityNormal,
-                            Ai.data.velocityNormal,
-                            Ai.data.accelNormal,
-                            Ai.data.turnSpeedNormal);
+                        AI.SetMoveVelocity(
+                            hBeh != null ? hBeh.NormalVelocity : AI.data.velocityNormal,
+                            AI.data.velocityNormal,
+                            AI.data.accelNormal,
+                            AI.data.turnSpeedNormal);
 
                         FacadeController.Instance.SetMute(EffectID.NpcClosingDistance, false);
                     }
@@ -91,8 +91,8 @@ namespace Gameplay.NPC.AI {
 		/// is 4000, and the normal speed values follow it.
 		/// </summary>
 		public override void OnBehaviourEnd() {
-            if(Ai != null) {
-                TookOverBehaviour?.OnTookOverBehaviour(Ai);
+            if(AI != null) {
+                TookOverBehaviour?.OnTookOverBehaviour(AI);
             }
             
             if (!StopsMovingWhileCasting) {
@@ -100,15 +100,15 @@ namespace Gameplay.NPC.AI {
             }
 
             // restore move values
-            if (Ai != null) {
-                if (Ai.CurrentBeh is BehHostile hostileBeh) {
-                    Ai.SetMoveVelocity(4000, hostileBeh.NormalVelocity, hostileBeh.NormalAccel, hostileBeh.NormalTurnSpeed);
+            if (AI != null) {
+                if (AI.CurrentBeh is BehHostile hostileBeh) {
+                    AI.SetMoveVelocity(4000, hostileBeh.NormalVelocity, hostileBeh.NormalAccel, hostileBeh.NormalTurnSpeed);
                 } else {
-                    Ai.SetMoveVelocity(4000, Ai.data.velocityNormal, Ai.data.accelNormal, Ai.data.turnSpeedNormal);
+                    AI.SetMoveVelocity(4000, AI.data.velocityNormal, AI.data.accelNormal, AI.data.turnSpeedNormal);
                 }
             }
 
-            if (Ai != null) {
+            if (AI != null) {
                 FacadeController.Instance.RemoveInstruction(stopInstruction);
             }
             

@@ -25,35 +25,35 @@ namespace Gameplay.NPC.AI {
 		}
 
 		public override void Tick() {
-			var asTargetableObject = Ai.CurrentTargetableObject as OrbitObject;
+			var asTargetableObject = AI.CurrentTargetObject as OrbitObject;
 			if (!orbitAction.ExecuteBehaviour(asTargetableObject)) {
 				IsComplete = true;
 			}
 
 			// Checked every tick, so the modifiers switch on and off as the AI enters and leaves
 			// range.
-			if (orbitAction.IsInOrbitRange(transform.position, Ai.TargetableObject)) {
-				statModAction.Apply(ref Ai.GetExtraData().stats);
+			if (orbitAction.IsInOrbitRange(transform.position, AI.CurrentTargetObject)) {
+				statModAction.Apply(ref AI.GetExtraData().stats);
                 // A range of 0 or less turns the channelled modifier off entirely.
                 if (ChanneledEffectRange > 0) {
-                    Ai.ApplyRangedChannelledMod(ref ChanneledEffectMods, ChanneledEffectRange);
+                    AI.ApplyRangedChannelledMod(ref ChanneledEffectMods, ChanneledEffectRange);
                 }
 			} else {
-				statModAction.Remove(ref Ai.GetExtraData().stats);
+				statModAction.Remove(ref AI.GetExtraData().stats);
                 if (ChanneledEffectRange > 0) {
-                    Ai.RemoveRangedChannelledMod();
+                    AI.RemoveRangedChannelledMod();
                 }
 			}
 		}
 
 		public override bool IsCompleted() {
-			if (!(Ai.CurrentBeh is BehStatModifyWhileOrbiting))
+			if (!(AI.CurrentBeh is BehStatModifyWhileOrbiting))
 				return true;
 			return false;
 		}
 
 		public override bool TryActivateBehaviour(BaseCommand command) {
-			var asTargetableObject = Ai.CurrentTargetableObject as OrbitObject;
+			var asTargetableObject = AI.CurrentTargetObject as OrbitObject;
 			if (asTargetableObject == null) {
 				return false;
 			}
@@ -66,9 +66,9 @@ namespace Gameplay.NPC.AI {
 		/// disable.
 		/// </summary>
 		public override void OnDestroy() {
-			statModAction.DestroyMod(ref Ai.GetExtraData().stats);
+			statModAction.DestroyMod(ref AI.GetExtraData().stats);
             if (ChanneledEffectRange > 0) {
-                Ai.RemoveRangedChannelledMod();
+                AI.RemoveRangedChannelledMod();
             }
         }
 
@@ -77,9 +77,9 @@ namespace Gameplay.NPC.AI {
 		/// is inactive.
 		/// </summary>
 		public override void OnDisable() {
-			statModAction.Remove(ref Ai.GetExtraData().stats);
+			statModAction.Remove(ref AI.GetExtraData().stats);
             if (ChanneledEffectRange > 0) {
-                Ai.RemoveRangedChannelledMod();
+                AI.RemoveRangedChannelledMod();
             }
         }
 

@@ -51,14 +51,14 @@ namespace Gameplay.NPC.AI {
             // is used.
             int currentPhaseIndex = abilitiesSetup.FindIndex(x => x.Phase == PhaseData.CurrentPhase);
             if (currentPhaseIndex == -1 || abilitiesSetup[currentPhaseIndex].Abilities.Count == 0) {
-                return Enumerable.Range(0, Ai.npcShip.ModuleBridge.Modules.Count).ToList();
+                return Enumerable.Range(0, AI.npcShip.ModuleBridge.Modules.Count).ToList();
             }
 
             List<int> abilityIndices = new List<int>();
             foreach (var ability in abilitiesSetup[currentPhaseIndex].Abilities) {
                 // Configured abilities missing from the ship are skipped, so the result can be
                 // shorter than the setup list or even empty.
-                int abilityIndex = Ai.npcShip.ModuleBridge.Modules.FindIndex(x => x is IActivatable activatableModule && 
+                int abilityIndex = AI.npcShip.ModuleBridge.Modules.FindIndex(x => x is IActivatable activatableModule && 
                                                                                   activatableModule.AbilityId == ability.AbilityId);
                 if (abilityIndex != -1) {
                     abilityIndices.Add(abilityIndex);

@@ -20,16 +20,16 @@ namespace Gameplay.NPC.AI {
         
         public override void Tick() {
             // This also re-caches on every tick while there is no target.
-            if (Ai.TargetableObject == null || LastCachedPhaseIndex != PhaseData.CurrentPhase) {
+            if (AI.CurrentTargetObject == null || LastCachedPhaseIndex != PhaseData.CurrentPhase) {
                 CacheCurrentPhaseAbilities();
             }
 
             foreach (var index in CurrentPhaseAbilitiesIndices) {
-                var module = Ai.npcShip.ModuleBridge.Modules[index];
+                var module = AI.npcShip.ModuleBridge.Modules[index];
                 if (module is IActivatable activatableModule && !activatableModule.IsAbilityActive && activatableModule.IsReady) {
                     // Throws when TargetableObject is null, since the cache check above does not
                     // return early.
-                    activatableModule.ActivateAbility(Ai.TargetableObject.gameObject);
+                    activatableModule.ActivateAbility(AI.CurrentTargetObject.gameObject);
                 }
             }
         }

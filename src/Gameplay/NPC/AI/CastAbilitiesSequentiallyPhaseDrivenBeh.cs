@@ -25,7 +25,7 @@ namespace Gameplay.NPC.AI {
 
         public override void Tick() {
 
-            if (Ai.TargetableObject == null || LastCachedPhaseIndex != PhaseData.CurrentPhase) {
+            if (AI.CurrentTargetObject == null || LastCachedPhaseIndex != PhaseData.CurrentPhase) {
                 CacheCurrentPhaseAbilities();
                 // The phase change can shrink the list, so an index past the end is reset to -1
                 // and the next tick starts from the first ability.
@@ -33,7 +33,7 @@ namespace Gameplay.NPC.AI {
                     sequentialUseAbilityIndex = -1;
                 }
                 foreach (var index in CurrentPhaseAbilitiesIndices) {
-                    var module = Ai.npcShip.ModuleBridge.Modules[index];
+                    var module = AI.npcShip.ModuleBridge.Modules[index];
                     if (module is IActivatable activatable) {
                         // Randomization is turned off so modules fire in the configured order.
                         activatable.ActivateRandomization(false);
@@ -48,7 +48,7 @@ namespace Gameplay.NPC.AI {
                 if (sequentialUseAbilityIndex == -1) {
                     useNextAbility = true;
                 } else {
-                    var module = Ai.npcShip.ModuleBridge.Modules[CurrentPhaseAbilitiesIndices[sequentialUseAbilityIndex]];
+                    var module = AI.npcShip.ModuleBridge.Modules[CurrentPhaseAbilitiesIndices[sequentialUseAbilityIndex]];
                     if (module is IActivatable activatableModule) {
                         // The sequence advances only once the current ability has finished and is
                         // ready again.
@@ -69,10 +69,10 @@ namespace Gameplay.NPC.AI {
             }
 
             if (CurrentPhaseAbilitiesIndices.Count > 0) {
-                var module = Ai.npcShip.ModuleBridge.Modules[CurrentPhaseAbilitiesIndices[sequentialUseAbilityIndex]];
+                var module = AI.npcShip.ModuleBridge.Modules[CurrentPhaseAbilitiesIndices[sequentialUseAbilityIndex]];
                 if (module is IActivatable activatableModule) {
                     if (!activatableModule.IsAbilityActive && activatableModule.IsReady) {
-                        activatableModule.ActivateAbility(Ai.TargetableObject.gameObject);
+                        activatableModule.ActivateAbility(AI.CurrentTargetObject.gameObject);
                     }
                 }
             }
@@ -92,7 +92,7 @@ namespace Gameplay.NPC.AI {
                 sequentialUseAbilityIndex = 0;
                 // for NPCs not at start point
                 foreach (var index in CurrentPhaseAbilitiesIndices) {
-                    var module = Ai.npcShip.ModuleBridge.Modules[index];
+                    var module = AI.npcShip.ModuleBridge.Modules[index];
                     if (module is IActivatable activatable) {
                         activatable.ActivateRandomization(false);
                     }
