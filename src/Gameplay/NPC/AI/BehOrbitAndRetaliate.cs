@@ -62,11 +62,11 @@ namespace Gameplay.NPC.AI {
 		/// Only the orbit action is synced. The attack target is picked at random on each side.
 		/// </summary>
 		public override void WriteData(PhotonStream stream, PhotonMessageInfo info) {
-			orbitAction.WriteData(stream);
+			orbitAction.WriteData(stream, info);
 		}
 
 		public override void ReadData(PhotonStream stream, PhotonMessageInfo info) {
-			orbitAction.ReadData(stream);
+			orbitAction.ReadData(stream, info);
 		}
 
 	}

@@ -53,12 +53,12 @@ namespace Gameplay.NPC.AI
 
 		public override void WriteData(PhotonStream stream, PhotonMessageInfo info)
 		{
-			actMoveAction.WriteData(stream);
+			actMoveAction.WriteData(stream, info);
 		}
 
 		public override void ReadData(PhotonStream stream, PhotonMessageInfo info)
 		{
-			actMoveAction.ReadData(stream);
+			actMoveAction.ReadData(stream, info);
 		}
 	}
 }

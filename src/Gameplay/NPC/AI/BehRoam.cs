@@ -95,11 +95,11 @@ namespace Gameplay.NPC.AI {
 		}
 
 		public override void WriteData(PhotonStream stream, PhotonMessageInfo info) {
-			moveAction.WriteData(stream);
+			moveAction.WriteData(stream, info);
 		}
 
 		public override void ReadData(PhotonStream stream, PhotonMessageInfo info) {
-			moveAction.ReadData(stream);
+			moveAction.ReadData(stream, info);
 		}
 
 	}

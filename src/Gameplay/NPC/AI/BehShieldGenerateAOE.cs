@@ -127,11 +127,11 @@ namespace Gameplay.NPC.AI {
 		}
 
 		public override void WriteData(PhotonStream stream, PhotonMessageInfo info) {
-			findTargetsAction.WriteData(stream);
+			findTargetsAction.WriteData(stream, info);
 		}
 
 		public override void ReadData(PhotonStream stream, PhotonMessageInfo info) {
-			findTargetsAction.ReadData(stream);
+			findTargetsAction.ReadData(stream, info);
 		}
 	}
 }

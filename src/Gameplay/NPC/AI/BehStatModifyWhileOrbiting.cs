@@ -84,11 +84,11 @@ namespace Gameplay.NPC.AI {
         }
 
 		public override void WriteData(PhotonStream stream, PhotonMessageInfo info) {
-			orbitAction.WriteData(stream);
+			orbitAction.WriteData(stream, info);
 		}
 
 		public override void ReadData(PhotonStream stream, PhotonMessageInfo info) {
-			orbitAction.ReadData(stream);
+			orbitAction.ReadData(stream, info);
 		}
 
 	}
