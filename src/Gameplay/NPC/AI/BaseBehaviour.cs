@@ -20,6 +20,12 @@ namespace Gameplay.NPC.AI
         [System.NonSerialized]
         public int Index;
 
+        /// <summary>
+        /// Set by the behaviour once it has nothing more to do.
+        /// </summary>
+        [System.NonSerialized]
+        public bool IsComplete;
+
         public NpcAI AI
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
