@@ -30,9 +30,9 @@ namespace Gameplay.NPC.AI {
         public override bool IsCompleted() {
             // Returns false, not true, when another behaviour is current. This behaviour never
             // reports completion while it is not the active one.
-            if (!(Ai.CurrentBeh is BehReachPoint))
+            if (!(AI.CurrentBeh is BehReachPoint))
                 return false;
-            return Ai.HasReachedCurrentDestination();
+            return AI.HasReachedCurrentDestination();
         }
 
         public override bool TryActivateBehaviour(BaseCommand command) {
@@ -46,11 +46,11 @@ namespace Gameplay.NPC.AI {
         }
 
         public override void WriteData(PhotonStream stream, PhotonMessageInfo info) {
-            actMoveAction.WriteData(stream);
+            actMoveAction.WriteData(stream, info);
         }
 
         public override void ReadData(PhotonStream stream, PhotonMessageInfo info) {
-            actMoveAction.ReadData(stream);
+            actMoveAction.ReadData(stream, info);
         }
 
     }
