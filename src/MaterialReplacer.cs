@@ -14,11 +14,11 @@ public class MaterialReplacer : MonoBehaviour
     {
         // This is to avoid flickering artifacts on screen. At the very start of the fade, don't replace material
         // If transition needs to be reverted, then it needs to be replaced.
-        if (newMaterial != settings.materialToReplace || !settings.isFabricating)
+        if (newMaterial != settings.materialToSwap || !settings.isFabricating)
         {
             for (int i = 0; i < renderers.Length; i++)
             {
-                ReplaceRendererMaterial(renderers[i], newMaterial, settings.materialToReplace);
+                ReplaceRendererMaterial(renderers[i], newMaterial, settings.materialToSwap);
             }
         }
     }

@@ -38,12 +38,12 @@ namespace SYSALIN.Ship.Hull
         /// </summary>
         public void Start()
         {
-            _door.AbstractDoor.OnDoorLockStateChanged += OnDoorLockStateChanged;
+            _door.Door.OnDoorLockStateChanged += OnDoorLockStateChanged;
         }
 
         public void OnDestroy()
         {
-            _door.AbstractDoor.OnDoorLockStateChanged -= OnDoorLockStateChanged;
+            _door.Door.OnDoorLockStateChanged -= OnDoorLockStateChanged;
         }
 
         /// <summary>
