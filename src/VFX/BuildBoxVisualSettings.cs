@@ -13,6 +13,11 @@ namespace VFX
     {
         [SerializeField] public Material materialToSwap;
 
+        /// <summary>
+        /// Set while a build box using these settings fabricates; material swaps wait for it.
+        /// </summary>
+        [System.NonSerialized] public bool isFabricating;
+
         [SerializeField] public List<CategoryMaterialSetup> categoryMaterials = new List<CategoryMaterialSetup>();
 
         /// <summary>

@@ -74,6 +74,20 @@ namespace SYSALIN.Client.Ship.Views
         public void Trigger() => TriggerBlinkEvent();
 
         /// <summary>
+        /// Seconds this diode's animation runs ahead of its neighbours', so a row of diodes does
+        /// not blink in step.
+        /// </summary>
+        public float timeOffset;
+
+        /// <summary>
+        /// Blinks fast while the weapon it shows fires, and shines steadily otherwise.
+        /// </summary>
+        public void SetFiring(bool firing)
+        {
+            SetDiodeAnimState(firing ? DiodeSetting.AnimState.FastBlink : DiodeSetting.AnimState.Constant);
+        }
+
+        /// <summary>
         /// The color <see cref="DisplayAndFadeOut"/> shows.
         /// </summary>
         public Color NewColor;
