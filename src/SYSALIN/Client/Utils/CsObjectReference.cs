@@ -13,7 +13,7 @@ using UnityEngine.Serialization;
 namespace SYSALIN.Client.Utils
 {
     [Serializable]
-    public class CsObjectReference
+    public partial class CsObjectReference
        
     {
         [SerializeField]
