@@ -88,6 +88,15 @@ namespace SYSALIN.Client.Utils
 
         public T GetActual<T>() where T : class => GetObject<T>();
 
+        public T GetFirstAsInterface<T>(object context = null) where T : class => GetObject<T>(context);
+
+        /// <summary>
+        /// The first fitting object's module, and its fabricator when it is one.
+        /// </summary>
+        public SYSALIN.Ship.Modules.CellModule cellModule => GetObject<SYSALIN.Ship.Modules.CellModule>();
+
+        public SYSALIN.Ship.Modules.FabricatorModule asFabricator => GetObject<SYSALIN.Ship.Modules.FabricatorModule>();
+
         public T GetValue<T>() where T : class => GetObject<T>();
 
         /// <summary>
