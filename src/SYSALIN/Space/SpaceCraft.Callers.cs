@@ -89,9 +89,26 @@ namespace SYSALIN.Space
         private ShieldEnergyState _shieldEnergy;
 
         /// <summary>
+        /// The id of the object in the craft's module slot; <see cref="OrbitObject.MaxId"/> while
+        /// none is set.
+        /// </summary>
+        [System.NonSerialized] public int ModuleSlotObjectId = int.MaxValue;
+
+        /// <summary>
+        /// Set while the craft follows up a detection: it goes to look where something was seen.
+        /// </summary>
+        [System.NonSerialized] public bool IsDetectionInvestigationActive;
+
+        /// <summary>
         /// The mover that steers the craft, if an NPC drives it.
         /// </summary>
         public SYSALIN.Game.SpaceObjects.Controllers.NpcShipMover Driver => GetComponent<SYSALIN.Game.SpaceObjects.Controllers.NpcShipMover>();
+
+        /// <summary>
+        /// The name of the craft's faction, as jump points are kept per faction; its number when
+        /// the factions are not loaded.
+        /// </summary>
+        public string FactionName => FactionData.s_Instance != null ? MyFaction.FactionType.ToString() : faction.ToString();
 
         /// <summary>
         /// The craft as the object in space its controllers move: itself.
@@ -111,6 +128,14 @@ namespace SYSALIN.Space
         /// The energy of the craft's shield.
         /// </summary>
         public ShieldEnergyState ShieldEnergy => _shieldEnergy ??= new ShieldEnergyState(this);
+
+        /// <summary>
+        /// The controller of type <typeparamref name="T"/> on the craft or its parts, if any.
+        /// </summary>
+        public T GetControllerInChildren<T>() where T : Component
+        {
+            return GetComponentInChildren<T>();
+        }
 
         /// <summary>
         /// The module of type <typeparamref name="T"/> the craft carries, if any.

@@ -41,6 +41,16 @@ public class ShipStatus : MonoBehaviour
     /// </summary>
     public CruisingModeStatus? Status;
 
+    /// <summary>
+    /// The terminal in charge of the ship.
+    /// </summary>
+    public SYSALIN.Ship.Modules.TerminalModule ActiveTerminal;
+
+    /// <summary>
+    /// The user id of the crew member who last took the operator's chair.
+    /// </summary>
+    public string CachedOperatorId;
+
     public void Awake()
     {
         Instance = this;
