@@ -61,5 +61,33 @@ namespace VFX.Lights
         /// Length of the current loop; _currentTime runs from zero up to it.
         /// </summary>
         public float _totalTime;
+
+        /// <summary>
+        /// Shows or hides the light source's object.
+        /// </summary>
+        public void SetActive(bool active)
+        {
+            gameObject.SetActive(active);
+        }
+
+        /// <summary>
+        /// Starts a fresh flicker loop, of a length between minTime and maxTime, with the lights at
+        /// their starting intensity.
+        /// </summary>
+        public void CreateDefault()
+        {
+            _currentTime = 0f;
+            _totalTime = UnityEngine.Random.Range(minTime, maxTime);
+            if (includeLights && lightSources != null)
+            {
+                foreach (Light lightSource in lightSources)
+                {
+                    if (lightSource != null)
+                    {
+                        lightSource.intensity = lightInitIntensity;
+                    }
+                }
+            }
+        }
     }
 }
