@@ -195,7 +195,7 @@ namespace Client.Player.Interactions
                 }
                 else
                 {
-                    nonDescriptiveLines.Add($"    {mod.Source.GetTooltip()}   {StatTypeUtils.ToValueString((StatType)mod.StatType, mod.Value)}");
+                    nonDescriptiveLines.Add($"    {mod.Source.GetTooltip()}   {StatTypeUtils.ToValueString((StatType)mod.StatType, mod.value)}");
                 }
             }
         }

@@ -194,8 +194,8 @@ namespace Gameplay.NPC.AI
                 // modifier gets a fresh id, then restored so the shared asset keeps its own Id.
                 mod.Id = ai.ModCount;
                 bool conditionMet = true;
-                if (mod.condition != null)
-                    conditionMet = mod.condition.Passes();
+                if (mod.DynamicCondition != null)
+                    conditionMet = mod.DynamicCondition.Passes();
                 if (conditionMet)
                     ai.AddModifier(mod);
                 mod.Id = oldModId;
@@ -324,8 +324,8 @@ namespace Gameplay.NPC.AI
                         int oldModId = mod.Id;
                         mod.Id = ai.ModCount;
                         bool conditionMet = true;
-                        if (mod.condition != null)
-                            conditionMet = mod.condition.Passes();
+                        if (mod.DynamicCondition != null)
+                            conditionMet = mod.DynamicCondition.Passes();
                         if (conditionMet && conditionalStatMods.Passes())
                             Target.AddModifier(mod);
                         mod.Id = oldModId;
