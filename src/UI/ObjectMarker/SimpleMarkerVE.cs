@@ -18,6 +18,13 @@ namespace UI.ObjectMarker
     public class SimpleMarkerVE : BaseMarkerVE, IObjectMarkerContainer
     {
         public ObjectMarkerData _data;
+        public bool growWhenCentered = true;
+
+        /// <summary>
+        /// The document the marker is drawn with.
+        /// </summary>
+        public UIDocument uIE;
+        public VisualElement container = new VisualElement();
         public override Vector3 WorldPos
         {
             get
@@ -55,7 +62,7 @@ namespace UI.ObjectMarker
                 container.visible = state;
                 container.SetEnabled(state);
                 // Both branches give Ignore, so this marker never receives pointer events.
-                PickingMode = state ? PickingMode.Ignore : PickingMode.Ignore;
+                pickingMode = state ? PickingMode.Ignore : PickingMode.Ignore;
             }
         }
 
