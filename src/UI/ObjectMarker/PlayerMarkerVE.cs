@@ -93,6 +93,23 @@ namespace UI.ObjectMarker
         /// AddToRenderQueue runs on every call, so calling Init again for the same marker queues it
         /// again. player.TagObject must be a UserEntity or the cast throws.
         /// </summary>
+        /// <summary>
+        /// A name marker for a local actor: it follows the actor's transform at the given height
+        /// and shows the actor's name.
+        /// </summary>
+        public void Init(MarkerData markerData)
+        {
+            Data = new ObjectMarkerData
+            {
+                FollowTarget = markerData.Transform,
+                isFollowingTransform = markerData.Transform != null,
+                MarkerName = markerData.ActorName,
+            };
+            Offset = Vector3.up * markerData.HeightOffset;
+            if (_playerName != null)
+                _playerName.text = markerData.ActorName;
+        }
+
         public virtual void Init(ObjectMarkerData data, Photon.Realtime.Player player)
         {
             Data = data;
