@@ -27,6 +27,11 @@ namespace UI.ObjectMarker
 
         public bool Completed = false;
 
+        /// <summary>
+        /// The template's "Container" element, or the marker itself without one.
+        /// </summary>
+        public VisualElement Container => this.Q<VisualElement>("Container") ?? this;
+
         public Label distanceLabel;
         public Label labelLabel;
         public VisualElement uniqueParent;
