@@ -25,6 +25,22 @@ namespace UI.Core
         public List<GUIDUnion> _listedMutatorGuids = new();
         public Dictionary<GUIDUnion, VisualElement> ListedMutators = new();
 
+        /// <summary>
+        /// The entries picked in this list, by mutator.
+        /// </summary>
+        public Dictionary<GUIDUnion, SelectableVE> _selectable = new();
+
+        public int _selectableCount => _selectable.Count;
+
+        /// <summary>
+        /// Drops the mutator from the picked entries and takes its icon off the list.
+        /// </summary>
+        public void UnselectElement(GUIDUnion guid, SelectableVE element = null)
+        {
+            _selectable.Remove(guid);
+            RemoveMutator(guid);
+        }
+
         public void OnAttach(AttachToPanelEvent evt)
         {
 

@@ -46,6 +46,15 @@ namespace UI.Core
             owner?.AddManipulator(this);
         }
 
+        /// <summary>
+        /// Shows the data in the given tooltip element rather than the shared one.
+        /// </summary>
+        public TooltipManipulatorBase(TooltipVEType provider, DataType data)
+        {
+            Provider = provider;
+            Data = data;
+        }
+
         public void SetChildClassToFind(string className)
         {
             _childClassToFind = className;
