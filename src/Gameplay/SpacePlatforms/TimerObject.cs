@@ -41,7 +41,7 @@ namespace Gameplay.SpacePlatforms
         /// missing duration defaults to 10. For example, 5 s passed with duration 10 and speed 2
         /// gives 5 / 5 = 1.
         /// </summary>
-        public float NormalizedProgress => (StatCollection.TryGetStatValue<float>("SecondsPassed") ?? 0) / ((StatCollection.TryGetStatValue<float>("BaseDuration") ?? 10f) / (timerSpeed.Value(null) <= 0 ? 1 : timerSpeed.Value(null)));
+        public float NormalizedProgress => (StatCollection.TryGetStatValue<float>("SecondsPassed") ?? 0) / ((StatCollection.TryGetStatValue<float>("BaseDuration") ?? 10f) / (timerSpeed.Value <= 0 ? 1 : timerSpeed.Value));
         public Transform Transform => transform;
         public Transform HolderTransform => transform;
         public StatTagCollection Stats => StatCollection;
@@ -56,10 +56,10 @@ namespace Gameplay.SpacePlatforms
         
         public void Awake()
         {
-            StatCollection = new StatTagCollection(gameObject);
+            StatCollection = new StatTagCollection(this);
             // BaseDuration is stored already multiplied by speed, and NormalizedProgress divides
             // by speed again.
-            StatCollection.TrySetStat("BaseDuration", baseDuration * timerSpeed.Value(null));
+            StatCollection.TrySetStat("BaseDuration", baseDuration * timerSpeed.Value);
             StatCollection.TrySetStat("started", started);
             StatCollection.TrySetStat("completed", completed);
         }
@@ -71,7 +71,7 @@ namespace Gameplay.SpacePlatforms
         {
             // Restarting resets the elapsed time; a running timer gets started raised through the
             // field instead of the stat.
-            StatCollection.TrySetStat("BaseDuration", baseDuration * timerSpeed.Value(null));
+            StatCollection.TrySetStat("BaseDuration", baseDuration * timerSpeed.Value);
             SecondsPassed = 0;
 
             if (!_isTimerRunning)
