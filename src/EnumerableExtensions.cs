@@ -6,7 +6,7 @@ using System.Linq;
 /// Small helpers on sequences and numbers: pick a random element, join as text, pass a number
 /// through a function.
 /// </summary>
-public static class EnumerableExtensions
+public static partial class EnumerableExtensions
 {
     /// <summary>
     /// False, with the default value, for a null or empty sequence.

@@ -8,7 +8,7 @@ namespace SYSALIN.Network
     /// Summary: A Unity MonoBehaviour used to handle a SYSALIN Network CloneStarObject OnPhotonInstantiate call.
     /// </summary>
     [DisallowMultipleComponent]
-    public class CloneStarObjectPrimer : MonoBehaviour, IPunInstantiateMagicCallback
+    public partial class CloneStarObjectPrimer : MonoBehaviour, IPunInstantiateMagicCallback
     {
         /// <summary>
         /// Enumerator over the spawn payload, left for subclasses to read.
