@@ -8,7 +8,7 @@ namespace Gameplay.NPC.AI
     /// Steers along an orbit of OrbitRadius about the world origin in the plane set by
     /// OrbitWSPlaneNormal.
     /// </summary>
-    public class DataPathCalculatorOrbit : DataPathCalculator
+    public partial class DataPathCalculatorOrbit : DataPathCalculator
     {
         public float OrbitRadius;
         public Vector3 OrbitWSPlaneNormal;
