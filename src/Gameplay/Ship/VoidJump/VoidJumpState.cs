@@ -81,6 +81,17 @@ namespace Gameplay.Ship.VoidJump
             _ => VoidJumpStateKind.Inactive,
         };
 
+        // The jump steps as the ship's thruster boosters name them, each the stage it falls in.
+        public const VoidJumpStateKind JUMP_VISION_ON = VoidJumpStateKind.Engaging;
+        public const VoidJumpStateKind CHARGING_ENCOUNTER = VoidJumpStateKind.Void;
+        public const VoidJumpStateKind JUMP_ANIMATION = VoidJumpStateKind.Autopilot;
+        public const VoidJumpStateKind JUMP_VISION_OFF = VoidJumpStateKind.Approaching;
+        public const VoidJumpStateKind CHARGING_ENCOUNTER_ANIMATION = VoidJumpStateKind.ExitHold;
+        public const VoidJumpStateKind BACK_TO_NORMAL_ANIMATION_END = VoidJumpStateKind.Relocating;
+        public const VoidJumpStateKind OPEN_VOID_MAP = VoidJumpStateKind.FetchSectorState;
+        public const VoidJumpStateKind BACK_TO_NORMAL_ANIMATION = VoidJumpStateKind.Arriving;
+        public const VoidJumpStateKind JUMP_COMPLETE = VoidJumpStateKind.Inactive;
+
         public virtual void UpdateState() { }
 
         public virtual void WriteData(PhotonStream stream, PhotonMessageInfo info)

@@ -43,7 +43,7 @@ namespace SYSALIN.Ship.Modules
         public SilentModeState _silentModeState;
         public int _thrusterBoosterUsed;
         public Gameplay.Ship.VoidJump.VoidJumpSystem voidJumpSystem;
-        public Gameplay.Ship.VoidJump.VoidJumpState lastReceivedJumpState;
+        public Gameplay.Ship.VoidJump.VoidJumpStateKind? lastReceivedJumpState;
 
         public List<ThrusterBooster> ThrusterBoosters => _thrusterBoosters;
 
@@ -72,7 +72,7 @@ namespace SYSALIN.Ship.Modules
 
         public void ShipJumpStateChanged(VoidJumpState jumpState)
         {
-            switch (jumpState)
+            switch (jumpState?.StateKind)
             {
                 case VoidJumpState.JUMP_VISION_ON:
                     if (_activeThrusterBooster)
@@ -117,7 +117,7 @@ namespace SYSALIN.Ship.Modules
                     break;
             }
 
-            lastReceivedJumpState = jumpState;
+            lastReceivedJumpState = jumpState?.StateKind;
         }
 
         public void Update()
