@@ -3,7 +3,6 @@ using System.Collections;
 using BufferedEvents;
 using BufferedEvents.Impacts;
 using SYSALIN.Client.Combat;
-using SYSALIN.Core;
 using SYSALIN.Game;
 using SYSALIN.Game.Player;
 using SYSALIN.Space;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using SYSALIN.Core;
 using SYSALIN.Ship;
 using SYSALIN.Ship.Hull;
 using Code.Client.Ship.Actor;

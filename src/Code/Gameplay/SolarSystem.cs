@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using SYSALIN.Core;
 using SYSALIN.Space;
 using Client.Player;
 using Code.Client.Game;

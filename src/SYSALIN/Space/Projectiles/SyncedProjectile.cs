@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using BufferedEvents.Impacts;
-using SYSALIN.Core;
 using SYSALIN.Space;
 using SYSALIN.Utils;
 using Gameplay.Damage;
