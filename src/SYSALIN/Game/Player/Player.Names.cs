@@ -18,7 +18,7 @@ namespace SYSALIN.Game.Player
         /// <summary>
         /// The name the player goes by aboard the craft: its nickname.
         /// </summary>
-        public string GetNickname(SYSALIN.Space.SpaceCraft spaceCraft)
+        public string GetNickname(SYSALIN.Space.OrbitObject.PilotedCraft spaceCraft)
         {
             return PlayerNickname;
         }
