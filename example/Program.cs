@@ -121,14 +121,21 @@ public static class Program
                 networked.gameObject.AddComponent<Photon.Pun.PhotonView>();
             }
         }
-        var tube = AddIfInBuild("CloneTube");
+        // The clone tube: its view, its entry button with a collider, and its spawn point.
+        var tubeObject = new GameObject("CloneTube");
+        tubeObject.SetActive(false);
+        tubeObject.AddComponent<Photon.Pun.PhotonView>();
+        var tube = AddIfInBuild("CloneTube", tubeObject);
         if (tube != null)
         {
-            tube.gameObject.AddComponent<Photon.Pun.PhotonView>();
+            var button = new GameObject("EntryButton");
+            button.AddComponent<BoxCollider>();
+            SetField(tube, "entryButton", AddIfInBuild("HoldClickerInteractable", button));
             var spawnPoint = new GameObject("SpawnPosition").transform;
             spawnPoint.SetParent(tube.transform);
             SetField(tube, "SpawnPosition", spawnPoint);
         }
+        tubeObject.SetActive(true);
         var playerType = Type.GetType("SYSALIN.Game.Player.LocalPlayer, Game");
         var prefabName = Type.GetType("SYSALIN.Game.Player.Config, Game")?.GetField("PLAYER_CHARACTER_PREFAB_PATH")?.GetValue(null) as string;
         if (playerType != null && prefabName != null && Photon.Pun.PhotonNetwork.PrefabPool is Photon.Pun.DefaultPool pool)
@@ -136,7 +143,15 @@ public static class Program
             var prefab = new GameObject(prefabName);
             prefab.SetActive(false);
             prefab.AddComponent<Photon.Pun.PhotonView>();
-            prefab.AddComponent(playerType);
+            // What the character prefab holds beside the player: its locomotion, parameters,
+            // inventory and, on a child, its animator.
+            var locomotion = AddIfInBuild("CustomCharacterLocomotion", prefab);
+            AddIfInBuild("SYSALIN.Game.Player.PlayerParameters", prefab);
+            prefab.AddComponent<Opsive.UltimateCharacterController.Inventory.Inventory>();
+            var model = new GameObject("Model");
+            model.transform.SetParent(prefab.transform);
+            model.AddComponent<Animator>();
+            SetField(prefab.AddComponent(playerType), "Locomotion", locomotion);
             pool.ResourceCache[prefabName] = prefab;
         }
 

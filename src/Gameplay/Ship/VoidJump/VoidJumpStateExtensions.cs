@@ -12,14 +12,5 @@ namespace Gameplay.Ship.VoidJump
         {
             return state != null;
         }
-
-        /// <summary>
-        /// True while the state belongs to a jump between sectors, from the engines engaging to
-        /// the arrival; false when idle or when there is no state.
-        /// </summary>
-        public static bool IsSectorJumping(this VoidJumpState state)
-        {
-            return state != null && state.StateKind != VoidJumpStateKind.Inactive;
-        }
     }
 }
