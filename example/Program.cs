@@ -104,7 +104,7 @@ public static class Program
         // The objects GSIngame talks to when the game is entered.
         foreach (var name in new[] { "SYSALIN.Game.LevelManager", "SYSALIN.Game.RoomManager", "SYSALIN.Game.StatusManager",
             "SYSALIN.UI.DialogSystem", "SYSALIN.UI.OverwatchLoadingUI", "SYSALIN.Client.CameraViewController",
-            "SYSALIN.Configurations", "GameControl", "SYSALIN.NetRunner" })
+            "SYSALIN.Configurations", "GameControl", "SYSALIN.NetRunner", "SYSALIN.Game.GameplayManager" })
         {
             AddIfInBuild(name);
         }
