@@ -148,6 +148,7 @@ public static class Program
             var locomotion = AddIfInBuild("CustomCharacterLocomotion", prefab);
             AddIfInBuild("SYSALIN.Game.Player.PlayerParameters", prefab);
             prefab.AddComponent<Opsive.UltimateCharacterController.Inventory.Inventory>();
+            prefab.AddComponent<Opsive.Shared.Input.PlayerInput>();
             var model = new GameObject("Model");
             model.transform.SetParent(prefab.transform);
             model.AddComponent<Animator>();

@@ -4,6 +4,10 @@ using ResourceAssets;
 using SYSALIN.GameLoopStateMachine;
 using SYSALIN.Client;
 using SYSALIN.Game;
+using Config = SYSALIN.Game.Player.Config;
+using LocalPlayer = SYSALIN.Game.Player.LocalPlayer;
+using PlayerParameters = SYSALIN.Game.Player.PlayerParameters;
+using SpawnSystem = SYSALIN.Game.Player.SpawnSystem;
 using SYSALIN.GameLoopStateMachine.GameStates;
 using SYSALIN.UI;
 using UnityEngine;
@@ -39,6 +43,44 @@ public class GameFlowTests
         return stateObject.AddComponent<T>();
     }
 
+    /// <summary>
+    /// What the scene holds for the local player's spawn: the routine runner, the session manager
+    /// and the spawn system on their views, a clone tube with its entry button and spawn point, and
+    /// the player's character prefab in the Photon prefab pool.
+    /// </summary>
+    static void AddSpawnSceneObjects()
+    {
+        new GameObject("SceneRoutineRunner").AddComponent<SceneRoutineRunner>();
+        foreach (var host in new[] { new GameObject("GameSessionManager"), new GameObject("SpawnSystem") })
+        {
+            host.AddComponent<Photon.Pun.PhotonView>();
+        }
+        GameObject.Find("GameSessionManager").AddComponent<GameSessionManager>();
+        GameObject.Find("SpawnSystem").AddComponent<SpawnSystem>();
+
+        var tubeObject = new GameObject("CloneTube");
+        tubeObject.SetActive(false);
+        tubeObject.AddComponent<Photon.Pun.PhotonView>();
+        var tube = tubeObject.AddComponent<CloneTube>();
+        var button = new GameObject("EntryButton");
+        button.AddComponent<BoxCollider>();
+        tube.entryButton = button.AddComponent<HoldClickerInteractable>();
+        tube.SpawnPosition = new GameObject("SpawnPosition").transform;
+        tube.SpawnPosition.SetParent(tube.transform);
+        tubeObject.SetActive(true);
+
+        var prefab = new GameObject(Config.PLAYER_CHARACTER_PREFAB_PATH);
+        prefab.SetActive(false);
+        prefab.AddComponent<Photon.Pun.PhotonView>();
+        var locomotion = prefab.AddComponent<CustomCharacterLocomotion>();
+        prefab.AddComponent<PlayerParameters>();
+        prefab.AddComponent<Opsive.UltimateCharacterController.Inventory.Inventory>();
+        prefab.AddComponent<Opsive.Shared.Input.PlayerInput>();
+        new GameObject("Model").AddComponent<Animator>().transform.SetParent(prefab.transform);
+        prefab.AddComponent<LocalPlayer>().Locomotion = locomotion;
+        ((Photon.Pun.DefaultPool)Photon.Pun.PhotonNetwork.PrefabPool).ResourceCache[prefab.name] = prefab;
+    }
+
     [Fact]
     public void FlowGoesFromLoadingThroughIntroIntoTheGame()
     {
@@ -47,13 +89,7 @@ public class GameFlowTests
         var loading = AddState<GSLoading>(machine);
         var intro = AddState<GSIntro>(machine);
         AddState<GSLoadingGame>(machine);
-        var ingameType = Type.GetType("SYSALIN.GameLoopStateMachine.GameStates.GSIngame, Game");
-        if (ingameType != null)
-        {
-            var ingameObject = new GameObject("GSIngame");
-            ingameObject.transform.SetParent(machine.transform);
-            ingameObject.AddComponent(ingameType);
-        }
+        AddState<GSIngame>(machine);
         machine.startState = loading;
         intro._introTime = 1f;
         new GameObject("PhotonConnector").AddComponent<PhotonConnector>().loadingState = loading;
@@ -67,16 +103,18 @@ public class GameFlowTests
         new GameObject("CameraViewController").AddComponent<CameraViewController>();
         new GameObject("Configurations").AddComponent<SYSALIN.Configurations>();
         new GameObject("GameControl").AddComponent<GameControl>();
+        new GameObject("GameplayManager").AddComponent<GameplayManager>();
+        AddSpawnSceneObjects();
 
         var entered = new List<string>();
         machine.OnStateChanged += (oldState, newState) => entered.Add(newState.GetType().Name);
         Engine.RunFrames(200);
 
-        var expected = new List<string> { "GSLoading", "GSIntro", "GSLoadingGame" };
-        if (ingameType != null) expected.Add("GSIngame");
-        Assert.Equal(expected, entered.GetRange(0, Math.Min(entered.Count, expected.Count)));
-        Assert.Equal(expected[expected.Count - 1], machine.CurrentState.GetType().Name);
-        Assert.Equal(ingameType != null, level.IsLevelStarted);
+        Assert.Equal(new List<string> { "GSLoading", "GSIntro", "GSLoadingGame", "GSIngame" }, entered);
+        Assert.IsType<GSIngame>(machine.CurrentState);
+        Assert.True(level.IsLevelStarted);
+        Assert.NotNull(LocalPlayer.Instance);
+        Assert.Same(LocalPlayer.Instance, ClientState.LocalPlayer);
     }
 
     [Fact]
@@ -123,12 +161,14 @@ public class GameFlowTests
         AddState<GSLoadingGame>(machine);
         intro._introTime = 0.5f;
         machine.startState = intro;
+        var entered = new List<string>();
+        machine.OnStateChanged += (oldState, newState) => entered.Add(newState?.GetType().Name);
 
         Engine.RunFrames(20);
         Assert.True(machine.IsInState<GSIntro>());
 
         Engine.RunFrames(30);
-        Assert.True(machine.IsInState<GSLoadingGame>());
+        Assert.Equal(new List<string> { "GSIntro", "GSLoadingGame" }, entered.GetRange(0, 2));
     }
 
     [Fact]
