@@ -1,0 +1,110 @@
+using System.Collections.Generic;
+using UI.ObjectMarker;
+using UnityEngine;
+using Xunit;
+using EMarkerType = UI.ObjectMarker.ObjectMarkerData.EMarkerType;
+
+/// <summary>
+/// Object markers (job 20): markers of tracked objects added to the scene's marker repository and
+/// shown or hidden by the cockpit marker viewer's type filter, and the rules both rest on
+/// (flag types, hiding owned by someone else, duplicate adds, removal of unknown markers).
+/// </summary>
+[Collection("Engine")]
+public class UiMarkerTests
+{
+    private static ObjectMarkerData Marker(EMarkerType type, Transform target = null)
+    {
+        return new ObjectMarkerData { MarkerType = type, FollowTarget = target };
+    }
+
+    [Fact]
+    public void ViewerHidesMarkersOfFilteredTypesAddedToTheRepositoryAndShowsThemAgain()
+    {
+        Engine.Reset();
+        ObjectMarkerRepository repository = new GameObject("markers").AddComponent<ObjectMarkerRepository>();
+        ObjectMarkerViewer viewer = new GameObject("cockpit").AddComponent<ObjectMarkerViewer>();
+        Engine.RunFrames(1);
+        viewer.SetDisableSpecificMarkerTypes(new List<EMarkerType> { EMarkerType.SpaceCraft });
+
+        Transform ship = new GameObject("enemy ship").transform;
+        ObjectMarkerData shipMarker = Marker(EMarkerType.SpaceCraft, ship);
+        ObjectMarkerData crate = Marker(EMarkerType.Item, new GameObject("crate").transform);
+        repository.Add(shipMarker);
+        repository.Add(crate);
+        Engine.RunFrames(1);
+
+        Assert.Same(shipMarker, repository.GetMarker(ship));
+        Assert.True(shipMarker.MarkerHidden);
+        Assert.False(crate.MarkerHidden);
+
+        viewer.SetEnableAllMarkers(true);
+        Assert.False(shipMarker.MarkerHidden);
+    }
+
+    // Types are flags: a turret marker (Turret | Structure) is hidden with either flag, and
+    // disabling every marker hides all types.
+    [Fact]
+    public void ViewerHidesCombinedTypesByAnyOfTheirFlags()
+    {
+        Engine.Reset();
+        ObjectMarkerRepository repository = new GameObject("markers").AddComponent<ObjectMarkerRepository>();
+        ObjectMarkerViewer viewer = new GameObject("cockpit").AddComponent<ObjectMarkerViewer>();
+        ObjectMarkerData turret = Marker(EMarkerType.Turret | EMarkerType.Structure);
+        ObjectMarkerData player = Marker(EMarkerType.Player);
+        repository.Add(turret);
+        repository.Add(player);
+
+        viewer.SetDisableSpecificMarkerTypes(new List<EMarkerType> { EMarkerType.Structure });
+        Assert.True(turret.MarkerHidden);
+        Assert.False(player.MarkerHidden);
+
+        viewer.SetEnableAllMarkers(false);
+        Assert.True(player.MarkerHidden);
+        viewer.SetEnableSpecificMarkerTypes(new List<EMarkerType> { EMarkerType.Player, EMarkerType.Structure });
+        Assert.False(player.MarkerHidden);
+        Assert.True(turret.MarkerHidden);
+    }
+
+    // A marker hidden by something else (a stealthed craft) stays hidden when the filter lifts.
+    [Fact]
+    public void ViewerOnlyShowsAgainTheMarkersItHidItself()
+    {
+        Engine.Reset();
+        ObjectMarkerRepository repository = new GameObject("markers").AddComponent<ObjectMarkerRepository>();
+        ObjectMarkerViewer viewer = new GameObject("cockpit").AddComponent<ObjectMarkerViewer>();
+        ObjectMarkerData stealthed = Marker(EMarkerType.SpaceCraft);
+        stealthed.MarkerHidden = true;
+        repository.Add(stealthed);
+
+        viewer.SetDisableSpecificMarkerTypes(new List<EMarkerType> { EMarkerType.SpaceCraft });
+        viewer.SetEnableAllMarkers(true);
+
+        Assert.True(stealthed.MarkerHidden);
+    }
+
+    // Adding twice keeps one entry and one event; removing reports (after disposing) even a
+    // marker the repository never held, and the removed marker is no longer found.
+    [Fact]
+    public void RepositoryIgnoresDuplicateAddsAndReportsEveryRemoval()
+    {
+        Engine.Reset();
+        ObjectMarkerRepository repository = new GameObject("markers").AddComponent<ObjectMarkerRepository>();
+        var added = new List<ObjectMarkerData>();
+        var removed = new List<ObjectMarkerData>();
+        repository.OnMarkerAdded += added.Add;
+        repository.OnMarkerRemoved += removed.Add;
+        Transform target = new GameObject("beacon").transform;
+        ObjectMarkerData beacon = Marker(EMarkerType.Structure, target);
+        ObjectMarkerData stranger = Marker(EMarkerType.Item);
+
+        repository.Add(beacon);
+        repository.Add(beacon);
+        repository.Remove(beacon);
+        repository.Remove(stranger);
+
+        Assert.Equal(new[] { beacon }, added);
+        Assert.Equal(new[] { beacon, stranger }, removed);
+        Assert.Empty(repository.GetMarkers());
+        Assert.Null(repository.GetMarker(target));
+    }
+}
