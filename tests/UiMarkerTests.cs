@@ -31,7 +31,6 @@ public class UiMarkerTests
         ObjectMarkerData crate = Marker(EMarkerType.Item, new GameObject("crate").transform);
         repository.Add(shipMarker);
         repository.Add(crate);
-        Engine.RunFrames(1);
 
         Assert.Same(shipMarker, repository.GetMarker(ship));
         Assert.True(shipMarker.MarkerHidden);
