@@ -1,0 +1,119 @@
+using System.Collections.Generic;
+using Gameplay.Defects;
+using Gameplay.Utilities;
+using Photon.Pun;
+using SYSALIN.Ship.Shield;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The player ship in play: its defects breaking and being repaired, and its shield segments
+/// taking hits and recharging.
+/// </summary>
+[Collection("Engine")]
+public class SessionShipTests
+{
+    private static Defect MakeDefect(GameObject go, int stages)
+    {
+        var defect = go.AddComponent<Defect>();
+        defect.defectStages = new List<DefectStage>();
+        for (int i = 0; i < stages; i++)
+        {
+            defect.defectStages.Add(new DefectStage());
+        }
+        return defect;
+    }
+
+    [Fact]
+    public void TheDefectSystemActivatesAnInactiveDefectOnlyBelowItsMaximum()
+    {
+        Engine.Reset();
+        var shipObject = new GameObject("Ship");
+        shipObject.SetActive(false);
+        shipObject.AddComponent<PhotonView>();
+        var first = MakeDefect(new GameObject("Conduit"), 2);
+        var second = MakeDefect(new GameObject("Reactor"), 2);
+        var system = shipObject.AddComponent<DefectSystem>();
+        system.AvailableDefects = new List<Defect> { first, second };
+        system.maxDefectAmount = 1;
+        var changed = new List<Defect>();
+        system.OnDefectStateChanged += d => changed.Add(d);
+        shipObject.SetActive(true);
+        Engine.RunFrames(1);
+
+        system.ActivateRandomDefect(false);
+        Assert.Equal(1, system.ActiveDefectAmount);
+        var active = first.HasBeenActivated ? first : second;
+        Assert.Equal(0, active.activeStageIndex);
+        Assert.Equal(new[] { active }, changed);
+
+        // At the maximum only an override activates another.
+        system.ActivateRandomDefect(false);
+        Assert.Equal(1, system.ActiveDefectAmount);
+        system.ActivateRandomDefect(true);
+        Assert.Equal(2, system.ActiveDefectAmount);
+    }
+
+    [Fact]
+    public void PuzzleFailuresEscalateUpToTheLastStageAndSuccessesStepBackToAFullRepair()
+    {
+        Engine.Reset();
+        var defect = MakeDefect(new GameObject("Hull breach"), 3);
+        Engine.RunFrames(1);
+        bool repaired = false;
+        defect.Repaired = new UnityEngine.Events.UnityEvent();
+        defect.Repaired.AddListener(() => repaired = true);
+        defect.StartDefectRepair();
+
+        defect.OnCrypticFail(null);
+        defect.OnCrypticFail(null);
+        defect.OnCrypticFail(null);
+        Assert.Equal(2, defect.activeStageIndex);
+        Assert.True(defect.IsAtMaxStage);
+
+        defect.OnCrypticSuccess(null);
+        Assert.Equal(1, defect.activeStageIndex);
+        Assert.True(defect.HasBeenActivated);
+        defect.OnCrypticSuccess(null);
+        Assert.False(repaired);
+        defect.OnCrypticSuccess(null);
+        Assert.True(repaired);
+        Assert.Equal(0, defect.activeStageIndex);
+        Assert.False(defect.HasBeenActivated);
+    }
+
+    [Fact]
+    public void AShieldSegmentCollapsesUnderAHitAndRechargesOnlyAfterTheDelay()
+    {
+        Engine.Reset();
+        var go = new GameObject("Front shield");
+        go.SetActive(false);
+        go.AddComponent<PhotonView>();
+        var shield = go.AddComponent<ShieldDamagable>();
+        // As the segment prefab holds it: its hull points match its absorption.
+        shield.maxAbsorption = 100f;
+        shield.MaxHitPoints = new ModifiableFloat(100f);
+        shield.RechargeSpeed = new ModifiableFloat(0f);
+        shield.RechargeDelay = new ModifiableFloat(0f);
+        shield.Absorption = new ModifiableFloat(0f);
+        var collapses = new List<bool>();
+        shield.ShieldHit += (type, point, rotation, collapsed) => collapses.Add(collapsed);
+        go.SetActive(true);
+        Engine.RunFrames(1);
+        Assert.True(shield.IsShieldStateActive);
+        Assert.Equal(100f, shield.Hull.Hp);
+
+        shield.ApplyHitDamage(60f, null, null, Vector3.zero, Quaternion.identity);
+        shield.ApplyHitDamage(60f, null, null, Vector3.zero, Quaternion.identity);
+        shield.ApplyHitDamage(60f, null, null, Vector3.zero, Quaternion.identity);
+        Assert.Equal(new[] { false, true }, collapses);
+        Assert.False(shield.IsShieldStateActive);
+
+        // The default delay is 5 s: nothing comes back before it, all of it well after.
+        Engine.RunFrames(240);
+        Assert.Equal(0f, shield.Hull.Hp);
+        Engine.RunFrames(600);
+        Assert.Equal(100f, shield.Hull.Hp);
+        Assert.True(shield.IsShieldStateActive);
+    }
+}
