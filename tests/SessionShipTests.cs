@@ -2,12 +2,13 @@ using System.Collections.Generic;
 using Gameplay.Defects;
 using Gameplay.Utilities;
 using Photon.Pun;
+using ResourceAssets;
 using SYSALIN.Ship.Shield;
 using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The player ship in play: its defects breaking and being repaired, and its shield segments
+/// The session's sectors restored from a preserved quest, and the player ship in play: its defects breaking and being repaired, and its shield segments
 /// taking hits and recharging.
 /// </summary>
 [Collection("Engine")]
@@ -22,6 +23,51 @@ public class SessionShipTests
             defect.defectStages.Add(new DefectStage());
         }
         return defect;
+    }
+
+    private static GameSession PreservedSession(int currentSector, params int[] completed)
+    {
+        var session = new GameSession();
+        session.AdditionalSectors = new List<ScriptableObjectRef> { new ScriptableObjectRef(), new ScriptableObjectRef(), new ScriptableObjectRef() };
+        session.preservedQuestData = new PreservedQuest
+        {
+            QuestAsset = new GUIDUnion(4711L),
+            Seed = 7,
+            CurrentSector = currentSector,
+            CompletedSectors = new List<PreservedQuest.CompletedSector>()
+        };
+        foreach (int id in completed)
+        {
+            session.preservedQuestData.CompletedSectors.Add(new PreservedQuest.CompletedSector { SectorId = id });
+        }
+        return session;
+    }
+
+    [Fact]
+    public void APreservedQuestRestoresItsClearedSectorsAndTheSectorInPlay()
+    {
+        Engine.Reset();
+        var session = PreservedSession(2, 0, 1);
+        session.LoadPreservedData();
+
+        Assert.Equal(3, session.AvailableSectors.Count);
+        Assert.True(session.AvailableSectors[0].IsClear);
+        Assert.True(session.AvailableSectors[1].IsClear);
+        Assert.False(session.AvailableSectors[2].IsClear);
+        Assert.Equal(2, session.ActiveSector.SectorIndex);
+        Assert.Equal(7, session.Seed);
+    }
+
+    [Fact]
+    public void AMissingSectorInPlayFallsBackToTheFirstAndAnUnknownClearedSectorThrows()
+    {
+        Engine.Reset();
+        var session = PreservedSession(9, 1);
+        session.LoadPreservedData();
+        Assert.Equal(0, session.ActiveSectorId);
+        Assert.True(session.AvailableSectors[1].IsClear);
+
+        Assert.Throws<KeyNotFoundException>(() => PreservedSession(0, 5).LoadPreservedData());
     }
 
     [Fact]
