@@ -29,7 +29,7 @@ namespace Gameplay.NPC.AI
                 }
                 else
                 {
-                    ai.Abilities.TryGetComponentInBothDirections(out T ability, typeof(T));
+                    ai.Abilities.TryGetComponentInBothDirections(out T ability);
                     return ability;
                 }
             }
