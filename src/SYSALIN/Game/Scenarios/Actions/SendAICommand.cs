@@ -23,7 +23,7 @@ namespace SYSALIN.Game.Scenarios.Actions
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override void Invoke(Classifier.ClassifierContext context)
 		{
-			foreach (var spaceCraft in agentsToCommand.GetSpaceCrafts(context))
+			foreach (var spaceCraft in agentsToCommand.GetSelection(Owner, context))
 			{
 				Space.SpaceCraft craft = spaceCraft.GetComponent<Space.SpaceCraft>();
 				NpcAI ai = craft.SSAI;
@@ -43,7 +43,7 @@ namespace SYSALIN.Game.Scenarios.Actions
 			}
 
 			// The craft selection must resolve its dynamic content before Invoke can find ships.
-			agentsToCommand.LoadDynamicContent(scenario);
+			scenario.LoadDynamicContent(agentsToCommand);
 		}
 
 		public abstract void SendSpecializedCommand(NpcAI ai, Classifier.ClassifierContext context);

@@ -106,7 +106,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers {
         public bool ShouldChangeToAggressive() {
             // Going aggressive needs an active selected target and a command that is not a
             // waypoint.
-            return _targetSelector.SelectedTarget is { isActiveAndEnabled: true } enemy
+            return _targetSelector.LastTarget is { isActiveAndEnabled: true } enemy
                    && ShipMover.CurrentCommand.mode != MovementMode.Waypoint;
         }
 

@@ -34,7 +34,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers {
         public float _patrolEndTime;
 
         public override void LogicEnter() {
-            _target = _targetSelector.SelectedTarget as OrbitObject;
+            _target = _targetSelector.LastTarget as OrbitObject;
             _investigateFsm.RequestStateChange(_moveTowardsState); // Start straight away, no think necessary
             // Share last known location with the other ships.
             _shipMover.SetCommand(MovementMode.MoveTowards, _shipMover.CurrentCommand.targetPosition, 5);
