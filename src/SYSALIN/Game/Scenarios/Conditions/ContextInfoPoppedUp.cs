@@ -16,7 +16,7 @@ namespace SYSALIN.Game.Scenarios.Conditions
         public override void Activate()
         {
             // Plain += subscription, so Deactivate does not remove it.
-            ContextInteractManager.OnContextInfoViewModelUpdated += ContextInfoUpdated;
+            SYSALIN.Client.ViewEventBus.Instance.OnContextInfoUpdated.actionEvent += ContextInfoUpdated;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -123,7 +123,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers {
         // GoAwayFromTarget State
         public void GoAwayFromTarget_Enter() {
             Vector3 myPosition = shipMover.transform.position;
-            Vector3 targetPosition = targetSelector.LastTarget.SpaceObject.LocalPosition;
+            Vector3 targetPosition = targetSelector.LastTarget.transform.localPosition;
             Vector3 awayDirection = (myPosition - targetPosition).normalized;
             Vector3 randomVariation = UnityEngine.Random.insideUnitSphere * 0.5f;
 
@@ -143,7 +143,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers {
 
         // GoTowardsTarget State
         public void GoTowardsTarget_Enter() {
-            Vector3 targetPosition = targetSelector.LastTarget.SpaceObject.LocalPosition;
+            Vector3 targetPosition = targetSelector.LastTarget.transform.localPosition;
             float distance = Vector3.Distance(shipMover.transform.position, targetPosition);
 
             // When already closer than minDistanceToTarget the ship is told to hold its current
