@@ -37,7 +37,7 @@ namespace VFX
         {
             if (_interceptorController != null)
             {
-                _interceptorController.OnStateChanged -= OnStateChanged;
+                _interceptorController.stateChanged -= OnStateChanged;
             }
         }
 

@@ -63,6 +63,7 @@ namespace SYSALIN.Game.Missions
                 state.End(result);
             }
             OnMissionEnd?.Invoke(this);
+            missionEnded?.Invoke(result);
         }
 
         public void TearDown()
@@ -77,6 +78,7 @@ namespace SYSALIN.Game.Missions
 
         public void OnBehaviourStatePhaseChanged(MissionBehaviourState behaviourState)
         {
+            missionStateChange?.Invoke(behaviourState);
             // Once all behaviours are complete, end the mission
             if (BehaviourStates.All(b => b.HasRun))
             {
