@@ -1,4 +1,5 @@
 using System;
+using Gameplay.SpacePlatforms;
 using SYSALIN.Client.Utils;
 using SYSALIN.Utils;
 using UnityEngine;

@@ -31,7 +31,7 @@ namespace SYSALIN.Game.Scenarios.Conditions
             // Only logs an error; more than one QuestFailed in a scenario does not stop loading.
             if (classifierOwner.scenarioOwner
                 .GetClassifiers()
-                .SelectMany(c => c.logic)
+                .SelectMany(c => c.GetAllConditions())
                 .Count(c => c is QuestFailed) > 1)
                 Debug.LogError($"Scenario {classifierOwner.scenarioOwner.Asset.name} has more than one QuestFailed conditions!", classifierOwner.scenarioOwner.Asset);
         }
