@@ -18,7 +18,7 @@ public class AirlockPostEffect : MonoBehaviour
 
     public SYSALIN.Client.Ship.Airlock _airlockCell;
     
-    public float currentPressure => _airlockCell.ReverbTarget;
+    public float currentPressure => _airlockCell.Pressure;
     public float _lastPressure = 500;
     public bool _initialized = false;
 

@@ -127,6 +127,11 @@ namespace SYSALIN.Network
 
         public Channel OnPowerBreakerFlipped;
 
+        /// <summary>
+        /// Raised when the ship's communications state changes.
+        /// </summary>
+        public Channel CommunicationsUpdated;
+
         public Channel<IEnvironmentalObject> OnObjectLeftSpace;
 
         public Channel<IDrone, Player> OnDroneTargetingEVA;

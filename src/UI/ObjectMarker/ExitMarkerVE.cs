@@ -92,7 +92,7 @@ namespace UI.ObjectMarker
             // Throws if the context has no icon.
             icon.style.backgroundImage = c.Icon.texture;
 
-            if (labelLabel != null) labelLabel.text = c.Label;
+            if (labelLabel != null) labelLabel.text = c.HeaderText;
         }
 
         public void SetObjectiveActive(bool isActive)

@@ -20,7 +20,7 @@ namespace Code.UI.BulletinNews
         [SerializeReference]
         public List<GameResultsCriteria> gameResultCriteria;
 
-        public string Headline => headline.Value;
+        public string Headline => headline.String;
         public Sprite NewsSprite => newsSprite;
 
         [SpeakerEvent]
@@ -49,7 +49,7 @@ namespace Code.UI.BulletinNews
         {
             foreach (var criteria in gameResultCriteria)
             {
-                if (criteria.GameExists(gameResults))
+                if (criteria.IsCriteriaMet(gameResults))
                     return true;
             }
 

@@ -82,7 +82,7 @@ namespace SYSALIN.Ship.Status
             var typeMatches = _filter(t);
 
             // dont care about the object to trigger on
-            if (objectToTriggerOn.asset == null)
+            if (!objectToTriggerOn.HasValue())
                 return typeMatches;
 
             // therefore, our object to trigger on must be set

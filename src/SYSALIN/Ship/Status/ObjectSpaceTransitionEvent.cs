@@ -34,7 +34,7 @@ namespace SYSALIN.Ship.Status
         public virtual void OnObjectEnteredSpace(IEnvironmentalObject environmentalObject)
         {
             // Objects that don't match objectRequired are ignored on both enter and leave.
-            if (!objectRequired.InfoMatches(environmentalObject)) return;
+            if (!objectRequired.IsInstanceOf(environmentalObject)) return;
             
             if (triggerAction is TriggerAction.EnteredSpace)
                 CheckState(CheckResult.CheckTrue);
@@ -42,7 +42,7 @@ namespace SYSALIN.Ship.Status
 
         public virtual void OnObjectLeftSpace(IEnvironmentalObject environmentalObject)
         {
-            if (!objectRequired.InfoMatches(environmentalObject)) return;
+            if (!objectRequired.IsInstanceOf(environmentalObject)) return;
             
             if (triggerAction is TriggerAction.LeftSpace)
                 CheckState(CheckResult.CheckTrue);

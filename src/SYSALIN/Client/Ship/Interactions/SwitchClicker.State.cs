@@ -17,6 +17,11 @@ namespace SYSALIN.Client.Ship.Interactions
 		[UnityEngine.SerializeField] public SYSALIN.Client.Utils.BoolEvent onSwitched = new();
 
 		/// <summary>
+		/// Raised with the new state whenever the switch is flipped, for the module mediators whose power it switches.
+		/// </summary>
+		public event System.Action<bool> powerUpdated;
+
+		/// <summary>
 		/// The buttons of a switch that has them: the one that adds mod checks, the switch's own
 		/// button and the object holding it.
 		/// </summary>

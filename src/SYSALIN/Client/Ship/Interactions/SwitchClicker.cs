@@ -66,6 +66,7 @@ namespace SYSALIN.Client.Ship.Interactions
 			else
 				OnSwitchedOff?.Invoke();
 			onSwitched?.Invoke(newState);
+			powerUpdated?.Invoke(newState);
 			_hasDoneFirstInvoke = true;
 		}
 	}
