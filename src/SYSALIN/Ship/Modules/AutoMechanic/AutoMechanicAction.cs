@@ -36,8 +36,8 @@ namespace SYSALIN.Ship.Modules.AutoMechanic
 
 
             //Tristate Setup
-            TriSwitch.Handler += OnTriSwitchChanged;
-            OnTriSwitchChanged(TriSwitch.Val);
+            TriSwitch.OnChange += OnTriSwitchChanged;
+            OnTriSwitchChanged(TriSwitch.Value);
 
             _isInit = true;
         }
@@ -45,7 +45,7 @@ namespace SYSALIN.Ship.Modules.AutoMechanic
         public void OnDestroy()
         {
             if (!_isInit) return;
-            TriSwitch.Handler -= OnTriSwitchChanged;
+            TriSwitch.OnChange -= OnTriSwitchChanged;
         }
 
         public void OnTriSwitchChanged(byte mode)
