@@ -77,6 +77,13 @@ public static partial class VoipService
     }
 
     /// <summary>
+    /// The Photon room player behind a game player; null when it has none.
+    /// </summary>
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public static Player PlayerToPhotonPlayer(SYSALIN.Game.Player.Player player)
+        => player?.PhotonPlayer;
+
+    /// <summary>
     /// Empty string, not null, when the player or its Photon counterpart is missing.
     /// </summary>
     [MethodImpl(MethodImplOptions.NoInlining)]
