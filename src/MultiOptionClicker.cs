@@ -58,7 +58,7 @@ public class MultiOptionClicker : ClickerInteractable
     {
         // The member value indexes interactionInfos directly, so it must stay below the array
         // length.
-        SetInteractionInfo(interactionInfos[MemberValue.Value]);
+        InteractionInfo = interactionInfos[MemberValue.Value];
     }
 
     public virtual void Initialize(ChangeResponsiveByte stateIndicatingVar, ChangeResponsiveBool availabilityIndicatingVar = null)
@@ -88,7 +88,7 @@ public class MultiOptionClicker : ClickerInteractable
         // Without a resolvable member value the click still runs the base handling but changes
         // nothing.
         if (MemberValue != null)
-            ControlledValue.SetValue(NextClickValue());
+            ControlledValue.Value?.RequestChange(NextClickValue());
         base.HandleClickStart();
     }
 }
