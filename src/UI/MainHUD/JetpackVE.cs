@@ -177,11 +177,11 @@ namespace UI.MainHUD
         {
             switch (state)
             {
-                case UI.ColorOverride.Off:
+                case UI.MainHUD.ColorOverride.Default:
                     EnableInClassList(COLOR_OVERRIDE, false);
                     break;
 
-                case UI.ColorOverride.On:
+                default:
                     EnableInClassList(COLOR_OVERRIDE, true);
                     break;
             }

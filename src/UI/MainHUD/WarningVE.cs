@@ -124,7 +124,7 @@ namespace UI.MainHUD
 
             // CoroutineHelper runs the loop, because a VisualElement is not a MonoBehaviour and
             // cannot start coroutines itself.
-            CoroutineHelper.StartCoroutine(Update());
+            CoroutineHelper.Current.StartCoroutine(Update());
         }
 
         public void AbilityAnimationStep()
