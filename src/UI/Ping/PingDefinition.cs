@@ -29,6 +29,11 @@ namespace UI.Ping
         public string USS;
 
         /// <summary>
+        /// Sort rank of the ping: definitions of a higher category come first.
+        /// </summary>
+        public int PingDefinitionCategory;
+
+        /// <summary>
         /// The finders are tried in list order and the first non-null item wins, so their order
         /// sets the priority. If none match, the result is null with a zero position.
         /// </summary>
