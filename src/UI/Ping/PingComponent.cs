@@ -128,7 +128,7 @@ namespace UI.Ping
                     // The item is sent as its collection's ViewID plus its list index, because
                     // object references cannot cross the network. Every client must therefore hold
                     // the same item order.
-                    photonView.RPC(nameof(SharedPing), RpcTarget.All, pingTargetInfo.Item.Parent.photonView.ViewID, pingTargetInfo.Item.ParentCollection.items.IndexOf(pingTargetInfo.Item), pingTargetInfo.PingDefinitionIndex, pingTargetInfo.Position);
+                    photonView.RPC(nameof(SharedPing), RpcTarget.All, pingTargetInfo.Item.Parent.photonView.ViewID, pingTargetInfo.Item.Parent.items.IndexOf(pingTargetInfo.Item), pingTargetInfo.PingDefinitionIndex, pingTargetInfo.Position);
                 });
             }
             else
