@@ -180,6 +180,7 @@ namespace Gameplay.Defects
 			}
 
 			this.OnDefectStateChanged?.Invoke(d);
+			this.RaiseDefectEvents(d);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
