@@ -19,7 +19,7 @@ namespace Gameplay.Defects
 	/// A repairable ship fault with ordered stages. activeStageIndex moves up on puzzle failure and
 	/// down on success, and falling below zero deactivates the defect.
 	/// </summary>
-	public class Defect : MonoBehaviour, IDescriptiveModifierSource, IContextInfoItem
+	public partial class Defect : MonoBehaviour, IDescriptiveModifierSource, IContextInfoItem
 	{
 		[FormerlySerializedAs("ContexInfo")]
 		[SerializeField] public ContextInfo defaultContextInfo;
