@@ -20,6 +20,19 @@ public class ClassifierData : ScriptableObject
     /// </summary>
     [System.NonSerialized] public System.Collections.Generic.List<System.Func<Classifier.ClassifierContext, bool>> Conditions = new System.Collections.Generic.List<System.Func<Classifier.ClassifierContext, bool>>();
     
+    /// <summary>
+    /// The asset whose result this outcome decides: the quest it belongs to. Warns and hands back
+    /// null while no quest owns it.
+    /// </summary>
+    public Gameplay.Quests.Quest GetResultAsset()
+    {
+        if (scenarioOwner == null)
+        {
+            Debug.LogWarning($"Outcome trigger {name} belongs to no quest");
+        }
+        return scenarioOwner;
+    }
+
     public override string ToString()
     {
         return "Outcome trigger: " + name;

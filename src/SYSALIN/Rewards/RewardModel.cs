@@ -99,6 +99,15 @@ namespace SYSALIN.Rewards
                 list.Items.Add(this);
         }
 
+        /// <summary>
+        /// Gives this reward to the local player only: it goes into the rewards of the local
+        /// profile; without a loaded profile nothing is given.
+        /// </summary>
+        public void ActivateClientside()
+        {
+            SYSALIN.Profile.PlayerProfile.Instance?.Rewards?.AddItem(this);
+        }
+
         public override string ToString()
         {
             var sb = new StringBuilder();

@@ -12,7 +12,7 @@ namespace SYSALIN.Ship.Status
         /// </summary>
         public override bool DoesObjectMatch(IEnvironmentalObject o)
         {
-            return o is not PlayerShipController;
+            return o is not PlayerControlledShip;
 
         }
     }

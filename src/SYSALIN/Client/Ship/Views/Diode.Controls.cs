@@ -88,6 +88,17 @@ namespace SYSALIN.Client.Ship.Views
         }
 
         /// <summary>
+        /// Follows a weapon: powered, positive while it has a target and neutral without one; a
+        /// random blink waits until <paramref name="timeStamp"/> before its next change.
+        /// </summary>
+        public void Sync(SYSALIN.Space.OrbitObject target, float timeStamp)
+        {
+            SetPowerState(true);
+            SetPoweredColor(target != null ? DiodeSetting.ColorState.Positive : DiodeSetting.ColorState.Neutral);
+            _blinkTimeStamp = timeStamp;
+        }
+
+        /// <summary>
         /// The color <see cref="DisplayAndFadeOut"/> shows.
         /// </summary>
         public Color NewColor;
