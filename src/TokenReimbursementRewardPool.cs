@@ -13,6 +13,6 @@ public class TokenReimbursementRewardPool : RewardPool
     public RewardModel GetTokenReimbursement()
     {
         var reimbursement = (int)(ReimbursementAmountPerToken * game.Instance.GetActiveMissionData().NumMissionRun * .25f);
-        return new RewardModel(RewardType.TOKEN, reimbursement);
+        return new RewardModel(RewardTypes.TOKEN, reimbursement);
     }
 }

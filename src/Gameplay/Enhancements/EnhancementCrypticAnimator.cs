@@ -53,7 +53,7 @@ namespace Gameplay.Enhancements
             enhancement.Register(this, ApplyEnhancementState, nameof(enhancement.CurrentState));
             
             crypticCore.OnFail += OnStopped;
-            crypticCore.OnSucceed += OnStopped;
+            crypticCore.OnSuccess += OnStopped;
             crypticClicker.OnClicked += OnCrypticStarted;
             
         }
@@ -62,7 +62,7 @@ namespace Gameplay.Enhancements
         {
             enhancement.Unregister(this, ApplyEnhancementState, nameof(enhancement.CurrentState));
             crypticCore.OnFail -= OnStopped;
-            crypticCore.OnSucceed -= OnStopped;
+            crypticCore.OnSuccess -= OnStopped;
             crypticClicker.OnClicked -= OnCrypticStarted;
         }
 

@@ -90,5 +90,21 @@ namespace SYSALIN.Client.Ship.Objects
 		public readonly SYSALIN.Network.AutoUnsubscribeCollection listeners;
 
 		public T @object;
+
+		/// <summary>
+		/// The environmental object this actor shows.
+		/// </summary>
+		public T OwningObject => @object;
+
+		/// <summary>
+		/// Unity's lifecycle hooks, for actors to extend; the base actor does nothing in them.
+		/// </summary>
+		public virtual void Awake() { }
+
+		public virtual void OnEnable() { }
+
+		public virtual void Start() { }
+
+		public virtual void OnDestroy() { }
 	}
 }
