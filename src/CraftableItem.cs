@@ -22,7 +22,7 @@ public class CraftableItem : ICraftableResourceAsset, IPresentableResourceAsset,
     /// Custom rules apply only when the override is on; otherwise the recipe of the referenced item
     /// is used.
     /// </summary>
-    public CraftingRules CraftingRules => overrideCraftingRules ? customCraftingRules : CraftItemRef.Item.Recipe;
+    public CraftingRules CraftingRules => overrideCraftingRules ? customCraftingRules : CraftItemRef.Def.CraftingRules;
     public bool DisplayAsFirstItem => false;
     public IResourceAssetContextInfo ContextInfo { get; set; }
     /// <summary>

@@ -26,7 +26,7 @@ public class PlayerMetricShipPower : PlayerMetric
     public void OnPlayerShipSet()
     {
         if (playerShip == null)
-            playerShip = PlayerSpaceCraft.LocalSpaceCraft;
+            playerShip = PlayerControlledShip.LocalPlayerShip;
 
         if (playerShip == null)
             return;
@@ -42,7 +42,7 @@ public class PlayerMetricShipPower : PlayerMetric
         // Resolves the ship here as well, so it can unsubscribe even if no ship-set event ever
         // arrived.
         if (playerShip == null)
-            playerShip = PlayerSpaceCraft.LocalSpaceCraft;
+            playerShip = PlayerControlledShip.LocalPlayerShip;
 
         if (playerShip == null)
             return;
