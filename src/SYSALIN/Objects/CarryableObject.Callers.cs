@@ -14,6 +14,34 @@ namespace SYSALIN.Objects
     public partial class CarryableObject
     {
         /// <summary>
+        /// Every collider on the object and its children, inactive ones included.
+        /// </summary>
+        public Collider[] colliders => GetComponentsInChildren<Collider>(true);
+
+        /// <summary>
+        /// Makes the physics ignore (or again honour) contacts between each of the object's own
+        /// colliders and each of the given ones; a collider is never paired with itself.
+        /// </summary>
+        public void IgnorePhysicsCollision(Collider[] others, bool ignore)
+        {
+            if (others == null)
+            {
+                return;
+            }
+
+            foreach (var own in colliders)
+            {
+                foreach (var other in others)
+                {
+                    if (own != null && other != null && own != other)
+                    {
+                        UnityEngine.Physics.IgnoreCollision(own, other, ignore);
+                    }
+                }
+            }
+        }
+
+        /// <summary>
         /// The collider that touches the world while the object is carried; the first one on the
         /// object unless set.
         /// </summary>

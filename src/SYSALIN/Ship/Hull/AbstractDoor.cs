@@ -51,8 +51,19 @@ namespace SYSALIN.Ship.Hull
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get => isLocked;
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			set => isLocked = value;
+			set
+			{
+				bool changed = isLocked != value;
+				isLocked = value;
+				if (changed)
+					OnDoorLockStateChanged?.Invoke(this, value);
+			}
 		}
+
+		/// <summary>
+		/// Raised with the door and its new state whenever the door is locked or unlocked.
+		/// </summary>
+		public event Action<AbstractDoor, bool> OnDoorLockStateChanged;
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void Awake()

@@ -39,6 +39,30 @@ namespace SYSALIN.Ship.Modules
         [NonSerialized] public AbstractDoor[] _connectedDoors = Array.Empty<AbstractDoor>();
 
         /// <summary>
+        /// The current game's channel told when a module's automatic cooling turns on or off;
+        /// none outside a game.
+        /// </summary>
+        public SYSALIN.Network.Channel<CellModule, bool> onModuleAutoCoolingStateChanged =>
+            SYSALIN.Game.ClientGame.Current?.ModelEventBus?.OnModuleAutoCoolingStateChanged;
+
+        /// <summary>
+        /// Switches the module on or off from its controls: records the state and turns the module's
+        /// power drain and effector on or off.
+        /// </summary>
+        public void SetPowerState(bool isOn)
+        {
+            IsOn = isOn;
+            if (isOn)
+            {
+                TurnOn();
+            }
+            else
+            {
+                TurnOff();
+            }
+        }
+
+        /// <summary>
         /// Raised when the module turns on or off.
         /// </summary>
         public event Action<CellModule> StateChanged;

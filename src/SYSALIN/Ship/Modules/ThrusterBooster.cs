@@ -240,6 +240,32 @@ namespace SYSALIN.Ship.Modules
                 ChangeState(ThrusterBoosterState.Cooldown);
         }
 
+        /// <summary>
+        /// Tells the booster its station's power turned on or off: with power an uncharged or
+        /// paused booster charges; without it charging pauses and a running discharge is lost.
+        /// </summary>
+        public void SendChargeState(bool isOn)
+        {
+            if (isOn)
+            {
+                if (State == ThrusterBoosterState.Off || State == ThrusterBoosterState.Uncharged || State == ThrusterBoosterState.ChargingPaused)
+                {
+                    ChangeState(ThrusterBoosterState.Charging);
+                }
+            }
+            else
+            {
+                if (State == ThrusterBoosterState.Charging)
+                {
+                    ChangeState(ThrusterBoosterState.ChargingPaused);
+                }
+                else
+                {
+                    TriggerPowerLoss();
+                }
+            }
+        }
+
         public bool IsPowered()
         {
             return localPowerDrain.IsPowered();

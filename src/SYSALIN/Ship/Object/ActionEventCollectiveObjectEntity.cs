@@ -11,7 +11,12 @@ namespace SYSALIN.Ship.Object
 	public enum LifeState
 	{
 		Alive,
-		Dead
+		Dead,
+
+		/// <summary>
+		/// Down but not dead: the lifeform can still be revived.
+		/// </summary>
+		Incapacitated
 	}
 
 	public enum InscriptionType

@@ -15,6 +15,12 @@ namespace SYSALIN.Ship.Object
 		/// </summary>
 		ILifeformParameters Parameters { get; }
 		LifeState State { get; }
+
+		/// <summary>
+		/// Whether this lifeform is the local player's own character.
+		/// </summary>
+		bool IsLocalPlayerAssigned =>
+			SYSALIN.Game.Player.LocalPlayer.Instance is { } local && ReferenceEquals(this, local);
 	}
 
 	public interface ILifeformParameters

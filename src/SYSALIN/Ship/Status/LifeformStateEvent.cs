@@ -24,7 +24,7 @@ namespace SYSALIN.Ship.Status
             base.Setup(mb, vb);
 
             // The model bus is used on a server or host, the view bus on an individual client.
-            NetworkEvent networkEvent;
+            AbstractBus networkEvent;
             
             if (!CG_Client.IsIndividualClient)
             {

@@ -15,11 +15,11 @@ namespace SYSALIN.Ship.Status
             
             if (!CG_Client.IsIndividualClient)
             {
-                mb.Connect<bool>(PlayerControlledShip.LocalPlayerShip.ControlledVoidJumpSystem.ExitVectorSet, OnVoidJumpVectorSet);
+                mb.Connect<bool>(nameof(PlayerControlledShip.LocalPlayerShip.ControlledVoidJumpSystem.ExitVectorSet), OnVoidJumpVectorSet);
                 return;
             }
             
-            vb.Connect<bool>(PlayerControlledShip.LocalPlayerShip.ControlledVoidJumpSystem.ExitVectorSet, OnVoidJumpVectorSet);
+            vb.Connect<bool>(nameof(PlayerControlledShip.LocalPlayerShip.ControlledVoidJumpSystem.ExitVectorSet), OnVoidJumpVectorSet);
         }
 
         public void OnVoidJumpVectorSet(bool isSet)

@@ -59,7 +59,7 @@ namespace SYSALIN.Client.Ship.Interactions.Animation
             {
                 if (socket.IsFull)
                 {
-                    socket.Carryable.Interactable.RequestRelease?.Invoke();
+                    socket.Payload.Interactable.RequestRelease?.Invoke();
                 }
             }
 
