@@ -59,7 +59,7 @@ namespace SYSALIN.Client.Ship.Interactions.Animation
             {
                 if (socket.IsFull)
                 {
-                    socket.Payload.Interactable.RequestRelease?.Invoke();
+                    socket.TryReleaseCarryable();
                 }
             }
 
