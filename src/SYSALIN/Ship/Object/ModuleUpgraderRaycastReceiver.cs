@@ -17,7 +17,7 @@ namespace SYSALIN.Ship.Object
         {
             buildSocket.OnModuleSet += ModuleSet;
             // Moved to the Selectable layer so selection raycasts hit this receiver.
-            gameObject.layer = "Selectable".ToUnityLayer();
+            gameObject.layer = LayerMask.NameToLayer("Selectable");
         }
 
         public void OnDestroy()
