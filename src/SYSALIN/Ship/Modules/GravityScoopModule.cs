@@ -110,9 +110,9 @@ namespace SYSALIN.Ship.Modules
         
         public bool AreSocketsFull()
         {
-            foreach (SocketAndCarryable socketAndCarryable in ParentPart.Carrier.CarryableSockets)
+            foreach (CarryablesSocket socketAndCarryable in CarryablesSockets)
             {
-                if (socketAndCarryable.IsEmpty)
+                if (!socketAndCarryable.IsFull)
                 {
                     return false;
                 }

@@ -82,7 +82,7 @@ namespace SYSALIN.Ship.Shield.Effects
                 {
                     // With nativeHitpoints of 100 the scale is fixed at 1. Otherwise it is
                     // hitpoints / 100; for example, 250 hitpoints gives a scale of 2.5.
-                    var scale = _shieldDamagable.shield.nativeHitpoints == 100 ? 1.0f : _shieldDamagable.HitPoints / 100;
+                    var scale = _shieldDamagable.Max == 100 ? 1.0f : _shieldDamagable.HitPoints / 100;
                     go.transform.localScale = new Vector3(scale, scale, scale);
                 }
             }
