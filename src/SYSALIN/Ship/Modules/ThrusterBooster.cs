@@ -241,6 +241,24 @@ namespace SYSALIN.Ship.Modules
         }
 
         /// <summary>
+        /// Whether the booster is charged and can be fired now.
+        /// </summary>
+        public bool CanBoost => State == ThrusterBoosterState.Charged;
+
+        /// <summary>
+        /// Whether the pilot's display shows this booster: every state but switched off.
+        /// </summary>
+        public bool ShouldShowGizmo => State != ThrusterBoosterState.Off;
+
+        /// <summary>
+        /// The part of the cooldown still to run, from 1 (just started) to 0; 0 outside the cooldown.
+        /// </summary>
+        public float RemainingCooldown =>
+            State == ThrusterBoosterState.Cooldown && CooldownSeconds.Value > 0f
+                ? Mathf.Clamp01(1f - CooldownTimer / CooldownSeconds.Value)
+                : 0f;
+
+        /// <summary>
         /// Tells the booster its station's power turned on or off: with power an uncharged or
         /// paused booster charges; without it charging pauses and a running discharge is lost.
         /// </summary>
