@@ -70,6 +70,11 @@ namespace SYSALIN.Game.Scenarios.Actions
         public bool keepOriginalNames;
 
         /// <summary>
+        /// The inner and outer radius of the area the objects are spawned in.
+        /// </summary>
+        public Vector2 Radii;
+
+        /// <summary>
         /// All copies of all entries together.
         /// </summary>
         public int totalAmount => spawns.Sum(s => Mathf.Max(0, s.amount));
