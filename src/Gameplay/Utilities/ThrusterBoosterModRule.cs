@@ -20,7 +20,7 @@ namespace Gameplay.Utilities
         {
             // Rechecks go through RuleOwner rather than CheckIfActive, leaving the StatMod to
             // decide when to re-evaluate.
-            shipEngine.OnBoost += OnBoosterChanged;
+            shipEngine.OnBoostedStateChanged += OnBoosterChanged;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void OnBoosterChanged()
@@ -30,13 +30,13 @@ namespace Gameplay.Utilities
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void OnDestroy()
         {
-            shipEngine.OnBoost -= OnBoosterChanged;
+            shipEngine.OnBoostedStateChanged -= OnBoosterChanged;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override bool ShouldApply()
         {
             // True only while the engine is boosting at the moment of the check.
-            return shipEngine.IsBoosting;
+            return shipEngine.boosted;
         }
     }
 }
