@@ -105,6 +105,19 @@ namespace SYSALIN.Game.SpaceObjects.Controllers {
             return (bestDirection, true);
         }
 
+        /// <summary>
+        /// Turns the rotation asked for away from obstacles: the point ahead along it, at the static
+        /// raycast distance, goes to GetDesiredDirection, and the rotation is made to face the
+        /// direction chosen there, keeping its own up; it stays as it was when none is chosen.
+        /// </summary>
+        public void Steer(Transform mover, ref Quaternion targetRotation) {
+            Vector3 targetPosition = mover.position + targetRotation * Vector3.forward * staticRaycastDistance;
+            var (direction, _) = GetDesiredDirection(targetPosition);
+            if (direction.sqrMagnitude > 0f) {
+                targetRotation = Quaternion.LookRotation(direction, targetRotation * Vector3.up);
+            }
+        }
+
         public void PerformDistanceChecks() {
             // Check if it's time to begin a new full check cycle
             if (Time.time >= lastDistanceCheckTime + FULL_CHECK_INTERVAL) {
