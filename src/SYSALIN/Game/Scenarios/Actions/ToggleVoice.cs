@@ -1,3 +1,4 @@
+using SYSALIN.Client.Audio;
 using SYSALIN.Ship.Status;
 using Code.Utilities.Attributes;
 using UnityEngine;
