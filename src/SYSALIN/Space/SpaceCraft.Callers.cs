@@ -100,11 +100,6 @@ namespace SYSALIN.Space
         [System.NonSerialized] public bool IsDetectionInvestigationActive;
 
         /// <summary>
-        /// The mover that steers the craft, if an NPC drives it.
-        /// </summary>
-        public SYSALIN.Game.SpaceObjects.Controllers.NpcShipMover Driver => GetComponent<SYSALIN.Game.SpaceObjects.Controllers.NpcShipMover>();
-
-        /// <summary>
         /// The name of the craft's faction, as jump points are kept per faction; its number when
         /// the factions are not loaded.
         /// </summary>
