@@ -51,12 +51,12 @@ public class GameFlowTests
     static void AddSpawnSceneObjects()
     {
         new GameObject("SceneRoutineRunner").AddComponent<SceneRoutineRunner>();
-        foreach (var host in new[] { new GameObject("GameSessionManager"), new GameObject("SpawnSystem") })
-        {
-            host.AddComponent<Photon.Pun.PhotonView>();
-        }
-        GameObject.Find("GameSessionManager").AddComponent<GameSessionManager>();
-        GameObject.Find("SpawnSystem").AddComponent<SpawnSystem>();
+        var sessionHost = new GameObject("GameSessionManager");
+        sessionHost.AddComponent<Photon.Pun.PhotonView>();
+        sessionHost.AddComponent<GameSessionManager>();
+        var spawnHost = new GameObject("SpawnSystem");
+        spawnHost.AddComponent<Photon.Pun.PhotonView>();
+        spawnHost.AddComponent<SpawnSystem>();
 
         var tubeObject = new GameObject("CloneTube");
         tubeObject.SetActive(false);
