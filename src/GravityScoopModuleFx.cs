@@ -20,16 +20,16 @@ public class GravityScoopModuleFx : MonoBehaviour
     {
         // Subscribed in Start and removed in OnDestroy, so GravityScoop must be assigned before
         // Start runs.
-        GravityScoop.OnSocketsFull += OnSocketsFull;
-        GravityScoop.OnSocketsNotFull += OnSocketsNotFull;
-        GravityScoop.OnPowersChangedFull += OnPowerChanged;
+        GravityScoop.OnSocketsFull.AddListener(OnSocketsFull);
+        GravityScoop.OnSocketsNotFull.AddListener(OnSocketsNotFull);
+        ((CellModule)GravityScoop).OnPowerStateChanged += OnPowerChanged;
     }
 
     public void OnDestroy()
     {
-        GravityScoop.OnSocketsFull -= OnSocketsFull;
-        GravityScoop.OnSocketsNotFull -= OnSocketsNotFull;
-        GravityScoop.OnPowersChangedFull -= OnPowerChanged;
+        GravityScoop.OnSocketsFull.RemoveListener(OnSocketsFull);
+        GravityScoop.OnSocketsNotFull.RemoveListener(OnSocketsNotFull);
+        ((CellModule)GravityScoop).OnPowerStateChanged -= OnPowerChanged;
     }
 
     public void OnSocketsFull()

@@ -11,7 +11,7 @@ using SYSALIN.Objects;
 /// <summary>
 /// A gravity zone on a platform.
 /// </summary>
-public abstract class PlatformGravityZone : MonoBehaviour
+public abstract partial class PlatformGravityZone : MonoBehaviour
 {
     public SpacePlatform Platform;
     /// <summary>
