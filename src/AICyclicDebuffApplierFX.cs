@@ -37,7 +37,7 @@ public class AICyclicDebuffApplierFX : AICyclicAnimBehFX<BehDebuffApplier>
     [MethodImpl(MethodImplOptions.NoInlining)]
     public float GetCurrentCycleTimeNormalized()
     {
-        float elapsedMs = DNSUtil.GetCurrentTimeMilliseconds() - Behaviour.CycleStartMs;
+        float elapsedMs = DeterministicTickRate.ElapsedTimeMilliseconds - Behaviour.CycleStartMs;
         float animDurationMs = animDurationMS;
         
         return (elapsedMs % animDurationMs) / animDurationMs;

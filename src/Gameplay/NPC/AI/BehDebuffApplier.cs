@@ -12,7 +12,7 @@ namespace Gameplay.NPC.AI
     /// time.
     /// </summary>
     [System.Serializable]
-    public class BehDebuffApplier : BehAttack
+    public partial class BehDebuffApplier : BehAttack
     {
         public ActAnchorTarget anchorAction;
 
