@@ -71,7 +71,7 @@ public abstract class AbstractOrbitObjectEffect : MonoBehaviour
             var fft = (AbstractFollowTarget)SpawnRegistry.Instance.SpawnPrefab(effectPrefab, targetTransform.position, Quaternion.identity, fftProps);
             // The target is set after spawning. The cast assumes SpawnPrefab returns the prefab's
             // type.
-            fft._targetTransform = targetTransform;
+            fft.FollowTarget = targetTransform;
 
             return fft;
         }
