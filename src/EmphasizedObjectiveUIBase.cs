@@ -138,7 +138,7 @@ public class EmphasizedObjectiveUIBase : IDisposable
             OrbitObject oo = orbitObject;
             // The lambdas are anonymous and StopTrackingTargets is empty, so these subscriptions
             // are never removed.
-            oo.missionStateChanged += behaviour => BehStateChanged(behaviour.currentState);
+            oo.missionStateChanged += behaviour => BehStateChanged(behaviour.OwnerBehaviourState);
         }
     }
 
