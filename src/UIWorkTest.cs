@@ -19,8 +19,8 @@ public class UIWorkTest : MonoBehaviour
         yield return null;
         // Both views bind to named child roots; a missing name in the UXML gives them a null
         // element.
-        view.BindData(container.Q<VisualElement>("PlayerHUDRoot"), playerData);
-        buddy.BindData(container.Q<VisualElement>("CoopBuddyRoot"), data);
+        view = new LocalPlayerHUDView(container.Q<VisualElement>("PlayerHUDRoot"), playerData);
+        buddy = new CoopBuddyView(container.Q<VisualElement>("CoopBuddyRoot"), data);
     }
 
     public void StartCharging()
