@@ -1,6 +1,5 @@
 using System;
 using SYSALIN.Client.Combat;
-using SYSALIN.Core;
 using SYSALIN.Game;
 using Gameplay.Damage;
 using UnityEngine;

@@ -3,7 +3,7 @@ using SYSALIN.Space;
 using SYSALIN.Space.Projectiles;
 using UnityEngine;
 
-public class TriggerProjectile : SyncedProjectile
+public partial class TriggerProjectile : SyncedProjectile
 {
 	public Rigidbody Rigidbody;
 	public float accumulatedTime;

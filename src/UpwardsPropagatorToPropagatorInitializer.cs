@@ -15,7 +15,7 @@ public class UpwardsPropagatorToPropagatorInitializer : MonoBehaviour
 
     public void Start()
     {
-        var entry = gameObject.GetComponent<SpaceShipModuleBase>();
+        var entry = gameObject.GetComponent<CellModule>();
 
         if (entry == null)
         {
@@ -23,18 +23,18 @@ public class UpwardsPropagatorToPropagatorInitializer : MonoBehaviour
             return;
         }
 
-        SpaceShipModuleBase parentEntry = null;
+        CellModule parentEntry = null;
         
         if (seekNearestParent)
         {
             // This seeks self
-            parentEntry = entry.GetComponentInParent<SpaceShipModuleBase>();
+            parentEntry = entry.GetComponentInParent<CellModule>();
             if (parentEntry == entry) parentEntry = null;
         }
         else
         {
             // This seeks self as well
-            parentEntry = gameObject.GetComponentInParent<SpaceShipModuleBase>();
+            parentEntry = gameObject.GetComponentInParent<CellModule>();
             if (parentEntry == entry) parentEntry = null;
         }
 
