@@ -29,6 +29,7 @@ public class CoopBuddyData : SharedPlayerHUDData, IDisposable
     public EventVariable<EPlayerStatus> Status;
     public EventVariable<bool> CanBeKicked;
     public EventVariable<bool> MicrophoneMuted;
+    public EventVariable<PlatformAbstractionLayer.Platform> PlatformChanged = new EventVariable<PlatformAbstractionLayer.Platform>();
 
     private Action<Player> kickCallback;
     private Action<Player> muteRequestCallback;

@@ -79,7 +79,7 @@ public class CoopBuddyView : BasePlayerHUD, IDisposable
 
     public void ChangeStatus(CoopBuddyData.EPlayerStatus status)
     {
-        statusState.SetState(status);
+        statusState.SwitchState(status.ToString());
     }
 
     public void SetMuted(bool state)
@@ -92,7 +92,7 @@ public class CoopBuddyView : BasePlayerHUD, IDisposable
 
     public void SetPlatformIcon(PlatformAbstractionLayer.Platform icon)
     {
-        platformIcon.SetPlatformIcon(icon);
+        platformIcon.SetIcon(icon);
     }
 
     public override void Dispose()
