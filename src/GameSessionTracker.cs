@@ -47,7 +47,7 @@ public class GameSessionTracker : MonoBehaviourPun, IInRoomCallbacks
             // room properties.
             customProps.Add("GameSessionTracker_StartTime", DateTime.Now.Ticks);
             PhotonNetwork.CurrentRoom.SetCustomProperties(customProps);
-            Instance._statistics.StartTime = DateTime.Now;
+            Instance._statistics.QuestStartTime = DateTime.Now;
             _syncTimer = StartCoroutine(SyncStatisticsTimer());
         }
     }
@@ -85,9 +85,9 @@ public class GameSessionTracker : MonoBehaviourPun, IInRoomCallbacks
     /// </summary>
     public void SendData()
     {
-        photonView.RPC("DistributeData", RpcTarget.Others, GameSessionTracker.Instance._statistics.EnemiesKilled, 
-            GameSessionTracker.Instance._statistics.Deaths, GameSessionTracker.Instance._statistics.DamageDealt, GameSessionTracker.Instance._statistics.DamageReceived,
-            GameSessionTracker.Instance._statistics.AlloyCollected, GameSessionTracker.Instance._statistics.BiomassCollected, GameSessionTracker.Instance._statistics.StartTime.Ticks);
+        photonView.RPC("DistributeData", RpcTarget.Others, GameSessionTracker.Instance._statistics.TotalEnemiesKilled, 
+            GameSessionTracker.Instance._statistics.PlayerDeaths, GameSessionTracker.Instance._statistics.TotalDamageInflicted, GameSessionTracker.Instance._statistics.TotalShipDamageTaken,
+            GameSessionTracker.Instance._statistics.TotalAlloysCollected, GameSessionTracker.Instance._statistics.TotalBiomassCollected, GameSessionTracker.Instance._statistics.QuestStartTime.Ticks);
     }
 
     /// <summary>
@@ -97,45 +97,45 @@ public class GameSessionTracker : MonoBehaviourPun, IInRoomCallbacks
     public void DistributeData(int enemiesKilled, int playerDeaths, long damageInflicted, long damageReceived, int alloysCollected, int biomassCollected,
         long questStartTimeInBinary)
     {
-        GameSessionTracker.Instance._statistics.EnemiesKilled = enemiesKilled;
-        GameSessionTracker.Instance._statistics.Deaths = playerDeaths;
-        GameSessionTracker.Instance._statistics.DamageDealt = damageInflicted;
-        GameSessionTracker.Instance._statistics.DamageReceived = damageReceived;
-        GameSessionTracker.Instance._statistics.AlloyCollected = alloysCollected;
-        GameSessionTracker.Instance._statistics.BiomassCollected = biomassCollected;
+        GameSessionTracker.Instance._statistics.TotalEnemiesKilled = enemiesKilled;
+        GameSessionTracker.Instance._statistics.PlayerDeaths = playerDeaths;
+        GameSessionTracker.Instance._statistics.TotalDamageInflicted = damageInflicted;
+        GameSessionTracker.Instance._statistics.TotalShipDamageTaken = damageReceived;
+        GameSessionTracker.Instance._statistics.TotalAlloysCollected = alloysCollected;
+        GameSessionTracker.Instance._statistics.TotalBiomassCollected = biomassCollected;
         // Rebuilds the time from ticks, not from a DateTime.ToBinary value.
-        GameSessionTracker.Instance._statistics.StartTime = new DateTime(questStartTimeInBinary);
+        GameSessionTracker.Instance._statistics.QuestStartTime = new DateTime(questStartTimeInBinary);
     }
 
     public static void OnEnemyKilled(int amount)
     {
-        GameSessionTracker.Instance._statistics.EnemiesKilled += amount;
+        GameSessionTracker.Instance._statistics.TotalEnemiesKilled += amount;
     }
 
     public static void OnPlayerDeath(int amount)
     {
-        GameSessionTracker.Instance._statistics.Deaths += amount;
+        GameSessionTracker.Instance._statistics.PlayerDeaths += amount;
     }
     /// <summary>
     /// The float is truncated toward zero on every call, so 0.9 damage adds nothing.
     /// </summary>
     public static void OnDamageInflicted(float amount)
     {
-        GameSessionTracker.Instance._statistics.DamageDealt += (int)amount;
+        GameSessionTracker.Instance._statistics.TotalDamageInflicted += (int)amount;
     }
 
     public static void OnShipDamageTaken(float amount)
     {
-        GameSessionTracker.Instance._statistics.DamageReceived += (int)amount;
+        GameSessionTracker.Instance._statistics.TotalShipDamageTaken += (int)amount;
     }
 
     public static void OnAlloyCollected(int amount)
     {
-        GameSessionTracker.Instance._statistics.AlloyCollected += (int)amount;
+        GameSessionTracker.Instance._statistics.TotalAlloysCollected += (int)amount;
     }
     public static void OnBiomassCollected(int amount)
     {
-        GameSessionTracker.Instance._statistics.BiomassCollected += (int)amount;
+        GameSessionTracker.Instance._statistics.TotalBiomassCollected += (int)amount;
     }
 
     public void OnPlayerEnteredRoom(Player newPlayer)
