@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using SYSALIN.Objects;
 using Photon.Pun;
 using UnityEngine;
@@ -134,7 +135,7 @@ public class ShipPayloadLaunchSystem : MonoBehaviour, ISpacecraftSystem
          return;
 
       // Steps until it reaches a launcher with a payload; ends because at least one is loaded.
-      while (!Launchers.IsValidIndex(SelectedLauncherIndex) || (Launchers.IsValidIndex(SelectedLauncherIndex) && Launchers[SelectedLauncherIndex].PayloadObject == null))
+      while (!Launchers.IsValidIndex(SelectedLauncherIndex) || (Launchers.IsValidIndex(SelectedLauncherIndex) && Launchers[SelectedLauncherIndex].ActivePayload == null))
       {
          if (searchDownwards)
             SelectedLauncherIndex = (SelectedLauncherIndex + 1) % Launchers.Count;
@@ -150,6 +151,6 @@ public class ShipPayloadLaunchSystem : MonoBehaviour, ISpacecraftSystem
    [MethodImpl(MethodImplOptions.NoInlining)]
    public int LoadedLaunchersCount()
    {
-      return Launchers.AsValueEnumerable().Count(l => l.PayloadObject != null);
+      return Launchers.Count(l => l.ActivePayload != null);
    }
 }

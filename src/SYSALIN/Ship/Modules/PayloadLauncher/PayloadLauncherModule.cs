@@ -11,7 +11,7 @@ namespace SYSALIN.Ship.Modules.PayloadLauncher
     /// <summary>
     /// This module (top box of the two launcher modules) is meant to launch the payloads that the PaylodGunSocketProvider hold.
     /// </summary>
-    public class PayloadLauncherModule : CellModule
+    public partial class PayloadLauncherModule : CellModule
     {
         /// <summary>
         /// LaunchForce is not read by anything in this class.
