@@ -112,7 +112,7 @@ namespace Presentation.PlayerDamageEffects
         {
             // The first row with a matching Type is used and later duplicates are ignored. Every
             // effect in that row is attached, so one hit can start several.
-            var effectConfigs = TableFactory.GetTable<PlayerDamageEffectTable>()
+            var effectConfigs = PlayerDamageEffectTable.GetTable().Entries
                 .FirstOrDefault(e => e.Type == postEffectsType);
             if (effectConfigs != null)
             {

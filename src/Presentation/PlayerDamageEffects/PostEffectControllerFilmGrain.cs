@@ -1,0 +1,35 @@
+using UnityEngine;
+using UnityEngine.Rendering.HighDefinition;
+
+namespace Presentation.PlayerDamageEffects
+{
+    /// <summary>
+    /// Drives a FilmGrain override's intensity from the first grain profile; with none left it
+    /// goes back to what it was when the controller was made.
+    /// </summary>
+    public class PostEffectControllerFilmGrain : PostEffectController<PostEffectProfileFilmGrain>
+    {
+        public class ActivePostEffectProfileFilmGrain : ActivePostEffectProfile<PostEffectProfileFilmGrain>
+        {
+            public ActivePostEffectProfileFilmGrain(PostEffectProfileFilmGrain profile) : base(profile) { }
+        }
+
+        public FilmGrain _filmGrain;
+        public float _inactiveIntensity;
+
+        public PostEffectControllerFilmGrain(FilmGrain filmGrain)
+        {
+            _filmGrain = filmGrain;
+            _inactiveIntensity = filmGrain != null ? filmGrain.intensity.value : 0f;
+        }
+
+        public override void ProfileUpdate()
+        {
+            if (_filmGrain == null) return;
+
+            _filmGrain.intensity.value = _activeProfiles.Count > 0
+                ? Mathf.Lerp(_inactiveIntensity, 1f, _activeProfiles[0].ActiveIntensity)
+                : _inactiveIntensity;
+        }
+    }
+}
