@@ -7,7 +7,7 @@ using Photon.Pun;
 
 namespace Gameplay.NPC.AI
 {
-    public class MovementControllerHumanlike : MovementController
+    public partial class MovementControllerHumanlike : MovementController
     {
 
         [Tooltip("Maximum speed that the NPC can achieve. The higher the value, the faster the NPC can travel.")]
