@@ -8,7 +8,7 @@ namespace PELRENIX.DothCore.Assets
     /// The dynamic asset loader: the assets the game has registered, each with its tags, looked
     /// up by type and tag. There are no asset files here, so it holds what the code registers.
     /// </summary>
-    public class DyLoader
+    public partial class DyLoader
     {
         /// <summary>
         /// One registered asset and its tags.
