@@ -26,7 +26,7 @@ namespace Client.Player.Interactions
 
             for (int i = 0; i < this.powerFuseSocketActors.Count; i++)
             {
-                this.powerFuseSocketActors[i].OnAcquireCarryable += this.ChangeState;
+                this.powerFuseSocketActors[i].AcquireCarryable += this.ChangeState;
                 this.powerFuseSocketActors[i].OnRemoveCarryable += this.ChangeState;
             }
         }
@@ -51,8 +51,8 @@ namespace Client.Player.Interactions
 
             foreach(var socket in this.powerFuseSocketActors)
             {
-                if(socket.socket != null && 
-                   socket.socket.State == SocketState.Removed)
+                if(socket.carrier != null && 
+                   socket.carrier.CurrentState == SocketState.Removed)
                 {
                     removed++;
                 }

@@ -9,7 +9,7 @@ using UnityEngine.Events;
 
 namespace SYSALIN.Ship.Modules
 {
-    public class TacticalScannerModule : CellModule
+    public partial class TacticalScannerModule : CellModule
     {
         public ModifiableFloat EffectRadius
         {
