@@ -1,4 +1,3 @@
-using SYSALIN.Client.Player.Input;
 using SYSALIN.Client.Ship.Modules;
 using SYSALIN.Client.Ship.Modules.Mediators;
 using SYSALIN.Ship;
