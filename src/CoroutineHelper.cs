@@ -6,7 +6,7 @@ using UnityEngine;
 /// Runs coroutines for code that is not a MonoBehaviour itself, on one hidden runner object, and
 /// builds the small waiting coroutines that the UI and the scenarios use.
 /// </summary>
-public class CoroutineHelper : MonoBehaviour
+public partial class CoroutineHelper : MonoBehaviour
 {
     private static CoroutineHelper _current;
 

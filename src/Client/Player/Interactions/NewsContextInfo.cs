@@ -9,7 +9,7 @@ namespace Client.Player.Interactions {
     /// A news entry asset; its name combines language and title, for example "en_Update".
     /// </summary>
     [CreateAssetMenu(menuName = "CG/ContextInfo/News Context Info")]
-    public class NewsContextInfo : ContextInfo
+    public partial class NewsContextInfo : ContextInfo
     {
         [SerializeField]
         public string lang;

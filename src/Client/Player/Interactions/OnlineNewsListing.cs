@@ -157,7 +157,7 @@ namespace Client.Player.Interactions {
 				var isFirst = this._listing.IndexOf(l) == 0;
 				var fallbackNews = this._fallbackNews[isFirst ? 0 : 1];
 				l.Fallback.DirectImageLink = fallbackNews.Fallback.DirectImageLink;
-				l.Fallback.Image = isFirst ? (Texture2D) this.DefaultNews1.Icon : (Texture2D) this.DefaultNews2.Icon;
+				l.Fallback.Image = isFirst ? this.DefaultNews1.Icon?.texture : this.DefaultNews2.Icon?.texture;
 
 				foreach (var c in l.Config)
                 {
@@ -191,11 +191,11 @@ namespace Client.Player.Interactions {
 			return new OnlineNewsInfo
 			{
 				lang = contextInfo.lang,
-				Title = contextInfo.Title,
-				Description = contextInfo.Description,
+				Title = contextInfo.HeaderText,
+				Description = contextInfo.BodyText,
 				Link = contextInfo.Link,
 				DirectImageLink = $"resources://Content/{contextInfo.IconKey}",
-				Image = contextInfo.Icon as Texture2D,
+				Image = contextInfo.Icon?.texture,
 			};
         }
 	}
