@@ -11,6 +11,7 @@ using Gameplay.SpacePlatforms;
 using Gameplay.Utilities;
 using SYSALIN.Client.Utils;
 using SYSALIN.Objects;
+using SYSALIN.Client.Ship.Interactions;
 
 namespace SYSALIN.Ship.Hull
 {

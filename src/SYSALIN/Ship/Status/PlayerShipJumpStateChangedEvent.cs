@@ -22,8 +22,8 @@ namespace SYSALIN.Ship.Status
 
             // When unset, the trigger waits for the jump-calculated state, and previous-state mode
             // defaults to idle.
-            if (jumpStateType is null) jumpStateType = typeof(Gameplay.Ship.VoidJump.JumpCalculatedState);
-            if (DependsOnPreviousState && previousStateType is null) previousStateType = typeof(Gameplay.Ship.VoidJump.IdleJumpState);
+            if (jumpStateType is null) jumpStateType = typeof(Gameplay.Ship.VoidJump.VoidJumpExitVectorSet);
+            if (DependsOnPreviousState && previousStateType is null) previousStateType = typeof(Gameplay.Ship.VoidJump.VoidJumpInactive);
             
             if (!CG_Client.IsIndividualClient)
             {

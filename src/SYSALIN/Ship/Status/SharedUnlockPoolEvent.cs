@@ -17,13 +17,13 @@ namespace SYSALIN.Ship.Status
         public override void Setup(ModelEventBus mb, ViewEventBus vb)
         {
             base.Setup(mb, vb);
-            FabricatorModule.AddSharedUnlockPoolItem += ItemAddedToSharedUnlockPoolFired;
+            mb.OnItemAddedToSharedUnlockPool.Listen(ItemAddedToSharedUnlockPoolFired, _listeners);
         }
 
         public void ItemAddedToSharedUnlockPoolFired(GUIDUnion itemGuid, FabricatorModule.ItemUnlockType unlockType)
         {
             // With no target item set, any item counts.
-            if (TargetItem != null && TargetItem.Guid != itemGuid) return;
+            if (TargetItem != null && TargetItem.orbitObjectRef.TargetGuid != itemGuid) return;
             
             // When DifferentiateOnType is off, the unlock type is ignored.
             var check = !DifferentiateOnType ||
@@ -31,5 +31,11 @@ namespace SYSALIN.Ship.Status
             
             CheckState(check);
         }
+
+        /// <summary>
+        /// True when the unlock is of the kind the toggle picks: a perk or a recycled item.
+        /// </summary>
+        public bool CheckUnlockType(FabricatorModule.ItemUnlockType unlockType) =>
+            unlockType == (TriggerOnPerkAddition ? FabricatorModule.ItemUnlockType.Perk : FabricatorModule.ItemUnlockType.Recycle);
     }
 }
