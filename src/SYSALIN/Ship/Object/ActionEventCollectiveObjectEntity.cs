@@ -42,6 +42,13 @@ namespace SYSALIN.Ship.Object
 		/// One past the highest ordinary rarity: rarities are raised only below it.
 		/// </summary>
 		MAX,
+
+		/// <summary>
+		/// Rarities that the power containers' labels name; they stand after MAX so the reward
+		/// pool's one-step raises keep to the ordinary range.
+		/// </summary>
+		Uncommon,
+		Mythic,
 		Special = 255
 	}
 }

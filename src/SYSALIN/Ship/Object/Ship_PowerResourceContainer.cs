@@ -26,15 +26,15 @@ namespace SYSALIN.Ship.Object
             switch (rarity)
             {
                 case RarityType.Common:
-                    return "CommonLabel".Translate();
+                    return "CommonLabel".Localize();
                 case RarityType.Uncommon:
-                    return "UncommonLabel".Translate();
+                    return "UncommonLabel".Localize();
                 case RarityType.Rare:
-                    return "RareLabel".Translate();
+                    return "RareLabel".Localize();
                 case RarityType.Mythic:
-                    return "MythicLabel".Translate();
+                    return "MythicLabel".Localize();
                 case RarityType.Legendary:
-                    return "LegendaryLabel".Translate();
+                    return "LegendaryLabel".Localize();
                 default:
                     return "";
             }
