@@ -35,7 +35,7 @@ using Gameplay.Ship.VoidJump;
 
 namespace SYSALIN.Network
 {
-    public class ModelEventBus : AbstractBus
+    public partial class ModelEventBus : AbstractBus
     {
         #region Clone Star Game Model
 

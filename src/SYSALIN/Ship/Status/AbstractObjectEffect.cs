@@ -69,7 +69,7 @@ namespace SYSALIN.Ship.Status
                     {
                         // Fires only if both the type matches and the death cause equals the
                         // configured one.
-                        if(DoesObjectMatch(lifeform))
+                        if(DoesObjectMatch(lifeform as IEnvironmentalObject))
                         {
                             if(dc == deathCauseType)
                                 Fire();
