@@ -50,15 +50,15 @@ namespace SYSALIN.Game.Scenarios
             // An unknown mode returns the world origin.
             switch (mode)
             {
-                case PositioningMode.TriggeringObjectPos:
+                case PositioningMode.Trigger:
                 {
                     return context.Get<Vector3>(Classifier.ClassifierContextParameter.TriggeringOrbitObjectObjectPosition);
                 }
-                case PositioningMode.AbsolutePosition:
+                case PositioningMode.Absolute:
                 {
                     return additivePos;
                 }
-                case PositioningMode.OffsetOfPlayerPositionAlpha:
+                case PositioningMode.PlayerShip:
                 {
                     if (SessionProvider.IsPlayerShipValid())
                     {
@@ -68,7 +68,7 @@ namespace SYSALIN.Game.Scenarios
                     // not applied in this mode.
                     return (Camera.main.transform.position + additivePos);
                 }
-                case PositioningMode.OffsetFromPlayerOrientation:
+                case PositioningMode.PlayerShipHeading:
                 {
                     if (SessionProvider.IsPlayerShipValid())
                     {

@@ -14,6 +14,10 @@ namespace SYSALIN.Game.Scenarios.Actions
         PlayerShipHeading,
         SectorPoint,
         Object,
-        TargetObject
+        TargetObject,
+        /// <summary>
+        /// A point a fixed distance ahead of the player ship, along its heading.
+        /// </summary>
+        PointInFrontOfPlayerShipConstantDistance
     }
 }

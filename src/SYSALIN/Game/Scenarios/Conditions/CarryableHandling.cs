@@ -39,10 +39,10 @@ namespace SYSALIN.Game.Scenarios.Conditions
             // Both branches call carrierRequired.GetObject, so carrierRequired must be set here
             // even though CarrierIsCorrect accepts null.
             if ((action & HandlingAction.PickedUp) > 0)
-                carrierRequired.GetObject<ICarrier>().CarryableTaken2 += OnCarryablePickUp;
+                carrierRequired.GetObject<ICarrier>().OnAcquireCarryable += (carrier, carryable, _) => OnCarryablePickUp(carrier, carryable);
 
             if ((action & HandlingAction.Dropped) > 0)
-                carrierRequired.GetObject<ICarrier>().CarryableDropped2 += OnCarryableDropped;
+                carrierRequired.GetObject<ICarrier>().OnRemoveCarryable += OnCarryableDropped;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
