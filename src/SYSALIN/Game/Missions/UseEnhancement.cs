@@ -26,8 +26,8 @@ namespace SYSALIN.Game.Missions
             // changed enhancement is seen.
             targetEnhancements.ForEach(a =>
             {
-                a.OnEnhancementStateChange += OnEnhancementChange;
-                OnEnhancementChange(a.EnhancementState);
+                a.StateChanged += OnEnhancementChange;
+                OnEnhancementChange(a.State);
             });
         }
 
@@ -57,7 +57,7 @@ namespace SYSALIN.Game.Missions
         {
             targetEnhancements.ForEach(a =>
             {
-                a.OnEnhancementStateChange -= OnEnhancementChange;
+                a.StateChanged -= OnEnhancementChange;
             });
         }
 
@@ -86,7 +86,7 @@ namespace SYSALIN.Game.Missions
             {
                 targetEnhancements.ForEach(a =>
                 {
-                    a.OnEnhancementStateChange -= OnEnhancementChange;
+                    a.StateChanged -= OnEnhancementChange;
                 });
 
                 targetEnhancements.Clear();
@@ -95,8 +95,8 @@ namespace SYSALIN.Game.Missions
 
                 targetEnhancements.ForEach(a =>
                 {
-                    a.OnEnhancementStateChange += OnEnhancementChange;
-                    OnEnhancementChange(a.EnhancementState);
+                    a.StateChanged += OnEnhancementChange;
+                    OnEnhancementChange(a.State);
                     // The result of GetMarkerTargets is discarded, and since it is an iterator it
                     // runs no code here.
                     GetMarkerTargets();
