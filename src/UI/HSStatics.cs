@@ -6,7 +6,7 @@ namespace UI
     /// <summary>
     /// Shared settings and factories of the HUD's stat displays.
     /// </summary>
-    public static class HSStatics
+    public static partial class HSStatics
     {
         /// <summary>
         /// Names of the stat lists the UI shows.

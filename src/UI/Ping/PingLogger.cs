@@ -9,15 +9,14 @@ namespace UI.Ping
     {
         public void SendLog(Player player, PingComponent.PingTargetInfo pingTargetInfo, PingDefinition ping)
         {
-            // The body is built at once; only the nickname lookup is asynchronous, so the log
-            // entry may be written later.
+            // The body is built at once; the nickname is the player's room nickname.
             string logBody = JsonConvert.SerializeObject(new PingLoggerData(pingTargetInfo.Item, pingTargetInfo.PingDefinitionIndex));
 
-            CharacterLayerManager.GetNickname(player, (nickName) =>
+            string nickName = player.NickName;
             {
                 // The timestamp is taken when the callback runs, not when the ping arrived.
                 LoggerSingleton.Instance.LogForUsername(nameof(PingComponent), nickName, DateTime.Now, LogType.Ping, player.UserId, logBody);
-            });
+            }
         }
     }
 }

@@ -64,7 +64,7 @@ namespace UI.Ping
             d.Repaired.AddListener(UpdatePing);
         }
 
-        public void UpdatePing(Defect obj)
+        public void UpdatePing()
         {
             Pinged();
         }
@@ -97,7 +97,7 @@ namespace UI.Ping
 
             obj = item.container.GetComponent<CarryableObject>();
 
-            obj.OnCarried.AddListener(Carried);
+            obj.OnCarried += Carried;
         }
 
         public void Carried(ICarrier obj)
@@ -107,7 +107,7 @@ namespace UI.Ping
 
         public override void Dispose()
         {
-            obj.OnCarried.RemoveListener(Carried);
+            obj.OnCarried -= Carried;
         }
 
         public override void Pinged()
@@ -127,7 +127,7 @@ namespace UI.Ping
 
             hullbreach = item.container.GetComponent<HullBreach>();
 
-            hullbreach.OnRepair.AddListener(UpdatePing);
+            hullbreach.Repaired += UpdatePing;
         }
 
         public void UpdatePing(HullBreach hullBreach)
@@ -137,14 +137,14 @@ namespace UI.Ping
 
         public override void Dispose()
         {
-            hullbreach.OnRepair.RemoveListener(UpdatePing);
+            hullbreach.Repaired -= UpdatePing;
         }
 
         public override void Pinged()
         {
             // The repaired flag is checked again here, so a call from outside that arrives before
             // the repair completes leaves the ping in place.
-            if (hullbreach && hullbreach.repaired)
+            if (hullbreach && hullbreach.State == SYSALIN.Ship.BreachState.NoBreach)
             {
                 item.ClearPing();
             }
@@ -209,12 +209,12 @@ namespace UI.Ping
             }
         }
 
-        public void ClearRemove(ICarrier arg1, CarryableObject arg2)
+        public void ClearRemove()
         {
             Pinged();
         }
 
-        public void Clear(ICarrier arg1, CarryableObject arg2, ICarrier arg3)
+        public void Clear()
         {
             Pinged();
         }

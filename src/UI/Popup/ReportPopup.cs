@@ -96,8 +96,8 @@ namespace UI.Popup
 			// constants. The removals below only match these keys when localization returns the
 			// text unchanged.
 			var _validOptions = LocalizedReasons;
-			_reasonDropdown.ClearChoices();
-			_reasonDropdown.AddChoices(_validOptions);
+			_reasonDropdown.choices.Clear();
+			_reasonDropdown.choices.AddRange(_validOptions);
 			
 			if (disabledReasons != null)
 			{
@@ -113,8 +113,8 @@ namespace UI.Popup
 				}
 
 				_additionalInfo = additionalInfo;
-				_reasonDropdown.ClearChoices();
-				_reasonDropdown.AddChoices(_validOptions);
+				_reasonDropdown.choices.Clear();
+				_reasonDropdown.choices.AddRange(_validOptions);
 			}
 
 			// The body is empty and no accept callback is passed; the report itself is sent from

@@ -1,0 +1,10 @@
+namespace UI.Ping
+{
+    /// <summary>
+    /// The kinds of entries the game's own log service records.
+    /// </summary>
+    public enum LogType
+    {
+        Ping
+    }
+}
