@@ -31,7 +31,7 @@ namespace UI.Ping
                 {
 
                     // First it looks for a PingableItem on the carryable's own Interactable.
-                    if (hit.HasComponent(out CarryableObject co) && co.HasComponent(out Interactable i, true))
+                    if (hit.HasComponent(out CarryableObject co) && co.HasComponent(out SYSALIN.Client.Player.Interactions.AbstractInteractable i, true))
                     {
                         i.TryGetComponent(out PingableItem pi);
 
