@@ -2,8 +2,11 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using BufferedEvents.Impacts;
+using Gameplay;
 using Gameplay.Damage;
+using Gameplay.Enhancements.AuxiliaryPowerManagement;
 using Gameplay.Loot;
+using Gameplay.Utilities;
 using Presentation.PlayerDamageEffects;
 using ResourceAssets;
 using SYSALIN.Game.Player;
@@ -14,12 +17,13 @@ using UnityEngine;
 using UnityEngine.InputSystem;
 using UnityEngine.Rendering;
 using UnityEngine.Rendering.HighDefinition;
+using UnityEngine.UIElements;
 using Xunit;
 
 /// <summary>
 /// Jobs of wave 9: the player's damage screen effects (job 28), tutorial hints (job 24), the audio
-/// settings' apply and save (job 10) and the loot tables that drops are drawn from (gameplay jobs
-/// 17 and 18).
+/// settings' apply and save (job 10), voiced subtitles (job 26), and of the gameplay jobs the loot
+/// tables that drops are drawn from (17 and 18) and auxiliary power routing (15).
 /// </summary>
 [Collection("Engine")]
 public class JobsWave9Tests
@@ -168,6 +172,7 @@ public class JobsWave9Tests
 
         dismiss.Press();
         Assert.Null(controller.shownHint.Hint);
+        SettingsManager.Instance.OnSettingsChanged -= controller.OnSettingsChanged;
         LocalPlayer.Instance = null;
     }
 
@@ -209,6 +214,7 @@ public class JobsWave9Tests
         {
             hints.CurrentValueID = "On";
             MetaStateManager.Instance.CurrentProgression.HintsSeen.Clear();
+            SettingsManager.Instance.OnSettingsChanged -= controller.OnSettingsChanged;
             LocalPlayer.Instance = null;
         }
     }
@@ -299,5 +305,86 @@ public class JobsWave9Tests
         table.Loot = new List<LootTableEntry> { Entry(relic, 1, LootRarities.Common, hardOnly) };
         Assert.Null(table.AttemptRetrieveLoot(LootRarities.Common, out drawn));
         Assert.Null(drawn);
+    }
+
+    [Fact]
+    public void AVoiceLineShowsItsSubtitleWithTheSpeakersPortraitUntilInterruptedOrTheUiCloses()
+    {
+        Engine.Reset();
+        var go = new GameObject("SubtitlesHUD");
+        var doc = go.AddComponent<UIDocument>();
+        var root = new VisualElement();
+        root.AddToClassList("subtitle-root");
+        var label = new Label();
+        label.AddToClassList("subtitle-label");
+        var portrait = new VisualElement();
+        portrait.AddToClassList("subtitle-portrait");
+        root.Add(portrait);
+        root.Add(label);
+        doc.rootVisualElement.Add(root);
+        var subtitles = go.AddComponent<SubtitlesUIController>();
+        subtitles.ui = doc;
+        var captain = Sprite.Create(new Texture2D(8, 8), new Rect(0, 0, 8, 8), Vector2.zero);
+        UISprites.Instance.Register(UILocalisationKeys.CrewSprite(3), captain);
+        try
+        {
+            subtitles.Setup();
+            Engine.RunFrames(1);
+
+            VoiceEvents.VoiceStarted("VO_Captain_Welcome", 3);
+            Assert.Equal("VO_Captain_Welcome", label.text);
+            Assert.True(root.ClassListContains("validPortrait"));
+            Assert.Same(captain.texture, portrait.style.backgroundImage.value.texture);
+
+            // A speaker without a portrait clears the last one.
+            VoiceEvents.VoiceStarted("VO_Unknown_Line", 9);
+            Assert.Equal("VO_Unknown_Line", label.text);
+            Assert.False(root.ClassListContains("validPortrait"));
+
+            VoiceEvents.VoiceInterrupted();
+            Assert.Equal("", label.text);
+
+            VoiceEvents.VoiceStarted("VO_Captain_Welcome", 3);
+            Opsive.Shared.Events.EventHandler.ExecuteEvent(SYSALIN.UI.EventConstants.SHIP_UI_ENABLE_CURSOR, false);
+            Assert.Equal("", label.text);
+        }
+        finally
+        {
+            VoiceEvents.OnVoiceStarted -= subtitles.OnSpeakerEvent;
+            VoiceEvents.OnVoiceInterrupted -= subtitles.OnSpeakerInterrupted;
+            subtitles.OnDestroy();
+            UISprites.Instance.Register(UILocalisationKeys.CrewSprite(3), null);
+        }
+    }
+
+    static StatMod Mod(StatType stat, float amount) =>
+        new StatMod { Mod = new FloatModifier { Amount = amount }, Type = (int)stat };
+
+    [Fact]
+    public void TheAuxiliarySwitchBoostsOneShipStatAtATime()
+    {
+        Engine.Reset();
+        var ship = new GameObject("Ship").AddComponent<Gameplay.SpacePlatforms.SpacePlatform>();
+        var hull = new ModifiableFloat(100f);
+        var shield = new ModifiableFloat(50f);
+        ship.Stats.RegisterStat((int)StatType.HullPoints, ref hull);
+        ship.Stats.RegisterStat((int)StatType.ShieldPoints, ref shield);
+        var panel = new GameObject("AuxiliaryPanel");
+        panel.SetActive(false);
+        panel.transform.SetParent(ship.transform);
+        var aux = panel.AddComponent<AuxiliaryPowerController>();
+        aux.AuxiliarySwitch = (byte)AuxiliaryPowerController.AuxiliaryStates.DamageBoost;
+        aux.DamageModifiers = new List<StatMod> { Mod(StatType.HullPoints, 20f) };
+        aux.ShieldModifiers = new List<StatMod> { Mod(StatType.ShieldPoints, 30f) };
+        aux.ThrusterBoosterModifiers = new List<StatMod>();
+        panel.SetActive(true);
+        Engine.RunFrames(1);
+        Assert.Equal(120f, hull.Value);
+        Assert.Equal(50f, shield.Value);
+
+        aux.AuxiliarySwitch.Set((byte)AuxiliaryPowerController.AuxiliaryStates.ShieldBoost);
+        Assert.Equal(AuxiliaryPowerController.AuxiliaryStates.ShieldBoost, aux._currentState);
+        Assert.Equal(80f, shield.Value);
+        Assert.Equal(100f, hull.Value);
     }
 }

@@ -26,6 +26,8 @@ namespace Gameplay.Enhancements.AuxiliaryPowerManagement
 
         public void Start()
         {
+            // The boosts are tied to this source, so that RemoveMods(this) takes the previous one off.
+            foreach (var mods in new[] { DamageModifiers, ShieldModifiers, ThrusterBoosterModifiers }) mods.ForEach(mod => mod.SetSource(this));
             AuxiliarySwitch.Register(this, OnAuxiliarySwitchChanged, nameof(AuxiliarySwitch.Value));
             // Applied once at start, because registering does not replay the current value.
             OnAuxiliarySwitchChanged(AuxiliarySwitch);
