@@ -96,11 +96,11 @@ public class PlayerShipMovementEffects : MonoBehaviour
     public List<AccelerationValue> Accelerations => _accelerations;
 
     /// <summary>
-    /// Needs the local player's platform with at least one engine when Awake runs.
+    /// Needs the player ship's engine (tagged "Player Engine") when Awake runs.
     /// </summary>
     public void Awake()
 	{
-        _engine = LocalPlayer.Location.Platform.ShipEngines[0];
+        _engine = GameObject.FindWithTag("Player Engine").GetComponent<ShipEngine>();
     }
 
     public void Start()
