@@ -126,7 +126,7 @@ public partial class AtmosphereEffects : Ability
         // is active when it fires.
         if (IsActive)
         {
-            StartCoroutine(CommonFunctions.Delay(EnabledDamageInterval, DisableDamage));
+            StartCoroutine(SYSALIN.Utils.CoroutineUtils.DelaySeconds(DisableDamage, EnabledDamageInterval));
         }
         else
         {

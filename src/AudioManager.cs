@@ -6,7 +6,7 @@ using UnityEngine;
 /// The project's front to the sound engine: one-shot sounds attached to an object, sounds on the
 /// local player's ship, and pooled audio sources started from code.
 /// </summary>
-public static class AudioManager
+public partial class AudioManager
 {
     /// <summary>
     /// Sounds that play on the local player's ship (at the origin while there is none).
