@@ -49,18 +49,18 @@ public abstract class CharacterAtmosphericAttribute : StateBehavior
 
     public void OnEnable()
     {
-        StateMachine.StateChanged += OnGameStateChanged;
+        if (GameStateMachine.Current != null) GameStateMachine.Current.OnStateChanged += OnGameStateChanged;
     }
 
     public void OnDisable()
     {
-        StateMachine.StateChanged -= OnGameStateChanged;
+        if (GameStateMachine.Current != null) GameStateMachine.Current.OnStateChanged -= OnGameStateChanged;
     }
 
     public void OnGameStateChanged(IState oldstate, IState newstate)
     {
         // The repeat handle is dropped on game exit so updates stop.
-        if (newstate.IsState<ExitGameState>())
+        if (newstate is SYSALIN.GameLoopStateMachine.GameStates.GSEndSession)
         {
             UnsubscribeHandle();
         }
