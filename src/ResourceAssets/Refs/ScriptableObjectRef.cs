@@ -7,7 +7,7 @@ namespace ResourceAssets
     /// A reference to a data asset by its id.
     /// </summary>
     [Serializable]
-    public class ScriptableObjectRef : TypedAssetRef<ScriptableObject>
+    public partial class ScriptableObjectRef : TypedAssetRef<ScriptableObject>
     {
         /// <summary>The data asset this refers to; null if none.</summary>
         public ScriptableObject aqquiredObjectReference => Asset;
