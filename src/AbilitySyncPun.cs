@@ -57,14 +57,14 @@ public class AbilitySyncPun : MonoBehaviourPun, IPunObservable
           SerializableIPunObservable serializable = ability as SerializableIPunObservable;
           if (serializable != null)
             SerializableIPunObservable.SerializeVar(stream, serializable);
-          ability.OnPhotonSerializeView(stream, info);
+          ability.WriteData(stream);
         }
         else if (stream.IsReading)
         {
           SerializableIPunObservable serializable = ability as SerializableIPunObservable;
           if (serializable != null)
             SerializableIPunObservable.DeserializeVar(stream, serializable);
-          ability.OnPhotonSerializeView(stream, info);
+          ability.ReadData(stream);
         }
       }
     }
