@@ -10,7 +10,7 @@ using System.Runtime.CompilerServices;
 
 namespace Gameplay.Helm
 {
-    public class ShipExternalCamera : MonoBehaviour, IKinematicObject
+    public partial class ShipExternalCamera : MonoBehaviour, IKinematicObject
     {
         public float  accelerationOffsetMultiplier = 0.0f;
         public float XRotationLimit = 80f;
