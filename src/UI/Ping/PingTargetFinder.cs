@@ -7,7 +7,7 @@ using UnityEngine;
 namespace UI.Ping
 {
     [Serializable]
-    public abstract class PingTargetFinder
+    public abstract partial class PingTargetFinder
     {
         public abstract PingableItem GetTarget(out Vector3 localPos);
 

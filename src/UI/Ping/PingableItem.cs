@@ -9,7 +9,7 @@ using System.Linq;
 
 namespace UI.Ping
 {
-    public class PingableItem : MonoBehaviour
+    public partial class PingableItem : MonoBehaviour
     {
         #region fields
         private Action _onDisabling;
