@@ -42,7 +42,7 @@ namespace Gameplay.Defects
 		public void Awake()
 		{
 			this._hullDamageController = this.playerShip.HullDamageController;
-			this._hullDamageController.OnDamageReceived += this.OnDamageReceived;
+			this.playerShip.SpaceCraft.Hull.DamageReceived += this.OnDamageReceived;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -68,7 +68,7 @@ namespace Gameplay.Defects
 				Mathf.InverseLerp(
 					this.MaxDamageAtShipHealthFraction,
 					1.0f,
-					this._hullDamageController.ShipHealthFraction));
+					this._hullDamageController.State.HpFraction));
 
 			this._defectDamage += damage * defectMultiplier;
 
@@ -132,7 +132,7 @@ namespace Gameplay.Defects
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public float GetHullHealthFraction()
 		{
-			return this._hullDamageController.ShipHealthFraction;
+			return this._hullDamageController.State.HpFraction;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
