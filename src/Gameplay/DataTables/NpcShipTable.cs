@@ -61,11 +61,11 @@
                      return patrolColor;
                  case InterceptorController.State.Investigate:
                      return investigateColor;
-                 case InterceptorController.State.AttackPlayer:
+                 case InterceptorController.State.Aggressive:
                      return aggressiveColor;
-                 case InterceptorController.State.FetchGatherable:
+                 case InterceptorController.State.Collect:
                      return collectColor;
-                 case InterceptorController.State.FleeThePlayer:
+                 case InterceptorController.State.Escape:
                      return escapeColor;
                  default:
                      return Color.clear;
@@ -84,7 +84,7 @@
                      return isLarge ? patrolLensFlare_large : patrolLensFlare_small;
                  case InterceptorController.State.Investigate:
                      return isLarge ? investigateLensFlare_large : investigateLensFlare_small;
-                 case InterceptorController.State.AttackPlayer:
+                 case InterceptorController.State.Aggressive:
                      return isLarge ? aggressiveLensFlare_large : aggressiveLensFlare_small;
                  default:
                      return null;
