@@ -42,7 +42,7 @@ namespace Gameplay.Defects
 		public void Awake()
 		{
 			this._hullDamageController = this.playerShip.HullDamageController;
-			this.playerShip.SpaceCraft.Hull.DamageReceived += this.OnDamageReceived;
+			this.playerShip.DamageReceived += this.OnDamageReceived;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
