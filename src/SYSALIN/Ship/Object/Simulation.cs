@@ -6,7 +6,7 @@ namespace SYSALIN.Space
     /// The networked simulation as a whole: the player whose client runs it as server, and how
     /// spawned objects are shared.
     /// </summary>
-    public static class Simulation
+    public static partial class Simulation
     {
         /// <summary>
         /// Whether a spawned object is shared over the network or stays on this client.

@@ -2,6 +2,7 @@ using SYSALIN.Client.Utils;
 using Code.Utilities;
 using System;
 using SYSALIN.Ship.Modules;
+using SYSALIN.Space;
 using UnityEngine;
 
 namespace SYSALIN.Game.Scenarios.Actions
