@@ -20,7 +20,7 @@ namespace SYSALIN.Game.Missions
         public VoidDriveModule voidDriveModule;
         public VoidJumpSystem voidJumpSystem;
 
-        public override string ObjectiveText => GSTU_Loc.instance.GetLocTerm(BEGIN_VOID_JUMP_KEYNAME);
+        public override string ObjectiveText => BEGIN_VOID_JUMP_KEYNAME.Localize();
 
         /// <summary>
         /// Resources.Load resolves this path under a Resources folder and runs on every read of the
