@@ -11,7 +11,7 @@ namespace SYSALIN.Network
     /// Quick answers about this client's network role, and the hand-out of named interaction
     /// events (sent by NetworkEventSender) to the listeners registered here.
     /// </summary>
-    public static class CachedNetworking
+    public static partial class CachedNetworking
     {
         private static readonly List<InteractionEventListener> interactionEventListeners = new List<InteractionEventListener>();
         private static InteractionEventReceiver receiver;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using SYSALIN.Network;
 using SYSALIN.Objects;
 using SYSALIN.Ship.Modules;
 using SYSALIN.Ship.Modules.PayloadLauncher;
@@ -26,7 +27,7 @@ namespace UI.PilotHUD
 		/// </summary>
 		public IEnumerator Start()
 		{
-			yield return new WaitUntil(NetworkData.IsValid);
+			yield return new WaitUntil(CachedNetworking.IsValid);
 		}
 
 		public void OnDestroy()
