@@ -53,8 +53,7 @@ namespace UI.ObjectMarker
 
         public ExitMarkerVE()
         {
-            var assetHandle = Core.Instance.Resources.Loader.LoadAssetSync<VisualTreeAsset>("ExitMarkerVE", "UI");
-            var vt = assetHandle.Result;
+            var vt = UnityEngine.Resources.Load<VisualTreeAsset>("UI/ExitMarkerVE");
 
             vt.CloneTree(this);
             pickingMode = PickingMode.Ignore;
