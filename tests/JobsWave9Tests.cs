@@ -1,3 +1,4 @@
+using static Routines;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -216,24 +217,6 @@ public class JobsWave9Tests
             MetaStateManager.Instance.CurrentProgression.HintsSeen.Clear();
             SettingsManager.Instance.OnSettingsChanged -= controller.OnSettingsChanged;
             LocalPlayer.Instance = null;
-        }
-    }
-
-    static void RunToEnd(IEnumerator routine)
-    {
-        var stack = new Stack<IEnumerator>();
-        stack.Push(routine);
-        while (stack.Count > 0)
-        {
-            var top = stack.Peek();
-            if (!top.MoveNext())
-            {
-                stack.Pop();
-            }
-            else if (top.Current is IEnumerator inner)
-            {
-                stack.Push(inner);
-            }
         }
     }
 

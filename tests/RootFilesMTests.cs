@@ -1,3 +1,4 @@
+using static Routines;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
@@ -118,24 +119,6 @@ public class RootFilesMTests
         Assert.Equal(4, shots.Count);
         Assert.Contains(shots, s => (s.Item1 - new Vector3(0f, 2f, 0f)).sqrMagnitude < 1e-6f);
         Assert.Contains(shots, s => (s.Item1 - new Vector3(2f, 0f, 0f)).sqrMagnitude < 1e-6f);
-    }
-
-    static void RunToEnd(IEnumerator routine)
-    {
-        var stack = new Stack<IEnumerator>();
-        stack.Push(routine);
-        while (stack.Count > 0)
-        {
-            var top = stack.Peek();
-            if (!top.MoveNext())
-            {
-                stack.Pop();
-            }
-            else if (top.Current is IEnumerator inner)
-            {
-                stack.Push(inner);
-            }
-        }
     }
 
     [Fact]

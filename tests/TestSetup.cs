@@ -1,4 +1,30 @@
+using System.Collections;
+using System.Collections.Generic;
 using Xunit;
 
 // The stand-in engine's frame loop and object registry are static: tests run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Runs a coroutine and the routines it yields to the end, without the frame loop.
+/// </summary>
+static class Routines
+{
+    public static void RunToEnd(IEnumerator routine)
+    {
+        var stack = new Stack<IEnumerator>();
+        stack.Push(routine);
+        while (stack.Count > 0)
+        {
+            var top = stack.Peek();
+            if (!top.MoveNext())
+            {
+                stack.Pop();
+            }
+            else if (top.Current is IEnumerator inner)
+            {
+                stack.Push(inner);
+            }
+        }
+    }
+}
