@@ -38,8 +38,8 @@ namespace Gameplay.NPC.AI {
         public override bool TryActivateBehaviour(BaseCommand command) {
             // Only a move command supplies a destination. Any other command activates without
             // starting a move.
-            if (command is NpcCommandMove moveCommand) {
-                return actMoveAction.TryActivateAction(moveCommand.destination);
+            if (command is CommandMoveTo moveCommand) {
+                return actMoveAction.TryActivateAction(moveCommand.Position);
             }
             
             return true;
