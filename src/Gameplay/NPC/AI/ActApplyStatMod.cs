@@ -59,7 +59,7 @@ namespace Gameplay.NPC.AI
                 }
 
                 effectApplied = true;
-                Target.Stats.Combine(gameObject, EffectMods);
+                Target.Stats.ApplyModifiers(EffectMods, this);
             }
             else
             {
@@ -69,7 +69,7 @@ namespace Gameplay.NPC.AI
                 }
 
                 effectApplied = false;
-                Target.Stats.Remove(gameObject);
+                Target.Stats.Remove(this);
             }
         }
 
@@ -93,7 +93,7 @@ namespace Gameplay.NPC.AI
                 return;
             }
 
-            Target.Stats.Remove(gameObject);
+            Target.Stats.Remove(this);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
