@@ -5,7 +5,7 @@ using Sirenix.OdinInspector;
 using System;
 using UnityEngine;
 
-public abstract class TargetFindingMethod
+public abstract partial class TargetFindingMethod
 {
 	public Transform targetFinderTransform;
 	public CsObjectReference TargetArchetype;
