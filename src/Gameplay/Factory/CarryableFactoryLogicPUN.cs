@@ -123,7 +123,7 @@ namespace Gameplay.Factory
                 {
                     bundle.InventoryDrop(carryableObject.carriedTransform.gameObject, false);
                     carryableObject.carriedTransform
-                        .TryAddComponent(out PreventBundleInsertionWhenInventoryDropping _);
+                        .gameObject.SetIfNeededComponent(out PreventBundleInsertionWhenInventoryDropping _);
                     carryableObject.carriedTransform.gameObject
                         .Attach();
                     if (OwnershipManager.Instance.TryRemovePlayerItem(item1.data.guid, slot.SlotInfo.Name))
