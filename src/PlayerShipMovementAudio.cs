@@ -33,15 +33,15 @@ public class PlayerShipMovementAudio : MonoBehaviour
     /// </summary>
     public void Start()
     {
-        ShipEngine localShipEngine = LocalPlayer.GameObject?.GetComponentInParent<ShipEngine>();
+        ShipEngine localShipEngine = LocalPlayer.Instance?.GameObject?.GetComponentInParent<ShipEngine>();
 
         if (localShipEngine != null)
         {
 
-            if (LocalPlayer.Manager.Platform != null)
+            if (LocalPlayer.Instance.SimulationPlatform != null)
             {
 
-                LocalPlayer.Manager.Platform.TryGetComponent(out MovingSpacePlatform movingPlatform);
+                LocalPlayer.Instance.SimulationPlatform.TryGetComponent(out MovingSpacePlatform movingPlatform);
                 platform = movingPlatform;
             }
         }
@@ -157,20 +157,20 @@ public class PlayerShipMovementAudio : MonoBehaviour
     }
 
     /// <summary>
-    /// Always binds the platform's first helm; the platform must have at least one.
+    /// Binds the helm beside the player ship's engine (the object tagged "Player Engine").
     /// </summary>
     public void SetHelmAudio(StudioEventEmitter emitter)
     {
         helmMoveAudio = emitter;
-        helm = LocalPlayer.Location.Platform._helms[0];
+        helm = GameObject.FindWithTag("Player Engine").GetComponent<Helm>();
 
     }
     /// <summary>
-    /// Always binds the platform's first engine; the platform must have at least one.
+    /// Binds the player ship's engine (the object tagged "Player Engine").
     /// </summary>
     public void SetEngineAudio(StudioEventEmitter emitter)
     {
         engineMoveAudio = emitter;
-        engine = LocalPlayer.Location.Platform.ShipEngines[0];
+        engine = GameObject.FindWithTag("Player Engine").GetComponent<ShipEngine>();
     }
 }
