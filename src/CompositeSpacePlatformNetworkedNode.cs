@@ -13,7 +13,7 @@ public class CompositeSpacePlatformNetworkedNode : CompositeSpacePlatformNode, I
         var compositeWreck  = GetComponentInParent<CompositeSpacePlatform>();
         // Parent node lookup runs before the platform reference is set.
         var parentComponent = TryFindParentNode();
-        SpacePlatform = compositeWreck;
+        Platform = compositeWreck;
         TryFinalizeConstruction(parentComponent);
     }
 
@@ -21,8 +21,8 @@ public class CompositeSpacePlatformNetworkedNode : CompositeSpacePlatformNode, I
     public void OnDestroy()
     {
         // Only the loot initializer is released here, and it is the platform's shared one.
-        if (SpacePlatform)
-            SpacePlatform.lootInitializer?.Dispose();
+        if (Platform)
+            Platform.lootInitializer?.Dispose();
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]

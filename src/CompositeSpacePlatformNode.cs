@@ -11,7 +11,7 @@ using Random = System.Random;
 /// Node in a platform tree, linked through Parent and Children; ChildrenConnections are the points
 /// where child pieces may be spawned.
 /// </summary>
-public abstract class CompositeSpacePlatformNode : MonoBehaviour, ISelfReferencingResourceAsset {
+public abstract partial class CompositeSpacePlatformNode : MonoBehaviour, ISelfReferencingResourceAsset {
 	[SerializeField]
 	public GUIDUnion assetGuid;
 	public uint NodePosition;
