@@ -22,8 +22,8 @@ public class RelicSocketController : MonoBehaviourPun, IPunObservable
 
     public void Start()
     {
-        RelicSocket.OnCarryableObjectAdded += OnRelicAdded;
-        RelicSocket.OnCarryableObjectRemoved += OnRelicRemoved;
+        RelicSocket.OnAcquireCarryable += OnRelicAdded;
+        RelicSocket.OnRemoveCarryable += OnRelicRemoved;
         
         // Called once at start with null arguments to settle a trigger left set while the socket
         // is empty.
@@ -32,12 +32,12 @@ public class RelicSocketController : MonoBehaviourPun, IPunObservable
 
     public void OnEnable()
     {
-        DestroyRelicTrigger.OnValueSet += OnDestructionButtonPressed;
+        DestroyRelicTrigger.OnChange += OnDestructionButtonPressed;
     }
 
     public void OnDisable()
     {
-        DestroyRelicTrigger.OnValueSet -= OnDestructionButtonPressed;
+        DestroyRelicTrigger.OnChange -= OnDestructionButtonPressed;
     }
 
     public void OnRelicAdded(ICarrier a, CarryableObject __, ICarrier ___)
@@ -46,7 +46,7 @@ public class RelicSocketController : MonoBehaviourPun, IPunObservable
         // reset.
         if (RelicSocket.CarryableItemInteger == -1 && DestroyRelicTrigger.Value)
         {
-            DestroyRelicTrigger.TryReset();
+            DestroyRelicTrigger.Reset();
         }
     }
 
@@ -66,7 +66,7 @@ public class RelicSocketController : MonoBehaviourPun, IPunObservable
     {
         // Half-second delay before the trigger is cleared back to false.
         yield return new WaitForSeconds(0.5f);
-        DestroyRelicTrigger.SetTargetValue(false);
+        DestroyRelicTrigger.Set(false);
     }
     
     public void OnPhotonSerializeView(PhotonStream stream, PhotonMessageInfo info)
@@ -85,7 +85,7 @@ public class RelicSocketController : MonoBehaviourPun, IPunObservable
             {
                 if ((bool)stream.ReceiveNext())
                 {
-                    DestroyRelicTrigger.SetTargetValue(false);
+                    DestroyRelicTrigger.Set(false);
                 }
             }
             // Cleared on both sides, so each request is sent or read only once.
