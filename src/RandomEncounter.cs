@@ -21,7 +21,7 @@ public class RandomEncounter : ScriptableObject
             {
                 ClassifierDataObjs[i].classifier = new Classifier(ClassifierDataObjs[i], GameSession.Instance.ActiveSector)
                 {
-                    DeactivateOnActivation = false
+                    DeactivateUponCompletion = false
                 };
             }
             initialized = true;

@@ -27,7 +27,7 @@ namespace SYSALIN.Game.Scenarios
     /// instance and are also copied by Copy.
     /// </summary>
     [System.Serializable]
-    public class Classifier : IQuestLogic
+    public partial class Classifier : IQuestLogic
     {
         [HideInInspector]
         public string Id;
