@@ -38,7 +38,8 @@ public class SelectNodesToSpawn
         var collection = connection.NodeCollectionRef?.Asset;
         if (collection == null || collection.Entries == null || collection.Entries.Count == 0)
             return null;
-        return collection.GetRandomNode(Random)?.Asset as CompositeSpacePlatformNode;
+        var picked = collection.GetRandomNode(Random)?.Asset;
+        return picked ? picked.GetComponent<CompositeSpacePlatformNode>() : null;
     }
 
     public SpawnedPlatformContents GetLoot(CompositeSpacePlatform platform) => GetContents(platform);
