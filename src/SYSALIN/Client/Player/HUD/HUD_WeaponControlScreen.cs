@@ -1,4 +1,3 @@
-using SYSALIN.Client.Player.Input;
 using SYSALIN.Client.Ship.Modules;
 using SYSALIN.Client.Ship.Modules.Mediators;
 using SYSALIN.Ship;
@@ -203,12 +202,12 @@ namespace SYSALIN.Client.Player.HUD
         {
             // The bullet magazine takes precedence; the battery magazine is returned only when
             // none is present, and the result can be null.
-            var bulletMagazine = GetComponent<SocketedBulletMagazine>();
+            var bulletMagazine = GetComponent<BulletMagazine>();
             if (bulletMagazine)
             {
                 return bulletMagazine;
             }
-            return GetComponent<SocketedBatteryMagazine>();
+            return GetComponent<BatteryMagazine>();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -6,7 +6,7 @@ namespace SYSALIN.Client.Player.HUD
 	/// <summary>
 	/// Not a MonoBehaviour, so it holds no Unity lifecycle and is not attached as a component.
 	/// </summary>
-	public class WeaponControlReloadStatus
+	public partial class WeaponControlReloadStatus
 	{
 		public CompositeWeaponModule _activeWeaponModule;
 
