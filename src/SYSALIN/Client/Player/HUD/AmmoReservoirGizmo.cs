@@ -2,6 +2,7 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using FMODUnity;
+using SYSALIN.Client.Audio;
 using Gameplay.CompositeWeapons;
 
 namespace SYSALIN.Client.Player.HUD

@@ -23,7 +23,7 @@ namespace SYSALIN.Client.Player.HUD
       // Share a single immlementation
       controller.ammoGizmo.SetActive(false);
 
-      controller.OnScreenActiveCallback += OnScreenActive;
+      controller.OnScreenActive += OnScreenActive;
     }
 
     public void OnScreenActive(bool active)

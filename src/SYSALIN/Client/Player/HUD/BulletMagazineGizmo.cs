@@ -60,17 +60,17 @@ namespace SYSALIN.Client.Player.HUD
 
     public void OnDestroy()
     {
-      controller.OnScreenActiveCallback -= OnScreenActive;
+      controller.OnScreenActive -= OnScreenActive;
     }
 
     public void OnEnable()
     {
-      controller.OnScreenActiveCallback += OnScreenActive;
+      controller.OnScreenActive += OnScreenActive;
     }
 
     public void OnDisable()
     {
-      controller.OnScreenActiveCallback -= OnScreenActive;
+      controller.OnScreenActive -= OnScreenActive;
 
       // Disabling also ends any reload animation, so none stays stuck when the screen returns.
       ammoReloadGizmo.Reset();

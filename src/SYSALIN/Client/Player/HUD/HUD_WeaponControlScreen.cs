@@ -25,7 +25,7 @@ namespace SYSALIN.Client.Player.HUD
     /// <summary>
     ///     For the sake of time, Weapon HUDs are interchangabile between different weapons.
     /// </summary>
-    public class HUD_WeaponControlScreen : AbstractControlScreen
+    public partial class HUD_WeaponControlScreen : AbstractControlScreen
     {
         public Action<bool> OnScreenActive;
         public Action<bool> OnWeaponZoomActive;

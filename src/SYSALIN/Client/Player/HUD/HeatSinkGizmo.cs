@@ -38,7 +38,7 @@ namespace SYSALIN.Client.Player.HUD
 
     public void Awake()
     {
-      controller.OnScreenActiveCallback += OnScreenActive;
+      controller.OnScreenActive += OnScreenActive;
     }
 
     public void OnScreenActive(bool active)
