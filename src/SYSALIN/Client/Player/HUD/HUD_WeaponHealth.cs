@@ -29,7 +29,7 @@ namespace SYSALIN.Client.Player.HUD
             }
             
             controller.weaponHealthStates += OnWeaponHealthChange;
-            controller.activeMenu += OnScreenActive;
+            controller.OnScreenActive += OnScreenActive;
         }
 
         public void OnDisable()
@@ -37,7 +37,7 @@ namespace SYSALIN.Client.Player.HUD
             if (controller == null) return;
             
             controller.weaponHealthStates -= OnWeaponHealthChange;
-            controller.activeMenu -= OnScreenActive;
+            controller.OnScreenActive -= OnScreenActive;
         }
 
         public void OnScreenActive(bool on)
