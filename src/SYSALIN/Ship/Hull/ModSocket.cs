@@ -11,7 +11,7 @@ using Gameplay.Utilities;
 
 namespace SYSALIN.Ship.Hull {
   ///<summary>   Socket that applies carrier carryable as mods for weapons. </summary>
-  public class ModSocket : CarryablesSocket {
+  public partial class ModSocket : CarryablesSocket {
     public OrbitObject StatObject;
 
     /// <summary>
