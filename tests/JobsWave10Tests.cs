@@ -1,10 +1,14 @@
 using System;
 using System.Collections.Generic;
 using Gameplay.CompositeWeapons;
+using Gameplay.Carryables;
 using Gameplay.Defects;
+using Gameplay.Factory;
 using Photon.Pun;
 using SYSALIN.Client.Player;
 using SYSALIN.Client.Player.HUD;
+using SYSALIN.Objects;
+using SYSALIN.Ship.Hull;
 using SYSALIN.Ship.Modules;
 using SYSALIN.Space;
 using UI.Ping;
@@ -12,12 +16,116 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs of wave 10: the gunner's weapon control screen (sysalin-core J26) and composite space
-/// platforms assembled from nodes (ui-code-client-root job 49).
+/// Jobs of wave 10: the fabricator's print and recycle (gameplay job 20), the gunner's weapon
+/// control screen (sysalin-core J26) and composite space platforms assembled from nodes
+/// (ui-code-client-root job 49).
 /// </summary>
 [Collection("Engine")]
 public class JobsWave10Tests
 {
+    static CarryablesSocket MakeSocket(GameObject go, bool isInput)
+    {
+        var carrier = go.AddComponent<Carrier>();
+        var socket = go.AddComponent<CarryablesSocket>();
+        socket._carrier = carrier;
+        socket.IsInput = isInput;
+        return socket;
+    }
+
+    /// <summary>
+    /// The fabricator as the ship holds it: the module with its own socket, a recycle input and a
+    /// print output under its socket provider, the factory logic and its networked half.
+    /// </summary>
+    static CarryableFactoryLogic MakeFabricator()
+    {
+        var go = new GameObject("Fabricator");
+        go.SetActive(false);
+        go.AddComponent<PhotonView>();
+        MakeSocket(go, false);
+        var input = new GameObject("RecycleInput");
+        input.transform.SetParent(go.transform);
+        var output = new GameObject("PrintOutput");
+        output.transform.SetParent(go.transform);
+        var provider = go.AddComponent<CarryablesSocketProvider>();
+        provider.Sockets = new List<CarryablesSocket> { MakeSocket(output, false), MakeSocket(input, true) };
+        var module = go.AddComponent<FabricatorModule>();
+        module.upgradeTiers.Add(new FabricatorModule.FabricatorTier());
+        var logic = go.AddComponent<CarryableFactoryLogic>();
+        logic.socketProvider = provider;
+        go.AddComponent<CarryableFactoryLogicPUN>();
+        go.SetActive(true);
+        Engine.RunFrames(1);
+        return logic;
+    }
+
+    static CarryableObject MakeCrate(string name)
+    {
+        var go = new GameObject(name);
+        go.AddComponent<PhotonView>();
+        var crate = go.AddComponent<CarryableObject>();
+        go.AddComponent<CarryableFabricationState>();
+        return crate;
+    }
+
+    // At tier 0 the alloy is booked after a 12 s wait, and the item leaves 12 s later.
+    [Fact]
+    public void RecyclingFromTheTerminalAddsTheAlloyAndHandsTheItemOn()
+    {
+        Engine.Reset();
+        PhotonNetwork.ConnectUsingSettings();
+        for (int i = 0; i < 10 && !PhotonNetwork.InRoom; i++)
+        {
+            Engine.RunFrame();
+        }
+        var logic = MakeFabricator();
+        var crate = MakeCrate("AlloyCrate");
+        var container = crate.gameObject.AddComponent<AlloyContainer>();
+        var input = logic.RecycleSocket;
+        input.InsertImmediate(crate, false);
+        var recycled = new List<GUIDUnion>();
+        logic.OnCarryableRecycled += recycled.Add;
+
+        logic.GetComponent<CarryableFactoryLogicPUN>().TryStartRecycle(5);
+        Assert.Equal(CarryableFactoryProcessState.Waiting, logic.RecycleState);
+        Assert.Equal(5, container.AlloyAmount);
+
+        Engine.RunFrames(60 * 13);
+        Assert.Equal(CarryableFactoryProcessState.Finishing, logic.RecycleState);
+        Assert.Equal(5, logic.Fabricator.Alloy.Amount);
+        Engine.RunFrames(60 * 13);
+        Assert.Equal(CarryableFactoryProcessState.Idle, logic.RecycleState);
+        Assert.Single(recycled);
+        Assert.Null(input.Payload);
+    }
+
+    // A print pays its alloy first: paid, the copy waits in the output socket for the print time
+    // and is then handed out; unpaid, the print is called off and the copy dropped.
+    [Fact]
+    public void APrintIsPaidInAlloyAndCalledOffWhenTheAlloyIsShort()
+    {
+        Engine.Reset();
+        var logic = MakeFabricator();
+        var original = MakeCrate("Medkit");
+        logic.Fabricator.Alloy.Add(30);
+
+        logic.Print(original, 20);
+        Engine.RunFrames(1);
+        var copy = logic.PrintSocket.Payload;
+        Assert.NotNull(copy);
+        Assert.NotSame(original, copy);
+        Assert.Equal(CarryableFabricationState.States.Printed, copy.GetComponent<CarryableFabricationState>().State);
+        Assert.Equal(10, logic.Fabricator.Alloy.Amount);
+        Engine.RunFrames(60 * 10);
+        Assert.Equal(CarryableFactoryProcessState.Finishing, logic.PrintState);
+        Assert.Null(logic.PrintSocket.Payload);
+
+        logic.Print(original, 20);
+        Engine.RunFrames(1);
+        Assert.Equal(CarryableFactoryProcessState.Idle, logic.PrintState);
+        Assert.Null(logic.ObjectToPrint);
+        Assert.Equal(10, logic.Fabricator.Alloy.Amount);
+    }
+
     static HUD_WeaponControlScreen MakeWeaponScreen()
     {
         var hud = new GameObject("WeaponControlScreen");
