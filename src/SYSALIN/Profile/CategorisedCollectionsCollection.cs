@@ -27,7 +27,7 @@ namespace SYSALIN.Profile
 		}
 	}
 
-	public interface ICategorisedCollection : IResourceAssetCollection
+	public partial interface ICategorisedCollection : IResourceAssetCollection
 	{
 		/// <summary>
 		/// Items are keyed by container plus asset; persistant defaults to true.

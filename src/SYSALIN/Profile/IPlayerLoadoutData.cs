@@ -10,7 +10,7 @@ namespace SYSALIN.Profile
 	/// Single-item loadout entries are keyed by container; multi-slot containers hold one entry per
 	/// slot index.
 	/// </summary>
-	public interface IPlayerLoadoutData : IResourceAssetCollection
+	public partial interface IPlayerLoadoutData : IResourceAssetCollection
 	{
 		void SetLoadoutItemForContainer(IUnlockableDataContainer container, GUIDUnion asset);
 		IPresentableResourceAsset GetLoadoutItemForContainer(IUnlockableDataContainer container);

@@ -25,7 +25,7 @@ namespace SYSALIN.Ship.Modules
 
 			// The speed is captured once at Start, and every later speed is computed from this
 			// base.
-			_defaultRotationSpeed= localRotateOverTime.rotationSpeed;
+			_defaultRotationSpeed= localRotateOverTime.RotationSpeed;
 		}
 		
 		//toggle the rotation off/on but keep the event updated so it can accelerate properly once in warp
@@ -39,7 +39,7 @@ namespace SYSALIN.Ship.Modules
 		public void Update()
 		{
 			//accelerate rotation speed while in warp for a slight simulated visual warp-up time
-			localRotateOverTime.rotationSpeed= _defaultRotationSpeed + ( _defaultRotationSpeed * ( lifeSupportModule.WarpEfficiency * effectMultiplier) );
+			localRotateOverTime.RotationSpeed= _defaultRotationSpeed + ( _defaultRotationSpeed * ( lifeSupportModule.WarpEfficiency * effectMultiplier) );
 		}
 	}
 }

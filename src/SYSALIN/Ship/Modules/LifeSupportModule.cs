@@ -40,6 +40,12 @@ namespace SYSALIN.Ship.Modules
 
         public float _temperatureTargetValue = 20f;
 
+        /// <summary>
+        /// How far the life support is spun up by warp travel: 0 outside warp. Visuals scale their
+        /// speed with it.
+        /// </summary>
+        public float WarpEfficiency { get; set; }
+
         public override void Start()
         {
             base.Start();
