@@ -12,7 +12,7 @@ using Debug = UnityEngine.Debug;
 
 namespace SYSALIN.Ship.Object
 {
-    public class InteractiveCarryableModuleUpgrader : InteractiveCarryable
+    public partial class InteractiveCarryableModuleUpgrader : InteractiveCarryable
     {
         public float DistanceRayCast = 2f;
         /// <summary>

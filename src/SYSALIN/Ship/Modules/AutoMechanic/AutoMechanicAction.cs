@@ -14,6 +14,7 @@ namespace SYSALIN.Ship.Modules.AutoMechanic
 
         public Action OnIntervalActivation;
         public Action OnVisualUpdate;
+        public Action onActionCompleted;
 
         //Hidden State Params
 
