@@ -6,7 +6,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers.ImpulseJumping
     /// Where a jump-in arrives and where it starts from: behind, in front of, or above the
     /// arrival point, at a distance, taking a duration.
     /// </summary>
-    public class JumpInConfig
+    public partial class JumpInConfig
     {
         public enum StartPosition
         {
