@@ -1,4 +1,3 @@
-using SYSALIN.Core;
 using SYSALIN.Game.Player;
 using Gameplay.Tags;
 using UnityEngine;
