@@ -8,7 +8,7 @@ using Sirenix.Serialization;
 
 namespace SYSALIN
 {
-    public static class CGExtensions
+    public static partial class CGExtensions
     {
         #region BaseObject Interface.
         /// <summary>
