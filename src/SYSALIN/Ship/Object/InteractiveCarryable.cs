@@ -22,7 +22,7 @@ using SYSALIN.Ship.Hull;
 
 namespace SYSALIN.Ship.Object
 {
-    public abstract class InteractiveCarryable : CarryableObject
+    public abstract partial class InteractiveCarryable : CarryableObject
     {
         /// <summary>
         /// Default interaction time is 3000 ms, three seconds.
