@@ -10,6 +10,10 @@ public class CrewableItemDefinition : ScriptableObject
     /// Whether the fabricator may recycle (destroy) an item of this kind.
     /// </summary>
     public bool canDestroy = true;
+    /// <summary>
+    /// The picture the HUD shows for an item of this kind.
+    /// </summary>
+    [SerializeField] public Sprite Icon;
 
     public GUIDUnion Guid => assetGuid;
 }

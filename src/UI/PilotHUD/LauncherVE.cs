@@ -53,7 +53,7 @@ namespace UI.PilotHUD
             }
 
             // A payload with no icon hides both icons, so the slot looks neither loaded nor empty.
-            if (!payload.Data.Icon)
+            if (!payload.ItemData.Icon)
             {
                 if (_payloadIcon != null)
                     _payloadIcon.visible = false;
@@ -64,7 +64,7 @@ namespace UI.PilotHUD
 
             _payloadIcon.visible = true;
             _emptyIcon.visible = false;
-            _payloadIcon.style.backgroundImage = payload.Data.Icon.texture;
+            _payloadIcon.style.backgroundImage = payload.ItemData.Icon.texture;
 
         }
 

@@ -59,7 +59,9 @@ namespace SYSALIN.Game.Scenarios.Actions
             warning,
             error,
             message,
-            reward
+            reward,
+            WarningToShip,
+            Ability
         }
     }
 }
