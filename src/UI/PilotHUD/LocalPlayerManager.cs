@@ -4,7 +4,7 @@ using System;
 /// The local player's side of the client: for now the HUD settings the player chose, which tell
 /// their listeners when they change.
 /// </summary>
-public class LocalPlayerManager
+public partial class LocalPlayerManager
 {
     /// <summary>
     /// HUD settings of the local player; setting a value that differs raises its event.
