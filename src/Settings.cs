@@ -9,7 +9,7 @@ using UnityEngine;
 /// Holds three values: the current value, a memento to revert to, and the default.
 /// </summary>
 [Serializable]
-public abstract class Setting<T> : ISetting
+public abstract partial class Setting<T> : ISetting
 {
     public T mementoValue;
 
