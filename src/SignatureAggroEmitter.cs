@@ -48,7 +48,7 @@ public partial class SignatureAggroEmitter : MonoBehaviour
     {
         // With power and no degradation the component state follows the request; otherwise a
         // repeat event adds aggro each second only when always-active.
-        if (!drain.degraded&&drain.hasPower)
+        if (!drain.degraded&&drain.IsPowered())
         {
             SetEnabled(isOn);
             return;
