@@ -3,7 +3,7 @@ namespace SYSALIN.Space
     /// <summary>
     /// A spacecraft's hull points: what it has now and at most.
     /// </summary>
-    public class SpaceCraftHullInfo
+    public partial class SpaceCraftHullInfo
     {
         private readonly SpaceCraft _craft;
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using SYSALIN.Space;
+using SYSALIN.Utils;
 using ExitGames.Client.Photon;
 using Gameplay.Damage;
 using Photon.Pun;
@@ -228,7 +229,7 @@ namespace SYSALIN.Ship.Repair {
 		}
 
 		public HullBreach GetRandomEligibleBreach(BreachCondition condition) {
-			var breach = breaches.Where(item => item.Condition.Type == condition.Type).ToArray().GetRandomElement();
+			var breach = breaches.Where(item => item.Condition == condition).ToArray().GetRandomElement();
 			return breach;
 		}
 
