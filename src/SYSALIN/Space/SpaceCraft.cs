@@ -313,7 +313,7 @@ namespace SYSALIN.Space
                 var killer = ((SpaceCraft)attacker).NetPlayer;
                 Destroyable.ReceiveRawDamage(damageGiven, attacker, killer);
             }
-            var target = ((SpaceCraft)attacker)._currentTarget as ISpaceCraft;
+            var target = (attacker as SpaceCraft)?._currentTarget as ISpaceCraft;
             if (target != null)
             {
                 if (!IsHostile(target as OrbitObject))

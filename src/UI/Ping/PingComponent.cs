@@ -16,7 +16,7 @@ namespace UI.Ping
 
         public Dictionary<PingableItem, List<PingMarkerData>> pings = new Dictionary<PingableItem, List<PingMarkerData>>();
 
-        public PingLogger logger;
+        public PingLogger logger = new PingLogger();
 
         public static RaycastHit[] _raycastHitCache;
         public static Queue<ActivePing> _activePings = new Queue<ActivePing>();
