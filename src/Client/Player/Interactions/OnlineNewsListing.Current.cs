@@ -14,12 +14,17 @@ namespace Client.Player.Interactions {
 		public int _nextNewsIndex;
 
 		/// <summary>
+		/// The listing, or the fallback news until a listing came in; null when there is neither.
+		/// </summary>
+		private IList<OnlineNewsDataModel> NewsSource => (IList<OnlineNewsDataModel>)this._listing ?? this._fallbackNews;
+
+		/// <summary>
 		/// Picks every news slot again in the selected language, after a download or a change of locale.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void FetchUpdatedData()
 		{
-			var source = this._listing ?? (this._fallbackNews != null ? new List<OnlineNewsDataModel>(this._fallbackNews) : null);
+			var source = this.NewsSource;
 			this._currentNews = new List<OnlineNewsInfo>();
 			if (source == null)
 			{
@@ -52,7 +57,7 @@ namespace Client.Player.Interactions {
 			int index = this._nextNewsIndex % this._currentNews.Count;
 			this._nextNewsIndex = index + 1;
 
-			var source = this._listing ?? (this._fallbackNews != null ? new List<OnlineNewsDataModel>(this._fallbackNews) : null);
+			var source = this.NewsSource;
 			if (!string.IsNullOrEmpty(language) && source != null && index < source.Count && source[index]?.Config != null)
 			{
 				foreach (var variant in source[index].Config)
