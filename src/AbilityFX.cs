@@ -49,7 +49,7 @@ public abstract partial class AbilityFX<T> : MonoBehaviour where T : Opsive.Ulti
     public void SubscribeUnsubscribeToCallbacks(Opsive.UltimateCharacterController.Character.Abilities.Ability ability)
     {
         // Despite its name, this method only adds handlers. Nothing shown removes them.
-        ability.AbilityStarted += Ability_AbilityStarted;
-        ability.AbilityStopped += Ability_AbilityStopped;
+        ability.OnAbilityActiveChange += Ability_AbilityStarted;
+        ability.OnAbilityActiveChange += Ability_AbilityStopped;
     }
 }

@@ -68,7 +68,7 @@ public class MovementSpeedParticleScaler : MonoBehaviour
     public void Init()
     {
         // Globals.LocalActor must hold a value by the time a sector is exited.
-        _localPlayerTransform = Globals.LocalActor.Value.transform;
+        _localPlayerTransform = LocalPlayerManager.Instance.FirstLocalActor.transform;
         thisTransform = transform;
         _init = true;
     }

@@ -9,7 +9,7 @@ namespace Gameplay.Atmosphere
 	/// Per-room state; the FormerlySerializedAs names keep old scene data loading.
 	/// </summary>
 	[Serializable]
-	public struct AtmosphereValues
+	public partial struct AtmosphereValues
 	{
 		[FormerlySerializedAs("pressure")] public float Pressure;
 		[FormerlySerializedAs("temperature")] public float Temperature;

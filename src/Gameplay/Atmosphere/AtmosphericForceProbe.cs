@@ -6,7 +6,7 @@ namespace Gameplay.Atmosphere
 	/// <summary>
 	/// Holds the velocity that AtmosphereForce applies to rigidbodies.
 	/// </summary>
-	public struct AtmosphericForceProbe
+	public partial struct AtmosphericForceProbe
 	{
 		public Vector3 PressureDeltaVelocity;
 

@@ -6,7 +6,7 @@ namespace SYSALIN.Client.Audio
 	/// <summary>
 	/// Sets one FMOD parameter on an emitter's instance, resolved once by name.
 	/// </summary>
-	public class ParameterAudioEmitter : MonoBehaviour
+	public partial class ParameterAudioEmitter : MonoBehaviour
 	{
 		[SerializeField] public StudioEventEmitter emitter;
 		[SerializeField] public string parameterName;

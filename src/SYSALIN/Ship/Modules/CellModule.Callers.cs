@@ -131,7 +131,12 @@ namespace SYSALIN.Ship.Modules
         /// </summary>
         public void OnStateChange()
         {
+            var wasOn = _currentState == ModuleState.On;
             _currentState = PowerDrain != null && PowerDrain.enabled ? ModuleState.On : ModuleState.Off;
+            if (!wasOn && _currentState == ModuleState.On)
+            {
+                poweredOnSince = Time.time;
+            }
             StateChanged?.Invoke(this);
             OnPowerStateChanged?.Invoke(_currentState == ModuleState.On);
         }

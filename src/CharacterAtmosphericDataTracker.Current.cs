@@ -1,0 +1,9 @@
+using Gameplay.Atmosphere;
+
+public partial class CharacterAtmosphericDataTracker
+{
+    /// <summary>
+    /// The atmosphere at the character now.
+    /// </summary>
+    public AtmosphereValues Current => AtmosphereData;
+}
