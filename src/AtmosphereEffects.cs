@@ -71,7 +71,7 @@ public partial class AtmosphereEffects : Ability
     {
         base.AbilityStarted();
 
-        CharacterLocomotion.OnShipTransitionAction += PlatformUpdate;
+        ((CustomCharacterLocomotion)CharacterLocomotion).OnPlatformSet += PlatformUpdate;
     }
 
     /// <summary>
@@ -154,7 +154,7 @@ public partial class AtmosphereEffects : Ability
     {
         base.AbilityStopped(force);
 
-        CharacterLocomotion.OnShipTransitionAction -= PlatformUpdate;
+        ((CustomCharacterLocomotion)CharacterLocomotion).OnPlatformSet -= PlatformUpdate;
 
         // Leaving with no zones left pushes the character along the last gravity direction.
         if (CharacterAtmosphereData.Zones.Count <= 0)
@@ -180,6 +180,6 @@ public partial class AtmosphereEffects : Ability
     {
         // Removes the handler even if the ability never started; removing a handler that is not
         // subscribed does nothing.
-        CharacterLocomotion.OnShipTransitionAction -= PlatformUpdate;
+        ((CustomCharacterLocomotion)CharacterLocomotion).OnPlatformSet -= PlatformUpdate;
     }
 }

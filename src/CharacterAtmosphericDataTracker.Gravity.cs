@@ -1,0 +1,15 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public partial class CharacterAtmosphericDataTracker
+{
+    /// <summary>
+    /// The platform gravity zones the character is in now.
+    /// </summary>
+    public readonly List<PlatformGravityZone> Zones = new List<PlatformGravityZone>();
+
+    /// <summary>
+    /// The direction gravity pulls the character in, as the alignment last left it.
+    /// </summary>
+    public Vector3 ActiveGravityDirection { get; set; } = Vector3.down;
+}
