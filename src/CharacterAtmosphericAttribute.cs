@@ -15,7 +15,7 @@ using UnityEngine;
 /// Base for character attributes fed from the atmosphere tracker; subclasses name the attribute and
 /// set its rates.
 /// </summary>
-public abstract class CharacterAtmosphericAttribute : StateBehavior
+public abstract partial class CharacterAtmosphericAttribute : StateBehavior
 {
 
     public AttributeManager AttributeManager;

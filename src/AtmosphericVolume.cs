@@ -1,0 +1,53 @@
+using Gameplay.Atmosphere;
+
+/// <summary>
+/// The atmosphere of the volume (room) a character stands in, read attribute by attribute as the
+/// character's atmospheric attributes follow it.
+/// </summary>
+public class AtmosphericVolume
+{
+    /// <summary>
+    /// One attribute of the volume: its name, its value and how fast a character takes it in.
+    /// </summary>
+    public class AtmosphericAttribute
+    {
+        public string AtmosphericAttributeName;
+        public float Value;
+        public float FillRate = 1f;
+    }
+
+    private readonly AtmosphereValues values;
+
+    public AtmosphericVolume(AtmosphereValues values)
+    {
+        this.values = values;
+    }
+
+    /// <summary>
+    /// The volume's value of the attribute of that name (Temperature, Oxygen, Pressure,
+    /// Irradiation); 0 for any other name.
+    /// </summary>
+    public AtmosphericAttribute GetAtmosphericAttribute(string name)
+    {
+        float value;
+        switch (name)
+        {
+            case "Temperature":
+                value = values.Temperature;
+                break;
+            case "Oxygen":
+                value = values.Oxygen;
+                break;
+            case "Pressure":
+                value = values.Pressure;
+                break;
+            case "Irradiation":
+                value = values.Irradiation;
+                break;
+            default:
+                value = 0f;
+                break;
+        }
+        return new AtmosphericAttribute { AtmosphericAttributeName = name, Value = value };
+    }
+}
