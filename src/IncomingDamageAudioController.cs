@@ -102,8 +102,8 @@ public partial class IncomingDamageAudioController : MonoBehaviour
                 SetLoopingDamageEnded(null, fireSound);
                 // Any earlier check is removed before a new one is scheduled, so only one fire
                 // check is pending at a time.
-                SchedulerManager.Instance.RemoveEvent(fireDamageLoopCheckHandle);
-                fireDamageLoopCheckHandle =  SchedulerManager.Instance.AddRepeatEvent("DamageTaken", loopingDamageInterval, 1, () => { SetLoopingDamageEnded(null, fireSound); }, 0);
+                RepeatEventScheduler.Instance.RemoveEvent(fireDamageLoopCheckHandle);
+                fireDamageLoopCheckHandle =  RepeatEventScheduler.Instance.AddRepeatEvent("DamageTaken", loopingDamageInterval, 1, () => { SetLoopingDamageEnded(null, fireSound); }, 0);
             }
             else if (loopingFireSound.IsPlaying() == true)
             {
@@ -120,8 +120,8 @@ public partial class IncomingDamageAudioController : MonoBehaviour
 				loopingFreezingSound.Play();
 
                 SetLoopingDamageEnded(null, freezingSound);
-                SchedulerManager.Instance.RemoveEvent(freezingDamageLoopCheckHandle);
-                freezingDamageLoopCheckHandle = SchedulerManager.Instance.AddRepeatEvent("DamageTaken", loopingDamageInterval, 1, () => { SetLoopingDamageEnded(null, freezingSound); }, 0);
+                RepeatEventScheduler.Instance.RemoveEvent(freezingDamageLoopCheckHandle);
+                freezingDamageLoopCheckHandle = RepeatEventScheduler.Instance.AddRepeatEvent("DamageTaken", loopingDamageInterval, 1, () => { SetLoopingDamageEnded(null, freezingSound); }, 0);
 			}
 			else if(loopingFreezingSound.IsPlaying() == true)
             {
@@ -150,8 +150,8 @@ public partial class IncomingDamageAudioController : MonoBehaviour
 
                 // At the end of interval, Assuming the sound is still playing, then the damage ended.
                 SetLoopingDamageEnded(resistedVoidSound, rawVoidSound);
-                SchedulerManager.Instance.RemoveEvent(voidDamageLoopCheckHandle);
-                voidDamageLoopCheckHandle = SchedulerManager.Instance.AddRepeatEvent("DamageTaken", loopingDamageInterval, 1, () => { SetLoopingDamageEnded(resistedVoidSound, rawVoidSound); }, 0);
+                RepeatEventScheduler.Instance.RemoveEvent(voidDamageLoopCheckHandle);
+                voidDamageLoopCheckHandle = RepeatEventScheduler.Instance.AddRepeatEvent("DamageTaken", loopingDamageInterval, 1, () => { SetLoopingDamageEnded(resistedVoidSound, rawVoidSound); }, 0);
             }
             else if (loopingVoidSound.IsPlaying() == true)
             {
@@ -161,7 +161,7 @@ public partial class IncomingDamageAudioController : MonoBehaviour
 
         // The HP trigger is armed only when this controller's health component is the local
         // player's, so damage to other characters never drives the player HP parameter.
-        if (this._customCharacterHealth != null && LocalPlayer.GameObject != null && LocalPlayer.GameObject.GetComponent<CustomCharacterHealth>() == this._customCharacterHealth)
+        if (this._customCharacterHealth != null && LocalPlayer.Instance?.GameObject != null && LocalPlayer.Instance.GameObject.GetComponent<CustomCharacterHealth>() == this._customCharacterHealth)
         {
             playerHpTrigger.ensurePlayOnNextInterval();
         }
@@ -219,11 +219,11 @@ public partial class IncomingDamageAudioController : MonoBehaviour
     /// </summary>
     public void OnDestroy()
     {
-        if (SchedulerManager.Instance != null)
+        if (RepeatEventScheduler.Instance != null)
         {
-            SchedulerManager.Instance.RemoveEvent(fireDamageLoopCheckHandle);
-            SchedulerManager.Instance.RemoveEvent(freezingDamageLoopCheckHandle);
-            SchedulerManager.Instance.RemoveEvent(voidDamageLoopCheckHandle);
+            RepeatEventScheduler.Instance.RemoveEvent(fireDamageLoopCheckHandle);
+            RepeatEventScheduler.Instance.RemoveEvent(freezingDamageLoopCheckHandle);
+            RepeatEventScheduler.Instance.RemoveEvent(voidDamageLoopCheckHandle);
         }
     }
 }

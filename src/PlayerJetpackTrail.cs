@@ -10,7 +10,7 @@ using JetBrains.Annotations;
 /// <summary>
 /// Holds the visual effect used to draw the player's jetpack trail.
 /// </summary>
-public class PlayerJetpackTrail : MonoBehaviour
+public partial class PlayerJetpackTrail : MonoBehaviour
 {
     [SerializeField]
     public VisualEffect trailVFX;

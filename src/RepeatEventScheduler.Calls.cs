@@ -53,12 +53,17 @@ public partial class RepeatEventScheduler
         public bool IsValid => IsRunning;
 
         /// <summary>
-        /// How many times the event has run; set to count again from there.
+        /// How many times the event has run; set to count again from there, which also restarts
+        /// the wait for the next run (so the event's end moves one interval on from now).
         /// </summary>
         public int currentRepeat
         {
             get => executionIndex;
-            set => executionIndex = value;
+            set
+            {
+                executionIndex = value;
+                NextExecutionTime = Time.time + ExecutionInterval;
+            }
         }
 
         /// <summary>

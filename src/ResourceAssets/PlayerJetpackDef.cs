@@ -4,7 +4,7 @@ using UnityEngine;
 namespace ResourceAssets
 {
     [Serializable]
-    public class PlayerJetpackDef : CosmeticsResourceAssetDef<JetpackItem>
+    public partial class PlayerJetpackDef : CosmeticsResourceAssetDef<JetpackItem>
     {
         public JetpackVisualsController JetpackVisuals;
         public Vector3 JetpackPreviewPositionOffset;
