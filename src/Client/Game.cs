@@ -8,7 +8,7 @@ namespace Client
     /// The running game on this client: whether it plays online, whether it is a developer build,
     /// and the names of the characters it knows.
     /// </summary>
-    public class Game : MonoBehaviour
+    public partial class Game : MonoBehaviour
     {
         /// <summary>
         /// The names characters are shown under, by their GUID.

@@ -5,6 +5,7 @@ using SYSALIN.Ship.Modules;
 using Gameplay.Atmosphere;
 using UnityEngine;
 using UnityEngine.Events;
+using Client;
 
 namespace VFX
 {
@@ -49,7 +50,7 @@ namespace VFX
             _updateInterval = updateInterval + UnityEngine.Random.Range(-updateIntervalJitter, updateIntervalJitter);
 
             _thrusterBoosterController = GetComponentInParent<Game>().playerShip.GetComponentInChildren<ThrusterBoosterController>();
-            _thrusterBoosterController.OnThrusterBoosterStateChange += OnBoosterTriggered;
+            _thrusterBoosterController.OnBoosterFired += OnBoosterTriggered;
 
             // Update stays off until something enables this component; OnEnable then keeps it on
             // only when an AtmospherePoint was found.

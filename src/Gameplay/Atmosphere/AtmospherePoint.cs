@@ -6,7 +6,7 @@ namespace Gameplay.Atmosphere
 	/// <summary>
 	/// Reads and writes the atmosphere of whichever room its RoomPoint resolves to.
 	/// </summary>
-	public class AtmospherePoint : MonoBehaviour
+	public partial class AtmospherePoint : MonoBehaviour
 	{
 		public RoomPoint roomPoint;
 		public Atmosphere _cachedAtmosphere;
