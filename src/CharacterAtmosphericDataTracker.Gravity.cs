@@ -12,4 +12,20 @@ public partial class CharacterAtmosphericDataTracker
     /// The direction gravity pulls the character in, as the alignment last left it.
     /// </summary>
     public Vector3 ActiveGravityDirection { get; set; } = Vector3.down;
+
+    /// <summary>
+    /// The zones' strengths added up.
+    /// </summary>
+    public float WeightSum
+    {
+        get
+        {
+            float sum = 0f;
+            foreach (PlatformGravityZone zone in Zones)
+            {
+                sum += zone.GetRotationNormal.Item1;
+            }
+            return sum;
+        }
+    }
 }
