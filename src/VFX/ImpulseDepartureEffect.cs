@@ -2,6 +2,8 @@ using System.Collections;
 using SYSALIN.Game;
 using Opsive.Shared.Game;
 using UnityEngine;
+using Client;
+using Opsive.UltimateCharacterController.Camera;
 
 namespace VFX
 {

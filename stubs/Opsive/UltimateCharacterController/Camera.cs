@@ -128,6 +128,26 @@ namespace Opsive.UltimateCharacterController.Camera
         {
             m_Shakes.Remove(id);
         }
+
+        private static readonly Dictionary<string, Vector3> s_NamedShakes = new Dictionary<string, Vector3>();
+
+        /// <summary>
+        /// The shakes started by name for every camera, with their attenuated amplitude.
+        /// </summary>
+        public static IReadOnlyDictionary<string, Vector3> NamedShakes => s_NamedShakes;
+
+        /// <summary>
+        /// Records a shake under its name for every camera (nothing moves: there is no renderer).
+        /// </summary>
+        public static void StartShake(string id, float attenuation, Vector3 amplitude)
+        {
+            s_NamedShakes[id] = amplitude * attenuation;
+        }
+
+        /// <summary>
+        /// How far the camera is from the character it follows; 0 without one.
+        /// </summary>
+        public float TrackDistance => m_Character != null ? Vector3.Distance(transform.position, m_Character.transform.position) : 0f;
     }
 }
 

@@ -8,5 +8,11 @@ namespace Client
         /// The local player's ship; null while there is none.
         /// </summary>
         public PlayerControlledShip playerShip => PlayerControlledShip.LocalPlayerShip;
+
+        /// <summary>
+        /// The gameplay settings of the game.
+        /// </summary>
+        [UnityEngine.SerializeField]
+        public GameplayController GameplayController = new GameplayController();
     }
 }
