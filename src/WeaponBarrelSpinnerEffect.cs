@@ -7,7 +7,7 @@ using UnityEngine.VFX;
 using System.Linq;
 using System.Runtime.CompilerServices;
 
-public class WeaponBarrelSpinnerEffect : ProjectileBarrelEffects
+public partial class WeaponBarrelSpinnerEffect : ProjectileBarrelEffects
 {
     [SerializeField] public float maxSpeed = 20f;
     [SerializeField] public float acceleration = 50f;
@@ -48,7 +48,7 @@ public class WeaponBarrelSpinnerEffect : ProjectileBarrelEffects
         
         foreach (var swivelJoint in swivels)
         {
-            swivelJoint.rotationSpeed = currentSpeed;
+            swivelJoint.RotationSpeed = currentSpeed;
         }
     }
 }

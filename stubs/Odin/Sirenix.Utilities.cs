@@ -7,6 +7,21 @@ namespace Sirenix.Utilities
     /// <summary>Enumeration helpers.</summary>
     public static class LinqExtensions
     {
+        /// <summary>
+        /// True when the sequence is null or has no element.
+        /// </summary>
+        public static bool IsNullOrEmptySafe<T>(this IEnumerable<T> source)
+        {
+            if (source == null)
+            {
+                return true;
+            }
+            using (var e = source.GetEnumerator())
+            {
+                return !e.MoveNext();
+            }
+        }
+
         /// <summary>Calls action on each element, then hands the source back.</summary>
         public static IEnumerable<T> ForEach<T>(this IEnumerable<T> source, Action<T> action)
         {
