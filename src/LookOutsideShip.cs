@@ -42,7 +42,7 @@ public class LookOutsideShip : Ability, IInputActionMapRequest, IRequiresActivat
         }
 
         //Manually look outside ship, since using mouse unlocks cursor from screen
-        if (LocalPlayer.INSTANCE.m_Player.m_CurrentInput.ToString() != "Keyboard")
+        if (CGInput.ActiveDevice.ToString() != "Keyboard")
         {
             // Joystick input controls looking - try not to exceed bounds beyond 60f vertical
             controllerViewDelta = _localPlayer.cameraController.RotationDelta * Time.deltaTime * 200;

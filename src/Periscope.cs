@@ -9,7 +9,7 @@ using UnityEngine.Serialization;
 /// <summary>
 /// Passes clicker drag deltas and interaction start on to the ship's external camera.
 /// </summary>
-public class Periscope : MonoBehaviour,IAbilityActivator
+public partial class Periscope : MonoBehaviour,IAbilityActivator
 {
     public ShipExternalCamera ExternalCamera;
     public ClickerInteractable Interactable;

@@ -7,7 +7,7 @@ namespace SYSALIN.Input
     /// Central set of input action references. Several of them are also reused for UI input.
     /// </summary>
     [CreateAssetMenu(menuName = "ScriptableObjects/Input/InputActionReferences")]
-    public class InputActionReferences : ScriptableObject
+    public partial class InputActionReferences : ScriptableObject
     {
         [Header("Gameplay")]
         public InputActionReference CameraViewHorizontal; //Also UIScroll
