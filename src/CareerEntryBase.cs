@@ -19,11 +19,11 @@ public class CareerEntryBase
     public FocusOverrideVE    _focusOverride;
 
     public void AddReward(IPresentableResourceAsset presentable) => 
-        Rewards.Add( new PurchasableItemBox(presentable as PurchasableCraftableItem) );
-    public void SetState(TaskVisualState state) => _state.SetState(state);
+        Rewards.Add( new PurchasableItemBox(presentable as CraftableItem) );
+    public void SetState(TaskVisualState state) => _state.SetState((int)state);
     /// <summary>
     /// Claimed entries return false, so only completed and uncompleted rows take part in the focus
     /// override.
     /// </summary>
-    public bool FocusOverrideCondition() => _state.VisualState is TaskVisualState.Completed or TaskVisualState.Uncompleted;
+    public bool FocusOverrideCondition() => (TaskVisualState)_state.StateIndex is TaskVisualState.Completed or TaskVisualState.Uncompleted;
 }

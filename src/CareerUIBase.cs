@@ -67,7 +67,7 @@ public abstract class CareerUIBase<Container, CareerTask, DefType, EntryType> : 
         result.Root.focusable = true;
         // Assumes the cloned entry holds a FocusOverrideVE; Q returns null otherwise and this line
         // throws.
-        result.Root.Q<FocusOverrideVE>().Override = result.FocusOverrideCondition;
+        result.Root.Q<FocusOverrideVE>().Condition = result.FocusOverrideCondition;
         return result;
     }
 
@@ -86,7 +86,7 @@ public abstract class CareerUIBase<Container, CareerTask, DefType, EntryType> : 
     {
         // Tasks that fail ShouldShowTask get no entry, but an entry made earlier is not removed
         // here.
-        foreach (var def in AssetContainer.Assets.Values)
+        foreach (var def in AssetContainer.Assets)
             if (ShouldShowTask(def))
                 UpdateEntry(def);
         
@@ -99,18 +99,18 @@ public abstract class CareerUIBase<Container, CareerTask, DefType, EntryType> : 
         var entry = CreateEntry(def);
 
         // Progress is read twice, here and for the bar width, so both come from the same getters.
-        entry.ProgressLabel.text = $"{GetProgress(def)} / {GetCompletionRequirement(def.Content)}";
+        entry.ProgressLabel.text = $"{GetProgress(def)} / {GetCompletionRequirement(def.Asset)}";
         // Claimed is only reachable when the task is also completed; an uncompleted but claimed
         // task shows as Uncompleted.
         entry.SetState( IsCompleted(def) ? IsClaimed(def) ? TaskVisualState.Claimed : TaskVisualState.Completed : TaskVisualState.Uncompleted );
     
         // Percent of the requirement, e.g. 3 of 4 gives 75%. Progress past the requirement gives
         // over 100%, and a requirement of zero divides by zero.
-        entry.BarFill.style.width = new Length( 100f * (float)GetProgress(def) / GetCompletionRequirement(def.Content), LengthUnit.Percent ); // set progress bar percent
+        entry.BarFill.style.width = new Length( 100f * (float)GetProgress(def) / GetCompletionRequirement(def.Asset), LengthUnit.Percent ); // set progress bar percent
         
         // Rewards are rebuilt on every update so the list never doubles up.
         entry.Rewards.Clear(); // clear rewards
-        foreach (var presentable in GetRewardPresentables(def.Content))
+        foreach (var presentable in GetRewardPresentables(def.Asset))
             entry.AddReward(presentable);
     }
 

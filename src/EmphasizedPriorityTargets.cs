@@ -44,7 +44,7 @@ public class EmphasizedPriorityTargets : EmphasizedObjectiveUIBase
         if (_scanComponent)
         {
             StartTrackingTargets(missionBeh.params_.targets);
-            _scanComponent.OnScanFinished += (a, s) => MissionUpdated(missionBeh);
+            _scanComponent.ScanFlagsChanged += (a, s) => MissionUpdated(missionBeh);
         }
     }
 
@@ -73,7 +73,7 @@ public class EmphasizedPriorityTargets : EmphasizedObjectiveUIBase
     [MethodImpl(MethodImplOptions.NoInlining)]
     public bool IsAnyTargetScanned(List<OrbitObject> targets)
     {
-        return _scanComponent.ScannedBy(targets);
+        return targets.Any(target => target != null && _scanComponent.IsScanned(target));
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]

@@ -56,7 +56,7 @@ public class HUBFlowDisplay : MonoBehaviour, IInRoomCallbacks
 		// point at this display.
 		foreach(var kvp in HubFlowMarkers)
 		{
-			Client.World.MarkerSystem.ObjectMarkerManager.RemoveMarker(kvp.Value);
+			ObjectMarkersController.RemoveMarker(kvp.Value);
 		}
 	}
 	
@@ -65,7 +65,7 @@ public class HUBFlowDisplay : MonoBehaviour, IInRoomCallbacks
 	{
 		ObjectMarkerData data = new()
 		{
-			Distance = 0, 
+			Distance = new EventVariable<float>(0), 
 			DistanceVisibility = false, 
 			Doc = Doc, 
 			IsInRange = false, 
@@ -82,7 +82,7 @@ public class HUBFlowDisplay : MonoBehaviour, IInRoomCallbacks
 		else
 			HubFlowMarkers.Add(target, data);
 		
-		Client.World.MarkerSystem.ObjectMarkerManager.RegisterMarker(data);
+		ObjectMarkersController.AddMarker(data, ObjectMarkersController.DisplayAt.Always);
 	}
 	
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

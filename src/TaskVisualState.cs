@@ -5,5 +5,8 @@ public enum TaskVisualState
 {
     Default,
     Completed,
-    Claimed
+    Claimed,
+
+    /// <summary>A task not yet completed: the Default look.</summary>
+    Uncompleted = Default
 }

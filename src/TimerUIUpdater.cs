@@ -36,11 +36,11 @@ public class TimerUIUpdater
     public void Dispose()
     {
         if (waitForTimerBeh != null)
-            waitForTimerBeh.OnTimerValueChanged = null;
+            waitForTimerBeh.ValueChanged = null;
         waitForTimerBeh = null;
 
         if (waitDurationBeh != null)
-            waitDurationBeh.OnTimerValueChanged = null;
+            waitDurationBeh.ValueChanged = null;
         waitDurationBeh = null;
     }
 }

@@ -1,7 +1,7 @@
 /// <summary>
 /// The game's hold on the Vivox voice service; Instance is the one the game uses.
 /// </summary>
-public class VivoxCore
+public partial class VivoxCore
 {
     public static VivoxCore Instance { get; } = new VivoxCore();
 

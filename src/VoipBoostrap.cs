@@ -79,7 +79,7 @@ public class VoipBoostrap : MonoBehaviour, IMatchmakingCallbacks
             return;
         }
 
-        Debug.Log("GAME LOOP CHANGED: " + gameState.GameLoop + "               Vivox: " + VivoxCore.Instance.IsLoggedIn);
+        Debug.Log("GAME LOOP CHANGED: " + gameState + "               Vivox: " + VivoxCore.Instance.IsLoggedIn);
         return;
         
     }

@@ -11,6 +11,11 @@ namespace UI.Ping
         public PlayerPoseChecker playerChecker = new PlayerPoseChecker();
 
         /// <summary>
+        /// The local player's character, asked whether it is in practice.
+        /// </summary>
+        public LocalPlayer playerCharacter => LocalPlayer.Instance;
+
+        /// <summary>
         /// The pingable item the local player carries in the world, or null.
         /// </summary>
         public PingableItem GetPingableItemInWorldSpace()
