@@ -3,7 +3,7 @@ using System.Runtime.CompilerServices;
 using UnityEngine;
 
 [System.Serializable]
-public class CodexItem : ResourceAssets.ResourceAssetDef<Lore.Codex.CodexEntry>, ResourceAssets.IPresentableResourceAsset
+public partial class CodexItem : ResourceAssets.ResourceAssetDef<Lore.Codex.CodexEntry>, ResourceAssets.IPresentableResourceAsset
 {
     public bool DisplayAsFirstItem
     {

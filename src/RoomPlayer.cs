@@ -8,7 +8,7 @@ using SYSALIN.Profile;
 using SYSALIN.Ship.Modules;
 
 //useful when we need an individual player's data
-public class RoomPlayer
+public partial class RoomPlayer
 {
     /// <summary>
     /// Player id within the room.

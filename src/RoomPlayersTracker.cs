@@ -135,7 +135,7 @@ public class RoomPlayersTracker : ToolClasses.PunSingleton<RoomPlayersTracker>
             string MOTD = (string)pPlayer.CustomProperties["MOTD"];
             GUIDUnion skinRef = (GUIDUnion)pPlayer.CustomProperties["EmblemGUID"];
 
-            Players.Add(pPlayer.ActorNumber, new RoomPlayer { Nickname = nickName, Rank = rank, IsDev = isDev, Player = pPlayer, Ready = ready, MOTD = MOTD, EmblemGUID = skinRef });
+            Players.Add(pPlayer.ActorNumber, new RoomPlayer { Nickname = nickName, Rank = (byte)rank, IsDev = isDev, Player = pPlayer, Ready = ready, MOTD = MOTD, EmblemGUID = skinRef });
 
 
             // The profile arrives later, so the entry is looked up again in case the player left

@@ -9,7 +9,7 @@ namespace Lore.Codex
     /// A single codex entry. All of its data comes from ContextInfo.
     /// </summary>
     [CreateAssetMenu(menuName = "CG/ContextInfo/Codex/CodexEntry")]
-    public class CodexEntry : ContextInfo
+    public partial class CodexEntry : ContextInfo
     {
     }
 }
