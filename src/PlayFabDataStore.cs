@@ -8,6 +8,11 @@ using PlayFab.ClientModels;
 /// </summary>
 public static class PlayFabDataStore
 {
+    /// <summary>
+    /// The signed-in player's profile; null until it has been read.
+    /// </summary>
+    public static UserProfile LocalPlayer { get; set; }
+
     public static void GetPublicProfile(Photon.Realtime.Player player, Action<PlayerProfileModel> onProfile)
     {
         if (player == null || string.IsNullOrEmpty(player.UserId))
