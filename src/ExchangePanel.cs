@@ -106,15 +106,15 @@ public class ExchangePanel
 
         // The count is truncated to int before the comparison below.
         int numberOfRequiredItems = (int)PlayerInventoryManager.CalculatePlayerItemCount(exchangeInfo.RequiredItem);
-        entry.RequiredQuantity.text = exchangeInfo.RequiredItemAmount.ToString();
+        entry.RequiredQuantity.text = exchangeInfo.RequiredQuantity.ToString();
         entry.RequiredAvailable.text = $"x {numberOfRequiredItems}";
 
-        entry.RewardedQuantity.text = exchangeInfo.RewardedItemAmount.ToString();
+        entry.RewardedQuantity.text = exchangeInfo.RewardedQuantity.ToString();
         entry.RewardedAvailable.text = $"x {PlayerInventoryManager.CalculatePlayerItemCount(exchangeInfo.RewardedItem)}";
 
         // The button is enabled only when the player holds at least the required amount, for
         // example 3 needed with 5 held.
-        entry.ExchangeButton.SetEnabled(exchangeInfo.RequiredItemAmount <= numberOfRequiredItems);
+        entry.ExchangeButton.SetEnabled(exchangeInfo.RequiredQuantity <= numberOfRequiredItems);
     }
 
     public void OnExchangeButtonPressed(LootExchangeInfo exchangeInfo, ExchangeEntry entry)
@@ -122,7 +122,7 @@ public class ExchangePanel
         ExchangeLootManager.Instance.RpcRequestExchange(
             exchangeInfo.RequiredItem,
             exchangeInfo.RewardedItem,
-            exchangeInfo.RewardedItemAmount);
+            exchangeInfo.RewardedQuantity);
 
         // The row refreshes after a fixed 1000 ms delay, not on a server reply, so a slower
         // response shows old counts until the next update.

@@ -6,7 +6,7 @@ namespace ResourceAssets
     /// A reference to RewardPool asset by its id.
     /// </summary>
     [Serializable]
-    public class RewardPoolRef : ResourceAssetRef<RewardPoolContainer, RewardPool, RewardPoolDef>
+    public partial class RewardPoolRef : ResourceAssetRef<RewardPoolContainer, RewardPool, RewardPoolDef>
     {
     }
 }
