@@ -22,14 +22,14 @@ public class MetaQuestsUIController : CareerUIBase<MetaquestContainer, Metaquest
         // changes.
         _terminalScreen = gameObject.FindComponent<TerminalScreen>(true);
         if(_terminalScreen)
-            _terminalScreen.OnPanelActiveChanged.AddListener(OnPanelActiveChanged);
+            _terminalScreen.OnPanelActivationChanged += OnPanelActiveChanged;
     }
     /// <summary>
     /// Removes the listener so the terminal event does not call back into a destroyed controller.
     /// </summary>
     public void OnDestroy() {
         if(_terminalScreen)
-            _terminalScreen.OnPanelActiveChanged.RemoveListener(OnPanelActiveChanged);
+            _terminalScreen.OnPanelActivationChanged -= OnPanelActiveChanged;
     }
 
     public void OnPanelActiveChanged(bool active)
@@ -42,10 +42,10 @@ public class MetaQuestsUIController : CareerUIBase<MetaquestContainer, Metaquest
 
     public void UpdateEntryTimers()
     {
-        // Only quests without a statistic goal (CompleteWhen 0) that have an expiration get a
+        // Only quests without a statistic goal (CompletionRequirement 0) that have an expiration get a
         // countdown.
         foreach(var (def, entry) in Entries)
-        if(def.Content.CompleteWhen == 0 && def.Content.Expiration is { ExpirationTime: var expiration })
+        if(def.Asset.CompletionRequirement == 0 && def.Asset.Expiration is { ExpirationTime: var expiration })
         {
             var remaining = expiration - DateTime.UtcNow;
             // Days are floored from the total, so 1 day 2 h 3 min 4 s shows as 01:02:03:04. After
@@ -60,7 +60,7 @@ public class MetaQuestsUIController : CareerUIBase<MetaquestContainer, Metaquest
     /// Nothing is shown until the account bank data is valid.
     /// </summary>
     public override bool ShouldShowTask(MetaquestDef taskDef) => PlayerAccountInventory.AccountBankData.IsValid 
-                                                                 && taskDef.Content.QuestChainType == QuestChainType.MetaQuest;
+                                                                 && taskDef.Asset.QuestChainType == QuestChainType.MetaQuest;
 
     public override MetaQuestEntry InstantiateNewEntry() => new(){Root = EntryPrefab.Instantiate().Q("MetaquestRoot"),};
 
@@ -72,34 +72,34 @@ public class MetaQuestsUIController : CareerUIBase<MetaquestContainer, Metaquest
 
     public override bool TryGetContextInfo(MetaquestDef taskDef, out IResourceAssetContextInfo info)
     {
-        info = taskDef.Content.GetContextInfo();
+        info = taskDef.Asset.GetContextInfo();
         return true;
     }
 
 
     /// <summary>
-    /// Nonzero CompleteWhen means progress comes from a statistic value; zero means a per-key
+    /// Nonzero CompletionRequirement means progress comes from a statistic value; zero means a per-key
     /// progress count.
     /// </summary>
     public override int GetProgress(MetaquestDef def) => 
-        def.Content.CompleteWhen != 0 
-            ? def.Content.ProgressStatistic.GetValue() 
-            : def.Content.Progress(def.ProgressKey).GetCount();
+        def.Asset.CompletionRequirement != 0 
+            ? def.Asset.CompletionMetric.GetProgress() 
+            : def.Asset.Progress(def.ProgressKey).GetCount();
 
     /// <summary>
     /// Quests without a statistic goal count as a single step, so the bar shows 0/1 or 1/1.
     /// </summary>
-    public override int GetCompletionRequirement(Metaquest task) => task.CompleteWhen != 0 ? task.CompleteWhen : 1;
+    public override int GetCompletionRequirement(Metaquest task) => task.CompletionRequirement != 0 ? task.CompletionRequirement : 1;
 
     public override List<IPresentableResourceAsset> GetRewardPresentables(Metaquest task) => task.GetRewards().ToList();
 
     /// <summary>
-    /// Uses "&gt; 0" where the others use "!= 0", so a negative CompleteWhen falls back to the
+    /// Uses "&gt; 0" where the others use "!= 0", so a negative CompletionRequirement falls back to the
     /// per-key completion flag.
     /// </summary>
-    public override bool IsCompleted(MetaquestDef def) => def.Content.CompleteWhen > 0 ? def.Content.ProgressStatistic.GetValue() >= def.Content.CompleteWhen : def.Content.Progress(def.ProgressKey).IsComplete;
+    public override bool IsCompleted(MetaquestDef def) => def.Asset.CompletionRequirement > 0 ? def.Asset.CompletionMetric.GetProgress() >= def.Asset.CompletionRequirement : def.Asset.Progress(def.ProgressKey).IsComplete;
 
-    public override bool IsClaimed(MetaquestDef def) =>  def.Content.Progress(def.ProgressKey).IsClaimed;
+    public override bool IsClaimed(MetaquestDef def) =>  def.Asset.Progress(def.ProgressKey).IsClaimed;
 
     #endregion
 

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.Events;
 
 [CreateAssetMenu(fileName = "Metaquest", menuName = "SYSALIN/Metrics/Metaquest")]
-public class Metaquest : SelfReferencingScriptableObject
+public partial class Metaquest : SelfReferencingScriptableObject
 {
     [SerializeReference] 
     public PlayerMetric CompletionMetric;

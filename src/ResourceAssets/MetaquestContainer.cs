@@ -20,7 +20,7 @@ namespace ResourceAssets
     /// Setter casts, so only a ContextInfo instance can be assigned.
     /// </summary>
     [System.Serializable]
-    public class MetaquestDef : ResourceAssetDef<Metaquest>, IPresentableResourceAsset
+    public partial class MetaquestDef : ResourceAssetDef<Metaquest>, IPresentableResourceAsset
     {
         [UnityEngine.SerializeField] public ContextInfo contextInfo;
 
