@@ -23,7 +23,7 @@ namespace ResourceAssets
     }
 
     [System.Serializable]
-    public class AchievementDef : ResourceAssetDef<Achievement>, IPresentableResourceAsset
+    public partial class AchievementDef : ResourceAssetDef<Achievement>, IPresentableResourceAsset
     {
         [UnityEngine.SerializeField] public ContextInfo
             contextInfo;
