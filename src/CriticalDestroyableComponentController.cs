@@ -26,21 +26,21 @@ public class CriticalDestroyableComponentController : MonoBehaviour
 
             //Subscribe to the destroyable's OnDestroyed event
             DestroyableComponent trackedDestroyable = runtimeTrackedDestroyables[i];
-            trackedDestroyable.OnDestroyed.AddListener(() => OnTrackedDestroyableDestroyed(trackedDestroyable));
+            trackedDestroyable.OnKilled += _ => OnTrackedDestroyableDestroyed(trackedDestroyable);
         }
 
         //Register to Ship Killed event
         if (Ship != null)
         {
             //Subscribe to the ship destroyable's OnDestroyed event
-            Ship.OnDestroyed.AddListener(() => {
+            Ship.OnDestroyed += _ => {
                 foreach (DestroyableComponent destroyable in CriticalDestroyableComponents)
                 {
-                    destroyable.Damage(BigNumber.MaxValue);
+                    destroyable.ApplyRawDamage(float.MaxValue, null);
                 }
 
                 Debug.Log("HOST: Critical Destroyable Components destroyed by main ship destruction");
-            });
+            };
         }
         else
             Debug.LogError("HOST: Critical Destroyable Components missing reference to the main ship", gameObject);
@@ -49,7 +49,7 @@ public class CriticalDestroyableComponentController : MonoBehaviour
 
     public void OnDestroy()
     {
-        Ship?.OnDestroyed.RemoveAllListeners();
+        if (Ship != null) Ship.OnDestroyed = null;
     }
 
 	public void OnTrackedDestroyableDestroyed(DestroyableComponent destroyedDestroyable)
@@ -62,7 +62,7 @@ public class CriticalDestroyableComponentController : MonoBehaviour
             //This last destroyable will destroy the whole ship
             foreach(DestroyableComponent destroyable in CriticalDestroyableComponents)
             {
-                destroyable.Damage(BigNumber.MaxValue);
+                destroyable.ApplyRawDamage(float.MaxValue, null);
             }
 
             Debug.Log("HOST: Critical Destroyable Components destroyed by individual destroyable destruction");

@@ -11,19 +11,19 @@ public class PlayerMetricVoidJump : PlayerMetric
 
     public override void OnLoad()
     {
-        ShipAbilities.OnVoidJumpStateChanged += VoidJumpStateChanged;
+        PlayerControlledShip.OnVoidJumpStateChanged += VoidJumpStateChanged;
     }
 
     public override void OnUnload()
     {
-        ShipAbilities.OnVoidJumpStateChanged -= VoidJumpStateChanged;
+        PlayerControlledShip.OnVoidJumpStateChanged -= VoidJumpStateChanged;
     }
 
     public void VoidJumpStateChanged(PlayerControlledShip ship, VoidJumpState newState, VoidJumpState previousState)
     {
-        if (newState == VoidJumpState.Completed)
+        if (newState?.StateKind == VoidJumpState.JUMP_COMPLETE && previousState?.StateKind == VoidJumpStateKind.Arriving)
         {
-            if (PlayerSpaceCraft.Local.ControlledShip.Health.Percentage <= MaxHpFraction)
+            if (PlayerControlledShip.LocalPlayerShip.Damage.Percentage <= MaxHpFraction)
             {
                 AddProgress(1);
             }

@@ -35,7 +35,7 @@ public class SocketRewardsUnlocker : MonoBehaviour
 
         foreach(TagBasedRewards pairing in RewardsList)
         {
-            if (rewardableCarryable.RewardableTags.Contains(pairing.Tag))
+            if (rewardableCarryable.RewardableTags.Contains(pairing.RewardRequiredTag))
             {
                 UnlockRewards(pairing.Rewards.GetAllRewards());
                 break;

@@ -12,7 +12,7 @@ public class TokenReimbursementRewardPool : RewardPool
     /// </summary>
     public RewardModel GetTokenReimbursement()
     {
-        var reimbursement = (int)(ReimbursementAmountPerToken * game.Instance.GetActiveMissionData().NumMissionRun * .25f);
+        var reimbursement = (int)(ReimbursementAmountPerToken * SYSALIN.Game.ClientGame.Current.GetActiveMissionData().NumMissionRun * .25f);
         return new RewardModel(RewardTypes.TOKEN, reimbursement);
     }
 }

@@ -9,7 +9,7 @@ namespace SYSALIN.Game.SpaceObjects
     /// <summary>
     /// Drone that flies as part of a swarm.
     /// </summary>
-    public interface IDrone : ISpaceCraft
+    public partial interface IDrone : ISpaceCraft
     {
         float TargetSpeed { get; set; }
         float CurrentSpeed { get; set; }
