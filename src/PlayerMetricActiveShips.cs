@@ -11,7 +11,7 @@ public class PlayerMetricActiveShips : PlayerMetric
         var sector = PlayerRef.Player?.CachedSector;
         if (sector != null)
         {
-            sector.CsReference.OnOrbitObjectAdded += OnOrbitObjectAdded;
+            sector.SectorOrbitObjectAdded += OnOrbitObjectAdded;
             // Ships already in the sector are counted at load, so every reload adds them again.
             EvaluateCurrentSectorShips();
         }
@@ -23,14 +23,14 @@ public class PlayerMetricActiveShips : PlayerMetric
         // Unsubscribes from the player's current cached sector, which may differ from the sector
         // subscribed at load.
         if(sector != null)
-            sector.CsReference.OnOrbitObjectAdded -= OnOrbitObjectAdded;
+            sector.SectorOrbitObjectAdded -= OnOrbitObjectAdded;
 
     }
 
     public void OnOrbitObjectAdded(GameSessionSector sector, OrbitObject orbitObject)
     {
         // Only orbit objects carrying a Ship component add progress.
-        if (orbitObject.TryGetComponent(out Ship ship))
+        if (orbitObject.TryGetComponent(out SpaceCraft ship))
         {
             CurrentProgress++;
             ProgressUpdated();
@@ -42,7 +42,7 @@ public class PlayerMetricActiveShips : PlayerMetric
         var sector = PlayerRef.Player?.CachedSector;
         if (sector != null)
         {
-            foreach (var orbitObject in sector.CsReference.SectorObjects)
+            foreach (var orbitObject in sector.SpaceObjects)
             {
                 OnOrbitObjectAdded(sector, orbitObject);
             }        

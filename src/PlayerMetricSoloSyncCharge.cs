@@ -10,14 +10,14 @@ public class PlayerMetricSoloSyncCharge : PlayerMetric
     {
         // Only the charge that is current at load time is subscribed. Charges that begin later are
         // never observed.
-        StarSystem.Charge currentCharge = GameSession.CurrentSector.StarSystem.CurrentCrisis.CurrentCharge;
+        StarSystem.Charge currentCharge = SYSALIN.Game.Scenarios.GameSessionSectorManager.Instance.CurrentSector.StarSystem.CurrentCrisis.CurrentCharge;
         if (currentCharge != null)
             currentCharge.OnSyncStatusChanged += OnVoidDriveSyncStatusChanged;
     }
 
     public override void OnUnload()
     {
-        StarSystem.Charge currentCharge = GameSession.CurrentSector.StarSystem.CurrentCrisis.CurrentCharge;
+        StarSystem.Charge currentCharge = SYSALIN.Game.Scenarios.GameSessionSectorManager.Instance.CurrentSector.StarSystem.CurrentCrisis.CurrentCharge;
         if (currentCharge != null)
             currentCharge.OnSyncStatusChanged -= OnVoidDriveSyncStatusChanged;
     }

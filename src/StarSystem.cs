@@ -7,7 +7,7 @@ using UnityEngine;
 /// A star system in the scene: whether it is open to the crew yet, and the ships the AI flies in
 /// it.
 /// </summary>
-public class StarSystem : MonoBehaviour
+public partial class StarSystem : MonoBehaviour
 {
     public StarSystemState Status = new StarSystemState();
 
