@@ -15,14 +15,14 @@ public class PlayerMetricCompleteObjective : PlayerMetric
     public override void OnLoad()
     {
         // Without a scenario at load, no objective events are received.
-        Scenario scenero = Scenario.Instance;
+        CrewGame scenero = CrewGame.Instance;
         if (scenero != null)
             scenero.Session.ObjectiveStateChanged += OnObjectiveStateChanged;
     }
 
     public override void OnUnload()
     {
-        Scenario scenero = Scenario.Instance;
+        CrewGame scenero = CrewGame.Instance;
         if (scenero != null)
             scenero.Session.ObjectiveStateChanged -= OnObjectiveStateChanged;
     }
@@ -30,7 +30,7 @@ public class PlayerMetricCompleteObjective : PlayerMetric
     public void OnObjectiveStateChanged(Objective objective, ObjectiveState state)
     {
         // We don't want objectives of the 0 recursion-level which would be the prime objectives
-        if (state != ObjectiveState.Complete || objective.DepthInTree <= 0)
+        if (state != ObjectiveState.Completed || objective.DepthInTree <= 0)
             return;
 
         // Progress goes up once for each matching entry, so a duplicate entry counts the same
@@ -41,7 +41,7 @@ public class PlayerMetricCompleteObjective : PlayerMetric
             if (!dataRef.TryGetData(out ObjectiveData data))
                 continue;
 
-            if (objective.Data != data)
+            if (objective.Asset != data)
                 continue;
 
             CurrentProgress++;

@@ -23,7 +23,7 @@ namespace Gameplay.Enhancements
     /// Ship upgrade module whose EnhancementState is synced over Photon. Only the owner (or any
     /// client when offline) advances the timed Active, Cooldown and Failure states in Update.
     /// </summary>
-    public class Enhancement : MonoBehaviourPunSync, IDescriptiveModifierSource, IModifierSource, IContextInfoItem, ITaggable
+    public partial class Enhancement : MonoBehaviourPunSync, IDescriptiveModifierSource, IModifierSource, IContextInfoItem, ITaggable
     {
         public const float DEFAULT_DURATION_MUL = 1;
 

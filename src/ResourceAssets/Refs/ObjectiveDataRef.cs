@@ -6,7 +6,7 @@ namespace ResourceAssets
     /// A reference to ObjectiveData asset by its id.
     /// </summary>
     [Serializable]
-    public class ObjectiveDataRef : ResourceAssetRef<ObjectiveDataContainer, SYSALIN.Game.Scenarios.ObjectiveData, ObjectiveDataDef>
+    public partial class ObjectiveDataRef : ResourceAssetRef<ObjectiveDataContainer, SYSALIN.Game.Scenarios.ObjectiveData, ObjectiveDataDef>
     {
     }
 }

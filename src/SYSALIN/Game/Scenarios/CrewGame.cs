@@ -6,7 +6,7 @@ namespace SYSALIN.Game.Scenarios
     /// The crew's game: its session (loadout, sector, objectives, encounters) and how it was
     /// started.
     /// </summary>
-    public class CrewGame
+    public partial class CrewGame
     {
         /// <summary>
         /// The objectives met in the world and the sector each is met in.
@@ -29,7 +29,7 @@ namespace SYSALIN.Game.Scenarios
         /// <summary>
         /// The running session of the crew.
         /// </summary>
-        public class CrewSession
+        public partial class CrewSession
         {
             public PlayerLoadout playerLoadout;
             public readonly SessionProvider.SectorContext ContextSector = new SessionProvider.SectorContext();
