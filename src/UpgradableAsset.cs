@@ -5,7 +5,7 @@ using ResourceAssets;
 /// Serializable struct. An array of asset refs lets one entry hold several upgrade steps.
 /// </summary>
 [Serializable]
-public struct UpgradableAsset
+public partial struct UpgradableAsset
 {
     public ResourceAssetRef[] Assets;
 }

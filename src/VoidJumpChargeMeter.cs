@@ -37,14 +37,14 @@ public partial class VoidJumpChargeMeter : MonoBehaviour
     public void OnDestroy()
     {
         if (_voidJumpSystem)
-            _voidJumpSystem.OnStateChanged -= OnStateChanged;
+            _voidJumpSystem.OnVoidJumpStateEnter -= OnStateChanged;
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void OnStateChanged(VoidJumpState newState)
     {
         // Charging only flashes the diode; any other state clears the slider and label.
-        if (newState==VoidJumpState.Charging)
+        if (newState?.StateKind == VoidJumpStateKind.Engaging)
         {
             if (_useDiode)
                 diodeController.DisplayAndFadeOut();

@@ -7,7 +7,7 @@ namespace ResourceAssets
     /// A serialisable reference to a resource asset by its id, resolved through the containers.
     /// </summary>
     [Serializable]
-    public class ResourceAssetRef
+    public partial class ResourceAssetRef
     {
         [SerializeField] public GUIDUnion guid;
 
