@@ -9,7 +9,7 @@ using UnityEngine;
 /// Base for a seat a player can take over; the Global callbacks run on other clients, the Local
 /// ones on the client that holds the seat.
 /// </summary>
-public abstract class ChairBase : MonoBehaviourPun
+public abstract partial class ChairBase : MonoBehaviourPun
 {
     public HoldClickerInteractable Clicker;
 

@@ -68,9 +68,9 @@ public partial class CoopBuddyStatsSync : MonoBehaviourPun, IPunObservable
         
         InOtherChair.Value = true;
 
-        if (chair is HelmChair)
+        if (chair.ConnectedModule is SYSALIN.Ship.Modules.Helm)
             InHelm.Value = true;
-        else if (chair is TurretControlPanelModule)
+        else if (chair is TurretChair)
             InTurret.Value = true;
         
         UpdateStatus();
@@ -83,10 +83,10 @@ public partial class CoopBuddyStatsSync : MonoBehaviourPun, IPunObservable
         takenChair = null;
         InOtherChair.Value = false;
         
-        if (chair is HelmChair)
+        if (chair.ConnectedModule is SYSALIN.Ship.Modules.Helm)
             InHelm.Value = false;
         
-        if (chair is TurretControlPanelModule)
+        if (chair is TurretChair)
             InTurret.Value = false;
     }
     
@@ -98,7 +98,7 @@ public partial class CoopBuddyStatsSync : MonoBehaviourPun, IPunObservable
 
     public void JetpackStateChanged(Player player, bool arg2)
     {
-        HasJetpack.Value = player.LocalPlayerHasJetpack;
+        HasJetpack.Value = player.HasJetpack;
         UpdateStatus();
     }
 
