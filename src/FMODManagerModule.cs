@@ -114,9 +114,8 @@ public partial class FMODManagerModule : AudioManagerModule
         if (playResult.NextPlayTime > 0)
         {
             // Finished playing.
-            SchedulerManager.Instance.AddEvent(scheduler, playResult.NextPlayTime / pitchUsedForEstimation, 
-                historyEntry.AudioClipEntry.StopPlaying, 
-                historyEntry.AudioClipEntry, gameObject, source, history.Entries, 0, !fmodAudioSourceData.IsPlaying);
+            Opsive.Shared.Game.Scheduler.Schedule(playResult.NextPlayTime / pitchUsedForEstimation, 
+                historyEntry.AudioClipEntry.StopPlaying);
         }
 
         return playResult;
