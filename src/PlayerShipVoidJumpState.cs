@@ -31,11 +31,11 @@ public class PlayerShipVoidJumpState : EventDrivenCondition
     {
         if(!TriggerStaysTrue)
         {
-            RaiseEvent(jumpState == (VoidJumpState)JumpState);
+            RaiseEvent(jumpState?.StateKind == (VoidJumpStateKind)JumpState);
         }
         else
         {
-            RaiseEvent(previousState != (VoidJumpState)JumpState && jumpState == (VoidJumpState)JumpState);
+            RaiseEvent(previousState?.StateKind != (VoidJumpStateKind)JumpState && jumpState?.StateKind == (VoidJumpStateKind)JumpState);
         }
     }
 }

@@ -7,7 +7,7 @@ using UnityEngine;
 namespace SYSALIN.Game.Scenarios.Conditions
 {
     [Serializable]
-    public abstract class EventDrivenCondition : AbstractScenarioClassifierCondition
+    public abstract partial class EventDrivenCondition : AbstractScenarioClassifierCondition
     {
         /// <summary>
         /// Re-declared abstract so each subclass must supply its own subscription.
