@@ -23,18 +23,13 @@ namespace Gameplay.Utilities
 
         public override void OnInitialize()
         {
-            var resourcePanel = PlayerRefs.instance.resourcePanel;
-            // Needs the local orbit object and player refs to exist, so Init must run after they
-            // are set up.
-            var cargoHold = OrbitObject.Local.GetRequiredComponent<CargoHold>();
-            var resourceModule = resourcePanel.GetRequiredComponent<ResourceModule>();
-            resourceModule.Init(cargoHold);
+            // Needs the local player to exist, so Init must run after it is set up.
+            var inventory = SYSALIN.Game.Player.LocalPlayer.Instance.ResourceInventory;
 
-            // The true argument is taken to deliver the current amount at once, so _currentAmount
-            // is set before the first read.
-            _listeners.Add(
-                resourceModule._used[ResourceType].Subscribe(OnResourceChanged, true)
-            );
+            // The current amount is delivered at once, so _currentAmount is set before the first read.
+            inventory.GetResourceInfo(ResourceType).OnInventoryChanged.Subscribe(OnResourceChanged, _listeners);
+            _listeners.Enable();
+            OnResourceChanged(inventory.GetAmount(ResourceType));
         }
 
         public void OnResourceChanged(int newAmount)

@@ -6,7 +6,7 @@ namespace VFX.Weapons
     /// <summary>
     /// Draws laser guide lines out to maxDistance, with nozzle and hit effects.
     /// </summary>
-    public class LaserGuideLine : MonoBehaviour
+    public partial class LaserGuideLine : MonoBehaviour
     {
         [SerializeField]
         public LineRenderer[] lineRenderers;

@@ -26,9 +26,9 @@ namespace Gameplay.NPC.AI
             {
                 laserGuideLine.CurveUpdate();
                 laserGuideLineRoot.gameObject.SetActive(true);
-                laserGuideLine.EndPoint = item.targetPoint;
+                laserGuideLine.EndPoint = Action.Target.Position;
 
-                SmoothLookAt(laserGuideLineRoot, item.Target.Position);
+                SmoothLookAt(laserGuideLineRoot, Action.Target.Position);
             }
             else if (_hasTriggered && Action.IsDone())
             {

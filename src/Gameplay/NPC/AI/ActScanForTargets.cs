@@ -14,7 +14,7 @@ namespace Gameplay.NPC.AI
     /// Keeps a frame counter while a target is held and raises mustUpdate once it reaches
     /// SCAN_FRAME_INTERVAL, which blocks target switching until the action completes.
     /// </summary>
-    public class ActScanForTargets : BaseAction
+    public partial class ActScanForTargets : BaseAction
     {
         public const int SCAN_FRAME_INTERVAL = 30;
         

@@ -49,17 +49,17 @@ namespace Gameplay.NPC.AI {
         public List<int> GetCurrentPhaseAbilitiesIndices() {
             // If the phase is not configured, or configured with no abilities, every module index
             // is used.
-            int currentPhaseIndex = abilitiesSetup.FindIndex(x => x.Phase == PhaseData.CurrentPhase);
-            if (currentPhaseIndex == -1 || abilitiesSetup[currentPhaseIndex].Abilities.Count == 0) {
+            int currentPhaseIndex = abilitiesSetup.FindIndex(x => x.PhaseIndex == PhaseData.CurrentPhase);
+            if (currentPhaseIndex == -1 || abilitiesSetup[currentPhaseIndex].AbilityIndices.Count == 0) {
                 return Enumerable.Range(0, AI.npcShip.ModuleBridge.Modules.Count).ToList();
             }
 
             List<int> abilityIndices = new List<int>();
-            foreach (var ability in abilitiesSetup[currentPhaseIndex].Abilities) {
+            foreach (var ability in abilitiesSetup[currentPhaseIndex].AbilityIndices) {
                 // Configured abilities missing from the ship are skipped, so the result can be
                 // shorter than the setup list or even empty.
                 int abilityIndex = AI.npcShip.ModuleBridge.Modules.FindIndex(x => x is IActivatable activatableModule && 
-                                                                                  activatableModule.AbilityId == ability.AbilityId);
+                                                                                  activatableModule.AbilityId == ability);
                 if (abilityIndex != -1) {
                     abilityIndices.Add(abilityIndex);
                 }

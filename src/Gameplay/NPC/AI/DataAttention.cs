@@ -5,7 +5,7 @@ using Gameplay.Utilities;
 namespace Gameplay.NPC.AI
 {
     [System.Serializable]
-    public class DataAttention : BaseData
+    public partial class DataAttention : BaseData
     {
         /// <summary>
         /// Scan and attention radii, both modifiable.

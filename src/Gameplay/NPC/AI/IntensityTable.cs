@@ -27,7 +27,7 @@ namespace Gameplay.NPC.AI
             }
 
             // An empty Guid never matches a unit and falls back to the default without scanning.
-            if (objectGuid.Guid == Server.Rooms.Guid.Empty)
+            if (objectGuid == GUIDUnion.Empty)
             {
                 return DefaultIntensity;
             }
@@ -39,8 +39,8 @@ namespace Gameplay.NPC.AI
                 var unit = units[i];
 
                 // Both Guid and Type must match. On duplicate entries the first one wins.
-                if (unit.Unit.Guid != objectGuid.Guid ||
-                    unit.Unit.Type != objectGuid.Type)
+                if (unit.OrbitObjectRef.GUID.Guid != objectGuid.Guid ||
+                    unit.OrbitObjectRef.unionType != objectGuid.unionType)
                 {
                     continue;
                 }
