@@ -7,7 +7,7 @@ namespace SYSALIN.Game
     /// The gameplay scene's manager: the local player, whether a menu is open (with its notice),
     /// the UI parent and whether the briefing is still running.
     /// </summary>
-    public class GameplayManager : MonoBehaviour
+    public partial class GameplayManager : MonoBehaviour
     {
         /// <summary>
         /// How hard the game is played.

@@ -12,7 +12,7 @@ using UnityEngine.Serialization;
 
 namespace Gameplay.NPC.AI
 {
-    public class ActFindTargets : BaseAction
+    public partial class ActFindTargets : BaseAction
     {
         [SerializeReference] public TargetFindingMethod TargetFindingMethod;
         [NonSerialized] public List<OrbitObject> Targets;

@@ -3,13 +3,14 @@ using Photon.Pun;
 using UnityEngine;
 using SYSALIN.Space;
 using SYSALIN.Ship;
+using SYSALIN.Game;
 
 namespace Gameplay.NPC.AI {
   /// <summary>
   /// Moves the ship around an orbit point tied to Target; the path data supplies the steering
   /// instructions that run alongside the towards-target instruction.
   /// </summary>
-  public class ActOrbitTarget : ActBaseMove {
+  public partial class ActOrbitTarget : ActBaseMove {
 
     public OrbitObject Target;
     public Vector3 OrbitCenter;
@@ -73,13 +74,13 @@ namespace Gameplay.NPC.AI {
     public void GenerateNewOrbit() {
       this.OrbitingWSPosition = false;
       Vector3 vToTarget = this.Target.transform.position
-        - this.ai.aiShip.ShipTransform.position;
+        - this.ai.AgentPosition;
       float distanceToTarget = vToTarget.magnitude;
       vToTarget.Normalize();
       // Raycast length is the distance to the target, so only obstacles between the ship and the
       // target count as hits.
       this.OrbitingWSPosition = Physics.Raycast(
-        this.ai.aiShip.ShipTransform.position, vToTarget,
+        this.ai.AgentPosition, vToTarget,
           out RaycastHit targetHit, distanceToTarget,
           GameplayManager.CHARACTER_ENVIRONMENT_LAYER_MASK,
           QueryTriggerInteraction.Ignore

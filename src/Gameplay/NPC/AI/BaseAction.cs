@@ -9,7 +9,7 @@ namespace Gameplay.NPC.AI
     /// through Photon.
     /// </summary>
     [System.Serializable]
-    public abstract class BaseAction : IPunSplitSerialize
+    public abstract partial class BaseAction : IPunSplitSerialize
     {
         /// <summary>
         /// Runtime only; position of this action, so it can be matched up again across clients.

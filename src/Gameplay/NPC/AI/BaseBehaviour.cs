@@ -8,7 +8,7 @@ namespace Gameplay.NPC.AI
     /// A high-level NPC state whose actions run under it; owner state is synced to all players.
     /// </summary>
     [System.Serializable]
-    public abstract class BaseBehaviour : IPunSplitSerialize
+    public abstract partial class BaseBehaviour : IPunSplitSerialize
     {
         /// <summary>
         /// Runtime only; filled at run time rather than saved with the asset.

@@ -24,7 +24,7 @@ namespace Gameplay.NPC.AI {
 
 		public override void Tick() {
 			base.Tick();
-			var timeNow = World.Instance.SceneManager.State.Timestamp;
+			var timeNow = DeterministicTickRate.ElapsedTimeMilliseconds;
 			// previousIntervalModule is passed by ref, so the action can track interval state
 			// across ticks. It starts at -1.
 			if(findTargetsAction.TryExecuteActionWithInterval(timeNow, TargetFindingIntervalMs, ref previousIntervalModule)) {

@@ -1,0 +1,31 @@
+using System.Collections.Generic;
+using SYSALIN.Space;
+
+namespace Gameplay.NPC.AI
+{
+    public partial class NpcAI
+    {
+        /// <summary>
+        /// Offers every live object the craft's targeting knows of to the target listeners:
+        /// first as a possible attack target, then as something worth investigating.
+        /// </summary>
+        public void ScanForTargetsToAttack()
+        {
+            var craft = SpaceCraft;
+            if (craft == null || craft.Targeting == null)
+            {
+                return;
+            }
+
+            foreach (var target in new List<OrbitObject>(craft.Targeting.Targets))
+            {
+                if (target == null || target == craft || target.IsDead)
+                {
+                    continue;
+                }
+                OnTargetEngaged?.Invoke(target);
+                OnTargetInvestigating?.Invoke(target);
+            }
+        }
+    }
+}
