@@ -18,7 +18,7 @@ using Random = UnityEngine.Random;
 namespace Gameplay.NPC.AI
 {
     [Serializable]
-    public class ActAttack : BaseAction
+    public partial class ActAttack : BaseAction
     {
         public NpcShooter Shooter;
         public OrbitObject Target;

@@ -5,7 +5,7 @@ namespace Gameplay.NPC.AI
     /// NpcAI passes it to the behaviours through HandleSignal.
     /// </summary>
     [System.Serializable]
-    public abstract class BaseSignal
+    public abstract partial class BaseSignal
     {
     }
 }
