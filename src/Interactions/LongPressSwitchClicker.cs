@@ -60,7 +60,7 @@ namespace Interactions
     /// </summary>
     public override void Start()
     {
-      Activated += OnChange;
+      onSwitched.AddListener(OnChange);
       ValueCommited += OnSwitched;
       ClickStarted += ExternalStart;
       ClickEnded += ExternalEnd;

@@ -15,18 +15,18 @@ namespace Gameplay.SpacePlatforms
         /// <summary>
         /// What diode state to use when the associated var is ON.
         /// </summary>
-        [SerializeField] public DiodeSetting.ColorState switchedOnColor = DiodeSetting.ColorState.Blue;
-        [SerializeField] public DiodeSetting.AnimState switchedOnAnimation = DiodeSetting.AnimState.AllOnDynamic;
+        [SerializeField] public DiodeSetting.ColorState switchedOnColor = DiodeSetting.ColorState.Positive;
+        [SerializeField] public DiodeSetting.AnimState switchedOnAnimation = DiodeSetting.AnimState.Constant;
         /// <summary>
         /// What diode state to use when the associated var is OFF.
         /// </summary>
-        [SerializeField] public DiodeSetting.ColorState switchedOffColor = DiodeSetting.ColorState.Red;
-        [SerializeField] public DiodeSetting.AnimState switchedOffAnimation = DiodeSetting.AnimState.IdleBlinkFade;
+        [SerializeField] public DiodeSetting.ColorState switchedOffColor = DiodeSetting.ColorState.Negative;
+        [SerializeField] public DiodeSetting.AnimState switchedOffAnimation = DiodeSetting.AnimState.SlowBlink;
         /// <summary>
         /// What diode state to use when the associated var is BLOCKED.
         /// </summary>
-        [SerializeField] public DiodeSetting.ColorState unavailableColor = DiodeSetting.ColorState.Off;
-        [SerializeField] public DiodeSetting.AnimState unavailableAnimation = DiodeSetting.AnimState.IdleAllOff;
+        [SerializeField] public DiodeSetting.ColorState unavailableColor = DiodeSetting.ColorState.PowerOff;
+        [SerializeField] public DiodeSetting.AnimState unavailableAnimation = DiodeSetting.AnimState.Constant;
         /// <summary>
         /// All diodes controlled by the same observedValue.
         /// </summary>

@@ -28,16 +28,16 @@ namespace Gameplay.SpacePlatforms
                 {
                     if (currentActiveDiodeIndex >= 0 && currentActiveDiodeIndex < targetDiodes.Count)
                     {
-                        targetDiodes[currentActiveDiodeIndex].SetColor(DiodeSetting.ColorState.Off);
-                        targetDiodes[currentActiveDiodeIndex].SetAnimation(DiodeSetting.AnimState.IdleAllOff);
+                        targetDiodes[currentActiveDiodeIndex].SetColor(DiodeSetting.ColorState.PowerOff);
+                        targetDiodes[currentActiveDiodeIndex].SetAnimation(DiodeSetting.AnimState.Constant);
                     }
                 }
             
                 // Activate the new diode if within range
                 if (value >= 0 && value < targetDiodes.Count)
                 {
-                    targetDiodes[value].SetColor(DiodeSetting.ColorState.Blue);
-                    targetDiodes[value].SetAnimation(DiodeSetting.AnimState.AllOnDynamic);
+                    targetDiodes[value].SetColor(DiodeSetting.ColorState.Positive);
+                    targetDiodes[value].SetAnimation(DiodeSetting.AnimState.Constant);
                     currentActiveDiodeIndex = value;
                 }
                 else if (value >= targetDiodes.Count)
@@ -50,8 +50,8 @@ namespace Gameplay.SpacePlatforms
             {
                 foreach (Diode d in targetDiodes)
                 {
-                    d.SetAnimation(DiodeSetting.AnimState.IdleAllOff);
-                    d.SetColor(negativeWhenBlocked ? DiodeSetting.ColorState.Red : DiodeSetting.ColorState.Off);
+                    d.SetAnimation(DiodeSetting.AnimState.Constant);
+                    d.SetColor(negativeWhenBlocked ? DiodeSetting.ColorState.Negative : DiodeSetting.ColorState.PowerOff);
                 }
             }
         }
@@ -64,8 +64,8 @@ namespace Gameplay.SpacePlatforms
         {
             foreach (Diode d in targetDiodes)
             {
-                d.SetAnimation(DiodeSetting.AnimState.IdleAllOff);
-                d.SetColor(negativeWhenBlocked ? DiodeSetting.ColorState.Red : DiodeSetting.ColorState.Off);
+                d.SetAnimation(DiodeSetting.AnimState.Constant);
+                d.SetColor(negativeWhenBlocked ? DiodeSetting.ColorState.Negative : DiodeSetting.ColorState.PowerOff);
             }
         }
     }

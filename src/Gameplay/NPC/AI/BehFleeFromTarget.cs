@@ -56,7 +56,7 @@ namespace Gameplay.NPC.AI
 			// A non-positive setting falls back to 500 for the max and 1.5× the ship's orbit
 			// radius for the min.
 			var maximumFleeDistance = MaximumFleeDistance > 0 ? MaximumFleeDistance : 500;
-			var minFleeDistance = CloseByDistance > 0 ? CloseByDistance : (float)(ai.agentAsNpcShip.ShipOrbitObjectData.OrbitRadius * 1.5);
+			var minFleeDistance = CloseByDistance > 0 ? CloseByDistance : (float)(ai.OrbitObject.OrbitRadius * 1.5);
 
 			// Task jitter shifts the distance bands and every modifier range by the same amount.
 			var difference = (_ai.Task as NPCTaskFlee)?.distanceToFleeJitter ?? 0;
