@@ -11,7 +11,7 @@ namespace Gameplay.Power
     /// <summary>
     ///     Breaker which can be separately connected to a PowerSource and let it control the Breaker.
     /// </summary>
-    public class PowerBreaker : MonoBehaviourPun
+    public partial class PowerBreaker : MonoBehaviourPun
     {
         #region Static Methods
 

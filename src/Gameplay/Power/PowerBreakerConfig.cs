@@ -5,7 +5,7 @@ using UnityEngine;
 namespace Gameplay.Power
 {
     [CreateAssetMenu(fileName ="PowerBreakerConfig" , menuName ="ScriptableObjects/Power Breaker Config")]
-    public class PowerBreakerConfig : ScriptableObject
+    public partial class PowerBreakerConfig : ScriptableObject
     {
         /// <summary>
         /// Default break window runs from 60 up to 150.

@@ -38,7 +38,7 @@ namespace Gameplay.Utilities
     }
 
     [Serializable]
-    public class ModifiableFloat : ModifiablePrimitive<float, FloatModifier>
+    public partial class ModifiableFloat : ModifiablePrimitive<float, FloatModifier>
     {
         /// <summary>
         /// How enabled modifiers combine with the base: added to it, or multiplying it.
