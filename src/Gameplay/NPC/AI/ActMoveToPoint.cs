@@ -26,12 +26,18 @@ namespace Gameplay.NPC.AI
         }
 
         /// <summary>
-        /// Runs one step of the move; false once the point is reached and the move has stopped.
+        /// Runs one step of the move; false once the point is reached and the move has stopped,
+        /// which is announced through NpcAI.OnFinishedTravelling.
         /// </summary>
         public bool ExecuteBehaviour()
         {
             Tick();
-            return !IsDone();
+            if (IsDone())
+            {
+                NpcAI.NotifyFinishedTravelling();
+                return false;
+            }
+            return true;
         }
 
         /// <summary>

@@ -6,7 +6,8 @@ namespace Gameplay.NPC.AI
     {
         /// <summary>
         /// Runs one step of orbiting the target; a new target (or one without an orbit yet) gets
-        /// a fresh orbit first. False once there is nothing left to orbit.
+        /// a fresh orbit first. False once there is nothing left to orbit, which is announced
+        /// through NpcAI.OnFinishedOrbiting.
         /// </summary>
         public bool ExecuteBehaviour(OrbitObject target)
         {
@@ -23,7 +24,12 @@ namespace Gameplay.NPC.AI
             }
 
             Tick();
-            return !IsDone();
+            if (IsDone())
+            {
+                NpcAI.NotifyFinishedOrbiting();
+                return false;
+            }
+            return true;
         }
     }
 }

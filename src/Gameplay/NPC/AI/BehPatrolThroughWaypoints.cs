@@ -215,7 +215,7 @@ namespace Gameplay.NPC.AI {
 		public void LookForAndAddNewWaypoints() {
 
 			//Scan for objects of the given waypoint type - if we find new ones, add them to unvisited waypoints
-			IReadOnlyList<ContentObject> availableWaypoints = World.Instance.ContentManager.GetObjectsOfType(waypointObjectType);
+			IReadOnlyList<OrbitObject> availableWaypoints = UnityEngine.Object.FindObjectsOfType<OrbitObject>().Where(o => waypointObjectType != null && waypointObjectType.Matches(o)).ToList();
 			foreach (var obj in availableWaypoints) {
 
 				if(obj is OrbitObject) {
