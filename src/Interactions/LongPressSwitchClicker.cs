@@ -11,7 +11,7 @@ namespace Interactions
   /// Hold-to-activate switch. Progress runs from 0 to 1 and drives the animator and audio
   /// listeners.
   /// </summary>
-  public class LongPressSwitchClicker : SwitchClicker
+  public partial class LongPressSwitchClicker : SwitchClicker
   {
     [SerializeField] public float _holdTime = 1.0f;
     /// <summary>

@@ -110,16 +110,16 @@ namespace Gameplay.NPC.AI
                 {
                     var targetOrigin = Target.Physics.Position;
 
-                    var lookOutDir = ai.View.transform.forward;
-                    var lookOutUp = ai.View.transform.up;
+                    var lookOutDir = ai.MyAgent.forward;
+                    var lookOutUp = ai.MyAgent.up;
 
                     // Builds an orthonormal basis from the view so the target's position and
                     // relative velocity can be expressed in the shooter's local frame.
                     var right = Vector3.Cross(lookOutUp, lookOutDir).normalized;
                     var top = Vector3.Cross(lookOutDir, right).normalized;
 
-                    var localTarget = targetOrigin - shooter.Master.Position;
-                    var localTargetVelocity =  Target.Physics.Velocity - shooter.Master.Physics.Velocity;
+                    var localTarget = targetOrigin - shooter.OrbitObject.Position;
+                    var localTargetVelocity =  Target.Physics.Velocity - shooter.OrbitObject.Physics.Velocity;
 
                     var x = Vector3.Dot(localTarget, right);
                     var y = Vector3.Dot(localTarget, top);
@@ -133,7 +133,7 @@ namespace Gameplay.NPC.AI
                     var z1 = Vector3.Dot(localTargetVelocity, lookOutDir);
                     var localTargetDir = new Vector3(x1, y1, z1);
 
-                    var localChasingProjectileVelocityDir = (localTarget - shooter.Master.Position).normalized;
+                    var localChasingProjectileVelocityDir = (localTarget - shooter.OrbitObject.Position).normalized;
                     // The projectile prefab must be a RealtimeProjectile or a
                     // DirectionalProjectile; anything else throws here.
                     var localChasingProjectileVelocityLength = weapon.Projectile.Component is RealtimeProjectile chasingProjectile ? chasingProjectile.speed : (weapon.Projectile.Component as DirectionalProjectile).speed;
