@@ -14,7 +14,7 @@ namespace Gameplay.TacticalTargeting {
     /// Hold-to-scan: pressing on a scannable marker starts a timed scan, and releasing after the
     /// timer finishes it.
     /// </summary>
-    public class TacticalScan : InputActionAbility, IRequiresActivationSource {
+    public partial class TacticalScan : InputActionAbility, IRequiresActivationSource {
         
         public ScanComponent scanComponent;
         public bool success;
@@ -115,7 +115,7 @@ namespace Gameplay.TacticalTargeting {
             if (scanning && ScanDone()) {
                 // Succesfull scan
                 
-                scanTarget.AssociatedOrbitObject.IsScanned = true;
+                scanComponent.ScanObject(scanTarget.AssociatedOrbitObject);
                 SFXManager.PlaySoundOneShot(ScanSuccesReference);
             }
         }
