@@ -35,19 +35,19 @@ namespace Gameplay.Power
         {
             // The component holding the member is loaded before SingleMember is read. Otherwise
             // the handler would not be hooked.
-            targetMember.Path.GetMemberBeforeTargetMember(this).ComponentLoad();
+            targetMember.RetrieveAttribute();
 
-            if(targetMember.SingleMember != null)
+            if(targetMember.Value != null)
             {
-                targetMember.SingleMember.OnChangeValidation += ValidateTurnOn;
+                targetMember.Value.OnChangeValidation += ValidateTurnOn;
             }
         }
 
         public void OnDestroy()
         {
-            if (targetMember.SingleMember != null)
+            if (targetMember.Value != null)
             {
-                targetMember.SingleMember.OnChangeValidation -= ValidateTurnOn;
+                targetMember.Value.OnChangeValidation -= ValidateTurnOn;
             }
         }
 
