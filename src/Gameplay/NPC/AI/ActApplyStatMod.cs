@@ -15,7 +15,7 @@ namespace Gameplay.NPC.AI
     /// Applies EffectMods to Target while it stays within EffectRange of this craft, and removes
     /// them when it leaves.
     /// </summary>
-    public class ActApplyStatMod : BaseAction, IDescriptiveModifierSource
+    public partial class ActApplyStatMod : BaseAction, IDescriptiveModifierSource
     {
         public List<StatMod> EffectMods;
         public float EffectRange;

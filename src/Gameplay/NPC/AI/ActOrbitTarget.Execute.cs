@@ -31,5 +31,21 @@ namespace Gameplay.NPC.AI
             }
             return true;
         }
+
+        /// <summary>
+        /// True while the position lies within the orbit's reach of the target: the path's
+        /// leeway, or 1.3 times the target's orbit radius before an orbit is laid.
+        /// </summary>
+        public bool IsInOrbitRange(UnityEngine.Vector3 position, OrbitObject target)
+        {
+            if (target == null)
+            {
+                return false;
+            }
+            float reach = orbitingPathData != null && orbitingPathData.PathLeeway > 0f
+                ? orbitingPathData.PathLeeway
+                : target.orbitRadius * 1.3f;
+            return UnityEngine.Vector3.Distance(position, target.Position) <= reach;
+        }
     }
 }

@@ -6,5 +6,10 @@ namespace Gameplay.NPC.AI
         /// The AI that runs this behaviour (the same as ai).
         /// </summary>
         public NpcAI _ai => ai;
+
+        /// <summary>
+        /// The transform of the AI that runs this behaviour.
+        /// </summary>
+        public UnityEngine.Transform transform => ai != null ? ai.transform : null;
     }
 }
