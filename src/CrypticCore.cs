@@ -13,7 +13,7 @@ using UnityEngine.Rendering;
 using UnityEngine.UI;
 using Random = UnityEngine.Random;
 
-public abstract class CrypticCore : MonoBehaviour, IAbilityActivator, IStatCollectionHolder, ITaggable
+public abstract partial class CrypticCore : MonoBehaviour, IAbilityActivator, IStatCollectionHolder, ITaggable
 {
     public static int FrameStopped;
 

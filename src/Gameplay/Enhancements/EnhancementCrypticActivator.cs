@@ -34,7 +34,7 @@ namespace Gameplay.Enhancements
             _enhancement.Register(this, OnStateChanged, nameof(_enhancement.CurrentState));
             EventHandler.RegisterEvent<bool>(gameObject, "OnPowerChanged", OnPowerChanged);
             cryptic.OnFail += OnCrypticFail;
-            cryptic.OnSucceed += OnCrypticSuccess;
+            cryptic.OnSuccess += OnCrypticSuccess;
             crypticClicker.OnClicked += OnClicked;
         }
 
@@ -48,14 +48,14 @@ namespace Gameplay.Enhancements
             cryptic.Enabled = !state.HasFlag(EnhancementState.Inactive) &&
                               !state.HasFlag(EnhancementState.Cooldown);
 
-            if (state.HasFlag(EnhancementState.Failure) || state.HasFlag(EnhancementState.Cooldown))
+            if (state.HasFlag(EnhancementState.Failed) || state.HasFlag(EnhancementState.Cooldown))
             {
                 cryptic.Fail();
             }
             else if (state.HasFlag(EnhancementState.Active))
             {
                 Debug.Log("CrypticControl Called Success");
-                cryptic.Succeed();
+                cryptic.Success();
             }
         }
 
@@ -67,7 +67,7 @@ namespace Gameplay.Enhancements
             // not request Failure again.
             if (cryptic.Enabled)
             {
-                _enhancement.RequestStateChange(EnhancementState.Failure, 0f);
+                _enhancement.RequestStateChange(EnhancementState.Failed, 0f);
             }
         }
 
@@ -91,10 +91,10 @@ namespace Gameplay.Enhancements
                 cryptic.Reset();
                 // Applies Failure locally with no telemetry, then requests Inactive through the
                 // owner path, which takes ownership and logs the change.
-                _enhancement.SetState(EnhancementState.Failure, 0f,1f);
+                _enhancement.SetState(EnhancementState.Failed, 0f,1f);
                 _enhancement.RequestStateChange(EnhancementState.Inactive, 0f);
             }
-            else if(_enhancement.CurrentState.Value.HasFlag(EnhancementState.Failure))
+            else if(_enhancement.CurrentState.Value.HasFlag(EnhancementState.Failed))
             {
                 cryptic.Reset();
             }
