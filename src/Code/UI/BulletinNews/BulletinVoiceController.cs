@@ -14,7 +14,7 @@ namespace Code.UI.BulletinNews
     /// Plays one spoken news line through FMOD and raises EndedCallback when the FMOD event
     /// instance is destroyed.
     /// </summary>
-    public class BulletinVoiceController : MonoBehaviour
+    public partial class BulletinVoiceController : MonoBehaviour
     {
         [EventRef(MigrateTo = nameof(voiceEventReference))]
         [SerializeField] public string voiceEventName;

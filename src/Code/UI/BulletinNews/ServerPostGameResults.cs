@@ -1,0 +1,27 @@
+namespace SYSALIN.Client
+{
+    /// <summary>
+    /// The post-game results that the server sent: its response, whose Result holds the game's
+    /// results.
+    /// </summary>
+    public class ServerPostGameResults
+    {
+        public ServerPostGameResponse _result;
+    }
+
+    /// <summary>
+    /// The server's post-game response.
+    /// </summary>
+    public class ServerPostGameResponse
+    {
+        public ServerPostGameData Result;
+    }
+
+    /// <summary>
+    /// What the server's post-game response carries.
+    /// </summary>
+    public class ServerPostGameData
+    {
+        public GameResults _gameResults;
+    }
+}
