@@ -1,4 +1,3 @@
-using SYSALIN.Client.Player.Input;
 using SYSALIN.Client.Ship.Modules;
 using SYSALIN.Client.Ship.Modules.Mediators;
 using SYSALIN.Ship;
@@ -63,7 +62,7 @@ namespace SYSALIN.Client.Player.HUD
             base.Start();
 
             // Subscribing happens in Start, after Awake has resolved terminalModule.
-            listeners.SubscribeTo<(TerminalModuleMediator, bool)>(ref Terminal.OnTerminalModuleToggled, OnTerminalModuleToggle);
+            listeners.SubscribeTo<(TerminalModuleMediator, bool)>(ref Terminal.OnTerminalModuleToggled, toggle => OnTerminalModuleToggle(toggle.Item1, toggle.Item2));
             listeners.SubscribeTo<bool>(ref Terminal.OnPowerStateChanged, OnPowerStateChange);
         }
 
