@@ -1,4 +1,5 @@
 using System;
+using Gameplay.CompositeWeapons;
 using UnityEngine;
 
 namespace SYSALIN.Client.Player.HUD

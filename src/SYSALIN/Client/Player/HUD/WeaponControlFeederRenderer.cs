@@ -6,7 +6,7 @@ namespace SYSALIN.Client.Player.HUD
 	/// <summary>
 	/// Holds one group object per feeder style and the matching feeder component for each.
 	/// </summary>
-	public class WeaponControlFeederRenderer : MonoBehaviour
+	public partial class WeaponControlFeederRenderer : MonoBehaviour
 	{
 		[Header("Refs")]
 		[SerializeField]
