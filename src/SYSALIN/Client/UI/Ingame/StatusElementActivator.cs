@@ -31,7 +31,7 @@ namespace SYSALIN.Client.UI.Ingame
             // a Profile; otherwise the authored state is kept.
             if (!isDefaultOn)
                 return;
-            var player = GameManager.LocalPlayer;
+            var player = GameManager.Instance.LocalPlayer;
             if (player != null)
             {
                 if(player.Profile == null)
@@ -43,7 +43,7 @@ namespace SYSALIN.Client.UI.Ingame
         public void OnHUDElementActivationStatusChanged(SYSALIN.Game.Player.Player player, int id, bool shouldShow)
         {
             // Per-player toggles apply only when they are for the local player.
-            if (id == (int)this.elementId && player == GameManager.LocalPlayer)
+            if (id == (int)this.elementId && player == GameManager.Instance.LocalPlayer)
                 this.gameObject.SetActive(shouldShow);
         }
 
