@@ -48,7 +48,7 @@ namespace SYSALIN.Client.Ship.Interactions
                 PowerDrain.powerUse = 3;
             }
 
-            PowerDrain.onPowerUpdate += PowerStatusChange;
+            PowerDrain.PowerStateChanged += PowerStatusChange;
         }
 
         public void PowerStatusChange(bool isOn)
@@ -60,7 +60,7 @@ namespace SYSALIN.Client.Ship.Interactions
         {
             if (PowerDrain != null)
             {
-                PowerDrain.onPowerUpdate -= PowerStatusChange;
+                PowerDrain.PowerStateChanged -= PowerStatusChange;
             }
         }
 
