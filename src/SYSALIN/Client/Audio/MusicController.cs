@@ -78,7 +78,7 @@ namespace SYSALIN.Client.Audio
 
 			//CurrentGameClient.Entity.GameLoopStateMachine shouldn't be used here because of the pregame start issue.
 			//Need to wait till game is done being loaded to tap into the state changed. 
-			GameLoopStateMachineController.OnLocalGameStateChanged += OnLocalGameStateChanged;
+			LocalGameState.Instance.OnLocalGameStateChanged += OnLocalGameStateChanged;
 			Objective.OnObjectiveStateChanged += OnObjectiveStateChanged;
 		}
 
@@ -86,18 +86,18 @@ namespace SYSALIN.Client.Audio
 		{
 			if (oldState != null && newState != null)
 			{
-				if (newState.DisplayName != null && newState.DisplayName == "Lobby")
+				if (newState.StateName != null && newState.StateName == "Lobby")
 				{
 					StopMusic(TallyScreenNegative);
 					StopMusic(TallyScreenPositive);
 				}
-				else if (newState.DisplayName != null && newState.DisplayName == "Post Game")
+				else if (newState.StateName != null && newState.StateName == "Post Game")
 				{
-					if (CurrentGameClient.Entity != null && CurrentGameClient.Entity.GameOutcome != null)
+					if (SYSALIN.Game.ClientGame.Current != null && SYSALIN.Game.ClientGame.Current.GameOutcome != null)
 					{
 						// GameOutcome is checked non-null above, so GetValueOrDefault returns the
 						// real outcome.
-						bool gameOutcome = CurrentGameClient.Entity.GameOutcome.GetValueOrDefault();
+						bool gameOutcome = SYSALIN.Game.ClientGame.Current.GameOutcome.GetValueOrDefault();
 
 						if (gameOutcome == false)
 						{
@@ -132,7 +132,7 @@ namespace SYSALIN.Client.Audio
 
 		public void OnObjectiveStateChanged(Objective objective, ObjectiveState state)
 		{
-			if (state == ObjectiveState.Success)
+			if (state == ObjectiveState.Completed)
 			{
 				StartMusic(TallyScreenPositive);
 				StopMusic(PregameMusic);
