@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace SYSALIN.Client
 {
     /// <summary>
@@ -23,5 +25,10 @@ namespace SYSALIN.Client
     public class ServerPostGameData
     {
         public GameResults _gameResults;
+
+        /// <summary>
+        /// The player's totals over all games.
+        /// </summary>
+        public Dictionary<LootEvent, long> HistoricalData = new Dictionary<LootEvent, long>();
     }
 }

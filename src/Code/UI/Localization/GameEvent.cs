@@ -1,0 +1,11 @@
+namespace SYSALIN.Client
+{
+    /// <summary>
+    /// Game events that count towards unlocks.
+    /// </summary>
+    public enum GameEvent
+    {
+        PointsScored,
+        TotalSquandFevers
+    }
+}

@@ -1,0 +1,11 @@
+namespace SYSALIN.Client
+{
+    /// <summary>
+    /// Totals kept over all of a player's games, as the server's post-game history reports them.
+    /// </summary>
+    public enum LootEvent
+    {
+        TotalGameScores,
+        TotalSquandFeversCompleted
+    }
+}
