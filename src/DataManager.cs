@@ -4,7 +4,7 @@ using Gameplay.SpacePlatforms;
 /// <summary>
 /// Looks up the space platforms of the session by the id the players are connected with.
 /// </summary>
-public class DataManager
+public partial class DataManager
 {
     public static readonly DataManager Instance = new DataManager();
 
