@@ -1,3 +1,4 @@
+using Gameplay.CompositeWeapons;
 using UnityEngine;
 
 namespace SYSALIN.Client.Player.HUD
