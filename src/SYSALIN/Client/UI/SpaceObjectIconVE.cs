@@ -1,15 +1,12 @@
 using UnityEngine;
 using UnityEngine.UIElements;
-using static SYSALIN.Client.Controls.DpadInput;
 using static SYSALIN.Client.UI.Terminals.TacticalMap.MapIconConfig;
 using SYSALIN.Game.Scenarios;
 using UnityEngine.Scripting;
-using static SYSALIN.Client.UI.Terminals.TacticalMap.TacticalMapController;
 using UnityEngine.TextCore.Text;
 using Newtonsoft.Json.Linq;
 using SYSALIN.Client.Player;
 using static SYSALIN.Client.UI.Terminals.TacticalMap.OrbitObjectCategory;
-using static SYSALIN.Client.CGSystemUtils;
 using SYSALIN.Client.UI.Terminals.TacticalMap;
 
 namespace SYSALIN.Client.UI
@@ -33,8 +30,8 @@ namespace SYSALIN.Client.UI
         public void UpdateIcons(MapIconConfig config)
         {
             // A config with no sprite yields a null texture, clearing this layer's image.
-            _fillIcon.style.backgroundImage = config.FillImage?.texture;
-            _fillIcon.style.unityBackgroundImageTintColor = config.FillImageColor;
+            _fillIcon.style.backgroundImage = config.fillSprite?.texture;
+            _fillIcon.style.unityBackgroundImageTintColor = config.fillColor;
             _fillIcon.style.bottom = config.OffsetFill.y;
             _fillIcon.style.left = config.OffsetFill.x;
             _fillIcon.style.paddingBottom = 0f;
@@ -44,8 +41,8 @@ namespace SYSALIN.Client.UI
             _fillIcon.style.height = config.SizeFill.y;
             _fillIcon.style.width = config.SizeFill.x;
 
-            _detailIcon.style.backgroundImage = config.DetailImage?.texture;
-            _detailIcon.style.unityBackgroundImageTintColor = config.DetailColor;
+            _detailIcon.style.backgroundImage = config.detailSprite?.texture;
+            _detailIcon.style.unityBackgroundImageTintColor = config.detailColor;
             _detailIcon.style.bottom = config.OffsetDetail.y;
             _detailIcon.style.left = config.OffsetDetail.x;
             _detailIcon.style.paddingLeft = 0f;
@@ -57,7 +54,7 @@ namespace SYSALIN.Client.UI
 
             // Unlike the other two layers, the outline's tint is never set here, so it keeps
             // whatever tint it already has.
-            _outlineIcon.style.backgroundImage = config.OutlineImage?.texture;
+            _outlineIcon.style.backgroundImage = config.outlineSprite?.texture;
             _outlineIcon.style.bottom = config.OffsetOutline.y;
             _outlineIcon.style.left = config.OffsetOutline.x;
             _outlineIcon.style.paddingBottom = 0f;

@@ -5,7 +5,7 @@ namespace SYSALIN.Client.UI.Terminals.TacticalMap
     /// <summary>
     /// Three layers: fill, outline and detail. Each one is drawn only when its show flag is set.
     /// </summary>
-    public class MapIconConfig
+    public partial class MapIconConfig
     {
         public bool showFill;
         public Sprite fillSprite;
