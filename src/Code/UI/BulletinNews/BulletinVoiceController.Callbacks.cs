@@ -6,7 +6,8 @@ namespace Code.UI.BulletinNews
     public partial class BulletinVoiceController
     {
         /// <summary>
-        /// Callbacks handed out by name through GetCallback, run when a line's sound starts.
+        /// Callbacks handed out by name through GetCallback, run with the voice key once a line
+        /// has ended.
         /// </summary>
         public readonly Dictionary<string, Action<string>> _namedCallbacks = new Dictionary<string, Action<string>>();
 
@@ -23,18 +24,24 @@ namespace Code.UI.BulletinNews
             return name;
         }
 
+        /// <summary>
+        /// Plays the line with nothing to run when it ends.
+        /// </summary>
         public void Play(string voiceKey)
         {
+            EndedCallback = null;
             PlaySpeakerEvent(voiceKey, _ => { }, false);
         }
 
         /// <summary>
-        /// Plays the line and runs the callback registered under callbackName when it starts.
+        /// Plays the line and runs the callback registered under callbackName, with the voice
+        /// key, when the line ends.
         /// </summary>
         public void Play(string voiceKey, string callbackName)
         {
             _namedCallbacks.TryGetValue(callbackName, out var callback);
-            PlaySpeakerEvent(voiceKey, key => callback?.Invoke(key), false);
+            EndedCallback = () => callback?.Invoke(voiceKey);
+            PlaySpeakerEvent(voiceKey, _ => { }, false);
         }
     }
 }
