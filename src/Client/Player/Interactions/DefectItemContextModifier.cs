@@ -47,7 +47,7 @@ namespace Client.Player.Interactions
             if (this.useFirstModifierAsIcon && defect?.Modifiers?.Length > 0 && defect.Modifiers[0] != null
                 && defect.Modifiers[0].TryGetSocketedItemIcon(out var icon))
             {
-                c.Icon = icon.texture;
+                c.Icon = icon;
             }
             c.Header = defect.DefectName;
             c.Subtitle = defect.DefectDescription;
