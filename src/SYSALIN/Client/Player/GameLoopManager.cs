@@ -1,15 +1,15 @@
 using System;
 
+/// <summary>
+/// What the game loop tells the client about the running game.
+/// </summary>
+public static partial class GameLoopManager
+{
+    public static readonly SYSALIN.Client.GameInformation GameInformation = new SYSALIN.Client.GameInformation();
+}
+
 namespace SYSALIN.Client
 {
-    /// <summary>
-    /// What the game loop tells the client about the running game.
-    /// </summary>
-    public static class GameLoopManager
-    {
-        public static readonly GameInformation GameInformation = new GameInformation();
-    }
-
     /// <summary>
     /// The running game's time multiplier: how much faster than normal the game runs.
     /// </summary>
