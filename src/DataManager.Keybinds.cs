@@ -1,9 +1,9 @@
-using SYSALIN.Client.Player.Input;
+using SYSALIN.Game;
 
 public partial class DataManager
 {
     /// <summary>
-    /// The keys bound to debug commands.
+    /// The keys bound to debug commands: the debug command table in use.
     /// </summary>
-    public static readonly DebugKeybinds Keybinds = new DebugKeybinds();
+    public static DebugCommandTable Keybinds => DebugCommandTable.Current;
 }

@@ -8,7 +8,7 @@ namespace SYSALIN.Game
     #region DEBUG COMMAND STRUCTURE
 
     [System.Serializable]
-    public struct DebugCommand
+    public partial struct DebugCommand
     {
         public Key key;
         public string command;
@@ -27,7 +27,7 @@ namespace SYSALIN.Game
     /// player prefs under "DebugKeyBind:" plus the key name.
     /// </summary>
     [CreateAssetMenu(fileName = "DebugCommandTable", menuName = "CG/Data Tables/DebugCommandTable")]
-    public class DebugCommandTable : DataTable<DebugCommandTable>
+    public partial class DebugCommandTable : DataTable<DebugCommandTable>
     {
         public const string DEBUG_KEY_BIND_PREF = "DebugKeyBind:";
 

@@ -2,6 +2,7 @@ using System.Runtime.CompilerServices;
 using SYSALIN.Client.Player.Interactions;
 using UnityEngine;
 using IngameDebugConsole;
+using SYSALIN.Game;
 using UnityEngine.InputSystem;
 using UnityEngine.InputSystem.Controls;
 
