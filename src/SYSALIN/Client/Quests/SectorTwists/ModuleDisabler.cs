@@ -34,7 +34,7 @@ namespace SYSALIN.Client.Quests.SectorTwists
             // type.
             var moduleParent = moduleTarget.GetValue<GameObject>().transform;
             var modules = moduleParent.GetComponentsInChildren<CellModule>();
-            PlayerShip playerShip = SYSALIN.Game.Player.LocalPlayer.GameInstance.ActiveShip;
+            var playerShip = SYSALIN.Game.Player.LocalPlayer.GameInstance.ActiveShip;
             foreach (var module in modules) 
             {
                 module.DeactivateFromShip(playerShip);
@@ -47,7 +47,7 @@ namespace SYSALIN.Client.Quests.SectorTwists
             // what DeactivateAllModulesOfType took away.
             var moduleParent = moduleTarget.GetValue<GameObject>().transform;
             var modules = moduleParent.GetComponentsInChildren<CellModule>();
-            PlayerShip playerShip = SYSALIN.Game.Player.LocalPlayer.GameInstance.ActiveShip;
+            var playerShip = SYSALIN.Game.Player.LocalPlayer.GameInstance.ActiveShip;
             foreach (var module in modules)
             {
                 module.ApplyEffectToShip(playerShip);
