@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Code.UI.Localization;
 
 namespace SYSALIN.Client
 {

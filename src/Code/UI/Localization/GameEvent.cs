@@ -1,4 +1,4 @@
-namespace SYSALIN.Client
+namespace Code.UI.Localization
 {
     /// <summary>
     /// Game events that count towards unlocks.

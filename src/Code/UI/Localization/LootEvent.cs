@@ -1,4 +1,4 @@
-namespace SYSALIN.Client
+namespace Code.UI.Localization
 {
     /// <summary>
     /// Totals kept over all of a player's games, as the server's post-game history reports them.

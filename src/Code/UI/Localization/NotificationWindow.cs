@@ -1,4 +1,4 @@
-namespace SYSALIN.Client
+namespace Code.UI.Localization
 {
     /// <summary>
     /// The notification window's event names.

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace SYSALIN.Client
+namespace Code.UI.Localization
 {
     /// <summary>
     /// The loot events that unlock once a game event reaches a required value, one per game event.

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using TMPro;
 
-namespace SYSALIN.Client
+namespace Code.UI.Localization
 {
     /// <summary>
     /// Replaces placeholder tags in a text component.
