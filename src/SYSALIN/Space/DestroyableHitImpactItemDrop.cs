@@ -20,7 +20,7 @@ namespace SYSALIN.Space
                 for (int i = 0; i < itemsToDropOnHit.Count; i++)
                 {
                     var def = itemsToDropOnHit[i];
-                    var itemDef = def.GetResource() as ItemDef;
+                    var itemDef = def.GetAsset() as ItemDef;
                     Assert.IsNotNull(itemDef);
                     inventory.TrySpawnItem(itemDef, DestroyableComponent.CentralPosition,
                         Quaternion.LookRotation(DestroyableComponent.CentralPosition));

@@ -20,7 +20,7 @@ namespace SYSALIN.Space
                 for (int i = 0; i < spawnItems.Count; i++)
                 {
                     var def = spawnItems[i];
-                    var itemDef = def.GetResource() as ItemDef;
+                    var itemDef = def.GetAsset() as ItemDef;
                     Assert.IsNotNull(itemDef);
                     inventory.TrySpawnItem(itemDef, destroyableComponent.CentralPosition, Quaternion.LookRotation(destroyableComponent.CentralPosition));
                 }

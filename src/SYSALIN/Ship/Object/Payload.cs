@@ -283,7 +283,7 @@ namespace SYSALIN.Ship.Object
                 case PayloadState.Triggered:
                     // The owner triggers at once and broadcasts; other clients wait
                     // delayedTriggerMs first.
-                    if (awaitingOwnershipChange && Owner == PhotonNetwork.LocalPlayer)
+                    if (awaitingOwnershipChange && photonView.Owner == PhotonNetwork.LocalPlayer)
                     {
                         awaitingOwnershipChange = false;
 
