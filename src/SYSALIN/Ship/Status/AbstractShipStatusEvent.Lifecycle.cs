@@ -22,6 +22,7 @@ namespace SYSALIN.Ship.Status
         public virtual void OnInitialize(ShipStatusNotificationController controller)
         {
             shipStatusNotificationController = controller;
+            _shipStatus = controller != null ? controller.GetComponentInParent<ShipStatus>() : null;
         }
 
         /// <summary>

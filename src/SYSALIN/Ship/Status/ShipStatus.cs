@@ -6,7 +6,7 @@ using UnityEngine;
 /// The status a ship shows its crew: the cruising mode it is in, none while it flies by hand.
 /// One sits on each ship's object; the last one woken is the instance the game asks about.
 /// </summary>
-public class ShipStatus : MonoBehaviour
+public partial class ShipStatus : MonoBehaviour
 {
     /// <summary>
     /// Lets a status event through at most once per its maxFrequency seconds.

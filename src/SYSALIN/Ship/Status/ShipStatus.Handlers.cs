@@ -1,0 +1,69 @@
+using System;
+using SYSALIN.Client;
+using SYSALIN.Network;
+using SYSALIN.Ship.Hull;
+using SYSALIN.Ship.Status;
+
+/// <summary>
+/// The ship's happenings that status events listen to, passed on from the view and model buses
+/// while the status is enabled.
+/// </summary>
+public partial class ShipStatus : IGravityScoopHandlers, INearSunOrbitHandlers, IRadiationPulseOrbitHandlers, IDoorEventHandlers
+{
+    public event Action ScoopFull;
+    public event Action UnloadedSalvageItem;
+    public event Action ArrivedAtSun;
+    public event Action<int> NearSunTemperatureWarning;
+    public event Action<bool> ArrivedAtRadiation;
+    public event Action<bool> RadiationBuildupWarning;
+    public event Action<AbstractDoor> DoorOpened;
+    public event Action<AbstractDoor> DoorClosed;
+
+    public readonly AutoUnsubscribeCollection _busListeners = new AutoUnsubscribeCollection();
+    public bool _listeningToBuses;
+
+    public void OnEnable()
+    {
+        ListenToBuses();
+    }
+
+    public void Start()
+    {
+        // The buses may wake after this status; a second try once every Awake has run.
+        ListenToBuses();
+    }
+
+    public void OnDisable()
+    {
+        _busListeners.UnsubscribeAll();
+        _listeningToBuses = false;
+    }
+
+    /// <summary>
+    /// Subscribes to the buses once both exist; does nothing while already listening.
+    /// </summary>
+    public void ListenToBuses()
+    {
+        if (_listeningToBuses)
+        {
+            return;
+        }
+
+        var vb = ViewEventBus.Instance;
+        var mb = FindObjectOfType<ModelEventBus>();
+        if (vb == null || mb == null)
+        {
+            return;
+        }
+
+        _listeningToBuses = true;
+        vb.OnGravityScoopFull?.Subscribe(() => ScoopFull?.Invoke(), _busListeners);
+        vb.OnGravityScoopItemRetrieved?.Subscribe(() => UnloadedSalvageItem?.Invoke(), _busListeners);
+        vb.OnNearSunArrivalWarning?.Subscribe(() => ArrivedAtSun?.Invoke(), _busListeners);
+        vb.OnNearSunTemperatureWarning?.Subscribe(index => NearSunTemperatureWarning?.Invoke(index), _busListeners);
+        vb.OnRadiationPulseArrivalWarning?.Subscribe(() => ArrivedAtRadiation?.Invoke(true), _busListeners);
+        vb.OnRadiationPulseArrivalBuildup?.Subscribe(() => RadiationBuildupWarning?.Invoke(true), _busListeners);
+        mb.OnDoorOpened?.Subscribe(door => DoorOpened?.Invoke(door), _busListeners);
+        mb.OnDoorClosed?.Subscribe(door => DoorClosed?.Invoke(door), _busListeners);
+    }
+}
