@@ -25,6 +25,14 @@ namespace SYSALIN.Ship.Status
         public ShipStatus shipStatus => _shipStatus != null ? _shipStatus : ShipStatus.Instance;
 
         /// <summary>
+        /// The player ship this event's status sits on, else the local player's ship.
+        /// </summary>
+        public SYSALIN.Space.PlayerControlledShip OwnShip =>
+            shipStatus != null && shipStatus.OwnerShipController != null
+                ? shipStatus.OwnerShipController
+                : SYSALIN.Space.PlayerControlledShip.LocalPlayerShip;
+
+        /// <summary>
         /// The object whose change was checked last.
         /// </summary>
         [NonSerialized] public UnityEngine.Object lastCheckedObject;

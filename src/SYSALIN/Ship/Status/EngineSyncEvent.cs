@@ -17,7 +17,7 @@ namespace SYSALIN.Ship.Status
             // Only the first active void drive is watched; if none is active the trigger never
             // fires.
             _voidDriveModule = shipStatus.Cells.Modules.PowerDrainAdjustedModules.
-                GetModulesOfType<VoidDriveModule>(ModuleState.Active).FirstOrDefault();
+                GetModulesOfType<VoidDriveModule>(ModuleState.On).FirstOrDefault();
             
             if (!CG_Client.IsIndividualClient)
                 _voidDriveModule?.Subscribe(this, mb, OnImpulseSyncChanged);

@@ -18,9 +18,8 @@ namespace SYSALIN.Ship.Status
         public override void Setup(ModelEventBus mb, ViewEventBus vb)
         {
             base.Setup(mb, vb);
-            // The handler is registered for the helm flight console command, not on either event
-            // bus, so both buses go unused here.
-            StandardMessageHandler.SetPlug<ImpulseJumpOutcome, Player>(ConsoleCommand.HELM_FLIGHT, OnHelmFlightMessage);
+            // The helm flight message arrives on the model bus's helm flight channel.
+            mb.OnHelmFlightMessage.Listen(OnHelmFlightMessage, _listeners);
         }
 
         public void OnHelmFlightMessage(Player p, ImpulseJumpOutcome h)

@@ -1,0 +1,12 @@
+using SYSALIN.Space;
+
+/// <summary>
+/// The ship a status belongs to.
+/// </summary>
+public partial class ShipStatus
+{
+    /// <summary>
+    /// The player-controlled ship this status sits on; null on any other ship.
+    /// </summary>
+    public PlayerControlledShip OwnerShipController => GetComponentInParent<PlayerControlledShip>();
+}
