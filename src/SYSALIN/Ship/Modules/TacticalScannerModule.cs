@@ -29,16 +29,16 @@ namespace SYSALIN.Ship.Modules
             EventHandler.RegisterEvent(gameObject, EventNames.c_CharacterA_OnUseOnNetwork_C_CarryableObject,
                 (Opsive.Shared.Game.Character character, CarryableObject carryableObject) =>
                 {
-                    if (!IsServer() || (carryableObject as IRaycastCarryable)?._raycastIgnore == true)
+                    if (!SYSALIN.Client.CG_Client.IsServer || (carryableObject as IRaycastCarryable)?._raycastIgnore == true)
                         return;
 
-                    if (!(IsServer() && _powered))
+                    if (!(SYSALIN.Client.CG_Client.IsServer && IsPowered))
                     {
                         return;
                     }
 
-                    DisableModule();
-                    Invoke(nameof(EnableModule), ScanSweepCooldownDuration);
+                    TurnOff();
+                    Invoke(nameof(TurnOn), ScanSweepCooldownDuration);
 
                     ScanSweepOnNetwork();
                 });
