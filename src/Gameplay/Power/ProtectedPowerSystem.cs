@@ -14,7 +14,7 @@ namespace Gameplay.Power
     /// Breakers heat while switched on, trip above 1, cool back to 0 and switch themselves on
     /// again. Their combined temperature sets the PowerOverLoad hazard level of the platform.
     /// </summary>
-    public class ProtectedPowerSystem : PowerSystem, IModifierSource, IOnPhotonViewOwnerChange
+    public partial class ProtectedPowerSystem : PowerSystem, IModifierSource, IOnPhotonViewOwnerChange
     {
         /// <summary>
         /// Both thresholds are compared against TotalTemp(). Status is 0 below 0.33, 1 from 0.33

@@ -13,7 +13,7 @@ namespace SYSALIN.Ship.Status
         public ProtectedPowerSystem _protectedPowerSystem;
         public bool _lastPowerState;
 
-        public static PlayerControlledShip PlayerShip => CoreLink.Instance.PlayerControlledShip;
+        public static PlayerControlledShip PlayerShip => PlayerControlledShip.LocalPlayerShip;
         
         public override void Setup(ModelEventBus mb, ViewEventBus vb)
         {
@@ -22,7 +22,7 @@ namespace SYSALIN.Ship.Status
             // breaker system.
             if (triggerEvent is TriggerEvent.OnPowerShutdown)
             {
-                PlayerShip.ControlledPowerSystem.OnPowerDrainChanged += OnPowerDrainChanged;
+                PlayerShip.ControlledPowerSystem.OnPowerDrawsChanged += OnPowerDrainChanged;
                 _lastPowerState = true;
                 return;
             }
@@ -36,12 +36,12 @@ namespace SYSALIN.Ship.Status
             if (_protectedPowerSystem is null) return;
 
             if (triggerEvent is TriggerEvent.PowerBreakerTripped)
-                _protectedPowerSystem.OnSystemForcedShutdown(SystemForcedShutdown);
+                _protectedPowerSystem.OnSystemForcedShutdown?.AddListener(SystemForcedShutdown);
             if (triggerEvent is TriggerEvent.LastPowerBreakerTripped)
                 _protectedPowerSystem.OnLastBreakerTrip(SystemForcedShutdown);
             // A breaker flip-down fires in both breaker modes, on top of the mode's own shutdown
             // callback.
-            _protectedPowerSystem.OnBreakerTriggered(BreakerFlipDown);
+            _protectedPowerSystem.OnBreakerFlipDown?.AddListener(BreakerFlipDown);
         }
 
         public void BreakerFlipDown()
@@ -58,7 +58,7 @@ namespace SYSALIN.Ship.Status
             _protectedPowerSystem?.RemoveListeners();
             
             if (triggerEvent is TriggerEvent.OnPowerShutdown)
-                PlayerShip.ControlledPowerSystem.OnPowerDrainChanged -= OnPowerDrainChanged;
+                PlayerShip.ControlledPowerSystem.OnPowerDrawsChanged -= OnPowerDrainChanged;
         }
 
         public void OnPowerDrainChanged()
