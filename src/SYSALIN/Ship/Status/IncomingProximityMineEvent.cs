@@ -14,12 +14,8 @@ namespace SYSALIN.Ship.Status
         public override void Setup(ModelEventBus mb, ViewEventBus vb)
         {
             base.Setup(mb, vb);
-            // Both branches subscribe on the local player ship, which must already exist when
-            // Setup runs.
-            if (CG_Client.IsIndividualClient)
-                PlayerControlledShip.LocalPlayerShip.Subscribe("", vb.PassThroughEvent<IProximityMine>(OnProximityMineTargetPlayership));
-            else
-                PlayerControlledShip.LocalPlayerShip.Subscribe("", mb.PassThroughEvent<IProximityMine>(OnProximityMineTargetPlayership));
+            // Mines that target the player ship arrive on the model bus's channel.
+            mb.OnProximityMineTargetPlayership.Listen(OnProximityMineTargetPlayership, _listeners);
         }
 
         public void OnProximityMineTargetPlayership(IProximityMine mine)

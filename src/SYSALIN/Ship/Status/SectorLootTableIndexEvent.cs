@@ -22,15 +22,15 @@ namespace SYSALIN.Ship.Status
             
             if (!CG_Client.IsIndividualClient)
             {
-                mb.Connect<PlayerControlledShip>(PlayerControlledShip.LocalPlayerShip.ControlledVoidJumpSystem.JumpComplete, PlayerShipArrivedToSector);
-                // The loot count event is static and is subscribed again on each Setup, so
-                // repeated setups add another handler.
-                ProSectorLootTable.RemainingItemCountChanged += OnRemainingLootChanged;
+                PlayerControlledShip.LocalPlayerShip.ControlledVoidJumpSystem.OnSectorEnter += _ => PlayerShipArrivedToSector(PlayerControlledShip.LocalPlayerShip);
+                // The remaining loot count arrives on the model bus; the sector arrival comes from
+                // the ship's jump system and is subscribed again on each Setup.
+                mb.OnRemainingSectorLoot.Listen(OnRemainingLootChanged, _listeners);
                 return;
             }
             
-            vb.Connect<PlayerControlledShip>(PlayerControlledShip.LocalPlayerShip.ControlledVoidJumpSystem.JumpComplete, PlayerShipArrivedToSector);
-            ProSectorLootTable.RemainingItemCountChanged += OnRemainingLootChanged;
+            PlayerControlledShip.LocalPlayerShip.ControlledVoidJumpSystem.OnSectorEnter += _ => PlayerShipArrivedToSector(PlayerControlledShip.LocalPlayerShip);
+            mb.OnRemainingSectorLoot.Listen(OnRemainingLootChanged, _listeners);
         }
 
         public void PlayerShipArrivedToSector(PlayerControlledShip playerShip)
