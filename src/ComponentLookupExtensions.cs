@@ -6,7 +6,7 @@ using UnityEngine;
 /// Finding components and children around an object: on it, above it, below it, or either way;
 /// by name, and the object's path in its hierarchy.
 /// </summary>
-public static class ComponentLookupExtensions
+public static partial class ComponentLookupExtensions
 {
     /// <summary>
     /// The component on the object (or, with includeChildren, on it or below it), handed out.

@@ -20,7 +20,7 @@ namespace SYSALIN
     /// Base for networked scene objects; each one needs a PhotonView on the same GameObject,
     /// otherwise this component removes itself in Awake.
     /// </summary>
-    public abstract class AbstractCloneStarObject : MonoBehaviourPun, IPunObservable, ICloneStarObject, ISelfReferencingResourceAsset, IStoresExtraData, IContextInfoItem
+    public abstract partial class AbstractCloneStarObject : MonoBehaviourPun, IPunObservable, ICloneStarObject, ISelfReferencingResourceAsset, IStoresExtraData, IContextInfoItem
     {
         public readonly AutoUnsubscribeCollection listeners = new AutoUnsubscribeCollection();
         /// <summary>

@@ -7,7 +7,7 @@ namespace SYSALIN.Game
     /// The multiplayer side of the session as the scenario criteria read it: whether the game is in
     /// a room and which difficulty modifiers the room runs with.
     /// </summary>
-    public class MultiplayerManager
+    public partial class MultiplayerManager
     {
         public static MultiplayerManager Instance { get; } = new MultiplayerManager();
 

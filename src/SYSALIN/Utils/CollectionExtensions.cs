@@ -8,7 +8,7 @@ using UnityEngine;
 using Random = UnityEngine.Random;
 
 namespace SYSALIN.Utils {
-	public static class CollectionExtensions {
+	public static partial class CollectionExtensions {
 		public static readonly System.Random shuffleRng = new System.Random();
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

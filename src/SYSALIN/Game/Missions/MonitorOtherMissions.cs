@@ -61,7 +61,7 @@ namespace SYSALIN.Game.Missions
 				if (endedMission.Asset == missionObservance.MissionData)
 				{
 					// Mirror its state if it fits our needs
-					if (missionObservance.MirroredStates.HasFlag(result.Flags))
+					if (result.ToFlags() != 0 && missionObservance.MirroredStates.HasFlag(result.ToFlags()))
 					{
 						IsComplete = true;
 					}

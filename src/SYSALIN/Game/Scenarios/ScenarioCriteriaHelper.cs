@@ -5,6 +5,8 @@ using DG.Tweening;
 using Photon.Pun;
 using Photon.Realtime;
 using SYSALIN.Client.UserData;
+using SYSALIN.Utils;
+using CollectionExtensions = SYSALIN.Utils.CollectionExtensions;
 
 namespace SYSALIN.Game.Scenarios
 {
