@@ -3,8 +3,6 @@ using SYSALIN.Client.UserData;
 
 namespace SYSALIN.Game
 {
-    using Player = Photon.Realtime.Player;
-
     /// <summary>
     /// The room's players as the scenario criteria read them: the local player's rank and skills,
     /// the other players' ranks and mutators, and the players the room holds.
@@ -24,7 +22,7 @@ namespace SYSALIN.Game
         /// <summary>
         /// Each other player's skills by nickname: skill to the players that have it.
         /// </summary>
-        public readonly Dictionary<string, Dictionary<GUIDUnion, List<Player>>> PlayerMutators = new Dictionary<string, Dictionary<GUIDUnion, List<Player>>>();
+        public readonly Dictionary<string, Dictionary<GUIDUnion, List<Photon.Realtime.Player>>> PlayerMutators = new Dictionary<string, Dictionary<GUIDUnion, List<Photon.Realtime.Player>>>();
 
         public RoomPlayerLifecycle PlayerLifecycleManager { get; } = new RoomPlayerLifecycle();
 
@@ -66,7 +64,7 @@ namespace SYSALIN.Game
         /// </summary>
         public class SkillRegistry
         {
-            public readonly Dictionary<GUIDUnion, List<Player>> Dictionary = new Dictionary<GUIDUnion, List<Player>>();
+            public readonly Dictionary<GUIDUnion, List<Photon.Realtime.Player>> Dictionary = new Dictionary<GUIDUnion, List<Photon.Realtime.Player>>();
         }
 
         /// <summary>
@@ -74,7 +72,7 @@ namespace SYSALIN.Game
         /// </summary>
         public class RoomPlayerLifecycle
         {
-            public readonly List<Player> RoomPlayers = new List<Player>();
+            public readonly List<Photon.Realtime.Player> RoomPlayers = new List<Photon.Realtime.Player>();
 
             public QuestResult QuestResultFlagsCritical;
         }

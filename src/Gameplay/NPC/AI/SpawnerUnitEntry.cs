@@ -133,7 +133,7 @@ namespace Gameplay.NPC.AI
     /// entry.
     /// </summary>
     [System.Serializable]
-    public class SpawnerUnitEntry : UnitEntry
+    public partial class SpawnerUnitEntry : UnitEntry
     {
         /// <summary>
         /// chosen ones will be limited in the SpawnerUnitPlanner

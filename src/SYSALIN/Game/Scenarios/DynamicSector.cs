@@ -14,7 +14,7 @@ namespace SYSALIN.Game.Scenarios
     /// Chooses a sector either by a fixed reference (Specific) or by an index (Dynamic).
     /// </summary>
     [Serializable]
-    public class DynamicSector
+    public partial class DynamicSector
     {
         [Serializable]
         public enum Mode

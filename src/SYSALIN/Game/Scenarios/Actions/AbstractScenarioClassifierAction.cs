@@ -10,7 +10,7 @@ namespace SYSALIN.Game.Scenarios.Actions
 	/// logs.
 	/// </summary>
 	[Serializable]
-	public abstract class AbstractScenarioClassifierAction : IClassifierLogic
+	public abstract partial class AbstractScenarioClassifierAction : IClassifierLogic
 	{
 		[HideInInspector] public ClassifierData classifierOwner;
 

@@ -30,7 +30,7 @@ namespace SYSALIN.Game.Scenarios.Actions
 					spawner.Enable();
 				}
 
-				spawner.AddSpawnerUnitProfile(UnitsEntryToSpawn);
+				spawner.AddSpawnerUnitEntry(UnitsEntryToSpawn);
 			}
 	
 		}

@@ -1,6 +1,7 @@
 using System;
 using SYSALIN.Client.Utils;
 using ResourceAssets;
+using Gameplay.NPC.AI;
 using UnityEngine;
 using Gameplay.Utilities;
 using System.Runtime.CompilerServices;
@@ -33,17 +34,17 @@ namespace SYSALIN.Game.Scenarios.Actions
 				switch (SelectedOperation)
 				{
 					case Operation.Set:
-						result = Intensity.FinalValue;
+						result = Intensity.Value;
 						break;
-					case Operation.Increment:
-						result += Intensity.FinalValue;
+					case Operation.Add:
+						result += Intensity.Value;
 						break;
-					case Operation.Decrement:
-						result -= Intensity.FinalValue;
+					case Operation.Subtract:
+						result -= Intensity.Value;
 						break;
 				}
 
-				spawner.SpawnerIntensity = result;
+				spawner.SetTargetIntensity(result);
 			}
 		}
 	}

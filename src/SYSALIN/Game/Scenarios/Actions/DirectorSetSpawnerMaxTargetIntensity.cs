@@ -1,6 +1,7 @@
 using System;
 using SYSALIN.Client.Utils;
 using ResourceAssets;
+using Gameplay.NPC.AI;
 using UnityEngine;
 using System.Runtime.CompilerServices;
 using Gameplay.Utilities;
@@ -33,17 +34,17 @@ namespace SYSALIN.Game.Scenarios.Actions
 				switch (SelectedOperation)
 				{
 					case Operation.Set:
-						result = MaxTargetIntensity.FinalValue;
+						result = MaxTargetIntensity.Value;
 						break;
-					case Operation.Increment:
-						result += MaxTargetIntensity.FinalValue;
+					case Operation.Add:
+						result += MaxTargetIntensity.Value;
 						break;
-					case Operation.Decrement:
-						result -= MaxTargetIntensity.FinalValue;
+					case Operation.Subtract:
+						result -= MaxTargetIntensity.Value;
 						break;
 				}
 
-				spawner.SpawnerMaxTargetIntensity = result;
+				spawner.SetMaxTargetIntensity(result);
 			}
 		}
 	}

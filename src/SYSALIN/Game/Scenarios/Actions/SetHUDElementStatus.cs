@@ -22,7 +22,7 @@ namespace SYSALIN.Game.Scenarios.Actions
             // the all-elements pass below then covers every category again.
             GameScenarioManager.Instance.UI
                 .MainHUD
-                .ToggleHUDElementActivationState(elementCategory,status);
+                .ToggleHUDElementActivation(elementCategory,status);
 
             ChangeAllHUDElementStatuses();
             if (!setAllElements)
@@ -53,7 +53,7 @@ namespace SYSALIN.Game.Scenarios.Actions
 
         public void ChangeHUDElementActivationState(int element)
         {
-            GameScenarioManager.Instance.UI.MainHUD.ToggleHUDElementActivationState((EHUDElement)element, status);
+            GameScenarioManager.Instance.UI.MainHUD.ToggleHUDElementActivation((EHUDElement)element, status);
         }
     }
 }
