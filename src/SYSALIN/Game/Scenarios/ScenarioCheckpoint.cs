@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using SYSALIN.Game.Scenarios.Actions;
+using SYSALIN.Game.Scenarios.Conditions;
 
 namespace SYSALIN.Game.Scenarios
 {
@@ -11,7 +11,7 @@ namespace SYSALIN.Game.Scenarios
     {
         public string Name;
 
-        public SectorSelectionMode LocalSectorMode;
+        public SectorPropertyMode LocalSectorMode;
 
         public readonly List<GameSessionSector> Sectors = new List<GameSessionSector>();
 
