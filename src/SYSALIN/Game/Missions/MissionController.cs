@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using SYSALIN.Ship.Hull;
 using SYSALIN.Space;
 
@@ -22,17 +23,34 @@ namespace SYSALIN.Game.Missions
         /// </summary>
         public event Action<Mission, MissionResult> MissionEnded;
 
+        private readonly HashSet<Mission> followedMissions = new HashSet<Mission>();
+
         public MissionController()
         {
             Mission.OnMissionStart += OnMissionStarted;
+
+            // Missions already running when the controller is first reached are followed too.
+            if (MissionManager.Instance != null && MissionManager.Instance.ActiveMissions != null)
+            {
+                foreach (Mission mission in MissionManager.Instance.ActiveMissions)
+                {
+                    OnMissionStarted(mission);
+                }
+            }
         }
 
         private void OnMissionStarted(Mission mission)
         {
+            if (mission == null || !followedMissions.Add(mission))
+            {
+                return;
+            }
+
             Action<MissionResult> onEnded = null;
             onEnded = result =>
             {
                 mission.missionEnded -= onEnded;
+                followedMissions.Remove(mission);
                 MissionEnded?.Invoke(mission, result);
             };
             mission.missionEnded += onEnded;

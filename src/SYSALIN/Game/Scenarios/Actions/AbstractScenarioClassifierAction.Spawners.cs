@@ -11,7 +11,7 @@ namespace SYSALIN.Game.Scenarios.Actions
         /// </summary>
         public IEnumerable<Spawner> GetAllSpawners(ScriptableObjectRef identifier)
         {
-            if (identifier == null)
+            if (identifier == null || identifier.IsNoneOrNull)
             {
                 yield break;
             }
