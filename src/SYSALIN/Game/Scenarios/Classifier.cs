@@ -276,7 +276,7 @@ namespace SYSALIN.Game.Scenarios
         /// Typed access over object values. Get throws KeyNotFoundException for a missing key and
         /// InvalidCastException for a wrong type; a null stored for a value type also throws.
         /// </summary>
-        public class ClassifierContext : Dictionary<ClassifierContextParameter, System.Object>
+        public partial class ClassifierContext : Dictionary<ClassifierContextParameter, System.Object>
         {
             public ClassifierContext()
             {

@@ -1,0 +1,30 @@
+using System.Collections.Generic;
+using SYSALIN.Space.Worlds;
+
+namespace SYSALIN.Galaxy
+{
+    /// <summary>
+    /// The universe's sectors as the scenario actions pick among them.
+    /// </summary>
+    public class GalaxyController
+    {
+        public static GalaxyController Instance { get; } = new GalaxyController();
+
+        /// <summary>
+        /// One of the sectors the world has registered, picked at random; null while there is none.
+        /// </summary>
+        public GameSessionSector GetRandomSectorFromExistingSectorsInUniverse()
+        {
+            var sectors = new List<GameSessionSector>();
+            foreach (GameSessionSector sector in OrbitManager.Instance.Sectors.Values)
+            {
+                if (sector != null)
+                {
+                    sectors.Add(sector);
+                }
+            }
+
+            return sectors.Count == 0 ? null : sectors[UnityEngine.Random.Range(0, sectors.Count)];
+        }
+    }
+}

@@ -1,0 +1,44 @@
+using System;
+using System.Collections.Generic;
+
+namespace SYSALIN.Game.Scenarios
+{
+    /// <summary>
+    /// The objective states the scenario actions set, kept apart for each trigger (the environment
+    /// id that set them), and a notice whenever one changes.
+    /// </summary>
+    public static class ObjectiveManager
+    {
+        private static readonly Dictionary<(int, ObjectiveData), ObjectiveState> states = new Dictionary<(int, ObjectiveData), ObjectiveState>();
+
+        /// <summary>
+        /// Raised with the environment id, the objective and its new state.
+        /// </summary>
+        public static event Action<int, ObjectiveData, ObjectiveState> ObjectiveStateChanged;
+
+        public static void SetObjectiveState(int environmentId, ObjectiveData objective, ObjectiveState state, Classifier.ClassifierContext context)
+        {
+            if (objective == null)
+            {
+                return;
+            }
+
+            var key = (environmentId, objective);
+            if (states.TryGetValue(key, out ObjectiveState current) && current == state)
+            {
+                return;
+            }
+
+            states[key] = state;
+            ObjectiveStateChanged?.Invoke(environmentId, objective, state);
+        }
+
+        /// <summary>
+        /// The state last set for the objective under this environment id; false when none was.
+        /// </summary>
+        public static bool TryGetObjectiveState(int environmentId, ObjectiveData objective, out ObjectiveState state)
+        {
+            return states.TryGetValue((environmentId, objective), out state);
+        }
+    }
+}
