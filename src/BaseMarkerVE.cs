@@ -7,7 +7,7 @@ using UnityEngine.UIElements;
 /// Base for screen markers. Visibility is tracked twice: as IsVisible and as the hidden class on
 /// the marker container.
 /// </summary>
-public abstract class BaseMarkerVE : StateVE
+public abstract partial class BaseMarkerVE : StateVE
 {
     public abstract Vector3 WorldPos { get; }
     public const string MARKER_PLAYER_HOVER = "marker-player-hovered";

@@ -5,7 +5,7 @@ using UnityEngine;
 /// <summary>
 /// Basic interface that all settings should implement.
 /// </summary>
-public interface ISetting
+public partial interface ISetting
 {
     /// <summary>
     /// Resets, mementos and comparisons for one setting.

@@ -8,7 +8,7 @@ using Serializer = Sirenix.Serialization.Serializer;
 /// Serializable so the setting can be stored with the rest of the settings.
 /// </summary>
 [Serializable]
-public class IntSetting : ClampedSetting<int>
+public partial class IntSetting : ClampedSetting<int>
 {
     public IntSetting(int defaultValue = default, int min = default, int max = default, bool useDefaultValue = false)
         : base(defaultValue, min, max, useDefaultValue)

@@ -87,7 +87,7 @@ public abstract partial class Setting<T> : ISetting
 }
 
 [Serializable]
-public abstract class ClampedSetting<T> : Setting<T>
+public abstract partial class ClampedSetting<T> : Setting<T>
 {
     public T max;
 

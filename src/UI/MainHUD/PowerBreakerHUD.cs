@@ -32,7 +32,7 @@ namespace UI.MainHUD
         {
             // The element id is overwritten with on or off, so selectors can target the state by
             // id.
-            breakerVe.id = isOn ? "on" : "off";
+            breakerVe.name = isOn ? "on" : "off";
             
             if (isOn)
             {

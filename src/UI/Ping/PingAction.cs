@@ -4,7 +4,7 @@ using UnityEngine;
 namespace UI.Ping
 {
     [CreateAssetMenu(fileName = "PingAction", menuName = "ScriptableObjects/PingAction")]
-    public class PingAction : ScriptableObject
+    public partial class PingAction : ScriptableObject, WheelItem
     {
         public PingDefinition PingDef;
 

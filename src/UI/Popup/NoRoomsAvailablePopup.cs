@@ -23,7 +23,7 @@ namespace UI.Popup
             regionSelection = new RegionDropdown();
             confirm.AddManipulator(new Clickable(Confirmed));
 
-            doc.rootVisualElement.Q<BoxContainerVE>("Dropdown").container.Add(regionSelection);
+            doc.rootVisualElement.Q<BoxContainerVE>("Dropdown").container.Add(regionSelection.dropdown);
         }
         
         public void OnDestroy()

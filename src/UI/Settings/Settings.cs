@@ -46,7 +46,7 @@ namespace UI.Settings
             {
                 if (x.settingName == settingName)
                 {
-                    x.panel.EnableInClassList(SettingEntryVE.SETTINGS_ENTRY_HIDDEN, !visible);
+                    x.EnableInClassList(SettingEntryVE.SETTINGS_ENTRY_HIDDEN, !visible);
                 }
             });
         }

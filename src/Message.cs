@@ -1,0 +1,18 @@
+using System;
+
+/// <summary>
+/// A message passed up to whoever handles its kind: the kind is a marker type (Message_ShowCursor,
+/// ...) and the data is what the sender hands along, often the sender itself.
+/// </summary>
+public class Message
+{
+    public Type messageType;
+    public object data;
+}
+
+/// <summary>
+/// Asks for the mouse cursor to be shown for the sender (an IShowCursorSource) in the data.
+/// </summary>
+public class Message_ShowCursor
+{
+}
