@@ -4,7 +4,7 @@ using UI.ObjectMarker;
 namespace UI.Ping
 {
     [Serializable]
-    public class MarkerCoupling
+    public partial class MarkerCoupling
     {
         /// <summary>
         /// Pairs one affiliation with the ping definition used for it.

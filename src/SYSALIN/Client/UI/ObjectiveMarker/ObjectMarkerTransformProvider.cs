@@ -5,7 +5,7 @@ namespace SYSALIN.Client.UI.ObjectiveMarker
     /// <summary>
     /// Exposes the serialized target read-only. It is null when unassigned.
     /// </summary>
-    public class ObjectMarkerTransformProvider : MonoBehaviour
+    public partial class ObjectMarkerTransformProvider : MonoBehaviour
     {
         [SerializeField] 
         public Transform target;
