@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UI.HUD;
 using UI.Ping;
 using UnityEngine.UIElements;
-using static UI.ConsumablesPanel;
 using UnityEngine;
 using Gameplay;
 using UI.Core;
@@ -51,13 +50,13 @@ namespace UI.Core
             // SetupVE already adds the icon to this element, so the Add call below adds it a
             // second time.
             VisualElement icon = VEFactoryHelper.SetupVE<VisualElement>(this, "Mutator", MUTATOR_ICON_STYLE);
-            MutatorData mutatorData = GlobalDataTable.GetDataTable<MutatorDataTable>().GetMutatorByGUID(guid);
+            MutatorData mutatorData = MutatorDataTable.Current.GetMutatorByGUID(guid);
             Add(icon);
             // Dictionary.Add throws if the GUID is already listed. Callers check
             // _listedMutatorGuids first.
             ListedMutators.Add(guid, icon);
-            var sourceInfo = new ContextInfo(mutatorData.Title, mutatorData.Description, mutatorData.Icon, null);
-            var contextHoverData = new ContextHoverData(sourceInfo, true);
+            var sourceInfo = ContextInfo.Create(mutatorData.Icon, mutatorData.Name, mutatorData.ContextInfoDescription);
+            var contextHoverData = new ContextHoverData { ContextInfo = sourceInfo.GetViewModel() };
             MutatorTooltips.Add(icon, new TooltipManipulatorBase<ContextInfoTooltipVE, ContextHoverData>(new ContextInfoTooltipVE(), contextHoverData));
             icon.AddManipulator(MutatorTooltips[icon]);
             return icon;
@@ -120,7 +119,7 @@ namespace UI.Core
             List<GUIDUnion> activeGuids = new();
             for (int i = 0; i < activeMutators.Count; i++)
             {
-                activeGuids.Add(activeMutators[i].ID);
+                activeGuids.Add(activeMutators[i].GUID);
             }
 
             //Update the list
@@ -140,7 +139,7 @@ namespace UI.Core
             List<GUIDUnion> activeGuids = new();
             for (int i = 0; i < activeMutators.Count; i++)
             {
-                activeGuids.Add(activeMutators[i].ID);
+                activeGuids.Add(activeMutators[i].GUID);
             }
 
             //Enumerate over the active mutators
