@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.InputSystem;
 
 [CreateAssetMenu(menuName = "ScriptableObjects/Input/SettingsControlList")]
-public class SettingsControlList : ScriptableObject {
+public partial class SettingsControlList : ScriptableObject {
     /// <summary>
     /// This static instance is shared across the whole application.
     /// </summary>
@@ -32,7 +32,7 @@ public class SettingsControlList : ScriptableObject {
     }
     
     [Serializable]
-    public class InputEntry {
+    public partial class InputEntry {
         public DefaultableLocalizedString Name;
         public List<InputActionBindingReference> InputActionBindingReferences;
         /// <summary>

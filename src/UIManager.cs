@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// Messages shown to the player over the HUD.
 /// </summary>
-public static class UIManager
+public partial class UIManager
 {
     /// <summary>
     /// The warnings shown, oldest first.

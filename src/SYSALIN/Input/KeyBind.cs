@@ -1,6 +1,6 @@
 namespace SYSALIN.Input
 {
-    public class KeyBind
+    public partial class KeyBind
     {
         public SettingsControlList.InputEntry src;
 

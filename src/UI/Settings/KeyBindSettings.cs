@@ -37,7 +37,7 @@ namespace UI.Settings
         {
             foreach (var kvp in keys)
             {
-                kvp.Key.label.TranslateTo(kvp.Value);
+                kvp.Key.Name.TranslateTo(kvp.Value);
             }
 
             foreach (var l in keybinds)
@@ -54,13 +54,13 @@ namespace UI.Settings
                     return;
                 }
 
-                if (l.Key.barebones == null)
+                if (l.Key.Name == null)
                 {
                     Debug.LogError($"Value is null for key {l.Key} while reloading menu language keybinds.");
                     return;
                 }
 
-                l.Value.Q<Label>("keybindName").SetTranslatedText(l.Key.barebones.name);
+                l.Value.Q<Label>("keybindName").SetTranslatedText(l.Key.Name.TranslationKey);
             }
         }
 
@@ -68,14 +68,14 @@ namespace UI.Settings
         {
             foreach (var kvp in keys)
             {
-                kvp.Key.label.TranslateTo(kvp.Value);
+                kvp.Key.Name.TranslateTo(kvp.Value);
             }
 
             foreach (var x in keybinds)
             {
                 if (x.Key.isDivider) continue;
                 // This overload has no null checks, unlike Reload() above.
-                x.Value.Q<Label>("keybindName").SetTranslatedText(x.Key.barebones.name);
+                x.Value.Q<Label>("keybindName").SetTranslatedText(x.Key.Name.TranslationKey);
             }
         }
 
