@@ -617,7 +617,7 @@ namespace Gameplay.Quests
     /// One generated block of an endless run: objective sectors, additional sectors and an optional
     /// interdiction sector in one solar system.
     /// </summary>
-    public class GameSessionSection
+    public partial class GameSessionSection
     {
         public GameSessionSector? InterdictionSector;
         public List<GameSessionSector>? ObjectiveSectors;

@@ -114,7 +114,7 @@ namespace UI.AstralMap
                         circleObjective.targetPoint == null ? null : circleObjective.targetPoint.Lattice,
                         point,
                         normal,
-                        Player.main.transform.position,
+                        SYSALIN.Game.Player.Player.Local.transform.position,
                     scenarioKey: 0,
                     objectiveKey: circleObjective.id
                     );
@@ -190,7 +190,7 @@ namespace UI.AstralMap
             // A main objective counts as completed when either the section or the objective state
             // reports complete or exited; non-main objectives are hidden.
             if (IsMainObjective)
-                SectorState.Value = Section.Complete || Section.Exited || ObjectiveState.Value == SYSALIN.Game.Scenarios.ObjectiveState.COMPLETE || ObjectiveState.Value == SYSALIN.Game.Scenarios.ObjectiveState.EXITED ? MapObjectState.Completed : MapObjectState.Active;
+                SectorState.Value = Section.Complete || Section.Exited || ObjectiveState.Value == SYSALIN.Game.Scenarios.ObjectiveState.Completed || ObjectiveState.Value == SYSALIN.Game.Scenarios.ObjectiveState.Abandoned ? MapObjectState.Completed : MapObjectState.Active;
             else
                 SectorState.Value = MapObjectState.Hidden;
         }

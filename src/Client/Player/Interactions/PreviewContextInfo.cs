@@ -9,7 +9,7 @@ namespace Client.Player.Interactions {
     /// A context info that carries a prefab to preview.
     /// </summary>
     [CreateAssetMenu(menuName = "CG/ContextInfo/Preview Context Info")]
-    public class PreviewContextInfo : ContextInfo
+    public partial class PreviewContextInfo : ContextInfo
     {
         [SerializeField]
         public GameObject previewPrefab;

@@ -28,7 +28,7 @@ namespace SYSALIN.Game.Scenarios
     }
 
     [System.Serializable]
-    public class Objective : BaseScenario, IScenario
+    public partial class Objective : BaseScenario, IScenario
     {
         public ObjectiveState State;
 
