@@ -94,7 +94,7 @@ namespace UI
         {
             // Sub-element navigation applies only when the scrollbar is visible and the list has
             // children.
-            if (list.verticalScroller.visible && list.Children().Count() > 0)
+            if (list.scrollView.verticalScroller.visible && list.Children().Count() > 0)
             {
                 var subElementToNavigate = enterFromEnd ? NavigatorUtility.SearchLast(list) : NavigatorUtility.SearchFirst(list);
                 if (subElementToNavigate != null)
@@ -113,7 +113,7 @@ namespace UI
         public static void OnGainedFocus(this ListView list, NavigatorVE nav)
         {
             var focusedElement = nav.GetFocusedElement();
-            if (focusedElement != null && !focusedElement.IsFullyWithin(list.contentViewport))
+            if (focusedElement != null && !focusedElement.IsFullyWithin(list.scrollView.contentViewport))
             {
                 nav.MoveTo(focusedElement, () =>
                 {
