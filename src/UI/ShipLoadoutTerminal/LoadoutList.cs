@@ -50,15 +50,15 @@ namespace UI.ShipLoadoutTerminal
         /// </summary>
         public void Relocalize(Locale obj)
         {
-            for (int i = 0; i < list.Items.Count; i++)
+            for (int i = 0; i < list.Source.Count; i++)
             {
-                BindItem(list.GetCorrespondingView(list.Items[i]), list.Items[i]);
+                BindItem(list.GetItem(list.Source[i]), list.Source[i]);
             }
         }
 
         public void BindItem(VisualElement item, ShipLoadoutDataDef loadout)
         {
-            item.Bind(loadout.GetPropertyBag());
+            item.BindItem(loadout);
         }
         
         public void SetSource(List<ShipLoadoutDataDef> loadouts)
@@ -69,7 +69,7 @@ namespace UI.ShipLoadoutTerminal
 
             list.SetSource(loadouts);
             
-            list.Refresh();
+            list.RefreshItems();
         }
 
         /// <summary>
@@ -88,7 +88,7 @@ namespace UI.ShipLoadoutTerminal
                 return;
             
             // A loadout missing from the list is added first, so it can still be selected.
-            if (!list.Items.Contains(def))
+            if (!list.Source.Contains(def))
             {
                 list.AddSingleItem(def);
             }
@@ -107,7 +107,7 @@ namespace UI.ShipLoadoutTerminal
             
             list.AddToSelection(index);
             
-            list.Refresh();
+            list.RefreshItems();
         }
 
         public void SetPick(ShipLoadoutDataDef def)

@@ -43,7 +43,7 @@ namespace UI.ShipLoadoutTerminal
             this.availableLoadouts = availableLoadouts;
             
             // Sorts the caller's list in place, so the caller sees the new order too.
-            this.availableLoadouts.Sort((a, b) => a.ID.CompareTo(b.ID));
+            this.availableLoadouts.Sort((a, b) => a.GUID.CompareTo(b.GUID));
             
             // Handlers are unhooked before the entries are dropped, so old entries no longer call
             // back into this list.
@@ -66,7 +66,7 @@ namespace UI.ShipLoadoutTerminal
                 ShipEntries.Add(entry);
                         
                 
-                var shipDef = loadoutDef.def.ShipDef.Get();
+                var shipGuid = loadoutDef.ShipGuid;
                 entry.Selectable = new SelectableVE() { name = $"Ship_{i.ToString()}" };
                 Debug.Log(i.ToString());
                 entry.Selectable.Init_SingleButton("select-displayer__small shiplist-btn");
@@ -76,7 +76,7 @@ namespace UI.ShipLoadoutTerminal
                 entry.Icon.style.width =  54;
                 entry.Icon.style.height =  28;
                 entry.Icon.style.backgroundScaleMode = ScaleMode.ScaleToFit;
-                entry.ShipGuid = shipDef.GUID;
+                entry.ShipGuid = shipGuid;
                 entry.OnClicked = OnShipEntryClicked;
                 entry.Selectable.Add(entry.Icon);
                 shipEntryContainer.Add(entry.Selectable);
@@ -94,7 +94,7 @@ namespace UI.ShipLoadoutTerminal
             {
                 // Keeps only loadouts whose ship GUID equals the chosen ship; an unknown GUID
                 // yields an empty list.
-                if(c.def.ShipDef.Get().GUID.Equals(ship))
+                if(c.ShipGuid.Equals(ship))
                 {
                     newLoadouts.Add(c);
                 }
@@ -113,7 +113,7 @@ namespace UI.ShipLoadoutTerminal
             List<ResourceAssets.ShipLoadoutDataDef> newLoadouts = new List<ResourceAssets.ShipLoadoutDataDef>();
             foreach(var c in availableLoadouts)
             {
-                if(c.def.ShipDef.Get().GUID.Equals(shipListed))
+                if(c.ShipGuid.Equals(shipListed))
                 {
                     newLoadouts.Add(c);
                 }
@@ -184,7 +184,7 @@ namespace UI.ShipLoadoutTerminal
         public void SetActivated(bool activated)
         {
 
-            Selectable.Selected(activated);
+            Selectable.SetActivated(activated);
         }
 
         public void OnShipElementSelected(GUIDUnion shipGuid)
