@@ -1,0 +1,76 @@
+using Gameplay;
+using Gameplay.Power;
+using Gameplay.SpacePlatforms;
+using Gameplay.Utilities;
+using Photon.Pun;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Jobs whose files came in with wave 12: power breakers (gameplay job 11).
+/// </summary>
+[Collection("Engine")]
+public class JobsWave12Tests
+{
+    /// <summary>
+    /// A protected power system on a moving platform with breakers that carry its power type, as
+    /// the ship prefab holds them; the next forced break is set out of reach.
+    /// </summary>
+    static ProtectedPowerSystem MakeProtectedSystem(int breakerCount, out MovingSpacePlatform platform)
+    {
+        var ship = new GameObject("Ship");
+        ship.AddComponent<PhotonView>();
+        platform = ship.AddComponent<MovingSpacePlatform>();
+        var systemObject = new GameObject("Power");
+        systemObject.transform.SetParent(ship.transform);
+        systemObject.AddComponent<PhotonView>();
+        var system = systemObject.AddComponent<ProtectedPowerSystem>();
+        system.PowerBreakerConfig = ScriptableObject.CreateInstance<PowerBreakerConfig>();
+        system.PowerBreakerConfig.BreakTime = 1f;
+        system.BreakerTemperatureShiftSpeed = new ModifiableFloat(1f);
+        system.NextBreakTemperature = 10f;
+        for (int i = 0; i < breakerCount; i++)
+        {
+            var breaker = new GameObject("Breaker" + i).AddComponent<PowerBreaker>();
+            breaker.PowerSystem = system;
+            breaker.BreakerDiode = breaker.gameObject.AddComponent<SYSALIN.Client.Ship.Views.Diode>();
+            breaker.Powers.Add(system.PowerType);
+            breaker.isOn = true;
+            system.Breakers.Add(breaker);
+        }
+        return system;
+    }
+
+    [Fact]
+    public void ASwitchedOnBreakerHeatsTripsAndCoolsBackOn()
+    {
+        Engine.Reset();
+        var system = MakeProtectedSystem(1, out var platform);
+        var breaker = system.Breakers[0];
+        int busted = 0;
+        breaker.OnBreakerBusted = new UnityEngine.Events.UnityEvent();
+        breaker.OnBreakerBusted.AddListener(() => busted++);
+
+        for (int i = 0; i < 100 && breaker.isOn; i++)
+        {
+            system.FixedUpdate();
+        }
+
+        Assert.False(breaker.isOn);
+        Assert.True(breaker.Cooling);
+        Assert.Equal(1f, breaker.Temperature);
+        Assert.Equal(1, busted);
+        // The tripped breaker's heat puts the platform at the critical overload hazard.
+        system.FixedUpdate();
+        Assert.Contains(new HazardCondition(HazardType.PowerOverLoad, 2), platform.HazardConditions);
+
+        for (int i = 0; i < 100 && !breaker.isOn; i++)
+        {
+            system.FixedUpdate();
+        }
+
+        Assert.True(breaker.isOn);
+        Assert.False(breaker.Cooling);
+        Assert.Equal(0f, breaker.Temperature);
+    }
+}
