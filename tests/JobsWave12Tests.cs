@@ -1,4 +1,5 @@
 using Gameplay;
+using Gameplay.NPC.AI;
 using Gameplay.Power;
 using Gameplay.SpacePlatforms;
 using Gameplay.Utilities;
@@ -7,7 +8,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs whose files came in with wave 12: power breakers (gameplay job 11).
+/// Jobs whose files came in with wave 12: power breakers (gameplay job 11), NPC roaming (gameplay job 32).
 /// </summary>
 [Collection("Engine")]
 public class JobsWave12Tests
@@ -72,5 +73,29 @@ public class JobsWave12Tests
         Assert.True(breaker.isOn);
         Assert.False(breaker.Cooling);
         Assert.Equal(0f, breaker.Temperature);
+    }
+
+    [Fact]
+    public void ARoamingNpcFliesTowardsAPointWithinItsRoamDistance()
+    {
+        Engine.Reset();
+        var ai = new GameObject("Npc").AddComponent<NpcAI>();
+        ai.transform.position = new Vector3(1000, 0, 0);
+        var roam = new BehRoam
+        {
+            randomDistanceMin = 100f,
+            randomDistanceMax = 300f,
+            yWaypointMultiplier = 1f,
+            moveAction = new ActMoveToPoint(),
+            scanAction = new ActScanForTargets(),
+        };
+        ai.InsertBehaviour(0, roam);
+        Engine.RunFrames(3);
+
+        Assert.Same(roam, ai.ActiveBehaviour);
+        Assert.Equal(NPCState.Roaming, ai.ActiveBehaviour.State);
+        float distance = Vector3.Distance(ai.transform.position, roam.moveAction.TargetPoint);
+        Assert.InRange(distance, 99.9f, 300.1f);
+        Assert.Equal(roam.moveAction.TargetPoint, roam.moveAction.towardsTargetInstruction.NearTarget);
     }
 }
