@@ -1,6 +1,9 @@
 using Gameplay;
 using Gameplay.NPC.AI;
 using Gameplay.Power;
+using Gameplay.TacticalTargeting;
+using SYSALIN.Ship.Scanning;
+using UI.ObjectMarker;
 using Gameplay.SpacePlatforms;
 using Gameplay.Utilities;
 using Photon.Pun;
@@ -8,7 +11,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs whose files came in with wave 12: power breakers (gameplay job 11), NPC roaming (gameplay job 32).
+/// Jobs whose files came in with wave 12: power breakers (gameplay job 11), NPC roaming (gameplay job 32), the
+/// helm's tactical scan (gameplay job 9).
 /// </summary>
 [Collection("Engine")]
 public class JobsWave12Tests
@@ -97,5 +101,40 @@ public class JobsWave12Tests
         float distance = Vector3.Distance(ai.transform.position, roam.moveAction.TargetPoint);
         Assert.InRange(distance, 99.9f, 300.1f);
         Assert.Equal(roam.moveAction.TargetPoint, roam.moveAction.towardsTargetInstruction.NearTarget);
+    }
+
+    [Fact]
+    public void HoldingTheScanOnAMarkerScansItsObjectOnlyOnceTheScanTimeHasPassed()
+    {
+        Engine.Reset();
+        var nodeObject = new GameObject("ScanNode");
+        nodeObject.AddComponent<PhotonView>();
+        var node = nodeObject.AddComponent<ScanNode>();
+        var scannerObject = new GameObject("Scanner");
+        scannerObject.AddComponent<PhotonView>();
+        var scanner = scannerObject.AddComponent<ScanComponent>();
+        var marker = new OrbitObjectMarker { AssociatedOrbitObject = node };
+        var scan = new TacticalScan
+        {
+            scanComponent = scanner,
+            lookedMarker = marker,
+            ScanningLoopReference = FMODUnity.EventReference.Find("event:/SFX/ScanLoop"),
+            ScanSuccesReference = FMODUnity.EventReference.Find("event:/SFX/ScanSuccess"),
+        };
+
+        // Released early: the scan is dropped and nothing is scanned.
+        scan.ActionPerformed(default);
+        Assert.True(scan.scanning);
+        Engine.RunFrames(30);
+        scan.Update();
+        scan.ActionCanceled(default);
+        Assert.False(scan.scanning);
+        Assert.False(scanner.IsScanned(node));
+
+        // Held past the scan time: the object is scanned.
+        scan.ActionPerformed(default);
+        Engine.RunFrames(160);
+        scan.Update();
+        Assert.True(scanner.IsScanned(node));
     }
 }
