@@ -137,4 +137,36 @@ public class JobsWave12Tests
         scan.Update();
         Assert.True(scanner.IsScanned(node));
     }
+
+    [Fact]
+    public void SwitchingABreakerOnGoesThroughTheMasterAndIsRefusedWhenAllAreOnOrChangesAreBarred()
+    {
+        Engine.Reset();
+        var system = MakeProtectedSystem(2, out _);
+        var tripped = system.Breakers[1];
+        tripped.isOn = false;
+
+        // Switching off is allowed at once; switching on when every breaker is on is refused.
+        Assert.True(system.RequestBreakerStatusChange(system.Breakers[0], true, false));
+        tripped.isOn = true;
+        Assert.False(system.RequestBreakerStatusChange(tripped, false, true));
+        tripped.isOn = false;
+
+        // A client asks the master and waits; the master switches it on for everyone through
+        // the RPC.
+        Assert.False(system.RequestBreakerStatusChange(tripped, false, true));
+        PhotonNetwork.ConnectUsingSettings();
+        for (int i = 0; i < 10 && !PhotonNetwork.InRoom; i++)
+        {
+            Engine.RunFrame();
+        }
+        Assert.True(system.RequestBreakerStatusChange(tripped, false, true));
+        Assert.True(tripped.isOn);
+
+        tripped.isOn = false;
+        system.PowerBreakerConfig.AllowBreakerChange = false;
+        Assert.False(system.RequestBreakerStatusChange(tripped, false, true));
+        Assert.False(system.RequestBreakerStatusChange(tripped, true, false));
+        Assert.False(tripped.isOn);
+    }
 }
