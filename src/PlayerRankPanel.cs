@@ -9,6 +9,7 @@ using UI.Core;
 using UnityEngine;
 using UnityEngine.UIElements;
 using UnityEngine.UIElements.Experimental;
+using ResourceAssets;
 
 /// <summary>
 /// Class <see cref="PlayerRankPanel"/> helps control a few aspects of the player profile,
@@ -44,7 +45,7 @@ public class PlayerRankPanel : IDisposable
         Tuple<int, int, int, int> calculatedXpAmounts = FaunaProfileManager.Instance.CalculateExpToNextLevel();
 
         FaunaRank rank        = this.GetLocalizedRank();
-        string    rankLabel   = rank.Description.ToValue();
+        string    rankLabel   = rank.Description.Get();
         int       currentRank = rank.Level;
         // The unlock lists are rebuilt only when the rank label text changes, not on every EXP
         // update.
@@ -99,8 +100,8 @@ public class PlayerRankPanel : IDisposable
             l       = prefab.Q<Label>("Unlock");
             l.style.left = 55;
 
-            ui.Unity.ItemData data = ItemConfiguration.GetItemData(unlock);
-            l.text = data.name.ToValue();
+            ItemConfiguration.ItemData data = ItemConfiguration.GetItemData(unlock);
+            l.text = data.name.Get();
             // This runs after the assignment, so it applies only when the localized name comes
             // back null.
             l.text ??= unlock;
