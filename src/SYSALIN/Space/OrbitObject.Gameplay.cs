@@ -437,7 +437,7 @@ namespace SYSALIN.Space
         /// <summary>
         /// An orbit object as the network sees it: the players who observe it, and its end.
         /// </summary>
-        public sealed class ObjectIdentity
+        public sealed partial class ObjectIdentity
         {
             private readonly OrbitObject _object;
 

@@ -10,7 +10,7 @@ namespace Gameplay.NPC.AI
     /// An NPC ability with activate and deactivate phases whose state is synced to all players.
     /// </summary>
     [System.Serializable]
-    public abstract class BaseNpcAbility : IPunSplitSerialize
+    public abstract partial class BaseNpcAbility : IPunSplitSerialize
     {
         [System.NonSerialized]
         public bool IsActive;

@@ -45,7 +45,7 @@ namespace Gameplay.NPC.AI
                 if (destroyable.GetComponent<OrbitObject>().Identity == identity)
                 {
                     DestroyableComponentRepairInfo repairInfo = new DestroyableComponentRepairInfo(destroyable, HpPercentPerCast, requestingIdentity);
-                    EventBus.Raise(repairInfo);
+                    EventBus<DestroyableComponentRepairInfo>.Publish(repairInfo);
                 }
             }
             // The event receives the list after pruning, including components skipped by the
