@@ -38,9 +38,9 @@ namespace Gameplay.NPC.AI {
 
     public void OnEnable() {
       // The handle is kept so that OnDisable can cancel the repeat.
-      this.gameStatusCheckHandle = RepeatEventScheduler.Schedule(
+      this.gameStatusCheckHandle = RepeatEventScheduler.Register(
         DirectorTick, GAME_STATUS_CHECK_INTERVAL,
-        true
+        true, GAME_STATUS_CHECK_INTERVAL
       );
     }
 
@@ -131,11 +131,11 @@ namespace Gameplay.NPC.AI {
 
       if (!canBeNull) {
         Debug.LogError(
-          $"Director could not find spawner with identifier tag {identifierTag.FriendlyName}"
+          $"Director could not find spawner with identifier tag {identifierTag.Name}"
         );
       } else {
         Debug.Log(
-          $"Director could not find spawner with identifier tag {identifierTag.FriendlyName}"
+          $"Director could not find spawner with identifier tag {identifierTag.Name}"
         );
       }
 
@@ -232,7 +232,7 @@ namespace Gameplay.NPC.AI {
     public void OnGameStateChanged(IState oldstate, IState newstate) {
       // Only clears the list on returning to the lobby; the spawner objects themselves are not
       // destroyed here.
-      if (newstate == GameLoopStateMachine.Instance.Lobby) {
+      if (newstate is GameStateCaptainLobby) {
         this.spawners.Clear();
       }
     }
@@ -242,8 +242,8 @@ namespace Gameplay.NPC.AI {
     /// targetSector.spawners does not change the list being looped over.
     /// </summary>
     public void PlayerShipSectorExited(GameSessionSector exitedSector) {
-      List<Spawner> closedSpawners = exitedSector.spawners;
-      exitedSector.spawners = new List<Spawner>();
+      List<Spawner> closedSpawners = new List<Spawner>(exitedSector.spawners);
+      exitedSector.spawners.Clear();
       foreach (Spawner spawner in closedSpawners) {
         // Only the owning client disposes a spawner. All clients deactivate it and record it as
         // orphaned.
