@@ -5,7 +5,7 @@ namespace SYSALIN
     /// <summary>
     /// Shortcuts to the local player's settings and state.
     /// </summary>
-    public static class Common
+    public static partial class Common
     {
         /// <summary>
         /// The settings manager once the settings have loaded; null before.

@@ -7,7 +7,7 @@ namespace BufferedEvents.Impacts
     /// <summary>
     /// Pool wrapper for one effect prefab; Get turns the instance on and Release turns it off.
     /// </summary>
-    public class ImpactFXPool
+    public partial class ImpactFXPool
     {
         /// <summary>
         /// Starting capacity 2 and retained maximum 10; the pool is not built anywhere in this

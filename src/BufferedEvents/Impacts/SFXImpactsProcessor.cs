@@ -64,21 +64,19 @@ namespace BufferedEvents.Impacts
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void OnEnable()
         {
-            GameUtil.RegisterEventListener<GameLoopStateMachine.IState, GameLoopStateMachine.IState>(
-            EventKeys.GAMELOOP_ON_LOCAL_GAMESTATE_CHANGED, OnLocalGameStateChanged);
+            if (GameStateMachine.Instance != null) GameStateMachine.Instance.OnStateChanged += OnLocalGameStateChanged;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void OnDisable()
         {
-            GameUtil.UnregisterEventListener<GameLoopStateMachine.IState, GameLoopStateMachine.IState>(
-            EventKeys.GAMELOOP_ON_LOCAL_GAMESTATE_CHANGED, OnLocalGameStateChanged);
+            if (GameStateMachine.Instance != null) GameStateMachine.Instance.OnStateChanged -= OnLocalGameStateChanged;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void OnLocalGameStateChanged(SYSALIN.GameLoopStateMachine.IState oldstate, SYSALIN.GameLoopStateMachine.IState newstate)
         {
-            if (oldstate != null && oldstate is ClientPlayConnected) ClearAllSounds();
+            if (oldstate != null && oldstate is SYSALIN.GameLoopStateMachine.GameStates.GSIngame) ClearAllSounds();
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -100,7 +98,7 @@ namespace BufferedEvents.Impacts
                 ActivateDamageTypeFX(impactData.Target, damageTypeFX, impactData.Size, impactData.DefenseType,position, rotation);
             }
 
-            if (impactData.IsMine && impactData.DefenseType != DefenseType.None)
+            if (impactData.IsMine && impactData.DefenseType != null)
             {
                 if (defenseTypeFX != null)
                 {

@@ -70,15 +70,13 @@ namespace BufferedEvents.Impacts
         {
             // Subscribed only while enabled; the matching unsubscribe in OnDisable stops callbacks
             // to a disabled processor.
-            GameUtil.RegisterEventListener<GameLoopStateMachine.IState, GameLoopStateMachine.IState>(
-            EventKeys.GAMELOOP_ON_LOCAL_GAMESTATE_CHANGED, OnLocalGameStateChanged);
+            if (GameStateMachine.Instance != null) GameStateMachine.Instance.OnStateChanged += OnLocalGameStateChanged;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void OnDisable()
         {
-            GameUtil.UnregisterEventListener<GameLoopStateMachine.IState, GameLoopStateMachine.IState>(
-            EventKeys.GAMELOOP_ON_LOCAL_GAMESTATE_CHANGED, OnLocalGameStateChanged);
+            if (GameStateMachine.Instance != null) GameStateMachine.Instance.OnStateChanged -= OnLocalGameStateChanged;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -86,7 +84,7 @@ namespace BufferedEvents.Impacts
         {
             // Leaving the connected play state clears every visual, so effects do not carry over
             // past that state.
-            if (oldstate != null && oldstate is ClientPlayConnected) ClearAllVisuals();
+            if (oldstate != null && oldstate is SYSALIN.GameLoopStateMachine.GameStates.GSIngame) ClearAllVisuals();
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -115,7 +113,7 @@ namespace BufferedEvents.Impacts
 
             // The constructor already forces None for hits not flagged as mine; the IsMine test
             // repeats that rule.
-            if (impactData.IsMine && impactData.DefenseType != DefenseType.None)
+            if (impactData.IsMine && impactData.DefenseType != null)
             {
                 if (defenseTypeFX != null)
                 {
