@@ -6,7 +6,7 @@ namespace SYSALIN.Ship
     /// Ship-wide state as the client holding network authority over the ship announces it, for
     /// listeners anywhere on the ship (ambience, lights).
     /// </summary>
-    public static class ShipNetworkAuthorityController
+    public static partial class ShipNetworkAuthorityController
     {
         /// <summary>
         /// Raised with the ship's new power state (true when powered).

@@ -145,7 +145,7 @@ namespace SYSALIN.Client.Audio
 					_currentAudioConfig = ConfigsPerSectorTwist[i];
 					// Requires SetCalamity to have supplied a twist since the last match, because
 					// _activeSectorTwist is nulled right after.
-					_currentSectorGuid = _activeSectorTwist.GUID;
+					_currentSectorGuid = _activeSectorTwist.ContainerGuid;
 					_activeSectorTwist = null;
 
 					break;

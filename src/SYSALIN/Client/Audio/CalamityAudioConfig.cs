@@ -8,7 +8,7 @@ namespace SYSALIN.Client.Audio
     /// Audio setup for calamities. Each group array is read only when its use flag is set.
     /// </summary>
     [Serializable]
-    public class CalamityAudioConfig
+    public partial class CalamityAudioConfig
     {
         [SectorTwistRef] public MonoBehaviourRef SectorTwist;
         /// <summary>
