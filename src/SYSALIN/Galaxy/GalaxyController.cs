@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using SYSALIN.Space.Worlds;
 
 namespace SYSALIN.Galaxy
@@ -15,16 +14,7 @@ namespace SYSALIN.Galaxy
         /// </summary>
         public GameSessionSector GetRandomSectorFromExistingSectorsInUniverse()
         {
-            var sectors = new List<GameSessionSector>();
-            foreach (GameSessionSector sector in OrbitManager.Instance.Sectors.Values)
-            {
-                if (sector != null)
-                {
-                    sectors.Add(sector);
-                }
-            }
-
-            return sectors.Count == 0 ? null : sectors[UnityEngine.Random.Range(0, sectors.Count)];
+            return OrbitManager.Instance.GetRandomSector();
         }
     }
 }

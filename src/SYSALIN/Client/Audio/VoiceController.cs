@@ -21,7 +21,7 @@ namespace SYSALIN.Client.Audio
     /// Plays queued voice sequences one at a time in a coroutine. The queue is ordered by
     /// descending priority.
     /// </summary>
-    public class VoiceController : MonoBehaviour
+    public partial class VoiceController : MonoBehaviour
     {
         private static VoiceController _instance;
         public static VoiceController Instance
