@@ -7,7 +7,7 @@ using UnityEngine.UIElements;
 /// One-shot focus pulse on a marker. The focus ring is unhidden at opacity 0, faded in after
 /// animationShowTime, and hidden again once show plus hide time has passed.
 /// </summary>
-public class FocusCircleAnimation
+public partial class FocusCircleAnimation
 {
     public readonly long animationShowTime = 100;
     public long AnimationHideTime = 150; //not readonly because time is set from situation

@@ -8,7 +8,7 @@ namespace UI.Ping
     /// location), how it looks, and when it runs out. Disposing it clears the ping, which the ping
     /// elements showing it hear through OnPingCleared.
     /// </summary>
-    public class PingMarkerData : MonoBehaviour, IDisposable
+    public partial class PingMarkerData : MonoBehaviour, IDisposable
     {
         public PingDefinition Definition;
         public PingableItem Container;

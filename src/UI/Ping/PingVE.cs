@@ -7,7 +7,7 @@ using UnityEngine.UIElements;
 
 namespace UI.Ping
 {
-    public class PingVE : BaseMarkerVE
+    public partial class PingVE : BaseMarkerVE
     {
         public PingMarkerData Data { get; set; }
         public FocusCircleAnimation FocusAnimation;
