@@ -16,7 +16,7 @@ using Debugger = SYSALIN.Debug;
 /// Loadout of a player ship: which payload sits in which socket, saved and restored as JSON.
 /// </summary>
 [Serializable]
-public class ShipLoadout
+public partial class ShipLoadout
 {
 	[CarryableItemPicker]
 	public CarryableRef HomunculusOverride;

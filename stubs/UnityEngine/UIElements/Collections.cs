@@ -338,5 +338,8 @@ namespace UnityEngine.UIElements
             this.bindItem = bindItem;
             this.itemsSource = itemsSource;
         }
+
+        /// <summary>Whether item changes animate; kept only.</summary>
+        public bool animationEnabled { get; set; }
     }
 }

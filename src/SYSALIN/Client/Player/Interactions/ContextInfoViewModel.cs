@@ -82,7 +82,7 @@ namespace SYSALIN.Client.Player.Interactions
     /// <summary>
     /// Data shown in an item hover tooltip.
     /// </summary>
-    public class ContextInfoViewModel
+    public partial class ContextInfoViewModel
     {
         public ContextInfoViewModel()
         {
