@@ -1,7 +1,7 @@
 using UI.Core;
 using SYSALIN.Client.Player.Interactions;
 
-public class ContextHoverData
+public partial class ContextHoverData
 {
     public ContextInfoViewModel ContextInfo;
     

@@ -8,6 +8,25 @@ public class Message
 {
     public Type messageType;
     public object data;
+
+    /// <summary>
+    /// Where the message was sent from.
+    /// </summary>
+    public object parent;
+}
+
+/// <summary>
+/// Asks for the context info in the data to be shown.
+/// </summary>
+public class Message_ContextInfo
+{
+}
+
+/// <summary>
+/// Asks for the context info in the data to be taken away again.
+/// </summary>
+public class Message_RemoveContextInfo
+{
 }
 
 /// <summary>

@@ -10,5 +10,11 @@ namespace UI.Core
         {
             element.EnableInClassList(className, active);
         }
+
+        /// <summary>Adds the class when the condition holds and removes it otherwise.</summary>
+        public static void ConditionalAddToClassList(this VisualElement element, string className, bool condition)
+        {
+            element.EnableInClassList(className, condition);
+        }
     }
 }

@@ -40,7 +40,7 @@ namespace UI.Settings
             // and adds another repeating rebuild timer.
             RegisterCallback<AttachToPanelEvent>(Setup);
 
-            Query<Label>().ForEach(SubscribeToLabel);
+            this.Query<Label>().ForEach(SubscribeToLabel);
 
             // Holders that were deferred because a label was expanded are rebuilt in a batch every
             // TOOLTIP_UPDATE_TIME, then the queue is cleared.
