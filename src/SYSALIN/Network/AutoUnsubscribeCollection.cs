@@ -12,7 +12,7 @@ namespace SYSALIN.Network
     /// the owner drops every handler in one call when it is disabled or destroyed.
     /// </summary>
     [Serializable]
-    public class AutoUnsubscribeCollection : IDisposable
+    public partial class AutoUnsubscribeCollection : IDisposable
     {
         /// <summary>
         /// One entry per subscription; each entry removes that subscription. Channels add to it

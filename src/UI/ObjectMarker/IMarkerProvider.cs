@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using SYSALIN.Space;
 
 namespace UI.ObjectMarker
 {
@@ -20,5 +22,22 @@ namespace UI.ObjectMarker
         /// takes it.
         /// </summary>
         List<ObjectMarkerData> Data { get; set; }
+
+        /// <summary>
+        /// Takes every marker the tactical view still holds for the object off the view, once
+        /// the object has gone.
+        /// </summary>
+        static void CleanUp(OrbitObject orbitObject)
+        {
+            var manager = UI.Core.Directory.GetService<TacticalSceneViewManager>();
+            if (manager == null || orbitObject == null)
+                return;
+
+            var left = manager.markers.Keys.OfType<OrbitObjectMarker>().Where(m => m.AssociatedOrbitObject == orbitObject).ToList();
+            foreach (var marker in left)
+            {
+                manager.RemoveObjectMarker(marker);
+            }
+        }
     }
 }

@@ -10,7 +10,7 @@ namespace UI.ObjectMarker
     /// creates providers with no arguments and reads their markers; a provider adds no marker while
     /// CanAddNewMarkers is off, and disposing it removes every marker it made.
     /// </summary>
-    public abstract class MarkerProvider<T> : IMarkerProvider, IDisposable
+    public abstract partial class MarkerProvider<T> : IMarkerProvider, IDisposable
     {
         public readonly Dictionary<T, OrbitObjectMarker> markers = new Dictionary<T, OrbitObjectMarker>();
         public readonly Dictionary<int, OrbitObjectMarker> markersById = new Dictionary<int, OrbitObjectMarker>();
@@ -66,6 +66,7 @@ namespace UI.ObjectMarker
 
         public virtual void Dispose()
         {
+            _listeners.UnsubscribeAll();
         }
     }
 }

@@ -7,6 +7,7 @@ using SYSALIN.Utils;
 using DG.Tweening;
 using UI.Core;
 using UnityEngine;
+using Asteroid = SYSALIN.Game.Scenarios.Actions.Asteroid;
 
 namespace UI.ObjectMarker
 {
@@ -19,14 +20,14 @@ namespace UI.ObjectMarker
         public GameSessionSector currentSector = default;
         public void Init()
         {
-            foreach (var sector in GameSessionService.Instance.AllSectors)
+            foreach (var sector in GameSession.Instance.AvailableSectors.Values)
             {
                 if (sector == null) continue;
                 
                 // Events are per sector, named as sector name, a dot and the event name.
-                _listeners.Register($"{sector.SectorName}.{GameSectorConst.EventUpdate}", OnSectorEntered);
-                _listeners.Register($"{sector.SectorName}.{GameSectorConst.EventObjectAdded}", OnSectorObjectAdded);
-                _listeners.Register($"{sector.SectorName}.{GameSectorConst.EventObjectRemoved}", OnSectorObjectRemoved);
+                _listeners.Register<GameSessionSector>($"{sector.SectorName}.{GameSectorConst.EventUpdate}", OnSectorEntered);
+                _listeners.Register<IBaseObject>($"{sector.SectorName}.{GameSectorConst.EventObjectAdded}", OnSectorObjectAdded);
+                _listeners.Register<IBaseObject>($"{sector.SectorName}.{GameSectorConst.EventObjectRemoved}", OnSectorObjectRemoved);
             }
         }
 
@@ -47,13 +48,13 @@ namespace UI.ObjectMarker
                     OnSectorObjectAdded(baseObject);
                 }
 
-                _listeners.Unregister($"{sector.SectorName}.{GameSectorConst.EventUpdate}", OnSectorEntered);
+                _listeners.Unregister<GameSessionSector>($"{sector.SectorName}.{GameSectorConst.EventUpdate}", OnSectorEntered);
             }
         }
         
         public void OnSectorObjectAdded(IBaseObject baseObject)
         {
-            if (baseObject == null || baseObject.gameObject == null) return;
+            if (baseObject == null || baseObject.GameObject == null) return;
             
             OrbitObjectMarker marker = null;
             // Other object types get no marker.
@@ -82,7 +83,7 @@ namespace UI.ObjectMarker
                 return;
             }
 
-            OrbitObject unityObject = obj.gameObject != null ? obj.gameObject.GetComponent<OrbitObject>() : null;
+            OrbitObject unityObject = obj.GameObject != null ? obj.GameObject.GetComponent<OrbitObject>() : null;
 
 
             if (unityObject == null) return;

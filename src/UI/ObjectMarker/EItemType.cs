@@ -1,0 +1,10 @@
+namespace UI.ObjectMarker
+{
+    /// <summary>
+    /// The kind of item a marker stands for.
+    /// </summary>
+    public enum EItemType
+    {
+        Other,
+    }
+}
