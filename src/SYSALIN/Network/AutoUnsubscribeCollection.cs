@@ -121,19 +121,19 @@ namespace SYSALIN.Network
         public void Register(string eventName, Action handler)
         {
             Opsive.Shared.Events.EventHandler.RegisterEvent(eventName, handler);
-            autoUnsubscribe.Add(() => Opsive.Shared.Events.EventHandler.UnregisterEvent(eventName, handler));
+            AddTagged(eventName, () => Opsive.Shared.Events.EventHandler.UnregisterEvent(eventName, handler));
         }
 
         public void Register<T>(string eventName, Action<T> handler)
         {
             Opsive.Shared.Events.EventHandler.RegisterEvent(eventName, handler);
-            autoUnsubscribe.Add(() => Opsive.Shared.Events.EventHandler.UnregisterEvent(eventName, handler));
+            AddTagged(eventName, () => Opsive.Shared.Events.EventHandler.UnregisterEvent(eventName, handler));
         }
 
         public void Register<T1, T2>(string eventName, Action<T1, T2> handler)
         {
             Opsive.Shared.Events.EventHandler.RegisterEvent(eventName, handler);
-            autoUnsubscribe.Add(() => Opsive.Shared.Events.EventHandler.UnregisterEvent(eventName, handler));
+            AddTagged(eventName, () => Opsive.Shared.Events.EventHandler.UnregisterEvent(eventName, handler));
         }
 
         /// <summary>
@@ -199,6 +199,7 @@ namespace SYSALIN.Network
         {
             var undos = autoUnsubscribe.ToArray();
             autoUnsubscribe.Clear();
+            _taggedUnsubscribes.Clear();
             _inputActions.Clear();
             for (int i = undos.Length - 1; i >= 0; i--)
             {

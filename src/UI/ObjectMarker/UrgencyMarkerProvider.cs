@@ -5,6 +5,7 @@ using SYSALIN.GameLoopStateMachine;
 using SYSALIN.Network;
 using SYSALIN.Objects;
 using SYSALIN.Ship.Modules;
+using SYSALIN.Ship.Hull;
 using Client.Player.Interactions;
 using Gameplay.Carryables;
 using UI.Core;
@@ -16,7 +17,7 @@ namespace UI.ObjectMarker
     /// Drives one blinking guide marker that walks the crew through carrying the homunculus to the
     /// core, powering the ship and flipping breakers.
     /// </summary>
-    public class UrgencyMarkerProvider : MonoBehaviour
+    public partial class UrgencyMarkerProvider : MonoBehaviour
     {
         public const string MARKER_SHRINK_TRANSITION = "marker-shrink-transition";
         public const string MARKER_BLINK = "blink";
@@ -70,7 +71,7 @@ namespace UI.ObjectMarker
         public void OnEnable()
         {
             _listeners.Register(ObjectMarkerDataConst.MarkerSettingsChanged, OnSettingsChanged);
-            _listeners.Register(GameLoopStateMachineConst.LocalPlayerStateSignalName, OnLocalGameStateChanged);
+            _listeners.Register<IState, IState>(GameLoopStateMachineConst.LocalPlayerStateSignalName, OnLocalGameStateChanged);
             _listeners.Register(InteractionManagerConst.InteractionManager, OnInteractionModeChanged);
         }
 
@@ -98,8 +99,8 @@ namespace UI.ObjectMarker
             // after the player spawns we want to register the payload and ship power callbacks
             if (newState is PlayerIsAliveState)
             {
-                _listeners.Register(LocalPlayerListener.CarriedPayloadChanged, OnLocalPayloadChanged);
-                _listeners.Register(CarryablePowerManagerConsts.OnPlayerShipPowerChanged, OnPlayerShipPowerChanged);
+                _listeners.Register<CarryableObject>(LocalPlayerListener.CarriedPayloadChanged, OnLocalPayloadChanged);
+                _listeners.Register<bool>(CarryablePowerManagerConsts.OnPlayerShipPowerChanged, OnPlayerShipPowerChanged);
                 
                 var shipCore = ShipCoreModuleRef.Value as ShipCoreModule;
                 
@@ -139,11 +140,11 @@ namespace UI.ObjectMarker
 
         public void SubscribeToEvents()
         {
-            _listeners.Register(InteractUrgencyMarkerListener.MarkerTargetRegistered, OnHintMarkerTargetRegistered);
-            _listeners.Register(InteractUrgencyMarkerListener.MarkerEnabledChanged, OnMarkerEnabledChanged);
+            _listeners.Register<EUrgencyMarkerTargetSource, Transform>(InteractUrgencyMarkerListener.MarkerTargetRegistered, OnHintMarkerTargetRegistered);
+            _listeners.Register<bool>(InteractUrgencyMarkerListener.MarkerEnabledChanged, OnMarkerEnabledChanged);
 
             //Check if the player is already in the ship with the homunculus
-            if (PlayerManager.Local.RelationalState is not PlayerRelationalShip somaShip || somaShip.Ship == null)
+            if (SYSALIN.Game.Player.Player.Local.RelationalState is not SYSALIN.Game.Player.PlayerRelationalShip somaShip || somaShip.Ship == null)
                 return;
             
             // Assumes the payload manager sits on the first child of the first child of the ship;
@@ -355,7 +356,7 @@ namespace UI.ObjectMarker
                 
                 // If the local player just put it in, it is treated as ejected rather than in the
                 // core.
-                if (previousPlayer == SYSALIN.Game.Player.PlayerManager.Local)
+                if (previousPlayer == SYSALIN.Game.Player.Player.Local)
                 {
                     if (!_homunculusWasEjected)
                         _homunculusWasEjected = true;
