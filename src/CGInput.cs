@@ -4,7 +4,7 @@ using UnityEngine;
 /// The input the player is using now: the kind of device, whether the game runs on a mobile
 /// device, and whether the gamepad is a PlayStation one.
 /// </summary>
-public static class CGInput
+public static partial class CGInput
 {
     public enum InputDevice
     {

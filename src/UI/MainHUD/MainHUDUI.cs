@@ -12,7 +12,6 @@ using SYSALIN.Client.UI;
 using UI.Settings;
 using UnityEngine.InputSystem;
 using UnityEngine.Serialization;
-using EventType = CG.Data.EventType;
 using UI.Core;
 
 namespace UI.MainHUD
@@ -43,7 +42,7 @@ namespace UI.MainHUD
             GameSession.Session_EnterSector.AddListener(OnSectorChanged);
 
             // Assumes the local player exists when this HUD awakes.
-            var autoHidePlayerHealth = NetworkedPlayer.Local.gameObject.AddComponent<AutoHidePlayerHealth>();
+            var autoHidePlayerHealth = SYSALIN.Game.Player.Player.Local.gameObject.AddComponent<UI.MainHUD.AutoHidePlayerHealth>();
             // If the setting was never stored, auto hide defaults to on.
             if(!SettingsData.RetrieveSetting<bool>("Auto Hide Player Health", out var AutoHidePlayerHealth))
             {
@@ -96,7 +95,7 @@ namespace UI.MainHUD
         public void HideCursor(CrypticCore core)
         {
             if(!InputControl.UnPossessed)
-               CursorManager.Instance.SetCursor(false);
+               SYSALIN.Input.CursorVisibilityControl.SetCursorVisible(false);
         }
 
         public void ShowCursor()
@@ -104,7 +103,7 @@ namespace UI.MainHUD
             var cursorVis = SettingsData.RetrieveSetting<bool>("Cursor_Option", out var value);
             // The cursor is shown only while possessed, and then either when the player menu is
             // open or when the cursor option is stored and true.
-            CursorManager.Instance.SetCursor(!InputControl.UnPossessed && (PlayerController.Instance.out_IsOpen.Value || (cursorVis && value)));
+            SYSALIN.Input.CursorVisibilityControl.SetCursorVisible(!InputControl.UnPossessed && (PlayerController.Instance.out_IsOpen.Value || (cursorVis && value)));
         }
 
         public void InitialBoot(InteractionMode mode)
