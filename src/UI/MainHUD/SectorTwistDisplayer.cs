@@ -7,6 +7,7 @@ using SYSALIN.Game;
 using SYSALIN.Network;
 using UnityEngine;
 using UnityEngine.UIElements;
+using Client.Player.Interactions;
 using static SYSALIN.Client.Quests.SectorTwists.SectorTwist;
 
 namespace UI.MainHUD {
@@ -28,25 +29,25 @@ namespace UI.MainHUD {
 		/// events are no longer received.
 		/// </summary>
 		public IEnumerator Start() {
-			while (QMClientM.Instance == null) {
+			while (SectorTwistManager.Instance == null) {
 				yield return null;
 			}
 
 
-			listeners.Subscribe(QMClientM.Instance.twistsOnEnable, OnSectorTwistEnabled);
-			listeners.Subscribe(QMClientM.Instance.twistOnDisabled, RemoveTwist);
-			listeners.Subscribe(QMClientM.Instance.twistOnClearedEvt, RemoveTwist);
+			listeners.Subscribe(SectorTwistManager.Instance.twistsOnEnable, OnSectorTwistEnabled);
+			listeners.Subscribe(SectorTwistManager.Instance.twistOnDisabled, RemoveTwist);
+			listeners.Subscribe(SectorTwistManager.Instance.twistOnClearedEvt, RemoveTwist);
 		}
 
 		public override void OnEnable() {
 			base.OnEnable();
 
-			if (QMClientM.Instance == null)
+			if (SectorTwistManager.Instance == null)
 				return;
 
 			// Twists that are already active are rebuilt on enable because no enable event fires
 			// for them.
-			foreach (var twist in QMClientM.Instance.twists) {
+			foreach (var twist in SectorTwistManager.Instance.SectorTwists) {
 				OnSectorTwistEnabled(twist);
 			}
 		}

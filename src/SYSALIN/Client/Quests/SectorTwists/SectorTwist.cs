@@ -20,7 +20,7 @@ namespace SYSALIN.Client.Quests.SectorTwists
     /// Base for a timed sector hazard whose state and sun direction are synced over Photon;
     /// subclasses fill in the effects.
     /// </summary>
-    public abstract class SectorTwist : MonoBehaviourPun, ISelfReferencingResourceAsset, IPunInstantiateMagicCallback, IPunObservable
+    public abstract partial class SectorTwist : MonoBehaviourPun, ISelfReferencingResourceAsset, IPunInstantiateMagicCallback, IPunObservable
     {
         public Action<SectorTwist> OnWarningState;
         public Action<SectorTwist> OnIntervalEffectStarted;

@@ -8,7 +8,7 @@ namespace SYSALIN.Client.Quests.SectorTwists
     /// Keeps the sector's twists and raises the global restart that moves every twist on to its
     /// next interval.
     /// </summary>
-    public class SectorTwistManager : MonoBehaviour
+    public partial class SectorTwistManager : MonoBehaviour
     {
         public static SectorTwistManager Instance { get; private set; }
 
@@ -40,12 +40,17 @@ namespace SYSALIN.Client.Quests.SectorTwists
             if (twist != null && !SectorTwists.Contains(twist))
             {
                 SectorTwists.Add(twist);
+                twist.enteredTime = networkManager.ServerTime.Tick;
+                twistsOnEnable.Invoke(twist);
             }
         }
 
         public void RemoveSectorTwist(SectorTwist twist)
         {
-            SectorTwists.Remove(twist);
+            if (SectorTwists.Remove(twist))
+            {
+                twistOnDisabled.Invoke(twist);
+            }
         }
 
         /// <summary>
