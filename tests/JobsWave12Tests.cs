@@ -1,18 +1,21 @@
+using System.Collections.Generic;
 using Gameplay;
 using Gameplay.NPC.AI;
 using Gameplay.Power;
 using Gameplay.TacticalTargeting;
+using SYSALIN.Game.Scenarios.Actions;
 using SYSALIN.Ship.Scanning;
 using UI.ObjectMarker;
 using Gameplay.SpacePlatforms;
 using Gameplay.Utilities;
 using Photon.Pun;
+using ResourceAssets;
 using UnityEngine;
 using Xunit;
 
 /// <summary>
 /// Jobs whose files came in with wave 12: power breakers (gameplay job 11), NPC roaming (gameplay job 32), the
-/// helm's tactical scan (gameplay job 9).
+/// helm's tactical scan (gameplay job 9), the enemy spawn director (gameplay job 36).
 /// </summary>
 [Collection("Engine")]
 public class JobsWave12Tests
@@ -168,5 +171,59 @@ public class JobsWave12Tests
         Assert.False(system.RequestBreakerStatusChange(tripped, false, true));
         Assert.False(system.RequestBreakerStatusChange(tripped, true, false));
         Assert.False(tripped.isOn);
+    }
+
+    /// <summary>
+    /// A spawner whose decision tree sends intensity targets up to 5 to one entry and higher ones
+    /// to another.
+    /// </summary>
+    static Spawner MakeSpawner(string name, int targetIntensity, out NodeUnitEntry low, out NodeUnitEntry high)
+    {
+        var spawnerObject = new GameObject(name);
+        spawnerObject.AddComponent<PhotonView>();
+        var spawner = spawnerObject.AddComponent<Spawner>();
+        spawner.targetSector = new GameSessionSector();
+        spawner.spawnHandle = new SpawnHandle();
+        spawner.targetIntensity = targetIntensity;
+        spawner.Identifier = new ScriptableObjectRef();
+        low = new NodeUnitEntry { ObjectRef = new CloneStarObjectRef() };
+        high = new NodeUnitEntry { ObjectRef = new CloneStarObjectRef() };
+        var tree = new SpawnerProfileTree { Spawner = spawner };
+        var root = new SpawnerDecisionTargetIntensity
+        {
+            TargetIntensity = 5,
+            LessOrEqualNode = new SpawnerDecisionResolveUnitEntry { UnitEntry = low },
+            AboveNode = new SpawnerDecisionResolveUnitEntry { UnitEntry = high },
+        };
+        root.Tree = tree;
+        tree.RootNode = root;
+        spawner.priorityUnitTrees = new List<SpawnerProfileTree> { tree };
+        return spawner;
+    }
+
+    [Fact]
+    public void TheDirectorsTickSpawnsWhatEachActiveSpawnersTreePicksForItsIntensity()
+    {
+        Engine.Reset();
+        var director = new GameObject("Director").AddComponent<AIDirector>();
+        director.spawners = new List<Spawner>();
+        var calm = MakeSpawner("Calm", 3, out var calmLow, out _);
+        var fierce = MakeSpawner("Fierce", 8, out _, out var fierceHigh);
+        var asleep = MakeSpawner("Asleep", 3, out _, out _);
+        asleep.gameObject.SetActive(false);
+        director.RegisterSpawner(calm);
+        director.RegisterSpawner(fierce);
+        director.RegisterSpawner(asleep);
+
+        director.DirectorTick();
+
+        var calmSpawn = Assert.Single(calm.spawnHandle.spawnEntries);
+        Assert.True(calmSpawn.spawned);
+        Assert.Same(calm, calmSpawn.entry.Spawner);
+        Assert.Same(calmLow.ObjectRef, calmSpawn.entry.ObjectRef);
+        var fierceSpawn = Assert.Single(fierce.spawnHandle.spawnEntries);
+        Assert.Same(fierce, fierceSpawn.entry.Spawner);
+        Assert.Same(fierceHigh.ObjectRef, fierceSpawn.entry.ObjectRef);
+        Assert.Empty(asleep.spawnHandle.spawnEntries);
     }
 }
