@@ -5,6 +5,7 @@ using Gameplay.Power;
 using Gameplay.TacticalTargeting;
 using SYSALIN.Game.Scenarios.Actions;
 using SYSALIN.Ship.Scanning;
+using UI.MainHUD;
 using UI.ObjectMarker;
 using Gameplay.SpacePlatforms;
 using Gameplay.Utilities;
@@ -15,7 +16,8 @@ using Xunit;
 
 /// <summary>
 /// Jobs whose files came in with wave 12: power breakers (gameplay job 11), NPC roaming (gameplay job 32), the
-/// helm's tactical scan (gameplay job 9), the enemy spawn director (gameplay job 36).
+/// helm's tactical scan (gameplay job 9), the enemy spawn director (gameplay job 36),
+/// the HUD shell's extended info (ui-code-client-root job 15).
 /// </summary>
 [Collection("Engine")]
 public class JobsWave12Tests
@@ -225,5 +227,42 @@ public class JobsWave12Tests
         Assert.Same(fierce, fierceSpawn.entry.Spawner);
         Assert.Same(fierceHigh.ObjectRef, fierceSpawn.entry.ObjectRef);
         Assert.Empty(asleep.spawnHandle.spawnEntries);
+    }
+
+    /// <summary>
+    /// A HUD element as the HUD document holds one; it records what it was last shown as.
+    /// </summary>
+    class KeybindHints : HUDElement
+    {
+        public bool Shown;
+
+        public override void SetDisplay(bool visibility) => Shown = visibility;
+    }
+
+    [Fact]
+    public void HoldingExtendedInfoShowsTheKeybindHintsUnlessSomethingElseHoldsThem()
+    {
+        Engine.Reset();
+        var hudObject = new GameObject("MainHUD");
+        hudObject.SetActive(false);
+        var hud = hudObject.AddComponent<MainHUDUI>();
+        var hints = new GameObject("Keybinds").AddComponent<KeybindHints>();
+        hud.HUDElements[EHUDElement.Keybinds] = hints;
+
+        hud.OnShowExtendedInfoPerformed(default);
+        Assert.True(MainHUDUI.ExtendedUIState);
+        Assert.True(hints.Activated);
+        Assert.True(hints.Shown);
+
+        hud.OnShowExtendedInfoCanceled(default);
+        Assert.False(hints.Activated);
+        Assert.False(hints.Shown);
+
+        // While something else holds the hints on, letting go of the key leaves them shown.
+        hints.activators.Add(this);
+        hud.OnShowExtendedInfoPerformed(default);
+        hud.OnShowExtendedInfoCanceled(default);
+        Assert.False(MainHUDUI.ExtendedUIState);
+        Assert.True(hints.Shown);
     }
 }
