@@ -1,8 +1,10 @@
 using System.Collections.Generic;
+using Code.UI.BulletinNews;
 using Gameplay;
 using Gameplay.NPC.AI;
 using Gameplay.Power;
 using Gameplay.TacticalTargeting;
+using SYSALIN.Client;
 using SYSALIN.Game.Scenarios.Actions;
 using SYSALIN.Ship.Scanning;
 using UI.MainHUD;
@@ -17,7 +19,8 @@ using Xunit;
 /// <summary>
 /// Jobs whose files came in with wave 12: power breakers (gameplay job 11), NPC roaming (gameplay job 32), the
 /// helm's tactical scan (gameplay job 9), the enemy spawn director (gameplay job 36),
-/// the HUD shell's extended info (ui-code-client-root job 15).
+/// the HUD shell's extended info (ui-code-client-root job 15), the bulletin news
+/// list (ui-code-client-root job 39).
 /// </summary>
 [Collection("Engine")]
 public class JobsWave12Tests
@@ -264,5 +267,42 @@ public class JobsWave12Tests
         hud.OnShowExtendedInfoCanceled(default);
         Assert.False(MainHUDUI.ExtendedUIState);
         Assert.True(hints.Shown);
+    }
+
+    static BulletinNewsEntry MakeNews(string name, bool canAppear)
+    {
+        var entry = ScriptableObject.CreateInstance<BulletinNewsEntry>();
+        entry.name = name;
+        entry.gameResultCriteria = new List<GameResultsCriteria>();
+        if (canAppear)
+        {
+            entry.gameResultCriteria.Add(new QuestWonCriteria { isVictory = true });
+        }
+        return entry;
+    }
+
+    [Fact]
+    public void WithoutLastGameResultsTheBulletinFillsItsListWithDistinctNewsThatMayAppear()
+    {
+        Engine.Reset();
+        PostGameManager.Instance.ServerPostGameResults = null;
+        var supplier = new GameObject("Bulletin").AddComponent<BulletinNewsSupplier>();
+        var filler = ScriptableObject.CreateInstance<BulletinNewsEntryList>();
+        var hidden = MakeNews("Hidden", false);
+        filler.newsEntries = new List<BulletinNewsEntry>
+        {
+            MakeNews("Storm", true), hidden, MakeNews("Trade", true), MakeNews("Election", true), MakeNews("Comet", true),
+        };
+        supplier.genericFillerNewsList = filler;
+        supplier.resultsBasedNewsEntryLists = new List<BulletinNewsEntryList>();
+        supplier.wantedNewsEntries = 3;
+        bool supplied = false;
+
+        supplier.Init(() => supplied = true, 42);
+
+        Assert.True(supplied);
+        Assert.Equal(3, supplier.NewsEntries.Count);
+        Assert.Equal(3, new HashSet<BulletinNewsEntry>(supplier.NewsEntries).Count);
+        Assert.DoesNotContain(hidden, supplier.NewsEntries);
     }
 }
