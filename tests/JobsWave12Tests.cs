@@ -20,7 +20,7 @@ using Xunit;
 /// Jobs whose files came in with wave 12: power breakers (gameplay job 11), NPC roaming (gameplay job 32), the
 /// helm's tactical scan (gameplay job 9), the enemy spawn director (gameplay job 36),
 /// the HUD shell's extended info (ui-code-client-root job 15), the bulletin news
-/// list (ui-code-client-root job 39).
+/// list (ui-code-client-root job 39), localized text's tags (ui-code-client-root job 13).
 /// </summary>
 [Collection("Engine")]
 public class JobsWave12Tests
@@ -304,5 +304,17 @@ public class JobsWave12Tests
         Assert.Equal(3, supplier.NewsEntries.Count);
         Assert.Equal(3, new HashSet<BulletinNewsEntry>(supplier.NewsEntries).Count);
         Assert.DoesNotContain(hidden, supplier.NewsEntries);
+    }
+
+    [Fact]
+    public void LocalizedTextHasItsCustomTagsTurnedIntoColoursAndGamepadOnlyTextKeptOffTheGamepad()
+    {
+        Engine.Reset();
+        string text = "<emphasize>Hold</emphasize> to <positive>repair</positive><gamepadignore> (mouse)</gamepadignore>";
+
+        string replaced = text.ReplaceTagsInString();
+
+        Assert.Equal("<color=#FFD700>Hold</color> to <color=#00AC4DFF>repair</color> (mouse)", replaced);
+        Assert.Equal(string.Empty, "  ".ReplaceTagsInString());
     }
 }
