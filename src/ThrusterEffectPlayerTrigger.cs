@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using System.Runtime.CompilerServices;
 
-public class ThrusterEffectPlayerTrigger : MonoBehaviour
+public partial class ThrusterEffectPlayerTrigger : MonoBehaviour
 {
     public const string PLAYER_TAG = "Player";
     [NonSerialized] public bool isLocalPlayerInside = false;

@@ -95,6 +95,22 @@ namespace VFX
         public float _newSpeedValue;
 
         /// <summary>
+        /// Set on Start; latches once the effect value has reached 0 and is cleared when the
+        /// void-jump effect is set up again.
+        /// </summary>
+        public bool _loopOnce;
+
+        /// <summary>
+        /// Works out this frame's effect value into _newSpeedValue: full while the thruster is
+        /// active, none otherwise.
+        /// </summary>
+        [MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public virtual void UpdateEffectValue()
+        {
+            _newSpeedValue = IsActive() ? 1f : 0f;
+        }
+
+        /// <summary>
         /// Resets visuals to off and stores the base scale and light intensity first; Exp(0) is 1.
         /// The loop reads meshRenderers.Length, so it throws if that array is unassigned.
         /// </summary>

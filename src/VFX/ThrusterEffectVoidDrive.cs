@@ -16,5 +16,16 @@ namespace VFX
 		public float _targetValue;
 
 		public bool _goingUp;
+
+		/// <summary>
+		/// Moves the effect value toward _targetValue, at upSpeed per second while rising and
+		/// downSpeed per second while falling.
+		/// </summary>
+		public override void UpdateEffectValue()
+		{
+			_goingUp = _targetValue > _newSpeedValue;
+			var speed = _goingUp ? upSpeed : downSpeed;
+			_newSpeedValue = UnityEngine.Mathf.MoveTowards(_newSpeedValue, _targetValue, speed * UnityEngine.Time.deltaTime);
+		}
 	}
 }
