@@ -1,6 +1,7 @@
 using Cinemachine;
 using Gameplay.Damage;
 using Gameplay.Ship;
+using SYSALIN.Client.Player;
 using UnityEngine;
 using UnityEngine.Rendering.HighDefinition;
 using static UnityEngine.Mathf;
@@ -52,6 +53,34 @@ namespace VFX
         [SerializeField] public bool isNPCship = false;
 
         public bool _isProp = false;
+
+        /// <summary>
+        /// The player's controller and camera manager above this effect; null on a prop.
+        /// </summary>
+        public PlayerController playerController;
+        public CameraManager cameraManager;
+
+        /// <summary>
+        /// Set in the inspector where the effect re-plays its void-jump visuals once the thrust
+        /// has come to rest.
+        /// </summary>
+        [SerializeField] public bool voidJumpReInitialization;
+
+        /// <summary>
+        /// Whether void-jump visuals may start now: re-initialisation is wanted and the value has
+        /// reached 0 since the last time.
+        /// </summary>
+        public bool voidJumpInitializationAlternative;
+
+        /// <summary>
+        /// Set in the inspector where the visuals are turned off at rest outside a void jump.
+        /// </summary>
+        [SerializeField] public bool DisableVisualsOnBoost;
+
+        /// <summary>
+        /// The boost scaler read from the ship's visual damage effects this frame.
+        /// </summary>
+        public float scaler;
         public float _previousAudioEffectValue = 0f;
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -8,7 +8,7 @@ namespace SYSALIN.Client.Player
     /// A player's control of the ship's weapons: the local player's controller tells its HUD when
     /// its projectiles hit, and every client hears when a ship is targeted.
     /// </summary>
-    public class PlayerController : MonoBehaviour
+    public partial class PlayerController : MonoBehaviour
     {
         /// <summary>
         /// The local player's controller; null while the local player has none.
