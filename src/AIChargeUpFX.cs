@@ -35,6 +35,25 @@ public partial class AIChargeUpFX : AIBehaviourFX<BehSniperAttack>
         ai.OnAIBehaviourChanged -= OnAIBehChanged;
     }
     
+    /// <summary>
+    /// Follows the sniper's steps while the AI runs its sniper attack, and stops following them
+    /// when it turns to another behaviour.
+    /// </summary>
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public void OnAIBehChanged(BaseBehaviour behaviour)
+    {
+        if (Behaviour == null)
+        {
+            return;
+        }
+        Behaviour.OnBehaviourStepChanged -= UpdateBehaviourStep;
+        if (behaviour == Behaviour)
+        {
+            Behaviour.OnBehaviourStepChanged += UpdateBehaviourStep;
+            UpdateBehaviourStep(Behaviour.ActiveBehaviourStep);
+        }
+    }
+
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void UpdateBehaviourStep(BehSniperAttack.SniperAttackStep step)
     {
@@ -44,7 +63,7 @@ public partial class AIChargeUpFX : AIBehaviourFX<BehSniperAttack>
                 OnPositioning.Invoke();
                 break;
 
-            case BehSniperAttack.SniperAttackStep.ChargeUp:
+            case BehSniperAttack.SniperAttackStep.Warmup:
                 OnChargeUp.Invoke();
                 break;
 
