@@ -8,7 +8,7 @@ using UnityEngine;
 /// priority value.
 /// </summary>
 [Serializable]
-public class SpaceCraftPingTarget : PingTargetFinder
+public partial class SpaceCraftPingTarget : PingTargetFinder
 {
     /// <summary>
     /// Bit flags so one finder can accept several factions, for example ally and neutral give 1 |
