@@ -61,7 +61,7 @@ using UnityEngine.InputSystem;
             if (!m_Character.IsAlive())
                 return;
 
-            var helm = !LocalPlayer.AttachedSpacecraft.helmOperators.IsInfantry && LocalPlayer.AttachedSpacecraft.helmOperators.Me;
+            var helm = !localPlayer.AttachedSpacecraft.helmOperators.IsInfantry && localPlayer.AttachedSpacecraft.helmOperators.Me;
             if (helm)
             {
                 m_CharacterLocomotion.TryStopAbility(this);

@@ -3,7 +3,7 @@ using System;
 /// <summary>
 /// Tells the character which abilities and states to switch on while it uses this object.
 /// </summary>
-public interface IAbilityActivator
+public partial interface IAbilityActivator
 {
     public Type[] ActivatedAbilityTypes { get; }
     public string[] ActivatedCharacterStates { get; }

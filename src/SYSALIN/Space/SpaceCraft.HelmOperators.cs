@@ -1,0 +1,25 @@
+namespace SYSALIN.Space
+{
+    public partial class SpaceCraft
+    {
+        /// <summary>
+        /// Who holds this craft's helm, as the local player's helm ability sets it.
+        /// </summary>
+        public HelmOperators helmOperators = new HelmOperators();
+    }
+
+    /// <summary>
+    /// The state of a craft's helm seat: whether the local player holds it (Me) and whether it is
+    /// held on foot (IsInfantry) rather than flown.
+    /// </summary>
+    public class HelmOperators
+    {
+        public bool Me;
+        public bool IsInfantry;
+
+        /// <summary>
+        /// The helm can be taken while the local player does not already hold it.
+        /// </summary>
+        public bool OpenInfantry => !Me;
+    }
+}
