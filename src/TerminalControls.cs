@@ -19,7 +19,7 @@ using Object = UnityEngine.Object;
 /// </summary>
 [DefaultStartType(Ability.AbilityStartType.Automatic)]
 [DefaultStopType(Ability.AbilityStopType.Manual)]
-public class TerminalControls : Ability, IRequiresActivationSource, IShowCursorSource, IInputActionMapRequest
+public partial class TerminalControls : Ability, IRequiresActivationSource, IShowCursorSource, IInputActionMapRequest
 {
     public LocalPlayer _localPlayer;
     public TerminalModule _terminalModule;
@@ -47,9 +47,10 @@ public class TerminalControls : Ability, IRequiresActivationSource, IShowCursorS
 
     public override void OnDestroy()
     {
+        OnDestroyed.Publish();
         if (_listeners != null)
         {
-            _listeners.UnsubscribeChildren();
+            _listeners.UnsubscribeAll();
             _listeners = null;
         }
         base.OnDestroy();
@@ -83,7 +84,7 @@ public class TerminalControls : Ability, IRequiresActivationSource, IShowCursorS
         
         if (_listeners != null)
         {
-            _listeners.UnsubscribeChildren();
+            _listeners.UnsubscribeAll();
         }
         
         // Non-forced stops are treated as an error and pause the editor.
