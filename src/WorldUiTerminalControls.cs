@@ -14,7 +14,7 @@ using UnityEngine.InputSystem;
 /// </summary>
 [DefaultStartType(Ability.AbilityStartType.Automatic)]
 [DefaultStopType(Ability.AbilityStopType.Manual)]
-public class WorldUiTerminalControls : Ability, IRequiresActivationSource, IShowCursorSource, IInputActionMapRequest
+public partial class WorldUiTerminalControls : Ability, IRequiresActivationSource, IShowCursorSource, IInputActionMapRequest
 {
     public LocalPlayer localPlayer;
     public WorldSpaceUI terminalUi;
@@ -41,7 +41,8 @@ public class WorldUiTerminalControls : Ability, IRequiresActivationSource, IShow
 
     public override void OnDestroy()
     {
-        _listener?.UnsubscribeChildren();
+        OnDestroyed.Publish();
+        _listener?.UnsubscribeAll();
         _listener = null;
         base.OnDestroy();
     }
@@ -74,7 +75,7 @@ public class WorldUiTerminalControls : Ability, IRequiresActivationSource, IShow
     {
         if (_listener != null)
         {
-            _listener.UnsubscribeChildren();
+            _listener.UnsubscribeAll();
         }
         SetTerminalState(false);
         

@@ -287,6 +287,11 @@ namespace Opsive.UltimateCharacterController.Character.Abilities
             return m_GameObject != null ? m_GameObject.GetComponentInChildren<T>() : default;
         }
 
+        protected T GetComponentInParent<T>()
+        {
+            return m_GameObject != null ? m_GameObject.GetComponentInParent<T>() : default;
+        }
+
         protected bool TryGetComponent<T>(out T component)
         {
             component = GetComponent<T>();
