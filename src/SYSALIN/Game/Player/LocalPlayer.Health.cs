@@ -26,7 +26,7 @@ namespace SYSALIN.Game.Player
         /// <summary>
         /// Reads and writes a player's maximum and current health.
         /// </summary>
-        public class HealthValues
+        public partial class HealthValues
         {
             public readonly LocalPlayer _player;
 

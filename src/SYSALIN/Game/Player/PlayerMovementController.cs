@@ -6,7 +6,7 @@ namespace SYSALIN.Game.Player
     /// <summary>
     /// Keeps the player's movement in step with the gravity of the space platform it stands on.
     /// </summary>
-    public class PlayerMovementController
+    public partial class PlayerMovementController
     {
         public readonly Player owner;
 
