@@ -4,7 +4,7 @@ using UnityEngine;
 /// Localized texts shown on the HUD for a cryptic core.
 /// </summary>
 [CreateAssetMenu(fileName = "HUD_CrypticInfo", menuName = "ScriptableObjects/UI/HUD_CrypticInfo")]
-public class HUD_CrypticInfo : ScriptableObject
+public partial class HUD_CrypticInfo : ScriptableObject
 {
     /// <summary>
     /// Separate texts for the activity, interacting and quitting states.
