@@ -9,7 +9,7 @@ namespace Client.Player.Interactions
     /// The context data of the items met at run time, by asset guid: weapon mods (their prefab)
     /// and mutators (their data), which context modifiers use to describe them.
     /// </summary>
-    public class ContextInfoDatabase
+    public partial class ContextInfoDatabase
     {
         /// <summary>
         /// Entries of one kind by asset guid.

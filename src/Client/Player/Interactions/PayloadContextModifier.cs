@@ -3,6 +3,7 @@ using System.Text;
 using Gameplay.CompositeWeapons.Effects;
 using UnityEngine;
 using SYSALIN.Client.Player.Interactions;
+using SYSALIN.Ship.Object;
 
 namespace Client.Player.Interactions
 {

@@ -11,7 +11,7 @@ namespace SYSALIN.Ship.Object
     /// <summary>
     /// Replace effect that spawns missiles aimed at nearby enemies, cycling through the targets.
     /// </summary>
-    public class PayloadMissileGameplayEffect : PayloadReplaceGameplayEffect
+    public partial class PayloadMissileGameplayEffect : PayloadReplaceGameplayEffect
     {
         public float MaxSpreadVertical = 1f;
         public float MaxSpreadHorizontal = 1f;
