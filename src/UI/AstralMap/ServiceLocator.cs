@@ -5,7 +5,7 @@ using System.Collections.Generic;
 /// The game's services by type: each service registers its one instance and is found by
 /// type; a service nobody registered is null.
 /// </summary>
-public class ServiceLocator
+public partial class ServiceLocator
 {
     public static readonly ServiceLocator Instance = new ServiceLocator();
 

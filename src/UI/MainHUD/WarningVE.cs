@@ -13,7 +13,7 @@ namespace UI.MainHUD
     /// Themed warning banner. It is shown and hidden only by toggling the WARNING_HIDDEN class, so
     /// its layout stays built.
     /// </summary>
-    public class WarningVE : StateVE
+    public partial class WarningVE : StateVE
     {
         public const string WARNING_STYLE = "hud-warning";
         public const string WARNING_ICON = "hud-warning-icon";
