@@ -8,7 +8,7 @@ using UnityEngine.UIElements;
 namespace UI.MainHUD
 {
     [Serializable]
-    public class PowerBreakerHUD : IDisposable
+    public partial class PowerBreakerHUD : IDisposable
     {
         public PowerBreaker breaker;
         public VisualElement breakerVe;

@@ -3,7 +3,7 @@ using SYSALIN.Space;
 
 namespace SYSALIN.Ship.Repair {
 	[Serializable]
-	public class HullState {
+	public partial class HullState {
 		public readonly PlayerControlledShip playerShip;
 
 		public float repairableHp;
