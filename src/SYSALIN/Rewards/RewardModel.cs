@@ -8,7 +8,7 @@ using UnityEngine;
 namespace SYSALIN.Rewards
 {
     [Serializable]
-    public class RewardModel
+    public partial class RewardModel
     {
         public int Quantity;
 
