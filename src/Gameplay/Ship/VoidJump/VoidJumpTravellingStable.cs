@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace Gameplay.Ship.VoidJump
 {
-    public class VoidJumpTravellingStable : VoidJumpState
+    public partial class VoidJumpTravellingStable : VoidJumpState
     {
         /// <summary>
         /// The wait before instability is picked in milliseconds from this range on entry.

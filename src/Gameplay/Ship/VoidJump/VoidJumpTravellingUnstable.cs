@@ -3,7 +3,7 @@ using UnityEngine;
 
 namespace Gameplay.Ship.VoidJump
 {
-    public class VoidJumpTravellingUnstable : VoidJumpState
+    public partial class VoidJumpTravellingUnstable : VoidJumpState
     {
         /// <summary>
         /// The time before interdiction is drawn from this range on entry.
