@@ -18,6 +18,8 @@ namespace SYSALIN.Game.Scenarios.Actions
         [SerializeField]
         public ChangeType changeType;
 
+        public GameSessionSector aSector;
+
         public ChangeSectorInfo(ChangeType changeType, GameSessionSector sector, ContextInfo sectorInfo = null)
         {
             this.changeType = changeType;
