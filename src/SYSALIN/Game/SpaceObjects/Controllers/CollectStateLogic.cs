@@ -17,6 +17,14 @@ namespace SYSALIN.Game.SpaceObjects.Controllers {
 
         public SpaceCraft SpaceCraft => shipMover.Driver as SpaceCraft;
 
+        /// <summary>
+        /// A collect state for the ship the given mover drives.
+        /// </summary>
+        public CollectStateLogic(NpcShipMover shipMover)
+        {
+            this.shipMover = shipMover;
+        }
+
         public override void LogicEnter() {
             _carryableToCollect = GetFirstCollectableObject();
             // The awareness flag is set only on entry and gates ShouldChangeToCollect, so nothing
