@@ -5,7 +5,7 @@ using System.Runtime.CompilerServices;
 
 #nullable enable
 namespace SYSALIN.Math {
-    public static class MathUtils {
+    public static partial class MathUtils {
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static double EuclidianModulo(double a, double b) {
             // Floor makes the result take the sign of b: a=-1, b=3 gives 2.

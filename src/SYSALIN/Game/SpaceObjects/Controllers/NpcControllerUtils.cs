@@ -1,4 +1,5 @@
 using System.Runtime.CompilerServices;
+using SYSALIN.Math;
 using SYSALIN.Ship.Hull;
 using UnityEngine;
 

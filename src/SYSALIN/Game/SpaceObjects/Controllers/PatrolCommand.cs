@@ -5,7 +5,7 @@ using UnityEngine;
 
 namespace SYSALIN.Game.SpaceObjects.Controllers {
     [Serializable]
-    public struct PatrolCommand {
+    public partial struct PatrolCommand {
         public enum PatrolDirection {
             Clockwise,
             CounterClockWise,
