@@ -6,7 +6,7 @@ using UnityEngine;
 namespace Code.Gameplay
 {
     [CreateAssetMenu(menuName = "CG/Galaxy/SectorPoint", order = 4)]
-    public class SectorPoint : ScriptableObject
+    public partial class SectorPoint : ScriptableObject
     {
         /// <summary>
         /// Picks one of this point's positions at random; returns Vector3.zero when the sector has

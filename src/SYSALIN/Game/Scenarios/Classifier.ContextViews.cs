@@ -19,6 +19,11 @@ namespace SYSALIN.Game.Scenarios
             /// What set the classifier off: the sector it happened in and the triggering object.
             /// </summary>
             public ContextTriggerCause TriggerCause => new ContextTriggerCause(this);
+
+            /// <summary>
+            /// The object that runs the action: the trigger's game object.
+            /// </summary>
+            public GameObject Executor => Trigger;
         }
 
         /// <summary>
@@ -49,6 +54,15 @@ namespace SYSALIN.Game.Scenarios
             }
 
             public override string ToString() => m_value.ToString();
+
+            /// <summary>
+            /// The orbit object whose network view has this id; null when none has it.
+            /// </summary>
+            public SYSALIN.Space.OrbitObject GetOrbitObject()
+            {
+                var view = Photon.Pun.PhotonView.Find(m_value);
+                return view != null ? view.GetComponent<SYSALIN.Space.OrbitObject>() : null;
+            }
         }
 
         /// <summary>
@@ -59,10 +73,16 @@ namespace SYSALIN.Game.Scenarios
             public readonly GameSessionSector m_gameSessionSector;
             public readonly GameObject gameObject;
 
+            /// <summary>
+            /// Where the triggering object was when the classifier fired.
+            /// </summary>
+            public readonly Vector3 m_objectOrigin;
+
             public ContextTriggerCause(ClassifierContext context)
             {
                 m_gameSessionSector = context.CurrentSector;
                 gameObject = context.Trigger;
+                m_objectOrigin = context.OrbitObjectPosition;
             }
         }
     }

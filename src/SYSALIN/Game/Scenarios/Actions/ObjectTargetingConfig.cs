@@ -183,7 +183,7 @@ namespace SYSALIN.Game.Scenarios.Actions
                         position = object1.transform.position;
                         if (targetSector != null)
                         {
-                            position -= targetSector.transform.position;
+                            position -= targetSector.GetMainRoot()?.position ?? Vector3.zero;
                         }
                     }
                     else
