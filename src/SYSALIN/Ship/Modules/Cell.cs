@@ -6,7 +6,7 @@ namespace SYSALIN.Ship.Modules
     /// <summary>
     /// A cell of the ship: the part a module sits in, with the room that fills it.
     /// </summary>
-    public class Cell : MonoBehaviour
+    public partial class Cell : MonoBehaviour
     {
         [SerializeField] public Room room;
     }
