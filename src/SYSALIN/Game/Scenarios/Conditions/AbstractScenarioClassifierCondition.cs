@@ -13,7 +13,7 @@ namespace SYSALIN.Game.Scenarios.Conditions
     /// OnConditionChanged so owners such as ConditionArithmetic can re-evaluate.
     /// </summary>
     [Serializable]
-    public abstract class AbstractScenarioClassifierCondition : IClassifierLogic
+    public abstract partial class AbstractScenarioClassifierCondition : IClassifierLogic
     {
         /// <summary>
         /// Subscriptions added with AddWithUnsub land here; Clear in Deactivate removes them.

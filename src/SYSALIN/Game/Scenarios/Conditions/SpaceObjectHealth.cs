@@ -81,7 +81,7 @@ namespace SYSALIN.Game.Scenarios.Conditions
 				return;
 			}
 
-			if (objectReference.TryPromoteObject(orbitObject.GetComponent<CsObject>()) is not
+			if (objectReference.TryPromoteObject(orbitObject as AbstractCloneStarObject) is not
 			{
 			} promotionResult)
 			{
