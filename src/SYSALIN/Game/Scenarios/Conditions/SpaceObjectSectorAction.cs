@@ -107,7 +107,7 @@ namespace SYSALIN.Game.Scenarios.Conditions
 			// leave the same value as one.
 			foreach (CsObjectReference csObjectReference in validObjects)
 			{
-				if (csObjectReference.TryPromoteObject(orbitObject.GetComponent<CsObject>()) is not
+				if (csObjectReference.TryPromoteObject(orbitObject as AbstractCloneStarObject) is not
 				    { } promotionResult)
 					continue;
 
