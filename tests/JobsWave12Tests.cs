@@ -5,6 +5,7 @@ using Gameplay.NPC.AI;
 using Gameplay.Power;
 using Gameplay.TacticalTargeting;
 using SYSALIN.Client;
+using SYSALIN.Game.Player;
 using SYSALIN.Game.Scenarios.Actions;
 using SYSALIN.Ship.Scanning;
 using UI.MainHUD;
@@ -20,7 +21,7 @@ using Xunit;
 /// Jobs whose files came in with wave 12: power breakers (gameplay job 11), NPC roaming (gameplay job 32), the
 /// helm's tactical scan (gameplay job 9), the enemy spawn director (gameplay job 36),
 /// the HUD shell's extended info (ui-code-client-root job 15), the bulletin news
-/// list (ui-code-client-root job 39), localized text's tags (ui-code-client-root job 13).
+/// list (ui-code-client-root job 39), localized text's tags (ui-code-client-root job 13), hazard volumes (gameplay job 22).
 /// </summary>
 [Collection("Engine")]
 public class JobsWave12Tests
@@ -316,5 +317,41 @@ public class JobsWave12Tests
 
         Assert.Equal("<color=#FFD700>Hold</color> to <color=#00AC4DFF>repair</color> (mouse)", replaced);
         Assert.Equal(string.Empty, "  ".ReplaceTagsInString());
+    }
+
+    [Fact]
+    public void AHazardVolumeHurtsThePlayerInsideItOncePerInterval()
+    {
+        Engine.Reset();
+        var playerObject = new GameObject("LocalPlayer");
+        playerObject.SetActive(false);
+        var player = playerObject.AddComponent<LocalPlayer>();
+        LocalPlayer.Instance = player;
+        player.HP.MaxHealth = 100;
+        player.HP.Health = 100;
+        new GameObject("HPManager").AddComponent<PlayerHPManager>();
+        var volume = new GameObject("Vent").AddComponent<PlayerDamageVolumeTrigger>();
+        volume.damageAmount = 10f;
+        volume.damageInterval = 1f;
+        int applied = 0;
+        volume.OnDamageApplied = new UnityEngine.Events.UnityEvent();
+        volume.OnDamageApplied.AddListener(() => applied++);
+        var playerCollider = new GameObject("PlayerCollider") { tag = PlayerDamageVolumeTrigger.PLAYER_TAG }.AddComponent<BoxCollider>();
+        var crateCollider = new GameObject("Crate").AddComponent<BoxCollider>();
+
+        volume.OnTriggerEnter(crateCollider);
+        Engine.RunFrames(90);
+        Assert.Equal(100, player.HP.Health);
+
+        volume.OnTriggerEnter(playerCollider);
+        // 1.5 s inside: hurt once when it came in, once more after the interval.
+        Engine.RunFrames(90);
+        Assert.Equal(2, applied);
+        Assert.Equal(80, player.HP.Health);
+
+        volume.OnTriggerExit(playerCollider);
+        Engine.RunFrames(120);
+        Assert.Equal(80, player.HP.Health);
+        LocalPlayer.Instance = null;
     }
 }
