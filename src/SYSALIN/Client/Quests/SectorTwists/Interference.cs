@@ -36,7 +36,7 @@ namespace SYSALIN.Client.Quests.SectorTwists
         public void Start()
         {
             // Initialize values
-            _defectDamageController = LocalPlayer.Ship.GetComponent<PlayerShipDefectDamageController>();
+            _defectDamageController = LocalPlayer.GameInstance.Ship.GetComponent<PlayerShipDefectDamageController>();
             // The System.Random is seeded from the event seed, so clients with the same seed draw
             // the same sequence, as long as they make the same calls in the same order.
             _seed = (int)OrbitGameEvent.Seed;
@@ -89,9 +89,8 @@ namespace SYSALIN.Client.Quests.SectorTwists
 
         public void ActivateRandomDefect()
         {
-            var defect = (int)_defectDamageController.GetFirstAvailableRandomType();
+            _defectDamageController.ActivateRandomDefect();
             DevConsole.Log(DebugStatus.Info, "Added random defect to player ship from Interference quest event.");
-            LocalPlayer.Ship.PlayerShipDefects.ToggleState(defect, 1);
         }
         
         public void ToggleRandomSystem()
@@ -130,7 +129,7 @@ namespace SYSALIN.Client.Quests.SectorTwists
                     {
                         // if the module is already switched off or is a system that shouldn't
                         // be switched off as a defect (Transponder) skip over it
-                        if (!module.IsSwitchedOn || module.ModuleType == ModuleType.Transponder)
+                        if (!module.IsOn || module.ModuleType == ModuleType.Transponder)
                             continue;
 
                         targetModules.Add(module);
