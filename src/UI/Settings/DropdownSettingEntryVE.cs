@@ -173,7 +173,7 @@ namespace UI.Settings
         {
             // Walks up from the dropdown to the first ancestor found in this panel's tree; null if
             // none is, or if the row has no panel.
-            var dropdown = this.dropdown;
+            VisualElement dropdown = this.dropdown;
             while (dropdown != null)
             {
                 if (panel != null && panel.visualTree.Contains(dropdown))
