@@ -12,7 +12,7 @@ namespace SYSALIN.Game
         /// <summary>
         /// The session view: its player and its timeline.
         /// </summary>
-        public class SessionView
+        public partial class SessionView
         {
             public LocalPlayer Player => LocalPlayer.Instance;
 
