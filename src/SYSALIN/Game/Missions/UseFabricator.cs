@@ -48,10 +48,19 @@ namespace SYSALIN.Game.Missions
 
             // The "Tablet" child is used both as the marker target and as the screen that
             // fabricator mode opens.
-            _fabricatorScreenTransform = _factoryModule.Position.FindInHeirarchy("Tablet");
+            _fabricatorScreenTransform = _factoryModule.transform.FindInHeirarchy("Tablet");
 
             _factoryModule.carryableRecycler.MissionCarryableChangedEvent += OnRecyclerCarryableChanged;
             _factoryModule.carryableRecycler.RecycleStateChangedEvent += OnRecyclerStateChanged;
+        }
+
+        /// <summary>
+        /// Accepts a fabricator module that is present and has its print logic, which Run hooks
+        /// right after the choice.
+        /// </summary>
+        public bool CheckAllFabricatorModules(FabricatorModule module)
+        {
+            return module != null && module.FactoryLogic != null;
         }
 
         public void OnPrinterStateChanged(CarryableFactoryProcessState state)
