@@ -53,5 +53,6 @@ namespace SYSALIN.Client.Player.Interactions
         ApartmentActive = 1 << 28, // 0x10000000 apartment interactions running
         ShipActive = 1 << 29, // 0x20000000 ship interactions running
         NoInteraction = 1 << 30, // 0x40000000 interactions switched off
+        WorldNavigation = 1 << 31, // 0x80000000 navigating the world (PerformInputAction objectives wait while it is active)
     }
 }
