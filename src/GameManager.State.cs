@@ -26,4 +26,12 @@ public class GameManagerState
             if (sector != null) Sectors.Add(sector);
         }
     }
+
+    /// <summary>
+    /// The session's sectors, each holding its space objects.
+    /// </summary>
+    public List<GameSessionSector> GetSpaceObjects()
+    {
+        return Sectors;
+    }
 }

@@ -24,6 +24,7 @@ public static class EventBus
     public static readonly Dictionary<Type, object> _hubs = new Dictionary<Type, object>
     {
         { typeof(IOrbitObjectListener), new OrbitObjectListenerHub() },
+        { typeof(ISpaceObjectListCallback), new SpaceObjectListCallbackHub() },
     };
 
     /// <summary>
@@ -82,5 +83,36 @@ public class OrbitObjectListenerHub : IOrbitObjectListener
     public void RaiseSpaceObjectSectorChanged(OrbitObject orbitObject, GameSessionSector fromSector, GameSessionSector toSector)
     {
         OnSpaceObjectSectorChanged?.Invoke(orbitObject, fromSector, toSector);
+    }
+}
+
+/// <summary>
+/// Events about objects being added to or removed from a sector's object list.
+/// </summary>
+public interface ISpaceObjectListCallback
+{
+    event Action<GameSessionSector, OrbitObject> OnSpaceObjectAdded;
+    event Action<GameSessionSector, OrbitObject> OnSpaceObjectRemoved;
+
+    void RaiseSpaceObjectRemoved(GameSessionSector sector, OrbitObject orbitObject);
+}
+
+/// <summary>
+/// The plain hub behind ISpaceObjectListCallback: additions are the game-wide
+/// EventBus.OnSpaceObjectAdded event; removals are handed to every subscriber when raised.
+/// </summary>
+public class SpaceObjectListCallbackHub : ISpaceObjectListCallback
+{
+    public event Action<GameSessionSector, OrbitObject> OnSpaceObjectAdded
+    {
+        add => EventBus.OnSpaceObjectAdded += value;
+        remove => EventBus.OnSpaceObjectAdded -= value;
+    }
+
+    public event Action<GameSessionSector, OrbitObject> OnSpaceObjectRemoved;
+
+    public void RaiseSpaceObjectRemoved(GameSessionSector sector, OrbitObject orbitObject)
+    {
+        OnSpaceObjectRemoved?.Invoke(sector, orbitObject);
     }
 }

@@ -21,5 +21,21 @@ namespace SYSALIN.Game.Scenarios
         /// Keeps content the scenario brings in while it runs (selections, object groups).
         /// </summary>
         void LoadDynamicContent(object content) => ScenarioContent.Add(this, content);
+
+        /// <summary>
+        /// Raised once at the end of every game frame while the scenario runs: the running
+        /// game's after-frame event.
+        /// </summary>
+        event System.Action OnAfterFrame
+        {
+            add
+            {
+                if (ClientGame.Current != null) ClientGame.Current.OnAfterFrame += value;
+            }
+            remove
+            {
+                if (ClientGame.Current != null) ClientGame.Current.OnAfterFrame -= value;
+            }
+        }
     }
 }

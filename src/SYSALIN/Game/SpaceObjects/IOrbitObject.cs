@@ -50,6 +50,16 @@ namespace SYSALIN.Game.SpaceObjects
         Transform Root => this is Component component ? component.transform : null;
 
         /// <summary>
+        /// The object's own transform (its root's).
+        /// </summary>
+        Transform ThisTransform => Root;
+
+        /// <summary>
+        /// The sector the object is in.
+        /// </summary>
+        GameSessionSector ParentGameSessionSector => Sector;
+
+        /// <summary>
         /// The id the network knows the object by: its view id.
         /// </summary>
         int NetworkId => ViewID;

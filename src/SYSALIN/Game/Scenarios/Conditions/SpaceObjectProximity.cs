@@ -101,13 +101,13 @@ namespace SYSALIN.Game.Scenarios.Conditions
 		{
 			// An object matching both references is treated only as a source, because the source
 			// branch returns first.
-			if (sourceRequired.Equals(orbitObject.GetComponent<CsObject>()))
+			if (sourceRequired.Equals(orbitObject.GetComponent<AbstractCloneStarObject>()))
 			{
 				_sourceObjects.Remove(orbitObject);
 				return;
 			}
 
-			if (targetRequired.Equals(orbitObject.GetComponent<CsObject>()))
+			if (targetRequired.Equals(orbitObject.GetComponent<AbstractCloneStarObject>()))
 			{
 				_targetObjects.Remove(orbitObject);
 				return;
@@ -117,13 +117,13 @@ namespace SYSALIN.Game.Scenarios.Conditions
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void OnSpaceObjectAdded(GameSessionSector sector, OrbitObject orbitObject)
 		{
-			if (sourceRequired.Equals(orbitObject.GetComponent<CsObject>()))
+			if (sourceRequired.Equals(orbitObject.GetComponent<AbstractCloneStarObject>()))
 			{
 				_sourceObjects.Add(orbitObject);
 				return;
 			}
 
-			if (targetRequired.Equals(orbitObject.GetComponent<CsObject>()))
+			if (targetRequired.Equals(orbitObject.GetComponent<AbstractCloneStarObject>()))
 			{
 				_targetObjects.Add(orbitObject);
 				return;
