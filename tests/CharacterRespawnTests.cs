@@ -13,11 +13,7 @@ public class CharacterRespawnTests
     public void RespawnAnnouncesDeathThenRespawnThroughTheRoom()
     {
         Engine.Reset();
-        PhotonNetwork.ConnectUsingSettings();
-        for (int i = 0; i < 10 && !PhotonNetwork.InRoom; i++)
-        {
-            Engine.RunFrame();
-        }
+        Rooms.JoinOfflineRoom();
         Assert.True(PhotonNetwork.InRoom);
 
         var character = new GameObject("Character");

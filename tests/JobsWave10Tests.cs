@@ -72,11 +72,7 @@ public class JobsWave10Tests
     public void RecyclingFromTheTerminalAddsTheAlloyAndHandsTheItemOn()
     {
         Engine.Reset();
-        PhotonNetwork.ConnectUsingSettings();
-        for (int i = 0; i < 10 && !PhotonNetwork.InRoom; i++)
-        {
-            Engine.RunFrame();
-        }
+        Rooms.JoinOfflineRoom();
         var logic = MakeFabricator();
         var crate = MakeCrate("AlloyCrate");
         var container = crate.gameObject.AddComponent<AlloyContainer>();

@@ -157,11 +157,7 @@ public class JobsWave11Tests
     public void ASharedPingReachesTheRoomAsAMarkerAndClearingTheItemTakesItDown()
     {
         Engine.Reset();
-        PhotonNetwork.ConnectUsingSettings();
-        for (int i = 0; i < 10 && !PhotonNetwork.InRoom; i++)
-        {
-            Engine.RunFrame();
-        }
+        Rooms.JoinOfflineRoom();
         var pings = MakePingComponent();
         var item = MakePingable(new GameObject("Turret"), 902);
         var added = new List<PingMarkerData>();

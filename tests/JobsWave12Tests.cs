@@ -164,11 +164,7 @@ public class JobsWave12Tests
         // A client asks the master and waits; the master switches it on for everyone through
         // the RPC.
         Assert.False(system.RequestBreakerStatusChange(tripped, false, true));
-        PhotonNetwork.ConnectUsingSettings();
-        for (int i = 0; i < 10 && !PhotonNetwork.InRoom; i++)
-        {
-            Engine.RunFrame();
-        }
+        Rooms.JoinOfflineRoom();
         Assert.True(system.RequestBreakerStatusChange(tripped, false, true));
         Assert.True(tripped.isOn);
 

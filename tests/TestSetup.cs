@@ -1,5 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
+using Photon.Pun;
+using UnityEngine;
 using Xunit;
 
 // The stand-in engine's frame loop and object registry are static: tests run one at a time.
@@ -25,6 +27,21 @@ static class Routines
             {
                 stack.Push(inner);
             }
+        }
+    }
+}
+
+/// <summary>
+/// Joins the Photon stand-in's room on this machine, running frames until the connection lands.
+/// </summary>
+static class Rooms
+{
+    public static void JoinOfflineRoom()
+    {
+        PhotonNetwork.ConnectUsingSettings();
+        for (int i = 0; i < 10 && !PhotonNetwork.InRoom; i++)
+        {
+            Engine.RunFrame();
         }
     }
 }
