@@ -14,5 +14,9 @@ public class CommandMoveWhileProtected : Gameplay.NPC.AI.BaseCommand
 
 	public CommandMoveWhileProtected() { }
 
-	public CommandMoveWhileProtected(Vector3 destination, List<OrbitObject> protectors) { }
+	public CommandMoveWhileProtected(Vector3 destination, List<OrbitObject> protectors)
+	{
+		Destination = destination;
+		Protectors = protectors;
+	}
 }

@@ -26,12 +26,12 @@ namespace SYSALIN.Game.Missions
         {
             // The key has to exist in the localization tables or the objective text lookup finds
             // no entry.
-            get => Localization.Grab(PULL_VOID_DRIVE_LEVERS_KEYNAME).LocalizedText;
+            get => PULL_VOID_DRIVE_LEVERS_KEYNAME.Localize();
         }
 
         public override Sprite ObjectiveIcon
         {
-            get => ResourceManager.Singleton.GetResource<Sprite>(ICON_FILENAME);
+            get => Resources.Load<Sprite>(ICON_FILENAME);
         }
 
         #endregion
@@ -68,8 +68,8 @@ namespace SYSALIN.Game.Missions
 
             // Finds the void jump system before the drive; the drive is its first module, or null
             // when there are none or the first is another type.
-            _voidJumpSystem = GameplayManager.GetGameplaySystem<VoidJumpSystem>();
-            _voidDrive = _voidJumpSystem.Modules.FirstOrDefault() as Ship.Modules.VoidDriveModule;
+            _voidJumpSystem = VoidJumpSystem.LocalInstance;
+            _voidDrive = _voidJumpSystem.VoidDriveModule;
 
             // Pushes this objective's marker setting onto each lever after base.Run has registered
             // the callbacks.

@@ -12,7 +12,7 @@ namespace SYSALIN.Game.Scenarios.Actions
     /// A shared configuration for actions that operates on a collection of objects 
     /// </summary>
     [Serializable]
-    public struct ObjectTargetingConfig
+    public partial struct ObjectTargetingConfig
     {
         [SerializeField]
         public ObjectTargetingMode objectTargetingMode;

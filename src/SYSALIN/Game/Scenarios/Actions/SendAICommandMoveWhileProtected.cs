@@ -27,7 +27,7 @@ namespace SYSALIN.Game.Scenarios.Actions
 			if (target == null)
 				throw new Exception(string.Format("{0}: Need target config for move while protected command type", typeof(SendAICommandMoveWhileProtected)));
 
-			ai.SendCommand(new MoveWhileProtectedCommand(ai.ShipAnchor, target as OrbitObject, positioningConfig.FindPosition(context)));
+			ai.SendCommand(new CommandMoveWhileProtected(positioningConfig.FindPosition(context), new System.Collections.Generic.List<OrbitObject> { target as OrbitObject }));
 		}
 	}
 }
