@@ -79,7 +79,7 @@ namespace SYSALIN.Game.Scenarios.Actions
     }
 
     [System.Serializable]
-    public abstract class AbstractSpaceCraftAction : AbstractScenarioClassifierAction, IDynamicScenarioLogic
+    public abstract partial class AbstractSpaceCraftAction : AbstractScenarioClassifierAction, IDynamicScenarioLogic
     {
         [SerializeField]
         public SpaceCraftSelection TargetSelection = new SpaceCraftSelection();

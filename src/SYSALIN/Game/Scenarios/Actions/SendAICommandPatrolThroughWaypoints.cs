@@ -22,7 +22,7 @@ namespace SYSALIN.Game.Scenarios.Actions
 			{
 				// Only the first two promoted objects are used, so at least two waypoints must
 				// match.
-				ai.SendCommand(new PatrolTwoPointsCommand(ai.ShipAnchor, promotionResult.TargetObjects[0], promotionResult.TargetObjects[1], SpaceObjects.WayPointType.WayPoint));
+				ai.SendCommand(new PatrolTwoPointsCommand(promotionResult.TargetObjects[0], promotionResult.TargetObjects[1], SpaceObjects.WayPointType.WayPoint));
 			}
 			else
 			{
