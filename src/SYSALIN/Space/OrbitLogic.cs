@@ -6,7 +6,7 @@ namespace SYSALIN.Space
     /// The motion of one orbit object: where it is, how fast it moves (its rigidbody's velocity,
     /// or the velocity set on it), where it will be next step, and the centre it orbits.
     /// </summary>
-    public class OrbitLogic
+    public partial class OrbitLogic
     {
         private readonly OrbitObject _owner;
         private Vector3 _velocity;

@@ -10,7 +10,7 @@ using UnityEngine;
 
 namespace SYSALIN.Ship.Scanning
 {
-    public class EnemyScanComponent : MonoBehaviourPun, IPunObservable
+    public partial class EnemyScanComponent : MonoBehaviourPun, IPunObservable
     {
         public readonly AutoUnsubscribeCollection _listeners = new();
 

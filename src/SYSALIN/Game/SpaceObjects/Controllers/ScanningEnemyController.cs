@@ -34,8 +34,8 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
         {
             // Both use the distance to the local player's ship measured with radius, so every
             // client follows its own player.
-            UpdateSignature(NpcSpaceCraft.OrbitLogic.DistanceWithRadius(SystemManager.Instance.LocalPlayer.CurrentShip.OrbitLogic));
-            UpdateScanning(NpcSpaceCraft.OrbitLogic.DistanceWithRadius(SystemManager.Instance.LocalPlayer.CurrentShip.OrbitLogic));
+            UpdateSignature(OrbitObject.OrbitLogic.DistanceWithRadius(PlayerControlledShip.LocalPlayerShip?.OrbitLogic));
+            UpdateScanning(OrbitObject.OrbitLogic.DistanceWithRadius(PlayerControlledShip.LocalPlayerShip?.OrbitLogic));
         }
 
         public override void Start()
