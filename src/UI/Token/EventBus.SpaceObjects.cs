@@ -5,7 +5,7 @@ using SYSALIN.Space;
 /// <summary>
 /// Named game-wide events that are not keyed by a message type.
 /// </summary>
-public static class EventBus
+public static partial class EventBus
 {
     /// <summary>
     /// Raised with the sector and the object whenever an object is added to a sector.

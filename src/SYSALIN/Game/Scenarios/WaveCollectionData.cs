@@ -7,7 +7,7 @@ using SYSALIN.Game.SpaceObjects.Controllers.ImpulseJumping;
 namespace SYSALIN.Game.Scenarios
 {
     [CreateAssetMenu(menuName = "ScriptableObjects/Quests/Wave Spawn", order = 51)]
-    public class WaveCollectionData : ScriptableObject, ISelfReferencingResourceAsset
+    public partial class WaveCollectionData : ScriptableObject, ISelfReferencingResourceAsset
     {
         [SerializeField, HideInInspector] public GUIDUnion assetGuid;
         #region INTERFACE IMPLEMENTATION

@@ -137,6 +137,9 @@ namespace SYSALIN.Game.Scenarios
             foreach (var ship in spawnedShips)
             {
                 _shipToWaveInfo.Add(ship, waveInfo);
+                var association = ship.gameObject.AddComponent<WaveAssociation>();
+                association.waveCollectionData = state.waveCollectionData;
+                association.waveIndex = state.currentWaveIdx;
             }
 
             _waveSpawned?.Invoke(state.waveCollectionData, state.currentWaveIdx);
