@@ -45,7 +45,7 @@ namespace SYSALIN.Game.Scenarios.Actions
             
             // Every item spawns at the same world position, the area object's transform position;
             // no spread is applied here.
-            var position = area.ObjectData.transform.position;
+            var position = area.transform.position;
             var loot = LootTable.GenerateLoot(lootToSpawn);
             var lc = LootController.Instance;
             
