@@ -7,7 +7,7 @@ using Sirenix.OdinInspector;
 using UnityEngine;
 
 namespace SYSALIN.Game.SpaceObjects.Controllers {
-    public class AggressiveStateLogic : AbstractStateLogic {
+    public partial class AggressiveStateLogic : AbstractStateLogic {
         public readonly float escapeDistance;
         public readonly SimpleFsm _aggressiveFsm;
         public readonly float minEscapeAngle, maxEscapeAngle;

@@ -7,7 +7,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers {
     /// Reports the pending impulse command's outcome on entry and resets the command when the
     /// result arrives.
     /// </summary>
-    public class EscapeStateLogic : AbstractStateLogic {
+    public partial class EscapeStateLogic : AbstractStateLogic {
         public readonly NpcImpulseJumper _npcImpulseJumper;
         public ImpulseCommand _command;
 

@@ -7,7 +7,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers {
     /// Two sub-states: chase the target or its last known position, then patrol around that spot
     /// for a limited time.
     /// </summary>
-    public class InvestigateStateLogic : AbstractStateLogic {
+    public partial class InvestigateStateLogic : AbstractStateLogic {
         public const float REACHED_LAST_KNOWN_POSITION_THRESHOLD = 50f;
         public const float WAYPOINT_COMPLETION_DISTANCE = 50f; // When to go to next waypoint
         public const float MIN_PATROL_DISTANCE = 200f;

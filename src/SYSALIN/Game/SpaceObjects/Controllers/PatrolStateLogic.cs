@@ -3,7 +3,7 @@ using SYSALIN.Utils.SimpleFsm;
 using UnityEngine;
 
 namespace SYSALIN.Game.SpaceObjects.Controllers {
-    public class PatrolStateLogic : AbstractStateLogic {
+    public partial class PatrolStateLogic : AbstractStateLogic {
         public const float WAYPOINT_COMPLETION_DISTANCE = 50f;
 
         public PatrolCommand patrolCommand;
