@@ -4,7 +4,7 @@ namespace SYSALIN.Game.Missions
     /// The mission side's view of the game: whether the scenes have loaded, and the session's
     /// objective state.
     /// </summary>
-    public class GameController
+    public partial class GameController
     {
         /// <summary>
         /// The session's state: which objective results are flagged now.
@@ -17,7 +17,7 @@ namespace SYSALIN.Game.Missions
         /// <summary>
         /// The session as the missions read it.
         /// </summary>
-        public class SessionView
+        public partial class SessionView
         {
             public readonly SessionState State = new SessionState();
         }

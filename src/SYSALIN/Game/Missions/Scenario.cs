@@ -13,6 +13,26 @@ namespace SYSALIN.Game.Missions
         /// </summary>
         const string AUDIO_MISSION_TIMER_START = "MissionTimerStart";
 
+        /// <summary>
+        /// The interaction events sent for each of a mission timer's last seconds, and when it
+        /// runs out.
+        /// </summary>
+        const string AUDIO_MISSION_TIMER_NINE = "MissionTimerNine";
+        const string AUDIO_MISSION_TIMER_EIGHT = "MissionTimerEight";
+        const string AUDIO_MISSION_TIMER_SEVEN = "MissionTimerSeven";
+        const string AUDIO_MISSION_TIMER_SIX = "MissionTimerSix";
+        const string AUDIO_MISSION_TIMER_FIVE = "MissionTimerFive";
+        const string AUDIO_MISSION_TIMER_FOUR = "MissionTimerFour";
+        const string AUDIO_MISSION_TIMER_THREE = "MissionTimerThree";
+        const string AUDIO_MISSION_TIMER_TWO = "MissionTimerTwo";
+        const string AUDIO_MISSION_TIMER_ONE = "MissionTimerOne";
+        const string AUDIO_MISSION_TIMER_COMPLETE = "MissionTimerComplete";
+
+        /// <summary>
+        /// The difficulty the scenario is played at.
+        /// </summary>
+        DifficultyModifier ActiveDifficultyModifier { get; }
+
         MissionPhase setsCompletionState { get; }
 
         /// <summary>

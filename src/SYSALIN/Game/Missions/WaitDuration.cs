@@ -12,7 +12,7 @@ namespace SYSALIN.Game.Missions
     /// modifiers.
     /// </summary>
     [Serializable]
-    public class WaitDuration : MissionBehaviour, IMissionEmphasizedUIElement, IPunSplitSerialize
+    public partial class WaitDuration : MissionBehaviour, IMissionEmphasizedUIElement, IPunSplitSerialize
     {
         public enum CompletionScope
         {
@@ -151,7 +151,7 @@ namespace SYSALIN.Game.Missions
                 }
             }
 
-            startTime = Time.GetTime();
+            startTime = (int)PhotonNetwork.Time;
 
             // Example: start 1000 and duration 75.9 give CompleteTime 1075.
             CompleteTime = (int)(duration + startTime);
@@ -199,7 +199,7 @@ namespace SYSALIN.Game.Missions
         /// </summary>
         public void DebugSetCompleteTime(float time)
         {
-            startTime = Time.GetTime();
+            startTime = (int)PhotonNetwork.Time;
 
             CompleteTime = (int)(time + startTime);
         }
