@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace SYSALIN.Utils
 {
-    public static class VectorExtensions
+    public static partial class VectorExtensions
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static Vector3 Divide(this Vector3Int a, Vector3 b)

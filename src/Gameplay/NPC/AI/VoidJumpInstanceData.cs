@@ -7,7 +7,7 @@ namespace Gameplay.NPC.AI
     /// <summary>
     /// Not Serializable; runtime record of one jump from OriginSector to TargetSector.
     /// </summary>
-    public class VoidJumpInstanceData
+    public partial class VoidJumpInstanceData
     {
         public DataVoidJump JumpInfo;
         public GameSessionSector OriginSector;

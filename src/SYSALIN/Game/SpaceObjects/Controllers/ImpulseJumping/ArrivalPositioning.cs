@@ -12,5 +12,9 @@ namespace SYSALIN.Game.SpaceObjects.Controllers.ImpulseJumping
         Advanced,
         Jump,
         RandomlyInSector,
+        /// <summary>
+        /// Anywhere within the positioning config's distance range of its parent.
+        /// </summary>
+        RandomWithinRange,
     }
 }

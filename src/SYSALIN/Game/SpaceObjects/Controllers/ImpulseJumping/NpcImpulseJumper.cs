@@ -3,6 +3,7 @@ using System;
 using SYSALIN.Client.Utils;
 using SYSALIN.Game.Scenarios.Actions;
 using SYSALIN.Space;
+using SYSALIN.Utils;
 using Gameplay.NPC;
 using Gameplay.NPC.AI;
 using UnityEngine;
