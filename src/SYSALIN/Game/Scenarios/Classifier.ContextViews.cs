@@ -29,7 +29,7 @@ namespace SYSALIN.Game.Scenarios
         /// <summary>
         /// The triggering player and the id that keys state kept per trigger.
         /// </summary>
-        public class ContextEnvironment
+        public partial class ContextEnvironment
         {
             public readonly Player.Player m_player;
             public readonly ContextObjectId m_id;

@@ -121,7 +121,7 @@ namespace SYSALIN.Game.Scenarios.Actions
                     case SectorSelectionMode.Specific when sector == null:
                         // With no environment there is no player to fall back on, so the result is
                         // null.
-                        return context.Environment == null ? null : context.Environment.m_player.CurrentSector;
+                        return context.Environment == null ? null : context.Environment.m_player.CachedSector;
                     case SectorSelectionMode.Specific:
                         return sector;
                 }

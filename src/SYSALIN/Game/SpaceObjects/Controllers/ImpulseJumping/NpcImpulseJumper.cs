@@ -16,7 +16,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers.ImpulseJumping
     /// Describes what an NPC jumper should do: the goal, the target and how to position on arrival.
     /// </summary>
     [System.Serializable]
-    public struct ImpulseCommand
+    public partial struct ImpulseCommand
     {
         public ImpulseGoal goal;
         
