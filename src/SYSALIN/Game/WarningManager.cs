@@ -5,7 +5,7 @@ namespace SYSALIN.Game
     /// <summary>
     /// Collects the warning triggers raised during the session, in the order they were raised.
     /// </summary>
-    public class WarningManager
+    public partial class WarningManager
     {
         private readonly List<string> _triggeredWarnings = new List<string>();
 

@@ -64,7 +64,7 @@ namespace SYSALIN.Game.OrbitEffect
 	    
 	    public void AddHeatToPlayershipLocations()
 	    {
-		    foreach (ShipModule module in ClientGame.Current.GameSession.Player.ActiveShip.Modules)
+		    foreach (CellModule module in ClientGame.Current.GameSession.Player.ActiveShip.ShipModules)
 		    {
 			    // Adds 1.5 heat units to every module under the SUN source per check.
 			    module.Trait<Heat>().AddHeat("SUN", 1.5f);
