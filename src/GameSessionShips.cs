@@ -4,7 +4,7 @@ using SYSALIN.Space;
 /// <summary>
 /// The ships of a running session: every ship in every sector the session has made available.
 /// </summary>
-public class GameSessionShips
+public partial class GameSessionShips
 {
     public readonly GameSession session;
 

@@ -32,12 +32,12 @@ namespace SYSALIN.Game.Scenarios.Actions
         {
             base.Validate();
             
-            if (shipSelection == SpaceCraftSelection.ByFilters)
+            if (shipSelection.ShipCriteria == SpaceCraftSelection.SpaceCraftSelectionMode.ByFilters)
             {
                 Debug.LogWarning($"{nameof(ProximityMineForceTarget)} action has 'ByFilter' selection method, movement shouldn't happen for all events.");
             }
 
-            if (shipSelection == SpaceCraftSelection.SearchNPCName)
+            if (shipSelection.ShipCriteria == SpaceCraftSelection.SpaceCraftSelectionMode.SearchNPCName)
             {
                 Debug.LogWarning($"{nameof(ProximityMineForceTarget)} action has 'SearchNPCName' selection method, search method can't find object reference in this action. use NPCName option");
             }
@@ -55,12 +55,12 @@ namespace SYSALIN.Game.Scenarios.Actions
 
             // The selection may yield null entries; those are logged with the player or
             // environment id and the sector coordinates, then skipped.
-            foreach (var targetSc in shipSelection.GetShips(context))
+            foreach (var targetSc in shipSelection.GetSelection(Owner, context))
             {
                 var ships = GameSession.Instance.Ships;
                 if (targetSc == null)
                 {
-                    Debug.LogError($"{nameof(ProximityMineForceTarget)} No target in range. target ship: {(IsTargetingPlayer(context) ? GameSession.Instance.Player.PlayerId.HumanReadable : context.Environment.m_id.m_value.ToString())} sector: ({context.Environment.m_sectorX},{context.Environment.m_sectorY})");
+                    Debug.LogError($"{nameof(ProximityMineForceTarget)} No target in range. target ship: {(IsTargetingPlayer(context) ? GameSession.Player.PlayerId : context.Environment.m_id.m_value.ToString())} sector: ({context.Environment.m_sectorX},{context.Environment.m_sectorY})");
                     continue;
                 }
 

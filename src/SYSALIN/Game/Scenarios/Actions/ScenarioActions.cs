@@ -166,7 +166,9 @@ namespace SYSALIN.Game.Scenarios.Actions
         public enum SpaceCraftSelectionMode
         {
             TriggeringObject,
-            ByObjectType
+            ByObjectType,
+            ByFilters,
+            SearchNPCName
         }
         [SerializeField] public SpaceCraftSelectionMode shipCriteria;
         [SerializeField] public CsObjectReference objectRequiredFilter;
