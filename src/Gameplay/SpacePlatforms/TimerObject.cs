@@ -14,7 +14,7 @@ namespace Gameplay.SpacePlatforms
     /// <summary>
     /// Countdown timer kept in a stat collection; the SecondsPassed value is synced over Photon.
     /// </summary>
-    public class TimerObject : MonoBehaviour, IStatCollectionHolder, ITaggable, IPunObservable
+    public partial class TimerObject : MonoBehaviour, IStatCollectionHolder, ITaggable, IPunObservable
     {
         #region Editor Properties
         [Tooltip("Duration if timerSpeed = 1")]

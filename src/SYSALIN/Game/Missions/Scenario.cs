@@ -33,6 +33,14 @@ namespace SYSALIN.Game.Missions
         /// </summary>
         DifficultyModifier ActiveDifficultyModifier { get; }
 
+        /// <summary>
+        /// The length, in seconds, of the scenario's mission timer, and the stat mods applied to
+        /// the timer.
+        /// </summary>
+        float timerDuration { get; }
+
+        System.Collections.Generic.List<StatMod> TimerModifiers { get; }
+
         MissionPhase setsCompletionState { get; }
 
         /// <summary>
