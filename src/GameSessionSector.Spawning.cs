@@ -37,7 +37,7 @@ public partial class GameSessionSector
         set => _mainObject = value;
     }
 
-    public IEnumerable<OrbitObject> objects => spaceObjects;
+    public List<OrbitObject> objects => spaceObjects;
 
     public IEnumerable<SpaceCraft> spaceCraft => spaceObjects.OfType<SpaceCraft>();
 

@@ -6,7 +6,7 @@ namespace SYSALIN.Space.Worlds
     /// <summary>
     /// The sectors of the world by their type, the first registered being the prime one.
     /// </summary>
-    public class OrbitManager
+    public partial class OrbitManager
     {
         public static OrbitManager _instance;
 

@@ -9,6 +9,10 @@ namespace SYSALIN.Game.Scenarios.Actions
         /// Object aims at an object, and Position aims at a point.
         /// </summary>
         Object,
-        Position
+        Position,
+        /// <summary>
+        /// The scenario object of the owner's sector.
+        /// </summary>
+        ScenarioObject
     }
 }
