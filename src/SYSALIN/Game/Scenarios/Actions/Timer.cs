@@ -19,7 +19,7 @@ namespace SYSALIN.Game.Scenarios.Actions {
 	/// Scenario action that waits delayMs and then runs its child Actions in order, tracking itself
 	/// in the static lists so it can be stopped from outside.
 	/// </summary>
-	[Serializable] public class
+	[Serializable] public partial class
 	Timer : AbstractScenarioClassifierAction, IClassifierActionPropagator {
 		/// <summary>
 		/// Arguments are command, delay in ms, elapsed scenario time in ms, timer index and
