@@ -31,7 +31,7 @@ namespace SYSALIN.Game.Missions
             if (Missions.LastRadarOrbit != null)
             {
                 MissionSector = Missions.LastRadarOrbit.Sector;
-                MissionSector.ObjectRemoved += OnSectorSpaceObjectRemoved;
+                MissionSector.SectorOrbitObjectRemoved += OnSectorSpaceObjectRemoved;
             }
 
             CheckCompletionState();
@@ -64,19 +64,19 @@ namespace SYSALIN.Game.Missions
         {
             List<OrbitObject> components = new List<OrbitObject>();
 
-            if (Player.Current == null || Player.Current.SessionData == null)
+            if (Player.LocalPlayer.Instance == null || Player.LocalPlayer.Instance.SessionData == null)
                 return components;
 
-            CsObject csObject = ObjectRequired.LinkedObject;
+            AbstractCloneStarObject csObject = ObjectRequired.LinkedObject;
             if (csObject != null)
             {
-                bool passesChecks = csObject.CheckList(Missions.Actions, Player.Current.SessionData, new object[] { Mission }, false, true);
+                bool passesChecks = csObject.CheckList(Missions.Actions, Player.LocalPlayer.Instance.SessionData, new object[] { mission }, false, true);
                 if (passesChecks)
                 {
                     if (Missions.LastRadarOrbit == null)
                         return components;
                     
-                    foreach (OrbitObject orbitObject in Missions.LastRadarOrbit.Sector.GetAllOrbitObjects())
+                    foreach (OrbitObject orbitObject in Missions.LastRadarOrbit.Sector.SpaceObjects)
                     {
                         CsShipData sourceShip = null;
 

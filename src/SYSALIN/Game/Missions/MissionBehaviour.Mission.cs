@@ -12,6 +12,11 @@ namespace SYSALIN.Game.Missions
         public Mission mission => OwnerMission;
 
         /// <summary>
+        /// True on the client that runs the missions for everyone: the master client.
+        /// </summary>
+        public bool IsInstigator() => Photon.Pun.PhotonNetwork.IsMasterClient;
+
+        /// <summary>
         /// The phase of the state that runs this behaviour; setting it moves the state there,
         /// and the state's phase reaches the other clients with the state's data.
         /// </summary>

@@ -1,0 +1,10 @@
+namespace SYSALIN.Space
+{
+    /// <summary>
+    /// A ship type asset, by its guid.
+    /// </summary>
+    public class CsShipType
+    {
+        public GUIDUnion Guid;
+    }
+}
