@@ -13,6 +13,12 @@ namespace Gameplay.NPC.AI
         public Vector3 StartPosition;
         public Quaternion Rotation = Quaternion.identity;
 
+        /// <summary>
+        /// The impulse jumper of the object jumping; null when it has none.
+        /// </summary>
+        public SYSALIN.Game.SpaceObjects.Controllers.ImpulseJumping.NpcImpulseJumper ImpulseJumper =>
+            Jumper != null ? Jumper.GetComponent<SYSALIN.Game.SpaceObjects.Controllers.ImpulseJumping.NpcImpulseJumper>() : null;
+
         public VoidJumpInstanceData()
         {
         }

@@ -24,7 +24,7 @@ namespace SYSALIN.Game.Missions
             base.Run();
 
             if (MissionSector != null)
-                MissionSector.ObjectAdded += OnSectorSpaceObjectAdded;
+                MissionSector.SectorOrbitObjectAdded += OnSectorSpaceObjectAdded;
 
             // Counts saved in the session are restored, so progress survives a reload. A saved
             // NeededCount of 0 falls back to quantityToComplete, and a negative one is made
