@@ -11,7 +11,7 @@ using UnityEngine.Assertions;
 /// Represents an emote that a player can express.
 /// </summary>
 [CreateAssetMenu(fileName = "Emote", menuName = "CG/Emote")]
-public class Emote : SelfReferencingScriptableObject
+public partial class Emote : SelfReferencingScriptableObject
 {
     [FMODUnity.EventRef(MigrateTo = "SoundEventReference")]
     public string SoundEventName;

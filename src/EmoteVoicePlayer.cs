@@ -7,7 +7,7 @@ using UnityEngine;
     /// <summary>
     /// Plays emote voice events at the attached transform.
     /// </summary>
-    public class EmoteVoicePlayer : MonoBehaviour
+    public partial class EmoteVoicePlayer : MonoBehaviour
     {
         [SerializeField] public Transform attachesToTransform;
 

@@ -9,7 +9,7 @@ using Opsive.UltimateCharacterController.Utility;
 using Gameplay.Utilities;
 
 [DefaultStartType(AbilityStartType.ButtonDown), DefaultInputName("ExpressEmote")]
-public class ExpressEmote : Ability
+public partial class ExpressEmote : Ability
 {
     [SerializeField]
     public LocalPlayer localPlayer;
@@ -69,7 +69,7 @@ public class ExpressEmote : Ability
             localPlayer.bodyEmoter.PlayEmote(activeEmote, variationIndex, true);
 
         }
-        SetItem("ExpressEmote", activeEmote.name);
+        SetItem("ExpressEmote", new GUIDUnion(activeEmote));
 
         lastAbilityUseTime = Time.time;
     }

@@ -10,7 +10,7 @@ namespace Gameplay
     /// Radial-menu ability: a short press uses the default action, holding opens the wheel with a
     /// free cursor.
     /// </summary>
-    public abstract class WheelAbility : Opsive.UltimateCharacterController.Character.Abilities.Ability , IShowCursorSource
+    public abstract partial class WheelAbility : Opsive.UltimateCharacterController.Character.Abilities.Ability , IShowCursorSource
     {
         [SerializeField] public InputActionReference wheelAction;
         public IWheelMenu wheelMenu;

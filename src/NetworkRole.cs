@@ -1,0 +1,9 @@
+/// <summary>
+/// This machine's part in a multiplayer game.
+/// </summary>
+public enum NetworkRole
+{
+    OFFLINE,
+    HOST,
+    CLIENT
+}
