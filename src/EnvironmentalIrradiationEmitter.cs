@@ -24,7 +24,7 @@ public class EnvironmentalIrradiationEmitter : MonoBehaviour
         if (ApplicationController.NetworkMode != eNetworkMode.LocalServer)
             return;
 
-        Player player = Player.LocalPlayer;
+        Player player = Player.Local;
 
         // Don't kill the player if they aren't in life support range, they have an EVA checker, or they are on a ship fighting for their lives.
         if (!(player.PlayerChecker.Isested || player.Mode == PlayerMode.EVA || player.Mode == PlayerMode.Boarding ||

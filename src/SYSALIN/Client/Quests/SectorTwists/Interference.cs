@@ -14,7 +14,7 @@ namespace SYSALIN.Client.Quests.SectorTwists
     /// <summary>
     /// Mess up input for Player for some time.
     /// </summary>
-    public class Interference : SectorTwist
+    public partial class Interference : SectorTwist
     {
         /// <summary>
         /// Each effect step waits activateInterval seconds, so with the defaults one run covers
