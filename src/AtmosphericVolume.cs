@@ -14,6 +14,24 @@ public class AtmosphericVolume
         public string AtmosphericAttributeName;
         public float Value;
         public float FillRate = 1f;
+
+        /// <summary>
+        /// How much of the attribute a character loses per update in the volume; negative where
+        /// the volume gives it (breathable air).
+        /// </summary>
+        public float DamageRate;
+
+        /// <summary>
+        /// How much health a character in the volume heals per update.
+        /// </summary>
+        public float HealingRate;
+
+        /// <summary>
+        /// The range of the character's level that is safe in the volume, and the most it can hold.
+        /// </summary>
+        public float SafeLowerLimit;
+        public float SafeUpperLimit = 100f;
+        public float MaxValue = 100f;
     }
 
     private readonly AtmosphereValues values;

@@ -18,7 +18,7 @@ namespace Gameplay.Perks {
     /// <summary>
     /// Holds this player's perk buff levels and tells listeners when they change.
     /// </summary>
-    public class PlayerPerkLoader : MonoBehaviourPun, IInRoomCallbacks {
+    public partial class PlayerPerkLoader : MonoBehaviourPun, IInRoomCallbacks {
         public Dictionary<GUIDUnion, int> PerkBuffLevels;
         [SerializeField] public LocalPlayer  player;
         public static Action OnPerkBuffLevelsUpdated;
