@@ -6,7 +6,7 @@ using UnityEngine;
 /// The ability that comes with a player's class: it cools down after use, may be slotted with a
 /// capstone, and tells the HUD when it is used and when it becomes usable or not.
 /// </summary>
-public abstract class ClassAbility : Ability
+public abstract partial class ClassAbility : Ability
 {
     /// <summary>
     /// Which class this ability belongs to (the class type of the player's class state).
