@@ -8,4 +8,11 @@ public static class BalanceData
     /// The percent fire-rate mod that Channel Empower Weapon gives while it is applied.
     /// </summary>
     public static float EmpowerWeaponFireRateModifier;
+
+    /// <summary>
+    /// Channel Repair Instinct: its fixed duration with the capstone slotted, and its line-of-sight
+    /// assistance.
+    /// </summary>
+    public static float CapstoneChannelRepairInstinctDuration;
+    public static float RepairInstinctLOSAssist;
 }

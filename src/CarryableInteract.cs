@@ -21,6 +21,18 @@ public class CarryableInteract : Ability
     public event Action<float> OnObjectThrownAttack;
 
     /// <summary>
+    /// What the character carries now; null while it carries nothing.
+    /// </summary>
+    public SYSALIN.Objects.CarryableObject Carrying
+    {
+        get
+        {
+            var player = m_GameObject != null ? m_GameObject.GetComponent<Player>() : null;
+            return player != null && player.Carrier != null ? player.Carrier.Payload : null;
+        }
+    }
+
+    /// <summary>
     /// Makes the carrier throw what it carries at once, with the force along the rotation's
     /// forward.
     /// </summary>

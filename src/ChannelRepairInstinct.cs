@@ -225,7 +225,7 @@ public class ChannelRepairInstinct : FiniteDurationClassAbility, ISyncAbility
     }
 
     // Entries that were destroyed or are full are dropped.
-    List<ResourceContainer> toRemove = ResourceContainersBeingRecharged.Where(x => x == null || x.CurrentAmount >= x.MaxAmount)
+    List<ResourceContainer> toRemove = ResourceContainersBeingRecharged.Where(x => x == null || x.Amount >= x.MaxAmount)
      .ToList();
 
     foreach (ResourceContainer resourceContainer in toRemove)

@@ -74,6 +74,7 @@ public abstract partial class ClassAbility : Ability
     {
         base.AbilityStarted();
         objLastActiveTime = Time.timeSinceLevelLoad;
+        graceTimeStart = Time.time;
         Used?.Invoke(this);
     }
 

@@ -3,7 +3,7 @@ using Opsive.UltimateCharacterController.Character;
 using Photon.Pun;
 using UnityEngine;
 
-public class ClassAbilityManager : MonoBehaviour
+public partial class ClassAbilityManager : MonoBehaviour
 {
   [SerializeField]
   public CustomCharacterLocomotion locomotion;

@@ -17,7 +17,7 @@ namespace SYSALIN.Ship.Object
     /// Carryable container holding one resource type; the amount is synced over Photon and every
     /// change raises OnResourceUpdated.
     /// </summary>
-    public class ResourceContainer : SYSALIN.Objects.CarryableObject
+    public partial class ResourceContainer : SYSALIN.Objects.CarryableObject
     {
         [SerializeField] public ResourceType resourceType;
         [SerializeField] public float amount;
