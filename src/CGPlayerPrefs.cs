@@ -1,11 +1,11 @@
 /// <summary>
 /// The player's own preferences, with the experimental options they switched on.
 /// </summary>
-public static class CGPlayerPrefs
+public static partial class CGPlayerPrefs
 {
     public static readonly UserPrefs User = new UserPrefs();
 
-    public class UserPrefs
+    public partial class UserPrefs
     {
         public readonly ExperimentalPrefs Experimental = new ExperimentalPrefs();
     }
