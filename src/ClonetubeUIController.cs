@@ -70,7 +70,7 @@ public partial class ClonetubeUIController : MonoBehaviour
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
-	public void Update() => ClonetubeUIEvents.Instance.OnLocalPlayerEntered.Invoke(_heartBeatAnchor.layout.width / 2);
+	public void Update() => ClonetubeUIEvents.Instance.OnLocalPlayerEntered.Publish(_heartBeatAnchor.layout.width / 2);
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public void Setup()
@@ -214,7 +214,7 @@ public partial class ClonetubeUIController : MonoBehaviour
 
 				if (modifiers is not null)
 				{
-					modifiers.ForEach(mod => AddStatLabel(mod.source.ToString(), mod.value.ToString(), mod.modType is ModifierModificationType.IncreasePostBonus));
+					modifiers.ForEach(mod => AddStatLabel(mod.Source?.ToString(), mod.value.ToString(), mod.Type is ModifierType.Boost));
 				}
 			}
 		};

@@ -38,7 +38,10 @@ public partial class StateVE
         if (states.TryGetValue(state, out string value))
         {
             if (!string.IsNullOrEmpty(value))
+            {
                 RemoveFromClassList(value);
+                stateTarget?.RemoveFromClassList(value);
+            }
             _removedStates[state] = value;
         }
     }
@@ -55,6 +58,7 @@ public partial class StateVE
             if (string.IsNullOrEmpty(state.Value))
                 continue;
             AddToClassList(state.Value);
+            stateTarget?.AddToClassList(state.Value);
             applied.Add(state.Value);
         }
         currentState = string.Join(" ", applied);
