@@ -125,7 +125,7 @@ public partial class SettingScreen : SettingFunction
     public override void Load(SettingsModel settingsModel)
     {
         ScreenMode.Index = settingsModel.ScreenMode;
-        VSync.Index = settingsModel.Vsync;
+        VSync.Index = settingsModel.VSync;
         int index = settingsModel.Monitor;
         if (settingsModel.Monitor >= _resolutionsAndRefreshRates.GetDisplayNames().Count)
         {
@@ -141,7 +141,7 @@ public partial class SettingScreen : SettingFunction
     {
         settingsModel.Monitor = Monitor.Index;
         settingsModel.ScreenMode = ScreenMode.Index;
-        settingsModel.Vsync = VSync.Index;
+        settingsModel.VSync = VSync.Index;
         settingsModel.RefreshRate = RefreshRate.Index;
         settingsModel.Resolution = Resolution.Index;
     }

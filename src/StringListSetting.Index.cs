@@ -9,8 +9,13 @@ public partial class StringListSetting
     public int Index
     {
         get => choices == null ? -1 : SelectedIndex;
-        set => SetValue(value);
+        set => SetValue(value, !DoesBroadcast);
     }
+
+    /// <summary>
+    /// While false, choosing an entry does not tell the listeners (the lists are being rebuilt).
+    /// </summary>
+    [NonSerialized] public bool DoesBroadcast = true;
 
     public IReadOnlyList<string> ListValues => choices;
 
@@ -28,9 +33,24 @@ public partial class StringListSetting
     }
 
     /// <summary>
-    /// Selects the entry at index without telling the listeners.
+    /// Selects the entry at index without telling the listeners; true when the selection changed.
     /// </summary>
-    public void SetWithoutBroadcast(int index) => SetValue(index, true);
+    public bool SetWithoutBroadcast(int index)
+    {
+        int before = Index;
+        SetValue(index, true);
+        return before != index;
+    }
+
+    /// <summary>
+    /// Replaces the choices and selects the given one (the first when it is not among them).
+    /// </summary>
+    public void SetList(List<string> values, string selected)
+    {
+        SetChoices(values);
+        int index = choices.IndexOf(selected);
+        SetValue(index < 0 ? 0 : index, !DoesBroadcast);
+    }
 
     public void SubscribeToChange(Action<string> onChange) => OnValueChanged += onChange;
 }
