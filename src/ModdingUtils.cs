@@ -5,10 +5,11 @@ using Code.UI;
 using Code.Utilities;
 using ExitGames.Client.Photon;
 using UnityEngine;
+using SYSALIN.Game.Player;
 
 public static class ModdingUtils
 {
-    public static ModdingType SessionModdingType = ModdingType.Unmodded;
+    public static ModdingType SessionModdingType = ModdingType.none;
     /// <summary>
     /// If you call this from a script, it will mark the current session as modded.
     /// </summary>
@@ -33,7 +34,7 @@ public static class ModdingUtils
         
         if (ModdingManager.IsSSDevModUsed || ModdingManager.IsUseDevModUsed || ModdingManager.IsPALDevModUsed)
             h[NetworkedPlayer.RoomPropertyDevSetup] = true;
-        else if (ModdingUtils.SessionModdingType == ModdingType.Unmodded)
+        else if (ModdingUtils.SessionModdingType == ModdingType.none)
             h[NetworkedPlayer.RoomPropertyDevSetup] = false;
         
         PhotonPALManager.localClient.CurrentRoom.SetCustomProperties(h);
@@ -41,14 +42,14 @@ public static class ModdingUtils
 
     public static bool IsCurrentSessionModded()
     {
-        return ModdingUtils.SessionModdingType != ModdingType.Unmodded;
+        return ModdingUtils.SessionModdingType != ModdingType.none;
     }
 
     public static void PrintModdedRoomInfo()
     {
         Debug.Log($"[Modding Debug] Current Room is modded: {IsCurrentSessionModded()}");
         if ((ModdingManager.IsSSDevModUsed || ModdingManager.IsUseDevModUsed || ModdingManager.IsPALDevModUsed) &&
-            !PALNetworking.PhotonPALManager.localClient.CurrentRoom.IsMultiplayerDev())
+            !PhotonPALManager.localClient.CurrentRoom.IsMultiplayerDev())
         {
             if (!PhotonNetwork.IsMasterClient && ModdingManager.IsNotificationOpen == false)
             {

@@ -4,7 +4,7 @@ namespace SYSALIN.Game.Player
     /// A player present over the network (local or remote); its character input component is
     /// looked up on its own game object.
     /// </summary>
-    public class NetworkedPlayer : Player
+    public partial class NetworkedPlayer : Player
     {
         private Opsive.Shared.Input.PlayerInput _playerInputs;
 
