@@ -129,7 +129,7 @@ public class PingMenu : MonoBehaviour, SYSALIN.Input.IInputActionMapRequest, IWh
             selectedType = 1;
         }
 
-        return Pings[selectedType].AssignedPingDefinition;
+        return Pings[selectedType].GetResourceAsset<PingDefinition>();
     }
 
     void IInputActionMapRequest.EnabledInputActionMaps()

@@ -7,7 +7,7 @@ using UnityEngine;
 
 namespace UI.Ping
 {
-    public class PingComponent : MonoBehaviourPun
+    public partial class PingComponent : MonoBehaviourPun
     {
         public static PingComponent Instance { get; set; }
         public const float PING_TIMEOUT_SECONDS = 100f;
@@ -194,7 +194,7 @@ namespace UI.Ping
             logger.SendLog(info.Sender, pingTargetInfo, pingDefinition);
         }
 
-        public class PingTargetInfo
+        public partial class PingTargetInfo
         {
             public PingableItem Item;
             public int PingDefinitionIndex;

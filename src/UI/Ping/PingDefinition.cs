@@ -5,7 +5,7 @@ using UnityEngine;
 
 namespace UI.Ping
 {
-    public class PingDefinition : ScriptableObject, ISelfReferencingResourceAsset
+    public partial class PingDefinition : ScriptableObject, ISelfReferencingResourceAsset
     {
         [SerializeField] public GUIDUnion assetGuid;
 

@@ -1,0 +1,7 @@
+/// <summary>
+/// The game's own input action maps, by name.
+/// </summary>
+public enum ECustomInputActionMap
+{
+    PlayerWheelMenu
+}
