@@ -7,6 +7,7 @@ using Photon.Realtime;
 using UnityEngine;
 using UnityEngine.InputSystem;
 using UnityEngine.UIElements;
+using UI.Core;
 
 public partial class RegionDropdown : IDisposable
 {
@@ -105,7 +106,7 @@ public partial class RegionDropdown : IDisposable
 
     public void DropdownClosedViaCancel(InputAction.CallbackContext callbackContext)
     {
-        if (_dropdownNav == default || _dropdownNav.Focus != true)
+        if (_dropdownNav == default || _dropdownNav.GetFocusedElement() == null)
             return;
 
         DropdownClosed();
@@ -184,7 +185,7 @@ public partial class RegionDropdown : IDisposable
 
     public VisualElement GetActiveDropdownElement()
     {
-        DropdownField search = dropdown;
+        DropdownField search = this.dropdown;
         // Throws when the DropdownField's internal layout differs from the expected names.
         if (!search.TryChildOfName("unity-base-dropdown__container-outer", out VisualElement container) || !container.TryChildOfName("unity-base-dropdown", out VisualElement dropdown))
             throw new Exception("Check region selection DropdownField layout");

@@ -3,7 +3,7 @@ namespace SYSALIN.UI
     /// <summary>
     /// Names of the global UI events (raised and heard through the global event bus).
     /// </summary>
-    public static class EventConstants
+    public static partial class EventConstants
     {
         /// <summary>
         /// The ship UI's cursor was switched on (true) or off (false).
