@@ -4,7 +4,7 @@ using System.Collections.Generic;
 /// <summary>
 /// Keeps a map both ways between K and V; the Add and Remove methods keep the two maps in step.
 /// </summary>
-public class TwoWayDictionary<K, V>
+public partial class TwoWayDictionary<K, V>
 {
   public Dictionary<K, V> forward = new();
   public Dictionary<V, K> backward = new();

@@ -7,6 +7,8 @@ using Photon.Pun;
 using Unity.Services.Vivox;
 using UnityEngine;
 using UnityEngine.Profiling;
+using SYSALIN.Profile;
+using Player = VoicePlayer;
 
 public partial class VivoxAdapter : IVoipService, IDisposable
 {
@@ -182,7 +184,7 @@ public partial class VivoxAdapter : IVoipService, IDisposable
 		try
 		{
 			Profiler.BeginSample("VivoxAdapter - Recovering");
-			SingletonComponent<FMODMixMaster>.Instance.ShowIndicator();
+			MonoSingleton<FMODMixMaster>.Instance.ShowIndicator();
 		}
 		finally
 		{
@@ -578,7 +580,7 @@ public partial class VivoxAdapter : IVoipService, IDisposable
 				{
 					if (Status != IVoipService.VoiceChatConnectionState.Recovered)
 						return;
-					SingletonComponent<FMODMixMaster>.Instance.HideIndicator();
+					MonoSingleton<FMODMixMaster>.Instance.HideIndicator();
 				}
 				else
 				{
@@ -588,7 +590,7 @@ public partial class VivoxAdapter : IVoipService, IDisposable
 			}
 			else
 			{
-				SingletonComponent<FMODMixMaster>.Instance.ShowIndicator();
+				MonoSingleton<FMODMixMaster>.Instance.ShowIndicator();
 			}
 		}
 		finally
@@ -777,7 +779,7 @@ public partial class VivoxAdapter : IVoipService, IDisposable
 			// OnLoggedIn reads this flag, so it must be set before the login is awaited.
 			Reconnecting = true;
 			Debug.Log("Reconnecting ....");
-			SingletonComponent<FMODMixMaster>.Instance.ShowIndicator();
+			MonoSingleton<FMODMixMaster>.Instance.ShowIndicator();
 			Debug.Log("LeaveChannels status: " + Status);
 			await LeaveChannels();
 			Debug.Log("LeaveChannels completed status: " + Status);
@@ -832,7 +834,7 @@ public partial class VivoxAdapter : IVoipService, IDisposable
 			Status = IVoipService.VoiceChatConnectionState.Recovered;
 			Reconnecting = false;
 			vivoxPhoton.Restarted();
-			SingletonComponent<FMODMixMaster>.Instance.HideIndicator();
+			MonoSingleton<FMODMixMaster>.Instance.HideIndicator();
 		}
 		finally
 		{

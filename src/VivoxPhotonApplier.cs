@@ -7,7 +7,7 @@ using System;
 /// <summary>
 /// Shares microphone mute state through Photon player custom properties keyed by cloud ID.
 /// </summary>
-public class VivoxPhotonApplier : IInRoomCallbacks, IDisposable
+public partial class VivoxPhotonApplier : IInRoomCallbacks, IDisposable
 {
     public const string MICROPHONE_MUTE_PROPERTY = "VOIP_MICROPHONE_MUTE_STATE";
     public event Action<string ,bool> OnMicrophoneMuteChanged;
