@@ -310,7 +310,7 @@ public partial class RewardExpBar : MonoBehaviour
 
         // Rewards without a guid fall back to "unlock" plus the cost number, so two such rewards
         // with equal cost share one key.
-        GUIDUnion guid = reward.guid!=null ? new GUIDUnion(reward.guid.guidString) : new GUIDUnion("unlock"+numerical);
+        GUIDUnion guid = reward.Guid!=null ? new GUIDUnion(reward.Guid.guid) : new GUIDUnion("unlock"+numerical);
         if (shownRewards.ContainsKey(guid)&&ve.ClassListContains(UserData.UNLOCKED))
         {
             if (ve.ClassListContains("claimed") || ve.ClassListContains("new"))

@@ -5,6 +5,6 @@ using System;
 /// type under the persistent data folder (for example LocalPlayerSetup).
 /// </summary>
 [Serializable]
-public abstract class UserData
+public abstract partial class UserData
 {
 }

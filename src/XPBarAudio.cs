@@ -4,7 +4,7 @@ using System;
 /// Cue set for XP bar animation. The back and front bars move with separate sounds.
 /// </summary>
 [Serializable]
-public class XPBarAudio
+public partial class XPBarAudio
 {
     public DelayedAudio BackXPBarMove;
     public DelayedAudio FrontXPBarMove;

@@ -14,7 +14,7 @@ using DG.Tweening;
 
 namespace UI.Core
 {
-    public class RankDisplayVE : StateVE
+    public partial class RankDisplayVE : StateVE
     {
         public const string RANK_PART = "rank-part";
         public const string RANK_FRONT_STYLE = "rank-front";

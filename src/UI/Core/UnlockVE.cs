@@ -7,7 +7,7 @@ using UnityEngine.UIElements;
 
 namespace UI.Core
 {
-    public class UnlockVE : VisualElement
+    public partial class UnlockVE : VisualElement
     {
         public const string UNLOCK_STYLE = "metem-unlock";
         public const string ICON_STYLE = "metem-unlock-icon";
