@@ -13,6 +13,7 @@ using PlayFab;
 using PlayFab.ClientModels;
 using TMPro;
 using UI.Core;
+using Gameplay.Quests;
 using UnityEngine;
 using UnityEngine.UIElements;
 using VisualTreeAsset = UnityEngine.UIElements.VisualTreeAsset;

@@ -387,7 +387,7 @@ namespace Gameplay.Quests
     /// Quest that keeps generating sections as play goes on, each with objective sectors, possibly
     /// an interdiction sector and sometimes a boss.
     /// </summary>
-    public class EndlessQuest : Quest
+    public partial class EndlessQuest : Quest
     {
         [Newtonsoft.Json.JsonIgnore]
         public EndlessQuestGenerationContext Context

@@ -16,7 +16,7 @@ namespace UI.Core
     /// <summary>
     /// Displays a list of Mutators from a given list of GUIDS
     /// </summary>
-    public class MutatorsElementListVE : VisualElement
+    public partial class MutatorsElementListVE : VisualElement
     {
         public const string MUTATOR_ICON_STYLE = "mutator-icon";
 
