@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// Plays the game's sounds through FMOD.
 /// </summary>
-public static class AudioSystem
+public static partial class AudioSystem
 {
     /// <summary>
     /// Plays the sound once at the position.

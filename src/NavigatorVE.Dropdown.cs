@@ -16,6 +16,7 @@ public partial class NavigatorVE
 
     public NavigatorVE()
     {
+        RegisterElementFocusEvents();
     }
 
     /// <summary>
@@ -31,6 +32,7 @@ public partial class NavigatorVE
         _elementFilter = elementFilter;
         _clickOnMove = clickOnMove;
         _wrapBack = wrapBack;
+        RegisterElementFocusEvents();
     }
 
     /// <summary>

@@ -3,7 +3,7 @@ using UnityEngine.UIElements;
 
 namespace UI.Core
 {
-    public interface RollingScrollViewElement
+    public partial interface RollingScrollViewElement
     {
         void UpdateLocalizationStrings();
         /// <summary>
@@ -15,7 +15,7 @@ namespace UI.Core
         bool IsSameAs(RollingScrollViewElement other);
     }
     
-    public interface IRollingScrollViewController
+    public partial interface IRollingScrollViewController
     {
         VisualTreeAsset EntryPrefab { get; set; }
         /// <summary>

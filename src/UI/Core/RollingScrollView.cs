@@ -7,8 +7,8 @@ using UnityEngine.UIElements;
 
 namespace UI.Core
 {
-    public class RollingScrollView<ElementType> : IRollingScrollViewController
-        where ElementType : RollingScrollViewElement
+    public partial class RollingScrollView<ElementType> : IRollingScrollViewController
+        where ElementType : class, RollingScrollViewElement
     {
         #region Static Constants
 
@@ -133,14 +133,14 @@ namespace UI.Core
         {
             var element = SortableData[index];
 
-            var root = ves[element.ElementRoot];
+            var root = elementRoot;
             root.pickingMode = PickingMode.Position;
 
             // Kind of unfortunate, but we need a way to check if the callback exists or not.
             // This check only will occur as a way to create a new one if needed, and is determined by if a value was added to the visible elements list or not
             if (!_visibleElements.ContainsKey(root))
             {
-                var roomField = root.Q(element.Roomfield) ?? root;
+                var roomField = root;
 
                 if (!_enterEvents.TryGetValue(root, out var ev))
                     _enterEvents[root] = ev = _ => Hover(element, roomField, censor);
@@ -150,8 +150,7 @@ namespace UI.Core
             }
 
 
-            ves[element.ElementIcon].style.backgroundImage = element.IconTexture;
-            labels[element.ElementLabel].text = element.LabelText;
+            element.BindToVE(root, ves, labels, censor);
 
             _visibleElements[root] = element;
         }
@@ -310,7 +309,7 @@ namespace UI.Core
     }
 
 
-    public class RollingScrollViewVE : StateVE, NavigatableVE
+    public partial class RollingScrollViewVE : StateVE, NavigatableVE
     {
         public class KeyBindTraits : UxmlTraits
         {
@@ -567,11 +566,11 @@ namespace UI.Core
 
             ContentContainer.Add(item);
 
-            item.Q(null, RollingScrollViewElement.ICON_RELATED).Children().Foreach(
+            item.Q(null, RollingScrollViewElement.ICON_RELATED).Children().ToList().ForEach(
                 ve => entryVEs[ve.name] = ve);
 
-            item.Q(null, RollingScrollViewElement.TEXT_LABEL).Children().OfType<TextElement>()
-                .Foreach(
+            item.Q(null, RollingScrollViewElement.TEXT_LABEL).Children().OfType<TextElement>().ToList()
+                .ForEach(
                     label => entryLabels[label.name] = label);
         }
 
@@ -725,9 +724,9 @@ namespace UI.Core
                         void OnGainedFocus(NavigatorVE e)
                         {
 #if UNITY_EDITOR
-                            Log.Info($"{e.currentElement.name} has gained focus, is it the element we expected?");
+                            Log.Info($"{e.FocusedElement.name} has gained focus, is it the element we expected?");
 #endif
-                            if (e.currentElement != targetElement)
+                            if (e.FocusedElement != targetElement)
                                 focusedElement.Focus();
                             nav.OnElementGainedFocus -= OnGainedFocus;
                         }
@@ -754,9 +753,9 @@ namespace UI.Core
                         void OnGainedFocus(NavigatorVE e)
                         {
 #if UNITY_EDITOR
-                            Log.Info($"{e.currentElement.name} has gained focus, is it the element we expected?");
+                            Log.Info($"{e.FocusedElement.name} has gained focus, is it the element we expected?");
 #endif
-                            if (e.currentElement != targetElement)
+                            if (e.FocusedElement != targetElement)
                                 focusedElement.Focus();
                             nav.OnElementGainedFocus -= OnGainedFocus;
                         }
@@ -781,10 +780,10 @@ namespace UI.Core
 
             nav.OnElementLostFocus += (e) =>
             {
-                if (focusedElement == e.currentElement)
+                if (focusedElement == e.FocusedElement)
                     this.scrollDecelerationRate.SetValueWithoutNotify(0);
 #if UNITY_EDITOR
-                Log.Info("LOST FOCUS " + e.currentElement.name);
+                Log.Info("LOST FOCUS " + e.FocusedElement.name);
 #endif
             };
 
@@ -798,7 +797,7 @@ namespace UI.Core
                     UpdateContainerPosition();
                     UpdateContent();
 
-                    focusedElement = nav.currentElement;
+                    focusedElement = nav.FocusedElement;
                     nav.OnElementGainedFocus += (NavigatorVE e) => CustomMove(new Vector2Int(1, -1), nav);
                     var pos = 0;
                     void ReWait()
@@ -817,14 +816,14 @@ namespace UI.Core
                             return;
                         }
 
-                        if (GetElementForIndex(0).pickingMode == PickingMode.Position && (panel.FindRootParent(nav.currentElement) is not NavigationContainer cont || cont.Contains(GetElementForIndex(0))))
+                        if (GetElementForIndex(0).pickingMode == PickingMode.Position && (panel.FindRootParent(nav.FocusedElement) is not NavigationContainer cont || cont.Contains(GetElementForIndex(0))))
                             this.schedule.Execute(() =>
                             {
                                 this.scrollDecelerationRate.SetValueWithoutNotify(0);
                                 OnScrollerMoved(--Scroller.value);
                                 
 #if UNITY_EDITOR
-                                Log.Info($"{nav.currentElement.name} {(nav.currentElement.parent as NavigationContainer)?.DisplayName.text}");
+                                Log.Info($"{nav.FocusedElement.name} {(nav.FocusedElement.parent as NavigationContainer)?.DisplayName.text}");
                                 Log.Info($"{panel.visualTree.name} {ContentContainer.childCount}");
 #endif
                                 ReWait();
@@ -864,7 +863,7 @@ namespace UI.Core
                             return;
                         }
 
-                        if (ContentContainer[0].pickingMode == PickingMode.Position && (panel.FindRootParent(nav.currentElement) is not NavigationContainer cont || cont.Contains(ContentContainer[GetElementForIndex(0).childCount - 1])))
+                        if (ContentContainer[0].pickingMode == PickingMode.Position && (panel.FindRootParent(nav.FocusedElement) is not NavigationContainer cont || cont.Contains(ContentContainer[GetElementForIndex(0).childCount - 1])))
                             this.schedule.Execute(() =>
                             {
                                 this.scrollDecelerationRate.SetValueWithoutNotify(0);

@@ -35,6 +35,7 @@ namespace UnityEngine.UIElements
         public SliderDirection direction { get; set; }
         public float lowValue { get => slider.lowValue; set => slider.lowValue = value; }
         public float highValue { get => slider.highValue; set => slider.highValue = value; }
+        public float pageSize { get => slider.pageSize; set => slider.pageSize = value; }
 
         /// <summary>The scroll position; clamped to the range, as the slider clamps it.</summary>
         public float value
