@@ -6,7 +6,7 @@ using UnityEngine;
 /// A loadout asset that can be referenced from tables.
 /// </summary>
 [CreateAssetMenu(menuName="Game Session/ShipLoadoutData")]
-public class ShipLoadoutData : SelfReferencingScriptableObject
+public partial class ShipLoadoutData : SelfReferencingScriptableObject
 {
     //Persistancy Data
     

@@ -7,7 +7,7 @@ namespace UI.PowerTerminal
     /// <summary>
     /// Terminal slot that carries only its index from UXML.
     /// </summary>
-    public class SlotVE : VisualElement
+    public partial class SlotVE : VisualElement
     {
         #region Classes
         #region UXML

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using ResourceAssets;
+using SYSALIN.Game.Player;
 using UI.PowerTerminal;
 using UI.ShipLoadoutTerminal;
 using UnityEngine;
@@ -61,14 +62,14 @@ namespace UI.ShipLoadoutTerminal
             }
             
             
-            descriptionLabel.text = data.def.Description;
-            homunculusLabel.text = localization.GetLocalizedString(data.def.Homunculus.HomunculusName);
-            homunculusDescription.tooltip = localization.GetLocalizedString(data.def.Homunculus.ToolTip);
+            descriptionLabel.text = data.Asset.Description;
+            homunculusLabel.text = localization.GetLocalised(data.Asset.Homunculus.HomunculusName);
+            homunculusDescription.tooltip = localization.GetLocalised(data.Asset.Homunculus.ToolTip);
 
 
             if (!Unlocked(CurrentLoadout))
             {
-                selectButton.text = localization.GetLocalizedString(LOCKED_LOCALIZATION_KEY);
+                selectButton.text = localization.GetLocalised(LOCKED_LOCALIZATION_KEY);
             }
             else
             {
@@ -87,8 +88,8 @@ namespace UI.ShipLoadoutTerminal
 
         public bool Unlocked(ShipLoadoutDataDef data)
         {
-            return data.def.UnlockableBehaviour.UnlockType == UnlockType.None 
-                   || data.def.UnlockableBehaviour.Unlocked;
+            return data.Asset.UnlockableBehaviour.UnlockType == UnlockType.None 
+                   || data.Asset.UnlockableBehaviour.Unlocked;
         }
 
         /// <summary>
@@ -121,12 +122,12 @@ namespace UI.ShipLoadoutTerminal
             
             if (state)
             {
-                selectButton.text = localization.GetLocalizedString(SELECTED_LOCALIZATION_KEY);
+                selectButton.text = localization.GetLocalised(SELECTED_LOCALIZATION_KEY);
                 selectButton.AddToClassList(SELECTED_BUTTON_STYLE);
             }
             else
             {
-                selectButton.text = localization.GetLocalizedString(SELECT_LOCALIZATION_KEY);
+                selectButton.text = localization.GetLocalised(SELECT_LOCALIZATION_KEY);
                 selectButton.RemoveFromClassList(SELECTED_BUTTON_STYLE);
             }
         }
@@ -137,7 +138,7 @@ namespace UI.ShipLoadoutTerminal
         /// </summary>
         public void Dispose()
         {
-            selectButton.text = localization.GetLocalizedString(SELECT_LOCALIZATION_KEY);
+            selectButton.text = localization.GetLocalised(SELECT_LOCALIZATION_KEY);
             selectButton.RemoveFromClassList(SELECTED_BUTTON_STYLE);
             selectButton.RemoveManipulator(selectButtonClicker);
             
