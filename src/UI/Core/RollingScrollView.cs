@@ -7,7 +7,7 @@ using UnityEngine.UIElements;
 
 namespace UI.Core
 {
-    public partial class RollingScrollView<ElementType> : IRollingScrollViewController
+    public class RollingScrollView<ElementType> : IRollingScrollViewController
         where ElementType : class, RollingScrollViewElement
     {
         #region Static Constants
@@ -21,6 +21,7 @@ namespace UI.Core
         public RollingScrollViewVE Ve;
         public VisualTreeAsset _entryPrefab;
         public List<ElementType> SortableData;
+        System.Collections.ICollection IRollingScrollViewController.SortableData => SortableData;
         public List<ElementType> UnsortableData;
         public readonly Dictionary<VisualElement, ElementType> _visibleElements = new();
 

@@ -2,7 +2,7 @@ using UnityEngine.UIElements;
 
 namespace UI.Core
 {
-    public partial class RollingScrollViewVE
+    public partial class RollingScrollViewVE : StateVE
     {
         /// <summary>
         /// The view's identifier: the element's name.
