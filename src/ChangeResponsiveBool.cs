@@ -7,7 +7,7 @@ using UnityEngine;
 /// Useful for networking.
 /// </summary>
 [System.Serializable]
-public class ChangeResponsiveBool : ChangeResponsive<bool>
+public partial class ChangeResponsiveBool : ChangeResponsive<bool>
 {
     [MethodImpl(MethodImplOptions.NoInlining)]
     public static implicit operator ChangeResponsiveBool(bool defaultValue) => new() {currentValue = defaultValue};

@@ -7,7 +7,7 @@ using UnityEngine;
 /// Useful for networking.
 /// </summary>
 [System.Serializable]
-public class ChangeResponsiveByte : ChangeResponsive<byte>
+public partial class ChangeResponsiveByte : ChangeResponsive<byte>
 {
     [MethodImpl(MethodImplOptions.NoInlining)]
     public static implicit operator ChangeResponsiveByte(byte defaultValue) => new() {currentValue = defaultValue};
