@@ -9,4 +9,12 @@ public interface IResourceAssetContainer
     IResourceAsset GetAsset(GUIDUnion guid);
     ResourceAssetContainerEntry GetAssetFromGuid(GUIDUnion guid);
     GUIDUnion GetGUIDAtIndex(int index);
+
+    /// <summary>
+    /// Lists again the entries that match the search text; a container whose entries are fixed
+    /// lists them all whatever the text.
+    /// </summary>
+    void UpdateEntries(string searchFilter)
+    {
+    }
 }

@@ -10,7 +10,7 @@ using ResourceAssets;
 using SYSALIN.Utils;
 
 namespace SYSALIN {
-public class DebugCamera : IDebug, SYSALIN.Input.IInputActionMapRequest
+public partial class DebugCamera : IDebug, SYSALIN.Input.IInputActionMapRequest
 {
 	#region Enums
 	public enum ToggleRollAndExposure

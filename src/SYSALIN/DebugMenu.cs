@@ -11,7 +11,7 @@ using ResourceAssets;
 using Sirenix.OdinInspector;
 
 namespace SYSALIN {
-public class DebugMenu : MonoBehaviour, SYSALIN.Input.IShowCursorSource, IInputActionMapRequest {
+public partial class DebugMenu : MonoBehaviour, SYSALIN.Input.IShowCursorSource, IInputActionMapRequest {
     public static bool IsDebugMenuVisible {
         get {
             DebugMenu debugMenu = FindObjectOfType<DebugMenu>();
@@ -126,7 +126,7 @@ public class DebugMenu : MonoBehaviour, SYSALIN.Input.IShowCursorSource, IInputA
 	#endif
 	    };
 
-	    gameObject.SetIfNeededComponent(out this._debugInputActions);
+	    this._debugInputActions ??= new DebugInputActions();
 		ReferenceRegistry.InputManager.MainCamera.Target = this;
 
 	    _debugInputActions.Init(this);
@@ -204,7 +204,7 @@ public class DebugMenu : MonoBehaviour, SYSALIN.Input.IShowCursorSource, IInputA
 
     public void ToggleDebugMenu(InputAction.CallbackContext cxt)
     {
-	    if(IsMainMenu() || PauseMenu.IsShown)//Never show debug menu on main menu
+	    if(IsMainMenu() || Game.GamePauseHandler.IsPaused)//Never show debug menu on main menu
 			return;
 
 	    IsDebugMenuVisible = !IsDebugMenuVisible;

@@ -6,7 +6,7 @@ using UnityEngine;
 /// listeners that follow the input, and the buttons that weapons and terminals read directly
 /// (the input code sets their state, and the readers ask whether they are held).
 /// </summary>
-public class InputManager : MonoBehaviour
+public partial class InputManager : MonoBehaviour
 {
     public static InputManager Instance { get; private set; }
 

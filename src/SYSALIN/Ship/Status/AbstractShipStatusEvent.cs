@@ -159,7 +159,7 @@ namespace SYSALIN.Ship.Status
     /// <summary>
     /// Lets a log message carry the name of the object that triggered it.
     /// </summary>
-    public abstract class AbstractShipStatusEventWithReplacement : AbstractShipStatusEvent
+    public abstract partial class AbstractShipStatusEventWithReplacement : AbstractShipStatusEvent
     {
         [SerializeField] public bool performReplacement = false;
         public string chatLogMessageWithReplacement = null;

@@ -33,7 +33,7 @@ namespace SYSALIN.Ship.Status
             // Only the first active void drive is watched; with none, no subscription is made and
             // the charge handler returns early.
             _voidDriveModule = shipStatus.Cells.Modules.PowerDrainAdjustedModules.
-                GetModulesOfType<VoidDriveModule>(ModuleState.Active).FirstOrDefault();
+                GetModulesOfType<VoidDriveModule>(ModuleState.On).FirstOrDefault();
             
             if(!CG_Client.IsIndividualClient)  _voidDriveModule?.Subscribe(this, mb, OnJumpChargeChanged);
             else                                _voidDriveModule?.SubscribeView(this, vb, OnJumpChargeChanged);

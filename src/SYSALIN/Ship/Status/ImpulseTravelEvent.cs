@@ -9,7 +9,7 @@ using UnityEngine;
 
 namespace SYSALIN.Ship.Status
 {
-    public class ImpulseTravelEvent : AbstractShipStatusEvent
+    public partial class ImpulseTravelEvent : AbstractShipStatusEvent
     {
         [SerializeReference]
         public Gameplay.Ship.VoidJump.VoidJumpState jumpState;
@@ -29,7 +29,7 @@ namespace SYSALIN.Ship.Status
             
             // Only the first active void drive is watched; with none active nothing is subscribed.
             var vj = shipStatus.Cells.Modules.PowerDrainAdjustedModules.
-                GetModulesOfType<VoidDriveModule>(ModuleState.Active).FirstOrDefault();
+                GetModulesOfType<VoidDriveModule>(ModuleState.On).FirstOrDefault();
 
             if (!CG_Client.IsIndividualClient)  vj?.Subscribe(this, mb, OnImpulseChanged);
             else                                vj?.SubscribeView(this, vb, OnImpulseChanged);
