@@ -18,7 +18,7 @@ namespace SYSALIN.Ship.Modules
     using Gameplay.Ship;
     using Gameplay.Power;
 
-    public class ThrusterBooster :
+    public partial class ThrusterBooster :
         MonoBehaviour,
         IStatCollectionHolder,
         ITaggable

@@ -19,7 +19,7 @@ namespace SYSALIN.Ship.Modules.Weapons
     /// Firing Rate of the Barrels
     /// And How much Ammo is loaded.
     /// </summary>
-    public class WeaponModule : CellModule
+    public partial class WeaponModule : CellModule
     {
         //By default, these values are derived based on what was manually setup in the weapon Barrel on Editor Setup.
         //Each time a Barrel fires, it relays the time till it can use it base on the Firing Rate as the nextShotTime.
@@ -183,7 +183,7 @@ namespace SYSALIN.Ship.Modules.Weapons
                 var ammunitionSocket = new CarryablesSocket
                 {
                     AllowedCategories = categories[i],
-                    CarryablesSocketProvider = _carryablesSocketProvider,
+                    CarryablesSocketProvider = _socketProvider,
                     SocketAttachmentTransform = _barrels[i].AttachPoint,
                 };
                 ammunitionSockets[i] = ammunitionSocket;
