@@ -22,7 +22,7 @@ namespace SYSALIN.Ship.Modules
         {
             base.OnPhotonInstantiate(info);
 
-            ShipElectricity electricity = _cell.GetComponentInChildren<ShipElectricity>();
+            ShipElectricity electricity = myShipCell.GetComponentInChildren<ShipElectricity>();
             electricity?.AddLoad(powerProvider);
         }
 
@@ -30,7 +30,7 @@ namespace SYSALIN.Ship.Modules
         {
             base.OnDestroy();
 
-            ShipElectricity electricity = _cell.GetComponentInChildren<ShipElectricity>();
+            ShipElectricity electricity = myShipCell.GetComponentInChildren<ShipElectricity>();
             electricity?.RemoveLoad(powerProvider);
         }
     }
