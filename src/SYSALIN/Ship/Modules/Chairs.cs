@@ -12,7 +12,7 @@ using Player = Photon.Realtime.Player;
 
 namespace SYSALIN.Ship.Modules
 {
-    public class Chairs : ChairBase, IInRoomCallbacks, IPunObservable
+    public partial class Chairs : ChairBase, IInRoomCallbacks, IPunObservable
     {
         [SerializeField]
         public int numberOfChairs;
@@ -47,7 +47,7 @@ namespace SYSALIN.Ship.Modules
 
         public void OnDestroy()
         {
-            base.OnDisable();
+            OnDisable();
         }
 
         public override void TrySitInChair()
