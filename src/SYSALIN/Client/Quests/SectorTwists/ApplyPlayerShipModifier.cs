@@ -58,7 +58,7 @@ namespace SYSALIN.Client.Quests.SectorTwists
 
         public void RunModifierToPlayerShip()
         {
-            var playerShip = LocalPlayer.Ship;
+            var playerShip = SYSALIN.Space.PlayerControlledShip.LocalPlayerShip;
 
             foreach (var shipModifier in ShipModifiers)
             {
