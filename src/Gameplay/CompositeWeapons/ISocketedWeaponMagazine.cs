@@ -8,7 +8,7 @@ namespace Gameplay.CompositeWeapons
     /// Exposes socket proxies plus events; removal passes only the socket, not the payload that
     /// left.
     /// </summary>
-    public interface ISocketedWeaponMagazine
+    public partial interface ISocketedWeaponMagazine
     {
         public List<SocketCallbackProxy> Sockets { get; }
         public event System.Action OnMagazineUpdate;

@@ -35,5 +35,15 @@ namespace Gameplay.CompositeWeapons
         /// True while the target's speed meets the speed threshold.
         /// </summary>
         public bool SpeedConditionsFulfilled;
+
+        /// <summary>
+        /// Seconds the weapon takes to reload.
+        /// </summary>
+        [SerializeField] public float RechargeTime;
+
+        /// <summary>
+        /// The damage shown in tooltips: the damage of one shot.
+        /// </summary>
+        public float TooltipDamageValue => Value;
     }
 }
