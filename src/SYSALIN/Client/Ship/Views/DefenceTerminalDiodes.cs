@@ -1,4 +1,6 @@
 using SYSALIN.Ship.Modules;
+using SYSALIN.Ship.Modules.Shield;
+using SYSALIN.Network;
 using Gameplay.Carryables;
 using SYSALIN.Game.Player;
 using SYSALIN.Objects;
