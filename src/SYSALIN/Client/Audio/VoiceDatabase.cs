@@ -11,7 +11,7 @@ namespace SYSALIN.Client.Audio
     /// Voice lines and sequences are looked up by meta id. The vital-init ids are synthesised
     /// instead of being read from the table.
     /// </summary>
-    public class VoiceDatabase : DataTable<VoiceDatabase>
+    public partial class VoiceDatabase : DataTable<VoiceDatabase>
     {
         [SerializeField]
         private TextAsset voiceDatabaseDefinition;
@@ -22,7 +22,7 @@ namespace SYSALIN.Client.Audio
 
         public static LocItem GetMessage(string voiceKey) => Instance.GetMessageInternal(voiceKey);
 
-        public LocItem GetMessage(int index) => VoiceSheet.Items[index];
+        public LocItem GetMessage(int index) => VoiceSheet.LocItems[index];
 
         public static VoiceSequenceState GetSequenceState(string id, AbstractShipStatusEvent.NotificationEventPriority priority, Action<bool> endedCallback)
         {
@@ -33,7 +33,7 @@ namespace SYSALIN.Client.Audio
         /// <summary>
         /// Returns -1 when no item has this key.
         /// </summary>
-        public int IndexOfKey(string voiceKey) => VoiceSheet.Items.FindIndex(x => x.VoiceKey == voiceKey);
+        public int IndexOfKey(string voiceKey) => VoiceSheet.LocItems.FindIndex(x => x.VoiceKey == voiceKey);
         
         public LocItem GetMessageInternal(string voiceKey)
         {
