@@ -28,6 +28,12 @@ namespace Sirenix.OdinInspector
     {
     }
 
+    /// <summary>Hides the picker of a referenced object's type in the inspector; inert.</summary>
+    [AttributeUsage(AttributeTargets.All, AllowMultiple = false, Inherited = true)]
+    public class HideReferenceObjectPickerAttribute : Attribute
+    {
+    }
+
     /// <summary>Shows a method as a button in the inspector.</summary>
     [AttributeUsage(AttributeTargets.Method, AllowMultiple = false, Inherited = true)]
     public class ButtonAttribute : Attribute

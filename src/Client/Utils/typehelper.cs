@@ -6,6 +6,7 @@ namespace Client.Utils
     using Code.Utilities.Attributes;
     using JetBrains.Annotations;
     using Sirenix.OdinInspector;
+    using Client.Utils.Menu;
 
     public static class TypeHelper
     {
