@@ -14,7 +14,7 @@ namespace Gameplay.Power
     ///     may act independently to power interface elements in the ship
     ///     such as wind turbines and generator rooms
     /// </summary>
-    public class PowerProvider : MonoBehaviour, IStatCollectionHolder, ITaggable
+    public partial class PowerProvider : MonoBehaviour, IStatCollectionHolder, ITaggable
     {
         #region Static Methods
 
