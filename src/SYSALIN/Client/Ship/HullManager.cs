@@ -7,7 +7,7 @@ namespace SYSALIN.Client.Ship
     /// The local ship hull's scene services: the parent that world-space UI panels move under, and
     /// the descriptors of the hull's objects by id.
     /// </summary>
-    public class HullManager : MonoBehaviour
+    public partial class HullManager : MonoBehaviour
     {
         /// <summary>
         /// Descriptors of the hull's objects, by object id.
@@ -33,7 +33,7 @@ namespace SYSALIN.Client.Ship
         /// <summary>
         /// The hull's world: its object descriptors.
         /// </summary>
-        public class HullWorldSpace
+        public partial class HullWorldSpace
         {
             public readonly DescriptorCollection SpaceObjectCollection = new DescriptorCollection();
         }
