@@ -6,7 +6,7 @@ using SYSALIN.Game.SpaceObjects;
 using UnityEngine;
 
 [CreateAssetMenu(menuName = "ScriptableObjects/Quests/Mission Data", order = 51)]
-public class MissionData : ScriptableObject
+public partial class MissionData : ScriptableObject
 {
     public Sprite MissionIcon;
 

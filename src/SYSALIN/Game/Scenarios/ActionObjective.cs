@@ -7,7 +7,7 @@ namespace SYSALIN.Game.Scenarios
     /// whose radius stands for the objective's area.
     /// </summary>
     [System.Serializable]
-    public class ActionObjective : Objective
+    public partial class ActionObjective : Objective
     {
         /// <summary>
         /// Where the objective takes place.

@@ -18,7 +18,7 @@ namespace SYSALIN.Game.Scenarios
     /// runtime.
     /// </summary>
     [CreateAssetMenu(menuName = "SYSALIN/Objective")]
-    public class ObjectiveData : ScriptableObject, ISelfReferencingResourceAsset
+    public partial class ObjectiveData : ScriptableObject, ISelfReferencingResourceAsset
     {
         // Quest Properties
         public RewardConfiguration Rewards;
