@@ -58,7 +58,7 @@ namespace SYSALIN.Client.Quests.SectorTwists
 
         public void RunModifierToPlayerShip()
         {
-            var playerShip = SYSALIN.Space.PlayerControlledShip.LocalPlayerShip;
+            var playerShip = LocalPlayer.Ship;
 
             foreach (var shipModifier in ShipModifiers)
             {

@@ -36,7 +36,7 @@ namespace SYSALIN.Client.Quests.SectorTwists
         public void Start()
         {
             // Initialize values
-            _defectDamageController = LocalPlayer.GameInstance.Ship.GetComponent<PlayerShipDefectDamageController>();
+            _defectDamageController = LocalPlayer.Ship.GetComponent<PlayerShipDefectDamageController>();
             // The System.Random is seeded from the event seed, so clients with the same seed draw
             // the same sequence, as long as they make the same calls in the same order.
             _seed = (int)OrbitGameEvent.Seed;

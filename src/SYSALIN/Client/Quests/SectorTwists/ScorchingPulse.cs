@@ -14,7 +14,7 @@ namespace SYSALIN.Client.Quests.SectorTwists
     /// Sector twist that damages the local player every tick and changes ship and repair tool stats
     /// while it is active.
     /// </summary>
-    public class ScorchingPulse : SectorTwist, IDescriptiveModifierSource
+    public partial class ScorchingPulse : SectorTwist, IDescriptiveModifierSource
     {
         [SerializeField] public int damageTicMinimum = 20;
         [SerializeField] public int damageTicMaximum = 50;
