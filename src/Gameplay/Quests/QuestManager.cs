@@ -20,7 +20,7 @@ namespace Gameplay.Quests
 
         public void SetQuestObjectiveState(Objective objective, ObjectiveState state, bool giveReward = true) 
         {
-            if (!_activeQuest)
+            if (_activeQuest == null)
             {
                 return;
             }
@@ -28,7 +28,7 @@ namespace Gameplay.Quests
             
             photonView.RPC(nameof(NotifyQuestObjectiveState),RpcTarget.All, 
             objective.Guid.guid, 
-            objective.sector.sectorId, 
+            objective.PrimarySector.SectorIndex, 
             giveReward, 
             state);
         }
@@ -36,7 +36,7 @@ namespace Gameplay.Quests
         [PunRPC]
         public void NotifyQuestObjectiveState(int[] objectiveGuid, int sectorId, bool giveReward, ObjectiveState state, PhotonMessageInfo msg)
         {
-            _activeQuest.SetState(objectiveGuid, new AssetGUID{ guid = _activeQuest.QuestAssetRef.GUID},  sectorId, giveReward, state);
+            _activeQuest.SetState(objectiveGuid, AssetGUID.From(_activeQuest.QuestAssetRef.GUID),  sectorId, giveReward, state);
         }
 
         public void FailQuest()

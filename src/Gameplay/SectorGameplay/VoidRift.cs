@@ -71,7 +71,7 @@ namespace Gameplay.SectorGameplay
             if (this.photonView.IsMine)
             {
                 this.jumpBeh              = this.GetComponent<BehJumpToSector>();
-                this.jumpBeh.onStep       = this.OnJumperStateChanged;
+                this.jumpBeh.OnJumpStepChanged = this.OnJumperStateChanged;
             }
 		}
 
@@ -127,7 +127,7 @@ namespace Gameplay.SectorGameplay
         public void EnableTickingDamage()
         {
             // First tick after 0.5 s, then every 0.5 s.
-            this.damagingHandle = RepeatEventScheduler.ScheduleEvent(0.5f, 0.5f, this.DamagePlayers);
+            this.damagingHandle = RepeatEventScheduler.ScheduleActionRepeating(0.5f, false, this.DamagePlayers);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -164,16 +164,16 @@ namespace Gameplay.SectorGameplay
         {
             switch (step)
             {
-                case BehJumpToSector.JumpToSectorStep.Opening:
+                case BehJumpToSector.JumpToSectorStep.Charging:
                     this.StartCoroutine(this.OpenRift());
                     break;
-                case BehJumpToSector.JumpToSectorStep.Transiting:
+                case BehJumpToSector.JumpToSectorStep.Jumping:
                     // Both coroutines use the closing duration, so disabling and reset to None
                     // land together.
                     this.StartCoroutine(this.DisableAfterSec(this.ClosingDuration));
                     this.StartCoroutine(this.SetStateAfterSec(RiftState.None, this.ClosingDuration));
                     break;
-                case BehJumpToSector.JumpToSectorStep.Closing:
+                case BehJumpToSector.JumpToSectorStep.Inactive:
                     this.CollapseRift();
                     break;
 

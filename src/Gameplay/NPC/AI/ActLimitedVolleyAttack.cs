@@ -22,7 +22,7 @@ namespace Gameplay.NPC.AI
     /// Fires the listed weapons whenever they are ready, while the target is within the range of
     /// the first listed weapon.
     /// </summary>
-    public class ActLimitedVolleyAttack : BaseAction
+    public partial class ActLimitedVolleyAttack : BaseAction
     {
         public NpcShooter shooter;
         public OrbitObject Target;

@@ -11,7 +11,7 @@ namespace Gameplay.NPC.AI
     /// Turns the craft toward the target, then holds still; once facing it, locked time accumulates
     /// until LockDuration.
     /// </summary>
-    public class ActLockOn : ActBaseMove
+    public partial class ActLockOn : ActBaseMove
     {
         public OrbitObject Target;
         public float LockDuration;
@@ -24,26 +24,26 @@ namespace Gameplay.NPC.AI
         public override void Initialize(NpcAI ai)
         {
             base.Initialize(ai);
-            rotateTowardsInstruction = new FIStopAndRotateTo(ai.SpaceCraft);
-            stopInstruction = new FIStop(ai.SpaceCraft);
+            rotateTowardsInstruction = new FIStopAndRotateTo();
+            stopInstruction = new FIStop();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void Tick()
         {
-            var orbit = ai.SpaceCraft.OrbitObject;
-            var deltaTime = Bridges.SceneOverride.TimeVariable.MasterDeltaTime;
+            var orbit = ai.OrbitObject;
+            var deltaTime = ai.simulationTickPeriod;
 
             Vector3 directionToLookAt = Target.Physics.Position - orbit.Physics.Position;
             // The forward axis of the view is turned 90 degrees about down so it lines up with the
             // craft's facing axis; the turn back is applied below.
-            Vector3 currentDirection = Quaternion.AngleAxis(90, Vector3.down) * orbit.Movement.GetView().transform.forward;
+            Vector3 currentDirection = Quaternion.AngleAxis(90, Vector3.down) * orbit.transform.forward;
 
             // 0.9999 corresponds to roughly 0.8 degrees of alignment. Locked time is never reduced
             // when alignment is lost.
             if (Vector3.Dot(directionToLookAt.normalized, currentDirection) >= 0.9999f)
             {
-                stopInstruction.Update(deltaTime);
+                FlyBy(stopInstruction);
 
                 currentLockedTime += deltaTime;          
                 
@@ -53,10 +53,10 @@ namespace Gameplay.NPC.AI
             {
                 var directionRotationFrom = Quaternion.FromToRotation(currentDirection, directionToLookAt);
                 // Limits each tick's turn to RotationSpeed times deltaTime degrees.
-                var directionRotation = Quaternion.RotateTowards(directionRotationFrom, Quaternion.identity, orbit.Movement.RotationSpeed * deltaTime);
+                var directionRotation = Quaternion.RotateTowards(directionRotationFrom, Quaternion.identity, (Controller is MovementControllerHumanlike mover ? mover.RotationSpeed : 0f) * deltaTime);
                 var directionTo = Quaternion.AngleAxis(90, Vector3.up) * directionRotation * currentDirection;
-                rotateTowardsInstruction.Direction = directionTo;
-                rotateTowardsInstruction.Update(deltaTime);
+                rotateTowardsInstruction.TargetRotation = Quaternion.LookRotation(directionTo);
+                FlyBy(rotateTowardsInstruction);
             }
         }
 

@@ -7,7 +7,7 @@ namespace Gameplay.NPC.AI
     /// Flies to a point and turns to face a target, with an optional time limit: MaxDurationMs is
     /// measured from actionStartTimestamp, both in milliseconds.
     /// </summary>
-    public class ActMoveRotateTowards : ActBaseMove
+    public partial class ActMoveRotateTowards : ActBaseMove
     {
         public DataPathToPointAndAim aimPathData;
         public OrbitObject           Target;

@@ -56,13 +56,13 @@ namespace Gameplay.NPC.AI
 		{
 			get
 			{
-				switch (AI.FactionManager.instance.globalEffects.NPCProgressionType)
+				switch (FactionManager.instance.globalEffects.NPCProgressionType)
 				{
-					case AI.ENPCProgressionType.Increase:
+					case ENPCProgressionType.Increase:
 						return initialLockOnDuration - agent.GlobalLvl * (fireRateMovementsMultiplier * .1f);
-					case AI.ENPCProgressionType.Decrease:
+					case ENPCProgressionType.Decrease:
 						return initialLockOnDuration + agent.GlobalLvl * (fireRateMovementsMultiplier * .1f);
-					case AI.ENPCProgressionType.DoNotChange:
+					case ENPCProgressionType.DoNotChange:
 						return initialLockOnDuration;
 					default:
 						return initialLockOnDuration;
@@ -81,9 +81,9 @@ namespace Gameplay.NPC.AI
 			attackAction.Initialize(ai, null);
 			lockOnAction = new ActLockOn();
 			lockOnAction.Initialize(ai, null);
-			preIdleAction = new ActTimedIdle() { waitTime = PreFireIdleTime };
+			preIdleAction = new ActTimedIdle() { IdleTime = PreFireIdleTime };
 			preIdleAction.Initialize(ai, null);
-			postIdleAction = new ActTimedIdle() { waitTime = PostFireIdleTime };
+			postIdleAction = new ActTimedIdle() { IdleTime = PostFireIdleTime };
 			postIdleAction.Initialize(ai, null);
 		}
 
@@ -113,7 +113,7 @@ namespace Gameplay.NPC.AI
 					}
 				case SniperAttackStep.LockingOn:
 					{
-						lockOnAction.lockOnTarget = moveAndRotateToTargetAction.Target;
+						lockOnAction.Target = moveAndRotateToTargetAction.Target;
 						// Lock-on uses only the first bone shooter; shooter must be assigned and
 						// have at least one entry.
 						lockOnAction.pointFacingAgreement = shooter.boneShooters[0].MuzzleForwardDotTargetPosition;
@@ -146,7 +146,7 @@ namespace Gameplay.NPC.AI
 						if (postIdleAction.IsCompleted())
 						{
 							// Lock-on time is recomputed each cycle so level changes take effect.
-							moveAndRotateToTargetAction.idleAction.waitTime = LockOnDuration;
+							moveAndRotateToTargetAction.idleAction.IdleTime = LockOnDuration;
 							ChangeBehaviourStep(SniperAttackStep.Positioning);
 						}
 						break;
@@ -175,16 +175,16 @@ namespace Gameplay.NPC.AI
 			if (target == null)
 				return false;
 
-			moveAndRotateToTargetAction.target = target;
+			moveAndRotateToTargetAction.Target = target;
 			moveAndRotateToTargetAction.arrivalDistance = LockOnDistance;
-			moveAndRotateToTargetAction.idleAction.waitTime = LockOnDuration;
+			moveAndRotateToTargetAction.idleAction.IdleTime = LockOnDuration;
 
-			preIdleAction.waitTime = PreFireIdleTime;
+			preIdleAction.IdleTime = PreFireIdleTime;
 
 			attackAction.Target = target;
 			attackAction.ProjectilesToFire = VolleysToFire;
 
-			postIdleAction.waitTime = PostFireIdleTime;
+			postIdleAction.IdleTime = PostFireIdleTime;
 			_lastBehaviourStep = _activeBehaviourStep;
 			_activeBehaviourStep = SniperAttackStep.Positioning;
 			OnBehaviourStepChanged?.Invoke(_activeBehaviourStep);

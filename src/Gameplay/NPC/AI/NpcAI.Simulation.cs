@@ -17,6 +17,11 @@ namespace Gameplay.NPC.AI
             }
 
             public int tick => Mathf.FloorToInt(Time.time / _ai.simulationTickPeriod);
+
+            /// <summary>
+            /// The agent's level in the global NPC progression; 0 until set.
+            /// </summary>
+            public int GlobalLvl;
         }
 
         private SimulationAgent _agent;

@@ -162,6 +162,10 @@ namespace Gameplay.NPC.AI
             BaseBehaviour previous = ActiveBehaviour;
             previous?.OnBehaviourEnd();
             ActiveBehaviour = next;
+            if (next != null)
+            {
+                next.StartTime = Time.time;
+            }
             next?.OnBehaviourStart();
             if (previous != next)
             {
