@@ -6,6 +6,7 @@ using SYSALIN.Game.Scenarios;
 using SYSALIN.Game.Scenarios.Conditions;
 using Gameplay.Quests;
 using ResourceAssets;
+using PELRENIX.DothCore.Assets;
 using UnityEngine;
 using Random = System.Random;
 
@@ -16,9 +17,9 @@ namespace Gameplay.Quests
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static Quest Create(QuestAsset questAsset, int seed)
         {
-            Quest quest = ScriptableObject.CreateInstance<Quest>();
+            Quest quest = new Quest();
             Random random = new Random(seed);
-            quest.sectorSequence = new List<GameSessionSector>(CreateSessionSectors(questAsset.sectorRefs, random));
+            quest.sectorSequence = new List<GameSessionSector>(CreateSessionSectors(questAsset.SectorAssets, random));
             quest.currentSector = quest.sectorSequence[0];
 
             HashSet<(GameSessionSector, Classifier)> sectorClassifiers = new();
@@ -58,7 +59,7 @@ namespace Gameplay.Quests
             {
                 var idx = random.Next(sectorRefs.Count);
                 ScriptableObjectRef scriptableObjectRef = sectorRefs[idx];
-                var next = (GameSessionSector)scriptableObjectRef.LoadAssetBlocking();
+                var next = scriptableObjectRef.LoadAssetBlocking() is Code.Gameplay.Sector definition ? new GameSessionSector(definition.name, i + 1, definition) : null;
                 if (next == null)
                 {
                     throw new Exception("No valid sector/challenge assets were found! Please check if these assets are properly tagged with given tags!");
