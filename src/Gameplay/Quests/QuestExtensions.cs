@@ -13,10 +13,10 @@ namespace Gameplay.Quests
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static Classifier AddClassifier(this Quest quest, AbstractScenarioClassifierCondition condition, string id, bool startActive = true, bool deactivateUponCompletion = true)
         {
-            var objective = quest.GetOrCreateObjective(id, ObjectiveType.NONE);
+            var objective = quest.GetOrCreateObjective(id, ResourceAssets.ObjectiveType.Generic);
             var classifier = objective.CreateClassifier(new[] { condition }, ClassifierMode.AND, startActive);
             
-            quest.SetState(objective.Guid.guid, new AssetGUID{ guid = quest.QuestAssetRef.GUID}, classifier.SectorId, true, ObjectiveState.ACTIVE);
+            quest.SetState(objective.Guid.guid, AssetGUID.From(quest.QuestAssetRef.GUID), classifier.SectorId, true, ObjectiveState.Ongoing);
 
             return classifier;
         }
