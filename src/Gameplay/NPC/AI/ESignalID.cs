@@ -6,6 +6,8 @@ namespace Gameplay.NPC.AI
     public enum ESignalID
     {
         None,
-        TargetDetected
+        TargetDetected,
+        TargetNear,
+        OnAttack
     }
 }

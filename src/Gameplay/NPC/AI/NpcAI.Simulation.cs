@@ -22,6 +22,26 @@ namespace Gameplay.NPC.AI
             /// The agent's level in the global NPC progression; 0 until set.
             /// </summary>
             public int GlobalLvl;
+
+            /// <summary>
+            /// The object the agent anchors to; null when it anchors to none.
+            /// </summary>
+            public SYSALIN.Space.OrbitObject ActiveAnchoringTarget;
+
+            /// <summary>
+            /// Whether the anchor is a resource body (an asteroid) rather than a planet.
+            /// </summary>
+            public bool IsAnchoringResources;
+
+            /// <summary>
+            /// Whether the agent is inside a planet's field; set by what places it there.
+            /// </summary>
+            public bool IsInPlanetField;
+
+            /// <summary>
+            /// Whether the agent holds a live anchor target.
+            /// </summary>
+            public bool IsActivelyAnchoring => ActiveAnchoringTarget != null;
         }
 
         private SimulationAgent _agent;
