@@ -24,13 +24,13 @@ namespace SYSALIN.Game.OrbitEffect
 		public void Update()
 		{
 			Vector3 distanceVector = ClientGame.Current.GameSession.Player.ActiveShip.gameObject.transform.position - gameObject.transform.position;
-			if (Utils.IsInBounds(distanceVector.y, verticalLowerLimit, verticalUpperLimit) == false)
+			if ((distanceVector.y >= verticalLowerLimit && distanceVector.y <= verticalUpperLimit) == false)
 			{
 				if (distanceVector.y > 0)
 				{
 					// Within 100 units of the upper limit the upper event is held back, leaving a
 					// grace margin above the bound.
-					if (Math.Abs(distanceVector.y - verticalUpperLimit) < 100)
+					if (System.Math.Abs(distanceVector.y - verticalUpperLimit) < 100)
 						return;
 					TriggerInteractionEvent();
 					return;
@@ -42,9 +42,9 @@ namespace SYSALIN.Game.OrbitEffect
 
 		public void TriggerLowerLimitDamage()
 		{
-			foreach (ShipModule module in ClientGame.Current.GameSession.Player.ActiveShip.Modules)
+			foreach (CellModule module in ClientGame.Current.GameSession.Player.ActiveShip.ShipModules)
 			{
-				module.Trait<Health>().ApplyDamage(verticalLowerDamage, new Vector3(0, -1, 0), ClientGame.Current.GameSession.Player.ActiveShip.gameObject, null, ClientGame.Current.GameSession.Player.ActiveShip.gameObject, module.Trait<Health>().DamageDirection, 0, null);
+				module.Trait<Health>().Damage(verticalLowerDamage, module.transform.position, new Vector3(0, -1, 0), 0f, ClientGame.Current.GameSession.Player.ActiveShip.gameObject);
 			}
 		}
 		

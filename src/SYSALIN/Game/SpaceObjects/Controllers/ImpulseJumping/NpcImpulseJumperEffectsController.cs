@@ -5,14 +5,14 @@ namespace SYSALIN.Game.SpaceObjects.Controllers.ImpulseJumping
     /// NPC variant of the jump effects. Awake only finds the Npc, and OnDestroy is left empty so
     /// the base teardown is skipped.
     /// </summary>
-    public class NpcImpulseJumperEffectsController : ImpulseJumpEffectsController
+    public partial class NpcImpulseJumperEffectsController : ImpulseJumpEffectsController
     {
         public NpcImpulseJumper impulseJumper;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void Awake()
         {
-            _npc = gameObject.GetComponentInChildrenOrParent<Npc>();
+            _npc = gameObject.GetComponentInChildrenOrParent<Gameplay.NPC.AI.NpcAI>();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
