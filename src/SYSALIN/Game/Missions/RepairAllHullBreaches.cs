@@ -20,7 +20,7 @@ namespace SYSALIN.Game.Missions
         {
             // The controller is looked up in Run, so CheckCompletionState and markers need Run to
             // have happened first.
-            _hullDamageController = ModuleController.GetModule<HullDamageController>();
+            _hullDamageController = UnityEngine.Object.FindObjectOfType<HullDamageController>();
         }
 
         public override void CheckCompletionState()

@@ -14,7 +14,7 @@ namespace SYSALIN.Ship.Repair {
 	/// Tracks hull damage for one ship and opens breaches; only the owning client runs the damage
 	/// logic, and breach state reaches joining players through player custom properties.
 	/// </summary>
-	public class HullDamageController : MonoBehaviourPun, IInRoomCallbacks {
+	public partial class HullDamageController : MonoBehaviourPun, IInRoomCallbacks {
 		[SerializeField] public PlayerControlledShip playerShip;
 		[SerializeField] public List<HullBreach> breaches = new();
 		[SerializeField] public HullDamageConfig damageConfig;
