@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using SYSALIN.Game.Missions;
 using SYSALIN.Game.Player;
+using SYSALIN.Game.Location;
 using SYSALIN.Ship.Modules;
 using Code.Utilities.Attributes;
 using UnityEngine;
@@ -34,8 +35,8 @@ namespace SYSALIN.Game.Missions
             PlayerLocationAnalyzer.Instance.ShipControlFreeLookChangedEvent += OnShipControlFreeLookChanged;
             // Respawn and disconnect requests run the completion check at once, with no waiting
             // for the next interval.
-            Player.Instance.OnRequestRespawnEvent += CheckCompletionState;
-            Player.Instance.OnDisconnectedEvent += CheckCompletionState;
+            LocalPlayer.Instance.OnRequestRespawnEvent += CheckCompletionState;
+            LocalPlayer.Instance.OnDisconnectedEvent += CheckCompletionState;
         }
 
         public void OnShipControlFreeLookChanged(bool isFreeLookEnabled)
