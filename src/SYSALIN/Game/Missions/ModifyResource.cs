@@ -55,7 +55,7 @@ namespace SYSALIN.Game.Missions
 				// Check factory present
 				if (_factoryModule != null)
 				{
-					_factoryLogic = shipModuleCollection.fabricatorModule.factoryLogic;
+					_factoryLogic = shipModuleCollection.fabricatorModule.FactoryLogic;
 				}
 			}
 			
@@ -173,7 +173,7 @@ namespace SYSALIN.Game.Missions
 				// Check factory present
 				if (shipModuleCollection.fabricatorModule != null)
 				{
-					ShipModule shipModule = shipModuleCollection.fabricatorModule;
+					CellModule shipModule = shipModuleCollection.fabricatorModule;
 
 					yield return shipModule.transform;
 				}

@@ -22,7 +22,7 @@ namespace SYSALIN.Ship.Hull {
   /// Switches between dispensing clones and taking in biomass. The mode is kept in
   /// homunculusCriteria.Id and synced during carryable transitions.
   /// </summary>
-  public class HomunculusAndBiomassSocket : CarryablesSocket {
+  public partial class HomunculusAndBiomassSocket : CarryablesSocket {
     public enum SocketMode : byte {
       HomunculusDispenseMode = 0,
       BiomassInletMode = 1
