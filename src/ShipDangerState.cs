@@ -7,5 +7,9 @@ public enum ShipDangerState
     /// Clear is the default value.
     /// </summary>
     Clear,
-    Warning
+    Warning,
+    /// <summary>
+    /// The ship is under attack.
+    /// </summary>
+    ATTACKED
 }

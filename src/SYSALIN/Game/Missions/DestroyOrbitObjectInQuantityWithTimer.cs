@@ -93,7 +93,7 @@ namespace SYSALIN.Game.Missions
             if (!Enabled)
                 return;
 
-            if (!ObjectRequired.IsValid())
+            if (!ObjectRequired.HasValue())
                 return;
 
             // A timer that has not started never runs out.

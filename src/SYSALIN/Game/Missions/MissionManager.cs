@@ -16,7 +16,7 @@ namespace SYSALIN.Game.Missions
     /// <summary>
     /// Runs active missions each frame and starts and ends them over Photon RPCs.
     /// </summary>
-    public class MissionManager : MonoBehaviourPun, IPunObservable
+    public partial class MissionManager : MonoBehaviourPun, IPunObservable
     {
         public List<Mission> activeMissions;
         public List<Mission> endedMissions;
