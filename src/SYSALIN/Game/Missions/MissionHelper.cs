@@ -10,6 +10,7 @@ using System.Runtime.CompilerServices;
 using SYSALIN.Ship.Modules;
 using SYSALIN.Client.Utils;
 using SYSALIN.Ship;
+using SYSALIN.Game.Scenarios;
 
 namespace SYSALIN.Game.Missions
 {
@@ -42,9 +43,9 @@ namespace SYSALIN.Game.Missions
             bool atLeastOneMatch = false;
             // A box matches when at least one of its socket types is offered by the socket with a
             // count above zero. BuildSocketType.None never counts as a match.
-            foreach (BuildSocketType socketType in buildBox.GetSocketTypes())
+            foreach (BuildSize socketType in buildBox.GetSocketTypes())
             {
-                if (socketType != BuildSocketType.None)
+                if (socketType != BuildSize.None)
                 {
                     // A key present with a count of zero is treated the same as an absent key.
                     if (socket.SocketTypes.TryGetValue(socketType, out byte b) && b > 0)

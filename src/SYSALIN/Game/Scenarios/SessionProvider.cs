@@ -5,7 +5,7 @@ namespace SYSALIN.Game.Scenarios
     /// <summary>
     /// The session's player ship as the scenarios reach it: its object and the sector it is in.
     /// </summary>
-    public static class SessionProvider
+    public partial class SessionProvider
     {
         /// <summary>
         /// The sector something is in.
