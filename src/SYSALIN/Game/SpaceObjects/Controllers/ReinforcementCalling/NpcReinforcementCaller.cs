@@ -19,7 +19,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers.ReinforcementCalling
     /// instantiation data for its reinforcements. Call state is mirrored to clients through
     /// buffered RPCs.
     /// </summary>
-    public class NpcReinforcementCaller : NpcController<SpaceCraft>
+    public partial class NpcReinforcementCaller : NpcController<SpaceCraft>
     {
 
         [FormerlySerializedAs("contextInfo")]
