@@ -7,7 +7,7 @@ namespace SYSALIN.Game.Missions
     /// Game events by name: listeners are added for an event name and called, in the order they
     /// were added, when the event is dispatched with arguments of the same types.
     /// </summary>
-    public static class GameEventDispatcher
+    public static partial class GameEventDispatcher
     {
         private static readonly Dictionary<string, List<Delegate>> _listeners = new Dictionary<string, List<Delegate>>();
 

@@ -154,7 +154,7 @@ namespace SYSALIN.Game.Missions
 		{
 			// Scans every carryable in the scene, so this is costly and relies on _validBuildBoxes
 			// already being filled by Run or OnFoldOutStarted.
-			CarryableObject [] carryableObjects = FindObjectsOfType<CarryableObject> ();
+			CarryableObject [] carryableObjects = UnityEngine.Object.FindObjectsOfType<CarryableObject> ();
 
 			foreach (var o in carryableObjects)
 			{

@@ -9,7 +9,7 @@ namespace SYSALIN.Ship.Hull
 	/// Finds the owning ship on the same object and the room collection among its children when it
 	/// starts.
 	/// </summary>
-	public class ShipHull : MonoBehaviour
+	public partial class ShipHull : MonoBehaviour
 	{
 		public RoomCollection roomCollection;
 		public PlayerControlledShip ship;
