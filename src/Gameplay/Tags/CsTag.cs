@@ -7,7 +7,7 @@ using UnityEngine;
 namespace Gameplay.Tags
 {
     [CreateAssetMenu(menuName = "ScriptableObjects/Tag")]
-    public class CsTag : ScriptableObject, ISelfReferencingResourceAsset
+    public partial class CsTag : ScriptableObject, ISelfReferencingResourceAsset
     {
         public enum DisplayType
         {

@@ -1,5 +1,7 @@
 using SYSALIN.Client.Utils;
 using SYSALIN.Ship.Hull;
+using SYSALIN.Ship.Modules;
+using SYSALIN.Space;
 using Code.Utilities.Attributes;
 using Gameplay.Carryables;
 using Gameplay.Tags;
