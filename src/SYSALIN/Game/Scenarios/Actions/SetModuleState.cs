@@ -1,4 +1,5 @@
 using SYSALIN.Client.Utils;
+using SYSALIN.Ship.Modules;
 using Code.Utilities.Attributes;
 using Gameplay;
 using UI;
