@@ -8,7 +8,7 @@ using UnityEngine.Jobs;
 /// <summary>
 /// An object updated by an outside driver instead of its own Update.
 /// </summary>
-public interface IExternallyUpdateable
+public partial interface IExternallyUpdateable
 {
     /// <summary>
     /// Identifies this object to the updater.

@@ -5,7 +5,7 @@ using UnityEngine;
 /// The scene's runner of timed routines: the scheduler whose repeating events the scene's systems
 /// (such as the spawn queue) create.
 /// </summary>
-public class SceneRoutineRunner : Singleton<SceneRoutineRunner>
+public partial class SceneRoutineRunner : Singleton<SceneRoutineRunner>
 {
     /// <summary>
     /// The scheduler on this object; added when the scene holds none.

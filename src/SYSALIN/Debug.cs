@@ -3,7 +3,7 @@ using UnityEngine;
 
 namespace SYSALIN
 {
-	public static class Debug
+	public static partial class Debug
 	{
 		public const string UnityObjectProperty = "UnityObject";
 

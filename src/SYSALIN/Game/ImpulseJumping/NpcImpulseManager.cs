@@ -130,7 +130,7 @@ namespace SYSALIN.Game.ImpulseJumping
 
                 // One-way latency in server time, clamped at zero so clock skew cannot give a
                 // negative offset.
-                var offset = Math.Max(0, pSnapshot.ServerReceivingTime - pSnapshot.ServerSentTime);
+                var offset = System.Math.Max(0, pSnapshot.ServerReceivingTime - pSnapshot.ServerSentTime);
 
                 var received = 0;
 
