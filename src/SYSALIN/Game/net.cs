@@ -34,6 +34,16 @@ namespace SYSALIN.Game
         public int _maxNewEnemyDataPerSerialize = 3;
 
         /// <summary>
+        /// The client's ship; null without one.
+        /// </summary>
+        public PlayerControlledShip ClientShip => PlayerControlledShip.Instance;
+
+        /// <summary>
+        /// True once the object has finished its network set-up on this client.
+        /// </summary>
+        public bool IsClientReadyFor(OrbitObject orbitObject) => orbitObject != null && orbitObject.isInitialized;
+
+        /// <summary>
         /// The distance from the client's ship (its torpedo bay: the ship's position) to the point;
         /// 0 without a ship.
         /// </summary>

@@ -11,7 +11,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
     /// <summary>
     /// An NPC ship that enters, patrols a waypoint, turns hostile on aggro, and leaves when done.
     /// </summary>
-    public class FlyByEnemyController : NpcController<SpaceCraft>
+    public partial class FlyByEnemyController : NpcController<SpaceCraft>
     {
         public SimpleFsm _fsm;
         public TargetSelector _targetSelector;
