@@ -7,7 +7,7 @@ namespace SYSALIN.Game.Location
     /// Tracks where the local player is; missions move the player into and out of the station
     /// fabricator mode on a fabricator's screen.
     /// </summary>
-    public class PlayerLocationAnalyzer
+    public partial class PlayerLocationAnalyzer
     {
         public static PlayerLocationAnalyzer _instance;
 

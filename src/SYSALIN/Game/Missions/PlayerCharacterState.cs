@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using SYSALIN.Client.Utils;
 using SYSALIN.Game.Player;
+using SYSALIN.Game.Location;
 using SYSALIN.Objects;
 using SYSALIN.Ship.Modules;
 using SYSALIN.Space;
@@ -124,7 +125,7 @@ namespace SYSALIN.Game.Missions
                 case CharacterStateEnum.SeatedThrusterBoost:
                     return Location.PlayerLocationAnalyzer.Instance.CurrentLocation is ShipControlGameMode
                            && Game.Player.Player.Instance.PlayingCharacter.IsPiloting
-                           && Player.Instance.IsThrusterBoostEngaged;
+                           && Game.Player.Player.Instance.IsThrusterBoostEngaged;
 
                 
                 case CharacterStateEnum.InCloneTube:
@@ -139,7 +140,7 @@ namespace SYSALIN.Game.Missions
                         {
                             // Compares by reference with the local player's character, so another
                             // player in a tube does not count.
-                            if (cloneTube.ActiveCharacterOnPlatform == Player.Instance.PlayingCharacter)
+                            if (cloneTube.ActiveCharacterOnPlatform == Game.Player.Player.Instance.PlayingCharacter)
                                 return true;
                         }
                     }
@@ -147,7 +148,7 @@ namespace SYSALIN.Game.Missions
                     break;
 
                 case CharacterStateEnum.UsingTerminal:
-                    return Player.Instance.PlayingCharacter.IsLookingAtTerminal;
+                    return Game.Player.Player.Instance.PlayingCharacter.IsLookingAtTerminal;
                 
                 // These four states share the in-space test, so for example an oxygen mask on
                 // inside the station never matches.
@@ -171,7 +172,7 @@ namespace SYSALIN.Game.Missions
                 
                 case CharacterStateEnum.CarryingObject:
                     var listOfCarryableObjects = GameObjectBehaviour.GameObjectsWithTag<Gameplay.Tags.TargetableCarryableObject>();
-                    var carryingComponents = Game.Player.Player.Instance.PlayingCharacter.GetComponents<Code.Player.Characters.Capsule.Interactions.CarryObjectLogic>();
+                    var carryingComponents = Game.Player.Player.Instance.PlayingCharacter.GetComponents<CarryObjectLogic>();
                     foreach (var carryingComponent in carryingComponents)
                     {
                         // Matches only when a carry component is targeting an object in the tagged
