@@ -5,7 +5,7 @@ namespace SYSALIN.Game
     /// <summary>
     /// The users known to this game: their names, user ids and actor numbers.
     /// </summary>
-    public class PlayerData
+    public partial class PlayerData
     {
         public static PlayerData instance = new PlayerData();
 

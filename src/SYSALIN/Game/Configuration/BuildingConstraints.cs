@@ -9,7 +9,7 @@ namespace SYSALIN.Game.Configuration
     /// old lowercase names.
     /// </summary>
     [Serializable]
-    public class BuildingConstraints
+    public partial class BuildingConstraints
     {
         [FormerlySerializedAs("width")] public int Width;
         [FormerlySerializedAs("height")] public int Height;

@@ -1,0 +1,9 @@
+namespace SYSALIN.Ship.Modules
+{
+    /// <summary>
+    /// A Pandora module.
+    /// </summary>
+    public class PandoraModuleCell : CellModule
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace SYSALIN.Ship.Modules
+{
+    /// <summary>
+    /// A module that shields its cluster.
+    /// </summary>
+    public class ShieldModuleCell : CellModule
+    {
+    }
+}

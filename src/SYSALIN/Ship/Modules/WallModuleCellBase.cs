@@ -1,0 +1,9 @@
+namespace SYSALIN.Ship.Modules
+{
+    /// <summary>
+    /// A wall module: it fills a wall socket.
+    /// </summary>
+    public class WallModuleCellBase : CellModule
+    {
+    }
+}
