@@ -8,6 +8,7 @@ using SYSALIN.Objects;
 using SYSALIN.Space;
 using SYSALIN.Space.SpaceObjects;
 using SYSALIN.Ship.Modules;
+using SYSALIN.Ship.Object;
 using Sirenix.OdinInspector;
 using UnityEngine;
 
@@ -45,7 +46,7 @@ namespace SYSALIN.Game.Missions
         {
             // A set moduleTarget matches by asset id, whatever IsNormalModule says; otherwise the
             // match is by composite weapon name.
-            if (moduleTarget.HasValue)
+            if (moduleTarget.HasValue())
             {
                 var targetAssetId = (string) moduleTarget.Value;
 
@@ -53,7 +54,7 @@ namespace SYSALIN.Game.Missions
             }
             else
             {
-                CompositeWeapon weapon = carryable as CompositeWeapon;
+                CompositeWeaponBuildBox weapon = carryable as CompositeWeaponBuildBox;
 
                 if (weapon == null)
                     return false;

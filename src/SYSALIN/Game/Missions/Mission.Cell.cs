@@ -14,6 +14,11 @@ namespace SYSALIN.Game.Missions
         [NonSerialized] public Cell cell;
 
         /// <summary>
+        /// Where the mission's carryables are put out; null when the mission has no spawn point.
+        /// </summary>
+        [NonSerialized] public MissionSpawnPoint spawnPoint;
+
+        /// <summary>
         /// The result the last behaviour ended with.
         /// </summary>
         [NonSerialized] public MissionResult lastBehaviourResult;

@@ -18,7 +18,7 @@ namespace SYSALIN.Ship.Object
     /// Build box whose module, build size and context label all come from the referenced composite
     /// weapon data asset.
     /// </summary>
-    public class CompositeWeaponBuildBox : BuildBox
+    public partial class CompositeWeaponBuildBox : BuildBox
     {
         public CompositeWeaponDataRef WeaponDataRef;
 
