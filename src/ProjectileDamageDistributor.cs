@@ -4,6 +4,7 @@ using UnityEngine;
 
 using Photon.Pun;
 using Gameplay.CompositeWeapons;
+using Gameplay.Damage;
 
 public class ProjectileDamageDistributor : MonoBehaviourPun
 {
