@@ -5,7 +5,7 @@ namespace UI.Ping
     using UnityEngine.UIElements;
 
     // This element displays items into a circle around its center.
-    public class RadialContainerVE : VisualElement
+    public partial class RadialContainerVE : VisualElement
     {
         /// <summary>
         /// Filled again on each attach from the direct children, so children added later are not

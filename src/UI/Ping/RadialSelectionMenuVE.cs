@@ -9,7 +9,7 @@ using UnityEngine.UIElements;
 
 namespace UI.Ping
 {
-    public class RadialSelectionMenuVE : VisualElement
+    public partial class RadialSelectionMenuVE : VisualElement
     {
         public int selectedIndex = 0;
 
