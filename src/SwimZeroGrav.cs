@@ -16,7 +16,7 @@ using UnityEngine.InputSystem;
 [DefaultStartType(Ability.AbilityStartType.ButtonDown)]
 [DefaultStopType(Ability.AbilityStopType.ButtonUp)]
 [DefaultInputName("InSpaceControls")]
-public class SwimZeroGrav : Ability, ISyncAbility, IInputActionMapRequest
+public partial class SwimZeroGrav : Ability, ISyncAbility, IInputActionMapRequest
 {
     public bool isInGravityZone = false;
     public Vector3 thrustInputVal = new Vector3();

@@ -1,0 +1,8 @@
+using Opsive.UltimateCharacterController.Character.Abilities;
+
+/// <summary>
+/// The character's swimming.
+/// </summary>
+public class UCCSwimmingAbility : Ability
+{
+}
