@@ -22,7 +22,7 @@ using Cinemachine;
 using Opsive.UltimateCharacterController.ThirdPersonController.Character;
 using Opsive.UltimateCharacterController.ThirdPersonController.Character.MovementTypes;
 
-public class CloneTube : MonoBehaviourPun, IAbilityActivator, IPunObservable
+public partial class CloneTube : MonoBehaviourPun, IAbilityActivator, IPunObservable
 {
         public enum FxEvents : short
     {

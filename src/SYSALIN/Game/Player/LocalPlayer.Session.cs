@@ -17,7 +17,7 @@ namespace SYSALIN.Game.Player
         /// <summary>
         /// The avatar that wears the player's equipment: its id in the avatar manager.
         /// </summary>
-        public class AvatarHandle
+        public partial class AvatarHandle
         {
             public class AvatarInfo
             {
