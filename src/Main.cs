@@ -6,7 +6,7 @@ using UnityEngine;
 /// The game's front end state: the crew the player is in, the quest being attempted and when it
 /// started, and the input device in use.
 /// </summary>
-public class Main : MonoBehaviour
+public partial class Main : MonoBehaviour
 {
     public static Main instance;
 

@@ -20,7 +20,7 @@ using Random = UnityEngine.Random;
 /// pings, and the shared room and player custom properties. Room flows are exposed as RSG promises
 /// kept in fields, so each flow has at most one pending promise at a time.
 /// </summary>
-public class PhotonService : PunSingleton<PhotonService>, IOnEventCallback, IPhotonRoomSource, IMatchmakingCallbacks
+public partial class PhotonService : PunSingleton<PhotonService>, IOnEventCallback, IPhotonRoomSource, IMatchmakingCallbacks
 {
     public event System.Action<bool> OnLobbyStateChanged;
     public event System.Action OnPingsUpdated;

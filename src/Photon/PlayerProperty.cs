@@ -1,0 +1,13 @@
+/// <summary>
+/// Keys of the Photon player custom properties the game sets.
+/// </summary>
+public static class PlayerProperty
+{
+    public const string userID = "userID";
+    public const string playerUserIDUsedToJoinGame = "playerUserIDUsedToJoinGame";
+    public const string inGame = "inGame";
+    public const string connectionLevel = "connectionLevel";
+    public const string isReadyInLobby = "isReadyInLobby";
+    public const string faction = "faction";
+    public const string rank = "rank";
+}

@@ -1,0 +1,33 @@
+using System.Threading.Tasks;
+using Photon.Pun;
+
+namespace PlatformAbstractionLayer
+{
+    /// <summary>
+    /// A player of the platform (Steam, console...): their user ID and name. Local is the player
+    /// on this machine.
+    /// </summary>
+    public class PlatformPlayer
+    {
+        public static readonly PlatformPlayer Local = new PlatformPlayer();
+
+        public UserID UserID;
+
+        private string _name;
+
+        /// <summary>
+        /// The name chosen on the platform, else the Photon nickname.
+        /// </summary>
+        public string Name => string.IsNullOrEmpty(_name) ? PhotonNetwork.NickName ?? string.Empty : _name;
+
+        public void SetUsername(string name)
+        {
+            _name = name;
+        }
+
+        public Task<User> GetUser()
+        {
+            return Task.FromResult(new User { Name = Name, UserID = UserID });
+        }
+    }
+}
