@@ -20,6 +20,8 @@ using UnityEngine.UI;
 using Button = UnityEngine.UIElements.Button;
 using Toggle = UnityEngine.UIElements.Toggle;
 using System.Runtime.CompilerServices;
+using static OS;
+using Client;
 
 public partial class MainMenu : IDisposable
 {

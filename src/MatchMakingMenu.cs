@@ -18,7 +18,7 @@ using UnityEngine.UIElements;
 /// Drives the host and join panels, crossplay toggles, lobby-name entry and the start and solo
 /// buttons on the main menu.
 /// </summary>
-public class MatchMakingMenu : MenuScreen
+public partial class MatchMakingMenu : MenuScreen
 {
     public bool HostPublicGame;
     public bool EnableCrossPlay;

@@ -3,7 +3,7 @@ using System;
 /// <summary>
 /// What the machine the game runs on tells about the player's input and the Steam client.
 /// </summary>
-public static class OS
+public static partial class OS
 {
     /// <summary>
     /// The device the player last played with.
@@ -21,7 +21,7 @@ public static class OS
     /// <summary>
     /// The Steam client around the game.
     /// </summary>
-    public static class SteamManager
+    public static partial class SteamManager
     {
         /// <summary>
         /// Whether the game runs on a Steam Deck, as the environment Steam starts the game with says.

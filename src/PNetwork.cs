@@ -10,7 +10,7 @@ using UnityEngine;
 /// The game's view of its Photon connection: whether the client is connected, the regions it can
 /// reach and the best one found.
 /// </summary>
-public static class PNetwork
+public static partial class PNetwork
 {
     /// <summary>
     /// How long CheckDelayedValidation waits for a connection before it gives up.

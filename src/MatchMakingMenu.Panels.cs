@@ -1,0 +1,30 @@
+using UnityEngine.UIElements;
+
+public partial class MatchMakingMenu
+{
+    /// <summary>
+    /// The main menu's host button: the host panel opens and the join panel closes.
+    /// </summary>
+    public void OnCreateGameStartButtonClicked(ClickEvent evt)
+    {
+        ShowPanel(_hostPanel, _joinPanel);
+    }
+
+    /// <summary>
+    /// The main menu's join button: the join panel (the ship list) opens and the host panel
+    /// closes.
+    /// </summary>
+    public void OnShipListStartButtonClicked(ClickEvent evt)
+    {
+        ShowPanel(_joinPanel, _hostPanel);
+    }
+
+    private static void ShowPanel(VisualElement show, VisualElement hide)
+    {
+        hide?.SetVisible(false);
+        if (show == null)
+            return;
+        show.SetVisible(true);
+        show.Focus();
+    }
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// The main menu's popups.
+/// </summary>
+public enum PopupName
+{
+    ClosedAlphaEUA
+}
