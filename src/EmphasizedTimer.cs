@@ -42,7 +42,7 @@ public class EmphasizedTimer : EmphasizedObjectiveUIBase
     {
         // Tick advances the timer, so every call moves the countdown forward as well as updating
         // the label.
-        if (_wait)
+        if (_wait != null)
             _wait.Tick();
 
         // The label is left unchanged once the timer is no longer above zero.

@@ -11,7 +11,7 @@ namespace SYSALIN.Game.Missions
     /// duration or drains to zero.
     /// </summary>
     [Serializable]
-    public class WaitForTimerObject : MissionBehaviour, IMissionEmphasizedUIElement
+    public partial class WaitForTimerObject : MissionBehaviour, IMissionEmphasizedUIElement
     {
         [SerializeField]
         public Client.Utils.CsObjectReference target;
