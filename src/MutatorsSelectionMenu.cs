@@ -20,7 +20,7 @@ using Random = System.Random;
 /// Builds the mutator grid and keeps its toggles, the selected list and the seen and unseen markers
 /// in step with the active quest.
 /// </summary>
-public class MutatorsSelectionMenu : IInRoomCallbacks
+public partial class MutatorsSelectionMenu : IInRoomCallbacks
 {
     public const string METEM_TOGGLE = "metem-toggle";
     public const string MUTATOR_ENTRY_STYLE = "mutator-entry";
@@ -272,7 +272,7 @@ public class MutatorsSelectionMenu : IInRoomCallbacks
     public bool IsForcedByQuest(GUIDUnion guid)
     {
         // Both checks rebuild the GUIDUnion from its string form before the lookup.
-        return _shownQuest.ForcedMutators.Contains(new GUIDUnion(guid.ToString()));
+        return _shownQuest.ForcedMutators.Exists(m => GUIDUnion.Lhs(m.GUID, new GUIDUnion(guid.ToString())));
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -284,7 +284,7 @@ public class MutatorsSelectionMenu : IInRoomCallbacks
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public void SetMutatorState(Toggle toggle, bool locked, bool claimable, bool isForced, bool isAvailableInQuest)
     {
-        SetMutatorState(toggle.parent, locked, claimable, isForced, isAvailableInQuest);
+        SetMutatorState((StateVE)toggle.parent, locked, claimable, isForced, isAvailableInQuest);
     }
     
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -470,7 +470,7 @@ public class MutatorsSelectionMenu : IInRoomCallbacks
             
             // Each hover appends ":" plus the GUID again, even when that GUID is already stored,
             // so the stored string grows with every hover.
-            ApplicationMemory.SetKeyAndValue("SeenMutatorUnlocks", $"{ApplicationMemory.GetOrMigrateKeyAndValue("SeenMutatorUnlocks", String.Empty)}:{s.bindingPath.RawGUID}");
+            ApplicationMemory.SetKeyAndValue("SeenMutatorUnlocks", $"{ApplicationMemory.GetOrMigrateKeyAndValue("SeenMutatorUnlocks", String.Empty)}:{s.bindingPath}");
             
             CheckForUnseenMutators();
         });
@@ -566,7 +566,7 @@ public class MutatorsSelectionMenu : IInRoomCallbacks
     {
         foreach (var (key, value) in _selectedMutatorsList._selectable)
         {
-            if (!quest.MutatorHolder.Guids.Contains(key) && !quest.ForcedMutators.Contains(key))
+            if (!quest.MutatorHolder.Guids.Contains(key) && !quest.ForcedMutators.Exists(m => GUIDUnion.Lhs(m.GUID, key)))
                 continue;
             
             value.parent.parent.RemoveFromClassList(MUTATOR_UNSEEN_STYLE);

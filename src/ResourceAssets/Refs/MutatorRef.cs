@@ -6,7 +6,7 @@ namespace ResourceAssets
     /// A reference to Mutator asset by its id.
     /// </summary>
     [Serializable]
-    public class MutatorRef : ResourceAssetRef<MutatorContainer, Gameplay.Mutators.Mutator, MutatorDef>
+    public partial class MutatorRef : ResourceAssetRef<MutatorContainer, Gameplay.Mutators.Mutator, MutatorDef>
     {
     }
 }
