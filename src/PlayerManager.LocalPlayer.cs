@@ -15,7 +15,7 @@ namespace SYSALIN.Game.Player
         /// <summary>
         /// The local player as the manager holds it.
         /// </summary>
-        public class LocalPlayerRecord
+        public partial class LocalPlayerRecord
         {
             public readonly PlayerBehaviour behaviour = new PlayerBehaviour();
         }

@@ -6,7 +6,7 @@ namespace SYSALIN.Game.Player
     /// <summary>
     /// The ships a player owns and the one they have chosen to fly.
     /// </summary>
-    public class ShipInventory
+    public partial class ShipInventory
     {
         /// <summary>
         /// The ship the player flies.
@@ -35,7 +35,7 @@ namespace SYSALIN.Game.Player
         /// <summary>
         /// One ship the player owns.
         /// </summary>
-        public class OwnedShip
+        public partial class OwnedShip
         {
             public GUIDUnion Guid;
             public readonly OwnedShipContext Context = new OwnedShipContext();

@@ -7,6 +7,7 @@ using Client.Player.Interactions;
 using FMODUnity;
 using Gameplay.Hub;
 using PlayFab;
+using SYSALIN.Game.Player;
 using ResourceAssets;
 using UI.Core;
 using UI.Core.Audio;
@@ -107,7 +108,7 @@ namespace UI.ShipLoadoutTerminal
         
         public void OnShipChosen(ShipLoadoutDataDef shipDef)
         {
-            GUIDUnion shipGuid = shipDef.def.ShipDef.Get().GUID;
+            GUIDUnion shipGuid = shipDef.ShipGuid;
 
             var termProvider = GetComponent<TerminalAccessProvider>();
 
@@ -133,7 +134,7 @@ namespace UI.ShipLoadoutTerminal
                         ShipItem shipItem = new ShipItem(shipDef);
                         // Steam ships are tagged with the Steam flag; ships from any other
                         // platform are tagged as PlayFab.
-                        shipItem.FromPlatform = shipDef.PlatformId == PlatformType.Steam
+                        shipItem.FromPlatform = shipDef.PlatformId == PlatformFlags.STEAM
                             ? PlatformFlags.STEAM
                             : PlatformFlags.PLAYFAB;
 
@@ -217,7 +218,7 @@ namespace UI.ShipLoadoutTerminal
             loadoutList.OnShipEntryClicked(shipGuid);
             OnShipChosen(
                     loadoutList.availableLoadouts.Find(a => 
-                        a.def.ShipDef.Get().GUID == shipGuid));
+                        a.ShipGuid == shipGuid));
         }
 
         public void Display(ShipLoadoutDataDef def)
