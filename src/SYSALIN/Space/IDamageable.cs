@@ -51,7 +51,7 @@ namespace SYSALIN.Space
 	/// <summary>
 	/// Extends hit handling with damage calculation, hit notification, healing and invulnerability.
 	/// </summary>
-	public interface IDamageReceiver : IHitReceiver, ISelfReferencingResourceAsset, IStatCollectionHolder, ITaggable
+	public partial interface IDamageReceiver : IHitReceiver, ISelfReferencingResourceAsset, IStatCollectionHolder, ITaggable
 	{
 		/// <summary>
 		/// Reference to the damageable element that takes the damage for this receiver.

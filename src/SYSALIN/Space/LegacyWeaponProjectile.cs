@@ -10,6 +10,7 @@ using Gameplay.Damage;
 using UnityEngine.Serialization;
 using UnityEngine.VFX;
 using SYSALIN.Game;
+using SYSALIN.Game.Scenarios.Actions;
 using Photon.Pun;
 using Photon.Realtime;
 using BufferedEvents.Impacts;
@@ -22,7 +23,7 @@ using UnityEditor;
 
 namespace SYSALIN.Space
 {
-    public class LegacyWeaponProjectile : SpaceCraft, IProjectile
+    public partial class LegacyWeaponProjectile : SpaceCraft, IProjectile
     {
         public event Action OnHitExplode;
 
@@ -148,7 +149,7 @@ namespace SYSALIN.Space
             var hitObj = objSc as IDamageReceiver;
             if (hitObj != null && (DamageType)damageTypeIndex != DamageType.Void)
             {
-                if (objSc.isMine)
+                if (objSc.IsMine)
                 {
                     if (transform.parent != null)
                     {

@@ -16,7 +16,7 @@ namespace SYSALIN.Space.SpaceObjects
 	/// <summary>
 	/// Spacecraft contract for motion, stealth and hostility tracking.
 	/// </summary>
-	public interface ISpaceCraft : SYSALIN.Game.SpaceObjects.IOrbitObject, SYSALIN.Utils.ICloneStarObject, ISelfReferencingResourceAsset, SYSALIN.Utils.IBaseObject
+	public partial interface ISpaceCraft : SYSALIN.Game.SpaceObjects.IOrbitObject, SYSALIN.Utils.ICloneStarObject, ISelfReferencingResourceAsset, SYSALIN.Utils.IBaseObject
 	{
 		Vector3 AngularVelocity { get; set; }
 		/// <summary>

@@ -8,7 +8,7 @@ namespace SYSALIN.Game.Scenarios.Actions
     /// <summary>
     /// An asteroid: an orbit object that takes damage described by the caller.
     /// </summary>
-    public class Asteroid : OrbitObject
+    public partial class Asteroid : OrbitObject
     {
         /// <summary>
         /// What a hit on the asteroid does: how much damage, of which type.
