@@ -12,7 +12,7 @@ using Random = System.Random;
 namespace Gameplay.Loot
 {
 	[CreateAssetMenu(fileName = "LootTable", menuName = "CG/Data Tables/LootTable")]
-	public class LootTable : SerializedScriptableObject
+	public partial class LootTable : SerializedScriptableObject
 	{
 		[SerializeField]
 		public bool useSectorDropAmountLimiters;

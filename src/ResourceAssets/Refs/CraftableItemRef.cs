@@ -5,7 +5,7 @@ using ResourceAssets;
 /// A reference to CraftableItem asset by its id.
 /// </summary>
 [Serializable]
-public class CraftableItemRef : ResourceAssetRef<CraftingDataContainer, UnityEngine.Object, CraftableItemDef>
+public partial class CraftableItemRef : ResourceAssetRef<CraftingDataContainer, UnityEngine.Object, CraftableItemDef>
 {
     /// <summary>The craftable's rarity as drops read it.</summary>
     public ItemRarity Rarity => ItemRarity.For(guid);

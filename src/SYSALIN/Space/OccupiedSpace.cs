@@ -17,6 +17,24 @@ namespace SYSALIN.Space
         public OrbitObject OccupantEntity { get; }
 
         /// <summary>
+        /// The occupant's tag: the name of its space and its id there.
+        /// </summary>
+        public SpaceTag Tag => OccupantEntity.Tag;
+
+        /// <summary>
+        /// The seed of the space, the same on every client: drawn from the space's name and index.
+        /// </summary>
+        public int Seed
+        {
+            get
+            {
+                GameSessionSector sector = OccupantEntity.Sector;
+                int seed = SpaceTag.StableHash(Tag.SpaceName);
+                return sector != null ? seed ^ (sector.SectorIndex * 486187739) : seed;
+            }
+        }
+
+        /// <summary>
         /// Registers the property; onChange gets the old and the new value of each change and
         /// answers whether the change is taken.
         /// </summary>
