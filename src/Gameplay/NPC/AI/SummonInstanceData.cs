@@ -7,7 +7,7 @@ namespace Gameplay.NPC.AI
     /// <summary>
     /// Not marked Serializable, so Unity never stores this in assets or scenes.
     /// </summary>
-    public class SummonInstanceData
+    public partial class SummonInstanceData
     {
         public float SummonDuration;
         public OrbitObject Jumper;
