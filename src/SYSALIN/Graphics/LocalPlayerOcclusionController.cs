@@ -8,6 +8,7 @@ using SYSALIN.Ship.Object;
 using Gameplay.CompositeWeapons;
 using Gameplay.Helm;
 using UnityEngine;
+using Player = SYSALIN.Game.Player.Player;
 
 namespace SYSALIN.Graphics
 {    

@@ -4,6 +4,7 @@ using SYSALIN.Network;
 using SYSALIN.Ship;
 using SYSALIN.Ship.Object;
 using UnityEngine;
+using Player = SYSALIN.Game.Player.Player;
 
 namespace SYSALIN.Graphics
 {

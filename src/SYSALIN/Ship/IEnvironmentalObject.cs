@@ -15,7 +15,7 @@ namespace SYSALIN.Ship
 	/// <summary>
 	/// Combines the orbit, networked and base object contracts with ship context.
 	/// </summary>
-	public interface IEnvironmentalObject : SYSALIN.Game.SpaceObjects.IOrbitObject, SYSALIN.Utils.ICloneStarObject, ISelfReferencingResourceAsset, SYSALIN.Utils.IBaseObject
+	public partial interface IEnvironmentalObject : SYSALIN.Game.SpaceObjects.IOrbitObject, SYSALIN.Utils.ICloneStarObject, ISelfReferencingResourceAsset, SYSALIN.Utils.IBaseObject
 	{
 		public SYSALIN.Space.PlayerControlledShip Ship { get; }
 		/// <summary>

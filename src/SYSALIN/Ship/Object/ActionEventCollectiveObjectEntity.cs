@@ -16,7 +16,12 @@ namespace SYSALIN.Ship.Object
 		/// <summary>
 		/// Down but not dead: the lifeform can still be revived.
 		/// </summary>
-		Incapacitated
+		Incapacitated,
+
+		/// <summary>
+		/// On the way to death: the dying moments before the lifeform is dead.
+		/// </summary>
+		Dying
 	}
 
 	public enum InscriptionType

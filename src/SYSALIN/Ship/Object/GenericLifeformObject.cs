@@ -8,7 +8,7 @@ using UnityEngine;
 
 namespace SYSALIN.Ship.Object
 {
-	public interface ILifeform
+	public partial interface ILifeform
 	{
 		/// <summary>
 		/// Parameters are settable through the interface, so any holder can change them.

@@ -1,0 +1,12 @@
+using ToolClasses;
+
+namespace SYSALIN.Game
+{
+    /// <summary>
+    /// The chat of this client: whether its window is shown.
+    /// </summary>
+    public class ChatManager : Singleton<ChatManager>
+    {
+        public ChatChannelState CurrentState { get; set; } = ChatChannelState.Hidden;
+    }
+}
