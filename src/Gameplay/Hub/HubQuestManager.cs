@@ -15,13 +15,16 @@ using Photon.Realtime;
 using ResourceAssets;
 using UnityEngine;
 using Random = System.Random;
+using PlatformSystem;
+using Utils.Camera;
+using SceneManager = SYSALIN.Game.Player.SceneManager;
 
 namespace Gameplay.Hub
 {
     /// <summary>
     /// Attach to the HubQuestManager to dynamically generate a new quest source per new player group
     /// </summary>
-    public class HubQuestManager : MonoBehaviourPun, IPunObservable, IInRoomCallbacks
+    public partial class HubQuestManager : MonoBehaviourPun, IPunObservable, IInRoomCallbacks
     {
         public static HubQuestManager _instance;
 
@@ -161,7 +164,7 @@ namespace Gameplay.Hub
 
 
             // Select the quest in the HubQuestManager
-            SelectedQuest = DyLoader.instance.Get<QuestAssetRef>(questId);
+            SelectedQuest = questId.GetAsQuestRef();
             
             // Open(or update) the quest generator prompt with selected quest information
             photonView.RPC(nameof(NotifyNewQuestSelected), RpcTarget.All, questId);
@@ -178,7 +181,7 @@ namespace Gameplay.Hub
 
 
             // Update the prompt (All)
-            SelectedQuest = DyLoader.instance.Get<QuestAssetRef>(questId);
+            SelectedQuest = questId.GetAsQuestRef();
             OnNewQuestSelected?.Invoke(SelectedQuest, SessionStartType.Fresh, ChallengeSeed);
         }
 
@@ -256,7 +259,7 @@ namespace Gameplay.Hub
                     if (bootSceneLoader)
                     {
                         bootSceneLoader.LoadQuest(
-                            new AssetGUID() {guid = questAsset.GUID},
+                            AssetGUID.From(questAsset.GUID),
                             new Random(seed), challengeSeed
                         );
                     }
@@ -269,7 +272,7 @@ namespace Gameplay.Hub
                             if (!bootSceneLoader)
                                 return;
                             bootSceneLoader.LoadQuest(
-                                new AssetGUID() {guid = questAsset.GUID},
+                                AssetGUID.From(questAsset.GUID),
                                 new Random(seed), challengeSeed
                             );
                         });

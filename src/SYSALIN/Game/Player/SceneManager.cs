@@ -3,7 +3,7 @@ namespace SYSALIN.Game.Player
     /// <summary>
     /// The game's scene state as the player sees it: whether it is in limbo between scenes.
     /// </summary>
-    public class SceneManager
+    public partial class SceneManager
     {
         public static SceneManager _instance;
 
