@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using SYSALIN.Game.Scenarios;
+using UI.Ping;
 
 namespace Gameplay.Quests
 {
@@ -40,7 +41,7 @@ namespace Gameplay.Quests
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void SetDynamicReferences(this IQuestLogic questLogic, IScenario scenario, bool force = false)
         {
-            questLogic.Scenario = scenario;
+            questLogic.ScenarioOwner = scenario;
             foreach (var l in questLogic.liste)
                 TryLoadScenarioLogic(l, scenario, force);
         }

@@ -5,6 +5,11 @@ namespace UI.Ping
     /// </summary>
     public enum LogType
     {
-        Ping
+        Ping,
+
+        /// <summary>
+        /// What the spawning of scenario content reports.
+        /// </summary>
+        SpawnManager
     }
 }

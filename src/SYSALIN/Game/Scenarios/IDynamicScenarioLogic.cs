@@ -1,6 +1,6 @@
 namespace SYSALIN.Game.Scenarios
 {
-    public interface IDynamicScenarioLogic
+    public partial interface IDynamicScenarioLogic
     {
         /// <summary>
         /// Loads content into the given scenario.

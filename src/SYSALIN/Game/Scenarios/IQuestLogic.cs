@@ -1,6 +1,6 @@
 namespace SYSALIN.Game.Scenarios
 {
-    public interface IQuestLogic
+    public partial interface IQuestLogic
     {
         /// <summary>
         /// Back-reference to the owning scenario, set from outside.

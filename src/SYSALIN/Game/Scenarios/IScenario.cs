@@ -3,7 +3,7 @@ using SYSALIN.Game.Missions;
 
 namespace SYSALIN.Game.Scenarios
 {
-    public interface IScenario
+    public partial interface IScenario
     {
         List<Mission> Missions { get; }
         List<GameSessionSector> Sectors { get; }
