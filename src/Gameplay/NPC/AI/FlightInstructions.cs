@@ -5,7 +5,7 @@ namespace Gameplay.NPC.AI
     /// <summary>
     /// Instruction with no data: the ship should come to rest.
     /// </summary>
-    public class FIStop : FlightInstruction
+    public partial class FIStop : FlightInstruction
     {
 
     }

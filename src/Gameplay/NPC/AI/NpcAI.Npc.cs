@@ -14,7 +14,7 @@ namespace Gameplay.NPC.AI
         /// <summary>
         /// The NPC behind an AI: its data.
         /// </summary>
-        public class NpcRecord
+        public partial class NpcRecord
         {
             public NpcRecord(NpcAI ai)
             {
