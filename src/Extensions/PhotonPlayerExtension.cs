@@ -4,6 +4,7 @@ namespace Extensions
 	using System.Runtime.CompilerServices;
 	using Photon.Realtime;
 	using UnityEngine;
+	using SYSALIN.Ship;
 
 	/// <summary>
 	/// Nickname lookups that show a name only when the account has UGC privilege and is not

@@ -3,7 +3,7 @@ namespace SYSALIN.Ship
     /// <summary>
     /// Fixed values of the crew ship's systems.
     /// </summary>
-    public static class GameConstants
+    public static partial class GameConstants
     {
         /// <summary>
         /// Below this fill (a fraction of full) a shield runs on auxiliary power.
