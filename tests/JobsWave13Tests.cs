@@ -3,13 +3,16 @@ using System.Collections.Generic;
 using System.Linq;
 using Gameplay.Quests;
 using PELRENIX.DothCore.Assets;
+using Photon.Pun;
+using SYSALIN.Game.Scenarios;
 using ResourceAssets;
 using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs whose files came in with wave 13: applying the screen settings (ui-code-client-root job 11) and the
-/// survivor quest's generation (gameplay job 25).
+/// Jobs whose files came in with wave 13: applying the screen settings (ui-code-client-root job 11) the
+/// survivor quest's generation (gameplay job 25) and the quest manager's objective and failure
+/// messages (gameplay job 26).
 /// </summary>
 [Collection("Engine")]
 public class JobsWave13Tests
@@ -88,6 +91,47 @@ public class JobsWave13Tests
         finally
         {
             DyLoader.instance.Unregister(spawn);
+        }
+    }
+
+    [Fact]
+    public void TheQuestManagerSetsAnObjectivesStateAndFailsTheQuestOnEveryClient()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var objectiveAsset = ScriptableObject.CreateInstance<ObjectiveData>();
+        objectiveAsset.assetGuid = GUIDUnion.Parse("OBJECTIVE-SALVAGE");
+        var staging = new GameSessionSector("Staging", 0);
+        var primary = new GameSessionSector("Wreck", 1);
+        // The objective's sectors run staging, primary, ..., off-world.
+        var objective = new Objective { Asset = objectiveAsset, ObjectiveSectors = new List<GameSessionSector> { staging, primary } };
+        var questAsset = ScriptableObject.CreateInstance<QuestAsset>();
+        questAsset.assetGuid = GUIDUnion.Parse("QUEST-SURVIVOR");
+        var quest = new Quest { Asset = questAsset };
+        quest.objectivesLibrary.AddObjective(objective);
+        var host = new GameObject("GameSessionManager");
+        host.AddComponent<PhotonView>();
+        host.AddComponent<GameSessionManager>().GameSession = new GameSession { ActiveQuest = quest };
+        var managerObject = new GameObject("QuestManager");
+        managerObject.AddComponent<PhotonView>();
+        var manager = managerObject.AddComponent<QuestManager>();
+        Quest failed = null;
+        System.Action<Quest> onFailed = q => failed = q;
+        QuestManager.OnQuestFailed += onFailed;
+        try
+        {
+            manager.SetQuestObjectiveState(objective, ObjectiveState.Waiting, false);
+            Engine.RunFrames(1);
+            Assert.Equal(ObjectiveState.Waiting, objective.State);
+
+            manager.FailQuest();
+            Engine.RunFrames(1);
+            Assert.True(quest.HasFailed);
+            Assert.Same(quest, failed);
+        }
+        finally
+        {
+            QuestManager.OnQuestFailed -= onFailed;
         }
     }
 }
