@@ -4,6 +4,7 @@ using System.Linq;
 using Gameplay.Quests;
 using PELRENIX.DothCore.Assets;
 using Photon.Pun;
+using Gameplay.Hub;
 using SYSALIN.Game.Scenarios;
 using ResourceAssets;
 using UnityEngine;
@@ -11,8 +12,8 @@ using Xunit;
 
 /// <summary>
 /// Jobs whose files came in with wave 13: applying the screen settings (ui-code-client-root job 11) the
-/// survivor quest's generation (gameplay job 25) and the quest manager's objective and failure
-/// messages (gameplay job 26).
+/// survivor quest's generation (gameplay job 25) the quest manager's objective and failure
+/// messages (gameplay job 26) and the hub's quest selection (gameplay job 27).
 /// </summary>
 [Collection("Engine")]
 public class JobsWave13Tests
@@ -133,5 +134,27 @@ public class JobsWave13Tests
         {
             QuestManager.OnQuestFailed -= onFailed;
         }
+    }
+
+    [Fact]
+    public void AQuestSelectedInTheHubIsAnnouncedAsAFreshStart()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var hub = new GameObject("HubQuestManager");
+        hub.AddComponent<PhotonView>();
+        var manager = hub.AddComponent<HubQuestManager>();
+        QuestAssetRef announced = null;
+        var startType = HubQuestManager.SessionStartType.None;
+        manager.OnNewQuestSelected += (quest, type, seed) => { announced = quest; startType = type; };
+        Engine.RunFrames(1);
+
+        var questId = GUIDUnion.Parse("QUEST-SURVIVOR");
+        manager.SelectQuest(questId);
+        Engine.RunFrames(1);
+
+        Assert.Equal(questId, announced.GUID);
+        Assert.Equal(HubQuestManager.SessionStartType.Fresh, startType);
+        Assert.Equal(questId, manager.SelectedQuest.GUID);
     }
 }

@@ -174,6 +174,7 @@ namespace Gameplay.Hub
         /// All players are notified of selecting a new quest. At this point selecting a preserved session has been disabled.
         /// All players(including the selector) UI updates on prompt
         /// </summary>
+        [PunRPC]
         public void NotifyNewQuestSelected(GUIDUnion questId)
         {
             // Disable selecting of preserved session (All)
