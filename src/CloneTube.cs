@@ -416,6 +416,7 @@ public partial class CloneTube : MonoBehaviourPun, IAbilityActivator, IPunObserv
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
+    [PunRPC]
     public void InvokeEventByType(FxEvents eventType)
     {
         
@@ -539,6 +540,7 @@ public partial class CloneTube : MonoBehaviourPun, IAbilityActivator, IPunObserv
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
+    [PunRPC]
     public void TryEnterClonetube()
     {
         // Validate if healing has been commenced (cloned).

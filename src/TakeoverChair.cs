@@ -272,6 +272,7 @@ public partial class TakeoverChair : ChairBase, IOnPhotonViewOwnerChange, IInRoo
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
+    [PunRPC]
     public void TakeoverRejected()
     {
         Debug.LogWarning("TakeoverChair: Takeover rejected!");

@@ -61,6 +61,7 @@ namespace SYSALIN.Ship.Modules
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
+		[PunRPC]
 		public void ChangeLocalState(ThrusterBoosterState state)
 		{
 			// The state change is dropped unless the booster exists and is transmitting power.

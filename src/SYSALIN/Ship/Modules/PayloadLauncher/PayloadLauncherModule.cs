@@ -79,6 +79,7 @@ namespace SYSALIN.Ship.Modules.PayloadLauncher
             OnActiveLoaderPayloadChanged?.Invoke(this, null);
         }
 
+        [PunRPC]
         public void Change(bool newVal)
         {
             LaunchStateIndicator.value = newVal;
