@@ -13,7 +13,8 @@ using Xunit;
 /// <summary>
 /// Jobs whose files came in with wave 13: applying the screen settings (ui-code-client-root job 11) the
 /// survivor quest's generation (gameplay job 25) the quest manager's objective and failure
-/// messages (gameplay job 26) and the hub's quest selection (gameplay job 27).
+/// messages (gameplay job 26) the hub's quest selection (gameplay job 27) and
+/// projectile damage batched to the host (ui-code-client-root job 47).
 /// </summary>
 [Collection("Engine")]
 public class JobsWave13Tests
@@ -156,5 +157,33 @@ public class JobsWave13Tests
         Assert.Equal(questId, announced.GUID);
         Assert.Equal(HubQuestManager.SessionStartType.Fresh, startType);
         Assert.Equal(questId, manager.SelectedQuest.GUID);
+    }
+
+    [Fact]
+    public void ProjectileDamageIsBatchedPerTargetAndAppliedByTheHost()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var character = new GameObject("PlayerCharacter");
+        var health = character.AddComponent<CustomCharacterHealth>();
+        health.CharacterAttribute = new Opsive.UltimateCharacterController.Traits.Attribute("Health", 100f);
+        health.CharacterAttribute.MaxValue = 100f;
+        health.CharacterAttribute.SetValue(100f);
+        var actor = PhotonNetwork.LocalPlayer.ActorNumber;
+        PhotonNetwork.LocalPlayer.TagObject = health;
+        var distributorObject = new GameObject("ProjectileDamageDistributor");
+        distributorObject.AddComponent<PhotonView>();
+        var distributor = distributorObject.AddComponent<ProjectileDamageDistributor>();
+        distributor.sourcePhotonId = actor;
+
+        distributor.SendDamageToHost(10f, actor, actor);
+        distributor.SendDamageToHost(15f, actor, actor);
+        Assert.Equal(100f, health.CharacterAttribute.Value);
+
+        distributor.SendCollectedDamageData();
+        Engine.RunFrames(1);
+
+        Assert.Equal(75f, health.CharacterAttribute.Value);
+        Assert.Empty(distributor.DamageData);
     }
 }
