@@ -19,7 +19,7 @@ namespace Gameplay.SpacePlatforms
     /// Base for powered components: listens to its PowerDrain unless ignorePowerSystem is set, and
     /// records the state in powered.
     /// </summary>
-    public class SpacePlatformPoweredObject : MonoBehaviour, ISpacePlatformPoweredObject, IPowerDrainUser
+    public partial class SpacePlatformPoweredObject : MonoBehaviour, ISpacePlatformPoweredObject, IPowerDrainUser
     {
         #region Properties
         [SerializeField] public bool ignorePowerSystem = false;
@@ -98,6 +98,7 @@ namespace Gameplay.SpacePlatforms
                 PowerOff();
 
             }
+            OnPowerChangeHandler?.Invoke(isOn);
         }
 
         public virtual void PowerOn()

@@ -95,7 +95,7 @@ namespace SYSALIN.Game.Missions
         {
             // Each Run adds new handlers to the objects it finds, so a second Run on the same
             // objects makes every power change call Complete twice.
-            targetPoweredObjects = target.GameObjectsWithTag<SpacePlatformPoweredObject>(wantedTag);
+            targetPoweredObjects = target.GameObjectsWithTag<SpacePlatformPoweredObject>(wantedTag != null ? wantedTag.name : null);
             
             
             foreach (var poweredObject in targetPoweredObjects)
@@ -172,7 +172,7 @@ namespace SYSALIN.Game.Missions
                 var myMissionCategory = Mission.MissionGroup.MissionCategory;
 
                 var overload =
-                    CsLocalization.GetDefaultableString(restorePowerDefaultableLocalizedString, "Restore power");
+                    restorePowerDefaultableLocalizedString != null && restorePowerDefaultableLocalizedString.IsValid ? restorePowerDefaultableLocalizedString.String : "Restore power";
                     
                 myMissionCategory.SetTextOverload(overload);
                 
