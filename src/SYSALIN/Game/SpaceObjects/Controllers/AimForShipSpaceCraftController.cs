@@ -23,13 +23,13 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
 
         public override void Start()
         {
-            _targetSpaceCraft = net.Instance.ClientShip.GetComponent<SpaceCraft>();
+            _targetSpaceCraft = PlayerControlledShip.LocalPlayerShip.GetComponent<SpaceCraft>();
             _heading = _targetSpaceCraft.Root.position - Root.position;
         }
 
         public override void Awake()
         {
-            _targetSpaceCraft = net.Instance.ClientShip.GetComponent<SpaceCraft>();
+            _targetSpaceCraft = PlayerControlledShip.LocalPlayerShip.GetComponent<SpaceCraft>();
         }
 
         public void FixedUpdate()
@@ -47,7 +47,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
             if (Root.Distance(_targetSpaceCraft.Root) <= distanceToDamageTarget)
             {
                 var damageAmount = DamageUtility.CalculateDamageWithTimeScale(targetCollisionDamage, Time.fixedDeltaTime);
-                _targetSpaceCraft.Damage(gameObject, null, DamageType, damageAmount, new Vector3(0, 0, 0));
+                _targetSpaceCraft.Hull.ApplyHitDamage(damageAmount, OrbitObject, DamageType);
 
                 if (this is IControlSync syncController)
                 {
