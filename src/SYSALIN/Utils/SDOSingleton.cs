@@ -10,6 +10,11 @@ namespace SYSALIN.Utils
         public static T Instance => _instance ??= new T();
 
         /// <summary>
+        /// True once the instance has been made.
+        /// </summary>
+        public static bool HasInstance => _instance != null;
+
+        /// <summary>
         /// Plays the named sound when the instance is the missions' sound manager; does nothing
         /// otherwise.
         /// </summary>

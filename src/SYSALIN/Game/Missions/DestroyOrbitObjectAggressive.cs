@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using SYSALIN.Client.Utils;
 using SYSALIN.Ship.Modules.Weapons;
 using SYSALIN.Space;
+using SYSALIN.Utils;
 using SYSALIN.Game.SpaceObjects;
 using UnityEngine;
 
@@ -73,7 +74,7 @@ namespace SYSALIN.Game.Missions
                     {
                         // The {difficulty} placeholder in the mission name is filled with the
                         // current difficulty before the failure is shown.
-                        log.NotificationDisplayMessage(Mission.Name.Replace("{difficulty}", Difficulty.ToString()) + " FAILED!", true);
+                        log.NotificationDisplayMessage(mission.Name.Replace("{difficulty}", Difficulty.ToString()) + " FAILED!", true);
                         log.NotificationDisplayMessage("[" + aggressionSource.Name + "] turned aggressive towards [" + aggressionTarget.Name + "]");
                     }
                 }
@@ -93,7 +94,7 @@ namespace SYSALIN.Game.Missions
                 return;
             // The removal handler unsubscribes itself on each call, so it is added again here for
             // every new hostile.
-            MissionSector.ObjectRemoved += OnSectorSpaceObjectRemoved;
+            MissionSector.SectorOrbitObjectRemoved += OnSectorSpaceObjectRemoved;
             
         }
         
@@ -107,7 +108,7 @@ namespace SYSALIN.Game.Missions
                         _hostileObjects.Remove(orbitObject);
                 }
 
-            MissionSector.ObjectRemoved -= OnSectorSpaceObjectRemoved;
+            MissionSector.SectorOrbitObjectRemoved -= OnSectorSpaceObjectRemoved;
         }
 
         /// <summary>
@@ -117,7 +118,7 @@ namespace SYSALIN.Game.Missions
         public void CountHostiles()
         {
             string defaultName = "";
-            CsObject csObject = ObjectRequired.LinkedObject;
+            AbstractCloneStarObject csObject = ObjectRequired.LinkedObject;
             if (csObject != null && !(csObject is CsExternalRequest))
             {
                 defaultName = csObject.GetGuid();
@@ -182,7 +183,7 @@ namespace SYSALIN.Game.Missions
             var csObject = targetType.LinkedObject;
             {
                 // Player.Current is used here without a null check, unlike in GetTargets.
-                var passesChecks = csObject.CheckList(Missions.Actions, Player.Current.SessionData);
+                var passesChecks = csObject.CheckList(Missions.Actions, Player.LocalPlayer.Instance.SessionData);
                 if (passesChecks)
                 {
                     var noGuid = false;

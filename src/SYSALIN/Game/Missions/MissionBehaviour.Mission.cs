@@ -17,6 +17,11 @@ namespace SYSALIN.Game.Missions
         public bool IsInstigator() => Photon.Pun.PhotonNetwork.IsMasterClient;
 
         /// <summary>
+        /// The difficulty the mission is played at: its scenario's, else normal.
+        /// </summary>
+        public DifficultyModifier Difficulty => mission is Scenario scenario ? scenario.ActiveDifficultyModifier : DifficultyModifier.Normal;
+
+        /// <summary>
         /// The phase of the state that runs this behaviour; setting it moves the state there,
         /// and the state's phase reaches the other clients with the state's data.
         /// </summary>

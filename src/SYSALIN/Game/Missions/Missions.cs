@@ -18,5 +18,10 @@ namespace SYSALIN.Game.Missions
         /// The missions' saved values (counts and the like) by name, kept for the session.
         /// </summary>
         public static readonly Dictionary<string, string> Actions = new Dictionary<string, string>();
+
+        /// <summary>
+        /// The mission log's object, where mission notices are shown; null without one.
+        /// </summary>
+        public static UnityEngine.GameObject MissionLog { get; set; }
     }
 }

@@ -7,7 +7,7 @@ namespace SYSALIN.Game.Missions
     /// <summary>
     /// The sectors in play: the session's current sector and every sector the world knows.
     /// </summary>
-    public static class SectorManager
+    public static partial class SectorManager
     {
         public static IEnumerable<GameSessionSector> ActiveSectors
         {

@@ -10,7 +10,7 @@ namespace SYSALIN.Game.SpaceObjects
     /// <summary>
     /// Object in orbit within a sector, with faction, collision and proximity data.
     /// </summary>
-    public interface IOrbitObject : ICloneStarObject, ISelfReferencingResourceAsset
+    public partial interface IOrbitObject : ICloneStarObject, ISelfReferencingResourceAsset
     {
         int Faction { get; }
         Vector3 Position { get; }
