@@ -15,7 +15,7 @@ namespace Gameplay.NPC.AI
 	/// reposition.
 	/// </summary>
 	[Serializable]
-	public class BehSniperAttack : BehAttack
+	public partial class BehSniperAttack : BehAttack
 	{
 		public enum SniperAttackStep : byte
 		{
