@@ -10,12 +10,16 @@ public partial class ExpressEmote
 
     /// <summary>
     /// The emote to express: setting it plays it (or queues it) so that starting the ability
-    /// expresses it.
+    /// expresses it; setting none leaves the emote as it is.
     /// </summary>
     public Emote emote
     {
         get => toBePlayed != null ? toBePlayed : activeEmote;
-        set => PlayEmote(value);
+        set
+        {
+            if (value != null)
+                PlayEmote(value);
+        }
     }
 
     /// <summary>
@@ -23,6 +27,8 @@ public partial class ExpressEmote
     /// </summary>
     public void StartEmote(Emote emoteToStart, bool force)
     {
+        if (emoteToStart == null)
+            return;
         PlayEmote(emoteToStart);
         if (m_CharacterLocomotion != null)
             m_CharacterLocomotion.TryStartAbility(this, force, force);
