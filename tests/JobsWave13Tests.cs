@@ -3,13 +3,18 @@ using System.Collections.Generic;
 using System.Linq;
 using Gameplay.Quests;
 using PELRENIX.DothCore.Assets;
+using Photon.Pun;
+using Gameplay.Hub;
+using SYSALIN.Game.Scenarios;
 using ResourceAssets;
 using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs whose files came in with wave 13: applying the screen settings (ui-code-client-root job 11) and the
-/// survivor quest's generation (gameplay job 25).
+/// Jobs whose files came in with wave 13: applying the screen settings (ui-code-client-root job 11) the
+/// survivor quest's generation (gameplay job 25) the quest manager's objective and failure
+/// messages (gameplay job 26) the hub's quest selection (gameplay job 27) and
+/// projectile damage batched to the host (ui-code-client-root job 47).
 /// </summary>
 [Collection("Engine")]
 public class JobsWave13Tests
@@ -89,5 +94,96 @@ public class JobsWave13Tests
         {
             DyLoader.instance.Unregister(spawn);
         }
+    }
+
+    [Fact]
+    public void TheQuestManagerSetsAnObjectivesStateAndFailsTheQuestOnEveryClient()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var objectiveAsset = ScriptableObject.CreateInstance<ObjectiveData>();
+        objectiveAsset.assetGuid = GUIDUnion.Parse("OBJECTIVE-SALVAGE");
+        var staging = new GameSessionSector("Staging", 0);
+        var primary = new GameSessionSector("Wreck", 1);
+        // The objective's sectors run staging, primary, ..., off-world.
+        var objective = new Objective { Asset = objectiveAsset, ObjectiveSectors = new List<GameSessionSector> { staging, primary } };
+        var questAsset = ScriptableObject.CreateInstance<QuestAsset>();
+        questAsset.assetGuid = GUIDUnion.Parse("QUEST-SURVIVOR");
+        var quest = new Quest { Asset = questAsset };
+        quest.objectivesLibrary.AddObjective(objective);
+        var host = new GameObject("GameSessionManager");
+        host.AddComponent<PhotonView>();
+        host.AddComponent<GameSessionManager>().GameSession = new GameSession { ActiveQuest = quest };
+        var managerObject = new GameObject("QuestManager");
+        managerObject.AddComponent<PhotonView>();
+        var manager = managerObject.AddComponent<QuestManager>();
+        Quest failed = null;
+        System.Action<Quest> onFailed = q => failed = q;
+        QuestManager.OnQuestFailed += onFailed;
+        try
+        {
+            manager.SetQuestObjectiveState(objective, ObjectiveState.Waiting, false);
+            Engine.RunFrames(1);
+            Assert.Equal(ObjectiveState.Waiting, objective.State);
+
+            manager.FailQuest();
+            Engine.RunFrames(1);
+            Assert.True(quest.HasFailed);
+            Assert.Same(quest, failed);
+        }
+        finally
+        {
+            QuestManager.OnQuestFailed -= onFailed;
+        }
+    }
+
+    [Fact]
+    public void AQuestSelectedInTheHubIsAnnouncedAsAFreshStart()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var hub = new GameObject("HubQuestManager");
+        hub.AddComponent<PhotonView>();
+        var manager = hub.AddComponent<HubQuestManager>();
+        QuestAssetRef announced = null;
+        var startType = HubQuestManager.SessionStartType.None;
+        manager.OnNewQuestSelected += (quest, type, seed) => { announced = quest; startType = type; };
+        Engine.RunFrames(1);
+
+        var questId = GUIDUnion.Parse("QUEST-SURVIVOR");
+        manager.SelectQuest(questId);
+        Engine.RunFrames(1);
+
+        Assert.Equal(questId, announced.GUID);
+        Assert.Equal(HubQuestManager.SessionStartType.Fresh, startType);
+        Assert.Equal(questId, manager.SelectedQuest.GUID);
+    }
+
+    [Fact]
+    public void ProjectileDamageIsBatchedPerTargetAndAppliedByTheHost()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var character = new GameObject("PlayerCharacter");
+        var health = character.AddComponent<CustomCharacterHealth>();
+        health.CharacterAttribute = new Opsive.UltimateCharacterController.Traits.Attribute("Health", 100f);
+        health.CharacterAttribute.MaxValue = 100f;
+        health.CharacterAttribute.SetValue(100f);
+        var actor = PhotonNetwork.LocalPlayer.ActorNumber;
+        PhotonNetwork.LocalPlayer.TagObject = health;
+        var distributorObject = new GameObject("ProjectileDamageDistributor");
+        distributorObject.AddComponent<PhotonView>();
+        var distributor = distributorObject.AddComponent<ProjectileDamageDistributor>();
+        distributor.sourcePhotonId = actor;
+
+        distributor.SendDamageToHost(10f, actor, actor);
+        distributor.SendDamageToHost(15f, actor, actor);
+        Assert.Equal(100f, health.CharacterAttribute.Value);
+
+        distributor.SendCollectedDamageData();
+        Engine.RunFrames(1);
+
+        Assert.Equal(75f, health.CharacterAttribute.Value);
+        Assert.Empty(distributor.DamageData);
     }
 }
