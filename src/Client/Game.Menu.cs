@@ -78,9 +78,15 @@ namespace Client
             Application.Quit();
         }
 
+        /// <summary>
+        /// Seconds spent in the game state since it was last entered, as of its last update.
+        /// </summary>
+        public float TimeInState { get; private set; }
+
         public void OnEnter(IState previousState)
         {
             IsCurrentState = true;
+            TimeInState = 0f;
         }
 
         public void OnExit(IState nextState)
@@ -95,8 +101,8 @@ namespace Client
 
         public void UpdateState()
         {
-            if (IsCurrentState && !enabled)
-                enabled = true;
+            if (IsCurrentState)
+                TimeInState += Time.deltaTime;
         }
 
         public Flow GetFlowPhase() => Flow.Game;
