@@ -117,7 +117,7 @@ public class ContextInfoDisplay : HUDElement
     {
         // A hovered object that is not a ContextInfoProvider counts as no hover and clears the
         // tooltip.
-        SetHoveredItem(obj as ContextInfoProvider);
+        SetHoveredItem(obj != null ? obj.GetComponent<ContextInfoProvider>() : null);
     }
     public void SetHoveredItem(ContextInfoProvider provider)
     {
