@@ -2,7 +2,7 @@
 /// Tuning values the player character code shares: passive healing, the health perk, and the
 /// timings of its warnings and character states.
 /// </summary>
-public static class Constants
+public static partial class Constants
 {
     /// <summary>Seconds between two passive healing ticks.</summary>
     public const float cHealthPassiveTickSeconds = 1f;

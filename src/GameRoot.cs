@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// The root of the running game: what the scene's parts look up about the local player.
 /// </summary>
-public class GameRoot
+public partial class GameRoot
 {
     /// <summary>
     /// The local player as the game root knows it: the object that acts for them in the world.

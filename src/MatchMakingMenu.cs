@@ -13,6 +13,7 @@ using UI.Settings;
 using UnityEngine;
 using UnityEngine.Localization;
 using UnityEngine.UIElements;
+using Sirenix.OdinInspector;
 
 /// <summary>
 /// Drives the host and join panels, crossplay toggles, lobby-name entry and the start and solo
@@ -94,7 +95,7 @@ public partial class MatchMakingMenu : MenuScreen
 
         _playerLimitLabel = _hostPanel.Q<Label>(name: "player-limit-label");
         _playerLimitVE = _hostPanel.Q<SliderIntSettingEntryVE>();
-        _playerLimitVE.OnValueChanged += OnPlayerLimitChanged;
+        _playerLimitVE.RegisterCallback<ChangeEvent<int>>(OnPlayerLimitChangeEvent);
 
         _crossplayDisabledTooltipMain = _crossplayToggleMain.GetTooltipManipulator();
         _crossplayDisabledTooltipJoin = _crossplayToggleJoin.GetTooltipManipulator();
@@ -220,7 +221,7 @@ public partial class MatchMakingMenu : MenuScreen
             foreach (string lobbyName in LobbyManager.LastFoundPublicRoomNames)
             {
                 pooledList.value.Add(
-                    new ValueDropdownItem<string>(lobbyName, lobbyName, false));
+                    new ValueDropdownItem<string>(lobbyName, lobbyName));
             }
         }
         
@@ -409,7 +410,7 @@ public partial class MatchMakingMenu : MenuScreen
 
     public void OnDestroy()
     {
-        _playerLimitVE.OnValueChanged -= OnPlayerLimitChanged;
+        _playerLimitVE.UnregisterCallback<ChangeEvent<int>>(OnPlayerLimitChangeEvent);
     }
 
     public void OnTitleMenuEnter()

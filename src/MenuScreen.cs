@@ -4,7 +4,7 @@ using System.Runtime.CompilerServices;
 /// <summary>
 /// Base for main-menu panels, driven through the enter, update and exit hooks below.
 /// </summary>
-public abstract class MenuScreen : MonoBehaviour{
+public abstract partial class MenuScreen : MonoBehaviour{
 	public bool _hasInitialized = false;
 	/// <summary> Performs initialization once per instance when this menu is initialized. Will only be ran once. </summary>
 	[MethodImpl(MethodImplOptions.NoInlining)]

@@ -1,3 +1,4 @@
+using System.Runtime.CompilerServices;
 using UI.Core;
 using UnityEngine.UIElements;
 
@@ -13,6 +14,19 @@ public static class TooltipAttachExtensions
     {
         var manipulator = new TooltipManipulatorBase<ContextInfoTooltipVE, ContextHoverData>(tooltip, new ContextHoverData());
         element.AddManipulator(manipulator);
+        attached.Remove(element);
+        attached.Add(element, manipulator);
         return manipulator;
+    }
+
+    private static readonly ConditionalWeakTable<VisualElement, TooltipManipulatorBase<ContextInfoTooltipVE, ContextHoverData>> attached =
+        new ConditionalWeakTable<VisualElement, TooltipManipulatorBase<ContextInfoTooltipVE, ContextHoverData>>();
+
+    /// <summary>
+    /// The tooltip attached to the element, attached now (empty) when it has none.
+    /// </summary>
+    public static TooltipManipulatorBase<ContextInfoTooltipVE, ContextHoverData> GetTooltipManipulator(this VisualElement element)
+    {
+        return attached.TryGetValue(element, out var manipulator) ? manipulator : element.AttachTooltip(new ContextInfoTooltipVE());
     }
 }

@@ -4,7 +4,7 @@ using System;
 /// The on-screen keyboard used where a controller has no real keyboard: it holds the text being
 /// typed and tells the focused field each input and when it opens or closes.
 /// </summary>
-public class VirtualKeyboardManager
+public partial class VirtualKeyboardManager
 {
     public static VirtualKeyboardManager _instance;
     public static VirtualKeyboardManager Instance => _instance ??= new VirtualKeyboardManager();

@@ -20,7 +20,7 @@ namespace UI.Matchmaking
   /// <summary>
   /// Room list panel: join by list, by code or by quick join, and open the blocked-players window.
   /// </summary>
-  public class MatchMakingJoinPanel
+  public partial class MatchMakingJoinPanel
   {
     public MatchmakingList MatchList;
     public MatchmakingBlockedPlayersWindow BlockedPlayersWindow;

@@ -1,0 +1,57 @@
+using System;
+using System.Collections.Generic;
+
+/// <summary>
+/// The menu screens: the one registered for each navigation target, the stack of screens open,
+/// and the move to the stage load.
+/// </summary>
+public static class MenuScreenManager
+{
+    private static readonly Dictionary<NavType, MenuScreen> screens = new Dictionary<NavType, MenuScreen>();
+    private static readonly List<MenuScreen> stack = new List<MenuScreen>();
+
+    public static IReadOnlyList<MenuScreen> Stack => stack;
+
+    public static bool StageLoadRequested { get; private set; }
+
+    public static bool ReadyCheckRequested { get; private set; }
+
+    public static event Action<bool> OnStageLoadRequested;
+
+    public static void Register(NavType type, MenuScreen screen) => screens[type] = screen;
+
+    public static MenuScreen GetMenuScreenByNavType(NavType type) => screens.TryGetValue(type, out MenuScreen screen) ? screen : null;
+
+    /// <summary>
+    /// Opens the screen on top of the stack, or closes it when it is open.
+    /// </summary>
+    public static void ToggleMenuScreenInStack(MenuScreen screen)
+    {
+        if (screen == null)
+            return;
+
+        if (stack.Remove(screen))
+        {
+            screen.OnExit(true);
+            screen.SetVisibility(false);
+            screen.currentState = MenuState.Hidden;
+        }
+        else
+        {
+            stack.Add(screen);
+            screen.OnEnter();
+            screen.SetVisibility(true);
+            screen.currentState = MenuState.Visible;
+        }
+    }
+
+    /// <summary>
+    /// Leaves the menus for the stage load; with the ready check the players confirm first.
+    /// </summary>
+    public static void TransitionToStageLoad(bool registerForReadyCheck = true)
+    {
+        StageLoadRequested = true;
+        ReadyCheckRequested = registerForReadyCheck;
+        OnStageLoadRequested?.Invoke(registerForReadyCheck);
+    }
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// The menu screens navigation can go to.
+/// </summary>
+public enum NavType
+{
+    TitleMenu,
+    MatchmakingHost,
+    MatchmakingJoin
+}
