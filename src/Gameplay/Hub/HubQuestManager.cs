@@ -15,13 +15,16 @@ using Photon.Realtime;
 using ResourceAssets;
 using UnityEngine;
 using Random = System.Random;
+using PlatformSystem;
+using Utils.Camera;
+using SceneManager = SYSALIN.Game.Player.SceneManager;
 
 namespace Gameplay.Hub
 {
     /// <summary>
     /// Attach to the HubQuestManager to dynamically generate a new quest source per new player group
     /// </summary>
-    public class HubQuestManager : MonoBehaviourPun, IPunObservable, IInRoomCallbacks
+    public partial class HubQuestManager : MonoBehaviourPun, IPunObservable, IInRoomCallbacks
     {
         public static HubQuestManager _instance;
 
@@ -161,7 +164,7 @@ namespace Gameplay.Hub
 
 
             // Select the quest in the HubQuestManager
-            SelectedQuest = DyLoader.instance.Get<QuestAssetRef>(questId);
+            SelectedQuest = questId.GetAsQuestRef();
             
             // Open(or update) the quest generator prompt with selected quest information
             photonView.RPC(nameof(NotifyNewQuestSelected), RpcTarget.All, questId);
@@ -171,6 +174,7 @@ namespace Gameplay.Hub
         /// All players are notified of selecting a new quest. At this point selecting a preserved session has been disabled.
         /// All players(including the selector) UI updates on prompt
         /// </summary>
+        [PunRPC]
         public void NotifyNewQuestSelected(GUIDUnion questId)
         {
             // Disable selecting of preserved session (All)
@@ -178,7 +182,7 @@ namespace Gameplay.Hub
 
 
             // Update the prompt (All)
-            SelectedQuest = DyLoader.instance.Get<QuestAssetRef>(questId);
+            SelectedQuest = questId.GetAsQuestRef();
             OnNewQuestSelected?.Invoke(SelectedQuest, SessionStartType.Fresh, ChallengeSeed);
         }
 
@@ -256,7 +260,7 @@ namespace Gameplay.Hub
                     if (bootSceneLoader)
                     {
                         bootSceneLoader.LoadQuest(
-                            new AssetGUID() {guid = questAsset.GUID},
+                            AssetGUID.From(questAsset.GUID),
                             new Random(seed), challengeSeed
                         );
                     }
@@ -269,7 +273,7 @@ namespace Gameplay.Hub
                             if (!bootSceneLoader)
                                 return;
                             bootSceneLoader.LoadQuest(
-                                new AssetGUID() {guid = questAsset.GUID},
+                                AssetGUID.From(questAsset.GUID),
                                 new Random(seed), challengeSeed
                             );
                         });
