@@ -5,7 +5,7 @@ using UnityEngine.UIElements;
 /// Called by NavigatorVE when it is the focused element, and passes focus changes on to plain
 /// delegates.
 /// </summary>
-public class FocusCallbackVE : VisualElement, FocusableVE
+public partial class FocusCallbackVE : VisualElement, FocusableVE
 {
 	public Action Focused;
 	public Action Unfocused;

@@ -21,6 +21,20 @@ public partial class MainMenu : MonoBehaviour
 
     public static event Action<PopupName> OnPopupOpened;
 
+    public static MainMenu Instance { get; private set; }
+
+    /// <summary>
+    /// The panel for joining a private game, under the menu's root.
+    /// </summary>
+    public JoinPrivateGamePanel JoinPrivateGamePanel => _joinPrivateGamePanel ??= new JoinPrivateGamePanel(_mainmenuRoot?.Q<VisualElement>("join-private-game-panel"));
+
+    private JoinPrivateGamePanel _joinPrivateGamePanel;
+
+    public void Awake()
+    {
+        Instance = this;
+    }
+
     /// <summary>
     /// The local player; null before one exists.
     /// </summary>

@@ -12,6 +12,25 @@ public static class PhotonPlayerIdentityExtensions
     /// </summary>
     public static string CloudId(this Player player) => ThisPlayer.CloudIdOf(player);
 
+    public static string CloudID(this Player player) => ThisPlayer.CloudIdOf(player);
+
+    /// <summary>
+    /// Calls back with the player's PlayFab ID (their published user ID).
+    /// </summary>
+    public static void GetPlayFabID(this Player player, System.Action<string> callback)
+    {
+        string userID = player.CustomProperties.TryGetValue(PlayerProperty.userID, out object value) ? value as string : null;
+        callback?.Invoke(userID ?? player.UserId);
+    }
+
+    /// <summary>
+    /// The custom property as text; "False" when unset, so flags parse as off.
+    /// </summary>
+    public static string GetCustomPropertyValue(this Player player, string key)
+    {
+        return player.CustomProperties.TryGetValue(key, out object value) && value != null ? value.ToString() : bool.FalseString;
+    }
+
     /// <summary>
     /// The player's platform user: their nickname and the user ID they published.
     /// </summary>

@@ -6,7 +6,7 @@ using ResourceAssets;
 /// A projection color cosmetic.
 /// </summary>
 [CreateAssetMenu(fileName = "ProjectionColor_", menuName = "SYSALIN/Cosmetics/Projection Color")]
-public class ProjectionColorCosmetic : SelfReferencingScriptableObject
+public partial class ProjectionColorCosmetic : SelfReferencingScriptableObject
 {
     /// <summary>
     /// No alpha, HDR allowed, so channel values can exceed 1.
