@@ -142,7 +142,7 @@ namespace SYSALIN.Space
         /// A craft with a player aboard: the player who owns it, its module selection and its
         /// shield.
         /// </summary>
-        public sealed class PilotedCraft
+        public sealed partial class PilotedCraft
         {
             public PilotedCraft(SpaceCraft craft)
             {
@@ -172,7 +172,7 @@ namespace SYSALIN.Space
         /// <summary>
         /// The crew's module selection; raised with the module it moves to.
         /// </summary>
-        public sealed class ModuleSelection
+        public sealed partial class ModuleSelection
         {
             public event Action<CellModule> OnAction;
         }

@@ -34,7 +34,7 @@ namespace UI.ObjectMarker
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void OnEnable()
         {
-            var sqe = ReferencedMonoSingleton<StarQuestEvents>.Instance;
+            var sqe = MonoSingleton<StarQuestEvents>.Instance;
             
             for (int i = 0; i < sqe.TurretAggroCheckers.Count; i++)
             {
@@ -86,7 +86,7 @@ namespace UI.ObjectMarker
 
                     _listener.Add<OrbitObject, DestroyedEvent>(turret.NetworkObject, (obj, _) =>
                     {
-                        if (obj.HitPoints.Current <= 0)
+                        if (obj.HitPoints <= 0)
                         {
                             OnThreatLifted();
                         }
@@ -109,8 +109,8 @@ namespace UI.ObjectMarker
             // Lifts the threat when the target isn't an embodied player craft, or is another craft
             // outside the local battlezone or in a safe state.
             if (player == null || !player.IsPlayer() || player.spaceCraft == null || player.spaceCraft.embodiment == false ||
-                player.spaceCraft != Player.LocalPlayer.spaceCraft && 
-                (!player.IsInSameBattlezone(Player.LocalPlayer) || Player.LocalPlayer.SpaceCraft.FirstTaggedWithAny<SafeState>().IsSafe())
+                player.spaceCraft != Player.Local.spaceCraft && 
+                (!player.IsInSameBattlezone(Player.Local) || Player.Local.SpaceCraft.FirstTaggedWithAny<SafeState>().IsSafe())
                )
             {
                 OnThreatLifted();
@@ -144,7 +144,7 @@ namespace UI.ObjectMarker
 
             _listener.Add<OrbitObject, DestroyedEvent>(drone.GetOrbitObject(), (obj, _) =>
             {
-                if (obj.HitPoints.Current <= 0)
+                if (obj.HitPoints <= 0)
                 {
                     OnThreatLifted();
                 }

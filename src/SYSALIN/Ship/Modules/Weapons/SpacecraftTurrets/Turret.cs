@@ -9,7 +9,7 @@ namespace SYSALIN.Ship.Modules.Weapons.SpacecraftTurrets
     /// A spacecraft's turret: it tracks a target (or idles), turns towards the point it looks at,
     /// and fires only while powered. Subclasses choose the projectile and how a salvo goes.
     /// </summary>
-    public abstract class Turret : MonoBehaviour
+    public abstract partial class Turret : MonoBehaviour
     {
         [SerializeField] public TurretMode turretMode = TurretMode.Idle;
 
