@@ -3,7 +3,7 @@ namespace UI.Core
     /// <summary>
     /// Shared UI timings, in milliseconds.
     /// </summary>
-    public static class UITimes
+    public static partial class UITimes
     {
         /// <summary>
         /// How often tooltips waiting for a rebuild are rebuilt.

@@ -6,7 +6,7 @@ namespace UI.Popup
     /// <summary>
     /// Popup with cancel, discard and apply buttons. All three close it after any event is raised.
     /// </summary>
-    public class ApplyPopup : Popup
+    public partial class ApplyPopup : Popup
     {
         #region Event Handlers
         private Action _onApplied;

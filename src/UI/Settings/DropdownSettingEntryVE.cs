@@ -12,7 +12,7 @@ namespace UI.Settings
     /// Settings row whose choices come from a comma-separated string and whose value is saved as
     /// the selected index.
     /// </summary>
-    public class DropdownSettingEntryVE : SettingEntryVE
+    public partial class DropdownSettingEntryVE : SettingEntryVE
     {
         public const string SETTINGS_ENTRY_TYPE_DROPDOWN = "settings-entry-type__dropdown";
         public const string SETTINGS_DROPDOWN = "settings-dropdown";

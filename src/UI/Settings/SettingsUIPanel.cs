@@ -17,14 +17,13 @@ using UI.Popup;
 
 using UnityEngine.InputSystem;
 
-using static ProfanityList;
 using PlayFab;
 using SYSALIN.Math;
 
 namespace UI.Settings
 {
     [RequireComponent(typeof(UIDocument))]
-    public class SettingsUIPanel : MenuScreen, NavigatableUI
+    public partial class SettingsUIPanel : MenuScreen, NavigatableUI
     {
         public List<Settings> _settings = new();
         public UIDocument _doc;
@@ -177,7 +176,7 @@ namespace UI.Settings
             {
                 foreach (var k in x.settings)
                 {
-                    k.tooltip.tooltipText = k.cachedTooltipText;
+                    k.tooltip = k.cachedTooltipText;
                 }
             });
         }

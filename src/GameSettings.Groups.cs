@@ -1,0 +1,77 @@
+using System;
+using System.Collections.Generic;
+
+public partial class GameSettings
+{
+    public VolumeSettings Audio => Group<VolumeSettings>();
+    public GameplaySettingsGroup Gameplay => Group<GameplaySettingsGroup>();
+    public VisualSettingsGroup Visual => Group<VisualSettingsGroup>();
+    public GraphicsSettingsGroup Graphics => Group<GraphicsSettingsGroup>();
+    public DisplaySettingsGroup DisplaySettings => Group<DisplaySettingsGroup>();
+    public ControlsSettingsGroup Controls => Group<ControlsSettingsGroup>();
+    public KeyBindSettingsGroup KeyBinds => Group<KeyBindSettingsGroup>();
+
+    /// <summary>
+    /// The group of type T among Groups, added the first time it is asked for.
+    /// </summary>
+    private T Group<T>() where T : SettingsBase, new()
+    {
+        foreach (var group in Groups)
+        {
+            if (group is T found)
+                return found;
+        }
+        var made = new T();
+        Groups.Add(made);
+        return made;
+    }
+}
+
+/// <summary>The gameplay settings group.</summary>
+[Serializable]
+public class GameplaySettingsGroup : SettingsBase
+{
+}
+
+/// <summary>The visual settings group; reducedMotion slows menu transitions.</summary>
+[Serializable]
+public class VisualSettingsGroup : SettingsBase
+{
+    public bool reducedMotion;
+}
+
+/// <summary>The graphics quality settings group.</summary>
+[Serializable]
+public class GraphicsSettingsGroup : SettingsBase
+{
+}
+
+/// <summary>The display (screen, resolution) settings group.</summary>
+[Serializable]
+public class DisplaySettingsGroup : SettingsBase
+{
+}
+
+/// <summary>The controls settings group, with the mouse's and the gamepad's own settings.</summary>
+[Serializable]
+public class ControlsSettingsGroup : SettingsBase
+{
+    public InputDeviceSettings mouse = new InputDeviceSettings();
+    public InputDeviceSettings gamepad = new InputDeviceSettings();
+
+    /// <summary>
+    /// The settings of one input device.
+    /// </summary>
+    [Serializable]
+    public class InputDeviceSettings
+    {
+        public float sensitivity = 1f;
+        public bool invertY;
+    }
+}
+
+/// <summary>The key bindings settings group.</summary>
+[Serializable]
+public class KeyBindSettingsGroup : SettingsBase
+{
+}
