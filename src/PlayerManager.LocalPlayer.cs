@@ -23,7 +23,7 @@ namespace SYSALIN.Game.Player
         /// <summary>
         /// The local player's belongings.
         /// </summary>
-        public class PlayerBehaviour
+        public partial class PlayerBehaviour
         {
             public readonly ShipInventory shipInventory = new ShipInventory();
         }

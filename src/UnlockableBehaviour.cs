@@ -4,7 +4,7 @@ using System;
 /// How an item or loadout is unlocked, and whether this player has unlocked it.
 /// </summary>
 [Serializable]
-public class UnlockableBehaviour
+public partial class UnlockableBehaviour
 {
     public UnlockType UnlockType;
     public bool Unlocked;

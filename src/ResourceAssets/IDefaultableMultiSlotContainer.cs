@@ -4,7 +4,7 @@ using ResourceAssets;
 /// <summary>
 /// A container whose player loadout has several slots, each filled by default from a list.
 /// </summary>
-public interface IDefaultableMultiSlotContainer
+public partial interface IDefaultableMultiSlotContainer
 {
     List<IPresentableResourceAsset> GetDefaultAssets();
 

@@ -1,7 +1,7 @@
 /// <summary>
 /// A container whose assets a player unlocks, by category.
 /// </summary>
-public interface IUnlockableDataContainer
+public partial interface IUnlockableDataContainer
 {
     /// <summary>The kinds of unlockable asset.</summary>
     public enum EUnlockCategory

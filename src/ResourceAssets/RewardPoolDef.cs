@@ -6,7 +6,7 @@ using UnityEngine;
 namespace ResourceAssets
 {
     [Serializable]
-    public class RewardPoolDef : ResourceAssetDef<RewardPool>, IPresentableResourceAsset
+    public partial class RewardPoolDef : ResourceAssetDef<RewardPool>, IPresentableResourceAsset
     {
         [SerializeField] public ContextInfo contextInfo = new ContextInfo();
         [SerializeField] public ERewardPoolCategory category;

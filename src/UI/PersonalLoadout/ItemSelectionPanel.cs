@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using SYSALIN.Ship.Object;
+using SYSALIN.Game.Player;
 using Gameplay.Hub;
 using ResourceAssets;
 using UI.Core;
@@ -322,7 +323,7 @@ namespace UI.PersonalLoadout
             AccountManager.Instance.Inventory.GetByGuid<AchievementDef>(resourceAsset.UnlockableBehaviour.AchievementData.AchievementDef.GUID, a => info += _achievementLocalized, null);
             foreach(var dlc in resourceAsset.UnlockableBehaviour.AssociatedDLC)
             {
-                AccountManager.Instance.Inventory.GetByGuid<DownloadableContentDef>(dlc.GUID, d => info += _dlcLocalized+d.Name+"\n", null);
+                AccountManager.Instance.Inventory.GetByGuid<GameDLCDef>(dlc.GUID, d => info += _dlcLocalized+d.DisplayName+"\n", null);
             }
             return info;
         }
@@ -392,13 +393,13 @@ namespace UI.PersonalLoadout
         {
             switch(sourceRarity)
             {
-                case RarityType.COMMON :
+                case RarityType.Common :
                     return _foundInLocalized + " " + rewardPoolDef.CommonText;
-                case RarityType.RARE :
+                case RarityType.Rare :
                     return _foundInLocalized + " " + rewardPoolDef.RareText;
-                case RarityType.EPIC :
+                case RarityType.Epic :
                     return _foundInLocalized + " " + rewardPoolDef.EpicText;
-                case RarityType.LEGENDARY :
+                case RarityType.Legendary :
                     return _foundInLocalized + " " + rewardPoolDef.LegendaryText;
                 default :
                     return _foundInLocalized + " " + rewardPoolDef.CommonText;

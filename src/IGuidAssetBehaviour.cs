@@ -1,0 +1,7 @@
+/// <summary>
+/// An asset the player may have unlocked.
+/// </summary>
+public interface IGuidAssetBehaviour
+{
+    bool IsUnlocked { get; }
+}

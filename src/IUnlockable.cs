@@ -1,0 +1,7 @@
+/// <summary>
+/// Something the player unlocks.
+/// </summary>
+public interface IUnlockable
+{
+    UnlockableBehaviour UnlockableBehaviour { get; }
+}
