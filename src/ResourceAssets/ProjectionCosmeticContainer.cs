@@ -33,16 +33,16 @@ namespace ResourceAssets
                 // Asserts run before any member access so a bad entry reports which reference is
                 // missing instead of failing deeper inside.
                 ARAssertV2.AgainstNullReference(vProjectionCosmeticDef.resource);
-                ARAssertV2.AgainstNullReference(vProjectionCosmeticDef.resource.projectionMaterial);
+                ARAssertV2.AgainstNullReference(vProjectionCosmeticDef.resource.ProjectionMaterial);
 
                 // Only materials whose shader is not in the list are touched, leaving
                 // already-matching materials unchanged.
-                if (vProjectionCosmeticDef.resource.projectionMaterial.MatchAnyShaders(PossibleProjectionShaders.AsSpan()) == false)
+                if (vProjectionCosmeticDef.resource.ProjectionMaterial.MatchAnyShaders(PossibleProjectionShaders.AsSpan()) == false)
                 {
                     // Uses the default projection material as the template;
                     // defaultProjectionMaterial must be assigned in the asset for this to have a
                     // source.
-                    vProjectionCosmeticDef.resource.projectionMaterial.TryInitAdvancedFakeMaterialRig(
+                    vProjectionCosmeticDef.resource.ProjectionMaterial.TryInitAdvancedFakeMaterialRig(
                         defaultProjectionMaterial,
                         vProjectionCosmeticDef.resource.projectionFind
                     );
@@ -57,7 +57,7 @@ namespace ResourceAssets
             {
                 // Thumbnail comes from the albedo texture; albedo and its Texture must be set or
                 // this throws.
-                var vTexture = vProjectionCosmeticDef.resource.albedo.Texture.GetThumbnailAsTexture2D();
+                var vTexture = vProjectionCosmeticDef.resource.ProjectionTexture.GetThumbnailAsTexture2D();
                 if (vTexture == null)
                     continue;
                 vProjectionCosmeticDef.SetIcon(Sprite.Create(vTexture, new Rect(0, 0, vTexture.width, vTexture.height), new Vector2(0.5f, 0.5f)));

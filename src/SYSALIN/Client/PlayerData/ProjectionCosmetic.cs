@@ -10,7 +10,7 @@ namespace SYSALIN.Client.PlayerData
     /// that animate that material.
     /// </summary>
     [CreateAssetMenu(fileName = "PlayerProjection", menuName = "CG/Cosmetics/Player Projection")]
-    public class ProjectionCosmetic : SelfReferencingScriptableObject
+    public partial class ProjectionCosmetic : SelfReferencingScriptableObject
     {
         [FormerlySerializedAs("projectionTexture")] 
         public Texture2D ProjectionTexture;
