@@ -6,7 +6,7 @@ namespace ResourceAssets
     /// A reference to FenbeRoObject asset by its id.
     /// </summary>
     [Serializable]
-    public class FenbeRoObjectRef : TypedAssetRef<UnityEngine.GameObject>
+    public partial class FenbeRoObjectRef : TypedAssetRef<UnityEngine.GameObject>
     {
     }
 }
