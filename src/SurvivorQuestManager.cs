@@ -87,7 +87,7 @@ public class SurvivorQuestManager : QuestTypeManager, IPunObservable
 		ModifyWaveCount(1);
 
 		// Avoid changing level for Sector 0, it sometimes breaks and becomes level 0
-		if (gameSession.ActiveSectorData.SectorIndex == 0)
+		if (gameSession.ActiveSector.SectorIndex == 0)
 		{
 			return;
 		}
@@ -163,7 +163,7 @@ public class SurvivorQuestManager : QuestTypeManager, IPunObservable
 			levelSettings.NpcLevelMin = mx(syncedNumber);
 			levelSettings.NpcLevelMax = my(syncedNumber);
 
-			foreach (var o in GameSession.Instance.ActiveSector.spawnedObjects)
+			foreach (var o in GameSession.Instance.ActiveSector.spaceObjects)
 			{
 				if (o is FenbeRoObject cso && levelSettings.OverrideObjectLevels)
 				{
