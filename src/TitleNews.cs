@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Client.Player.Interactions;
+using SYSALIN.Game.Player;
 using Photon.Pun;
 using Photon.Realtime;
 using UnityEngine;
@@ -77,7 +78,7 @@ public class TitleNews
             {
                 // Non-external links get the player session id and local player id appended, so
                 // the stored url is expected to already hold a query string.
-                _ = new UIWebBrowserLaunch(news.Relevancy == OnlineNewsInfo.UrlRelevancy.External ? news.ButtonUrl : news.ButtonUrl + "&playerId=" + PlayerManager.LocalSessionInfo.PlayerSessionId + "&userId=" + PlayerManager.GetLocalPlayerId()).Open(null);
+                _ = new UIWebBrowserLaunch(news.Relevancy == OnlineNewsInfo.UrlRelevancy.External ? news.Link : news.Link + "&playerId=" + PlayerManager.LocalSessionInfo.PlayerSessionId + "&userId=" + PlayerManager.GetLocalPlayerId()).Open(null);
             });
             _newsElements[index].RegisterCallback(_newsCallbacks[_newsElements[index]]);
 
@@ -109,13 +110,13 @@ public class TitleNews
         
         _loadedVE.Q<Label>("NewsTitle").SetLocalizedText(news.Title);
 
-        if (string.IsNullOrEmpty(news.Body))
+        if (string.IsNullOrEmpty(news.Description))
         {
             _loadedVE.Q<Label>("NewsBody").text = "\t\t";
         }
         else
         {
-            _loadedVE.Q<Label>("NewsBody").SetLocalizedText(news.Body);
+            _loadedVE.Q<Label>("NewsBody").SetLocalizedText(news.Description);
         }
         
         if (_onlineNewsInfo.DateEnabled)

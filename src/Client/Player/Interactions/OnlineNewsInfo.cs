@@ -9,7 +9,7 @@ namespace Client.Player.Interactions {
     /// One localized news entry; the texture is built at runtime and not serialized.
     /// </summary>
     [Serializable]
-    public class OnlineNewsInfo : IDisposable
+    public partial class OnlineNewsInfo : IDisposable
     {
         public const int IMAGE_WIDTH = 542;
         public const int IMAGE_HEIGHT = 329;
