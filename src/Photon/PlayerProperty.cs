@@ -10,4 +10,14 @@ public static class PlayerProperty
     public const string isReadyInLobby = "isReadyInLobby";
     public const string faction = "faction";
     public const string rank = "rank";
+    public const string gameStatus = "gameStatus";
+    public const string lastGamePlayed = "lastGamePlayed";
+    public const string lastServerIDUsedToJoinGame = "lastServerIDUsedToJoinGame";
+    public const string appVersion = "appVersion";
+    public const string numPlayers = "numPlayers";
+
+    /// <summary>
+    /// The platform prefix of the last-game presence value.
+    /// </summary>
+    public const string steam = "steam";
 }

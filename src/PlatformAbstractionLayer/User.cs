@@ -6,7 +6,7 @@ namespace PlatformAbstractionLayer
     /// A platform user as the platform shows them: display name and platform id.
     /// </summary>
     [Serializable]
-    public class User
+    public partial class User
     {
         public string Name;
         public UserID UserID;
