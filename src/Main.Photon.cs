@@ -14,4 +14,14 @@ public partial class Main
     /// False while a room is being created and joined.
     /// </summary>
     public static bool photonReady = true;
+
+    /// <summary>
+    /// Set once the first main menu has come up; invites that come earlier wait for it.
+    /// </summary>
+    public static bool firstMenuLoaded;
+
+    /// <summary>
+    /// The build index of the bootstrap scene the game starts from and is reloaded into.
+    /// </summary>
+    public static int Bootstrap() => 0;
 }

@@ -2,7 +2,7 @@
 /// The main menu's state as the network services report to it: the ping shown, the ping error,
 /// quick play, and the region found.
 /// </summary>
-public class MainMenuService
+public partial class MainMenuService
 {
     private static MainMenuService _instance;
 

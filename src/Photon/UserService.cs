@@ -5,7 +5,7 @@ using PlatformAbstractionLayer;
 /// <summary>
 /// The users the local player blocked, by the hash of their user ID text.
 /// </summary>
-public static class UserService
+public static partial class UserService
 {
     private static readonly HashSet<int> blocked = new HashSet<int>();
 

@@ -22,5 +22,12 @@ namespace PlatformAbstractionLayer
             Properties[key] = value;
             return true;
         }
+
+        /// <summary>
+        /// Whether the properties changed since they were last published.
+        /// </summary>
+        public bool IsDirty { get; private set; }
+
+        public void SetDirty() => IsDirty = true;
     }
 }

@@ -1,0 +1,49 @@
+using RSG;
+
+/// <summary>
+/// The main menu's screens that can be asked for by name.
+/// </summary>
+public enum MenuActivePanel
+{
+    MainMenu
+}
+
+public partial class MainMenuService
+{
+    /// <summary>
+    /// The name of the panel shown last; empty before any was shown.
+    /// </summary>
+    public string ActivePanelName { get; private set; } = string.Empty;
+
+    public bool CanvasVisible { get; private set; } = true;
+
+    /// <summary>
+    /// Whether the menu's interfaces were forced into view.
+    /// </summary>
+    public bool InterfacesForcedVisible { get; private set; }
+
+    /// <summary>
+    /// The invite panel's answer while it is open: its progress reports the choice made
+    /// (0 invite back, 1 join the sender, anything else stay); null when none is open.
+    /// </summary>
+    public Promise PendingInvite { get; private set; }
+
+    public void ShowScreen(MenuActivePanel panel) => ActivePanelName = panel.ToString();
+
+    public void ShowSinglePanel(string panelName) => ActivePanelName = panelName ?? string.Empty;
+
+    public string GetActivePanelName() => ActivePanelName;
+
+    public void SetCanvasVisible(bool visible) => CanvasVisible = visible;
+
+    public void ForceShowInterfaces() => InterfacesForcedVisible = true;
+
+    /// <summary>
+    /// Opens the invite panel; the promise reports the choice as progress.
+    /// </summary>
+    public IPromise ShowInvite()
+    {
+        PendingInvite = new Promise();
+        return PendingInvite;
+    }
+}
