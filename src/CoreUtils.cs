@@ -1,18 +1,21 @@
 using UnityEngine;
 
-/// <summary>
-/// Geometry helpers of the project's core.
-/// </summary>
-public static class CoreUtils
+namespace Gameplay.Utilities
 {
     /// <summary>
-    /// The distance from the point to the nearest edge of the collider's bounds (0 inside them);
-    /// infinite for no collider.
+    /// Geometry helpers of the project's core.
     /// </summary>
-    public static float DistancePointColliderExtremity(Vector3 point, Collider collider)
+    public static class CoreUtils
     {
-        if (collider == null)
-            return float.PositiveInfinity;
-        return Vector3.Distance(point, collider.ClosestPointOnBounds(point));
+        /// <summary>
+        /// The distance from the point to the nearest edge of the collider's bounds (0 inside them);
+        /// infinite for no collider.
+        /// </summary>
+        public static float DistancePointColliderExtremity(Vector3 point, Collider collider)
+        {
+            if (collider == null)
+                return float.PositiveInfinity;
+            return Vector3.Distance(point, collider.ClosestPointOnBounds(point));
+        }
     }
 }
