@@ -15,4 +15,15 @@ public static class Async
         else
             CoroutineHelper.Current.WaitForSeconds(milliseconds / 1000f, action);
     }
+
+    /// <summary>
+    /// Runs the action after the seconds; 0 runs it on the next frame.
+    /// </summary>
+    public static void Timeout(Action action, float seconds)
+    {
+        if (seconds <= 0f)
+            CoroutineHelper.DelayedForFrames(action, 1);
+        else
+            CoroutineHelper.Current.WaitForSeconds(seconds, action);
+    }
 }

@@ -17,4 +17,13 @@ public static class ModIOMessenger
             OnMessage?.Invoke(key, language);
         });
     }
+
+    /// <summary>
+    /// Shows the message of the key at once, in English (the one language the table has).
+    /// </summary>
+    public static void ShowMessage(string key)
+    {
+        LastMessage = key;
+        OnMessage?.Invoke(key, LanguageTable.Language.english);
+    }
 }

@@ -18,6 +18,14 @@ public static class UserProgressionService
     {
         return Promise<ProgressData>.Resolved(Progress);
     }
+
+    /// <summary>
+    /// Fetches the progress data again; here it is what this machine keeps, resolved at once.
+    /// </summary>
+    public static IPromise<ProgressData> UpdateProgressData()
+    {
+        return RequestProgressData();
+    }
 }
 
 /// <summary>

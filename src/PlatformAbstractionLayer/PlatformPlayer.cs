@@ -11,6 +11,11 @@ namespace PlatformAbstractionLayer
     {
         public static readonly PlatformPlayer Local = new PlatformPlayer();
 
+        /// <summary>
+        /// The user IDs of players this client has looked up on the platform.
+        /// </summary>
+        public static readonly System.Collections.Generic.List<UserID> CachedUserIDs = new System.Collections.Generic.List<UserID>();
+
         public UserID UserID;
 
         private string _name;
