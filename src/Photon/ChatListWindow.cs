@@ -10,4 +10,6 @@ public class ChatListWindow : MonoBehaviour
     public bool IsOpen { get; private set; }
 
     public void OpenWindow(bool open) => IsOpen = open;
+
+    public void ClosePanel() => IsOpen = false;
 }
