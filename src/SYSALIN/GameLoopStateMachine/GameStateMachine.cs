@@ -4,7 +4,7 @@ namespace SYSALIN.GameLoopStateMachine
     /// Concrete singleton for the game loop; all behaviour lives in the base class. Paused holds the
     /// flow where it is: a TransitionIfValid is refused until the flow is resumed.
     /// </summary>
-    public class GameStateMachine : AbstractStateMachine<GameStateMachine>
+    public partial class GameStateMachine : AbstractStateMachine<GameStateMachine>
     {
         public static GameStateMachine Current => Instance;
 
