@@ -3,7 +3,7 @@ namespace SYSALIN.Profile
     /// <summary>
     /// The items the player has unlocked, by category.
     /// </summary>
-    public class PlayerUnlocksCollection : CategorisedItemCollection
+    public partial class PlayerUnlocksCollection : CategorisedItemCollection
     {
     }
 }
