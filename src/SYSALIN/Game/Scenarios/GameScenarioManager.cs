@@ -5,7 +5,7 @@ namespace SYSALIN.Game.Scenarios
     /// <summary>
     /// What the scenario actions reach of the running game: for now its user interface.
     /// </summary>
-    public class GameScenarioManager
+    public partial class GameScenarioManager
     {
         public static GameScenarioManager Instance { get; } = new GameScenarioManager();
 

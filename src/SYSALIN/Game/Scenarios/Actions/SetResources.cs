@@ -1,4 +1,5 @@
 using UnityEngine;
+using SYSALIN.Space;
 
 namespace SYSALIN.Game.Scenarios.Actions
 {
