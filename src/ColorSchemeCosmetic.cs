@@ -1,7 +1,7 @@
 using UnityEngine;
 
 [CreateAssetMenu(fileName = "PlayerColorPreset", menuName = "SYSALIN/Cosmetics/Player Color Preset")]
-public class ColorSchemeCosmetic : SelfReferencingScriptableObject
+public partial class ColorSchemeCosmetic : SelfReferencingScriptableObject
 {
     /// <summary>
     /// HDR and alpha are disabled, so only opaque standard-range colors can be picked.

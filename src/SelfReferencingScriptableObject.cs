@@ -12,7 +12,7 @@ using UnityEngine;
 /// MainColorOverride.
 /// </summary>
 [CreateAssetMenu(fileName = "ArmorPattern_", menuName = "SYSALIN/Cosmetics/Armor Pattern")]
-public class ArmorPatternCosmetic : SelfReferencingScriptableObject
+public partial class ArmorPatternCosmetic : SelfReferencingScriptableObject
 {
     public Texture2D PatternTexture;
     [BoolToggleButtons("Use Custom Color", "Use Main Color")]

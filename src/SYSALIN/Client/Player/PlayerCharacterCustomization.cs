@@ -225,7 +225,7 @@ namespace SYSALIN.Client.Player
             var data = PhotonNetwork.CurrentRoom.CustomProperties;
 
             var sb = new StringBuilder();
-            foreach (KeyValuePair<object, object> p in data)
+            foreach (KeyValuePair<object, object> p in (Dictionary<object, object>)data)
             {
                 // Casts every room property value to a Hashtable; a room property of any other
                 // type throws here.
@@ -297,7 +297,7 @@ namespace SYSALIN.Client.Player
             // Removes the Player layer from the flashlight's culling mask so the local light does
             // not fall on the local player's own meshes.
             flashlight.cullingMask &= ~(1 << LayerMask.NameToLayer("Player"));
-            GetComponent<CharacterUtilities>().OwnerSpace = LocalPlayer.clientShip;
+            GetComponent<CharacterUtilities>().OwnerSpace = LocalPlayer.Instance.clientShip;
 
 
             // The first-person camera and its HUD prefabs are added only if an animated panel
@@ -308,7 +308,7 @@ namespace SYSALIN.Client.Player
 
         public void SetFlashlightCookie(PlayerFlashlight playerFlashlight)
         {
-            var cookie = playerFlashlight.flashlightConfig.lightCookie;
+            var cookie = playerFlashlight.lightCookie;
 
             flashlight.cookie = cookie;
             // A null cookie gets a fixed size of 10.
@@ -468,7 +468,7 @@ namespace SYSALIN.Client.Player
 
             if (projectionMaterialCopy == null)
             {
-                Material gameCoreMat = projectionCosmeticData.projectionMaterial;
+                Material gameCoreMat = projectionCosmeticData.ProjectionMaterial;
                 if(gameCoreMat == null)
                     return;
                 projectionMaterialCopy = Instantiate(gameCoreMat);
@@ -483,7 +483,7 @@ namespace SYSALIN.Client.Player
             // material's shader, so toggling back and forth is reversible.
             if (isMaskedStencil)
                 mat.shader = projectionCosmeticData.replacementProjectionShader;
-            else mat.shader = projectionCosmeticData.projectionMaterial.shader;
+            else mat.shader = projectionCosmeticData.ProjectionMaterial.shader;
 
             _materials = meshRenderer.materials;
             if (_materials != null && _materials.Length > 0)
