@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using SYSALIN;
 using SYSALIN.Space;
+using SYSALIN.Utils;
 using Code.Utilities;
 using ResourceAssets;
 using UnityEngine;
@@ -90,7 +91,7 @@ namespace Gameplay.NPC.AI
 
             var group = SpaceObjectPoolManager.Instance.GetPooledPrefabForAssetId(unitsToSpawn.groupId);
             
-            var randomSpawnPosition = spawnPositions.RandomRef();
+            var randomSpawnPosition = spawnPositions.GetRandomElement();
 
             var spot = group.GetInstanceSpawn(randomSpawnPosition, Quaternion.identity);
 
@@ -132,7 +133,7 @@ namespace Gameplay.NPC.AI
                     // to the matching spawn position.
                     if(instantiationData.TryGetValue(1, out var dataVoidJump))
                     {
-                        var commandVoidJump = new CommandVoidJump(ai.world.GameSessionSector);
+                        var commandVoidJump = new CommandVoidJump(ai.orbitObject.world);
                 
                         var dataVoidJumpCasted = dataVoidJump as DataVoidJump;
 
@@ -153,7 +154,7 @@ namespace Gameplay.NPC.AI
                     {
                         var jumpPosition = spawnPositions[i];
                 
-                        var voidJumpCommand = new CommandVoidJump(ai.world.GameSessionSector, jumpPosition, SummonedUnitsJumpStartsChargedUp);
+                        var voidJumpCommand = new CommandVoidJump(ai.orbitObject.world, jumpPosition, SummonedUnitsJumpStartsChargedUp);
                 
                         aiSpawn.behaviour.ExecuteCommand(voidJumpCommand);
                     }
