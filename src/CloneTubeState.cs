@@ -6,7 +6,7 @@ using UnityEngine;
 /// Base for clone tube states; OnEnter must run first so CloneTube is set before the other members
 /// use it.
 /// </summary>
-public abstract class CloneTubeState
+public abstract partial class CloneTubeState
 {
     public CloneTube CloneTube;
     

@@ -48,7 +48,7 @@ namespace SYSALIN.Game.Scenarios.Conditions
         {
             if (UseLocalPlayer)
             {
-                var player = SYSALIN.Game.Player.Player.LocalPlayer;
+                var player = SYSALIN.Game.Player.Player.Local;
                 
                 // True only when the local player exists and is alive at activation time.
                 if (player != null && player.IsAlive)
