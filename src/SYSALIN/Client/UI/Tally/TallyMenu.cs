@@ -1,6 +1,7 @@
 using System.Collections;
 using Cinemachine;
 using SYSALIN.Game;
+using SYSALIN.Client.Player;
 using Photon.Pun;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -67,9 +68,9 @@ namespace SYSALIN.Client.UI.Tally
 				PlayerCharacterAnimators[i].gameObject.SetActive(true);
 				i++; // increase the counter for the next element. 
 			}
-			local.SoftUpdateProfile();
+			local.LoadPlayerCosmetics();
 
-			if (results.IsVictory)
+			if (results.Win)
 			{
 				PlayerCharacterAnimators[0].SetTrigger(winTriggerId);
 			}
