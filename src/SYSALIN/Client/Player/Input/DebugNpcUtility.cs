@@ -22,7 +22,7 @@ namespace SYSALIN.Client.Player.Input
                         .Select(near => (near.Item1 as OrbitObject, near.Item2))
                         .Where(near => near.Item1)
                         .SelectMany(near => near.Item1.SpaceCrafts, (tuple, craft) => (craft, tuple.Item2)), (ship, entry) => new { craft = entry.craft, entry })
-                    .Where(row => row.craft.Name.Value.Contains(name, StringComparison.OrdinalIgnoreCase))
+                    .Where(row => row.craft.Name.Contains(name, StringComparison.OrdinalIgnoreCase))
                     .ForEach(row =>
                     {
                         // PacifyShip runs before the pilot check, so a matching craft goes still
