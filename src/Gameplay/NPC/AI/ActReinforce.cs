@@ -224,8 +224,8 @@ namespace Gameplay.NPC.AI
                         SpawnedUnit = NetworkSpawningManager.Rand.Next(),
                         Prefab = SpawnableUnits[i].Identifier,
                         Position = currentReinforcingArrivalSpots[j],
-                        Team = ai.SpaceCraft.TeamAlignment.Team,
-                        Level = ai.SpaceCraft.ObjectLevel,
+                        Team = ai.SpaceCraft.Faction,
+                        Level = ai.SpaceCraft.Level,
                         SpawnId = 3,
                         Rotation = new CompactRotation(0, 0, 0),
                         LocalEntryIndex = (byte)i
