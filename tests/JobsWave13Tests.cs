@@ -3,18 +3,18 @@ using System.Collections.Generic;
 using System.Linq;
 using Gameplay.Quests;
 using PELRENIX.DothCore.Assets;
-using Photon.Pun;
 using Gameplay.Hub;
-using SYSALIN.Game.Scenarios;
+using Photon.Pun;
 using ResourceAssets;
+using SYSALIN.Game.Scenarios;
 using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs whose files came in with wave 13: applying the screen settings (ui-code-client-root job 11) the
-/// survivor quest's generation (gameplay job 25) the quest manager's objective and failure
-/// messages (gameplay job 26) the hub's quest selection (gameplay job 27) and
-/// projectile damage batched to the host (ui-code-client-root job 47).
+/// Jobs whose files came in with wave 13: applying the screen settings (ui-code-client-root job 11),
+/// the survivor quest's generation (gameplay job 25), the quest manager's objective and failure
+/// messages (gameplay job 26), the hub's quest selection (gameplay job 27) and projectile damage
+/// batched to the host (ui-code-client-root job 47).
 /// </summary>
 [Collection("Engine")]
 public class JobsWave13Tests
@@ -118,7 +118,7 @@ public class JobsWave13Tests
         managerObject.AddComponent<PhotonView>();
         var manager = managerObject.AddComponent<QuestManager>();
         Quest failed = null;
-        System.Action<Quest> onFailed = q => failed = q;
+        Action<Quest> onFailed = q => failed = q;
         QuestManager.OnQuestFailed += onFailed;
         try
         {
@@ -167,8 +167,6 @@ public class JobsWave13Tests
         var character = new GameObject("PlayerCharacter");
         var health = character.AddComponent<CustomCharacterHealth>();
         health.CharacterAttribute = new Opsive.UltimateCharacterController.Traits.Attribute("Health", 100f);
-        health.CharacterAttribute.MaxValue = 100f;
-        health.CharacterAttribute.SetValue(100f);
         var actor = PhotonNetwork.LocalPlayer.ActorNumber;
         PhotonNetwork.LocalPlayer.TagObject = health;
         var distributorObject = new GameObject("ProjectileDamageDistributor");
