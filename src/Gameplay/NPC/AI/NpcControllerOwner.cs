@@ -13,7 +13,7 @@ namespace Gameplay.NPC.AI
     /// hull and stats, the casting timers of its abilities and the ghost its passive cone shows.
     /// Lives on the NPC's object beside its NpcAI; abilities find it through <see cref="Of"/>.
     /// </summary>
-    public class NpcControllerOwner : MonoBehaviour
+    public partial class NpcControllerOwner : MonoBehaviour
     {
         /// <summary>
         /// The object the NPC's hull hangs under; the NPC's own object when none is set.

@@ -35,12 +35,12 @@ namespace SYSALIN.Ship.Status
             
             // The direction runs from the sector center to the owner ship, so the ship stays on
             // its side of the center.
-            Vector3 dir = (shipStatus.OwnerShip.transform.position - shipStatus.OwnerShip.movementWarpSystem.sector.SectorCenter).normalized;
+            Vector3 dir = (shipStatus.OwnerShip.transform.position - shipStatus.OwnerShip.Sector.SectorCenter).normalized;
             
             // We can just move towards the direction regardless
             // as now we don't care about over correction
             // because the ship rotation will forcibly correct it
-            shipStatus.OwnerShip.transform.position = shipStatus.OwnerShip.movementWarpSystem.sector.SectorCenter + dir * jump.Jump.jumpSequenceDistanceThreshold;
+            shipStatus.OwnerShip.transform.position = shipStatus.OwnerShip.Sector.SectorCenter + dir * jump.Jump.jumpSequenceDistanceThreshold;
             // The ship faces the jump destination pushed out along the same direction by the
             // breakthrough threshold.
             shipStatus.OwnerShip.transform.LookAt(jump.Jump.jumpDestination + 
