@@ -14,17 +14,17 @@ namespace SYSALIN.Cloud
 		/// </summary>
 		public static void WriteProfile(PlayerProfile p)
 		{
-			WritePlayerProfileData(p);
-			WritePlayerLoadout(p);
-			// Writes the ActiveID of the player loadout to the key read back as the active perk
+			WritePlayerProfileData(p.Profile);
+			WritePlayerLoadout(p.PlayerLoadout);
+			// Writes the active perk loadout index to the key read back as the active perk
 			// loadout index.
-			WriteActivePerkLoadout(p.Loadout.ActiveID);
+			WriteActivePerkLoadout(p.Perks.ActiveLoudoutIndex);
 			WriteShipLoadouts(p.ShipLoadouts);
-			WritePlayerItemCollection(p.Inventory, CollectionPlayfabNames.Consumable);
+			WritePlayerItemCollection(p.UnlockedItems, CollectionPlayfabNames.Consumable);
 			WritePlayerAchievementsProgress(p.Achievements);
 			WritePlayerClaimedAchievements(p.Achievements);
 			WritePlayerTrackedMetrics(p.Metrics);
-			WriteMetaquestCompletionTimes(p.MetaquestData);
+			WriteMetaquestCompletionTimes(p.Metaquests);
 		}
 
 		public static void WritePlayerProfileData(IPlayerProfileData profile)

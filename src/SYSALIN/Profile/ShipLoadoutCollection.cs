@@ -7,7 +7,7 @@ using UnityEngine;
 
 namespace SYSALIN.Profile
 {
-	public interface IShipLoadoutController
+	public partial interface IShipLoadoutController
 	{
 		/// <summary>
 		/// Read-only; change loadouts through CreateNewLoadout and RemoveLoadout.
@@ -53,7 +53,7 @@ namespace SYSALIN.Profile
 	/// <summary>
 	/// Carryables and weapons are exposed as separate read-only lists.
 	/// </summary>
-	public interface IShipLoadoutProfile : IResourceAssetCollection
+	public partial interface IShipLoadoutProfile : IResourceAssetCollection
 	{
 		IReadOnlyList<CarryableObject> CarryableLoadout { get; }
 		IReadOnlyList<CompositeWeaponData> WeaponLoadout { get; }
