@@ -11,7 +11,7 @@ namespace PlayFab
     /// The client API. Each call checks its own input and the sign-in, changes the local account,
     /// and queues its callback for the next engine frame, as the real SDK answers later.
     /// </summary>
-    public static class PlayFabClientAPI
+    public static partial class PlayFabClientAPI
     {
         public static bool IsClientLoggedIn()
         {

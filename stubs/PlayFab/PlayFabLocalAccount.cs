@@ -12,7 +12,7 @@ namespace PlayFab
     /// user data), the signed-in one, the objects stored on entities and the telemetry events written. Tests may read it and
     /// Reset it; nothing in src or the example does.
     /// </summary>
-    public static class PlayFabLocalAccount
+    public static partial class PlayFabLocalAccount
     {
         /// <summary>
         /// One local player account.
@@ -79,6 +79,7 @@ namespace PlayFab
                 ObjectsByEntity.Clear();
                 ProfileVersions.Clear();
                 WrittenEvents.Clear();
+                TitleData.Clear();
                 Current = null;
             }
             PlayFabCallbackRunner.DropPending();

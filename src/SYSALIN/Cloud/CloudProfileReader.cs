@@ -202,7 +202,7 @@ namespace SYSALIN.Cloud
 			return loadouts;
 		}
 
-		public static async Task<ShipLoadoutController> LoadShipLoadouts()
+		public static async Task<PlayerShipLoadoutData> LoadShipLoadouts()
 		{
 			var shipLoadouts = new List<ShipLoadoutProfile>();
 			
@@ -219,7 +219,7 @@ namespace SYSALIN.Cloud
 					shipLoadouts.Add(loadoutProfile);
 				}
 			
-			var shipLoadoutController = new ShipLoadoutController(shipLoadouts);
+			var shipLoadoutController = new PlayerShipLoadoutData(shipLoadouts);
 			return shipLoadoutController;
 		}
 	}

@@ -9,7 +9,7 @@ using UnityEngine;
 /// Turns the PlayFab user-data calls into awaitable reads and fire-and-forget writes for the
 /// cloud profile. Values are stored as text: strings as they are, anything else as JSON.
 /// </summary>
-public static class PlayFabResultHandler
+public static partial class PlayFabResultHandler
 {
     /// <summary>
     /// Completes with the stored value of the key, or the type's default when the key holds

@@ -11,7 +11,7 @@ namespace SYSALIN.Profile
     /// dictionaries must be assigned before use, since every method reads them without a null
     /// check.
     /// </summary>
-    public class CategorisedItemCollection : ICategorisedCollection, IResourceAssetCollection
+    public partial class CategorisedItemCollection : ICategorisedCollection, IResourceAssetCollection
     {
         public Dictionary<IResourceAssetContainer, List<GUIDUnion>> persistentItemCollection;
         public Dictionary<IResourceAssetContainer, List<GUIDUnion>> sessionItemCollection;

@@ -78,7 +78,7 @@ namespace SYSALIN.Profile
 
     }
 
-    public class PlayerBlockListData : IPlayerBlockListData
+    public partial class PlayerBlockListData : IPlayerBlockListData
     {
         /// <summary>
         /// Keyed by PlayFab id only, so one player cannot have entries on two platforms at once.

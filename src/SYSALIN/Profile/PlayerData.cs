@@ -9,7 +9,7 @@ namespace SYSALIN.Profile
     /// The player profile; the public fields are exposed through IPlayerProfile by the explicit
     /// members below.
     /// </summary>
-    public class PlayerData : IPlayerProfile
+    public partial class PlayerData : IPlayerProfile
     {
         #region Explicit Interface Implementations
         ICategorisedCollection IPlayerProfile.UnlockedItems => UnlockedItems;

@@ -13,7 +13,7 @@ namespace SYSALIN.Profile
     /// The equipped items: one item per single-slot container and a slot list per multi-slot
     /// container.
     /// </summary>
-    public class PlayerLoadoutData : IPlayerLoadoutData, IResourceAssetCollection
+    public partial class PlayerLoadoutData : IPlayerLoadoutData, IResourceAssetCollection
     {
         public readonly Dictionary<IUnlockableDataContainer, IPresentableResourceAsset> loadout = new();
 

@@ -8,7 +8,7 @@ using System.Runtime.CompilerServices;
 
 namespace SYSALIN.Profile
 {
-    public class PlayerMetaquestData : IPlayerMetaquestData
+    public partial class PlayerMetaquestData : IPlayerMetaquestData
     {
         /// <summary>
         /// Unix seconds of each quest's last completion.

@@ -7,7 +7,7 @@ namespace SYSALIN.Profile
     /// <summary>
     /// Reward counts keyed by GUID; an entry exists only while its count is nonzero.
     /// </summary>
-    public class PlayerRewardsCollection : IPlayerRewardsCollection
+    public partial class PlayerRewardsCollection : IPlayerRewardsCollection
     {
         public CollectionEvents Events => events;
         public CollectionEvents events = new CollectionEvents();

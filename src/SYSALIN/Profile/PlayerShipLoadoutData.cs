@@ -8,7 +8,7 @@ namespace SYSALIN.Profile
 	/// The player's saved ship loadouts, and the save format version they are written in.
 	/// </summary>
 	[Serializable]
-	public class PlayerShipLoadoutData : IShipLoadoutController
+	public partial class PlayerShipLoadoutData : IShipLoadoutController
 	{
 		[SerializeField] public string version;
 		[SerializeField] public List<ShipLoadoutProfile> loadoutProfiles = new List<ShipLoadoutProfile>();

@@ -16,11 +16,13 @@ namespace SYSALIN.Profile
         }
 
         /// <summary>
-        /// The items of the loadout.
+        /// The ids of the loadout's cosmetic slots, in the order PlayerLoadoutData.Get gives them
+        /// and its text constructor reads them back.
         /// </summary>
         public static string ToJson(this IPlayerLoadoutData loadout)
         {
-            return JsonConvert.SerializeObject(loadout != null ? loadout.GetItems() : new List<GUIDUnion>());
+            var data = loadout?.LoadoutData;
+            return JsonConvert.SerializeObject(data != null ? data.Get() : new List<GUIDUnion>());
         }
 
         /// <summary>
