@@ -7,7 +7,7 @@ namespace ResourceAssets
     /// One entry of a container: the asset and the id it is listed under.
     /// </summary>
     [Serializable]
-    public class ResourceAssetDef<T> : ResourceAssetContainerEntry where T : UnityEngine.Object
+    public partial class ResourceAssetDef<T> : ResourceAssetContainerEntry where T : UnityEngine.Object
     {
         [SerializeField] public GUIDUnion assetGuid;
         [SerializeField] public T resource;

@@ -7,7 +7,7 @@ using ResourceAssets;
 using GUILayout = UnityEngine.GUILayout;
 
 namespace SYSALIN {
-public class DebugConstructModule : IDebug
+public partial class DebugConstructModule : IDebug
 {
 	#region Public Properties
 	public string MenuName => "Construct Module";
@@ -25,7 +25,7 @@ public class DebugConstructModule : IDebug
 	/// Wraps one asset definition as a button that calls its construct action with the asset's
 	/// GUID.
 	/// </summary>
-	public class Constructable<TDef> : IConstructable where TDef : IPresentableResourceAsset
+	public partial class Constructable<TDef> : IConstructable where TDef : IPresentableResourceAsset
 	{
 		public readonly string name;
 		public readonly GUIDUnion guid;
@@ -101,7 +101,7 @@ public class DebugConstructModule : IDebug
 
 		var allCarryables = ResourceAssetRegistry
 			.AllDefs<CarryableDef>()
-			.Filter(x => !x.AssetGUID.Equals(default) && x.name.Contains("QA"))
+			.Where(x => !x.AssetGUID.Equals(default) && x.name.Contains("QA"))
 			.ToArray();
 		
 		PopulateFrom(allCarryables, EquipableManager.ConstructCarryable);
