@@ -8,7 +8,7 @@ namespace SYSALIN.Galaxy.Orbits
     /// Groups the grading, prefabs and volume profiles for one environment.
     /// </summary>
     [CreateAssetMenu(fileName = "EnvironmentTheme", menuName = "ScriptableObjects/EnvironmentTheme")]
-    public class EnvironmentTheme : ScriptableObject
+    public partial class EnvironmentTheme : ScriptableObject
     {
         /// <summary>
         /// FormerlySerializedAs keeps values saved under the lowercase names. Removing it loses
