@@ -4,7 +4,7 @@ using UnityEngine.Serialization;
 namespace SYSALIN.Graphics
 {
     [ExecuteInEditMode]
-    public class MeshBend : MonoBehaviour
+    public partial class MeshBend : MonoBehaviour
     {
         /*##################################################################*/
         /*############### VFX BENDING CONTROLLER SCRIPT v1.2 ###############*/

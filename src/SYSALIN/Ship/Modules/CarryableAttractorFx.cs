@@ -273,12 +273,12 @@ namespace SYSALIN.Ship.Modules
         public void DoPullTicking()
         {
             var ticksToProcess = new List<CarryableAttractorLink>();
-                ticksToProcess.AddRange(gravityScoopModule._attractorLinks);
+                ticksToProcess.AddRange(gravityScoopModule.AttractorLinks);
 
                 var numToProcess = Mathf.Clamp(ticksToProcess.Count / 3, 1, ticksToProcess.Count);
                 for (int i = 0; i < numToProcess && i < ticksToProcess.Count; i++)
                 {
-                    if (ticksToProcess[i])
+                    if (ticksToProcess[i] != null)
                     {
                         ticksToProcess[i].attractingPartFx.Pop();
                     }
