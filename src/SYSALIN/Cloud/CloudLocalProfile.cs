@@ -3,7 +3,7 @@ using System.Runtime.CompilerServices;
 using Debug = UnityEngine.Debug;
 
 namespace SYSALIN.Cloud {
-	public class CloudLocalProfile : PlayerProfile {
+	public partial class CloudLocalProfile : PlayerProfile {
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public CloudLocalProfile() { }
 		
