@@ -3,7 +3,7 @@ using System.Threading.Tasks;
 /// <summary>
 /// Navigation between the menu screens registered in MenuScreenManager.
 /// </summary>
-public static class NavigationManager
+public static partial class NavigationManager
 {
     /// <summary>
     /// Shows or hides the target's screen; false when no screen is registered for it, or when it

@@ -8,7 +8,7 @@ using Sirenix.Serialization;
 namespace ResourceAssets
 {
     [System.Serializable]
-    public class MonoBehaviourDef : ResourceAssetDef<MonoBehaviour>, IPresentableResourceAsset, System.IComparable<MonoBehaviourDef>
+    public partial class MonoBehaviourDef : ResourceAssetDef<MonoBehaviour>, IPresentableResourceAsset, System.IComparable<MonoBehaviourDef>
     {
         public readonly bool coy;
         #region IPresentableResourceAsset

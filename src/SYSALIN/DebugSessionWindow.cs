@@ -4,7 +4,9 @@ using Client.Player;
 using ResourceAssets;
 using UnityEngine;
 using UnityEngine.InputSystem;
-using GameObjectManager = SYSALIN.Managers.GameObjectManager;
+using SYSALIN.Game;
+using SYSALIN.GameLoopStateMachine;
+using Logger = SYSALIN.Debug;
 
 namespace SYSALIN
 {

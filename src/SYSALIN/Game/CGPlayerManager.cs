@@ -5,7 +5,7 @@ namespace SYSALIN.Game
     /// <summary>
     /// Maps the game's player numbers to Photon players: a player's number is its actor number.
     /// </summary>
-    public static class CGPlayerManager
+    public static partial class CGPlayerManager
     {
         /// <summary>
         /// The player's number; 0 when there is no player.

@@ -1,0 +1,13 @@
+namespace SYSALIN
+{
+    /// <summary>
+    /// The scene names the debug menus compare the active scene with; the main game scene's name
+    /// is set by whoever loads it.
+    /// </summary>
+    public class SceneService
+    {
+        public static SceneService Get { get; } = new SceneService();
+
+        public string MainGameSceneName { get; set; }
+    }
+}
