@@ -6,6 +6,8 @@ using UnityEngine;
 using System.IO;
 using SYSALIN.Utils;
 using Photon.Pun;
+using SYSALIN.Space;
+using Logger = SYSALIN.Debug;
 
 namespace SYSALIN
 {
