@@ -6,7 +6,7 @@ namespace SYSALIN.Network
     /// The bus that streams clone star objects: it keeps the models registered for streaming and
     /// the ids of the channels that have subscribers, whose values are then streamed.
     /// </summary>
-    public class ModelStreamingManager : AbstractBus
+    public partial class ModelStreamingManager : AbstractBus
     {
         public readonly HashSet<string> activeChannels = new HashSet<string>();
 

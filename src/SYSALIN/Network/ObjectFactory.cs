@@ -162,7 +162,7 @@ namespace SYSALIN.Network
         {
             // Only a GUIDUnion whose Guid is 0 is tagged with the level; any other guid keeps its
             // data as given.
-            if (guid.Guid != 0) return;
+            if (!guid.Equals(GUIDUnion.Empty)) return;
 
             instantiationData ??= new Dictionary<byte, object>();
 

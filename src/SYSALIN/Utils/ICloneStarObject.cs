@@ -5,7 +5,7 @@ namespace SYSALIN.Utils
 	/// <summary>
 	/// Networked object contract with a view ID and an ownership flag.
 	/// </summary>
-	public interface ICloneStarObject : ISelfReferencingResourceAsset
+	public partial interface ICloneStarObject : ISelfReferencingResourceAsset
 	{
 		int ViewID { get; }
 		Photon.Pun.PhotonView photonView { get; }
