@@ -21,8 +21,8 @@ namespace Gameplay.Quests
         public readonly Dictionary<Objective, ResourceAssets.ObjectiveType> ObjectiveTypes = new Dictionary<Objective, ResourceAssets.ObjectiveType>();
 
         /// <summary>
-        /// The objective the quest made under the id; a new one in the quest's current sector,
-        /// added to its objectives, when there is none yet.
+        /// The objective the quest made under the id; a new one in the quest's current sector
+        /// (its staging and its primary sector), added to its objectives, when there is none yet.
         /// </summary>
         public Objective GetOrCreateObjective(string id, ResourceAssets.ObjectiveType type)
         {
@@ -35,7 +35,7 @@ namespace Gameplay.Quests
             objective = new Objective
             {
                 primarySector = sector,
-                ObjectiveSectors = sector != null ? new List<GameSessionSector> { sector } : new List<GameSessionSector>(),
+                ObjectiveSectors = sector != null ? new List<GameSessionSector> { sector, sector } : new List<GameSessionSector>(),
                 Classifiers = new List<Classifier>(),
                 ObjectiveMissions = new List<SYSALIN.Game.Missions.Mission>()
             };

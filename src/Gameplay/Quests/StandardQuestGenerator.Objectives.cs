@@ -15,8 +15,9 @@ namespace Gameplay.Quests
 
         /// <summary>
         /// One objective for each sector, in the order the sectors first appear: it holds the
-        /// sector and the sector's classifiers, and one of the asset's objective definitions drawn
-        /// with the random given (none when the asset has none).
+        /// sector (as its staging and its primary sector, until the session assigns a staging
+        /// sector) and the sector's classifiers, and one of the asset's objective definitions
+        /// drawn with the random given (none when the asset has none).
         /// </summary>
         public static IEnumerable<Objective> CreateStandardQuestObjectives(QuestAsset questAsset, Random random, HashSet<(GameSessionSector, Classifier)> sectorClassifiers)
         {
@@ -36,7 +37,7 @@ namespace Gameplay.Quests
                 {
                     Asset = objectiveData.Count > 0 ? objectiveData[random.Next(objectiveData.Count)] : null,
                     primarySector = sector,
-                    ObjectiveSectors = new List<GameSessionSector> { sector },
+                    ObjectiveSectors = new List<GameSessionSector> { sector, sector },
                     Classifiers = sectorClassifiers.Where(pair => pair.Item1 == sector).Select(pair => pair.Item2).ToList()
                 };
             }
