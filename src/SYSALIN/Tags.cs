@@ -3,7 +3,7 @@ namespace SYSALIN
     /// <summary>
     /// The engine tags that the game's objects carry, for CompareTag.
     /// </summary>
-    public static class Tags
+    public static partial class Tags
     {
         public const string Player = "Player";
 

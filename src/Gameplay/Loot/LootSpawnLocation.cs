@@ -189,7 +189,7 @@ using System.Reflection;
              var solarSystemTag = solarSystem.GetComponentInChildren<SsDynamicWaterSurface>().sourceOnlySolarSystemData.solarSystemDataContainer.Value.scriptableTags.Where(x => x is SolarSystemTagSO);
              var hasSolarSystemTag = SpawnItemIncludeSolarSystemTag && solarSystemTag.Any(x => item.ItemRef.Tags.Contains(x));
              // Passing either the solar-system tag or the desired tags is enough.
-             var itemTagsMatch = hasSolarSystemTag || SYSALIN.Game.Tags.HasDesiredTag(item.ItemRef, SpawnedItemsTags);
+             var itemTagsMatch = hasSolarSystemTag || SYSALIN.Tags.HasDesiredTag(item.ItemRef, SpawnedItemsTags);
        
              if(itemTagsMatch == false)
              {

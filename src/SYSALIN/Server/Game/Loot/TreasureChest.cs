@@ -16,7 +16,7 @@ namespace SYSALIN.Server.Game.Loot
     /// Chest whose open state is a networked bool; every client runs TryOpenChest when the value
     /// changes.
     /// </summary>
-    public class TreasureChest : OrbitObject
+    public partial class TreasureChest : OrbitObject
     {
         [SerializeField]
         public CarryablesSocket chestSocket;
