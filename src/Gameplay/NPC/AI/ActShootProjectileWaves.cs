@@ -12,7 +12,7 @@ namespace Gameplay.NPC.AI
     /// waiting ShotDelay seconds between shots, using the network server clock so peers agree on
     /// timing.
     /// </summary>
-    public class ActShootProjectileWaves : ActAttack
+    public partial class ActShootProjectileWaves : ActAttack
     {
         public List<int>    ShotIndices;
         public float        CooldownBetweenWaves;

@@ -9,7 +9,7 @@ namespace Gameplay.NPC.AI
     {
 
     }
-    public class FITowardsTarget : FlightInstruction
+    public partial class FITowardsTarget : FlightInstruction
     {
         public Vector3 NearTarget;
         public Vector3 FarTarget;

@@ -10,7 +10,7 @@ namespace Gameplay.NPC.AI
     /// deserialization and are rebuilt by UpdateVelocity.
     /// </summary>
     [System.Serializable]
-    public abstract class MovementController : IPunSplitSerialize
+    public abstract partial class MovementController : IPunSplitSerialize
     {
 
         [System.NonSerialized]
