@@ -35,9 +35,9 @@ namespace Gameplay.Power
             // Created after base.Start, so acquisition callbacks before this would hit a null
             // list.
             this._connectedBatteries = new List<PowerResourceContainer>(2);
-            this.onCarryableAcquired += this.OnCarryableAcquired;
-            this.onCarryableRemoved += this.OnCarryableRemoved;
-            this._powerDrain.statChanged.AddListener(this.OnChange);
+            this.OnAcquireCarryable += this.OnCarryableAcquired;
+            this.OnRemoveCarryable += this.OnCarryableRemoved;
+            this._powerDrain.onIsOnStateChanged.AddListener(this.OnChange);
             // Pushes the current state once, since the listener only fires on later changes.
             if (this._powerDrain.IsEnabled)
             {

@@ -41,7 +41,7 @@ namespace SYSALIN.Ship.Object
         }
     }
 
-    public class PowerResourceContainer : ResourceContainer
+    public partial class PowerResourceContainer : ResourceContainer
     {
         /// <summary>
         /// Recharge tick of 0.05 s, twenty calls per second.
