@@ -3,7 +3,7 @@ using Gameplay.Quests;
 /// <summary>
 /// The session being played: its sector, with the quest assigned to it.
 /// </summary>
-public class SessionManager
+public partial class SessionManager
 {
     private static SessionManager _instance;
 

@@ -17,7 +17,7 @@ namespace Gameplay.NPC.AI
     /// Follows jump phases reported by the craft. The action is done only when the phase reaches
     /// Finished.
     /// </summary>
-    public class ActJumpToSector : ActBaseMove
+    public partial class ActJumpToSector : ActBaseMove
     {
         public DataVoidJump voidJumpData;
         public JumpPhase CurrentJumpPhase;

@@ -6,7 +6,7 @@ namespace Gameplay.NPC.AI {
   /// Stops the ship and turns it toward TargetLookRotation, using the jump data to work out the
   /// path.
   /// </summary>
-  public class ActStopAndRotateTowards : ActBaseMove {
+  public partial class ActStopAndRotateTowards : ActBaseMove {
     public DataVoidJump voidJumpData;
     public FIStopAndRotateTo rotateTowardsInstruction;
 

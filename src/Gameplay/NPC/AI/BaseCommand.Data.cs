@@ -19,7 +19,7 @@ namespace Gameplay.NPC.AI
             public OrbitObject endDestination;
             public Vector3? targetPosition;
             public Vector3Int? SectorCoords;
-            public object Task;
+            public ExternalNPCTaskRequest Task;
         }
 
         [System.NonSerialized]

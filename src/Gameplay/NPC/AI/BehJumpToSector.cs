@@ -8,6 +8,7 @@ using SYSALIN.Game.SpaceObjects.Controllers;
 using SYSALIN.Space;
 using SYSALIN.Client;
 using SYSALIN.Game;
+using UI.ObjectiveArrows;
 using UnityEngine;
 using UnityEngine.Serialization;
 using Object = UnityEngine.Object;
@@ -43,7 +44,7 @@ namespace Gameplay.NPC.AI
 
         public int ID => ai.npcShip.ID;
         public bool ShouldExternallyUpdate => ai.CanExternallyUpdate;
-        public OrbitObject OrbitObject => ai.agent;
+        public OrbitObject OrbitObject => ai.OrbitObject;
         public OrbitObject EnemyToAttackEndOfJump => enemyToAttackEndOfJump;
         public JumpToSectorStep ActiveBehaviourStep => activeBehaviourStep;
 
@@ -53,11 +54,11 @@ namespace Gameplay.NPC.AI
         /// destination.
         /// </summary>
         public Vector3 ArrivalPosition => actJumpToSectorAction != null && actJumpToSectorAction.HasReachedDestination ?
-                                                actJumpToSectorAction.destination :
-                                                actJumpToSectorAction.targetSector.RandomSpawnPoint;
+                                                actJumpToSectorAction.ArrivalPosition :
+                                                actJumpToSectorAction.TargetSector.RandomSpawnPoint;
 
-        public GameSessionSector TargetSector => actJumpToSectorAction.targetSector;
-        public DataVoidJump VoidJumpData => OrbitObject as DataVoidJump;
+        public GameSessionSector TargetSector => actJumpToSectorAction.TargetSector;
+        public DataVoidJump VoidJumpData => actJumpToSectorAction?.voidJumpData;
 
         public override void Initialize(NpcAI ai)
         {
@@ -122,10 +123,10 @@ namespace Gameplay.NPC.AI
             switch (activeBehaviourStep)
             {
                 case JumpToSectorStep.Rotation:
-                    ObjectiveArrows.AddSectorArrow(ai.MyAgent, actJumpToSectorAction.targetSector.Location, EArrowPriority.NPCJump);
+                    ObjectiveArrows.AddSectorArrow(ai.MyAgent, actJumpToSectorAction.TargetSector.Location, EArrowPriority.NPCJump);
                     // Rotation feedback is the reciprocal of the step speed modifier.
                     ai.OnClientInteractFeedback(new[]{ 1f / actStopAndRotateTowardsAction.stepModifierJumpSpeed });
-                    actStopAndRotateTowardsAction.RunUpdate();
+                    actStopAndRotateTowardsAction.Tick();
                     if (actStopAndRotateTowardsAction.IsCompleted())
                     {
                         // A position that fails the viability check aborts the jump instead of
@@ -143,10 +144,10 @@ namespace Gameplay.NPC.AI
                     npcShip.Mover.ConstraintVelocity = null;
                     float jumpCharge = actJumpToSectorAction.JoinedVoidJump.ChargePercent;
                     ai.OnClientInteractFeedback(new[] { jumpCharge });
-                    actJumpToSectorAction.RunUpdate();
+                    actJumpToSectorAction.Tick();
                     break;
                 case JumpToSectorStep.Jumping:
-                    actJumpToSectorAction.RunUpdate();
+                    actJumpToSectorAction.Tick();
                     break;
             }
         }
@@ -187,7 +188,7 @@ namespace Gameplay.NPC.AI
             if (command.data.SectorCoords == null)
                 return false;
 
-            actJumpToSectorAction.FirstSector = ai.npcShip.GetCurrentSector();
+            actJumpToSectorAction.OriginSector = ai.npcShip.GetCurrentSector();
             actJumpToSectorAction.JoinedVoidJump = ai.npcShip.CurrentVoidJump;
 
             GameVoid GetGameVoid() => CGPlayer.SessionManager.GetGameVoidFromCoordinates(
@@ -203,7 +204,7 @@ namespace Gameplay.NPC.AI
                 destinationSector = GetGameVoid().PreviousVerticallyAlignedSector;
             else
                 return false;
-            actJumpToSectorAction.targetSector = destinationSector;
+            actJumpToSectorAction.TargetSector = destinationSector;
 
             ai.DestinationSectorLayoutData = destinationSector;
             npcShip.AnchoredObjectTrajectory.UseNonNormalizedTime = true;
@@ -266,11 +267,11 @@ namespace Gameplay.NPC.AI
         
         public void JumpToActiveSector_DEBUG()
         {
-            NpcShipController npcShipController = ai.npcShip;
+            NpcShip npcShipController = ai.npcShip;
             
             DataVoidJump dataVoidJump;
             
-            if (actJumpToSectorAction.FirstSector != CGPlayer.SessionManager.activeSector)
+            if (actJumpToSectorAction.OriginSector != CGPlayer.SessionManager.activeSector)
             {
                 dataVoidJump = CGPlayer.SessionManager.EnemyVoidJumpDictionary.First(voidJump => voidJump.Key.VoidJumpType != EVoidJumpType.Return).Key;
             }
@@ -298,7 +299,7 @@ namespace Gameplay.NPC.AI
 
         public void JumpToOffworldSector_DEBUG()
         {
-            NpcShipController npcShipController = ai.npcShip;
+            NpcShip npcShipController = ai.npcShip;
             
             DataVoidJump dataVoidJump;
             

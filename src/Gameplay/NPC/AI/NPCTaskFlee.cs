@@ -5,8 +5,13 @@ namespace Gameplay.NPC.AI
     /// flees, so a group of fleeing NPCs spreads out.
     /// </summary>
     [System.Serializable]
-    public class NPCTaskFlee
+    public class NPCTaskFlee : ExternalNPCTaskRequest
     {
         public float distanceToFleeJitter;
+
+        public NPCTaskFlee()
+        {
+            type = TaskType.Flee;
+        }
     }
 }

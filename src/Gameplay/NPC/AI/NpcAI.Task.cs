@@ -7,6 +7,6 @@ namespace Gameplay.NPC.AI
         /// it has none.
         /// </summary>
         [System.NonSerialized]
-        public object Task;
+        public ExternalNPCTaskRequest Task;
     }
 }

@@ -188,7 +188,19 @@ namespace Gameplay.NPC.AI
                     return;
                 }
             }
-            ActiveBehaviour.Tick();
+            // A behaviour updated from outside (the jump) runs through RunUpdate while the AI may
+            // drive it; its own Tick is not meant to be called.
+            if (ActiveBehaviour is IExternallyUpdateable external)
+            {
+                if (external.ShouldExternallyUpdate)
+                {
+                    external.RunUpdate();
+                }
+            }
+            else
+            {
+                ActiveBehaviour.Tick();
+            }
             if (ActiveBehaviour != DefaultBehaviour && ActiveBehaviour.IsCompleted())
             {
                 CurrentCommand = null;
@@ -258,7 +270,11 @@ namespace Gameplay.NPC.AI
             {
                 SwitchBehaviour(next);
             }
-            next?.ReadData(stream, info);
+            if (next != null)
+            {
+                next.ReadData(stream, info);
+                next.lastReceivedServerTime = System.Math.Max(next.lastReceivedServerTime, info.SentServerTime);
+            }
         }
 
         public void OnPhotonSerializeView(PhotonStream stream, PhotonMessageInfo info)

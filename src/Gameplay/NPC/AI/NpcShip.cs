@@ -6,7 +6,7 @@ namespace Gameplay.NPC.AI
     /// The ship an NPC flies, as its behaviours see it: the AI that drives it and the bridge to
     /// its castable modules.
     /// </summary>
-    public class NpcShip : MonoBehaviour
+    public partial class NpcShip : MonoBehaviour
     {
         public NpcAI npcAI;
 

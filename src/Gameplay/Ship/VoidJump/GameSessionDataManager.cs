@@ -9,6 +9,11 @@ public static class GameSessionDataManager
     public class SessionData
     {
         public GameSessionSectorRoute Route = new GameSessionSectorRoute();
+
+        /// <summary>
+        /// Where the session stands in the grid of sectors.
+        /// </summary>
+        public UnityEngine.Vector3Int CurrentSessionCoordinates;
     }
 
     public static SessionData ActiveSession { get; set; } = new SessionData();
