@@ -44,7 +44,22 @@ namespace SYSALIN.Space
             return candidate != null && (_owner.sourceSpacecraft == candidate || _owner.spatialParent == candidate);
         }
 
-        public Vector3 Position => ObjectPosition;
+        public Vector3 Position
+        {
+            get => ObjectPosition;
+            set => SetPosition(value);
+        }
+
+        /// <summary>
+        /// The transform the motion moves.
+        /// </summary>
+        public Transform transform => _owner.transform;
+
+        /// <summary>
+        /// The object's own scale in the simulation, which its transform goes back to after an
+        /// effect (a jump) changed it; 1 unless set.
+        /// </summary>
+        public float Scale = 1f;
 
         public Vector3 Velocity
         {

@@ -143,12 +143,12 @@ namespace Gameplay.NPC.AI
             spaceCraft.VoidJumpController.RemoveDestination();
             spaceCraft.Physics.Position = spaceCraft.JumpOrigin;
             spaceCraft.JumpController.IntendedDestination =
-                spaceCraft.JumpController.IntendedDestination.SetSector(spaceCraft.CurrentSector.SectorId);
+                spaceCraft.JumpController.IntendedDestination.SetSector(spaceCraft.Sector.ID);
             // The transform scale is restored to the physics scale.
             spaceCraft.Physics.transform.localScale = Vector3.one * spaceCraft.Physics.Scale;
-            spaceCraft.Movement.MoveSpeed = 0.1f;
+            spaceCraft.Movement.moveSpeed = 0.1f;
             // The view's scale is set from the move speed just assigned, so it becomes 0.1.
-            View.transform.localScale = Vector3.one * spaceCraft.Movement.MoveSpeed;
+            View.transform.localScale = Vector3.one * spaceCraft.Movement.moveSpeed;
             spaceCraft.ImpulseJumping.ChangeState(ImpulseJumping.StateType.Idle);
         }
 
