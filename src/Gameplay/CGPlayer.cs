@@ -1,10 +1,14 @@
 namespace Gameplay
 {
     /// <summary>
-    /// The local player's way to the session it plays.
+    /// The local player's role in the session: a spectator watches and builds nothing.
     /// </summary>
-    public static class CGPlayer
+    public class CGPlayer
     {
+        public static CGPlayer Local { get; set; } = new CGPlayer();
+
+        public bool IsSpectator { get; set; }
+
         /// <summary>
         /// The session being played.
         /// </summary>
