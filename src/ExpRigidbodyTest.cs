@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
+using Knife.HDRPOutline.Core;
+using Opsive.UltimateCharacterController.Items;
 using SYSALIN.Game.Player;
+using SYSALIN.Space;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using SceneManager = UnityEngine.SceneManagement.SceneManager;
@@ -83,7 +86,7 @@ public class ExpRigidbodyTest : MonoBehaviour
             
             // Gameplay and rendering components are removed from each item copy, then every
             // remaining MonoBehaviour, so the copies keep only their transforms and physics parts.
-            Destroy(mesh.GetComponent<Outline>());
+            Destroy(mesh.GetComponent<OutlineObject>());
             Destroy(mesh.GetComponent<Renderer>());
             Destroy(mesh.GetComponent<InventoryItem>());
             Destroy(mesh.GetComponent<ObjectEffects>());

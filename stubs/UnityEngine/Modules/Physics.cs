@@ -151,6 +151,11 @@ namespace UnityEngine
 
         public void MovePosition(Vector3 p) => position = p;
         public void MoveRotation(Quaternion r) => rotation = r;
+        public void Move(Vector3 p, Quaternion r)
+        {
+            position = p;
+            rotation = r;
+        }
 
         private Vector3 VelocityChange(Vector3 force, ForceMode mode)
         {

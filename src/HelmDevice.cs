@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// A device on a ship's helm.
+/// </summary>
+public class HelmDevice : MonoBehaviour
+{
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// A door part of an item.
+/// </summary>
+public class ItemDoor : MonoBehaviour
+{
+}
