@@ -17,7 +17,7 @@ using SYSALIN.Ship.Modules;
 /// Keeps a character seated in a TakeoverChair, routes in-space input to the item user while
 /// seated, and stops itself when the chair, user or grid position goes away.
 /// </summary>
-public class SittingInChair : Ability, IRequiresActivationSource, ISyncAbility, IInputActionMapRequest, IExtendedStartSyncAbility
+public partial class SittingInChair : Ability, IRequiresActivationSource, ISyncAbility, IInputActionMapRequest, IExtendedStartSyncAbility
 {
   public TakeoverChair chair = null;
   public Player player;
@@ -46,6 +46,7 @@ public class SittingInChair : Ability, IRequiresActivationSource, ISyncAbility, 
 
   public override void OnDestroy()
   {
+    OnDestroyed.Publish();
     // A leave press that was started but never handled is handled here before teardown.
     if (leaveActionStarted)
     {
