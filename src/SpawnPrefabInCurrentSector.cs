@@ -42,21 +42,21 @@ public class SpawnPrefabInCurrentSector : AbstractScenarioClassifierAction
             var session = GameSession.Instance;
             var newObjectSector = session.ActiveSector;
             
-            var newObjectPos = newObjectSector.transform.position;
-            if(PositionInSector != PositioningConfig.Default)
+            var newObjectPos = newObjectSector.GetMainRoot().position;
+            if(!PositionInSector.Equals(default(PositioningConfig)))
             {
-                (newObjectPos, _) = PositioningConfig.FindPosition(PositionInSector, context, newObjectSector, EncounterMonitor.Instance.RngCoordinator.spawning);
+                PositionInSector.GetObjectPosition(newObjectSector, context?.RelevantObject as OrbitObject, out newObjectPos, out _);
 
                 if (!newObjectPos.IsCalculated())
                     return;
             }
             
-            var spawnRot = RotationConfig.SpawnRotation(context, EncounterMonitor.Instance.RngCoordinator.spawning) ?? Unity.Mathematics.quaternion.identity;
+            var spawnRot = RotationConfig.orientationMode.GetRotation(context, newObjectPos, RotationConfig.orientationOffset, RotationConfig.orientationJitter, newObjectSector, RotationConfig.orientationObjectRequired);
             
-            var goal = PhotonNetwork.Instantiate(prefabToSpawn, 0u, newObjectPos, spawnRot, out var _);
+            var goal = prefabToSpawn.SpawnPhotonObject(newObjectPos, spawnRot, newObjectSector);
 
             EncounterManager.Instance.photonView.RPC(nameof(EncounterManager.AddToNewGoals),
-                                                        RpcTarget.AllBuffered, goal.photonView.ViewID);
+                                                        RpcTarget.AllBuffered, goal.GetComponent<PhotonView>().ViewID);
         }
     }
 }
