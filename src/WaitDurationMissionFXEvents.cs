@@ -1,3 +1,4 @@
+using System.Linq;
 using SYSALIN.Game.Missions;
 using FMODUnity;
 using UnityEngine;
@@ -15,7 +16,7 @@ public class WaitDurationMissionFXEvents : MissionFXEvents
     public override void OnMissionStarted(Mission mission)
     {
         // The cast throws if the matched mission is not a WaitDuration.
-        observedMission = (WaitDuration)mission;
+        observedMission = mission.BehaviourStates?.Select(state => state.Behaviour).OfType<WaitDuration>().FirstOrDefault();
     }
 
     public override void OnMissionEnded(Mission mission)
@@ -35,10 +36,10 @@ public class WaitDurationMissionFXEvents : MissionFXEvents
         {
             if (observedMission != null && observedMission.Data != null)
             {
-                if (observedMission.RemainingTime() <= EarlyWarningToMissionEnd)
+                if (observedMission.fTimer <= EarlyWarningToMissionEnd)
                 {
                     earlyWarningGiven = true;
-                    OnEarlyWarningToMissionEnd.Invoke(observedMission.RemainingTime()); 
+                    OnEarlyWarningToMissionEnd.Invoke(observedMission.fTimer); 
                 }
             }
         }
