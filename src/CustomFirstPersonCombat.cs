@@ -55,7 +55,7 @@ public class CustomFirstPersonCombat : Opsive.UltimateCharacterController.FirstP
         {
             // Every character-facing property checks simulatedCharacter first, so clearing it
             // through ResetCameraView returns the camera to the base character.
-            return this.simulatedCharacter != null ? this.simulatedCharacter.Transform : base.Transform;
+            return this.simulatedCharacter != null ? this.simulatedCharacter.PhysicsTransform : base.Transform;
         }
     }
 
@@ -63,7 +63,7 @@ public class CustomFirstPersonCombat : Opsive.UltimateCharacterController.FirstP
     {
         get
         {
-            return this.simulatedCharacter != null ? this.simulatedCharacter.SimulationObject : base.GameObject;
+            return this.simulatedCharacter != null ? this.simulatedCharacter.PhysicsTransform.gameObject : base.GameObject;
         }
     }
 
@@ -71,7 +71,7 @@ public class CustomFirstPersonCombat : Opsive.UltimateCharacterController.FirstP
     {
         get
         {
-            return this.simulatedCharacter != null ? this.simulatedCharacter.PhysicsRigidbody : base.CharacterRigidbody;
+            return this.simulatedCharacter != null ? this.simulatedCharacter.CharacterSimulationRigidbody : base.CharacterRigidbody;
         }
     }
 
@@ -89,7 +89,7 @@ public class CustomFirstPersonCombat : Opsive.UltimateCharacterController.FirstP
         {
             // Falls back to base.Transform rather than base.CharacterTransform, so without a
             // simulation this returns the same transform as Transform.
-            return this.simulatedCharacter != null ? this.simulatedCharacter.Transform : base.Transform;
+            return this.simulatedCharacter != null ? this.simulatedCharacter.PhysicsTransform : base.Transform;
         }
     }
 
@@ -143,13 +143,13 @@ public class CustomFirstPersonCombat : Opsive.UltimateCharacterController.FirstP
     /// The motor pivot offset is applied in the simulation's local space, so the anchor follows the
     /// simulation's rotation as well as its position.
     /// </summary>
-    public override Vector3 CharacterAnchorPosition { get { return this.simulatedCharacter != null ? this.simulatedCharacter.Transform.TransformPoint(m_CharacterLocomotion.MotorPivotOffset) : base.CharacterAnchorPosition; } }
+    public override Vector3 CharacterAnchorPosition { get { return this.simulatedCharacter != null ? this.simulatedCharacter.PhysicsTransform.TransformPoint(m_CharacterLocomotion.MotorPivotOffset) : base.CharacterAnchorPosition; } }
 
     public override Quaternion CharacterAnchorRotation
     {
         get
         {
-            return this.simulatedCharacter != null ? this.simulatedCharacter.Transform.rotation : base.CharacterAnchorRotation;
+            return this.simulatedCharacter != null ? this.simulatedCharacter.PhysicsTransform.rotation : base.CharacterAnchorRotation;
         }
     }
 
@@ -158,13 +158,13 @@ public class CustomFirstPersonCombat : Opsive.UltimateCharacterController.FirstP
         get
         {
             
-            return this.simulatedCharacter != null ? this.simulatedCharacter.Transform.rotation : base.CharacterRotation;
+            return this.simulatedCharacter != null ? this.simulatedCharacter.PhysicsTransform.rotation : base.CharacterRotation;
         }
     }
 
     public override Vector3 CharacterPosition { get { 
             
-            return this.simulatedCharacter != null ? this.simulatedCharacter.Transform.TransformPoint(m_CharacterLocomotion.MotorPivotOffset) : base.CharacterPosition; } }
+            return this.simulatedCharacter != null ? this.simulatedCharacter.PhysicsTransform.TransformPoint(m_CharacterLocomotion.MotorPivotOffset) : base.CharacterPosition; } }
 
     public bool LockedRelativeLocalRotation { get => lockedRelativeLocalRotation; set => lockedRelativeLocalRotation = value; }
 

@@ -395,6 +395,41 @@ namespace Opsive.UltimateCharacterController.FirstPersonController.Camera.ViewTy
         protected bool m_TriggerOnTopDownReslease;
         protected bool m_ControllingCamera;
         protected Quaternion detachedCameraRotation = Quaternion.identity;
+        protected Vector3 detachedCameraPosition;
+
+        /// <summary>
+        /// Whether the pitch is taken relative to the moving platform the character stands on.
+        /// </summary>
+        protected bool RotatedPitchOnPlatform { get; set; }
+
+        /// <summary>
+        /// Attaches the camera to the character, remembering the frame it happened in.
+        /// </summary>
+        public virtual void Attach()
+        {
+            m_IsAttached = true;
+            m_IsAttachedFrame = Time.frameCount;
+        }
+
+        public virtual void Detach()
+        {
+            m_IsAttached = false;
+        }
+
+        /// <summary>
+        /// The anchor follows the first person objects, so it is updated while there are some.
+        /// </summary>
+        protected virtual bool ShouldUpdateAnchor()
+        {
+            return m_FirstPersonObjects != null;
+        }
+
+        /// <summary>
+        /// The view's own anchor update; the stand-in has no animation, so it places nothing.
+        /// </summary>
+        protected virtual void TriggerUpdateAnchorInternal(Animator animator)
+        {
+        }
     }
 }
 
