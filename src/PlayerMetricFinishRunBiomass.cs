@@ -1,3 +1,4 @@
+using SYSALIN.Client.Player;
 using SYSALIN.Game;
 using SYSALIN.Space;
 

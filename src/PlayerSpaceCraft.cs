@@ -8,7 +8,7 @@ using SYSALIN.Space.SpaceObjects;
 /// The local player's spacecraft as the metrics see it: the ship the crew controls, and the
 /// notices of modules added to it or taken from it.
 /// </summary>
-public class PlayerSpaceCraft
+public partial class PlayerSpaceCraft
 {
     public static PlayerSpaceCraft Local { get; } = new PlayerSpaceCraft();
 
