@@ -6,7 +6,7 @@ using UnityEngine;
 /// <summary>
 /// The game's tuning values, and the stat collections that take them.
 /// </summary>
-public class Tweaks
+public partial class Tweaks
 {
     public static Tweaks Instance { get; } = new Tweaks();
 
