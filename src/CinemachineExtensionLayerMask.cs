@@ -1,7 +1,7 @@
 using Cinemachine;
 using UnityEngine;
 
-public class CinemachineExtensionLayerMask : CinemachineExtension
+public partial class CinemachineExtensionLayerMask : CinemachineExtension
 {
     [SerializeField]
     private LayerMask _layers;

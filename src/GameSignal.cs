@@ -5,7 +5,7 @@ using System.Collections.Generic;
 /// A list of listeners without arguments; AddListener hands back the subscription, whose Dispose
 /// removes the listener again.
 /// </summary>
-public class GameSignal
+public partial class GameSignal
 {
     private readonly List<Action> listeners = new List<Action>();
 

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 /// A list of listeners taking two arguments; AddListener hands back the subscription, whose
 /// Dispose removes the listener again.
 /// </summary>
-public class GameSignal<T1, T2>
+public partial class GameSignal<T1, T2>
 {
     private readonly List<Action<T1, T2>> listeners = new List<Action<T1, T2>>();
 

@@ -141,11 +141,11 @@ public partial class PlayerShipDeathSequence : MonoBehaviour
     public void DisableShipShields()
     {
         // Nothing to switch off when no shields are registered.
-        if (SYSALIN.Ship.Modules.ShieldModule.Shields == null) return;
+        if (SYSALIN.Ship.Modules.ShieldModuleCell.Shields == null) return;
 
-        for (int i = 0; i < SYSALIN.Ship.Modules.ShieldModule.Shields.Length; i++)
+        for (int i = 0; i < SYSALIN.Ship.Modules.ShieldModuleCell.Shields.Length; i++)
         {
-            SYSALIN.Ship.Modules.ShieldModule.Shields[i].Shield.SetActiveShield(false);
+            SYSALIN.Ship.Modules.ShieldModuleCell.Shields[i].SetActiveShield(false);
         }
     }
 

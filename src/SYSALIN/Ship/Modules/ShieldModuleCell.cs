@@ -3,7 +3,7 @@ namespace SYSALIN.Ship.Modules
     /// <summary>
     /// A module that shields its cluster.
     /// </summary>
-    public class ShieldModuleCell : CellModule
+    public partial class ShieldModuleCell : CellModule
     {
     }
 }
