@@ -26,7 +26,8 @@ public class CentralShipComputerPowerSlider : MonoBehaviour
             isUsage = true;
         }
 
-        listeners.Subscribe(GameEvents.OnPowerStateChange.On(OnPowerStateChange));
+        ShipNetworkAuthorityController.OnPowerStateChange += OnPowerStateChange;
+        listeners.Add(() => ShipNetworkAuthorityController.OnPowerStateChange -= OnPowerStateChange);
     }
 
     public void OnDisable()
