@@ -8,6 +8,15 @@ using Client.Player.Interactions;
 using SYSALIN.Network;
 using SYSALIN.GameLoopStateMachine;
 using SYSALIN.Space;
+using InactiveState = Gameplay.Ship.VoidJump.VoidJumpInactive;
+using JumpExitVectorSet = Gameplay.Ship.VoidJump.VoidJumpExitVectorSet;
+using JumpAlignmentState = Gameplay.Ship.VoidJump.VoidJumpAligning;
+using PanToTravelState = Gameplay.Ship.VoidJump.VoidJumpTravellingStable;
+using SpinningUpState = Gameplay.Ship.VoidJump.VoidJumpSpinningUp;
+using TravellingState = Gameplay.Ship.VoidJump.VoidJumpTravellingUnstable;
+using ApproachingDestinationState = Gameplay.Ship.VoidJump.VoidJumpApproachingDestination;
+using SpinningDownState = Gameplay.Ship.VoidJump.VoidJumpSpinningDown;
+using InterdictionState = Gameplay.Ship.VoidJump.VoidJumpInterdiction;
 
 /// <summary>
 /// Bridges the ship's jump state changes to UnityEvents wired in the inspector. Entry events fire
