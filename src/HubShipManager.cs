@@ -90,11 +90,11 @@ public class HubShipManager : MonoBehaviourPun
     {
         ShipLoadoutDataDef[] allUnlocksSO = ShipDataTable.Instance.Ships;
 
-		ShipLoadoutDataDef sO = allUnlocksSO.FirstOrDefault(o => o.guid == guid);
+		ShipLoadoutDataDef sO = allUnlocksSO.FirstOrDefault(o => o.guid == GUIDUnion.FromArray(guid));
         _currentShipSelected = sO;
-        SelectedShipGuid = guid;
+        SelectedShipGuid = GUIDUnion.FromArray(guid);
 
-        ResourceAssets.Assert.IsNotNull(_currentShipSelected);
+        UnityEngine.Assertions.Assert.IsNotNull(_currentShipSelected);
         shipSelectionChanged?.Invoke(_currentShipSelected);
 
         //Sync VFX and Handling 
@@ -116,10 +116,10 @@ public class HubShipManager : MonoBehaviourPun
 			var sO = allUnlocksSO.FirstOrDefault(o => o.guid == SelectedShipGuid);
 
             //Make sure player has correct ship selected
-			if (PlayerShipManager.Instance.PlayerOwnedShips().Contains(sO))
+			if (PlayerShipManager.Instance.PlayerOwnedShips().Exists(r => sO != null && r.guid == sO.guid))
             {
                 //Refresh the selected ship
-                SelectShip(SelectedShipGuid);
+                SelectShip(SelectedShipGuid.GetAsArray());
             }
             else
             {

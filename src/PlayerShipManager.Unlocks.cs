@@ -17,6 +17,9 @@ public partial class PlayerShipManager
     public void UnlockShip(GUIDUnion shipGuid)
     {
         if (UnlockedShips.Add(shipGuid))
+        {
             OnShipUnlocked?.Invoke(shipGuid);
+            AvailableNewShipUnlocked?.Invoke();
+        }
     }
 }

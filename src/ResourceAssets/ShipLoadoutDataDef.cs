@@ -7,7 +7,7 @@ using SYSALIN.Ship.Object;
 namespace ResourceAssets
 {
     [Serializable]
-    public class ShipLoadoutDataDef : ResourceAssetDef<ShipLoadoutData>, IPresentableResourceAsset, IComparable<ShipLoadoutDataDef>
+    public partial class ShipLoadoutDataDef : ResourceAssetDef<ShipLoadoutData>, IPresentableResourceAsset, IComparable<ShipLoadoutDataDef>
     {
         public ShipLoadoutContextInfo LoadoutContextInfo = new ShipLoadoutContextInfo();
         public ContextInfo ShipContextInfo
