@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// The area allowed for play, with the velocity limits inside it.
 /// </summary>
-public class PlayableArea
+public partial class PlayableArea
 {
     public Vector3 Center;
     /// <summary>

@@ -945,7 +945,7 @@ namespace Opsive.UltimateCharacterController.Character.MovementTypes
     /// How the character's input turns into movement and rotation.
     /// </summary>
     [Serializable]
-    public abstract class MovementType
+    public abstract partial class MovementType
     {
         protected UltimateCharacterLocomotion m_CharacterLocomotion;
         protected Transform m_Transform;
