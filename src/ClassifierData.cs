@@ -5,7 +5,7 @@ using SYSALIN.Space;
 using UnityEngine;
 
 [CreateAssetMenu(menuName = "ScriptableObjects/Quests/Classifier Data", order = 51)]
-public class ClassifierData : ScriptableObject
+public partial class ClassifierData : ScriptableObject
 {
     /// <summary>   The outcome classifier to activate when the specified condition is met. </summary>
     public Classifier classifier;

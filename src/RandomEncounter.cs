@@ -6,7 +6,7 @@ using SYSALIN.Game;
 using SYSALIN.Game.Scenarios;
 
 [CreateAssetMenu(menuName = "ScriptableObjects/Random Encounters/Random Encounter", order = 52)]
-public class RandomEncounter : ScriptableObject
+public partial class RandomEncounter : ScriptableObject
 {
     public List<ClassifierData> ClassifierDataObjs;
 

@@ -12,7 +12,7 @@ namespace SYSALIN.Game.Scenarios.Actions
     /// classifiers are resolved on load.
     /// </summary>
     [Serializable]
-    public class SetClassifierStatus : AbstractScenarioClassifierAction, IDynamicScenarioLogic
+    public partial class SetClassifierStatus : AbstractScenarioClassifierAction, IDynamicScenarioLogic
     {
         public ClassifierData[] ClassifierAssets;
         public ClassifierStatus Status;
