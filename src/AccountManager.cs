@@ -6,7 +6,7 @@ using ResourceAssets;
 /// <summary>
 /// The signed-in account: what its inventory holds.
 /// </summary>
-public class AccountManager
+public partial class AccountManager
 {
     public static AccountManager Instance { get; } = new AccountManager();
 

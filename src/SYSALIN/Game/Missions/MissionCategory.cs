@@ -6,7 +6,7 @@ namespace SYSALIN.Game.Missions
     /// The heading a group of missions is shown under; an objective may put its own text in place
     /// of the heading's and ask the display to refresh.
     /// </summary>
-    public class MissionCategory
+    public partial class MissionCategory
     {
         /// <summary>
         /// The text shown instead of the heading; null while none is set.

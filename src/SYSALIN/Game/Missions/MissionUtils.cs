@@ -12,7 +12,7 @@ using UnityEngine;
 
 namespace SYSALIN.Game.Missions
 {
-    public static class MissionUtils
+    public static partial class MissionUtils
     {
         /// <summary>
         /// True only when the object sits in an active sector and is neither indestructible nor
