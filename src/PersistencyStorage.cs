@@ -14,7 +14,7 @@ using Opsive.Shared.StateSystem;
 /// The saved state of a quest: its asset, its seed and its finished sectors.
 /// </summary>
 [Serializable]
-public class PreservedQuest
+public partial class PreservedQuest
 {
     public GUIDUnion QuestAsset;
     /// <summary>
@@ -45,7 +45,7 @@ public class PreservedQuest
 /// Saved ship state carried between sessions.
 /// </summary>
 [Serializable]
-public class PreservedPlayerShip
+public partial class PreservedPlayerShip
 {
     /// <summary>
     /// Current hull health.

@@ -45,7 +45,7 @@ public class PreservedGameSessionData : ScriptableObject
 
         var modelRequest = new SetObjectsRequest()
         {
-            Entity = new PlayFab.DataModels.EntityKey() { Id = PlayFabAuthService.EntityId, Type = PlayFabAuthService.EntityType },
+            Entity = new PlayFab.DataModels.EntityKey() { Id = PlayFabAuthenticationService.cachedResult?.EntityToken?.Entity?.Id, Type = PlayFabAuthenticationService.cachedResult?.EntityToken?.Entity?.Type },
             Objects = new List<SetObject>() { request.ObjectModel }
         };
 

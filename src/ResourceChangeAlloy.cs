@@ -31,5 +31,11 @@ public enum ResourceChangeAlloy : byte {
     /// <summary>
     /// New reasons take the next free number.
     /// </summary>
-    FABRICATORUPGRADE = 10
+    FABRICATORUPGRADE = 10,
+    RecycleItem = 11,
+    PickupItem = 12,
+    DestroyShipItem = 13,
+    KillEnemy = 14,
+    ItemPurchased = 15,
+    RepairShip = 16
 }

@@ -20,5 +20,7 @@ public enum ResourceChangeBiomass : byte {
     /// <summary>
     /// A biomass-only reason.
     /// </summary>
-    GAMESESSION_SETUP = 7
+    GAMESESSION_SETUP = 7,
+    PickupItem = 8,
+    KillEnemy = 9
 }

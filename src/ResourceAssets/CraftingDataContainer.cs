@@ -65,7 +65,7 @@ namespace ResourceAssets
     /// Every craftable is reported in the Blueprint subcategory regardless of its resource.
     /// </summary>
     [System.Serializable]
-    public class CraftableItemDef : ResourceAssetDef<Object>, ICraftableResourceAsset,
+    public partial class CraftableItemDef : ResourceAssetDef<Object>, ICraftableResourceAsset,
         IPresentableResourceAsset
     {
         [SerializeField] public CraftingRules crafting;

@@ -6,7 +6,7 @@ namespace ResourceAssets
     /// A reference to ShipLoadoutData asset by its id.
     /// </summary>
     [Serializable]
-    public class ShipLoadoutDataRef : ResourceAssetRef<ShipLoadoutDataContainer, ShipLoadoutData, ShipLoadoutDataDef>
+    public partial class ShipLoadoutDataRef : ResourceAssetRef<ShipLoadoutDataContainer, ShipLoadoutData, ShipLoadoutDataDef>
     {
     }
 }

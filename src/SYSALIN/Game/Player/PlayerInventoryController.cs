@@ -4,7 +4,7 @@ namespace SYSALIN.Game.Player
     /// The local player's inventory as the crafting tabs read it, and whether it holds enough of
     /// an item.
     /// </summary>
-    public class PlayerInventoryController
+    public partial class PlayerInventoryController
     {
         public readonly PlayerInventory Inventory;
 

@@ -1,0 +1,7 @@
+/// <summary>
+/// The game's scenes by build index.
+/// </summary>
+public enum Scenes
+{
+    Orbital
+}
