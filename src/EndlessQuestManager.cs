@@ -123,7 +123,7 @@ public class EndlessQuestManager : QuestTypeManager, IPunObservable
         
         if (SceneStreaming_Logic.Instance.GetLoadedSector() != previousData.currentSpaceSector.streamingArea &&
             SceneStreaming_Logic.Instance.GetLoadedSector() == SceneStreaming_Logic.Instance.GetStreamingAreaByIndex(0)  
-            && ToolClasses.Singleton<CameraController>.InstantiatedInScene)
+            && UnityEngine.Object.FindObjectOfType<Opsive.UltimateCharacterController.Camera.CameraController>() != null)
         {
             DecalLodController.ActiveController.ControlLODAroundPlayerShip();
             
