@@ -35,7 +35,7 @@ public class PlatformService : ToolClasses.Singleton<PlatformService>
 		PlatformSession.OnLoggedInStateChanged += LobbyLoggedIn;
 
 		UnityEngine.SceneManagement.SceneManager.activeSceneChanged += OnSceneChanged;
-		GameLoopStateMachine.OnValidStateChanged += OnGameStateChanged;
+		SYSALIN.GameLoopStateMachine.GameStateMachine.Instance.OnStateChanged += OnGameStateChanged;
 	}
 
 	public void OnDestroy()
@@ -50,7 +50,7 @@ public class PlatformService : ToolClasses.Singleton<PlatformService>
 		PlatformSession.OnLoggedInStateChanged -= LobbyLoggedIn;
 
 		UnityEngine.SceneManagement.SceneManager.activeSceneChanged -= OnSceneChanged;
-		GameLoopStateMachine.OnValidStateChanged -= OnGameStateChanged;
+		SYSALIN.GameLoopStateMachine.GameStateMachine.Instance.OnStateChanged -= OnGameStateChanged;
 	}
 
 	/// <summary>
@@ -151,7 +151,7 @@ public class PlatformService : ToolClasses.Singleton<PlatformService>
 		// Scene and state handlers are removed first, so teardown does not write room properties
 		// during the reload.
 		UnityEngine.SceneManagement.SceneManager.activeSceneChanged -= OnSceneChanged;
-		GameLoopStateMachine.OnValidStateChanged -= OnGameStateChanged;
+		SYSALIN.GameLoopStateMachine.GameStateMachine.Instance.OnStateChanged -= OnGameStateChanged;
 
 		Debug.LogError("PhotonService.Instance.LeaveRoom()");
 		Async.Timeout(() =>
@@ -180,7 +180,7 @@ public class PlatformService : ToolClasses.Singleton<PlatformService>
 				ConnectingVisual.Instance.Hide();
 			}
 			
-			QuestManager.Instance._questStarted = false;
+			Gameplay.Quests.QuestManager.Instance._questStarted = false;
 			
 			PhotonService.Instance.pingSummary = "";
 			ClosedRoomWindow.hasOpenedOnce = false;
@@ -204,7 +204,7 @@ public class PlatformService : ToolClasses.Singleton<PlatformService>
 			PhotonService.Instance.SetPlatformPlayerProperties();
 			UserService.ClearLocalCachedUsers();
 			
-			ConnectionHandler.ResetPingCache();
+			Photon.Realtime.ConnectionHandler.ResetPingCache();
 			VivoxVoiceAndTextBase.Instance.VivoxLogout();
 			VivoxVoiceAndTextBase.Instance.VivoxUninitialize();
 			
@@ -325,9 +325,9 @@ public class PlatformService : ToolClasses.Singleton<PlatformService>
 	/// The room inHub flag follows the game loop state: true only in the platform lobby state. This
 	/// requires being in a room.
 	/// </summary>
-	public void OnGameStateChanged(GameLoopStateMachine.IState oldState, GameLoopStateMachine.IState newState)
+	public void OnGameStateChanged(SYSALIN.GameLoopStateMachine.IState oldState, SYSALIN.GameLoopStateMachine.IState newState)
 	{
-		if (newState is PlatformGameLobbyState)
+		if (newState is SYSALIN.GameLoopStateMachine.PlatformGameLobbyState)
 		{
 			PhotonService.Instance.SetCurrentRoomInHub(true);
 		}

@@ -8,4 +8,16 @@ public class ArchetypeValue<T>
     public bool Locked;
 
     public bool CanSet() => !Locked;
+
+    /// <summary>
+    /// Sets the value even when it is locked; with unlock the lock is lifted as well.
+    /// </summary>
+    public void ForceSetTo(T value, bool unlock)
+    {
+        Value = value;
+        if (unlock)
+        {
+            Locked = false;
+        }
+    }
 }
