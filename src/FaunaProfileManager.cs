@@ -22,6 +22,11 @@ public class FaunaProfileManager
 
     public IPlayerProfileData Profile => PlayerProfile.Instance != null ? PlayerProfile.PlayerData : null;
 
+    /// <summary>
+    /// The loaded profile's progress; null until the profile has loaded.
+    /// </summary>
+    public IPlayerProfileData PlayerProgressData => Profile;
+
     public string PlayerName => Profile?.Nickname ?? string.Empty;
 
     public RankProgressInfo RankProgress => new RankProgressInfo

@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Values the fabricator uses everywhere, and small conversions shared by the game's code.
 /// </summary>
-public static class Globals
+public static partial class Globals
 {
     /// <summary>
     /// The alloy an item gives back when its own recycle value is not known.

@@ -182,7 +182,7 @@ public partial class RankingPanel : MonoBehaviour
             // Falls back to the raw description when localization is blank or still contains
             // "Favor".
             if (string.IsNullOrWhiteSpace(localization) || localization.Contains("Favor"))
-                localization = currentRank.Description;
+                localization = currentRank.Description.FallbackString;
             localization        = localization.Replace("Neovandium", "<color=#3AF0BC>Neo</color>");
             localization        = localization.ToUpper();
             rankMain.text       = localization;
