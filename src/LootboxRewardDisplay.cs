@@ -64,7 +64,7 @@ public partial class LootboxRewardDisplay : MonoBehaviour
             yield return null;
         GameSettings.LoggedInPlayer.Interaction.Begin(SkipInteractionInfo);
 
-        animator.AnimationFinishedCallback += OnAnimationFinished;
+        animator.finishCallback += OnAnimationFinished;
         SoundSystem.Instance.PlayEvent(UISounds.OnOpenMenu);
     }
 
@@ -75,7 +75,7 @@ public partial class LootboxRewardDisplay : MonoBehaviour
         GameSettings.LoggedInPlayer.Interaction.End(SkipInteractionInfo);
         if (xpBar)
             xpBar.XpAddingFinished -= OnXPAddingFinished;
-        animator.AnimationFinishedCallback -= OnAnimationFinished;
+        animator.finishCallback -= OnAnimationFinished;
         
         HoldToSkipAction.action.performed -= OnSkipInputPressed;
         HoldToSkipAction.action.canceled -= OnSkipInputReleased;
@@ -112,7 +112,7 @@ public partial class LootboxRewardDisplay : MonoBehaviour
 
         duplicate = isDuplicate;
 
-        animator.AnimationFinishedCallback += ()=> ShowReward(reward);
+        animator.finishCallback += ()=> ShowReward(reward);
         animator.PlayAnimation(animationId);
 
         skippableAnimationActive = true;
@@ -192,12 +192,12 @@ public partial class LootboxRewardDisplay : MonoBehaviour
         reward.IsDuplicate = isDuplicate;
         rewardVE.clickable.manipulator.activators.Clear();
         if (isDuplicate)
-            rewardVE.ModelChanged += () => categoryLabel.text = localization.Localize($"duplicate_{rewardVE.RewardModelView.Type.ToString().ToLower()}");
+            rewardVE.ModelChanged += () => categoryLabel.text = localization.GetLocalised($"duplicate_{rewardVE.RewardModel.Type.ToString().ToLower()}");
         else
         {
             rewardVE.clickable.manipulator.activators.Add(new ManipulatorActivationFilter() { button = MouseButton.LeftMouse });
 
-            rewardVE.ModelChanged += () => categoryLabel.text = localization.Localize(rewardVE.RewardModelView.Type.ToString().ToLower());
+            rewardVE.ModelChanged += () => categoryLabel.text = localization.GetLocalised(rewardVE.RewardModel.Type.ToString().ToLower());
         }
 
         skippableAnimationActive = false;
@@ -208,7 +208,7 @@ public partial class LootboxRewardDisplay : MonoBehaviour
         {
             root.schedule.Execute(() =>
             {
-                rewardVE.RewardModelView.Unlock();
+                rewardVE.RewardModel.Unlock();
 
                 if (reward.Type == RewardType.Unlock)
                 {

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 /// the rank-ups waiting to be shown. Ranks past the structure's limit are favor (reputation)
 /// levels.
 /// </summary>
-public static class RankManager
+public static partial class RankManager
 {
     /// <summary>
     /// Unlock costs from this number up are favor levels: cost 1003 is favor level 3.

@@ -16,7 +16,7 @@ public abstract partial class UserData
 /// <summary>
 /// Hands out the signed-in user's account data.
 /// </summary>
-public class UserAccountService
+public partial class UserAccountService
 {
     /// <summary>
     /// The account data; null while no profile is signed in.

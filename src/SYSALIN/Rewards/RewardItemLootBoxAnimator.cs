@@ -10,7 +10,7 @@ using RSG.Promises;
 
 namespace SYSALIN.Rewards
 {
-    public class RewardItemLootBoxAnimator : Singleton<RewardItemLootBoxAnimator>
+    public partial class RewardItemLootBoxAnimator : Singleton<RewardItemLootBoxAnimator>
     {
         #region Fields
 

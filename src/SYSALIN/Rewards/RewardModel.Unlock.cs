@@ -68,6 +68,7 @@ namespace SYSALIN.Rewards
     public enum RewardState
     {
         Locked,
+        Unlockable,
         Unlocked,
         Claimed
     }
@@ -78,6 +79,24 @@ namespace SYSALIN.Rewards
     public class RewardCosts
     {
         public RewardCost UnlockCost = new RewardCost();
+
+        /// <summary>
+        /// What unlocking the reward hands out (an UnlockData for an item unlock).
+        /// </summary>
+        public RewardPayload OnUnlockReward = new RewardPayload();
+
+        /// <summary>
+        /// What a duplicate gives back instead: the currency (Property) and its amount.
+        /// </summary>
+        public RewardCost DuplicateReward = new RewardCost();
+    }
+
+    /// <summary>
+    /// The thing a reward hands out; null when it hands out nothing.
+    /// </summary>
+    public class RewardPayload
+    {
+        public object Value;
     }
 
     /// <summary>

@@ -10,7 +10,7 @@ namespace UI.Rewards
     /// One reward entry: icon, name label and quantity label. Rarity is shown through a selected
     /// state named after the rarity.
     /// </summary>
-    public class RewardVE : StateVE
+    public partial class RewardVE : StateVE
     {
         #region Constants
         public const string REWARD_STYLE = "metem-reward";

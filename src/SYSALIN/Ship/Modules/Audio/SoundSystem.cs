@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// Plays sound events in the world through the audio engine.
 /// </summary>
-public class SoundSystem
+public partial class SoundSystem
 {
     /// <summary>
     /// Plays <paramref name="sound"/> once at <paramref name="position"/>.
