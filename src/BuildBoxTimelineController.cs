@@ -96,13 +96,13 @@ public class BuildBoxTimelineController : MonoBehaviour
     [JetBrains.Annotations.UsedImplicitly]
     public void OnSwitchToStaticBox()
     {
-        _buildBoxActor.Complete();
+        _buildBoxActor.CompleteProcess();
     }
     
     [JetBrains.Annotations.UsedImplicitly]
     public void OnEnableConstructionButton()
     {
-        _buildBoxActor.AllowConstruction();
+        _buildBoxActor.SetButtonState(BuildBoxButtonState.VisibleAndEnabled);
     }
     
     #endregion
