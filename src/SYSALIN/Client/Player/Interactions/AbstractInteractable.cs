@@ -6,7 +6,7 @@ using Client.Player.Interactions;
 namespace SYSALIN.Client.Player.Interactions
 {
     [RequireComponent(typeof(Collider))]
-    public class AbstractInteractable : MonoBehaviour, IInteractionInfoProvider
+    public partial class AbstractInteractable : MonoBehaviour, IInteractionInfoProvider
     {
         private Action<bool> _onHighlighted;
 

@@ -1,6 +1,6 @@
 namespace SYSALIN.Client.Ship.Objects
 {
-    public interface ICarryableObjectActor
+    public partial interface ICarryableObjectActor
     {
         /// <summary>
         /// Turns the highlight on when true and off when false.

@@ -4,7 +4,7 @@ namespace SYSALIN.Client.Ship.Objects
 	/// Shared visuals and events for objects that can be dropped, carried by a player or placed in
 	/// a socket.
 	/// </summary>
-	public abstract class AbstractCarryableObjectActor<T> : AbstractObjectActor<T>, ICarryableObjectActor where T : SYSALIN.Objects.CarryableObject
+	public abstract partial class AbstractCarryableObjectActor<T> : AbstractObjectActor<T>, ICarryableObjectActor where T : SYSALIN.Objects.CarryableObject
 	{
 		[UnityEngine.SerializeField]
 		public UnityEngine.Renderer baseRenderer;
