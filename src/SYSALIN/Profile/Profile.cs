@@ -8,7 +8,7 @@ namespace SYSALIN.Profile
     /// A player's public profile as their Photon properties carry it: their projection cosmetic
     /// and its colour.
     /// </summary>
-    public static class Profile
+    public static partial class Profile
     {
         public const string ProjectionProperty = "projection";
         public const string ProjectionColorProperty = "projectionColor";

@@ -20,7 +20,7 @@ namespace SYSALIN.Client.Player.Interactions.Build
         Construct,
     }
 
-    public abstract class BuildProcess : IPunObservable
+    public abstract partial class BuildProcess : IPunObservable
     {
         public ConstructResult previousResult = null;
         public readonly BuildProcessController _processController;
@@ -104,7 +104,7 @@ namespace SYSALIN.Client.Player.Interactions.Build
                 case ConstructionState.Working:
                     this.EnterWorking();
                     break;
-                case ConstructionState.Complete:
+                case ConstructionState.Completing:
                     this.EnterComplete();
                     break;
             }
@@ -121,7 +121,7 @@ namespace SYSALIN.Client.Player.Interactions.Build
                 case ConstructionState.Working:
                     this.RunWorking();
                     break;
-                case ConstructionState.Complete:
+                case ConstructionState.Completing:
                     this.RunComplete();
                     break;
             }

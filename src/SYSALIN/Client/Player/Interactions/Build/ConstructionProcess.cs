@@ -15,7 +15,7 @@ using Photon.Pun;
 
 namespace SYSALIN.Client.Player.Interactions.Build
 {
-    public class ConstructionProcess : BuildProcess
+    public partial class ConstructionProcess : BuildProcess
     {
         public BuildBox _buildBox; // buildbox in progress
 
@@ -82,7 +82,7 @@ namespace SYSALIN.Client.Player.Interactions.Build
             if (this.StateTimer <= Socket.Module.ConstructionDuration)
                 return;
 
-            this.SetState(ConstructionState.Complete);
+            this.SetState(ConstructionState.Completing);
             
             // Set socket's assigned module state if not already done
             if(ProcessController.IsWorkingOnSocket(Socket))

@@ -15,7 +15,7 @@ using UnityEngine;
 
 namespace SYSALIN.Client.Player.Interactions.Build
 {
-    public class DeconstructionProcess : BuildProcess
+    public partial class DeconstructionProcess : BuildProcess
     {
         public BuildBox _createdBuildBox;
         public CellModule _module;
@@ -117,7 +117,7 @@ namespace SYSALIN.Client.Player.Interactions.Build
             if ((double) this.StateTimer <= 0.150000005960464)
                 return;
             
-            this.SetState(ConstructionState.Complete);
+            this.SetState(ConstructionState.Completing);
         }
 
         /** Enters the complete state at the end of a deconstruct process. 

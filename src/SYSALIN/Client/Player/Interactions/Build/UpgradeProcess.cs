@@ -15,7 +15,7 @@ using Photon.Pun;
 
 namespace SYSALIN.Client.Player.Interactions.Build
 {
-    public class UpgradeProcess : BuildProcess
+    public partial class UpgradeProcess : BuildProcess
     {
         public CellModule _module;
 
@@ -72,7 +72,7 @@ namespace SYSALIN.Client.Player.Interactions.Build
             this.StateTimer += UnityEngine.Time.deltaTime - 1.5f * ((float) this.RequesterActorId % 2.0f - 0.5f) * UnityEngine.Time.deltaTime;
             if ((double) this.StateTimer <= 0.150000005960464)
                 return;
-            this.SetState(ConstructionState.Complete);
+            this.SetState(ConstructionState.Completing);
         }
 
         /** Enters the complete state at the end of an upgrade process. 

@@ -1,0 +1,12 @@
+namespace Gameplay
+{
+    /// <summary>
+    /// The local player's role in the session: a spectator watches and builds nothing.
+    /// </summary>
+    public class CGPlayer
+    {
+        public static CGPlayer Local { get; set; } = new CGPlayer();
+
+        public bool IsSpectator { get; set; }
+    }
+}

@@ -1,0 +1,15 @@
+using SYSALIN.Ship.Hull;
+using SYSALIN.Ship.Modules;
+
+namespace SYSALIN.Client.Player.Interactions.Build
+{
+    public partial class UpgradeProcess
+    {
+        public UpgradeProcess(BuildProcessController processController, int requesterActorId, BuildSocket socket,
+            ConstructionState constructionState, float stateTimer, CellModule module)
+            : base(processController, requesterActorId, socket, constructionState, stateTimer)
+        {
+            _module = module;
+        }
+    }
+}
