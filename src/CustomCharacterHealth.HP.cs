@@ -1,4 +1,6 @@
 using System;
+using BufferedEvents.Impacts;
+using Gameplay.Damage;
 
 public partial class CustomCharacterHealth
 {
@@ -14,6 +16,17 @@ public partial class CustomCharacterHealth
 
     private float _lastReportedHP;
 
+    /// <summary>
+    /// Raised for every character's health drop, with the damage type when known (else null) and
+    /// the hit's size as a fraction of the maximum health.
+    /// </summary>
+    public static event Action<DamageType, ImpactSize> actionBroadcasterOnDamageTaken;
+
+    /// <summary>
+    /// How much health the last drop took.
+    /// </summary>
+    public float _lastHealthChange;
+
     public void Update()
     {
         float hp = HP;
@@ -22,7 +35,26 @@ public partial class CustomCharacterHealth
             float previous = _lastReportedHP;
             _lastReportedHP = hp;
             OnHPChanged.Invoke(previous, hp);
+            if (hp < previous)
+            {
+                _lastHealthChange = previous - hp;
+                actionBroadcasterOnDamageTaken?.Invoke(null, ImpactSizeOf(_lastHealthChange));
+            }
         }
+    }
+
+    /// <summary>
+    /// Small below the small-damage share of the maximum health, large from the large-damage share.
+    /// </summary>
+    public ImpactSize ImpactSizeOf(float damage)
+    {
+        float share = maxHealth > 0f ? damage / maxHealth : 0f;
+        if (share >= CHARACTER_LARGE_DAMAGE_THRESHOLD)
+        {
+            return ImpactSize.Large;
+        }
+
+        return share >= CHARACTER_SMALL_DAMAGE_THRESHOLD ? ImpactSize.Medium : ImpactSize.Small;
     }
 
     /// <summary>

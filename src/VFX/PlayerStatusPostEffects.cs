@@ -4,7 +4,7 @@ namespace VFX
 	/// Drives post-processing on a volume from the player's status, such as cold, heat, radiation
 	/// and health.
 	/// </summary>
-	public class PlayerStatusPostEffects : UnityEngine.MonoBehaviour
+	public partial class PlayerStatusPostEffects : UnityEngine.MonoBehaviour
 	{
 		[UnityEngine.SerializeField]
 		public CameraPostRenderSettings settings;

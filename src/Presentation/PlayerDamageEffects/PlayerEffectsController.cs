@@ -19,7 +19,7 @@ namespace Presentation.PlayerDamageEffects
     /// Maps damage types to effect sets, builds one controller per post effect over the Volume
     /// profile, and ticks all of them every frame.
     /// </summary>
-    public class PlayerEffectsController : SerializedMonoBehaviour
+    public partial class PlayerEffectsController : SerializedMonoBehaviour
     {
         [SerializeField] public Dictionary<DamageType, PlayerPostEffectsType> DamageTypesEffectsTable;
         /// <summary>

@@ -17,7 +17,7 @@ namespace SYSALIN.Client.Player.HUD
     /// Screen-space feedback for damage the local player takes: a post-process damage pulse scaled
     /// by how hard the last hit was, plus per-damage-type overlay gizmos and material effects.
     /// </summary>
-    public class HUD_PlayerIncomingDamage : AbstractHUDGizmo
+    public partial class HUD_PlayerIncomingDamage : AbstractHUDGizmo
     {
         [Header("DamageTypes feedback")]
         [SerializeField]   public DamageType _asphyxiationDamageType;
@@ -121,7 +121,7 @@ namespace SYSALIN.Client.Player.HUD
             
             // Cached once here; a later change to MaxHealth is not picked up, and a zero value
             // would make the intensity division in OnDamageTaken produce NaN or infinity.
-            maxHealth = _characterHealth.MaxHealth;
+            maxHealth = _characterHealth.maxHealth;
 
         }
 
