@@ -3,7 +3,7 @@ using UnityEngine;
 
 namespace Code.Gameplay
 {
-	public class SessionSectorInfo
+	public partial class SessionSectorInfo
 	{
 		/// <summary>
 		/// Readonly fields, so they can only be set in a constructor.

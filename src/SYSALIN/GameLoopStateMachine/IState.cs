@@ -12,7 +12,7 @@ namespace SYSALIN.GameLoopStateMachine
     /// <summary>
     /// State in the client loop. OnEnter and OnExit receive the neighbouring state.
     /// </summary>
-    public interface IState
+    public partial interface IState
     {
         void OnEnter(IState previousState);
         void OnExit(IState nextState);
