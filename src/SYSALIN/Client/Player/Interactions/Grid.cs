@@ -6,7 +6,7 @@ namespace SYSALIN.Client.Player.Interactions
     /// <summary>
     /// The ship's build grid as interactions see it: which cell each cell collider stands for.
     /// </summary>
-    public static class Grid
+    public static partial class Grid
     {
         public class CellLookup
         {
