@@ -25,7 +25,7 @@ using Attribute = Opsive.UltimateCharacterController.Traits.Attribute;
 /// Runs while the InSpaceControls button is held: it starts on press and stops on release.
 /// </summary>
 [DefaultStartType(AbilityStartType.ButtonDown), DefaultStopType(AbilityStopType.ButtonUp), DefaultInputName("InSpaceControls")]
-public class FlyJetpack : Ability, ISyncAbility
+public partial class FlyJetpack : Ability, ISyncAbility
 {
     public const string MOVINGPLATFORM_LAYER_NAME = "MovingPlatform";
     public const string STATICPLATFORM_LAYER_NAME = "StaticPlatform";

@@ -7,7 +7,7 @@ namespace SYSALIN.Game.Player
     /// A player as the network knows it: its Photon actor number and the systems attached to it,
     /// one of each type, made on first request.
     /// </summary>
-    public class PlayerEntity
+    public partial class PlayerEntity
     {
         public readonly Player Owner;
         public readonly Dictionary<Type, object> systems = new Dictionary<Type, object>();
