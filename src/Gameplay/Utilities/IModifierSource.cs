@@ -5,7 +5,7 @@ namespace Gameplay.Utilities
     /// modifiers keep it as their source, so everything one source applied can be enabled,
     /// disabled or removed together.
     /// </summary>
-    public interface IModifierSource
+    public partial interface IModifierSource
     {
         /// <summary>
         /// True for a source at the base of a mod stack, whose mods are refreshed first.

@@ -472,6 +472,10 @@ namespace Gameplay.Utilities
         {
             _stringTags.TryGetValue(tag, out int count);
             _stringTags[tag] = count + 1;
+            if (count == 0)
+            {
+                RaiseTagStateChanged(tag);
+            }
         }
 
         public void Untag(string tag)
@@ -484,6 +488,7 @@ namespace Gameplay.Utilities
             if (count <= 1)
             {
                 _stringTags.Remove(tag);
+                RaiseTagStateChanged(tag);
             }
             else
             {

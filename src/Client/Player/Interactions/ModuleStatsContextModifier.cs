@@ -1,5 +1,6 @@
 using SYSALIN.Space;
 using Code.Utilities.Attributes;
+using Gameplay;
 using Gameplay.Utilities;
 using System;
 using System.Collections.Generic;
@@ -185,13 +186,13 @@ namespace Client.Player.Interactions
 
                 // A mod whose source already has a group joins it even if its own tooltip line is
                 // blank.
-                if (descriptiveGroups.TryGetValue(mod.Source, out var targetDescribingStatMods))
+                if (descriptiveGroups.TryGetValue(mod.Source.GetTooltip(), out var targetDescribingStatMods))
                 {
                     targetDescribingStatMods.Add(mod);
                 }
                 else if (string.IsNullOrWhiteSpace(mod.TooltipLine) == false)
                 {
-                    descriptiveGroups.Add(mod.Source, new List<StatMod> { mod });
+                    descriptiveGroups.Add(mod.Source.GetTooltip(), new List<StatMod> { mod });
                 }
                 else
                 {
