@@ -9,7 +9,7 @@ using SYSALIN.Network;
 /// <summary>
 /// Colours the jetpack materials and builds its thrust trails from a player's custom properties.
 /// </summary>
-public class JetpackVisualsController : MonoBehaviour
+public partial class JetpackVisualsController : MonoBehaviour
 {
 	public static readonly int PrimaryColorShaderID = Shader.PropertyToID("_Color_JetpackPrimary");
 	public static readonly int SecondaryColorShaderID = Shader.PropertyToID("_Color_JetpackSecondary");

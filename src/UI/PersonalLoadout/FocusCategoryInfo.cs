@@ -6,7 +6,7 @@ namespace UI.PersonalLoadout
     /// <summary>
     /// Struct, so a copy carries the offset and the Category reference together.
     /// </summary>
-    public struct FocusCategoryInfo
+    public partial struct FocusCategoryInfo
     {
         public IUnlockableDataContainer Category;
 

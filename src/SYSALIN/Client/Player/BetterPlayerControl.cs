@@ -8,7 +8,7 @@ namespace SYSALIN.Client.Player
     /// zoomed in), its network object, through which calls reach every client, and its networked
     /// fates (the critical-damage state).
     /// </summary>
-    public static class BetterPlayerControl
+    public static partial class BetterPlayerControl
     {
         public static readonly PlayerControl MyPlayer = new PlayerControl();
 
@@ -19,7 +19,7 @@ namespace SYSALIN.Client.Player
         /// <summary>
         /// The local player as its controls see it.
         /// </summary>
-        public class PlayerControl
+        public partial class PlayerControl
         {
             public readonly WeaponSlot _weaponSlot = new WeaponSlot();
         }

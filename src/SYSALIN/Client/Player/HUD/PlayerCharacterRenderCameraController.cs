@@ -55,8 +55,8 @@ namespace SYSALIN.Client.Player.HUD
         /// Both guids start empty, so the first ResetJetpack always counts the jetpack guid as
         /// changed.
         /// </summary>
-        public GUIDUnion currentlyInstantiatedJetpackGuid = "";
-        public GUIDUnion currentInstantiatedTrailGuid = "";
+        public GUIDUnion currentlyInstantiatedJetpackGuid = new GUIDUnion("");
+        public GUIDUnion currentInstantiatedTrailGuid = new GUIDUnion("");
 
         /// <summary>
         /// Remembers the last value applied for each customisation property key, so repeated

@@ -1,0 +1,31 @@
+using UnityEngine;
+
+namespace SYSALIN.Client
+{
+    /// <summary>
+    /// Builds a jetpack's visuals from its effects.
+    /// </summary>
+    public static class Jetpack
+    {
+        /// <summary>
+        /// A new object under the parent holding a copy of each effect.
+        /// </summary>
+        public static GameObject InstantiateJetpackVisuals(VFXHandler[] handlers, Transform parent)
+        {
+            var visuals = new GameObject("JetpackVisuals");
+            visuals.transform.SetParent(parent, false);
+            if (handlers != null)
+            {
+                foreach (VFXHandler handler in handlers)
+                {
+                    if (handler != null)
+                    {
+                        UnityEngine.Object.Instantiate(handler.gameObject, visuals.transform);
+                    }
+                }
+            }
+
+            return visuals;
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace UI.PersonalLoadout
+{
+    public partial struct FocusCategoryInfo
+    {
+        /// <summary>
+        /// What the close-up is for.
+        /// </summary>
+        public FocusCategory TargetCategory;
+    }
+}
