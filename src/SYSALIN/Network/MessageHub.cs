@@ -7,7 +7,7 @@ namespace SYSALIN
     /// Messages by event name: handlers subscribe to a name with the argument types they expect,
     /// and a publish under that name reaches the handlers of the same argument types.
     /// </summary>
-    public class MessageHub
+    public partial class MessageHub
     {
         private static MessageHub _globalInstance;
 

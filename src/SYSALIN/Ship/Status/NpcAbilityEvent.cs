@@ -27,7 +27,7 @@ namespace SYSALIN.Ship.Status
             base.Setup(mb, vb);
             
             // Setup throws unless the caster reference resolves to an AI controller.
-            if (abilityCaster?.BaseObject is not AIController aiCaster) 
+            if (abilityCaster?.GetObject<NpcAI>() is not NpcAI aiCaster) 
                 throw new ArgumentException("NOT SOS UCE");
 
             if (!CG_Client.IsIndividualClient)
@@ -48,7 +48,7 @@ namespace SYSALIN.Ship.Status
         {
             // In index mode a null ability never matches; otherwise the configured ability must be
             // the same reference.
-            bool check = usesIndex ? ability is not null && abilityIndex == ability.ctx.abilityIndex : npcAbility == ability;
+            bool check = usesIndex ? ability is not null && abilityIndex == ability.Index : npcAbility == ability;
             
             switch (mode)
             {
