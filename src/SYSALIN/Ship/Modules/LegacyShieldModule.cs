@@ -11,7 +11,7 @@ using SYSALIN.Objects;
 
 namespace SYSALIN.Ship.Modules
 {
-	public class LegacyShieldModule : CellModule
+	public partial class LegacyShieldModule : CellModule
 	{
 		public event Action ShieldStateUpdated;
 		public const int FRONT_SOCKET_COUNT = 3;

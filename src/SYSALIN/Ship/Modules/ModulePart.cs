@@ -1,0 +1,50 @@
+using System.Collections.Generic;
+using SYSALIN.Ship.Hull;
+using UnityEngine;
+
+namespace SYSALIN.Ship.Modules
+{
+    /// <summary>
+    /// The part of the ship a module controls: the carrier of the carryable sockets built into the
+    /// module and the zone the part stands in.
+    /// </summary>
+    public class ModulePart
+    {
+        public ModulePart(CellModule module)
+        {
+            Module = module;
+            Carrier = new ModulePartCarrier(module);
+        }
+
+        public CellModule Module { get; }
+
+        public ModulePartCarrier Carrier { get; }
+
+        /// <summary>
+        /// The zone of the ship the module stands in; null outside one.
+        /// </summary>
+        public CellZone Parent => Module != null ? Module.GetComponentInParent<CellZone>() : null;
+    }
+
+    /// <summary>
+    /// The carryable sockets of a module's part, in their order under the module, and the
+    /// controller that drives the part.
+    /// </summary>
+    public class ModulePartCarrier
+    {
+        private readonly CellModule _module;
+
+        public ModulePartCarrier(CellModule module)
+        {
+            _module = module;
+        }
+
+        public List<CarryablesSocket> CarryableSockets =>
+            _module != null ? new List<CarryablesSocket>(_module.GetComponentsInChildren<CarryablesSocket>(true)) : new List<CarryablesSocket>();
+
+        /// <summary>
+        /// The controller above the module that drives it; null when none is set or found.
+        /// </summary>
+        public MonoBehaviour Controller { get; set; }
+    }
+}
