@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using SYSALIN.Client.Player;
 using SYSALIN.Game.Player;
 using SYSALIN.Network;
 using SYSALIN.Ship.Hull;
@@ -71,14 +72,14 @@ namespace SYSALIN.Ship.Modules
                 }
             }
             
-            var armament = slot.Carryable.Object as Mineable;
+            var armament = slot.Carryable as Mineable;
             LegacyController computer = ParentPart.Carrier.Controller as LegacyController;
 
             var resource = Instantiate(computer.ResourcePrefab, position, Quaternion.identity);
             resource.transform.localScale *= (float)(resource.DataEntry._Material._Mass / 1000.0) * EffectRadius.value;
             resource.Initialize(armament.Composition.Select(x => (ushort)Random.Range(1, 80)).ToArray());
 
-            armament.Dispose(true);                
+            armament.Destroy(true);                
         }
     }
 }

@@ -42,9 +42,16 @@ namespace SYSALIN.Ship.Modules
         public List<CarryablesSocket> CarryableSockets =>
             _module != null ? new List<CarryablesSocket>(_module.GetComponentsInChildren<CarryablesSocket>(true)) : new List<CarryablesSocket>();
 
+        private MonoBehaviour _controller;
+
         /// <summary>
-        /// The controller above the module that drives it; null when none is set or found.
+        /// The controller that drives the part: the one set, else the legacy controller above the
+        /// module; null when there is none.
         /// </summary>
-        public MonoBehaviour Controller { get; set; }
+        public MonoBehaviour Controller
+        {
+            get => _controller != null ? _controller : (_module != null ? _module.GetComponentInParent<LegacyController>() : null);
+            set => _controller = value;
+        }
     }
 }
