@@ -12,7 +12,7 @@ namespace SYSALIN.Ship.Modules.Shield
 	/// Shield supplier with networked direction switches; the master client checks each request and
 	/// broadcasts the result to everyone.
 	/// </summary>
-	public class ShieldModule : CellModule, IModifierSource
+	public partial class ShieldModule : CellModule, IModifierSource
 	{
 		public ChangeResponsiveBool IsCounterClockwise = new ChangeResponsiveBool();
 		public ChangeResponsiveBool IsForward = new ChangeResponsiveBool();
@@ -60,9 +60,9 @@ namespace SYSALIN.Ship.Modules.Shield
 		{
 			this.OnPowerStateChanged+= OnChangePower;
 			
-			IsClockwise.OnChange += ApplyClockwise;
-			IsForward.OnChange += ApplyForward;
-			IsCounterClockwise.OnChange += ApplyCounterClockwise;
+			IsClockwise.AddValidator(ApplyClockwise);
+			IsForward.AddValidator(ApplyForward);
+			IsCounterClockwise.AddValidator(ApplyCounterClockwise);
 		}
 
 		#region Direction
@@ -323,7 +323,7 @@ namespace SYSALIN.Ship.Modules.Shield
 		#endregion
 
 		[SerializeField]
-		public ShieldConfig shieldConfig;
+		public ShieldComponent shieldConfig;
 
 		[SerializeField]
 		public ShieldModule.ShieldSupplierDirectionType directionType = ShieldModule.ShieldSupplierDirectionType.SupplierDirection;
