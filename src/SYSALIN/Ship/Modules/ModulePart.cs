@@ -39,8 +39,25 @@ namespace SYSALIN.Ship.Modules
             _module = module;
         }
 
-        public List<CarryablesSocket> CarryableSockets =>
-            _module != null ? new List<CarryablesSocket>(_module.GetComponentsInChildren<CarryablesSocket>(true)) : new List<CarryablesSocket>();
+        /// <summary>
+        /// The module's own sockets (those of its socket provider); without a provider, the
+        /// sockets under the module.
+        /// </summary>
+        public List<CarryablesSocket> CarryableSockets
+        {
+            get
+            {
+                if (_module == null)
+                {
+                    return new List<CarryablesSocket>();
+                }
+                if (_module.SocketProvider != null && _module.CarryablesSockets != null)
+                {
+                    return _module.CarryablesSockets;
+                }
+                return new List<CarryablesSocket>(_module.GetComponentsInChildren<CarryablesSocket>(true));
+            }
+        }
 
         private MonoBehaviour _controller;
 

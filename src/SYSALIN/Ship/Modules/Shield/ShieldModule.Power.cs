@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using SYSALIN.Ship.Hull;
 using SYSALIN.Ship.Shield;
 
 namespace SYSALIN.Ship.Modules.Shield
@@ -10,6 +12,11 @@ namespace SYSALIN.Ship.Modules.Shield
         /// </summary>
         [System.NonSerialized]
         public bool _isSwitchingWithinModule;
+
+        /// <summary>
+        /// The module's carryable sockets; null while it has no socket provider.
+        /// </summary>
+        public List<CarryablesSocket> sockets => SocketProvider != null ? CarryablesSockets : null;
 
         /// <summary>
         /// Without power the shield goes off; with power a dynamic shield that is not a plugin
