@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Gameplay.Quests;
+using Photon.Pun;
 using ResourceAssets;
 using SYSALIN.Game.Scenarios;
 using UnityEngine;
@@ -25,5 +26,50 @@ public class JobsWave14Tests
         Assert.Same(wreck, objective.PrimarySector);
         Assert.Same(wreck, objective.StagingSector);
         Assert.Equal(2, objective.Classifiers.Count);
+    }
+
+    [Fact]
+    public void BiomassChangesReachEveryClientAsTheNewTotal()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var session = new GameObject("GameSession");
+        session.AddComponent<PhotonView>();
+        var tracker = session.AddComponent<GameSessionTracker>();
+        // The scene gives the tracker its statistics object.
+        tracker._statistics = new GameSessionStatistics();
+        var supplies = session.AddComponent<GameSessionSuppliesManager>();
+
+        supplies.ModifyBiomassCount(5, ResourceChangeBiomass.KillEnemy, GUIDUnion.EMPTY);
+        supplies.ModifyBiomassCount(3, ResourceChangeBiomass.KillEnemy, GUIDUnion.EMPTY);
+        Engine.RunFrames(1);
+
+        Assert.Equal(8, supplies.BiomassAmount);
+        // A kill records the whole new total each time, not the change.
+        Assert.Equal(5 + 8, GameSessionTracker.Statistics.TotalBiomassCollected);
+    }
+
+    [Fact]
+    public void AShipSelectedInTheHubIsAnnouncedToEveryClient()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var ships = ScriptableObject.CreateInstance<ShipLoadoutDataContainer>();
+        var data = ScriptableObject.CreateInstance<ShipLoadoutData>();
+        data.name = "SHIP-SCOUT";
+        Assert.True(ships.TryRegisterAsset(data));
+        var scout = ships.Get(GUIDUnion.Parse("SHIP-SCOUT"));
+        var hub = new GameObject("HubShipManager");
+        hub.AddComponent<PhotonView>();
+        var manager = hub.AddComponent<HubShipManager>();
+        ShipLoadoutDataDef announced = null;
+        manager.ShipSelectionChanged += ship => announced = ship;
+
+        manager.SelectShip(GUIDUnion.Parse("SHIP-SCOUT").GetAsArray());
+        Engine.RunFrames(1);
+
+        Assert.Same(scout, announced);
+        Assert.Same(scout, manager.CurrentShipSelected);
+        Assert.Equal(GUIDUnion.Parse("SHIP-SCOUT"), manager.SelectedShipGuid);
     }
 }
