@@ -72,4 +72,47 @@ public class JobsWave14Tests
         Assert.Same(scout, manager.CurrentShipSelected);
         Assert.Equal(GUIDUnion.Parse("SHIP-SCOUT"), manager.SelectedShipGuid);
     }
+
+    [Fact]
+    public void ADelayedCameraShakeArrivesAfterItsDelayEndsAfterItsDurationAndAStopCancelsIt()
+    {
+        Engine.Reset();
+        var camera = new GameObject("Camera").AddComponent<CameraShakeEffectController>();
+        var trigger = new GameObject("Blast").AddComponent<CameraShakeEffectTrigger>();
+        trigger.shakeId = "blast";
+        trigger.delay = 0.2f;
+        trigger.duration = 0.5f;
+
+        trigger.TriggerCameraShake();
+        Engine.RunFrames(6);
+        Assert.Null(camera.GetShakeWithId("blast"));
+        Engine.RunFrames(12);
+        Assert.NotNull(camera.GetShakeWithId("blast"));
+        Engine.RunFrames(36);
+        Assert.Null(camera.GetShakeWithId("blast"));
+
+        trigger.TriggerCameraShake();
+        trigger.StopCameraShake();
+        Engine.RunFrames(18);
+        Assert.Null(camera.GetShakeWithId("blast"));
+    }
+
+    [Fact]
+    public void HostingAPreservedSessionWaitsForTheSessionSceneThenResumesIt()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var host = new GameObject("GameSessionManager");
+        host.AddComponent<PhotonView>();
+        var manager = host.AddComponent<GameSessionManager>();
+        manager.GameSession = new GameSession();
+        var hosted = false;
+
+        GameSessionLoadPromise.HostGameSession(new PreservedGameSession()).Then(() => hosted = true);
+        Assert.False(hosted);
+        Engine.RunFrames(2);
+
+        Assert.True(hosted);
+        Assert.True(manager.StartedFromPreserved);
+    }
 }
