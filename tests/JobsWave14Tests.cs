@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Gameplay.Quests;
 using Photon.Pun;
+using PlatformAbstractionLayer;
 using ResourceAssets;
 using SYSALIN.Game.Scenarios;
 using UnityEngine;
@@ -114,5 +115,25 @@ public class JobsWave14Tests
 
         Assert.True(hosted);
         Assert.True(manager.StartedFromPreserved);
+    }
+
+    [Fact]
+    public void UnblockingAPlayerWithoutAPlayFabIdUnblocksTheirPlatformId()
+    {
+        var platformId = new UserID("steam-1001");
+        var playFabId = new UserID("PF-1001");
+        PALService.SetBlock(new BlockUser(true, platformId)).Wait();
+        PALService.SetBlock(new BlockUser(true, playFabId)).Wait();
+        var sync = new PALBlockListSync();
+
+        sync.UnblockPlayer("", Platform.Windows, platformId).Wait();
+        Assert.False(PALService.IsBlocked(platformId));
+        Assert.True(PALService.IsBlocked(playFabId));
+
+        // With a PlayFab id, that id is the one unblocked.
+        PALService.SetBlock(new BlockUser(true, platformId)).Wait();
+        sync.UnblockPlayer("PF-1001", Platform.Windows, platformId).Wait();
+        Assert.False(PALService.IsBlocked(playFabId));
+        Assert.True(PALService.IsBlocked(platformId));
     }
 }
