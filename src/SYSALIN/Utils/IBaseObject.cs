@@ -6,7 +6,7 @@ namespace SYSALIN.Utils
 	/// <summary>
 	/// Common transform and world-pose access for resource-asset objects.
 	/// </summary>
-	public interface IBaseObject : ISelfReferencingResourceAsset
+	public partial interface IBaseObject : ISelfReferencingResourceAsset
 	{
 		GameObject GameObject { get; }
 		Transform Transform { get; }

@@ -20,6 +20,8 @@ using SYSALIN.Space.Projectiles;
 
 namespace SYSALIN.Ship.Modules.Weapons
 {
+    using Ship = SYSALIN.Space.PlayerControlledShip;
+
     public static partial class ProjectileUtils
     {
         /// <summary>
