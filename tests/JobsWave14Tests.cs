@@ -136,4 +136,44 @@ public class JobsWave14Tests
         Assert.False(PALService.IsBlocked(playFabId));
         Assert.True(PALService.IsBlocked(platformId));
     }
+
+    [Fact]
+    public void AVoidRiftOpensWhenItsJumperChargesPullsInCarryablesAndClosesWhenTheJumpEnds()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        // The scene's scheduler ticks the rift's repeating damage.
+        new GameObject("RepeatEventScheduler").AddComponent<RepeatEventScheduler>();
+        var riftObject = new GameObject("VoidRift");
+        riftObject.SetActive(false);
+        var riftCollider = riftObject.AddComponent<CapsuleCollider>();
+        riftCollider.radius = 40f;
+        riftCollider.enabled = false;
+        riftObject.AddComponent<PhotonView>();
+        var rift = riftObject.AddComponent<Gameplay.SectorGameplay.VoidRift>();
+        rift.riftDamageCollider = riftCollider;
+        riftObject.SetActive(true);
+        var crate = new GameObject("Crate");
+        var crateCollider = crate.AddComponent<BoxCollider>();
+        crate.AddComponent<PhotonView>();
+        crate.AddComponent<SYSALIN.Objects.CarryableObject>();
+        Engine.RunFrames(1);
+
+        // Start's lookup of the jump behaviour as a component finds none (the first commit's
+        // behaviours are plain objects), so the steps are handed on here as the behaviour would.
+        rift.OnJumperStateChanged(Gameplay.NPC.AI.BehJumpToSector.JumpToSectorStep.Charging);
+        Engine.RunFrames(1);
+        Assert.Equal(Gameplay.SectorGameplay.VoidRift.RiftState.Opening, rift.State);
+        Engine.RunFrames((int)(rift.OpeningDuration * 60) + 2);
+        Assert.Equal(Gameplay.SectorGameplay.VoidRift.RiftState.Stable, rift.State);
+        Assert.True(riftCollider.enabled);
+
+        rift.OnTriggerEnter(crateCollider);
+        Engine.RunFrames(40);
+        Assert.True(crate == null);
+
+        rift.OnJumperStateChanged(Gameplay.NPC.AI.BehJumpToSector.JumpToSectorStep.Inactive);
+        Assert.Equal(Gameplay.SectorGameplay.VoidRift.RiftState.Closing, rift.State);
+        Assert.False(riftCollider.enabled);
+    }
 }
