@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Client;
 using SYSALIN.Client.Ship.Views;
 using SYSALIN.Game;
 using SYSALIN.Game.SpaceObjects;
@@ -154,14 +155,14 @@ namespace VFX
             }
 
             bool withinDiodeRange = false;
-            SYSALIN.Space.Location playerLocation = Game.Instance.Player.Location.GetLocationByComponent<SYSALIN.Space.Location>();
+            Gameplay.Location.Location playerLocation = Game.Instance.Player.Location.GetLocationByComponent<Gameplay.Location.Location>();
 
             if (jumpData.IsFirstLeg)
             {
-                SYSALIN.Space.Location origin = _jumper.Location.GetLocationByComponent<SYSALIN.Space.Location>();
+                Gameplay.Location.Location origin = _jumper.Location.GetLocationByComponent<Gameplay.Location.Location>();
                 // On the first leg the diode lights when the jumper's location is within twice the
                 // diode sector's size of the player's location.
-                withinDiodeRange = Vector3.Distance(origin.transform.position, playerLocation.transform.position) <= (diode.sector.Size * 2);
+                withinDiodeRange = Vector3.Distance(origin.transform.position, playerLocation.transform.position) <= (diode.sector.SectorRadius * 2);
             }
             else
             {
@@ -172,8 +173,8 @@ namespace VFX
                     return;
                 }
 
-                SYSALIN.Space.Location origin = currentTransitLane.FromNode.transform.GetComponentInParent<SYSALIN.Space.Location>();
-                SYSALIN.Space.Location destination = currentTransitLane.ToNode.transform.GetComponentInParent<SYSALIN.Space.Location>();
+                Gameplay.Location.Location origin = currentTransitLane.FromNode.transform.GetComponentInParent<Gameplay.Location.Location>();
+                Gameplay.Location.Location destination = currentTransitLane.ToNode.transform.GetComponentInParent<Gameplay.Location.Location>();
 
                 // On later legs only the two ends of the current transit lane count, compared by
                 // location identity rather than distance.
@@ -237,7 +238,7 @@ namespace VFX
         public float GetVelocityStrength()
         {
             var yVelocity = _shipMover.GetVelocity();
-            return velocityThrusterAnimation.Evaluate(yVelocity);
+            return velocityThrusterAnimation.Evaluate(yVelocity.y);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.AggressiveInlining)]

@@ -1,6 +1,8 @@
 using System.Collections;
 using Gameplay.NPC.AI;
 using Gameplay.Ship.VoidJump;
+using SYSALIN.Ship.Modules;
+using SYSALIN.Space;
 using UnityEngine;
 
 namespace VFX
@@ -67,7 +69,7 @@ namespace VFX
                 return;
             }
 
-            if (jumpData.Phase != Phase.Arriving)
+            if (!(jumpData.Jumper is SpaceCraft craft) || craft.Phase != NpcVoidJumpPhase.SpinDown)
             {
                 Stop();
                 // The five-second delay lets the bubble animation and remaining particles finish
