@@ -37,13 +37,13 @@ public partial class PrefabSpawnerSync : MonoBehaviourPun
 	public void OnEnable()
 	{
 		FrameClock.OnUpdate.AddListener(FrameClock.Phase.AfterSyncSubmit, DoAfterPollNetworkSync, true);
-		GameSession.OnSectorExited += OnSectorExited;
+		SectorController.OnSectorExited += OnSectorExited;
 	}
 
 	public void OnDisable()
 	{
 		FrameClock.OnUpdate.AddListener(FrameClock.Phase.AfterSyncSubmit, DoAfterPollNetworkSync, false);
-		GameSession.OnSectorExited -= OnSectorExited;
+		SectorController.OnSectorExited -= OnSectorExited;
 	}
 
 	public void OnSectorExited(GameSessionSector sector)

@@ -7,7 +7,7 @@ namespace ResourceAssets
     /// A reference to a prefab by its id.
     /// </summary>
     [Serializable]
-    public class GameObjectRef : TypedAssetRef<GameObject>
+    public partial class GameObjectRef : TypedAssetRef<GameObject>
     {
         /// <summary>A copy of the prefab at the given place; null while the reference resolves to none.</summary>
         public GameObject Instantiate(Vector3 position, Quaternion rotation)
