@@ -133,9 +133,9 @@ namespace SYSALIN.Client.Modules
         {
             _potentialTargets.Clear();
 
-            // The positional flag arguments decide which players are returned; their meaning is
-            // set by the PlayerManager signature.
-            var allPlayers = PlayerManager.GetSpawnedPlayers(false, false, false, true, false, false, false, false, false, false);
+            // Every player in the scene is a candidate; the location check below keeps those at
+            // an airlock, escape pod or hangar.
+            var allPlayers = UnityEngine.Object.FindObjectsOfType<SYSALIN.Game.Player.Player>();
             bool hasEVATargets = false;
             foreach (var player in allPlayers)
             {

@@ -11,7 +11,7 @@ namespace SYSALIN.Game.SpaceObjects
     /// <summary>
     /// A swarm owns its drones and can send them after a player.
     /// </summary>
-    public interface ISwarm : ISpaceCraft
+    public partial interface ISwarm : ISpaceCraft
     {
         List<IDrone> Drones { get; set; }
         void InterceptPlayer(Player.Player player);
