@@ -77,7 +77,7 @@ namespace SYSALIN.Client.Ship.Interactions
         public override void Start()
         {
             base.Start();
-            _isInteractable = true;
+            _isInteractive = true;
         }
 
         public override void Highlighted(bool isHighlighted)
