@@ -8,7 +8,7 @@ namespace Gameplay.Ship.VoidJump
     /// Base for void jump states. It is owned by voidJumpSystem, which switches states and feeds
     /// them signals.
     /// </summary>
-    public abstract class VoidJumpState : IPunSplitSerialize
+    public abstract partial class VoidJumpState : IPunSplitSerialize
     {
         // The state machine this state belongs to
         public VoidJumpSystem voidJumpSystem;
