@@ -8,5 +8,10 @@ namespace Gameplay
         public static CGPlayer Local { get; set; } = new CGPlayer();
 
         public bool IsSpectator { get; set; }
+
+        /// <summary>
+        /// The session being played.
+        /// </summary>
+        public static global::SessionManager SessionManager => global::SessionManager.Instance;
     }
 }
