@@ -1,17 +1,19 @@
 using Photon.Pun;
 using ResourceAssets;
+using SYSALIN.Network;
 
 namespace SYSALIN.Client.Player
 {
     /// <summary>
     /// The local player's customisation as their Photon custom properties carry it, under the
-    /// keys below; each value is the cosmetic's id.
+    /// keys below: the colour and trails under the names the jetpack visuals read, each value the
+    /// cosmetic's id (as text, or as the number those visuals read).
     /// </summary>
     public class PlayerCustomProperties
     {
         public const string PROP_EQUIPPED_JETPACK = "equippedJetpack";
-        public const string PROP_EQUIPPED_COLOR = "equippedColor";
-        public const string PROP_EQUIPPED_TRAILS = "equippedTrails";
+        public const string PROP_EQUIPPED_COLOR = PropertyNames.PLAYER_COLOR_SCHEME_PRIMARY;
+        public const string PROP_EQUIPPED_TRAILS = PropertyNames.TRAIL_GUID;
 
         public JetpackCustomization Customization { get; } = new JetpackCustomization();
 
@@ -33,7 +35,17 @@ namespace SYSALIN.Client.Player
                     return GUIDUnion.Empty;
                 }
 
-                return value is GUIDUnion guid ? guid : new GUIDUnion(value.ToString());
+                switch (value)
+                {
+                    case GUIDUnion guid:
+                        return guid;
+                    case decimal number:
+                        return new GUIDUnion((GUIDUnion.GUIDType)number);
+                    case long number:
+                        return new GUIDUnion(number);
+                    default:
+                        return new GUIDUnion(value.ToString());
+                }
             }
         }
     }
