@@ -119,10 +119,10 @@ namespace SYSALIN.Ship.Object
                 return GUIDUnion.From(ammoContainer.resourceType);
             }
 
-            if (targetCarryable as CellModule != null)
+            if (targetCarryable.GetComponent<CellModule>() != null)
             {
-                var template = targetCarryable as CellModule;
-                return GUIDUnion.From(template.moduleType);
+                var template = targetCarryable.GetComponent<CellModule>();
+                return template.ContainerGuid;
             }
 
             

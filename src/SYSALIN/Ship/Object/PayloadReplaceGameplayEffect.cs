@@ -3,6 +3,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using SYSALIN.Client.Ship.Interactions;
+using SYSALIN.Utils;
 using UnityEngine;
 
 namespace SYSALIN.Ship.Object
@@ -60,7 +61,7 @@ namespace SYSALIN.Ship.Object
         {
             // Picks one random item first; the loop adds Count - 1 more, so N replacements give N
             // spawns, with repeats possible.
-            MonoBehaviourRef spawnable = ReplacementObjects.RandomItem();
+            MonoBehaviourRef spawnable = ReplacementObjects.GetRandomElement();
             if (delayBetweenSpawns > 0.0f)
             {
                 // With a delay, spawning runs over time and stops once the payload goes back to
@@ -75,7 +76,7 @@ namespace SYSALIN.Ship.Object
 
                 for (int i = 1; i < ReplacementObjects.Count; i++)
                 {
-                    SpawnObject(ReplacementObjects.RandomItem());
+                    SpawnObject(ReplacementObjects.GetRandomElement());
                 }
 
                 if (delayBeforeDestruction > 0.0f)
@@ -110,7 +111,7 @@ namespace SYSALIN.Ship.Object
                 && Payload
                 && Payload.State != Payload.PayloadState.Idle)
             {
-                var spawnable = ReplacementObjects.RandomItem();
+                var spawnable = ReplacementObjects.GetRandomElement();
 
                 // A null entry repeats the loop without yielding, so a list holding only null
                 // entries never ends.
@@ -151,7 +152,7 @@ namespace SYSALIN.Ship.Object
         {
             if (Payload.IsBeingCarried)
             {
-                Payload.Drop();
+                Payload.Drop(Payload.transform.position, Payload.transform.rotation);
             }
 
             // It's possible that destroy fails in this case? Because we
