@@ -17,7 +17,7 @@ namespace SYSALIN.Ship.Modules
     /// Applies auto-mechanic actions. The master client picks the action, and an RPC then fires its
     /// completion callback on every client.
     /// </summary>
-    public class AutoMechanicModule : CellModule
+    public partial class AutoMechanicModule : CellModule
     {
         public enum SwitchMode : byte { Defect, Trim, ThrusterBooster, Off, Reduced, Run, Overdrive }
 

@@ -163,7 +163,7 @@ namespace SYSALIN.Client.Ship.Views
 	/// Diode whose blink speed and brightness scale between the min and max values from a progress
 	/// value.
 	/// </summary>
-	public class ProgressionBasedDiode : UnityEngine.MonoBehaviour
+	public partial class ProgressionBasedDiode : UnityEngine.MonoBehaviour
 	{
 		[UnityEngine.SerializeField]
 		public System.Collections.Generic.List<UnityEngine.Renderer> diodeRenderers;

@@ -42,7 +42,7 @@ namespace SYSALIN.Ship.Modules.AutoMechanic
         {
             float eff;
             // Off, and any other mode, adds nothing.
-            eff = autoMechanicModule.SwitchMode switch
+            eff = autoMechanicModule.CurrentSwitchMode switch
             {
                 AutoMechanicModule.SwitchMode.Reduced => autoMechanicModule.GetCurrentLowerReplenishValue(),
                 AutoMechanicModule.SwitchMode.Run => autoMechanicModule.GetCurrentStandardReplenishValue(),
@@ -83,7 +83,7 @@ namespace SYSALIN.Ship.Modules.AutoMechanic
         public void PowerChange(bool isOn)
         {
             // Overdrive is not kept without power, and the switch falls back to Run only.
-            if (autoMechanicModule.SwitchMode == AutoMechanicModule.SwitchMode.Overdrive && !isOn)
+            if (autoMechanicModule.CurrentSwitchMode == AutoMechanicModule.SwitchMode.Overdrive && !isOn)
             {
                 autoMechanicModule.SetModuleSwitchPositionEvent.Invoke((int)AutoMechanicModule.SwitchMode.Run);
             }
