@@ -3,7 +3,7 @@ using UnityEngine;
 namespace SYSALIN.Ship.Shield.Effects
 {
 	[CreateAssetMenu(fileName = "ShieldEmitterColorSetting", menuName = "ScriptableObjects/ShieldEmitterColorSetting")]
-	public class ShieldEffectSetting : ScriptableObject
+	public partial class ShieldEffectSetting : ScriptableObject
 	{
 		/// <summary>
 		/// HDR colours without alpha, one per shield state.

@@ -165,8 +165,8 @@ namespace SYSALIN.Ship.Shield.Effects {
         {
             // Divides total current hitpoints by total native hitpoints; a list with no segments,
             // or zero native hitpoints, gives a non-finite ratio.
-            var percentage = ShieldSegments.Sum(o => o.HitPoints) / ShieldSegments.Sum(o => o.shield.nativeHitpoints);
-            return percentage > _lowThreshold ? setting.normal : setting.toLow;
+            var percentage = ShieldSegments.Sum(o => o.HitPoints) / ShieldSegments.Sum(o => o.MaxHitPointsValue);
+            return percentage > _lowThreshold ? setting.IsChargingNormal : setting.IsChargingLow;
         }
 
         public void ShieldHit(DamageType _, Vector3 __, Quaternion ___, bool ____)
