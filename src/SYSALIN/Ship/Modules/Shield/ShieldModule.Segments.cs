@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using SYSALIN.Ship.Shield;
 using UnityEngine;
 using UnityEngine.Events;
@@ -9,6 +10,10 @@ namespace SYSALIN.Ship.Modules.Shield
     {
         private readonly List<ShieldDamagable> _shieldSegments = new List<ShieldDamagable>();
         private UnityEvent _onShieldDirectionChangedEvent;
+        private ShieldEmitter _shieldEmitter;
+        private bool _filteringSegments;
+
+        public ShieldEmitter ShieldEmitter => _shieldEmitter ??= new ShieldEmitter(this);
 
         /// <summary>
         /// The shield segments of the module's ship; gathered again while the list is empty.
@@ -17,7 +22,7 @@ namespace SYSALIN.Ship.Modules.Shield
         {
             get
             {
-                if (_shieldSegments.Count == 0)
+                if (_shieldSegments.Count == 0 && !_filteringSegments)
                 {
                     FilterAllShieldDamagable();
                 }
@@ -26,13 +31,31 @@ namespace SYSALIN.Ship.Modules.Shield
         }
 
         /// <summary>
-        /// Keeps, of all the shield segments, those on this module's ship.
+        /// Keeps, of all the shield segments, those on this module's ship; the emitter tells its
+        /// listeners when they differ from before.
         /// </summary>
         public void FilterAllShieldDamagable()
         {
-            _shieldSegments.Clear();
-            Transform root = Ship != null ? Ship.transform : transform.root;
-            _shieldSegments.AddRange(root.GetComponentsInChildren<ShieldDamagable>(true));
+            if (_filteringSegments)
+            {
+                return;
+            }
+            _filteringSegments = true;
+            try
+            {
+                var previous = new List<ShieldDamagable>(_shieldSegments);
+                _shieldSegments.Clear();
+                Transform root = Ship != null ? Ship.transform : transform.root;
+                _shieldSegments.AddRange(root.GetComponentsInChildren<ShieldDamagable>(true));
+                if (!previous.SequenceEqual(_shieldSegments))
+                {
+                    ShieldEmitter.NotifySegmentsChanged(_shieldSegments.Count);
+                }
+            }
+            finally
+            {
+                _filteringSegments = false;
+            }
         }
 
         /// <summary>

@@ -10,7 +10,7 @@ namespace SYSALIN.Ship.Shield.Effects {
     /// Tints emissive material slots on the emitter renderers from the combined strength of the
     /// parent module's shield segments.
     /// </summary>
-    public class ShieldEmitterAnimatorEffect : MonoBehaviour
+    public partial class ShieldEmitterAnimatorEffect : MonoBehaviour
     {
         public Action OnShieldSegmentsChanged;
         public const string MATERIAL_EMISSION_ID = "_EmissiveColor";

@@ -27,7 +27,7 @@ namespace SYSALIN.Ship.Shield.Effects {
 		}
 		
 		public void Awake() {
-			shieldAnimator.ShieldChanged += ShieldChanged;
+			shieldAnimator.OnShieldSegmentsChanged += ShieldChanged;
 		}
 
 		public void Start() {
