@@ -31,6 +31,16 @@ namespace SYSALIN.Ship.Modules.Shield
         }
 
         /// <summary>
+        /// The module's shields: its segments.
+        /// </summary>
+        public List<ShieldDamagable> shields => GetShieldSegments;
+
+        /// <summary>
+        /// The most shield the module's segments hold together.
+        /// </summary>
+        public float GetTotalShield() => shields.Sum(segment => segment.Max);
+
+        /// <summary>
         /// Keeps, of all the shield segments, those on this module's ship; the emitter tells its
         /// listeners when they differ from before.
         /// </summary>
