@@ -1,0 +1,139 @@
+using System.Collections.Generic;
+using System.Linq;
+using Gameplay.Quests;
+using Photon.Pun;
+using PlatformAbstractionLayer;
+using ResourceAssets;
+using SYSALIN.Game.Scenarios;
+using UnityEngine;
+using Xunit;
+using Random = System.Random;
+
+/// <summary>
+/// Jobs whose files came in with wave 14, and the quest objectives' sector roles that the
+/// generators hand to the game (gameplay job 25).
+/// </summary>
+[Collection("Engine")]
+public class JobsWave14Tests
+{
+    [Fact]
+    public void AGeneratedObjectiveHasItsSectorAsPrimaryAndStagingSector()
+    {
+        var wreck = new GameSessionSector("Wreck", 1);
+        var pairs = new HashSet<(GameSessionSector, Classifier)> { (wreck, new Classifier()), (wreck, new Classifier()) };
+
+        var objective = StandardQuestGenerator.CreateStandardQuestObjectives(ScriptableObject.CreateInstance<QuestAsset>(), new Random(3), pairs).Single();
+
+        Assert.Same(wreck, objective.PrimarySector);
+        Assert.Same(wreck, objective.StagingSector);
+        Assert.Equal(2, objective.Classifiers.Count);
+    }
+
+    [Fact]
+    public void BiomassChangesReachEveryClientAsTheNewTotal()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var session = new GameObject("GameSession");
+        session.AddComponent<PhotonView>();
+        var tracker = session.AddComponent<GameSessionTracker>();
+        // The scene gives the tracker its statistics object.
+        tracker._statistics = new GameSessionStatistics();
+        var supplies = session.AddComponent<GameSessionSuppliesManager>();
+
+        supplies.ModifyBiomassCount(5, ResourceChangeBiomass.KillEnemy, GUIDUnion.EMPTY);
+        supplies.ModifyBiomassCount(3, ResourceChangeBiomass.KillEnemy, GUIDUnion.EMPTY);
+        Engine.RunFrames(1);
+
+        Assert.Equal(8, supplies.BiomassAmount);
+        // A kill records the whole new total each time, not the change.
+        Assert.Equal(5 + 8, GameSessionTracker.Statistics.TotalBiomassCollected);
+    }
+
+    [Fact]
+    public void AShipSelectedInTheHubIsAnnouncedToEveryClient()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var ships = ScriptableObject.CreateInstance<ShipLoadoutDataContainer>();
+        var data = ScriptableObject.CreateInstance<ShipLoadoutData>();
+        data.name = "SHIP-SCOUT";
+        Assert.True(ships.TryRegisterAsset(data));
+        var scout = ships.Get(GUIDUnion.Parse("SHIP-SCOUT"));
+        var hub = new GameObject("HubShipManager");
+        hub.AddComponent<PhotonView>();
+        var manager = hub.AddComponent<HubShipManager>();
+        ShipLoadoutDataDef announced = null;
+        manager.ShipSelectionChanged += ship => announced = ship;
+
+        manager.SelectShip(GUIDUnion.Parse("SHIP-SCOUT").GetAsArray());
+        Engine.RunFrames(1);
+
+        Assert.Same(scout, announced);
+        Assert.Same(scout, manager.CurrentShipSelected);
+        Assert.Equal(GUIDUnion.Parse("SHIP-SCOUT"), manager.SelectedShipGuid);
+    }
+
+    [Fact]
+    public void ADelayedCameraShakeArrivesAfterItsDelayEndsAfterItsDurationAndAStopCancelsIt()
+    {
+        Engine.Reset();
+        var camera = new GameObject("Camera").AddComponent<CameraShakeEffectController>();
+        var trigger = new GameObject("Blast").AddComponent<CameraShakeEffectTrigger>();
+        trigger.shakeId = "blast";
+        trigger.delay = 0.2f;
+        trigger.duration = 0.5f;
+
+        trigger.TriggerCameraShake();
+        Engine.RunFrames(6);
+        Assert.Null(camera.GetShakeWithId("blast"));
+        Engine.RunFrames(12);
+        Assert.NotNull(camera.GetShakeWithId("blast"));
+        Engine.RunFrames(36);
+        Assert.Null(camera.GetShakeWithId("blast"));
+
+        trigger.TriggerCameraShake();
+        trigger.StopCameraShake();
+        Engine.RunFrames(18);
+        Assert.Null(camera.GetShakeWithId("blast"));
+    }
+
+    [Fact]
+    public void HostingAPreservedSessionWaitsForTheSessionSceneThenResumesIt()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var host = new GameObject("GameSessionManager");
+        host.AddComponent<PhotonView>();
+        var manager = host.AddComponent<GameSessionManager>();
+        manager.GameSession = new GameSession();
+        var hosted = false;
+
+        GameSessionLoadPromise.HostGameSession(new PreservedGameSession()).Then(() => hosted = true);
+        Assert.False(hosted);
+        Engine.RunFrames(2);
+
+        Assert.True(hosted);
+        Assert.True(manager.StartedFromPreserved);
+    }
+
+    [Fact]
+    public void UnblockingAPlayerWithoutAPlayFabIdUnblocksTheirPlatformId()
+    {
+        var platformId = new UserID("steam-1001");
+        var playFabId = new UserID("PF-1001");
+        PALService.SetBlock(new BlockUser(true, platformId)).Wait();
+        PALService.SetBlock(new BlockUser(true, playFabId)).Wait();
+        var sync = new PALBlockListSync();
+
+        sync.UnblockPlayer("", Platform.Windows, platformId).Wait();
+        Assert.False(PALService.IsBlocked(platformId));
+        Assert.True(PALService.IsBlocked(playFabId));
+
+        // With a PlayFab id, that id is the one unblocked.
+        PALService.SetBlock(new BlockUser(true, platformId)).Wait();
+        sync.UnblockPlayer("PF-1001", Platform.Windows, platformId).Wait();
+        Assert.False(PALService.IsBlocked(playFabId));
+        Assert.True(PALService.IsBlocked(platformId));
+    }
+}
