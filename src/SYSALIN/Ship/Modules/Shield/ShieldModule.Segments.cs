@@ -31,6 +31,24 @@ namespace SYSALIN.Ship.Modules.Shield
         }
 
         /// <summary>
+        /// Whether a booster battery is mounted and feeding the shield.
+        /// </summary>
+        [System.NonSerialized]
+        public bool IsBoosterBatteryOn;
+
+        /// <summary>
+        /// How full the module's shield segments are together (0 to 1); 0 without segments.
+        /// </summary>
+        public float ShieldChargePercentage
+        {
+            get
+            {
+                float max = shields.Sum(segment => segment.Max);
+                return max > 0f ? shields.Sum(segment => segment.Current) / max : 0f;
+            }
+        }
+
+        /// <summary>
         /// The module's shields: its segments.
         /// </summary>
         public List<ShieldDamagable> shields => GetShieldSegments;
