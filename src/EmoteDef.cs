@@ -4,7 +4,7 @@ using ResourceAssets;
 using UnityEngine;
 
 [System.Serializable]
-public class EmoteDef : ResourceAssets.ResourceAssetDef<Emote>, ResourceAssets.IPresentableResourceAsset
+public partial class EmoteDef : ResourceAssets.ResourceAssetDef<Emote>, ResourceAssets.IPresentableResourceAsset
 {
     [SerializeField] public global::Client.Player.Interactions.ContextInfo contextInfo;
 
