@@ -4,11 +4,13 @@
 public partial struct GUIDUnion
 {
     /// <summary>
-    /// The registered asset with this guid when it is a T; false and null otherwise.
+    /// The registered entry with this guid, or the asset it lists, when it is a T; false and
+    /// null otherwise.
     /// </summary>
     public bool Get<T>(out T asset) where T : class
     {
-        asset = GetAssetFromGUID(this) as T;
+        var found = GetAssetFromGUID(this);
+        asset = found as T ?? found?.Asset as T;
         return asset != null;
     }
 }
