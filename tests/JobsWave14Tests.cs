@@ -176,4 +176,34 @@ public class JobsWave14Tests
         Assert.Equal(Gameplay.SectorGameplay.VoidRift.RiftState.Closing, rift.State);
         Assert.False(riftCollider.enabled);
     }
+
+    [Fact]
+    public void AnEmoteSentByAnotherPlayerIsPlayedWithItsVoice()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var emotes = ScriptableObject.CreateInstance<EmoteContainer>();
+        var wave = ScriptableObject.CreateInstance<Emote>();
+        wave.name = "EMOTE-WAVE";
+        wave.customVoice = new[] { new AudioClip() };
+        Assert.True(emotes.TryRegisterAsset(wave));
+        var character = new GameObject("PlayerCharacter");
+        character.SetActive(false);
+        character.AddComponent<PhotonView>();
+        var voice = character.AddComponent<EmoteVoicePlayer>();
+        voice.voiceSource = character.AddComponent<AudioSource>();
+        var ability = new ExpressEmote { voicePlayer = voice };
+        var pun = character.AddComponent<ExpressEmotePun>();
+        pun.ability = ability;
+        character.SetActive(true);
+        var played = new List<Emote>();
+        ability.OnPlayEmote += (emote, variation) => played.Add(emote);
+
+        // The RPC as it arrives from the emoting player.
+        pun.PlayEmote(GUIDUnion.Parse("EMOTE-WAVE"), 0);
+
+        Assert.Same(wave, ability.activeEmote);
+        Assert.Equal(new[] { wave }, played);
+        Assert.True(voice.IsPlaying());
+    }
 }
