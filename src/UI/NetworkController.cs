@@ -3,7 +3,7 @@ namespace UI
     /// <summary>
     /// The local player's data as the menus read it.
     /// </summary>
-    public static class NetworkController
+    public static partial class NetworkController
     {
         /// <summary>
         /// The local player's data.

@@ -3,7 +3,7 @@ namespace UI
     /// <summary>
     /// The local player's data, by section.
     /// </summary>
-    public class NetworkPlayerData
+    public partial class NetworkPlayerData
     {
         /// <summary>
         /// Who the player knows and has blocked.
