@@ -3,5 +3,5 @@
 /// </summary>
 public static class PlayerContainer
 {
-    public static GUIDUnion GUID = GUIDUnion.Parse("PLAYER-CONTAINER");
+    public static readonly GUIDUnion GUID = GUIDUnion.Parse("PLAYER-CONTAINER");
 }
