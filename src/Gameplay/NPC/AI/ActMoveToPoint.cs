@@ -8,7 +8,7 @@ namespace Gameplay.NPC.AI
     /// time the action is used.
     /// </summary>
     [Serializable]
-    public class ActMoveToPoint : ActBaseMove
+    public partial class ActMoveToPoint : ActBaseMove
     {
         [NonSerialized]
         public Vector3                    TargetPoint;

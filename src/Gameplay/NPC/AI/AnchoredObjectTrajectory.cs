@@ -3,7 +3,7 @@ namespace Gameplay.NPC.AI
     /// <summary>
     /// How a ship anchored to an object follows that object's trajectory.
     /// </summary>
-    public class AnchoredObjectTrajectory
+    public partial class AnchoredObjectTrajectory
     {
         /// <summary>
         /// When set, the trajectory is read against time in seconds rather than time scaled to

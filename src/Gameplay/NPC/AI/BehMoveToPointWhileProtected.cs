@@ -12,7 +12,7 @@ namespace Gameplay.NPC.AI
 	/// Moves to a point while counting nearby protectors; more protectors pick a higher buff tier.
 	/// </summary>
 	[Serializable]
-	public class BehMoveToPointWhileProtected : BaseBehaviour, Gameplay.Utilities.IModifierSource
+	public partial class BehMoveToPointWhileProtected : BaseBehaviour, Gameplay.Utilities.IModifierSource
 	{
 		[Serializable]
 		public class ProtectionBuff

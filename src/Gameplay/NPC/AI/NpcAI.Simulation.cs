@@ -7,7 +7,7 @@ namespace Gameplay.NPC.AI
         /// <summary>
         /// The simulation clock of an NPC: the number of simulation ticks since the game started.
         /// </summary>
-        public class SimulationAgent
+        public partial class SimulationAgent
         {
             private readonly NpcAI _ai;
 

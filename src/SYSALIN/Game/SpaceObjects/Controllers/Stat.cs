@@ -6,7 +6,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
     /// A named stat of an NPC's level (damage and the like): its base value, with a notice on this
     /// client when the value changes.
     /// </summary>
-    public class Stat
+    public partial class Stat
     {
         public string Name;
         public float BaseValue;
