@@ -22,8 +22,8 @@ namespace VFX
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Start()
         {
-            HubQuestManager.Singleton.OnQuestSelect += QuestSelected;
-            ShipSelector.OnSelectionChange += ShipSelectionChanged;
+            HubQuestManager.Instance.OnNewQuestSelected += QuestSelected;
+            HubShipManager.Instance.ShipSelectionChanged += ShipSelectionChanged;
 
             // Applies the current quest state once at start, because that selection may already
             // have happened before these handlers were attached.
@@ -33,8 +33,8 @@ namespace VFX
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void OnDestroy()
         {
-            HubQuestManager.Singleton.OnQuestSelect -= QuestSelected;
-            ShipSelector.OnSelectionChange -= ShipSelectionChanged;
+            HubQuestManager.Instance.OnNewQuestSelected -= QuestSelected;
+            HubShipManager.Instance.ShipSelectionChanged -= ShipSelectionChanged;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -42,8 +42,8 @@ namespace VFX
         {
             // Only the first objective is checked; a camera objective turns on the special light
             // and the hologram, and any other type shows the default light.
-            if (HubQuestManager.Singleton.CurrentActiveQuest is { } activeQuest &&
-                HubQuestManager.Singleton.CurrentActiveQuest.Objectives.Count > 0)
+            if (HubQuestManager.Instance.CurrentActiveQuest is { } activeQuest &&
+                HubQuestManager.Instance.CurrentActiveQuest.Objectives.Count > 0)
             {
                 var head = activeQuest.Objectives[0];
                 switch (head.TypeId)
@@ -73,31 +73,31 @@ namespace VFX
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void WaitQuestmanager()
         {
-            if (ShipSelector.Singleton == null)
+            if (HubShipManager.Instance == null)
                 return;
 
             // When there is no current progress, falls back to the last progress ID from the boot
             // profile; if neither exists, the default lighting is applied.
-            if (string.IsNullOrEmpty(HubQuestManager.Singleton.CurrentActiveProgressId) == true)
+            if (string.IsNullOrEmpty(HubQuestManager.Instance.CurrentActiveProgressId) == true)
             {
                 if(string.IsNullOrEmpty(SessionBootProfile.LastActiveProgressId) == true)
                 {
-                    QuestSelected(null, HubQuestManager.SessionStartType.NewQuest, 0);
+                    QuestSelected(null, HubQuestManager.SessionStartType.Fresh, 0);
                     return;
                 }
                 else
                 {
                     var questAsset = ResourceAssets.QuestAssetRef.GetByProgressID(SessionBootProfile.LastActiveProgressId);
                     if (questAsset != null)
-                        QuestSelected(questAsset, HubQuestManager.SessionStartType.NewQuest, 0);
+                        QuestSelected(questAsset, HubQuestManager.SessionStartType.Fresh, 0);
 
                     return;
                 }
             }
 
-            var _questAsset = ResourceAssets.QuestAssetRef.GetByProgressID(HubQuestManager.Singleton.CurrentActiveProgressId);
+            var _questAsset = ResourceAssets.QuestAssetRef.GetByProgressID(HubQuestManager.Instance.CurrentActiveProgressId);
             if (_questAsset != null)
-                QuestSelected(_questAsset, HubQuestManager.SessionStartType.NewQuest, 0);
+                QuestSelected(_questAsset, HubQuestManager.SessionStartType.Fresh, 0);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -6,7 +6,7 @@ namespace ResourceAssets
     /// A reference to QuestAsset asset by its id.
     /// </summary>
     [Serializable]
-    public class QuestAssetRef : ResourceAssetRef<QuestAssetContainer, Gameplay.Quests.QuestAsset, QuestAssetDef>
+    public partial class QuestAssetRef : ResourceAssetRef<QuestAssetContainer, Gameplay.Quests.QuestAsset, QuestAssetDef>
     {
     }
 }
