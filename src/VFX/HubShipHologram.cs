@@ -23,7 +23,8 @@ namespace VFX
         public void Start()
         {
             HubQuestManager.Instance.OnNewQuestSelected += QuestSelected;
-            HubShipManager.Instance.ShipSelectionChanged += ShipSelectionChanged;
+            if (HubShipManager.Instance != null)
+                HubShipManager.Instance.ShipSelectionChanged += ShipSelectionChanged;
 
             // Applies the current quest state once at start, because that selection may already
             // have happened before these handlers were attached.
@@ -34,7 +35,8 @@ namespace VFX
         public void OnDestroy()
         {
             HubQuestManager.Instance.OnNewQuestSelected -= QuestSelected;
-            HubShipManager.Instance.ShipSelectionChanged -= ShipSelectionChanged;
+            if (HubShipManager.Instance != null)
+                HubShipManager.Instance.ShipSelectionChanged -= ShipSelectionChanged;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
