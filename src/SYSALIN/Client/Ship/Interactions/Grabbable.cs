@@ -20,7 +20,7 @@ namespace SYSALIN.Client.Ship.Interactions
     /// every access.
     /// </summary>
     [RequireComponent(typeof(ICarryableObjectActor))]
-    public class Grabbable : AbstractInteractable
+    public partial class Grabbable : AbstractInteractable
     {
         public AbilityIKTarget[] IKTargets => _IKTargets;
 
