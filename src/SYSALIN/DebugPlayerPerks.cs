@@ -43,7 +43,7 @@ namespace SYSALIN
         {
             var playerState = PlayerStateService.Get;
             var hasPerk = playerState.HasPerk(buff);
-            if (GUILayout.Button($"{(hasPerk ? "Disable" : "Enable")}  {buff.name}"))
+            if (GUILayout.Button($"{(hasPerk ? "Disable" : "Enable")}  {buff.Name}"))
             {
                 if (hasPerk)
                 {
@@ -82,7 +82,7 @@ namespace SYSALIN
             var debugPerks = new List<(string, int)>();
             foreach (var perkRef in playerState.Perks)
             {
-                debugPerks.Add((perkRef.AssetReference.name, playerState.GetPerkStacks(perkRef)));
+                debugPerks.Add((perkRef.Name, playerState.GetPerkStacks(perkRef)));
             }
 
             return debugPerks;
