@@ -17,4 +17,23 @@ public interface IResourceAssetContainer
     void UpdateEntries(string searchFilter)
     {
     }
+
+    /// <summary>
+    /// The name the container is looked up by: its type's name.
+    /// </summary>
+    string ContainerName => GetType().Name;
+
+    /// <summary>
+    /// Whether the container's entries are resources counted out in amounts rather than single
+    /// unlocks; none are unless the container says so.
+    /// </summary>
+    bool ContainsResources => false;
+
+    /// <summary>
+    /// Unlocks the asset in the local player's profile, under this container.
+    /// </summary>
+    void ProvideAssetToProfile(GUIDUnion guid)
+    {
+        SYSALIN.Profile.PlayerProfile.Unlocks.AddItem(this, guid);
+    }
 }

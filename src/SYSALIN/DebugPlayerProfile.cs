@@ -1,5 +1,6 @@
 using System;
 using ResourceAssets;
+using SYSALIN.GameLoopStateMachine;
 using UnityEngine;
 using Log = SYSALIN.Debug;
 
