@@ -61,19 +61,20 @@ public class JobsWave14Tests
         var data = ScriptableObject.CreateInstance<ShipLoadoutData>();
         data.name = "SHIP-SCOUT";
         Assert.True(ships.TryRegisterAsset(data));
-        var scout = ships.Get(GUIDUnion.Parse("SHIP-SCOUT"));
+        var scoutId = GUIDUnion.Parse("SHIP-SCOUT");
+        var scout = ships.Get(scoutId);
         var hub = new GameObject("HubShipManager");
         hub.AddComponent<PhotonView>();
         var manager = hub.AddComponent<HubShipManager>();
         ShipLoadoutDataDef announced = null;
         manager.ShipSelectionChanged += ship => announced = ship;
 
-        manager.SelectShip(GUIDUnion.Parse("SHIP-SCOUT").GetAsArray());
+        manager.SelectShip(scoutId.GetAsArray());
         Engine.RunFrames(1);
 
         Assert.Same(scout, announced);
         Assert.Same(scout, manager.CurrentShipSelected);
-        Assert.Equal(GUIDUnion.Parse("SHIP-SCOUT"), manager.SelectedShipGuid);
+        Assert.Equal(scoutId, manager.SelectedShipGuid);
     }
 
     [Fact]
@@ -166,7 +167,7 @@ public class JobsWave14Tests
         rift.OnJumperStateChanged(Gameplay.NPC.AI.BehJumpToSector.JumpToSectorStep.Charging);
         Engine.RunFrames(1);
         Assert.Equal(Gameplay.SectorGameplay.VoidRift.RiftState.Opening, rift.State);
-        Engine.RunFrames((int)(rift.OpeningDuration * 60) + 2);
+        Engine.RunFrames((int)(rift.OpeningDuration / Engine.FrameDeltaTime) + 2);
         Assert.Equal(Gameplay.SectorGameplay.VoidRift.RiftState.Stable, rift.State);
         Assert.True(riftCollider.enabled);
 
