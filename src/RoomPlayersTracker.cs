@@ -11,7 +11,7 @@ using PlayFab;
 /// Keeps one RoomPlayer entry per Photon actor number for the current room; entries may be null
 /// placeholders, so readers must skip nulls.
 /// </summary>
-public class RoomPlayersTracker : ToolClasses.PunSingleton<RoomPlayersTracker>
+public partial class RoomPlayersTracker : ToolClasses.PunSingleton<RoomPlayersTracker>
 {
     public Dictionary<int, RoomPlayer> Players = new Dictionary<int, RoomPlayer>();
 

@@ -12,6 +12,11 @@ namespace BufferedEvents.Impacts
         /// <summary>
         /// No entry for the defense type, as opposed to a weak hit.
         /// </summary>
-        Undefined
+        Undefined,
+
+        /// <summary>
+        /// Beyond large: the biggest hits.
+        /// </summary>
+        XL
     }
 }

@@ -8,7 +8,7 @@ namespace BufferedEvents.Impacts
 	/// Floating damage number drawn with UI Toolkit, reused through a VisualElementPool. Setup
 	/// builds the children once and Initialize is called on each reuse.
 	/// </summary>
-	public class PoolableDamageVE : StateVE
+	public partial class PoolableDamageVE : StateVE
 	{
 		public Label _label;
 		public VisualElement _icon;
@@ -136,10 +136,10 @@ namespace BufferedEvents.Impacts
 					BeginMovementAnimation();
 					
 					if(this is StateVE SEVE) 
-						SEVE.TransitionState("IN");
+						SEVE.SwitchState("IN");
 					
 					if(_pool != null)
-						_pool.ReturnVisualElement(this);
+						_pool.Release(this);
 				}
 			}
 		}
@@ -150,7 +150,7 @@ namespace BufferedEvents.Impacts
 			this.AddManipulator(new PropertyStateManipulator<VisualElement>(ElementState.Animating));
 			this.TransitionStateAtNextFrame(ElementState.Normal);
 			
-			TransitionState("INTRO_MOVEMENT");
+			SwitchState("INTRO_MOVEMENT");
 			
 			_originalTranslate = this.VisualElementStyle().translate;
 

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 namespace Gameplay.Loot
 {
     [Serializable]
-    public class AreaLootSetup
+    public partial class AreaLootSetup
     {
         public LootTable LootTable;
         /// <summary>

@@ -99,7 +99,7 @@ using System.Reflection;
                  {
                      // Roll configs are copied so per-area changes do not alter the shared sector
                      // setup.
-                     ScalingLootRollConfigs = areaLootSetup.RollConfigs.ConvertAll(r => r.Copy());
+                     ScalingLootRollConfigs = areaLootSetup.LootRollConfigs.ConvertAll(r => r.Copy());
                  }
              }
              

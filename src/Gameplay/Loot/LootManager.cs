@@ -48,7 +48,7 @@ namespace Gameplay.Loot
 			}
 
 			// Only the master client builds sector loot lists.
-			if(SYSALIN.Network.NetworkData.IsPlayerTheMasterClient)
+			if(SYSALIN.Network.CachedNetworking.IsMasterClient)
 			{
 				GameSession.Instance.SetupLootManager();
 				SetupLootTableForSector();
@@ -83,7 +83,7 @@ namespace Gameplay.Loot
 				
 				CurrentSectorLootRetrievalIndices.Add(rarity, new LootIndex()
 				{
-					Index = index
+					MaxIndex = index
 				});
 			}
 		}
@@ -91,9 +91,9 @@ namespace Gameplay.Loot
 		[Obfuscation(Exclude = true)]
 		public void SectorOrbitObjectAdded(GameSessionSector sector, OrbitObject orbitObject)
 		{
-			if(orbitObject.ObjectType == OrbitObjectType.NPC)
+			if(orbitObject.Type == OrbitObjectType.NPC)
 			{
-				var npcBehavior = orbitObject.controller.NpcBehavior;
+				var npcBehavior = orbitObject.Controller.NpcBehavior;
 				
 				if(!npcBehavior.HasSpawnedLoot && npcBehavior.AreLootPreemptivelySpawned
 				                               && !IsAnyPlayerCloser(orbitObject.transform.position))
@@ -138,7 +138,7 @@ namespace Gameplay.Loot
 		[Obfuscation(Exclude = true)]
 		public void SetupLootTableForSurvivorWave(int waveIndex)
 		{
-			var sector = GameSession.Instance.ActiveSectorIndex;
+			var sector = GameSession.Instance.currentSectorIndex;
 			int ascensionLevel = PlayerDataManager.GetPlayerAccountable().Data.AscensionLevel;
 			SurvivorSessionLootDataTable.Instance.TryGetSurvivorsLootTable(waveIndex, sector, ascensionLevel, out var data);
 			LootTable lootTable = data.LootTable;
@@ -161,7 +161,7 @@ namespace Gameplay.Loot
 			NotifyOfRemainingSectorLoot();
 			var hasSpecialDrops = false;
 			
-			var activePlayers = Rooms.Instance.ActiveGamePlayers;
+			var activePlayers = RoomPlayersTracker.Instance.ActiveGamePlayers;
 			var anyPlayerCanDropLoot = activePlayers.Values.Any(p => p.CanDropLootRewards);
 			// Returns nothing when the dropper doesn't use the sector table, no player may receive
 			// rewards, or the session resource limit is reached.
@@ -225,7 +225,7 @@ namespace Gameplay.Loot
 					{
 						if(attempt.Item != null)
 						{
-							hasSpecialDrops = attempt.Item.LootRarity != LootRarities.COMMON;
+							hasSpecialDrops = attempt.Item.LootRarity != LootRarities.Common;
 						}
 						// has a drop from commons+
 						hasSpecialDrops |= CurrentSectorLootRetrievalIndices[lootRollConfig.Rarity].RetrievedItems >= 1;

@@ -172,7 +172,7 @@ using System.Reflection;
              
              // Without a player registered for Commons loot, nothing from tables drops and spawner
              // cleanup below is skipped.
-             var playerInRoom = Rooms.Instance.FindPlayerWithRegisteredLootResourceType(LootResourceType.Commons);
+             var playerInRoom = RoomPlayersTracker.Instance.FindPlayerWithRegisteredLootResourceType(LootResourceType.Commons);
              if(playerInRoom == null)
              {
                  return;
@@ -187,7 +187,7 @@ using System.Reflection;
              if(LootManager.Instance != null && spawnsLootFromSectorTable)
              {
                     
-                 var playerWithLootResource = Rooms.Instance.FindPlayerWithRegisteredLootResourceType(LootResourceType.Commons);
+                 var playerWithLootResource = RoomPlayersTracker.Instance.FindPlayerWithRegisteredLootResourceType(LootResourceType.Commons);
                  if(playerWithLootResource != null)
                  {
                      debug.Log("Gathering loot table from sector to spawn loot on death");
@@ -244,7 +244,7 @@ using System.Reflection;
              var lootable = spawnedItem;
 
              // Every active player observes the spawned item so each can see and loot it.
-             foreach(var player in Rooms.Instance.ActiveGamePlayers)
+             foreach(var player in RoomPlayersTracker.Instance.ActiveGamePlayers)
              {
                  lootable.RegisterObserver(player.Value.ActorNumber);
              }
@@ -289,7 +289,7 @@ using System.Reflection;
             
                 var lootable = spawnedItem;
                 
-                foreach(var player in Rooms.Instance.ActiveGamePlayers)
+                foreach(var player in RoomPlayersTracker.Instance.ActiveGamePlayers)
                 {
                     lootable.RegisterObserver(player.Value.ActorNumber);
                 }
@@ -339,7 +339,7 @@ using System.Reflection;
                                  if(customLootTable.AttemptRetrieveLoot(lootRollConfig.Rarity, out var _)
                                      is {} retrievedTableEntry)
                                  {
-                                     debug.Log($"Custom loot table trying to drop a {retrievedTableEntry.name}");
+                                     debug.Log($"Custom loot table trying to drop a {retrievedTableEntry.Name}");
                                      lootFromCustomSpawned.Add(retrievedTableEntry);
                                  }
                              }

@@ -12,6 +12,10 @@ namespace Gameplay.Loot
         Rare = 2,
         Epic = 4,
         Legendary = 8,
-        Special = 16
+        Special = 16,
+        UNCOMMON = 32,
+        REMARKABLE = 64,
+        LORE = 128,
+        EXOTIC = 256
     }
 }

@@ -7,6 +7,8 @@ namespace Gameplay.Perks
     {
         None,
         This,
-        Other
+        Other,
+        Hawk,
+        Pierce
     }
 }

@@ -7,6 +7,8 @@ namespace Gameplay.Perks
         /// <summary>
         /// Value 3 has both the Seat and Character bits set.
         /// </summary>
-        SeatShip = 3
+        SeatShip = 3,
+        Hero = 1 << 2,
+        Player = 1 << 3
     }
 }

@@ -11,8 +11,8 @@ namespace Gameplay.Quests
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void CreateObjectiveLogic(Objective obj)
         {
-            obj.state = ObjectiveState.INACTIVE;
-            if (obj.classifier.Exists(l => l.condition is PlayerCountClassifierCondition))
+            obj.State = ObjectiveState.INACTIVE;
+            if (obj.Classifiers.Exists(l => l.TriggerCondition is PlayerCountChanged))
             {
                 obj.type = ObjectiveType.ACHIEVE_ON_ALL;
                 return;

@@ -6,7 +6,7 @@ namespace SYSALIN.Space
     /// Adds controllers to an orbit object, such as the jump-in that brings a spawned ship into
     /// its sector.
     /// </summary>
-    public class OrbitObjectControllers
+    public partial class OrbitObjectControllers
     {
         private readonly OrbitObject _owner;
 

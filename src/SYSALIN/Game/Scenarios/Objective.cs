@@ -24,7 +24,8 @@ namespace SYSALIN.Game.Scenarios
         Ongoing,
         Waiting,
         Completed,
-        Abandoned
+        Abandoned,
+        INACTIVE
     }
 
     [System.Serializable]

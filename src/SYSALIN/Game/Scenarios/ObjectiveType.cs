@@ -7,7 +7,9 @@ namespace SYSALIN.Game.Scenarios
     public enum ObjectiveType
     {
         Primary,
-        Secondary
+        Secondary,
+        ACHIEVE_ON_ALL,
+        ACHIEVE_ON_ANY
     }
 
     public static class ObjectiveTypeExtensions
