@@ -1,7 +1,7 @@
 using UnityEngine.Pool;
 using UnityEngine.UIElements;
 
-public class VisualElementPool
+public partial class VisualElementPool
 {
     // Pooling
     public int _defaultPoolSize;

@@ -106,7 +106,7 @@ namespace BufferedEvents.Impacts
             // so the gizmo can decide on horizontal movement.
             DamageGizmoSettings settings = new DamageGizmoSettings(
                 _visualElementPool,
-                GameCamera.MainCameraRenderer.Camera,
+                SYSALIN.Client.UI.MarkerIcons.Cache.MainCamera,
                 _maxVerticalAnimationMovement,
                 _maxHorizontalAnimationMovement,
                 _minVerticalAnimationMovement,
