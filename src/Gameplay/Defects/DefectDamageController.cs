@@ -9,7 +9,7 @@ using UnityEngine;
 
 namespace Gameplay.Defects
 {
-	public abstract class DefectDamageController : MonoBehaviour
+	public abstract partial class DefectDamageController : MonoBehaviour
 	{
 		/// <summary>
 		/// Damage accrues in _defectDamage, and each DefectBaseDamageRequired consumed chooses or

@@ -22,7 +22,7 @@ namespace Gameplay.Defects
 	/// Master-client-only controller that registers NPC turrets on a composite platform and pulls
 	/// anyone who damages them into combat against the player side.
 	/// </summary>
-	public class SpacePlatformDefectDamageController : DefectDamageController, IInRoomCallbacks
+	public partial class SpacePlatformDefectDamageController : DefectDamageController, IInRoomCallbacks
 	{
 		[SerializeField]
 		public CompositeSpacePlatform compositeSpacePlatform;
@@ -32,7 +32,7 @@ namespace Gameplay.Defects
 		{
 			// Only the master client wires up node and damage events; every other client disables
 			// the component and never subscribes.
-			if (NetworkData.IsPlayerTheMasterClient)
+			if (CachedNetworking.IsMasterClient)
 			{
 				compositeSpacePlatform.OnNodeAdded += OnNodeAdded;
 				TryRegisterTurrets(compositeSpacePlatform.Nodes.Values);
