@@ -7,7 +7,7 @@ using UnityEngine;
 /// The game's loaded resources at run time: the shop's purchasable items and craftables, the
 /// players present, and asset lookups by id. It also runs coroutines for objects that have none.
 /// </summary>
-public class ResourceManager : MonoBehaviour
+public partial class ResourceManager : MonoBehaviour
 {
     private static ResourceManager _instance;
 

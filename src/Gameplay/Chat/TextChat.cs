@@ -263,7 +263,7 @@ namespace Gameplay.Chat {
                 {
                     InputAPI.Binding._TryRemove<InputAction.CallbackContext>(InputActionReferences.Open, OpenChat);
                     // We need to wait a frame to prevent the open callback from getting sent again.
-                    CoroutineHelper.DoCoroutine(Coroutine.INSTANCE, DelayNextFrame());
+                    CoroutineHelper.DoCoroutine(CoroutineHelper.Current, DelayNextFrame());
                     IEnumerator DelayNextFrame()
                     {
                         yield return null;

@@ -5,7 +5,7 @@ namespace SYSALIN.Ship.LogEvents
     /// Implements IPunObservable, but the serialize method is empty, so none of these fields are
     /// sent over the network here.
     /// </summary>
-    public class LogEvent : IPunObservable
+    public partial class LogEvent : IPunObservable
     {
         public LogEventType eventType;
         public string message;
