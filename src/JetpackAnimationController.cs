@@ -87,7 +87,7 @@ public class JetpackAnimationController : MonoBehaviour
         switch (mode)
         {
             case Mode.Ability:
-                AnimationUpdate(new Vector3(flyJetpackAbility.HorizontalMovement, flyJetpackAbility.ForwardMovement, flyJetpackAbility.Height), flyJetpackAbility.DashActive);
+                AnimationUpdate(new Vector3(flyJetpackAbility.InputHorizontal, flyJetpackAbility.InputVertical, flyJetpackAbility._thrustUp - flyJetpackAbility._thrustDown), flyJetpackAbility.IsDashActive);
                 // AnimationUpdate has already pushed the raw input to the trails, so this second
                 // pass overwrites that thrust with ThrusterAnimationSpeed.
                 UpdateTrails(ThrusterAnimationSpeed);

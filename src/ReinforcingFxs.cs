@@ -27,28 +27,28 @@ public class ReinforcingFxs : AIActionFX<ActReinforce>
   {
     base.OnEnable();
     // Subscribes on every enable; OnDisable removes it, which keeps the listener count at one.
-    actingNPC.ActAction.AddListener(ReinforcementStateChanged);
+    Action.OnReinforcementStateChanged += ReinforcementStateChanged;
   }
 
   [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
   public void ReinforcementStateChanged(ActReinforce.ReinforcementState reinforcementState, List<Vector3> positions)
   {
-    // Events from an action that is not active are dropped.
-    if (!actAction.ActiveState) return;
+    // Events from an action that is done are dropped.
+    if (Action.IsDone()) return;
     switch (reinforcementState)
     {
-      case ActReinforce.ReinforcementState.Started:
+      case ActReinforce.ReinforcementState.ReinforcementStarted:
         // Only Started passes on the positions; the other states send no data.
         callStarted.Invoke(positions);
         break;
-      case ActReinforce.ReinforcementState.Ended:
+      case ActReinforce.ReinforcementState.ReinforcementEnded:
         callEnded.Invoke();
         break;
-      case ActReinforce.ReinforcementState.Cancelled:
+      case ActReinforce.ReinforcementState.ReinforcementCancelled:
         callCancelled.Invoke();
         break;
-      case ActReinforce.ReinforcementState.Successful:
+      case ActReinforce.ReinforcementState.ReinforcementSuccessful:
         callSuccessful.Invoke();
         break;
       default:
@@ -61,6 +61,6 @@ public class ReinforcingFxs : AIActionFX<ActReinforce>
 
   public void OnDisable()
   {
-    actingNPC.ActAction.RemoveListener(ReinforcementStateChanged);
+    Action.OnReinforcementStateChanged -= ReinforcementStateChanged;
   }
 }

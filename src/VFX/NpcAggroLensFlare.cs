@@ -124,7 +124,7 @@ namespace VFX
             _interceptorController = GetComponentInParent<InterceptorController>();
             // Requires an InterceptorController on this object or a parent; without one this line
             // throws.
-            _interceptorController.OnStateChanged += OnStateChanged;
+            _interceptorController.stateChanged += OnStateChanged;
 
             _mainCamera = Camera.main;
 
@@ -172,7 +172,7 @@ namespace VFX
         public void OnDestroy()
         {
             if (_interceptorController)
-                _interceptorController.OnStateChanged -= OnStateChanged;
+                _interceptorController.stateChanged -= OnStateChanged;
         }
 
         /// <summary>

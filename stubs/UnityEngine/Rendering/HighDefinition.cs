@@ -32,6 +32,12 @@ namespace UnityEngine.Rendering
     public class LensFlareDataSRP : ScriptableObject
     {
         public LensFlareDataElementSRP[] elements = new LensFlareDataElementSRP[0];
+
+        /// <summary>Overall strength the game reads with the tint; kept as set.</summary>
+        public float brightness = 1f;
+
+        /// <summary>Tint the game reads for the whole flare; kept as set.</summary>
+        public Color tintColor = Color.white;
     }
 
     [Serializable]

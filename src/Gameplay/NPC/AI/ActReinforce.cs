@@ -37,7 +37,7 @@ namespace Gameplay.NPC.AI
 
         public ContextInfo summonContextInfo;
 
-        public enum ReinforcementState { ReinforcementStarted, ReinforcementCancelled, ReinforcementSuccessful }
+        public enum ReinforcementState { ReinforcementStarted, ReinforcementCancelled, ReinforcementSuccessful, ReinforcementEnded }
 
         public bool IsReinforcing;
         public bool isDoneReinforcing;

@@ -13,7 +13,10 @@ namespace SYSALIN.Game.SpaceObjects.Controllers {
             Investigate,
             Aggressive,
             Collect,
-            Escape
+            Escape,
+            InCombat,
+            OutOfCombat,
+            Destroyed
         }
 
         public event Action<State> stateChanged;
