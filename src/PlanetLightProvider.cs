@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Holds the lights used to light a planet.
 /// </summary>
-public class PlanetLightProvider : MonoBehaviour
+public partial class PlanetLightProvider : MonoBehaviour
 {
     [SerializeField] public Light sunlight;
     [SerializeField] public Light backlight;

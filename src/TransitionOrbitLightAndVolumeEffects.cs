@@ -1,4 +1,5 @@
 using SYSALIN;
+using SYSALIN.Game.Player;
 using SYSALIN.Network;
 using SYSALIN.Space;
 using Gameplay.Ship.VoidJump;
@@ -39,7 +40,7 @@ public partial class TransitionOrbitLightAndVolumeEffects : MonoBehaviour
 
     public void Start()
     {
-        if (GameClient.IsDedicatedServer)
+        if (GameDef.IsHeadless)
         {
             enabled = false;
             return;
