@@ -8,6 +8,7 @@ using UnityEngine.InputSystem;
 using UnityEngine.EventSystems;
 using UnityEngine.Events;
 using UnityEngine.InputSystem.XR;
+using UnityEngine.UI;
 using Opsive.Shared.Utility;
 using Opsive.Shared.Game;
 using Opsive.Shared.Input;
@@ -18,7 +19,7 @@ using EventHandler = Opsive.Shared.Events.EventHandler;
 /// <summary>
 /// Handles the character input using the new input axis. If other input axis are used then this class can be copied then modified to fit the needs.
 /// </summary>
-public class PlayerInputSystem : Opsive.Shared.Input.PlayerInput
+public partial class PlayerInputSystem : Opsive.Shared.Input.PlayerInput
 {
     [UnityEngine.Tooltip("Should the cursor be disabled?")]
     [SerializeField] protected bool m_DisableCursor;
@@ -151,7 +152,7 @@ public class PlayerInputSystem : Opsive.Shared.Input.PlayerInput
             }
 
             var keyboard = UnityEngine.InputSystem.InputSystem.GetDevice<Keyboard>();
-            if (!MultiplayerEventSystem.IsPointerOverGameObject() && keyboard != null && keyboard.escapeKey.wasPressedThisFrame)
+            if (!(UnityEngine.EventSystems.EventSystem.current != null && UnityEngine.EventSystems.EventSystem.current.IsPointerOverGameObject()) && keyboard != null && keyboard.escapeKey.wasPressedThisFrame)
             {
                 // Show and unlock the cursor if escape key is pressed and it was not set to be visible.
                 Opsive.Shared.Input.InputSystem.SetCursorVisible(true);
@@ -171,7 +172,7 @@ public class PlayerInputSystem : Opsive.Shared.Input.PlayerInput
             }
 
             var keyboard = UnityEngine.InputSystem.InputSystem.GetDevice<Keyboard>();
-            if (!MultiplayerEventSystem.IsPointerOverGameObject() && keyboard != null && keyboard.escapeKey.wasPressedThisFrame)
+            if (!(UnityEngine.EventSystems.EventSystem.current != null && UnityEngine.EventSystems.EventSystem.current.IsPointerOverGameObject()) && keyboard != null && keyboard.escapeKey.wasPressedThisFrame)
             {
                 // Show and unlock the cursor if escape key is pressed and it was not set to be visible.
                 if (Cursor.visible == false)
