@@ -18,7 +18,7 @@ public abstract class ScreenEffectApplier : MonoBehaviour
         ActivePEProfiles = new List<ActivePostEffectProfile>();
         foreach(var effectProfile in PostEffects.effectProfiles)
         {
-            var activeProfile = new ActivePostEffectProfile();
+            var activeProfile = new ActivePostEffectProfile<PlayerPostEffectSequence>(effectProfile);
             // The material is picked by the effect type's enum value, so the order of AllMaterials
             // must match the enum.
             activeProfile.TargetMaterial = PlayerDamagePostEffects.AllMaterials[(int)effectProfile.BaseEffectType];

@@ -4,7 +4,7 @@ using UnityEngine;
 namespace Presentation.PlayerDamageEffects
 {
     [CreateAssetMenu(fileName = "PlayerPostEffectsType", menuName = "ScriptableObjects/PlayerPostEffects")]
-    public class PlayerPostEffectsType : ScriptableObject
+    public partial class PlayerPostEffectsType : ScriptableObject
     {
         /// <summary>
         /// SerializeReference keeps each entry's concrete subclass of the abstract property type.

@@ -16,7 +16,7 @@ namespace Presentation.PlayerDamageEffects
     /// deltaTime per frame, so from 1 it fades over one second. TimeRemaining 2 gives about 3 s in
     /// total.
     /// </summary>
-    public abstract class ActivePostEffectProfile
+    public abstract partial class ActivePostEffectProfile
     {
         /// <summary>
         /// Flag that if this profile is active or inactive <para />
