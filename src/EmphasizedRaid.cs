@@ -67,7 +67,7 @@ public class EmphasizedRaid : EmphasizedObjectiveUIBase
         _alarmIcon.RemoveFromClassList("emphasized-alarm-hidden");
         _alarmIcon.RemoveFromClassList("emphasized-alarm-active");
 
-        MissionBehaviourRaidDefense behContext = (MissionBehaviourRaidDefense)IconList.Last().missionBehaviour;
+        MissionRaidBC behContext = (MissionRaidBC)IconList.Last().missionBehaviour;
         // The alarm is shown only once it has triggered and its deactivation timer has run out to
         // 0 or below.
         if (behContext.hasAlarmTriggered && behContext.alarm.alarmDeactivationTimer <= 0f)

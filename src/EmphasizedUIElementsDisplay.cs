@@ -39,12 +39,12 @@ public class EmphasizedUIElementsDisplay
         }
         hpBarsUpdaters.Clear();
 
-        OrbitObject activePlayerPawn = Client.Lobby.Controller.GetClientLocalController()?.GetPawnAsLocalPlayer()?.GetOrbitObject();
+        OrbitObject activePlayerPawn = PlayerControlledShip.LocalPlayerShip?.GetOrbitObject();
         // No local pawn yet means there is no sector to show.
         if (!activePlayerPawn) return;
 
-        Gameplay.Environment.MinedPOI minedPOI =
-            activePlayerPawn.sector.FindObjectOfType<Gameplay.Environment.MinedPOI>();
+        SYSALIN.Game.SpaceObjects.MinedPOI minedPOI =
+            activePlayerPawn.sector.FindObjectOfType<SYSALIN.Game.SpaceObjects.MinedPOI>();
 
         if (minedPOI == null)
             return;
@@ -67,7 +67,7 @@ public class EmphasizedUIElementsDisplay
         if (missionBeh.isGlobal) return;
 
         // Uses the first target in the local player's sector; without one, no panel is made.
-        OrbitObject bestMatch = missionBeh.params_.targets.Find(target => target.sector == LocalPlayer.pawn.sector);
+        OrbitObject bestMatch = missionBeh.params_.targets.Find(target => target.sector == PlayerControlledShip.LocalPlayerShip.sector);
 
         if (!bestMatch) return;
         
@@ -143,17 +143,17 @@ public class EmphasizedUIElementsDisplay
                         var cachedLabel = label;
                         // The label text is refreshed every 100 ms and is never stopped, so the
                         // schedule outlives the panel.
-                        cachedLabel.schedule.Execute(() => cachedLabel.text = MissionBehaviourAmbush.GetHealthBarDisplay(target))
+                        cachedLabel.schedule.Execute(() => cachedLabel.text = MissionAmbushBC.GetHealthBarDisplay(target))
                             .Every(100);
                     }
                 }
 
                 if (target != null)
                 {
-                    if(target.faction == PlayerAspect.Faction.player1)
-                        CreateHealthBar(prefabs.allyMissionDisplayHPBar, target, missionBeh);
+                    if(target.faction == (int)FactionEnum.Player)
+                        CreateHealthBar(prefabs.FriendlyHealthBar, target, missionBeh);
                     else
-                        CreateHealthBar(prefabs.enemyMissionDisplayHPBar, target, missionBeh);
+                        CreateHealthBar(prefabs.EnemyHealthBar, target, missionBeh);
                 }
             }
         }
@@ -177,7 +177,7 @@ public class EmphasizedUIElementsDisplay
         orbitObject.missionStateChanged += ActiveBehaviourUpdated;
         
         // Comparing to the second prefab color to avoid changing back  the color once it's already highlighted by mission( since it shares the same color)
-        foreach (OrbitObject target in missionBeh.params_.targets.Where(t => (t is Ship && t.GetBehaviour<HighlightBehaviour>().highlightColor != HighlightBehaviour.HighlightColor.yellow)))
+        foreach (OrbitObject target in missionBeh.params_.targets.Where(t => (t is SpaceCraft && t.GetBehaviour<HighlightBehaviour>().highlightColor != HighlightBehaviour.HighlightColor.yellow)))
         {
             //Ice asteroid sprites are bright so the highlight on it isn't very visible better to switch to cyan to stand out
             if(missionBeh.missionResource is MissionResourceOreType { missionOreType: MissionOreType.Ice }) 
@@ -236,7 +236,7 @@ public class EmphasizedUIElementsDisplay
     public void CreateHealthBar(VisualTreeAsset healthBarPrefab, OrbitObject orbitObject, MissionBehaviour missionBeh)
     {
         // Reuses the enemyHPBars field as the parent for this bar, whatever side it is on.
-        if (orbitObject.faction == LocalPlayer.pawn.faction)
+        if (orbitObject.faction == PlayerControlledShip.LocalPlayerShip.faction)
             enemyHPBars = MonoSingleton<Canvas_HUD>.Instance.GetComponentInChildren<MissionListUIController>().friendlyHPBars;
         else
             enemyHPBars = MonoSingleton<Canvas_HUD>.Instance.GetComponentInChildren<MissionListUIController>().enemyHPBars;
@@ -256,7 +256,7 @@ public class EmphasizedUIElementsDisplay
         hpBarsUpdaters[missionBeh].Add(hud);
 
         // Visible at once only if the behaviour has already started.
-        if (missionBeh.currentState == MissionBehaviourState.Started)
+        if (missionBeh.currentState == MissionPhase.Active)
         {
             hud.healthBarVE.AddToClassList("hp-visible");
         }

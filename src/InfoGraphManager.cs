@@ -3,7 +3,7 @@ using SYSALIN.Space;
 /// <summary>
 /// Reads the numbers the HUD graphs show off the objects they follow.
 /// </summary>
-public static class InfoGraphManager
+public static partial class InfoGraphManager
 {
     /// <summary>
     /// The most hit points the object can have; 0 without an object.

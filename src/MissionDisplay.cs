@@ -119,9 +119,9 @@ public class MissionDisplay
 
         // Health bars are only for a ship in its sector, or for an ambush behaviour that has
         // started.
-        if ((orbitObject is not Ship ship ||
-             ship.currentState != OrbitObjectState.sector) &&
-            (missionBeh is not MissionAmbushBC || missionBeh.currentState < MissionBehaviourState.Started)) return;
+        if ((orbitObject is not SpaceCraft ship ||
+             ship.sector == null) &&
+            (missionBeh is not MissionAmbushBC || missionBeh.currentState < MissionPhase.Active)) return;
         
         // Old bars for this behaviour are disposed first so a restart does not add a second bar.
         if (hpBars.ContainsKey(missionBeh))
@@ -133,9 +133,9 @@ public class MissionDisplay
             hpBars.Remove(missionBeh);
         }
         
-        VisualTreeAsset prefab = orbitObject.faction == PlayerAspect.Faction.player1
-            ? prefabs.allyMissionDisplayHPBar
-            : prefabs.enemyMissionDisplayHPBar;
+        VisualTreeAsset prefab = orbitObject.faction == (int)FactionEnum.Player
+            ? prefabs.FriendlyHealthBar
+            : prefabs.EnemyHealthBar;
         
         CreateHealthBar(prefab, orbitObject, missionBeh);
     }
@@ -161,7 +161,7 @@ public class MissionDisplay
         MissionListUIController controller =
             MonoSingleton<Canvas_HUD>.Instance.GetComponentInChildren<MissionListUIController>();
 
-        VisualElement hudRoot = LocalPlayer.pawn.GetOrbitObject().faction == orbitObject.faction 
+        VisualElement hudRoot = PlayerControlledShip.LocalPlayerShip.GetOrbitObject().faction == orbitObject.faction 
             ? controller.friendlyHPBars
             : controller.enemyHPBars;
 
@@ -181,7 +181,7 @@ public class MissionDisplay
         // Shown only while no highlighted panel is up, which means the panel's own bars take
         // priority.
         if (controller.emphasizedDisplay.emphasizedObjectives.childCount == 0 &&
-            LocalPlayer.pawn.sector == orbitObject.sector)
+            PlayerControlledShip.LocalPlayerShip.sector == orbitObject.sector)
         {
             hud.healthBarVE.AddToClassList("hp-visible");
         }
@@ -303,18 +303,18 @@ public class MissionDisplay
         }
 
         StateVE missionBG = missionNameLabel.GetFirstAncestorOfType<StateVE>();
-        missionBG.SetState(missionResult.success
+        missionBG.SetState(missionResult == MissionResult.Success
             ? (int)MissionObjectiveState.Success
-            : missionResult.cancelled
+            : missionResult == MissionResult.Cancelled
                 ? (int)MissionObjectiveState.Off
                 : (int)MissionObjectiveState.Fail);
         
         // Anything other than success uses the cancelled class, failed missions included.
-        missionAnimation.ActiveBlinkState = missionResult.success ? SUCCESS_MISSION_CLASSNAME : CANCELLED_MISSION_CLASSNAME;
-        missionAnimation.InactiveBlinkState = missionResult.success ? COMPLETED_MISSION_CLASSNAME : CANCELLED_MISSION_CLASSNAME;
-        missionWon = missionResult.success;
+        missionAnimation.ActiveBlinkState = missionResult == MissionResult.Success ? SUCCESS_MISSION_CLASSNAME : CANCELLED_MISSION_CLASSNAME;
+        missionAnimation.InactiveBlinkState = missionResult == MissionResult.Success ? COMPLETED_MISSION_CLASSNAME : CANCELLED_MISSION_CLASSNAME;
+        missionWon = missionResult == MissionResult.Success;
         // The slide-out starts 5 s later.
-        _ = RepeatTimeHandle.Schedule(() =>
+        _ = RepeatEventScheduler.Register(() =>
         {
             animatingMission = true;
         }, 5);

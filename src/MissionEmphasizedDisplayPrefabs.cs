@@ -6,7 +6,7 @@ using Cinemachine;
 /// A serializable set of emphasized Mission Display elements
 /// </summary>
 [System.Serializable]
-public class MissionEmphasizedDisplayPrefabs
+public partial class MissionEmphasizedDisplayPrefabs
 {
     public UnityEngine.UIElements.VisualTreeAsset FriendlyHealthBar;
     public UnityEngine.UIElements.VisualTreeAsset EnemyHealthBar;

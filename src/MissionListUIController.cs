@@ -16,7 +16,7 @@ using SYSALIN.Client.Player.Interactions;
 /// HUD controller that creates a MissionUIController for each mission as it is created and disposes
 /// it after the mission ends.
 /// </summary>
-public class MissionListUIController : HUDElement
+public partial class MissionListUIController : HUDElement
 {
     public UIDocument doc;
     public VisualElement missionsListVE;
@@ -48,7 +48,7 @@ public class MissionListUIController : HUDElement
         listeners.Add(LocalClientObjectiveController.Instance.ListenForMissionCreated(true, CreateMission));
         listeners.Add(LocalClientObjectiveController.Instance.ListenForMissionEnded(true, MissionEnded));
 
-        OnInteractionModeChanged(Client.Player.Interactions.Modes.CurrentMode);
+        OnInteractionModeChanged(SYSALIN.Client.ClientManager.InteractionMode);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
@@ -123,7 +123,7 @@ public class MissionListUIController : HUDElement
     public void CreateMission(Mission mission)
     {
         // Mission cannot be added to mission panel
-        if (mission is { cards_: { Count: 0 } })
+        if (mission is { BehaviourStates: { Count: 0 } })
             return;
 
         if (missionsListVE == null)
@@ -140,7 +140,7 @@ public class MissionListUIController : HUDElement
             MonoSingleton<Mission_Singleton>.Instance.missionActiveSprite.gameObject.SetActive(true);
         }
 
-        missionView.MissionTemplateContainer = missionPrefabs.missionHolder.Instantiate();
+        missionView.MissionTemplateContainer = missionPrefabs.Mission.Instantiate();
         missionView.mission = mission;
         missionView.missionsListVE = missionsListVE;
         missionView.emphasizedElementsRoot = emphasizedElementsRoot;
@@ -160,7 +160,7 @@ public class MissionListUIController : HUDElement
 
         missionView.missionDisplay.labelSizer = new LabelSizer(missionView.missionDisplay.missionBody, 30);
         missionView.missionDisplay.missionNameLabel = missionView.MissionTemplateContainer.Q<UnityEngine.UIElements.Label>(className: "mission-name__label");
-        missionView.missionDisplay.missionNameLabel.text = mission.gameplayName.ToUpper();
+        missionView.missionDisplay.missionNameLabel.text = mission.Name.ToUpper();
         // Each behaviour is mapped to the StateVE named after its params name, so the template
         // must contain a StateVE with that name.
         missionView.missionDisplay.missionBehs = mission.missionBehs.ToDictionary(key => key, _ => missionView.MissionTemplateContainer.Q<StateVE>(_.params_.name));
@@ -173,9 +173,9 @@ public class MissionListUIController : HUDElement
             missionView.missionDisplay.timers.Add(missionBeh, new TimerUIUpdater(missionBeh, missionView.missionDisplay.missionBehs[missionBeh]));
             // Behaviours that already finished get their final state straight away, from the first
             // state in states.
-            if (missionBeh.currentState is MissionBehaviourState.Success or MissionBehaviourState.Failed)
+            if (missionBeh.currentState.HasFlag(MissionPhase.Completed) || missionBeh.currentState.HasFlag(MissionPhase.Failed))
             {
-                missionView.missionDisplay.BehStateChanged(missionBeh.states[0]);
+                missionView.missionDisplay.BehStateChanged(missionBeh.OwnerBehaviourState);
             }
         }
 
@@ -200,7 +200,7 @@ public class MissionListUIController : HUDElement
    
         // The entry stays up for 15 s after a win and 5 s otherwise; an exception is logged so the
         // scheduler is not stopped.
-        _ = RepeatTimeHandle.Schedule(() =>
+        _ = RepeatEventScheduler.Register(() =>
         {
             try
             {
@@ -210,6 +210,6 @@ public class MissionListUIController : HUDElement
             {
                 Debug.LogError(e.Message);
             }
-        }, missionResult.success ? 15f : 5f);
+        }, missionResult == MissionResult.Success ? 15f : 5f);
     }
 }

@@ -10,7 +10,7 @@ using UnityEngine.UIElements;
 /// Fills a mission timer label from either a timer object or a wait duration behaviour. Dispose
 /// detaches both of them.
 /// </summary>
-public class TimerUIUpdater
+public partial class TimerUIUpdater
 {
     public WaitDuration waitDurationBeh;
     public WaitForTimerObject waitForTimerBeh;
