@@ -303,16 +303,16 @@ public class MissionDisplay
         }
 
         StateVE missionBG = missionNameLabel.GetFirstAncestorOfType<StateVE>();
-        missionBG.SetState(missionResult == MissionResult.Success
+        missionBG.SetState(missionResult is MissionResult.Completed or MissionResult.Success
             ? (int)MissionObjectiveState.Success
             : missionResult == MissionResult.Cancelled
                 ? (int)MissionObjectiveState.Off
                 : (int)MissionObjectiveState.Fail);
         
         // Anything other than success uses the cancelled class, failed missions included.
-        missionAnimation.ActiveBlinkState = missionResult == MissionResult.Success ? SUCCESS_MISSION_CLASSNAME : CANCELLED_MISSION_CLASSNAME;
-        missionAnimation.InactiveBlinkState = missionResult == MissionResult.Success ? COMPLETED_MISSION_CLASSNAME : CANCELLED_MISSION_CLASSNAME;
-        missionWon = missionResult == MissionResult.Success;
+        missionAnimation.ActiveBlinkState = missionResult is MissionResult.Completed or MissionResult.Success ? SUCCESS_MISSION_CLASSNAME : CANCELLED_MISSION_CLASSNAME;
+        missionAnimation.InactiveBlinkState = missionResult is MissionResult.Completed or MissionResult.Success ? COMPLETED_MISSION_CLASSNAME : CANCELLED_MISSION_CLASSNAME;
+        missionWon = missionResult is MissionResult.Completed or MissionResult.Success;
         // The slide-out starts 5 s later.
         _ = RepeatEventScheduler.Register(() =>
         {

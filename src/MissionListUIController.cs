@@ -210,6 +210,6 @@ public partial class MissionListUIController : HUDElement
             {
                 Debug.LogError(e.Message);
             }
-        }, missionResult == MissionResult.Success ? 15f : 5f);
+        }, missionResult is MissionResult.Completed or MissionResult.Success ? 15f : 5f);
     }
 }

@@ -4,8 +4,8 @@ using System.Collections.Generic;
 namespace SYSALIN.Game.Missions
 {
     /// <summary>
-    /// The local client's view of the missions: which have started and not yet ended, and notices
-    /// when one is created or ends (with its result).
+    /// The local client's view of the missions, built on MissionProvider: which have started and
+    /// not yet ended, and listeners for missions created and ended (with their result).
     /// </summary>
     public class LocalClientObjectiveController
     {
@@ -13,46 +13,29 @@ namespace SYSALIN.Game.Missions
 
         public readonly List<Mission> ActiveMissions = new List<Mission>();
 
-        public event Action<Mission> MissionCreated;
-        public event Action<Mission, MissionResult> MissionEnded;
-
-        public readonly Dictionary<Mission, Action<MissionResult>> _endHandlers = new Dictionary<Mission, Action<MissionResult>>();
-
         public LocalClientObjectiveController()
         {
-            Mission.OnMissionStart += OnMissionStarted;
+            MissionProvider.missionStartedListeners += OnMissionStarted;
+            MissionProvider.missionEndedListeners += OnMissionEnded;
         }
 
         public void OnMissionStarted(Mission mission)
         {
-            if (mission == null || ActiveMissions.Contains(mission)) return;
-            ActiveMissions.Add(mission);
-
-            Action<MissionResult> onEnded = result => OnMissionEnded(mission, result);
-            _endHandlers[mission] = onEnded;
-            mission.missionEnded += onEnded;
-
-            MissionCreated?.Invoke(mission);
+            if (mission != null && !ActiveMissions.Contains(mission)) ActiveMissions.Add(mission);
         }
 
         public void OnMissionEnded(Mission mission, MissionResult result)
         {
-            if (_endHandlers.TryGetValue(mission, out var onEnded))
-            {
-                mission.missionEnded -= onEnded;
-                _endHandlers.Remove(mission);
-            }
             ActiveMissions.Remove(mission);
-            MissionEnded?.Invoke(mission, result);
         }
 
         /// <summary>
-        /// Calls the handler for each mission created from now on, and first for each mission
+        /// Calls the handler for each mission started from now on, and first for each mission
         /// already running when includeExisting is set. Returns the call that stops it.
         /// </summary>
         public Action ListenForMissionCreated(bool includeExisting, Action<Mission> handler)
         {
-            MissionCreated += handler;
+            MissionProvider.missionStartedListeners += handler;
             if (includeExisting)
             {
                 foreach (var mission in ActiveMissions.ToArray())
@@ -60,18 +43,18 @@ namespace SYSALIN.Game.Missions
                     handler(mission);
                 }
             }
-            return () => MissionCreated -= handler;
+            return () => MissionProvider.missionStartedListeners -= handler;
         }
 
         /// <summary>
         /// Calls the handler for each mission that ends from now on, with its result. Missions that
-        /// ended before are gone from the list, so includeExisting has none to replay. Returns the
-        /// call that stops it.
+        /// ended before are no longer kept, so includeExisting has none to replay. Returns the call
+        /// that stops it.
         /// </summary>
         public Action ListenForMissionEnded(bool includeExisting, Action<Mission, MissionResult> handler)
         {
-            MissionEnded += handler;
-            return () => MissionEnded -= handler;
+            MissionProvider.missionEndedListeners += handler;
+            return () => MissionProvider.missionEndedListeners -= handler;
         }
     }
 }
