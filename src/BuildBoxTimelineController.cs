@@ -11,7 +11,7 @@ using UnityEngine.Timeline;
 /// Builds and plays build box timelines chosen by PlayableType, with a Complete marker on each.
 /// </summary>
 [RequireComponent(typeof(PlayableDirector))]
-public class BuildBoxTimelineController : MonoBehaviour
+public partial class BuildBoxTimelineController : MonoBehaviour
 {
     public enum PlayableType
     {

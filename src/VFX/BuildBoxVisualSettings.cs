@@ -9,7 +9,7 @@ using UnityEngine.Rendering.HighDefinition;
 namespace VFX
 {
     [CreateAssetMenu(menuName = "CG/BuildBoxSetting")]
-    public class BuildBoxVisualSettings : ScriptableObject
+    public partial class BuildBoxVisualSettings : ScriptableObject
     {
         [SerializeField] public Material materialToSwap;
 
@@ -94,7 +94,7 @@ namespace VFX
         }
 
         [Serializable]
-        public struct MeshSetup
+        public partial struct MeshSetup
         {
             public BuildSize size;
             public GameObject carriedMeshPrefab;

@@ -16,7 +16,7 @@ namespace Client.Ship.Actor
     /// Drives a build box's visuals. It spawns the timeline and highlight, and maps the owning
     /// object's button and render states onto the construct button and meshes.
     /// </summary>
-    public class BuildBoxActor : AbstractCarryableObjectActor<BuildBox>
+    public partial class BuildBoxActor : AbstractCarryableObjectActor<BuildBox>
     {
         [Header("Setups")]
         [SerializeField]
@@ -97,7 +97,7 @@ namespace Client.Ship.Actor
                 if (target.IsTransform())
                 {
                     if (this.OwningObject.Highlighted &&
-                        this.OwningObject.ButtonState is BuildBoxButtonState.Clickable)
+                        this.OwningObject.ButtonState is BuildBoxButtonState.VisibleAndEnabled)
                     {
                         // Checking activeSelf keeps Highlighted from being applied again every
                         // frame.
@@ -107,7 +107,7 @@ namespace Client.Ship.Actor
                     else if(this.OwningObject.Highlighted == false &&
                             this.OwningObject.ButtonState is BuildBoxButtonState.Highlighted)
                     {
-                        this.SetButtonState(BuildBoxButtonState.Clickable);
+                        this.SetButtonState(BuildBoxButtonState.VisibleAndEnabled);
                     }
                 }
             }
@@ -163,18 +163,18 @@ namespace Client.Ship.Actor
             
             // Clicked keeps the button visible but not selectable. Hidden and unlisted states hide
             // it, and the highlight shows only in Highlighted.
-            this.constructButton.gameObject.SetActive(buttonState is BuildBoxButtonState.Clickable or BuildBoxButtonState.Clicked or BuildBoxButtonState.Highlighted or BuildBoxButtonState.Completed);
-            this.constructButton.IsSelectable = buttonState is BuildBoxButtonState.Clickable or BuildBoxButtonState.Highlighted or BuildBoxButtonState.Completed;
+            this.constructButton.gameObject.SetActive(buttonState is BuildBoxButtonState.VisibleAndEnabled or BuildBoxButtonState.VisibleAndDisabled or BuildBoxButtonState.Highlighted or BuildBoxButtonState.Completed);
+            this.constructButton.IsSelectable = buttonState is BuildBoxButtonState.VisibleAndEnabled or BuildBoxButtonState.Highlighted or BuildBoxButtonState.Completed;
             this._highlightInstance.SetActive(buttonState is BuildBoxButtonState.Highlighted);
 
             switch (buttonState)
             {
                 // Only Clickable allows interaction, with the control mode chosen by HasLaser.
-                case BuildBoxButtonState.Clickable:
+                case BuildBoxButtonState.VisibleAndEnabled:
                     this.constructButton.CanBeInteractedWith = true;
                     this.ConstructButton.SwitchControlMode(this.OwningObject.HasLaser);
                     break;
-                case BuildBoxButtonState.Clicked:
+                case BuildBoxButtonState.VisibleAndDisabled:
                 case BuildBoxButtonState.Highlighted:
                 case BuildBoxButtonState.Hidden:
                     this.constructButton.CanBeInteractedWith = false;

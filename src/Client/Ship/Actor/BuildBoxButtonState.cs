@@ -10,6 +10,8 @@ namespace Client.Ship.Actor
 		/// </summary>
 		VisibleAndEnabled,
 		VisibleAndDisabled,
-		Hidden
+		Hidden,
+		Highlighted,
+		Completed
 	}
 }

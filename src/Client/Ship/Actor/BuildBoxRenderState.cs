@@ -9,6 +9,11 @@ namespace Client.Ship.Actor
 		/// Chooses between static and animated rendering.
 		/// </summary>
 		UseStatic,
-		UseAnimated
+		UseAnimated,
+		Normal,
+		Constructing,
+		Deconstructing,
+		ModuleBuilt,
+		ModuleRemoved
 	}
 }

@@ -31,8 +31,8 @@ namespace SYSALIN.Game.Missions
                 // The localized text takes the current charge as a percentage with no decimals,
                 // for example 0.5 becomes fifty percent.
                 return string.Format(
-                    Loc.Get(CHARGE_VOID_DRIVE_KEYNAME),
-                    SpaceFormat.PercentZeroDecimal(voidDriveModule.JumpCharge.Value)
+                    CHARGE_VOID_DRIVE_KEYNAME.Localize(),
+                    SpaceFormat.PercentZeroDecimal(voidDriveModule.JumpCharge)
                 );
             }
         }
@@ -45,7 +45,7 @@ namespace SYSALIN.Game.Missions
 
             // Checked once before subscribing so a drive that is already full passes right away.
             OnJumpChargeChanged();
-            voidDriveModule.JumpCharge.OnChanged += OnJumpChargeChanged;
+            voidDriveModule.OnJumpChargeChanged += OnJumpChargeChanged;
 
             // Levers are now ILeverInteractable when we need them to start cycling.
             var targetLevers = parentMission.cell.SpawnedEntities.OfInterface<ILeverInteractable>();
@@ -54,7 +54,7 @@ namespace SYSALIN.Game.Missions
             {
                 var lever = (Lever) target;
 
-                lever.OnClickEnded += OnLeverClickEnded;
+                lever.ClickEnded += OnLeverClickEnded;
                 // chargeLevers is not created here, so it must already exist before Run or this
                 // throws.
                 chargeLevers.Add(lever);
@@ -66,14 +66,14 @@ namespace SYSALIN.Game.Missions
             IsMissionComplete = true;
 
             if (voidDriveModule != null)
-                voidDriveModule.JumpCharge.OnChanged -= OnJumpChargeChanged;
+                voidDriveModule.OnJumpChargeChanged -= OnJumpChargeChanged;
 
             if (chargeLevers != null)
             {
                 foreach (var lever in chargeLevers)
                 {
                     if(!lever) continue;
-                    lever.OnClickEnded -= OnLeverClickEnded;
+                    lever.ClickEnded -= OnLeverClickEnded;
                 }
             }
 
@@ -84,7 +84,7 @@ namespace SYSALIN.Game.Missions
         public void OnJumpChargeChanged()
         {
             // The guard stops a second End after a pass, since charge events can keep coming.
-            if (voidDriveModule.JumpCharge.Value >= 1f && IsMissionComplete == false)
+            if (voidDriveModule.JumpCharge >= 1f && IsMissionComplete == false)
                 End(MissionResult.PASS);
         }
 
@@ -122,7 +122,7 @@ namespace SYSALIN.Game.Missions
 
         public override void CheckCompletionState()
         {
-            if (voidDriveModule.JumpCharge.Value >= 1f)
+            if (voidDriveModule.JumpCharge >= 1f)
             {
                 End(MissionResult.PASS);
             }

@@ -9,7 +9,7 @@ namespace SYSALIN.Ship.Hull
     /// A hull as build streams name it: by the owner kind and an id. It keeps its build sockets, one
     /// per build mode at the mode's index; a socket joins when it is serialized.
     /// </summary>
-    public class Hull
+    public partial class Hull
     {
         private static readonly Dictionary<(PlayerType, string), Hull> _hulls = new Dictionary<(PlayerType, string), Hull>();
 

@@ -9,7 +9,7 @@ namespace SYSALIN.Client.Ship.Views
     /// <summary>
     /// Lights a row of diodes in step with a timed progress value from 0 to 1.
     /// </summary>
-    public class ProgressDiodes : MonoBehaviour
+    public partial class ProgressDiodes : MonoBehaviour
     {
         public Diode[] diodes;
         public float stages;

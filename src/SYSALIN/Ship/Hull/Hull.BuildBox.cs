@@ -1,0 +1,71 @@
+using System;
+using Client.Ship.Actor;
+using SYSALIN.Ship.Object;
+using UnityEngine;
+
+namespace SYSALIN.Ship.Hull
+{
+    /// <summary>
+    /// The build box whose construct button was pressed for this hull: the hull keeps it (and the
+    /// place asked for, if any) as its current module's box, turns its button and meshes to
+    /// constructing or deconstructing, and tells its listeners.
+    /// </summary>
+    public partial class Hull
+    {
+        /// <summary>
+        /// Raised with the box and the place on the hull (null for the hull's own socket) when a
+        /// box asks to build.
+        /// </summary>
+        public event Action<BuildBox, Vector3?> BuildRequested;
+
+        /// <summary>
+        /// Raised with the current box when the hull's current module is taken down.
+        /// </summary>
+        public event Action<BuildBox> DeconstructRequested;
+
+        public BuildBox CurrentBuildBox { get; private set; }
+
+        public Vector3? CurrentBuildPosition { get; private set; }
+
+        public void BuildBoxInteracted(BuildBox buildBox)
+        {
+            StartBuild(buildBox, null);
+        }
+
+        public void BuildBoxInteracted(BuildBox buildBox, Vector3 position)
+        {
+            StartBuild(buildBox, position);
+        }
+
+        /// <summary>
+        /// Takes the current module down again: its box shows the deconstruction; without a
+        /// current box there is nothing to take down.
+        /// </summary>
+        public void DeconstructCurrentHullModule()
+        {
+            var box = CurrentBuildBox;
+            if (box == null)
+            {
+                return;
+            }
+
+            box.ButtonState = BuildBoxButtonState.VisibleAndDisabled;
+            box.RenderState = BuildBoxRenderState.Deconstructing;
+            DeconstructRequested?.Invoke(box);
+        }
+
+        private void StartBuild(BuildBox buildBox, Vector3? position)
+        {
+            if (buildBox == null)
+            {
+                return;
+            }
+
+            CurrentBuildBox = buildBox;
+            CurrentBuildPosition = position;
+            buildBox.ButtonState = BuildBoxButtonState.VisibleAndDisabled;
+            buildBox.RenderState = BuildBoxRenderState.Constructing;
+            BuildRequested?.Invoke(buildBox, position);
+        }
+    }
+}
