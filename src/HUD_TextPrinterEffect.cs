@@ -38,7 +38,7 @@ public class PrintTextSettings
     public float EndOfTextWait => endOfTextWait;
 }
 
-public class HUD_TextPrinterEffect : MonoBehaviour
+public partial class HUD_TextPrinterEffect : MonoBehaviour
 {
 
     public string _mainText = null;

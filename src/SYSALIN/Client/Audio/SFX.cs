@@ -8,7 +8,7 @@ namespace SYSALIN.Client
     /// A sound effect set in the inspector: the FMOD event and the volume it plays at.
     /// </summary>
     [Serializable]
-    public class SFX
+    public partial class SFX
     {
         [SerializeField]
         public EventReference Event;

@@ -6,7 +6,7 @@ namespace SYSALIN.Game.Missions
     /// A mission or behaviour that guides the players by waypoints: the phase that completes it,
     /// the waypoint shown now, and the waypoint that belongs to a behaviour.
     /// </summary>
-    public interface Scenario
+    public partial interface Scenario
     {
         /// <summary>
         /// The interaction event sent when a mission timer starts.

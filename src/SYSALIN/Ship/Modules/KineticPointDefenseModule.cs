@@ -20,7 +20,7 @@ namespace SYSALIN.Ship.Modules {
     /// Point-defence turret: a fixed-step state machine that picks an incoming projectile, tracks
     /// it, fires a burst, then cools down.
     /// </summary>
-    public class KineticPointDefenseModule : WeaponModule {
+    public partial class KineticPointDefenseModule : WeaponModule {
 		// What it will do
 		public ModifiableFloat TrackingRange;     // tracking.range meters (100 - 1000)
 		public ModifiableFloat CooldownAfterBurst; //cooldown.after.burst

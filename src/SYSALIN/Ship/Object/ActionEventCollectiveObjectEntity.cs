@@ -21,7 +21,12 @@ namespace SYSALIN.Ship.Object
 		/// <summary>
 		/// On the way to death: the dying moments before the lifeform is dead.
 		/// </summary>
-		Dying
+		Dying,
+
+		/// <summary>
+		/// Out of action for now, and back in it without a revive.
+		/// </summary>
+		Disabled
 	}
 
 	public enum InscriptionType

@@ -21,7 +21,7 @@ namespace SYSALIN.Ship.Status
     public abstract partial class AbstractShipStatusEvent : ScriptableObject
     {
         public enum Context { OnlyInQuest, OnlyInHub, Always = 99 }
-        public enum NotificationEventPriority : byte { Critical, Important, Notification, Hint, Flavour }
+        public enum NotificationEventPriority : byte { Critical, Important, Notification, Hint, Flavour, MainLow, Low, High }
 
         public event Action<AbstractShipStatusEvent> OnFire;
 

@@ -8,6 +8,7 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using SYSALIN.Network;
+using SYSALIN.Game.Missions;
 
 namespace SYSALIN.Client.Player.HUD
 {
@@ -115,7 +116,7 @@ namespace SYSALIN.Client.Player.HUD
         {
             switch (state)
             {
-                case LifeState.DEAD:
+                case LifeState.Dead:
                 {
                     // OnDead fires for any lifeform that dies, not only the local one.
                     OnDead.Invoke();
@@ -155,8 +156,8 @@ namespace SYSALIN.Client.Player.HUD
                     break;
                 }
                 // DISABLED is handled the same way as ALIVE.
-                case LifeState.ALIVE:
-                case LifeState.DISABLED:
+                case LifeState.Alive:
+                case LifeState.Disabled:
                 {
                     if (lifeform == BetterPlayerControl.LocalLifeform)
                     {
