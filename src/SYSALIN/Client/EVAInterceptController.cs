@@ -2,7 +2,6 @@ using SYSALIN.Client.Modules;
 using SYSALIN.Space;
 using UnityEngine;
 using Photon.Pun;
-using static SYSALIN.GameInfrastructureController;
 using Photon.Realtime;
 
 namespace SYSALIN.Client

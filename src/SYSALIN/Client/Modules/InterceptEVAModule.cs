@@ -14,7 +14,7 @@ namespace SYSALIN.Client.Modules
     /// swarm engages.
     /// </summary>
     [System.Serializable]
-    public class InterceptEVAModule
+    public partial class InterceptEVAModule
     {
         [Header("Detection Chance")]
         public float checkFrequency;
