@@ -4,7 +4,7 @@ using UI.PersonalLoadout;
 /// <summary>
 /// What the loadout screen keeps about an unlockable container: its tab, its unlock rules and its default item.
 /// </summary>
-public class UnlockableContainerData
+public partial class UnlockableContainerData
 {
     private static readonly Dictionary<IUnlockableDataContainer, UnlockableContainerData> ByContainer = new Dictionary<IUnlockableDataContainer, UnlockableContainerData>();
 

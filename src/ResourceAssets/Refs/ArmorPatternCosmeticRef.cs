@@ -6,7 +6,7 @@ namespace ResourceAssets
     /// A reference to ArmorPatternCosmetic asset by its id.
     /// </summary>
     [Serializable]
-    public class ArmorPatternCosmeticRef : TypedAssetRef<ArmorPatternCosmetic>
+    public partial class ArmorPatternCosmeticRef : TypedAssetRef<ArmorPatternCosmetic>
     {
     }
 }

@@ -6,7 +6,7 @@ namespace ResourceAssets
     /// A reference to ChestCosmetic asset by its id.
     /// </summary>
     [Serializable]
-    public class ChestCosmeticRef : TypedAssetRef<ChestCosmetic>
+    public partial class ChestCosmeticRef : TypedAssetRef<ChestCosmetic>
     {
     }
 }

@@ -6,7 +6,7 @@ namespace ResourceAssets
     /// A reference to ColorSchemeCosmetic asset by its id.
     /// </summary>
     [Serializable]
-    public class ColorSchemeCosmeticRef : TypedAssetRef<ColorSchemeCosmetic>
+    public partial class ColorSchemeCosmeticRef : TypedAssetRef<ColorSchemeCosmetic>
     {
     }
 }

@@ -6,7 +6,7 @@ namespace ResourceAssets
     /// A reference to HelmetCosmetic asset by its id.
     /// </summary>
     [Serializable]
-    public class HelmetCosmeticRef : TypedAssetRef<HelmetCosmetic>
+    public partial class HelmetCosmeticRef : TypedAssetRef<HelmetCosmetic>
     {
     }
 }

@@ -6,7 +6,7 @@ namespace ResourceAssets
     /// A reference to ShoulderCosmetic asset by its id.
     /// </summary>
     [Serializable]
-    public class ShoulderCosmeticRef : TypedAssetRef<ShoulderCosmetic>
+    public partial class ShoulderCosmeticRef : TypedAssetRef<ShoulderCosmetic>
     {
     }
 }

@@ -6,7 +6,7 @@ namespace ResourceAssets
     /// A reference to SuitCosmetic asset by its id.
     /// </summary>
     [Serializable]
-    public class SuitCosmeticRef : TypedAssetRef<SuitCosmetic>
+    public partial class SuitCosmeticRef : TypedAssetRef<SuitCosmetic>
     {
     }
 }

@@ -528,7 +528,7 @@ namespace SYSALIN.Client.Player
         }
     }
 
-    public class PlayerCharacterProjectionController : CharacterProjection
+    public partial class PlayerCharacterProjectionController : CharacterProjection
     {
         public Material GetMaterial()
         {
