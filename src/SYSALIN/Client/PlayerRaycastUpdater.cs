@@ -10,7 +10,7 @@ namespace SYSALIN.Client
 
         public void Awake()
         {
-            environmentInteract = FindObjectOfType<EnvironmentInteract>();
+            environmentInteract = FindObjectOfType<Opsive.UltimateCharacterController.Character.UltimateCharacterLocomotion>()?.GetAbility<EnvironmentInteract>();
         }
 
         /// <summary>
