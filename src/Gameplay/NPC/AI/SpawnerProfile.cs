@@ -12,7 +12,7 @@ namespace Gameplay.NPC.AI {
     menuName = "ScriptableObjects/Quests/Spawner Profile",
     fileName = "SpawnerProfile"
   )]
-  public class SpawnerProfile
+  public partial class SpawnerProfile
       : ScriptableObject, ISelfReferencingResourceAsset
   {
     public SpawnerProfileData ProfileData;

@@ -33,21 +33,21 @@ namespace SYSALIN.Game.Missions
         public override void Run()
         {
             base.Run();
-            missionSector.Sector.AddListener_OnSpaceObjectDestroyed(OnSpaceObjectDestroyed);
-            missionSector.Sector.AddListener_OnOrbitObjectCreated(OnSpaceObjectAdded);
+            missionSector.AddListener_OnSpaceObjectDestroyed(OnSpaceObjectDestroyed);
+            missionSector.SectorOrbitObjectAdded += OnSpaceObjectAdded;
         }
         
         public void OnSpaceObjectAdded(GameSessionSector sector, IOrbitObject orbitObject)
         {
             // Objects with no faction are skipped, along with those whose faction index does not
             // match.
-            if (orbitObject == null || orbitObject.Faction == null || orbitObject.Faction.Index != factionId)
+            if (orbitObject == null || orbitObject.Faction == null || orbitObject.Faction != factionId)
                 return;
             
             targetObjects.Add(orbitObject);
             // A kill and a sector destroy event can both arrive for the same object; the Contains
             // check makes the second one do nothing.
-            orbitObject.Destroyable?.AddListener_OnKilled((faction, attacker) => { OnSpaceObjectDestroyed(orbitObject, missionSector); });
+            orbitObject.OrbitObject?.AddListener_OnKilled((faction, attacker) => { OnSpaceObjectDestroyed(orbitObject, missionSector); });
         }
 
         public void OnSpaceObjectDestroyed(IOrbitObject orbitObject, GameSessionSector sector)

@@ -41,15 +41,15 @@ namespace SYSALIN.Game.Missions
         {
             base.Run();
 
-            missionSector.Sector.AddListener_OnOrbitObjectCreated(OnSpaceObjectAdded);
-            missionSector.Sector.AddListener_OnOrbitObjectRemoved(OnSpaceObjectRemoved);
+            missionSector.SectorOrbitObjectAdded += OnSpaceObjectAdded;
+            missionSector.SectorOrbitObjectRemoved += OnSpaceObjectRemoved;
         }
         
         public void OnSpaceObjectAdded(GameSessionSector sector, OrbitObject orbitObject)
         {
             // The Contains check stops an object that is created twice from being added or
             // subscribed twice.
-            if (!_spaceObjectTargets.Contains(orbitObject) && orbitObject.NetworkId.Value == (string) objectRequired.Value)
+            if (!_spaceObjectTargets.Contains(orbitObject) && orbitObject.NetworkId == objectRequired.Id)
             {
                 // The kill listener is not removed, so a removed object that is killed later calls
                 // Remove again, which does nothing.

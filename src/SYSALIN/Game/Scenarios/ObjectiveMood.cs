@@ -9,6 +9,8 @@ namespace SYSALIN.Game.Scenarios
     public enum ObjectiveMood
     {
         Exploratory,
-        Combat
+        Combat,
+        Primary,
+        Secondary
     }
 }

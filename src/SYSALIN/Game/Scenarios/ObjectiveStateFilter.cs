@@ -17,5 +17,17 @@ namespace SYSALIN.Game.Scenarios
         Failed = 1 << 4,
         Ended = Completed | Failed,
         All = Inactive | Available | Started | Completed | Failed,
+        NotStarted = 1 << 5,
+        Ongoing = 1 << 6,
+        Waiting = 1 << 7,
+        Abandoned = 1 << 8,
+        OngoingAndAbandoned = Ongoing | Abandoned,
+        NotStartedAndAbandoned = NotStarted | Abandoned,
+        WaitingOrAbandoned = Waiting | Abandoned,
+        OngoingAndCompleted = Ongoing | Completed,
+        NotStartedAndCompleted = NotStarted | Completed,
+        WaitingOrCompleted = Waiting | Completed,
+        WaitingOrOngoing = Waiting | Ongoing,
+        WaitingOrNotStarted = Waiting | NotStarted,
     }
 }

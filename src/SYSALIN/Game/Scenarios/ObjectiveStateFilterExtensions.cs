@@ -4,7 +4,7 @@ using System.Runtime.CompilerServices;
 
 namespace SYSALIN.Game.Scenarios
 {
-    public static class ObjectiveStateFilterExtensions
+    public static partial class ObjectiveStateFilterExtensions
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool IsValid(this ObjectiveStateFilter filter, ObjectiveState state)
@@ -17,32 +17,32 @@ namespace SYSALIN.Game.Scenarios
             {
                 case (ObjectiveState.Abandoned):
                 {
-                    isStateMatch = (filter == ObjectiveStateFilter.Abandoned || filter == ObjectiveStateFilter.OngoingAndAbandoned || filter == ObjectiveStateFilter.NotStartedAndAbandoned || filter == ObjectiveStateFilter.WaitingOrAbandoned || filter == ObjectiveStateFilter.Any);
+                    isStateMatch = (filter == ObjectiveStateFilter.Abandoned || filter == ObjectiveStateFilter.OngoingAndAbandoned || filter == ObjectiveStateFilter.NotStartedAndAbandoned || filter == ObjectiveStateFilter.WaitingOrAbandoned || filter == ObjectiveStateFilter.All);
                     break;
                 }
 
                 case (ObjectiveState.Completed):
                 {
-                    isStateMatch = (filter == ObjectiveStateFilter.Completed || filter == ObjectiveStateFilter.OngoingAndCompleted || filter == ObjectiveStateFilter.NotStartedAndCompleted || filter == ObjectiveStateFilter.WaitingOrCompleted || filter == ObjectiveStateFilter.Any);
+                    isStateMatch = (filter == ObjectiveStateFilter.Completed || filter == ObjectiveStateFilter.OngoingAndCompleted || filter == ObjectiveStateFilter.NotStartedAndCompleted || filter == ObjectiveStateFilter.WaitingOrCompleted || filter == ObjectiveStateFilter.All);
                     break;
                 }
 
                 case (ObjectiveState.Ongoing):
                 {
-                    isStateMatch = (filter == ObjectiveStateFilter.Ongoing || filter == ObjectiveStateFilter.OngoingAndAbandoned || filter == ObjectiveStateFilter.OngoingAndCompleted || filter == ObjectiveStateFilter.WaitingOrOngoing || filter == ObjectiveStateFilter.Any);
+                    isStateMatch = (filter == ObjectiveStateFilter.Ongoing || filter == ObjectiveStateFilter.OngoingAndAbandoned || filter == ObjectiveStateFilter.OngoingAndCompleted || filter == ObjectiveStateFilter.WaitingOrOngoing || filter == ObjectiveStateFilter.All);
                     break;
                 }
 
                 case (ObjectiveState.NotStarted):
                 {
-                    isStateMatch = (filter == ObjectiveStateFilter.NotStarted || filter == ObjectiveStateFilter.NotStartedAndAbandoned || filter == ObjectiveStateFilter.NotStartedAndCompleted || filter == ObjectiveStateFilter.WaitingOrNotStarted || filter == ObjectiveStateFilter.Any);
+                    isStateMatch = (filter == ObjectiveStateFilter.NotStarted || filter == ObjectiveStateFilter.NotStartedAndAbandoned || filter == ObjectiveStateFilter.NotStartedAndCompleted || filter == ObjectiveStateFilter.WaitingOrNotStarted || filter == ObjectiveStateFilter.All);
                     break;
                 }
 
                 case (ObjectiveState.Waiting):
                 {
                     // Waiting is the only state that accepts every Waiting-or combination.
-                    isStateMatch = (filter == ObjectiveStateFilter.Waiting || filter == ObjectiveStateFilter.WaitingOrAbandoned || filter == ObjectiveStateFilter.WaitingOrCompleted || filter == ObjectiveStateFilter.WaitingOrOngoing || filter == ObjectiveStateFilter.WaitingOrNotStarted || filter == ObjectiveStateFilter.Any);
+                    isStateMatch = (filter == ObjectiveStateFilter.Waiting || filter == ObjectiveStateFilter.WaitingOrAbandoned || filter == ObjectiveStateFilter.WaitingOrCompleted || filter == ObjectiveStateFilter.WaitingOrOngoing || filter == ObjectiveStateFilter.WaitingOrNotStarted || filter == ObjectiveStateFilter.All);
                     break;
                 }
             }

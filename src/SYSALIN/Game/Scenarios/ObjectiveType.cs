@@ -16,7 +16,7 @@ namespace SYSALIN.Game.Scenarios
         public static bool IsValid(this ObjectiveType objectiveType, Objective objective)
         {
             // A null asset never matches either type.
-            return objective.Asset != null && objective.Asset.ObjectiveMood == (objectiveType is ObjectiveType.Primary ? SYSALIN.Profiles.ObjectiveMood.Primary : SYSALIN.Profiles.ObjectiveMood.Secondary);
+            return objective.Asset != null && objective.Asset.ObjectiveMood == (objectiveType is ObjectiveType.Primary ? ObjectiveMood.Primary : ObjectiveMood.Secondary);
         }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using Code.Utilities.Attributes;
+using Gameplay.NPC.AI;
 using Gameplay.Utilities;
 using ResourceAssets;
 using UnityEngine;
@@ -34,9 +35,9 @@ namespace SYSALIN.Game.Scenarios.Actions
         {
             // If there is no director or no spawner list there is nothing to change, so the action
             // only logs a warning and returns.
-            var spawnerDirector = SpawnersDirector.Instance;
+            var spawnerDirector = AIDirector.Instance;
 
-            if (spawnerDirector == null || spawnerDirector.Spawners == null)
+            if (spawnerDirector == null || spawnerDirector.spawners == null)
             {
                 Debug.LogWarning("spawnerDirector is null.");
                 return;
@@ -44,13 +45,13 @@ namespace SYSALIN.Game.Scenarios.Actions
 
             // Spawners are matched by DisplayName, not by reference, so every running spawner that
             // shares the asset's display name is affected.
-            if (SpawnerIdentifier.TrySkinAsset(out ThreatSpawnerData spawner) == false)
+            if (SpawnerIdentifier.TrySkinAsset(out SpawnerProfile spawner) == false)
             {
                 Debug.LogWarning("Couldn't find any Spawner with the given SpawnerIdentifier.");
                 return;
             }
 
-            foreach (var element in spawnerDirector.Spawners)
+            foreach (var element in spawnerDirector.spawners)
             {
                 if(element.spawnerData.DisplayName != spawner.DisplayName)
                     continue;
@@ -58,12 +59,12 @@ namespace SYSALIN.Game.Scenarios.Actions
                 if (ToggleIncrease)
                 {
                     // Start increasing the intensity over time
-                    element.StartIncreaseIntensityOverTime(IntensityIncreasePerTick.Value(), Interval);
+                    element.ToggleIntensityIncreaseOverTime(true, IntensityIncreasePerTick.Value, Interval);
                 }
                 else
                 {
                     // Stop the increase of intensity
-                    element.StopIncreasingIntensityOverTime();
+                    element.ToggleIntensityIncreaseOverTime(false, 0, 0f);
                 }
             }
         }

@@ -28,8 +28,8 @@ namespace SYSALIN.Game.Scenarios.Conditions
         public override void Activate()
         {
             // A filter containing ALL never subscribes, so this condition stays false.
-            if (!stateFilter.HasState(ObjectiveStateFilter.ObjectiveState.ALL))
-                ObjectivesRegistry.ObjectiveStateChanged += OnObjectiveStateChanged;
+            if (!stateFilter.HasState(ObjectiveStateFilter.All))
+                Objective.OnObjectiveStateChanged += OnObjectiveStateChanged;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -44,9 +44,9 @@ namespace SYSALIN.Game.Scenarios.Conditions
             // True when the objective matches and any selected state flag is set on this change;
             // other changes reset unless triggerStaysTrue.
             if ((!objectiveRequired ||       objectiveRequired.name == objective.NetworkIdentifier) && 
-                (stateFilter.HasCompleted && state.GetCompletedState() || 
-                 stateFilter.HasStarted   && state.isStarted           || 
-                 stateFilter.HasFailed    && state.isFail)) SetValue(true, BuildContext(this));
+                (stateFilter.HasState(ObjectiveStateFilter.Completed) && state.GetCompletedState() || 
+                 stateFilter.HasState(ObjectiveStateFilter.Started)   && state.IsStarted()           || 
+                 stateFilter.HasState(ObjectiveStateFilter.Failed)    && state.IsFail())) SetValue(true, BuildContext(this));
             else if (!triggerStaysTrue)
                                            SetValue(false, BuildContext(this));
         }
@@ -56,17 +56,17 @@ namespace SYSALIN.Game.Scenarios.Conditions
         {
             string action;
             // Only the first matching flag names the action, in the order complete, start, fail.
-            if (stateFilter.HasCompleted)
+            if (stateFilter.HasState(ObjectiveStateFilter.Completed))
                 action = "complete";
-            else if (stateFilter.HasStarted)
+            else if (stateFilter.HasState(ObjectiveStateFilter.Started))
                 action = "start";
-            else if (stateFilter.HasFailed)
+            else if (stateFilter.HasState(ObjectiveStateFilter.Failed))
                 action = "fail";
             else
                 action = stateFilter.ToString();
             
             // The display name is shown only when it differs from the asset name.
-            return $"When {(objectiveRequired && objectiveRequired.displayName.Untranslated != objectiveRequired.name ? $"Objective {objectiveRequired.displayName.Untranslated}" : "Any Objective")} gets a \"{action}\" state change sent to players";
+            return $"When {(objectiveRequired && objectiveRequired.DisplayName != objectiveRequired.name ? $"Objective {objectiveRequired.DisplayName}" : "Any Objective")} gets a \"{action}\" state change sent to players";
         }
     }
 }

@@ -16,8 +16,8 @@ namespace SYSALIN.Game.Scenarios.Conditions
         public override void Activate()
         {
             // As with ObjectiveStateChanged, a filter containing ALL never subscribes.
-            if (!stateFilter.HasState(ObjectiveStateFilter.ObjectiveState.ALL))
-                ObjectivesRegistry.ObjectiveStateChanged += OnObjectiveStateChanged;
+            if (!stateFilter.HasState(ObjectiveStateFilter.All))
+                Objective.OnObjectiveStateChanged += OnObjectiveStateChanged;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -30,10 +30,10 @@ namespace SYSALIN.Game.Scenarios.Conditions
         public void OnObjectiveStateChanged(Objective objective, ObjectiveState state)
         {
             // Each inactive state maps to 0. objective.data must not be null.
-            if ((objective.data.objectiveType == objectiveType) && 
-                                                (stateFilter.HasState(state.GetCompletedState()          ? ObjectiveStateFilter.ObjectiveState.COMPLETE : 0) || 
-                                                 stateFilter.HasState(state.isStarted                    ? ObjectiveStateFilter.ObjectiveState.START    : 0) || 
-                                                 stateFilter.HasState(state.isFail                       ? ObjectiveStateFilter.ObjectiveState.FAIL     : 0)))
+            if (objectiveType.IsValid(objective) && 
+                                                (stateFilter.HasState(state.GetCompletedState()          ? ObjectiveStateFilter.Completed : 0) || 
+                                                 stateFilter.HasState(state.IsStarted()                    ? ObjectiveStateFilter.Started   : 0) || 
+                                                 stateFilter.HasState(state.IsFail()                       ? ObjectiveStateFilter.Failed    : 0)))
             	SetValue(true, BuildContext(this));
             else if (!triggerStaysTrue)
             	SetValue(false, BuildContext(this));
