@@ -93,6 +93,41 @@ namespace Opsive.UltimateCharacterController.Character
     /// </summary>
     public class CharacterLocomotion : StateBehavior
     {
+        /// <summary>The ability that started last and still runs; null when none runs (the project's jetpack extension of the locomotion).</summary>
+        public Ability currentAbility { get; protected set; }
+
+        /// <summary>The character's jetpack ability, kept as set; its start and stop raise the jetpack events.</summary>
+        public Ability jetpackAbility { get; set; }
+
+        /// <summary>Raised when the jetpack ability starts.</summary>
+        public event Action EventJetpackActivated;
+
+        /// <summary>Raised when the jetpack ability stops.</summary>
+        public event Action EventJetpackDeactivated;
+
+        /// <summary>Notes a started ability as the current one; the jetpack ability raises its activated event.</summary>
+        protected void NoteAbilityStarted(Ability ability)
+        {
+            currentAbility = ability;
+            if (ability != null && ability == jetpackAbility)
+            {
+                EventJetpackActivated?.Invoke();
+            }
+        }
+
+        /// <summary>Clears a stopped ability from the current one; the jetpack ability raises its deactivated event.</summary>
+        protected void NoteAbilityStopped(Ability ability)
+        {
+            if (currentAbility == ability)
+            {
+                currentAbility = null;
+            }
+            if (ability != null && ability == jetpackAbility)
+            {
+                EventJetpackDeactivated?.Invoke();
+            }
+        }
+
         [SerializeField] protected float m_TimeScale = 1f;
         [SerializeField] protected float m_Height = 2f;
         [SerializeField] protected float m_Radius = 0.4f;
@@ -663,6 +698,7 @@ namespace Opsive.UltimateCharacterController.Character
                 StateManager.SetState(m_GameObject, ability.StateName, true);
             }
             ability.AbilityStarted();
+            NoteAbilityStarted(ability);
             ability.OnAbilityActiveChange?.Invoke(ability, true);
             EventHandler.ExecuteEvent(m_GameObject, "OnCharacterAbilityActive", ability, true);
             return true;
@@ -710,6 +746,7 @@ namespace Opsive.UltimateCharacterController.Character
                 StateManager.SetState(m_GameObject, ability.StateName, false);
             }
             ability.AbilityStopped(force);
+            NoteAbilityStopped(ability);
             ability.OnAbilityActiveChange?.Invoke(ability, false);
             EventHandler.ExecuteEvent(m_GameObject, "OnCharacterAbilityActive", ability, false);
             return true;

@@ -18,7 +18,7 @@ namespace SYSALIN.Client.Ship
     /// Runs the airlock pressure cycle, drives the particles and events that follow pressurizing,
     /// and controls the doors and door safety.
     /// </summary>
-    public class Airlock : MonoBehaviour
+    public partial class Airlock : MonoBehaviour
     {
         // Interval at which we check if it's safe to enable doors.
         public const float SAFETY_UPDATE_INTERVAL = 0.2f;

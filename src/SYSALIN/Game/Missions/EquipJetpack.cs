@@ -22,17 +22,17 @@ namespace SYSALIN.Game.Missions
 
             if (isEquipped)
             {
-                Player.Current.OnJetpackEquippedEvent.AddListener(OnPlayerJetpackEquipped);
+                Player.Player.Local.OnJetpackEquippedEvent.AddListener(OnPlayerJetpackEquipped);
             }
             else
             { 
-                Player.Current.OnJetpackUnequippedEvent.AddListener(OnPlayerJetpackEquipped);
+                Player.Player.Local.OnJetpackUnequippedEvent.AddListener(OnPlayerJetpackEquipped);
             }
         }
 
         public static IEnumerable<Transform> GetJetpackRackPoints()
         {
-            foreach (Airlock airlock in Missions.ObjectManager.ownShip.Airlocks)
+            foreach (Airlock airlock in SYSALIN.Space.PlayerControlledShip.LocalPlayerShip.Airlocks)
             {
                 foreach (Transform jetpackRack in airlock.JetpackRacks)
                 {
@@ -64,7 +64,7 @@ namespace SYSALIN.Game.Missions
 
             // Completed is reassigned on every check, so it can revert to false if the state
             // changes back.
-            Completed = Player.Current.HasAnyJetpack() == isEquipped;
+            Completed = Player.Player.Local.HasAnyJetpack() == isEquipped;
         }
     }
 }

@@ -19,8 +19,8 @@ namespace SYSALIN.Game.Scenarios.Conditions
             LocalPlayer.LocalPlayerExitedShip += OnObjectEnteredSpace;
             
             // Checked at activation so a player already outside the ship triggers at once.
-            if (LocalPlayer.Player is { LocalAvatar: not null })
-                OnObjectEnteredSpace(LocalPlayer.Player.LocalAvatar);
+            if (Player.Player.Local is { LocalAvatar: not null })
+                OnObjectEnteredSpace(Player.Player.Local.LocalAvatar);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
