@@ -5,7 +5,7 @@ using UnityEngine.UIElements;
 /// Uppercases the text of every Label below it on attach, skipping labels that carry
 /// DONT_CAPITALIZE.
 /// </summary>
-public class LabelCapitalizer : VisualElement
+public partial class LabelCapitalizer : VisualElement
 {
     public const string DONT_CAPITALIZE = "label_capitalizer_dont";
 

@@ -46,7 +46,7 @@ namespace UI.Codex
 		public void CreateSubCategoryTabs(CodexCategory category)
 		{
 			TabsRibbon ribbon = new TabsRibbon();
-			ribbon.tabContainer.Q("ScrollView").SetDisplay(visible: false);
+			ribbon.tabContainer.Q("ScrollView").SetDisplay(state: false);
 			List<CodexCategory> defaultValue = LiveResources.GetDefaultValue<List<CodexCategory>>(category);
 			int i = 0;
 			int count = defaultValue.Count;
@@ -54,7 +54,7 @@ namespace UI.Codex
 			{
 				VisualElement tab = new VisualElement();
 				tab.Q("tab").style.flexBasis = StyleKeyword.Null;
-				tab.Q("header").Add(CreateHeader(defaultValue[i].headerString));
+				tab.Q("header").Add(CreateHeader(defaultValue[i].headerTextDefaultable));
 				ribbon.AddTab(tab, defaultValue[i]);
 				ribbon.tabContainer.AddToClassList("blank");
 				i++;
@@ -90,9 +90,9 @@ namespace UI.Codex
 				name = "codex-cat-unlocked-indicator"
 			});
 			visualElement.Add(visualElement2);
-			visualElement.Add(new LabelTranslate(defaultableLocalizedString.GetDefaultableLocalizedKey())
+			visualElement.Add(new LabelTranslate(defaultableLocalizedString.TranslationKey)
 			{
-				name = defaultableLocalizedString.GetDefaultableLocalizedKey().GetAttributeString()
+				name = defaultableLocalizedString.TranslationKey.GetAttributeString()
 			});
 			return visualElement;
 		}
@@ -114,7 +114,7 @@ namespace UI.Codex
 					}
 					int num = CodexHelper.GetUnseenCountByCategory(category);
 					List<CodexCategory> subCategoryList = LiveResources.GetDefaultValue<List<CodexCategory>>(category);
-					if (category != 0 && subCategoryList.Count != 0)
+					if (category != default(CodexCategory) && subCategoryList.Count != 0)
 					{
 						for (int i = 0; i < subCategoryList.Count; i++)
 						{

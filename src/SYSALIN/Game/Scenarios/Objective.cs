@@ -24,7 +24,12 @@ namespace SYSALIN.Game.Scenarios
         Ongoing,
         Waiting,
         Completed,
-        Abandoned
+        Abandoned,
+        Reveal,
+        Target,
+        Ready,
+        None,
+        DEBUG
     }
 
     [System.Serializable]
