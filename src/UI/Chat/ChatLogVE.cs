@@ -17,8 +17,8 @@ namespace UI.Chat
 			// Player names are shown only for global and party messages.
 			DisplayStyle display = (chatReference == ChatContext.GLOBAL || chatReference == ChatContext.PARTY) ? DisplayStyle.Flex : DisplayStyle.None;
 			this.Q<Label>("playername").style.display = display;
-			this.Q<Label>("playername").text = log.source;
-			this.Q<Label>("label").text = log.message;
+			this.Q<Label>("playername").text = log.Sender;
+			this.Q<Label>("label").text = log.Message;
 			// When there are no emotes, the message shows as plain text and no sequence is built.
 			if (LiveResources.GetDefaultValue<List<EmotePreset>>(default(int)).Count == 0)
 			{
@@ -28,7 +28,7 @@ namespace UI.Chat
 			foreach (EmotePreset item in LiveResources.GetDefaultValue<List<EmotePreset>>(default(int)))
 			{
 				string text = "[" + item.description.ToLower() + "]";
-				if (log.message.ToLower().Contains(text))
+				if (log.Message.ToLower().Contains(text))
 				{
 					// The whole label is lowercased to strip the tag, so original casing is lost
 					// once an emote matches.

@@ -79,7 +79,7 @@ namespace UI.Chat
 				}
 			};
 			logViewContent.style.opacity = 0.66f;
-			if (InputDevices.lastUsedDevice.InputDeviceType == InputDeviceType.KeyboardAndMouse)
+			if (CGInput.ActiveDevice == CGInput.InputDevice.Keyboard || CGInput.ActiveDevice == CGInput.InputDevice.Mouse)
 			{
 				logView.Q("unity-content-and-vertical-scroll-container").style.height = 175;
 				logViewContent.style.height = 162;
