@@ -415,12 +415,12 @@ namespace Gameplay.Chat {
         #endregion
     }
 
-    public struct Log {
+    public partial struct Log {
         [SerializeField] public string Sender;
         [SerializeField] public string Message;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public Log(string sender, string message) 
+        public Log(string sender, string message) : this()
         {
             Sender = sender;
             Message = message;
