@@ -187,7 +187,7 @@ namespace UI.AstralMap
         public void SectorSet(GameSessionSector obj)
         {
             // Covers null and destroyed sectors, since Unity objects compare false once destroyed.
-            if (!obj)
+            if (obj == null)
                 return;
 
             // The fluctuation handler is added once per stay in a sector; _inSector is only
@@ -218,7 +218,7 @@ namespace UI.AstralMap
             _interdictionRiskPercent.text = "0.00%";
             _jumpStageCounter.text = "0";
 
-            _interdictionRiskState.state = 0;
+            _interdictionRiskState.SetState(0);
 
 
             ServiceLocator.Instance.Get<StateMachineService>().ScopedStateChanged -= Init;
@@ -473,7 +473,7 @@ namespace UI.AstralMap
                     // Chooses the first quest section when a starting sector exists and the last
                     // section otherwise; history entries are matched on the section's context
                     // name.
-                    GameSessionSection s = _startingSector ? ServiceLocator.Instance.Get<QuestProgressService>().First : ServiceLocator.Instance.Get<QuestProgressService>().Last;
+                    GameSessionSection s = _startingSector != null ? ServiceLocator.Instance.Get<QuestProgressService>().First : ServiceLocator.Instance.Get<QuestProgressService>().Last;
                     for (int index = _currentProgressionHistory.Count - 1; index >= 0; index--)
                     {
                         if (s.context != _currentProgressionHistory[index].Sector.name)
@@ -709,7 +709,7 @@ namespace UI.AstralMap
 
                 if (currentObjective != null && nextObjective != null && _astralTable)
                 {
-                    if (_progressionPanel._sectionIndex > 0 && currentObjective)
+                    if (_progressionPanel._sectionIndex > 0 && currentObjective != null)
                     {
                         if (_astralTable)
                         {
@@ -918,7 +918,7 @@ namespace UI.AstralMap
             _interdictionRiskPercent.text = (0f).ToString("0%");
             _jumpStageCounter.text = "0";
 
-            _interdictionRiskState.state = 0;
+            _interdictionRiskState.SetState(0);
         }
 
         public void UpdateSessionPanel()
@@ -1062,7 +1062,7 @@ namespace UI.AstralMap
         public void Focus(UIObjective obj, bool zoomIn)
         {
             // An exit sector that has not been seen yet cannot be focused.
-            if (obj.ObjectiveType == UIObjective.ObjType.Exit && obj.Sector && obj.Sector.ad_map != null && !obj.Sector.ad_map.seen)
+            if (obj.ObjectiveType == UIObjective.ObjType.Exit && obj.Sector != null && obj.Sector.ad_map != null && !obj.Sector.ad_map.seen)
                 return;
 
             //if this function is used when not in session, dont reset preview focused objs

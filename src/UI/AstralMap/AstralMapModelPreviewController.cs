@@ -158,7 +158,7 @@ namespace UI.AstralMap
 
         public void InSectorFocus(UIObjective obj)
         {
-            if (!obj)
+            if (obj == null)
                 return;
 
             // When obj has no active preview, preview is null and reading its components throws.
@@ -183,7 +183,7 @@ namespace UI.AstralMap
             // tint updates apply to it.
             _currentSun.transform.localScale = new Vector3(FocusScale, FocusScale, FocusScale);
 
-            if (_focusedObj && preview == _focusedObj.Preview)
+            if (_focusedObj != null && preview == _focusedObj.Preview)
             {
                 preview.SetActive(true);
             }

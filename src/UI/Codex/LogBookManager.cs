@@ -126,7 +126,7 @@ namespace UI.Codex
 			{
 				item.Setup();
 			});
-			_tabs.tabs[0].Q("divider").SetDisplay(visible: false);
+			_tabs.tabs[0].Q("divider").SetDisplay(state: false);
 			treeController = new PerkTreeController();
 			treeController._node = GetComponentInParent<ControlNode>();
 			treeController.contentContainer = doc.rootVisualElement.Q("perk-details");
@@ -205,7 +205,7 @@ namespace UI.Codex
 			}
 			else
 			{
-				StateManager.Instance.Push(Client.GameState.StateManager.State.MENU);
+				StateManager.Instance.Push(StateManager.State.MENU);
 				// Visibility is raised 1 ms later so the MENU state push is applied first.
 				treeController.scheduler = doc.rootVisualElement.schedule.Execute(delegate()
 				{
@@ -236,7 +236,7 @@ namespace UI.Codex
 			// is unlocked.
 			if (PerkLevelManager.Instance.generalMessages.Count > 0 && Client.GameState.SaveManager.Saves.SessionData.store.isTerminalUnlocked)
 			{
-				StateManager.Instance.Push(Client.GameState.StateManager.State.MENU);
+				StateManager.Instance.Push(StateManager.State.MENU);
 				OpenFromMainMenu();
 				treeController.scheduler = doc.rootVisualElement.schedule.Execute(delegate()
 				{
