@@ -25,7 +25,12 @@ namespace SYSALIN.Game.Scenarios
         Waiting,
         Completed,
         Abandoned,
-        INACTIVE
+        INACTIVE,
+        Reveal,
+        Target,
+        Ready,
+        None,
+        DEBUG
     }
 
     [System.Serializable]
