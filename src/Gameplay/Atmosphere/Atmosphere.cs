@@ -7,7 +7,7 @@ using UnityEngine;
 
 namespace Gameplay.Atmosphere
 {
-	public class Atmosphere : RoomCollectionMonoBehaviour
+	public partial class Atmosphere : RoomCollectionMonoBehaviour
 	{
 		public static AtmosphereType s_debugView;
 

@@ -34,7 +34,7 @@ namespace SYSALIN.Space
                 GameObject prefab = null;
                 OrbitObject currentOrbitObject = DestroyableComponent.GetParentOrbitObject();
                 Assert.IsNotNull(currentOrbitObject);
-                switch (currentOrbitObject.Type)
+                switch (currentOrbitObject.VisualPresentation)
                 {
                     case VisualPresentationType.Gaseous:
                         prefab = weakPlatingVfxPrefab;

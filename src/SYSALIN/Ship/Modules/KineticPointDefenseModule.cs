@@ -110,7 +110,7 @@ namespace SYSALIN.Ship.Modules {
 			AmmoUsedPerBurst    = 20.0f;                // units
 			BurstDuration       = 4.9f;                // seconds
 			// PI/8 rad/s equals 22.5 degrees per second.
-			TurretTrackingAngularSpeed  = (float) Math.PI / 8; // 22.5 degrees per second
+			TurretTrackingAngularSpeed  = (float) System.Math.PI / 8; // 22.5 degrees per second
 			TrackingTimeBeforeBurst     = 3.0f;                // seconds
 			CooldownAfterLossOfTarget   = 3.0f;                // seconds
 			ProjectileSpeed    = 500.0f;          // 500 m/s

@@ -46,6 +46,12 @@ namespace SYSALIN.Ship.Modules
         /// </summary>
         public float WarpEfficiency { get; set; }
 
+        /// <summary>
+        /// The share of one response pulse that turning the module off vents: it scales the 8000
+        /// units of air and oxygen let out at once.
+        /// </summary>
+        public const float PULSE_RESPONSE = 1f;
+
         public override void Start()
         {
             base.Start();
@@ -59,7 +65,7 @@ namespace SYSALIN.Ship.Modules
 
         public void Update()
         {
-            if (!_atmosphere || !_powered || !IsServer())
+            if (!_atmosphere || !IsPowered || !NetworkManager.IsServer)
                 return;
 
             if (_switchMode == SwitchMode.AutoOxygen || _switchMode == SwitchMode.FullAuto)
@@ -90,8 +96,8 @@ namespace SYSALIN.Ship.Modules
                 {
                     r._oxygenLevel +=
                         r._spaceRoomType == SpaceRoomType.Radiation
-                            ? oxygenIncreaseVolume / 2f / r.Size * Time.deltaTime * Time.deltaTime
-                            : oxygenIncreaseVolume / r.Size;
+                            ? oxygenIncreaseVolume / 2f / r.Volume * Time.deltaTime * Time.deltaTime
+                            : oxygenIncreaseVolume / r.Volume;
                 }
             }
         }
@@ -105,7 +111,7 @@ namespace SYSALIN.Ship.Modules
                              r._spaceRoomType != SpaceRoomType.Spacewalk &&
                              (r._spaceRoomType != SpaceRoomType.Radiation || RadiationScrubberSwitch.Value), out _, false))
                 {
-                    r._pressureLevel += pressureIncreaseVolume / r.Size;
+                    r._pressureLevel += pressureIncreaseVolume / r.Volume;
                 }
             }
         }
@@ -119,7 +125,7 @@ namespace SYSALIN.Ship.Modules
             foreach (var r in _roomsBuffer)
             {
                 r._temperatureLevel = Mathf.MoveTowards(r._temperatureLevel,
-                    20f + (float)TemperatureSwitch.Value, energySum / r.Size);
+                    20f + (float)TemperatureSwitch.Value, energySum / r.Volume);
             }
 
             const float breatheThreshold = 16.85f;
@@ -143,12 +149,12 @@ namespace SYSALIN.Ship.Modules
                        (r._spaceRoomType != SpaceRoomType.Radiation || RadiationScrubberSwitch.Value);
             }
 
-            foreach (var r in _cell.rooms.rooms)
+            foreach (var r in Room.RoomCollection.Rooms)
             {
-                if (IsServedRoom(r) && _cell.room._adjacents.Contains(r))
+                if (IsServedRoom(r) && Room._adjacents.Contains(r))
                 {
                     _roomsBuffer.Add(r);
-                    roomSizeTotal += r.Size;
+                    roomSizeTotal += r.Volume;
                 }
             }
 
@@ -173,7 +179,7 @@ namespace SYSALIN.Ship.Modules
                         if (!IsServedRoom(adjacent) || _roomsBuffer.Contains(adjacent))
                             continue;
                         _roomsBuffer.Add(adjacent);
-                        roomSizeTotal += adjacent.Size;
+                        roomSizeTotal += adjacent.Volume;
                     }
                 }
             }
@@ -182,12 +188,12 @@ namespace SYSALIN.Ship.Modules
             int iterationCount = 0;
             while (iterationCount < 10)
             {
-                foreach (var r in _cell.rooms.rooms)
+                foreach (var r in Room.RoomCollection.Rooms)
                 {
                     if (IsServedRoom(r) && !_roomsBuffer.Contains(r) && HasWarmerOxygenatedAdjacent(r))
                     {
                         _roomsBuffer.Add(r);
-                        roomSizeTotal += r.Size;
+                        roomSizeTotal += r.Volume;
                     }
                 }
 

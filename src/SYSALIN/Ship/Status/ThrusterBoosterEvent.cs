@@ -21,8 +21,8 @@ namespace SYSALIN.Ship.Status
         
         public override void Setup(ModelEventBus mb, ViewEventBus vb)
         {
-            _listeners.Subscribe(mb, $"{nameof(ThrusterBoosterController)}.State", OnStateChanged);
-            _listeners.Subscribe(mb, $"{nameof(ThrusterBoosterController)}.OnBoosterTriggered", OnBoosterTriggered);
+            _listeners.Subscribe<ThrusterBoosterState>(mb, $"{nameof(ThrusterBoosterController)}.State", OnStateChanged);
+            _listeners.Subscribe<float>(mb, $"{nameof(ThrusterBoosterController)}.OnBoosterTriggered", OnBoosterTriggered);
         }
 
         public void OnStateChanged(ThrusterBoosterState state)
@@ -39,7 +39,7 @@ namespace SYSALIN.Ship.Status
         {
             if (triggerCondition == TriggerCondition.AllDepleted)
             {
-                var controller = GetComponent<ThrusterBoosterController>();
+                var controller = _controller;
                 var _lockoutController = controller._lockoutController;
                 _lockoutController.OnDepleted += CheckAllDepletedCondition;
             }
@@ -47,11 +47,11 @@ namespace SYSALIN.Ship.Status
 
         public bool CheckAllDepletedCondition()
         {
-            var control = this.shipStation.GetComponentInChildren<ThrusterBoosterStationController>();
+            var control = _controller;
             
             bool anyThrusterReady = false;
 
-            foreach (var controller in control._boosters)
+            foreach (var controller in control._thrusterBoosters)
             {
                 if (controller.State == ThrusterBoosterState.Ready)
                 {
@@ -71,10 +71,10 @@ namespace SYSALIN.Ship.Status
 
         public bool CheckAllReadyCondition()
         {
-            var control = this.shipStation.GetComponentInChildren<ThrusterBoosterStationController>();
+            var control = _controller;
             bool anyThrusterReady = false;
 
-            foreach (var controller in control._boosters)
+            foreach (var controller in control._thrusterBoosters)
             {
                 if (controller.State != ThrusterBoosterState.Ready)
                 {
