@@ -15,5 +15,12 @@ public enum EPlayerRole: byte
     /// <summary>
     /// The crew member in command of the ship.
     /// </summary>
-    CAPTAIN
+    CAPTAIN,
+    /// <summary>
+    /// The roles a player's equipped perk module gives (PlayerDataHelper.GetPlayerRole).
+    /// </summary>
+    SUPPORT,
+    DAMAGE,
+    MOBILITY,
+    UTILITY
 }

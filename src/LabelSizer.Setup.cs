@@ -8,6 +8,7 @@ public partial class LabelSizer
 {
     public LabelSizer()
     {
+        instance = this;
     }
 
     /// <summary>
@@ -15,6 +16,7 @@ public partial class LabelSizer
     /// </summary>
     public LabelSizer(VisualElement target, int maxSize = 21)
     {
+        instance = this;
         MaxSize = maxSize;
         _modifierScale = 1f;
         if (target != null)

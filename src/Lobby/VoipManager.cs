@@ -1,7 +1,7 @@
 /// <summary>
 /// The local microphone in the lobby: muted or not, and whether the host's clip setting mutes it.
 /// </summary>
-public class VoipManager
+public partial class VoipManager
 {
     private static VoipManager _instance;
 

@@ -35,14 +35,14 @@ namespace UI.MainHUD
                 // PlayerPerk string. Any other shape throws on the casts.
                 PlayerPerk perks = JsonManager.FromJson<PlayerPerk>((string)((object[])serializedPerks)[0]);
                 data.hexColor1 = perks.tertiaryTint;
-                data.playerRole = PlayerDataHelper.GetPlayerRole(perks.tryParse);
-                data.projectionColor = GetProjectionColor(perks.tryParse);
-                data.projection = GetProjection(perks.tryParse);
+                data.Role.Value = PlayerDataHelper.GetPlayerRole(perks.tryParse);
+                data.ProjectionColor.Value = GetProjectionColor(perks.tryParse);
+                data.Projection.Value = GetProjection(perks.tryParse);
             }
 
             if (changedProps.TryGetValue("Rank", out var rank))
             {
-                data.experience = (int)rank;
+                data.Rank.Value = (int)rank;
             }
         }
 
@@ -86,7 +86,7 @@ namespace UI.MainHUD
             }
             else
             {
-                return EPlayerRole.NONE;
+                return EPlayerRole.None;
             }
         }
 
@@ -121,7 +121,7 @@ namespace UI.MainHUD
 
         public static string GetPlayerCloudID()
         {
-            return ((VoipManager)VoipManager.instance).cloudID;
+            return ((VoipManager)VoipManager.Instance).cloudID;
         }
 
         public static string projectionColorKey;

@@ -81,7 +81,7 @@ namespace UI.ObjectMarker
             _platformIcon.RemoveFromHierarchy();
 
 
-            _platformIcon.Set(PUNNetworkManager.instance.currentPlatform);
+            _platformIcon.SetIcon(PUNNetworkManager.instance.currentPlatform);
 
             // The player marker never shows the logo label, so it is dropped from the list of
             // labels that SetVisibility toggles.
@@ -117,7 +117,7 @@ namespace UI.ObjectMarker
             _player = player;
             HelperVEController.instance.AddToRenderQueue(uIE);
             _playerName.SetText(player.NickName);
-            _platformIcon.Set(VoipManager.instance.Platform(player));
+            _platformIcon.SetIcon(VoipManager.Instance.Platform(player));
 
             // Tints the name with the player's projection colour from their remote data. Unknown
             // IDs and failed lookups fall back to an over-bright white of 2.4.
@@ -293,7 +293,7 @@ namespace UI.ObjectMarker
         /// </summary>
         public void SubscribeToVoip()
         {
-            VoipManager.instance.OnPlayerSpeak += SpeechDetected;
+            VoipManager.Instance.OnPlayerSpeak += SpeechDetected;
         }
         public void SpeechDetected(string cloudID, bool isSpeaking)
         {
@@ -301,7 +301,7 @@ namespace UI.ObjectMarker
         }
         public void UnSubscribeToVoip()
         {
-            VoipManager.instance.OnPlayerSpeak -= SpeechDetected;
+            VoipManager.Instance.OnPlayerSpeak -= SpeechDetected;
         }
     }
 }
