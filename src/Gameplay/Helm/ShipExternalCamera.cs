@@ -21,7 +21,13 @@ namespace Gameplay.Helm
         public enum CameraType
         {
             FirstPersonCamera,
-            ThirdPersonCamera
+            ThirdPersonCamera,
+            /// <summary>
+            /// The views the interaction hints show in, on bits of their own so the HUD can test
+            /// them together (Observation | CameraDrone).
+            /// </summary>
+            Observation = 1 << 1,
+            CameraDrone = 1 << 2
         }
         
         [SerializeField]

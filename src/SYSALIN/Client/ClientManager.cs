@@ -19,6 +19,16 @@ namespace SYSALIN.Client
             {
                 InteractionModeChanged?.Invoke(mode);
             }
+
+            /// <summary>
+            /// Subscribes the handler to InteractionModeChanged and returns the step that
+            /// unsubscribes it again.
+            /// </summary>
+            public Action Subscribe(Action<InteractionMode> handler)
+            {
+                InteractionModeChanged += handler;
+                return () => InteractionModeChanged -= handler;
+            }
         }
 
         public static readonly ClientEvents SClientEvent = new ClientEvents();

@@ -103,7 +103,7 @@ namespace UI.MainHUD
         /// </summary>
         public void Hide(InteractionInfo info)
         {
-            info.hints.ForEach(h =>
+            info.Interactions.ForEach(h =>
             {
                 if (usedKeybinds.TryGetValue(h, out KeyBindVE ve))
                 {
@@ -130,7 +130,7 @@ namespace UI.MainHUD
                 return;
             }
 
-            info.hints.ForEach(h =>
+            info.Interactions.ForEach(h =>
             {
                 if (!usedKeybinds.TryGetValue(h, out KeyBindVE ve))
                 {
@@ -152,7 +152,7 @@ namespace UI.MainHUD
 
         public void SetKeybindsVisibility(bool showKeybinds)
         {
-            usedKeybinds.Values.ForEach(v => v.style.visibility = showKeybinds ? Visibility.Visible : Visibility.Hidden);
+            usedKeybinds.Values.ForEach(v => v.style.visibility = showKeybinds ? UnityEngine.UIElements.Visibility.Visible : UnityEngine.UIElements.Visibility.Hidden);
         }
 
     }

@@ -21,6 +21,11 @@ namespace UI
         public ProgressBar progress;
         public InteractionDescription Hint;
 
+        /// <summary>
+        /// The input action whose key the prompt shows.
+        /// </summary>
+        public InputActionBinding BindingPath = new InputActionBinding();
+
         public KeyBindVE()
         {
             AddToClassList(KEYBIND_STYLE);

@@ -44,7 +44,7 @@ namespace UI.MainHUD
         public IEnumerator Start()
         {
             //Listen for mode changes
-            _listeners.Add(InteractionMode.InteractionModeChanged.DefaultIfEmpty(ModeChanged));
+            _listeners.Add(SYSALIN.Client.ClientManager.SClientEvent.Subscribe(ModeChanged));
             // Waits because the controller may not exist yet when this HUD starts; the mode
             // listener is added before the wait so no change is missed.
             yield return new WaitUntil(() => LocalPlayerHUDController.Instance);

@@ -123,7 +123,7 @@ namespace UI.ObjectMarker
             // IDs and failed lookups fall back to an over-bright white of 2.4.
             RemoteSyncVariables.instance.GetRemoteData(((UserEntity)player.TagObject).EntityKey, i =>
             {
-                if(i.TryGetValue(PlayerDataHelper.projectionColorKey, out var cos))
+                if(i.TryGetValue(UI.MainHUD.PlayerDataHelper.projectionColorKey, out var cos))
                 {
                     var cosMap = CatalogWrapper.instance.GetProjectionColorsMap().CosMapByProj;
                     var cosm = JsonUtility.FromJson<ProjectionColorCosmetic>(cos.Value);

@@ -8,7 +8,7 @@ namespace Client.Player.Interactions
     /// Interaction data for a sprite. Interactions is a public field, so Unity serializes it
     /// without SerializeField.
     /// </summary>
-    public class InteractionInfo : ScriptableObject
+    public partial class InteractionInfo : ScriptableObject
     {
         [SerializeField]
         public Sprite sprite;

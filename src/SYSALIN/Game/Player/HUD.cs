@@ -6,7 +6,7 @@ namespace SYSALIN.Game.Player
     /// The local player's heads-up display: crosshair, warning panel, gravity and atmosphere
     /// status, charged-throw gauge, minimap and carousel, reached through HUD.I.
     /// </summary>
-    public class HUD : MonoBehaviour
+    public partial class HUD : MonoBehaviour
     {
         public static HUD I;
 

@@ -54,5 +54,10 @@ namespace SYSALIN.Client.Player.Interactions
         ShipActive = 1 << 29, // 0x20000000 ship interactions running
         NoInteraction = 1 << 30, // 0x40000000 interactions switched off
         WorldNavigation = 1 << 31, // 0x80000000 navigating the world (PerformInputAction objectives wait while it is active)
+        /// <summary>
+        /// The free cursor is shown (the reticle reports keybind progress only in this mode); it
+        /// takes the one bit no other mode uses.
+        /// </summary>
+        Cursor = 1 << 0, // 0x1 free cursor
     }
 }
