@@ -48,8 +48,8 @@ namespace UI.ObjectMarker
                 yield break;
 
             _listener.Register(ObjectMarkerDataConst.MarkerSettingsChanged, OnSettingsChanged);
-            _listener.Register(IntercomChannelBlocklistDataConst.Name, OnPlayerBlocked);
-            _listener.Register(InteractionManagerConst.InteractionManager, OnInteractionModeChanged);
+            _listener.Register<string, bool>(IntercomChannelBlocklistDataConst.Name, OnPlayerBlocked);
+            _listener.Register<InteractionMode>(InteractionManagerConst.InteractionManager, OnInteractionModeChanged);
 
             foreach (var p in PlayerList.Instance.AllPlayers)
             {
@@ -115,12 +115,12 @@ namespace UI.ObjectMarker
                     }
 
                     //Only allow someone to request the blocked status if their local ID is smaller
-                    if (blocked == false || string.CompareOrdinal(SYSALIN.Unity.SDK.PlatformAuthenticator.LocalTitlePlayerID, kv.Key.PlayFabID) < 0)
+                    if (blocked == false || string.CompareOrdinal(PlatformAuthenticator.LocalTitlePlayerID, kv.Key.PlayFabID) < 0)
                     {
                         // When blocked, the other player is checked as the blocker of the local
                         // player; when unblocked, the local player is checked as the blocker.
-                        var theBlocker = blocked ? kv.Key.PlayFabID : SYSALIN.Unity.SDK.PlatformAuthenticator.LocalTitlePlayerID;
-                        var theBlockee = blocked ? SYSALIN.Unity.SDK.PlatformAuthenticator.LocalTitlePlayerID : kv.Key.PlayFabID;
+                        var theBlocker = blocked ? kv.Key.PlayFabID : PlatformAuthenticator.LocalTitlePlayerID;
+                        var theBlockee = blocked ? PlatformAuthenticator.LocalTitlePlayerID : kv.Key.PlayFabID;
                     
                         // The continuation runs on the captured Unity context, so touching UI
                         // elements there stays on the main thread.
@@ -205,7 +205,7 @@ namespace UI.ObjectMarker
 
             var ve = new PlayerMarkerVE();
             Transform markerTransform;
-            PlayerController pc = null;
+            SYSALIN.Client.Player.PlayerController pc = null;
             if (iPlayer.IsLocal)
             {
                 markerTransform = iPlayer.PlayerDataAsset.Owner.transform;
@@ -231,7 +231,7 @@ namespace UI.ObjectMarker
                 // The marker is registered at once but only initialised and shown after the block
                 // check returns, so until then it has no data.
                 _blockStatusUpdates[iPlayer] = false;
-                PlatformBlockHelper.IsEntityBlocked(SYSALIN.Unity.SDK.PlatformAuthenticator.LocalTitlePlayerID, iPlayer.PlayFabID).ContinueWith(x => { 
+                PlatformBlockHelper.IsEntityBlocked(PlatformAuthenticator.LocalTitlePlayerID, iPlayer.PlayFabID).ContinueWith(x => { 
                     ve.Init(md);
                     // A blocked player's marker is hidden.
                     ve.Toggle(!x.Result);
