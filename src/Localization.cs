@@ -16,4 +16,17 @@ public static class Localization
         string text = key.GetLocalized(Table);
         return string.IsNullOrEmpty(text) ? key : text;
     }
+
+    /// <summary>
+    /// The key's text from the given string table in the player's language; the key itself
+    /// when the table has no entry.
+    /// </summary>
+    public static string GetStringFromComponent(string table, string key)
+    {
+        if (string.IsNullOrEmpty(key))
+            return key;
+
+        string text = key.GetLocalized(string.IsNullOrEmpty(table) ? Table : table);
+        return string.IsNullOrEmpty(text) ? key : text;
+    }
 }

@@ -21,7 +21,7 @@ using FpsCharacterController = Client.Player.Interactions.FpsCharacterController
 
 namespace UI.MainHUD
 {
-    public class JetpackHUD : HUDElement
+    public partial class JetpackHUD : HUDElement
     {
         [SerializeField] public float ShowJetpackHPPercent = 0.25f;
         [SerializeField] public float blinkSpeed = 0.5f;
@@ -73,7 +73,7 @@ namespace UI.MainHUD
                 Activate(usable);
             });
             ReferenceHolder.Instance.playerEventHandler.RegisterEvent<float>("OnJetpackRotation", SetMovementFeedback);
-            ReferenceHolder.Instance.interactionModeManager.OnInteractionModeChange +=
+            ReferenceHolder.Instance.interactionModeManager.InteractionModeChanged +=
                 OnInteractionModeChanged;
             ReferenceHolder.Instance.fpsLifeformPawn.eventLifeFormOxygenDepositChanged +=
                 OnLifeFormOxygenDepositChanged;
@@ -92,7 +92,7 @@ namespace UI.MainHUD
         public override void OnDisable()
         {
             ReferenceHolder.Instance.playerEventHandler.UnregisterEvent<float>("OnJetpackRotation", SetMovementFeedback);
-            ReferenceHolder.Instance.interactionModeManager.OnInteractionModeChange -=
+            ReferenceHolder.Instance.interactionModeManager.InteractionModeChanged -=
                 OnInteractionModeChanged;
             ReferenceHolder.Instance.fpsLifeformPawn.eventLifeFormOxygenDepositChanged -=
                 OnLifeFormOxygenDepositChanged;
@@ -138,13 +138,13 @@ namespace UI.MainHUD
                 _jetpackAbility.DischargeSidethrust(1 / _jetpackDashDuration * Time.deltaTime);
             }
 
-            if (_jetpackAbility.Active)
+            if (_jetpackAbility.IsActive)
             {
                 // The angle between the character's up and the direction against gravity, mapped
                 // to 0..1: 0 is upright and 1 is upside down. The dial turns by that value times
                 // 360, so 0.5 gives 180 degrees.
                 _jetpackAbility.MultiplierN =
-                    Mathf.Clamp(Vector3.Angle(_jetpackAbility.characterLocomotion.Up, -Physics.gravity.normalized),
+                    Mathf.Clamp(Vector3.Angle(_jetpackAbility.CharacterLocomotion.Up, -Physics.gravity.normalized),
                         0, 180) / 180f;
                 var angle = _jetpackAbility.MultiplierN * 360;
                 _jetpackVe.SetHUDRotation(angle);
@@ -276,19 +276,19 @@ namespace UI.MainHUD
 
         public void OnObjectLeftSpace(IEnvironmentalObject obj)
         {
-            if (ReferenceHolder.Instance.fpsLifeformPawn.IsLocalAuthority && obj is IPlayer)
+            if (ReferenceHolder.Instance.fpsLifeformPawn.IsLocalAuthority && obj is Player)
                 UpdateHUDVisibility();
         }
 
         public void OnObjectEnteredSpace(IEnvironmentalObject obj)
         {
-            if (ReferenceHolder.Instance.fpsLifeformPawn.IsLocalAuthority && obj is IPlayer)
+            if (ReferenceHolder.Instance.fpsLifeformPawn.IsLocalAuthority && obj is Player)
                 UpdateHUDVisibility();
         }
 
         public void OnSpaceObjectDestroyed(IOrbitObject orbitObject, GameSessionSector sector)
         {
-            if (orbitObject is ISpacecraft)
+            if (orbitObject is SYSALIN.Space.SpaceObjects.ISpaceCraft)
             {
                 TryResetHUDState();
             }
@@ -419,7 +419,7 @@ namespace UI.MainHUD
         /// </summary>
         public HUDState GetPlayerLocationState()
         {
-            bool hideMarkers = FpsManager.Instance.fpsMode && _jetpackAbility.Active;
+            bool hideMarkers = FpsManager.Instance.fpsMode && _jetpackAbility.IsActive;
             // RelativeOxygen is compared against a fraction. With the default 0.25, below a
             // quarter of oxygen locks the HUD.
             var haveLowOxygen = ReferenceHolder.Instance.fpsLifeformPawn.RelativeOxygen < ShowJetpackHPPercent;

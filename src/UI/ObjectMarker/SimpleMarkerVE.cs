@@ -15,7 +15,7 @@ namespace UI.ObjectMarker
     /// Marker drawn at the exact world point with no offset. It takes no pointer input and has no
     /// labels of its own to size.
     /// </summary>
-    public class SimpleMarkerVE : BaseMarkerVE, IObjectMarkerContainer
+    public partial class SimpleMarkerVE : BaseMarkerVE, IObjectMarkerContainer
     {
         public ObjectMarkerData _data;
         public bool growWhenCentered = true;
