@@ -17,14 +17,6 @@ public static class LiveResources
     public static IEnumerable<object> allDefaultValues => _values.Values.ToList();
 
     /// <summary>
-    /// Keeps the value of type T under the key, replacing any earlier one.
-    /// </summary>
-    public static void SetDefaultValue<T>(object key, T value)
-    {
-        _values[(typeof(T), key)] = value;
-    }
-
-    /// <summary>
     /// The value of type T kept under the key. With none set yet, a list or other class with a
     /// parameterless constructor starts empty and is kept for the next reader, since the chat and
     /// codex read the list's Count at once; other types give their default.
