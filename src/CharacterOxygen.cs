@@ -7,7 +7,7 @@ using UnityEngine;
 /// Oxygen attribute driven by the current atmospheric volume each attribute update; the branches
 /// below run in order and each early return skips the later ones.
 /// </summary>
-public class CharacterOxygen : CharacterAtmosphericAttribute
+public partial class CharacterOxygen : CharacterAtmosphericAttribute
 {
     public override string AtmosphericAttributeName => "Oxygen";
     

@@ -7,7 +7,7 @@ using UnityEngine;
 /// Temperature attribute that drifts toward the volume's temperature and sends fire or freeze
 /// damage outside the safe band.
 /// </summary>
-public class CharacterTemperature : CharacterAtmosphericAttribute
+public partial class CharacterTemperature : CharacterAtmosphericAttribute
 {
     public override string AtmosphericAttributeName => "Temperature";
     

@@ -24,7 +24,7 @@ public class OxygenLevelObserver : ScreenEffectApplier
     {
         // Subscribed in OnEnable and removed in OnDisable, so the static event never holds a
         // disabled observer.
-        SYSALIN.UI.LocalGameState.OnLocalGameStateChanged += OnLocalGameStateChanged;
+        GameLoopStateMachineController.OnLocalGameStateChanged += OnLocalGameStateChanged;
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -59,6 +59,6 @@ public class OxygenLevelObserver : ScreenEffectApplier
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public void OnDisable()
     {
-        SYSALIN.UI.LocalGameState.OnLocalGameStateChanged -= OnLocalGameStateChanged;
+        GameLoopStateMachineController.OnLocalGameStateChanged -= OnLocalGameStateChanged;
     }
 }
