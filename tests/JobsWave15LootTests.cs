@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Gameplay.Loot;
 using Photon.Pun;
+using ResourceAssets;
 using UnityEngine;
 using Xunit;
 
@@ -49,5 +50,69 @@ public class JobsWave15LootTests
         Assert.Equal(new[] { medkit }, LootManager.Instance.AttemptSpawnLootOnDeath(dropper));
         Assert.Equal(new[] { relic }, LootManager.Instance.AttemptSpawnLootOnDeath(dropper));
         Assert.Empty(LootManager.Instance.AttemptSpawnLootOnDeath(dropper));
+    }
+
+    /// <summary>
+    /// Gameplay job 18: a loot area that authors no setup takes the sector's area loot, rolls it on
+    /// start and places the item at the spawn point that takes its type, whose chest then holds it.
+    /// </summary>
+    [Fact]
+    public void AStationsLootAreaPlacesItsRolledItemInTheChestThatTakesItsType()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var relic = new CraftableItemRef { guid = GUIDUnion.Parse("ITEM-RELIC") };
+        var table = ScriptableObject.CreateInstance<LootTable>();
+        table.Loot = new List<LootTableEntry>
+        {
+            new LootTableEntry { ItemRef = relic, Amount = 1, LootRarity = LootRarities.Rare, PossibleSpawnLocationTypes = LootSpawnLocationType.Chest },
+        };
+        var sector = new GameSessionSector("Station", 0);
+        sector.CompiledSectorData.Settings.areaLootSetup = new AreaLootSetup
+        {
+            LootTable = table,
+            LootRollConfigs = new List<LootRollConfig> { new LootRollConfig { Rarity = LootRarities.Rare, RollCount = 1 } },
+        };
+        var session = new GameSession();
+        session.AvailableSectors[0] = sector;
+        new GameObject("GameSessionManager").AddComponent<GameSessionManager>().GameSession = session;
+        // The solar system's surface lends its tags to the loot locations beside it.
+        var system = ScriptableObject.CreateInstance<SolarSystemDataContainer>();
+        system.name = "SOLAR-SYSTEM";
+        // Listed in a container of plain objects (it answers false for anything without unlock options).
+        ScriptableObject.CreateInstance<UnlockContainer>().TryRegisterAsset(system);
+        var station = new GameObject("Station");
+        station.AddComponent<SYSALIN.Space.SpaceObjectCompositeControllerV2>();
+        var surface = new GameObject("Surface").AddComponent<SsDynamicWaterSurface>();
+        surface.transform.SetParent(station.transform);
+        surface.sourceOnlySolarSystemData.solarSystemDataContainer = new ResourceAssets.TypedAssetRef<SolarSystemDataContainer>(GUIDUnion.Parse("SOLAR-SYSTEM"));
+        LootSpawnLocation AddLocation(string name, LootSpawnLocationType type)
+        {
+            var location = new GameObject(name).AddComponent<LootSpawnLocation>();
+            location.transform.SetParent(station.transform);
+            location.SpawnLocationType = type;
+            var chest = new GameObject(name + "Chest");
+            chest.AddComponent<PhotonView>();
+            chest.AddComponent<SYSALIN.Server.Game.Loot.TreasureChest>();
+            chest.transform.SetParent(location.transform);
+            return location;
+        }
+        var floating = AddLocation("Floating", LootSpawnLocationType.Floating);
+        var chestSpot = AddLocation("ChestSpot", LootSpawnLocationType.Chest);
+        var area = new GameObject("LootArea").AddComponent<LootArea>();
+        area.transform.SetParent(station.transform);
+        area.LootSpawnLocations = new List<LootSpawnLocation> { floating, chestSpot };
+        area.AreaLootSetups = new List<AreaLootSetup>();
+        // SetItemToSpawn hands the item to the chest that Initialize finds, and SpawnLoot only
+        // initializes the locations after assigning (a first-commit order), so they are readied here.
+        floating.Initialize();
+        chestSpot.Initialize();
+
+        Engine.RunFrames(2);
+
+        Assert.Same(relic, chestSpot.ItemToSpawn);
+        Assert.Equal(relic.guid, chestSpot.chest.ItemToSpawn);
+        Assert.True(chestSpot.HasLootable);
+        Assert.Null(floating.ItemToSpawn);
     }
 }
