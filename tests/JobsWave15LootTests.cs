@@ -1,8 +1,11 @@
 using System.Collections.Generic;
+using BufferedEvents;
+using BufferedEvents.Impacts;
 using Gameplay.Loot;
 using Photon.Pun;
 using ResourceAssets;
 using UnityEngine;
+using UnityEngine.UIElements;
 using Xunit;
 
 /// <summary>
@@ -114,5 +117,47 @@ public class JobsWave15LootTests
         Assert.Equal(relic.guid, chestSpot.chest.ItemToSpawn);
         Assert.True(chestSpot.HasLootable);
         Assert.Null(floating.ItemToSpawn);
+    }
+
+    /// <summary>
+    /// The scene's impact buffer: the project authors its buffers in the scene and ships no class
+    /// of its own for them, so this adds nothing to the project's EventBuffer.
+    /// </summary>
+    class ImpactBuffer : EventBuffer<ImpactBuffer, ImpactData>
+    {
+    }
+
+    /// <summary>
+    /// Ui-code-client-root job 27: a hit the damage code buffers is handed on at the end of the
+    /// frame to the UI impacts processor, which puts a damage number for it on the HUD.
+    /// </summary>
+    [Fact]
+    public void ABufferedHitBecomesADamageNumberOnTheHudAtTheEndOfTheFrame()
+    {
+        Engine.Reset();
+        new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
+        var hud = new GameObject("DamageNumbers");
+        var document = hud.AddComponent<UIDocument>();
+        var numbers = hud.AddComponent<UIImpactsProcessor>();
+        numbers._uiDocument = document;
+        var buffer = hud.AddComponent<ImpactBuffer>();
+        var manager = EventBuffersManager.Instance;
+        manager._buffers[typeof(ImpactData)] = buffer;
+        manager._processorLists[typeof(ImpactData)] = new List<EventsProcessor> { numbers };
+        // A hull part with 100 hit points, left inactive as its orbit object is not in the scene.
+        var part = new GameObject("HullPart");
+        part.SetActive(false);
+        var hull = part.AddComponent<SYSALIN.Space.DestroyableComponent>();
+        hull.MaxHitPoints.SetBaseValue(100f);
+        hull.centralPosition = part.transform;
+
+        manager.AddEvent(new ImpactData(hull, null, 42f, ImpactSize.Medium, null, Vector3.up, Quaternion.identity, true));
+        Assert.Empty(document.rootVisualElement.Query<PoolableDamageVE>().ToList());
+        Engine.RunFrames(1);
+
+        var number = Assert.Single(document.rootVisualElement.Query<PoolableDamageVE>().ToList());
+        Assert.Equal("42", number._label.text);
+        Assert.Equal(Vector3.up, number.DamageWorldSpacePosition);
+        Assert.Empty(buffer.Buffer);
     }
 }
