@@ -161,6 +161,8 @@ namespace UI.Chat
 		/// </summary>
 		public void SetTextInput(bool open)
 		{
+			if (inputContainer == null)
+				return;
 			if (open)
 				ShowInput();
 			else
