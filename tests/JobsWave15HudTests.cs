@@ -1,5 +1,9 @@
 using System.Collections.Generic;
+using Client.Player.Interactions;
 using Gameplay.Chat;
+using SYSALIN.Client;
+using SYSALIN.Client.Player.Interactions;
+using UI.MainHUD;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UIElements;
@@ -48,5 +52,44 @@ public class JobsWave15HudTests
             VoipService.Instance = null;
             Settings.InputSettings.ActionMaps.Chat = null;
         }
+    }
+    /// <summary>
+    /// ui-code-client-root job 23, reticle: when the interaction mode changes, the reticle HUD
+    /// shows the local player's current reticle in its container, replacing the previous one.
+    /// </summary>
+    [Fact]
+    public void AnInteractionModeChangeShowsTheCurrentReticleInPlaceOfTheLastOne()
+    {
+        Engine.Reset();
+        ClientManager.SetInteractionMode(InteractionMode.NotSet);
+        var hud = new GameObject("HUD");
+        var document = hud.AddComponent<UIDocument>();
+        // The player HUD makes the local player's HUD controller that the reticle reads.
+        hud.AddComponent<PlayerHUD>();
+        Engine.RunFrames(1);
+        var interactions = LocalPlayerHUDController.Instance.localPlayerInteractions;
+        interactions.defaultSeatedInteractions.Add(Reticle(InteractionMode.NotSet));
+        interactions.defaultReticleInfo = Reticle(InteractionMode.NotSet);
+        var reticles = hud.AddComponent<ReticleDisplayHUD>();
+        var reticleContainer = new VisualElement { name = "ReticleContainer" };
+        document.rootVisualElement.Add(reticleContainer);
+        reticles.container = document.rootVisualElement;
+        Engine.RunFrames(1);
+
+        interactions.reticleInfo = Reticle(InteractionMode.Cursor);
+        ClientManager.SetInteractionMode(InteractionMode.Cursor);
+        Assert.Same(interactions.reticleInfo.reticleTemplate, ((TemplateContainer)Assert.Single(reticleContainer.Children())).templateSource);
+
+        interactions.reticleInfo = null;
+        ClientManager.SetInteractionMode(InteractionMode.Regular);
+        Assert.Same(interactions.defaultReticleInfo.reticleTemplate, ((TemplateContainer)Assert.Single(reticleContainer.Children())).templateSource);
+    }
+
+    static InteractionInfo Reticle(InteractionMode mode)
+    {
+        var info = ScriptableObject.CreateInstance<InteractionInfo>();
+        info.interactionMode = mode;
+        info.reticleTemplate = ScriptableObject.CreateInstance<VisualTreeAsset>();
+        return info;
     }
 }
