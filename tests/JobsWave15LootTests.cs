@@ -120,14 +120,6 @@ public class JobsWave15LootTests
     }
 
     /// <summary>
-    /// The scene's impact buffer: the project authors its buffers in the scene and ships no class
-    /// of its own for them, so this adds nothing to the project's EventBuffer.
-    /// </summary>
-    class ImpactBuffer : EventBuffer<ImpactBuffer, ImpactData>
-    {
-    }
-
-    /// <summary>
     /// Ui-code-client-root job 27: a hit the damage code buffers is handed on at the end of the
     /// frame to the UI impacts processor, which puts a damage number for it on the HUD.
     /// </summary>
@@ -140,7 +132,7 @@ public class JobsWave15LootTests
         var document = hud.AddComponent<UIDocument>();
         var numbers = hud.AddComponent<UIImpactsProcessor>();
         numbers._uiDocument = document;
-        var buffer = hud.AddComponent<ImpactBuffer>();
+        var buffer = hud.AddComponent<ImpactsBuffer>();
         var manager = EventBuffersManager.Instance;
         manager._buffers[typeof(ImpactData)] = buffer;
         manager._processorLists[typeof(ImpactData)] = new List<EventsProcessor> { numbers };
