@@ -52,6 +52,7 @@ namespace Gameplay.Chat {
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Awake()
         {
+            Instance = this;
             // Hide runs after the UI and listener exist, since it depends on them.
             _chatUI = new TextChatVE();
             _chatUI.SetDocument(Doc);
