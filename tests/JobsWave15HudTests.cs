@@ -1,0 +1,95 @@
+using System.Collections.Generic;
+using Client.Player.Interactions;
+using Gameplay.Chat;
+using SYSALIN.Client;
+using SYSALIN.Client.Player.Interactions;
+using UI.MainHUD;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UIElements;
+using Xunit;
+
+/// <summary>
+/// Jobs whose files came in with wave 15: text chat (gameplay job 37), the player's vitals and
+/// jetpack HUD (ui-code-client-root job 16) and context info, prompts and reticle (23).
+/// </summary>
+[Collection("Engine")]
+public class JobsWave15HudTests
+{
+    /// <summary>
+    /// Gameplay job 37, text chat: opening the chat enables typing, and a message submitted goes
+    /// out trimmed on the voice service's text channel; a blank one is not sent.
+    /// </summary>
+    [Fact]
+    public void AnOpenedChatSendsTheTrimmedMessageOnTheVoiceTextChannel()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        new GameObject("EventSystem").AddComponent<EventSystem>();
+        var voice = new VivoxAdapter();
+        var sent = new List<string>();
+        voice.OnMessageReceived += (sender, text) => sent.Add(text);
+        VoipService.SetService(voice);
+        // The game's input settings hold the chat's action map.
+        Settings.InputSettings.ActionMaps.Chat = ScriptableObject.CreateInstance<SYSALIN.Input.InputActionReferences>();
+        try
+        {
+            var go = new GameObject("TextChat");
+            go.AddComponent<UIDocument>();
+            var chat = go.AddComponent<TextChat>();
+
+            chat.OpenChat(default);
+            Engine.RunFrames(1);
+            Assert.True(chat.TextingEnabled);
+
+            chat.OnGamepadInputSubmitted("  hello crew  ");
+            chat.OnGamepadInputSubmitted("   ");
+
+            Assert.Equal(new[] { "hello crew" }, sent);
+        }
+        finally
+        {
+            VoipService.Instance = null;
+            Settings.InputSettings.ActionMaps.Chat = null;
+        }
+    }
+    /// <summary>
+    /// ui-code-client-root job 23, reticle: when the interaction mode changes, the reticle HUD
+    /// shows the local player's current reticle in its container, replacing the previous one.
+    /// </summary>
+    [Fact]
+    public void AnInteractionModeChangeShowsTheCurrentReticleInPlaceOfTheLastOne()
+    {
+        Engine.Reset();
+        ClientManager.SetInteractionMode(InteractionMode.NotSet);
+        var hud = new GameObject("HUD");
+        var document = hud.AddComponent<UIDocument>();
+        // The player HUD makes the local player's HUD controller that the reticle reads.
+        hud.AddComponent<PlayerHUD>();
+        Engine.RunFrames(1);
+        var interactions = LocalPlayerHUDController.Instance.localPlayerInteractions;
+        interactions.defaultSeatedInteractions.Add(Reticle(InteractionMode.NotSet));
+        interactions.defaultReticleInfo = Reticle(InteractionMode.NotSet);
+        var reticles = hud.AddComponent<ReticleDisplayHUD>();
+        var reticleContainer = new VisualElement { name = "ReticleContainer" };
+        document.rootVisualElement.Add(reticleContainer);
+        reticles.container = document.rootVisualElement;
+        Engine.RunFrames(1);
+
+        interactions.reticleInfo = Reticle(InteractionMode.Cursor);
+        ClientManager.SetInteractionMode(InteractionMode.Cursor);
+        Assert.Same(interactions.reticleInfo.reticleTemplate, ((TemplateContainer)Assert.Single(reticleContainer.Children())).templateSource);
+
+        interactions.reticleInfo = null;
+        ClientManager.SetInteractionMode(InteractionMode.Regular);
+        Assert.Same(interactions.defaultReticleInfo.reticleTemplate, ((TemplateContainer)Assert.Single(reticleContainer.Children())).templateSource);
+    }
+
+    static InteractionInfo Reticle(InteractionMode mode)
+    {
+        var info = ScriptableObject.CreateInstance<InteractionInfo>();
+        info.interactionMode = mode;
+        info.reticleTemplate = ScriptableObject.CreateInstance<VisualTreeAsset>();
+        return info;
+    }
+}
