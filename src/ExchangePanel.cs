@@ -11,7 +11,7 @@ using SYSALIN.UI;
 /// <summary>
 /// Lists loot exchange recipes, with one row per LootExchangeInfo keyed in _exchangeEntries.
 /// </summary>
-public class ExchangePanel
+public partial class ExchangePanel
 {
     public VisualTreeAsset _entryPrefab;
     public VisualElement _root;

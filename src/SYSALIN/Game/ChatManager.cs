@@ -5,7 +5,7 @@ namespace SYSALIN.Game
     /// <summary>
     /// The chat of this client: whether its window is shown.
     /// </summary>
-    public class ChatManager : Singleton<ChatManager>
+    public partial class ChatManager : Singleton<ChatManager>
     {
         public ChatChannelState CurrentState { get; set; } = ChatChannelState.Hidden;
     }

@@ -6,7 +6,7 @@ namespace SYSALIN.Objects
     /// <summary>
     /// The objects under one root in the scene, walked level by level.
     /// </summary>
-    public class ObjectData
+    public partial class ObjectData
     {
         public readonly Transform Root;
 

@@ -64,10 +64,10 @@ namespace SYSALIN.Rewards
             
             PlayerProgressionPanel.Instance.RegisterForInteractive(container);
 
-            NetworkedPlayer localPlayer = null;
+            SYSALIN.Game.Player.NetworkedPlayer localPlayer = null;
             // Waits until the local player instance exists; the subscription below dereferences
             // it, so it must not move above this yield.
-            yield return NetworkedPlayer.LocalPlayerInstanceCo(player => localPlayer = player);
+            yield return SYSALIN.Game.Player.NetworkedPlayer.LocalPlayerInstanceCo(player => localPlayer = player);
             
             _listeners.Add(terminal.PanelActive.Subscribe(PanelChanged));
             _listeners.Add(localPlayer.RewardsChanged.Subscribe(RewardsListChanged));
@@ -143,7 +143,7 @@ namespace SYSALIN.Rewards
                 {
                     filteredCollection = PlayerProgressionPanel.Instance.localPlayer.Rewards
                         .Where(reward => reward.DataModel.categories.Any(category =>
-                            category == RewardCategory.CrewUnlock || ObjectData.Instance.objectDataDic.TryGetValue(reward.Data.mContent.PlayerObjectReward.PlayerObject, out var obj) && obj.onlyActiveInEditor)).ToList();
+                            category == RewardCategory.CrewUnlock || SYSALIN.Objects.ObjectData.Instance.objectDataDic.TryGetValue(reward.Data.mContent.PlayerObjectReward.PlayerObject, out var obj) && obj.onlyActiveInEditor)).ToList();
                     rewardContainer.name = "RewardList Crew";
                     break;
                 }
@@ -168,14 +168,14 @@ namespace SYSALIN.Rewards
                 RewardVE ve = (RewardVE)item;
                 // The bound reward is stored in userData; Claim reads it back from the selected
                 // element.
-                var reward = ve.userData = filteredCollection[index];
+                var reward = (RewardModel)(ve.userData = filteredCollection[index]);
                 var name = reward.DataModel.name;
-                ve.text = name;
+                ve.ItemName = name;
 
                 if (reward.PlayerObjectActiveInEditorOnly) ve.AddToClassList("crew");
                 else ve.RemoveFromClassList("crew");
 
-                ve.icon = SYSALIN.Ship.Enums.RuntimeSpriteUtils.GetSprite(reward.DataModel.RewardIcon);
+                ve.icon.style.backgroundImage = global::UI.AssetHelper.GetSprite(reward.DataModel.RewardIcon);
                 ve.ApplyOverride();
             };
 
@@ -190,8 +190,8 @@ namespace SYSALIN.Rewards
             RewardVE ve = new RewardVE();
             ve.style.flexBasis = new StyleLength(new Length(25.0f, LengthUnit.Percent));
             ve.style.height = new StyleLength(new Length(100.0f, LengthUnit.Percent));
-            ve.icon = null;
-            ve.text = "";
+            ve.icon.style.backgroundImage = null;
+            ve.ItemName = "";
             
             // Demo players get entries with no pointer handlers, so they can neither select nor
             // claim.
@@ -248,11 +248,11 @@ namespace SYSALIN.Rewards
                 if (PlayerProgressionPanel.Instance.ribbon.activeTab == 0)
                 {
                     lootboxScreen.OpenLootbox(
-                        selectedReward.userData.Data.Guid,
-                        new List<GUIDUnion>(){ selectedReward.userData.DataModel.Guid },
+                        ((RewardModel)selectedReward.userData).Data.Guid,
+                        new List<GUIDUnion>(){ ((RewardModel)selectedReward.userData).DataModel.Guid },
                         () =>
                         {
-                            ChatManager.Instance?.AddChatItem(GUITemplate.GuiTemplateHandleCG.RewardClaimed, selectedReward.userData.DataModel.name);
+                            ChatManager.Instance?.AddChatItem(GUITemplate.GuiTemplateHandleCG.RewardClaimed, ((RewardModel)selectedReward.userData).DataModel.name);
                             rewardContainer.ResetFocus();
                             rewardContainer.SetSelectionByIndex(0);
                         },
@@ -264,7 +264,7 @@ namespace SYSALIN.Rewards
                 }
                 else if (PlayerProgressionPanel.Instance.ribbon.activeTab == 1)
                 {
-                    var content = selectedReward.userData.Data.mContent.PlayerObjectReward;
+                    var content = ((RewardModel)selectedReward.userData).Data.mContent.PlayerObjectReward;
                     // Only gacha-access content not already owned is switched to owned, so
                     // claiming twice does not rewrite the lock state.
                     if (content.playerContent != null && content.playerContent.Access == GUITemplate.GuiTemplateHandleCG.USER_ACCESS.GATCHA && PlayerProgressionPanel.Instance.localPlayer.GetPlayerContentLockState(content.playerContent) != GUITemplate.GuiTemplateHandleCG.PLAYER_PLAYERCONTENT_LOCK_STATE.UNLOCKED_OWN)
@@ -272,7 +272,7 @@ namespace SYSALIN.Rewards
                         PlayerProgressionPanel.Instance.localPlayer.UpdatePlayerContentLockState(content.playerContent, GUITemplate.GuiTemplateHandleCG.PLAYER_PLAYERCONTENT_LOCK_STATE.UNLOCKED_OWN);
                     }
                     
-                    ChatManager.Instance?.AddChatItem(GUITemplate.GuiTemplateHandleCG.RewardClaimed, selectedReward.userData.DataModel.name);
+                    ChatManager.Instance?.AddChatItem(GUITemplate.GuiTemplateHandleCG.RewardClaimed, ((RewardModel)selectedReward.userData).DataModel.name);
                     
                     rewardContainer.ResetFocus();
                     rewardContainer.SetSelectionByIndex(0);
@@ -291,7 +291,7 @@ namespace SYSALIN.Rewards
                 {
                     // A matching entry with a count of zero counts as not owned; only the first
                     // match is checked.
-                    return reward.Count > 0;
+                    return reward.Quantity > 0;
                 }
             }
 

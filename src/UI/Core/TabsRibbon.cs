@@ -7,7 +7,7 @@ using UnityEngine.UIElements;
 /// be disabled, stepped through with Next and Prev, and report a selection through OnTabSelection
 /// while the ribbon is told to finish its callbacks.
 /// </summary>
-public class TabsRibbon : VisualElement
+public partial class TabsRibbon : VisualElement
 {
     public new class UxmlFactory : UxmlFactory<TabsRibbon, UxmlTraits> { }
 

@@ -376,10 +376,21 @@ namespace UnityEngine.UIElements
         protected KeyboardEventBase() { bubbles = true; tricklesDown = true; }
         public char character { get; protected set; }
 
+        /// <summary>The key pressed or released (KeyCode.None for a character-only event).</summary>
+        public KeyCode keyCode { get; protected set; }
+
         public static T GetPooled(char c)
         {
             var e = GetPooled();
             e.character = c;
+            e.keyCode = KeyCode.None;
+            return e;
+        }
+
+        public static T GetPooled(char c, KeyCode keyCode)
+        {
+            var e = GetPooled(c);
+            e.keyCode = keyCode;
             return e;
         }
     }

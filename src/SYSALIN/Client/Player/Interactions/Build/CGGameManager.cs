@@ -6,7 +6,7 @@ namespace SYSALIN
     /// The session's players by actor number, and the short messages the game sends them (a build
     /// process tells its requester "construct", "deconstruct" or "upgrade" when it completes).
     /// </summary>
-    public static class CGGameManager
+    public static partial class CGGameManager
     {
         /// <summary>
         /// Raised with the player and the message for each message sent.

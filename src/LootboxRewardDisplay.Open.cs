@@ -1,0 +1,45 @@
+using System;
+using System.Collections.Generic;
+using SYSALIN.Rewards;
+
+public partial class LootboxRewardDisplay
+{
+    /// <summary>
+    /// Opens a lootbox: plays its opening with the first reward it gives. onOpened runs once the
+    /// box has opened; onClosed runs once the reward is claimed (right after onOpened when there
+    /// is no claim button).
+    /// </summary>
+    public void OpenLootbox(GUIDUnion lootbox, List<GUIDUnion> rewards, Action onOpened, Action onClosed)
+    {
+        if (rewards == null || rewards.Count == 0)
+        {
+            onClosed?.Invoke();
+            return;
+        }
+
+        RewardModel reward = new RewardModel(rewards[0], 1);
+
+        Action opened = null;
+        opened = () =>
+        {
+            animator.finishCallback -= opened;
+            onOpened?.Invoke();
+            if (claimButton == null)
+                onClosed?.Invoke();
+        };
+        animator.finishCallback += opened;
+
+        if (claimButton != null)
+        {
+            Action closed = null;
+            closed = () =>
+            {
+                claimButton.clicked -= closed;
+                onClosed?.Invoke();
+            };
+            claimButton.clicked += closed;
+        }
+
+        ShowLootBox(null, reward, false);
+    }
+}
