@@ -1,7 +1,7 @@
 using UnityEngine;
 
 // Class that spawns a prefab to an offset upon Awake.
-public class PrefabSpawner : MonoBehaviour
+public partial class PrefabSpawner : MonoBehaviour
 {
     [SerializeField] public Vector3 offset;
     [SerializeField] public GameObject[] prefabs;

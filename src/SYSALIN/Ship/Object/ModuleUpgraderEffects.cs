@@ -13,7 +13,7 @@ namespace SYSALIN.Ship.Object
     /// Effects for the module upgrader carryable: places its child modules into build sockets on
     /// the hull.
     /// </summary>
-    public class ModuleUpgraderEffects : MonoBehaviour
+    public partial class ModuleUpgraderEffects : MonoBehaviour
     {
         public InteractiveCarryableModuleUpgrader Carryable;
         public bool carriedByLocalPlayer;
@@ -22,7 +22,7 @@ namespace SYSALIN.Ship.Object
 
         public void OnEnable()
         {
-            Carryable.OnCarrierChange += StartBeingCarried;
+            Carryable.OnCarried += StartBeingCarried;
             // Look depth is capped at the distance from look origin to the carryable, measured
             // once on enable.
             var lookAt = Carryable.GetComponentInChildren<CharacterLookAt>();
@@ -31,7 +31,7 @@ namespace SYSALIN.Ship.Object
 
         public void OnDisable()
         {
-            Carryable.OnCarrierChange -= StartBeingCarried;
+            Carryable.OnCarried -= StartBeingCarried;
         }
 
         public void StartBeingCarried(ICarrier carrier)

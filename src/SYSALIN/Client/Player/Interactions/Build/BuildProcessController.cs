@@ -16,7 +16,7 @@ using Logger = SYSALIN.Debug;
 
 namespace SYSALIN.Client.Player.Interactions.Build
 {
-    public class BuildProcessController : MonoBehaviourPun, IPunObservable
+    public partial class BuildProcessController : MonoBehaviourPun, IPunObservable
     {
         public const float MIN_CONSTRUCT_WAIT_DURATION = 1f;
         public const float POST_DECONSTRUCT_DURATION = 3.25f;

@@ -1,0 +1,10 @@
+namespace SYSALIN.Ship.Modules
+{
+    public partial class CellModule
+    {
+        /// <summary>
+        /// The prefab spawners under the module, inactive ones included.
+        /// </summary>
+        public PrefabSpawner[] PrefabSpawners => GetComponentsInChildren<PrefabSpawner>(true);
+    }
+}
