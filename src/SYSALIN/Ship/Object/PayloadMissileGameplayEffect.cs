@@ -101,7 +101,7 @@ namespace SYSALIN.Ship.Object
                 // OnMasterDeath before spawning.
                 foreach (var itemSlot in payloadLauncher.OwnerController.AttachedShip.ItemSlots)
                 {
-                    if (!itemSlot.Occupied && itemSlot.GetComponent<PostmanPatCarryableHandler>() is
+                    if (itemSlot.IsEmpty && itemSlot.GetComponent<PostmanPatCarryableHandler>() is
                             PostmanPatCarryableHandler carryableHandler &&
                         payloadLauncher.AttachedBarrel.CarryableHandlers.Contains(carryableHandler))
                     {

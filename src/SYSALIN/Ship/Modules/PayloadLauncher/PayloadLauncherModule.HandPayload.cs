@@ -9,15 +9,25 @@ namespace SYSALIN.Ship.Modules.PayloadLauncher
     /// </summary>
     public partial class PayloadLauncherModule
     {
-        [NonSerialized] public Component _ownerController;
+        [NonSerialized] public PayloadLauncherOwner _ownerController;
 
         /// <summary>
-        /// Whoever holds the launcher: a primed payload is drawn to its position. The launcher's
-        /// own ship until something else is set.
+        /// Whoever holds the launcher: a primed payload is drawn to its position. Until something
+        /// else is set, the owner on the launcher's own hull (added there on first use), so the
+        /// ship holds it; null for a launcher on no hull.
         /// </summary>
-        public Component OwnerController
+        public PayloadLauncherOwner OwnerController
         {
-            get => _ownerController != null ? _ownerController : Node;
+            get
+            {
+                if (_ownerController != null)
+                    return _ownerController;
+                var hull = Node;
+                if (hull == null)
+                    return null;
+                var owner = hull.GetComponent<PayloadLauncherOwner>();
+                return owner != null ? owner : hull.gameObject.AddComponent<PayloadLauncherOwner>();
+            }
             set => _ownerController = value;
         }
 
