@@ -2,7 +2,7 @@
 /// Balance values of the class abilities, set from the game's balance data; they stay at 0 until
 /// set.
 /// </summary>
-public static class BalanceData
+public static partial class BalanceData
 {
     /// <summary>
     /// The percent fire-rate mod that Channel Empower Weapon gives while it is applied.

@@ -5,6 +5,7 @@ using SYSALIN.Client.Player;
 using SYSALIN.Game;
 using SYSALIN.Game.Player;
 using SYSALIN.Objects;
+using SYSALIN.Profile;
 using SYSALIN.Ship.Hull;
 using Gameplay.Damage;
 using Gameplay.SpacePlatforms;
@@ -19,7 +20,7 @@ using UnityEngine.Events;
 /// Fires a hook projectile from the camera and, once it lands on a valid surface, pulls the player
 /// toward it until a stop condition.
 /// </summary>
-public class ChannelGrapplingHook : FiniteDurationClassAbility
+public partial class ChannelGrapplingHook : FiniteDurationClassAbility
 {
   public const float PROJECTILE_SPAWN_FORWARD_OFFSET = 0f;
 
@@ -140,7 +141,7 @@ public class ChannelGrapplingHook : FiniteDurationClassAbility
   public override void ActivationKeyPressed(UnityEngine.InputSystem.InputAction.CallbackContext obj)
   {
     // Only one hook may be in flight at a time.
-    if (ActiveHeadProjectileInstance == null && IsEnabled)
+    if (ActiveHeadProjectileInstance == null && Enabled)
     {
       lastKeyPressTimestamp = Time.time;
       ShootHeadProjectile();
@@ -156,7 +157,7 @@ public class ChannelGrapplingHook : FiniteDurationClassAbility
   {
     // Letting go while the start delay is still running turns into hold mode instead of
     // cancelling.
-    if (grapplingStartHandle != null && grapplingStartHandle.IsRunning && IsEnabled)
+    if (grapplingStartHandle != null && grapplingStartHandle.IsRunning && Enabled)
     {
       // if I am still button pressed but grappling was not yet started, it means I have cancelled a valid grapple. So I go into hold mode.  Reset the scheduler, change the letgo action, send message as pressed.
       if (grapplingStartHandle.RemainingTime(nameof(EndGrapplingStart)) > 0 && !locomotion.MovementDisabled)
@@ -297,7 +298,7 @@ public class ChannelGrapplingHook : FiniteDurationClassAbility
     attachedToValidSurface = false;
 
     //Cooldown player's ability if hook is attached to an invalid surface
-    CooldownDuration = cooldownWhenHookMiss;
+    AbilityCooldown = cooldownWhenHookMiss;
 
     if (grapplingStartHandle != null)
     {

@@ -15,7 +15,7 @@ using UnityEngine.Events;
 /// Draws the cord between the hand and the active hook projectile.
 /// </summary>
 [SelectionBase]
-public class GrapplingHookFX : ClassAbilityFX<ChannelGrapplingHook>
+public partial class GrapplingHookFX : ClassAbilityFX<ChannelGrapplingHook>
 {
   public class LineFx
   {

@@ -13,7 +13,7 @@ using UnityEngine.Events;
 /// <summary>
 /// Hook projectile that flies, sphere-casts each tick and attaches to the first acceptable hit.
 /// </summary>
-public class GrapplingHookProjectile : SimulatedProjectile
+public partial class GrapplingHookProjectile : SimulatedProjectile
 {
   [SerializeField]
   public RoomPoint roomPoint;

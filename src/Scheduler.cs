@@ -5,7 +5,7 @@ using UnityEngine;
 /// Timed and repeating callbacks owned by a component or object, run by the RepeatEventScheduler
 /// and dropped once the owner is gone.
 /// </summary>
-public class Scheduler
+public partial class Scheduler
 {
     private static Scheduler _instance;
 

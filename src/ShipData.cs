@@ -6,7 +6,7 @@ using UnityEngine;
 /// <summary>
 /// What the local player's ship holds; Main is null while the player has no ship.
 /// </summary>
-public class ShipData
+public partial class ShipData
 {
     public readonly GameObject Ship;
 

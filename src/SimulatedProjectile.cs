@@ -6,7 +6,7 @@ using UnityEngine;
 /// A projectile that can also be stepped in a separate physics scene. The velocity and force
 /// members always act on the main rigidbody, never on the simulation one.
 /// </summary>
-public abstract class SimulatedProjectile : MonoBehaviour, ISimulatedBody
+public abstract partial class SimulatedProjectile : MonoBehaviour, ISimulatedBody
 {
     public float Speed = 0;
     public float Range = 0f;

@@ -11,6 +11,22 @@ namespace UnityEngine
         public bool useGUILayout { get; set; } = true;
         public bool runInEditMode { get; set; }
 
+        private System.Threading.CancellationTokenSource m_DestroySource;
+
+        /// <summary>A token that is cancelled once the behaviour is destroyed (read after destruction it is already cancelled).</summary>
+        public System.Threading.CancellationToken destroyCancellationToken
+        {
+            get
+            {
+                m_DestroySource ??= new System.Threading.CancellationTokenSource();
+                if (m_Destroyed && !m_DestroySource.IsCancellationRequested)
+                {
+                    m_DestroySource.Cancel();
+                }
+                return m_DestroySource.Token;
+            }
+        }
+
         public static void print(object message)
         {
             Debug.Log(message);

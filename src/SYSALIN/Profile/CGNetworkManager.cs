@@ -8,7 +8,7 @@ namespace SYSALIN.Profile
 	/// Holds the networked game's shared data: the ship prefabs, the default player loadout, the
 	/// perks and the achievements.
 	/// </summary>
-	public class CGNetworkManager
+	public partial class CGNetworkManager
 	{
 		private static CGNetworkManager _instance;
 
