@@ -7,7 +7,7 @@ namespace Gameplay.NPC.AI
     /// An orbit object driven by an NPC AI: it hands out its AI, the AI's behaviour and its
     /// transform.
     /// </summary>
-    public class AIOrbitObject : OrbitObject
+    public partial class AIOrbitObject : OrbitObject
     {
         public NpcAI ai => GetComponent<NpcAI>();
 

@@ -20,7 +20,7 @@ namespace Gameplay.NPC.AI
     /// while CurrentIntensity is below TargetIntensity.
     /// </summary>
     [Serializable]
-    public class ActReinforce : BaseAction
+    public partial class ActReinforce : BaseAction
     {
         public ResourceAssets.ScriptableObjectRef Identifier;
 

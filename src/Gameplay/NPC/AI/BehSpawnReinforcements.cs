@@ -4,6 +4,7 @@ using System.Runtime.CompilerServices;
 using SYSALIN;
 using SYSALIN.Client.Utils;
 using SYSALIN.Space;
+using SYSALIN.Objects;
 using Code.Utilities;
 using Gameplay.Utilities;
 using Photon.Pun;
@@ -89,7 +90,7 @@ namespace Gameplay.NPC.AI
             if(isSetupByProfile)
             {
                 Identifier = profile.Identifier;
-                TargetIntensity = profile.MaxIntensity.RandomRange();
+                TargetIntensity = profile.MaxIntensity.RandomRangeInt();
                 spawnableUnits = profile.spawnableUnitEntries;
             }
 
@@ -149,7 +150,7 @@ namespace Gameplay.NPC.AI
                     if(o.isDead)
                         continue;
 
-                    var d = Vector3.Distance(o.world.position, fleeAction.Target.world.position);
+                    var d = Vector3.Distance(o.world.position, fleeAction.Target.Position);
 
                     if(d >= closestDistance)
                         continue;
@@ -208,7 +209,7 @@ namespace Gameplay.NPC.AI
             // 250000.
             var refDistance = reinforceAction.AppliedDistance * reinforceAction.AppliedDistance;
 
-            if((Target.world.position - aiOrbitObject.world.position).sqrMagnitude > refDistance)
+            if((Target.Position - aiOrbitObject.world.position).sqrMagnitude > refDistance)
                 return;
 
             var type = SummonSuccessNotifierExtended.ReinforceType.Summon;
@@ -342,7 +343,7 @@ namespace Gameplay.NPC.AI
                         {
                             aiSpawn.SetupUnits(summonedUnitInstances, summonedUnitPositions);
                             
-                            aiOrbitObjectInst.behaviour.ExecuteCommand(new CommandVoidJump(Target.displaySettings.locationRef.Value, true));
+                            aiOrbitObjectInst.behaviour.ExecuteCommand(new CommandVoidJump(Target.world, true));
                         });
                     }
                     else
@@ -402,7 +403,7 @@ namespace Gameplay.NPC.AI
             // flee target.
             if(fleeAction.InProgress)
             {
-                var closestObject = SpaceManager.Instance.ObjectStore.GetClosestMatchingKeywords(Target.world.position, Identifier.ToRuntimeKey());
+                var closestObject = SpaceManager.Instance.ObjectStore.GetClosestMatchingKeywords(Target.Position, Identifier.ToRuntimeKey());
 
                 if(closestObject is AIOrbitObject ai)
                 {

@@ -127,8 +127,10 @@ namespace Gameplay.NPC.AI
                 {
                     if (behaviour.TryActivateBehaviour(command))
                     {
+                        PreviousCommand = CurrentCommand;
                         CurrentCommand = command;
                         SwitchBehaviour(behaviour);
+                        OnCommandExecuted?.Invoke(command);
                         return true;
                     }
                 }
