@@ -20,7 +20,7 @@ using Random = UnityEngine.Random;
 namespace Gameplay.NPC.AI
 {
     [Serializable]
-    public class BehSpawnReinforcements : BaseBehaviour
+    public partial class BehSpawnReinforcements : BaseBehaviour
     {
         [SerializeField] public int duration;
         [SerializeField] public bool isSetupByProfile;
@@ -243,6 +243,8 @@ namespace Gameplay.NPC.AI
                 var summonedUnitInstances = new List<OrbitObject> { aiOrbitObjectInst };
 
                 var summonedUnitPositions = new List<Vector3> { summonSuccess.arrivalSpot };
+
+                RaiseRepSpawned(aiOrbitObjectInst, summonSuccess.arrivalSpot, summonSuccess.spawnRotation);
 
                 var aiSpawn = new NpcAISpawn
                 {
