@@ -8,7 +8,7 @@ namespace Gameplay.NPC.AI
     /// Movement action that keeps the ship anchored on a target; ReachDistance is excluded from
     /// Unity serialization and must be set at runtime.
     /// </summary>
-    public class ActAnchorTarget : ActBaseMove
+    public partial class ActAnchorTarget : ActBaseMove
     {
         public OrbitObject              Target;
         public bool                     DoneWhenReachedDestination;

@@ -10,7 +10,7 @@ namespace Gameplay.NPC.AI
     /// closeBySpeedModifierApplied so they are not stacked.
     /// </summary>
     [Serializable]
-    public class ActFleeTarget : ActMoveToPoint
+    public partial class ActFleeTarget : ActMoveToPoint
     {
         public const float FLEE_POINT_DISTANCE_MULTIPLIER = 750f;
 

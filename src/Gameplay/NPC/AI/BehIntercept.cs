@@ -146,7 +146,7 @@ namespace Gameplay.NPC.AI
 
                         // A target that can no longer be targeted skips fleeing and goes straight
                         // to turning around.
-                        if (Target.CanTarget == false)
+                        if (Target.IsTargetable == false)
                         {
                             ChangeBehaviourStep(InterceptorAttackStep.TurningAround);
                         }
@@ -181,7 +181,7 @@ namespace Gameplay.NPC.AI
                     }
                 case InterceptorAttackStep.TurningAround:
                     {
-                        NpcShip shipAgent = ai.Agent as NpcShip;
+                        NpcShip shipAgent = ai.npcShip;
                         // With no target the ship turns toward its own velocity direction.
                         var lookAtTarget = moveToTargetAction.Target ? moveToTargetAction.Target.transform.position : agent.position + agent.rigidbody.linearVelocity;
                         var distancesFromObject = new Vector3(agent.position.x, agent.position.y, agent.position.z);
@@ -275,7 +275,7 @@ namespace Gameplay.NPC.AI
             OrbitObject secondaryTarget = command.data.secondaryTarget;
             OrbitObject endDestination = command.data.endDestination;
 
-            moveToTargetAction.target = target;
+            moveToTargetAction.Target = target;
             // A secondary target, when given, is attacked while the primary is still the one
             // approached and anchored.
             attackAction.Target = secondaryTarget == null ? target : secondaryTarget;
@@ -283,8 +283,8 @@ namespace Gameplay.NPC.AI
             attackAction.ResetAttackSession();
             attackAction.ProjectilesToFire = AmountVolleysToFire;
 
-            anchorAction.targetObject = target;
-            fleeAction.target = target;
+            anchorAction.Target = target;
+            fleeAction.Target = target;
             fleeAction.maxDistanceToKeepFromTarget = MaxFleeingDistance;
             fleeAction.duration = target.OrbitRadius;
             fleeAction.hasJitter = false;

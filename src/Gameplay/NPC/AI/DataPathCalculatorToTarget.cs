@@ -6,7 +6,7 @@ namespace Gameplay.NPC.AI
     /// <summary>
     /// Steers straight at ToPoint; near and far directions are the same.
     /// </summary>
-    public class DataPathCalculatorToTarget : DataPathCalculator
+    public partial class DataPathCalculatorToTarget : DataPathCalculator
     {
         public Vector3 ToPoint;
         public float ReachDistance;

@@ -169,6 +169,7 @@ namespace Gameplay.NPC.AI
             next?.OnBehaviourStart();
             if (previous != next)
             {
+                PreviousBehaviour = previous;
                 OnAIBehaviourChanged?.Invoke(next);
             }
         }

@@ -3,7 +3,7 @@ namespace Gameplay.NPC.AI
     /// <summary>
     /// Checks about an NPC's situation that its behaviours share.
     /// </summary>
-    public class NpcAIUtilities
+    public partial class NpcAIUtilities
     {
         private readonly NpcAI _ai;
 
