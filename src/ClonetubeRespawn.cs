@@ -37,7 +37,7 @@ public class ClonetubeRespawn : Ability, IInputActionMapRequest
   public void SetTargetCloneTube(CloneTube cloneTube)
   {
     // Only the player's own tube, and only once it is ready to respawn, becomes the target.
-    if (cloneTube.OwnerPlayerID == localPlayer.ID.UserId && cloneTube.CurrentState == CloneTube.State.RespawnReady)
+    if (cloneTube.OwnerPlayerID == localPlayer.ID.UserId && cloneTube.CurrentState == cloneTube.StateOpenAvailable)
     {
       _respawnClonetube = cloneTube;
       // Turns an indicator child 135 degrees to show a target is set; the path expects at least

@@ -229,6 +229,26 @@ namespace Opsive.UltimateCharacterController.Character.Abilities
         public virtual void OnAbilityActiveSetData(object[] data) { }
 
         /// <summary>
+        /// Stand-in for the game's modified ability: false lets a subclass skip the start-condition check
+        /// while it is being set up (the locomotion here does not read it).
+        /// </summary>
+        [NonSerialized] protected bool enableCanStartAbilityCheck = true;
+
+        /// <summary>
+        /// Stand-in for the game's modified ability: the ability's ordered actions (see <see cref="AbilityActionQueue"/>).
+        /// </summary>
+        [NonSerialized] protected readonly AbilityActionQueue actionQueue = new AbilityActionQueue();
+
+        /// <summary>
+        /// Stand-in for the game's modified ability: acts as if the ability's activation key was pressed,
+        /// asking the locomotion to start it.
+        /// </summary>
+        protected void ActivationKey()
+        {
+            StartAbility();
+        }
+
+        /// <summary>
         /// Asks the locomotion to start this ability.
         /// </summary>
         public bool StartAbility()
