@@ -56,9 +56,12 @@ namespace SYSALIN.Game.Player
         public readonly List<PlayerGeo> GeosLocal = new List<PlayerGeo>();
 
         /// <summary>
-        /// The player's state as the game tracks it (clone tube, integrity, healings, wallet).
+        /// The player's state as the game tracks it (clone tube, integrity, healings, wallet),
+        /// made for this player the first time it is read.
         /// </summary>
-        public PlayerState PlayerState;
+        public PlayerState PlayerState => playerState ??= new PlayerState { Player = this };
+
+        PlayerState playerState;
 
         public Photon.Realtime.Player ClientPlayer => PhotonPlayer;
 
