@@ -29,7 +29,7 @@ using SYSALIN.Ship.Repair;
     /// Helm ability: while active it maps helm inputs to ship movement, cruise and launcher
     /// commands for the local player's attached spacecraft.
     /// </summary>
-    public class ControllingHelm : Ability, IRequiresActivationSource, IInputActionMapRequest, IExtendedStartSyncAbility
+    public partial class ControllingHelm : Ability, IRequiresActivationSource, IInputActionMapRequest, IExtendedStartSyncAbility
 
     {
         /// <summary>
@@ -84,10 +84,12 @@ using SYSALIN.Ship.Repair;
                 (Action)(() => _cruiseControl.ExitCruiseIfActive()));
             _listeners.Register(_localPlayer.AttachedSpacecraft.OnDockedChange,
                 (Action<bool>)(isDocked => _cruiseControl.ExitCruiseIfActive()));
-            _listeners.Register(_localPlayer.AttachedSpacecraft.OnDeath,
-                (Action)(() => {
+            var deathShip = _localPlayer.AttachedSpacecraft;
+            Action<SpaceCraft> onShipDeath = _ => {
                     m_CharacterLocomotion.TryStopAbility(this);
-                }));
+                };
+            deathShip.OnDeath += onShipDeath;
+            _listeners.Add(() => deathShip.OnDeath -= onShipDeath);
         }
 
         /// <summary>
@@ -430,7 +432,7 @@ using SYSALIN.Ship.Repair;
         /// </summary>
         public void FireSelectedLauncher(InputAction.CallbackContext a)
         {
-            var spacecraftCache = _localPlayer.AttachedSpacecraft.Get<SpacecraftCache>();
+            var spacecraftCache = _localPlayer.AttachedSpacecraft.GetSystem<SpacecraftCache>();
             var launchers = spacecraftCache.LauncherBanks.Launchers;
             // With no launchers the handler does nothing, which also keeps the index lookups below
             // from running on an empty list.
@@ -462,9 +464,9 @@ using SYSALIN.Ship.Repair;
             // point. It is then converted into ship-local space before firing.
             var dir = (pos - launchers[_selectedLauncherIndex].Launcher.NextFiringPosition.position)
                 .normalized;
-            var locomotionSystem = _localPlayer.AttachedSpacecraft.Locomotion;
+            var locomotionSystem = _localPlayer.AttachedSpacecraft;
             // transform target vector by rigidibody to get local direction (local space to ship)
-            dir = locomotionSystem.Rigidbody.transform.InverseTransformDirection(dir);
+            dir = locomotionSystem.rigidBody.transform.InverseTransformDirection(dir);
             // Ships in the NotSelected state never fire.
             if (_localPlayer.AttachedSpacecraft.State != SpacecraftState.NotSelected)
             {
@@ -478,7 +480,7 @@ using SYSALIN.Ship.Repair;
 
         public void SelectNextLauncherDownwards(InputAction.CallbackContext a)
         {
-            var spacecraftCache = _localPlayer.AttachedSpacecraft.Get<SpacecraftCache>();
+            var spacecraftCache = _localPlayer.AttachedSpacecraft.GetSystem<SpacecraftCache>();
             var launchers = spacecraftCache.LauncherBanks.Launchers;
             if (launchers.Count <= 0)
                 return;
@@ -490,7 +492,7 @@ using SYSALIN.Ship.Repair;
 
         public void SelectNextLauncherUpwards(InputAction.CallbackContext a)
         {
-            var spacecraftCache = _localPlayer.AttachedSpacecraft.Get<SpacecraftCache>();
+            var spacecraftCache = _localPlayer.AttachedSpacecraft.GetSystem<SpacecraftCache>();
             var launchers = spacecraftCache.LauncherBanks.Launchers;
 
             if (launchers.Count <= 0)
