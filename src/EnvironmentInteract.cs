@@ -66,7 +66,7 @@ using UnityEngine.InputSystem;
                 // otherwise the reasons are logged.
                 if (this is { currentInteractable: not null, interactionLocked: false } &&
                     CgGame.Player.InRemoteView == true)
-                    currentInteractable.CloseUI(LocalPlayer.AttachedSpacecraft);
+                    currentInteractable.CloseUI(localPlayer.AttachedSpacecraft);
                 else
                     SYSALIN.ZalvaNor.Logger.CGDebug.LogWarning(
                         $"{nameof(EnvironmentInteract)} OnDestroy CloseUi Not Called:" +
@@ -85,10 +85,10 @@ using UnityEngine.InputSystem;
             //we only want one interaction and not to do it when the ability activates
             if (currentInteractable == null || m_CharacterLocomotion.ActiveAbilityCount > 1) 
             {	
-                StopThis();
+                StopAbility();
                 return; 
             }
-            EventManager.Dispatch(EventType.OnEnvironmentInteractionStarted, new EnvironmentInteractionEventArgs(currentInteractable));
+            EventManager.Invoke(new EnvironmentInteractionEventArgs(currentInteractable));
             currentInteractable.interactionBehaviour.Interact(MainAbilityActivator);
         }
 
@@ -106,7 +106,7 @@ using UnityEngine.InputSystem;
                    (currentInteractable != null||interactionLocked) && 
                    (currentInteractable ||
                    localPlayer.AttachedSpacecraft.interactionPointsList.Count > 0 ||
-                   (LocalPlayer.AttachedSpacecraft.BoardingPosition.IsInfantryRoomSlot));
+                   (localPlayer.AttachedSpacecraft.BoardingPosition.IsInfantryRoomSlot));
         }
         
         public override bool CanStopAbility(bool force)
@@ -156,7 +156,7 @@ using UnityEngine.InputSystem;
             {
                 LogShipInteractions(localAttached.interactionPointsList);
                 //stop all the ui stations global position scalers
-                EventManager.Dispatch(EventType.StationScalingWithGlobeStop, new NavComputerEventArgs(null, NavComputerType.None, null));
+                EventManager.Invoke(new NavComputerEventArgs(null, NavComputerType.None, null) { EventName = "StationScalingWithGlobeStop" });
                 m_CharacterLocomotion.TryStopAbility(this);
                 return;
             }

@@ -751,6 +751,10 @@ namespace SYSALIN.Game.Player
         public override void OnLifeformStateChanged(ILifeform lifeform, LifeState state, DeathCause cause)
         {
             UpdateLifeformStatus();
+            if (state == LifeState.Dead)
+            {
+                OnDied.Publish(this);
+            }
         }
 
         public override void PickUpPayload(ICarrier carrier, SYSALIN.Objects.CarryableObject carryable, ICarrier previousCarrier)

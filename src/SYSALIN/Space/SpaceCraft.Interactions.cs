@@ -1,0 +1,93 @@
+using System.Collections.Generic;
+using SYSALIN.Client.Ship.Interactions;
+using UnityEngine;
+
+namespace SYSALIN.Space
+{
+    public partial class SpaceCraft
+    {
+        /// <summary>
+        /// The ship's interaction points (clickers) the local player can reach.
+        /// </summary>
+        public List<ClickerInteractable> interactionPointsList = new List<ClickerInteractable>();
+
+        private InteractionRaycaster _interactionRaycaster;
+
+        /// <summary>
+        /// Finds the closest of this ship's interaction points for the local player.
+        /// </summary>
+        public InteractionRaycaster interactionRaycaster => _interactionRaycaster ??= new InteractionRaycaster(this);
+
+        /// <summary>
+        /// Where the local player is boarded on this ship.
+        /// </summary>
+        public ShipBoardingPosition BoardingPosition { get; } = new ShipBoardingPosition();
+    }
+
+    /// <summary>
+    /// The local player's boarding slot on a ship: whether it is an infantry room slot.
+    /// </summary>
+    public class ShipBoardingPosition
+    {
+        public bool IsInfantryRoomSlot { get; set; }
+    }
+
+    /// <summary>
+    /// Picks the clickable interaction point of a ship closest to the main camera's view ray and
+    /// hands it to the local environment-interact ability.
+    /// </summary>
+    public class InteractionRaycaster
+    {
+        public readonly SpaceCraft ship;
+        public float maxDistance = 3f;
+
+        public InteractionRaycaster(SpaceCraft ship)
+        {
+            this.ship = ship;
+        }
+
+        /// <summary>
+        /// Returns the closest clickable point within reach in front of the camera (null if none)
+        /// and sets it as the ability's current interactable.
+        /// </summary>
+        public ClickerInteractable GetClosestInteraction()
+        {
+            var camera = Camera.main;
+            if (camera == null)
+            {
+                return null;
+            }
+            var origin = camera.transform.position;
+            var forward = camera.transform.forward;
+            ClickerInteractable closest = null;
+            var best = float.MaxValue;
+            foreach (var point in ship.interactionPointsList)
+            {
+                if (point == null || !point.isClickable)
+                {
+                    continue;
+                }
+                var offset = point.transform.position - origin;
+                var distance = offset.magnitude;
+                if (distance > maxDistance || Vector3.Dot(offset, forward) <= 0f)
+                {
+                    continue;
+                }
+                if (distance < best)
+                {
+                    best = distance;
+                    closest = point;
+                }
+            }
+            if (closest != null)
+            {
+                var ability = UnityEngine.Object.FindObjectOfType<Opsive.UltimateCharacterController.Character.UltimateCharacterLocomotion>()?.GetAbility<EnvironmentInteract>();
+                if (ability != null)
+                {
+                    ability.currentInteractable = closest;
+                }
+            }
+            return closest;
+        }
+    }
+}
