@@ -123,24 +123,24 @@ using UnityEngine.Serialization;
             if (!turret) turret = turret.PitchPart as Turret;
             PointerCrosshairUIController.instance.Setup(turret, () =>
             {
-                if (LocalPlayer.AttachedSpacecraft is NPCSpaceCraft ||
-                    LocalPlayer.AttachedSpacecraft is MissionSpaceCraft
+                if (localPlayer.AttachedSpacecraft is NPCSpaceCraft ||
+                    localPlayer.AttachedSpacecraft is MissionSpaceCraft
                 ) return false;
                 return true;
             }, InputActionReferences.Get(primaryAction));
             // Entering the turret ends ship interaction, and ends the helm ability if this player
             // was flying.
-            m_CharacterLocomotion.TryStopAbility(LocalPlayer.AttachedSpacecraft.Interact);
+            m_CharacterLocomotion.TryStopAbility(localPlayer.AttachedSpacecraft.Interact);
 
-            if (!LocalPlayer.AttachedSpacecraft.helmOperators.IsInfantry &&
-                LocalPlayer.AttachedSpacecraft.helmOperators.Me)
+            if (!localPlayer.AttachedSpacecraft.helmOperators.IsInfantry &&
+                localPlayer.AttachedSpacecraft.helmOperators.Me)
             {
-                IAbility ability =  LocalPlayer.AttachedSpacecraft.Get<ControllingHelm>();
+                IAbility ability =  localPlayer.AttachedSpacecraft.Get<ControllingHelm>();
                 m_CharacterLocomotion.TryStopAbility(ability,true,false);
             }
             ArcadeInteract.setGunnerStation(true);
             turretChair.duplicatedGunner.gameObject.SetActive(true);
-            turretChair.AssignControllingPlayer(LocalPlayer.AttachedSpacecraft);
+            turretChair.AssignControllingPlayer(localPlayer.AttachedSpacecraft);
 
             AssistManager.InvokeUpdateAssists(Time.time);
             
@@ -178,7 +178,7 @@ using UnityEngine.Serialization;
             ArcadeInteract.setGunnerStation(false);
             turretChair.duplicatedGunner.gameObject.SetActive(false);
 
-            LocalPlayer.AttachedSpacecraft.helmOperators.Me = false;
+            localPlayer.AttachedSpacecraft.helmOperators.Me = false;
             
             m_Character.Rigidbody.isKinematic = false;
             base.AbilityStopped(force);
@@ -247,7 +247,7 @@ using UnityEngine.Serialization;
         public override void UpdatePosition()
         {
             // Without a local player the ability stops itself.
-            if (!localPlayer) { Stop();return;}
+            if (!localPlayer) { StopAbility();return;}
             if (!allowTurretInput) {
                 _networkTransformMonitor.ContinueReadFiredTrigger = true;
                 
@@ -421,7 +421,7 @@ using UnityEngine.Serialization;
            {
                Analytics.GameManagerAnalytics.Instance.logisticsWeaponShipSubmit(
                    type,
-                   LocalPlayer.AttachedSpacecraft.Model.ModelId,
+                   localPlayer.AttachedSpacecraft.Model.ModelId,
                    "turret");
            }
            if (turretChair.turret is PlayerRocketLauncher rocketLauncher) {
