@@ -42,11 +42,6 @@ namespace SYSALIN.Space
         public readonly Channel<bool> OnDockedChange = new Channel<bool>();
 
         /// <summary>
-        /// The craft's helm boarding slot.
-        /// </summary>
-        public HelmBoardingPosition BoardingPosition = new HelmBoardingPosition();
-
-        /// <summary>
         /// Holds the helm's input actions.
         /// </summary>
         public ShipEffectsDriver effectsDriver = new ShipEffectsDriver();
@@ -80,16 +75,6 @@ namespace SYSALIN.Space
     {
         Selected,
         NotSelected
-    }
-
-    /// <summary>
-    /// The helm boarding slot of a craft: one player can claim it at a time.
-    /// </summary>
-    public class HelmBoardingPosition
-    {
-        public bool helmSlotClaimed;
-
-        public bool CanClaimHelmBoardingSlot() => !helmSlotClaimed;
     }
 
     /// <summary>

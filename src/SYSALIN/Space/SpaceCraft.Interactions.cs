@@ -25,11 +25,16 @@ namespace SYSALIN.Space
     }
 
     /// <summary>
-    /// The local player's boarding slot on a ship: whether it is an infantry room slot.
+    /// The local player's boarding slot on a ship: whether it is an infantry room slot, and the
+    /// helm slot, which one player can claim at a time.
     /// </summary>
     public class ShipBoardingPosition
     {
         public bool IsInfantryRoomSlot { get; set; }
+
+        public bool helmSlotClaimed;
+
+        public bool CanClaimHelmBoardingSlot() => !helmSlotClaimed;
     }
 
     /// <summary>
