@@ -4,11 +4,12 @@ namespace Gameplay.Ship.VoidJump
     {
         /// <summary>
         /// The jump's phases as numbers, in the order of <see cref="VoidJumpStateKind"/>, for code
-        /// that switches on a state or compares states: no jump, the departure (the drive
-        /// engaging) and the arrival (spinning down at the destination).
+        /// that switches on a state or compares states: no jump, the drive charging (engaging),
+        /// the departure (warping into the void) and the arrival (spinning down at the destination).
         /// </summary>
         public const int None = (int)VoidJumpStateKind.Inactive;
-        public const int Departure = (int)VoidJumpStateKind.Engaging;
+        public const int Charging = (int)VoidJumpStateKind.Engaging;
+        public const int Departure = (int)VoidJumpStateKind.Void;
         public const int Arrival = (int)VoidJumpStateKind.Arriving;
 
         /// <summary>
