@@ -395,6 +395,7 @@ namespace SYSALIN.Game.Player
             RadiationVulnerability.SetBaseValue(Parameters.RadiationVulnerability.Value);
             VoidVulnerability.SetBaseValue(Parameters.VoidVulnerability.Value);
             Vulnerability.SetBaseValue(Parameters.Vulnerability.Value);
+            PlayerState.HasJoinedGame = true;
         }
 
         public virtual void Update()
