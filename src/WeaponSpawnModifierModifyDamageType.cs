@@ -16,8 +16,8 @@ public class WeaponSpawnModifierModifyDamageType : Gameplay.Mutators.WeaponSpawn
 
         foreach (DamageTypeModification modification in DamageTypeModifications)
         {
-            target.WeaponData.DamageTypeModifiers[modification.damageType] *= modification.amount;
-            target.BallisticsSpawner.WeaponStats.DamageValue *= modification.amount;
+            target.WeaponData.DamageTypeModifiers[modification.DamageType] *= modification.NewMultiplier;
+            target.BallisticsSpawner.WeaponStats.Value *= modification.NewMultiplier;
         }
     }
 }
