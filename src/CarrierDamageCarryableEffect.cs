@@ -1,4 +1,5 @@
 using SYSALIN.Game;
+using SYSALIN.Network;
 using SYSALIN.Objects;
 using SYSALIN.Space;
 using Gameplay;
@@ -23,13 +24,13 @@ public class CarrierDamageCarryableEffect : MonoBehaviour
 
     public void Awake()
     {
-        carryable.OnCarried.AddListener(OnCarryableCarried);
+        carryable.OnCarried += OnCarryableCarried;
         carryable.OnDropped += OnCarryableDropped;
     }
 
     public void OnDestroy()
     {
-        carryable.OnCarried.RemoveListener(OnCarryableCarried);
+        carryable.OnCarried -= OnCarryableCarried;
         carryable.OnDropped -= OnCarryableDropped;
     }
 
@@ -61,6 +62,6 @@ public class CarrierDamageCarryableEffect : MonoBehaviour
     {
         // Damage is only dealt if the carrier's last known site resolves to an orbit object.
         if (OrbitObjectResolverPal.Default.TryResolveSpaceObject(carryable.LastKnownCarrierSite.SpObj, out OrbitObject orbitobject))
-            NetworkEvents.DealDamageToLocal(new UnidentifiedEventData(orbitobject.SourceNetId, PlayerSpaceCraft.LocalPossession as Agent, damageType, carryable.ConsumePowerPerSecond * orbitobject.DistancePower, 0, 0));
+            NetworkEvents.DealDamageToLocal(new UnidentifiedEventData(orbitobject.NetworkId, PlayerSpaceCraft.LocalPossession as Agent, damageType, carryable.ConsumePowerPerSecond * orbitobject.DistancePower, 0, 0));
     }
 }

@@ -3,7 +3,7 @@ namespace SYSALIN.Network
     /// <summary>
     /// Names of the local player's network life events on the message hub.
     /// </summary>
-    public static class NetworkEvents
+    public static partial class NetworkEvents
     {
         public const string LocalRespawnCharacterEvent = "NetworkEvents.LocalRespawnCharacter";
         public const string LocalPlayerSpawnSequenceStartEvent = "NetworkEvents.LocalPlayerSpawnSequenceStart";
