@@ -3,7 +3,7 @@ namespace SYSALIN.Space
     /// <summary>
     /// The sector a craft's void jump is set to take it to.
     /// </summary>
-    public class VoidJumpController
+    public partial class VoidJumpController
     {
         /// <summary>
         /// The sector the jump leads to; null while none is set.

@@ -8,5 +8,8 @@ namespace SYSALIN.Client.Audio
         None,
         Danger,
         Combat,
+        Empty,
+        Ambient,
+        Unknown,
     }
 }
