@@ -6,6 +6,7 @@ using SYSALIN.Input;
 using SYSALIN.Network;
 using SYSALIN.Space;
 using SYSALIN.Space.SpaceObjects;
+using SYSALIN.Ship.Modules.Weapons.SpacecraftTurrets;
 using SYSALIN.Game.SpaceObjects;
 using Gameplay.Tags;
 using Opsive.UltimateCharacterController.Character;
@@ -59,7 +60,8 @@ using UnityEngine.Serialization;
             turretChair.OnPlayerDebounced += TurretChair_OnPlayerDisconnected;
             turretChair.OnPlayerDisconnected += TurretChair_OnPlayerDisconnected;
             
-            _listeners.Register((Action<ChairBase>)OnChairFreed);
+            ChairBase.ChairFreed += OnChairFreed;
+            _listeners.Add(() => ChairBase.ChairFreed -= OnChairFreed);
         }
         public override void OnDestroy()
         {
@@ -135,7 +137,7 @@ using UnityEngine.Serialization;
             if (!localPlayer.AttachedSpacecraft.helmOperators.IsInfantry &&
                 localPlayer.AttachedSpacecraft.helmOperators.Me)
             {
-                IAbility ability =  localPlayer.AttachedSpacecraft.Get<ControllingHelm>();
+                Ability ability =  localPlayer.AttachedSpacecraft.Get<ControllingHelm>();
                 m_CharacterLocomotion.TryStopAbility(ability,true,false);
             }
             ArcadeInteract.setGunnerStation(true);
@@ -386,13 +388,13 @@ using UnityEngine.Serialization;
        
        // Subscribes to the input events.
        public void EnableInput() {
-           turretChair.AssignedPlayer.InputActionReferences.PrimaryFire.action.performed += StartPrimary;
-           turretChair.AssignedPlayer.InputActionReferences.PrimaryFire.action.canceled += StopPrimary;
+           turretChair.AssignedPlayer.InputActionReferences.Fire.action.performed += StartPrimary;
+           turretChair.AssignedPlayer.InputActionReferences.Fire.action.canceled += StopPrimary;
            
-           turretChair.AssignedPlayer.InputActionReferences.SecondaryFire.action.performed += StartSecondary;
-           turretChair.AssignedPlayer.InputActionReferences.SecondaryFire.action.canceled += StopSecondary;
+           turretChair.AssignedPlayer.InputActionReferences.AlternateFire.action.performed += StartSecondary;
+           turretChair.AssignedPlayer.InputActionReferences.AlternateFire.action.canceled += StopSecondary;
            
-           turretChair.AssignedPlayer.InputActionReferences.Scroll.action.performed += TogglePivot;
+           turretChair.AssignedPlayer.InputActionReferences.ScrollWheel.action.performed += TogglePivot;
            
            turretChair.AssignedPlayer.InputActionReferences.Tertiary.action.performed += StartTertiary;
            turretChair.AssignedPlayer.InputActionReferences.Tertiary.action.canceled += StopTertiary;
@@ -400,13 +402,13 @@ using UnityEngine.Serialization;
 
        // Clears the subscription to the input events.
        public void DisableInput() {
-           turretChair.AssignedPlayer.InputActionReferences.PrimaryFire.action.performed -= StartPrimary;
-           turretChair.AssignedPlayer.InputActionReferences.PrimaryFire.action.canceled -= StopPrimary;
+           turretChair.AssignedPlayer.InputActionReferences.Fire.action.performed -= StartPrimary;
+           turretChair.AssignedPlayer.InputActionReferences.Fire.action.canceled -= StopPrimary;
            
-           turretChair.AssignedPlayer.InputActionReferences.SecondaryFire.action.performed -= StartSecondary;
-           turretChair.AssignedPlayer.InputActionReferences.SecondaryFire.action.canceled -= StopSecondary;
+           turretChair.AssignedPlayer.InputActionReferences.AlternateFire.action.performed -= StartSecondary;
+           turretChair.AssignedPlayer.InputActionReferences.AlternateFire.action.canceled -= StopSecondary;
            
-           turretChair.AssignedPlayer.InputActionReferences.Scroll.action.performed -= TogglePivot;
+           turretChair.AssignedPlayer.InputActionReferences.ScrollWheel.action.performed -= TogglePivot;
            
            turretChair.AssignedPlayer.InputActionReferences.Tertiary.action.performed -= StartTertiary;
            turretChair.AssignedPlayer.InputActionReferences.Tertiary.action.canceled -= StopTertiary;

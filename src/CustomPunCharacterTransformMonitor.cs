@@ -12,7 +12,7 @@ using UnityEngine;
 /// Adds per-frame recording and a FixedUpdate pass over active abilities on top of the PUN
 /// transform monitor.
 /// </summary>
-public class CustomPunCharacterTransformMonitor : PunCharacterTransformMonitor
+public partial class CustomPunCharacterTransformMonitor : PunCharacterTransformMonitor
 {
     public List<Ability> fixedUpdatedAbilities;
 

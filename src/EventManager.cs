@@ -4,7 +4,7 @@ using System.Collections.Generic;
 /// <summary>
 /// Game events by their type: listeners of a type hear every event of that type raised.
 /// </summary>
-public static class EventManager
+public static partial class EventManager
 {
     private static readonly Dictionary<Type, List<Delegate>> listeners = new Dictionary<Type, List<Delegate>>();
 

@@ -236,6 +236,7 @@ public partial class TakeoverChair : ChairBase, IOnPhotonViewOwnerChange, IInRoo
             ChairOccupied?.Invoke();
             
             OnChairOccupied?.Invoke();
+            RaiseChairTaken(this);
             
             if (newOwner.IsLocal)
             {
@@ -251,6 +252,7 @@ public partial class TakeoverChair : ChairBase, IOnPhotonViewOwnerChange, IInRoo
             ChairFreed?.Invoke();
             
             OnChairFreed?.Invoke();
+            RaiseChairFreed(this);
             
             if (previousOwner is { IsLocal: true })
             {

@@ -10,7 +10,7 @@ using UnityEngine.Serialization;
 /// <summary>
 /// Seat that drives a composite weapon turret and activates the turret ability.
 /// </summary>
-public class TurretChair : TakeoverChair, ITurretController
+public partial class TurretChair : TakeoverChair, ITurretController
 {
     [field: SerializeField]
     public string[] controllingTurretStates { get; }
