@@ -5,7 +5,7 @@ using UnityEngine.Localization;
 using System.Text.RegularExpressions;
 
 [Serializable]
-public class DefaultableLocalizedString
+public partial class DefaultableLocalizedString
 {
     public static bool ShowLocTag = false;
     public static bool ShowFallbackTag = false;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using SYSALIN.Network;
 
 namespace UI.ObjectMarker
 {
@@ -10,6 +11,11 @@ namespace UI.ObjectMarker
     public abstract class MultiMarkerProvider<TKey> : IMarkerProvider, IDisposable
     {
         public readonly Dictionary<TKey, List<ObjectMarkerData>> markers = new Dictionary<TKey, List<ObjectMarkerData>>();
+
+        /// <summary>
+        /// The provider's subscriptions, all removed when it is disposed.
+        /// </summary>
+        public readonly AutoUnsubscribeCollection _listeners = new AutoUnsubscribeCollection();
 
         public event Action<ObjectMarkerData> OnMarkerAdded;
         public event Action<ObjectMarkerData> OnMarkerRemoved;
@@ -60,6 +66,7 @@ namespace UI.ObjectMarker
 
         public virtual void Dispose()
         {
+            _listeners.UnsubscribeAll();
         }
     }
 }

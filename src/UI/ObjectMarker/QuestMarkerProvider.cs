@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 using SYSALIN.Game;
 using FMODUnity;
 using SYSALIN.Game.Missions;
+using SYSALIN.Network;
 using SYSALIN.Space;
 using SYSALIN.Objects;
 using DG.Tweening;
@@ -52,7 +53,7 @@ namespace UI.ObjectMarker
         {
             foreach (var missionMemento in missionMementos)
             {
-                if (!missionMemento.Key.enabled || missionMemento.Key.state != MissionBehaviourState.Active) continue;
+                if (!missionMemento.Key.Enabled || missionMemento.Key.currentState != MissionPhase.Active) continue;
 
                 foreach (var objectMarkerData in missionMemento.Value)
                 {
@@ -68,7 +69,7 @@ namespace UI.ObjectMarker
                         // localized reference, so it is assigned as is.
                         var notLocRef = memento.additionalText.Value != null;
                 
-                        var markerName = memento.additionalText.GetDefaultable(memento.additionalText.LocRef);
+                        var markerName = memento.additionalText.GetDefaultable(memento.additionalText.LocalizedStr);
 
                         if (notLocRef)
                             data.AdditionalText = memento.additionalText;
@@ -88,19 +89,32 @@ namespace UI.ObjectMarker
             _listeners.Register(ObjectMarkerConst.Relocalize, Relocalize);
         }
 
+        /// <summary>
+        /// Markers are tracked per behaviour, so a mission's markers are those of its behaviours.
+        /// </summary>
+        public static IEnumerable<MissionBehaviour> BehavioursOf(Mission mission)
+        {
+            if (mission?.BehaviourStates == null) return Enumerable.Empty<MissionBehaviour>();
+
+            return mission.BehaviourStates.Where(x => x != null).SelectMany(x => x.Behaviours).Distinct().ToList();
+        }
+
         public void ClearMarkers(Mission mission, MissionResult result)
         {
-            missionMementos.TryGetValue(mission, out var mementos);
-
-            // Missions without any recorded markers are ignored.
-            if (mementos == null) return;
-
-            foreach (var markerData in mementos)
+            foreach (var behaviour in BehavioursOf(mission))
             {
-                RemoveMarkerSingle(mission, markerData);
-            }
+                missionMementos.TryGetValue(behaviour, out var mementos);
 
-            missionMementos.Remove(mission);
+                // Behaviours without any recorded markers are ignored.
+                if (mementos == null) continue;
+
+                foreach (var markerData in mementos)
+                {
+                    RemoveMarkerSingle(behaviour, markerData);
+                }
+
+                missionMementos.Remove(behaviour);
+            }
         }
 
         public override void Clear()
@@ -287,7 +301,7 @@ namespace UI.ObjectMarker
             // is looked up.
             await Task.Yield();
             await Task.Yield();
-            if (Core.Quitting) return;
+            if (ResourceManagerHookups.IsQuitting) return;
 
             var markerManager = Core.Directory.GetService<TacticalSceneViewManager>();
             var marker = markerManager.GetMarker(data);
@@ -342,7 +356,7 @@ namespace UI.ObjectMarker
 
         public override void RemoveMarkerSingle(MissionBehaviour key, ObjectMarkerData value)
         {
-            if (Core.Quitting) return;
+            if (ResourceManagerHookups.IsQuitting) return;
             
             var tac = Core.Directory.GetService<TacticalSceneViewManager>();
             var marker = tac.GetMarker(value);
@@ -394,14 +408,18 @@ namespace UI.ObjectMarker
 
         public void RemoveQuestMarker(OrbitObjectMarker existingMarker)
         {
-            missionMementos.TryGetValue(SYSALIN.Game.Missions.MissionManager.Instance.ActiveMission, out var mementos);
-
-            if (mementos != null)
+            // The markers of every behaviour of the active missions are searched.
+            foreach (var behaviour in SYSALIN.Game.Missions.MissionManager.Instance.ActiveMissions.SelectMany(BehavioursOf).ToList())
             {
-                // Matches by id, so markers sharing the same id of -1 can match each other.
-                var mem = mementos.Find(x => x.Id == existingMarker.Data.Id);
-                if (mem != null)
-                    RemoveMarkerSingle(SYSALIN.Game.Missions.MissionManager.Instance.ActiveMission, mem);
+                missionMementos.TryGetValue(behaviour, out var mementos);
+
+                if (mementos != null)
+                {
+                    // Matches by id, so markers sharing the same id of -1 can match each other.
+                    var mem = mementos.Find(x => x.Id == existingMarker.Data.Id);
+                    if (mem != null)
+                        RemoveMarkerSingle(behaviour, mem);
+                }
             }
         }
     }

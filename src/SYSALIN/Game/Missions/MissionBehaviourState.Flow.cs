@@ -12,7 +12,8 @@ namespace SYSALIN.Game.Missions
     public partial class MissionBehaviourState
     {
         /// <summary>
-        /// Raised when the state becomes active, and when it leaves the active phase.
+        /// Raised when the state becomes active, and when it leaves the active phase; every state
+        /// also publishes itself on MissionBehaviourConst.Started and Ended then.
         /// </summary>
         public event Action<MissionBehaviourState> OnPhaseStarted;
         public event Action<MissionBehaviourState> OnPhaseEnded;
@@ -62,10 +63,12 @@ namespace SYSALIN.Game.Missions
             if (Phase == MissionPhase.Active)
             {
                 OnPhaseStarted?.Invoke(this);
+                MissionBehaviourConst.Started.Publish(this);
             }
             else if (wasActive)
             {
                 OnPhaseEnded?.Invoke(this);
+                MissionBehaviourConst.Ended.Publish(this);
             }
         }
 
