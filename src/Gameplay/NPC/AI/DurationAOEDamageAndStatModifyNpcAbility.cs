@@ -12,7 +12,7 @@ namespace Gameplay.NPC.AI
     /// A DurationAOEStatModifyNpcAbility that also deals damage.
     /// </summary>
     [Serializable]
-    public class DurationAOEDamageAndStatModifyNpcAbility : DurationAOEStatModifyNpcAbility, IStatCollectionHolder
+    public partial class DurationAOEDamageAndStatModifyNpcAbility : DurationAOEStatModifyNpcAbility, IStatCollectionHolder
     {
         /// <summary>
         /// The damage each target receives every second whilst in range.
@@ -36,7 +36,7 @@ namespace Gameplay.NPC.AI
         {
             get
             {
-                return transform;
+                return OverridenCallerTransform == null ? ControllerOwner.HullParent.transform : OverridenCallerTransform;
             }
         }
         /// <summary>
@@ -63,7 +63,7 @@ namespace Gameplay.NPC.AI
         public void RegisterStats()
         {
             if (csTags == null)
-                csTags = transform.GetComponents<CsTag>();
+                csTags = HolderTransform.GetComponents<CsTag>();
             npcEvent += OnPostCooldown;
             statCollection.AddOrReplace(ModifiableStatTag.Duration, this);
             this.RegisterWithParent();

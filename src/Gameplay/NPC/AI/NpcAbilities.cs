@@ -365,7 +365,7 @@ namespace Gameplay.NPC.AI
 
     
 
-    public abstract class BaseToggleableAbility : BaseNpcAbility
+    public abstract partial class BaseToggleableAbility : BaseNpcAbility
     {
         /// <summary>
         /// Is this ability casting or active atm.
