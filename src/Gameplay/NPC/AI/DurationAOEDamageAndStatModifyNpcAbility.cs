@@ -12,7 +12,7 @@ namespace Gameplay.NPC.AI
     /// A DurationAOEStatModifyNpcAbility that also deals damage.
     /// </summary>
     [Serializable]
-    public partial class DurationAOEDamageAndStatModifyNpcAbility : DurationAOEStatModifyNpcAbility, IStatCollectionHolder
+    public class DurationAOEDamageAndStatModifyNpcAbility : DurationAOEStatModifyNpcAbility, IStatCollectionHolder
     {
         /// <summary>
         /// The damage each target receives every second whilst in range.
@@ -67,6 +67,14 @@ namespace Gameplay.NPC.AI
             npcEvent += OnPostCooldown;
             statCollection.AddOrReplace(ModifiableStatTag.Duration, this);
             this.RegisterWithParent();
+        }
+
+        /// <summary>
+        /// The cooldown is over: the damage clock starts again from zero for the next cast.
+        /// </summary>
+        public void OnPostCooldown(BaseToggleableAbility ability)
+        {
+            timeCounter = 0f;
         }
 
         /// <inheritdoc cref="DurationAOEStatModifyNpcAbility.ApplyAdditionalEffectsToTarget(OrbitObject)"/>
