@@ -36,7 +36,7 @@ namespace Gameplay.NPC.AI
         {
             get
             {
-                return transform;
+                return OverridenCallerTransform == null ? ControllerOwner.HullParent.transform : OverridenCallerTransform;
             }
         }
         /// <summary>
@@ -63,10 +63,18 @@ namespace Gameplay.NPC.AI
         public void RegisterStats()
         {
             if (csTags == null)
-                csTags = transform.GetComponents<CsTag>();
+                csTags = HolderTransform.GetComponents<CsTag>();
             npcEvent += OnPostCooldown;
             statCollection.AddOrReplace(ModifiableStatTag.Duration, this);
             this.RegisterWithParent();
+        }
+
+        /// <summary>
+        /// The cooldown is over: the damage clock starts again from zero for the next cast.
+        /// </summary>
+        public void OnPostCooldown(BaseToggleableAbility ability)
+        {
+            timeCounter = 0f;
         }
 
         /// <inheritdoc cref="DurationAOEStatModifyNpcAbility.ApplyAdditionalEffectsToTarget(OrbitObject)"/>
