@@ -3,7 +3,7 @@ namespace Gameplay
     /// <summary>
     /// The local player's role in the session: a spectator watches and builds nothing.
     /// </summary>
-    public class CGPlayer
+    public partial class CGPlayer
     {
         public static CGPlayer Local { get; set; } = new CGPlayer();
 

@@ -7,7 +7,7 @@ using UnityEngine.UIElements;
 
 namespace UI.Core
 {
-    public class RollingScrollView<ElementType> : IRollingScrollViewController
+    public partial class RollingScrollView<ElementType> : IRollingScrollViewController
         where ElementType : class, RollingScrollViewElement
     {
         #region Static Constants

@@ -10,7 +10,7 @@ namespace UI.Matchmaking
     /// Builds, filters and sorts the room browser list and turns quick-join into either joining a
     /// listed room on the next update or a matchmaker quick join.
     /// </summary>
-    public class MatchmakingList
+    public partial class MatchmakingList
     {
         public Dictionary<SortButtonVE, System.Comparison<MatchmakingRoom>> SortingFunctions;
         public System.Action<MatchmakingRoom> OnRoomSelected;
@@ -62,7 +62,7 @@ namespace UI.Matchmaking
             }));
 
             localRoomCount = MatchMaker.MyLocalRoomCount();
-            scrollList = root.Q<RollingScrollView<MatchmakingRoom>>("room-scroll-view");
+            scrollList = new RollingScrollView<MatchmakingRoom> { Ve = root.Q<RollingScrollViewVE>("room-scroll-view") };
             scrollList.SelectionType = SelectionType.Single;
             // If OnRoomOpened is set when Init runs, it replaces the OnRoomSelected path entirely.
             // Assigning it after ListSetup has no effect here.
@@ -75,7 +75,7 @@ namespace UI.Matchmaking
               });
             activeSortState = SortButtonVE.ESortState.None;
             // Default order is by Uid until a sort button is chosen.
-            activeSort = (a, b) => a.Uid.CompareTo(b.Uid);
+            activeSort = (a, b) => a.RoomId.CompareTo(b.RoomId);
         }
         public void SetupSorting(VisualElement root)
         {
@@ -153,7 +153,7 @@ namespace UI.Matchmaking
                 // 0.2. Otherwise the request is dropped silently.
                 if (!(matchmakingRoom.ServerRegion != MatchMaker.CurrentRegion.Code) && !((double)matchmakingRoom.PeakPing > 0.2))
                 {
-                    MatchMaker.JoinRoom(matchmakingRoom.Uid);
+                    MatchMaker.JoinRoom(matchmakingRoom.RoomId);
                 }
             }
 
@@ -217,7 +217,7 @@ namespace UI.Matchmaking
                     eActionType = MatchmakingRoom.EActionType.Locked;
                 }
 
-                if (ori.LowestRank > CGPlayer.LocalPlayer.TotalRank)
+                if (ori.LowestRank > Gameplay.CGPlayer.Local.TotalRank)
                 {
                     eActionType = MatchmakingRoom.EActionType.NoRank;
                 }
@@ -240,11 +240,11 @@ namespace UI.Matchmaking
 
                 // Rooms the client may not see map to null, so later loops must null-check each
                 // entry.
-                return Client.Game.Instance.ClientIsDev || CGPlayer.LocalPlayer.HasPermissionToJoinRooms || ori.HostClasses.testing == "false" ? new MatchmakingRoom
+                return Client.Game.Instance.ClientIsDev || Gameplay.CGPlayer.Local.HasPermissionToJoinRooms || ori.HostClasses.testing == "false" ? new MatchmakingRoom
                 {
-                    Players = (int)ori.Players,
-                    IsClosed = ori.JoinType == JoinType.FriendsOnly,
-                    Uid = ori.RoomUid,
+                    CurrentPlayers = (int)ori.Players,
+                    IsPrivate = ori.JoinType == JoinType.FriendsOnly,
+                    RoomId = ori.RoomUid,
                     HighestRank = ori.HighestRank,
                     LowestRank = ori.LowestRank,
                     SystemUid = ori.SystemUid,
@@ -290,7 +290,7 @@ namespace UI.Matchmaking
             {
                 for (int num5 = 0; num5 < list.Count; num5++)
                 {
-                    if (!Client.Game.Instance.ClientIsDev && !CGPlayer.LocalPlayer.HasPermissionToJoinRooms)
+                    if (!Client.Game.Instance.ClientIsDev && !Gameplay.CGPlayer.Local.HasPermissionToJoinRooms)
                     {
                         if (num5 + 3 < list.Count)
                         {
@@ -342,7 +342,7 @@ namespace UI.Matchmaking
 
         public int SortByName(MatchmakingRoom a, MatchmakingRoom b)
         {
-            return a.Name.CompareTo(b.Name);
+            return a.RoomName.CompareTo(b.RoomName);
         }
 
         /// <summary>
@@ -351,12 +351,12 @@ namespace UI.Matchmaking
         /// </summary>
         public int SortByPrivacyOrFull(MatchmakingRoom a, MatchmakingRoom b)
         {
-            if (!a.IsClosed && !a.IsFull)
+            if (!a.IsPrivate && !a.IsFull)
             {
                 return 1;
             }
 
-            if (!b.IsClosed && !b.IsFull)
+            if (!b.IsPrivate && !b.IsFull)
             {
                 return 1;
             }
@@ -366,7 +366,7 @@ namespace UI.Matchmaking
 
         public int SortByPlayers(MatchmakingRoom a, MatchmakingRoom b)
         {
-            return a.Players.CompareTo(b.Players);
+            return a.CurrentPlayers.CompareTo(b.CurrentPlayers);
         }
 
         public int SortByRank(MatchmakingRoom a, MatchmakingRoom b)

@@ -1,0 +1,207 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Photon.Pun;
+using Photon.Realtime;
+
+/// <summary>
+/// The room browser's link to the network: the rooms listed in the connected region (heard from
+/// the lobby's room list), the region and its ping, and joining a listed room or any room.
+/// </summary>
+public static partial class MatchMaker
+{
+    /// <summary>
+    /// Above this ping (seconds) a room's cluster no longer counts as a good connection.
+    /// </summary>
+    public const float GREEN_CLUSTER_PING = 0.25f;
+
+    /// <summary>
+    /// Above this peak ping (seconds) a room no longer counts as a good connection.
+    /// </summary>
+    public const float GREEN_PEAK_PING = 0.2f;
+
+    /// <summary>
+    /// The rooms the lobby lists, as last heard.
+    /// </summary>
+    public static List<OpponentRoomInfo> matchmakingRooms = new List<OpponentRoomInfo>();
+
+    private static LobbyListener _listener;
+
+    /// <summary>
+    /// The region this client is connected to: the known region of that code, else one made from
+    /// the code and the current ping.
+    /// </summary>
+    public static Region CurrentRegion
+    {
+        get
+        {
+            string code = PhotonNetwork.CloudRegion ?? string.Empty;
+            return PNetwork.AvailableRegions.Find(region => region.Code == code) ?? new Region(code, PhotonNetwork.GetPing());
+        }
+    }
+
+    /// <summary>
+    /// The cluster of the connected region: its code up to a '/'.
+    /// </summary>
+    public static string ServerClusterRegion
+    {
+        get
+        {
+            string code = PhotonNetwork.CloudRegion ?? string.Empty;
+            int slash = code.IndexOf('/');
+            return slash < 0 ? code : code.Substring(0, slash);
+        }
+    }
+
+    /// <summary>
+    /// The round trip to the connected cluster, in seconds.
+    /// </summary>
+    public static float PingTimes => PhotonNetwork.IsConnected ? PhotonNetwork.GetPing() / 1000f : 0f;
+
+    /// <summary>
+    /// The known regions in which at least one listed room is hosted.
+    /// </summary>
+    public static Region[] PopulatedRegions
+    {
+        get
+        {
+            var codes = new HashSet<string>(matchmakingRooms.Select(room => room.ServerRegionCode));
+            return PNetwork.AvailableRegions.Where(region => codes.Contains(region.Code)).ToArray();
+        }
+    }
+
+    /// <summary>
+    /// A new room can be made while connected and ready and not already in a room.
+    /// </summary>
+    public static bool CanCreateNewRooms => PhotonNetwork.IsConnectedAndReady && !PhotonNetwork.InRoom;
+
+    /// <summary>
+    /// How many listed rooms are hosted in the connected region.
+    /// </summary>
+    public static int MyLocalRoomCount()
+    {
+        string code = CurrentRegion.Code;
+        return matchmakingRooms.Count(room => room.ServerRegionCode == code);
+    }
+
+    /// <summary>
+    /// The location text of the connected region, written as the room list writes each room's.
+    /// </summary>
+    public static string GetCurrentRegionName()
+    {
+        return $"Location:\n{Client.Game.RegionManager.GetClusterNameProper(ServerClusterRegion)} {CurrentRegion.Code}";
+    }
+
+    /// <summary>
+    /// Orders rooms with a good connection (low cluster and peak ping) before the others; 0 when
+    /// both are alike.
+    /// </summary>
+    public static int NetworkPerfPrefGreen(MatchmakingRoom a, MatchmakingRoom b)
+    {
+        return IsGreen(b).CompareTo(IsGreen(a));
+    }
+
+    private static bool IsGreen(MatchmakingRoom room)
+    {
+        return room != null && room.ClusterPingTime <= GREEN_CLUSTER_PING && room.PeakPing <= GREEN_PEAK_PING;
+    }
+
+    /// <summary>
+    /// Joins any open room.
+    /// </summary>
+    public static void QuickJoin()
+    {
+        PhotonNetwork.JoinRandomRoom();
+    }
+
+    /// <summary>
+    /// Joins the listed room of this id.
+    /// </summary>
+    public static void JoinRoom(string roomUid)
+    {
+        if (!string.IsNullOrEmpty(roomUid))
+        {
+            PhotonNetwork.JoinRoom(roomUid);
+        }
+    }
+
+    /// <summary>
+    /// Asks for the room list: the lobby is joined (it sends the list and its updates).
+    /// </summary>
+    public static void RequestListOfRooms()
+    {
+        if (_listener == null)
+        {
+            _listener = new LobbyListener();
+            PhotonNetwork.AddCallbackTarget(_listener);
+        }
+
+        if (PhotonNetwork.IsConnectedAndReady && !PhotonNetwork.InLobby && !PhotonNetwork.InRoom)
+        {
+            PhotonNetwork.JoinLobby();
+        }
+    }
+
+    /// <summary>
+    /// Forgets the listed rooms and asks for the list again.
+    /// </summary>
+    public static void ForceRefreshOfRooms()
+    {
+        matchmakingRooms.Clear();
+        RequestListOfRooms();
+    }
+
+    /// <summary>
+    /// Keeps matchmakingRooms as the lobby lists them: removed rooms go, others are replaced or
+    /// added by name.
+    /// </summary>
+    private class LobbyListener : ILobbyCallbacks
+    {
+        public void OnJoinedLobby() { }
+
+        public void OnLeftLobby()
+        {
+            matchmakingRooms.Clear();
+        }
+
+        public void OnRoomListUpdate(List<RoomInfo> roomList)
+        {
+            string region = CurrentRegion.Code;
+            foreach (RoomInfo info in roomList)
+            {
+                matchmakingRooms.RemoveAll(room => room.RoomUid == info.Name);
+                if (!info.RemovedFromList)
+                {
+                    matchmakingRooms.Add(new OpponentRoomInfo(info, region));
+                }
+            }
+        }
+
+        public void OnLobbyStatisticsUpdate(List<TypedLobbyInfo> lobbyStatistics) { }
+    }
+}
+
+/// <summary>
+/// Conversions of the room lists.
+/// </summary>
+public static class MatchMakerListExtensions
+{
+    /// <summary>
+    /// Each entry turned by the given function into the form the lists show, in order.
+    /// </summary>
+    public static List<TOut> ConvertToSerializable<TIn, TOut>(this IEnumerable<TIn> source, Func<TIn, TOut> convert)
+    {
+        var result = new List<TOut>();
+        if (source == null)
+        {
+            return result;
+        }
+
+        foreach (TIn item in source)
+        {
+            result.Add(convert(item));
+        }
+
+        return result;
+    }
+}
