@@ -202,7 +202,7 @@ namespace UI.Matchmaking
       public void CloseViaCancel(InputAction.CallbackContext callbackContext)
       {
         // if we didn't get navigation, then we shouldn't close anything
-        _ = _roomActionsMenuNav.NavigatorExit.OnInvoke(callbackContext);
+        _roomActionsMenuNav.PressCancel(callbackContext);
         // Closes only when the navigator has a GotNavigation handler; with none, the menu stays
         // open.
         if (_roomActionsMenuNav.GotNavigation == null)
@@ -230,7 +230,7 @@ namespace UI.Matchmaking
           return;
         }
 
-        _ = PlayerProfileWindow.ShowFor(_roomData.CreatorID, true);
+        _ = PlayerProfileWindow.ShowFor(_roomData.HostPlayFabID, true);
       }
 
       public void Report()
@@ -240,9 +240,9 @@ namespace UI.Matchmaking
           return;
         }
 
-        string playFabID = _roomData.CreatorID;
-        PlayerProfileWindow.ShowReportPlayerPrompt(playFabID, playFabID, _roomData.CreatorPlatform,
-          _roomData.CreatorPlatformID);
+        string playFabID = _roomData.HostPlayFabID;
+        PlayerProfileWindow.ShowReportPlayerPrompt(playFabID, playFabID, _roomData.Platform,
+          _roomData.HostPlatformID);
       }
 
       public void Block()
@@ -252,10 +252,10 @@ namespace UI.Matchmaking
           return;
         }
 
-        string playFabID = _roomData.CreatorID;
+        string playFabID = _roomData.HostPlayFabID;
         // CloseMenu is passed to the block prompt as its callback.
-        PlayerProfileWindow.ShowBlockPlayerPrompt(playFabID, playFabID, _roomData.CreatorPlatform,
-          _roomData.CreatorPlatformID, CloseMenu);
+        PlayerProfileWindow.ShowBlockPlayerPrompt(playFabID, playFabID, _roomData.Platform,
+          _roomData.HostPlatformID, CloseMenu);
       }
     }
   }

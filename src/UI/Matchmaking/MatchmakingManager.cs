@@ -5,7 +5,7 @@ namespace UI.Matchmaking
     /// <summary>
     /// What the matchmaking screens ask of the player's session.
     /// </summary>
-    public static class MatchmakingManager
+    public static partial class MatchmakingManager
     {
         /// <summary>
         /// Takes the player off the local profile's block list; nothing happens without a profile.

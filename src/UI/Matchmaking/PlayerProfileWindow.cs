@@ -6,7 +6,7 @@ namespace UI.Matchmaking
     /// <summary>
     /// The window that shows another player's profile.
     /// </summary>
-    public static class PlayerProfileWindow
+    public static partial class PlayerProfileWindow
     {
         /// <summary>
         /// The PlayFab ID of the player whose profile is shown, or null while the window is closed.

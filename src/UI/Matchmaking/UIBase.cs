@@ -5,7 +5,7 @@ namespace UI.Matchmaking
     /// <summary>
     /// The prompts the matchmaking screens put in front of the player.
     /// </summary>
-    public static class UIBase
+    public static partial class UIBase
     {
         /// <summary>
         /// The question waiting for an answer, or null.
