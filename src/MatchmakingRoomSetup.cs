@@ -8,7 +8,7 @@ using UnityEngine.UIElements;
 /// Manage data submitted when user is attempted to create a room
 /// </summary>
 [System.Serializable]
-public class MatchmakingRoomSetup
+public partial class MatchmakingRoomSetup
 {
     public bool TextFieldFocused;
 

@@ -4,7 +4,7 @@ using UnityEngine.Events;
 /// Mouse buttons as the terminals' screens read them: a click of the first or second button and
 /// a double click within DoubleClickTime seconds. The input code raises the events.
 /// </summary>
-public static class UIInput
+public static partial class UIInput
 {
     /// <summary>
     /// The longest gap between two clicks that counts as a double click; 0 turns double clicks
