@@ -132,7 +132,7 @@ namespace UI.Core
         if (((double) this.maxLevel <= (double) this.Value ? 1 : ((double) Mathf.Abs(this.pipStep * (float) (index + 1)) <= (double) this.Value ? 1 : 0)) == 0)
         {
           this.activeIndex = index - 1;
-          stateVe.state = false;
+          stateVe.State = false;
         }
         this.pips.Add((CircleVE) stateVe);
         this.container.contentContainer.Add((VisualElement) stateVe);
@@ -229,12 +229,12 @@ namespace UI.Core
       for (int index = 0; index < this.pips.Count; ++index)
       {
         StateVE pip = (StateVE) this.pips[index];
-        if ((double) pip.Opacity == 1.0 || pip.state)
+        if ((double) pip.Opacity == 1.0 || pip.State)
         {
           pip.arc.LineColor = color1;
           pip.arc.FillColor = color1;
           pip.Opacity = 1f;
-          if (!pip.state)
+          if (!pip.State)
             pip.SetState(true);
           ++num;
         }
