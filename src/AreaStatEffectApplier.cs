@@ -13,7 +13,7 @@ using UnityEngine;
 /// <summary>
 /// Applies mods located in the area it's placed at
 /// </summary>
-public class AreaStatEffectApplier : MonoBehaviour, IDescriptiveModifierSource
+public partial class AreaStatEffectApplier : MonoBehaviour, IDescriptiveModifierSource
 {
     /// <summary>
     /// The stats applied to every ship inside the area; the same list is used to remove them on

@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Copies of a vector with one component replaced.
 /// </summary>
-public static class Vector3Extensions
+public static partial class Vector3Extensions
 {
     public static Vector3 WithX(this Vector3 vector, float x)
     {

@@ -8,7 +8,7 @@ namespace Gameplay.Carryables
     /// Keeps the carryable sockets under it by their object names, so a socket such as
     /// "HomunculusSocket" can be found by name.
     /// </summary>
-    public class CarryablePayloadManager : MonoBehaviour
+    public partial class CarryablePayloadManager : MonoBehaviour
     {
         public readonly Dictionary<string, ICarryablesSocket> _carryablesSockets = new Dictionary<string, ICarryablesSocket>();
 

@@ -6,7 +6,7 @@ using UnityEngine.UIElements;
 
 namespace UI.PilotHUD
 {
-	public class BoosterDisplayer : VisualElement, IDisposable
+	public partial class BoosterDisplayer : VisualElement, IDisposable
 	{
 		public VisualElement container;
 		public Dictionary<ThrusterBooster, BoosterVE> boosters = new Dictionary<ThrusterBooster, BoosterVE>();

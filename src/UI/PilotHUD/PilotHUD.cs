@@ -197,7 +197,7 @@ namespace UI.PilotHUD
                     UnityRuntimeDebug.Log(ToString(), $"{applier.name} destroyed area state visual!");
                     areasOfEffectContainer.Remove(visual);
                     areaStateVisuals.Remove(applier);
-                    twistsLabelSizer.UpdateSize();
+                    twistsLabelSizer.OnTextChanged();
                 }
                 return;
             }
@@ -287,7 +287,7 @@ namespace UI.PilotHUD
         {
             if (ship.localVelocity == Vector3.zero)
             {
-                speedIndicator.text = $"{ship.velocity.Value.ToStringHighDetail("N2")} m/s";
+                speedIndicator.text = $"{ship.velocity.ToStringHighDetail("N2")} m/s";
             }
             else
             {
