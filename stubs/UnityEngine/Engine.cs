@@ -8,7 +8,8 @@ namespace UnityEngine
     /// <summary>
     /// The engine's frame loop and object registry. Call <see cref="RunFrame"/> or <see cref="RunFrames"/> to play;
     /// <see cref="Reset"/> forgets every object and restarts time. Frame order: pending Start, FixedUpdate (as many
-    /// steps as time allows), Update, coroutines, Invoke, LateUpdate, WaitForEndOfFrame, pending Destroy, time advance.
+    /// steps as time allows), Update, coroutines, Invoke, callbacks posted to the synchronization context, LateUpdate,
+    /// WaitForEndOfFrame, pending Destroy, time advance.
     /// </summary>
     public static class Engine
     {
@@ -18,6 +19,13 @@ namespace UnityEngine
         private static readonly List<Object> s_PendingDestroy = new List<Object>();
         private static readonly List<KeyValuePair<float, Object>> s_TimedDestroy = new List<KeyValuePair<float, Object>>();
         private static float s_FixedAccumulator;
+        private static UnitySynchronizationContext s_SynchronizationContext;
+
+        /// <summary>The engine starts on the thread that first uses it, with its synchronization context.</summary>
+        static Engine()
+        {
+            InstallSynchronizationContext();
+        }
 
         /// <summary>Set by Application.Quit.</summary>
         public static bool QuitRequested { get; private set; }
@@ -122,6 +130,7 @@ namespace UnityEngine
             Updated?.Invoke();
             Scheduler.RunUpdatePhase();
             Scheduler.RunInvokes();
+            s_SynchronizationContext.Exec();
             CallOnAll("LateUpdate");
             LateUpdated?.Invoke();
             Scheduler.RunPhase(Coroutine.WaitKind.EndOfFrame);
@@ -130,7 +139,10 @@ namespace UnityEngine
             FrameEnded?.Invoke();
         }
 
-        /// <summary>Forgets every object (they compare equal to null afterwards), the coroutines, time and the quit flag.</summary>
+        /// <summary>
+        /// Forgets every object (they compare equal to null afterwards), the coroutines, the posted callbacks, time and the
+        /// quit flag; the calling thread becomes the engine's thread, with a fresh synchronization context.
+        /// </summary>
         public static void Reset()
         {
             foreach (Object o in s_Objects)
@@ -148,6 +160,7 @@ namespace UnityEngine
             Input.Reset();
             QuitRequested = false;
             FrameIndex = 0;
+            InstallSynchronizationContext();
             Resetting?.Invoke();
         }
 
@@ -254,6 +267,12 @@ namespace UnityEngine
             {
                 System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e).Throw();
             }
+        }
+
+        private static void InstallSynchronizationContext()
+        {
+            s_SynchronizationContext = new UnitySynchronizationContext();
+            System.Threading.SynchronizationContext.SetSynchronizationContext(s_SynchronizationContext);
         }
 
         // ---- Registry ----
