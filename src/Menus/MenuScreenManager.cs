@@ -46,12 +46,14 @@ public static class MenuScreenManager
     }
 
     /// <summary>
-    /// Leaves the menus for the stage load; with the ready check the players confirm first.
+    /// Leaves the menus for the stage load, which is MatchMakingMenu.LaunchHub (connect, then load the
+    /// hub map); with the ready check the players confirm first.
     /// </summary>
     public static void TransitionToStageLoad(bool registerForReadyCheck = true)
     {
         StageLoadRequested = true;
         ReadyCheckRequested = registerForReadyCheck;
         OnStageLoadRequested?.Invoke(registerForReadyCheck);
+        MatchMakingMenu.LaunchHub();
     }
 }
