@@ -1,5 +1,7 @@
+using System;
 using Photon.Pun;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UIElements;
 using Xunit;
 
@@ -55,6 +57,35 @@ public class JobsWave16MenuTests
         finally
         {
             GameLoopState.End();
+        }
+    }
+
+    /// <summary>
+    /// Ui-code-client-root job 3, main menu: with the client connected (an offline room), the host
+    /// panel's start-game starts the stage load: the hub match start is raised and the hub map loads.
+    /// </summary>
+    [Fact]
+    public void StartGameOnTheHostPanelLoadsTheHubMap()
+    {
+        Engine.Reset();
+        SceneManager.RegisterScene(GameRoot.NetworkService.HubScene);
+        Rooms.JoinOfflineRoom();
+        MatchStart started = null;
+        Action<MatchStart> onMatchStart = matchStart => started = matchStart;
+        GlobalMatchStartEvent.OnMatchStart += onMatchStart;
+        try
+        {
+            new GameObject("MatchMaking").AddComponent<MatchMakingMenu>().OnStartGameButtonPressed();
+            Engine.RunFrames(3);
+
+            Assert.Equal(MatchStart.MatchStartReason.StartHubLevel, started?.matchStartReason);
+            Assert.Equal(GameRoot.NetworkService.HubScene, SceneManager.GetActiveScene().name);
+        }
+        finally
+        {
+            GlobalMatchStartEvent.OnMatchStart -= onMatchStart;
+            GameStateManager.GameState.Paused = false;
+            SceneManager.ClearRegisteredScenes();
         }
     }
 
