@@ -144,6 +144,8 @@ public class SessionShipTests
         shield.Absorption = new ModifiableFloat(0f);
         var collapses = new List<bool>();
         shield.ShieldHit += (type, point, rotation, collapsed) => collapses.Add(collapsed);
+        var toggles = new List<bool>();
+        shield.ShieldStateChanged += toggles.Add;
         go.SetActive(true);
         Engine.RunFrames(1);
         Assert.True(shield.IsShieldStateActive);
@@ -161,5 +163,7 @@ public class SessionShipTests
         Engine.RunFrames(600);
         Assert.Equal(100f, shield.Hull.Hp);
         Assert.True(shield.IsShieldStateActive);
+        // Up, down and up again: each change of state is announced once.
+        Assert.Equal(new[] { true, false, true }, toggles);
     }
 }

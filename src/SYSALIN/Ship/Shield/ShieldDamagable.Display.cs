@@ -28,9 +28,9 @@ namespace SYSALIN.Ship.Shield
                 if (_onShieldDestroyed == null)
                 {
                     _onShieldDestroyed = new UnityEvent();
-                    ShieldStateChanged += collapsed =>
+                    ShieldStateChanged += active =>
                     {
-                        if (collapsed)
+                        if (!active)
                         {
                             _onShieldDestroyed.Invoke();
                         }
@@ -66,7 +66,7 @@ namespace SYSALIN.Ship.Shield
                 if (_onShieldToggled == null)
                 {
                     _onShieldToggled = new UnityEvent<bool>();
-                    ShieldStateChanged += collapsed => _onShieldToggled.Invoke(collapsed == false);
+                    ShieldStateChanged += active => _onShieldToggled.Invoke(active);
                 }
                 return _onShieldToggled;
             }

@@ -152,8 +152,10 @@ namespace SYSALIN.Ship.Shield {
 			if (hasHp && _delayRechargeUntilTime > Time.time) {
 				return;
 			}
+			var wasShieldActive = IsShieldStateActive;
 			_state = hasHp ? State.Active : State.Inactive;
 			_shieldChanged?.Invoke();
+			if (IsShieldStateActive != wasShieldActive) _shieldStateChanged?.Invoke(IsShieldStateActive);
 			var isAuxiliaryActive = IsAuxiliaryShieldActive();
 			// The auxiliary event fires only on changes, not on every update.
 			if( isAuxiliaryActive != wasActive ) {
@@ -193,8 +195,10 @@ namespace SYSALIN.Ship.Shield {
 				Hull.Kill();
 			}
 			
+			var wasShieldActive = IsShieldStateActive;
 			_state = state;
 			_shieldChanged?.Invoke();
+			if (IsShieldStateActive != wasShieldActive) _shieldStateChanged?.Invoke(IsShieldStateActive);
 			var isAuxiliaryActive = IsAuxiliaryShieldActive();
 			if( isAuxiliaryActive != wasActive ) {
 				wasActive = isAuxiliaryActive;
