@@ -3,7 +3,7 @@ namespace SYSALIN.Client
     /// <summary>
     /// This client's services for the game: its mission states and its notifications.
     /// </summary>
-    public class Client
+    public partial class Client
     {
         public static Client Instance { get; } = new Client();
 
