@@ -1,5 +1,6 @@
 using System;
 using SYSALIN.Graphics;
+using SYSALIN.Space;
 using UnityEngine;
 
 namespace SYSALIN.Game.Scenarios.Actions
