@@ -13,6 +13,12 @@ namespace Gameplay.Ship.VoidJump
         public const int Arrival = (int)VoidJumpStateKind.Arriving;
 
         /// <summary>
+        /// The drive primed for the jump: the engines engaging (spin-up) once the helm commits to
+        /// it, the first phase of a jump under way; the same phase as <see cref="Charging"/>.
+        /// </summary>
+        public const int PRIMED = (int)VoidJumpStateKind.Engaging;
+
+        /// <summary>
         /// The state's phase number; no state is no jump.
         /// </summary>
         public static implicit operator int(VoidJumpState state)

@@ -4,7 +4,8 @@ using SYSALIN.Space;
 namespace Gameplay.Ship.VoidJump
 {
     /// <summary>
-    /// VoidJumpSystem's state changes told to every listener of the player ships' jump states, and
+    /// VoidJumpSystem's state changes told to every listener of the player ships' jump states (and,
+    /// for a player ship, dispatched as ShipEvents.VoidJump_State_Changed), and
     /// the inspector flags that pick which travelling and spinning-down events the ship's displays
     /// show.
     /// </summary>
@@ -20,7 +21,16 @@ namespace Gameplay.Ship.VoidJump
 
         public void OnEnable()
         {
-            _shipRelay = previous => PlayerControlledShip.OnPreviousStateRelevantJumpStateChanged.Invoke(PlayerShip, activeState, previous);
+            _shipRelay = previous =>
+            {
+                PlayerControlledShip.OnPreviousStateRelevantJumpStateChanged.Invoke(PlayerShip, activeState, previous);
+                // The missions hear a player ship's jump state changes by name.
+                if (PlayerShip != null)
+                {
+                    global::SYSALIN.Game.Missions.GameEventDispatcher.Dispatch<PlayerControlledShip, VoidJumpState, VoidJumpState>(
+                        global::SYSALIN.Game.Missions.ShipEvents.VoidJump_State_Changed, PlayerShip, activeState, previous);
+                }
+            };
             StateChanged += _shipRelay;
         }
 

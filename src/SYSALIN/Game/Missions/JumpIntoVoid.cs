@@ -18,7 +18,7 @@ namespace SYSALIN.Game.Missions
 
 		public override string ObjectiveText
 		{
-			get { return Localization.GetString(JUMP_INTO_VOID_KEYNAME); }
+			get { return Localization.GetText(JUMP_INTO_VOID_KEYNAME); }
 		}
 
 		public override void Run()
@@ -43,7 +43,7 @@ namespace SYSALIN.Game.Missions
 
 			if (ship != null)
 			{
-				if (ship.voidJump.CurrentState.Value == VoidJumpState.PRIMED)
+				if (ship.ControlledVoidJumpSystem.CurrentState == VoidJumpState.PRIMED)
 				{
 					IsComplete = true;
 					return;
