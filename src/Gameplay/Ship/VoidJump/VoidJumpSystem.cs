@@ -347,6 +347,10 @@ namespace Gameplay.Ship.VoidJump
             }
 
             GameSessionDataManager.ActiveSession.Route.DestinationSectorIndex = index;
+            if (PlayerShip != null)
+            {
+                global::SYSALIN.Game.Missions.GameEventDispatcher.Dispatch<GameSessionSector>(global::SYSALIN.Game.Missions.GlobalEvents.Player_Ship_Destination_Sector_Set, destinationSector);
+            }
         }
 
         public void OnPlayerEnteredRoom( Photon.Realtime.Player newPlayer )

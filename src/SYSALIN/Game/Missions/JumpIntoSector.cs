@@ -21,7 +21,7 @@ namespace SYSALIN.Game.Missions
 	{
 		public VoidJumpState lastReadState;
 
-		public override string ObjectiveText => Localization.GetString(JUMP_INTO_SECTOR_KEYNAME);
+		public override string ObjectiveText => Localization.GetText(JUMP_INTO_SECTOR_KEYNAME);
 
 		public override Sprite ObjectiveIcon => Resources.Load<Sprite>(ICON_FILENAME);
 
@@ -36,7 +36,7 @@ namespace SYSALIN.Game.Missions
 					OnPlayerShipVoidJumpStateChanged);
 			
 			// Apply current value (useful for existing savegames like the first mission)
-			UpdatePlayerShipJumpState(MissionController.Instance._currentPlayerShip.voidJump.CurrentState.Value);
+			UpdatePlayerShipJumpState(MissionController.Instance._currentPlayerShip.ControlledVoidJumpSystem.CurrentState);
 		}
 
 		public override void End(MissionResult result)
