@@ -15,7 +15,7 @@ public class HubTapParameters : MonoBehaviour
     /// </summary>
     public void SetInitialState(string cloudID, FMOD.Studio.EventInstance instance)
     {
-        Debug.Log("HubTapParameters: SET INITIAL STATE " + cloudID + " " + GameLoopManager.gameStateMachine.State);
+        Debug.Log("HubTapParameters: SET INITIAL STATE " + cloudID + " " + GameLoopManager.gameStateMachine.CurrentState);
         SetHubState(instance);
 
         GameLoopManager.gameStateMachine.Observe(this, StateChanged);
