@@ -20,6 +20,7 @@ using SYSALIN.Ship.Repair;
 using Gameplay.Ship.VoidJump;
 using Sirenix.OdinInspector;
 using Sirenix.Serialization;
+using SYSALIN.Utils;
 
 namespace UI.MainHUD
 {
@@ -57,7 +58,7 @@ namespace UI.MainHUD
             // Plain C# event, so it is unsubscribed in OnDestroy to avoid calling a destroyed HUD.
             MetaquestHandler.MetaquestCompleted_TookOver += OnMetaQuestCompleted;
             
-            VoidJumpStateMonitor.VoidJumpStateChanged.AddListener(OnVoidJumpStateChanged);
+            PlayerControlledShip.OnPreviousStateRelevantJumpStateChanged.AddListener(OnVoidJumpStateChanged);
         }
 
         public void OnDestroy()
@@ -68,7 +69,7 @@ namespace UI.MainHUD
 
         public void OnPlaythroughRewardUnlockAttempt(bool showImmediately, GUIDUnion entryGuid, int quantity)
         {
-            var localPlayer = NetworkedPlayer.Local;
+            var localPlayer = SYSALIN.Game.Player.NetworkedPlayer.LocalPlayerInstance;
             if (!localPlayer)
             {
                 Debug.Log($"> No local player for playthrough reward display!");
@@ -250,7 +251,7 @@ namespace UI.MainHUD
         public void AddRandom()
         {
             // Picks a random ability from the loaded data and shows it as a reward.
-            var random = LoadData.LoadAllDataOfType<AbilityType>().ToList().RandomElement();
+            var random = LoadData.LoadAllDataOfType<AbilityType>().ToList().GetRandomElement();
             DisplayReward(random);
         }
     }

@@ -14,7 +14,7 @@ namespace UI.MainHUD
     /// Shows a warning banner and hides it after a delay. The delay is counted from each call
     /// separately, so an earlier timer can hide a newer message.
     /// </summary>
-    public class WarningDisplay : HUDElement
+    public partial class WarningDisplay : HUDElement
     {
         [SerializeField]
         public WarningVE warning;

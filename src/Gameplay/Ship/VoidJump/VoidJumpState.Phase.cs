@@ -13,6 +13,12 @@ namespace Gameplay.Ship.VoidJump
         public const int Arrival = (int)VoidJumpStateKind.Arriving;
 
         /// <summary>
+        /// The destination is known and the ship approaches it (VoidJumpApproachingDestination and
+        /// the other approaching states): the jump's target has been identified.
+        /// </summary>
+        public const int DestinationIdentified = (int)VoidJumpStateKind.Approaching;
+
+        /// <summary>
         /// The state's phase number; no state is no jump.
         /// </summary>
         public static implicit operator int(VoidJumpState state)
