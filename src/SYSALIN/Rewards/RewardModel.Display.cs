@@ -8,9 +8,9 @@ using UnityEngine.UIElements;
 namespace SYSALIN.Rewards
 {
     /// <summary>
-    /// What every reward model shares: the event that hands rewards to the HUD as they are granted.
+    /// The event that hands rewards to the HUD as they are granted.
     /// </summary>
-    public abstract class RewardModelBase
+    public static class RewardModelBase
     {
         /// <summary>
         /// Raised with the rewards granted and the context to show them with.
@@ -22,7 +22,7 @@ namespace SYSALIN.Rewards
     /// A reward as the HUD shows it: its name, description, icon and rarity put on the pop-up's
     /// elements, and the grant the pop-up triggers.
     /// </summary>
-    public partial class RewardModel : RewardModelBase
+    public partial class RewardModel
     {
         private RewardText _rewardName;
         private RewardText _rewardDescription;
