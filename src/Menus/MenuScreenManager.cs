@@ -12,11 +12,6 @@ public static class MenuScreenManager
 
     public static IReadOnlyList<MenuScreen> Stack => stack;
 
-    public static bool StageLoadRequested { get; private set; }
-
-    public static bool ReadyCheckRequested { get; private set; }
-
-    public static event Action<bool> OnStageLoadRequested;
 
     public static void Register(NavType type, MenuScreen screen) => screens[type] = screen;
 
@@ -47,13 +42,10 @@ public static class MenuScreenManager
 
     /// <summary>
     /// Leaves the menus for the stage load, which is MatchMakingMenu.LaunchHub (connect, then load the
-    /// hub map); with the ready check the players confirm first.
+    /// hub map). Nothing in the project runs a ready check, so registerForReadyCheck changes nothing.
     /// </summary>
     public static void TransitionToStageLoad(bool registerForReadyCheck = true)
     {
-        StageLoadRequested = true;
-        ReadyCheckRequested = registerForReadyCheck;
-        OnStageLoadRequested?.Invoke(registerForReadyCheck);
         MatchMakingMenu.LaunchHub();
     }
 }
