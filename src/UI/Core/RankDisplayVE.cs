@@ -1,6 +1,6 @@
 using Opsive.Shared.Audio;
 using System;
-using Times = System.Kernel.Times;
+using KernelTimes = System.Kernel.Times;
 using UnityEngine;
 using UnityEngine.UIElements;
 using static UI.Core.Audio.UIAudioEventRef;
@@ -89,7 +89,7 @@ namespace UI.Core
             SetupContainers();
         }
 
-        public void Show(int rank, bool isMaxRank, bool animate = false, Times t = default)
+        public void Show(int rank, bool isMaxRank, bool animate = false, KernelTimes t = default)
         {
             style.visibility = Visibility.Visible;
 
@@ -133,7 +133,7 @@ namespace UI.Core
         /// The four medal sounds are started together at the given position; each instance is
         /// released right after start so FMOD frees it when playback ends.
         /// </summary>
-        public void Audio(Times t)
+        public void Audio(KernelTimes t)
         {
 
             new Dispatch().Parallel((x) =>
