@@ -97,21 +97,45 @@ public abstract partial class CrypticCore : MonoBehaviour, IAbilityActivator, IS
         _onCompleted = callback;
     }
 
+    /// <summary>
+    /// Ends the play: the frame is noted, and listeners hear when it ended without a success.
+    /// </summary>
     [MethodImpl(MethodImplOptions.NoInlining)]
     public virtual void StopCrypticGameplay()
     {
-        
+        FrameStopped = Time.frameCount;
+        if (!_completionSuccess)
+        {
+            OnStoppedWithoutCompletion?.Invoke(this);
+        }
     }
 
+    /// <summary>
+    /// The puzzle is solved: listeners hear it, the play stops and the start's callback runs.
+    /// </summary>
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void Success()
     {
+        _completionSuccess = true;
+        OnSuccess?.Invoke(this);
+        CompletionSuccess.Invoke(this);
+        StopCrypticGameplay();
+        _onCompleted?.Invoke();
     }
 
-
+    /// <summary>
+    /// A failed attempt: listeners hear it, and the play stops when the cryptic stops on a fail.
+    /// </summary>
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void Fail()
     {
+        _completionSuccess = false;
+        OnFail?.Invoke(this);
+        CompletionFail.Invoke(this);
+        if (stopCrypticOnFail)
+        {
+            StopCrypticGameplay();
+        }
     }
 
     #region Stats
@@ -250,9 +274,7 @@ public abstract partial class CrypticCore : MonoBehaviour, IAbilityActivator, IS
     /// </summary>
     public void OnFailure()
     {
-        _completionSuccess = false;
-        OnFail?.Invoke(this);
-        CompletionFail.Invoke(this);
+        Fail();
     }
 
     /// <summary>
@@ -260,10 +282,7 @@ public abstract partial class CrypticCore : MonoBehaviour, IAbilityActivator, IS
     /// </summary>
     public void OnCompletion()
     {
-        _completionSuccess = true;
-        OnSuccess?.Invoke(this);
-        CompletionSuccess.Invoke(this);
-        _onCompleted?.Invoke();
+        Success();
     }
 
     /// <summary>

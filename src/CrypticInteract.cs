@@ -102,6 +102,7 @@ using UnityEngine.InputSystem;
 
             inputs.Out.action.performed += OnExitInput;
             _cryptic.AttachedSpacecraft.helmOperators.ThrowCrypticEntryEvent();
+            _cryptic.StartCrypticGameplay(null);
 
         }
         
@@ -150,29 +151,49 @@ using UnityEngine.InputSystem;
             base.AbilityStopped(force); 
         }
 
+        /// <summary>
+        /// The up or down key went down: that direction is pressed.
+        /// </summary>
         public void OnPrimaryInput(InputAction.CallbackContext obj)
         {
-           
+            bool up = obj.action == InputActionReferences.Up.action;
+            _pressedDirection = up ? DIR_UP : DIR_DOWN;
+            SendInput(up ? AbilityInputAction.Up : AbilityInputAction.Down, AbilityInputActionType.Down);
         }
         
         public void OnUp(InputAction.CallbackContext obj)
         {
-           
+            _pressedDirection = -1;
+            SendInput(AbilityInputAction.Up, AbilityInputActionType.Up);
         }
         
         public void OnDown(InputAction.CallbackContext obj)
         {
-           
+            _pressedDirection = -1;
+            SendInput(AbilityInputAction.Down, AbilityInputActionType.Up);
         }
         
         public void OnLeft(InputAction.CallbackContext obj)
         {
-           
+            _pressedDirection = obj.performed ? DIR_LEFT : -1;
+            SendInput(AbilityInputAction.Left, obj.performed ? AbilityInputActionType.Down : AbilityInputActionType.Up);
         }
         
         public void OnRight(InputAction.CallbackContext obj)
         {
-            
+            _pressedDirection = obj.performed ? DIR_RIGHT : -1;
+            SendInput(AbilityInputAction.Right, obj.performed ? AbilityInputActionType.Down : AbilityInputActionType.Up);
+        }
+
+        /// <summary>
+        /// Hands a key of the console to the cryptic while its input is on.
+        /// </summary>
+        public void SendInput(AbilityInputAction action, AbilityInputActionType type)
+        {
+            if (_cryptic != null && _cryptic.InputEnabled)
+            {
+                _cryptic.OnAbilityInput(new AbilityInputData(action, type));
+            }
         }
 
         public void OnHorizontal(InputAction.CallbackContext obj)

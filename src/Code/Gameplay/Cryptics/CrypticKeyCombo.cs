@@ -53,7 +53,6 @@ namespace Gameplay.Cryptic
             {
                 _beingPlayed = false;
                 Success();
-                _onCompleted?.Invoke();
             }
         }
     }
