@@ -279,7 +279,7 @@ public class JobsWave12Tests
     }
 
     [Fact]
-    public void WithoutLastGameResultsTheBulletinFillsItsListWithDistinctNewsThatMayAppear()
+    public void WithoutLastGameResultsTheBulletinFillsItsListWithDistinctNewsThatMayAppearTheSameForOneSeed()
     {
         Engine.Reset();
         PostGameManager.Instance.ServerPostGameResults = null;
@@ -301,6 +301,14 @@ public class JobsWave12Tests
         Assert.Equal(3, supplier.NewsEntries.Count);
         Assert.Equal(3, new HashSet<BulletinNewsEntry>(supplier.NewsEntries).Count);
         Assert.DoesNotContain(hidden, supplier.NewsEntries);
+        Assert.True(supplier.NewsAvailable);
+
+        var otherClient = new GameObject("Bulletin 2").AddComponent<BulletinNewsSupplier>();
+        otherClient.genericFillerNewsList = filler;
+        otherClient.resultsBasedNewsEntryLists = new List<BulletinNewsEntryList>();
+        otherClient.wantedNewsEntries = 3;
+        otherClient.Init(() => { }, 42);
+        Assert.Equal(supplier.NewsEntries, otherClient.NewsEntries);
     }
 
     [Fact]

@@ -114,8 +114,8 @@ namespace Code.UI.BulletinNews
 
         public void OnNewsSupplied()
         {
-            if (this.autoStart)
-                this.NotifyPlayNews();
+            if (this.autoStart && PhotonNetwork.IsMasterClient)
+                photonView.RPC(nameof(NotifyPlayNews), RpcTarget.All);
         }
         
         public void PlayNextNewsChange(int newsIndex, int newsSubSpeakerIndex)

@@ -41,6 +41,7 @@ namespace Code.UI.BulletinNews
                 return;
             
             GenerateNewsList(seed);
+            NewsAvailable = true;
             targetCallbackAction();
         }
 
@@ -87,7 +88,7 @@ namespace Code.UI.BulletinNews
 
             // Filler entries are used only when no results-based entry was found.
             if (newsEntries.Count == 0)
-                FetchGenericFillerNewsEntries(wantedNewsEntries);
+                FetchGenericFillerNewsEntries(wantedNewsEntries, seed);
         }
 
         public BulletinNewsEntry FetchResultsBasedNewsEntry(GameResults previousGameResults)
@@ -104,8 +105,9 @@ namespace Code.UI.BulletinNews
             return null;
         }
 
-        public void FetchGenericFillerNewsEntries(int count)
+        public void FetchGenericFillerNewsEntries(int count, int seed)
         {
+            var random = new System.Random(seed);
             var maxReplacements = genericFillerNewsList.ValidNewsEntries(null).Count;
             for (var i = 0; i < count; i++)
             {
@@ -125,8 +127,8 @@ namespace Code.UI.BulletinNews
                         return;
                     }
                     
-                    // Unseeded, so filler choices can differ between clients.
-                    var genericFillerNewsEntry = genericFillerNewsList.ValidNewsEntries(null).GetRandomElement();
+                    // Seeded, so every client draws the same fillers.
+                    var genericFillerNewsEntry = genericFillerNewsList.ValidNewsEntries(null).RandomUsing(random);
                     
                     if (newsEntries.Contains(genericFillerNewsEntry))
                         continue;
