@@ -1,4 +1,5 @@
-// Stand-in for the FMOD Studio API (FMOD.Studio): event instances keep their parameters, playback state and callbacks; nothing sounds.
+// Stand-in for the FMOD Studio API (FMOD.Studio): event instances keep their parameters, playback state and callbacks; nothing sounds;
+// a started instance runs on the frame loop (FMOD.Playback.cs) and stops at its event's length (0: it loops).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -187,7 +188,26 @@ namespace FMOD.Studio
             InstanceState state = new InstanceState { Description = description };
             EventInstance instance = new EventInstance(Handles.New(state));
             Live.Add(instance.handle);
+            Playback.Track();
             return instance;
+        }
+
+        /// <summary>Moves a playing instance's timeline on; at its event's length (not 0) it stops, with SOUND_STOPPED and STOPPED.</summary>
+        internal void Advance(int milliseconds)
+        {
+            InstanceState state = State;
+            if (state == null || state.State != PLAYBACK_STATE.PLAYING || state.Paused)
+            {
+                return;
+            }
+            state.TimelinePosition += milliseconds;
+            state.Description.getLength(out int length);
+            if (length > 0 && state.TimelinePosition >= length)
+            {
+                state.TimelinePosition = length;
+                Raise(state, EVENT_CALLBACK_TYPE.SOUND_STOPPED);
+                stop(STOP_MODE.IMMEDIATE);
+            }
         }
 
         private InstanceState State => Handles.TryGet(handle, out InstanceState state) ? state : null;
@@ -257,8 +277,8 @@ namespace FMOD.Studio
         }
 
         /// <summary>
-        /// Destroys the instance. FMOD lets a playing instance finish first; nothing sounds here, so
-        /// a playing instance finishes at once (STOPPED, then DESTROYED) and the handle is invalid after.
+        /// Destroys the instance: at once when stopped, else when it stops (at its event's length, or by stop), as FMOD lets
+        /// a playing instance finish first; the handle is invalid after.
         /// </summary>
         public RESULT release()
         {
@@ -268,11 +288,10 @@ namespace FMOD.Studio
                 return RESULT.ERR_INVALID_HANDLE;
             }
             state.Released = true;
-            if (state.State != PLAYBACK_STATE.STOPPED)
+            if (state.State == PLAYBACK_STATE.STOPPED)
             {
-                return stop(STOP_MODE.ALLOWFADEOUT);
+                Destroy(state);
             }
-            Destroy(state);
             return RESULT.OK;
         }
 
@@ -455,9 +474,10 @@ namespace FMOD.Studio
     {
         public string Path;
         public GUID Id;
+        public int Length;
     }
 
-    /// <summary>An event as found by path or id; which parameters it has is not known here.</summary>
+    /// <summary>An event as found by path or id, with the length the authored event has (setLength; 0: it loops); which parameters it has is not known here.</summary>
     public struct EventDescription
     {
         public IntPtr handle;
@@ -514,13 +534,27 @@ namespace FMOD.Studio
 
         public RESULT getLength(out int length)
         {
-            length = 0;
-            return State == null ? RESULT.ERR_INVALID_HANDLE : RESULT.OK;
+            DescriptionState s = State;
+            length = s?.Length ?? 0;
+            return s == null ? RESULT.ERR_INVALID_HANDLE : RESULT.OK;
+        }
+
+        /// <summary>Not FMOD's: the stand-in's way for the example or a test to give the event the length (ms) its authored timeline has; 0 loops.</summary>
+        public RESULT setLength(int length)
+        {
+            DescriptionState s = State;
+            if (s == null)
+            {
+                return RESULT.ERR_INVALID_HANDLE;
+            }
+            s.Length = Math.Max(0, length);
+            return RESULT.OK;
         }
 
         public RESULT isOneshot(out bool oneshot)
         {
-            oneshot = false;
+            getLength(out int length);
+            oneshot = length > 0;
             return State == null ? RESULT.ERR_INVALID_HANDLE : RESULT.OK;
         }
 

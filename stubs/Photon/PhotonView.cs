@@ -103,13 +103,16 @@ namespace Photon.Pun
 
         public bool IsOwnerActive => Owner == null || !Owner.IsInactive;
 
-        /// <summary>True unless a player other than the local one controls this view; there is none here.</summary>
+        /// <summary>Whether the local actor controls this view: its own views, and room (scene) views when it is the master or in no room.</summary>
         public bool IsMine
         {
             get
             {
-                Player controller = Controller;
-                return controller == null || controller.IsLocal;
+                if (controllerActorNr == 0)
+                {
+                    return !PhotonNetwork.InRoom || PhotonNetwork.IsMasterClient;
+                }
+                return controllerActorNr == PhotonNetwork.LocalPlayer.ActorNumber;
             }
         }
 
@@ -119,8 +122,7 @@ namespace Photon.Pun
         {
             get
             {
-                Player owner = Owner;
-                return owner == null ? (ownerActorNr == 0 || !PhotonNetwork.InRoom) : owner.IsLocal;
+                return ownerActorNr == 0 ? !PhotonNetwork.InRoom || PhotonNetwork.IsMasterClient : ownerActorNr == PhotonNetwork.LocalPlayer.ActorNumber;
             }
         }
 

@@ -1,6 +1,7 @@
-// Stand-in for Photon Realtime (Photon.Realtime): the client, moved through connect, lobby and room on this machine; no socket is opened.
+// Stand-in for Photon Realtime (Photon.Realtime): the client, moved through connect, lobby and room on this machine; no socket is opened; the lobby lists the rooms that a test or the example says the server holds (AddServerRoom).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using ExitGames.Client.Photon;
 
 namespace Photon.Realtime
@@ -242,6 +243,7 @@ namespace Photon.Realtime
         private readonly HashSet<byte> interestGroups = new HashSet<byte>();
         private bool allInterestGroups;
         private ClientState state = ClientState.PeerCreated;
+        private readonly List<RoomInfo> serverRooms = new List<RoomInfo>();
 
         public LoadBalancingClient(ConnectionProtocol protocol = ConnectionProtocol.Udp)
         {
@@ -564,9 +566,40 @@ namespace Photon.Realtime
                 CurrentLobby = target;
                 State = ClientState.JoinedLobby;
                 Fire<ILobbyCallbacks>(c => c.OnJoinedLobby());
-                Fire<ILobbyCallbacks>(c => c.OnRoomListUpdate(new List<RoomInfo>()));
+                Fire<ILobbyCallbacks>(c => c.OnRoomListUpdate(serverRooms.Where(r => r.IsVisible).ToList()));
             });
             return true;
+        }
+
+        /// <summary>
+        /// Not Photon's: a room that other players hold on the server, as a test or the example says. The lobby lists it when
+        /// visible: OnRoomListUpdate on joining the lobby, and at once to a client already in it. The same name updates the room.
+        /// </summary>
+        public RoomInfo AddServerRoom(string roomName, int playerCount, int maxPlayers, Hashtable customProperties = null, bool isOpen = true, bool isVisible = true)
+        {
+            serverRooms.RemoveAll(r => r.Name == roomName);
+            RoomInfo room = new RoomInfo(roomName, customProperties);
+            room.SetListing(playerCount, maxPlayers, isOpen, isVisible);
+            serverRooms.Add(room);
+            if (InLobby && isVisible)
+            {
+                Enqueue(() => Fire<ILobbyCallbacks>(c => c.OnRoomListUpdate(new List<RoomInfo> { room })));
+            }
+            return room;
+        }
+
+        /// <summary>Not Photon's: the server closes the room; a client in the lobby gets it with RemovedFromList set.</summary>
+        public void RemoveServerRoom(string roomName)
+        {
+            foreach (RoomInfo room in serverRooms.Where(r => r.Name == roomName).ToArray())
+            {
+                serverRooms.Remove(room);
+                room.RemovedFromList = true;
+                if (InLobby)
+                {
+                    Enqueue(() => Fire<ILobbyCallbacks>(c => c.OnRoomListUpdate(new List<RoomInfo> { room })));
+                }
+            }
         }
 
         public bool OpLeaveLobby()

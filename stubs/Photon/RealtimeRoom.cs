@@ -131,6 +131,15 @@ namespace Photon.Realtime
 
         public bool RemovedFromList;
 
+        /// <summary>The counts and flags a lobby listing shows (the stand-in server's rooms).</summary>
+        internal void SetListing(int playerCount, int maxPlayers, bool isOpen, bool isVisible)
+        {
+            PlayerCount = playerCount;
+            this.maxPlayers = maxPlayers;
+            this.isOpen = isOpen;
+            this.isVisible = isVisible;
+        }
+
         public Hashtable CustomProperties { get; protected set; }
 
         public string Name => name;

@@ -8,8 +8,8 @@ namespace UnityEngine
     /// <summary>
     /// The engine's frame loop and object registry. Call <see cref="RunFrame"/> or <see cref="RunFrames"/> to play;
     /// <see cref="Reset"/> forgets every object and restarts time. Frame order: pending Start, FixedUpdate (as many
-    /// steps as time allows), Update, coroutines, Invoke, callbacks posted to the synchronization context, LateUpdate,
-    /// WaitForEndOfFrame, pending Destroy, time advance.
+    /// steps as time allows, each followed by the physics step), Update, coroutines, Invoke, callbacks posted to the synchronization
+    /// context, LateUpdate, OnGUI, WaitForEndOfFrame, pending Destroy, time advance.
     /// </summary>
     public static class Engine
     {
@@ -133,6 +133,7 @@ namespace UnityEngine
             s_SynchronizationContext.Exec();
             CallOnAll("LateUpdate");
             LateUpdated?.Invoke();
+            GUIPass.Run(SortedBehaviours().Where(mb => mb.m_Started && !mb.m_Destroyed && mb.m_EnabledAndActive && mb.m_Enabled));
             Scheduler.RunPhase(Coroutine.WaitKind.EndOfFrame);
             ProcessDestroys();
             Time.EndFrame();

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine.Input, KeyCode): the legacy input manager. No device here: keys, buttons, axes and the mouse are what a test or the example sets.
+// Stand-in for the Unity engine (UnityEngine.Input, KeyCode): the legacy input manager. No device here: keys, buttons, axes, the mouse and clicks on IMGUI controls are what a test or the example sets.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -182,6 +182,8 @@ namespace UnityEngine
         private static readonly HashSet<KeyCode> s_Up = new HashSet<KeyCode>();
         private static readonly List<KeyValuePair<KeyCode, bool>> s_Pending = new List<KeyValuePair<KeyCode, bool>>();
         private static readonly Dictionary<string, float> s_Axes = new Dictionary<string, float>();
+        private static readonly List<string> s_PendingGUIClicks = new List<string>();
+        private static readonly List<string> s_GUIClicks = new List<string>();
 
         public static Vector3 mousePosition { get; set; }
         public static Vector2 mouseScrollDelta { get; set; }
@@ -202,6 +204,19 @@ namespace UnityEngine
         {
             SetKey(KeyCode.Mouse0 + button, pressed);
         }
+
+        /// <summary>Clicks the IMGUI control (GUI/GUILayout Button, Toggle, Toolbar entry) with that label in the next frame's GUI pass.</summary>
+        public static void ClickGUI(string label)
+        {
+            s_PendingGUIClicks.Add(label);
+        }
+
+        internal static bool HasGUIClicks => s_GUIClicks.Count > 0;
+
+        internal static bool TakeGUIClick(string label) => s_GUIClicks.Remove(label);
+
+        /// <summary>A click that no control took in its frame's GUI pass is lost.</summary>
+        internal static void EndGUIPass() => s_GUIClicks.Clear();
 
         /// <summary>Sets the value GetAxis and GetAxisRaw hand back.</summary>
         public static void SetAxis(string axisName, float value)
@@ -262,6 +277,9 @@ namespace UnityEngine
                 }
             }
             s_Pending.Clear();
+            s_GUIClicks.Clear();
+            s_GUIClicks.AddRange(s_PendingGUIClicks);
+            s_PendingGUIClicks.Clear();
         }
 
         internal static void Reset()
@@ -271,6 +289,8 @@ namespace UnityEngine
             s_Up.Clear();
             s_Pending.Clear();
             s_Axes.Clear();
+            s_PendingGUIClicks.Clear();
+            s_GUIClicks.Clear();
             mousePosition = Vector3.zero;
             mouseScrollDelta = Vector2.zero;
             inputString = string.Empty;

@@ -1,5 +1,7 @@
-// Stand-in for the Unity engine's immediate-mode GUI (UnityEngine.IMGUIModule): styles keep their settings; layout calls draw nothing, buttons answer not clicked and fields hand back the value given.
+// Stand-in for the Unity engine's immediate-mode GUI (UnityEngine.IMGUIModule): styles keep their settings; layout calls draw nothing;
+// the frame loop's GUI pass calls OnGUI, and a button or toggle answers a click that the legacy input (Input.ClickGUI) queued for its label.
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -32,6 +34,48 @@ namespace UnityEngine
         public bool isKey => type == EventType.KeyDown || type == EventType.KeyUp;
         public bool isMouse => type == EventType.MouseDown || type == EventType.MouseUp || type == EventType.MouseMove || type == EventType.MouseDrag;
         public void Use() => type = EventType.Used;
+    }
+
+    /// <summary>The engine's GUI pass after LateUpdate: OnGUI on each enabled behaviour, under a MouseUp event when clicks are queued, else Repaint.</summary>
+    internal static class GUIPass
+    {
+        internal static void Run(IEnumerable<MonoBehaviour> behaviours)
+        {
+            EventType type = Input.HasGUIClicks ? EventType.MouseUp : EventType.Repaint;
+            foreach (MonoBehaviour mb in behaviours)
+            {
+                if (Messages.FindNoArg(mb.GetType(), "OnGUI") != null)
+                {
+                    Event.current = new Event { type = type };
+                    Messages.Invoke(mb, "OnGUI");
+                }
+            }
+            Event.current = new Event { type = EventType.Layout };
+            Input.EndGUIPass();
+        }
+
+        /// <summary>Whether the enabled control with this label takes a queued click (once).</summary>
+        internal static bool Clicked(string label)
+        {
+            if (GUI.enabled && label != null && Input.TakeGUIClick(label))
+            {
+                GUI.changed = true;
+                return true;
+            }
+            return false;
+        }
+
+        internal static int Pick(int selected, string[] texts)
+        {
+            for (int i = 0; texts != null && i < texts.Length; i++)
+            {
+                if (Clicked(texts[i]))
+                {
+                    return i;
+                }
+            }
+            return selected;
+        }
     }
 
     public class GUIStyleState
@@ -158,7 +202,7 @@ namespace UnityEngine
         internal object Value { get; }
     }
 
-    /// <summary>Immediate-mode GUI: nothing is drawn; controls answer not clicked and return the values given.</summary>
+    /// <summary>Immediate-mode GUI: nothing is drawn; buttons and toggles answer the queued clicks for their labels, windows draw their contents, fields return the values given.</summary>
     public class GUI
     {
         private static GUISkin _skin;
@@ -178,17 +222,21 @@ namespace UnityEngine
         public static void Box(Rect position, string text) { }
         public static void Box(Rect position, string text, GUIStyle style) { }
         public static void Box(Rect position, GUIContent content) { }
-        public static bool Button(Rect position, string text) => false;
-        public static bool Button(Rect position, string text, GUIStyle style) => false;
-        public static bool Button(Rect position, GUIContent content) => false;
-        public static bool Toggle(Rect position, bool value, string text) => value;
+        public static bool Button(Rect position, string text) => GUIPass.Clicked(text);
+        public static bool Button(Rect position, string text, GUIStyle style) => GUIPass.Clicked(text);
+        public static bool Button(Rect position, GUIContent content) => GUIPass.Clicked(content?.text);
+        public static bool Toggle(Rect position, bool value, string text) => GUIPass.Clicked(text) ? !value : value;
         public static string TextField(Rect position, string text) => text;
         public static string TextField(Rect position, string text, GUIStyle style) => text;
         public static float HorizontalSlider(Rect position, float value, float leftValue, float rightValue) => value;
         public static void DrawTexture(Rect position, Texture image) { }
         public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode) { }
         public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode, bool alphaBlend) { }
-        public static Rect Window(int id, Rect clientRect, WindowFunction func, string text) => clientRect;
+        public static Rect Window(int id, Rect clientRect, WindowFunction func, string text)
+        {
+            func?.Invoke(id);
+            return clientRect;
+        }
         public static void DragWindow() { }
         public static void DragWindow(Rect position) { }
         public static void BeginGroup(Rect position) { }
@@ -201,7 +249,7 @@ namespace UnityEngine
         public delegate void WindowFunction(int id);
     }
 
-    /// <summary>Automatic layout on top of GUI: nothing is drawn.</summary>
+    /// <summary>Automatic layout on top of GUI: nothing is drawn; controls answer as GUI's do.</summary>
     public class GUILayout
     {
         public static GUILayoutOption Width(float width) => new GUILayoutOption("Width", width);
@@ -221,17 +269,17 @@ namespace UnityEngine
         public static void Box(string text, GUIStyle style, params GUILayoutOption[] options) { }
         public static void Box(GUIContent content, params GUILayoutOption[] options) { }
         public static void Box(Texture image, params GUILayoutOption[] options) { }
-        public static bool Button(string text, params GUILayoutOption[] options) => false;
-        public static bool Button(string text, GUIStyle style, params GUILayoutOption[] options) => false;
-        public static bool Button(GUIContent content, params GUILayoutOption[] options) => false;
-        public static bool Button(GUIContent content, GUIStyle style, params GUILayoutOption[] options) => false;
+        public static bool Button(string text, params GUILayoutOption[] options) => GUIPass.Clicked(text);
+        public static bool Button(string text, GUIStyle style, params GUILayoutOption[] options) => GUIPass.Clicked(text);
+        public static bool Button(GUIContent content, params GUILayoutOption[] options) => GUIPass.Clicked(content?.text);
+        public static bool Button(GUIContent content, GUIStyle style, params GUILayoutOption[] options) => GUIPass.Clicked(content?.text);
         public static bool Button(Texture image, params GUILayoutOption[] options) => false;
-        public static bool RepeatButton(string text, params GUILayoutOption[] options) => false;
-        public static bool Toggle(bool value, string text, params GUILayoutOption[] options) => value;
-        public static bool Toggle(bool value, string text, GUIStyle style, params GUILayoutOption[] options) => value;
-        public static bool Toggle(bool value, GUIContent content, params GUILayoutOption[] options) => value;
-        public static int Toolbar(int selected, string[] texts, params GUILayoutOption[] options) => selected;
-        public static int SelectionGrid(int selected, string[] texts, int xCount, params GUILayoutOption[] options) => selected;
+        public static bool RepeatButton(string text, params GUILayoutOption[] options) => GUIPass.Clicked(text);
+        public static bool Toggle(bool value, string text, params GUILayoutOption[] options) => GUIPass.Clicked(text) ? !value : value;
+        public static bool Toggle(bool value, string text, GUIStyle style, params GUILayoutOption[] options) => GUIPass.Clicked(text) ? !value : value;
+        public static bool Toggle(bool value, GUIContent content, params GUILayoutOption[] options) => GUIPass.Clicked(content?.text) ? !value : value;
+        public static int Toolbar(int selected, string[] texts, params GUILayoutOption[] options) => GUIPass.Pick(selected, texts);
+        public static int SelectionGrid(int selected, string[] texts, int xCount, params GUILayoutOption[] options) => GUIPass.Pick(selected, texts);
         public static string TextField(string text, params GUILayoutOption[] options) => text;
         public static string TextField(string text, int maxLength, params GUILayoutOption[] options) => text;
         public static string TextField(string text, GUIStyle style, params GUILayoutOption[] options) => text;
@@ -257,6 +305,6 @@ namespace UnityEngine
         public static Vector2 BeginScrollView(Vector2 scrollPosition, GUIStyle style, params GUILayoutOption[] options) => scrollPosition;
         public static Vector2 BeginScrollView(Vector2 scrollPosition, bool alwaysShowHorizontal, bool alwaysShowVertical, params GUILayoutOption[] options) => scrollPosition;
         public static void EndScrollView() { }
-        public static Rect Window(int id, Rect screenRect, GUI.WindowFunction func, string text, params GUILayoutOption[] options) => screenRect;
+        public static Rect Window(int id, Rect screenRect, GUI.WindowFunction func, string text, params GUILayoutOption[] options) => GUI.Window(id, screenRect, func, text);
     }
 }

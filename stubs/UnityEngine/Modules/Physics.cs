@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine's physics module (UnityEngine.PhysicsModule): plain bodies and colliders that keep their values; queries answer nothing hit.
+// Stand-in for the Unity engine's physics module (UnityEngine.PhysicsModule): bodies and colliders that keep their values; queries,
+// messages and the motion of bodies are PhysicsWorld's (stubs/UnityEngine/Physics), over the colliders' world bounds.
 using System;
 using System.Collections.Generic;
 
@@ -23,9 +24,16 @@ namespace UnityEngine
         public PhysicMaterialCombine bounceCombine { get; set; }
     }
 
-    /// <summary>A collider: keeps its flags; ClosestPoint answers the point itself (no shape is computed).</summary>
+    /// <summary>A collider: keeps its flags; its world bounds come from its shape and transform, and queries meet those bounds.</summary>
     public class Collider : Component
     {
+        internal override void EngineOnEnable() => PhysicsWorld.Add(this);
+        internal override void EngineOnDisable() => PhysicsWorld.Remove(this);
+        internal override void EngineOnDestroy() => PhysicsWorld.Remove(this);
+
+        /// <summary>The shape's box in the transform's space (a point for a collider of no known shape).</summary>
+        internal virtual Bounds LocalBox => new Bounds(Vector3.zero, Vector3.zero);
+
         private bool _enabled = true;
         public bool enabled { get => _enabled; set => _enabled = value; }
         public bool isTrigger { get; set; }
@@ -33,13 +41,13 @@ namespace UnityEngine
         public PhysicMaterial material { get; set; }
         public PhysicMaterial sharedMaterial { get; set; }
         public Rigidbody attachedRigidbody => transform == null ? null : transform.GetComponentInParent<Rigidbody>();
-        public Bounds bounds => new Bounds(transform != null ? transform.position : Vector3.zero, Vector3.zero);
-        public Vector3 ClosestPoint(Vector3 position) => position;
+        public virtual Bounds bounds => PhysicsWorld.ToWorld(transform, LocalBox.center, LocalBox.size);
+        public Vector3 ClosestPoint(Vector3 position) => bounds.ClosestPoint(position);
         public Vector3 ClosestPointOnBounds(Vector3 position) => bounds.ClosestPoint(position);
         public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
         {
             hitInfo = default;
-            return false;
+            return enabled && ray.direction.sqrMagnitude > 0f && PhysicsWorld.Cast(this, bounds, ray.origin, ray.direction, Vector3.zero, maxDistance, out hitInfo);
         }
     }
 
@@ -47,12 +55,23 @@ namespace UnityEngine
     {
         public Vector3 center { get; set; }
         public Vector3 size { get; set; } = Vector3.one;
+        internal override Bounds LocalBox => new Bounds(center, size);
     }
 
     public class SphereCollider : Collider
     {
         public Vector3 center { get; set; }
         public float radius { get; set; } = 0.5f;
+
+        public override Bounds bounds
+        {
+            get
+            {
+                Vector3 s = transform != null ? transform.lossyScale : Vector3.one;
+                float r = radius * Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z)));
+                return new Bounds(transform != null ? transform.TransformPoint(center) : center, Vector3.one * (2f * r));
+            }
+        }
     }
 
     public class CapsuleCollider : Collider
@@ -61,12 +80,21 @@ namespace UnityEngine
         public float radius { get; set; } = 0.5f;
         public float height { get; set; } = 2f;
         public int direction { get; set; } = 1;
+        internal override Bounds LocalBox => CapsuleBox(center, radius, height, direction);
+
+        internal static Bounds CapsuleBox(Vector3 center, float radius, float height, int direction)
+        {
+            Vector3 size = Vector3.one * (2f * radius);
+            size[direction] = Math.Max(height, 2f * radius);
+            return new Bounds(center, size);
+        }
     }
 
     public class MeshCollider : Collider
     {
         public Mesh sharedMesh { get; set; }
         public bool convex { get; set; }
+        internal override Bounds LocalBox => sharedMesh != null ? sharedMesh.bounds : base.LocalBox;
     }
 
     /// <summary>A character controller: Move/SimpleMove move the transform by the motion asked for (no collisions).</summary>
@@ -82,6 +110,7 @@ namespace UnityEngine
         public Vector3 velocity { get; private set; }
         public bool detectCollisions { get; set; } = true;
         public CollisionFlags collisionFlags { get; private set; }
+        internal override Bounds LocalBox => CapsuleCollider.CapsuleBox(center, radius, height, 1);
 
         public CollisionFlags Move(Vector3 motion)
         {
@@ -100,9 +129,49 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>A rigid body: keeps velocities and settings; forces change the velocity as the solver would for one step; no collisions.</summary>
+    /// <summary>A rigid body: forces change its velocities by mass and force mode; when not kinematic, each fixed step moves it by them (damped, constrained); no collision response.</summary>
     public class Rigidbody : Component
     {
+        internal override void EngineOnEnable() => PhysicsWorld.Add(this);
+        internal override void EngineOnDisable() => PhysicsWorld.Remove(this);
+        internal override void EngineOnDestroy() => PhysicsWorld.Remove(this);
+
+        /// <summary>One fixed step of motion: damping, constraints, then the move by the linear and angular velocity.</summary>
+        internal void Integrate(float dt)
+        {
+            if (_sleeping)
+            {
+                return;
+            }
+            Vector3 v = velocity * Math.Max(0f, 1f - drag * dt);
+            Vector3 w = angularVelocity * Math.Max(0f, 1f - angularDrag * dt);
+            if (w.magnitude > maxAngularVelocity)
+            {
+                w = w.normalized * maxAngularVelocity;
+            }
+            for (int i = 0; i < 3; i++)
+            {
+                if ((constraints & (RigidbodyConstraints)(2 << i)) != 0)
+                {
+                    v[i] = 0f;
+                }
+                if ((constraints & (RigidbodyConstraints)(16 << i)) != 0)
+                {
+                    w[i] = 0f;
+                }
+            }
+            velocity = v;
+            angularVelocity = w;
+            if (v.sqrMagnitude > 0f)
+            {
+                position += v * dt;
+            }
+            if (w.sqrMagnitude > 0f)
+            {
+                rotation = Quaternion.AngleAxis(w.magnitude * dt * Mathf.Rad2Deg, w.normalized) * rotation;
+            }
+        }
+
         private Vector3 _position;
         private Quaternion _rotation = Quaternion.identity;
         private bool _hasPose;
@@ -211,18 +280,39 @@ namespace UnityEngine
 
         public Vector3 GetPointVelocity(Vector3 worldPoint) => velocity + Vector3.Cross(angularVelocity, worldPoint - worldCenterOfMass);
         public Vector3 GetRelativePointVelocity(Vector3 relativePoint) => GetPointVelocity(transform != null ? transform.TransformPoint(relativePoint) : relativePoint);
-        public Vector3 ClosestPointOnBounds(Vector3 p) => p;
+        public Vector3 ClosestPointOnBounds(Vector3 p) => OwnBounds(out Bounds b) ? b.ClosestPoint(p) : p;
         public void ResetCenterOfMass() => centerOfMass = Vector3.zero;
         public void ResetInertiaTensor() => inertiaTensor = Vector3.one;
         public bool SweepTest(Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
         {
-            hitInfo = default;
-            return false;
+            RaycastHit[] hits = SweepTestAll(direction, maxDistance, q);
+            hitInfo = hits.Length > 0 ? hits[0] : default;
+            return hits.Length > 0;
         }
-        public RaycastHit[] SweepTestAll(Vector3 direction, float maxDistance = float.PositiveInfinity, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => new RaycastHit[0];
+
+        /// <summary>Sweeps the box around this body's colliders; its own colliders are not hit.</summary>
+        public RaycastHit[] SweepTestAll(Vector3 direction, float maxDistance = float.PositiveInfinity, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
+        {
+            return OwnBounds(out Bounds b) ? PhysicsWorld.CastAll(b.center, direction, b.extents, maxDistance, Physics.DefaultRaycastLayers, q, this).ToArray() : new RaycastHit[0];
+        }
+
+        private bool OwnBounds(out Bounds b)
+        {
+            b = default;
+            Collider[] own = transform != null ? GetComponentsInChildren<Collider>() : new Collider[0];
+            for (int i = 0; i < own.Length; i++)
+            {
+                if (i == 0)
+                {
+                    b = own[0].bounds;
+                }
+                b.Encapsulate(own[i].bounds);
+            }
+            return own.Length > 0;
+        }
     }
 
-    /// <summary>The result of a query; the stand-in's queries hit nothing, so these stay default.</summary>
+    /// <summary>The result of a query: the collider hit, where, its box face's normal and the distance along the ray.</summary>
     public struct RaycastHit
     {
         public Collider collider { get; set; }
@@ -318,27 +408,19 @@ namespace UnityEngine
         public Quaternion targetRotation { get; set; } = Quaternion.identity;
     }
 
-    /// <summary>A physics world; Simulate steps nothing (no solver).</summary>
+    /// <summary>The physics world: its queries are the default scene's; Simulate steps nothing (the frame loop's fixed step moves the bodies).</summary>
     public struct PhysicsScene : IEquatable<PhysicsScene>
     {
         internal int handle;
         public bool IsValid() => true;
         public bool IsEmpty() => true;
         public void Simulate(float step) { }
-        public bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = float.PositiveInfinity, int layerMask = Physics.DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => false;
-        public bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = Physics.DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
-        {
-            hitInfo = default;
-            return false;
-        }
-        public int Raycast(Vector3 origin, Vector3 direction, RaycastHit[] results, float maxDistance = float.PositiveInfinity, int layerMask = Physics.DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => 0;
-        public bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = Physics.DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
-        {
-            hitInfo = default;
-            return false;
-        }
-        public int OverlapSphere(Vector3 position, float radius, Collider[] results, int layerMask, QueryTriggerInteraction q) => 0;
-        public int OverlapBox(Vector3 center, Vector3 halfExtents, Collider[] results, Quaternion orientation, int layerMask = Physics.DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => 0;
+        public bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = float.PositiveInfinity, int layerMask = Physics.DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => Physics.Raycast(origin, direction, maxDistance, layerMask, q);
+        public bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = Physics.DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => Physics.Raycast(origin, direction, out hitInfo, maxDistance, layerMask, q);
+        public int Raycast(Vector3 origin, Vector3 direction, RaycastHit[] results, float maxDistance = float.PositiveInfinity, int layerMask = Physics.DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => Physics.RaycastNonAlloc(origin, direction, results, maxDistance, layerMask, q);
+        public bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = Physics.DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => Physics.SphereCast(origin, radius, direction, out hitInfo, maxDistance, layerMask, q);
+        public int OverlapSphere(Vector3 position, float radius, Collider[] results, int layerMask, QueryTriggerInteraction q) => Physics.OverlapSphereNonAlloc(position, radius, results, layerMask, q);
+        public int OverlapBox(Vector3 center, Vector3 halfExtents, Collider[] results, Quaternion orientation, int layerMask = Physics.DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => Physics.OverlapBoxNonAlloc(center, halfExtents, results, orientation, layerMask, q);
         public bool Equals(PhysicsScene other) => handle == other.handle;
         public override bool Equals(object obj) => obj is PhysicsScene s && Equals(s);
         public override int GetHashCode() => handle;
@@ -346,7 +428,7 @@ namespace UnityEngine
         public static bool operator !=(PhysicsScene a, PhysicsScene b) => a.handle != b.handle;
     }
 
-    /// <summary>Physics queries and settings: queries answer nothing hit, overlaps answer empty; ignore lists and settings are kept.</summary>
+    /// <summary>Physics queries and settings: casts and overlaps meet the colliders' world bounds (nearest first; capsules and turned boxes as the boxes around them); ignore lists and settings are kept.</summary>
     public static class Physics
     {
         public const int IgnoreRaycastLayer = 4;
@@ -372,68 +454,40 @@ namespace UnityEngine
         public static void Simulate(float step) { }
         public static void SyncTransforms() { }
 
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = Inf, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => false;
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Inf, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
-        {
-            hitInfo = default;
-            return false;
-        }
-        public static bool Raycast(Ray ray, float maxDistance = Inf, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => false;
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Inf, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
-        {
-            hitInfo = default;
-            return false;
-        }
-        public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance = Inf, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => new RaycastHit[0];
-        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = Inf, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => new RaycastHit[0];
-        public static int RaycastNonAlloc(Vector3 origin, Vector3 direction, RaycastHit[] results, float maxDistance = Inf, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => 0;
-        public static int RaycastNonAlloc(Ray ray, RaycastHit[] results, float maxDistance = Inf, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => 0;
-        public static bool Linecast(Vector3 start, Vector3 end, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => false;
-        public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
-        {
-            hitInfo = default;
-            return false;
-        }
-        public static bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Inf, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
-        {
-            hitInfo = default;
-            return false;
-        }
-        public static bool SphereCast(Ray ray, float radius, float maxDistance = Inf, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => false;
-        public static bool SphereCast(Ray ray, float radius, out RaycastHit hitInfo, float maxDistance = Inf, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
-        {
-            hitInfo = default;
-            return false;
-        }
-        public static RaycastHit[] SphereCastAll(Vector3 origin, float radius, Vector3 direction, float maxDistance = Inf, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => new RaycastHit[0];
-        public static RaycastHit[] SphereCastAll(Ray ray, float radius, float maxDistance = Inf, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => new RaycastHit[0];
-        public static int SphereCastNonAlloc(Vector3 origin, float radius, Vector3 direction, RaycastHit[] results, float maxDistance = Inf, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => 0;
-        public static int SphereCastNonAlloc(Ray ray, float radius, RaycastHit[] results, float maxDistance = Inf, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => 0;
-        public static bool CapsuleCast(Vector3 point1, Vector3 point2, float radius, Vector3 direction, float maxDistance = Inf, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => false;
-        public static bool CapsuleCast(Vector3 point1, Vector3 point2, float radius, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Inf, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
-        {
-            hitInfo = default;
-            return false;
-        }
-        public static RaycastHit[] CapsuleCastAll(Vector3 point1, Vector3 point2, float radius, Vector3 direction, float maxDistance = Inf, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => new RaycastHit[0];
-        public static int CapsuleCastNonAlloc(Vector3 point1, Vector3 point2, float radius, Vector3 direction, RaycastHit[] results, float maxDistance = Inf, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => 0;
-        public static bool BoxCast(Vector3 center, Vector3 halfExtents, Vector3 direction, out RaycastHit hitInfo, Quaternion orientation = default, float maxDistance = Inf, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
-        {
-            hitInfo = default;
-            return false;
-        }
-        public static RaycastHit[] BoxCastAll(Vector3 center, Vector3 halfExtents, Vector3 direction, Quaternion orientation = default, float maxDistance = Inf, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => new RaycastHit[0];
-        public static int BoxCastNonAlloc(Vector3 center, Vector3 halfExtents, Vector3 direction, RaycastHit[] results, Quaternion orientation = default, float maxDistance = Inf, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => 0;
+        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = Inf, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => PhysicsWorld.CastFirst(origin, direction, Vector3.zero, maxDistance, layerMask, q, out _);
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Inf, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => PhysicsWorld.CastFirst(origin, direction, Vector3.zero, maxDistance, layerMask, q, out hitInfo);
+        public static bool Raycast(Ray ray, float maxDistance = Inf, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => Raycast(ray.origin, ray.direction, maxDistance, layerMask, q);
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Inf, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => Raycast(ray.origin, ray.direction, out hitInfo, maxDistance, layerMask, q);
+        public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance = Inf, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => PhysicsWorld.CastAll(origin, direction, Vector3.zero, maxDistance, layerMask, q).ToArray();
+        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = Inf, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => RaycastAll(ray.origin, ray.direction, maxDistance, layerMask, q);
+        public static int RaycastNonAlloc(Vector3 origin, Vector3 direction, RaycastHit[] results, float maxDistance = Inf, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => PhysicsWorld.Fill(PhysicsWorld.CastAll(origin, direction, Vector3.zero, maxDistance, layerMask, q), results);
+        public static int RaycastNonAlloc(Ray ray, RaycastHit[] results, float maxDistance = Inf, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => RaycastNonAlloc(ray.origin, ray.direction, results, maxDistance, layerMask, q);
+        public static bool Linecast(Vector3 start, Vector3 end, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => Linecast(start, end, out _, layerMask, q);
+        public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => Raycast(start, end - start, out hitInfo, (end - start).magnitude, layerMask, q);
+        public static bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Inf, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => PhysicsWorld.CastFirst(origin, direction, Vector3.one * radius, maxDistance, layerMask, q, out hitInfo);
+        public static bool SphereCast(Ray ray, float radius, float maxDistance = Inf, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => SphereCast(ray.origin, radius, ray.direction, out _, maxDistance, layerMask, q);
+        public static bool SphereCast(Ray ray, float radius, out RaycastHit hitInfo, float maxDistance = Inf, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => SphereCast(ray.origin, radius, ray.direction, out hitInfo, maxDistance, layerMask, q);
+        public static RaycastHit[] SphereCastAll(Vector3 origin, float radius, Vector3 direction, float maxDistance = Inf, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => PhysicsWorld.CastAll(origin, direction, Vector3.one * radius, maxDistance, layerMask, q).ToArray();
+        public static RaycastHit[] SphereCastAll(Ray ray, float radius, float maxDistance = Inf, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => SphereCastAll(ray.origin, radius, ray.direction, maxDistance, layerMask, q);
+        public static int SphereCastNonAlloc(Vector3 origin, float radius, Vector3 direction, RaycastHit[] results, float maxDistance = Inf, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => PhysicsWorld.Fill(PhysicsWorld.CastAll(origin, direction, Vector3.one * radius, maxDistance, layerMask, q), results);
+        public static int SphereCastNonAlloc(Ray ray, float radius, RaycastHit[] results, float maxDistance = Inf, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => SphereCastNonAlloc(ray.origin, radius, ray.direction, results, maxDistance, layerMask, q);
+        public static bool CapsuleCast(Vector3 point1, Vector3 point2, float radius, Vector3 direction, float maxDistance = Inf, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => CapsuleCast(point1, point2, radius, direction, out _, maxDistance, layerMask, q);
+        public static bool CapsuleCast(Vector3 point1, Vector3 point2, float radius, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Inf, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => PhysicsWorld.CastFirst((point1 + point2) * 0.5f, direction, PhysicsWorld.Capsule(point1, point2, radius), maxDistance, layerMask, q, out hitInfo);
+        public static RaycastHit[] CapsuleCastAll(Vector3 point1, Vector3 point2, float radius, Vector3 direction, float maxDistance = Inf, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => PhysicsWorld.CastAll((point1 + point2) * 0.5f, direction, PhysicsWorld.Capsule(point1, point2, radius), maxDistance, layerMask, q).ToArray();
+        public static int CapsuleCastNonAlloc(Vector3 point1, Vector3 point2, float radius, Vector3 direction, RaycastHit[] results, float maxDistance = Inf, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => PhysicsWorld.Fill(PhysicsWorld.CastAll((point1 + point2) * 0.5f, direction, PhysicsWorld.Capsule(point1, point2, radius), maxDistance, layerMask, q), results);
+        public static bool BoxCast(Vector3 center, Vector3 halfExtents, Vector3 direction, out RaycastHit hitInfo, Quaternion orientation = default, float maxDistance = Inf, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => PhysicsWorld.CastFirst(center, direction, PhysicsWorld.Turned(halfExtents, orientation), maxDistance, layerMask, q, out hitInfo);
+        public static RaycastHit[] BoxCastAll(Vector3 center, Vector3 halfExtents, Vector3 direction, Quaternion orientation = default, float maxDistance = Inf, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => PhysicsWorld.CastAll(center, direction, PhysicsWorld.Turned(halfExtents, orientation), maxDistance, layerMask, q).ToArray();
+        public static int BoxCastNonAlloc(Vector3 center, Vector3 halfExtents, Vector3 direction, RaycastHit[] results, Quaternion orientation = default, float maxDistance = Inf, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => PhysicsWorld.Fill(PhysicsWorld.CastAll(center, direction, PhysicsWorld.Turned(halfExtents, orientation), maxDistance, layerMask, q), results);
 
-        public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = AllLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => new Collider[0];
-        public static int OverlapSphereNonAlloc(Vector3 position, float radius, Collider[] results, int layerMask = AllLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => 0;
-        public static Collider[] OverlapBox(Vector3 center, Vector3 halfExtents, Quaternion orientation = default, int layerMask = AllLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => new Collider[0];
-        public static int OverlapBoxNonAlloc(Vector3 center, Vector3 halfExtents, Collider[] results, Quaternion orientation = default, int mask = AllLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => 0;
-        public static Collider[] OverlapCapsule(Vector3 point0, Vector3 point1, float radius, int layerMask = AllLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => new Collider[0];
-        public static int OverlapCapsuleNonAlloc(Vector3 point0, Vector3 point1, float radius, Collider[] results, int layerMask = AllLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => 0;
-        public static bool CheckSphere(Vector3 position, float radius, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => false;
-        public static bool CheckBox(Vector3 center, Vector3 halfExtents, Quaternion orientation = default, int layermask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => false;
-        public static bool CheckCapsule(Vector3 start, Vector3 end, float radius, int layermask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => false;
+        public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = AllLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => PhysicsWorld.OverlapSphere(position, radius, layerMask, q).ToArray();
+        public static int OverlapSphereNonAlloc(Vector3 position, float radius, Collider[] results, int layerMask = AllLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => PhysicsWorld.Fill(PhysicsWorld.OverlapSphere(position, radius, layerMask, q), results);
+        public static Collider[] OverlapBox(Vector3 center, Vector3 halfExtents, Quaternion orientation = default, int layerMask = AllLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => PhysicsWorld.OverlapBox(center, PhysicsWorld.Turned(halfExtents, orientation), layerMask, q).ToArray();
+        public static int OverlapBoxNonAlloc(Vector3 center, Vector3 halfExtents, Collider[] results, Quaternion orientation = default, int mask = AllLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => PhysicsWorld.Fill(PhysicsWorld.OverlapBox(center, PhysicsWorld.Turned(halfExtents, orientation), mask, q), results);
+        public static Collider[] OverlapCapsule(Vector3 point0, Vector3 point1, float radius, int layerMask = AllLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => PhysicsWorld.OverlapBox((point0 + point1) * 0.5f, PhysicsWorld.Capsule(point0, point1, radius), layerMask, q).ToArray();
+        public static int OverlapCapsuleNonAlloc(Vector3 point0, Vector3 point1, float radius, Collider[] results, int layerMask = AllLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => PhysicsWorld.Fill(PhysicsWorld.OverlapBox((point0 + point1) * 0.5f, PhysicsWorld.Capsule(point0, point1, radius), layerMask, q), results);
+        public static bool CheckSphere(Vector3 position, float radius, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => PhysicsWorld.OverlapSphere(position, radius, layerMask, q).Count > 0;
+        public static bool CheckBox(Vector3 center, Vector3 halfExtents, Quaternion orientation = default, int layermask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => PhysicsWorld.OverlapBox(center, PhysicsWorld.Turned(halfExtents, orientation), layermask, q).Count > 0;
+        public static bool CheckCapsule(Vector3 start, Vector3 end, float radius, int layermask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) => PhysicsWorld.OverlapBox((start + end) * 0.5f, PhysicsWorld.Capsule(start, end, radius), layermask, q).Count > 0;
 
         public static Vector3 ClosestPoint(Vector3 point, Collider collider, Vector3 position, Quaternion rotation) => point;
         public static bool ComputePenetration(Collider colliderA, Vector3 positionA, Quaternion rotationA, Collider colliderB, Vector3 positionB, Quaternion rotationB, out Vector3 direction, out float distance)
