@@ -25,14 +25,10 @@ public class SharedHelpersTests
 
         var bootObject = new GameObject("Boot");
         var document = bootObject.AddComponent<UIDocument>();
-        var queuePanel = new VisualElement { name = "QueuePanel" };
-        foreach (var label in new[] { "Status", "Tally", "Dots" })
-            queuePanel.Add(new Label { name = label });
-        document.rootVisualElement.Add(queuePanel);
-        document.rootVisualElement.Add(new VisualElement { name = "OfflinePanel" });
-        document.rootVisualElement.Add(new VisualElement { name = "BannedPanel" });
+        document.visualTreeAsset = VisualTreeAsset.Load("src/BootSequenceController.uxml");
         var boot = bootObject.AddComponent<BootSequenceController>();
         Engine.RunFrames(5);
+        var queuePanel = document.rootVisualElement.Q("QueuePanel");
 
         bootstrap.SetAuthenticated(true);
         Assert.True(queuePanel.ClassListContains(BootSequenceController.HIDDEN));

@@ -1,4 +1,4 @@
-// Stand-in for the engine's UI (UnityEngine.UIElements): panels, UIDocument, VisualTreeAsset (clones an empty tree: there are no .uxml files), PanelSettings and style sheets.
+// Stand-in for the engine's UI (UnityEngine.UIElements): panels, UIDocument, VisualTreeAsset (the tree of a .uxml file of the project, read by UxmlDocument), PanelSettings and style sheets.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -130,9 +130,29 @@ namespace UnityEngine.UIElements
         internal void RaiseVisualTreeAssetChanged(VisualTreeAsset asset) => visualTreeAssetChanged?.Invoke(this, asset);
     }
 
-    /// <summary>A UXML tree. There are no .uxml files here: a clone is an empty TemplateContainer.</summary>
+    /// <summary>A UXML tree: the elements of a .uxml file, built anew at each clone. One made by CreateInstance is empty.</summary>
     public class VisualTreeAsset : ScriptableObject
     {
+        private UxmlDocument _document;
+
+        /// <summary>
+        /// The engine's import of a .uxml asset, where a scene or prefab sets a VisualTreeAsset field: the file at
+        /// <paramref name="path"/>, absolute or relative to the working folder or a folder above it (e.g. "src/UI/X.uxml").
+        /// </summary>
+        public static VisualTreeAsset Load(string path)
+        {
+            var full = UxmlDocument.Find(path) ?? throw new System.IO.FileNotFoundException("No .uxml file at " + path, path);
+            return LoadFile(full);
+        }
+
+        internal static VisualTreeAsset LoadFile(string fullPath)
+        {
+            var asset = CreateInstance<VisualTreeAsset>();
+            asset.name = System.IO.Path.GetFileNameWithoutExtension(fullPath);
+            asset._document = UxmlDocument.Read(fullPath);
+            return asset;
+        }
+
         public object userData { get; set; }
         public IEnumerable<StyleSheet> stylesheets => Enumerable.Empty<StyleSheet>();
         public int contentHash { get; set; }
@@ -161,7 +181,7 @@ namespace UnityEngine.UIElements
         {
             if (target == null) throw new ArgumentNullException(nameof(target));
             firstElementIndex = target.childCount;
-            elementAddedCount = 0;
+            elementAddedCount = _document?.CloneInto(target, this) ?? 0;
         }
     }
 
