@@ -39,8 +39,12 @@ public class JobsWave15HudTests
         try
         {
             var go = new GameObject("TextChat");
-            go.AddComponent<UIDocument>();
+            go.SetActive(false);
             var chat = go.AddComponent<TextChat>();
+            chat.Doc = go.AddComponent<UIDocument>();
+            chat.Doc.visualTreeAsset = VisualTreeAsset.Load("src/Gameplay/Chat/TextChat.uxml");
+            chat.LogPrefab = VisualTreeAsset.Load("src/UI/Chat/ChatLog.uxml");
+            go.SetActive(true);
 
             chat.OpenChat(default);
             Engine.RunFrames(1);

@@ -57,6 +57,7 @@ namespace Gameplay.Chat {
             _chatUI = new TextChatVE();
             _chatUI.SetDocument(Doc);
             _logs = new List<Log>();
+            _chatUI.Setup(LogPrefab, _logs);
             _listener = AutoUnsubscribeCollection.Create(gameObject);
             Hide();
             _chatAspectDriver = new AspectRatioVE();

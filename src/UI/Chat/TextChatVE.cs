@@ -68,6 +68,7 @@ namespace UI.Chat
 				_ => new StyleColor(new Color32(187, 51, 182, 0)), 
 			};
 			logElement.Q("logcontainer").dataSource = l;
+			logElement.Q<ChatLogVE>("logcontainer").Init(l);
 			logView.Add(logElement);
 			// A new handler is added for every log and is never removed. Handlers accumulate over
 			// a session.
@@ -141,7 +142,7 @@ namespace UI.Chat
 		public const string ALTERNATIVE_BACKGROUND = "text-chat--alternative";
 
 		/// <summary>
-		/// Puts the chat under the document's root, once.
+		/// Puts the chat under the document's root, once, and takes its log view and text entry from the document's layout.
 		/// </summary>
 		public void SetDocument(UIDocument document)
 		{
@@ -149,6 +150,9 @@ namespace UI.Chat
 				return;
 
 			document.rootVisualElement.Add(this);
+			logView = document.rootVisualElement.Q<ScrollView>("log-view");
+			logViewContent = logView.contentContainer;
+			inputContainer = document.rootVisualElement.Q("input-container");
 		}
 
 		public void SetTextingEnabled(bool enabled)

@@ -72,11 +72,13 @@ namespace UnityEngine.UIElements
             contentViewport = new VisualElement { name = "unity-content-viewport" };
             _content = new VisualElement { name = "unity-content-container" };
             contentViewport.Add(_content);
-            hierarchy.Add(contentViewport);
+            var contentAndVerticalScroll = new VisualElement { name = "unity-content-and-vertical-scroll-container" };
+            contentAndVerticalScroll.Add(contentViewport);
+            hierarchy.Add(contentAndVerticalScroll);
             horizontalScroller = new Scroller(0f, float.MaxValue, v => SetOffset(new Vector2(v, _offset.y)), SliderDirection.Horizontal) { name = "unity-horizontal-scroller" };
             verticalScroller = new Scroller(0f, float.MaxValue, v => SetOffset(new Vector2(_offset.x, v)), SliderDirection.Vertical) { name = "unity-vertical-scroller" };
+            contentAndVerticalScroll.Add(verticalScroller);
             hierarchy.Add(horizontalScroller);
-            hierarchy.Add(verticalScroller);
             horizontalScroller.visible = false;
             verticalScroller.visible = false;
         }
