@@ -49,11 +49,6 @@ namespace UI.Settings
 
             GraphicsSettings.SetUICanvasMode();
 
-            // OnEnter is called here before _doc is assigned a few lines below, so it relies on
-            // _doc already being set.
-            OnEnterUI();
-            OnEnter();
-
             if (TooltipsList != null)
             {
                 TooltipsList.Refresh();
@@ -83,6 +78,9 @@ namespace UI.Settings
                 Destroy(this);
                 return;
             }
+
+            OnEnterUI();
+            OnEnter();
 
             // Applying once at startup saves the current values and stores a fresh clone as the
             // baseline for change checks.
