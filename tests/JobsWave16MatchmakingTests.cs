@@ -21,20 +21,7 @@ public class JobsWave16MatchmakingTests
     public void PickingTheSelectedListedRoomRaisesTheJoinRequestForIt()
     {
         Engine.Reset();
-        var root = new VisualElement();
-        foreach (var label in new[] { "matchmaking-region-icon", "matchmaking-list__rooms", "matchmaking__available-rooms" })
-        {
-            root.Add(new Label { name = label });
-        }
-        foreach (var toggle in new[] { "only-rooms-in-hub", "hide-rank-toggle", "PC-only" })
-        {
-            root.Add(new Toggle { name = toggle });
-        }
-        foreach (var sort in new[] { "region", "name", "privacy", "status", "players", "rank", "ship-type", "system" })
-        {
-            root.Add(new SortButtonVE { name = sort + "-button" });
-        }
-        root.Add(new ButtonVE { name = "list-ui__quick-join" });
+        var root = VisualTreeAsset.Load("src/UI/Matchmaking/MatchMakingJoinPanel.uxml").CloneTree();
         var panel = new MatchMakingJoinPanel(root) { entryPrefab = ScriptableObject.CreateInstance<VisualTreeAsset>() };
         panel.Init();
 
