@@ -28,7 +28,7 @@ public abstract partial class ChangeResponsive<T>
             if (!delayActions && hasDelayedChange)
             {
                 hasDelayedChange = false;
-                OnChange?.Invoke(currentValue);
+                NotifyChange(currentValue);
             }
         }
     }
@@ -41,43 +41,29 @@ public abstract partial class ChangeResponsive<T>
     /// takes it without asking the conditions. A condition that asks for the same change again
     /// while it is being checked does not start it a second time.
     /// </summary>
-    public void Set(T newValue, bool skipValidation = false)
+    public void Set(T newValue, bool skipValidation = false) => RequestChange(newValue, skipValidation);
+
+    /// <summary>
+    /// Hands the new value to the reactions, or keeps it for later while DelayActions is set.
+    /// A reaction that sets another value stops the rest hearing this one: they have heard the
+    /// newer value already.
+    /// </summary>
+    private void NotifyChange(T value)
     {
-        T oldValue = currentValue;
-        if (!skipValidation && ChangeValidators != null)
+        if (delayActions)
         {
-            if (isValidating && Equals(pendingValue, newValue))
-                return;
-            bool wasValidating = isValidating;
-            T wasPending = pendingValue;
-            isValidating = true;
-            pendingValue = newValue;
-            try
-            {
-                foreach (var validator in ChangeValidators)
-                {
-                    if (!validator(oldValue, newValue))
-                    {
-                        OnChangeDeclined?.Invoke();
-                        return;
-                    }
-                }
-            }
-            finally
-            {
-                isValidating = wasValidating;
-                pendingValue = wasPending;
-            }
+            hasDelayedChange = true;
+            return;
         }
 
-        currentValue = ChangeApplier != null ? ChangeApplier(oldValue, newValue) : newValue;
-        if (Equals(oldValue, currentValue))
+        if (OnChange == null)
             return;
-
-        if (delayActions)
-            hasDelayedChange = true;
-        else
-            OnChange?.Invoke(currentValue);
+        foreach (Action<T> reaction in OnChange.GetInvocationList())
+        {
+            if (!Equals(currentValue, value))
+                return;
+            reaction(value);
+        }
     }
 
     /// <summary>

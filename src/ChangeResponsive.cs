@@ -24,9 +24,9 @@ public abstract partial class ChangeResponsive<T> : ChangeResponsiveBase where T
 
 	public T Value {
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		get { return default; }
+		get { return currentValue; }
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		set { }
+		set { RequestChange(value); }
 	}
 
 	/// <summary>
@@ -35,15 +35,59 @@ public abstract partial class ChangeResponsive<T> : ChangeResponsiveBase where T
 	public abstract Func<T, T, bool> ForceChangeValidator { get; }
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
-	public bool IsChangeValidated(T newValue) { return default; }
+	public bool IsChangeValidated(T newValue) {
+		if (ChangeValidators == null)
+			return true;
+		T oldValue = currentValue;
+		foreach (var validator in ChangeValidators.ToArray()) {
+			if (!validator(oldValue, newValue))
+				return false;
+		}
+		return true;
+	}
+	/// <summary>
+	/// Takes the value without asking the change validators; only the type's own
+	/// ForceChangeValidator may refuse it.
+	/// </summary>
 	[MethodImpl(MethodImplOptions.NoInlining)]
-	public void ForceChange(T newValue) { }
+	public void ForceChange(T newValue) {
+		if (!ForceChangeValidator(currentValue, newValue))
+			return;
+		currentValue = newValue;
+		NotifyChange(currentValue);
+	}
 	/// <summary>
 	/// Validation is skipped only when asked. The callbacks are optional and may be null.
 	/// </summary>
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public void RequestChange(T newValue, bool skipValidation = false, Action onSuccess = null,
-		Action onFail = null) { }
+		Action onFail = null) {
+		if (!skipValidation && ChangeValidators != null) {
+			if (isValidating && Equals(pendingValue, newValue))
+				return;
+			bool wasValidating = isValidating;
+			T wasPending = pendingValue;
+			isValidating = true;
+			pendingValue = newValue;
+			try {
+				if (!IsChangeValidated(newValue)) {
+					OnChangeDeclined?.Invoke();
+					onFail?.Invoke();
+					return;
+				}
+			}
+			finally {
+				isValidating = wasValidating;
+				pendingValue = wasPending;
+			}
+		}
+
+		T oldValue = currentValue;
+		currentValue = ChangeApplier != null ? ChangeApplier(oldValue, newValue) : newValue;
+		if (!Equals(oldValue, currentValue))
+			NotifyChange(currentValue);
+		onSuccess?.Invoke();
+	}
 	/// <summary>
 	/// These are declared abstract override, so every concrete subclass has to provide its own byte
 	/// form.

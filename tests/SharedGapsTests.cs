@@ -1,0 +1,88 @@
+using Gameplay.SpacePlatforms;
+using Photon.Pun;
+using SYSALIN.Client.Ship.Interactions;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Gaps that many jobs share (issue 28, points 1, 2, 3 and 6): the state values behind doors and
+/// switches, socket inserts on the host, the player's profile collections, and first-commit code
+/// whose meaning had changed.
+/// </summary>
+[Collection("Engine")]
+public class SharedGapsTests
+{
+    /// <summary>
+    /// A platform door as a scene holds it: its view, its animator, no power drain.
+    /// </summary>
+    static SpacePlatformPoweredDoor MakeDoor()
+    {
+        var go = new GameObject("Door");
+        go.SetActive(false);
+        go.AddComponent<PhotonView>();
+        var door = go.AddComponent<SpacePlatformPoweredDoor>();
+        door.ignorePowerSystem = true;
+        door.IsOpen = new ChangeResponsiveBool();
+        door.DoorAnimator = go.AddComponent<Animator>();
+        go.SetActive(true);
+        return door;
+    }
+
+    static SwitchClicker MakeSwitch(MonoBehaviour owner, string member)
+    {
+        var clicker = new GameObject("Switch").AddComponent<SwitchClicker>();
+        clicker.ControlledValue = new MemberReference<ChangeResponsiveBool> { Component = owner, Member = member };
+        return clicker;
+    }
+
+    [Fact]
+    public void ASwitchOpensAndClosesItsDoorUnlessTheLockIsOn()
+    {
+        Engine.Reset();
+        var door = MakeDoor();
+        var doorSwitch = MakeSwitch(door, nameof(SpacePlatformPoweredDoor.IsOpen));
+        var lockHolder = new GameObject("Lock").AddComponent<SwitchClicker>();
+        lockHolder.stateIndicator = new ChangeResponsiveBool();
+        doorSwitch.ChangeBlocker = new MemberReference<ChangeResponsiveBool> { Component = lockHolder, Member = nameof(SwitchClicker.stateIndicator) };
+        Engine.RunFrame();
+
+        doorSwitch.StartClick();
+        Assert.True(door.IsOpen.Value);
+        Assert.True(door.DoorAnimator.GetBool("isOpen"));
+        Assert.True(doorSwitch.OnState);
+
+        doorSwitch.StartClick();
+        Assert.False(door.IsOpen.Value);
+        Assert.False(door.DoorAnimator.GetBool("isOpen"));
+
+        lockHolder.stateIndicator.Value = true;
+        doorSwitch.StartClick();
+        Assert.False(door.IsOpen.Value);
+        Assert.False(door.DoorAnimator.GetBool("isOpen"));
+    }
+
+    [Fact]
+    public void AChangeItsConditionsRefuseIsDeclinedAndANestedChangeIsTheLastTheReactionsHear()
+    {
+        Engine.Reset();
+        var door = MakeDoor();
+        int declined = 0;
+        door.IsOpen.OnChangeDeclined += () => declined++;
+        door.IsOpen.AddValidator((oldVal, newVal) => newVal != oldVal);
+        door.enabled = false;
+        // A lock that shuts the door again the moment it opens, heard before the door's own reaction.
+        door.IsOpen.OnChange += open =>
+        {
+            if (open)
+                door.IsOpen.Value = false;
+        };
+        door.enabled = true;
+
+        door.IsOpen.Value = true;
+        Assert.False(door.IsOpen.Value);
+        Assert.False(door.DoorAnimator.GetBool("isOpen"));
+
+        door.IsOpen.Value = false;
+        Assert.Equal(1, declined);
+    }
+}
