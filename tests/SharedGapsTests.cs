@@ -1,5 +1,9 @@
+using Gameplay.Carryables;
+using Gameplay.Power;
 using Gameplay.SpacePlatforms;
+using Gameplay.Utilities;
 using Photon.Pun;
+using SYSALIN.Objects;
 using SYSALIN.Client.Ship.Interactions;
 using UnityEngine;
 using Xunit;
@@ -84,5 +88,52 @@ public class SharedGapsTests
 
         door.IsOpen.Value = false;
         Assert.Equal(1, declined);
+    }
+
+    static CarryableObject MakeBattery(int power)
+    {
+        var go = new GameObject("Battery");
+        go.SetActive(false);
+        go.AddComponent<PhotonView>();
+        var battery = go.AddComponent<CarryableObject>();
+        var provider = go.AddComponent<PowerProvider>();
+        provider.PowerProvided = new ModifiableInt(power);
+        provider.powerProvidedExternallyBlocked = true;
+        go.SetActive(true);
+        return battery;
+    }
+
+    // The host inserts at once: the socket hears the battery come in and takes its power; a
+    // full socket refuses the next one.
+    [Fact]
+    public void ABatteryInsertedOnTheHostFeedsItsSocketAndAFullSocketRefusesTheNext()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var go = new GameObject("BatterySocket");
+        go.SetActive(false);
+        go.AddComponent<PhotonView>();
+        var socket = go.AddComponent<PowerProvidingSocket>();
+        socket._carrier = go.AddComponent<Carrier>();
+        socket.PowerProvided = new IntModifier();
+        go.SetActive(true);
+        Engine.RunFrame();
+        var battery = MakeBattery(5);
+        var inserted = new System.Collections.Generic.List<CarryableObject>();
+        socket.onCarryableInserted.actionEvent += (s, player, carryable) => inserted.Add(carryable);
+
+        bool done = false;
+        socket.TryInsertCarryable(battery).Done(() => done = true);
+        Assert.True(done);
+        Assert.Same(battery, socket.Payload);
+        Assert.Same(battery.GetComponent<PowerProvider>(), socket.ConnectedProvider);
+        Assert.Equal(5, socket.PowerProvided.Amount);
+        Assert.Equal(new[] { battery }, inserted);
+
+        bool refused = false;
+        socket.TryInsertCarryable(MakeBattery(7)).Catch(e => refused = true);
+        Assert.True(refused);
+        Assert.Same(battery, socket.Payload);
+        Assert.Equal(5, socket.PowerProvided.Amount);
     }
 }

@@ -31,10 +31,17 @@ namespace Gameplay.Carryables
 			// the host's reply.
 			if (PhotonNetwork.IsMasterClient)
 			{
+				var socket = ReferenceSocket;
+				if (socket != null ? socket.IsFull || !socket.DoesAccept(carryable) : !carrier.DoesAccept(carryable))
+				{
+					promise.Reject(new SocketAlreadyOccupiedException("Carrier refused carryable: " + carryable));
+					return promise;
+				}
 				carrier.SetPayLoadInternal(carryable);
 				carryable.NetworkedCarrier = carrier;
 				promise.Resolve();
 				carrier.PayloadChanged?.Invoke(carryable);
+				(carrier as Carrier)?.NotifyAcquired(carryable);
 			}
 			else
 			{

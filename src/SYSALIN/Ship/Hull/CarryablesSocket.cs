@@ -203,6 +203,7 @@ namespace SYSALIN.Ship.Hull {
 
       // Carrier events are re-raised through this socket's own events, so subscribers can listen
       // on the socket instead of the inner carrier.
+      _carrier.Owner = this;
       _carrier.OnRemoveCarryable += OnRemoveCarryablePassthrough;
       _carrier.OnAcquireCarryable += OnAcquireCarryablePassthrough;
 
@@ -338,17 +339,17 @@ namespace SYSALIN.Ship.Hull {
     }
 
     /// <summary>
-    /// The whitelist is checked first. When accepted is set, anything else is refused before
-    /// rejectedList is read.
+    /// The whitelist is checked first. When accepted is set (a comparison other than None),
+    /// anything it does not match is refused before rejectedList is read.
     /// </summary>
     public virtual bool DoesAccept(CarryableObject carryable) {
       // Always reject non if whitelist is set
-      if (accepted != null && !accepted.Equals(carryable))
+      if (accepted != null && accepted.compareMethod != CsObjectReference.Comparison.None && !accepted.Matches(carryable))
         return false;
 
       if (rejectedList != null) {
         foreach (var rejected in rejectedList) {
-          if (rejected.Equals(carryable))
+          if (rejected != null && rejected.Matches(carryable))
             return false;
         }
       }
