@@ -30,8 +30,17 @@ public static class Program
             Engine.RunFrame();
         }
 
+        // A second in game, so that the spawned character starts and the sign-in answers.
+        for (int i = 0; s_Done && i < 60; i++)
+        {
+            Engine.RunFrame();
+        }
+
         var current = s_Subscribed ? GameStateMachine.Instance.CurrentState : null;
         Console.WriteLine($"example: ran {Engine.FrameIndex} frames; current state: {current?.GetType().Name ?? "none"}");
+        var local = Photon.Pun.PhotonNetwork.LocalPlayer;
+        Console.WriteLine($"example: PlayFab signed in: {PlayFab.PlayFabClientAPI.IsClientLoggedIn()}; profile loaded: {SYSALIN.Profile.PlayerProfile.instance != null}; " +
+            $"local player '{local.NickName}' (actor {local.ActorNumber}) with {local.CustomProperties.Count} properties");
         return s_Done ? 0 : 1;
     }
 
@@ -144,9 +153,10 @@ public static class Program
             prefab.SetActive(false);
             prefab.AddComponent<Photon.Pun.PhotonView>();
             // What the character prefab holds beside the player: its locomotion, parameters,
-            // inventory and, on a child, its animator.
+            // stats, inventory and, on a child, its animator.
             var locomotion = AddIfInBuild("CustomCharacterLocomotion", prefab);
             AddIfInBuild("SYSALIN.Game.Player.PlayerParameters", prefab);
+            AddIfInBuild("SYSALIN.Game.Player.PlayerStatsComponent", prefab);
             prefab.AddComponent<Opsive.UltimateCharacterController.Inventory.Inventory>();
             prefab.AddComponent<Opsive.Shared.Input.PlayerInput>();
             var model = new GameObject("Model");

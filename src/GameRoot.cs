@@ -10,7 +10,7 @@ public partial class GameRoot
     /// </summary>
     public class LocalPlayerInfo
     {
-        public GameObject actor;
+        public GameObject actor => SYSALIN.Game.Player.LocalPlayer.Instance != null ? SYSALIN.Game.Player.LocalPlayer.Instance.gameObject : null;
     }
 
     public static GameRoot instance { get; } = new GameRoot();

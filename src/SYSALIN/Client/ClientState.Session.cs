@@ -4,6 +4,7 @@ using Photon.Pun;
 using SYSALIN.GameLoopStateMachine;
 using SYSALIN.GameLoopStateMachine.GameStates;
 using UnityEngine;
+using SYSALIN.Game;
 using SYSALIN.Game.Player;
 
 namespace SYSALIN.Client
@@ -93,11 +94,19 @@ namespace SYSALIN.Client
         }
 
         /// <summary>
-        /// Has the spawn system spawn this client's player, in a free clone tube of the scene,
-        /// unless it is already there.
+        /// Makes the client's game (ClientGame, on its own view) unless there is one, then has the
+        /// spawn system spawn this client's player, in a free clone tube of the scene, unless it is
+        /// already there.
         /// </summary>
         static partial void SpawnLocalPlayer()
         {
+            if (ClientGame.Current == null)
+            {
+                var gameObject = new GameObject(nameof(ClientGame));
+                PhotonNetwork.AllocateViewID(gameObject.AddComponent<PhotonView>());
+                gameObject.AddComponent<ClientGame>();
+            }
+
             var spawner = SpawnSystem.Instance;
             if (LocalPlayer != null || spawner == null)
             {

@@ -76,6 +76,7 @@ namespace SYSALIN.Game
         public virtual void AddPlayer(Game.Player.Player player)
         {
             Players.Add(player);
+            ModelEventBus.OnPlayerAdded.Publish(player);
         }
 
         /// <summary>
@@ -179,6 +180,7 @@ namespace SYSALIN.Game
                 }
 
                 playerList.RemoveAt(i);
+                ModelEventBus.OnPlayerRemoved.Publish(playerObj);
                 return;
             }
         }

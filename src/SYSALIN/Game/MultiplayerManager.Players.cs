@@ -72,7 +72,7 @@ namespace SYSALIN.Game
         /// </summary>
         public class RoomPlayerLifecycle
         {
-            public readonly List<Photon.Realtime.Player> RoomPlayers = new List<Photon.Realtime.Player>();
+            public List<Photon.Realtime.Player> RoomPlayers => new List<Photon.Realtime.Player>(Photon.Pun.PhotonNetwork.PlayerList);
 
             public QuestResult QuestResultFlagsCritical;
         }

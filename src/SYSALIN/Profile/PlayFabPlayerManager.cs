@@ -21,6 +21,34 @@ namespace SYSALIN.Profile
             }
             IsLoggedIn = true;
             OnLoggedIn?.Invoke(PlayerProfile.instance);
+            SignInToPlayFab(PlayerProfile.instance);
+        }
+
+        /// <summary>
+        /// Signs the profile in to PlayFab, keeps its PlayFab id, and shows the room who the local
+        /// player is: the nickname, the PlayFab id and platform, and the loadout.
+        /// </summary>
+        static async void SignInToPlayFab(PlayerProfile profile)
+        {
+            try
+            {
+                await PlayFabAuthenticationService.LogInPlayFab();
+            }
+            catch (System.Exception e)
+            {
+                UnityEngine.Debug.LogWarning($"[{nameof(PlayFabPlayerManager)}] PlayFab sign-in failed: {e.Message}");
+                return;
+            }
+
+            profile.localProfile.playFabID = PlayFabAuthenticationService.cachedResult.PlayFabId;
+            var local = Photon.Pun.PhotonNetwork.LocalPlayer;
+            local.NickName = PlayerProfile.UserAccountNickName();
+            local.SetCustomProperties(new ExitGames.Client.Photon.Hashtable
+            {
+                { SYSALIN.Utils.ClientNetwork.PlayFabProperty, profile.localProfile.playFabID },
+                { SYSALIN.Utils.ClientNetwork.PlatformProperty, profile.localProfile.Platform.ToString() }
+            });
+            profile.PlayerLoadout.CopyToCustomProperties(profile.PlayerLoadout);
         }
 
         public static void Logout()

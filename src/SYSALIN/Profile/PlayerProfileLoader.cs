@@ -14,6 +14,7 @@ namespace SYSALIN.Profile
 
 		public void Awake()
 		{
+			PlayFabPlayerManager.Login(false);
 			profile = PlayFabPlayerManager.PlayerProfile;
 		}
 

@@ -18,7 +18,7 @@ namespace SYSALIN.Game.Player
         /// The player's key; zero while the player is not yet set up.
         /// </summary>
         public int MyKey;
-        public int MyPhotonViewId;
+        public int MyPhotonViewId => photonView.ViewID;
         public int photonId;
 
         /// <summary>

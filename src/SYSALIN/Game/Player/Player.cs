@@ -359,6 +359,7 @@ namespace SYSALIN.Game.Player
         {
             base.Awake();
 
+            PhotonPlayer = photonView.Owner;
             State = LifeState.Alive;
 
             Carrier = gameObject.AddComponent<Carrier>();
@@ -396,10 +397,12 @@ namespace SYSALIN.Game.Player
             VoidVulnerability.SetBaseValue(Parameters.VoidVulnerability.Value);
             Vulnerability.SetBaseValue(Parameters.Vulnerability.Value);
             PlayerState.HasJoinedGame = true;
+            ClientGame.Current?.AddPlayer(this);
         }
 
         public virtual void Update()
         {
+            PhotonPlayer = photonView.Owner;
             OnOwnerChanged(this.PhotonPlayer);
         }
 

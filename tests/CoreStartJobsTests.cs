@@ -1,0 +1,148 @@
+using System;
+using System.Collections.Generic;
+using Photon.Pun;
+using SYSALIN.Client;
+using SYSALIN.Game;
+using SYSALIN.GameLoopStateMachine;
+using SYSALIN.GameLoopStateMachine.GameStates;
+using SYSALIN.Profile;
+using SYSALIN.UI;
+using SYSALIN.Utils;
+using UnityEngine;
+using ResourceAssets;
+using Xunit;
+using Config = SYSALIN.Game.Player.Config;
+using LocalPlayer = SYSALIN.Game.Player.LocalPlayer;
+using PlayerParameters = SYSALIN.Game.Player.PlayerParameters;
+using PlayerStatsComponent = SYSALIN.Game.Player.PlayerStatsComponent;
+using SpawnSystem = SYSALIN.Game.Player.SpawnSystem;
+
+/// <summary>
+/// SYSALIN core's start and its jobs J01-J19, each from the entry the engine or the player uses.
+/// </summary>
+[Collection("Engine")]
+public class CoreStartJobsTests
+{
+    /// <summary>
+    /// Scene 1 as the start holds it: the state machine and its states, the Photon connector, the
+    /// asset controller, the profile loader, what GSIngame talks to, and the spawn system with a
+    /// clone tube and the character prefab (player, parameters, stats, inventory, animator).
+    /// </summary>
+    static GameStateMachine CreateStartScene()
+    {
+        Engine.Reset();
+        var machine = new GameObject("GameStateMachine").AddComponent<GameStateMachine>();
+        var loading = AddState<GSLoading>(machine);
+        var intro = AddState<GSIntro>(machine);
+        AddState<GSLoadingGame>(machine);
+        AddState<GSIngame>(machine);
+        AddState<GSEndSession>(machine);
+        AddState<GSEndTallyScreen>(machine);
+        AddState<GSJoinExternalGame>(machine);
+        AddState<GSClientStartGame>(machine);
+        machine.startState = loading;
+        intro._introTime = 0.5f;
+        new GameObject("PhotonConnector").AddComponent<PhotonConnector>().loadingState = loading;
+        new GameObject("RSGAssetController").AddComponent<RSGAssetController>();
+        new GameObject("PlayerProfileLoader").AddComponent<PlayerProfileLoader>();
+        new GameObject("LevelManager").AddComponent<LevelManager>();
+        new GameObject("RoomManager").AddComponent<RoomManager>();
+        new GameObject("StatusManager").AddComponent<StatusManager>();
+        new GameObject("DialogSystem").AddComponent<DialogSystem>();
+        new GameObject("OverwatchLoadingUI").AddComponent<OverwatchLoadingUI>();
+        new GameObject("CameraViewController").AddComponent<CameraViewController>();
+        new GameObject("Configurations").AddComponent<SYSALIN.Configurations>();
+        new GameObject("GameControl").AddComponent<GameControl>();
+        new GameObject("GameplayManager").AddComponent<GameplayManager>();
+        new GameObject("SceneRoutineRunner").AddComponent<SceneRoutineRunner>();
+        var sessionHost = new GameObject("GameSessionManager");
+        sessionHost.AddComponent<PhotonView>();
+        sessionHost.AddComponent<GameSessionManager>();
+        var spawnHost = new GameObject("SpawnSystem");
+        spawnHost.AddComponent<PhotonView>();
+        spawnHost.AddComponent<SpawnSystem>();
+
+        var tubeObject = new GameObject("CloneTube");
+        tubeObject.SetActive(false);
+        tubeObject.AddComponent<PhotonView>();
+        var tube = tubeObject.AddComponent<CloneTube>();
+        var button = new GameObject("EntryButton");
+        button.AddComponent<BoxCollider>();
+        tube.entryButton = button.AddComponent<HoldClickerInteractable>();
+        tube.SpawnPosition = new GameObject("SpawnPosition").transform;
+        tube.SpawnPosition.SetParent(tube.transform);
+        tubeObject.SetActive(true);
+
+        var prefab = new GameObject(Config.PLAYER_CHARACTER_PREFAB_PATH);
+        prefab.SetActive(false);
+        prefab.AddComponent<PhotonView>();
+        var locomotion = prefab.AddComponent<CustomCharacterLocomotion>();
+        prefab.AddComponent<PlayerParameters>();
+        prefab.AddComponent<PlayerStatsComponent>();
+        prefab.AddComponent<Opsive.UltimateCharacterController.Inventory.Inventory>();
+        prefab.AddComponent<Opsive.Shared.Input.PlayerInput>();
+        new GameObject("Model").AddComponent<Animator>().transform.SetParent(prefab.transform);
+        prefab.AddComponent<LocalPlayer>().Locomotion = locomotion;
+        ((DefaultPool)PhotonNetwork.PrefabPool).ResourceCache[prefab.name] = prefab;
+        return machine;
+    }
+
+    static T AddState<T>(GameStateMachine machine) where T : GSBase
+    {
+        var stateObject = new GameObject(typeof(T).Name);
+        stateObject.transform.SetParent(machine.transform);
+        return stateObject.AddComponent<T>();
+    }
+
+    /// <summary>
+    /// Runs the start into the game and a second on, collecting each error line logged.
+    /// </summary>
+    static List<string> RunStartIntoTheGame(GameStateMachine machine)
+    {
+        var errors = new List<string>();
+        Application.LogCallback onLog = (condition, stackTrace, type) =>
+        {
+            if (type == LogType.Error || type == LogType.Exception)
+            {
+                errors.Add(condition);
+            }
+        };
+        Application.logMessageReceived += onLog;
+        try
+        {
+            Engine.RunFrames(120);
+        }
+        finally
+        {
+            Application.logMessageReceived -= onLog;
+        }
+        Assert.IsType<GSIngame>(machine.CurrentState);
+        return errors;
+    }
+
+    [Fact]
+    public void StartSignsInLoadsTheProfileAndPutsTheLocalPlayerInTheClientGame()
+    {
+        PlayerProfile.instance = null;
+        PlayFab.PlayFabClientAPI.ForgetAllCredentials();
+        PhotonNetwork.LocalPlayer.CustomProperties.Clear();
+        var machine = CreateStartScene();
+
+        var errors = RunStartIntoTheGame(machine);
+
+        Assert.DoesNotContain(errors, e => e.Contains("AllocateViewID"));
+        Assert.True(PlayFab.PlayFabClientAPI.IsClientLoggedIn());
+        Assert.NotNull(PlayerProfile.instance);
+        var local = PhotonNetwork.LocalPlayer;
+        Assert.Equal(PlayerProfile.GetPlayFabID(), local.CustomProperties[ClientNetwork.PlayFabProperty]);
+        Assert.NotNull(PlayerProfile.GetPlayFabID());
+        var player = LocalPlayer.Instance;
+        Assert.Same(local, player.PhotonPlayer);
+        Assert.Equal(local.ActorNumber, player.ActorId);
+        Assert.Equal(local.NickName, player.DisplayName);
+        Assert.Same(player, ClientGame.Current.GetPlayer(local.ActorNumber));
+        Assert.Same(player.gameObject, GameRoot.instance.LocalPlayer.actor);
+        Assert.Equal(new List<Photon.Realtime.Player> { local }, new MultiplayerManager.RoomPlayerLifecycle().RoomPlayers);
+        Assert.True(ClientState.LocalPlayerStats.IsPlaying.Value);
+    }
+}
