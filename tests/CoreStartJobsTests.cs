@@ -145,4 +145,82 @@ public class CoreStartJobsTests
         Assert.Equal(new List<Photon.Realtime.Player> { local }, new MultiplayerManager.RoomPlayerLifecycle().RoomPlayers);
         Assert.True(ClientState.LocalPlayerStats.IsPlaying.Value);
     }
+
+    [Fact]
+    public void J01BootSceneStartsTheServicesThenLoadsSceneOne()
+    {
+        Engine.Reset();
+        SYSALIN.Services.IsInitialized = false;
+        UnityEngine.SceneManagement.SceneManager.RegisterBuildScene(0, "Boot", () => new GameObject("Services").AddComponent<SYSALIN.Services>());
+        UnityEngine.SceneManagement.SceneManager.RegisterBuildScene(1, "Main");
+
+        UnityEngine.SceneManagement.SceneManager.LoadScene(0);
+        Engine.RunFrames(20);
+
+        Assert.True(SYSALIN.Services.IsInitialized);
+        Assert.Equal(1, UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex);
+        Assert.NotNull(SYSALIN.Services.Instance.GetService<SYSALIN.SystemPlatform>());
+        Assert.NotNull(SYSALIN.Services.Instance.GetService<SYSALIN.Input.InputService>());
+    }
+
+    [Fact]
+    public void J02EnteringAStateLoadsItsScenesAndLeavingUnloadsThem()
+    {
+        Engine.Reset();
+        GSBase.LoadedScenes.Clear();
+        UnityEngine.SceneManagement.SceneManager.RegisterBuildScene(1, "Main");
+        UnityEngine.SceneManagement.SceneManager.LoadScene(1);
+        Engine.RunFrame();
+        var machine = new GameObject("GameStateMachine").AddComponent<GameStateMachine>();
+        var intro = AddState<GSIntro>(machine);
+        var loading = AddState<GSLoading>(machine);
+        intro._introTime = 100f;
+        intro.scenesToLoadOnEnter.Add(new SceneLoaderDefinition { sceneName = "IntroStage", buildIndex = 7, unloadOnExit = true });
+        machine.startState = intro;
+
+        Engine.RunFrames(3);
+        Assert.True(UnityEngine.SceneManagement.SceneManager.GetSceneByName("IntroStage").isLoaded);
+        Assert.True(GSBase.IsSceneLoaded("IntroStage"));
+
+        machine.ChangeState(loading);
+        Engine.RunFrames(3);
+        Assert.False(UnityEngine.SceneManagement.SceneManager.GetSceneByName("IntroStage").isLoaded);
+        Assert.False(GSBase.IsSceneLoaded(7));
+    }
+
+    [Fact]
+    public void J03IntroEndRaisesItsFadeAndMovesOnToLoadingTheGame()
+    {
+        Engine.Reset();
+        var machine = new GameObject("GameStateMachine").AddComponent<GameStateMachine>();
+        var intro = AddState<GSIntro>(machine);
+        AddState<GSLoadingGame>(machine);
+        intro._introTime = 100f;
+        intro.fadeStartedEvent = new UnityEngine.Events.UnityEvent();
+        int fades = 0;
+        intro.fadeStartedEvent.AddListener(() => fades++);
+        machine.ChangeState(intro);
+
+        intro.EndIntro();
+
+        Assert.Equal(1, fades);
+        Assert.True(machine.IsInState<GSLoadingGame>());
+    }
+
+    [Fact]
+    public void J04ReenteringTheGameResumesTheSaveAtTheRoomItRecorded()
+    {
+        var machine = CreateStartScene();
+        RunStartIntoTheGame(machine);
+        var save = ClientState.CurrentSave;
+        RoomManager.Instance.LoadNode(3);
+        Assert.Equal(3, save.RoomIndex);
+
+        machine.ChangeState<GSLoadingGame>();
+        Engine.RunFrames(3);
+
+        Assert.True(machine.IsInState<GSIngame>());
+        Assert.Same(save, ClientState.CurrentSave);
+        Assert.Equal(3, RoomManager.Instance.CurrentNodeIndex);
+    }
 }

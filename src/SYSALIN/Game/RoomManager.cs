@@ -4,7 +4,8 @@ using ToolClasses;
 namespace SYSALIN.Game
 {
     /// <summary>
-    /// Keeps which room (node) of the session is loaded, with the state it was restored from.
+    /// Keeps which room (node) of the session is loaded, with the state it was restored from; the
+    /// save played records it, so that it resumes there.
     /// </summary>
     public class RoomManager : Singleton<RoomManager>
     {
@@ -18,6 +19,10 @@ namespace SYSALIN.Game
             if (index < 0) throw new ArgumentOutOfRangeException(nameof(index));
             CurrentNodeIndex = index;
             RestoreState = restoreState;
+            if (SYSALIN.Client.ClientState.CurrentSave != null)
+            {
+                SYSALIN.Client.ClientState.CurrentSave.RoomIndex = index;
+            }
             OnNodeLoaded?.Invoke(index);
         }
     }

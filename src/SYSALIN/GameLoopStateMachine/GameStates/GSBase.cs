@@ -68,10 +68,12 @@ namespace SYSALIN.GameLoopStateMachine.GameStates
 
         public virtual void OnEnter(IState previousState)
         {
+            HandleScenesOnEnter();
         }
 
         public virtual void OnExit(IState nextState)
         {
+            HandleScenesOnExit();
         }
 
         public virtual void OnInit()
@@ -161,9 +163,8 @@ namespace SYSALIN.GameLoopStateMachine.GameStates
         /// </summary>
         public void HandleScenesOnExit()
         {
-            // Only group-zero scenes are unloaded. UnloadScene removes from the set being
-            // enumerated.
-            foreach (SceneLoaderDefinition loadedScene in LoadedScenes.Where(s => s.IsInGroupZero))
+            // Only group-zero scenes are unloaded.
+            foreach (SceneLoaderDefinition loadedScene in LoadedScenes.Where(s => s.IsInGroupZero).ToList())
             {
                 UnloadScene(loadedScene);
             }

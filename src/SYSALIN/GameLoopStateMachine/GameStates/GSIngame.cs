@@ -49,7 +49,7 @@ namespace SYSALIN.GameLoopStateMachine.GameStates
                     CgDebug.Log("Loading existing save into game state");
                     ClientState.TransitionIntoGame(existingSave);
                     // A loaded save resumes at the stored room index.
-                    RoomManager.Instance.LoadNode(ClientState.GetCurrentRoom().Index);
+                    RoomManager.Instance.LoadNode(existingSave.RoomIndex);
 
                 }
                 else                                // if we're starting a new game

@@ -41,6 +41,7 @@ namespace SYSALIN.GameLoopStateMachine.GameStates
 
         public void EndIntro()
         {
+            fadeStartedEvent?.Invoke();
             ChangeState<GSLoadingGame>();
         }
 
