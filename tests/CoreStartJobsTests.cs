@@ -40,6 +40,7 @@ public class CoreStartJobsTests
         AddState<GSEndTallyScreen>(machine);
         AddState<GSJoinExternalGame>(machine);
         AddState<GSClientStartGame>(machine);
+        AddState<GameStateCaptainLobby>(machine);
         machine.startState = loading;
         intro._introTime = 0.5f;
         new GameObject("PhotonConnector").AddComponent<PhotonConnector>().loadingState = loading;
@@ -55,6 +56,9 @@ public class CoreStartJobsTests
         new GameObject("GameControl").AddComponent<GameControl>();
         new GameObject("GameplayManager").AddComponent<GameplayManager>();
         new GameObject("SceneRoutineRunner").AddComponent<SceneRoutineRunner>();
+        new GameObject("PlayerProfileManager").AddComponent<PlayerProfileManager>();
+        new GameObject("GameManager").AddComponent<GameManager>();
+        new GameObject("NetRunner").AddComponent<SYSALIN.NetRunner>();
         var sessionHost = new GameObject("GameSessionManager");
         sessionHost.AddComponent<PhotonView>();
         sessionHost.AddComponent<GameSessionManager>();
@@ -222,5 +226,53 @@ public class CoreStartJobsTests
         Assert.True(machine.IsInState<GSIngame>());
         Assert.Same(save, ClientState.CurrentSave);
         Assert.Equal(3, RoomManager.Instance.CurrentNodeIndex);
+    }
+
+    [Fact]
+    public void J05GameEndedShowsTheTallyScreenThenReturnsToTheClientStart()
+    {
+        var machine = CreateStartScene();
+        var endSession = machine.GetState<GSEndSession>();
+        endSession.tallyScene = new SceneLoaderDefinition { sceneName = "Tally", buildIndex = 5 };
+        machine.GetState<GSEndTallyScreen>().scenesToLoadOnEnter.Add(new SceneLoaderDefinition { sceneName = "TallyMenu", buildIndex = 6 });
+        RunStartIntoTheGame(machine);
+        var session = ClientState.GameSession;
+
+        Opsive.Shared.Events.EventHandler.ExecuteEvent(GameplaySettings.Instance.EVENTGROUPRECORDCHANGED, ClientGameState.Failure);
+        Engine.RunFrames(2);
+        Assert.True(machine.IsInState<GSEndSession>());
+        Assert.Equal(EndReason.SHIP_DESTROYED, endSession.Results.EndReason);
+        Assert.Equal(ClientGameState.Failure, session.SuccessOrFailState);
+        Assert.False(ClientState.LocalPlayerStats.IsPlaying.Value);
+
+        endSession.LoadTallyScreen();
+        Engine.RunFrames(5);
+        Assert.True(machine.IsInState<GSEndTallyScreen>());
+
+        Engine.RunFrames(60);
+        Assert.True(machine.IsInState<GSClientStartGame>());
+        Assert.True(session.IsEnding);
+        Assert.Null(ClientState.GameSession);
+    }
+
+    [Fact]
+    public void J06RoomCodeJoinsThatRoomAndAnEmptyCodeGoesBackToThePlayMenu()
+    {
+        var machine = CreateStartScene();
+        RunStartIntoTheGame(machine);
+        var join = machine.GetState<GSJoinExternalGame>();
+
+        join.SetPhotonRoomToJoin("");
+        machine.ChangeState<GSJoinExternalGame>();
+        Assert.True(machine.IsInState<GameStateCaptainLobby>());
+
+        join.SetPhotonRoomToJoin("ROOM42");
+        join.SetRegionToJoin("eu");
+        machine.ChangeState<GSJoinExternalGame>();
+        Engine.RunFrames(10);
+
+        Assert.Equal("ROOM42", PhotonNetwork.CurrentRoom.Name);
+        Assert.Equal("eu", PhotonNetwork.CloudRegion);
+        Assert.True(machine.IsInState<GSClientStartGame>());
     }
 }

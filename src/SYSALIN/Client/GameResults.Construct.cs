@@ -35,7 +35,7 @@ namespace SYSALIN.Client
             PlayerIndexRankAtStart = new Dictionary<Photon.Realtime.Player, int>();
             foreach (var player in allPlayers)
             {
-                PlayerIndexRankAtStart[player] = PlayerProfileManager.Instance.ProfilesNetWrapper.GetProfile(player)!.CurrentRank;
+                PlayerIndexRankAtStart[player] = PlayerProfileManager.Instance.ProfilesNetWrapper.GetProfile(player)?.CurrentRank ?? 0;
             }
         }
 

@@ -11,7 +11,8 @@ namespace SYSALIN.Game
         private static LocalGame _instance;
 
         /// <summary>
-        /// The local game, made on first use when the scene holds none.
+        /// The local game, made on first use (with the start flow's context) when the scene holds
+        /// none.
         /// </summary>
         public static LocalGame Instance
         {
@@ -20,6 +21,7 @@ namespace SYSALIN.Game
                 if (_instance == null)
                 {
                     _instance = new GameObject(nameof(LocalGame)).AddComponent<LocalGame>();
+                    _instance.gameObject.AddComponent<Code.Client.Game.GameLoopStateMachine.GSContext>();
                 }
                 return _instance;
             }

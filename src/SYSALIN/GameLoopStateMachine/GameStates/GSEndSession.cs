@@ -35,6 +35,11 @@ namespace SYSALIN.GameLoopStateMachine.GameStates
 
         [NonSerialized] public GameResults Results;
 
+        /// <summary>
+        /// The tally screen's scene, loaded once the session's tally screen is to be loaded.
+        /// </summary>
+        [SerializeField] public SceneLoaderDefinition tallyScene;
+
         public override void OnEnter(IState previousState)
         {
             base.OnEnter(previousState);
@@ -63,6 +68,13 @@ namespace SYSALIN.GameLoopStateMachine.GameStates
             
             SendAnalytics();
             ApplyQuestBasedRewards(Results);
+            ClientState.GameSession.TallyScreenLoading.Then(_ => LoadScene(tallyScene));
+        }
+
+        public override void OnExit(IState nextState)
+        {
+            base.OnExit(nextState);
+            UnityEngine.SceneManagement.SceneManager.sceneLoaded -= OnSceneLoaded;
         }
 
         public void SetResults(GameResults gameResults)

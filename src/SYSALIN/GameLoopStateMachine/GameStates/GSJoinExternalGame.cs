@@ -21,16 +21,74 @@ namespace SYSALIN.GameLoopStateMachine.GameStates
     {
         public string _roomToJoin;
         public string _regionToJoin;
+        /// <summary>
+        /// Leaves the room the client is in, then joins the room of the code (in its region, when
+        /// one is set); once in it the game starts. An empty code or a failed join takes the
+        /// player back to the play menu.
+        /// </summary>
         public override void OnEnter(IState previous)
         {
             base.OnEnter(previous);
 
-           // On failure the player returns to the play menu.
-           GameState.StartGame().Catch(e =>
+            if (string.IsNullOrWhiteSpace(_roomToJoin))
             {
-                CgDebug.Log("Failed to join PUN External Game: " + e.Message);
-                StateUtils.ActiveFlow.EnterPlayMenu();
-            });
+                OnJoinRoomFailed(0, "no room code");
+            }
+            else if (PhotonNetwork.InRoom)
+            {
+                PhotonNetwork.LeaveRoom(false);
+            }
+            else if (PhotonNetwork.IsConnectedAndReady)
+            {
+                JoinExternalRoom();
+            }
+        }
+
+        void JoinExternalRoom()
+        {
+            if (!string.IsNullOrEmpty(_regionToJoin) && _regionToJoin != PhotonNetwork.CloudRegion)
+            {
+                PhotonNetwork.Disconnect();
+                return;
+            }
+            PhotonNetwork.JoinRoom(_roomToJoin);
+        }
+
+        bool IsJoining => GameStateMachine.Instance.CurrentState == (IState)this;
+
+        public override void OnConnectedToMaster()
+        {
+            if (IsJoining && !PhotonNetwork.InRoom)
+            {
+                JoinExternalRoom();
+            }
+        }
+
+        public override void OnDisconnected(DisconnectCause cause)
+        {
+            if (IsJoining)
+            {
+                PhotonNetwork.ConnectToRegion(_regionToJoin);
+            }
+        }
+
+        public override void OnJoinedRoom()
+        {
+            if (IsJoining && PhotonNetwork.CurrentRoom.Name == _roomToJoin)
+            {
+                GameState.StartGame().Catch(e => OnJoinRoomFailed(0, e.Message));
+            }
+        }
+
+        public override void OnJoinRoomFailed(short returnCode, string message)
+        {
+            if (!IsJoining)
+            {
+                return;
+            }
+            // On failure the player returns to the play menu.
+            CgDebug.Log("Failed to join PUN External Game: " + message);
+            StateUtils.ActiveFlow.EnterPlayMenu();
         }
 
         public void SetPhotonRoomToJoin(string room)

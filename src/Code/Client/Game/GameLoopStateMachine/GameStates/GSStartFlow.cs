@@ -21,7 +21,17 @@ namespace Code.Client.Game.GameLoopStateMachine.GameStates
 
         public float _timeLoading;
 
-        public override void OnEnter(IState previous) { }
+        /// <summary>
+        /// Makes the object of the game state the flow runs.
+        /// </summary>
+        public override void OnEnter(IState previous)
+        {
+            base.OnEnter(previous);
+            if (gameStatePrefab != null && _gameState == null)
+            {
+                _gameState = Instantiate(gameStatePrefab);
+            }
+        }
 
         public override void OnExit(IState nextState)
         {
