@@ -1,0 +1,278 @@
+using System;
+using System.Collections.Generic;
+using Photon.Pun;
+using SYSALIN.Client;
+using SYSALIN.Game;
+using SYSALIN.GameLoopStateMachine;
+using SYSALIN.GameLoopStateMachine.GameStates;
+using SYSALIN.Profile;
+using SYSALIN.UI;
+using SYSALIN.Utils;
+using UnityEngine;
+using ResourceAssets;
+using Xunit;
+using Config = SYSALIN.Game.Player.Config;
+using LocalPlayer = SYSALIN.Game.Player.LocalPlayer;
+using PlayerParameters = SYSALIN.Game.Player.PlayerParameters;
+using PlayerStatsComponent = SYSALIN.Game.Player.PlayerStatsComponent;
+using SpawnSystem = SYSALIN.Game.Player.SpawnSystem;
+
+/// <summary>
+/// SYSALIN core's start and its jobs J01-J19, each from the entry the engine or the player uses.
+/// </summary>
+[Collection("Engine")]
+public class CoreStartJobsTests
+{
+    /// <summary>
+    /// Scene 1 as the start holds it: the state machine and its states, the Photon connector, the
+    /// asset controller, the profile loader, what GSIngame talks to, and the spawn system with a
+    /// clone tube and the character prefab (player, parameters, stats, inventory, animator).
+    /// </summary>
+    static GameStateMachine CreateStartScene()
+    {
+        Engine.Reset();
+        var machine = new GameObject("GameStateMachine").AddComponent<GameStateMachine>();
+        var loading = AddState<GSLoading>(machine);
+        var intro = AddState<GSIntro>(machine);
+        AddState<GSLoadingGame>(machine);
+        AddState<GSIngame>(machine);
+        AddState<GSEndSession>(machine);
+        AddState<GSEndTallyScreen>(machine);
+        AddState<GSJoinExternalGame>(machine);
+        AddState<GSClientStartGame>(machine);
+        AddState<GameStateCaptainLobby>(machine);
+        machine.startState = loading;
+        intro._introTime = 0.5f;
+        new GameObject("PhotonConnector").AddComponent<PhotonConnector>().loadingState = loading;
+        new GameObject("RSGAssetController").AddComponent<RSGAssetController>();
+        new GameObject("PlayerProfileLoader").AddComponent<PlayerProfileLoader>();
+        new GameObject("LevelManager").AddComponent<LevelManager>();
+        new GameObject("RoomManager").AddComponent<RoomManager>();
+        new GameObject("StatusManager").AddComponent<StatusManager>();
+        new GameObject("DialogSystem").AddComponent<DialogSystem>();
+        new GameObject("OverwatchLoadingUI").AddComponent<OverwatchLoadingUI>();
+        new GameObject("CameraViewController").AddComponent<CameraViewController>();
+        new GameObject("Configurations").AddComponent<SYSALIN.Configurations>();
+        new GameObject("GameControl").AddComponent<GameControl>();
+        new GameObject("GameplayManager").AddComponent<GameplayManager>();
+        new GameObject("SceneRoutineRunner").AddComponent<SceneRoutineRunner>();
+        new GameObject("PlayerProfileManager").AddComponent<PlayerProfileManager>();
+        new GameObject("GameManager").AddComponent<GameManager>();
+        new GameObject("NetRunner").AddComponent<SYSALIN.NetRunner>();
+        var sessionHost = new GameObject("GameSessionManager");
+        sessionHost.AddComponent<PhotonView>();
+        sessionHost.AddComponent<GameSessionManager>();
+        var spawnHost = new GameObject("SpawnSystem");
+        spawnHost.AddComponent<PhotonView>();
+        spawnHost.AddComponent<SpawnSystem>();
+
+        var tubeObject = new GameObject("CloneTube");
+        tubeObject.SetActive(false);
+        tubeObject.AddComponent<PhotonView>();
+        var tube = tubeObject.AddComponent<CloneTube>();
+        var button = new GameObject("EntryButton");
+        button.AddComponent<BoxCollider>();
+        tube.entryButton = button.AddComponent<HoldClickerInteractable>();
+        tube.SpawnPosition = new GameObject("SpawnPosition").transform;
+        tube.SpawnPosition.SetParent(tube.transform);
+        tubeObject.SetActive(true);
+
+        var prefab = new GameObject(Config.PLAYER_CHARACTER_PREFAB_PATH);
+        prefab.SetActive(false);
+        prefab.AddComponent<PhotonView>();
+        var locomotion = prefab.AddComponent<CustomCharacterLocomotion>();
+        prefab.AddComponent<PlayerParameters>();
+        prefab.AddComponent<PlayerStatsComponent>();
+        prefab.AddComponent<Opsive.UltimateCharacterController.Inventory.Inventory>();
+        prefab.AddComponent<Opsive.Shared.Input.PlayerInput>();
+        new GameObject("Model").AddComponent<Animator>().transform.SetParent(prefab.transform);
+        prefab.AddComponent<LocalPlayer>().Locomotion = locomotion;
+        ((DefaultPool)PhotonNetwork.PrefabPool).ResourceCache[prefab.name] = prefab;
+        return machine;
+    }
+
+    static T AddState<T>(GameStateMachine machine) where T : GSBase
+    {
+        var stateObject = new GameObject(typeof(T).Name);
+        stateObject.transform.SetParent(machine.transform);
+        return stateObject.AddComponent<T>();
+    }
+
+    /// <summary>
+    /// Runs the start into the game and a second on, collecting each error line logged.
+    /// </summary>
+    static List<string> RunStartIntoTheGame(GameStateMachine machine)
+    {
+        var errors = new List<string>();
+        Application.LogCallback onLog = (condition, stackTrace, type) =>
+        {
+            if (type == LogType.Error || type == LogType.Exception)
+            {
+                errors.Add(condition);
+            }
+        };
+        Application.logMessageReceived += onLog;
+        try
+        {
+            Engine.RunFrames(120);
+        }
+        finally
+        {
+            Application.logMessageReceived -= onLog;
+        }
+        Assert.IsType<GSIngame>(machine.CurrentState);
+        return errors;
+    }
+
+    [Fact]
+    public void StartSignsInLoadsTheProfileAndPutsTheLocalPlayerInTheClientGame()
+    {
+        PlayerProfile.instance = null;
+        PlayFab.PlayFabClientAPI.ForgetAllCredentials();
+        PhotonNetwork.LocalPlayer.CustomProperties.Clear();
+        var machine = CreateStartScene();
+
+        var errors = RunStartIntoTheGame(machine);
+
+        Assert.DoesNotContain(errors, e => e.Contains("AllocateViewID"));
+        Assert.True(PlayFab.PlayFabClientAPI.IsClientLoggedIn());
+        Assert.NotNull(PlayerProfile.instance);
+        var local = PhotonNetwork.LocalPlayer;
+        Assert.Equal(PlayerProfile.GetPlayFabID(), local.CustomProperties[ClientNetwork.PlayFabProperty]);
+        Assert.NotNull(PlayerProfile.GetPlayFabID());
+        var player = LocalPlayer.Instance;
+        Assert.Same(local, player.PhotonPlayer);
+        Assert.Equal(local.ActorNumber, player.ActorId);
+        Assert.Equal(local.NickName, player.DisplayName);
+        Assert.Same(player, ClientGame.Current.GetPlayer(local.ActorNumber));
+        Assert.Same(player.gameObject, GameRoot.instance.LocalPlayer.actor);
+        Assert.Equal(new List<Photon.Realtime.Player> { local }, new MultiplayerManager.RoomPlayerLifecycle().RoomPlayers);
+        Assert.True(ClientState.LocalPlayerStats.IsPlaying.Value);
+    }
+
+    [Fact]
+    public void J01BootSceneStartsTheServicesThenLoadsSceneOne()
+    {
+        Engine.Reset();
+        SYSALIN.Services.IsInitialized = false;
+        UnityEngine.SceneManagement.SceneManager.RegisterBuildScene(0, "Boot", () => new GameObject("Services").AddComponent<SYSALIN.Services>());
+        UnityEngine.SceneManagement.SceneManager.RegisterBuildScene(1, "Main");
+
+        UnityEngine.SceneManagement.SceneManager.LoadScene(0);
+        Engine.RunFrames(20);
+
+        Assert.True(SYSALIN.Services.IsInitialized);
+        Assert.Equal(1, UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex);
+        Assert.NotNull(SYSALIN.Services.Instance.GetService<SYSALIN.SystemPlatform>());
+        Assert.NotNull(SYSALIN.Services.Instance.GetService<SYSALIN.Input.InputService>());
+    }
+
+    [Fact]
+    public void J02EnteringAStateLoadsItsScenesAndLeavingUnloadsThem()
+    {
+        Engine.Reset();
+        GSBase.LoadedScenes.Clear();
+        UnityEngine.SceneManagement.SceneManager.RegisterBuildScene(1, "Main");
+        UnityEngine.SceneManagement.SceneManager.LoadScene(1);
+        Engine.RunFrame();
+        var machine = new GameObject("GameStateMachine").AddComponent<GameStateMachine>();
+        var intro = AddState<GSIntro>(machine);
+        var loading = AddState<GSLoading>(machine);
+        intro._introTime = 100f;
+        intro.scenesToLoadOnEnter.Add(new SceneLoaderDefinition { sceneName = "IntroStage", buildIndex = 7, unloadOnExit = true });
+        machine.startState = intro;
+
+        Engine.RunFrames(3);
+        Assert.True(UnityEngine.SceneManagement.SceneManager.GetSceneByName("IntroStage").isLoaded);
+        Assert.True(GSBase.IsSceneLoaded("IntroStage"));
+
+        machine.ChangeState(loading);
+        Engine.RunFrames(3);
+        Assert.False(UnityEngine.SceneManagement.SceneManager.GetSceneByName("IntroStage").isLoaded);
+        Assert.False(GSBase.IsSceneLoaded(7));
+    }
+
+    [Fact]
+    public void J03IntroEndRaisesItsFadeAndMovesOnToLoadingTheGame()
+    {
+        Engine.Reset();
+        var machine = new GameObject("GameStateMachine").AddComponent<GameStateMachine>();
+        var intro = AddState<GSIntro>(machine);
+        AddState<GSLoadingGame>(machine);
+        intro._introTime = 100f;
+        intro.fadeStartedEvent = new UnityEngine.Events.UnityEvent();
+        int fades = 0;
+        intro.fadeStartedEvent.AddListener(() => fades++);
+        machine.ChangeState(intro);
+
+        intro.EndIntro();
+
+        Assert.Equal(1, fades);
+        Assert.True(machine.IsInState<GSLoadingGame>());
+    }
+
+    [Fact]
+    public void J04ReenteringTheGameResumesTheSaveAtTheRoomItRecorded()
+    {
+        var machine = CreateStartScene();
+        RunStartIntoTheGame(machine);
+        var save = ClientState.CurrentSave;
+        RoomManager.Instance.LoadNode(3);
+        Assert.Equal(3, save.RoomIndex);
+
+        machine.ChangeState<GSLoadingGame>();
+        Engine.RunFrames(3);
+
+        Assert.True(machine.IsInState<GSIngame>());
+        Assert.Same(save, ClientState.CurrentSave);
+        Assert.Equal(3, RoomManager.Instance.CurrentNodeIndex);
+    }
+
+    [Fact]
+    public void J05GameEndedShowsTheTallyScreenThenReturnsToTheClientStart()
+    {
+        var machine = CreateStartScene();
+        var endSession = machine.GetState<GSEndSession>();
+        endSession.tallyScene = new SceneLoaderDefinition { sceneName = "Tally", buildIndex = 5 };
+        machine.GetState<GSEndTallyScreen>().scenesToLoadOnEnter.Add(new SceneLoaderDefinition { sceneName = "TallyMenu", buildIndex = 6 });
+        RunStartIntoTheGame(machine);
+        var session = ClientState.GameSession;
+
+        Opsive.Shared.Events.EventHandler.ExecuteEvent(GameplaySettings.Instance.EVENTGROUPRECORDCHANGED, ClientGameState.Failure);
+        Engine.RunFrames(2);
+        Assert.True(machine.IsInState<GSEndSession>());
+        Assert.Equal(EndReason.SHIP_DESTROYED, endSession.Results.EndReason);
+        Assert.Equal(ClientGameState.Failure, session.SuccessOrFailState);
+        Assert.False(ClientState.LocalPlayerStats.IsPlaying.Value);
+
+        endSession.LoadTallyScreen();
+        Engine.RunFrames(5);
+        Assert.True(machine.IsInState<GSEndTallyScreen>());
+
+        Engine.RunFrames(60);
+        Assert.True(machine.IsInState<GSClientStartGame>());
+        Assert.True(session.IsEnding);
+        Assert.Null(ClientState.GameSession);
+    }
+
+    [Fact]
+    public void J06RoomCodeJoinsThatRoomAndAnEmptyCodeGoesBackToThePlayMenu()
+    {
+        var machine = CreateStartScene();
+        RunStartIntoTheGame(machine);
+        var join = machine.GetState<GSJoinExternalGame>();
+
+        join.SetPhotonRoomToJoin("");
+        machine.ChangeState<GSJoinExternalGame>();
+        Assert.True(machine.IsInState<GameStateCaptainLobby>());
+
+        join.SetPhotonRoomToJoin("ROOM42");
+        join.SetRegionToJoin("eu");
+        machine.ChangeState<GSJoinExternalGame>();
+        Engine.RunFrames(10);
+
+        Assert.Equal("ROOM42", PhotonNetwork.CurrentRoom.Name);
+        Assert.Equal("eu", PhotonNetwork.CloudRegion);
+        Assert.True(machine.IsInState<GSClientStartGame>());
+    }
+}
