@@ -37,6 +37,8 @@ namespace SYSALIN.Client.Audio
 		{
 			GameLoopStateMachineController.OnLocalGameStateChanged += OnLocalGameStateChanged;
 			listener.Add(() => GameLoopStateMachineController.OnLocalGameStateChanged -= OnLocalGameStateChanged);
+			SYSALIN.Space.PlayerControlledShip.OnVoidJumpStateChanged += OnPlayerShipVoidJumpPhaseChanged;
+			listener.Add(() => SYSALIN.Space.PlayerControlledShip.OnVoidJumpStateChanged -= OnPlayerShipVoidJumpPhaseChanged);
 		}
 
 		public void OnLocalGameStateChanged(IState a, IState __)

@@ -17,6 +17,8 @@ namespace SYSALIN.Client.Audio
 		{
 			GameLoopStateMachineController.OnLocalGameStateChanged += OnLocalGameStateChanged;
 			listener.Add(() => GameLoopStateMachineController.OnLocalGameStateChanged -= OnLocalGameStateChanged);
+			SYSALIN.Space.PlayerControlledShip.OnVoidJumpStateChanged += OnPlayerShipVoidJumpStateChanged;
+			listener.Add(() => SYSALIN.Space.PlayerControlledShip.OnVoidJumpStateChanged -= OnPlayerShipVoidJumpStateChanged);
 		}
 
 		public void OnLocalGameStateChanged(IState a, IState __)
@@ -44,6 +46,14 @@ namespace SYSALIN.Client.Audio
 
 		public void PlayIdleMusic(bool shouldPlay)
 		{
+			if (shouldPlay)
+			{
+				musicInstance._controller.StartMusic(musicInstance);
+			}
+			else
+			{
+				musicInstance._controller.StopMusic(musicInstance);
+			}
 		}
 
 		#endregion

@@ -37,8 +37,7 @@ namespace SYSALIN.Client.Audio
 
 		public bool isPlaying
 		{
-			// Crossfade below 0.99 counts as playing; GetCrossFadeValue currently returns 0, so
-			// this is always true.
+			// Crossfade below 0.99 counts as playing.
 			get { return GetCrossFadeValue() < 0.99f; }
 		}
 
@@ -48,29 +47,48 @@ namespace SYSALIN.Client.Audio
 			get { return instance.getParameterByName("Crossfade", out float value) != FMOD.RESULT.OK ? 0f : value; }
 		}
 
+		/// <summary>
+		/// The track's event path: the reference's, else the legacy event name.
+		/// </summary>
+		public string Path => string.IsNullOrEmpty(eventNameReference.Path) ? eventName : eventNameReference.Path;
+
 		public void Initialize(MusicController musicController)
 		{
-			
+			_controller = musicController;
+			instance = RuntimeManager.CreateInstance(new EventReference { Path = Path, Guid = eventNameReference.Guid });
+			_controller._musicInstanceMap[Path] = this;
+
+			if (customTriggerType?.Type != null)
+			{
+				customTrigger = (AbstractIngameMusicTrigger)Activator.CreateInstance(customTriggerType.Type);
+				customTrigger.Initialize(this);
+				customTrigger.Initialize();
+			}
 		}
 
 		public void Play()
 		{
-			
+			instance.setParameterByName(MusicController.CROSS_FADE_PARAMETER, 0f);
+			if (!IsPlaying())
+			{
+				instance.start();
+			}
 		}
 
 		public void Stop()
 		{
-			
+			instance.setParameterByName(MusicController.CROSS_FADE_PARAMETER, 1f);
+			instance.stop(STOP_MODE.ALLOWFADEOUT);
 		}
 
 		public bool IsPlaying()
 		{
-			return false;
+			return instance.getPlaybackState(out PLAYBACK_STATE state) == FMOD.RESULT.OK && state != PLAYBACK_STATE.STOPPED;
 		}
 
 		public float GetCrossFadeValue()
 		{
-			return 0;
+			return IsPlaying() ? crossFade : 1f;
 		}
 
 		public void TEST_PlayMusic()

@@ -44,8 +44,7 @@ namespace SYSALIN.Client.Audio
 
 		public Music PregameMusic
 		{
-			// The lookup map is never filled in the shown code, so these getters can return null,
-			// which StartMusic ignores.
+			// Null when no track of musicList has this path, which StartMusic ignores.
 			get { return GetMusic(new EventReference { Path = "event:/MusicPhase_Pregame" }); }
 		}
 

@@ -79,6 +79,12 @@ namespace SYSALIN.Client.Audio
 				gameObject.SetActive(false);
 				return;
 			}
+
+			MusicController controller = MusicController.Instance;
+			if (controller != null)
+			{
+				controller.StartMusic(controller.GetMusic(new EventReference { Path = musicEvent }));
+			}
 		}
 
 		public void Stop()
@@ -87,6 +93,12 @@ namespace SYSALIN.Client.Audio
 			{
 				gameObject.SetActive(false);
 				return;
+			}
+
+			MusicController controller = MusicController.Instance;
+			if (controller != null)
+			{
+				controller.StopMusic(controller.GetMusic(new EventReference { Path = musicEvent }));
 			}
 		}
 	}

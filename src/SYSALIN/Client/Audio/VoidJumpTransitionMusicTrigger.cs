@@ -19,6 +19,8 @@ namespace SYSALIN.Client.Audio
 		{
 			GameLoopStateMachineController.OnLocalGameStateChanged += OnLocalGameStateChanged;
 			listener.Add(() => GameLoopStateMachineController.OnLocalGameStateChanged -= OnLocalGameStateChanged);
+			SYSALIN.Space.PlayerControlledShip.OnVoidJumpStateChanged += OnPlayerShipVoidJumpStateChanged;
+			listener.Add(() => SYSALIN.Space.PlayerControlledShip.OnVoidJumpStateChanged -= OnPlayerShipVoidJumpStateChanged);
 		}
 
 		public void OnLocalGameStateChanged(IState a, IState __)
@@ -50,6 +52,14 @@ namespace SYSALIN.Client.Audio
 
 		public void PlayVoidTransitionMusic(bool isWarpTraveling)
 		{
+			if (isWarpTraveling)
+			{
+				musicInstance._controller.StartMusic(musicInstance);
+			}
+			else
+			{
+				musicInstance._controller.StopMusic(musicInstance);
+			}
 		}
 
 		#endregion

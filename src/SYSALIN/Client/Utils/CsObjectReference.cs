@@ -102,6 +102,7 @@ namespace SYSALIN.Client.Utils
             return new CsObjectReference
             {
                 compareMethod = Comparison.Type,
+                type = new TypeReferences.ClassTypeReference(type),
             };
         }
 
