@@ -2,6 +2,9 @@ using System.Collections.Generic;
 using FMOD.Studio;
 using FMODUnity;
 using Gameplay.Ship.VoidJump;
+using Photon.Pun;
+using SYSALIN.Client.Quests.SectorTwists;
+using SYSALIN.Graphics;
 using SYSALIN.Client.Audio;
 using SYSALIN.Client.Utils;
 using SYSALIN.Space;
@@ -65,5 +68,70 @@ public class CoreLateJobsTests
         zone.OnTriggerExit(visitor);
         Assert.False(IsPlaying(zoneTrack.instance));
         Assert.Null(controller.GetMusic(new EventReference { Path = "event:/Music/Unknown" }));
+    }
+
+    [Fact]
+    public void ConstantTwistWarnsThenTurnsOnAtTheRestartAfterItsWarningTime()
+    {
+        Rooms.JoinOfflineRoom();
+        var manager = new GameObject("Twists").AddComponent<SectorTwistManager>();
+        var go = new GameObject("Twist");
+        go.AddComponent<PhotonView>();
+        var twist = go.AddComponent<ApplyPlayerShipModifier>();
+        twist.occurence = Occurence.Constant;
+        twist.intervalSettings = IntervalSettings.Default;
+        SectorTwist warned = null;
+        twist.OnWarningState += t => warned = t;
+
+        twist.OnPhotonInstantiate(new PhotonMessageInfo(PhotonNetwork.LocalPlayer, PhotonNetwork.ServerTimestamp, twist.photonView));
+        Assert.Same(twist, warned);
+        Assert.True(twist.isWarningActive);
+
+        Engine.RunFrames(30);
+        Assert.True(twist.isWarningActive);
+        for (int i = 0; i < 600 && twist.isWarningActive; i++)
+        {
+            Engine.RunFrame();
+        }
+
+        Assert.True(twist.isMissionActive);
+        Assert.True(VolumetricFogTransitionManager.IsFadedIn);
+    }
+
+    [Fact]
+    public void ZoneTriggerHidesTheRoomsItsRuleNamesAndIgnoresUntaggedColliders()
+    {
+        var controller = new GameObject("Occlusion").AddComponent<LocalPlayerOcclusionController>();
+        controller.occlusionRules = new[]
+        {
+            new LocalPlayerOcclusionController.OcclusionRule
+            {
+                PlayerZone = OcclusionZoneType.Bridge,
+                HideZones = new List<OcclusionZoneType> { OcclusionZoneType.Engine },
+            },
+        };
+        MeshRenderer Room(OcclusionZoneType zone)
+        {
+            var node = new GameObject(zone.ToString()).AddComponent<OcclusionNode>();
+            node.occlusionZone = zone;
+            var mesh = new GameObject("Mesh").AddComponent<MeshRenderer>();
+            mesh.transform.SetParent(node.transform);
+            node.renderParents = new List<Transform> { node.transform };
+            return mesh;
+        }
+        var engineRoom = Room(OcclusionZoneType.Engine);
+        var bridge = Room(OcclusionZoneType.Bridge);
+        var trigger = new GameObject("BridgeZone").AddComponent<LocalPlayerOcclusionTrigger>();
+        trigger.occlusionZoneType = OcclusionZoneType.Bridge;
+        Engine.RunFrames(2);
+
+        var crate = new GameObject("Crate").AddComponent<BoxCollider>();
+        trigger.OnTriggerEnter(crate);
+        Assert.True(engineRoom.enabled);
+
+        var body = new GameObject("Body") { tag = "Player" }.AddComponent<BoxCollider>();
+        trigger.OnTriggerEnter(body);
+        Assert.False(engineRoom.enabled);
+        Assert.True(bridge.enabled);
     }
 }

@@ -159,6 +159,11 @@ namespace SYSALIN.Graphics
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public IEnumerator Start()
         {
+            if (LocalPlayerOcclusionController.Instance != null)
+            {
+                LocalPlayerOcclusionController.Instance.Register(this);
+            }
+
             // Caching waits for the game to finish bootstrapping, polling once per frame.
             while (!GameplayManager.HasBootStrapped)
             {
@@ -171,7 +176,10 @@ namespace SYSALIN.Graphics
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void OnDestroy()
         {
-
+            if (LocalPlayerOcclusionController.Instance != null)
+            {
+                LocalPlayerOcclusionController.Instance.Unregister(this);
+            }
         }
     }
 }

@@ -45,6 +45,7 @@ namespace SYSALIN.Client.Quests.SectorTwists
 
         public override void RunEffect()
         {
+            StartCoroutine(RunIntervalAsteroidSpawn());
         }
 
         public IEnumerator RunIntervalAsteroidSpawn()
