@@ -5,6 +5,10 @@ using Gameplay.Ship.VoidJump;
 using Photon.Pun;
 using SYSALIN.Client.Quests.SectorTwists;
 using SYSALIN.Graphics;
+using SYSALIN;
+using SYSALIN.Network;
+using SYSALIN.Ship.Status;
+using Priority = SYSALIN.Ship.Status.AbstractShipStatusEvent.NotificationEventPriority;
 using SYSALIN.Client.Audio;
 using SYSALIN.Client.Utils;
 using SYSALIN.Space;
@@ -20,6 +24,11 @@ public class CoreLateJobsTests
     public CoreLateJobsTests()
     {
         Engine.Reset();
+    }
+
+    private static void SetField(object target, string name, object value)
+    {
+        target.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(target, value);
     }
 
     private static bool IsPlaying(EventInstance instance)
@@ -133,5 +142,39 @@ public class CoreLateJobsTests
         trigger.OnTriggerEnter(body);
         Assert.False(engineRoom.enabled);
         Assert.True(bridge.enabled);
+    }
+
+    [Fact]
+    public void VoiceSpeaksTheFirstLineQueuesByPriorityDropsIgnoredOnesAndStopsOnShipDeath()
+    {
+        var database = ScriptableObject.CreateInstance<VoiceDatabase>();
+        SetField(database, "voiceDatabaseDefinition", new TextAsset(
+            "[{\"id\":\"Hull\",\"voiceEvents\":[{\"voiceKey\":\"Hull\"}]}," +
+            "{\"id\":\"Reactor\",\"voiceEvents\":[{\"voiceKey\":\"Reactor\"}]}," +
+            "{\"id\":\"Alarm\",\"voiceEvents\":[{\"voiceKey\":\"Alarm\"}]}]"));
+        VoiceDatabase.Current = database;
+        var voice = new GameObject("Voice").AddComponent<VoiceController>();
+        SetField(voice, "homunculusRef", CsObjectReference.ForAny());
+        SetField(voice, "voiceEventNameReference", new EventReference { Path = "event:/Voice/Ship" });
+        Engine.RunFrames(1);
+        var begun = new List<string>();
+        var completed = new List<bool>();
+        using var onBegin = MessageHub.Instance.Subscribe<VoiceSequenceState>(AudioEvents.ChatterMsgBegin, s => begun.Add(s.Sequence.Id));
+        using var onEnd = MessageHub.Instance.Subscribe<VoiceSequenceState, bool>(AudioEvents.ChatterMsgComplete, (s, done) => completed.Add(done));
+
+        voice.PlayMessage("Hull", Priority.Low, done => completed.Add(done));
+        voice.PlayMessage("Reactor", Priority.Low);
+        voice.PlayMessage("Alarm", Priority.Critical);
+        voice.IgnoredPriorities = Priority.Flavour;
+        voice.PlayMessage("Hull", Priority.Flavour);
+        Engine.RunFrames(2);
+        Assert.Equal(new[] { "Hull" }, begun);
+        var queue = (List<VoiceSequenceState>)typeof(VoiceController).GetField("voiceSequenceQueue", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(voice);
+        Assert.Equal(new[] { "Alarm", "Reactor" }, queue.ConvertAll(q => q.Sequence.Id));
+
+        EventController.PlayerShipDeathInitiated.Publish();
+        Engine.RunFrames(2);
+        Assert.Empty(queue);
+        Assert.Equal(new[] { true }, completed);
     }
 }

@@ -237,6 +237,7 @@ namespace SYSALIN.Client.Audio
         {
             // Do not queue voice messages when isSpeakingAllowed is false
             if (!_isSpeakAllowed || IgnoredPriorities.HasFlag(priority)) return;
+            if (Subscription.MinimumPriority != 0 && priority < Subscription.MinimumPriority) return;
 
             // If the ID is an alarm or a click, don't retrigger if on the same sequence
             // back to back

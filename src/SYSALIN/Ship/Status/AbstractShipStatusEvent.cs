@@ -21,7 +21,12 @@ namespace SYSALIN.Ship.Status
     public abstract partial class AbstractShipStatusEvent : ScriptableObject
     {
         public enum Context { OnlyInQuest, OnlyInHub, Always = 99 }
-        public enum NotificationEventPriority : byte { Critical, Important, Notification, Hint, Flavour, MainLow, Low, High }
+        /// <summary>
+        /// One bit each, so that the voice's ignored priorities combine and test as flags; a
+        /// higher value is more urgent and goes first in the voice's queue.
+        /// </summary>
+        [Flags]
+        public enum NotificationEventPriority : byte { Critical = 128, Important = 32, Notification = 16, Hint = 8, Flavour = 4, MainLow = 2, Low = 1, High = 64 }
 
         public event Action<AbstractShipStatusEvent> OnFire;
 
