@@ -5,6 +5,9 @@ using Gameplay.Ship.VoidJump;
 using Photon.Pun;
 using SYSALIN.Client.Quests.SectorTwists;
 using SYSALIN.Graphics;
+using SYSALIN.Client.Player.Interactions;
+using SYSALIN.Game;
+using SYSALIN.Game.Player;
 using SYSALIN;
 using SYSALIN.Network;
 using SYSALIN.Ship.Status;
@@ -176,5 +179,35 @@ public class CoreLateJobsTests
         Engine.RunFrames(2);
         Assert.Empty(queue);
         Assert.Equal(new[] { true }, completed);
+    }
+
+    [Fact]
+    public void PlayerDriftingOutOfRangeIsDamagedThenKilledWithTheOxygenMeterOpen()
+    {
+        Rooms.JoinOfflineRoom();
+        var ship = new GameObject("PlayerShip").AddComponent<PlayerShip>();
+        ship.ShipGenerationProperties.activeAreaRadius = 50f;
+        new GameObject("Gameplay").AddComponent<GameplayManager>().currentShip = ship;
+        var playerObject = new GameObject("LocalPlayer");
+        playerObject.AddComponent<PhotonView>();
+        var hud = new GameObject("Hud").AddComponent<LocalPlayerHudReference>();
+        hud.OxygenCanvasParent = hud.gameObject.AddComponent<Canvas>();
+        var player = playerObject.AddComponent<LocalPlayer>();
+        player._hudReference = hud;
+        player.MyHealth = 100;
+        var eva = playerObject.AddComponent<EvaHandler>();
+        eva._oxygenAlarmStartSfx = new EventReference { Path = "event:/SFX/OxygenAlarm" };
+        eva._tooFarFromShipAlarmStartSfx = new EventReference { Path = "event:/SFX/TooFarAlarm" };
+        playerObject.transform.position = new Vector3(5000f, 0f, 0f);
+        Player died = null;
+        LocalPlayer.OnDied.Subscribe(p => died = p);
+
+        Engine.RunFrames(60);
+        Assert.True(hud.ReferenceHUD.OxygenMeter.IsOpen);
+        Assert.True(player.MyHealth < 100);
+        Assert.Null(died);
+
+        Engine.RunFrames(400);
+        Assert.Same(player, died);
     }
 }

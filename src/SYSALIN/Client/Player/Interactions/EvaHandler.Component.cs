@@ -47,6 +47,67 @@ namespace SYSALIN.Client.Player.Interactions
             }
         }
 
+        /// <summary>
+        /// Whether the player was aboard at the last fixed step.
+        /// </summary>
+        public bool _wasOnShip;
+
+        public void Start()
+        {
+            Initialize();
+            _wasOnShip = _localPlayer.OnShip;
+        }
+
+        public void OnEnable()
+        {
+            SYSALIN.Space.PlayerControlledShip.OnVoidJumpStateChanged += OnShipVoidJumpStateChanged;
+        }
+
+        public void OnDisable()
+        {
+            SYSALIN.Space.PlayerControlledShip.OnVoidJumpStateChanged -= OnShipVoidJumpStateChanged;
+        }
+
+        public void OnDestroy()
+        {
+            Dispose();
+        }
+
+        /// <summary>
+        /// The EVA checks run each fixed step; leaving or boarding the ship opens or closes the
+        /// oxygen meter.
+        /// </summary>
+        public void FixedUpdate()
+        {
+            bool onShip = _localPlayer.OnShip;
+            if (onShip != _wasOnShip)
+            {
+                _wasOnShip = onShip;
+                if (onShip)
+                {
+                    OnEnterShip();
+                }
+                else
+                {
+                    OnLeaveShip();
+                }
+            }
+
+            FixedUpdateEva();
+        }
+
+        /// <summary>
+        /// The local player hears the jump of its ship: players left outside are checked, and the
+        /// void sounds play.
+        /// </summary>
+        public void OnShipVoidJumpStateChanged(SYSALIN.Space.PlayerControlledShip ship, Gameplay.Ship.VoidJump.VoidJumpState state, Gameplay.Ship.VoidJump.VoidJumpState previous)
+        {
+            _localPlayer.SetVoidJumpState(state);
+            lastReceivedVoidJumpState = state;
+            CheckAndKillForUnboardedPlayers(previous);
+            OnPlayerShipVoidJumpStateChanged(ship, state, previous);
+        }
+
         public void DamagePlayer(float damage)
         {
             _localPlayer.PlayerTakeDamage(damage);
