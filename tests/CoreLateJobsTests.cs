@@ -1,0 +1,213 @@
+using System.Collections.Generic;
+using FMOD.Studio;
+using FMODUnity;
+using Gameplay.Ship.VoidJump;
+using Photon.Pun;
+using SYSALIN.Client.Quests.SectorTwists;
+using SYSALIN.Graphics;
+using SYSALIN.Client.Player.Interactions;
+using SYSALIN.Game;
+using SYSALIN.Game.Player;
+using SYSALIN;
+using SYSALIN.Network;
+using SYSALIN.Ship.Status;
+using Priority = SYSALIN.Ship.Status.AbstractShipStatusEvent.NotificationEventPriority;
+using SYSALIN.Client.Audio;
+using SYSALIN.Client.Utils;
+using SYSALIN.Space;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Jobs J20-J39 of the core part, each from its entry: music, voice, ambience, twists, EVA,
+/// occlusion, input and the shared helpers.
+/// </summary>
+public class CoreLateJobsTests
+{
+    public CoreLateJobsTests()
+    {
+        Engine.Reset();
+    }
+
+    private static void SetField(object target, string name, object value)
+    {
+        target.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(target, value);
+    }
+
+    private static bool IsPlaying(EventInstance instance)
+    {
+        instance.getPlaybackState(out PLAYBACK_STATE state);
+        return instance.isValid() && state != PLAYBACK_STATE.STOPPED;
+    }
+
+    [Fact]
+    public void TypeReferenceMatchesDefinitionsOfThatTypeOrDerived()
+    {
+        var reference = CsObjectReference.FromType(typeof(SpaceCraft));
+
+        Assert.True(reference.HasValue());
+        Assert.Equal("SpaceCraft", reference.ToString());
+        Assert.True(reference.type.TypeMatch(typeof(PlayerControlledShip)));
+        Assert.False(reference.type.TypeMatch(typeof(GameObject)));
+    }
+
+    [Fact]
+    public void MusicZoneStartsItsTrackOnEnterAndTheTravelTrackFollowsTheVoidJump()
+    {
+        var controller = new GameObject("Music").AddComponent<MusicController>();
+        var zoneTrack = new Music { eventName = "event:/Music/Zone", priority = 1 };
+        var travelTrack = new Music
+        {
+            eventName = "event:/Music/VoidTravel",
+            priority = 5,
+            customTriggerType = new TypeReferences.ClassTypeReference(typeof(VoidJumpTravelMusicTrigger)),
+        };
+        controller.musicList = new List<Music> { zoneTrack, travelTrack };
+        var zone = new GameObject("Zone").AddComponent<MusicTrigger>();
+        zone.musicEvent = "event:/Music/Zone";
+        var ship = new GameObject("Ship").AddComponent<PlayerControlledShip>();
+        Engine.RunFrames(2);
+
+        var visitor = new GameObject("Visitor").AddComponent<BoxCollider>();
+        zone.OnTriggerEnter(visitor);
+        Assert.True(IsPlaying(zoneTrack.instance));
+        Assert.True(zoneTrack.isPlaying);
+
+        ship.SetVoidJumpState(new VoidJumpTravellingStable());
+        Assert.True(IsPlaying(travelTrack.instance));
+        Assert.Same(travelTrack, controller._activeStack[0]);
+
+        zone.OnTriggerExit(visitor);
+        Assert.False(IsPlaying(zoneTrack.instance));
+        Assert.Null(controller.GetMusic(new EventReference { Path = "event:/Music/Unknown" }));
+    }
+
+    [Fact]
+    public void ConstantTwistWarnsThenTurnsOnAtTheRestartAfterItsWarningTime()
+    {
+        Rooms.JoinOfflineRoom();
+        var manager = new GameObject("Twists").AddComponent<SectorTwistManager>();
+        var go = new GameObject("Twist");
+        go.AddComponent<PhotonView>();
+        var twist = go.AddComponent<ApplyPlayerShipModifier>();
+        twist.occurence = Occurence.Constant;
+        twist.intervalSettings = IntervalSettings.Default;
+        SectorTwist warned = null;
+        twist.OnWarningState += t => warned = t;
+
+        twist.OnPhotonInstantiate(new PhotonMessageInfo(PhotonNetwork.LocalPlayer, PhotonNetwork.ServerTimestamp, twist.photonView));
+        Assert.Same(twist, warned);
+        Assert.True(twist.isWarningActive);
+
+        Engine.RunFrames(30);
+        Assert.True(twist.isWarningActive);
+        for (int i = 0; i < 600 && twist.isWarningActive; i++)
+        {
+            Engine.RunFrame();
+        }
+
+        Assert.True(twist.isMissionActive);
+        Assert.True(VolumetricFogTransitionManager.IsFadedIn);
+    }
+
+    [Fact]
+    public void ZoneTriggerHidesTheRoomsItsRuleNamesAndIgnoresUntaggedColliders()
+    {
+        var controller = new GameObject("Occlusion").AddComponent<LocalPlayerOcclusionController>();
+        controller.occlusionRules = new[]
+        {
+            new LocalPlayerOcclusionController.OcclusionRule
+            {
+                PlayerZone = OcclusionZoneType.Bridge,
+                HideZones = new List<OcclusionZoneType> { OcclusionZoneType.Engine },
+            },
+        };
+        MeshRenderer Room(OcclusionZoneType zone)
+        {
+            var node = new GameObject(zone.ToString()).AddComponent<OcclusionNode>();
+            node.occlusionZone = zone;
+            var mesh = new GameObject("Mesh").AddComponent<MeshRenderer>();
+            mesh.transform.SetParent(node.transform);
+            node.renderParents = new List<Transform> { node.transform };
+            return mesh;
+        }
+        var engineRoom = Room(OcclusionZoneType.Engine);
+        var bridge = Room(OcclusionZoneType.Bridge);
+        var trigger = new GameObject("BridgeZone").AddComponent<LocalPlayerOcclusionTrigger>();
+        trigger.occlusionZoneType = OcclusionZoneType.Bridge;
+        Engine.RunFrames(2);
+
+        var crate = new GameObject("Crate").AddComponent<BoxCollider>();
+        trigger.OnTriggerEnter(crate);
+        Assert.True(engineRoom.enabled);
+
+        var body = new GameObject("Body") { tag = "Player" }.AddComponent<BoxCollider>();
+        trigger.OnTriggerEnter(body);
+        Assert.False(engineRoom.enabled);
+        Assert.True(bridge.enabled);
+    }
+
+    [Fact]
+    public void VoiceSpeaksTheFirstLineQueuesByPriorityDropsIgnoredOnesAndStopsOnShipDeath()
+    {
+        var database = ScriptableObject.CreateInstance<VoiceDatabase>();
+        SetField(database, "voiceDatabaseDefinition", new TextAsset(
+            "[{\"id\":\"Hull\",\"voiceEvents\":[{\"voiceKey\":\"Hull\"}]}," +
+            "{\"id\":\"Reactor\",\"voiceEvents\":[{\"voiceKey\":\"Reactor\"}]}," +
+            "{\"id\":\"Alarm\",\"voiceEvents\":[{\"voiceKey\":\"Alarm\"}]}]"));
+        VoiceDatabase.Current = database;
+        var voice = new GameObject("Voice").AddComponent<VoiceController>();
+        SetField(voice, "homunculusRef", CsObjectReference.ForAny());
+        SetField(voice, "voiceEventNameReference", new EventReference { Path = "event:/Voice/Ship" });
+        Engine.RunFrames(1);
+        var begun = new List<string>();
+        var completed = new List<bool>();
+        using var onBegin = MessageHub.Instance.Subscribe<VoiceSequenceState>(AudioEvents.ChatterMsgBegin, s => begun.Add(s.Sequence.Id));
+        using var onEnd = MessageHub.Instance.Subscribe<VoiceSequenceState, bool>(AudioEvents.ChatterMsgComplete, (s, done) => completed.Add(done));
+
+        voice.PlayMessage("Hull", Priority.Low, done => completed.Add(done));
+        voice.PlayMessage("Reactor", Priority.Low);
+        voice.PlayMessage("Alarm", Priority.Critical);
+        voice.IgnoredPriorities = Priority.Flavour;
+        voice.PlayMessage("Hull", Priority.Flavour);
+        Engine.RunFrames(2);
+        Assert.Equal(new[] { "Hull" }, begun);
+        var queue = (List<VoiceSequenceState>)typeof(VoiceController).GetField("voiceSequenceQueue", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(voice);
+        Assert.Equal(new[] { "Alarm", "Reactor" }, queue.ConvertAll(q => q.Sequence.Id));
+
+        EventController.PlayerShipDeathInitiated.Publish();
+        Engine.RunFrames(2);
+        Assert.Empty(queue);
+        Assert.Equal(new[] { true }, completed);
+    }
+
+    [Fact]
+    public void PlayerDriftingOutOfRangeIsDamagedThenKilledWithTheOxygenMeterOpen()
+    {
+        Rooms.JoinOfflineRoom();
+        var ship = new GameObject("PlayerShip").AddComponent<PlayerShip>();
+        ship.ShipGenerationProperties.activeAreaRadius = 50f;
+        new GameObject("Gameplay").AddComponent<GameplayManager>().currentShip = ship;
+        var playerObject = new GameObject("LocalPlayer");
+        playerObject.AddComponent<PhotonView>();
+        var hud = new GameObject("Hud").AddComponent<LocalPlayerHudReference>();
+        hud.OxygenCanvasParent = hud.gameObject.AddComponent<Canvas>();
+        var player = playerObject.AddComponent<LocalPlayer>();
+        player._hudReference = hud;
+        player.MyHealth = 100;
+        var eva = playerObject.AddComponent<EvaHandler>();
+        eva._oxygenAlarmStartSfx = new EventReference { Path = "event:/SFX/OxygenAlarm" };
+        eva._tooFarFromShipAlarmStartSfx = new EventReference { Path = "event:/SFX/TooFarAlarm" };
+        playerObject.transform.position = new Vector3(5000f, 0f, 0f);
+        Player died = null;
+        LocalPlayer.OnDied.Subscribe(p => died = p);
+
+        Engine.RunFrames(60);
+        Assert.True(hud.ReferenceHUD.OxygenMeter.IsOpen);
+        Assert.True(player.MyHealth < 100);
+        Assert.Null(died);
+
+        Engine.RunFrames(400);
+        Assert.Same(player, died);
+    }
+}
