@@ -16,24 +16,32 @@ namespace SYSALIN.Ship.TargetLocking
         public int Index;
         public OrbitObject TargetObject;
         public OrbitObject PreviousTargetObject;
+
+        public TargetLock(TargetLockComponent targetLockComponent, int index)
+        {
+            _targetLockComponent = targetLockComponent;
+            Index = index;
+        }
+
         public string Label {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get;
+            get => TargetLockComponent.TargetLockIdentifier[Index];
         }
 
         public bool HasTarget {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get;
+            get => TargetObject != null;
         }
 
         public bool IsFocused {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get;
+            get => _targetLockComponent != null && _targetLockComponent.FocusTargetIndex == Index;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void SetTarget(OrbitObject newTarget)
         {
+            _targetLockComponent.SetTargetLock(this, newTarget);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

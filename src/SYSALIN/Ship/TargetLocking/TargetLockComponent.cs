@@ -31,7 +31,7 @@ namespace SYSALIN.Ship.TargetLocking
         /// two must stay the same length.
         /// </summary>
         public const int TARGET_LOCK_COUNT = 7;
-        [NonSerialized] public readonly TargetLock[] TargetLocks;
+        [NonSerialized] public readonly TargetLock[] TargetLocks = new TargetLock[TARGET_LOCK_COUNT];
 
         public event Action<TargetLock> TargetLockChanged;
 
@@ -75,8 +75,16 @@ namespace SYSALIN.Ship.TargetLocking
 
         public ScanComponent scanComponent;
 
+        /// <summary>
+        /// Creates the slots; LockOrder is filled so that slot 0 is used first.
+        /// </summary>
         public void Awake()
         {
+            for (int i = 0; i < TARGET_LOCK_COUNT; i++)
+            {
+                TargetLocks[i] = new TargetLock(this, i);
+                LockOrder.Insert(0, i);
+            }
         }
 
         /// <summary>
@@ -248,7 +256,8 @@ namespace SYSALIN.Ship.TargetLocking
 
         /// <summary>
         /// The old target's cache entry is removed before the new target is applied, so the map
-        /// never points two objects at one slot.
+        /// never points two objects at one slot. A used slot goes to the front of LockOrder, so
+        /// the next lock takes the slot used least recently.
         /// </summary>
         public void SetTargetLock(TargetLock targetLock, OrbitObject orbitObject)
         {
@@ -256,16 +265,27 @@ namespace SYSALIN.Ship.TargetLocking
                 ClearTargetCache(targetLock.TargetObject);
             targetLock.Apply(orbitObject);
             if (orbitObject != null)
+            {
                 SetTargetCache(orbitObject, targetLock);
+                LockOrder.Remove(targetLock.Index);
+                LockOrder.Insert(0, targetLock.Index);
+            }
+            InvokeTargetLockChanged(targetLock);
         }
 
         public void ClearTargetLock(TargetLock targetLock)
         {
-            if (targetLock.TargetObject != null)
+            var hadTarget = targetLock.TargetObject != null;
+            if (hadTarget)
                 ClearTargetCache(targetLock.TargetObject);
             targetLock.Clear();
             // Destroys the slot's clone object; the slot data itself is kept and reused.
             Destroy(targetLock.TargetLockClone);
+            if (!hadTarget)
+                return;
+            LockOrder.Remove(targetLock.Index);
+            LockOrder.Add(targetLock.Index);
+            InvokeTargetLockChanged(targetLock);
         }
 
         public bool IsTargetLocked(IOrbitObject orbitObject)
