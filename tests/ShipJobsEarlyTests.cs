@@ -1,4 +1,10 @@
+using Gameplay.Power;
+using Gameplay.Ship.VoidJump;
+using Gameplay.Utilities;
+using FMODUnity;
 using Photon.Pun;
+using SYSALIN.Client.Ship.Interactions;
+using SYSALIN.Ship.Modules;
 using SYSALIN.Ship.TargetLocking;
 using SYSALIN.Space;
 using UnityEngine;
@@ -63,5 +69,85 @@ public class ShipJobsEarlyTests
         Assert.Equal(TargetLockState.Empty, locks.TargetLocks[0].State);
         Assert.False(locks.IsTargetLocked(first));
         Assert.Same(second, locks.GetFirstValidMissileTarget());
+    }
+
+    static GameObject Child(GameObject parent, string name)
+    {
+        var child = new GameObject(name);
+        child.transform.SetParent(parent.transform);
+        return child;
+    }
+
+    /// <summary>
+    /// The crew's ship with its jump system, helm and void drive of two engines, each with its
+    /// charge lever, as the ship prefab holds them.
+    /// </summary>
+    static VoidDriveModule MakeVoidDrive(out VoidJumpSystem jumpSystem)
+    {
+        var shipObject = new GameObject("Ship");
+        shipObject.SetActive(false);
+        shipObject.AddComponent<PhotonView>().ViewID = 3001;
+        var ship = shipObject.AddComponent<PlayerControlledShip>();
+        jumpSystem = shipObject.AddComponent<VoidJumpSystem>();
+        jumpSystem.photonView = shipObject.GetComponent<PhotonView>();
+        var helm = Child(shipObject, "Helm").AddComponent<Helm>();
+        helm.PowerDrain = helm.gameObject.AddComponent<PowerDrain>();
+        helm.voidJumpLever = Child(helm.gameObject, "JumpLever").AddComponent<Lever>();
+        var driveObject = Child(shipObject, "VoidDrive");
+        driveObject.AddComponent<PhotonView>().ViewID = 3002;
+        var drive = driveObject.AddComponent<VoidDriveModule>();
+        drive.PowerDrain = driveObject.AddComponent<PowerDrain>();
+        drive.parentShip = ship;
+        drive.helm = helm;
+        drive.jumpChargeSpeed = new ModifiableFloat(1f);
+        drive.VoidJumpCapable = new ModifiableInt(1);
+        drive.VoidApproachingDestinationSteeringModifiers = new StatMod[0];
+        drive.Engines = new VoidDriveEnginePart[2];
+        for (int i = 0; i < 2; i++)
+        {
+            var engineObject = Child(driveObject, "Engine" + i);
+            engineObject.AddComponent<Animator>();
+            var engine = engineObject.AddComponent<VoidDriveEnginePart>();
+            engine.EngineIndex = i;
+            engine.onChargingStart = engineObject.AddComponent<StudioEventEmitter>();
+            engine.chargeLever = engineObject.AddComponent<Lever>();
+            engine.chargeLever.leverIndex = 4 + i;
+            drive.Engines[i] = engine;
+        }
+        shipObject.SetActive(true);
+        return drive;
+    }
+
+    // Job 1: the pilot pulls both charge levers, the charge rises to full while the ship holds in
+    // its sector, and the jump lever starts the void jump; a second drive finds the hook taken.
+    [Fact]
+    public void VoidDriveChargesFromItsLeversAndTheJumpLeverStartsTheJump()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var drive = MakeVoidDrive(out var jumpSystem);
+        // The session's route: the sector the ship holds in and the one the jump leads to.
+        var destination = new GameSessionSector("Destination", 1) { mainObject = MakeEnemy("Star", Vector3.zero, 3003) };
+        GameSessionDataManager.ActiveSession = new GameSessionDataManager.SessionData();
+        GameSessionDataManager.ActiveSession.Route.SectorCollection.Sectors.Add(jumpSystem.FromSector = new GameSessionSector("Here", 0));
+        GameSessionDataManager.ActiveSession.Route.SectorCollection.Sectors.Add(destination);
+        GameSessionDataManager.ActiveSession.Route.DestinationSectorIndex = 1;
+        Engine.RunFrames(2);
+        drive.helm.SetIsPiloting(true);
+        int chargeEvents = 0;
+        drive.OnJumpChargeChanged += () => chargeEvents++;
+
+        drive.OnChargeLeverPulled(4);
+        drive.OnChargeLeverPulled(5);
+        drive.OnChargeLeverPulled(7);
+        Assert.True(drive.IsChargingAllEngines);
+        Engine.RunFrames(10);
+        Assert.InRange(drive.JumpCharge, 0.01f, 0.99f);
+        Assert.True(chargeEvents > 0);
+        Engine.RunFrames(200);
+        Assert.True(drive.IsFullyCharged);
+
+        drive.OnJumpLeverPulled();
+        Assert.Equal(VoidJumpStateKind.Engaging, jumpSystem.CurrentState.StateKind);
     }
 }

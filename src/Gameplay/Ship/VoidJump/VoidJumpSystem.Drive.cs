@@ -44,7 +44,11 @@ namespace Gameplay.Ship.VoidJump
         /// </summary>
         public bool IsJumpInProgress => activeState != null && activeState.StateKind != VoidJumpStateKind.Inactive;
 
-        public bool IsOnExitHoldState => activeState?.StateKind == VoidJumpStateKind.ExitHold;
+        /// <summary>
+        /// Holding in a sector, or at the exit of the void, where the drive may charge for the
+        /// next jump.
+        /// </summary>
+        public bool IsOnExitHoldState => activeState?.StateKind is VoidJumpStateKind.Inactive or VoidJumpStateKind.ExitHold;
 
         /// <summary>
         /// Homing in on the destination at the end of the void travel.

@@ -167,6 +167,8 @@ namespace SYSALIN.Ship.Modules
         {
             if(voidJumpSystem == null)
                 voidJumpSystem = GetComponentInParent<VoidJumpSystem>();
+            if (voidJumpSystem != null && voidJumpSystem.TrySetAsActiveSystemHook(this))
+                SetVoidJumpSystemHookIndex(0);
             base.Start();
 
             VoidJumpCapable.Event += OnVoidJumpCapabilityChanged;
