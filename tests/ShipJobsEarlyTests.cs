@@ -4,7 +4,10 @@ using Gameplay.Utilities;
 using FMODUnity;
 using Photon.Pun;
 using SYSALIN.Client.Ship.Interactions;
+using SYSALIN.Ship.Hull;
 using SYSALIN.Ship.Modules;
+using SYSALIN.Ship.Object;
+using Opsive.UltimateCharacterController.Traits;
 using SYSALIN.Ship.TargetLocking;
 using SYSALIN.Space;
 using UnityEngine;
@@ -149,5 +152,40 @@ public class ShipJobsEarlyTests
 
         drive.OnJumpLeverPulled();
         Assert.Equal(VoidJumpStateKind.Engaging, jumpSystem.CurrentState.StateKind);
+    }
+
+    // Job 16: a crewman uses a medkit held in his hand; once its interaction time has run it adds
+    // its health and oxygen to him, within their limits, and is used up.
+    [Fact]
+    public void AMedkitInUseHealsItsCarrierWhenTheInteractionTimeHasRun()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var crewman = new GameObject("Crewman");
+        crewman.SetActive(false);
+        crewman.AddComponent<PhotonView>().ViewID = 4001;
+        var attributes = crewman.AddComponent<AttributeManager>();
+        attributes.Attributes = new[] { new Attribute("Health", 40f) { MaxValue = 100f }, new Attribute("Oxygen", 30f) { MaxValue = 60f } };
+        crewman.AddComponent<AttributeController>();
+        var hand = crewman.AddComponent<CarryablesSocket>();
+        hand._carrier = crewman.AddComponent<Gameplay.Carryables.Carrier>();
+        crewman.SetActive(true);
+        var kitObject = new GameObject("Medkit");
+        kitObject.AddComponent<PhotonView>().ViewID = 4002;
+        var kit = kitObject.AddComponent<InteractiveCarryableCharacterAttributeModifier>();
+        kit.HealthToAdd = 25f;
+        kit.OxygenToAdd = 50f;
+        kit.InteractionDurationMs = 500;
+        kit.targetModuleCell = new ModuleCell(Vector3Int.zero);
+        Engine.RunFrames(2);
+        hand.InsertImmediate(kit, false);
+
+        kit.StartInteraction();
+        Engine.RunFrames(5);
+        Assert.Equal(40f, attributes.GetAttribute("Health").Value);
+        Engine.RunFrames(60);
+        Assert.Equal(65f, attributes.GetAttribute("Health").Value);
+        Assert.Equal(60f, attributes.GetAttribute("Oxygen").Value);
+        Assert.True(kit == null);
     }
 }

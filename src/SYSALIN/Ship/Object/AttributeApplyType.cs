@@ -5,6 +5,8 @@ namespace SYSALIN.Ship.Object
     /// </summary>
     public enum AttributeApplyType
     {
-        Bool
+        Bool,
+        Health,
+        Oxygen
     }
 }

@@ -54,10 +54,15 @@ namespace SYSALIN.Ship.Object
 
         /// <summary>
         /// Each frame while interacting, pins the bone's local position to the target the subclass
-        /// supplies.
+        /// supplies; once InteractionDurationMs of server time have passed the interaction completes.
         /// </summary>
         public virtual void Update()
         {
+            if (IsInteracting && unchecked(PhotonNetwork.ServerTimestamp - InteractionStartTimestamp) >= InteractionDurationMs)
+            {
+                CompleteInteraction();
+                return;
+            }
             if (IsInteracting && Bone != null && TargetPosition.HasValue)
             {
                 if(Bone != null)

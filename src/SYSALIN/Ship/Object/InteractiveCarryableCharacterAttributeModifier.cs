@@ -35,8 +35,8 @@ namespace SYSALIN.Ship.Object
                 base.CompleteInteraction();
 
                 var attributeController = Carrier.GameObject.GetCachedComponent<AttributeController>();
-                attributeController.AddAttributeAmount(AttributeApplyType.Bool.ToString(), HealthToAdd);
-                attributeController.AddAttributeAmount(AttributeApplyType.Bool.ToString(), OxygenToAdd);
+                attributeController.AddAttributeAmount(AttributeApplyType.Health.ToString(), HealthToAdd);
+                attributeController.AddAttributeAmount(AttributeApplyType.Oxygen.ToString(), OxygenToAdd);
             }
 
             // Destroyed whether or not the interaction completed.

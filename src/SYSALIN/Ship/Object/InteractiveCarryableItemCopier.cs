@@ -132,8 +132,16 @@ namespace SYSALIN.Ship.Object
             return GUIDUnion.From(CloneStarObjects.Instance.Mon4Standard);
         }
 
+        /// <summary>
+        /// The master spawns the copy of the looked-at carryable beside it.
+        /// </summary>
         public override void CompleteInteraction()
         {
+            if (lookedAtCarryable != null && PhotonNetwork.IsMasterClient)
+            {
+                var source = lookedAtCarryable.transform;
+                SYSALIN.Game.Scenarios.SpawnUtils.SpawnCarryable(GetGuidOfCopyableCarryable(lookedAtCarryable), source.position + source.up, source.rotation);
+            }
             base.CompleteInteraction();
         }
     }
