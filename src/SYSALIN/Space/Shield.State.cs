@@ -33,7 +33,7 @@ namespace SYSALIN.Space
         /// <summary>
         /// The spacecraft this shield protects.
         /// </summary>
-        public SpaceCraft parentObject => GetParentSpaceCraft();
+        public SpaceCraft parentObject => _orbitObject as SpaceCraft;
 
         public float Currenthp
         {
@@ -41,7 +41,11 @@ namespace SYSALIN.Space
             set
             {
                 var previous = currenthp;
-                currenthp = Mathf.Clamp(value, 0f, Mathf.Max(MaxHp, 0f));
+                currenthp = Mathf.Max(value, 0f);
+                if (MaxHp > 0f)
+                    currenthp = Mathf.Min(currenthp, MaxHp);
+                // The component's hit points are the shield's, so hits land on what is left of it.
+                _hitPoints = currenthp;
                 if (!Mathf.Approximately(previous, currenthp))
                 {
                     SetShieldState();
@@ -58,16 +62,17 @@ namespace SYSALIN.Space
 
         /// <summary>
         /// Brings the shield's state in line with its hit points: up while it has any, broken at
-        /// none, telling the listeners when that changes.
+        /// none once its stats gave it a maximum, telling the listeners when that changes.
         /// </summary>
         public void SetShieldState()
         {
-            var broken = currenthp <= 0f;
+            var broken = currenthp <= 0f && MaxHp > 0f;
             if (broken == isDestroyed) return;
             isDestroyed = broken;
             if (broken)
             {
                 OnShieldDestroyed?.Invoke();
+                StartShieldReboot();
             }
             else
             {
@@ -99,6 +104,29 @@ namespace SYSALIN.Space
             {
                 OnHitPointsChanged(Currenthp, currentHPModifiable.Value);
             }
+        }
+
+        /// <summary>
+        /// Joins the shield to its generator switch, invulnerability and restore delay stats, and
+        /// to the hits on the component; the listeners <see cref="UnregisterStats"/> removes.
+        /// </summary>
+        public void RegisterShieldListeners()
+        {
+            UnregisterStats();
+            ShieldGenerationEnabled ??= new ModifiableInt(0);
+            Invulnerability ??= new ModifiableInt(0);
+            ShieldGenerationEnabled.OnValueChanged.AddListener(OnShieldGenerateToggled);
+            Invulnerability.OnValueChanged.AddListener(OnInvulnerabilityChanged);
+            shieldRestoreDelay?.OnValueChanged.AddListener(OnRestoreDelayChanged);
+            HitPointsChanged -= OnComponentHitPointsChanged;
+            HitPointsChanged += OnComponentHitPointsChanged;
+            OnHit -= ShipHit;
+            OnHit += ShipHit;
+        }
+
+        public void OnComponentHitPointsChanged(float hitPoints, float maxHitPoints)
+        {
+            OnHitPointsChanged(Currenthp, hitPoints);
         }
 
         public void OnRestoreDelayChanged()

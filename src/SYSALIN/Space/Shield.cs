@@ -80,6 +80,7 @@ namespace SYSALIN.Space
         public override void OnEnable()
         {
             base.OnEnable();
+            RegisterShieldListeners();
 
             SetShieldState();
         }
@@ -316,6 +317,7 @@ namespace SYSALIN.Space
         public void StartShieldReboot()
         {
             OnShieldRebooting?.Invoke((int)shieldRestoreDelay.Value);
+            GameDef.GameActions.Schedule(0, shieldRestoreDelay.Value, GenerateShield, null);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

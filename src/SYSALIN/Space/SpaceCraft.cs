@@ -24,7 +24,7 @@ using UnityEditor;
 
 namespace SYSALIN.Space
 {
-    public partial class SpaceCraft : OrbitObject, ISpaceCraft, ILevelScalingObject
+    public partial class SpaceCraft : SYSALIN.Game.Scenarios.ClientRequestSyncObject, ISpaceCraft, ILevelScalingObject
     {
         public Dictionary<Type, ISpacecraftSystem> spacecraftSystems =
             new Dictionary<Type, ISpacecraftSystem>();

@@ -47,6 +47,18 @@ namespace SYSALIN.Game.Missions
             CheckCompletionState();
         }
 
+        /// <summary>
+        /// Completed once the watched sector holds none of the required objects; only the
+        /// instigating client decides.
+        /// </summary>
+        public override void CheckCompletionState()
+        {
+            if (IsInstigator() && MissionSector != null && GetTargets().Count == 0)
+                RPCState = MissionPhase.Completed;
+
+            base.CheckCompletionState();
+        }
+
         public override IEnumerable<Transform> GetMarkerTargets()
         {
             foreach (OrbitObject orbitObject in GetTargets())

@@ -25,9 +25,9 @@ namespace SYSALIN.Game.Missions
         public static GameController Instance = new GameController();
 
         /// <summary>
-        /// True once the game's scenes have finished loading.
+        /// True once the game's scenes have finished loading and the level has started.
         /// </summary>
-        public bool LoadUnityCompleted;
+        public bool LoadUnityCompleted => LevelManager.Instance.IsLevelStarted;
 
         public readonly SessionView GameSession = new SessionView();
     }

@@ -46,14 +46,14 @@ namespace SYSALIN.Game.Missions
 
         public void StartMission()
         {
-            // StartMission only subscribes to phase events; TearDown must unsubscribe, or later
-            // phase changes still reach this mission.
+            // TearDown must unsubscribe, or later phase changes still reach this mission.
             foreach (var state in BehaviourStates)
             {
                 state.OnPhaseStarted += OnBehaviourStatePhaseChanged;
                 state.OnPhaseEnded += OnBehaviourStatePhaseChanged;
             }
             OnMissionStart?.Invoke(this);
+            MissionManager.Instance?.StartCoroutine(MissionManager.Instance.StartMissionDelayed(this));
         }
 
         public void EndMission(MissionResult result)
@@ -82,7 +82,7 @@ namespace SYSALIN.Game.Missions
             // Once all behaviours are complete, end the mission
             if (BehaviourStates.All(b => b.HasRun))
             {
-                ScenarioOwner.GetState<CGScenarioState>().GetMissionManager().EndMission(Id, MissionResult.Completed);
+                ScenarioOwner?.GetState<CGScenarioState>().GetMissionManager().EndMission(Id, MissionResult.Completed);
             }
         }
 

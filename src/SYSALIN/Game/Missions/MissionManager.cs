@@ -197,11 +197,28 @@ namespace SYSALIN.Game.Missions
         {
             // Waits for the end of the frame so the mission list is not changed during the Update
             // loops.
+            if (mission == null)
+                yield break;
+
             yield return new WaitForEndOfFrame();
 
-            activeMissions.Add(mission);
+            if (!activeMissions.Contains(mission))
+                activeMissions.Add(mission);
 
             NotifyMissionStarted(mission.Id);
+
+            // A mission already under way (its first state has left Inactive) is not run twice.
+            if (mission.BehaviourStates.Count == 0 || mission.GetBehaviourState(0) != MissionPhase.Inactive)
+                yield break;
+
+            foreach (var state in mission.BehaviourStates)
+            {
+                state.PhaseChanged += changed => UpdateBehaviourState(mission, changed, changed.Phase.HasFlag(MissionPhase.Failed) ? MissionResult.Failed : MissionResult.Completed);
+            }
+
+            var first = mission.BehaviourStates[0];
+            first.SetPhase(MissionPhase.Active);
+            first.Behaviour.Run(mission, first);
         }
 
         [PunRPC]
@@ -212,6 +229,9 @@ namespace SYSALIN.Game.Missions
         public IEnumerator EndMissionDelayed(Mission mission, MissionResult result)
         {
             yield return new WaitForEndOfFrame();
+            if (mission == null || !activeMissions.Contains(mission))
+                yield break;
+
             mission.End(result);
 
             NotifyMissionEnded(mission.Id, result);

@@ -241,6 +241,7 @@ namespace SYSALIN.Game.Scenarios
             }
 
             State = newState;
+            OnObjectiveStateChanged?.Invoke(this, newState);
             return;
         }
 

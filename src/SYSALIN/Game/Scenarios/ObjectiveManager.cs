@@ -30,6 +30,11 @@ namespace SYSALIN.Game.Scenarios
             }
 
             states[key] = state;
+            foreach (var running in CrewGame.Instance.Session.Objectives.ToArray())
+            {
+                if (running.Asset == objective)
+                    running.SetState(state, false);
+            }
             ObjectiveStateChanged?.Invoke(environmentId, objective, state);
         }
 

@@ -121,7 +121,13 @@ namespace SYSALIN.Game.Scenarios
             var wave = state.waveCollectionData.waves[state.currentWaveIdx];
 
             // Then spawn new wave
-            var spawnHandle = new SpawnHandle(GameSessionSectorManager.Instance.CurrentSector, DistributionSettings.Default, null);
+            var sector = GameSessionSectorManager.Instance.CurrentSector;
+            var spawnHandle = new SpawnHandle(sector, DistributionSettings.Default, null);
+            if (sector != null)
+            {
+                sector.SectorOrbitObjectAdded -= OnSectorSpaceObjectAdded;
+                sector.SectorOrbitObjectAdded += OnSectorSpaceObjectAdded;
+            }
             // Spawns in the session's current sector with default distribution.
             var spawnedShips = SpawnWave(wave, spawnHandle);
 

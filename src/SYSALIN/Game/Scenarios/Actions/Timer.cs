@@ -110,8 +110,8 @@ namespace SYSALIN.Game.Scenarios.Actions {
 			int eventCount = -1;
 
 			if(GameSession.instance) {
-				// Assumes TimilineEvents is non-empty; an empty list throws here.
-				place = GameSession.instance.TimilineEvents[GameSession.instance.TimilineEvents.Count - 1];
+				if(GameSession.instance.TimilineEvents.Count > 0)
+					place = GameSession.instance.TimilineEvents[GameSession.instance.TimilineEvents.Count - 1];
 
 				int delaySum = 0;
 				// Sums delays of the scene's timers before index timerEventCounter. Example:

@@ -1,0 +1,102 @@
+using System.Collections.Generic;
+using Photon.Pun;
+using SYSALIN.Game.Missions;
+using SYSALIN.Space;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The later ship, space and game jobs run from their entries: enemy shield generators, the
+/// mission runtime, and the rest of jobs 21-40.
+/// </summary>
+[Collection("Engine")]
+public class ShipJobsLateTests
+{
+    private static SpaceCraft MakeCraft(string name, bool active = true)
+    {
+        var go = new GameObject(name);
+        go.SetActive(false);
+        go.AddComponent<PhotonView>();
+        var craft = go.AddComponent<SpaceCraft>();
+        if (active)
+        {
+            go.SetActive(true);
+        }
+        return craft;
+    }
+
+    [Fact]
+    public void AnEnemyShieldTakesHitsBreaksAndRegeneratesAfterItsReboot()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var craft = MakeCraft("Raider", false);
+        craft.StatsPackage.MaxShieldHP = 200;
+        craft.StatsPackage.ShieldGeneratorDowntime = 0.2f;
+        var shieldObject = new GameObject("Shield");
+        shieldObject.SetActive(false);
+        shieldObject.transform.SetParent(craft.transform);
+        shieldObject.AddComponent<PhotonView>();
+        var shield = shieldObject.AddComponent<Shield>();
+        shield._orbitObject = craft;
+        shield.NormalizedPercentHPOnRechargeOverride = 1;
+        int broken = 0, rebooting = 0;
+        shield.OnShieldDestroyed += () => broken++;
+        shield.OnShieldRebooting += _ => rebooting++;
+        craft.gameObject.SetActive(true);
+        shieldObject.SetActive(true);
+        Engine.RunFrames(2);
+        Assert.Equal(200, shield.Currenthp);
+
+        shield.EnableShield();
+        shield.ApplyRawDamage(80, null);
+        Assert.Equal(120, shield.Currenthp);
+        shield.ApplyRawDamage(300, null);
+        Assert.Equal(0, shield.Currenthp);
+        Assert.Equal(1, broken);
+        Assert.Equal(1, rebooting);
+
+        for (int i = 0; i < 400 && shield.Currenthp < 200; i++)
+        {
+            Engine.RunFrame();
+        }
+        Assert.Equal(200, shield.Currenthp);
+        Assert.False(shield.IsDestroyed);
+    }
+
+    [Fact]
+    public void AnActivatedMissionRunsItsFirstBehaviourAndEndsWhenItCompletes()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var managerObject = new GameObject("Missions");
+        managerObject.AddComponent<PhotonView>();
+        var manager = managerObject.AddComponent<MissionManager>();
+        var data = ScriptableObject.CreateInstance<MissionData>();
+        var wait = new WaitDuration { duration = 0, countDirection = WaitDuration.SliderDirection.Down, setsCompletionState = MissionPhase.Completed };
+        data.MissionBehaviours = new List<MissionBehaviour> { wait };
+        var ended = new List<Mission>();
+        System.Action<Mission> onEnd = m => ended.Add(m);
+        Mission.OnMissionEnd += onEnd;
+        try
+        {
+            new SYSALIN.Game.Scenarios.ActionActivateMission { mission = data }.Invoke(new SYSALIN.Game.Scenarios.Classifier.ClassifierContext());
+            Engine.RunFrames(4);
+
+            var mission = Assert.Single(ended);
+            Assert.Same(mission, wait.OwnerMission);
+            Assert.True(mission.BehaviourStates[0].Phase.HasFlag(MissionPhase.Completed));
+            Assert.Empty(manager.activeMissions);
+            Assert.Contains(mission, manager.endedMissions);
+
+            // A start for a mission nobody holds is dropped.
+            manager.StartMission(999);
+            Engine.RunFrames(2);
+            Assert.Empty(manager.activeMissions);
+        }
+        finally
+        {
+            Mission.OnMissionEnd -= onEnd;
+        }
+    }
+}
