@@ -61,7 +61,7 @@ public class NpcBehaviourTests
         ai.SendCommand(new CommandAttack(ordered));
         Assert.Same(ordered, approach.Target);
 
-        ai.SendCommand(new CommandMoveTo(Vector3.one));
+        ai.SendCommand(new CommandAggressiveMove(null));
         Assert.Same(approach, ai.ActiveBehaviour);
         Assert.Same(aggressor, approach.Target);
     }
@@ -83,7 +83,7 @@ public class NpcBehaviourTests
         Assert.IsType<BehIdle>(ai.ActiveBehaviour);
         Assert.Null(ai.CurrentCommand);
 
-        ai.SendCommand(new CommandMoveTo(Vector3.one));
+        ai.SendCommand(new CommandAggressiveMove(null));
         Assert.Same(approach, ai.ActiveBehaviour);
         Assert.Null(approach.Target);
         Engine.RunFrames(1);

@@ -188,7 +188,7 @@ namespace Gameplay.Utilities
 
         public static implicit operator ModifiableFloat(float defaultValue)
         {
-            return new ModifiableFloat { BaseValue = defaultValue };
+            return new ModifiableFloat(defaultValue);
         }
 
         public static implicit operator float(ModifiableFloat x)

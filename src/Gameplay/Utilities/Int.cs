@@ -139,7 +139,7 @@ namespace Gameplay.Utilities
 
         public static implicit operator ModifiableInt(int defaultValue)
         {
-            return new ModifiableInt { BaseValue = defaultValue };
+            return new ModifiableInt(defaultValue);
         }
 
         /// <summary>

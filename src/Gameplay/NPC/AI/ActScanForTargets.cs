@@ -31,6 +31,7 @@ namespace Gameplay.NPC.AI
 
         public override void Tick() 
         {
+            attentionData ??= GetSharedData<DataAttention>();
             // With no current target the counter and flag are cleared, so the interval restarts
             // from zero once a target is acquired.
             if (attentionData.target == null)
@@ -55,6 +56,7 @@ namespace Gameplay.NPC.AI
             {
                 return;
             }
+            attentionData ??= GetSharedData<DataAttention>();
 
             // PATTERN: Maybe the code that fires the events should handle validation (e.g. is the target already known)?
             // That way, when adding a target of a currently not handled target type, we don't have to edit code in
@@ -78,6 +80,7 @@ namespace Gameplay.NPC.AI
         /// </summary>
         public bool CheckForAggressionTarget(OrbitObject target)
         {
+            attentionData ??= GetSharedData<DataAttention>();
             if (mustUpdate == false 
                 && targetSelector.AllowedAttackTargets.Contains(target.TargetType) 
                 && target != attentionData.target
@@ -118,8 +121,8 @@ namespace Gameplay.NPC.AI
         public override void Reset()
         {
             base.Reset();
+            // The selector is the inspector's and stays; the attention data is fetched again.
             attentionData = null;
-            targetSelector = null;
             currentScanTick = 0;
         }
 

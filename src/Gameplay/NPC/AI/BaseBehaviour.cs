@@ -67,7 +67,7 @@ namespace Gameplay.NPC.AI
         /// will be called in order of priority
         /// </summary>
         /// <returns>wether to stop evaluating further</returns>
-        public virtual bool TryActivateBehaviour( BaseCommand command ) => true;
+        public abstract bool TryActivateBehaviour( BaseCommand command );
         
         
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -67,6 +67,10 @@ namespace Gameplay.NPC.AI
                 case CommandVoidJump jump:
                     read.target = jump.EnemyToAttackAfterJump;
                     read.targetPosition = jump.JumpIntoSpecificPosition ? jump.ArrivalWorldSpacePosition : (Vector3?)null;
+                    read.SectorCoords = jump.Target != null ? jump.Target.Location : (Vector3Int?)null;
+                    break;
+                case CommandMoveWhileProtected protectedMove:
+                    read.targetPosition = protectedMove.Destination;
                     break;
             }
             return read;

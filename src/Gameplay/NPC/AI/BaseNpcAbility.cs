@@ -44,18 +44,20 @@ namespace Gameplay.NPC.AI
 
         public NpcAI AI {[MethodImpl(MethodImplOptions.NoInlining)]get
             {
-                return default;}}
+                return ai;}}
         public bool AmOwner {[MethodImpl(MethodImplOptions.NoInlining)]get
             {
-                return default;}}
+                return ai != null && ai.AmOwner;}}
 
         public OrbitObject OrbitObject {[MethodImpl(MethodImplOptions.NoInlining)]get
             {
-                return default;}}
+                return ai != null ? ai.OrbitObject : null;}}
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual void Initialize( NpcAI ai, int index )
         {
+            this.ai = ai;
+            Index = index;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -74,6 +76,11 @@ namespace Gameplay.NPC.AI
         [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual void Tick()
         {
+            // An ability does not outlive its NPC.
+            if (IsActive && (ai == null || (OrbitObject != null && OrbitObject.IsDead)))
+            {
+                DeactivateAbility();
+            }
         }
         
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -85,7 +92,7 @@ namespace Gameplay.NPC.AI
         [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual bool CanActivateAbility()
         {
-            return default;
+            return ai != null && !IsActive;
         }
 
         /// <summary>
@@ -95,7 +102,12 @@ namespace Gameplay.NPC.AI
         [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual bool TryActivateAbility( bool force = false )
         {
-            return default;
+            if (!force && !CanActivateAbility())
+            {
+                return false;
+            }
+            ActivateAbility();
+            return true;
         }
 
         /// <summary>
@@ -105,6 +117,11 @@ namespace Gameplay.NPC.AI
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void ActivateAbility()
         {
+            IsActive = true;
+            WasActivatedAfterLastNetworkSync = true;
+            OnAbilityActivated();
+            IsStarted = true;
+            AbilityActivated?.Invoke(this);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -115,18 +132,27 @@ namespace Gameplay.NPC.AI
         [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual bool CanDeactivateAbility()
         {
-            return default;
+            return IsActive;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual bool TryDeactivateAbility( bool force = false )
         {
-            return default;
+            if (!IsActive || (!force && !CanDeactivateAbility()))
+            {
+                return false;
+            }
+            DeactivateAbility();
+            return true;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void DeactivateAbility()
         {
+            IsActive = false;
+            IsStarted = false;
+            OnAbilityDeactivated();
+            AbilityDeactivated?.Invoke(this);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -137,6 +163,9 @@ namespace Gameplay.NPC.AI
         [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual void Reset()
         {
+            IsActive = false;
+            IsStarted = false;
+            WasActivatedAfterLastNetworkSync = false;
         }
         
 
@@ -146,6 +175,9 @@ namespace Gameplay.NPC.AI
         [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual void WriteData( PhotonStream stream, PhotonMessageInfo info )
         {
+            stream.SendNext(IsActive);
+            stream.SendNext(WasActivatedAfterLastNetworkSync);
+            WasActivatedAfterLastNetworkSync = false;
         }
 
         /// <summary>
@@ -154,6 +186,16 @@ namespace Gameplay.NPC.AI
         [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual void ReadData( PhotonStream stream, PhotonMessageInfo info )
         {
+            bool active = (bool)stream.ReceiveNext();
+            bool activatedSinceLastSync = (bool)stream.ReceiveNext();
+            if (IsActive && (!active || activatedSinceLastSync))
+            {
+                DeactivateAbility();
+            }
+            if (active && !IsActive)
+            {
+                ActivateAbility();
+            }
         }
     }
 }

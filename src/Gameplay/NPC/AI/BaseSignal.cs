@@ -16,6 +16,7 @@ namespace Gameplay.NPC.AI
         [MethodImpl(MethodImplOptions.NoInlining)]
         public SignalSignatureSpotted( OrbitObject target )
         {
+            Target = target;
         }
     }
     
@@ -31,6 +32,8 @@ namespace Gameplay.NPC.AI
         [MethodImpl(MethodImplOptions.NoInlining)]
         public SignalHitFromSource( OrbitObject source, float hitDamage )
         {
+            Source = source;
+            HitDamage = hitDamage;
         }
     }
     
@@ -42,6 +45,7 @@ namespace Gameplay.NPC.AI
         [MethodImpl(MethodImplOptions.NoInlining)]
         public SignalAggressionChange( OrbitObject target )
         {
+            Target = target;
         }
     }
     
@@ -56,6 +60,7 @@ namespace Gameplay.NPC.AI
         [MethodImpl(MethodImplOptions.NoInlining)]
         public SignalInvestigationTargetDetected( Vector3 pos )
         {
+            Position = pos;
         }
     }
     
@@ -67,6 +72,7 @@ namespace Gameplay.NPC.AI
         [MethodImpl(MethodImplOptions.NoInlining)]
         public SignalUnitCreated( OrbitObject unit )
         {
+            Unit = unit;
         }
     }
     
@@ -93,6 +99,7 @@ namespace Gameplay.NPC.AI
         [MethodImpl(MethodImplOptions.NoInlining)]
         public SignalTargetsAvailable( List<OrbitObject> targets )
         {
+            Targets = targets;
         }
     }
 }

@@ -24,24 +24,31 @@ namespace Gameplay.NPC.AI
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return default;
+                return attackAction != null ? attackAction.Target : null;
             }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void Initialize( NpcAI ai )
         {
+            base.Initialize(ai);
+            anchorTargetAction ??= new ActAnchorTarget();
+            anchorTargetAction.Initialize(ai, this);
+            attackAction ??= new ActAttack();
+            attackAction.Initialize(ai, this);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void Tick()
         {
+            anchorTargetAction.Tick();
+            attackAction.Tick();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override bool IsCompleted()
         {
-            return default;
+            return Target == null || Target.IsDead;
         }
 
         /// <summary>
@@ -51,7 +58,14 @@ namespace Gameplay.NPC.AI
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override bool TryActivateBehaviour( BaseCommand command )
         {
-            return default;
+            OrbitObject target = command.data.target ?? ai.Target;
+            if (target == null || !IsAttackCommand(command))
+            {
+                return false;
+            }
+            anchorTargetAction.Target = target;
+            attackAction.Target = target;
+            return true;
         }
 
         /// <summary>
@@ -60,11 +74,15 @@ namespace Gameplay.NPC.AI
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void WriteData( PhotonStream stream, PhotonMessageInfo info )
         {
+            anchorTargetAction.WriteData(stream, info);
+            attackAction.WriteData(stream, info);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void ReadData( PhotonStream stream, PhotonMessageInfo info )
         {
+            anchorTargetAction.ReadData(stream, info);
+            attackAction.ReadData(stream, info);
         }
     }
 }

@@ -32,9 +32,11 @@ namespace Gameplay.NPC.AI
 
 		public override bool TryActivateBehaviour(BaseCommand command)
 		{
+			if (!BehAttack.IsAttackCommand(command))
+				return false;
 			// A null result is not rejected; IsCompleted then reports completion right away.
 			approachTargetAction.Target = command.data.target ?? ai.Target;
-			return base.TryActivateBehaviour(command);
+			return true;
 		}
 
 		/// Serialization

@@ -13,6 +13,14 @@ namespace Gameplay.NPC.AI
     {
         public abstract OrbitObject Target { get; }
 
+        /// <summary>
+        /// The orders an attack behaviour carries out: attack a target, or move on it engaging.
+        /// </summary>
+        public static bool IsAttackCommand(BaseCommand command)
+        {
+            return command is CommandAttack || command is CommandAggressiveMove;
+        }
+
         public override NPCState State
         {
             [MethodImpl(MethodImplOptions.NoInlining)]

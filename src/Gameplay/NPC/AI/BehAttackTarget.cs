@@ -44,11 +44,13 @@ namespace Gameplay.NPC.AI
 
         public override bool TryActivateBehaviour(BaseCommand command)
         {
+            if (!IsAttackCommand(command))
+                return false;
             // A command without a target keeps the AI's own target.
             OrbitObject target = command.data.target ?? ai.Target;
             approachAction.Target = target;
             attackAction.Target = target;
-            return base.TryActivateBehaviour(command);
+            return true;
         }
 
         public override void WriteData(Photon.Pun.PhotonStream stream, Photon.Pun.PhotonMessageInfo info)

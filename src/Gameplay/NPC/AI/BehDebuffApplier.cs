@@ -56,7 +56,7 @@ namespace Gameplay.NPC.AI
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return default;
+                return attackTarget;
             }
         }
         
@@ -102,7 +102,12 @@ namespace Gameplay.NPC.AI
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override bool TryActivateBehaviour( BaseCommand command )
         {
-            return default;
+            if (!IsAttackCommand(command))
+            {
+                return false;
+            }
+            attackTarget = command.data.target ?? ai.Target;
+            return attackTarget != null;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -74,11 +74,11 @@ namespace Gameplay.NPC.AI
 		
 		public override bool TryActivateBehaviour(BaseCommand command)
 		{
-			if(command.data.target == null)
+			if(!(command is CommandEscort) || command.data.target == null)
 				return false;
 			
 			anchorAction.Target = command.data.target;
-			return base.TryActivateBehaviour(command);
+			return true;
 		}
 
 		public override bool HandleSignal(BaseSignal signal)

@@ -50,6 +50,8 @@ namespace Gameplay.NPC.AI
 
 		public override bool TryActivateBehaviour(BaseCommand command)
 		{
+			if (!(command is CommandFleeFromTarget))
+				return false;
 			fleeAction.Target = command.data.target ?? ai.Target;
 			
 
@@ -84,7 +86,7 @@ namespace Gameplay.NPC.AI
 			fleeAction.maxDistanceToKeepFromTarget = maximumFleeDistance + difference;
 			
 			
-			return base.TryActivateBehaviour(command);
+			return true;
 		}
 
 		/// Serialization

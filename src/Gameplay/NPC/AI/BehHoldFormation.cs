@@ -26,6 +26,14 @@ namespace Gameplay.NPC.AI
         }
 
         /// <summary>
+        /// Takes the orders to stop or to hold and wait for the next order.
+        /// </summary>
+        public override bool TryActivateBehaviour(BaseCommand command)
+        {
+            return command is CommandStop || command is CommandAwait || command is CommandLoadAndAwait;
+        }
+
+        /// <summary>
         /// Never done by itself: the formation is held until a command moves the unit on.
         /// </summary>
         public override bool IsCompleted()

@@ -266,7 +266,7 @@ namespace Gameplay.NPC.AI
             // neither the behaviour refuses to start.
             OrbitObject target = command.data.target ?? ai.Target;
 
-            if (target == null)
+            if (target == null || !IsAttackCommand(command))
                 return false;
 
             float targetReachPerimeter = target.OrbitRadius * (1f + ReachDistancePercentOffset);
@@ -312,7 +312,6 @@ namespace Gameplay.NPC.AI
             activeBehaviourStep = InterceptorAttackStep.MovingToTarget;
             OnBehaviourStepChanged?.Invoke(activeBehaviourStep);
 
-            base.TryActivateBehaviour(command);
             return true;
         }
 

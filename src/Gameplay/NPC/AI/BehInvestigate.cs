@@ -59,6 +59,8 @@ namespace Gameplay.NPC.AI
 
 		public override bool TryActivateBehaviour(BaseCommand command)
 		{
+			if (!(command is CommandInvestigate))
+				return false;
 			// A fresh move action per activation drops any prior arrival state; without a target
 			// position the destination stays at its default.
 			moveAction = new ActMoveToPoint();
@@ -67,7 +69,7 @@ namespace Gameplay.NPC.AI
 				moveAction.TargetPoint = command.data.targetPosition.Value;
 
 			scanAction.Reset();
-			return base.TryActivateBehaviour(command);
+			return true;
 		}
 
 		/// Serialization

@@ -185,7 +185,7 @@ namespace Gameplay.NPC.AI
 
         public override bool TryActivateBehaviour(BaseCommand command)
         {
-            if (command.data.SectorCoords == null)
+            if (!(command is CommandVoidJump) || command.data.SectorCoords == null)
                 return false;
 
             actJumpToSectorAction.OriginSector = ai.npcShip.GetCurrentSector();
@@ -218,7 +218,7 @@ namespace Gameplay.NPC.AI
             ai.Task = command.data.Task;
             ai.hasReceivedCommandFromParent = true; // needed to prevent ships from receiving a task after they have arrived in the new sector
 
-            return base.TryActivateBehaviour(command);
+            return true;
         }
 
         /// Serialization

@@ -81,8 +81,10 @@ namespace Gameplay.NPC.AI
 
 		public override bool TryActivateBehaviour(BaseCommand command)
 		{
+			if (!(command is CommandMoveWhileProtected))
+				return false;
 			moveAction.target = command.data.target;
-			return base.TryActivateBehaviour(command);
+			return true;
 		}
 
 		public bool IsProtected()

@@ -49,6 +49,14 @@ namespace Gameplay.NPC.AI
         }
 
         /// <summary>
+        /// Takes an order to move on with engaging while its own target is still out of reach.
+        /// </summary>
+        public override bool TryActivateBehaviour(BaseCommand command)
+        {
+            return command is CommandAggressiveMove && !IsCompleted();
+        }
+
+        /// <summary>
         /// Done once the target is gone or dead, or the unit is within Distance of it.
         /// </summary>
         public override bool IsCompleted()

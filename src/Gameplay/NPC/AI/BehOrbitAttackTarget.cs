@@ -43,6 +43,8 @@ namespace Gameplay.NPC.AI
 
 		public override bool TryActivateBehaviour(BaseCommand command)
 		{
+			if (!IsAttackCommand(command))
+				return false;
 			// Targets are replaced only when the command names a different one, so reissuing the
 			// same command keeps action state.
 			if(Target != command.data.target)
@@ -51,7 +53,6 @@ namespace Gameplay.NPC.AI
 				attackAction.Target = command.data.target;
 			}
 
-			base.TryActivateBehaviour(command);
 			return true;
 		}
 

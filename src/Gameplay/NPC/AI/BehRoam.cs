@@ -57,6 +57,16 @@ namespace Gameplay.NPC.AI {
 
 		public override void Initialize(NpcAI ai) {
 			base.Initialize(ai);
+			moveAction?.Initialize(ai, this);
+			scanAction?.Initialize(ai, this);
+		}
+
+		/// <summary>
+		/// Started as the default, without a command, the roam still needs a point to head for.
+		/// </summary>
+		public override void OnBehaviourStart() {
+			base.OnBehaviourStart();
+			moveAction.TryActivateAction(GenerateRoamTarget());
 		}
 
 		public override void Tick() {

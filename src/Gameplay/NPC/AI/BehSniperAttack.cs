@@ -172,7 +172,7 @@ namespace Gameplay.NPC.AI
 		{
 			OrbitObject target = command.data.target ?? ai.Target;
 
-			if (target == null)
+			if (target == null || !IsAttackCommand(command))
 				return false;
 
 			moveAndRotateToTargetAction.Target = target;
@@ -189,7 +189,7 @@ namespace Gameplay.NPC.AI
 			_activeBehaviourStep = SniperAttackStep.Positioning;
 			OnBehaviourStepChanged?.Invoke(_activeBehaviourStep);
 
-			return base.TryActivateBehaviour(command);
+			return true;
 		}
 
 		/// Serialization

@@ -77,10 +77,56 @@ namespace Gameplay.NPC.AI
 
         public override void UpdateVelocity()
         {
-            // Faces the far target, with TargetUp as the roll reference, then lets the steerer
-            // adjust the rotation in place through the ref argument.
-            TargetRotation = Quaternion.LookRotation(ActiveInstruction.NextFar, TargetUp);
-            Steerer.Steer(Transform, ref TargetRotation);
+            // Heads for the instruction's near point facing its far one (or comes to rest, turning
+            // to the rotation to hold), then lets the steerer adjust the rotation in place through
+            // the ref argument.
+            switch (ActiveInstruction)
+            {
+                case FITowardsTarget towards:
+                    RecalculateToTargetVelocity(towards.NearTarget, towards.FarTarget);
+                    break;
+                case FIStopAndRotateTo rotateTo:
+                    SlowDown();
+                    TargetRotation = rotateTo.TargetRotation;
+                    break;
+                case FIStop _:
+                    SlowDown();
+                    TargetRotation = Rotation;
+                    break;
+                default:
+                    return;
+            }
+            if (Steerer != null)
+            {
+                Steerer.Steer(Transform, ref TargetRotation);
+            }
+            TurnTowardsTargetRotation();
+        }
+
+        private void SlowDown()
+        {
+            Speed = Mathf.MoveTowards(Speed, 0f, Acceleration * DeterministicTickRate.DeltaTime * UPDATE_INTERVAL);
+            Velocity = Forward * Speed;
+        }
+
+        /// <summary>
+        /// Sets the angular velocity (degrees per second, local axes) that turns to TargetRotation
+        /// by the next velocity update, no faster than MaxAngularVelocity times RotationSpeed.
+        /// </summary>
+        private void TurnTowardsTargetRotation()
+        {
+            (Quaternion.Inverse(Rotation) * TargetRotation).ToAngleAxis(out float angle, out Vector3 axis);
+            if (angle > 180f)
+            {
+                angle -= 360f;
+            }
+            if (Mathf.Abs(angle) < 0.01f || float.IsNaN(axis.x) || float.IsInfinity(axis.x))
+            {
+                AngularVelocity = Vector3.zero;
+                return;
+            }
+            float rate = Mathf.Min(Mathf.Abs(angle) / (DeterministicTickRate.DeltaTime * UPDATE_INTERVAL), MaxAngularVelocity * RotationSpeed);
+            AngularVelocity = axis.normalized * (rate * Mathf.Sign(angle));
         }
 
         public void RecalculateStopAndRotateVelocity(Quaternion targetRotation)
@@ -131,7 +177,7 @@ namespace Gameplay.NPC.AI
             var offAngle = toTarget == Vector3.zero ? 0f : Vector3.Angle(Forward, toTarget);
             var speedRatio = Mathf.Lerp(1f, MinSpeedRatio, Mathf.Clamp01(offAngle / SpeedReductionRange));
             TargetSpeed = MaxSpeed * speedRatio;
-            Speed = Mathf.MoveTowards(Speed, TargetSpeed, Acceleration * Time.deltaTime);
+            Speed = Mathf.MoveTowards(Speed, TargetSpeed, Acceleration * DeterministicTickRate.DeltaTime * UPDATE_INTERVAL);
             Velocity = Forward * Speed;
         }
 

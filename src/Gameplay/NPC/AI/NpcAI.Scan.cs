@@ -23,7 +23,10 @@ namespace Gameplay.NPC.AI
                 {
                     continue;
                 }
-                OnTargetEngaged?.Invoke(target);
+                if (OnTargetEngaged != null && OnTargetEngaged.Invoke(target))
+                {
+                    SendSignal(new HostileDetectedSignal(target));
+                }
                 OnTargetInvestigating?.Invoke(target);
             }
         }

@@ -65,6 +65,10 @@ namespace Gameplay.NPC.AI
             }
             initialized = true;
 
+            if (OrbitObject != null)
+            {
+                OrbitObject.DamageReceived += OnDamageReceived;
+            }
             for (int i = 0; i < behaviours.Count; i++)
             {
                 BindBehaviour(behaviours[i], i);
@@ -216,6 +220,38 @@ namespace Gameplay.NPC.AI
             if (AmOwner)
             {
                 Tick();
+                TickMovement();
+            }
+        }
+
+        [NonSerialized]
+        private int movementTicks = -1;
+
+        /// <summary>
+        /// The movement controller steps once per deterministic tick that has passed, so every
+        /// peer moves the NPC by the same steps whatever its frame rate.
+        /// </summary>
+        private void TickMovement()
+        {
+            if (MovementController == null)
+            {
+                return;
+            }
+            if (MovementController.AI != this)
+            {
+                MovementController.AI = this;
+                MovementController.Transform ??= transform;
+                MovementController.RegisterStats(this);
+            }
+            int elapsed = DeterministicTickRate.ElapsedTicks;
+            if (movementTicks < 0)
+            {
+                movementTicks = elapsed;
+            }
+            while (movementTicks < elapsed)
+            {
+                MovementController.Tick();
+                movementTicks++;
             }
         }
 
@@ -250,6 +286,10 @@ namespace Gameplay.NPC.AI
 
         public void OnDestroy()
         {
+            if (orbitObject != null)
+            {
+                orbitObject.DamageReceived -= OnDamageReceived;
+            }
             foreach (BaseBehaviour behaviour in behaviours)
             {
                 behaviour.OnDestroy();

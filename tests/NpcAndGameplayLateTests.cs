@@ -1,0 +1,105 @@
+using System.Collections.Generic;
+using Gameplay.NPC.AI;
+using Gameplay.Utilities;
+using Photon.Pun;
+using SYSALIN.Space;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Gameplay jobs 21-40 through the game's own classes as a scene holds them: the NPC AI routing
+/// commands by their kind and passing signals to its behaviours, the NPC flying under its movement
+/// controller, its abilities, and the other late gameplay jobs.
+/// </summary>
+[Collection("Engine")]
+public class NpcAndGameplayLateTests
+{
+    private static T CreateCraft<T>(string name, Vector3 position) where T : OrbitObject
+    {
+        var go = new GameObject(name);
+        go.AddComponent<PhotonView>();
+        var craft = go.AddComponent<T>();
+        craft.transform.position = position;
+        return craft;
+    }
+
+    private static NpcAI CreateNpc(OrbitObject body, params BaseBehaviour[] behaviours)
+    {
+        var ai = body.gameObject.AddComponent<NpcAI>();
+        for (int i = 0; i < behaviours.Length; i++)
+        {
+            ai.InsertBehaviour(i, behaviours[i]);
+        }
+        return ai;
+    }
+
+    // Job 30: each command goes to the behaviour its kind names, in priority order; one no
+    // behaviour takes leaves the NPC as it is; a hit on the NPC reaches the active behaviour as a
+    // signal, and the escort turns on the attacker.
+    [Fact]
+    public void CommandsGoToTheBehaviourOfTheirKindAndAHitReachesTheEscortAsASignal()
+    {
+        Engine.Reset();
+        var escort = new BehEscort();
+        var investigate = new BehInvestigate();
+        var approach = new BehApproachTarget();
+        var npc = CreateCraft<SpaceCraft>("Npc", Vector3.zero);
+        npc.gameObject.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.NpcShooter>();
+        var ai = CreateNpc(npc, escort, investigate, approach, new BehIdle());
+        var friend = CreateCraft<SpaceCraft>("Friend", new Vector3(0, 0, 200));
+        var raider = CreateCraft<SpaceCraft>("Raider", new Vector3(400, 0, 0));
+        Engine.RunFrames(1);
+
+        Assert.True(ai.ExecuteCommand(new CommandAttack(raider)));
+        Assert.Same(approach, ai.ActiveBehaviour);
+        Assert.True(ai.ExecuteCommand(new CommandInvestigate(new Vector3(50, 0, 0))));
+        Assert.Same(investigate, ai.ActiveBehaviour);
+        Assert.False(ai.ExecuteCommand(new CommandWait(5)));
+        Assert.Same(investigate, ai.ActiveBehaviour);
+
+        Assert.True(ai.ExecuteCommand(new CommandEscort(friend)));
+        Assert.Same(escort, ai.ActiveBehaviour);
+        npc.ApplyHitDamage(5f, raider, null, npc.transform.position, Quaternion.identity);
+        Assert.Same(raider, escort.attackAction.Target);
+    }
+
+    // Job 32: the roaming NPC flies under its movement controller, turning towards and closing
+    // on the point it picked.
+    [Fact]
+    public void ARoamingNpcTurnsAndFliesTowardsItsRoamPoint()
+    {
+        Engine.Reset();
+        Random.InitState(11);
+        var npc = CreateCraft<SpaceCraft>("Npc", new Vector3(1000, 0, 0));
+        var roam = new BehRoam
+        {
+            randomDistanceMin = 250f,
+            randomDistanceMax = 300f,
+            yWaypointMultiplier = 1f,
+            moveAction = new ActMoveToPoint(),
+            scanAction = new ActScanForTargets(),
+        };
+        var ai = npc.gameObject.AddComponent<NpcAI>();
+        ai.MovementController = new MovementControllerHumanlike
+        {
+            MaxSpeed = 40f,
+            Acceleration = 20f,
+            MaxAngularVelocity = 90f,
+            AngularVelocityAcceleration = 90f,
+        };
+        ai.InsertBehaviour(0, roam);
+        Engine.RunFrames(2);
+        Vector3 point = roam.moveAction.TargetPoint;
+        float startDistance = Vector3.Distance(npc.transform.position, point);
+        Assert.InRange(startDistance, 249.9f, 300.1f);
+
+        for (int i = 0; i < 60 && Time.time < 5f; i++)
+        {
+            Engine.RunFrames(10);
+        }
+
+        Assert.Equal(point, roam.moveAction.TargetPoint);
+        Assert.True(Vector3.Distance(npc.transform.position, point) < startDistance - 30f);
+        Assert.True(Vector3.Angle(npc.transform.forward, point - npc.transform.position) < 60f);
+    }
+}
