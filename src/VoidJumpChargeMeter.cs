@@ -31,6 +31,8 @@ public partial class VoidJumpChargeMeter : MonoBehaviour
     {
         _lastCharge = 0;
         _lastColor = Color.white;
+        _voidJumpSystem = GetComponentInParent<Cell>().room.GetVoidJumpSystem();
+        _voidJumpSystem.OnVoidJumpStateEnter += OnStateChanged;
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
