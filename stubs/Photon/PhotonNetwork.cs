@@ -292,20 +292,18 @@ namespace Photon.Pun
             NetworkingClient.Disconnect();
         }
 
-        /// <summary>After the first OnConnectedToMaster of a connect: into a room, unless the game asked for one.</summary>
+        /// <summary>
+        /// After the first OnConnectedToMaster of a connect: into a room, unless the game asked for one or went into the
+        /// lobby to browse its rooms (it then joins or creates one itself).
+        /// </summary>
         private static void EnterRoomAfterConnect()
         {
             LoadBalancingClient client = NetworkingClient;
-            if (client.RoomOperationRequested || client.CurrentRoom != null)
+            if (client.RoomOperationRequested || client.CurrentRoom != null || client.State == ClientState.JoiningLobby || client.State == ClientState.JoinedLobby)
             {
                 return;
             }
-            if (client.State == ClientState.JoiningLobby)
-            {
-                client.Enqueue(EnterRoomAfterConnect);
-                return;
-            }
-            if (client.State == ClientState.ConnectedToMasterServer || client.State == ClientState.JoinedLobby)
+            if (client.State == ClientState.ConnectedToMasterServer)
             {
                 client.OpCreateRoom(new EnterRoomParams { RoomOptions = new RoomOptions(), Lobby = client.CurrentLobby });
             }
