@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Reflection;
 using Gameplay;
+using Gameplay.Utilities;
 using Photon.Pun;
 using SYSALIN;
 using SYSALIN.Client.Audio;
@@ -121,34 +122,119 @@ public class StandInQueriesTests
         }
     }
 
-    private static OrbitObject MakeCraft(string name, Vector3 position)
+    private static OrbitObject MakeCraft(string name, Vector3 position, float hullHitPoints = 0f)
     {
         var go = new GameObject(name);
+        go.SetActive(false);
         go.transform.position = position;
         go.AddComponent<PhotonView>();
         go.AddComponent<SphereCollider>().radius = 5f;
-        return go.AddComponent<OrbitObject>();
+        var craft = go.AddComponent<OrbitObject>();
+        if (hullHitPoints > 0f)
+        {
+            var hull = go.AddComponent<DestroyableComponent>();
+            hull._orbitObject = craft;
+            hull.HitPoints = hullHitPoints;
+        }
+        go.SetActive(true);
+        return craft;
     }
 
     /// <summary>
     /// Radius effects (ship J9): EffectFactory.SpawnEffect with radial targeting puts the effect on each craft whose
-    /// collider lies within the radius, and not on one far off.
+    /// collider lies within the radius, and not on one far off; the damage over time is dealt here only to the crafts
+    /// this client owns (the other player's craft takes it on that player's client).
     /// </summary>
     [Fact]
-    public void ARadiusEffectLandsOnTheCraftsWithinItsRadiusOnly()
+    public void ARadiusEffectLandsOnTheCraftsWithinItsRadiusAndHurtsThoseThisClientOwns()
     {
         Engine.Reset();
-        var near = MakeCraft("Near", new Vector3(10f, 0f, 0f));
-        var edge = MakeCraft("Edge", new Vector3(0f, 0f, -54f));
+        var near = MakeCraft("Near", new Vector3(10f, 0f, 0f), 100f);
+        var edge = MakeCraft("Edge", new Vector3(0f, 0f, -54f), 100f);
         var far = MakeCraft("Far", new Vector3(500f, 0f, 0f));
+        var nearHull = near.GetComponent<DestroyableComponent>();
+        var edgeHull = edge.GetComponent<DestroyableComponent>();
+        edge.GetComponent<PhotonView>().OwnerActorNr = 2;
         var field = Engine.CreatePrefab("DamageField").AddComponent<EffectDistributor>();
         field.effect = new DamageOverTime { damagePerTick = 30f, Duration = 1000 };
 
         EffectFactory.SpawnEffect(field, near, new RadialTargeting { targettingPosition = Vector3.zero, radius = 50f });
+        Engine.RunFrames(30);
 
         Assert.NotNull(near.GetComponentInChildren<EffectDistributor>());
         Assert.NotNull(edge.GetComponentInChildren<EffectDistributor>());
         Assert.Null(far.GetComponentInChildren<EffectDistributor>());
+        Assert.InRange(nearHull.HitPoints, 83f, 87f);
+        Assert.Equal(100f, edgeHull.HitPoints);
+    }
+
+    /// <summary>
+    /// Gravity scoop (ship J10): the scoop's ray toward a floating item reaches the item's detection collider on the
+    /// scoop's target layers within its range; an item out of range, or whose collider is on another layer, is occluded.
+    /// </summary>
+    [Fact]
+    public void TheScoopsRaySeesAnItemOnItsTargetLayersWithinRange()
+    {
+        Engine.Reset();
+        var scoopObject = new GameObject("Scoop");
+        scoopObject.SetActive(false);
+        var scoop = scoopObject.AddComponent<SYSALIN.Ship.Modules.CarryableAttractor>();
+        scoop.MaxRange = new ModifiableFloat(30f, ModifiableFloat.ModOp.Multiply);
+        var itemObject = new GameObject("Ore") { layer = 6 };
+        itemObject.transform.position = new Vector3(0f, 0f, 20f);
+        itemObject.AddComponent<PhotonView>();
+        var item = itemObject.AddComponent<SYSALIN.Objects.CarryableObject>();
+        item.shipDetectionCollider = itemObject.AddComponent<SphereCollider>();
+        var hullPlate = new GameObject("HullPlate") { layer = 10 };
+        hullPlate.transform.position = new Vector3(0f, 0f, 10f);
+        hullPlate.AddComponent<BoxCollider>();
+
+        Assert.False(scoop.IsOccluded(Vector3.zero, itemObject.transform.position, item));
+
+        itemObject.layer = 0;
+        Assert.True(scoop.IsOccluded(Vector3.zero, itemObject.transform.position, item));
+
+        itemObject.layer = 6;
+        itemObject.transform.position = new Vector3(0f, 0f, 45f);
+        Assert.True(scoop.IsOccluded(Vector3.zero, itemObject.transform.position, item));
+    }
+
+    /// <summary>
+    /// Proximity mines (ship J25): the velocity the mine's controller gives its body on each fixed step moves it, so a
+    /// mine set on a ship 40 units off homes in and explodes on reaching it, well before its fuse runs out.
+    /// </summary>
+    [Fact]
+    public void AMineSetOnAShipFliesToItAndExplodesThere()
+    {
+        Engine.Reset();
+        var ship = MakeCraft("Ship", new Vector3(0f, 0f, 40f));
+        ship.hitPoints = 300f;
+        ship.Faction = 2;
+        float damage = 0f;
+        ship.DamageReceived += (amount, point, source, type) => damage += amount;
+        var mineObject = new GameObject("Mine");
+        mineObject.SetActive(false);
+        mineObject.AddComponent<PhotonView>();
+        var craft = mineObject.AddComponent<SpaceCraft>();
+        mineObject.AddComponent<Rigidbody>();
+        mineObject.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.NpcShipMover>();
+        var mine = mineObject.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.ProximityMineController>();
+        mine.startingSpeed = 20f;
+        mine.distanceToTargetToExplode = 3f;
+        mine.blastRadius = 10f;
+        mine.explosionDamage = 50f;
+        mine.explosionTimerAfterTargetFound = 10f;
+        mineObject.SetActive(true);
+        Engine.RunFrame();
+
+        mine.ForceTarget(ship);
+        Engine.RunFrames(60);
+        Assert.Equal(0f, damage);
+        Assert.InRange(mineObject.transform.position.z, 15f, 25f);
+
+        Engine.RunFrames(60);
+        Assert.True(damage > 0f);
+        Assert.InRange(Vector3.Distance(mineObject.transform.position, ship.transform.position), 0f, 3.5f);
     }
 
     /// <summary>

@@ -216,11 +216,12 @@ namespace UnityEngine
         {
             foreach (FieldInfo f in CopiedFields(src.GetType()))
             {
-                f.SetValue(dst, CopyValue(f.GetValue(src), map, 0));
+                f.SetValue(dst, CopyValue(f.GetValue(src), map, 0, f.IsDefined(typeof(SerializeReference), false)));
             }
         }
 
-        private static object CopyValue(object value, Dictionary<object, object> map, int depth)
+        /// <summary>A copy as the engine's serializer makes it; a [SerializeReference] value (managedReference) is copied whatever its class.</summary>
+        private static object CopyValue(object value, Dictionary<object, object> map, int depth, bool managedReference = false)
         {
             if (value == null)
             {
@@ -271,7 +272,7 @@ namespace UnityEngine
                 map[value] = copy;
                 for (int i = 0; i < array.Length; i++)
                 {
-                    copy.SetValue(CopyValue(array.GetValue(i), map, depth + 1), i);
+                    copy.SetValue(CopyValue(array.GetValue(i), map, depth + 1, managedReference), i);
                 }
                 return copy;
             }
@@ -281,11 +282,11 @@ namespace UnityEngine
                 map[value] = list;
                 foreach (object item in (IList)value)
                 {
-                    list.Add(CopyValue(item, map, depth + 1));
+                    list.Add(CopyValue(item, map, depth + 1, managedReference));
                 }
                 return list;
             }
-            if (typeof(Delegate).IsAssignableFrom(t) || !(t.IsSerializable || t.IsDefined(typeof(SerializableAttribute), false)))
+            if (typeof(Delegate).IsAssignableFrom(t) || !(managedReference || t.IsSerializable || t.IsDefined(typeof(SerializableAttribute), false)))
             {
                 return value;
             }
@@ -306,7 +307,7 @@ namespace UnityEngine
                 {
                     if (engineType ? !f.IsInitOnly && !f.IsNotSerialized : IsSerialized(f))
                     {
-                        f.SetValue(instance, CopyValue(f.GetValue(value), map, depth + 1));
+                        f.SetValue(instance, CopyValue(f.GetValue(value), map, depth + 1, f.IsDefined(typeof(SerializeReference), false)));
                     }
                 }
             }
