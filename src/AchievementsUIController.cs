@@ -12,6 +12,8 @@ public partial class AchievementsUIController : CareerUIBase<ResourceAssets.Achi
 	public override void Init()
 	{
 		base.Init();
+        tabHeader = Root.Q("TabHeader");
+        entryCount = Root.Q<Label>("EntryCount");
 
         SetLocalizedPlatformStrings();
 

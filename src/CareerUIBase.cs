@@ -42,6 +42,7 @@ public abstract class CareerUIBase<Container, CareerTask, DefType, EntryType> : 
         // Waiting one frame lets the UIDocument build its root element before Init queries it.
         yield return null; // ensure panel has finished activating.
         Init();
+        UpdateAllEntries();
     }
 
     // Setup core references.

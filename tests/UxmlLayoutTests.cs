@@ -1,9 +1,12 @@
 using Gameplay.Chat;
+using ResourceAssets;
+using SYSALIN.Profile;
 using UI.Popup;
 using UI.Settings;
 using UI.Chat;
 using UnityEngine;
 using UnityEngine.UIElements;
+using System.Linq;
 using Xunit;
 
 /// <summary>
@@ -71,6 +74,53 @@ public class UxmlLayoutTests
 
         var saved = Newtonsoft.Json.JsonConvert.DeserializeObject<SettingsModel>(PlatformServices.SavedFiles[SettingsManager.FILENAME]);
         Assert.Equal(0.25f, saved.MusicVolume, 4);
+    }
+
+    /// <summary>
+    /// ui-code-client-root job 30, achievements screen: started with its layout, the screen lists one entry of the
+    /// entry layout per visible achievement of the container, with its progress and state, and counts the claimable
+    /// ones; a hidden achievement gets no entry.
+    /// </summary>
+    [Fact]
+    public void TheAchievementsScreenListsTheVisibleAchievementsWithTheirProgress()
+    {
+        Engine.Reset();
+        var profile = PlayerProfile.instance;
+        var container = AchievementContainer.Instance;
+        PlayerProfile.instance = new SYSALIN.Cloud.CloudLocalProfile { Achievements = new PlayerAchievements(new System.Collections.Generic.List<GUIDUnion> { GUIDUnion.Parse("ACH-DASHER") }) };
+        AchievementContainer.Instance = ScriptableObject.CreateInstance<AchievementContainer>();
+        try
+        {
+            foreach (var (id, visibility, dashes) in new[] { ("ACH-FIRST-JUMP", Achievement.AchievementVisibility.Visible, 3), ("ACH-SECRET", Achievement.AchievementVisibility.Secret, 0), ("ACH-DASHER", Achievement.AchievementVisibility.Visible, 4) })
+            {
+                var achievement = ScriptableObject.CreateInstance<Achievement>();
+                achievement.name = id;
+                achievement.Visibility = visibility;
+                achievement.RequiredForCompletion = 4;
+                achievement.LocalMetric = new PlayerMetricUseJetpackDashLocal();
+                achievement.LocalMetric.Activate(dashes);
+                Assert.True(AchievementContainer.Instance.TryRegisterAsset(achievement));
+            }
+            var go = new GameObject("Achievements");
+            go.SetActive(false);
+            var screen = go.AddComponent<AchievementsUIController>();
+            screen.Doc = go.AddComponent<UIDocument>();
+            screen.Doc.visualTreeAsset = VisualTreeAsset.Load("src/AchievementsUIController.uxml");
+            screen.template = VisualTreeAsset.Load("src/AchievementEntry.uxml");
+            screen.AssetContainer = AchievementContainer.Instance;
+            go.SetActive(true);
+            Engine.RunFrames(2);
+
+            var entries = screen.Doc.rootVisualElement.Q("Root").Children().ToList();
+            Assert.Equal(new[] { "3 / 4", "4 / 4" }, entries.Select(e => e.Q<Label>("Progress").text));
+            Assert.Equal(new[] { TaskVisualState.Uncompleted, TaskVisualState.Completed }, entries.Select(e => (TaskVisualState)e.Q<StateVE>(className: CareerEntryBase.ACHIEVEMENT_STATE).StateIndex));
+            Assert.Equal("1/2", screen.Doc.rootVisualElement.Q<Label>("EntryCount").text);
+        }
+        finally
+        {
+            PlayerProfile.instance = profile;
+            AchievementContainer.Instance = container;
+        }
     }
 
     static void Click(VisualElement element)
