@@ -161,8 +161,14 @@ public partial class MissionListUIController : HUDElement
         missionView.missionDisplay.labelSizer = new LabelSizer(missionView.missionDisplay.missionBody, 30);
         missionView.missionDisplay.missionNameLabel = missionView.MissionTemplateContainer.Q<UnityEngine.UIElements.Label>(className: "mission-name__label");
         missionView.missionDisplay.missionNameLabel.text = mission.Name.ToUpper();
-        // Each behaviour is mapped to the StateVE named after its params name, so the template
-        // must contain a StateVE with that name.
+        foreach (var missionBeh in mission.missionBehs)
+        {
+            StateVE behaviourEntry = (missionBeh.IsOptional ? missionPrefabs.OptionalObjective : missionPrefabs.MainObjective).Instantiate().Q<StateVE>();
+            behaviourEntry.name = missionBeh.params_.name;
+            missionView.missionDisplay.missionBody.Add(behaviourEntry);
+        }
+        // Each behaviour is mapped to the StateVE named after its params name: its entry cloned
+        // above from the main or optional objective template.
         missionView.missionDisplay.missionBehs = mission.missionBehs.ToDictionary(key => key, _ => missionView.MissionTemplateContainer.Q<StateVE>(_.params_.name));
 
         missionView.missionDisplay.behBlinks = new Dictionary<MissionBehaviour, MissionDisplay.AnimationStatus>();

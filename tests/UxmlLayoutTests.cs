@@ -1,5 +1,6 @@
 using Gameplay.Chat;
 using ResourceAssets;
+using SYSALIN.Game.Missions;
 using SYSALIN.Profile;
 using UI.Popup;
 using UI.Settings;
@@ -120,6 +121,51 @@ public class UxmlLayoutTests
         {
             PlayerProfile.instance = profile;
             AchievementContainer.Instance = container;
+        }
+    }
+
+    /// <summary>
+    /// ui-code-client-root job 25, mission tracker: a mission started is listed in the HUD's mission list from the
+    /// mission layout, under its name, with one entry per behaviour cloned from the main or the optional objective
+    /// layout.
+    /// </summary>
+    [Fact]
+    public void AStartedMissionIsListedWithAnEntryPerBehaviour()
+    {
+        Engine.Reset();
+        new GameObject("Missions").AddComponent<Mission_Singleton>().missionActiveSprite = new GameObject("MissionActive").AddComponent<SpriteRenderer>();
+        var hud = new GameObject("MissionsHUD");
+        hud.SetActive(false);
+        hud.AddComponent<UIDocument>().visualTreeAsset = VisualTreeAsset.Load("src/MissionListUIController.uxml");
+        var tracker = hud.AddComponent<MissionListUIController>();
+        tracker.missionPrefabs = new MissionDisplayPrefabs
+        {
+            Mission = VisualTreeAsset.Load("src/MissionDisplayPrefabs.Mission.uxml"),
+            MainObjective = VisualTreeAsset.Load("src/MissionDisplayPrefabs.MainObjective.uxml"),
+            OptionalObjective = VisualTreeAsset.Load("src/MissionDisplayPrefabs.OptionalObjective.uxml"),
+        };
+        tracker.missionEmphasizedPrefabs = new MissionEmphasizedDisplayPrefabs();
+        hud.SetActive(true);
+        Engine.RunFrames(1);
+
+        var data = ScriptableObject.CreateInstance<MissionData>();
+        data.missionTextDefaultable = new DefaultableLocalizedString("Salvage run", null);
+        data.MissionBehaviours = new System.Collections.Generic.List<MissionBehaviour> { new OpenDoor(), new OpenDoor { IsOptional = true } };
+        data.MissionBehaviours[1].params_.name = "OpenSecondDoor";
+        var mission = new Mission(data);
+        try
+        {
+            mission.StartMission();
+
+            var listed = Assert.Single(hud.GetComponent<UIDocument>().rootVisualElement.Q("missions-list").Children());
+            Assert.Equal("SALVAGE RUN", listed.Q<Label>(className: "mission-name__label").text);
+            var body = listed.Q(className: "mission-container");
+            Assert.Equal(new[] { "OpenDoor", "OpenSecondDoor" }, body.Children().OfType<StateVE>().Select(e => e.name));
+            Assert.Same(body.Q<StateVE>("OpenDoor"), tracker.missionViews[mission].missionDisplay.missionBehs[data.MissionBehaviours[0]]);
+        }
+        finally
+        {
+            LocalClientObjectiveController.Instance.ActiveMissions.Remove(mission);
         }
     }
 
