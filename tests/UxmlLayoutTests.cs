@@ -169,6 +169,36 @@ public class UxmlLayoutTests
         }
     }
 
+    /// <summary>
+    /// ui-code-client-root job 14, voice panel: a crewmate whose voice id arrives in their player properties gets an
+    /// entry of the speaker layout in the panel's player list, with their name; their speech lights the entry up.
+    /// </summary>
+    [Fact]
+    public void ACrewmateWithAVoiceIdIsListedInTheVoicePanelAndLightsUpWhenSpeaking()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        new GameObject("PlatformManager").AddComponent<PlatformSystem.PlatformManager>();
+        var go = new GameObject("VoipPanel");
+        go.SetActive(false);
+        go.AddComponent<UIDocument>().visualTreeAsset = VisualTreeAsset.Load("src/VoipPanelController.uxml");
+        var panel = go.AddComponent<VoipPanelController>();
+        panel.SpeakingPlayerTemplate = VisualTreeAsset.Load("src/VoipSpeakingPlayer.uxml");
+        go.SetActive(true);
+        Engine.RunFrames(1);
+
+        var player = Photon.Pun.PhotonNetwork.LocalPlayer;
+        player.NickName = "ann";
+        player.SetCustomProperties(new ExitGames.Client.Photon.Hashtable { { SYSALIN.Utils.ClientNetwork.PlayFabProperty, "PF-ANN" } });
+        panel.OnPlayerPropertiesUpdate(player, new ExitGames.Client.Photon.Hashtable { { PlayerProperties.VoipID, "voip-ann" } });
+        Engine.RunFrames(1);
+
+        var entry = Assert.Single(go.GetComponent<UIDocument>().rootVisualElement.Q("PlayerList").Children());
+        Assert.Equal("ann", entry.Q<Label>("SpeakingPlayerLabel").text);
+        panel.SpeechDetected(player, true);
+        Assert.True(entry.Q("SpeakingPlayerIcon").ClassListContains(SpeakingPlayerLabel.SpeakingClass));
+    }
+
     static void Click(VisualElement element)
     {
         using (ClickEvent evt = ClickEvent.GetPooled())
