@@ -1,9 +1,13 @@
 using Gameplay.Chat;
+using ResourceAssets;
+using SYSALIN.Game.Missions;
+using SYSALIN.Profile;
 using UI.Popup;
 using UI.Settings;
 using UI.Chat;
 using UnityEngine;
 using UnityEngine.UIElements;
+using System.Linq;
 using Xunit;
 
 /// <summary>
@@ -71,6 +75,128 @@ public class UxmlLayoutTests
 
         var saved = Newtonsoft.Json.JsonConvert.DeserializeObject<SettingsModel>(PlatformServices.SavedFiles[SettingsManager.FILENAME]);
         Assert.Equal(0.25f, saved.MusicVolume, 4);
+    }
+
+    /// <summary>
+    /// ui-code-client-root job 30, achievements screen: started with its layout, the screen lists one entry of the
+    /// entry layout per visible achievement of the container, with its progress and state, and counts the claimable
+    /// ones; a hidden achievement gets no entry.
+    /// </summary>
+    [Fact]
+    public void TheAchievementsScreenListsTheVisibleAchievementsWithTheirProgress()
+    {
+        Engine.Reset();
+        var profile = PlayerProfile.instance;
+        var container = AchievementContainer.Instance;
+        PlayerProfile.instance = new SYSALIN.Cloud.CloudLocalProfile { Achievements = new PlayerAchievements(new System.Collections.Generic.List<GUIDUnion> { GUIDUnion.Parse("ACH-DASHER") }) };
+        AchievementContainer.Instance = ScriptableObject.CreateInstance<AchievementContainer>();
+        try
+        {
+            foreach (var (id, visibility, dashes) in new[] { ("ACH-FIRST-JUMP", Achievement.AchievementVisibility.Visible, 3), ("ACH-SECRET", Achievement.AchievementVisibility.Secret, 0), ("ACH-DASHER", Achievement.AchievementVisibility.Visible, 4) })
+            {
+                var achievement = ScriptableObject.CreateInstance<Achievement>();
+                achievement.name = id;
+                achievement.Visibility = visibility;
+                achievement.RequiredForCompletion = 4;
+                achievement.LocalMetric = new PlayerMetricUseJetpackDashLocal();
+                achievement.LocalMetric.Activate(dashes);
+                Assert.True(AchievementContainer.Instance.TryRegisterAsset(achievement));
+            }
+            var go = new GameObject("Achievements");
+            go.SetActive(false);
+            var screen = go.AddComponent<AchievementsUIController>();
+            screen.Doc = go.AddComponent<UIDocument>();
+            screen.Doc.visualTreeAsset = VisualTreeAsset.Load("src/AchievementsUIController.uxml");
+            screen.template = VisualTreeAsset.Load("src/AchievementEntry.uxml");
+            screen.AssetContainer = AchievementContainer.Instance;
+            go.SetActive(true);
+            Engine.RunFrames(2);
+
+            var entries = screen.Doc.rootVisualElement.Q("Root").Children().ToList();
+            Assert.Equal(new[] { "3 / 4", "4 / 4" }, entries.Select(e => e.Q<Label>("Progress").text));
+            Assert.Equal(new[] { TaskVisualState.Uncompleted, TaskVisualState.Completed }, entries.Select(e => (TaskVisualState)e.Q<StateVE>(className: CareerEntryBase.ACHIEVEMENT_STATE).StateIndex));
+            Assert.Equal("1/2", screen.Doc.rootVisualElement.Q<Label>("EntryCount").text);
+        }
+        finally
+        {
+            PlayerProfile.instance = profile;
+            AchievementContainer.Instance = container;
+        }
+    }
+
+    /// <summary>
+    /// ui-code-client-root job 25, mission tracker: a mission started is listed in the HUD's mission list from the
+    /// mission layout, under its name, with one entry per behaviour cloned from the main or the optional objective
+    /// layout.
+    /// </summary>
+    [Fact]
+    public void AStartedMissionIsListedWithAnEntryPerBehaviour()
+    {
+        Engine.Reset();
+        new GameObject("Missions").AddComponent<Mission_Singleton>().missionActiveSprite = new GameObject("MissionActive").AddComponent<SpriteRenderer>();
+        var hud = new GameObject("MissionsHUD");
+        hud.SetActive(false);
+        hud.AddComponent<UIDocument>().visualTreeAsset = VisualTreeAsset.Load("src/MissionListUIController.uxml");
+        var tracker = hud.AddComponent<MissionListUIController>();
+        tracker.missionPrefabs = new MissionDisplayPrefabs
+        {
+            Mission = VisualTreeAsset.Load("src/MissionDisplayPrefabs.Mission.uxml"),
+            MainObjective = VisualTreeAsset.Load("src/MissionDisplayPrefabs.MainObjective.uxml"),
+            OptionalObjective = VisualTreeAsset.Load("src/MissionDisplayPrefabs.OptionalObjective.uxml"),
+        };
+        tracker.missionEmphasizedPrefabs = new MissionEmphasizedDisplayPrefabs();
+        hud.SetActive(true);
+        Engine.RunFrames(1);
+
+        var data = ScriptableObject.CreateInstance<MissionData>();
+        data.missionTextDefaultable = new DefaultableLocalizedString("Salvage run", null);
+        data.MissionBehaviours = new System.Collections.Generic.List<MissionBehaviour> { new OpenDoor(), new OpenDoor { IsOptional = true } };
+        data.MissionBehaviours[1].params_.name = "OpenSecondDoor";
+        var mission = new Mission(data);
+        try
+        {
+            mission.StartMission();
+
+            var listed = Assert.Single(hud.GetComponent<UIDocument>().rootVisualElement.Q("missions-list").Children());
+            Assert.Equal("SALVAGE RUN", listed.Q<Label>(className: "mission-name__label").text);
+            var body = listed.Q(className: "mission-container");
+            Assert.Equal(new[] { "OpenDoor", "OpenSecondDoor" }, body.Children().OfType<StateVE>().Select(e => e.name));
+            Assert.Same(body.Q<StateVE>("OpenDoor"), tracker.missionViews[mission].missionDisplay.missionBehs[data.MissionBehaviours[0]]);
+        }
+        finally
+        {
+            LocalClientObjectiveController.Instance.ActiveMissions.Remove(mission);
+        }
+    }
+
+    /// <summary>
+    /// ui-code-client-root job 14, voice panel: a crewmate whose voice id arrives in their player properties gets an
+    /// entry of the speaker layout in the panel's player list, with their name; their speech lights the entry up.
+    /// </summary>
+    [Fact]
+    public void ACrewmateWithAVoiceIdIsListedInTheVoicePanelAndLightsUpWhenSpeaking()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        new GameObject("PlatformManager").AddComponent<PlatformSystem.PlatformManager>();
+        var go = new GameObject("VoipPanel");
+        go.SetActive(false);
+        go.AddComponent<UIDocument>().visualTreeAsset = VisualTreeAsset.Load("src/VoipPanelController.uxml");
+        var panel = go.AddComponent<VoipPanelController>();
+        panel.SpeakingPlayerTemplate = VisualTreeAsset.Load("src/VoipSpeakingPlayer.uxml");
+        go.SetActive(true);
+        Engine.RunFrames(1);
+
+        var player = Photon.Pun.PhotonNetwork.LocalPlayer;
+        player.NickName = "ann";
+        player.SetCustomProperties(new ExitGames.Client.Photon.Hashtable { { SYSALIN.Utils.ClientNetwork.PlayFabProperty, "PF-ANN" } });
+        panel.OnPlayerPropertiesUpdate(player, new ExitGames.Client.Photon.Hashtable { { PlayerProperties.VoipID, "voip-ann" } });
+        Engine.RunFrames(1);
+
+        var entry = Assert.Single(go.GetComponent<UIDocument>().rootVisualElement.Q("PlayerList").Children());
+        Assert.Equal("ann", entry.Q<Label>("SpeakingPlayerLabel").text);
+        panel.SpeechDetected(player, true);
+        Assert.True(entry.Q("SpeakingPlayerIcon").ClassListContains(SpeakingPlayerLabel.SpeakingClass));
     }
 
     static void Click(VisualElement element)
