@@ -3,7 +3,10 @@ using Gameplay.Power;
 using Gameplay.SpacePlatforms;
 using Gameplay.Utilities;
 using Photon.Pun;
+using PlatformAbstractionLayer;
+using ResourceAssets;
 using SYSALIN.Objects;
+using SYSALIN.Profile;
 using SYSALIN.Client.Ship.Interactions;
 using UnityEngine;
 using Xunit;
@@ -135,5 +138,40 @@ public class SharedGapsTests
         Assert.True(refused);
         Assert.Same(battery, socket.Payload);
         Assert.Equal(5, socket.PowerProvided.Amount);
+    }
+
+    // A first start: nothing saved. The profile loads and saves empty, takes an unlock and a
+    // block, and the next login reads both back.
+    [Fact]
+    public void AFreshProfileLoadsSavesUnlocksAndBlocksAndTheNextLoginReadsThemBack()
+    {
+        Engine.Reset();
+        PlayerPrefs.DeleteAll();
+        var flashlights = ScriptableObject.CreateInstance<PlayerFlashlightContainer>();
+        var wide = ScriptableObject.CreateInstance<PlayerFlashlight>();
+        wide.name = "FLASHLIGHT-FRESH-PROFILE";
+        flashlights.TryRegisterAsset(wide);
+        var wideId = GUIDUnion.Parse("FLASHLIGHT-FRESH-PROFILE");
+
+        PlayFabPlayerManager.Login(true);
+        var profile = PlayerProfile.Instance;
+        Assert.Empty(profile.UnlockedItems.Items);
+        Assert.Empty(profile.PlayerBlockList.Items);
+        Assert.False(profile.Achievements.IsCompleted(wideId));
+        var unlocked = new System.Collections.Generic.List<GUIDUnion?>();
+        profile.UnlockedItems.Events.OnNotification += (kind, category, item) => unlocked.Add(item);
+
+        profile.UnlockedItems.AddItem(flashlights, wideId);
+        profile.PlayerBlockList.BlockPlayer(new BlockedPlayerEntry("PF-RIVAL", Platform.Windows, new UserID("7656"), "Rival", System.DateTime.UtcNow));
+        Assert.Equal(new GUIDUnion?[] { wideId }, unlocked);
+        Assert.False(profile.Profile.LastSaveError);
+        ((LocalPlayerProfile)profile).SaveAll();
+        Assert.False(profile.Profile.LastSaveError);
+
+        PlayFabPlayerManager.Login(true);
+        var reloaded = PlayerProfile.Instance;
+        Assert.NotSame(profile, reloaded);
+        Assert.True(reloaded.UnlockedItems.HasItem(flashlights, wideId));
+        Assert.Equal("PF-RIVAL", Assert.Single(reloaded.PlayerBlockList.Items).PlayFabID);
     }
 }

@@ -53,7 +53,7 @@ public class SysalinClientTests
     [Fact]
     public void BlockedPlayerIsReportedToListenersAndFoundUntilUnblocked()
     {
-        var blockList = new PlayerBlockListData { _blockedPlayers = new Dictionary<string, BlockedPlayerEntry>() };
+        var blockList = new PlayerBlockListData();
         var updates = new List<(string, bool)>();
         blockList.AddBlockUpdateListener((id, blocked) => updates.Add((id, blocked)));
         var steamId = new UserID("7656");

@@ -8,13 +8,13 @@ namespace SYSALIN.Profile
 {
     /// <summary>
     /// Holds item GUIDs per container in two parts: persistent items and session-only items. Both
-    /// dictionaries must be assigned before use, since every method reads them without a null
+    /// dictionaries are created with the collection, since every method reads them without a null
     /// check.
     /// </summary>
     public partial class CategorisedItemCollection : ICategorisedCollection, IResourceAssetCollection
     {
-        public Dictionary<IResourceAssetContainer, List<GUIDUnion>> persistentItemCollection;
-        public Dictionary<IResourceAssetContainer, List<GUIDUnion>> sessionItemCollection;
+        public Dictionary<IResourceAssetContainer, List<GUIDUnion>> persistentItemCollection = new();
+        public Dictionary<IResourceAssetContainer, List<GUIDUnion>> sessionItemCollection = new();
 
         public CollectionEvents Events
         {
@@ -22,7 +22,7 @@ namespace SYSALIN.Profile
             get;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set;
-        }
+        } = new CollectionEvents();
 
 
         #region Mutating Operations

@@ -93,7 +93,7 @@ namespace SYSALIN.Profile
 #endif
 			PlayerProfileLocalSave.SavePlayerProfileData(Profile);
 			PlayerProfileLocalSave.SavePlayerItemCollection("unlocks", UnlockedItems.Items);
-			PlayerProfileLocalSave.SavePerks(PlayerProfile.instance.Perks);
+			PlayerProfileLocalSave.SavePerks(Perks);
 			PlayerProfileLocalSave.SavePlayerItemCollection("playerLoadout", PlayerLoadout.ReadLoadout());
 			PlayerProfileLocalSave.SaveShipLoadouts(ShipLoadouts);
 			PlayerProfileLocalSave.SavePlayerItemCollection("unseen", Unseen.Items);
@@ -110,8 +110,8 @@ namespace SYSALIN.Profile
 			{
 				Debug.Log(e.StackTrace);
 				Debug.LogError("Error saving player profile. Please contact support if this ==>issue persists.");
-				PlayerProfile.instance.Profile.LastSaveError = true;
-				PlayerProfile.instance.Profile.LastSaveErrorMessage = e.Message+"/"+e.StackTrace;
+				Profile.LastSaveError = true;
+				Profile.LastSaveErrorMessage = e.Message+"/"+e.StackTrace;
 				PlayerProfileLocalSave.SavePlayerProfileData(Profile);
 			}
 #endif

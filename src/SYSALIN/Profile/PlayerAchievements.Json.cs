@@ -8,6 +8,8 @@ namespace SYSALIN.Profile
     {
         public PlayerAchievements()
         {
+            completedAchievements = new List<GUIDUnion>();
+            claimedAchievements = new List<GUIDUnion>();
         }
 
         /// <summary>

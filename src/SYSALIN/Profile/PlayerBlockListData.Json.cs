@@ -11,7 +11,7 @@ namespace SYSALIN.Profile
         /// </summary>
         public static PlayerBlockListData FromJson(string json)
         {
-            var data = new PlayerBlockListData { _blockedPlayers = new Dictionary<string, BlockedPlayerEntry>() };
+            var data = new PlayerBlockListData();
             if (string.IsNullOrEmpty(json))
             {
                 return data;

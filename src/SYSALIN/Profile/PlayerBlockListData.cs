@@ -83,7 +83,7 @@ namespace SYSALIN.Profile
         /// <summary>
         /// Keyed by PlayFab id only, so one player cannot have entries on two platforms at once.
         /// </summary>
-        public IDictionary<string, BlockedPlayerEntry> _blockedPlayers;
+        public IDictionary<string, BlockedPlayerEntry> _blockedPlayers = new Dictionary<string, BlockedPlayerEntry>();
 
         private BlockUpdateHandler onPlayerBlockUpdate;
 

@@ -35,7 +35,7 @@ namespace SYSALIN.Profile
             get;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set;
-        }
+        } = new CollectionEvents();
 
         /// <summary>
         /// This loadout itself; setting it copies the other loadout's items in.
