@@ -275,4 +275,53 @@ public class CoreStartJobsTests
         Assert.Equal("eu", PhotonNetwork.CloudRegion);
         Assert.True(machine.IsInState<GSClientStartGame>());
     }
+
+    /// <summary>
+    /// The debug menu as the dev scene holds it: its toggle action and its debug input actions,
+    /// with the input manager it hands the cameras to.
+    /// </summary>
+    static SYSALIN.DebugMenu CreateDebugMenu()
+    {
+        Engine.Reset();
+        new GameObject("InputManager").AddComponent<InputManager>();
+        var menu = new GameObject("DebugMenu").AddComponent<SYSALIN.DebugMenu>();
+        menu._toggleInGameMenu = new UnityEngine.InputSystem.InputAction("ToggleInGameMenu");
+        menu._debugInputActions = new SYSALIN.DebugInputActions
+        {
+            _toggleDebugMenuInput = new UnityEngine.InputSystem.InputAction("ToggleDebugMenu"),
+            _toggleDebugMenuConsole = new UnityEngine.InputSystem.InputAction("ToggleDebugConsole"),
+            _mouseX = new UnityEngine.InputSystem.InputAction("MouseX"),
+            _mouseY = new UnityEngine.InputSystem.InputAction("MouseY"),
+            _vertical = new UnityEngine.InputSystem.InputAction("Vertical"),
+            _horizontal = new UnityEngine.InputSystem.InputAction("Horizontal"),
+            _roll = new UnityEngine.InputSystem.InputAction("Roll"),
+        };
+        Engine.RunFrames(2);
+        return menu;
+    }
+
+    [Fact]
+    public void J07DebugMenuActionTogglesTheOverlay()
+    {
+        var menu = CreateDebugMenu();
+        Assert.False(SYSALIN.DebugMenu.IsDebugMenuVisible);
+
+        menu._debugInputActions._toggleDebugMenuInput.Trigger(1f);
+        Assert.True(SYSALIN.DebugMenu.IsDebugMenuVisible);
+
+        menu._debugInputActions._toggleDebugMenuInput.Trigger(1f);
+        Assert.False(SYSALIN.DebugMenu.IsDebugMenuVisible);
+    }
+
+    [Fact]
+    public void J08DebugMenuHoldsTheCheatPages()
+    {
+        var menu = CreateDebugMenu();
+
+        Assert.True(menu.TryGetDebugMenu<SYSALIN.DebugSpawnObjects>(out _));
+        Assert.True(menu.TryGetDebugMenu<SYSALIN.DebugConstructModule>(out _));
+        Assert.True(menu.TryGetDebugMenu<SYSALIN.DebugPlayerProfile>(out _));
+        Assert.True(menu.TryGetDebugMenu<SYSALIN.DebugPlayerPerks>(out _));
+        Assert.True(menu.TryGetDebugMenu<SYSALIN.DebugSessionWindow>(out _));
+    }
 }

@@ -51,6 +51,10 @@ public class DebugInputActions : SYSALIN.Input.IInputActionMapRequest, SYSALIN.I
 
     public void Init(DebugMenu debugMenu)
     {
+        this._toggleDebugMenuInput.performed += ToggleDebugMenu;
+        this._toggleDebugMenuConsole.performed += ToggleDebugConsole;
+        this._toggleDebugMenuInput.Enable();
+        this._toggleDebugMenuConsole.Enable();
     	// Starts with the per-axis handlers unsubscribed; they are only attached while the menu is
     	// visible.
     	this.SetDebugInputEnabled(false);
