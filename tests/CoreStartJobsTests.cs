@@ -324,4 +324,55 @@ public class CoreStartJobsTests
         Assert.True(menu.TryGetDebugMenu<SYSALIN.DebugPlayerPerks>(out _));
         Assert.True(menu.TryGetDebugMenu<SYSALIN.DebugSessionWindow>(out _));
     }
+
+    [Fact]
+    public void J09ConsoleBindsAKeyWhoseCommandActionRunsTheCommand()
+    {
+        Engine.Reset();
+        var asset = ScriptableObject.CreateInstance<UnityEngine.InputSystem.InputActionAsset>();
+        var command = asset.AddActionMap("Debugging").AddAction("Command", binding: "<Keyboard>/anyKey");
+        new GameObject("DebugCommandInput").AddComponent<UnityEngine.InputSystem.PlayerInput>().actions = asset;
+        var timeOfDay = new GameObject("TimeOfDay").AddComponent<SYSALIN.Client.Player.Input.TimeOfDayControl>();
+        SYSALIN.Client.Player.Input.DebugCommandInput.RuntimeInit();
+        Engine.RunFrames(2);
+
+        Assert.True(IngameDebugConsole.DebugLogConsole.ExecuteCommand("bind F7 SetTimeOfDay"));
+        command.Trigger(1f, UnityEngine.InputSystem.Keyboard.current[UnityEngine.InputSystem.Key.F7]);
+        Assert.Equal(15f, timeOfDay.timeOfDay);
+
+        command.Trigger(0f);
+        command.Trigger(1f, UnityEngine.InputSystem.Keyboard.current[UnityEngine.InputSystem.Key.F8]);
+        Assert.Equal(15f, timeOfDay.timeOfDay);
+    }
+
+    [Fact]
+    public void J10CloudSignInStaysAuthenticatedWhenTheServiceSignsInAgain()
+    {
+        Engine.Reset();
+        SYSALIN.Cloud.Authenticate.CloudAuthenticate.Instance = null;
+        int authenticated = 0;
+        Action onAuthenticated = () => authenticated++;
+        SYSALIN.Cloud.Authenticate.CloudAuthenticate.OnAuthenticated += onAuthenticated;
+        try
+        {
+            new GameObject("CloudAuthenticate").AddComponent<SYSALIN.Cloud.Authenticate.CloudAuthenticate>();
+            for (int i = 0; i < 200 && authenticated == 0; i++)
+            {
+                Engine.RunFrame();
+                System.Threading.Thread.Sleep(5);
+            }
+            Assert.Equal(1, authenticated);
+            Assert.True(SYSALIN.Cloud.Authenticate.CloudAuthenticate.IsAuthenticated);
+
+            var service = Unity.Services.Authentication.AuthenticationService.Instance;
+            service.SignOut();
+            Assert.False(SYSALIN.Cloud.Authenticate.CloudAuthenticate.IsAuthenticated);
+            service.SignInAnonymouslyAsync().Wait();
+            Assert.True(SYSALIN.Cloud.Authenticate.CloudAuthenticate.IsAuthenticated);
+        }
+        finally
+        {
+            SYSALIN.Cloud.Authenticate.CloudAuthenticate.OnAuthenticated -= onAuthenticated;
+        }
+    }
 }

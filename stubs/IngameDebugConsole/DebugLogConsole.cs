@@ -170,7 +170,9 @@ namespace IngameDebugConsole
             {
                 foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
                 {
-                    if (!ScannedAssemblies.Add(assembly))
+                    // Only an assembly that references this library can hold a [ConsoleMethod].
+                    string library = typeof(ConsoleMethodAttribute).Assembly.GetName().Name;
+                    if (!ScannedAssemblies.Add(assembly) || !assembly.GetReferencedAssemblies().Any(reference => reference.Name == library))
                     {
                         continue;
                     }

@@ -187,6 +187,10 @@ namespace SYSALIN.Cloud.Authenticate
                     logInTask.SetResult(false);
                 }
             }
+            else
+            {
+                logInTask.TrySetResult(false);
+            }
         }
 
         //Triggered when cloud session expires.
@@ -218,9 +222,7 @@ namespace SYSALIN.Cloud.Authenticate
                 logInTask.TrySetResult(true);
             }
 
-            // The flag is cleared here even after a sign-in; only the success branch in
-            // StartTryWithPlatformLogIn sets it true.
-            IsAuthenticated = false;
+            IsAuthenticated = true;
         }
 
         //on destroy makes sure that the sign out functions called in unity clean-up are successful
