@@ -31,6 +31,9 @@ public class CoreStartJobsTests
     static GameStateMachine CreateStartScene()
     {
         Engine.Reset();
+        s_Errors.Clear();
+        Application.logMessageReceived -= CollectError;
+        Application.logMessageReceived += CollectError;
         var machine = new GameObject("GameStateMachine").AddComponent<GameStateMachine>();
         var loading = AddState<GSLoading>(machine);
         var intro = AddState<GSIntro>(machine);
@@ -98,30 +101,24 @@ public class CoreStartJobsTests
         return stateObject.AddComponent<T>();
     }
 
-    /// <summary>
-    /// Runs the start into the game and a second on, collecting each error line logged.
-    /// </summary>
-    static List<string> RunStartIntoTheGame(GameStateMachine machine)
+    static readonly List<string> s_Errors = new List<string>();
+
+    static void CollectError(string condition, string stackTrace, LogType type)
     {
-        var errors = new List<string>();
-        Application.LogCallback onLog = (condition, stackTrace, type) =>
+        if (type == LogType.Error || type == LogType.Exception)
         {
-            if (type == LogType.Error || type == LogType.Exception)
-            {
-                errors.Add(condition);
-            }
-        };
-        Application.logMessageReceived += onLog;
-        try
-        {
-            Engine.RunFrames(120);
+            s_Errors.Add(condition);
         }
-        finally
-        {
-            Application.logMessageReceived -= onLog;
-        }
+    }
+
+    /// <summary>
+    /// Runs the start into the game and a second on; the error lines logged since the scene was
+    /// made are in s_Errors.
+    /// </summary>
+    static void RunStartIntoTheGame(GameStateMachine machine)
+    {
+        Engine.RunFrames(120);
         Assert.IsType<GSIngame>(machine.CurrentState);
-        return errors;
     }
 
     [Fact]
@@ -132,9 +129,9 @@ public class CoreStartJobsTests
         PhotonNetwork.LocalPlayer.CustomProperties.Clear();
         var machine = CreateStartScene();
 
-        var errors = RunStartIntoTheGame(machine);
+        RunStartIntoTheGame(machine);
 
-        Assert.DoesNotContain(errors, e => e.Contains("AllocateViewID"));
+        Assert.DoesNotContain(s_Errors, e => e.Contains("AllocateViewID"));
         Assert.True(PlayFab.PlayFabClientAPI.IsClientLoggedIn());
         Assert.NotNull(PlayerProfile.instance);
         var local = PhotonNetwork.LocalPlayer;
@@ -374,5 +371,32 @@ public class CoreStartJobsTests
         {
             SYSALIN.Cloud.Authenticate.CloudAuthenticate.OnAuthenticated -= onAuthenticated;
         }
+    }
+
+    [Fact]
+    public void J18TheClientGameBusAndTheViewBusCarryEveryKindOfChannel()
+    {
+        var machine = CreateStartScene();
+        var viewBus = new GameObject("ViewEventBus").AddComponent<SYSALIN.Client.ViewEventBus>();
+        RunStartIntoTheGame(machine);
+
+        var bus = ClientGame.Current.ModelEventBus;
+        foreach (var field in typeof(SYSALIN.Network.ModelEventBus).GetFields())
+        {
+            if (typeof(SYSALIN.Network.AbstractChannel).IsAssignableFrom(field.FieldType))
+            {
+                Assert.NotNull(field.GetValue(bus));
+            }
+        }
+        var changed = new List<string>();
+        bus.OnPlayerGamePropertyChanged.actionEvent += (actor, key, value) => changed.Add($"{actor}:{key}={value}");
+        bus.OnPlayerGamePropertyChanged.Publish(1, "rank", "3");
+        Assert.Equal(new List<string> { "1:rank=3" }, changed);
+
+        Assert.Same(viewBus, SYSALIN.Client.ViewEventBus.Instance);
+        int full = 0;
+        viewBus.OnGravityScoopFull.actionEvent += () => full++;
+        viewBus.OnGravityScoopFull.Publish();
+        Assert.Equal(1, full);
     }
 }

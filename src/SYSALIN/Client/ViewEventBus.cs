@@ -43,8 +43,7 @@ namespace SYSALIN.Client
     {
         public static ViewEventBus instance;
         /// <summary>
-        /// Read-only access to the public static field; the getter does no lookup and returns null
-        /// until something assigns instance.
+        /// Read-only access to the public static field: the enabled bus.
         /// </summary>
         public static ViewEventBus Instance { get => instance;}
         public Channel OnPlayerHoveredNoInteractable;
@@ -170,6 +169,8 @@ namespace SYSALIN.Client
 
         public void OnEnable()
         {
+            instance = this;
+            CreateChannels();
             // A default CancellationToken can never be cancelled, so these loops are never ended
             // through the token; Unity stops them when the GameObject is deactivated or destroyed,
             // and OnEnable starts fresh ones.

@@ -25,6 +25,27 @@ namespace SYSALIN.Network
         }
 
         /// <summary>
+        /// Makes each public channel field of the bus that is still empty. A one-argument channel
+        /// is made without a bus, so it does not stream; the others are made on this bus.
+        /// </summary>
+        protected void CreateChannels()
+        {
+            foreach (var field in GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+            {
+                if (!typeof(AbstractChannel).IsAssignableFrom(field.FieldType) || field.GetValue(this) != null)
+                {
+                    continue;
+                }
+
+                var channelType = field.FieldType;
+                var channel = channelType.IsGenericType && channelType.GetGenericTypeDefinition() == typeof(Channel<>)
+                    ? System.Activator.CreateInstance(channelType)
+                    : System.Activator.CreateInstance(channelType, new object[] { this });
+                field.SetValue(this, channel);
+            }
+        }
+
+        /// <summary>
         /// Drops every subscriber of every channel; the bus and its channels stay the same objects.
         /// </summary>
         public void UnregisterAll()

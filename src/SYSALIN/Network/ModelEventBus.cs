@@ -357,21 +357,7 @@ namespace SYSALIN.Network
             // Marks this bus as the root of the bus hierarchy.
             isRoot = true;
 
-            // GetFields without flags returns only public instance and static fields, so private
-            // channels are skipped.
-            foreach (var field in typeof(ModelEventBus).GetFields())
-            {
-                // Only the open Channel<> with one argument matches. Channel<,>, Channel<,,> and
-                // the non-generic Channel are left unset.
-                if (field.FieldType.IsGenericType && field.FieldType.GetGenericTypeDefinition() == typeof(Channel<>))
-                {
-                    var channelType = field.FieldType;
-                    // Activator uses the parameterless constructor, so no bus is attached and the
-                    // streaming flag stays false.
-                    var channel = Activator.CreateInstance(channelType);
-                    field.SetValue(this, channel);
-                }
-            }
+            CreateChannels();
         }
     }
 }
