@@ -31,6 +31,9 @@ public class CoreStartJobsTests
     static GameStateMachine CreateStartScene()
     {
         Engine.Reset();
+        s_Errors.Clear();
+        Application.logMessageReceived -= CollectError;
+        Application.logMessageReceived += CollectError;
         var machine = new GameObject("GameStateMachine").AddComponent<GameStateMachine>();
         var loading = AddState<GSLoading>(machine);
         var intro = AddState<GSIntro>(machine);
@@ -98,30 +101,24 @@ public class CoreStartJobsTests
         return stateObject.AddComponent<T>();
     }
 
-    /// <summary>
-    /// Runs the start into the game and a second on, collecting each error line logged.
-    /// </summary>
-    static List<string> RunStartIntoTheGame(GameStateMachine machine)
+    static readonly List<string> s_Errors = new List<string>();
+
+    static void CollectError(string condition, string stackTrace, LogType type)
     {
-        var errors = new List<string>();
-        Application.LogCallback onLog = (condition, stackTrace, type) =>
+        if (type == LogType.Error || type == LogType.Exception)
         {
-            if (type == LogType.Error || type == LogType.Exception)
-            {
-                errors.Add(condition);
-            }
-        };
-        Application.logMessageReceived += onLog;
-        try
-        {
-            Engine.RunFrames(120);
+            s_Errors.Add(condition);
         }
-        finally
-        {
-            Application.logMessageReceived -= onLog;
-        }
+    }
+
+    /// <summary>
+    /// Runs the start into the game and a second on; the error lines logged since the scene was
+    /// made are in s_Errors.
+    /// </summary>
+    static void RunStartIntoTheGame(GameStateMachine machine)
+    {
+        Engine.RunFrames(120);
         Assert.IsType<GSIngame>(machine.CurrentState);
-        return errors;
     }
 
     [Fact]
@@ -132,9 +129,9 @@ public class CoreStartJobsTests
         PhotonNetwork.LocalPlayer.CustomProperties.Clear();
         var machine = CreateStartScene();
 
-        var errors = RunStartIntoTheGame(machine);
+        RunStartIntoTheGame(machine);
 
-        Assert.DoesNotContain(errors, e => e.Contains("AllocateViewID"));
+        Assert.DoesNotContain(s_Errors, e => e.Contains("AllocateViewID"));
         Assert.True(PlayFab.PlayFabClientAPI.IsClientLoggedIn());
         Assert.NotNull(PlayerProfile.instance);
         var local = PhotonNetwork.LocalPlayer;
@@ -274,5 +271,132 @@ public class CoreStartJobsTests
         Assert.Equal("ROOM42", PhotonNetwork.CurrentRoom.Name);
         Assert.Equal("eu", PhotonNetwork.CloudRegion);
         Assert.True(machine.IsInState<GSClientStartGame>());
+    }
+
+    /// <summary>
+    /// The debug menu as the dev scene holds it: its toggle action and its debug input actions,
+    /// with the input manager it hands the cameras to.
+    /// </summary>
+    static SYSALIN.DebugMenu CreateDebugMenu()
+    {
+        Engine.Reset();
+        new GameObject("InputManager").AddComponent<InputManager>();
+        var menu = new GameObject("DebugMenu").AddComponent<SYSALIN.DebugMenu>();
+        menu._toggleInGameMenu = new UnityEngine.InputSystem.InputAction("ToggleInGameMenu");
+        menu._debugInputActions = new SYSALIN.DebugInputActions
+        {
+            _toggleDebugMenuInput = new UnityEngine.InputSystem.InputAction("ToggleDebugMenu"),
+            _toggleDebugMenuConsole = new UnityEngine.InputSystem.InputAction("ToggleDebugConsole"),
+            _mouseX = new UnityEngine.InputSystem.InputAction("MouseX"),
+            _mouseY = new UnityEngine.InputSystem.InputAction("MouseY"),
+            _vertical = new UnityEngine.InputSystem.InputAction("Vertical"),
+            _horizontal = new UnityEngine.InputSystem.InputAction("Horizontal"),
+            _roll = new UnityEngine.InputSystem.InputAction("Roll"),
+        };
+        Engine.RunFrames(2);
+        return menu;
+    }
+
+    [Fact]
+    public void J07DebugMenuActionTogglesTheOverlay()
+    {
+        var menu = CreateDebugMenu();
+        Assert.False(SYSALIN.DebugMenu.IsDebugMenuVisible);
+
+        menu._debugInputActions._toggleDebugMenuInput.Trigger(1f);
+        Assert.True(SYSALIN.DebugMenu.IsDebugMenuVisible);
+
+        menu._debugInputActions._toggleDebugMenuInput.Trigger(1f);
+        Assert.False(SYSALIN.DebugMenu.IsDebugMenuVisible);
+    }
+
+    [Fact]
+    public void J08DebugMenuHoldsTheCheatPages()
+    {
+        var menu = CreateDebugMenu();
+
+        Assert.True(menu.TryGetDebugMenu<SYSALIN.DebugSpawnObjects>(out _));
+        Assert.True(menu.TryGetDebugMenu<SYSALIN.DebugConstructModule>(out _));
+        Assert.True(menu.TryGetDebugMenu<SYSALIN.DebugPlayerProfile>(out _));
+        Assert.True(menu.TryGetDebugMenu<SYSALIN.DebugPlayerPerks>(out _));
+        Assert.True(menu.TryGetDebugMenu<SYSALIN.DebugSessionWindow>(out _));
+    }
+
+    [Fact]
+    public void J09ConsoleBindsAKeyWhoseCommandActionRunsTheCommand()
+    {
+        Engine.Reset();
+        var asset = ScriptableObject.CreateInstance<UnityEngine.InputSystem.InputActionAsset>();
+        var command = asset.AddActionMap("Debugging").AddAction("Command", binding: "<Keyboard>/anyKey");
+        new GameObject("DebugCommandInput").AddComponent<UnityEngine.InputSystem.PlayerInput>().actions = asset;
+        var timeOfDay = new GameObject("TimeOfDay").AddComponent<SYSALIN.Client.Player.Input.TimeOfDayControl>();
+        SYSALIN.Client.Player.Input.DebugCommandInput.RuntimeInit();
+        Engine.RunFrames(2);
+
+        Assert.True(IngameDebugConsole.DebugLogConsole.ExecuteCommand("bind F7 SetTimeOfDay"));
+        command.Trigger(1f, UnityEngine.InputSystem.Keyboard.current[UnityEngine.InputSystem.Key.F7]);
+        Assert.Equal(15f, timeOfDay.timeOfDay);
+
+        command.Trigger(0f);
+        command.Trigger(1f, UnityEngine.InputSystem.Keyboard.current[UnityEngine.InputSystem.Key.F8]);
+        Assert.Equal(15f, timeOfDay.timeOfDay);
+    }
+
+    [Fact]
+    public void J10CloudSignInStaysAuthenticatedWhenTheServiceSignsInAgain()
+    {
+        Engine.Reset();
+        SYSALIN.Cloud.Authenticate.CloudAuthenticate.Instance = null;
+        int authenticated = 0;
+        Action onAuthenticated = () => authenticated++;
+        SYSALIN.Cloud.Authenticate.CloudAuthenticate.OnAuthenticated += onAuthenticated;
+        try
+        {
+            new GameObject("CloudAuthenticate").AddComponent<SYSALIN.Cloud.Authenticate.CloudAuthenticate>();
+            for (int i = 0; i < 200 && authenticated == 0; i++)
+            {
+                Engine.RunFrame();
+                System.Threading.Thread.Sleep(5);
+            }
+            Assert.Equal(1, authenticated);
+            Assert.True(SYSALIN.Cloud.Authenticate.CloudAuthenticate.IsAuthenticated);
+
+            var service = Unity.Services.Authentication.AuthenticationService.Instance;
+            service.SignOut();
+            Assert.False(SYSALIN.Cloud.Authenticate.CloudAuthenticate.IsAuthenticated);
+            service.SignInAnonymouslyAsync().Wait();
+            Assert.True(SYSALIN.Cloud.Authenticate.CloudAuthenticate.IsAuthenticated);
+        }
+        finally
+        {
+            SYSALIN.Cloud.Authenticate.CloudAuthenticate.OnAuthenticated -= onAuthenticated;
+        }
+    }
+
+    [Fact]
+    public void J18TheClientGameBusAndTheViewBusCarryEveryKindOfChannel()
+    {
+        var machine = CreateStartScene();
+        var viewBus = new GameObject("ViewEventBus").AddComponent<SYSALIN.Client.ViewEventBus>();
+        RunStartIntoTheGame(machine);
+
+        var bus = ClientGame.Current.ModelEventBus;
+        foreach (var field in typeof(SYSALIN.Network.ModelEventBus).GetFields())
+        {
+            if (typeof(SYSALIN.Network.AbstractChannel).IsAssignableFrom(field.FieldType))
+            {
+                Assert.NotNull(field.GetValue(bus));
+            }
+        }
+        var changed = new List<string>();
+        bus.OnPlayerGamePropertyChanged.actionEvent += (actor, key, value) => changed.Add($"{actor}:{key}={value}");
+        bus.OnPlayerGamePropertyChanged.Publish(1, "rank", "3");
+        Assert.Equal(new List<string> { "1:rank=3" }, changed);
+
+        Assert.Same(viewBus, SYSALIN.Client.ViewEventBus.Instance);
+        int full = 0;
+        viewBus.OnGravityScoopFull.actionEvent += () => full++;
+        viewBus.OnGravityScoopFull.Publish();
+        Assert.Equal(1, full);
     }
 }
