@@ -5,6 +5,8 @@ using Gameplay.Ship.VoidJump;
 using Photon.Pun;
 using SYSALIN.Client.Quests.SectorTwists;
 using SYSALIN.Graphics;
+using SYSALIN.Input;
+using UnityEngine.InputSystem;
 using SYSALIN.Client.Player.Interactions;
 using SYSALIN.Game;
 using SYSALIN.Game.Player;
@@ -209,5 +211,51 @@ public class CoreLateJobsTests
 
         Engine.RunFrames(400);
         Assert.Same(player, died);
+    }
+
+    private class MenuSource : IInputActionMapRequest, IShowCursorSource
+    {
+    }
+
+    [Fact]
+    public void InputRequestsSwitchTheMapsByTheTopRequestShowTheCursorAndKeepRebinds()
+    {
+        var asset = ScriptableObject.CreateInstance<InputActionAsset>();
+        var fire = asset.AddActionMap(InputService.INPUTMAP_GAMEPLAY).AddAction("Fire", binding: "<Mouse>/leftButton");
+        asset.AddActionMap(InputService.INPUTMAP_UI).AddAction("Submit", binding: "<Keyboard>/enter");
+        var references = ScriptableObject.CreateInstance<InputActionReferences>();
+        references.Fire = ScriptableObject.CreateInstance<InputActionReference>();
+        references.Fire.Set(fire);
+        Resources.Register(InputService.INPUT_ACTION_ASSET_PATH, references);
+        InputService._instance = null;
+        var input = InputService.Instance;
+        Routines.RunToEnd(input.Initialize());
+        Assert.True(input.IsReady());
+
+        var hud = new MenuSource();
+        var menu = new MenuSource();
+        InputActionMapRequests.AddOrChangeRequest(hud, InputStateRequestType.GAMEPLAY);
+        InputActionMapRequests.AddOrChangeRequest(menu, InputStateRequestType.UI);
+        Assert.True(asset.FindActionMap(InputService.INPUTMAP_UI).enabled);
+        Assert.False(asset.FindActionMap(InputService.INPUTMAP_GAMEPLAY).enabled);
+        InputActionMapRequests.RemoveRequest(menu);
+        Assert.True(asset.FindActionMap(InputService.INPUTMAP_GAMEPLAY).enabled);
+        Assert.False(asset.FindActionMap(InputService.INPUTMAP_UI).enabled);
+
+        CursorUtility.ShowCursor(menu, true);
+        Assert.True(Cursor.visible);
+        CursorUtility.ShowCursor(menu, false);
+        Assert.False(Cursor.visible);
+
+        fire.ApplyBindingOverride("<Keyboard>/space");
+        input._inputKeyBinding.SaveCustomKeybinds();
+        input.ResetAllKeyBinds();
+        Assert.Equal("<Mouse>/leftButton", fire.bindings[0].effectivePath);
+        fire.ApplyBindingOverride("<Keyboard>/space");
+        input._inputKeyBinding.SaveCustomKeybinds();
+        fire.RemoveAllBindingOverrides();
+        input._inputKeyBinding.LoadCustomKeybinds();
+        Assert.Equal("<Keyboard>/space", fire.bindings[0].effectivePath);
+        input.Shutdown();
     }
 }

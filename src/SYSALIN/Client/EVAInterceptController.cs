@@ -22,12 +22,23 @@ namespace SYSALIN.Client
 
         public void Update()
         {
-
+            // Only the host picks EVA targets; the others read its schedule from the stream.
+            if (PhotonNetwork.IsMasterClient)
+            {
+                interceptEVAModule.TickModule();
+            }
         }
 
         public void OnPhotonSerializeView(PhotonStream stream, PhotonMessageInfo info)
         {
-            
+            if (stream.IsWriting)
+            {
+                interceptEVAModule.WritePhotonStream(stream);
+            }
+            else
+            {
+                interceptEVAModule.ReadPhotonStream(stream);
+            }
         }
     }
 

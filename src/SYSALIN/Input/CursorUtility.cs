@@ -35,6 +35,7 @@ namespace SYSALIN.Input
                         sourceShowRequests.Add(source.GetType().GetHashCode());
                         source.Show = true;
                         source.Hide = false;
+                        InputService._instance?.CursorVisibilityControl?.ShowCursor(source, true);
                     }
                 }
                 else
@@ -48,6 +49,7 @@ namespace SYSALIN.Input
                         {
                             source.Show = false;
                             source.Hide = true;
+                            InputService._instance?.CursorVisibilityControl?.ShowCursor(source, false);
                         }
                     }
                 }

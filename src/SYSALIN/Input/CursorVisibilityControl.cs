@@ -51,12 +51,11 @@ namespace SYSALIN.Input
             if (_steamBigPictureModeEnabled)
                 SetCursorVisible(true);
         }
-        public bool IsCursorShown { get; }
+        public bool IsCursorShown => _cursorVisible;
 
         public int ShowCursorRequestCount(IShowCursorSource source)
         {
-            // Returns zero for every source.
-            return 0;
+            return s_showSources != null && s_showSources.TryGetValue(source, out int count) ? count : 0;
         }
 
         /// <summary>
@@ -66,14 +65,41 @@ namespace SYSALIN.Input
         /// <param name="show">True to show cursor.</param>
         public void ShowCursor(IShowCursorSource source, bool show)
         {
+            s_showSources ??= new Dictionary<IShowCursorSource, int>();
+            int count = ShowCursorRequestCount(source);
+            if (show)
+            {
+                s_showSources[source] = count + 1;
+            }
+            else if (count > 1)
+            {
+                s_showSources[source] = count - 1;
+            }
+            else
+            {
+                s_showSources.Remove(source);
+            }
+
+            ReApplyCursorSetting();
         }
 
+        /// <summary>
+        /// The cursor shows while any source asks for it, or always in big picture mode.
+        /// </summary>
         public void ReApplyCursorSetting()
         {
+            SetCursorVisible(_steamBigPictureModeEnabled || (s_showSources != null && s_showSources.Count > 0));
         }
 
         public void PrintSources()
         {
+            if (s_showSources == null)
+                return;
+
+            foreach (var pair in s_showSources)
+            {
+                Debug.Log($"Cursor shown for {pair.Key}: {pair.Value}");
+            }
         }
     }
 }

@@ -23,40 +23,104 @@ namespace SYSALIN.Input
 
         public void Initialize()
         {
-        }
-        
-        public void Dispose()
-        {
+            _keybindMapList ??= new List<KeyBindMap>();
+            LoadCustomKeybinds();
         }
 
+        public void Dispose()
+        {
+            _keybindMapList?.Clear();
+        }
+
+        /// <summary>
+        /// Writes the asset's binding overrides to the saved key storage.
+        /// </summary>
         public void SaveCustomKeybinds()
         {
+            var asset = InputService.InputActionAsset;
+            if (asset == null)
+                return;
+
+            SYSALIN.Profile.KeyStorage.Instance.bindingOverrides = asset.SaveBindingOverridesAsJson();
+            SYSALIN.Profile.PlayerProfileLocalSave.SaveCustomKeybinds(JsonUtility.ToJson(SYSALIN.Profile.KeyStorage.Instance));
         }
 
         public void ResetToDefaults()
         {
+            InputService.InputActionAsset?.RemoveAllBindingOverrides();
+            SaveCustomKeybinds();
+            UpdateKeyBindKeys();
         }
 
         public InputAction FindActionKey(string key)
         {
-            return default;
+            var asset = InputService.InputActionAsset;
+            return asset != null ? asset.FindAction(key) : null;
         }
 
         public InputAction FindActionKeyByID(string id)
         {
-            return default;
+            return FindActionKey(id);
         }
 
+        /// <summary>
+        /// Each key bind shows the path its action is bound to now.
+        /// </summary>
         public void UpdateKeyBindKeys()
         {
+            if (_keybindMapList == null)
+                return;
+
+            foreach (var map in _keybindMapList)
+            {
+                foreach (var keyBind in map.keybindList)
+                {
+                    var action = FindActionKey(keyBind.label);
+                    if (action != null && action.bindings.Count > 0)
+                        keyBind.key = action.bindings[0].effectivePath;
+                }
+            }
         }
 
+        /// <summary>
+        /// Listens for the next control pressed and binds the key bind's action to it; the new
+        /// binding is saved at once.
+        /// </summary>
         public void PerformRebind(KeyBind keyBind, Action onCompletion, Action onCancelled)
         {
+            var action = keyBind.disableRebind ? null : FindActionKey(keyBind.label);
+            if (action == null)
+            {
+                onCancelled?.Invoke();
+                return;
+            }
+
+            action.Disable();
+            action.PerformInteractiveRebinding(0)
+                .OnComplete(operation =>
+                {
+                    operation.Dispose();
+                    action.Enable();
+                    SaveCustomKeybinds();
+                    UpdateKeyBindKeys();
+                    onCompletion?.Invoke();
+                })
+                .OnCancel(operation =>
+                {
+                    operation.Dispose();
+                    action.Enable();
+                    onCancelled?.Invoke();
+                })
+                .Start();
         }
 
         public void LoadCustomKeybinds()
         {
+            SYSALIN.Profile.SaveDataUtility.LoadAssetData<SYSALIN.Profile.KeyStorage>().Populate(SYSALIN.Profile.KeyStorage.Instance);
+            var overrides = SYSALIN.Profile.KeyStorage.Instance.bindingOverrides;
+            if (!string.IsNullOrEmpty(overrides))
+                InputService.InputActionAsset?.LoadBindingOverridesFromJson(overrides);
+            UpdateKeyBindKeys();
         }
 
         /// <summary>

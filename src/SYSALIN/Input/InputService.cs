@@ -42,7 +42,11 @@ namespace SYSALIN.Input
 
         public GamepadUsageDetection _gamepadUsageDetection;
 
-        public static InputActionAsset InputActionAsset => default;
+        /// <summary>
+        /// The asset holding the game's action maps: the one the loaded references belong to.
+        /// </summary>
+        public static InputActionAsset InputActionAsset =>
+            _instance != null && _instance._inputActionReferences != null ? _instance._inputActionReferences.actionMap.asset : null;
 
         public MouseCursor _mouseCursor;
 
@@ -63,9 +67,16 @@ namespace SYSALIN.Input
         public Texture2D mouseCursorTexture;
         public Texture2D emptyCursorTexture;
 
-        public bool UsingGamepad => false;
+        public bool UsingGamepad => _gamepadUsageDetection != null && _gamepadUsageDetection.UsingGamepad;
 
-        public bool UsingGamepadImmediateCheck => false;
+        public bool UsingGamepadImmediateCheck
+        {
+            get
+            {
+                _gamepadUsageDetection?.UpdateLastDeviceUsage();
+                return UsingGamepad;
+            }
+        }
 
         /// <summary>
         /// Runs only once; a second call logs a warning and leaves the existing helpers unchanged.
@@ -103,6 +114,7 @@ namespace SYSALIN.Input
             _inputActionsGameConfigTable = new InputActionsGameConfigTable();
 
             _inputKeyBinding = new InputKeyBinding();
+            _inputKeyBinding.Initialize();
         }
 
         /// <summary>
@@ -111,6 +123,17 @@ namespace SYSALIN.Input
         /// <param name="dt"></param>
         public override void Tick(float dt)
         {
+            if (!_initialized)
+            {
+                return;
+            }
+
+            _gamepadUsageDetection.Tick();
+            // The virtual mouse only stands in for the pointer while a gamepad is in use.
+            if (UsingGamepad)
+            {
+                _mouseCursor.Update();
+            }
         }
 
         /// <summary>
@@ -118,6 +141,9 @@ namespace SYSALIN.Input
         /// </summary>
         public override void Shutdown()
         {
+            _inputActionMapRequests?.Shutdown();
+            _inputKeyBinding?.Dispose();
+            _initialized = false;
         }
 
         /// <summary>
@@ -148,30 +174,31 @@ namespace SYSALIN.Input
         /// <summary>
         /// Search Input Action Asset for device ID.
         /// </summary>
-        public string GetCurrentGamepadDeviceID => "";
+        public string GetCurrentGamepadDeviceID => _gamepadUsageDetection != null ? _gamepadUsageDetection.GamepadDeviceID : "";
 
         public void ResetAllKeyBinds()
         {
+            _inputKeyBinding.ResetToDefaults();
         }
 
         public void RequestRebind(KeyBind keyBind, Action onCompletion, Action onCancelled)
         {
+            _inputKeyBinding.PerformRebind(keyBind, onCompletion, onCancelled);
         }
 
         public InputAction FindActionKey(string key)
         {
-            return default;
+            return _inputKeyBinding.FindActionKey(key);
         }
 
         public bool TryFindInputBinding(Guid guid, out InputBinding inputBinding)
         {
-            inputBinding = default;
-            return false;
+            return _inputKeyBinding.TryFindInputBinding(guid, out inputBinding);
         }
 
         public bool IsReady()
         {
-            return default;
+            return _initialized && _inputActionReferences != null;
         }
     }
 }

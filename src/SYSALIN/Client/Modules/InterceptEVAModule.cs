@@ -277,10 +277,12 @@ namespace SYSALIN.Client.Modules
         /// <param name="stream"></param>
         public void ReadPhotonStream(PhotonStream stream)
         {
+            _nextTimeToAcquireTarget = (float)stream.ReceiveNext();
         }
 
         public void WritePhotonStream(PhotonStream stream)
         {
+            stream.SendNext(_nextTimeToAcquireTarget);
         }
 
         public float SecondsToNextAttempt()
