@@ -5,6 +5,10 @@ using Gameplay.Ship.VoidJump;
 using Photon.Pun;
 using SYSALIN.Client.Quests.SectorTwists;
 using SYSALIN.Graphics;
+using SYSALIN.Client.Ship;
+using SYSALIN.Client.Ship.Interactions;
+using SYSALIN.Client.Ship.Modules.Mediators;
+using SYSALIN.Ship.Modules;
 using SYSALIN.Input;
 using UnityEngine.InputSystem;
 using SYSALIN.Client.Player.Interactions;
@@ -257,5 +261,42 @@ public class CoreLateJobsTests
         input._inputKeyBinding.LoadCustomKeybinds();
         Assert.Equal("<Keyboard>/space", fire.bindings[0].effectivePath);
         input.Shutdown();
+    }
+
+    [Fact]
+    public void TerminalPowersFromItsSwitchAndOpensOrLeavesOnClickOnlyWhilePowered()
+    {
+        new GameObject("Hull").AddComponent<HullManager>();
+        var terminalObject = new GameObject("Terminal");
+        terminalObject.SetActive(false);
+        terminalObject.AddComponent<PhotonView>();
+        var module = terminalObject.AddComponent<TerminalModule>();
+        module.PowerDrain = terminalObject.AddComponent<Gameplay.Power.PowerDrain>();
+        module.DefectSystem = terminalObject.AddComponent<Gameplay.Defects.DefectSystem>();
+        var mediator = terminalObject.AddComponent<TerminalModuleMediator>();
+        mediator.powerSwitch = new GameObject("PowerSwitch").AddComponent<SwitchClicker>();
+        mediator.clicker = new GameObject("Screen").AddComponent<ClickerInteractable>();
+        mediator.offlineImage = new GameObject("Offline");
+        terminalObject.SetActive(true);
+        Engine.RunFrames(1);
+        var occupied = new List<bool>();
+        using var onTerminal = MessageHub.GlobalInstance.Subscribe<bool>(StationEvents.SetTerminalOccupiedEvent, occupied.Add);
+
+        mediator.clicker.StartClick();
+        mediator.clicker.EndClick();
+        Assert.Same(module, mediator.Module);
+        Assert.False(mediator.IsTerminalOpen);
+
+        mediator.powerSwitch.StartClick();
+        mediator.powerSwitch.EndClick();
+        Assert.True(module.IsOn);
+        Assert.False(mediator.offlineImage.activeSelf);
+        mediator.clicker.StartClick();
+        Assert.True(mediator.IsTerminalOpen);
+
+        mediator.clicker.EndClick();
+        mediator.clicker.StartClick();
+        Assert.False(mediator.IsTerminalOpen);
+        Assert.Equal(new[] { true, false }, occupied);
     }
 }

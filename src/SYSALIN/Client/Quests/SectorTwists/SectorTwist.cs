@@ -200,6 +200,7 @@ namespace SYSALIN.Client.Quests.SectorTwists
             this.SetState(TwistState.Active);
             
             FadeInVolumetrics();
+            Audio.CalamityAmbienceController.SetCalamity(this, 1f, FadeInDuration);
         }
 
         

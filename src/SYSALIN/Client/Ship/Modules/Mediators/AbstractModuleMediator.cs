@@ -45,11 +45,15 @@ namespace SYSALIN.Client.Ship.Modules.Mediators
                 gameObject.GetInstanceID(),
                 out CellModule module
             );
-            // Module stays null if no module is registered under this id; later steps then skip
-            // the power link.
+            // A module not registered under this id is looked for on this object; without one
+            // Module stays null and later steps skip the power link.
             if (module != null)
             {
                 Module = ((T)module);
+            }
+            else
+            {
+                Module = GetComponent<T>();
             }
 
             InitializeListeners();

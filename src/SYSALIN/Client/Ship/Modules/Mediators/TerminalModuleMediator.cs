@@ -8,6 +8,7 @@ using SYSALIN.Client.Ship.Hull;
 using Cinemachine;
 using Client.Player.Interactions;
 using System;
+using SYSALIN.Game;
 
 namespace SYSALIN.Client.Ship.Modules.Mediators
 {
@@ -36,17 +37,64 @@ namespace SYSALIN.Client.Ship.Modules.Mediators
 
         [SerializeField] public Transform worldUiPanel;
 
+        /// <summary>
+        /// True while the local player works at this terminal.
+        /// </summary>
+        public bool IsTerminalOpen { get; private set; }
+
         public override void Start()
         {
             base.Start();
+            if (powerSwitch != null)
+            {
+                powerSwitch.powerUpdated += OnPowerStateChange;
+                listeners.Add(() => powerSwitch.powerUpdated -= OnPowerStateChange);
+            }
+
+            if (clicker != null)
+            {
+                clicker.OnClicked += OnClickedTerminal;
+                listeners.Add(() => clicker.OnClicked -= OnClickedTerminal);
+            }
+
+            if (offlineImage != null)
+                offlineImage.SetActive(Module == null || !Module.IsOn);
+        }
+
+        /// <summary>
+        /// A click on a powered terminal opens its UI; a click on the open terminal leaves it.
+        /// </summary>
+        public void OnClickedTerminal()
+        {
+            if (IsTerminalOpen)
+            {
+                OnEndInteraction();
+            }
+            else if (Module != null && Module.IsOn)
+            {
+                OpenTerminalUi();
+            }
         }
 
         public void OnEndInteraction()
         {
+            if (!IsTerminalOpen)
+                return;
+
+            IsTerminalOpen = false;
+            ParentWorldUiPanel(false);
+            OnTerminalToggle?.Invoke(false);
+            MessageHub.GlobalInstance.Publish(false, StationEvents.SetTerminalOccupiedEvent);
         }
 
         public void OnPowerStateChange(bool isOn)
         {
+            Module?.SetPowerState(isOn);
+            if (offlineImage != null)
+                offlineImage.SetActive(!isOn);
+            onTerminalPowerChanged?.Invoke(isOn);
+            if (!isOn)
+                OnEndInteraction();
         }
 
         /// <summary>
@@ -55,6 +103,9 @@ namespace SYSALIN.Client.Ship.Modules.Mediators
         /// </summary>
         public void OpenTerminalUi()
         {
+            IsTerminalOpen = true;
+            OnTerminalToggle?.Invoke(true);
+            MessageHub.GlobalInstance.Publish(true, StationEvents.SetTerminalOccupiedEvent);
             ParentWorldUiPanel(true);
 
             //Disable EscapePod stuff
