@@ -263,8 +263,7 @@ public class CoreLateJobsTests
         input.Shutdown();
     }
 
-    [Fact]
-    public void TerminalPowersFromItsSwitchAndOpensOrLeavesOnClickOnlyWhilePowered()
+    private static TerminalModuleMediator PoweredTerminal()
     {
         new GameObject("Hull").AddComponent<HullManager>();
         var terminalObject = new GameObject("Terminal");
@@ -279,12 +278,20 @@ public class CoreLateJobsTests
         mediator.offlineImage = new GameObject("Offline");
         terminalObject.SetActive(true);
         Engine.RunFrames(1);
+        return mediator;
+    }
+
+    [Fact]
+    public void TerminalPowersFromItsSwitchAndOpensOrLeavesOnClickOnlyWhilePowered()
+    {
+        var mediator = PoweredTerminal();
+        var module = mediator.Module;
         var occupied = new List<bool>();
         using var onTerminal = MessageHub.GlobalInstance.Subscribe<bool>(StationEvents.SetTerminalOccupiedEvent, occupied.Add);
 
         mediator.clicker.StartClick();
         mediator.clicker.EndClick();
-        Assert.Same(module, mediator.Module);
+        Assert.Same(mediator.GetComponent<TerminalModule>(), module);
         Assert.False(mediator.IsTerminalOpen);
 
         mediator.powerSwitch.StartClick();
@@ -298,5 +305,28 @@ public class CoreLateJobsTests
         mediator.clicker.StartClick();
         Assert.False(mediator.IsTerminalOpen);
         Assert.Equal(new[] { true, false }, occupied);
+    }
+
+    [Fact]
+    public void MixSwitchesToTheTerminalSnapshotWhileThePlayerWorksAtATerminal()
+    {
+        var mix = new GameObject("Mix");
+        mix.SetActive(false);
+        var snapshots = mix.AddComponent<SnapshotController>();
+        foreach (var trigger in new[] { "airLossParameterTrigger", "inSpaceParameterTrigger", "controllingTurretTrigger" })
+        {
+            SetField(snapshots, trigger, mix.AddComponent<StudioGlobalParameterTrigger>());
+        }
+        var terminalSnapshot = mix.AddComponent<StudioEventEmitter>();
+        terminalSnapshot.EventReference = new EventReference { Path = "snapshot:/InsideTerminal" };
+        SetField(snapshots, "insideTerminal", terminalSnapshot);
+        mix.SetActive(true);
+        var mediator = PoweredTerminal();
+
+        mediator.powerSwitch.StartClick();
+        mediator.clicker.StartClick();
+        Assert.True(terminalSnapshot.IsPlaying());
+        mediator.clicker.StartClick();
+        Assert.False(terminalSnapshot.IsPlaying());
     }
 }
