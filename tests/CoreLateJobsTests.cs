@@ -5,6 +5,10 @@ using Gameplay.Ship.VoidJump;
 using Photon.Pun;
 using SYSALIN.Client.Quests.SectorTwists;
 using SYSALIN.Graphics;
+using SYSALIN.Game.SpaceObjects.Controllers;
+using SYSALIN.Ship.Hull;
+using Gameplay.Atmosphere;
+using SYSALIN.Client.Ship.Views;
 using SYSALIN.Client.Ship;
 using SYSALIN.Client.Ship.Interactions;
 using SYSALIN.Client.Ship.Modules.Mediators;
@@ -328,5 +332,53 @@ public class CoreLateJobsTests
         Assert.True(terminalSnapshot.IsPlaying());
         mediator.clicker.StartClick();
         Assert.False(terminalSnapshot.IsPlaying());
+    }
+
+    [Fact]
+    public void AirlockPanelPressurizesToTheShipHoldingTheDoorsShutAndTheLockSwitchLocksThem()
+    {
+        Rooms.JoinOfflineRoom();
+        var airlockObject = new GameObject("Airlock");
+        airlockObject.SetActive(false);
+        airlockObject.AddComponent<PhotonView>();
+        airlockObject.AddComponent<AirlockController>();
+        var airlock = airlockObject.AddComponent<Airlock>();
+        AirlockDoor Door(AirlockDoorType type)
+        {
+            var door = new GameObject(type.ToString()).AddComponent<AirlockDoor>();
+            door.airlockDoorType = type;
+            door.transform.SetParent(airlockObject.transform);
+            return door;
+        }
+        var inner = Door(AirlockDoorType.Interior);
+        Door(AirlockDoorType.Exterior);
+        airlock.airlockAtmospherePoint = new GameObject("AirlockAir").AddComponent<RoomPoint>();
+        airlock.shipAtmospherePoint = new GameObject("ShipAir").AddComponent<RoomPoint>();
+        airlock.shipAtmospherePoint.Atmosphere.pressure = Atmosphere.MAX_PRESSURE;
+        var panel = new GameObject("Panel").AddComponent<AirlockButtonPanel>();
+        panel.toggleInnerDoorButton = new GameObject("Inner").AddComponent<ClickerInteractable>();
+        panel.toggleOuterDoorButton = new GameObject("Outer").AddComponent<ClickerInteractable>();
+        panel.pressurizationSwitch = new GameObject("Pressurize").AddComponent<SwitchClicker>();
+        panel.doorLockSwitch = new GameObject("Lock").AddComponent<SwitchClicker>();
+        airlock.buttonPanels = new[] { panel };
+        airlockObject.SetActive(true);
+        Engine.RunFrames(1);
+
+        panel.pressurizationSwitch.StartClick();
+        Engine.RunFrames(20);
+        Assert.True(airlock.IsPressurizing);
+        panel.toggleInnerDoorButton.StartClick();
+        Assert.False(inner.IsOpen);
+
+        Engine.RunFrames(200);
+        Assert.False(airlock.IsPressurizing);
+        Assert.Equal(1f, airlock.Pressure, 2);
+        panel.toggleInnerDoorButton.StartClick();
+        Assert.True(inner.IsOpen);
+
+        panel.doorLockSwitch.StartClick();
+        panel.toggleInnerDoorButton.StartClick();
+        Assert.True(inner.IsOpen);
+        Assert.True(inner.IsSafetyOn);
     }
 }

@@ -102,6 +102,22 @@ namespace SYSALIN.Client.Ship
             foreach (var source in GetComponentsInChildren<AC_InteractableSource>()) source.availableInteractables = 1;
         }
 
+        /// <summary>
+        /// The airlock joins its controller and wires its doors and button panels.
+        /// </summary>
+        public void Start()
+        {
+            if (airlockController == null)
+                airlockController = GetComponent<AirlockController>();
+            if (airlockController != null)
+            {
+                airlockController.RegisterAirlock(this);
+                InitializeDoors();
+            }
+            if (buttonPanels != null)
+                InitializeButtonPanels();
+        }
+
         public void Update()
         {
 
@@ -338,6 +354,16 @@ namespace SYSALIN.Client.Ship
         // Checks if we should change the safety of the doors automatically.
         public void UpdateDoorSafety()
         {
+            if (airlockDoors == null) return;
+
+            // While the pressure changes the doors are held shut; after it the panel's lock
+            // switch decides again.
+            bool safetyOn = IsSafetyEnabled || IsPressurizing;
+            foreach (var door in airlockDoors)
+            {
+                if (door.IsSafetyOn != safetyOn)
+                    door.IsSafetyOn = safetyOn;
+            }
         }
     }
 }

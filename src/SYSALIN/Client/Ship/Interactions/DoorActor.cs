@@ -83,8 +83,26 @@ namespace SYSALIN.Client.Ship.Interactions
             _lastFramePressureDiff = pressureDiffSinceLastFrame;
         }
 
+        /// <summary>
+        /// Finds the door it drives and hears its state changes and its clickers.
+        /// </summary>
         public virtual void Start()
         {
+            if (Door == null)
+                Door = GetComponentInParent<AbstractDoor>();
+            if (Door != null)
+            {
+                var door = Door;
+                door.DoorStateChanged += OnDoorStateChanged;
+                unsubscribeCollection.Add(() => door.DoorStateChanged -= OnDoorStateChanged);
+            }
+
+            if (clickers == null) return;
+            foreach (var clicker in clickers)
+            {
+                clicker.OnClicked += OnClickedDoor;
+                unsubscribeCollection.Add(() => clicker.OnClicked -= OnClickedDoor);
+            }
         }
 
         /// <summary>
@@ -210,8 +228,8 @@ namespace SYSALIN.Client.Ship.Interactions
         }
 
         /// <summary>
-        /// An opening or open door is not closed directly; the partner actor is asked to close it
-        /// once its own door has closed.
+        /// A closed door opens; an opening or open door is not closed directly, the partner actor
+        /// is asked to close it once its own door has closed.
         /// </summary>
         public void OnClickedDoor()
         {
@@ -220,7 +238,7 @@ namespace SYSALIN.Client.Ship.Interactions
                 //Cant close active door, instead close partner door and close this one when the partner is closed
                 Door.partnerDoorActor.CloseIfThisDoor(Door);
             } else {
-                CloseDoor();
+                OpenDoor();
             }
         }
 

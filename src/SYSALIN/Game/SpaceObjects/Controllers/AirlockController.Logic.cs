@@ -53,10 +53,11 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
         public float SyncTemperature => _syncTemperature;
 
         /// <summary>
-        /// The pressurization the airlock's button starts next: the other one than the last.
+        /// The pressurization the airlock's button starts next: to the outside after the ship's
+        /// atmosphere, else to the ship's.
         /// </summary>
         public AirlockPressurizationType NextPressurizationType =>
-            CurrentPressurizationType == AirlockPressurizationType.Pressurize ? AirlockPressurizationType.Depressurize : AirlockPressurizationType.Pressurize;
+            CurrentPressurizationType == AirlockPressurizationType.ShipAtmosphere ? AirlockPressurizationType.ExteriorAtmosphere : AirlockPressurizationType.ShipAtmosphere;
 
         /// <summary>
         /// The airlock on this object, else the first one registered.
