@@ -6,6 +6,7 @@ using Photon.Pun;
 using SYSALIN.Client.Ship.Interactions;
 using SYSALIN.Ship.Hull;
 using SYSALIN.Ship.Modules;
+using SYSALIN.Ship.Modules.Weapons;
 using SYSALIN.Ship.Object;
 using Opsive.UltimateCharacterController.Traits;
 using SYSALIN.Ship.TargetLocking;
@@ -187,5 +188,45 @@ public class ShipJobsEarlyTests
         Assert.Equal(65f, attributes.GetAttribute("Health").Value);
         Assert.Equal(60f, attributes.GetAttribute("Oxygen").Value);
         Assert.True(kit == null);
+    }
+
+    // Job 7: a projectile fired by the crew's ship passes through its own hull harmlessly and
+    // deals its damage to the craft it strikes, then is spent.
+    [Fact]
+    public void AProjectileDamagesTheCraftItStrikesButNotTheShipThatFiredIt()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var owner = MakePlayerShip(out _);
+        owner.gameObject.AddComponent<BoxCollider>();
+        var enemy = MakeEnemy("Raider", new Vector3(0, 0, 100), 5001);
+        enemy.gameObject.AddComponent<BoxCollider>();
+        enemy.MaxHitPoints = new ModifiableFloat(100f);
+        var shellObject = new GameObject("Shell");
+        shellObject.AddComponent<PhotonView>().ViewID = 5002;
+        var shell = shellObject.AddComponent<LegacyWeaponProjectile>();
+        shell.damage = 30f;
+        shell.damageType = ScriptableObject.CreateInstance<Gameplay.Damage.DamageType>();
+        Engine.RunFrames(2);
+        shell.Launch(owner, PhotonNetwork.LocalPlayer);
+
+        shell.CollisionStartSpatialObject(owner, owner.GetComponent<Collider>());
+        Assert.Equal(100f, enemy.HitPoints);
+        Assert.True(shell != null);
+        shell.CollisionStartSpatialObject(enemy, enemy.GetComponent<Collider>());
+        Engine.RunFrames(1);
+        Assert.Equal(70f, enemy.HitPoints);
+        Assert.True(shell == null);
+    }
+
+    // Job 7: the lead point for a crossing target lies where the target will be when the shot
+    // arrives.
+    [Fact]
+    public void TheLeadPointIsWhereTheMovingTargetWillBeWhenTheShotArrives()
+    {
+        var lead = ProjectileUtils.PointAheadOfMovingTarget(Vector3.zero, new Vector3(0, 0, 100), new Vector3(10, 0, 0), 50f);
+        Assert.Equal(20.41f, lead.x, 2);
+        Assert.Equal(100f, lead.z, 3);
+        Assert.Equal(50f * (lead.x / 10f), lead.magnitude, 2);
     }
 }

@@ -25,6 +25,7 @@ namespace SYSALIN.Space
 
             OrbitObject source = Owner != null ? (OrbitObject)Owner : this;
             float dealt = target.CalculateRawDamage(damage, source, type, point, rotation);
+            target.ApplyHitDamage(damage, source, type, point, rotation);
             target.InformOfHit(target, dealt, source, ImpactSize, type, point, rotation, source.AmOwner);
         }
 
@@ -58,6 +59,11 @@ namespace SYSALIN.Space
                 float along = distance / explosiveRadius;
                 float falloff = explosiveFalloff != null && explosiveFalloff.length > 0 ? explosiveFalloff.Evaluate(along) : 1f - along;
                 float dealt = receiver.CalculateRawDamage(explosiveDamage * falloff, source, damageType, orbitObject.transform.position, transform.rotation);
+                if (orbitObject is SpaceCraft)
+                {
+                    // A craft's InformOfHit only reports the hit; other objects take the damage in it.
+                    receiver.ApplyHitDamage(explosiveDamage * falloff, source, damageType, orbitObject.transform.position, transform.rotation);
+                }
                 receiver.InformOfHit(receiver, dealt, source, ImpactSize, damageType, orbitObject.transform.position, transform.rotation, source.AmOwner);
             }
         }

@@ -100,9 +100,7 @@ namespace SYSALIN.Ship.Modules.Weapons
             if (FloatingOriginPhysics.instance != null)
                 Debug.DrawRay(FloatingOriginPhysics.GetAdjustedPosition(origin),
                     targetVelocity, Color.red, 10); // visualize prediction
-            // Divides toTarget by the intercept time instead of adding velocity times time.
-            // Example: toTarget (100,0,0) and time 2 give origin plus (50,0,0).
-            return origin + toTarget / time;
+            return targetPosition + targetVelocity * time;
         }
 
         public static void SetCollisionIgnores(SpaceCraft ownerSpaceCraft, LegacyWeaponProjectile projectile)

@@ -132,6 +132,9 @@ namespace SYSALIN.Ship.Modules.Weapons
                 //If this projectile is power-cell powered, it we will allow unlimited shots - because the target may limit power from the ship.
                 barrel.firingCount = ammunitionMode == ProjectileAmmunitionMode.PowerCell ? 999 : _barrels.Length;
             }
+
+            RegisterSocketProvider();
+            SetupSockets();
         }
 
         /// <summary>
@@ -178,14 +181,12 @@ namespace SYSALIN.Ship.Modules.Weapons
             var ammunitionSockets = new CarryablesSocket[categories.Length];
             for (int i = 0; i < ammunitionSockets.Length; i++)
             {
-                // Each socket attaches at the barrel with the same index, so there must be at
-                // least as many barrels as categories.
-                var ammunitionSocket = new CarryablesSocket
-                {
-                    AllowedCategories = categories[i],
-                    CarryablesSocketProvider = _socketProvider,
-                    SocketAttachmentTransform = _barrels[i].AttachPoint,
-                };
+                // Each of the provider's sockets attaches at the barrel with the same index, so
+                // there must be at least as many barrels and sockets as categories.
+                var ammunitionSocket = _socketProvider.Sockets[i];
+                ammunitionSocket.AllowedCategories = categories[i];
+                ammunitionSocket.CarryablesSocketProvider = _socketProvider;
+                ammunitionSocket.SocketAttachmentTransform = _barrels[i].AttachPoint;
                 ammunitionSockets[i] = ammunitionSocket;
                 ammunitionSockets[i].AddPayloadCallback(SetModuleActiveDurationUsingPowerCell);
             }
