@@ -2,6 +2,9 @@ using System.Collections.Generic;
 using Photon.Pun;
 using SYSALIN.Game.Missions;
 using SYSALIN.Space;
+using ResourceAssets;
+using SYSALIN.Game.Scenarios.Actions;
+using SYSALIN.Game.SpaceObjects.Controllers.ReinforcementCalling;
 using UnityEngine;
 using Xunit;
 
@@ -98,5 +101,41 @@ public class ShipJobsLateTests
         {
             Mission.OnMissionEnd -= onEnd;
         }
+    }
+
+    [Fact]
+    public void AReinforcementCallSpawnsItsShipsOnceTheCallDurationHasPassed()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var container = ScriptableObject.CreateInstance<CloneStarObjectContainer>();
+        Assert.True(container.TryRegisterAsset(MakeCraft("SHIP-ENMY-HELPER", false)));
+        var scout = MakeCraft("Scout", false);
+        scout.gameObject.AddComponent<Gameplay.NPC.AI.NpcAI>();
+        var caller = scout.gameObject.AddComponent<NpcReinforcementCaller>();
+        caller.reinforcementAbilityContextInfo = new Client.Player.Interactions.ContextInfo();
+        caller.reinforcementConfig = new NpcReinforcementCaller.ReinforcementConfig
+        {
+            CallDuration = 0.5f,
+            SpawnSetup = new SpawnSetup { spawns = { new SpawnSetup.Spawn(new CloneStarObjectRef { guid = GUIDUnion.Parse("SHIP-ENMY-HELPER") }, 2) } }
+        };
+        int succeeded = 0;
+        caller.callSuccessful = new UnityEngine.Events.UnityEvent();
+        caller.callSuccessful.AddListener(() => succeeded++);
+        scout.gameObject.SetActive(true);
+
+        caller.StartCall();
+        Engine.RunFrames(10);
+        Assert.Empty(caller.spawnedReinforcements);
+        Engine.RunFrames(40);
+
+        Assert.Equal(1, succeeded);
+        Assert.Equal(2, caller.spawnedReinforcements.Count);
+        Assert.All(caller.spawnedReinforcements, s => Assert.StartsWith("SHIP-ENMY-HELPER", s.name));
+
+        // A caller that has called once refuses another call.
+        caller.StartCall();
+        Engine.RunFrames(40);
+        Assert.Equal(1, succeeded);
     }
 }

@@ -35,7 +35,25 @@ namespace Sirenix.Serialization
             TypeNameHandling = TypeNameHandling.Auto,
             ReferenceLoopHandling = ReferenceLoopHandling.Ignore,
             PreserveReferencesHandling = PreserveReferencesHandling.Objects,
+            Converters = { new UnityObjectReferenceConverter() },
         };
+
+        /// <summary>
+        /// Odin writes a Unity object only through an external reference resolver; with none given,
+        /// as in these calls, the reference is written as null and reads back as null.
+        /// </summary>
+        private sealed class UnityObjectReferenceConverter : JsonConverter
+        {
+            public override bool CanConvert(Type objectType) => typeof(UnityEngine.Object).IsAssignableFrom(objectType);
+
+            public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer) => writer.WriteNull();
+
+            public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
+            {
+                reader.Skip();
+                return null;
+            }
+        }
 
         public static byte[] SerializeValue<T>(T value, DataFormat format)
         {

@@ -14,11 +14,11 @@ namespace SYSALIN.Game
         }
 
         /// <summary>
-        /// The running session; its site is null until one is placed.
+        /// The running session; the game runs at the local site until another is placed.
         /// </summary>
         public class SDKSession
         {
-            public Site site;
+            public Site site = new Site();
         }
 
         public static readonly SDKSession Session = new SDKSession();

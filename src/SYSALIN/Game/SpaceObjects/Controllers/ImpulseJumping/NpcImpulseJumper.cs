@@ -166,11 +166,14 @@ namespace SYSALIN.Game.SpaceObjects.Controllers.ImpulseJumping
             // origin and destination.
             state.jumpFromSector = currentSector;
             state.nextSectorTarget = currentSector;
+
+            SYSALIN.Game.ImpulseJumping.NpcImpulseManager.Instance?.RegisterJumper(this);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void OnDestroy()
         {
+            SYSALIN.Game.ImpulseJumping.NpcImpulseManager.Instance?.UnregisterJumper(this);
             SignalingVFX.SetMapIconVisible(SpaceCraft, false);
             SignalingVFX.SetIsVisible(SpaceCraft, false);
         }
@@ -270,8 +273,10 @@ namespace SYSALIN.Game.SpaceObjects.Controllers.ImpulseJumping
                 }
                 case ImpulseGoal.JumpToSector:
                 {
-                    // JumpToSector sets the target and restarts MoveToJumpPoint on every Idle
-                    // think.
+                    // A ship already in its goal sector has arrived and stays idle there.
+                    if (command.targetSector == null || SpaceCraft.GetSector() == command.targetSector)
+                        return;
+
                     SetSectorTarget(command.targetSector);
                     SetState(StateType.MovingToJumpPoint);
                     break;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
+using SYSALIN.Game.Scenarios;
 using SYSALIN.Game.Scenarios.Actions;
 using SYSALIN.Ship.Modules.Weapons.SpacecraftTurrets;
 using SYSALIN.Space;
@@ -295,6 +296,12 @@ namespace SYSALIN.Game.SpaceObjects.Controllers.ReinforcementCalling
             byte[] npcByteData = SerializationUtility.Serialize(npcDatas);
 
             caller.instantiationData = new Dictionary<byte, object>(){ {0, npcByteData }};
+
+            var handle = new SpawnHandle(caller.OrbitObject != null ? caller.OrbitObject.sector : null, DistributionSettings.Default, caller.OrbitObject);
+            handle.Position = caller.transform.position + vOut;
+            foreach (var entry in caller.instantiationData)
+                handle.InstantiationData[entry.Key] = entry.Value;
+            caller.spawnedReinforcements.AddRange(SpawnUtils.Spawn(caller.reinforcementConfig.SpawnSetup, handle));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -335,6 +342,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers.ReinforcementCalling
             callEnded?.Invoke();
         }
 
+        [PunRPC]
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void CallSuccessful()
         {
