@@ -1,7 +1,9 @@
 using System.Collections.Generic;
 using Photon.Pun;
 using SYSALIN.Game.Missions;
+using SYSALIN.Game.Scenarios;
 using SYSALIN.Space;
+using SYSALIN.Space.Projectiles;
 using ResourceAssets;
 using SYSALIN.Game.Scenarios.Actions;
 using SYSALIN.Game.SpaceObjects.Controllers.ReinforcementCalling;
@@ -137,5 +139,74 @@ public class ShipJobsLateTests
         caller.StartCall();
         Engine.RunFrames(40);
         Assert.Equal(1, succeeded);
+    }
+
+    [Fact]
+    public void StartedWavesSpawnTheirShipsAndAdvanceWhenEachWaveRunsOut()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var container = ScriptableObject.CreateInstance<CloneStarObjectContainer>();
+        Assert.True(container.TryRegisterAsset(MakeCraft("SHIP-ENMY-WAVER", false)));
+        var managerObject = new GameObject("Waves");
+        managerObject.AddComponent<PhotonView>();
+        var manager = managerObject.AddComponent<WavesSpawnManager>();
+        var waves = ScriptableObject.CreateInstance<WaveCollectionData>();
+        WaveCollectionData.Wave MakeWave() => new WaveCollectionData.Wave
+        {
+            duration = 0.5f,
+            spawnReferences = new List<SpawnReference> { new SpawnReference { objectRef = new CloneStarObjectRef { guid = GUIDUnion.Parse("SHIP-ENMY-WAVER") } } },
+            config = new WaveCollectionData.WaveConfig { arrivalPositioning = SYSALIN.Game.SpaceObjects.Controllers.ImpulseJumping.ArrivalPositioning.RandomlyInSector, positioningConfig = new PositioningConfig() }
+        };
+        waves.waves = new List<WaveCollectionData.Wave> { MakeWave(), MakeWave() };
+        var spawned = new List<int>();
+        manager.WaveSpawned += (data, index) => spawned.Add(index);
+
+        new WavesStart { waves = waves }.Invoke(new SYSALIN.Game.Scenarios.Classifier.ClassifierContext());
+        Assert.Equal(new[] { 0 }, spawned);
+        Assert.Equal(1, waves.CurrentProgress);
+        Engine.RunFrames(60);
+
+        Assert.Equal(new[] { 0, 1 }, spawned);
+        Assert.Equal(2, manager._shipToWaveInfo.Count);
+    }
+
+    [Fact]
+    public void AnNpcGunnerFiresASyncedProjectileAtThePlayerShipThatFliesAndExpires()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var synchronizerObject = new GameObject("Projectiles");
+        synchronizerObject.AddComponent<PhotonView>();
+        var synchronizer = synchronizerObject.AddComponent<SyncedProjectilesSynchronizer>();
+        var prefab = new GameObject("PROJ-NPC-BOLT");
+        prefab.SetActive(false);
+        var prefabObject = prefab.AddComponent<OrbitObject>();
+        var bolt = prefab.AddComponent<SyncedProjectile>();
+        bolt.HasDesignatedLifetime = true;
+        bolt.DesignatedLifetime = 0.5f;
+        Assert.True(ScriptableObject.CreateInstance<CloneStarObjectContainer>().TryRegisterAsset(prefabObject));
+        var playerShip = new GameObject("Player ship");
+        playerShip.AddComponent<PhotonView>();
+        playerShip.AddComponent<PlayerControlledShip>();
+        playerShip.transform.position = new Vector3(0, 0, 300);
+        var gunner = MakeCraft("Gunner", false);
+        var gun = gunner.gameObject.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.ShootingEnemyController>();
+        gun.range = 500;
+        gun.cooldown = 10;
+        gun.projectileRef = new CloneStarObjectRef { guid = GUIDUnion.Parse("PROJ-NPC-BOLT") };
+        gunner.gameObject.SetActive(true);
+
+        Engine.RunFrames(3);
+        var shot = Assert.Single(synchronizer.Projectiles);
+        Assert.NotSame(bolt, shot);
+        Assert.Same(gunner, shot.Source);
+        float z = shot.transform.position.z;
+        Engine.RunFrames(5);
+        Assert.True(shot.transform.position.z > z);
+
+        Engine.RunFrames(40);
+        Assert.Empty(synchronizer.Projectiles);
+        Assert.True(shot == null);
     }
 }

@@ -233,11 +233,41 @@ namespace SYSALIN.Space.Projectiles {
 		}
 
 		public void OnDestroy() {
+			if (SyncedProjectilesSynchronizer.Instance != null
+			    && SyncedProjectilesSynchronizer.Instance.npcProjectiles.TryGetValue(ProjectileId, out var registered) && registered == this) {
+				SyncedProjectilesSynchronizer.Instance.npcProjectiles.Remove(ProjectileId);
+			}
 		}
 
 		public virtual void OnShooterDestroyed(OrbitObject shooterOrbitObject) {}
 
+		/// <summary>
+		/// Flies one fixed step along its velocity, hitting what lies on the way, and expires once
+		/// its lifetime is over.
+		/// </summary>
 		public virtual void FixedUpdate() {
+			if (IsDestroyed) {
+				return;
+			}
+
+			if (localDestructionTimeStamp < 0) {
+				localDestructionTimeStampSetTime = PhotonNetwork.ServerTimestamp;
+				localDestructionTimeStamp = localDestructionTimeStampSetTime + (int) (Lifetime * 1000);
+			}
+
+			Vector3 start = transform.position;
+			Vector3 step = Velocity * fixedDeltaTime;
+			transform.position = start + step;
+			_lastPosition = start;
+
+			if (step != Vector3.zero && CheckForCollision(start, step)) {
+				return;
+			}
+
+			if (IsOutOfLifetime()) {
+				OnExpired?.Invoke(transform.position, transform.rotation);
+				DestroyProjectile();
+			}
 		}
 
 		public void TrySpawnProjectilesOnDeath() {
@@ -251,17 +281,57 @@ namespace SYSALIN.Space.Projectiles {
 		#endregion
 
 
+		/// <summary>
+		/// Looks along <paramref name="direction"/> (its length is the distance) for a target other
+		/// than the projectile and its shooter, and impacts the first one that takes the hit.
+		/// </summary>
 		public virtual bool CheckForCollision(Vector3 startPoint, Vector3 direction) {
+			viableTargets ??= new RaycastHit[8];
+			viableTargetCount = Physics.RaycastNonAlloc(startPoint, direction.normalized, viableTargets, direction.magnitude, TARGET_MASK);
+			for (int i = 0; i < viableTargetCount; i++) {
+				var hit = viableTargets[i];
+				var receiver = hit.collider != null ? hit.collider.GetComponentInParent<IHitReceiver>() : null;
+				if (receiver == null || ReferenceEquals(receiver, this) || (Source != null && receiver.GameObject == Source.gameObject)) {
+					continue;
+				}
+
+				if (ImpactTarget(receiver, hit.point, hit.normal, GetProjectileDamage(receiver))) {
+					return true;
+				}
+			}
+
 			return false;
 		}
 
         public virtual float GetProjectileDamage(IHitReceiver target) {
-	        return 0;
+	        return Damage != null ? Damage.Value : 0;
         }
 
 
+		/// <summary>
+		/// Damages a hostile orbit object it hit and tells the listeners; a friendly one is flown
+		/// through (false). A projectile destroyed on impact explodes there.
+		/// </summary>
 		public bool ImpactTarget(IHitReceiver target, Vector3 point, Vector3 normal, float damage) {
-			return false;
+			if (target == null || target.GameObject == null) {
+				return false;
+			}
+
+			if (ShouldDamageOrbitObject(target, out OrbitObject hitOrbitObject)) {
+				hitOrbitObject.ApplyHitDamage(damage, Source, DamageType, point, transform.rotation);
+				OnDamagableHit?.Invoke(hitOrbitObject);
+				DamagableHitEvent?.Invoke(hitOrbitObject);
+			}
+			else if (FactionData.IsFriendly(Faction, target.Faction)) {
+				return false;
+			}
+
+			OnImpact(target, point, normal, damage);
+			if (IsDestroyedOnImpact) {
+				ExplodeEvent(point, transform.rotation);
+			}
+
+			return true;
 		}
 
 		/// <summary>
@@ -287,19 +357,38 @@ namespace SYSALIN.Space.Projectiles {
 		}
 
 
+		/// <summary>
+		/// Takes the projectile out of the room's registry and out of the scene.
+		/// </summary>
 		public void DestroyProjectile() {
+			if (IsDestroyed) {
+				return;
+			}
+
+			var synchronizer = SyncedProjectilesSynchronizer.Instance;
+			if (synchronizer != null && ProjectileId >= 0
+			    && synchronizer.npcProjectiles.TryGetValue(ProjectileId, out var registered) && registered == this) {
+				synchronizer.UnregisterNpcProjectile(this);
+			}
+
+			Destroy(gameObject);
 		}
 
 		public bool IsOutOfLifetime() {
-			return false;
+			return localDestructionTimeStamp >= 0 && PhotonNetwork.ServerTimestamp >= localDestructionTimeStamp;
 		}
 
+		/// <summary>
+		/// A hit that deals damage (shot down, e.g. by point defense) makes the projectile explode.
+		/// </summary>
 		public void ApplyHitDamage(float damage, OrbitObject source, DamageType damageType, Vector3 point, Quaternion rotation, bool friendlyFire = false) {
-			return;
+			if (CalculateRawDamage(damage, source, damageType, point, rotation, friendlyFire) > 0) {
+				ExplodeEvent(transform.position, transform.rotation);
+			}
 		}
 
 		public float CalculateRawDamage(float damage, OrbitObject source, DamageType damageType, Vector3 point, Quaternion rotation, bool friendlyFire = false) {
-			return 0;
+			return IsInvulnerable ? 0 : damage;
 		}
 
 		public void InformOfHit(IDamageReceiver target, float damage, OrbitObject source, ImpactSize impactSize, DamageType damageType, Vector3 point, Quaternion rotation, bool isMine = false) {
@@ -308,7 +397,16 @@ namespace SYSALIN.Space.Projectiles {
 
 
 		public void ExplodeEvent(Vector3 pos, Quaternion rot, bool overrideInvulnerable = false) {
-			return;
+			if (IsDestroyed) {
+				return;
+			}
+
+			OnExplode?.Invoke(pos, rot);
+			if (spawnProjectilesOnDeath) {
+				TrySpawnProjectilesOnDeath();
+			}
+
+			DestroyProjectile();
 		}
 		public void Heal(float healAmount, OrbitObject source = null) {
 			return;

@@ -39,20 +39,32 @@ namespace SYSALIN.Space.Projectiles
 
         public void Awake()
         {
-
+            Instance = this;
         }
 
         public void OnEnable()
         {
-
+            PhotonNetwork.AddCallbackTarget(this);
         }
 
         public void OnDisable()
         {
+            PhotonNetwork.RemoveCallbackTarget(this);
         }
 
+        /// <summary>
+        /// Tells the other clients of the projectiles removed here since the last frame.
+        /// </summary>
         public void Update()
         {
+            if (npcProjectileToLocallyRemove.Count == 0)
+                return;
+
+            foreach (int id in npcProjectileToLocallyRemove)
+            {
+                photonView.RPC(nameof(NpcProjectileImpactRemote), RpcTarget.Others, id);
+            }
+            npcProjectileToLocallyRemove.Clear();
         }
 
         public void OnLocalGameStateChanged(IState a, IState __) {}
@@ -142,6 +154,11 @@ namespace SYSALIN.Space.Projectiles
             }
 
             npcProjectiles.Remove(id);
+            // A copy removed by another client's impact leaves this client's scene too.
+            if (projectile != null && !projectile.IsDestroyed)
+            {
+                Destroy(projectile.gameObject);
+            }
         }
 
         [PunRPC]

@@ -17,13 +17,15 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
         public const float QuickLazerHeatUpTime = 0.25f;
 
         /// <summary>
-        /// Waits out what is left of the network delay of a shot fired elsewhere, then puts the
-        /// projectile at the spawn point facing the fire direction and gives the command back.
-        /// </summary>
-        /// <summary>
         /// Raised with the command and its projectile once a delayed spawn has put it in place.
         /// </summary>
         public static event System.Action<ShootCommand, SYSALIN.Space.Projectiles.SyncedProjectile> ProjectileSpawned;
+
+        /// <summary>
+        /// Waits out what is left of the network delay of a shot fired elsewhere, then spawns a copy
+        /// of the command's projectile at the spawn point flying along the fire direction, under
+        /// the shot's id in the room's registry, and gives the command back.
+        /// </summary>
 
         public static IEnumerator DelaySpawn(ShootCommand command)
         {
@@ -40,15 +42,30 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
                 yield return null;
             }
 
-            var projectile = command.ProjectilePrefab;
-            if (projectile != null)
+            var prefab = command.ProjectilePrefab;
+            if (prefab != null)
             {
-                projectile.transform.position = command.SpawnPosition;
-                if (command.FireDirection != Vector3.zero)
-                {
-                    projectile.transform.rotation = Quaternion.LookRotation(command.FireDirection);
-                }
+                var rotation = command.FireDirection != Vector3.zero ? Quaternion.LookRotation(command.FireDirection) : prefab.transform.rotation;
+                var projectile = UnityEngine.Object.Instantiate(prefab, command.SpawnPosition, rotation);
+                var shooter = (command.Shooter as OrbitLogic)?.OrbitObject;
+                projectile.InitialForce = prefab.InitialForce;
+                projectile.Size = prefab.Size;
+                projectile.Init(shooter, command.SyncId);
+                projectile.Velocity = rotation * Vector3.forward * projectile.InitialForce;
+                projectile.gameObject.SetActive(true);
                 projectile.enabled = true;
+
+                var npcShooter = shooter != null ? shooter.GetComponentInChildren<NpcShooter>() : null;
+                if (npcShooter != null)
+                {
+                    projectile.Initialize(npcShooter);
+                }
+
+                var synchronizer = SYSALIN.Space.Projectiles.SyncedProjectilesSynchronizer.Instance;
+                if (synchronizer != null && !synchronizer.npcProjectiles.ContainsKey(command.SyncId))
+                {
+                    synchronizer.RegisterNpcProjectile(projectile);
+                }
                 ProjectileSpawned?.Invoke(command, projectile);
             }
             command.Release();
