@@ -102,4 +102,73 @@ public class NpcAndGameplayLateTests
         Assert.True(Vector3.Distance(npc.transform.position, point) < startDistance - 30f);
         Assert.True(Vector3.Angle(npc.transform.forward, point - npc.transform.position) < 60f);
     }
+
+    private static NpcAbilityModule AddAbilityModule(OrbitObject ship, int abilityId, BaseNpcAbility ability)
+    {
+        var module = new GameObject("Ability" + abilityId).AddComponent<NpcAbilityModule>();
+        module.transform.SetParent(ship.transform);
+        module.abilityId = abilityId;
+        module.Ability = ability;
+        return module;
+    }
+
+    private static void RunUntil(float time)
+    {
+        while (Time.time < time)
+        {
+            Engine.RunFrame();
+        }
+    }
+
+    // Job 33: the boss casts the current phase's ability module once its cooldown allows, the
+    // ability runs its duration and ends, and a phase transition switches to the next phase's set.
+    [Fact]
+    public void ABossCastsItsPhasesAbilitiesInTurnAndAPhaseTransitionChangesTheSet()
+    {
+        Engine.Reset();
+        var boss = CreateCraft<SpaceCraft>("Boss", Vector3.zero);
+        var raider = CreateCraft<SpaceCraft>("Raider", new Vector3(0, 0, 300));
+        var burst = new ApplyStatModSelfAbility { Duration = 1f, Cooldown = 1f, CastTime = 0f, ChanneledEffectMods = new List<StatMod>() };
+        var shield = new ApplyStatModSelfAbility { Duration = 1f, Cooldown = 1f, CastTime = 0.5f, ChanneledEffectMods = new List<StatMod>() };
+        AddAbilityModule(boss, 7, burst);
+        AddAbilityModule(boss, 8, shield);
+        var cast = new CastAbilitiesSequentiallyPhaseDrivenBeh
+        {
+            SequentialLoop = true,
+            abilitiesSetup = new List<PhaseDrivenAbilities>
+            {
+                new PhaseDrivenAbilities { PhaseIndex = 0, AbilityIndices = new List<int> { 7 } },
+                new PhaseDrivenAbilities { PhaseIndex = 1, AbilityIndices = new List<int> { 8 } },
+            },
+        };
+        var ai = CreateNpc(boss, cast, new BehIdle());
+        var started = new List<BaseToggleableAbility>();
+        var ended = new List<BaseToggleableAbility>();
+        burst.OnAbilityStart += started.Add;
+        burst.OnAbilityEnd += ended.Add;
+        shield.OnAbilityStart += started.Add;
+        Engine.RunFrames(1);
+        ai.Target = raider;
+
+        Assert.True(ai.ExecuteCommand(new CommandAttack(raider)));
+        Assert.Same(cast, ai.ActiveBehaviour);
+        // Everything starts on its cooldown (cooldown plus duration: 2 s).
+        RunUntil(1.5f);
+        Assert.Empty(started);
+        RunUntil(2.3f);
+        Assert.Equal(new BaseToggleableAbility[] { burst }, started);
+        Assert.True(burst.IsActive);
+        RunUntil(3.5f);
+        Assert.False(burst.IsActive);
+        Assert.Equal(new BaseToggleableAbility[] { burst }, ended);
+
+        Assert.True(ai.ExecuteCommand(new CommandTransitionPhase(1)));
+        Assert.Equal(1, ai.GetSharedData<DataNetworkedPhase>().CurrentPhase);
+        // The shield casts for half a second before it starts.
+        RunUntil(3.7f);
+        Assert.True(shield.IsActive);
+        Assert.Equal(new BaseToggleableAbility[] { burst }, started);
+        RunUntil(4.4f);
+        Assert.Equal(new BaseToggleableAbility[] { burst, shield }, started);
+    }
 }

@@ -120,7 +120,6 @@ namespace Gameplay.NPC.AI
             IsActive = true;
             WasActivatedAfterLastNetworkSync = true;
             OnAbilityActivated();
-            IsStarted = true;
             AbilityActivated?.Invoke(this);
         }
 

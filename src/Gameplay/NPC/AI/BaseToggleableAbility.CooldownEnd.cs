@@ -17,6 +17,21 @@ namespace Gameplay.NPC.AI
         public bool wasOnCooldown;
 
         /// <summary>
+        /// When (AI clock, ms) the cast began and when the ability started; the cast lasts
+        /// CastTime, then the ability runs ActiveLengthMs and ends.
+        /// </summary>
+        [NonSerialized]
+        public int castStartedAtMs;
+
+        [NonSerialized]
+        public int startedAtMs;
+
+        /// <summary>
+        /// How long the started ability stays active: a single tick unless it channels.
+        /// </summary>
+        public virtual int ActiveLengthMs => 0;
+
+        /// <summary>
         /// Besides the base update, watches the cooldown: the tick that first finds it over raises
         /// npcEvent.
         /// </summary>

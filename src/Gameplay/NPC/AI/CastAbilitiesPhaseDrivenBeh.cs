@@ -39,6 +39,9 @@ namespace Gameplay.NPC.AI {
         public override bool TryActivateBehaviour(BaseCommand command) {
             // Resetting to -1 forces a re-cache on the next tick.
             LastCachedPhaseIndex = -1;
+            if (command is CommandTransitionPhase transition) {
+                PhaseData.CurrentPhase = transition.PhaseIndex;
+            }
 
             return true;
         }

@@ -308,6 +308,8 @@ namespace Gameplay.NPC.AI
 
         public bool HasChannelTime { get { return Duration > 0; } }
 
+        public override int ActiveLengthMs => HasChannelTime ? (int)(Duration * 1000) : 0;
+
         public override int TotalCooldownSinceCastStart
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
@@ -450,6 +452,7 @@ namespace Gameplay.NPC.AI
             else
             {
                 IsCasting = true;
+                castStartedAtMs = DeterministicTickRate.ElapsedTimeMilliseconds;
                 // Unlike the channel entry, this stores an end point, adding elapsed ticks to the
                 // cast time in milliseconds.
                 ControllerOwner.CayActionManager.AbilityModDurationsDict[this] = CastTime * 1000 + DeterministicTickRate.ElapsedTicks;
@@ -467,6 +470,8 @@ namespace Gameplay.NPC.AI
         [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual void StartAbility()
         {
+            IsStarted = true;
+            startedAtMs = DeterministicTickRate.ElapsedTimeMilliseconds;
             IsCasting = false;
             ControllerOwner.CayActionManager.AbilityModDurationsDict.Remove(this);
             OnAbilityCastEnd?.Invoke(this);
@@ -485,6 +490,15 @@ namespace Gameplay.NPC.AI
             {
                 // Forces casting off whenever the cooldown is running.
                 IsCasting = false;
+            }
+            int now = DeterministicTickRate.ElapsedTimeMilliseconds;
+            if (IsCasting && now >= castStartedAtMs + (int)(CastTime * 1000))
+            {
+                StartAbility();
+            }
+            else if (IsActive && IsStarted && !IsCasting && now >= startedAtMs + ActiveLengthMs)
+            {
+                DeactivateAbility();
             }
         }
     }

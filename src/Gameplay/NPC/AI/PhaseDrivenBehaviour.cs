@@ -22,6 +22,7 @@ namespace Gameplay.NPC.AI {
 
         public override void Initialize(NpcAI ai) {
             base.Initialize(ai);
+            PhaseData ??= GetSharedData<DataNetworkedPhase>();
         }
     }
 }
