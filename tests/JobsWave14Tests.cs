@@ -153,6 +153,10 @@ public class JobsWave14Tests
         riftCollider.radius = 40f;
         riftCollider.enabled = false;
         riftObject.AddComponent<PhotonView>();
+        var jump = new Gameplay.NPC.AI.BehJumpToSector { objectToSpawnOnEntryPosition = new ResourceAssets.GameObjectRef() };
+        var ai = riftObject.AddComponent<Gameplay.NPC.AI.NpcAI>();
+        ai.InsertBehaviour(0, jump);
+        ai.InsertBehaviour(1, new Gameplay.NPC.AI.BehIdle());
         var rift = riftObject.AddComponent<Gameplay.SectorGameplay.VoidRift>();
         rift.riftDamageCollider = riftCollider;
         riftObject.SetActive(true);
@@ -162,9 +166,8 @@ public class JobsWave14Tests
         crate.AddComponent<SYSALIN.Objects.CarryableObject>();
         Engine.RunFrames(1);
 
-        // Start's lookup of the jump behaviour as a component finds none (the first commit's
-        // behaviours are plain objects), so the steps are handed on here as the behaviour would.
-        rift.OnJumperStateChanged(Gameplay.NPC.AI.BehJumpToSector.JumpToSectorStep.Charging);
+        // The jump behaviour's steps, as its RunUpdate goes through them.
+        jump.ChangeBehaviourStep(Gameplay.NPC.AI.BehJumpToSector.JumpToSectorStep.Charging);
         Engine.RunFrames(1);
         Assert.Equal(Gameplay.SectorGameplay.VoidRift.RiftState.Opening, rift.State);
         Engine.RunFrames((int)(rift.OpeningDuration / Engine.FrameDeltaTime) + 2);
@@ -175,7 +178,7 @@ public class JobsWave14Tests
         Engine.RunFrames(40);
         Assert.True(crate == null);
 
-        rift.OnJumperStateChanged(Gameplay.NPC.AI.BehJumpToSector.JumpToSectorStep.Inactive);
+        jump.ChangeBehaviourStep(Gameplay.NPC.AI.BehJumpToSector.JumpToSectorStep.Inactive);
         Assert.Equal(Gameplay.SectorGameplay.VoidRift.RiftState.Closing, rift.State);
         Assert.False(riftCollider.enabled);
     }

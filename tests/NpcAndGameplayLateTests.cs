@@ -171,4 +171,44 @@ public class NpcAndGameplayLateTests
         RunUntil(4.4f);
         Assert.Equal(new BaseToggleableAbility[] { burst, shield }, started);
     }
+
+    // Job 35: a void jump order into the current sector puts the NPC on its jump behaviour, which
+    // turns, charges (the rift opens) and jumps.
+    [Fact]
+    public void AVoidJumpOrderTurnsChargesAndJumpsWithTheRiftFollowing()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        new GameObject("RepeatEventScheduler").AddComponent<RepeatEventScheduler>();
+        var sector = new GameSessionSector("Wreck", 1) { Location = new Vector3Int(2, 0, 0) };
+        GameSessionSector.ClientSector = sector;
+        GameSessionDataManager.ActiveSession.CurrentSessionCoordinates = sector.Location;
+        var npcObject = new GameObject("Jumper");
+        npcObject.SetActive(false);
+        npcObject.AddComponent<PhotonView>();
+        var npc = npcObject.AddComponent<SpaceCraft>();
+        npcObject.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.NpcShooter>();
+        npcObject.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.NpcShipMover>();
+        var riftCollider = npcObject.AddComponent<CapsuleCollider>();
+        riftCollider.radius = 40f;
+        var jump = new BehJumpToSector { objectToSpawnOnEntryPosition = new ResourceAssets.GameObjectRef() };
+        var ai = npcObject.AddComponent<NpcAI>();
+        ai.InsertBehaviour(0, jump);
+        ai.InsertBehaviour(1, new BehIdle());
+        var rift = npcObject.AddComponent<Gameplay.SectorGameplay.VoidRift>();
+        rift.riftDamageCollider = riftCollider;
+        npcObject.SetActive(true);
+        Engine.RunFrames(1);
+
+        Assert.True(ai.ExecuteCommand(new CommandVoidJump(sector)));
+        Assert.Same(jump, ai.ActiveBehaviour);
+        Assert.Equal(BehJumpToSector.JumpToSectorStep.Rotation, jump.ActiveBehaviourStep);
+        for (int i = 0; i < 600 && jump.ActiveBehaviourStep == BehJumpToSector.JumpToSectorStep.Rotation; i++)
+        {
+            Engine.RunFrame();
+        }
+        Assert.Equal(BehJumpToSector.JumpToSectorStep.Charging, jump.ActiveBehaviourStep);
+        Engine.RunFrames(2);
+        Assert.Equal(Gameplay.SectorGameplay.VoidRift.RiftState.Opening, rift.State);
+    }
 }

@@ -70,7 +70,7 @@ namespace Gameplay.SectorGameplay
             // Only the owning client drives state from jump steps.
             if (this.photonView.IsMine)
             {
-                this.jumpBeh              = this.GetComponent<BehJumpToSector>();
+                this.jumpBeh              = (BehJumpToSector)this.GetComponent<Gameplay.NPC.AI.NpcAI>().GetBehaviour(typeof(BehJumpToSector));
                 this.jumpBeh.OnJumpStepChanged = this.OnJumperStateChanged;
             }
 		}

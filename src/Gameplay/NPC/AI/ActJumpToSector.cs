@@ -40,6 +40,7 @@ namespace Gameplay.NPC.AI
         public override void Initialize(NpcAI ai)
         {
             base.Initialize(ai);
+            voidJumpData ??= GetSharedData<DataVoidJump>();
             chargeSpeed = voidJumpData.ChargeSpeed;
             jumpSpeed = voidJumpData.JumpSpeed;
             spaceCraft = ai.SpaceCraft;

@@ -72,6 +72,8 @@ namespace Gameplay.NPC.AI
             actJumpToSectorAction.Initialize(ai, this);
 
             instantiatedObjectToSpawnOnEntryPosition = objectToSpawnOnEntryPosition.Instantiate(true);
+            // At rest until a jump order starts it, as OnBehaviourEnd leaves it.
+            activeBehaviourStep = JumpToSectorStep.Inactive;
         }
 
         public override void OnBehaviourStart()
