@@ -211,4 +211,54 @@ public class NpcAndGameplayLateTests
         Engine.RunFrames(2);
         Assert.Equal(Gameplay.SectorGameplay.VoidRift.RiftState.Opening, rift.State);
     }
+
+    // Job 21: air rushes from a pressurised room through an open portal into a vacuum: the rooms
+    // blend and a crate in the full room is pushed towards the portal.
+    [Fact]
+    public void AirRushingThroughAnOpenPortalPushesACrateTowardsIt()
+    {
+        Engine.Reset();
+        var ship = new GameObject("Ship");
+        ship.SetActive(false);
+        var platform = ship.AddComponent<Gameplay.SpacePlatforms.SpacePlatform>();
+        var rooms = ship.AddComponent<Gameplay.Atmosphere.RoomCollection>();
+        rooms.ConnectedSpacePlatform = platform;
+        var atmosphere = ship.AddComponent<Gameplay.Atmosphere.Atmosphere>();
+        atmosphere.RoomAtmospheres = new SYSALIN.Ship.DictionarySerializable<Gameplay.Atmosphere.Room, Gameplay.Atmosphere.AtmosphereValues>();
+        Gameplay.Atmosphere.Room MakeRoom(string name, Vector3 centre)
+        {
+            var room = new GameObject(name).AddComponent<Gameplay.Atmosphere.Room>();
+            room.transform.SetParent(ship.transform);
+            room.transform.position = centre;
+            room._bounds = new Bounds(centre, new Vector3(10, 10, 10));
+            return room;
+        }
+        var full = MakeRoom("Hold", new Vector3(-5, 0, 0));
+        var empty = MakeRoom("Airlock", new Vector3(5, 0, 0));
+        var portal = new GameObject("Door").AddComponent<Gameplay.Atmosphere.RoomPortal>();
+        portal.transform.SetParent(ship.transform);
+        portal.Opening = 1f;
+        portal.OpeningRadius = 1f;
+        ship.SetActive(true);
+        rooms.ReConnectPortal(portal);
+        atmosphere.SetAtmosphereValues(full, new Gameplay.Atmosphere.AtmosphereValues { Pressure = 101325f, Oxygen = 1f, Temperature = 293f });
+
+        var crate = new GameObject("Crate");
+        crate.transform.position = new Vector3(-8, 0, 0);
+        var body = crate.AddComponent<Rigidbody>();
+        body.useGravity = false;
+        var point = crate.AddComponent<Gameplay.Atmosphere.RoomPoint>();
+        point.updateType = Gameplay.Atmosphere.ERoomUpdateType.Method;
+        point._cachedRoom = full;
+        var push = crate.AddComponent<Gameplay.Atmosphere.AtmosphereForce>();
+        push.roomPoint = point;
+        push.rigidBody = body;
+        push.forceMultiplier = 1f;
+
+        Engine.RunFrames(10);
+
+        Assert.True(atmosphere.GetAtmosphereValues(full).Pressure < 101325f);
+        Assert.True(atmosphere.GetAtmosphereValues(empty).Pressure > 0f);
+        Assert.True(body.velocity.x > 0f);
+    }
 }

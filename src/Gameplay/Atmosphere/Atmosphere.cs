@@ -208,6 +208,13 @@ namespace Gameplay.Atmosphere
 							this._buffer[1] = AtmosphereValues.Lerp(this._buffer[0], this._buffer[2], 0.5f);
 							this._buffer[0] = AtmosphereValues.Lerp(this._buffer[0], this._buffer[1], portal.Opening);
 							this._buffer[2] = AtmosphereValues.Lerp(this._buffer[2], this._buffer[1], portal.Opening);
+							// The blend does not carry the force, so each room keeps the draft just computed.
+							AtmosphereValues blendedA = this._buffer[0];
+							AtmosphereValues blendedB = this._buffer[2];
+							blendedA.AtmosphericForce = bufferValuesA.AtmosphericForce;
+							blendedB.AtmosphericForce = bufferValuesB.AtmosphericForce;
+							this._buffer[0] = blendedA;
+							this._buffer[2] = blendedB;
 
 							this.SetAtmosphereValues(roomA, this._buffer[0]);
 							this.SetAtmosphereValues(roomB, this._buffer[2]);
@@ -228,6 +235,11 @@ namespace Gameplay.Atmosphere
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void EqualizeRooms(AtmosphereValues atmosphereValuesB, ref AtmosphereValues bufferValuesA, Room roomA, Room roomB, RoomPortal portal)
 		{
+			// Air flows from room A through the portal towards room B as far as A's pressure is the
+			// higher, in proportion to the opening; a fully open portal to vacuum gives 1 m/s.
+			Vector3 towardsPortal = portal.transform.position - roomA.transform.position;
+			float pressureDelta = (bufferValuesA.Pressure - atmosphereValuesB.Pressure) / MAX_PRESSURE;
+			bufferValuesA.AddAtmosphericForce(towardsPortal.normalized * (pressureDelta * portal.Opening));
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

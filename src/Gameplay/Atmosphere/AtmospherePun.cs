@@ -4,8 +4,8 @@ using Photon.Pun;
 namespace Gameplay.Atmosphere
 {
 	/// <summary>
-	/// Mirrors the room atmosphere table over Photon; nothing is written, and reading re-applies
-	/// the locally held pairs.
+	/// Mirrors the room atmosphere table over Photon: the owner writes each room's values by the
+	/// room's index in the collection, and reading applies them.
 	/// </summary>
 	public class AtmospherePun : MonoBehaviourPunSync
 	{
@@ -20,7 +20,16 @@ namespace Gameplay.Atmosphere
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override void WriteData(PhotonStream stream, bool requestFullSync)
 		{
-			
+			SYSALIN.Ship.DictionarySerializable<Room, AtmosphereValues> dict = this.atmosphere.RoomAtmospheres;
+			Room[] rooms = this.atmosphere.RoomCollectionParent.GetComponent<RoomCollection>().Rooms;
+			stream.SendNext(dict.Pairs.Count);
+			foreach (var pair in dict.Pairs)
+			{
+				stream.SendNext(System.Array.IndexOf(rooms, pair.Key));
+				stream.SendNext(pair.Value.Pressure);
+				stream.SendNext(pair.Value.Temperature);
+				stream.SendNext(pair.Value.Oxygen);
+			}
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -29,6 +38,17 @@ namespace Gameplay.Atmosphere
 			// Each pair goes through SetAtmosphereValues, so rooms outside this atmosphere's
 			// collection are logged and skipped.
 			SYSALIN.Ship.DictionarySerializable<Room, AtmosphereValues> dict = this.atmosphere.RoomAtmospheres;
+			Room[] rooms = this.atmosphere.RoomCollectionParent.GetComponent<RoomCollection>().Rooms;
+			int count = (int)stream.ReceiveNext();
+			for (int i = 0; i < count; i++)
+			{
+				int index = (int)stream.ReceiveNext();
+				var values = new AtmosphereValues { Pressure = (float)stream.ReceiveNext(), Temperature = (float)stream.ReceiveNext(), Oxygen = (float)stream.ReceiveNext() };
+				if (index >= 0 && index < rooms.Length)
+				{
+					dict[rooms[index]] = values;
+				}
+			}
 			for (int i = 0; i < dict.Pairs.Count; i++)
 			{
 				this.atmosphere.SetAtmosphereValues(dict.Pairs[i].Key, dict.Pairs[i].Value);

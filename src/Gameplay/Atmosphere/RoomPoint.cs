@@ -46,9 +46,19 @@ namespace Gameplay.Atmosphere
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public bool TryGetAtmosphereValues(out AtmosphereValues atmosphereValues)
 		{
-			// Always fails, so AtmosphereForce never pushes anything.
-			atmosphereValues = default;
-			return false;
+			// The room's values as its collection's atmosphere holds them.
+			Atmosphere atmosphere = null;
+			if (this.TryGetRoom(out Room room) && room.RoomCollection != null)
+			{
+				atmosphere = room.RoomCollection.FindRoomCollectionMonoBehaviour<Atmosphere>();
+			}
+			if (atmosphere == null)
+			{
+				atmosphereValues = default;
+				return false;
+			}
+			atmosphereValues = atmosphere.GetAtmosphereValues(room);
+			return true;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
