@@ -102,4 +102,163 @@ public class NpcAndGameplayLateTests
         Assert.True(Vector3.Distance(npc.transform.position, point) < startDistance - 30f);
         Assert.True(Vector3.Angle(npc.transform.forward, point - npc.transform.position) < 60f);
     }
+
+    private static NpcAbilityModule AddAbilityModule(OrbitObject ship, int abilityId, BaseNpcAbility ability)
+    {
+        var module = new GameObject("Ability" + abilityId).AddComponent<NpcAbilityModule>();
+        module.transform.SetParent(ship.transform);
+        module.abilityId = abilityId;
+        module.Ability = ability;
+        return module;
+    }
+
+    private static void RunUntil(float time)
+    {
+        while (Time.time < time)
+        {
+            Engine.RunFrame();
+        }
+    }
+
+    // Job 33: the boss casts the current phase's ability module once its cooldown allows, the
+    // ability runs its duration and ends, and a phase transition switches to the next phase's set.
+    [Fact]
+    public void ABossCastsItsPhasesAbilitiesInTurnAndAPhaseTransitionChangesTheSet()
+    {
+        Engine.Reset();
+        var boss = CreateCraft<SpaceCraft>("Boss", Vector3.zero);
+        var raider = CreateCraft<SpaceCraft>("Raider", new Vector3(0, 0, 300));
+        var burst = new ApplyStatModSelfAbility { Duration = 1f, Cooldown = 1f, CastTime = 0f, ChanneledEffectMods = new List<StatMod>() };
+        var shield = new ApplyStatModSelfAbility { Duration = 1f, Cooldown = 1f, CastTime = 0.5f, ChanneledEffectMods = new List<StatMod>() };
+        AddAbilityModule(boss, 7, burst);
+        AddAbilityModule(boss, 8, shield);
+        var cast = new CastAbilitiesSequentiallyPhaseDrivenBeh
+        {
+            SequentialLoop = true,
+            abilitiesSetup = new List<PhaseDrivenAbilities>
+            {
+                new PhaseDrivenAbilities { PhaseIndex = 0, AbilityIndices = new List<int> { 7 } },
+                new PhaseDrivenAbilities { PhaseIndex = 1, AbilityIndices = new List<int> { 8 } },
+            },
+        };
+        var ai = CreateNpc(boss, cast, new BehIdle());
+        var started = new List<BaseToggleableAbility>();
+        var ended = new List<BaseToggleableAbility>();
+        burst.OnAbilityStart += started.Add;
+        burst.OnAbilityEnd += ended.Add;
+        shield.OnAbilityStart += started.Add;
+        Engine.RunFrames(1);
+        ai.Target = raider;
+
+        Assert.True(ai.ExecuteCommand(new CommandAttack(raider)));
+        Assert.Same(cast, ai.ActiveBehaviour);
+        // Everything starts on its cooldown (cooldown plus duration: 2 s).
+        RunUntil(1.5f);
+        Assert.Empty(started);
+        RunUntil(2.3f);
+        Assert.Equal(new BaseToggleableAbility[] { burst }, started);
+        Assert.True(burst.IsActive);
+        RunUntil(3.5f);
+        Assert.False(burst.IsActive);
+        Assert.Equal(new BaseToggleableAbility[] { burst }, ended);
+
+        Assert.True(ai.ExecuteCommand(new CommandTransitionPhase(1)));
+        Assert.Equal(1, ai.GetSharedData<DataNetworkedPhase>().CurrentPhase);
+        // The shield casts for half a second before it starts.
+        RunUntil(3.7f);
+        Assert.True(shield.IsActive);
+        Assert.Equal(new BaseToggleableAbility[] { burst }, started);
+        RunUntil(4.4f);
+        Assert.Equal(new BaseToggleableAbility[] { burst, shield }, started);
+    }
+
+    // Job 35: a void jump order into the current sector puts the NPC on its jump behaviour, which
+    // turns, charges (the rift opens) and jumps.
+    [Fact]
+    public void AVoidJumpOrderTurnsChargesAndJumpsWithTheRiftFollowing()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        new GameObject("RepeatEventScheduler").AddComponent<RepeatEventScheduler>();
+        var sector = new GameSessionSector("Wreck", 1) { Location = new Vector3Int(2, 0, 0) };
+        GameSessionSector.ClientSector = sector;
+        GameSessionDataManager.ActiveSession.CurrentSessionCoordinates = sector.Location;
+        var npcObject = new GameObject("Jumper");
+        npcObject.SetActive(false);
+        npcObject.AddComponent<PhotonView>();
+        var npc = npcObject.AddComponent<SpaceCraft>();
+        npcObject.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.NpcShooter>();
+        npcObject.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.NpcShipMover>();
+        var riftCollider = npcObject.AddComponent<CapsuleCollider>();
+        riftCollider.radius = 40f;
+        var jump = new BehJumpToSector { objectToSpawnOnEntryPosition = new ResourceAssets.GameObjectRef() };
+        var ai = npcObject.AddComponent<NpcAI>();
+        ai.InsertBehaviour(0, jump);
+        ai.InsertBehaviour(1, new BehIdle());
+        var rift = npcObject.AddComponent<Gameplay.SectorGameplay.VoidRift>();
+        rift.riftDamageCollider = riftCollider;
+        npcObject.SetActive(true);
+        Engine.RunFrames(1);
+
+        Assert.True(ai.ExecuteCommand(new CommandVoidJump(sector)));
+        Assert.Same(jump, ai.ActiveBehaviour);
+        Assert.Equal(BehJumpToSector.JumpToSectorStep.Rotation, jump.ActiveBehaviourStep);
+        for (int i = 0; i < 600 && jump.ActiveBehaviourStep == BehJumpToSector.JumpToSectorStep.Rotation; i++)
+        {
+            Engine.RunFrame();
+        }
+        Assert.Equal(BehJumpToSector.JumpToSectorStep.Charging, jump.ActiveBehaviourStep);
+        Engine.RunFrames(2);
+        Assert.Equal(Gameplay.SectorGameplay.VoidRift.RiftState.Opening, rift.State);
+    }
+
+    // Job 21: air rushes from a pressurised room through an open portal into a vacuum: the rooms
+    // blend and a crate in the full room is pushed towards the portal.
+    [Fact]
+    public void AirRushingThroughAnOpenPortalPushesACrateTowardsIt()
+    {
+        Engine.Reset();
+        var ship = new GameObject("Ship");
+        ship.SetActive(false);
+        var platform = ship.AddComponent<Gameplay.SpacePlatforms.SpacePlatform>();
+        var rooms = ship.AddComponent<Gameplay.Atmosphere.RoomCollection>();
+        rooms.ConnectedSpacePlatform = platform;
+        var atmosphere = ship.AddComponent<Gameplay.Atmosphere.Atmosphere>();
+        atmosphere.RoomAtmospheres = new SYSALIN.Ship.DictionarySerializable<Gameplay.Atmosphere.Room, Gameplay.Atmosphere.AtmosphereValues>();
+        Gameplay.Atmosphere.Room MakeRoom(string name, Vector3 centre)
+        {
+            var room = new GameObject(name).AddComponent<Gameplay.Atmosphere.Room>();
+            room.transform.SetParent(ship.transform);
+            room.transform.position = centre;
+            room._bounds = new Bounds(centre, new Vector3(10, 10, 10));
+            return room;
+        }
+        var full = MakeRoom("Hold", new Vector3(-5, 0, 0));
+        var empty = MakeRoom("Airlock", new Vector3(5, 0, 0));
+        var portal = new GameObject("Door").AddComponent<Gameplay.Atmosphere.RoomPortal>();
+        portal.transform.SetParent(ship.transform);
+        portal.Opening = 1f;
+        portal.OpeningRadius = 1f;
+        ship.SetActive(true);
+        rooms.ReConnectPortal(portal);
+        atmosphere.SetAtmosphereValues(full, new Gameplay.Atmosphere.AtmosphereValues { Pressure = 101325f, Oxygen = 1f, Temperature = 293f });
+
+        var crate = new GameObject("Crate");
+        crate.transform.position = new Vector3(-8, 0, 0);
+        var body = crate.AddComponent<Rigidbody>();
+        body.useGravity = false;
+        var point = crate.AddComponent<Gameplay.Atmosphere.RoomPoint>();
+        point.updateType = Gameplay.Atmosphere.ERoomUpdateType.Method;
+        point._cachedRoom = full;
+        var push = crate.AddComponent<Gameplay.Atmosphere.AtmosphereForce>();
+        push.roomPoint = point;
+        push.rigidBody = body;
+        push.forceMultiplier = 1f;
+
+        Engine.RunFrames(10);
+
+        Assert.True(atmosphere.GetAtmosphereValues(full).Pressure < 101325f);
+        Assert.True(atmosphere.GetAtmosphereValues(empty).Pressure > 0f);
+        Assert.True(body.velocity.x > 0f);
+    }
 }
