@@ -55,6 +55,7 @@ public partial class MissionListUIController : HUDElement
     public void OnDestroy()
     {
         uiToggled = false;
+        listeners.Unsubscribe();
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]

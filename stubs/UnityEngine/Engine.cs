@@ -146,6 +146,18 @@ namespace UnityEngine
         /// </summary>
         public static void Reset()
         {
+            // What is left is destroyed as the end of play does: OnDisable and OnDestroy run, so no
+            // script stays subscribed to what outlives it.
+            foreach (GameObject go in RootGameObjects)
+            {
+                try
+                {
+                    DestroyNow(go);
+                }
+                catch (Exception)
+                {
+                }
+            }
             foreach (Object o in s_Objects)
             {
                 o.m_Destroyed = true;
