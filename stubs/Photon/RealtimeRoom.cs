@@ -96,7 +96,7 @@ namespace Photon.Realtime
             LoadBalancingClient client = RoomReference?.LoadBalancingClient;
             if (client != null && client.CurrentRoom == RoomReference)
             {
-                client.Fire<IInRoomCallbacks>(c => c.OnPlayerPropertiesUpdate(this, changed));
+                client.Enqueue(() => client.Fire<IInRoomCallbacks>(c => c.OnPlayerPropertiesUpdate(this, changed)));
             }
             return true;
         }
@@ -268,7 +268,8 @@ namespace Photon.Realtime
             }
             if (LoadBalancingClient != null && LoadBalancingClient.CurrentRoom == this)
             {
-                LoadBalancingClient.Fire<IInRoomCallbacks>(c => c.OnRoomPropertiesUpdate(changed));
+                LoadBalancingClient client = LoadBalancingClient;
+                client.Enqueue(() => client.Fire<IInRoomCallbacks>(c => c.OnRoomPropertiesUpdate(changed)));
             }
             return true;
         }
