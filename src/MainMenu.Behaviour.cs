@@ -33,6 +33,28 @@ public partial class MainMenu : MonoBehaviour
     public void Awake()
     {
         Instance = this;
+        BindElements(GetComponent<UIDocument>().rootVisualElement);
+    }
+
+    /// <summary>
+    /// Takes the menu's root and its controls by name from the menu's document (src/MainMenu.uxml).
+    /// </summary>
+    public void BindElements(VisualElement documentRoot)
+    {
+        _mainmenuRoot = documentRoot.Q("main-menu");
+        _hostGameButton = _mainmenuRoot.Q<Button>("host-game-button");
+        _joinGameButton = _mainmenuRoot.Q<Button>("join-game-button");
+        _soloPlayButton = _mainmenuRoot.Q<Button>("solo-play-button");
+        _tutorialButton = _mainmenuRoot.Q<Button>("tutorial-button");
+        _resumeButton = _mainmenuRoot.Q<Button>("resume-button");
+        _invitePlayersButton = _mainmenuRoot.Q<Button>("invite-players-button");
+        _privateGameToggle = _mainmenuRoot.Q<UnityEngine.UIElements.Toggle>("lobby-private-toggle");
+        _forceRespawnButton = _mainmenuRoot.Q<Button>("force-respawn-button");
+        _logbookButton = _mainmenuRoot.Q<Button>("logbook-button");
+        _settingsButton = _mainmenuRoot.Q<Button>("settings-button");
+        _mainMenuButton = _mainmenuRoot.Q<Button>("main-menu-button");
+        _quitButton = _mainmenuRoot.Q<Button>("quit-button");
+        _playerRankIcon = _mainmenuRoot.Q("player-rank-icon");
     }
 
     /// <summary>

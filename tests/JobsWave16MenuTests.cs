@@ -22,21 +22,11 @@ public class JobsWave16MenuTests
     {
         Engine.Reset();
         var game = new GameObject("Game").AddComponent<Client.Game>();
-        VisualElement root = new GameObject("MainMenuUI").AddComponent<UIDocument>().rootVisualElement;
-        var menu = new GameObject("MainMenu").AddComponent<MainMenu>();
-        menu._mainmenuRoot = root;
-        menu._quitButton = Add<Button>(root);
-        menu._settingsButton = Add<Button>(root);
-        menu._hostGameButton = Add<Button>(root);
-        menu._joinGameButton = Add<Button>(root);
-        menu._soloPlayButton = Add<Button>(root);
-        menu._tutorialButton = Add<Button>(root);
-        menu._resumeButton = Add<Button>(root);
-        menu._invitePlayersButton = Add<Button>(root);
-        menu._mainMenuButton = Add<Button>(root);
-        menu._logbookButton = Add<Button>(root);
-        menu._forceRespawnButton = Add<Button>(root);
-        menu._privateGameToggle = Add<Toggle>(root);
+        var menuObject = new GameObject("MainMenu");
+        menuObject.SetActive(false);
+        menuObject.AddComponent<UIDocument>().visualTreeAsset = VisualTreeAsset.Load("src/MainMenu.uxml");
+        var menu = menuObject.AddComponent<MainMenu>();
+        menuObject.SetActive(true);
         try
         {
             menu.StartAsTitleMenu(new GameObject("MatchMaking").AddComponent<MatchMakingMenu>());
@@ -87,12 +77,5 @@ public class JobsWave16MenuTests
             GameStateManager.GameState.Paused = false;
             SceneManager.ClearRegisteredScenes();
         }
-    }
-
-    static T Add<T>(VisualElement root) where T : VisualElement, new()
-    {
-        var element = new T();
-        root.Add(element);
-        return element;
     }
 }
