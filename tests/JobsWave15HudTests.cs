@@ -72,6 +72,7 @@ public class JobsWave15HudTests
         ClientManager.SetInteractionMode(InteractionMode.NotSet);
         var hud = new GameObject("HUD");
         var document = hud.AddComponent<UIDocument>();
+        document.visualTreeAsset = VisualTreeAsset.Load("src/UI/MainHUD/ReticleDisplayHUD.uxml");
         // The player HUD makes the local player's HUD controller that the reticle reads.
         hud.AddComponent<PlayerHUD>();
         Engine.RunFrames(1);
@@ -79,10 +80,8 @@ public class JobsWave15HudTests
         interactions.defaultSeatedInteractions.Add(Reticle(InteractionMode.NotSet));
         interactions.defaultReticleInfo = Reticle(InteractionMode.NotSet);
         var reticles = hud.AddComponent<ReticleDisplayHUD>();
-        var reticleContainer = new VisualElement { name = "ReticleContainer" };
-        document.rootVisualElement.Add(reticleContainer);
-        reticles.container = document.rootVisualElement;
         Engine.RunFrames(1);
+        var reticleContainer = document.rootVisualElement.Q("ReticleContainer");
 
         interactions.reticleInfo = Reticle(InteractionMode.Cursor);
         ClientManager.SetInteractionMode(InteractionMode.Cursor);

@@ -43,6 +43,8 @@ namespace UI.MainHUD
 
         public IEnumerator Start()
         {
+            container = GetComponent<UIDocument>().rootVisualElement;
+
             //Listen for mode changes
             _listeners.Add(SYSALIN.Client.ClientManager.SClientEvent.Subscribe(ModeChanged));
             // Waits because the controller may not exist yet when this HUD starts; the mode
