@@ -140,8 +140,14 @@ namespace UnityEngine.UIElements
             foreach (var assembly in assemblies)
             {
                 Type[] types;
-                try { types = assembly.GetTypes(); }
-                catch (ReflectionTypeLoadException ex) { types = ex.Types.Where(t => t != null).ToArray(); }
+                try
+                {
+                    types = assembly.GetTypes();
+                }
+                catch (ReflectionTypeLoadException ex)
+                {
+                    types = ex.Types.Where(t => t != null).ToArray();
+                }
                 foreach (var t in types)
                 {
                     if (t.IsAbstract || t.ContainsGenericParameters) continue;
