@@ -20,5 +20,12 @@ public abstract partial class HUDElement : MonoBehaviour
     /// </summary>
     public virtual void OnEnable() { }
     public virtual void OnDisable() { }
-    public virtual void SetDisplay(bool visibility) { }
+
+    /// <summary>
+    /// Shows or hides the element's container; overrides add what else changes with it.
+    /// </summary>
+    public virtual void SetDisplay(bool visibility)
+    {
+        SetDisplay(container, visibility);
+    }
 }

@@ -199,6 +199,26 @@ public class UxmlLayoutTests
         Assert.True(entry.Q("SpeakingPlayerIcon").ClassListContains(SpeakingPlayerLabel.SpeakingClass));
     }
 
+    /// <summary>
+    /// ui-code-client-root job 15, HUD shell: a HUD element switched off hides its layout in its document, and
+    /// switched on shows it again (the reticle HUD, whose container is its document's root).
+    /// </summary>
+    [Fact]
+    public void AHudElementSwitchedOffHidesItsLayout()
+    {
+        Engine.Reset();
+        var hud = new GameObject("ReticleHUD");
+        var document = hud.AddComponent<UIDocument>();
+        document.visualTreeAsset = VisualTreeAsset.Load("src/UI/MainHUD/ReticleDisplayHUD.uxml");
+        var reticles = hud.AddComponent<UI.MainHUD.ReticleDisplayHUD>();
+        Engine.RunFrames(1);
+
+        reticles.SetActive(false);
+        Assert.Equal(DisplayStyle.None, document.rootVisualElement.style.display.value);
+        reticles.SetActive(true);
+        Assert.Equal(DisplayStyle.Flex, document.rootVisualElement.style.display.value);
+    }
+
     static void Click(VisualElement element)
     {
         using (ClickEvent evt = ClickEvent.GetPooled())
