@@ -25,7 +25,7 @@ namespace UnityEngine.UIElements
         private UxmlDocument(string path, XElement root)
         {
             Path = path;
-            _elements = root.Elements().Where(e => e.Name.LocalName != "Template" && e.Name.LocalName != "Style").ToList();
+            _elements = root.Elements().Where(e => e.Name.LocalName != "Template" && IsElement(e)).ToList();
             foreach (var template in root.Elements().Where(e => e.Name.LocalName == "Template"))
             {
                 var name = (string)template.Attribute("name");
@@ -111,9 +111,12 @@ namespace UnityEngine.UIElements
                 }
             }
             ve.visualTreeAssetSource = cc.visualTreeAsset;
-            foreach (var child in node.Elements()) ve.Add(Create(child, cc));
+            foreach (var child in node.Elements().Where(IsElement)) ve.Add(Create(child, cc));
             return ve;
         }
+
+        /// <summary>Style sheets and an Instance's AttributeOverrides are not elements of the tree.</summary>
+        private static bool IsElement(XElement node) => node.Name.LocalName != "Style" && node.Name.LocalName != "AttributeOverrides";
 
         /// <summary>The UxmlTraits nested in the type or the nearest base that has one.</summary>
         private static UxmlTraits TraitsOf(Type type)
