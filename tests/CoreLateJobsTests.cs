@@ -5,6 +5,7 @@ using Gameplay.Ship.VoidJump;
 using Photon.Pun;
 using SYSALIN.Client.Quests.SectorTwists;
 using SYSALIN.Graphics;
+using SYSALIN.Client.Player.Interactions.Build;
 using SYSALIN.Game.SpaceObjects.Controllers;
 using SYSALIN.Ship.Hull;
 using Gameplay.Atmosphere;
@@ -380,5 +381,32 @@ public class CoreLateJobsTests
         panel.toggleInnerDoorButton.StartClick();
         Assert.True(inner.IsOpen);
         Assert.True(inner.IsSafetyOn);
+    }
+
+    [Fact]
+    public void UpgradeRequestQueuesOneUpgradeOfTheModuleAndRefusesASecondWhileItRuns()
+    {
+        Rooms.JoinOfflineRoom();
+        var builderObject = new GameObject("Builder");
+        builderObject.AddComponent<PhotonView>();
+        var builder = builderObject.AddComponent<BuildProcessController>();
+        var socket = new GameObject("Socket").AddComponent<BuildSocket>();
+        var moduleObject = new GameObject("Module");
+        moduleObject.transform.SetParent(socket.transform);
+        PhotonNetwork.AllocateViewID(moduleObject.AddComponent<PhotonView>());
+        var module = moduleObject.AddComponent<TerminalModule>();
+        module.PowerDrain = moduleObject.AddComponent<Gameplay.Power.PowerDrain>();
+        module.DefectSystem = moduleObject.AddComponent<Gameplay.Defects.DefectSystem>();
+        Engine.RunFrames(1);
+        var started = new List<BuildProcess>();
+        builder.BuildStart += started.Add;
+
+        Assert.True(builder.TryUpgradeModule(module));
+        Assert.False(builder.TryUpgradeModule(module));
+        Assert.False(builder.TryUpgradeModule(null));
+
+        var upgrade = Assert.IsType<UpgradeProcess>(Assert.Single(started));
+        Assert.Same(module, upgrade.Module);
+        Assert.True(builder.IsUpgradingModule(module));
     }
 }

@@ -133,6 +133,7 @@ namespace SYSALIN.Client.Player.Interactions.Build
                 buildBox._itemView.Transform.localRotation = Quaternion.identity;
             }
             this._buildProcesses.Add(process);
+            BuildStart?.Invoke(process);
         }
         
         [PunRPC]
@@ -162,8 +163,10 @@ namespace SYSALIN.Client.Player.Interactions.Build
 
             if (!IsWorkingOnSocket(cellModule.ParentSocket))
             {
-                this._buildProcesses.Add(new DeconstructionProcess(this, photonPlayer.ActorNumber, 
-                    cellModule.ParentSocket, ConstructionState.Waiting, 0f, cellModule));
+                var process = new DeconstructionProcess(this, photonPlayer.ActorNumber, 
+                    cellModule.ParentSocket, ConstructionState.Waiting, 0f, cellModule);
+                this._buildProcesses.Add(process);
+                BuildStart?.Invoke(process);
             }
         }
         
@@ -181,8 +184,10 @@ namespace SYSALIN.Client.Player.Interactions.Build
 
             if (!IsWorkingOnSocket(cellModule.ParentSocket))
             {
-                this._buildProcesses.Add(new UpgradeProcess(this, photonPlayer.ActorNumber, 
-                    cellModule.ParentSocket, ConstructionState.Waiting, 0f, cellModule));
+                var process = new UpgradeProcess(this, photonPlayer.ActorNumber, 
+                    cellModule.ParentSocket, ConstructionState.Waiting, 0f, cellModule);
+                this._buildProcesses.Add(process);
+                BuildStart?.Invoke(process);
             }
         }
         
@@ -203,6 +208,7 @@ namespace SYSALIN.Client.Player.Interactions.Build
         public void FinishProcess(BuildProcess buildProcess)
         {
             this._processesToRemove.Add(buildProcess);
+            BuildComplete?.Invoke(buildProcess);
             
             if (buildProcess is ConstructionProcess constructionProcess && constructionProcess.BuildBox is not null)
             {
@@ -220,6 +226,11 @@ namespace SYSALIN.Client.Player.Interactions.Build
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool TryUpgradeModule(CellModule module)
         {
+            // A module already being built, taken down or upgraded is not upgraded again.
+            if (module == null || IsWorkingOnSocket(module.ParentSocket))
+                return false;
+
+            this.photonView.RPC(nameof (UpgradeModuleInternal), RpcTarget.All, module.photonView.ViewID);
             return true;
         }
 
