@@ -5,6 +5,7 @@ using Gameplay.Ship.VoidJump;
 using Photon.Pun;
 using SYSALIN.Client.Quests.SectorTwists;
 using SYSALIN.Graphics;
+using SYSALIN.Client;
 using SYSALIN.Client.Player.Interactions.Build;
 using SYSALIN.Game.SpaceObjects.Controllers;
 using SYSALIN.Ship.Hull;
@@ -408,5 +409,42 @@ public class CoreLateJobsTests
         var upgrade = Assert.IsType<UpgradeProcess>(Assert.Single(started));
         Assert.Same(module, upgrade.Module);
         Assert.True(builder.IsUpgradingModule(module));
+    }
+
+    [Fact]
+    public void PlayerLookingAtAShipButtonInReachHighlightsItEachFrame()
+    {
+        Rooms.JoinOfflineRoom();
+        new GameObject("Gameplay").AddComponent<GameplayManager>();
+        var shipObject = new GameObject("Ship");
+        shipObject.AddComponent<PhotonView>();
+        var ship = shipObject.AddComponent<PlayerControlledShip>();
+        var playerObject = new GameObject("LocalPlayer");
+        playerObject.SetActive(false);
+        playerObject.transform.SetParent(ship.transform);
+        playerObject.AddComponent<PhotonView>();
+        var locomotion = playerObject.AddComponent<CustomCharacterLocomotion>();
+        playerObject.AddComponent<PlayerParameters>();
+        var player = playerObject.AddComponent<LocalPlayer>();
+        player.Locomotion = locomotion;
+        playerObject.SetActive(true);
+        var interact = new global::EnvironmentInteract();
+        locomotion.Abilities = new Opsive.UltimateCharacterController.Character.Abilities.Ability[] { interact };
+        new GameObject("MainCamera") { tag = "MainCamera" }.AddComponent<Camera>();
+        var button = new GameObject("Button").AddComponent<ClickerInteractable>();
+        button.isClickable = true;
+        button.transform.position = new Vector3(0f, 0f, 2f);
+        var farButton = new GameObject("FarButton").AddComponent<ClickerInteractable>();
+        farButton.isClickable = true;
+        farButton.transform.position = new Vector3(0f, 0f, 9f);
+        ship.interactionPointsList.Add(farButton);
+        ship.interactionPointsList.Add(button);
+        new GameObject("Raycaster").AddComponent<PlayerRaycastUpdater>().Player = player;
+
+        Engine.RunFrames(2);
+
+        Assert.True(button.Activated);
+        Assert.False(farButton.Activated);
+        Assert.Same(button, interact.currentInteractable);
     }
 }

@@ -52,8 +52,8 @@ namespace SYSALIN.Space
         }
 
         /// <summary>
-        /// Returns the closest clickable point within reach in front of the camera (null if none)
-        /// and sets it as the ability's current interactable.
+        /// Returns the closest clickable point within reach in front of the camera (null if none),
+        /// highlights it and sets it as the ability's current interactable.
         /// </summary>
         public ClickerInteractable GetClosestInteraction()
         {
@@ -89,8 +89,13 @@ namespace SYSALIN.Space
                 var ability = UnityEngine.Object.FindObjectOfType<Opsive.UltimateCharacterController.Character.UltimateCharacterLocomotion>()?.GetAbility<EnvironmentInteract>();
                 if (ability != null)
                 {
+                    if (ability.currentInteractable != null && ability.currentInteractable != closest)
+                    {
+                        ability.currentInteractable.Activated = false;
+                    }
                     ability.currentInteractable = closest;
                 }
+                closest.Activated = true;
             }
             return closest;
         }
