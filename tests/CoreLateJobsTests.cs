@@ -5,6 +5,7 @@ using Gameplay.Ship.VoidJump;
 using Photon.Pun;
 using SYSALIN.Client.Quests.SectorTwists;
 using SYSALIN.Graphics;
+using SYSALIN.Galaxy.Orbits;
 using SYSALIN.Client;
 using SYSALIN.Client.Player.Interactions.Build;
 using SYSALIN.Game.SpaceObjects.Controllers;
@@ -446,5 +447,30 @@ public class CoreLateJobsTests
         Assert.True(button.Activated);
         Assert.False(farButton.Activated);
         Assert.Same(button, interact.currentInteractable);
+    }
+
+    [Fact]
+    public void SettingASectorEnvironmentActiveShowsItsThemeAndVolumesAndHidesThePreviousOne()
+    {
+        EnvironmentTheme Theme(string location)
+        {
+            var theme = ScriptableObject.CreateInstance<EnvironmentTheme>();
+            theme.LocationName = location;
+            theme.VolumeProfiles = new[] { ScriptableObject.CreateInstance<UnityEngine.Rendering.VolumeProfile>() };
+            return theme;
+        }
+        var nebula = EnvironmentFactory.Instantiate(new GameSessionSector(), Theme("Nebula"));
+        var riftTheme = Theme("Rift");
+        var rift = EnvironmentFactory.Instantiate(new GameSessionSector(), riftTheme);
+
+        EnvironmentFactory.SetAsActive(nebula);
+        EnvironmentFactory.SetAsActive(rift);
+
+        Assert.Equal(EnvironmentFactory.ENV_PARENT_NAME, rift.GetGameObject().name);
+        Assert.False(nebula.GetGameObject().activeSelf);
+        Assert.True(rift.GetGameObject().activeSelf);
+        var volume = rift.SectorObjectParent.GetComponentInChildren<UnityEngine.Rendering.Volume>();
+        Assert.True(volume.isGlobal);
+        Assert.Same(riftTheme.VolumeProfiles[0], volume.sharedProfile);
     }
 }

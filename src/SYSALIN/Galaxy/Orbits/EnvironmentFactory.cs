@@ -181,7 +181,19 @@ namespace SYSALIN.Galaxy.Orbits
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void SetAsActive(EnvironmentHandle handle)
         {
+            // One sector's environment shows at a time: the one active before is switched off.
+            if (ActiveHandle != null && ActiveHandle != handle && ActiveHandle._parentParent != null)
+                Disable(ActiveHandle);
+
+            ActiveHandle = handle;
+            Enable(handle);
+            SetDirectionalColorGrading(handle.SourceTheme, handle);
         }
+
+        /// <summary>
+        /// The environment last set as active; null before any.
+        /// </summary>
+        public static EnvironmentHandle ActiveHandle;
 
         /// <summary>
         /// An existing root with the same name is returned rather than duplicated, so repeated
@@ -207,6 +219,21 @@ namespace SYSALIN.Galaxy.Orbits
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void AddVolumeProfiles(EnvironmentTheme theme, Transform parentTransform)
         {
+            if (theme.VolumeProfiles == null)
+                return;
+
+            // Each profile becomes a global volume under the environment, on while it is active.
+            foreach (var profile in theme.VolumeProfiles)
+            {
+                if (profile == null)
+                    continue;
+
+                var volumeObject = new GameObject(profile.name);
+                volumeObject.transform.SetParent(parentTransform, false);
+                var volume = volumeObject.AddComponent<UnityEngine.Rendering.Volume>();
+                volume.isGlobal = true;
+                volume.sharedProfile = profile;
+            }
         }
         /// <summary>
         /// Only the direction of the stored position counts; its magnitude is dropped. E.g. (2, -1,

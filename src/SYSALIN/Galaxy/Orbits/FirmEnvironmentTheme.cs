@@ -14,7 +14,7 @@ namespace SYSALIN.Galaxy.Orbits
         /// </summary>
         public static EnvironmentHandle InstantiateGameObjects(EnvironmentTheme theme, Transform parent)
         {
-            var root = new GameObject(theme != null ? EnvironmentFactory.InstanceName(theme) : "__" + EnvironmentFactory.ENV_PARENT_NAME);
+            var root = new GameObject(theme != null ? EnvironmentFactory.InstanceName(theme) : EnvironmentFactory.ENV_PARENT_NAME);
             if (parent != null)
             {
                 root.transform.SetParent(parent, false);
@@ -39,6 +39,7 @@ namespace SYSALIN.Galaxy.Orbits
                 }
             }
             EnvironmentFactory.AddThemePrefabs(theme, objectParent);
+            EnvironmentFactory.AddVolumeProfiles(theme, objectParent);
             return handle;
         }
     }
