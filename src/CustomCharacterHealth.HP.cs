@@ -27,6 +27,11 @@ public partial class CustomCharacterHealth
     /// </summary>
     public float _lastHealthChange;
 
+    /// <summary>
+    /// The damage type of the hit not yet reported; null for damage of no known type.
+    /// </summary>
+    public DamageType _lastDamageType;
+
     public void Update()
     {
         float hp = HP;
@@ -38,7 +43,8 @@ public partial class CustomCharacterHealth
             if (hp < previous)
             {
                 _lastHealthChange = previous - hp;
-                actionBroadcasterOnDamageTaken?.Invoke(null, ImpactSizeOf(_lastHealthChange));
+                actionBroadcasterOnDamageTaken?.Invoke(_lastDamageType, ImpactSizeOf(_lastHealthChange));
+                _lastDamageType = null;
             }
         }
     }

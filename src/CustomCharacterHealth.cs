@@ -170,6 +170,7 @@ public partial class CustomCharacterHealth : StateBehavior, IDamageable, IDamage
             return;
         }
 
+        _lastDamageType = damageType;
         ApplyRawDamage(damage, attacker);
     }
 

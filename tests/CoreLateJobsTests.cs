@@ -5,6 +5,7 @@ using Gameplay.Ship.VoidJump;
 using Photon.Pun;
 using SYSALIN.Client.Quests.SectorTwists;
 using SYSALIN.Graphics;
+using SYSALIN.Client.Player.HUD;
 using SYSALIN.Galaxy.Orbits;
 using SYSALIN.Client;
 using SYSALIN.Client.Player.Interactions.Build;
@@ -472,5 +473,29 @@ public class CoreLateJobsTests
         var volume = rift.SectorObjectParent.GetComponentInChildren<UnityEngine.Rendering.Volume>();
         Assert.True(volume.isGlobal);
         Assert.Same(riftTheme.VolumeProfiles[0], volume.sharedProfile);
+    }
+
+    [Fact]
+    public void FireHitOnThePlayerPlaysTheFireOverlayWithTheDamagePulse()
+    {
+        var character = new GameObject("PlayerCharacter");
+        var health = character.AddComponent<CustomCharacterHealth>();
+        health.CharacterAttribute = new Opsive.UltimateCharacterController.Traits.Attribute("Health", 100f);
+        var fire = ScriptableObject.CreateInstance<Gameplay.Damage.DamageType>();
+        var hudObject = new GameObject("IncomingDamage");
+        hudObject.SetActive(false);
+        var hud = hudObject.AddComponent<HUD_PlayerIncomingDamage>();
+        hud._fireDamageType = fire;
+        hud.fireMaterial = new Material(Shader.Find("HUD/Fire"));
+        hud.gizmoGroup = new GameObject("Overlays");
+        hudObject.SetActive(true);
+        Engine.RunFrames(1);
+
+        health.ApplyHitDamage(20f, null, fire, Vector3.zero, Quaternion.identity);
+        Engine.RunFrames(1);
+
+        Assert.NotNull(hud._fireCoroutine);
+        Assert.True(hud.showDamageEffect);
+        Assert.Equal(0.2f, hud.currentShownDamageIntensity, 2);
     }
 }
