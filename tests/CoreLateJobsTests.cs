@@ -193,6 +193,7 @@ public class CoreLateJobsTests
         Engine.RunFrames(2);
         Assert.Empty(queue);
         Assert.Equal(new[] { true }, completed);
+        VoiceDatabase.Current = null;
     }
 
     [Fact]
