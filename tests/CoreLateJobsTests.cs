@@ -5,6 +5,10 @@ using Gameplay.Ship.VoidJump;
 using Photon.Pun;
 using SYSALIN.Client.Quests.SectorTwists;
 using SYSALIN.Graphics;
+using SYSALIN.Client.Player.HUD;
+using SYSALIN.Galaxy.Orbits;
+using SYSALIN.Client;
+using SYSALIN.Client.Player.Interactions.Build;
 using SYSALIN.Game.SpaceObjects.Controllers;
 using SYSALIN.Ship.Hull;
 using Gameplay.Atmosphere;
@@ -189,6 +193,7 @@ public class CoreLateJobsTests
         Engine.RunFrames(2);
         Assert.Empty(queue);
         Assert.Equal(new[] { true }, completed);
+        VoiceDatabase.Current = null;
     }
 
     [Fact]
@@ -380,5 +385,118 @@ public class CoreLateJobsTests
         panel.toggleInnerDoorButton.StartClick();
         Assert.True(inner.IsOpen);
         Assert.True(inner.IsSafetyOn);
+    }
+
+    [Fact]
+    public void UpgradeRequestQueuesOneUpgradeOfTheModuleAndRefusesASecondWhileItRuns()
+    {
+        Rooms.JoinOfflineRoom();
+        var builderObject = new GameObject("Builder");
+        builderObject.AddComponent<PhotonView>();
+        var builder = builderObject.AddComponent<BuildProcessController>();
+        var socket = new GameObject("Socket").AddComponent<BuildSocket>();
+        var moduleObject = new GameObject("Module");
+        moduleObject.transform.SetParent(socket.transform);
+        PhotonNetwork.AllocateViewID(moduleObject.AddComponent<PhotonView>());
+        var module = moduleObject.AddComponent<TerminalModule>();
+        module.PowerDrain = moduleObject.AddComponent<Gameplay.Power.PowerDrain>();
+        module.DefectSystem = moduleObject.AddComponent<Gameplay.Defects.DefectSystem>();
+        Engine.RunFrames(1);
+        var started = new List<BuildProcess>();
+        builder.BuildStart += started.Add;
+
+        Assert.True(builder.TryUpgradeModule(module));
+        Assert.False(builder.TryUpgradeModule(module));
+        Assert.False(builder.TryUpgradeModule(null));
+
+        var upgrade = Assert.IsType<UpgradeProcess>(Assert.Single(started));
+        Assert.Same(module, upgrade.Module);
+        Assert.True(builder.IsUpgradingModule(module));
+    }
+
+    [Fact]
+    public void PlayerLookingAtAShipButtonInReachHighlightsItEachFrame()
+    {
+        Rooms.JoinOfflineRoom();
+        new GameObject("Gameplay").AddComponent<GameplayManager>();
+        var shipObject = new GameObject("Ship");
+        shipObject.AddComponent<PhotonView>();
+        var ship = shipObject.AddComponent<PlayerControlledShip>();
+        var playerObject = new GameObject("LocalPlayer");
+        playerObject.SetActive(false);
+        playerObject.transform.SetParent(ship.transform);
+        playerObject.AddComponent<PhotonView>();
+        var locomotion = playerObject.AddComponent<CustomCharacterLocomotion>();
+        playerObject.AddComponent<PlayerParameters>();
+        var player = playerObject.AddComponent<LocalPlayer>();
+        player.Locomotion = locomotion;
+        playerObject.SetActive(true);
+        var interact = new global::EnvironmentInteract();
+        locomotion.Abilities = new Opsive.UltimateCharacterController.Character.Abilities.Ability[] { interact };
+        new GameObject("MainCamera") { tag = "MainCamera" }.AddComponent<Camera>();
+        var button = new GameObject("Button").AddComponent<ClickerInteractable>();
+        button.isClickable = true;
+        button.transform.position = new Vector3(0f, 0f, 2f);
+        var farButton = new GameObject("FarButton").AddComponent<ClickerInteractable>();
+        farButton.isClickable = true;
+        farButton.transform.position = new Vector3(0f, 0f, 9f);
+        ship.interactionPointsList.Add(farButton);
+        ship.interactionPointsList.Add(button);
+        new GameObject("Raycaster").AddComponent<PlayerRaycastUpdater>().Player = player;
+
+        Engine.RunFrames(2);
+
+        Assert.True(button.Activated);
+        Assert.False(farButton.Activated);
+        Assert.Same(button, interact.currentInteractable);
+    }
+
+    [Fact]
+    public void SettingASectorEnvironmentActiveShowsItsThemeAndVolumesAndHidesThePreviousOne()
+    {
+        EnvironmentTheme Theme(string location)
+        {
+            var theme = ScriptableObject.CreateInstance<EnvironmentTheme>();
+            theme.LocationName = location;
+            theme.VolumeProfiles = new[] { ScriptableObject.CreateInstance<UnityEngine.Rendering.VolumeProfile>() };
+            return theme;
+        }
+        var nebula = EnvironmentFactory.Instantiate(new GameSessionSector(), Theme("Nebula"));
+        var riftTheme = Theme("Rift");
+        var rift = EnvironmentFactory.Instantiate(new GameSessionSector(), riftTheme);
+
+        EnvironmentFactory.SetAsActive(nebula);
+        EnvironmentFactory.SetAsActive(rift);
+
+        Assert.Equal(EnvironmentFactory.ENV_PARENT_NAME, rift.GetGameObject().name);
+        Assert.False(nebula.GetGameObject().activeSelf);
+        Assert.True(rift.GetGameObject().activeSelf);
+        var volume = rift.SectorObjectParent.GetComponentInChildren<UnityEngine.Rendering.Volume>();
+        Assert.True(volume.isGlobal);
+        Assert.Same(riftTheme.VolumeProfiles[0], volume.sharedProfile);
+    }
+
+    [Fact]
+    public void FireHitOnThePlayerPlaysTheFireOverlayWithTheDamagePulse()
+    {
+        var character = new GameObject("PlayerCharacter");
+        var health = character.AddComponent<CustomCharacterHealth>();
+        health.CharacterAttribute = new Opsive.UltimateCharacterController.Traits.Attribute("Health", 100f);
+        var fire = ScriptableObject.CreateInstance<Gameplay.Damage.DamageType>();
+        var hudObject = new GameObject("IncomingDamage");
+        hudObject.SetActive(false);
+        var hud = hudObject.AddComponent<HUD_PlayerIncomingDamage>();
+        hud._fireDamageType = fire;
+        hud.fireMaterial = new Material(Shader.Find("HUD/Fire"));
+        hud.gizmoGroup = new GameObject("Overlays");
+        hudObject.SetActive(true);
+        Engine.RunFrames(1);
+
+        health.ApplyHitDamage(20f, null, fire, Vector3.zero, Quaternion.identity);
+        Engine.RunFrames(1);
+
+        Assert.NotNull(hud._fireCoroutine);
+        Assert.True(hud.showDamageEffect);
+        Assert.Equal(0.2f, hud.currentShownDamageIntensity, 2);
     }
 }
