@@ -3,7 +3,8 @@ using SYSALIN.Game;
 using SYSALIN.Profile;
 
 /// <summary>
-/// The game's shared data: the platform the game is played on and the count of unseen items.
+/// The game's shared data: the platform the game is played on, the count of unseen items and
+/// the catalog of its scenes.
 /// </summary>
 public class GameDatabase
 {
@@ -16,6 +17,8 @@ public class GameDatabase
     public PlatformDefinition platformDefinition = new PlatformDefinition();
 
     public UnseenTrackerData unseenTrackerData = new UnseenTrackerData();
+
+    public SceneConfigurationCatalog SceneConfigurationCatalog = new SceneConfigurationCatalog();
 
     /// <summary>
     /// The platform the game is played on.

@@ -7,6 +7,7 @@ using PlatformAbstractionLayer;
 using ResourceAssets;
 using SYSALIN.Objects;
 using SYSALIN.Profile;
+using SYSALIN.Space;
 using SYSALIN.Client.Ship.Interactions;
 using UnityEngine;
 using Xunit;
@@ -173,5 +174,26 @@ public class SharedGapsTests
         Assert.NotSame(profile, reloaded);
         Assert.True(reloaded.UnlockedItems.HasItem(flashlights, wideId));
         Assert.Equal("PF-RIVAL", Assert.Single(reloaded.PlayerBlockList.Items).PlayFabID);
+    }
+
+    // The host kills an object: every peer checks it with the master, and its owner destroys it
+    // as a death, so the listeners (loot droppers, missions, markers) hear OnDestroyed.
+    [Fact]
+    public void AnOrbitObjectKilledOnTheHostDiesWithItsDestroyedEvent()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var go = new GameObject("Drone");
+        go.AddComponent<PhotonView>();
+        var drone = go.AddComponent<OrbitObject>();
+        Engine.RunFrame();
+        var destroyed = new System.Collections.Generic.List<OrbitObject>();
+        drone.OnDestroyed += destroyed.Add;
+
+        drone.Kill();
+        Engine.RunFrame();
+
+        Assert.Equal(new[] { drone }, destroyed);
+        Assert.True(drone == null);
     }
 }

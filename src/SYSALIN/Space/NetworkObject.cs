@@ -26,7 +26,11 @@ namespace SYSALIN.Space
         /// </summary>
         public bool IsRemoteInstance => !View.IsMine;
 
-        public Player Owner => View.Owner;
+        /// <summary>
+        /// The player who owns the object; a room object, which no player owns, is the master
+        /// client's.
+        /// </summary>
+        public Player Owner => View.Owner ?? View.Controller;
 
         public int GetId()
         {

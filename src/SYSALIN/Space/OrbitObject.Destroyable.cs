@@ -17,6 +17,15 @@ namespace SYSALIN.Space
         [NonSerialized] public SpaceCraft sourceSpacecraft;
 
         /// <summary>
+        /// The object's death: its destruction effects play (OnDestroyed among them), then it is
+        /// destroyed.
+        /// </summary>
+        public void DestroyObject()
+        {
+            this.Destroy(true);
+        }
+
+        /// <summary>
         /// The object whose stats and hit points the parts inherit: this object itself.
         /// </summary>
         public OrbitObject parentStars => this;

@@ -723,7 +723,7 @@ namespace SYSALIN.Space
 			}
 
 
-			Destroy();
+			DestroyObject();
 		}
 
 		public override string ToString()
