@@ -426,18 +426,15 @@ public partial class MatchMakingMenu : MenuScreen
 
     public override void OnInitialize()
     {
-        base.OnInitialize();
     }
 
     public override void OnEnter()
     {
-        base.OnEnter();
         EnableCrossPlay = PlayerSettingsManager.GetSettingValueFromKey<bool>(Constants.Song.SETTING_KEY_ALLOW_CROSS_PLATFORM);
     }
     
     public override void OnUpdate()
     {
-        base.OnUpdate();
     }
 
     /// <summary>
@@ -450,7 +447,7 @@ public partial class MatchMakingMenu : MenuScreen
         VirtualKeyboardManager.OnEnterPressed -= OnVirtualKeyboardTextInputted;
         VirtualKeyboardManager.OnHidePressed -= OnVirtualKeyboardTextInputted;
         
-        return base.OnExit(force);
+        return true;
     }
 
     public override void SetVisibility(bool visible)

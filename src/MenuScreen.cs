@@ -21,10 +21,10 @@ public abstract partial class MenuScreen : MonoBehaviour{
 		}
 	}
 	
-	public virtual void OnInitialize() { }
-	public virtual void OnEnter() { }            // called when the menu is entered
-	public virtual void OnUpdate() { }           // called every frame when the menu is active
-	public virtual bool OnExit(bool force = false) => true;               // called when the menu is exited
-	public virtual void SetVisibility(bool visible) { }              // called to lerp the visual component of the menu based on its visibility bool
+	public abstract void OnInitialize();
+	public abstract void OnEnter();              // called when the menu is entered
+	public abstract void OnUpdate();             // called every frame when the menu is active
+	public abstract bool OnExit(bool force = false);               // called when the menu is exited
+	public abstract void SetVisibility(bool visible);              // called to lerp the visual component of the menu based on its visibility bool
 	public abstract void RequestExitMenu();       // can be attached to a key bind.
 }

@@ -9,9 +9,9 @@ public abstract class MonoBehaviourPunSync : MonoBehaviourPun, IPunObservable, I
 	/// <summary>
 	/// requestFullSync defaults to false only for calls made through this type.
 	/// </summary>
-	public virtual void WriteData(PhotonStream stream, bool requestFullSync = false) { }
+	public abstract void WriteData(PhotonStream stream, bool requestFullSync = false);
 
-	public virtual void ReadData(PhotonStream stream, double sendTime) { }
+	public abstract void ReadData(PhotonStream stream, double sendTime);
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public virtual void OnPhotonInstantiate(PhotonMessageInfo info) { }

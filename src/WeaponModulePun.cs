@@ -29,7 +29,6 @@ public class WeaponModulePun : MonoBehaviourPunSync
     [MethodImpl(MethodImplOptions.NoInlining)]
     public override void WriteData(PhotonStream stream, bool requestFullSync = false)
     {
-        base.WriteData(stream, requestFullSync);
         // Write and read must send the same values in the same order, yaw then pitch, or the two
         // ends misread the stream.
         if (WeaponModule == null) return;
@@ -41,7 +40,6 @@ public class WeaponModulePun : MonoBehaviourPunSync
     [MethodImpl(MethodImplOptions.NoInlining)]
     public override void ReadData(PhotonStream stream, double sendTime)
     {
-        base.ReadData(stream, sendTime);
         if (WeaponModule == null) return;
         
         // The casts assume the sender wrote floats; the read is skipped when no module is set,

@@ -196,4 +196,84 @@ public class SharedGapsTests
         Assert.Equal(new[] { drone }, destroyed);
         Assert.True(drone == null);
     }
+
+    // Two breakers carry one power type each to the systems under the ship's protected system:
+    // the one that trips turns off only the system it carries, and that one comes back with it.
+    [Fact]
+    public void ATrippedBreakerTurnsOffOnlyTheSystemItCarries()
+    {
+        Engine.Reset();
+        var ship = new GameObject("Ship");
+        ship.AddComponent<PhotonView>();
+        ship.AddComponent<MovingSpacePlatform>();
+        var systemObject = new GameObject("Power");
+        systemObject.transform.SetParent(ship.transform);
+        systemObject.AddComponent<PhotonView>();
+        var system = systemObject.AddComponent<ProtectedPowerSystem>();
+        system.PowerBreakerConfig = ScriptableObject.CreateInstance<PowerBreakerConfig>();
+        system.PowerBreakerConfig.BreakTime = 1f;
+        system.BreakerTemperatureShiftSpeed = new ModifiableFloat(1f);
+        system.NextBreakTemperature = 10f;
+        var children = new PowerSystem[2];
+        for (int i = 0; i < 2; i++)
+        {
+            var childObject = new GameObject("Grid" + i);
+            childObject.transform.SetParent(systemObject.transform);
+            childObject.AddComponent<PhotonView>();
+            children[i] = childObject.AddComponent<PowerSystem>();
+            children[i].PowerType = i + 1;
+            var breaker = new GameObject("Breaker" + i).AddComponent<PowerBreaker>();
+            breaker.PowerSystem = system;
+            breaker.BreakerDiode = breaker.gameObject.AddComponent<SYSALIN.Client.Ship.Views.Diode>();
+            breaker.Powers.Add(i + 1);
+            breaker.Power = new ModifiableFloat(1f - i);
+            breaker.isOn = true;
+            system.Breakers.Add(breaker);
+        }
+        system.RequestPowerChange(true);
+        children[0].RequestPowerChange(true);
+        children[1].RequestPowerChange(true);
+
+        for (int i = 0; i < 100 && system.Breakers[0].isOn; i++)
+        {
+            system.FixedUpdate();
+        }
+        Assert.False(system.Breakers[0].isOn);
+        Assert.False(children[0].IsPowered());
+        Assert.True(children[1].IsPowered());
+        Assert.True(system.IsPowered());
+
+        for (int i = 0; i < 200 && !system.Breakers[0].isOn; i++)
+        {
+            system.FixedUpdate();
+        }
+        Assert.True(system.Breakers[0].isOn);
+        Assert.True(children[0].IsPowered());
+    }
+
+    // Another player's hit meets no defense: the sound processor looks its effects up under None.
+    [Fact]
+    public void AnotherPlayersBufferedHitIsHeardWithNoDefense()
+    {
+        Engine.Reset();
+        var hud = new GameObject("ImpactSounds");
+        var sounds = hud.AddComponent<BufferedEvents.Impacts.SFXImpactsProcessor>();
+        var buffer = hud.AddComponent<BufferedEvents.Impacts.ImpactsBuffer>();
+        var manager = BufferedEvents.EventBuffersManager.Instance;
+        manager._buffers[typeof(BufferedEvents.Impacts.ImpactData)] = buffer;
+        manager._processorLists[typeof(BufferedEvents.Impacts.ImpactData)] = new System.Collections.Generic.List<BufferedEvents.EventsProcessor> { sounds };
+        var part = new GameObject("HullPart");
+        part.SetActive(false);
+        var hull = part.AddComponent<DestroyableComponent>();
+        hull.MaxHitPoints.SetBaseValue(100f);
+        hull.centralPosition = part.transform;
+        Engine.RunFrame();
+
+        var hit = new BufferedEvents.Impacts.ImpactData(hull, SYSALIN.Client.Combat.DefenseType.Shield, 10f, BufferedEvents.Impacts.ImpactSize.Medium, ScriptableObject.CreateInstance<Gameplay.Damage.DamageType>(), Vector3.up, Quaternion.identity, false);
+        Assert.Same(SYSALIN.Client.Combat.DefenseType.None, hit.DefenseType);
+        manager.AddEvent(hit);
+        Engine.RunFrames(1);
+
+        Assert.Empty(buffer.Buffer);
+    }
 }

@@ -244,6 +244,9 @@ public partial struct GUIDUnion : IEquatable<GUIDUnion>, IComparable<GUIDUnion>
     /// <summary>True for an assigned id; an empty or invalid id counts as unset.</summary>
     public static implicit operator bool(GUIDUnion guid) => !guid.IsUnassigned();
 
+    /// <summary>The id in the int form an RPC sends it in: its Instance half.</summary>
+    public static explicit operator int(GUIDUnion guid) => guid.Instance;
+
     /// <summary>
     /// The id a self-referencing data asset carries; null gives Empty.
     /// </summary>

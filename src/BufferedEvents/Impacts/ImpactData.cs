@@ -32,7 +32,7 @@ namespace BufferedEvents.Impacts
             IsMine = isMine;
             // Defense type is kept only for hits flagged as mine; every other hit is stored as
             // None, so the defense effects downstream never play for it.
-            DefenseType = !IsMine ? null : defenseType;
+            DefenseType = !IsMine ? DefenseType.None : defenseType;
             
         }
     }

@@ -473,15 +473,11 @@ namespace Gameplay.Enhancements
 
         public override void WriteData(PhotonStream stream, bool requestFullSync = false)
         {
-            base.WriteData(stream, requestFullSync);
-            // The base data is written first and the state after it. ReadData must read in the
-            // same order.
             CurrentState.WritePun(stream, requestFullSync);
         }
 
         public override void ReadData(PhotonStream stream, double sendTime)
         {
-            base.ReadData(stream, sendTime);
             CurrentState.ReadPun(stream, sendTime);
         }
         #endregion

@@ -67,8 +67,8 @@ namespace Gameplay.Power
 
         public void OnPowerStateChange(bool isOn)
         {
-            PowerSystem.UpdatePowerState(isOn);
-            BreakerDiode.SetPowerState(isOn);
+            PowerSystem.UpdateChildPowerState(isOn);
+            BreakerDiode.On = isOn;
           
         }
 

@@ -53,5 +53,26 @@ namespace Gameplay.Power
         /// How many of the breakers are flipped off.
         /// </summary>
         public int FlippedOffCount() => GetInactiveBreakers();
+
+        /// <summary>
+        /// A breaker was switched. Each power system under this one runs while a switched-on
+        /// breaker carries its PowerType: switching on starts the systems now carried, switching
+        /// off stops only those no other switched-on breaker carries.
+        /// </summary>
+        public void UpdateChildPowerState(bool isOn)
+        {
+            foreach (var child in GetComponentsInChildren<PowerSystem>())
+            {
+                if (child == this)
+                {
+                    continue;
+                }
+                bool carried = Breakers.Exists(breaker => breaker.isOn && breaker.Powers.Contains(child.PowerType));
+                if (carried == isOn && child.IsOn.Get() != isOn)
+                {
+                    child.UpdatePowerState(isOn);
+                }
+            }
+        }
     }
 }

@@ -227,12 +227,11 @@ namespace UI.Settings
 
             OnLeaveUI();
 
-            return base.OnExit(force);
+            return true;
         }
 
         public override void SetVisibility(bool visible)
         {
-            base.SetVisibility(visible);
         }
 
         public void TryRestore()

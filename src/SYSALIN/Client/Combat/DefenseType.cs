@@ -35,6 +35,9 @@ namespace SYSALIN.Client.Combat
 
         // ex: Bussard Collector Defense Power cells are better for enemies without shields
         public string Description;
+        private static DefenseType none;
+        /// <summary>No defense: what a hit that is not this client's meets, made on first use.</summary>
+        public static DefenseType None => none != null ? none : (none = CreateNamed("None"));
         private static DefenseType shield;
         /// <summary>The shield defense, made on first use.</summary>
         public static DefenseType Shield => shield != null ? shield : (shield = CreateNamed("Shield"));

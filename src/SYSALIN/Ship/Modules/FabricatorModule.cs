@@ -176,14 +176,14 @@ namespace SYSALIN.Ship.Modules
                     SessionBasedUnlockPool.Add(carryableGuid);
                     photonView.RPC(nameof(ItemAddedToSharedUnlockPool),
                                    RpcTarget.Others,
-                                   new[] { carryableGuid.Instance },
+                                   new[] { (int)carryableGuid },
                                    unlockType);
                 }
                 else
                 {
                     photonView.RPC(nameof(ItemAddedToSharedUnlockPool),
                                    photonView.Owner,
-                                   new[] { carryableGuid.Instance },
+                                   new[] { (int)carryableGuid },
                                    unlockType);
                 }
             }
