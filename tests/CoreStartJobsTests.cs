@@ -399,4 +399,26 @@ public class CoreStartJobsTests
         viewBus.OnGravityScoopFull.Publish();
         Assert.Equal(1, full);
     }
+
+    [Fact]
+    public void J19SpawnedObjectsAreFoundByTheirViewUntilTheRoomUnregistersThem()
+    {
+        var machine = CreateStartScene();
+        var registryHost = new GameObject("ObjectFactory");
+        registryHost.AddComponent<PhotonView>();
+        registryHost.AddComponent<SYSALIN.Network.ObjectFactory>();
+        registryHost.AddComponent<ObjectRegistry>();
+        RunStartIntoTheGame(machine);
+
+        var player = LocalPlayer.Instance;
+        int viewId = player.photonView.ViewID;
+        Assert.Same(player, ObjectRegistry.FindByPhotonView<LocalPlayer>(viewId));
+        Assert.Null(ObjectRegistry.FindByPhotonView(viewId + 500));
+
+        PhotonNetwork.RaiseEvent(ClientNetwork.UNREGISTER_EVENT, viewId, new Photon.Realtime.RaiseEventOptions { Receivers = Photon.Realtime.ReceiverGroup.All }, ExitGames.Client.Photon.SendOptions.SendReliable);
+        Engine.RunFrames(2);
+
+        Assert.Null(ObjectRegistry.FindByPhotonView(viewId));
+        Assert.True(player == null);
+    }
 }

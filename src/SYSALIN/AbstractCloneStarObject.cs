@@ -143,6 +143,10 @@ namespace SYSALIN
         
         public virtual void OnDestroy()
         {
+            if (ObjectRegistry.Instance != null)
+            {
+                ObjectRegistry.UnregisterObject(this);
+            }
             // Objects not instantiated at runtime by Photon are handed back to the asset service
             // when destroyed.
             if (!photonView.IsRuntimeInstantiated)
@@ -156,7 +160,16 @@ namespace SYSALIN
 
         }
         
-        public virtual void Start() { }
+        /// <summary>
+        /// Registers the object in the ObjectRegistry under its view id.
+        /// </summary>
+        public virtual void Start()
+        {
+            if (ObjectRegistry.Instance != null)
+            {
+                ObjectRegistry.RegisterObject(this);
+            }
+        }
         
         public virtual void OnDisable() { }
         public virtual void OnEnable() { }

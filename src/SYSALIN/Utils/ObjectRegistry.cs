@@ -68,9 +68,8 @@ namespace SYSALIN.Utils {
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static GameObject FindByPhotonView(int photonViewId) {
-			// Throws if the ID is not registered, since the lookup indexes the dictionary
-			// directly.
-			return FindByPhotonView<AbstractCloneStarObject>(photonViewId).gameObject;
+			// Null when the ID is not registered.
+			return FindByPhotonView<AbstractCloneStarObject>(photonViewId)?.gameObject;
 		}
 		
 		/// <summary>
@@ -162,22 +161,25 @@ namespace SYSALIN.Utils {
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Awake() {
             Instance = this;
-            // Subscribes a new handler every Awake, and any scene unload clears Instance even if
-            // the registry's own scene is still loaded.
-            SceneManager.sceneUnloaded += _ => {
-                Instance = null;
+            PhotonNetwork.AddCallbackTarget(this);
+            // Subscribes a new handler every Awake; the unload of the registry's own scene clears
+            // Instance.
+            SceneManager.sceneUnloaded += scene => {
+                if (scene == gameObject.scene) {
+                    Instance = null;
+                }
             };
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public T FindByPhotonViewInternal<T>(int photonViewId) where T : AbstractCloneStarObject {
-            // Throws KeyNotFoundException for unknown IDs and InvalidCastException if the stored
-            // object is not a T.
-            return (T) registeredObjects[photonViewId];
+            // Null for unknown IDs; throws InvalidCastException if the stored object is not a T.
+            return registeredObjects.TryGetValue(photonViewId, out var registered) ? (T) registered : null;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void OnDestroy() {
+            PhotonNetwork.RemoveCallbackTarget(this);
             Instance = default;
         }
 
