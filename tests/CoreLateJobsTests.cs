@@ -5,6 +5,16 @@ using Gameplay.Ship.VoidJump;
 using Photon.Pun;
 using SYSALIN.Client.Quests.SectorTwists;
 using SYSALIN.Graphics;
+using SYSALIN.Game.SpaceObjects.Controllers;
+using SYSALIN.Ship.Hull;
+using Gameplay.Atmosphere;
+using SYSALIN.Client.Ship.Views;
+using SYSALIN.Client.Ship;
+using SYSALIN.Client.Ship.Interactions;
+using SYSALIN.Client.Ship.Modules.Mediators;
+using SYSALIN.Ship.Modules;
+using SYSALIN.Input;
+using UnityEngine.InputSystem;
 using SYSALIN.Client.Player.Interactions;
 using SYSALIN.Game;
 using SYSALIN.Game.Player;
@@ -209,5 +219,166 @@ public class CoreLateJobsTests
 
         Engine.RunFrames(400);
         Assert.Same(player, died);
+    }
+
+    private class MenuSource : IInputActionMapRequest, IShowCursorSource
+    {
+    }
+
+    [Fact]
+    public void InputRequestsSwitchTheMapsByTheTopRequestShowTheCursorAndKeepRebinds()
+    {
+        var asset = ScriptableObject.CreateInstance<InputActionAsset>();
+        var fire = asset.AddActionMap(InputService.INPUTMAP_GAMEPLAY).AddAction("Fire", binding: "<Mouse>/leftButton");
+        asset.AddActionMap(InputService.INPUTMAP_UI).AddAction("Submit", binding: "<Keyboard>/enter");
+        var references = ScriptableObject.CreateInstance<InputActionReferences>();
+        references.Fire = ScriptableObject.CreateInstance<InputActionReference>();
+        references.Fire.Set(fire);
+        Resources.Register(InputService.INPUT_ACTION_ASSET_PATH, references);
+        InputService._instance = null;
+        var input = InputService.Instance;
+        Routines.RunToEnd(input.Initialize());
+        Assert.True(input.IsReady());
+
+        var hud = new MenuSource();
+        var menu = new MenuSource();
+        InputActionMapRequests.AddOrChangeRequest(hud, InputStateRequestType.GAMEPLAY);
+        InputActionMapRequests.AddOrChangeRequest(menu, InputStateRequestType.UI);
+        Assert.True(asset.FindActionMap(InputService.INPUTMAP_UI).enabled);
+        Assert.False(asset.FindActionMap(InputService.INPUTMAP_GAMEPLAY).enabled);
+        InputActionMapRequests.RemoveRequest(menu);
+        Assert.True(asset.FindActionMap(InputService.INPUTMAP_GAMEPLAY).enabled);
+        Assert.False(asset.FindActionMap(InputService.INPUTMAP_UI).enabled);
+
+        CursorUtility.ShowCursor(menu, true);
+        Assert.True(Cursor.visible);
+        CursorUtility.ShowCursor(menu, false);
+        Assert.False(Cursor.visible);
+
+        fire.ApplyBindingOverride("<Keyboard>/space");
+        input._inputKeyBinding.SaveCustomKeybinds();
+        input.ResetAllKeyBinds();
+        Assert.Equal("<Mouse>/leftButton", fire.bindings[0].effectivePath);
+        fire.ApplyBindingOverride("<Keyboard>/space");
+        input._inputKeyBinding.SaveCustomKeybinds();
+        fire.RemoveAllBindingOverrides();
+        input._inputKeyBinding.LoadCustomKeybinds();
+        Assert.Equal("<Keyboard>/space", fire.bindings[0].effectivePath);
+        input.Shutdown();
+    }
+
+    private static TerminalModuleMediator PoweredTerminal()
+    {
+        new GameObject("Hull").AddComponent<HullManager>();
+        var terminalObject = new GameObject("Terminal");
+        terminalObject.SetActive(false);
+        terminalObject.AddComponent<PhotonView>();
+        var module = terminalObject.AddComponent<TerminalModule>();
+        module.PowerDrain = terminalObject.AddComponent<Gameplay.Power.PowerDrain>();
+        module.DefectSystem = terminalObject.AddComponent<Gameplay.Defects.DefectSystem>();
+        var mediator = terminalObject.AddComponent<TerminalModuleMediator>();
+        mediator.powerSwitch = new GameObject("PowerSwitch").AddComponent<SwitchClicker>();
+        mediator.clicker = new GameObject("Screen").AddComponent<ClickerInteractable>();
+        mediator.offlineImage = new GameObject("Offline");
+        terminalObject.SetActive(true);
+        Engine.RunFrames(1);
+        return mediator;
+    }
+
+    [Fact]
+    public void TerminalPowersFromItsSwitchAndOpensOrLeavesOnClickOnlyWhilePowered()
+    {
+        var mediator = PoweredTerminal();
+        var module = mediator.Module;
+        var occupied = new List<bool>();
+        using var onTerminal = MessageHub.GlobalInstance.Subscribe<bool>(StationEvents.SetTerminalOccupiedEvent, occupied.Add);
+
+        mediator.clicker.StartClick();
+        mediator.clicker.EndClick();
+        Assert.Same(mediator.GetComponent<TerminalModule>(), module);
+        Assert.False(mediator.IsTerminalOpen);
+
+        mediator.powerSwitch.StartClick();
+        mediator.powerSwitch.EndClick();
+        Assert.True(module.IsOn);
+        Assert.False(mediator.offlineImage.activeSelf);
+        mediator.clicker.StartClick();
+        Assert.True(mediator.IsTerminalOpen);
+
+        mediator.clicker.EndClick();
+        mediator.clicker.StartClick();
+        Assert.False(mediator.IsTerminalOpen);
+        Assert.Equal(new[] { true, false }, occupied);
+    }
+
+    [Fact]
+    public void MixSwitchesToTheTerminalSnapshotWhileThePlayerWorksAtATerminal()
+    {
+        var mix = new GameObject("Mix");
+        mix.SetActive(false);
+        var snapshots = mix.AddComponent<SnapshotController>();
+        foreach (var trigger in new[] { "airLossParameterTrigger", "inSpaceParameterTrigger", "controllingTurretTrigger" })
+        {
+            SetField(snapshots, trigger, mix.AddComponent<StudioGlobalParameterTrigger>());
+        }
+        var terminalSnapshot = mix.AddComponent<StudioEventEmitter>();
+        terminalSnapshot.EventReference = new EventReference { Path = "snapshot:/InsideTerminal" };
+        SetField(snapshots, "insideTerminal", terminalSnapshot);
+        mix.SetActive(true);
+        var mediator = PoweredTerminal();
+
+        mediator.powerSwitch.StartClick();
+        mediator.clicker.StartClick();
+        Assert.True(terminalSnapshot.IsPlaying());
+        mediator.clicker.StartClick();
+        Assert.False(terminalSnapshot.IsPlaying());
+    }
+
+    [Fact]
+    public void AirlockPanelPressurizesToTheShipHoldingTheDoorsShutAndTheLockSwitchLocksThem()
+    {
+        Rooms.JoinOfflineRoom();
+        var airlockObject = new GameObject("Airlock");
+        airlockObject.SetActive(false);
+        airlockObject.AddComponent<PhotonView>();
+        airlockObject.AddComponent<AirlockController>();
+        var airlock = airlockObject.AddComponent<Airlock>();
+        AirlockDoor Door(AirlockDoorType type)
+        {
+            var door = new GameObject(type.ToString()).AddComponent<AirlockDoor>();
+            door.airlockDoorType = type;
+            door.transform.SetParent(airlockObject.transform);
+            return door;
+        }
+        var inner = Door(AirlockDoorType.Interior);
+        Door(AirlockDoorType.Exterior);
+        airlock.airlockAtmospherePoint = new GameObject("AirlockAir").AddComponent<RoomPoint>();
+        airlock.shipAtmospherePoint = new GameObject("ShipAir").AddComponent<RoomPoint>();
+        airlock.shipAtmospherePoint.Atmosphere.pressure = Atmosphere.MAX_PRESSURE;
+        var panel = new GameObject("Panel").AddComponent<AirlockButtonPanel>();
+        panel.toggleInnerDoorButton = new GameObject("Inner").AddComponent<ClickerInteractable>();
+        panel.toggleOuterDoorButton = new GameObject("Outer").AddComponent<ClickerInteractable>();
+        panel.pressurizationSwitch = new GameObject("Pressurize").AddComponent<SwitchClicker>();
+        panel.doorLockSwitch = new GameObject("Lock").AddComponent<SwitchClicker>();
+        airlock.buttonPanels = new[] { panel };
+        airlockObject.SetActive(true);
+        Engine.RunFrames(1);
+
+        panel.pressurizationSwitch.StartClick();
+        Engine.RunFrames(20);
+        Assert.True(airlock.IsPressurizing);
+        panel.toggleInnerDoorButton.StartClick();
+        Assert.False(inner.IsOpen);
+
+        Engine.RunFrames(200);
+        Assert.False(airlock.IsPressurizing);
+        Assert.Equal(1f, airlock.Pressure, 2);
+        panel.toggleInnerDoorButton.StartClick();
+        Assert.True(inner.IsOpen);
+
+        panel.doorLockSwitch.StartClick();
+        panel.toggleInnerDoorButton.StartClick();
+        Assert.True(inner.IsOpen);
+        Assert.True(inner.IsSafetyOn);
     }
 }
