@@ -131,7 +131,7 @@ public class CoreStartJobsTests
 
         RunStartIntoTheGame(machine);
 
-        Assert.DoesNotContain(s_Errors, e => e.Contains("AllocateViewID"));
+        Assert.Empty(s_Errors);
         Assert.True(PlayFab.PlayFabClientAPI.IsClientLoggedIn());
         Assert.NotNull(PlayerProfile.instance);
         var local = PhotonNetwork.LocalPlayer;
