@@ -421,4 +421,28 @@ public class CoreStartJobsTests
         Assert.Null(ObjectRegistry.FindByPhotonView(viewId));
         Assert.True(player == null);
     }
+
+    [Fact]
+    public void J11TheProfileSavedOnQuitIsLoadedBackAtTheNextLoginAndAResetBlanksIt()
+    {
+        Engine.Reset();
+        PlayerProfile.instance = null;
+        PlayerProfileLoader.ResetProfile();
+        new GameObject("PlayerProfileLoader").AddComponent<PlayerProfileLoader>();
+        var profile = PlayerProfile.instance;
+        profile.Profile.Tokens = 7;
+        profile.Profile.AddXp(40);
+        profile.Profile.ClaimPendingXp();
+        long xp = profile.Profile.Xp;
+
+        profile.OnQuit();
+        PlayFabPlayerManager.Login(true);
+
+        Assert.NotSame(profile, PlayerProfile.instance);
+        Assert.Equal(7, PlayerProfile.PlayerData.Tokens);
+        Assert.Equal(xp, PlayerProfile.PlayerData.Xp);
+
+        PlayerProfileLoader.ResetProfile();
+        Assert.Equal(0, PlayerProfile.PlayerData.Tokens);
+    }
 }

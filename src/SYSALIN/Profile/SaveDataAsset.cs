@@ -42,7 +42,7 @@ namespace SYSALIN.Profile
             }
 
             if (!string.IsNullOrEmpty(json))
-                JsonUtility.FromJsonOverwrite(json, target);
+                JsonConvert.PopulateObject(json, target);
         }
 
         /// <summary>

@@ -34,9 +34,13 @@ namespace SYSALIN.Profile
             return new SaveDataAsset();
         }
 
+        /// <summary>
+        /// The section's JSON as its members mark it ([JsonProperty]), the form the cloud save
+        /// writes too.
+        /// </summary>
         public static SaveDataAsset CreateData(object section)
         {
-            return new SaveDataAsset { json = JsonUtility.ToJson(section) };
+            return new SaveDataAsset { json = section == null ? string.Empty : Newtonsoft.Json.JsonConvert.SerializeObject(section) };
         }
 
         public static SaveDataAsset CreateJsonData(string json)
