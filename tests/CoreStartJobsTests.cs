@@ -445,4 +445,25 @@ public class CoreStartJobsTests
         PlayerProfileLoader.ResetProfile();
         Assert.Equal(0, PlayerProfile.PlayerData.Tokens);
     }
+
+    [Fact]
+    public void J14ExperienceGivesTheRankAndTokensPaidToTheStatisticReachTheProfile()
+    {
+        Engine.Reset();
+        PlayerProfile.instance = null;
+        new GameObject("PlayerProfileLoader").AddComponent<PlayerProfileLoader>();
+        var data = PlayerProfile.PlayerData;
+        data.Tokens = 2;
+        int rank = data.Rank;
+        long needed = SYSALIN.Client.PlayerData.ExperienceFunctions.LevelToExperience(rank + 1) - data.Xp + 1;
+
+        data.AddXp(needed);
+        Assert.Equal(rank, data.Rank);
+        data.ClaimPendingXp();
+        Assert.Equal(rank + 1, data.Rank);
+
+        PlayFabAPIController.Instance.PlayerStatAdd(5, PlayFabAPIController.StatisticAction.Increment).Wait();
+        Assert.Equal(7, data.Tokens);
+        Assert.False(PlayerProfile.instance.Metaquests.IsQuestAvailable(new GUIDUnion(123456)));
+    }
 }

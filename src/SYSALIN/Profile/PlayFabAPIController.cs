@@ -24,12 +24,23 @@ namespace SYSALIN.Profile
         public readonly Dictionary<string, int> statistics = new Dictionary<string, int>();
 
         /// <summary>
-        /// Sets or adds to the player's tokens statistic; completes with true once it is stored.
+        /// Sets or adds to the player's tokens statistic, which the loaded profile's tokens follow;
+        /// completes with true once it is stored.
         /// </summary>
         public Task<bool> PlayerStatAdd(int amount, StatisticAction action)
         {
+            var profile = PlayerProfile.instance?.Profile;
             statistics.TryGetValue(TokensStatistic, out int current);
-            statistics[TokensStatistic] = action == StatisticAction.Increment ? current + amount : amount;
+            if (profile != null)
+            {
+                current = profile.Tokens;
+            }
+            int value = action == StatisticAction.Increment ? current + amount : amount;
+            statistics[TokensStatistic] = value;
+            if (profile != null)
+            {
+                profile.Tokens = value;
+            }
             return Task.FromResult(true);
         }
     }

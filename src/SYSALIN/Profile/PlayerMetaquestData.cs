@@ -34,7 +34,7 @@ namespace SYSALIN.Profile
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool IsQuestAvailable(GUIDUnion questId)
         {
-            return true;
+            return AvailableQuests.Contains(questId);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
