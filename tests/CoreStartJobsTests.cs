@@ -131,7 +131,7 @@ public class CoreStartJobsTests
 
         RunStartIntoTheGame(machine);
 
-        Assert.DoesNotContain(s_Errors, e => e.Contains("AllocateViewID"));
+        Assert.Empty(s_Errors);
         Assert.True(PlayFab.PlayFabClientAPI.IsClientLoggedIn());
         Assert.NotNull(PlayerProfile.instance);
         var local = PhotonNetwork.LocalPlayer;
@@ -398,5 +398,72 @@ public class CoreStartJobsTests
         viewBus.OnGravityScoopFull.actionEvent += () => full++;
         viewBus.OnGravityScoopFull.Publish();
         Assert.Equal(1, full);
+    }
+
+    [Fact]
+    public void J19SpawnedObjectsAreFoundByTheirViewUntilTheRoomUnregistersThem()
+    {
+        var machine = CreateStartScene();
+        var registryHost = new GameObject("ObjectFactory");
+        registryHost.AddComponent<PhotonView>();
+        registryHost.AddComponent<SYSALIN.Network.ObjectFactory>();
+        registryHost.AddComponent<ObjectRegistry>();
+        RunStartIntoTheGame(machine);
+
+        var player = LocalPlayer.Instance;
+        int viewId = player.photonView.ViewID;
+        Assert.Same(player, ObjectRegistry.FindByPhotonView<LocalPlayer>(viewId));
+        Assert.Null(ObjectRegistry.FindByPhotonView(viewId + 500));
+
+        PhotonNetwork.RaiseEvent(ClientNetwork.UNREGISTER_EVENT, viewId, new Photon.Realtime.RaiseEventOptions { Receivers = Photon.Realtime.ReceiverGroup.All }, ExitGames.Client.Photon.SendOptions.SendReliable);
+        Engine.RunFrames(2);
+
+        Assert.Null(ObjectRegistry.FindByPhotonView(viewId));
+        Assert.True(player == null);
+    }
+
+    [Fact]
+    public void J11TheProfileSavedOnQuitIsLoadedBackAtTheNextLoginAndAResetBlanksIt()
+    {
+        Engine.Reset();
+        PlayerProfile.instance = null;
+        PlayerProfileLoader.ResetProfile();
+        new GameObject("PlayerProfileLoader").AddComponent<PlayerProfileLoader>();
+        var profile = PlayerProfile.instance;
+        profile.Profile.Tokens = 7;
+        profile.Profile.AddXp(40);
+        profile.Profile.ClaimPendingXp();
+        long xp = profile.Profile.Xp;
+
+        profile.OnQuit();
+        PlayFabPlayerManager.Login(true);
+
+        Assert.NotSame(profile, PlayerProfile.instance);
+        Assert.Equal(7, PlayerProfile.PlayerData.Tokens);
+        Assert.Equal(xp, PlayerProfile.PlayerData.Xp);
+
+        PlayerProfileLoader.ResetProfile();
+        Assert.Equal(0, PlayerProfile.PlayerData.Tokens);
+    }
+
+    [Fact]
+    public void J14ExperienceGivesTheRankAndTokensPaidToTheStatisticReachTheProfile()
+    {
+        Engine.Reset();
+        PlayerProfile.instance = null;
+        new GameObject("PlayerProfileLoader").AddComponent<PlayerProfileLoader>();
+        var data = PlayerProfile.PlayerData;
+        data.Tokens = 2;
+        int rank = data.Rank;
+        long needed = SYSALIN.Client.PlayerData.ExperienceFunctions.LevelToExperience(rank + 1) - data.Xp + 1;
+
+        data.AddXp(needed);
+        Assert.Equal(rank, data.Rank);
+        data.ClaimPendingXp();
+        Assert.Equal(rank + 1, data.Rank);
+
+        PlayFabAPIController.Instance.PlayerStatAdd(5, PlayFabAPIController.StatisticAction.Increment).Wait();
+        Assert.Equal(7, data.Tokens);
+        Assert.False(PlayerProfile.instance.Metaquests.IsQuestAvailable(new GUIDUnion(123456)));
     }
 }
