@@ -82,14 +82,11 @@ public class JobsWave11Tests
         return controller;
     }
 
-    // The ship never joins the breaches' Repaired event to the controller; the test does, as the
-    // job's entry (a repaired breach -> OnRepairedBreach) reads.
     [Fact]
     public void HullDamageOverTheRemainderOpensABreachThatWorsensAndItsRepairHealsTheHull()
     {
         Engine.Reset();
         var controller = MakeHull(out var breach);
-        breach.Repaired += controller.OnRepairedBreach;
         Assert.Same(controller, controller.playerShip.HullDamageController);
 
         controller.UpdateHp(100f, 70f);

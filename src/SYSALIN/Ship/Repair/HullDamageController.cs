@@ -120,6 +120,9 @@ namespace SYSALIN.Ship.Repair {
 			{
 				PhotonNetwork.AddCallbackTarget(this);
 			}
+			foreach (var breach in breaches) {
+				breach.Repaired += OnRepairedBreach;
+			}
 			
 			UpdateRepairableHp();
 			// Caps the max repairable value at the initial fraction of current hull HP; this
@@ -131,6 +134,9 @@ namespace SYSALIN.Ship.Repair {
 			if (PhotonNetwork.InRoom)
 			{
 				PhotonNetwork.RemoveCallbackTarget(this);
+			}
+			foreach (var breach in breaches) {
+				breach.Repaired -= OnRepairedBreach;
 			}
 		}
 
