@@ -161,8 +161,15 @@ namespace SYSALIN.Ship.Modules
 
         public void OnModulePowerStatusChanged(CellModule module, bool powered) => UpdateBoosters();
 
+        /// <summary>
+        /// A booster that loses its power while it fires cuts the boost.
+        /// </summary>
         public void UpdateBoosters()
         {
+            if (HasActiveBooster() && !_activeThrusterBooster.IsPowered())
+            {
+                RemoveThrusterBoosterEffect();
+            }
         }
 
         public void OnSilentModeChanged(SilentModeState state)
@@ -170,8 +177,17 @@ namespace SYSALIN.Ship.Modules
             _silentModeState = state;
         }
         
+        /// <summary>
+        /// Asks the master to fire a charged booster for its duration.
+        /// </summary>
         public void OnThrusterBoostActivatePressed()
         {
+            var booster = GetReadiedBooster(out _);
+            if (booster == null)
+                return;
+
+            GetComponent<ThrusterBoosterControllerPun>().photonView.RPC(nameof(ThrusterBoosterControllerPun.OnBoosterTriggered),
+                RpcTarget.MasterClient, booster.Duration.Value);
         }
 
 
@@ -252,6 +268,7 @@ namespace SYSALIN.Ship.Modules
                 booster.localPowerDrain.gameObject, 1);
             
             booster.TriggerBooster(duration);
+            StartCoroutine(Booster(duration));
         }
 
         public void RemoveThrusterBoosterEffect()

@@ -112,7 +112,16 @@ namespace SYSALIN.Ship.Modules.Shield
 		public void RequestApplyClockwise(bool newVal)
 		{
 			// The value sent is the master's current one, so every client applies the same change.
-			photonView.RPC(nameof(ApplyClockwise), RpcTarget.All, IsClockwise.Value, newVal);
+			photonView.RPC(nameof(ApplyClockwiseRpc), RpcTarget.All, IsClockwise.Value, newVal);
+		}
+
+		/// <summary>
+		/// Every client sets the switch as the master ruled; ApplyClockwise validates the change.
+		/// </summary>
+		[PunRPC]
+		public void ApplyClockwiseRpc(bool oldVal, bool newVal)
+		{
+			IsClockwise.Value = newVal;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -155,7 +164,16 @@ namespace SYSALIN.Ship.Modules.Shield
 		[PunRPC]
 		public void RequestApplyCounterClockwise(bool newVal)
 		{
-			photonView.RPC(nameof(ApplyCounterClockwise), RpcTarget.All, IsCounterClockwise.Value, newVal);
+			photonView.RPC(nameof(ApplyCounterClockwiseRpc), RpcTarget.All, IsCounterClockwise.Value, newVal);
+		}
+
+		/// <summary>
+		/// Every client sets the switch as the master ruled; ApplyCounterClockwise validates the change.
+		/// </summary>
+		[PunRPC]
+		public void ApplyCounterClockwiseRpc(bool oldVal, bool newVal)
+		{
+			IsCounterClockwise.Value = newVal;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -197,7 +215,16 @@ namespace SYSALIN.Ship.Modules.Shield
 		[PunRPC]
 		public void RequestApplyForward(bool newVal)
 		{
-			photonView.RPC(nameof(ApplyForward), RpcTarget.All, IsForward.Value, newVal);
+			photonView.RPC(nameof(ApplyForwardRpc), RpcTarget.All, IsForward.Value, newVal);
+		}
+
+		/// <summary>
+		/// Every client sets the switch as the master ruled; ApplyForward validates the change.
+		/// </summary>
+		[PunRPC]
+		public void ApplyForwardRpc(bool oldVal, bool newVal)
+		{
+			IsForward.Value = newVal;
 		}
 		#endregion
 		
