@@ -229,4 +229,34 @@ public class ShipJobsEarlyTests
         Assert.Equal(100f, lead.z, 3);
         Assert.Equal(50f * (lead.x / 10f), lead.magnitude, 2);
     }
+
+    // Job 9: a damage-over-time effect spawned onto a craft wears its part down while it lasts
+    // and ends by itself after its duration.
+    [Fact]
+    public void ADamageOverTimeEffectHurtsItsTargetOnlyForItsDuration()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var craft = MakeEnemy("Raider", Vector3.zero, 6001);
+        var part = craft.gameObject.AddComponent<DestroyableComponent>();
+        part._orbitObject = craft;
+        part.MaxHitPoints = new ModifiableFloat(100f);
+        part.HitPoints = 100f;
+        var holderObject = new GameObject("Jamming");
+        holderObject.transform.SetParent(craft.transform);
+        var holder = holderObject.AddComponent<EffectDistributor>();
+        holder.effect = new DamageOverTime { damagePerTick = 30f, Duration = 1000 };
+        holder.initTimestamp = PhotonNetwork.ServerTimestamp;
+        Engine.RunFrames(1);
+
+        holder.OnPhotonInstantiate(new PhotonMessageInfo(PhotonNetwork.LocalPlayer, PhotonNetwork.ServerTimestamp, null));
+        Engine.RunFrames(30);
+        Assert.InRange(part.HitPoints, 60f, 99f);
+        Engine.RunFrames(120);
+        var afterEnd = part.HitPoints;
+        Assert.InRange(afterEnd, 60f, 75f);
+        Assert.True(holder == null);
+        Engine.RunFrames(30);
+        Assert.Equal(afterEnd, part.HitPoints);
+    }
 }

@@ -14,9 +14,19 @@ namespace SYSALIN.Space
         [SerializeReference] 
         public Effect effect;
 
+        /// <summary>
+        /// Runs the effect; once its Duration (milliseconds of server time) has passed since it
+        /// started, it ends and its holder goes.
+        /// </summary>
         public void Update()
         {
             effect.Update(Time.deltaTime);
+            if (effect._effectActivated && effect.Duration > 0 && unchecked(PhotonNetwork.ServerTimestamp - effect.startTime) >= effect.Duration)
+            {
+                effect.TimerExpired = true;
+                effect.Deactivate();
+                Destroy(gameObject);
+            }
         }
 
         public void OnPhotonInstantiate(PhotonMessageInfo info)

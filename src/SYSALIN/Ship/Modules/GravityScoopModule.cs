@@ -32,9 +32,32 @@ namespace SYSALIN.Ship.Modules
             base.OnDisable();
         }
 
+        /// <summary>
+        /// Follows the module's power, the ship's sector entries and void entries, its sockets and
+        /// the attractor's captures; then sets the attractor for the state now.
+        /// </summary>
         public override void Start()
         {
             base.Start();
+            base.OnPowerStateChanged += OnPowerStateChanged;
+            CarryableAttractor.ItemCapturedDetailed += AttractorItemCaptured;
+            foreach (CarryablesSocket socket in CarryablesSockets)
+            {
+                socket.OnAcquireCarryable += OnAcquireCarryable;
+                socket.OnRemoveCarryable += OnRemoveCarryable;
+            }
+
+            var ship = GetComponentInParent<SYSALIN.Space.PlayerControlledShip>();
+            var voidJumpSystem = ship != null ? ship.ControlledVoidJumpSystem : null;
+            if (voidJumpSystem != null)
+            {
+                voidJumpSystem.OnSectorEnter += OnSectorEntered;
+                voidJumpSystem.OnVoidEntered += () => OnSectorExited(null);
+            }
+
+            _hasGameSessionSector = GameSessionSector.ClientSector != null;
+            _hasPower = IsOn;
+            UpdateAttractor();
         }
 
         public void AttractorSocketsFull()

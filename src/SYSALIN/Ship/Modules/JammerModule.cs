@@ -58,19 +58,16 @@ namespace SYSALIN.Ship.Modules
             }
 
 
+            if (ParentPart.Carrier.CarryableSockets.Count == 0)
+                return;
             var slot = ParentPart.Carrier.CarryableSockets[0];
             if (slot.IsFull == false)
                 return;
 
             OnLaunched.Invoke();
             
-            foreach (var playerController in FindObjectsOfType<PlayerController>())
-            {
-                if (playerController.CellZone == ParentPart.Parent)
-                {
-                    Effect.photonView.RPC("Multi_SpawnEffect", playerController.Player, false, position, Quaternion.identity, 999999, false);
-                }
-            }
+            var source = GetComponentInParent<OrbitObject>();
+            EffectFactory.SpawnEffect(Effect, source, new RadialTargeting { targettingPosition = position, radius = EffectRadius.value, sourceObject = source });
             
             var armament = slot.Carryable as Mineable;
             LegacyController computer = ParentPart.Carrier.Controller as LegacyController;
