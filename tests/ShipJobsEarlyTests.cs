@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Gameplay.Power;
 using Gameplay.Ship.VoidJump;
 using Gameplay.Utilities;
@@ -258,5 +259,38 @@ public class ShipJobsEarlyTests
         Assert.True(holder == null);
         Engine.RunFrames(30);
         Assert.Equal(afterEnd, part.HitPoints);
+    }
+
+    // Job 11: the crew's upgrade order raises the fabricator a tier; the upgrade ends by itself
+    // once its time has run, so a further upgrade may follow.
+    [Fact]
+    public void AFabricatorUpgradeEndsAfterItsDurationAtTheNextTier()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var go = new GameObject("Fabricator");
+        go.SetActive(false);
+        go.AddComponent<PhotonView>().ViewID = 7001;
+        var provider = go.AddComponent<CarryablesSocketProvider>();
+        provider.Sockets = new List<CarryablesSocket>();
+        var module = go.AddComponent<FabricatorModule>();
+        module.UpgradeProcessDuration = 2f;
+        for (int i = 0; i < 3; i++)
+        {
+            module.upgradeTiers.Add(new FabricatorModule.FabricatorTier());
+        }
+        go.SetActive(true);
+        Engine.RunFrames(1);
+        int ended = -1;
+        module.OnFabricatorUpgradeEnded += tier => ended = tier;
+
+        module.photonView.RPC(nameof(FabricatorModule.UpgradeInternal), RpcTarget.All);
+        Assert.Equal(1, module.CurrentTier);
+        Assert.True(module.isUpgrading);
+        Engine.RunFrames(60);
+        Assert.Equal(-1, ended);
+        Engine.RunFrames(120);
+        Assert.False(module.isUpgrading);
+        Assert.Equal(1, ended);
     }
 }

@@ -120,8 +120,22 @@ namespace SYSALIN.Ship.Modules
         public void SyncState(int tier, bool upgrading, int startTimestamp)
         {
             currentTier = tier;
-            isUpgrading = upgrading;
             upgradeStartTimestamp = startTimestamp;
+            if (isUpgrading && !upgrading)
+            {
+                EndUpgrade();
+            }
+            isUpgrading = upgrading;
+        }
+
+        /// <summary>
+        /// The running upgrade has taken its time: the fabricator works at its new tier.
+        /// </summary>
+        public void EndUpgrade()
+        {
+            isUpgrading = false;
+            OnFabricatorUpgradeEnded?.Invoke(CurrentTier);
+            OnTierChange?.Invoke(CurrentTier);
         }
 
         /// <summary>

@@ -176,14 +176,14 @@ namespace SYSALIN.Ship.Modules
                     SessionBasedUnlockPool.Add(carryableGuid);
                     photonView.RPC(nameof(ItemAddedToSharedUnlockPool),
                                    RpcTarget.Others,
-                                   new[] { carryableGuid.Instance },
+                                   new[] { carryableGuid.Int1Union },
                                    unlockType);
                 }
                 else
                 {
                     photonView.RPC(nameof(ItemAddedToSharedUnlockPool),
                                    photonView.Owner,
-                                   new[] { carryableGuid.Instance },
+                                   new[] { carryableGuid.Int1Union },
                                    unlockType);
                 }
             }
@@ -206,9 +206,9 @@ namespace SYSALIN.Ship.Modules
         }
 
         [PunRPC]
-        public void ItemAddedToSharedUnlockPool(int[] carryableGuidArray, ItemUnlockType unlockType)
+        public void ItemAddedToSharedUnlockPool(long[] carryableGuidArray, ItemUnlockType unlockType)
         {
-            var filteredGuidArray = new List<int>(carryableGuidArray);
+            var filteredGuidArray = new List<long>(carryableGuidArray);
 
             for (int i = filteredGuidArray.Count - 1; i >= 0; i--)
             {
@@ -333,6 +333,12 @@ namespace SYSALIN.Ship.Modules
         {
             if (PhotonNetwork.IsMasterClient)
             {
+                if (isUpgrading && FormatOperationalWithPenalty() >= 1f)
+                {
+                    EndUpgrade();
+                    Sync();
+                }
+
                 // Auto Recycle Socketed Objects
                 if (!isUpgrading)
                 {
