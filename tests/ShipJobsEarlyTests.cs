@@ -293,4 +293,32 @@ public class ShipJobsEarlyTests
         Assert.False(module.isUpgrading);
         Assert.Equal(1, ended);
     }
+
+    // Job 14: deconstructing a module turns it back into a build box, which its build socket
+    // then holds.
+    [Fact]
+    public void DeconstructingAModuleLeavesABuildBoxInItsSocket()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var socketObject = new GameObject("CellSocket");
+        socketObject.SetActive(false);
+        socketObject.AddComponent<PhotonView>().ViewID = 8001;
+        var socket = socketObject.AddComponent<BuildSocket>();
+        socket._carrier = socketObject.AddComponent<Gameplay.Carryables.Carrier>();
+        socketObject.SetActive(true);
+        var moduleObject = new GameObject("Vent");
+        moduleObject.SetActive(false);
+        moduleObject.AddComponent<PhotonView>().ViewID = 8002;
+        var module = moduleObject.AddComponent<CellModule>();
+        module.PowerDrain = moduleObject.AddComponent<PowerDrain>();
+        moduleObject.SetActive(true);
+        Engine.RunFrames(1);
+
+        var box = SYSALIN.Game.Deconstruct.CreateBuildBox(module, socket);
+        Engine.RunFrames(1);
+        Assert.True(box != null);
+        Assert.Same(box, socket.Payload);
+        Assert.Equal(module.assetGuid, box.moduleRef.GUID);
+    }
 }

@@ -111,7 +111,7 @@ namespace SYSALIN.Ship.Modules
                              r._spaceRoomType != SpaceRoomType.Spacewalk &&
                              (r._spaceRoomType != SpaceRoomType.Radiation || RadiationScrubberSwitch.Value), out _, false))
                 {
-                    r._pressureLevel += pressureIncreaseVolume / r.Volume;
+                    r._pressureLevel += pressureIncreaseVolume / r.Volume * Atmosphere.MAX_PRESSURE;
                 }
             }
         }

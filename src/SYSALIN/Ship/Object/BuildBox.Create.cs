@@ -1,3 +1,4 @@
+using Photon.Pun;
 using ResourceAssets;
 using SYSALIN.Ship.Hull;
 using SYSALIN.Ship.Modules;
@@ -16,7 +17,7 @@ namespace SYSALIN.Ship.Object
             Transform at = buildSocket != null ? buildSocket.transform : module.transform;
             BuildBox box = prefab != null
                 ? Instantiate(prefab, at.position, at.rotation)
-                : new GameObject($"BuildBox {module.name}").AddComponent<BuildBox>();
+                : CreateBare(module);
             box.transform.SetPositionAndRotation(at.position, at.rotation);
             box.moduleRef = new CloneStarObjectRef { GUID = module.assetGuid };
             if (buildSocket != null)
@@ -25,6 +26,16 @@ namespace SYSALIN.Ship.Object
             }
 
             return box;
+        }
+
+        /// <summary>
+        /// A bare build box: its own networked object, as every clone-star object needs a view.
+        /// </summary>
+        private static BuildBox CreateBare(CellModule module)
+        {
+            var boxObject = new GameObject($"BuildBox {module.name}");
+            boxObject.AddComponent<PhotonView>();
+            return boxObject.AddComponent<BuildBox>();
         }
     }
 }
