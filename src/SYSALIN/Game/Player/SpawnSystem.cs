@@ -360,9 +360,16 @@ namespace SYSALIN.Game.Player
             OnPlayerCountUpdated?.Invoke();
         }
 
+        /// <summary>
+        /// Removes the local player's character from the room; the player can then spawn again.
+        /// </summary>
         public void DestroyLocalCharacter()
         {
-            
+            if (PhotonNetwork.LocalPlayer.TagObject is Component character && character != null)
+            {
+                PhotonNetwork.Destroy(character.gameObject);
+            }
+            PhotonNetwork.LocalPlayer.TagObject = null;
         }
     }
 }

@@ -77,6 +77,8 @@ namespace SYSALIN.Ship.Hull
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual void Start()
 		{
+			if (Portal == null)
+				FindClosestPortal();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

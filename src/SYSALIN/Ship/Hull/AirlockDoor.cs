@@ -39,6 +39,9 @@ namespace SYSALIN.Ship.Hull
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void CheckIfAirlockIsOpen(RoomPortal roomPortal)
 		{
+			// The door starts as open as its portal is; without a portal it keeps its state.
+			if (roomPortal != null)
+				SetOpen(roomPortal.Opening > 0f);
 		}
 	}
 }

@@ -102,7 +102,15 @@ namespace SYSALIN.Ship.Hull {
       _allowAutoDispense = false;
     }
     
+    /// <summary>
+    /// The master spawns a homunculus of the criteria's kind into the empty socket.
+    /// </summary>
     public void DispenseHomunculusNow() {
+      if (PhotonNetwork.IsMasterClient && !IsFull && _socketMode == SocketMode.HomunculusDispenseMode && homunculusCriteria?.orbitObjectRef != null) {
+        var homunculus = SYSALIN.Game.Scenarios.SpawnUtils.SpawnCarryable(homunculusCriteria.orbitObjectRef.guid, transform.position, transform.rotation) as CarryableObject;
+        if (homunculus != null)
+          InsertImmediate(homunculus, true);
+      }
       OnDispensed?.Invoke();
     }
 

@@ -56,7 +56,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
         /// The pressurization the airlock's button starts next: the other one than the last.
         /// </summary>
         public AirlockPressurizationType NextPressurizationType =>
-            CurrentPressurizationType == AirlockPressurizationType.Pressurize ? AirlockPressurizationType.Depressurize : AirlockPressurizationType.Pressurize;
+            CurrentPressurizationType == AirlockPressurizationType.ShipAtmosphere ? AirlockPressurizationType.ExteriorAtmosphere : AirlockPressurizationType.ShipAtmosphere;
 
         /// <summary>
         /// The airlock on this object, else the first one registered.
