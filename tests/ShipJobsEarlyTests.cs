@@ -321,4 +321,34 @@ public class ShipJobsEarlyTests
         Assert.Same(box, socket.Payload);
         Assert.Equal(module.assetGuid, box.moduleRef.GUID);
     }
+
+    // Job 5: a battery being carried recharges at its rate up to its capacity, and stops when the
+    // carrier lets go.
+    [Fact]
+    public void ACarriedBatteryRechargesUpToItsCapacityUntilItIsPutDown()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        // The scene's scheduler ticks the recharge.
+        new GameObject("RepeatEventScheduler").AddComponent<RepeatEventScheduler>();
+        var batteryObject = new GameObject("Battery");
+        batteryObject.SetActive(false);
+        batteryObject.AddComponent<PhotonView>().ViewID = 9001;
+        var battery = batteryObject.AddComponent<PowerResourceContainer>();
+        battery.startingAmount = 300f;
+        battery.BatteryRechargeStarted = new UnityEngine.Events.UnityEvent<PowerResourceContainer>();
+        battery.BatteryRechargeEnded = new UnityEngine.Events.UnityEvent<PowerResourceContainer>();
+        batteryObject.SetActive(true);
+        Engine.RunFrames(1);
+
+        battery.BeginRecharge(null);
+        Engine.RunFrames(30);
+        Assert.InRange(battery.Amount, 330f, 380f);
+        Engine.RunFrames(60);
+        Assert.Equal(389f, battery.Amount);
+        battery.SetAmount(100f);
+        battery.StopRecharge(null);
+        Engine.RunFrames(30);
+        Assert.Equal(100f, battery.Amount);
+    }
 }

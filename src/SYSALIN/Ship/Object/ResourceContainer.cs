@@ -25,7 +25,7 @@ namespace SYSALIN.Ship.Object
         /// <summary>
         /// Upper bound the gauge divides by; the base is 389 unless modifiers change Value.
         /// </summary>
-        public ModifiableFloat MaxAmount = new ModifiableFloat() { BaseValue = 389f };
+        public ModifiableFloat MaxAmount = new ModifiableFloat(389f);
 
         public float startingAmount;
         public float StartingAmount { get => startingAmount; set => startingAmount = value; }

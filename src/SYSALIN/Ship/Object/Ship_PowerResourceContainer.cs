@@ -112,8 +112,13 @@ namespace SYSALIN.Ship.Object
             BatteryRechargeEnded.Invoke(this);
         }
 
+        /// <summary>
+        /// One recharge tick: the battery gains its recharge amount per second for the tick's
+        /// length, up to its maximum.
+        /// </summary>
         public void BatteryRecharge()
         {
+            SetAmount(Mathf.Min(Amount + BatteryRechargeAmount.Value * BATTERY_RECHARGE_INTERVAL, MaxAmount.Value));
         }
 
         public void RegisterToParentStatCollection(StatTagCollection statCollection)
