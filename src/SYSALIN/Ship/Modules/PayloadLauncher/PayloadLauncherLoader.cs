@@ -49,11 +49,16 @@ namespace SYSALIN.Ship.Modules.PayloadLauncher
         public bool IsLoaded() => socketProvider.CarryablesSocket.IsFull;
 
         /// <summary>
-        /// Sends the prime state to every client, including this one, so all of them set the launch
-        /// indicator to true.
+        /// Primes the socketed payload and sends the prime state to every client, including this
+        /// one, so all of them set the launch indicator to true.
         /// </summary>
-        public void PrimePayload() => payloadLauncherModule.photonView
-            .RPC(nameof(payloadLauncherModule.Change), RpcTarget.All, true);
+        public void PrimePayload()
+        {
+            if (Payload is SYSALIN.Ship.Object.Payload payload)
+                payload.Prime(payloadLauncherModule);
+            payloadLauncherModule.photonView
+                .RPC(nameof(payloadLauncherModule.Change), RpcTarget.All, true);
+        }
 
         public void LaunchPayload()
         {
@@ -100,6 +105,14 @@ namespace SYSALIN.Ship.Modules.PayloadLauncher
             payload.transform.localPosition = socketEndLocalLocation.localPosition;
 
             OnPayloadLaunchEnd?.Invoke();
+
+            // Out of the launcher the payload is launched; the master then triggers its effect.
+            if (payload is SYSALIN.Ship.Object.Payload launched)
+            {
+                launched.OnLaunched?.Invoke(launched);
+                if (PhotonNetwork.IsMasterClient)
+                    launched.photonView.RPC(nameof(launched.NotifyStateChange), RpcTarget.AllViaServer, (byte)SYSALIN.Ship.Object.Payload.PayloadState.Triggered);
+            }
         }
 
         public void OnSocketPayloadAdded(ICarrier _, CarryableObject carryable, ICarrier __)
