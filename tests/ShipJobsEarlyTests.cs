@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Gameplay.Power;
 using Gameplay.Ship.VoidJump;
 using Gameplay.Utilities;
@@ -228,5 +229,126 @@ public class ShipJobsEarlyTests
         Assert.Equal(20.41f, lead.x, 2);
         Assert.Equal(100f, lead.z, 3);
         Assert.Equal(50f * (lead.x / 10f), lead.magnitude, 2);
+    }
+
+    // Job 9: a damage-over-time effect spawned onto a craft wears its part down while it lasts
+    // and ends by itself after its duration.
+    [Fact]
+    public void ADamageOverTimeEffectHurtsItsTargetOnlyForItsDuration()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var craft = MakeEnemy("Raider", Vector3.zero, 6001);
+        var part = craft.gameObject.AddComponent<DestroyableComponent>();
+        part._orbitObject = craft;
+        part.MaxHitPoints = new ModifiableFloat(100f);
+        part.HitPoints = 100f;
+        var holderObject = new GameObject("Jamming");
+        holderObject.transform.SetParent(craft.transform);
+        var holder = holderObject.AddComponent<EffectDistributor>();
+        holder.effect = new DamageOverTime { damagePerTick = 30f, Duration = 1000 };
+        holder.initTimestamp = PhotonNetwork.ServerTimestamp;
+        Engine.RunFrames(1);
+
+        holder.OnPhotonInstantiate(new PhotonMessageInfo(PhotonNetwork.LocalPlayer, PhotonNetwork.ServerTimestamp, null));
+        Engine.RunFrames(30);
+        Assert.InRange(part.HitPoints, 60f, 99f);
+        Engine.RunFrames(120);
+        var afterEnd = part.HitPoints;
+        Assert.InRange(afterEnd, 60f, 75f);
+        Assert.True(holder == null);
+        Engine.RunFrames(30);
+        Assert.Equal(afterEnd, part.HitPoints);
+    }
+
+    // Job 11: the crew's upgrade order raises the fabricator a tier; the upgrade ends by itself
+    // once its time has run, so a further upgrade may follow.
+    [Fact]
+    public void AFabricatorUpgradeEndsAfterItsDurationAtTheNextTier()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var go = new GameObject("Fabricator");
+        go.SetActive(false);
+        go.AddComponent<PhotonView>().ViewID = 7001;
+        var provider = go.AddComponent<CarryablesSocketProvider>();
+        provider.Sockets = new List<CarryablesSocket>();
+        var module = go.AddComponent<FabricatorModule>();
+        module.UpgradeProcessDuration = 2f;
+        for (int i = 0; i < 3; i++)
+        {
+            module.upgradeTiers.Add(new FabricatorModule.FabricatorTier());
+        }
+        go.SetActive(true);
+        Engine.RunFrames(1);
+        int ended = -1;
+        module.OnFabricatorUpgradeEnded += tier => ended = tier;
+
+        module.photonView.RPC(nameof(FabricatorModule.UpgradeInternal), RpcTarget.All);
+        Assert.Equal(1, module.CurrentTier);
+        Assert.True(module.isUpgrading);
+        Engine.RunFrames(60);
+        Assert.Equal(-1, ended);
+        Engine.RunFrames(120);
+        Assert.False(module.isUpgrading);
+        Assert.Equal(1, ended);
+    }
+
+    // Job 14: deconstructing a module turns it back into a build box, which its build socket
+    // then holds.
+    [Fact]
+    public void DeconstructingAModuleLeavesABuildBoxInItsSocket()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var socketObject = new GameObject("CellSocket");
+        socketObject.SetActive(false);
+        socketObject.AddComponent<PhotonView>().ViewID = 8001;
+        var socket = socketObject.AddComponent<BuildSocket>();
+        socket._carrier = socketObject.AddComponent<Gameplay.Carryables.Carrier>();
+        socketObject.SetActive(true);
+        var moduleObject = new GameObject("Vent");
+        moduleObject.SetActive(false);
+        moduleObject.AddComponent<PhotonView>().ViewID = 8002;
+        var module = moduleObject.AddComponent<CellModule>();
+        module.PowerDrain = moduleObject.AddComponent<PowerDrain>();
+        moduleObject.SetActive(true);
+        Engine.RunFrames(1);
+
+        var box = SYSALIN.Game.Deconstruct.CreateBuildBox(module, socket);
+        Engine.RunFrames(1);
+        Assert.True(box != null);
+        Assert.Same(box, socket.Payload);
+        Assert.Equal(module.assetGuid, box.moduleRef.GUID);
+    }
+
+    // Job 5: a battery being carried recharges at its rate up to its capacity, and stops when the
+    // carrier lets go.
+    [Fact]
+    public void ACarriedBatteryRechargesUpToItsCapacityUntilItIsPutDown()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        // The scene's scheduler ticks the recharge.
+        new GameObject("RepeatEventScheduler").AddComponent<RepeatEventScheduler>();
+        var batteryObject = new GameObject("Battery");
+        batteryObject.SetActive(false);
+        batteryObject.AddComponent<PhotonView>().ViewID = 9001;
+        var battery = batteryObject.AddComponent<PowerResourceContainer>();
+        battery.startingAmount = 300f;
+        battery.BatteryRechargeStarted = new UnityEngine.Events.UnityEvent<PowerResourceContainer>();
+        battery.BatteryRechargeEnded = new UnityEngine.Events.UnityEvent<PowerResourceContainer>();
+        batteryObject.SetActive(true);
+        Engine.RunFrames(1);
+
+        battery.BeginRecharge(null);
+        Engine.RunFrames(30);
+        Assert.InRange(battery.Amount, 330f, 380f);
+        Engine.RunFrames(60);
+        Assert.Equal(389f, battery.Amount);
+        battery.SetAmount(100f);
+        battery.StopRecharge(null);
+        Engine.RunFrames(30);
+        Assert.Equal(100f, battery.Amount);
     }
 }
