@@ -4,6 +4,7 @@ using SYSALIN.Game.Missions;
 using SYSALIN.Game.Scenarios;
 using SYSALIN.Space;
 using SYSALIN.Space.Projectiles;
+using SYSALIN.Ship.Status;
 using ResourceAssets;
 using SYSALIN.Game.Scenarios.Actions;
 using SYSALIN.Game.SpaceObjects.Controllers.ReinforcementCalling;
@@ -208,5 +209,48 @@ public class ShipJobsLateTests
         Engine.RunFrames(40);
         Assert.Empty(synchronizer.Projectiles);
         Assert.True(shot == null);
+    }
+
+    [Fact]
+    public void AHullDropBelowItsThresholdWritesTheStatusEventsLogLineOnce()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var buses = new GameObject("Buses");
+        buses.AddComponent<SYSALIN.Network.ModelEventBus>();
+        buses.AddComponent<SYSALIN.Client.ViewEventBus>();
+        var shipObject = new GameObject("Player ship");
+        shipObject.SetActive(false);
+        shipObject.AddComponent<PhotonView>();
+        var ship = shipObject.AddComponent<PlayerControlledShip>();
+        ship.MaxHitPoints = new Gameplay.Utilities.ModifiableFloat(100);
+        shipObject.AddComponent<ShipStatus>();
+        var hullEvent = ScriptableObject.CreateInstance<ShipHullEvent>();
+        hullEvent.hullDamageDirection = ShipHullEvent.Direction.Down;
+        hullEvent.lowerThresholdPercentage = 50;
+        hullEvent.maxFrequency = 0;
+        hullEvent.logEvent = true;
+        hullEvent.logMessage = "Hull integrity below half";
+        var collection = ScriptableObject.CreateInstance<ShipStatusEventCollection>();
+        collection.EventDefinitions = new AbstractShipStatusEvent[] { hullEvent };
+        var controllerObject = new GameObject("Notifications");
+        controllerObject.transform.SetParent(shipObject.transform);
+        controllerObject.SetActive(false);
+        controllerObject.AddComponent<ShipStatusNotificationController>().eventCollection = collection;
+        controllerObject.SetActive(true);
+        shipObject.SetActive(true);
+        Engine.RunFrames(2);
+        int before = ShipLogUtilities.Entries.Count;
+
+        ship.ApplyRawDamage(30, null);
+        Assert.Equal(before, ShipLogUtilities.Entries.Count);
+        ship.ApplyRawDamage(30, null);
+        Assert.Equal(before + 1, ShipLogUtilities.Entries.Count);
+        Assert.Equal("Hull integrity below half", ShipLogUtilities.Entries[before]);
+
+        // Further damage below the threshold crosses nothing.
+        ship.ApplyRawDamage(30, null);
+        Engine.RunFrames(2);
+        Assert.Equal(before + 1, ShipLogUtilities.Entries.Count);
     }
 }

@@ -313,6 +313,10 @@ namespace SYSALIN.Space
                 var killer = ((SpaceCraft)attacker).NetPlayer;
                 Destroyable.ReceiveRawDamage(damageGiven, attacker, killer);
             }
+            else
+            {
+                base.ApplyRawDamage(damageGiven, attacker);
+            }
             var target = (attacker as SpaceCraft)?._currentTarget as ISpaceCraft;
             if (target != null)
             {

@@ -65,5 +65,18 @@ public partial class ShipStatus : IGravityScoopHandlers, INearSunOrbitHandlers, 
         vb.OnRadiationPulseArrivalBuildup?.Subscribe(() => RadiationBuildupWarning?.Invoke(true), _busListeners);
         mb.OnDoorOpened?.Subscribe(door => DoorOpened?.Invoke(door), _busListeners);
         mb.OnDoorClosed?.Subscribe(door => DoorClosed?.Invoke(door), _busListeners);
+
+        // The ship's hit points go out on both buses under the name the hull events listen to.
+        var ship = OwnerShip;
+        if (ship != null)
+        {
+            Action<SYSALIN.Space.IDamageable, float> relay = (damaged, hitPoints) =>
+            {
+                mb.Raise(HitpointsValue.VIEW_HIT_POINTS_CHANGED, damaged, hitPoints);
+                vb.Raise(HitpointsValue.VIEW_HIT_POINTS_CHANGED, damaged, hitPoints);
+            };
+            ship.OnHitPointsChanged += relay;
+            _busListeners.autoUnsubscribe.Add(() => ship.OnHitPointsChanged -= relay);
+        }
     }
 }

@@ -31,7 +31,8 @@ namespace SYSALIN.Ship.Status
         {
             var localScene = NetworkManager.LocalSceneRegistry.Get<GameSessionScene>();
 
-            _listeners.Subscribe(localScene.mainContext.viewEventBus, "SfxBus.SystemMessage", OnSystemMessage);
+            if (localScene != null)
+                _listeners.Subscribe(localScene.mainContext.viewEventBus, "SfxBus.SystemMessage", OnSystemMessage);
         }
 
         public void OnDisable()
@@ -69,6 +70,8 @@ namespace SYSALIN.Ship.Status
             foreach (var statusEvent in eventCollection.EventDefinitions)
             {
                 statusEvent.OnInitialize(this);
+                statusEvent.OnFire -= OnStatusEventFired;
+                statusEvent.OnFire += OnStatusEventFired;
             }
         }
 
@@ -80,7 +83,31 @@ namespace SYSALIN.Ship.Status
 
         public void Fire(AbstractShipStatusEvent statusEvent)
         {
+            FireLogMessage(statusEvent);
             StartCoroutine(DoFireEvent(statusEvent));
+        }
+
+        /// <summary>
+        /// An event fired by its own check goes the controller's way first (log line, wait for the
+        /// jump); an active one is voiced, and stops being active once its message has played.
+        /// </summary>
+        public void OnStatusEventFired(AbstractShipStatusEvent statusEvent)
+        {
+            if (!activeEvents.Contains(statusEvent))
+            {
+                Fire(statusEvent);
+                return;
+            }
+
+            var speakerEvent = statusEvent.SpeakerEvent;
+            if (speakerEvent != null && SYSALIN.Client.Audio.VoiceController.Instance != null)
+            {
+                SYSALIN.Client.Audio.VoiceController.Instance.PlayMessage(speakerEvent, statusEvent.EventPriority, _ => Destroy(statusEvent), -1, statusEvent.Unqueueable);
+            }
+            else
+            {
+                Destroy(statusEvent);
+            }
         }
 
         public IEnumerator DoFireEvent(AbstractShipStatusEvent statusEvent)
