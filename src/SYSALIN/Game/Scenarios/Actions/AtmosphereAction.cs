@@ -40,8 +40,8 @@ namespace SYSALIN.Game.Scenarios.Actions
         public Atmosphere _atmosphere;
 
         /// <summary>
-        /// Only runs when the current sector is a GameSessionSector; the sector itself is not used
-        /// further, the change always goes to _atmosphere.
+        /// Only runs when the current sector is a GameSessionSector; the change goes to the
+        /// atmosphere in play (the ship's), found once.
         /// </summary>
         public override void Invoke(Classifier.ClassifierContext context)
         {
@@ -50,6 +50,10 @@ namespace SYSALIN.Game.Scenarios.Actions
             {
                 return;
             }
+            if (_atmosphere == null)
+                _atmosphere = UnityEngine.Object.FindObjectOfType<Atmosphere>();
+            if (_atmosphere == null)
+                return;
             ApplyAtmosphereAction();
         }
 

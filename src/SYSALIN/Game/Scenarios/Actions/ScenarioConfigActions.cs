@@ -152,6 +152,13 @@ namespace SYSALIN.Game.Scenarios.Actions
 
         public override void Invoke(Classifier.ClassifierContext context)
         {
+            var hints = HintsController.Instance;
+            if (hints == null)
+                return;
+
+            hints.ForceDisableHints = disableHints;
+            if (disableHints)
+                hints.RequestHideHint();
         }
     }
 

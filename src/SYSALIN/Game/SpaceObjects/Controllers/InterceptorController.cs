@@ -67,6 +67,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers {
 
         public virtual void SetupFsm() {
             fsm = new SimpleFsm.SimpleFsm("Interceptor FSM");
+            _targetSelector ??= new TargetSelector(OrbitObject);
             patrolLogic = new PatrolStateLogic(ShipMover);
             investigateLogic = new InvestigateStateLogic(ShipMover, _targetSelector);
             aggressiveLogic = new AggressiveStateLogic(ShipMover, _targetSelector, escapeDistance, minEscapeAngle, maxEscapeAngle, minDistanceToTarget);

@@ -37,12 +37,12 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
         }
 
         /// <summary>
-        /// The part of the velocity that goes around the centre (the radial part taken away).
+        /// The velocity in the frame that moves along the orbit (tangent to it): a ship flying in
+        /// that frame keeps its whole velocity, toward or away from the centre too.
         /// </summary>
         public OrbitState GetTangentialVelocity()
         {
-            Vector3 radial = Frame.Radial;
-            return new OrbitState(VelocityVector - Vector3.Dot(VelocityVector, radial) * radial, Frame);
+            return new OrbitState(VelocityVector, Frame);
         }
     }
 }

@@ -34,6 +34,15 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
         
         public AggroHandler customAggroHandler;
 
+        public TargetSelector()
+        {
+        }
+
+        public TargetSelector(OrbitObject owner)
+        {
+            _owner = owner;
+        }
+
         public OrbitObject LastTarget
         {
             get
