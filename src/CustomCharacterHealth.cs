@@ -205,6 +205,10 @@ public partial class CustomCharacterHealth : StateBehavior, IDamageable, IDamage
         LastDeathCause = deathCause;
         
         CharacterAttribute.SetValue(CharacterAttribute.Value - damageAmount);
+        if (CharacterAttribute.Value <= 0f)
+        {
+            Die(deathCause);
+        }
     }
     
     public void Heal(float healAmount, OrbitObject source = null) {
@@ -217,8 +221,19 @@ public partial class CustomCharacterHealth : StateBehavior, IDamageable, IDamage
     }
     #endregion
 
+    /// <summary>
+    /// Health ran out: the character's player dies of the cause, once.
+    /// </summary>
     public void Die(DeathCause cause)
     {
+        if (IsDead)
+        {
+            return;
+        }
+
+        IsDead = true;
+        var player = _player != null ? _player : GetComponentInParent<Player>();
+        player?.Die(cause);
     }
 
     public void Revive()

@@ -204,8 +204,18 @@ namespace SYSALIN.Game
             }
         }
 
+        /// <summary>
+        /// Takes in the players already in the scene; those spawned later add themselves.
+        /// </summary>
         public void StartGame()
         {
+            foreach (var player in FindObjectsOfType<Game.Player.Player>())
+            {
+                if (!Players.Contains(player))
+                {
+                    AddPlayer(player);
+                }
+            }
         }
 
         public void OnApplicationQuitting()

@@ -366,6 +366,7 @@ namespace SYSALIN.Game.Player
             CarryableHandler.OnReleaseCarryable += DropPayload;
             OnAcquireCarryable += PickUpPayload;
             Parameters = GetComponent<PlayerParameters>();
+            PhotonPlayer = GetComponent<Photon.Pun.PhotonView>()?.Owner;
         }
 
         public void RegisterResistances()
@@ -396,10 +397,16 @@ namespace SYSALIN.Game.Player
             VoidVulnerability.SetBaseValue(Parameters.VoidVulnerability.Value);
             Vulnerability.SetBaseValue(Parameters.Vulnerability.Value);
             PlayerState.HasJoinedGame = true;
+            if (ClientGame.Current != null && ClientGame.Current.Players != null && !ClientGame.Current.Players.Contains(this))
+            {
+                ClientGame.Current.AddPlayer(this);
+            }
         }
 
         public virtual void Update()
         {
+            // The player is whoever owns the character's view now.
+            PhotonPlayer = GetComponent<Photon.Pun.PhotonView>()?.Owner ?? PhotonPlayer;
             OnOwnerChanged(this.PhotonPlayer);
         }
 
@@ -493,6 +500,10 @@ namespace SYSALIN.Game.Player
         [PunRPC]
         public void NetworkNotifyDeath(DeathCause cause)
         {
+            if (State != LifeState.Dead)
+            {
+                NotifyLifeformDeath(cause, ActorId);
+            }
         }
 
         public void OnRespawn()

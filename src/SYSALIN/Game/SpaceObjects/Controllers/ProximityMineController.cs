@@ -349,6 +349,8 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
             // The mine leaves the orbit system before the explosion is created at its position.
             this.Space.OrbitLogic.System.RootOrbit.RemoveOrbiter(this.Space);
             Explosion.Create(this.Space.OrbitLogic.ObjectPosition, this.blastRadius, default, this.damage.Value, this, false, this.DamageType);
+            // The mine is spent with its blast.
+            Destroy(this.Space.gameObject);
 
             ProxyService.LogisticsClientService().AddTutorialLogistic("MineExplosion");
         }
