@@ -253,4 +253,73 @@ public class ShipJobsLateTests
         Engine.RunFrames(2);
         Assert.Equal(before + 1, ShipLogUtilities.Entries.Count);
     }
+
+    [Fact]
+    public void AnNpcOrderedToJumpToASectorChargesJumpsArrivesAndStaysThere()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var managerObject = new GameObject("NpcImpulseManager");
+        managerObject.AddComponent<PhotonView>();
+        managerObject.AddComponent<SYSALIN.Game.ImpulseJumping.NpcImpulseManager>();
+        var home = new GameSessionSector("Home", 0);
+        var far = new GameSessionSector("Far", 1);
+        var craft = MakeCraft("Freighter", false);
+        craft.gameObject.AddComponent<Rigidbody>();
+        craft.gameObject.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.NpcShipMover>();
+        craft.SetSector(home, Vector3.zero);
+        var jumper = craft.gameObject.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.ImpulseJumping.NpcImpulseJumper>();
+        jumper.chargeDuration = 0.5f;
+        jumper.jumpDuration = 0.5f;
+        jumper.thinkInterval = 0.1f;
+        craft.gameObject.SetActive(true);
+        int jumps = 0;
+        jumper.StateChanged += _ => jumps++;
+
+        var command = SYSALIN.Game.SpaceObjects.Controllers.ImpulseJumping.ImpulseCommand.Default;
+        command.moveToJumpPointPriority = 0;
+        command.targetSector = far;
+        jumper.AddCommand(command);
+        for (int i = 0; i < 600 && craft.GetSector() != far; i++)
+        {
+            Engine.RunFrame();
+        }
+
+        Assert.Same(far, craft.GetSector());
+        Assert.Equal(1, jumps);
+        Engine.RunFrames(300);
+        Assert.Same(far, craft.GetSector());
+        Assert.Equal(SYSALIN.Game.SpaceObjects.Controllers.ImpulseJumping.StateType.Inactive, jumper.state.stateType);
+        Assert.Equal(1, jumps);
+    }
+
+    [Fact]
+    public void TheSetObjectiveStateActionMovesTheSessionsObjectiveAndTellsItsListeners()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var data = ScriptableObject.CreateInstance<ObjectiveData>();
+        var objective = new Objective { Asset = data, State = ObjectiveState.Ongoing, ObjectiveSectors = new List<GameSessionSector> { new GameSessionSector("Staging", 0) } };
+        var session = CrewGame.Instance.Session;
+        session.Objectives.Add(objective);
+        var changes = new List<ObjectiveState>();
+        System.Action<Objective, ObjectiveState> onChange = (changed, state) => { if (changed == objective) changes.Add(state); };
+        Objective.OnObjectiveStateChanged += onChange;
+        try
+        {
+            var context = new Classifier.ClassifierContext("outcome", "condition", null, MakeCraft("Beacon"), null);
+            new SetObjectiveState(data, ObjectiveState.Waiting).Invoke(context);
+            Assert.Equal(ObjectiveState.Waiting, objective.State);
+            Assert.Equal(new[] { ObjectiveState.Waiting }, changes);
+
+            // Setting the state it already has changes nothing.
+            new SetObjectiveState(data, ObjectiveState.Waiting).Invoke(context);
+            Assert.Single(changes);
+        }
+        finally
+        {
+            Objective.OnObjectiveStateChanged -= onChange;
+            session.Objectives.Remove(objective);
+        }
+    }
 }
