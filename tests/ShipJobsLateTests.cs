@@ -322,4 +322,66 @@ public class ShipJobsLateTests
             session.Objectives.Remove(objective);
         }
     }
+
+    [Fact]
+    public void TheDisableHintsActionHidesTheShownHintAndKeepsHintsOff()
+    {
+        Engine.Reset();
+        var hints = new GameObject("Hints").AddComponent<HintsController>();
+        hints.shownHint = new HintsController.HintInfo { Hint = ScriptableObject.CreateInstance<Hint>() };
+
+        new DisableHints { disableHints = true }.Invoke(new Classifier.ClassifierContext());
+        Assert.True(hints.ForceDisableHints);
+        Assert.Null(hints.shownHint.Hint);
+
+        new DisableHints { disableHints = false }.Invoke(new Classifier.ClassifierContext());
+        Assert.False(hints.ForceDisableHints);
+    }
+
+    [Fact]
+    public void APlayerHitDownToNoHealthDiesOnce()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var kinetic = ScriptableObject.CreateInstance<Gameplay.Damage.DamageType>();
+        var table = ScriptableObject.CreateInstance<Gameplay.Damage.DamageTypesTable>();
+        table.DamageTypes = new List<Gameplay.Damage.DamageType> { kinetic };
+        Gameplay.Damage.DamageTypesTable.Current = table;
+        var crewman = new GameObject("Crewman");
+        crewman.SetActive(false);
+        crewman.AddComponent<PhotonView>();
+        var locomotion = crewman.AddComponent<CustomCharacterLocomotion>();
+        crewman.AddComponent<SYSALIN.Game.Player.PlayerParameters>();
+        crewman.AddComponent<Opsive.UltimateCharacterController.Inventory.Inventory>();
+        crewman.AddComponent<Opsive.Shared.Input.PlayerInput>();
+        new GameObject("Model").AddComponent<Animator>().transform.SetParent(crewman.transform);
+        crewman.AddComponent<Opsive.UltimateCharacterController.Traits.AttributeManager>().Attributes =
+            new[] { new Opsive.UltimateCharacterController.Traits.Attribute("Health", 100) };
+        var health = crewman.AddComponent<CustomCharacterHealth>();
+        health.DefenseType = ScriptableObject.CreateInstance<SYSALIN.Client.Combat.DefenseType>();
+        var player = crewman.AddComponent<SYSALIN.Game.Player.LocalPlayer>();
+        player.Locomotion = locomotion;
+        player.characterHealth = health;
+        int deaths = 0;
+        System.Action<SYSALIN.Game.DeathCause, int> onDeath = (cause, actor) => deaths++;
+        SYSALIN.Game.Player.Player.OnLifeformDeath += onDeath;
+        crewman.SetActive(true);
+        Engine.RunFrames(2);
+        try
+        {
+            player.ApplyHitDamage(30, null, kinetic, Vector3.zero, Quaternion.identity);
+            Assert.Equal(70, health.HitPoints());
+            Assert.Equal(0, deaths);
+            player.ApplyHitDamage(500, null, kinetic, Vector3.zero, Quaternion.identity);
+            player.ApplyHitDamage(10, null, kinetic, Vector3.zero, Quaternion.identity);
+
+            Assert.Equal(0, health.HitPoints());
+            Assert.Equal(SYSALIN.Ship.Object.LifeState.Dead, player.State);
+            Assert.Equal(1, deaths);
+        }
+        finally
+        {
+            SYSALIN.Game.Player.Player.OnLifeformDeath -= onDeath;
+        }
+    }
 }
