@@ -172,6 +172,26 @@ public class ShipJobsLateTests
         Assert.Equal(2, manager._shipToWaveInfo.Count);
     }
 
+    private static SYSALIN.Game.Player.LocalPlayer MakeCrewman()
+    {
+        var crewman = new GameObject("Crewman");
+        crewman.SetActive(false);
+        crewman.AddComponent<PhotonView>();
+        var locomotion = crewman.AddComponent<CustomCharacterLocomotion>();
+        crewman.AddComponent<SYSALIN.Game.Player.PlayerParameters>();
+        crewman.AddComponent<Opsive.UltimateCharacterController.Inventory.Inventory>();
+        crewman.AddComponent<Opsive.Shared.Input.PlayerInput>();
+        new GameObject("Model").AddComponent<Animator>().transform.SetParent(crewman.transform);
+        crewman.AddComponent<Opsive.UltimateCharacterController.Traits.AttributeManager>().Attributes =
+            new[] { new Opsive.UltimateCharacterController.Traits.Attribute("Health", 100) };
+        var health = crewman.AddComponent<CustomCharacterHealth>();
+        health.DefenseType = ScriptableObject.CreateInstance<SYSALIN.Client.Combat.DefenseType>();
+        var player = crewman.AddComponent<SYSALIN.Game.Player.LocalPlayer>();
+        player.Locomotion = locomotion;
+        player.characterHealth = health;
+        return player;
+    }
+
     [Fact]
     public void AnNpcGunnerFiresASyncedProjectileAtThePlayerShipThatFliesAndExpires()
     {
@@ -347,21 +367,9 @@ public class ShipJobsLateTests
         var table = ScriptableObject.CreateInstance<Gameplay.Damage.DamageTypesTable>();
         table.DamageTypes = new List<Gameplay.Damage.DamageType> { kinetic };
         Gameplay.Damage.DamageTypesTable.Current = table;
-        var crewman = new GameObject("Crewman");
-        crewman.SetActive(false);
-        crewman.AddComponent<PhotonView>();
-        var locomotion = crewman.AddComponent<CustomCharacterLocomotion>();
-        crewman.AddComponent<SYSALIN.Game.Player.PlayerParameters>();
-        crewman.AddComponent<Opsive.UltimateCharacterController.Inventory.Inventory>();
-        crewman.AddComponent<Opsive.Shared.Input.PlayerInput>();
-        new GameObject("Model").AddComponent<Animator>().transform.SetParent(crewman.transform);
-        crewman.AddComponent<Opsive.UltimateCharacterController.Traits.AttributeManager>().Attributes =
-            new[] { new Opsive.UltimateCharacterController.Traits.Attribute("Health", 100) };
-        var health = crewman.AddComponent<CustomCharacterHealth>();
-        health.DefenseType = ScriptableObject.CreateInstance<SYSALIN.Client.Combat.DefenseType>();
-        var player = crewman.AddComponent<SYSALIN.Game.Player.LocalPlayer>();
-        player.Locomotion = locomotion;
-        player.characterHealth = health;
+        var player = MakeCrewman();
+        var health = player.characterHealth;
+        var crewman = player.gameObject;
         int deaths = 0;
         System.Action<SYSALIN.Game.DeathCause, int> onDeath = (cause, actor) => deaths++;
         SYSALIN.Game.Player.Player.OnLifeformDeath += onDeath;
@@ -383,5 +391,26 @@ public class ShipJobsLateTests
         {
             SYSALIN.Game.Player.Player.OnLifeformDeath -= onDeath;
         }
+    }
+
+    [Fact]
+    public void TheClientGameTakesInItsPlayersUnderTheirPhotonActors()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var prefab = MakeCrewman();
+        ((DefaultPool)PhotonNetwork.PrefabPool).ResourceCache["Crewman"] = prefab.gameObject;
+        var early = PhotonNetwork.Instantiate("Crewman", Vector3.zero, Quaternion.identity).GetComponent<SYSALIN.Game.Player.LocalPlayer>();
+        var gameObject = new GameObject("ClientGame");
+        gameObject.AddComponent<PhotonView>();
+        var game = gameObject.AddComponent<SYSALIN.Game.ClientGame>();
+        Engine.RunFrames(2);
+        var late = PhotonNetwork.Instantiate("Crewman", Vector3.zero, Quaternion.identity).GetComponent<SYSALIN.Game.Player.LocalPlayer>();
+        Engine.RunFrames(2);
+
+        Assert.Same(game, SYSALIN.Game.ClientGame.Current);
+        Assert.Equal(new SYSALIN.Game.Player.Player[] { early, late }, game.Players);
+        Assert.Equal(PhotonNetwork.LocalPlayer.ActorNumber, early.ActorId);
+        Assert.Same(early, game.GetPlayer(PhotonNetwork.LocalPlayer.ActorNumber));
     }
 }
