@@ -367,6 +367,7 @@ namespace SYSALIN.Game.Player
             CarryableHandler.OnReleaseCarryable += DropPayload;
             OnAcquireCarryable += PickUpPayload;
             Parameters = GetComponent<PlayerParameters>();
+            PhotonPlayer = GetComponent<Photon.Pun.PhotonView>()?.Owner;
         }
 
         public void RegisterResistances()
@@ -496,6 +497,10 @@ namespace SYSALIN.Game.Player
         [PunRPC]
         public void NetworkNotifyDeath(DeathCause cause)
         {
+            if (State != LifeState.Dead)
+            {
+                NotifyLifeformDeath(cause, ActorId);
+            }
         }
 
         public void OnRespawn()
