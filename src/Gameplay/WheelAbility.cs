@@ -54,6 +54,15 @@ namespace Gameplay
                 {
                     UseDefault();
                 }
+                if (wheelOpened)
+                {
+                    wheelOpened = false;
+                    wheelMenu.Close(out object selection);
+                    if (time >= ShortClickTime)
+                    {
+                        ItemSelected(selection);
+                    }
+                }
             }
             
         }
@@ -106,6 +115,12 @@ namespace Gameplay
         {
             base.Update();
             time+= Time.deltaTime;
+            // Held past a tap: the wheel opens for a choice.
+            if (!wheelOpened && wheelMenu != null && time >= ShortClickTime)
+            {
+                wheelOpened = true;
+                wheelMenu.Open();
+            }
         }
         
         [MethodImpl(MethodImplOptions.NoInlining)]
