@@ -261,4 +261,37 @@ public class NpcAndGameplayLateTests
         Assert.True(atmosphere.GetAtmosphereValues(empty).Pressure > 0f);
         Assert.True(body.velocity.x > 0f);
     }
+
+    // Job 40: a mod that needs the Armoured tag counts while its collection carries the tag;
+    // once the tag is gone, the next refresh (here: fitting the module into a hull) takes the
+    // mod's value off the stat, and it comes back when the tag does.
+    [Fact]
+    public void ATagBoundModCountsOnlyWhileItsCollectionCarriesTheTag()
+    {
+        Engine.Reset();
+        var armoured = ScriptableObject.CreateInstance<Gameplay.Tags.CsTag>();
+        var hullStats = new StatTagCollection { runtimeTags = new List<Gameplay.Tags.CsTag>() };
+        var moduleStats = new StatTagCollection { runtimeTags = new List<Gameplay.Tags.CsTag> { armoured } };
+        var plating = new ModifiableFloat(100f);
+        moduleStats.RegisterStat((int)Gameplay.StatType.HullPoints, ref plating);
+        var mod = new StatMod
+        {
+            Mod = new FloatModifier { Amount = 50f },
+            Type = (int)Gameplay.StatType.HullPoints,
+            TagConfiguration = new Gameplay.Tags.ModTagConfiguration { RequiredTags = new[] { armoured } },
+        };
+        mod.SetSource(new GameplayTests.TestModifierSource());
+        moduleStats.ApplyModifier(mod);
+        Assert.Equal(150f, plating.Value);
+
+        moduleStats.OverrideInitTags(new Gameplay.Tags.CsTag[0]);
+        hullStats.RegisterChildCollection(moduleStats);
+        Assert.Equal(100f, plating.Value);
+        Assert.Contains(mod, moduleStats.InactiveModifiers);
+
+        hullStats.UnregisterChildCollection(moduleStats);
+        moduleStats.OverrideInitTags(new[] { armoured });
+        hullStats.RegisterChildCollection(moduleStats);
+        Assert.Equal(150f, plating.Value);
+    }
 }

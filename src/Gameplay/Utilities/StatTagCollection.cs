@@ -167,9 +167,18 @@ namespace Gameplay.Utilities
                     //Remap active to inactive if needed
                     if (!ModShouldBeActive(mod))
                     {
-                        // Only the list entry moves; the stat modifier stays in place here.
+                        // The stat loses the modifier until the mod is active again.
                         ActiveModifiers.RemoveAt(i);
                         InactiveModifiers.Add(mod);
+                        switch (GetStatData<ModifiablePrimitive>((int)mod.StatType))
+                        {
+                            case ModifiableFloat floatStat when mod.Modifier is FloatModifier floatModifier:
+                                floatStat.RemoveFloatModifier(floatModifier);
+                                break;
+                            case ModifiableInt intStat when mod.Modifier is IntModifier intModifier:
+                                intStat.RemoveFloatModifier(intModifier);
+                                break;
+                        }
                     }
                 }
                 else
