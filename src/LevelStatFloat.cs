@@ -12,5 +12,5 @@ public class LevelStatFloat : LevelStat<ModifiableFloat, float, FloatModifier> {
 	public CustomLevelScaler CustomScaler;
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
-	public override float GetValueAtLevel(int level) { return default; }
+	public override float GetValueAtLevel(int level) { return CustomScaler != null ? CustomScaler.GetValue(this, level) : Base + IncrementPerLevel * level; }
 }

@@ -7,5 +7,5 @@ using Gameplay.Utilities;
 [System.Serializable]
 public class LevelStatInt : LevelStat<ModifiableInt, int, IntModifier> {
 	[MethodImpl(MethodImplOptions.NoInlining)]
-	public override int GetValueAtLevel(int level) { return default; }
+	public override int GetValueAtLevel(int level) { return Base + IncrementPerLevel * level; }
 }

@@ -294,4 +294,29 @@ public class NpcAndGameplayLateTests
         hullStats.RegisterChildCollection(moduleStats);
         Assert.Equal(150f, plating.Value);
     }
+
+    // Job 29: a spawned craft told its level (key 14) takes that level and its level stats: two
+    // module slots at level 0 and one more per level give seven at level 5.
+    [Fact]
+    public void ACraftSpawnedAtALevelGetsThatLevelsStats()
+    {
+        Engine.Reset();
+        var craft = CreateCraft<SpaceCraft>("Raider", Vector3.zero);
+        var slots = new ModifiableInt(0);
+        craft.Stats.RegisterStat((int)Gameplay.StatType.MaxEquippableStatSlots, ref slots);
+        var levels = ScriptableObject.CreateInstance<LevelStatCollection>();
+        levels.PrimaryLevelStats = new List<LevelStat> { new LevelStatInt { Base = 2, IncrementPerLevel = 1 } };
+        craft.ContainerGuid = GUIDUnion.Parse("RAIDER");
+        var container = ScriptableObject.CreateInstance<ResourceAssets.LevelScalingObjectContainer>();
+        container.Assets.Add(new ResourceAssets.LevelScalingObjectDef { assetGuid = craft.ContainerGuid, resource = craft, LevelData = levels });
+        ResourceAssets.LevelScalingObjectContainer.Instance = container;
+        int loadedLevel = -1;
+        craft.OnLevelDataLoaded += (level, data) => loadedLevel = level;
+
+        ((Gameplay.NPC.ILevelScalingObject)craft).LoadLevelData(new Dictionary<byte, object> { [14] = 5 });
+
+        Assert.Equal(5, craft.Level);
+        Assert.Equal(7, slots.Value);
+        Assert.Equal(5, loadedLevel);
+    }
 }
