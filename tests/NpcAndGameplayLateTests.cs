@@ -319,4 +319,31 @@ public class NpcAndGameplayLateTests
         Assert.Equal(7, slots.Value);
         Assert.Equal(5, loadedLevel);
     }
+
+    // Job 26: the quest manager completes an objective on every client (the reward is handed
+    // out where the objective gives one).
+    [Fact]
+    public void TheQuestManagerCompletesAnObjectiveOnEveryClient()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var objectiveAsset = ScriptableObject.CreateInstance<SYSALIN.Game.Scenarios.ObjectiveData>();
+        objectiveAsset.assetGuid = GUIDUnion.Parse("OBJECTIVE-SALVAGE");
+        var objective = new SYSALIN.Game.Scenarios.Objective { Asset = objectiveAsset, ObjectiveSectors = new List<GameSessionSector> { new GameSessionSector("Staging", 0), new GameSessionSector("Wreck", 1) } };
+        var questAsset = ScriptableObject.CreateInstance<Gameplay.Quests.QuestAsset>();
+        questAsset.assetGuid = GUIDUnion.Parse("QUEST-SALVAGE");
+        var quest = new Gameplay.Quests.Quest { Asset = questAsset };
+        quest.objectivesLibrary.AddObjective(objective);
+        var host = new GameObject("GameSessionManager");
+        host.AddComponent<PhotonView>();
+        host.AddComponent<GameSessionManager>().GameSession = new GameSession { ActiveQuest = quest };
+        var managerObject = new GameObject("QuestManager");
+        managerObject.AddComponent<PhotonView>();
+        var manager = managerObject.AddComponent<Gameplay.Quests.QuestManager>();
+
+        manager.SetQuestObjectiveState(objective, SYSALIN.Game.Scenarios.ObjectiveState.Completed, true);
+        Engine.RunFrames(1);
+
+        Assert.Equal(SYSALIN.Game.Scenarios.ObjectiveState.Completed, objective.State);
+    }
 }

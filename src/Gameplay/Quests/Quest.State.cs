@@ -40,11 +40,18 @@ namespace Gameplay.Quests
                     continue;
                 }
 
-                objective.SetState(state, false);
-                if (state == ObjectiveState.Completed && giveReward)
+                // Objective.SetState takes no completion; a completed objective only changes its
+                // state and hands out its reward.
+                if (state == ObjectiveState.Completed)
                 {
-                    objective.ObjectiveCompleted();
+                    objective.State = state;
+                    if (giveReward)
+                    {
+                        objective.ObjectiveCompleted();
+                    }
+                    return;
                 }
+                objective.SetState(state, false);
                 return;
             }
         }
