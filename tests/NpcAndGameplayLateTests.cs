@@ -346,4 +346,42 @@ public class NpcAndGameplayLateTests
 
         Assert.Equal(SYSALIN.Game.Scenarios.ObjectiveState.Completed, objective.State);
     }
+
+    // Job 28: the master hands its mutator selection to a player who joins (here the room's one
+    // player receives it), and a mutator's
+    // spawn modifier tags the objects the session spawns.
+    [Fact]
+    public void ALateJoinerGetsTheMutatorListAndASpawnModifierTagsSpawnedObjects()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var hub = new GameObject("HubMutatorManager");
+        hub.AddComponent<PhotonView>();
+        var manager = hub.AddComponent<Gameplay.Hub.HubMutatorManager>();
+        var mutator = GUIDUnion.Parse("MUTATOR-ELITES");
+        manager.AddMutator(mutator);
+        int changes = 0;
+        manager.OnMutatorsChanged += () => changes++;
+
+        manager.OnPlayerEnteredRoom(PhotonNetwork.LocalPlayer);
+        Engine.RunFrames(1);
+
+        Assert.Equal(new[] { mutator }, manager.SelectedMutators);
+        Assert.Equal(1, changes);
+
+        var enemy = ScriptableObject.CreateInstance<Gameplay.Tags.CsTag>();
+        var elite = ScriptableObject.CreateInstance<Gameplay.Tags.CsTag>();
+        var session = new GameSession();
+        session.RegisterOrbitObjectSpawnModifier(new Gameplay.Mutators.OrbitObjectSpawnModifierAddTags
+        {
+            RequiredTags = new[] { enemy },
+            ExcludedTags = new Gameplay.Tags.CsTag[0],
+            TagsToAddToOrbitObject = new[] { elite },
+        });
+        var raider = CreateCraft<SpaceCraft>("Raider", Vector3.zero);
+        raider.CsTags = new[] { enemy };
+        session.ApplyGlobalOrbitObjectSpawnProperties(raider);
+        Assert.True(raider.HasTag(elite));
+        Assert.True(raider.HasTag(enemy));
+    }
 }

@@ -131,6 +131,7 @@ namespace Gameplay.Hub
             SelectedMutators = new List<GUIDUnion>(mutators.Length / 2);
             for (int i = 0; i + 2 <= mutators.Length; i += 2)
                 SelectedMutators.Add(GUIDUnion.FromArray(mutators.Skip(i).Take(2).ToArray()));
+            OnMutatorsChanged?.Invoke();
         }
 
         /// <summary>
@@ -175,7 +176,11 @@ namespace Gameplay.Hub
 
         public void OnPlayerEnteredRoom(Player newPlayer)
         {
-            
+            // The master hands a late joiner the current selection.
+            if (PhotonNetwork.IsMasterClient && SelectedMutators != null)
+            {
+                photonView.RPC(nameof(UpdateMutatorList), newPlayer, SelectedMutators.SelectMany(m => m.GetAsArray()).ToArray());
+            }
         }
 
         public void OnPlayerLeftRoom(Player otherPlayer)

@@ -30,6 +30,19 @@ namespace Gameplay.Mutators
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void ApplyEffect(OrbitObject? target)
         {
+            if (target == null || TagsToAddToOrbitObject == null)
+            {
+                return;
+            }
+            var tags = new System.Collections.Generic.List<CsTag>(target.CsTags ?? new CsTag[0]);
+            foreach (CsTag tag in TagsToAddToOrbitObject)
+            {
+                if (tag != null && !tags.Contains(tag))
+                {
+                    tags.Add(tag);
+                }
+            }
+            target.CsTags = tags.ToArray();
         }
     }
 
@@ -48,7 +61,14 @@ namespace Gameplay.Mutators
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void ApplyEffect(OrbitObject? target)
         {
-
+            if (target == null || NewDeathVfxPrefabs == null)
+            {
+                return;
+            }
+            foreach (OrbitObjectDeathEffect deathEffect in target.GetComponentsInChildren<OrbitObjectDeathEffect>(true))
+            {
+                deathEffect.DeathVfxPrefabs = NewDeathVfxPrefabs;
+            }
         }
     }
 
