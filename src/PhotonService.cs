@@ -94,6 +94,7 @@ public partial class PhotonService : PunSingleton<PhotonService>, IOnEventCallba
         // with PhotonPeer.
         PhotonPeer.RegisterType(typeof(Vector4), 250, SerializeVector4, DeserializeVector4);
         PhotonPeer.RegisterType(typeof(Vector3Int), 251, SerializeVector3Int, DeserializeVector3Int);
+        PhotonPeer.RegisterType(typeof(Gameplay.Quests.QuestParameters), 252, Gameplay.Quests.QuestParameters.SerializeQuestParameters, Gameplay.Quests.QuestParameters.DeserializeQuestParameters);
     }
 
     /// <summary>

@@ -384,4 +384,30 @@ public class NpcAndGameplayLateTests
         Assert.True(raider.HasTag(elite));
         Assert.True(raider.HasTag(enemy));
     }
+
+    // Job 25: a rolled quest offer goes through the network serializer the Photon service
+    // registers and still names its quest, whose asset the loader finds by its own id.
+    [Fact]
+    public void AQuestOfferCrossesTheNetworkAndLoadsItsQuestAsset()
+    {
+        Engine.Reset();
+        new GameObject("PhotonService").AddComponent<PhotonService>();
+        Engine.RunFrames(1);
+        var asset = ScriptableObject.CreateInstance<Gameplay.Quests.QuestAsset>();
+        asset.assetGuid = GUIDUnion.Parse("QUEST-SALVAGE");
+        PELRENIX.DothCore.Assets.DyLoader.instance.Register(asset);
+        try
+        {
+            var offer = new Gameplay.Quests.QuestParameters { QuestAssetGuid = Gameplay.Quests.AssetGUID.From(asset.assetGuid).guid, Seed = 42 };
+
+            var received = (Gameplay.Quests.QuestParameters)ExitGames.Client.Photon.PhotonPeer.RoundTrip(offer);
+
+            Assert.Equal(offer, received);
+            Assert.Same(asset, received.LoadQuestAsset());
+        }
+        finally
+        {
+            PELRENIX.DothCore.Assets.DyLoader.instance.Unregister(asset);
+        }
+    }
 }

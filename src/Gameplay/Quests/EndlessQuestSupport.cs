@@ -363,10 +363,11 @@ namespace Gameplay.Quests
         public GUIDUnion ContainerGuid
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => default;
+            get => assetGuid;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                assetGuid = value;
             }
         }
         
@@ -717,10 +718,11 @@ namespace Gameplay.Quests
         public GUIDUnion ContainerGuid
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => default;
+            get => assetGuid;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                assetGuid = value;
             }
         }
 
