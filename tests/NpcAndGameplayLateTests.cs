@@ -410,4 +410,38 @@ public class NpcAndGameplayLateTests
             PELRENIX.DothCore.Assets.DyLoader.instance.Unregister(asset);
         }
     }
+
+    // Job 30: a move order flies the NPC to the point; once there, the order is done and the
+    // default behaviour takes over again; a client reading what the owner writes follows it.
+    [Fact]
+    public void AMoveOrderEndsAtItsPointAndAClientFollowsTheOwnersBehaviour()
+    {
+        Engine.Reset();
+        NpcAI CreateMover(string name)
+        {
+            var body = CreateCraft<SpaceCraft>(name, Vector3.zero);
+            var reach = new BehReachPoint { actMoveAction = new ActMoveToPoint { toTargetPathData = new DataPathCalculatorToTarget { ReachDistance = 15f } } };
+            var mover = CreateNpc(body, reach, new BehIdle());
+            mover.MovementController = new MovementControllerHumanlike { MaxSpeed = 40f, Acceleration = 40f, MaxAngularVelocity = 180f };
+            return mover;
+        }
+        var ai = CreateMover("Owner");
+        var client = CreateMover("Client");
+        Engine.RunFrames(1);
+
+        Assert.True(ai.ExecuteCommand(new CommandMoveTo(new Vector3(0, 0, 120))));
+        Assert.IsType<BehReachPoint>(ai.ActiveBehaviour);
+        var written = new PhotonStream(true, null);
+        ai.OnPhotonSerializeView(written, default);
+        client.OnPhotonSerializeView(new PhotonStream(false, written.ToArray()), default);
+        Assert.IsType<BehReachPoint>(client.ActiveBehaviour);
+
+        for (int i = 0; i < 600 && ai.ActiveBehaviour is BehReachPoint; i++)
+        {
+            Engine.RunFrame();
+        }
+        Assert.IsType<BehIdle>(ai.ActiveBehaviour);
+        Assert.Null(ai.CurrentCommand);
+        Assert.InRange(Vector3.Distance(ai.transform.position, new Vector3(0, 0, 120)), 0f, 15f);
+    }
 }

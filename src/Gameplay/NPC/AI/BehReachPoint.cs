@@ -19,6 +19,8 @@ namespace Gameplay.NPC.AI {
 
         public override void Initialize(NpcAI ai) {
             base.Initialize(ai);
+            actMoveAction?.Initialize(ai, this);
+            actStopAction?.Initialize(ai, this);
         }
 
         public override void Tick() {
@@ -39,6 +41,7 @@ namespace Gameplay.NPC.AI {
             // Only a move command supplies a destination. Any other command activates without
             // starting a move.
             if (command is CommandMoveTo moveCommand) {
+                Point = moveCommand.Position;
                 return actMoveAction.TryActivateAction(moveCommand.Position);
             }
             
