@@ -7,6 +7,7 @@ using Photon.Pun;
 using SYSALIN.Client.Ship.Interactions;
 using SYSALIN.Ship.Hull;
 using SYSALIN.Ship.Modules;
+using SYSALIN.Ship.Modules.PayloadLauncher;
 using SYSALIN.Ship.Modules.Weapons;
 using SYSALIN.Ship.Object;
 using Opsive.UltimateCharacterController.Traits;
@@ -350,5 +351,53 @@ public class ShipJobsEarlyTests
         battery.StopRecharge(null);
         Engine.RunFrames(30);
         Assert.Equal(100f, battery.Amount);
+    }
+
+    // Job 8: a payload launched from its loader travels out along the launch path, is launched
+    // and then triggered by the master.
+    [Fact]
+    public void ALaunchedPayloadTravelsOutThenIsLaunchedAndTriggered()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        MakePlayerShip(out _);
+        var launcherObject = new GameObject("Launcher");
+        launcherObject.SetActive(false);
+        launcherObject.AddComponent<PhotonView>().ViewID = 9101;
+        var loaderObject = Child(launcherObject, "Loader");
+        var socket = loaderObject.AddComponent<CarryablesSocket>();
+        socket._carrier = loaderObject.AddComponent<Gameplay.Carryables.Carrier>();
+        var provider = loaderObject.AddComponent<CarryablesSocketProvider>();
+        provider.Sockets = new List<CarryablesSocket> { socket };
+        var loader = loaderObject.AddComponent<PayloadLauncherLoader>();
+        loader.socketProvider = provider;
+        loader.socketEndLocalLocation = Child(launcherObject, "End").transform;
+        loader.socketEndLocalLocation.localPosition = new Vector3(0, 0, 10);
+        loader.socketTravelTime = 0.2f;
+        loader.OnPayloadAdded = new UnityEngine.Events.UnityEvent<SYSALIN.Objects.CarryableObject>();
+        loader.OnPayloadRemoved = new UnityEngine.Events.UnityEvent<SYSALIN.Objects.CarryableObject>();
+        var launcher = launcherObject.AddComponent<PayloadLauncherModule>();
+        launcher.PowerDrain = launcherObject.AddComponent<PowerDrain>();
+        launcher.Loaders = new List<PayloadLauncherLoader> { loader };
+        launcher.LaunchStateIndicator = new ChangeResponsiveBool();
+        loader.payloadLauncherModule = launcher;
+        launcherObject.SetActive(true);
+        var payloadObject = new GameObject("Decoy");
+        payloadObject.AddComponent<PhotonView>().ViewID = 9102;
+        var payload = payloadObject.AddComponent<Payload>();
+        Engine.RunFrames(1);
+        Payload launched = null, triggered = null;
+        payload.OnLaunched += p => launched = p;
+        payload.OnTriggered += p => triggered = p;
+        socket.InsertImmediate(payload, false);
+
+        loader.LaunchPayload();
+        Engine.RunFrames(2);
+        Assert.Null(launched);
+        Engine.RunFrames(30);
+        Assert.Equal(new Vector3(0, 0, 10), payload.transform.localPosition);
+        Assert.Same(payload, launched);
+        Engine.RunFrames(45);
+        Assert.Same(payload, triggered);
     }
 }
