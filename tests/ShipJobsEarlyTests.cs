@@ -400,4 +400,39 @@ public class ShipJobsEarlyTests
         Engine.RunFrames(45);
         Assert.Same(payload, triggered);
     }
+
+    // Job 15: a mod placed in a module's socket reaches the module's mod provider, and leaves it
+    // again when taken out; other carryables are not mods.
+    [Fact]
+    public void AModPlacedInAModuleSocketReachesItsModProviderUntilRemoved()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var moduleObject = new GameObject("Engine");
+        moduleObject.SetActive(false);
+        moduleObject.AddComponent<PhotonView>().ViewID = 9201;
+        var socketObject = Child(moduleObject, "ModSlot");
+        var socket = socketObject.AddComponent<CarryablesSocket>();
+        socket._carrier = socketObject.AddComponent<Gameplay.Carryables.Carrier>();
+        var provider = moduleObject.AddComponent<CarryablesSocketProvider>();
+        provider.Sockets = new List<CarryablesSocket> { socket };
+        var module = moduleObject.AddComponent<CellModule>();
+        module.PowerDrain = moduleObject.AddComponent<PowerDrain>();
+        module.SocketProvider = provider;
+        moduleObject.SetActive(true);
+        var modObject = new GameObject("OverclockMod");
+        modObject.AddComponent<PhotonView>().ViewID = 9202;
+        var mod = modObject.AddComponent<ModifierCarryable>();
+        Engine.RunFrames(1);
+        int changes = 0;
+        module.ModProvider.ModAbilitiesChanged += () => changes++;
+
+        socket.InsertImmediate(mod, true);
+        Assert.Same(mod, Assert.Single(module.ModProvider.ModifierCarryables));
+        Assert.Equal(1, changes);
+        socket.EjectCarryable(Vector3.zero);
+        Engine.RunFrames(1);
+        Assert.Empty(module.ModProvider.ModifierCarryables);
+        Assert.Equal(2, changes);
+    }
 }

@@ -166,6 +166,17 @@ namespace SYSALIN.Ship.Modules
                 ConnectedSockets = new List<CarryablesSocket>();
             }
 
+            // Mods placed in the module's sockets reach the module through its mod provider.
+            modProvider = new ModuleModifierProvider(this);
+            if (SocketProvider != null && SocketProvider.Sockets != null)
+            {
+                foreach (CarryablesSocket socket in SocketProvider.Sockets)
+                {
+                    socket.OnAcquireCarryable += modProvider.OnAcquireCarryable;
+                    socket.OnRemoveCarryable += modProvider.OnRemoveCarryable;
+                }
+            }
+
             // Plain assignment, so this replaces any guard set before it.
             PowerDrain.AddedToPowerSystemChanged = PreventTurnOn;
             

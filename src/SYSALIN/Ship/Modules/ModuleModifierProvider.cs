@@ -22,6 +22,11 @@ namespace SYSALIN.Ship.Modules
             remove => _modAbilitiesChanged -= value;
         }
 
+        public ModuleModifierProvider(CellModule module)
+        {
+            _module = module;
+        }
+
         public CellModule Module => _module;
         public List<ModifierCarryable> ModifierCarryables => _modifierCarryables;
 
@@ -31,6 +36,7 @@ namespace SYSALIN.Ship.Modules
                 return;
 
             _modifierCarryables.Add(modifierCarryable);
+            modifierCarryable.AttachToModule(_module);
 
             _modAbilitiesChanged?.Invoke();
         }
@@ -41,6 +47,7 @@ namespace SYSALIN.Ship.Modules
                 return;
 
             _modifierCarryables.Remove(modifierCarryable);
+            modifierCarryable.DetachFromModule();
 
             _modAbilitiesChanged?.Invoke();
         }
