@@ -435,4 +435,26 @@ public class ShipJobsEarlyTests
         Assert.Empty(module.ModProvider.ModifierCarryables);
         Assert.Equal(2, changes);
     }
+
+    // Job 17: destroying the local character removes it from the room and frees the player to
+    // spawn again.
+    [Fact]
+    public void DestroyingTheLocalCharacterRemovesItFromTheRoom()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var spawnObject = new GameObject("SpawnSystem");
+        spawnObject.AddComponent<PhotonView>().ViewID = 9301;
+        var spawnSystem = spawnObject.AddComponent<SYSALIN.Game.Player.SpawnSystem>();
+        var character = new GameObject("PlayerCharacter");
+        character.AddComponent<PhotonView>().ViewID = 9302;
+        PhotonNetwork.LocalPlayer.TagObject = character.transform;
+        Engine.RunFrames(1);
+
+        spawnSystem.DestroyLocalCharacter();
+        Engine.RunFrames(1);
+        Assert.True(character == null);
+        Assert.Null(PhotonNetwork.LocalPlayer.TagObject);
+        spawnSystem.DestroyLocalCharacter();
+    }
 }
