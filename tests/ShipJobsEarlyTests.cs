@@ -457,4 +457,34 @@ public class ShipJobsEarlyTests
         Assert.Null(PhotonNetwork.LocalPlayer.TagObject);
         spawnSystem.DestroyLocalCharacter();
     }
+
+    // Job 18: the airlock panel's switch fills the airlock with the ship's air, and flipped again
+    // lets it out to space.
+    [Fact]
+    public void TheAirlockSwitchPressurizesToTheShipThenVentsToSpace()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var airlockObject = new GameObject("Airlock");
+        airlockObject.SetActive(false);
+        airlockObject.AddComponent<PhotonView>().ViewID = 9401;
+        var airlock = airlockObject.AddComponent<SYSALIN.Client.Ship.Airlock>();
+        airlock.airlockAtmospherePoint = Child(airlockObject, "Inside").AddComponent<Gameplay.Atmosphere.RoomPoint>();
+        airlock.shipAtmospherePoint = Child(airlockObject, "ShipSide").AddComponent<Gameplay.Atmosphere.RoomPoint>();
+        airlock.airlockController = airlockObject.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.AirlockController>();
+        airlock.airlockController.photonView = airlockObject.GetComponent<PhotonView>();
+        var panel = Child(airlockObject, "Panel").AddComponent<SYSALIN.Client.Ship.AirlockButtonPanel>();
+        panel._airlock = airlock;
+        airlockObject.SetActive(true);
+        airlock.shipAtmospherePoint.Atmosphere.pressure = 101325f;
+        airlock.airlockAtmospherePoint.Atmosphere.pressure = 0f;
+        Engine.RunFrames(1);
+
+        panel.OnPressurizationSwitchFlipped();
+        Engine.RunFrames(150);
+        Assert.Equal(1f, airlock.Pressure, 3);
+        panel.OnPressurizationSwitchFlipped();
+        Engine.RunFrames(150);
+        Assert.Equal(0f, airlock.Pressure, 3);
+    }
 }
