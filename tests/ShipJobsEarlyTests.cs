@@ -7,6 +7,7 @@ using Photon.Pun;
 using SYSALIN.Client.Ship.Interactions;
 using SYSALIN.Ship.Hull;
 using SYSALIN.Ship.Modules;
+using SYSALIN.Ship.Modules.PayloadLauncher;
 using SYSALIN.Ship.Modules.Weapons;
 using SYSALIN.Ship.Object;
 using Opsive.UltimateCharacterController.Traits;
@@ -350,5 +351,140 @@ public class ShipJobsEarlyTests
         battery.StopRecharge(null);
         Engine.RunFrames(30);
         Assert.Equal(100f, battery.Amount);
+    }
+
+    // Job 8: a payload launched from its loader travels out along the launch path, is launched
+    // and then triggered by the master.
+    [Fact]
+    public void ALaunchedPayloadTravelsOutThenIsLaunchedAndTriggered()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        MakePlayerShip(out _);
+        var launcherObject = new GameObject("Launcher");
+        launcherObject.SetActive(false);
+        launcherObject.AddComponent<PhotonView>().ViewID = 9101;
+        var loaderObject = Child(launcherObject, "Loader");
+        var socket = loaderObject.AddComponent<CarryablesSocket>();
+        socket._carrier = loaderObject.AddComponent<Gameplay.Carryables.Carrier>();
+        var provider = loaderObject.AddComponent<CarryablesSocketProvider>();
+        provider.Sockets = new List<CarryablesSocket> { socket };
+        var loader = loaderObject.AddComponent<PayloadLauncherLoader>();
+        loader.socketProvider = provider;
+        loader.socketEndLocalLocation = Child(launcherObject, "End").transform;
+        loader.socketEndLocalLocation.localPosition = new Vector3(0, 0, 10);
+        loader.socketTravelTime = 0.2f;
+        loader.OnPayloadAdded = new UnityEngine.Events.UnityEvent<SYSALIN.Objects.CarryableObject>();
+        loader.OnPayloadRemoved = new UnityEngine.Events.UnityEvent<SYSALIN.Objects.CarryableObject>();
+        var launcher = launcherObject.AddComponent<PayloadLauncherModule>();
+        launcher.PowerDrain = launcherObject.AddComponent<PowerDrain>();
+        launcher.Loaders = new List<PayloadLauncherLoader> { loader };
+        launcher.LaunchStateIndicator = new ChangeResponsiveBool();
+        loader.payloadLauncherModule = launcher;
+        launcherObject.SetActive(true);
+        var payloadObject = new GameObject("Decoy");
+        payloadObject.AddComponent<PhotonView>().ViewID = 9102;
+        var payload = payloadObject.AddComponent<Payload>();
+        Engine.RunFrames(1);
+        Payload launched = null, triggered = null;
+        payload.OnLaunched += p => launched = p;
+        payload.OnTriggered += p => triggered = p;
+        socket.InsertImmediate(payload, false);
+
+        loader.LaunchPayload();
+        Engine.RunFrames(2);
+        Assert.Null(launched);
+        Engine.RunFrames(30);
+        Assert.Equal(new Vector3(0, 0, 10), payload.transform.localPosition);
+        Assert.Same(payload, launched);
+        Engine.RunFrames(45);
+        Assert.Same(payload, triggered);
+    }
+
+    // Job 15: a mod placed in a module's socket reaches the module's mod provider, and leaves it
+    // again when taken out; other carryables are not mods.
+    [Fact]
+    public void AModPlacedInAModuleSocketReachesItsModProviderUntilRemoved()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var moduleObject = new GameObject("Engine");
+        moduleObject.SetActive(false);
+        moduleObject.AddComponent<PhotonView>().ViewID = 9201;
+        var socketObject = Child(moduleObject, "ModSlot");
+        var socket = socketObject.AddComponent<CarryablesSocket>();
+        socket._carrier = socketObject.AddComponent<Gameplay.Carryables.Carrier>();
+        var provider = moduleObject.AddComponent<CarryablesSocketProvider>();
+        provider.Sockets = new List<CarryablesSocket> { socket };
+        var module = moduleObject.AddComponent<CellModule>();
+        module.PowerDrain = moduleObject.AddComponent<PowerDrain>();
+        module.SocketProvider = provider;
+        moduleObject.SetActive(true);
+        var modObject = new GameObject("OverclockMod");
+        modObject.AddComponent<PhotonView>().ViewID = 9202;
+        var mod = modObject.AddComponent<ModifierCarryable>();
+        Engine.RunFrames(1);
+        int changes = 0;
+        module.ModProvider.ModAbilitiesChanged += () => changes++;
+
+        socket.InsertImmediate(mod, true);
+        Assert.Same(mod, Assert.Single(module.ModProvider.ModifierCarryables));
+        Assert.Equal(1, changes);
+        socket.EjectCarryable(Vector3.zero);
+        Engine.RunFrames(1);
+        Assert.Empty(module.ModProvider.ModifierCarryables);
+        Assert.Equal(2, changes);
+    }
+
+    // Job 17: destroying the local character removes it from the room and frees the player to
+    // spawn again.
+    [Fact]
+    public void DestroyingTheLocalCharacterRemovesItFromTheRoom()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var spawnObject = new GameObject("SpawnSystem");
+        spawnObject.AddComponent<PhotonView>().ViewID = 9301;
+        var spawnSystem = spawnObject.AddComponent<SYSALIN.Game.Player.SpawnSystem>();
+        var character = new GameObject("PlayerCharacter");
+        character.AddComponent<PhotonView>().ViewID = 9302;
+        PhotonNetwork.LocalPlayer.TagObject = character.transform;
+        Engine.RunFrames(1);
+
+        spawnSystem.DestroyLocalCharacter();
+        Engine.RunFrames(1);
+        Assert.True(character == null);
+        Assert.Null(PhotonNetwork.LocalPlayer.TagObject);
+        spawnSystem.DestroyLocalCharacter();
+    }
+
+    // Job 18: the airlock panel's switch fills the airlock with the ship's air, and flipped again
+    // lets it out to space.
+    [Fact]
+    public void TheAirlockSwitchPressurizesToTheShipThenVentsToSpace()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var airlockObject = new GameObject("Airlock");
+        airlockObject.SetActive(false);
+        airlockObject.AddComponent<PhotonView>().ViewID = 9401;
+        var airlock = airlockObject.AddComponent<SYSALIN.Client.Ship.Airlock>();
+        airlock.airlockAtmospherePoint = Child(airlockObject, "Inside").AddComponent<Gameplay.Atmosphere.RoomPoint>();
+        airlock.shipAtmospherePoint = Child(airlockObject, "ShipSide").AddComponent<Gameplay.Atmosphere.RoomPoint>();
+        airlock.airlockController = airlockObject.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.AirlockController>();
+        airlock.airlockController.photonView = airlockObject.GetComponent<PhotonView>();
+        var panel = Child(airlockObject, "Panel").AddComponent<SYSALIN.Client.Ship.AirlockButtonPanel>();
+        panel._airlock = airlock;
+        airlockObject.SetActive(true);
+        airlock.shipAtmospherePoint.Atmosphere.pressure = 101325f;
+        airlock.airlockAtmospherePoint.Atmosphere.pressure = 0f;
+        Engine.RunFrames(1);
+
+        panel.OnPressurizationSwitchFlipped();
+        Engine.RunFrames(150);
+        Assert.Equal(1f, airlock.Pressure, 3);
+        panel.OnPressurizationSwitchFlipped();
+        Engine.RunFrames(150);
+        Assert.Equal(0f, airlock.Pressure, 3);
     }
 }
