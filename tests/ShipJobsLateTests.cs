@@ -394,17 +394,22 @@ public class ShipJobsLateTests
     }
 
     [Fact]
-    public void TheClientGameTakesInItsPlayersUnderTheirPhotonActors()
+    public void TheClientGameStartsActiveAndTakesInItsPlayersUnderTheirPhotonActors()
     {
         Engine.Reset();
         Rooms.JoinOfflineRoom();
         var prefab = MakeCrewman();
         ((DefaultPool)PhotonNetwork.PrefabPool).ResourceCache["Crewman"] = prefab.gameObject;
         var early = PhotonNetwork.Instantiate("Crewman", Vector3.zero, Quaternion.identity).GetComponent<SYSALIN.Game.Player.LocalPlayer>();
+        var states = new List<SYSALIN.Game.ClientGameState>();
+        System.Action<SYSALIN.Game.ClientGameState> onState = states.Add;
+        EventBus.OnClientGameStateChanged += onState;
         var gameObject = new GameObject("ClientGame");
         gameObject.AddComponent<PhotonView>();
         var game = gameObject.AddComponent<SYSALIN.Game.ClientGame>();
         Engine.RunFrames(2);
+        EventBus.OnClientGameStateChanged -= onState;
+        Assert.Equal(new[] { SYSALIN.Game.ClientGameState.GameStateActive }, states);
         var late = PhotonNetwork.Instantiate("Crewman", Vector3.zero, Quaternion.identity).GetComponent<SYSALIN.Game.Player.LocalPlayer>();
         Engine.RunFrames(2);
 

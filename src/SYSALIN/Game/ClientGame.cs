@@ -34,10 +34,19 @@ namespace SYSALIN.Game
         public ClientGameState gameState;
         public PlayerControlledShip playerShip;
         public static ClientGame Current { get; set; }
+        /// <summary>
+        /// The client's game state; a change is raised on the EventBus.
+        /// </summary>
         public ClientGameState GameState
         {
             get => gameState;
-            set => gameState = value;
+            set
+            {
+                if (gameState == value)
+                    return;
+                gameState = value;
+                EventBus.RaiseClientGameStateChanged(value);
+            }
         }
         public bool IsApplicationQuitting { get; set; }
         public ModelEventBus ModelEventBus { get; set; }
@@ -125,7 +134,7 @@ namespace SYSALIN.Game
             // result is recorded for it.
             if (gameState != ClientGameState.GameStateNetwork && gameState != ClientGameState.GameStateWarping)
             {
-                gameState = ClientGameState.Ended;
+                GameState = ClientGameState.Ended;
             }
 
             // The byte is cast straight to QuestResult, so sender and receiver must agree on the
@@ -189,7 +198,7 @@ namespace SYSALIN.Game
         public override void Start()
         {
             this.PlayersQuestResult = QuestResult.Success;
-            gameState = ClientGameState.GameStateActive;
+            GameState = ClientGameState.GameStateActive;
             Players = new List<Game.Player.Player> { };
             // An empty or whitespace room name skips StartGame and moves the game straight to
             // ending.
@@ -200,7 +209,7 @@ namespace SYSALIN.Game
             else
             {
                 Console.WriteLine("Something went severely wrong, Game state is null or empty");
-                gameState = ClientGameState.GameStateEnding;
+                GameState = ClientGameState.GameStateEnding;
             }
         }
 
