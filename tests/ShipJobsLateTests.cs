@@ -418,4 +418,20 @@ public class ShipJobsLateTests
         Assert.Equal(PhotonNetwork.LocalPlayer.ActorNumber, early.ActorId);
         Assert.Same(early, game.GetPlayer(PhotonNetwork.LocalPlayer.ActorNumber));
     }
+
+    [Fact]
+    public void TheFailQuestActionEndsTheGameForEveryoneInDefeat()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var gameObject = new GameObject("ClientGame");
+        gameObject.AddComponent<PhotonView>();
+        var game = gameObject.AddComponent<SYSALIN.Game.ClientGame>();
+        Engine.RunFrames(2);
+
+        new FailQuest().Invoke(new Classifier.ClassifierContext());
+
+        Assert.Equal(SYSALIN.Game.ClientGameState.Ended, game.GameState);
+        Assert.Equal(SYSALIN.Client.UserData.QuestResult.Defeat, game.PlayersQuestResult);
+    }
 }

@@ -6,7 +6,8 @@ using UnityEngine;
 namespace SYSALIN.Game.Scenarios.Actions
 {
     /// <summary>
-    /// Marker action holding a description for the game end; Invoke itself does nothing.
+    /// Ends the game for everyone with the quest result as it stands; the description is shown
+    /// to players. The master client sends it.
     /// </summary>
     [Serializable]
     public class EndGame : AbstractScenarioClassifierAction
@@ -35,6 +36,13 @@ namespace SYSALIN.Game.Scenarios.Actions
             this.Description = description;
         }
         
-        public override void Invoke(Classifier.ClassifierContext context) { }
+        public override void Invoke(Classifier.ClassifierContext context)
+        {
+            var game = context.game;
+            if (game == null || !Photon.Pun.PhotonNetwork.IsMasterClient)
+                return;
+
+            game.photonView.RPC(nameof(ClientGame.EndGame), Photon.Pun.RpcTarget.All, (byte)game.PlayersQuestResult);
+        }
     }
 }

@@ -6,13 +6,18 @@ using UnityEngine;
 namespace SYSALIN.Game.Scenarios.Actions
 {
     /// <summary>
-    /// Invoke is empty; triggering this action changes nothing by itself.
+    /// Ends the game for everyone with the quest failed; the master client sends it.
     /// </summary>
     [Serializable]
     public class FailQuest : AbstractScenarioClassifierAction
     {
         public override void Invoke(Classifier.ClassifierContext context)
         {
+            var game = context.game;
+            if (game == null || !Photon.Pun.PhotonNetwork.IsMasterClient)
+                return;
+
+            game.photonView.RPC(nameof(ClientGame.EndGame), Photon.Pun.RpcTarget.All, (byte)SYSALIN.Client.UserData.QuestResult.Defeat);
         }
     }
 }
