@@ -170,7 +170,6 @@ namespace SYSALIN.Client
 
         public void OnEnable()
         {
-            instance = this;
             // A default CancellationToken can never be cancelled, so these loops are never ended
             // through the token; Unity stops them when the GameObject is deactivated or destroyed,
             // and OnEnable starts fresh ones.

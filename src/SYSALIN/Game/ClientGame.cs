@@ -51,7 +51,7 @@ namespace SYSALIN.Game
         public bool IsApplicationQuitting { get; set; }
         public ModelEventBus ModelEventBus { get; set; }
         public List<int> PlayerID;
-        public List<Game.Player.Player> Players;
+        public List<Game.Player.Player> Players = new List<Game.Player.Player>();
         public Player.Player GetPlayerByID(int actorID)
         {
             return Players.Find(x => x.ActorId == actorID);

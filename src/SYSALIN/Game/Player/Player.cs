@@ -359,6 +359,7 @@ namespace SYSALIN.Game.Player
         {
             base.Awake();
 
+            PhotonPlayer = photonView.Owner;
             State = LifeState.Alive;
 
             Carrier = gameObject.AddComponent<Carrier>();
@@ -366,7 +367,6 @@ namespace SYSALIN.Game.Player
             CarryableHandler.OnReleaseCarryable += DropPayload;
             OnAcquireCarryable += PickUpPayload;
             Parameters = GetComponent<PlayerParameters>();
-            PhotonPlayer = GetComponent<Photon.Pun.PhotonView>()?.Owner;
         }
 
         public void RegisterResistances()
@@ -397,16 +397,12 @@ namespace SYSALIN.Game.Player
             VoidVulnerability.SetBaseValue(Parameters.VoidVulnerability.Value);
             Vulnerability.SetBaseValue(Parameters.Vulnerability.Value);
             PlayerState.HasJoinedGame = true;
-            if (ClientGame.Current != null && ClientGame.Current.Players != null && !ClientGame.Current.Players.Contains(this))
-            {
-                ClientGame.Current.AddPlayer(this);
-            }
+            ClientGame.Current?.AddPlayer(this);
         }
 
         public virtual void Update()
         {
-            // The player is whoever owns the character's view now.
-            PhotonPlayer = GetComponent<Photon.Pun.PhotonView>()?.Owner ?? PhotonPlayer;
+            PhotonPlayer = photonView.Owner;
             OnOwnerChanged(this.PhotonPlayer);
         }
 

@@ -49,7 +49,7 @@ public partial class ShipStatus : IGravityScoopHandlers, INearSunOrbitHandlers, 
             return;
         }
 
-        var vb = ViewEventBus.Instance;
+        var vb = ViewEventBus.Instance != null ? ViewEventBus.Instance : FindObjectOfType<ViewEventBus>();
         var mb = FindObjectOfType<ModelEventBus>();
         if (vb == null || mb == null)
         {
