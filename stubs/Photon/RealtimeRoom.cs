@@ -96,7 +96,7 @@ namespace Photon.Realtime
             LoadBalancingClient client = RoomReference?.LoadBalancingClient;
             if (client != null && client.CurrentRoom == RoomReference)
             {
-                client.Fire<IInRoomCallbacks>(c => c.OnPlayerPropertiesUpdate(this, changed));
+                client.Enqueue(() => client.Fire<IInRoomCallbacks>(c => c.OnPlayerPropertiesUpdate(this, changed)));
             }
             return true;
         }
@@ -130,6 +130,15 @@ namespace Photon.Realtime
         }
 
         public bool RemovedFromList;
+
+        /// <summary>The counts and flags a lobby listing shows (the stand-in server's rooms).</summary>
+        internal void SetListing(int playerCount, int maxPlayers, bool isOpen, bool isVisible)
+        {
+            PlayerCount = playerCount;
+            this.maxPlayers = maxPlayers;
+            this.isOpen = isOpen;
+            this.isVisible = isVisible;
+        }
 
         public Hashtable CustomProperties { get; protected set; }
 
@@ -259,7 +268,8 @@ namespace Photon.Realtime
             }
             if (LoadBalancingClient != null && LoadBalancingClient.CurrentRoom == this)
             {
-                LoadBalancingClient.Fire<IInRoomCallbacks>(c => c.OnRoomPropertiesUpdate(changed));
+                LoadBalancingClient client = LoadBalancingClient;
+                client.Enqueue(() => client.Fire<IInRoomCallbacks>(c => c.OnRoomPropertiesUpdate(changed)));
             }
             return true;
         }

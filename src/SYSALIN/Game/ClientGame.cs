@@ -85,6 +85,7 @@ namespace SYSALIN.Game
         public virtual void AddPlayer(Game.Player.Player player)
         {
             Players.Add(player);
+            ModelEventBus.OnPlayerAdded.Publish(player);
         }
 
         /// <summary>
@@ -188,6 +189,7 @@ namespace SYSALIN.Game
                 }
 
                 playerList.RemoveAt(i);
+                ModelEventBus.OnPlayerRemoved.Publish(playerObj);
                 return;
             }
         }

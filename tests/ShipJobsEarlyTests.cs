@@ -1,0 +1,354 @@
+using System.Collections.Generic;
+using Gameplay.Power;
+using Gameplay.Ship.VoidJump;
+using Gameplay.Utilities;
+using FMODUnity;
+using Photon.Pun;
+using SYSALIN.Client.Ship.Interactions;
+using SYSALIN.Ship.Hull;
+using SYSALIN.Ship.Modules;
+using SYSALIN.Ship.Modules.Weapons;
+using SYSALIN.Ship.Object;
+using Opsive.UltimateCharacterController.Traits;
+using SYSALIN.Ship.TargetLocking;
+using SYSALIN.Space;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Jobs 1 to 20 of the ship and space part (sysalin-ship-space-game), each from its entry.
+/// </summary>
+[Collection("Engine")]
+public class ShipJobsEarlyTests
+{
+    /// <summary>
+    /// The crew's ship with its target-lock component, as the ship prefab holds it.
+    /// </summary>
+    static PlayerControlledShip MakePlayerShip(out TargetLockComponent locks)
+    {
+        var shipObject = new GameObject("Ship");
+        shipObject.AddComponent<PhotonView>();
+        var ship = shipObject.AddComponent<PlayerControlledShip>();
+        ship.faction = 2;
+        var lockObject = new GameObject("TargetLocks");
+        lockObject.transform.SetParent(shipObject.transform);
+        lockObject.AddComponent<PhotonView>();
+        locks = lockObject.AddComponent<TargetLockComponent>();
+        return ship;
+    }
+
+    static SpaceCraft MakeEnemy(string name, Vector3 position, int viewId)
+    {
+        var enemyObject = new GameObject(name);
+        enemyObject.transform.position = position;
+        enemyObject.AddComponent<PhotonView>().ViewID = viewId;
+        var enemy = enemyObject.AddComponent<SpaceCraft>();
+        enemy.faction = 3;
+        enemy.isTargetable = true;
+        return enemy;
+    }
+
+    // Job 20: the HUD's lock toggles a target into the next free slot, a second target takes the
+    // next slot, and toggling the first again releases it.
+    [Fact]
+    public void TargetLockToggleFillsSlotsInOrderAndReleasesOnSecondToggle()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        MakePlayerShip(out var locks);
+        var first = MakeEnemy("Raider", new Vector3(0, 0, 100), 2001);
+        var second = MakeEnemy("Scout", new Vector3(0, 0, 200), 2002);
+        Engine.RunFrames(2);
+        TargetLock changed = null;
+        locks.TargetLockChanged += l => changed = l;
+
+        locks.ToggleTargetLock(first);
+        Assert.Same(first, locks.TargetLocks[0].TargetObject);
+        Assert.Same(locks.TargetLocks[0], changed);
+        locks.ToggleTargetLock(second);
+        Assert.Same(second, locks.TargetLocks[1].TargetObject);
+        Assert.Equal(2, locks.GetLockAmount());
+        Assert.Same(first, locks.GetFirstValidMissileTarget());
+
+        locks.ToggleTargetLock(first);
+        Assert.Equal(TargetLockState.Empty, locks.TargetLocks[0].State);
+        Assert.False(locks.IsTargetLocked(first));
+        Assert.Same(second, locks.GetFirstValidMissileTarget());
+    }
+
+    static GameObject Child(GameObject parent, string name)
+    {
+        var child = new GameObject(name);
+        child.transform.SetParent(parent.transform);
+        return child;
+    }
+
+    /// <summary>
+    /// The crew's ship with its jump system, helm and void drive of two engines, each with its
+    /// charge lever, as the ship prefab holds them.
+    /// </summary>
+    static VoidDriveModule MakeVoidDrive(out VoidJumpSystem jumpSystem)
+    {
+        var shipObject = new GameObject("Ship");
+        shipObject.SetActive(false);
+        shipObject.AddComponent<PhotonView>().ViewID = 3001;
+        var ship = shipObject.AddComponent<PlayerControlledShip>();
+        jumpSystem = shipObject.AddComponent<VoidJumpSystem>();
+        jumpSystem.photonView = shipObject.GetComponent<PhotonView>();
+        var helm = Child(shipObject, "Helm").AddComponent<Helm>();
+        helm.PowerDrain = helm.gameObject.AddComponent<PowerDrain>();
+        helm.voidJumpLever = Child(helm.gameObject, "JumpLever").AddComponent<Lever>();
+        var driveObject = Child(shipObject, "VoidDrive");
+        driveObject.AddComponent<PhotonView>().ViewID = 3002;
+        var drive = driveObject.AddComponent<VoidDriveModule>();
+        drive.PowerDrain = driveObject.AddComponent<PowerDrain>();
+        drive.parentShip = ship;
+        drive.helm = helm;
+        drive.jumpChargeSpeed = new ModifiableFloat(1f);
+        drive.VoidJumpCapable = new ModifiableInt(1);
+        drive.VoidApproachingDestinationSteeringModifiers = new StatMod[0];
+        drive.Engines = new VoidDriveEnginePart[2];
+        for (int i = 0; i < 2; i++)
+        {
+            var engineObject = Child(driveObject, "Engine" + i);
+            engineObject.AddComponent<Animator>();
+            var engine = engineObject.AddComponent<VoidDriveEnginePart>();
+            engine.EngineIndex = i;
+            engine.onChargingStart = engineObject.AddComponent<StudioEventEmitter>();
+            engine.chargeLever = engineObject.AddComponent<Lever>();
+            engine.chargeLever.leverIndex = 4 + i;
+            drive.Engines[i] = engine;
+        }
+        shipObject.SetActive(true);
+        return drive;
+    }
+
+    // Job 1: the pilot pulls both charge levers, the charge rises to full while the ship holds in
+    // its sector, and the jump lever starts the void jump; a second drive finds the hook taken.
+    [Fact]
+    public void VoidDriveChargesFromItsLeversAndTheJumpLeverStartsTheJump()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var drive = MakeVoidDrive(out var jumpSystem);
+        // The session's route: the sector the ship holds in and the one the jump leads to.
+        var destination = new GameSessionSector("Destination", 1) { mainObject = MakeEnemy("Star", Vector3.zero, 3003) };
+        GameSessionDataManager.ActiveSession = new GameSessionDataManager.SessionData();
+        GameSessionDataManager.ActiveSession.Route.SectorCollection.Sectors.Add(jumpSystem.FromSector = new GameSessionSector("Here", 0));
+        GameSessionDataManager.ActiveSession.Route.SectorCollection.Sectors.Add(destination);
+        GameSessionDataManager.ActiveSession.Route.DestinationSectorIndex = 1;
+        Engine.RunFrames(2);
+        drive.helm.SetIsPiloting(true);
+        int chargeEvents = 0;
+        drive.OnJumpChargeChanged += () => chargeEvents++;
+
+        drive.OnChargeLeverPulled(4);
+        drive.OnChargeLeverPulled(5);
+        drive.OnChargeLeverPulled(7);
+        Assert.True(drive.IsChargingAllEngines);
+        Engine.RunFrames(10);
+        Assert.InRange(drive.JumpCharge, 0.01f, 0.99f);
+        Assert.True(chargeEvents > 0);
+        Engine.RunFrames(200);
+        Assert.True(drive.IsFullyCharged);
+
+        drive.OnJumpLeverPulled();
+        Assert.Equal(VoidJumpStateKind.Engaging, jumpSystem.CurrentState.StateKind);
+    }
+
+    // Job 16: a crewman uses a medkit held in his hand; once its interaction time has run it adds
+    // its health and oxygen to him, within their limits, and is used up.
+    [Fact]
+    public void AMedkitInUseHealsItsCarrierWhenTheInteractionTimeHasRun()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var crewman = new GameObject("Crewman");
+        crewman.SetActive(false);
+        crewman.AddComponent<PhotonView>().ViewID = 4001;
+        var attributes = crewman.AddComponent<AttributeManager>();
+        attributes.Attributes = new[] { new Attribute("Health", 40f) { MaxValue = 100f }, new Attribute("Oxygen", 30f) { MaxValue = 60f } };
+        crewman.AddComponent<AttributeController>();
+        var hand = crewman.AddComponent<CarryablesSocket>();
+        hand._carrier = crewman.AddComponent<Gameplay.Carryables.Carrier>();
+        crewman.SetActive(true);
+        var kitObject = new GameObject("Medkit");
+        kitObject.AddComponent<PhotonView>().ViewID = 4002;
+        var kit = kitObject.AddComponent<InteractiveCarryableCharacterAttributeModifier>();
+        kit.HealthToAdd = 25f;
+        kit.OxygenToAdd = 50f;
+        kit.InteractionDurationMs = 500;
+        kit.targetModuleCell = new ModuleCell(Vector3Int.zero);
+        Engine.RunFrames(2);
+        hand.InsertImmediate(kit, false);
+
+        kit.StartInteraction();
+        Engine.RunFrames(5);
+        Assert.Equal(40f, attributes.GetAttribute("Health").Value);
+        Engine.RunFrames(60);
+        Assert.Equal(65f, attributes.GetAttribute("Health").Value);
+        Assert.Equal(60f, attributes.GetAttribute("Oxygen").Value);
+        Assert.True(kit == null);
+    }
+
+    // Job 7: a projectile fired by the crew's ship passes through its own hull harmlessly and
+    // deals its damage to the craft it strikes, then is spent.
+    [Fact]
+    public void AProjectileDamagesTheCraftItStrikesButNotTheShipThatFiredIt()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var owner = MakePlayerShip(out _);
+        owner.gameObject.AddComponent<BoxCollider>();
+        var enemy = MakeEnemy("Raider", new Vector3(0, 0, 100), 5001);
+        enemy.gameObject.AddComponent<BoxCollider>();
+        enemy.MaxHitPoints = new ModifiableFloat(100f);
+        var shellObject = new GameObject("Shell");
+        shellObject.AddComponent<PhotonView>().ViewID = 5002;
+        var shell = shellObject.AddComponent<LegacyWeaponProjectile>();
+        shell.damage = 30f;
+        shell.damageType = ScriptableObject.CreateInstance<Gameplay.Damage.DamageType>();
+        Engine.RunFrames(2);
+        shell.Launch(owner, PhotonNetwork.LocalPlayer);
+
+        shell.CollisionStartSpatialObject(owner, owner.GetComponent<Collider>());
+        Assert.Equal(100f, enemy.HitPoints);
+        Assert.True(shell != null);
+        shell.CollisionStartSpatialObject(enemy, enemy.GetComponent<Collider>());
+        Engine.RunFrames(1);
+        Assert.Equal(70f, enemy.HitPoints);
+        Assert.True(shell == null);
+    }
+
+    // Job 7: the lead point for a crossing target lies where the target will be when the shot
+    // arrives.
+    [Fact]
+    public void TheLeadPointIsWhereTheMovingTargetWillBeWhenTheShotArrives()
+    {
+        var lead = ProjectileUtils.PointAheadOfMovingTarget(Vector3.zero, new Vector3(0, 0, 100), new Vector3(10, 0, 0), 50f);
+        Assert.Equal(20.41f, lead.x, 2);
+        Assert.Equal(100f, lead.z, 3);
+        Assert.Equal(50f * (lead.x / 10f), lead.magnitude, 2);
+    }
+
+    // Job 9: a damage-over-time effect spawned onto a craft wears its part down while it lasts
+    // and ends by itself after its duration.
+    [Fact]
+    public void ADamageOverTimeEffectHurtsItsTargetOnlyForItsDuration()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var craft = MakeEnemy("Raider", Vector3.zero, 6001);
+        var part = craft.gameObject.AddComponent<DestroyableComponent>();
+        part._orbitObject = craft;
+        part.MaxHitPoints = new ModifiableFloat(100f);
+        part.HitPoints = 100f;
+        var holderObject = new GameObject("Jamming");
+        holderObject.transform.SetParent(craft.transform);
+        var holder = holderObject.AddComponent<EffectDistributor>();
+        holder.effect = new DamageOverTime { damagePerTick = 30f, Duration = 1000 };
+        holder.initTimestamp = PhotonNetwork.ServerTimestamp;
+        Engine.RunFrames(1);
+
+        holder.OnPhotonInstantiate(new PhotonMessageInfo(PhotonNetwork.LocalPlayer, PhotonNetwork.ServerTimestamp, null));
+        Engine.RunFrames(30);
+        Assert.InRange(part.HitPoints, 60f, 99f);
+        Engine.RunFrames(120);
+        var afterEnd = part.HitPoints;
+        Assert.InRange(afterEnd, 60f, 75f);
+        Assert.True(holder == null);
+        Engine.RunFrames(30);
+        Assert.Equal(afterEnd, part.HitPoints);
+    }
+
+    // Job 11: the crew's upgrade order raises the fabricator a tier; the upgrade ends by itself
+    // once its time has run, so a further upgrade may follow.
+    [Fact]
+    public void AFabricatorUpgradeEndsAfterItsDurationAtTheNextTier()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var go = new GameObject("Fabricator");
+        go.SetActive(false);
+        go.AddComponent<PhotonView>().ViewID = 7001;
+        var provider = go.AddComponent<CarryablesSocketProvider>();
+        provider.Sockets = new List<CarryablesSocket>();
+        var module = go.AddComponent<FabricatorModule>();
+        module.UpgradeProcessDuration = 2f;
+        for (int i = 0; i < 3; i++)
+        {
+            module.upgradeTiers.Add(new FabricatorModule.FabricatorTier());
+        }
+        go.SetActive(true);
+        Engine.RunFrames(1);
+        int ended = -1;
+        module.OnFabricatorUpgradeEnded += tier => ended = tier;
+
+        module.photonView.RPC(nameof(FabricatorModule.UpgradeInternal), RpcTarget.All);
+        Assert.Equal(1, module.CurrentTier);
+        Assert.True(module.isUpgrading);
+        Engine.RunFrames(60);
+        Assert.Equal(-1, ended);
+        Engine.RunFrames(120);
+        Assert.False(module.isUpgrading);
+        Assert.Equal(1, ended);
+    }
+
+    // Job 14: deconstructing a module turns it back into a build box, which its build socket
+    // then holds.
+    [Fact]
+    public void DeconstructingAModuleLeavesABuildBoxInItsSocket()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var socketObject = new GameObject("CellSocket");
+        socketObject.SetActive(false);
+        socketObject.AddComponent<PhotonView>().ViewID = 8001;
+        var socket = socketObject.AddComponent<BuildSocket>();
+        socket._carrier = socketObject.AddComponent<Gameplay.Carryables.Carrier>();
+        socketObject.SetActive(true);
+        var moduleObject = new GameObject("Vent");
+        moduleObject.SetActive(false);
+        moduleObject.AddComponent<PhotonView>().ViewID = 8002;
+        var module = moduleObject.AddComponent<CellModule>();
+        module.PowerDrain = moduleObject.AddComponent<PowerDrain>();
+        moduleObject.SetActive(true);
+        Engine.RunFrames(1);
+
+        var box = SYSALIN.Game.Deconstruct.CreateBuildBox(module, socket);
+        Engine.RunFrames(1);
+        Assert.True(box != null);
+        Assert.Same(box, socket.Payload);
+        Assert.Equal(module.assetGuid, box.moduleRef.GUID);
+    }
+
+    // Job 5: a battery being carried recharges at its rate up to its capacity, and stops when the
+    // carrier lets go.
+    [Fact]
+    public void ACarriedBatteryRechargesUpToItsCapacityUntilItIsPutDown()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        // The scene's scheduler ticks the recharge.
+        new GameObject("RepeatEventScheduler").AddComponent<RepeatEventScheduler>();
+        var batteryObject = new GameObject("Battery");
+        batteryObject.SetActive(false);
+        batteryObject.AddComponent<PhotonView>().ViewID = 9001;
+        var battery = batteryObject.AddComponent<PowerResourceContainer>();
+        battery.startingAmount = 300f;
+        battery.BatteryRechargeStarted = new UnityEngine.Events.UnityEvent<PowerResourceContainer>();
+        battery.BatteryRechargeEnded = new UnityEngine.Events.UnityEvent<PowerResourceContainer>();
+        batteryObject.SetActive(true);
+        Engine.RunFrames(1);
+
+        battery.BeginRecharge(null);
+        Engine.RunFrames(30);
+        Assert.InRange(battery.Amount, 330f, 380f);
+        Engine.RunFrames(60);
+        Assert.Equal(389f, battery.Amount);
+        battery.SetAmount(100f);
+        battery.StopRecharge(null);
+        Engine.RunFrames(30);
+        Assert.Equal(100f, battery.Amount);
+    }
+}
