@@ -394,17 +394,22 @@ public class ShipJobsLateTests
     }
 
     [Fact]
-    public void TheClientGameTakesInItsPlayersUnderTheirPhotonActors()
+    public void TheClientGameStartsActiveAndTakesInItsPlayersUnderTheirPhotonActors()
     {
         Engine.Reset();
         Rooms.JoinOfflineRoom();
         var prefab = MakeCrewman();
         ((DefaultPool)PhotonNetwork.PrefabPool).ResourceCache["Crewman"] = prefab.gameObject;
         var early = PhotonNetwork.Instantiate("Crewman", Vector3.zero, Quaternion.identity).GetComponent<SYSALIN.Game.Player.LocalPlayer>();
+        var states = new List<SYSALIN.Game.ClientGameState>();
+        System.Action<SYSALIN.Game.ClientGameState> onState = states.Add;
+        EventBus.OnClientGameStateChanged += onState;
         var gameObject = new GameObject("ClientGame");
         gameObject.AddComponent<PhotonView>();
         var game = gameObject.AddComponent<SYSALIN.Game.ClientGame>();
         Engine.RunFrames(2);
+        EventBus.OnClientGameStateChanged -= onState;
+        Assert.Equal(new[] { SYSALIN.Game.ClientGameState.GameStateActive }, states);
         var late = PhotonNetwork.Instantiate("Crewman", Vector3.zero, Quaternion.identity).GetComponent<SYSALIN.Game.Player.LocalPlayer>();
         Engine.RunFrames(2);
 
@@ -412,5 +417,21 @@ public class ShipJobsLateTests
         Assert.Equal(new SYSALIN.Game.Player.Player[] { early, late }, game.Players);
         Assert.Equal(PhotonNetwork.LocalPlayer.ActorNumber, early.ActorId);
         Assert.Same(early, game.GetPlayer(PhotonNetwork.LocalPlayer.ActorNumber));
+    }
+
+    [Fact]
+    public void TheFailQuestActionEndsTheGameForEveryoneInDefeat()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var gameObject = new GameObject("ClientGame");
+        gameObject.AddComponent<PhotonView>();
+        var game = gameObject.AddComponent<SYSALIN.Game.ClientGame>();
+        Engine.RunFrames(2);
+
+        new FailQuest().Invoke(new Classifier.ClassifierContext());
+
+        Assert.Equal(SYSALIN.Game.ClientGameState.Ended, game.GameState);
+        Assert.Equal(SYSALIN.Client.UserData.QuestResult.Defeat, game.PlayersQuestResult);
     }
 }

@@ -34,15 +34,24 @@ namespace SYSALIN.Game
         public ClientGameState gameState;
         public PlayerControlledShip playerShip;
         public static ClientGame Current { get; set; }
+        /// <summary>
+        /// The client's game state; a change is raised on the EventBus.
+        /// </summary>
         public ClientGameState GameState
         {
             get => gameState;
-            set => gameState = value;
+            set
+            {
+                if (gameState == value)
+                    return;
+                gameState = value;
+                EventBus.RaiseClientGameStateChanged(value);
+            }
         }
         public bool IsApplicationQuitting { get; set; }
         public ModelEventBus ModelEventBus { get; set; }
         public List<int> PlayerID;
-        public List<Game.Player.Player> Players;
+        public List<Game.Player.Player> Players = new List<Game.Player.Player>();
         public Player.Player GetPlayerByID(int actorID)
         {
             return Players.Find(x => x.ActorId == actorID);
@@ -126,7 +135,7 @@ namespace SYSALIN.Game
             // result is recorded for it.
             if (gameState != ClientGameState.GameStateNetwork && gameState != ClientGameState.GameStateWarping)
             {
-                gameState = ClientGameState.Ended;
+                GameState = ClientGameState.Ended;
             }
 
             // The byte is cast straight to QuestResult, so sender and receiver must agree on the
@@ -191,7 +200,7 @@ namespace SYSALIN.Game
         public override void Start()
         {
             this.PlayersQuestResult = QuestResult.Success;
-            gameState = ClientGameState.GameStateActive;
+            GameState = ClientGameState.GameStateActive;
             Players = new List<Game.Player.Player> { };
             // An empty or whitespace room name skips StartGame and moves the game straight to
             // ending.
@@ -202,7 +211,7 @@ namespace SYSALIN.Game
             else
             {
                 Console.WriteLine("Something went severely wrong, Game state is null or empty");
-                gameState = ClientGameState.GameStateEnding;
+                GameState = ClientGameState.GameStateEnding;
             }
         }
 

@@ -367,7 +367,6 @@ namespace SYSALIN.Game.Player
             CarryableHandler.OnReleaseCarryable += DropPayload;
             OnAcquireCarryable += PickUpPayload;
             Parameters = GetComponent<PlayerParameters>();
-            PhotonPlayer = GetComponent<Photon.Pun.PhotonView>()?.Owner;
         }
 
         public void RegisterResistances()
