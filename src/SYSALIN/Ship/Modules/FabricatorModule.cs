@@ -206,9 +206,9 @@ namespace SYSALIN.Ship.Modules
         }
 
         [PunRPC]
-        public void ItemAddedToSharedUnlockPool(long[] carryableGuidArray, ItemUnlockType unlockType)
+        public void ItemAddedToSharedUnlockPool(int[] carryableGuidArray, ItemUnlockType unlockType)
         {
-            var filteredGuidArray = new List<long>(carryableGuidArray);
+            var filteredGuidArray = new List<int>(carryableGuidArray);
 
             for (int i = filteredGuidArray.Count - 1; i >= 0; i--)
             {
