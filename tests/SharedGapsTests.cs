@@ -276,4 +276,49 @@ public class SharedGapsTests
 
         Assert.Empty(buffer.Buffer);
     }
+
+    // Gameplay job 17: an NPC the host kills drops the sector's loot where it died.
+    [Fact]
+    public void AKilledNpcDropsTheSectorsLootWhereItDied()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var prefab = new GameObject("ITEM-DEATH-MEDKIT");
+        prefab.SetActive(false);
+        prefab.AddComponent<PhotonView>();
+        ScriptableObject.CreateInstance<CloneStarObjectContainer>().TryRegisterAsset(prefab.AddComponent<CarryableObject>());
+        var medkit = new CraftableItemRef { guid = GUIDUnion.Parse("ITEM-DEATH-MEDKIT") };
+        var table = ScriptableObject.CreateInstance<Gameplay.Loot.LootTable>();
+        table.MaxDropsPerSectorPerRarity = new System.Collections.Generic.Dictionary<Gameplay.Loot.LootRarities, Gameplay.Loot.MaxDropConfig> { [Gameplay.Loot.LootRarities.UNCOMMON] = new Gameplay.Loot.MaxDropConfig() };
+        table.Loot = new System.Collections.Generic.List<Gameplay.Loot.LootTableEntry>
+        {
+            new Gameplay.Loot.LootTableEntry { ItemRef = medkit, Amount = 1, LootRarity = Gameplay.Loot.LootRarities.UNCOMMON },
+        };
+        var sector = new GameSessionSector("Wreck", 0);
+        sector.CompiledSectorData.Settings.deathLootTable = table;
+        sector.CompiledSectorData.Settings.deathLootRollConfigs.Add(new Gameplay.Loot.LootRollConfig { Rarity = Gameplay.Loot.LootRarities.UNCOMMON });
+        var session = new GameSession();
+        session.AvailableSectors[0] = sector;
+        new GameObject("GameSessionManager").AddComponent<GameSessionManager>().GameSession = session;
+        SYSALIN.Game.Scenarios.GameSessionSectorManager.Instance.CurrentSector = sector;
+        var tracker = new GameObject("RoomPlayersTracker").AddComponent<RoomPlayersTracker>();
+        tracker.Players[PhotonNetwork.LocalPlayer.ActorNumber] = new RoomPlayer { Player = PhotonNetwork.LocalPlayer };
+        var managerObject = new GameObject("LootManager");
+        managerObject.AddComponent<PhotonView>();
+        managerObject.AddComponent<Gameplay.Loot.LootManager>();
+        new GameObject("Hangar").AddComponent<Gameplay.Loot.Hangar>();
+        var npc = new GameObject("Drone");
+        npc.transform.position = new Vector3(50, 0, 0);
+        npc.AddComponent<PhotonView>();
+        var drone = npc.AddComponent<OrbitObject>();
+        npc.AddComponent<Gameplay.Loot.LootOnDeathDropper>();
+        Engine.RunFrames(1);
+
+        drone.Kill();
+        Engine.RunFrame();
+
+        var dropped = System.Array.Find(Object.FindObjectsOfType<CarryableObject>(true), c => c.name == "ITEM-DEATH-MEDKIT(Clone)");
+        Assert.NotNull(dropped);
+        Assert.Equal(new Vector3(50, 0, 0), dropped.transform.position);
+    }
 }

@@ -21,6 +21,16 @@ namespace Gameplay.Loot
         }
 
         /// <summary>
+        /// A craftable item to spawn at a world position of its own, with no origin object.
+        /// </summary>
+        public static SpawnedLootItem GenerateSpawnFromAssetWorldPosition(CraftableItemRef item, Quaternion rotation, Vector3 worldPosition,
+            SpaceLootableResourceData resourceData = null, bool networked = true)
+        {
+            return new SpawnedLootItem(item != null ? item.guid : default, item, worldPosition, rotation, null,
+                resourceData ?? SpaceLootableResourceData.Default, networked);
+        }
+
+        /// <summary>
         /// The same for a craftable item.
         /// </summary>
         public static SpawnedLootItem GenerateSpawnFromAssetWorldPosition(CraftableItemRef item, Quaternion rotation, OrbitObject origin,

@@ -72,6 +72,14 @@ using System.Reflection;
          [Obfuscation(Exclude = true)]
          public void Awake()
          {
+             if (orbitObject == null)
+             {
+                 orbitObject = GetComponent<OrbitObject>();
+             }
+             if (orbitObject != null)
+             {
+                 orbitObject.OnDestroyed += OrbitObjectDestroyed;
+             }
          }
 
          [Obfuscation(Exclude = true)]
@@ -279,10 +287,8 @@ using System.Reflection;
                  earned.z = spawnPos.z + spawnRadius * Mathf.Cos(ejectAngle.Radians()) * Mathf.Sin(randomDirection.Radians());
                  earned.y = spawnPos.y + spawnRadius * Mathf.Sin(ejectAngle.Radians());
 
-    
-                 // The item is spawned without the computed position; earned is not used in the
-                 // spawn.
-                 var spawnedItem = ItemUtils.GenerateSpawnFromAssetWorldPosition(item, Quaternion.identity, null, SpaceLootableResourceData.Default, false);
+
+                 var spawnedItem = ItemUtils.GenerateSpawnFromAssetWorldPosition(item, Quaternion.identity, earned, SpaceLootableResourceData.Default, false);
                  
                 debug.Log("Spawning " + item);
                 spawnedItem.AddLootable(true);
