@@ -106,10 +106,6 @@ public class JobsWave15LootTests
         area.transform.SetParent(station.transform);
         area.LootSpawnLocations = new List<LootSpawnLocation> { floating, chestSpot };
         area.AreaLootSetups = new List<AreaLootSetup>();
-        // SetItemToSpawn hands the item to the chest that Initialize finds, and SpawnLoot only
-        // initializes the locations after assigning (a first-commit order), so they are readied here.
-        floating.Initialize();
-        chestSpot.Initialize();
 
         Engine.RunFrames(2);
 
