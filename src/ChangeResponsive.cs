@@ -84,7 +84,7 @@ public abstract partial class ChangeResponsive<T> : ChangeResponsiveBase where T
 
 		T oldValue = currentValue;
 		currentValue = ChangeApplier != null ? ChangeApplier(oldValue, newValue) : newValue;
-		if (!Equals(oldValue, currentValue))
+		if (!Equals(oldValue, currentValue) || ForceChangeValidator(oldValue, currentValue))
 			NotifyChange(currentValue);
 		onSuccess?.Invoke();
 	}

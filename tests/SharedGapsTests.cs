@@ -321,4 +321,33 @@ public class SharedGapsTests
         Assert.NotNull(dropped);
         Assert.Equal(new Vector3(50, 0, 0), dropped.transform.position);
     }
+
+    // Gameplay job 14: an activated enhancement stays active for its duration, then cools down
+    // and is ready again; its state is what the terminal and HUD read.
+    [Fact]
+    public void AnActivatedEnhancementRunsItsDurationThenCoolsDownToInactive()
+    {
+        Engine.Reset();
+        var go = new GameObject("Enhancement");
+        go.AddComponent<PhotonView>();
+        var enhancement = go.AddComponent<Gameplay.Enhancements.Enhancement>();
+        var effect = ScriptableObject.CreateInstance<Gameplay.Enhancements.EnhancementEffectAsset>();
+        effect.ActiveDuration = 4f;
+        effect.CooldownDuration = 4f;
+        effect.SuccessfulEffects = new[] { new Gameplay.Enhancements.EnhancementEffectAsset.Effect { Modifiers = new System.Collections.Generic.List<StatMod>() } };
+        enhancement.AppliedEnhancementEffect = effect;
+        Engine.RunFrames(60);
+        var heard = new System.Collections.Generic.List<Gameplay.Enhancements.EnhancementState>();
+        enhancement.CurrentState.Changed += heard.Add;
+
+        enhancement.RequestStateChange(Gameplay.Enhancements.EnhancementState.Active, 1f);
+        Assert.Equal(Gameplay.Enhancements.EnhancementState.Active, enhancement.CurrentState.Value);
+        Engine.RunFrames(60);
+        Assert.Equal(Gameplay.Enhancements.EnhancementState.Active, enhancement.State);
+        Engine.RunFrames(270);
+        Assert.Equal(Gameplay.Enhancements.EnhancementState.Cooldown, enhancement.State);
+        Engine.RunFrames(300);
+        Assert.Equal(Gameplay.Enhancements.EnhancementState.Inactive, enhancement.State);
+        Assert.Equal(new[] { Gameplay.Enhancements.EnhancementState.Active, Gameplay.Enhancements.EnhancementState.Cooldown, Gameplay.Enhancements.EnhancementState.Inactive }, heard);
+    }
 }
