@@ -278,6 +278,11 @@ using System.Reflection;
          [Obfuscation(Exclude = true)]
          public void VerifyTracking(LootSpawnLocation lootSpawnLocation)
          {
+             if(!lootSpawnLocation.initialized)
+             {
+                 lootSpawnLocation.Initialize();
+             }
+
              // Registration is idempotent: Contains checks keep repeated calls from adding
              // duplicates.
              var parentNpcBehavior = lootSpawnLocation.GetComponentInParent<NPCBehavior>();
