@@ -444,4 +444,28 @@ public class NpcAndGameplayLateTests
         Assert.Null(ai.CurrentCommand);
         Assert.InRange(Vector3.Distance(ai.transform.position, new Vector3(0, 0, 120)), 0f, 15f);
     }
+
+    // Job 27: once the leader has started, the master counts down while the room stands in the
+    // start zone (6 s with everyone in) and tells the hub each second; an empty zone stops it.
+    [Fact]
+    public void TheHubCountsDownWhileTheRoomStandsInTheStartZone()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var hub = new GameObject("HubQuestManager");
+        hub.AddComponent<PhotonView>();
+        var manager = hub.AddComponent<Gameplay.Hub.HubQuestManager>();
+        var seconds = new List<int>();
+        manager.OnQuestStartTimerUpdated += seconds.Add;
+        Engine.RunFrames(1);
+        manager.hasStartedQuest = true;
+
+        manager.SetZonePlayersAmount(1);
+        RunUntil(Time.time + 3.5f);
+        Assert.Equal(new[] { 30, 6, 5, 4, 3 }, seconds);
+
+        manager.SetZonePlayersAmount(0);
+        Engine.RunFrames(1);
+        Assert.Equal(0, manager.QuestStartProcess.SecondsLeft);
+    }
 }

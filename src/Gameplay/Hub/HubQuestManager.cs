@@ -140,6 +140,8 @@ namespace Gameplay.Hub
         {
             if (!hasStartedQuest)
                 return;
+            if (PhotonNetwork.IsMasterClient)
+                QuestStartProcess.UpdateQuestProcess(playersInZoneCount);
         }
 
         public void SetZonePlayersAmount(int playersInZoneCount)

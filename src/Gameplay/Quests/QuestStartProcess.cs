@@ -68,13 +68,42 @@ namespace Gameplay.Quests
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void StartProcess()
         {
-
+            _counting = true;
+            _allPlayersWereInZone = false;
+            _timeLeft = START_PROCESS_DURATION;
+            SetSecondsLeft(START_PROCESS_DURATION);
         }
 
+        [NonSerialized] private bool _counting;
+
+        /// <summary>
+        /// One frame of the countdown on the master: it runs while players stand in the zone
+        /// (30 s, cut to 6 s once the whole room is in) and is dropped when the zone empties.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void UpdateQuestProcess(int playersInZoneCount)
         {
-
+            int totalPlayersInRoom = PhotonNetwork.CurrentRoom != null ? PhotonNetwork.CurrentRoom.PlayerCount : 1;
+            if (playersInZoneCount <= 0 || !HasEnoughPlayersToBeginCountdown(totalPlayersInRoom, playersInZoneCount))
+            {
+                _counting = false;
+                _allPlayersWereInZone = false;
+                _timeLeft = 0;
+                SetSecondsLeft(0);
+                return;
+            }
+            if (!_counting)
+            {
+                StartProcess();
+            }
+            bool allPlayersInZone = playersInZoneCount >= totalPlayersInRoom;
+            if (allPlayersInZone && !_allPlayersWereInZone)
+            {
+                _timeLeft = Mathf.Min(_timeLeft, START_PROCESS_DURATION_ALLPLAYERS);
+            }
+            _allPlayersWereInZone = allPlayersInZone;
+            _timeLeft = Mathf.Max(0f, _timeLeft - Time.deltaTime);
+            SetSecondsLeft(Mathf.CeilToInt(_timeLeft));
         }
 
 
@@ -91,8 +120,12 @@ namespace Gameplay.Quests
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void SetSecondsLeft(int secondsLeft)
         {
-
-
+            if (SecondsLeft == secondsLeft)
+            {
+                return;
+            }
+            SecondsLeft = secondsLeft;
+            Gameplay.Hub.HubQuestManager.Instance?.OnQuestStartTimerUpdated?.Invoke(secondsLeft);
         }
     }
 
