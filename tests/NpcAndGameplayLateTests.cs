@@ -468,4 +468,30 @@ public class NpcAndGameplayLateTests
         Engine.RunFrames(1);
         Assert.Equal(0, manager.QuestStartProcess.SecondsLeft);
     }
+
+    // Job 31: an attack order sends the interceptor at its target under its own movement, and it
+    // switches to attacking once it is in reach.
+    [Fact]
+    public void AnInterceptorFliesAtItsTargetAndAttacksWithinReach()
+    {
+        Engine.Reset();
+        var npc = CreateCraft<SpaceCraft>("Interceptor", Vector3.zero);
+        npc.gameObject.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.NpcShooter>();
+        var intercept = new BehIntercept { AmountVolleysToFire = 2, ReachDistancePercentOffset = 0.5f, FlyByDistance = 150 };
+        var ai = CreateNpc(npc, intercept, new BehIdle());
+        ai.MovementController = new MovementControllerHumanlike { MaxSpeed = 60f, Acceleration = 60f, MaxAngularVelocity = 180f };
+        var raider = CreateCraft<SpaceCraft>("Raider", new Vector3(0, 0, 400));
+        Engine.RunFrames(1);
+
+        Assert.True(ai.ExecuteCommand(new CommandAttack(raider)));
+        Assert.Same(intercept, ai.ActiveBehaviour);
+        Assert.Equal(BehIntercept.InterceptorAttackStep.MovingToTarget, intercept.ActiveBehaviourStep);
+        for (int i = 0; i < 900 && intercept.ActiveBehaviourStep == BehIntercept.InterceptorAttackStep.MovingToTarget; i++)
+        {
+            Engine.RunFrame();
+        }
+
+        Assert.Equal(BehIntercept.InterceptorAttackStep.AttackingTarget, intercept.ActiveBehaviourStep);
+        Assert.True(npc.transform.position.z > 100f);
+    }
 }
