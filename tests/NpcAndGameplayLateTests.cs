@@ -494,4 +494,44 @@ public class NpcAndGameplayLateTests
         Assert.Equal(BehIntercept.InterceptorAttackStep.AttackingTarget, intercept.ActiveBehaviourStep);
         Assert.True(npc.transform.position.z > 100f);
     }
+
+    // Job 34: a reinforcer takes an attack order against its target and opens its reinforce
+    // window, instead of cancelling on every tick; waiting orders do not pull it out.
+    [Fact]
+    public void AReinforcerTakesTheAttackOrderAndKeepsItsWindowOpen()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var summonerObject = new GameObject("Summoner");
+        summonerObject.AddComponent<PhotonView>();
+        var summoner = summonerObject.AddComponent<AIOrbitObject>();
+        var profile = ScriptableObject.CreateInstance<SpawnerProfile>();
+        profile.ProfileData = new SpawnerProfileData
+        {
+            Identifier = new ResourceAssets.ScriptableObjectRef(),
+            InitialTargetIntensity = 3,
+            MaxTargetIntensity = 3,
+            PossibleUnitsToSpawn = new List<SpawnerUnitEntry>(),
+        };
+        var reinforce = new BehSpawnReinforcements { profile = profile, isSetupByProfile = true, duration = 10, MaxReinforceDistance = 500f };
+        var ai = CreateNpc(summoner, reinforce, new BehIdle());
+        var raider = CreateCraft<SpaceCraft>("Raider", new Vector3(0, 0, 300));
+        var cancelled = 0;
+        Engine.RunFrames(1);
+        reinforce.reinforceAction.OnReinforcementStateChanged += (state, spots) =>
+        {
+            if (state == ActReinforce.ReinforcementState.ReinforcementCancelled) cancelled++;
+        };
+
+        Assert.True(ai.ExecuteCommand(new CommandAttack(raider)));
+        Assert.Same(reinforce, ai.ActiveBehaviour);
+        Assert.Same(raider, reinforce.Target);
+        Assert.Equal(3f, reinforce.TargetIntensity);
+        Assert.False(ai.ExecuteCommand(new CommandAwait()));
+        Engine.RunFrames(30);
+
+        Assert.Same(reinforce, ai.ActiveBehaviour);
+        Assert.True(reinforce.reinforceAction.IsReinforcing);
+        Assert.Equal(0, cancelled);
+    }
 }

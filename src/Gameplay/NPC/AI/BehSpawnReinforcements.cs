@@ -101,9 +101,21 @@ namespace Gameplay.NPC.AI
                 ai.orbitObject.objectResourceKeys.Add(profile.id);
             }
             
-            reinforceAction = new ActReinforce();
+            reinforceAction = new ActReinforce(spawnableUnits ?? new List<SpawnerUnitEntry>(), duration)
+            {
+                Identifier = Identifier,
+                TargetIntensity = TargetIntensity,
+                ShouldSummon = ShouldSummon,
+                MinReinforceDistance = MinReinforceDistance,
+                MaxReinforceDistance = MaxReinforceDistance,
+                summonContextInfo = reinforceContextInfo,
+                SummonedUnitsJumpStartsChargedUp = SummonJumpStartsChargedUp,
+            };
+            reinforceAction.Initialize(ai, this);
             fleeAction = new ActFleeTarget();
+            fleeAction.Initialize(ai, this);
             stopAction = new ActStop();
+            stopAction.Initialize(ai, this);
         }
 
 
@@ -375,7 +387,10 @@ namespace Gameplay.NPC.AI
                || command is CommandLoadAndAwait
                || command is CommandSpawn)
                 return false;
-            
+
+            // The order names what the reinforcements are brought against; the window opens now.
+            reinforceAction.Target = command.data.target ?? ai.Target;
+            reinforceAction.reinforceStartTimestamp = PhotonNetwork.ServerTimestamp;
             command.ExecuteOn(ai);
 
             return true;
