@@ -444,4 +444,94 @@ public class NpcAndGameplayLateTests
         Assert.Null(ai.CurrentCommand);
         Assert.InRange(Vector3.Distance(ai.transform.position, new Vector3(0, 0, 120)), 0f, 15f);
     }
+
+    // Job 27: once the leader has started, the master counts down while the room stands in the
+    // start zone (6 s with everyone in) and tells the hub each second; an empty zone stops it.
+    [Fact]
+    public void TheHubCountsDownWhileTheRoomStandsInTheStartZone()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var hub = new GameObject("HubQuestManager");
+        hub.AddComponent<PhotonView>();
+        var manager = hub.AddComponent<Gameplay.Hub.HubQuestManager>();
+        var seconds = new List<int>();
+        manager.OnQuestStartTimerUpdated += seconds.Add;
+        Engine.RunFrames(1);
+        manager.hasStartedQuest = true;
+
+        manager.SetZonePlayersAmount(1);
+        RunUntil(Time.time + 3.5f);
+        Assert.Equal(new[] { 30, 6, 5, 4, 3 }, seconds);
+
+        manager.SetZonePlayersAmount(0);
+        Engine.RunFrames(1);
+        Assert.Equal(0, manager.QuestStartProcess.SecondsLeft);
+    }
+
+    // Job 31: an attack order sends the interceptor at its target under its own movement, and it
+    // switches to attacking once it is in reach.
+    [Fact]
+    public void AnInterceptorFliesAtItsTargetAndAttacksWithinReach()
+    {
+        Engine.Reset();
+        var npc = CreateCraft<SpaceCraft>("Interceptor", Vector3.zero);
+        npc.gameObject.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.NpcShooter>();
+        var intercept = new BehIntercept { AmountVolleysToFire = 2, ReachDistancePercentOffset = 0.5f, FlyByDistance = 150 };
+        var ai = CreateNpc(npc, intercept, new BehIdle());
+        ai.MovementController = new MovementControllerHumanlike { MaxSpeed = 60f, Acceleration = 60f, MaxAngularVelocity = 180f };
+        var raider = CreateCraft<SpaceCraft>("Raider", new Vector3(0, 0, 400));
+        Engine.RunFrames(1);
+
+        Assert.True(ai.ExecuteCommand(new CommandAttack(raider)));
+        Assert.Same(intercept, ai.ActiveBehaviour);
+        Assert.Equal(BehIntercept.InterceptorAttackStep.MovingToTarget, intercept.ActiveBehaviourStep);
+        for (int i = 0; i < 900 && intercept.ActiveBehaviourStep == BehIntercept.InterceptorAttackStep.MovingToTarget; i++)
+        {
+            Engine.RunFrame();
+        }
+
+        Assert.Equal(BehIntercept.InterceptorAttackStep.AttackingTarget, intercept.ActiveBehaviourStep);
+        Assert.True(npc.transform.position.z > 100f);
+    }
+
+    // Job 34: a reinforcer takes an attack order against its target and opens its reinforce
+    // window, instead of cancelling on every tick; waiting orders do not pull it out.
+    [Fact]
+    public void AReinforcerTakesTheAttackOrderAndKeepsItsWindowOpen()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var summonerObject = new GameObject("Summoner");
+        summonerObject.AddComponent<PhotonView>();
+        var summoner = summonerObject.AddComponent<AIOrbitObject>();
+        var profile = ScriptableObject.CreateInstance<SpawnerProfile>();
+        profile.ProfileData = new SpawnerProfileData
+        {
+            Identifier = new ResourceAssets.ScriptableObjectRef(),
+            InitialTargetIntensity = 3,
+            MaxTargetIntensity = 3,
+            PossibleUnitsToSpawn = new List<SpawnerUnitEntry>(),
+        };
+        var reinforce = new BehSpawnReinforcements { profile = profile, isSetupByProfile = true, duration = 10, MaxReinforceDistance = 500f };
+        var ai = CreateNpc(summoner, reinforce, new BehIdle());
+        var raider = CreateCraft<SpaceCraft>("Raider", new Vector3(0, 0, 300));
+        var cancelled = 0;
+        Engine.RunFrames(1);
+        reinforce.reinforceAction.OnReinforcementStateChanged += (state, spots) =>
+        {
+            if (state == ActReinforce.ReinforcementState.ReinforcementCancelled) cancelled++;
+        };
+
+        Assert.True(ai.ExecuteCommand(new CommandAttack(raider)));
+        Assert.Same(reinforce, ai.ActiveBehaviour);
+        Assert.Same(raider, reinforce.Target);
+        Assert.Equal(3f, reinforce.TargetIntensity);
+        Assert.False(ai.ExecuteCommand(new CommandAwait()));
+        Engine.RunFrames(30);
+
+        Assert.Same(reinforce, ai.ActiveBehaviour);
+        Assert.True(reinforce.reinforceAction.IsReinforcing);
+        Assert.Equal(0, cancelled);
+    }
 }
