@@ -534,4 +534,34 @@ public class NpcAndGameplayLateTests
         Assert.True(reinforce.reinforceAction.IsReinforcing);
         Assert.Equal(0, cancelled);
     }
+
+    // Job 36: when the players' ship leaves a sector, the director closes that sector's spawners:
+    // they stop and the sector keeps none.
+    [Fact]
+    public void LeavingASectorClosesItsSpawners()
+    {
+        Engine.Reset();
+        new GameObject("RepeatEventScheduler").AddComponent<RepeatEventScheduler>();
+        var sessionHost = new GameObject("GameSessionManager");
+        sessionHost.AddComponent<PhotonView>();
+        var sessions = sessionHost.AddComponent<GameSessionManager>();
+        var director = new GameObject("Director").AddComponent<AIDirector>();
+        var wreck = new GameSessionSector("Wreck", 1);
+        var spawnerObject = new GameObject("Spawner");
+        spawnerObject.AddComponent<PhotonView>();
+        var spawner = spawnerObject.AddComponent<Spawner>();
+        spawner.targetSector = wreck;
+        spawner.spawnHandle = new SYSALIN.Game.Scenarios.Actions.SpawnHandle();
+        spawner.Identifier = new ResourceAssets.ScriptableObjectRef();
+        director.spawners = new List<Spawner> { spawner };
+        wreck.spawners.Add(spawner);
+        SectorController.EnterSector(wreck);
+
+        SectorController.EnterSector(new GameSessionSector("Void", 2));
+
+        Assert.Empty(wreck.spawners);
+        Assert.False(spawnerObject.activeSelf);
+        Assert.Contains(spawner, sessions.orphanedSpawners);
+        SectorController.ExitSector();
+    }
 }

@@ -42,6 +42,7 @@ namespace Gameplay.NPC.AI {
         DirectorTick, GAME_STATUS_CHECK_INTERVAL,
         true, GAME_STATUS_CHECK_INTERVAL
       );
+      SectorController.OnSectorExited += PlayerShipSectorExited;
     }
 
     public void DirectorTick() {
@@ -258,6 +259,7 @@ namespace Gameplay.NPC.AI {
 
     public void OnDisable() {
       RepeatEventScheduler.Cancel(this.gameStatusCheckHandle);
+      SectorController.OnSectorExited -= PlayerShipSectorExited;
     }
   }
 }
