@@ -466,4 +466,44 @@ public class CoreStartJobsTests
         Assert.Equal(7, data.Tokens);
         Assert.False(PlayerProfile.instance.Metaquests.IsQuestAvailable(new GUIDUnion(123456)));
     }
+
+    /// <summary>A platform layer that blocks no one: the platform's own block list is empty.</summary>
+    class OpenPlatform : PlatformMC.IPlatformLayer
+    {
+        public System.Threading.Tasks.Task<bool> IsUserBlocked(string playFabId, string vendor, string platformId) => System.Threading.Tasks.Task.FromResult(false);
+    }
+
+    [Fact]
+    public void J16APlayerOnTheProfilesBlockListIsBlockedInTheRoomUntilUnblocked()
+    {
+        Engine.Reset();
+        PlayerProfile.instance = null;
+        PlayerProfileLoader.ResetProfile();
+        new GameObject("PlayerProfileLoader").AddComponent<PlayerProfileLoader>();
+        Rooms.JoinOfflineRoom();
+        Engine.RunFrames(2);
+        var other = new Photon.Realtime.Player("Bob", 2, false);
+        PhotonNetwork.CurrentRoom.AddPlayer(other);
+        other.CustomProperties[ClientNetwork.PlayFabProperty] = "PF2";
+        other.CustomProperties[ClientNetwork.PlatformProperty] = "Windows";
+        PlatformMC.Install(new OpenPlatform());
+        var heard = new List<string>();
+        PlayerProfile.BlockList.AddBlockUpdateListener((id, blocked) => heard.Add($"{id}:{blocked}"));
+        try
+        {
+            Assert.False(PhotonUtil.IsPlayerBlocked(other).Result);
+
+            PlayerProfile.BlockList.BlockPlayer(new BlockedPlayerEntry("PF2", default, default, "Bob", DateTime.UtcNow));
+            Assert.True(PhotonUtil.IsPlayerBlocked(other).Result);
+            Assert.Same(other, PhotonUtil.GetPhotonPlayerFromPlayFabID("PF2"));
+
+            PlayerProfile.BlockList.UnblockPlayer("PF2", default, default).Wait();
+            Assert.False(PhotonUtil.IsPlayerBlocked(other).Result);
+            Assert.Equal(new List<string> { "PF2:True", "PF2:False" }, heard);
+        }
+        finally
+        {
+            PlatformMC.Install(null);
+        }
+    }
 }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using PlayFab;
@@ -56,6 +57,11 @@ namespace SYSALIN.Utils {
 			if (player.IsLocal)
 				return Task.FromResult(false);
 			
+			// A player on the profile's own block list is blocked whatever the platform says.
+			if (player.CustomProperties[ClientNetwork.PlayFabProperty] is string blockedID && SYSALIN.Profile.PlayerProfile.Instance != null &&
+			    SYSALIN.Profile.PlayerProfile.BlockList.GetAllBlockedPlayers().Any(entry => entry.PlayFabID == blockedID))
+				return Task.FromResult(true);
+
 			var me = PhotonNetwork.LocalPlayer;
 			// Missing custom properties arrive as null and fall into the treated-as-blocked
 			// branch.
