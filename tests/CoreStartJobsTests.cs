@@ -506,4 +506,25 @@ public class CoreStartJobsTests
             PlatformMC.Install(null);
         }
     }
+
+    [Fact]
+    public void J13SelectingALoadoutItemTellsItsListenersAndTheLoginShowsThePlayerToTheRoom()
+    {
+        Engine.Reset();
+        PlayerProfile.instance = null;
+        PlayerProfileLoader.ResetProfile();
+        new GameObject("PlayerProfileLoader").AddComponent<PlayerProfileLoader>();
+        var emotes = ScriptableObject.CreateInstance<EmoteContainer>();
+        emotes.category = IUnlockableDataContainer.EUnlockCategory.Emote;
+        var item = new GUIDUnion(4242);
+        var heard = new List<GUIDUnion?>();
+        PlayerProfile.Loadout.Events.OnNotification += (kind, category, selected) => heard.Add(selected);
+
+        PlayerProfile.Loadout.SetLoadoutItemForContainer(emotes, item);
+        Assert.Equal(new List<GUIDUnion?> { item }, heard);
+
+        PlayFabPlayerManager.Login(false);
+        Engine.RunFrames(2);
+        Assert.Equal(PlayerProfile.GetPlayFabID(), PhotonNetwork.LocalPlayer.CustomProperties[ClientNetwork.PlayFabProperty]);
+    }
 }

@@ -7,13 +7,13 @@ using Photon.Pun;
 namespace SYSALIN.Profile
 {
 	/// <summary>
-	/// Layer in the perk chain; PerkBuffLevels and Loadouts stay null and all setters do nothing.
+	/// Layer in the perk chain: reads and changes go to the next layer.
 	/// </summary>
 	public class PhotonPerkSync : ChainOfResponsibility<IPlayerPerkData>, IPlayerPerkData
 	{
-		public Dictionary<PerkBuff, int> PerkBuffLevels { get; }
-		public int ActiveLoudoutIndex { get; }
-		public List<PerkLoadout> Loadouts { get; }
+		public Dictionary<PerkBuff, int> PerkBuffLevels => _successor?.PerkBuffLevels;
+		public int ActiveLoudoutIndex => _successor?.ActiveLoudoutIndex ?? 0;
+		public List<PerkLoadout> Loadouts => _successor?.Loadouts;
 		public List<GlobalUpgradeDef> PerkLoadout { get; } = new List<GlobalUpgradeDef>();
 		public List<GlobalUpgradeDef> ActiveGlobalUpgrades { get; } = new List<GlobalUpgradeDef>();
 		public List<GlobalUpgradeDef> ActiveShipUpgrades { get; } = new List<GlobalUpgradeDef>();
@@ -32,17 +32,17 @@ namespace SYSALIN.Profile
 
 		public void SetPerkBuffLevel(PerkBuff perkBuff, int level)
 		{
+			_successor?.SetPerkBuffLevel(perkBuff, level);
 		}
 
 		public void LevelUpPerkBuff(PerkBuff perkBuff)
 		{
+			_successor?.LevelUpPerkBuff(perkBuff);
 		}
 
-		/// <summary>
-		/// The index is ignored; ActiveLoudoutIndex stays 0.
-		/// </summary>
 		public void SetActiveLoadoutIndex(int index)
 		{
+			_successor?.SetActiveLoadoutIndex(index);
 		}
 	}
 }

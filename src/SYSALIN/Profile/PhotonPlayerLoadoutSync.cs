@@ -9,8 +9,8 @@ using Random = UnityEngine.Random;
 namespace SYSALIN.Profile
 {
     /// <summary>
-    /// Pure pass-through layer: every call goes straight to _successor, which must be set before
-    /// use or each call throws NullReferenceException.
+    /// Layer over the loadout: every call goes to _successor, which must be set before use, and a
+    /// loadout change is also shown to the room.
     /// </summary>
     public class PhotonPlayerLoadoutSync : ChainOfResponsibility<IPlayerLoadoutData>, IPlayerLoadoutData, IResourceAssetCollection
     {
@@ -46,14 +46,25 @@ namespace SYSALIN.Profile
             _successor.RemoveItem(item);
         }
 
+        /// <summary>
+        /// Sets the item in the next layer and shows it to the room under the container's category.
+        /// </summary>
         public void SetLoadoutItemForContainer(IUnlockableDataContainer container, GUIDUnion asset)
         {
             _successor.SetLoadoutItemForContainer(container, asset);
+            SetCustomProperty(container.Category.ToString(), asset);
         }
 
+        /// <summary>
+        /// Sets the slot in the next layer and shows the room the item's index in the container.
+        /// </summary>
         public void SetSlottedLoadoutItemForContainer(IDefaultableMultiSlotContainer container, GUIDUnion guid, int slot)
         {
             _successor.SetSlottedLoadoutItemForContainer(container, guid, slot);
+            if (container is IUnlockableDataContainer unlockable && container is IResourceAssetContainer assets)
+            {
+                SetCustomMultiSlotProperty(unlockable.Category.ToString(), ICategorisedCollection.SharedUnlockIndexOf(assets, guid), slot);
+            }
         }
 
         /// <summary>

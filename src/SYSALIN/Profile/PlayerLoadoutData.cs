@@ -77,13 +77,12 @@ namespace SYSALIN.Profile
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void SetLoadoutItemForContainer(IUnlockableDataContainer container, GUIDUnion asset)
         {
-            // A GUID with no presentable asset stores null and then the event line throws.
+            // A GUID with no presentable asset stores null: the container's item is cleared.
             IPresentableResourceAsset loadoutItem = GUIDUnion.GetAssetFromGUID(asset) as IPresentableResourceAsset;
 
             loadout[container] = loadoutItem;
             var resourceAsset = container as IResourceAsset;
-            // Throws if the container is not an IResourceAsset.
-            Events.Notification(ResourceAssetCollectionEvents.LoadoutItemUpdated, resourceAsset.AssetGUID, loadoutItem.AssetGUID);
+            Events.Notification(ResourceAssetCollectionEvents.LoadoutItemUpdated, resourceAsset != null ? resourceAsset.AssetGUID : GUIDUnion.Empty, asset);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -105,7 +104,7 @@ namespace SYSALIN.Profile
                 // Throws if the container has no list yet or the list is shorter than slot+1.
                 loadoutSlots[container][slot] = loadoutItem;
                 var resourceAsset = container as IResourceAsset;
-                Events.Notification(ResourceAssetCollectionEvents.LoadoutItemUpdated, resourceAsset.AssetGUID, loadoutItem.AssetGUID);
+                Events.Notification(ResourceAssetCollectionEvents.LoadoutItemUpdated, resourceAsset != null ? resourceAsset.AssetGUID : GUIDUnion.Empty, loadoutItem.AssetGUID);
             }
         }
 
