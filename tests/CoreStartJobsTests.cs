@@ -527,4 +527,32 @@ public class CoreStartJobsTests
         Engine.RunFrames(2);
         Assert.Equal(PlayerProfile.GetPlayFabID(), PhotonNetwork.LocalPlayer.CustomProperties[ClientNetwork.PlayFabProperty]);
     }
+
+    [Fact]
+    public void J17ARemotePlayersColourReachesThatPlayersCharacterOnly()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var other = new Photon.Realtime.Player("Bob", 2, false);
+        PhotonNetwork.CurrentRoom.AddPlayer(other);
+        var character = new GameObject("BobCharacter");
+        character.SetActive(false);
+        var custom = character.AddComponent<SYSALIN.Client.Player.PlayerCharacterCustomization>();
+        custom.armRenderer = new GameObject("Arm").AddComponent<SkinnedMeshRenderer>();
+        custom.SetPlayer(other);
+        character.SetActive(true);
+        Engine.RunFrames(2);
+        var red = ScriptableObject.CreateInstance<ColorSchemeCosmetic>();
+        red.primary = Color.red;
+        var blue = ScriptableObject.CreateInstance<ColorSchemeCosmetic>();
+        blue.primary = Color.blue;
+
+        PhotonNetwork.LocalPlayer.SetCustomProperties(new ExitGames.Client.Photon.Hashtable { { SYSALIN.Client.PlayerData.PlayerCustomizationKeys.PLAYER_COLOR, blue } });
+        other.SetCustomProperties(new ExitGames.Client.Photon.Hashtable { { SYSALIN.Client.PlayerData.PlayerCustomizationKeys.PLAYER_COLOR, red } });
+        Engine.RunFrames(2);
+
+        var block = new MaterialPropertyBlock();
+        custom.armRenderer.GetPropertyBlock(block);
+        Assert.Equal(Color.red, block.GetColor(ColorSchemeCosmetic.PRIMARY_COLOR));
+    }
 }

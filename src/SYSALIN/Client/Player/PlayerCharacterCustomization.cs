@@ -174,6 +174,16 @@ namespace SYSALIN.Client.Player
             }
         }
 
+        public void OnEnable()
+        {
+            PhotonNetwork.AddCallbackTarget(this);
+        }
+
+        public void OnDisable()
+        {
+            PhotonNetwork.RemoveCallbackTarget(this);
+        }
+
         public void OnDestroy()
         {
             _listeners.UnsubscribeAll();
@@ -216,6 +226,10 @@ namespace SYSALIN.Client.Player
 
         public void SetProjection(ProjectionCosmetic proj, ProjectionColorCosmetic colorPresetDef = null)
         {
+            if (projectionController != null)
+            {
+                projectionController.SetProjection(proj);
+            }
             (this as IPlayerControl).SynPlayerColor(colorPresetDef);
         }
 
@@ -387,7 +401,7 @@ namespace SYSALIN.Client.Player
             if (PlayerData.PlayerPresetProperties.cosPlayerColorScheme is not null)
                 return PlayerData.PlayerPresetProperties.cosPlayerColorScheme;
 
-            else return PlayerData.PlayerCharacterData.GetUnlockable<ColorSchemeCosmetic>(key);
+            else return PlayerData.PlayerCharacterData.GetUnlockable<ColorSchemeCosmetic>(key, _player);
         }
 
         public ArmorPatternCosmetic GetPlayerArmorPattern(string key)
@@ -395,7 +409,7 @@ namespace SYSALIN.Client.Player
             if (PlayerData.PlayerPresetProperties.cosArmorPattern is not null)
                 return PlayerData.PlayerPresetProperties.cosArmorPattern;
 
-            else return PlayerData.PlayerCharacterData.GetUnlockable<ArmorPatternCosmetic>(key);
+            else return PlayerData.PlayerCharacterData.GetUnlockable<ArmorPatternCosmetic>(key, _player);
         }
      
         public ProjectionColorCosmetic GetProjectionColor(string key)
@@ -403,7 +417,7 @@ namespace SYSALIN.Client.Player
             if (PlayerData.PlayerPresetProperties.cosProjectionColor is not null)
                 return PlayerData.PlayerPresetProperties.cosProjectionColor;
 
-            else return PlayerData.PlayerCharacterData.GetUnlockable<ProjectionColorCosmetic>(key);
+            else return PlayerData.PlayerCharacterData.GetUnlockable<ProjectionColorCosmetic>(key, _player);
         }
     }
 

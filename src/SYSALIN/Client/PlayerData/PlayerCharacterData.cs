@@ -68,12 +68,12 @@ namespace SYSALIN.Client.PlayerData
         }
 
         /// <summary>
-        /// The asset whose GUID the local player's property holds under the key, when it is a T;
-        /// null otherwise.
+        /// The asset whose GUID the player's property (the local player's when none is given) holds
+        /// under the key, when it is a T; null otherwise.
         /// </summary>
-        public static T GetUnlockable<T>(string key) where T : class
+        public static T GetUnlockable<T>(string key, Photon.Realtime.Player player = null) where T : class
         {
-            var local = PhotonNetwork.LocalPlayer;
+            var local = player ?? PhotonNetwork.LocalPlayer;
             if (local == null || local.CustomProperties == null)
                 return null;
             if (!local.CustomProperties.TryGetValue(key, out var value))
