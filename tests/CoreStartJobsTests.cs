@@ -555,4 +555,27 @@ public class CoreStartJobsTests
         custom.armRenderer.GetPropertyBlock(block);
         Assert.Equal(Color.red, block.GetColor(ColorSchemeCosmetic.PRIMARY_COLOR));
     }
+
+    [Fact]
+    public void J12TheProfileWrittenToTheCloudIsReadBack()
+    {
+        Engine.Reset();
+        PlayerProfile.instance = null;
+        PlayerProfileLoader.ResetProfile();
+        new GameObject("PlayerProfileLoader").AddComponent<PlayerProfileLoader>();
+        Engine.RunFrames(2);
+        var profile = PlayerProfile.instance;
+        profile.Profile.Tokens = 9;
+
+        SYSALIN.Cloud.CloudProfileWriter.WriteProfile(profile);
+        Engine.RunFrames(2);
+        var read = SYSALIN.Cloud.CloudProfileReader.GetProfile();
+        for (int i = 0; i < 100 && !read.IsCompleted; i++)
+        {
+            Engine.RunFrame();
+        }
+
+        Assert.Equal(9, read.Result.Profile.Tokens);
+        Assert.NotNull(read.Result.UnlockedItems);
+    }
 }

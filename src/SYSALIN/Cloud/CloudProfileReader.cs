@@ -131,9 +131,9 @@ namespace SYSALIN.Cloud
                 }
             }
             
-            // The stored collection is read through title data under the collection name itself,
-            // not through a player key.
-            var output = await GetTitleData<string>(name);
+            // The stored collection is the player's data under the collection name, as
+            // CloudProfileWriter.WritePlayerItemCollection writes it.
+            var output = await PlayFabResultHandler.GetPlayerData<string>(name);
 			if (!string.IsNullOrEmpty(output))
 			{
 				collection.LoadJson(output);

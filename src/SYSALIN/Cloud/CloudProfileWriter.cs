@@ -40,9 +40,12 @@ namespace SYSALIN.Cloud
 		public static void WritePerkLoadout(int index, Dictionary<PerkBuff, int> perkLevels)
 		{
 			var key = CloudPlayerKeys.PlayerPerkLoadouts;
-			// Writes a single PerkLoadout to the key the reader deserializes as a list of
-			// loadouts.
-			PushDataRequest(key, CloudSerializer.Serializer(new PerkLoadout(index, perkLevels)));
+			// The key holds the list of loadouts, as the reader reads it: the profile's loadouts
+			// with this one at its index.
+			var loadouts = new List<PerkLoadout>(PlayerProfile.Instance?.Perks?.Loadouts ?? new List<PerkLoadout>());
+			loadouts.RemoveAll(loadout => loadout.Index == index);
+			loadouts.Add(new PerkLoadout(index, perkLevels));
+			PushDataRequest(key, CloudSerializer.Serializer(loadouts));
 		}
 
 		public static void WriteActivePerkLoadout(int index)
