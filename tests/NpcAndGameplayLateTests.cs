@@ -261,4 +261,187 @@ public class NpcAndGameplayLateTests
         Assert.True(atmosphere.GetAtmosphereValues(empty).Pressure > 0f);
         Assert.True(body.velocity.x > 0f);
     }
+
+    // Job 40: a mod that needs the Armoured tag counts while its collection carries the tag;
+    // once the tag is gone, the next refresh (here: fitting the module into a hull) takes the
+    // mod's value off the stat, and it comes back when the tag does.
+    [Fact]
+    public void ATagBoundModCountsOnlyWhileItsCollectionCarriesTheTag()
+    {
+        Engine.Reset();
+        var armoured = ScriptableObject.CreateInstance<Gameplay.Tags.CsTag>();
+        var hullStats = new StatTagCollection { runtimeTags = new List<Gameplay.Tags.CsTag>() };
+        var moduleStats = new StatTagCollection { runtimeTags = new List<Gameplay.Tags.CsTag> { armoured } };
+        var plating = new ModifiableFloat(100f);
+        moduleStats.RegisterStat((int)Gameplay.StatType.HullPoints, ref plating);
+        var mod = new StatMod
+        {
+            Mod = new FloatModifier { Amount = 50f },
+            Type = (int)Gameplay.StatType.HullPoints,
+            TagConfiguration = new Gameplay.Tags.ModTagConfiguration { RequiredTags = new[] { armoured } },
+        };
+        mod.SetSource(new GameplayTests.TestModifierSource());
+        moduleStats.ApplyModifier(mod);
+        Assert.Equal(150f, plating.Value);
+
+        moduleStats.OverrideInitTags(new Gameplay.Tags.CsTag[0]);
+        hullStats.RegisterChildCollection(moduleStats);
+        Assert.Equal(100f, plating.Value);
+        Assert.Contains(mod, moduleStats.InactiveModifiers);
+
+        hullStats.UnregisterChildCollection(moduleStats);
+        moduleStats.OverrideInitTags(new[] { armoured });
+        hullStats.RegisterChildCollection(moduleStats);
+        Assert.Equal(150f, plating.Value);
+    }
+
+    // Job 29: a spawned craft told its level (key 14) takes that level and its level stats: two
+    // module slots at level 0 and one more per level give seven at level 5.
+    [Fact]
+    public void ACraftSpawnedAtALevelGetsThatLevelsStats()
+    {
+        Engine.Reset();
+        var craft = CreateCraft<SpaceCraft>("Raider", Vector3.zero);
+        var slots = new ModifiableInt(0);
+        craft.Stats.RegisterStat((int)Gameplay.StatType.MaxEquippableStatSlots, ref slots);
+        var levels = ScriptableObject.CreateInstance<LevelStatCollection>();
+        levels.PrimaryLevelStats = new List<LevelStat> { new LevelStatInt { Base = 2, IncrementPerLevel = 1 } };
+        craft.ContainerGuid = GUIDUnion.Parse("RAIDER");
+        var container = ScriptableObject.CreateInstance<ResourceAssets.LevelScalingObjectContainer>();
+        container.Assets.Add(new ResourceAssets.LevelScalingObjectDef { assetGuid = craft.ContainerGuid, resource = craft, LevelData = levels });
+        ResourceAssets.LevelScalingObjectContainer.Instance = container;
+        int loadedLevel = -1;
+        craft.OnLevelDataLoaded += (level, data) => loadedLevel = level;
+
+        ((Gameplay.NPC.ILevelScalingObject)craft).LoadLevelData(new Dictionary<byte, object> { [14] = 5 });
+
+        Assert.Equal(5, craft.Level);
+        Assert.Equal(7, slots.Value);
+        Assert.Equal(5, loadedLevel);
+    }
+
+    // Job 26: the quest manager completes an objective on every client (the reward is handed
+    // out where the objective gives one).
+    [Fact]
+    public void TheQuestManagerCompletesAnObjectiveOnEveryClient()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var objectiveAsset = ScriptableObject.CreateInstance<SYSALIN.Game.Scenarios.ObjectiveData>();
+        objectiveAsset.assetGuid = GUIDUnion.Parse("OBJECTIVE-SALVAGE");
+        var objective = new SYSALIN.Game.Scenarios.Objective { Asset = objectiveAsset, ObjectiveSectors = new List<GameSessionSector> { new GameSessionSector("Staging", 0), new GameSessionSector("Wreck", 1) } };
+        var questAsset = ScriptableObject.CreateInstance<Gameplay.Quests.QuestAsset>();
+        questAsset.assetGuid = GUIDUnion.Parse("QUEST-SALVAGE");
+        var quest = new Gameplay.Quests.Quest { Asset = questAsset };
+        quest.objectivesLibrary.AddObjective(objective);
+        var host = new GameObject("GameSessionManager");
+        host.AddComponent<PhotonView>();
+        host.AddComponent<GameSessionManager>().GameSession = new GameSession { ActiveQuest = quest };
+        var managerObject = new GameObject("QuestManager");
+        managerObject.AddComponent<PhotonView>();
+        var manager = managerObject.AddComponent<Gameplay.Quests.QuestManager>();
+
+        manager.SetQuestObjectiveState(objective, SYSALIN.Game.Scenarios.ObjectiveState.Completed, true);
+        Engine.RunFrames(1);
+
+        Assert.Equal(SYSALIN.Game.Scenarios.ObjectiveState.Completed, objective.State);
+    }
+
+    // Job 28: the master hands its mutator selection to a player who joins (here the room's one
+    // player receives it), and a mutator's
+    // spawn modifier tags the objects the session spawns.
+    [Fact]
+    public void ALateJoinerGetsTheMutatorListAndASpawnModifierTagsSpawnedObjects()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var hub = new GameObject("HubMutatorManager");
+        hub.AddComponent<PhotonView>();
+        var manager = hub.AddComponent<Gameplay.Hub.HubMutatorManager>();
+        var mutator = GUIDUnion.Parse("MUTATOR-ELITES");
+        manager.AddMutator(mutator);
+        int changes = 0;
+        manager.OnMutatorsChanged += () => changes++;
+
+        manager.OnPlayerEnteredRoom(PhotonNetwork.LocalPlayer);
+        Engine.RunFrames(1);
+
+        Assert.Equal(new[] { mutator }, manager.SelectedMutators);
+        Assert.Equal(1, changes);
+
+        var enemy = ScriptableObject.CreateInstance<Gameplay.Tags.CsTag>();
+        var elite = ScriptableObject.CreateInstance<Gameplay.Tags.CsTag>();
+        var session = new GameSession();
+        session.RegisterOrbitObjectSpawnModifier(new Gameplay.Mutators.OrbitObjectSpawnModifierAddTags
+        {
+            RequiredTags = new[] { enemy },
+            ExcludedTags = new Gameplay.Tags.CsTag[0],
+            TagsToAddToOrbitObject = new[] { elite },
+        });
+        var raider = CreateCraft<SpaceCraft>("Raider", Vector3.zero);
+        raider.CsTags = new[] { enemy };
+        session.ApplyGlobalOrbitObjectSpawnProperties(raider);
+        Assert.True(raider.HasTag(elite));
+        Assert.True(raider.HasTag(enemy));
+    }
+
+    // Job 25: a rolled quest offer goes through the network serializer the Photon service
+    // registers and still names its quest, whose asset the loader finds by its own id.
+    [Fact]
+    public void AQuestOfferCrossesTheNetworkAndLoadsItsQuestAsset()
+    {
+        Engine.Reset();
+        new GameObject("PhotonService").AddComponent<PhotonService>();
+        Engine.RunFrames(1);
+        var asset = ScriptableObject.CreateInstance<Gameplay.Quests.QuestAsset>();
+        asset.assetGuid = GUIDUnion.Parse("QUEST-SALVAGE");
+        PELRENIX.DothCore.Assets.DyLoader.instance.Register(asset);
+        try
+        {
+            var offer = new Gameplay.Quests.QuestParameters { QuestAssetGuid = Gameplay.Quests.AssetGUID.From(asset.assetGuid).guid, Seed = 42 };
+
+            var received = (Gameplay.Quests.QuestParameters)ExitGames.Client.Photon.PhotonPeer.RoundTrip(offer);
+
+            Assert.Equal(offer, received);
+            Assert.Same(asset, received.LoadQuestAsset());
+        }
+        finally
+        {
+            PELRENIX.DothCore.Assets.DyLoader.instance.Unregister(asset);
+        }
+    }
+
+    // Job 30: a move order flies the NPC to the point; once there, the order is done and the
+    // default behaviour takes over again; a client reading what the owner writes follows it.
+    [Fact]
+    public void AMoveOrderEndsAtItsPointAndAClientFollowsTheOwnersBehaviour()
+    {
+        Engine.Reset();
+        NpcAI CreateMover(string name)
+        {
+            var body = CreateCraft<SpaceCraft>(name, Vector3.zero);
+            var reach = new BehReachPoint { actMoveAction = new ActMoveToPoint { toTargetPathData = new DataPathCalculatorToTarget { ReachDistance = 15f } } };
+            var mover = CreateNpc(body, reach, new BehIdle());
+            mover.MovementController = new MovementControllerHumanlike { MaxSpeed = 40f, Acceleration = 40f, MaxAngularVelocity = 180f };
+            return mover;
+        }
+        var ai = CreateMover("Owner");
+        var client = CreateMover("Client");
+        Engine.RunFrames(1);
+
+        Assert.True(ai.ExecuteCommand(new CommandMoveTo(new Vector3(0, 0, 120))));
+        Assert.IsType<BehReachPoint>(ai.ActiveBehaviour);
+        var written = new PhotonStream(true, null);
+        ai.OnPhotonSerializeView(written, default);
+        client.OnPhotonSerializeView(new PhotonStream(false, written.ToArray()), default);
+        Assert.IsType<BehReachPoint>(client.ActiveBehaviour);
+
+        for (int i = 0; i < 600 && ai.ActiveBehaviour is BehReachPoint; i++)
+        {
+            Engine.RunFrame();
+        }
+        Assert.IsType<BehIdle>(ai.ActiveBehaviour);
+        Assert.Null(ai.CurrentCommand);
+        Assert.InRange(Vector3.Distance(ai.transform.position, new Vector3(0, 0, 120)), 0f, 15f);
+    }
 }

@@ -4,6 +4,7 @@ using SYSALIN.Game.Missions;
 using SYSALIN.Game.Scenarios;
 using SYSALIN.Space;
 using SYSALIN.Space.Projectiles;
+using SYSALIN.Ship.Status;
 using ResourceAssets;
 using SYSALIN.Game.Scenarios.Actions;
 using SYSALIN.Game.SpaceObjects.Controllers.ReinforcementCalling;
@@ -171,6 +172,26 @@ public class ShipJobsLateTests
         Assert.Equal(2, manager._shipToWaveInfo.Count);
     }
 
+    private static SYSALIN.Game.Player.LocalPlayer MakeCrewman()
+    {
+        var crewman = new GameObject("Crewman");
+        crewman.SetActive(false);
+        crewman.AddComponent<PhotonView>();
+        var locomotion = crewman.AddComponent<CustomCharacterLocomotion>();
+        crewman.AddComponent<SYSALIN.Game.Player.PlayerParameters>();
+        crewman.AddComponent<Opsive.UltimateCharacterController.Inventory.Inventory>();
+        crewman.AddComponent<Opsive.Shared.Input.PlayerInput>();
+        new GameObject("Model").AddComponent<Animator>().transform.SetParent(crewman.transform);
+        crewman.AddComponent<Opsive.UltimateCharacterController.Traits.AttributeManager>().Attributes =
+            new[] { new Opsive.UltimateCharacterController.Traits.Attribute("Health", 100) };
+        var health = crewman.AddComponent<CustomCharacterHealth>();
+        health.DefenseType = ScriptableObject.CreateInstance<SYSALIN.Client.Combat.DefenseType>();
+        var player = crewman.AddComponent<SYSALIN.Game.Player.LocalPlayer>();
+        player.Locomotion = locomotion;
+        player.characterHealth = health;
+        return player;
+    }
+
     [Fact]
     public void AnNpcGunnerFiresASyncedProjectileAtThePlayerShipThatFliesAndExpires()
     {
@@ -208,5 +229,188 @@ public class ShipJobsLateTests
         Engine.RunFrames(40);
         Assert.Empty(synchronizer.Projectiles);
         Assert.True(shot == null);
+    }
+
+    [Fact]
+    public void AHullDropBelowItsThresholdWritesTheStatusEventsLogLineOnce()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var buses = new GameObject("Buses");
+        buses.AddComponent<SYSALIN.Network.ModelEventBus>();
+        buses.AddComponent<SYSALIN.Client.ViewEventBus>();
+        var shipObject = new GameObject("Player ship");
+        shipObject.SetActive(false);
+        shipObject.AddComponent<PhotonView>();
+        var ship = shipObject.AddComponent<PlayerControlledShip>();
+        ship.MaxHitPoints = new Gameplay.Utilities.ModifiableFloat(100);
+        shipObject.AddComponent<ShipStatus>();
+        var hullEvent = ScriptableObject.CreateInstance<ShipHullEvent>();
+        hullEvent.hullDamageDirection = ShipHullEvent.Direction.Down;
+        hullEvent.lowerThresholdPercentage = 50;
+        hullEvent.maxFrequency = 0;
+        hullEvent.logEvent = true;
+        hullEvent.logMessage = "Hull integrity below half";
+        var collection = ScriptableObject.CreateInstance<ShipStatusEventCollection>();
+        collection.EventDefinitions = new AbstractShipStatusEvent[] { hullEvent };
+        var controllerObject = new GameObject("Notifications");
+        controllerObject.transform.SetParent(shipObject.transform);
+        controllerObject.SetActive(false);
+        controllerObject.AddComponent<ShipStatusNotificationController>().eventCollection = collection;
+        controllerObject.SetActive(true);
+        shipObject.SetActive(true);
+        Engine.RunFrames(2);
+        int before = ShipLogUtilities.Entries.Count;
+
+        ship.ApplyRawDamage(30, null);
+        Assert.Equal(before, ShipLogUtilities.Entries.Count);
+        ship.ApplyRawDamage(30, null);
+        Assert.Equal(before + 1, ShipLogUtilities.Entries.Count);
+        Assert.Equal("Hull integrity below half", ShipLogUtilities.Entries[before]);
+
+        // Further damage below the threshold crosses nothing.
+        ship.ApplyRawDamage(30, null);
+        Engine.RunFrames(2);
+        Assert.Equal(before + 1, ShipLogUtilities.Entries.Count);
+    }
+
+    [Fact]
+    public void AnNpcOrderedToJumpToASectorChargesJumpsArrivesAndStaysThere()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var managerObject = new GameObject("NpcImpulseManager");
+        managerObject.AddComponent<PhotonView>();
+        managerObject.AddComponent<SYSALIN.Game.ImpulseJumping.NpcImpulseManager>();
+        var home = new GameSessionSector("Home", 0);
+        var far = new GameSessionSector("Far", 1);
+        var craft = MakeCraft("Freighter", false);
+        craft.gameObject.AddComponent<Rigidbody>();
+        craft.gameObject.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.NpcShipMover>();
+        craft.SetSector(home, Vector3.zero);
+        var jumper = craft.gameObject.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.ImpulseJumping.NpcImpulseJumper>();
+        jumper.chargeDuration = 0.5f;
+        jumper.jumpDuration = 0.5f;
+        jumper.thinkInterval = 0.1f;
+        craft.gameObject.SetActive(true);
+        int jumps = 0;
+        jumper.StateChanged += _ => jumps++;
+
+        var command = SYSALIN.Game.SpaceObjects.Controllers.ImpulseJumping.ImpulseCommand.Default;
+        command.moveToJumpPointPriority = 0;
+        command.targetSector = far;
+        jumper.AddCommand(command);
+        for (int i = 0; i < 600 && craft.GetSector() != far; i++)
+        {
+            Engine.RunFrame();
+        }
+
+        Assert.Same(far, craft.GetSector());
+        Assert.Equal(1, jumps);
+        Engine.RunFrames(300);
+        Assert.Same(far, craft.GetSector());
+        Assert.Equal(SYSALIN.Game.SpaceObjects.Controllers.ImpulseJumping.StateType.Inactive, jumper.state.stateType);
+        Assert.Equal(1, jumps);
+    }
+
+    [Fact]
+    public void TheSetObjectiveStateActionMovesTheSessionsObjectiveAndTellsItsListeners()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var data = ScriptableObject.CreateInstance<ObjectiveData>();
+        var objective = new Objective { Asset = data, State = ObjectiveState.Ongoing, ObjectiveSectors = new List<GameSessionSector> { new GameSessionSector("Staging", 0) } };
+        var session = CrewGame.Instance.Session;
+        session.Objectives.Add(objective);
+        var changes = new List<ObjectiveState>();
+        System.Action<Objective, ObjectiveState> onChange = (changed, state) => { if (changed == objective) changes.Add(state); };
+        Objective.OnObjectiveStateChanged += onChange;
+        try
+        {
+            var context = new Classifier.ClassifierContext("outcome", "condition", null, MakeCraft("Beacon"), null);
+            new SetObjectiveState(data, ObjectiveState.Waiting).Invoke(context);
+            Assert.Equal(ObjectiveState.Waiting, objective.State);
+            Assert.Equal(new[] { ObjectiveState.Waiting }, changes);
+
+            // Setting the state it already has changes nothing.
+            new SetObjectiveState(data, ObjectiveState.Waiting).Invoke(context);
+            Assert.Single(changes);
+        }
+        finally
+        {
+            Objective.OnObjectiveStateChanged -= onChange;
+            session.Objectives.Remove(objective);
+        }
+    }
+
+    [Fact]
+    public void TheDisableHintsActionHidesTheShownHintAndKeepsHintsOff()
+    {
+        Engine.Reset();
+        var hints = new GameObject("Hints").AddComponent<HintsController>();
+        hints.shownHint = new HintsController.HintInfo { Hint = ScriptableObject.CreateInstance<Hint>() };
+
+        new DisableHints { disableHints = true }.Invoke(new Classifier.ClassifierContext());
+        Assert.True(hints.ForceDisableHints);
+        Assert.Null(hints.shownHint.Hint);
+
+        new DisableHints { disableHints = false }.Invoke(new Classifier.ClassifierContext());
+        Assert.False(hints.ForceDisableHints);
+    }
+
+    [Fact]
+    public void APlayerHitDownToNoHealthDiesOnce()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var kinetic = ScriptableObject.CreateInstance<Gameplay.Damage.DamageType>();
+        var table = ScriptableObject.CreateInstance<Gameplay.Damage.DamageTypesTable>();
+        table.DamageTypes = new List<Gameplay.Damage.DamageType> { kinetic };
+        Gameplay.Damage.DamageTypesTable.Current = table;
+        var player = MakeCrewman();
+        var health = player.characterHealth;
+        var crewman = player.gameObject;
+        int deaths = 0;
+        System.Action<SYSALIN.Game.DeathCause, int> onDeath = (cause, actor) => deaths++;
+        SYSALIN.Game.Player.Player.OnLifeformDeath += onDeath;
+        crewman.SetActive(true);
+        Engine.RunFrames(2);
+        try
+        {
+            player.ApplyHitDamage(30, null, kinetic, Vector3.zero, Quaternion.identity);
+            Assert.Equal(70, health.HitPoints());
+            Assert.Equal(0, deaths);
+            player.ApplyHitDamage(500, null, kinetic, Vector3.zero, Quaternion.identity);
+            player.ApplyHitDamage(10, null, kinetic, Vector3.zero, Quaternion.identity);
+
+            Assert.Equal(0, health.HitPoints());
+            Assert.Equal(SYSALIN.Ship.Object.LifeState.Dead, player.State);
+            Assert.Equal(1, deaths);
+        }
+        finally
+        {
+            SYSALIN.Game.Player.Player.OnLifeformDeath -= onDeath;
+        }
+    }
+
+    [Fact]
+    public void TheClientGameTakesInItsPlayersUnderTheirPhotonActors()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var prefab = MakeCrewman();
+        ((DefaultPool)PhotonNetwork.PrefabPool).ResourceCache["Crewman"] = prefab.gameObject;
+        var early = PhotonNetwork.Instantiate("Crewman", Vector3.zero, Quaternion.identity).GetComponent<SYSALIN.Game.Player.LocalPlayer>();
+        var gameObject = new GameObject("ClientGame");
+        gameObject.AddComponent<PhotonView>();
+        var game = gameObject.AddComponent<SYSALIN.Game.ClientGame>();
+        Engine.RunFrames(2);
+        var late = PhotonNetwork.Instantiate("Crewman", Vector3.zero, Quaternion.identity).GetComponent<SYSALIN.Game.Player.LocalPlayer>();
+        Engine.RunFrames(2);
+
+        Assert.Same(game, SYSALIN.Game.ClientGame.Current);
+        Assert.Equal(new SYSALIN.Game.Player.Player[] { early, late }, game.Players);
+        Assert.Equal(PhotonNetwork.LocalPlayer.ActorNumber, early.ActorId);
+        Assert.Same(early, game.GetPlayer(PhotonNetwork.LocalPlayer.ActorNumber));
     }
 }
