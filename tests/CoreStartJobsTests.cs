@@ -578,4 +578,29 @@ public class CoreStartJobsTests
         Assert.Equal(9, read.Result.Profile.Tokens);
         Assert.NotNull(read.Result.UnlockedItems);
     }
+
+    [Fact]
+    public void J15RewardsAreThoseOfTheGroupsWhosePlayerCountTheRoomMeets()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var few = new SYSALIN.Rewards.RewardModel();
+        var many = new SYSALIN.Rewards.RewardModel();
+        var configuration = ScriptableObject.CreateInstance<SYSALIN.Rewards.RewardConfiguration>();
+        configuration.Rewards.Add(new SYSALIN.Rewards.RewardGroup
+        {
+            scenarioCriteria = { new SYSALIN.Game.Scenarios.PlayerCountCriteria { type = SYSALIN.Game.Scenarios.ScenarioCriteria.MeasurementType.LessOrEqual, value = 1 } },
+            rewards = new List<SYSALIN.Rewards.RewardModel> { few },
+        });
+        configuration.Rewards.Add(new SYSALIN.Rewards.RewardGroup
+        {
+            scenarioCriteria = { new SYSALIN.Game.Scenarios.PlayerCountCriteria { type = SYSALIN.Game.Scenarios.ScenarioCriteria.MeasurementType.Above, value = 1 } },
+            rewards = new List<SYSALIN.Rewards.RewardModel> { many },
+        });
+
+        Assert.Equal(new[] { few }, configuration.GetAllRewards());
+
+        PhotonNetwork.CurrentRoom.AddPlayer(new Photon.Realtime.Player("Bob", 2, false));
+        Assert.Equal(new[] { many }, configuration.GetAllRewards());
+    }
 }
