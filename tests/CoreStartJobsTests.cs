@@ -466,4 +466,141 @@ public class CoreStartJobsTests
         Assert.Equal(7, data.Tokens);
         Assert.False(PlayerProfile.instance.Metaquests.IsQuestAvailable(new GUIDUnion(123456)));
     }
+
+    /// <summary>A platform layer that blocks no one: the platform's own block list is empty.</summary>
+    class OpenPlatform : PlatformMC.IPlatformLayer
+    {
+        public System.Threading.Tasks.Task<bool> IsUserBlocked(string playFabId, string vendor, string platformId) => System.Threading.Tasks.Task.FromResult(false);
+    }
+
+    [Fact]
+    public void J16APlayerOnTheProfilesBlockListIsBlockedInTheRoomUntilUnblocked()
+    {
+        Engine.Reset();
+        PlayerProfile.instance = null;
+        PlayerProfileLoader.ResetProfile();
+        new GameObject("PlayerProfileLoader").AddComponent<PlayerProfileLoader>();
+        Rooms.JoinOfflineRoom();
+        Engine.RunFrames(2);
+        var other = new Photon.Realtime.Player("Bob", 2, false);
+        PhotonNetwork.CurrentRoom.AddPlayer(other);
+        other.CustomProperties[ClientNetwork.PlayFabProperty] = "PF2";
+        other.CustomProperties[ClientNetwork.PlatformProperty] = "Windows";
+        PlatformMC.Install(new OpenPlatform());
+        var heard = new List<string>();
+        PlayerProfile.BlockList.AddBlockUpdateListener((id, blocked) => heard.Add($"{id}:{blocked}"));
+        try
+        {
+            Assert.False(PhotonUtil.IsPlayerBlocked(other).Result);
+
+            PlayerProfile.BlockList.BlockPlayer(new BlockedPlayerEntry("PF2", default, default, "Bob", DateTime.UtcNow));
+            Assert.True(PhotonUtil.IsPlayerBlocked(other).Result);
+            Assert.Same(other, PhotonUtil.GetPhotonPlayerFromPlayFabID("PF2"));
+
+            PlayerProfile.BlockList.UnblockPlayer("PF2", default, default).Wait();
+            Assert.False(PhotonUtil.IsPlayerBlocked(other).Result);
+            Assert.Equal(new List<string> { "PF2:True", "PF2:False" }, heard);
+        }
+        finally
+        {
+            PlatformMC.Install(null);
+        }
+    }
+
+    [Fact]
+    public void J13SelectingALoadoutItemTellsItsListenersAndTheLoginShowsThePlayerToTheRoom()
+    {
+        Engine.Reset();
+        PlayerProfile.instance = null;
+        PlayerProfileLoader.ResetProfile();
+        new GameObject("PlayerProfileLoader").AddComponent<PlayerProfileLoader>();
+        var emotes = ScriptableObject.CreateInstance<EmoteContainer>();
+        emotes.category = IUnlockableDataContainer.EUnlockCategory.Emote;
+        var item = new GUIDUnion(4242);
+        var heard = new List<GUIDUnion?>();
+        PlayerProfile.Loadout.Events.OnNotification += (kind, category, selected) => heard.Add(selected);
+
+        PlayerProfile.Loadout.SetLoadoutItemForContainer(emotes, item);
+        Assert.Equal(new List<GUIDUnion?> { item }, heard);
+
+        PlayFabPlayerManager.Login(false);
+        Engine.RunFrames(2);
+        Assert.Equal(PlayerProfile.GetPlayFabID(), PhotonNetwork.LocalPlayer.CustomProperties[ClientNetwork.PlayFabProperty]);
+    }
+
+    [Fact]
+    public void J17ARemotePlayersColourReachesThatPlayersCharacterOnly()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var other = new Photon.Realtime.Player("Bob", 2, false);
+        PhotonNetwork.CurrentRoom.AddPlayer(other);
+        var character = new GameObject("BobCharacter");
+        character.SetActive(false);
+        var custom = character.AddComponent<SYSALIN.Client.Player.PlayerCharacterCustomization>();
+        custom.armRenderer = new GameObject("Arm").AddComponent<SkinnedMeshRenderer>();
+        custom.SetPlayer(other);
+        character.SetActive(true);
+        Engine.RunFrames(2);
+        var red = ScriptableObject.CreateInstance<ColorSchemeCosmetic>();
+        red.primary = Color.red;
+        var blue = ScriptableObject.CreateInstance<ColorSchemeCosmetic>();
+        blue.primary = Color.blue;
+
+        PhotonNetwork.LocalPlayer.SetCustomProperties(new ExitGames.Client.Photon.Hashtable { { SYSALIN.Client.PlayerData.PlayerCustomizationKeys.PLAYER_COLOR, blue } });
+        other.SetCustomProperties(new ExitGames.Client.Photon.Hashtable { { SYSALIN.Client.PlayerData.PlayerCustomizationKeys.PLAYER_COLOR, red } });
+        Engine.RunFrames(2);
+
+        var block = new MaterialPropertyBlock();
+        custom.armRenderer.GetPropertyBlock(block);
+        Assert.Equal(Color.red, block.GetColor(ColorSchemeCosmetic.PRIMARY_COLOR));
+    }
+
+    [Fact]
+    public void J12TheProfileWrittenToTheCloudIsReadBack()
+    {
+        Engine.Reset();
+        PlayerProfile.instance = null;
+        PlayerProfileLoader.ResetProfile();
+        new GameObject("PlayerProfileLoader").AddComponent<PlayerProfileLoader>();
+        Engine.RunFrames(2);
+        var profile = PlayerProfile.instance;
+        profile.Profile.Tokens = 9;
+
+        SYSALIN.Cloud.CloudProfileWriter.WriteProfile(profile);
+        Engine.RunFrames(2);
+        var read = SYSALIN.Cloud.CloudProfileReader.GetProfile();
+        for (int i = 0; i < 100 && !read.IsCompleted; i++)
+        {
+            Engine.RunFrame();
+        }
+
+        Assert.Equal(9, read.Result.Profile.Tokens);
+        Assert.NotNull(read.Result.UnlockedItems);
+    }
+
+    [Fact]
+    public void J15RewardsAreThoseOfTheGroupsWhosePlayerCountTheRoomMeets()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var few = new SYSALIN.Rewards.RewardModel();
+        var many = new SYSALIN.Rewards.RewardModel();
+        var configuration = ScriptableObject.CreateInstance<SYSALIN.Rewards.RewardConfiguration>();
+        configuration.Rewards.Add(new SYSALIN.Rewards.RewardGroup
+        {
+            scenarioCriteria = { new SYSALIN.Game.Scenarios.PlayerCountCriteria { type = SYSALIN.Game.Scenarios.ScenarioCriteria.MeasurementType.LessOrEqual, value = 1 } },
+            rewards = new List<SYSALIN.Rewards.RewardModel> { few },
+        });
+        configuration.Rewards.Add(new SYSALIN.Rewards.RewardGroup
+        {
+            scenarioCriteria = { new SYSALIN.Game.Scenarios.PlayerCountCriteria { type = SYSALIN.Game.Scenarios.ScenarioCriteria.MeasurementType.Above, value = 1 } },
+            rewards = new List<SYSALIN.Rewards.RewardModel> { many },
+        });
+
+        Assert.Equal(new[] { few }, configuration.GetAllRewards());
+
+        PhotonNetwork.CurrentRoom.AddPlayer(new Photon.Realtime.Player("Bob", 2, false));
+        Assert.Equal(new[] { many }, configuration.GetAllRewards());
+    }
 }
