@@ -228,6 +228,7 @@ public class GameSessionSuppliesManager :  MonoBehaviourPun, IInRoomCallbacks
         var itemGuid = GUIDUnion.FromArray(itemGuidArray);
 
         AlloyAmount = newAlloyAmount;
+        SYSALIN.Space.PlayerControlledShip.Instance?.resourceController.getAlloys.Set(newAlloyAmount);
         
         // Item-based causes record the item's breakdown value. Any other cause records the whole
         // new total as collected.
@@ -283,6 +284,7 @@ public class GameSessionSuppliesManager :  MonoBehaviourPun, IInRoomCallbacks
         var itemGuid = GUIDUnion.FromArray(itemGuidArray);
 
         BiomassAmount = newBiomassAmount;
+        SYSALIN.Space.PlayerControlledShip.Instance?.resourceController.getBiomass.Set(newBiomassAmount);
         
         // Only pickups record the item's biomass value. Any other cause records the whole new
         // total.

@@ -23,6 +23,7 @@ public class HintDisplay : HUDElement
     public Action OnHideHintRequested;
     public void Start()
     {
+        container = doc.rootVisualElement;
     }
 
     public void OnDestroy()
@@ -46,14 +47,72 @@ public class HintDisplay : HUDElement
 
     public static void RequestHideHint(ClickEvent evt)
     {
+        HintsController.Instance?.RequestHideHint();
     }
 
+    /// <summary>
+    /// Shows a hint card for the info on top of the others, or hides the cards showing it.
+    /// </summary>
     public void ShowHint(bool shouldShow, ContextInfo hintInfo)
     {
+        if (!shouldShow)
+        {
+            var kept = new Stack<HintDisplayVE>();
+            while (activeVEs.Count > 0)
+            {
+                var ve = activeVEs.Pop();
+                if (ve.Current == hintInfo)
+                {
+                    ve.RemoveFromClassList(SHOWN_POSITION_NAME);
+                    ve.Hide();
+                    inactiveVEs.Add(ve);
+                }
+                else
+                {
+                    kept.Push(ve);
+                }
+            }
+            while (kept.Count > 0)
+            {
+                activeVEs.Push(kept.Pop());
+            }
+            if (activeVEs.Count > 0)
+            {
+                activeVEs.Peek().RemoveFromClassList(LOW_OPACITY_NAME);
+            }
+            return;
+        }
+
+        if (hintInfo == null)
+        {
+            return;
+        }
+        HintIsInActiveQueue(hintInfo, out HintDisplayVE newActiveVE);
+        if (activeVEs.Count > 0)
+        {
+            activeVEs.Peek().AddToClassList(LOW_OPACITY_NAME);
+        }
+        newActiveVE.style.display = DisplayStyle.Flex;
+        newActiveVE.Show(hintInfo);
+        newActiveVE.AddToClassList(SHOWN_POSITION_NAME);
+        activeVEs.Push(newActiveVE);
     }
 
+    /// <summary>
+    /// Builds a hidden hint card from the template into the container, its parts found by name
+    /// and a click on it asking to hide the hint.
+    /// </summary>
     public void CreateInactiveVE()
     {
+        var ve = HintTemplate.CloneTree().Q<HintDisplayVE>();
+        ve.header = ve.Q<Label>("header");
+        ve.body = ve.Q<Label>("body");
+        ve.subTitle = ve.Q<Label>("subTitle");
+        ve.icon = ve.Q<VisualElement>("icon");
+        ve.RegisterCallback<ClickEvent>(RequestHideHint);
+        ve.Hide();
+        container.Add(ve);
+        inactiveVEs.Add(ve);
     }
 
 

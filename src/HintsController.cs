@@ -52,6 +52,16 @@ public class HintsController : MonoBehaviour
     /// </summary>
     public IEnumerator Start()
     {
+        hintConditions = new Dictionary<AbstractScenarioClassifierCondition, Hint>();
+        stackedHints ??= new Stack<HintInfo>();
+        foreach (var hint in Hints)
+        {
+            if (hint.TriggerCondition == null)
+                continue;
+            hintConditions[hint.TriggerCondition] = hint;
+            hint.TriggerCondition.OnConditionChanged += TriggerConditionChanged;
+            hint.TriggerCondition.Activate();
+        }
         var playerSettingsMgr = Common.GetPlayerSettingsManager();
         while (playerSettingsMgr == null)
         {
@@ -249,6 +259,8 @@ public class HintsController : MonoBehaviour
 			shownHint.Hint.ContextInfo.ContextInfoPriority = ContextInfo.ContextPriority.Hint;
 			shownHint.Hint.ContextInfo.EnableContextBuilder(this);
         }
+        Events.CharacterEvents.PlayerHintRequested.Invoke(true, shownHint.Hint.ContextInfo);
+        UpdateHintShownStatus(shownHint.Hint);
     }
 
     public void HideHint(Hint hint)
@@ -258,6 +270,7 @@ public class HintsController : MonoBehaviour
         {
 			hint.ContextInfo.DisableContextBuilder(this);
         }
+        Events.CharacterEvents.PlayerHintRequested.Invoke(false, hint.ContextInfo);
         var uiName = hint.ContextInfo != null ? $"{hint.ContextInfo.BaseContextInfo} - {hint.ContextInfo.ContextInfoName}" : hint.name;
 
         if (DoubleDip.Metric.UserMetrics_UI.Instance != null)
@@ -347,6 +360,19 @@ public class HintsController : MonoBehaviour
         if (DismissHintActionRef != null)
         {
             DismissHintActionRef.action.performed -= DismissHint;
+        }
+        var playerSettingsMgr = Common.GetPlayerSettingsManager();
+        if (playerSettingsMgr != null)
+        {
+            playerSettingsMgr.OnSettingsChanged -= OnSettingsChanged;
+        }
+        if (hintConditions != null)
+        {
+            foreach (var condition in hintConditions.Keys)
+            {
+                condition.OnConditionChanged -= TriggerConditionChanged;
+                condition.Deactivate(false);
+            }
         }
     }
 }

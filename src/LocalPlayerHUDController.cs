@@ -98,6 +98,35 @@ public partial class LocalPlayerHUDController : IInRoomCallbacks, IDisposable
     }
     #endregion
 
+    #region Binding
+    /// <summary>
+    /// Hooks the HUD data up to the player: its health, atmosphere, jetpack, speech, red alert
+    /// and room changes; Dispose undoes it.
+    /// </summary>
+    public void Bind(SYSALIN.Game.Player.Player localPlayer)
+    {
+        player = localPlayer;
+        customHealth = player.GetComponent<CustomCharacterHealth>();
+        atmosphereData = player.GetComponent<CharacterAtmosphericDataTracker>();
+        player.ReplacedBy += ReplacedBy;
+        player.jetpack.OnStateChange.SubscribeToAction(JetpackStateChanged);
+        if (customHealth != null)
+        {
+            customHealth.OnHPChanged.SubscribeToAction(UpdateHp);
+            customHealth.OnDamageTaken += OnDamaged;
+        }
+        if (atmosphereData != null)
+        {
+            atmosphereData.OnAtmosphericOxygenExposureChanged += UpdateOxygen;
+            atmosphereData.OnTemperatureChanged += UpdateTemperature;
+        }
+        SubtitlesVoiceController.onSpeakingStatusChanged += SpeechDetected;
+        RedAlertWidgetUI.RedAlertStateUpdated += Data.RedAlertState.SendEvent;
+        PhotonNetwork.AddCallbackTarget(this);
+        Data.CheckIsCaptain();
+    }
+    #endregion
+
     #region Dispose/Closing
     /// <summary>
     /// Unsubscribes everything the controller hooks up; player, customHealth and atmosphereData
@@ -113,6 +142,8 @@ public partial class LocalPlayerHUDController : IInRoomCallbacks, IDisposable
 
         // Clearing the delegate drops every damage listener, including ones added elsewhere.
         Data.OnDamaged = null;
+        customHealth.OnDamageTaken -= OnDamaged;
+        PhotonNetwork.RemoveCallbackTarget(this);
 
         atmosphereData.OnAtmosphericOxygenExposureChanged -= UpdateOxygen;
         atmosphereData.OnTemperatureChanged -= UpdateTemperature;

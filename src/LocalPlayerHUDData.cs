@@ -7,11 +7,11 @@ using Gameplay.Damage;
 [Serializable]
 public partial class LocalPlayerHUDData : SharedPlayerHUDData
 {
-    public EventVariable<float> AtmosphericOxygen;
-    public EventVariable<int> Temperature;
-    public EventVariable<float> JetpackTank;
-    public EventVariable<bool> HasJetpack;
-    public EventVariable<bool> IsSelfMuted;
+    public EventVariable<float> AtmosphericOxygen = new EventVariable<float>();
+    public EventVariable<int> Temperature = new EventVariable<int>();
+    public EventVariable<float> JetpackTank = new EventVariable<float>();
+    public EventVariable<bool> HasJetpack = new EventVariable<bool>();
+    public EventVariable<bool> IsSelfMuted = new EventVariable<bool>();
 
     Action muteSelf, unmuteSelf, muteAll, unmuteAll;
     /// <summary>

@@ -128,7 +128,6 @@ public class JobsWave9Tests
             DamageType = damageType,
             classifierOwner = ScriptableObject.CreateInstance<ClassifierData>(),
         };
-        condition.OnConditionChanged += controller.TriggerConditionChanged;
         var hint = ScriptableObject.CreateInstance<Hint>();
         hint.assetGuid = new GUIDUnion(id);
         hint.TriggerCondition = condition;

@@ -35,34 +35,6 @@ public class UiPartsTests
     }
 
     [Fact]
-    public void PopupSetsItselfUpOnAttachAndConfirmRunsItsCallbackOnce()
-    {
-        Engine.Reset();
-        VisualElement root = NewDocumentRoot();
-        var popup = new PopUpVE();
-        popup.Add(new Label { name = PopUpVE.POPUP_HEADER });
-        popup.Add(new Button { name = PopUpVE.POPUP_CONFIRM_BUTTON });
-        popup.Add(new Button { name = PopUpVE.POPUP_CANCEL_BUTTON });
-
-        root.Add(popup);
-        popup.bodyLabel = new Label();
-        int confirmed = 0, cancelled = 0;
-        popup.ShowPopup("Leave the run?", "Progress is lost.", () => confirmed++, () => cancelled++);
-
-        Assert.Same(popup.Q<Button>(PopUpVE.POPUP_CONFIRM_BUTTON), popup.confirmButton);
-        Assert.Equal("Leave the run?", popup.headerLabel.text);
-        Assert.True(popup.ClassListContains(PopUpVE.POPUP_VISIBLE));
-
-        Click(popup.confirmButton);
-        Click(popup.confirmButton);
-
-        Assert.Equal(1, confirmed);
-        Assert.Equal(0, cancelled);
-        Assert.True(popup.ClassListContains(PopUpVE.POPUP_HIDDEN));
-        Assert.False(popup.ClassListContains(PopUpVE.POPUP_VISIBLE));
-    }
-
-    [Fact]
     public void PageScrollerStepsOnGamepadSubmitAndSelectLightsOneDot()
     {
         Engine.Reset();

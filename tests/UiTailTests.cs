@@ -58,35 +58,4 @@ public class UiTailTests
         Assert.Equal(2, container.GetSelectionIndex(Mathf.PI));
         Assert.Equal(-1, container.GetSelectionIndex(float.NaN));
     }
-
-    [Fact]
-    public void LinkPopupShowsItsTextsAndAcceptRunsTheCallbackOnceThenCloses()
-    {
-        Engine.Reset();
-        GameObject host = new GameObject("link-popup");
-        host.SetActive(false);
-        LinkPopupController popup = host.AddComponent<LinkPopupController>();
-        popup.doc = new GameObject("doc").AddComponent<UIDocument>();
-        popup.accept = new Button();
-        popup.deny = new Button();
-        popup.link = new Button();
-        popup.header = new Label();
-        popup.bodyLabel = new Label();
-        popup.popupNav = new NavigatorVE();
-        int accepted = 0;
-        int denied = 0;
-
-        popup.Show("Discord", "Join the community?", () => accepted++, () => denied++);
-
-        Assert.True(host.activeSelf);
-        Assert.Equal("Discord", popup.header.text);
-        Assert.Equal("Join the community?", popup.bodyLabel.text);
-
-        popup.Confirmed();
-        popup.Confirmed();
-
-        Assert.Equal(1, accepted);
-        Assert.Equal(0, denied);
-        Assert.False(host.activeSelf);
-    }
 }

@@ -12,6 +12,7 @@ namespace UI.Core
         public const string POPUP_CONFIRM_BUTTON = "popup--confirmButton";
         public const string POPUP_CANCEL_BUTTON = "popup--cancelButton";
         public const string POPUP_HEADER = "popup--header";
+        public const string POPUP_BODY = "popup--body";
 
         public Action confirmCallback;
         public Action cancelCallback;
@@ -34,6 +35,7 @@ namespace UI.Core
             cancelbutton = this.Q<Button>(POPUP_CANCEL_BUTTON);
             cancelbutton.clicked += OnCancel;
             headerLabel = this.Q<Label>(POPUP_HEADER);
+            bodyLabel = this.Q<Label>(POPUP_BODY);
         }
 
         #region Callbacks

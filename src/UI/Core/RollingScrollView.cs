@@ -400,9 +400,12 @@ namespace UI.Core
             this.RegisterCallback<AttachToPanelEvent>(Setup);
             this.RegisterCallback<WheelEvent>(OnWheel);
 
-            ViewPort = this.Q<VisualElement>(ROLLING_SCROLL_VIEW_VIEWPORT);
-            ContentContainer = this.Q<VisualElement>(ROLLING_SCROLL_VIEW_CONTENT);
-            Scroller = this.Q<Scroller>(UNITY_SCROLL_VIEW_VERTICAL);
+            ViewPort = new VisualElement { name = ROLLING_SCROLL_VIEW_VIEWPORT };
+            ContentContainer = new VisualElement { name = ROLLING_SCROLL_VIEW_CONTENT };
+            Scroller = new Scroller { name = UNITY_SCROLL_VIEW_VERTICAL };
+            ViewPort.Add(ContentContainer);
+            hierarchy.Add(ViewPort);
+            hierarchy.Add(Scroller);
             Scroller.valueChanged += OnScrollerMoved;
         }
 

@@ -24,6 +24,30 @@ namespace UI.MainHUD
         public Dictionary<EHUDElement, HUDElement> HUDElements = new Dictionary<EHUDElement, HUDElement>();
 
         /// <summary>
+        /// The kind of each HUD element the HUD holds, by its class; ThreatPanel, CoopBuddies and
+        /// ClassAbility are looked up by name as their classes are left out of the build.
+        /// </summary>
+        public static readonly Dictionary<string, EHUDElement> HUDElementKinds = new Dictionary<string, EHUDElement>
+        {
+            { nameof(ShipInfoHUD), EHUDElement.ShipInfo },
+            { "CoopBuddiesPanel", EHUDElement.CoopBuddies },
+            { nameof(PlayerHUD), EHUDElement.PlayerHUD },
+            { nameof(SubtitlesUIController), EHUDElement.Subtitles },
+            { nameof(HUDInteractionInfo), EHUDElement.InteractionInfo },
+            { nameof(ReticleDisplayHUD), EHUDElement.Reticle },
+            { nameof(ContextInfoDisplay), EHUDElement.ContextInfo },
+            { nameof(MissionListUIController), EHUDElement.Missions },
+            { nameof(WarningDisplay), EHUDElement.Warnings },
+            { nameof(SectorTwistDisplayer), EHUDElement.Twists },
+            { nameof(HintDisplay), EHUDElement.Hints },
+            { nameof(RuntimeRewardsDisplay), EHUDElement.CodexRewards },
+            { nameof(JetpackWarningDisplay), EHUDElement.JetpackWarning },
+            { "ClassAbilityDisplay", EHUDElement.ClassAbility },
+            { "ThreatPanelController", EHUDElement.ThreatPanel },
+            { nameof(PirateBountyHUD), EHUDElement.PirateBounty },
+        };
+
+        /// <summary>
         /// Static, so the toggle state is kept across HUD instances and is read elsewhere.
         /// </summary>
         [NonSerialized] public static bool UIToggleState = true; //For Input performed/canceled event
@@ -35,6 +59,11 @@ namespace UI.MainHUD
             base.Awake();
             doc = GetComponent<UIDocument>();
             hudAspectController = gameObject.GetComponentInChildren<AspectRatioVE>();
+            foreach (var element in GetComponentsInChildren<HUDElement>(true))
+            {
+                if (HUDElementKinds.TryGetValue(element.GetType().Name, out var kind))
+                    HUDElements[kind] = element;
+            }
 
             // Sets up the cursor and default element states once the game has loaded.
             GameSession.OnGameLoaded.AddListener(InitialBoot);

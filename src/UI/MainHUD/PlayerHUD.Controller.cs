@@ -3,20 +3,22 @@ namespace UI.MainHUD
     public partial class PlayerHUD
     {
         /// <summary>
-        /// Gives the HUD its view (the view on this object when none was set) and a controller
-        /// bound to the local player.
+        /// Gives the HUD a controller with its data, a view of that data on this object's
+        /// document, and binds the controller to the local player.
         /// </summary>
         public void AssignControllerValues()
         {
+            controller ??= new LocalPlayerHUDController();
+            controller.Data ??= new LocalPlayerHUDData();
             if (view == null)
             {
-                view = GetComponent<LocalPlayerHUDView>();
+                container = GetComponent<UnityEngine.UIElements.UIDocument>().rootVisualElement;
+                view = new LocalPlayerHUDView(container, controller.Data);
             }
 
-            controller ??= new LocalPlayerHUDController();
-            if (controller.player == null)
+            if (controller.player == null && SYSALIN.Game.Player.LocalPlayer.Instance != null)
             {
-                controller.player = SYSALIN.Game.Player.LocalPlayer.Instance;
+                controller.Bind(SYSALIN.Game.Player.LocalPlayer.Instance);
             }
         }
     }

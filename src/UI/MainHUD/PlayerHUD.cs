@@ -31,6 +31,10 @@ namespace UI.MainHUD
 
         public void OnDestroy()
         {
+            if (controller?.customHealth != null && controller.atmosphereData != null)
+            {
+                controller.Dispose();
+            }
         }
 
         public void SetKeybindsVisibility(bool showKeybinds)

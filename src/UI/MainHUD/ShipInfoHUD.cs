@@ -117,6 +117,8 @@ namespace UI.MainHUD {
 				return;
 			}
 			
+			BindElements();
+			hullDamageController ??= playerShip.GetComponentInChildren<HullDamageController>(true);
 			// Reset before UpdateBreaches so that on enable every current breach is treated as new
 			// and gets a marker.
 			trackedHullBreachesAmount = 0;
@@ -190,6 +192,26 @@ namespace UI.MainHUD {
 			// Disable itself if it is not the dummy ship that is a child of this element
 			if (transform.parent.GetComponentInChildren<UnusedCircuitBreakers>() == null)
 				transform.GetChild(0).gameObject.SetActive(false);
+		}
+
+		/// <summary>
+		/// Finds the block's labels, bars and containers in its document by their names.
+		/// </summary>
+		public void BindElements() {
+			var root = Doc.rootVisualElement;
+			container = root.Q(SHIP_INFO_CONTAINER_NAME) ?? root;
+			alloysAmountLabel = root.Q<Label>(ALLOYS_AMOUNT_NAME);
+			biomassAmountLabel = root.Q<Label>(BIOMASS_AMOUNT_NAME);
+			hullIconElement = root.Q(HULL_ICON_ELEMENT);
+			currentHullHpBar = root.Q(CURRENT_HULL_HP_BAR_NAME);
+			repairableHullHpBar = root.Q(REPAIRABLE_HULL_HP_BAR_NAME);
+			hullAmountLabel = root.Q<Label>(HULL_LABEL_NAME);
+			hullBreachesVE = root.Q(HULL_BREACHES_VE_NAME);
+			hullBreachesAmountLabel = root.Q<Label>(HULL_BREACHES_AMOUNT_NAME);
+			powerIconElement = root.Q(POWER_ICON_ELEMENT_NAME);
+			powerBar = root.Q(CURRENT_POWER_BAR_NAME);
+			powerAmountLabel = root.Q<Label>(POWER_LABEL_NAME);
+			circuitBreackersContainer = root.Q(CIRCUIT_BREAKERS_CONTAINER_NAME);
 		}
 
 		public void CreateBreakerEntry(PowerBreaker powerBreaker) {

@@ -24,8 +24,18 @@ namespace UI.Popup
 
 		public NavigatorVE popupNav;
 
+		/// <summary>
+		/// Takes the popup's buttons, texts and navigator from its document by name.
+		/// </summary>
 		public void Awake()
 		{
+			var root = doc.rootVisualElement;
+			popupNav = root.Q<NavigatorVE>("link-popup-nav");
+			accept = root.Q<Button>("accept");
+			deny = root.Q<Button>("deny");
+			link = root.Q<Button>("link");
+			header = root.Q<Label>("header");
+			bodyLabel = root.Q<Label>("body");
 			accept.AddManipulator(new Clickable(Confirmed));
 			deny.AddManipulator(new Clickable(Denied));
 			link.AddManipulator(new Clickable(OpenLink));

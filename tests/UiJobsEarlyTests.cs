@@ -1,0 +1,240 @@
+using System.Collections.Generic;
+using Client.Player.Interactions;
+using Gameplay.Damage;
+using Opsive.UltimateCharacterController.Traits;
+using SYSALIN.Game.Player;
+using SYSALIN.Game.Scenarios;
+using SYSALIN.Game.Scenarios.Conditions;
+using SYSALIN.Space;
+using UI;
+using UI.Core;
+using UI.HUD;
+using UI.MainHUD;
+using UI.Popup;
+using UnityEngine;
+using UnityEngine.InputSystem;
+using UnityEngine.UIElements;
+using Xunit;
+
+/// <summary>
+/// ui-code-client-root jobs 1 to 26 (and the fabricator and crew panel): each screen opened from
+/// its entry with the project's own layout.
+/// </summary>
+[Collection("Engine")]
+public class UiJobsEarlyTests
+{
+    static void Click(VisualElement element)
+    {
+        using (ClickEvent evt = ClickEvent.GetPooled())
+        {
+            evt.target = element;
+            element.SendEvent(evt);
+        }
+    }
+
+    static UIDocument Document(GameObject go, string layout)
+    {
+        var doc = go.AddComponent<UIDocument>();
+        doc.visualTreeAsset = VisualTreeAsset.Load(layout);
+        return doc;
+    }
+
+    /// <summary>
+    /// Job 24, hints: a hint's condition turning true (the local player takes fire) shows its card
+    /// with the hint's texts on the HUD and records that it was seen; a click on the card hides it.
+    /// </summary>
+    [Fact]
+    public void AHintsConditionShowsItsCardAndAClickOnTheCardHidesIt()
+    {
+        Engine.Reset();
+        var player = new GameObject("LocalPlayer");
+        player.SetActive(false);
+        LocalPlayer.Instance = player.AddComponent<LocalPlayer>();
+        var fire = ScriptableObject.CreateInstance<DamageType>();
+        var condition = new LocalPlayerDamageTaken { DamageType = fire, classifierOwner = ScriptableObject.CreateInstance<ClassifierData>() };
+        var hint = ScriptableObject.CreateInstance<Hint>();
+        hint.assetGuid = new GUIDUnion(303);
+        hint.TriggerCondition = condition;
+        hint.ContextInfo = ContextInfo.Create(null, "On fire", "Find an extinguisher");
+        hint.ShowDuration = 5f;
+        hint.MaxNumberShowsPerPlaysession = 3;
+
+        var hints = new GameObject("Hints");
+        hints.SetActive(false);
+        var controller = hints.AddComponent<HintsController>();
+        controller.DismissHintActionRef = InputActionReference.Create(new InputAction("DismissHint"));
+        controller.Hints = new List<Hint> { hint };
+        hints.SetActive(true);
+        var hud = new GameObject("HintDisplay");
+        hud.SetActive(false);
+        var display = hud.AddComponent<HintDisplay>();
+        display.doc = hud.AddComponent<UIDocument>();
+        display.HintTemplate = VisualTreeAsset.Load("src/UI/HUD/HintDisplayVE.uxml");
+        hud.SetActive(true);
+        Engine.RunFrames(40);
+
+        condition.DamageTaken(fire);
+
+        var card = display.doc.rootVisualElement.Q<HintDisplayVE>();
+        Assert.Equal(DisplayStyle.Flex, card.style.display.value);
+        Assert.Equal("On fire", card.Q<Label>("header").text);
+        Assert.Equal("Find an extinguisher", card.Q<Label>("body").text);
+        Assert.Equal(1, hint.TimesSeenThisPlaysession);
+
+        Click(card);
+
+        Assert.Null(controller.shownHint.Hint);
+        Assert.Equal(DisplayStyle.None, card.style.display.value);
+        Assert.Empty(display.activeVEs);
+        LocalPlayer.Instance = null;
+    }
+
+    /// <summary>
+    /// Job 15, HUD shell: the HUD registers the HUD elements it holds, so switching one off hides
+    /// its layout.
+    /// </summary>
+    [Fact]
+    public void TheHudRegistersItsElementsAndSwitchingOneOffHidesIt()
+    {
+        Engine.Reset();
+        var player = new GameObject("LocalPlayer");
+        player.SetActive(false);
+        LocalPlayer.Instance = player.AddComponent<LocalPlayer>();
+        var hudObject = new GameObject("MainHUD");
+        hudObject.SetActive(false);
+        hudObject.AddComponent<UIDocument>();
+        hudObject.AddComponent<MainHUDUI>();
+        var reticleObject = new GameObject("Reticle");
+        reticleObject.transform.SetParent(hudObject.transform);
+        Document(reticleObject, "src/UI/MainHUD/ReticleDisplayHUD.uxml");
+        var reticle = reticleObject.AddComponent<ReticleDisplayHUD>();
+        hudObject.SetActive(true);
+        Engine.RunFrames(2);
+
+        var hud = MainHUDUI.Instance;
+        Assert.Same(reticle, hud.HUDElements[EHUDElement.Reticle]);
+
+        hud.ToggleHUDElementActivation(EHUDElement.Reticle, false);
+
+        Assert.Equal(DisplayStyle.None, reticle.container.style.display.value);
+        LocalPlayer.Instance = null;
+    }
+
+    /// <summary>
+    /// Job 16, vitals HUD: the player HUD binds to the local player, so a drop of the player's
+    /// health shows on its health label.
+    /// </summary>
+    [Fact]
+    public void ThePlayerHudShowsTheLocalPlayersHealth()
+    {
+        Engine.Reset();
+        Routines.RunToEnd(SettingsManager.Instance.Initialize());
+        var player = new GameObject("LocalPlayer");
+        player.SetActive(false);
+        var attributes = player.AddComponent<AttributeManager>();
+        attributes.Attributes = new[] { new Attribute("Health", 1f) };
+        var health = player.AddComponent<CustomCharacterHealth>();
+        player.AddComponent<Photon.Pun.PhotonView>();
+        LocalPlayer.Instance = player.AddComponent<LocalPlayer>();
+        player.SetActive(true);
+        var hudObject = new GameObject("PlayerHUD");
+        hudObject.SetActive(false);
+        var doc = Document(hudObject, "src/UI/MainHUD/PlayerHUD.uxml");
+        var hud = hudObject.AddComponent<PlayerHUD>();
+        hudObject.SetActive(true);
+        Engine.RunFrames(2);
+
+        health.CharacterAttribute.Value = 0.42f;
+        Engine.RunFrames(2);
+
+        Assert.Equal("042%", doc.rootVisualElement.Q<Label>("TXT_HP").text);
+        Assert.Same(LocalPlayer.Instance, hud.controller.player);
+        LocalPlayer.Instance = null;
+    }
+
+    /// <summary>
+    /// Job 18, ship status HUD: alloys and biomass the session's supplies gain show on the ship
+    /// info block.
+    /// </summary>
+    [Fact]
+    public void TheShipInfoHudShowsTheSessionsAlloysAndBiomass()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var ship = new GameObject("PlayerShip");
+        ship.AddComponent<Photon.Pun.PhotonView>();
+        ship.AddComponent<PlayerControlledShip>();
+        ship.AddComponent<SYSALIN.Ship.Repair.HullDamageController>();
+        var session = new GameObject("GameSession");
+        session.AddComponent<Photon.Pun.PhotonView>();
+        session.AddComponent<GameSessionTracker>()._statistics = new GameSessionStatistics();
+        var supplies = session.AddComponent<GameSessionSuppliesManager>();
+        var hudParent = new GameObject("HUD");
+        var hudObject = new GameObject("ShipInfo");
+        hudObject.SetActive(false);
+        hudObject.transform.SetParent(hudParent.transform);
+        new GameObject("DummyShip").transform.SetParent(hudObject.transform);
+        var hud = hudObject.AddComponent<ShipInfoHUD>();
+        hud.Doc = Document(hudObject, "src/UI/MainHUD/ShipInfoHUD.uxml");
+        hudObject.SetActive(true);
+
+        supplies.ModifyAlloyCount(40, ResourceChangeAlloy.KillEnemy, GUIDUnion.EMPTY);
+        supplies.ModifyBiomassCount(6, ResourceChangeBiomass.KillEnemy, GUIDUnion.EMPTY);
+        Engine.RunFrames(1);
+
+        var root = hud.Doc.rootVisualElement;
+        Assert.Equal("40", root.Q<Label>(ShipInfoHUD.ALLOYS_AMOUNT_NAME).text);
+        Assert.Equal("6", root.Q<Label>(ShipInfoHUD.BIOMASS_AMOUNT_NAME).text);
+    }
+
+    /// <summary>
+    /// Job 5, popups: a popup opened from its layout shows its header and body, and its confirm
+    /// button runs the accept callback once and hides it.
+    /// </summary>
+    [Fact]
+    public void APopupFromItsLayoutShowsItsTextsAndConfirmRunsItsCallbackOnce()
+    {
+        Engine.Reset();
+        var root = new GameObject("ui").AddComponent<UIDocument>().rootVisualElement;
+        VisualTreeAsset.Load("src/UI/Core/PopUpVE.uxml").CloneTree(root);
+        var popup = root.Q<PopUpVE>();
+        int confirmed = 0, cancelled = 0;
+
+        popup.ShowPopup("Leave the run?", "Progress is lost.", () => confirmed++, () => cancelled++);
+
+        Assert.Equal("Leave the run?", popup.Q<Label>(PopUpVE.POPUP_HEADER).text);
+        Assert.Equal("Progress is lost.", popup.Q<Label>(PopUpVE.POPUP_BODY).text);
+        Click(popup.Q<Button>(PopUpVE.POPUP_CONFIRM_BUTTON));
+        Click(popup.Q<Button>(PopUpVE.POPUP_CONFIRM_BUTTON));
+        Assert.Equal(1, confirmed);
+        Assert.Equal(0, cancelled);
+        Assert.True(popup.ClassListContains(PopUpVE.POPUP_HIDDEN));
+    }
+
+    /// <summary>
+    /// Job 5, the link popup: opened with its layout, it shows its texts; its accept button runs the
+    /// accept callback once and closes it.
+    /// </summary>
+    [Fact]
+    public void TheLinkPopupShowsItsTextsAndItsAcceptButtonRunsTheCallbackOnce()
+    {
+        Engine.Reset();
+        var host = new GameObject("link-popup");
+        host.SetActive(false);
+        var popup = host.AddComponent<LinkPopupController>();
+        popup.doc = Document(host, "src/UI/Popup/LinkPopupController.uxml");
+        host.SetActive(true);
+        int accepted = 0, denied = 0;
+
+        popup.Show("Discord", "Join the community?", () => accepted++, () => denied++);
+
+        var root = popup.doc.rootVisualElement;
+        Assert.Equal("Discord", root.Q<Label>("header").text);
+        Assert.Equal("Join the community?", root.Q<Label>("body").text);
+        Click(root.Q<Button>("accept"));
+        Click(root.Q<Button>("accept"));
+        Assert.Equal(1, accepted);
+        Assert.Equal(0, denied);
+        Assert.False(host.activeSelf);
+    }
+}
