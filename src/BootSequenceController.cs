@@ -129,6 +129,8 @@ public class BootSequenceController : ToolClasses.Singleton<BootSequenceControll
     public void AuthenticateFailed()
     {
         Debug.Log($"{nameof(BootSequenceController)}: AuthenticateFailed.");
+        _authenticateHadFailed = true;
+        _bannedPanel.SetEnabled(QueueController.Singleton.IsBanned);
 
         // The flag is reset before leaving the queue so this branch runs only once per reconnect
         // request.

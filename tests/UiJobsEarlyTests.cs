@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Client.Player.Interactions;
 using Gameplay.Damage;
 using Opsive.UltimateCharacterController.Traits;
+using PlatformSystem;
 using SYSALIN.Game.Player;
 using SYSALIN.Game.Scenarios;
 using SYSALIN.Game.Scenarios.Conditions;
@@ -236,5 +237,61 @@ public class UiJobsEarlyTests
         Assert.Equal(1, accepted);
         Assert.Equal(0, denied);
         Assert.False(host.activeSelf);
+    }
+
+    /// <summary>
+    /// Job 1, boot: a failed sign-in of a banned client shows the banned panel, and back at the
+    /// main menu the client queues again.
+    /// </summary>
+    [Fact]
+    public void AFailedSignInShowsTheBannedPanelAndTheMainMenuQueuesAgain()
+    {
+        Engine.Reset();
+        var game = new GameObject("GameManager").AddComponent<GameManager>();
+        var bootstrap = new GameObject("BootstrapManager").AddComponent<BootstrapManager>();
+        var queue = new GameObject("QueueController").AddComponent<QueueController>();
+        new GameObject("PlatformManager").AddComponent<PlatformManager>();
+        new GameObject("InteractableManager").AddComponent<InteractableManager>();
+        var bootObject = new GameObject("Boot");
+        var document = Document(bootObject, "src/BootSequenceController.uxml");
+        bootObject.AddComponent<BootSequenceController>();
+        Engine.RunFrames(5);
+        queue.IsBanned = true;
+
+        bootstrap.SetAuthenticated(false);
+        Assert.True(document.rootVisualElement.Q("BannedPanel").enabledSelf);
+        Assert.False(queue.IsInQueue);
+
+        game.ShowMainMenu();
+
+        Assert.True(queue.IsInQueue);
+        Assert.True(bootstrap.tryingToJoinQueue);
+    }
+
+    /// <summary>
+    /// Job 26, HUD notices: a warning raised for half a second shows on the HUD banner with its
+    /// text and is gone a second later.
+    /// </summary>
+    [Fact]
+    public void AWarningRaisedForHalfASecondShowsItsTextAndGoes()
+    {
+        Engine.Reset();
+        var ship = new GameObject("PlayerShip");
+        ship.AddComponent<Photon.Pun.PhotonView>();
+        ship.AddComponent<PlayerControlledShip>();
+        var hudObject = new GameObject("Warnings");
+        hudObject.SetActive(false);
+        var display = hudObject.AddComponent<WarningDisplay>();
+        display.ui = Document(hudObject, "src/UI/MainHUD/WarningDisplay.uxml");
+        hudObject.SetActive(true);
+        Engine.RunFrames(1);
+        var banner = display.ui.rootVisualElement.Q<WarningVE>();
+
+        WarningArgs.Raise("HULL BREACH", null, 500);
+
+        Assert.Equal("HULL BREACH", banner.textLabel.text);
+        Assert.False(banner.ClassListContains(WarningVE.WARNING_HIDDEN));
+        Engine.RunFrames(90);
+        Assert.True(banner.ClassListContains(WarningVE.WARNING_HIDDEN));
     }
 }

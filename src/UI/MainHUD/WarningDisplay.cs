@@ -41,6 +41,7 @@ namespace UI.MainHUD
 
         public void Start()
         {
+            warning ??= UnityEngine.UIElements.UQueryExtensions.Q<WarningVE>(ui.rootVisualElement);
             WarningArgs.OnWarningMessage += OnWarningMessage;
 
             // Setup a look up dictionary for sounds
@@ -97,7 +98,7 @@ namespace UI.MainHUD
 
             // Remove warnings after fixed duration
             PlayerControlledShip playerControlledShip = PlayerControlledShip.Instance;
-            playerControlledShip.StartCoroutine(CoroutineHelper.DoAfter(duration, delegate
+            playerControlledShip.StartCoroutine(CoroutineHelper.DoAfter(duration / 1000f, delegate
             {
                 warning.Hide();
             }));
