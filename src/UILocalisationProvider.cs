@@ -195,6 +195,8 @@ public partial class UILocalizationProvider : MonoBehaviour, ILocalizationProvid
         // Reads the table again for the new locale, relocalizes, then tells listeners.
         table = localizationData.GetTable();
         Search(root);
+        foreach (var localizator in itemLocalizations.Values)
+            localizator.Localize();
         _reloadDelegate?.Invoke();
     }
 

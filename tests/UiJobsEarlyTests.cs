@@ -294,4 +294,36 @@ public class UiJobsEarlyTests
         Engine.RunFrames(90);
         Assert.True(banner.ClassListContains(WarningVE.WARNING_HIDDEN));
     }
+
+    /// <summary>
+    /// Job 13, localization: a tagged label of a document shows its entry in the selected
+    /// language, and again in the new one when the player switches language.
+    /// </summary>
+    [Fact]
+    public void ATaggedLabelFollowsTheSelectedLanguage()
+    {
+        Engine.Reset();
+        var settings = UnityEngine.Localization.Settings.LocalizationSettings.Instance;
+        var fr = UnityEngine.Localization.Locale.CreateLocale("fr");
+        var de = UnityEngine.Localization.Locale.CreateLocale("de");
+        var database = UnityEngine.Localization.Settings.LocalizationSettings.StringDatabase;
+        database.GetTable("Menu", fr).AddEntry("PLAY", "Jouer");
+        database.GetTable("Menu", de).AddEntry("PLAY", "Spielen");
+        settings.SetSelectedLocale(fr);
+        var go = new GameObject("Menu");
+        go.SetActive(false);
+        var doc = go.AddComponent<UIDocument>();
+        doc.panelSettings = ScriptableObject.CreateInstance<PanelSettings>();
+        var label = new Label("%localizationbank(Menu/PLAY)");
+        doc.rootVisualElement.Add(label);
+        go.AddComponent<UILocalizationProvider>().localizationData = new UnityEngine.Localization.LocalizedStringTable("Menu");
+        go.SetActive(true);
+        Engine.RunFrames(3);
+        Assert.Equal("Jouer", label.text);
+
+        settings.SetSelectedLocale(de);
+
+        Assert.Equal("Spielen", label.text);
+        settings.SetSelectedLocale(null);
+    }
 }
