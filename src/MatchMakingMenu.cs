@@ -84,6 +84,7 @@ public partial class MatchMakingMenu : MenuScreen
         _joinPanelBackButton = _matchMakingJoinPanel.backButton;
 
         _privateGameToggle = _matchMakingJoinPanel.privateGameToggle;
+        _privateGameToggle.RegisterValueChangedCallback(OnPrivateToggled);
         _crossplayToggleMain = _hostPanel.Q<Toggle>(name: "crossplay-enable-toggle");
         // Both toggles share one handler, which keeps them showing the same EnableCrossPlay value.
         _crossplayToggleMain.RegisterValueChangedCallback(OnCrossplayToggled);

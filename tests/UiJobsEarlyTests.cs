@@ -326,4 +326,31 @@ public class UiJobsEarlyTests
         Assert.Equal("Spielen", label.text);
         settings.SetSelectedLocale(null);
     }
+
+    /// <summary>
+    /// Job 3, main menu: the host panel's private toggle makes the hosted game private, and public again.
+    /// </summary>
+    [Fact]
+    public void ThePrivateToggleMakesTheHostedGamePrivate()
+    {
+        Engine.Reset();
+        new GameObject("Game").AddComponent<Client.Game>();
+        var menuObject = new GameObject("MainMenu");
+        menuObject.SetActive(false);
+        var doc = Document(menuObject, "src/MainMenu.uxml");
+        var menu = menuObject.AddComponent<MainMenu>();
+        menuObject.SetActive(true);
+        var matchMaking = new GameObject("MatchMaking").AddComponent<MatchMakingMenu>();
+        menu.StartAsTitleMenu(matchMaking);
+        // The menu screen controller (left out of the build) sets the matchmaking screen up on
+        // the main menu's root.
+        matchMaking.Setup(doc.rootVisualElement);
+        Engine.RunFrames(1);
+        var toggle = doc.rootVisualElement.Q<Toggle>("private-game-toggle");
+
+        toggle.value = true;
+        Assert.False(matchMaking.HostPublicGame);
+        toggle.value = false;
+        Assert.True(matchMaking.HostPublicGame);
+    }
 }
