@@ -11,6 +11,7 @@ using UI;
 using UI.Core;
 using UI.HUD;
 using UI.MainHUD;
+using UI.Matchmaking;
 using UI.Popup;
 using UnityEngine;
 using UnityEngine.InputSystem;
@@ -352,5 +353,38 @@ public class UiJobsEarlyTests
         Assert.False(matchMaking.HostPublicGame);
         toggle.value = false;
         Assert.True(matchMaking.HostPublicGame);
+    }
+
+    /// <summary>
+    /// Job 4, browse sessions: a click on the name column's sort button lists the lobby's rooms by
+    /// name.
+    /// </summary>
+    [Fact]
+    public void TheNameSortButtonListsTheRoomsByName()
+    {
+        Engine.Reset();
+        new GameObject("Game").AddComponent<Client.Game>();
+        var root = VisualTreeAsset.Load("src/UI/Matchmaking/MatchMakingJoinPanel.uxml").CloneTree();
+        var panel = new MatchMakingJoinPanel(root) { entryPrefab = ScriptableObject.CreateInstance<VisualTreeAsset>() };
+        panel.Init();
+        var lobbyRooms = new List<OpponentRoomInfo>(MatchMaker.matchmakingRooms);
+        try
+        {
+            MatchMaker.matchmakingRooms.Clear();
+            foreach (var name in new[] { "zulu", "alpha", "mike" })
+            {
+                MatchMaker.matchmakingRooms.Add(new OpponentRoomInfo { RoomUid = name, Players = 1, MaxPlayers = 4, IsOpen = true });
+            }
+            panel.UpdateRooms();
+
+            Click(root.Q<SortButtonVE>("name-button"));
+
+            Assert.Equal(new[] { "alpha", "mike", "zulu" }, panel.MatchList.scrollList.SortableData.ConvertAll(room => room.RoomId));
+        }
+        finally
+        {
+            MatchMaker.matchmakingRooms.Clear();
+            MatchMaker.matchmakingRooms.AddRange(lobbyRooms);
+        }
     }
 }

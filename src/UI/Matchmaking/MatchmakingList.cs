@@ -117,6 +117,10 @@ namespace UI.Matchmaking
           SortBySystem
         }
       };
+            foreach (SortButtonVE sort in sorts)
+            {
+                sort.RegisterCallback<ClickEvent>(_ => SortChanged(sort));
+            }
         }
         public void FilterToggleChanged(ChangeEvent<bool> evt)
         {
@@ -245,6 +249,7 @@ namespace UI.Matchmaking
                     CurrentPlayers = (int)ori.Players,
                     IsPrivate = ori.JoinType == JoinType.FriendsOnly,
                     RoomId = ori.RoomUid,
+                    RoomName = ori.RoomUid,
                     HighestRank = ori.HighestRank,
                     LowestRank = ori.LowestRank,
                     SystemUid = ori.SystemUid,
