@@ -387,4 +387,47 @@ public class UiJobsEarlyTests
             MatchMaker.matchmakingRooms.AddRange(lobbyRooms);
         }
     }
+
+    static UI.Ping.PingableItem Pingable(string name, int viewId)
+    {
+        var collectionObject = new GameObject(name);
+        var view = collectionObject.AddComponent<Photon.Pun.PhotonView>();
+        view.ViewID = viewId;
+        var collection = collectionObject.AddComponent<UI.Ping.PingableItemCollection>();
+        collection.photonView = view;
+        var item = new GameObject("PingSpot").AddComponent<UI.Ping.PingableItem>();
+        item.transform.SetParent(collectionObject.transform);
+        item.PingDefinitons.Add(ScriptableObject.CreateInstance<UI.Ping.PingDefinition>());
+        collection.items = new List<UI.Ping.PingableItem> { item };
+        return item;
+    }
+
+    /// <summary>
+    /// Job 21, pings: a shared ping times out after its hundred seconds, and clearing all pings
+    /// takes down every one still up.
+    /// </summary>
+    [Fact]
+    public void PingsTimeOutAndClearingAllTakesThemDown()
+    {
+        Engine.Reset();
+        var go = new GameObject("Pings");
+        go.AddComponent<Photon.Pun.PhotonView>().ViewID = 911;
+        var pings = go.AddComponent<UI.Ping.PingComponent>();
+        var turret = Pingable("Turret", 912);
+        var door = Pingable("Door", 913);
+        var hatch = Pingable("Hatch", 914);
+
+        pings.SharePing(turret.PingDefinitons[0], new UI.Ping.PingComponent.PingTargetInfo { Item = turret });
+        Engine.RunFrames(60 * 60);
+        pings.SharePing(door.PingDefinitons[0], new UI.Ping.PingComponent.PingTargetInfo { Item = door });
+        pings.SharePing(hatch.PingDefinitons[0], new UI.Ping.PingComponent.PingTargetInfo { Item = hatch });
+        Engine.RunFrames(60 * 41);
+
+        Assert.False(pings.pings.ContainsKey(turret));
+        Assert.True(pings.pings.ContainsKey(door));
+
+        UI.Ping.PingComponent.ClearAllActivePings();
+
+        Assert.Empty(pings.pings);
+    }
 }

@@ -111,6 +111,7 @@ namespace UI.Ping
                 }
             }
             pings.Clear();
+            _activePings.Clear();
         }
 
         public void SharePing(PingDefinition pingDefinition, PingTargetInfo pingTargetInfo)
@@ -141,6 +142,7 @@ namespace UI.Ping
         {
             // This assumes PingDefinitionIndex is valid; only the RPC path checks it first.
             PingMarkerData marker = CreateMarker(pingTargetInfo.Item.PingDefinitons[pingTargetInfo.PingDefinitionIndex], pingTargetInfo);
+            _activePings.Enqueue(new ActivePing { Marker = marker, StartTime = Time.time });
 
             OnPingAdded?.Invoke(marker);
 
