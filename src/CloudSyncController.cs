@@ -38,41 +38,84 @@ public class CloudSyncController : MonoBehaviour
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void Awake()
     {
+        Instance = this;
+        toWriteData = new List<CloudDataEntry>();
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void QueueDelete(string key, Action<bool> onComplete = null)
     {
+        Write(key, null, true, onComplete);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void Write(string key, string data, bool overriding = true, Action<bool> onComplete = null)
     {
+        // An overriding write replaces the one still waiting for the same key.
+        if (overriding)
+        {
+            RemoveEntry(key);
+        }
+        toWriteData.Add(new CloudDataEntry(key, data, onComplete));
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void RemoveEntry(string key)
     {
+        toWriteData.RemoveAll(entry => entry.Key == key);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void FixedUpdate()
     {
+        TimePassed += Time.fixedDeltaTime;
+        if (TimePassed < DATA_SAVE_INTERVAL)
+        {
+            return;
+        }
+        TimePassed = 0f;
+        WriteData();
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void ForceWrite()
     {
+        TimePassed = 0f;
+        WriteData();
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void WriteData()
     {
+        if (isWriting || toWriteData.Count == 0)
+        {
+            return;
+        }
+        isWriting = true;
+        var savingEntries = new List<CloudDataEntry>(toWriteData);
+        toWriteData.Clear();
+        var dataToSave = new Dictionary<string, object>();
+        foreach (var entry in savingEntries)
+        {
+            dataToSave[entry.Key] = entry.Value;
+        }
+        var saveTask = PALPlayFab.PlayFabCloud.Cloud.Save(dataToSave);
+        saveTask.GetAwaiter().OnCompleted(() => WriteComplete(dataToSave, saveTask, savingEntries));
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void WriteComplete(Dictionary<string, object> dataToSave, Task saveTask, List<CloudDataEntry> savingEntries)
     {
+        isWriting = false;
+        bool saved = saveTask.Status == TaskStatus.RanToCompletion;
+        if (!saved)
+        {
+            Debug.LogError($"Cloud save of {string.Join(", ", dataToSave.Keys)} failed: {saveTask.Exception?.GetBaseException().Message}");
+        }
+        foreach (var entry in savingEntries)
+        {
+            entry.OnComplete?.Invoke(saved);
+        }
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]

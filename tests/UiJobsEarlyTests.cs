@@ -430,4 +430,33 @@ public class UiJobsEarlyTests
 
         Assert.Empty(pings.pings);
     }
+
+    /// <summary>
+    /// Job 9, saves: writes queued to the cloud sync are saved to the player's cloud data on the
+    /// next save interval, a later write of a key replacing the earlier one, and a queued delete
+    /// clears its key; each write's callback hears the outcome.
+    /// </summary>
+    [Fact]
+    public void QueuedCloudWritesAreSavedOnTheNextIntervalAndADeleteClearsItsKey()
+    {
+        Engine.Reset();
+        PlayFab.PlayFabClientAPI.LoginWithCustomID(new PlayFab.ClientModels.LoginWithCustomIDRequest { CustomId = "cloud-writes", CreateAccount = true }, _ => { }, _ => { });
+        Engine.RunFrames(2);
+        PlayFab.PlayFabClientAPI.UpdateUserData(new PlayFab.ClientModels.UpdateUserDataRequest { Data = new Dictionary<string, string> { { "Rewards", "[1]" } } }, _ => { }, _ => { });
+        Engine.RunFrames(2);
+        var controller = new GameObject("CloudSync").AddComponent<CloudSyncController>();
+        var outcomes = new List<bool>();
+
+        controller.Write("Loadout", "2", true, outcomes.Add);
+        controller.Write("Loadout", "3", true, outcomes.Add);
+        controller.QueueDelete("Rewards", outcomes.Add);
+        Engine.RunFrames(90);
+
+        Assert.Equal(new[] { true, true }, outcomes);
+        var loadout = CloudSyncController.ReadFromCloud("Loadout");
+        var keys = CloudSyncController.GetKeys();
+        Engine.RunFrames(2);
+        Assert.Equal("3", loadout.Result);
+        Assert.Equal(new[] { "Loadout" }, keys.Result);
+    }
 }

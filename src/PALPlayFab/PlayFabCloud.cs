@@ -50,6 +50,25 @@ namespace PALPlayFab
         }
 
         /// <summary>
+        /// Stores each value under its key (text as it is, anything else as JSON); a null value
+        /// removes its key.
+        /// </summary>
+        public Task Save(Dictionary<string, object> data)
+        {
+            var completion = new TaskCompletionSource<bool>();
+            var request = new UpdateUserDataRequest
+            {
+                Data = data.Where(entry => entry.Value != null)
+                    .ToDictionary(entry => entry.Key, entry => entry.Value as string ?? JsonConvert.SerializeObject(entry.Value)),
+                KeysToRemove = data.Where(entry => entry.Value == null).Select(entry => entry.Key).ToList()
+            };
+            PlayFabClientAPI.UpdateUserData(request,
+                result => completion.SetResult(true),
+                error => completion.SetException(new Exception(error.ErrorMessage)));
+            return completion.Task;
+        }
+
+        /// <summary>
         /// Removes the key and its value from the player's user data.
         /// </summary>
         public Task Clear(string key)
