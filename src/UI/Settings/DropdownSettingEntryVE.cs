@@ -195,7 +195,7 @@ namespace UI.Settings
 
         public class DropdownSettingEntryTraits : SettingEntryTraits
         {
-            public UxmlStringAttributeDescription choices = new UxmlStringAttributeDescription();
+            public UxmlStringAttributeDescription choices = new UxmlStringAttributeDescription { name = "choices" };
 
             public override void Init(VisualElement ve, IUxmlAttributes bag, CreationContext cc)
             {

@@ -81,7 +81,7 @@ namespace UI.Settings
 
         public class KeyBindSettingsEntryTraits : SettingEntryTraits
         {
-            public UxmlEnumAttributeDescription<KeyCode> key = new UxmlEnumAttributeDescription<KeyCode>();
+            public UxmlEnumAttributeDescription<KeyCode> key = new UxmlEnumAttributeDescription<KeyCode> { name = "key" };
 
             public override void Init(VisualElement ve, IUxmlAttributes bag, CreationContext cc)
             {

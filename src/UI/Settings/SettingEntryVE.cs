@@ -140,8 +140,8 @@ namespace UI.Settings
 
         public class SettingEntryTraits : VisualElement.UxmlTraits
         {
-            public UxmlStringAttributeDescription SettingName = new UxmlStringAttributeDescription();
-            public UxmlStringAttributeDescription DisplayName = new UxmlStringAttributeDescription();
+            public UxmlStringAttributeDescription SettingName = new UxmlStringAttributeDescription { name = "setting-name" };
+            public UxmlStringAttributeDescription DisplayName = new UxmlStringAttributeDescription { name = "display-name" };
 
             public override void Init(VisualElement ve, IUxmlAttributes bag, CreationContext cc)
             {
