@@ -459,4 +459,61 @@ public class UiJobsEarlyTests
         Assert.Equal("3", loadout.Result);
         Assert.Equal(new[] { "Loadout" }, keys.Result);
     }
+
+    static LinkPopupController LinkPopup(string name, int version)
+    {
+        var host = new GameObject(name);
+        host.SetActive(false);
+        var popup = host.AddComponent<LinkPopupController>();
+        popup.doc = Document(host, "src/UI/Popup/LinkPopupController.uxml");
+        popup.Version = version;
+        host.SetActive(true);
+        return popup;
+    }
+
+    /// <summary>
+    /// Job 1, licence: at the start the licence popup asks for the new licence version; accepting
+    /// it records the version and asks for the privacy terms, whose refusal leaves data collection
+    /// off and the terms unaccepted.
+    /// </summary>
+    [Fact]
+    public void TheLicenceIsAskedUntilAcceptedThenThePrivacyTerms()
+    {
+        Engine.Reset();
+        var profile = new SYSALIN.Cloud.CloudLocalProfile();
+        profile.Profile = new SYSALIN.Profile.PlayerProfileData { EULAVersionAccepted = 1 };
+        SYSALIN.Profile.PlayerProfile.instance = profile;
+        var go = new GameObject("Licensing");
+        go.SetActive(false);
+        var handler = go.AddComponent<LicensingHandler>();
+        handler.EULA = LinkPopup("EULA", 2);
+        handler.GDPR = LinkPopup("GDPR", 1);
+        handler.EULAContext = ScriptableObject.CreateInstance<LinkContext>();
+        handler.EULAContext.HeaderText = "Licence v2";
+        handler.GDPRContext = ScriptableObject.CreateInstance<LinkContext>();
+        handler.GDPRContext.HeaderText = "Privacy";
+        go.SetActive(true);
+        try
+        {
+            Engine.RunFrames(2);
+            Assert.Equal("Licence v2", handler.EULA.header.text);
+            Assert.Equal("", handler.GDPR.header.text ?? "");
+
+            Click(handler.EULA.doc.rootVisualElement.Q<Button>("accept"));
+
+            Assert.Equal(2, profile.Profile.EULAVersionAccepted);
+            Assert.False(handler.EULA.gameObject.activeSelf);
+            Assert.Equal("Privacy", handler.GDPR.header.text);
+
+            Click(handler.GDPR.doc.rootVisualElement.Q<Button>("deny"));
+
+            Assert.Equal(0, profile.Profile.GDPRVersionAccepted);
+            Assert.False(AnalyticsManager.Instance.AllowDataCollection);
+            Assert.False(handler.ProbeLicenseState());
+        }
+        finally
+        {
+            SYSALIN.Profile.PlayerProfile.instance = null;
+        }
+    }
 }
