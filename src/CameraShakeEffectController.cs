@@ -58,6 +58,12 @@ public class CameraShakeEffectController : MonoBehaviour
                 _inProcessShakes.RemoveAt(i);
             }
         }
+
+        if (_cinemachineVirtualCamera != null)
+        {
+            var frequency = _inProcessShakes.Count > 0 ? _inProcessShakes[_inProcessShakes.Count - 1].Detail.Frequency : 1f;
+            ShakeVirtualCamera(CameraShakeSettings(), frequency);
+        }
     }
 
     #endregion

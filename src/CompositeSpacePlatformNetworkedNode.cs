@@ -57,7 +57,9 @@ public class CompositeSpacePlatformNetworkedNode : CompositeSpacePlatformNode, I
     [MethodImpl(MethodImplOptions.NoInlining)]
     public async void FinalizeConstruction(CompositeSpacePlatformNode parentNode)
     {
-        // Waits 2 s and does nothing else with the parent.
+        // Waits 2 s for the platform's generation, then joins the platform's node map.
         await Task.Delay(2000);
+        if (this && Platform)
+            Platform.AddNode(this);
     }
 }

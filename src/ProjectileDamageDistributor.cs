@@ -55,6 +55,8 @@ public class ProjectileDamageDistributor : MonoBehaviourPun
             {
                 DamageData.Add(targetIndex, damage);
             }
+            sourcePhotonId = source;
+            receivedFirstHit = true;
         }
     }
 

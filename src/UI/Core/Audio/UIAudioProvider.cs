@@ -115,10 +115,11 @@ namespace UI.Core.Audio
             if (!audioElements.TryGetValue(ve, out var element))
             {
                 element = new UIAudioElement();
-                element.SetSound(sound);
+                element.clickEvent = _ => element.Clicked();
                 ve.RegisterCallback<DetachFromPanelEvent>(element.DetachedEvent);
                 audioElements.Add(ve, element);
             }
+            element.SetSound(sound);
 
             element.ve = ve;
             // Callbacks are registered on every call, so calling this twice for an element adds

@@ -1,0 +1,135 @@
+using System.Threading;
+using Cinemachine;
+using Photon.Pun;
+using UI.Core.Audio;
+using UnityEngine;
+using UnityEngine.UIElements;
+using Xunit;
+
+/// <summary>
+/// Ui-code-client-root jobs 27 to 52 that need no layout, each from the entry the engine or the
+/// player reaches: hazards, metrics, hub flow, ship stations, movement, run progression, weapons,
+/// sockets, composite platforms and audio-visual feedback.
+/// </summary>
+[Collection("Engine")]
+public class UiJobsLateTests
+{
+    static CustomCharacterHealth MakeLocalHealth()
+    {
+        var character = new GameObject("PlayerCharacter");
+        var health = character.AddComponent<CustomCharacterHealth>();
+        health.CharacterAttribute = new Opsive.UltimateCharacterController.Traits.Attribute("Health", 100f);
+        PhotonNetwork.LocalPlayer.TagObject = health;
+        return health;
+    }
+
+    /// <summary>
+    /// Job 47: one hit is batched and reaches the host by itself half a second after it, with no
+    /// explicit send.
+    /// </summary>
+    [Fact]
+    public void AHitsDamageReachesTheHostHalfASecondAfterTheFirstHit()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var health = MakeLocalHealth();
+        var actor = PhotonNetwork.LocalPlayer.ActorNumber;
+        var distributorObject = new GameObject("ProjectileDamageDistributor");
+        distributorObject.AddComponent<PhotonView>();
+        var distributor = distributorObject.AddComponent<ProjectileDamageDistributor>();
+
+        distributor.SendDamageToHost(12f, actor, actor);
+        Engine.RunFrames(20);
+        Assert.Equal(100f, health.CharacterAttribute.Value);
+        Engine.RunFrames(20);
+
+        Assert.Equal(88f, health.CharacterAttribute.Value);
+        Assert.Empty(distributor.DamageData);
+    }
+
+    /// <summary>
+    /// Job 49: a networked node instantiated into a generated wreck joins the wreck's node map once
+    /// its construction wait is over.
+    /// </summary>
+    [Fact]
+    public void ANetworkedNodeJoinsItsWreckAfterItsConstructionWait()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var wreckObject = new GameObject("CompositeWreck");
+        wreckObject.AddComponent<PhotonView>();
+        var wreck = wreckObject.AddComponent<CompositeSpacePlatform>();
+        wreck.SimulateGeneration();
+        var nodeObject = new GameObject("Node5");
+        nodeObject.transform.SetParent(wreckObject.transform);
+        nodeObject.AddComponent<PhotonView>();
+        var node = nodeObject.AddComponent<CompositeSpacePlatformNetworkedNode>();
+        node.NodePosition = 5;
+        CompositeSpacePlatformNode added = null;
+        wreck.OnNodeAdded += n => added = n;
+
+        node.OnPhotonInstantiate(new PhotonMessageInfo(PhotonNetwork.LocalPlayer, 0, node.GetComponent<PhotonView>()));
+        Engine.RunFrames(1);
+        Assert.Null(wreck.GetNode(5));
+        Thread.Sleep(2100);
+        Engine.RunFrames(1);
+
+        Assert.Same(node, wreck.GetNode(5));
+        Assert.Same(node, added);
+    }
+
+    /// <summary>
+    /// Job 51: a shake raises the virtual camera's noise by its intensity at its frequency, and the
+    /// noise falls back to rest once the shake is over.
+    /// </summary>
+    [Fact]
+    public void AShakeRaisesTheCamerasNoiseUntilItEnds()
+    {
+        Engine.Reset();
+        var camera = new GameObject("Camera").AddComponent<CameraShakeEffectController>();
+        var vcam = new GameObject("VirtualCamera").AddComponent<CinemachineVirtualCamera>();
+        var noise = vcam.AddCinemachineComponent<CinemachineBasicMultiChannelPerlin>();
+        camera._cinemachineVirtualCamera = vcam;
+        var trigger = new GameObject("Blast").AddComponent<CameraShakeEffectTrigger>();
+        trigger.shakeId = "blast";
+        trigger.defaultIntensity = 0.5f;
+        trigger.defaultFrequency = 3f;
+        trigger.duration = 0.5f;
+
+        trigger.TriggerCameraShake();
+        Engine.RunFrames(1);
+        Assert.True(noise.m_AmplitudeGain > 1.2f);
+        Assert.Equal(3f, noise.m_FrequencyGain);
+
+        Engine.RunFrames(40);
+        Assert.Equal(1f, noise.m_AmplitudeGain);
+    }
+
+    /// <summary>
+    /// Job 51: a button given a hover and a click sound plays the click sound when clicked, and its
+    /// label stops taking the pointer.
+    /// </summary>
+    [Fact]
+    public void AClickedButtonPlaysItsClickSound()
+    {
+        Engine.Reset();
+        var button = new Button();
+        button.Add(new Label("Play"));
+        var hover = new UIAudioEventRef { SoundType = UIAudioEventRef.ESoundType.Hover, Key = "hover", EventName = "event:/UI/Hover" };
+        var click = new UIAudioEventRef { SoundType = UIAudioEventRef.ESoundType.Click, Key = "click", EventName = "event:/UI/Click" };
+        UIAudioProvider.AddSoundAction(button, hover);
+        UIAudioProvider.AddSoundAction(button, click);
+        var clickSound = FMODUnity.RuntimeManager.GetEventDescription("event:/UI/Click");
+        clickSound.getInstanceList(out var before);
+
+        using (ClickEvent evt = ClickEvent.GetPooled())
+        {
+            evt.target = button;
+            button.SendEvent(evt);
+        }
+
+        clickSound.getInstanceList(out var after);
+        Assert.Equal(before.Length + 1, after.Length);
+        Assert.Equal(PickingMode.Ignore, button.Q<Label>().pickingMode);
+    }
+}
