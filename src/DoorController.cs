@@ -51,6 +51,8 @@ public partial class DoorController : MonoBehaviour, Photon.Pun.IPunObservable
     {
         if (_photonView.AmOwner)
         {
+            if (door.DoorLocker.IsLocked)
+                return;
             door.ManualTriggerToggleDoor(isOpen, OnDoorTransitionFinished);
         }
         else

@@ -111,7 +111,10 @@ public partial class TakeoverChair : ChairBase, IOnPhotonViewOwnerChange, IInRoo
         isUsing = false;
 
         if (Clicker != null)
+        {
             Clicker.SetButtonState(false);
+            Clicker.HoldCompleted -= TrySitInChair;
+        }
         
         // AddListenerOnce keeps repeated disables from stacking duplicate handlers on these
         // events.
@@ -133,14 +136,18 @@ public partial class TakeoverChair : ChairBase, IOnPhotonViewOwnerChange, IInRoo
             return;
 
         if (Clicker != null)
+        {
             Clicker.SetButtonState(true);
+            Clicker.HoldCompleted += TrySitInChair;
+        }
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     public override void TrySitInChair()
     {
-        // The request goes to the current owner, who alone may hand the view on.
-        photonView.RPC("RequestSitInChair", photonView.Owner);
+        // The request goes to the view's controller (its owner, or the master for a free seat),
+        // who alone may hand the view on.
+        photonView.RPC("RequestSitInChair", photonView.Controller);
     }
     
     public override SYSALIN.Ship.Modules.CellModule ConnectedModule

@@ -1,8 +1,11 @@
 using System.Threading;
 using Cinemachine;
+using Gameplay.Carryables;
 using Photon.Pun;
+using SYSALIN.Input;
 using UI.Core.Audio;
 using UnityEngine;
+using UnityEngine.InputSystem;
 using UnityEngine.UIElements;
 using Xunit;
 
@@ -131,5 +134,51 @@ public class UiJobsLateTests
         clickSound.getInstanceList(out var after);
         Assert.Equal(before.Length + 1, after.Length);
         Assert.Equal(PickingMode.Ignore, button.Q<Label>().pickingMode);
+    }
+
+    /// <summary>
+    /// Job 42: holding the seat's clicker until the hold action performs takes the free seat over
+    /// Photon (the master hands the seat's view to the player); a second hold on a taken seat is
+    /// refused and the seat stays with its holder.
+    /// </summary>
+    [Fact]
+    public void HoldingASeatsClickerTakesTheFreeSeatAndATakenSeatIsRefused()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var hold = new InputAction("HoldAction", InputActionType.Button, "<Keyboard>/e");
+        var references = ScriptableObject.CreateInstance<InputActionReferences>();
+        references.HoldAction = ScriptableObject.CreateInstance<InputActionReference>();
+        references.HoldAction.Set(hold);
+        Resources.Register(InputService.INPUT_ACTION_ASSET_PATH, references);
+        InputService._instance = null;
+        Routines.RunToEnd(InputService.Instance.Initialize());
+        hold.Enable();
+        var seat = new GameObject("HelmSeat");
+        seat.SetActive(false);
+        var view = seat.AddComponent<PhotonView>();
+        view.OwnershipTransfer = OwnershipOption.Request;
+        var chair = seat.AddComponent<TakeoverChair>();
+        chair._playerCarryableCarrier = seat.AddComponent<Carrier>();
+        var clickerObject = new GameObject("SeatClicker");
+        clickerObject.transform.SetParent(seat.transform);
+        chair.Clicker = clickerObject.AddComponent<HoldClickerInteractable>();
+        seat.SetActive(true);
+        Engine.RunFrames(1);
+        var occupied = 0;
+        chair.ChairOccupied += () => occupied++;
+
+        chair.Clicker.StartClick();
+        hold.Trigger(1f);
+
+        Assert.Same(PhotonNetwork.LocalPlayer, view.Owner);
+        Assert.Equal(1, occupied);
+        Assert.True(chair.isUsing);
+
+        hold.Trigger(0f);
+        chair.Clicker.StartClick();
+        hold.Trigger(1f);
+        Assert.Same(PhotonNetwork.LocalPlayer, view.Owner);
+        Assert.Equal(1, occupied);
     }
 }

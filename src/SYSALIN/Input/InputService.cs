@@ -104,6 +104,8 @@ namespace SYSALIN.Input
             // Resources.Load returns null if no InputActionReferences exists at this path inside a
             // Resources folder; no check follows.
             _inputActionReferences = Resources.Load<InputActionReferences>(INPUT_ACTION_ASSET_PATH);
+            if (_inputActionReferences != null)
+                GameInput.Instance.PlayerShipInput.Interact = _inputActionReferences.HoldAction;
 
             _repeatEventHandle = new RepeatEventScheduler.RepeatEventHandle();
 
