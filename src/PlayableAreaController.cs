@@ -96,11 +96,9 @@ public class PlayableAreaController : ToolClasses.Singleton<PlayableAreaControll
     /// </summary>
     public void CheckPlayableAreaPlayership(PlayableArea area)
     {
-        // The ship's position is made local to the sphere before the containment test.
+        // The sphere's containment test takes the ship's position relative to its centre.
         if (!area.Sphere.Contains(
-            Opsive.UltimateCharacterController.Character.MovementTypes.Flying.ControllerTransformer
-                .WorldToLocal(Opsive.UltimateCharacterController.Character.MovementTypes.Flying.FlyingMovement.transform,
-                    Opsive.UltimateCharacterController.Character.MovementTypes.Flying.FlyingMovement.transform.position)))
+            Opsive.UltimateCharacterController.Character.MovementTypes.Flying.FlyingMovement.transform.position))
         {
             // Pushes toward the origin. The world origin is taken to be the area centre here.
             var deltaLength = GetDeltaVelocity(area, Opsive.UltimateCharacterController.Character.MovementTypes.Flying.FlyingMovement.Velocity,
@@ -128,12 +126,8 @@ public class PlayableAreaController : ToolClasses.Singleton<PlayableAreaControll
             !PhotonNetwork.IsMasterClient)
             return;
 
-        if (!area.Sphere.Contains(
-            PlayerCharacter.LocalPlayerInstance.GetComponent<UltimateCharacterLocomotion>().MovementTypes[3]
-                .ControllerTransformer
-                .WorldToLocal(PlayerCharacter.LocalPlayerInstance.GetComponent<UltimateCharacterLocomotion>()
-                    .MovementTypes[3].FlyingMovement.transform, PlayerCharacter.LocalPlayerInstance
-                    .GetComponent<UltimateCharacterLocomotion>().MovementTypes[3].FlyingMovement.transform.position)))
+        if (!area.Sphere.Contains(PlayerCharacter.LocalPlayerInstance
+                .GetComponent<UltimateCharacterLocomotion>().MovementTypes[3].FlyingMovement.transform.position))
         {
             var deltaLength = GetDeltaVelocity(area,
                 PlayerCharacter.LocalPlayerInstance.GetComponent<UltimateCharacterLocomotion>().MovementTypes[3]

@@ -181,4 +181,38 @@ public class UiJobsLateTests
         Assert.Same(PhotonNetwork.LocalPlayer, view.Owner);
         Assert.Equal(1, occupied);
     }
+
+    /// <summary>
+    /// A sector edge as the scene holds it: registers its sphere with the controller.
+    /// </summary>
+    class SectorEdge : IPlayableAreaDefiner
+    {
+        public PlayableArea PlayableAreaDefinition { get; } = new PlayableArea { Center = Vector3.zero, Radius = 10f };
+    }
+
+    /// <summary>
+    /// Job 43: a ship flying out past the playable sphere's edge is pushed back towards its centre
+    /// on the fixed step; a ship inside keeps its velocity.
+    /// </summary>
+    [Fact]
+    public void AShipPastThePlayableEdgeIsPushedBackAndOneInsideIsLeftAlone()
+    {
+        Engine.Reset();
+        var session = new GameObject("GameSessionManager");
+        session.AddComponent<PhotonView>();
+        session.AddComponent<GameSessionManager>();
+        new GameObject("PlayableArea").AddComponent<PlayableAreaController>();
+        ((IPlayableAreaDefiner)new SectorEdge()).AddPlayableArea();
+        var ship = new GameObject("PlayerShip").transform;
+        Opsive.UltimateCharacterController.Character.MovementTypes.Flying.FlyingMovement.transform = ship;
+
+        ship.position = new Vector3(5f, 0f, 0f);
+        Opsive.UltimateCharacterController.Character.MovementTypes.Flying.FlyingMovement.Velocity = new Vector3(2f, 0f, 0f);
+        Engine.RunFrames(3);
+        Assert.Equal(new Vector3(2f, 0f, 0f), Opsive.UltimateCharacterController.Character.MovementTypes.Flying.FlyingMovement.Velocity);
+
+        ship.position = new Vector3(12f, 0f, 0f);
+        Engine.RunFrames(3);
+        Assert.True(Opsive.UltimateCharacterController.Character.MovementTypes.Flying.FlyingMovement.Velocity.x < 0f);
+    }
 }
