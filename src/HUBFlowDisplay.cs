@@ -46,12 +46,28 @@ public class HUBFlowDisplay : MonoBehaviour, IInRoomCallbacks
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 	public IEnumerator Start()
 	{
+		if (shipManager != null)
+			shipManager.ShipSelectionChanged += ShipSelected;
+		if (questManager != null)
+		{
+			questManager.OnNewQuestSelected += QuestSelected;
+			questManager.OnPlayersInStartingZoneUpdated += PlayersInStartingZoneUpdated;
+			questManager.OnQuestStartTimerUpdated += QuestStartTimerUpdated;
+		}
 		yield return null;
 	}
 
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 	public void OnDestroy()
 	{
+		if (shipManager != null)
+			shipManager.ShipSelectionChanged -= ShipSelected;
+		if (questManager != null)
+		{
+			questManager.OnNewQuestSelected -= QuestSelected;
+			questManager.OnPlayersInStartingZoneUpdated -= PlayersInStartingZoneUpdated;
+			questManager.OnQuestStartTimerUpdated -= QuestStartTimerUpdated;
+		}
 		// Every registered marker is removed on destroy so the marker manager keeps none that
 		// point at this display.
 		foreach(var kvp in HubFlowMarkers)
@@ -94,21 +110,28 @@ public class HUBFlowDisplay : MonoBehaviour, IInRoomCallbacks
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 	public void ShipSelected(ShipLoadoutDataDef shipLoadout)
 	{
+		if (selectedShipLabel != null && shipLoadout != null)
+			selectedShipLabel.text = shipLoadout.name;
 	}
 
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 	public void QuestSelected(QuestAssetRef quest, HubQuestManager.SessionStartType startType, int seed)
 	{
+		if (selectedQuestLabel != null && quest != null)
+			selectedQuestLabel.text = quest.Get().DisplayNameInternal;
 	}
 
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 	public void PlayersInStartingZoneUpdated(int numberOfPlayers)
 	{
+		playersInStartingZone = numberOfPlayers;
 	}
 
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 	public void QuestStartTimerUpdated(int secondsLeft)
 	{
+		if (questStartTimerLabel != null)
+			questStartTimerLabel.text = secondsLeft.ToString();
 	}
 
 	

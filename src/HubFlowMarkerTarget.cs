@@ -13,5 +13,8 @@ public class HubFlowMarkerTarget : MonoBehaviour
         // is copied; until then Info stays at its default.
         yield return null;
         Info = GetComponent<InteractionProvider>().ContextInfo;
+        var display = FindObjectOfType<HUBFlowDisplay>();
+        if (display != null)
+            display.OnHubFlowTargetRegistered(TargetType, transform, Info);
     }
 }

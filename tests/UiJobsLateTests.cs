@@ -215,4 +215,34 @@ public class UiJobsLateTests
         Engine.RunFrames(3);
         Assert.True(Opsive.UltimateCharacterController.Character.MovementTypes.Flying.FlyingMovement.Velocity.x < 0f);
     }
+
+    /// <summary>
+    /// Job 38: a hub flow target (the loadout terminal) puts its marker on the hub flow display once
+    /// its interaction info is set, and the display follows the players in the starting zone.
+    /// </summary>
+    [Fact]
+    public void AHubFlowTargetShowsItsMarkerAndTheDisplayCountsThePlayersInTheStartingZone()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var hub = new GameObject("HubQuestManager");
+        hub.AddComponent<PhotonView>();
+        var quests = hub.AddComponent<Gameplay.Hub.HubQuestManager>();
+        var display = new GameObject("HUBFlowDisplay").AddComponent<HUBFlowDisplay>();
+        display.questManager = quests;
+        var terminal = new GameObject("LoadoutTerminal");
+        var info = ScriptableObject.CreateInstance<Client.Player.Interactions.ContextInfo>();
+        terminal.AddComponent<Client.Player.Interactions.InteractionProvider>().ContextInfo = info;
+        terminal.AddComponent<HubFlowMarkerTarget>().TargetType = EHubFlowMarkerTarget.LoadoutTerminal;
+
+        Engine.RunFrames(2);
+
+        var marker = display.HubFlowMarkers[EHubFlowMarkerTarget.LoadoutTerminal];
+        Assert.Same(terminal.transform, marker.MarkerTarget);
+        Assert.Same(info, marker.ContextInfo);
+        Assert.True(UI.ObjectMarker.ObjectMarkersController.displayModes.ContainsKey(marker));
+
+        quests.SetZonePlayersAmount(3);
+        Assert.Equal(3, display.playersInStartingZone);
+    }
 }
