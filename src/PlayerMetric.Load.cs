@@ -8,10 +8,11 @@ using SYSALIN.Profile;
 public abstract partial class PlayerMetric
 {
     /// <summary>
-    /// Starts counting from the progress it holds.
+    /// Starts counting from the progress it holds, as one of the local player's tracked metrics.
     /// </summary>
     public void Load()
     {
+        PlayerMetricsController.Local.Register(this);
         Activate(progress);
     }
 

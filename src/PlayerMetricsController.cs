@@ -22,7 +22,9 @@ public class PlayerMetricsController
     {
         foreach (var metric in Metrics)
         {
-            metric.Activate(metric.Progress);
+            // A metric its achievement already loaded keeps counting as it is.
+            if (!metric.IsActive)
+                metric.Activate(metric.Progress);
         }
     }
 

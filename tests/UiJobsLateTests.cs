@@ -245,4 +245,34 @@ public class UiJobsLateTests
         quests.SetZonePlayersAmount(3);
         Assert.Equal(3, display.playersInStartingZone);
     }
+
+    /// <summary>
+    /// Job 31: an achievement's metric is tracked for the local player: the tracker started with
+    /// the game counts it from where it stood, and the game's end stops it counting.
+    /// </summary>
+    [Fact]
+    public void AnAchievementsMetricCountsDuringTheGameAndStopsAtItsEnd()
+    {
+        Engine.Reset();
+        PlayerMetricsController.Local.UnregisterSystem();
+        var metric = new PlayerMetricUseJetpackDashLocal();
+        var achievement = ScriptableObject.CreateInstance<Achievement>();
+        achievement.Source = AchievementSource.LocalMetric;
+        achievement.LocalMetric = metric;
+        metric.Progress = 4;
+        achievement.Activate();
+        Assert.Contains(metric, PlayerMetricsController.Local.Metrics);
+
+        new GameObject("MetricTracker").AddComponent<PlayerMetricTracker>();
+        Engine.RunFrames(1);
+        PlayerEvents.OnLocalPlayerReady?.Invoke();
+        PlayerEvents.OnJetpackDash?.Invoke();
+        Assert.Equal(5, metric.Progress);
+
+        GameEvents.GameEnding();
+        PlayerEvents.OnJetpackDash?.Invoke();
+        Assert.Equal(5, metric.Progress);
+        Assert.False(metric.IsActive);
+        Assert.Empty(PlayerMetricsController.Local.Metrics);
+    }
 }

@@ -137,6 +137,7 @@ namespace SYSALIN.GameLoopStateMachine.GameStates
 
         public void OnGameEnded(ClientGameState state)
         {
+            GameEvents.GameEnding();
             ClientGameState successOrFailState;
             EndReason endReason;
 
