@@ -50,11 +50,17 @@ public abstract partial class CharacterAtmosphericAttribute : StateBehavior
     public void OnEnable()
     {
         if (GameStateMachine.Current != null) GameStateMachine.Current.OnStateChanged += OnGameStateChanged;
+        _updaterHandle = RepeatEventScheduler.Instance.AddRepeatEvent(() =>
+        {
+            AtmosphereTracker.UpdateData();
+            OnUpdateAttribute();
+        }, EnvironmentAttributeUpdateInterval);
     }
 
     public void OnDisable()
     {
         if (GameStateMachine.Current != null) GameStateMachine.Current.OnStateChanged -= OnGameStateChanged;
+        UnsubscribeHandle();
     }
 
     public void OnGameStateChanged(IState oldstate, IState newstate)

@@ -58,6 +58,7 @@ public partial class CharacterAtmosphericDataTracker : MonoBehaviour
             AtmosphereData = default;
             Room = null;
             ConnectedSpacePlatform = platform;
+            ShouldUpdateRoom = true;
             OnUpdateSpacePlatform?.Invoke(platform);
         };
     }

@@ -5,6 +5,7 @@ using Photon.Pun;
 using SYSALIN.Input;
 using UI.Core.Audio;
 using UnityEngine;
+using Opsive.UltimateCharacterController.Traits;
 using UnityEngine.InputSystem;
 using UnityEngine.UIElements;
 using Xunit;
@@ -274,5 +275,44 @@ public class UiJobsLateTests
         Assert.Equal(5, metric.Progress);
         Assert.False(metric.IsActive);
         Assert.Empty(PlayerMetricsController.Local.Metrics);
+    }
+
+    /// <summary>
+    /// Job 28: once the character boards a platform, its irradiation is fed from the platform's
+    /// atmosphere on the attribute's update schedule, and its updates stop when it is disabled.
+    /// </summary>
+    [Fact]
+    public void ACharactersIrradiationFollowsTheAtmosphereOfThePlatformItBoards()
+    {
+        Engine.Reset();
+        var platform = new GameObject("Wreck").AddComponent<Gameplay.SpacePlatforms.SpacePlatform>();
+        platform.gameObject.AddComponent<RoomAtmosphereController>();
+        platform.Atmosphere = new Gameplay.Atmosphere.AtmosphereValues { Irradiation = 2f };
+        var character = new GameObject("Character");
+        character.SetActive(false);
+        var attributes = character.AddComponent<AttributeManager>();
+        attributes.Attributes = new[] { new Opsive.UltimateCharacterController.Traits.Attribute("Irradiation", 0f) };
+        character.AddComponent<PhotonView>();
+        var locomotion = character.AddComponent<CustomCharacterLocomotion>();
+        character.AddComponent<SYSALIN.Game.Player.PlayerParameters>();
+        var player = character.AddComponent<SYSALIN.Game.Player.Player>();
+        player.Locomotion = locomotion;
+        var trackerObject = new GameObject("AtmosphereTracker");
+        trackerObject.transform.SetParent(character.transform);
+        trackerObject.AddComponent<CharacterAtmosphericDataTracker>();
+        var irradiation = character.AddComponent<CharacterIrradiation>();
+        irradiation.AtmosphereIrradiationIntakeMultiplier = 1.5f;
+        irradiation.EnvironmentAttributeUpdateInterval = 0.25f;
+        character.SetActive(true);
+        Engine.RunFrames(1);
+
+        player.SetConnectedSpacePlatform(3, platform);
+        Engine.RunFrames(20);
+        Assert.Equal(3f, attributes.GetAttribute("Irradiation").RecoverRate);
+
+        irradiation.enabled = false;
+        platform.Atmosphere = new Gameplay.Atmosphere.AtmosphereValues { Irradiation = 4f };
+        Engine.RunFrames(20);
+        Assert.Equal(3f, attributes.GetAttribute("Irradiation").RecoverRate);
     }
 }
