@@ -35,6 +35,9 @@ public class EndlessQuestManager : QuestTypeManager, IPunObservable
     {
         base.LoadPreservedData(progress);
         gameSession = GameSessionManager.Instance.GameSession;
+        gameSession.onNextSectionSwitch += OnSectionChange;
+        gameSession.onCurrentSectionSwitch += OnSectionChange;
+        gameSession.onSectorEntered += SectorEntered;
         endlessQuest = (EndlessQuest)progress.Quest.Item;
         LoadUntilSectorIsInLocalSection(progress.LastSectorIndex);
     }
@@ -250,5 +253,6 @@ public class EndlessQuestManager : QuestTypeManager, IPunObservable
     {
         gameSession.onNextSectionSwitch -= OnSectionChange;
         gameSession.onCurrentSectionSwitch -= OnSectionChange;
+        gameSession.onSectorEntered -= SectorEntered;
     }
 }
