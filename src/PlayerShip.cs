@@ -26,4 +26,9 @@ public partial class PlayerShip : MonoBehaviour
     /// </summary>
     public GameObject MovingPlatforms;
     public GameObject GravityZone;
+
+    public void Start()
+    {
+        PhotonEvents.INSTANTIATE_PLAYER_SHIP.Invoke(this);
+    }
 }

@@ -90,6 +90,7 @@ public partial class PlayerShipDeathSequence : MonoBehaviour
 
     public void OnPlayerShipDeathInitiated()
     {
+        StartDeathSequence();
     }
 
     public void StartDeathSequence()
