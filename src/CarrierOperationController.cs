@@ -53,6 +53,7 @@ public class CarrierOperationController : MonoBehaviourPun
         SocketClearOperation operation = new()
         {
             carrier = carrier,
+            CurrentState = SocketClearOperation.ClearState.PreDestroyWait,
             postDestroyTime = carrier.Carryable.AssociatedArchetype.SHAPE.DestructionTime / 60 / 2
         };
         StartCoroutine(operation.RunProcess());

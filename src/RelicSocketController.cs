@@ -58,6 +58,14 @@ public class RelicSocketController : MonoBehaviourPun, IPunObservable
     {
         if (val)
         {
+            if (photonView.IsMine && RelicSocket.Carryable != null)
+            {
+                CarrierOperationController.Instance.RunOperation(new SocketClearOperation
+                {
+                    carrier = RelicSocket,
+                    CurrentState = SocketClearOperation.ClearState.PreDestroyWait,
+                });
+            }
             StartCoroutine(DestroyRelicDelayed());
         }
     }

@@ -366,4 +366,42 @@ public class UiJobsLateTests
 
         Assert.True(sequence.obj_HudVFX.activeSelf);
     }
+
+    /// <summary>
+    /// Job 48: pressing the relic destruction button with a relic in the socket starts the socket's
+    /// clear: after the pre-destroy wait the socket lets the relic go; the button springs back.
+    /// </summary>
+    [Fact]
+    public void PressingTheRelicDestructionButtonStartsTheSocketsClear()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        new GameObject("CarrierOperations").AddComponent<PhotonView>().gameObject.AddComponent<CarrierOperationController>();
+        var socketObject = new GameObject("RelicSocket");
+        socketObject.SetActive(false);
+        socketObject.AddComponent<PhotonView>();
+        var socket = socketObject.AddComponent<SYSALIN.Ship.Hull.ModSocket>();
+        socket._carrier = socketObject.AddComponent<Carrier>();
+        socket.CarryablesSocketActor = socketObject.AddComponent<SYSALIN.Client.Ship.Interactions.CarryablesSocketActor>();
+        var controller = socketObject.AddComponent<RelicSocketController>();
+        controller.RelicSocket = socket;
+        controller.DestroyRelicTrigger = new ChangeResponsiveBool();
+        socketObject.SetActive(true);
+        Engine.RunFrames(1);
+        var relicObject = new GameObject("Relic");
+        relicObject.AddComponent<PhotonView>();
+        var relic = relicObject.AddComponent<SYSALIN.Objects.CarryableObject>();
+        socket.TryInsertCarryable(relic);
+        Assert.Same(relic, socket.Payload);
+
+        Assert.False(relic.IsPlaced);
+
+        controller.DestroyRelicTrigger.Set(true);
+        Engine.RunFrames(60);
+        Assert.False(relic.IsPlaced);
+        Assert.False(controller.DestroyRelicTrigger.Value);
+        Engine.RunFrames(90);
+
+        Assert.True(relic.IsPlaced);
+    }
 }
