@@ -110,6 +110,10 @@ namespace UI.ShipLoadoutTerminal
         {
             GUIDUnion shipGuid = shipDef.ShipGuid;
 
+            // The hub's ship manager tells every client of the session which ship is chosen.
+            if (HubShipManager.Instance != null)
+                HubShipManager.Instance.SelectShip(shipDef.guid.GetAsArray());
+
             var termProvider = GetComponent<TerminalAccessProvider>();
 
             Action<GUIDUnion> onSuccess = (shipG) =>
