@@ -84,6 +84,7 @@ public partial class MatchMakingMenu : MenuScreen
         _joinPanelBackButton = _matchMakingJoinPanel.backButton;
 
         _privateGameToggle = _matchMakingJoinPanel.privateGameToggle;
+        _privateGameToggle.RegisterValueChangedCallback(OnPrivateToggled);
         _crossplayToggleMain = _hostPanel.Q<Toggle>(name: "crossplay-enable-toggle");
         // Both toggles share one handler, which keeps them showing the same EnableCrossPlay value.
         _crossplayToggleMain.RegisterValueChangedCallback(OnCrossplayToggled);
@@ -426,18 +427,15 @@ public partial class MatchMakingMenu : MenuScreen
 
     public override void OnInitialize()
     {
-        base.OnInitialize();
     }
 
     public override void OnEnter()
     {
-        base.OnEnter();
         EnableCrossPlay = PlayerSettingsManager.GetSettingValueFromKey<bool>(Constants.Song.SETTING_KEY_ALLOW_CROSS_PLATFORM);
     }
     
     public override void OnUpdate()
     {
-        base.OnUpdate();
     }
 
     /// <summary>
@@ -450,7 +448,7 @@ public partial class MatchMakingMenu : MenuScreen
         VirtualKeyboardManager.OnEnterPressed -= OnVirtualKeyboardTextInputted;
         VirtualKeyboardManager.OnHidePressed -= OnVirtualKeyboardTextInputted;
         
-        return base.OnExit(force);
+        return true;
     }
 
     public override void SetVisibility(bool visible)

@@ -261,4 +261,307 @@ public class NpcAndGameplayLateTests
         Assert.True(atmosphere.GetAtmosphereValues(empty).Pressure > 0f);
         Assert.True(body.velocity.x > 0f);
     }
+
+    // Job 40: a mod that needs the Armoured tag counts while its collection carries the tag;
+    // once the tag is gone, the next refresh (here: fitting the module into a hull) takes the
+    // mod's value off the stat, and it comes back when the tag does.
+    [Fact]
+    public void ATagBoundModCountsOnlyWhileItsCollectionCarriesTheTag()
+    {
+        Engine.Reset();
+        var armoured = ScriptableObject.CreateInstance<Gameplay.Tags.CsTag>();
+        var hullStats = new StatTagCollection { runtimeTags = new List<Gameplay.Tags.CsTag>() };
+        var moduleStats = new StatTagCollection { runtimeTags = new List<Gameplay.Tags.CsTag> { armoured } };
+        var plating = new ModifiableFloat(100f);
+        moduleStats.RegisterStat((int)Gameplay.StatType.HullPoints, ref plating);
+        var mod = new StatMod
+        {
+            Mod = new FloatModifier { Amount = 50f },
+            Type = (int)Gameplay.StatType.HullPoints,
+            TagConfiguration = new Gameplay.Tags.ModTagConfiguration { RequiredTags = new[] { armoured } },
+        };
+        mod.SetSource(new GameplayTests.TestModifierSource());
+        moduleStats.ApplyModifier(mod);
+        Assert.Equal(150f, plating.Value);
+
+        moduleStats.OverrideInitTags(new Gameplay.Tags.CsTag[0]);
+        hullStats.RegisterChildCollection(moduleStats);
+        Assert.Equal(100f, plating.Value);
+        Assert.Contains(mod, moduleStats.InactiveModifiers);
+
+        hullStats.UnregisterChildCollection(moduleStats);
+        moduleStats.OverrideInitTags(new[] { armoured });
+        hullStats.RegisterChildCollection(moduleStats);
+        Assert.Equal(150f, plating.Value);
+    }
+
+    // Job 29: a spawned craft told its level (key 14) takes that level and its level stats: two
+    // module slots at level 0 and one more per level give seven at level 5.
+    [Fact]
+    public void ACraftSpawnedAtALevelGetsThatLevelsStats()
+    {
+        Engine.Reset();
+        var craft = CreateCraft<SpaceCraft>("Raider", Vector3.zero);
+        var slots = new ModifiableInt(0);
+        craft.Stats.RegisterStat((int)Gameplay.StatType.MaxEquippableStatSlots, ref slots);
+        var levels = ScriptableObject.CreateInstance<LevelStatCollection>();
+        levels.PrimaryLevelStats = new List<LevelStat> { new LevelStatInt { Base = 2, IncrementPerLevel = 1 } };
+        craft.ContainerGuid = GUIDUnion.Parse("RAIDER");
+        var container = ScriptableObject.CreateInstance<ResourceAssets.LevelScalingObjectContainer>();
+        container.Assets.Add(new ResourceAssets.LevelScalingObjectDef { assetGuid = craft.ContainerGuid, resource = craft, LevelData = levels });
+        ResourceAssets.LevelScalingObjectContainer.Instance = container;
+        int loadedLevel = -1;
+        craft.OnLevelDataLoaded += (level, data) => loadedLevel = level;
+
+        ((Gameplay.NPC.ILevelScalingObject)craft).LoadLevelData(new Dictionary<byte, object> { [14] = 5 });
+
+        Assert.Equal(5, craft.Level);
+        Assert.Equal(7, slots.Value);
+        Assert.Equal(5, loadedLevel);
+    }
+
+    // Job 26: the quest manager completes an objective on every client (the reward is handed
+    // out where the objective gives one).
+    [Fact]
+    public void TheQuestManagerCompletesAnObjectiveOnEveryClient()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var objectiveAsset = ScriptableObject.CreateInstance<SYSALIN.Game.Scenarios.ObjectiveData>();
+        objectiveAsset.assetGuid = GUIDUnion.Parse("OBJECTIVE-SALVAGE");
+        var objective = new SYSALIN.Game.Scenarios.Objective { Asset = objectiveAsset, ObjectiveSectors = new List<GameSessionSector> { new GameSessionSector("Staging", 0), new GameSessionSector("Wreck", 1) } };
+        var questAsset = ScriptableObject.CreateInstance<Gameplay.Quests.QuestAsset>();
+        questAsset.assetGuid = GUIDUnion.Parse("QUEST-SALVAGE");
+        var quest = new Gameplay.Quests.Quest { Asset = questAsset };
+        quest.objectivesLibrary.AddObjective(objective);
+        var host = new GameObject("GameSessionManager");
+        host.AddComponent<PhotonView>();
+        host.AddComponent<GameSessionManager>().GameSession = new GameSession { ActiveQuest = quest };
+        var managerObject = new GameObject("QuestManager");
+        managerObject.AddComponent<PhotonView>();
+        var manager = managerObject.AddComponent<Gameplay.Quests.QuestManager>();
+
+        manager.SetQuestObjectiveState(objective, SYSALIN.Game.Scenarios.ObjectiveState.Completed, true);
+        Engine.RunFrames(1);
+
+        Assert.Equal(SYSALIN.Game.Scenarios.ObjectiveState.Completed, objective.State);
+    }
+
+    // Job 28: the master hands its mutator selection to a player who joins (here the room's one
+    // player receives it), and a mutator's
+    // spawn modifier tags the objects the session spawns.
+    [Fact]
+    public void ALateJoinerGetsTheMutatorListAndASpawnModifierTagsSpawnedObjects()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var hub = new GameObject("HubMutatorManager");
+        hub.AddComponent<PhotonView>();
+        var manager = hub.AddComponent<Gameplay.Hub.HubMutatorManager>();
+        var mutator = GUIDUnion.Parse("MUTATOR-ELITES");
+        manager.AddMutator(mutator);
+        int changes = 0;
+        manager.OnMutatorsChanged += () => changes++;
+
+        manager.OnPlayerEnteredRoom(PhotonNetwork.LocalPlayer);
+        Engine.RunFrames(1);
+
+        Assert.Equal(new[] { mutator }, manager.SelectedMutators);
+        Assert.Equal(1, changes);
+
+        var enemy = ScriptableObject.CreateInstance<Gameplay.Tags.CsTag>();
+        var elite = ScriptableObject.CreateInstance<Gameplay.Tags.CsTag>();
+        var session = new GameSession();
+        session.RegisterOrbitObjectSpawnModifier(new Gameplay.Mutators.OrbitObjectSpawnModifierAddTags
+        {
+            RequiredTags = new[] { enemy },
+            ExcludedTags = new Gameplay.Tags.CsTag[0],
+            TagsToAddToOrbitObject = new[] { elite },
+        });
+        var raider = CreateCraft<SpaceCraft>("Raider", Vector3.zero);
+        raider.CsTags = new[] { enemy };
+        session.ApplyGlobalOrbitObjectSpawnProperties(raider);
+        Assert.True(raider.HasTag(elite));
+        Assert.True(raider.HasTag(enemy));
+    }
+
+    // Job 25: a rolled quest offer goes through the network serializer the Photon service
+    // registers and still names its quest, whose asset the loader finds by its own id.
+    [Fact]
+    public void AQuestOfferCrossesTheNetworkAndLoadsItsQuestAsset()
+    {
+        Engine.Reset();
+        new GameObject("PhotonService").AddComponent<PhotonService>();
+        Engine.RunFrames(1);
+        var asset = ScriptableObject.CreateInstance<Gameplay.Quests.QuestAsset>();
+        asset.assetGuid = GUIDUnion.Parse("QUEST-SALVAGE");
+        PELRENIX.DothCore.Assets.DyLoader.instance.Register(asset);
+        try
+        {
+            var offer = new Gameplay.Quests.QuestParameters { QuestAssetGuid = Gameplay.Quests.AssetGUID.From(asset.assetGuid).guid, Seed = 42 };
+
+            var received = (Gameplay.Quests.QuestParameters)ExitGames.Client.Photon.PhotonPeer.RoundTrip(offer);
+
+            Assert.Equal(offer, received);
+            Assert.Same(asset, received.LoadQuestAsset());
+        }
+        finally
+        {
+            PELRENIX.DothCore.Assets.DyLoader.instance.Unregister(asset);
+        }
+    }
+
+    // Job 30: a move order flies the NPC to the point; once there, the order is done and the
+    // default behaviour takes over again; a client reading what the owner writes follows it.
+    [Fact]
+    public void AMoveOrderEndsAtItsPointAndAClientFollowsTheOwnersBehaviour()
+    {
+        Engine.Reset();
+        NpcAI CreateMover(string name)
+        {
+            var body = CreateCraft<SpaceCraft>(name, Vector3.zero);
+            var reach = new BehReachPoint { actMoveAction = new ActMoveToPoint { toTargetPathData = new DataPathCalculatorToTarget { ReachDistance = 15f } } };
+            var mover = CreateNpc(body, reach, new BehIdle());
+            mover.MovementController = new MovementControllerHumanlike { MaxSpeed = 40f, Acceleration = 40f, MaxAngularVelocity = 180f };
+            return mover;
+        }
+        var ai = CreateMover("Owner");
+        var client = CreateMover("Client");
+        Engine.RunFrames(1);
+
+        Assert.True(ai.ExecuteCommand(new CommandMoveTo(new Vector3(0, 0, 120))));
+        Assert.IsType<BehReachPoint>(ai.ActiveBehaviour);
+        var written = new PhotonStream(true, null);
+        ai.OnPhotonSerializeView(written, default);
+        client.OnPhotonSerializeView(new PhotonStream(false, written.ToArray()), default);
+        Assert.IsType<BehReachPoint>(client.ActiveBehaviour);
+
+        for (int i = 0; i < 600 && ai.ActiveBehaviour is BehReachPoint; i++)
+        {
+            Engine.RunFrame();
+        }
+        Assert.IsType<BehIdle>(ai.ActiveBehaviour);
+        Assert.Null(ai.CurrentCommand);
+        Assert.InRange(Vector3.Distance(ai.transform.position, new Vector3(0, 0, 120)), 0f, 15f);
+    }
+
+    // Job 27: once the leader has started, the master counts down while the room stands in the
+    // start zone (6 s with everyone in) and tells the hub each second; an empty zone stops it.
+    [Fact]
+    public void TheHubCountsDownWhileTheRoomStandsInTheStartZone()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var hub = new GameObject("HubQuestManager");
+        hub.AddComponent<PhotonView>();
+        var manager = hub.AddComponent<Gameplay.Hub.HubQuestManager>();
+        var seconds = new List<int>();
+        manager.OnQuestStartTimerUpdated += seconds.Add;
+        Engine.RunFrames(1);
+        manager.hasStartedQuest = true;
+
+        manager.SetZonePlayersAmount(1);
+        RunUntil(Time.time + 3.5f);
+        Assert.Equal(new[] { 30, 6, 5, 4, 3 }, seconds);
+
+        manager.SetZonePlayersAmount(0);
+        Engine.RunFrames(1);
+        Assert.Equal(0, manager.QuestStartProcess.SecondsLeft);
+    }
+
+    // Job 31: an attack order sends the interceptor at its target under its own movement, and it
+    // switches to attacking once it is in reach.
+    [Fact]
+    public void AnInterceptorFliesAtItsTargetAndAttacksWithinReach()
+    {
+        Engine.Reset();
+        var npc = CreateCraft<SpaceCraft>("Interceptor", Vector3.zero);
+        npc.gameObject.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.NpcShooter>();
+        var intercept = new BehIntercept { AmountVolleysToFire = 2, ReachDistancePercentOffset = 0.5f, FlyByDistance = 150 };
+        var ai = CreateNpc(npc, intercept, new BehIdle());
+        ai.MovementController = new MovementControllerHumanlike { MaxSpeed = 60f, Acceleration = 60f, MaxAngularVelocity = 180f };
+        var raider = CreateCraft<SpaceCraft>("Raider", new Vector3(0, 0, 400));
+        Engine.RunFrames(1);
+
+        Assert.True(ai.ExecuteCommand(new CommandAttack(raider)));
+        Assert.Same(intercept, ai.ActiveBehaviour);
+        Assert.Equal(BehIntercept.InterceptorAttackStep.MovingToTarget, intercept.ActiveBehaviourStep);
+        for (int i = 0; i < 900 && intercept.ActiveBehaviourStep == BehIntercept.InterceptorAttackStep.MovingToTarget; i++)
+        {
+            Engine.RunFrame();
+        }
+
+        Assert.Equal(BehIntercept.InterceptorAttackStep.AttackingTarget, intercept.ActiveBehaviourStep);
+        Assert.True(npc.transform.position.z > 100f);
+    }
+
+    // Job 34: a reinforcer takes an attack order against its target and opens its reinforce
+    // window, instead of cancelling on every tick; waiting orders do not pull it out.
+    [Fact]
+    public void AReinforcerTakesTheAttackOrderAndKeepsItsWindowOpen()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var summonerObject = new GameObject("Summoner");
+        summonerObject.AddComponent<PhotonView>();
+        var summoner = summonerObject.AddComponent<AIOrbitObject>();
+        var profile = ScriptableObject.CreateInstance<SpawnerProfile>();
+        profile.ProfileData = new SpawnerProfileData
+        {
+            Identifier = new ResourceAssets.ScriptableObjectRef(),
+            InitialTargetIntensity = 3,
+            MaxTargetIntensity = 3,
+            PossibleUnitsToSpawn = new List<SpawnerUnitEntry>(),
+        };
+        var reinforce = new BehSpawnReinforcements { profile = profile, isSetupByProfile = true, duration = 10, MaxReinforceDistance = 500f };
+        var ai = CreateNpc(summoner, reinforce, new BehIdle());
+        var raider = CreateCraft<SpaceCraft>("Raider", new Vector3(0, 0, 300));
+        var cancelled = 0;
+        Engine.RunFrames(1);
+        reinforce.reinforceAction.OnReinforcementStateChanged += (state, spots) =>
+        {
+            if (state == ActReinforce.ReinforcementState.ReinforcementCancelled) cancelled++;
+        };
+
+        Assert.True(ai.ExecuteCommand(new CommandAttack(raider)));
+        Assert.Same(reinforce, ai.ActiveBehaviour);
+        Assert.Same(raider, reinforce.Target);
+        Assert.Equal(3f, reinforce.TargetIntensity);
+        Assert.False(ai.ExecuteCommand(new CommandAwait()));
+        Engine.RunFrames(30);
+
+        Assert.Same(reinforce, ai.ActiveBehaviour);
+        Assert.True(reinforce.reinforceAction.IsReinforcing);
+        Assert.Equal(0, cancelled);
+    }
+
+    // Job 36: when the players' ship leaves a sector, the director closes that sector's spawners:
+    // they stop and the sector keeps none.
+    [Fact]
+    public void LeavingASectorClosesItsSpawners()
+    {
+        Engine.Reset();
+        new GameObject("RepeatEventScheduler").AddComponent<RepeatEventScheduler>();
+        var sessionHost = new GameObject("GameSessionManager");
+        sessionHost.AddComponent<PhotonView>();
+        var sessions = sessionHost.AddComponent<GameSessionManager>();
+        var director = new GameObject("Director").AddComponent<AIDirector>();
+        var wreck = new GameSessionSector("Wreck", 1);
+        var spawnerObject = new GameObject("Spawner");
+        spawnerObject.AddComponent<PhotonView>();
+        var spawner = spawnerObject.AddComponent<Spawner>();
+        spawner.targetSector = wreck;
+        spawner.spawnHandle = new SYSALIN.Game.Scenarios.Actions.SpawnHandle();
+        spawner.Identifier = new ResourceAssets.ScriptableObjectRef();
+        director.spawners = new List<Spawner> { spawner };
+        wreck.spawners.Add(spawner);
+        SectorController.EnterSector(wreck);
+
+        SectorController.EnterSector(new GameSessionSector("Void", 2));
+
+        Assert.Empty(wreck.spawners);
+        Assert.False(spawnerObject.activeSelf);
+        Assert.Contains(spawner, sessions.orphanedSpawners);
+        SectorController.ExitSector();
+    }
 }

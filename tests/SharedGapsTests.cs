@@ -7,6 +7,7 @@ using PlatformAbstractionLayer;
 using ResourceAssets;
 using SYSALIN.Objects;
 using SYSALIN.Profile;
+using SYSALIN.Space;
 using SYSALIN.Client.Ship.Interactions;
 using UnityEngine;
 using Xunit;
@@ -173,5 +174,180 @@ public class SharedGapsTests
         Assert.NotSame(profile, reloaded);
         Assert.True(reloaded.UnlockedItems.HasItem(flashlights, wideId));
         Assert.Equal("PF-RIVAL", Assert.Single(reloaded.PlayerBlockList.Items).PlayFabID);
+    }
+
+    // The host kills an object: every peer checks it with the master, and its owner destroys it
+    // as a death, so the listeners (loot droppers, missions, markers) hear OnDestroyed.
+    [Fact]
+    public void AnOrbitObjectKilledOnTheHostDiesWithItsDestroyedEvent()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var go = new GameObject("Drone");
+        go.AddComponent<PhotonView>();
+        var drone = go.AddComponent<OrbitObject>();
+        Engine.RunFrame();
+        var destroyed = new System.Collections.Generic.List<OrbitObject>();
+        drone.OnDestroyed += destroyed.Add;
+
+        drone.Kill();
+        Engine.RunFrame();
+
+        Assert.Equal(new[] { drone }, destroyed);
+        Assert.True(drone == null);
+    }
+
+    // Two breakers carry one power type each to the systems under the ship's protected system:
+    // the one that trips turns off only the system it carries, and that one comes back with it.
+    [Fact]
+    public void ATrippedBreakerTurnsOffOnlyTheSystemItCarries()
+    {
+        Engine.Reset();
+        var ship = new GameObject("Ship");
+        ship.AddComponent<PhotonView>();
+        ship.AddComponent<MovingSpacePlatform>();
+        var systemObject = new GameObject("Power");
+        systemObject.transform.SetParent(ship.transform);
+        systemObject.AddComponent<PhotonView>();
+        var system = systemObject.AddComponent<ProtectedPowerSystem>();
+        system.PowerBreakerConfig = ScriptableObject.CreateInstance<PowerBreakerConfig>();
+        system.PowerBreakerConfig.BreakTime = 1f;
+        system.BreakerTemperatureShiftSpeed = new ModifiableFloat(1f);
+        system.NextBreakTemperature = 10f;
+        var children = new PowerSystem[2];
+        for (int i = 0; i < 2; i++)
+        {
+            var childObject = new GameObject("Grid" + i);
+            childObject.transform.SetParent(systemObject.transform);
+            childObject.AddComponent<PhotonView>();
+            children[i] = childObject.AddComponent<PowerSystem>();
+            children[i].PowerType = i + 1;
+            var breaker = new GameObject("Breaker" + i).AddComponent<PowerBreaker>();
+            breaker.PowerSystem = system;
+            breaker.BreakerDiode = breaker.gameObject.AddComponent<SYSALIN.Client.Ship.Views.Diode>();
+            breaker.Powers.Add(i + 1);
+            breaker.Power = new ModifiableFloat(1f - i);
+            breaker.isOn = true;
+            system.Breakers.Add(breaker);
+        }
+        system.RequestPowerChange(true);
+        children[0].RequestPowerChange(true);
+        children[1].RequestPowerChange(true);
+
+        for (int i = 0; i < 100 && system.Breakers[0].isOn; i++)
+        {
+            system.FixedUpdate();
+        }
+        Assert.False(system.Breakers[0].isOn);
+        Assert.False(children[0].IsPowered());
+        Assert.True(children[1].IsPowered());
+        Assert.True(system.IsPowered());
+
+        for (int i = 0; i < 200 && !system.Breakers[0].isOn; i++)
+        {
+            system.FixedUpdate();
+        }
+        Assert.True(system.Breakers[0].isOn);
+        Assert.True(children[0].IsPowered());
+    }
+
+    // Another player's hit meets no defense: the sound processor looks its effects up under None.
+    [Fact]
+    public void AnotherPlayersBufferedHitIsHeardWithNoDefense()
+    {
+        Engine.Reset();
+        var hud = new GameObject("ImpactSounds");
+        var sounds = hud.AddComponent<BufferedEvents.Impacts.SFXImpactsProcessor>();
+        var buffer = hud.AddComponent<BufferedEvents.Impacts.ImpactsBuffer>();
+        var manager = BufferedEvents.EventBuffersManager.Instance;
+        manager._buffers[typeof(BufferedEvents.Impacts.ImpactData)] = buffer;
+        manager._processorLists[typeof(BufferedEvents.Impacts.ImpactData)] = new System.Collections.Generic.List<BufferedEvents.EventsProcessor> { sounds };
+        var part = new GameObject("HullPart");
+        part.SetActive(false);
+        var hull = part.AddComponent<DestroyableComponent>();
+        hull.MaxHitPoints.SetBaseValue(100f);
+        hull.centralPosition = part.transform;
+        Engine.RunFrame();
+
+        var hit = new BufferedEvents.Impacts.ImpactData(hull, SYSALIN.Client.Combat.DefenseType.Shield, 10f, BufferedEvents.Impacts.ImpactSize.Medium, ScriptableObject.CreateInstance<Gameplay.Damage.DamageType>(), Vector3.up, Quaternion.identity, false);
+        Assert.Same(SYSALIN.Client.Combat.DefenseType.None, hit.DefenseType);
+        manager.AddEvent(hit);
+        Engine.RunFrames(1);
+
+        Assert.Empty(buffer.Buffer);
+    }
+
+    // Gameplay job 17: an NPC the host kills drops the sector's loot where it died.
+    [Fact]
+    public void AKilledNpcDropsTheSectorsLootWhereItDied()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var prefab = new GameObject("ITEM-DEATH-MEDKIT");
+        prefab.SetActive(false);
+        prefab.AddComponent<PhotonView>();
+        ScriptableObject.CreateInstance<CloneStarObjectContainer>().TryRegisterAsset(prefab.AddComponent<CarryableObject>());
+        var medkit = new CraftableItemRef { guid = GUIDUnion.Parse("ITEM-DEATH-MEDKIT") };
+        var table = ScriptableObject.CreateInstance<Gameplay.Loot.LootTable>();
+        table.MaxDropsPerSectorPerRarity = new System.Collections.Generic.Dictionary<Gameplay.Loot.LootRarities, Gameplay.Loot.MaxDropConfig> { [Gameplay.Loot.LootRarities.UNCOMMON] = new Gameplay.Loot.MaxDropConfig() };
+        table.Loot = new System.Collections.Generic.List<Gameplay.Loot.LootTableEntry>
+        {
+            new Gameplay.Loot.LootTableEntry { ItemRef = medkit, Amount = 1, LootRarity = Gameplay.Loot.LootRarities.UNCOMMON },
+        };
+        var sector = new GameSessionSector("Wreck", 0);
+        sector.CompiledSectorData.Settings.deathLootTable = table;
+        sector.CompiledSectorData.Settings.deathLootRollConfigs.Add(new Gameplay.Loot.LootRollConfig { Rarity = Gameplay.Loot.LootRarities.UNCOMMON });
+        var session = new GameSession();
+        session.AvailableSectors[0] = sector;
+        new GameObject("GameSessionManager").AddComponent<GameSessionManager>().GameSession = session;
+        SYSALIN.Game.Scenarios.GameSessionSectorManager.Instance.CurrentSector = sector;
+        var tracker = new GameObject("RoomPlayersTracker").AddComponent<RoomPlayersTracker>();
+        tracker.Players[PhotonNetwork.LocalPlayer.ActorNumber] = new RoomPlayer { Player = PhotonNetwork.LocalPlayer };
+        var managerObject = new GameObject("LootManager");
+        managerObject.AddComponent<PhotonView>();
+        managerObject.AddComponent<Gameplay.Loot.LootManager>();
+        new GameObject("Hangar").AddComponent<Gameplay.Loot.Hangar>();
+        var npc = new GameObject("Drone");
+        npc.transform.position = new Vector3(50, 0, 0);
+        npc.AddComponent<PhotonView>();
+        var drone = npc.AddComponent<OrbitObject>();
+        npc.AddComponent<Gameplay.Loot.LootOnDeathDropper>();
+        Engine.RunFrames(1);
+
+        drone.Kill();
+        Engine.RunFrame();
+
+        var dropped = System.Array.Find(Object.FindObjectsOfType<CarryableObject>(true), c => c.name == "ITEM-DEATH-MEDKIT(Clone)");
+        Assert.NotNull(dropped);
+        Assert.Equal(new Vector3(50, 0, 0), dropped.transform.position);
+    }
+
+    // Gameplay job 14: an activated enhancement stays active for its duration, then cools down
+    // and is ready again; its state is what the terminal and HUD read.
+    [Fact]
+    public void AnActivatedEnhancementRunsItsDurationThenCoolsDownToInactive()
+    {
+        Engine.Reset();
+        var go = new GameObject("Enhancement");
+        go.AddComponent<PhotonView>();
+        var enhancement = go.AddComponent<Gameplay.Enhancements.Enhancement>();
+        var effect = ScriptableObject.CreateInstance<Gameplay.Enhancements.EnhancementEffectAsset>();
+        effect.ActiveDuration = 4f;
+        effect.CooldownDuration = 4f;
+        effect.SuccessfulEffects = new[] { new Gameplay.Enhancements.EnhancementEffectAsset.Effect { Modifiers = new System.Collections.Generic.List<StatMod>() } };
+        enhancement.AppliedEnhancementEffect = effect;
+        Engine.RunFrames(60);
+        var heard = new System.Collections.Generic.List<Gameplay.Enhancements.EnhancementState>();
+        enhancement.CurrentState.Changed += heard.Add;
+
+        enhancement.RequestStateChange(Gameplay.Enhancements.EnhancementState.Active, 1f);
+        Assert.Equal(Gameplay.Enhancements.EnhancementState.Active, enhancement.CurrentState.Value);
+        Engine.RunFrames(60);
+        Assert.Equal(Gameplay.Enhancements.EnhancementState.Active, enhancement.State);
+        Engine.RunFrames(270);
+        Assert.Equal(Gameplay.Enhancements.EnhancementState.Cooldown, enhancement.State);
+        Engine.RunFrames(300);
+        Assert.Equal(Gameplay.Enhancements.EnhancementState.Inactive, enhancement.State);
+        Assert.Equal(new[] { Gameplay.Enhancements.EnhancementState.Active, Gameplay.Enhancements.EnhancementState.Cooldown, Gameplay.Enhancements.EnhancementState.Inactive }, heard);
     }
 }

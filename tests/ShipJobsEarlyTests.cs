@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Gameplay.Power;
 using Gameplay.Ship.VoidJump;
 using Gameplay.Utilities;
@@ -6,6 +7,7 @@ using Photon.Pun;
 using SYSALIN.Client.Ship.Interactions;
 using SYSALIN.Ship.Hull;
 using SYSALIN.Ship.Modules;
+using SYSALIN.Ship.Modules.PayloadLauncher;
 using SYSALIN.Ship.Modules.Weapons;
 using SYSALIN.Ship.Object;
 using Opsive.UltimateCharacterController.Traits;
@@ -228,5 +230,261 @@ public class ShipJobsEarlyTests
         Assert.Equal(20.41f, lead.x, 2);
         Assert.Equal(100f, lead.z, 3);
         Assert.Equal(50f * (lead.x / 10f), lead.magnitude, 2);
+    }
+
+    // Job 9: a damage-over-time effect spawned onto a craft wears its part down while it lasts
+    // and ends by itself after its duration.
+    [Fact]
+    public void ADamageOverTimeEffectHurtsItsTargetOnlyForItsDuration()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var craft = MakeEnemy("Raider", Vector3.zero, 6001);
+        var part = craft.gameObject.AddComponent<DestroyableComponent>();
+        part._orbitObject = craft;
+        part.MaxHitPoints = new ModifiableFloat(100f);
+        part.HitPoints = 100f;
+        var holderObject = new GameObject("Jamming");
+        holderObject.transform.SetParent(craft.transform);
+        var holder = holderObject.AddComponent<EffectDistributor>();
+        holder.effect = new DamageOverTime { damagePerTick = 30f, Duration = 1000 };
+        holder.initTimestamp = PhotonNetwork.ServerTimestamp;
+        Engine.RunFrames(1);
+
+        holder.OnPhotonInstantiate(new PhotonMessageInfo(PhotonNetwork.LocalPlayer, PhotonNetwork.ServerTimestamp, null));
+        Engine.RunFrames(30);
+        Assert.InRange(part.HitPoints, 60f, 99f);
+        Engine.RunFrames(120);
+        var afterEnd = part.HitPoints;
+        Assert.InRange(afterEnd, 60f, 75f);
+        Assert.True(holder == null);
+        Engine.RunFrames(30);
+        Assert.Equal(afterEnd, part.HitPoints);
+    }
+
+    // Job 11: the crew's upgrade order raises the fabricator a tier; the upgrade ends by itself
+    // once its time has run, so a further upgrade may follow.
+    [Fact]
+    public void AFabricatorUpgradeEndsAfterItsDurationAtTheNextTier()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var go = new GameObject("Fabricator");
+        go.SetActive(false);
+        go.AddComponent<PhotonView>().ViewID = 7001;
+        var provider = go.AddComponent<CarryablesSocketProvider>();
+        provider.Sockets = new List<CarryablesSocket>();
+        var module = go.AddComponent<FabricatorModule>();
+        module.UpgradeProcessDuration = 2f;
+        for (int i = 0; i < 3; i++)
+        {
+            module.upgradeTiers.Add(new FabricatorModule.FabricatorTier());
+        }
+        go.SetActive(true);
+        Engine.RunFrames(1);
+        int ended = -1;
+        module.OnFabricatorUpgradeEnded += tier => ended = tier;
+
+        module.photonView.RPC(nameof(FabricatorModule.UpgradeInternal), RpcTarget.All);
+        Assert.Equal(1, module.CurrentTier);
+        Assert.True(module.isUpgrading);
+        Engine.RunFrames(60);
+        Assert.Equal(-1, ended);
+        Engine.RunFrames(120);
+        Assert.False(module.isUpgrading);
+        Assert.Equal(1, ended);
+    }
+
+    // Job 14: deconstructing a module turns it back into a build box, which its build socket
+    // then holds.
+    [Fact]
+    public void DeconstructingAModuleLeavesABuildBoxInItsSocket()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var socketObject = new GameObject("CellSocket");
+        socketObject.SetActive(false);
+        socketObject.AddComponent<PhotonView>().ViewID = 8001;
+        var socket = socketObject.AddComponent<BuildSocket>();
+        socket._carrier = socketObject.AddComponent<Gameplay.Carryables.Carrier>();
+        socketObject.SetActive(true);
+        var moduleObject = new GameObject("Vent");
+        moduleObject.SetActive(false);
+        moduleObject.AddComponent<PhotonView>().ViewID = 8002;
+        var module = moduleObject.AddComponent<CellModule>();
+        module.PowerDrain = moduleObject.AddComponent<PowerDrain>();
+        moduleObject.SetActive(true);
+        Engine.RunFrames(1);
+
+        var box = SYSALIN.Game.Deconstruct.CreateBuildBox(module, socket);
+        Engine.RunFrames(1);
+        Assert.True(box != null);
+        Assert.Same(box, socket.Payload);
+        Assert.Equal(module.assetGuid, box.moduleRef.GUID);
+    }
+
+    // Job 5: a battery being carried recharges at its rate up to its capacity, and stops when the
+    // carrier lets go.
+    [Fact]
+    public void ACarriedBatteryRechargesUpToItsCapacityUntilItIsPutDown()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        // The scene's scheduler ticks the recharge.
+        new GameObject("RepeatEventScheduler").AddComponent<RepeatEventScheduler>();
+        var batteryObject = new GameObject("Battery");
+        batteryObject.SetActive(false);
+        batteryObject.AddComponent<PhotonView>().ViewID = 9001;
+        var battery = batteryObject.AddComponent<PowerResourceContainer>();
+        battery.startingAmount = 300f;
+        battery.BatteryRechargeStarted = new UnityEngine.Events.UnityEvent<PowerResourceContainer>();
+        battery.BatteryRechargeEnded = new UnityEngine.Events.UnityEvent<PowerResourceContainer>();
+        batteryObject.SetActive(true);
+        Engine.RunFrames(1);
+
+        battery.BeginRecharge(null);
+        Engine.RunFrames(30);
+        Assert.InRange(battery.Amount, 330f, 380f);
+        Engine.RunFrames(60);
+        Assert.Equal(389f, battery.Amount);
+        battery.SetAmount(100f);
+        battery.StopRecharge(null);
+        Engine.RunFrames(30);
+        Assert.Equal(100f, battery.Amount);
+    }
+
+    // Job 8: a payload launched from its loader travels out along the launch path, is launched
+    // and then triggered by the master.
+    [Fact]
+    public void ALaunchedPayloadTravelsOutThenIsLaunchedAndTriggered()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        MakePlayerShip(out _);
+        var launcherObject = new GameObject("Launcher");
+        launcherObject.SetActive(false);
+        launcherObject.AddComponent<PhotonView>().ViewID = 9101;
+        var loaderObject = Child(launcherObject, "Loader");
+        var socket = loaderObject.AddComponent<CarryablesSocket>();
+        socket._carrier = loaderObject.AddComponent<Gameplay.Carryables.Carrier>();
+        var provider = loaderObject.AddComponent<CarryablesSocketProvider>();
+        provider.Sockets = new List<CarryablesSocket> { socket };
+        var loader = loaderObject.AddComponent<PayloadLauncherLoader>();
+        loader.socketProvider = provider;
+        loader.socketEndLocalLocation = Child(launcherObject, "End").transform;
+        loader.socketEndLocalLocation.localPosition = new Vector3(0, 0, 10);
+        loader.socketTravelTime = 0.2f;
+        loader.OnPayloadAdded = new UnityEngine.Events.UnityEvent<SYSALIN.Objects.CarryableObject>();
+        loader.OnPayloadRemoved = new UnityEngine.Events.UnityEvent<SYSALIN.Objects.CarryableObject>();
+        var launcher = launcherObject.AddComponent<PayloadLauncherModule>();
+        launcher.PowerDrain = launcherObject.AddComponent<PowerDrain>();
+        launcher.Loaders = new List<PayloadLauncherLoader> { loader };
+        launcher.LaunchStateIndicator = new ChangeResponsiveBool();
+        loader.payloadLauncherModule = launcher;
+        launcherObject.SetActive(true);
+        var payloadObject = new GameObject("Decoy");
+        payloadObject.AddComponent<PhotonView>().ViewID = 9102;
+        var payload = payloadObject.AddComponent<Payload>();
+        Engine.RunFrames(1);
+        Payload launched = null, triggered = null;
+        payload.OnLaunched += p => launched = p;
+        payload.OnTriggered += p => triggered = p;
+        socket.InsertImmediate(payload, false);
+
+        loader.LaunchPayload();
+        Engine.RunFrames(2);
+        Assert.Null(launched);
+        Engine.RunFrames(30);
+        Assert.Equal(new Vector3(0, 0, 10), payload.transform.localPosition);
+        Assert.Same(payload, launched);
+        Engine.RunFrames(45);
+        Assert.Same(payload, triggered);
+    }
+
+    // Job 15: a mod placed in a module's socket reaches the module's mod provider, and leaves it
+    // again when taken out; other carryables are not mods.
+    [Fact]
+    public void AModPlacedInAModuleSocketReachesItsModProviderUntilRemoved()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var moduleObject = new GameObject("Engine");
+        moduleObject.SetActive(false);
+        moduleObject.AddComponent<PhotonView>().ViewID = 9201;
+        var socketObject = Child(moduleObject, "ModSlot");
+        var socket = socketObject.AddComponent<CarryablesSocket>();
+        socket._carrier = socketObject.AddComponent<Gameplay.Carryables.Carrier>();
+        var provider = moduleObject.AddComponent<CarryablesSocketProvider>();
+        provider.Sockets = new List<CarryablesSocket> { socket };
+        var module = moduleObject.AddComponent<CellModule>();
+        module.PowerDrain = moduleObject.AddComponent<PowerDrain>();
+        module.SocketProvider = provider;
+        moduleObject.SetActive(true);
+        var modObject = new GameObject("OverclockMod");
+        modObject.AddComponent<PhotonView>().ViewID = 9202;
+        var mod = modObject.AddComponent<ModifierCarryable>();
+        Engine.RunFrames(1);
+        int changes = 0;
+        module.ModProvider.ModAbilitiesChanged += () => changes++;
+
+        socket.InsertImmediate(mod, true);
+        Assert.Same(mod, Assert.Single(module.ModProvider.ModifierCarryables));
+        Assert.Equal(1, changes);
+        socket.EjectCarryable(Vector3.zero);
+        Engine.RunFrames(1);
+        Assert.Empty(module.ModProvider.ModifierCarryables);
+        Assert.Equal(2, changes);
+    }
+
+    // Job 17: destroying the local character removes it from the room and frees the player to
+    // spawn again.
+    [Fact]
+    public void DestroyingTheLocalCharacterRemovesItFromTheRoom()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var spawnObject = new GameObject("SpawnSystem");
+        spawnObject.AddComponent<PhotonView>().ViewID = 9301;
+        var spawnSystem = spawnObject.AddComponent<SYSALIN.Game.Player.SpawnSystem>();
+        var character = new GameObject("PlayerCharacter");
+        character.AddComponent<PhotonView>().ViewID = 9302;
+        PhotonNetwork.LocalPlayer.TagObject = character.transform;
+        Engine.RunFrames(1);
+
+        spawnSystem.DestroyLocalCharacter();
+        Engine.RunFrames(1);
+        Assert.True(character == null);
+        Assert.Null(PhotonNetwork.LocalPlayer.TagObject);
+        spawnSystem.DestroyLocalCharacter();
+    }
+
+    // Job 18: the airlock panel's switch fills the airlock with the ship's air, and flipped again
+    // lets it out to space.
+    [Fact]
+    public void TheAirlockSwitchPressurizesToTheShipThenVentsToSpace()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var airlockObject = new GameObject("Airlock");
+        airlockObject.SetActive(false);
+        airlockObject.AddComponent<PhotonView>().ViewID = 9401;
+        var airlock = airlockObject.AddComponent<SYSALIN.Client.Ship.Airlock>();
+        airlock.airlockAtmospherePoint = Child(airlockObject, "Inside").AddComponent<Gameplay.Atmosphere.RoomPoint>();
+        airlock.shipAtmospherePoint = Child(airlockObject, "ShipSide").AddComponent<Gameplay.Atmosphere.RoomPoint>();
+        airlock.airlockController = airlockObject.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.AirlockController>();
+        airlock.airlockController.photonView = airlockObject.GetComponent<PhotonView>();
+        var panel = Child(airlockObject, "Panel").AddComponent<SYSALIN.Client.Ship.AirlockButtonPanel>();
+        panel._airlock = airlock;
+        airlockObject.SetActive(true);
+        airlock.shipAtmospherePoint.Atmosphere.pressure = 101325f;
+        airlock.airlockAtmospherePoint.Atmosphere.pressure = 0f;
+        Engine.RunFrames(1);
+
+        panel.OnPressurizationSwitchFlipped();
+        Engine.RunFrames(150);
+        Assert.Equal(1f, airlock.Pressure, 3);
+        panel.OnPressurizationSwitchFlipped();
+        Engine.RunFrames(150);
+        Assert.Equal(0f, airlock.Pressure, 3);
     }
 }

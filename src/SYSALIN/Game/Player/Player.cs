@@ -496,6 +496,10 @@ namespace SYSALIN.Game.Player
         [PunRPC]
         public void NetworkNotifyDeath(DeathCause cause)
         {
+            if (State != LifeState.Dead)
+            {
+                NotifyLifeformDeath(cause, ActorId);
+            }
         }
 
         public void OnRespawn()
