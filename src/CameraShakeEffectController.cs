@@ -49,6 +49,7 @@ public class CameraShakeEffectController : MonoBehaviour
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public void Update()
     {
+        var wasShaking = _inProcessShakes.Count > 0;
         // Runs backwards so that RemoveAt does not skip the element after a removed one.
         for (var i = _inProcessShakes.Count - 1; i >= 0; i--)
         {
@@ -59,7 +60,8 @@ public class CameraShakeEffectController : MonoBehaviour
             }
         }
 
-        if (_cinemachineVirtualCamera != null)
+        // The camera follows the shakes while any runs, and comes to rest on the frame the last ends.
+        if (wasShaking && _cinemachineVirtualCamera != null)
         {
             var frequency = _inProcessShakes.Count > 0 ? _inProcessShakes[_inProcessShakes.Count - 1].Detail.Frequency : 1f;
             ShakeVirtualCamera(CameraShakeSettings(), frequency);
