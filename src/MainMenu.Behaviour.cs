@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UIElements;
 using Button = UnityEngine.UIElements.Button;
 
-public partial class MainMenu : MonoBehaviour
+public partial class MainMenu : MenuScreen
 {
     public const string FlipTextClass = "flip-text";
     public const string FlipTextInClass = "flip-text--in";

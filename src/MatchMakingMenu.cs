@@ -424,8 +424,13 @@ public partial class MatchMakingMenu : MenuScreen
         VirtualKeyboardManager.ToggleRealKeyboard(false);
     }
 
+    /// <summary>
+    /// Takes the host and join panels from the menu document on this object.
+    /// </summary>
     public override void OnInitialize()
     {
+        Setup(GetComponent<UIDocument>().rootVisualElement);
+        Init();
     }
 
     public override void OnEnter()

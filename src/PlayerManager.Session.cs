@@ -25,6 +25,7 @@ namespace SYSALIN.Game.Player
             public string PlayerSessionId;
             public int PlayerLevel;
             public int PlayerExp;
+            public readonly PlayerServerProcessCore ServerProgress = new PlayerServerProcessCore();
         }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using Client.Player.Interactions;
 using DG.Tweening;
 using Photon.Pun;
+using SYSALIN.Game.Player;
 using UnityEngine;
 using UnityEngine.Localization;
 using UnityEngine.Localization.Settings;
@@ -61,8 +62,6 @@ public class TitleMenu : MenuScreen
     /// </summary>
     public override void OnInitialize()
     {
-        base.OnInitialize();
-        
         _titleNews = new TitleNews { _titleMenu = this };
         
         //get label reference in ui
@@ -81,13 +80,13 @@ public class TitleMenu : MenuScreen
 
         _mainMenu.Q<Button>("ExitButton").RegisterCallback<ClickEvent>((a) =>
         {
-            SoundManager.PlaySound(SoundType.MAIN_MENU_UI_FORWARD_MOVEMENT);
-            _mainMenu.ConfirmMenuScreen.OpenConfirmScreen(LocalizationUtil.GetStringFromCSV("QUIT_CONFIRM_MSG"),
-                LocalizationUtil.GetStringFromCSV("WOULD_YOU_LIKE_TO_QUIT"), () => { }, MainMenu.ExitGame);
+            SYSALIN.Utils.SDOSingleton<SYSALIN.Game.Missions.SoundManager>.TryPlaySound("MAIN_MENU_UI_FORWARD_MOVEMENT");
+            _mainMenu.ConfirmMenuScreen.OpenConfirmScreen(Localization.GetText("QUIT_CONFIRM_MSG"),
+                Localization.GetText("WOULD_YOU_LIKE_TO_QUIT"), () => { }, MainMenu.ExitGame);
         });
 
 
-        _mainMenu.Q<Label>("serverInfoLabel").text = ResourceAssets.Strings.connecting_to_game_server;
+        _mainMenu.Q<Label>("serverInfoLabel").text = Localization.GetText("connecting_to_game_server");
 
         #region social
 
@@ -124,6 +123,10 @@ public class TitleMenu : MenuScreen
 
         _serverStatusLabel = _mainMenu.Q<TextElement>("serverInfoLabel");
         _serverStatusDot = _mainMenu.Q<VisualElement>("connection-strength__1");
+        TitleMenuServerStatusInfo._serverStatusLabel = _serverStatusLabel;
+        TitleMenuServerStatusInfo._serverStatusDot = _serverStatusDot;
+        TitleMenuServerStatusInfo.OnConnectionChanged += _ => TitleMenuServerStatusInfo.UpdateServerStatus();
+        TitleMenuServerStatusInfo.OnConnectionChanged += OnConnectionStateChanged;
 
         #endregion
 
@@ -144,8 +147,8 @@ public class TitleMenu : MenuScreen
         _expBar.ResetBar();
 
         int levelBefore = PlayerManager.LocalSessionInfo.PlayerLevel - 1;
-        int currentLevelXp = LevelUtility.GetExpForLevel(levelBefore);
-        int nextLevelXp = LevelUtility.GetExpForLevel(levelBefore + 1);
+        int currentLevelXp = (int)SYSALIN.Client.PlayerData.ExperienceFunctions.LevelToExperience(levelBefore);
+        int nextLevelXp = (int)SYSALIN.Client.PlayerData.ExperienceFunctions.LevelToExperience(levelBefore + 1);
 
         _expBar.SetInOut(currentLevelXp, nextLevelXp, PlayerManager.LocalSessionInfo.PlayerExp,
             PlayerManager.LocalSessionInfo.PlayerLevel, PlayerManager.LocalSessionInfo.PlayerLevel + 1);
@@ -198,8 +201,6 @@ public class TitleMenu : MenuScreen
 
     public override void OnEnter()
     {
-        base.OnEnter();
-
         _matchMakingMenu = MenuScreenManager.GetMenuScreenByNavType(NavType.MatchmakingMain) as MatchMakingMenu;
         _mainMenu = MenuScreenManager.GetMenuScreenByNavType(NavType.Mainmenu) as MainMenu;
 
@@ -212,7 +213,7 @@ public class TitleMenu : MenuScreen
         if (!_enabledOnce)
         {
             _enabledOnce = true;
-            PlayFabManager.GetQuests(QuestType.Vengeance);
+            PlayFabManager.GetQuests(Gameplay.Quests.QuestType.Vengeance);
         }
 
         // Match and disconnected states leave the status unchanged; any unlisted state shows
@@ -240,18 +241,17 @@ public class TitleMenu : MenuScreen
 
     public override void OnUpdate()
     {
-        base.OnUpdate();
     }
 
     public override bool OnExit(bool force = false)
     {
-        return base.OnExit(force);
+        return true;
     }
 
     public override void RequestExitMenu()
     {
-        _mainMenu.ConfirmMenuScreen.OpenConfirmScreen(LocalizationUtil.GetStringFromCSV("QUIT_CONFIRM_MSG"),
-            LocalizationUtil.GetStringFromCSV("WOULD_YOU_LIKE_TO_QUIT"), () => { }, MainMenu.ExitGame);
+        _mainMenu.ConfirmMenuScreen.OpenConfirmScreen(Localization.GetText("QUIT_CONFIRM_MSG"),
+            Localization.GetText("WOULD_YOU_LIKE_TO_QUIT"), () => { }, MainMenu.ExitGame);
     }
 
     public override void SetVisibility(bool visible)

@@ -15,7 +15,48 @@ public static class MenuScreenManager
 
     public static void Register(NavType type, MenuScreen screen) => screens[type] = screen;
 
-    public static MenuScreen GetMenuScreenByNavType(NavType type) => screens.TryGetValue(type, out MenuScreen screen) ? screen : null;
+    /// <summary>
+    /// The targets navigated to and not yet left, in order.
+    /// </summary>
+    public static TransitionUIController TransitionUIController { get; } = new TransitionUIController();
+
+    /// <summary>
+    /// The screen registered for the target; else the loaded screen of the target's type, which is
+    /// then kept for it and initialized.
+    /// </summary>
+    public static MenuScreen GetMenuScreenByNavType(NavType type)
+    {
+        if (screens.TryGetValue(type, out MenuScreen screen) && screen != null)
+            return screen;
+
+        string typeName = ScreenTypeName(type);
+        foreach (MenuScreen loaded in UnityEngine.Object.FindObjectsOfType<MenuScreen>(true))
+        {
+            if (loaded.GetType().Name == typeName)
+            {
+                screens[type] = loaded;
+                loaded.Initialize();
+                return loaded;
+            }
+        }
+
+        return null;
+    }
+
+    private static string ScreenTypeName(NavType type)
+    {
+        switch (type)
+        {
+            case NavType.Mainmenu:
+                return nameof(MainMenu);
+            case NavType.MatchmakingMain:
+            case NavType.MatchmakingHost:
+            case NavType.MatchmakingJoin:
+                return nameof(MatchMakingMenu);
+            default:
+                return type.ToString();
+        }
+    }
 
     /// <summary>
     /// Opens the screen on top of the stack, or closes it when it is open.

@@ -5,5 +5,8 @@ public enum NavType
 {
     TitleMenu,
     MatchmakingHost,
-    MatchmakingJoin
+    MatchmakingJoin,
+    MatchmakingMain,
+    Mainmenu,
+    WelcomeMenu
 }

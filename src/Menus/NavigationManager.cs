@@ -17,9 +17,11 @@ public static partial class NavigationManager
 
         if (show)
         {
+            screen.Initialize();
             screen.OnEnter();
             screen.SetVisibility(true);
             screen.currentState = MenuState.Visible;
+            MenuScreenManager.TransitionUIController.Entered(target);
             return Task.FromResult(true);
         }
 
@@ -28,6 +30,16 @@ public static partial class NavigationManager
 
         screen.SetVisibility(false);
         screen.currentState = MenuState.Hidden;
+        MenuScreenManager.TransitionUIController.Left(target);
         return Task.FromResult(true);
+    }
+
+    /// <summary>
+    /// Leaves the last target navigated to; false when there is none or it would not leave.
+    /// </summary>
+    public static bool TryNavigateBack()
+    {
+        NavType? last = MenuScreenManager.TransitionUIController.Last;
+        return last.HasValue && NavigateTask(last.Value, false).Result;
     }
 }

@@ -3,7 +3,7 @@ using System;
 namespace Gameplay.Quests
 {
     /// <summary>
-    /// Byte-backed with implicit values 0 to 5; Endless is last at 5.
+    /// Byte-backed with implicit values 0 to 6; Vengeance is last at 6.
     /// </summary>
     [Serializable]
     public enum QuestType : byte
@@ -13,6 +13,7 @@ namespace Gameplay.Quests
         Survivor,
         Special,
         Pilgrimage,
-        Endless
+        Endless,
+        Vengeance
     }
 }

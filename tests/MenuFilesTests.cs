@@ -1,0 +1,82 @@
+using SYSALIN.Profile;
+using UnityEngine;
+using UnityEngine.UIElements;
+using Xunit;
+
+/// <summary>
+/// The menu screens that came in last (ui-code-client-root job 2, the title screen).
+/// </summary>
+[Collection("Engine")]
+public class MenuFilesTests
+{
+    /// <summary>
+    /// Job 2, title screen: navigating to the title menu signs the player in and loads the saved
+    /// profile, the XP bar spans the player's level from the profile's XP, the server status shows
+    /// connected with the matchmaking start enabled, and the play label opens the host panel.
+    /// </summary>
+    [Fact]
+    public void TheTitleMenuSignsInShowsTheLevelAndServerStatusAndItsPlayLabelOpensTheHostPanel()
+    {
+        Engine.Reset();
+        PlayerProfile.instance = null;
+        PlayerProfileLoader.ResetProfile();
+        PlayFabPlayerManager.Login(true);
+        PlayerProfile.PlayerData.AddXp(400);
+        PlayerProfile.PlayerData.ClaimPendingXp();
+        PlayerProfile.instance.OnQuit();
+        PlayFabPlayerManager.Logout();
+
+        var fonts = new GameObject("LocalizationFonts").AddComponent<LocalizationFonts>();
+        fonts.specialFontSets = new LocalizationFonts.FontSet[0];
+        fonts.defaultFontSets = new LocalizationFonts.FontSet();
+        var menuObject = new GameObject("TitleMenu");
+        menuObject.SetActive(false);
+        var document = menuObject.AddComponent<UIDocument>();
+        document.visualTreeAsset = VisualTreeAsset.Load("src/TitleMenu.uxml");
+        var mainMenu = menuObject.AddComponent<MainMenu>();
+        var matchMaking = menuObject.AddComponent<MatchMakingMenu>();
+        var title = menuObject.AddComponent<TitleMenu>();
+        title.UIDoc = document;
+        title.TitleMenuServerStatusInfo = new TitleMenuServerStatusInfo();
+        title._mainMenu = mainMenu;
+        title._matchMakingMenu = matchMaking;
+        menuObject.SetActive(true);
+        try
+        {
+            Assert.True(NavigationManager.NavigateTask(NavType.TitleMenu, true).Result);
+
+            Assert.True(PlayFabPlayerManager.IsLoggedIn);
+            VisualElement root = document.rootVisualElement;
+            var xpBar = root.Q<ProgressBar>("xpBar");
+            Assert.Equal(344f, xpBar.lowValue);
+            Assert.Equal(417f, xpBar.highValue);
+            Assert.Equal(400f, xpBar.value);
+            Assert.Equal("11", root.Q<Label>("currLevelLabel").text);
+            Assert.Equal("12", root.Q<Label>("nextLevelLabel").text);
+
+            Assert.True(root.Q("connection-strength__1").ClassListContains("dot-status-online"));
+            Assert.Equal("CONNECTED", root.Q<Label>("serverInfoLabel").text);
+            Assert.True(root.Q<Button>("start-game-button").enabledSelf);
+
+            VisualElement hostPanel = root.Q("host-panel-container");
+            hostPanel.SetVisible(false);
+            using (ClickEvent evt = ClickEvent.GetPooled())
+            {
+                evt.target = root.Q<Label>("playButton");
+                root.Q<Label>("playButton").SendEvent(evt);
+            }
+
+            Assert.True(hostPanel.IsVisible());
+            Assert.True(MenuScreenManager.TransitionUIController.HasNavigatedTo(NavType.MatchmakingHost));
+        }
+        finally
+        {
+            Object.Destroy(menuObject);
+            Object.Destroy(fonts.gameObject);
+            LocalizationFonts.Instance = null;
+            PlayFabPlayerManager.Logout();
+            PlayerProfileLoader.ResetProfile();
+            PlayerProfile.instance = null;
+        }
+    }
+}
