@@ -15,7 +15,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.InputSystem;
 using UnityEngine.Profiling;
 
-using Input = SYSALIN.Input.Input;
+using Input = SYSALIN.Input.InputService;
 
 /// <summary>
 /// Owns the stack of open menu screens. While this is registered as an input action map request and
@@ -46,7 +46,7 @@ public class MenuScreenController : MonoBehaviour, SYSALIN.Input.IShowCursorSour
     [SerializeField] public MenuScreen ReportCodePopup;
 
     [SerializeField] public KeyBindPopup KeybindPopup;
-    [SerializeField] public MessagePopup MessagePopup;
+    [SerializeField] public UI.Popup.MessagePopup MessagePopup;
     [SerializeField] public NoRoomsAvailablePopup NoRoomsAvailablePopup;
 
     public bool _cancelButtonBuffered;
@@ -106,7 +106,7 @@ public class MenuScreenController : MonoBehaviour, SYSALIN.Input.IShowCursorSour
         yield return new WaitForSeconds(1.5f);
         
         if(_instance._openMenuScreens.Count == 0)
-            HudCanvas.Instance.OpenMainMenu();
+            Open<TitleMenu>();
     }
     
     public void OnDestroy()
@@ -137,7 +137,7 @@ public class MenuScreenController : MonoBehaviour, SYSALIN.Input.IShowCursorSour
     public void OnDisplaysUpdated()
     {
         if(TitleMenu && TitleMenu.isActiveAndEnabled)
-            TitleMenu.RefreshScreensaver();
+            TitleMenu.SetVisibility(true);
     }
 
     public void OnDropdownOpenChanged(bool isOpen)
@@ -174,9 +174,9 @@ public class MenuScreenController : MonoBehaviour, SYSALIN.Input.IShowCursorSour
     /// </summary>
     public void Update()
     {
-        if (Input.UIAccept.WasPressed)
+        if (Input.UIAccept.WasPressedThisFrame())
             _isAcceptDown = true;
-        if(_isAcceptDown && Input.UIAccept.WasReleased)
+        if(_isAcceptDown && Input.UIAccept.WasReleasedThisFrame())
             _isAcceptDown = false;
 
         var horizontal = Input.UINavigationHorizontal.ReadValue<float>();
@@ -188,7 +188,7 @@ public class MenuScreenController : MonoBehaviour, SYSALIN.Input.IShowCursorSour
 
         var newState = IsPressed(_isAcceptDown) || IsPressed(_isNavigationDown);
 
-        SYSALIN.Input.Input.MenuScreenInputBuffered = newState;
+        Input.MenuScreenInputBuffered = newState;
     }
 
     bool IsPressed(params bool[] actions)
@@ -253,9 +253,9 @@ public class MenuScreenController : MonoBehaviour, SYSALIN.Input.IShowCursorSour
     /// </summary>
     public void CheckIfStackEmpty()
     {
-        if (_openMenuScreens.Count <= 0 && GameHandler.Instance is not 
+        if (_openMenuScreens.Count <= 0 && GameLoopState.Instance is not 
                 {
-                    State: GameState.Game or GameState.Paused or GameState.Respawn
+                    CurrentState: Client.Game or GameLoopState.Run
                 })
             Open<TitleMenu>();
     }
@@ -269,27 +269,27 @@ public class MenuScreenController : MonoBehaviour, SYSALIN.Input.IShowCursorSour
         Sprite icon = null)
     {
         Open<ConfirmPopup>();
-        ConfirmPopup.Init(title, body, icon, acceptCallback, cancelCallback);
+        ((ConfirmPopup)ConfirmPopup).Show(title, body, acceptCallback, cancelCallback, icon);
     }
 
     public void ShowGroupInvitePopup(string title, string body, Action acceptCallback, Action cancelCallback = null,
         Sprite icon = null)
     {
         Open<GroupInvitePopup>();
-        GroupInvitePopup.Init(title, body, icon, acceptCallback, cancelCallback);
+        ((GroupInvitePopup)GroupInvitePopup).Show(title, body, acceptCallback, cancelCallback, icon);
     }
 
     public void ShowMessagePopup(string title, string body, Action closeCallback = null)
     {
-        Open<MessagePopup>();
-        MessagePopup.Init(title, body, closeCallback);
+        Open<UI.Popup.MessagePopup>();
+        MessagePopup.Show(title, body, closeCallback);
     }
     
     public void ShowNoRoomsAvailablePopup(string title)
     {
         // Init runs before the push so the popup has its title and callback when it becomes
         // active.
-        NoRoomsAvailablePopup.Init(title, ShowConfirmationPopup);
+        NoRoomsAvailablePopup.Show(title);
         OpenAndPushToBottom<NoRoomsAvailablePopup>();
     }
     
@@ -321,8 +321,8 @@ public class MenuScreenController : MonoBehaviour, SYSALIN.Input.IShowCursorSour
     
     public void ShowReportPopup(string playerID, string nickName, List<int> disabledReasons, Dictionary<int, string> additionalInfo)
     {
-        OpenAndPushToBottom<ReportCodePopup>();
-        ReportCodePopup.Init(playerID, nickName, disabledReasons, additionalInfo);
+        OpenAndPushToBottom<ReportPopup>();
+        ((ReportPopup)ReportCodePopup).Show(playerID, nickName, disabledReasons, additionalInfo);
     }
 
     /// <summary>
@@ -367,7 +367,7 @@ public class MenuScreenController : MonoBehaviour, SYSALIN.Input.IShowCursorSour
         if (_openMenuScreens.Count == 0)
             return;
 
-        _openMenuScreens.TopScreen()?.UpdateMethod();
+        _openMenuScreens.TopScreen()?.OnUpdate();
         CheckDpadRelease();
     }
 
@@ -460,6 +460,8 @@ public class MenuScreenStack
         
         _screenStack[^1].gameObject.SetActive(false);
         _screenStack.RemoveAt(_screenStack.Count - 1);
+        // Only the top screen is active, so the one beneath shows again.
+        TopScreen()?.gameObject.SetActive(true);
         // The screen is removed before this check, so an emptied stack reopens the title menu.
         MenuScreenController.Instance.CheckIfStackEmpty();
         MenuScreenController.Instance.UpdateTopMenu();

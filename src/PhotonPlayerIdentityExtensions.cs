@@ -24,6 +24,17 @@ public static class PhotonPlayerIdentityExtensions
     }
 
     /// <summary>
+    /// The player's PlayFab ID (their published user ID): bare when raw, else in the cloud-ID form
+    /// "ID-…".
+    /// </summary>
+    public static string GetPlayFabPlayerId(this Player player, bool raw)
+    {
+        string id = null;
+        player.GetPlayFabID(playFabId => id = playFabId);
+        return raw || id == null ? id : "ID-" + id;
+    }
+
+    /// <summary>
     /// The custom property as text; "False" when unset, so flags parse as off.
     /// </summary>
     public static string GetCustomPropertyValue(this Player player, string key)

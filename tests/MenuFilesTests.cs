@@ -1,10 +1,13 @@
 using SYSALIN.Profile;
+using UI.Popup;
+using UI.Settings;
 using UnityEngine;
 using UnityEngine.UIElements;
 using Xunit;
 
 /// <summary>
-/// The menu screens that came in last (ui-code-client-root job 2, the title screen).
+/// The menu screens that came in last (ui-code-client-root job 2, the title screen, and job 5,
+/// the menu stack).
 /// </summary>
 [Collection("Engine")]
 public class MenuFilesTests
@@ -78,5 +81,69 @@ public class MenuFilesTests
             PlayerProfileLoader.ResetProfile();
             PlayerProfile.instance = null;
         }
+    }
+
+    /// <summary>
+    /// Job 5, menu stack: with nothing opened in its first 1.5 s the controller opens the title
+    /// menu; a popup hides the screen under it, closing it shows that screen again, and closing the
+    /// last screen reopens the title menu. The uGUI toggled with the menus follows the stack.
+    /// </summary>
+    [Fact]
+    public void TheMenuStackOpensTheTitleMenuHidesWhatIsUnderAPopupAndReopensTheTitleWhenEmptied()
+    {
+        Engine.Reset();
+        MenuScreenController._isInitialized = false;
+        var controller = new GameObject("Menus").AddComponent<MenuScreenController>();
+        controller.TitleMenu = Screen<TitleMenu>();
+        controller.EscapeMenu = Screen<ConfirmMenuScreen>();
+        controller.MatchMakingMenu = Screen<MatchMakingMenu>();
+        controller.Codex = Screen<PopupConfirmationScreen>();
+        controller.Settings = Screen<SettingsUIPanel>();
+        controller.LeavePopup = Screen<ApplyPopup>();
+        controller.ConfirmPopup = Screen<ConfirmPopup>();
+        controller.GroupInvitePopup = Screen<GroupInvitePopup>();
+        controller.EnterJoinCodePopup = Screen<EnterJoinCodePopup>();
+        controller.GetJoinCodePopup = Screen<GetJoinCodePopup>();
+        controller.ReportCodePopup = Screen<ReportPopup>();
+        controller.KeybindPopup = Screen<KeyBindPopup>();
+        controller.MessagePopup = Screen<UI.Popup.MessagePopup>();
+        controller.NoRoomsAvailablePopup = Screen<NoRoomsAvailablePopup>();
+        var hud = new GameObject("HudCanvas");
+        hud.AddComponent<CanvasGroup>();
+        var toggle = hud.AddComponent<ToggleUGUIWithMenuScreenController>();
+        try
+        {
+            Engine.RunFrames(30);
+            Assert.Equal(0, controller.OpenCount);
+            Assert.Equal(0f, toggle._canvasGroup.alpha);
+
+            Engine.RunFrames(90);
+            Assert.Equal(1, controller.OpenCount);
+            Assert.True(controller.TitleMenu.gameObject.activeSelf);
+            Assert.Equal(1f, toggle._canvasGroup.alpha);
+
+            controller.Open<GetJoinCodePopup>();
+            Assert.False(controller.TitleMenu.gameObject.activeSelf);
+            Assert.True(controller.GetJoinCodePopup.gameObject.activeSelf);
+
+            controller.CloseTop();
+            Assert.False(controller.GetJoinCodePopup.gameObject.activeSelf);
+            Assert.True(controller.TitleMenu.gameObject.activeSelf);
+
+            controller.CloseTop();
+            Assert.Equal(1, controller.OpenCount);
+            Assert.True(controller.TitleMenu.gameObject.activeSelf);
+        }
+        finally
+        {
+            MenuScreenController._isInitialized = false;
+        }
+    }
+
+    private static T Screen<T>() where T : MenuScreen
+    {
+        var screenObject = new GameObject(typeof(T).Name);
+        screenObject.SetActive(false);
+        return screenObject.AddComponent<T>();
     }
 }

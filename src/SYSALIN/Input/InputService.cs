@@ -200,5 +200,54 @@ namespace SYSALIN.Input
         {
             return _initialized && _inputActionReferences != null;
         }
+
+        /// <summary>
+        /// Set while a menu screen holds accept or a navigation direction, so one press does not
+        /// also reach what opens once the menu closes.
+        /// </summary>
+        public static bool MenuScreenInputBuffered;
+
+        /// <summary>
+        /// Stands for an action the loaded references lack: it never fires.
+        /// </summary>
+        private static readonly InputAction s_unboundAction = new InputAction("Unbound");
+
+        /// <summary>
+        /// The menus' accept: the fire action, which is also the UI action.
+        /// </summary>
+        public static InputAction UIAccept => ReferencedAction(_instance?._inputActionReferences?.Fire);
+
+        public static InputAction UINavigationHorizontal => ReferencedAction(_instance?._inputActionReferences?.Horizontal);
+
+        public static InputAction UINavigationVertical => ReferencedAction(_instance?._inputActionReferences?.Vertical);
+
+        private static InputAction ReferencedAction(InputActionReference reference)
+        {
+            return reference != null && reference.action != null ? reference.action : s_unboundAction;
+        }
+
+        /// <summary>
+        /// The source asks for the UI action maps (game input off) until it is removed.
+        /// </summary>
+        public static void AddInputActionMapRequest(IInputActionMapRequest source)
+        {
+            InputActionMapRequests.EnsureCreated();
+            InputActionMapRequests.AddOrChangeRequest(source, InputStateRequestType.UI);
+        }
+
+        public static void RemoveInputActionMapRequest(IInputActionMapRequest source)
+        {
+            InputActionMapRequests.RemoveRequest(source);
+        }
+
+        public static void AddShowCursorSource(IShowCursorSource source)
+        {
+            Instance.CursorVisibilityControl?.ShowCursor(source, true);
+        }
+
+        public static void RemoveShowCursorSource(IShowCursorSource source)
+        {
+            Instance.CursorVisibilityControl?.ShowCursor(source, false);
+        }
     }
 }
