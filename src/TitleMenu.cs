@@ -63,6 +63,8 @@ public class TitleMenu : MenuScreen
     public override void OnInitialize()
     {
         _titleNews = new TitleNews { _titleMenu = this };
+        if (OnlineNewsListing != null)
+            OnlineNewsListing.OnUpdated += _titleNews.RefreshNews;
         
         //get label reference in ui
         _mainMenu.Q<Label>("playButton").RegisterCallback<ClickEvent>((a) => { _matchMakingMenu.ToggleHostPanel(); });
@@ -173,6 +175,7 @@ public class TitleMenu : MenuScreen
                 }
 
                 _matchMakingMenu.SetStartButtonFocusable(true);
+                _titleNews.RefreshNews();
                 break;
             case TitleMenuServerStatusInfo.SERVER_CONNECTION_STATE.CONNECTING:
                 _matchMakingMenu._root.SetEnabled(false);
@@ -209,10 +212,11 @@ public class TitleMenu : MenuScreen
 
         PlayFabManager.Instance.PlayFabLogin(UpdateXpBar);
 
-        // Quests are requested only on the first entry.
+        // The main menu is started as the title's and quests are requested only on the first entry.
         if (!_enabledOnce)
         {
             _enabledOnce = true;
+            _mainMenu.StartAsTitleMenu(_matchMakingMenu);
             PlayFabManager.GetQuests(Gameplay.Quests.QuestType.Vengeance);
         }
 
@@ -273,6 +277,8 @@ public class TitleMenu : MenuScreen
     public void OnDestroy()
     {
         TitleMenuServerStatusInfo.OnConnectionChanged -= OnConnectionStateChanged;
+        if (OnlineNewsListing != null && _titleNews != null)
+            OnlineNewsListing.OnUpdated -= _titleNews.RefreshNews;
     }
 
     public void ShowPopupPlayNotAvailablePopup()

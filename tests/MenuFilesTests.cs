@@ -15,7 +15,8 @@ public class MenuFilesTests
     /// <summary>
     /// Job 2, title screen: navigating to the title menu signs the player in and loads the saved
     /// profile, the XP bar spans the player's level from the profile's XP, the server status shows
-    /// connected with the matchmaking start enabled, and the play label opens the host panel.
+    /// connected with the matchmaking start enabled, the news slots take the listing's news in turn,
+    /// and the play label opens the host panel.
     /// </summary>
     [Fact]
     public void TheTitleMenuSignsInShowsTheLevelAndServerStatusAndItsPlayLabelOpensTheHostPanel()
@@ -24,6 +25,7 @@ public class MenuFilesTests
         PlayerProfile.instance = null;
         PlayerProfileLoader.ResetProfile();
         PlayFabPlayerManager.Login(true);
+        Engine.RunFrames(1);
         PlayerProfile.PlayerData.AddXp(400);
         PlayerProfile.PlayerData.ClaimPendingXp();
         PlayerProfile.instance.OnQuit();
@@ -32,6 +34,10 @@ public class MenuFilesTests
         var fonts = new GameObject("LocalizationFonts").AddComponent<LocalizationFonts>();
         fonts.specialFontSets = new LocalizationFonts.FontSet[0];
         fonts.defaultFontSets = new LocalizationFonts.FontSet();
+        var news = new GameObject("News").AddComponent<Client.Player.Interactions.OnlineNewsListing>();
+        news.DefaultNews1 = NewsAsset("NEWS_PATCH");
+        news.DefaultNews2 = NewsAsset("NEWS_EVENT");
+        Engine.RunFrames(1);
         var menuObject = new GameObject("TitleMenu");
         menuObject.SetActive(false);
         var document = menuObject.AddComponent<UIDocument>();
@@ -43,10 +49,12 @@ public class MenuFilesTests
         title.TitleMenuServerStatusInfo = new TitleMenuServerStatusInfo();
         title._mainMenu = mainMenu;
         title._matchMakingMenu = matchMaking;
+        title.OnlineNewsListing = news;
         menuObject.SetActive(true);
         try
         {
             Assert.True(NavigationManager.NavigateTask(NavType.TitleMenu, true).Result);
+            Engine.RunFrames(1);
 
             Assert.True(PlayFabPlayerManager.IsLoggedIn);
             VisualElement root = document.rootVisualElement;
@@ -60,6 +68,9 @@ public class MenuFilesTests
             Assert.True(root.Q("connection-strength__1").ClassListContains("dot-status-online"));
             Assert.Equal("CONNECTED", root.Q<Label>("serverInfoLabel").text);
             Assert.True(root.Q<Button>("start-game-button").enabledSelf);
+
+            Assert.Equal(new[] { "NEWS_PATCH", "NEWS_EVENT", "NEWS_PATCH" },
+                root.Q("NewsRoot").Query<Label>("NewsTitle").ToList().ConvertAll(label => label.text));
 
             VisualElement hostPanel = root.Q("host-panel-container");
             hostPanel.SetVisible(false);
@@ -138,6 +149,18 @@ public class MenuFilesTests
         {
             MenuScreenController._isInitialized = false;
         }
+    }
+
+    private static Client.Player.Interactions.NewsContextInfo NewsAsset(string title)
+    {
+        var asset = ScriptableObject.CreateInstance<Client.Player.Interactions.NewsContextInfo>();
+        asset.headerTextDefaultable = new DefaultableLocalizedString();
+        asset.bodyTextDefaultable = new DefaultableLocalizedString();
+        asset.HeaderText = title;
+        asset.BodyText = title + "_BODY";
+        asset.Link = "https://news.example/" + title;
+        asset.lang = "US";
+        return asset;
     }
 
     private static T Screen<T>() where T : MenuScreen

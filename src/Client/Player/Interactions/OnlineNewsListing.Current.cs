@@ -14,9 +14,10 @@ namespace Client.Player.Interactions {
 		public int _nextNewsIndex;
 
 		/// <summary>
-		/// The listing, or the fallback news until a listing came in; null when there is neither.
+		/// The listing, or the fallback news until a listing with news came in (as GetNews does); null
+		/// when there is neither.
 		/// </summary>
-		private IList<OnlineNewsDataModel> NewsSource => (IList<OnlineNewsDataModel>)this._listing ?? this._fallbackNews;
+		private IList<OnlineNewsDataModel> NewsSource => this._listing != null && this._listing.Count > 0 ? this._listing : this._fallbackNews;
 
 		/// <summary>
 		/// Picks every news slot again in the selected language, after a download or a change of locale.
