@@ -425,11 +425,16 @@ public partial class MatchMakingMenu : MenuScreen
     }
 
     /// <summary>
-    /// Takes the host and join panels from the menu document on this object.
+    /// Takes the host and join panels from the menu document on this object, unless it was set up
+    /// on another root already.
     /// </summary>
     public override void OnInitialize()
     {
-        Setup(GetComponent<UIDocument>().rootVisualElement);
+        UIDocument document = GetComponent<UIDocument>();
+        if (_root != null || document == null)
+            return;
+
+        Setup(document.rootVisualElement);
         Init();
     }
 
