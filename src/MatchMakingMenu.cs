@@ -425,8 +425,18 @@ public partial class MatchMakingMenu : MenuScreen
         VirtualKeyboardManager.ToggleRealKeyboard(false);
     }
 
+    /// <summary>
+    /// Takes the host and join panels from the menu document on this object, unless it was set up
+    /// on another root already.
+    /// </summary>
     public override void OnInitialize()
     {
+        UIDocument document = GetComponent<UIDocument>();
+        if (_root != null || document == null)
+            return;
+
+        Setup(document.rootVisualElement);
+        Init();
     }
 
     public override void OnEnter()
