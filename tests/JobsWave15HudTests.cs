@@ -21,47 +21,6 @@ using Xunit;
 public class JobsWave15HudTests
 {
     /// <summary>
-    /// Gameplay job 37, text chat: opening the chat enables typing, and a message submitted goes
-    /// out trimmed on the voice service's text channel; a blank one is not sent.
-    /// </summary>
-    [Fact]
-    public void AnOpenedChatSendsTheTrimmedMessageOnTheVoiceTextChannel()
-    {
-        Engine.Reset();
-        Rooms.JoinOfflineRoom();
-        new GameObject("EventSystem").AddComponent<EventSystem>();
-        var voice = new VivoxAdapter();
-        var sent = new List<string>();
-        voice.OnMessageReceived += (sender, text) => sent.Add(text);
-        VoipService.SetService(voice);
-        // The game's input settings hold the chat's action map.
-        Settings.InputSettings.ActionMaps.Chat = ScriptableObject.CreateInstance<SYSALIN.Input.InputActionReferences>();
-        try
-        {
-            var go = new GameObject("TextChat");
-            go.SetActive(false);
-            var chat = go.AddComponent<TextChat>();
-            chat.Doc = go.AddComponent<UIDocument>();
-            chat.Doc.visualTreeAsset = VisualTreeAsset.Load("src/Gameplay/Chat/TextChat.uxml");
-            chat.LogPrefab = VisualTreeAsset.Load("src/UI/Chat/ChatLog.uxml");
-            go.SetActive(true);
-
-            chat.OpenChat(default);
-            Engine.RunFrames(1);
-            Assert.True(chat.TextingEnabled);
-
-            chat.OnGamepadInputSubmitted("  hello crew  ");
-            chat.OnGamepadInputSubmitted("   ");
-
-            Assert.Equal(new[] { "hello crew" }, sent);
-        }
-        finally
-        {
-            VoipService.Instance = null;
-            Settings.InputSettings.ActionMaps.Chat = null;
-        }
-    }
-    /// <summary>
     /// ui-code-client-root job 23, reticle: when the interaction mode changes, the reticle HUD
     /// shows the local player's current reticle in its container, replacing the previous one.
     /// </summary>

@@ -79,6 +79,11 @@ namespace Gameplay.Chat {
             MediatorEventAPI.Instance.TerminalModuleState.On(ShipGlobalEvents.TerminalModuleState, TerminalUsage, _listener);
             GameSessionEvents.GameTerminalUsedStatus.On(GameEvents.GameTerminalUsedPresenceStatus, GameTerminalUsage, _listener);
             LogEvent.On(OnLogEventSent, _listener);
+            if (VoipService.Instance != null)
+            {
+                VoipService.Instance.OnMessageReceived += IncomingMessage;
+            }
+            InputAPI.Binding._Bind(InputActionReferences?.Open, OpenChat, this, new InputConditions(()=> _chatOpened == false));
         }
 
         /// <summary>
@@ -399,6 +404,10 @@ namespace Gameplay.Chat {
         public void OnDestroy()
         {
             _listener?.UnsubscribeAll();
+            if (VoipService.Instance != null)
+            {
+                VoipService.Instance.OnMessageReceived -= IncomingMessage;
+            }
         }
 
         #endregion
