@@ -74,4 +74,26 @@ public class LateJobsTests
             Settings.InputSettings.ActionMaps.Chat = null;
         }
     }
+
+    /// <summary>
+    /// Gameplay job 38, galaxy map console: aligning turns the map against the local player's
+    /// heading, whatever its earlier rotation.
+    /// </summary>
+    [Fact]
+    public void TheGalaxyMapTurnsAgainstTheLocalPlayersHeading()
+    {
+        Engine.Reset();
+        var playerObject = new GameObject("LocalPlayer");
+        playerObject.SetActive(false);
+        var player = playerObject.AddComponent<SYSALIN.Game.Player.LocalPlayer>();
+        SYSALIN.Game.Player.LocalPlayer.Instance = player;
+        player.transform.rotation = Quaternion.Euler(0, 90, 0);
+        var map = new GameObject("GalaxyMap").AddComponent<Gameplay.GalaxyMap.AlignRotationToLocalPlayer>();
+        map.transform.rotation = Quaternion.Euler(0, 30, 0);
+        Engine.RunFrames(1);
+
+        map.AlignToLocalPlayer();
+
+        Assert.Equal(270f, map.transform.eulerAngles.y, 2);
+    }
 }
