@@ -96,4 +96,71 @@ public class LateJobsTests
 
         Assert.Equal(270f, map.transform.eulerAngles.y, 2);
     }
+
+    /// <summary>
+    /// Gameplay job 39, radial wheel: a press held past the tap time opens the emote wheel; the
+    /// pointer turned to an emote and the release close it and express that emote.
+    /// </summary>
+    [Fact]
+    public void AHeldWheelPressOpensTheWheelAndTheReleaseExpressesThePointedEmote()
+    {
+        Engine.Reset();
+        var weapons = new GameObject("Weapons");
+        weapons.SetActive(false);
+        var controller = weapons.AddComponent<Gameplay.WeaponController>();
+        controller.fireAction = InputActionReference.Create(new InputAction("Fire"));
+        controller.reloadAction = InputActionReference.Create(new InputAction("Reload"));
+        controller.inspectAction = InputActionReference.Create(new InputAction("Inspect"));
+        controller.lightAction = InputActionReference.Create(new InputAction("Light"));
+        controller.aimAction = InputActionReference.Create(new InputAction("Aim"));
+        weapons.SetActive(true);
+        var wave = ScriptableObject.CreateInstance<Emote>();
+        wave.name = "Wave";
+        DSVariableProvider.Save("PlayerEmoteSelections", new DSList { Items = { wave } });
+
+        var character = new GameObject("Character");
+        character.SetActive(false);
+        var wheelObject = new GameObject("EmoteWheel");
+        wheelObject.transform.SetParent(character.transform);
+        var wheel = wheelObject.AddComponent<EmoteWheel>();
+        wheel.doc = wheelObject.AddComponent<UIDocument>();
+        wheel.doc.rootVisualElement.styleSheets.Add(ScriptableObject.CreateInstance<StyleSheet>());
+        wheel.Prefab = VisualTreeAsset.Load("src/EmoteWheel.uxml");
+        wheel.uiAudio = wheelObject.AddComponent<UI.Core.Audio.UIAudioProvider>();
+        var locomotion = character.AddComponent<Opsive.UltimateCharacterController.Character.UltimateCharacterLocomotion>();
+        var emote = locomotion.AddAbility<ExpressEmote>();
+        var ability = locomotion.AddAbility<EmoteWheelAbility>();
+        ability.emote = emote;
+        // The emote ability's references on the player prefab: its voice and the player's emoters.
+        emote.voicePlayer = character.AddComponent<EmoteVoicePlayer>();
+        emote.voicePlayer.voiceSource = character.AddComponent<AudioSource>();
+        var playerObject = new GameObject("LocalPlayer");
+        playerObject.SetActive(false);
+        emote.localPlayer = playerObject.AddComponent<SYSALIN.Game.Player.LocalPlayer>();
+        emote.localPlayer.faceEmoter = playerObject.AddComponent<SYSALIN.Game.Player.Emoter>();
+        emote.localPlayer.bodyEmoter = playerObject.AddComponent<SYSALIN.Game.Player.Emoter>();
+        ability.ShortClickTime = 0.2f;
+        var wheelAction = new InputAction("EmoteWheel", InputActionType.Button, "<Keyboard>/b");
+        wheelAction.Enable();
+        ability.wheelAction = InputActionReference.Create(wheelAction);
+        character.SetActive(true);
+        Engine.RunFrames(2);
+
+        // The character's input starts the ability on the button's press; the wheel action then
+        // measures the hold.
+        locomotion.TryStartAbility(ability);
+        wheelAction.Press();
+        Engine.RunFrames(20);
+        Assert.Equal(DisplayStyle.Flex, wheel.doc.rootVisualElement.style.display.value);
+
+        using (var move = MouseMoveEvent.GetPooled(new Vector2(0, -100)))
+        {
+            wheel.radialMenu.radialMenu.SendEvent(move);
+        }
+        wheelAction.Release();
+
+        Assert.Equal(DisplayStyle.None, wheel.doc.rootVisualElement.style.display.value);
+        Assert.Same(wave, emote.emote);
+        Assert.True(emote.IsActive);
+    }
 }

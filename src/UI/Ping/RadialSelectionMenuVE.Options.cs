@@ -23,9 +23,9 @@ namespace UI.Ping
         }
 
         /// <summary>
-        /// The ring the options sit on.
+        /// The ring the options sit on (the layout's ring under the menu, found once its children exist).
         /// </summary>
-        public RadialContainerVE radialMenu => radialContainer;
+        public RadialContainerVE radialMenu => radialContainer ??= this.Q<RadialContainerVE>();
 
         /// <summary>
         /// Styles the menu for three options a ring.
@@ -40,11 +40,12 @@ namespace UI.Ping
         /// </summary>
         public void ForceRebuild()
         {
-            if (radialContainer == null || Source == null)
+            if (radialMenu == null || Source == null)
                 return;
             if (BindItem == null)
                 BindItem = (i, ve) => ve.Add(new Label($"{Source[i]}"));
             Spawn(Source);
+            radialContainer.Reposition(null);
         }
     }
 }

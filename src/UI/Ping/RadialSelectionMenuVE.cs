@@ -13,6 +13,8 @@ namespace UI.Ping
     {
         public int selectedIndex = 0;
 
+        public new class UxmlFactory : UxmlFactory<RadialSelectionMenuVE, Traits> { }
+
         public class Traits : UxmlTraits
         {
             /// <summary>
@@ -39,6 +41,7 @@ namespace UI.Ping
                 item.radialContainer = ve.Q<RadialContainerVE>();
 
                 item.CancelRange = cancelRange.GetValueFromBag(bag, cc);
+                item.RegisterCallback<AttachToPanelEvent>(item.Setup);
             }
         }
 
@@ -61,7 +64,7 @@ namespace UI.Ping
             BindItem = (i, ve) => ve.Add(new Label($"{Source[i]}"));
             Source = new List<int>() { 1, 2, 3 };
 
-            radialContainer.RegisterCallback<MouseMoveEvent>(MouseMoved);
+            radialMenu.RegisterCallback<MouseMoveEvent>(MouseMoved);
             radialContainer.usageHints = UsageHints.GroupTransform;
         }
 
