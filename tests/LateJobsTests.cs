@@ -163,4 +163,47 @@ public class LateJobsTests
         Assert.Same(wave, emote.emote);
         Assert.True(emote.IsActive);
     }
+
+    /// <summary>
+    /// Gameplay job 38, terminal screen: unpowered, its clicker is off and the offline overlay
+    /// shows; powered, a click on the clicker fades the panel in and tells its listeners.
+    /// </summary>
+    [Fact]
+    public void APoweredTerminalOpensItsPanelOnAClickAndAnUnpoweredOneShowsOffline()
+    {
+        Engine.Reset();
+        var terminalObject = new GameObject("Terminal");
+        terminalObject.SetActive(false);
+        var panel = new GameObject("Panel");
+        panel.transform.SetParent(terminalObject.transform);
+        var document = panel.AddComponent<UIDocument>();
+        document.rootVisualElement.style.display = DisplayStyle.None;
+        terminalObject.AddComponent<UI.Core.Audio.UIAudioProvider>();
+        var drain = terminalObject.AddComponent<Gameplay.Power.PowerDrain>();
+        drain.powerUse = 1;
+        var screen = terminalObject.AddComponent<Gameplay.Terminals.TerminalScreen>();
+        screen.virtualCamera = terminalObject.AddComponent<Cinemachine.CinemachineVirtualCamera>();
+        screen.interactClicker = terminalObject.AddComponent<SYSALIN.Client.Ship.Interactions.ClickerInteractable>();
+        screen.offlineOverlay = new GameObject("Offline");
+        // The prefab wires the clicker's press to the screen.
+        screen.interactClicker.buttonPressed.AddListener(screen.OnInteractClicked);
+        var shown = new List<bool>();
+        screen.OnPanelActivationChanged += shown.Add;
+        terminalObject.SetActive(true);
+        Engine.RunFrames(1);
+
+        Assert.False(screen.interactClicker.IsInteractive);
+        Assert.True(screen.offlineOverlay.activeSelf);
+
+        drain.IsOn.SetBoolState(true);
+        Assert.True(screen.interactClicker.IsInteractive);
+        Assert.False(screen.offlineOverlay.activeSelf);
+
+        screen.interactClicker.StartClick();
+        Engine.RunFrames(60);
+
+        Assert.Equal(new[] { true }, shown);
+        Assert.Equal(DisplayStyle.Flex, document.rootVisualElement.style.display.value);
+        Assert.Equal(1f, document.rootVisualElement.style.opacity.value, 2);
+    }
 }
