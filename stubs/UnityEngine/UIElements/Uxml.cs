@@ -281,7 +281,9 @@ namespace UnityEngine.UIElements
                 ve.pickingMode = m_PickingMode.GetValueFromBag(bag, cc);
                 ve.tooltip = m_Tooltip.GetValueFromBag(bag, cc);
                 ve.tabIndex = m_TabIndex.GetValueFromBag(bag, cc);
-                ve.focusable = focusable.GetValueFromBag(bag, cc);
+                // Without the attribute the element keeps its own default: fields and buttons are focusable.
+                bool isFocusable = ve.focusable;
+                if (focusable.TryGetValueFromBag(bag, cc, ref isFocusable)) ve.focusable = isFocusable;
                 var classes = m_Class.GetValueFromBag(bag, cc);
                 if (!string.IsNullOrEmpty(classes))
                 {
