@@ -14,6 +14,7 @@ namespace SYSALIN.Ship.Modules
 
         public void Awake()
         {
+            _thrusterBoosterController = GetComponent<ThrusterBoosterController>();
         }
 
         [PunRPC]

@@ -1,0 +1,116 @@
+using Gameplay.Atmosphere;
+using Gameplay.Power;
+using Gameplay.Ship;
+using Gameplay.Ship.VoidJump;
+using Gameplay.Utilities;
+using Photon.Pun;
+using SYSALIN.Client.Ship.Interactions;
+using SYSALIN.Client.Ship.Views;
+using SYSALIN.Ship.Modules;
+using SYSALIN.Ship.Modules.Shield;
+using SYSALIN.Ship.Shield;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Jobs of the ship and space part (sysalin-ship-space-game) that the earlier ship tests left
+/// untested, each from its entry.
+/// </summary>
+[Collection("Engine")]
+public class ShipJobsLeftoverTests
+{
+    static GameObject Child(GameObject parent, string name)
+    {
+        var child = new GameObject(name);
+        child.transform.SetParent(parent.transform);
+        return child;
+    }
+
+    /// <summary>
+    /// The ship's power system with one reactor, feeding the drain given, switched on.
+    /// </summary>
+    static void PowerOn(PowerDrain drain)
+    {
+        var system = new GameObject("PowerSystem").AddComponent<PowerSystem>();
+        var provider = new GameObject("Reactor").AddComponent<PowerProvider>();
+        provider.PowerProvided = new ModifiableInt(10);
+        provider.ConnectToSystem(system);
+        var propagator = new GameObject("Conduit").AddComponent<PowerPropagator>();
+        propagator.ConnectToPowerSystem(system);
+        drain.ConnectToPowerSystem(propagator);
+        system.RequestPowerChange(true);
+        drain.RequestSetPowerState(true);
+    }
+
+    // Job 3: the pilot fires a charged thruster booster; the engine is boosted for the booster's
+    // duration and the booster then cools down.
+    [Fact]
+    public void FiringAChargedThrusterBoosterBoostsTheEngineForItsDuration()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var shipObject = new GameObject("Ship");
+        shipObject.SetActive(false);
+        shipObject.tag = SYSALIN.Tags.SHIP_TAG_NAME;
+        shipObject.AddComponent<PhotonView>().ViewID = 11001;
+        shipObject.AddComponent<VoidJumpSystem>().photonView = shipObject.GetComponent<PhotonView>();
+        var engineObject = Child(shipObject, "Engine");
+        engineObject.tag = "Player Engine";
+        engineObject.AddComponent<NetControllableShip>();
+        var engine = engineObject.AddComponent<ShipEngine>();
+        engine.PowerDrain = engineObject.AddComponent<PowerDrain>();
+        var cellObject = Child(shipObject, "BoosterCell");
+        cellObject.AddComponent<Cell>().room = cellObject.AddComponent<Room>();
+        var controllerObject = Child(cellObject, "Boosters");
+        controllerObject.AddComponent<PhotonView>().ViewID = 11002;
+        var controller = controllerObject.AddComponent<ThrusterBoosterController>();
+        controllerObject.AddComponent<ThrusterBoosterControllerPun>();
+        var boosterObject = Child(controllerObject, "Booster");
+        var booster = boosterObject.AddComponent<ThrusterBooster>();
+        booster.localPowerDrain = boosterObject.AddComponent<PowerDrain>();
+        booster.Lever = boosterObject.AddComponent<Lever>();
+        booster.Diode = boosterObject.AddComponent<Diode>();
+        booster.TotalChargeTimeSeconds = 0.5f;
+        booster.CooldownSeconds = new ModifiableFloat(0.5f);
+        shipObject.SetActive(true);
+        Engine.RunFrames(2);
+        PowerOn(booster.localPowerDrain);
+        booster.SendChargeState(true);
+        Engine.RunFrames(40);
+        Assert.Equal(ThrusterBoosterState.Charged, booster.State);
+
+        booster.Duration = new ModifiableFloat(1f);
+        controller.OnThrusterBoostActivatePressed();
+        Engine.RunFrames(5);
+        Assert.Equal(ThrusterBoosterState.Discharging, booster.State);
+        Assert.Equal(1f, engine.SpeedBoost);
+        
+        Engine.RunFrames(70);
+        Assert.Equal(0f, engine.SpeedBoost);
+        Assert.Equal(ThrusterBoosterState.Cooldown, booster.State);
+    }
+
+    // Job 6: the crew turns the shield's counter-clockwise switch on; the master's ruling reaches
+    // the module, which then supplies the counter-clockwise side.
+    [Fact]
+    public void TurningTheShieldSwitchOnDirectsTheModulesShield()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var moduleObject = new GameObject("ShieldModule");
+        moduleObject.SetActive(false);
+        moduleObject.AddComponent<PhotonView>().ViewID = 11101;
+        var module = moduleObject.AddComponent<ShieldModule>();
+        module.PowerDrain = moduleObject.AddComponent<PowerDrain>();
+        module.shieldConfig = moduleObject.AddComponent<ShieldComponent>();
+        module.shieldConfig.ShieldControllerType = ShieldComponent.ControllerType.DirectionalShield;
+        moduleObject.SetActive(true);
+        Engine.RunFrames(2);
+
+        module.ActivateShieldToCounterClockwise(true);
+        Engine.RunFrames(1);
+        Assert.True(module.IsCounterClockwise.Value);
+        Assert.True(module.shieldConfig.CounterClockwiseSelected);
+        Assert.Equal(ShieldDirection.CounterClockwise, module.GetModuleShieldDirection());
+    }
+}
