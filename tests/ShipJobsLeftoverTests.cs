@@ -113,4 +113,64 @@ public class ShipJobsLeftoverTests
         Assert.True(module.shieldConfig.CounterClockwiseSelected);
         Assert.Equal(ShieldDirection.CounterClockwise, module.GetModuleShieldDirection());
     }
+
+    // Job 25: a proximity mine set on a ship homes in, explodes once within its blast distance,
+    // hurting the ship, and is spent.
+    [Fact]
+    public void AProximityMineExplodesOnceNearItsTargetAndIsSpent()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var shipObject = new GameObject("Ship");
+        shipObject.transform.position = new Vector3(0, 0, 10);
+        shipObject.AddComponent<PhotonView>().ViewID = 11201;
+        var ship = shipObject.AddComponent<SYSALIN.Space.SpaceCraft>();
+        ship.faction = 2;
+        ship.MaxHitPoints = new ModifiableFloat(300f);
+        var mineObject = new GameObject("Mine");
+        mineObject.SetActive(false);
+        mineObject.AddComponent<PhotonView>().ViewID = 11202;
+        mineObject.AddComponent<SYSALIN.Space.SpaceCraft>().faction = 3;
+        var mine = mineObject.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.ProximityMineController>();
+        mine.explosionDamage = 100f;
+        mine.blastRadius = 50f;
+        mine.distanceToTargetToExplode = 20f;
+        mine.explosionTimerAfterTargetFound = 10f;
+        mine.startingSpeed = 5f;
+        mine.DamageType = ScriptableObject.CreateInstance<Gameplay.Damage.DamageType>();
+        // The mine's driver, as its prefab holds it.
+        mineObject.AddComponent<Rigidbody>();
+        mineObject.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.NpcShipMover>();
+        mineObject.SetActive(true);
+        Engine.RunFrames(2);
+
+        mine.ForceTarget(ship);
+        Engine.RunFrames(10);
+        Assert.True(mine == null);
+        Assert.Equal(300f - 100f * (1f - 10f / 50f), ship.HitPoints, 1);
+    }
+
+    // Job 36: a scenario's atmosphere action warms the ship's rooms while the crew is in a session
+    // sector, and does nothing outside one.
+    [Fact]
+    public void AnAtmosphereActionChangesTheShipsAirOnlyInASessionSector()
+    {
+        Engine.Reset();
+        var shipObject = new GameObject("Ship");
+        shipObject.SetActive(false);
+        var rooms = shipObject.AddComponent<RoomCollection>();
+        var atmosphere = shipObject.AddComponent<Atmosphere>();
+        atmosphere.RoomAtmospheres = new SYSALIN.Ship.DictionarySerializable<Room, AtmosphereValues>();
+        var room = Child(shipObject, "Bridge").AddComponent<Room>();
+        shipObject.SetActive(true);
+        Engine.RunFrames(1);
+        Assert.Same(rooms, room.RoomCollection);
+        atmosphere.SetAtmosphereValues(room, new AtmosphereValues { Temperature = 290f, Pressure = 101325f });
+        var action = new SYSALIN.Game.Scenarios.Actions.AtmosphereAction { targetValue = 5f };
+
+        action.Invoke(new SYSALIN.Game.Scenarios.Classifier.ClassifierContext());
+        Assert.Equal(290f, atmosphere.Temperature, 3);
+        action.Invoke(new SYSALIN.Game.Scenarios.Classifier.ClassifierContext("heat", "time", null, null, new GameSessionSector("Sun", 0)));
+        Assert.Equal(295f, atmosphere.Temperature, 3);
+    }
 }
