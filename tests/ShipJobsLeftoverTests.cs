@@ -173,4 +173,74 @@ public class ShipJobsLeftoverTests
         action.Invoke(new SYSALIN.Game.Scenarios.Classifier.ClassifierContext("heat", "time", null, null, new GameSessionSector("Sun", 0)));
         Assert.Equal(295f, atmosphere.Temperature, 3);
     }
+
+    // Job 29: a mission to pull the void drive's levers, started by a scenario, is met once the
+    // crew has pulled both levers, not after the first, and no longer when one is let go.
+    [Fact]
+    public void APullEngineLeversObjectiveIsMetWhileBothLeversArePulled()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var shipObject = new GameObject("Ship");
+        shipObject.AddComponent<PhotonView>().ViewID = 11301;
+        shipObject.AddComponent<VoidJumpSystem>().photonView = shipObject.GetComponent<PhotonView>();
+        var levers = new System.Collections.Generic.List<Lever>
+        {
+            Child(shipObject, "LeverA").AddComponent<Lever>(),
+            Child(shipObject, "LeverB").AddComponent<Lever>(),
+        };
+        levers.ForEach(lever => lever.triggerThreshold = 0.9f);
+        var managerObject = new GameObject("Missions");
+        managerObject.AddComponent<PhotonView>().ViewID = 11302;
+        managerObject.AddComponent<SYSALIN.Game.Missions.MissionManager>();
+        var data = ScriptableObject.CreateInstance<MissionData>();
+        var pull = new SYSALIN.Game.Missions.PullEngineLevers(true) { _levers = levers };
+        data.MissionBehaviours = new System.Collections.Generic.List<SYSALIN.Game.Missions.MissionBehaviour> { pull };
+        Engine.RunFrames(1);
+
+        new SYSALIN.Game.Scenarios.ActionActivateMission { mission = data }.Invoke(new SYSALIN.Game.Scenarios.Classifier.ClassifierContext());
+        Engine.RunFrames(2);
+        Assert.True(levers[0].ShowMarkers);
+        levers[0].ChangeState(Lever.STEP_COUNT);
+        Engine.RunFrames(2);
+        Assert.False(pull.IsMet);
+        levers[1].ChangeState(Lever.STEP_COUNT);
+        Engine.RunFrames(2);
+        Assert.True(pull.IsMet);
+        levers[0].ChangeState(0);
+        Engine.RunFrames(2);
+        Assert.False(pull.IsMet);
+    }
+
+    // Job 38: an NPC ship told to seek a point ahead flies straight at it, away from the world's
+    // origin (it circled the origin before), and stops once there.
+    [Fact]
+    public void AnNpcShipSeekingAPointFliesStraightToItAndStops()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        new GameObject("NumberUtil").AddComponent<SYSALIN.Game.SpaceObjects.Controllers.NumberUtil>();
+        var npcObject = new GameObject("Raider");
+        npcObject.SetActive(false);
+        npcObject.transform.position = new Vector3(50, 0, 0);
+        npcObject.AddComponent<PhotonView>().ViewID = 11401;
+        npcObject.AddComponent<SYSALIN.Space.SpaceCraft>();
+        npcObject.AddComponent<BoxCollider>();
+        npcObject.AddComponent<Rigidbody>();
+        var mover = npcObject.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.NpcShipMover>();
+        mover.speed = 20f;
+        npcObject.SetActive(true);
+        Engine.RunFrames(1);
+
+        var goal = new Vector3(50, 0, 60);
+        mover.Seek(goal, 20f, true);
+        Engine.RunFrames(60);
+        Assert.InRange(npcObject.transform.position.z, 10f, 59f);
+        Assert.Equal(50f, npcObject.transform.position.x, 1);
+
+        // Arrived: the ship coasts to a stop.
+        mover.Seek(npcObject.transform.position, 20f, true);
+        Engine.RunFrames(150);
+        Assert.Equal(Vector3.zero, npcObject.GetComponent<Rigidbody>().velocity);
+    }
 }
