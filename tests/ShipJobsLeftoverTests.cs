@@ -6,6 +6,8 @@ using Gameplay.Utilities;
 using Photon.Pun;
 using SYSALIN.Client.Ship.Interactions;
 using SYSALIN.Client.Ship.Views;
+using SYSALIN.Game.Scenarios;
+using SYSALIN.Game.Scenarios.Actions;
 using SYSALIN.Ship.Modules;
 using SYSALIN.Ship.Modules.Shield;
 using SYSALIN.Ship.Shield;
@@ -242,5 +244,52 @@ public class ShipJobsLeftoverTests
         mover.Seek(npcObject.transform.position, 20f, true);
         Engine.RunFrames(150);
         Assert.Equal(Vector3.zero, npcObject.GetComponent<Rigidbody>().velocity);
+    }
+
+    // Job 31: an active classifier whose condition watches for a failed objective runs its
+    // actions when the scenario abandons the objective, and not on another state change.
+    [Fact]
+    public void AClassifierRunsItsActionsWhenItsObjectiveConditionTurnsTrue()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var hints = new GameObject("Hints").AddComponent<HintsController>();
+        var data = ScriptableObject.CreateInstance<ObjectiveData>();
+        var objective = new Objective { Asset = data, State = ObjectiveState.Ongoing, ObjectiveSectors = new System.Collections.Generic.List<GameSessionSector> { new GameSessionSector("Staging", 0) } };
+        var session = CrewGame.Instance.Session;
+        session.Objectives.Add(objective);
+        var owner = ScriptableObject.CreateInstance<ClassifierData>();
+        owner.classifierId = "hints-off";
+        var classifier = new Classifier
+        {
+            Id = "hints-off",
+            ClassifierOwner = owner,
+            TriggerCondition = new SYSALIN.Game.Scenarios.Conditions.ObjectiveStateChanged(null, ObjectiveStateFilter.Failed) { classifierOwner = owner },
+            Actions = new AbstractScenarioClassifierAction[] { new DisableHints { disableHints = true } },
+        };
+        owner.classifier = classifier;
+        var beacon = new GameObject("Beacon");
+        beacon.SetActive(false);
+        beacon.AddComponent<PhotonView>();
+        var beaconCraft = beacon.AddComponent<SYSALIN.Space.SpaceCraft>();
+        beacon.SetActive(true);
+        var context = new Classifier.ClassifierContext("outcome", "condition", null, beaconCraft, null);
+        try
+        {
+            classifier.Validate();
+            classifier.Activate();
+            new SetObjectiveState(data, ObjectiveState.Waiting).Invoke(context);
+            Assert.False(hints.ForceDisableHints);
+            Assert.False(classifier.HasBeenInvoked);
+
+            new SetObjectiveState(data, ObjectiveState.Abandoned).Invoke(context);
+            Assert.True(hints.ForceDisableHints);
+            Assert.True(classifier.HasBeenInvoked);
+        }
+        finally
+        {
+            classifier.Deactivate();
+            session.Objectives.Remove(objective);
+        }
     }
 }

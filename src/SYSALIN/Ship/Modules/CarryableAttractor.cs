@@ -565,8 +565,8 @@ namespace SYSALIN.Ship.Modules
 
         public bool PointInCone(Vector3 worldspacePoint)
         {
-            Vector3 dir = (worldspacePoint - AttractorLinks[0].socket.transform.position).normalized;
-            float dot = Vector3.Dot(dir, AttractorLinks[0].socket.transform.forward);
+            Vector3 dir = (worldspacePoint - _attractPoint.position).normalized;
+            float dot = Vector3.Dot(dir, _attractPoint.forward);
             return (1 - dot) <= Mathf.Abs(Mathf.Cos(_coneAngle * Mathf.Deg2Rad));
         }
 
