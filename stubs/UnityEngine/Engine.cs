@@ -585,6 +585,13 @@ namespace UnityEngine
             {
                 return;
             }
+            SendDestroy(c);
+            c.m_Destroyed = true;
+            Unregister(c);
+        }
+
+        private static void SendDestroy(Component c)
+        {
             if (c is Behaviour b && b.m_Awoken)
             {
                 Messages.Invoke(b, "OnDestroy");
@@ -595,22 +602,44 @@ namespace UnityEngine
                 Scheduler.StopAll(mb);
                 Scheduler.CancelInvoke(mb, null);
             }
-            c.m_Destroyed = true;
-            Unregister(c);
         }
 
+        /// <summary>
+        /// Every component of the tree hears OnDestroy while its siblings still exist, as in the
+        /// engine; only then are they all gone.
+        /// </summary>
         private static void DestroyTree(GameObject go)
         {
-            foreach (Component c in go.m_Components.ToArray())
+            List<Component> components = new List<Component>();
+            List<GameObject> objects = new List<GameObject>();
+            CollectTree(go, components, objects);
+            foreach (Component c in components)
             {
-                DestroyComponent(c);
+                if (!c.m_Destroyed)
+                {
+                    SendDestroy(c);
+                }
             }
+            foreach (Component c in components)
+            {
+                c.m_Destroyed = true;
+                Unregister(c);
+            }
+            foreach (GameObject o in objects)
+            {
+                o.m_Destroyed = true;
+                Unregister(o);
+            }
+        }
+
+        private static void CollectTree(GameObject go, List<Component> components, List<GameObject> objects)
+        {
+            components.AddRange(go.m_Components);
+            objects.Add(go);
             foreach (Transform child in go.transform.m_Children.ToArray())
             {
-                DestroyTree(child.m_GameObject);
+                CollectTree(child.m_GameObject, components, objects);
             }
-            go.m_Destroyed = true;
-            Unregister(go);
         }
     }
 }
