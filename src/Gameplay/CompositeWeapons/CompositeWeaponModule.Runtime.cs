@@ -419,6 +419,10 @@ namespace Gameplay.CompositeWeapons
 			var targets = new List<WeaponTarget>();
 			if (TargetLockComponent == null)
 				TargetLockComponent = GetComponentInParent<SYSALIN.Ship.TargetLocking.TargetLockComponent>();
+			if (TargetLockComponent != null)
+				foreach (var targetLock in TargetLockComponent.TargetLocks)
+					if (targetLock != null && targetLock.HasTarget)
+						targets.Add(new WeaponTarget(targetLock.TargetObject.transform));
 			return targets;
 		}
 
@@ -474,13 +478,16 @@ namespace Gameplay.CompositeWeapons
 		}
 
 		/// <summary>
-		/// Hands every element of both sides to this module and fills the barrel slots.
+		/// Fills the barrel slots and hands the built elements to this module; a new build starts
+		/// on its top pivot.
 		/// </summary>
 		public void InitComponent()
 		{
+			IsTopActive = true;
 			attachmentInfo.Barrels = barrelList
 				.Select(b => new AttachmentInfo.Slot { prefab = b.gameObject })
 				.ToList();
+			InitWeaponElements();
 
 			SetIsTopPivotActive(true, true);
 		}

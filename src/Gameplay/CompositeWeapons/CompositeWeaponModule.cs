@@ -318,8 +318,8 @@ namespace Gameplay.CompositeWeapons
 		}
 
 		/// <summary>
-		/// Every outside part is parented under the top mount. The Barrels array must already be
-		/// sized; it is filled but never resized, and index i reads the legacy barrel list.
+		/// Every outside part is parented under the top mount. The Barrels array is sized from the
+		/// design's legacy barrel list, one slot a barrel.
 		/// </summary>
 		public void ConstructWeapon(CompositeWeapon data)
 		{
@@ -354,6 +354,7 @@ namespace Gameplay.CompositeWeapons
 			if (photonView != null)
 				extraPhotonViews.Add(photonView);
 
+			TopElementsCollection.Barrels = new WeaponBarrelBase[data.BarrelElements.LegacyElementReferences.Count];
 			for (int i = 0; i < TopElementsCollection.Barrels.Length; i++)
 			{
 				WeaponBarrelPresentation presentation =
@@ -385,6 +386,15 @@ namespace Gameplay.CompositeWeapons
 		/// </summary>
 		public void InstantiatePivot(CompositeWeapon data, bool isTop = true)
 		{
+			if (FireRate.StatTypeId < 0)
+			{
+				Stats.RegisterStat(StatType.ProjectileSpeed, ref ProjectileSpeed);
+				Stats.RegisterStat(StatType.Accuracy, ref Accuracy);
+				Stats.RegisterStat(StatType.Damage, ref Damage);
+				Stats.RegisterStat(StatType.FireRate, ref FireRate);
+				Stats.RegisterStat(StatType.Range, ref Range);
+			}
+
 			StatCollection.AddOrModifyStat(ProjectileSpeed, data.PivotStats, GetPivotStats,
 			                               new StatCollectionScope(StatScope.Self));
 
@@ -401,13 +411,13 @@ namespace Gameplay.CompositeWeapons
 			StatCollection.AddOrModifyStat(Damage, data.ProjectileStats, GetProjectileStats,
 			                               new StatCollectionScope(StatScope.Self));
 
-			StatCollection.AddOrModifyStat(FireRate, data.PivotStats, GetPivotStats,
+			StatCollection.AddOrModifyStat(FireRate, data.FeederStats, GetPivotStats,
 			                               new StatCollectionScope(StatScope.Self));
 
-			// The pivot's fire rate is also added as a percentage modifier. The final clamp is
+			// The feeder's fire rate is also added as a percentage modifier. The final clamp is
 			// registered last so that it bounds the combined value.
 			float weaponRateOfFire =
-				GetWeaponRateOfFire(RetrieveCopyOfMainStat<ModifiableFloat>(GetPivotStats(data.PivotStats), StatType.FireRate));
+				GetWeaponRateOfFire(RetrieveCopyOfMainStat<ModifiableFloat>(GetPivotStats(data.FeederStats), StatType.FireRate));
 			
 			StatCollection.AddOrModifyStat(FireRate, weaponRateOfFire, StatModType.Percentage, this,
 			                               new StatCollectionScope(StatScope.Self));
@@ -504,6 +514,8 @@ namespace Gameplay.CompositeWeapons
 
 		public void SendInput(WeaponActionType inputType, object data)
 		{
+			if (IsLocalControlled)
+				PlayerInputReciever.SendWeaponAction(inputType, data);
 			Chair?.SendInput(inputType, data);
 		}
 

@@ -71,9 +71,13 @@ namespace Gameplay.CompositeWeapons {
         }
 
         /// <summary>
-        /// The body is empty, so the stat fields are never assigned here.
+        /// Points the stat field at the module's stat of that type, so the element reads the
+        /// weapon's value with its mods; a type the module lacks keeps the field as it was.
         /// </summary>
         public void RegisterStat<T>(StatType type, ref T statData) where T : ModifiablePrimitive {
+            if (WeaponBase != null && WeaponBase.Stats != null
+                && WeaponBase.Stats.Stats.TryGetValue((int)type, out var stat) && stat.Data is T data)
+                statData = data;
         }
 
         /// <summary>

@@ -151,6 +151,10 @@ namespace Gameplay.CompositeWeapons {
         /// <param name="module"></param>
         public override void Init(CompositeWeaponModule module) {
             base.Init(module);
+            Magazine = module.MagazineModule;
+            Barrels = module.barrelList;
+            foreach (var barrel in Barrels)
+                barrel.Init(module, this);
             //even without a magazine, at least ONE projectiles allotment for bullet will always be given to the weapons by default
             PlayerInputReciever.RegisterPlayerWeaponActionReciever(this);
             Debug.LogWarning("READD THIS: Composite Weapon Module 572");
@@ -162,6 +166,10 @@ namespace Gameplay.CompositeWeapons {
         /// </summary>
         /// <param name="type">The action type from the player.</param>
         /// <param name="data">New value for the action. Can be null.</param>
+        public void OnDestroy() {
+            PlayerInputReciever.UnregisterPlayerWeaponActionReciever(this);
+        }
+
         public void OnWeaponInput(WeaponActionType type, object data) {
             switch (type) {
                 case WeaponActionType.Shoot:
@@ -169,9 +177,7 @@ namespace Gameplay.CompositeWeapons {
                     // Releasing the trigger is always accepted, so the weapon still stops if it
                     // becomes untaken while firing.
                     if (!ListenForInput && !newShootEngageState) return; //only ignore deactive events. We want to shut it off when not taken and engaged
-                    // The field is set directly, so StartShoot and StopShoot and their events are
-                    // not raised from input.
-                    shootingEngaged = (bool)data;
+                    ShootingEngaged = newShootEngageState;
                     if (Magazine != null)
                         Magazine.ShootEngageState(shootingEngaged);
                     break;

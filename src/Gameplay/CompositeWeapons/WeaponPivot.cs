@@ -197,6 +197,9 @@ namespace Gameplay.CompositeWeapons
         public override void Init(CompositeWeaponModule module)
         {
             base.Init(module);
+            YawElement = GetComponentInChildren<PivotYawElement>(true);
+            PitchElement = GetComponentInChildren<PivotPitchElement>(true);
+            PlayerInputReciever.RegisterPlayerWeaponActionReciever(this);
         }
 
         public void GlobalTakeover()
@@ -208,6 +211,7 @@ namespace Gameplay.CompositeWeapons
 
         public void OnDestroy()
         {
+            PlayerInputReciever.UnregisterPlayerWeaponActionReciever(this);
             if (IsPlayerCompositeWeapon())
             {
                 if (YawElement)

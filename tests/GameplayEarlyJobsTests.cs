@@ -1,0 +1,160 @@
+using Gameplay.CompositeWeapons;
+using Gameplay.Tags;
+using Gameplay.Utilities;
+using Photon.Pun;
+using ResourceAssets;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Gameplay jobs 1 to 20 (issue 33): turrets built from a design, crewed, aimed and fired, their
+/// ammunition, and the player's perks.
+/// </summary>
+[Collection("Engine")]
+public class GameplayEarlyJobsTests
+{
+    static T Prefab<T>(UnlockContainer parts, string name) where T : Component
+    {
+        var go = new GameObject(name);
+        go.SetActive(false);
+        var part = go.AddComponent<T>();
+        parts.TryRegisterAsset(part);
+        return part;
+    }
+
+    static R Ref<R>(string name) where R : ResourceAssetRef, new() => new R { guid = GUIDUnion.Parse(name) };
+
+    /// <summary>
+    /// A one-barrel turret as a ship prefab holds it: its mounts under a tagged ship, a design
+    /// listed with its parts and stat descriptors, and a gunner holding it.
+    /// </summary>
+    static CompositeWeaponModule MakeTurret(float feederFireRate = 600f)
+    {
+        Rooms.JoinOfflineRoom();
+        var parts = ScriptableObject.CreateInstance<UnlockContainer>();
+        var pivot = Prefab<WeaponPivot>(parts, "PART-PIVOT");
+        pivot.UnlockedPitch = true;
+        pivot.MinAngleYaw = -45;
+        pivot.MaxAngleYaw = 45;
+        new GameObject("Yaw").AddComponent<PivotYawElement>().transform.SetParent(pivot.transform);
+        new GameObject("Pitch").AddComponent<PivotPitchElement>().transform.SetParent(pivot.transform);
+        var scope = Prefab<WeaponScope>(parts, "PART-SCOPE");
+        scope.ControlFeedCamera = scope.gameObject.AddComponent<Cinemachine.CinemachineVirtualCamera>();
+        scope.ZoomedInStatModifiers = new StatMod[0];
+        scope.ZoomInModifier = new ModifiableFloat(1f);
+        var feeder = Prefab<WeaponFeederContinous>(parts, "PART-FEEDER");
+        feeder.OnFireStarted = new UnityEngine.Events.UnityEvent();
+        feeder.OnFireStopped = new UnityEngine.Events.UnityEvent();
+        feeder.FireMode = SYSALIN.Ship.Modules.Weapons.BarrelFireMode.ContinousFire;
+        feeder.ContinuousFire = true;
+        Prefab<SimpleWeaponCasing>(parts, "PART-CASING");
+        var magazine = Prefab<BulletMagazine>(parts, "PART-MAGAZINE");
+        magazine.MaxLoadedBullets = 4;
+        magazine.ammoLoaded = 2;
+        magazine._socketProvider = magazine.gameObject.AddComponent<SYSALIN.Ship.Modules.CarryablesSocketProvider>();
+        var barrel = Prefab<WeaponBarrelBase>(parts, "PART-BARREL");
+        barrel.OnFire = new UnityEngine.Events.UnityEvent();
+        barrel._projectile = new GameObject("Ray").AddComponent<RayProjectile>();
+        barrel._projectile.transform.SetParent(barrel.transform);
+        var presentation = Prefab<WeaponBarrelPresentation>(parts, "PART-BARREL-LOOK");
+        presentation.ElementPrefab = barrel;
+        var feederStats = ScriptableObject.CreateInstance<FeederStatDescriptor>();
+        feederStats.name = "STATS-FEEDER";
+        feederStats.FireRate = new PipModifiableFloat(feederFireRate);
+        parts.TryRegisterAsset(feederStats);
+
+        var design = ScriptableObject.CreateInstance<CompositeWeaponData>();
+        design.name = "WEAPON-TEST";
+        design.Data = new CompositeWeapon
+        {
+            PivotElement = Ref<WeaponPivotRef>("PART-PIVOT"),
+            ScopeElement = Ref<WeaponScopeRef>("PART-SCOPE"),
+            FeederElement = Ref<WeaponFeederRef>("PART-FEEDER"),
+            CasingElement = Ref<WeaponCasingRef>("PART-CASING"),
+            MagazineElement = Ref<WeaponMagazineRef>("PART-MAGAZINE"),
+            FeederStats = Ref<WeaponStatDescriptorRef>("STATS-FEEDER"),
+            BarrelElements = new WeaponBarrelPresentations(),
+        };
+        design.Data.BarrelElements.LegacyElementReferences.Add(Ref<TypedAssetRef<WeaponBarrelPresentation>>("PART-BARREL-LOOK"));
+        ScriptableObject.CreateInstance<CompositeWeaponDataContainer>().TryRegisterAsset(design);
+
+        var ship = new GameObject("Ship");
+        ship.AddComponent<TagComponent>();
+        var turretObject = new GameObject("Turret");
+        turretObject.SetActive(false);
+        turretObject.transform.SetParent(ship.transform);
+        turretObject.AddComponent<PhotonView>();
+        var turret = turretObject.AddComponent<CompositeWeaponModule>();
+        foreach (var mount in new[] { "Top", "Bottom", "Magazine", "ModRack" })
+            new GameObject(mount).transform.SetParent(turretObject.transform);
+        turret.TopPivotMountPoint = turretObject.transform.Find("Top");
+        turret.BottomPivotMountPoint = turretObject.transform.Find("Bottom");
+        turret.MagazineMountPoint = turretObject.transform.Find("Magazine");
+        turret.ModRackMountPoint = turretObject.transform.Find("ModRack");
+        turret.CompositeDataRef = Ref<CompositeWeaponDataRef>("WEAPON-TEST");
+        turretObject.SetActive(true);
+        Engine.RunFrames(2);
+        return turret;
+    }
+
+    // Job 1: the turret builds its parts from the design and takes its fire rate from the feeder.
+    [Fact]
+    public void ATurretIsBuiltFromItsDesignWithTheFeedersFireRate()
+    {
+        Engine.Reset();
+        var turret = MakeTurret(600f);
+
+        Assert.NotNull(turret.TopElementsCollection.Feeder);
+        Assert.Single(turret.barrelList);
+        Assert.NotNull(turret.MagazineModule);
+        Assert.Same(turret, turret.TopElementsCollection.Feeder.WeaponBase);
+        Assert.Same(turret.MagazineModule, turret.TopElementsCollection.Feeder.Magazine);
+        // The module's 300 plus the feeder's 600, and the feeder's 10 shots a second as a percent
+        // of the base.
+        Assert.Equal(300f + 600f + 300f * 10f / 100f, turret.FireRate.Value, 2);
+    }
+
+    // Job 2: the gunner's aim reaches the pivot, which turns within its yaw limits; a weapon
+    // nobody controls ignores it.
+    [Fact]
+    public void TheGunnersAimTurnsThePivotWithinItsLimits()
+    {
+        Engine.Reset();
+        var turret = MakeTurret();
+        var pivot = turret.pivotRoot;
+
+        turret.SendInput(WeaponActionType.TorpedoWeaponYaw, new Vector2(0, 30));
+        Assert.Equal(Vector2.zero, pivot.QuatToPerspectiveRot(pivot.localRotation));
+
+        turret.PlayerTakeoverLocal();
+        turret.SendInput(WeaponActionType.TorpedoWeaponYaw, new Vector2(0, 30));
+        Assert.Equal(30f, pivot.QuatToPerspectiveRot(pivot.localRotation).y, 2);
+        turret.SendInput(WeaponActionType.TorpedoWeaponYaw, new Vector2(0, 30));
+        Assert.Equal(45f, pivot.QuatToPerspectiveRot(pivot.localRotation).y, 2);
+    }
+
+    // Job 3: pulling the trigger starts a salvo that fires the barrel and spends the magazine's
+    // rounds; with the magazine empty the barrel stays quiet, and releasing ends the salvo.
+    [Fact]
+    public void PullingTheTriggerFiresTheBarrelUntilTheMagazineIsEmpty()
+    {
+        Engine.Reset();
+        var turret = MakeTurret();
+        var barrel = turret.barrelList[0];
+        var magazine = (BulletMagazine)turret.MagazineModule;
+        int shots = 0, salvosEnded = 0;
+        barrel.OnFire.AddListener(() => shots++);
+        turret.OnSalvoEnded += _ => salvosEnded++;
+        turret.PlayerTakeoverLocal();
+
+        turret.SendInput(WeaponActionType.Shoot, true);
+        Engine.RunFrames(120);
+        Assert.True(turret.IsShooting);
+        Assert.Equal(2, shots);
+        Assert.Equal(0f, magazine.AmmoLoaded);
+
+        turret.SendInput(WeaponActionType.Shoot, false);
+        Assert.False(turret.IsShooting);
+        Assert.Equal(1, salvosEnded);
+    }
+}
