@@ -1,6 +1,7 @@
 using Gameplay.CompositeWeapons;
 using Gameplay.Tags;
 using Gameplay.Utilities;
+using SYSALIN.Ship.Hull;
 using Photon.Pun;
 using ResourceAssets;
 using UnityEngine;
@@ -28,7 +29,7 @@ public class GameplayEarlyJobsTests
     /// A one-barrel turret as a ship prefab holds it: its mounts under a tagged ship, a design
     /// listed with its parts and stat descriptors, and a gunner holding it.
     /// </summary>
-    static CompositeWeaponModule MakeTurret(float feederFireRate = 600f)
+    static CompositeWeaponModule MakeTurret(float feederFireRate = 600f, SYSALIN.Ship.Modules.CarryablesSocketProvider ammoRack = null)
     {
         Rooms.JoinOfflineRoom();
         var parts = ScriptableObject.CreateInstance<UnlockContainer>();
@@ -51,7 +52,7 @@ public class GameplayEarlyJobsTests
         var magazine = Prefab<BulletMagazine>(parts, "PART-MAGAZINE");
         magazine.MaxLoadedBullets = 4;
         magazine.ammoLoaded = 2;
-        magazine._socketProvider = magazine.gameObject.AddComponent<SYSALIN.Ship.Modules.CarryablesSocketProvider>();
+        magazine._socketProvider = ammoRack ?? magazine.gameObject.AddComponent<SYSALIN.Ship.Modules.CarryablesSocketProvider>();
         var barrel = Prefab<WeaponBarrelBase>(parts, "PART-BARREL");
         barrel.OnFire = new UnityEngine.Events.UnityEvent();
         barrel._projectile = new GameObject("Ray").AddComponent<RayProjectile>();
@@ -156,5 +157,41 @@ public class GameplayEarlyJobsTests
         turret.SendInput(WeaponActionType.Shoot, false);
         Assert.False(turret.IsShooting);
         Assert.Equal(1, salvosEnded);
+    }
+
+    // Job 4: the gunner's reload tops the magazine up from the ammo crate in its rack; a crate
+    // that holds no ammunition loads nothing, and the short reload costs a round.
+    [Theory]
+    [InlineData(SYSALIN.Ship.Object.ResourceType.SmallAmmo, 4f, 8f)]
+    [InlineData(SYSALIN.Ship.Object.ResourceType.Oxygen, 1f, 10f)]
+    public void ReloadingLoadsTheMagazineFromTheCrateInItsRack(SYSALIN.Ship.Object.ResourceType kind, float loaded, float left)
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var rackObject = new GameObject("AmmoRack");
+        rackObject.SetActive(false);
+        rackObject.AddComponent<PhotonView>();
+        var socket = rackObject.AddComponent<CarryablesSocket>();
+        socket._carrier = rackObject.AddComponent<Gameplay.Carryables.Carrier>();
+        var rack = rackObject.AddComponent<SYSALIN.Ship.Modules.CarryablesSocketProvider>();
+        rack.Sockets = new System.Collections.Generic.List<CarryablesSocket> { socket };
+        rackObject.SetActive(true);
+        var crateObject = new GameObject("Crate");
+        crateObject.SetActive(false);
+        crateObject.AddComponent<PhotonView>();
+        var crate = crateObject.AddComponent<SYSALIN.Ship.Object.ResourceContainer>();
+        crate.resourceType = kind;
+        crate.startingAmount = 10f;
+        crateObject.SetActive(true);
+        var turret = MakeTurret(ammoRack: rack);
+        var magazine = (BulletMagazine)turret.MagazineModule;
+        socket.InsertImmediate(crate, false);
+        Engine.RunFrames(2);
+        turret.PlayerTakeoverLocal();
+
+        turret.SendInput(WeaponActionType.AltSecondary, true);
+
+        Assert.Equal(loaded, magazine.AmmoLoaded, 2);
+        Assert.Equal(left, crate.Amount, 2);
     }
 }

@@ -101,7 +101,7 @@ namespace Gameplay.CompositeWeapons
 		public bool _isReloading;
 		public ActiveReloadState _currentActiveReloadState;
 		public CarryablesSocketProvider _socketProvider;
-		public List<SocketCallbackProxy> _sockets;
+		public List<SocketCallbackProxy> _sockets = new List<SocketCallbackProxy>();
 		public Coroutine _socketCoroutine;
 		public float _refillFromReservoirTimeStamp;
 		
@@ -181,6 +181,7 @@ namespace Gameplay.CompositeWeapons
 
 		public void OnDestroy()
 		{
+			PlayerInputReciever.UnregisterPlayerWeaponActionReciever(this);
 			if (_socketCoroutine != null)
 			{
 				StopCoroutine(_socketCoroutine);
@@ -203,6 +204,7 @@ namespace Gameplay.CompositeWeapons
 		public override void Init(CompositeWeaponModule module)
 		{
 			base.Init(module);
+			PlayerInputReciever.RegisterPlayerWeaponActionReciever(this);
 			
 			reservoirAmmoCount = ReservoirCapacity;
 			MaxLoadedBullets = MaxLoadedBullets == 0 ? CompositeWeaponModule.MagazineDefaultCapacity : MaxLoadedBullets;

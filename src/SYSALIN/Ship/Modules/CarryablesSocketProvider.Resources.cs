@@ -192,8 +192,7 @@ namespace SYSALIN.Ship.Modules
 
         /// <summary>
         /// Takes up to <paramref name="amountWanted"/> from the containers in
-        /// <paramref name="socketObjects"/>; answers the part of the wanted amount it got, from 0
-        /// to 1.
+        /// <paramref name="socketObjects"/>; answers the amount it got.
         /// </summary>
         public static float ConsumeResource(List<GameObject> socketObjects, float amountWanted)
         {
@@ -207,7 +206,7 @@ namespace SYSALIN.Ship.Modules
                 taken += take;
                 if (taken >= amountWanted) break;
             }
-            return taken / amountWanted;
+            return taken;
         }
 
         /// <summary>
