@@ -194,4 +194,55 @@ public class GameplayEarlyJobsTests
         Assert.Equal(loaded, magazine.AmmoLoaded, 2);
         Assert.Equal(left, crate.Amount, 2);
     }
+
+    // Job 16: the perk levels a player publishes reach that player's perk loader, which raises
+    // the update and gives the player the mods of the level bought; another player's levels are
+    // not taken.
+    [Fact]
+    public void PublishedPerkLevelsReachThePlayersLoaderAndGiveTheLevelsMods()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var buff = ScriptableObject.CreateInstance<Gameplay.Perks.PerkBuff>();
+        buff.name = "PERK-TOUGH";
+        var levelTwo = new StatMod((int)Gameplay.StatType.HullPoints, StatModType.Flat, 20f, null);
+        buff.Levels = new System.Collections.Generic.List<Gameplay.Perks.PerkBuffLevel>
+        {
+            new Gameplay.Perks.PerkBuffLevel { Mods = new System.Collections.Generic.List<StatMod> { new StatMod((int)Gameplay.StatType.HullPoints, StatModType.Flat, 10f, null) } },
+            new Gameplay.Perks.PerkBuffLevel { Mods = new System.Collections.Generic.List<StatMod> { levelTwo } },
+        };
+        ScriptableObject.CreateInstance<PerkBuffContainer>().TryRegisterAsset(buff);
+        var playerObject = new GameObject("LocalPlayer");
+        playerObject.SetActive(false);
+        // Spawned for the local actor, as the player's network instantiation gives it.
+        playerObject.AddComponent<PhotonView>().OwnerActorNr = PhotonNetwork.LocalPlayer.ActorNumber;
+        var player = playerObject.AddComponent<SYSALIN.Game.Player.LocalPlayer>();
+        var loader = playerObject.AddComponent<Gameplay.Perks.PlayerPerkLoader>();
+        loader.player = player;
+        playerObject.SetActive(true);
+        Engine.RunFrames(1);
+        int updates = 0;
+        System.Action counted = () => updates++;
+        Gameplay.Perks.PlayerPerkLoader.OnPerkBuffLevelsUpdated += counted;
+        var guid = GUIDUnion.Parse("PERK-TOUGH");
+
+        try
+        {
+            loader.OnPlayerPropertiesUpdate(new Photon.Realtime.Player("Other", 2, false),
+                new ExitGames.Client.Photon.Hashtable { { CloneStarConstants.PERK_BUFF_LEVELS, new[] { guid.d0, guid.d1, guid.d2, guid.d3, 1 } } });
+            PhotonNetwork.LocalPlayer.SetCustomProperties(new ExitGames.Client.Photon.Hashtable
+            {
+                { CloneStarConstants.PERK_BUFF_LEVELS, new[] { guid.d0, guid.d1, guid.d2, guid.d3, 2 } },
+            });
+            Engine.RunFrames(2);
+        }
+        finally
+        {
+            Gameplay.Perks.PlayerPerkLoader.OnPerkBuffLevelsUpdated -= counted;
+        }
+
+        Assert.Equal(1, updates);
+        Assert.Equal(2, loader.PerkBuffLevels[guid]);
+        Assert.Equal(new[] { levelTwo }, player.PerkBuffLevelsHandler.GetMods(buff));
+    }
 }

@@ -51,13 +51,18 @@ namespace Gameplay.Perks {
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Start()
         {
-            
+            AssignInitialPerks();
         }
         
+        /// <summary>
+        /// Takes the levels the owner has already published, if any.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void AssignInitialPerks()
         {
-            
+            var owner = photonView != null ? photonView.Owner : null;
+            if (owner != null && owner.CustomProperties[CloneStarConstants.PERK_BUFF_LEVELS] is int[] levels)
+                UpdatePerkBuffLevels(levels);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -79,6 +84,15 @@ namespace Gameplay.Perks {
         {
             // Replaces the whole dictionary; perks missing from the array are dropped, not kept.
             PerkBuffLevels = DeserializePerkBuffLevels(serializedPerkBuffLevels);
+
+            // The local player's own levels are what its perks' mods read.
+            if (player != null)
+            {
+                player.PerkBuffLevelsHandler.levels.Clear();
+                foreach (var pair in PerkBuffLevels)
+                    if (GUIDUnion.GetAssetFromGUID(pair.Key)?.Asset is PerkBuff buff)
+                        player.PerkBuffLevelsHandler.SetBuffLevel(buff, pair.Value);
+            }
 
             OnPerkBuffLevelsUpdated?.Invoke();
         }
@@ -132,7 +146,8 @@ namespace Gameplay.Perks {
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void OnPlayerPropertiesUpdate(Player targetPlayer, Hashtable changedProps) 
         {
-            
+            if (photonView != null && targetPlayer == photonView.Owner && changedProps[CloneStarConstants.PERK_BUFF_LEVELS] is int[] levels)
+                UpdatePerkBuffLevels(levels);
         }
         
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -7,13 +7,14 @@ using Photon.Pun;
 namespace SYSALIN.Profile
 {
 	/// <summary>
-	/// Layer in the perk chain; PerkBuffLevels and Loadouts stay null and all setters do nothing.
+	/// Layer in the perk chain: keeps the levels in the next layer and publishes them as the
+	/// local player's room property, where each player's perk loader reads them.
 	/// </summary>
 	public class PhotonPerkSync : ChainOfResponsibility<IPlayerPerkData>, IPlayerPerkData
 	{
-		public Dictionary<PerkBuff, int> PerkBuffLevels { get; }
-		public int ActiveLoudoutIndex { get; }
-		public List<PerkLoadout> Loadouts { get; }
+		public Dictionary<PerkBuff, int> PerkBuffLevels => _successor?.PerkBuffLevels;
+		public int ActiveLoudoutIndex => _successor?.ActiveLoudoutIndex ?? 0;
+		public List<PerkLoadout> Loadouts => _successor?.Loadouts;
 		public List<GlobalUpgradeDef> PerkLoadout { get; } = new List<GlobalUpgradeDef>();
 		public List<GlobalUpgradeDef> ActiveGlobalUpgrades { get; } = new List<GlobalUpgradeDef>();
 		public List<GlobalUpgradeDef> ActiveShipUpgrades { get; } = new List<GlobalUpgradeDef>();
@@ -26,23 +27,40 @@ namespace SYSALIN.Profile
 			_successor?.SetPerkLoadout(perks);
 		}
 
+		/// <summary>
+		/// Publishes the levels as five ints a perk: its GUID's four parts, then its level.
+		/// </summary>
 		public void UpdatePerkBuffLevels()
 		{
+			var serialized = new List<int>();
+			if (PerkBuffLevels != null)
+			{
+				foreach (var pair in PerkBuffLevels)
+				{
+					var guid = pair.Key.assetGuid;
+					serialized.AddRange(new[] { guid.d0, guid.d1, guid.d2, guid.d3, pair.Value });
+				}
+			}
+
+			PhotonNetwork.LocalPlayer?.SetCustomProperties(new ExitGames.Client.Photon.Hashtable { { CloneStarConstants.PERK_BUFF_LEVELS, serialized.ToArray() } });
 		}
 
 		public void SetPerkBuffLevel(PerkBuff perkBuff, int level)
 		{
+			_successor?.SetPerkBuffLevel(perkBuff, level);
+			UpdatePerkBuffLevels();
 		}
 
 		public void LevelUpPerkBuff(PerkBuff perkBuff)
 		{
+			_successor?.LevelUpPerkBuff(perkBuff);
+			UpdatePerkBuffLevels();
 		}
 
-		/// <summary>
-		/// The index is ignored; ActiveLoudoutIndex stays 0.
-		/// </summary>
 		public void SetActiveLoadoutIndex(int index)
 		{
+			_successor?.SetActiveLoadoutIndex(index);
+			UpdatePerkBuffLevels();
 		}
 	}
 }
