@@ -245,4 +245,24 @@ public class GameplayEarlyJobsTests
         Assert.Equal(2, loader.PerkBuffLevels[guid]);
         Assert.Equal(new[] { levelTwo }, player.PerkBuffLevelsHandler.GetMods(buff));
     }
+
+    // Job 5: an outside power-up raises the turret's damage against a defense, and taking it off
+    // brings the multiplier back.
+    [Fact]
+    public void AnOutsidePowerUpRaisesTheTurretsDamageUntilItIsTakenOff()
+    {
+        Engine.Reset();
+        var turret = MakeTurret();
+        var armour = ScriptableObject.CreateInstance<SYSALIN.Client.Combat.DefenseType>();
+        var boost = ScriptableObject.CreateInstance<Gameplay.Damage.DamageType>();
+        boost.DamageMultipliers[armour] = 0.5f;
+        var powered = new System.Collections.Generic.List<bool>();
+        turret.OnExternalPowerUp += powered.Add;
+
+        turret.ApplyExternalPowerUp(boost);
+        Assert.Equal(1.5f, turret.DamageType.GetDamageMultiplier(armour));
+        turret.UnapplyExternalPowerUp();
+        Assert.Equal(1f, turret.DamageType.GetDamageMultiplier(armour));
+        Assert.Equal(new[] { false, false }, powered);
+    }
 }

@@ -658,8 +658,9 @@ namespace Gameplay.CompositeWeapons
 		{
 			OnExternalPowerUp?.Invoke(false);
 
-			// Adds the boost index by index, with no cap. Unapplying it does not subtract these
-			// values.
+			// Adds the boost index by index, with no cap, and keeps it so that unapplying takes it
+			// off again.
+			appliedPowerUps.Add(modifiedDamageType);
 			foreach (var pair in modifiedDamageType.DamageMultipliers)
 			{
 				instantiatedDamageType._damageMultiplier[pair.Key] = instantiatedDamageType.GetDamageMultiplier(pair.Key) + pair.Value;
@@ -669,7 +670,18 @@ namespace Gameplay.CompositeWeapons
 		public void UnapplyExternalPowerUp()
 		{
 			OnExternalPowerUp?.Invoke(false);
+
+			foreach (var powerUp in appliedPowerUps)
+				foreach (var pair in powerUp.DamageMultipliers)
+					instantiatedDamageType._damageMultiplier[pair.Key] = instantiatedDamageType.GetDamageMultiplier(pair.Key) - pair.Value;
+			appliedPowerUps.Clear();
 		}
+
+		/// <summary>
+		/// The outside power-ups applied since the last unapply.
+		/// </summary>
+		[NonSerialized]
+		public List<DamageType> appliedPowerUps = new();
 
 		public void OnPlayerEnteredRoom(Player newPlayer)
 		{
