@@ -265,4 +265,32 @@ public class GameplayEarlyJobsTests
         Assert.Equal(1f, turret.DamageType.GetDamageMultiplier(armour));
         Assert.Equal(new[] { false, false }, powered);
     }
+
+    // Job 13: each stage a defect escalates to puts its own stat mods on the ship part (here the
+    // turret's fire rate), and a full repair takes them off.
+    [Fact]
+    public void ADefectsStagesModifyItsTargetUntilFullyRepaired()
+    {
+        Engine.Reset();
+        var turret = MakeTurret(0f);
+        var defect = new GameObject("Hull breach").AddComponent<Gameplay.Defects.Defect>();
+        defect.defectStages = new System.Collections.Generic.List<Gameplay.Defects.DefectStage>();
+        foreach (var loss in new[] { -10f, -30f })
+        {
+            var stage = new Gameplay.Defects.DefectStage();
+            stage.Modifiers = new System.Collections.Generic.List<StatMod> { new StatMod((int)Gameplay.StatType.FireRate, StatModType.Flat, loss, null) };
+            stage.Targets.Add(turret);
+            defect.defectStages.Add(stage);
+        }
+        Engine.RunFrames(1);
+
+        defect.StartDefectRepair();
+        Assert.Equal(290f, turret.FireRate.Value);
+        defect.OnCrypticFail(null);
+        Assert.Equal(270f, turret.FireRate.Value);
+        defect.OnCrypticSuccess(null);
+        Assert.Equal(290f, turret.FireRate.Value);
+        defect.OnCrypticSuccess(null);
+        Assert.Equal(300f, turret.FireRate.Value);
+    }
 }

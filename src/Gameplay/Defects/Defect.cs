@@ -201,7 +201,9 @@ namespace Gameplay.Defects
 				return;
 			}
 
+			this.ApplyStageModifiers(false);
 			this.activeStageIndex = newStageIndex;
+			this.ApplyStageModifiers(true);
 
 			var stage = this.GetActiveStage();
 			var interaction = ((IInteraction)stage.clickerInteraction);
@@ -283,6 +285,7 @@ namespace Gameplay.Defects
 			{
 				this.activeStageIndex = 0;
 				// repaired fully
+				this.ApplyStageModifiers(false);
 
 				this.HasBeenActivated = false;
 				if (this.clicker is not null)
@@ -318,6 +321,27 @@ namespace Gameplay.Defects
 			// Raised again here, so a partial repair reports twice: once inside SetDefectStage and
 			// once here.
 			this.OnStateChanged?.Invoke(this);
+		}
+
+		/// <summary>
+		/// Takes this defect's stat mods off its active stage's targets, or puts the active
+		/// stage's mods on them.
+		/// </summary>
+		public void ApplyStageModifiers(bool apply)
+		{
+			var stage = this.activeStageIndex < this.defectStages.Count ? this.GetActiveStage() : null;
+			foreach (var target in this.StatTargets)
+			{
+				if (target?.Stats == null)
+					continue;
+
+				target.RemoveMods(this);
+				if (apply && stage?.Modifiers != null)
+				{
+					stage.Modifiers.ForEach(mod => mod.SetSource(this));
+					target.AddMods(stage.Modifiers);
+				}
+			}
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
