@@ -293,4 +293,31 @@ public class GameplayEarlyJobsTests
         defect.OnCrypticSuccess(null);
         Assert.Equal(300f, turret.FireRate.Value);
     }
+
+    // Job 6: the game's cruise status reaches the pilot aid, which keeps the engine cruising until
+    // the status goes back to inactive.
+    [Fact]
+    public void TheGamesCruiseStatusDrivesTheEnginesCruiseControl()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var gameObject = new GameObject("ClientGame");
+        gameObject.AddComponent<PhotonView>();
+        var game = gameObject.AddComponent<SYSALIN.Game.ClientGame>();
+        var shipObject = new GameObject("Ship");
+        shipObject.SetActive(false);
+        var engine = shipObject.AddComponent<Gameplay.Ship.ShipEngine>();
+        var aid = shipObject.AddComponent<Gameplay.Ship.PilotAid>();
+        aid.Engine = engine;
+        shipObject.SetActive(true);
+        Engine.RunFrames(1);
+        var cruise = game.ModelEventBus.OnCruisingModeStatusChanged;
+
+        cruise.Publish(null, SYSALIN.Ship.Status.CruisingModeStatus.Cruise);
+        Engine.RunFrames(2);
+        Assert.True(engine.CruiseControlActive);
+        cruise.Publish(null, SYSALIN.Ship.Status.CruisingModeStatus.INACTIVE);
+        Engine.RunFrames(2);
+        Assert.False(engine.CruiseControlActive);
+    }
 }

@@ -42,7 +42,12 @@ namespace Gameplay.Ship
         // Start is called before the first frame update
         public void Start()
         {
-         
+            SYSALIN.Game.ClientGame.Current?.ModelEventBus?.OnCruisingModeStatusChanged?.Subscribe(OnCruiseControlStatusChanged);
+        }
+
+        public void OnDestroy()
+        {
+            SYSALIN.Game.ClientGame.Current?.ModelEventBus?.OnCruisingModeStatusChanged?.Unsubscribe(OnCruiseControlStatusChanged);
         }
 
         /// <summary>
