@@ -41,6 +41,9 @@ public class FabricationTab : FabricatorActionTab
     {
         // The terminal screen is looked up from the panel's visual tree. Because of that, root
         // must already be attached to a panel before OnEnter runs.
+        base.OnEnter();
+        socket ??= GenericContextInfoDisplayer.Of(root.Q<VisualElement>("Socket"));
+        output ??= GenericContextInfoDisplayer.Of(root.Q<VisualElement>("Output"));
         _screen = ((VisualElement)root).panel.visualTree.GetScreenUI<Gameplay.Terminals.TerminalScreen>();
         alloyLabel = output.body.Q<Label>("alloyLabel");
         alloyCost = socket.body.Q<Label>("alloyCost");

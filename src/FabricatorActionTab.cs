@@ -59,6 +59,12 @@ public abstract class FabricatorActionTab : IDisposable
     /// </summary>
     public virtual void OnEnter()
     {
+        actionButton ??= root.Q<Button>("BTN_Action");
+        progressBar ??= root.Q<VisualElement>("ProgressBar");
+        errorLabel ??= root.Q<Label>("ErrorLabel");
+        errors ??= new List<string>();
+        actionButton.clicked += () => OnActionRequested?.Invoke();
+
         ChangedWorking(false);
 
         OnActionRequested = null;

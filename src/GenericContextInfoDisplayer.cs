@@ -62,4 +62,20 @@ public class GenericContextInfoDisplayer
         }
     }
 
+    /// <summary>
+    /// The displayer over a socket element of the layout: its "Icon", "Header" and "Body" children,
+    /// with a tooltip on the element.
+    /// </summary>
+    public static GenericContextInfoDisplayer Of(VisualElement element)
+    {
+        var displayer = new GenericContextInfoDisplayer
+        {
+            icon = element.Q<VisualElement>("Icon"),
+            header = element.Q<Label>("Header"),
+            body = element.Q<Label>("Body"),
+            tooltipManipulator = new TooltipManipulatorBase<ContextInfoTooltipVE, ContextHoverData>()
+        };
+        element.AddManipulator(displayer.tooltipManipulator);
+        return displayer;
+    }
 }

@@ -47,6 +47,9 @@ public partial class InscriptionTab : FabricatorActionTab
     /// <inheritdoc />
     public override void OnEnter()
     {
+        base.OnEnter();
+        socket ??= GenericContextInfoDisplayer.Of(root.Q<VisualElement>("Socket"));
+        output ??= GenericContextInfoDisplayer.Of(root.Q<VisualElement>("Output"));
         _screen = ((VisualElement)root).panel.visualTree.GetScreenUI<Gameplay.Terminals.TerminalScreen>();
 
         ShopPanel = new ShopPanelController(((VisualElement)root).Q<VisualElement>("InscriptionPanel"),

@@ -68,6 +68,7 @@ namespace Gameplay.Terminals {
 
             uiDoc = GetComponentInChildren<UIDocument>();
             AudioProvider = GetComponent<UIAudioProvider>();
+            CurrentTerminal = GetComponentInParent<Terminal>();
             
             // The panel starts active only if the UI document's root is already displayed, so a
             // scene saved with the panel shown comes up open.

@@ -186,7 +186,7 @@ public partial class TabsRibbon : VisualElement
     /// <summary>Opens the next selectable tab in the direction, wrapping at the ends.</summary>
     public void Step(int direction)
     {
-        int count = tabs.Count;
+        int count = Math.Max(tabs.Count, _content.childCount);
         for (int i = 1; i <= count; i++)
         {
             int index = ((selectedIndex + direction * i) % count + count) % count;

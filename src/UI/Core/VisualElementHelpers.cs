@@ -114,7 +114,7 @@ namespace UI.Core
                 }
             }
 
-            if (element?.panel?.visualTree is { } tree && tree != element)
+            if (element?.panel?.visualTree is { } tree)
             {
                 foreach (var child in tree.Children())
                 {

@@ -63,6 +63,10 @@ namespace UI.Fabricator
         {
             // Waits one frame so the UI document and tabs exist before the tabs are rebuilt.
             yield return new WaitForEndOfFrame();
+            SetupNewData();
+            tabs ??= UIDoc.rootVisualElement.Q<TabsRibbon>();
+            tabs.OnTabSelection += OnTabSelected;
+            tabs.Init();
             DisposeOfTabs();
             SetupNewTabs();
             PrintNow();
@@ -85,7 +89,7 @@ namespace UI.Fabricator
         }
         public void SetupNewData()
         {
-            Data.logic = Logic;
+            Data = new FabricatorData { logic = Logic };
             Data.Revealer = new ItemRevealer(Data, Logic);
             Data.ShelfStation = Data.Revealer.CreateDummyStation();
             alloy = Localization.ProvideContextInfo("Materials/CommonAlloys");
@@ -96,9 +100,15 @@ namespace UI.Fabricator
         {
             // The tab order in the ribbon is fixed: fabricate, inscribe, recycle, upgrade.
             fabricationTab = new FabricationTab { root = tabs.Tabs[0], data = Data };
-            inscriptionTab = new InscriptionTab { root = tabs.Tabs[1], data = Data };
-            recycleTab = new RecycleTab { root = tabs.Tabs[2], data = Data };
-            upgradeTab = new UpgradeTab { root = tabs.Tabs[3], data = Data };
+            inscriptionTab = new InscriptionTab { root = tabs.Tabs[1], data = Data, wrongObjectInserted = EmptyShelfInfo, fabricatorModeTabs = tabs };
+            recycleTab = new RecycleTab { root = tabs.Tabs[2], data = Data, _alloy = alloy, fabricatorModeTabs = tabs };
+            upgradeTab = new UpgradeTab { root = tabs.Tabs[3], data = Data, _alloyInfo = alloy, _module = Fabricator };
+            recycleTab.OnValidItemInserted = ValidItemInserted;
+            Data.OnFabricatorSocketItemChanged += SocketItemChanged;
+            fabricationTab.OnEnter();
+            inscriptionTab.OnEnter();
+            recycleTab.OnEnter();
+            upgradeTab.OnEnter();
         }
         public void PrintNow()
         {
@@ -111,6 +121,21 @@ namespace UI.Fabricator
         public void RecycleNow()
         {
             UIDoc.rootVisualElement.RequireElementBlurTooltip(new EmitRecycleTooltip(this));
+        }
+        /// <summary>
+        /// The item in the fabricator's socket changed: the open tab shows it and what it can do with it.
+        /// </summary>
+        public void SocketItemChanged(UI.LoadoutTerminal.PurchasableItem item)
+        {
+            Data.SocketItem = item;
+            FabricatorActionTab open = tabs.CurrentTabIndex switch
+            {
+                1 => inscriptionTab,
+                2 => recycleTab,
+                3 => upgradeTab,
+                _ => fabricationTab
+            };
+            open.SocketChanged(item);
         }
         public void ValidItemInserted()
         {

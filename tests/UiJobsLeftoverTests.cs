@@ -1,0 +1,89 @@
+using System.Collections.Generic;
+using Cinemachine;
+using Gameplay.Terminals;
+using SYSALIN.Game.Player;
+using SYSALIN.Ship.Modules;
+using UI.Fabricator;
+using UI.LoadoutTerminal;
+using UnityEngine;
+using UnityEngine.UIElements;
+using Xunit;
+
+/// <summary>
+/// ui-code-client-root jobs left by the earlier helpers: each screen opened from its entry with
+/// the project's own layout.
+/// </summary>
+[Collection("Engine")]
+public class UiJobsLeftoverTests
+{
+    static void Click(VisualElement element)
+    {
+        using (ClickEvent evt = ClickEvent.GetPooled())
+        {
+            evt.target = element;
+            element.SendEvent(evt);
+        }
+    }
+
+    /// <summary>
+    /// Job 33, fabricator: the terminal opens its four tabs from its layout; the next-tab input
+    /// switches the screen to the recycler; back on the fabricate tab, an affordable blueprint in
+    /// the socket makes the action button queue its print on the terminal, an unaffordable one
+    /// queues nothing.
+    /// </summary>
+    [Fact]
+    public void TheFabricatorTerminalsActionButtonQueuesTheSocketedBlueprint()
+    {
+        Engine.Reset();
+        new GameObject("GameManager").AddComponent<GameManager>();
+        var player = new GameObject("LocalPlayer");
+        player.SetActive(false);
+        LocalPlayer.Instance = player.AddComponent<LocalPlayer>();
+        LocalPlayer.Instance.playerNetworkActions.Inventory.Amounts["Alloy"] = 50;
+
+        var fabricator = new GameObject("Fabricator");
+        fabricator.SetActive(false);
+        var module = fabricator.AddComponent<FabricatorModule>();
+        var blueprint = ScriptableObject.CreateInstance<Fabricateable>();
+        blueprint.Cost = 30;
+        var dear = ScriptableObject.CreateInstance<Fabricateable>();
+        dear.Cost = 80;
+
+        var go = new GameObject("FabricatorTerminal");
+        go.SetActive(false);
+        var terminal = go.AddComponent<Terminal>();
+        terminal.Blueprints = new List<Fabricateable> { blueprint };
+        var doc = go.AddComponent<UIDocument>();
+        doc.visualTreeAsset = VisualTreeAsset.Load("src/UI/Fabricator/FabricatorTerminal.uxml");
+        var screen = go.AddComponent<TerminalScreen>();
+        screen.virtualCamera = go.AddComponent<CinemachineVirtualCamera>();
+        var ui = go.AddComponent<FabricatorTerminal>();
+        ui.UIDoc = doc;
+        ui.screen = screen;
+        ui.Fabricator = module;
+        var localization = new GameObject("Localization");
+        localization.SetActive(false);
+        ui.Localization = localization.AddComponent<UILocalizationProvider>();
+        new GameObject("Fonts").AddComponent<LocalizationFonts>();
+        var screens = new List<TerminalScreen.EScreen>();
+        screen.ScreenTriggered += (_, s) => screens.Add(s);
+        go.SetActive(true);
+        Engine.RunFrames(3);
+
+        ui.OnPrev(default);
+        ui.OnPrev(default);
+        Assert.Equal(TerminalScreen.EScreen.Excavatory, screens[screens.Count - 1]);
+        ui.OnNext(default);
+        ui.OnNext(default);
+        Assert.Equal(TerminalScreen.EScreen.Cart, screens[screens.Count - 1]);
+
+        var button = doc.rootVisualElement.Q("FabricateTab").Q<Button>("BTN_Action");
+        ui.Data.OnFabricatorSocketItemChanged(new PurchasableItem { itemDef = dear });
+        Click(button);
+        Assert.Empty(terminal.BlueprintQueue);
+
+        ui.Data.OnFabricatorSocketItemChanged(new PurchasableItem { itemDef = blueprint });
+        Click(button);
+        Assert.Equal(1, terminal.BlueprintQueue[blueprint]);
+    }
+}
