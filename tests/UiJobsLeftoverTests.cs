@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 using Cinemachine;
+using Client.Player.Interactions;
+using Gameplay.Defects;
 using Gameplay.Terminals;
 using SYSALIN.Game.Player;
 using SYSALIN.Ship.Modules;
@@ -85,5 +87,23 @@ public class UiJobsLeftoverTests
         ui.Data.OnFabricatorSocketItemChanged(new PurchasableItem { itemDef = blueprint });
         Click(button);
         Assert.Equal(1, terminal.BlueprintQueue[blueprint]);
+    }
+    /// <summary>
+    /// Job 23, context info: a provider on an object shows the context of the object's other
+    /// item, never itself, whichever comes first on the object.
+    /// </summary>
+    [Fact]
+    public void AContextInfoProviderShowsTheOtherItemOnItsObject()
+    {
+        Engine.Reset();
+        var breach = new GameObject("Breach");
+        breach.SetActive(false);
+        var provider = breach.AddComponent<ContextInfoProvider>();
+        var defect = breach.AddComponent<Defect>();
+        breach.SetActive(true);
+        defect.CurrentContextInfo = ContextInfo.Create("Hull breach", "Seal it");
+
+        Assert.Same(defect, provider._contextItem);
+        Assert.Equal("Hull breach", provider.ContextInfo.Header);
     }
 }

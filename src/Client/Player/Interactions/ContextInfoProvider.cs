@@ -88,9 +88,9 @@ using SYSALIN.Client.Player.Interactions;
             // GameObject, the hierarchy root, then the parent. The first hit wins.
             this._contextItem =
                 this.contextInfoSource as IContextInfoItem ??
-                this.gameObject.GetComponent<IContextInfoItem>() ??
-                this.transform.root.GetComponent<IContextInfoItem>() ??
-                this.transform.parent?.GetComponent<IContextInfoItem>();
+                this.OtherItemOn(this.transform) ??
+                this.OtherItemOn(this.transform.root) ??
+                this.OtherItemOn(this.transform.parent);
 
             if (this._contextItem != null)
             {
@@ -102,6 +102,14 @@ using SYSALIN.Client.Player.Interactions;
                 Debug.LogWarning("CouldnÂ´t find Parent ContextItem. ExampleTarget: " + this.name);
                 Debug.Break();
             }
+        }
+
+        /// <summary>
+        /// The first context item on the object other than this provider; null for no object.
+        /// </summary>
+        public IContextInfoItem OtherItemOn(Transform target)
+        {
+            return target == null ? null : Array.Find(target.GetComponents<IContextInfoItem>(), item => !ReferenceEquals(item, this));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
