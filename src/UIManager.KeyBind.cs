@@ -1,5 +1,7 @@
 using System;
 using UI.Settings;
+using UnityEngine;
+using UnityEngine.UIElements;
 
 public partial class UIManager
 {
@@ -24,6 +26,7 @@ public partial class UIManager
         if (PendingKeyBind != null)
         {
             var cancelled = _keyBindCancelled;
+            PendingKeyBind.UnregisterCallback<KeyDownEvent>(OnKeyBindKeyDown);
             PendingKeyBind = null;
             cancelled?.Invoke();
         }
@@ -31,5 +34,30 @@ public partial class UIManager
         PendingKeyBind = entry;
         _keyBindSucceeded = onSuccess;
         _keyBindCancelled = onCancel;
+        entry.RegisterCallback<KeyDownEvent>(OnKeyBindKeyDown);
+        entry.Focus();
+    }
+
+    /// <summary>
+    /// The waiting row takes the key pressed on it as its new key; Escape cancels the request.
+    /// </summary>
+    public void OnKeyBindKeyDown(KeyDownEvent evt)
+    {
+        var entry = (KeyBindSettingsEntryVE)evt.currentTarget;
+        if (entry != PendingKeyBind || evt.keyCode == KeyCode.None)
+        {
+            return;
+        }
+
+        entry.UnregisterCallback<KeyDownEvent>(OnKeyBindKeyDown);
+        PendingKeyBind = null;
+        if (evt.keyCode == KeyCode.Escape)
+        {
+            _keyBindCancelled?.Invoke();
+            return;
+        }
+
+        entry.Key = evt.keyCode;
+        _keyBindSucceeded?.Invoke();
     }
 }

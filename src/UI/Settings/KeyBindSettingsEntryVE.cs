@@ -1,4 +1,8 @@
+using System.Collections.Generic;
+using System.IO;
+using Newtonsoft.Json;
 using SYSALIN.Input;
+using UnityEngine.InputSystem;
 using UI.Core;
 using UnityEngine;
 using UnityEngine.UIElements;
@@ -71,6 +75,21 @@ namespace UI.Settings
             // Nothing is saved when there is no binding or the key did not change.
             if (key == null || keyCode == key.Value) // Ensure we don't save the same key over and over
                 return;
+
+            key.key = keyCode.ToString();
+            string path = "<Keyboard>/" + key.key.ToLowerInvariant();
+            string savePath = LocalSaveHelper.PATH + "/" + LocalSaveHelper.CUSTOM_KEYBINDS + ".txt";
+            List<CustomKeyBind> saved = File.Exists(savePath)
+                ? JsonConvert.DeserializeObject<List<CustomKeyBind>>(File.ReadAllText(savePath)) ?? new List<CustomKeyBind>()
+                : new List<CustomKeyBind>();
+            foreach (SettingsControlList.InputActionBindingReference reference in key.src?.InputActionBindingReferences ?? new List<SettingsControlList.InputActionBindingReference>())
+            {
+                InputAction action = reference.InputActionReference.action;
+                action.ApplyBindingOverride(reference.bindingIndex, new InputBinding { overridePath = path });
+                saved.RemoveAll(bind => bind.Action == action.name);
+                saved.Add(new CustomKeyBind { Action = action.name, Path = path });
+            }
+            File.WriteAllText(savePath, JsonConvert.SerializeObject(saved));
         }
 
         public void OnKeyRebindCancelled()
