@@ -141,6 +141,11 @@ namespace SYSALIN.Game
             // The byte is cast straight to QuestResult, so sender and receiver must agree on the
             // enum's numeric values.
             PlayersQuestResult = (QuestResult)playerQuestResult;
+            if (gameState == ClientGameState.Ended)
+            {
+                Opsive.Shared.Events.EventHandler.ExecuteEvent<ClientGameState>(GameplaySettings.Instance.EVENTGROUPRECORDCHANGED,
+                    GameOutcome == true ? ClientGameState.Success : ClientGameState.Failure);
+            }
         }
         public Game.Player.Player GetPlayer(int playerId)
         {

@@ -48,7 +48,11 @@ namespace SYSALIN.Utils {
 		
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static Task<bool> IsHostBlocked(RoomInfo info) {
-			return IsPlayerBlocked(PhotonNetwork.MasterClient);
+			var hostID = info.CustomProperties[CloneStarConstants.RP_HOST_PLAYFAB_ID];
+			if (hostID is string blockedID && SYSALIN.Profile.PlayerProfile.Instance != null &&
+			    SYSALIN.Profile.PlayerProfile.BlockList.GetAllBlockedPlayers().Any(entry => entry.PlayFabID == blockedID))
+				return Task.FromResult(true);
+			return IsPlayerBlocked(hostID, info.CustomProperties[CloneStarConstants.RP_HOST_PLATFORM_NAME], info.CustomProperties[CloneStarConstants.RP_HOST_PLATFORM_ID]);
 		}
 		
 		[MethodImpl(MethodImplOptions.NoInlining)]

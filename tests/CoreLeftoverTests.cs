@@ -1,0 +1,77 @@
+using System;
+using System.Reflection;
+using Photon.Pun;
+using SYSALIN.Client;
+using SYSALIN.Client.UserData;
+using SYSALIN.Game;
+using SYSALIN.GameLoopStateMachine;
+using SYSALIN.GameLoopStateMachine.GameStates;
+using SYSALIN.Profile;
+using SYSALIN.Utils;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// SYSALIN core's jobs that the earlier work left part-way, each from its entry.
+/// </summary>
+[Collection("Engine")]
+public class CoreLeftoverTests
+{
+    /// <summary>The start scene as CoreStartJobsTests builds it.</summary>
+    static GameStateMachine CreateStartScene()
+    {
+        var create = typeof(CoreStartJobsTests).GetMethod("CreateStartScene", BindingFlags.NonPublic | BindingFlags.Static);
+        return (GameStateMachine)create.Invoke(null, null);
+    }
+
+    [Fact]
+    public void J05TheScenarioEndingTheGameInDefeatEndsTheSessionWithTheShipDestroyed()
+    {
+        var machine = CreateStartScene();
+        Engine.RunFrames(120);
+        Assert.True(machine.IsInState<GSIngame>());
+        var session = ClientState.GameSession;
+
+        new SYSALIN.Game.Scenarios.Actions.FailQuest().Invoke(new SYSALIN.Game.Scenarios.Classifier.ClassifierContext());
+        Engine.RunFrames(2);
+
+        Assert.True(machine.IsInState<GSEndSession>());
+        Assert.Equal(EndReason.SHIP_DESTROYED, machine.GetState<GSEndSession>().Results.EndReason);
+        Assert.Equal(ClientGameState.Failure, session.SuccessOrFailState);
+    }
+
+    /// <summary>A platform layer that blocks no one.</summary>
+    class OpenPlatform : PlatformMC.IPlatformLayer
+    {
+        public System.Threading.Tasks.Task<bool> IsUserBlocked(string playFabId, string vendor, string platformId) => System.Threading.Tasks.Task.FromResult(false);
+    }
+
+    [Fact]
+    public void J16ARoomIsHiddenWhenItsHostIsOnTheBlockListOrUnknown()
+    {
+        Engine.Reset();
+        PlayerProfile.instance = null;
+        PlayerProfileLoader.ResetProfile();
+        new GameObject("PlayerProfileLoader").AddComponent<PlayerProfileLoader>();
+        Engine.RunFrames(2);
+        PlatformMC.Install(new OpenPlatform());
+        var hosted = new Photon.Realtime.RoomInfo("R1", new ExitGames.Client.Photon.Hashtable
+        {
+            { CloneStarConstants.RP_HOST_PLAYFAB_ID, "PF2" },
+            { CloneStarConstants.RP_HOST_PLATFORM_NAME, "Windows" },
+            { CloneStarConstants.RP_HOST_PLATFORM_ID, "S2" },
+        });
+        try
+        {
+            Assert.False(PhotonUtil.IsHostBlocked(hosted).Result);
+            Assert.True(PhotonUtil.IsHostBlocked(new Photon.Realtime.RoomInfo("R2", null)).Result);
+
+            PlayerProfile.BlockList.BlockPlayer(new BlockedPlayerEntry("PF2", default, default, "Bob", DateTime.UtcNow));
+            Assert.True(PhotonUtil.IsHostBlocked(hosted).Result);
+        }
+        finally
+        {
+            PlatformMC.Install(null);
+        }
+    }
+}
