@@ -1,7 +1,9 @@
 using System;
 using System.Reflection;
 using Photon.Pun;
+using ResourceAssets;
 using SYSALIN.Client;
+using SYSALIN.Cloud;
 using SYSALIN.Client.UserData;
 using SYSALIN.Game;
 using SYSALIN.GameLoopStateMachine;
@@ -73,5 +75,62 @@ public class CoreLeftoverTests
         {
             PlatformMC.Install(null);
         }
+    }
+
+    /// <summary>
+    /// Signs in with a local profile holding the given tokens, writes it to the cloud, and loads
+    /// it back as the cloud profile; an emote container lists the "EMOTE-CLOUD-SALUTE" emote.
+    /// </summary>
+    static CloudLocalProfile LoadCloudProfile(int tokens, out EmoteContainer emotes)
+    {
+        Engine.Reset();
+        PlayerProfile.instance = null;
+        PlayerProfileLoader.ResetProfile();
+        new GameObject("PlayerProfileLoader").AddComponent<PlayerProfileLoader>();
+        Engine.RunFrames(2);
+        PlayerProfile.instance.Profile.Tokens = tokens;
+        CloudProfileWriter.WriteProfile(PlayerProfile.instance);
+        emotes = ScriptableObject.CreateInstance<EmoteContainer>();
+        emotes.category = IUnlockableDataContainer.EUnlockCategory.Emote;
+        var wave = ScriptableObject.CreateInstance<Emote>();
+        wave.name = "EMOTE-CLOUD-SALUTE";
+        emotes.TryRegisterAsset(wave);
+
+        var cloud = new CloudLocalProfile();
+        cloud.LoadCloudProfile();
+        for (int i = 0; i < 100 && PlayerProfile.instance != cloud; i++)
+        {
+            Engine.RunFrame();
+        }
+        Assert.Same(cloud, PlayerProfile.instance);
+        return cloud;
+    }
+
+    [Fact]
+    public void J12TheCloudProfileLoadsTheSavedSectionsAndUploadsANewUnlock()
+    {
+        LoadCloudProfile(7, out var emotes);
+        Assert.Equal(7, PlayerProfile.PlayerData.Tokens);
+        var wave = GUIDUnion.Parse("EMOTE-CLOUD-SALUTE");
+
+        PlayerProfile.Unlocks.AddItem(emotes, wave);
+        var read = CloudProfileReader.GetProfile();
+        for (int i = 0; i < 100 && !read.IsCompleted; i++)
+        {
+            Engine.RunFrame();
+        }
+
+        Assert.True(read.Result.UnlockedItems.HasItem(emotes, wave));
+    }
+
+    [Fact]
+    public void J13AnEmoteChosenOnTheCloudProfileIsShownToTheRoom()
+    {
+        LoadCloudProfile(0, out var emotes);
+        var wave = GUIDUnion.Parse("EMOTE-CLOUD-SALUTE");
+
+        PlayerProfile.Loadout.SetLoadoutItemForContainer(emotes, wave);
+
+        Assert.Equal(wave, PhotonNetwork.LocalPlayer.CustomProperties[IUnlockableDataContainer.EUnlockCategory.Emote.ToString()]);
     }
 }

@@ -5,10 +5,15 @@ using Debug = UnityEngine.Debug;
 namespace SYSALIN.Cloud {
 	public partial class CloudLocalProfile : PlayerProfile {
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public CloudLocalProfile() { }
+		public CloudLocalProfile() {
+			InitBase(new PlayerData());
+		}
 		
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public CloudLocalProfile(PlayerData data) { }
+		public CloudLocalProfile(PlayerData data) {
+			InitBase(data);
+			SetUpProfile(data);
+		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override void OnQuit() {
@@ -38,6 +43,19 @@ namespace SYSALIN.Cloud {
 		
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void SetUpProfile(PlayerData data) {
+			localProfile = data;
+			Profile = data.Profile ?? Profile;
+			UnlockedItems = new PhotonPlayerUnlockSync { _successor = new CloudPlayerItemCollectionSync { _successor = (ICategorisedCollection)data.UnlockedItems ?? UnlockedItems } };
+			PlayerLoadout = new PhotonPlayerLoadoutSync { _successor = new CloudPlayerLoadoutSync { _successor = data.PlayerLoadout != null ? new PlayerLoadout(data.PlayerLoadout) : PlayerLoadout } };
+			Perks = new PhotonPerkSync { _successor = (IPlayerPerkData)data.Perks ?? Perks };
+			ShipLoadouts = data.ShipLoadouts ?? ShipLoadouts;
+			Unseen = (ICategorisedCollection)data.Unseen ?? Unseen;
+			Rewards = (IPlayerRewardsCollection)data.Rewards ?? Rewards;
+			Achievements = (IPlayerAchievements)data.Achievements ?? Achievements;
+			Metrics = data.Metrics ?? Metrics;
+			Metaquests = data.Metaquests ?? Metaquests;
+			PreservedSession = data.PreservedSession ?? PreservedSession;
+			PlayerBlockList = data.PlayerBlockList ?? PlayerBlockList;
 			Level = data.level;
 			// Prestige is read from SkillRank before SkillRank is reset to NA below.
 			Prestige = (int)data.SkillRank;

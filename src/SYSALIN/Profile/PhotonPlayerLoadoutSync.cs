@@ -14,7 +14,7 @@ namespace SYSALIN.Profile
     /// </summary>
     public class PhotonPlayerLoadoutSync : ChainOfResponsibility<IPlayerLoadoutData>, IPlayerLoadoutData, IResourceAssetCollection
     {
-        public CollectionEvents Events { get; }
+        public CollectionEvents Events => _successor?.Events;
 
         public PlayerLoadoutData LoadoutData
         {

@@ -20,7 +20,7 @@ namespace SYSALIN.Profile
             _successor.RemoveItem(item);
         }
 
-        public CollectionEvents Events { get; }
+        public CollectionEvents Events => _successor?.Events;
 
         /// <summary>
         /// The persistant flag is not forwarded, so the successor always gets its own default.
