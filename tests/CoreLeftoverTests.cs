@@ -133,4 +133,31 @@ public class CoreLeftoverTests
 
         Assert.Equal(wave, PhotonNetwork.LocalPlayer.CustomProperties[IUnlockableDataContainer.EUnlockCategory.Emote.ToString()]);
     }
+
+    [Fact]
+    public void J17APlayersColourChosenByItsIdReachesThatPlayersCharacter()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var other = new Photon.Realtime.Player("Bob", 2, false);
+        PhotonNetwork.CurrentRoom.AddPlayer(other);
+        var character = new GameObject("BobCharacter");
+        character.SetActive(false);
+        var custom = character.AddComponent<SYSALIN.Client.Player.PlayerCharacterCustomization>();
+        custom.armRenderer = new GameObject("Arm").AddComponent<SkinnedMeshRenderer>();
+        custom.SetPlayer(other);
+        character.SetActive(true);
+        Engine.RunFrames(2);
+        var red = ScriptableObject.CreateInstance<ColorSchemeCosmetic>();
+        red.name = "COLOR-SCHEME-CORE-RED";
+        red.primary = Color.red;
+        ScriptableObject.CreateInstance<UnlockContainer>().TryRegisterAsset(red);
+
+        other.SetCustomProperties(new ExitGames.Client.Photon.Hashtable { { SYSALIN.Client.PlayerData.PlayerCustomizationKeys.PLAYER_COLOR, GUIDUnion.Parse(red.name) } });
+        Engine.RunFrames(2);
+
+        var block = new MaterialPropertyBlock();
+        custom.armRenderer.GetPropertyBlock(block);
+        Assert.Equal(Color.red, block.GetColor(ColorSchemeCosmetic.PRIMARY_COLOR));
+    }
 }
