@@ -48,8 +48,8 @@ public partial class GameSession
 	}
 
 	/// <summary>
-	/// Starts the session, restoring the preserved one when given: the start time and fresh
-	/// trackers. Resolved once the session is ready.
+	/// Starts the session, restoring the preserved one when given: a fresh id, the start time and
+	/// fresh trackers. Resolved once the session is ready.
 	/// </summary>
 	public IPromise Initiate(PreservedGameSession preservedGameSession = null)
 	{
@@ -59,6 +59,7 @@ public partial class GameSession
 			LoadPreservedData();
 		}
 
+		GenerateSessionID();
 		SessionTimeStarted = DateTime.UtcNow;
 		SessionStartTime = ClientState.ServerTimeMs;
 		HornEventLogger = new HornEventLogger();

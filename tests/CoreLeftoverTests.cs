@@ -160,4 +160,26 @@ public class CoreLeftoverTests
         custom.armRenderer.GetPropertyBlock(block);
         Assert.Equal(Color.red, block.GetColor(ColorSchemeCosmetic.PRIMARY_COLOR));
     }
+
+    [Fact]
+    public void J04WithDataCollectionAllowedTheStartedSessionIsReported()
+    {
+        PlayerProfile.instance = null;
+        PlayFab.PlayFabClientAPI.ForgetAllCredentials();
+        var machine = CreateStartScene();
+        new GameObject("Main").AddComponent<Main>();
+        new GameObject("MenuSystem").AddComponent<MenuSystem>();
+        AnalyticsManager.Instance.AllowDataCollection = true;
+        try
+        {
+            Engine.RunFrames(120);
+
+            Assert.True(machine.IsInState<GSIngame>());
+            Assert.Contains(PlayFab.PlayFabLocalAccount.TelemetryEvents, e => e.EventName == "StartGameSession" && (string)e.Body["teamId"] == "0" && ((string)e.Body["gameSessionID"]).StartsWith("Session_"));
+        }
+        finally
+        {
+            AnalyticsManager.Instance.AllowDataCollection = false;
+        }
+    }
 }

@@ -19,7 +19,8 @@ namespace SYSALIN.Client
         public static event Action OnLocalPlayerAdded;
 
         /// <summary>
-        /// Moves the client into the game, with the save to resume when one is given.
+        /// Moves the client into the game, with the save to resume (under a fresh session id) when
+        /// one is given.
         /// </summary>
         public static void TransitionIntoGame(SaveState save = null)
         {
@@ -27,6 +28,7 @@ namespace SYSALIN.Client
             {
                 CurrentSave = save;
                 SaveGUID = save.Guid;
+                GameSession?.GenerateSessionID();
                 SpawnLocalPlayer();
             }
 
@@ -34,13 +36,15 @@ namespace SYSALIN.Client
         }
 
         /// <summary>
-        /// Starts a new game: a fresh save, stored, that the client plays from the first room.
+        /// Starts a new game: a fresh save, stored, that the client plays from the first room, and a
+        /// fresh session id.
         /// </summary>
         public static void InitiateNewGame()
         {
             CurrentSave = new SaveState(Guid.NewGuid().ToString());
             SaveState.Store(CurrentSave);
             SaveGUID = CurrentSave.Guid;
+            GameSession?.GenerateSessionID();
             Debug.Log($"[{nameof(ClientState)}] new game {SaveGUID}");
             SpawnLocalPlayer();
         }
