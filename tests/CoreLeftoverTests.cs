@@ -182,4 +182,33 @@ public class CoreLeftoverTests
             AnalyticsManager.Instance.AllowDataCollection = false;
         }
     }
+
+    [Fact]
+    public void J05TheTallyScreenShowsTheLocalPlayerAndPlaysTheLossOfTheEndedSession()
+    {
+        var machine = CreateStartScene();
+        Engine.RunFrames(120);
+        new SYSALIN.Game.Scenarios.Actions.FailQuest().Invoke(new SYSALIN.Game.Scenarios.Classifier.ClassifierContext());
+        Engine.RunFrames(2);
+        Assert.True(machine.IsInState<GSEndSession>());
+
+        // The tally scene's menu: one slot, one character and its animator.
+        var menuObject = new GameObject("TallyMenu");
+        menuObject.SetActive(false);
+        var menu = menuObject.AddComponent<SYSALIN.Client.UI.Tally.TallyMenu>();
+        var avatar = new GameObject("Avatar");
+        avatar.SetActive(false);
+        menu.TallyPartySlots = new[] { new SYSALIN.Client.UI.Tally.TallyPartySlot { avatarGameObject = avatar } };
+        menu.PlayerCharacterCustmizations = new[] { new GameObject("Character").AddComponent<SYSALIN.Client.Player.PlayerCharacterCustomization>() };
+        var animator = new GameObject("CharacterAnimator").AddComponent<Animator>();
+        animator.gameObject.SetActive(false);
+        menu.PlayerCharacterAnimators = new[] { animator };
+        menu.loseTriggerId = "Lose";
+        menuObject.SetActive(true);
+        Engine.RunFrames(2);
+
+        Assert.True(avatar.activeSelf);
+        Assert.True(animator.gameObject.activeSelf);
+        Assert.True(animator.GetBool("Lose"));
+    }
 }

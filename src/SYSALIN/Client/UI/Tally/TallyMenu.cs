@@ -32,8 +32,13 @@ namespace SYSALIN.Client.UI.Tally
 		public EventSystem EventSystem;
 		public GameResults _gameResults;
 
+		/// <summary>
+		/// Shows the ended session's results; results set for debugging in the inspector take their
+		/// place.
+		/// </summary>
 		public void Start()
 		{
+			SetupPlayers(_gameResults ?? SYSALIN.GameLoopStateMachine.GameStateMachine.Instance?.GetState<SYSALIN.GameLoopStateMachine.GameStates.GSEndSession>()?.Results);
 		}
 		
 		/// <summary>
