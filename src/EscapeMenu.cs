@@ -6,6 +6,7 @@ using SYSALIN.Network;
 using PlayFab;
 using PlayFab.ClientModels;
 using SYSALIN.GameLoopStateMachine;
+using SYSALIN.GameLoopStateMachine.GameStates;
 
 public class EscapeMenu : MenuScreen
 {
@@ -39,23 +40,21 @@ public class EscapeMenu : MenuScreen
     {
         m_Thread = "EscapeMenu";
         _navigator = new NavigatorVE(this, root);
-
-        base.OnInitialize();
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public IEnumerator WaitForClientGame()
     {
         // Waits with no timeout; the private-game controls stay unset until a cloud ID exists.
-        yield return new WaitUntil(() => SessionController.CloudID != null);
+        yield return new WaitUntil(() => ThisPlayer.cloudID != null);
 
-        string cloudID = SessionController.CloudID;
+        string cloudID = ThisPlayer.cloudID;
         // Private-game controls show only when the session ID matches one of the sample user's
         // platform IDs in the "ID-" form.
         bool canEnterPrivateGame = cloudID == $"ID-{ProfileBorderController.sampleUser.SteamID}" || cloudID == $"ID-{ProfileBorderController.sampleUser.EOSID}" ||
             cloudID == $"ID-{ProfileBorderController.sampleUser.PSNID}";
         
-        m_Panels.GetPanels<LobbyPanel>().InviteUserForm.SetActive(canEnterPrivateGame);
+        _lobbyPanel.InviteUserForm.SetActive(canEnterPrivateGame);
         _privateGameToggle.style.display = new StyleEnum<DisplayStyle>(canEnterPrivateGame ? DisplayStyle.Flex : DisplayStyle.None);
         _privateGameToggle.value = ClientDataStore.Instance.RoundData.IsPrivateGame;
     }
@@ -63,11 +62,9 @@ public class EscapeMenu : MenuScreen
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override void OnEnter()
     {
-        base.OnEnter();
-
         _rootObject = root.Q("root");
 
-        LoggerService.Instance.LogInfo("PostGameSummary.OnEnter");
+        Debug.Log("PostGameSummary.OnEnter");
         _visualState = UIStates.TRANSITION;
 
         StartCoroutine(WaitForClientGame());
@@ -75,7 +72,7 @@ public class EscapeMenu : MenuScreen
         UpdateKeybindLayoutContainer();
         UpdateStates();
 
-        _navigator?.OnEnter();
+        _navigator?.Open();
         UpdateXpBar();
 
         _visualState = UIStates.ONSCREEN;
@@ -85,7 +82,7 @@ public class EscapeMenu : MenuScreen
         if (_enabledOnce)
             return;
 
-        GameLoopController.GameLoopSM.OnStateChanged.Subscribe(OnLocalGameStateChanged);
+        GameStateMachine.I.OnStateChanged += OnLocalGameStateChanged;
 
         UIManager.SetTextElementTheme(_rootObject);
 
@@ -96,15 +93,13 @@ public class EscapeMenu : MenuScreen
 
         // The expand callback is created only if the first entry happens during postgame;
         // otherwise it stays null when registered later.
-        if (GameLoopController.GameLoopSM.currentState == GameLoopController.GameLoopSM.GetState<RoundPostgameState>())
+        if (GameStateMachine.I.CurrentState == GameStateMachine.I.GetState<GSEndTallyScreen>())
             _expandKeybindLayoutCallback = new EventCallback<ClickEvent>(evt => ExpandKeybindLayoutContainer());
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override void OnUpdate()
     {
-        base.OnUpdate();
-
         UnityEngine.InputSystem.Gamepad gamepadState = UnityEngine.InputSystem.Gamepad.current;
         if (gamepadState is not null && gamepadState.startButton.wasPressedThisFrame)
             ExitToMainMenu();
@@ -119,9 +114,7 @@ public class EscapeMenu : MenuScreen
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override bool OnExit(bool force = false)
     {
-        LoggerService.Instance.LogInfo("PostGameSummary.OnExit");
-
-        base.OnExit();
+        Debug.Log("PostGameSummary.OnExit");
 
         // Exit is refused while the UI manager is active unless forced, and the menu stays
         // visible.
@@ -144,28 +137,27 @@ public class EscapeMenu : MenuScreen
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override void RequestExitMenu()
     {
-        LoggerService.Instance.LogInfo("PostGameSummary.RequestExitMenu");
+        Debug.Log("PostGameSummary.RequestExitMenu");
         _visualState = UIStates.TRANSITION;
-        UIManager.ActiveMenu.Exit();
+        MenuScreenController.Instance.CloseTop();
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override void SetVisibility(bool visible)
     {
-        base.SetVisibility(visible);
-        LoggerService.Instance.LogInfo("PostGameSummary.SetVisibility");
+        Debug.Log("PostGameSummary.SetVisibility");
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public void OnLocalGameStateChanged(IState oldstate, IState newstate)
     {
-        if (newstate is RoundPostgameState)
+        if (newstate is GSEndTallyScreen)
         {
-            UIManager.TransitionToMenu(this);
+            MenuScreenController.Instance.Open<EscapeMenu>();
             if (_navigator is { NoChestReward: false })
                 m_Panels.GetPanels<ScreenAnimationPanel>().Sav.TriggerSecretKey();
         }
-        else if (oldstate is RoundPostgameState)
+        else if (oldstate is GSEndTallyScreen)
             ExitToMainMenu(false);
     }
 
@@ -253,7 +245,7 @@ public class EscapeMenu : MenuScreen
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public void OnDestroy()
     {
-        _navigator.OnExit();
+        _navigator.Close();
     }
 
 }
