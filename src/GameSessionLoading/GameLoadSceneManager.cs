@@ -1,9 +1,11 @@
+using SYSALIN.Ship;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
 /// <summary>
 /// Loads the game session's scene beside the open ones and unloads it again; AssetLoadScene's
-/// listeners hear when either has completed.
+/// listeners hear when either has completed. While it is loaded, this client's GameSessionScene
+/// stands in the local scene registry.
 /// </summary>
 public class GameLoadSceneManager
 {
@@ -15,6 +17,7 @@ public class GameLoadSceneManager
     {
         AsyncOperation operation = SceneManager.LoadSceneAsync(GameSessionSceneName, LoadSceneMode.Additive);
         IsGameSessionSceneLoaded = true;
+        NetworkManager.LocalSceneRegistry.Register(new GameSessionScene());
         operation.completed += AssetLoadScene.GetComponent().NotifySceneLoaded;
         return operation;
     }
@@ -31,6 +34,7 @@ public class GameLoadSceneManager
 
         AsyncOperation operation = SceneManager.UnloadSceneAsync(GameSessionSceneName);
         IsGameSessionSceneLoaded = false;
+        NetworkManager.LocalSceneRegistry.Unregister<GameSessionScene>();
         if (operation != null)
         {
             operation.completed += AssetLoadScene.GetComponent().NotifySceneUnloaded;

@@ -114,11 +114,13 @@ namespace Gameplay.SpacePlatforms {
         }
 
         /// <summary>
-        /// The platform subscribes its own handler to its push event. Enable and disable must stay
-        /// paired to avoid double invokes.
+        /// The platform subscribes its own handler to its push event and can be found by its id
+        /// from then on, until destroyed. Enable and disable must stay paired to avoid double
+        /// invokes.
         /// </summary>
         public void OnEnable() {
             OnExternalForcePush += RPC_ExternalForcePush;
+            DataManager.Instance.RegisterSpacePlatform(SpacePlatformId, this);
         }
         
         public void OnDisable() {

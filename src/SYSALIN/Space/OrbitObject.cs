@@ -384,9 +384,17 @@ namespace SYSALIN.Space
 			DebugLogger.Log(DebugLogger.FeatureFlag.BasicInfo, "OnPhotonInstantiated - exit");
 		}
 
+		/// <summary>
+		/// The object's death: its listeners hear it, and an enemy of the crew's ship counts as
+		/// killed in the session's statistics.
+		/// </summary>
 		public override void TriggerDestroyEffects()
 		{
 			OnDestroyed?.Invoke(this);
+			if (GameSessionTracker.Instance != null && PlayerControlledShip.Instance is { } crewShip && crewShip.IsObjectFromEnemyFaction(this))
+			{
+				GameSessionTracker.OnEnemyKilled(1);
+			}
 			if (stealthEffect != null)
 			{
 				stealthEffect.TriggerEffects(false);

@@ -95,6 +95,15 @@ namespace SYSALIN.Space
         }
 
         /// <summary>
+        /// The crew's ship destroyed: the listeners of the player ship's death hear it.
+        /// </summary>
+        public override void TriggerDestroyEffects()
+        {
+            base.TriggerDestroyEffects();
+            if (IsLocalPlayer) GameEvents.OnPlayerShipDeath.Invoke();
+        }
+
+        /// <summary>
         /// Adds a module to the ship (once) and tells the listeners.
         /// </summary>
         public void AddModule(CellModule module)

@@ -225,12 +225,14 @@ namespace Gameplay.Ship.VoidJump
 
         /// <summary>
         /// The state changes before FromSector moves to the destination, and listeners receive the
-        /// new sector.
+        /// new sector; the sector controller then tells the session's listeners.
         /// </summary>
         public void EnterSector()
         {
             ChangeActiveState<VoidJumpTravellingStable>();
-            OnSectorEnter?.Invoke(FromSector = DestinationSector);
+            FromSector = DestinationSector;
+            OnSectorEnter?.Invoke(FromSector);
+            SectorController.EnterSector(FromSector);
             
             VoidJumpStationCtrl[] stationCtrls = FindObjectsOfType<VoidJumpStationCtrl>();
             VoidJumpRoom[] rooms = FindObjectsOfType<VoidJumpRoom>();
