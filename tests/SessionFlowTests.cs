@@ -48,6 +48,33 @@ public class SessionFlowTests
         SectorController.ExitSector();
     }
 
+    // Loading the session's active sector (its first one) brings the players' ship into it: the
+    // sector controller's listeners hear it entered once the load has resolved.
+    [Fact]
+    public void LoadingTheSessionsActiveSectorEntersIt()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        SectorController.ExitSector();
+        var definition = ScriptableObject.CreateInstance<Code.Gameplay.Sector>();
+        definition.assetGuid = GUIDUnion.Parse("SECTOR-STAGING");
+        Resources.Register(definition.assetGuid.ToResourceName(), definition);
+        var session = new GameSession();
+        var staging = new GameSessionSector("Staging", 0, definition);
+        session.AvailableSectors[0] = staging;
+        var host = new GameObject("GameSessionManager");
+        host.AddComponent<PhotonView>();
+        host.AddComponent<GameSessionManager>().GameSession = session;
+        var loaded = false;
+
+        GameSessionLoadPromise.LoadActiveSector().Then(() => loaded = true);
+        Engine.RunFrames(2);
+
+        Assert.True(loaded);
+        Assert.Same(staging, SectorController.CurrentSector);
+        SectorController.ExitSector();
+    }
+
     // A platform is found by its network id once enabled: a crewman connected to it before his
     // atmosphere tracker starts is tracked on it; once destroyed it is found no more.
     [Fact]

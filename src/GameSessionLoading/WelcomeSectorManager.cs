@@ -1,6 +1,6 @@
 /// <summary>
-/// The step that makes the loaded sector the client's own, and keeps whether its landscape shows
-/// from the start.
+/// The step that makes the loaded sector the client's own (the players' ship has arrived in it),
+/// and keeps whether its landscape shows from the start.
 /// </summary>
 public class WelcomeSectorManager : RoutineOperation
 {
@@ -17,5 +17,6 @@ public class WelcomeSectorManager : RoutineOperation
     public override void Execute(RoutineHandle routine)
     {
         GameSessionSector.ClientSector = Sector;
+        SectorController.EnterSector(Sector);
     }
 }
