@@ -398,6 +398,19 @@ public partial class GameSession {
 
 		ActiveQuest.Load();
 		ActiveQuest.Start();
+
+		// The quest's sectors are the route the ship jumps along; the quest type's manager follows
+		// the run from here.
+		GameSessionDataManager.ActiveSession.Route.SectorCollection.Sectors = ActiveQuest.sectorSequence;
+		switch (activeQuestManager)
+		{
+			case SurvivorQuestManager survivor:
+				survivor.ActivateQuest(this, ActiveQuest);
+				break;
+			case EndlessQuestManager endless:
+				endless.ActivateEndlessQuest(this, ActiveQuest as EndlessQuest);
+				break;
+		}
 	}
 	
 	public List<GameSessionAsset> OfflineAssets;

@@ -1,6 +1,7 @@
 using FMODUnity;
 using Gameplay.Ship.VoidJump;
 using Photon.Pun;
+using ResourceAssets;
 using SYSALIN.Ship.Status;
 using SYSALIN.Space;
 using UnityEngine;
@@ -73,6 +74,59 @@ public class SessionFlowTests
         Assert.True(loaded);
         Assert.Same(staging, SectorController.CurrentSector);
         SectorController.ExitSector();
+    }
+
+    // A run's quest loaded from its quest type starts the survivor quest on the session: the
+    // quest's sectors become the ship's route, and each sector the session enters adds a wave.
+    [Fact]
+    public void ALoadedSurvivorRunRoutesTheShipAndCountsWavesBySector()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        SectorController.ExitSector();
+        var locations = ScriptableObject.CreateInstance<UniverseLocationContainer>();
+        var questAsset = ScriptableObject.CreateInstance<Gameplay.Quests.QuestAsset>();
+        questAsset.name = "QUEST-SURVIVE";
+        questAsset.SectorAssets = new System.Collections.Generic.List<ScriptableObjectRef>();
+        foreach (var name in new[] { "SECTOR-A", "SECTOR-B", "SECTOR-C" })
+        {
+            var sector = ScriptableObject.CreateInstance<Code.Gameplay.Sector>();
+            sector.name = name;
+            locations.TryRegisterAsset(sector);
+            questAsset.SectorAssets.Add(ScriptableObjectRef.GetReferenceImmediate(name));
+        }
+        QuestAssetContainer.Instance.TryRegisterAsset(questAsset);
+        var spawn = new Gameplay.Quests.SpawnSector();
+        var challenge = new Gameplay.Quests.ChallengeSector();
+        var loader = PELRENIX.DothCore.Assets.DyLoader.instance;
+        loader.Register(questAsset);
+        loader.Register(spawn);
+        loader.Register(challenge);
+        try
+        {
+            var questObject = new GameObject("SurvivorQuestManager");
+            questObject.AddComponent<PhotonView>();
+            var survivor = questObject.AddComponent<SurvivorQuestManager>();
+            survivor.Quests.Add(GUIDUnion.Parse("QUEST-SURVIVE").GetAsQuestRef());
+            var session = new GameSession { activeQuestManager = survivor };
+            session.AvailableSectors[0] = spawn;
+
+            session.LoadQuest();
+            var waves = survivor.waveCount;
+            var route = GameSessionDataManager.ActiveSession.Route.SectorCollection.Sectors;
+            Assert.Same(spawn, route[0]);
+            Assert.Equal(4, route.Count);
+            session.SectorEntered(route[0]);
+
+            Assert.Equal(waves + 1, survivor.waveCount);
+        }
+        finally
+        {
+            loader.Unregister(questAsset);
+            loader.Unregister(spawn);
+            loader.Unregister(challenge);
+            SectorController.ExitSector();
+        }
     }
 
     // A platform is found by its network id once enabled: a crewman connected to it before his
