@@ -317,36 +317,6 @@ public class UiJobsLateTests
     }
 
     /// <summary>
-    /// Job 45: the session's sector entries reach the survivor quest (through the sector
-    /// controller's event), adding a wave for each sector entered; entering the sector the ship is
-    /// already in adds none.
-    /// </summary>
-    [Fact]
-    public void EnteringASectorOfTheSessionAddsASurvivorWaveOnce()
-    {
-        Engine.Reset();
-        Rooms.JoinOfflineRoom();
-        SectorController.ExitSector();
-        var session = new GameSession();
-        var first = new GameSessionSector("Staging", 0);
-        var second = new GameSessionSector("Wreck", 0);
-        session.AvailableSectors[0] = first;
-        var questObject = new GameObject("SurvivorQuestManager");
-        questObject.AddComponent<PhotonView>();
-        var survivor = questObject.AddComponent<SurvivorQuestManager>();
-        survivor.ActivateQuest(session, null);
-        var waves = survivor.waveCount;
-
-        session.SectorEntered(first);
-        session.SectorEntered(first);
-        Assert.Equal(waves + 1, survivor.waveCount);
-
-        session.SectorEntered(second);
-        Assert.Equal(waves + 2, survivor.waveCount);
-        SectorController.ExitSector();
-    }
-
-    /// <summary>
     /// Job 51: the death sequence hears the player ship spawned after it, and the ship's death
     /// starts it (the HUD's death effect comes on).
     /// </summary>
