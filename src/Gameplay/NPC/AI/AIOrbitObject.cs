@@ -4,10 +4,10 @@ using UnityEngine;
 namespace Gameplay.NPC.AI
 {
     /// <summary>
-    /// An orbit object driven by an NPC AI: it hands out its AI, the AI's behaviour and its
+    /// A spacecraft driven by an NPC AI: it hands out its AI, the AI's behaviour and its
     /// transform.
     /// </summary>
-    public partial class AIOrbitObject : OrbitObject
+    public partial class AIOrbitObject : SpaceCraft
     {
         public NpcAI ai => GetComponent<NpcAI>();
 

@@ -87,6 +87,14 @@ namespace Gameplay.NPC.AI
             {
                 activeUnits[entry] = new List<OrbitObject>();
             }
+
+            aiSpawn = new NpcAISpawn
+            {
+                Identifier = Identifier,
+                ShouldSummon = ShouldSummon,
+                SummonedUnitsJumpStartsChargedUp = SummonedUnitsJumpStartsChargedUp
+            };
+            aiSpawn.Initialize(ai);
         }
 
         public override void Tick()
@@ -217,9 +225,10 @@ namespace Gameplay.NPC.AI
             for (int i = 0; i < SpawnableUnits.Count; i++)
             {
                 currentReinforcingArrivalSpots = GetArrivalSpots(SpawnableUnits[i]);
+                var spawnedUnits = new List<OrbitObject>();
                 for (int j = 0; j < currentReinforcingArrivalSpots.Count; j++)
                 {
-                    NetworkSpawningManager.SpawnUnit(new SpawnRequest()
+                    spawnedUnits.Add(NetworkSpawningManager.SpawnUnit(new SpawnRequest()
                     {
                         SpawnedUnit = NetworkSpawningManager.Rand.Next(),
                         Prefab = SpawnableUnits[i].Identifier,
@@ -229,7 +238,19 @@ namespace Gameplay.NPC.AI
                         SpawnId = 3,
                         Rotation = new CompactRotation(0, 0, 0),
                         LocalEntryIndex = (byte)i
-                    });
+                    }));
+                }
+
+                // The units come in by void jump when summoned, then go for the target.
+                activeUnits[SpawnableUnits[i]].AddRange(spawnedUnits.Where(unit => unit != null));
+                aiSpawn.SetupUnits(spawnedUnits, currentReinforcingArrivalSpots);
+                var next = GetNextToApproach();
+                foreach (var unit in spawnedUnits)
+                {
+                    if (next != null && unit is AIOrbitObject aiUnit && aiUnit.behaviour != null)
+                    {
+                        aiUnit.behaviour.ExecuteCommand(new CommandAggressiveMove(next));
+                    }
                 }
 
                 OnReinforcementStateChanged?.Invoke(ReinforcementState.ReinforcementStarted, currentReinforcingArrivalSpots);

@@ -1,11 +1,12 @@
 using System;
 using System.Collections.Generic;
+using SYSALIN.Space;
 
 namespace Gameplay.NPC.AI
 {
     /// <summary>
-    /// Takes spawn requests for units, keeps them until they are handled, and tells its
-    /// listeners of each one.
+    /// Spawns the units asked for: each at its place and rotation, for its team, at its level
+    /// with the session's spawn properties, and tells its listeners of each one.
     /// </summary>
     public static class NetworkSpawningManager
     {
@@ -15,19 +16,35 @@ namespace Gameplay.NPC.AI
         public static readonly Random Rand = new Random();
 
         /// <summary>
-        /// The requests made and not yet handled, oldest first.
+        /// The level key of a unit's instantiation data (see ILevelScalingObject.LoadLevelData).
         /// </summary>
-        public static readonly List<SpawnRequest> PendingRequests = new List<SpawnRequest>();
+        private const byte LevelKey = 14;
 
         /// <summary>
-        /// Raised with each request as it is made.
+        /// Raised with each request once its unit is spawned.
         /// </summary>
-        public static event Action<SpawnRequest> OnSpawnRequested;
+        public static event Action<SpawnRequest, OrbitObject> OnSpawnRequested;
 
-        public static void SpawnUnit(SpawnRequest request)
+        /// <summary>
+        /// Spawns the requested unit; null when its prefab makes none.
+        /// </summary>
+        public static OrbitObject SpawnUnit(SpawnRequest request)
         {
-            PendingRequests.Add(request);
-            OnSpawnRequested?.Invoke(request);
+            var spawn = SpaceObjectPoolManager.Instance.GetPooledPrefabForAssetId(request.Prefab?.CloneStarObject)
+                .GetInstanceSpawn(request.Position, request.Rotation.ToQuaternion());
+            if (spawn?.controller is not OrbitObject unit)
+            {
+                return null;
+            }
+
+            unit.Faction = request.Team;
+            if (unit is ILevelScalingObject levelScaling)
+            {
+                levelScaling.LoadLevelData(new Dictionary<byte, object> { [LevelKey] = request.Level });
+            }
+            GameSession.Instance?.ApplyGlobalOrbitObjectSpawnProperties(unit);
+            OnSpawnRequested?.Invoke(request, unit);
+            return unit;
         }
     }
 }

@@ -28,6 +28,8 @@ namespace Gameplay.NPC.AI
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Initialize(NpcAI ai)
         {
+            this.ai = ai;
+            instantiationData ??= new Dictionary<byte, object>();
         }
 
 

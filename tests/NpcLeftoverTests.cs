@@ -1,0 +1,74 @@
+using System.Collections.Generic;
+using System.Linq;
+using Gameplay.NPC.AI;
+using Photon.Pun;
+using ResourceAssets;
+using SYSALIN.Space;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The NPC jobs left after the first passes: reinforcements spawning their units, NPC weapons
+/// firing their volleys, and the other late NPC and gameplay jobs, through the game's own classes as
+/// a scene holds them.
+/// </summary>
+[Collection("Engine")]
+public class NpcLeftoverTests
+{
+    // Job 34: a reinforcer ordered against a raider brings in its entry's three units around
+    // itself, on its side, sends them at the raider, and brings no more while
+    // they live.
+    [Fact]
+    public void AReinforcerBringsInItsUnitsAndSendsThemAtTheTarget()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var prefabObject = new GameObject("SHIP-ENMY-REINF");
+        prefabObject.AddComponent<PhotonView>();
+        var prefab = prefabObject.AddComponent<AIOrbitObject>();
+        prefab.transform.position = new Vector3(5000, 0, 0);
+        var unitAi = prefabObject.AddComponent<NpcAI>();
+        unitAi.InsertBehaviour(0, new BehApproachTarget());
+        unitAi.InsertBehaviour(1, new BehIdle());
+        Assert.True(ScriptableObject.CreateInstance<CloneStarObjectContainer>().TryRegisterAsset(prefab));
+        var entry = new SpawnerUnitEntry { ObjectRef = new CloneStarObjectRef { guid = GUIDUnion.Parse("SHIP-ENMY-REINF") }, AmountsToSpawn = 3, TargetCount = 3 };
+
+        var summonerObject = new GameObject("Summoner");
+        summonerObject.AddComponent<PhotonView>();
+        var summoner = summonerObject.AddComponent<AIOrbitObject>();
+        summoner.Faction = 4;
+        summoner.Level = 2;
+        var profile = ScriptableObject.CreateInstance<SpawnerProfile>();
+        profile.ProfileData = new SpawnerProfileData
+        {
+            Identifier = new ScriptableObjectRef(),
+            InitialTargetIntensity = 3,
+            MaxTargetIntensity = 3,
+            PossibleUnitsToSpawn = new List<SpawnerUnitEntry> { entry },
+        };
+        var reinforce = new BehSpawnReinforcements { profile = profile, isSetupByProfile = true, duration = 10, MinReinforceDistance = 20f, MaxReinforceDistance = 500f };
+        var ai = summonerObject.AddComponent<NpcAI>();
+        ai.InsertBehaviour(0, reinforce);
+        ai.InsertBehaviour(1, new BehIdle());
+        var raider = new GameObject("Raider");
+        raider.AddComponent<PhotonView>();
+        var raiderCraft = raider.AddComponent<SpaceCraft>();
+        raiderCraft.transform.position = new Vector3(0, 0, 300);
+        Engine.RunFrames(1);
+
+        Assert.True(ai.ExecuteCommand(new CommandAttack(raiderCraft)));
+        Engine.RunFrames(1);
+
+        var units = reinforce.reinforceAction.activeUnits[entry];
+        Assert.Equal(3, units.Count);
+        foreach (var unit in units.Cast<AIOrbitObject>())
+        {
+            Assert.NotSame(prefab, unit);
+            Assert.InRange(Vector3.Distance(unit.transform.position, summoner.transform.position), 19.9f, 500.1f);
+            Assert.Equal(4, unit.Faction);
+            Assert.Same(raiderCraft, ((CommandAggressiveMove)unit.ai.CurrentCommand).Target);
+        }
+        Engine.RunFrames(30);
+        Assert.Equal(3, Object.FindObjectsOfType<AIOrbitObject>().Count(o => o.name.StartsWith("SHIP-ENMY-REINF") && o != prefab));
+    }
+}
