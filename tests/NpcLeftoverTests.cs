@@ -71,4 +71,66 @@ public class NpcLeftoverTests
         Engine.RunFrames(30);
         Assert.Equal(3, Object.FindObjectsOfType<AIOrbitObject>().Count(o => o.name.StartsWith("SHIP-ENMY-REINF") && o != prefab));
     }
+
+    // Job 31: the interceptor's weapon runs its fire timer on the owner, so once the interceptor
+    // is in reach of its target its volley attack fires the weapon's shots.
+    [Fact]
+    public void AnInterceptorInReachFiresItsWeaponsVolleys()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var boltObject = new GameObject("PROJ-NPC-BOLT");
+        boltObject.SetActive(false);
+        boltObject.AddComponent<PhotonView>();
+        var boltBody = boltObject.AddComponent<OrbitObject>();
+        boltObject.AddComponent<SYSALIN.Space.Projectiles.SyncedProjectile>();
+        Assert.True(ScriptableObject.CreateInstance<CloneStarObjectContainer>().TryRegisterAsset(boltBody));
+        var npcObject = new GameObject("Interceptor");
+        npcObject.AddComponent<PhotonView>();
+        var npc = npcObject.AddComponent<SpaceCraft>();
+        npcObject.AddComponent<Rigidbody>().useGravity = false;
+        npcObject.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.NpcShipMover>();
+        var shooter = npcObject.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.NpcShooter>();
+        var weapon = new Gameplay.NPC.NpcWeapon
+        {
+            FireRate = new Gameplay.Utilities.ModifiableFloat(2f),
+            Range = new Gameplay.Utilities.ModifiableFloat(500f),
+            Accuracy = new Gameplay.Utilities.ModifiableFloat(100f),
+            CanShootRangeMultiplier = 1f,
+            ProjectileConfig = new Gameplay.NPC.NpcWeapon.ProjectileSpawnConfig { FirePosition = npc.transform },
+            Projectile = new MonoBehaviourRef(),
+            Shots = new List<SYSALIN.Game.SpaceObjects.Controllers.ShotConfig>
+            {
+                new SYSALIN.Game.SpaceObjects.Controllers.ShotConfig
+                {
+                    projectileRef = new MonoBehaviourRef { guid = GUIDUnion.Parse("PROJ-NPC-BOLT") },
+                    SpreadVertical = new Gameplay.Utilities.ModifiableFloat(0f),
+                    SpreadHorizontal = new Gameplay.Utilities.ModifiableFloat(0f),
+                },
+            },
+        };
+        shooter.Weapons.Add(weapon);
+        var shots = 0;
+        weapon.OnWeaponProjectileSpawned += _ => shots++;
+        var intercept = new BehIntercept { AmountVolleysToFire = 2, ReachDistancePercentOffset = 0.5f, FlyByDistance = 150, ProjectileIndicesToFire = new List<int> { 0 } };
+        var ai = npcObject.AddComponent<NpcAI>();
+        ai.InsertBehaviour(0, intercept);
+        ai.InsertBehaviour(1, new BehIdle());
+        ai.MovementController = new MovementControllerHumanlike { MaxSpeed = 60f, Acceleration = 60f, MaxAngularVelocity = 180f };
+        var raider = new GameObject("Raider");
+        raider.AddComponent<PhotonView>();
+        var raiderCraft = raider.AddComponent<SpaceCraft>();
+        raiderCraft.transform.position = new Vector3(0, 0, 400);
+        Engine.RunFrames(1);
+
+        Assert.True(ai.ExecuteCommand(new CommandAttack(raiderCraft)));
+        for (int i = 0; i < 900 && intercept.ActiveBehaviourStep != BehIntercept.InterceptorAttackStep.AttackingTarget; i++)
+        {
+            Engine.RunFrame();
+        }
+        Assert.Equal(0, shots);
+        Engine.RunFrames(60);
+
+        Assert.True(shots > 0);
+    }
 }

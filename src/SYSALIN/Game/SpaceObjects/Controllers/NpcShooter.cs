@@ -218,6 +218,26 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
         public override void Start()
         {
             base.Start();
+            for (var i = 0; i < Weapons.Count; i++)
+            {
+                Weapons[i].Init(this, (byte)i);
+            }
+        }
+
+        /// <summary>
+        /// The owner runs its weapons' fire timers; the other clients replay the shots it sends.
+        /// </summary>
+        public void Update()
+        {
+            if (!IsMine)
+            {
+                return;
+            }
+
+            foreach (var weapon in Weapons)
+            {
+                weapon.Tick(Time.deltaTime);
+            }
         }
         #endregion Base
 
