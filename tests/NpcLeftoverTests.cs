@@ -133,4 +133,38 @@ public class NpcLeftoverTests
 
         Assert.True(shots > 0);
     }
+
+    // Job 36: the director's tick has each spawner spawn what its decision tree picks: the
+    // picked unit is made, and its view kept with the spawner's entry.
+    [Fact]
+    public void TheDirectorsTickSpawnsTheUnitTheSpawnersTreePicks()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var prefabObject = new GameObject("SHIP-ENMY-WAVE");
+        prefabObject.AddComponent<PhotonView>();
+        var prefab = prefabObject.AddComponent<SpaceCraft>();
+        Assert.True(ScriptableObject.CreateInstance<CloneStarObjectContainer>().TryRegisterAsset(prefab));
+        var director = new GameObject("Director").AddComponent<AIDirector>();
+        director.spawners = new List<Spawner>();
+        var spawnerObject = new GameObject("Spawner");
+        spawnerObject.AddComponent<PhotonView>();
+        var spawner = spawnerObject.AddComponent<Spawner>();
+        spawner.targetSector = new GameSessionSector();
+        spawner.spawnHandle = new SYSALIN.Game.Scenarios.Actions.SpawnHandle();
+        spawner.targetIntensity = 3;
+        spawner.Identifier = new ScriptableObjectRef();
+        var tree = new SpawnerProfileTree { Spawner = spawner };
+        var root = new SpawnerDecisionResolveUnitEntry { UnitEntry = new NodeUnitEntry { ObjectRef = new CloneStarObjectRef { guid = GUIDUnion.Parse("SHIP-ENMY-WAVE") } } };
+        root.Tree = tree;
+        tree.RootNode = root;
+        spawner.priorityUnitTrees = new List<SpawnerProfileTree> { tree };
+        director.RegisterSpawner(spawner);
+
+        director.DirectorTick();
+
+        var spawned = Object.FindObjectsOfType<SpaceCraft>().Where(o => o != prefab && o.name.StartsWith("SHIP-ENMY-WAVE")).ToList();
+        var unit = Assert.Single(spawned);
+        Assert.Equal(new[] { unit.photonView.ViewID }, Assert.Single(spawner.spawnHandle.spawnEntries).instanceIDs);
+    }
 }

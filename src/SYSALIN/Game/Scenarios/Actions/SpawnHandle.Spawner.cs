@@ -49,7 +49,8 @@ namespace SYSALIN.Game.Scenarios.Actions
         }
 
         /// <summary>
-        /// The first entry not spawned yet, now marked spawned; null when all have spawned.
+        /// Spawns the first entry not spawned yet through this handle and keeps the view ids of
+        /// its units; null when all have spawned.
         /// </summary>
         public SpawnerUnitEntry TryToSpawn()
         {
@@ -58,6 +59,13 @@ namespace SYSALIN.Game.Scenarios.Actions
                 if (!spawnEntry.spawned)
                 {
                     spawnEntry.spawned = true;
+                    foreach (var unit in SpawnUtils.Spawn(spawnEntry.entry, this))
+                    {
+                        if (unit != null && unit.photonView != null)
+                        {
+                            spawnEntry.instanceIDs.Add(unit.photonView.ViewID);
+                        }
+                    }
                     return spawnEntry.entry;
                 }
             }
