@@ -134,8 +134,8 @@ public class NpcLeftoverTests
         Assert.True(shots > 0);
     }
 
-    // Job 36: the director's tick has each spawner spawn what its decision tree picks: the
-    // picked unit is made, and its view kept with the spawner's entry.
+    // Job 36: the director's tick has each spawner spawn what its decision tree picks for its
+    // intensity: the picked unit is made, and its view kept with the spawner's entry.
     [Fact]
     public void TheDirectorsTickSpawnsTheUnitTheSpawnersTreePicks()
     {
@@ -148,17 +148,21 @@ public class NpcLeftoverTests
         var director = new GameObject("Director").AddComponent<AIDirector>();
         director.spawners = new List<Spawner>();
         var spawnerObject = new GameObject("Spawner");
+        spawnerObject.SetActive(false);
         spawnerObject.AddComponent<PhotonView>();
         var spawner = spawnerObject.AddComponent<Spawner>();
         spawner.targetSector = new GameSessionSector();
         spawner.spawnHandle = new SYSALIN.Game.Scenarios.Actions.SpawnHandle();
         spawner.targetIntensity = 3;
         spawner.Identifier = new ScriptableObjectRef();
-        var tree = new SpawnerProfileTree { Spawner = spawner };
-        var root = new SpawnerDecisionResolveUnitEntry { UnitEntry = new NodeUnitEntry { ObjectRef = new CloneStarObjectRef { guid = GUIDUnion.Parse("SHIP-ENMY-WAVE") } } };
-        root.Tree = tree;
-        tree.RootNode = root;
-        spawner.priorityUnitTrees = new List<SpawnerProfileTree> { tree };
+        var root = new SpawnerDecisionTargetIntensity
+        {
+            TargetIntensity = 5,
+            LessOrEqualNode = new SpawnerDecisionResolveUnitEntry { UnitEntry = new NodeUnitEntry { ObjectRef = new CloneStarObjectRef { guid = GUIDUnion.Parse("SHIP-ENMY-WAVE") } } },
+            AboveNode = new SpawnerDecisionResolveUnitEntry { UnitEntry = new NodeUnitEntry { ObjectRef = new CloneStarObjectRef() } },
+        };
+        spawner.priorityUnitTrees = new List<SpawnerProfileTree> { new SpawnerProfileTree { RootNode = root } };
+        spawnerObject.SetActive(true);
         director.RegisterSpawner(spawner);
 
         director.DirectorTick();

@@ -83,6 +83,15 @@ namespace Gameplay.NPC.AI {
       SetDefaultSpawnerHandle();
     }
 
+    /// <summary>
+    /// Links the spawner's decision trees to it, so their nodes read its intensity and sector.
+    /// </summary>
+    public void Awake() {
+      foreach (SpawnerProfileTree profileTree in this.priorityUnitTrees) {
+        profileTree.Initialize(this);
+      }
+    }
+
     public void OnDestroy() {
 
     }

@@ -19,6 +19,8 @@ namespace Gameplay.NPC.AI
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Initialize( Spawner spawner )
         {
+            Spawner = spawner;
+            RootNode?.Initialize(this);
         }
         
         /// <summary>
