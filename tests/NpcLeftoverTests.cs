@@ -171,4 +171,44 @@ public class NpcLeftoverTests
         var unit = Assert.Single(spawned);
         Assert.Equal(new[] { unit.photonView.ViewID }, Assert.Single(spawner.spawnHandle.spawnEntries).instanceIDs);
     }
+
+    // Job 33: a debuffer ordered to attack closes in until its target is within the effect's
+    // range, puts its mod on the target's stat, and goes on to orbit it.
+    [Fact]
+    public void ADebufferClosesInAndPutsItsModOnTheTarget()
+    {
+        Engine.Reset();
+        var npcObject = new GameObject("Debuffer");
+        npcObject.AddComponent<PhotonView>();
+        npcObject.AddComponent<SpaceCraft>();
+        var raider = new GameObject("Raider");
+        raider.AddComponent<PhotonView>();
+        var raiderCraft = raider.AddComponent<SpaceCraft>();
+        raiderCraft.transform.position = new Vector3(0, 0, 400);
+        var hull = new Gameplay.Utilities.ModifiableFloat(100f);
+        raiderCraft.Stats.RegisterStat((int)Gameplay.StatType.HullPoints, ref hull);
+        var debuff = new BehDebuffApplier
+        {
+            orbitAction = new ActOrbitTarget { orbitingPathData = new DataPathCalculatorOrbit() },
+            ChanneledEffectRange = 150f,
+            OrbitingTime = 30f,
+            ChanneledEffectMods = new List<StatMod> { new StatMod { Mod = new Gameplay.Utilities.FloatModifier { Amount = -40f }, Type = (int)Gameplay.StatType.HullPoints } },
+        };
+        var ai = npcObject.AddComponent<NpcAI>();
+        ai.InsertBehaviour(0, debuff);
+        ai.InsertBehaviour(1, new BehIdle());
+        ai.MovementController = new MovementControllerHumanlike { MaxSpeed = 60f, Acceleration = 60f, MaxAngularVelocity = 180f };
+        Engine.RunFrames(1);
+
+        Assert.True(ai.ExecuteCommand(new CommandAttack(raiderCraft)));
+        Assert.Equal(BehDebuffApplier.EffectApplierStep.Engaging, debuff.activeStep);
+        for (int i = 0; i < 900 && debuff.activeStep != BehDebuffApplier.EffectApplierStep.Orbiting; i++)
+        {
+            Engine.RunFrame();
+        }
+
+        Assert.Equal(BehDebuffApplier.EffectApplierStep.Orbiting, debuff.activeStep);
+        Assert.True(Vector3.Distance(npcObject.transform.position, raiderCraft.transform.position) <= 150f);
+        Assert.Equal(60f, hull.Value);
+    }
 }

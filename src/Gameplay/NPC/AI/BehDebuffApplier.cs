@@ -70,6 +70,21 @@ namespace Gameplay.NPC.AI
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void Initialize( NpcAI ai )
         {
+            base.Initialize(ai);
+            anchorAction ??= new ActAnchorTarget();
+            anchorAction.Initialize(ai, this);
+            anchorAction.DoneWhenReachedDestination = true;
+            anchorAction.ReachDistance = ChanneledEffectRange;
+            orbitAction ??= new ActOrbitTarget();
+            orbitAction.Initialize(ai, this);
+            statModAction ??= new ActApplyStatMod();
+            statModAction.EffectMods = ChanneledEffectMods;
+            statModAction.EffectRange = ChanneledEffectRange;
+            statModAction.KeepsStatsAppliedAfterActionEnd = KeepsStatsAppliedAfterActionEnd;
+            statModAction.Initialize(ai, this);
+            timerAction ??= new ActTimer();
+            timerAction.IdleTime = OrbitingTime;
+            timerAction.Initialize(ai, this);
         }
 
         /// <summary>
@@ -79,22 +94,64 @@ namespace Gameplay.NPC.AI
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void OnDestroy()
         {
+            statModAction?.OnActionEnd();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void OnDisable()
         {
+            statModAction?.OnActionEnd();
+            activeStep = EffectApplierStep.Engaging;
         }
 
+        /// <summary>
+        /// Closes in until the target is within the effect's range, applies the effect, then
+        /// orbits the target for OrbitingTime while the effect keeps to its range.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void Tick()
         {
+            switch (activeStep)
+            {
+                case EffectApplierStep.Engaging:
+                    anchorAction.Target = attackTarget;
+                    anchorAction.Tick();
+                    if (anchorAction.IsDone())
+                    {
+                        statModAction.Target = attackTarget;
+                        activeStep = EffectApplierStep.Applying;
+                    }
+                    break;
+                case EffectApplierStep.Applying:
+                    statModAction.Tick();
+                    if (statModAction.EffectApplied)
+                    {
+                        timerAction.Reset();
+                        activeStep = EffectApplierStep.Orbiting;
+                    }
+                    break;
+                case EffectApplierStep.Orbiting:
+                    statModAction.Tick();
+                    orbitAction.ExecuteBehaviour(attackTarget);
+                    timerAction.Tick();
+                    break;
+            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override bool IsCompleted()
         {
-            return default;
+            if (attackTarget == null || attackTarget.IsDead)
+            {
+                return true;
+            }
+
+            if (CompleteWhenDebuffApplied && statModAction.EffectApplied)
+            {
+                return true;
+            }
+
+            return activeStep == EffectApplierStep.Orbiting && timerAction.IsDone();
         }
 
         
@@ -113,11 +170,13 @@ namespace Gameplay.NPC.AI
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void WriteData( PhotonStream stream, PhotonMessageInfo info )
         {
+            stream.SendNext((byte)activeStep);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void ReadData( PhotonStream stream, PhotonMessageInfo info )
         {
+            activeStep = (EffectApplierStep)(byte)stream.ReceiveNext();
         }
     }
 }
