@@ -1,0 +1,214 @@
+using System.Collections.Generic;
+using System.Linq;
+using Gameplay.NPC.AI;
+using Photon.Pun;
+using ResourceAssets;
+using SYSALIN.Space;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The NPC jobs left after the first passes: reinforcements spawning their units, NPC weapons
+/// firing their volleys, and the other late NPC and gameplay jobs, through the game's own classes as
+/// a scene holds them.
+/// </summary>
+[Collection("Engine")]
+public class NpcLeftoverTests
+{
+    // Job 34: a reinforcer ordered against a raider brings in its entry's three units around
+    // itself, on its side, sends them at the raider, and brings no more while
+    // they live.
+    [Fact]
+    public void AReinforcerBringsInItsUnitsAndSendsThemAtTheTarget()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var prefabObject = new GameObject("SHIP-ENMY-REINF");
+        prefabObject.AddComponent<PhotonView>();
+        var prefab = prefabObject.AddComponent<AIOrbitObject>();
+        prefab.transform.position = new Vector3(5000, 0, 0);
+        var unitAi = prefabObject.AddComponent<NpcAI>();
+        unitAi.InsertBehaviour(0, new BehApproachTarget());
+        unitAi.InsertBehaviour(1, new BehIdle());
+        Assert.True(ScriptableObject.CreateInstance<CloneStarObjectContainer>().TryRegisterAsset(prefab));
+        var entry = new SpawnerUnitEntry { ObjectRef = new CloneStarObjectRef { guid = GUIDUnion.Parse("SHIP-ENMY-REINF") }, AmountsToSpawn = 3, TargetCount = 3 };
+
+        var summonerObject = new GameObject("Summoner");
+        summonerObject.AddComponent<PhotonView>();
+        var summoner = summonerObject.AddComponent<AIOrbitObject>();
+        summoner.Faction = 4;
+        summoner.Level = 2;
+        var profile = ScriptableObject.CreateInstance<SpawnerProfile>();
+        profile.ProfileData = new SpawnerProfileData
+        {
+            Identifier = new ScriptableObjectRef(),
+            InitialTargetIntensity = 3,
+            MaxTargetIntensity = 3,
+            PossibleUnitsToSpawn = new List<SpawnerUnitEntry> { entry },
+        };
+        var reinforce = new BehSpawnReinforcements { profile = profile, isSetupByProfile = true, duration = 10, MinReinforceDistance = 20f, MaxReinforceDistance = 500f };
+        var ai = summonerObject.AddComponent<NpcAI>();
+        ai.InsertBehaviour(0, reinforce);
+        ai.InsertBehaviour(1, new BehIdle());
+        var raider = new GameObject("Raider");
+        raider.AddComponent<PhotonView>();
+        var raiderCraft = raider.AddComponent<SpaceCraft>();
+        raiderCraft.transform.position = new Vector3(0, 0, 300);
+        Engine.RunFrames(1);
+
+        Assert.True(ai.ExecuteCommand(new CommandAttack(raiderCraft)));
+        Engine.RunFrames(1);
+
+        var units = reinforce.reinforceAction.activeUnits[entry];
+        Assert.Equal(3, units.Count);
+        foreach (var unit in units.Cast<AIOrbitObject>())
+        {
+            Assert.NotSame(prefab, unit);
+            Assert.InRange(Vector3.Distance(unit.transform.position, summoner.transform.position), 19.9f, 500.1f);
+            Assert.Equal(4, unit.Faction);
+            Assert.Same(raiderCraft, ((CommandAggressiveMove)unit.ai.CurrentCommand).Target);
+        }
+        Engine.RunFrames(30);
+        Assert.Equal(3, Object.FindObjectsOfType<AIOrbitObject>().Count(o => o.name.StartsWith("SHIP-ENMY-REINF") && o != prefab));
+    }
+
+    // Job 31: the interceptor's weapon runs its fire timer on the owner, so once the interceptor
+    // is in reach of its target its volley attack fires the weapon's shots.
+    [Fact]
+    public void AnInterceptorInReachFiresItsWeaponsVolleys()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var boltObject = new GameObject("PROJ-NPC-BOLT");
+        boltObject.SetActive(false);
+        boltObject.AddComponent<PhotonView>();
+        var boltBody = boltObject.AddComponent<OrbitObject>();
+        boltObject.AddComponent<SYSALIN.Space.Projectiles.SyncedProjectile>();
+        Assert.True(ScriptableObject.CreateInstance<CloneStarObjectContainer>().TryRegisterAsset(boltBody));
+        var npcObject = new GameObject("Interceptor");
+        npcObject.AddComponent<PhotonView>();
+        var npc = npcObject.AddComponent<SpaceCraft>();
+        npcObject.AddComponent<Rigidbody>().useGravity = false;
+        npcObject.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.NpcShipMover>();
+        var shooter = npcObject.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.NpcShooter>();
+        var weapon = new Gameplay.NPC.NpcWeapon
+        {
+            FireRate = new Gameplay.Utilities.ModifiableFloat(2f),
+            Range = new Gameplay.Utilities.ModifiableFloat(500f),
+            Accuracy = new Gameplay.Utilities.ModifiableFloat(100f),
+            CanShootRangeMultiplier = 1f,
+            ProjectileConfig = new Gameplay.NPC.NpcWeapon.ProjectileSpawnConfig { FirePosition = npc.transform },
+            Projectile = new MonoBehaviourRef(),
+            Shots = new List<SYSALIN.Game.SpaceObjects.Controllers.ShotConfig>
+            {
+                new SYSALIN.Game.SpaceObjects.Controllers.ShotConfig
+                {
+                    projectileRef = new MonoBehaviourRef { guid = GUIDUnion.Parse("PROJ-NPC-BOLT") },
+                    SpreadVertical = new Gameplay.Utilities.ModifiableFloat(0f),
+                    SpreadHorizontal = new Gameplay.Utilities.ModifiableFloat(0f),
+                },
+            },
+        };
+        shooter.Weapons.Add(weapon);
+        var shots = 0;
+        weapon.OnWeaponProjectileSpawned += _ => shots++;
+        var intercept = new BehIntercept { AmountVolleysToFire = 2, ReachDistancePercentOffset = 0.5f, FlyByDistance = 150, ProjectileIndicesToFire = new List<int> { 0 } };
+        var ai = npcObject.AddComponent<NpcAI>();
+        ai.InsertBehaviour(0, intercept);
+        ai.InsertBehaviour(1, new BehIdle());
+        ai.MovementController = new MovementControllerHumanlike { MaxSpeed = 60f, Acceleration = 60f, MaxAngularVelocity = 180f };
+        var raider = new GameObject("Raider");
+        raider.AddComponent<PhotonView>();
+        var raiderCraft = raider.AddComponent<SpaceCraft>();
+        raiderCraft.transform.position = new Vector3(0, 0, 400);
+        Engine.RunFrames(1);
+
+        Assert.True(ai.ExecuteCommand(new CommandAttack(raiderCraft)));
+        for (int i = 0; i < 900 && intercept.ActiveBehaviourStep != BehIntercept.InterceptorAttackStep.AttackingTarget; i++)
+        {
+            Engine.RunFrame();
+        }
+        Assert.Equal(0, shots);
+        Engine.RunFrames(60);
+
+        Assert.True(shots > 0);
+    }
+
+    // Job 36: the director's tick has each spawner spawn what its decision tree picks for its
+    // intensity: the picked unit is made, and its view kept with the spawner's entry.
+    [Fact]
+    public void TheDirectorsTickSpawnsTheUnitTheSpawnersTreePicks()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var prefabObject = new GameObject("SHIP-ENMY-WAVE");
+        prefabObject.AddComponent<PhotonView>();
+        var prefab = prefabObject.AddComponent<SpaceCraft>();
+        Assert.True(ScriptableObject.CreateInstance<CloneStarObjectContainer>().TryRegisterAsset(prefab));
+        var director = new GameObject("Director").AddComponent<AIDirector>();
+        director.spawners = new List<Spawner>();
+        var spawnerObject = new GameObject("Spawner");
+        spawnerObject.SetActive(false);
+        spawnerObject.AddComponent<PhotonView>();
+        var spawner = spawnerObject.AddComponent<Spawner>();
+        spawner.targetSector = new GameSessionSector();
+        spawner.spawnHandle = new SYSALIN.Game.Scenarios.Actions.SpawnHandle();
+        spawner.targetIntensity = 3;
+        spawner.Identifier = new ScriptableObjectRef();
+        var root = new SpawnerDecisionTargetIntensity
+        {
+            TargetIntensity = 5,
+            LessOrEqualNode = new SpawnerDecisionResolveUnitEntry { UnitEntry = new NodeUnitEntry { ObjectRef = new CloneStarObjectRef { guid = GUIDUnion.Parse("SHIP-ENMY-WAVE") } } },
+            AboveNode = new SpawnerDecisionResolveUnitEntry { UnitEntry = new NodeUnitEntry { ObjectRef = new CloneStarObjectRef() } },
+        };
+        spawner.priorityUnitTrees = new List<SpawnerProfileTree> { new SpawnerProfileTree { RootNode = root } };
+        spawnerObject.SetActive(true);
+        director.RegisterSpawner(spawner);
+
+        director.DirectorTick();
+
+        var spawned = Object.FindObjectsOfType<SpaceCraft>().Where(o => o != prefab && o.name.StartsWith("SHIP-ENMY-WAVE")).ToList();
+        var unit = Assert.Single(spawned);
+        Assert.Equal(new[] { unit.photonView.ViewID }, Assert.Single(spawner.spawnHandle.spawnEntries).instanceIDs);
+    }
+
+    // Job 33: a debuffer ordered to attack closes in until its target is within the effect's
+    // range, puts its mod on the target's stat, and goes on to orbit it.
+    [Fact]
+    public void ADebufferClosesInAndPutsItsModOnTheTarget()
+    {
+        Engine.Reset();
+        var npcObject = new GameObject("Debuffer");
+        npcObject.AddComponent<PhotonView>();
+        npcObject.AddComponent<SpaceCraft>();
+        var raider = new GameObject("Raider");
+        raider.AddComponent<PhotonView>();
+        var raiderCraft = raider.AddComponent<SpaceCraft>();
+        raiderCraft.transform.position = new Vector3(0, 0, 400);
+        var hull = new Gameplay.Utilities.ModifiableFloat(100f);
+        raiderCraft.Stats.RegisterStat((int)Gameplay.StatType.HullPoints, ref hull);
+        var debuff = new BehDebuffApplier
+        {
+            orbitAction = new ActOrbitTarget { orbitingPathData = new DataPathCalculatorOrbit() },
+            ChanneledEffectRange = 150f,
+            OrbitingTime = 30f,
+            ChanneledEffectMods = new List<StatMod> { new StatMod { Mod = new Gameplay.Utilities.FloatModifier { Amount = -40f }, Type = (int)Gameplay.StatType.HullPoints } },
+        };
+        var ai = npcObject.AddComponent<NpcAI>();
+        ai.InsertBehaviour(0, debuff);
+        ai.InsertBehaviour(1, new BehIdle());
+        ai.MovementController = new MovementControllerHumanlike { MaxSpeed = 60f, Acceleration = 60f, MaxAngularVelocity = 180f };
+        Engine.RunFrames(1);
+
+        Assert.True(ai.ExecuteCommand(new CommandAttack(raiderCraft)));
+        Assert.Equal(BehDebuffApplier.EffectApplierStep.Engaging, debuff.activeStep);
+        for (int i = 0; i < 900 && debuff.activeStep != BehDebuffApplier.EffectApplierStep.Orbiting; i++)
+        {
+            Engine.RunFrame();
+        }
+
+        Assert.Equal(BehDebuffApplier.EffectApplierStep.Orbiting, debuff.activeStep);
+        Assert.True(Vector3.Distance(npcObject.transform.position, raiderCraft.transform.position) <= 150f);
+        Assert.Equal(60f, hull.Value);
+    }
+}
