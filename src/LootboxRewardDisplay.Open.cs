@@ -7,7 +7,8 @@ public partial class LootboxRewardDisplay
     /// <summary>
     /// Opens a lootbox: plays its opening with the first reward it gives. onOpened runs once the
     /// box has opened; onClosed runs once the reward is claimed (right after onOpened when there
-    /// is no claim button).
+    /// is no claim button). It is a duplicate when the local player already holds the reward.
+    /// The animator lets go of the previous box's callbacks first.
     /// </summary>
     public void OpenLootbox(GUIDUnion lootbox, List<GUIDUnion> rewards, Action onOpened, Action onClosed)
     {
@@ -17,6 +18,7 @@ public partial class LootboxRewardDisplay
             return;
         }
 
+        animator.Stop();
         RewardModel reward = new RewardModel(rewards[0], 1);
 
         Action opened = null;
@@ -40,6 +42,7 @@ public partial class LootboxRewardDisplay
             claimButton.clicked += closed;
         }
 
-        ShowLootBox(null, reward, false);
+        bool isDuplicate = SYSALIN.Game.Player.NetworkedPlayer.LocalPlayerInstance?.Rewards.Exists(held => held.Guid.Equals(rewards[0]) && held.Quantity > 0) == true;
+        ShowLootBox(null, reward, isDuplicate);
     }
 }

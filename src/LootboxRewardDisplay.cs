@@ -56,6 +56,15 @@ public partial class LootboxRewardDisplay : MonoBehaviour
     public void Awake()
     {
         localization = UserDataMenuController.GetCurrentPlayerLocalizationProvider();
+        root = Doc.rootVisualElement;
+        rewardPanel = root.Q("RewardPanel");
+        rewardVE = root.Q<RewardVE>("Reward");
+        claimButton = root.Q<Button>("ClaimButton");
+        categoryLabel = root.Q<Label>("CategoryLabel");
+        duplicateBanner = root.Q("DuplicateBanner");
+        xpPanel = root.Q("XpPanel");
+        expLabel = root.Q<Label>("ExpLabel");
+        expSourceNameLabel = root.Q<Label>("ExpSourceName");
     }
 
     public IEnumerator Start()

@@ -9,6 +9,11 @@ public class UserDataMenuController : MonoBehaviour
 {
     public InputActionReference HoldToSkip;
 
+    public void Awake()
+    {
+        PlayerGameManager.playerDataMenuController = this;
+    }
+
     /// <summary>
     /// The localization provider of the player's UI: the one in the scene, null when there is none.
     /// </summary>

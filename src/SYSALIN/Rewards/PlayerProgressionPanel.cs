@@ -18,7 +18,7 @@ namespace SYSALIN.Rewards
 
         /// <summary>
         /// The tabs of the screen (0: unlocks, 1: crew, 2: DLC); the first TabsRibbon of the
-        /// screen's document when not set.
+        /// screen's document when not set; it opens on its first tab.
         /// </summary>
         public TabsRibbon ribbon;
 
@@ -54,6 +54,7 @@ namespace SYSALIN.Rewards
                 if (doc != null)
                     ribbon = doc.rootVisualElement.Q<TabsRibbon>();
             }
+            ribbon?.Init();
 
             yield return NetworkedPlayer.LocalPlayerInstanceCo(player => localPlayer = player);
 

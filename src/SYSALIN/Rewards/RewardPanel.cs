@@ -53,6 +53,7 @@ namespace SYSALIN.Rewards
             openButton = container.Q<Button>("OpenButton");
             nothingButton = container.Q<Button>("NothingButton");
             socket = container.Q<RewardVE>("RewardSocket");
+            exchangePanel = new ExchangePanel { _entryPrefab = exchangeEntryPrefab, _root = container.Q("ExchangePanel"), _entryContainer = container.Q("ExchangeContainer") };
             
             var dlc = container.Q<TabsRibbon>("dlc_tab");
             // Clicking the DLC ribbon always snaps it back to tab 0 without notifying, so this
@@ -204,14 +205,15 @@ namespace SYSALIN.Rewards
 
                 ve.RegisterCallback<ClickEvent>(evt =>
                 {
-                    // Only a double click claims; a single press just moves the grid selection.
+                    // Only a double click claims; a single press just moves the grid selection. The
+                    // claim waits for the selection, which RewardSelected applies 16 ms later.
                     if (evt.clickCount < 2)
                     {
                         return;
                     }
                     
                     RewardSelected(ve);
-                    Claim();
+                    container.schedule.Execute(Claim).ExecuteLater(16);
                 });
             }
 
@@ -247,11 +249,14 @@ namespace SYSALIN.Rewards
                 // success, the second closes the terminal.
                 if (PlayerProgressionPanel.Instance.ribbon.activeTab == 0)
                 {
+                    if (lootboxScreen == null)
+                        lootboxScreen = Instantiate(LootBoxOpenPrefab).GetComponent<LootboxRewardDisplay>();
                     lootboxScreen.OpenLootbox(
                         ((RewardModel)selectedReward.userData).Data.Guid,
                         new List<GUIDUnion>(){ ((RewardModel)selectedReward.userData).DataModel.Guid },
                         () =>
                         {
+                            AddLootbox(((RewardModel)selectedReward.userData).Data.Guid, ((RewardModel)selectedReward.userData).DataModel.Guid, lootboxScreen.tokenReimbursementOverrideExp);
                             ChatManager.Instance?.AddChatItem(GUITemplate.GuiTemplateHandleCG.RewardClaimed, ((RewardModel)selectedReward.userData).DataModel.name);
                             rewardContainer.ResetFocus();
                             rewardContainer.SetSelectionByIndex(0);

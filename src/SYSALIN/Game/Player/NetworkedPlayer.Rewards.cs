@@ -70,7 +70,8 @@ namespace SYSALIN.Game.Player
         }
 
         /// <summary>
-        /// Changes the count of a reward by delta (never below 0); a reward not held yet is added.
+        /// Changes the count of a reward by delta; a reward not held yet is added, one whose count
+        /// reaches 0 is removed.
         /// </summary>
         public void UpdateRewards(GUIDUnion reward, int delta)
         {
@@ -82,6 +83,8 @@ namespace SYSALIN.Game.Player
             }
 
             held.Quantity = System.Math.Max(0, held.Quantity + delta);
+            if (held.Quantity == 0)
+                Rewards.Remove(held);
             RewardsChanged.Publish();
         }
 
