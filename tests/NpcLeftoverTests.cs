@@ -164,12 +164,22 @@ public class NpcLeftoverTests
         spawner.priorityUnitTrees = new List<SpawnerProfileTree> { new SpawnerProfileTree { RootNode = root } };
         spawnerObject.SetActive(true);
         director.RegisterSpawner(spawner);
-
-        director.DirectorTick();
+        var intensities = ScriptableObject.CreateInstance<IntensityTable>();
+        intensities.DefaultIntensity = 2;
+        IntensityTable.Current = intensities;
+        try
+        {
+            director.DirectorTick();
+        }
+        finally
+        {
+            IntensityTable.Current = null;
+        }
 
         var spawned = Object.FindObjectsOfType<SpaceCraft>().Where(o => o != prefab && o.name.StartsWith("SHIP-ENMY-WAVE")).ToList();
         var unit = Assert.Single(spawned);
         Assert.Equal(new[] { unit.photonView.ViewID }, Assert.Single(spawner.spawnHandle.spawnEntries).instanceIDs);
+        Assert.Equal(2f, spawner.CurrentIntensity);
     }
 
     // Job 33: a debuffer ordered to attack closes in until its target is within the effect's

@@ -111,14 +111,35 @@ namespace Gameplay.NPC.AI
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return default;
+                return GetCombinedIntensity();
             }
         }
 
+        /// <summary>
+        /// The intensity of all the entry spawns at once, by the intensity table: its object, or
+        /// each of its group's objects as many times as the group holds it.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public int GetCombinedIntensity()
         {
-            return default;
+            IntensityTable table = IntensityTable.Current;
+            if (SpawnType == SpawnerUnitSpawnType.Prefab)
+            {
+                return ObjectRef != null ? table.GetIntensity(ObjectRef.GUID) : 0;
+            }
+
+            int intensity = 0;
+            if (Group?.ObjectEntries != null)
+            {
+                foreach (SpawnerEntry entry in Group.ObjectEntries)
+                {
+                    if (entry.ObjectRef != null)
+                    {
+                        intensity += entry.Amount * table.GetIntensity(entry.ObjectRef.GUID);
+                    }
+                }
+            }
+            return intensity;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -168,6 +189,14 @@ namespace Gameplay.NPC.AI
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Initialize()
         {
+            if (SpawnerUnitLimiters == null)
+            {
+                return;
+            }
+            foreach (SpawnerUnitLimiter limiter in SpawnerUnitLimiters)
+            {
+                limiter?.Initialize(this);
+            }
         }
 
         public void Initialize(Spawner spawner)
@@ -181,10 +210,24 @@ namespace Gameplay.NPC.AI
             Spawner = spawner;
         }
 
+        /// <summary>
+        /// Whether one of the entry's limiters holds its spawning back now.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool HasActiveLimiter()
         {
-            return default;
+            if (SpawnerUnitLimiters == null)
+            {
+                return false;
+            }
+            foreach (SpawnerUnitLimiter limiter in SpawnerUnitLimiters)
+            {
+                if (limiter != null && limiter.IsLimitActive())
+                {
+                    return true;
+                }
+            }
+            return false;
         }
         
         [MethodImpl(MethodImplOptions.NoInlining)]

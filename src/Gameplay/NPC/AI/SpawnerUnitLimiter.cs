@@ -25,6 +25,7 @@ namespace Gameplay.NPC.AI
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Initialize( SpawnerUnitEntry unitEntry )
         {
+            UnitEntry = unitEntry;
         }
     }
 
