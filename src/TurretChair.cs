@@ -15,7 +15,7 @@ public partial class TurretChair : TakeoverChair, ITurretController
     [field: SerializeField]
     public string[] controllingTurretStates { get; }
 
-    public CompositeWeaponModule Turret { get; }
+    public CompositeWeaponModule Turret => Module as CompositeWeaponModule;
 
     public override Type[] ActivatedAbilityTypes => new[] { typeof(TurretAbility) };
 
@@ -29,5 +29,23 @@ public partial class TurretChair : TakeoverChair, ITurretController
     public void TogglePivot()
     {
         Turret.ChangeCameraMode();
+    }
+
+    /// <summary>
+    /// The local player took the seat: they control its weapon.
+    /// </summary>
+    public override void OnChairTakenLocal()
+    {
+        base.OnChairTakenLocal();
+        SYSALIN.MessageController.WeaponControlToggle.Publish(Turret, true);
+    }
+
+    /// <summary>
+    /// The local player left the seat: they no longer control its weapon.
+    /// </summary>
+    public override void OnChairFreedLocal()
+    {
+        base.OnChairFreedLocal();
+        SYSALIN.MessageController.WeaponControlToggle.Publish(Turret, false);
     }
 }

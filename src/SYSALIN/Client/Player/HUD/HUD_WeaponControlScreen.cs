@@ -67,6 +67,7 @@ namespace SYSALIN.Client.Player.HUD
             _hudChildren = transform.GetComponentsInChildren<Transform>().Where(item => item != transform);
             // The critical-damage state is what triggers zoom here.
             _listeners.SubscribeTo<bool>(ref BetterPlayerControl.GetNetworkedFates.CriticalDamageEvent.OnDamageState, OnWeaponZoom);
+            _listeners.Add(MessageController.WeaponControlToggle.Subscribe(OnWeaponControlToggle));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -1,0 +1,41 @@
+using Gameplay.Carryables;
+using Gameplay.CompositeWeapons;
+using Photon.Pun;
+using SYSALIN.Client.Player.HUD;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// SYSALIN core jobs 25, 26, 33, 35 and 38, each from the entry the engine or the player reaches.
+/// </summary>
+[Collection("Engine")]
+public class CoreJobsWave3Tests
+{
+    /// <summary>
+    /// Job 26: the local player taking a turret seat hands its weapon module to the gunner HUD.
+    /// </summary>
+    [Fact]
+    public void TakingATurretSeatMakesItsWeaponTheGunnerScreensWeapon()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var hud = new GameObject("WeaponControlScreen");
+        var screen = hud.AddComponent<HUD_WeaponControlScreen>();
+        var weapon = new GameObject("Turret");
+        var module = weapon.AddComponent<CompositeWeaponModule>();
+        var seat = new GameObject("TurretSeat");
+        seat.transform.SetParent(weapon.transform);
+        var view = seat.AddComponent<PhotonView>();
+        view.OwnershipTransfer = OwnershipOption.Request;
+        var chair = seat.AddComponent<TurretChair>();
+        chair._playerCarryableCarrier = seat.AddComponent<Carrier>();
+        chair.Module = module;
+        module.Chair = chair;
+        Engine.RunFrames(1);
+
+        chair.TrySitInChair();
+
+        Assert.Same(PhotonNetwork.LocalPlayer, view.Owner);
+        Assert.Same(module, screen.ActiveWeaponModule);
+    }
+}
