@@ -2,6 +2,8 @@ using Gameplay.Carryables;
 using Gameplay.CompositeWeapons;
 using Photon.Pun;
 using SYSALIN.Client.Player.HUD;
+using SYSALIN.Client.UI.Terminals.TacticalMap;
+using SYSALIN.Space;
 using UnityEngine;
 using Xunit;
 
@@ -37,5 +39,37 @@ public class CoreJobsWave3Tests
 
         Assert.Same(PhotonNetwork.LocalPlayer, view.Owner);
         Assert.Same(module, screen.ActiveWeaponModule);
+    }
+
+    static SpaceCraft MakeCraft(string name)
+    {
+        var craft = new GameObject(name);
+        craft.AddComponent<PhotonView>();
+        return craft.AddComponent<SpaceCraft>();
+    }
+
+    /// <summary>
+    /// Job 35: while the tactical map's object manager is enabled, the objects that come into the
+    /// sector the session enters are listed for the map and leave with them; once the sector is
+    /// left, its new objects are not listed.
+    /// </summary>
+    [Fact]
+    public void TheMapListsTheEnteredSectorsObjectsAsTheyComeAndGo()
+    {
+        Engine.Reset();
+        new GameObject("TacticalMap").AddComponent<UISpaceObjectsManager>();
+        var sector = new GameSessionSector("Sector", 0);
+        new WelcomeSectorManager(sector, false).Execute(null);
+        var craft = MakeCraft("Raider");
+        var wreck = MakeCraft("Wreck");
+
+        sector.AddOrbitObject(craft);
+        sector.AddOrbitObject(wreck);
+        sector.RemoveOrbitObject(wreck);
+        Assert.Equal(new SYSALIN.Utils.IBaseObject[] { craft }, UISpaceObjectsManager.Objects);
+
+        SectorController.ExitSector();
+        sector.AddOrbitObject(wreck);
+        Assert.DoesNotContain(wreck, UISpaceObjectsManager.Objects);
     }
 }
