@@ -1,7 +1,11 @@
 using Gameplay.Carryables;
 using Gameplay.CompositeWeapons;
 using Photon.Pun;
+using Cinemachine;
+using SYSALIN.Client;
+using SYSALIN.Client.Player;
 using SYSALIN.Client.Player.HUD;
+using SYSALIN.GameLoopStateMachine;
 using SYSALIN.Client.UI.Terminals.TacticalMap;
 using SYSALIN.Space;
 using UnityEngine;
@@ -71,5 +75,35 @@ public class CoreJobsWave3Tests
         SectorController.ExitSector();
         sector.AddOrbitObject(wreck);
         Assert.DoesNotContain(wreck, UISpaceObjectsManager.Objects);
+    }
+
+    /// <summary>
+    /// Job 38: the camera's field of view widens while the game loop runs the game faster than
+    /// normal (60 at twice the speed gives 90), and goes back at normal speed; a slowed game
+    /// never narrows it.
+    /// </summary>
+    [Fact]
+    public void TheFieldOfViewFollowsTheGameLoopsTimeScale()
+    {
+        Engine.Reset();
+        new GameObject("GameStateMachine").AddComponent<GameStateMachine>();
+        var camera = new GameObject("PlayerCamera").AddComponent<CinemachineVirtualCamera>();
+        camera.m_Lens.FieldOfView = 60f;
+        var fov = camera.gameObject.AddComponent<CinemachineVirtualCameraFieldOfView>();
+        fov.CinemachineVirtualCamera = camera;
+        Engine.RunFrames(2);
+
+        Time.timeScale = 2f;
+        Engine.RunFrames(1);
+        Assert.Equal(90f, fov.FieldOfView(), 3);
+
+        Time.timeScale = 1f;
+        Engine.RunFrames(1);
+        Assert.Equal(60f, fov.FieldOfView(), 3);
+
+        Time.timeScale = 0.5f;
+        Engine.RunFrames(1);
+        Assert.Equal(60f, fov.FieldOfView(), 3);
+        Time.timeScale = 1f;
     }
 }
