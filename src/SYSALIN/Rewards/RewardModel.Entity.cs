@@ -7,7 +7,17 @@ namespace SYSALIN.Rewards
     {
         public RewardType Type;
 
-        public EntityModel Value;
+        private EntityModel _value;
+
+        /// <summary>
+        /// The entity the reward gives; unless one was set, the unlock item its id names.
+        /// </summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public EntityModel Value
+        {
+            get => _value ??= Source.IsUnassigned() ? null : new UnlockItemModel(new ResourceAssets.UnlockItemRef { GUID = Source });
+            set => _value = value;
+        }
 
         public RouteRewardController Controller;
     }
@@ -34,6 +44,7 @@ namespace SYSALIN.Rewards
         Pilot,
         Component,
         Ship,
+        Unlock,
     }
 
     /// <summary>
@@ -99,6 +110,21 @@ namespace SYSALIN.Rewards
     public class PilotModel : EntityModel
     {
         public override EntityType Type => EntityType.Pilot;
+    }
+
+    /// <summary>
+    /// An unlock item as a reward: the name and rarity of the item its reference names (the id and
+    /// Common while none is listed).
+    /// </summary>
+    public class UnlockItemModel : EntityModel
+    {
+        public UnlockItemModel(ResourceAssets.UnlockItemRef item)
+        {
+            Name = item.GetAssetName();
+            Rarity = item.Rarity;
+        }
+
+        public override EntityType Type => EntityType.Unlock;
     }
 
     /// <summary>
