@@ -270,7 +270,6 @@ public class CoreStartJobsTests
 
         Assert.Equal("ROOM42", PhotonNetwork.CurrentRoom.Name);
         Assert.Equal("eu", PhotonNetwork.CloudRegion);
-        Assert.True(machine.IsInState<GSClientStartGame>());
     }
 
     /// <summary>

@@ -1,5 +1,11 @@
 using System.Collections.Generic;
+using System.Reflection;
+using Photon.Pun;
 using ResourceAssets;
+using SYSALIN.Client;
+using SYSALIN.GameLoopStateMachine;
+using SYSALIN.GameLoopStateMachine.GameStates;
+using UI.Matchmaking;
 using SYSALIN.Rewards;
 using SYSALIN.Ship.Object;
 using UnityEngine;
@@ -48,5 +54,69 @@ public class CoreStartWave3Tests
         Assert.Equal(GUIDUnion.Parse("VISOR"), display.rewardVE.RewardModel.Guid);
         Assert.Equal(RarityType.Epic, display.rewardVE.Rarity);
         Assert.Equal("VISOR", display.rewardVE.RewardModel.Value.Name);
+    }
+
+    /// <summary>
+    /// The start scene of CoreStartJobsTests, run into the game.
+    /// </summary>
+    static GameStateMachine StartIntoTheGame()
+    {
+        var tests = typeof(CoreStartJobsTests);
+        var machine = (GameStateMachine)tests.GetMethod("CreateStartScene", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+        tests.GetMethod("RunStartIntoTheGame", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { machine });
+        return machine;
+    }
+
+    /// <summary>
+    /// J06: picking another player's room in the join panel leaves the game, joins that room
+    /// through the join state, and the start flow takes the client into the game there, with its
+    /// player spawned again.
+    /// </summary>
+    [Fact]
+    public void J06RoomPickedInTheJoinPanelIsJoinedAndTheClientPlaysThere()
+    {
+        var machine = StartIntoTheGame();
+        var root = VisualTreeAsset.Load("src/UI/Matchmaking/MatchMakingJoinPanel.uxml").CloneTree();
+        var panel = new MatchMakingJoinPanel(root) { entryPrefab = ScriptableObject.CreateInstance<VisualTreeAsset>() };
+        panel.Init();
+        var lobbyRooms = new List<OpponentRoomInfo>(MatchMaker.matchmakingRooms);
+        try
+        {
+            MatchMaker.matchmakingRooms.Clear();
+            MatchMaker.matchmakingRooms.Add(new OpponentRoomInfo { RoomUid = "ROOM42", Players = 1, MaxPlayers = 4, IsOpen = true });
+            panel.UpdateRooms();
+            panel.OnNext(default);
+            panel.RoomSelected(panel.MatchList.GetSelectedRoom());
+            Assert.True(machine.IsInState<GSJoinExternalGame>());
+
+            Engine.RunFrames(20);
+
+            Assert.Equal("ROOM42", PhotonNetwork.CurrentRoom.Name);
+            Assert.True(machine.IsInState<GSIngame>());
+            Assert.NotNull(ClientState.LocalPlayer);
+            Assert.True(ClientState.LocalPlayerStats.IsPlaying.Value);
+        }
+        finally
+        {
+            MatchMaker.matchmakingRooms.Clear();
+            MatchMaker.matchmakingRooms.AddRange(lobbyRooms);
+        }
+    }
+
+    /// <summary>
+    /// J06: back at the client's start with no game started (after the tally screen), the start
+    /// flow gives up after its load limit and takes the player to the play menu.
+    /// </summary>
+    [Fact]
+    public void J06ClientStartWithNoGameStartedGoesToThePlayMenuAfterItsLoadLimit()
+    {
+        var machine = StartIntoTheGame();
+
+        GameState.StartClientState();
+        Engine.RunFrames(60);
+        Assert.True(machine.IsInState<GSClientStartGame>());
+
+        Engine.RunFrames(250);
+        Assert.True(machine.IsInState<GameStateCaptainLobby>());
     }
 }

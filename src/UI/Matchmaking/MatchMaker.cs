@@ -115,13 +115,13 @@ public static partial class MatchMaker
     }
 
     /// <summary>
-    /// Joins the listed room of this id.
+    /// Joins the game of the listed room of this id, in the region the player chose.
     /// </summary>
     public static void JoinRoom(string roomUid)
     {
         if (!string.IsNullOrEmpty(roomUid))
         {
-            PhotonNetwork.JoinRoom(roomUid);
+            SYSALIN.GameLoopStateMachine.GameStates.GSJoinExternalGame.Join(roomUid, UI.Matchmaking.MatchmakingManager.PendingRegion);
         }
     }
 

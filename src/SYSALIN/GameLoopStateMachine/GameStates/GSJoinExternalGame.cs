@@ -91,6 +91,18 @@ namespace SYSALIN.GameLoopStateMachine.GameStates
             StateUtils.ActiveFlow.EnterPlayMenu();
         }
 
+        /// <summary>
+        /// Joins the game of this room code (in this region, when one is given) through the game
+        /// state machine's join state.
+        /// </summary>
+        public static void Join(string room, string region)
+        {
+            var join = GameStateMachine.Instance.GetState<GSJoinExternalGame>();
+            join.SetPhotonRoomToJoin(room);
+            join.SetRegionToJoin(region);
+            GameStateMachine.Instance.ChangeState<GSJoinExternalGame>();
+        }
+
         public void SetPhotonRoomToJoin(string room)
         {
             _roomToJoin = room;

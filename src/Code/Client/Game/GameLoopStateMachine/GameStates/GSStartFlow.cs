@@ -22,7 +22,8 @@ namespace Code.Client.Game.GameLoopStateMachine.GameStates
         public float _timeLoading;
 
         /// <summary>
-        /// Makes the object of the game state the flow runs.
+        /// Makes the object of the game state the flow runs and starts the flow's promise, which
+        /// the game's start resolves (GameState.StartGame).
         /// </summary>
         public override void OnEnter(IState previous)
         {
@@ -31,6 +32,8 @@ namespace Code.Client.Game.GameLoopStateMachine.GameStates
             {
                 _gameState = Instantiate(gameStatePrefab);
             }
+            _timeLoading = 0f;
+            LocalGame.Instance.GameObject.GetComponent<GSContext>().Controller.currentPromise = new RSG.Promise();
         }
 
         public override void OnExit(IState nextState)
@@ -45,7 +48,9 @@ namespace Code.Client.Game.GameLoopStateMachine.GameStates
         public RSG.Promise _promise;
         /// <summary>
         /// Runs every frame: passes the state prefab instance to the start-flow controller, keeps
-        /// the local game hidden and tracks the controller's current promise.
+        /// the local game hidden and tracks the controller's current promise. Once it resolves the
+        /// client loads into the game; rejected, or still pending after MAX_LOAD_TIME
+        /// milliseconds, it goes back to the play menu.
         /// </summary>
         public override void UpdateState()
         {
@@ -54,6 +59,23 @@ namespace Code.Client.Game.GameLoopStateMachine.GameStates
             LocalGame.Instance.GameObject.SetActive(false);
             
             _promise = _startFlowStateMachine.currentPromise;
+            _timeLoading += Time.unscaledDeltaTime * 1000f;
+            if (_promise == null)
+            {
+                return;
+            }
+            if (_promise.CurState == PromiseState.Pending && _timeLoading > MAX_LOAD_TIME)
+            {
+                _promise.Reject(new System.TimeoutException("The game did not start in time"));
+            }
+            if (_promise.CurState == PromiseState.Resolved)
+            {
+                ChangeState<GSLoadingGame>();
+            }
+            else if (_promise.CurState == PromiseState.Rejected)
+            {
+                StateUtils.ActiveFlow.EnterPlayMenu();
+            }
         }
     }
 }
