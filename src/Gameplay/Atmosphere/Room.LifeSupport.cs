@@ -43,20 +43,20 @@ namespace Gameplay.Atmosphere
         }
 
         /// <summary>
-        /// The other rooms that this room's portals connect it to.
+        /// The other rooms that its collection's portals connect this room to.
         /// </summary>
         public List<Room> _adjacents
         {
             get
             {
                 var adjacents = new List<Room>();
-                if (PortalConnections == null)
+                if (RoomCollection == null || RoomCollection.Portals == null)
                 {
                     return adjacents;
                 }
-                foreach (RoomPortal portal in PortalConnections)
+                foreach (RoomPortal portal in RoomCollection.Portals)
                 {
-                    if (portal == null || portal.RoomConnections == null)
+                    if (portal == null || portal.RoomConnections == null || !portal.RoomConnections.Contains(this))
                     {
                         continue;
                     }

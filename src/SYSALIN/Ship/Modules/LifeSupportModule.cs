@@ -55,6 +55,10 @@ namespace SYSALIN.Ship.Modules
         public override void Start()
         {
             base.Start();
+            if (_atmosphere == null && Room != null && Room.RoomCollection != null)
+            {
+                _atmosphere = Room.RoomCollection.FindRoomCollectionMonoBehaviour<Atmosphere>();
+            }
             TemperatureSwitch.Bind(OnTemperatureSwitchChanged);
         }
 
