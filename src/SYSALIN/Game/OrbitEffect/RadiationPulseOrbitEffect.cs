@@ -64,10 +64,11 @@ namespace SYSALIN.Game.OrbitEffect
 					}
 					break;
 				case PulseState.Buildup:
-					newIrradiationValue = _lastIrradiation + (_lastIrradiation - (UnityEngine.Time.time - _timer));
+					newIrradiationValue = _lastIrradiation + (1 - _lastIrradiation) * Mathf.Clamp01((UnityEngine.Time.time - _timer) / pulseBuildup);
 					setNewIrradiation = true;
 					if (_timer + pulseBuildup < UnityEngine.Time.time)
 					{
+						_lastIrradiation = (float)newIrradiationValue;
 						ClientGame.Current.GameSession.WarningManager.AddTriggerToWarnings("RadiationEffectWarning1");
 						_timer = UnityEngine.Time.time;
 						_state = PulseState.Damaging;
@@ -85,10 +86,11 @@ namespace SYSALIN.Game.OrbitEffect
 						ClientGame.Current.GameSession.WarningManager.AddTriggerToWarnings("RadiationEffectWarning2");
 					break;
 				case PulseState.Builddown:
-					newIrradiationValue = _lastIrradiation - _lastIrradiation - (UnityEngine.Time.time - _timer);
+					newIrradiationValue = _lastIrradiation - _lastIrradiation * Mathf.Clamp01((UnityEngine.Time.time - _timer) / pulseBuilddown);
 					setNewIrradiation = true;
 					if (_timer + pulseBuilddown < UnityEngine.Time.time)
 					{
+						_lastIrradiation = (float)newIrradiationValue;
 						_timer = UnityEngine.Time.time;
 						_state = PulseState.Pause;
 					}
