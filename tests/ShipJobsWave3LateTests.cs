@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 using Photon.Pun;
+using SYSALIN.Game;
+using SYSALIN.Game.Missions;
 using SYSALIN.Game.OrbitEffect;
 using SYSALIN.Space;
 using UnityEngine;
@@ -82,5 +84,46 @@ public class ShipJobsWave3LateTests
         Assert.Equal(RadiationPulseOrbitEffect.PulseState.Pause, pulse._state);
         Assert.InRange(irradiation.Value, 0.0, 0.01);
         Assert.Equal(irradiation.Value, ship.shipstatusSub.Irradiation.Value);
+    }
+
+    // Job 30: a mission's wait objective counts down in the loaded sector: its last seconds are
+    // told as the timer's interaction events, and it completes the mission once its time is up.
+    [Fact]
+    public void AWaitObjectiveCountsItsLastSecondsAndCompletesWhenItsTimeIsUp()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var managerObject = new GameObject("Missions");
+        managerObject.AddComponent<PhotonView>();
+        var manager = managerObject.AddComponent<MissionManager>();
+        new GameObject("LevelManager").AddComponent<LevelManager>().StartLevel();
+        var sector = new GameSessionSector("Wreck", 1) { PlacedSector = new GameObject("Wreck").AddComponent<PlacedSector>() };
+        SYSALIN.Game.Scenarios.GameSessionSectorManager.Instance.CurrentSector = sector;
+        var data = ScriptableObject.CreateInstance<MissionData>();
+        var wait = new WaitDuration { duration = 12, countDirection = WaitDuration.SliderDirection.Down, setsCompletionState = MissionPhase.Completed };
+        data.MissionBehaviours = new List<MissionBehaviour> { wait };
+        var heard = new List<string>();
+        System.Action<string> onNine = heard.Add;
+        System.Action<string> onDone = heard.Add;
+        GameEventDispatcher.AddListener("MissionTimerNine", onNine);
+        GameEventDispatcher.AddListener("MissionTimerComplete", onDone);
+        try
+        {
+            new SYSALIN.Game.Scenarios.ActionActivateMission { mission = data }.Invoke(new SYSALIN.Game.Scenarios.Classifier.ClassifierContext());
+            Engine.RunFrames(60 * 2);
+            Assert.Equal(MissionPhase.Active, wait.OwnerBehaviourState.Phase);
+            Assert.Empty(heard);
+
+            Engine.RunFrames(60 * 11);
+            Assert.Equal(new[] { "MissionTimerNine", "MissionTimerComplete" }, heard);
+            Assert.True(wait.OwnerBehaviourState.Phase.HasFlag(MissionPhase.Completed));
+            Assert.Contains(wait.OwnerMission, manager.endedMissions);
+        }
+        finally
+        {
+            GameEventDispatcher.RemoveListener("MissionTimerNine", onNine);
+            GameEventDispatcher.RemoveListener("MissionTimerComplete", onDone);
+            SYSALIN.Game.Scenarios.GameSessionSectorManager.Instance.CurrentSector = null;
+        }
     }
 }

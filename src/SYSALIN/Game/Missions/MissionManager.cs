@@ -250,6 +250,7 @@ namespace SYSALIN.Game.Missions
         [PunRPC]
         public void NotifyInteractionEvent(string interactionEvent)
         {
+            GameEventDispatcher.Dispatch(interactionEvent, interactionEvent);
         }
 
         public void OnPhotonSerializeView(PhotonStream stream, PhotonMessageInfo info)
