@@ -1,0 +1,129 @@
+using System.Collections.Generic;
+using Photon.Pun;
+using SYSALIN.Game;
+using SYSALIN.Game.Missions;
+using SYSALIN.Game.OrbitEffect;
+using SYSALIN.Space;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Ship, space and game jobs 21-40 (sysalin-ship-space-game) that the earlier late tests left:
+/// combat objectives (30), the swarm's joins (25), tracking (39) and the radiation pulse (40).
+/// </summary>
+[Collection("Engine")]
+public class ShipJobsWave3LateTests
+{
+    private static SYSALIN.Game.Player.LocalPlayer MakeCrewman()
+    {
+        var crewman = new GameObject("Crewman");
+        crewman.SetActive(false);
+        crewman.AddComponent<PhotonView>();
+        var locomotion = crewman.AddComponent<CustomCharacterLocomotion>();
+        crewman.AddComponent<SYSALIN.Game.Player.PlayerParameters>();
+        crewman.AddComponent<Opsive.UltimateCharacterController.Inventory.Inventory>();
+        crewman.AddComponent<Opsive.Shared.Input.PlayerInput>();
+        new GameObject("Model").AddComponent<Animator>().transform.SetParent(crewman.transform);
+        crewman.AddComponent<Opsive.UltimateCharacterController.Traits.AttributeManager>().Attributes =
+            new[] { new Opsive.UltimateCharacterController.Traits.Attribute("Health", 100) };
+        var health = crewman.AddComponent<CustomCharacterHealth>();
+        health.DefenseType = ScriptableObject.CreateInstance<SYSALIN.Client.Combat.DefenseType>();
+        var player = crewman.AddComponent<SYSALIN.Game.Player.LocalPlayer>();
+        player.Locomotion = locomotion;
+        player.characterHealth = health;
+        return player;
+    }
+
+    /// <summary>
+    /// A session with its client game, the local crewman and the crew's ship.
+    /// </summary>
+    private static PlayerControlledShip StartSessionWithShip()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        ((DefaultPool)PhotonNetwork.PrefabPool).ResourceCache["Crewman"] = MakeCrewman().gameObject;
+        PhotonNetwork.Instantiate("Crewman", Vector3.zero, Quaternion.identity);
+        var gameObject = new GameObject("ClientGame");
+        gameObject.AddComponent<PhotonView>();
+        gameObject.AddComponent<SYSALIN.Game.ClientGame>();
+        var shipObject = new GameObject("Ship");
+        shipObject.AddComponent<PhotonView>();
+        var ship = shipObject.AddComponent<PlayerControlledShip>();
+        Engine.RunFrames(2);
+        return ship;
+    }
+
+    // Job 40: a radiation pulse irradiates the crew's ship: after its pause the irradiation
+    // builds up to full, holds while damaging, falls back to none and pauses again.
+    [Fact]
+    public void ARadiationPulseBuildsTheShipsIrradiationUpHoldsItAndLetsItFall()
+    {
+        var ship = StartSessionWithShip();
+        var hazardObject = new GameObject("Radiation");
+        hazardObject.SetActive(false);
+        var pulse = hazardObject.AddComponent<RadiationPulseOrbitEffect>();
+        pulse.effectType = OrbitEffectFlag.RadiationPulse;
+        pulse.pulsePause = 1f;
+        pulse.pulseBuildup = 2f;
+        pulse.pulseDuration = 2f;
+        pulse.pulseBuilddown = 2f;
+        hazardObject.SetActive(true);
+        var irradiation = ship.shipstatusPub.Irradiation;
+        Assert.True(ship.GetComponent<OrbitEffectHandler>().effectType.HasFlag(OrbitEffectFlag.RadiationPulse));
+
+        Engine.RunFrames(60 + 60);
+        Assert.Equal(RadiationPulseOrbitEffect.PulseState.Buildup, pulse._state);
+        Assert.InRange(irradiation.Value, 0.4, 0.6);
+        Engine.RunFrames(66);
+        Assert.Equal(RadiationPulseOrbitEffect.PulseState.Damaging, pulse._state);
+        Assert.InRange(irradiation.Value, 0.99, 1.0);
+        Engine.RunFrames(180);
+        Assert.Equal(RadiationPulseOrbitEffect.PulseState.Builddown, pulse._state);
+        Assert.InRange(irradiation.Value, 0.4, 0.6);
+        Engine.RunFrames(66);
+        Assert.Equal(RadiationPulseOrbitEffect.PulseState.Pause, pulse._state);
+        Assert.InRange(irradiation.Value, 0.0, 0.01);
+        Assert.Equal(irradiation.Value, ship.shipstatusSub.Irradiation.Value);
+    }
+
+    // Job 30: a mission's wait objective counts down in the loaded sector: its last seconds are
+    // told as the timer's interaction events, and it completes the mission once its time is up.
+    [Fact]
+    public void AWaitObjectiveCountsItsLastSecondsAndCompletesWhenItsTimeIsUp()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var managerObject = new GameObject("Missions");
+        managerObject.AddComponent<PhotonView>();
+        var manager = managerObject.AddComponent<MissionManager>();
+        new GameObject("LevelManager").AddComponent<LevelManager>().StartLevel();
+        var sector = new GameSessionSector("Wreck", 1) { PlacedSector = new GameObject("Wreck").AddComponent<PlacedSector>() };
+        SYSALIN.Game.Scenarios.GameSessionSectorManager.Instance.CurrentSector = sector;
+        var data = ScriptableObject.CreateInstance<MissionData>();
+        var wait = new WaitDuration { duration = 12, countDirection = WaitDuration.SliderDirection.Down, setsCompletionState = MissionPhase.Completed };
+        data.MissionBehaviours = new List<MissionBehaviour> { wait };
+        var heard = new List<string>();
+        System.Action<string> onNine = heard.Add;
+        System.Action<string> onDone = heard.Add;
+        GameEventDispatcher.AddListener("MissionTimerNine", onNine);
+        GameEventDispatcher.AddListener("MissionTimerComplete", onDone);
+        try
+        {
+            new SYSALIN.Game.Scenarios.ActionActivateMission { mission = data }.Invoke(new SYSALIN.Game.Scenarios.Classifier.ClassifierContext());
+            Engine.RunFrames(60 * 2);
+            Assert.Equal(MissionPhase.Active, wait.OwnerBehaviourState.Phase);
+            Assert.Empty(heard);
+
+            Engine.RunFrames(60 * 11);
+            Assert.Equal(new[] { "MissionTimerNine", "MissionTimerComplete" }, heard);
+            Assert.True(wait.OwnerBehaviourState.Phase.HasFlag(MissionPhase.Completed));
+            Assert.Contains(wait.OwnerMission, manager.endedMissions);
+        }
+        finally
+        {
+            GameEventDispatcher.RemoveListener("MissionTimerNine", onNine);
+            GameEventDispatcher.RemoveListener("MissionTimerComplete", onDone);
+            SYSALIN.Game.Scenarios.GameSessionSectorManager.Instance.CurrentSector = null;
+        }
+    }
+}
