@@ -177,12 +177,36 @@ namespace Gameplay.Factory
                     .Select(data => data as CarryableObject)
                     .ToList().ForEach(data => data.Destroy());
             }
+
+            photonView.RPC(nameof(TryStartPrintInternal), RpcTarget.MasterClient, item.data.guid.GetAsArray(), string.Empty);
         }
 
+        /// <summary>
+        /// The master prints the object the scene knows by that id, at the alloy its craft rules
+        /// ask, and tells the room what is printing.
+        /// </summary>
         [PunRPC]
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void TryStartPrintInternal(int[] objectId, string extraData)
         {
+            var guid = GUIDUnion.FromArray(objectId);
+            var objectInfo = UnityEngine.SceneManagement.SceneManager.GetActiveScene().FindObject(guid);
+            var toPrint = objectInfo != null ? objectInfo.GetComponent<CarryableObject>() : null;
+            if (toPrint == null)
+            {
+                this.LogWarning("[Factory] Nothing to print for " + guid);
+                return;
+            }
+
+            currentlyPrintingObjectId = objectId;
+            currentlyPrintingObjectExtraData = extraData;
+            PhotonNetwork.CurrentRoom?.SetCustomProperties(new Hashtable
+            {
+                { "currentlyPrintingObjectId", objectId },
+                { "currentlyPrintingObjectExtraData", extraData },
+            });
+            var cost = ItemRevealer.GetOrCreateItemCraftRules(guid).Creation.Amount;
+            _factoryLogic.Print(toPrint, cost, string.IsNullOrEmpty(extraData) ? null : JObject.Parse(extraData));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -144,7 +144,7 @@ namespace Gameplay.Power
             if (IsAlwaysOnline)
                 return;
             IsPassingPower.DelayActions = true;
-            if (ConnectedToSystem.IsReceivingPower() && HasEnoughPower(ConnectedToSystem.PowerGenerated()))
+            if (ConnectedToSystem.IsReceivingPower() && HasEnoughPower(0))
             {
                 if (!IsOn.Get() && (CanTurnOn()))
                     IsOn.Set(true);

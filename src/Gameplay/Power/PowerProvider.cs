@@ -65,9 +65,14 @@ namespace Gameplay.Power
                 StatCollection = new StatTagCollection();
         }
 
+        /// <summary>
+        /// Joins the system set on it; a provider with none (a battery that is carried about)
+        /// joins none.
+        /// </summary>
         public void Start()
         {
-            ConnectToSystem(ConnectedToSystem);
+            if (ConnectedToSystem != null)
+                ConnectToSystem(ConnectedToSystem);
         }
 
         public void OnEnable()
@@ -89,7 +94,7 @@ namespace Gameplay.Power
 
         public void PowerProvidedChanged()
         {
-            if (!IsExternallyBlocked())
+            if (!IsExternallyBlocked() && ConnectedToSystem != null)
             {
                 ConnectedToSystem.CheckPowerState();
             }

@@ -184,6 +184,11 @@ namespace Gameplay.Power
                             breaker.Cooling = true;
                             breaker.TurnOff();
                             breaker.Temperature = 1;
+                            OnBreakerFlipDown?.Invoke();
+                            if (PhotonNetwork.IsMasterClient)
+                            {
+                                photonView.RPC(nameof(NotifyForcedShutDown), RpcTarget.All);
+                            }
                         }
                     }
                 }
@@ -223,6 +228,8 @@ namespace Gameplay.Power
 
                     if (overloadAmount < 0) overloadAmount = 0;
                 }
+
+                UpdateOverloadStatMods(overloadAmount);
             }
             else
             {

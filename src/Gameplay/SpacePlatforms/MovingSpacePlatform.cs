@@ -187,13 +187,23 @@ namespace Gameplay.SpacePlatforms {
         public void Teleport(Vector3 position, Quaternion rotation) {
             transform.position = position;
             transform.rotation = rotation;
+            syncedRigidBody.position = position;
+            syncedRigidBody.rotation = rotation;
         }
 
         /// <summary>
-        /// The visible transform jumps straight to the synced rigidbody's pose each physics step.
-        /// The deltas are recorded first so riders can be moved by the same amount.
+        /// A velocity set or added since the last step is handed to the synced rigidbody; else
+        /// the platform's velocity follows the body's. Friction then damps it. The visible
+        /// transform jumps straight to the synced rigidbody's pose each physics step. The deltas
+        /// are recorded first so riders can be moved by the same amount.
         /// </summary>
         public void FixedUpdate() {
+            if (!addingForce) Velocity = transform.InverseTransformDirection(syncedRigidBody.velocity);
+            if (!addingTorque) AngularVelocity = transform.InverseTransformDirection(syncedRigidBody.angularVelocity);
+            addingForce = addingTorque = false;
+            ApplyFriction(Time.fixedDeltaTime);
+            syncedRigidBody.velocity = transform.TransformDirection(Velocity);
+            syncedRigidBody.angularVelocity = transform.TransformDirection(AngularVelocity);
             UpdateCorrectionSpeed();
             positionDelta = TargetPosition - transform.position;
             // This rotation delta is world-relative (target times inverse current), so applying it

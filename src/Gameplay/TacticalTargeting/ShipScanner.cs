@@ -12,5 +12,13 @@ namespace Gameplay.TacticalTargeting
         /// Told with the object each time the scanned object changes.
         /// </summary>
         public static event Action<OrbitObject> ScanChanged;
+
+        /// <summary>
+        /// Tells the listeners that the scanner has scanned the object.
+        /// </summary>
+        public static void NotifyScanChanged(OrbitObject scanned)
+        {
+            ScanChanged?.Invoke(scanned);
+        }
     }
 }

@@ -222,6 +222,7 @@ namespace SYSALIN.Ship.Scanning
             }
 
             SetScanFlags(target, GetScanFlags(target) | ScanFlags.Scanned);
+            Gameplay.TacticalTargeting.ShipScanner.NotifyScanChanged(target);
 
             photonView.RPC(nameof(ScanObjectInternal), RpcTarget.Others, target.photonView.ViewID);
         }
