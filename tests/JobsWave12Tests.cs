@@ -182,6 +182,7 @@ public class JobsWave12Tests
     static Spawner MakeSpawner(string name, int targetIntensity, out NodeUnitEntry low, out NodeUnitEntry high)
     {
         var spawnerObject = new GameObject(name);
+        spawnerObject.SetActive(false);
         spawnerObject.AddComponent<PhotonView>();
         var spawner = spawnerObject.AddComponent<Spawner>();
         spawner.targetSector = new GameSessionSector();
@@ -190,16 +191,16 @@ public class JobsWave12Tests
         spawner.Identifier = new ScriptableObjectRef();
         low = new NodeUnitEntry { ObjectRef = new CloneStarObjectRef() };
         high = new NodeUnitEntry { ObjectRef = new CloneStarObjectRef() };
-        var tree = new SpawnerProfileTree { Spawner = spawner };
+        var tree = new SpawnerProfileTree();
         var root = new SpawnerDecisionTargetIntensity
         {
             TargetIntensity = 5,
             LessOrEqualNode = new SpawnerDecisionResolveUnitEntry { UnitEntry = low },
             AboveNode = new SpawnerDecisionResolveUnitEntry { UnitEntry = high },
         };
-        root.Tree = tree;
         tree.RootNode = root;
         spawner.priorityUnitTrees = new List<SpawnerProfileTree> { tree };
+        spawnerObject.SetActive(true);
         return spawner;
     }
 

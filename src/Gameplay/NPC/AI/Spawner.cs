@@ -66,6 +66,7 @@ namespace Gameplay.NPC.AI {
       foreach (SpawnerUnitEntry unitEntry in possibleUnitsToSpawn) {
         unitEntry.Initialize(this);
       }
+      TakeUnitTrees(profile.ProfileData);
 
       // Needs a non-empty possibleUnitsToSpawn and a targetSector, because the default handle
       // queues element 0 and reads the sector.
@@ -79,6 +80,7 @@ namespace Gameplay.NPC.AI {
       foreach (SpawnerUnitEntry unitEntry in possibleUnitsToSpawn) {
         unitEntry.Initialize(this);
       }
+      TakeUnitTrees(spawnerProfile.ProfileData);
 
       SetDefaultSpawnerHandle();
     }
@@ -87,6 +89,20 @@ namespace Gameplay.NPC.AI {
     /// Links the spawner's decision trees to it, so their nodes read its intensity and sector.
     /// </summary>
     public void Awake() {
+      LinkUnitTrees();
+    }
+
+    /// <summary>
+    /// Takes the profile's decision trees as the spawner's own and links them to it.
+    /// </summary>
+    private void TakeUnitTrees(SpawnerProfileData profileData) {
+      if (profileData.PriorityUnitsTrees == null) return;
+      this.priorityUnitTrees = profileData.PriorityUnitsTrees;
+      LinkUnitTrees();
+    }
+
+    private void LinkUnitTrees() {
+      if (this.priorityUnitTrees == null) return;
       foreach (SpawnerProfileTree profileTree in this.priorityUnitTrees) {
         profileTree.Initialize(this);
       }
@@ -187,6 +203,7 @@ namespace Gameplay.NPC.AI {
         SpawnerUnitEntry unitEntry
     ) {
       // An entry spawns at once only when the handle accepts it.
+      unitEntry.SpawnerTargetIntensity = this.targetIntensity;
       if (this.spawnHandle.AddSpawnUnitEntry(unitEntry)) {
         this.SpawnUnitEntry();
       }

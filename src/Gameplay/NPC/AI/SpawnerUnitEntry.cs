@@ -230,9 +230,25 @@ namespace Gameplay.NPC.AI
             return false;
         }
         
+        /// <summary>
+        /// Keeps the units of one spawn as one item of ActiveUnits and hears each one's death.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void TrackSpawnedUnitEntry(List<OrbitObject> units)
         {
+            var tracked = new List<OrbitObject>();
+            foreach (OrbitObject unit in units)
+            {
+                if (unit != null)
+                {
+                    unit.OnDestroyed += UnitDestroyed;
+                    tracked.Add(unit);
+                }
+            }
+            if (tracked.Count > 0)
+            {
+                ActiveUnits.Add(tracked);
+            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -240,14 +256,39 @@ namespace Gameplay.NPC.AI
         {
         }
 
+        /// <summary>
+        /// Takes a dead unit out of its spawn and stamps the time of death for the cooldown
+        /// limiter.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void UnitDestroyed(OrbitObject unit)
         {
+            if (unit != null)
+            {
+                unit.OnDestroyed -= UnitDestroyed;
+            }
+            LastDeathTimeStamp = Photon.Pun.PhotonNetwork.ServerTimestamp;
+            foreach (List<OrbitObject> units in ActiveUnits)
+            {
+                units.Remove(unit);
+            }
+            ActiveUnits.RemoveAll(units => units.Count == 0);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Dispose()
         {
+            foreach (List<OrbitObject> units in ActiveUnits)
+            {
+                foreach (OrbitObject unit in units)
+                {
+                    if (unit != null)
+                    {
+                        unit.OnDestroyed -= UnitDestroyed;
+                    }
+                }
+            }
+            ActiveUnits.Clear();
         }
     }
 }

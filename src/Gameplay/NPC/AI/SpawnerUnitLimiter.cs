@@ -65,12 +65,15 @@ namespace Gameplay.NPC.AI
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override bool IsLimitActive()
         {
-            return default;
+            return isLessOrEqual
+                ? UnitEntry.SpawnerTargetIntensity <= value
+                : UnitEntry.SpawnerTargetIntensity > value;
         }
     }
     
     /// <summary>
-    /// Limits by number of units of this entry, compared against value.
+    /// Limits by number of units of this entry, compared against value: it holds spawning back
+    /// while that many are alive.
     /// </summary>
     [System.Serializable]
     public class SpawnerUnitAmountLimiter : SpawnerUnitLimiter
@@ -87,7 +90,12 @@ namespace Gameplay.NPC.AI
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override bool IsLimitActive()
         {
-            return default;
+            int count = 0;
+            foreach (var units in UnitEntry.ActiveUnits)
+            {
+                count += units.Count;
+            }
+            return count >= value;
         }
     }
     
@@ -98,7 +106,7 @@ namespace Gameplay.NPC.AI
     public class SpawnerUnitCooldownLimiter : SpawnerUnitLimiter
     {
         /// <summary>
-        /// Cooldown length, counted from LastDeathTimeStamp on the owning entry.
+        /// Cooldown length in seconds, counted from LastDeathTimeStamp on the owning entry.
         /// </summary>
         [UnityEngine.SerializeField]
         public int cooldown;
@@ -114,14 +122,15 @@ namespace Gameplay.NPC.AI
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return default;
+                return UnitEntry.LastDeathTimeStamp != 0
+                    && Photon.Pun.PhotonNetwork.ServerTimestamp - UnitEntry.LastDeathTimeStamp < cooldown * 1000;
             }
         }
         
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override bool IsLimitActive()
         {
-            return default;
+            return IsOnCooldown;
         }
     }
     
@@ -289,7 +298,8 @@ namespace Gameplay.NPC.AI
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override bool IsLimitActive()
         {
-            return default;
+            int players = Photon.Pun.PhotonNetwork.CurrentRoom?.PlayerCount ?? 1;
+            return isLessOrEqual ? players <= value : players > value;
         }
     }
 }

@@ -49,8 +49,8 @@ namespace SYSALIN.Game.Scenarios.Actions
         }
 
         /// <summary>
-        /// Spawns the first entry not spawned yet through this handle and keeps the view ids of
-        /// its units; null when all have spawned.
+        /// Spawns the first entry not spawned yet through this handle, keeps the view ids of its
+        /// units and has the entry track them; null when all have spawned.
         /// </summary>
         public SpawnerUnitEntry TryToSpawn()
         {
@@ -59,13 +59,15 @@ namespace SYSALIN.Game.Scenarios.Actions
                 if (!spawnEntry.spawned)
                 {
                     spawnEntry.spawned = true;
-                    foreach (var unit in SpawnUtils.Spawn(spawnEntry.entry, this))
+                    var units = SpawnUtils.Spawn(spawnEntry.entry, this);
+                    foreach (var unit in units)
                     {
                         if (unit != null && unit.photonView != null)
                         {
                             spawnEntry.instanceIDs.Add(unit.photonView.ViewID);
                         }
                     }
+                    spawnEntry.entry.TrackSpawnedUnitEntry(units);
                     return spawnEntry.entry;
                 }
             }
