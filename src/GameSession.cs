@@ -385,7 +385,7 @@ public partial class GameSession {
 		}
 
 		// Load the assets from before
-		ActiveQuest = StandardQuestGenerator.CreateStandardQuest(SessionQuestAsset.Asset, Seed);
+		ActiveQuest = QuestGenerator.Create(SessionQuestAsset.Asset, Seed);
 
 		// A preserved quest restores its state; otherwise it gets a new seed and difficulty from
 		// the RNG.

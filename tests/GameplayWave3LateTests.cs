@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Gameplay.NPC.AI;
+using Gameplay.Quests;
 using Photon.Pun;
 using ResourceAssets;
 using SYSALIN.Space;
@@ -87,5 +88,86 @@ public class GameplayWave3LateTests
         {
             IntensityTable.Current = null;
         }
+    }
+
+    static ObjectiveDataRef Objective(ObjectiveDataContainer container, string name)
+    {
+        var data = ScriptableObject.CreateInstance<SYSALIN.Game.Scenarios.ObjectiveData>();
+        data.name = name;
+        Assert.True(container.TryRegisterAsset(data));
+        return new ObjectiveDataRef { guid = GUIDUnion.Parse(name) };
+    }
+
+    // Job 25: an endless quest made from its asset and a seed plays its main objectives one a
+    // section, each in a sector of the quest's own at a rising enemy level; once the chapter's
+    // main objectives are used up the next section is its solar system's boss, after which the
+    // level rises by the boss step. The same seed gives the same quest.
+    [Fact]
+    public void AnEndlessQuestGeneratesSectionsUpToItsSolarSystemsBossAtRisingEnemyLevels()
+    {
+        Engine.Reset();
+        var locations = ScriptableObject.CreateInstance<UniverseLocationContainer>();
+        var objectives = ScriptableObject.CreateInstance<ObjectiveDataContainer>();
+        var asset = ScriptableObject.CreateInstance<QuestAsset>();
+        asset.name = "QUEST-ENDLESS";
+        asset.QuestType = QuestType.Endless;
+        asset.SectorAssets = new List<ScriptableObjectRef>();
+        foreach (var name in new[] { "SECTOR-A", "SECTOR-B", "SECTOR-C", "SECTOR-D", "SECTOR-E" })
+        {
+            var sector = ScriptableObject.CreateInstance<Code.Gameplay.Sector>();
+            sector.name = name;
+            Assert.True(locations.TryRegisterAsset(sector));
+            asset.SectorAssets.Add(ScriptableObjectRef.GetReferenceImmediate(name));
+        }
+        var system = ScriptableObject.CreateInstance<Code.Gameplay.SolarSystem>();
+        var lair = ScriptableObject.CreateInstance<Code.Gameplay.Sector>();
+        lair.name = "SECTOR-LAIR";
+        var boss = Objective(objectives, "OBJC-BOSS-KRAKEN");
+        var config = ScriptableObject.CreateInstance<EndlessQuestConfiguration>();
+        config.MainObjectiveDefinitions = new List<ObjectiveDataRef> { Objective(objectives, "OBJC-MAIN-ONE"), Objective(objectives, "OBJC-MAIN-TWO") };
+        config.SideObjectiveDefinitions = new List<ObjectiveDataRef> { Objective(objectives, "OBJC-SIDE-ONE") };
+        config.SolarSystems = new List<Code.Gameplay.SolarSystem> { system };
+        config.SolarSystemBosses = new BossConfig
+        {
+            SolarSystemConfig = new List<SolarSystemBossOptions>
+            {
+                new SolarSystemBossOptions { SolarSystem = system, BossOptions = new List<BossObjectiveConfig> { new BossObjectiveConfig { Objective = boss, Sector = lair } } }
+            }
+        };
+        // Without its configuration an endless quest can't be made.
+        Assert.Throws<System.Exception>(() => QuestGenerator.Create(asset, 11));
+        asset.EndlessQuestConfiguration = config;
+        int Level(GameSessionSection section) => section.ObjectiveSectors[0].LevelSettings.NpcLevelMin;
+
+        var quest = Assert.IsType<EndlessQuest>(QuestGenerator.Create(asset, 11));
+
+        Assert.Same(asset, quest.Asset);
+        Assert.Equal(11, quest.Seed);
+        Assert.Same(quest.CurrentSection.ObjectiveSectors[0], quest.currentSector);
+        Assert.Equal(4, Level(quest.CurrentSection));
+        Assert.Equal(5, Level(quest.NextSection));
+        var mains = new[] { quest.CurrentSection, quest.NextSection }.Select(s => s.Objectives[0].Asset.name).ToList();
+        Assert.Equal(new[] { "OBJC-MAIN-ONE", "OBJC-MAIN-TWO" }, mains.OrderBy(n => n));
+        Assert.All(quest.CurrentSection.ObjectiveSectors, s => Assert.StartsWith("SECTOR-", s.Definition.name));
+        var nextId = quest.NextSection.AllAvailableSectorIds[0];
+        Assert.Null(quest.RequestSector(nextId, false));
+        Assert.Same(quest.NextSection.ObjectiveSectors[0], quest.RequestSector(nextId, true));
+
+        quest.EndCurrentSection();
+        var bossSection = quest.NextSection;
+        Assert.Equal("OBJC-BOSS-KRAKEN", Assert.Single(bossSection.Objectives).Asset.name);
+        Assert.Same(lair, bossSection.ObjectiveSectors[0].Definition);
+        Assert.Equal(6, Level(bossSection));
+        quest.EndCurrentSection();
+        Assert.Equal(8, Level(quest.NextSection));
+        Assert.StartsWith("OBJC-MAIN-", quest.NextSection.Objectives[0].Asset.name);
+        quest.EndCurrentSection();
+        Assert.Equal(1, quest.GetBossesDefeatedCount());
+
+        var again = (EndlessQuest)QuestGenerator.Create(asset, 11);
+        again.EndCurrentSection();
+        again.EndCurrentSection();
+        again.EndCurrentSection();
+        Assert.Equal(quest.sectorSequence.Select(s => s.SectorName), again.sectorSequence.Select(s => s.SectorName));
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Code.Utilities.Attributes;
 using System.Collections;
 using SYSALIN.Client.UserData;
@@ -209,10 +210,11 @@ namespace Gameplay.Quests
         public int Seed
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => default;
+            get => _seed;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                _seed = value;
             }
         }
 
@@ -377,10 +379,41 @@ namespace Gameplay.Quests
             return default;
         }
 
+        /// <summary>
+        /// Every objective the quest's configurations name: the endless main, side, interdiction
+        /// and boss objectives and the survivor objective, each once.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public IEnumerable<ObjectiveData>? GetAllObjectiveData()
         {
-            return default;
+            var refs = new List<ObjectiveDataRef?>();
+            if (EndlessQuestConfiguration != null)
+            {
+                refs.AddRange(EndlessQuestConfiguration.MainObjectiveDefinitions ?? new List<ObjectiveDataRef>());
+                refs.AddRange(EndlessQuestConfiguration.SideObjectiveDefinitions ?? new List<ObjectiveDataRef>());
+                refs.Add(EndlessQuestConfiguration.InterdictionObjectiveDefinition);
+                foreach (var system in EndlessQuestConfiguration.SolarSystemBosses.SolarSystemConfig ?? new List<SolarSystemBossOptions>())
+                {
+                    foreach (var boss in system.BossOptions ?? new List<BossObjectiveConfig>())
+                    {
+                        refs.Add(boss.Objective);
+                    }
+                }
+            }
+            if (SurvivorQuestConfiguration != null)
+            {
+                refs.Add(SurvivorQuestConfiguration.SurvivorObjectiveData);
+            }
+
+            var all = new List<ObjectiveData>();
+            foreach (var reference in refs)
+            {
+                if (reference != null && reference.TryGetData(out var data) && !all.Contains(data))
+                {
+                    all.Add(data);
+                }
+            }
+            return all;
         }
     }
 
@@ -390,6 +423,23 @@ namespace Gameplay.Quests
     /// </summary>
     public partial class EndlessQuest : Quest
     {
+        private readonly EndlessQuestConfiguration? _configuration;
+        private readonly Random _random = new Random(0);
+        private readonly List<GameSessionSection> _sections = new List<GameSessionSection>();
+        private int _currentSectionIndex;
+        private int _nextSectorId;
+        private int _systemIndex;
+        private int _bossesDefeated;
+        private List<ObjectiveDataRef> _usedMainObjectives = new List<ObjectiveDataRef>();
+        private List<Code.Gameplay.Sector> _usedSectors = new List<Code.Gameplay.Sector>();
+        private QuestSectionGenerationParameters _sectionParameters;
+
+        /// <summary>
+        /// The enemy level the next section is generated at.
+        /// </summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public int EnemyLevel;
+
         [Newtonsoft.Json.JsonIgnore]
         public EndlessQuestGenerationContext Context
         {
@@ -401,27 +451,60 @@ namespace Gameplay.Quests
         public override bool CanBeInterdicted
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => default;
+            get => InterdictionSector != null;
         }
 
         public override GameSessionSector InterdictionSector
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => default;
+            get => CurrentSection?.InterdictionSector!;
         }
+
+        /// <summary>
+        /// The section the players are in; null before the first is generated.
+        /// </summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public GameSessionSection? CurrentSection =>
+            _currentSectionIndex < _sections.Count ? _sections[_currentSectionIndex] : null;
+
+        /// <summary>
+        /// The section generated ahead of the current one; null before it is generated.
+        /// </summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public GameSessionSection? NextSection =>
+            _currentSectionIndex + 1 < _sections.Count ? _sections[_currentSectionIndex + 1] : null;
 
         /// <summary>
         /// Takes its settings from EndlessQuestConfiguration.GenerateBaseParameters.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public EndlessQuest(EndlessQuestGenerationParameters parameters)
+        public EndlessQuest(EndlessQuestGenerationParameters parameters) : base(parameters.QuestAsset)
         {
-            
+            _configuration = parameters.Configuration ?? parameters.QuestAsset?.EndlessQuestConfiguration;
+            if (_configuration == null)
+            {
+                throw new Exception("An endless quest needs its EndlessQuestConfiguration!");
+            }
+            _seed = parameters.Seed;
+            _random = new Random(parameters.Seed);
+            EndlessMode = true;
+            int jitter = _configuration.EnemyLevelJitter;
+            EnemyLevel = parameters.EnemyLevel + (jitter > 0 ? _random.Next(-jitter, jitter + 1) : 0);
+            GenerateStartingSection();
         }
 
+        /// <summary>
+        /// Generates the first section, whose first sector the quest starts in, and the section
+        /// after it.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void GenerateStartingSection()
         {
+            _systemIndex = GenerateSystemIndex();
+            GenerateNextSection();
+            currentSector = _sections[0].ObjectiveSectors![0];
+            StartSector = currentSector;
+            GenerateNextSection();
         }
 
         /// <summary>
@@ -431,12 +514,29 @@ namespace Gameplay.Quests
         [MethodImpl(MethodImplOptions.NoInlining)]
         public int PickNextSideObjectiveCount()
         {
-            return default;
+            return _random.Next(0, Math.Max(0, _configuration!.SideObjectiveMaxInterval) + 1);
         }
 
+        /// <summary>
+        /// Generates the section after the last one: a boss section once the chapter's main
+        /// objectives are used up and its solar system has a boss, else an ordinary one; the enemy
+        /// level then rises for the section after it.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void GenerateNextSection()
         {
+            if (ShouldGenerateBossSection())
+            {
+                PrepareBossSectionParameters();
+                GenerateSection();
+                AdjustDifficultyAfterBossSection();
+            }
+            else
+            {
+                PrepareGenericSectionParameters();
+                GenerateSection();
+                AdjustDifficultyAfterGenericSection();
+            }
         }
 
         /// <summary>
@@ -446,6 +546,7 @@ namespace Gameplay.Quests
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void AdjustDifficultyAfterGenericSection()
         {
+            EnemyLevel += _configuration!.EnemyLevelIncreasePerSection;
         }
 
         /// <summary>
@@ -455,39 +556,112 @@ namespace Gameplay.Quests
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void AdjustDifficultyAfterBossSection()
         {
-            
+            EnemyLevel += _configuration!.EnemyLevelIncreaseAfterBoss;
         }
 
+        /// <summary>
+        /// The index of the configuration's solar system the next chapter is played in; -1 without
+        /// any.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public int GenerateSystemIndex()
         {
-            return default;
+            int count = _configuration!.SolarSystems?.Count ?? 0;
+            return count > 0 ? _random.Next(count) : -1;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool ShouldGenerateBossSection()
         {
-            return default;
+            int mainCount = _configuration!.MainObjectiveDefinitions?.Count ?? 0;
+            return mainCount > 0
+                && _usedMainObjectives.Count >= mainCount
+                && _configuration.SolarSystemBosses.GetOptionsForSolarSystem(CurrentSolarSystem).BossOptions is { Count: > 0 };
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void PrepareGenericSectionParameters()
         {
+            int mainCount = _configuration!.MainObjectiveDefinitions?.Count ?? 0;
+            if (mainCount > 0 && _usedMainObjectives.Count >= mainCount)
+            {
+                _usedMainObjectives = new List<ObjectiveDataRef>();
+            }
+            _sectionParameters = new QuestSectionGenerationParameters
+            {
+                QuestAsset = Asset!,
+                Configuration = _configuration,
+                Random = _random,
+                SectionIndex = _sections.Count,
+                NextSectorId = _nextSectorId,
+                EnemyLevel = EnemyLevel,
+                SideObjectiveCount = PickNextSideObjectiveCount(),
+                SolarSystem = CurrentSolarSystem,
+                IncludeInterdiction = Asset != null && Asset.AllowsInterdiction && _configuration.InterdictionObjectiveDefinition != null,
+                UsedMainObjectiveDefinitions = _usedMainObjectives,
+                UsedSectors = _usedSectors
+            };
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void PrepareBossSectionParameters()
         {
+            PrepareGenericSectionParameters();
+            _sectionParameters.IsBossSection = true;
+            _sectionParameters.SideObjectiveCount = 0;
+            _sectionParameters.BossObjective = _configuration!.SolarSystemBosses
+                .GetOptionsForSolarSystem(CurrentSolarSystem).GetRandomBossObjective(_random);
         }
 
+        /// <summary>
+        /// Generates a section from the prepared parameters and adds its sectors and objectives
+        /// to the quest's; a boss section ends its chapter, which moves to another solar system.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void GenerateSection()
         {
+            var results = EndlessQuestUtils.GenerateSection(_sectionParameters);
+            _sections.Add(results.Section);
+            _usedMainObjectives = results.UsedMainObjectiveDefinitions;
+            _usedSectors = results.UsedSectors;
+            _nextSectorId = results.NextSectorId;
+            if (results.IncrementChapter)
+            {
+                _usedMainObjectives = new List<ObjectiveDataRef>();
+                _systemIndex = GenerateSystemIndex();
+            }
+
+            sectorSequence.AddRange(results.Section.AllAvailableSectors!);
+            foreach (var objective in results.Section.Objectives)
+            {
+                objectivesLibrary.AddObjective(objective);
+            }
         }
 
+        /// <summary>
+        /// The players leave the current section for the next, whose first sector they enter, and
+        /// a new section is generated ahead.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void EndCurrentSection()
         {
+            var ended = CurrentSection;
+            if (ended == null)
+            {
+                return;
+            }
+            ended.Exited = true;
+            if (ended.Objectives.Exists(o => IsBossObjective(o.Asset)))
+            {
+                _bossesDefeated++;
+            }
+            Difficulty++;
+            _currentSectionIndex++;
+            if (NextSection == null)
+            {
+                GenerateNextSection();
+            }
+            currentSector = CurrentSection!.ObjectiveSectors![0];
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -512,13 +686,22 @@ namespace Gameplay.Quests
         [MethodImpl(MethodImplOptions.NoInlining)]
         public GameSessionSector? GetSector(int id, bool includeNextSection = true)
         {
-            return default;
+            int last = includeNextSection ? _currentSectionIndex + 1 : _currentSectionIndex;
+            for (int i = 0; i <= last && i < _sections.Count; i++)
+            {
+                var sector = _sections[i].GetSector(id);
+                if (sector != null)
+                {
+                    return sector;
+                }
+            }
+            return null;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public GameSessionSection? GetSectorSection(int id)
         {
-            return default;
+            return _sections.Find(section => section.HasSector(id));
         }
 
         /// <summary>
@@ -528,7 +711,10 @@ namespace Gameplay.Quests
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void LoadUntilSectorIsInNextSection(int sectorIndex)
         {
-            
+            while (NextSection != null && sectorIndex > NextSection.AllAvailableSectorIds!.Max())
+            {
+                EndCurrentSection();
+            }
         }
 
         /// <summary>
@@ -537,24 +723,42 @@ namespace Gameplay.Quests
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void LoadUntilSectorIsInLocalSection(int sectorIndex)
         {
+            while (CurrentSection != null && sectorIndex > CurrentSection.AllAvailableSectorIds!.Max())
+            {
+                EndCurrentSection();
+            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override GameSessionSector? RequestSector(int id, bool includeNextSection)
         {
-            return default;
+            return GetSector(id, includeNextSection);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public int GetBossesDefeatedCount()
         {
-            return default;
+            return _bossesDefeated;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool IsBossObjective(ObjectiveData? objective)
         {
-            return default;
+            if (objective == null)
+            {
+                return false;
+            }
+            foreach (var system in _configuration!.SolarSystemBosses.SolarSystemConfig ?? new List<SolarSystemBossOptions>())
+            {
+                foreach (var boss in system.BossOptions ?? new List<BossObjectiveConfig>())
+                {
+                    if (boss.Objective != null && boss.Objective.TryGetData(out var data) && data == objective)
+                    {
+                        return true;
+                    }
+                }
+            }
+            return false;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -568,14 +772,88 @@ namespace Gameplay.Quests
         {
             return default;
         }
+
+        private Code.Gameplay.SolarSystem CurrentSolarSystem =>
+            _systemIndex >= 0 ? _configuration!.SolarSystems![_systemIndex] : null!;
     }
     
     public class EndlessQuestUtils
     {
+        /// <summary>
+        /// One section: the boss objective in its sector, or a main objective not used yet this
+        /// chapter, then the side objectives, each in its own sector with its difficulty's enemy
+        /// level, and the interdiction sector when asked for.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static QuestSectionGenerationResults GenerateSection(QuestSectionGenerationParameters parameters)
         {
-            return default;
+            var config = parameters.Configuration;
+            var random = parameters.Random;
+            var usedMain = new List<ObjectiveDataRef>(parameters.UsedMainObjectiveDefinitions ?? new List<ObjectiveDataRef>());
+            parameters.UsedSectors = new List<Code.Gameplay.Sector>(parameters.UsedSectors ?? new List<Code.Gameplay.Sector>());
+            var section = new GameSessionSection
+            {
+                SectionIndex = parameters.SectionIndex,
+                SolarSystem = parameters.SolarSystem,
+                ObjectiveSectors = new List<GameSessionSector>(),
+                AdditionalSectors = new List<GameSessionSector>()
+            };
+
+            var definitions = new List<(ObjectiveDataRef? definition, Code.Gameplay.Sector? sector)>();
+            if (parameters.IsBossSection)
+            {
+                definitions.Add((parameters.BossObjective.Objective, parameters.BossObjective.Sector));
+            }
+            else
+            {
+                var unused = (config.MainObjectiveDefinitions ?? new List<ObjectiveDataRef>()).FindAll(d => !usedMain.Contains(d));
+                var main = unused.Count > 0 ? unused[random.Next(unused.Count)] : null;
+                if (main != null)
+                {
+                    usedMain.Add(main);
+                }
+                definitions.Add((main, null));
+            }
+            var sides = config.SideObjectiveDefinitions ?? new List<ObjectiveDataRef>();
+            for (int i = 0; i < parameters.SideObjectiveCount && sides.Count > 0; i++)
+            {
+                definitions.Add((sides[random.Next(sides.Count)], null));
+            }
+
+            var difficulties = GetDifficultySequence(definitions.Count, random);
+            for (int i = 0; i < definitions.Count; i++)
+            {
+                int levelChange = 0;
+                config.DifficultyLevelModifier?.TryGetValue(difficulties[i], out levelChange);
+                var result = GenerateObjective(new QuestObjectiveGenerationParameters
+                {
+                    QuestAsset = parameters.QuestAsset,
+                    Definition = definitions[i].definition!,
+                    Sector = definitions[i].sector!,
+                    Random = random,
+                    SectorId = parameters.NextSectorId++,
+                    EnemyLevel = parameters.EnemyLevel + levelChange,
+                    UsedSectors = parameters.UsedSectors
+                });
+                section.ObjectiveSectors.Add(result.Objective.primarySector);
+                section.Objectives.Add(result.Objective);
+                parameters.UsedSectors.AddRange(result.UsedSectors);
+            }
+
+            if (parameters.IncludeInterdiction)
+            {
+                section.InterdictionSector = GenerateInterdictionSector(ref parameters);
+            }
+            section.sectors = section.AllAvailableSectors!;
+
+            return new QuestSectionGenerationResults
+            {
+                Section = section,
+                UsedMainObjectiveDefinitions = usedMain,
+                UsedSectors = parameters.UsedSectors,
+                IncrementChapter = parameters.IsBossSection,
+                NextSectorId = parameters.NextSectorId
+            };
         }
 
         /// <summary>
@@ -585,7 +863,13 @@ namespace Gameplay.Quests
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static List<DifficultyModifier> GetDifficultySequence(int objectiveCount, Random randomSeed)
         {       
-            return default;
+            var levels = new[] { DifficultyModifier.Normal, DifficultyModifier.Hard, DifficultyModifier.Insane };
+            var sequence = new List<DifficultyModifier>();
+            for (int i = 0; i < objectiveCount; i++)
+            {
+                sequence.Add(levels[randomSeed.Next(levels.Length)]);
+            }
+            return sequence;
         }
 
         /// <summary>
@@ -595,13 +879,64 @@ namespace Gameplay.Quests
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static GameSessionSector? GenerateInterdictionSector(ref QuestSectionGenerationParameters parameters)
         {
-            return default;
+            var result = GenerateObjective(new QuestObjectiveGenerationParameters
+            {
+                QuestAsset = parameters.QuestAsset,
+                Definition = parameters.Configuration.InterdictionObjectiveDefinition!,
+                Random = parameters.Random,
+                SectorId = parameters.NextSectorId++,
+                EnemyLevel = parameters.EnemyLevel,
+                UsedSectors = parameters.UsedSectors
+            });
+            parameters.UsedSectors.AddRange(result.UsedSectors);
+            return result.Objective.primarySector;
         }
 
+        /// <summary>
+        /// The objective in its sector: the sector given, else one of the quest's sector assets
+        /// drawn from those not used yet (from all once every one is used), at the enemy level given.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static QuestObjectiveGenerationResults GenerateObjective(QuestObjectiveGenerationParameters parameters)
         {
-            return default;
+            var definition = parameters.Sector;
+            if (definition == null)
+            {
+                var candidates = new List<Code.Gameplay.Sector>();
+                foreach (var sectorRef in parameters.QuestAsset?.SectorAssets ?? new List<ScriptableObjectRef>())
+                {
+                    if (sectorRef?.LoadAssetBlocking() is Code.Gameplay.Sector sector)
+                    {
+                        candidates.Add(sector);
+                    }
+                }
+                var unused = candidates.FindAll(sector => parameters.UsedSectors == null || !parameters.UsedSectors.Contains(sector));
+                var pool = unused.Count > 0 ? unused : candidates;
+                if (pool.Count == 0)
+                {
+                    throw new Exception("No valid sector assets were found for an endless quest objective!");
+                }
+                definition = pool[parameters.Random.Next(pool.Count)];
+            }
+
+            var sessionSector = new GameSessionSector(definition.name, parameters.SectorId, definition);
+            sessionSector.LevelSettings.NpcLevelMin = parameters.EnemyLevel;
+            sessionSector.LevelSettings.NpcLevelMax = parameters.EnemyLevel;
+            ObjectiveData? data = null;
+            parameters.Definition?.TryGetData(out data);
+            var objective = new Objective
+            {
+                Asset = data,
+                primarySector = sessionSector,
+                ObjectiveSectors = new List<GameSessionSector> { sessionSector, sessionSector },
+                Classifiers = new List<Classifier>(),
+                ObjectiveMissions = new List<Mission>()
+            };
+            return new QuestObjectiveGenerationResults
+            {
+                Objective = objective,
+                UsedSectors = new List<Code.Gameplay.Sector> { definition }
+            };
         }
         
         /// <summary>
@@ -629,25 +964,39 @@ namespace Gameplay.Quests
         public List<int>? AllAvailableSectorIds
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => default;
+            get => AllAvailableSectors!.ConvertAll(sector => sector.SectorIndex);
         }
         
+        /// <summary>
+        /// The objective sectors, the additional sectors and the interdiction sector, in id order.
+        /// </summary>
         public List<GameSessionSector>? AllAvailableSectors
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => default;
+            get
+            {
+                var all = new List<GameSessionSector>();
+                all.AddRange(ObjectiveSectors ?? new List<GameSessionSector>());
+                all.AddRange(AdditionalSectors ?? new List<GameSessionSector>());
+                if (InterdictionSector != null)
+                {
+                    all.Add(InterdictionSector);
+                }
+                all.Sort((a, b) => a.SectorIndex.CompareTo(b.SectorIndex));
+                return all;
+            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool HasSector(int id)
         {
-            return default;
+            return GetSector(id) != null;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public GameSessionSector? GetSector(int id)
         {
-            return default;
+            return AllAvailableSectors!.Find(sector => sector.SectorIndex == id);
         }
     }
 
@@ -659,6 +1008,13 @@ namespace Gameplay.Quests
         [MethodImpl(MethodImplOptions.NoInlining)]
         public readonly SolarSystemBossOptions GetOptionsForSolarSystem(Code.Gameplay.SolarSystem ss)
         {
+            foreach (var options in SolarSystemConfig ?? new List<SolarSystemBossOptions>())
+            {
+                if (options.SolarSystem == ss)
+                {
+                    return options;
+                }
+            }
             return default;
         }
     }
@@ -677,8 +1033,7 @@ namespace Gameplay.Quests
         [MethodImpl(MethodImplOptions.NoInlining)]
         public BossObjectiveConfig GetRandomBossObjective(Random rnd)
         {
-
-            return default;
+            return BossOptions is { Count: > 0 } ? BossOptions[rnd.Next(BossOptions.Count)] : default;
         }
     }
     
@@ -729,7 +1084,11 @@ namespace Gameplay.Quests
         [MethodImpl(MethodImplOptions.NoInlining)]
         public EndlessQuestGenerationParameters GenerateBaseParameters()
         {
-            return default;
+            return new EndlessQuestGenerationParameters
+            {
+                Configuration = this,
+                EnemyLevel = StartingEnemyLevel
+            };
         }
     }
 
@@ -744,7 +1103,29 @@ namespace Gameplay.Quests
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static Quest? Create(QuestAsset questAsset, int seed)
         {
-            return default;
+            Quest quest;
+            switch (questAsset.QuestType)
+            {
+                case QuestType.Survivor:
+                    quest = SurvivorQuestGenerator.Create(questAsset, seed);
+                    break;
+                case QuestType.Endless:
+                    var parameters = (questAsset.EndlessQuestConfiguration
+                        ?? throw new Exception($"Endless quest {questAsset.name} has no EndlessQuestConfiguration!")).GenerateBaseParameters();
+                    parameters.QuestAsset = questAsset;
+                    parameters.Seed = seed;
+                    quest = new EndlessQuest(parameters);
+                    break;
+                default:
+                    quest = StandardQuestGenerator.CreateStandardQuest(questAsset, seed);
+                    break;
+            }
+
+            quest.Asset = questAsset;
+            quest.AssetName = questAsset.name;
+            quest.QuestType = questAsset.QuestType;
+            quest.Seed = seed;
+            return quest;
         }
     }
 
