@@ -383,6 +383,11 @@ public partial class GameSession {
 		}else{
 			difficultyState = SessionQuestAsset.Asset.GetDifficultyState(seed.NextUInt());
 		}
+		// The players' count scales the run through the player-count table (when one is shipped).
+		var playerCountTable = DifficultyPlayerCountTable.Current;
+		if(playerCountTable.setups is { Count: > 0 }){
+			difficultyState.AddConfig(playerCountTable.GetConfig(PlayerCount));
+		}
 
 		// Load the assets from before
 		ActiveQuest = QuestGenerator.Create(SessionQuestAsset.Asset, Seed);

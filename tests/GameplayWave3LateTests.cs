@@ -170,4 +170,70 @@ public class GameplayWave3LateTests
         again.EndCurrentSection();
         Assert.Equal(quest.sectorSequence.Select(s => s.SectorName), again.sectorSequence.Select(s => s.SectorName));
     }
+
+    // Jobs 25 and 29: the session loads its run's quest through the quest generator, so the quest
+    // carries its asset (the id the quest manager's messages name), and the player-count table
+    // scales the run's difficulty for the players in the game.
+    [Fact]
+    public void TheSessionsQuestCarriesItsAssetAndTheDifficultyOfItsPlayerCount()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        SectorController.ExitSector();
+        var locations = ScriptableObject.CreateInstance<UniverseLocationContainer>();
+        var questAsset = ScriptableObject.CreateInstance<QuestAsset>();
+        questAsset.name = "QUEST-SURVIVE";
+        questAsset.SectorAssets = new List<ScriptableObjectRef>();
+        foreach (var name in new[] { "SECTOR-A", "SECTOR-B", "SECTOR-C" })
+        {
+            var sector = ScriptableObject.CreateInstance<Code.Gameplay.Sector>();
+            sector.name = name;
+            locations.TryRegisterAsset(sector);
+            questAsset.SectorAssets.Add(ScriptableObjectRef.GetReferenceImmediate(name));
+        }
+        QuestAssetContainer.Instance.TryRegisterAsset(questAsset);
+        var spawn = new SpawnSector();
+        var challenge = new ChallengeSector();
+        var loader = PELRENIX.DothCore.Assets.DyLoader.instance;
+        loader.Register(questAsset);
+        loader.Register(spawn);
+        loader.Register(challenge);
+        var table = ScriptableObject.CreateInstance<Gameplay.MissionDifficulty.DifficultyPlayerCountTable>();
+        table.setups = new List<Gameplay.MissionDifficulty.DifficultyPlayerCountTable.DifficultySetup>
+        {
+            new Gameplay.MissionDifficulty.DifficultyPlayerCountTable.DifficultySetup
+            {
+                playerCount = 1,
+                config = new Gameplay.MissionDifficulty.DifficultyConfig
+                {
+                    SpawnGroupAmountMultiplier = new Gameplay.Utilities.FloatModifier { Amount = 0.5f },
+                    XpRewardMultiplier = new Gameplay.Utilities.FloatModifier { Amount = 0f }
+                }
+            }
+        };
+        Gameplay.MissionDifficulty.DifficultyPlayerCountTable.Current = table;
+        try
+        {
+            var questObject = new GameObject("SurvivorQuestManager");
+            questObject.AddComponent<PhotonView>();
+            var survivor = questObject.AddComponent<SurvivorQuestManager>();
+            survivor.Quests.Add(GUIDUnion.Parse("QUEST-SURVIVE").GetAsQuestRef());
+            var session = new GameSession { activeQuestManager = survivor };
+            session.AvailableSectors[0] = spawn;
+
+            session.LoadQuest();
+
+            Assert.Same(questAsset, session.ActiveQuest.Asset);
+            Assert.Equal(GUIDUnion.Parse("QUEST-SURVIVE"), session.ActiveQuest.QuestAssetRef.GUID);
+            Assert.Equal(1.5f, session.difficultyState.GetSpawnGroupAmountMultiplier());
+        }
+        finally
+        {
+            Gameplay.MissionDifficulty.DifficultyPlayerCountTable.Current = null;
+            loader.Unregister(questAsset);
+            loader.Unregister(spawn);
+            loader.Unregister(challenge);
+            SectorController.ExitSector();
+        }
+    }
 }
