@@ -110,6 +110,7 @@ public class GameplayWave3LateTests
         var objectives = ScriptableObject.CreateInstance<ObjectiveDataContainer>();
         var asset = ScriptableObject.CreateInstance<QuestAsset>();
         asset.name = "QUEST-ENDLESS";
+        asset.assetGuid = GUIDUnion.Parse("QUEST-ENDLESS");
         asset.QuestType = QuestType.Endless;
         asset.SectorAssets = new List<ScriptableObjectRef>();
         foreach (var name in new[] { "SECTOR-A", "SECTOR-B", "SECTOR-C", "SECTOR-D", "SECTOR-E" })
@@ -163,6 +164,11 @@ public class GameplayWave3LateTests
         Assert.StartsWith("OBJC-MAIN-", quest.NextSection.Objectives[0].Asset.name);
         quest.EndCurrentSection();
         Assert.Equal(1, quest.GetBossesDefeatedCount());
+        var progress = quest.GetProgress();
+        Assert.True(progress.Endless);
+        Assert.Equal(quest.currentSector.SectorIndex, progress.CurrentSector);
+        Assert.Equal(GUIDUnion.Parse("QUEST-ENDLESS"), progress.QuestAsset);
+        Assert.Contains(progress.CompletedSectors, c => c.SectorId == bossSection.ObjectiveSectors[0].SectorIndex);
 
         var again = (EndlessQuest)QuestGenerator.Create(asset, 11);
         again.EndCurrentSection();

@@ -265,10 +265,16 @@ namespace Gameplay.Quests
             return default;
         }
 
+        /// <summary>
+        /// What a preserved session keeps of the quest: its asset, its seed and its sector.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual PreservedQuest? GetProgress()
         {
-            return default;
+            var progress = GetPreservableData();
+            progress.QuestAsset = assetGuid;
+            progress.CurrentSector = (currentSector ?? StartSector)?.SectorIndex ?? 0;
+            return progress;
         }
     }
 
@@ -761,16 +767,37 @@ namespace Gameplay.Quests
             return false;
         }
 
+        /// <summary>
+        /// The objective sectors of the sections the players have left, each completed, failed
+        /// (abandoned) or with nothing done.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public List<PreservedQuest.CompletedSector> GetCompletedSectorsStatus()
         {
-            return default;
+            var completed = new List<PreservedQuest.CompletedSector>();
+            for (int i = 0; i < _currentSectionIndex && i < _sections.Count; i++)
+            {
+                foreach (var objective in _sections[i].Objectives)
+                {
+                    completed.Add(new PreservedQuest.CompletedSector
+                    {
+                        SectorId = objective.primarySector.SectorIndex,
+                        Status = objective.State == ObjectiveState.Completed ? SectorCompletionStatus.Completed
+                            : objective.State == ObjectiveState.Abandoned ? SectorCompletionStatus.Failed
+                            : SectorCompletionStatus.NothingToDo
+                    });
+                }
+            }
+            return completed;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override PreservedQuest GetProgress()
         {
-            return default;
+            var progress = base.GetProgress()!;
+            progress.Endless = true;
+            progress.CompletedSectors = GetCompletedSectorsStatus();
+            return progress;
         }
 
         private Code.Gameplay.SolarSystem CurrentSolarSystem =>
