@@ -383,9 +383,14 @@ public partial class GameSession {
 		}else{
 			difficultyState = SessionQuestAsset.Asset.GetDifficultyState(seed.NextUInt());
 		}
+		// The players' count scales the run through the player-count table (when one is shipped).
+		var playerCountTable = DifficultyPlayerCountTable.Current;
+		if(playerCountTable.setups is { Count: > 0 }){
+			difficultyState.AddConfig(playerCountTable.GetConfig(PlayerCount));
+		}
 
 		// Load the assets from before
-		ActiveQuest = StandardQuestGenerator.CreateStandardQuest(SessionQuestAsset.Asset, Seed);
+		ActiveQuest = QuestGenerator.Create(SessionQuestAsset.Asset, Seed);
 
 		// A preserved quest restores its state; otherwise it gets a new seed and difficulty from
 		// the RNG.
