@@ -485,8 +485,7 @@ public partial class PhotonService : PunSingleton<PhotonService>, IOnEventCallba
     
 
     /// <summary>
-    /// The promise is settled by OnCreatedRoom. Because PhotonCreateRoom has an empty body, this
-    /// settles only if a room is created elsewhere.
+    /// The promise is settled by OnCreatedRoom, once the created room is joined.
     /// </summary>
     public IPromise CreateRoom(bool publicRoom, bool crossPlay)
     {
@@ -499,8 +498,32 @@ public partial class PhotonService : PunSingleton<PhotonService>, IOnEventCallba
         return _createRoomPromise;
     }
 
+    /// <summary>
+    /// Creates a room named after the local player, which OnCreatedRoom joins by its ServerName.
+    /// A private room is hidden from the lobby's room list.
+    /// </summary>
     public void PhotonCreateRoom(bool publicRoom, bool crossPlay, int attempts)
     {
+        _currentAttempts = attempts;
+        _currentPublic = publicRoom;
+        _currentCrossplay = crossPlay;
+        _roomNameCached = PhotonNetwork.NickName + "-" + Random.Range(1000, 10000);
+
+        RoomOptions options = new RoomOptions
+        {
+            MaxPlayers = MaxPlayers,
+            IsVisible = publicRoom,
+            IsOpen = true,
+            CustomRoomProperties = new Hashtable
+            {
+                { RoomVariable.ServerName, _roomNameCached },
+                { RoomVariable.IsPrivate, !publicRoom },
+                { RoomVariable.PlayerLimit, MaxPlayers },
+                { RoomVariable.inHub, true }
+            },
+            CustomRoomPropertiesForLobby = new[] { RoomVariable.ServerName, RoomVariable.IsPrivate, RoomVariable.PlayerLimit, RoomVariable.inHub }
+        };
+        PhotonNetwork.CreateRoom(_roomNameCached, options, _lobby);
     }
 
     /// <summary>
@@ -599,14 +622,16 @@ public partial class PhotonService : PunSingleton<PhotonService>, IOnEventCallba
         {
             if (_joinRoomPromise != null)
             {
+                Promise joinRoomPromise = _joinRoomPromise;
                 UserProgressionService.RequestProgressData().Then(progressData =>
                 {
                     RoomEntered roomEntered = new RoomEntered();
                     roomEntered.Region = PhotonNetwork.NetworkingClient.RegionHandler.BestRegion.Code;
                     roomEntered.Server = PhotonNetwork.CurrentRoom.Name;
-                    // The random seed comes from the lobby name's string hash. On .NET Core string
-                    // hashes are randomized per process, so clients can disagree on this seed.
-                    roomEntered.RandomSeed = PhotonNetwork.CurrentLobby.Name.GetHashCode();
+                    // The random seed comes from the lobby name's string hash (the default lobby has
+                    // no name). On .NET Core string hashes are randomized per process, so clients
+                    // can disagree on this seed.
+                    roomEntered.RandomSeed = (PhotonNetwork.CurrentLobby.Name ?? string.Empty).GetHashCode();
                     AdventureRoomManager.Instance.NewRoomEnteredAsync(roomEntered, false);
                     _joinRoomPromise = null;
 
@@ -619,9 +644,10 @@ public partial class PhotonService : PunSingleton<PhotonService>, IOnEventCallba
                     {
                         PlayerList.Instance.isReadyToGo = false;
                     }
+                    joinRoomPromise.Resolve();
                 }).Catch(error =>
                 {
-                    _joinRoomPromise.Reject(error);
+                    joinRoomPromise.Reject(error);
                 });
 
                 Main.photonReady = true;
