@@ -23,7 +23,7 @@ public class ToggleInGameMenu : Singleton<ToggleInGameMenu>, IInputActionMapRequ
     {
         GameStateMachine.I.OnStateChanged += OnGameStateChanged;
         _toggleGameMenuAction.started += TryToggleMenu;
-        
+        _toggleGameMenuAction.Enable();
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.AggressiveInlining)]
@@ -31,7 +31,10 @@ public class ToggleInGameMenu : Singleton<ToggleInGameMenu>, IInputActionMapRequ
     {
         GameStateMachine.I.OnStateChanged -= OnGameStateChanged;
         if (_toggleGameMenuAction != null)
+        {
             _toggleGameMenuAction.started -= TryToggleMenu;
+            _toggleGameMenuAction.Disable();
+        }
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.AggressiveInlining)]
