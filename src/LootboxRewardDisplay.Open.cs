@@ -5,10 +5,15 @@ using SYSALIN.Rewards;
 public partial class LootboxRewardDisplay
 {
     /// <summary>
+    /// Runs once the opened box's reward is claimed and the screen closes.
+    /// </summary>
+    public Action Closed;
+
+    /// <summary>
     /// Opens a lootbox: plays its opening with the first reward it gives. onOpened runs once the
-    /// box has opened; onClosed runs once the reward is claimed (right after onOpened when there
-    /// is no claim button). It is a duplicate when the local player already holds the reward.
-    /// The animator lets go of the previous box's callbacks first.
+    /// box has opened; onClosed runs once the reward is claimed and the screen hides (right after
+    /// onOpened when there is no claim button). It is a duplicate when the local player already
+    /// holds the reward. The animator lets go of the previous box's callbacks first.
     /// </summary>
     public void OpenLootbox(GUIDUnion lootbox, List<GUIDUnion> rewards, Action onOpened, Action onClosed)
     {
@@ -32,15 +37,7 @@ public partial class LootboxRewardDisplay
         animator.finishCallback += opened;
 
         if (claimButton != null)
-        {
-            Action closed = null;
-            closed = () =>
-            {
-                claimButton.clicked -= closed;
-                onClosed?.Invoke();
-            };
-            claimButton.clicked += closed;
-        }
+            Closed = onClosed;
 
         bool isDuplicate = SYSALIN.Game.Player.NetworkedPlayer.LocalPlayerInstance?.Rewards.Exists(held => held.Guid.Equals(rewards[0]) && held.Quantity > 0) == true;
         ShowLootBox(null, reward, isDuplicate);

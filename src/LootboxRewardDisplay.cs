@@ -65,6 +65,7 @@ public partial class LootboxRewardDisplay : MonoBehaviour
         xpPanel = root.Q("XpPanel");
         expLabel = root.Q<Label>("ExpLabel");
         expSourceNameLabel = root.Q<Label>("ExpSourceName");
+        claimButton.clicked += ClaimClicked;
     }
 
     public IEnumerator Start()
@@ -109,8 +110,16 @@ public partial class LootboxRewardDisplay : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// Closes the screen once its reward is claimed: whoever opened the box is told, and the screen
+    /// goes, so the next box opens on a new one.
+    /// </summary>
     public void Hide()
     {
+        var closed = Closed;
+        Closed = null;
+        closed?.Invoke();
+        Destroy(gameObject);
     }
 
 

@@ -53,6 +53,8 @@ namespace SYSALIN.Rewards
             openButton = container.Q<Button>("OpenButton");
             nothingButton = container.Q<Button>("NothingButton");
             socket = container.Q<RewardVE>("RewardSocket");
+            openButton.clicked += Claim;
+            rewardContainer.itemClicked += (index, item) => RewardSelected((RewardVE)item);
             exchangePanel = new ExchangePanel { _entryPrefab = exchangeEntryPrefab, _root = container.Q("ExchangePanel"), _entryContainer = container.Q("ExchangeContainer") };
             
             var dlc = container.Q<TabsRibbon>("dlc_tab");
