@@ -108,46 +108,4 @@ public class UiJobsLeftoverTests
         Assert.Same(defect, provider._contextItem);
         Assert.Equal("Hull breach", provider.ContextInfo.Header);
     }
-    /// <summary>
-    /// Job 12, controls: a click on a key row waits for a key; the key pressed on the row becomes
-    /// its binding, rebinds its action and is saved for the next start; Escape keeps the old key.
-    /// </summary>
-    [Fact]
-    public void AKeyPressedAfterClickingARowRebindsItsActionAndIsSaved()
-    {
-        Engine.Reset();
-        string savePath = LocalSaveHelper.PATH + "/" + LocalSaveHelper.CUSTOM_KEYBINDS + ".txt";
-        System.IO.File.Delete(savePath);
-        var interact = new InputAction("Interact", binding: "<Keyboard>/f");
-        var entry = new SettingsControlList.InputEntry
-        {
-            InputActionBindingReferences = new List<SettingsControlList.InputActionBindingReference>
-            {
-                new SettingsControlList.InputActionBindingReference { InputActionReference = InputActionReference.Create(interact) }
-            }
-        };
-        var row = new KeyBindSettingsEntryVE();
-        row.Init(new SYSALIN.Input.KeyBind { key = "F", src = entry });
-
-        Click(row.keyButton);
-        Press(row, KeyCode.Escape);
-        Assert.Equal("F", row.key.key);
-
-        Click(row.keyButton);
-        Press(row, KeyCode.G);
-
-        Assert.Equal("G", row.key.key);
-        Assert.Equal("<Keyboard>/g", interact.bindings[0].effectivePath);
-        Assert.Contains("\"Action\":\"Interact\",\"Path\":\"<Keyboard>/g\"", System.IO.File.ReadAllText(savePath));
-        System.IO.File.Delete(savePath);
-    }
-
-    static void Press(VisualElement element, KeyCode key)
-    {
-        using (KeyDownEvent evt = KeyDownEvent.GetPooled('\0', key))
-        {
-            evt.target = element;
-            element.SendEvent(evt);
-        }
-    }
 }

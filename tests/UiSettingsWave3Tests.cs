@@ -1,9 +1,13 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using Gameplay.Terminals;
 using SYSALIN.Game.Player;
+using SYSALIN.Input;
 using SYSALIN.Rewards;
+using UI.Popup;
 using UI.Rewards;
+using UI.Settings;
 using UnityEngine;
 using UnityEngine.InputSystem;
 using UnityEngine.UIElements;
@@ -103,6 +107,92 @@ public class UiSettingsWave3Tests
             Assert.False(terminal.isActive);
             Assert.Contains(player.Rewards, r => r.Guid.Equals(box.DataModel.Guid) && r.Quantity == 1);
             Assert.DoesNotContain(player.Rewards, r => r.Guid.Equals(box.Data.Guid));
+        }
+    }
+
+    /// <summary>
+    /// Job 12 through the settings screen: the key-bind tab shows a row for each entry of the
+    /// control list, with its action's key; a key pressed on a clicked row rebinds its action and
+    /// is saved, Escape keeps the old key.
+    /// </summary>
+    [Fact]
+    public void TheKeyBindTabShowsTheControlListsKeysAndARowRebindsItsAction()
+    {
+        Engine.Reset();
+        string savePath = LocalSaveHelper.PATH + "/" + LocalSaveHelper.CUSTOM_KEYBINDS + ".txt";
+        File.Delete(savePath);
+        var asset = ScriptableObject.CreateInstance<InputActionAsset>();
+        var interact = asset.AddActionMap(InputService.INPUTMAP_GAMEPLAY).AddAction("Interact", binding: "<Keyboard>/f");
+        var references = ScriptableObject.CreateInstance<InputActionReferences>();
+        references.HoldAction = InputActionReference.Create(interact);
+        Resources.Register(InputService.INPUT_ACTION_ASSET_PATH, references);
+        var controls = ScriptableObject.CreateInstance<SettingsControlList>();
+        controls.groups = new List<SettingsControlList.Group>
+        {
+            new SettingsControlList.Group
+            {
+                Name = new DefaultableLocalizedString("Ship", null),
+                InputEntrys = new List<SettingsControlList.InputEntry>
+                {
+                    new SettingsControlList.InputEntry
+                    {
+                        Name = new DefaultableLocalizedString("Use", null),
+                        InputActionBindingReferences = new List<SettingsControlList.InputActionBindingReference>
+                        {
+                            new SettingsControlList.InputActionBindingReference { InputActionReference = InputActionReference.Create(interact) }
+                        }
+                    },
+                    new SettingsControlList.InputEntry { Name = new DefaultableLocalizedString("Divider", null) }
+                }
+            }
+        };
+        Resources.Register(InputKeyBinding.SETTINGS_CONTROL_LIST_PATH, controls);
+        SettingsControlList._instance = null;
+        InputService._instance = null;
+        Routines.RunToEnd(InputService.Instance.Initialize());
+
+        var panel = OpenSettings();
+        var row = panel._settings.OfType<Settings_KeyBind>().Single().panel.Query<KeyBindSettingsEntryVE>().ToList().Single();
+        Assert.Equal("Use", row.Q<Label>("keybindName").text);
+        Assert.Equal(KeyCode.F, row.Key);
+
+        Click(row.keyButton);
+        Press(row, KeyCode.Escape);
+        Assert.Equal(KeyCode.F, row.Key);
+
+        Click(row.keyButton);
+        Press(row, KeyCode.G);
+        Assert.Equal("<Keyboard>/g", interact.bindings[0].effectivePath);
+        Assert.Contains("\"Action\":\"Interact\",\"Path\":\"<Keyboard>/g\"", File.ReadAllText(savePath));
+        File.Delete(savePath);
+        InputService.Instance.Shutdown();
+    }
+
+    /// <summary>
+    /// The settings screen as the menu opens it, with its own layout and tab template.
+    /// </summary>
+    static SettingsUIPanel OpenSettings()
+    {
+        Routines.RunToEnd(SettingsManager.Instance.Initialize());
+        Resources.Register("Templates/UI_Settings_Tabs", VisualTreeAsset.Load("src/UI/Settings/Resources/Templates/UI_Settings_Tabs.uxml"));
+        var go = new GameObject("Settings");
+        go.SetActive(false);
+        go.AddComponent<UIDocument>().visualTreeAsset = VisualTreeAsset.Load("src/UI/Settings/SettingsUIPanel.uxml");
+        var panel = go.AddComponent<SettingsUIPanel>();
+        panel.leavePopup = new GameObject("ApplyPopup").AddComponent<ApplyPopup>();
+        panel.TooltipsList = ScriptableObject.CreateInstance<SettingsTooltipsList>();
+        panel.TooltipsList.TooltipsList = new List<SettingsTooltipsList.SettingTooltip>();
+        go.SetActive(true);
+        panel.Initialize();
+        return panel;
+    }
+
+    static void Press(VisualElement element, KeyCode key)
+    {
+        using (KeyDownEvent evt = KeyDownEvent.GetPooled('\0', key))
+        {
+            evt.target = element;
+            element.SendEvent(evt);
         }
     }
 

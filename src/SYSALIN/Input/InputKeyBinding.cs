@@ -21,14 +21,22 @@ namespace SYSALIN.Input
 
         public List<KeyBindMap> KeyBindList => _keybindMapList;
 
+        /// <summary>
+        /// Where the settings' list of key binds (SettingsControlList) is loaded from.
+        /// </summary>
+        public const string SETTINGS_CONTROL_LIST_PATH = "ScriptableObjects/Input/SettingsControlList";
+
         public void Initialize()
         {
             _keybindMapList ??= new List<KeyBindMap>();
+            RebuildKeybindArray();
             LoadCustomKeybinds();
+            LocalizationSettings.SelectedLocaleChanged += RebuildKeybindArray;
         }
 
         public void Dispose()
         {
+            LocalizationSettings.SelectedLocaleChanged -= RebuildKeybindArray;
             _keybindMapList?.Clear();
         }
 
@@ -128,9 +136,40 @@ namespace SYSALIN.Input
         /// </summary>
         public void RebuildKeybindArray(Locale obj)
         {
+            RebuildKeybindArray();
         }
 
-        public void RebuildKeybindArray() { }
+        /// <summary>
+        /// One key bind map per group of the settings' control list, holding a key bind for each
+        /// of its entries bound to an action (dividers hold none), named by that action; each
+        /// then shows its action's current key.
+        /// </summary>
+        public void RebuildKeybindArray()
+        {
+            _keybindMapList ??= new List<KeyBindMap>();
+            _keybindMapList.Clear();
+            var controlList = KeyBindDisplayList();
+            if (controlList == null || controlList.groups == null)
+                return;
+
+            foreach (var group in controlList.groups)
+            {
+                var map = new KeyBindMap { src = group, label = group.Name?.TranslationKey, keybindList = new List<KeyBind>() };
+                foreach (var entry in group.InputEntrys ?? new List<SettingsControlList.InputEntry>())
+                {
+                    if (entry.isDivider)
+                        continue;
+                    map.keybindList.Add(new KeyBind
+                    {
+                        src = entry,
+                        label = entry.InputActionBindingReferences[0].InputActionReference?.action?.name,
+                        disableRebind = entry.DisableRebind
+                    });
+                }
+                _keybindMapList.Add(map);
+            }
+            UpdateKeyBindKeys();
+        }
 
         /// <summary>
         /// Localization keys for the duplicate-binding popup; renaming them breaks the lookup in
@@ -139,9 +178,14 @@ namespace SYSALIN.Input
         public const string DUPLICATED_KEYBIND_HEADER_KEYNAME = "mainmenu_popup_duplicated_keybind_header";
         public const string DUPLICATED_KEYBIND_BODY_KEYNAME = "mainmenu_popup_duplicated_keybind_body";
 
+        /// <summary>
+        /// The settings' list of key binds, loaded the first time it is asked for.
+        /// </summary>
         public SettingsControlList KeyBindDisplayList()
         {
-            return default;
+            if (SettingsControlList._instance == null)
+                SettingsControlList._instance = Resources.Load<SettingsControlList>(SETTINGS_CONTROL_LIST_PATH);
+            return SettingsControlList._instance;
         }
 
         /// <summary>

@@ -1,4 +1,7 @@
+using System.Collections.Generic;
 using System.Linq;
+using SYSALIN.Input;
+using UnityEngine.Localization.Settings;
 using UnityEngine.UIElements;
 
 namespace UI.Settings
@@ -81,6 +84,35 @@ namespace UI.Settings
             this.mouse = mouse;
             this.gamepad = gamepad;
             SettingsTabs.Build(this, "keybinds", doc, template, tabs, keyBinds);
+            var input = SYSALIN.Input.InputService._instance;
+            if (input != null && input._initialized)
+                AddKeyBinds(input.GetKeyBindList);
+            LocalizationSettings.SelectedLocaleChanged += Reload;
+        }
+
+        /// <summary>
+        /// A header for each key bind map and under it a row for each of its key binds, named by
+        /// their control list group and entry.
+        /// </summary>
+        public void AddKeyBinds(List<KeyBindMap> maps)
+        {
+            foreach (var map in maps)
+            {
+                var header = new Label(map.label);
+                header.AddToClassList(SettingEntryVE.SETTINGS_LABEL_NAME);
+                panel.Add(header);
+                keys[map.src] = header;
+                foreach (var keyBind in map.keybindList)
+                {
+                    var row = new KeyBindSettingsEntryVE();
+                    row.Init(keyBind);
+                    row.settingsLabel.name = "keybindName";
+                    panel.Add(row);
+                    settings.Add(row);
+                    keybinds[keyBind.src] = row;
+                }
+            }
+            Reload();
         }
     }
 
