@@ -7,6 +7,7 @@ using SYSALIN.Client.Player;
 using SYSALIN.Client.Player.HUD;
 using SYSALIN.GameLoopStateMachine;
 using SYSALIN.Client.UI.Terminals.TacticalMap;
+using SYSALIN.Core;
 using SYSALIN.Space;
 using UnityEngine;
 using Xunit;
@@ -105,5 +106,44 @@ public class CoreJobsWave3Tests
         Engine.RunFrames(1);
         Assert.Equal(60f, fov.FieldOfView(), 3);
         Time.timeScale = 1f;
+    }
+
+    /// <summary>
+    /// Job 26, shot sync: a shot fired through the synced shooter launches one of the pooled
+    /// projectiles of the player's weapon with its launcher's damage, and it flies on; a shot
+    /// from a launcher the ship lacks launches nothing.
+    /// </summary>
+    [Fact]
+    public void ASyncedShotLaunchesAPooledProjectileFromTheLaunchersWeapon()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var ship = new GameObject("PlayerShip");
+        ship.AddComponent<PhotonView>().OwnerActorNr = PhotonNetwork.LocalPlayer.ActorNumber;
+        var gun = new GameObject("Gun");
+        gun.SetActive(false);
+        gun.transform.SetParent(ship.transform);
+        var source = gun.AddComponent<ShipWeaponSource>();
+        source.launcherId = 4;
+        source.damage = 12f;
+        var shell = new GameObject("Shell");
+        shell.transform.SetParent(gun.transform);
+        var projectile = shell.AddComponent<ClientProjectile>();
+        shell.SetActive(false);
+        gun.SetActive(true);
+        var shooterObject = new GameObject("Shooter");
+        shooterObject.AddComponent<PhotonView>();
+        var shooter = shooterObject.AddComponent<PlayerSyncedProjectilesShooter>();
+        Engine.RunFrames(1);
+
+        shooter.FireProjectile(0, new Vector3(0, 0, 5), Vector3.forward, 7, 9);
+        Assert.False(shell.activeSelf);
+
+        shooter.FireProjectile(0, new Vector3(0, 0, 5), Vector3.forward, 7, 4);
+        Assert.True(shell.activeSelf);
+        Assert.Equal(12f, projectile.Damage);
+        Assert.Equal(7, projectile.TargetSystemId);
+        Engine.RunFrames(5);
+        Assert.True(shell.transform.position.z > 5f);
     }
 }

@@ -12,7 +12,7 @@ namespace SYSALIN.Core
         private readonly Dictionary<int, List<ClientProjectile>> pools = new Dictionary<int, List<ClientProjectile>>();
 
         /// <summary>
-        /// Adds a projectile to the player's pool.
+        /// Adds a projectile to the player's pool, once.
         /// </summary>
         public void AddToPool(int actorNumber, ClientProjectile projectile)
         {
@@ -26,7 +26,10 @@ namespace SYSALIN.Core
                 pools[actorNumber] = pool = new List<ClientProjectile>();
             }
 
-            pool.Add(projectile);
+            if (!pool.Contains(projectile))
+            {
+                pool.Add(projectile);
+            }
         }
 
         /// <summary>

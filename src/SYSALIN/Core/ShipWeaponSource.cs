@@ -5,7 +5,8 @@ namespace SYSALIN.Core
 {
     /// <summary>
     /// A weapon of a player's ship that launches synced projectiles: whose it is, its launcher
-    /// id, the damage its shots deal and where it aims.
+    /// id, the damage its shots deal and where it aims. The projectiles it holds go to its
+    /// player's pool.
     /// </summary>
     public class ShipWeaponSource : MonoBehaviour
     {
@@ -35,6 +36,10 @@ namespace SYSALIN.Core
             }
 
             ShipShootingFacade.Instance.Register(this);
+            foreach (ClientProjectile projectile in GetComponentsInChildren<ClientProjectile>(true))
+            {
+                ClientProjectileManager.Instance.AddToPool(ActorNumber, projectile);
+            }
         }
 
         public void OnDisable()
