@@ -83,6 +83,19 @@ public class GameplayWave3LateTests
             Assert.NotEqual(0, entry.LastDeathTimeStamp);
             spawner.AddSpawnerUnitEntry(entry);
             Assert.Single(entry.ActiveUnits);
+
+            // An entry a scenario hands in is judged by its own limiters: a unit lost puts it on
+            // its cooldown.
+            var guarded = new SpawnerUnitEntry
+            {
+                ObjectRef = wave,
+                SpawnerUnitLimiters = new SpawnerUnitLimiter[] { new SpawnerUnitCooldownLimiter { cooldown = 60 } }
+            };
+            spawner.AddSpawnerUnitEntry(guarded);
+            var guard = Assert.Single(Assert.Single(guarded.ActiveUnits));
+            guard.DestroyObject();
+            spawner.AddSpawnerUnitEntry(guarded);
+            Assert.Empty(guarded.ActiveUnits);
         }
         finally
         {

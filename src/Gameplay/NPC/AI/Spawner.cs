@@ -202,8 +202,12 @@ namespace Gameplay.NPC.AI {
     public void AddSpawnerUnitEntry(
         SpawnerUnitEntry unitEntry
     ) {
-      // An entry spawns at once only when the handle accepts it.
-      unitEntry.SpawnerTargetIntensity = this.targetIntensity;
+      // An entry spawns at once only when the handle accepts it; its limiters judge it for this
+      // spawner.
+      if (unitEntry != null) {
+        unitEntry.Initialize(this);
+        unitEntry.SpawnerTargetIntensity = this.targetIntensity;
+      }
       if (this.spawnHandle.AddSpawnUnitEntry(unitEntry)) {
         this.SpawnUnitEntry();
       }
