@@ -430,7 +430,7 @@ namespace Gameplay.Quests
     public partial class EndlessQuest : Quest
     {
         private readonly EndlessQuestConfiguration? _configuration;
-        private readonly Random _random = new Random(0);
+        private readonly Random _random;
         private readonly List<GameSessionSection> _sections = new List<GameSessionSection>();
         private int _currentSectionIndex;
         private int _nextSectorId;
