@@ -50,6 +50,40 @@ public class GameplayWave3Tests
         Assert.Equal(Vector3.zero, platform.currentVelocity);
     }
 
+    // Job 8: an interdicted jump whose crew releases the braking switch aligns on the sector it
+    // has locked, approaches it and, after the approach time, spins up the jump again.
+    [Fact]
+    public void AnInterdictedJumpAlignsApproachesAndSpinsUpAgain()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var shipObject = new GameObject("Ship");
+        shipObject.SetActive(false);
+        shipObject.AddComponent<PhotonView>().ViewID = 3201;
+        var platform = shipObject.AddComponent<MovingSpacePlatform>();
+        platform.syncedRigidBody = new GameObject("ShipBody").AddComponent<Rigidbody>();
+        var jumpSystem = shipObject.AddComponent<Gameplay.Ship.VoidJump.VoidJumpSystem>();
+        jumpSystem.photonView = shipObject.GetComponent<PhotonView>();
+        jumpSystem.PlayerShipPlatform = platform;
+        jumpSystem.PowerCoordinationSystem = new GameObject("PowerSystem").AddComponent<PowerSystem>();
+        shipObject.SetActive(true);
+        Engine.RunFrames(1);
+
+        jumpSystem.ExitVectorSet(true);
+        for (int i = 0; i < 60 * 30 && !(jumpSystem.ActiveState is Gameplay.Ship.VoidJump.VoidJumpInterdiction); i++)
+        {
+            Engine.RunFrame();
+        }
+        Assert.IsType<Gameplay.Ship.VoidJump.VoidJumpInterdiction>(jumpSystem.ActiveState);
+        jumpSystem.LockedOnSector = new GameObject("Destination").AddComponent<Gameplay.Ship.VoidJump.VoidSpaceSector>();
+        jumpSystem.SendSignal(VoidJumpSignal.BreakingSwitchReleased);
+        Engine.RunFrames(5);
+        Assert.IsType<Gameplay.Ship.VoidJump.VoidJumpApproachingDestination>(jumpSystem.ActiveState);
+
+        Engine.RunFrames(60 * 7);
+        Assert.IsType<Gameplay.Ship.VoidJump.VoidJumpSpinningUp>(jumpSystem.ActiveState);
+    }
+
     // Job 9: with the lock ability on, a finished tactical scan locks the scanned object into the
     // ship's next free slot.
     [Fact]

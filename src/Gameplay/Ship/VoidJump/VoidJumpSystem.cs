@@ -202,14 +202,11 @@ namespace Gameplay.Ship.VoidJump
         }
 
         /// <summary>
-        /// SpinningDown and ApproachingDestination are never ticked here, so those states advance
-        /// only through outside calls.
+        /// Ticks the active state, SpinningDown and ApproachingDestination included: their own
+        /// timers push the ship and start the jump.
         /// </summary>
         public void FixedUpdate()
         {
-            if (IsExitVectorSet() == true)
-                return;
-            
             activeState.UpdateState();
         }
 
