@@ -277,6 +277,44 @@ public class GameplayWave3Tests
         Assert.False(lamp.powered);
     }
 
+    // Job 19: on the host a hand takes a crate at once (its listeners hear it come), ejects it
+    // with a velocity (they hear it leave) and, empty, has nothing more to let go of.
+    [Fact]
+    public void TheHostsCarrierTakesAndEjectsACrateAndTellsItsListeners()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var hand = new GameObject("Hand");
+        hand.AddComponent<PhotonView>();
+        var carrier = hand.AddComponent<Carrier>();
+        var crateObject = new GameObject("Crate");
+        crateObject.AddComponent<PhotonView>();
+        var crate = crateObject.AddComponent<CarryableObject>();
+        var body = crateObject.GetComponent<Rigidbody>() ?? crateObject.AddComponent<Rigidbody>();
+        Engine.RunFrames(1);
+        var acquired = new List<CarryableObject>();
+        var removed = new List<CarryableObject>();
+        var payloads = new List<CarryableObject>();
+        carrier.OnAcquireCarryable += (_, c, __) => acquired.Add(c);
+        carrier.OnRemoveCarryable += (_, c) => removed.Add(c);
+        carrier.PayloadChanged += payloads.Add;
+
+        bool inserted = false;
+        carrier.TryInsertCarryable(crate).Done(() => inserted = true);
+        Assert.True(inserted);
+        Assert.Same(crate, carrier.Payload);
+        Assert.Equal(new[] { crate }, acquired);
+
+        carrier.TryEjectCarryable(new Vector3(0, 3, 1));
+        Assert.Null(carrier.Payload);
+        Assert.Equal(new Vector3(0, 3, 1), body.velocity);
+        Assert.Equal(new[] { crate }, removed);
+
+        carrier.TryReleaseCarryable();
+        Assert.Equal(new[] { crate }, removed);
+        Assert.Equal(new CarryableObject[] { crate, null }, payloads);
+    }
+
     // Job 20: a print asked on the fabricator reaches the master, which prints the object the
     // scene knows by its id into the output socket and takes its alloy; an unknown id prints
     // nothing.
