@@ -50,6 +50,40 @@ public class GameplayWave3Tests
         Assert.Equal(Vector3.zero, platform.currentVelocity);
     }
 
+    // Job 8: an interdicted jump whose crew releases the braking switch aligns on the sector it
+    // has locked, approaches it and, after the approach time, spins up the jump again.
+    [Fact]
+    public void AnInterdictedJumpAlignsApproachesAndSpinsUpAgain()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var shipObject = new GameObject("Ship");
+        shipObject.SetActive(false);
+        shipObject.AddComponent<PhotonView>().ViewID = 3201;
+        var platform = shipObject.AddComponent<MovingSpacePlatform>();
+        platform.syncedRigidBody = new GameObject("ShipBody").AddComponent<Rigidbody>();
+        var jumpSystem = shipObject.AddComponent<Gameplay.Ship.VoidJump.VoidJumpSystem>();
+        jumpSystem.photonView = shipObject.GetComponent<PhotonView>();
+        jumpSystem.PlayerShipPlatform = platform;
+        jumpSystem.PowerCoordinationSystem = new GameObject("PowerSystem").AddComponent<PowerSystem>();
+        shipObject.SetActive(true);
+        Engine.RunFrames(1);
+
+        jumpSystem.ExitVectorSet(true);
+        for (int i = 0; i < 60 * 30 && !(jumpSystem.ActiveState is Gameplay.Ship.VoidJump.VoidJumpInterdiction); i++)
+        {
+            Engine.RunFrame();
+        }
+        Assert.IsType<Gameplay.Ship.VoidJump.VoidJumpInterdiction>(jumpSystem.ActiveState);
+        jumpSystem.LockedOnSector = new GameObject("Destination").AddComponent<Gameplay.Ship.VoidJump.VoidSpaceSector>();
+        jumpSystem.SendSignal(VoidJumpSignal.BreakingSwitchReleased);
+        Engine.RunFrames(5);
+        Assert.IsType<Gameplay.Ship.VoidJump.VoidJumpApproachingDestination>(jumpSystem.ActiveState);
+
+        Engine.RunFrames(60 * 7);
+        Assert.IsType<Gameplay.Ship.VoidJump.VoidJumpSpinningUp>(jumpSystem.ActiveState);
+    }
+
     // Job 9: with the lock ability on, a finished tactical scan locks the scanned object into the
     // ship's next free slot.
     [Fact]
@@ -241,6 +275,44 @@ public class GameplayWave3Tests
 
         system.RequestPowerChange(false);
         Assert.False(lamp.powered);
+    }
+
+    // Job 19: on the host a hand takes a crate at once (its listeners hear it come), ejects it
+    // with a velocity (they hear it leave) and, empty, has nothing more to let go of.
+    [Fact]
+    public void TheHostsCarrierTakesAndEjectsACrateAndTellsItsListeners()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var hand = new GameObject("Hand");
+        hand.AddComponent<PhotonView>();
+        var carrier = hand.AddComponent<Carrier>();
+        var crateObject = new GameObject("Crate");
+        crateObject.AddComponent<PhotonView>();
+        var crate = crateObject.AddComponent<CarryableObject>();
+        var body = crateObject.GetComponent<Rigidbody>() ?? crateObject.AddComponent<Rigidbody>();
+        Engine.RunFrames(1);
+        var acquired = new List<CarryableObject>();
+        var removed = new List<CarryableObject>();
+        var payloads = new List<CarryableObject>();
+        carrier.OnAcquireCarryable += (_, c, __) => acquired.Add(c);
+        carrier.OnRemoveCarryable += (_, c) => removed.Add(c);
+        carrier.PayloadChanged += payloads.Add;
+
+        bool inserted = false;
+        carrier.TryInsertCarryable(crate).Done(() => inserted = true);
+        Assert.True(inserted);
+        Assert.Same(crate, carrier.Payload);
+        Assert.Equal(new[] { crate }, acquired);
+
+        carrier.TryEjectCarryable(new Vector3(0, 3, 1));
+        Assert.Null(carrier.Payload);
+        Assert.Equal(new Vector3(0, 3, 1), body.velocity);
+        Assert.Equal(new[] { crate }, removed);
+
+        carrier.TryReleaseCarryable();
+        Assert.Equal(new[] { crate }, removed);
+        Assert.Equal(new CarryableObject[] { crate, null }, payloads);
     }
 
     // Job 20: a print asked on the fabricator reaches the master, which prints the object the
