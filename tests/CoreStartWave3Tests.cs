@@ -3,6 +3,8 @@ using System.Reflection;
 using Photon.Pun;
 using ResourceAssets;
 using SYSALIN.Client;
+using SYSALIN.Cloud;
+using SYSALIN.Profile;
 using SYSALIN.GameLoopStateMachine;
 using SYSALIN.GameLoopStateMachine.GameStates;
 using UI.Matchmaking;
@@ -118,5 +120,40 @@ public class CoreStartWave3Tests
 
         Engine.RunFrames(250);
         Assert.True(machine.IsInState<GameStateCaptainLobby>());
+    }
+
+    /// <summary>
+    /// J12/J13: once the profile loader has signed the player in, the account's cloud profile takes
+    /// over; a perk level set on it is shown to the room as the player's perk levels and written to
+    /// the cloud, where the perk loadouts read back hold it.
+    /// </summary>
+    [Fact]
+    public void J12SignedInThePlayerPlaysOnTheCloudProfileWhosePerkLevelsReachTheRoomAndTheCloud()
+    {
+        Engine.Reset();
+        PlayerProfile.instance = null;
+        PlayFab.PlayFabClientAPI.ForgetAllCredentials();
+        var tough = ScriptableObject.CreateInstance<Gameplay.Perks.PerkBuff>();
+        tough.name = "PERK-CLOUD-TOUGH";
+        ScriptableObject.CreateInstance<PerkBuffContainer>().TryRegisterAsset(tough);
+        new GameObject("PlayerProfileLoader").AddComponent<PlayerProfileLoader>();
+        for (int i = 0; i < 100 && !(PlayerProfile.instance is CloudLocalProfile); i++)
+        {
+            Engine.RunFrame();
+        }
+        Assert.IsType<CloudLocalProfile>(PlayerProfile.instance);
+        Assert.Equal(PlayerProfile.GetPlayFabID(), PhotonNetwork.LocalPlayer.CustomProperties[SYSALIN.Utils.ClientNetwork.PlayFabProperty]);
+
+        PlayerProfile.PerkData.SetPerkBuffLevel(tough, 2);
+
+        var published = (int[])PhotonNetwork.LocalPlayer.CustomProperties[CloneStarConstants.PERK_BUFF_LEVELS];
+        var guid = tough.assetGuid;
+        Assert.Equal(new[] { guid.d0, guid.d1, guid.d2, guid.d3, 2 }, published);
+        var read = CloudProfileReader.LoadPerkLoadouts();
+        for (int i = 0; i < 100 && !read.IsCompleted; i++)
+        {
+            Engine.RunFrame();
+        }
+        Assert.Equal(2, read.Result.Find(loadout => loadout.Index == PlayerProfile.PerkData.ActiveLoudoutIndex).PerkLevels[guid]);
     }
 }

@@ -43,19 +43,25 @@ namespace SYSALIN.Cloud {
 		
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void SetUpProfile(PlayerData data) {
+			if (localProfile != null && localProfile != data) {
+				data.playFabID ??= localProfile.playFabID;
+				data.Platform = localProfile.Platform;
+			}
 			localProfile = data;
-			Profile = data.Profile ?? Profile;
+			Profile = new CloudPlayerProfileDataSync { _successor = data.Profile ?? Profile };
 			UnlockedItems = new PhotonPlayerUnlockSync { _successor = new CloudPlayerItemCollectionSync { _successor = (ICategorisedCollection)data.UnlockedItems ?? UnlockedItems } };
 			PlayerLoadout = new PhotonPlayerLoadoutSync { _successor = new CloudPlayerLoadoutSync { _successor = data.PlayerLoadout != null ? new PlayerLoadout(data.PlayerLoadout) : PlayerLoadout } };
-			Perks = new PhotonPerkSync { _successor = (IPlayerPerkData)data.Perks ?? Perks };
-			ShipLoadouts = data.ShipLoadouts ?? ShipLoadouts;
+			Perks = new PhotonPerkSync { _successor = new CloudPlayerPerkSync { _successor = (IPlayerPerkData)data.Perks ?? Perks } };
+			ShipLoadouts = new CloudShipLoadoutSync { _successor = data.ShipLoadouts ?? ShipLoadouts };
 			Unseen = (ICategorisedCollection)data.Unseen ?? Unseen;
-			Rewards = (IPlayerRewardsCollection)data.Rewards ?? Rewards;
-			Achievements = (IPlayerAchievements)data.Achievements ?? Achievements;
+			Rewards = new CloudRewardsProfileSync { _successor = (IPlayerRewardsCollection)data.Rewards ?? Rewards };
+			Achievements = new CloudPlayerAchievementsSync { _successor = (IPlayerAchievements)data.Achievements ?? Achievements };
 			Metrics = data.Metrics ?? Metrics;
-			Metaquests = data.Metaquests ?? Metaquests;
-			PreservedSession = data.PreservedSession ?? PreservedSession;
+			Metaquests = new CloudPlayerMetaquestSync { _successor = data.Metaquests ?? Metaquests };
+			PreservedSession = new CloudPlayerPreservedSessionSync { _successor = data.PreservedSession ?? PreservedSession };
 			PlayerBlockList = data.PlayerBlockList ?? PlayerBlockList;
+			PlayerLoadout.CopyToCustomProperties(PlayerLoadout);
+			((PhotonPerkSync)Perks).UpdatePerkBuffLevels();
 			Level = data.level;
 			// Prestige is read from SkillRank before SkillRank is reset to NA below.
 			Prestige = (int)data.SkillRank;

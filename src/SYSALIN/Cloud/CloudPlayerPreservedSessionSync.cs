@@ -10,12 +10,21 @@ namespace SYSALIN.Cloud {
     /// Provides functionality to sync player session data with cloud data.
     /// </summary>
     public class CloudPlayerPreservedSessionSync : ChainOfResponsibility<SYSALIN.Profile.IPlayerPreservedSessionData>, SYSALIN.Profile.IPlayerPreservedSessionData {
-        public PreservedGameSession PreservedSession { [MethodImpl(MethodImplOptions.NoInlining)] get { return default; } [MethodImpl(MethodImplOptions.NoInlining)] set { } }
+        public PreservedGameSession PreservedSession { [MethodImpl(MethodImplOptions.NoInlining)] get { return _successor?.PreservedSession; } [MethodImpl(MethodImplOptions.NoInlining)] set { _successor.PreservedSession = value; } }
+
+        /// <summary>
+        /// Stores the session in the next layer and uploads it.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void StoreSession(PreservedGameSession session) {
+            _successor.StoreSession(session);
+            CloudProfileWriter.WritePreservedSession(session);
+        }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void StoreSession(PreservedGameSession session) { }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        public void ClearSession() { }
+        public void ClearSession() {
+            _successor.ClearSession();
+            CloudProfileWriter.WritePreservedSession(_successor.PreservedSession);
+        }
     }
 }

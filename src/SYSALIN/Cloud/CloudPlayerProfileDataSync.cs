@@ -6,62 +6,84 @@ using UnityEngine;
 namespace SYSALIN.Cloud
 {
 	/// <summary>
-	/// Layer in the IPlayerProfileData chain; every member here is empty or returns a default, so
-	/// nothing is passed on to the successor.
+	/// Layer in the IPlayerProfileData chain: reads come from the next layer, and each change is
+	/// passed on to it and then the profile data is uploaded to the cloud.
 	/// </summary>
 	public class CloudPlayerProfileDataSync : ChainOfResponsibility<IPlayerProfileData>, IPlayerProfileData
 	{
-		public string Version { get; set; }
-		public bool CompletedAwakening { get; set; }
-		public int EULAVersionAccepted { get; set; }
-		public int GDPRVersionAccepted { get; set; }
-		public int Tokens { get; set; }
-		public IReadOnlyList<QuestProgression> QuestProgressions { get; }
-		public List<GUIDUnion> SeenHints { get; }
-		public long Xp { get; }
-		public int Rank { get; }
-		public int FavorRank { get; }
-		public int ChallengeRunSeed { get; }
+		public string Version { get => _successor.Version; set { _successor.Version = value; UploadProfile(); } }
+		public bool CompletedAwakening { get => _successor.CompletedAwakening; set { _successor.CompletedAwakening = value; UploadProfile(); } }
+		public int EULAVersionAccepted { get => _successor.EULAVersionAccepted; set { _successor.EULAVersionAccepted = value; UploadProfile(); } }
+		public int GDPRVersionAccepted { get => _successor.GDPRVersionAccepted; set { _successor.GDPRVersionAccepted = value; UploadProfile(); } }
+		public int Tokens { get => _successor.Tokens; set { _successor.Tokens = value; UploadProfile(); } }
+		public IReadOnlyList<QuestProgression> QuestProgressions => _successor.QuestProgressions;
+		public List<GUIDUnion> SeenHints => _successor.SeenHints;
+		public long Xp => _successor.Xp;
+		public int Rank => _successor.Rank;
+		public int FavorRank => _successor.FavorRank;
+		public int ChallengeRunSeed => _successor.ChallengeRunSeed;
+		public int Level => _successor.Level;
+		public string Nickname => _successor.Nickname;
+		public int PerkLimit => _successor.PerkLimit;
+		public string TimelineTableId => _successor.TimelineTableId;
+		public System.DateTime LastLoggedIn { get => _successor.LastLoggedIn; set => _successor.LastLoggedIn = value; }
+		public System.DateTime LastLoggedOut { get => _successor.LastLoggedOut; set => _successor.LastLoggedOut = value; }
+		public int GameStarts { get => _successor.GameStarts; set => _successor.GameStarts = value; }
+		public bool LastSaveError { get => _successor.LastSaveError; set => _successor.LastSaveError = value; }
+		public string LastSaveErrorMessage { get => _successor.LastSaveErrorMessage; set => _successor.LastSaveErrorMessage = value; }
 
 		public void UploadProfile()
 		{
-			
+			CloudProfileWriter.WritePlayerProfileData(_successor);
 		}
 		
 		public void AddQuestProgress(QuestProgression progress)
 		{
-			
+			_successor.AddQuestProgress(progress);
+			UploadProfile();
 		}
 		
 		/// <summary>
-		/// Always reports false, so callers never see a rank-up from this layer.
+		/// Reports what the next layer reports (whether the rank went up).
 		/// </summary>
 		public bool AddXp(long amount)
 		{
-			return false;
+			bool rankedUp = _successor.AddXp(amount);
+			UploadProfile();
+			return rankedUp;
 		}
 
 		public void SetNewChallengeRunSeed()
 		{
+			_successor.SetNewChallengeRunSeed();
+			UploadProfile();
 		}
 
 		public void ClaimPendingXp()
 		{
-			
+			_successor.ClaimPendingXp();
+			UploadProfile();
 		}
 
-		/// <summary>
-		/// Always false, and HasSeenHint below is always false too, so hints are never marked seen
-		/// here.
-		/// </summary>
 		public bool SetHintSeen(Hint hint)
 		{
-			return false;
+			bool changed = _successor.SetHintSeen(hint);
+			if (changed)
+			{
+				UploadProfile();
+			}
+			return changed;
 		}
 
 		public bool HasSeenHint(Hint hint)
 		{
-			return false;
+			return _successor.HasSeenHint(hint);
+		}
+
+		public void SaveProfile()
+		{
+			_successor.SaveProfile();
+			UploadProfile();
 		}
 	}
 }

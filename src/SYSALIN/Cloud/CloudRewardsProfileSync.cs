@@ -5,47 +5,61 @@ using SYSALIN.Rewards;
 namespace SYSALIN.Cloud
 {
 	/// <summary>
-	/// Layer in the rewards chain; reads return empty results and writes do nothing.
+	/// Layer in the rewards chain: passes everything to the next layer and uploads the rewards
+	/// (the amount held of each) when they change.
 	/// </summary>
 	public class CloudRewardsProfileSync : ChainOfResponsibility<IPlayerRewardsCollection>, IPlayerRewardsCollection
 	{
-		public CollectionEvents Events { get; }
+		public CollectionEvents Events => _successor?.Events;
 		
 		public void AddItem(RewardModel item)
 		{
+			_successor.AddItem(item);
+			Upload();
 		}
 
 		public IReadOnlyList<RewardModel> GetAllItems()
 		{
-			// A new empty list on every call, so callers get zero items and can change the list
-			// freely.
-			return new List<RewardModel>();
+			return _successor.GetAllItems();
 		}
 
 		public int GetAmountOf(GUIDUnion guid)
 		{
-			return 0;
+			return _successor.GetAmountOf(guid);
 		}
 
 		public void RemoveItem(RewardModel item)
 		{
+			_successor.RemoveItem(item);
+			Upload();
 		}
 
 		public bool DoExchange(LootExchangeInfo exchange)
 		{
-			return false;
+			bool exchanged = _successor.DoExchange(exchange);
+			if (exchanged)
+			{
+				Upload();
+			}
+			return exchanged;
+		}
+
+		public bool CanExchange(LootExchangeInfo exchange)
+		{
+			return _successor.CanExchange(exchange);
 		}
 
 		/// <summary>
-		/// Always false, so no exchange is ever allowed through this layer.
+		/// Writes the amount held of each reward under the rewards key, as the reader reads it.
 		/// </summary>
-		public bool CanExchange(LootExchangeInfo exchange)
-		{
-			return false;
-		}
-
 		public void Upload()
 		{
+			var amounts = new Dictionary<GUIDUnion, int>();
+			foreach (var reward in GetAllItems())
+			{
+				amounts[reward.Guid] = reward.Amount;
+			}
+			PlayFabResultHandler.PushDataRequest(CloudPlayerKeys.Rewards, Newtonsoft.Json.JsonConvert.SerializeObject(amounts));
 		}
 	}
 }

@@ -6,20 +6,23 @@ using Photon.Pun;
 namespace SYSALIN.Profile
 {
     /// <summary>
-    /// Pass-through layer; LastQuestCompletionTime and AvailableQuests are not forwarded and stay
-    /// null.
+    /// Layer in the metaquest chain: passes everything to the next layer and uploads the
+    /// completion times when they change.
     /// </summary>
     public class CloudPlayerMetaquestSync : ChainOfResponsibility<IPlayerMetaquestData>, IPlayerMetaquestData
     {
-        public Dictionary<GUIDUnion, long> LastQuestCompletionTime { get; }
-        public List<GUIDUnion> AvailableQuests { get; }
+        public Dictionary<GUIDUnion, long> LastQuestCompletionTime => _successor?.LastQuestCompletionTime;
+        public List<GUIDUnion> AvailableQuests => _successor?.AvailableQuests;
 
         /// <summary>
-        /// Returns whatever the successor reports for the completion.
+        /// Returns whatever the successor reports for the completion; the completion times are
+        /// uploaded.
         /// </summary>
         public bool SetQuestComplete(GUIDUnion questId)
         {
-            return _successor.SetQuestComplete(questId);
+            bool completed = _successor.SetQuestComplete(questId);
+            SYSALIN.Cloud.CloudProfileWriter.WriteMetaquestCompletionTimes(_successor);
+            return completed;
         }
 
         public bool IsQuestAvailable(GUIDUnion questId)
@@ -35,6 +38,7 @@ namespace SYSALIN.Profile
         public void Reset()
         {
             _successor.Reset();
+            SYSALIN.Cloud.CloudProfileWriter.WriteMetaquestCompletionTimes(_successor);
         }
     }
 }

@@ -15,9 +15,9 @@ namespace SYSALIN.Profile
 		public Dictionary<PerkBuff, int> PerkBuffLevels => _successor?.PerkBuffLevels;
 		public int ActiveLoudoutIndex => _successor?.ActiveLoudoutIndex ?? 0;
 		public List<PerkLoadout> Loadouts => _successor?.Loadouts;
-		public List<GlobalUpgradeDef> PerkLoadout { get; } = new List<GlobalUpgradeDef>();
-		public List<GlobalUpgradeDef> ActiveGlobalUpgrades { get; } = new List<GlobalUpgradeDef>();
-		public List<GlobalUpgradeDef> ActiveShipUpgrades { get; } = new List<GlobalUpgradeDef>();
+		public List<GlobalUpgradeDef> PerkLoadout => _successor?.PerkLoadout;
+		public List<GlobalUpgradeDef> ActiveGlobalUpgrades => _successor?.ActiveGlobalUpgrades;
+		public List<GlobalUpgradeDef> ActiveShipUpgrades => _successor?.ActiveShipUpgrades;
 
 		/// <summary>
 		/// Passes the loadout on to the next layer, where there is one.

@@ -26,7 +26,8 @@ namespace SYSALIN.Profile
 
         /// <summary>
         /// Signs the profile in to PlayFab, keeps its PlayFab id, and shows the room who the local
-        /// player is: the nickname, the PlayFab id and platform, and the loadout.
+        /// player is: the nickname, the PlayFab id and platform, and the loadout; then the cloud
+        /// profile of the account is loaded and takes over.
         /// </summary>
         static async void SignInToPlayFab(PlayerProfile profile)
         {
@@ -49,6 +50,12 @@ namespace SYSALIN.Profile
                 { SYSALIN.Utils.ClientNetwork.PlatformProperty, profile.localProfile.Platform.ToString() }
             });
             profile.PlayerLoadout.CopyToCustomProperties(profile.PlayerLoadout);
+
+            // Signed in, the player plays on the profile the cloud holds for the account.
+            var cloud = new SYSALIN.Cloud.CloudLocalProfile();
+            cloud.localProfile.playFabID = profile.localProfile.playFabID;
+            cloud.localProfile.Platform = profile.localProfile.Platform;
+            cloud.LoadCloudProfile();
         }
 
         public static void Logout()
