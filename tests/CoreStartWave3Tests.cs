@@ -156,4 +156,32 @@ public class CoreStartWave3Tests
         }
         Assert.Equal(2, read.Result.Find(loadout => loadout.Index == PlayerProfile.PerkData.ActiveLoudoutIndex).PerkLevels[guid]);
     }
+
+    /// <summary>
+    /// J11/J12: quitting the game saves the profile where it came from: the signed-in player's
+    /// metric progress is in the cloud once the game has quit.
+    /// </summary>
+    [Fact]
+    public void J12QuittingTheGameSavesTheCloudProfile()
+    {
+        Engine.Reset();
+        PlayerProfile.instance = null;
+        PlayFab.PlayFabClientAPI.ForgetAllCredentials();
+        new GameObject("PlayerProfileLoader").AddComponent<PlayerProfileLoader>();
+        for (int i = 0; i < 100 && !(PlayerProfile.instance is CloudLocalProfile); i++)
+        {
+            Engine.RunFrame();
+        }
+        var metric = GUIDUnion.Parse("METRIC-CLOUD-JUMPS");
+        PlayerProfile.instance.Metrics.SubmitProgress(metric, 4);
+
+        Application.Quit();
+
+        var read = CloudProfileReader.LoadMetrics();
+        for (int i = 0; i < 100 && !read.IsCompleted; i++)
+        {
+            Engine.RunFrame();
+        }
+        Assert.Equal(4, read.Result.GetProgress(metric));
+    }
 }

@@ -4,7 +4,7 @@ using UnityEngine;
 namespace SYSALIN.Profile
 {
 	/// <summary>
-	/// Takes the profile held by the PlayFab player manager on Awake.
+	/// Takes the profile held by the PlayFab player manager on Awake and saves it on quit.
 	/// </summary>
 	public class PlayerProfileLoader : MonoBehaviour
 	{
@@ -16,6 +16,14 @@ namespace SYSALIN.Profile
 		{
 			PlayFabPlayerManager.Login(false);
 			profile = PlayFabPlayerManager.PlayerProfile;
+		}
+
+		/// <summary>
+		/// The profile is saved (to where it was loaded from) as the game quits.
+		/// </summary>
+		public void OnApplicationQuit()
+		{
+			PlayerProfile.instance?.OnQuit();
 		}
 
 		public static void Reload()
