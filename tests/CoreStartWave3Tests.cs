@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using Photon.Pun;
 using ResourceAssets;
@@ -183,5 +184,38 @@ public class CoreStartWave3Tests
             Engine.RunFrame();
         }
         Assert.Equal(4, read.Result.GetProgress(metric));
+    }
+
+    /// <summary>
+    /// J16: a player blocked on the cloud profile is on the block list the cloud holds; unblocked,
+    /// the cloud's list is empty again.
+    /// </summary>
+    [Fact]
+    public void J16APlayerBlockedOnTheCloudProfileIsOnTheCloudsBlockListUntilUnblocked()
+    {
+        Engine.Reset();
+        PlayerProfile.instance = null;
+        PlayFab.PlayFabClientAPI.ForgetAllCredentials();
+        new GameObject("PlayerProfileLoader").AddComponent<PlayerProfileLoader>();
+        for (int i = 0; i < 100 && !(PlayerProfile.instance is CloudLocalProfile); i++)
+        {
+            Engine.RunFrame();
+        }
+
+        PlayerProfile.BlockList.BlockPlayer(new BlockedPlayerEntry("PF-GRIEFER", default, default, "Griefer", System.DateTime.UtcNow));
+        Assert.Equal(new[] { "PF-GRIEFER" }, ReadCloudBlockList().GetAllBlockedPlayers().Select(entry => entry.PlayFabID));
+
+        PlayerProfile.BlockList.UnblockPlayer("PF-GRIEFER", default, default);
+        Assert.Empty(ReadCloudBlockList().GetAllBlockedPlayers());
+    }
+
+    static PlayerBlockListData ReadCloudBlockList()
+    {
+        var read = CloudProfileReader.LoadPlayerBlockList();
+        for (int i = 0; i < 100 && !read.IsCompleted; i++)
+        {
+            Engine.RunFrame();
+        }
+        return read.Result;
     }
 }

@@ -59,7 +59,7 @@ namespace SYSALIN.Cloud {
 			Metrics = data.Metrics ?? Metrics;
 			Metaquests = new CloudPlayerMetaquestSync { _successor = data.Metaquests ?? Metaquests };
 			PreservedSession = new CloudPlayerPreservedSessionSync { _successor = data.PreservedSession ?? PreservedSession };
-			PlayerBlockList = data.PlayerBlockList ?? PlayerBlockList;
+			PlayerBlockList = new CloudBlockListSync { _successor = data.PlayerBlockList ?? PlayerBlockList };
 			PlayerLoadout.CopyToCustomProperties(PlayerLoadout);
 			((PhotonPerkSync)Perks).UpdatePerkBuffLevels();
 			Level = data.level;
