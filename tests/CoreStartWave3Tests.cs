@@ -1,8 +1,11 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using Photon.Pun;
 using ResourceAssets;
 using SYSALIN.Client;
+using SYSALIN.Cloud;
+using SYSALIN.Profile;
 using SYSALIN.GameLoopStateMachine;
 using SYSALIN.GameLoopStateMachine.GameStates;
 using UI.Matchmaking;
@@ -118,5 +121,101 @@ public class CoreStartWave3Tests
 
         Engine.RunFrames(250);
         Assert.True(machine.IsInState<GameStateCaptainLobby>());
+    }
+
+    /// <summary>
+    /// J12/J13: once the profile loader has signed the player in, the account's cloud profile takes
+    /// over; a perk level set on it is shown to the room as the player's perk levels and written to
+    /// the cloud, where the perk loadouts read back hold it.
+    /// </summary>
+    [Fact]
+    public void J12SignedInThePlayerPlaysOnTheCloudProfileWhosePerkLevelsReachTheRoomAndTheCloud()
+    {
+        Engine.Reset();
+        PlayerProfile.instance = null;
+        PlayFab.PlayFabClientAPI.ForgetAllCredentials();
+        var tough = ScriptableObject.CreateInstance<Gameplay.Perks.PerkBuff>();
+        tough.name = "PERK-CLOUD-TOUGH";
+        ScriptableObject.CreateInstance<PerkBuffContainer>().TryRegisterAsset(tough);
+        new GameObject("PlayerProfileLoader").AddComponent<PlayerProfileLoader>();
+        for (int i = 0; i < 100 && !(PlayerProfile.instance is CloudLocalProfile); i++)
+        {
+            Engine.RunFrame();
+        }
+        Assert.IsType<CloudLocalProfile>(PlayerProfile.instance);
+        Assert.Equal(PlayerProfile.GetPlayFabID(), PhotonNetwork.LocalPlayer.CustomProperties[SYSALIN.Utils.ClientNetwork.PlayFabProperty]);
+
+        PlayerProfile.PerkData.SetPerkBuffLevel(tough, 2);
+
+        var published = (int[])PhotonNetwork.LocalPlayer.CustomProperties[CloneStarConstants.PERK_BUFF_LEVELS];
+        var guid = tough.assetGuid;
+        Assert.Equal(new[] { guid.d0, guid.d1, guid.d2, guid.d3, 2 }, published);
+        var read = CloudProfileReader.LoadPerkLoadouts();
+        for (int i = 0; i < 100 && !read.IsCompleted; i++)
+        {
+            Engine.RunFrame();
+        }
+        Assert.Equal(2, read.Result.Find(loadout => loadout.Index == PlayerProfile.PerkData.ActiveLoudoutIndex).PerkLevels[guid]);
+    }
+
+    /// <summary>
+    /// J11/J12: quitting the game saves the profile where it came from: the signed-in player's
+    /// metric progress is in the cloud once the game has quit.
+    /// </summary>
+    [Fact]
+    public void J12QuittingTheGameSavesTheCloudProfile()
+    {
+        Engine.Reset();
+        PlayerProfile.instance = null;
+        PlayFab.PlayFabClientAPI.ForgetAllCredentials();
+        new GameObject("PlayerProfileLoader").AddComponent<PlayerProfileLoader>();
+        for (int i = 0; i < 100 && !(PlayerProfile.instance is CloudLocalProfile); i++)
+        {
+            Engine.RunFrame();
+        }
+        var metric = GUIDUnion.Parse("METRIC-CLOUD-JUMPS");
+        PlayerProfile.instance.Metrics.SubmitProgress(metric, 4);
+
+        Application.Quit();
+
+        var read = CloudProfileReader.LoadMetrics();
+        for (int i = 0; i < 100 && !read.IsCompleted; i++)
+        {
+            Engine.RunFrame();
+        }
+        Assert.Equal(4, read.Result.GetProgress(metric));
+    }
+
+    /// <summary>
+    /// J16: a player blocked on the cloud profile is on the block list the cloud holds; unblocked,
+    /// the cloud's list is empty again.
+    /// </summary>
+    [Fact]
+    public void J16APlayerBlockedOnTheCloudProfileIsOnTheCloudsBlockListUntilUnblocked()
+    {
+        Engine.Reset();
+        PlayerProfile.instance = null;
+        PlayFab.PlayFabClientAPI.ForgetAllCredentials();
+        new GameObject("PlayerProfileLoader").AddComponent<PlayerProfileLoader>();
+        for (int i = 0; i < 100 && !(PlayerProfile.instance is CloudLocalProfile); i++)
+        {
+            Engine.RunFrame();
+        }
+
+        PlayerProfile.BlockList.BlockPlayer(new BlockedPlayerEntry("PF-GRIEFER", default, default, "Griefer", System.DateTime.UtcNow));
+        Assert.Equal(new[] { "PF-GRIEFER" }, ReadCloudBlockList().GetAllBlockedPlayers().Select(entry => entry.PlayFabID));
+
+        PlayerProfile.BlockList.UnblockPlayer("PF-GRIEFER", default, default);
+        Assert.Empty(ReadCloudBlockList().GetAllBlockedPlayers());
+    }
+
+    static PlayerBlockListData ReadCloudBlockList()
+    {
+        var read = CloudProfileReader.LoadPlayerBlockList();
+        for (int i = 0; i < 100 && !read.IsCompleted; i++)
+        {
+            Engine.RunFrame();
+        }
+        return read.Result;
     }
 }
