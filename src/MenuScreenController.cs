@@ -107,6 +107,7 @@ public class MenuScreenController : MonoBehaviour, SYSALIN.Input.IShowCursorSour
         
         if(_instance._openMenuScreens.Count == 0)
             Open<TitleMenu>();
+        Main.firstMenuLoaded = true;
     }
     
     public void OnDestroy()

@@ -338,12 +338,20 @@ public class PlatformService : ToolClasses.Singleton<PlatformService>
 	}
 
 	/// <summary>
-	/// Runs every frame. It searches the scene for UIPlayerList once per friend, and marks the
-	/// local platform user dirty only when some presence property actually changed.
+	/// Runs every frame. An invite kept until the first menu came up is shown then. It searches
+	/// the scene for UIPlayerList once per friend, and marks the local platform user dirty only
+	/// when some presence property actually changed.
 	/// </summary>
 	public void Update()
 	{
 		CheckIfJoinOtherLobby();
+
+		if (Main.firstMenuLoaded && WaitInvite != null)
+		{
+			Action waitingInvite = WaitInvite;
+			WaitInvite = null;
+			waitingInvite();
+		}
 
 		if (AuthManager.hasPlatformService && PhotonNetwork.IsConnectedAndReady)
 		{

@@ -1,14 +1,17 @@
 using System;
 using System.Collections.Generic;
+using PlatformAbstractionLayer;
 using Photon.Pun;
 using SYSALIN.GameLoopStateMachine;
 using SYSALIN.GameLoopStateMachine.GameStates;
 using UnityEngine;
+using UI.Popup;
+using UI.Settings;
 using UnityEngine.InputSystem;
 using Xunit;
 
 /// <summary>
-/// UI jobs, third wave: hosting a Photon room, the in-game menu key.
+/// UI jobs, third wave: hosting a Photon room, a platform invite, the in-game menu key.
 /// </summary>
 public class UiJobsWave3Tests
 {
@@ -40,6 +43,78 @@ public class UiJobsWave3Tests
         Assert.Equal(PhotonNetwork.CurrentRoom.Name, AdventureRoomManager.Instance.CurrentRoom.Server);
         Assert.False(ConnectingVisual.Instance.IsShown);
         Assert.True(Main.photonReady);
+    }
+
+    // Job 7: an invite that comes before the first menu waits for it; then the invite panel
+    // opens, and choosing to join enters the sender's platform lobby, which (reported a frame
+    // later, as the platform answers) connects to Photon.
+    [Fact]
+    public void AnInviteWaitsForTheMenuAndJoiningItEntersTheSendersLobbyAndConnects()
+    {
+        Engine.Reset();
+        Main.firstMenuLoaded = false;
+        MenuScreenController._isInitialized = false;
+        PlayFabAuthenticationService.cachedResult = null;
+        string appId = PhotonNetwork.PhotonServerSettings.AppSettings.AppIdRealtime;
+        PhotonNetwork.PhotonServerSettings.AppSettings.AppIdRealtime = "app";
+        new GameObject("GameStateMachine").AddComponent<GameStateMachine>();
+        new GameObject("PhotonService").AddComponent<PhotonService>().timeBetweenReconnects = 60f;
+        var platform = new GameObject("PlatformService").AddComponent<PlatformService>();
+        CreateMenus();
+        Engine.RunFrames(2);
+        PlatformSession.Init(new InitInfo(true, "Guest", UlwaysOnline: true));
+        try
+        {
+            PlatformSession.ReceiveInvite(new UserID("friend"), "lobby-7");
+            Engine.RunFrames(2);
+            Assert.Null(MainMenuService.Instance.PendingInvite);
+
+            Engine.RunFrames(100);
+            Assert.NotNull(MainMenuService.Instance.PendingInvite);
+
+            MainMenuService.Instance.PendingInvite.ReportProgress(1f);
+            Engine.RunFrames(10);
+
+            Assert.Equal(new LobbyID("lobby-7"), PlatformSession.CurrentLobbyID);
+            Assert.Equal(new LobbyID("lobby-7"), platform.currentLobbyID);
+            Assert.True(PhotonNetwork.IsConnected);
+            Assert.Equal("lobby-7", PhotonNetwork.LocalPlayer.CustomProperties[PlayerProperty.playerUserIDUsedToJoinGame]);
+        }
+        finally
+        {
+            MenuScreenController._isInitialized = false;
+            Main.firstMenuLoaded = false;
+            PhotonNetwork.PhotonServerSettings.AppSettings.AppIdRealtime = appId;
+        }
+    }
+
+    /// <summary>
+    /// The menu screens the menu scene holds, each on its own inactive object.
+    /// </summary>
+    private static void CreateMenus()
+    {
+        var controller = new GameObject("Menus").AddComponent<MenuScreenController>();
+        controller.TitleMenu = Screen<TitleMenu>();
+        controller.EscapeMenu = Screen<ConfirmMenuScreen>();
+        controller.MatchMakingMenu = Screen<MatchMakingMenu>();
+        controller.Codex = Screen<PopupConfirmationScreen>();
+        controller.Settings = Screen<SettingsUIPanel>();
+        controller.LeavePopup = Screen<ApplyPopup>();
+        controller.ConfirmPopup = Screen<ConfirmPopup>();
+        controller.GroupInvitePopup = Screen<GroupInvitePopup>();
+        controller.EnterJoinCodePopup = Screen<EnterJoinCodePopup>();
+        controller.GetJoinCodePopup = Screen<GetJoinCodePopup>();
+        controller.ReportCodePopup = Screen<ReportPopup>();
+        controller.KeybindPopup = Screen<KeyBindPopup>();
+        controller.MessagePopup = Screen<UI.Popup.MessagePopup>();
+        controller.NoRoomsAvailablePopup = Screen<NoRoomsAvailablePopup>();
+    }
+
+    private static T Screen<T>() where T : MenuScreen
+    {
+        var screenObject = new GameObject(typeof(T).Name);
+        screenObject.SetActive(false);
+        return screenObject.AddComponent<T>();
     }
 
     // Job 8: the in-game menu key (the toggle enables its own action) hides the open panel and

@@ -52,8 +52,9 @@ public static class PlatformSession
     }
 
     /// <summary>
-    /// Enters the given lobby and reports it (and its session id); false, and nothing entered, for
-    /// an empty id or while not connected.
+    /// Enters the given lobby; the entry (and its session id) is reported on the next frame, as a
+    /// platform answers a join request. False, and nothing entered, for an empty id or while not
+    /// connected.
     /// </summary>
     public static bool JoinLobby(LobbyID lobbyID)
     {
@@ -64,9 +65,22 @@ public static class PlatformSession
 
         CurrentLobbyID = lobbyID;
         PlatformSessionID = lobbyID.ToString();
-        OnLobbyEntered?.Invoke(lobbyID, null);
-        OnPlatformSessionEntered?.Invoke(PlatformSessionID);
+        string sessionID = PlatformSessionID;
+        Async.Timeout(() =>
+        {
+            OnLobbyEntered?.Invoke(lobbyID, null);
+            OnPlatformSessionEntered?.Invoke(sessionID);
+        }, 0);
         return true;
+    }
+
+    /// <summary>
+    /// The platform's invite callback: the sender invites this user into the lobby of the given
+    /// platform id.
+    /// </summary>
+    public static void ReceiveInvite(UserID sender, string platformLobbyID)
+    {
+        OnLobbyInvite?.Invoke(sender, platformLobbyID);
     }
 
     /// <summary>
