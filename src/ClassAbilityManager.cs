@@ -15,6 +15,7 @@ public partial class ClassAbilityManager : MonoBehaviour
     if (photonView == null || photonView.IsMine)
     {
       gameObject.AddComponent<PlayerSanityChecks>().locomotion = locomotion;
+      BindClassAbilityKey();
     }
   }
 }

@@ -1,9 +1,13 @@
 using System;
 using System.Collections.Generic;
+using Gameplay.Utilities;
+using Opsive.UltimateCharacterController.Character.Abilities;
 using PlatformAbstractionLayer;
 using Photon.Pun;
 using SYSALIN.GameLoopStateMachine;
+using SYSALIN.Game.Player;
 using SYSALIN.GameLoopStateMachine.GameStates;
+using SYSALIN.Input;
 using UnityEngine;
 using UI.Popup;
 using UI.Settings;
@@ -11,7 +15,8 @@ using UnityEngine.InputSystem;
 using Xunit;
 
 /// <summary>
-/// UI jobs, third wave: hosting a Photon room, a platform invite, the in-game menu key.
+/// UI jobs, third wave: hosting a Photon room, a platform invite, the in-game menu key, the
+/// class-ability key.
 /// </summary>
 public class UiJobsWave3Tests
 {
@@ -157,6 +162,67 @@ public class UiJobsWave3Tests
         finally
         {
             RootCanvas.hideAllPanelEvent = previous;
+        }
+    }
+
+    // Job 46: the local player's class-ability key reaches the character's class ability through
+    // its class-ability manager: the grappling hook fires its hook; pressed again while that hook
+    // is in flight, it fires no second one.
+    [Fact]
+    public void TheClassAbilityKeyFiresTheGrapplingHookOnceWhileItsHookIsOut()
+    {
+        Engine.Reset();
+        var asset = ScriptableObject.CreateInstance<InputActionAsset>();
+        var key = asset.AddActionMap(InputService.INPUTMAP_GAMEPLAY).AddAction("UseClassAbility", binding: "<Keyboard>/q");
+        var references = ScriptableObject.CreateInstance<InputActionReferences>();
+        references.UseClassAbility = ScriptableObject.CreateInstance<InputActionReference>();
+        references.UseClassAbility.Set(key);
+        Resources.Register(InputService.INPUT_ACTION_ASSET_PATH, references);
+        InputService._instance = null;
+        Routines.RunToEnd(InputService.Instance.Initialize());
+        // The player's input component keeps the gameplay map on while playing.
+        key.actionMap.Enable();
+        UltimateCharacterController.MainCameraTransform = new GameObject("MainCamera").transform;
+        new GameObject("Gameplay").AddComponent<SYSALIN.Game.GameplayManager>();
+        var crewShip = new GameObject("CrewShip");
+        crewShip.AddComponent<PhotonView>();
+        crewShip.AddComponent<SYSALIN.Space.PlayerControlledShip>();
+        var playerObject = new GameObject("LocalPlayer");
+        playerObject.SetActive(false);
+        playerObject.AddComponent<PhotonView>();
+        var locomotion = playerObject.AddComponent<CustomCharacterLocomotion>();
+        playerObject.AddComponent<PlayerParameters>();
+        playerObject.AddComponent<PlayerStatsComponent>();
+        playerObject.AddComponent<LocalPlayer>().Locomotion = locomotion;
+        playerObject.AddComponent<UltimateCharacterController>().createdCharacter = playerObject;
+        new GameObject("ClientLocomotion").AddComponent<ClientUltimateCharacterLocomotion>().transform.SetParent(playerObject.transform);
+        var projectile = new GameObject("HookProjectile");
+        projectile.SetActive(false);
+        var hook = new ChannelGrapplingHook
+        {
+            headProjectilePrefab = projectile.AddComponent<GrapplingHookProjectile>(),
+            range = new ModifiableFloat(30f),
+            projectileSpeed = 20f
+        };
+        locomotion.Abilities = new Ability[] { hook };
+        playerObject.AddComponent<ClassAbilityManager>().locomotion = locomotion;
+        playerObject.SetActive(true);
+        try
+        {
+            Engine.RunFrames(2);
+
+            key.Trigger(1f);
+            key.Trigger(0f);
+            var firstHook = hook.ActiveHeadProjectileInstance;
+            Assert.NotNull(firstHook);
+
+            key.Trigger(1f);
+            key.Trigger(0f);
+            Assert.Same(firstHook, hook.ActiveHeadProjectileInstance);
+        }
+        finally
+        {
+            InputService._instance = null;
         }
     }
 
