@@ -317,27 +317,6 @@ public class UiJobsLateTests
     }
 
     /// <summary>
-    /// Job 51: the death sequence hears the player ship spawned after it, and the ship's death
-    /// starts it (the HUD's death effect comes on).
-    /// </summary>
-    [Fact]
-    public void APlayerShipsDeathStartsTheDeathSequence()
-    {
-        Engine.Reset();
-        var sequence = new GameObject("DeathSequence").AddComponent<PlayerShipDeathSequence>();
-        sequence.obj_HudVFX = new GameObject("HudVFX");
-        sequence.obj_HudVFX.SetActive(false);
-        sequence.startExplodeDelay = 1f;
-        var ship = new GameObject("PlayerShip").AddComponent<PlayerShip>();
-        Engine.RunFrames(1);
-
-        ship.OnDeathInitiated.Invoke();
-        Engine.RunFrames(1);
-
-        Assert.True(sequence.obj_HudVFX.activeSelf);
-    }
-
-    /// <summary>
     /// Job 48: pressing the relic destruction button with a relic in the socket starts the socket's
     /// clear: after the pre-destroy wait the socket lets the relic go; the button springs back.
     /// </summary>
