@@ -1,14 +1,22 @@
 using System;
 using System.Collections.Generic;
+using Gameplay.Utilities;
+using Opsive.UltimateCharacterController.Character.Abilities;
+using PlatformAbstractionLayer;
 using Photon.Pun;
 using SYSALIN.GameLoopStateMachine;
+using SYSALIN.Game.Player;
 using SYSALIN.GameLoopStateMachine.GameStates;
+using SYSALIN.Input;
 using UnityEngine;
+using UI.Popup;
+using UI.Settings;
 using UnityEngine.InputSystem;
 using Xunit;
 
 /// <summary>
-/// UI jobs, third wave: hosting a Photon room, the in-game menu key.
+/// UI jobs, third wave: hosting a Photon room, a platform invite, the in-game menu key, the
+/// class-ability key.
 /// </summary>
 public class UiJobsWave3Tests
 {
@@ -40,6 +48,78 @@ public class UiJobsWave3Tests
         Assert.Equal(PhotonNetwork.CurrentRoom.Name, AdventureRoomManager.Instance.CurrentRoom.Server);
         Assert.False(ConnectingVisual.Instance.IsShown);
         Assert.True(Main.photonReady);
+    }
+
+    // Job 7: an invite that comes before the first menu waits for it; then the invite panel
+    // opens, and choosing to join enters the sender's platform lobby, which (reported a frame
+    // later, as the platform answers) connects to Photon.
+    [Fact]
+    public void AnInviteWaitsForTheMenuAndJoiningItEntersTheSendersLobbyAndConnects()
+    {
+        Engine.Reset();
+        Main.firstMenuLoaded = false;
+        MenuScreenController._isInitialized = false;
+        PlayFabAuthenticationService.cachedResult = null;
+        string appId = PhotonNetwork.PhotonServerSettings.AppSettings.AppIdRealtime;
+        PhotonNetwork.PhotonServerSettings.AppSettings.AppIdRealtime = "app";
+        new GameObject("GameStateMachine").AddComponent<GameStateMachine>();
+        new GameObject("PhotonService").AddComponent<PhotonService>().timeBetweenReconnects = 60f;
+        var platform = new GameObject("PlatformService").AddComponent<PlatformService>();
+        CreateMenus();
+        Engine.RunFrames(2);
+        PlatformSession.Init(new InitInfo(true, "Guest", UlwaysOnline: true));
+        try
+        {
+            PlatformSession.ReceiveInvite(new UserID("friend"), "lobby-7");
+            Engine.RunFrames(2);
+            Assert.Null(MainMenuService.Instance.PendingInvite);
+
+            Engine.RunFrames(100);
+            Assert.NotNull(MainMenuService.Instance.PendingInvite);
+
+            MainMenuService.Instance.PendingInvite.ReportProgress(1f);
+            Engine.RunFrames(10);
+
+            Assert.Equal(new LobbyID("lobby-7"), PlatformSession.CurrentLobbyID);
+            Assert.Equal(new LobbyID("lobby-7"), platform.currentLobbyID);
+            Assert.True(PhotonNetwork.IsConnected);
+            Assert.Equal("lobby-7", PhotonNetwork.LocalPlayer.CustomProperties[PlayerProperty.playerUserIDUsedToJoinGame]);
+        }
+        finally
+        {
+            MenuScreenController._isInitialized = false;
+            Main.firstMenuLoaded = false;
+            PhotonNetwork.PhotonServerSettings.AppSettings.AppIdRealtime = appId;
+        }
+    }
+
+    /// <summary>
+    /// The menu screens the menu scene holds, each on its own inactive object.
+    /// </summary>
+    private static void CreateMenus()
+    {
+        var controller = new GameObject("Menus").AddComponent<MenuScreenController>();
+        controller.TitleMenu = Screen<TitleMenu>();
+        controller.EscapeMenu = Screen<ConfirmMenuScreen>();
+        controller.MatchMakingMenu = Screen<MatchMakingMenu>();
+        controller.Codex = Screen<PopupConfirmationScreen>();
+        controller.Settings = Screen<SettingsUIPanel>();
+        controller.LeavePopup = Screen<ApplyPopup>();
+        controller.ConfirmPopup = Screen<ConfirmPopup>();
+        controller.GroupInvitePopup = Screen<GroupInvitePopup>();
+        controller.EnterJoinCodePopup = Screen<EnterJoinCodePopup>();
+        controller.GetJoinCodePopup = Screen<GetJoinCodePopup>();
+        controller.ReportCodePopup = Screen<ReportPopup>();
+        controller.KeybindPopup = Screen<KeyBindPopup>();
+        controller.MessagePopup = Screen<UI.Popup.MessagePopup>();
+        controller.NoRoomsAvailablePopup = Screen<NoRoomsAvailablePopup>();
+    }
+
+    private static T Screen<T>() where T : MenuScreen
+    {
+        var screenObject = new GameObject(typeof(T).Name);
+        screenObject.SetActive(false);
+        return screenObject.AddComponent<T>();
     }
 
     // Job 8: the in-game menu key (the toggle enables its own action) hides the open panel and
@@ -82,6 +162,67 @@ public class UiJobsWave3Tests
         finally
         {
             RootCanvas.hideAllPanelEvent = previous;
+        }
+    }
+
+    // Job 46: the local player's class-ability key reaches the character's class ability through
+    // its class-ability manager: the grappling hook fires its hook; pressed again while that hook
+    // is in flight, it fires no second one.
+    [Fact]
+    public void TheClassAbilityKeyFiresTheGrapplingHookOnceWhileItsHookIsOut()
+    {
+        Engine.Reset();
+        var asset = ScriptableObject.CreateInstance<InputActionAsset>();
+        var key = asset.AddActionMap(InputService.INPUTMAP_GAMEPLAY).AddAction("UseClassAbility", binding: "<Keyboard>/q");
+        var references = ScriptableObject.CreateInstance<InputActionReferences>();
+        references.UseClassAbility = ScriptableObject.CreateInstance<InputActionReference>();
+        references.UseClassAbility.Set(key);
+        Resources.Register(InputService.INPUT_ACTION_ASSET_PATH, references);
+        InputService._instance = null;
+        Routines.RunToEnd(InputService.Instance.Initialize());
+        // The player's input component keeps the gameplay map on while playing.
+        key.actionMap.Enable();
+        UltimateCharacterController.MainCameraTransform = new GameObject("MainCamera").transform;
+        new GameObject("Gameplay").AddComponent<SYSALIN.Game.GameplayManager>();
+        var crewShip = new GameObject("CrewShip");
+        crewShip.AddComponent<PhotonView>();
+        crewShip.AddComponent<SYSALIN.Space.PlayerControlledShip>();
+        var playerObject = new GameObject("LocalPlayer");
+        playerObject.SetActive(false);
+        playerObject.AddComponent<PhotonView>();
+        var locomotion = playerObject.AddComponent<CustomCharacterLocomotion>();
+        playerObject.AddComponent<PlayerParameters>();
+        playerObject.AddComponent<PlayerStatsComponent>();
+        playerObject.AddComponent<LocalPlayer>().Locomotion = locomotion;
+        playerObject.AddComponent<UltimateCharacterController>().createdCharacter = playerObject;
+        new GameObject("ClientLocomotion").AddComponent<ClientUltimateCharacterLocomotion>().transform.SetParent(playerObject.transform);
+        var projectile = new GameObject("HookProjectile");
+        projectile.SetActive(false);
+        var hook = new ChannelGrapplingHook
+        {
+            headProjectilePrefab = projectile.AddComponent<GrapplingHookProjectile>(),
+            range = new ModifiableFloat(30f),
+            projectileSpeed = 20f
+        };
+        locomotion.Abilities = new Ability[] { hook };
+        playerObject.AddComponent<ClassAbilityManager>().locomotion = locomotion;
+        playerObject.SetActive(true);
+        try
+        {
+            Engine.RunFrames(2);
+
+            key.Trigger(1f);
+            key.Trigger(0f);
+            var firstHook = hook.ActiveHeadProjectileInstance;
+            Assert.NotNull(firstHook);
+
+            key.Trigger(1f);
+            key.Trigger(0f);
+            Assert.Same(firstHook, hook.ActiveHeadProjectileInstance);
+        }
+        finally
+        {
+            InputService._instance = null;
         }
     }
 
