@@ -147,7 +147,7 @@ public partial class DebugMenu : MonoBehaviour, SYSALIN.Input.IShowCursorSource,
     public void OnDestroy() {
         _debugInputActions.UnsubscribeDebugInputs();
         
-        SceneLoadManager.AddSceneLoadListener(null, OnSceneChanged);
+        SceneLoadManager.RemoveSceneLoadListener(null, OnSceneChanged);
     }
 
     public void Update()

@@ -26,5 +26,18 @@ namespace SYSALIN
                 SceneManager.activeSceneChanged += onSceneChanged;
             }
         }
+
+        public static void RemoveSceneLoadListener(UnityAction<Scene, LoadSceneMode> onSceneLoaded, UnityAction<Scene, Scene> onSceneChanged)
+        {
+            if (onSceneLoaded != null)
+            {
+                SceneManager.sceneLoaded -= onSceneLoaded;
+            }
+
+            if (onSceneChanged != null)
+            {
+                SceneManager.activeSceneChanged -= onSceneChanged;
+            }
+        }
     }
 }
