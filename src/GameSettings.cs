@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Newtonsoft.Json;
+using UnityEngine;
 
 /// <summary>
 /// All of the player's settings: the settings groups, applied, compared with their memento, reset
@@ -10,6 +12,28 @@ using System.Linq;
 public partial class GameSettings
 {
     public List<SettingsBase> Groups = new List<SettingsBase>();
+
+    /// <summary>
+    /// The settings groups' contents (their settings with names, choices and defaults) as
+    /// shipped: src/UI/Settings/Resources/GameSettings.json, a Resources text asset.
+    /// </summary>
+    public const string DEFAULTS_PATH = "GameSettings";
+
+    /// <summary>
+    /// New settings hold the groups of the shipped defaults; the groups it lacks are added empty
+    /// when first asked for.
+    /// </summary>
+    public GameSettings()
+    {
+        var defaults = Resources.Load<TextAsset>(DEFAULTS_PATH);
+        if (defaults != null)
+            JsonConvert.PopulateObject(defaults.text, this, new JsonSerializerSettings { TypeNameHandling = TypeNameHandling.Auto });
+    }
+
+    private GameSettings(List<SettingsBase> groups)
+    {
+        Groups = groups;
+    }
 
     /// <summary>
     /// The settings in use, once SettingsManager has loaded them; null before.
@@ -62,7 +86,7 @@ public partial class GameSettings
     /// </summary>
     public GameSettings Clone()
     {
-        return new GameSettings { Groups = new List<SettingsBase>(Groups) };
+        return new GameSettings(new List<SettingsBase>(Groups));
     }
 
     private IEnumerable<ISetting> AllSettings()

@@ -169,6 +169,41 @@ public class UiSettingsWave3Tests
     }
 
     /// <summary>
+    /// Jobs 10 and 11: the settings screen opens with the visual tab's rows for the shipped
+    /// graphics settings, each showing its default; a choice picked in a row is a change, so
+    /// Close asks, and Apply saves the choice to Settings.json.
+    /// </summary>
+    [Fact]
+    public void TheSettingsScreenShowsTheShippedRowsAndAnEditedChoiceIsAskedAboutAndSaved()
+    {
+        Engine.Reset();
+        Resources.Register(GameSettings.DEFAULTS_PATH, ProjectTextAsset("src/UI/Settings/Resources/GameSettings.json"));
+        var panel = OpenSettings();
+        var popup = panel.leavePopup;
+        popup.doc = popup.gameObject.AddComponent<UIDocument>();
+        popup.doc.visualTreeAsset = VisualTreeAsset.Load("src/UI/Popup/ApplyPopup.uxml");
+        popup.localization = popup.gameObject.AddComponent<UILocalizationProvider>();
+
+        var rows = panel._settings.OfType<Settings_Visual>().Single().panel.Query<DropdownSettingEntryVE>().ToList();
+        Assert.Equal(new[] { "ShadowQuality", "TextureQuality", "VfxQuality", "VolumetricRendering" }, rows.Select(r => r.settingName));
+        Assert.Equal(new[] { "#settings_medium", "#settings_high", "#settings_complete", "#settings_medium" }, rows.Select(r => r.dropdown.value));
+        Assert.False(panel._settingsCopy.HasChanges());
+
+        rows[0].dropdown.value = "#settings_high";
+        Assert.True(panel._settingsCopy.HasChanges());
+        Click(panel._doc.rootVisualElement.Q<Button>("close"));
+        Assert.True(popup.gameObject.activeSelf);
+        Click(popup.doc.rootVisualElement.Q<Button>("apply"));
+        Engine.RunFrames(2);
+
+        var saved = Newtonsoft.Json.JsonConvert.DeserializeObject<SettingsModel>(PlatformServices.SavedFiles[SettingsManager.FILENAME]);
+        Assert.Equal(3, saved.ShadowQuality);
+        Assert.Equal(1, saved.TextureQuality);
+        Assert.False(panel._settingsCopy.HasChanges());
+        Resources.Unregister(GameSettings.DEFAULTS_PATH);
+    }
+
+    /// <summary>
     /// The settings screen as the menu opens it, with its own layout and tab template.
     /// </summary>
     static SettingsUIPanel OpenSettings()
@@ -185,6 +220,17 @@ public class UiSettingsWave3Tests
         go.SetActive(true);
         panel.Initialize();
         return panel;
+    }
+
+    /// <summary>
+    /// A text file of the project as the engine imports it, found from the test's folder up.
+    /// </summary>
+    static TextAsset ProjectTextAsset(string path)
+    {
+        var dir = new DirectoryInfo(System.AppContext.BaseDirectory);
+        while (!File.Exists(Path.Combine(dir.FullName, path)))
+            dir = dir.Parent;
+        return new TextAsset(File.ReadAllText(Path.Combine(dir.FullName, path)));
     }
 
     static void Press(VisualElement element, KeyCode key)

@@ -47,11 +47,13 @@ namespace UI.Popup
         }
 
         /// <summary>
-        /// The popup markup must contain buttons named cancel, discard and apply, or the click
-        /// subscriptions below fail.
+        /// The popup markup must contain its navigator (apply-popup-nav) and buttons named cancel,
+        /// discard and apply, or the click subscriptions below fail.
         /// </summary>
         public override void OnInitialize()
         {
+            popupNav = _popup.Q<NavigatorVE>("apply-popup-nav");
+
             _cancel = _popup.Q<Button>("cancel");
             _cancel.clicked += HideButton;
 

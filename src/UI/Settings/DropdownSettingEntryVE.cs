@@ -130,10 +130,6 @@ namespace UI.Settings
 
             setting = s as StringListSetting;
 
-            // The choices are parsed from settingName, which is overwritten here; the value from
-            // the choices attribute is not used.
-            Choices = settingName;
-
             // An empty string splits into one empty choice, and spaces after commas stay in the
             // choice names.
             var choices = Choices.Split(',');
@@ -141,8 +137,13 @@ namespace UI.Settings
             settings = setting as StringListSetting;
         }
 
+        /// <summary>
+        /// Shows the setting's selected choice.
+        /// </summary>
         public override void Reload()
         {
+            if (settings != null && settings.Index >= 0 && settings.Index < dropdown.choices.Count)
+                dropdown.SetValueWithoutNotify(dropdown.choices[settings.Index]);
         }
 
         /// <summary>
@@ -192,6 +193,8 @@ namespace UI.Settings
         public void PublishDelayedDropdownClosed()
         {
         }
+
+        public new class UxmlFactory : UxmlFactory<DropdownSettingEntryVE, DropdownSettingEntryTraits> { }
 
         public class DropdownSettingEntryTraits : SettingEntryTraits
         {

@@ -93,10 +93,12 @@ namespace UI.Settings
                 {
                     settingsBase.SetSettingActive(setting.cachedTooltipKey);
 
-                    // Each ISetting is offered to every row, walking backwards through the list.
+                    // Each ISetting is given to the rows named by it, walking backwards through the
+                    // list.
                     for (int i = settings.Count - 1; i >= 0; i--)
                     {
-                        settings[i].Init(setting);
+                        if (settings[i].settingName == setting.cachedTooltipKey)
+                            settings[i].Init(setting);
                     }
                 }
             }
@@ -106,9 +108,12 @@ namespace UI.Settings
             SettingsTooltipController.Init(_settings);
         }
 
+        /// <summary>
+        /// Every row shows its setting's value again.
+        /// </summary>
         public void Update()
         {
-
+            settings.ForEach(x => x.Reload());
         }
 
         public void SetSettingsEnabled(ISetting[] obj, bool enabled)

@@ -7,8 +7,9 @@ using UnityEngine.UIElements;
 namespace UI.Settings
 {
     /// <summary>
-    /// Builds a settings tab: its page cloned from the tab template into the panel's layout, a
-    /// header in the ribbon, its rows bound to the settings of its groups.
+    /// Builds a settings tab: its page (the tab template's page named by the tab's title, with
+    /// its rows) put into the panel's layout, a header in the ribbon, its rows bound to the
+    /// settings of its groups.
     /// </summary>
     public static class SettingsTabs
     {
@@ -17,7 +18,14 @@ namespace UI.Settings
         public static void Build(Settings tab, string title, UIDocument doc, VisualTreeAsset template, TabsRibbon tabs, params SettingsBase[] groups)
         {
             tab.panel = new VisualElement { name = title };
-            template?.CloneTree(tab.panel);
+            if (template != null)
+            {
+                var pages = new VisualElement();
+                template.CloneTree(pages);
+                var page = pages.Q(title);
+                if (page != null)
+                    tab.panel.Add(page);
+            }
             var root = doc != null ? doc.rootVisualElement : null;
             (root?.Q(null, LAYOUT_CONTAINER) ?? root)?.Add(tab.panel);
 
