@@ -33,8 +33,8 @@ public class JobsWave16HudTests
         var hudObject = new GameObject("WeaponHUD");
         hudObject.SetActive(false);
         var document = hudObject.AddComponent<UIDocument>();
-        var aspect = new AspectRatioVE { name = "hud-aspect-controller" };
-        document.rootVisualElement.Add(aspect);
+        document.visualTreeAsset = VisualTreeAsset.Load("src/UI/PilotHUD/WeaponHUD.uxml");
+        var aspect = document.rootVisualElement.Q<AspectRatioVE>("hud-aspect-controller");
         var hud = hudObject.AddComponent<WeaponHUD>();
         hud.Doc = document;
         hudObject.SetActive(true);

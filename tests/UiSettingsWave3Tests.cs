@@ -46,10 +46,7 @@ public class UiSettingsWave3Tests
         menus.HoldToSkip.Set(new InputAction("HoldToSkip"));
 
         var progression = new GameObject("Progression");
-        var ribbon = new TabsRibbon();
-        foreach (var page in new[] { "Unlocks", "Crew", "DLC" })
-            ribbon.Add(new VisualElement { name = page });
-        progression.AddComponent<UIDocument>().rootVisualElement.Add(ribbon);
+        progression.AddComponent<UIDocument>().visualTreeAsset = VisualTreeAsset.Load("src/SYSALIN/Rewards/PlayerProgressionPanel.uxml");
         progression.AddComponent<PlayerProgressionPanel>();
 
         var playerObject = new GameObject("LocalPlayer");
