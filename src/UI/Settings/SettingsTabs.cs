@@ -92,7 +92,7 @@ namespace UI.Settings
             this.mouse = mouse;
             this.gamepad = gamepad;
             SettingsTabs.Build(this, "keybinds", doc, template, tabs, keyBinds);
-            var input = SYSALIN.Input.InputService._instance;
+            var input = InputService._instance;
             if (input != null && input._initialized)
                 AddKeyBinds(input.GetKeyBindList);
             LocalizationSettings.SelectedLocaleChanged += Reload;
