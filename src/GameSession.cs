@@ -53,7 +53,7 @@ public partial class GameSession {
 
 	// Mutators
 	[JsonProperty]
-	public List<GUIDUnion> StartingMutators;
+	public List<GUIDUnion> StartingMutators = new List<GUIDUnion>();
 	
 	public Dictionary<GUIDUnion, Mutator> activeMutators = new Dictionary<GUIDUnion, Mutator>();
 	public ReadOnlyCollection<Mutator> activeMutatorsList = null;
@@ -106,7 +106,7 @@ public partial class GameSession {
 
 	public void InitStartingMutators(){
 		foreach(var mutatorId in StartingMutators){
-			var mutator = (GUIDUnion.GetAssetFromGUID(mutatorId)?.Asset as GameObject)?.GetComponent<Mutator>();
+			var mutator = new MutatorRef { GUID = mutatorId }.Asset;
 			AddMutator(mutator);
 		}
 		// Quest mutators come after starting mutators; a duplicate GUID keeps whichever was added
@@ -403,6 +403,7 @@ public partial class GameSession {
 
 		ActiveQuest.Load();
 		ActiveQuest.Start();
+		InitStartingMutators();
 
 		// The quest's sectors are the route the ship jumps along; the quest type's manager follows
 		// the run from here.

@@ -70,12 +70,24 @@ public partial class MutatorsSelectionMenu : IInRoomCallbacks
     public void AddSubscriptions()
     {
         PhotonUtility.Register(this);
+
+        if (HubMutatorManager.Instance == null)
+            return;
+
+        HubMutatorManager.Instance.OnMutatorAdded += OnMutatorAdded;
+        HubMutatorManager.Instance.OnMutatorRemoved += OnMutatorRemoved;
     }
     
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public void RemoveSubscriptions()
     {
         PhotonUtility.DeRegister(this);
+
+        if (HubMutatorManager.Instance == null)
+            return;
+
+        HubMutatorManager.Instance.OnMutatorAdded -= OnMutatorAdded;
+        HubMutatorManager.Instance.OnMutatorRemoved -= OnMutatorRemoved;
     }
     
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -411,6 +423,8 @@ public partial class MutatorsSelectionMenu : IInRoomCallbacks
                 svve.AddState(SelectableVE.SelectedState);
                 
                 _selectedMutatorsList.SelectElement(svve, true);
+
+                SelectMutator(guid);
                 
                 toggle.value = true;
             }
@@ -419,6 +433,8 @@ public partial class MutatorsSelectionMenu : IInRoomCallbacks
                 svve.RemoveState(SelectableVE.SelectedState);
                 
                 _selectedMutatorsList.UnselectElement(guid, svve);
+
+                UnselectMutator(guid);
                 
                 toggle.value = false;
             }
@@ -490,6 +506,7 @@ public partial class MutatorsSelectionMenu : IInRoomCallbacks
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public void SelectMutator(GUIDUnion guid)
     {
+        HubMutatorManager.Instance?.AddMutator(guid);
     }
     
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -513,6 +530,7 @@ public partial class MutatorsSelectionMenu : IInRoomCallbacks
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public void UnselectMutator(GUIDUnion guid)
     {
+        HubMutatorManager.Instance?.RemoveMutator(guid);
     }
     
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -536,7 +554,7 @@ public partial class MutatorsSelectionMenu : IInRoomCallbacks
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public bool IsMutatorSelected(GUIDUnion guid)
     {
-        return false;
+        return HubMutatorManager.Instance != null && HubMutatorManager.Instance.SelectedMutators.Contains(guid);
     }
     
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

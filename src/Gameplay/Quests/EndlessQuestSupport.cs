@@ -249,10 +249,39 @@ namespace Gameplay.Quests
             return default;
         }
 
+        /// <summary>
+        /// Takes the classifiers of the quest's classifier assets as its own: each asset, its
+        /// conditions and its actions are owned by this quest, and their dynamic logic is bound to it.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void InitializeClassifiers()
         {
+            Classifiers = new List<Classifier>();
+            if (Asset?.ClassifierAssets == null)
+            {
+                return;
+            }
 
+            foreach (ClassifierData data in Asset.ClassifierAssets)
+            {
+                if (data == null || data.classifier == null)
+                {
+                    continue;
+                }
+
+                data.scenarioOwner = this;
+                data.classifier.ClassifierOwner = data;
+                foreach (var condition in data.classifier.ConditionsToCheck)
+                {
+                    condition.classifierOwner = data;
+                }
+                foreach (var action in data.classifier.ActionsToCheck)
+                {
+                    action.classifierOwner = data;
+                }
+                data.classifier.SetDynamicReferences(this);
+                Classifiers.Add(data.classifier);
+            }
         }
 
         /// <summary>

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Gameplay.MissionDifficulty;
 using Gameplay.Mutators;
 using Newtonsoft.Json;
+using ResourceAssets;
 
 namespace Gameplay.Quests
 {
@@ -73,9 +74,21 @@ namespace Gameplay.Quests
             _seed = preservedQuest.Seed;
         }
 
+        /// <summary>
+        /// Takes up the quest's classifiers and the mutators its asset forces on the run.
+        /// </summary>
         public void Load()
         {
             InitializeClassifiers();
+            Mutators.Clear();
+            foreach (MutatorRef mutatorRef in Asset?.ForcedMutators ?? new List<MutatorRef>())
+            {
+                Mutator mutator = mutatorRef?.Asset;
+                if (mutator != null)
+                {
+                    Mutators.Add(mutator);
+                }
+            }
             IsLoaded = true;
         }
 
@@ -83,6 +96,10 @@ namespace Gameplay.Quests
         {
             IsStarted = true;
             Status.SetInactive(false);
+            foreach (var classifier in GetClassifiers())
+            {
+                classifier.StartSubscriptions();
+            }
         }
 
         /// <summary>

@@ -56,6 +56,7 @@ namespace Gameplay.Utilities
                 }
 
                 onStatApplied?.Invoke();
+                HandOnToChildren(new List<StatMod> { mod }, new List<StatMod>());
             }
 
             return mod.Source;
@@ -74,7 +75,7 @@ namespace Gameplay.Utilities
                     ref var dataStore = ref GetStatData<ModifiablePrimitive>((int)mod.StatType);
 
                     mod.Modifier.InformationSource = source;
-                    dataStore.AddModifier(mod.Modifier, startEnabled);
+                    dataStore?.AddModifier(mod.Modifier, startEnabled);
 
                     ActiveModifiers.Add(mod);
                 }
@@ -85,6 +86,7 @@ namespace Gameplay.Utilities
             }
 
             OnModifiersChange?.Invoke();
+            HandOnToChildren(new List<StatMod>(mods), new List<StatMod>());
         }
 
         public void InitDynamicMod(StatMod mod)
@@ -98,12 +100,90 @@ namespace Gameplay.Utilities
             }
         }
 
+        /// <summary>
+        /// Moves the mod between the active and inactive mods when its tags or dynamic value no
+        /// longer allow it where it is; a mod that stays active has its stat worked out again.
+        /// </summary>
         public void CheckDynamicModState(StatMod mod)
         {
+            bool active = ActiveModifiers.Contains(mod);
+            if (!active && !InactiveModifiers.Contains(mod))
+            {
+                return;
+            }
+
+            _handOnSuspended++;
+            bool shouldBeActive = ModShouldBeActive(mod);
+            if (active && !shouldBeActive)
+            {
+                ActiveModifiers.Remove(mod);
+                InactiveModifiers.Add(mod);
+                TakeModifierOffStat(mod);
+            }
+            else if (!active && shouldBeActive)
+            {
+                InactiveModifiers.Remove(mod);
+                ApplyModifier(mod);
+            }
+            else if (active)
+            {
+                GetStatData<ModifiablePrimitive>((int)mod.StatType)?.MarkDirty();
+            }
+            _handOnSuspended--;
+
+            OnModifiersChange?.Invoke();
         }
 
+        /// <summary>
+        /// A mod's dynamic value changed: it is checked here and in every child that holds it.
+        /// </summary>
         public void CheckModValueUpdate(StatMod mod)
         {
+            CheckDynamicModState(mod);
+
+            foreach (var child in ChildCollections)
+            {
+                child.CheckModValueUpdate(mod);
+            }
+        }
+
+        /// <summary>
+        /// Above zero while the collection sorts or takes in mods by itself (a refresh, a dynamic
+        /// value's change, an update from its parent); those are not handed on again.
+        /// </summary>
+        private int _handOnSuspended;
+
+        /// <summary>
+        /// Hands the mods applied to or removed from this collection on to its children, which
+        /// keep those their own tags allow.
+        /// </summary>
+        private void HandOnToChildren(List<StatMod> addedMods, List<StatMod> removedMods)
+        {
+            if (_handOnSuspended > 0 || addedMods.Count + removedMods.Count == 0)
+            {
+                return;
+            }
+
+            foreach (var child in ChildCollections.ToArray())
+            {
+                child.UpdateMods(addedMods, removedMods);
+            }
+        }
+
+        /// <summary>
+        /// The stat loses the mod's modifier until the mod is active again.
+        /// </summary>
+        private void TakeModifierOffStat(StatMod mod)
+        {
+            switch (GetStatData<ModifiablePrimitive>((int)mod.StatType))
+            {
+                case ModifiableFloat floatStat when mod.Modifier is FloatModifier floatModifier:
+                    floatStat.RemoveFloatModifier(floatModifier);
+                    break;
+                case ModifiableInt intStat when mod.Modifier is IntModifier intModifier:
+                    intStat.RemoveFloatModifier(intModifier);
+                    break;
+            }
         }
 
         public override void RemoveModifier(IModifierSource source)
@@ -112,6 +192,7 @@ namespace Gameplay.Utilities
             // modifiers.
             var sourceList = new HashSet<IModifierSource> { source };
 
+            var removedMods = ActiveModifiers.FindAll(modifier => sourceList.Contains(modifier.Source));
             var localModsToRemove = new List<StatMod>();
             foreach (var modifier in InactiveModifiers)
             {
@@ -126,8 +207,11 @@ namespace Gameplay.Utilities
                 InactiveModifiers.Remove(localModToRemove);
             }
 
+            removedMods.AddRange(localModsToRemove);
+
             base.RemoveModifier(source);
             onStatRemoved?.Invoke();
+            HandOnToChildren(new List<StatMod>(), removedMods);
         }
 
         /// <summary>
@@ -158,6 +242,7 @@ namespace Gameplay.Utilities
 
             //On Call from Ruler Stat changes -> base stat chain reaction, rule dependent mods have to be checked, added, removed, swapped, etc
             //use StatMod source
+            _handOnSuspended++;
             for (int i = ActiveModifiers.Count - 1; i >= 0; i--)
             {
                 var mod = ActiveModifiers[i];
@@ -167,18 +252,9 @@ namespace Gameplay.Utilities
                     //Remap active to inactive if needed
                     if (!ModShouldBeActive(mod))
                     {
-                        // The stat loses the modifier until the mod is active again.
                         ActiveModifiers.RemoveAt(i);
                         InactiveModifiers.Add(mod);
-                        switch (GetStatData<ModifiablePrimitive>((int)mod.StatType))
-                        {
-                            case ModifiableFloat floatStat when mod.Modifier is FloatModifier floatModifier:
-                                floatStat.RemoveFloatModifier(floatModifier);
-                                break;
-                            case ModifiableInt intStat when mod.Modifier is IntModifier intModifier:
-                                intStat.RemoveFloatModifier(intModifier);
-                                break;
-                        }
+                        TakeModifierOffStat(mod);
                     }
                 }
                 else
@@ -208,6 +284,7 @@ namespace Gameplay.Utilities
                     }
                 }
             }
+            _handOnSuspended--;
 
             OnModifiersChange?.Invoke();
 
@@ -225,12 +302,14 @@ namespace Gameplay.Utilities
         public void UpdateMods(List<StatMod> addedMods, List<StatMod> removedMods)
         {
             // Adds come before removes; a mod in both lists from the same source ends up removed.
+            _handOnSuspended++;
             ApplyModifiers(addedMods);
 
             foreach (var removedMod in removedMods)
             {
                 RemoveModifier(removedMod.Source);
             }
+            _handOnSuspended--;
 
             foreach (var childCollection in ChildCollections)
             {
@@ -403,6 +482,7 @@ namespace Gameplay.Utilities
             // The parent is set first so the refresh sees the new link.
             collection.ParentCollection = this;
             ChildCollections.Add(collection);
+            collection.UpdateMods(HandedOnMods(), new List<StatMod>());
 
             RefreshAttachedMods();
         }
@@ -411,8 +491,19 @@ namespace Gameplay.Utilities
         {
             // ParentCollection on the removed child is left as is.
             ChildCollections.Remove(collection);
+            collection.UpdateMods(new List<StatMod>(), HandedOnMods());
 
             RefreshAttachedMods();
+        }
+
+        /// <summary>
+        /// The mods this collection holds, active or not: those its children take from it.
+        /// </summary>
+        private List<StatMod> HandedOnMods()
+        {
+            var mods = new List<StatMod>(ActiveModifiers);
+            mods.AddRange(InactiveModifiers);
+            return mods;
         }
 
         #endregion

@@ -6,7 +6,8 @@ using UnityEngine;
 namespace SYSALIN.Game.Scenarios.Actions
 {
     /// <summary>
-    /// Ends the game for everyone with the quest failed; the master client sends it.
+    /// Fails the quest on every client through the quest manager and ends the game for everyone in
+    /// defeat; the master client sends both.
     /// </summary>
     [Serializable]
     public class FailQuest : AbstractScenarioClassifierAction
@@ -17,6 +18,7 @@ namespace SYSALIN.Game.Scenarios.Actions
             if (game == null || !Photon.Pun.PhotonNetwork.IsMasterClient)
                 return;
 
+            Gameplay.Quests.QuestManager.Instance?.FailQuest();
             game.photonView.RPC(nameof(ClientGame.EndGame), Photon.Pun.RpcTarget.All, (byte)SYSALIN.Client.UserData.QuestResult.Defeat);
         }
     }
