@@ -126,4 +126,53 @@ public class ShipJobsWave3LateTests
             SYSALIN.Game.Scenarios.GameSessionSectorManager.Instance.CurrentSector = null;
         }
     }
+
+    // Job 39: a scout that looks at the crew's ship while a tracker sits on it starts the ship
+    // being tracked (once), its hearing reaches the model bus, and the ship stops being tracked
+    // when the scout looks away or the tracker is gone.
+    [Fact]
+    public void AShipCarryingATrackerIsTrackedWhileAScoutLooksAtIt()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var bus = new GameObject("Buses").AddComponent<SYSALIN.Network.ModelEventBus>();
+        var shipObject = new GameObject("Ship");
+        shipObject.AddComponent<PhotonView>().ViewID = 12301;
+        var tracking = shipObject.AddComponent<SYSALIN.Ship.Tracking.TrackingComponent>();
+        var scoutObject = new GameObject("Scout");
+        scoutObject.AddComponent<PhotonView>().ViewID = 12302;
+        var scout = scoutObject.AddComponent<SpaceCraft>();
+        var trackerObject = new GameObject("Tracker");
+        trackerObject.AddComponent<PhotonView>().ViewID = 12303;
+        var tracker = trackerObject.AddComponent<SYSALIN.Objects.CarryableObject>();
+        Engine.RunFrames(2);
+        int trackedCount = 0;
+        var heard = new List<SYSALIN.Space.SpaceObjects.ISpaceCraft>();
+        bus.OnPlayerShipStartedBeingTracked.Subscribe(() => trackedCount++);
+        bus.OnSpaceCraftHeardSignature.Subscribe(heard.Add);
+        var lookers = new List<bool>();
+        tracking.SpaceCraftLookingChanged += (craft, looking) => lookers.Add(looking);
+
+        tracking.SetLooking(scout, true);
+        Assert.False(tracking.IsShipBeingTracked);
+        tracking.SetLooking(scout, false);
+
+        tracking.AddTracker(tracker);
+        tracking.SetLooking(scout, true);
+        tracking.SetLooking(scout, true);
+        Assert.True(tracking.IsShipBeingTracked);
+        Assert.Equal(1, trackedCount);
+        Assert.Equal(new SpaceCraft[] { scout }, tracker.spaceCraftsLooking);
+        tracking.SignatureHeard(scout);
+        Assert.Equal(new SYSALIN.Space.SpaceObjects.ISpaceCraft[] { scout }, heard);
+
+        tracking.SetLooking(scout, false);
+        Assert.False(tracking.IsShipBeingTracked);
+        Assert.Equal(new[] { true, false, true, true, false }, lookers);
+        tracking.SetLooking(scout, true);
+        Assert.Equal(2, trackedCount);
+        tracking.RemoveTracker(tracker);
+        Assert.False(tracking.IsShipBeingTracked);
+        Assert.Empty(tracking.Trackers);
+    }
 }
