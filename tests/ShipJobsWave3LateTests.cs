@@ -175,4 +175,82 @@ public class ShipJobsWave3LateTests
         Assert.False(tracking.IsShipBeingTracked);
         Assert.Empty(tracking.Trackers);
     }
+
+    // Job 25: the host's EVA intercept check sends a registered swarm after a crewman at an
+    // airlock: the swarm's drone goes for them and its EVA shooter engages; once the crewman is
+    // on the swarm's port side the swarm breaks off and the shooter stands down.
+    [Fact]
+    public void ASwarmInterceptsACrewmanOutsideTheShipAndBreaksOff()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        new GameObject("Buses").AddComponent<SYSALIN.Network.ModelEventBus>();
+        var damageTypes = ScriptableObject.CreateInstance<Gameplay.Damage.DamageTypesTable>();
+        damageTypes.DamageTypes = new List<Gameplay.Damage.DamageType> { Gameplay.Damage.DamageType.EVA };
+        Gameplay.Damage.DamageTypesTable.Current = damageTypes;
+        var interceptObject = new GameObject("EVAIntercept");
+        interceptObject.SetActive(false);
+        interceptObject.AddComponent<SYSALIN.Client.EVAInterceptController>().interceptEVAModule = new SYSALIN.Client.Modules.InterceptEVAModule
+        {
+            checkFrequency = 1f,
+            distanceChanceCurve = AnimationCurve.Constant(0f, 1f, 1f),
+            farDetectionDistance = 1000,
+            gameObject = new GameObject("InterceptModule"),
+        };
+        interceptObject.SetActive(true);
+
+        var crewmanPrefab = MakeCrewman();
+        crewmanPrefab.gameObject.AddComponent<BoxCollider>();
+        crewmanPrefab.gameObject.AddComponent<Rigidbody>().isKinematic = true;
+        new GameObject("PawnCamera").AddComponent<Camera>().transform.SetParent(crewmanPrefab.transform);
+        ((DefaultPool)PhotonNetwork.PrefabPool).ResourceCache["Crewman"] = crewmanPrefab.gameObject;
+        var crewman = PhotonNetwork.Instantiate("Crewman", new Vector3(-50, 0, 0), Quaternion.identity).GetComponent<SYSALIN.Game.Player.Player>();
+        var airlock = new GameObject("Airlock").AddComponent<SYSALIN.Game.Player.ShipLocation>();
+        airlock.LocationType = SYSALIN.Game.Player.LocationType.Airlock;
+
+        var prefabs = new GameObject("Prefabs");
+        prefabs.SetActive(false);
+        var droneObject = new GameObject("SWARM-DRONE");
+        droneObject.transform.SetParent(prefabs.transform);
+        droneObject.AddComponent<PhotonView>();
+        var droneBody = droneObject.AddComponent<Rigidbody>();
+        var drone = droneObject.AddComponent<EvaShooter>();
+        droneObject.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.NpcShipMover>();
+        var shooter = droneObject.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.EVAShootingController>();
+        drone._rigidbody = droneBody;
+        drone._evaShootingController = shooter;
+        shooter.angle = 360f;
+        shooter.startDamage = 10f;
+        shooter.damageIncreasePerBurst = 5f;
+        Assert.True(ScriptableObject.CreateInstance<ResourceAssets.CloneStarObjectContainer>().TryRegisterAsset(drone));
+
+        var swarmObject = new GameObject("Swarm");
+        swarmObject.SetActive(false);
+        swarmObject.AddComponent<PhotonView>().ViewID = 12401;
+        swarmObject.AddComponent<Rigidbody>();
+        var swarm = swarmObject.AddComponent<Swarm>();
+        swarmObject.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.NpcShipMover>();
+        var controller = swarmObject.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.SwarmController>();
+        controller.canEvaTarget = true;
+        controller.InitialDroneCount = 1;
+        controller.droneRef = new ResourceAssets.CloneStarObjectRef { guid = GUIDUnion.Parse("SWARM-DRONE") };
+        swarmObject.SetActive(true);
+        Engine.RunFrames(2);
+        var swarmShooter = Assert.Single(swarm.Drones).EvaShootingController;
+
+        Engine.RunFrames(90);
+        Assert.Null(controller._interceptPlayer);
+        airlock.OnTriggerEnter(crewman.GetComponent<BoxCollider>());
+        Engine.RunFrames(90);
+        Assert.Same(crewman, controller._interceptPlayer);
+        Assert.Same(swarm.Drones[0], controller._interceptDrone);
+        Assert.Same(crewman, swarmShooter._evaTarget);
+        Engine.RunFrames(120);
+        Assert.True(crewman.GetComponent<CustomCharacterHealth>().HitPoints() < 100f);
+
+        crewman.transform.position = new Vector3(50, 0, 0);
+        Engine.RunFrames(2);
+        Assert.Null(controller._interceptPlayer);
+        Assert.Equal(10f, swarmShooter._currentBurstDamage);
+    }
 }

@@ -211,6 +211,9 @@ namespace SYSALIN.Space
                 if (!(player is SYSALIN.Game.Player.LocalPlayer)) break;
                 e.InterceptPlayer(PlayerControlledShip.LocalPlayerShip);
             }
+
+            if (Controller != null)
+                Controller.InterceptPlayerRequest(player);
         }
         
         /// <summary>

@@ -73,6 +73,7 @@ namespace SYSALIN.Client.Modules
 
                 if (TryAcquireTarget())
                 {
+                    _interceptingSwarm.InterceptPlayer(_targetedPlayer);
                 }
             }
         }

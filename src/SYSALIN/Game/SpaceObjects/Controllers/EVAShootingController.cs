@@ -4,6 +4,7 @@ using SYSALIN.Space.SpaceObjects;
 using FMODUnity;
 using Gameplay.Damage;
 using Photon.Pun;
+using SYSALIN.Network;
 using UnityEngine;
 
 namespace SYSALIN.Game.SpaceObjects.Controllers
@@ -66,6 +67,8 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
                 // reference.
                 projectileRef.SetObject(par.gameObject);
             }
+
+            FindObjectOfType<ModelEventBus>()?.OnDroneTargetingEVA?.Listen(OnDroneTargetingPlayer, _listeners);
         }
         #endregion Base
 

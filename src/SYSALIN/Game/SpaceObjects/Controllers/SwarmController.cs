@@ -10,6 +10,7 @@ using ResourceAssets;
 using UnityEngine;
 using Random = UnityEngine.Random;
 using Photon.Pun;
+using SYSALIN.Network;
 using Photon.Realtime;
 using UnityEngine.Serialization;
 using Debug = UnityEngine.Debug;
@@ -71,6 +72,49 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
 
             DronesMove();
             DronesThink();
+
+            if (canEvaTarget && _interceptPlayer == null)
+                OfferForEVAIntercept();
+
+            if (_interceptPlayer != null && photonView.IsMine)
+            {
+                UpdateEVAIntercept();
+                if (_interceptDrone != null)
+                    FlyDroneTowardsEVAPlayer(_interceptDrone, _interceptPlayer);
+                BreakOffEVAAttack();
+                if (_interceptPlayer == null)
+                    LiftEVATarget();
+            }
+        }
+
+        /// <summary>
+        /// A swarm that may hunt players outside the ship stays among the intercept module's
+        /// swarms while it has no target (the module drops its swarms when nobody is outside);
+        /// the module's checks start with the first such swarm.
+        /// </summary>
+        public void OfferForEVAIntercept()
+        {
+            var intercept = FindObjectOfType<SYSALIN.Client.EVAInterceptController>();
+            if (intercept == null)
+                return;
+
+            intercept.interceptEVAModule.RegisterSwarm(SpaceObject);
+            if (intercept.interceptEVAModule.SecondsToNextAttempt() == float.MaxValue)
+                intercept.interceptEVAModule.SetNextTimeToTarget();
+        }
+
+        /// <summary>
+        /// The swarm has broken off its attack on a player outside the ship: the other clients,
+        /// the swarm's EVA shooters and the intercept module hear of it.
+        /// </summary>
+        public void LiftEVATarget()
+        {
+            photonView.RPC(nameof(NetworkNotifyTargetLifted), RpcTarget.Others);
+            foreach (var drone in SpaceObject.Drones)
+            {
+                drone?.EvaShootingController?.OnEVAThreatLifted();
+            }
+            FindObjectOfType<SYSALIN.Client.EVAInterceptController>()?.interceptEVAModule.EVAThreatLifted();
         }
 
         public void UpdateReflectVariables()
@@ -95,6 +139,10 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
                 _interceptPlayer = playerTarget;
 
                 photonView.RPC(nameof(NetworkNotifyDroneTargeting), RpcTarget.Others, playerTarget.photonView.ViewID, playerTarget.photonView.CreatorActorNr);
+
+                UpdateEVAIntercept();
+                if (_interceptDrone != null)
+                    FindObjectOfType<ModelEventBus>()?.OnDroneTargetingEVA?.Publish(_interceptDrone, playerTarget);
             }
             else
             {
@@ -105,8 +153,8 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
         [PunRPC]
         public void NetworkNotifyDroneTargeting(int droneViewId, int playerId)
         {
-            // The view is found by the second argument, playerId. The first argument is not used.
-            var player = PhotonView.Find(playerId).GetComponent<Player.PlayerViewController>().Player;
+            // The first argument is the targeted player's view id, as InterceptPlayerRequest sends it.
+            var player = PhotonView.Find(droneViewId).GetComponent<Player.PlayerViewController>().Player;
 
             _interceptPlayer = player;
         }
@@ -115,6 +163,12 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
         public void NetworkNotifyTargetLifted()
         {
             _interceptPlayer = null;
+        }
+
+        public override void Awake()
+        {
+            base.Awake();
+            SpaceObject.Controller = this;
         }
 
         public override void Start()
@@ -258,9 +312,10 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
         {
             if (_interceptDrone == null || ((IOrbitObject)_interceptDrone).IsDestroyed) //pick a new target drone if old one destroyed
             {
-                // A new intercept drone is picked at random and only when the swarm has drones.
-                if (SpaceObject.AllDrones.Count > 0)
-                    _interceptDrone = SpaceObject.AllDrones[Random.Range(0, SpaceObject.AllDrones.Count)];
+                // A new intercept drone is picked at random among the live drones (the formation
+                // list is emptied on every think).
+                if (SpaceObject.Drones.Count > 0)
+                    _interceptDrone = SpaceObject.Drones[Random.Range(0, SpaceObject.Drones.Count)];
             }
         }
 
@@ -311,6 +366,12 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
             drone.node = Vector3.Lerp(drone.node, localPoint, sceneRouteRunnerFixedTimestep * demValue);
             drone.Velocity = drone.node.normalized * evaInterceptSpeed; 
             drone.transform.LookAt(Root.position +Rigidbody.velocity + drone.node);
+        }
+
+        public override void OnDestroy()
+        {
+            base.OnDestroy();
+            FindObjectOfType<SYSALIN.Client.EVAInterceptController>()?.interceptEVAModule.UnregisterSwarm(SpaceObject);
         }
 
         public override void OnMasterClientSwitched(Photon.Realtime.Player player)
