@@ -3,6 +3,7 @@ using Photon.Pun;
 using SYSALIN.Game;
 using SYSALIN.Game.Missions;
 using SYSALIN.Game.OrbitEffect;
+using SYSALIN.Ship.Status;
 using SYSALIN.Space;
 using UnityEngine;
 using Xunit;
@@ -252,5 +253,53 @@ public class ShipJobsWave3LateTests
         Engine.RunFrames(2);
         Assert.Null(controller._interceptPlayer);
         Assert.Equal(10f, swarmShooter._currentBurstDamage);
+    }
+
+    // Job 25: a mine locking onto the crew's ship warns the crew (its status event writes its log
+    // line); a mine locking onto another ship does not.
+    [Fact]
+    public void AMineLockingOntoTheCrewsShipRaisesTheIncomingMineWarningOnly()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var buses = new GameObject("Buses");
+        buses.AddComponent<SYSALIN.Network.ModelEventBus>();
+        buses.AddComponent<SYSALIN.Client.ViewEventBus>();
+        var shipObject = new GameObject("Player ship");
+        shipObject.SetActive(false);
+        shipObject.AddComponent<PhotonView>().ViewID = 12501;
+        shipObject.AddComponent<PlayerControlledShip>();
+        var mineEvent = ScriptableObject.CreateInstance<IncomingProximityMineEvent>();
+        mineEvent.maxFrequency = 0;
+        mineEvent.logEvent = true;
+        mineEvent.logMessage = "Mine incoming";
+        var collection = ScriptableObject.CreateInstance<ShipStatusEventCollection>();
+        collection.EventDefinitions = new AbstractShipStatusEvent[] { mineEvent };
+        var controllerObject = new GameObject("Notifications");
+        controllerObject.transform.SetParent(shipObject.transform);
+        controllerObject.SetActive(false);
+        controllerObject.AddComponent<ShipStatusNotificationController>().eventCollection = collection;
+        controllerObject.SetActive(true);
+        shipObject.SetActive(true);
+        var otherObject = new GameObject("Freighter");
+        otherObject.AddComponent<PhotonView>().ViewID = 12502;
+        var other = otherObject.AddComponent<SpaceCraft>();
+        var mineObject = new GameObject("Mine");
+        mineObject.SetActive(false);
+        mineObject.AddComponent<PhotonView>().ViewID = 12503;
+        mineObject.AddComponent<SpaceCraft>();
+        var mine = mineObject.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.ProximityMineController>();
+        mine.explosionTimerAfterTargetFound = 10f;
+        mineObject.AddComponent<Rigidbody>();
+        mineObject.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.NpcShipMover>();
+        mineObject.SetActive(true);
+        Engine.RunFrames(2);
+        int before = ShipLogUtilities.Entries.Count;
+
+        mine.ForceTarget(other);
+        Assert.Equal(before, ShipLogUtilities.Entries.Count);
+        mine.ForceTarget(PlayerControlledShip.LocalPlayerShip);
+        Assert.Equal(before + 1, ShipLogUtilities.Entries.Count);
+        Assert.Equal("Mine incoming", ShipLogUtilities.Entries[before]);
     }
 }

@@ -7,6 +7,7 @@ using SYSALIN.Space.SpaceObjects;
 using FMODUnity;
 using SYSALIN.Ship.Scanning;
 using Photon.Pun;
+using SYSALIN.Network;
 using UnityEngine.Serialization;
 
 namespace SYSALIN.Game.SpaceObjects.Controllers
@@ -15,7 +16,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
     /// Mine that waits for a target in range, turns toward it, and explodes when close enough or
     /// when its timer runs out.
     /// </summary>
-    public class ProximityMineController : NpcController<SpaceCraft>
+    public class ProximityMineController : NpcController<SpaceCraft>, IProximityMine
     {
         #region Delegates
         public delegate void MineHasTargetHandler();
@@ -76,6 +77,11 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
         public Vector3 Direction => transform.forward;
         public Vector3 Velocity => Space.OrbitLogic == null ? Vector3.zero : Space.OrbitLogic.Velocity;
         public Vector3 ExternalVelocity;
+
+        /// <summary>
+        /// The object the mine has locked onto, or null.
+        /// </summary>
+        public OrbitObject AttachedObject => _target;
 
         #endregion Properties
 
@@ -187,6 +193,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
                 // explosionTimerAfterTargetFound even if it never reaches the target.
                 this._autoDestructTime = Time.time + this.explosionTimerAfterTargetFound;
                 this.OnMineHasTarget?.Invoke();
+                this.AnnounceTarget();
                 // Other clients get the target's view ID and set their own target and fuse in
                 // NetworkNotifyTargetSet.
                 this.photonView.RPC("NetworkNotifyTargetSet", RpcTarget.Others, target.PV.ViewID);
@@ -303,6 +310,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
             _autoDestructTime = Time.time + this.explosionTimerAfterTargetFound;
             photonView.RPC(nameof(NetworkNotifyTargetSet), RpcTarget.Others,
                 newTarget.PV.ViewID);
+            AnnounceTarget();
 
         }
         [PunRPC]
@@ -319,6 +327,16 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
             
             _autoDestructTimerEngaged = true;
             _autoDestructTime = Time.time + this.explosionTimerAfterTargetFound;
+            AnnounceTarget();
+        }
+
+        /// <summary>
+        /// Tells the model bus which object the mine has locked onto; the incoming-mine status
+        /// event warns when it is the local player's ship.
+        /// </summary>
+        public void AnnounceTarget()
+        {
+            FindObjectOfType<ModelEventBus>()?.OnProximityMineTargetPlayership?.Publish(this);
         }
         
         /// <summary>
