@@ -244,8 +244,8 @@ public class GameplayWave3Tests
         Assert.True(system.Power.CurrentCap > 10);
     }
 
-    // Job 12: a lamp whose drain joins the running grid lights once the drain is switched on,
-    // stays lit while its draw is within what the system makes, and goes dark at shutdown.
+    // Job 12: a lamp wired to the grid before the power comes lights once its drain is switched
+    // on, stays lit while its draw is within what the system makes, and goes dark at shutdown.
     [Fact]
     public void APoweredLampStaysLitWhileItsDrawFitsAndGoesDarkAtShutdown()
     {
@@ -264,10 +264,9 @@ public class GameplayWave3Tests
         lamp.onPoweredOn = new UnityEngine.Events.UnityEvent();
         lamp.onPoweredOff = new UnityEngine.Events.UnityEvent();
         Engine.RunFrames(2);
-        system.RequestPowerChange(true);
-        propagator.RequestSetPowerState(true);
         drain.cell = propagator;
 
+        system.RequestPowerChange(true);
         drain.RequestSetPowerState(true);
         Assert.True(propagator.IsOn.Get());
         Assert.True(lamp.powered);

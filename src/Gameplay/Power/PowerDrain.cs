@@ -224,8 +224,6 @@ namespace Gameplay.Power
 
         public void ParentConnectionStateChanged(bool isOn)
         {
-            if (IsOn.DelayActions)
-                return;
             IsOn.DelayActions = !isOn;
         }
 

@@ -45,7 +45,7 @@ namespace Gameplay.Power
             if (ConnectedToSystem != null)
                 ConnectedToSystem.ConnectPropagator(this);
             IsOn.Register(ChangePowerState);
-            IsOn.ReactToChange(UpdateChildState);
+            IsOn.ReactToChange(UpdateChildElementPowerState);
             IsOn.DelayActions = true;
         }
 
@@ -58,7 +58,7 @@ namespace Gameplay.Power
             }
             if (ConnectedToSystem != null)
                 ConnectedToSystem.DisconnectPropagator(this);
-            IsOn.UnregisterReaction(UpdateChildState);
+            IsOn.UnregisterReaction(UpdateChildElementPowerState);
         }
 
         public void UpdateChildState(bool isOn)
