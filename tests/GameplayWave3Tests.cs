@@ -85,7 +85,7 @@ public class GameplayWave3Tests
     }
 
     // Job 9: with the lock ability on, a finished tactical scan locks the scanned object into the
-    // ship's next free slot.
+    // ship's next free slot; the clear ability lets every lock go.
     [Fact]
     public void AFinishedScanLocksTheScannedObject()
     {
@@ -135,6 +135,9 @@ public class GameplayWave3Tests
 
         Assert.True(scanner.IsScanned(target));
         Assert.Same(target, locks.TargetLocks[0].TargetObject);
+
+        new ClearTacticalTargets { targetLockComponent = locks, helm = helmModule }.AbilityStarted();
+        Assert.Equal(0, locks.GetLockAmount());
     }
 
     // Job 10: a battery's provider has no power system of its own: it starts, and its charge
