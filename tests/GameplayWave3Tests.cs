@@ -182,8 +182,9 @@ public class GameplayWave3Tests
     static ProtectedPowerSystem MakeProtectedSystem(int breakerCount, float breakTime)
     {
         var ship = new GameObject("Ship");
+        ship.SetActive(false);
         ship.AddComponent<PhotonView>();
-        ship.AddComponent<MovingSpacePlatform>();
+        ship.AddComponent<MovingSpacePlatform>().syncedRigidBody = ship.AddComponent<Rigidbody>();
         var systemObject = new GameObject("Power");
         systemObject.transform.SetParent(ship.transform);
         systemObject.AddComponent<PhotonView>();
@@ -203,6 +204,7 @@ public class GameplayWave3Tests
             breaker.isOn = true;
             system.Breakers.Add(breaker);
         }
+        ship.SetActive(true);
         return system;
     }
 
@@ -226,6 +228,26 @@ public class GameplayWave3Tests
         Assert.False(system.Breakers[0].isOn);
         Assert.Equal(1, flipped);
         Assert.Equal(1, shutdowns);
+    }
+
+    // Job 11: a crew member flips a breaker down at once; flipping it up goes through the master,
+    // which switches it on for everyone; with every breaker on, the change is refused.
+    [Fact]
+    public void FlippingABreakerGoesThroughTheSystemsRules()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var system = MakeProtectedSystem(2, 1000f);
+        var breaker = system.Breakers[1];
+
+        breaker.IsOn.Set(false);
+        Assert.False(breaker.isOn);
+        breaker.IsOn.Set(true);
+        Assert.True(breaker.isOn);
+
+        system.PowerBreakerConfig.AllowBreakerChange = false;
+        breaker.IsOn.Set(false);
+        Assert.True(breaker.isOn);
     }
 
     // Job 11: while switched-on breakers let the system overload, a rising overload puts its

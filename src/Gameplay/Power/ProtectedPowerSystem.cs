@@ -72,6 +72,10 @@ namespace Gameplay.Power
             base.Awake();
 
             MovingPlatform.RegisterModifierSource(this);
+            foreach (PowerBreaker breaker in Breakers)
+            {
+                breaker.PowerBreakerStatusChangeRequest = RequestBreakerStatusChange;
+            }
         }
 
         /// <summary>
