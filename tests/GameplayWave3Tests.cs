@@ -50,6 +50,28 @@ public class GameplayWave3Tests
         Assert.Equal(Vector3.zero, platform.currentVelocity);
     }
 
+    // Job 7: on a client the ship takes the velocity the master syncs and flies on with it.
+    [Fact]
+    public void AClientsShipFliesOnWithTheVelocityTheMasterSyncs()
+    {
+        Engine.Reset();
+        var ship = new GameObject("Ship");
+        ship.SetActive(false);
+        ship.AddComponent<PhotonView>();
+        var platform = ship.AddComponent<MovingSpacePlatform>();
+        platform.syncedRigidBody = new GameObject("ShipBody").AddComponent<Rigidbody>();
+        var sync = ship.AddComponent<MovingSpacePlatformPun>();
+        ship.SetActive(true);
+        Engine.RunFrames(1);
+        Assert.False(PhotonNetwork.IsMasterClient);
+
+        sync.OnPhotonSerializeView(new PhotonStream(false, new object[] { Vector3.zero, Quaternion.identity, new Vector3(4, 0, 0), Vector3.zero, Vector3.zero }), default);
+        Engine.RunFrames(30);
+
+        Assert.Equal(new Vector3(4, 0, 0), platform.currentVelocity);
+        Assert.True(ship.transform.position.x > 1f);
+    }
+
     // Job 8: an interdicted jump whose crew releases the braking switch aligns on the sector it
     // has locked, approaches it and, after the approach time, spins up the jump again.
     [Fact]

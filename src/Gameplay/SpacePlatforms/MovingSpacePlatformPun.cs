@@ -42,8 +42,7 @@ namespace Gameplay.SpacePlatforms {
                 // unit gap at speed 10 gives 0.5. A speed of zero gives infinity, or NaN if the
                 // gap is also zero.
                 Platform.CorrectionTime = distance / lastVelo.magnitude;
-                Platform.velocity = lastVelo;
-                Platform.angularVelocity = lastAngVelo;
+                Platform.SetVelocity(lastVelo, lastAngVelo);
                 Platform.rotationDelta = lastRotDelta;
             }
         }
