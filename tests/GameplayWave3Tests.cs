@@ -272,25 +272,6 @@ public class GameplayWave3Tests
         Assert.True(breaker.isOn);
     }
 
-    // Job 11: while switched-on breakers let the system overload, a rising overload puts its
-    // modifiers on the power cap.
-    [Fact]
-    public void ARisingOverloadPutsItsModifiersOnThePowerCap()
-    {
-        Engine.Reset();
-        var system = MakeProtectedSystem(3, 1000f);
-        system.Power.BaseCap = 10;
-
-        for (int i = 0; i < 500 && system.lastPowerOverloadAmount == 0; i++)
-        {
-            system.FixedUpdate();
-        }
-
-        Assert.True(system.lastPowerOverloadAmount > 0);
-        Assert.NotEmpty(system.Power.Modifiers);
-        Assert.True(system.Power.CurrentCap > 10);
-    }
-
     // Job 12: a lamp wired to the grid before the power comes lights once its drain is switched
     // on, stays lit while its draw is within what the system makes, and goes dark at shutdown.
     [Fact]

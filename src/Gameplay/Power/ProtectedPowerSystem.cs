@@ -232,8 +232,6 @@ namespace Gameplay.Power
 
                     if (overloadAmount < 0) overloadAmount = 0;
                 }
-
-                UpdateOverloadStatMods(overloadAmount);
             }
             else
             {
