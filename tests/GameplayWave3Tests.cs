@@ -18,9 +18,9 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Gameplay jobs 7 to 20 from their entries: the moving ship, the scan that locks a target, the
-/// battery as a power provider, breaker trips and overload, powered devices, the fabricator's
-/// print request.
+/// Gameplay jobs 7 to 20 from their entries: the moving ship, the void jump, the scan that locks
+/// a target, the battery as a power provider, breaker trips and switches, powered devices, the
+/// carrier, the fabricator's print request.
 /// </summary>
 [Collection("Engine")]
 public class GameplayWave3Tests
