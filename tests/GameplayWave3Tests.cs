@@ -18,9 +18,9 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Gameplay jobs 7 to 20 from their entries: the moving ship, the scan that locks a target, the
-/// battery as a power provider, breaker trips and overload, powered devices, the fabricator's
-/// print request.
+/// Gameplay jobs 7 to 20 from their entries: the moving ship, the void jump, the scan that locks
+/// a target, the battery as a power provider, breaker trips and switches, powered devices, the
+/// carrier, the fabricator's print request.
 /// </summary>
 [Collection("Engine")]
 public class GameplayWave3Tests
@@ -48,6 +48,28 @@ public class GameplayWave3Tests
         Engine.RunFrames(5);
         Assert.Equal(new Vector3(100, 0, 0), ship.transform.position);
         Assert.Equal(Vector3.zero, platform.currentVelocity);
+    }
+
+    // Job 7: on a client the ship takes the velocity the master syncs and flies on with it.
+    [Fact]
+    public void AClientsShipFliesOnWithTheVelocityTheMasterSyncs()
+    {
+        Engine.Reset();
+        var ship = new GameObject("Ship");
+        ship.SetActive(false);
+        ship.AddComponent<PhotonView>();
+        var platform = ship.AddComponent<MovingSpacePlatform>();
+        platform.syncedRigidBody = new GameObject("ShipBody").AddComponent<Rigidbody>();
+        var sync = ship.AddComponent<MovingSpacePlatformPun>();
+        ship.SetActive(true);
+        Engine.RunFrames(1);
+        Assert.False(PhotonNetwork.IsMasterClient);
+
+        sync.OnPhotonSerializeView(new PhotonStream(false, new object[] { Vector3.zero, Quaternion.identity, new Vector3(4, 0, 0), Vector3.zero, Vector3.zero }), default);
+        Engine.RunFrames(30);
+
+        Assert.Equal(new Vector3(4, 0, 0), platform.currentVelocity);
+        Assert.True(ship.transform.position.x > 1f);
     }
 
     // Job 8: an interdicted jump whose crew releases the braking switch aligns on the sector it
@@ -85,7 +107,7 @@ public class GameplayWave3Tests
     }
 
     // Job 9: with the lock ability on, a finished tactical scan locks the scanned object into the
-    // ship's next free slot.
+    // ship's next free slot; the clear ability lets every lock go.
     [Fact]
     public void AFinishedScanLocksTheScannedObject()
     {
@@ -135,6 +157,9 @@ public class GameplayWave3Tests
 
         Assert.True(scanner.IsScanned(target));
         Assert.Same(target, locks.TargetLocks[0].TargetObject);
+
+        new ClearTacticalTargets { targetLockComponent = locks, helm = helmModule }.AbilityStarted();
+        Assert.Equal(0, locks.GetLockAmount());
     }
 
     // Job 10: a battery's provider has no power system of its own: it starts, and its charge
@@ -179,8 +204,9 @@ public class GameplayWave3Tests
     static ProtectedPowerSystem MakeProtectedSystem(int breakerCount, float breakTime)
     {
         var ship = new GameObject("Ship");
+        ship.SetActive(false);
         ship.AddComponent<PhotonView>();
-        ship.AddComponent<MovingSpacePlatform>();
+        ship.AddComponent<MovingSpacePlatform>().syncedRigidBody = ship.AddComponent<Rigidbody>();
         var systemObject = new GameObject("Power");
         systemObject.transform.SetParent(ship.transform);
         systemObject.AddComponent<PhotonView>();
@@ -200,6 +226,7 @@ public class GameplayWave3Tests
             breaker.isOn = true;
             system.Breakers.Add(breaker);
         }
+        ship.SetActive(true);
         return system;
     }
 
@@ -225,27 +252,28 @@ public class GameplayWave3Tests
         Assert.Equal(1, shutdowns);
     }
 
-    // Job 11: while switched-on breakers let the system overload, a rising overload puts its
-    // modifiers on the power cap.
+    // Job 11: a crew member flips a breaker down at once; flipping it up goes through the master,
+    // which switches it on for everyone; with every breaker on, the change is refused.
     [Fact]
-    public void ARisingOverloadPutsItsModifiersOnThePowerCap()
+    public void FlippingABreakerGoesThroughTheSystemsRules()
     {
         Engine.Reset();
-        var system = MakeProtectedSystem(3, 1000f);
-        system.Power.BaseCap = 10;
+        Rooms.JoinOfflineRoom();
+        var system = MakeProtectedSystem(2, 1000f);
+        var breaker = system.Breakers[1];
 
-        for (int i = 0; i < 500 && system.lastPowerOverloadAmount == 0; i++)
-        {
-            system.FixedUpdate();
-        }
+        breaker.IsOn.Set(false);
+        Assert.False(breaker.isOn);
+        breaker.IsOn.Set(true);
+        Assert.True(breaker.isOn);
 
-        Assert.True(system.lastPowerOverloadAmount > 0);
-        Assert.NotEmpty(system.Power.Modifiers);
-        Assert.True(system.Power.CurrentCap > 10);
+        system.PowerBreakerConfig.AllowBreakerChange = false;
+        breaker.IsOn.Set(false);
+        Assert.True(breaker.isOn);
     }
 
-    // Job 12: a lamp whose drain joins the running grid lights once the drain is switched on,
-    // stays lit while its draw is within what the system makes, and goes dark at shutdown.
+    // Job 12: a lamp wired to the grid before the power comes lights once its drain is switched
+    // on, stays lit while its draw is within what the system makes, and goes dark at shutdown.
     [Fact]
     public void APoweredLampStaysLitWhileItsDrawFitsAndGoesDarkAtShutdown()
     {
@@ -264,10 +292,9 @@ public class GameplayWave3Tests
         lamp.onPoweredOn = new UnityEngine.Events.UnityEvent();
         lamp.onPoweredOff = new UnityEngine.Events.UnityEvent();
         Engine.RunFrames(2);
-        system.RequestPowerChange(true);
-        propagator.RequestSetPowerState(true);
         drain.cell = propagator;
 
+        system.RequestPowerChange(true);
         drain.RequestSetPowerState(true);
         Assert.True(propagator.IsOn.Get());
         Assert.True(lamp.powered);

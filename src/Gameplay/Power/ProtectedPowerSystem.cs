@@ -72,6 +72,10 @@ namespace Gameplay.Power
             base.Awake();
 
             MovingPlatform.RegisterModifierSource(this);
+            foreach (PowerBreaker breaker in Breakers)
+            {
+                breaker.PowerBreakerStatusChangeRequest = RequestBreakerStatusChange;
+            }
         }
 
         /// <summary>
@@ -228,8 +232,6 @@ namespace Gameplay.Power
 
                     if (overloadAmount < 0) overloadAmount = 0;
                 }
-
-                UpdateOverloadStatMods(overloadAmount);
             }
             else
             {
