@@ -1,9 +1,15 @@
+using System.Collections.Generic;
 using Gameplay.Atmosphere;
 using Gameplay.Power;
+using Gameplay.SpacePlatforms;
+using Gameplay.Tags;
 using Gameplay.Utilities;
 using Photon.Pun;
+using SYSALIN.Objects;
 using SYSALIN.Ship;
+using SYSALIN.Ship.Hull;
 using SYSALIN.Ship.Modules;
+using SYSALIN.Space;
 using UnityEngine;
 using Xunit;
 
@@ -22,7 +28,8 @@ public class ShipJobsWave3Tests
     }
 
     /// <summary>
-    /// The ship's power system with one reactor, feeding the drain given, switched on.
+    /// The ship's power system with one reactor, already running its lights; the drain given is
+    /// then connected to it and switched on.
     /// </summary>
     static void PowerOn(PowerDrain drain)
     {
@@ -32,8 +39,11 @@ public class ShipJobsWave3Tests
         provider.ConnectToSystem(system);
         var propagator = new GameObject("Conduit").AddComponent<PowerPropagator>();
         propagator.ConnectToPowerSystem(system);
-        drain.ConnectToPowerSystem(propagator);
+        var lights = new GameObject("Lights").AddComponent<PowerDrain>();
+        lights.ConnectToPowerSystem(propagator);
         system.RequestPowerChange(true);
+        lights.RequestSetPowerState(true);
+        drain.ConnectToPowerSystem(propagator);
         drain.RequestSetPowerState(true);
     }
 
@@ -92,5 +102,73 @@ public class ShipJobsWave3Tests
         Assert.True(bridge._pressureLevel > 50000f);
         Assert.Equal(0.5f, hold._oxygenLevel);
         Assert.True(atmosphere.GetAtmosphereValues(tank).Oxygen < 1f);
+    }
+
+    // Job 10: the scoop is off while the crew's ship is between sectors and while unpowered; once
+    // the ship is in a sector and the scoop powered, it pulls the ore floating in front of it into
+    // its socket, and leaves a floating item of another kind alone.
+    [Fact]
+    public void APoweredScoopInASectorPullsFloatingOreIntoItsSocket()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        new GameObject("RepeatEventScheduler").AddComponent<RepeatEventScheduler>();
+        var ore = ScriptableObject.CreateInstance<CsTag>();
+        var shipObject = new GameObject("Ship");
+        shipObject.SetActive(false);
+        shipObject.AddComponent<PhotonView>().ViewID = 4001;
+        shipObject.AddComponent<PlayerControlledShip>();
+        shipObject.AddComponent<SpacePlatform>();
+        var scoopObject = Child(shipObject, "GravityScoop");
+        scoopObject.AddComponent<PhotonView>().ViewID = 4002;
+        var socketObject = Child(scoopObject, "OreSocket");
+        var socket = socketObject.AddComponent<CarryablesSocket>();
+        socket._carryableStoreTransform = Child(socketObject, "Store").transform;
+        socket._carrier = socketObject.AddComponent<Gameplay.Carryables.Carrier>();
+        var provider = scoopObject.AddComponent<CarryablesSocketProvider>();
+        provider.Sockets = new List<CarryablesSocket> { socket };
+        var scoop = scoopObject.AddComponent<GravityScoopModule>();
+        scoop.PowerDrain = scoopObject.AddComponent<PowerDrain>();
+        scoop.DefectSystem = scoopObject.AddComponent<Gameplay.Defects.DefectSystem>();
+        scoop.SocketProvider = provider;
+        var attractorObject = Child(scoopObject, "Attractor");
+        attractorObject.AddComponent<PhotonView>().ViewID = 4003;
+        var attractor = attractorObject.AddComponent<CarryableAttractor>();
+        attractor._carryablesSocketProvider = provider;
+        attractor._attractPoint = attractorObject.transform;
+        attractor.MaxRange = new ModifiableFloat(30f);
+        attractor._pullVelocity = new ModifiableFloat(20f);
+        attractor.csTags = new[] { ore, null };
+        attractor.AttractObjectList = new List<CarryableObject>();
+        scoop.CarryableAttractor = attractor;
+        shipObject.SetActive(true);
+        CarryableObject Floating(string name, Vector3 position, CsTag tag)
+        {
+            var itemObject = new GameObject(name) { layer = 6 };
+            itemObject.transform.position = position;
+            itemObject.AddComponent<PhotonView>();
+            var item = itemObject.AddComponent<CarryableObject>();
+            item.shipDetectionCollider = itemObject.AddComponent<SphereCollider>();
+            item.CsTags = tag != null ? new[] { tag } : new CsTag[0];
+            return item;
+        }
+        var chunk = Floating("OreChunk", new Vector3(0, 0, 10), ore);
+        var scrap = Floating("Scrap", new Vector3(0, 0, 5), null);
+        int captured = 0;
+        scoop.OnItemCaptured = new UnityEngine.Events.UnityEvent();
+        scoop.OnItemCaptured.AddListener(() => captured++);
+        Engine.RunFrames(60);
+        Assert.Equal(new Vector3(0, 0, 10), chunk.transform.position);
+
+        PowerOn(scoop.PowerDrain);
+        Engine.RunFrames(60);
+        Assert.Equal(new Vector3(0, 0, 10), chunk.transform.position);
+
+        new WelcomeSectorManager(new GameSessionSector("Belt", 0), false).Execute(null);
+        Engine.RunFrames(120);
+
+        Assert.Same(chunk, socket.Payload);
+        Assert.Equal(1, captured);
+        Assert.Equal(new Vector3(0, 0, 5), scrap.transform.position);
     }
 }

@@ -242,7 +242,8 @@ namespace SYSALIN.Ship.Modules
                 isOnRepeatUntilStopped: true, repeatInterval: ATTRACTED_OBJECTS_RAYCAST_INTERVAL,
                 isUpdaterEvent: false);
 
-            if (SpaceShipManager.PlayerControlledShip == null) //not sure what order start and enable happen in
+            // An attractor that is part of a module is switched on and off by its module.
+            if (SpaceShipManager.PlayerControlledShip == null || GetComponentInParent<CellModule>() != null) //not sure what order start and enable happen in
                 return;
             EnableAttraction();
         }
@@ -301,6 +302,11 @@ namespace SYSALIN.Ship.Modules
         public void OnEnable()
         {
             PhotonNetwork.AddCallbackTarget(this);
+            if (_carryablesSocketProvider != null)
+            {
+                _carryablesSocketProvider.ItemEnteredSocket += ItemEnteredSocket;
+                _carryablesSocketProvider.ItemEnteredSocketDetailed += ItemEnteredSocketDetailed;
+            }
             SpaceShipManager.PlayerControlledShipVoidJumpStateChanged += this.OnPlayerShipVoidJumpStateChangedProxy;
             if (SpaceShipManager.PlayerControlledShip != null)
                 SpaceShipManager.PlayerControlledShip.VoidJumpStateChanged +=
@@ -310,6 +316,11 @@ namespace SYSALIN.Ship.Modules
         public void OnDisable()
         {
             PhotonNetwork.RemoveCallbackTarget(this);
+            if (_carryablesSocketProvider != null)
+            {
+                _carryablesSocketProvider.ItemEnteredSocket -= ItemEnteredSocket;
+                _carryablesSocketProvider.ItemEnteredSocketDetailed -= ItemEnteredSocketDetailed;
+            }
             SpaceShipManager.PlayerControlledShipVoidJumpStateChanged -= this.OnPlayerShipVoidJumpStateChangedProxy;
             if (SpaceShipManager.PlayerControlledShip != null)
                 SpaceShipManager.PlayerControlledShip.VoidJumpStateChanged -= this.OnPlayerShipVoidJumpStateChanged;

@@ -179,6 +179,7 @@ namespace SYSALIN.Ship.Modules
 
             // Plain assignment, so this replaces any guard set before it.
             PowerDrain.AddedToPowerSystemChanged = PreventTurnOn;
+            PowerDrain.PowerStateChanged += OnDrainPowerStateChanged;
             
             // Raised from Awake, so only handlers attached before this point receive it.
             OnModuleInitialized?.Invoke();
@@ -358,9 +359,35 @@ namespace SYSALIN.Ship.Modules
         {
         }
 
+        /// <summary>
+        /// Follows the drain's power: the module is turned on or off and enters that state, so
+        /// its power-state listeners hear it. A module whose defect system cannot boot stays off.
+        /// </summary>
+        public void OnDrainPowerStateChanged(bool isOn)
+        {
+            PowerStatusChange(isOn);
+            if (isOn == (_currentState == ModuleState.On))
+            {
+                return;
+            }
+
+            if (!isOn)
+            {
+                EnterStateOff();
+            }
+            else if (DefectSystem == null || DefectSystem.CanBootUp)
+            {
+                EnterStateOn();
+            }
+        }
+
         public override void OnDestroy()
         {
             base.OnDestroy();
+            if (PowerDrain != null)
+            {
+                PowerDrain.PowerStateChanged -= OnDrainPowerStateChanged;
+            }
             // Null-conditional, because a module may never have been registered with a room.
             Room?.UnregisterObject(this);
         }

@@ -1,3 +1,4 @@
+using System;
 using SYSALIN.Network;
 using SYSALIN.Objects;
 using SYSALIN.Ship.Hull;
@@ -7,8 +8,14 @@ using UnityEngine.Events;
 
 namespace SYSALIN.Ship.Modules
 {
-    public class GravityScoopModule : CellModule
+    public class GravityScoopModule : CellModule, IHasDoorway
     {
+        /// <summary>
+        /// Raised when the scoop has started in its ship: its attractor then takes the platform
+        /// it stands on and the sockets below the scoop.
+        /// </summary>
+        public event Action OnDoorwayBecameReady;
+
         public UnityEvent OnItemCaptured;
 
         public UnityEvent OnSocketsFull;
@@ -33,12 +40,14 @@ namespace SYSALIN.Ship.Modules
         }
 
         /// <summary>
-        /// Follows the module's power, the ship's sector entries and void entries, its sockets and
-        /// the attractor's captures; then sets the attractor for the state now.
+        /// Tells its attractor that the scoop is ready, then follows the module's power, the
+        /// sectors the ship enters and its void entries, its sockets and the attractor's
+        /// captures; then sets the attractor for the state now.
         /// </summary>
         public override void Start()
         {
             base.Start();
+            OnDoorwayBecameReady?.Invoke();
             base.OnPowerStateChanged += OnPowerStateChanged;
             CarryableAttractor.ItemCapturedDetailed += AttractorItemCaptured;
             foreach (CarryablesSocket socket in CarryablesSockets)
@@ -51,9 +60,9 @@ namespace SYSALIN.Ship.Modules
             var voidJumpSystem = ship != null ? ship.ControlledVoidJumpSystem : null;
             if (voidJumpSystem != null)
             {
-                voidJumpSystem.OnSectorEnter += OnSectorEntered;
                 voidJumpSystem.OnVoidEntered += () => OnSectorExited(null);
             }
+            SectorController.OnSectorEntered += OnSectorEntered;
 
             _hasGameSessionSector = GameSessionSector.ClientSector != null;
             _hasPower = IsOn;
@@ -75,6 +84,7 @@ namespace SYSALIN.Ship.Modules
         public override void OnDestroy()
         {
             base.OnDestroy();
+            SectorController.OnSectorEntered -= OnSectorEntered;
         }
 
         public void OnRemoveCarryable(Gameplay.Carryables.ICarrier arg1, CarryableObject arg2)
