@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Gameplay.Atmosphere;
+using Gameplay.Defects;
 using Gameplay.Power;
 using Gameplay.SpacePlatforms;
 using Gameplay.Tags;
@@ -9,6 +10,7 @@ using SYSALIN.Objects;
 using SYSALIN.Ship;
 using SYSALIN.Ship.Hull;
 using SYSALIN.Ship.Modules;
+using SYSALIN.Ship.Modules.AutoMechanic;
 using SYSALIN.Space;
 using UnityEngine;
 using Xunit;
@@ -170,5 +172,59 @@ public class ShipJobsWave3Tests
         Assert.Same(chunk, socket.Payload);
         Assert.Equal(1, captured);
         Assert.Equal(new Vector3(0, 0, 5), scrap.transform.position);
+    }
+
+    // Job 13: the auto-mechanic's defect action, switched to run, repairs one stage of the ship's
+    // active defect each time its interval runs out and tells every client of the repair; switched
+    // off, it repairs nothing.
+    [Fact]
+    public void TheAutoMechanicRepairsADefectStageEachIntervalWhileItsActionRuns()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var shipObject = new GameObject("Ship");
+        shipObject.SetActive(false);
+        shipObject.AddComponent<PhotonView>().ViewID = 4101;
+        var ship = shipObject.AddComponent<PlayerControlledShip>();
+        var damageController = shipObject.AddComponent<PlayerShipDefectDamageController>();
+        damageController.playerShip = ship;
+        ship.defectController = damageController;
+        var conduitObject = Child(shipObject, "Conduit");
+        conduitObject.AddComponent<PhotonView>().ViewID = 4102;
+        var defect = conduitObject.AddComponent<Defect>();
+        defect.defectStages = new List<DefectStage> { new DefectStage(), new DefectStage(), new DefectStage() };
+        var defects = conduitObject.AddComponent<DefectSystem>();
+        defects.AvailableDefects = new List<Defect> { defect };
+        defects.defectDamageController = damageController;
+        var mechanicObject = Child(shipObject, "AutoMechanic");
+        mechanicObject.AddComponent<PhotonView>().ViewID = 4103;
+        var mechanic = mechanicObject.AddComponent<AutoMechanicModule>();
+        mechanic.PowerDrain = mechanicObject.AddComponent<PowerDrain>();
+        mechanic.DefectSystem = mechanicObject.AddComponent<DefectSystem>();
+        mechanic.DefectSystem.AvailableDefects = new List<Defect>();
+        var action = Child(mechanicObject, "DefectAction").AddComponent<AutoMechanicAction>();
+        action.TriSwitch = new ChangeResponsiveByte { currentValue = (byte)AutoMechanicModule.SwitchMode.Off, MaxValue = 6 };
+        action.BaseIntervalInSeconds = 1f;
+        mechanic.actions = new List<AutoMechanicAction> { action };
+        int repairs = 0;
+        action.onActionCompleted = () => repairs++;
+        shipObject.SetActive(true);
+        Engine.RunFrames(2);
+        defect.StartDefectRepair();
+        defect.SetDefectStage(2);
+
+        Engine.RunFrames(150);
+        Assert.Equal(2, defect.activeStageIndex);
+        Assert.Equal(0, repairs);
+
+        action.TriSwitch.Value = (byte)AutoMechanicModule.SwitchMode.Run;
+        Engine.RunFrames(30);
+        Assert.Equal(2, defect.activeStageIndex);
+        Engine.RunFrames(40);
+        Assert.Equal(1, defect.activeStageIndex);
+        Assert.Equal(1, repairs);
+        Engine.RunFrames(140);
+        Assert.False(defect.HasBeenActivated);
+        Assert.Equal(3, repairs);
     }
 }

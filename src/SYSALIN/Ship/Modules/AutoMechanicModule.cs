@@ -46,6 +46,44 @@ namespace SYSALIN.Ship.Modules
             defectDamageController = null != playerShip
                 ? playerShip.defectController as Gameplay.Defects.PlayerShipDefectDamageController
                 : null;
+            if (thrusterBoosterController == null && playerShip != null)
+            {
+                thrusterBoosterController = playerShip.GetComponentInChildren<ThrusterBoosterController>();
+            }
+
+            for (int i = 0; i < actions.Count; i++)
+            {
+                var action = actions[i];
+                action.Init(this, (byte)i);
+                action.OnIntervalActivation += () => OnActionInterval(action);
+            }
+        }
+
+        /// <summary>
+        /// An action's interval has run out: the master makes the fix the action stands for (its
+        /// index: defect, trim or thruster booster) and tells every client.
+        /// </summary>
+        public void OnActionInterval(AutoMechanicAction action)
+        {
+            if (!PhotonNetwork.IsMasterClient)
+            {
+                return;
+            }
+
+            switch ((SwitchMode)action.Index)
+            {
+                case SwitchMode.Defect:
+                    FixDefect();
+                    break;
+                case SwitchMode.Trim:
+                    FixTrim();
+                    break;
+                case SwitchMode.ThrusterBooster:
+                    FixThrusterBooster();
+                    break;
+            }
+
+            MasterClientTriggerMechanicEffect(action);
         }
 
         public void MasterClientTriggerMechanicEffect(AutoMechanicAction action)
@@ -62,10 +100,45 @@ namespace SYSALIN.Ship.Modules
             action.onActionCompleted?.Invoke();
         }
 
-        public void FixDefect() { }
+        /// <summary>
+        /// Repairs one stage of a random active defect of the ship.
+        /// </summary>
+        public void FixDefect()
+        {
+            if (defectDamageController != null && defectDamageController.GetActiveDefects().TryRandomElement(out var defect))
+            {
+                defect.OnCrypticSuccess(defect.cryptic);
+            }
+        }
 
-        public void FixTrim() { }
+        /// <summary>
+        /// Makes a failed engine trim of the ship (an enhancement with the trim tag) ready again.
+        /// </summary>
+        public void FixTrim()
+        {
+            if (playerShip == null || TrimTag == null)
+            {
+                return;
+            }
 
-        public void FixThrusterBooster() { }
+            var failed = playerShip.GetComponentsInChildren<Gameplay.Enhancements.Enhancement>()
+                .Where(e => e.CsTags != null && e.CsTags.Contains(TrimTag) && e.State == Gameplay.Enhancements.EnhancementState.Failed);
+            if (failed.TryRandomElement(out var trim))
+            {
+                trim.RequestStateChange(Gameplay.Enhancements.EnhancementState.Inactive, 1f);
+            }
+        }
+
+        /// <summary>
+        /// Charges a powered, uncharged thruster booster at once, on every client.
+        /// </summary>
+        public void FixThrusterBooster()
+        {
+            var booster = thrusterBoosterController != null ? thrusterBoosterController.GetRandomUnchargedAndPoweredBooster() : null;
+            if (booster != null && booster.TryGetComponent(out ThrusterBoosterPun boosterPun))
+            {
+                boosterPun.photonView.RPC(nameof(ThrusterBoosterPun.SetChargedImmediate), RpcTarget.All);
+            }
+        }
     }
 }
