@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Gameplay.Atmosphere;
 using Gameplay.Defects;
 using Gameplay.Power;
+using Gameplay.Ship;
 using Gameplay.SpacePlatforms;
 using Gameplay.Tags;
 using Gameplay.Utilities;
@@ -226,5 +227,54 @@ public class ShipJobsWave3Tests
         Engine.RunFrames(140);
         Assert.False(defect.HasBeenActivated);
         Assert.Equal(3, repairs);
+    }
+
+    // Job 2: the pilot's cruise toggle holds the ship's velocity only while the cruise control is
+    // powered; a collision with a static object switches cruising off again.
+    [Fact]
+    public void CruiseControlHoldsOnlyWhenPoweredAndACollisionSwitchesItOff()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        new GameObject("RepeatEventScheduler").AddComponent<RepeatEventScheduler>();
+        var shipObject = new GameObject("Ship");
+        shipObject.SetActive(false);
+        shipObject.AddComponent<PhotonView>().ViewID = 4201;
+        shipObject.AddComponent<PlayerControlledShip>();
+        var bumperObject = Child(shipObject, "Bumper");
+        bumperObject.AddComponent<Rigidbody>().useGravity = false;
+        bumperObject.AddComponent<BoxCollider>();
+        var repulsion = bumperObject.AddComponent<RepulsionSystem>();
+        repulsion.Settings = ScriptableObject.CreateInstance<Gameplay.Repulsion.RepulsionSettings>();
+        var engineObject = Child(shipObject, "Engine");
+        engineObject.AddComponent<NetControllableShip>();
+        var engine = engineObject.AddComponent<ShipEngine>();
+        engine.PowerDrain = engineObject.AddComponent<PowerDrain>();
+        var cruiseObject = Child(shipObject, "CruiseControl");
+        cruiseObject.AddComponent<PhotonView>().ViewID = 4202;
+        var cruise = cruiseObject.AddComponent<CruiseControlModule>();
+        cruise.PowerDrain = cruiseObject.AddComponent<PowerDrain>();
+        cruise.DefectSystem = cruiseObject.AddComponent<Gameplay.Defects.DefectSystem>();
+        cruise.DefectSystem.AvailableDefects = new List<Gameplay.Defects.Defect>();
+        cruise.VelocityLocked = new ChangeResponsiveBool();
+        cruise.ShipRepulsion = repulsion;
+        cruise.Engine = engine;
+        shipObject.SetActive(true);
+        Engine.RunFrames(2);
+
+        cruise.ToggleCruiseMode();
+        Assert.False(cruise.VelocityLocked.Value);
+
+        PowerOn(cruise.PowerDrain);
+        cruise.ToggleCruiseMode();
+        Assert.True(cruise.VelocityLocked.Value);
+        Engine.RunFrames(10);
+        Assert.True(cruise.VelocityLocked.Value);
+
+        var rock = new GameObject("Rock") { layer = PlayerShipCollision.STATIC_OBJECT_COLLISION_LAYER };
+        rock.transform.position = new Vector3(0, 0, 0.5f);
+        rock.AddComponent<BoxCollider>();
+        Engine.RunFrames(90);
+        Assert.False(cruise.VelocityLocked.Value);
     }
 }

@@ -50,6 +50,7 @@ namespace SYSALIN.Ship.Modules
             VelocityLocked.AddValidator(ValidateNotForceDisabled);
             VelocityLocked.AddValidator(ValidateIsPowered);
             VelocityLocked.AddValidator(ValidateNotActivelyColliding);
+            OnPowerStateChanged += PowerStateChange;
 
             if (Node && Node.Ship)
             {
@@ -60,6 +61,11 @@ namespace SYSALIN.Ship.Modules
         public override void OnEnable()
         {
             base.OnEnable();
+
+            if (ShipRepulsion)
+            {
+                ShipRepulsion.OnCollision += OnShipCollision;
+            }
 
             if (voidJumpSystem)
             {
@@ -72,6 +78,11 @@ namespace SYSALIN.Ship.Modules
         {
             base.OnDisable();
 
+            if (ShipRepulsion)
+            {
+                ShipRepulsion.OnCollision -= OnShipCollision;
+            }
+
             if (voidJumpSystem)
             {
                 voidJumpSystem.OnVoidJumpStateEnter -=
@@ -79,19 +90,20 @@ namespace SYSALIN.Ship.Modules
             }
         }
 
+        // The guards hold cruising from turning on; turning it off is always let through.
         public bool ValidateNotForceDisabled(bool oldVal, bool newVal)
         {
-            return !cruiseControlForcedDisabled;
+            return !newVal || !cruiseControlForcedDisabled;
         }
         
         public bool ValidateIsPowered(bool oldVal, bool newVal)
         {
-            return Module.IsPowered;
+            return !newVal || Module.IsPowered;
         }
 
         public bool ValidateNotActivelyColliding(bool oldVal, bool newVal)
         {
-            return !collisionOcurred;
+            return !newVal || !collisionOcurred;
         }
 
         public void PlayerShipVoidJumpStateChanged(VoidJumpState voidJumpState)
