@@ -3,6 +3,10 @@ using Gameplay.Atmosphere;
 using Gameplay.Defects;
 using Gameplay.Power;
 using Gameplay.Ship;
+using Gameplay.Ship.VoidJump;
+using FMODUnity;
+using ResourceAssets;
+using SYSALIN.Client.Ship.Interactions;
 using Gameplay.SpacePlatforms;
 using Gameplay.Tags;
 using Gameplay.Utilities;
@@ -277,4 +281,116 @@ public class ShipJobsWave3Tests
         Engine.RunFrames(90);
         Assert.False(cruise.VelocityLocked.Value);
     }
+
+    /// <summary>
+    /// The crew's ship with its jump system, helm and void drive of two engines, each with its
+    /// charge lever, as the ship prefab holds them.
+    /// </summary>
+    static VoidDriveModule MakeVoidDrive(out VoidJumpSystem jumpSystem)
+    {
+        var shipObject = new GameObject("Ship");
+        shipObject.SetActive(false);
+        shipObject.AddComponent<PhotonView>().ViewID = 3001;
+        var ship = shipObject.AddComponent<PlayerControlledShip>();
+        jumpSystem = shipObject.AddComponent<VoidJumpSystem>();
+        jumpSystem.photonView = shipObject.GetComponent<PhotonView>();
+        var helm = Child(shipObject, "Helm").AddComponent<Helm>();
+        helm.PowerDrain = helm.gameObject.AddComponent<PowerDrain>();
+        helm.voidJumpLever = Child(helm.gameObject, "JumpLever").AddComponent<Lever>();
+        var driveObject = Child(shipObject, "VoidDrive");
+        driveObject.AddComponent<PhotonView>().ViewID = 3002;
+        var drive = driveObject.AddComponent<VoidDriveModule>();
+        drive.PowerDrain = driveObject.AddComponent<PowerDrain>();
+        drive.parentShip = ship;
+        drive.helm = helm;
+        drive.jumpChargeSpeed = new ModifiableFloat(1f);
+        drive.VoidJumpCapable = new ModifiableInt(1);
+        drive.VoidApproachingDestinationSteeringModifiers = new StatMod[0];
+        drive.Engines = new VoidDriveEnginePart[2];
+        for (int i = 0; i < 2; i++)
+        {
+            var engineObject = Child(driveObject, "Engine" + i);
+            engineObject.AddComponent<Animator>();
+            var engine = engineObject.AddComponent<VoidDriveEnginePart>();
+            engine.EngineIndex = i;
+            engine.onChargingStart = engineObject.AddComponent<StudioEventEmitter>();
+            engine.chargeLever = engineObject.AddComponent<Lever>();
+            engine.chargeLever.leverIndex = 4 + i;
+            drive.Engines[i] = engine;
+        }
+        shipObject.SetActive(true);
+        return drive;
+    }
+
+    // Job 1: the run's quest gives the ship its route and the session enters its first sector;
+    // the pilot pulls both charge levers (a lever the drive does not have is refused), the charge
+    // rises to full while the ship holds in that sector, and the jump lever starts the void jump.
+    [Fact]
+    public void VoidDriveChargesInTheSessionsFirstSectorAndTheJumpLeverStartsTheJump()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        SectorController.ExitSector();
+        var drive = MakeVoidDrive(out var jumpSystem);
+        var locations = ScriptableObject.CreateInstance<UniverseLocationContainer>();
+        var questAsset = ScriptableObject.CreateInstance<Gameplay.Quests.QuestAsset>();
+        questAsset.name = "QUEST-JUMP";
+        questAsset.SectorAssets = new List<ScriptableObjectRef>();
+        foreach (var name in new[] { "SECTOR-NEAR", "SECTOR-MID", "SECTOR-FAR" })
+        {
+            var sector = ScriptableObject.CreateInstance<Code.Gameplay.Sector>();
+            sector.name = name;
+            locations.TryRegisterAsset(sector);
+            questAsset.SectorAssets.Add(ScriptableObjectRef.GetReferenceImmediate(name));
+        }
+        QuestAssetContainer.Instance.TryRegisterAsset(questAsset);
+        var spawn = new Gameplay.Quests.SpawnSector();
+        var challenge = new Gameplay.Quests.ChallengeSector();
+        var loader = PELRENIX.DothCore.Assets.DyLoader.instance;
+        loader.Register(questAsset);
+        loader.Register(spawn);
+        loader.Register(challenge);
+        try
+        {
+            var questObject = new GameObject("SurvivorQuestManager");
+            questObject.AddComponent<PhotonView>();
+            var survivor = questObject.AddComponent<SurvivorQuestManager>();
+            survivor.Quests.Add(GUIDUnion.Parse("QUEST-JUMP").GetAsQuestRef());
+            var session = new GameSession { activeQuestManager = survivor };
+            session.AvailableSectors[0] = spawn;
+            session.LoadQuest();
+            var route = GameSessionDataManager.ActiveSession.Route;
+            // The next sector's star, as its scene holds it, and the pilot's choice of it.
+            var star = new GameObject("Star");
+            star.AddComponent<PhotonView>().ViewID = 3003;
+            route.SectorCollection.Sectors[1].mainObject = star.AddComponent<SpaceCraft>();
+            route.DestinationSectorIndex = 1;
+            new WelcomeSectorManager(route.SectorCollection.Sectors[0], false).Execute(null);
+            Engine.RunFrames(2);
+            drive.helm.SetIsPiloting(true);
+            int chargeEvents = 0;
+            drive.OnJumpChargeChanged += () => chargeEvents++;
+
+            drive.OnChargeLeverPulled(4);
+            drive.OnChargeLeverPulled(5);
+            drive.OnChargeLeverPulled(7);
+            Assert.True(drive.IsChargingAllEngines);
+            Engine.RunFrames(10);
+            Assert.InRange(drive.JumpCharge, 0.01f, 0.99f);
+            Assert.True(chargeEvents > 0);
+            Engine.RunFrames(200);
+            Assert.True(drive.IsFullyCharged);
+
+            drive.OnJumpLeverPulled();
+            Assert.Equal(VoidJumpStateKind.Engaging, jumpSystem.CurrentState.StateKind);
+        }
+        finally
+        {
+            loader.Unregister(questAsset);
+            loader.Unregister(spawn);
+            loader.Unregister(challenge);
+            SectorController.ExitSector();
+        }
+    }
 }
+

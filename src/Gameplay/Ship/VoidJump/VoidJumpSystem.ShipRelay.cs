@@ -5,9 +5,9 @@ namespace Gameplay.Ship.VoidJump
 {
     /// <summary>
     /// VoidJumpSystem's state changes told to every listener of the player ships' jump states (and,
-    /// for a player ship, dispatched as ShipEvents.VoidJump_State_Changed), and
-    /// the inspector flags that pick which travelling and spinning-down events the ship's displays
-    /// show.
+    /// for a player ship, dispatched as ShipEvents.VoidJump_State_Changed), the session's sector
+    /// entries it holds in, and the inspector flags that pick which travelling and spinning-down
+    /// events the ship's displays show.
     /// </summary>
     public partial class VoidJumpSystem
     {
@@ -32,12 +32,23 @@ namespace Gameplay.Ship.VoidJump
                 }
             };
             StateChanged += _shipRelay;
+            SectorController.OnSectorEntered += OnSessionSectorEntered;
         }
 
         public void OnDisable()
         {
             StateChanged -= _shipRelay;
             _shipRelay = null;
+            SectorController.OnSectorEntered -= OnSessionSectorEntered;
+        }
+
+        /// <summary>
+        /// The ship holds in the sector the session has entered (its first sector too, which no
+        /// jump brought it to), and jumps on from there.
+        /// </summary>
+        public void OnSessionSectorEntered(GameSessionSector sector)
+        {
+            FromSector = sector;
         }
     }
 }
