@@ -392,5 +392,42 @@ public class ShipJobsWave3Tests
             SectorController.ExitSector();
         }
     }
-}
 
+    // Job 4: a module follows its drain's power: it stays off while its defect system holds an
+    // active defect, comes on once the defect is repaired and power is asked for again, and goes
+    // off when its drain is switched off; its power-state listeners hear each change once.
+    [Fact]
+    public void AModuleTurnsOnWithItsPowerOnlyWhileItsDefectSystemCanBoot()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var moduleObject = new GameObject("Refinery");
+        moduleObject.SetActive(false);
+        moduleObject.AddComponent<PhotonView>().ViewID = 4301;
+        var module = moduleObject.AddComponent<CellModule>();
+        module.PowerDrain = moduleObject.AddComponent<PowerDrain>();
+        var defect = Child(moduleObject, "Clogged").AddComponent<Defect>();
+        defect.defectStages = new List<DefectStage> { new DefectStage() };
+        module.DefectSystem = moduleObject.AddComponent<DefectSystem>();
+        module.DefectSystem.AvailableDefects = new List<Defect> { defect };
+        moduleObject.SetActive(true);
+        Engine.RunFrames(2);
+        var heard = new List<bool>();
+        module.OnPowerStateChanged += heard.Add;
+        defect.StartDefectRepair();
+
+        PowerOn(module.PowerDrain);
+        Assert.Equal(ModuleState.Off, module.CurrentState);
+        Assert.Empty(heard);
+
+        defect.OnCrypticSuccess(defect.cryptic);
+        module.PowerDrain.RequestSetPowerState(true);
+        Assert.Equal(ModuleState.On, module.CurrentState);
+        Assert.True(module.DefectSystem.ModifierUser.IsEffectorEnabled);
+
+        module.PowerDrain.RequestSetPowerState(false);
+        Assert.Equal(ModuleState.Off, module.CurrentState);
+        Assert.False(module.DefectSystem.ModifierUser.IsEffectorEnabled);
+        Assert.Equal(new[] { true, false }, heard);
+    }
+}
