@@ -20,14 +20,15 @@ public partial class GameSettings
     public const string DEFAULTS_PATH = "GameSettings";
 
     /// <summary>
-    /// New settings hold the groups of the shipped defaults; the groups it lacks are added empty
-    /// when first asked for.
+    /// New settings hold the groups of the shipped defaults, and the groups these lack empty, so
+    /// that a saved file loads into every group.
     /// </summary>
     public GameSettings()
     {
         var defaults = Resources.Load<TextAsset>(DEFAULTS_PATH);
         if (defaults != null)
             JsonConvert.PopulateObject(defaults.text, this, new JsonSerializerSettings { TypeNameHandling = TypeNameHandling.Auto });
+        _ = new SettingsBase[] { Audio, Gameplay, Visual, Graphics, DisplaySettings, Controls, KeyBinds };
     }
 
     private GameSettings(List<SettingsBase> groups)

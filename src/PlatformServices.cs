@@ -4,7 +4,7 @@ using Newtonsoft.Json;
 
 /// <summary>
 /// The platform's user file storage, kept on this machine: a saved file is held as JSON text under
-/// its name, and the save answers at once.
+/// its name, and the save and the load answer at once.
 /// </summary>
 public static class PlatformServices
 {
@@ -16,5 +16,16 @@ public static class PlatformServices
     {
         Files[fileName] = JsonConvert.SerializeObject(data);
         onDone?.Invoke(new GameSaveResult { isDone = true, success = true });
+    }
+
+    /// <summary>
+    /// Reads the file saved under fileName into data; the answer is unsuccessful when there is none.
+    /// </summary>
+    public static void LoadUserFile(string fileName, object data, Action<GameSaveResult> onDone)
+    {
+        bool found = Files.TryGetValue(fileName, out var text);
+        if (found)
+            JsonConvert.PopulateObject(text, data);
+        onDone?.Invoke(new GameSaveResult { isDone = true, success = found });
     }
 }

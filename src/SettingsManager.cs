@@ -83,14 +83,15 @@ public partial class SettingsManager : ServiceBase<SettingsManager>
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.AggressiveInlining)]
     public IEnumerator CreateAndLoadSettings()
     {
-        // Order: create the settings, write them to the file, reset to defaults, apply them, then
-        // flag as loaded.
+        // Order: create the settings, reset to defaults, read the saved file over them, write them
+        // to the file, apply them, then flag as loaded.
         _currentSettings = new GameSettings();
-        
-        // Waits until the platform callback reports isDone before the settings are reset.
-        yield return SaveWriterAsync();
-        
         _currentSettings.ResetToDefault();
+
+        yield return LoadReaderAsync();
+
+        // Waits until the platform callback reports isDone before the settings are applied.
+        yield return SaveWriterAsync();
 
         InternalApplySettings();
 
@@ -100,6 +101,30 @@ public partial class SettingsManager : ServiceBase<SettingsManager>
         yield return null;
     }
     
+    /// <summary>
+    /// Reads Settings.json, when the platform holds one, into every settings group; what the file
+    /// lacks keeps the group's value.
+    /// </summary>
+    public IEnumerator LoadReaderAsync()
+    {
+        var result = new GameSaveResult();
+        SettingsModel settingsModel = new SettingsModel(_currentSettings);
+        PlatformServices.LoadUserFile(FILENAME, settingsModel, loaded => result = loaded);
+
+        while (!result.isDone)
+        {
+            yield return null;
+        }
+
+        if (result.success)
+        {
+            foreach (var group in _currentSettings.Groups)
+            {
+                group.Load(settingsModel);
+            }
+        }
+    }
+
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.AggressiveInlining)]
     public IEnumerator SaveWriterAsync()
     {

@@ -29,6 +29,7 @@ namespace SYSALIN
 
             Log("Start initialization");
             _services.Add(SystemPlatform.Instance);
+            _services.Add(SettingsManager.Instance);
             _services.Add(SYSALIN.Input.InputService.Instance);
 
             // Startup all the services!
