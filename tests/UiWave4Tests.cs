@@ -46,6 +46,39 @@ public class UiWave4Tests
 
     }
 
+    /// <summary>
+    /// Signing in (the profile loader's Awake) sets the logged-in player, so a lootbox screen opened
+    /// afterwards begins its skip interaction at Start and ends it when destroyed.
+    /// </summary>
+    [Fact]
+    public void SignInGivesTheLootboxScreenThePlayerWhoseSkipInteractionItHolds()
+    {
+        Engine.Reset();
+        SYSALIN.Profile.PlayFabPlayerManager.Logout();
+        Assert.Null(GameSettings.LoggedInPlayer);
+        new GameObject("ProfileLoader").AddComponent<SYSALIN.Profile.PlayerProfileLoader>();
+        var menus = new GameObject("UserDataMenu").AddComponent<UserDataMenuController>();
+        menus.HoldToSkip = ScriptableObject.CreateInstance<UnityEngine.InputSystem.InputActionReference>();
+        menus.HoldToSkip.Set(new UnityEngine.InputSystem.InputAction("HoldToSkip"));
+
+        var screen = new GameObject("LootBoxOpen");
+        screen.SetActive(false);
+        var display = screen.AddComponent<LootboxRewardDisplay>();
+        display.Doc = screen.AddComponent<UnityEngine.UIElements.UIDocument>();
+        display.Doc.visualTreeAsset = UnityEngine.UIElements.VisualTreeAsset.Load("src/LootboxRewardDisplay.uxml");
+        display.animator = new GameObject("LootboxAnimator").AddComponent<SYSALIN.Rewards.RewardItemLootBoxAnimator>();
+        display.SkipInteractionInfo = ScriptableObject.CreateInstance<Client.Player.Interactions.InteractionInfo>();
+        screen.SetActive(true);
+        Engine.RunFrames(2);
+
+        var interaction = GameSettings.LoggedInPlayer.Interaction;
+        Assert.Same(display.SkipInteractionInfo, interaction.Current);
+
+        Object.Destroy(screen);
+        Engine.RunFrames(1);
+        Assert.Null(interaction.Current);
+    }
+
     static StringListSetting Shadows() =>
         SettingsManager.CurrentSettings.Graphics.Settings.OfType<SettingShadowQuality>().Single().GetSetting<StringListSetting>();
 

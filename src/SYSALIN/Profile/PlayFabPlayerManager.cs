@@ -20,6 +20,7 @@ namespace SYSALIN.Profile
                 PlayerProfile.instance = new LocalPlayerProfile();
             }
             IsLoggedIn = true;
+            GameSettings.LoggedInPlayer ??= new LoggedInPlayer();
             OnLoggedIn?.Invoke(PlayerProfile.instance);
             SignInToPlayFab(PlayerProfile.instance);
         }
@@ -66,6 +67,7 @@ namespace SYSALIN.Profile
             }
             IsLoggedIn = false;
             PlayerProfile.instance = null;
+            GameSettings.LoggedInPlayer = null;
             OnLoggedOut?.Invoke();
         }
     }
