@@ -180,8 +180,6 @@ public class UiJobsWave3Tests
         Resources.Register(InputService.INPUT_ACTION_ASSET_PATH, references);
         InputService._instance = null;
         Routines.RunToEnd(InputService.Instance.Initialize());
-        // The player's input component keeps the gameplay map on while playing.
-        key.actionMap.Enable();
         UltimateCharacterController.MainCameraTransform = new GameObject("MainCamera").transform;
         new GameObject("Gameplay").AddComponent<SYSALIN.Game.GameplayManager>();
         var crewShip = new GameObject("CrewShip");

@@ -25,9 +25,14 @@ namespace SYSALIN.Game.Player
 
         public PlayerStatsComponent Stats => GetComponent<PlayerStatsComponent>();
 
+        /// <summary>
+        /// In game, the player asks for the gameplay input maps; a menu's request over it takes
+        /// them away until it is removed.
+        /// </summary>
         public override void Start()
         {
             base.Start();
+            SYSALIN.Input.InputActionMapRequests.AddOrChangeRequest(this, SYSALIN.Input.InputStateRequestType.GAMEPLAY);
             if (_initiate.CurState == PromiseState.Pending)
             {
                 _initiate.Resolve();

@@ -850,6 +850,7 @@ namespace SYSALIN.Game.Player
             }
 
             PlayerVideoChatManager.RequestSessionDissolve();
+            InputService.RemoveInputActionMapRequest(this);
 
             RealityManager.RealityMountain.OnRealityChanged -= OnRealityChanged;
 
