@@ -1,0 +1,109 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+/// <summary>
+/// ui-code-client-root leftovers: settings loaded back at the start (job 10).
+/// </summary>
+[Collection("Engine")]
+public class UiWave4Tests
+{
+    /// <summary>
+    /// Each reset of the engine starts on a fresh machine: the platform's saved user files go with
+    /// it, so no test reads what another saved.
+    /// </summary>
+    [System.Runtime.CompilerServices.ModuleInitializer]
+    internal static void ForgetSavedFilesOnReset()
+    {
+        Engine.Resetting += ((Dictionary<string, string>)PlatformServices.SavedFiles).Clear;
+    }
+
+    /// <summary>
+    /// Job 10: the services start the settings; a choice saved to Settings.json is back in the
+    /// settings at the next start, and a start with no file keeps the defaults.
+    /// </summary>
+    [Fact]
+    public void SettingsSavedToTheFileComeBackAtTheNextStart()
+    {
+        Engine.Reset();
+        StartServices();
+        Assert.True(SettingsManager.IsRunning);
+        Assert.Equal(2, Shadows().Index);
+
+        Shadows().Index = 3;
+        SettingsManager.CurrentSettings.Audio.MusicVolumeSetting.Power = 0.33f;
+        SettingsManager.Save();
+        Engine.RunFrames(2);
+
+        Object.Destroy(SYSALIN.Services.Instance.gameObject);
+        StartServices();
+        Assert.Equal(3, Shadows().Index);
+        Assert.Equal(0.33f, SettingsManager.CurrentSettings.Audio.MusicVolumeSetting.Power, 4);
+        Assert.False(SettingsManager.CurrentSettings.HasChanges);
+
+    }
+
+    /// <summary>
+    /// Signing in (the profile loader's Awake) sets the logged-in player, so a lootbox screen opened
+    /// afterwards begins its skip interaction at Start and ends it when destroyed.
+    /// </summary>
+    [Fact]
+    public void SignInGivesTheLootboxScreenThePlayerWhoseSkipInteractionItHolds()
+    {
+        Engine.Reset();
+        SYSALIN.Profile.PlayFabPlayerManager.Logout();
+        Assert.Null(GameSettings.LoggedInPlayer);
+        new GameObject("ProfileLoader").AddComponent<SYSALIN.Profile.PlayerProfileLoader>();
+        var menus = new GameObject("UserDataMenu").AddComponent<UserDataMenuController>();
+        menus.HoldToSkip = ScriptableObject.CreateInstance<UnityEngine.InputSystem.InputActionReference>();
+        menus.HoldToSkip.Set(new UnityEngine.InputSystem.InputAction("HoldToSkip"));
+
+        var screen = new GameObject("LootBoxOpen");
+        screen.SetActive(false);
+        var display = screen.AddComponent<LootboxRewardDisplay>();
+        display.Doc = screen.AddComponent<UnityEngine.UIElements.UIDocument>();
+        display.Doc.visualTreeAsset = UnityEngine.UIElements.VisualTreeAsset.Load("src/LootboxRewardDisplay.uxml");
+        display.animator = new GameObject("LootboxAnimator").AddComponent<SYSALIN.Rewards.RewardItemLootBoxAnimator>();
+        display.SkipInteractionInfo = ScriptableObject.CreateInstance<Client.Player.Interactions.InteractionInfo>();
+        screen.SetActive(true);
+        Engine.RunFrames(2);
+
+        var interaction = GameSettings.LoggedInPlayer.Interaction;
+        Assert.Same(display.SkipInteractionInfo, interaction.Current);
+
+        Object.Destroy(screen);
+        Engine.RunFrames(1);
+        Assert.Null(interaction.Current);
+    }
+
+    static StringListSetting Shadows() =>
+        SettingsManager.CurrentSettings.Graphics.Settings.OfType<SettingShadowQuality>().Single().GetSetting<StringListSetting>();
+
+    /// <summary>
+    /// The boot scene as the program starts it, with the shipped settings: Services starts every
+    /// service, then loads scene 1.
+    /// </summary>
+    static void StartServices()
+    {
+        Resources.Register(GameSettings.DEFAULTS_PATH, ProjectTextAsset("src/UI/Settings/Resources/GameSettings.json"));
+        SYSALIN.Services.IsInitialized = false;
+        SceneManager.RegisterBuildScene(0, "Boot", () => new GameObject("Services").AddComponent<SYSALIN.Services>());
+        SceneManager.RegisterBuildScene(1, "Main");
+        SceneManager.LoadScene(0);
+        Engine.RunFrames(20);
+    }
+
+    /// <summary>
+    /// A text file of the project as the engine imports it, found from the test's folder up.
+    /// </summary>
+    static TextAsset ProjectTextAsset(string path)
+    {
+        var dir = new DirectoryInfo(System.AppContext.BaseDirectory);
+        while (!File.Exists(Path.Combine(dir.FullName, path)))
+            dir = dir.Parent;
+        return new TextAsset(File.ReadAllText(Path.Combine(dir.FullName, path)));
+    }
+}
