@@ -96,14 +96,12 @@ public class CoreLeftoverTests
         wave.name = "EMOTE-CLOUD-SALUTE";
         emotes.TryRegisterAsset(wave);
 
-        var cloud = new CloudLocalProfile();
-        cloud.LoadCloudProfile();
-        for (int i = 0; i < 100 && PlayerProfile.instance != cloud; i++)
+        PlayFabPlayerManager.Login(true);
+        for (int i = 0; i < 100 && !(PlayerProfile.instance is CloudLocalProfile); i++)
         {
             Engine.RunFrame();
         }
-        Assert.Same(cloud, PlayerProfile.instance);
-        return cloud;
+        return Assert.IsType<CloudLocalProfile>(PlayerProfile.instance);
     }
 
     [Fact]

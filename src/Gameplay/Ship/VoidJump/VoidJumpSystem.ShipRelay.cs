@@ -27,6 +27,7 @@ namespace Gameplay.Ship.VoidJump
                 // The missions hear a player ship's jump state changes by name.
                 if (PlayerShip != null)
                 {
+                    PlayerShip.SetVoidJumpState(activeState);
                     global::SYSALIN.Game.Missions.GameEventDispatcher.Dispatch<PlayerControlledShip, VoidJumpState, VoidJumpState>(
                         global::SYSALIN.Game.Missions.ShipEvents.VoidJump_State_Changed, PlayerShip, activeState, previous);
                 }
