@@ -31,7 +31,17 @@ public class GameSessionTracker : MonoBehaviourPun, IInRoomCallbacks
 
     public void Start()
     {
+        SYSALIN.Game.Player.Player.OnLifeformDeath += OnLifeformDeath;
         CheckMasterStatus();
+    }
+
+    /// <summary>
+    /// A player's death heard on this client counts once in the session's statistics.
+    /// </summary>
+    public void OnLifeformDeath(DeathCause cause, int actorId)
+    {
+        if (Instance == this)
+            OnPlayerDeath(1);
     }
 
     /// <summary>
@@ -58,6 +68,7 @@ public class GameSessionTracker : MonoBehaviourPun, IInRoomCallbacks
     /// </summary>
     public void OnDestroy()
     {
+        SYSALIN.Game.Player.Player.OnLifeformDeath -= OnLifeformDeath;
         Unsubscribe();
     }
 

@@ -403,6 +403,20 @@ namespace SYSALIN.Space
 			base.TriggerDestroyEffects();
 		}
 
+		/// <summary>
+		/// Damage to the crew's ship counts as taken, and damage to its enemies as inflicted, in the
+		/// session's statistics.
+		/// </summary>
+		public void CountSessionDamage(float damage)
+		{
+			if (GameSessionTracker.Instance == null || !(PlayerControlledShip.Instance is { } crewShip))
+				return;
+			if (crewShip == this)
+				GameSessionTracker.OnShipDamageTaken(damage);
+			else if (crewShip.IsObjectFromEnemyFaction(this))
+				GameSessionTracker.OnDamageInflicted(damage);
+		}
+
 		public bool IsObjectFromEnemyFaction(IOrbitObject other)
 		{
 			return IsObjectFromEnemyFaction(other.Faction);
@@ -613,6 +627,7 @@ namespace SYSALIN.Space
 			if(damageGiven > 0)
 			{
 				rawDamageReceived?.Invoke(damageGiven, attacker);
+				CountSessionDamage(damageGiven);
 			}
 			// The result is clamped to [0, MaxHitPoints]. With hp 50 and max 100, damage 70 leaves
 			// 0 and damage -80 leaves 100.
