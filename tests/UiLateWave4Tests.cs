@@ -96,4 +96,81 @@ public class UiLateWave4Tests
         Assert.Equal(10, GameSessionTracker.Statistics.TotalShipDamageTaken);
         Assert.Equal(1, GameSessionTracker.Statistics.PlayerDeaths);
     }
+
+    /// <summary>
+    /// Job 41: the hold console's progress moves only while the key is held; letting go inside the
+    /// skill check's window passes it, letting go outside fails and starts over, and the full bar
+    /// solves it once.
+    /// </summary>
+    [Fact]
+    public void AHoldConsoleIsSolvedByLettingGoInsideItsSkillCheck()
+    {
+        Engine.Reset();
+        var hold = new GameObject("HoldConsole").AddComponent<Code.Gameplay.Cryptics.CrypticHold>();
+        hold.HoldProfileData = ScriptableObject.CreateInstance<Code.Gameplay.Cryptics.CrypticHoldProfileData>();
+        hold.HoldProfileData.Profile = new Code.Gameplay.Cryptics.CrypticHoldProfile
+        {
+            ProgressPerSecond = 1,
+            SkillChecks = new System.Collections.Generic.List<Code.Gameplay.Cryptics.InputSkillCheck> { new() { LowerEnd = 0.4f, UpperEnd = 0.6f } },
+        };
+        int fails = 0, successes = 0;
+        hold.OnFail += _ => fails++;
+        hold.CompletionSuccess.AddListener(_ => successes++);
+        var press = new AbilityInputData(AbilityInputAction.Up, AbilityInputActionType.Down);
+        var release = new AbilityInputData(AbilityInputAction.Up, AbilityInputActionType.Up);
+        hold.Activate();
+        Engine.RunFrames(10);
+        Assert.Equal(0, hold.NormalizedProgress);
+
+        hold.OnAbilityInput(press);
+        Engine.RunFrames(10);
+        hold.OnAbilityInput(release);
+        Assert.Equal(1, fails);
+        Assert.Equal(0, hold.NormalizedProgress);
+
+        hold.OnAbilityInput(press);
+        for (int i = 0; i < 200 && hold.NormalizedProgress < 0.5f; i++)
+        {
+            Engine.RunFrame();
+        }
+        hold.OnAbilityInput(release);
+        Assert.Empty(hold.CurrentSkillChecks);
+        hold.OnAbilityInput(press);
+        Engine.RunFrames(200);
+
+        Assert.Equal(1, fails);
+        Assert.Equal(1, successes);
+        Assert.True(hold.CompletedSuccessfully);
+    }
+
+    /// <summary>
+    /// Job 41: the hammer console fills by taps and decays between them, and the tap that fills it
+    /// solves it; key releases are not taps.
+    /// </summary>
+    [Fact]
+    public void AHammerConsoleDecaysBetweenTapsAndIsSolvedByFillingIt()
+    {
+        Engine.Reset();
+        var hammer = new GameObject("HammerConsole").AddComponent<Code.Gameplay.Cryptics.CrypticHammer>();
+        hammer.HammerProfileData = ScriptableObject.CreateInstance<Code.Gameplay.Cryptics.CrypticHammerProfileData>();
+        hammer.HammerProfileData.Profile = new Code.Gameplay.Cryptics.CrypticHammerProfile { ProgressPerTap = 0.3f, PassiveProgressDecayPerSecond = 0.5f };
+        int successes = 0;
+        hammer.CompletionSuccess.AddListener(_ => successes++);
+        var tap = new AbilityInputData(AbilityInputAction.Up, AbilityInputActionType.Down);
+        hammer.Activate();
+
+        hammer.OnAbilityInput(tap);
+        hammer.OnAbilityInput(tap);
+        hammer.OnAbilityInput(new AbilityInputData(AbilityInputAction.Up, AbilityInputActionType.Up));
+        Assert.Equal(0.6f, hammer.NormalizedProgress, 3);
+        Engine.RunFrames(30);
+        Assert.InRange(hammer.NormalizedProgress, 0.01f, 0.5f);
+
+        for (int i = 0; i < 5; i++)
+        {
+            hammer.OnAbilityInput(tap);
+        }
+        Assert.Equal(1, successes);
+        Assert.Equal(1f, hammer.NormalizedProgress);
+    }
 }
