@@ -53,10 +53,14 @@ public class RewardPoolItemUnlocker : MonoBehaviourPun
         ScriptableObjectRef rewardPool = rewardableCarryable.PredefinedRewards;
 
         //Then, search to see if we interacted with a crate shard
-        if (ValidRewardPoolTags.Contains(rewardPool))
+        if (ValidRewardPoolTags.Exists(tag => tag.GUID == rewardPool.GUID))
         { 
             if(rewardableCarryable.RewardsData.Redeemed == false)
+            {
                 rewardableCarryable.UnlockRewards();
+                foreach (var reward in rewardableCarryable.RewardsData.UnlockedRewards)
+                    photonView.RPC(nameof(OnHostUnlockedReward), RpcTarget.All, reward.Source, rewardPool.GUID);
+            }
         }
     }
 }

@@ -1,3 +1,4 @@
+using Gameplay.Carryables;
 using Gameplay.Ship.VoidJump;
 using Photon.Pun;
 using SYSALIN.Space;
@@ -172,5 +173,66 @@ public class UiLateWave4Tests
         }
         Assert.Equal(1, successes);
         Assert.Equal(1f, hammer.NormalizedProgress);
+    }
+
+    /// <summary>
+    /// Job 48: a data shard of a valid reward pool placed in the host's shard socket draws the
+    /// pool's reward once, and the ship it names is unlocked on every client; the scene's pool tag
+    /// is its own reference to the same pool.
+    /// </summary>
+    [Fact]
+    public void ADataShardInTheHostsSocketUnlocksItsPoolsShip()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var unlocks = ScriptableObject.CreateInstance<ResourceAssets.UnlockContainer>();
+        var warden = ScriptableObject.CreateInstance<Emote>();
+        warden.name = "SHIP-SHARD-WARDEN";
+        unlocks.TryRegisterAsset(warden);
+        var wardenId = GUIDUnion.Parse("SHIP-SHARD-WARDEN");
+        for (int i = 0; i < unlocks.Assets.Length; i++)
+        {
+            if (unlocks.Assets[i].GUID == wardenId)
+                unlocks.Assets[i].axiom = warden;
+        }
+        var pools = ScriptableObject.CreateInstance<ResourceAssets.RewardPoolContainer>();
+        var pool = ScriptableObject.CreateInstance<RewardPool>();
+        pool.name = "POOL-DATA-SHARDS";
+        pool.Rewards = new System.Collections.Generic.List<ResourceAssets.UnlockItemRef> { new() { GUID = wardenId } };
+        pools.TryRegisterAsset(pool);
+        var poolId = GUIDUnion.Parse("POOL-DATA-SHARDS");
+        var ships = new GameObject("PlayerShipManager").AddComponent<PlayerShipManager>();
+        var socketObject = new GameObject("ShardSocket");
+        socketObject.SetActive(false);
+        socketObject.AddComponent<PhotonView>();
+        var socket = socketObject.AddComponent<SYSALIN.Ship.Hull.ModSocket>();
+        socket._carrier = socketObject.AddComponent<Carrier>();
+        socket.CarryablesSocketActor = socketObject.AddComponent<SYSALIN.Client.Ship.Interactions.CarryablesSocketActor>();
+        var unlocker = socketObject.AddComponent<RewardPoolItemUnlocker>();
+        unlocker.DataShardsSocket = socket;
+        unlocker.ValidRewardPoolTags = new System.Collections.Generic.List<ResourceAssets.ScriptableObjectRef> { new() { GUID = poolId } };
+        socketObject.SetActive(true);
+        Engine.RunFrames(1);
+        var shardObject = new GameObject("DataShard");
+        shardObject.AddComponent<PhotonView>();
+        var shard = shardObject.AddComponent<SYSALIN.Objects.CarryableObject>();
+        var rewardable = shardObject.AddComponent<RewardableCarryable>();
+        rewardable.PredefinedRewards = new ResourceAssets.ScriptableObjectRef { GUID = poolId };
+        int unlocked = 0;
+        ships.OnShipUnlocked += _ => unlocked++;
+
+        try
+        {
+            socket.TryInsertCarryable(shard);
+
+            Assert.Contains(wardenId, ships.UnlockedShips);
+            Assert.Equal(1, unlocked);
+            Assert.True(rewardable.RewardsData.Redeemed);
+        }
+        finally
+        {
+            // The ship manager stays the static instance after the engine's reset.
+            ships.UnlockedShips.Clear();
+        }
     }
 }
