@@ -37,7 +37,6 @@ public class JobsWave11Tests
         breach.majorPlateSocket = go.AddComponent<CarryablesSocketActor>();
         breach._repairPlateAnimator = go.AddComponent<HullBreachRepairPlateAnimator>();
         breach._repairPlateAnimator.animator = go.AddComponent<Animator>();
-        breach.Initialize(null, config);
         go.SetActive(true);
         return breach;
     }

@@ -87,6 +87,9 @@ namespace SYSALIN.Ship.Repair {
 
 
 		public void Awake() {
+			foreach (var breach in breaches) {
+				breach.Initialize(playerShip, damageConfig);
+			}
 			Reset();
 			_state = new(playerShip);
 			// Repairable HP starts as a fraction of current hull HP, with nothing unrepairable.
