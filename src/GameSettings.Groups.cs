@@ -44,6 +44,14 @@ public class VisualSettingsGroup : SettingsBase
 [Serializable]
 public class GraphicsSettingsGroup : SettingsBase
 {
+    /// <summary>
+    /// Applies every graphics setting, then tells the detail switchers that the options changed.
+    /// </summary>
+    public override void OnApplySettings()
+    {
+        base.OnApplySettings();
+        Opsive.Shared.Events.EventHandler.ExecuteEvent(BehaviourTreeComponents.ClientSettings.graphicsOptionsChangedEvent);
+    }
 }
 
 /// <summary>The display (screen, resolution) settings group.</summary>

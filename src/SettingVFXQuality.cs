@@ -33,8 +33,12 @@ public partial class SettingVFXQuality : SettingFunction
         settingsModel.VfxQuality = GetSetting<StringListSetting>().Index;
     }
 
+    /// <summary>
+    /// The VFX detail switchers' level: complete is 1 (high), advanced 2 (mid), basic 3 (low).
+    /// </summary>
     public override void ApplySetting()
     {
+        BehaviourTreeComponents.ClientSettings.Instance.CurrentSettings.qualitySettings.vfxDetailSetting = 3 - SelectedIndex();
     }
 
     public override void DeletePlayerPrefs()

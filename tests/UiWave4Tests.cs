@@ -6,7 +6,8 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>
-/// ui-code-client-root leftovers: settings loaded back at the start (job 10).
+/// ui-code-client-root leftovers: settings loaded back at the start (job 10), the logged-in player
+/// set at sign-in, the VFX detail switcher driven by the applied settings (job 11).
 /// </summary>
 [Collection("Engine")]
 public class UiWave4Tests
@@ -77,6 +78,39 @@ public class UiWave4Tests
         Object.Destroy(screen);
         Engine.RunFrames(1);
         Assert.Null(interaction.Current);
+    }
+
+    /// <summary>
+    /// Job 11: applying the settings tells the VFX detail switcher of the chosen VFX quality, and it
+    /// shows only the object of that level.
+    /// </summary>
+    [Fact]
+    public void AppliedVfxQualityShowsOnlyTheSwitchersObjectOfThatLevel()
+    {
+        Engine.Reset();
+        StartServices();
+        var high = new GameObject("high");
+        var mid = new GameObject("mid");
+        var low = new GameObject("low");
+        var switcher = new GameObject("switch").AddComponent<BehaviourTreeComponents.GameObjectSwitchOnVFXDetailChanged>();
+        switcher.highQualityTarget = high;
+        switcher.midQualityTarget = mid;
+        switcher.lowQualityTarget = low;
+        switcher.triggerTargets = new BehaviourTreeComponents.BehaviourTreeBase[] { switcher };
+        Engine.RunFrames(1);
+        var vfx = SettingsManager.CurrentSettings.Graphics.Settings.OfType<SettingVFXQuality>().Single().GetSetting<StringListSetting>();
+
+        vfx.Index = 0;
+        SettingsManager.ApplySettings();
+        Assert.Equal(new[] { false, false, true }, new[] { high.activeSelf, mid.activeSelf, low.activeSelf });
+
+        vfx.Index = 1;
+        SettingsManager.ApplySettings();
+        Assert.Equal(new[] { false, true, false }, new[] { high.activeSelf, mid.activeSelf, low.activeSelf });
+
+        vfx.Index = 2;
+        SettingsManager.ApplySettings();
+        Assert.Equal(new[] { true, false, false }, new[] { high.activeSelf, mid.activeSelf, low.activeSelf });
     }
 
     static StringListSetting Shadows() =>

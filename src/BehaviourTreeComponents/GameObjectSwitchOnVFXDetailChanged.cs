@@ -42,5 +42,10 @@ namespace BehaviourTreeComponents
             lowQualityTarget.SetActive(true);
             return BehaviourResult.Success;
         }
+
+        public override void ReadSettingLevel()
+        {
+            _currentLevel = ClientSettings.Instance.CurrentSettings.qualitySettings.vfxDetailSetting;
+        }
     }
 }

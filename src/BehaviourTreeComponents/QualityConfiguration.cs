@@ -11,6 +11,7 @@ namespace BehaviourTreeComponents
         public class DetailLevels
         {
             public int modelDetailSetting;
+            public int vfxDetailSetting;
         }
 
         public DetailLevels qualitySettings = new DetailLevels();

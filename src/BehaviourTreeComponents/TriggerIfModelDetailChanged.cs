@@ -20,5 +20,10 @@ namespace BehaviourTreeComponents
 
             return BehaviourResult.Success;
         }
+
+        public override void ReadSettingLevel()
+        {
+            Trigger(this);
+        }
     }
 }

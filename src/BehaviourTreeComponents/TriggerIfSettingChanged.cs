@@ -33,12 +33,28 @@ namespace BehaviourTreeComponents
             TriggerBehaviourTargets();
         }
 
+        /// <summary>
+        /// Reads this node's level from the settings first; a detail node then hands its level on to
+        /// the detail nodes it triggers.
+        /// </summary>
         public void TriggerBehaviourTargets()
         {
+            ReadSettingLevel();
             foreach (BehaviourTreeBase target in triggerTargets)
             {
+                if (target is TriggerIfSettingChanged detailNode && target != this)
+                {
+                    detailNode._currentLevel = _currentLevel;
+                }
                 target.Trigger(this);
             }
+        }
+
+        /// <summary>
+        /// Sets _currentLevel from the client's settings; a node that is handed its level keeps it.
+        /// </summary>
+        public virtual void ReadSettingLevel()
+        {
         }
 
         public IEnumerator AttachToEvent()
