@@ -3,11 +3,15 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UI.Popup;
+using UI.Settings;
+using UnityEngine.UIElements;
 using Xunit;
 
 /// <summary>
 /// ui-code-client-root leftovers: settings loaded back at the start (job 10), the logged-in player
-/// set at sign-in, the VFX detail switcher driven by the applied settings (job 11).
+/// set at sign-in, the VFX detail switcher driven by the applied settings (job 11), the menu popups
+/// (job 5).
 /// </summary>
 [Collection("Engine")]
 public class UiWave4Tests
@@ -111,6 +115,89 @@ public class UiWave4Tests
         vfx.Index = 2;
         SettingsManager.ApplySettings();
         Assert.Equal(new[] { true, false, false }, new[] { high.activeSelf, mid.activeSelf, low.activeSelf });
+    }
+
+    /// <summary>
+    /// Job 5: the menu's group-invite and confirmation popups open with their own layouts; the
+    /// confirm button answers the accept callback and the cancel button the cancel one, and either
+    /// closes the popup and hands the game input back.
+    /// </summary>
+    [Fact]
+    public void TheMenuPopupsOpenWithTheirLayoutsAndTheirButtonsAnswer()
+    {
+        Engine.Reset();
+        MenuScreenController._isInitialized = false;
+        var controller = CreateMenus();
+        var invite = WithLayout((GroupInvitePopup)controller.GroupInvitePopup, "src/UI/Popup/GroupInvitePopup.uxml");
+        var confirm = WithLayout((ConfirmPopup)controller.ConfirmPopup, "src/UI/Popup/ConfirmPopup.uxml");
+        Engine.RunFrames(2);
+        try
+        {
+            var answers = new List<string>();
+            controller.ShowGroupInvitePopup("Invite", "Join Ann?", () => answers.Add("join"), () => answers.Add("stay"));
+            Assert.Equal("Join Ann?", invite.BodyLabel.text);
+            Assert.Same(invite, GameInput.overrideControl);
+            Click(invite.ConfirmButton);
+            Assert.Equal(new[] { "join" }, answers);
+            Assert.Null(GameInput.overrideControl);
+
+            controller.ShowConfirmationPopup("Leave", "Leave the run?", () => answers.Add("leave"), () => answers.Add("keep"));
+            Assert.Equal("Leave", confirm.Header.text);
+            Click(confirm.CancelButton);
+            Assert.Equal(new[] { "join", "keep" }, answers);
+            Assert.Null(GameInput.overrideControl);
+        }
+        finally
+        {
+            MenuScreenController._isInitialized = false;
+        }
+    }
+
+    static T WithLayout<T>(T popup, string layout) where T : Popup
+    {
+        popup.doc = popup.gameObject.AddComponent<UIDocument>();
+        popup.doc.visualTreeAsset = VisualTreeAsset.Load(layout);
+        popup.localization = popup.gameObject.AddComponent<UILocalizationProvider>();
+        return popup;
+    }
+
+    /// <summary>
+    /// The menu screens the menu scene holds, each on its own inactive object.
+    /// </summary>
+    static MenuScreenController CreateMenus()
+    {
+        var controller = new GameObject("Menus").AddComponent<MenuScreenController>();
+        controller.TitleMenu = Screen<TitleMenu>();
+        controller.EscapeMenu = Screen<ConfirmMenuScreen>();
+        controller.MatchMakingMenu = Screen<MatchMakingMenu>();
+        controller.Codex = Screen<PopupConfirmationScreen>();
+        controller.Settings = Screen<SettingsUIPanel>();
+        controller.LeavePopup = Screen<ApplyPopup>();
+        controller.ConfirmPopup = Screen<ConfirmPopup>();
+        controller.GroupInvitePopup = Screen<GroupInvitePopup>();
+        controller.EnterJoinCodePopup = Screen<EnterJoinCodePopup>();
+        controller.GetJoinCodePopup = Screen<GetJoinCodePopup>();
+        controller.ReportCodePopup = Screen<ReportPopup>();
+        controller.KeybindPopup = Screen<KeyBindPopup>();
+        controller.MessagePopup = Screen<UI.Popup.MessagePopup>();
+        controller.NoRoomsAvailablePopup = Screen<NoRoomsAvailablePopup>();
+        return controller;
+    }
+
+    static T Screen<T>() where T : MenuScreen
+    {
+        var screenObject = new GameObject(typeof(T).Name);
+        screenObject.SetActive(false);
+        return screenObject.AddComponent<T>();
+    }
+
+    static void Click(VisualElement element)
+    {
+        using (ClickEvent evt = ClickEvent.GetPooled())
+        {
+            evt.target = element;
+            element.SendEvent(evt);
+        }
     }
 
     static StringListSetting Shadows() =>

@@ -19,9 +19,20 @@ namespace UI.Popup
 		
 		public event Action OnConfirmed;
 
+		/// <summary>
+		/// The popup's layout holds its navigator, the header and body labels, the confirm and
+		/// cancel buttons and the icon.
+		/// </summary>
 		public override void OnInitialize()
 		{
 			base.OnInitialize();
+
+			var root = doc.rootVisualElement;
+			popupNav = root.Q<NavigatorVE>();
+			Header = root.Q<Label>("header");
+			BodyLabel = root.Q<Label>("body");
+			ConfirmButton = root.Q<Button>("confirm");
+			CancelButton = root.Q<Button>("cancel");
 			
 			RegisterButtonNAction(ConfirmButton, Confirmed);
 			RegisterButtonNAction(CancelButton, Canceled);
@@ -37,6 +48,7 @@ namespace UI.Popup
 
 		public virtual void Show(string title, string body, Action acceptCallback, Action cancelCallback = null, UnityEngine.Sprite icon = null)
 		{
+			Initialize();
 			// Replaces any earlier handlers, so callbacks from a previous showing never fire on
 			// this one.
 			OnConfirmed = acceptCallback;
