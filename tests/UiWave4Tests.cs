@@ -118,9 +118,9 @@ public class UiWave4Tests
     }
 
     /// <summary>
-    /// Job 5: the menu's group-invite and confirmation popups open with their own layouts; the
-    /// confirm button answers the accept callback and the cancel button the cancel one, and either
-    /// closes the popup and hands the game input back.
+    /// Job 5: the menu's group-invite, confirmation and message popups open with their own
+    /// layouts; the confirm button answers the accept (or close) callback and the cancel button the
+    /// cancel one, and each closes the popup and hands the game input back.
     /// </summary>
     [Fact]
     public void TheMenuPopupsOpenWithTheirLayoutsAndTheirButtonsAnswer()
@@ -130,6 +130,7 @@ public class UiWave4Tests
         var controller = CreateMenus();
         var invite = WithLayout((GroupInvitePopup)controller.GroupInvitePopup, "src/UI/Popup/GroupInvitePopup.uxml");
         var confirm = WithLayout((ConfirmPopup)controller.ConfirmPopup, "src/UI/Popup/ConfirmPopup.uxml");
+        var message = WithLayout(controller.MessagePopup, "src/UI/Popup/MessagePopup.uxml");
         Engine.RunFrames(2);
         try
         {
@@ -145,6 +146,12 @@ public class UiWave4Tests
             Assert.Equal("Leave", confirm.Header.text);
             Click(confirm.CancelButton);
             Assert.Equal(new[] { "join", "keep" }, answers);
+            Assert.Null(GameInput.overrideControl);
+
+            controller.ShowMessagePopup("Kicked", "The host removed you.", () => answers.Add("closed"));
+            Assert.Equal("The host removed you.", message.bodyLabel.text);
+            Click(message.confirm);
+            Assert.Equal(new[] { "join", "keep", "closed" }, answers);
             Assert.Null(GameInput.overrideControl);
         }
         finally

@@ -12,9 +12,18 @@ namespace UI.Popup
 		
 		public Action OnClosed;
 		
+		/// <summary>
+		/// The popup's layout holds its navigator, the header and body labels and the confirm button.
+		/// </summary>
 		public override void OnInitialize()
 		{
 			base.OnInitialize();
+
+			var root = doc.rootVisualElement;
+			popupNav = root.Q<NavigatorVE>();
+			header = root.Q<Label>("header");
+			bodyLabel = root.Q<Label>("body");
+			confirm = root.Q<Button>("confirm");
 			
 			confirm.AddManipulator(new Clickable(Confirmed));
 		}
@@ -37,6 +46,7 @@ namespace UI.Popup
 
 		public void Show(string title, string body, Action closeCallback = null)
 		{
+			Initialize();
 			header.text = title;
 			bodyLabel.text = body;
 			OnClosed = closeCallback;
