@@ -3,10 +3,15 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UI.Popup;
+using UI.Settings;
+using UnityEngine.UIElements;
 using Xunit;
 
 /// <summary>
-/// ui-code-client-root leftovers: settings loaded back at the start (job 10).
+/// ui-code-client-root leftovers: settings loaded back at the start (job 10), the logged-in player
+/// set at sign-in, the VFX detail switcher driven by the applied settings (job 11), the menu popups
+/// (job 5).
 /// </summary>
 [Collection("Engine")]
 public class UiWave4Tests
@@ -77,6 +82,129 @@ public class UiWave4Tests
         Object.Destroy(screen);
         Engine.RunFrames(1);
         Assert.Null(interaction.Current);
+    }
+
+    /// <summary>
+    /// Job 11: applying the settings tells the VFX detail switcher of the chosen VFX quality, and it
+    /// shows only the object of that level.
+    /// </summary>
+    [Fact]
+    public void AppliedVfxQualityShowsOnlyTheSwitchersObjectOfThatLevel()
+    {
+        Engine.Reset();
+        StartServices();
+        var high = new GameObject("high");
+        var mid = new GameObject("mid");
+        var low = new GameObject("low");
+        var switcher = new GameObject("switch").AddComponent<BehaviourTreeComponents.GameObjectSwitchOnVFXDetailChanged>();
+        switcher.highQualityTarget = high;
+        switcher.midQualityTarget = mid;
+        switcher.lowQualityTarget = low;
+        switcher.triggerTargets = new BehaviourTreeComponents.BehaviourTreeBase[] { switcher };
+        Engine.RunFrames(1);
+        var vfx = SettingsManager.CurrentSettings.Graphics.Settings.OfType<SettingVFXQuality>().Single().GetSetting<StringListSetting>();
+
+        vfx.Index = 0;
+        SettingsManager.ApplySettings();
+        Assert.Equal(new[] { false, false, true }, new[] { high.activeSelf, mid.activeSelf, low.activeSelf });
+
+        vfx.Index = 1;
+        SettingsManager.ApplySettings();
+        Assert.Equal(new[] { false, true, false }, new[] { high.activeSelf, mid.activeSelf, low.activeSelf });
+
+        vfx.Index = 2;
+        SettingsManager.ApplySettings();
+        Assert.Equal(new[] { true, false, false }, new[] { high.activeSelf, mid.activeSelf, low.activeSelf });
+    }
+
+    /// <summary>
+    /// Job 5: the menu's group-invite, confirmation and message popups open with their own
+    /// layouts; the confirm button answers the accept (or close) callback and the cancel button the
+    /// cancel one, and each closes the popup and hands the game input back.
+    /// </summary>
+    [Fact]
+    public void TheMenuPopupsOpenWithTheirLayoutsAndTheirButtonsAnswer()
+    {
+        Engine.Reset();
+        MenuScreenController._isInitialized = false;
+        var controller = CreateMenus();
+        var invite = WithLayout((GroupInvitePopup)controller.GroupInvitePopup, "src/UI/Popup/GroupInvitePopup.uxml");
+        var confirm = WithLayout((ConfirmPopup)controller.ConfirmPopup, "src/UI/Popup/ConfirmPopup.uxml");
+        var message = WithLayout(controller.MessagePopup, "src/UI/Popup/MessagePopup.uxml");
+        Engine.RunFrames(2);
+        try
+        {
+            var answers = new List<string>();
+            controller.ShowGroupInvitePopup("Invite", "Join Ann?", () => answers.Add("join"), () => answers.Add("stay"));
+            Assert.Equal("Join Ann?", invite.BodyLabel.text);
+            Assert.Same(invite, GameInput.overrideControl);
+            Click(invite.ConfirmButton);
+            Assert.Equal(new[] { "join" }, answers);
+            Assert.Null(GameInput.overrideControl);
+
+            controller.ShowConfirmationPopup("Leave", "Leave the run?", () => answers.Add("leave"), () => answers.Add("keep"));
+            Assert.Equal("Leave", confirm.Header.text);
+            Click(confirm.CancelButton);
+            Assert.Equal(new[] { "join", "keep" }, answers);
+            Assert.Null(GameInput.overrideControl);
+
+            controller.ShowMessagePopup("Kicked", "The host removed you.", () => answers.Add("closed"));
+            Assert.Equal("The host removed you.", message.bodyLabel.text);
+            Click(message.confirm);
+            Assert.Equal(new[] { "join", "keep", "closed" }, answers);
+            Assert.Null(GameInput.overrideControl);
+        }
+        finally
+        {
+            MenuScreenController._isInitialized = false;
+        }
+    }
+
+    static T WithLayout<T>(T popup, string layout) where T : Popup
+    {
+        popup.doc = popup.gameObject.AddComponent<UIDocument>();
+        popup.doc.visualTreeAsset = VisualTreeAsset.Load(layout);
+        popup.localization = popup.gameObject.AddComponent<UILocalizationProvider>();
+        return popup;
+    }
+
+    /// <summary>
+    /// The menu screens the menu scene holds, each on its own inactive object.
+    /// </summary>
+    static MenuScreenController CreateMenus()
+    {
+        var controller = new GameObject("Menus").AddComponent<MenuScreenController>();
+        controller.TitleMenu = Screen<TitleMenu>();
+        controller.EscapeMenu = Screen<ConfirmMenuScreen>();
+        controller.MatchMakingMenu = Screen<MatchMakingMenu>();
+        controller.Codex = Screen<PopupConfirmationScreen>();
+        controller.Settings = Screen<SettingsUIPanel>();
+        controller.LeavePopup = Screen<ApplyPopup>();
+        controller.ConfirmPopup = Screen<ConfirmPopup>();
+        controller.GroupInvitePopup = Screen<GroupInvitePopup>();
+        controller.EnterJoinCodePopup = Screen<EnterJoinCodePopup>();
+        controller.GetJoinCodePopup = Screen<GetJoinCodePopup>();
+        controller.ReportCodePopup = Screen<ReportPopup>();
+        controller.KeybindPopup = Screen<KeyBindPopup>();
+        controller.MessagePopup = Screen<UI.Popup.MessagePopup>();
+        controller.NoRoomsAvailablePopup = Screen<NoRoomsAvailablePopup>();
+        return controller;
+    }
+
+    static T Screen<T>() where T : MenuScreen
+    {
+        var screenObject = new GameObject(typeof(T).Name);
+        screenObject.SetActive(false);
+        return screenObject.AddComponent<T>();
+    }
+
+    static void Click(VisualElement element)
+    {
+        using (ClickEvent evt = ClickEvent.GetPooled())
+        {
+            evt.target = element;
+            element.SendEvent(evt);
+        }
     }
 
     static StringListSetting Shadows() =>
