@@ -1,8 +1,11 @@
 using Gameplay.Carryables;
+using System.Linq;
 using Gameplay.Ship.VoidJump;
 using Photon.Pun;
 using SYSALIN.Space;
+using SYSALIN.Profile;
 using UnityEngine;
+using UnityEngine.UIElements;
 using Xunit;
 
 /// <summary>
@@ -233,6 +236,76 @@ public class UiLateWave4Tests
         {
             // The ship manager stays the static instance after the engine's reset.
             ships.UnlockedShips.Clear();
+        }
+    }
+
+    /// <summary>
+    /// Job 30: the claim button of a completed achievement on the signed-in profile claims it and
+    /// pays its tokens, and the profile is saved; an uncompleted one's button does nothing.
+    /// </summary>
+    [Fact]
+    public void ClaimingACompletedAchievementShowsItClaimed()
+    {
+        Engine.Reset();
+        var profile = PlayerProfile.instance;
+        var container = ResourceAssets.AchievementContainer.Instance;
+        PlayerProfile.instance = null;
+        PlayerProfileLoader.ResetProfile();
+        new GameObject("PlayerProfileLoader").AddComponent<PlayerProfileLoader>();
+        for (int i = 0; i < 100 && !(PlayerProfile.instance is SYSALIN.Cloud.CloudLocalProfile); i++)
+        {
+            Engine.RunFrame();
+        }
+        ResourceAssets.AchievementContainer.Instance = ScriptableObject.CreateInstance<ResourceAssets.AchievementContainer>();
+        try
+        {
+            foreach (var (id, dashes) in new[] { ("ACH-CLAIM-DONE", 4), ("ACH-CLAIM-HALF", 2) })
+            {
+                var achievement = ScriptableObject.CreateInstance<Achievement>();
+                achievement.name = id;
+                achievement.Visibility = Achievement.AchievementVisibility.Visible;
+                achievement.RequiredForCompletion = 4;
+                achievement.LocalMetric = new PlayerMetricUseJetpackDashLocal();
+                achievement.LocalMetric.Activate(dashes);
+                Assert.True(ResourceAssets.AchievementContainer.Instance.TryRegisterAsset(achievement));
+            }
+            foreach (var def in ResourceAssets.AchievementContainer.Instance.Assets)
+            {
+                def.tokens = 3;
+            }
+            PlayerProfile.instance.Achievements.SetAchievementComplete(GUIDUnion.Parse("ACH-CLAIM-DONE"));
+            long tokensBefore = PlayerProfile.PlayerData.Tokens;
+            var go = new GameObject("Achievements");
+            go.SetActive(false);
+            var screen = go.AddComponent<AchievementsUIController>();
+            screen.Doc = go.AddComponent<UIDocument>();
+            screen.Doc.visualTreeAsset = VisualTreeAsset.Load("src/AchievementsUIController.uxml");
+            screen.template = VisualTreeAsset.Load("src/AchievementEntry.uxml");
+            screen.AssetContainer = ResourceAssets.AchievementContainer.Instance;
+            go.SetActive(true);
+            Engine.RunFrames(2);
+            var entries = screen.Doc.rootVisualElement.Q("Root").Children().ToList();
+
+            foreach (var entry in entries)
+            {
+                using (ClickEvent evt = ClickEvent.GetPooled())
+                {
+                    var button = entry.Q<Button>("ClaimButton");
+                    evt.target = button;
+                    button.SendEvent(evt);
+                }
+            }
+
+            Engine.RunFrames(5);
+
+            Assert.True(PlayerProfile.instance.Achievements.IsClaimed(GUIDUnion.Parse("ACH-CLAIM-DONE")));
+            Assert.Equal(tokensBefore + 3, PlayerProfile.PlayerData.Tokens);
+            Assert.False(PlayerProfile.instance.Achievements.IsClaimed(GUIDUnion.Parse("ACH-CLAIM-HALF")));
+        }
+        finally
+        {
+            PlayerProfile.instance = profile;
+            ResourceAssets.AchievementContainer.Instance = container;
         }
     }
 }

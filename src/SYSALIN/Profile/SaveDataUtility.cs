@@ -36,11 +36,13 @@ namespace SYSALIN.Profile
 
         /// <summary>
         /// The section's JSON as its members mark it ([JsonProperty]), the form the cloud save
-        /// writes too.
+        /// writes too. A member that leads back to an object already being written (a whole
+        /// profile's sections pointing at their profile) is left out.
         /// </summary>
         public static SaveDataAsset CreateData(object section)
         {
-            return new SaveDataAsset { json = section == null ? string.Empty : Newtonsoft.Json.JsonConvert.SerializeObject(section) };
+            var settings = new Newtonsoft.Json.JsonSerializerSettings { ReferenceLoopHandling = Newtonsoft.Json.ReferenceLoopHandling.Ignore };
+            return new SaveDataAsset { json = section == null ? string.Empty : Newtonsoft.Json.JsonConvert.SerializeObject(section, settings) };
         }
 
         public static SaveDataAsset CreateJsonData(string json)
