@@ -244,7 +244,7 @@ public class UiLateWave4Tests
     /// pays its tokens, and the profile is saved; an uncompleted one's button does nothing.
     /// </summary>
     [Fact]
-    public void ClaimingACompletedAchievementShowsItClaimed()
+    public void ClaimingACompletedAchievementClaimsItAndPaysItsTokens()
     {
         Engine.Reset();
         var profile = PlayerProfile.instance;
