@@ -364,8 +364,8 @@ public class ShipJobsWave3Tests
             var star = new GameObject("Star");
             star.AddComponent<PhotonView>().ViewID = 3003;
             route.SectorCollection.Sectors[1].mainObject = star.AddComponent<SpaceCraft>();
-            route.DestinationSectorIndex = 1;
             new WelcomeSectorManager(route.SectorCollection.Sectors[0], false).Execute(null);
+            jumpSystem.photonView.RPC(nameof(VoidJumpSystem.SetDestinationSector), RpcTarget.All, 1);
             Engine.RunFrames(2);
             drive.helm.SetIsPiloting(true);
             int chargeEvents = 0;

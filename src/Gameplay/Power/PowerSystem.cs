@@ -296,6 +296,20 @@ namespace Gameplay.Power
         public void PowerOn()
         {
             PowerGenerated();
+            if (!IsOn.Get())
+            {
+                // Called while the switch to on is validated: the conduits are checked once the
+                // system counts as on.
+                Action<bool> onceOn = null;
+                onceOn = isOn =>
+                {
+                    IsOn.UnregisterReaction(onceOn);
+                    if (isOn)
+                        PowerOn();
+                };
+                IsOn.ReactToChange(onceOn);
+                return;
+            }
 
             CheckPowerState();
             foreach (var propagator in Propagators)

@@ -318,25 +318,25 @@ namespace Gameplay.Ship.VoidJump
         [PunRPC]
         public void SetDestinationSector( int index )
         {
-            // The index is checked against Sectors first and then against the list of the opposite
-            // type; only if both hold is it stored.
+            // The index is checked against the list that DestinationSector reads for the sector
+            // the ship leaves from; only an index in range is stored.
             GameSessionSectorCollection sectorCollection = GameSessionDataManager.ActiveSession.Route.SectorCollection;
-            GameSessionSector fromSector = GameSessionDataManager.ActiveSession.Route.SectorCollection.Sectors.ElementAtOrDefault(index);
+            GameSessionSector fromSector = FromSector;
             if (fromSector == null)
             {
-                Debug.LogWarning($"Received out of range destination sector index: {index}");
+                Debug.LogWarning($"Received destination sector index {index} before the ship is in a sector");
                 return;
             }
 
             GameSessionSector destinationSector;
-            // If it's in a sector look for next void sector
+            // In a sector the ship jumps on to a sector of the route
             if (fromSector.SectorType == SectorTypes.Sector)
             {
-                destinationSector = sectorCollection.VoidSectors.ElementAtOrDefault(index);
-            }
-            else // If it's in void, look for next sector
-            {
                 destinationSector = sectorCollection.Sectors.ElementAtOrDefault(index);
+            }
+            else // In the void it comes out through a void sector
+            {
+                destinationSector = sectorCollection.VoidSectors.ElementAtOrDefault(index);
             }
 
             if (destinationSector == null)
