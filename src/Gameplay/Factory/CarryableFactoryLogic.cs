@@ -215,7 +215,7 @@ namespace Gameplay.Factory
         public IEnumerator PostInsertProcess()
         {
             CarryablesSocket interactable = PrintSocket;
-            interactable.SetSocketState(true, false, false, false, SocketState.Unavailable, SocketState.Unavailable, false);
+            interactable.SetSocketState(interactable.IsInput, true, interactable.IsOutput, false, SocketState.Unavailable, SocketState.Unavailable, false);
             interactable.BlockNextTaker(false);
 
             //Wait for duration of print process
@@ -223,7 +223,7 @@ namespace Gameplay.Factory
                 CarryableFactoryProcessState.Waiting,
                 Fabricator));
 
-            interactable.SetSocketState(true, false, false, false, SocketState.Unavailable, SocketState.Provider, false);
+            interactable.SetSocketState(interactable.IsInput, true, interactable.IsOutput, false, SocketState.Unavailable, SocketState.Provider, false);
             PrintState = CarryableFactoryProcessState.Finishing;
             var copiedCarryable = PrintSocket.Payload;
             var state = copiedCarryable.GetComponent<CarryableFabricationState>();
@@ -279,7 +279,7 @@ namespace Gameplay.Factory
                 // Update alloy
                 Fabricator.Alloy.Add(amount);
 
-                interactable.SetSocketState(false, false, true, false, SocketState.Provider, SocketState.Provider, false);
+                interactable.SetSocketState(interactable.IsInput, false, interactable.IsOutput, true, SocketState.Provider, SocketState.Provider, false);
                 RecycleState = CarryableFactoryProcessState.Finishing;
 
                 // Wait out windup duration

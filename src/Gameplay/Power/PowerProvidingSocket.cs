@@ -60,10 +60,14 @@ namespace Gameplay.Power
         #region Interactions
 
         /// <summary>
-        /// Follows the carryables put into and taken out of the socket from now on, once each.
+        /// Adds the socket's power to the provider it is part of (on it or above it), and follows
+        /// the carryables put into and taken out of the socket from now on, once each.
         /// </summary>
         public void WaitUntilInitialized()
         {
+            var provider = GetComponentInParent<PowerProvider>();
+            if (provider != null)
+                powerProvisionHook = provider.PowerProvided.AddModifier(PowerProvided);
             OnAcquireCarryable -= OnCarryableAcquired;
             OnAcquireCarryable += OnCarryableAcquired;
             OnRemoveCarryable -= OnCarryableRemoved;
