@@ -200,9 +200,12 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
             }
         }
 
+        /// <summary>
+        /// Flies the live drones; the formation list is emptied on every think.
+        /// </summary>
         public void DronesMove()
         {
-            foreach (var drone in SpaceObject.AllDrones)
+            foreach (var drone in SpaceObject.Drones)
             {
                 FlyDroneForwards(drone);
 
