@@ -1,15 +1,95 @@
 using Photon.Pun;
+using SYSALIN.Game.OrbitEffect;
+using SYSALIN.Ship.Status;
 using SYSALIN.Space;
 using UnityEngine;
 using Xunit;
 
 /// <summary>
 /// Ship, space and game jobs 21-40 (sysalin-ship-space-game) left by the wave 3 tests: the
-/// swarm's flight after its first think (25).
+/// swarm's flight after its first think (25) and the hazard warnings' way to the crew (21, 40).
 /// </summary>
 [Collection("Engine")]
 public class ShipWave4Tests
 {
+    private static SYSALIN.Game.Player.LocalPlayer MakeCrewman()
+    {
+        var crewman = new GameObject("Crewman");
+        crewman.SetActive(false);
+        crewman.AddComponent<PhotonView>();
+        var locomotion = crewman.AddComponent<CustomCharacterLocomotion>();
+        crewman.AddComponent<SYSALIN.Game.Player.PlayerParameters>();
+        crewman.AddComponent<Opsive.UltimateCharacterController.Inventory.Inventory>();
+        crewman.AddComponent<Opsive.Shared.Input.PlayerInput>();
+        new GameObject("Model").AddComponent<Animator>().transform.SetParent(crewman.transform);
+        crewman.AddComponent<Opsive.UltimateCharacterController.Traits.AttributeManager>().Attributes =
+            new[] { new Opsive.UltimateCharacterController.Traits.Attribute("Health", 100) };
+        var health = crewman.AddComponent<CustomCharacterHealth>();
+        health.DefenseType = ScriptableObject.CreateInstance<SYSALIN.Client.Combat.DefenseType>();
+        var player = crewman.AddComponent<SYSALIN.Game.Player.LocalPlayer>();
+        player.Locomotion = locomotion;
+        player.characterHealth = health;
+        return player;
+    }
+
+    /// <summary>
+    /// A session with its client game, buses, the local crewman and the crew's ship, whose
+    /// notification controller holds the given status events.
+    /// </summary>
+    private static PlayerControlledShip StartSessionWithShip(params AbstractShipStatusEvent[] statusEvents)
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var buses = new GameObject("Buses");
+        buses.AddComponent<SYSALIN.Network.ModelEventBus>();
+        buses.AddComponent<SYSALIN.Client.ViewEventBus>();
+        ((DefaultPool)PhotonNetwork.PrefabPool).ResourceCache["Crewman"] = MakeCrewman().gameObject;
+        PhotonNetwork.Instantiate("Crewman", Vector3.zero, Quaternion.identity);
+        var gameObject = new GameObject("ClientGame");
+        gameObject.AddComponent<PhotonView>();
+        gameObject.AddComponent<SYSALIN.Game.ClientGame>();
+        var shipObject = new GameObject("Ship");
+        shipObject.SetActive(false);
+        shipObject.AddComponent<PhotonView>();
+        var ship = shipObject.AddComponent<PlayerControlledShip>();
+        shipObject.AddComponent<ShipStatus>();
+        var collection = ScriptableObject.CreateInstance<ShipStatusEventCollection>();
+        collection.EventDefinitions = statusEvents;
+        var controllerObject = new GameObject("Notifications");
+        controllerObject.transform.SetParent(shipObject.transform);
+        controllerObject.AddComponent<ShipStatusNotificationController>().eventCollection = collection;
+        shipObject.SetActive(true);
+        Engine.RunFrames(2);
+        return ship;
+    }
+
+    // Jobs 40 and 21: a radiation pulse's buildup warning reaches the ship's radiation status
+    // event, which writes its log line once the pulse starts building up.
+    [Fact]
+    public void ARadiationPulsesBuildupWarnsTheCrew()
+    {
+        var buildupEvent = ScriptableObject.CreateInstance<RadiationPulseOrbitEffectEvent>();
+        buildupEvent.trigger = RadiationPulseOrbitEffectEvent.ConditionTrigger.BuildupTrigger;
+        buildupEvent.maxFrequency = 0;
+        buildupEvent.logEvent = true;
+        buildupEvent.logMessage = "Radiation building up";
+        StartSessionWithShip(buildupEvent);
+        var hazardObject = new GameObject("Radiation");
+        hazardObject.SetActive(false);
+        var pulse = hazardObject.AddComponent<RadiationPulseOrbitEffect>();
+        pulse.effectType = OrbitEffectFlag.RadiationPulse;
+        pulse.pulsePause = 1f;
+        pulse.pulseBuildup = 5f;
+        hazardObject.SetActive(true);
+        int before = ShipLogUtilities.Entries.Count;
+
+        Engine.RunFrames(30);
+        Assert.Equal(before, ShipLogUtilities.Entries.Count);
+        Engine.RunFrames(40);
+        Assert.Equal(RadiationPulseOrbitEffect.PulseState.Buildup, pulse._state);
+        Assert.Equal(new[] { "Radiation building up" }, ShipLogUtilities.Entries.GetRange(before, ShipLogUtilities.Entries.Count - before));
+    }
+
     // Job 25: a swarm keeps flying its drones after it has thought (its think empties the
     // formation list).
     [Fact]
