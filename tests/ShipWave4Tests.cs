@@ -7,7 +7,8 @@ using Xunit;
 
 /// <summary>
 /// Ship, space and game jobs 21-40 (sysalin-ship-space-game) left by the wave 3 tests: the
-/// swarm's flight after its first think (25) and the hazard warnings' way to the crew (21, 40).
+/// swarm's flight after its first think (25), the hazard warnings' way to the crew (21, 40) and
+/// the scanners' scan of the crew's ship (39).
 /// </summary>
 [Collection("Engine")]
 public class ShipWave4Tests
@@ -130,5 +131,41 @@ public class ShipWave4Tests
         {
             Assert.Equal(50f * Time.fixedDeltaTime, flying.Velocity.magnitude, 3);
         }
+    }
+
+    // Job 39: a scanning enemy in range of the crew's ship (in a loaded session) is listed among
+    // the enemies scanning it, once, and taken off the list when the ship is out of its range.
+    [Fact]
+    public void AScanningEnemyInRangeScansTheCrewsShipUntilItIsOutOfRange()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var host = new GameObject("GameSessionManager");
+        host.AddComponent<PhotonView>();
+        host.AddComponent<GameSessionManager>().GameSession = new GameSession();
+        GameSessionLoadPromise.HostGameSession(null);
+        Engine.RunFrames(2);
+        var shipObject = new GameObject("Ship");
+        shipObject.AddComponent<PhotonView>().ViewID = 14101;
+        shipObject.AddComponent<PlayerControlledShip>();
+        var shipScan = shipObject.AddComponent<SYSALIN.Ship.Scanning.EnemyScanComponent>();
+        var scannerObject = new GameObject("Scanner");
+        scannerObject.transform.position = new Vector3(0, 0, 1000);
+        scannerObject.AddComponent<PhotonView>().ViewID = 14102;
+        var scanner = scannerObject.AddComponent<SpaceCraft>();
+        scannerObject.AddComponent<SYSALIN.Ship.Scanning.EnemyScanComponent>();
+        scannerObject.AddComponent<Rigidbody>();
+        scannerObject.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.NpcShipMover>();
+        scannerObject.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.ScanningEnemyController>();
+        int updates = 0;
+        shipScan.ScansUpdated += () => updates++;
+
+        Engine.RunFrames(5);
+        Assert.Equal(new SYSALIN.Space.SpaceObjects.ISpaceCraft[] { scanner }, shipScan.EnemiesScanning);
+        Assert.Equal(1, updates);
+        scannerObject.transform.position = new Vector3(0, 0, 30000);
+        Engine.RunFrames(2);
+        Assert.Empty(shipScan.EnemiesScanning);
+        GameSessionLoadPromise.UnloadGameSessionScene();
     }
 }
