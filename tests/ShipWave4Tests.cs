@@ -8,7 +8,7 @@ using Xunit;
 /// <summary>
 /// Ship, space and game jobs 21-40 (sysalin-ship-space-game) left by the wave 3 tests: the
 /// swarm's flight after its first think (25), the hazard warnings' way to the crew (21, 40) and
-/// the scanners' scan of the crew's ship (39).
+/// the scanners' scan of the crew's ship (39) and the jetpack outside the ship (27).
 /// </summary>
 [Collection("Engine")]
 public class ShipWave4Tests
@@ -167,5 +167,47 @@ public class ShipWave4Tests
         Engine.RunFrames(2);
         Assert.Empty(shipScan.EnemiesScanning);
         GameSessionLoadPromise.UnloadGameSessionScene();
+    }
+
+    // Job 27: a crewman who leaves the ship (its EVA check sees them off the ship's platform)
+    // has left the ship's space and puts the jetpack on; boarding again takes it off.
+    [Fact]
+    public void ACrewmanLeavingTheShipPutsTheJetpackOnAndTakesItOffAboard()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var buses = new GameObject("Buses");
+        buses.AddComponent<SYSALIN.Network.ModelEventBus>();
+        buses.AddComponent<SYSALIN.Client.ViewEventBus>();
+        var platform = new GameObject("CrewShip").AddComponent<SYSALIN.Game.GamePlatform>();
+        GameDatabase.I.platformDefinition.gamePlatform = platform;
+        var prefab = MakeCrewman();
+        var hud = new GameObject("Hud").AddComponent<SYSALIN.Game.Player.LocalPlayerHudReference>();
+        hud.OxygenCanvasParent = hud.gameObject.AddComponent<Canvas>();
+        prefab._hudReference = hud;
+        var eva = prefab.gameObject.AddComponent<SYSALIN.Client.Player.Interactions.EvaHandler>();
+        eva._oxygenAlarmStartSfx = new FMODUnity.EventReference { Path = "event:/SFX/OxygenAlarm" };
+        eva._tooFarFromShipAlarmStartSfx = new FMODUnity.EventReference { Path = "event:/SFX/TooFarAlarm" };
+        new GameObject("Gameplay").AddComponent<SYSALIN.Game.GameplayManager>().currentShip = platform.gameObject.AddComponent<PlayerShip>();
+        var jetpack = new GameObject("Jetpack");
+        jetpack.transform.SetParent(prefab.transform);
+        jetpack.AddComponent<Animator>();
+        var equipper = jetpack.AddComponent<SYSALIN.Game.Player.PlayerJetpackEquipper>();
+        equipper.localJetpackContainer = jetpack;
+        equipper.remoteJetpackContainer = jetpack;
+        equipper.dustMoteEffects = new GameObject("Dust");
+        ((DefaultPool)PhotonNetwork.PrefabPool).ResourceCache["Crewman"] = prefab.gameObject;
+        var crewman = PhotonNetwork.Instantiate("Crewman", Vector3.zero, Quaternion.identity).GetComponent<SYSALIN.Game.Player.LocalPlayer>();
+        crewman.transform.SetParent(platform.transform);
+        Engine.RunFrames(3);
+        Assert.False(crewman.JetpackEquipped);
+
+        crewman.transform.SetParent(null);
+        Engine.RunFrames(2);
+        Assert.True(crewman.JetpackEquipped);
+        crewman.transform.SetParent(platform.transform);
+        Engine.RunFrames(2);
+        Assert.False(crewman.JetpackEquipped);
+        GameDatabase.I.platformDefinition.gamePlatform = null;
     }
 }

@@ -9,8 +9,8 @@ namespace SYSALIN.Game.Player
         private static readonly Dictionary<Action<IEnvironmentalObject>, Action<IEnvironmentalObject>> exitedShipHandlers = new Dictionary<Action<IEnvironmentalObject>, Action<IEnvironmentalObject>>();
 
         /// <summary>
-        /// Raised with the local player when it leaves the ship into space (the view bus's
-        /// entered-space notice for the local player only).
+        /// Raised with the local player when it leaves the ship (the view bus's left-space notice
+        /// for the local player only).
         /// </summary>
         public static event Action<IEnvironmentalObject> LocalPlayerExitedShip
         {
@@ -29,7 +29,7 @@ namespace SYSALIN.Game.Player
                     }
                 };
                 exitedShipHandlers[value] = localOnly;
-                LocalPlayerEnvironmentalCalculator.RegisterToObjectEnteredSpace(localOnly);
+                LocalPlayerEnvironmentalCalculator.RegisterToObjectLeftSpace(localOnly);
             }
             remove
             {
@@ -39,7 +39,7 @@ namespace SYSALIN.Game.Player
                 }
 
                 exitedShipHandlers.Remove(value);
-                LocalPlayerEnvironmentalCalculator.UnRegisterFromObjectEnteredSpace(localOnly);
+                LocalPlayerEnvironmentalCalculator.UnRegisterFromObjectLeftSpace(localOnly);
             }
         }
 

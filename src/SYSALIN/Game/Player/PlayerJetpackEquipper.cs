@@ -63,6 +63,8 @@ namespace SYSALIN.Game.Player
             animator = jetpackContainer.GetComponentInParent<Animator>();
 
             listeners.Subscribe(ownerPlayer.EventPlayerJetpackEquipped, OnPlayerJetpackEquipped);
+            listeners.Add(EventController.ObjectEnteredSpace.Subscribe(OnObjectEnteredSpace));
+            listeners.Add(EventController.ObjectLeftSpace.Subscribe(OnObjectLeftSpace));
         }
 
         public void OnObjectLeftSpace(IEnvironmentalObject environmentalObject)
@@ -77,7 +79,7 @@ namespace SYSALIN.Game.Player
         }
 
         /// <summary>
-        /// Entering an enclosed space removes the jetpack, and leaving one equips it.
+        /// Entering the ship's space removes the jetpack, and leaving it equips it.
         /// </summary>
         public void OnObjectEnteredSpace(IEnvironmentalObject environmentalObject)
         {

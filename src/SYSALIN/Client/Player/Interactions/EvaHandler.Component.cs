@@ -75,7 +75,7 @@ namespace SYSALIN.Client.Player.Interactions
 
         /// <summary>
         /// The EVA checks run each fixed step; leaving or boarding the ship opens or closes the
-        /// oxygen meter.
+        /// oxygen meter and announces that the player left or entered the ship's space.
         /// </summary>
         public void FixedUpdate()
         {
@@ -86,10 +86,12 @@ namespace SYSALIN.Client.Player.Interactions
                 if (onShip)
                 {
                     OnEnterShip();
+                    SYSALIN.Ship.EnvironmentalObjectManager.ObjectEnteredSpace(_localPlayer);
                 }
                 else
                 {
                     OnLeaveShip();
+                    SYSALIN.Ship.EnvironmentalObjectManager.ObjectLeftSpace(_localPlayer);
                 }
             }
 
