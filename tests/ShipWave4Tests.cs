@@ -8,7 +8,8 @@ using Xunit;
 /// <summary>
 /// Ship, space and game jobs 21-40 (sysalin-ship-space-game) left by the wave 3 tests: the
 /// swarm's flight after its first think (25), the hazard warnings' way to the crew (21, 40) and
-/// the scanners' scan of the crew's ship (39) and the jetpack outside the ship (27).
+/// the scanners' scan of the crew's ship (39), the jetpack outside the ship (27) and the
+/// scenario's portrait messages (36).
 /// </summary>
 [Collection("Engine")]
 public class ShipWave4Tests
@@ -209,5 +210,36 @@ public class ShipWave4Tests
         Engine.RunFrames(2);
         Assert.False(crewman.JetpackEquipped);
         GameDatabase.I.platformDefinition.gamePlatform = null;
+    }
+
+    // Job 36: a scenario's message starts its speaker line with the speaker's portrait (its
+    // place in the portrait table) for the subtitle display; a portrait the table lacks shows the
+    // default.
+    [Fact]
+    public void AScenarioMessageSpeaksItsLineWithTheSpeakersPortrait()
+    {
+        Engine.Reset();
+        var captain = ScriptableObject.CreateInstance<CharacterPortrait>();
+        var table = ScriptableObject.CreateInstance<CharacterPortraitTable>();
+        table.characterPortraits = new System.Collections.Generic.List<CharacterPortrait>
+        {
+            ScriptableObject.CreateInstance<CharacterPortrait>(),
+            captain,
+        };
+        CharacterPortraitTable.Current = table;
+        var spoken = new System.Collections.Generic.List<(string, short)>();
+        System.Action<string, short> listener = (key, portrait) => spoken.Add((key, portrait));
+        VoiceEvents.OnVoiceStarted += listener;
+        try
+        {
+            new SYSALIN.Game.Scenarios.Actions.ShowMessage { CharacterPortrait = captain, Sound = "VO_Captain_Welcome" }.Invoke(null);
+            new SYSALIN.Game.Scenarios.Actions.ShowMessage { CharacterPortrait = ScriptableObject.CreateInstance<CharacterPortrait>(), Sound = "VO_Stranger" }.Invoke(null);
+            Assert.Equal(new[] { ("VO_Captain_Welcome", (short)1), ("VO_Stranger", CharacterPortrait.DEFAULT) }, spoken);
+        }
+        finally
+        {
+            VoiceEvents.OnVoiceStarted -= listener;
+            CharacterPortraitTable.Current = null;
+        }
     }
 }
