@@ -194,6 +194,7 @@ namespace SYSALIN.Ship.Modules
             base.Start();
             //WORKAROUND FOR BUILD SOCKET PROTOTYPES
             PowerDrain.AddedToPowerSystemChanged = PreventTurnOn;
+            GetComponentInParent<SYSALIN.Space.PlayerControlledShip>()?.AddModule(this);
 
             // Without a power system, defect registration, the initial power state and door hookup
             // are all skipped.
@@ -390,6 +391,7 @@ namespace SYSALIN.Ship.Modules
             }
             // Null-conditional, because a module may never have been registered with a room.
             Room?.UnregisterObject(this);
+            GetComponentInParent<SYSALIN.Space.PlayerControlledShip>()?.RemoveModule(this);
         }
 
         #endregion
