@@ -48,8 +48,9 @@ public partial class GameSession
 	}
 
 	/// <summary>
-	/// Starts the session, restoring the preserved one when given: a fresh id, the start time and
-	/// fresh trackers. Resolved once the session is ready.
+	/// Starts the session, restoring the preserved one when given: a fresh id, the start time,
+	/// fresh trackers and, for a session with a quest, the quest loaded. Resolved once the session
+	/// is ready.
 	/// </summary>
 	public IPromise Initiate(PreservedGameSession preservedGameSession = null)
 	{
@@ -64,6 +65,10 @@ public partial class GameSession
 		SessionStartTime = ClientState.ServerTimeMs;
 		HornEventLogger = new HornEventLogger();
 		HullUsageTracker = new HullUsageTracker();
+		if (SessionQuestAsset != null || activeQuestManager != null)
+		{
+			LoadQuest(preservedQuestData);
+		}
 		return Promise.Resolved();
 	}
 }

@@ -149,6 +149,22 @@ public partial class GameSession {
 	}
 
 	/// <summary>
+	/// Switches the effects of the active mutators (the components beside each Mutator) on or off.
+	/// They register with GameSession.Instance, so this must be the session being played.
+	/// </summary>
+	public void SetMutatorEffectsActive(bool active){
+		foreach(var mutator in ActiveMutators){
+			foreach(var effect in mutator.GetComponents<MutatorEffectWeapon>()){
+				if(active){
+					effect.OnMutatorActivated();
+				}else{
+					effect.OnMutatorDeactivated();
+				}
+			}
+		}
+	}
+
+	/// <summary>
 	/// Order: stat mods first, then spawn modifiers, then on-death modifiers.
 	/// </summary>
 	public void ApplyGlobalOrbitObjectSpawnProperties(OrbitObject target){
@@ -403,6 +419,7 @@ public partial class GameSession {
 
 		ActiveQuest.Load();
 		ActiveQuest.Start();
+		QuestTimeStarted = DateTime.UtcNow;
 		InitStartingMutators();
 
 		// The quest's sectors are the route the ship jumps along; the quest type's manager follows

@@ -1,12 +1,17 @@
 using System;
+using System.Collections.Generic;
 using Gameplay.Quests;
+using ResourceAssets;
+using SYSALIN.GameLoopStateMachine;
+using SYSALIN.GameLoopStateMachine.GameStates;
 using UnityEngine;
 
 namespace Gameplay.Hub
 {
     /// <summary>
     /// Loads a quest from the boot scene: it keeps the quest asked for, with its random and
-    /// challenge seed, and tells its listeners.
+    /// challenge seed, and tells its listeners; then the game moves into a new session of that
+    /// quest, run with the mutators the crew picked in the hub.
     /// </summary>
     public class GameSceneLoader : MonoBehaviour
     {
@@ -24,6 +29,16 @@ namespace Gameplay.Hub
             ChallengeSeed = challengeSeed;
             IsQuestRequested = true;
             OnQuestLoadRequested?.Invoke(questGuid, random, challengeSeed);
+
+            var mutators = HubMutatorManager.Instance != null && HubMutatorManager.Instance.SelectedMutators != null
+                ? new List<GUIDUnion>(HubMutatorManager.Instance.SelectedMutators)
+                : new List<GUIDUnion>();
+            var ship = GameSessionManager._instance != null ? GameSessionManager._instance.onShipAdded?.Invoke() : null;
+            var session = new GameSession(questGuid.ToGUIDUnion().GetAsQuestRef(), mutators, ship)
+            {
+                Seed = random.Next()
+            };
+            GameStateMachine.Instance.GetState<GSIngame>().TransitionTo(session);
         }
     }
 }

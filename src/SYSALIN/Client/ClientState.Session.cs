@@ -128,6 +128,7 @@ namespace SYSALIN.Client
         {
             if (GameSession == null) return;
             GameSession.IsEnding = true;
+            GameSession.SetMutatorEffectsActive(false);
             GameSession = null;
         }
 

@@ -208,6 +208,7 @@ namespace SYSALIN.GameLoopStateMachine.GameStates
             promise.Then(() =>
             {
                 ClientState.InitiateGameSession(gameSession);
+                gameSession.SetMutatorEffectsActive(true);
 
                 // Temp fix waiting for revamped dungeon restore/exit system
                 RoomManager.Instance.LoadNode(Configurations.Instance.generator != null ? 0 : gameSession.NextRoomIndex - 1, preservedGameSession != null ? preservedGameSession.RestoreState : null);
