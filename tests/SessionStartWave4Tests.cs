@@ -180,4 +180,60 @@ public class SessionStartWave4Tests
             unregister();
         }
     }
+
+    // Job 26: a scenario's SetObjectiveState completing an objective of the quest in play goes
+    // through the quest manager on every client: the objective is completed and a classifier
+    // waiting for its completion runs its action.
+    [Fact]
+    public void AScenarioCompletesAnObjectiveOfTheQuestThroughTheQuestManager()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var hints = new GameObject("Hints").AddComponent<HintsController>();
+        var data = ScriptableObject.CreateInstance<ObjectiveData>();
+        data.name = "OBJECTIVE-BEACON";
+        data.assetGuid = GUIDUnion.Parse("OBJECTIVE-BEACON");
+        var objective = new Objective { Asset = data, State = ObjectiveState.Ongoing, ObjectiveSectors = new List<GameSessionSector> { new GameSessionSector("Staging", 0), new GameSessionSector("Wreck", 1) } };
+        var questAsset = ScriptableObject.CreateInstance<QuestAsset>();
+        questAsset.assetGuid = GUIDUnion.Parse("QUEST-BEACON");
+        var quest = new Quest { Asset = questAsset };
+        quest.objectivesLibrary.AddObjective(objective);
+        var host = new GameObject("GameSessionManager");
+        host.AddComponent<PhotonView>();
+        host.AddComponent<GameSessionManager>().GameSession = new GameSession { ActiveQuest = quest };
+        var managerObject = new GameObject("QuestManager");
+        managerObject.AddComponent<PhotonView>();
+        managerObject.AddComponent<QuestManager>();
+        var owner = ScriptableObject.CreateInstance<ClassifierData>();
+        owner.classifierId = "on-beacon";
+        var classifier = new Classifier
+        {
+            Id = "on-beacon",
+            ClassifierOwner = owner,
+            TriggerCondition = new SYSALIN.Game.Scenarios.Conditions.ObjectiveStateChanged(data, ObjectiveStateFilter.Completed) { classifierOwner = owner },
+            Actions = new AbstractScenarioClassifierAction[] { new DisableHints { disableHints = true } },
+        };
+        owner.classifier = classifier;
+        var beacon = new GameObject("Beacon");
+        beacon.SetActive(false);
+        beacon.AddComponent<PhotonView>();
+        var beaconCraft = beacon.AddComponent<SpaceCraft>();
+        beacon.SetActive(true);
+        Engine.RunFrames(1);
+        try
+        {
+            classifier.Validate();
+            classifier.Activate();
+            new SetObjectiveState(data, ObjectiveState.Completed).Invoke(new Classifier.ClassifierContext("outcome", "condition", null, beaconCraft, null));
+            Engine.RunFrames(1);
+
+            Assert.Equal(ObjectiveState.Completed, objective.State);
+            Assert.True(classifier.HasBeenInvoked);
+            Assert.True(hints.ForceDisableHints);
+        }
+        finally
+        {
+            classifier.Deactivate();
+        }
+    }
 }

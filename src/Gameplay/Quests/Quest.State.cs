@@ -40,11 +40,12 @@ namespace Gameplay.Quests
                     continue;
                 }
 
-                // Objective.SetState takes no completion; a completed objective only changes its
-                // state and hands out its reward.
+                // Objective.SetState takes no completion; a completed objective changes its state,
+                // tells the listeners and hands out its reward.
                 if (state == ObjectiveState.Completed)
                 {
                     objective.State = state;
+                    objective.NotifyStateChanged();
                     if (giveReward)
                     {
                         objective.ObjectiveCompleted();

@@ -5,7 +5,7 @@ namespace SYSALIN.Game.Scenarios
 {
     /// <summary>
     /// The objective states the scenario actions set, kept apart for each trigger (the environment
-    /// id that set them), and a notice whenever one changes.
+    /// id that set them), handed to the objectives, and a notice whenever one changes.
     /// </summary>
     public static class ObjectiveManager
     {
@@ -30,9 +30,17 @@ namespace SYSALIN.Game.Scenarios
             }
 
             states[key] = state;
-            foreach (var running in CrewGame.Instance.Session.Objectives.ToArray())
+            // The objectives of the quest in play change through its quest manager, on every
+            // client; without one the crew session's running objectives are set here.
+            var questManager = Gameplay.Quests.QuestManager.Instance;
+            var questObjectives = questManager != null ? global::GameSession.Instance?.ActiveQuest?.objectivesLibrary.Objectives : null;
+            foreach (var running in (questObjectives ?? CrewGame.Instance.Session.Objectives).ToArray())
             {
-                if (running.Asset == objective)
+                if (running.Asset != objective)
+                    continue;
+                if (questObjectives != null)
+                    questManager.SetQuestObjectiveState(running, state);
+                else
                     running.SetState(state, false);
             }
             ObjectiveStateChanged?.Invoke(environmentId, objective, state);
