@@ -138,7 +138,7 @@ public class SessionStartWave4Tests
     }
 
     // Job 27: when the hub starts the quest, the game moves into a new session of it, made with
-    // the mutators the crew picked in the hub: the quest is loaded, the mutators are active and,
+    // the mutators and the ship the crew picked in the hub: the quest is loaded, the mutators are active and,
     // the session being the one played, a picked mutator's weapon spawn modifier is in its list.
     [Fact]
     public void StartingTheQuestFromTheHubPlaysANewSessionWithTheQuestAndThePickedMutators()
@@ -154,6 +154,9 @@ public class SessionStartWave4Tests
         var hubMutators = new GameObject("HubMutatorManager");
         hubMutators.AddComponent<PhotonView>();
         hubMutators.AddComponent<HubMutatorManager>().AddMutator(mutator.GUID);
+        var shipsObject = new GameObject("HubShipManager");
+        shipsObject.AddComponent<PhotonView>();
+        var ships = shipsObject.AddComponent<HubShipManager>();
         new GameObject("GameSceneLoader").AddComponent<GameSceneLoader>();
         var hub = new GameObject("HubQuestManager");
         hub.AddComponent<PhotonView>();
@@ -162,6 +165,7 @@ public class SessionStartWave4Tests
         try
         {
             Engine.RunFrames(1);
+            ships.SelectedShipGuid = GUIDUnion.Parse("SHIP-CUTTER");
             int entered = 0;
             machine.OnStateChanged += (_, state) => entered += state is GSIngame ? 1 : 0;
             quests.StartQuest(GUIDUnion.Parse("QUEST-BARRAGE").GetAsQuestRef(), HubQuestManager.SessionStartType.Fresh, 42);
@@ -172,6 +176,7 @@ public class SessionStartWave4Tests
             Assert.Equal(1, entered);
             Assert.Equal("QUEST-BARRAGE", session.ActiveQuest.Asset.name);
             Assert.Equal(new[] { mutator }, session.ActiveMutators);
+            Assert.Equal(GUIDUnion.Parse("SHIP-CUTTER"), session.Ship);
             Assert.Equal(new WeaponSpawnModifier[] { modifier }, session.globalWeaponSpawnModifiers);
             Assert.False(string.IsNullOrEmpty(session.GameSessionID));
         }

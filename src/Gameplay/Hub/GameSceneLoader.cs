@@ -11,7 +11,7 @@ namespace Gameplay.Hub
     /// <summary>
     /// Loads a quest from the boot scene: it keeps the quest asked for, with its random and
     /// challenge seed, and tells its listeners; then the game moves into a new session of that
-    /// quest, run with the mutators the crew picked in the hub.
+    /// quest, run with the mutators and the ship the crew picked in the hub.
     /// </summary>
     public class GameSceneLoader : MonoBehaviour
     {
@@ -33,7 +33,7 @@ namespace Gameplay.Hub
             var mutators = HubMutatorManager.Instance != null && HubMutatorManager.Instance.SelectedMutators != null
                 ? new List<GUIDUnion>(HubMutatorManager.Instance.SelectedMutators)
                 : new List<GUIDUnion>();
-            var ship = GameSessionManager._instance != null ? GameSessionManager._instance.onShipAdded?.Invoke() : null;
+            var ship = HubShipManager.Instance != null ? HubShipManager.Instance.SelectedShipGuid.GetAsShipRef() : null;
             var session = new GameSession(questGuid.ToGUIDUnion().GetAsQuestRef(), mutators, ship)
             {
                 Seed = random.Next()
