@@ -57,6 +57,9 @@ public class JobsWave14Tests
     {
         Engine.Reset();
         Rooms.JoinOfflineRoom();
+        // A container an earlier test's scene left loaded would be found before this one.
+        foreach (var stale in System.Linq.Enumerable.ToArray(System.Linq.Enumerable.OfType<ShipLoadoutDataContainer>(ResourceAssets.ResourceAssetContainerBase.LoadedContainers)))
+            stale.OnDisable();
         var ships = ScriptableObject.CreateInstance<ShipLoadoutDataContainer>();
         var data = ScriptableObject.CreateInstance<ShipLoadoutData>();
         data.name = "SHIP-SCOUT";
