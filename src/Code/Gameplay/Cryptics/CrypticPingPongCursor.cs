@@ -26,22 +26,57 @@ namespace Code.Gameplay.Cryptics
         public float CursorVelocity => _linearVelocity;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void Initialize(float cursorPosition, float cursorWidth, float linearVelocity, bool fallingOffEdges = false) {}
+        public void Initialize(float cursorPosition, float cursorWidth, float linearVelocity, bool fallingOffEdges = false)
+        {
+            _cursorPosition = cursorPosition;
+            _cursorWidth = cursorWidth;
+            _linearVelocity = linearVelocity;
+            _baseVelocity = linearVelocity;
+            _fallOffEdges = fallingOffEdges;
+        }
 
+        /// <summary>
+        /// Moves the cursor by its velocity; at an edge it bounces back, or stops there and falls
+        /// off when it falls off edges.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void Update() {}
+        public void Update()
+        {
+            _cursorPosition += _linearVelocity * Time.deltaTime;
+            if (_cursorPosition >= 0 && _cursorPosition + _cursorWidth <= 1)
+                return;
+
+            _cursorPosition = Mathf.Clamp(_cursorPosition, 0, 1 - _cursorWidth);
+            if (_fallOffEdges)
+            {
+                _linearVelocity = 0;
+                CursorFellOff?.Invoke();
+                return;
+            }
+
+            ReverseMovementDirection();
+        }
 
         //Return true if it's colliding
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public bool IsCollidingObstacle(CrypticPingPongObstacle obstacle) => default;
+        public bool IsCollidingObstacle(CrypticPingPongObstacle obstacle)
+        {
+            return _cursorPosition <= obstacle.RightEdgePosition && _cursorPosition + _cursorWidth >= obstacle.LeftEdgePosition;
+        }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void ReverseMovementDirection() {}
+        public void ReverseMovementDirection()
+        {
+            _linearVelocity = -_linearVelocity;
+        }
 
         /// <summary>
         /// Scales the current velocity by the given multiplier.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void Accelerate(float velocityMultiplier) { }
+        public void Accelerate(float velocityMultiplier)
+        {
+            _linearVelocity *= velocityMultiplier;
+        }
     }
 }

@@ -33,24 +33,62 @@ namespace Code.Gameplay.Cryptics
         public float Width => _width;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void Initialize(ObstacleType obstacleType, float obstaclePosition, float obstacleWidth, int hitPoints = 1, bool flipping = false, bool teleporting = false, bool deActivated = false) {}
+        public void Initialize(ObstacleType obstacleType, float obstaclePosition, float obstacleWidth, int hitPoints = 1, bool flipping = false, bool teleporting = false, bool deActivated = false)
+        {
+            Type = obstacleType;
+            _position = obstaclePosition;
+            _width = obstacleWidth;
+            HP = hitPoints;
+            IsFlipping = flipping;
+            IsTeleporting = teleporting;
+            IsDeactivated = deActivated;
+        }
 
         /// <summary>
-        /// Virtual so obstacle subtypes can accept different keys.
+        /// Virtual so obstacle subtypes can accept different keys. A W obstacle takes Up, an S
+        /// obstacle Down.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public virtual bool CorrectInput(AbilityInputAction inputAction) => default;
+        public virtual bool CorrectInput(AbilityInputAction inputAction)
+        {
+            return inputAction == (Type == ObstacleType.W ? AbilityInputAction.Up : AbilityInputAction.Down);
+        }
+
+        /// <summary>
+        /// Takes one hit point and returns whether the obstacle is cleared; a flipping obstacle that
+        /// survives the hit flips.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public virtual bool ObstacleHit()
+        {
+            HP--;
+            if (HP <= 0)
+            {
+                IsDeactivated = true;
+                return true;
+            }
+
+            if (IsFlipping)
+                Flip();
+            return false;
+        }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public virtual bool ObstacleHit() => default;
+        public void Flip()
+        {
+            Type = Type == ObstacleType.W ? ObstacleType.S : ObstacleType.W;
+        }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void Flip() {}
+        public void ChangePosition(float newPosition)
+        {
+            _position = newPosition;
+        }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void ChangePosition(float newPosition) {}
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        public void ChangeWidth(float newWidth) {}
+        public void ChangeWidth(float newWidth)
+        {
+            _width = newWidth;
+        }
     }
 }
