@@ -1,5 +1,7 @@
 using Code.Gameplay.Cryptics;
+using TMPro;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
@@ -18,18 +20,8 @@ public class CrypticWave4Tests
     public void APingPongConsoleIsSolvedByHittingItsObstacleWithItsKey()
     {
         Engine.Reset();
-        var pingPong = new GameObject("PingPongConsole").AddComponent<CrypticPingPong>();
-        pingPong.ReferenceCursor = new GameObject("Cursor").AddComponent<CrypticPingPongCursor>();
-        pingPong.ReferenceObstacle = new GameObject("Obstacle").AddComponent<CrypticPingPongObstacle>();
-        pingPong.PingPongProfileData = ScriptableObject.CreateInstance<CrypticPingPongProfileData>();
-        pingPong.PingPongProfileData.Profile = new CrypticPingPongProfile
-        {
-            CursorVelocity = 1,
-            CursorWidth = 0.1f,
-            MinNumberObstacles = 1,
-            MaxNumberObstacles = 1,
-            ObstacleChanceToBe1Hp = 1,
-        };
+        Random.InitState(41);
+        var pingPong = NewPingPong(chanceToBe1Hp: 1);
         int fails = 0, successes = 0;
         pingPong.OnFail += _ => fails++;
         pingPong.CompletionSuccess.AddListener(_ => successes++);
@@ -42,20 +34,106 @@ public class CrypticWave4Tests
 
         RunUntil(pingPong, colliding: true);
         var obstacle = pingPong.Obstacles[0];
-        var key = obstacle.Type == ObstacleType.W ? AbilityInputAction.Up : AbilityInputAction.Down;
+        var key = KeyOf(obstacle);
         var otherKey = key == AbilityInputAction.Up ? AbilityInputAction.Down : AbilityInputAction.Up;
         pingPong.OnAbilityInput(new AbilityInputData(otherKey, AbilityInputActionType.Down));
         Assert.Equal(2, fails);
         Assert.False(obstacle.IsDeactivated);
 
         RunUntil(pingPong, colliding: true);
-        key = pingPong.Obstacles[0].Type == ObstacleType.W ? AbilityInputAction.Up : AbilityInputAction.Down;
-        pingPong.OnAbilityInput(new AbilityInputData(key, AbilityInputActionType.Down));
+        pingPong.OnAbilityInput(new AbilityInputData(KeyOf(pingPong.Obstacles[0]), AbilityInputActionType.Down));
 
         Assert.Equal(2, fails);
         Assert.Equal(1, successes);
         Assert.True(pingPong.CompletedSuccessfully);
         Assert.Null(pingPong.Cursor);
+    }
+
+    /// <summary>
+    /// Job 41: the ping-pong HUD connected to the console lays a gizmo over the obstacle and the
+    /// cursor on the slider, shows a key gizmo a hit point and the console's texts, and a hit that
+    /// leaves the obstacle one hit point shows it weak with one key.
+    /// </summary>
+    [Fact]
+    public void ThePingPongHudFollowsTheConsolesCursorAndObstacle()
+    {
+        Engine.Reset();
+        Random.InitState(41);
+        var pingPong = NewPingPong(chanceToBe1Hp: 0);
+        var hudObject = new GameObject("PingPongHUD");
+        hudObject.SetActive(false);
+        var hud = hudObject.AddComponent<HUD_CrypticPingPong>();
+        hud.sliderRect = new GameObject("Slider").AddComponent<RectTransform>();
+        hud.sliderRect.sizeDelta = new Vector2(200, 20);
+        hud.cursorRect = new GameObject("CursorGizmo").AddComponent<RectTransform>();
+        var gizmo = new GameObject("ObstacleGizmo").AddComponent<HUD_CrypticPingPongObstacle>();
+        gizmo.ObstacleRect = gizmo.gameObject.AddComponent<RectTransform>();
+        gizmo.BaseImage = gizmo.gameObject.AddComponent<Image>();
+        gizmo.KeyGizmos = new[] { NewKeyGizmo(gizmo.transform), NewKeyGizmo(gizmo.transform) };
+        hud.obstacleGizmo = gizmo;
+        hud.ObstacleColor = Color.red;
+        hud.WeakObstacleColor = Color.yellow;
+        hud._crypticInfo = ScriptableObject.CreateInstance<HUD_CrypticInfo>();
+        hud._crypticInfo.ActivityInfo = new DefaultableLocalizedString("Hit the keys", null);
+        hud._crypticInfo.InteractingInfo = new DefaultableLocalizedString("Hacking", null);
+        hud._crypticInfo.QuittingInfo = new DefaultableLocalizedString("Leave", null);
+        hud._activityInfo = new GameObject("Activity").AddComponent<TextMeshProUGUI>();
+        hud._interactingInfo = new GameObject("Interacting").AddComponent<TextMeshProUGUI>();
+        hud._quittingInfo = new GameObject("Quitting").AddComponent<TextMeshProUGUI>();
+        hudObject.SetActive(true);
+
+        pingPong.Activate();
+        hud.Activate(pingPong);
+        RunUntil(pingPong, colliding: true);
+        Engine.RunFrame();
+
+        Assert.Equal("Hit the keys", hud._activityInfo.text);
+        var shown = Assert.Single(hud._obstaclesHUD);
+        var obstacle = pingPong.Obstacles[0];
+        Assert.Equal(obstacle.Position * 200, shown.ObstacleGizmo.ObstacleRect.anchoredPosition.x, 3);
+        float frameMove = 200 * pingPong.Cursor.CursorVelocity * Time.deltaTime;
+        Assert.InRange(hud.cursorRect.anchoredPosition.x, pingPong.Cursor.CursorPosition * 200 - 2 * frameMove, pingPong.Cursor.CursorPosition * 200 + 2 * frameMove);
+        Assert.True(shown.ObstacleGizmo.KeyGizmos[1].gameObject.activeSelf);
+        Assert.Equal(Color.red, shown.ObstacleGizmo.BaseImage.color);
+        Assert.True(shown.ObstacleGizmo.KeyGizmos[0].arrowHighlight.activeSelf);
+
+        pingPong.OnAbilityInput(new AbilityInputData(KeyOf(obstacle), AbilityInputActionType.Down));
+
+        Assert.Equal(1, obstacle.HP);
+        Assert.True(shown.ObstacleGizmo.KeyGizmos[0].gameObject.activeSelf);
+        Assert.False(shown.ObstacleGizmo.KeyGizmos[1].gameObject.activeSelf);
+        Assert.Equal(Color.yellow, shown.ObstacleGizmo.BaseImage.color);
+    }
+
+    private static CrypticPingPong NewPingPong(float chanceToBe1Hp)
+    {
+        var pingPong = new GameObject("PingPongConsole").AddComponent<CrypticPingPong>();
+        pingPong.ReferenceCursor = new GameObject("Cursor").AddComponent<CrypticPingPongCursor>();
+        pingPong.ReferenceObstacle = new GameObject("Obstacle").AddComponent<CrypticPingPongObstacle>();
+        pingPong.PingPongProfileData = ScriptableObject.CreateInstance<CrypticPingPongProfileData>();
+        pingPong.PingPongProfileData.Profile = new CrypticPingPongProfile
+        {
+            CursorVelocity = 1,
+            CursorWidth = 0.1f,
+            MinNumberObstacles = 1,
+            MaxNumberObstacles = 1,
+            ObstacleChanceToBe1Hp = chanceToBe1Hp,
+        };
+        return pingPong;
+    }
+
+    private static HUD_CrypticKeyGizmo NewKeyGizmo(Transform parent)
+    {
+        var key = new GameObject("Key").AddComponent<HUD_CrypticKeyGizmo>();
+        key.transform.SetParent(parent);
+        key.baseImage = key.gameObject.AddComponent<Image>();
+        key.arrowHighlight = new GameObject("Arrow");
+        return key;
+    }
+
+    private static AbilityInputAction KeyOf(CrypticPingPongObstacle obstacle)
+    {
+        return obstacle.Type == ObstacleType.W ? AbilityInputAction.Up : AbilityInputAction.Down;
     }
 
     private static void RunUntil(CrypticPingPong pingPong, bool colliding)

@@ -28,30 +28,76 @@ namespace Code.Gameplay.Cryptics
         public HUD_CrypticInfo CrypticInfo => _crypticInfo;
 
         /// <summary>
-        /// Takes the base CrypticCore type to satisfy IHUDCrypticCore.
+        /// Takes the base CrypticCore type to satisfy IHUDCrypticCore; a core of another kind hides
+        /// the HUD.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void Activate(CrypticCore core) {}
+        public void Activate(CrypticCore core)
+        {
+            _hammerGame = core as CrypticHammer;
+            if (_hammerGame == null)
+            {
+                gameObject.SetActive(false);
+                return;
+            }
+
+            gameObject.SetActive(true);
+            ApplyCrypticInfo();
+            _hammerGame.OnSuccessfulInput += OnSuccessfulInput;
+            _hammerGame.OnSuccess += Success;
+            _hammerGame.OnStoppedWithoutCompletion += Quit;
+            _minigameField.value = _hammerGame.NormalizedProgress;
+        }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void ApplyCrypticInfo() {}
+        public void ApplyCrypticInfo()
+        {
+            _crypticInfo.ApplyCrypticInfo(null);
+            _activityInfo.text = _crypticInfo.ActivityInfo.String;
+            _interactingInfo.text = _crypticInfo.InteractingInfo.String;
+            _quittingInfo.text = _crypticInfo.QuittingInfo.String;
+        }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void OnSuccessfulInput() {}
+        public void OnSuccessfulInput()
+        {
+            RuntimeManager.PlayOneShot(_successfulInputSoundEventReference);
+        }
 
         /// <summary>
         /// Success and Quit take the finished core, matching a callback signature.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void Success(CrypticCore obj) {}
+        public void Success(CrypticCore obj)
+        {
+            Deactivate();
+        }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void Quit(CrypticCore obj) {}
+        public void Quit(CrypticCore obj)
+        {
+            Deactivate();
+        }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void Update() {}
+        public void Update()
+        {
+            if (_hammerGame != null)
+                _minigameField.value = _hammerGame.NormalizedProgress;
+        }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void Deactivate() {}
+        public void Deactivate()
+        {
+            if (_hammerGame != null)
+            {
+                _hammerGame.OnSuccessfulInput -= OnSuccessfulInput;
+                _hammerGame.OnSuccess -= Success;
+                _hammerGame.OnStoppedWithoutCompletion -= Quit;
+                _hammerGame = null;
+            }
+            _crypticInfo.Deactivate();
+            gameObject.SetActive(false);
+        }
     }
 }

@@ -14,18 +14,30 @@ namespace Code.Gameplay.Cryptics
         [SerializeField] public GameObject arrowHighlight;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void Activate(bool active) {}
+        public void Activate(bool active)
+        {
+            gameObject.SetActive(active);
+        }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void SelfDestroy() {}
+        public void SelfDestroy()
+        {
+            Destroy(gameObject);
+        }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void Highlight(bool activate) {}
+        public void Highlight(bool activate)
+        {
+            arrowHighlight.SetActive(activate);
+        }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void SetColor(Color color) {}
+        public void SetColor(Color color)
+        {
+            baseImage.color = color;
+        }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public Color GetColor() => default;
+        public Color GetColor() => baseImage.color;
     }
 }

@@ -18,25 +18,51 @@ namespace Code.Gameplay.Cryptics
         /// Unity calls this in the editor when the component is added or reset.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void Reset() {}
+        public void Reset()
+        {
+            ObstacleRect = GetComponent<RectTransform>();
+            BaseImage = GetComponent<Image>();
+        }
         
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void Activate(bool active) {}
+        public void Activate(bool active)
+        {
+            gameObject.SetActive(active);
+        }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void SelfDestroy() {}
+        public void SelfDestroy()
+        {
+            Destroy(gameObject);
+        }
 
         /// <summary>
-        /// Overload that also receives the hit points to show.
+        /// Overload that also receives the hit points to show: one key gizmo a hit point.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void Activate(bool active, int hitpoints) {}
+        public void Activate(bool active, int hitpoints)
+        {
+            Activate(active);
+            for (int i = 0; i < KeyGizmos.Length; i++)
+            {
+                KeyGizmos[i].Activate(i < hitpoints);
+            }
+        }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void Highlight(bool highlight) {}
+        public void Highlight(bool highlight)
+        {
+            foreach (var gizmo in KeyGizmos)
+            {
+                gizmo.Highlight(highlight);
+            }
+        }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void SetColor(Color color) {}
+        public void SetColor(Color color)
+        {
+            BaseImage.color = color;
+        }
     }
 }
