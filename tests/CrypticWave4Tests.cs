@@ -73,10 +73,7 @@ public class CrypticWave4Tests
         hud.obstacleGizmo = gizmo;
         hud.ObstacleColor = Color.red;
         hud.WeakObstacleColor = Color.yellow;
-        hud._crypticInfo = ScriptableObject.CreateInstance<HUD_CrypticInfo>();
-        hud._crypticInfo.ActivityInfo = new DefaultableLocalizedString("Hit the keys", null);
-        hud._crypticInfo.InteractingInfo = new DefaultableLocalizedString("Hacking", null);
-        hud._crypticInfo.QuittingInfo = new DefaultableLocalizedString("Leave", null);
+        hud._crypticInfo = NewCrypticInfo();
         hud._activityInfo = new GameObject("Activity").AddComponent<TextMeshProUGUI>();
         hud._interactingInfo = new GameObject("Interacting").AddComponent<TextMeshProUGUI>();
         hud._quittingInfo = new GameObject("Quitting").AddComponent<TextMeshProUGUI>();
@@ -103,6 +100,107 @@ public class CrypticWave4Tests
         Assert.True(shown.ObstacleGizmo.KeyGizmos[0].gameObject.activeSelf);
         Assert.False(shown.ObstacleGizmo.KeyGizmos[1].gameObject.activeSelf);
         Assert.Equal(Color.yellow, shown.ObstacleGizmo.BaseImage.color);
+    }
+
+    /// <summary>
+    /// Job 41: the hold HUD connected to the console paints a marker over the skill check's window,
+    /// drops it when the check is passed, fills its slider with the progress and hides once the
+    /// console is solved.
+    /// </summary>
+    [Fact]
+    public void TheHoldHudMarksTheSkillCheckAndHidesWhenSolved()
+    {
+        Engine.Reset();
+        var hold = new GameObject("HoldConsole").AddComponent<CrypticHold>();
+        hold.HoldProfileData = ScriptableObject.CreateInstance<CrypticHoldProfileData>();
+        hold.HoldProfileData.Profile = new CrypticHoldProfile
+        {
+            ProgressPerSecond = 1,
+            SkillChecks = new System.Collections.Generic.List<InputSkillCheck> { new() { LowerEnd = 0.4f, UpperEnd = 0.6f } },
+        };
+        var hudObject = new GameObject("HoldHUD");
+        hudObject.SetActive(false);
+        var hud = hudObject.AddComponent<HUD_CrypticHold>();
+        hud._minigameField = new GameObject("Slider").AddComponent<Slider>();
+        hud.fillArea = new GameObject("FillArea").AddComponent<RectTransform>();
+        hud.obstaclePrefab = new GameObject("Marker").AddComponent<RectTransform>();
+        hud._crypticInfo = NewCrypticInfo();
+        hud._activityInfo = new GameObject("Activity").AddComponent<TextMeshProUGUI>();
+        hud._interactingInfo = new GameObject("Interacting").AddComponent<TextMeshProUGUI>();
+        hud._quittingInfo = new GameObject("Quitting").AddComponent<TextMeshProUGUI>();
+        hudObject.SetActive(true);
+        var press = new AbilityInputData(AbilityInputAction.Up, AbilityInputActionType.Down);
+        var release = new AbilityInputData(AbilityInputAction.Up, AbilityInputActionType.Up);
+
+        hold.Activate();
+        hud.Activate(hold);
+        var marker = Assert.Single(hud.ActiveSkillChecks);
+        Assert.Equal(new Vector2(0.4f, 0), marker.anchorMin);
+        Assert.Equal(new Vector2(0.6f, 1), marker.anchorMax);
+
+        hold.OnAbilityInput(press);
+        for (int i = 0; i < 200 && hold.NormalizedProgress < 0.5f; i++)
+        {
+            Engine.RunFrame();
+        }
+        hold.OnAbilityInput(release);
+        Engine.RunFrame();
+        Assert.Empty(hud.ActiveSkillChecks);
+        Assert.Equal(hold.NormalizedProgress, hud._minigameField.value);
+
+        hold.OnAbilityInput(press);
+        Engine.RunFrames(200);
+        Assert.True(hold.CompletedSuccessfully);
+        Assert.False(hudObject.activeSelf);
+    }
+
+    /// <summary>
+    /// Job 41: the hammer HUD fills its slider with the console's progress, tap by tap with its
+    /// sound, and hides once the console is solved.
+    /// </summary>
+    [Fact]
+    public void TheHammerHudFillsWithTheTapsAndHidesWhenSolved()
+    {
+        Engine.Reset();
+        var hammer = new GameObject("HammerConsole").AddComponent<CrypticHammer>();
+        hammer.HammerProfileData = ScriptableObject.CreateInstance<CrypticHammerProfileData>();
+        hammer.HammerProfileData.Profile = new CrypticHammerProfile { ProgressPerTap = 0.3f, PassiveProgressDecayPerSecond = 0.5f };
+        var hudObject = new GameObject("HammerHUD");
+        var hud = hudObject.AddComponent<HUD_CrypticHammer>();
+        hud._minigameField = new GameObject("Slider").AddComponent<Slider>();
+        hud._successfulInputSoundEventReference = FMODUnity.EventReference.Find("event:/UI/HammerTap");
+        hud._crypticInfo = NewCrypticInfo();
+        hud._activityInfo = new GameObject("Activity").AddComponent<TextMeshProUGUI>();
+        hud._interactingInfo = new GameObject("Interacting").AddComponent<TextMeshProUGUI>();
+        hud._quittingInfo = new GameObject("Quitting").AddComponent<TextMeshProUGUI>();
+        var tap = new AbilityInputData(AbilityInputAction.Up, AbilityInputActionType.Down);
+
+        hammer.Activate();
+        hud.Activate(hammer);
+        Assert.Equal("Hacking", hud._interactingInfo.text);
+        hammer.OnAbilityInput(tap);
+        hammer.OnAbilityInput(tap);
+        Engine.RunFrame();
+        Assert.Equal(hammer.NormalizedProgress, hud._minigameField.value);
+        Assert.InRange(hud._minigameField.value, 0.5f, 0.6f);
+        FMODUnity.RuntimeManager.GetEventDescription(hud._successfulInputSoundEventReference).getInstanceList(out var taps);
+        Assert.Equal(2, taps.Length);
+
+        for (int i = 0; i < 3; i++)
+        {
+            hammer.OnAbilityInput(tap);
+        }
+        Assert.True(hammer.CompletedSuccessfully);
+        Assert.False(hudObject.activeSelf);
+    }
+
+    private static HUD_CrypticInfo NewCrypticInfo()
+    {
+        var info = ScriptableObject.CreateInstance<HUD_CrypticInfo>();
+        info.ActivityInfo = new DefaultableLocalizedString("Hit the keys", null);
+        info.InteractingInfo = new DefaultableLocalizedString("Hacking", null);
+        info.QuittingInfo = new DefaultableLocalizedString("Leave", null);
+        return info;
     }
 
     private static CrypticPingPong NewPingPong(float chanceToBe1Hp)
