@@ -72,6 +72,7 @@ public abstract partial class CrypticCore : MonoBehaviour, IAbilityActivator, IS
     public void Activate()
     {
         StartCrypticGameplay(null);
+        SYSALIN.Client.ViewEventBus.Instance?.OnCrypticGameplayStarted.Publish(this);
     }
 
     public Type[] ActivatedAbilityTypes
@@ -108,6 +109,7 @@ public abstract partial class CrypticCore : MonoBehaviour, IAbilityActivator, IS
         {
             OnStoppedWithoutCompletion?.Invoke(this);
         }
+        SYSALIN.Client.ViewEventBus.Instance?.OnCrypticGameplayStopped.Publish();
     }
 
     /// <summary>
@@ -266,7 +268,7 @@ public abstract partial class CrypticCore : MonoBehaviour, IAbilityActivator, IS
         _completionSuccess = false;
         OnCrypticActivated?.Invoke(this);
         OnTriggered.Invoke(this);
-        StartCrypticGameplay(null);
+        Activate();
     }
 
     /// <summary>

@@ -102,7 +102,7 @@ using UnityEngine.InputSystem;
 
             inputs.Out.action.performed += OnExitInput;
             _cryptic.AttachedSpacecraft.helmOperators.ThrowCrypticEntryEvent();
-            _cryptic.StartCrypticGameplay(null);
+            _cryptic.Activate();
 
         }
         
@@ -148,6 +148,7 @@ using UnityEngine.InputSystem;
         public override void AbilityStopped(bool force)
         {
             DisableInput();
+            _cryptic.StopCrypticGameplay();
             base.AbilityStopped(force); 
         }
 
