@@ -49,6 +49,55 @@ public class CrypticJoinTests
         Assert.Empty(holdHud.ActiveSkillChecks);
     }
 
+    /// <summary>
+    /// Job 41: the key-combo HUD shows one key a key of the combo, turned to its direction, with
+    /// the next key highlighted; a right key fades it and moves the highlight on, a wrong one
+    /// starts over, and the solved console hides the HUD with its keys.
+    /// </summary>
+    [Fact]
+    public void TheKeyComboHudFollowsTheKeysPressed()
+    {
+        Engine.Reset();
+        new GameObject("Buses").AddComponent<SYSALIN.Client.ViewEventBus>();
+        var console = new GameObject("KeyComboConsole").AddComponent<Gameplay.Cryptic.CrypticKeyCombo>();
+        console.combo = new System.Collections.Generic.List<AbilityInputAction> { AbilityInputAction.Up, AbilityInputAction.Left, AbilityInputAction.Down };
+        var view = new GameObject("CrypticHUDs").AddComponent<HUD_CrypticCoreView>();
+        var hud = NewHud<HUD_CrypticKeyCombo>(view.transform);
+        var template = new GameObject("Key").AddComponent<HUD_CrypticKeyGizmo>();
+        template.transform.SetParent(hud.transform);
+        template.baseImage = template.gameObject.AddComponent<Image>();
+        template.baseImage.color = Color.white;
+        template.arrowHighlight = new GameObject("Arrow");
+        template.arrowHighlight.transform.SetParent(template.transform);
+        hud.keyTemplate = template;
+        hud.DeactivatedAlpha = 0.25f;
+        Engine.RunFrame();
+
+        console.Activate();
+
+        Assert.True(hud.gameObject.activeSelf);
+        Assert.Equal(3, hud.instances.Count);
+        Assert.Equal(90, hud.instances[1].transform.localEulerAngles.z, 3);
+        Assert.True(hud.instances[0].arrowHighlight.activeSelf);
+        Assert.False(hud.instances[1].arrowHighlight.activeSelf);
+
+        console.OnAbilityInput(new AbilityInputData(AbilityInputAction.Up, AbilityInputActionType.Down));
+        Assert.Equal(0.25f, hud.instances[0].GetColor().a, 3);
+        Assert.True(hud.instances[1].arrowHighlight.activeSelf);
+
+        console.OnAbilityInput(new AbilityInputData(AbilityInputAction.Right, AbilityInputActionType.Down));
+        Assert.Equal(1f, hud.instances[0].GetColor().a, 3);
+        Assert.True(hud.instances[0].arrowHighlight.activeSelf);
+
+        foreach (var key in console.combo)
+        {
+            console.OnAbilityInput(new AbilityInputData(key, AbilityInputActionType.Down));
+        }
+        Assert.True(console.CompletedSuccessfully);
+        Assert.False(hud.gameObject.activeSelf);
+        Assert.Empty(hud.instances);
+    }
+
     private static T NewHud<T>(Transform parent) where T : MonoBehaviour
     {
         var hudObject = new GameObject(typeof(T).Name);

@@ -19,6 +19,11 @@ namespace Gameplay.Cryptic
 
         public bool _beingPlayed;
 
+        /// <summary>
+        /// Raised when a key press moved the combo on or sent it back to its start.
+        /// </summary>
+        public Action OnInputChanged;
+
         public override void StartCrypticGameplay(Action callback)
         {
             base.StartCrypticGameplay(callback);
@@ -43,12 +48,14 @@ namespace Gameplay.Cryptic
             if (inputData.inputAction != combo[currentIndex])
             {
                 currentIndex = 0;
+                OnInputChanged?.Invoke();
                 Fail();
                 return;
             }
 
             PlayCorrectInputSound();
             currentIndex++;
+            OnInputChanged?.Invoke();
             if (currentIndex >= combo.Count)
             {
                 _beingPlayed = false;
