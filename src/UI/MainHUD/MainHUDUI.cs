@@ -92,6 +92,8 @@ namespace UI.MainHUD
         {
             // Applies the layout setting now and again whenever it changes.
             listeners.Add(SettingsData.OnSettingCallbacks.DefaultIfEmpty("UI_Layout_Option", OnSettingsChanged));
+            SYSALIN.Client.ViewEventBus.Instance?.OnCrypticGameplayStarted.Subscribe(HideCursor, listeners);
+            SYSALIN.Client.ViewEventBus.Instance?.OnCrypticGameplayStopped.Subscribe(ShowCursor, listeners);
         }
 
         public void OnSettingsChanged()
