@@ -12,6 +12,7 @@ using UnityEngine;
 using UI.Popup;
 using UI.Settings;
 using UnityEngine.InputSystem;
+using UnityEngine.UIElements;
 using Xunit;
 
 /// <summary>
@@ -65,7 +66,10 @@ public class UiJobsWave3Tests
         new GameObject("GameStateMachine").AddComponent<GameStateMachine>();
         new GameObject("PhotonService").AddComponent<PhotonService>().timeBetweenReconnects = 60f;
         var platform = new GameObject("PlatformService").AddComponent<PlatformService>();
-        CreateMenus();
+        var invite = (GroupInvitePopup)CreateMenus().GroupInvitePopup;
+        invite.doc = invite.gameObject.AddComponent<UIDocument>();
+        invite.doc.visualTreeAsset = VisualTreeAsset.Load("src/UI/Popup/GroupInvitePopup.uxml");
+        invite.localization = invite.gameObject.AddComponent<UILocalizationProvider>();
         Engine.RunFrames(2);
         PlatformSession.Init(new InitInfo(true, "Guest", UlwaysOnline: true));
         try
@@ -77,7 +81,12 @@ public class UiJobsWave3Tests
             Engine.RunFrames(100);
             Assert.NotNull(MainMenuService.Instance.PendingInvite);
 
-            MainMenuService.Instance.PendingInvite.ReportProgress(1f);
+            Assert.True(invite.gameObject.activeSelf);
+            using (ClickEvent evt = ClickEvent.GetPooled())
+            {
+                evt.target = invite.ConfirmButton;
+                invite.ConfirmButton.SendEvent(evt);
+            }
             Engine.RunFrames(10);
 
             Assert.Equal(new LobbyID("lobby-7"), PlatformSession.CurrentLobbyID);
@@ -96,7 +105,7 @@ public class UiJobsWave3Tests
     /// <summary>
     /// The menu screens the menu scene holds, each on its own inactive object.
     /// </summary>
-    private static void CreateMenus()
+    private static MenuScreenController CreateMenus()
     {
         var controller = new GameObject("Menus").AddComponent<MenuScreenController>();
         controller.TitleMenu = Screen<TitleMenu>();
@@ -113,6 +122,7 @@ public class UiJobsWave3Tests
         controller.KeybindPopup = Screen<KeyBindPopup>();
         controller.MessagePopup = Screen<UI.Popup.MessagePopup>();
         controller.NoRoomsAvailablePopup = Screen<NoRoomsAvailablePopup>();
+        return controller;
     }
 
     private static T Screen<T>() where T : MenuScreen

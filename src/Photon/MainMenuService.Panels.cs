@@ -39,11 +39,15 @@ public partial class MainMenuService
     public void ForceShowInterfaces() => InterfacesForcedVisible = true;
 
     /// <summary>
-    /// Opens the invite panel; the promise reports the choice as progress.
+    /// Opens the group invite popup; the promise reports the choice as progress: its confirm
+    /// button joins (1), its cancel button stays (2).
     /// </summary>
     public IPromise ShowInvite()
     {
-        PendingInvite = new Promise();
-        return PendingInvite;
+        var invite = new Promise();
+        PendingInvite = invite;
+        MenuScreenController.Instance.ShowGroupInvitePopup(string.Empty, string.Empty,
+            () => invite.ReportProgress(1f), () => invite.ReportProgress(2f));
+        return invite;
     }
 }
