@@ -36,11 +36,11 @@ public class PingMenu : MonoBehaviour, SYSALIN.Input.IInputActionMapRequest, IWh
     public System.Collections.IEnumerator Start()
     {
         // Yield until we have the scanning module set up - this would only fail if we don't have UIGameWatcher in the scene, which... we should.
-        while (GameSettings.LoggedInPlayer == null)
+        while (GameSettings.LoggedInPlayer?.PlayerSpaceship == null)
             yield return null;
 
-        // Runs only once the logged-in player exists, since the loop above waits every frame with
-        // no timeout.
+        // Runs only once the logged-in player's spaceship exists, since the loop above waits every
+        // frame with no timeout.
         var playerModuleController = GameSettings.LoggedInPlayer.PlayerSpaceship.SpaceshipModuleController;
         if (playerModuleController == null)
             yield break;

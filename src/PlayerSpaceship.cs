@@ -6,4 +6,9 @@ using UnityEngine;
 public class PlayerSpaceship : MonoBehaviour
 {
     [SerializeField] public SpaceshipModuleController SpaceshipModuleController;
+
+    public void Awake()
+    {
+        (GameSettings.LoggedInPlayer ??= new LoggedInPlayer()).PlayerSpaceship = this;
+    }
 }

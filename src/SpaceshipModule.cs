@@ -5,4 +5,11 @@ using UnityEngine;
 /// </summary>
 public class SpaceshipModule : MonoBehaviour
 {
+    /// <summary>
+    /// Fits the module to the ship it is built into.
+    /// </summary>
+    public void Awake()
+    {
+        GetComponentInParent<SpaceshipModuleController>()?.AddModule(this);
+    }
 }
