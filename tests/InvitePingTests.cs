@@ -1,16 +1,97 @@
+using PlatformAbstractionLayer;
+using Photon.Pun;
 using ResourceAssets;
 using SYSALIN.Profile;
+using UI;
 using UI.Ping;
+using UI.Popup;
+using UI.Settings;
 using UnityEngine;
 using UnityEngine.InputSystem;
+using UnityEngine.UIElements;
 using Xunit;
 
 /// <summary>
-/// The ping menu (job 21) from its start: it finds the scanning modules of the player's ship.
+/// A platform invite turned down from its popup (job 7); the ping menu (job 21) from its start:
+/// it finds the scanning modules of the player's ship.
 /// </summary>
 [Collection("Engine")]
 public class InvitePingTests
 {
+    /// <summary>
+    /// Job 7: the invite popup's cancel button stays: the sender's lobby is not entered, Photon
+    /// does not connect, and the popup closes.
+    /// </summary>
+    [Fact]
+    public void CancellingTheInvitePopupStaysOutOfTheSendersLobby()
+    {
+        Engine.Reset();
+        Main.firstMenuLoaded = false;
+        MenuScreenController._isInitialized = false;
+        new GameObject("PhotonService").AddComponent<PhotonService>().timeBetweenReconnects = 60f;
+        new GameObject("PlatformService").AddComponent<PlatformService>();
+        var invite = CreateMenusWithInvitePopup();
+        PlatformSession.Init(new InitInfo(true, "Guest", UlwaysOnline: true));
+        try
+        {
+            Engine.RunFrames(100);
+            PlatformSession.ReceiveInvite(new UserID("friend"), "lobby-9");
+            Assert.True(invite.gameObject.activeSelf);
+
+            using (ClickEvent evt = ClickEvent.GetPooled())
+            {
+                evt.target = invite.CancelButton;
+                invite.CancelButton.SendEvent(evt);
+            }
+            Engine.RunFrames(10);
+
+            Assert.NotEqual(new LobbyID("lobby-9"), PlatformSession.CurrentLobbyID);
+            Assert.False(PhotonNetwork.IsConnected);
+            Assert.False(invite.gameObject.activeSelf);
+            Assert.Null(MainMenuService.Instance.PendingInvite);
+        }
+        finally
+        {
+            MenuScreenController._isInitialized = false;
+            Main.firstMenuLoaded = false;
+        }
+    }
+
+    /// <summary>
+    /// The menu scene's screens, each on its own inactive object; the group invite popup has its
+    /// layout.
+    /// </summary>
+    static GroupInvitePopup CreateMenusWithInvitePopup()
+    {
+        var controller = new GameObject("Menus").AddComponent<MenuScreenController>();
+        controller.TitleMenu = Screen<TitleMenu>();
+        controller.EscapeMenu = Screen<ConfirmMenuScreen>();
+        controller.MatchMakingMenu = Screen<MatchMakingMenu>();
+        controller.Codex = Screen<PopupConfirmationScreen>();
+        controller.Settings = Screen<SettingsUIPanel>();
+        controller.LeavePopup = Screen<ApplyPopup>();
+        controller.ConfirmPopup = Screen<ConfirmPopup>();
+        controller.GroupInvitePopup = Screen<GroupInvitePopup>();
+        controller.EnterJoinCodePopup = Screen<EnterJoinCodePopup>();
+        controller.GetJoinCodePopup = Screen<GetJoinCodePopup>();
+        controller.ReportCodePopup = Screen<ReportPopup>();
+        controller.KeybindPopup = Screen<KeyBindPopup>();
+        controller.MessagePopup = Screen<UI.Popup.MessagePopup>();
+        controller.NoRoomsAvailablePopup = Screen<NoRoomsAvailablePopup>();
+        var invite = (GroupInvitePopup)controller.GroupInvitePopup;
+        invite.doc = invite.gameObject.AddComponent<UIDocument>();
+        invite.doc.visualTreeAsset = VisualTreeAsset.Load("src/UI/Popup/GroupInvitePopup.uxml");
+        invite.localization = invite.gameObject.AddComponent<UILocalizationProvider>();
+        return invite;
+    }
+
+    static T Screen<T>() where T : MenuScreen
+    {
+        var screenObject = new GameObject(typeof(T).Name);
+        screenObject.SetActive(false);
+        return screenObject.AddComponent<T>();
+    }
+
     /// <summary>
     /// Job 21: the ping menu starts while the player is signed in but has no ship yet; once the
     /// player's ship spawns with a scanning module, the menu finds it, and what the module's scan

@@ -46,8 +46,13 @@ public partial class MainMenuService
     {
         var invite = new Promise();
         PendingInvite = invite;
-        MenuScreenController.Instance.ShowGroupInvitePopup(string.Empty, string.Empty,
-            () => invite.ReportProgress(1f), () => invite.ReportProgress(2f));
+        void Answer(float choice)
+        {
+            PendingInvite = null;
+            invite.ReportProgress(choice);
+        }
+
+        MenuScreenController.Instance.ShowGroupInvitePopup(string.Empty, string.Empty, () => Answer(1f), () => Answer(2f));
         return invite;
     }
 }
