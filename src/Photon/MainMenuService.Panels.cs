@@ -39,11 +39,20 @@ public partial class MainMenuService
     public void ForceShowInterfaces() => InterfacesForcedVisible = true;
 
     /// <summary>
-    /// Opens the invite panel; the promise reports the choice as progress.
+    /// Opens the group invite popup; the promise reports the choice as progress: its confirm
+    /// button joins (1), its cancel button stays (2).
     /// </summary>
     public IPromise ShowInvite()
     {
-        PendingInvite = new Promise();
-        return PendingInvite;
+        var invite = new Promise();
+        PendingInvite = invite;
+        void Answer(float choice)
+        {
+            PendingInvite = null;
+            invite.ReportProgress(choice);
+        }
+
+        MenuScreenController.Instance.ShowGroupInvitePopup(string.Empty, string.Empty, () => Answer(1f), () => Answer(2f));
+        return invite;
     }
 }
