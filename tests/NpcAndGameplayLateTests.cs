@@ -463,6 +463,9 @@ public class NpcAndGameplayLateTests
         manager.SetZonePlayersAmount(1);
         RunUntil(Time.time + 3.5f);
         Assert.Equal(new[] { 30, 6, 5, 4, 3 }, seconds);
+        var written = new PhotonStream(true, null);
+        manager.OnPhotonSerializeView(written, default);
+        Assert.Equal(new object[] { 3 }, written.ToArray());
 
         manager.SetZonePlayersAmount(0);
         Engine.RunFrames(1);

@@ -318,7 +318,7 @@ namespace Gameplay.Hub
 
         public void OnPhotonSerializeView(PhotonStream stream, PhotonMessageInfo info)
         {
-            
+            QuestStartProcess.OnPhotonSerializeView(stream, info);
         }
 
         public void OnMasterClientSwitched(Player newMasterClient)
