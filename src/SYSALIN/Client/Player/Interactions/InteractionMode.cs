@@ -6,7 +6,7 @@ namespace SYSALIN.Client.Player.Interactions
     /// Flags, so several modes can be combined. For example, Seated | ControllingShip is 0x3000.
     /// </summary>
     [Flags]
-    public enum InteractionMode
+    public enum InteractionMode : long
     {
         //primary flags
         NotSet = 0,
@@ -53,11 +53,18 @@ namespace SYSALIN.Client.Player.Interactions
         ApartmentActive = 1 << 28, // 0x10000000 apartment interactions running
         ShipActive = 1 << 29, // 0x20000000 ship interactions running
         NoInteraction = 1 << 30, // 0x40000000 interactions switched off
-        WorldNavigation = 1 << 31, // 0x80000000 navigating the world (PerformInputAction objectives wait while it is active)
+        WorldNavigation = 1L << 31, // 0x80000000 navigating the world (PerformInputAction objectives wait while it is active)
         /// <summary>
         /// The free cursor is shown (the reticle reports keybind progress only in this mode); it
         /// takes the one bit no other mode uses.
         /// </summary>
         Cursor = 1 << 0, // 0x1 free cursor
+        None = NotSet,
+        Gamepad = 1L << 32, // playing with a gamepad
+        MouseKeyboard = 1L << 33, // playing with mouse and keyboard
+        Dogfight = 1L << 34, // piloting in combat
+        Focus = 1L << 35, // focused on a target
+        VirtualRealityWorldNav = 1L << 36, // navigating the world in VR
+        VirtualRealityMechNav = 1L << 37, // piloting in VR
     }
 }
