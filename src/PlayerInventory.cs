@@ -4,7 +4,7 @@ using System.Linq;
 /// <summary>
 /// The items a player holds by name, each up to its capacity.
 /// </summary>
-public class PlayerInventory
+public partial class PlayerInventory : UnityEngine.MonoBehaviour
 {
     public readonly Dictionary<string, int> Amounts = new Dictionary<string, int>();
 

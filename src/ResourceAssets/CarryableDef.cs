@@ -7,7 +7,7 @@ namespace ResourceAssets
     using Rank = SYSALIN.Objects.CarryableObject.EnemyRarity;
 
     [System.Serializable]
-    public class CarryableDef : PurchasableResourceAssetDef<CarryableObject>, IComparable<CarryableDef>
+    public partial class CarryableDef : PurchasableResourceAssetDef<CarryableObject>, IComparable<CarryableDef>
     {
         #region IComparable
 

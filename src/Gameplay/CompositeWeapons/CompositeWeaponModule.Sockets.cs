@@ -19,8 +19,9 @@ namespace Gameplay.CompositeWeapons
                 _module = module;
             }
 
-            public IEnumerable<SocketCallbackProxy> ResolveSockets(bool includeInactive)
+            public SocketList ResolveSockets(bool includeInactive)
             {
+                var sockets = new SocketList();
                 foreach (var magazine in _module.GetComponentsInChildren<ISocketedWeaponMagazine>(includeInactive))
                 {
                     if (magazine?.Sockets == null)
@@ -30,9 +31,10 @@ namespace Gameplay.CompositeWeapons
 
                     foreach (var socket in magazine.Sockets)
                     {
-                        yield return socket;
+                        sockets.Add(socket);
                     }
                 }
+                return sockets;
             }
         }
 

@@ -11,7 +11,7 @@ namespace Gameplay.CompositeWeapons
     /// Turns socket callbacks into actions that pass this proxy along, so a handler knows which
     /// socket raised them.
     /// </summary>
-    public class SocketCallbackProxy
+    public partial class SocketCallbackProxy
     {
         public CarryablesSocket socket;
         public Action<SocketCallbackProxy> OnAcquireCarryable;

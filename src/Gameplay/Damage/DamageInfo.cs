@@ -7,7 +7,7 @@ namespace Gameplay.Damage
     /// One hit as the host settled it: who dealt it, how much after vulnerabilities, of what type,
     /// and where and facing which way it struck.
     /// </summary>
-    public class DamageInfo
+    public partial class DamageInfo
     {
         public OrbitObject Attacker;
         public float Amount;

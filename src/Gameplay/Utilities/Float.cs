@@ -4,7 +4,7 @@ namespace Gameplay.Utilities
     using UnityEngine;
 
     [Serializable]
-    public class FloatModifier : PrimitiveModifier<float>
+    public partial class FloatModifier : PrimitiveModifier<float>
     {
         /// <summary>
         /// Despite its name this is additive: RecalculateValue adds Amount to the base.

@@ -21,7 +21,7 @@ namespace Gameplay.Utilities
     /// Int handles your base cost, or anything that directly maps to wherever your box starts
     /// </summary>
     [Serializable]
-    public class IntModifier : PrimitiveModifier<int>
+    public partial class IntModifier : PrimitiveModifier<int>
     {
         public override string Description(StatStructure.EStatDisplayType statStructureDisplayType, int stacks = 1)
         {

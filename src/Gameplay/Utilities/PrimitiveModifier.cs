@@ -4,7 +4,7 @@ namespace Gameplay.Utilities
     using UnityEngine;
 
     //Base class for value types
-    public abstract class PrimitiveModifier
+    public abstract partial class PrimitiveModifier
     {
         [NonSerialized] public IModifierSource Source;
         [NonSerialized] public IModifierSource InformationSource;

@@ -6,7 +6,7 @@ namespace ResourceAssets
     /// A reference to CompositeWeaponData asset by its id.
     /// </summary>
     [Serializable]
-    public class CompositeWeaponDataRef : ResourceAssetRef<CompositeWeaponDataContainer, Gameplay.CompositeWeapons.CompositeWeaponData, CompositeWeaponDataDef>
+    public partial class CompositeWeaponDataRef : ResourceAssetRef<CompositeWeaponDataContainer, Gameplay.CompositeWeapons.CompositeWeaponData, CompositeWeaponDataDef>
     {
     }
 }

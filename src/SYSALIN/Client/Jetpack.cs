@@ -3,10 +3,18 @@ using UnityEngine;
 namespace SYSALIN.Client
 {
     /// <summary>
-    /// Builds a jetpack's visuals from its effects.
+    /// A character's jetpack: the air it holds; builds a jetpack's visuals from its effects.
     /// </summary>
-    public static class Jetpack
+    public class Jetpack : MonoBehaviour
     {
+        public float Air;
+        public float MaxAir = 1000f;
+
+        public void AddAir(float amount)
+        {
+            Air = Mathf.Min(MaxAir, Air + amount);
+        }
+
         /// <summary>
         /// A new object under the parent holding a copy of each effect.
         /// </summary>

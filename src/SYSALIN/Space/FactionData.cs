@@ -6,7 +6,7 @@ namespace SYSALIN.Space
     /// The faction table: each faction number's <see cref="Faction"/> entry. A number with no
     /// entry yet gets an attackable faction, kept from then on.
     /// </summary>
-    public class FactionData
+    public partial class FactionData
     {
         /// <summary>
         /// Whether members of a faction can be attacked; both means attacked and attacking are

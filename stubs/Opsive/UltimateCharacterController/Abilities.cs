@@ -363,14 +363,6 @@ namespace Opsive.UltimateCharacterController.Character.Abilities
     }
 
     /// <summary>
-    /// The jetpack ability.
-    /// </summary>
-    public class Jetpack : Ability
-    {
-        public override bool IsConcurrent => true;
-    }
-
-    /// <summary>
     /// Moves the character between two speeds.
     /// </summary>
     public class SpeedChange : Ability

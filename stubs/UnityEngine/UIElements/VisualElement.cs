@@ -310,6 +310,22 @@ namespace UnityEngine.UIElements
         public Rect paddingRect => new Rect(0f, 0f, _layout.width, _layout.height);
         public Rect localBound => _layout;
 
+        /// <summary>The box around the element and its children, in the element's parent's space.</summary>
+        public Rect boundingBox
+        {
+            get
+            {
+                var box = _layout;
+                foreach (var child in Children())
+                {
+                    var c = child.boundingBox;
+                    box = Rect.MinMaxRect(Math.Min(box.xMin, _layout.x + c.xMin), Math.Min(box.yMin, _layout.y + c.yMin),
+                        Math.Max(box.xMax, _layout.x + c.xMax), Math.Max(box.yMax, _layout.y + c.yMax));
+                }
+                return box;
+            }
+        }
+
         public Rect worldBound
         {
             get

@@ -29,6 +29,10 @@ using Button = UnityEngine.UIElements.Button;
 using UnityEngine.Rendering.HighDefinition;
 using Gameplay.Utilities;
 using SYSALIN.Ship.Object;
+using Gameplay.Carryables;
+using Gameplay.Ship.VoidJump;
+using SYSALIN.Client.Combat;
+using SYSALIN.Game.Missions;
 
 namespace SYSALIN.Client.Player.Input
 {
