@@ -75,5 +75,17 @@ namespace Code.Gameplay
         {
             Sectors.RemoveAll(x => x == null);
         }
+
+        /// <summary>
+        /// The system as a flag: one bit for its place in its star cluster; no system, or one in no
+        /// cluster, is no flag.
+        /// </summary>
+        public static explicit operator int(SolarSystem system)
+        {
+            int index = system != null && system.ParentStarCluster != null && system.ParentStarCluster.SolarSystems != null
+                ? system.ParentStarCluster.SolarSystems.IndexOf(system)
+                : -1;
+            return index < 0 ? 0 : 1 << index;
+        }
     }
 }

@@ -21,6 +21,12 @@ namespace Gameplay.SpacePlatforms {
 
         [SerializeField]
         public Diode diode;
+
+        /// <summary>
+        /// Runs the base update before the flash.
+        /// </summary>
+        [SerializeField]
+        public bool not4C;
         
         public override void Awake() {
             base.Awake();

@@ -21,9 +21,9 @@ namespace SYSALIN.Game.SpaceObjects.Controllers.Scout
         /// </summary>
         public readonly ISpaceCraft   thisSpaceCraft;
 
-        public IsLookingAtPositionTransitionLogic(ScoutController scoutController, Func<Vector3> position)
+        public IsLookingAtPositionTransitionLogic(ISpaceCraft thisSpaceCraft, Func<Vector3> position)
         {
-            thisSpaceCraft = scoutController.ThisShip;
+            this.thisSpaceCraft = thisSpaceCraft;
             this.position = position;
         }
 
