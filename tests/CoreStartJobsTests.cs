@@ -263,6 +263,7 @@ public class CoreStartJobsTests
         machine.ChangeState<GSJoinExternalGame>();
         Assert.True(machine.IsInState<GameStateCaptainLobby>());
 
+        PhotonNetwork.NetworkingClient.AddServerRoom("ROOM42", 1, 4);
         join.SetPhotonRoomToJoin("ROOM42");
         join.SetRegionToJoin("eu");
         machine.ChangeState<GSJoinExternalGame>();

@@ -86,6 +86,7 @@ public class CoreStartWave3Tests
         try
         {
             MatchMaker.matchmakingRooms.Clear();
+            PhotonNetwork.NetworkingClient.AddServerRoom("ROOM42", 1, 4);
             MatchMaker.matchmakingRooms.Add(new OpponentRoomInfo { RoomUid = "ROOM42", Players = 1, MaxPlayers = 4, IsOpen = true });
             panel.UpdateRooms();
             panel.OnNext(default);

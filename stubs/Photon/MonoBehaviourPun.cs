@@ -151,10 +151,10 @@ namespace Photon.Pun
         {
             if (!ResourceCache.TryGetValue(prefabId, out GameObject prefab) || prefab == null)
             {
-                prefab = LoadFromResources(prefabId);
+                prefab = Resources.Load<GameObject>(prefabId);
                 if (prefab == null)
                 {
-                    Debug.LogError("DefaultPool failed to load \"" + prefabId + "\". Register the prefab in PhotonNetwork.PrefabPool's ResourceCache under that name.");
+                    Debug.LogError("DefaultPool failed to load \"" + prefabId + "\". Make sure it's in a \"Resources\" folder (Resources.Register) or in PhotonNetwork.PrefabPool's ResourceCache.");
                     return null;
                 }
                 ResourceCache[prefabId] = prefab;
@@ -175,14 +175,6 @@ namespace Photon.Pun
         public void Destroy(GameObject gameObject)
         {
             UnityEngine.Object.Destroy(gameObject);
-        }
-
-        /// <summary>The engine stand-in's Resources.Load(path), where that stand-in exists.</summary>
-        private static GameObject LoadFromResources(string path)
-        {
-            Type resources = typeof(GameObject).Assembly.GetType("UnityEngine.Resources");
-            System.Reflection.MethodInfo load = resources?.GetMethod("Load", new[] { typeof(string) });
-            return load?.Invoke(null, new object[] { path }) as GameObject;
         }
     }
 

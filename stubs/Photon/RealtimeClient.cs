@@ -1,4 +1,4 @@
-// Stand-in for Photon Realtime (Photon.Realtime): the client, moved through connect, lobby and room on this machine; no socket is opened; the lobby lists the rooms that a test or the example says the server holds (AddServerRoom).
+// Stand-in for Photon Realtime (Photon.Realtime): the client, moved through connect, lobby and room on this machine; no socket is opened; the lobby lists the rooms that a test or the example says the server holds (AddServerRoom), and only those (and the rooms it created) can be joined.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -623,7 +623,7 @@ namespace Photon.Realtime
 
         public bool OpCreateRoom(EnterRoomParams enterRoomParams)
         {
-            return StartEnterRoom("CreateRoom", enterRoomParams, true);
+            return StartEnterRoom("CreateRoom", enterRoomParams, null, false, true);
         }
 
         public bool OpJoinRoom(EnterRoomParams enterRoomParams)
@@ -633,40 +633,44 @@ namespace Photon.Realtime
                 UnityEngine.Debug.LogError("JoinRoom failed. A room name is required.");
                 return false;
             }
-            return StartEnterRoom("JoinRoom", enterRoomParams, false);
+            return StartEnterRoom("JoinRoom", enterRoomParams, null, true, false);
         }
 
         public bool OpJoinOrCreateRoom(EnterRoomParams enterRoomParams)
         {
-            return StartEnterRoom("JoinOrCreateRoom", enterRoomParams, true);
+            return StartEnterRoom("JoinOrCreateRoom", enterRoomParams, null, true, true);
         }
 
         public bool OpJoinRandomRoom(OpJoinRandomRoomParams opJoinRandomRoomParams = null)
         {
-            return StartEnterRoom("JoinRandomRoom", new EnterRoomParams { Lobby = opJoinRandomRoomParams?.TypedLobby }, false);
+            return StartEnterRoom("JoinRandomRoom", new EnterRoomParams { Lobby = opJoinRandomRoomParams?.TypedLobby }, opJoinRandomRoomParams ?? new OpJoinRandomRoomParams(), true, false);
         }
 
         public bool OpJoinRandomOrCreateRoom(OpJoinRandomRoomParams opJoinRandomRoomParams, EnterRoomParams createRoomParams)
         {
-            return StartEnterRoom("JoinRandomOrCreateRoom", createRoomParams, true);
+            return StartEnterRoom("JoinRandomOrCreateRoom", createRoomParams, opJoinRandomRoomParams ?? new OpJoinRandomRoomParams(), true, true);
         }
 
         public bool OpRejoinRoom(string roomName)
         {
-            return StartEnterRoom("RejoinRoom", new EnterRoomParams { RoomName = roomName }, false);
+            return StartEnterRoom("RejoinRoom", new EnterRoomParams { RoomName = roomName }, null, true, false);
         }
 
         /// <summary>
-        /// Enters a room on the next dispatch. No other machine holds rooms, so every room entered
-        /// is a new one on this machine, with the local player as its only player and master.
+        /// Enters a room on the next dispatch, as the server answers: a join needs a room that the server holds (named, or
+        /// for a random join an open, visible, not full one that matches), open and not full, else it fails with
+        /// OnJoinRoomFailed or OnJoinRandomFailed; a create fails with OnCreateRoomFailed when the name is taken. In
+        /// offline mode every operation enters a new room on this machine. The local player is the room's only player
+        /// and its master; a created room is held by the server while the client is in it.
         /// </summary>
-        private bool StartEnterRoom(string operation, EnterRoomParams enterRoomParams, bool created)
+        private bool StartEnterRoom(string operation, EnterRoomParams enterRoomParams, OpJoinRandomRoomParams random, bool join, bool create)
         {
             if (!OnMaster(operation))
             {
                 return false;
             }
             EnterRoomParams parameters = enterRoomParams ?? new EnterRoomParams();
+            ClientState back = state;
             RoomOperationRequested = true;
             State = ClientState.Joining;
             Enqueue(() =>
@@ -675,8 +679,59 @@ namespace Photon.Realtime
                 {
                     return;
                 }
-                string roomName = string.IsNullOrEmpty(parameters.RoomName) ? Guid.NewGuid().ToString() : parameters.RoomName;
-                Room room = new Room(roomName, parameters.RoomOptions ?? new RoomOptions(), true);
+                bool offline = Photon.Pun.PhotonNetwork.OfflineMode;
+                RoomInfo held = null;
+                if (!offline && random != null)
+                {
+                    held = serverRooms.FirstOrDefault(r => r.IsOpen && r.IsVisible && !IsFull(r) && Matches(r, random));
+                }
+                else if (!offline && !string.IsNullOrEmpty(parameters.RoomName))
+                {
+                    held = serverRooms.FirstOrDefault(r => r.Name == parameters.RoomName);
+                }
+                short error = 0;
+                string message = null;
+                if (held != null && !join)
+                {
+                    error = ErrorCode.GameIdAlreadyExists;
+                    message = "A game with the specified id already exist.";
+                }
+                else if (held == null && !create && !offline)
+                {
+                    error = random != null ? (short)ErrorCode.NoRandomMatchFound : (short)ErrorCode.GameDoesNotExist;
+                    message = random != null ? "No match found" : "Game does not exist";
+                }
+                else if (held != null && !held.IsOpen)
+                {
+                    error = ErrorCode.GameClosed;
+                    message = "Game closed";
+                }
+                else if (held != null && IsFull(held))
+                {
+                    error = ErrorCode.GameFull;
+                    message = "Game full";
+                }
+                if (error != 0)
+                {
+                    State = back == ClientState.JoinedLobby ? ClientState.JoinedLobby : ClientState.ConnectedToMasterServer;
+                    if (!join)
+                    {
+                        Fire<IMatchmakingCallbacks>(c => c.OnCreateRoomFailed(error, message));
+                    }
+                    else if (random != null)
+                    {
+                        Fire<IMatchmakingCallbacks>(c => c.OnJoinRandomFailed(error, message));
+                    }
+                    else
+                    {
+                        Fire<IMatchmakingCallbacks>(c => c.OnJoinRoomFailed(error, message));
+                    }
+                    return;
+                }
+                string roomName = held != null ? held.Name : string.IsNullOrEmpty(parameters.RoomName) ? Guid.NewGuid().ToString() : parameters.RoomName;
+                RoomOptions options = held == null ? parameters.RoomOptions ?? new RoomOptions()
+                    : new RoomOptions { MaxPlayers = held.MaxPlayers, IsOpen = held.IsOpen, IsVisible = held.IsVisible, CustomRoomProperties = held.CustomProperties };
+                Room room = new Room(roomName, options, true);
                 room.LoadBalancingClient = this;
                 room.ExpectedUsers = parameters.ExpectedUsers;
                 CurrentLobby = parameters.Lobby ?? CurrentLobby ?? TypedLobby.Default;
@@ -689,16 +744,52 @@ namespace Photon.Realtime
                     }
                 }
                 room.AddPlayer(LocalPlayer);
+                if (!offline)
+                {
+                    if (held != null)
+                    {
+                        held.SetListing(held.PlayerCount + 1, held.MaxPlayers, held.IsOpen, held.IsVisible);
+                    }
+                    else
+                    {
+                        AddServerRoom(roomName, 1, options.MaxPlayers, options.CustomRoomProperties, options.IsOpen, options.IsVisible);
+                    }
+                }
                 CurrentRoom = room;
                 Server = ServerConnection.GameServer;
                 GameServerAddress = "local";
                 State = ClientState.Joined;
-                if (created)
+                if (held == null)
                 {
                     Fire<IMatchmakingCallbacks>(c => c.OnCreatedRoom());
                 }
                 Fire<IMatchmakingCallbacks>(c => c.OnJoinedRoom());
             });
+            return true;
+        }
+
+        private static bool IsFull(RoomInfo room)
+        {
+            return room.MaxPlayers > 0 && room.PlayerCount >= room.MaxPlayers;
+        }
+
+        /// <summary>Whether a room fits a random join's expected player limit and lobby properties.</summary>
+        private static bool Matches(RoomInfo room, OpJoinRandomRoomParams random)
+        {
+            if (random.ExpectedMaxPlayers > 0 && room.MaxPlayers != random.ExpectedMaxPlayers)
+            {
+                return false;
+            }
+            if (random.ExpectedCustomRoomProperties != null)
+            {
+                foreach (KeyValuePair<object, object> pair in (IEnumerable<KeyValuePair<object, object>>)random.ExpectedCustomRoomProperties)
+                {
+                    if (!room.CustomProperties.ContainsKey(pair.Key) || !Equals(room.CustomProperties[pair.Key], pair.Value))
+                    {
+                        return false;
+                    }
+                }
+            }
             return true;
         }
 
@@ -739,6 +830,15 @@ namespace Photon.Realtime
             {
                 CurrentRoom.RemovePlayer(LocalPlayer);
                 CurrentRoom.LoadBalancingClient = null;
+                RoomInfo held = serverRooms.FirstOrDefault(r => r.Name == CurrentRoom.Name);
+                if (held != null && held.PlayerCount <= 1 && CurrentRoom.EmptyRoomTtl <= 0)
+                {
+                    RemoveServerRoom(held.Name);
+                }
+                else if (held != null)
+                {
+                    held.SetListing(held.PlayerCount - 1, held.MaxPlayers, held.IsOpen, held.IsVisible);
+                }
             }
             CurrentRoom = null;
             LocalPlayer.ActorNumber = -1;

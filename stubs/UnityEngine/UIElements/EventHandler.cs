@@ -1,4 +1,5 @@
-// Stand-in for the engine's UI (UnityEngine.UIElements): callback registration and dispatch (trickle down, at target, bubble up).
+// Stand-in for the engine's UI (UnityEngine.UIElements): callback registration and dispatch (trickle down, at target, bubble up);
+// a pointer or mouse event never reaches an element that is not shown (display none up its parents, or not visible).
 using System;
 using System.Collections.Generic;
 
@@ -126,6 +127,7 @@ namespace UnityEngine.UIElements
     {
         public static void Dispatch(EventBase e, CallbackEventHandler target)
         {
+            if ((e is IPointerEvent || e is IMouseEvent) && target is VisualElement shown && !shown.shownInHierarchy) return;
             if (e.target == null) e.target = target;
             var path = new List<CallbackEventHandler>();
             for (var p = target.ParentHandler; p != null; p = p.ParentHandler) path.Add(p);

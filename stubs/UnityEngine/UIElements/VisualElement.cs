@@ -368,6 +368,19 @@ namespace UnityEngine.UIElements
         }
 
         public override bool canGrabFocus => focusable && enabledInHierarchy && visible && resolvedStyle.display != DisplayStyle.None;
+
+        /// <summary>Not Unity's: whether the element is drawn, so that the pointer can reach it (visible, and no display none up its parents).</summary>
+        internal bool shownInHierarchy
+        {
+            get
+            {
+                for (var e = this; e != null; e = e._parent)
+                {
+                    if (e.resolvedStyle.display == DisplayStyle.None) return false;
+                }
+                return visible;
+            }
+        }
         public override FocusController focusController => _panel?.focusController;
 
         // ---- transform ----
