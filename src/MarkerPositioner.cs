@@ -20,6 +20,11 @@ public abstract class MarkerPositioner : MonoBehaviour
     public List<MarkerVisibility> Visibility;
     public Dictionary<ObjectMarkerData.EMarkerType, MarkerVisibility> markerVisibilities = new Dictionary<ObjectMarkerData.EMarkerType, MarkerVisibility>();
     public VisualElement container = null;
+    /// <summary>
+    /// The markers this positioner places, and the element they are added to (the container).
+    /// </summary>
+    public List<BaseMarkerVE> src = new List<BaseMarkerVE>();
+    public VisualElement _container => container;
     public Dictionary<EMarkerSortOrder, VisualElement> sortingContainers = new Dictionary<EMarkerSortOrder, VisualElement>();
 
     public BaseMarkerVE focusedMarker = null;

@@ -48,6 +48,15 @@ namespace ToolClasses
             }
         }
 
+        /// <summary>
+        /// True once an instance has woken (or been found); polled by callers that must not
+        /// trigger the lookup's error while the scene is still starting.
+        /// </summary>
+        public static bool IsReady()
+        {
+            return _instance != null;
+        }
+
         //Creates a short hand for EVERY Singleton, so we dont have to write Singleton<T>.Instance.
         public static T I
         {

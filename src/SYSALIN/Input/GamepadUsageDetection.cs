@@ -85,6 +85,7 @@ namespace SYSALIN.Input
             _usingGamepad = use;
             if (use)
                 DetectDeviceID();
+            Client.Player.Interactions.InteractionController.SharedInstance.InteractModeChanged.Invoke(use ? Client.Player.Interactions.InteractionMode.Gamepad : Client.Player.Interactions.InteractionMode.MouseKeyboard);
         }
 
         public void GamepadListen()

@@ -242,6 +242,7 @@ namespace SYSALIN.Space
 
             Size = SpaceCraftSize.Small;
             _cachedHostilesReadOnly = new ReadOnlyList<OrbitObject>(_hostiles);
+            SpaceManager.Instance.AddCraft(this);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(
@@ -402,6 +403,7 @@ namespace SYSALIN.Space
         public override void OnDestroy()
         {
             OnDeath?.Invoke(this);
+            SpaceManager.Instance.RemoveCraft(this);
 
             gameObject.SetActive(false);
 

@@ -9,6 +9,8 @@ using SYSALIN.Space;
 using Sirenix.OdinInspector;
 using UnityEngine;
 using UnityEngine.Serialization;
+using PlatformSystem;
+using Player = SYSALIN.Game.Player.Player;
 
 namespace UI.ObjectMarker
 {

@@ -169,7 +169,7 @@ namespace UI.Ping
             ve.parent?.RemoveFromClassList("object-marker__icon-completed");
 
             ve.style.opacity = 0.0f;
-            ve.style.visibility = Visibility.Hidden;
+            ve.style.visibility = UnityEngine.UIElements.Visibility.Hidden;
 
             pingPool.Release(ve);
         }

@@ -29,7 +29,7 @@ namespace SYSALIN.GameLoopStateMachine.GameStates
     /// Describes the in ingame state.
     /// </summary>
 
-    public class GSIngame : GSBase, IShowCursorSource
+    public class GSIngame : GSBase, IShowCursorSource, RoundActiveState
     {
         // A hack until we can add another level of nested state machines for in-game 
         public bool inTransition = false;
