@@ -17,7 +17,7 @@ public abstract class MarkerPositioner : MonoBehaviour
     public float FocusRadius;
     public float FadeoutRadius;
 
-    public List<MarkerVisibility> Visibility;
+    public List<MarkerVisibility> Visibility = new List<MarkerVisibility>();
     public Dictionary<ObjectMarkerData.EMarkerType, MarkerVisibility> markerVisibilities = new Dictionary<ObjectMarkerData.EMarkerType, MarkerVisibility>();
     public VisualElement container = null;
     /// <summary>
@@ -73,7 +73,7 @@ public abstract class MarkerPositioner : MonoBehaviour
     public void Transform(BaseMarkerVE m)
     {
         var playerTarget = m.WorldPos;
-        var lSize = container.layout.size;
+        var lSize = m.layout.size;
 
         var width = lSize.x;
         var height = lSize.y;
@@ -95,8 +95,8 @@ public abstract class MarkerPositioner : MonoBehaviour
         m.Clamped = clamped;
         var style = m.style;
 
-        // Translate is applied relative to the container centre, hence subtracting half the width
-        // and height.
+        // Translate puts the marker's centre on the position, hence subtracting half its width and
+        // height.
         style.translate = new StyleTranslate(new Translate(new Length(clampedPosition.x - width / 2f, LengthUnit.Pixel), new Length(clampedPosition.y - height / 2f, LengthUnit.Pixel)));
 
         style.scale = new StyleScale(new Scale()

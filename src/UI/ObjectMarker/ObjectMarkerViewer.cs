@@ -9,7 +9,7 @@ namespace UI.ObjectMarker
     /// a marker is hidden while any of its type flags is hidden. Markers added later get the
     /// filter too. Also names the events that announce a threat to a marker and its end.
     /// </summary>
-    public partial class ObjectMarkerViewer : MonoBehaviour
+    public partial class ObjectMarkerViewer : MarkerPositioner
     {
         public const string ThreatIdentifiedForMarkerKey = "ObjectMarkerViewer.ThreatIdentifiedForMarker";
         public const string ThreatNoLongerForMarkerKey = "ObjectMarkerViewer.ThreatNoLongerForMarker";

@@ -43,6 +43,8 @@ namespace UI.Ping
                 yield return null;
 
             Doc = GameObject.Find("PingViewer").GetComponent<UIDocument>();
+            // Pings join the object markers the scene's marker viewer places.
+            _baseMarkerList ??= FindObjectOfType<ObjectMarkerViewer>()?.src ?? new List<BaseMarkerVE>();
 
             // Init runs before the event subscriptions and before the replay loop below, so pings
             // that already exist reach the view exactly once, through that loop.
@@ -120,6 +122,7 @@ namespace UI.Ping
             // Get runs PoolGetPing, which resets the display, opacity and visibility left over
             // from a release.
             PingVE ve = pingPool.Get();
+            ve.Data = obj;
 
             ve.style.position = Position.Absolute;
 
