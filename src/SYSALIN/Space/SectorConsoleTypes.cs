@@ -18,7 +18,17 @@ namespace SYSALIN.Space
     public class SectorPhysicsManager : MonoBehaviour
     {
         public static SectorPhysicsManager Instance;
-        public SpaceCraft activePlayerShip;
+
+        /// <summary>
+        /// The ship the local player flies: the one set here, else the local player's ship.
+        /// </summary>
+        public SpaceCraft activePlayerShip
+        {
+            get => _activePlayerShip != null ? _activePlayerShip : PlayerControlledShip.LocalPlayerShip;
+            set => _activePlayerShip = value;
+        }
+
+        [SerializeField] private SpaceCraft _activePlayerShip;
         public SectorShip playerShip;
         public SpaceCraftConsoleComputer shipComputer;
         public ShipMovement shipMovement;

@@ -18,12 +18,12 @@ namespace SYSALIN.Space
         public FactionData FactionData => new FactionData(faction);
 
         /// <summary>
-        /// The hit points the craft starts with.
+        /// The hit points the craft starts with: its maximum before modifiers.
         /// </summary>
         public float HitPointsInit
         {
-            get => startingHitPoints;
-            set => startingHitPoints = value;
+            get => MaxHitPoints.BaseValue;
+            set => MaxHitPoints.SetBaseValue(value);
         }
 
         public List<CellModule> Modules => GetComponentsInChildren<CellModule>(true).ToList();

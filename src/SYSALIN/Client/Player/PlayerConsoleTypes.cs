@@ -286,7 +286,8 @@ namespace SYSALIN.Client.Player
             {
                 return;
             }
-            AddExperience(SYSALIN.Client.PlayerData.ExperienceFunctions.LevelToExperience(rank) - data.Xp);
+            // One more than the rank's experience, as the conversion back can truncate to the rank below.
+            AddExperience(SYSALIN.Client.PlayerData.ExperienceFunctions.LevelToExperience(rank) - data.Xp + 1);
             PlayerRank = data.Rank;
         }
 
@@ -840,13 +841,21 @@ namespace SYSALIN.Client.Player
         }
     }
 
+    /// <summary>
+    /// The Unity cloud session token.
+    /// </summary>
     public static class UnityAuthTokenManager
     {
-        public static bool Expired;
-
+        /// <summary>
+        /// Expires the session token now: the cloud sign-in hears it as the service's expiry.
+        /// </summary>
         public static void ForceTokenExpiration()
         {
-            Expired = true;
+            var auth = SYSALIN.Cloud.Authenticate.CloudAuthenticate.Instance;
+            if (auth != null)
+            {
+                auth.SessionExpired();
+            }
         }
     }
 
