@@ -91,8 +91,16 @@ public class DebugConsoleTests
         PlayerProfile.instance = null;
         new GameObject("PlayerProfileLoader").AddComponent<PlayerProfileLoader>();
         var player = new GameObject("Player");
-        player.AddComponent<UnityPlayerManager>();
-        player.AddComponent<PlayerRef>();
+        player.SetActive(false);
+        player.AddComponent<PhotonView>();
+        var locomotion = player.AddComponent<CustomCharacterLocomotion>();
+        player.AddComponent<SYSALIN.Game.Player.PlayerParameters>();
+        player.AddComponent<SYSALIN.Game.Player.PlayerStatsComponent>();
+        player.AddComponent<Opsive.UltimateCharacterController.Inventory.Inventory>();
+        player.AddComponent<Opsive.Shared.Input.PlayerInput>();
+        new GameObject("Model").AddComponent<Animator>().transform.SetParent(player.transform);
+        player.AddComponent<SYSALIN.Game.Player.LocalPlayer>().Locomotion = locomotion;
+        player.SetActive(true);
         var data = PlayerProfile.PlayerData;
         long xp = data.Xp;
 

@@ -259,6 +259,7 @@ namespace SYSALIN.Client.Player
 
         public void Awake()
         {
+            PlayerDataRegistry.playerManagers.RemoveAll(m => m == null);
             if (!PlayerDataRegistry.playerManagers.Contains(this))
             {
                 PlayerDataRegistry.playerManagers.Add(this);

@@ -8,9 +8,9 @@ using UnityEngine;
 namespace SYSALIN.Client.Player
 {
     /// <summary>
-    /// A player's reference object: the component on each player's root that ties the player's
-    /// character (<see cref="Player"/>), its visual body, its ship and its manager together.
-    /// <see cref="PlayerRefs"/> lists the live ones, the local player's first.
+    /// A player's reference object: the component on each player's root (the player adds it in
+    /// its Awake) that ties the player's character (<see cref="Player"/>), its visual body, its
+    /// ship and its manager together. <see cref="PlayerRefs"/> lists the live ones.
     /// </summary>
     public class PlayerRef : MonoBehaviour
     {
@@ -25,7 +25,7 @@ namespace SYSALIN.Client.Player
             {
                 foreach (var r in PlayerRefs)
                 {
-                    if (r.IsLocal)
+                    if (r != null && r.IsLocal)
                     {
                         return r;
                     }
@@ -35,7 +35,7 @@ namespace SYSALIN.Client.Player
         }
 
         public bool IsLocal = true;
-        public PlayerCharacter Player;
+        public SYSALIN.Game.Player.Player Player;
         public GameObject VisualRepresentation;
         public Transform PlayerTransform => Player != null ? Player.transform : transform;
         public UnityPlayerManager myLocalManager;
@@ -55,16 +55,33 @@ namespace SYSALIN.Client.Player
         public Queue<Lootbox> pendingLootBoxQueue = new Queue<Lootbox>();
         public StatPoolData StatPoolData = new StatPoolData();
 
+        /// <summary>
+        /// Finds the player it stands for; the local player's reference goes first in the list and
+        /// gets the local manager.
+        /// </summary>
         public void Awake()
         {
-            PlayerRefs.Add(this);
+            PlayerRefs.RemoveAll(r => r == null);
             if (Player == null)
             {
-                Player = GetComponentInChildren<PlayerCharacter>(true);
+                Player = GetComponentInChildren<SYSALIN.Game.Player.Player>(true);
             }
-            if (myLocalManager == null)
+            IsLocal = Player == null || Player is SYSALIN.Game.Player.LocalPlayer;
+            if (VisualRepresentation == null)
             {
-                myLocalManager = GetComponentInChildren<UnityPlayerManager>(true);
+                VisualRepresentation = Player != null ? Player.gameObject : gameObject;
+            }
+            if (IsLocal)
+            {
+                PlayerRefs.Insert(0, this);
+                if (myLocalManager == null)
+                {
+                    myLocalManager = GetComponentInChildren<UnityPlayerManager>(true) ?? gameObject.AddComponent<UnityPlayerManager>();
+                }
+            }
+            else
+            {
+                PlayerRefs.Add(this);
             }
         }
 
@@ -139,26 +156,6 @@ namespace SYSALIN.Client.Player
             if (Player != null)
             {
                 Player.gameObject.SendMessage("Rethrottle", SendMessageOptions.DontRequireReceiver);
-            }
-        }
-    }
-
-    /// <summary>
-    /// The networked player character that a <see cref="PlayerRef"/> points at.
-    /// </summary>
-    public class PlayerCharacter : MonoBehaviour
-    {
-        public string NetworkName;
-
-        /// <summary>
-        /// Removes this player from the room (the master's kick).
-        /// </summary>
-        public void Kick()
-        {
-            var view = GetComponent<Photon.Pun.PhotonView>();
-            if (view != null && view.Owner != null)
-            {
-                Photon.Pun.PhotonNetwork.CloseConnection(view.Owner);
             }
         }
     }

@@ -367,6 +367,10 @@ namespace SYSALIN.Game.Player
             CarryableHandler.OnReleaseCarryable += DropPayload;
             OnAcquireCarryable += PickUpPayload;
             Parameters = GetComponent<PlayerParameters>();
+            if (GetComponent<SYSALIN.Client.Player.PlayerRef>() == null)
+            {
+                gameObject.AddComponent<SYSALIN.Client.Player.PlayerRef>();
+            }
         }
 
         public void RegisterResistances()
