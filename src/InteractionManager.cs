@@ -17,6 +17,12 @@ namespace SYSALIN.Client.Player.Interactions
 
         public static readonly UnityEvent<bool> OnMenuVisibilityChanged = new UnityEvent<bool>();
 
+        /// <summary>
+        /// The local player's interaction mode as the HUD follows it: the mode last set on the
+        /// manager.
+        /// </summary>
+        public static readonly ObservableValue<InteractionMode> ActiveMode = new ObservableValue<InteractionMode>();
+
         private InteractionMode _interactionMode;
 
         /// <summary>
@@ -29,6 +35,7 @@ namespace SYSALIN.Client.Player.Interactions
             {
                 if (EqualityComparer<InteractionMode>.Default.Equals(_interactionMode, value)) return;
                 _interactionMode = value;
+                ActiveMode.Value = value;
                 OnInteractionModeChanged.Invoke(value);
             }
         }

@@ -30,4 +30,31 @@ public class ToastMessagesController : MonoBehaviour
     /// Whether a toast message is on screen.
     /// </summary>
     public bool ToastMessagesCurrentlyShown { get; set; }
+
+    /// <summary>
+    /// The toast on screen: its title, text and colour.
+    /// </summary>
+    public string CurrentTitle { get; private set; }
+    public string CurrentBody { get; private set; }
+    public Color CurrentColor { get; private set; }
+
+    /// <summary>
+    /// Puts the toast on screen for <paramref name="duration"/> seconds.
+    /// </summary>
+    public void Show(string title, string body, Color color, float duration)
+    {
+        CurrentTitle = title;
+        CurrentBody = body;
+        CurrentColor = color;
+        ToastMessagesCurrentlyShown = true;
+        CancelInvoke(nameof(Hide));
+        Invoke(nameof(Hide), duration);
+    }
+
+    public void Hide()
+    {
+        ToastMessagesCurrentlyShown = false;
+        CurrentTitle = null;
+        CurrentBody = null;
+    }
 }

@@ -53,6 +53,13 @@ public class VoidJumpFlow : MonoBehaviour
         // Toggle and DisplaySector dereference root and selectionLabel, so these must be set
         // before a sector arrives.
         this.uiController = new VoidJumpFlowUIController();
+        // The jump panel is this object's UI document (VoidJumpFlow.uxml).
+        UIDocument document = GetComponent<UIDocument>();
+        if (document != null)
+        {
+            this.uiController.root = document.rootVisualElement.Q("voidflow");
+            this.uiController.selectionLabel = document.rootVisualElement.Q<Label>("selection");
+        }
 
         Toast.RegisterInteractionModeEnter(new Toast.Position()
         {
