@@ -11,5 +11,13 @@ public enum ShipDangerState
     /// <summary>
     /// The ship is under attack.
     /// </summary>
-    ATTACKED
+    ATTACKED,
+    /// <summary>
+    /// Raiders are near the ship.
+    /// </summary>
+    Raider,
+    /// <summary>
+    /// An elite enemy is near the ship.
+    /// </summary>
+    Elite
 }

@@ -1,9 +1,13 @@
 using Gameplay.Ship.VoidJump;
 using Photon.Pun;
+using Gameplay.Atmosphere;
 using SYSALIN.Client.Player.Interactions;
+using SYSALIN.Client.Ship.Hull;
+using SYSALIN.Ship.Hull;
 using SYSALIN.Space;
 using UnityEngine;
 using UnityEngine.UIElements;
+using VFX.Lights;
 using Xunit;
 
 /// <summary>
@@ -70,5 +74,55 @@ public class VoidJumpDisplaysTests
         Engine.RunFrames(60 * 4);
         Assert.IsType<VoidJumpTravellingStable>(jumpSystem.ActiveState);
         Assert.True(flow.terminalInUse);
+    }
+
+    // J25: the hull's lights follow the ship: a hit flashes the hull's room (alarm style, the
+    // alarm cycle brightening every light) until the flash is over, and the jump's spin-up puts
+    // the lights on the drive-charging style.
+    [Fact]
+    public void TheHullsLightsFlashOnAHitAndChargeWithTheJump()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var jumpSystem = MakeShip(out var ship, 3402);
+        ship.MaxHitPoints = new Gameplay.Utilities.ModifiableFloat(100f);
+        ship.HitPoints = 100f;
+        ship.gameObject.AddComponent<ShipHull>();
+        var controller = ship.gameObject.AddComponent<LightSourceController>();
+        controller.alarmCycleOnTime = 0.5f;
+        controller.alarmCycleOffTime = 0.5f;
+        var bridge = new GameObject("Bridge").AddComponent<Room>();
+        bridge.transform.SetParent(ship.transform);
+        var lamp = new GameObject("Lamp");
+        lamp.SetActive(false);
+        lamp.transform.SetParent(bridge.transform);
+        var setting = ScriptableObject.CreateInstance<LightSourceSetting>();
+        setting.alarmOn = new LightFlickerEffect { flickerCurve = AnimationCurve.Constant(0f, 1f, 1f) };
+        setting.impulseCharge = new LightFlickerEffect { flickerCurve = AnimationCurve.Constant(0f, 1f, 1f) };
+        var light = lamp.AddComponent<PoweredLightSource>();
+        light.Setting = setting;
+        light.lights = new[] { lamp.AddComponent<Light>() };
+        light.lights[0].color = Color.white;
+        light.renders = new Renderer[0];
+        light._room = bridge;
+        lamp.SetActive(true);
+        jumpSystem.photonView.RPC(nameof(VoidJumpSystem.SetDestinationSector), RpcTarget.All, 1);
+        Engine.RunFrames(2);
+        Assert.Equal(LightEvent.WaitingForContractStateEvent, light.lastEvent);
+
+        ship.ApplyHitDamage(10f, null, null, Vector3.zero, Quaternion.identity);
+        Engine.RunFrames(2);
+        Assert.Equal(LightEvent.AlarmStarted, light.lastEvent);
+        Assert.Same(setting.alarmOn, light.currentStyle);
+        Assert.Equal(2f, light.lights[0].color.r, 3);
+
+        Engine.RunFrames(60 * 4);
+        Assert.Equal(LightEvent.AlarmEnded, light.lastEvent);
+        Assert.Equal(0f, controller.LocationState.AlarmCycle);
+
+        jumpSystem.EnterVoid();
+        Engine.RunFrames(1);
+        Assert.Equal(LightEvent.ChargingCapacitorStateEvent, light.lastEvent);
+        Assert.Same(setting.impulseCharge, light.currentStyle);
     }
 }

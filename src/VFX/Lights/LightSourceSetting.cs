@@ -148,6 +148,19 @@ namespace VFX.Lights
                 case LightEvent.ImpulseCharge: effect = impulseCharge; break;
                 case LightEvent.AlarmCycleOn:
                 case LightEvent.AlarmCycleOff: effect = current; break;
+                // The void jump's stages: the drive charging, the transit, the drive's red
+                // cooldown, and the normal lighting between jumps.
+                case LightEvent.WaitingForConfirmationStateEvent:
+                case LightEvent.WaitingForCrewStateEvent:
+                case LightEvent.ChargingCapacitorStateEvent: effect = impulseCharge; break;
+                case LightEvent.WindToTransitStateEvent:
+                case LightEvent.VoidTransitStateEvent:
+                case LightEvent.WaitingForPlayerToEnterVoidJumpPodStateEvent:
+                case LightEvent.VoidJumpPodTransitStateEvent: effect = impulseState; break;
+                case LightEvent.CooldownStateEvent:
+                case LightEvent.JumpToRegionStateEvent: effect = alarmOn; break;
+                case LightEvent.WaitingForContractStateEvent:
+                case LightEvent.DefaultEvent: effect = stable; break;
                 default: effect = LightFlickerEffect.None; break;
             }
 

@@ -18,5 +18,20 @@ namespace SYSALIN.Client.Ship.Hull
         ImpulseCharge,
         PowerFailure,
         None,
+        // The ship's void jump stages (LightSourceController.ReactionToPlayerShipVoidJumpState).
+        CooldownStateEvent,
+        JumpToRegionStateEvent,
+        WaitingForContractStateEvent,
+        WaitingForConfirmationStateEvent,
+        WaitingForCrewStateEvent,
+        ChargingCapacitorStateEvent,
+        WindToTransitStateEvent,
+        VoidTransitStateEvent,
+        WaitingForPlayerToEnterVoidJumpPodStateEvent,
+        VoidJumpPodTransitStateEvent,
+        /// <summary>
+        /// The normal lighting: no jump stage that the lights show.
+        /// </summary>
+        DefaultEvent,
     }
 }

@@ -57,6 +57,8 @@ namespace SYSALIN.Client.Ship.Hull
         public void Awake()
         {
             _hull = GetComponent<ShipHull>();
+            // Lights that started before this controller look for it again.
+            Room.onControllerInitialized.Invoke();
         }
 
         public void OnDestroy()
@@ -86,19 +88,45 @@ namespace SYSALIN.Client.Ship.Hull
             // listen for player ship to damage
             _playerShip.onTakenDamage += PlayerShipHit;
             _hull.onWarnedOfPresence += OnPlayerShipStartedBeingTracked;
+
+            if (voidJumpSystem == null)
+                voidJumpSystem = _playerShip.ControlledVoidJumpSystem;
+            ListenToBuses();
         }
 
+        /// <summary>
+        /// Sends the lights the event of the ship's jump stage (or silent mode) when it changes,
+        /// counts down the breaker warning and runs the flashing locations.
+        /// </summary>
         public void Update()
         {
+            LightEvent previousEvent = currentLightEvent;
+            if (voidJumpSystem != null)
+                TriggerLightEvents();
+            if (_silentModeState == SilentModeState.Active)
+                currentLightEvent = LightEvent.SilentMode;
+            if (currentLightEvent != previousEvent)
+                SendLightEvent(currentLightEvent);
+
+            if (_powerBreakerWarning > 0f)
+            {
+                _powerBreakerWarning = Mathf.Max(0f, _powerBreakerWarning - Time.deltaTime);
+                SetGlobalFlashReason(_powerBreakerWarning > 0f, FlashReason.PowerBreaker);
+            }
+
+            UpdateFlashingLocations();
         }
 
         public void Register(Room room, ILightSourceReceiver receiver)
         {
+            GetOrAddLocationState(room).LightSources.Add(receiver);
         }
 
 
         public void Unregister(Room room, ILightSourceReceiver receiver)
         {
+            if (locationStates.TryGetValue(room, out var state))
+                state.LightSources.Remove(receiver);
         }
 
         public void UpdateShipHitpoints()
@@ -136,6 +164,8 @@ namespace SYSALIN.Client.Ship.Hull
 
         public void OnRoomFatallyDamaged(Room room)
         {
+            // The room flashes until it is repaired (its reason removed).
+            GetOrAddLocationState(room).AddFlashReason(FlashReason.Damage, null);
         }
         
         [ContextMenu("Test Flash Reason Power Breaker")]
@@ -150,6 +180,11 @@ namespace SYSALIN.Client.Ship.Hull
             if (shipDangerState == ShipDangerState.Raider ||
                 shipDangerState == ShipDangerState.Elite)
             {
+                SetGlobalFlashReason(true, FlashReason.EnemiesInOrbit);
+            }
+            else
+            {
+                SetGlobalFlashReason(false, FlashReason.EnemiesInOrbit);
             }
         }
 
@@ -330,8 +365,40 @@ namespace SYSALIN.Client.Ship.Hull
             _silentModeState = state;
         }
 
+        /// <summary>
+        /// Runs each location's flashes on: a location whose warning starts or ends tells its
+        /// lights (AlarmStarted, AlarmEnded), and while any location warns, every light follows
+        /// the alarm cycle (alarmCycleOnTime on, alarmCycleOffTime off).
+        /// </summary>
         public void UpdateFlashingLocations()
         {
+            bool anyWarning = false;
+            foreach (var roomState in locationStates)
+            {
+                LocationLightState state = roomState.Value;
+                state.UpdateFlashTimers(Time.deltaTime);
+                if (state.IsWarningSignalActive != _alarmingLocations.Contains(state))
+                {
+                    if (state.IsWarningSignalActive)
+                        _alarmingLocations.Add(state);
+                    else
+                        _alarmingLocations.Remove(state);
+                    SendLightEvent(state, state.IsWarningSignalActive ? LightEvent.AlarmStarted : LightEvent.AlarmEnded);
+                }
+
+                anyWarning |= state.IsWarningSignalActive;
+            }
+
+            if (!anyWarning)
+            {
+                _alarmCycleTime = 0f;
+                LocationState.AlarmCycle = 0f;
+                return;
+            }
+
+            float period = alarmCycleOnTime + alarmCycleOffTime;
+            _alarmCycleTime = period > 0f ? (_alarmCycleTime + Time.deltaTime) % period : 0f;
+            LocationState.AlarmCycle = _alarmCycleTime < alarmCycleOnTime || period <= 0f ? 1f : 0f;
         }
     }
 }

@@ -12,7 +12,7 @@ namespace SYSALIN.Client.Ship.Hull
     /// <summary>
     /// Per-room light state shared by the light sources registered to one room's controller.
     /// </summary>
-    public class LocationLightState
+    public partial class LocationLightState
     {
         /// <summary>
         /// Added to each light source's multiplier every frame, so zero leaves lamps at their
