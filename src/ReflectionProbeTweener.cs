@@ -5,7 +5,7 @@ using UnityEngine.Rendering.HighDefinition;
 /// Simple way to add fade in/out to a Reflection Probe.
 /// </summary>
 [RequireComponent(typeof(HDProbe))]
-public class ReflectionProbeTweener : MonoBehaviour
+public partial class ReflectionProbeTweener : MonoBehaviour
 {
     [SerializeField]
     public float fadeInDuration;

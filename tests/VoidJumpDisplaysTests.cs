@@ -7,6 +7,8 @@ using SYSALIN.Ship.Hull;
 using SYSALIN.Space;
 using UnityEngine;
 using UnityEngine.UIElements;
+using UnityEngine.Rendering.HighDefinition;
+using VFX;
 using VFX.Lights;
 using Xunit;
 
@@ -124,5 +126,51 @@ public class VoidJumpDisplaysTests
         Engine.RunFrames(1);
         Assert.Equal(LightEvent.ChargingCapacitorStateEvent, light.lastEvent);
         Assert.Same(setting.impulseCharge, light.currentStyle);
+    }
+
+    // Job 44 (tunnel): the jump's states reach the tunnel through the message pool: spin-up shows
+    // the tunnel with its stable lights and the void's reflections, the stable tunnel keeps it,
+    // and going back to inactive hides it.
+    [Fact]
+    public void TheJumpsStatesDriveTheTunnel()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var jumpSystem = MakeShip(out _, 3403);
+        jumpSystem.photonView.RPC(nameof(VoidJumpSystem.SetDestinationSector), RpcTarget.All, 1);
+        var tunnelObject = new GameObject("Tunnel");
+        tunnelObject.SetActive(false);
+        var tunnel = tunnelObject.AddComponent<VoidJumpTunnelTweener>();
+        tunnel.tunnelRenderer = tunnelObject.AddComponent<MeshRenderer>();
+        tunnel.tunnelRenderer.enabled = false;
+        tunnel.tunnelRenderer.material = new Material(Shader.Find("Tunnel"));
+        tunnel.tunnelAnimator = tunnelObject.AddComponent<Animator>();
+        tunnel.lightSource_Stable = new GameObject("Stable").AddComponent<EnvironmentFlickeringLightSource>();
+        tunnel.lightSource_Unstable = new GameObject("Unstable").AddComponent<EnvironmentFlickeringLightSource>();
+        tunnel.refProbe = new GameObject("Probe").AddComponent<ReflectionProbeTweener>();
+        tunnel.refProbe.fadeInDuration = 1f;
+        tunnel.particleGroup = new GameObject("Particles").transform;
+        tunnelObject.SetActive(true);
+        Engine.RunFrames(1);
+
+        jumpSystem.EnterVoid();
+        Engine.RunFrames(1);
+        Assert.True(tunnel.tunnelRenderer.enabled);
+        Assert.True(tunnel.lightSource_Stable.gameObject.activeSelf);
+        Assert.True(tunnel.particleGroup.gameObject.activeSelf);
+        Assert.True(tunnel.refProbe.GetComponent<HDProbe>().weight < 1f);
+
+        Engine.RunFrames(60 * 4);
+        Assert.IsType<VoidJumpTravellingStable>(jumpSystem.ActiveState);
+        Assert.True(tunnel.tunnelRenderer.enabled);
+        Assert.True(tunnel.lightSource_Stable.gameObject.activeSelf);
+        Engine.RunFrames(70);
+        Assert.Equal(1f, tunnel.refProbe.GetComponent<HDProbe>().weight);
+
+        jumpSystem.SendSignal(VoidJumpSignal.Deactivate);
+        Engine.RunFrames(1);
+        Assert.IsType<VoidJumpInactive>(jumpSystem.ActiveState);
+        Assert.False(tunnel.tunnelRenderer.enabled);
+        Assert.False(tunnel.lightSource_Stable.gameObject.activeSelf);
     }
 }

@@ -101,6 +101,11 @@ namespace VFX
                 .Add(GlobalMessagePool.Listen<PreviousStateRelevantJumpStateChangedMessage>(message => OnPreviousStateRelevantJumpStateChanged(message.playerShip, message.activeState, message.previousState)))
                 .Add(GlobalMessagePool.Listen<InterdictedJumpStateMessage>(message => OnInterdictedEntered()))
                 .Add(GlobalMessagePool.Listen<NotInterdictedJumpStateMessage>(message => OnInterdictedExited()));
+
+            // A tunnel that starts during a jump shows the stage the jump is in.
+            _voidJumpSystem = VoidJumpSystem.LocalInstance;
+            if (_voidJumpSystem != null)
+                SetStartingState(_voidJumpSystem.ActiveState);
         }
 
         public void OnDestroy()

@@ -4,8 +4,9 @@ using SYSALIN.Space;
 namespace Gameplay.Ship.VoidJump
 {
     /// <summary>
-    /// VoidJumpSystem's state changes told to every listener of the player ships' jump states (and,
-    /// for a player ship, dispatched as ShipEvents.VoidJump_State_Changed), the session's sector
+    /// VoidJumpSystem's state changes told to every listener of the player ships' jump states and
+    /// on the global message pool (and, for a player ship, dispatched as
+    /// ShipEvents.VoidJump_State_Changed), the session's sector
     /// entries it holds in, and the inspector flags that pick which travelling and spinning-down
     /// events the ship's displays show.
     /// </summary>
@@ -24,6 +25,7 @@ namespace Gameplay.Ship.VoidJump
             _shipRelay = previous =>
             {
                 PlayerControlledShip.OnPreviousStateRelevantJumpStateChanged.Invoke(PlayerShip, activeState, previous);
+                PublishStateMessages(previous);
                 // The missions hear a player ship's jump state changes by name.
                 if (PlayerShip != null)
                 {
