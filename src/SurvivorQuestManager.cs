@@ -199,6 +199,7 @@ public class SurvivorQuestManager : QuestTypeManager, IPunObservable
 		}
 
 		waveCount = count;
+		OnWaveChanged?.Invoke(waveCount);
 	}
 	
 	/// <summary>   Modify wave count. </summary>
@@ -214,6 +215,7 @@ public class SurvivorQuestManager : QuestTypeManager, IPunObservable
 		waveCount += changeDelta;
 		if (waveCount < 1)
 			waveCount = 1;
+		OnWaveChanged?.Invoke(waveCount);
 	}
 	
 	public void OnPhotonSerializeView(PhotonStream stream, PhotonMessageInfo info)

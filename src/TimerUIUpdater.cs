@@ -42,5 +42,7 @@ public partial class TimerUIUpdater
         if (waitDurationBeh != null)
             waitDurationBeh.ValueChanged = null;
         waitDurationBeh = null;
+
+        countdownSchedule?.Pause();
     }
 }

@@ -1,6 +1,8 @@
 using Gameplay.Ship.VoidJump;
 using Photon.Pun;
 using Gameplay.Atmosphere;
+using Gameplay.NPC.AI;
+using SYSALIN.Game.Missions;
 using SYSALIN.Client.Player.Interactions;
 using SYSALIN.Client.Ship.Hull;
 using SYSALIN.Ship.Hull;
@@ -10,6 +12,7 @@ using UnityEngine.UIElements;
 using UnityEngine.Rendering.HighDefinition;
 using VFX;
 using VFX.Lights;
+using UI.MainHUD;
 using Xunit;
 
 /// <summary>
@@ -172,5 +175,54 @@ public class VoidJumpDisplaysTests
         Assert.IsType<VoidJumpInactive>(jumpSystem.ActiveState);
         Assert.False(tunnel.tunnelRenderer.enabled);
         Assert.False(tunnel.lightSource_Stable.gameObject.activeSelf);
+    }
+
+    // Job 18: the threat panel follows the jump: its encounter texts in the void (void mode), and
+    // after the arrival (post-jump) the sector layout with the spawner's patrol count.
+    [Fact]
+    public void TheThreatPanelFollowsTheJumpIntoTheVoidAndBack()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var jumpSystem = MakeShip(out _, 3404);
+        jumpSystem.photonView.RPC(nameof(VoidJumpSystem.SetDestinationSector), RpcTarget.All, 1);
+        var spawnerObject = new GameObject("Spawner");
+        spawnerObject.AddComponent<PhotonView>();
+        var spawner = spawnerObject.AddComponent<Spawner>();
+        var wait = new WaitDuration { duration = 20f, randomWaitBufferSecond = 40f };
+        jumpSystem.SetSpawners(
+            new System.Collections.Generic.List<VoidJumpSystem.JumpSpawner>
+            {
+                new VoidJumpSystem.JumpSpawner
+                {
+                    header = new VoidJumpSystem.LocalizedText { key = "threat-raiders" },
+                    body = new VoidJumpSystem.LocalizedText { key = "threat-raiders-body" },
+                    entitySpawner = spawner
+                }
+            },
+            new System.Collections.Generic.List<VoidJumpSystem.SpawnerWaitDuration>
+            {
+                new VoidJumpSystem.SpawnerWaitDuration { objective = "Hold out", waitDurationBeh = wait }
+            });
+        var hud = new GameObject("ThreatPanel");
+        hud.SetActive(false);
+        hud.AddComponent<UIDocument>().visualTreeAsset = VisualTreeAsset.Load("src/UI/MainHUD/ThreatPanel.uxml");
+        var panel = hud.AddComponent<ThreatPanelController>();
+        hud.SetActive(true);
+        Engine.RunFrames(2);
+
+        jumpSystem.EnterVoid();
+        Engine.RunFrames(60 * 4);
+        Assert.IsType<VoidJumpTravellingStable>(jumpSystem.ActiveState);
+        Assert.Equal(ThreatPanelController.ThreatPanelModes.Void, panel._currentMode);
+        Assert.Equal(nameof(VoidJumpState.NetworkState.InVoid), panel._root.state);
+        Assert.Equal("threat-raiders", panel._topHeader.text);
+
+        spawner.SetTargetIntensity(3);
+        jumpSystem.DebugTransitionToSpinningDownState();
+        jumpSystem.ChangeActiveState<VoidJumpInactive>();
+        Engine.RunFrames(3);
+        Assert.Equal(ThreatPanelController.ThreatPanelModes.Difficulty, panel._currentMode);
+        Assert.Equal("3", panel._patrols.text);
     }
 }

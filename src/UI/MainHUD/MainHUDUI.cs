@@ -24,8 +24,8 @@ namespace UI.MainHUD
         public Dictionary<EHUDElement, HUDElement> HUDElements = new Dictionary<EHUDElement, HUDElement>();
 
         /// <summary>
-        /// The kind of each HUD element the HUD holds, by its class; ThreatPanel, CoopBuddies and
-        /// ClassAbility are looked up by name as their classes are left out of the build.
+        /// The kind of each HUD element the HUD holds, by its class; CoopBuddies and ClassAbility
+        /// are looked up by name as their classes are left out of the build.
         /// </summary>
         public static readonly Dictionary<string, EHUDElement> HUDElementKinds = new Dictionary<string, EHUDElement>
         {
@@ -43,7 +43,7 @@ namespace UI.MainHUD
             { nameof(RuntimeRewardsDisplay), EHUDElement.CodexRewards },
             { nameof(JetpackWarningDisplay), EHUDElement.JetpackWarning },
             { "ClassAbilityDisplay", EHUDElement.ClassAbility },
-            { "ThreatPanelController", EHUDElement.ThreatPanel },
+            { nameof(ThreatPanelController), EHUDElement.ThreatPanel },
             { nameof(PirateBountyHUD), EHUDElement.PirateBounty },
         };
 

@@ -21,7 +21,7 @@ namespace UI.MainHUD
 	/// survivor waves with tunnel stability and a mission timer. The layout follows the network
 	/// state of the void jump.
 	/// </summary>
-	public class ThreatPanelController : HUDElement
+	public partial class ThreatPanelController : HUDElement
 	{
 		public enum ThreatPanelModes {
 			None,

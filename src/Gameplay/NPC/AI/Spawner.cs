@@ -283,6 +283,7 @@ namespace Gameplay.NPC.AI {
 
     public void SetTargetIntensity(int desiredIntensity) {
       this.targetIntensity = desiredIntensity;
+      UpdateNumberOfNpcWanted();
     }
 
     public void AddTargetIntensity(int intensityIncrease) {

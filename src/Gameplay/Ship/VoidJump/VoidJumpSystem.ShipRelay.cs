@@ -26,6 +26,7 @@ namespace Gameplay.Ship.VoidJump
             {
                 PlayerControlledShip.OnPreviousStateRelevantJumpStateChanged.Invoke(PlayerShip, activeState, previous);
                 PublishStateMessages(previous);
+                OnThreatStateChanged(previous);
                 // The missions hear a player ship's jump state changes by name.
                 if (PlayerShip != null)
                 {
