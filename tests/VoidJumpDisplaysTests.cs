@@ -79,6 +79,7 @@ public class VoidJumpDisplaysTests
         Engine.RunFrames(60 * 4);
         Assert.IsType<VoidJumpTravellingStable>(jumpSystem.ActiveState);
         Assert.True(flow.terminalInUse);
+        InteractionManager.SingleInstance.InteractionMode = default;
     }
 
     // J25: the hull's lights follow the ship: a hit flashes the hull's room (alarm style, the

@@ -8,12 +8,12 @@ namespace UI.MainHUD
 		public const string THREAT_PANEL_ROOT = "ThreatPanel";
 
 		/// <summary>
-		/// Binds the panel to its document (ThreatPanel.uxml) and to the jump of the local ship:
+		/// Binds the panel to its document (its own or the HUD's, holding ThreatPanel.uxml's panel) and to the jump of the local ship:
 		/// the panel's jump state is the system's state now.
 		/// </summary>
 		public void Awake()
 		{
-			VisualElement root = GetComponent<UIDocument>().rootVisualElement;
+			VisualElement root = GetComponentInParent<UIDocument>().rootVisualElement;
 			_root = root.Q<StateVE>(THREAT_PANEL_ROOT);
 			container = _root;
 			_bottomHeader = _root.Q<Label>("Header__Lbl");

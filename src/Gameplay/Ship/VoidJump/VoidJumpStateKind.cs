@@ -3,7 +3,8 @@ namespace Gameplay.Ship.VoidJump
     /// <summary>
     /// The stages of a void jump, in the order a jump passes them: idle, the engines engaging,
     /// the void itself (by autopilot), approaching and arriving, holding at the exit, and the
-    /// relocation and sector loading in between.
+    /// relocation and sector loading in between; after these, the phases the jump displays, the
+    /// ship's lights and the debug console name that no state of today's system stands for.
     /// </summary>
     public enum VoidJumpStateKind
     {
