@@ -1,3 +1,4 @@
+using SYSALIN.Client;
 using SYSALIN.GameLoopStateMachine;
 using SYSALIN.GameLoopStateMachine.GameStates;
 using UnityEngine;
@@ -18,6 +19,7 @@ namespace SYSALIN.Game.Animation
             {
                 case MenuGameState.ToLobby:
                     Debug.Log("Loading the lobby from the tally screen.");
+                    ClientState.TryEndCurrentGame();
                     GameManager.Instance.CurrentGame?.ReturnPreservedGameSessionData();
                     GameStateMachine.Current.TransitionTo<GameStateCaptainLobby>();
                     break;
