@@ -44,4 +44,42 @@ public class CoreJobsWave5Tests
         Assert.True(session.IsEnding);
         Assert.Null(ClientState.GameSession);
     }
+
+    /// <summary>
+    /// Jobs 7 and 8: in the game scene the debug menu offers its perk page under its name, and the
+    /// page's button gives and takes the mercenary perk that the perk assets list.
+    /// </summary>
+    [Fact]
+    public void J08ThePerkPageOfTheDebugMenuTogglesTheMercenaryPerk()
+    {
+        Engine.Reset();
+        var mercenary = ScriptableObject.CreateInstance<Gameplay.Perks.PerkBuff>();
+        mercenary.name = "PERK-MERCENARY";
+        ResourceAssets.PerkBuffContainer.Instance = ScriptableObject.CreateInstance<ResourceAssets.PerkBuffContainer>();
+        ResourceAssets.PerkBuffContainer.Instance.TryRegisterAsset(mercenary);
+        new GameObject("GameStateMachine").AddComponent<GameStateMachine>();
+        new GameObject("InputManager").AddComponent<InputManager>();
+        var menu = new GameObject("DebugMenu").AddComponent<SYSALIN.DebugMenu>();
+        menu._toggleInGameMenu = new UnityEngine.InputSystem.InputAction("ToggleInGameMenu");
+        menu._debugInputActions = new SYSALIN.DebugInputActions();
+        foreach (var field in typeof(SYSALIN.DebugInputActions).GetFields())
+        {
+            if (field.FieldType == typeof(UnityEngine.InputSystem.InputAction))
+            {
+                field.SetValue(menu._debugInputActions, new UnityEngine.InputSystem.InputAction(field.Name));
+            }
+        }
+        Engine.RunFrame();
+        menu._toggleInGameMenu.Trigger(1f);
+
+        UnityEngine.Input.ClickGUI("Player Perks");
+        Engine.RunFrame();
+        UnityEngine.Input.ClickGUI("Enable  Mercenary Perk (all weapons offhand)");
+        Engine.RunFrame();
+        Assert.True(SYSALIN.PlayerStateService.Get.HasPerk(SYSALIN.PerkBuffs.PerkMercenary));
+
+        UnityEngine.Input.ClickGUI("Disable  Mercenary Perk (all weapons offhand)");
+        Engine.RunFrame();
+        Assert.False(SYSALIN.PlayerStateService.Get.HasPerk(SYSALIN.PerkBuffs.PerkMercenary));
+    }
 }

@@ -8,7 +8,7 @@ namespace SYSALIN
 {
     public class DebugPlayerPerks : IDebug
     {
-        public string MenuName { get; }
+        public string MenuName { get; } = "Player Perks";
         
         public void OnEnter(DebugMenu debugMenu, DebugInputActions debugInput)
         {

@@ -163,10 +163,10 @@ namespace SYSALIN
                 if (GameState.Get.IsGameStarted)
                 {
                     var company = CompanyService.Get.CompanyAsset;
-                    GUILayout.Button(company.name, GUI.skin.label);
+                    GUILayout.Button(company?.name, GUI.skin.label);
                     
                     var faction = CompanyService.Get.FactionAsset;
-                    GUILayout.Button(faction.name, GUI.skin.label);
+                    GUILayout.Button(faction?.name, GUI.skin.label);
                     
                     var host = CGPlayerManager.LocalInstance;
                     var ws = host.WorldStatus;
