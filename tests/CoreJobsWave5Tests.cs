@@ -4,6 +4,7 @@ using SYSALIN.Client.UI.Tally;
 using SYSALIN.Game;
 using SYSALIN.GameLoopStateMachine;
 using SYSALIN.GameLoopStateMachine.GameStates;
+using SYSALIN.Profile;
 using UnityEngine;
 using Xunit;
 
@@ -81,5 +82,53 @@ public class CoreJobsWave5Tests
         UnityEngine.Input.ClickGUI("Disable  Mercenary Perk (all weapons offhand)");
         Engine.RunFrame();
         Assert.False(SYSALIN.PlayerStateService.Get.HasPerk(SYSALIN.PerkBuffs.PerkMercenary));
+    }
+
+    /// <summary>The profile loader of the start scene, run until the account's cloud profile took over.</summary>
+    static PlayerProfile SignIn()
+    {
+        Engine.Reset();
+        PlayerProfile.instance = null;
+        PlayFab.PlayFabClientAPI.ForgetAllCredentials();
+        new GameObject("PlayerProfileLoader").AddComponent<PlayerProfileLoader>();
+        for (int i = 0; i < 100 && !(PlayerProfile.instance is SYSALIN.Cloud.CloudLocalProfile); i++)
+        {
+            Engine.RunFrame();
+        }
+        return PlayerProfile.instance;
+    }
+
+    /// <summary>
+    /// Job 11: once signed in, a reload reads the cloud profile that is current back.
+    /// </summary>
+    [Fact]
+    public void J11ReloadAfterSignInReadsTheCloudProfileBack()
+    {
+        var profile = SignIn();
+        Assert.IsType<SYSALIN.Cloud.CloudLocalProfile>(profile);
+        PlayerProfile.PlayerData.Tokens = 4;
+        profile.OnQuit();
+        Engine.RunFrames(2);
+
+        PlayerProfileLoader.Reload();
+        Engine.RunFrames(5);
+
+        Assert.Same(profile, PlayerProfile.instance);
+        Assert.Equal(4, PlayerProfile.PlayerData.Tokens);
+    }
+
+    /// <summary>
+    /// Job 11: a save that can't be read leaves that section at its defaults; the login goes on.
+    /// </summary>
+    [Fact]
+    public void J11ACorruptSaveLoadsTheDefaults()
+    {
+        Engine.Reset();
+        PlayerProfileLoader.ResetProfile();
+        PlayerPrefs.SetString("_SAVE_playerProfileData", "{ not json");
+
+        PlayFabPlayerManager.Login(true);
+
+        Assert.Equal(0, PlayerProfile.PlayerData.Tokens);
     }
 }

@@ -162,7 +162,15 @@ namespace UnityEngine
             {
                 throw new ArgumentException("Cannot deserialize JSON to new instances of type '" + type.Name + ".'");
             }
-            return JsonConvert.DeserializeObject(json, type, Settings(null));
+            try
+            {
+                return JsonConvert.DeserializeObject(json, type, Settings(null));
+            }
+            catch (JsonException e)
+            {
+                // The engine reports bad JSON as an ArgumentException.
+                throw new ArgumentException("JSON parse error: " + e.Message, e);
+            }
         }
 
         public static void FromJsonOverwrite(string json, object objectToOverwrite)

@@ -28,7 +28,12 @@ namespace SYSALIN.Profile
 
 		public static void Reload()
 		{
-			// Throws unless the current instance is a LocalPlayerProfile.
+			// A cloud profile reloads from the cloud; any other must be a LocalPlayerProfile.
+			if (PlayerProfile.instance is SYSALIN.Cloud.CloudLocalProfile cloud)
+			{
+				cloud.LoadCloudProfile();
+				return;
+			}
 			LocalPlayerProfile profile = (LocalPlayerProfile)PlayerProfile.instance;
 			profile.LoadProfile();
 		}

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -51,12 +52,21 @@ namespace SYSALIN.Profile
         }
 
         /// <summary>
-        /// The saved section of that name, or an empty one when nothing is saved under it.
+        /// The saved section of that name, or an empty one when nothing, or nothing readable, is saved
+        /// under it.
         /// </summary>
         public static SaveDataAsset LoadAssetData(string name)
         {
             string saved = PlayerPrefs.GetString(KeyPrefix + name, "");
-            return string.IsNullOrEmpty(saved) ? new SaveDataAsset() : JsonUtility.FromJson<SaveDataAsset>(saved);
+            try
+            {
+                return string.IsNullOrEmpty(saved) ? new SaveDataAsset() : JsonUtility.FromJson<SaveDataAsset>(saved);
+            }
+            catch (ArgumentException e)
+            {
+                Debug.LogWarning($"The saved {name} can't be read ({e.Message}); its defaults are used.");
+                return new SaveDataAsset();
+            }
         }
 
         public static SaveDataAsset LoadAssetData<T>()
