@@ -131,4 +131,21 @@ public class CoreJobsWave5Tests
 
         Assert.Equal(0, PlayerProfile.PlayerData.Tokens);
     }
+
+    /// <summary>
+    /// Job 12: the cloud profile, read back, carries the level its experience gives.
+    /// </summary>
+    [Fact]
+    public void J12TheCloudProfileTakesItsLevelFromItsExperience()
+    {
+        var cloud = (SYSALIN.Cloud.CloudLocalProfile)SignIn();
+        PlayerProfile.PlayerData.AddXp(5000);
+        PlayerProfile.PlayerData.ClaimPendingXp();
+
+        PlayerProfileLoader.Reload();
+        Engine.RunFrames(30);
+
+        Assert.Equal(PlayerProfile.PlayerData.Rank, cloud.Level);
+        Assert.NotEqual(0, cloud.Level);
+    }
 }

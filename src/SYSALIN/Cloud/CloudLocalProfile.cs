@@ -63,6 +63,7 @@ namespace SYSALIN.Cloud {
 			PlayerLoadout.CopyToCustomProperties(PlayerLoadout);
 			((PhotonPerkSync)Perks).UpdatePerkBuffLevels();
 			Level = data.level;
+			Name = data.Profile?.Nickname;
 			// Prestige is read from SkillRank before SkillRank is reset to NA below.
 			Prestige = (int)data.SkillRank;
 

@@ -2,7 +2,10 @@ namespace SYSALIN.Profile
 {
     public partial class PlayerData
     {
-        public int level;
+        /// <summary>
+        /// The player's level: the rank the profile's experience gives.
+        /// </summary>
+        public int level => Profile?.Rank ?? 0;
         public int Team;
 
         /// <summary>
