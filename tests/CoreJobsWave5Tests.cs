@@ -5,6 +5,9 @@ using SYSALIN.Game;
 using SYSALIN.GameLoopStateMachine;
 using SYSALIN.GameLoopStateMachine.GameStates;
 using SYSALIN.Profile;
+using SYSALIN.Utils;
+using Photon.Pun;
+using UnityEngine.SceneManagement;
 using UnityEngine;
 using Xunit;
 
@@ -147,5 +150,37 @@ public class CoreJobsWave5Tests
 
         Assert.Equal(PlayerProfile.PlayerData.Rank, cloud.Level);
         Assert.NotEqual(0, cloud.Level);
+    }
+
+    /// <summary>
+    /// Job 16: booted from the boot scene, a signed-in host's own room is not blocked for it; a
+    /// player in it is blocked only while on the profile's block list.
+    /// </summary>
+    [Fact]
+    public void J16BootedAndSignedInTheHostsRoomIsOpenAndABlockedPlayerIsBlocked()
+    {
+        Engine.Reset();
+        PlayerProfile.instance = null;
+        PlayerProfileLoader.ResetProfile();
+        SYSALIN.Services.IsInitialized = false;
+        SceneManager.RegisterBuildScene(0, "Boot", () => new GameObject("Services").AddComponent<SYSALIN.Services>());
+        SceneManager.RegisterBuildScene(1, "Main", () =>
+        {
+            new GameObject("PhotonConnector").AddComponent<PhotonConnector>();
+            new GameObject("PlayerProfileLoader").AddComponent<PlayerProfileLoader>();
+        });
+        SceneManager.LoadScene(0);
+        Engine.RunFrames(30);
+        PhotonNetwork.CreateRoom("Hosted", new Photon.Realtime.RoomOptions());
+        Engine.RunFrames(5);
+        var other = new Photon.Realtime.Player("Bob", 2, false);
+        PhotonNetwork.CurrentRoom.AddPlayer(other);
+        other.CustomProperties[ClientNetwork.PlayFabProperty] = "PF2";
+        other.CustomProperties[ClientNetwork.PlatformProperty] = "Windows";
+
+        Assert.False(PhotonUtil.IsHostBlocked(PhotonNetwork.CurrentRoom).Result);
+        Assert.False(PhotonUtil.IsPlayerBlocked(other).Result);
+        PlayerProfile.BlockList.BlockPlayer(new BlockedPlayerEntry("PF2", default, default, "Bob", System.DateTime.UtcNow));
+        Assert.True(PhotonUtil.IsPlayerBlocked(other).Result);
     }
 }

@@ -42,12 +42,6 @@ public class CoreLeftoverTests
         Assert.Equal(ClientGameState.Failure, session.SuccessOrFailState);
     }
 
-    /// <summary>A platform layer that blocks no one.</summary>
-    class OpenPlatform : PlatformMC.IPlatformLayer
-    {
-        public System.Threading.Tasks.Task<bool> IsUserBlocked(string playFabId, string vendor, string platformId) => System.Threading.Tasks.Task.FromResult(false);
-    }
-
     [Fact]
     public void J16ARoomIsHiddenWhenItsHostIsOnTheBlockListOrUnknown()
     {
@@ -56,7 +50,8 @@ public class CoreLeftoverTests
         PlayerProfileLoader.ResetProfile();
         new GameObject("PlayerProfileLoader").AddComponent<PlayerProfileLoader>();
         Engine.RunFrames(2);
-        PlatformMC.Install(new OpenPlatform());
+        new GameObject("Services").AddComponent<SYSALIN.Services>();
+        Engine.RunFrames(10);
         var hosted = new Photon.Realtime.RoomInfo("R1", new ExitGames.Client.Photon.Hashtable
         {
             { CloneStarConstants.RP_HOST_PLAYFAB_ID, "PF2" },

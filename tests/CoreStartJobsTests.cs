@@ -466,12 +466,6 @@ public class CoreStartJobsTests
         Assert.False(PlayerProfile.instance.Metaquests.IsQuestAvailable(new GUIDUnion(123456)));
     }
 
-    /// <summary>A platform layer that blocks no one: the platform's own block list is empty.</summary>
-    class OpenPlatform : PlatformMC.IPlatformLayer
-    {
-        public System.Threading.Tasks.Task<bool> IsUserBlocked(string playFabId, string vendor, string platformId) => System.Threading.Tasks.Task.FromResult(false);
-    }
-
     [Fact]
     public void J16APlayerOnTheProfilesBlockListIsBlockedInTheRoomUntilUnblocked()
     {
@@ -485,7 +479,8 @@ public class CoreStartJobsTests
         PhotonNetwork.CurrentRoom.AddPlayer(other);
         other.CustomProperties[ClientNetwork.PlayFabProperty] = "PF2";
         other.CustomProperties[ClientNetwork.PlatformProperty] = "Windows";
-        PlatformMC.Install(new OpenPlatform());
+        new GameObject("Services").AddComponent<SYSALIN.Services>();
+        Engine.RunFrames(10);
         var heard = new List<string>();
         PlayerProfile.BlockList.AddBlockUpdateListener((id, blocked) => heard.Add($"{id}:{blocked}"));
         try

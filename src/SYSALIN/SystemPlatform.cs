@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Threading.Tasks;
 using UnityEngine;
 using PlatformAbstractionLayer;
 using SystemInfo = UnityEngine.Device.SystemInfo;
@@ -9,16 +10,29 @@ namespace SYSALIN
     /// <summary>
     /// OS Service
     /// </summary>
-    public class SystemPlatform : ServiceBase<SystemPlatform>
+    public class SystemPlatform : ServiceBase<SystemPlatform>, PlatformMC.IPlatformLayer
     {
         public override IEnumerator Initialize()
         {
+            PlatformMC.Install(this);
             yield break;
+        }
+
+        /// <summary>
+        /// The operating system keeps no block list of its own: it blocks no one. The profile's
+        /// block list is asked before the platform.
+        /// </summary>
+        public Task<bool> IsUserBlocked(string playFabId, string vendor, string platformId)
+        {
+            return Task.FromResult(false);
         }
         
         public override void Tick(float dt) { }
         
-        public override void Shutdown() { }
+        public override void Shutdown()
+        {
+            PlatformMC.Install(null);
+        }
         
         public Platform DetectedSystemOS()
         {

@@ -1,4 +1,6 @@
+using System.Linq;
 using System.Threading.Tasks;
+using ExitGames.Client.Photon;
 using Photon.Pun;
 using Photon.Realtime;
 using SYSALIN.GameLoopStateMachine.GameStates;
@@ -37,6 +39,46 @@ namespace SYSALIN.GameLoopStateMachine
         {
             base.OnConnectedToMaster();
             _connected?.TrySetResult(true);
+        }
+
+        /// <summary>
+        /// A room this client creates lists its host (PlayFab id, platform, nickname) in the lobby,
+        /// so that players who blocked the host can leave it out; kept in step with the host's own
+        /// properties, which sign-in may set later.
+        /// </summary>
+        public override void OnCreatedRoom()
+        {
+            base.OnCreatedRoom();
+            PublishHost();
+        }
+
+        public override void OnPlayerPropertiesUpdate(Player targetPlayer, Hashtable changedProps)
+        {
+            base.OnPlayerPropertiesUpdate(targetPlayer, changedProps);
+            if (targetPlayer.IsLocal)
+            {
+                PublishHost();
+            }
+        }
+
+        static void PublishHost()
+        {
+            var room = PhotonNetwork.CurrentRoom;
+            if (room == null || !PhotonNetwork.IsMasterClient)
+            {
+                return;
+            }
+
+            var local = PhotonNetwork.LocalPlayer;
+            var host = new Hashtable
+            {
+                { CloneStarConstants.RP_HOST_PLAYFAB_ID, local.CustomProperties[Utils.ClientNetwork.PlayFabProperty] },
+                { CloneStarConstants.RP_HOST_PLATFORM_NAME, local.CustomProperties[Utils.ClientNetwork.PlatformProperty] },
+                { CloneStarConstants.RP_HOST_PLATFORM_ID, local.CustomProperties[Utils.ClientNetwork.PlatformProperty] },
+                { CloneStarConstants.RP_HOST_NAME, local.NickName },
+            };
+            room.SetCustomProperties(host);
+            room.SetPropertiesListedInLobby((room.PropertiesListedInLobby ?? new string[0]).Union(host.Keys.Cast<string>()).ToArray());
         }
 
         public override void OnDisconnected(DisconnectCause cause)
