@@ -183,4 +183,25 @@ public class CoreJobsWave5Tests
         PlayerProfile.BlockList.BlockPlayer(new BlockedPlayerEntry("PF2", default, default, "Bob", System.DateTime.UtcNow));
         Assert.True(PhotonUtil.IsPlayerBlocked(other).Result);
     }
+
+    /// <summary>
+    /// Job 17: an NPC whose presets name no colour scheme or pattern starts with the colours it has.
+    /// </summary>
+    [Fact]
+    public void J17AnNpcWithoutPresetsStarts()
+    {
+        Engine.Reset();
+        var errors = new System.Collections.Generic.List<System.Exception>();
+        Engine.ExceptionReported += errors.Add;
+        var npc = new GameObject("Grunt").AddComponent<SYSALIN.Client.Player.NPCCharacterCustomization>();
+        npc.colorSchemePreset = new ResourceAssets.ColorSchemeCosmeticRef();
+        npc.patternPreset = new ResourceAssets.ArmorPatternCosmeticRef();
+        npc.helmet = new ResourceAssets.HelmetCosmeticRef();
+        npc.shoulder = new ResourceAssets.ShoulderCosmeticRef();
+        npc.chest = new ResourceAssets.ChestCosmeticRef();
+        npc.suit = new ResourceAssets.SuitCosmeticRef();
+        Engine.RunFrame();
+        Engine.ExceptionReported -= errors.Add;
+        Assert.Empty(errors);
+    }
 }

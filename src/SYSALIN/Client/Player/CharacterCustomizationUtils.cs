@@ -43,6 +43,7 @@ namespace SYSALIN.Client.Player
 
         public static void ApplyArmorPattern(List<SkinnedMeshRenderer> skinnedMeshRenderers, ArmorPatternCosmetic armorPattern)
         {
+            if (armorPattern == null) return;
             // A null list skips the per-renderer step. The global texture is always set.
             if(skinnedMeshRenderers != null)
             foreach (var rend in skinnedMeshRenderers)
@@ -56,8 +57,13 @@ namespace SYSALIN.Client.Player
             Shader.SetGlobalTexture(PatternShaderID, armorPattern.PatternTexture);
         }
 
+        /// <summary>
+        /// No scheme (a preset that names none) leaves the renderers and the global colours as they
+        /// are; so does no pattern in ApplyArmorPattern.
+        /// </summary>
         public static void ApplyColorScheme(List<SkinnedMeshRenderer> skinnedMeshRenderers, ColorSchemeCosmetic colorScheme)
         {
+            if (colorScheme == null) return;
             if (skinnedMeshRenderers != null)
                 foreach (var rend in skinnedMeshRenderers)
                 {
