@@ -204,4 +204,28 @@ public class CoreJobsWave5Tests
         Engine.ExceptionReported -= errors.Add;
         Assert.Empty(errors);
     }
+
+    /// <summary>
+    /// Job 26: taking a turret seat switches the gunner screen on.
+    /// </summary>
+    [Fact]
+    public void J26TakingATurretSeatSwitchesTheGunnerScreenOn()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var screen = new GameObject("WeaponControlScreen").AddComponent<SYSALIN.Client.Player.HUD.HUD_WeaponControlScreen>();
+        var module = new GameObject("Turret").AddComponent<Gameplay.CompositeWeapons.CompositeWeaponModule>();
+        var seat = new GameObject("TurretSeat");
+        seat.transform.SetParent(module.transform);
+        seat.AddComponent<PhotonView>().OwnershipTransfer = OwnershipOption.Request;
+        var chair = seat.AddComponent<TurretChair>();
+        chair._playerCarryableCarrier = seat.AddComponent<Gameplay.Carryables.Carrier>();
+        chair.Module = module;
+        module.Chair = chair;
+        Engine.RunFrames(1);
+
+        chair.TrySitInChair();
+
+        Assert.True(screen.IsActive);
+    }
 }

@@ -161,6 +161,7 @@ namespace SYSALIN.Client.Player.HUD
             }
 
             _activeWeaponModule = toggle ? weaponModule : null;
+            ActivateScreen(toggle);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void OnPowerStateChange(bool isOn)
