@@ -228,4 +228,32 @@ public class CoreJobsWave5Tests
 
         Assert.True(screen.IsActive);
     }
+
+    /// <summary>
+    /// Job 31: a local player with no ship of its own runs its EVA steps without faults and
+    /// keeps its health.
+    /// </summary>
+    [Fact]
+    public void J31WithoutAShipTheEvaStepsLeaveThePlayerAlone()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var playerObject = new GameObject("LocalPlayer");
+        playerObject.AddComponent<PhotonView>();
+        var hud = new GameObject("Hud").AddComponent<SYSALIN.Game.Player.LocalPlayerHudReference>();
+        hud.OxygenCanvasParent = hud.gameObject.AddComponent<Canvas>();
+        var player = playerObject.AddComponent<SYSALIN.Game.Player.LocalPlayer>();
+        player._hudReference = hud;
+        player.MyHealth = 100;
+        playerObject.AddComponent<SYSALIN.Client.Player.Interactions.EvaHandler>();
+        Engine.RunFrame();
+        var errors = new System.Collections.Generic.List<System.Exception>();
+        Engine.ExceptionReported += errors.Add;
+
+        Engine.RunFrames(30);
+        Engine.ExceptionReported -= errors.Add;
+
+        Assert.Empty(errors);
+        Assert.Equal(100, player.MyHealth);
+    }
 }

@@ -74,8 +74,9 @@ namespace SYSALIN.Client.Player.Interactions
         }
 
         /// <summary>
-        /// The EVA checks run each fixed step; leaving or boarding the ship opens or closes the
-        /// oxygen meter and announces that the player left or entered the ship's space.
+        /// The EVA checks run each fixed step while the client has a ship; leaving or boarding the
+        /// ship opens or closes the oxygen meter and announces that the player left or entered the
+        /// ship's space.
         /// </summary>
         public void FixedUpdate()
         {
@@ -95,7 +96,11 @@ namespace SYSALIN.Client.Player.Interactions
                 }
             }
 
-            FixedUpdateEva();
+            // EVA is measured from this client's ship: without one there is none to update.
+            if (_localPlayer.clientShip != null)
+            {
+                FixedUpdateEva();
+            }
         }
 
         /// <summary>
