@@ -256,4 +256,40 @@ public class CoreJobsWave5Tests
         Assert.Empty(errors);
         Assert.Equal(100, player.MyHealth);
     }
+
+    /// <summary>Runs the action and hands back every exception a script raised meanwhile.</summary>
+    static System.Collections.Generic.List<System.Exception> Faults(System.Action action)
+    {
+        var errors = new System.Collections.Generic.List<System.Exception>();
+        Engine.ExceptionReported += errors.Add;
+        try
+        {
+            action();
+        }
+        finally
+        {
+            Engine.ExceptionReported -= errors.Add;
+        }
+        return errors;
+    }
+
+    /// <summary>
+    /// Job 19: in game, the room's unregister event for an object passes the spawn system by;
+    /// leaving, the local player is destroyed without faults.
+    /// </summary>
+    [Fact]
+    public void J19TheUnregisterEventAndTheLocalPlayersEndPassWithoutFaults()
+    {
+        StartIntoTheGame();
+        var player = Object.FindObjectOfType<SYSALIN.Game.Player.LocalPlayer>();
+        player.transform.SetParent(null);
+
+        Assert.Empty(Faults(() =>
+        {
+            PhotonNetwork.RaiseEvent(ClientNetwork.UNREGISTER_EVENT, 123456, new Photon.Realtime.RaiseEventOptions { Receivers = Photon.Realtime.ReceiverGroup.All }, ExitGames.Client.Photon.SendOptions.SendReliable);
+            Engine.RunFrames(2);
+            Object.Destroy(player.gameObject);
+            Engine.RunFrames(2);
+        }));
+    }
 }

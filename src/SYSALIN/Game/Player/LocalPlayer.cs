@@ -884,8 +884,8 @@ namespace SYSALIN.Game.Player
 
             HUD.I?.crosshair?.SetVisible(false);
 
-            // A parent is required here; a root player object would throw at this line.
-            if (!transform.parent.name.Equals(typeof(ProbeController).Name))
+            // A root player is not under the probe controller either.
+            if (transform.parent == null || !transform.parent.name.Equals(typeof(ProbeController).Name))
             {
                 ProbeController.Destroy();
             }

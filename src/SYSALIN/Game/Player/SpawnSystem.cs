@@ -228,10 +228,11 @@ namespace SYSALIN.Game.Player
 
         public void OnEvent(EventData photonEvent)
         {
-            // Every Photon event reaches this callback. Both casts assume the payload is a
-            // GameEvent, so an event with other data throws here.
+            // Every Photon event reaches this callback; only those carrying a GameEvent are the
+            // spawn system's.
             var eventCode = (GameEventSystem.EventCode)photonEvent.Code;
-            var gameEvent = (GameEventSystem.GameEvent)photonEvent.CustomData;
+            if (!(photonEvent.CustomData is GameEventSystem.GameEvent gameEvent))
+                return;
 
             var localEvent = new GameEventSystem.GameEvent
             {
