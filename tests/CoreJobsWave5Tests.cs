@@ -292,4 +292,25 @@ public class CoreJobsWave5Tests
             Engine.RunFrames(2);
         }));
     }
+
+    /// <summary>
+    /// Job 24: the terminal's power switch turns its module on, and a second flip turns it off.
+    /// </summary>
+    [Fact]
+    public void J24TheSecondFlipOfAModulesSwitchTurnsItOff()
+    {
+        Engine.Reset();
+        var terminal = (SYSALIN.Client.Ship.Modules.Mediators.TerminalModuleMediator)typeof(CoreLateJobsTests)
+            .GetMethod("PoweredTerminal", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+
+        terminal.powerSwitch.StartClick();
+        terminal.powerSwitch.EndClick();
+        Assert.True(terminal.Module.IsOn);
+        Engine.RunFrames(60);
+        terminal.powerSwitch.StartClick();
+        terminal.powerSwitch.EndClick();
+
+        Assert.False(terminal.Module.IsOn);
+        Assert.False(terminal.powerSwitch.OnState);
+    }
 }

@@ -14,10 +14,15 @@ namespace SYSALIN.Client.Ship.Interactions
 		[SerializeField] public int id;
 
 		/// <summary>
-		/// Makes the module's power follow the switch; the returned action undoes it.
+		/// Makes the module's power follow the switch; the returned action undoes it. A switch that
+		/// controls no value of its own controls the module's power, so it reads on while that is on.
 		/// </summary>
 		public Action AddPowerOnlyDevice(CellModule module)
 		{
+			if (module != null && module.PowerDrain != null && ControlledValue?.isAssigned != true)
+			{
+				ControlledValue = new MemberReference<ChangeResponsiveBool> { Component = module.PowerDrain, Member = nameof(module.PowerDrain.IsOn) };
+			}
 			return AddPowerListener(isOn =>
 			{
 				if (module != null)
