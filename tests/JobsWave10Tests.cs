@@ -143,7 +143,6 @@ public class JobsWave10Tests
         var wasZoomed = slot.IsZoomedIn;
 
         screen.OnWeaponControlToggle(turret, true);
-        screen.ActivateScreen(true);
 
         Assert.Same(turret, screen.ActiveWeaponModule);
         Assert.True(screen.IsActive);
