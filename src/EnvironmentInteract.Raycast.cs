@@ -4,12 +4,12 @@
 public partial class EnvironmentInteract
 {
     /// <summary>
-    /// Looks for the closest interaction from the local player's ship, unless an interaction is
-    /// locked or one is already current, or the player has no ship.
+    /// Looks again each frame for the interaction the local player looks at on its ship, unless
+    /// an interaction is locked or under way, or the player has no ship.
     /// </summary>
     public void Raycast()
     {
-        if (interactionLocked || currentInteractable != null)
+        if (interactionLocked || IsActive)
         {
             return;
         }

@@ -313,4 +313,55 @@ public class CoreJobsWave5Tests
         Assert.False(terminal.Module.IsOn);
         Assert.False(terminal.powerSwitch.OnState);
     }
+
+    /// <summary>
+    /// Job 21: each frame the button nearest the player's view ray is highlighted; turning picks
+    /// the one now ahead, and looking away from both leaves none highlighted.
+    /// </summary>
+    [Fact]
+    public void J21TheHighlightFollowsTheButtonTheViewRayIsNearest()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        new GameObject("Gameplay").AddComponent<SYSALIN.Game.GameplayManager>();
+        var shipObject = new GameObject("Ship");
+        shipObject.AddComponent<PhotonView>();
+        var ship = shipObject.AddComponent<SYSALIN.Space.PlayerControlledShip>();
+        var playerObject = new GameObject("LocalPlayer");
+        playerObject.SetActive(false);
+        playerObject.transform.SetParent(ship.transform);
+        playerObject.AddComponent<PhotonView>();
+        var locomotion = playerObject.AddComponent<CustomCharacterLocomotion>();
+        playerObject.AddComponent<SYSALIN.Game.Player.PlayerParameters>();
+        var player = playerObject.AddComponent<SYSALIN.Game.Player.LocalPlayer>();
+        player.Locomotion = locomotion;
+        playerObject.SetActive(true);
+        var interact = new EnvironmentInteract();
+        locomotion.Abilities = new Opsive.UltimateCharacterController.Character.Abilities.Ability[] { interact };
+        var camera = new GameObject("MainCamera") { tag = "MainCamera" }.AddComponent<Camera>();
+        var ahead = new GameObject("Ahead").AddComponent<SYSALIN.Client.Ship.Interactions.ClickerInteractable>();
+        ahead.transform.position = new Vector3(0f, 0f, 2.5f);
+        var aside = new GameObject("Aside").AddComponent<SYSALIN.Client.Ship.Interactions.ClickerInteractable>();
+        aside.transform.position = new Vector3(0.8f, 0f, 1f);
+        foreach (var button in new[] { ahead, aside })
+        {
+            button.isClickable = true;
+            ship.interactionPointsList.Add(button);
+        }
+        new GameObject("Raycaster").AddComponent<SYSALIN.Client.PlayerRaycastUpdater>().Player = player;
+
+        Engine.RunFrames(2);
+        Assert.Same(ahead, interact.currentInteractable);
+        Assert.False(aside.Activated);
+
+        camera.transform.rotation = Quaternion.Euler(0f, 90f, 0f);
+        Engine.RunFrames(2);
+        Assert.Same(aside, interact.currentInteractable);
+        Assert.False(ahead.Activated);
+
+        camera.transform.rotation = Quaternion.Euler(0f, 180f, 0f);
+        Engine.RunFrames(2);
+        Assert.Null(interact.currentInteractable);
+        Assert.False(aside.Activated);
+    }
 }

@@ -52,8 +52,9 @@ namespace SYSALIN.Space
         }
 
         /// <summary>
-        /// Returns the closest clickable point within reach in front of the camera (null if none),
-        /// highlights it and sets it as the ability's current interactable.
+        /// Returns the clickable point within reach in front of the camera nearest the view ray (the
+        /// smallest angle to it; null if none), highlights it and sets it as the ability's current
+        /// interactable, taking the highlight off the one before.
         /// </summary>
         public ClickerInteractable GetClosestInteraction()
         {
@@ -78,23 +79,24 @@ namespace SYSALIN.Space
                 {
                     continue;
                 }
-                if (distance < best)
+                var angle = Vector3.Angle(forward, offset);
+                if (angle < best)
                 {
-                    best = distance;
+                    best = angle;
                     closest = point;
                 }
             }
+            var ability = UnityEngine.Object.FindObjectOfType<Opsive.UltimateCharacterController.Character.UltimateCharacterLocomotion>()?.GetAbility<EnvironmentInteract>();
+            if (ability != null)
+            {
+                if (ability.currentInteractable != null && ability.currentInteractable != closest)
+                {
+                    ability.currentInteractable.Activated = false;
+                }
+                ability.currentInteractable = closest;
+            }
             if (closest != null)
             {
-                var ability = UnityEngine.Object.FindObjectOfType<Opsive.UltimateCharacterController.Character.UltimateCharacterLocomotion>()?.GetAbility<EnvironmentInteract>();
-                if (ability != null)
-                {
-                    if (ability.currentInteractable != null && ability.currentInteractable != closest)
-                    {
-                        ability.currentInteractable.Activated = false;
-                    }
-                    ability.currentInteractable = closest;
-                }
                 closest.Activated = true;
             }
             return closest;
