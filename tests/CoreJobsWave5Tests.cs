@@ -364,4 +364,44 @@ public class CoreJobsWave5Tests
         Assert.Null(interact.currentInteractable);
         Assert.False(aside.Activated);
     }
+
+    /// <summary>
+    /// Job 23: the airlock's switch brings it to the ship's pressure (here 70 %), and its outer
+    /// button, pressed with no local player about, does no harm.
+    /// </summary>
+    [Fact]
+    public void J23TheAirlockTakesTheShipsPressureAndItsOuterButtonNeedsNoPlayer()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var airlockObject = new GameObject("Airlock");
+        airlockObject.SetActive(false);
+        airlockObject.AddComponent<PhotonView>();
+        airlockObject.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.AirlockController>();
+        var airlock = airlockObject.AddComponent<SYSALIN.Client.Ship.Airlock>();
+        foreach (var type in new[] { SYSALIN.Ship.Hull.AirlockDoorType.Interior, SYSALIN.Ship.Hull.AirlockDoorType.Exterior })
+        {
+            var door = new GameObject(type.ToString()).AddComponent<SYSALIN.Ship.Hull.AirlockDoor>();
+            door.airlockDoorType = type;
+            door.transform.SetParent(airlockObject.transform);
+        }
+        airlock.airlockAtmospherePoint = new GameObject("AirlockAir").AddComponent<Gameplay.Atmosphere.RoomPoint>();
+        airlock.shipAtmospherePoint = new GameObject("ShipAir").AddComponent<Gameplay.Atmosphere.RoomPoint>();
+        airlock.shipAtmospherePoint.Atmosphere.pressure = 0.7f * Gameplay.Atmosphere.Atmosphere.MAX_PRESSURE;
+        var panel = new GameObject("Panel").AddComponent<SYSALIN.Client.Ship.AirlockButtonPanel>();
+        panel.toggleInnerDoorButton = new GameObject("Inner").AddComponent<SYSALIN.Client.Ship.Interactions.ClickerInteractable>();
+        panel.toggleOuterDoorButton = new GameObject("Outer").AddComponent<SYSALIN.Client.Ship.Interactions.ClickerInteractable>();
+        panel.pressurizationSwitch = new GameObject("Pressurize").AddComponent<SYSALIN.Client.Ship.Interactions.SwitchClicker>();
+        panel.doorLockSwitch = new GameObject("Lock").AddComponent<SYSALIN.Client.Ship.Interactions.SwitchClicker>();
+        airlock.buttonPanels = new[] { panel };
+        airlockObject.SetActive(true);
+        Engine.RunFrames(1);
+
+        panel.pressurizationSwitch.StartClick();
+        Engine.RunFrames(220);
+
+        Assert.False(airlock.IsPressurizing);
+        Assert.Equal(0.7f, airlock.Pressure, 2);
+        Assert.Empty(Faults(() => panel.toggleOuterDoorButton.StartClick()));
+    }
 }

@@ -209,7 +209,7 @@ namespace SYSALIN.Client.Ship
 
         public bool IsPlayerInOuterArea(SYSALIN.Game.Player.Player player)
         {
-            return outerAirlockArea.Contains(player.AnchorPoint.position);
+            return player != null && outerAirlockArea.Contains(player.AnchorPoint.position);
         }
 
         /// <summary>

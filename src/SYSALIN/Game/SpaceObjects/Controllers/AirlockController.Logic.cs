@@ -47,10 +47,12 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
 
         /// <summary>
         /// The pressure and temperature of this object's airlock, as the master client last
-        /// reported them.
+        /// reported them; on the master, the airlock's own.
         /// </summary>
-        public float SyncPressure => _syncPressure;
-        public float SyncTemperature => _syncTemperature;
+        public float SyncPressure => OwnAirPoint != null ? OwnAirPoint.Atmosphere.pressure : _syncPressure;
+        public float SyncTemperature => OwnAirPoint != null ? OwnAirPoint.Atmosphere.temperature : _syncTemperature;
+
+        private Gameplay.Atmosphere.RoomPoint OwnAirPoint => OwnAirlock != null && photonView != null && photonView.IsMine ? OwnAirlock.airlockAtmospherePoint : null;
 
         /// <summary>
         /// The pressurization the airlock's button starts next: to the outside after the ship's
