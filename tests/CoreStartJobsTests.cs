@@ -537,12 +537,17 @@ public class CoreStartJobsTests
         character.SetActive(true);
         Engine.RunFrames(2);
         var red = ScriptableObject.CreateInstance<ColorSchemeCosmetic>();
+        red.name = "COLOR-RED";
         red.primary = Color.red;
         var blue = ScriptableObject.CreateInstance<ColorSchemeCosmetic>();
+        blue.name = "COLOR-BLUE";
         blue.primary = Color.blue;
+        var schemes = ScriptableObject.CreateInstance<ColorSchemeCosmeticContainer>();
+        schemes.TryRegisterAsset(red);
+        schemes.TryRegisterAsset(blue);
 
-        PhotonNetwork.LocalPlayer.SetCustomProperties(new ExitGames.Client.Photon.Hashtable { { SYSALIN.Client.PlayerData.PlayerCustomizationKeys.PLAYER_COLOR, blue } });
-        other.SetCustomProperties(new ExitGames.Client.Photon.Hashtable { { SYSALIN.Client.PlayerData.PlayerCustomizationKeys.PLAYER_COLOR, red } });
+        PhotonNetwork.LocalPlayer.SetCustomProperties(new ExitGames.Client.Photon.Hashtable { { SYSALIN.Client.PlayerData.PlayerCustomizationKeys.PLAYER_COLOR, GUIDUnion.Parse(blue.name) } });
+        other.SetCustomProperties(new ExitGames.Client.Photon.Hashtable { { SYSALIN.Client.PlayerData.PlayerCustomizationKeys.PLAYER_COLOR, GUIDUnion.Parse(red.name) } });
         Engine.RunFrames(2);
 
         var block = new MaterialPropertyBlock();
