@@ -404,4 +404,45 @@ public class CoreJobsWave5Tests
         Assert.Equal(0.7f, airlock.Pressure, 2);
         Assert.Empty(Faults(() => panel.toggleOuterDoorButton.StartClick()));
     }
+
+    /// <summary>
+    /// Job 37: a loot station fills its sockets from its loot table when it starts.
+    /// </summary>
+    [Fact]
+    public void J37ALootStationPutsItsRolledLootIntoItsSockets()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var prefab = new GameObject("CRATE-LOOT");
+        prefab.SetActive(false);
+        prefab.AddComponent<PhotonView>();
+        var crate = prefab.AddComponent<SYSALIN.Objects.CarryableObject>();
+        ((DefaultPool)PhotonNetwork.PrefabPool).ResourceCache[prefab.name] = prefab;
+        ScriptableObject.CreateInstance<ResourceAssets.CarryableContainer>().TryRegisterAsset(crate);
+        var table = ScriptableObject.CreateInstance<Gameplay.Loot.LootTable>();
+        table.Loot = new System.Collections.Generic.List<Gameplay.Loot.LootTableEntry>
+        {
+            new Gameplay.Loot.LootTableEntry { ItemRef = new CraftableItemRef { guid = GUIDUnion.Parse(prefab.name) }, Amount = 1 },
+        };
+        var stationObject = new GameObject("LootStation");
+        stationObject.SetActive(false);
+        stationObject.AddComponent<PhotonView>();
+        var station = stationObject.AddComponent<SYSALIN.Server.Game.Loot.MultiLootStation>();
+        station.lootTable = table;
+        station.itemSockets = new System.Collections.Generic.List<SYSALIN.Ship.Hull.CarryablesSocket>();
+        for (int i = 0; i < 2; i++)
+        {
+            var socketObject = new GameObject("Socket" + i);
+            socketObject.transform.SetParent(stationObject.transform);
+            var socket = socketObject.AddComponent<SYSALIN.Ship.Hull.CarryablesSocket>();
+            socket._carrier = socketObject.AddComponent<Gameplay.Carryables.Carrier>();
+            station.itemSockets.Add(socket);
+        }
+
+        stationObject.SetActive(true);
+        Engine.RunFrames(3);
+
+        Assert.NotNull(station.itemSockets[0].Payload);
+        Assert.Null(station.itemSockets[1].Payload);
+    }
 }

@@ -69,6 +69,7 @@ namespace SYSALIN.Server.Game.Loot
                     var item = PoolSingleton.Instance.CreateCarryable( lootItem.GetCraftingGUID());
                     // A socket without its own scale keeps the item at unit scale.
                     item.transform.localScale = itemSockets[i].socketScale==null?Vector3.one:itemSockets[i].socketScale.Value;
+                    itemSockets[i].TryInsertCarryable(item);
                     lootList.Add(new SocketCarryable(itemSockets[i].name, new[]
                     {
                         item.transform
