@@ -445,4 +445,32 @@ public class CoreJobsWave5Tests
         Assert.NotNull(station.itemSockets[0].Payload);
         Assert.Null(station.itemSockets[1].Payload);
     }
+
+    /// <summary>
+    /// Job 17: a listed helmet set on a character replaces its helmet mesh.
+    /// </summary>
+    [Fact]
+    public void J17ASetHelmetReplacesTheCharactersHelmetMesh()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var character = new GameObject("Character");
+        character.SetActive(false);
+        character.AddComponent<PhotonView>();
+        var custom = character.AddComponent<SYSALIN.Client.Player.PlayerCharacterCustomization>();
+        custom.armRenderer = new GameObject("Arm").AddComponent<SkinnedMeshRenderer>();
+        custom.helmetRenderer = new GameObject("Helmet").AddComponent<SkinnedMeshRenderer>();
+        custom.SetPlayer(PhotonNetwork.LocalPlayer);
+        character.SetActive(true);
+        Engine.RunFrames(2);
+        var helmet = ScriptableObject.CreateInstance<HelmetCosmetic>();
+        helmet.name = "HELMET-VISOR";
+        helmet.mesh = new Mesh();
+        var helmets = ScriptableObject.CreateInstance<ResourceAssets.HelmetCosmeticContainer>();
+        helmets.TryRegisterAsset(helmet);
+
+        custom.SetItem(helmets.Get(GUIDUnion.Parse(helmet.name)), helmets);
+
+        Assert.Same(helmet.mesh, custom.helmetRenderer.sharedMesh);
+    }
 }

@@ -89,13 +89,25 @@ namespace SYSALIN.Client.Player
         }
 
         /// <summary>
-        /// Applies a color scheme, armor pattern, projection color or projection directly and
-        /// returns true; for anything else (a mesh part or null) returns false.
+        /// Applies a color scheme, armor pattern, projection color, projection or mesh part (a
+        /// listed asset as its asset) directly and returns true; for anything else (null) returns
+        /// false. A mesh part takes the player's colour scheme and pattern.
         /// </summary>
         bool IPlayerControl.SynPlayerPart(object part, bool isVisible)
         {
             switch (part)
             {
+                case IResourceAsset listed when listed.Asset != null:
+                    return (this as IPlayerControl).SynPlayerPart(listed.Asset, isVisible);
+                case IMeshCosmetic mesh:
+                    var key = mesh is HelmetCosmetic ? SkinKeys.HELMET : mesh is ShoulderCosmetic ? SkinKeys.shoulder : mesh is ChestCosmetic ? SkinKeys.CHEST : SkinKeys.ARM;
+                    var renderers = CharacterCustomizationUtils.ApplyMeshItem(mesh, key, GetPlayerColorScheme(PlayerCustomizationKeys.PLAYER_COLOR), GetPlayerArmorPattern(PlayerCustomizationKeys.PLAYER_ARMOR_PATTERN), MeshRends);
+                    if (renderers != null && projectionController != null)
+                    {
+                        projectionController.SetMaterialRenderers(renderers);
+                        projectionController.UpdateMaterialIndex();
+                    }
+                    return true;
                 case ColorSchemeCosmetic scheme:
                     ApplyColorScheme(scheme);
                     return true;
