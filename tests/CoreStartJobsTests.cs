@@ -467,12 +467,6 @@ public class CoreStartJobsTests
         Assert.False(PlayerProfile.instance.Metaquests.IsQuestAvailable(new GUIDUnion(123456)));
     }
 
-    /// <summary>A platform layer that blocks no one: the platform's own block list is empty.</summary>
-    class OpenPlatform : PlatformMC.IPlatformLayer
-    {
-        public System.Threading.Tasks.Task<bool> IsUserBlocked(string playFabId, string vendor, string platformId) => System.Threading.Tasks.Task.FromResult(false);
-    }
-
     [Fact]
     public void J16APlayerOnTheProfilesBlockListIsBlockedInTheRoomUntilUnblocked()
     {
@@ -486,7 +480,8 @@ public class CoreStartJobsTests
         PhotonNetwork.CurrentRoom.AddPlayer(other);
         other.CustomProperties[ClientNetwork.PlayFabProperty] = "PF2";
         other.CustomProperties[ClientNetwork.PlatformProperty] = "Windows";
-        PlatformMC.Install(new OpenPlatform());
+        new GameObject("Services").AddComponent<SYSALIN.Services>();
+        Engine.RunFrames(10);
         var heard = new List<string>();
         PlayerProfile.BlockList.AddBlockUpdateListener((id, blocked) => heard.Add($"{id}:{blocked}"));
         try
@@ -543,12 +538,17 @@ public class CoreStartJobsTests
         character.SetActive(true);
         Engine.RunFrames(2);
         var red = ScriptableObject.CreateInstance<ColorSchemeCosmetic>();
+        red.name = "COLOR-RED";
         red.primary = Color.red;
         var blue = ScriptableObject.CreateInstance<ColorSchemeCosmetic>();
+        blue.name = "COLOR-BLUE";
         blue.primary = Color.blue;
+        var schemes = ScriptableObject.CreateInstance<ColorSchemeCosmeticContainer>();
+        schemes.TryRegisterAsset(red);
+        schemes.TryRegisterAsset(blue);
 
-        PhotonNetwork.LocalPlayer.SetCustomProperties(new ExitGames.Client.Photon.Hashtable { { SYSALIN.Client.PlayerData.PlayerCustomizationKeys.PLAYER_COLOR, blue } });
-        other.SetCustomProperties(new ExitGames.Client.Photon.Hashtable { { SYSALIN.Client.PlayerData.PlayerCustomizationKeys.PLAYER_COLOR, red } });
+        PhotonNetwork.LocalPlayer.SetCustomProperties(new ExitGames.Client.Photon.Hashtable { { SYSALIN.Client.PlayerData.PlayerCustomizationKeys.PLAYER_COLOR, GUIDUnion.Parse(blue.name) } });
+        other.SetCustomProperties(new ExitGames.Client.Photon.Hashtable { { SYSALIN.Client.PlayerData.PlayerCustomizationKeys.PLAYER_COLOR, GUIDUnion.Parse(red.name) } });
         Engine.RunFrames(2);
 
         var block = new MaterialPropertyBlock();
