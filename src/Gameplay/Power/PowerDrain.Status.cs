@@ -46,9 +46,9 @@ namespace Gameplay.Power
         }
 
         /// <summary>
-        /// True while the drain is connected to a power system.
+        /// True while the drain is connected to a power system and on.
         /// </summary>
-        public bool AddedToPowerSystem => Propagator != null;
+        public bool AddedToPowerSystem => Propagator != null && IsOn.Get();
 
         /// <summary>
         /// A check asked on each change of the power state (old state, new state) that answers

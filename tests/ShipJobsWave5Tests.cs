@@ -1,0 +1,78 @@
+using System.Collections.Generic;
+using Gameplay.Power;
+using Gameplay.Ship;
+using Gameplay.Utilities;
+using Photon.Pun;
+using SYSALIN.Ship.Modules;
+using SYSALIN.Space;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Jobs of the ship and space part (sysalin-ship-space-game) whose gaps issue 44 mends, each
+/// from its entry.
+/// </summary>
+[Collection("Engine")]
+public class ShipJobsWave5Tests
+{
+    static GameObject Child(GameObject parent, string name)
+    {
+        var child = new GameObject(name);
+        child.transform.SetParent(parent.transform);
+        return child;
+    }
+
+    /// <summary>
+    /// The ship's power system with one reactor, switched on, feeding the drain given.
+    /// </summary>
+    static PowerSystem PowerOn(PowerDrain drain)
+    {
+        var system = new GameObject("PowerSystem").AddComponent<PowerSystem>();
+        var provider = new GameObject("Reactor").AddComponent<PowerProvider>();
+        provider.PowerProvided = new ModifiableInt(10);
+        provider.ConnectToSystem(system);
+        var propagator = new GameObject("Conduit").AddComponent<PowerPropagator>();
+        propagator.ConnectToPowerSystem(system);
+        drain.ConnectToPowerSystem(propagator);
+        system.RequestPowerChange(true);
+        drain.RequestSetPowerState(true);
+        return system;
+    }
+
+    // Job 2: cruise control holds while the module is powered and lets go when the ship's power
+    // system goes off.
+    [Fact]
+    public void CruiseControlLetsGoWhenTheShipsPowerGoesOff()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        new GameObject("RepeatEventScheduler").AddComponent<RepeatEventScheduler>();
+        var shipObject = new GameObject("Ship");
+        shipObject.SetActive(false);
+        shipObject.AddComponent<PhotonView>().ViewID = 4401;
+        shipObject.AddComponent<PlayerControlledShip>();
+        var engineObject = Child(shipObject, "Engine");
+        engineObject.AddComponent<NetControllableShip>();
+        var engine = engineObject.AddComponent<ShipEngine>();
+        engine.PowerDrain = engineObject.AddComponent<PowerDrain>();
+        var cruiseObject = Child(shipObject, "CruiseControl");
+        cruiseObject.AddComponent<PhotonView>().ViewID = 4402;
+        var cruise = cruiseObject.AddComponent<CruiseControlModule>();
+        cruise.PowerDrain = cruiseObject.AddComponent<PowerDrain>();
+        cruise.DefectSystem = cruiseObject.AddComponent<Gameplay.Defects.DefectSystem>();
+        cruise.DefectSystem.AvailableDefects = new List<Gameplay.Defects.Defect>();
+        cruise.VelocityLocked = new ChangeResponsiveBool();
+        cruise.Engine = engine;
+        shipObject.SetActive(true);
+        Engine.RunFrames(2);
+
+        var system = PowerOn(cruise.PowerDrain);
+        cruise.ToggleCruiseMode();
+        Assert.True(cruise.VelocityLocked.Value);
+
+        system.RequestPowerChange(false);
+        Engine.RunFrames(2);
+        Assert.False(cruise.Module.IsPowered);
+        Assert.False(cruise.VelocityLocked.Value);
+    }
+}
