@@ -51,6 +51,7 @@ public class ShipJobsLeftoverTests
     {
         Engine.Reset();
         Rooms.JoinOfflineRoom();
+        var viewBus = new GameObject("ViewEventBus").AddComponent<SYSALIN.Client.ViewEventBus>();
         var shipObject = new GameObject("Ship");
         shipObject.SetActive(false);
         shipObject.tag = SYSALIN.Tags.SHIP_TAG_NAME;
@@ -65,7 +66,7 @@ public class ShipJobsLeftoverTests
         cellObject.AddComponent<Cell>().room = cellObject.AddComponent<Room>();
         var controllerObject = Child(cellObject, "Boosters");
         controllerObject.AddComponent<PhotonView>().ViewID = 11002;
-        var controller = controllerObject.AddComponent<ThrusterBoosterController>();
+        controllerObject.AddComponent<ThrusterBoosterController>();
         controllerObject.AddComponent<ThrusterBoosterControllerPun>();
         var boosterObject = Child(controllerObject, "Booster");
         var booster = boosterObject.AddComponent<ThrusterBooster>();
@@ -82,7 +83,7 @@ public class ShipJobsLeftoverTests
         Assert.Equal(ThrusterBoosterState.Charged, booster.State);
 
         booster.Duration = new ModifiableFloat(1f);
-        controller.OnThrusterBoostActivatePressed();
+        viewBus.OnThrusterBoostActivatePressed.Publish();
         Engine.RunFrames(5);
         Assert.Equal(ThrusterBoosterState.Discharging, booster.State);
         Assert.Equal(1f, engine.SpeedBoost);

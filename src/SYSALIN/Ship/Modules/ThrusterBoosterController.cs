@@ -58,6 +58,7 @@ namespace SYSALIN.Ship.Modules
 
         public void Start()
         {
+            SYSALIN.Client.ViewEventBus.Instance?.OnThrusterBoostActivatePressed.Subscribe(OnThrusterBoostActivatePressed, _listeners);
             var cell = GetComponentInParent<Cell>();
             voidJumpSystem = cell.room.GetVoidJumpSystem();
             voidJumpSystem.OnVoidJumpStateEnter += ShipJumpStateChanged;
