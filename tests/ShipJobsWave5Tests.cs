@@ -75,4 +75,44 @@ public class ShipJobsWave5Tests
         Assert.False(cruise.Module.IsPowered);
         Assert.False(cruise.VelocityLocked.Value);
     }
+
+    // Job 4: the ship computer re-checks its docked AI core when the ship's power comes back; a
+    // core locked in the meantime turns the computer off.
+    [Fact]
+    public void TheShipComputerRechecksItsCoreWhenThePowerReturns()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var computerObject = new GameObject("Computer");
+        computerObject.SetActive(false);
+        computerObject.AddComponent<PhotonView>().ViewID = 4411;
+        var computer = computerObject.AddComponent<CentralShipComputerModule>();
+        computer.PowerDrain = computerObject.AddComponent<PowerDrain>();
+        computer.DefectSystem = computerObject.AddComponent<Gameplay.Defects.DefectSystem>();
+        computer.DefectSystem.AvailableDefects = new List<Gameplay.Defects.Defect>();
+        var socketObject = Child(computerObject, "CoreSocket");
+        var socket = socketObject.AddComponent<SYSALIN.Ship.Hull.CarryablesSocket>();
+        socket._carrier = socketObject.AddComponent<Gameplay.Carryables.Carrier>();
+        computer.powerProvider = computerObject.AddComponent<PowerProvider>();
+        computer.powerProvider.PowerProvided = new ModifiableInt(10);
+        var system = new GameObject("PowerSystem").AddComponent<PowerSystem>();
+        computer.powerProvider.ConnectToSystem(system);
+        system.RequestPowerChange(true);
+        computerObject.SetActive(true);
+        var coreObject = new GameObject("Homunculus Core");
+        coreObject.AddComponent<PhotonView>().ViewID = 4412;
+        var core = coreObject.AddComponent<SYSALIN.Objects.CarryableAiHomunculus>();
+        coreObject.AddComponent<SYSALIN.Objects.AlwaysSpawnedItem>();
+        Engine.RunFrames(2);
+
+        socket.InsertImmediate(core, true);
+        Assert.Same(computer, core.ControlComputerIfValidPayload);
+        Assert.True(computer.PowerDrain.enabled);
+
+        system.RequestPowerChange(false);
+        core.IsLocked = true;
+        Assert.True(computer.PowerDrain.enabled);
+        system.RequestPowerChange(true);
+        Assert.False(computer.PowerDrain.enabled);
+    }
 }

@@ -51,6 +51,9 @@ namespace SYSALIN.Ship.Modules
             CarryablesSocket socket = GetComponentInChildren<CarryablesSocket>();
             socket.OnAcquireCarryable += OnAcquireCarryable;
             socket.OnRemoveCarryable += OnRemoveCarryable;
+            // The computer's own on/off state never changes (EnterStateOn/Off are empty), so it
+            // follows the power of the system its provider feeds.
+            powerProvider.ConnectedPowerSystems[0].OnPowerChange += OnPowerStateChange;
             // An item already docked before subscribing gets the acquire path, with null carriers.
             if (socket.Payload != null)
             {
