@@ -115,4 +115,26 @@ public class ShipJobsWave5Tests
         system.RequestPowerChange(true);
         Assert.False(computer.PowerDrain.enabled);
     }
+
+    // Job 7: a launched shell is removed once it has flown longer than its flight time.
+    [Fact]
+    public void ALaunchedShellIsRemovedAfterItsFlightTime()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var shipObject = new GameObject("Ship");
+        shipObject.AddComponent<PhotonView>().ViewID = 4421;
+        var ship = shipObject.AddComponent<PlayerControlledShip>();
+        var shellObject = new GameObject("Shell");
+        shellObject.AddComponent<PhotonView>().ViewID = 4422;
+        var shell = shellObject.AddComponent<LegacyWeaponProjectile>();
+        shell.maxFlyTime = 0.5f;
+        Engine.RunFrames(2);
+
+        shell.Launch(ship, PhotonNetwork.LocalPlayer);
+        Engine.RunFrames(10);
+        Assert.True(shell != null);
+        Engine.RunFrames(40);
+        Assert.True(shell == null);
+    }
 }

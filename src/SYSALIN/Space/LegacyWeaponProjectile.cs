@@ -91,6 +91,8 @@ namespace SYSALIN.Space
             _playerWhoFired = player;
             _launchPosition = transform.position;
             _launchTimestamp = Time.time;
+            // The client that launches projectiles times their flight (FixedUpdate).
+            PlayerNetAvatar.AvatarType = GetType();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
