@@ -137,4 +137,44 @@ public class ShipJobsWave5Tests
         Engine.RunFrames(40);
         Assert.True(shell == null);
     }
+
+    // Job 21: the fabricator's alloy stock falling under the resource event's bound writes its
+    // log line once.
+    [Fact]
+    public void AResourceStockFallingUnderItsBoundWritesTheLogLine()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var buses = new GameObject("Buses");
+        buses.AddComponent<SYSALIN.Network.ModelEventBus>();
+        buses.AddComponent<SYSALIN.Client.ViewEventBus>();
+        var shipObject = new GameObject("Player ship");
+        shipObject.SetActive(false);
+        shipObject.AddComponent<PhotonView>();
+        shipObject.AddComponent<PlayerControlledShip>();
+        shipObject.AddComponent<ShipStatus>();
+        var factory = Child(shipObject, "Fabricator").AddComponent<Gameplay.Factory.CarryableFactoryLogic>();
+        var resourceEvent = ScriptableObject.CreateInstance<SYSALIN.Ship.Status.ShipResourceEvent>();
+        resourceEvent.changeDirection = SYSALIN.Ship.Status.ShipResourceEvent.ChangeDirection.Down;
+        resourceEvent.useThresholds = SYSALIN.Ship.Status.ShipResourceEvent.Thresholds.Above;
+        resourceEvent.upperThreshold = 20;
+        resourceEvent.savedAmount = 50;
+        resourceEvent.maxFrequency = 0;
+        resourceEvent.logEvent = true;
+        resourceEvent.logMessage = "Alloys running low";
+        var collection = ScriptableObject.CreateInstance<SYSALIN.Ship.Status.ShipStatusEventCollection>();
+        collection.EventDefinitions = new SYSALIN.Ship.Status.AbstractShipStatusEvent[] { resourceEvent };
+        var controllerObject = Child(shipObject, "Notifications");
+        controllerObject.SetActive(false);
+        controllerObject.AddComponent<SYSALIN.Ship.Status.ShipStatusNotificationController>().eventCollection = collection;
+        controllerObject.SetActive(true);
+        shipObject.SetActive(true);
+        Engine.RunFrames(2);
+        int before = SYSALIN.Ship.Status.ShipLogUtilities.Entries.Count;
+
+        factory.titaniumInventory.slots[0].ItemCount.Value = 30;
+        Assert.Equal(before, SYSALIN.Ship.Status.ShipLogUtilities.Entries.Count);
+        factory.titaniumInventory.slots[0].ItemCount.Value = 10;
+        Assert.Equal("Alloys running low", Assert.Single(SYSALIN.Ship.Status.ShipLogUtilities.Entries.GetRange(before, SYSALIN.Ship.Status.ShipLogUtilities.Entries.Count - before)));
+    }
 }

@@ -78,5 +78,22 @@ public partial class ShipStatus : IGravityScoopHandlers, INearSunOrbitHandlers, 
             ship.OnHitPointsChanged += relay;
             _busListeners.autoUnsubscribe.Add(() => ship.OnHitPointsChanged -= relay);
         }
+
+        // The factory's resource counts go out under the name the resource events listen to.
+        var factory = ship != null ? ship.GetComponentInChildren<Gameplay.Factory.CarryableFactoryLogic>() : null;
+        if (factory != null)
+        {
+            foreach (var inventory in new[] { factory.titaniumInventory, factory.biomassInventory, factory.circuitInventory, factory.polymerInventory })
+            {
+                var counter = inventory.slots[0].ItemCount;
+                Action<int> relay = amount =>
+                {
+                    mb.Raise("onResourceChange", amount);
+                    vb.Raise((ship.Unit, "onResourceChange"), amount);
+                };
+                counter.Changed += relay;
+                _busListeners.autoUnsubscribe.Add(() => counter.Changed -= relay);
+            }
+        }
     }
 }
