@@ -177,4 +177,49 @@ public class ShipJobsWave5Tests
         factory.titaniumInventory.slots[0].ItemCount.Value = 10;
         Assert.Equal("Alloys running low", Assert.Single(SYSALIN.Ship.Status.ShipLogUtilities.Entries.GetRange(before, SYSALIN.Ship.Status.ShipLogUtilities.Entries.Count - before)));
     }
+
+    // Job 24: an NPC gunner's synced bolt strikes the player ship in its path and is spent.
+    [Fact]
+    public void AnNpcGunnersBoltStrikesThePlayerShipInItsPath()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var synchronizerObject = new GameObject("Projectiles");
+        synchronizerObject.AddComponent<PhotonView>();
+        var synchronizer = synchronizerObject.AddComponent<SYSALIN.Space.Projectiles.SyncedProjectilesSynchronizer>();
+        var prefab = new GameObject("PROJ-NPC-BOLT-44");
+        prefab.SetActive(false);
+        prefab.AddComponent<PhotonView>();
+        var prefabObject = prefab.AddComponent<OrbitObject>();
+        var bolt = prefab.AddComponent<SYSALIN.Space.Projectiles.SyncedProjectile>();
+        bolt.Damage = new ModifiableFloat(25);
+        bolt.IsDestroyedOnImpact = true;
+        bolt.HasDesignatedLifetime = true;
+        bolt.DesignatedLifetime = 2f;
+        Assert.True(ScriptableObject.CreateInstance<ResourceAssets.CloneStarObjectContainer>().TryRegisterAsset(prefabObject));
+        var shipObject = new GameObject("Player ship") { layer = 12 };
+        shipObject.AddComponent<PhotonView>();
+        var ship = shipObject.AddComponent<PlayerControlledShip>();
+        ship.MaxHitPoints = new ModifiableFloat(100);
+        ship.faction = 2;
+        shipObject.AddComponent<SphereCollider>().radius = 5;
+        shipObject.transform.position = new Vector3(0, 0, 100);
+        var gunnerObject = new GameObject("Gunner");
+        gunnerObject.SetActive(false);
+        gunnerObject.AddComponent<PhotonView>();
+        gunnerObject.AddComponent<SpaceCraft>().faction = 3;
+        gunnerObject.AddComponent<Rigidbody>();
+        gunnerObject.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.NpcShipMover>();
+        var gun = gunnerObject.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.ShootingEnemyController>();
+        gun.range = 500;
+        gun.cooldown = 10;
+        gun.projectileRef = new ResourceAssets.CloneStarObjectRef { guid = GUIDUnion.Parse("PROJ-NPC-BOLT-44") };
+        gunnerObject.SetActive(true);
+
+        Engine.RunFrames(3);
+        Assert.Single(synchronizer.Projectiles);
+        Engine.RunFrames(40);
+        Assert.Equal(75f, ship.HitPoints);
+        Assert.Empty(synchronizer.Projectiles);
+    }
 }
