@@ -222,4 +222,39 @@ public class ShipJobsWave5Tests
         Assert.Equal(75f, ship.HitPoints);
         Assert.Empty(synchronizer.Projectiles);
     }
+
+    // Job 26: kicking a player by name finds them among the room's players; an unknown name is
+    // ignored.
+    [Fact]
+    public void KickingAPlayerByNameFindsThemInTheRoom()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        PhotonNetwork.NickName = "Ana";
+        var crewObject = new GameObject("Crewman");
+        crewObject.SetActive(false);
+        crewObject.AddComponent<PhotonView>();
+        var locomotion = crewObject.AddComponent<CustomCharacterLocomotion>();
+        crewObject.AddComponent<SYSALIN.Game.Player.PlayerParameters>();
+        crewObject.AddComponent<Opsive.UltimateCharacterController.Inventory.Inventory>();
+        crewObject.AddComponent<Opsive.Shared.Input.PlayerInput>();
+        new GameObject("Model").AddComponent<Animator>().transform.SetParent(crewObject.transform);
+        crewObject.AddComponent<Opsive.UltimateCharacterController.Traits.AttributeManager>().Attributes =
+            new[] { new Opsive.UltimateCharacterController.Traits.Attribute("Health", 100) };
+        var health = crewObject.AddComponent<CustomCharacterHealth>();
+        health.DefenseType = ScriptableObject.CreateInstance<SYSALIN.Client.Combat.DefenseType>();
+        var prefab = crewObject.AddComponent<SYSALIN.Game.Player.LocalPlayer>();
+        prefab.Locomotion = locomotion;
+        prefab.characterHealth = health;
+        ((DefaultPool)PhotonNetwork.PrefabPool).ResourceCache["Crewman"] = crewObject;
+        var crewman = PhotonNetwork.Instantiate("Crewman", Vector3.zero, Quaternion.identity).GetComponent<SYSALIN.Game.Player.LocalPlayer>();
+        var gameObject = new GameObject("ClientGame");
+        gameObject.AddComponent<PhotonView>();
+        var game = gameObject.AddComponent<SYSALIN.Game.ClientGame>();
+        Engine.RunFrames(2);
+
+        Assert.Same(crewman, game.GetPlayerByName("Ana"));
+        Assert.Null(game.GetPlayerByName("nobody"));
+        game.KickPlayer("nobody");
+    }
 }

@@ -291,9 +291,8 @@ namespace SYSALIN.Game
 
         public Game.Player.Player GetPlayerByName(string playerName)
         {
-            // The lookup result is used without a null check before its ActorID is read.
             RawPlayerData playerData = PlayerData.instance.GetUserFromName(playerName);
-            return GetPlayer(playerData.ActorID);
+            return playerData == null ? null : GetPlayer(playerData.ActorID);
         }
         public Game.Player.Player GetPlayerByUserID(string userID)
         {

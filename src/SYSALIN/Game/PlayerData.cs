@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.Linq;
+using Photon.Pun;
 
 namespace SYSALIN.Game
 {
@@ -18,19 +20,25 @@ namespace SYSALIN.Game
         }
 
         /// <summary>
-        /// The user with the name, or null.
+        /// The user with the name, recorded or in the room, or null.
         /// </summary>
         public RawPlayerData GetUserFromName(string name)
         {
-            return Users.Find(u => u.Name == name);
+            return Users.Find(u => u.Name == name) ?? FromRoom(p => p.NickName == name);
         }
 
         /// <summary>
-        /// The user with the user id, or null.
+        /// The user with the user id, recorded or in the room, or null.
         /// </summary>
         public RawPlayerData GetUserFromUserID(string userId)
         {
-            return Users.Find(u => u.UserID == userId);
+            return Users.Find(u => u.UserID == userId) ?? FromRoom(p => p.UserId == userId);
+        }
+
+        private static RawPlayerData FromRoom(System.Func<Photon.Realtime.Player, bool> match)
+        {
+            var player = PhotonNetwork.CurrentRoom?.Players.Values.FirstOrDefault(match);
+            return player == null ? null : new RawPlayerData { Name = player.NickName, UserID = player.UserId, ActorID = player.ActorNumber };
         }
     }
 }
