@@ -319,9 +319,10 @@ public class ShipJobsLateTests
         Engine.Reset();
         Rooms.JoinOfflineRoom();
         var data = ScriptableObject.CreateInstance<ObjectiveData>();
-        var objective = new Objective { Asset = data, State = ObjectiveState.Ongoing, ObjectiveSectors = new List<GameSessionSector> { new GameSessionSector("Staging", 0) } };
+        data.mainMission = ScriptableObject.CreateInstance<MissionData>();
+        var objective = new Objective { Asset = data, ObjectiveMissions = new List<Mission> { new Mission(data.mainMission) }, ObjectiveSectors = new List<GameSessionSector> { new GameSessionSector("Staging", 0), new GameSessionSector("Encounter", 1) } };
         var session = CrewGame.Instance.Session;
-        session.Objectives.Add(objective);
+        objective.SetState(ObjectiveState.Ongoing, false);
         var changes = new List<ObjectiveState>();
         System.Action<Objective, ObjectiveState> onChange = (changed, state) => { if (changed == objective) changes.Add(state); };
         Objective.OnObjectiveStateChanged += onChange;
@@ -339,7 +340,7 @@ public class ShipJobsLateTests
         finally
         {
             Objective.OnObjectiveStateChanged -= onChange;
-            session.Objectives.Remove(objective);
+            session.WorldEncounter.RemoveEncounter(objective);
         }
     }
 

@@ -257,4 +257,32 @@ public class ShipJobsWave5Tests
         Assert.Null(game.GetPlayerByName("nobody"));
         game.KickPlayer("nobody");
     }
+
+    // Job 32: a scenario action fired with no trigger (a timer's empty context) still moves the
+    // running objective.
+    [Fact]
+    public void AnUntriggeredSetObjectiveStateActionMovesTheRunningObjective()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var data = ScriptableObject.CreateInstance<SYSALIN.Game.Scenarios.ObjectiveData>();
+        data.mainMission = ScriptableObject.CreateInstance<MissionData>();
+        var objective = new SYSALIN.Game.Scenarios.Objective
+        {
+            Asset = data,
+            ObjectiveMissions = new List<SYSALIN.Game.Missions.Mission> { new SYSALIN.Game.Missions.Mission(data.mainMission) },
+            ObjectiveSectors = new List<GameSessionSector> { new GameSessionSector("Staging", 0), new GameSessionSector("Encounter", 1) }
+        };
+        objective.SetState(SYSALIN.Game.Scenarios.ObjectiveState.Ongoing, false);
+        try
+        {
+            new SYSALIN.Game.Scenarios.Actions.SetObjectiveState(data, SYSALIN.Game.Scenarios.ObjectiveState.Waiting)
+                .Invoke(new SYSALIN.Game.Scenarios.Classifier.ClassifierContext());
+            Assert.Equal(SYSALIN.Game.Scenarios.ObjectiveState.Waiting, objective.State);
+        }
+        finally
+        {
+            SYSALIN.Game.Scenarios.CrewGame.Instance.Session.WorldEncounter.RemoveEncounter(objective);
+        }
+    }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace SYSALIN.Game.Scenarios
 {
@@ -31,10 +32,12 @@ namespace SYSALIN.Game.Scenarios
 
             states[key] = state;
             // The objectives of the quest in play change through its quest manager, on every
-            // client; without one the crew session's running objectives are set here.
+            // client; without one the crew session's running objectives (its own and those met in
+            // the world) are set here.
             var questManager = Gameplay.Quests.QuestManager.Instance;
             var questObjectives = questManager != null ? global::GameSession.Instance?.ActiveQuest?.objectivesLibrary.Objectives : null;
-            foreach (var running in (questObjectives ?? CrewGame.Instance.Session.Objectives).ToArray())
+            var session = CrewGame.Instance.Session;
+            foreach (var running in (questObjectives ?? session.Objectives.Union(session.WorldEncounter.Encounters.Keys)).ToArray())
             {
                 if (running.Asset != objective)
                     continue;

@@ -23,8 +23,8 @@ namespace SYSALIN.Game.Scenarios.Actions
         public override void Invoke(Classifier.ClassifierContext context)
         {
             // The environment id's value keys the objective state, so each environment holds its
-            // own.
-            ObjectiveManager.SetObjectiveState(context.Environment.m_id.m_value, objectiveToSet, state, context);
+            // own; a context with no trigger (a timer's) keeps it under 0.
+            ObjectiveManager.SetObjectiveState(context.Environment?.m_id.m_value ?? 0, objectiveToSet, state, context);
         }
 
         public override string GetDescription()
