@@ -285,4 +285,42 @@ public class ShipJobsWave5Tests
             SYSALIN.Game.Scenarios.CrewGame.Instance.Session.WorldEncounter.RemoveEncounter(objective);
         }
     }
+
+    // Job 34: a wave that drops a crate beside its raider goes on and tracks the raider.
+    [Fact]
+    public void AWaveWithACrateGoesOnAndTracksItsRaider()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var container = ScriptableObject.CreateInstance<ResourceAssets.CloneStarObjectContainer>();
+        foreach (var (name, isCraft) in new[] { ("SHIP-ENMY-WAVE44", true), ("CRATE-WAVE44", false) })
+        {
+            var asset = new GameObject(name);
+            asset.SetActive(false);
+            asset.AddComponent<PhotonView>();
+            Assert.True(container.TryRegisterAsset(isCraft ? asset.AddComponent<SpaceCraft>() : asset.AddComponent<SYSALIN.Game.Scenarios.ClientRequestSyncObject>()));
+        }
+        var managerObject = new GameObject("Waves");
+        managerObject.AddComponent<PhotonView>();
+        var manager = managerObject.AddComponent<SYSALIN.Game.Scenarios.WavesSpawnManager>();
+        var waves = ScriptableObject.CreateInstance<SYSALIN.Game.Scenarios.WaveCollectionData>();
+        waves.waves = new List<SYSALIN.Game.Scenarios.WaveCollectionData.Wave>
+        {
+            new SYSALIN.Game.Scenarios.WaveCollectionData.Wave
+            {
+                duration = 5f,
+                spawnReferences = new List<SYSALIN.Game.Scenarios.SpawnReference>
+                {
+                    new SYSALIN.Game.Scenarios.SpawnReference { objectRef = new ResourceAssets.CloneStarObjectRef { guid = GUIDUnion.Parse("SHIP-ENMY-WAVE44") } },
+                    new SYSALIN.Game.Scenarios.SpawnReference { objectRef = new ResourceAssets.CloneStarObjectRef { guid = GUIDUnion.Parse("CRATE-WAVE44") } },
+                },
+                config = new SYSALIN.Game.Scenarios.WaveCollectionData.WaveConfig { arrivalPositioning = SYSALIN.Game.SpaceObjects.Controllers.ImpulseJumping.ArrivalPositioning.RandomlyInSector, positioningConfig = new SYSALIN.Game.Scenarios.Actions.PositioningConfig() }
+            }
+        };
+
+        new SYSALIN.Game.Scenarios.Actions.WavesStart { waves = waves }.Invoke(new SYSALIN.Game.Scenarios.Classifier.ClassifierContext());
+        Engine.RunFrames(5);
+        Assert.Equal(1, waves.CurrentProgress);
+        Assert.Single(manager._shipToWaveInfo);
+    }
 }

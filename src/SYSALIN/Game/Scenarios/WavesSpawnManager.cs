@@ -164,7 +164,8 @@ namespace SYSALIN.Game.Scenarios
             {
                 var spawnSetup = spawnReference.GetSpawnSetup();
                 var spawns = SpawnUtils.Spawn(spawnSetup, spawnHandle);
-                spawnedUnits.AddRange(spawns.Cast<SpaceCraft>());
+                // A wave may also drop objects that are no craft (crates); only its craft are its units.
+                spawnedUnits.AddRange(spawns.OfType<SpaceCraft>());
             }
 
             // Jump arrivals are placed by the jump-in; every other mode is positioned right away.
