@@ -39,6 +39,32 @@ public class ShipJobsWave5Tests
         return system;
     }
 
+    /// <summary>
+    /// The local player's character in the game scene, spawned over the network as the clone tube
+    /// spawns it.
+    /// </summary>
+    static SYSALIN.Game.Player.LocalPlayer SpawnCrewman()
+    {
+        new GameObject("GameplayManager").AddComponent<SYSALIN.Game.GameplayManager>();
+        var crewObject = new GameObject("Crewman");
+        crewObject.SetActive(false);
+        crewObject.AddComponent<PhotonView>();
+        var locomotion = crewObject.AddComponent<CustomCharacterLocomotion>();
+        crewObject.AddComponent<SYSALIN.Game.Player.PlayerParameters>();
+        crewObject.AddComponent<Opsive.UltimateCharacterController.Inventory.Inventory>();
+        crewObject.AddComponent<Opsive.Shared.Input.PlayerInput>();
+        new GameObject("Model").AddComponent<Animator>().transform.SetParent(crewObject.transform);
+        crewObject.AddComponent<Opsive.UltimateCharacterController.Traits.AttributeManager>().Attributes =
+            new[] { new Opsive.UltimateCharacterController.Traits.Attribute("Health", 100) };
+        var health = crewObject.AddComponent<CustomCharacterHealth>();
+        health.DefenseType = ScriptableObject.CreateInstance<SYSALIN.Client.Combat.DefenseType>();
+        var prefab = crewObject.AddComponent<SYSALIN.Game.Player.LocalPlayer>();
+        prefab.Locomotion = locomotion;
+        prefab.characterHealth = health;
+        ((DefaultPool)PhotonNetwork.PrefabPool).ResourceCache["Crewman"] = crewObject;
+        return PhotonNetwork.Instantiate("Crewman", Vector3.zero, Quaternion.identity).GetComponent<SYSALIN.Game.Player.LocalPlayer>();
+    }
+
     // Job 2: cruise control holds while the module is powered and lets go when the ship's power
     // system goes off.
     [Fact]
@@ -231,23 +257,7 @@ public class ShipJobsWave5Tests
         Engine.Reset();
         Rooms.JoinOfflineRoom();
         PhotonNetwork.NickName = "Ana";
-        var crewObject = new GameObject("Crewman");
-        crewObject.SetActive(false);
-        crewObject.AddComponent<PhotonView>();
-        var locomotion = crewObject.AddComponent<CustomCharacterLocomotion>();
-        crewObject.AddComponent<SYSALIN.Game.Player.PlayerParameters>();
-        crewObject.AddComponent<Opsive.UltimateCharacterController.Inventory.Inventory>();
-        crewObject.AddComponent<Opsive.Shared.Input.PlayerInput>();
-        new GameObject("Model").AddComponent<Animator>().transform.SetParent(crewObject.transform);
-        crewObject.AddComponent<Opsive.UltimateCharacterController.Traits.AttributeManager>().Attributes =
-            new[] { new Opsive.UltimateCharacterController.Traits.Attribute("Health", 100) };
-        var health = crewObject.AddComponent<CustomCharacterHealth>();
-        health.DefenseType = ScriptableObject.CreateInstance<SYSALIN.Client.Combat.DefenseType>();
-        var prefab = crewObject.AddComponent<SYSALIN.Game.Player.LocalPlayer>();
-        prefab.Locomotion = locomotion;
-        prefab.characterHealth = health;
-        ((DefaultPool)PhotonNetwork.PrefabPool).ResourceCache["Crewman"] = crewObject;
-        var crewman = PhotonNetwork.Instantiate("Crewman", Vector3.zero, Quaternion.identity).GetComponent<SYSALIN.Game.Player.LocalPlayer>();
+        var crewman = SpawnCrewman();
         var gameObject = new GameObject("ClientGame");
         gameObject.AddComponent<PhotonView>();
         var game = gameObject.AddComponent<SYSALIN.Game.ClientGame>();
@@ -322,5 +332,21 @@ public class ShipJobsWave5Tests
         Engine.RunFrames(5);
         Assert.Equal(1, waves.CurrentProgress);
         Assert.Single(manager._shipToWaveInfo);
+    }
+
+    // Job 36: a scenario's ShowHeader action puts its message's header on the local player's HUD.
+    [Fact]
+    public void TheShowHeaderActionPostsItsHeaderOnTheHud()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var hud = new GameObject("HUD").AddComponent<SYSALIN.Game.Player.HUD>();
+        SpawnCrewman();
+        Engine.RunFrames(2);
+        var message = ScriptableObject.CreateInstance<Client.Player.Interactions.ContextInfo>();
+        message.HeaderText = "Reactor critical";
+
+        new SYSALIN.Game.Scenarios.Actions.ShowHeader { Message = message }.Invoke(new SYSALIN.Game.Scenarios.Classifier.ClassifierContext());
+        Assert.Equal("Reactor critical", Assert.Single(hud.warningPanel.Warnings).Key);
     }
 }

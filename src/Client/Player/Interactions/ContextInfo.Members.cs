@@ -98,9 +98,14 @@ namespace Client.Player.Interactions
             IsEnabled = isEnabled;
         }
 
+        /// <summary>
+        /// Shows the context: its listeners hear it, and its header goes out as a system message,
+        /// which the local player posts on the HUD.
+        /// </summary>
         public void Show()
         {
             OnShowRequested?.Invoke(this);
+            SYSALIN.Game.CgGlobal.RaiseSystemMessageReceived(new SYSALIN.Game.CgGlobal.SystemMessageEventArgs { Header = HeaderText });
         }
 
         public void EnableContextBuilder(object builder)
