@@ -349,4 +349,29 @@ public class ShipJobsWave5Tests
         new SYSALIN.Game.Scenarios.Actions.ShowHeader { Message = message }.Invoke(new SYSALIN.Game.Scenarios.Classifier.ClassifierContext());
         Assert.Equal("Reactor critical", Assert.Single(hud.warningPanel.Warnings).Key);
     }
+
+    // Job 38: an NPC ship told to move towards a point (as its collect and investigate states
+    // tell it) flies towards it.
+    [Fact]
+    public void AnNpcShipToldToMoveTowardsAPointFliesTowardsIt()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        new GameObject("NumberUtil").AddComponent<SYSALIN.Game.SpaceObjects.Controllers.NumberUtil>();
+        var npcObject = new GameObject("Raider");
+        npcObject.SetActive(false);
+        npcObject.transform.position = new Vector3(50, 0, 0);
+        npcObject.AddComponent<PhotonView>().ViewID = 4441;
+        npcObject.AddComponent<SpaceCraft>();
+        npcObject.AddComponent<BoxCollider>();
+        npcObject.AddComponent<Rigidbody>();
+        var mover = npcObject.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.NpcShipMover>();
+        mover.speed = 20f;
+        npcObject.SetActive(true);
+        Engine.RunFrames(1);
+
+        mover.SetCommand(SYSALIN.Game.SpaceObjects.Controllers.MovementMode.MoveTowards, new Vector3(50, 0, 40));
+        Engine.RunFrames(60);
+        Assert.InRange(npcObject.transform.position.z, 10f, 39f);
+    }
 }

@@ -45,6 +45,30 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
             originalMoveSpeed = speed;
         }
 
+        /// <summary>
+        /// Heads for the target of a move-towards or waypoint command (the state logics' moves):
+        /// round obstacles through the steerer when the ship has one, else straight; within
+        /// waypointReachedDistance of it the ship coasts to a stop. Other commands steer through
+        /// Seek, Slide_SetMoveDirection and Warp.
+        /// </summary>
+        public void Update()
+        {
+            var command = CurrentCommand;
+            if (command.mode != MovementMode.MoveTowards && command.mode != MovementMode.Waypoint)
+            {
+                return;
+            }
+
+            Vector3 toTarget = command.targetPosition - transform.position;
+            if (toTarget.sqrMagnitude <= waypointReachedDistance * waypointReachedDistance)
+            {
+                _goalDirection = Vector3.zero;
+                return;
+            }
+
+            _goalDirection = steerer != null ? steerer.GetDesiredDirection(command.targetPosition).direction : toTarget.normalized;
+        }
+
         public void LookAt(Vector3 position)
         {
             SetCommand(MovementMode.LookAt, position, CurrentCommand.priority);
