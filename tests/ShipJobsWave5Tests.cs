@@ -374,4 +374,42 @@ public class ShipJobsWave5Tests
         Engine.RunFrames(60);
         Assert.InRange(npcObject.transform.position.z, 10f, 39f);
     }
+
+    // Job 14: pressing a weapon build box's construct button builds its module on the hull's
+    // build socket, and the box is used up.
+    [Fact]
+    public void ConstructingAWeaponBuildBoxPutsItsModuleOnTheHullsSocket()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var turret = new GameObject("Turret");
+        turret.SetActive(false);
+        turret.AddComponent<PhotonView>();
+        var weapon = ScriptableObject.CreateInstance<Gameplay.CompositeWeapons.CompositeWeaponData>();
+        weapon.name = "WEAPON-BOX44";
+        weapon.ModulePrefab = turret.AddComponent<Gameplay.CompositeWeapons.CompositeWeaponModule>();
+        turret.AddComponent<ModuleController>();
+        Assert.True(ScriptableObject.CreateInstance<ResourceAssets.CompositeWeaponDataContainer>().TryRegisterAsset(weapon));
+        var shipObject = new GameObject("Ship");
+        shipObject.AddComponent<PhotonView>();
+        var shipHull = shipObject.AddComponent<SYSALIN.Ship.Hull.ShipHull>();
+        shipHull.ship = shipObject.AddComponent<PlayerControlledShip>();
+        shipHull.ship.myModuleLibrary = ScriptableObject.CreateInstance<ModuleLibrary>();
+        var socketObject = Child(shipObject, "WeaponSocket");
+        var socket = socketObject.AddComponent<SYSALIN.Ship.Hull.BuildSocket>();
+        socket._carrier = socketObject.AddComponent<Gameplay.Carryables.Carrier>();
+        var boxObject = new GameObject("WeaponBox");
+        boxObject.AddComponent<PhotonView>();
+        var box = boxObject.AddComponent<SYSALIN.Ship.Object.CompositeWeaponBuildBox>();
+        box.SetData(weapon);
+        var hull = SYSALIN.Ship.Hull.Hull.GetOrCreateFromID(SYSALIN.Client.Player.Interactions.Build.PlayerType.Player, "ship44");
+        hull.SetSocket(SYSALIN.Client.Player.Interactions.BuildMode.Build, socket);
+        Engine.RunFrames(2);
+
+        hull.BuildBoxInteracted(box);
+        Engine.RunFrames(1);
+        Assert.NotNull(socket.InstalledModule);
+        Assert.Same(socket.transform, socket.InstalledModule.transform.parent);
+        Assert.True(box == null);
+    }
 }

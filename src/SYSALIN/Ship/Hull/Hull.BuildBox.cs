@@ -1,5 +1,6 @@
 using System;
 using Client.Ship.Actor;
+using SYSALIN.Client.Player.Interactions;
 using SYSALIN.Ship.Object;
 using UnityEngine;
 
@@ -8,7 +9,8 @@ namespace SYSALIN.Ship.Hull
     /// <summary>
     /// The build box whose construct button was pressed for this hull: the hull keeps it (and the
     /// place asked for, if any) as its current module's box, turns its button and meshes to
-    /// constructing or deconstructing, and tells its listeners.
+    /// constructing or deconstructing, tells its listeners, and builds the box's module on its
+    /// build socket.
     /// </summary>
     public partial class Hull
     {
@@ -66,6 +68,15 @@ namespace SYSALIN.Ship.Hull
             buildBox.ButtonState = BuildBoxButtonState.VisibleAndDisabled;
             buildBox.RenderState = BuildBoxRenderState.Constructing;
             BuildRequested?.Invoke(buildBox, position);
+
+            // The box's module is built on the hull's build socket, and the box goes away.
+            var socket = Sockets[(int)BuildMode.Build];
+            var module = socket != null ? buildBox.BuildModule(socket) : null;
+            if (module != null)
+            {
+                socket.SetModule(module);
+                buildBox.Destroy(BuildBox.BuildBoxDestroyType.Construct);
+            }
         }
     }
 }
