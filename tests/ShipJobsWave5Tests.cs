@@ -412,4 +412,39 @@ public class ShipJobsWave5Tests
         Assert.Same(socket.transform, socket.InstalledModule.transform.parent);
         Assert.True(box == null);
     }
+
+    // Job 15: a weapon mod put into a module's mod socket applies its stat mods there.
+    [Fact]
+    public void AWeaponModInAModSocketAppliesItsStatMods()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        new GameObject("CarrierOperations").AddComponent<PhotonView>().gameObject.AddComponent<CarrierOperationController>();
+        var moduleObject = new GameObject("Turret");
+        moduleObject.SetActive(false);
+        moduleObject.AddComponent<PhotonView>();
+        var module = moduleObject.AddComponent<CellModule>();
+        module.PowerDrain = moduleObject.AddComponent<PowerDrain>();
+        var socketObject = Child(moduleObject, "ModSlot");
+        socketObject.AddComponent<PhotonView>();
+        var socket = socketObject.AddComponent<SYSALIN.Ship.Hull.ModSocket>();
+        socket._carrier = socketObject.AddComponent<Gameplay.Carryables.Carrier>();
+        socket.CarryablesSocketActor = socketObject.AddComponent<SYSALIN.Client.Ship.Interactions.CarryablesSocketActor>();
+        socket.CarryablesSocketActor._socket = socket;
+        socket._module = module;
+        socket.createOrbitObject = true;
+        var range = new ModifiableFloat(100f);
+        socket.statCollection.RegisterStat(Gameplay.StatType.Range, ref range);
+        moduleObject.SetActive(true);
+        var modObject = new GameObject("LongBarrelMod");
+        modObject.AddComponent<PhotonView>();
+        var mod = modObject.AddComponent<Gameplay.CompositeWeapons.CarryableMod>();
+        mod.Modifiers = new List<StatMod> { new StatMod((int)Gameplay.StatType.Range, StatModType.Flat, 25f, null) };
+        modObject.AddComponent<Gameplay.CompositeWeapons.CompositeWeaponAttachment>().config = mod;
+        Engine.RunFrames(1);
+
+        socket.TryInsertCarryable(mod);
+        Assert.Same(mod, socket.Payload);
+        Assert.Equal(125f, range.Value);
+    }
 }

@@ -38,7 +38,7 @@ namespace SYSALIN.Ship.Hull {
 
     /// <summary>
     /// Returns early unless the held carryable has a CompositeWeaponAttachment, since its Config
-    /// supplies the mod that is reported.
+    /// supplies the mod that is applied and reported.
     /// </summary>
     public void OnCarryableAcquired(ICarrier carrier, CarryableObject carryable, ICarrier previousCarrier) {
       // Skip if no rand or stats. Prevents lint on spawns.
@@ -47,6 +47,7 @@ namespace SYSALIN.Ship.Hull {
         return;
 
       CarryableMod mod = carryable.GetComponent<CompositeWeaponAttachment>().Config;
+      ApplyMods(mod.Modifiers);
       SendAnalytics(mod, true);
     }
 
