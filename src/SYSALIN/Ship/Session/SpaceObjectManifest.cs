@@ -4,7 +4,10 @@ using UnityEngine;
 namespace SYSALIN.Ship
 {
     /// <summary>
-    /// The session's space objects by their id.
+    /// The session's space objects by their id, as the session scene registers them. The ids the
+    /// code reads: "a1", the crew's ship (SignatureComponent casts it to PlayerControlledShip);
+    /// "a2", the object whose distance from "a1" decides whether SignatureComponent.Update counts
+    /// the ship as inside its scan sweep.
     /// </summary>
     public class SpaceObjectManifest
     {
