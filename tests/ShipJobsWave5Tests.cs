@@ -447,4 +447,28 @@ public class ShipJobsWave5Tests
         Assert.Same(mod, socket.Payload);
         Assert.Equal(125f, range.Value);
     }
+
+    // Job 11: items another crewman recycled reach the fabricator's shared unlock pool as the
+    // same ids (kind and number), and one already in the pool is not added twice.
+    [Fact]
+    public void RecycledItemsFromAnotherClientJoinTheSharedUnlockPoolOnce()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var go = new GameObject("Fabricator");
+        go.SetActive(false);
+        go.AddComponent<PhotonView>().ViewID = 4451;
+        go.AddComponent<CarryablesSocketProvider>().Sockets = new List<SYSALIN.Ship.Hull.CarryablesSocket>();
+        var module = go.AddComponent<FabricatorModule>();
+        go.SetActive(true);
+        Engine.RunFrames(1);
+        module.InitializeSharedUnlockPool(new List<GUIDUnion> { new GUIDUnion(8, 5) });
+        var added = new List<GUIDUnion>();
+        module.SessionBasedUnlockPoolItemAdded += added.Add;
+
+        var sent = new[] { (int)new GUIDUnion(8, 5), (int)new GUIDUnion(8, 6) };
+        module.photonView.RPC(nameof(FabricatorModule.ItemAddedToSharedUnlockPool), RpcTarget.All, sent, FabricatorModule.ItemUnlockType.Recycle);
+        Assert.Equal(new[] { new GUIDUnion(8, 6) }, added);
+        Assert.Equal(new[] { new GUIDUnion(8, 5), new GUIDUnion(8, 6) }, module.SessionBasedUnlockPool);
+    }
 }

@@ -63,7 +63,11 @@ public partial struct GUIDUnion : IEquatable<GUIDUnion>, IComparable<GUIDUnion>
         Int1Union = value;
     }
 
-    public GUIDUnion(int value) : this((long)value)
+    /// <summary>
+    /// The id from its int form (see the int operator): Derived from the top 5 bits, Instance from
+    /// the low 27, so a plain number below 2^27 stays that number.
+    /// </summary>
+    public GUIDUnion(int value) : this((int)((uint)value >> 27), value & 0x7FFFFFF)
     {
     }
 
@@ -244,8 +248,11 @@ public partial struct GUIDUnion : IEquatable<GUIDUnion>, IComparable<GUIDUnion>
     /// <summary>True for an assigned id; an empty or invalid id counts as unset.</summary>
     public static implicit operator bool(GUIDUnion guid) => !guid.IsUnassigned();
 
-    /// <summary>The id in the int form an RPC sends it in: its Instance half.</summary>
-    public static explicit operator int(GUIDUnion guid) => guid.Instance;
+    /// <summary>
+    /// The id in the int form an RPC sends it in: Derived (a kind below 32) in the top 5 bits,
+    /// Instance (below 2^27) in the low 27; GUIDUnion(int) reads it back.
+    /// </summary>
+    public static explicit operator int(GUIDUnion guid) => (guid.Derived << 27) | (guid.Instance & 0x7FFFFFF);
 
     /// <summary>
     /// The id a self-referencing data asset carries; null gives Empty.
