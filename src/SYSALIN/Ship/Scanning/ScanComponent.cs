@@ -221,8 +221,10 @@ namespace SYSALIN.Ship.Scanning
                 return;
             }
 
+            bool wasScanned = IsScanned(target);
             SetScanFlags(target, GetScanFlags(target) | ScanFlags.Scanned);
-            Gameplay.TacticalTargeting.ShipScanner.NotifyScanChanged(target);
+            if (!wasScanned)
+                Gameplay.TacticalTargeting.ShipScanner.NotifyScanChanged(target);
 
             photonView.RPC(nameof(ScanObjectInternal), RpcTarget.Others, target.photonView.ViewID);
         }
