@@ -62,4 +62,36 @@ public class GameplayWave5Tests
 
         Assert.Equal(1, locks.GetLockAmount());
     }
+
+    // Job 12: a two-input gate's output follows its operator as its inputs change, and so does
+    // the value it controls (a diode's).
+    [Fact]
+    public void AGateOutputFollowsItsOperator()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var gateObject = new GameObject("XorGate");
+        gateObject.SetActive(false);
+        gateObject.AddComponent<PhotonView>();
+        var gate = gateObject.AddComponent<Gameplay.SpacePlatforms.TwoToOneBoolOperator>();
+        gate.Operator = Gameplay.SpacePlatforms.TwoToOneBoolOperator.BoolOperator.XOR;
+        gate.InputA = false;
+        gate.InputB = false;
+        gate.Output = false;
+        ChangeResponsiveBool diode = false;
+        gate.OutputControlledValue = new MemberReference<ChangeResponsiveBool>(diode);
+        gateObject.SetActive(true);
+        Engine.RunFrames(1);
+
+        gate.InputA.value = true;
+        Assert.True(gate.Output.value);
+        Assert.True(diode.value);
+        gate.InputB.value = true;
+        Assert.False(gate.Output.value);
+        gate.Operator = Gameplay.SpacePlatforms.TwoToOneBoolOperator.BoolOperator.AND;
+        gate.InputA.value = false;
+        gate.InputA.value = true;
+        Assert.True(gate.Output.value);
+        Assert.True(diode.value);
+    }
 }

@@ -60,15 +60,15 @@ namespace Gameplay.SpacePlatforms {
 
         public void CheckForOutputToggle(bool newVal) {
             Debug.LogFormat("Output toggle {0} - {1}", gameObject.name, newVal);
-            // InputB is set to the new value only if the inputs are valid. Otherwise InputB is
-            // inverted.
-            ChangeInputState(InputB, 2, ValidateInputChange(InputA.value, InputB.value) ? newVal : !InputB.value);
-            var isValid = ValidateInputChange(InputA.value, InputB.value);
-            
-            if (!isValid) return;
-            Output.SetBoolState(!Output.value);
+            var output = Operator switch {
+                BoolOperator.AND => InputA.value && InputB.value,
+                BoolOperator.XOR => InputA.value != InputB.value,
+                _ => InputA.value || InputB.value
+            };
+
+            if (output == Output.value) return;
+            Output.SetBoolState(output);
             UpdateControlledValue(Output.value);
-            Output.SetBoolState(Output.value);
         }
 
         /// <summary>
