@@ -94,4 +94,40 @@ public class GameplayWave5Tests
         Assert.True(gate.Output.value);
         Assert.True(diode.value);
     }
+
+    // Job 13: hits on the crew's ship feed its defect controller, which breaks a defect once
+    // their damage passes the threshold.
+    [Fact]
+    public void HullHitsBreakADefect()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var shipObject = new GameObject("Ship");
+        shipObject.SetActive(false);
+        shipObject.AddComponent<PhotonView>();
+        var ship = shipObject.AddComponent<SYSALIN.Space.PlayerControlledShip>();
+        ship.MaxHitPoints = new ModifiableFloat(100f);
+        ship.HitPoints = 100f;
+        var hull = new GameObject("Hull");
+        hull.transform.SetParent(shipObject.transform);
+        hull.AddComponent<PhotonView>();
+        var hullDamage = hull.AddComponent<SYSALIN.Ship.Repair.HullDamageController>();
+        hullDamage.playerShip = ship;
+        hullDamage.damageConfig = ScriptableObject.CreateInstance<SYSALIN.Ship.Repair.HullDamageConfig>();
+        hullDamage.damageConfig.repairableDamageRemainder = 1000f;
+        var defects = shipObject.AddComponent<Gameplay.Defects.PlayerShipDefectDamageController>();
+        defects.playerShip = ship;
+        var defect = new GameObject("Hull breach").AddComponent<Gameplay.Defects.Defect>();
+        defect.defectStages = new List<Gameplay.Defects.DefectStage> { new Gameplay.Defects.DefectStage() };
+        var system = new GameObject("Defects").AddComponent<Gameplay.Defects.DefectSystem>();
+        system.AvailableDefects = new List<Gameplay.Defects.Defect> { defect };
+        system.defectDamageController = defects;
+        shipObject.SetActive(true);
+        Engine.RunFrames(2);
+
+        ship.ApplyHitDamage(10f, null, null, Vector3.zero, Quaternion.identity);
+        Assert.False(defect.HasBeenActivated);
+        ship.ApplyHitDamage(60f, null, null, Vector3.zero, Quaternion.identity);
+        Assert.True(defect.HasBeenActivated);
+    }
 }

@@ -56,7 +56,7 @@ public class JobsWave11Tests
 
     /// <summary>
     /// The crew's ship at 100 hull points with its hull damage controller and one breach, as the
-    /// ship prefab holds them (the serialized hull state included).
+    /// ship prefab holds them.
     /// </summary>
     static HullDamageController MakeHull(out HullBreach breach)
     {
@@ -75,7 +75,6 @@ public class JobsWave11Tests
         var controller = hull.AddComponent<HullDamageController>();
         controller.playerShip = ship;
         controller.damageConfig = config;
-        controller._state = new HullState(ship);
         controller.breaches.Add(breach);
         hull.SetActive(true);
         return controller;

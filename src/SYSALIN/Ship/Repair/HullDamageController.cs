@@ -90,8 +90,8 @@ namespace SYSALIN.Ship.Repair {
 			foreach (var breach in breaches) {
 				breach.Initialize(playerShip, damageConfig);
 			}
-			Reset();
 			_state = new(playerShip);
+			Reset();
 			// Repairable HP starts as a fraction of current hull HP, with nothing unrepairable.
 			_state.SetRepairableHp(_state.ShipHp * damageConfig.initialMaxRepairableHpFraction, 0);
 		}
