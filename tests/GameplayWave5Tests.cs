@@ -130,4 +130,37 @@ public class GameplayWave5Tests
         ship.ApplyHitDamage(60f, null, null, Vector3.zero, Quaternion.identity);
         Assert.True(defect.HasBeenActivated);
     }
+
+    // Job 14: an activated enhancement puts its grade's mods on its ship; a failure leaves it
+    // failed, with the success mods taken off.
+    [Fact]
+    public void AnActiveEnhancementBoostsItsShipUntilItFails()
+    {
+        Engine.Reset();
+        var shipObject = new GameObject("Ship");
+        shipObject.AddComponent<PhotonView>();
+        var ship = shipObject.AddComponent<SYSALIN.Space.PlayerControlledShip>();
+        ship.MaxHitPoints = new ModifiableFloat(150f);
+        var go = new GameObject("Enhancement");
+        go.SetActive(false);
+        go.transform.SetParent(shipObject.transform);
+        go.AddComponent<PhotonView>();
+        var enhancement = go.AddComponent<Gameplay.Enhancements.Enhancement>();
+        typeof(Gameplay.Enhancements.Enhancement).GetField("useRootTarget", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(enhancement, true);
+        var effect = ScriptableObject.CreateInstance<Gameplay.Enhancements.EnhancementEffectAsset>();
+        effect.ActiveDuration = 2f;
+        effect.CooldownDuration = 2f;
+        effect.SuccessfulEffects = new[] { new Gameplay.Enhancements.EnhancementEffectAsset.Effect { Modifiers = new List<StatMod> { new StatMod((int)Gameplay.StatType.HullPoints, StatModType.Flat, 25f, null) } } };
+        effect.FailedModifiers = new List<StatMod> { new StatMod((int)Gameplay.StatType.HullPoints, StatModType.Flat, -10f, null) };
+        enhancement.AppliedEnhancementEffect = effect;
+        go.SetActive(true);
+        Engine.RunFrames(60);
+
+        enhancement.RequestStateChange(Gameplay.Enhancements.EnhancementState.Active, 1f);
+        Assert.Equal(175f, ship.MaxHitPoints.Value);
+
+        enhancement.RequestStateChange(Gameplay.Enhancements.EnhancementState.Failed, 0f);
+        Assert.Equal(Gameplay.Enhancements.EnhancementState.Failed, enhancement.State);
+        Assert.Equal(150f, ship.MaxHitPoints.Value);
+    }
 }

@@ -204,6 +204,7 @@ namespace Gameplay.Enhancements
             {
                 root = this
             };
+            AppliedEnhancementEffect?.SetModSource(this);
         }
 
         public IEnumerator Start()

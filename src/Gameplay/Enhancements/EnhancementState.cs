@@ -3,45 +3,45 @@ using System;
 namespace Gameplay.Enhancements
 {
     /// <summary>
-    /// Backed by a byte and implicitly numbered 0 to 4; inserting a member shifts Cooldown,
-    /// Disabled and Failed.
+    /// Flags backed by a byte: a state may hold several (Disabled with Inactive), and 0 holds none.
     /// </summary>
     [Serializable]
+    [Flags]
     public enum EnhancementState : byte
     {
         /// <summary>
         /// Enhancement is inactive and not in use.
         /// </summary>
-        Inactive,
+        Inactive = 1,
 
         /// <summary>
         /// Enhancement is currently active and effective.
         /// </summary>
-        Active,
+        Active = 2,
 
         /// <summary>
         /// Enhancement is on a cooldown period before becoming active again.
         /// </summary>
-        Cooldown,
+        Cooldown = 4,
 
         /// <summary>
         /// Enhancement is disabled and cannot be activated.
         /// </summary>
-        Disabled,
+        Disabled = 8,
 
         /// <summary>
         /// Enhancement failed and cannot be used until a later stage.
         /// </summary>
-        Failed,
+        Failed = 16,
 
         /// <summary>
         /// Enhancement was pushed past its limit and is overloaded.
         /// </summary>
-        Overloaded,
+        Overloaded = 32,
 
         /// <summary>
         /// Enhancement collapsed under overload.
         /// </summary>
-        Implosion
+        Implosion = 64
     }
 }
