@@ -163,4 +163,53 @@ public class GameplayWave5Tests
         Assert.Equal(Gameplay.Enhancements.EnhancementState.Failed, enhancement.State);
         Assert.Equal(150f, ship.MaxHitPoints.Value);
     }
+
+    // Job 21: once the air through an open door has evened out, the draft stops: a crate it
+    // pushed drifts on at the speed it had, no faster.
+    [Fact]
+    public void TheDraftStopsOnceTheRoomsEvenOut()
+    {
+        Engine.Reset();
+        var ship = new GameObject("Ship");
+        ship.SetActive(false);
+        var rooms = ship.AddComponent<Gameplay.Atmosphere.RoomCollection>();
+        rooms.ConnectedSpacePlatform = ship.AddComponent<Gameplay.SpacePlatforms.SpacePlatform>();
+        var atmosphere = ship.AddComponent<Gameplay.Atmosphere.Atmosphere>();
+        atmosphere.RoomAtmospheres = new SYSALIN.Ship.DictionarySerializable<Gameplay.Atmosphere.Room, Gameplay.Atmosphere.AtmosphereValues>();
+        Gameplay.Atmosphere.Room MakeRoom(string name, Vector3 centre)
+        {
+            var room = new GameObject(name).AddComponent<Gameplay.Atmosphere.Room>();
+            room.transform.SetParent(ship.transform);
+            room.transform.position = centre;
+            room._bounds = new Bounds(centre, new Vector3(10, 10, 10));
+            return room;
+        }
+        var full = MakeRoom("Hold", new Vector3(-5, 0, 0));
+        MakeRoom("Airlock", new Vector3(5, 0, 0));
+        var portal = new GameObject("Door").AddComponent<Gameplay.Atmosphere.RoomPortal>();
+        portal.transform.SetParent(ship.transform);
+        portal.Opening = 1f;
+        portal.OpeningRadius = 1f;
+        ship.SetActive(true);
+        rooms.ReConnectPortal(portal);
+        atmosphere.SetAtmosphereValues(full, new Gameplay.Atmosphere.AtmosphereValues { Pressure = 101325f, Oxygen = 1f, Temperature = 293f });
+        var crate = new GameObject("Crate");
+        crate.transform.position = new Vector3(-8, 0, 0);
+        var body = crate.AddComponent<Rigidbody>();
+        body.useGravity = false;
+        var point = crate.AddComponent<Gameplay.Atmosphere.RoomPoint>();
+        point.updateType = Gameplay.Atmosphere.ERoomUpdateType.Method;
+        point._cachedRoom = full;
+        var push = crate.AddComponent<Gameplay.Atmosphere.AtmosphereForce>();
+        push.roomPoint = point;
+        push.rigidBody = body;
+        push.forceMultiplier = 1f;
+
+        Engine.RunFrames(30);
+        float drift = body.velocity.x;
+        Engine.RunFrames(30);
+
+        Assert.True(drift > 0f);
+        Assert.Equal(drift, body.velocity.x, 3);
+    }
 }

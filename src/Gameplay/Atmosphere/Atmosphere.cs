@@ -181,6 +181,14 @@ namespace Gameplay.Atmosphere
 			SpacePlatform spacePlatform = this.PlatformResolved;
 			if (spacePlatform != null)
 			{
+				// Each update's drafts start from still air, so a draft ends once the rooms even out.
+				foreach (Room room in roomCollection.Rooms)
+				{
+					AtmosphereValues values = this.GetAtmosphereValues(room);
+					values.Clear();
+					this.SetAtmosphereValues(room, values);
+				}
+
 				foreach (RoomPortal portal in roomCollection.Portals)
 				{
 					if (portal.RoomConnections.Count == 2)
