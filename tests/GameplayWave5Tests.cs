@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Gameplay.TacticalTargeting;
 using Gameplay.Utilities;
 using Photon.Pun;
+using ResourceAssets;
 using SYSALIN.Ship.Scanning;
 using UI.ObjectMarker;
 using UnityEngine;
@@ -211,5 +212,62 @@ public class GameplayWave5Tests
 
         Assert.True(drift > 0f);
         Assert.Equal(drift, body.velocity.x, 3);
+    }
+
+    // Job 31: an interceptor in reach fires its limited volleys, then leaves the attack step to
+    // anchor on its target.
+    [Fact]
+    public void AnInterceptorAnchorsOnceItsVolleysAreFired()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var boltObject = new GameObject("PROJ-NPC-BOLT");
+        boltObject.SetActive(false);
+        boltObject.AddComponent<PhotonView>();
+        var boltBody = boltObject.AddComponent<SYSALIN.Space.OrbitObject>();
+        boltObject.AddComponent<SYSALIN.Space.Projectiles.SyncedProjectile>();
+        ScriptableObject.CreateInstance<CloneStarObjectContainer>().TryRegisterAsset(boltBody);
+        var npcObject = new GameObject("Interceptor");
+        npcObject.AddComponent<PhotonView>();
+        var npc = npcObject.AddComponent<SYSALIN.Space.SpaceCraft>();
+        npcObject.AddComponent<Rigidbody>().useGravity = false;
+        npcObject.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.NpcShipMover>();
+        var shooter = npcObject.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.NpcShooter>();
+        shooter.Weapons.Add(new Gameplay.NPC.NpcWeapon
+        {
+            FireRate = new ModifiableFloat(2f),
+            Range = new ModifiableFloat(500f),
+            Accuracy = new ModifiableFloat(100f),
+            CanShootRangeMultiplier = 1f,
+            ProjectileConfig = new Gameplay.NPC.NpcWeapon.ProjectileSpawnConfig { FirePosition = npc.transform },
+            Projectile = new MonoBehaviourRef(),
+            Shots = new List<SYSALIN.Game.SpaceObjects.Controllers.ShotConfig>
+            {
+                new SYSALIN.Game.SpaceObjects.Controllers.ShotConfig
+                {
+                    projectileRef = new MonoBehaviourRef { guid = GUIDUnion.Parse("PROJ-NPC-BOLT") },
+                    SpreadVertical = new ModifiableFloat(0f),
+                    SpreadHorizontal = new ModifiableFloat(0f),
+                },
+            },
+        });
+        var intercept = new Gameplay.NPC.AI.BehIntercept { AmountVolleysToFire = 2, ReachDistancePercentOffset = 0.5f, FlyByDistance = 150, ProjectileIndicesToFire = new List<int> { 0 } };
+        var ai = npcObject.AddComponent<Gameplay.NPC.AI.NpcAI>();
+        ai.InsertBehaviour(0, intercept);
+        ai.InsertBehaviour(1, new Gameplay.NPC.AI.BehIdle());
+        ai.MovementController = new Gameplay.NPC.AI.MovementControllerHumanlike { MaxSpeed = 60f, Acceleration = 60f, MaxAngularVelocity = 180f };
+        var raider = new GameObject("Raider");
+        raider.AddComponent<PhotonView>();
+        var raiderCraft = raider.AddComponent<SYSALIN.Space.SpaceCraft>();
+        raiderCraft.transform.position = new Vector3(0, 0, 400);
+        Engine.RunFrames(1);
+
+        Assert.True(ai.ExecuteCommand(new Gameplay.NPC.AI.CommandAttack(raiderCraft)));
+        var steps = new List<Gameplay.NPC.AI.BehIntercept.InterceptorAttackStep>();
+        intercept.OnBehaviourStepChanged += steps.Add;
+        Engine.RunFrames(1200);
+
+        Assert.Equal(0, intercept.attackAction.ProjectilesToFire);
+        Assert.Contains(Gameplay.NPC.AI.BehIntercept.InterceptorAttackStep.AnchoringTarget, steps);
     }
 }

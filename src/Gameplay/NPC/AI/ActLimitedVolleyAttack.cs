@@ -90,6 +90,7 @@ namespace Gameplay.NPC.AI
 
             // WeaponsToFireIndices must be non-null here, unlike in UpdateFiredProjectile. Every
             // index must be valid for shooter.Weapons.
+            bool fired = false;
             foreach (var weaponIndex in WeaponsToFireIndices)
             {
                 var weapon = shooter.Weapons[weaponIndex];
@@ -164,7 +165,12 @@ namespace Gameplay.NPC.AI
                 shooter.FireDirectional(weapon.localIndex,
                     shootPosition,
                     shootRotation * Vector3.forward);
+                fired = true;
             }
+
+            // One volley a tick in which any listed weapon fired.
+            if (fired)
+                volleysFired++;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -189,8 +195,6 @@ namespace Gameplay.NPC.AI
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override bool IsDone()
         {
-            // volleysFired is only zeroed in Reset, so whether the action finishes depends on it
-            // being raised outside this class.
             return volleysFired >= AmountVolleysToFire;
         }
 
