@@ -270,4 +270,38 @@ public class GameplayWave5Tests
         Assert.Equal(0, intercept.attackAction.ProjectilesToFire);
         Assert.Contains(Gameplay.NPC.AI.BehIntercept.InterceptorAttackStep.AnchoringTarget, steps);
     }
+
+    // Job 35: a departing NPC takes its jump order into a jump of its own and, once turned,
+    // charges it: the charge goes out to the clients each frame.
+    [Fact]
+    public void ADepartingNpcChargesItsOwnJump()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        new GameObject("RepeatEventScheduler").AddComponent<RepeatEventScheduler>();
+        var sector = new GameSessionSector("Wreck", 1) { Location = new Vector3Int(2, 0, 0) };
+        GameSessionSector.ClientSector = sector;
+        GameSessionDataManager.ActiveSession.CurrentSessionCoordinates = sector.Location;
+        var npcObject = new GameObject("Jumper");
+        npcObject.AddComponent<PhotonView>();
+        var npc = npcObject.AddComponent<SYSALIN.Space.SpaceCraft>();
+        npcObject.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.NpcShooter>();
+        npcObject.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.NpcShipMover>();
+        var jump = new Gameplay.NPC.AI.BehJumpToSector { objectToSpawnOnEntryPosition = new GameObjectRef() };
+        var ai = npcObject.AddComponent<Gameplay.NPC.AI.NpcAI>();
+        ai.InsertBehaviour(0, jump);
+        ai.InsertBehaviour(1, new Gameplay.NPC.AI.BehIdle());
+        Engine.RunFrames(1);
+        var charges = 0;
+
+        Assert.True(ai.ExecuteCommand(new Gameplay.NPC.AI.CommandVoidJump(sector)));
+        Assert.Same(npc, ai.npcShip.CurrentVoidJump.Jumper);
+        Assert.Same(sector, ai.npcShip.CurrentVoidJump.TargetSector);
+        for (int i = 0; i < 600 && jump.ActiveBehaviourStep != Gameplay.NPC.AI.BehJumpToSector.JumpToSectorStep.Charging; i++)
+            Engine.RunFrame();
+        ai.ClientInteractFeedbackChanged += _ => charges++;
+        Engine.RunFrames(10);
+
+        Assert.Equal(10, charges);
+    }
 }

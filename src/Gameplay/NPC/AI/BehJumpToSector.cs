@@ -207,6 +207,15 @@ namespace Gameplay.NPC.AI
             else
                 return false;
             actJumpToSectorAction.TargetSector = destinationSector;
+            // A departing ship joins a jump of its own, as one arriving through a jump has.
+            ai.npcShip.CurrentVoidJump ??= new VoidJumpInstanceData
+            {
+                OriginSector = actJumpToSectorAction.OriginSector,
+                TargetSector = destinationSector,
+                Jumper = ai.OrbitObject,
+                StartPosition = ai.npcShip.position
+            };
+            actJumpToSectorAction.JoinedVoidJump = ai.npcShip.CurrentVoidJump;
 
             ai.DestinationSectorLayoutData = destinationSector;
             npcShip.AnchoredObjectTrajectory.UseNonNormalizedTime = true;
