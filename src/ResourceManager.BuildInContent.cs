@@ -1,6 +1,6 @@
 /// <summary>
 /// ResourceManager's built-in module content (shipped with the build): its load counts as done
-/// once the resource manager runs.
+/// once the resource manager runs; asking for it starts the manager when nothing has yet.
 /// </summary>
 public partial class ResourceManager
 {
@@ -11,6 +11,6 @@ public partial class ResourceManager
     /// </summary>
     public class BuildInContentLoad
     {
-        public bool isDone => _instance != null;
+        public bool isDone => Instance != null;
     }
 }

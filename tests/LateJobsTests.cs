@@ -24,7 +24,6 @@ public class LateJobsTests
         Engine.Reset();
         Rooms.JoinOfflineRoom();
         new GameObject("EventSystem").AddComponent<EventSystem>();
-        new GameObject("ResourceManager").AddComponent<ResourceManager>();
         var voice = new VivoxAdapter();
         var sent = new List<string>();
         voice.OnMessageReceived += (sender, text) => sent.Add(text);
