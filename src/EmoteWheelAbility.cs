@@ -36,7 +36,6 @@ public class EmoteWheelAbility : WheelAbility
     [MethodImpl(MethodImplOptions.NoInlining)]
     public override void UseDefault()
     {
-        base.UseDefault();
         emote.emote = DefaultEmote;
         emote.StartAbility();
     }

@@ -304,4 +304,57 @@ public class GameplayWave5Tests
 
         Assert.Equal(10, charges);
     }
+
+    // Job 39: a tap on the wheel button, shorter than the hold that opens the wheel, expresses
+    // the default emote.
+    [Fact]
+    public void ATapOnTheWheelButtonExpressesTheDefaultEmote()
+    {
+        Engine.Reset();
+        var weapons = new GameObject("Weapons");
+        weapons.SetActive(false);
+        var controller = weapons.AddComponent<Gameplay.WeaponController>();
+        controller.fireAction = UnityEngine.InputSystem.InputActionReference.Create(new UnityEngine.InputSystem.InputAction("Fire"));
+        controller.reloadAction = UnityEngine.InputSystem.InputActionReference.Create(new UnityEngine.InputSystem.InputAction("Reload"));
+        controller.inspectAction = UnityEngine.InputSystem.InputActionReference.Create(new UnityEngine.InputSystem.InputAction("Inspect"));
+        controller.lightAction = UnityEngine.InputSystem.InputActionReference.Create(new UnityEngine.InputSystem.InputAction("Light"));
+        controller.aimAction = UnityEngine.InputSystem.InputActionReference.Create(new UnityEngine.InputSystem.InputAction("Aim"));
+        weapons.SetActive(true);
+        var character = new GameObject("Character");
+        character.SetActive(false);
+        var wheelObject = new GameObject("EmoteWheel");
+        wheelObject.transform.SetParent(character.transform);
+        var wheel = wheelObject.AddComponent<EmoteWheel>();
+        wheel.doc = wheelObject.AddComponent<UnityEngine.UIElements.UIDocument>();
+        wheel.doc.rootVisualElement.styleSheets.Add(ScriptableObject.CreateInstance<UnityEngine.UIElements.StyleSheet>());
+        wheel.Prefab = UnityEngine.UIElements.VisualTreeAsset.Load("src/EmoteWheel.uxml");
+        wheel.uiAudio = wheelObject.AddComponent<UI.Core.Audio.UIAudioProvider>();
+        var locomotion = character.AddComponent<Opsive.UltimateCharacterController.Character.UltimateCharacterLocomotion>();
+        var emote = locomotion.AddAbility<ExpressEmote>();
+        var ability = locomotion.AddAbility<EmoteWheelAbility>();
+        ability.emote = emote;
+        ability.DefaultEmote = ScriptableObject.CreateInstance<Emote>();
+        ability.DefaultEmote.name = "Salute";
+        emote.voicePlayer = character.AddComponent<EmoteVoicePlayer>();
+        emote.voicePlayer.voiceSource = character.AddComponent<AudioSource>();
+        var playerObject = new GameObject("LocalPlayer");
+        playerObject.SetActive(false);
+        emote.localPlayer = playerObject.AddComponent<SYSALIN.Game.Player.LocalPlayer>();
+        emote.localPlayer.faceEmoter = playerObject.AddComponent<SYSALIN.Game.Player.Emoter>();
+        emote.localPlayer.bodyEmoter = playerObject.AddComponent<SYSALIN.Game.Player.Emoter>();
+        ability.ShortClickTime = 0.2f;
+        var wheelAction = new UnityEngine.InputSystem.InputAction("EmoteWheel", UnityEngine.InputSystem.InputActionType.Button, "<Keyboard>/b");
+        wheelAction.Enable();
+        ability.wheelAction = UnityEngine.InputSystem.InputActionReference.Create(wheelAction);
+        character.SetActive(true);
+        Engine.RunFrames(2);
+
+        locomotion.TryStartAbility(ability);
+        wheelAction.Press();
+        Engine.RunFrames(2);
+        wheelAction.Release();
+
+        Assert.Same(ability.DefaultEmote, emote.emote);
+        Assert.True(emote.IsActive);
+    }
 }

@@ -25,9 +25,9 @@ namespace Gameplay
             [MethodImpl(MethodImplOptions.NoInlining)] get => true;
         }
 
-        public virtual void UseDefault() { }
+        public abstract void UseDefault();
 
-        public virtual void ItemSelected(object obj) { }
+        public abstract void ItemSelected(object obj);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void Start()

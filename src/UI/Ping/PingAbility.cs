@@ -28,8 +28,8 @@ namespace UI.Ping
         }
 
         /// <summary>
-        /// A selection whose first item is one of DefaultPings is swallowed. Anything else goes to
-        /// the base handling.
+        /// A selection whose first item is one of DefaultPings is swallowed; subclasses handle the
+        /// rest.
         /// </summary>
         public override void ItemSelected(object obj)
         {
@@ -41,8 +41,6 @@ namespace UI.Ping
                         return;
                 }
             }
-
-            base.ItemSelected(obj);
         }
 
         public virtual PingComponent.PingTargetInfo GetPingInfo()
