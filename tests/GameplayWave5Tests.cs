@@ -357,4 +357,20 @@ public class GameplayWave5Tests
         Assert.Same(ability.DefaultEmote, emote.emote);
         Assert.True(emote.IsActive);
     }
+
+    // Job 25: a classifier added to a running quest goes on at once: its objective, made for it
+    // in the quest's current sector, is ongoing with its main mission started.
+    [Fact]
+    public void AClassifierAddedToAQuestGoesOnAtOnce()
+    {
+        Engine.Reset();
+        var quest = new Gameplay.Quests.Quest { currentSector = new GameSessionSector("Wreck", 1) };
+
+        var classifier = Gameplay.Quests.QuestExtensions.AddClassifier(quest, new SYSALIN.Game.Scenarios.Conditions.PlayerCountChanged(), "OBJC-HOLD-OUT");
+
+        var objective = Assert.Single(quest.objectivesLibrary.Objectives);
+        Assert.Contains(classifier, objective.Classifiers);
+        Assert.Equal(SYSALIN.Game.Scenarios.ObjectiveState.Ongoing, objective.State);
+        Assert.NotNull(objective.MainMission);
+    }
 }

@@ -32,12 +32,20 @@ namespace Gameplay.Quests
             }
 
             var sector = currentSector ?? StartSector;
+            // Made without an asset, the objective gets one of its own under the id, with a main
+            // mission to start when it goes on (Objective.SetState) and a guid of its own.
+            var asset = UnityEngine.ScriptableObject.CreateInstance<ObjectiveData>();
+            asset.name = id;
+            asset.assetGuid = GUIDUnion.Parse(id);
+            asset.mainMission = UnityEngine.ScriptableObject.CreateInstance<MissionData>();
+            asset.mainMission.name = id;
             objective = new Objective
             {
+                Asset = asset,
                 primarySector = sector,
                 ObjectiveSectors = sector != null ? new List<GameSessionSector> { sector, sector } : new List<GameSessionSector>(),
                 Classifiers = new List<Classifier>(),
-                ObjectiveMissions = new List<SYSALIN.Game.Missions.Mission>()
+                ObjectiveMissions = new List<SYSALIN.Game.Missions.Mission> { new SYSALIN.Game.Missions.Mission(asset.mainMission) }
             };
             _objectivesById[id] = objective;
             ObjectiveTypes[objective] = type;
