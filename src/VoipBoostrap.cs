@@ -2,13 +2,15 @@ using System;
 using System.Collections.Generic;
 using Photon.Pun;
 using Photon.Realtime;
+using Unity.Services.Authentication;
 using Unity.Services.Vivox;
+using SYSALIN.Profile;
 using UnityEngine;
 
 /// <summary>
 /// Starts Vivox at launch and subscribes non-master clients to the channel once cloud IDs arrive.
 /// </summary>
-public class VoipBoostrap : MonoBehaviour, IMatchmakingCallbacks
+public class VoipBoostrap : MonoBehaviour, IMatchmakingCallbacks, IInRoomCallbacks
 {
     public static VoipBoostrap instance;
 
@@ -38,6 +40,7 @@ public class VoipBoostrap : MonoBehaviour, IMatchmakingCallbacks
 
     public void Start()
     {
+        PhotonNetwork.AddCallbackTarget(this);
         if (RuntimeSettings.VivoxEnabled)
         {
             VivoxStart();
@@ -52,23 +55,68 @@ public class VoipBoostrap : MonoBehaviour, IMatchmakingCallbacks
         await VivoxCoreInitializer.Initialize();
 
         Debug.Log("Vivox init " + VivoxCoreInitializer.State);
+        Login();
     }
 
     public void OnDestroy()
     {
-
+        PhotonNetwork.RemoveCallbackTarget(this);
+        if (adapter != null && VoipService.Instance == adapter)
+        {
+            VoipService.Dispose();
+        }
     }
 
-    public void Login()
+    /// <summary>
+    /// Makes the adapter the game's voice service and logs in to Vivox; in a room the channels are
+    /// joined at once, else on joining one.
+    /// </summary>
+    public async void Login()
     {
+        if (adapter == null)
+        {
+            adapter = new VivoxAdapter { vivoxPhoton = new VivoxPhotonApplier() };
+            VoipService.SetService(adapter);
+        }
+
+        await VivoxService.Instance.LoginAsync(new LoginOptions
+        {
+            DisplayName = PlayerProfileModel.GetPlayerNickname(),
+            EnableTTS = false
+        });
+        vivoxStarted = true;
+        if (PhotonNetwork.InRoom)
+        {
+            OnJoinedRoom();
+        }
     }
 
+    /// <summary>
+    /// Publishes the local cloud ID (the voice id the room knows the player by), then joins the
+    /// room's channels.
+    /// </summary>
     public void OnJoinedRoom()
     {
+        if (!vivoxStarted)
+        {
+            return;
+        }
+
+        string cloudId = AuthenticationService.Instance.PlayerId ?? PhotonNetwork.LocalPlayer.UserId;
+        PhotonNetwork.LocalPlayer.SetCustomProperties(new ExitGames.Client.Photon.Hashtable
+        {
+            { CloneStarConstants.UNITY_CLOUD_ID, cloudId },
+            { PlayerProperties.VoipID, cloudId }
+        });
+        adapter.JoinChannels();
     }
 
     public void OnLeftRoom()
     {
+        if (vivoxStarted)
+        {
+            _ = adapter.LeaveChannels();
+        }
     }
 
 

@@ -25,10 +25,10 @@ public class LateJobsTests
         Rooms.JoinOfflineRoom();
         new GameObject("EventSystem").AddComponent<EventSystem>();
         new GameObject("ResourceManager").AddComponent<ResourceManager>();
-        var voice = new VivoxAdapter();
+        var voip = new GameObject("Voip").AddComponent<VoipBoostrap>();
+        Engine.RunFrames(1);
         var sent = new List<string>();
-        voice.OnMessageReceived += (sender, text) => sent.Add(text);
-        VoipService.SetService(voice);
+        voip.adapter.OnMessageReceived += (sender, text) => sent.Add(text);
         var open = new InputAction("Open", InputActionType.Button, "<Keyboard>/t");
         var enter = new InputAction("Enter", InputActionType.Button, "<Keyboard>/enter");
         open.Enable();

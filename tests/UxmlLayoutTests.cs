@@ -190,7 +190,9 @@ public class UxmlLayoutTests
         var player = Photon.Pun.PhotonNetwork.LocalPlayer;
         player.NickName = "ann";
         player.SetCustomProperties(new ExitGames.Client.Photon.Hashtable { { SYSALIN.Utils.ClientNetwork.PlayFabProperty, "PF-ANN" } });
-        panel.OnPlayerPropertiesUpdate(player, new ExitGames.Client.Photon.Hashtable { { PlayerProperties.VoipID, "voip-ann" } });
+        new GameObject("Voip").AddComponent<VoipBoostrap>();
+        Engine.RunFrames(1);
+        panel.OnPlayerPropertiesUpdate(player, new ExitGames.Client.Photon.Hashtable { { PlayerProperties.VoipID, player.CustomProperties[PlayerProperties.VoipID] } });
         Engine.RunFrames(1);
 
         var entry = Assert.Single(go.GetComponent<UIDocument>().rootVisualElement.Q("PlayerList").Children());
