@@ -35,6 +35,22 @@ public class ScreenDebug : MonoBehaviour
         else Destroy(gameObject);
     }
 
+    /// <summary>
+    /// Draws each line as "key: value" down the top left of the screen, on a shaded backing.
+    /// </summary>
+    public void OnGUI()
+    {
+        int row = 0;
+        foreach (KeyValuePair<string, object> line in debugLines)
+        {
+            Rect rect = new Rect(MARGIN_OFFSET, MARGIN_OFFSET + row * HEIGHT_SEPERATOR, WIDTH, HEIGHT_SEPERATOR);
+            GUI.backgroundColor = TEXT_COL;
+            GUI.Box(rect, GUIContent.none);
+            GUI.Label(rect, line.Key + ": " + line.Value, guiStyle);
+            row++;
+        }
+    }
+
     public static void UpdateDebugLine(string key, object val)
     {
         EnsureObjectPresentInScene();

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's immediate-mode GUI (UnityEngine.IMGUIModule): styles keep their settings; layout calls draw nothing;
-// the frame loop's GUI pass calls OnGUI, and a button or toggle answers a click that the legacy input (Input.ClickGUI) queued for its label.
+// the frame loop's GUI pass calls OnGUI and keeps the texts of the labels it drew, and a button or toggle answers a click that the legacy input (Input.ClickGUI) queued for its label.
 using System;
 using System.Collections.Generic;
 
@@ -42,6 +42,7 @@ namespace UnityEngine
         internal static void Run(IEnumerable<MonoBehaviour> behaviours)
         {
             EventType type = Input.HasGUIClicks ? EventType.MouseUp : EventType.Repaint;
+            GUI.drawnLabels.Clear();
             foreach (MonoBehaviour mb in behaviours)
             {
                 if (Messages.FindNoArg(mb.GetType(), "OnGUI") != null)
@@ -215,10 +216,13 @@ namespace UnityEngine
         public static int depth { get; set; }
         public static Matrix4x4 matrix { get; set; } = Matrix4x4.identity;
         public static string tooltip { get; set; }
-        public static void Label(Rect position, string text) { }
-        public static void Label(Rect position, string text, GUIStyle style) { }
-        public static void Label(Rect position, GUIContent content) { }
-        public static void Label(Rect position, GUIContent content, GUIStyle style) { }
+        internal static readonly List<string> drawnLabels = new List<string>();
+        /// <summary>The texts of the labels the last GUI pass drew, in order (kept; nothing is drawn).</summary>
+        public static IReadOnlyList<string> DrawnLabels => drawnLabels;
+        public static void Label(Rect position, string text) => drawnLabels.Add(text);
+        public static void Label(Rect position, string text, GUIStyle style) => drawnLabels.Add(text);
+        public static void Label(Rect position, GUIContent content) => drawnLabels.Add(content?.text);
+        public static void Label(Rect position, GUIContent content, GUIStyle style) => drawnLabels.Add(content?.text);
         public static void Box(Rect position, string text) { }
         public static void Box(Rect position, string text, GUIStyle style) { }
         public static void Box(Rect position, GUIContent content) { }
