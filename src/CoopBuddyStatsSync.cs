@@ -38,8 +38,8 @@ public partial class CoopBuddyStatsSync : MonoBehaviourPun, IPunObservable
         // InHelm appears twice in this list, so code that walks it sees that flag twice.
         PlayerStatusList = new List<EventVariable<bool>>(){IsOnShip, HasJetpack, InCloneTube, InHelm, InHelm,InTurret,IsDead,InOtherChair};
 
-        // These are static chair events, so any chair change reaches this component; they are
-        // removed in OnDestroy.
+        // These are static chair events, so any chair change reaches this component (ChairTaken
+        // keeps only its player's); they are removed in OnDestroy.
         ChairBase.ChairTaken += ChairTaken;
         ChairBase.ChairFreed += ChairFreed;
     }
@@ -58,8 +58,13 @@ public partial class CoopBuddyStatsSync : MonoBehaviourPun, IPunObservable
         UpdateStatus();
     }
 
+    /// <summary>
+    /// The chair events are static: only a chair that this sync's player took counts.
+    /// </summary>
     public void ChairTaken(ChairBase chair)
     {
+        if (chair.photonView.Owner == null || chair.photonView.Owner != photonView.Owner)
+            return;
         takenChair = chair;
         // A loadout console chair is still stored as taken, but it sets no flags and does not
         // update the status.
@@ -80,6 +85,8 @@ public partial class CoopBuddyStatsSync : MonoBehaviourPun, IPunObservable
     /// </summary>
     public void ChairFreed(ChairBase chair)
     {
+        if (chair != takenChair)
+            return;
         takenChair = null;
         InOtherChair.Value = false;
         
