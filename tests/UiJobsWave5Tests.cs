@@ -1,6 +1,7 @@
 using Gameplay.Carryables;
 using Photon.Pun;
 using UnityEngine;
+using UnityEngine.UIElements;
 using Xunit;
 
 /// <summary>
@@ -82,5 +83,60 @@ public class UiJobsWave5Tests
         var go = new GameObject("Sync" + actor);
         go.AddComponent<PhotonView>().OwnerActorNr = actor;
         return go.AddComponent<CoopBuddyStatsSync>();
+    }
+
+    /// <summary>
+    /// Job 34, personal loadout: Start builds a tab of the vanity category's items, one button
+    /// per voiced emote and the preview character; the emote toggle opens and closes the emotes.
+    /// </summary>
+    [Fact]
+    public void TheLoadoutTerminalBuildsItsCategoryAndEmotesAndTogglesTheEmotes()
+    {
+        Engine.Reset();
+        var emotes = ScriptableObject.CreateInstance<EmoteContainer>();
+        var wave = ScriptableObject.CreateInstance<Emote>();
+        wave.name = "W5-WAVE";
+        wave.customVoice = new[] { new AudioClip() };
+        var mute = ScriptableObject.CreateInstance<Emote>();
+        mute.name = "W5-MUTE";
+        emotes.TryRegisterAsset(wave);
+        emotes.TryRegisterAsset(mute);
+        var waveDef = emotes.Get(GUIDUnion.Parse("W5-WAVE"));
+        var vanity = ScriptableObject.CreateInstance<UI.PersonalLoadout.VanityCategoryContainer>();
+        vanity.Assets.Add(new UI.PersonalLoadout.VanityCategoryDef
+        {
+            Presentable = { Name = "emote", InGameName = "EMOTES" },
+            Container = emotes,
+            DefaultContainer = waveDef,
+            UnlockablePresentables = { waveDef }
+        });
+        var go = new GameObject("LoadoutTerminal");
+        go.SetActive(false);
+        go.AddComponent<UIDocument>().visualTreeAsset = VisualTreeAsset.Load("src/UI/PersonalLoadout/PersonalLoadoutTerminal.uxml");
+        var expBar = go.AddComponent<RewardExpBar>();
+        expBar.OpenLogBookBtn = go.AddComponent<UnityEngine.UI.Button>();
+        var camera = new GameObject("RenderCamera");
+        camera.AddComponent<Camera>();
+        camera.transform.SetParent(go.transform);
+        var terminal = go.AddComponent<UI.PersonalLoadout.PersonalLoadoutTerminal>();
+        terminal.UnlockItemPrefab = VisualTreeAsset.Load("src/UI/PersonalLoadout/LoadoutItem.uxml");
+        terminal.TerminalScreen = go.AddComponent<Gameplay.Terminals.TerminalScreen>();
+        terminal.CharacterRendererPrefab = new GameObject("Character");
+        terminal.CharacterRendererPrefab.AddComponent<Animator>();
+        go.SetActive(true);
+        Engine.RunFrames(3);
+
+        Assert.True(terminal.initialized);
+        Assert.Single(terminal.playerLookup.lookupButtonsSlotted[emotes]);
+        Assert.Single(terminal.emoteItems);
+        Assert.NotNull(UI.PersonalLoadout.PlayerRenderer.animator);
+        using (ClickEvent click = ClickEvent.GetPooled())
+        {
+            click.target = terminal.emotesPanelToggle;
+            terminal.emotesPanelToggle.SendEvent(click);
+        }
+        Assert.Equal(DisplayStyle.Flex, terminal.emotesPanel.style.display.value);
+        terminal.OnEmotesPanelToggled();
+        Assert.Equal(DisplayStyle.None, terminal.emotesPanel.style.display.value);
     }
 }

@@ -7,6 +7,8 @@ namespace UI.PersonalLoadout
 {
   public partial class LoadoutItemVE : Button, IDisposable
   {
+    public new class UxmlFactory : UxmlFactory<LoadoutItemVE, UxmlTraits> { }
+
     /// <summary>
     /// USS class names that stylesheets must match exactly.
     /// </summary>

@@ -71,10 +71,14 @@ namespace UI.PersonalLoadout
       initialized = false;
       _customizationChangesCache = new();
       _customizationChangesCacheMultiSlot = new();
+      emoteItems = new();
       selectionPanel = ItemSelectionPanel.Instance;
       playerRenderer = gameObject.GetComponentInChildren<PlayerRenderer>();
       doc = GetComponent<UIDocument>();
       root = doc.rootVisualElement;
+      playerLookup = new PlayerLookup { root = root, lookupButtons = new(), lookupButtonsSlotted = new() };
+      PlayerRenderer.characterInstance = Instantiate(CharacterRendererPrefab, CharacterRendererSpawnPosition, Quaternion.identity);
+      PlayerRenderer.animator = PlayerRenderer.characterInstance.GetComponentInChildren<Animator>();
 
       PlayerRenderer.playerRenderCamera = GetComponentInChildren<Camera>();
       tabs = root.Q<TabsRibbon>();
@@ -206,7 +210,6 @@ namespace UI.PersonalLoadout
 
         LoadoutItemVE emoteVE = emoteWrapperVE.Q<LoadoutItemVE>("unlockable");
 
-        // emoteItems must be assigned before Start runs; it is never created in this class.
         emoteItems.Add(emoteVE);
         emoteVE.SetIconFromDef(option);
         emoteVE.SetContext(new ItemTooltipViewModel(option));
@@ -494,6 +497,9 @@ namespace UI.PersonalLoadout
 
     public void OnEmotesPanelToggled()
     {
+      bool show = !this.emotesPanelToggle.Selected;
+      this.emotesPanel.style.display = show ? DisplayStyle.Flex : DisplayStyle.None;
+      this.emotesPanelToggle.Select(show);
     }
 
     public void OnPanelActivationChanged(bool isActive)
