@@ -109,6 +109,9 @@ public class ProjectileDamageDistributor : MonoBehaviourPun
         {
             for (int i = 0; i < targets.Length; i++)
             {
+                // A target who left the room (or never was in it) has no health to damage.
+                if (PhotonNetwork.CurrentRoom.GetPlayer(targets[i]) == null)
+                    continue;
                 PhotonNetwork.CurrentRoom.GetPlayer(sourceId).TagObject = PhotonNetwork.CurrentRoom.GetPlayer(targets[i]).TagObject;
 
                 HP.Damage(DamageType.DefaultNoSelf, damage[i], new DamageCause(sourceId, null));

@@ -139,4 +139,60 @@ public class UiJobsWave5Tests
         terminal.OnEmotesPanelToggled();
         Assert.Equal(DisplayStyle.None, terminal.emotesPanel.style.display.value);
     }
+
+    /// <summary>
+    /// Job 47, damage to the host: a batch naming an actor not in the room still damages the
+    /// actors who are, once, and is cleared.
+    /// </summary>
+    [Fact]
+    public void ADamageBatchWithAnUnknownActorDamagesTheKnownOneOnce()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var health = new GameObject("PlayerCharacter").AddComponent<CustomCharacterHealth>();
+        health.CharacterAttribute = new Opsive.UltimateCharacterController.Traits.Attribute("Health", 100f);
+        PhotonNetwork.LocalPlayer.TagObject = health;
+        int actor = PhotonNetwork.LocalPlayer.ActorNumber;
+        var distributorObject = new GameObject("ProjectileDamageDistributor");
+        distributorObject.AddComponent<PhotonView>();
+        var distributor = distributorObject.AddComponent<ProjectileDamageDistributor>();
+
+        distributor.SendDamageToHost(17.5f, actor, actor);
+        distributor.SendDamageToHost(4f, 99, actor);
+        Engine.RunFrames(60);
+
+        Assert.Equal(82.5f, health.CharacterAttribute.Value);
+        Assert.Empty(distributor.DamageData);
+    }
+
+    /// <summary>
+    /// Job 31, analytics: privacy terms accepted at an earlier start let data be collected at
+    /// this one, without asking again.
+    /// </summary>
+    [Fact]
+    public void PrivacyTermsAcceptedEarlierLetDataBeCollectedAtTheNextStart()
+    {
+        Engine.Reset();
+        AnalyticsManager.Instance.AllowDataCollection = false;
+        var profile = new SYSALIN.Cloud.CloudLocalProfile();
+        profile.Profile = new SYSALIN.Profile.PlayerProfileData { EULAVersionAccepted = 2, GDPRVersionAccepted = 1 };
+        SYSALIN.Profile.PlayerProfile.instance = profile;
+        var go = new GameObject("Licensing");
+        go.SetActive(false);
+        var handler = go.AddComponent<LicensingHandler>();
+        handler.EULA = go.AddComponent<UI.Popup.LinkPopupController>();
+        handler.EULA.Version = 2;
+        handler.GDPR = go.AddComponent<UI.Popup.LinkPopupController>();
+        handler.GDPR.Version = 1;
+        go.SetActive(true);
+        try
+        {
+            Engine.RunFrames(2);
+            Assert.True(AnalyticsManager.Instance.AllowDataCollection);
+        }
+        finally
+        {
+            SYSALIN.Profile.PlayerProfile.instance = null;
+        }
+    }
 }
