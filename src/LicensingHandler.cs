@@ -73,6 +73,7 @@ public class LicensingHandler : MonoBehaviour, IShowCursorSource
         var data = SYSALIN.Profile.PlayerProfile.PlayerData;
         bool asking = !ProbeLicenseState();
         CursorUtility.ShowCursor(this, asking);
+        AnalyticsManager.Instance.AllowDataCollection = data.GDPRVersionAccepted >= GDPR.Version;
         if (data.EULAVersionAccepted < EULA.Version)
         {
             EULA.Show(EULAContext, EULAAccepted, EULADeclined);
