@@ -74,12 +74,12 @@ public partial class GameSettings
     }
 
     /// <summary>
-    /// Puts every setting back to its memento value.
+    /// Puts every setting back to its default value (the settings screen's restore).
     /// </summary>
     public void Reset()
     {
         foreach (var setting in AllSettings())
-            setting.RevertValue();
+            setting.ResetToDefault();
     }
 
     /// <summary>
