@@ -71,7 +71,19 @@ public partial class AchievementsUIController : CareerUIBase<ResourceAssets.Achi
         if (!IsClaimed(def) && IsCompleted(def))
         {
             def.GenAndRewardResource();
+            StartCoroutine(ShowClaimed(def));
         }
+    }
+
+    /// <summary>
+    /// The claim lands when the profile's token and reward calls come back; the entry and the
+    /// unclaimed count are shown again then.
+    /// </summary>
+    public System.Collections.IEnumerator ShowClaimed(ResourceAssets.AchievementDef def)
+    {
+        yield return new WaitUntil(() => IsClaimed(def));
+        UpdateEntry(def);
+        UpdateUnclaimed();
     }
 
     public override bool ShouldShowTask(ResourceAssets.AchievementDef def)

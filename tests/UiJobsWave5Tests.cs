@@ -1,4 +1,5 @@
 using Gameplay.Carryables;
+using System.Linq;
 using Photon.Pun;
 using UnityEngine;
 using UnityEngine.UIElements;
@@ -193,6 +194,89 @@ public class UiJobsWave5Tests
         finally
         {
             SYSALIN.Profile.PlayerProfile.instance = null;
+        }
+    }
+
+    /// <summary>
+    /// Job 30, career screens: a claimed achievement's entry shows it claimed at once and the
+    /// unclaimed count drops.
+    /// </summary>
+    [Fact]
+    public void AClaimedAchievementShowsClaimedAndLeavesTheUnclaimedCount()
+    {
+        Engine.Reset();
+        var profile = SYSALIN.Profile.PlayerProfile.instance;
+        var container = ResourceAssets.AchievementContainer.Instance;
+        SYSALIN.Profile.PlayerProfile.instance = null;
+        SYSALIN.Profile.PlayerProfileLoader.ResetProfile();
+        new GameObject("PlayerProfileLoader").AddComponent<SYSALIN.Profile.PlayerProfileLoader>();
+        for (int i = 0; i < 100 && !(SYSALIN.Profile.PlayerProfile.instance is SYSALIN.Cloud.CloudLocalProfile); i++)
+        {
+            Engine.RunFrame();
+        }
+        ResourceAssets.AchievementContainer.Instance = ScriptableObject.CreateInstance<ResourceAssets.AchievementContainer>();
+        try
+        {
+            var achievement = ScriptableObject.CreateInstance<Achievement>();
+            achievement.name = "ACH-W5-DONE";
+            achievement.Visibility = Achievement.AchievementVisibility.Visible;
+            achievement.RequiredForCompletion = 2;
+            achievement.LocalMetric = new PlayerMetricUseJetpackDashLocal();
+            achievement.LocalMetric.Activate(2);
+            ResourceAssets.AchievementContainer.Instance.TryRegisterAsset(achievement);
+            ResourceAssets.AchievementContainer.Instance.Assets[0].tokens = 3;
+            SYSALIN.Profile.PlayerProfile.instance.Achievements.SetAchievementComplete(GUIDUnion.Parse("ACH-W5-DONE"));
+            var go = new GameObject("Achievements");
+            go.SetActive(false);
+            var screen = go.AddComponent<AchievementsUIController>();
+            screen.Doc = go.AddComponent<UIDocument>();
+            screen.Doc.visualTreeAsset = VisualTreeAsset.Load("src/AchievementsUIController.uxml");
+            screen.template = VisualTreeAsset.Load("src/AchievementEntry.uxml");
+            screen.AssetContainer = ResourceAssets.AchievementContainer.Instance;
+            go.SetActive(true);
+            Engine.RunFrames(2);
+            var (def, entry) = screen.Entries.Single();
+
+            screen.Claim(def);
+            Engine.RunFrames(3);
+
+            Assert.Equal((int)TaskVisualState.Claimed, entry._state.StateIndex);
+            Assert.Equal("0/1", screen.entryCount.text);
+        }
+        finally
+        {
+            SYSALIN.Profile.PlayerProfile.instance = profile;
+            ResourceAssets.AchievementContainer.Instance = container;
+        }
+    }
+
+    /// <summary>
+    /// Job 10, settings screen: restoring puts an applied choice back to its shipped default.
+    /// </summary>
+    [Fact]
+    public void RestoringTheSettingsPutsAnAppliedChoiceBackToItsDefault()
+    {
+        Engine.Reset();
+        var dir = new System.IO.DirectoryInfo(System.AppContext.BaseDirectory);
+        while (!System.IO.File.Exists(System.IO.Path.Combine(dir.FullName, "src/UI/Settings/Resources/GameSettings.json")))
+        {
+            dir = dir.Parent;
+        }
+        Resources.Register(GameSettings.DEFAULTS_PATH, new TextAsset(System.IO.File.ReadAllText(System.IO.Path.Combine(dir.FullName, "src/UI/Settings/Resources/GameSettings.json"))));
+        try
+        {
+            var memento = new UI.Settings.SettingsMemento { settingsInstance = new GameSettings() };
+            var shadows = (StringListSetting)memento.settingsInstance.Graphics.Settings[0].settings[0];
+            shadows.SetValue("#settings_high");
+            memento.ApplySettings();
+
+            memento.ResetMemento();
+
+            Assert.Equal("#settings_medium", shadows.Value);
+        }
+        finally
+        {
+            Resources.Unregister(GameSettings.DEFAULTS_PATH);
         }
     }
 }
