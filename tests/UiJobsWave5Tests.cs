@@ -1,6 +1,7 @@
 using Gameplay.Carryables;
 using System.Linq;
 using Photon.Pun;
+using UI.Popup;
 using UnityEngine;
 using UnityEngine.UIElements;
 using Xunit;
@@ -278,5 +279,61 @@ public class UiJobsWave5Tests
         {
             Resources.Unregister(GameSettings.DEFAULTS_PATH);
         }
+    }
+
+    /// <summary>
+    /// Job 5, popups: a confirmation answered from its cancel button leaves the menu stack, and the
+    /// title menu under it shows again.
+    /// </summary>
+    [Fact]
+    public void ACancelledConfirmationLeavesTheMenuStackAndTheTitleShowsAgain()
+    {
+        Engine.Reset();
+        MenuScreenController._isInitialized = false;
+        var controller = new GameObject("Menus").AddComponent<MenuScreenController>();
+        controller.TitleMenu = Screen<TitleMenu>();
+        controller.EscapeMenu = Screen<ConfirmMenuScreen>();
+        controller.MatchMakingMenu = Screen<MatchMakingMenu>();
+        controller.Codex = Screen<PopupConfirmationScreen>();
+        controller.Settings = Screen<UI.Settings.SettingsUIPanel>();
+        controller.LeavePopup = Screen<UI.Popup.ApplyPopup>();
+        controller.ConfirmPopup = Screen<ConfirmPopup>();
+        controller.GroupInvitePopup = Screen<GroupInvitePopup>();
+        controller.EnterJoinCodePopup = Screen<EnterJoinCodePopup>();
+        controller.GetJoinCodePopup = Screen<GetJoinCodePopup>();
+        controller.ReportCodePopup = Screen<ReportPopup>();
+        controller.KeybindPopup = Screen<KeyBindPopup>();
+        controller.MessagePopup = Screen<UI.Popup.MessagePopup>();
+        controller.NoRoomsAvailablePopup = Screen<NoRoomsAvailablePopup>();
+        var confirm = (ConfirmPopup)controller.ConfirmPopup;
+        confirm.doc = confirm.gameObject.AddComponent<UIDocument>();
+        confirm.doc.visualTreeAsset = VisualTreeAsset.Load("src/UI/Popup/ConfirmPopup.uxml");
+        confirm.localization = confirm.gameObject.AddComponent<UILocalizationProvider>();
+        try
+        {
+            Engine.RunFrames(120);
+            controller.ShowConfirmationPopup("Quit", "Quit?", () => { });
+            Assert.Equal(2, controller.OpenCount);
+
+            using (ClickEvent click = ClickEvent.GetPooled())
+            {
+                click.target = confirm.CancelButton;
+                confirm.CancelButton.SendEvent(click);
+            }
+
+            Assert.Equal(1, controller.OpenCount);
+            Assert.True(controller.TitleMenu.gameObject.activeSelf);
+        }
+        finally
+        {
+            MenuScreenController._isInitialized = false;
+        }
+    }
+
+    static T Screen<T>() where T : MenuScreen
+    {
+        var screenObject = new GameObject(typeof(T).Name);
+        screenObject.SetActive(false);
+        return screenObject.AddComponent<T>();
     }
 }

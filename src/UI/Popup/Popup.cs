@@ -95,6 +95,10 @@ namespace UI.Popup
 			if (popupNav.TryPopCurrent(force, out var current))
 			{
 				GameInput.overrideControl = null;
+				// A popup the menu stack opened leaves it too, so the screen beneath shows again.
+				var menus = MenuScreenController.Instance;
+				if (menus != null && menus._openMenuScreens?.TopScreen() == this)
+					menus.CloseTop(force);
 				return true;
 			}
 			
