@@ -156,10 +156,12 @@ public partial class PhotonService : PunSingleton<PhotonService>, IOnEventCallba
 
     public void Update()
     {
-        // Reconnect polling and ping reporting run only while Photon reports connected and ready.
+        // Reconnect polling runs while Photon is not connected, ping reporting only while it
+        // reports connected and ready.
+        if (!PhotonNetwork.IsConnected)
+            AutoConnectIfDisconnected();
         if (PhotonNetwork.IsConnectedAndReady)
         {
-            AutoConnectIfDisconnected();
 
             // OnPingComplete only sets a flag, so listeners and the menu ping value are updated
             // here on the main thread, once per completed ping round.

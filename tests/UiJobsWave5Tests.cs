@@ -336,4 +336,25 @@ public class UiJobsWave5Tests
         screenObject.SetActive(false);
         return screenObject.AddComponent<T>();
     }
+
+    /// <summary>
+    /// Job 6, networking: a connected client is not connected again when the reconnect time
+    /// passes.
+    /// </summary>
+    [Fact]
+    public void AConnectedClientIsNotReconnectedWhenTheReconnectTimePasses()
+    {
+        Engine.Reset();
+        var service = new GameObject("PhotonService").AddComponent<PhotonService>();
+        service.timeBetweenReconnects = 1f;
+        PhotonNetwork.ConnectUsingSettings();
+        Engine.RunFrames(3);
+        Assert.True(Main.photonStatus);
+
+        Engine.RunFrames(120);
+
+        Assert.Equal(0f, service._timeDisconnected);
+        Assert.False(Main.connectInProgress);
+        Assert.True(PhotonNetwork.IsConnectedAndReady);
+    }
 }
