@@ -357,4 +357,32 @@ public class UiJobsWave5Tests
         Assert.False(Main.connectInProgress);
         Assert.True(PhotonNetwork.IsConnectedAndReady);
     }
+
+    /// <summary>
+    /// Job 15, HUD shell: the HUD toggle key hides the HUD and shows it again; while the main menu
+    /// is open it changes nothing.
+    /// </summary>
+    [Fact]
+    public void TheHudToggleKeyHidesAndShowsTheHudButNotUnderTheMainMenu()
+    {
+        Engine.Reset();
+        var hudObject = new GameObject("MainHUD");
+        hudObject.SetActive(false);
+        var hud = hudObject.AddComponent<UI.MainHUD.MainHUDUI>();
+        hud.doc = hudObject.AddComponent<UIDocument>();
+        var menu = new GameObject("Menu");
+        menu.SetActive(false);
+        UI.MainHUD.MenuController.Instance = menu.AddComponent<UI.MainHUD.MenuController>();
+        UI.MainHUD.MainHUDUI.UIToggleState = true;
+
+        hud.ToggleInputPerformed(default);
+        Assert.Equal(DisplayStyle.None, hud.doc.rootVisualElement.style.display.value);
+        hud.ToggleInputPerformed(default);
+        Assert.Equal(DisplayStyle.Flex, hud.doc.rootVisualElement.style.display.value);
+
+        menu.SetActive(true);
+        hud.ToggleInputPerformed(default);
+        Assert.True(UI.MainHUD.MainHUDUI.UIToggleState);
+        Assert.Equal(DisplayStyle.Flex, hud.doc.rootVisualElement.style.display.value);
+    }
 }

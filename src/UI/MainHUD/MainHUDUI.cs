@@ -221,7 +221,10 @@ namespace UI.MainHUD
             // Toggling is blocked during the sector switch menu and the main menu, and while an
             // action forbids it.
             if(_uiToggleAllowed && !isSwitchSectorMenu && !isMainMenu)
+            {
                 UIToggleState = !UIToggleState;
+                doc.rootVisualElement.SetDisplay(UIToggleState);
+            }
         }
 
         
