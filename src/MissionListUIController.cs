@@ -173,6 +173,7 @@ public partial class MissionListUIController : HUDElement
         missionView.missionDisplay.missionBehs = mission.missionBehs.ToDictionary(key => key, _ => missionView.MissionTemplateContainer.Q<StateVE>(_.params_.name));
 
         missionView.missionDisplay.behBlinks = new Dictionary<MissionBehaviour, MissionDisplay.AnimationStatus>();
+        missionView.missionDisplay.missionAnimation = new MissionDisplay.AnimationStatus { BlinksLeft = MissionDisplay.NUMBER_OF_BLINKS };
 
         foreach (var missionBeh in mission.missionBehs)
         {

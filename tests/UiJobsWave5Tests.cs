@@ -1,6 +1,7 @@
 using Gameplay.Carryables;
 using System.Linq;
 using Photon.Pun;
+using SYSALIN.Game.Missions;
 using UI.Popup;
 using UnityEngine;
 using UnityEngine.UIElements;
@@ -384,5 +385,47 @@ public class UiJobsWave5Tests
         hud.ToggleInputPerformed(default);
         Assert.True(UI.MainHUD.MainHUDUI.UIToggleState);
         Assert.Equal(DisplayStyle.Flex, hud.doc.rootVisualElement.style.display.value);
+    }
+
+    /// <summary>
+    /// Job 25, mission tracker: a mission that ends in success shows its success state on its
+    /// entry in the HUD's mission list, whose name then blinks as a success.
+    /// </summary>
+    [Fact]
+    public void AMissionEndedInSuccessShowsItsSuccessState()
+    {
+        Engine.Reset();
+        new GameObject("Missions").AddComponent<Mission_Singleton>().missionActiveSprite = new GameObject("MissionActive").AddComponent<SpriteRenderer>();
+        var hud = new GameObject("MissionsHUD");
+        hud.SetActive(false);
+        hud.AddComponent<UIDocument>().visualTreeAsset = VisualTreeAsset.Load("src/MissionListUIController.uxml");
+        var tracker = hud.AddComponent<MissionListUIController>();
+        tracker.missionPrefabs = new MissionDisplayPrefabs
+        {
+            Mission = VisualTreeAsset.Load("src/MissionDisplayPrefabs.Mission.uxml"),
+            MainObjective = VisualTreeAsset.Load("src/MissionDisplayPrefabs.MainObjective.uxml"),
+            OptionalObjective = VisualTreeAsset.Load("src/MissionDisplayPrefabs.OptionalObjective.uxml"),
+        };
+        tracker.missionEmphasizedPrefabs = new MissionEmphasizedDisplayPrefabs();
+        hud.SetActive(true);
+        Engine.RunFrames(1);
+        var data = ScriptableObject.CreateInstance<MissionData>();
+        data.missionTextDefaultable = new DefaultableLocalizedString("Hold on", null);
+        data.MissionBehaviours = new System.Collections.Generic.List<MissionBehaviour> { new OpenDoor() };
+        var mission = new Mission(data);
+        try
+        {
+            mission.StartMission();
+            mission.EndMission(MissionResult.Success);
+
+            var listed = hud.GetComponent<UIDocument>().rootVisualElement.Q("missions-list");
+            Assert.Equal((int)MissionObjectiveState.Success, listed.Q<StateVE>(className: "mission-state").StateIndex);
+            Engine.RunFrames(600);
+            Assert.Contains(MissionDisplay.SUCCESS_MISSION_CLASSNAME, listed.Q<Label>(className: "mission-name__label").GetClasses());
+        }
+        finally
+        {
+            LocalClientObjectiveController.Instance.ActiveMissions.Remove(mission);
+        }
     }
 }
