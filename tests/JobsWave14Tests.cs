@@ -112,10 +112,9 @@ public class JobsWave14Tests
         var host = new GameObject("GameSessionManager");
         host.AddComponent<PhotonView>();
         var manager = host.AddComponent<GameSessionManager>();
-        manager.GameSession = new GameSession();
         var hosted = false;
 
-        GameSessionLoadPromise.HostGameSession(new PreservedGameSession()).Then(() => hosted = true);
+        GameSessionLoadPromise.HostGameSession(new PreservedGameSession { PreservedQuest = new PreservedQuest() }).Then(() => hosted = true);
         Assert.False(hosted);
         Engine.RunFrames(2);
 

@@ -428,4 +428,31 @@ public class UiJobsWave5Tests
             LocalClientObjectiveController.Instance.ActiveMissions.Remove(mission);
         }
     }
+
+    /// <summary>
+    /// Job 9, preserved sessions: hosting a preserved session plays the quest and ship it was
+    /// saved with.
+    /// </summary>
+    [Fact]
+    public void HostingAPreservedSessionPlaysItsSavedQuestAndShip()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var host = new GameObject("GameSessionManager");
+        host.AddComponent<PhotonView>();
+        var manager = host.AddComponent<GameSessionManager>();
+        var preserved = new PreservedGameSession
+        {
+            PreservedQuest = new PreservedQuest { QuestAsset = GUIDUnion.Parse("Q-W5-SAVED") },
+            Ship = GUIDUnion.Parse("SHIP-W5-SAVED")
+        };
+        GameSession hosted = null;
+
+        GameNetworkSessionManager.HostGameSession(preserved).Then(session => hosted = session);
+
+        Assert.Same(manager.GameSession, hosted);
+        Assert.Equal(GUIDUnion.Parse("Q-W5-SAVED"), hosted.SessionQuestAsset.GUID);
+        Assert.Equal(GUIDUnion.Parse("SHIP-W5-SAVED"), hosted.Ship);
+        Assert.True(manager.StartedFromPreserved);
+    }
 }

@@ -10,23 +10,23 @@ using SYSALIN.Client;
 public static class GameNetworkSessionManager
 {
     /// <summary>
-    /// Hosts the session the client plays, marked as started from <paramref name="preservedSession"/>
+    /// Hosts the session the client plays, or the one generated from <paramref name="preservedSession"/>
     /// when one is given; resolves with the session.
     /// </summary>
     public static IPromise<GameSession> HostGameSession(PreservedGameSession preservedSession)
     {
         var promise = new Promise<GameSession>();
+        // A preserved session is hosted as the session it was saved from.
+        if (preservedSession != null)
+        {
+            GameSessionManager.Instance.GameSession = preservedSession.GenerateGameSession();
+        }
+
         GameSession session = ClientState.GameSession;
         if (session == null)
         {
             promise.Reject(new PromiseException("There is no game session to host."));
             return promise;
-        }
-
-        var manager = GameSessionManager._instance;
-        if (manager != null && preservedSession != null)
-        {
-            manager.StartedFromPreserved = true;
         }
 
         promise.Resolve(session);
