@@ -455,4 +455,34 @@ public class UiJobsWave5Tests
         Assert.Equal(GUIDUnion.Parse("SHIP-W5-SAVED"), hosted.Ship);
         Assert.True(manager.StartedFromPreserved);
     }
+
+    /// <summary>
+    /// Job 19, pilot HUD: on its shipped layout the cruise status reads the cruise mode, and a
+    /// power loss swaps the powered HUD for the power-off notice.
+    /// </summary>
+    [Fact]
+    public void ThePilotHudShowsTheCruiseModeAndThePowerLoss()
+    {
+        Engine.Reset();
+        var go = new GameObject("PilotHUD");
+        go.SetActive(false);
+        var hud = go.AddComponent<UI.PilotHUD.PilotHUD>();
+        hud.Doc = go.AddComponent<UIDocument>();
+        hud.Doc.visualTreeAsset = VisualTreeAsset.Load("src/UI/PilotHUD/PilotHUD.uxml");
+        hud.ship = go.AddComponent<Gameplay.SpacePlatforms.MovingSpacePlatform>();
+        hud.ship.payloadManager = go.AddComponent<CarryablePayloadManager>();
+        hud.cruiseControl = go.AddComponent<SYSALIN.Ship.Modules.CruiseControlModule>();
+        go.SetActive(true);
+        Engine.RunFrames(1);
+        var root = hud.Doc.rootVisualElement;
+
+        hud.CruiseModeStatusChanged(true);
+        hud.PowerChanged(false);
+
+        Assert.Equal("ACTIVE", root.Q("status-root").Q<Label>().text);
+        Assert.Equal(DisplayStyle.None, root.Q("power-on").style.display.value);
+        Assert.Equal(DisplayStyle.Flex, root.Q("power-off").style.display.value);
+        hud.PowerChanged(true);
+        Assert.Equal(DisplayStyle.Flex, root.Q("power-on").style.display.value);
+    }
 }

@@ -58,6 +58,8 @@ namespace UI.PilotHUD
 
             cruiseModeStatusVE = pilotHUDVE.Q("status-root");
             powerStatusVE = pilotHUDVE.Q("power-off");
+            poweredOnRootVE = pilotHUDVE.Q("power-on");
+            poweredOffRootVE = powerStatusVE;
     
             hudAspectController = pilotHUDVE.Q<AspectRatioVE>("hud-aspect-controller");
             areasOfEffectContainer = hudAspectController.Q("areas-of-effect-container");
