@@ -20,6 +20,7 @@ public static class Program
 
     public static int Main(string[] args)
     {
+        RegisterResources();
         SceneManager.RegisterBuildScene(0, "Boot", CreateBootScene);
         SceneManager.RegisterBuildScene(1, "Main", CreateMainScene);
         SceneManager.sceneLoaded += (scene, mode) => Console.WriteLine($"example: scene {scene.buildIndex} '{scene.name}' loaded");
@@ -42,6 +43,23 @@ public static class Program
         Console.WriteLine($"example: PlayFab signed in: {PlayFab.PlayFabClientAPI.IsClientLoggedIn()}; profile loaded: {SYSALIN.Profile.PlayerProfile.instance != null}; " +
             $"local player '{local.NickName}' (actor {local.ActorNumber}) with {local.CustomProperties.Count} properties");
         return s_Done ? 0 : 1;
+    }
+
+    /// <summary>
+    /// The text assets of the project's Resources folders that the build holds: the settings
+    /// groups' shipped contents.
+    /// </summary>
+    static void RegisterResources()
+    {
+        var dir = new System.IO.DirectoryInfo(AppContext.BaseDirectory);
+        while (dir != null && !System.IO.File.Exists(System.IO.Path.Combine(dir.FullName, "src/UI/Settings/Resources/GameSettings.json")))
+        {
+            dir = dir.Parent;
+        }
+        if (dir != null)
+        {
+            Resources.Register(GameSettings.DEFAULTS_PATH, new TextAsset(System.IO.File.ReadAllText(System.IO.Path.Combine(dir.FullName, "src/UI/Settings/Resources/GameSettings.json"))));
+        }
     }
 
     /// <summary>
