@@ -41,14 +41,16 @@ public class ScreenDebug : MonoBehaviour
     public void OnGUI()
     {
         int row = 0;
+        Color background = GUI.backgroundColor;
+        GUI.backgroundColor = TEXT_COL;
         foreach (KeyValuePair<string, object> line in debugLines)
         {
             Rect rect = new Rect(MARGIN_OFFSET, MARGIN_OFFSET + row * HEIGHT_SEPERATOR, WIDTH, HEIGHT_SEPERATOR);
-            GUI.backgroundColor = TEXT_COL;
             GUI.Box(rect, GUIContent.none);
             GUI.Label(rect, line.Key + ": " + line.Value, guiStyle);
             row++;
         }
+        GUI.backgroundColor = background;
     }
 
     public static void UpdateDebugLine(string key, object val)
