@@ -31,6 +31,13 @@ public class ContextInfoDisplay : HUDElement
     {
         // The last instance to wake wins; it is not cleared in OnDestroy.
         Instance = this;
+        doc = GetComponent<UIDocument>();
+        container = doc.rootVisualElement;
+        hoverContextVe = container.Q<ContextInfoVE>("hover-context");
+        carryContextVE = container.Q<ContextInfoVE>("carry-context");
+        carryableContainer = container.Q("carryable-container");
+        keybindsContainer = container.Q("keybinds");
+        interactiveInfo = container.Q("interactive-info");
         // This is a static event, so it must be removed in OnDestroy or it keeps this destroyed
         // component alive and still called.
         InteractionProvider.HoveredChanged += OnHoverChanged;

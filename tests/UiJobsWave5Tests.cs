@@ -485,4 +485,49 @@ public class UiJobsWave5Tests
         hud.PowerChanged(true);
         Assert.Equal(DisplayStyle.Flex, root.Q("power-on").style.display.value);
     }
+
+    /// <summary>
+    /// An item of the scene whose context says what using it does.
+    /// </summary>
+    class HoverItem : MonoBehaviour, Client.Player.Interactions.IContextInfoItem
+    {
+        public SYSALIN.Client.Player.Interactions.ContextInfoViewModel Info = new SYSALIN.Client.Player.Interactions.ContextInfoViewModel();
+
+        public SYSALIN.Client.Player.Interactions.ContextInfoViewModel ContextInfo => Info;
+    }
+
+    /// <summary>
+    /// Job 23, context info: the item the local player hovers shows its action and its "verb
+    /// noun" on the HUD's hover panel, and the hover ending clears it.
+    /// </summary>
+    [Fact]
+    public void TheHoveredItemsActionShowsOnTheHoverPanelUntilTheHoverEnds()
+    {
+        Engine.Reset();
+        var hudObject = new GameObject("ContextInfoDisplay");
+        hudObject.SetActive(false);
+        hudObject.AddComponent<UIDocument>().visualTreeAsset = VisualTreeAsset.Load("src/ContextInfoDisplay.uxml");
+        var display = hudObject.AddComponent<ContextInfoDisplay>();
+        hudObject.SetActive(true);
+        var console = new GameObject("Console");
+        console.SetActive(false);
+        var interactable = console.AddComponent<SYSALIN.Client.Player.Interactions.AbstractInteractable>();
+        var item = console.AddComponent<HoverItem>();
+        item.Info.Action = "REROUTE POWER";
+        item.Info.Verb = "Open";
+        item.Info.Noun = "console";
+        console.AddComponent<Client.Player.Interactions.ContextInfoProvider>();
+        console.SetActive(true);
+        var playerObject = new GameObject("LocalPlayer");
+        playerObject.SetActive(false);
+        var player = playerObject.AddComponent<SYSALIN.Game.Player.LocalPlayer>();
+        Engine.RunFrames(1);
+
+        player.ManualInteractableHoverUpdate(interactable);
+        Assert.Equal("REROUTE POWER", display.hoverContextVe.ttTitle.text);
+        Assert.Equal("Open console", display.hoverContextVe.ttDetails.text);
+
+        player.ManualInteractableHoverUpdate(null);
+        Assert.Equal("", display.hoverContextVe.ttTitle.text);
+    }
 }

@@ -15,6 +15,11 @@ namespace Client.Player.Interactions
         /// </summary>
         public static event Action<AbstractInteractable> HoveredChanged;
 
+        /// <summary>
+        /// Tells the HUD the interactable the local player now hovers (LocalPlayer's hover updates).
+        /// </summary>
+        public static void RaiseHoveredChanged(AbstractInteractable hovered) => HoveredChanged?.Invoke(hovered);
+
         [SerializeField]
         public ContextInfo ContextInfo;
     }

@@ -312,6 +312,7 @@ namespace SYSALIN.Game.Player
         public void ManualInteractableHoverUpdate(AbstractInteractable interactable)
         {
             OnInteractableHoverUpdate?.Invoke(interactable);
+            global::Client.Player.Interactions.InteractionProvider.RaiseHoveredChanged(interactable);
         }
 
         public override void Update()
