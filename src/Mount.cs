@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -9,4 +10,9 @@ public class Mount : MonoBehaviour
     /// Whether the local player is attached to the mount.
     /// </summary>
     public bool IsAttached { get; set; }
+
+    /// <summary>
+    /// The turrets (barrels) the mount carries, each aimed on its own.
+    /// </summary>
+    public List<Transform> ListTurret = new List<Transform>();
 }

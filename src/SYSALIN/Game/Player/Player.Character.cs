@@ -193,12 +193,12 @@ namespace SYSALIN.Game.Player
         /// <summary>
         /// Damage of the given amount that lands once the data's delay has passed.
         /// </summary>
-        public void OnDamageDelayed(SYSALIN.Game.SpaceObjects.Controllers.DamageData data, float source)
+        public void OnDamageDelayed(Gameplay.Damage.DamageData data, float source)
         {
             StartCoroutine(ApplyDamageDelayed(data, source));
         }
 
-        public System.Collections.IEnumerator ApplyDamageDelayed(SYSALIN.Game.SpaceObjects.Controllers.DamageData data, float source)
+        public System.Collections.IEnumerator ApplyDamageDelayed(Gameplay.Damage.DamageData data, float source)
         {
             if (data.Delay > 0)
             {

@@ -12,7 +12,8 @@ namespace SYSALIN.Ship.Modules
 
         /// <summary>
         /// Moves the feeder on once its travel time is over: a feeder on its way reaches the
-        /// barrel, one lowering or raising settles lowered or raised. Settled states stay.
+        /// barrel, where the burst's rounds are used up and strike the target; one lowering or
+        /// raising settles lowered or raised. Settled states stay.
         /// </summary>
         public void UpdateTimer()
         {
@@ -25,6 +26,8 @@ namespace SYSALIN.Ship.Modules
             {
                 case KineticAmmoFeederState.GoingToBarrel:
                     FeederState = KineticAmmoFeederState.OnBarrel;
+                    AmmoCount -= GetAmmoToBeConsumed();
+                    BurstStrikeProjectile();
                     break;
                 case KineticAmmoFeederState.Lowering:
                     FeederState = KineticAmmoFeederState.Lowered;

@@ -6,6 +6,7 @@ using SYSALIN.Ship.Modules.Weapons.KineticPointDefense;
 using SYSALIN.Space;
 using UnityEngine;
 using Gameplay;
+using Gameplay.Ship.Torpedoes;
 using Gameplay.Utilities;
 using Gameplay.Damage;
 using Gameplay.Ship.VoidJump;
@@ -175,6 +176,8 @@ namespace SYSALIN.Ship.Modules {
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void RemoveCurrentTarget()
 		{
+			RemoveTargetTracking(_targetProjectile);
+			_targetProjectile = null;
 		}
 		
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -384,9 +387,7 @@ namespace SYSALIN.Ship.Modules {
 						// check.
 						var distance = projectile == null ? 0.0f : Vector3.Distance( projectile.transform.position, transform.position );
 						
-						// IsReadyToFireOnTarget returns false when no target is set, so this
-						// branch is not reached while _targetProjectile is null.
-						if (distance <= range && IsReadyToFireOnTarget())
+						if (projectile != null && distance <= range)
 						{
 							var coordinateSystem = ShipDefinition.DeviceBootCaptain.CoordinateSystem.GetPointInfo(projectile.transform.position);
 			
@@ -591,9 +592,15 @@ namespace SYSALIN.Ship.Modules {
 		{
 			if(stream.IsWriting == true)
 			{
+				stream.SendNext(AmmoCount);
+				stream.SendNext((int)_state);
+				stream.SendNext((int)_feederState);
 			}
 			else
 			{
+				AmmoCount = (float)stream.ReceiveNext();
+				_state = (LogicState)(int)stream.ReceiveNext();
+				_feederState = (KineticAmmoFeederState)(int)stream.ReceiveNext();
 			}
 		}
     }

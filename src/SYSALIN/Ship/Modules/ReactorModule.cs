@@ -5,5 +5,9 @@ namespace SYSALIN.Ship.Modules
     /// </summary>
     public class ReactorModule : ColdStartCellModule
     {
+        /// <summary>
+        /// The ship cell the reactor stands in.
+        /// </summary>
+        public Cell Cell => myShipCell;
     }
 }

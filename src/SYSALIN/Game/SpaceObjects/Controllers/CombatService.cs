@@ -1,3 +1,4 @@
+using Gameplay.Damage;
 using Photon.Pun;
 using UnityEngine;
 

@@ -64,11 +64,9 @@ namespace SYSALIN.Ship.Modules.Weapons
             _warmingUp = false;
         }
 
-        /// <summary>
-        /// UpdateWarmUp is not called here, so the spin speed stays as it was last set.
-        /// </summary>
         public void Update()
         {
+            UpdateWarmUp();
             UpdateBarrelRoll();
             SetAudioParameters();
         }
