@@ -101,12 +101,12 @@ namespace SYSALIN.Ship.Modules
                                    .SetEase(Ease.Linear);
                 }
                 
-                // When ammo runs out, the red zero text is written after the tween starts, so the
-                // tween's next frame overwrites it with the number.
+                // When ammo runs out, the count stops at once and shows the red zero.
                 if (endValue <= 0)
                 {
 					if(null != ammoCountLabel)
 					{
+						_tween?.Kill();
 						ammoCountLabel.text = OUT_OF_AMMO;
 					}
 					

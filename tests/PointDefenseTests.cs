@@ -1,0 +1,111 @@
+using Code.Client.Ship.ShipControls.Modules;
+using Gameplay.Power;
+using Gameplay.Ship.Torpedoes;
+using Gameplay.Ship.VoidJump;
+using Gameplay.Utilities;
+using Photon.Pun;
+using SYSALIN.Client.Ship.Interactions;
+using SYSALIN.Ship.Modules;
+using SYSALIN.Ship.Modules.Weapons.KineticPointDefense;
+using SYSALIN.Space;
+using TMPro;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Ship job 7's kinetic point defense: a powered turret shoots down what comes at its ship.
+/// </summary>
+[Collection("Engine")]
+public class PointDefenseTests
+{
+    static GameObject Child(GameObject parent, string name)
+    {
+        var child = new GameObject(name);
+        child.transform.SetParent(parent.transform);
+        return child;
+    }
+
+    static void PowerOn(PowerDrain drain)
+    {
+        var system = new GameObject("PowerSystem").AddComponent<PowerSystem>();
+        var provider = new GameObject("Generator").AddComponent<PowerProvider>();
+        provider.PowerProvided = new ModifiableInt(10);
+        provider.ConnectToSystem(system);
+        var propagator = new GameObject("Conduit").AddComponent<PowerPropagator>();
+        propagator.ConnectToPowerSystem(system);
+        system.RequestPowerChange(true);
+        drain.ConnectToPowerSystem(propagator);
+        drain.RequestSetPowerState(true);
+    }
+
+    /// <summary>
+    /// The crew's ship as its prefab holds it: a void jump system, a reactor in its cell, and a
+    /// point-defense module with its feeder, mount, mediator and ammo screen, powered.
+    /// </summary>
+    static KineticPointDefenseModule MakeShipWithPointDefense(out KineticPointDefenceScreenDisplay screen)
+    {
+        var shipObject = new GameObject("Ship");
+        shipObject.SetActive(false);
+        shipObject.AddComponent<PhotonView>().ViewID = 41001;
+        shipObject.AddComponent<PlayerControlledShip>().faction = 2;
+        shipObject.AddComponent<VoidJumpSystem>().photonView = shipObject.GetComponent<PhotonView>();
+        var reactorObject = Child(Child(shipObject, "ReactorCell"), "Reactor");
+        reactorObject.transform.parent.gameObject.AddComponent<Cell>();
+        reactorObject.AddComponent<PhotonView>().ViewID = 41002;
+        reactorObject.AddComponent<ReactorModule>().PowerDrain = reactorObject.AddComponent<PowerDrain>();
+        var kpdObject = Child(shipObject, "PointDefense");
+        kpdObject.AddComponent<PhotonView>().ViewID = 41003;
+        kpdObject.AddComponent<KineticAmmoFeeder>();
+        var kpd = kpdObject.AddComponent<KineticPointDefenseModule>();
+        kpd.PowerDrain = kpdObject.AddComponent<PowerDrain>();
+        kpd.DefectSystem = kpdObject.AddComponent<Gameplay.Defects.DefectSystem>();
+        kpd.Strikers = new[] { Child(kpdObject, "Striker").transform };
+        Child(kpdObject, "Mount").AddComponent<Mount>();
+        kpdObject.AddComponent<KineticPointDefenseMediator>().powerSwitch = new GameObject("PowerSwitch").AddComponent<SwitchClicker>();
+        screen = Child(kpdObject, "AmmoScreen").AddComponent<KineticPointDefenceScreenDisplay>();
+        screen.kpd = kpd;
+        screen.ammoCountLabel = screen.gameObject.AddComponent<TextMeshProUGUI>();
+        screen.ammoDisplayMultiplication = 5f;
+        screen.countDuration = 0.5f;
+        shipObject.SetActive(true);
+        PowerOn(kpd.PowerDrain);
+        return kpd;
+    }
+
+    static TorpedoController MakeTorpedo(Vector3 position, int viewId)
+    {
+        var torpedoObject = new GameObject("Torpedo");
+        torpedoObject.transform.position = position;
+        torpedoObject.AddComponent<PhotonView>().ViewID = viewId;
+        torpedoObject.AddComponent<SphereCollider>();
+        var torpedo = torpedoObject.AddComponent<TorpedoController>();
+        torpedo.faction = 3;
+        torpedo.MaxHitPoints = new ModifiableFloat(50f);
+        return torpedo;
+    }
+
+    // Job 7: a hostile torpedo entering the watch range of a powered point defense is locked onto,
+    // tracked, and shot down by a burst; the burst uses up the magazine, which the ammo screen
+    // shows as the red zero.
+    [Fact]
+    public void APoweredPointDefenseShootsDownATorpedoEnteringItsRange()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var kpd = MakeShipWithPointDefense(out var screen);
+        Engine.RunFrames(10);
+        Assert.Equal(KineticPointDefenseModule.LogicState.Idle, kpd.State);
+        Assert.Equal("100", screen.ammoCountLabel.text);
+
+        var torpedo = MakeTorpedo(new Vector3(0, 0, 300), 41010);
+        Engine.RunFrames(5);
+        Assert.Equal(KineticPointDefenseModule.LogicState.TargetAcquired, kpd.State);
+        Assert.Same(torpedo, kpd.target);
+
+        Engine.RunFrames(6 * 60);
+        Assert.True(torpedo == null);
+        Assert.Equal(0f, kpd.AmmoCount);
+        Assert.True(kpd.GetComponent<KineticAmmoFeeder>().IsTorpedoAmmo);
+        Assert.Equal(KineticPointDefenceScreenDisplay.OUT_OF_AMMO, screen.ammoCountLabel.text);
+    }
+}
