@@ -6,6 +6,7 @@ using Gameplay.Utilities;
 using Photon.Pun;
 using SYSALIN.Client.Ship.Interactions;
 using SYSALIN.Ship.Modules;
+using SYSALIN.Ship.Modules.Weapons;
 using SYSALIN.Ship.Modules.Weapons.KineticPointDefense;
 using SYSALIN.Space;
 using TMPro;
@@ -107,5 +108,29 @@ public class PointDefenseTests
         Assert.Equal(0f, kpd.AmmoCount);
         Assert.True(kpd.GetComponent<KineticAmmoFeeder>().IsTorpedoAmmo);
         Assert.Equal(KineticPointDefenceScreenDisplay.OUT_OF_AMMO, screen.ammoCountLabel.text);
+    }
+
+    // The spinning barrel stands still while the turret idles and rolls once it tracks a target
+    // (the animator never applied its warm-up, so the barrel never turned).
+    [Fact]
+    public void TheBarrelRollsOnlyWhileTheTurretTracksATarget()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var kpd = MakeShipWithPointDefense(out _);
+        var animatorObject = Child(kpd.gameObject, "Barrels");
+        var barrel = Child(animatorObject, "Barrel").transform;
+        var animator = animatorObject.AddComponent<SpinningBarrelAnimator>();
+        animator.kpd = kpd;
+        animator.barrel = barrel;
+        animator.barrelMaxSpinSpeedDegrees = 90f;
+        animator.loopAudioEmitter = animatorObject.AddComponent<FMODUnity.StudioEventEmitter>();
+        Engine.RunFrames(30);
+        Assert.Equal(Quaternion.identity, barrel.localRotation);
+
+        MakeTorpedo(new Vector3(0, 0, 300), 41020);
+        Engine.RunFrames(60);
+        Assert.True(kpd.isWarmingUp);
+        Assert.InRange(Quaternion.Angle(Quaternion.identity, barrel.localRotation), 80f, 95f);
     }
 }
