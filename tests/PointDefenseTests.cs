@@ -54,8 +54,21 @@ public class PointDefenseTests
         reactorObject.transform.parent.gameObject.AddComponent<Cell>();
         reactorObject.AddComponent<PhotonView>().ViewID = 41002;
         reactorObject.AddComponent<ReactorModule>().PowerDrain = reactorObject.AddComponent<PowerDrain>();
+        var kpd = AddPointDefense(shipObject, 41003);
+        screen = Child(kpd.gameObject, "AmmoScreen").AddComponent<KineticPointDefenceScreenDisplay>();
+        screen.kpd = kpd;
+        screen.ammoCountLabel = screen.gameObject.AddComponent<TextMeshProUGUI>();
+        screen.ammoDisplayMultiplication = 5f;
+        screen.countDuration = 0.5f;
+        shipObject.SetActive(true);
+        PowerOn(kpd.PowerDrain);
+        return kpd;
+    }
+
+    static KineticPointDefenseModule AddPointDefense(GameObject shipObject, int viewId)
+    {
         var kpdObject = Child(shipObject, "PointDefense");
-        kpdObject.AddComponent<PhotonView>().ViewID = 41003;
+        kpdObject.AddComponent<PhotonView>().ViewID = viewId;
         kpdObject.AddComponent<KineticAmmoFeeder>();
         var kpd = kpdObject.AddComponent<KineticPointDefenseModule>();
         kpd.PowerDrain = kpdObject.AddComponent<PowerDrain>();
@@ -63,13 +76,6 @@ public class PointDefenseTests
         kpd.Strikers = new[] { Child(kpdObject, "Striker").transform };
         Child(kpdObject, "Mount").AddComponent<Mount>();
         kpdObject.AddComponent<KineticPointDefenseMediator>().powerSwitch = new GameObject("PowerSwitch").AddComponent<SwitchClicker>();
-        screen = Child(kpdObject, "AmmoScreen").AddComponent<KineticPointDefenceScreenDisplay>();
-        screen.kpd = kpd;
-        screen.ammoCountLabel = screen.gameObject.AddComponent<TextMeshProUGUI>();
-        screen.ammoDisplayMultiplication = 5f;
-        screen.countDuration = 0.5f;
-        shipObject.SetActive(true);
-        PowerOn(kpd.PowerDrain);
         return kpd;
     }
 
@@ -132,5 +138,27 @@ public class PointDefenseTests
         Engine.RunFrames(60);
         Assert.True(kpd.isWarmingUp);
         Assert.InRange(Quaternion.Angle(Quaternion.identity, barrel.localRotation), 80f, 95f);
+    }
+
+    // A turret never shares a projectile with another while it is locked on, and one switched
+    // off lets the projectile go to the others (it left it blocked for every turret).
+    [Fact]
+    public void ATurretSwitchedOffHandsItsTorpedoToAnotherTurret()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var first = MakeShipWithPointDefense(out _);
+        var torpedo = MakeTorpedo(new Vector3(0, 0, 300), 41030);
+        Engine.RunFrames(5);
+        Assert.Same(torpedo, first.target);
+
+        var second = AddPointDefense(first.transform.parent.gameObject, 41031);
+        PowerOn(second.PowerDrain);
+        Engine.RunFrames(5);
+        Assert.Equal(KineticPointDefenseModule.LogicState.Idle, second.State);
+
+        first.gameObject.SetActive(false);
+        Engine.RunFrames(5);
+        Assert.Same(torpedo, second.target);
     }
 }

@@ -132,9 +132,8 @@ namespace SYSALIN.Ship.Modules {
 		{
 			if(null != _targetProjectile)
 			{
-				// Releases this turret's claim on the counter; the entry stays in the shared
-				// tracked list.
-				_targetProjectile.TargetedBy-= 1;
+				// Releases this turret's claim, so other turrets may pick the projectile.
+				RemoveTargetTracking(_targetProjectile);
 			}
 
 			enabled= false;
