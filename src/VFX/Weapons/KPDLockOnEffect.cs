@@ -12,6 +12,11 @@ namespace VFX.Weapons
         /// </summary>
         [SerializeField]
         public KineticPointDefenseModule kpd;
+
+        public void Update()
+        {
+            TrackTarget();
+        }
     
         public override void TrackTarget()
         {
