@@ -406,7 +406,8 @@ public class CoreJobsWave5Tests
     }
 
     /// <summary>
-    /// Job 37: a loot station fills its sockets from its loot table when it starts.
+    /// Job 37: a loot station fills its sockets from its loot table when it starts; taking the
+    /// item out opens the socket's animation.
     /// </summary>
     [Fact]
     public void J37ALootStationPutsItsRolledLootIntoItsSockets()
@@ -438,12 +439,19 @@ public class CoreJobsWave5Tests
             socket._carrier = socketObject.AddComponent<Gameplay.Carryables.Carrier>();
             station.itemSockets.Add(socket);
         }
+        var lid = station.itemSockets[0].gameObject.AddComponent<SYSALIN.Client.Ship.Interactions.Animation.CarryableSocketAnimator>();
+        lid.socket = station.itemSockets[0];
+        lid.animators = new Animator[0];
 
         stationObject.SetActive(true);
         Engine.RunFrames(3);
-
         Assert.NotNull(station.itemSockets[0].Payload);
         Assert.Null(station.itemSockets[1].Payload);
+
+        station.itemSockets[0].TryReleaseCarryable();
+        Engine.RunFrames(2);
+        Assert.Null(station.itemSockets[0].Payload);
+        Assert.Equal(1f, lid._currentNormalizedTime);
     }
 
     /// <summary>
