@@ -373,4 +373,45 @@ public class GameplayWave5Tests
         Assert.Equal(SYSALIN.Game.Scenarios.ObjectiveState.Ongoing, objective.State);
         Assert.NotNull(objective.MainMission);
     }
+
+    // Job 5: a mod put into a socket of the turret's mod rack puts its stat mods on the turret
+    // once, and taking it out takes them off.
+    [Fact]
+    public void AModInTheTurretsRackModifiesTheTurretUntilTakenOut()
+    {
+        Engine.Reset();
+        var makeTurret = typeof(GameplayEarlyJobsTests).GetMethod("MakeTurret", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+        var turret = (Gameplay.CompositeWeapons.CompositeWeaponModule)makeTurret.Invoke(null, new object[] { 600f, null });
+        turret.transform.parent.gameObject.AddComponent<PhotonView>();
+        turret.ParentShip = turret.transform.parent.gameObject.AddComponent<SYSALIN.Space.PlayerControlledShip>();
+        var rackPrefab = new GameObject("PART-MODRACK");
+        rackPrefab.SetActive(false);
+        var socketObject = new GameObject("ModSocket");
+        socketObject.transform.SetParent(rackPrefab.transform);
+        socketObject.AddComponent<PhotonView>();
+        var socketPrefab = socketObject.AddComponent<SYSALIN.Ship.Hull.ModSocket>();
+        socketPrefab._carrier = socketObject.AddComponent<Gameplay.Carryables.Carrier>();
+        socketPrefab.CarryablesSocketActor = socketObject.AddComponent<SYSALIN.Client.Ship.Interactions.CarryablesSocketActor>();
+        socketPrefab.CarryablesSocketActor._socket = socketPrefab;
+        socketPrefab._carryableStoreTransform = new GameObject("Store").transform;
+        socketPrefab._carryableStoreTransform.SetParent(socketObject.transform);
+        rackPrefab.AddComponent<Gameplay.CompositeWeapons.WeaponModRack>().ModSockets = new[] { socketPrefab };
+        ScriptableObject.CreateInstance<UnlockContainer>().TryRegisterAsset(rackPrefab.GetComponent<Gameplay.CompositeWeapons.WeaponModRack>());
+        turret.CompositeDataRef.TryResolveValue<Gameplay.CompositeWeapons.CompositeWeaponData>().Data.ModRackElement = new WeaponModRackRef { guid = GUIDUnion.Parse("PART-MODRACK") };
+        turret.PrebuildWeapon();
+        Engine.RunFrames(2);
+        var socket = turret.InsideElementsCollection.ModRack.ModSockets[0];
+        float damage = turret.Damage.Value;
+        var modObject = new GameObject("Mod");
+        modObject.AddComponent<PhotonView>();
+        var mod = modObject.AddComponent<Gameplay.CompositeWeapons.CarryableMod>();
+        mod.Modifiers = new List<StatMod> { new StatMod((int)Gameplay.StatType.Damage, StatModType.Flat, 25f, null) };
+        modObject.AddComponent<Gameplay.CompositeWeapons.CompositeWeaponAttachment>().config = mod;
+        Engine.RunFrames(1);
+
+        socket.TryInsertCarryable(mod);
+        Assert.Equal(damage + 25f, turret.Damage.Value);
+        socket.TryReleaseCarryable();
+        Assert.Equal(damage, turret.Damage.Value);
+    }
 }

@@ -17,10 +17,13 @@ namespace Gameplay.CompositeWeapons {
         public List<PhotonView> ExtraPhotonViews => null;
 
         /// <summary>
-        /// Only forwards to the base, so stat registration still happens.
+        /// Forwards to the base, so stat registration still happens, and fits the rack's sockets
+        /// to the weapon, so the mods put in them reach it.
         /// </summary>
         public override void Init(CompositeWeaponModule module) {
             base.Init(module);
+            foreach (var socket in ModSockets)
+                socket._module = module;
         }
     }
 }

@@ -119,7 +119,12 @@ namespace Gameplay.Utilities
                 return;
             }
 
-            ApplyModifiers(mods, source ?? element as IModifierSource);
+            // The elements of one weapon share its collection, so a mod goes on once; it keeps its
+            // source, by which RemoveModifier takes it off again.
+            source ??= element as IModifierSource;
+            var newMods = mods.FindAll(mod => !ActiveModifiers.Contains(mod));
+            newMods.ForEach(mod => mod.modSource = source);
+            ApplyModifiers(newMods, source);
         }
 
         /// <summary>

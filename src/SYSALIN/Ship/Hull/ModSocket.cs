@@ -48,6 +48,8 @@ namespace SYSALIN.Ship.Hull {
 
       CarryableMod mod = carryable.GetComponent<CompositeWeaponAttachment>().Config;
       SendAnalytics(mod, true);
+      if (Module is CompositeWeaponModule weapon)
+        weapon.ApplyElementModCollection(weapon.Stats, mod, mod.Modifiers);
     }
 
     public void SendAnalytics(CarryableMod mod, bool wasInstalled) {
@@ -62,6 +64,8 @@ namespace SYSALIN.Ship.Hull {
 
       CarryableMod mod = carryable.GetComponent<CompositeWeaponAttachment>().Config;
       SendAnalytics(mod, false);
+      if (Module is CompositeWeaponModule weapon)
+        weapon.Stats.RemoveModifier(mod);
     }
 
     /// <summary>
