@@ -132,10 +132,10 @@ public class GameplayWave5Tests
         Assert.True(defect.HasBeenActivated);
     }
 
-    // Job 14: an activated enhancement puts its grade's mods on its ship; a failure leaves it
-    // failed, with the success mods taken off.
+    // Job 14: an activated enhancement puts its grade's mods on its ship; a failure takes them
+    // off and keeps it failed for its failure time, after which it can be used again.
     [Fact]
-    public void AnActiveEnhancementBoostsItsShipUntilItFails()
+    public void AnActiveEnhancementBoostsItsShipUntilItFailsForAWhile()
     {
         Engine.Reset();
         var shipObject = new GameObject("Ship");
@@ -151,6 +151,7 @@ public class GameplayWave5Tests
         var effect = ScriptableObject.CreateInstance<Gameplay.Enhancements.EnhancementEffectAsset>();
         effect.ActiveDuration = 2f;
         effect.CooldownDuration = 2f;
+        effect.FailureDuration = 3f;
         effect.SuccessfulEffects = new[] { new Gameplay.Enhancements.EnhancementEffectAsset.Effect { Modifiers = new List<StatMod> { new StatMod((int)Gameplay.StatType.HullPoints, StatModType.Flat, 25f, null) } } };
         effect.FailedModifiers = new List<StatMod> { new StatMod((int)Gameplay.StatType.HullPoints, StatModType.Flat, -10f, null) };
         enhancement.AppliedEnhancementEffect = effect;
@@ -161,8 +162,11 @@ public class GameplayWave5Tests
         Assert.Equal(175f, ship.MaxHitPoints.Value);
 
         enhancement.RequestStateChange(Gameplay.Enhancements.EnhancementState.Failed, 0f);
+        Engine.RunFrames(60);
         Assert.Equal(Gameplay.Enhancements.EnhancementState.Failed, enhancement.State);
         Assert.Equal(150f, ship.MaxHitPoints.Value);
+        Engine.RunFrames(240);
+        Assert.Equal(Gameplay.Enhancements.EnhancementState.Inactive, enhancement.State);
     }
 
     // Job 21: once the air through an open door has evened out, the draft stops: a crate it

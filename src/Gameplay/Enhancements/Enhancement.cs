@@ -371,6 +371,9 @@ namespace Gameplay.Enhancements
                 SetActivationTimer();
                 _cooldownStartTime = -1;
                 _failureStartTime = -1;
+                // A failure lasts its own time before Update lets the module be used again.
+                if (newState.HasFlag(EnhancementState.Failed))
+                    SetFailureTimer();
             }
             else
             {
