@@ -132,10 +132,10 @@ public class GameplayWave5Tests
         Assert.True(defect.HasBeenActivated);
     }
 
-    // Job 14: an activated enhancement puts its grade's mods on its ship; a failure leaves it
-    // failed, with the success mods taken off.
+    // Job 14: an activated enhancement puts its grade's mods on its ship; a failure takes them
+    // off and keeps it failed for its failure time, after which it can be used again.
     [Fact]
-    public void AnActiveEnhancementBoostsItsShipUntilItFails()
+    public void AnActiveEnhancementBoostsItsShipUntilItFailsForAWhile()
     {
         Engine.Reset();
         var shipObject = new GameObject("Ship");
@@ -151,6 +151,7 @@ public class GameplayWave5Tests
         var effect = ScriptableObject.CreateInstance<Gameplay.Enhancements.EnhancementEffectAsset>();
         effect.ActiveDuration = 2f;
         effect.CooldownDuration = 2f;
+        effect.FailureDuration = 3f;
         effect.SuccessfulEffects = new[] { new Gameplay.Enhancements.EnhancementEffectAsset.Effect { Modifiers = new List<StatMod> { new StatMod((int)Gameplay.StatType.HullPoints, StatModType.Flat, 25f, null) } } };
         effect.FailedModifiers = new List<StatMod> { new StatMod((int)Gameplay.StatType.HullPoints, StatModType.Flat, -10f, null) };
         enhancement.AppliedEnhancementEffect = effect;
@@ -161,8 +162,11 @@ public class GameplayWave5Tests
         Assert.Equal(175f, ship.MaxHitPoints.Value);
 
         enhancement.RequestStateChange(Gameplay.Enhancements.EnhancementState.Failed, 0f);
+        Engine.RunFrames(60);
         Assert.Equal(Gameplay.Enhancements.EnhancementState.Failed, enhancement.State);
         Assert.Equal(150f, ship.MaxHitPoints.Value);
+        Engine.RunFrames(240);
+        Assert.Equal(Gameplay.Enhancements.EnhancementState.Inactive, enhancement.State);
     }
 
     // Job 21: once the air through an open door has evened out, the draft stops: a crate it
@@ -372,5 +376,46 @@ public class GameplayWave5Tests
         Assert.Contains(classifier, objective.Classifiers);
         Assert.Equal(SYSALIN.Game.Scenarios.ObjectiveState.Ongoing, objective.State);
         Assert.NotNull(objective.MainMission);
+    }
+
+    // Job 5: a mod put into a socket of the turret's mod rack puts its stat mods on the turret
+    // once, and taking it out takes them off.
+    [Fact]
+    public void AModInTheTurretsRackModifiesTheTurretUntilTakenOut()
+    {
+        Engine.Reset();
+        var makeTurret = typeof(GameplayEarlyJobsTests).GetMethod("MakeTurret", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+        var turret = (Gameplay.CompositeWeapons.CompositeWeaponModule)makeTurret.Invoke(null, new object[] { 600f, null });
+        turret.transform.parent.gameObject.AddComponent<PhotonView>();
+        turret.ParentShip = turret.transform.parent.gameObject.AddComponent<SYSALIN.Space.PlayerControlledShip>();
+        var rackPrefab = new GameObject("PART-MODRACK");
+        rackPrefab.SetActive(false);
+        var socketObject = new GameObject("ModSocket");
+        socketObject.transform.SetParent(rackPrefab.transform);
+        socketObject.AddComponent<PhotonView>();
+        var socketPrefab = socketObject.AddComponent<SYSALIN.Ship.Hull.ModSocket>();
+        socketPrefab._carrier = socketObject.AddComponent<Gameplay.Carryables.Carrier>();
+        socketPrefab.CarryablesSocketActor = socketObject.AddComponent<SYSALIN.Client.Ship.Interactions.CarryablesSocketActor>();
+        socketPrefab.CarryablesSocketActor._socket = socketPrefab;
+        socketPrefab._carryableStoreTransform = new GameObject("Store").transform;
+        socketPrefab._carryableStoreTransform.SetParent(socketObject.transform);
+        rackPrefab.AddComponent<Gameplay.CompositeWeapons.WeaponModRack>().ModSockets = new[] { socketPrefab };
+        ScriptableObject.CreateInstance<UnlockContainer>().TryRegisterAsset(rackPrefab.GetComponent<Gameplay.CompositeWeapons.WeaponModRack>());
+        turret.CompositeDataRef.TryResolveValue<Gameplay.CompositeWeapons.CompositeWeaponData>().Data.ModRackElement = new WeaponModRackRef { guid = GUIDUnion.Parse("PART-MODRACK") };
+        turret.PrebuildWeapon();
+        Engine.RunFrames(2);
+        var socket = turret.InsideElementsCollection.ModRack.ModSockets[0];
+        float damage = turret.Damage.Value;
+        var modObject = new GameObject("Mod");
+        modObject.AddComponent<PhotonView>();
+        var mod = modObject.AddComponent<Gameplay.CompositeWeapons.CarryableMod>();
+        mod.Modifiers = new List<StatMod> { new StatMod((int)Gameplay.StatType.Damage, StatModType.Flat, 25f, null) };
+        modObject.AddComponent<Gameplay.CompositeWeapons.CompositeWeaponAttachment>().config = mod;
+        Engine.RunFrames(1);
+
+        socket.TryInsertCarryable(mod);
+        Assert.Equal(damage + 25f, turret.Damage.Value);
+        socket.TryReleaseCarryable();
+        Assert.Equal(damage, turret.Damage.Value);
     }
 }

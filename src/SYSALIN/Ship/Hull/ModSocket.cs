@@ -49,6 +49,8 @@ namespace SYSALIN.Ship.Hull {
       CarryableMod mod = carryable.GetComponent<CompositeWeaponAttachment>().Config;
       ApplyMods(mod.Modifiers);
       SendAnalytics(mod, true);
+      if (Module is CompositeWeaponModule weapon)
+        weapon.ApplyElementModCollection(weapon.Stats, mod, mod.Modifiers);
     }
 
     public void SendAnalytics(CarryableMod mod, bool wasInstalled) {
@@ -63,6 +65,8 @@ namespace SYSALIN.Ship.Hull {
 
       CarryableMod mod = carryable.GetComponent<CompositeWeaponAttachment>().Config;
       SendAnalytics(mod, false);
+      if (Module is CompositeWeaponModule weapon)
+        weapon.Stats.RemoveModifier(mod);
     }
 
     /// <summary>
