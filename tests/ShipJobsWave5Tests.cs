@@ -471,4 +471,45 @@ public class ShipJobsWave5Tests
         Assert.Equal(new[] { new GUIDUnion(8, 6) }, added);
         Assert.Equal(new[] { new GUIDUnion(8, 5), new GUIDUnion(8, 6) }, module.SessionBasedUnlockPool);
     }
+
+    // Job 35: a scenario orders a raider to attack the crew's ship; its attack takes the ship as
+    // its gunner's target once the ship is within the weapon's range.
+    [Fact]
+    public void AScenarioAttackOrderPutsTheShipInTheRaidersSights()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var shipObject = new GameObject("Player ship");
+        shipObject.AddComponent<PhotonView>();
+        var ship = shipObject.AddComponent<PlayerControlledShip>();
+        ship.faction = 2;
+        shipObject.transform.position = new Vector3(0, 0, 300);
+        var raiderObject = new GameObject("Raider");
+        raiderObject.SetActive(false);
+        raiderObject.AddComponent<PhotonView>();
+        var raider = raiderObject.AddComponent<SpaceCraft>();
+        raider.faction = 3;
+        raiderObject.AddComponent<Rigidbody>();
+        raiderObject.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.NpcShipMover>();
+        var gun = raiderObject.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.NpcShooter>();
+        gun.Weapons = new List<Gameplay.NPC.NpcWeapon> { new Gameplay.NPC.NpcWeapon { Range = new ModifiableFloat(200f), CanShootRangeMultiplier = 1f, FireRate = new ModifiableFloat(0f),
+            ProjectileConfig = new Gameplay.NPC.NpcWeapon.ProjectileSpawnConfig(), Projectile = new ResourceAssets.MonoBehaviourRef() } };
+        var ai = raiderObject.AddComponent<Gameplay.NPC.AI.NpcAI>();
+        ai.behaviours = new List<Gameplay.NPC.AI.BaseBehaviour> { new Gameplay.NPC.AI.BehAttackTarget(), new Gameplay.NPC.AI.BehIdle() };
+        raiderObject.SetActive(true);
+        Engine.RunFrames(1);
+        var order = new SYSALIN.Game.Scenarios.Actions.SendAICommandAttack
+        {
+            agentsToCommand = new SYSALIN.Game.Scenarios.Actions.SpaceCraftSelection(),
+            target = new SYSALIN.Client.Utils.CsObjectReference { compareMethod = SYSALIN.Client.Utils.CsObjectReference.Comparison.Faction, faction = 2 },
+        };
+
+        order.Invoke(new SYSALIN.Game.Scenarios.Classifier.ClassifierContext("orders", "raid", null, raider, null));
+        Engine.RunFrames(2);
+        Assert.IsType<Gameplay.NPC.AI.BehAttackTarget>(ai.ActiveBehaviour);
+        Assert.Null(gun.TargetSpaceObject);
+        raiderObject.transform.position = new Vector3(0, 0, 150);
+        Engine.RunFrames(2);
+        Assert.Same(ship, gun.TargetSpaceObject);
+    }
 }

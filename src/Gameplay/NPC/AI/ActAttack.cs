@@ -30,6 +30,7 @@ namespace Gameplay.NPC.AI
         public override void Initialize(NpcAI ai)
         {
             base.Initialize(ai);
+            Shooter = ai.SpaceCraft.ArmedSpacecraft.NpcShooter;
             // Starts from the shooter's overall fire range, squared for cheap distance
             // comparisons. UpdateFiredProjectile replaces it with the range of the selected
             // weapon.
