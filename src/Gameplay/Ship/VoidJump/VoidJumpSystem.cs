@@ -202,12 +202,28 @@ namespace Gameplay.Ship.VoidJump
         }
 
         /// <summary>
-        /// Ticks the active state, SpinningDown and ApproachingDestination included: their own
-        /// timers push the ship and start the jump.
+        /// SpinningDown and ApproachingDestination are never ticked here, so those states advance
+        /// only through outside calls.
         /// </summary>
         public void FixedUpdate()
         {
+            if (IsExitVectorSet() == true)
+                return;
+            
             activeState.UpdateState();
+        }
+
+        /// <summary>
+        /// The outside call that advances the states FixedUpdate leaves out once the exit vector is
+        /// set: their own timers push the ship (SpinningDown) and start the jump
+        /// (ApproachingDestination), once a frame.
+        /// </summary>
+        public void Update()
+        {
+            if (IsExitVectorSet())
+            {
+                activeState.UpdateState();
+            }
         }
 
         public void SendSignal( VoidJumpSignal signal )
