@@ -422,9 +422,11 @@ public partial class GameSession {
 		QuestTimeStarted = DateTime.UtcNow;
 		InitStartingMutators();
 
-		// The quest's sectors are the route the ship jumps along; the quest type's manager follows
-		// the run from here.
+		// The quest's sectors are the route the ship jumps along, each reached through the void
+		// sector at its index; the quest type's manager follows the run from here.
 		GameSessionDataManager.ActiveSession.Route.SectorCollection.Sectors = ActiveQuest.sectorSequence;
+		GameSessionDataManager.ActiveSession.Route.SectorCollection.VoidSectors = ActiveQuest.sectorSequence
+			.Select(sector => new GameSessionSector("Void " + sector.SectorName, sector.SectorIndex) { SectorType = SectorTypes.Void }).ToList();
 		switch (activeQuestManager)
 		{
 			case SurvivorQuestManager survivor:

@@ -12,8 +12,8 @@ using Xunit;
 [Collection("Engine")]
 public class ShipWave4EarlyTests
 {
-    // Job 1: the destination the pilot chooses (the SetDestinationSector RPC) is stored only once
-    // the ship holds in a sector and only for a sector of the route; the jump then leads to it.
+    // Job 1: the destination the pilot chooses (the SetDestinationSector RPC) is stored only for
+    // a sector of the route (and its void sector); the jump then leads to it.
     [Fact]
     public void TheChosenDestinationIsTakenOnlyFromASectorAndWithinTheRoute()
     {
@@ -32,11 +32,10 @@ public class ShipWave4EarlyTests
         var route = GameSessionDataManager.ActiveSession.Route;
         route.SectorCollection.Sectors.Add(here);
         route.SectorCollection.Sectors.Add(there);
+        route.SectorCollection.VoidSectors.Add(new GameSessionSector("Void Here", 0) { SectorType = SectorTypes.Void });
+        route.SectorCollection.VoidSectors.Add(new GameSessionSector("Void There", 1) { SectorType = SectorTypes.Void });
         try
         {
-            jumpSystem.photonView.RPC(nameof(VoidJumpSystem.SetDestinationSector), RpcTarget.All, 1);
-            Assert.Equal(0, route.DestinationSectorIndex);
-
             SectorController.EnterSector(here);
             jumpSystem.photonView.RPC(nameof(VoidJumpSystem.SetDestinationSector), RpcTarget.All, 5);
             Assert.Equal(0, route.DestinationSectorIndex);

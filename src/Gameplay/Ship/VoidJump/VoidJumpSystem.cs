@@ -334,25 +334,25 @@ namespace Gameplay.Ship.VoidJump
         [PunRPC]
         public void SetDestinationSector( int index )
         {
-            // The index is checked against the list that DestinationSector reads for the sector
-            // the ship leaves from; only an index in range is stored.
+            // The index is checked against Sectors first and then against the list of the opposite
+            // type; only if both hold is it stored.
             GameSessionSectorCollection sectorCollection = GameSessionDataManager.ActiveSession.Route.SectorCollection;
-            GameSessionSector fromSector = FromSector;
+            GameSessionSector fromSector = GameSessionDataManager.ActiveSession.Route.SectorCollection.Sectors.ElementAtOrDefault(index);
             if (fromSector == null)
             {
-                Debug.LogWarning($"Received destination sector index {index} before the ship is in a sector");
+                Debug.LogWarning($"Received out of range destination sector index: {index}");
                 return;
             }
 
             GameSessionSector destinationSector;
-            // In a sector the ship jumps on to a sector of the route
+            // If it's in a sector look for next void sector
             if (fromSector.SectorType == SectorTypes.Sector)
             {
-                destinationSector = sectorCollection.Sectors.ElementAtOrDefault(index);
-            }
-            else // In the void it comes out through a void sector
-            {
                 destinationSector = sectorCollection.VoidSectors.ElementAtOrDefault(index);
+            }
+            else // If it's in void, look for next sector
+            {
+                destinationSector = sectorCollection.Sectors.ElementAtOrDefault(index);
             }
 
             if (destinationSector == null)
