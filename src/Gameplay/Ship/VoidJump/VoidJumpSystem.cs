@@ -202,12 +202,28 @@ namespace Gameplay.Ship.VoidJump
         }
 
         /// <summary>
-        /// Ticks the active state, SpinningDown and ApproachingDestination included: their own
-        /// timers push the ship and start the jump.
+        /// SpinningDown and ApproachingDestination are never ticked here, so those states advance
+        /// only through outside calls.
         /// </summary>
         public void FixedUpdate()
         {
+            if (IsExitVectorSet() == true)
+                return;
+            
             activeState.UpdateState();
+        }
+
+        /// <summary>
+        /// The outside call that advances the states FixedUpdate leaves out once the exit vector is
+        /// set: their own timers push the ship (SpinningDown) and start the jump
+        /// (ApproachingDestination), once a frame.
+        /// </summary>
+        public void Update()
+        {
+            if (IsExitVectorSet())
+            {
+                activeState.UpdateState();
+            }
         }
 
         public void SendSignal( VoidJumpSignal signal )
@@ -318,25 +334,25 @@ namespace Gameplay.Ship.VoidJump
         [PunRPC]
         public void SetDestinationSector( int index )
         {
-            // The index is checked against the list that DestinationSector reads for the sector
-            // the ship leaves from; only an index in range is stored.
+            // The index is checked against Sectors first and then against the list of the opposite
+            // type; only if both hold is it stored.
             GameSessionSectorCollection sectorCollection = GameSessionDataManager.ActiveSession.Route.SectorCollection;
-            GameSessionSector fromSector = FromSector;
+            GameSessionSector fromSector = GameSessionDataManager.ActiveSession.Route.SectorCollection.Sectors.ElementAtOrDefault(index);
             if (fromSector == null)
             {
-                Debug.LogWarning($"Received destination sector index {index} before the ship is in a sector");
+                Debug.LogWarning($"Received out of range destination sector index: {index}");
                 return;
             }
 
             GameSessionSector destinationSector;
-            // In a sector the ship jumps on to a sector of the route
+            // If it's in a sector look for next void sector
             if (fromSector.SectorType == SectorTypes.Sector)
             {
-                destinationSector = sectorCollection.Sectors.ElementAtOrDefault(index);
-            }
-            else // In the void it comes out through a void sector
-            {
                 destinationSector = sectorCollection.VoidSectors.ElementAtOrDefault(index);
+            }
+            else // If it's in void, look for next sector
+            {
+                destinationSector = sectorCollection.Sectors.ElementAtOrDefault(index);
             }
 
             if (destinationSector == null)
