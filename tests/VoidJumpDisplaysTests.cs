@@ -43,6 +43,11 @@ public class VoidJumpDisplaysTests
         star.AddComponent<PhotonView>();
         destination.mainObject = star.AddComponent<OrbitObject>();
         sectors.Add(destination);
+        foreach (var sector in sectors)
+        {
+            GameSessionDataManager.ActiveSession.Route.SectorCollection.VoidSectors.Add(
+                new GameSessionSector("Void " + sector.SectorName, sector.SectorIndex) { SectorType = SectorTypes.Void });
+        }
         return jumpSystem;
     }
 
@@ -69,7 +74,7 @@ public class VoidJumpDisplaysTests
         Assert.False(flow.VoidJumpLeverMarker.enabled);
 
         jumpSystem.photonView.RPC(nameof(VoidJumpSystem.SetDestinationSector), RpcTarget.All, 1);
-        Assert.Equal("Destination", flow.targetSector.SectorName);
+        Assert.Equal("Void Destination", flow.targetSector.SectorName);
         Assert.False(flow.AstralMapMarker.enabled);
         Assert.True(flow.VoidJumpLeverMarker.enabled);
         Assert.True(flow.uiController.IsShown);
