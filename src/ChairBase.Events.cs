@@ -15,6 +15,7 @@ public abstract partial class ChairBase
     public static void RaiseChairTaken(ChairBase chair)
     {
         ChairTaken?.Invoke(chair);
+        SYSALIN.Network.RPCListener<SYSALIN.Network.NetworkNames.Rpc_OnToggleDialogueChairCallback>.Send(new SYSALIN.Network.NetworkNames.Rpc_OnToggleDialogueChairCallback(chair, true));
     }
 
     /// <summary>
@@ -23,5 +24,6 @@ public abstract partial class ChairBase
     public static void RaiseChairFreed(ChairBase chair)
     {
         ChairFreed?.Invoke(chair);
+        SYSALIN.Network.RPCListener<SYSALIN.Network.NetworkNames.Rpc_OnToggleDialogueChairCallback>.Send(new SYSALIN.Network.NetworkNames.Rpc_OnToggleDialogueChairCallback(chair, false));
     }
 }

@@ -141,7 +141,10 @@ namespace Gameplay.Hub
             if (!hasStartedQuest)
                 return;
             if (PhotonNetwork.IsMasterClient)
+            {
                 QuestStartProcess.UpdateQuestProcess(playersInZoneCount);
+                LaunchQuestWhenCountdownEnds();
+            }
         }
 
         public void SetZonePlayersAmount(int playersInZoneCount)

@@ -17,5 +17,10 @@ namespace SYSALIN.Game
         /// When off, loot areas and death droppers spawn nothing.
         /// </summary>
         public bool enableLootSpawn = true;
+
+        /// <summary>
+        /// The key that opens the hub's "start quest" popup; None (the default) leaves it off.
+        /// </summary>
+        public UnityEngine.KeyCode DebugStartQuestKey = UnityEngine.KeyCode.None;
     }
 }

@@ -38,6 +38,9 @@ namespace Gameplay.NPC.AI {
 		}
 
 		public override bool TryActivateBehaviour(BaseCommand command) {
+			if (command is OrbitCommand orbit && orbit.Target != null) {
+				AI.Target = orbit.Target;
+			}
 			var asTargetableObject = AI.CurrentTargetObject as OrbitObject;
 			// Activation needs the current target to be an OrbitObject. Any other target type is
 			// refused.

@@ -22,7 +22,7 @@ namespace SYSALIN.Game.Scenarios
         public List<Wave> waves;
 
         [System.Serializable]
-        public class Wave
+        public partial class Wave
         {
             public List<SpawnReference> spawnReferences;
             /// <summary>

@@ -130,6 +130,7 @@ namespace SYSALIN.Game.Scenarios
             }
             // Spawns in the session's current sector with default distribution.
             var spawnedShips = SpawnWave(wave, spawnHandle);
+            wave.RecordSpawns(sector, spawnedShips);
 
             var waveInfo = new WaveInfo()
             {

@@ -28,10 +28,8 @@ namespace SYSALIN.Client.Quests.Behaviours
         {
             foreach (var takeoverChair in takeoverChairs)
             {
-                // Both listeners subscribe to the same callback type, so one chair callback may
-                // call both the occupied and the freed handler.
                 _listeners.Add(new RPCListener<Rpc_OnToggleDialogueChairCallback>(takeoverChair, OnChairOccupied));
-                _listeners.Add(new RPCListener<Rpc_OnToggleDialogueChairCallback>(takeoverChair, OnChairFreed));
+                _listeners.Add(new RPCListener<Rpc_OnToggleDialogueChairCallback>(takeoverChair, OnChairFreed, occupied: false));
             }
         }
         
@@ -79,6 +77,11 @@ namespace SYSALIN.Client.Quests.Behaviours
             // subscribe to the hub quest manager
             HubQuestManager.OnSessionComplete.RemoveListener(TogglingQuest);
             HubQuestManager.OnSessionComplete.AddListener(TogglingQuest);
+            if (HubQuestManager.Instance != null)
+            {
+                HubQuestManager.Instance.OnNewQuestSelected -= TogglingQuest;
+                HubQuestManager.Instance.OnNewQuestSelected += TogglingQuest;
+            }
         }
 
         public void OnChairFreed(ChairBase chairBase)
@@ -93,6 +96,7 @@ namespace SYSALIN.Client.Quests.Behaviours
             // The count is not held at zero; extra frees can push it below zero, and the check
             // below still treats that as empty.
             _occupiedChairs--;
+            HubQuestManager.Instance?.SetZonePlayersAmount(Mathf.Max(0, _occupiedChairs));
             
             if (_occupiedChairs <= 0)
             {
@@ -116,6 +120,7 @@ namespace SYSALIN.Client.Quests.Behaviours
             }
             
             _occupiedChairs++;
+            HubQuestManager.Instance?.SetZonePlayersAmount(_occupiedChairs);
         }
 
         public bool Contains(ChairBase chairBase)
@@ -133,13 +138,17 @@ namespace SYSALIN.Client.Quests.Behaviours
         public void OnDestroy()
         {
             HubQuestManager.OnSessionComplete.RemoveListener(TogglingQuest);
+            if (HubQuestManager.Instance != null)
+            {
+                HubQuestManager.Instance.OnNewQuestSelected -= TogglingQuest;
+            }
             
             _listeners.Dispose();
         }
 
         public void Update()
         {
-            if (Input.GetKeyDown(GetSettings().DebugStartQuestKey))
+            if (UnityEngine.Input.GetKeyDown(GetSettings().DebugStartQuestKey))
             {
                 if (!GameEvents.TryGetValue<GameEvents.OnNotificationCreated>(out var onNotification))
                 {

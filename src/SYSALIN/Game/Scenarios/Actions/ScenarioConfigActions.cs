@@ -21,7 +21,7 @@ using Random = UnityEngine.Random;
 namespace SYSALIN.Game.Scenarios.Actions
 {
     [System.Serializable]
-    public class TargetingMode
+    public partial class TargetingMode
     {
         public TargetType TargetType;
         [SerializeField] public ObjectTargetingConfig targetObjectConfig;

@@ -1,0 +1,7 @@
+public partial class GameSessionSector
+{
+    /// <summary>
+    /// The name of the sector's scene: its SectorName.
+    /// </summary>
+    public string sceneName => SectorName;
+}
