@@ -100,4 +100,103 @@ public class ScenarioQuestFilesTests
         RunUntil(Time.time + 7f);
         Assert.NotEqual(GUIDUnion.Parse("QUEST-HUB"), Utils.Camera.HubCamera.Instance.StartedQuest?.GUID);
     }
+
+    private static SpaceCraft MakeCraft(string name, Vector3 position, bool active = true)
+    {
+        var go = new GameObject(name);
+        go.SetActive(false);
+        go.AddComponent<PhotonView>();
+        var craft = go.AddComponent<SpaceCraft>();
+        craft.transform.position = position;
+        go.SetActive(active);
+        return craft;
+    }
+
+    // Ship 34: a mission waiting for a wave to be destroyed completes once the ships the waves
+    // manager spawned for that wave in the current sector are all destroyed.
+    [Fact]
+    public void AWaveDestroyedMissionCompletesWhenTheSpawnedWaveIsDestroyed()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var sector = new GameSessionSector("Wreck", 0);
+        GameSessionSectorManager.Instance.CurrentSector = sector;
+        Assert.True(ScriptableObject.CreateInstance<CloneStarObjectContainer>().TryRegisterAsset(MakeCraft("SHIP-ENMY-WAVER", Vector3.zero, false)));
+        var wavesObject = new GameObject("Waves");
+        wavesObject.AddComponent<PhotonView>();
+        wavesObject.AddComponent<WavesSpawnManager>();
+        var missionsObject = new GameObject("Missions");
+        missionsObject.AddComponent<PhotonView>();
+        missionsObject.AddComponent<MissionManager>();
+        var waves = ScriptableObject.CreateInstance<WaveCollectionData>();
+        waves.waves = new List<WaveCollectionData.Wave>
+        {
+            new WaveCollectionData.Wave
+            {
+                duration = 100f,
+                spawnReferences = new List<SpawnReference> { new SpawnReference { objectRef = new CloneStarObjectRef { guid = GUIDUnion.Parse("SHIP-ENMY-WAVER") } } },
+                config = new WaveCollectionData.WaveConfig { arrivalPositioning = SYSALIN.Game.SpaceObjects.Controllers.ImpulseJumping.ArrivalPositioning.RandomlyInSector, positioningConfig = new PositioningConfig() }
+            }
+        };
+        var data = ScriptableObject.CreateInstance<MissionData>();
+        var waveDestroyed = new WaveDestroyed { waves = waves, waveIndex = 0 };
+        data.MissionBehaviours = new List<MissionBehaviour> { waveDestroyed };
+        var ended = new List<Mission>();
+        System.Action<Mission> onEnd = m => ended.Add(m);
+        Mission.OnMissionEnd += onEnd;
+        try
+        {
+            new WavesStart { waves = waves }.Invoke(new Classifier.ClassifierContext());
+            new ActionActivateMission { mission = data }.Invoke(new Classifier.ClassifierContext());
+            Engine.RunFrames(4);
+            var ship = Assert.Single(waveDestroyed.waveShips);
+            Assert.Empty(ended);
+
+            ship.TriggerDestroyEffects();
+            Engine.RunFrames(4);
+            Assert.Empty(waveDestroyed.waveShips);
+            Assert.True(Assert.Single(ended).BehaviourStates[0].Phase.HasFlag(MissionPhase.Completed));
+        }
+        finally
+        {
+            Mission.OnMissionEnd -= onEnd;
+            GameSessionSectorManager.Instance.CurrentSector = null;
+        }
+    }
+
+    // Ship 35: a scenario's orbit order in Dynamic mode gives the commanded craft a healthy object
+    // of the client's sector to orbit, and its orbit behaviour takes the order.
+    [Fact]
+    public void ADynamicOrbitOrderSendsTheCraftToOrbitAHealthyObjectOfTheSector()
+    {
+        Engine.Reset();
+        var sector = new GameSessionSector("Belt", 0);
+        GameSessionSector.ClientSector = sector;
+        try
+        {
+            var npc = MakeCraft("Npc", Vector3.zero);
+            var orbit = new BehOrbitAroundTarget { orbitAction = new ActOrbitTarget { orbitingPathData = new DataPathCalculatorOrbit() }, scanAction = new ActScanForTargets() };
+            var ai = npc.gameObject.AddComponent<NpcAI>();
+            ai.InsertBehaviour(0, orbit);
+            ai.InsertBehaviour(1, new BehIdle());
+            var wreck = MakeCraft("Wreck", new Vector3(0, 0, 300));
+            var station = MakeCraft("Station", new Vector3(300, 0, 0), false);
+            station.MaxHitPoints = new Gameplay.Utilities.ModifiableFloat(500f);
+            station.gameObject.SetActive(true);
+            sector.AddOrbitObject(wreck);
+            sector.AddOrbitObject(station);
+            Engine.RunFrames(1);
+
+            var order = new SendAICommandOrbit { targetingMode = new TargetingMode { Mode = TargetingMode.Dynamic }, agentsToCommand = new SpaceCraftSelection() };
+            order.Invoke(new Classifier.ClassifierContext(null, null, null, npc, sector));
+
+            Assert.Same(orbit, ai.ActiveBehaviour);
+            Assert.Same(station, ai.CurrentTargetObject);
+            Assert.IsType<OrbitCommand>(ai.CurrentCommand);
+        }
+        finally
+        {
+            GameSessionSector.ClientSector = null;
+        }
+    }
 }
