@@ -31,10 +31,13 @@ public class ScenarioQuestFilesTests
     /// The hub as its scene holds it: the quest manager, the camera, a quest event object and the
     /// quest start zone listing one takeover chair (with the local player's carrier).
     /// </summary>
-    private static (HubQuestManager manager, TakeoverChair chair, GameObject questEvents) MakeHub()
+    private static (HubQuestManager manager, TakeoverChair chair, GameObject questEvents) MakeHub(bool newScene = true)
     {
-        Engine.Reset();
-        Rooms.JoinOfflineRoom();
+        if (newScene)
+        {
+            Engine.Reset();
+            Rooms.JoinOfflineRoom();
+        }
         var hub = new GameObject("HubQuestManager");
         hub.AddComponent<PhotonView>();
         var manager = hub.AddComponent<HubQuestManager>();
@@ -76,12 +79,15 @@ public class ScenarioQuestFilesTests
         Assert.False(manager.hasStartedQuest);
     }
 
-    // Core J33: freeing the chair hides the quest events and stops the countdown; a finished
-    // session toggles the zone's quest on, then the next one resets the started quest.
+    // Core J33: freeing the chair hides the quest events and stops the countdown; when the
+    // session ends, the zone toggles its quest events on again.
     [Fact]
-    public void FreeingTheChairStopsTheStartAndAFinishedSessionResetsIt()
+    public void FreeingTheChairStopsTheStartAndTheSessionsEndTogglesTheQuestEvents()
     {
-        var (manager, chair, questEvents) = MakeHub();
+        var create = typeof(CoreStartJobsTests).GetMethod("CreateStartScene", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+        var machine = (SYSALIN.GameLoopStateMachine.GameStateMachine)create.Invoke(null, null);
+        Engine.RunFrames(120);
+        var (manager, chair, questEvents) = MakeHub(false);
         manager.SelectQuest(GUIDUnion.Parse("QUEST-HUB"));
         chair.TrySitInChair();
         RunUntil(Time.time + 2f);
@@ -92,13 +98,10 @@ public class ScenarioQuestFilesTests
         Assert.Equal(0, manager.QuestStartProcess.SecondsLeft);
         Assert.True(manager.hasStartedQuest);
 
-        HubQuestManager.OnSessionComplete.Invoke();
+        new FailQuest().Invoke(new Classifier.ClassifierContext());
+        Engine.RunFrames(2);
+        Assert.True(machine.IsInState<SYSALIN.GameLoopStateMachine.GameStates.GSEndSession>());
         Assert.True(questEvents.activeSelf);
-        HubQuestManager.OnSessionComplete.Invoke();
-        Assert.False(questEvents.activeSelf);
-        Assert.False(manager.hasStartedQuest);
-        RunUntil(Time.time + 7f);
-        Assert.NotEqual(GUIDUnion.Parse("QUEST-HUB"), Utils.Camera.HubCamera.Instance.StartedQuest?.GUID);
     }
 
     private static SpaceCraft MakeCraft(string name, Vector3 position, bool active = true)

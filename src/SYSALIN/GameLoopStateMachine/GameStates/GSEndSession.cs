@@ -43,6 +43,7 @@ namespace SYSALIN.GameLoopStateMachine.GameStates
         public override void OnEnter(IState previousState)
         {
             base.OnEnter(previousState);
+            Gameplay.Hub.HubQuestManager.OnSessionComplete.Invoke();
             // Results must be set through SetResults before this state is entered.
             EndReason endReason = Results.EndReason;
 
