@@ -98,10 +98,20 @@ public class ScenarioQuestFilesTests
         Assert.Equal(0, manager.QuestStartProcess.SecondsLeft);
         Assert.True(manager.hasStartedQuest);
 
-        new FailQuest().Invoke(new Classifier.ClassifierContext());
-        Engine.RunFrames(2);
-        Assert.True(machine.IsInState<SYSALIN.GameLoopStateMachine.GameStates.GSEndSession>());
-        Assert.True(questEvents.activeSelf);
+        var endSession = machine.GetState<SYSALIN.GameLoopStateMachine.GameStates.GSEndSession>();
+        try
+        {
+            new FailQuest().Invoke(new Classifier.ClassifierContext());
+            Engine.RunFrames(2);
+            Assert.True(machine.IsInState<SYSALIN.GameLoopStateMachine.GameStates.GSEndSession>());
+            Assert.True(questEvents.activeSelf);
+        }
+        finally
+        {
+            // The end state waits for the tally scene through the engine's static sceneLoaded;
+            // the next test's scenes are not its.
+            UnityEngine.SceneManagement.SceneManager.sceneLoaded -= endSession.OnSceneLoaded;
+        }
     }
 
     private static SpaceCraft MakeCraft(string name, Vector3 position, bool active = true)
