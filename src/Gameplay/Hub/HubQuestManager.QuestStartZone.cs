@@ -11,7 +11,7 @@ namespace Gameplay.Hub
     public partial class HubQuestManager
     {
         /// <summary>
-        /// Raised when a quest session is over and the crew is back in the hub.
+        /// Raised when a quest session ends (GSEndSession is entered).
         /// </summary>
         public static readonly UnityEvent OnSessionComplete = new UnityEvent();
 
