@@ -25,5 +25,17 @@ namespace ResourceAssets
 
             return text.LocalizedStr == null ? text.FallBackString ?? string.Empty : text.String ?? string.Empty;
         }
+
+        /// <summary>The text shown now (see Get).</summary>
+        public static string GetString(this DefaultableLocalizedString text)
+        {
+            return text.Get();
+        }
+
+        /// <summary>The key a translating label looks the text up by.</summary>
+        public static string GetDefaultableLocalizedKey(this DefaultableLocalizedString text)
+        {
+            return text == null ? string.Empty : text.TranslationKey;
+        }
     }
 }

@@ -16,12 +16,17 @@ namespace Lore.Codex
         /// Serialized list, exposed read-only through CodexItems.
         /// </summary>
         [SerializeField] public List<ContextInfo> codexItems = new List<ContextInfo>();
-        public ReadOnlyCollection<ContextInfo> CodexItems => default;
+        public ReadOnlyCollection<ContextInfo> CodexItems => codexItems.AsReadOnly();
+
+        /// <summary>
+        /// Place among the codex's main tabs, lowest first.
+        /// </summary>
+        [SerializeField] public int order;
 
         /// <summary>
         /// Returns only the entries the player has unlocked.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public ReadOnlyCollection<ContextInfo> GetUnlockedEntries() => default;
+        public ReadOnlyCollection<ContextInfo> GetUnlockedEntries() => codexItems.FindAll(item => item is CodexEntry entry && CodexHelper.IsUnlocked(entry)).AsReadOnly();
     }
 }

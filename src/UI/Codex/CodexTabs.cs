@@ -46,13 +46,15 @@ namespace UI.Codex
 		public void CreateSubCategoryTabs(CodexCategory category)
 		{
 			TabsRibbon ribbon = new TabsRibbon();
-			ribbon.tabContainer.Q("ScrollView").SetDisplay(state: false);
+			ribbon.tabContainer.Q("ScrollView")?.SetDisplay(state: false);
 			List<CodexCategory> defaultValue = LiveResources.GetDefaultValue<List<CodexCategory>>(category);
 			int i = 0;
 			int count = defaultValue.Count;
 			while (i < count)
 			{
 				VisualElement tab = new VisualElement();
+				tab.Add(new VisualElement { name = "tab" });
+				tab.Q("tab").Add(new VisualElement { name = "header" });
 				tab.Q("tab").style.flexBasis = StyleKeyword.Null;
 				tab.Q("header").Add(CreateHeader(defaultValue[i].headerTextDefaultable));
 				ribbon.AddTab(tab, defaultValue[i]);
@@ -99,7 +101,7 @@ namespace UI.Codex
 
 		public void UpdateUnseen()
 		{
-			VisualElement visualElement = null;
+			VisualElement visualElement = mainUnseenMarker;
 			foreach (Tab tab in mainCategory.tabs)
 			{
 				if (tab.userData != null && tab.userData is CodexCategory)

@@ -35,6 +35,7 @@ namespace UI.Codex
 				yield return null;
 			}
 			codexTabs = new CodexTabs();
+			codexTabs.capitalizer = new LabelCapitalizer();
 			codexTabs.mainCategory = root.Q<TabsRibbon>();
 			codexTabs.mainCategory.FinishCallback();
 			codexTabs.subCategoryContainer = root.Q("sub-tabs-container");
@@ -62,6 +63,7 @@ namespace UI.Codex
 				evt.StopImmediatePropagation();
 				entryList._codexEntryList.ScrollBy(evt.delta.y, centerOnItem: true);
 			});
+			entryList._codexEntryList.selectionChanged += entryList.ItemsSelected;
 			entryList.OnEntrySelected += EntrySelected;
 			codexEntry = new CodexItem();
 			codexEntry.img = root.Q("image");
@@ -77,7 +79,7 @@ namespace UI.Codex
 				where !isDebug
 				select c).ToList())
 			{
-				VisualElement visualElement = new VisualElement();
+				VisualElement visualElement = new Tab();
 				if (TabButton != null)
 				{
 					TabButton.CloneTree(visualElement);

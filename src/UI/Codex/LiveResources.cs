@@ -36,4 +36,12 @@ public static class LiveResources
 
         return default;
     }
+
+    /// <summary>
+    /// Keeps the value of type T under the key, in place of any held before.
+    /// </summary>
+    public static void SetDefaultValue<T>(object key, T value)
+    {
+        _values[(typeof(T), key)] = value;
+    }
 }
