@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Gameplay.Hub;
 using Gameplay.Quests;
 using ResourceAssets;
 
@@ -33,6 +34,63 @@ public class PlayerLevelInfo
 public class ActiveQuestHolder
 {
     public QuestAsset ActiveQuestAsset;
+
+    /// <summary>
+    /// The reference of the quest picked, how it is to start and its seed.
+    /// </summary>
+    public QuestAssetRef ActiveQuestAssetRef;
+    public HubQuestManager.SessionStartType StartType;
+    public int Seed;
+
+    /// <summary>
+    /// The quests the crew can start now, the ones the player owns and the ones they do not, as
+    /// the hub lists them.
+    /// </summary>
+    public readonly List<IResourceAssetContextInfo> AvailableQuests = new List<IResourceAssetContextInfo>();
+    public readonly List<IResourceAssetContextInfo> OwnedQuests = new List<IResourceAssetContextInfo>();
+    public readonly List<IResourceAssetContextInfo> UnownedQuests = new List<IResourceAssetContextInfo>();
+
+    public List<IResourceAssetContextInfo> GetAvailableQuests() => AvailableQuests;
+
+    public List<IResourceAssetContextInfo> GetOwnedQuests() => OwnedQuests;
+
+    public List<IResourceAssetContextInfo> GetUnownedQuests() => UnownedQuests;
+
+    /// <summary>
+    /// Makes the quest the one the session starts with, and hands it to the hub's quest manager
+    /// (its selected quest, start type and seed), which tells its listeners.
+    /// </summary>
+    public void ApplyQuestSession(QuestAssetRef quest, HubQuestManager.SessionStartType startType, int seedOverride)
+    {
+        ActiveQuestAssetRef = quest;
+        ActiveQuestAsset = quest?.Asset;
+        StartType = startType;
+        Seed = seedOverride;
+
+        HubQuestManager hub = HubQuestManager.Instance;
+        if (hub == null)
+        {
+            return;
+        }
+
+        hub.SelectedQuest = quest;
+        hub.QuestStartType = startType;
+        hub.questSeed = seedOverride;
+        hub.OnNewQuestSelected?.Invoke(quest, startType, seedOverride);
+    }
+
+    /// <summary>
+    /// Picks the preserved quest to go on with, with its own seed unless overrideSeed is set.
+    /// </summary>
+    public void ApplySessionStateFromSessionDef(PreservedQuest sessionDef, int seedOverride, bool overrideSeed)
+    {
+        if (sessionDef == null)
+        {
+            return;
+        }
+
+        ApplyQuestSession(new QuestAssetRef(sessionDef.QuestAsset), HubQuestManager.SessionStartType.Preserved, overrideSeed ? seedOverride : sessionDef.Seed);
+    }
 }
 
 /// <summary>

@@ -22,4 +22,23 @@ public static class VisualElementTryQueryExtensions
     {
         element.style.backgroundImage = info?.Icon != null ? new StyleBackground(info.Icon) : new StyleBackground(StyleKeyword.Null);
     }
+
+    /// <summary>
+    /// The texture as the element's background; null clears it.
+    /// </summary>
+    public static void SetBackgroundImage(this VisualElement element, UnityEngine.Texture2D texture)
+    {
+        element.style.backgroundImage = texture != null ? new StyleBackground(texture) : new StyleBackground(StyleKeyword.Null);
+    }
+
+    /// <summary>
+    /// Puts the inline values an animation drives (opacity, scale, background tint) to the keyword;
+    /// StyleKeyword.Null hands them back to the style sheets.
+    /// </summary>
+    public static void SetInlineStyle(this VisualElement element, StyleKeyword keyword)
+    {
+        element.style.opacity = keyword;
+        element.style.scale = keyword;
+        element.style.unityBackgroundImageTintColor = keyword;
+    }
 }

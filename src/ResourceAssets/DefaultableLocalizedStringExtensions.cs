@@ -37,5 +37,11 @@ namespace ResourceAssets
         {
             return text == null ? string.Empty : text.TranslationKey;
         }
+
+        /// <summary>The key the header of the asset is translated under; null for no asset.</summary>
+        public static string GetLocalizationKey(this IResourceAssetContextInfo info)
+        {
+            return info == null ? null : LocalizationTags.GetLocalizationKey(info.HeaderText);
+        }
     }
 }

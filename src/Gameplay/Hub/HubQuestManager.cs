@@ -68,6 +68,7 @@ namespace Gameplay.Hub
             None, // Unused gamemode type
             Fresh, // Start a new quest
             Preserved, // Start a preserved quest
+            Endless, // Start a quest picked on the galaxy map (endless, survivor or loadout challenge)
         }
 
         [NonSerialized]

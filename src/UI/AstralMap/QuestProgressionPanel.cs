@@ -9,7 +9,7 @@ namespace UI.AstralMap
     /// <summary>
     /// Row of route entries joined by lines, showing the route travelled so far.
     /// </summary>
-    public class QuestProgressionPanel
+    public partial class QuestProgressionPanel
     {
         public const string QUEST_HISTORY_SEPARATOR = "quest-progression-separator";
 
@@ -27,6 +27,7 @@ namespace UI.AstralMap
         public const string ITEM_CURRENT = "quest-progression-item--current";
         public const string ALL_COMPLETE = "quest-progression--complete";
         public const string MOVEMENT_LOCKED = "quest-progression--locked";
+        public const string ITEM_HOVERED = "hovered";
 
         /// <summary>
         /// One section slot of the route as set up for the panel, with the text shown for it
@@ -101,7 +102,7 @@ namespace UI.AstralMap
                 return;
 
             for (int i = 0; i < _objs.Count; i++)
-                _objs[i]._root?.EnableInClassList(AstralTableUI.HOVERED_STATE, i == _sectionIndex);
+                _objs[i]._root?.EnableInClassList(ITEM_HOVERED, i == _sectionIndex);
         }
 
         /// <summary>
