@@ -93,11 +93,32 @@ public partial class GalaxyMapUIController : MonoBehaviour
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public void OnEnable()
     {
+        // The hub's quest manager tells the map of each quest picked and of quests becoming
+        // available; Setup lets Start build the map.
+        _listeners ??= AutoUnsubscribeCollection.Create(gameObject);
+        _listeners.Enable();
+
+        HubQuestManager hub = HubQuestManager.Instance;
+        if (hub != null)
+        {
+            hub.OnNewQuestSelected += QuestSelected;
+            hub.OnAvailableQuestsChanged += AvailableQuestsChanged;
+        }
+
+        Setup();
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public void OnDisable()
     {
+        _listeners?.Disable();
+
+        HubQuestManager hub = HubQuestManager.Instance;
+        if (hub != null)
+        {
+            hub.OnNewQuestSelected -= QuestSelected;
+            hub.OnAvailableQuestsChanged -= AvailableQuestsChanged;
+        }
     }
     
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -111,11 +132,36 @@ public partial class GalaxyMapUIController : MonoBehaviour
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public void QuestSelected(QuestAssetRef quest, HubQuestManager.SessionStartType startType, int seed)
     {
+        MainSingleton.Instance.QuestManager.SetActiveQuest(quest, startType, seed);
+
+        if (_gamemodeEntries == null)
+        {
+            return;
+        }
+
+        // The entry of the picked quest's mode is the one shown; a preserved session shows the
+        // Default entry, as SelectPreservedSession does.
+        QuestAsset asset = quest?.Asset;
+        GamemodeType type = asset is LoadoutChallengeQuestAsset ? GamemodeType.LoadoutChallenge
+            : asset is SurvivorQuestAsset ? GamemodeType.Survivor
+            : GamemodeType.Default;
+
+        if (_gamemodeEntries.TryGetValue(type, out var entry))
+        {
+            _shownGameModeEntry = entry;
+        }
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public void ToggleUI(bool enable, bool playSound = true)
     {
+        // The map shows while its terminal is worked at; opening it lets the player leave again.
+        Doc.rootVisualElement.style.display = enable ? DisplayStyle.Flex : DisplayStyle.None;
+
+        if (enable)
+        {
+            _backButton?.SetEnabled(true);
+        }
     }
     
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -221,6 +267,8 @@ public partial class GalaxyMapUIController : MonoBehaviour
         _mutatorsSelectionMenu = new MutatorsSelectionMenu();
             
         _mutatorsMenuRoot = _root.Q<VisualElement>("MutatorsMenu");
+        _mutatorsSelectionMenu._root = _mutatorsMenuRoot;
+        _mutatorsSelectionMenu.Init();
 
         // This must run after _gamemodeScrollView is queried, because it clears and refills that
         // view.

@@ -62,10 +62,7 @@ public class ActiveQuestHolder
     /// </summary>
     public void ApplyQuestSession(QuestAssetRef quest, HubQuestManager.SessionStartType startType, int seedOverride)
     {
-        ActiveQuestAssetRef = quest;
-        ActiveQuestAsset = quest?.Asset;
-        StartType = startType;
-        Seed = seedOverride;
+        SetActiveQuest(quest, startType, seedOverride);
 
         HubQuestManager hub = HubQuestManager.Instance;
         if (hub == null)
@@ -77,6 +74,17 @@ public class ActiveQuestHolder
         hub.QuestStartType = startType;
         hub.questSeed = seedOverride;
         hub.OnNewQuestSelected?.Invoke(quest, startType, seedOverride);
+    }
+
+    /// <summary>
+    /// Takes the quest as the one shown and started, as the hub picked it.
+    /// </summary>
+    public void SetActiveQuest(QuestAssetRef quest, HubQuestManager.SessionStartType startType, int seed)
+    {
+        ActiveQuestAssetRef = quest;
+        ActiveQuestAsset = quest?.Asset;
+        StartType = startType;
+        Seed = seed;
     }
 
     /// <summary>

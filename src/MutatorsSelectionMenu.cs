@@ -64,6 +64,14 @@ public partial class MutatorsSelectionMenu : IInRoomCallbacks
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public void Init()
     {
+        // The menu's parts by name in its root (the galaxy map's "MutatorsMenu").
+        _mutatorsMenuToggle = _root.Q<SelectableVE>("MutatorsMenuToggle");
+        _selectedMutatorsList = _root.Q<MutatorsElementListVE>();
+        _mutatorsView = _root.Q<ScrollView>("MutatorsView");
+        _mutatorsSelectedLabel = _root.Q<Label>("MutatorsSelectedLabel");
+        _unseenCounter = _root.Q<Label>("UnseenCounter");
+
+        AddSubscriptions();
     }
     
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -1,6 +1,14 @@
 using System.Collections.Generic;
 using System.Linq;
+using Gameplay.Hub;
+using Gameplay.Quests;
 using Lore.Codex;
+using Photon.Pun;
+using SYSALIN.Client.Player.Interactions;
+using SYSALIN.Client.Ship.Modules.Mediators;
+using SYSALIN.Client.Ship;
+using SYSALIN.Client.Ship.Interactions;
+using SYSALIN.Ship.Modules;
 using ResourceAssets;
 using UI.Codex;
 using UnityEngine;
@@ -57,5 +65,68 @@ public class CodexAstralGalaxyTests
         Assert.Equal(2, codex.root.Q<ListView>().itemsSource.Count);
         Assert.Equal("Void storms", codex.root.Q<Label>("header").text);
         Assert.Equal("They come without warning.", codex.root.Q<Label>("body").text);
+    }
+
+    // Job 38: the galaxy map opens with its terminal; picking the endless entry hands its quest
+    // to the hub's quest manager as an endless start, and the activate button marks it active.
+    [Fact]
+    public void TheGalaxyMapHandsThePickedEndlessQuestToTheHub()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var hubObject = new GameObject("HubQuestManager");
+        hubObject.AddComponent<PhotonView>();
+        var hub = hubObject.AddComponent<HubQuestManager>();
+        var quest = ScriptableObject.CreateInstance<QuestAsset>();
+        quest.name = "QUEST-ENDLESS-MAP";
+        QuestAssetContainer.Instance.TryRegisterAsset(quest);
+        var endless = new QuestAssetRef(GUIDUnion.Parse("QUEST-ENDLESS-MAP"));
+        hub._selectedQuest = endless;
+        AddressableReferenceManager.QuestReferences.Default = endless;
+        MainSingleton.Instance.QuestManager.AvailableQuests.Add(endless);
+
+        new GameObject("Hull").AddComponent<HullManager>();
+        var terminal = new GameObject("GalaxyTerminal");
+        terminal.SetActive(false);
+        terminal.AddComponent<PhotonView>();
+        var module = terminal.AddComponent<TerminalModule>();
+        module.PowerDrain = terminal.AddComponent<Gameplay.Power.PowerDrain>();
+        module.DefectSystem = terminal.AddComponent<Gameplay.Defects.DefectSystem>();
+        var mediator = terminal.AddComponent<TerminalModuleMediator>();
+        mediator.powerSwitch = new GameObject("PowerSwitch").AddComponent<SwitchClicker>();
+        mediator.clicker = new GameObject("Screen").AddComponent<ClickerInteractable>();
+        terminal.AddComponent<TerminalInteractableDefinition>();
+        var screen = new GameObject("GalaxyMap");
+        screen.transform.SetParent(terminal.transform);
+        screen.AddComponent<MasterTerminalModule>();
+        var map = screen.AddComponent<GalaxyMapUIController>();
+        map.Doc = screen.AddComponent<UIDocument>();
+        map.Doc.visualTreeAsset = VisualTreeAsset.Load("src/GalaxyMapUI.uxml");
+        map.GamemodeEntryPrefab = VisualTreeAsset.Load("src/GalaxyMapGamemodeEntry.uxml");
+        terminal.SetActive(true);
+        Engine.RunFrames(2);
+        Assert.Equal(DisplayStyle.None, map.Doc.rootVisualElement.style.display.value);
+
+        mediator.powerSwitch.StartClick();
+        mediator.powerSwitch.EndClick();
+        mediator.clicker.StartClick();
+        Engine.RunFrames(1);
+        Assert.Equal(DisplayStyle.Flex, map.Doc.rootVisualElement.style.display.value);
+
+        var entry = map._gamemodeEntries[GalaxyMapUIController.GamemodeType.Default].Entry;
+        foreach (VisualElement target in new VisualElement[] { entry, map._activateButton })
+        {
+            using (ClickEvent evt = ClickEvent.GetPooled())
+            {
+                evt.target = target;
+                target.SendEvent(evt);
+            }
+        }
+        Engine.RunFrames(1);
+
+        Assert.Equal(GUIDUnion.Parse("QUEST-ENDLESS-MAP"), hub.SelectedQuest.GUID);
+        Assert.Equal(HubQuestManager.SessionStartType.Endless, hub.QuestStartType);
+        Assert.Same(quest, MainSingleton.Instance.QuestManager.ActiveQuestAsset);
+        Assert.Contains("active", entry.state.value);
     }
 }
