@@ -5,4 +5,9 @@ public partial class GameSessionSector
     /// the astral map.
     /// </summary>
     public Code.Gameplay.Sector original_definition => Definition;
+
+    /// <summary>
+    /// The settings of the solar system the sector lies in; null while its definition has none.
+    /// </summary>
+    public Code.Gameplay.SolarSystemSettings system_mod => Definition != null && Definition.ParentSolarSystem != null ? Definition.ParentSolarSystem._system : null;
 }

@@ -46,6 +46,12 @@ namespace Code.Gameplay
         }
         
         public Sprite MoodImage;
+
+        /// <summary>
+        /// The system's model on the astral table, and the settings its sectors are played with.
+        /// </summary>
+        public GameObject _previewModel;
+        public SolarSystemSettings _system = new SolarSystemSettings();
         public Vector3 PositionLY;
         [Tooltip("Auto calculated by sector bounds")]
         public Vector3 CenterPositionAU;
