@@ -25,5 +25,23 @@ namespace ResourceAssets
 
             return text.LocalizedStr == null ? text.FallBackString ?? string.Empty : text.String ?? string.Empty;
         }
+
+        /// <summary>The text shown now (see Get).</summary>
+        public static string GetString(this DefaultableLocalizedString text)
+        {
+            return text.Get();
+        }
+
+        /// <summary>The key a translating label looks the text up by.</summary>
+        public static string GetDefaultableLocalizedKey(this DefaultableLocalizedString text)
+        {
+            return text == null ? string.Empty : text.TranslationKey;
+        }
+
+        /// <summary>The key the header of the asset is translated under; null for no asset.</summary>
+        public static string GetLocalizationKey(this IResourceAssetContextInfo info)
+        {
+            return info == null ? null : LocalizationTags.GetLocalizationKey(info.HeaderText);
+        }
     }
 }
