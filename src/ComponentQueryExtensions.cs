@@ -2,7 +2,8 @@ using UnityEngine;
 using UnityEngine.UIElements;
 
 /// <summary>
-/// Q on a component: looks in the visual tree of the UIDocument on the component's object.
+/// Q on a component: looks in the visual tree of the UIDocument on the component's object (an
+/// experience bar made for an element looks in that element).
 /// </summary>
 public static class ComponentQueryExtensions
 {
@@ -18,6 +19,8 @@ public static class ComponentQueryExtensions
 
     private static VisualElement Root(Component component)
     {
+        if (component is RewardExpBar { _boundRoot: { } boundRoot })
+            return boundRoot;
         UIDocument document = component != null ? component.GetComponent<UIDocument>() : null;
         return document != null ? document.rootVisualElement : null;
     }

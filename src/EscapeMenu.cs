@@ -8,7 +8,7 @@ using PlayFab.ClientModels;
 using SYSALIN.GameLoopStateMachine;
 using SYSALIN.GameLoopStateMachine.GameStates;
 
-public class EscapeMenu : MenuScreen
+public partial class EscapeMenu : MenuScreen
 {
     public const string EXPANDED_KEYBIND_LAYOUT = "expanded-keybind-layout";
     public static bool ForcePS5Layout = false;
@@ -91,8 +91,8 @@ public class EscapeMenu : MenuScreen
 
         _enabledOnce = true;
 
-        // The expand callback is created only if the first entry happens during postgame;
-        // otherwise it stays null when registered later.
+        // On a first entry during postgame the expand callback is made here; otherwise
+        // UpdateKeybindLayoutContainer makes it when the layout first becomes expandable.
         if (GameStateMachine.I.CurrentState == GameStateMachine.I.GetState<GSEndTallyScreen>())
             _expandKeybindLayoutCallback = new EventCallback<ClickEvent>(evt => ExpandKeybindLayoutContainer());
     }
@@ -172,6 +172,7 @@ public class EscapeMenu : MenuScreen
 
         if (!_keybindLayoutExpandable && centerOfScreen - _rootObject.worldBound.y >= keybindLayoutHeight)
         {
+            _expandKeybindLayoutCallback ??= new EventCallback<ClickEvent>(evt => ExpandKeybindLayoutContainer());
             SetLayoutBasedOnPlatform();
             _keybindLayouts.AddToClassList("expandable-keybind-layout");
             _keybindLayouts.RegisterCallback(_expandKeybindLayoutCallback);

@@ -6,7 +6,7 @@ using Newtonsoft.Json;
 /// The platform's user file storage, kept on this machine: a saved file is held as JSON text under
 /// its name, and the save and the load answer at once.
 /// </summary>
-public static class PlatformServices
+public static partial class PlatformServices
 {
     private static readonly Dictionary<string, string> Files = new Dictionary<string, string>();
 

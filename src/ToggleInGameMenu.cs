@@ -67,6 +67,7 @@ public class ToggleInGameMenu : Singleton<ToggleInGameMenu>, IInputActionMapRequ
             default:
                 RootCanvas.hideAllPanelEvent(PanelType.None);
                 GameStateMachine.I.TransitionTo<GameStateConstruction>();
+                MenuScreenController.Instance?.Open<EscapeMenu>();
                 break;
         }
     }
