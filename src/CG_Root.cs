@@ -15,6 +15,14 @@ public class CG_Root : MonoBehaviour
     /// </summary>
     public static VisualElement UIRoot => Instance != null && Instance.document != null ? Instance.document.rootVisualElement : null;
 
+    /// <summary>
+    /// Shows the element, or hides it and takes it out of the layout.
+    /// </summary>
+    public static void SetVisible(VisualElement element, bool visible)
+    {
+        element.SetVisible(visible);
+    }
+
     public void Awake()
     {
         Instance = this;

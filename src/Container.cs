@@ -19,6 +19,21 @@ public static class Container
     }
 
     /// <summary>
+    /// The T registered under its type's name; one is made and registered on the first ask.
+    /// </summary>
+    public static T GetSingleton<T>() where T : class, new()
+    {
+        string name = typeof(T).Name;
+        T instance = GetSingleton<T>(name);
+        if (instance == null)
+        {
+            instance = new T();
+            RegisterSingleton(name, instance);
+        }
+        return instance;
+    }
+
+    /// <summary>
     /// The object registered under the name when it is a T; the type's default otherwise.
     /// </summary>
     public static T GetSingleton<T>(string name)

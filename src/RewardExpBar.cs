@@ -57,11 +57,11 @@ public struct XpSliderData
 }
 
 [Serializable]
-public struct XPSource
+public partial struct XPSource
 {
     public long XP;
     public string Source;
-    public XPSource(long xP, string source)
+    public XPSource(long xP, string source) : this()
     {
         XP = xP;
         Source = source;

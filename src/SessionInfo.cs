@@ -79,6 +79,19 @@ public class SessionInfo
 /// </summary>
 public class SessionResults
 {
+    private SYSALIN.Client.GameResults _gameResults;
+
+    /// <summary>
+    /// The results the session ended with: those set, else the end-of-session state's.
+    /// </summary>
+    public SYSALIN.Client.GameResults GameResults
+    {
+        get => _gameResults ?? SYSALIN.GameLoopStateMachine.GameStateMachine.Instance?.GetState<SYSALIN.GameLoopStateMachine.GameStates.GSEndSession>()?.Results;
+        set => _gameResults = value;
+    }
+
+    public static implicit operator SYSALIN.Client.GameResults(SessionResults results) => results?.GameResults;
+
     /// <summary>
     /// The traits picked during the session.
     /// </summary>

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Gameplay.Quests;
 
 /// <summary>
@@ -9,7 +10,16 @@ public partial class SessionManager
 
     public static SessionManager Instance => _instance ??= new SessionManager();
 
-    public readonly SessionSector Sector = new SessionSector();
+    /// <summary>
+    /// The session's sector; an endless session plays an EndlessSector.
+    /// </summary>
+    public SessionSector Sector = new SessionSector();
+
+    public static bool TryGetInstance(out SessionManager sessionManager)
+    {
+        sessionManager = Instance;
+        return sessionManager != null;
+    }
 }
 
 /// <summary>
@@ -30,4 +40,41 @@ public class SessionSector
     /// The assigned quest when it is of that kind; null otherwise.
     /// </summary>
     public T GetAssignedQuest<T>() where T : Quest => AssignedQuest as T;
+
+    public bool TryGetAssignedQuest<T>(out T quest) where T : Quest
+    {
+        quest = AssignedQuest as T;
+        return quest != null;
+    }
+}
+
+/// <summary>
+/// The sector of an endless session: its seed, and the tally of its objectives once written.
+/// </summary>
+public class EndlessSector : SessionSector
+{
+    public int seed;
+
+    public readonly Dictionary<int, EndlessQuest.ObjectiveCompletion> ObjectivesCompleted = new Dictionary<int, EndlessQuest.ObjectiveCompletion>();
+}
+
+/// <summary>
+/// The endless quests made in this run, by seed.
+/// </summary>
+public class EndlessQuestStore
+{
+    private static readonly EndlessQuestStore _instance = new EndlessQuestStore();
+
+    public readonly Dictionary<int, EndlessQuest> EndlessQuests = new Dictionary<int, EndlessQuest>();
+
+    public static bool TryGetInstance(out EndlessQuestStore store)
+    {
+        store = _instance;
+        return store != null;
+    }
+
+    public static void Register(EndlessQuest quest)
+    {
+        _instance.EndlessQuests[quest.Seed] = quest;
+    }
 }

@@ -5,7 +5,7 @@ using System;
 /// class.
 /// </summary>
 [Serializable]
-public class TallyAudio
+public partial class TallyAudio
 {
     /// <summary>
     /// Success and failure are separate cues. A tally plays the one that matches its outcome.

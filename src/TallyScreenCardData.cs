@@ -10,7 +10,7 @@ using ContextInfo = Client.Player.Interactions.ContextInfo;
 /// inspector.
 /// </summary>
 [Serializable]
-public class TallyScreenCardData
+public partial class TallyScreenCardData
 {
     public ContextInfo Context;
     public ObjectiveState State;

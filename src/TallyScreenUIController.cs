@@ -401,6 +401,7 @@ public class TallyScreenUIController : MonoBehaviour
         {
             yield return new WaitForSeconds(delay);
             completedObjectiveItems.Add(missionItem);
+            completedObjectivesScrollView.AddItem(missionItem._root);
             completedObjectivesScrollView.FocusItem(completedObjectiveItems.Count);
         }
     }

@@ -128,6 +128,7 @@ public class TallyStarter : MonoBehaviour
             }
         }
 
+        TribeSessionManager.Instance.RunExpTotal = debugResults.XP;
         debugResults.Rank = 1;
         debugResults.FavorRank = MultiplayerConstants.GetFavorLevelFromTribePoints();
         xpSources = GetXPSources(objectives);

@@ -1,7 +1,7 @@
 /// <summary>
 /// The tribe's session: how long its mission may run.
 /// </summary>
-public class TribeSessionManager
+public partial class TribeSessionManager
 {
     private static TribeSessionManager _instance;
 

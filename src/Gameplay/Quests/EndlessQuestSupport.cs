@@ -526,6 +526,7 @@ namespace Gameplay.Quests
             int jitter = _configuration.EnemyLevelJitter;
             EnemyLevel = parameters.EnemyLevel + (jitter > 0 ? _random.Next(-jitter, jitter + 1) : 0);
             GenerateStartingSection();
+            EndlessQuestStore.Register(this);
         }
 
         /// <summary>

@@ -8,7 +8,7 @@ namespace UI.AstralMap
     /// <summary>
     /// One entry in the travelled quest route, showing an icon, a name and a difficulty circle.
     /// </summary>
-    public class QuestProgressionItem
+    public partial class QuestProgressionItem
     {
         public const string PROGRESSION_ITEM = "quest-progression-item";
         public const string PROGRESSION_TYPE = "quest-progression-type";

@@ -57,7 +57,11 @@ namespace UI.Core
 
         public int ItemCount => BaseView.contentContainer.childCount;
 
-        public VisualElement SelectedItem => _selectedIndex >= 0 && _selectedIndex < ItemCount ? BaseView.contentContainer[_selectedIndex] : null;
+        /// <summary>
+        /// The selected item: what its element stands for (the element's userData), else the
+        /// element; null with nothing selected.
+        /// </summary>
+        public object SelectedItem => _selectedIndex >= 0 && _selectedIndex < ItemCount ? BaseView.contentContainer[_selectedIndex].userData ?? BaseView.contentContainer[_selectedIndex] : null;
 
         public int SelectedIndex
         {

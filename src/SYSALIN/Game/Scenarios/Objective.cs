@@ -17,6 +17,10 @@ using Gameplay.Tags;
 
 namespace SYSALIN.Game.Scenarios
 {
+    /// <summary>
+    /// The values from Undiscovered on are the tally cards' states; Failed, Complete and NoState
+    /// name Abandoned, Completed and None.
+    /// </summary>
     [System.Serializable]
     public enum ObjectiveState
     {
@@ -30,7 +34,18 @@ namespace SYSALIN.Game.Scenarios
         Target,
         Ready,
         None,
-        DEBUG
+        DEBUG,
+        Undiscovered,
+        Failed = Abandoned,
+        Ignored,
+        Defeated,
+        GroupDefeated,
+        Alien,
+        Complete = Completed,
+        Counted,
+        Uncompleted,
+        NoState = None,
+        Objective
     }
 
     [System.Serializable]

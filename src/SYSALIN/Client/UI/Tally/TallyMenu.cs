@@ -13,7 +13,7 @@ namespace SYSALIN.Client.UI.Tally
 	/// End-of-match screen. Slot 0 is always the local player, and the other slots are filled in
 	/// the order of results.Scores.
 	/// </summary>
-	public class TallyMenu : MonoBehaviour
+	public partial class TallyMenu : MonoBehaviour
 	{
 
 		[Header("Player Characters")]
