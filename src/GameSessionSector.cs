@@ -69,8 +69,13 @@ public partial class GameSessionSector
     public int Index => SectorIndex;
     public bool IsClear => _isClear;
 
+    /// <summary>
+    /// Marks the sector cleared; the first time, its completion is recorded for the tally.
+    /// </summary>
     public void MarkClear()
     {
+        if (!_isClear)
+            CompletionInfo.Add(new SectorCompletionInfo { CompletionStatus = SectorCompletionStatus.Completed });
         _isClear = true;
     }
 

@@ -32,7 +32,7 @@ using Random = UnityEngine.Random;
 /// Runs the tally sequence: intro, XP, objectives one by one with their rewards, then session stats
 /// and the team panel.
 /// </summary>
-public class TallyScreenUIController : MonoBehaviour
+public partial class TallyScreenUIController : MonoBehaviour
 {
     public const string REWARD_POPUP_ANIMATION = "reward-popup";
     public const string REWARD_DISAPPEAR_ANIMATION = "reward-disappear";
@@ -437,6 +437,7 @@ public class TallyScreenUIController : MonoBehaviour
         {
             var reward = rewardRoot.Value;
             var ve = ShowReward(reward, ObjectiveState.Complete);
+            AddRewardToBelt(reward);
             yield return
                 new WaitForSeconds(RewardInterval); // pause between each reward getting added to screen
         }

@@ -53,6 +53,88 @@ public class TallyEscapeMenuTests
         }
     }
 
+    // Job 29 (core J05's tally): after a session that ended in failure with one cleared sector,
+    // the tally scene's starter builds the cards (the sector, the mutator bonus) and the screen
+    // runs its sequence on its layout: the failure intro, each objective into the scroll view,
+    // then the stats panel, with the room's leave countdown running.
+    [Fact]
+    public void AfterTheSessionTheTallyShowsTheFailureItsObjectivesAndTheStats()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var machine = new GameObject("GameStateMachine").AddComponent<GameStateMachine>();
+        var endSession = AddState<GSEndSession>(machine);
+        endSession.SetResults(new SYSALIN.Client.GameResults(null, default, 1, 0, 60000f, EndReason.SHIP_DESTROYED, null, new Photon.Realtime.Player[0]));
+        var sessionHost = new GameObject("GameSessionManager");
+        sessionHost.AddComponent<Photon.Pun.PhotonView>();
+        var sessionManager = sessionHost.AddComponent<GameSessionManager>();
+        sessionManager.GameSession = new GameSession();
+        var sector = new GameSessionSector("Alpha", 0);
+        sessionManager.GameSession.AvailableSectors[0] = sector;
+        sector.MarkClear();
+        var questAsset = ScriptableObject.CreateInstance<Gameplay.Quests.QuestAsset>();
+        SessionManager.Instance.Sector.AssignedQuest = new Gameplay.Quests.Quest(questAsset);
+
+        // The tally scene: the screen on its document (also the player UI's root), the team
+        // panel's tally menu, the bonus contexts.
+        var tally = new GameObject("Tally");
+        tally.SetActive(false);
+        var document = tally.AddComponent<UIDocument>();
+        document.visualTreeAsset = VisualTreeAsset.Load("src/TallyScreenUIController.uxml");
+        tally.AddComponent<CG_Root>().document = document;
+        var screen = tally.AddComponent<TallyScreenUIController>();
+        screen.QuestProgressionItemPrefab = VisualTreeAsset.Load("src/TallyScreenUIController.QuestProgressionItem.uxml");
+        screen.tallyAudio = new TallyAudio();
+        screen.objectives = new List<TallyScreenCardData>();
+        screen.completedObjectiveItems = new List<UI.AstralMap.QuestProgressionItem>();
+        screen.results = new Results();
+        screen.xpSources = new List<XPSource>();
+        var starter = tally.AddComponent<TallyStarter>();
+        starter.debugResults = new Results();
+        starter.bonusAlloysContextInfo = ScriptableObject.CreateInstance<Client.Player.Interactions.ContextInfo>();
+        starter.bonusBiomassContextInfo = ScriptableObject.CreateInstance<Client.Player.Interactions.ContextInfo>();
+        var team = new GameObject("TeamPanel");
+        team.transform.SetParent(tally.transform);
+        team.AddComponent<TallyScreenPlayerUI>();
+        var menuObject = new GameObject("TallyMenu");
+        menuObject.SetActive(false);
+        var menu = menuObject.AddComponent<SYSALIN.Client.UI.Tally.TallyMenu>();
+        menu.PlayerCharacterAnimators = new[] { new GameObject("Player").AddComponent<Animator>() };
+        menu.TallyPartySlots = new[] { new SYSALIN.Client.UI.Tally.TallyPartySlot { avatarGameObject = new GameObject("Avatar") } };
+        menu.PlayerCharacterCustmizations = new[] { new GameObject("Looks").AddComponent<SYSALIN.Client.Player.PlayerCharacterCustomization>() };
+        menuObject.SetActive(true);
+        tally.SetActive(true);
+        // The team panel's rows need the players' Photon teams, which nothing gives yet: its
+        // Start logs that; from then on a fault fails the test.
+        Engine.RunFrames(1);
+        Engine.RethrowExceptions = true;
+        try
+        {
+            Engine.RunFrames(2);
+
+            var root = document.rootVisualElement;
+            Assert.Equal(2, starter.objectives.Count);
+            Assert.Equal("Alpha", starter.objectives[0].title);
+            Assert.Equal(SYSALIN.Game.Scenarios.ObjectiveState.Complete, starter.objectives[0].status);
+            Assert.Equal("Mutator Bonus", starter.objectives[1].title);
+            Assert.Equal("MISSION FAILED", root.Q<Label>("mission-title").text);
+            Assert.True(Photon.Pun.PhotonNetwork.CurrentRoom.CustomProperties.ContainsKey("countdown"));
+
+            Engine.RunFrames(600);
+            var scrollView = root.Q<UI.Core.GridScrollView>("objective-scroll-view");
+            Assert.Equal(2, scrollView.ItemCount);
+            Assert.Equal("Alpha", root.Q<Label>("name").text);
+            Assert.Single(root.Q<UI.Rewards.RewardBeltVE>().items);
+            Assert.Equal(DisplayStyle.Flex, root.Q("TallyStats").style.display.value);
+            Assert.Equal(0, screen.tallyNav.SelectedTab);
+            Assert.StartsWith("Leaving Mission in", root.Q<Label>("countdown-label").text);
+        }
+        finally
+        {
+            Engine.RethrowExceptions = false;
+        }
+    }
+
     /// <summary>
     /// The menu screens the menu scene holds, each on its own inactive object; the escape menu on
     /// its layout.

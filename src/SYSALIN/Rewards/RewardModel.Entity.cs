@@ -45,6 +45,7 @@ namespace SYSALIN.Rewards
         Component,
         Ship,
         Unlock,
+        Experience,
     }
 
     /// <summary>
