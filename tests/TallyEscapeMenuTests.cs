@@ -56,7 +56,8 @@ public class TallyEscapeMenuTests
     // Job 29 (core J05's tally): after a session that ended in failure with one cleared sector,
     // the tally scene's starter builds the cards (the sector, the mutator bonus) and the screen
     // runs its sequence on its layout: the failure intro, each objective into the scroll view,
-    // then the stats panel, with the room's leave countdown running.
+    // then the stats panel, with the room's leave countdown running; when it runs out, the tally
+    // is finished and the game goes back to the lobby.
     [Fact]
     public void AfterTheSessionTheTallyShowsTheFailureItsObjectivesAndTheStats()
     {
@@ -64,11 +65,14 @@ public class TallyEscapeMenuTests
         Rooms.JoinOfflineRoom();
         var machine = new GameObject("GameStateMachine").AddComponent<GameStateMachine>();
         var endSession = AddState<GSEndSession>(machine);
+        AddState<GSEndTallyScreen>(machine);
+        AddState<GameStateCaptainLobby>(machine);
+        new GameObject("GameManager").AddComponent<GameManager>();
         endSession.SetResults(new SYSALIN.Client.GameResults(null, default, 1, 0, 60000f, EndReason.SHIP_DESTROYED, null, new Photon.Realtime.Player[0]));
         var sessionHost = new GameObject("GameSessionManager");
         sessionHost.AddComponent<Photon.Pun.PhotonView>();
         var sessionManager = sessionHost.AddComponent<GameSessionManager>();
-        sessionManager.GameSession = new GameSession();
+        sessionManager.GameSession = new GameSession(new ResourceAssets.QuestAssetRef(), null, null);
         var sector = new GameSessionSector("Alpha", 0);
         sessionManager.GameSession.AvailableSectors[0] = sector;
         sector.MarkClear();
@@ -128,6 +132,11 @@ public class TallyEscapeMenuTests
             Assert.Equal(DisplayStyle.Flex, root.Q("TallyStats").style.display.value);
             Assert.Equal(0, screen.tallyNav.SelectedTab);
             Assert.StartsWith("Leaving Mission in", root.Q<Label>("countdown-label").text);
+            Assert.False(screen._leaving);
+
+            Engine.RunFrames(screen.LeaveCountdown);
+            Assert.True(screen._leaving);
+            Assert.True(machine.IsInState<GameStateCaptainLobby>());
         }
         finally
         {
