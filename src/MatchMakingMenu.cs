@@ -122,6 +122,7 @@ public partial class MatchMakingMenu : MenuScreen
 
         _root.Q<Button>(name: "solo-play-button")
             .RegisterCallback<ClickEvent>(_ => OnSoloPlayButtonPressed());
+        _startButton.RegisterCallback<ClickEvent>(_ => OnStartGameButtonPressed());
     }
 
     /// <summary>
@@ -376,6 +377,11 @@ public partial class MatchMakingMenu : MenuScreen
             {
                 Debug.LogError("Failed to connect to server.");
                 return;
+            }
+
+            if (!PhotonNetwork.InRoom && MenuScreenManager.GetMenuScreenByNavType(NavType.MatchmakingHost) is MatchMakingMenu host)
+            {
+                host.CreateHostRoom();
             }
 
             ScrollingTextState.ClearAll();

@@ -32,7 +32,8 @@ static class Routines
 }
 
 /// <summary>
-/// Joins the Photon stand-in's room on this machine, running frames until the connection lands.
+/// Connects to the Photon stand-in and creates a room on this machine, running frames until it is
+/// entered (as PUN, the stand-in enters no room by itself).
 /// </summary>
 static class Rooms
 {
@@ -42,6 +43,10 @@ static class Rooms
         for (int i = 0; i < 10 && !PhotonNetwork.InRoom; i++)
         {
             Engine.RunFrame();
+            if (PhotonNetwork.NetworkClientState == Photon.Realtime.ClientState.ConnectedToMasterServer)
+            {
+                PhotonNetwork.CreateRoom(null);
+            }
         }
     }
 }

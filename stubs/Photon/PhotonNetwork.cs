@@ -10,9 +10,9 @@ namespace Photon.Pun
 {
     /// <summary>
     /// PUN's entry point, working on this machine: connecting reaches the master server on the
-    /// next frame (callbacks fire from the PhotonHandler's Update), and a fresh connect goes on
-    /// into a room of which the local player is the only player and the master client, unless
-    /// the game starts its own room operation first. Instantiate creates objects locally from
+    /// next frame (callbacks fire from the PhotonHandler's Update); as in PUN, a room is entered
+    /// only when the game creates or joins one (the local player is then its only player and the
+    /// master client). Instantiate creates objects locally from
     /// prefabs registered by name, RPCs and raised events reach the local player where their
     /// targets include it, and room and player properties are kept.
     /// </summary>
@@ -42,7 +42,6 @@ namespace Photon.Pun
         {
             LoadBalancingClient client = new LoadBalancingClient();
             client.Enqueued = PhotonHandler.EnsureExists;
-            client.ConnectCompleted = EnterRoomAfterConnect;
             client.AddCallbackTarget(new RoomCleanup());
             return client;
         }
@@ -290,23 +289,6 @@ namespace Photon.Pun
         {
             offlineMode = false;
             NetworkingClient.Disconnect();
-        }
-
-        /// <summary>
-        /// After the first OnConnectedToMaster of a connect: into a room, unless the game asked for one or went into the
-        /// lobby to browse its rooms (it then joins or creates one itself).
-        /// </summary>
-        private static void EnterRoomAfterConnect()
-        {
-            LoadBalancingClient client = NetworkingClient;
-            if (client.RoomOperationRequested || client.CurrentRoom != null || client.State == ClientState.JoiningLobby || client.State == ClientState.JoinedLobby)
-            {
-                return;
-            }
-            if (client.State == ClientState.ConnectedToMasterServer)
-            {
-                client.OpCreateRoom(new EnterRoomParams { RoomOptions = new RoomOptions(), Lobby = client.CurrentLobby });
-            }
         }
 
         // ---- Lobby and rooms ----

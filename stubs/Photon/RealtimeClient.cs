@@ -373,11 +373,6 @@ namespace Photon.Realtime
 
         public event Action<OperationResponse> OpResponseReceived;
 
-        /// <summary>Set by PUN: called after OnConnectedToMaster of a fresh connect.</summary>
-        internal Action ConnectCompleted;
-
-        internal bool RoomOperationRequested;
-
         public void AddCallbackTarget(object target)
         {
             if (target == null || callbackTargets.Contains(target))
@@ -491,7 +486,6 @@ namespace Photon.Realtime
             }
             CloudRegion = string.IsNullOrEmpty(region) ? "local" : region;
             DisconnectedCause = DisconnectCause.None;
-            RoomOperationRequested = false;
             Server = ServerConnection.MasterServer;
             State = ClientState.ConnectingToMasterServer;
             if (AuthValues != null && !string.IsNullOrEmpty(AuthValues.UserId))
@@ -512,7 +506,6 @@ namespace Photon.Realtime
                 State = ClientState.ConnectedToMasterServer;
                 Fire<IConnectionCallbacks>(c => c.OnConnected());
                 Fire<IConnectionCallbacks>(c => c.OnConnectedToMaster());
-                ConnectCompleted?.Invoke();
             });
             return true;
         }
@@ -671,7 +664,6 @@ namespace Photon.Realtime
             }
             EnterRoomParams parameters = enterRoomParams ?? new EnterRoomParams();
             ClientState back = state;
-            RoomOperationRequested = true;
             State = ClientState.Joining;
             Enqueue(() =>
             {

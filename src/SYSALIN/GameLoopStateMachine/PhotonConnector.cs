@@ -35,9 +35,17 @@ namespace SYSALIN.GameLoopStateMachine
             PhotonNetwork.ConnectUsingSettings();
         }
 
+        /// <summary>
+        /// The connect of the scene's start goes on into the game's own room (a one-player room until
+        /// others join it), unless the game went into the lobby or a room by then.
+        /// </summary>
         public override void OnConnectedToMaster()
         {
             base.OnConnectedToMaster();
+            if (_connected != null && !_connected.Task.IsCompleted && PhotonNetwork.NetworkClientState == ClientState.ConnectedToMasterServer)
+            {
+                PhotonNetwork.CreateRoom(null);
+            }
             _connected?.TrySetResult(true);
         }
 
