@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using UnityEngine;
 using UnityEngine.Rendering.HighDefinition;
 
 /// <summary>
@@ -23,8 +24,14 @@ public class SettingShadowQuality : SettingFunction
         settingsModel.ShadowQuality = GetSetting<StringListSetting>().Index;
     }
 
+    /// <summary>
+    /// Off turns the shadows off; low, medium and high render them with 1, 2 and 4 cascades.
+    /// </summary>
     public override void ApplySetting()
     {
+        int index = SelectedIndex();
+        QualitySettings.shadows = index == 0 ? ShadowQuality.Disable : ShadowQuality.All;
+        QualitySettings.shadowCascades = index == 3 ? 4 : Mathf.Max(index, 1);
     }
 
     public override void DeletePlayerPrefs()

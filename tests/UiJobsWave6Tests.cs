@@ -1,5 +1,7 @@
 using Photon.Pun;
 using Photon.Realtime;
+using System.Linq;
+using UI.Settings;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UIElements;
@@ -54,5 +56,41 @@ public class UiJobsWave6Tests
             GameStateManager.GameState.Paused = false;
             SceneManager.ClearRegisteredScenes();
         }
+    }
+
+    /// <summary>
+    /// Job 11, graphics settings: shadows off, applied from the settings, turn the shadows off;
+    /// medium turns them on with two cascades.
+    /// </summary>
+    [Fact]
+    public void AppliedShadowQualityTurnsShadowsOffAndSetsTheCascades()
+    {
+        Engine.Reset();
+        Resources.Register(GameSettings.DEFAULTS_PATH, new TextAsset(System.IO.File.ReadAllText(ProjectFile("src/UI/Settings/Resources/GameSettings.json"))));
+        SYSALIN.Services.IsInitialized = false;
+        SceneManager.RegisterBuildScene(0, "Boot", () => new GameObject("Services").AddComponent<SYSALIN.Services>());
+        SceneManager.RegisterBuildScene(1, "Main");
+        SceneManager.LoadScene(0);
+        Engine.RunFrames(20);
+        var shadows = SettingsManager.CurrentSettings.Graphics.Settings.OfType<SettingShadowQuality>().Single().GetSetting<StringListSetting>();
+
+        shadows.Index = 0;
+        SettingsManager.ApplySettings();
+        Assert.Equal(ShadowQuality.Disable, QualitySettings.shadows);
+
+        shadows.Index = 2;
+        SettingsManager.ApplySettings();
+        Assert.Equal(ShadowQuality.All, QualitySettings.shadows);
+        Assert.Equal(2, QualitySettings.shadowCascades);
+    }
+
+    static string ProjectFile(string path)
+    {
+        var dir = new System.IO.DirectoryInfo(System.AppContext.BaseDirectory);
+        while (!System.IO.File.Exists(System.IO.Path.Combine(dir.FullName, path)))
+        {
+            dir = dir.Parent;
+        }
+        return System.IO.Path.Combine(dir.FullName, path);
     }
 }
