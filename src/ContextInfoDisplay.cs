@@ -116,8 +116,19 @@ public class ContextInfoDisplay : HUDElement
     {
     }
 
+    /// <summary>
+    /// The carry panel shows the context info of what the local player carries, and hides when
+    /// the player carries nothing that has one.
+    /// </summary>
     public void RefreshCarryable()
     {
+        CarryableObject carried = LocalPlayer.Instance != null ? LocalPlayer.Instance.Carrier?.Carryable : null;
+        currentCarryable = carried != null ? carried.GetComponent<ContextInfoProvider>() : null;
+        carryableContainer.Visible(currentCarryable?.ContextInfo != null);
+        if (currentCarryable?.ContextInfo != null)
+        {
+            carryContextVE.Show(currentCarryable.ContextInfo);
+        }
     }
 
     public void OnHoverChanged(AbstractInteractable obj)
@@ -156,6 +167,8 @@ public class ContextInfoDisplay : HUDElement
 
     public void Refresh()
     {
+        SetHoveredItem(currentHover);
+        RefreshCarryable();
     }
 
 

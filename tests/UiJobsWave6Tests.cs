@@ -1,5 +1,10 @@
 using Photon.Pun;
 using Photon.Realtime;
+using SYSALIN.Game;
+using LocalPlayer = SYSALIN.Game.Player.LocalPlayer;
+using PlayerParameters = SYSALIN.Game.Player.PlayerParameters;
+using Config = SYSALIN.Game.Player.Config;
+using Client.Player.Interactions;
 using System.Linq;
 using UI.Settings;
 using UnityEngine;
@@ -82,6 +87,51 @@ public class UiJobsWave6Tests
         SettingsManager.ApplySettings();
         Assert.Equal(ShadowQuality.All, QualitySettings.shadows);
         Assert.Equal(2, QualitySettings.shadowCascades);
+    }
+
+    class CarriedItem : MonoBehaviour, Client.Player.Interactions.IContextInfoItem
+    {
+        public SYSALIN.Client.Player.Interactions.ContextInfoViewModel ContextInfo { get; } = new SYSALIN.Client.Player.Interactions.ContextInfoViewModel { Header = "Power cell", sound = new FMODUnity.EventReference { Path = "event:/UI/ContextInfo" } };
+    }
+
+    /// <summary>
+    /// Job 23, context info: a carryable the local player picks up shows its context on the HUD's
+    /// carry panel; letting it go hides the panel.
+    /// </summary>
+    [Fact]
+    public void APickedUpItemShowsOnTheCarryPanelUntilItIsLetGo()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var hudObject = new GameObject("ContextInfoDisplay");
+        hudObject.SetActive(false);
+        hudObject.AddComponent<UIDocument>().visualTreeAsset = VisualTreeAsset.Load("src/ContextInfoDisplay.uxml");
+        var display = hudObject.AddComponent<ContextInfoDisplay>();
+        hudObject.SetActive(true);
+        var prefab = new GameObject(Config.PLAYER_CHARACTER_PREFAB_PATH);
+        prefab.SetActive(false);
+        prefab.AddComponent<PhotonView>();
+        var locomotion = prefab.AddComponent<CustomCharacterLocomotion>();
+        prefab.AddComponent<PlayerParameters>();
+        prefab.AddComponent<Opsive.Shared.Input.PlayerInput>();
+        prefab.AddComponent<CachedFacesAdaptation>();
+        prefab.AddComponent<LocalPlayer>().Locomotion = locomotion;
+        ((DefaultPool)PhotonNetwork.PrefabPool).ResourceCache[prefab.name] = prefab;
+        var player = PhotonNetwork.Instantiate(prefab.name, Vector3.zero, Quaternion.identity).GetComponent<LocalPlayer>();
+        var crateObject = new GameObject("Crate");
+        crateObject.SetActive(false);
+        crateObject.AddComponent<PhotonView>();
+        var crate = crateObject.AddComponent<SYSALIN.Objects.CarryableObject>();
+        crateObject.AddComponent<ContextInfoProvider>().contextInfoSource = crateObject.AddComponent<CarriedItem>();
+        crateObject.SetActive(true);
+        Engine.RunFrames(2);
+
+        player.TryInsertCarryable(crate);
+        Assert.Equal("Power cell", display.carryContextVE.header.text);
+        Assert.True(display.carryableContainer.IsVisible());
+
+        player.TryReleaseCarryable();
+        Assert.False(display.carryableContainer.IsVisible());
     }
 
     static string ProjectFile(string path)

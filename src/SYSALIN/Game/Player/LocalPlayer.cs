@@ -744,6 +744,7 @@ namespace SYSALIN.Game.Player
         public override void DropPayload(ICarrier carrier, SYSALIN.Objects.CarryableObject carryable)
         {
             base.DropPayload(carrier, carryable);
+            HeldCarryables.RaiseRemoved(carrier, carryable);
 
             PlayFabHandler.Log(
                 $"DropPayload local player {carryable.CarryItemId} - local id: {carryable.CarryItemLocalId}");
@@ -761,6 +762,7 @@ namespace SYSALIN.Game.Player
         public override void PickUpPayload(ICarrier carrier, SYSALIN.Objects.CarryableObject carryable, ICarrier previousCarrier)
         {
             base.PickUpPayload(carrier, carryable, previousCarrier);
+            HeldCarryables.RaiseAcquired(carrier, carryable, previousCarrier);
             PlayFabHandler.Log($"PickUpPayload local player {carryable.CarryItemId} - local id: {carryable.CarryItemLocalId}");
         }
 

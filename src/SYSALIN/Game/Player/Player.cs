@@ -366,6 +366,7 @@ namespace SYSALIN.Game.Player
             CarryableHandler.SetPickupForce(this.Locomotion.PlacementForce);
             CarryableHandler.OnReleaseCarryable += DropPayload;
             OnAcquireCarryable += PickUpPayload;
+            Carrier.OnAcquireCarryable += (carrier, carryable, previousCarrier) => OnAcquireCarryable(carrier, carryable, previousCarrier);
             Parameters = GetComponent<PlayerParameters>();
             if (GetComponent<SYSALIN.Client.Player.PlayerRef>() == null)
             {
