@@ -46,6 +46,7 @@ namespace Client
         {
             IsSingleplayer = true;
             PhotonNetwork.OfflineMode = true;
+            PhotonNetwork.CreateRoom(null);
             GameLoopState.Begin().SetState(this);
         }
 

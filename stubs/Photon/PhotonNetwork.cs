@@ -154,7 +154,10 @@ namespace Photon.Pun
                 offlineMode = value;
                 if (value)
                 {
+                    // As in PUN, offline mode is on the master server at once (OnConnectedToMaster
+                    // fires before the setter returns).
                     NetworkingClient.ConnectToMasterServer();
+                    NetworkingClient.Service();
                 }
                 else
                 {

@@ -21,6 +21,7 @@ namespace UI.Popup
 
             PhotonService.OfflineMode = true;
             PhotonNetwork.OfflineMode = true;
+            PhotonNetwork.CreateRoom(null);
         }
     }
 }
