@@ -19,9 +19,9 @@ using Xunit;
 public class UiJobsWave6Tests
 {
     /// <summary>
-    /// Job 3, hosting: on the host panel (of the matchmaking screen the title menu opens) the host makes the game
-    /// private, names it and sets four players; the start button connects and creates that room,
-    /// then the hub loads.
+    /// Job 3, hosting: on the host panel (of the matchmaking screen the title menu opens) the host
+    /// makes the game private, names it and sets four players; the start button connects and
+    /// creates that room, then the hub loads.
     /// </summary>
     [Fact]
     public void TheHostPanelsStartCreatesTheRoomWithTheHostsChoices()
@@ -89,9 +89,13 @@ public class UiJobsWave6Tests
         Assert.Equal(2, QualitySettings.shadowCascades);
     }
 
-    class CarriedItem : MonoBehaviour, Client.Player.Interactions.IContextInfoItem
+    class CarriedItem : MonoBehaviour, IContextInfoItem
     {
-        public SYSALIN.Client.Player.Interactions.ContextInfoViewModel ContextInfo { get; } = new SYSALIN.Client.Player.Interactions.ContextInfoViewModel { Header = "Power cell", sound = new FMODUnity.EventReference { Path = "event:/UI/ContextInfo" } };
+        public SYSALIN.Client.Player.Interactions.ContextInfoViewModel ContextInfo { get; } = new SYSALIN.Client.Player.Interactions.ContextInfoViewModel
+        {
+            Header = "Power cell",
+            sound = new FMODUnity.EventReference { Path = "event:/UI/ContextInfo" }
+        };
     }
 
     /// <summary>
