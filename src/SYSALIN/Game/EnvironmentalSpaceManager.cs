@@ -1,8 +1,8 @@
 namespace SYSALIN.Game
 {
     /// <summary>
-    /// Names of the message hub events for objects that carry the camera going out into space and
-    /// back in.
+    /// Names of the message hub events for the object that carries the camera (the local player)
+    /// entering the ship's space and leaving it (EnvironmentalObjectManager publishes them).
     /// </summary>
     public static class EnvironmentalSpaceManager
     {

@@ -14,7 +14,8 @@ namespace SYSALIN.Ship
 
         /// <summary>
         /// Announces that the object came into the ship's space, to the listeners of every kind:
-        /// the model bus's channel, both buses' keys and the game-wide event.
+        /// the model bus's channel, both buses' keys and the game-wide event, and for the local
+        /// player, who carries the camera, the message hub's camera event.
         /// </summary>
         public static void ObjectEnteredSpace(IEnvironmentalObject environmentalObject)
         {
@@ -23,6 +24,8 @@ namespace SYSALIN.Ship
             modelBus?.Raise(EVENT_OBJECT_ENTERED_SPACE, environmentalObject);
             ViewEventBus.Instance?.Raise(EVENT_OBJECT_ENTERED_SPACE, environmentalObject);
             EventController.ObjectEnteredSpace.Publish(environmentalObject);
+            if (environmentalObject is SYSALIN.Game.Player.LocalPlayer player)
+                MessageHub.GlobalInstance.Publish<SYSALIN.Game.Player.Player>(player, SYSALIN.Game.EnvironmentalSpaceManager.ObjectWithCameraEnteredSpaceEvent);
         }
 
         /// <summary>
@@ -35,6 +38,8 @@ namespace SYSALIN.Ship
             modelBus?.Raise(EVENT_OBJECT_LEFT_SPACE, environmentalObject);
             ViewEventBus.Instance?.Raise(EVENT_OBJECT_LEFT_SPACE, environmentalObject);
             EventController.ObjectLeftSpace.Publish(environmentalObject);
+            if (environmentalObject is SYSALIN.Game.Player.LocalPlayer player)
+                MessageHub.GlobalInstance.Publish<SYSALIN.Game.Player.Player>(player, SYSALIN.Game.EnvironmentalSpaceManager.ObjectWithCameraLeftSpaceEvent);
         }
     }
 }
