@@ -58,4 +58,44 @@ public class CoreJobsWave6Tests
         Assert.Equal(0f, jetpack.Value);
         GameDatabase.I.platformDefinition.gamePlatform = null;
     }
+
+    /// <summary>
+    /// Job 27: when the local player dies, the boot sequence prints the death message.
+    /// </summary>
+    [Fact]
+    public void J27TheLocalPlayersDeathPrintsTheDeathMessage()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var playerObject = new GameObject("LocalPlayer");
+        playerObject.SetActive(false);
+        playerObject.AddComponent<PhotonView>();
+        var locomotion = playerObject.AddComponent<CustomCharacterLocomotion>();
+        playerObject.AddComponent<SYSALIN.Game.Player.PlayerParameters>();
+        var player = playerObject.AddComponent<SYSALIN.Game.Player.LocalPlayer>();
+        player.Locomotion = locomotion;
+        playerObject.SetActive(true);
+        var hudObject = new GameObject("BootSequence");
+        hudObject.SetActive(false);
+        var boot = hudObject.AddComponent<SYSALIN.Client.Player.HUD.HUD_BootSequence>();
+        boot.imageBackground = hudObject.AddComponent<CanvasGroup>();
+        boot.foregroundGraphics = new GameObject("Foreground").AddComponent<CanvasGroup>();
+        boot.textEffect = new HUD_TextPrinterEffect[2];
+        for (int i = 0; i < 2; i++)
+        {
+            var printer = new GameObject("Printer" + i).AddComponent<HUD_TextPrinterEffect>();
+            printer.transform.SetParent(hudObject.transform);
+            printer.ObjectToUpdate = printer.gameObject.AddComponent<UnityEngine.UI.Text>();
+            boot.textEffect[i] = printer;
+        }
+        boot.deathDefaultMessage = ScriptableObject.CreateInstance<HUD_TextPrintMessage>();
+        boot.deathDefaultMessage.Text = new DefaultableLocalizedString("SIGNAL LOST", null);
+        hudObject.SetActive(true);
+        Engine.RunFrames(1);
+
+        player.Die(SYSALIN.Game.DeathCause.Asphyxiation);
+        Engine.RunFrames(60);
+
+        Assert.Contains("SIGNAL LOST", boot.textEffect[0]._mainText);
+    }
 }

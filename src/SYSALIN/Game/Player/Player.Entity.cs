@@ -56,12 +56,13 @@ namespace SYSALIN.Game.Player
         }
 
         /// <summary>
-        /// Mark the lifeform dead and let every listener know.
+        /// Mark the lifeform dead and let every listener know, those of its fates too.
         /// </summary>
         public void NotifyLifeformDeath(DeathCause cause, int actorId)
         {
             State = LifeState.Dead;
             OnLifeformDeath?.Invoke(cause, actorId);
+            ((ILifeform)this)._fates.ChangeState(LifeState.Dead, cause);
         }
 
         /// <summary>
