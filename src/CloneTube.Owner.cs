@@ -15,11 +15,13 @@ public partial class CloneTube
 
     /// <summary>
     /// The owner respawns in this tube: runs the tube's local-player-spawned actions and raises
-    /// <see cref="OnOwnerPlayerRespawned"/>.
+    /// <see cref="OnOwnerPlayerRespawned"/>; the owner is the local player (its respawn ability
+    /// targets only its own tube), so the local respawn goes out on the message hub too.
     /// </summary>
     public void OwnerPlayerRespawned()
     {
         onLocalPlayerSpawned?.Invoke();
         OnOwnerPlayerRespawned?.Invoke(this);
+        SYSALIN.MessageHub.GlobalInstance.Publish(SYSALIN.Network.NetworkEvents.LocalRespawnCharacterEvent);
     }
 }

@@ -98,4 +98,46 @@ public class CoreJobsWave6Tests
 
         Assert.Contains("SIGNAL LOST", boot.textEffect[0]._mainText);
     }
+
+    /// <summary>
+    /// Job 29: respawning in one's clone tube clears the air-loss mix and stops the dying snapshot.
+    /// </summary>
+    [Fact]
+    public void J29RespawningInTheCloneTubeResetsTheMix()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var mix = new GameObject("Mix");
+        mix.SetActive(false);
+        var snapshots = mix.AddComponent<SnapshotController>();
+        foreach (var trigger in new[] { "airLossParameterTrigger", "inSpaceParameterTrigger", "controllingTurretTrigger" })
+        {
+            SetField(snapshots, trigger, mix.AddComponent<StudioGlobalParameterTrigger>());
+        }
+        var dying = mix.AddComponent<StudioEventEmitter>();
+        SetField(snapshots, "dyingSnapshotEmitter", dying);
+        SetField(snapshots, "inGameMenuSnapshotEmitter", mix.AddComponent<StudioEventEmitter>());
+        mix.SetActive(true);
+        var airLoss = (StudioGlobalParameterTrigger)typeof(SnapshotController).GetField("airLossParameterTrigger", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(snapshots);
+        var tubeObject = new GameObject("CloneTube");
+        tubeObject.AddComponent<PhotonView>();
+        var tube = tubeObject.AddComponent<CloneTube>();
+        var button = new GameObject("EntryButton");
+        button.AddComponent<BoxCollider>();
+        tube.entryButton = button.AddComponent<HoldClickerInteractable>();
+        var character = new GameObject("Character");
+        character.SetActive(false);
+        var respawn = new ClonetubeRespawn();
+        character.AddComponent<CustomCharacterLocomotion>().Abilities = new Opsive.UltimateCharacterController.Character.Abilities.Ability[] { respawn };
+        character.SetActive(true);
+        Engine.RunFrames(1);
+        airLoss.Value = 1f;
+        dying.Play();
+        respawn._respawnClonetube = tube;
+
+        respawn.RespawnPressed(default);
+
+        Assert.Equal(0f, airLoss.Value);
+        Assert.False(dying.IsPlaying());
+    }
 }
