@@ -237,6 +237,7 @@ namespace Gameplay.Enhancements
                 // GetCooldownTimeLeft sees the old end time.
                 CurrentState.Value = state.RemoveState(EnhancementState.Active).AddState(EnhancementState.Cooldown);
                 SetCooldownTimer();
+                StatsUtils.SetEnhancementStateModifiers(this, StatTargets, null);
                 return;
             }
             if (state.HasFlagDebug(EnhancementState.Failed))
