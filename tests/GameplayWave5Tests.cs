@@ -293,6 +293,7 @@ public class GameplayWave5Tests
         npcObject.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.NpcShipMover>();
         var jump = new Gameplay.NPC.AI.BehJumpToSector { objectToSpawnOnEntryPosition = new GameObjectRef() };
         var ai = npcObject.AddComponent<Gameplay.NPC.AI.NpcAI>();
+        ai.sharedData.Add(new Gameplay.NPC.AI.DataVoidJump { ChargeDuration = 2f });
         ai.InsertBehaviour(0, jump);
         ai.InsertBehaviour(1, new Gameplay.NPC.AI.BehIdle());
         Engine.RunFrames(1);

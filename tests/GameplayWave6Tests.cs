@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Gameplay.Utilities;
 using Photon.Pun;
+using ResourceAssets;
 using UnityEngine;
 using Xunit;
 
@@ -42,5 +43,45 @@ public class GameplayWave6Tests
 
         Assert.Equal(Gameplay.Enhancements.EnhancementState.Cooldown, enhancement.State);
         Assert.Equal(150f, ship.MaxHitPoints.Value);
+    }
+    // Job 35: a departing NPC charges its jump for the charge time, jumps (its behaviour follows
+    // the craft into the jump step) and, the jump's time later, comes out in the target sector.
+    [Fact]
+    public void ADepartingNpcJumpsOnceCharged()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        new GameObject("RepeatEventScheduler").AddComponent<RepeatEventScheduler>();
+        var sector = new GameSessionSector("Wreck", 1) { Location = new Vector3Int(2, 0, 0) };
+        GameSessionSector.ClientSector = sector;
+        GameSessionDataManager.ActiveSession.CurrentSessionCoordinates = sector.Location;
+        var npcObject = new GameObject("Jumper");
+        npcObject.AddComponent<PhotonView>();
+        var npc = npcObject.AddComponent<SYSALIN.Space.SpaceCraft>();
+        npcObject.AddComponent<Rigidbody>().useGravity = false;
+        npcObject.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.NpcShooter>();
+        npcObject.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.NpcShipMover>();
+        var jump = new Gameplay.NPC.AI.BehJumpToSector { objectToSpawnOnEntryPosition = new GameObjectRef() };
+        var ai = npcObject.AddComponent<Gameplay.NPC.AI.NpcAI>();
+        ai.sharedData.Add(new Gameplay.NPC.AI.DataVoidJump { ChargeDuration = 2f, JumpDuration = 1f });
+        ai.InsertBehaviour(0, jump);
+        ai.InsertBehaviour(1, new Gameplay.NPC.AI.BehIdle());
+        Engine.RunFrames(1);
+        Assert.True(ai.ExecuteCommand(new Gameplay.NPC.AI.CommandVoidJump(sector)));
+        for (int i = 0; i < 600 && jump.ActiveBehaviourStep != Gameplay.NPC.AI.BehJumpToSector.JumpToSectorStep.Charging; i++)
+            Engine.RunFrame();
+        var ended = 0;
+        npc.OnEndOfJump += () => ended++;
+
+        Engine.RunFrames(90);
+        Assert.Equal(Gameplay.NPC.AI.BehJumpToSector.JumpToSectorStep.Charging, jump.ActiveBehaviourStep);
+        Assert.InRange(ai.ClientInteractFeedback[0], 0.6f, 0.9f);
+        Engine.RunFrames(60);
+        Assert.Equal(Gameplay.NPC.AI.BehJumpToSector.JumpToSectorStep.Jumping, jump.ActiveBehaviourStep);
+        Assert.Equal(0, ended);
+        Engine.RunFrames(70);
+
+        Assert.Equal(1, ended);
+        Assert.Same(sector, npc.Sector);
     }
 }

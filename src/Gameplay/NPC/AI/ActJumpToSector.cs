@@ -53,6 +53,7 @@ namespace Gameplay.NPC.AI
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void Tick()
         {
+            AdvanceJump();
             State = IsDone()
                 ? ActionState.Done
                 : ActionState.Doing;

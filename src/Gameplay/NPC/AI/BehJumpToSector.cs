@@ -70,6 +70,7 @@ namespace Gameplay.NPC.AI
 
             actJumpToSectorAction = new ActJumpToSector();
             actJumpToSectorAction.Initialize(ai, this);
+            actJumpToSectorAction.PhaseChanged += OnJumpActionStepChanged;
 
             instantiatedObjectToSpawnOnEntryPosition = objectToSpawnOnEntryPosition.Instantiate(true);
             // At rest until a jump order starts it, as OnBehaviourEnd leaves it.

@@ -6,8 +6,15 @@ namespace Gameplay.NPC.AI
     public partial class VoidJumpInstanceData
     {
         /// <summary>
-        /// How far the jump's charge has come, 0 to 1: from the jumper's impulse state while it
-        /// charges, else from the jump state (1 once charged or beyond).
+        /// The charge, 0 to 1, of a jump that no impulse jumper makes (an NPC's own jump, which its
+        /// jump action charges).
+        /// </summary>
+        public float Charge;
+
+        /// <summary>
+        /// How far the jump's charge has come, 0 to 1: from the jumper's impulse state (the jump's
+        /// own charge without a jumper) while it charges, else from the jump state (1 once charged
+        /// or beyond).
         /// </summary>
         public float ChargePercent
         {
@@ -17,7 +24,11 @@ namespace Gameplay.NPC.AI
                 StateType state = jumper != null ? jumper.state.stateType : JumpState;
                 if (state == StateType.Charging)
                 {
-                    if (jumper == null || jumper.chargeDuration <= 0f)
+                    if (jumper == null)
+                    {
+                        return Charge;
+                    }
+                    if (jumper.chargeDuration <= 0f)
                     {
                         return 0f;
                     }
