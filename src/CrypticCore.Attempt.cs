@@ -29,5 +29,21 @@ public abstract partial class CrypticCore
     {
         _completionSuccess = false;
         LongestSuccessiveCorrects = 0;
+        SuccessiveCorrects = 0;
+    }
+
+    /// <summary>
+    /// The run of correct inputs going on now; a fail breaks it.
+    /// </summary>
+    [NonSerialized]
+    public int SuccessiveCorrects;
+
+    /// <summary>
+    /// Counts a correct input into the current run, and the run into the longest.
+    /// </summary>
+    public void CountCorrectInput()
+    {
+        SuccessiveCorrects++;
+        LongestSuccessiveCorrects = Math.Max(LongestSuccessiveCorrects, SuccessiveCorrects);
     }
 }

@@ -132,6 +132,7 @@ public abstract partial class CrypticCore : MonoBehaviour, IAbilityActivator, IS
     public void Fail()
     {
         _completionSuccess = false;
+        SuccessiveCorrects = 0;
         OnFail?.Invoke(this);
         CompletionFail.Invoke(this);
         if (stopCrypticOnFail)
@@ -142,9 +143,15 @@ public abstract partial class CrypticCore : MonoBehaviour, IAbilityActivator, IS
 
     #region Stats
 
+    /// <summary>
+    /// Each cryptic calls this on a correct input: the sound plays and the input counts into the
+    /// run that grades a success.
+    /// </summary>
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void PlayCorrectInputSound()
     {
+        SoundSystem.Instance.PlayEvent(UiSoundsTable.DefectCorrectInput);
+        CountCorrectInput();
     }
 
     #endregion

@@ -84,4 +84,57 @@ public class GameplayWave6Tests
         Assert.Equal(1, ended);
         Assert.Same(sector, npc.Sector);
     }
+    // Job 14: the puzzle's longest run of right keys grades the boost: a short combo (keyed after
+    // a slip, which breaks the run) reaches the lower tier, a long one the higher.
+    [Theory]
+    [InlineData(2, true, 25f)]
+    [InlineData(4, false, 50f)]
+    public void ThePuzzlesLongestRunGradesTheBoost(int keys, bool slip, float boost)
+    {
+        Engine.Reset();
+        var shipObject = new GameObject("Ship");
+        shipObject.AddComponent<PhotonView>();
+        var ship = shipObject.AddComponent<SYSALIN.Space.PlayerControlledShip>();
+        ship.MaxHitPoints = new ModifiableFloat(150f);
+        var go = new GameObject("Enhancement");
+        go.SetActive(false);
+        go.transform.SetParent(shipObject.transform);
+        go.AddComponent<PhotonView>();
+        var enhancement = go.AddComponent<Gameplay.Enhancements.Enhancement>();
+        var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+        typeof(Gameplay.Enhancements.Enhancement).GetField("useRootTarget", flags).SetValue(enhancement, true);
+        var effect = ScriptableObject.CreateInstance<Gameplay.Enhancements.EnhancementEffectAsset>();
+        effect.ActiveDuration = 20f;
+        StatMod Hull(float amount) => new StatMod((int)Gameplay.StatType.HullPoints, StatModType.Flat, amount, null);
+        effect.SuccessfulEffects = new[]
+        {
+            new Gameplay.Enhancements.EnhancementEffectAsset.Effect { grade = new Gameplay.Enhancements.EnhancementGrade { RequiredScore = 0f }, Modifiers = new List<StatMod> { Hull(25f) } },
+            new Gameplay.Enhancements.EnhancementEffectAsset.Effect { grade = new Gameplay.Enhancements.EnhancementGrade { RequiredScore = 1f }, Modifiers = new List<StatMod> { Hull(50f) } },
+        };
+        effect.FailedModifiers = new List<StatMod>();
+        enhancement.AppliedEnhancementEffect = effect;
+        var cryptic = go.AddComponent<Gameplay.Cryptic.CrypticKeyCombo>();
+        cryptic.combo = new List<AbilityInputAction> { AbilityInputAction.Up, AbilityInputAction.Left, AbilityInputAction.Down, AbilityInputAction.Right }.GetRange(0, keys);
+        cryptic.minFailureTime = 1f;
+        cryptic.maxFailureTime = 4f;
+        var clicker = go.AddComponent<SYSALIN.Client.Ship.Interactions.ClickerInteractable>();
+        var activator = go.AddComponent<Gameplay.Enhancements.EnhancementCrypticActivator>();
+        typeof(Gameplay.Enhancements.EnhancementCrypticActivator).GetField("cryptic", flags).SetValue(activator, cryptic);
+        typeof(Gameplay.Enhancements.EnhancementCrypticActivator).GetField("crypticClicker", flags).SetValue(activator, clicker);
+        go.SetActive(true);
+        Engine.RunFrames(60);
+
+        clicker.StartClick();
+        cryptic.Activate();
+        if (slip)
+        {
+            cryptic.OnAbilityInput(new AbilityInputData(AbilityInputAction.Up, AbilityInputActionType.Down));
+            cryptic.OnAbilityInput(new AbilityInputData(AbilityInputAction.Up, AbilityInputActionType.Down));
+        }
+        foreach (var key in cryptic.combo)
+            cryptic.OnAbilityInput(new AbilityInputData(key, AbilityInputActionType.Down));
+
+        Assert.Equal(Gameplay.Enhancements.EnhancementState.Active, enhancement.State);
+        Assert.Equal(150f + boost, ship.MaxHitPoints.Value);
+    }
 }
