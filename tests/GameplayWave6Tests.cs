@@ -12,7 +12,8 @@ using Xunit;
 [Collection("Engine")]
 public class GameplayWave6Tests
 {
-    // Job 14: an enhancement's boost lasts its active time; the cooldown that follows takes it off.
+    // Job 14: an enhancement's boost lasts its active time; the cooldown that follows takes it off,
+    // and the cooldown's timer counts it down.
     [Fact]
     public void AnEnhancementsBoostEndsWithItsActiveTime()
     {
@@ -34,6 +35,15 @@ public class GameplayWave6Tests
         effect.FailedModifiers = new List<StatMod>();
         enhancement.AppliedEnhancementEffect = effect;
         go.SetActive(true);
+        var displayObject = new GameObject("CooldownTimer");
+        displayObject.SetActive(false);
+        var display = displayObject.AddComponent<Gameplay.Enhancements.DurationTimeDisplayer>();
+        var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+        typeof(Gameplay.Enhancements.DurationTimeDisplayer).GetField("enhancement", flags).SetValue(display, enhancement);
+        var label = displayObject.AddComponent<TMPro.TextMeshPro>();
+        typeof(Gameplay.Enhancements.DurationTimeDisplayer).GetField("timer", flags).SetValue(display, label);
+        typeof(Gameplay.Enhancements.DurationTimeDisplayer).GetField("stateToShow", flags).SetValue(display, Gameplay.Enhancements.EnhancementState.Cooldown);
+        displayObject.SetActive(true);
         Engine.RunFrames(60);
 
         enhancement.RequestStateChange(Gameplay.Enhancements.EnhancementState.Active, 1f);
@@ -43,6 +53,13 @@ public class GameplayWave6Tests
 
         Assert.Equal(Gameplay.Enhancements.EnhancementState.Cooldown, enhancement.State);
         Assert.Equal(150f, ship.MaxHitPoints.Value);
+        int shown = int.Parse(label.text);
+        Assert.InRange(shown, 3, 5);
+        Engine.RunFrames(120);
+        Assert.Equal(shown - 2, int.Parse(label.text));
+        Engine.RunFrames(240);
+        Assert.Equal(Gameplay.Enhancements.EnhancementState.Inactive, enhancement.State);
+        Assert.Equal(string.Empty, label.text);
     }
     // Job 35: a departing NPC charges its jump for the charge time, jumps (its behaviour follows
     // the craft into the jump step) and, the jump's time later, comes out in the target sector.

@@ -26,6 +26,7 @@ namespace Gameplay.Enhancements
         {
             if (enhancement == null)
                 return;
+            enhancement.Register(this, state => StartCoroutine(DurationTimer()), nameof(enhancement.CurrentState));
         }
 
         public void OnDisable()
@@ -35,8 +36,14 @@ namespace Gameplay.Enhancements
         }
 
 
+        /// <summary>
+        /// Out of the chosen state: no time left to show.
+        /// </summary>
         public void Inactive()
         {
+            _timer = 0f;
+            if (timer != null)
+                timer.text = string.Empty;
         }
 
         /// <summary>
