@@ -61,8 +61,10 @@ public class GameplayWave6Tests
         Assert.Equal(Gameplay.Enhancements.EnhancementState.Inactive, enhancement.State);
         Assert.Equal(string.Empty, label.text);
     }
-    // Job 35: a departing NPC charges its jump for the charge time, jumps (its behaviour follows
-    // the craft into the jump step) and, the jump's time later, comes out in the target sector.
+
+    // Job 35: a departing NPC charges its jump for the charge time (its rift opens), jumps (its
+    // behaviour follows the craft into the jump step, the rift closes) and, the jump's time later,
+    // comes out in the target sector.
     [Fact]
     public void ADepartingNpcJumpsOnceCharged()
     {
@@ -73,6 +75,7 @@ public class GameplayWave6Tests
         GameSessionSector.ClientSector = sector;
         GameSessionDataManager.ActiveSession.CurrentSessionCoordinates = sector.Location;
         var npcObject = new GameObject("Jumper");
+        npcObject.SetActive(false);
         npcObject.AddComponent<PhotonView>();
         var npc = npcObject.AddComponent<SYSALIN.Space.SpaceCraft>();
         npcObject.AddComponent<Rigidbody>().useGravity = false;
@@ -80,9 +83,12 @@ public class GameplayWave6Tests
         npcObject.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.NpcShipMover>();
         var jump = new Gameplay.NPC.AI.BehJumpToSector { objectToSpawnOnEntryPosition = new GameObjectRef() };
         var ai = npcObject.AddComponent<Gameplay.NPC.AI.NpcAI>();
-        ai.sharedData.Add(new Gameplay.NPC.AI.DataVoidJump { ChargeDuration = 2f, JumpDuration = 1f });
+        ai.sharedData.Add(new Gameplay.NPC.AI.DataVoidJump { ChargeDuration = 4f, JumpDuration = 1f });
         ai.InsertBehaviour(0, jump);
         ai.InsertBehaviour(1, new Gameplay.NPC.AI.BehIdle());
+        var rift = npcObject.AddComponent<Gameplay.SectorGameplay.VoidRift>();
+        rift.riftDamageCollider = npcObject.AddComponent<CapsuleCollider>();
+        npcObject.SetActive(true);
         Engine.RunFrames(1);
         Assert.True(ai.ExecuteCommand(new Gameplay.NPC.AI.CommandVoidJump(sector)));
         for (int i = 0; i < 600 && jump.ActiveBehaviourStep != Gameplay.NPC.AI.BehJumpToSector.JumpToSectorStep.Charging; i++)
@@ -90,16 +96,18 @@ public class GameplayWave6Tests
         var ended = 0;
         npc.OnEndOfJump += () => ended++;
 
-        Engine.RunFrames(90);
+        Engine.RunFrames(180);
         Assert.Equal(Gameplay.NPC.AI.BehJumpToSector.JumpToSectorStep.Charging, jump.ActiveBehaviourStep);
         Assert.InRange(ai.ClientInteractFeedback[0], 0.6f, 0.9f);
-        Engine.RunFrames(60);
+        Assert.Equal(Gameplay.SectorGameplay.VoidRift.RiftState.Stable, rift.State);
+        Engine.RunFrames(120);
         Assert.Equal(Gameplay.NPC.AI.BehJumpToSector.JumpToSectorStep.Jumping, jump.ActiveBehaviourStep);
         Assert.Equal(0, ended);
         Engine.RunFrames(70);
 
         Assert.Equal(1, ended);
         Assert.Same(sector, npc.Sector);
+        Assert.Equal(Gameplay.SectorGameplay.VoidRift.RiftState.None, rift.State);
     }
     // Job 14: the puzzle's longest run of right keys grades the boost: a short combo (keyed after
     // a slip, which breaks the run) reaches the lower tier, a long one the higher.
