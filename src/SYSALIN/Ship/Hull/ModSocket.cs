@@ -47,10 +47,11 @@ namespace SYSALIN.Ship.Hull {
         return;
 
       CarryableMod mod = carryable.GetComponent<CompositeWeaponAttachment>().Config;
-      ApplyMods(mod.Modifiers);
       SendAnalytics(mod, true);
       if (Module is CompositeWeaponModule weapon)
         weapon.ApplyElementModCollection(weapon.Stats, mod, mod.Modifiers);
+      else
+        ApplyMods(mod.Modifiers);
     }
 
     public void SendAnalytics(CarryableMod mod, bool wasInstalled) {

@@ -382,8 +382,6 @@ namespace SYSALIN.Ship.Modules {
 					if( null == _targetProjectile)
 					{
 						var projectile = damageReceiver.closestThreadlyProjectile;
-						// With no projectile the distance is 0, which always passes the range
-						// check.
 						var distance = projectile == null ? 0.0f : Vector3.Distance( projectile.transform.position, transform.position );
 						
 						if (projectile != null && distance <= range)

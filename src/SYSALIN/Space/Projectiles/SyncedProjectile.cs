@@ -286,7 +286,7 @@ namespace SYSALIN.Space.Projectiles {
 		/// than the projectile and its shooter, and impacts the first one that takes the hit.
 		/// </summary>
 		public virtual bool CheckForCollision(Vector3 startPoint, Vector3 direction) {
-			if (viableTargets == null || viableTargets.Length == 0) viableTargets = new RaycastHit[8];
+			viableTargets ??= new RaycastHit[8];
 			viableTargetCount = Physics.RaycastNonAlloc(startPoint, direction.normalized, viableTargets, direction.magnitude, TARGET_MASK);
 			for (int i = 0; i < viableTargetCount; i++) {
 				var hit = viableTargets[i];
