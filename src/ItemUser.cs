@@ -13,7 +13,8 @@ public class ItemUser : MonoBehaviour
     public readonly Channel OnDisabled = new Channel();
 
     /// <summary>
-    /// Raised with each input routed to this user.
+    /// Raised with each input routed to this user. A press of the in-space controls' thruster
+    /// booster action also goes out on the view bus, where the ship's booster controller hears it.
     /// </summary>
     public event Action<InputAction.CallbackContext> InputReceived;
 
@@ -33,6 +34,11 @@ public class ItemUser : MonoBehaviour
     public void OnInput(InputAction.CallbackContext context)
     {
         InputReceived?.Invoke(context);
+        var booster = InputActionReferenceCache.GetReference<InSpaceControlsInputActionMap>().ActivateThrusterBooster;
+        if (context.performed && booster != null && context.action != null && context.action == booster.action)
+        {
+            SYSALIN.Client.ViewEventBus.Instance?.OnThrusterBoostActivatePressed.Publish();
+        }
     }
 
     public void OnDisable()

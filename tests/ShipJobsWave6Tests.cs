@@ -1,0 +1,131 @@
+using Gameplay.Atmosphere;
+using Gameplay.Power;
+using Gameplay.Ship;
+using Gameplay.Ship.VoidJump;
+using Gameplay.Utilities;
+using Photon.Pun;
+using SYSALIN.Client.Ship.Interactions;
+using SYSALIN.Client.Ship.Views;
+using SYSALIN.Ship.Modules;
+using UnityEngine;
+using UnityEngine.InputSystem;
+using Xunit;
+
+/// <summary>
+/// Jobs of the ship and space part (sysalin-ship-space-game) tried again on issue 44's second
+/// pass, each from its entry.
+/// </summary>
+[Collection("Engine")]
+public class ShipJobsWave6Tests
+{
+    static GameObject Child(GameObject parent, string name)
+    {
+        var child = new GameObject(name);
+        child.transform.SetParent(parent.transform);
+        return child;
+    }
+
+    /// <summary>
+    /// The ship's power system with one reactor, switched on, feeding the drain given.
+    /// </summary>
+    static void PowerOn(PowerDrain drain)
+    {
+        var system = new GameObject("PowerSystem").AddComponent<PowerSystem>();
+        var provider = new GameObject("Reactor").AddComponent<PowerProvider>();
+        provider.PowerProvided = new ModifiableInt(10);
+        provider.ConnectToSystem(system);
+        var propagator = new GameObject("Conduit").AddComponent<PowerPropagator>();
+        propagator.ConnectToPowerSystem(system);
+        drain.ConnectToPowerSystem(propagator);
+        system.RequestPowerChange(true);
+        drain.RequestSetPowerState(true);
+    }
+
+    /// <summary>
+    /// The local player's character in the game scene, spawned over the network.
+    /// </summary>
+    static SYSALIN.Game.Player.LocalPlayer SpawnCrewman()
+    {
+        new GameObject("GameplayManager").AddComponent<SYSALIN.Game.GameplayManager>();
+        var crewObject = new GameObject("Crewman");
+        crewObject.SetActive(false);
+        crewObject.AddComponent<PhotonView>();
+        var locomotion = crewObject.AddComponent<CustomCharacterLocomotion>();
+        crewObject.AddComponent<SYSALIN.Game.Player.PlayerParameters>();
+        crewObject.AddComponent<Opsive.UltimateCharacterController.Inventory.Inventory>();
+        crewObject.AddComponent<Opsive.Shared.Input.PlayerInput>();
+        new GameObject("Model").AddComponent<Animator>().transform.SetParent(crewObject.transform);
+        crewObject.AddComponent<Opsive.UltimateCharacterController.Traits.AttributeManager>().Attributes =
+            new[] { new Opsive.UltimateCharacterController.Traits.Attribute("Health", 100) };
+        var health = crewObject.AddComponent<CustomCharacterHealth>();
+        health.DefenseType = ScriptableObject.CreateInstance<SYSALIN.Client.Combat.DefenseType>();
+        var prefab = crewObject.AddComponent<SYSALIN.Game.Player.LocalPlayer>();
+        prefab.Locomotion = locomotion;
+        prefab.characterHealth = health;
+        ((DefaultPool)PhotonNetwork.PrefabPool).ResourceCache["Crewman"] = crewObject;
+        return PhotonNetwork.Instantiate("Crewman", Vector3.zero, Quaternion.identity).GetComponent<SYSALIN.Game.Player.LocalPlayer>();
+    }
+
+    // Job 3: the pilot seated at the helm presses the thruster booster key; a charged booster
+    // fires and the engine is boosted.
+    [Fact]
+    public void ThePilotsBoosterKeyFiresAChargedBooster()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var viewBus = new GameObject("ViewEventBus").AddComponent<SYSALIN.Client.ViewEventBus>();
+        var controls = new InputActionMap("InSpaceControls");
+        var boostKey = controls.AddAction("ActivateThrusterBooster", InputActionType.Button);
+        var forward = controls.AddAction("Forward", InputActionType.Button);
+        controls.Enable();
+        var references = InputActionReferenceCache.GetReference<InSpaceControlsInputActionMap>();
+        references.ActivateThrusterBooster = InputActionReference.Create(boostKey);
+        references.Forward = InputActionReference.Create(forward);
+
+        var shipObject = new GameObject("Ship");
+        shipObject.SetActive(false);
+        shipObject.tag = SYSALIN.Tags.SHIP_TAG_NAME;
+        shipObject.AddComponent<PhotonView>().ViewID = 44601;
+        shipObject.AddComponent<VoidJumpSystem>().photonView = shipObject.GetComponent<PhotonView>();
+        var engineObject = Child(shipObject, "Engine");
+        engineObject.tag = "Player Engine";
+        engineObject.AddComponent<NetControllableShip>();
+        var engine = engineObject.AddComponent<ShipEngine>();
+        engine.PowerDrain = engineObject.AddComponent<PowerDrain>();
+        var cellObject = Child(shipObject, "BoosterCell");
+        cellObject.AddComponent<Cell>().room = cellObject.AddComponent<Room>();
+        var controllerObject = Child(cellObject, "Boosters");
+        controllerObject.AddComponent<PhotonView>().ViewID = 44602;
+        controllerObject.AddComponent<ThrusterBoosterController>();
+        controllerObject.AddComponent<ThrusterBoosterControllerPun>();
+        var booster = Child(controllerObject, "Booster").AddComponent<ThrusterBooster>();
+        booster.localPowerDrain = booster.gameObject.AddComponent<PowerDrain>();
+        booster.Lever = booster.gameObject.AddComponent<Lever>();
+        booster.Diode = booster.gameObject.AddComponent<Diode>();
+        booster.TotalChargeTimeSeconds = 0.5f;
+        booster.Duration = new ModifiableFloat(1f);
+        var helmObject = Child(shipObject, "Helm");
+        helmObject.AddComponent<PhotonView>().ViewID = 44603;
+        var chair = helmObject.AddComponent<TakeoverChair>();
+        shipObject.SetActive(true);
+        Engine.RunFrames(2);
+        PowerOn(booster.localPowerDrain);
+        booster.SendChargeState(true);
+        Engine.RunFrames(40);
+        Assert.Equal(ThrusterBoosterState.Charged, booster.State);
+
+        // The seat ability the helm chair starts for its occupant.
+        var pilot = SpawnCrewman();
+        var seat = pilot.Locomotion.AddAbility<SittingInChair>();
+        seat.chair = chair;
+        Assert.True(pilot.Locomotion.TryStartAbility(seat));
+
+        forward.Press();
+        Engine.RunFrames(5);
+        Assert.Equal(ThrusterBoosterState.Charged, booster.State);
+        boostKey.Press();
+        Engine.RunFrames(5);
+        Assert.Equal(ThrusterBoosterState.Discharging, booster.State);
+        Assert.Equal(1f, engine.SpeedBoost);
+    }
+}
