@@ -2,6 +2,7 @@ using Gameplay.Atmosphere;
 using Gameplay.Power;
 using Gameplay.Ship;
 using Gameplay.Ship.VoidJump;
+using System.Collections.Generic;
 using Gameplay.Utilities;
 using Photon.Pun;
 using SYSALIN.Client.Ship.Interactions;
@@ -127,5 +128,44 @@ public class ShipJobsWave6Tests
         Engine.RunFrames(5);
         Assert.Equal(ThrusterBoosterState.Discharging, booster.State);
         Assert.Equal(1f, engine.SpeedBoost);
+    }
+
+    // Job 15: a mod put into a module's mod socket changes its stats until it is taken out again.
+    [Fact]
+    public void AModsStatsLastOnlyWhileItSitsInTheModSocket()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        new GameObject("CarrierOperations").AddComponent<PhotonView>().gameObject.AddComponent<CarrierOperationController>();
+        var moduleObject = new GameObject("Scanner");
+        moduleObject.SetActive(false);
+        moduleObject.AddComponent<PhotonView>();
+        var module = moduleObject.AddComponent<CellModule>();
+        module.PowerDrain = moduleObject.AddComponent<PowerDrain>();
+        var socketObject = Child(moduleObject, "ModSlot");
+        socketObject.AddComponent<PhotonView>();
+        var socket = socketObject.AddComponent<SYSALIN.Ship.Hull.ModSocket>();
+        socket._carrier = socketObject.AddComponent<Gameplay.Carryables.Carrier>();
+        socket.CarryablesSocketActor = socketObject.AddComponent<CarryablesSocketActor>();
+        socket.CarryablesSocketActor._socket = socket;
+        socket._module = module;
+        socket.createOrbitObject = true;
+        var range = new ModifiableFloat(100f);
+        socket.statCollection.RegisterStat(Gameplay.StatType.Range, ref range);
+        moduleObject.SetActive(true);
+        var modObject = new GameObject("LongRangeMod");
+        modObject.AddComponent<PhotonView>();
+        var mod = modObject.AddComponent<Gameplay.CompositeWeapons.CarryableMod>();
+        mod.Modifiers = new List<StatMod> { new StatMod((int)Gameplay.StatType.Range, StatModType.Flat, 25f, null) };
+        modObject.AddComponent<Gameplay.CompositeWeapons.CompositeWeaponAttachment>().config = mod;
+        Engine.RunFrames(1);
+
+        socket.TryInsertCarryable(mod);
+        Engine.RunFrames(1);
+        Assert.Equal(125f, range.Value);
+        socket.TryReleaseCarryable();
+        Engine.RunFrames(1);
+        Assert.Null(socket.Payload);
+        Assert.Equal(100f, range.Value);
     }
 }

@@ -47,6 +47,7 @@ namespace SYSALIN.Ship.Hull {
         return;
 
       CarryableMod mod = carryable.GetComponent<CompositeWeaponAttachment>().Config;
+      mod.Modifiers?.ForEach(statMod => statMod.SetSource(mod));
       ApplyMods(mod.Modifiers);
       SendAnalytics(mod, true);
       if (Module is CompositeWeaponModule weapon)
@@ -58,13 +59,15 @@ namespace SYSALIN.Ship.Hull {
       ClientAnalytics.TrackWeaponModded(Module.Ship, mod, wasInstalled);
     }
 
-    /// <summary>   Executes the 'carryable removed' action. </summary>
+    /// <summary>   Executes the 'carryable removed' action: the mod's modifiers come off where ApplyMods put them. </summary>
     /// <param name="carrier">     The carrier. </param>
     /// <param name="carryable">   The carryable. </param>
     public void OnCarryableRemoved(ICarrier carrier, CarryableObject carryable) {
 
       CarryableMod mod = carryable.GetComponent<CompositeWeaponAttachment>().Config;
       SendAnalytics(mod, false);
+      foreach (StatCollection stats in createOrbitObject ? new[] { statCollection } : Stats.GetStatContainers)
+        stats?.RemoveModifier(mod);
       if (Module is CompositeWeaponModule weapon)
         weapon.Stats.RemoveModifier(mod);
     }
