@@ -168,4 +168,40 @@ public class ShipJobsWave6Tests
         Assert.Null(socket.Payload);
         Assert.Equal(100f, range.Value);
     }
+
+    // Job 35: a scenario sends a raider to investigate a point; with its prefab's movement
+    // controller it flies there.
+    [Fact]
+    public void AScenarioInvestigateOrderFliesTheRaiderToThePoint()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var raiderObject = new GameObject("Raider");
+        raiderObject.SetActive(false);
+        raiderObject.AddComponent<PhotonView>();
+        var raider = raiderObject.AddComponent<SYSALIN.Space.SpaceCraft>();
+        raider.faction = 3;
+        raiderObject.AddComponent<Rigidbody>();
+        raiderObject.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.NpcShipMover>();
+        var ai = raiderObject.AddComponent<Gameplay.NPC.AI.NpcAI>();
+        ai.behaviours = new List<Gameplay.NPC.AI.BaseBehaviour> { new Gameplay.NPC.AI.BehInvestigate(), new Gameplay.NPC.AI.BehIdle() };
+        ai.MovementController = new Gameplay.NPC.AI.MovementControllerHumanlike
+        {
+            MaxSpeed = new ModifiableFloat(50f), Acceleration = new ModifiableFloat(50f),
+            MaxAngularVelocity = new ModifiableFloat(180f), AngularVelocityAcceleration = new ModifiableFloat(360f),
+        };
+        raiderObject.SetActive(true);
+        Engine.RunFrames(1);
+        var order = new SYSALIN.Game.Scenarios.Actions.SendAICommandInvestigate
+        {
+            agentsToCommand = new SYSALIN.Game.Scenarios.Actions.SpaceCraftSelection(),
+            positioningConfig = new SYSALIN.Game.Scenarios.Actions.PositioningConfig { PositionMode = SYSALIN.Game.Scenarios.Actions.PositioningMode.Absolute, PositionOffset = new Vector3(0, 0, 400) },
+        };
+
+        order.Invoke(new SYSALIN.Game.Scenarios.Classifier.ClassifierContext("orders", "look", null, raider, null));
+        Engine.RunFrames(2);
+        Assert.IsType<Gameplay.NPC.AI.BehInvestigate>(ai.ActiveBehaviour);
+        Engine.RunFrames(300);
+        Assert.True(raiderObject.transform.position.z > 100f);
+    }
 }
