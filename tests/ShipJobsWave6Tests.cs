@@ -204,4 +204,43 @@ public class ShipJobsWave6Tests
         Engine.RunFrames(300);
         Assert.True(raiderObject.transform.position.z > 100f);
     }
+
+    // Job 39: a scanning enemy within range of the crew's ship is listed among the enemies
+    // scanning it, and drops off the list once the ship is out of range.
+    [Fact]
+    public void AScanningEnemyListsItselfOnTheShipWhileInRange()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var host = new GameObject("GameSessionManager");
+        host.AddComponent<PhotonView>();
+        host.AddComponent<GameSessionManager>().GameSession = new GameSession();
+        GameSessionLoadPromise.HostGameSession(null);
+        Engine.RunFrames(2);
+        var shipObject = new GameObject("Player ship");
+        shipObject.AddComponent<PhotonView>();
+        shipObject.AddComponent<SYSALIN.Space.PlayerControlledShip>();
+        var shipScan = shipObject.AddComponent<SYSALIN.Ship.Scanning.EnemyScanComponent>();
+        shipObject.transform.position = new Vector3(0, 0, 5000);
+        var scoutObject = new GameObject("Scanner craft");
+        scoutObject.SetActive(false);
+        scoutObject.AddComponent<PhotonView>();
+        var scout = scoutObject.AddComponent<SYSALIN.Space.SpaceCraft>();
+        scoutObject.AddComponent<Rigidbody>();
+        scoutObject.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.NpcShipMover>();
+        scoutObject.AddComponent<SYSALIN.Ship.Scanning.EnemyScanComponent>();
+        scoutObject.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.ScanningEnemyController>().signatureMultiplierIncreasePerSecond = 1f;
+        scoutObject.SetActive(true);
+        int updates = 0;
+        shipScan.ScansUpdated += () => updates++;
+
+        Engine.RunFrames(10);
+        Assert.Equal(new SYSALIN.Space.SpaceObjects.ISpaceCraft[] { scout }, shipScan.EnemiesScanning);
+        Assert.Equal(1, updates);
+        shipObject.transform.position = new Vector3(0, 0, 40000);
+        Engine.RunFrames(10);
+        Assert.Empty(shipScan.EnemiesScanning);
+        Assert.Equal(2, updates);
+        GameSessionLoadPromise.UnloadGameSessionScene();
+    }
 }
