@@ -243,4 +243,30 @@ public class ShipJobsWave6Tests
         Assert.Equal(2, updates);
         GameSessionLoadPromise.UnloadGameSessionScene();
     }
+
+    // Job 38: a raider that turned aggressive towards the crew's ship on the master counts the
+    // ship among its hostiles on the other clients too; a target gone meanwhile is passed over.
+    [Fact]
+    public void ARaidersAggressionReachesTheOtherClientsHostileList()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var shipObject = new GameObject("Player ship");
+        shipObject.AddComponent<PhotonView>().ViewID = 44611;
+        var ship = shipObject.AddComponent<SYSALIN.Space.PlayerControlledShip>();
+        var raiderObject = new GameObject("Raider");
+        raiderObject.AddComponent<PhotonView>().ViewID = 44612;
+        var raider = raiderObject.AddComponent<SYSALIN.Space.SpaceCraft>();
+        int changes = 0;
+        raider.AggressionChanged += _ => changes++;
+        Engine.RunFrames(1);
+
+        // The master's RPC as it reaches another client.
+        raider.photonView.RPC(nameof(SYSALIN.Space.SpaceCraft.NotifyAggressiveTowards), RpcTarget.All, 987654);
+        Assert.Equal(0, raider.Hostiles.Count);
+        raider.photonView.RPC(nameof(SYSALIN.Space.SpaceCraft.NotifyAggressiveTowards), RpcTarget.All, ship.GetId());
+        Assert.Equal(1, raider.Hostiles.Count);
+        Assert.Same(ship, raider.Hostiles[0]);
+        Assert.Equal(1, changes);
+    }
 }

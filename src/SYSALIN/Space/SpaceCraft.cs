@@ -347,6 +347,11 @@ namespace SYSALIN.Space
         [PunRPC]
         public void NotifyAggressiveTowards(int targetObjectId)
         {
+            var target = OrbitObject.Find(targetObjectId);
+            if (target != null)
+            {
+                AddHostile(target);
+            }
         }
 
         [System.Runtime.CompilerServices.MethodImpl(
