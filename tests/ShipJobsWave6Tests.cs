@@ -269,4 +269,51 @@ public class ShipJobsWave6Tests
         Assert.Same(ship, raider.Hostiles[0]);
         Assert.Equal(1, changes);
     }
+
+    // Job 24: an NPC gunner's bolts still in flight are cleared when the crew's ship leaves the
+    // sector.
+    [Fact]
+    public void AnNpcGunnersBoltsInFlightGoWhenTheShipLeavesTheSector()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        SectorController.EnterSector(new GameSessionSector("Belt", 3));
+        var synchronizerObject = new GameObject("Projectiles");
+        synchronizerObject.AddComponent<PhotonView>();
+        var synchronizer = synchronizerObject.AddComponent<SYSALIN.Space.Projectiles.SyncedProjectilesSynchronizer>();
+        var prefab = new GameObject("PROJ-NPC-BOLT-446");
+        prefab.SetActive(false);
+        prefab.AddComponent<PhotonView>();
+        var prefabObject = prefab.AddComponent<SYSALIN.Space.OrbitObject>();
+        var boltPrefab = prefab.AddComponent<SYSALIN.Space.Projectiles.SyncedProjectile>();
+        boltPrefab.Damage = new ModifiableFloat(25);
+        boltPrefab.HasDesignatedLifetime = true;
+        boltPrefab.DesignatedLifetime = 5f;
+        Assert.True(ScriptableObject.CreateInstance<ResourceAssets.CloneStarObjectContainer>().TryRegisterAsset(prefabObject));
+        var shipObject = new GameObject("Player ship") { layer = 12 };
+        shipObject.AddComponent<PhotonView>();
+        var ship = shipObject.AddComponent<SYSALIN.Space.PlayerControlledShip>();
+        ship.MaxHitPoints = new ModifiableFloat(100);
+        ship.faction = 2;
+        shipObject.transform.position = new Vector3(0, 0, 400);
+        var gunnerObject = new GameObject("Gunner");
+        gunnerObject.SetActive(false);
+        gunnerObject.AddComponent<PhotonView>();
+        gunnerObject.AddComponent<SYSALIN.Space.SpaceCraft>().faction = 3;
+        gunnerObject.AddComponent<Rigidbody>();
+        gunnerObject.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.NpcShipMover>();
+        var gun = gunnerObject.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.ShootingEnemyController>();
+        gun.range = 500;
+        gun.cooldown = 100;
+        gun.projectileRef = new ResourceAssets.CloneStarObjectRef { guid = GUIDUnion.Parse("PROJ-NPC-BOLT-446") };
+        gunnerObject.SetActive(true);
+        Engine.RunFrames(3);
+        var bolt = Assert.Single(synchronizer.Projectiles);
+
+        SectorController.ExitSector();
+        Engine.RunFrames(3);
+        Assert.Empty(synchronizer.Projectiles);
+        Assert.True(bolt == null);
+        SectorController.ExitSector();
+    }
 }

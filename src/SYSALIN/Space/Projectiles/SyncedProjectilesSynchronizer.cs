@@ -45,11 +45,13 @@ namespace SYSALIN.Space.Projectiles
         public void OnEnable()
         {
             PhotonNetwork.AddCallbackTarget(this);
+            SectorController.OnSectorExited += OnSectorExited;
         }
 
         public void OnDisable()
         {
             PhotonNetwork.RemoveCallbackTarget(this);
+            SectorController.OnSectorExited -= OnSectorExited;
         }
 
         /// <summary>
@@ -69,11 +71,26 @@ namespace SYSALIN.Space.Projectiles
 
         public void OnLocalGameStateChanged(IState a, IState __) {}
 
+        /// <summary>
+        /// The sector left takes its NPC projectiles with it on this client.
+        /// </summary>
         public void OnSectorExited(GameSessionSector obj){
+            if (obj != null && isActiveAndEnabled)
+                StartCoroutine(DestroyProjectilesOfSectorCoroutine(obj.SectorIndex));
         }
 
+        /// <summary>
+        /// Removes this client's projectiles of the sector, one a frame; one whose shooter is known
+        /// to be in another sector stays.
+        /// </summary>
         public System.Collections.IEnumerator DestroyProjectilesOfSectorCoroutine(int sectorId){
-            yield break;
+            foreach (var entry in new List<KeyValuePair<int, SyncedProjectile>>(npcProjectiles)) {
+                var shooterSector = entry.Value != null && entry.Value.Source != null ? entry.Value.Source.Sector : null;
+                if (shooterSector != null && shooterSector.SectorIndex != sectorId)
+                    continue;
+                RemoveProjectile(entry.Key, false);
+                yield return null;
+            }
         }
         /// <summary>
         /// Reserves reserveRange consecutive ids and returns the first; with nextProjectileId at 10
