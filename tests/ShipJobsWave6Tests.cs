@@ -115,7 +115,8 @@ public class ShipJobsWave6Tests
         Engine.RunFrames(40);
         Assert.Equal(ThrusterBoosterState.Charged, booster.State);
 
-        // The seat ability the helm chair starts for its occupant.
+        // The seat ability as the chair's activator would start it (that activation is not joined
+        // in src/: TakeoverChair.ActivatedAbilityTypes has no body and no reader).
         var pilot = SpawnCrewman();
         var seat = pilot.Locomotion.AddAbility<SittingInChair>();
         seat.chair = chair;
