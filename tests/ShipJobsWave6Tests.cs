@@ -317,4 +317,51 @@ public class ShipJobsWave6Tests
         Assert.True(bolt == null);
         SectorController.ExitSector();
     }
+
+    // Job 24: a gunner's bolt made to go with its shooter is gone once the gunner dies.
+    [Fact]
+    public void ABoltThatGoesWithItsShooterIsGoneWhenTheGunnerDies()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var synchronizerObject = new GameObject("Projectiles");
+        synchronizerObject.AddComponent<PhotonView>();
+        var synchronizer = synchronizerObject.AddComponent<SYSALIN.Space.Projectiles.SyncedProjectilesSynchronizer>();
+        var prefab = new GameObject("PROJ-NPC-TETHERED-447");
+        prefab.SetActive(false);
+        prefab.AddComponent<PhotonView>();
+        var prefabObject = prefab.AddComponent<SYSALIN.Space.OrbitObject>();
+        var boltPrefab = prefab.AddComponent<SYSALIN.Space.Projectiles.SyncedProjectile>();
+        boltPrefab.Damage = new ModifiableFloat(25);
+        boltPrefab.HasDesignatedLifetime = true;
+        boltPrefab.DesignatedLifetime = 5f;
+        boltPrefab.DestroysWhenShooterDestroyed = true;
+        Assert.True(ScriptableObject.CreateInstance<ResourceAssets.CloneStarObjectContainer>().TryRegisterAsset(prefabObject));
+        var shipObject = new GameObject("Player ship");
+        shipObject.AddComponent<PhotonView>();
+        var ship = shipObject.AddComponent<SYSALIN.Space.PlayerControlledShip>();
+        ship.MaxHitPoints = new ModifiableFloat(100);
+        ship.faction = 2;
+        shipObject.transform.position = new Vector3(0, 0, 400);
+        var gunnerObject = new GameObject("Gunner");
+        gunnerObject.SetActive(false);
+        gunnerObject.AddComponent<PhotonView>();
+        var gunner = gunnerObject.AddComponent<SYSALIN.Space.SpaceCraft>();
+        gunner.faction = 3;
+        gunnerObject.AddComponent<Rigidbody>();
+        gunnerObject.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.NpcShipMover>();
+        var gun = gunnerObject.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.ShootingEnemyController>();
+        gun.range = 500;
+        gun.cooldown = 100;
+        gun.projectileRef = new ResourceAssets.CloneStarObjectRef { guid = GUIDUnion.Parse("PROJ-NPC-TETHERED-447") };
+        gunnerObject.SetActive(true);
+        Engine.RunFrames(3);
+        var bolt = Assert.Single(synchronizer.Projectiles);
+
+        gunner.Kill();
+        Engine.RunFrames(2);
+        Assert.True(gunner == null);
+        Assert.True(bolt == null);
+        Assert.Empty(synchronizer.Projectiles);
+    }
 }

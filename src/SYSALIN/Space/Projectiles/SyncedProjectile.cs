@@ -193,13 +193,15 @@ namespace SYSALIN.Space.Projectiles {
 
 		/// <summary>
 		/// Readies the projectile as fired by <paramref name="source"/>, which it takes its
-		/// faction from, under <paramref name="projectileId"/>.
+		/// faction from, under <paramref name="projectileId"/>; it hears of the shooter's death.
 		/// </summary>
 		public void Init(OrbitObject source, int projectileId) {
 			Source = source;
 			ProjectileId = projectileId;
 			if (source != null) {
 				Faction = source.Faction;
+				source.OnDestroyed -= OnShooterDestroyed;
+				source.OnDestroyed += OnShooterDestroyed;
 			}
 		}
 
@@ -233,13 +235,23 @@ namespace SYSALIN.Space.Projectiles {
 		}
 
 		public void OnDestroy() {
+			if (Source != null) {
+				Source.OnDestroyed -= OnShooterDestroyed;
+			}
 			if (SyncedProjectilesSynchronizer.Instance != null
 			    && SyncedProjectilesSynchronizer.Instance.npcProjectiles.TryGetValue(ProjectileId, out var registered) && registered == this) {
 				SyncedProjectilesSynchronizer.Instance.npcProjectiles.Remove(ProjectileId);
 			}
 		}
 
-		public virtual void OnShooterDestroyed(OrbitObject shooterOrbitObject) {}
+		/// <summary>
+		/// A projectile made to go with its shooter is destroyed when the shooter dies.
+		/// </summary>
+		public virtual void OnShooterDestroyed(OrbitObject shooterOrbitObject) {
+			if (DestroysWhenShooterDestroyed) {
+				DestroyProjectile();
+			}
+		}
 
 		/// <summary>
 		/// Flies one fixed step along its velocity, hitting what lies on the way, and expires once
