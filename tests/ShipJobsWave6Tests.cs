@@ -364,4 +364,33 @@ public class ShipJobsWave6Tests
         Assert.True(bolt == null);
         Assert.Empty(synchronizer.Projectiles);
     }
+
+    // Job 19: a crewman joining late takes the ship's scan data the master sends him; data whose
+    // lists do not match is passed over.
+    [Fact]
+    public void ALateJoinerTakesTheShipsScanData()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var host = new GameObject("GameSessionManager");
+        host.AddComponent<PhotonView>();
+        host.AddComponent<GameSessionManager>().GameSession = new GameSession();
+        GameSessionLoadPromise.HostGameSession(null);
+        Engine.RunFrames(2);
+        var shipObject = new GameObject("Player ship");
+        shipObject.AddComponent<PhotonView>().ViewID = 44621;
+        shipObject.AddComponent<SYSALIN.Space.PlayerControlledShip>().Sector = new GameSessionSector("Belt", 3);
+        var scan = shipObject.AddComponent<SYSALIN.Ship.Scanning.ScanComponent>();
+        var rockObject = new GameObject("Rock");
+        rockObject.AddComponent<PhotonView>().ViewID = 44622;
+        var rock = rockObject.AddComponent<SYSALIN.Space.OrbitObject>();
+        Engine.RunFrames(1);
+        var seen = (byte)(SYSALIN.Ship.Scanning.ScanFlags.Visible | SYSALIN.Ship.Scanning.ScanFlags.Scanned);
+
+        scan.photonView.RPC(nameof(SYSALIN.Ship.Scanning.ScanComponent.SetAllScanData), RpcTarget.All, new[] { 44622, 44621 }, new[] { seen });
+        Assert.Equal(SYSALIN.Ship.Scanning.ScanFlags.None, scan.GetScanFlags(rock));
+        scan.photonView.RPC(nameof(SYSALIN.Ship.Scanning.ScanComponent.SetAllScanData), RpcTarget.All, new[] { 44622 }, new[] { seen });
+        Assert.Equal((SYSALIN.Ship.Scanning.ScanFlags)seen, scan.GetScanFlags(rock));
+        GameSessionLoadPromise.UnloadGameSessionScene();
+    }
 }

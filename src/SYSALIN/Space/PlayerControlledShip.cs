@@ -85,6 +85,11 @@ namespace SYSALIN.Space
         {
             base.Awake();
             if (Instance == null) Instance = this;
+            var sessionScene = global::NetworkManager.LocalSceneRegistry.Get<SYSALIN.Ship.GameSessionScene>();
+            if (Instance == this && sessionScene != null)
+            {
+                sessionScene.mainContext.shipState.shipObjectView = photonView;
+            }
             SYSALIN.Ship.Modules.SpaceShipManager.NotifyPlayerControlledShipAlive();
         }
 
