@@ -393,4 +393,19 @@ public class ShipJobsWave6Tests
         Assert.Equal((SYSALIN.Ship.Scanning.ScanFlags)seen, scan.GetScanFlags(rock));
         GameSessionLoadPromise.UnloadGameSessionScene();
     }
+
+    // Job 26: a crewman who spawns as the client game starts is listed once.
+    [Fact]
+    public void ACrewmanSpawnedAsTheGameStartsIsListedOnce()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var gameObject = new GameObject("ClientGame");
+        gameObject.AddComponent<PhotonView>();
+        var game = gameObject.AddComponent<SYSALIN.Game.ClientGame>();
+        var crewman = SpawnCrewman();
+        Engine.RunFrames(2);
+
+        Assert.Same(crewman, Assert.Single(game.Players));
+    }
 }

@@ -221,13 +221,14 @@ namespace SYSALIN.Game
         }
 
         /// <summary>
-        /// Takes in the players already in the scene; those spawned later add themselves.
+        /// Takes in the players already in the game; those not started yet add themselves when
+        /// they start (Player.Start), as do those spawned later.
         /// </summary>
         public void StartGame()
         {
             foreach (var player in FindObjectsOfType<Game.Player.Player>())
             {
-                if (!Players.Contains(player))
+                if (!Players.Contains(player) && player.PlayerState.HasJoinedGame)
                 {
                     AddPlayer(player);
                 }
