@@ -14,7 +14,7 @@ using UnityEngine.Serialization;
 namespace Code.Gameplay
 {
     [CreateAssetMenu(menuName = "CG/Galaxy/SolarSystem", order = 2)]
-    public class SolarSystem : UniverseLocation
+    public partial class SolarSystem : UniverseLocation
     {
         /// <summary>
         /// A prefab shown in the background with Euler angles in degrees and a uniform scale.

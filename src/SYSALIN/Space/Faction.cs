@@ -3,7 +3,7 @@ namespace SYSALIN.Space
     /// <summary>
     /// One faction's rules as the faction table holds them: whether its members can be attacked.
     /// </summary>
-    public class Faction
+    public partial class Faction
     {
         public int ID;
         public FactionData.AttackState attackState = FactionData.AttackState.attackable;

@@ -149,6 +149,16 @@ namespace UI.AstralMap
             _voidJumpSystem = GameObject.FindAnyObjectByType<VoidJumpSystem>();
             _jumpStageCounter = UIDoc.rootVisualElement.Q<Label>("jump-stage-txt");
             _sessionPanel = UIDoc.rootVisualElement.Q<VisualElement>("session-panel");
+            _container = UIDoc.rootVisualElement.Q<VisualElement>("astral-map");
+            _selectorContainer = UIDoc.rootVisualElement.Q<VisualElement>("selector-container");
+            _progressionPanel = UIDoc.rootVisualElement.Q<QuestProgressionPanel>();
+            _selector = new ObjectiveSelector(_selectorContainer);
+            _sectorDisplay = new ObjectiveDisplay(this, UIDoc.rootVisualElement);
+            _uiObjectives ??= new List<UIObjective>();
+            _currentProgressionHistory ??= new List<UIObjective>();
+            ProgressionPlaceholderInfos ??= new List<ContextInfo>();
+            SectorsVisitedHistory = new List<int>();
+            Terminal.OnTerminalToggle += OnTerminalToggle;
             _powerDrain.OnToggle += PoweredStateChanged;
         }
         /// <summary>
@@ -420,6 +430,8 @@ namespace UI.AstralMap
             }
 
             _sectorDisplay.Extract();
+            _selector.MapReady = true;
+            UpdateReadyState(true);
         }
 
         public void FillProgressionHistoryGeneric()
@@ -929,6 +941,8 @@ namespace UI.AstralMap
 
         public void OnTerminalToggle(bool state)
         {
+            _localPlayerInTerminal = state;
+            ToggleUI(state);
         }
 
         public void ForceLeaveTerminal()
@@ -1037,6 +1051,7 @@ namespace UI.AstralMap
                 o.id = sector.sectorID;
             
             o.name = sector.name;
+            _selector.Add(o);
             
             // Stored as (radius, angle); InitRoutine passes position.y as the angle and position.x
             // as the radius.

@@ -17,7 +17,7 @@ namespace UI.AstralMap
     /// Detail panel for the chosen sector, holding the action, lock and back buttons, rewards and
     /// twists.
     /// </summary>
-    public class ObjectiveDisplay
+    public partial class ObjectiveDisplay
     {
         public const string OBJECTIVE_STATE_STYLE = "astral-objective-action";
         /// <summary>

@@ -5,7 +5,7 @@ using UnityEngine.UIElements;
 
 namespace UI.AstralMap
 {
-    public class ObjectiveSelector
+    public partial class ObjectiveSelector
     {
         public readonly VisualElement _container;
         public Vector2Int _SELECTOR_MIN_SIZE;

@@ -133,3 +133,14 @@ namespace UI.AstralMap
         }
     }
 }
+
+namespace UI.AstralMap
+{
+    public partial class UIObjective
+    {
+        /// <summary>
+        /// The faction holding the sector's station; null when none does.
+        /// </summary>
+        public SYSALIN.Space.Faction Faction;
+    }
+}
