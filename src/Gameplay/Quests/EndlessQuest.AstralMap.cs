@@ -9,5 +9,10 @@ namespace Gameplay.Quests
         public bool _completed => CurrentSection != null && CurrentSection.Complete;
 
         public bool _defaultCompletedSection => NextSection != null;
+
+        /// <summary>
+        /// Index of the solar system the quest's sections are generated in.
+        /// </summary>
+        public int SystemIndex => _systemIndex;
     }
 }

@@ -183,6 +183,8 @@ namespace UI.AstralMap
 
         public void GetNextSystemIndex(EndlessQuest eq)
         {
+            if (eq != null)
+                _nextSystemIndex = eq.SystemIndex;
         }
 
         public void TargetChanged(GameSessionSector obj)
@@ -337,6 +339,9 @@ namespace UI.AstralMap
                 //stops nullrefs when new system spawns / terminal emits overheated event and clears system
                 if(_voidJumpSystem)
                     _voidJumpSystem.OnOverheated += VoidEntered;
+                if (_voidJumpSystem)
+                    _voidJumpSystem.OnSectorEnter += SectorEntered;
+                _astralTable.OnHoverChange += HoverChanged;
             });
 
             // Read before any sectors are created, so SetEndlessTargets at the end sees the mode
@@ -590,6 +595,9 @@ namespace UI.AstralMap
 
         public void InitMapWithAllAvailableObjectives()
         {
+            Clear();
+            _selector.Clear();
+            Init(null, null);
         }
 
         /// <summary>
@@ -807,9 +815,20 @@ namespace UI.AstralMap
             return ((Vector2)(Quaternion.Euler(0f, 0f, angle) * Vector3.right)).normalized * (distance * positionConfig.DistanceFromSunMultiplier);
         }
 
+        /// <summary>
+        /// In endless mode each sector's target is the sector after it on the route.
+        /// </summary>
         public void SetEndlessTargets(UIObjective setFor = null)
         {
-
+            List<GameSessionSector> route = GameSessionDataManager.ActiveSession.Route.SectorCollection.Sectors;
+            foreach (UIObjective o in setFor != null ? new List<UIObjective> { setFor } : _uiObjectives)
+            {
+                o.isEndless = true;
+                o.Clear();
+                UIObjective next = GetObjective(route.ElementAtOrDefault(route.IndexOf(o.Sector) + 1));
+                if (next != null)
+                    o.AddTarget(next);
+            }
         }
         
         public void Clear()

@@ -37,8 +37,8 @@ namespace UI.AstralMap
             title.AddToClassList(SELECTOR_TITLE);
             area.Add(title);
             area.RegisterCallback<ClickEvent>(_ => Select(obj));
-            area.RegisterCallback<PointerEnterEvent>(_ => OnHoverChanged?.Invoke(obj, true));
-            area.RegisterCallback<PointerLeaveEvent>(_ => OnHoverChanged?.Invoke(obj, false));
+            area.RegisterCallback<PointerEnterEvent>(_ => Hover(obj, true));
+            area.RegisterCallback<PointerLeaveEvent>(_ => Hover(obj, false));
             obj.interactionArea = area;
             _uiPairing.Add(area, obj);
             _container?.Add(area);
@@ -53,6 +53,12 @@ namespace UI.AstralMap
                 return;
 
             OnSelected?.Invoke(obj);
+        }
+
+        public void Hover(UIObjective obj, bool hovered)
+        {
+            obj.Hover(hovered);
+            OnHoverChanged?.Invoke(obj, hovered);
         }
 
         public void FinalizeTarget(UIObjective obj)

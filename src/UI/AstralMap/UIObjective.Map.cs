@@ -118,6 +118,14 @@ namespace UI.AstralMap
         public bool CompareSector(GameSessionSector sector) => Sector == sector;
 
         /// <summary>
+        /// The pointer entered or left the objective on the map.
+        /// </summary>
+        public void Hover(bool hovered)
+        {
+            HoverChanged?.Invoke(this, hovered);
+        }
+
+        /// <summary>
         /// Makes the state variables and empty edges the map reads, and places the objective at
         /// its position.
         /// </summary>
