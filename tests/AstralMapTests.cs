@@ -80,6 +80,7 @@ public class AstralMapTests
         screen.AddComponent<UIDocument>().visualTreeAsset = VisualTreeAsset.Load("src/UI/AstralMap/AstralMapController.uxml");
         var map = screen.AddComponent<AstralMapController>();
         map.UIDoc = screen.GetComponent<UIDocument>();
+        map.QuestProgressionMarker = VisualTreeAsset.Load("src/TallyScreenUIController.QuestProgressionItem.uxml");
         map.Terminal = mediator;
         map._powerDrain = module.PowerDrain;
         map._astralTable = new GameObject("AstralTable").AddComponent<AstralTableUI>();
@@ -107,6 +108,12 @@ public class AstralMapTests
         Assert.Equal(1, GameSessionDataManager.ActiveSession.Route.DestinationSectorIndex);
         Assert.Same(route.Sectors[1], jumpSystem.DestinationSector);
         Assert.Equal(UIObjective.MapObjectState.Selected, map.GetObjective(route.Sectors[1]).State);
+
+        var section = new GameSessionSection();
+        section.sectors.Add(route.Sectors[1]);
+        GameSession.Instance.SetNextSection(section);
+        GameSession.Instance.SwitchToNextSection();
+        Assert.Equal("Outpost", map._progressionPanel.Q<Label>("name").text);
         GameLoopState.End();
     }
 }

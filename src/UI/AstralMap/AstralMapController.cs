@@ -152,6 +152,7 @@ namespace UI.AstralMap
             _container = UIDoc.rootVisualElement.Q<VisualElement>("astral-map");
             _selectorContainer = UIDoc.rootVisualElement.Q<VisualElement>("selector-container");
             _progressionPanel = UIDoc.rootVisualElement.Q<QuestProgressionPanel>();
+            _progressionPanel._prefab = QuestProgressionMarker;
             _selector = new ObjectiveSelector(_selectorContainer);
             _sectorDisplay = new ObjectiveDisplay(this, UIDoc.rootVisualElement);
             _uiObjectives ??= new List<UIObjective>();
@@ -169,6 +170,9 @@ namespace UI.AstralMap
         {
             if (_newSystem)
                 return;
+
+            if (current != null && current.sectors.Count > 0 && !_currentProgressionHistory.Exists(x => x.Section == current))
+                _progressionPanel.AddItem(CreateProgressionHistoryItem(current, current.sectors[0]), current);
 
             InitSections(current, next, null);
             // Passing null makes CheckForGameStart return at once, so this call never changes the

@@ -238,7 +238,8 @@ namespace UI.AstralMap
     }
 
     /// <summary>
-    /// Voice instructions: what the ship's voice tells the crew about an interaction.
+    /// Visual interaction groups: a selected progression card shows as hovered, a deselected one
+    /// does not.
     /// </summary>
     public static class VI
     {
@@ -250,7 +251,8 @@ namespace UI.AstralMap
 
         public static void SetGroup(string reason, object context, Instructon instruction)
         {
-            Debug.Log($"VI {instruction}: {reason} ({context})");
+            if (context is QuestProgressionItem item)
+                item._root?.EnableInClassList(QuestProgressionPanel.ITEM_HOVERED, instruction == Instructon.select);
         }
     }
 }

@@ -77,6 +77,26 @@ namespace UI.AstralMap
         public ElementActivity gameObject => new ElementActivity(this);
 
         /// <summary>
+        /// Adds the section's entry to the route: a card with its sector's title, which a click
+        /// picks.
+        /// </summary>
+        public QuestProgressionItem AddItem(UIObjective obj, GameSessionSection section)
+        {
+            obj.Section = section;
+            var item = new QuestProgressionItem(_prefab) { _uiObj = obj };
+            if (item.Name != null)
+                item.Name.text = obj.title;
+            item._root.RegisterCallback<ClickEvent>(_ =>
+            {
+                if (_movementAllowed)
+                    _selector.Select(new CardContext { _parent = this, _context = item });
+            });
+            (_objs ??= new System.Collections.Generic.List<QuestProgressionItem>()).Add(item);
+            (_container ?? this).Add(item._root);
+            return item;
+        }
+
+        /// <summary>
         /// Closes the panel at once: no card stays picked and it can't move.
         /// </summary>
         public IEnumerator forceclose()
