@@ -240,6 +240,7 @@ namespace UI.AstralMap
             ServiceLocator.Instance.Get<StateMachineService>().ScopedStateChanged -= Init;
             ServiceLocator.Instance.Get<QuestProgressService>().SectionChanged -= SectionChanged;
             ServiceLocator.Instance.Get<AreaService>().SectorSet -= SectorSet;
+            Terminal.OnTerminalToggle -= OnTerminalToggle;
             ServiceLocator.Instance.Get<AreaService>().TargetChanged -= TargetChanged;
             ServiceLocator.Instance.Get<QuestEventService>()._finished -= InitQuest;
 
