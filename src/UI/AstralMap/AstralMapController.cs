@@ -149,6 +149,17 @@ namespace UI.AstralMap
             _voidJumpSystem = GameObject.FindAnyObjectByType<VoidJumpSystem>();
             _jumpStageCounter = UIDoc.rootVisualElement.Q<Label>("jump-stage-txt");
             _sessionPanel = UIDoc.rootVisualElement.Q<VisualElement>("session-panel");
+            _container = UIDoc.rootVisualElement.Q<VisualElement>("astral-map");
+            _selectorContainer = UIDoc.rootVisualElement.Q<VisualElement>("selector-container");
+            _progressionPanel = UIDoc.rootVisualElement.Q<QuestProgressionPanel>();
+            _progressionPanel._prefab = QuestProgressionMarker;
+            _selector = new ObjectiveSelector(_selectorContainer);
+            _sectorDisplay = new ObjectiveDisplay(this, UIDoc.rootVisualElement);
+            _uiObjectives ??= new List<UIObjective>();
+            _currentProgressionHistory ??= new List<UIObjective>();
+            ProgressionPlaceholderInfos ??= new List<ContextInfo>();
+            SectorsVisitedHistory = new List<int>();
+            Terminal.OnTerminalToggle += OnTerminalToggle;
             _powerDrain.OnToggle += PoweredStateChanged;
         }
         /// <summary>
@@ -159,6 +170,9 @@ namespace UI.AstralMap
         {
             if (_newSystem)
                 return;
+
+            if (current != null && current.sectors.Count > 0 && !_currentProgressionHistory.Exists(x => x.Section == current))
+                _progressionPanel.AddItem(CreateProgressionHistoryItem(current, current.sectors[0]), current);
 
             InitSections(current, next, null);
             // Passing null makes CheckForGameStart return at once, so this call never changes the
@@ -173,6 +187,8 @@ namespace UI.AstralMap
 
         public void GetNextSystemIndex(EndlessQuest eq)
         {
+            if (eq != null)
+                _nextSystemIndex = eq.SystemIndex;
         }
 
         public void TargetChanged(GameSessionSector obj)
@@ -223,6 +239,8 @@ namespace UI.AstralMap
 
             ServiceLocator.Instance.Get<StateMachineService>().ScopedStateChanged -= Init;
             ServiceLocator.Instance.Get<QuestProgressService>().SectionChanged -= SectionChanged;
+            ServiceLocator.Instance.Get<AreaService>().SectorSet -= SectorSet;
+            Terminal.OnTerminalToggle -= OnTerminalToggle;
             ServiceLocator.Instance.Get<AreaService>().TargetChanged -= TargetChanged;
             ServiceLocator.Instance.Get<QuestEventService>()._finished -= InitQuest;
 
@@ -326,6 +344,9 @@ namespace UI.AstralMap
                 //stops nullrefs when new system spawns / terminal emits overheated event and clears system
                 if(_voidJumpSystem)
                     _voidJumpSystem.OnOverheated += VoidEntered;
+                if (_voidJumpSystem)
+                    _voidJumpSystem.OnSectorEnter += SectorEntered;
+                _astralTable.OnHoverChange += HoverChanged;
             });
 
             // Read before any sectors are created, so SetEndlessTargets at the end sees the mode
@@ -420,6 +441,8 @@ namespace UI.AstralMap
             }
 
             _sectorDisplay.Extract();
+            _selector.MapReady = true;
+            UpdateReadyState(true);
         }
 
         public void FillProgressionHistoryGeneric()
@@ -577,6 +600,9 @@ namespace UI.AstralMap
 
         public void InitMapWithAllAvailableObjectives()
         {
+            Clear();
+            _selector.Clear();
+            Init(null, null);
         }
 
         /// <summary>
@@ -794,9 +820,20 @@ namespace UI.AstralMap
             return ((Vector2)(Quaternion.Euler(0f, 0f, angle) * Vector3.right)).normalized * (distance * positionConfig.DistanceFromSunMultiplier);
         }
 
+        /// <summary>
+        /// In endless mode each sector's target is the sector after it on the route.
+        /// </summary>
         public void SetEndlessTargets(UIObjective setFor = null)
         {
-
+            List<GameSessionSector> route = GameSessionDataManager.ActiveSession.Route.SectorCollection.Sectors;
+            foreach (UIObjective o in setFor != null ? new List<UIObjective> { setFor } : _uiObjectives)
+            {
+                o.isEndless = true;
+                o.Clear();
+                UIObjective next = GetObjective(route.ElementAtOrDefault(route.IndexOf(o.Sector) + 1));
+                if (next != null)
+                    o.AddTarget(next);
+            }
         }
         
         public void Clear()
@@ -929,6 +966,8 @@ namespace UI.AstralMap
 
         public void OnTerminalToggle(bool state)
         {
+            _localPlayerInTerminal = state;
+            ToggleUI(state);
         }
 
         public void ForceLeaveTerminal()
@@ -1037,6 +1076,7 @@ namespace UI.AstralMap
                 o.id = sector.sectorID;
             
             o.name = sector.name;
+            _selector.Add(o);
             
             // Stored as (radius, angle); InitRoutine passes position.y as the angle and position.x
             // as the radius.

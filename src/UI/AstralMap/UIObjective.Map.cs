@@ -118,6 +118,14 @@ namespace UI.AstralMap
         public bool CompareSector(GameSessionSector sector) => Sector == sector;
 
         /// <summary>
+        /// The pointer entered or left the objective on the map.
+        /// </summary>
+        public void Hover(bool hovered)
+        {
+            HoverChanged?.Invoke(this, hovered);
+        }
+
+        /// <summary>
         /// Makes the state variables and empty edges the map reads, and places the objective at
         /// its position.
         /// </summary>
@@ -131,5 +139,16 @@ namespace UI.AstralMap
             for (int i = 0; i < edges.Length; i++)
                 edges[i] ??= new ObjectiveEdge();
         }
+    }
+}
+
+namespace UI.AstralMap
+{
+    public partial class UIObjective
+    {
+        /// <summary>
+        /// The faction holding the sector's station; null when none does.
+        /// </summary>
+        public SYSALIN.Space.Faction Faction;
     }
 }
