@@ -1,5 +1,3 @@
-using UnityEngine;
-
 namespace ResourceAssets
 {
     /// <summary>
@@ -7,28 +5,5 @@ namespace ResourceAssets
     /// </summary>
     public partial class MutatorRef : IResourceAssetContextInfo
     {
-        public string HeaderText
-        {
-            get => GetContextInfo()?.HeaderText;
-            set
-            {
-                IResourceAssetContextInfo info = GetContextInfo();
-                if (info != null)
-                    info.HeaderText = value;
-            }
-        }
-
-        public string BodyText
-        {
-            get => GetContextInfo()?.BodyText;
-            set
-            {
-                IResourceAssetContextInfo info = GetContextInfo();
-                if (info != null)
-                    info.BodyText = value;
-            }
-        }
-
-        public Sprite Icon => GetContextInfo()?.Icon;
     }
 }

@@ -1,5 +1,3 @@
-using UnityEngine;
-
 namespace ResourceAssets
 {
     /// <summary>
@@ -15,30 +13,6 @@ namespace ResourceAssets
         public QuestAssetRef(GUIDUnion guid) : base(guid)
         {
         }
-
-        public string HeaderText
-        {
-            get => GetContextInfo()?.HeaderText;
-            set
-            {
-                IResourceAssetContextInfo info = GetContextInfo();
-                if (info != null)
-                    info.HeaderText = value;
-            }
-        }
-
-        public string BodyText
-        {
-            get => GetContextInfo()?.BodyText;
-            set
-            {
-                IResourceAssetContextInfo info = GetContextInfo();
-                if (info != null)
-                    info.BodyText = value;
-            }
-        }
-
-        public Sprite Icon => GetContextInfo()?.Icon;
 
         /// <summary>
         /// The quest's tags; none while the quest is not found.
