@@ -61,7 +61,8 @@ namespace SYSALIN.Space
         }
 
         /// <summary>
-        /// The sector objects are spawned into, with its targets and ships.
+        /// The sector objects are spawned into, with its targets and ships: a spawned object in
+        /// space joins the sector the local game is in (<see cref="SectorController.CurrentSector"/>).
         /// </summary>
         public class Sector
         {
@@ -72,25 +73,29 @@ namespace SYSALIN.Space
             public void SpawnObject(AbstractCloneStarObject obj)
             {
                 Spawned.Add(obj);
+                SectorController.CurrentSector?.AddOrbitObject(obj as OrbitObject);
                 if (obj.TryGetComponent(out SpaceCraft craft) && !activeTargets.Contains(craft))
                 {
                     activeTargets.Add(craft);
                 }
             }
 
+            /// <summary>
+            /// Spawns the object for every client: in a room, over the network by its asset id
+            /// into the current sector; else (or when the id names no prefab) here only.
+            /// </summary>
             public void SpawnObjectEverywhere(AbstractCloneStarObject obj, Vector3 position)
             {
-                var spawned = UnityEngine.Object.Instantiate(obj, position, Quaternion.identity);
-                SpawnObject(spawned);
-                if (Photon.Pun.PhotonNetwork.InRoom)
+                var sector = SectorController.CurrentSector;
+                AbstractCloneStarObject spawned = sector != null && Photon.Pun.PhotonNetwork.InRoom
+                    ? sector.SpawnCompoundAtPosition(obj.GetGuid(), position, Quaternion.identity, true)
+                    : null;
+                if (spawned == null)
                 {
-                    Photon.Pun.PhotonNetwork.RaiseEvent(SpawnEverywhereEvent, new object[] { obj.name, position },
-                        new Photon.Realtime.RaiseEventOptions { Receivers = Photon.Realtime.ReceiverGroup.Others },
-                        ExitGames.Client.Photon.SendOptions.SendReliable);
+                    spawned = UnityEngine.Object.Instantiate(obj, position, Quaternion.identity);
                 }
+                SpawnObject(spawned);
             }
-
-            public const byte SpawnEverywhereEvent = 141;
         }
     }
 

@@ -41,13 +41,40 @@ namespace SYSALIN.Client.Player
     }
 
     /// <summary>
-    /// The player's health, as the debug damage commands change it.
+    /// The player's health as the debug damage commands reach it: the player's
+    /// <see cref="CustomCharacterHealth"/> on the same object.
     /// </summary>
     public class HealthBase : MonoBehaviour
     {
-        public float health = 100f;
-        public float maxHealth = 100f;
         public bool enableDamageSpring = true;
+
+        public CustomCharacterHealth Health => GetComponent<CustomCharacterHealth>();
+
+        public float health
+        {
+            get => Health.currentHealth;
+            set => Health.currentHealth = value;
+        }
+
+        /// <summary>
+        /// The health attribute's maximum; a maximum of none (a manager without stats) leaves it.
+        /// </summary>
+        public float maxHealth
+        {
+            get => Health.maxHealth;
+            set
+            {
+                if (value > 0f && Health.CharacterAttribute != null)
+                {
+                    Health.CharacterAttribute.MaxValue = value;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Takes the damage off the player's health, which lets the player die of it.
+        /// </summary>
+        public void Damage(float amount) => Health.ApplyRawDamage(amount, null);
     }
 
     public class CharacterATK : MonoBehaviour
@@ -92,7 +119,7 @@ namespace SYSALIN.Client.Player
             var health = GetComponentInParent<HealthBase>() ?? GetComponentInChildren<HealthBase>(true);
             if (health != null)
             {
-                health.health -= amount;
+                health.Damage(amount);
             }
         }
     }

@@ -10,7 +10,8 @@ namespace SYSALIN.Client.Player
     /// <summary>
     /// A player's reference object: the component on each player's root (the player adds it in
     /// its Awake) that ties the player's character (<see cref="Player"/>), its visual body, its
-    /// ship and its manager together. <see cref="PlayerRefs"/> lists the live ones.
+    /// ship and its manager together (the local player's also carries its console void jump,
+    /// <see cref="PlayerVoidJump"/>). <see cref="PlayerRefs"/> lists the live ones.
     /// </summary>
     public class PlayerRef : MonoBehaviour
     {
@@ -78,6 +79,18 @@ namespace SYSALIN.Client.Player
                 {
                     myLocalManager = GetComponentInChildren<UnityPlayerManager>(true) ?? gameObject.AddComponent<UnityPlayerManager>();
                 }
+                if (GetComponent<PlayerVoidJump>() == null)
+                {
+                    gameObject.AddComponent<PlayerVoidJump>();
+                }
+                // The parts the console's damage commands reach the player's health through.
+                foreach (var part in new[] { typeof(HealthBase), typeof(CharacterATK), typeof(DamageSceneManager), typeof(GUPlayer) })
+                {
+                    if (Player != null && Player.GetComponent(part) == null)
+                    {
+                        Player.gameObject.AddComponent(part);
+                    }
+                }
             }
             else
             {
@@ -98,7 +111,7 @@ namespace SYSALIN.Client.Player
             var health = Player != null ? Player.GetComponentInChildren<HealthBase>(true) : null;
             if (health != null)
             {
-                health.health -= health.maxHealth * share;
+                health.Damage(health.maxHealth * share);
             }
         }
 
