@@ -31,9 +31,24 @@ namespace SYSALIN.Client.Player.Input
         public static SectorConnection connection => SectorConnection.Current;
 
         /// <summary>
-        /// Spawnable objects by name, as registered by the space manager's object registry.
+        /// Spawnable objects by name: those registered with the sector connection, then the
+        /// clone-star objects of the loaded asset containers.
         /// </summary>
-        public static Dictionary<string, AbstractCloneStarObject> connectedObjects => SectorConnection.Current.ConnectedObjects;
+        public static Dictionary<string, AbstractCloneStarObject> connectedObjects
+        {
+            get
+            {
+                var objects = SectorConnection.Current.ConnectedObjects;
+                foreach (var def in AssetStore.All<CloneStarObjectDef>())
+                {
+                    if (def.Asset != null && !objects.ContainsKey(def.Asset.name))
+                    {
+                        objects.Add(def.Asset.name, def.Asset);
+                    }
+                }
+                return objects;
+            }
+        }
 
         /// <summary>
         /// Module socket holders that upgrade_closest_module rebuilds by name.

@@ -1,0 +1,118 @@
+using Gameplay.Ship.VoidJump;
+using Photon.Pun;
+using ResourceAssets;
+using SYSALIN.Space;
+using UnityEngine;
+using Xunit;
+using Console = IngameDebugConsole.DebugLogConsole;
+
+/// <summary>
+/// DebugInput's console commands that reach the game's own systems: the void jump commands
+/// drive the ship's VoidJumpSystem, the damage commands the player's CustomCharacterHealth, and
+/// spawn puts the object into the sector the game is in.
+/// </summary>
+[Collection("Engine")]
+public class DebugConsoleWave2Tests
+{
+    /// <summary>
+    /// The local player as the character prefab holds it, with its health attribute.
+    /// </summary>
+    static SYSALIN.Game.Player.LocalPlayer MakeLocalPlayer()
+    {
+        var character = new GameObject("Player");
+        character.SetActive(false);
+        character.AddComponent<PhotonView>();
+        var locomotion = character.AddComponent<CustomCharacterLocomotion>();
+        character.AddComponent<SYSALIN.Game.Player.PlayerParameters>();
+        character.AddComponent<Opsive.UltimateCharacterController.Inventory.Inventory>();
+        character.AddComponent<Opsive.Shared.Input.PlayerInput>();
+        new GameObject("Model").AddComponent<Animator>().transform.SetParent(character.transform);
+        character.AddComponent<Opsive.UltimateCharacterController.Traits.AttributeManager>().Attributes =
+            new[] { new Opsive.UltimateCharacterController.Traits.Attribute("Health", 100) };
+        var health = character.AddComponent<CustomCharacterHealth>();
+        health.DefenseType = ScriptableObject.CreateInstance<SYSALIN.Client.Combat.DefenseType>();
+        var player = character.AddComponent<SYSALIN.Game.Player.LocalPlayer>();
+        player.Locomotion = locomotion;
+        player.characterHealth = health;
+        character.SetActive(true);
+        Engine.RunFrames(1);
+        return player;
+    }
+
+    [Fact]
+    public void VoidJumpCommandsDriveTheShipsJumpSystem()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var shipObject = new GameObject("Ship");
+        shipObject.SetActive(false);
+        shipObject.AddComponent<PhotonView>().ViewID = 3601;
+        var jumpSystem = shipObject.AddComponent<VoidJumpSystem>();
+        jumpSystem.photonView = shipObject.GetComponent<PhotonView>();
+        shipObject.SetActive(true);
+        GameSessionDataManager.ActiveSession = new GameSessionDataManager.SessionData();
+        var route = GameSessionDataManager.ActiveSession.Route.SectorCollection;
+        route.Sectors.Add(jumpSystem.FromSector = new GameSessionSector("Here", 0));
+        var star = new GameObject("Star");
+        star.AddComponent<PhotonView>();
+        route.Sectors.Add(new GameSessionSector("Destination", 1) { mainObject = star.AddComponent<OrbitObject>() });
+        foreach (var sector in route.Sectors)
+        {
+            route.VoidSectors.Add(new GameSessionSector("Void " + sector.SectorName, sector.SectorIndex) { SectorType = SectorTypes.Void });
+        }
+        MakeLocalPlayer();
+        var played = new System.Collections.Generic.List<VoidJumpFeedbacks.Feedback>();
+        VoidJumpFeedbacks.FeedbackPlayed += played.Add;
+
+        Assert.True(Console.ExecuteCommand("voidjump_to Destination"));
+        Assert.Equal(1, GameSessionDataManager.ActiveSession.Route.DestinationSectorIndex);
+        Assert.True(Console.ExecuteCommand("impulse_jump"));
+        Assert.True(Console.ExecuteCommand("VoidJumpTransitionToNextStep"));
+        Assert.True(Console.ExecuteCommand("VoidJumpTransitionToNextStep"));
+        Assert.IsType<VoidJumpSpinningUp>(jumpSystem.ActiveState);
+        Assert.True(Console.ExecuteCommand("set_escape_vector"));
+        Assert.IsType<VoidJumpTravellingUnstable>(jumpSystem.ActiveState);
+        Assert.True(Console.ExecuteCommand("VoidJumpEffectsForTransitionIntoTravelling"));
+        VoidJumpFeedbacks.FeedbackPlayed -= played.Add;
+        Assert.Equal(new[] { VoidJumpFeedbacks.Feedback.PrepareForFarJump, VoidJumpFeedbacks.Feedback.Engage }, played);
+    }
+
+    [Fact]
+    public void DamageAndHealCommandsChangeThePlayersHealth()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var health = MakeLocalPlayer().characterHealth;
+
+        Assert.True(Console.ExecuteCommand("damage_player 25"));
+        Assert.Equal(75f, health.HP);
+        Assert.True(Console.ExecuteCommand("damage_player_type 30 DamageTypeLowtech"));
+        Assert.Equal(45f, health.HP);
+        Assert.True(Console.ExecuteCommand("heal_player"));
+        Assert.Equal(100f, health.HP);
+        Assert.True(Console.ExecuteCommand("damage_player 100"));
+        Assert.True(health.IsDead);
+    }
+
+    [Fact]
+    public void SpawnPutsTheRegisteredObjectIntoTheCurrentSector()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var here = new GameSessionSector("Here", 0);
+        SectorController.EnterSector(here);
+        new GameObject("SectorConnection").AddComponent<SectorConnection>();
+        var prefab = new GameObject("Drone");
+        prefab.SetActive(false);
+        prefab.AddComponent<PhotonView>();
+        Assert.True(ScriptableObject.CreateInstance<CloneStarObjectContainer>().TryRegisterAsset(prefab.AddComponent<OrbitObject>()));
+        MakeLocalPlayer().transform.position = new Vector3(4, 0, 2);
+
+        Assert.True(Console.ExecuteCommand("spawn Drone"));
+
+        var spawned = Assert.Single(here.SpaceObjects);
+        Assert.StartsWith("Drone", spawned.name);
+        Assert.Equal(new Vector3(4, 0, 2), spawned.transform.position);
+        SectorController.ExitSector();
+    }
+}
