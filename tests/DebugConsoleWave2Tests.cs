@@ -1,6 +1,11 @@
 using Gameplay.Ship.VoidJump;
 using Photon.Pun;
+using Gameplay.Power;
+using Gameplay.Utilities;
 using ResourceAssets;
+using SYSALIN.Client.Ship.Interactions;
+using SYSALIN.Client.Ship.Views;
+using SYSALIN.Ship.Modules;
 using SYSALIN.Space;
 using UnityEngine;
 using Xunit;
@@ -8,8 +13,9 @@ using Console = IngameDebugConsole.DebugLogConsole;
 
 /// <summary>
 /// DebugInput's console commands that reach the game's own systems: the void jump commands
-/// drive the ship's VoidJumpSystem, the damage commands the player's CustomCharacterHealth, and
-/// spawn puts the object into the sector the game is in.
+/// drive the ship's VoidJumpSystem, the damage commands the player's CustomCharacterHealth,
+/// charge_all_boosters the ship's thruster boosters, and spawn puts the object into the sector
+/// the game is in.
 /// </summary>
 [Collection("Engine")]
 public class DebugConsoleWave2Tests
@@ -114,5 +120,43 @@ public class DebugConsoleWave2Tests
         Assert.StartsWith("Drone", spawned.name);
         Assert.Equal(new Vector3(4, 0, 2), spawned.transform.position);
         SectorController.ExitSector();
+    }
+
+    [Fact]
+    public void ChargeAllBoostersChargesTheShipsPoweredBoosters()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        new GameObject("SectorPhysicsManager").AddComponent<SectorPhysicsManager>();
+        var ship = new GameObject("PlayerShip");
+        ship.SetActive(false);
+        ship.AddComponent<PhotonView>().ViewID = 3602;
+        ship.AddComponent<PlayerControlledShip>();
+        var controller = new GameObject("Boosters");
+        controller.transform.SetParent(ship.transform);
+        controller.AddComponent<PhotonView>().ViewID = 3603;
+        controller.AddComponent<ThrusterBoosterController>();
+        var boosterObject = new GameObject("Booster");
+        boosterObject.transform.SetParent(controller.transform);
+        var booster = boosterObject.AddComponent<ThrusterBooster>();
+        booster.localPowerDrain = boosterObject.AddComponent<PowerDrain>();
+        booster.Lever = boosterObject.AddComponent<Lever>();
+        booster.Diode = boosterObject.AddComponent<Diode>();
+        ship.SetActive(true);
+        Engine.RunFrames(2);
+        var system = new GameObject("PowerSystem").AddComponent<PowerSystem>();
+        var provider = new GameObject("Reactor").AddComponent<PowerProvider>();
+        provider.PowerProvided = new ModifiableInt(10);
+        provider.ConnectToSystem(system);
+        var conduit = new GameObject("Conduit").AddComponent<PowerPropagator>();
+        conduit.ConnectToPowerSystem(system);
+        booster.localPowerDrain.ConnectToPowerSystem(conduit);
+        system.RequestPowerChange(true);
+        booster.localPowerDrain.RequestSetPowerState(true);
+        Engine.RunFrames(1);
+
+        Assert.True(Console.ExecuteCommand("charge_all_boosters"));
+
+        Assert.Equal(ThrusterBoosterState.Charged, booster.State);
     }
 }

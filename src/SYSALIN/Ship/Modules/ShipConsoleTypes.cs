@@ -8,12 +8,40 @@ using UnityEngine;
 namespace SYSALIN.Ship.Modules
 {
     /// <summary>
-    /// An engine: its two booster charges (0..1).
+    /// An engine: its two booster charges (0..1). The ship's thruster booster controller is its
+    /// engine: a full charge stands its powered boosters charged.
     /// </summary>
     public class EngineComponent : MonoBehaviour
     {
-        public float ABCharge;
-        public float CDCharge;
+        private float _abCharge;
+        private float _cdCharge;
+
+        public float ABCharge
+        {
+            get => _abCharge;
+            set => _abCharge = Charge(value);
+        }
+
+        public float CDCharge
+        {
+            get => _cdCharge;
+            set => _cdCharge = Charge(value);
+        }
+
+        private float Charge(float charge)
+        {
+            if (charge >= 1f)
+            {
+                foreach (var booster in GetComponentsInChildren<ThrusterBooster>(true))
+                {
+                    if (booster.TransmitPower)
+                    {
+                        booster.SetChargedImmediate();
+                    }
+                }
+            }
+            return charge;
+        }
     }
 
     /// <summary>

@@ -26,7 +26,7 @@ namespace SYSALIN.Ship.Modules
     using UnityEngine;
     using System;
 
-    public partial class ThrusterBoosterController : MonoBehaviour
+    public partial class ThrusterBoosterController : EngineComponent
     {
         [HideInInspector] public ThrusterBooster _activeThrusterBooster;
 
