@@ -53,8 +53,14 @@ public class DebugConsoleWave2Tests
         var shipObject = new GameObject("Ship");
         shipObject.SetActive(false);
         shipObject.AddComponent<PhotonView>().ViewID = 3601;
+        shipObject.AddComponent<PlayerControlledShip>();
         var jumpSystem = shipObject.AddComponent<VoidJumpSystem>();
         jumpSystem.photonView = shipObject.GetComponent<PhotonView>();
+        var driveObject = new GameObject("VoidDrive");
+        driveObject.SetActive(false);
+        driveObject.transform.SetParent(shipObject.transform);
+        var drive = driveObject.AddComponent<VoidDriveModule>();
+        drive.VoidJumpCapable = new Gameplay.Utilities.ModifiableInt(0);
         shipObject.SetActive(true);
         GameSessionDataManager.ActiveSession = new GameSessionDataManager.SessionData();
         var route = GameSessionDataManager.ActiveSession.Route.SectorCollection;
@@ -81,6 +87,8 @@ public class DebugConsoleWave2Tests
         Assert.True(Console.ExecuteCommand("VoidJumpEffectsForTransitionIntoTravelling"));
         VoidJumpFeedbacks.FeedbackPlayed -= played.Add;
         Assert.Equal(new[] { VoidJumpFeedbacks.Feedback.PrepareForFarJump, VoidJumpFeedbacks.Feedback.Engage }, played);
+        Assert.True(Console.ExecuteCommand("voidjump_enable_playership"));
+        Assert.Equal(99, drive.VoidJumpCapable.Value);
     }
 
     [Fact]

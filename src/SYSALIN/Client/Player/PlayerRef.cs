@@ -45,7 +45,26 @@ namespace SYSALIN.Client.Player
         public SittingSpot CurrentlySittingSpot;
         public bool logicalParent;
         public SectorConnection.Sector CurrentSector => SectorConnection.Current != null ? SectorConnection.Current.SputnikCore.defaultSector : null;
-        public int airUpgrade;
+        private int _airUpgrade;
+
+        /// <summary>
+        /// What the console added to the local ship's void jump capability: each change goes to
+        /// its void drive's VoidJumpCapable stat.
+        /// </summary>
+        public int airUpgrade
+        {
+            get => _airUpgrade;
+            set
+            {
+                var ship = PlayerControlledShip.LocalPlayerShip;
+                var drive = ship != null ? ship.GetComponentInChildren<SYSALIN.Ship.Modules.VoidDriveModule>(true) : null;
+                if (drive != null && drive.VoidJumpCapable != null)
+                {
+                    drive.VoidJumpCapable.Value = drive.VoidJumpCapable.BaseValue + value - _airUpgrade;
+                }
+                _airUpgrade = value;
+            }
+        }
         public ClientShip ClientShip = new ClientShip();
         public AbilityManager AbilityManager = new AbilityManager();
         public bool itemReceived;
@@ -162,11 +181,12 @@ namespace SYSALIN.Client.Player
         }
 
         /// <summary>
-        /// Message target: re-applies the player's movement after a teleport or stat change.
+        /// Message target: re-applies the player's movement after a teleport or stat change; a
+        /// player on this same object has heard the message already.
         /// </summary>
         public void Rethrottle()
         {
-            if (Player != null)
+            if (Player != null && Player.gameObject != gameObject)
             {
                 Player.gameObject.SendMessage("Rethrottle", SendMessageOptions.DontRequireReceiver);
             }
