@@ -13,7 +13,7 @@ using Opsive.UltimateCharacterController.Inventory;
 
 using System.Runtime.CompilerServices;
 
-public class ShipPayloadLaunchSystem : MonoBehaviour, ISpacecraftSystem
+public class ShipPayloadLaunchSystem : SYSALIN.Ship.Modules.SocketContainerSpaceCraft, ISpacecraftSystem
 {
    [SerializeField] public PlayerControlledShip playerShip;
    [NonSerialized] public int SelectedLauncherIndex = 0;

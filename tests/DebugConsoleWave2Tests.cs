@@ -14,8 +14,8 @@ using Console = IngameDebugConsole.DebugLogConsole;
 /// <summary>
 /// DebugInput's console commands that reach the game's own systems: the void jump commands
 /// drive the ship's VoidJumpSystem, the damage commands the player's CustomCharacterHealth,
-/// charge_all_boosters the ship's thruster boosters, and spawn puts the object into the sector
-/// the game is in.
+/// charge_all_boosters the ship's thruster boosters, launcher_fire the ship's payload launch
+/// system, and spawn puts the object into the sector the game is in.
 /// </summary>
 [Collection("Engine")]
 public class DebugConsoleWave2Tests
@@ -166,5 +166,53 @@ public class DebugConsoleWave2Tests
         Assert.True(Console.ExecuteCommand("charge_all_boosters"));
 
         Assert.Equal(ThrusterBoosterState.Charged, booster.State);
+    }
+
+    [Fact]
+    public void LauncherFireLaunchesTheLoadedPayloadThroughTheShipsLaunchSystem()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        new GameObject("SectorPhysicsManager").AddComponent<SectorPhysicsManager>();
+        var ship = new GameObject("PlayerShip");
+        ship.AddComponent<PhotonView>().ViewID = 3604;
+        ship.AddComponent<PlayerControlledShip>();
+        ship.AddComponent<ShipPayloadLaunchSystem>();
+        Engine.RunFrames(1);
+        var launcherObject = new GameObject("Launcher");
+        launcherObject.SetActive(false);
+        launcherObject.transform.SetParent(ship.transform);
+        launcherObject.AddComponent<PhotonView>().ViewID = 3605;
+        var loaderObject = new GameObject("Loader");
+        loaderObject.transform.SetParent(launcherObject.transform);
+        var socket = loaderObject.AddComponent<SYSALIN.Ship.Hull.CarryablesSocket>();
+        socket._carrier = loaderObject.AddComponent<Gameplay.Carryables.Carrier>();
+        var provider = loaderObject.AddComponent<CarryablesSocketProvider>();
+        provider.Sockets = new System.Collections.Generic.List<SYSALIN.Ship.Hull.CarryablesSocket> { socket };
+        var loader = loaderObject.AddComponent<SYSALIN.Ship.Modules.PayloadLauncher.PayloadLauncherLoader>();
+        loader.socketProvider = provider;
+        loader.socketEndLocalLocation = new GameObject("End").transform;
+        loader.socketEndLocalLocation.SetParent(launcherObject.transform);
+        loader.socketTravelTime = 0.2f;
+        loader.OnPayloadAdded = new UnityEngine.Events.UnityEvent<SYSALIN.Objects.CarryableObject>();
+        loader.OnPayloadRemoved = new UnityEngine.Events.UnityEvent<SYSALIN.Objects.CarryableObject>();
+        var launcher = launcherObject.AddComponent<SYSALIN.Ship.Modules.PayloadLauncher.PayloadLauncherModule>();
+        launcher.PowerDrain = launcherObject.AddComponent<PowerDrain>();
+        launcher.Loaders = new System.Collections.Generic.List<SYSALIN.Ship.Modules.PayloadLauncher.PayloadLauncherLoader> { loader };
+        launcher.LaunchStateIndicator = new ChangeResponsiveBool();
+        loader.payloadLauncherModule = launcher;
+        launcherObject.SetActive(true);
+        var payloadObject = new GameObject("Decoy");
+        payloadObject.AddComponent<PhotonView>().ViewID = 3606;
+        var payload = payloadObject.AddComponent<SYSALIN.Ship.Object.Payload>();
+        Engine.RunFrames(1);
+        SYSALIN.Ship.Object.Payload launched = null;
+        payload.OnLaunched += p => launched = p;
+        socket.InsertImmediate(payload, false);
+
+        Assert.True(Console.ExecuteCommand("launcher_fire"));
+        Engine.RunFrames(30);
+
+        Assert.Same(payload, launched);
     }
 }

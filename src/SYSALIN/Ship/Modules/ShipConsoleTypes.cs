@@ -74,33 +74,22 @@ namespace SYSALIN.Ship.Modules
     }
 
     /// <summary>
-    /// The payload launchers of a ship: selecting and launching the loaded socket.
+    /// The payload launchers of a ship: selecting and launching the loaded socket, through the
+    /// ship's <see cref="ShipPayloadLaunchSystem"/> (which is one).
     /// </summary>
     public class SocketContainerSpaceCraft : MonoBehaviour
     {
         public List<SocketCallbackProxy> socketArray = new List<SocketCallbackProxy>();
-        public int selectedIndex;
-        public int launched;
+
+        public ShipPayloadLaunchSystem LaunchSystem => GetComponentInChildren<ShipPayloadLaunchSystem>(true);
 
         public void CallUnitySocketSelectNext() => CallUnitySocketSelectNextUpwards();
 
-        public void CallUnitySocketSelectNextUpwards()
-        {
-            if (socketArray.Count > 0)
-            {
-                selectedIndex = (selectedIndex + 1) % socketArray.Count;
-            }
-        }
+        public void CallUnitySocketSelectNextUpwards() => LaunchSystem?.CycleUpwards();
 
-        public void CallUnitySocketSelectNextDownwards()
-        {
-            if (socketArray.Count > 0)
-            {
-                selectedIndex = (selectedIndex - 1 + socketArray.Count) % socketArray.Count;
-            }
-        }
+        public void CallUnitySocketSelectNextDownwards() => LaunchSystem?.CycleDownwards();
 
-        public void CallUnityLaunchActiveSocket() => launched++;
+        public void CallUnityLaunchActiveSocket() => LaunchSystem?.TryFire();
     }
 
     /// <summary>
