@@ -10,7 +10,8 @@ namespace SYSALIN.Client.Player
     /// <summary>
     /// A player's reference object: the component on each player's root (the player adds it in
     /// its Awake) that ties the player's character (<see cref="Player"/>), its visual body, its
-    /// ship and its manager together. <see cref="PlayerRefs"/> lists the live ones.
+    /// ship and its manager together (the local player's also carries its console void jump,
+    /// <see cref="PlayerVoidJump"/>). <see cref="PlayerRefs"/> lists the live ones.
     /// </summary>
     public class PlayerRef : MonoBehaviour
     {
@@ -44,7 +45,26 @@ namespace SYSALIN.Client.Player
         public SittingSpot CurrentlySittingSpot;
         public bool logicalParent;
         public SectorConnection.Sector CurrentSector => SectorConnection.Current != null ? SectorConnection.Current.SputnikCore.defaultSector : null;
-        public int airUpgrade;
+        private int _airUpgrade;
+
+        /// <summary>
+        /// What the console added to the local ship's void jump capability: each change goes to
+        /// its void drive's VoidJumpCapable stat.
+        /// </summary>
+        public int airUpgrade
+        {
+            get => _airUpgrade;
+            set
+            {
+                var ship = PlayerControlledShip.LocalPlayerShip;
+                var drive = ship != null ? ship.GetComponentInChildren<SYSALIN.Ship.Modules.VoidDriveModule>(true) : null;
+                if (drive != null && drive.VoidJumpCapable != null)
+                {
+                    drive.VoidJumpCapable.Value = drive.VoidJumpCapable.BaseValue + value - _airUpgrade;
+                }
+                _airUpgrade = value;
+            }
+        }
         public ClientShip ClientShip = new ClientShip();
         public AbilityManager AbilityManager = new AbilityManager();
         public bool itemReceived;
@@ -78,6 +98,18 @@ namespace SYSALIN.Client.Player
                 {
                     myLocalManager = GetComponentInChildren<UnityPlayerManager>(true) ?? gameObject.AddComponent<UnityPlayerManager>();
                 }
+                if (GetComponent<PlayerVoidJump>() == null)
+                {
+                    gameObject.AddComponent<PlayerVoidJump>();
+                }
+                // The parts the console's damage commands reach the player's health through.
+                foreach (var part in new[] { typeof(HealthBase), typeof(CharacterATK), typeof(DamageSceneManager), typeof(GUPlayer) })
+                {
+                    if (Player != null && Player.GetComponent(part) == null)
+                    {
+                        Player.gameObject.AddComponent(part);
+                    }
+                }
             }
             else
             {
@@ -98,7 +130,7 @@ namespace SYSALIN.Client.Player
             var health = Player != null ? Player.GetComponentInChildren<HealthBase>(true) : null;
             if (health != null)
             {
-                health.health -= health.maxHealth * share;
+                health.Damage(health.maxHealth * share);
             }
         }
 
@@ -149,11 +181,12 @@ namespace SYSALIN.Client.Player
         }
 
         /// <summary>
-        /// Message target: re-applies the player's movement after a teleport or stat change.
+        /// Message target: re-applies the player's movement after a teleport or stat change; a
+        /// player on this same object has heard the message already.
         /// </summary>
         public void Rethrottle()
         {
-            if (Player != null)
+            if (Player != null && Player.gameObject != gameObject)
             {
                 Player.gameObject.SendMessage("Rethrottle", SendMessageOptions.DontRequireReceiver);
             }

@@ -8,12 +8,40 @@ using UnityEngine;
 namespace SYSALIN.Ship.Modules
 {
     /// <summary>
-    /// An engine: its two booster charges (0..1).
+    /// An engine: its two booster charges (0..1). The ship's thruster booster controller is its
+    /// engine: a full charge stands its powered boosters charged.
     /// </summary>
     public class EngineComponent : MonoBehaviour
     {
-        public float ABCharge;
-        public float CDCharge;
+        private float _abCharge;
+        private float _cdCharge;
+
+        public float ABCharge
+        {
+            get => _abCharge;
+            set => _abCharge = Charge(value);
+        }
+
+        public float CDCharge
+        {
+            get => _cdCharge;
+            set => _cdCharge = Charge(value);
+        }
+
+        private float Charge(float charge)
+        {
+            if (charge >= 1f)
+            {
+                foreach (var booster in GetComponentsInChildren<ThrusterBooster>(true))
+                {
+                    if (booster.TransmitPower)
+                    {
+                        booster.SetChargedImmediate();
+                    }
+                }
+            }
+            return charge;
+        }
     }
 
     /// <summary>
@@ -46,33 +74,22 @@ namespace SYSALIN.Ship.Modules
     }
 
     /// <summary>
-    /// The payload launchers of a ship: selecting and launching the loaded socket.
+    /// The payload launchers of a ship: selecting and launching the loaded socket, through the
+    /// ship's <see cref="ShipPayloadLaunchSystem"/> (which is one).
     /// </summary>
     public class SocketContainerSpaceCraft : MonoBehaviour
     {
         public List<SocketCallbackProxy> socketArray = new List<SocketCallbackProxy>();
-        public int selectedIndex;
-        public int launched;
+
+        public ShipPayloadLaunchSystem LaunchSystem => GetComponentInChildren<ShipPayloadLaunchSystem>(true);
 
         public void CallUnitySocketSelectNext() => CallUnitySocketSelectNextUpwards();
 
-        public void CallUnitySocketSelectNextUpwards()
-        {
-            if (socketArray.Count > 0)
-            {
-                selectedIndex = (selectedIndex + 1) % socketArray.Count;
-            }
-        }
+        public void CallUnitySocketSelectNextUpwards() => LaunchSystem?.CycleUpwards();
 
-        public void CallUnitySocketSelectNextDownwards()
-        {
-            if (socketArray.Count > 0)
-            {
-                selectedIndex = (selectedIndex - 1 + socketArray.Count) % socketArray.Count;
-            }
-        }
+        public void CallUnitySocketSelectNextDownwards() => LaunchSystem?.CycleDownwards();
 
-        public void CallUnityLaunchActiveSocket() => launched++;
+        public void CallUnityLaunchActiveSocket() => LaunchSystem?.TryFire();
     }
 
     /// <summary>
