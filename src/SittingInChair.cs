@@ -26,7 +26,7 @@ public partial class SittingInChair : Ability, IRequiresActivationSource, ISyncA
   public bool leaveActionStarted = false;
   public AutoUnsubscribeCollection _listeners = new AutoUnsubscribeCollection();
   public object[] startData;
-  public IAbilityActivator AbilityActivator { get; set; }
+  public IAbilityActivator AbilityActivator { get => chair; set => chair = value as TakeoverChair; }
 
   public override bool IsConcurrent => true;
 

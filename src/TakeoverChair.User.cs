@@ -25,4 +25,22 @@ public partial class TakeoverChair
         assignedCharacter = null;
         OnChairFreedEvent.Publish(this);
     }
+
+    /// <summary>
+    /// Starts (or stops) the chair's abilities and states on the local player's character, which
+    /// becomes the chair's assigned character.
+    /// </summary>
+    public void ActivateSeatAbilities(bool activate)
+    {
+        var player = SYSALIN.Game.Player.LocalPlayer.Instance;
+        if (player == null || player.Locomotion == null)
+        {
+            return;
+        }
+        if (activate)
+        {
+            assignedCharacter = player.Locomotion.gameObject;
+        }
+        player.Locomotion.ActivateAbilities(this, activate);
+    }
 }

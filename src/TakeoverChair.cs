@@ -41,13 +41,13 @@ public partial class TakeoverChair : ChairBase, IOnPhotonViewOwnerChange, IInRoo
     public virtual Type[] ActivatedAbilityTypes
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
-        get;
+        get => new[] { typeof(SittingInChair) };
     }
 
     public string[] ActivatedCharacterStates
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
-        get;
+        get => new[] { SYSALIN.Client.Player.CharacterState.SEATED };
     }
 
     public bool isUsing;
@@ -323,6 +323,8 @@ public partial class TakeoverChair : ChairBase, IOnPhotonViewOwnerChange, IInRoo
         {
             Debug.Log("[TakeoverChair] Skipping ResetToBaseValues on exit");
         }
+
+        ActivateSeatAbilities(false);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
@@ -331,6 +333,7 @@ public partial class TakeoverChair : ChairBase, IOnPhotonViewOwnerChange, IInRoo
         // Clears whatever the player carried so hands are empty while seated.
         _playerCarryableCarrier.ResetToBaseValues();
         _playerCarryableCarrier.ActiveCarryable = null;
+        ActivateSeatAbilities(true);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]

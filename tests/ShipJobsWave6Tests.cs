@@ -115,12 +115,12 @@ public class ShipJobsWave6Tests
         Engine.RunFrames(40);
         Assert.Equal(ThrusterBoosterState.Charged, booster.State);
 
-        // The seat ability as the chair's activator would start it (that activation is not joined
-        // in src/: TakeoverChair.ActivatedAbilityTypes has no body and no reader).
         var pilot = SpawnCrewman();
         var seat = pilot.Locomotion.AddAbility<SittingInChair>();
-        seat.chair = chair;
-        Assert.True(pilot.Locomotion.TryStartAbility(seat));
+        helmObject.GetComponent<PhotonView>().OwnershipTransfer = OwnershipOption.Request;
+        chair._playerCarryableCarrier = helmObject.AddComponent<Gameplay.Carryables.Carrier>();
+        chair.TrySitInChair();
+        Assert.True(seat.IsActive);
 
         forward.Press();
         Engine.RunFrames(5);
