@@ -117,6 +117,7 @@ public class ShipJobsWave6Tests
 
         var pilot = SpawnCrewman();
         var seat = pilot.Locomotion.AddAbility<SittingInChair>();
+        seat.StartType = Opsive.UltimateCharacterController.Character.Abilities.Ability.AbilityStartType.Manual;
         helmObject.GetComponent<PhotonView>().OwnershipTransfer = OwnershipOption.Request;
         chair._playerCarryableCarrier = helmObject.AddComponent<Gameplay.Carryables.Carrier>();
         chair.TrySitInChair();
