@@ -22,6 +22,7 @@ namespace SYSALIN.Client.Player.HUD
     {
       // Share a single immlementation
       controller.ammoGizmo.SetActive(false);
+      _magazine = controller.GetBatteryMagazine();
 
       controller.OnScreenActive += OnScreenActive;
     }

@@ -65,6 +65,7 @@ namespace SYSALIN.Client.Player.HUD
 
     public void OnEnable()
     {
+      _magazine = controller.GetBulletMagazine();
       controller.OnScreenActive += OnScreenActive;
     }
 

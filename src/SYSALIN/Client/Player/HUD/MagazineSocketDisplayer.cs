@@ -25,10 +25,29 @@ namespace SYSALIN.Client.Player.HUD
     //------------
     public void OnEnable()
     {
+      _magazine = controller.GetSocketMagazine();
+      if (_magazine == null)
+      {
+        return;
+      }
+
+      _magazine.OnMagazineUpdate        += OnMagazineUpdate;
+      _magazine.OnSocketPayloadInserted += OnSocketPayloadInserted;
+      _magazine.OnSocketPayloadRemoved  += OnSocketPayloadRemoved;
+      CreateSocketGizmos();
     }
 
     public void OnDisable()
     {
+      if (_magazine == null)
+      {
+        return;
+      }
+
+      _magazine.OnMagazineUpdate        -= OnMagazineUpdate;
+      _magazine.OnSocketPayloadInserted -= OnSocketPayloadInserted;
+      _magazine.OnSocketPayloadRemoved  -= OnSocketPayloadRemoved;
+      ClearSocketGizmos();
     }
     //-----------------
     // Panel Visibility
