@@ -70,6 +70,11 @@ namespace UI.AimAssist
         public WeaponScope activeScope;
         public bool uiActive;
 
+        /// <summary>
+        /// The local player's weapon control toggle, heard from Start until the viewer is destroyed.
+        /// </summary>
+        public System.IDisposable weaponControlToggle;
+
         public IEnumerator Start()
         {
             markers = new Dictionary<SpaceCraft, AimAssistMarkerVE>();
@@ -79,6 +84,20 @@ namespace UI.AimAssist
 
             activeScope = null;
             uiActive = false;
+
+            var doc = GetComponent<UIDocument>();
+            if (container == null && doc != null)
+                container = doc.rootVisualElement;
+            if (mainCamera == null)
+                mainCamera = Camera.main;
+
+            aimAssistTargetIndicator = new AimAssistMarkerVE { name = "AimAssistTarget" };
+            container?.Add(aimAssistTargetIndicator);
+
+            foreach (var spaceCraft in SpaceManager.Instance._crafts)
+                CreateMarker(spaceCraft);
+
+            weaponControlToggle = SYSALIN.MessageController.WeaponControlToggle.Subscribe(OnLocalWeaponControlToggled);
 
             yield break;
         }
@@ -107,13 +126,46 @@ namespace UI.AimAssist
             uiActive = false;
         }
 
+        public void OnDestroy()
+        {
+            weaponControlToggle?.Dispose();
+        }
+
         public void LateUpdate()
         {
             SetOpacity(new List<AimAssistMarkerVE>());
         }
 
+        /// <summary>
+        /// Each frame while the aim assist shows: follows the scope's locks, fades each lock from
+        /// OpacityCap to nothing as its predicted point leads the craft from MinOpacityDistance to
+        /// MaxOpacityDistance, and places the shown locks and the pull marker.
+        /// </summary>
         public void SetOpacity(List<AimAssistMarkerVE> markersToPosition)
         {
+            if (markers == null || container == null || mainCamera == null)
+                return;
+
+            if (uiActive)
+                UpdateReticles();
+
+            foreach (var marker in markers.Values)
+            {
+                if (!uiActive || !marker.Visible)
+                {
+                    marker.style.opacity = 0f;
+                    continue;
+                }
+
+                var lead = Vector3.Distance(marker.WorldPos, marker.AimAssistReticlePosition);
+                marker.style.opacity = OpacityCap * (1f - Mathf.InverseLerp(MinOpacityDistance, MaxOpacityDistance, lead));
+                markersToPosition.Add(marker);
+            }
+
+            if (uiActive && aimAssistTargetIndicator.Visible)
+                markersToPosition.Add(aimAssistTargetIndicator);
+
+            PositionMarkers(markersToPosition);
         }
 
 
@@ -121,14 +173,37 @@ namespace UI.AimAssist
         {
             if (used)
                 SetActiveScope(turret);
+            else
+                SetActiveScope(null);
         }
 
         public void DisableAllTrackedLocks()
         {
+            if (markers != null)
+                foreach (var marker in markers.Values)
+                {
+                    marker.Visible = false;
+                    marker.style.opacity = 0f;
+                }
+
+            if (aimAssistTargetIndicator != null)
+            {
+                aimAssistTargetIndicator.Visible = false;
+                aimAssistTargetIndicator.style.opacity = 0f;
+            }
         }
 
+        /// <summary>
+        /// The aim assist shows while a scope that shows it is in control and the settings allow
+        /// it (no settings asset: allowed).
+        /// </summary>
         public void ScopeChanged()
         {
+            var config = SettingsAimAssistConfig.Instance;
+            uiActive = activeScope != null && activeScope.ShowAimAssist && (config == null || config.AimAssistBehavior != AimAssistBehaviors.None);
+
+            if (!uiActive)
+                DisableAllTrackedLocks();
         }
 
         /// <summary>
@@ -146,6 +221,7 @@ namespace UI.AimAssist
             DisableAllTrackedLocks();
 
             activeScope = scope;
+            ScopeChanged();
 
             List<AimAssistMarkerVE> toPosition = new List<AimAssistMarkerVE>();
 
@@ -160,8 +236,46 @@ namespace UI.AimAssist
             }
         }
 
+        /// <summary>
+        /// Shows a lock on each craft the scope tracks (its assist's targets, else the craft its
+        /// search finds ahead) at the point predicted for it, hides the others, and puts the pull
+        /// marker on the lock nearest the scope's aim.
+        /// </summary>
         public void UpdateReticles()
         {
+            if (activeScope == null || markers == null)
+                return;
+
+            var targets = activeScope.AimAssistTargets;
+            if (targets.IsNullOrEmpty())
+                activeScope.AimAssist.Run(out targets);
+
+            AimAssistMarkerVE pulled = null;
+            float pulledAngle = float.MaxValue;
+            foreach (var pair in markers)
+            {
+                pair.Value.Visible = targets.TryGetValue(pair.Key, out Vector3 point);
+                if (!pair.Value.Visible)
+                    continue;
+
+                pair.Value.AimAssistReticlePosition = point;
+                float angle = Vector3.Angle(activeScope.transform.forward, pair.Key.transform.position - activeScope.transform.position);
+                if (angle < pulledAngle)
+                {
+                    pulledAngle = angle;
+                    pulled = pair.Value;
+                }
+            }
+
+            if (pulled == null)
+            {
+                aimAssistTargetIndicator.Visible = false;
+                return;
+            }
+
+            aimAssistTargetIndicator.Init(pulled.SpaceCraft);
+            aimAssistTargetIndicator.AimAssistReticlePosition = activeScope.AimAssistTargetPosition;
+            aimAssistTargetIndicator.style.opacity = OpacityCap;
         }
 
         /// <summary>
