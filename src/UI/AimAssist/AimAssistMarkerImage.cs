@@ -229,8 +229,8 @@ namespace UI.AimAssist
             {
                 UpdateReticles();
 
-                // When the UI is active this needs both an active scope and a target indicator; a
-                // null turret leaves activeScope null here.
+                // ScopeChanged leaves the UI inactive without an active scope, and Start made the
+                // target indicator.
                 aimAssistTargetIndicator.AimAssistReticlePosition = activeScope.AimAssistTargetPosition;
                 toPosition.Add(aimAssistTargetIndicator);
             }
