@@ -14,7 +14,8 @@ public partial class TakeoverChair
     public readonly Channel<ChairBase> OnChairFreedEvent = new Channel<ChairBase>();
 
     /// <summary>
-    /// Takes the character (and its item user) off the chair; the chair is then free.
+    /// Takes the character (and its item user) off the chair; the chair is then free: its local
+    /// owner gives the view back, which runs OnOwnerChange's freed path on every client.
     /// </summary>
     public void UnsetUser(ItemUser user, GameObject character)
     {
@@ -24,6 +25,10 @@ public partial class TakeoverChair
         }
         assignedCharacter = null;
         OnChairFreedEvent.Publish(this);
+        if (photonView.Owner is { IsLocal: true })
+        {
+            photonView.TransferOwnership(0);
+        }
     }
 
     /// <summary>
