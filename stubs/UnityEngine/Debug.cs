@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine (UnityEngine.Debug, ILogger, Logger, LogType): logging to the console (Console.Out); drawing calls are inert.
+// Stand-in for the Unity engine (UnityEngine.Debug, ILogger, Logger, LogType): logging to the console (Console.Out); drawing calls are inert;
+// System.Diagnostics debug and trace output (Debug.Fail, failed Debug.Assert) goes to the log, as Unity's runtime sends it.
 using System;
 
 namespace UnityEngine
@@ -273,6 +274,29 @@ namespace UnityEngine
 
 namespace UnityEngine
 {
+    /// <summary>
+    /// Hands System.Diagnostics debug and trace output to the log: a failure (Debug.Fail, a failed
+    /// Debug.Assert) is logged as an assertion and the program goes on, where .NET's default
+    /// listener would end the process.
+    /// </summary>
+    internal sealed class LogTraceListener : System.Diagnostics.TraceListener
+    {
+        public override void Write(string message)
+        {
+            Debug.Log(message);
+        }
+
+        public override void WriteLine(string message)
+        {
+            Debug.Log(message);
+        }
+
+        public override void Fail(string message, string detailMessage)
+        {
+            Debug.LogAssertion(message);
+        }
+    }
+
     /// <summary>Stack traces as text.</summary>
     public static class StackTraceUtility
     {

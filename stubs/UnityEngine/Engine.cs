@@ -21,10 +21,15 @@ namespace UnityEngine
         private static float s_FixedAccumulator;
         private static UnitySynchronizationContext s_SynchronizationContext;
 
-        /// <summary>The engine starts on the thread that first uses it, with its synchronization context.</summary>
+        /// <summary>
+        /// The engine starts on the thread that first uses it, with its synchronization context; System.Diagnostics
+        /// debug and trace output goes to the log from then on.
+        /// </summary>
         static Engine()
         {
             InstallSynchronizationContext();
+            System.Diagnostics.Trace.Listeners.Clear();
+            System.Diagnostics.Trace.Listeners.Add(new LogTraceListener());
         }
 
         /// <summary>Set by Application.Quit.</summary>
