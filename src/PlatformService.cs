@@ -280,7 +280,8 @@ public class PlatformService : ToolClasses.Singleton<PlatformService>
 		// Invite panel result: 0 prompts an invite back to the sender, 1 joins the sender's lobby,
 		// and anything else rejoins the current lobby. The handler is unsubscribed and
 		// resubscribed around each join, which keeps it registered exactly once.
-		MainMenuService.Instance.ShowInvite().Progress(result =>
+		string senderName = AuthManager.Instance.platformName.GetPlatformService().GetUserFromUserID(userID.ToString()).GetAwaiter().GetResult().Name;
+		MainMenuService.Instance.ShowInvite(senderName).Progress(result =>
 		{
 			if (result == 0f)
 			{

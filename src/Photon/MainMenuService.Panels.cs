@@ -39,10 +39,10 @@ public partial class MainMenuService
     public void ForceShowInterfaces() => InterfacesForcedVisible = true;
 
     /// <summary>
-    /// Opens the group invite popup; the promise reports the choice as progress: its confirm
-    /// button joins (1), its cancel button stays (2).
+    /// Opens the group invite popup headed by the sender's name; the promise reports the choice as
+    /// progress: its confirm button joins (1), its cancel button stays (2).
     /// </summary>
-    public IPromise ShowInvite()
+    public IPromise ShowInvite(string senderName)
     {
         var invite = new Promise();
         PendingInvite = invite;
@@ -52,7 +52,7 @@ public partial class MainMenuService
             invite.ReportProgress(choice);
         }
 
-        MenuScreenController.Instance.ShowGroupInvitePopup(string.Empty, string.Empty, () => Answer(1f), () => Answer(2f));
+        MenuScreenController.Instance.ShowGroupInvitePopup(senderName, string.Empty, () => Answer(1f), () => Answer(2f));
         return invite;
     }
 }
