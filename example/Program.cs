@@ -92,6 +92,10 @@ public static class Program
         var loading = AddState<GSLoading>(machineObject);
         var intro = AddState<GSIntro>(machineObject);
         AddState<GSLoadingGame>(machineObject);
+        // The ship's terminal states that the in-game menu moves between.
+        AddState<GameStateConstruction>(machineObject);
+        AddState<GameStateCaptainLobby>(machineObject);
+        AddState<GameStateOutbound>(machineObject);
         foreach (var name in new[] { "GSIngame", "GSEndSession", "GSEndTallyScreen", "GSJoinExternalGame", "GSClientStartGame" })
         {
             var type = Type.GetType("SYSALIN.GameLoopStateMachine.GameStates." + name + ", Game");

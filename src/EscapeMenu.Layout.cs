@@ -23,6 +23,7 @@ public partial class EscapeMenu
         _lobbyPanel ??= new LobbyPanel { _root = menuRoot.Q("lobby-panel"), _inviteFriendsButton = menuRoot.Q<Button>("invite-friends-button") };
         m_Panels.Register(_lobbyPanel);
         _rootObject?.RemoveFromClassList("visibility-none");
+        RootCanvas.hideAllPanelEvent += OnHideAllPanels;
         OnEnter();
     }
 
@@ -31,8 +32,17 @@ public partial class EscapeMenu
     /// </summary>
     public void OnDisable()
     {
+        RootCanvas.hideAllPanelEvent -= OnHideAllPanels;
         if (_rootObject != null)
             OnExit(true);
+    }
+
+    /// <summary>
+    /// A request to hide all panels (the in-game menu key, a game state change) closes the open menu.
+    /// </summary>
+    public void OnHideAllPanels(PanelType panel)
+    {
+        ExitToMainMenu(false);
     }
 
     /// <summary>

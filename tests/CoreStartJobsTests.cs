@@ -43,7 +43,9 @@ public class CoreStartJobsTests
         AddState<GSEndTallyScreen>(machine);
         AddState<GSJoinExternalGame>(machine);
         AddState<GSClientStartGame>(machine);
+        AddState<GameStateConstruction>(machine);
         AddState<GameStateCaptainLobby>(machine);
+        AddState<GameStateOutbound>(machine);
         machine.startState = loading;
         intro._introTime = 0.5f;
         new GameObject("PhotonConnector").AddComponent<PhotonConnector>().loadingState = loading;
