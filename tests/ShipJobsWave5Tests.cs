@@ -102,8 +102,8 @@ public class ShipJobsWave5Tests
         Assert.False(cruise.VelocityLocked.Value);
     }
 
-    // Job 4: the ship computer re-checks its docked AI core when the ship's power comes back; a
-    // core locked in the meantime turns the computer off.
+    // Job 4: the ship computer re-checks its docked AI core when the ship's power comes back: a
+    // core docked unpowered boots it then; a core locked in the meantime turns it off.
     [Fact]
     public void TheShipComputerRechecksItsCoreWhenThePowerReturns()
     {
@@ -123,7 +123,6 @@ public class ShipJobsWave5Tests
         computer.powerProvider.PowerProvided = new ModifiableInt(10);
         var system = new GameObject("PowerSystem").AddComponent<PowerSystem>();
         computer.powerProvider.ConnectToSystem(system);
-        system.RequestPowerChange(true);
         computerObject.SetActive(true);
         var coreObject = new GameObject("Homunculus Core");
         coreObject.AddComponent<PhotonView>().ViewID = 4412;
@@ -133,6 +132,9 @@ public class ShipJobsWave5Tests
 
         socket.InsertImmediate(core, true);
         Assert.Same(computer, core.ControlComputerIfValidPayload);
+        Assert.False(computer.PowerDrain.enabled);
+        system.RequestPowerChange(true);
+        Engine.RunFrames(100);
         Assert.True(computer.PowerDrain.enabled);
 
         system.RequestPowerChange(false);

@@ -43,5 +43,14 @@ namespace SYSALIN.Ship.Modules
                 UpdateOn();
             }
         }
+
+        /// <summary>
+        /// Run once a check of the docked AI core succeeds: the computer comes on.
+        /// </summary>
+        public override void UpdateOn()
+        {
+            base.UpdateOn();
+            TurnOn();
+        }
     }
 }
