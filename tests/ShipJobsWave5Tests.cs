@@ -183,6 +183,7 @@ public class ShipJobsWave5Tests
         shipObject.AddComponent<ShipStatus>();
         var factory = Child(shipObject, "Fabricator").AddComponent<Gameplay.Factory.CarryableFactoryLogic>();
         var resourceEvent = ScriptableObject.CreateInstance<SYSALIN.Ship.Status.ShipResourceEvent>();
+        resourceEvent.resourceType = SYSALIN.Ship.Object.ResourceType.Alloys;
         resourceEvent.changeDirection = SYSALIN.Ship.Status.ShipResourceEvent.ChangeDirection.Down;
         resourceEvent.useThresholds = SYSALIN.Ship.Status.ShipResourceEvent.Thresholds.Above;
         resourceEvent.upperThreshold = 20;

@@ -113,8 +113,13 @@ namespace SYSALIN.Ship.Status
             }
         }
 
-        public void OnResourceChanged(int newAmount)
+        public void OnResourceChanged(ResourceType type, int newAmount)
         {
+            if (type != resourceType)
+            {
+                return;
+            }
+
             switch (changeDirection)
             {
                 case ChangeDirection.Down:

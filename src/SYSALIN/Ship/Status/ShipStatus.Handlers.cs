@@ -2,6 +2,7 @@ using System;
 using SYSALIN.Client;
 using SYSALIN.Network;
 using SYSALIN.Ship.Hull;
+using SYSALIN.Ship.Object;
 using SYSALIN.Ship.Status;
 
 /// <summary>
@@ -79,20 +80,30 @@ public partial class ShipStatus : IGravityScoopHandlers, INearSunOrbitHandlers, 
             _busListeners.autoUnsubscribe.Add(() => ship.OnHitPointsChanged -= relay);
         }
 
-        // The factory's resource counts go out under the name the resource events listen to.
-        var factory = ship != null ? ship.GetComponentInChildren<Gameplay.Factory.CarryableFactoryLogic>() : null;
-        if (factory != null)
+        // The factory's resource counts and the ship's stored resources go out with their type
+        // under the name the resource events listen to; polymer has no resource type.
+        if (ship != null)
         {
-            foreach (var inventory in new[] { factory.titaniumInventory, factory.biomassInventory, factory.circuitInventory, factory.polymerInventory })
+            Action<ResourceType, int> relay = (type, amount) =>
             {
-                var counter = inventory.slots[0].ItemCount;
-                Action<int> relay = amount =>
+                mb.Raise("onResourceChange", type, amount);
+                vb.Raise((ship.Unit, "onResourceChange"), type, amount);
+            };
+            var storage = ship.LocalSpaceStorage;
+            storage.ResourceChanged += relay;
+            _busListeners.autoUnsubscribe.Add(() => storage.ResourceChanged -= relay);
+
+            var factory = ship.GetComponentInChildren<Gameplay.Factory.CarryableFactoryLogic>();
+            if (factory != null)
+            {
+                foreach (var (type, inventory) in new[] { (ResourceType.Alloys, factory.titaniumInventory),
+                    (ResourceType.Biomass, factory.biomassInventory), (ResourceType.Tech, factory.circuitInventory) })
                 {
-                    mb.Raise("onResourceChange", amount);
-                    vb.Raise((ship.Unit, "onResourceChange"), amount);
-                };
-                counter.Changed += relay;
-                _busListeners.autoUnsubscribe.Add(() => counter.Changed -= relay);
+                    var counter = inventory.slots[0].ItemCount;
+                    Action<int> countRelay = amount => relay(type, amount);
+                    counter.Changed += countRelay;
+                    _busListeners.autoUnsubscribe.Add(() => counter.Changed -= countRelay);
+                }
             }
         }
     }
