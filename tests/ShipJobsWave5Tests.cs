@@ -337,20 +337,33 @@ public class ShipJobsWave5Tests
         Assert.Single(manager._shipToWaveInfo);
     }
 
-    // Job 36: a scenario's ShowHeader action puts its message's header on the local player's HUD.
+    // Job 36: a scenario's ShowHeader action puts its message on the HUD's warning banner.
     [Fact]
     public void TheShowHeaderActionPostsItsHeaderOnTheHud()
     {
         Engine.Reset();
         Rooms.JoinOfflineRoom();
-        var hud = new GameObject("HUD").AddComponent<SYSALIN.Game.Player.HUD>();
+        new GameObject("Player ship").AddComponent<PhotonView>().gameObject.AddComponent<PlayerControlledShip>();
         SpawnCrewman();
+        var hudObject = new GameObject("MainHUD");
+        hudObject.SetActive(false);
+        hudObject.AddComponent<UnityEngine.UIElements.UIDocument>();
+        hudObject.AddComponent<UI.MainHUD.MainHUDUI>();
+        var warningsObject = Child(hudObject, "Warnings");
+        var warnings = warningsObject.AddComponent<UI.MainHUD.WarningDisplay>();
+        warnings.ui = warningsObject.AddComponent<UnityEngine.UIElements.UIDocument>();
+        warnings.ui.visualTreeAsset = UnityEngine.UIElements.VisualTreeAsset.Load("src/UI/MainHUD/WarningDisplay.uxml");
+        hudObject.SetActive(true);
         Engine.RunFrames(2);
+        var banner = UnityEngine.UIElements.UQueryExtensions.Q<UI.MainHUD.WarningVE>(warnings.ui.rootVisualElement);
         var message = ScriptableObject.CreateInstance<Client.Player.Interactions.ContextInfo>();
-        message.HeaderText = "Reactor critical";
+        message.BodyText = "Reactor critical";
 
         new SYSALIN.Game.Scenarios.Actions.ShowHeader { Message = message }.Invoke(new SYSALIN.Game.Scenarios.Classifier.ClassifierContext());
-        Assert.Equal("Reactor critical", Assert.Single(hud.warningPanel.Warnings).Key);
+        Assert.Equal("Reactor critical", banner.textLabel.text);
+        Assert.False(banner.ClassListContains(UI.MainHUD.WarningVE.WARNING_HIDDEN));
+        Engine.RunFrames(300);
+        Assert.True(banner.ClassListContains(UI.MainHUD.WarningVE.WARNING_HIDDEN));
     }
 
     // Job 38: an NPC ship told to move towards a point (as its collect and investigate states

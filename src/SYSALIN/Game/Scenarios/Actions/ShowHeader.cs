@@ -3,13 +3,14 @@ using SYSALIN.Client.UI;
 using SYSALIN.Game.Player;
 using SYSALIN.Space;
 using Code.Utilities.Attributes;
+using UI.MainHUD;
 using UnityEngine;
 
 namespace SYSALIN.Game.Scenarios.Actions
 {
     /// <summary>
-    /// Shows a header message; the target player and message type are configured but not read by
-    /// Invoke.
+    /// Shows a header message on the HUD's warning banner; the target player is configured but not
+    /// read by Invoke.
     /// </summary>
     [Serializable]
     public class ShowHeader : AbstractScenarioClassifierAction
@@ -26,6 +27,19 @@ namespace SYSALIN.Game.Scenarios.Actions
         public override void Invoke(Classifier.ClassifierContext context)
         {
             Message.Show();
+            ShowOnHud();
+        }
+
+        /// <summary>
+        /// Hands the message and its type to the HUD's warning display, if the HUD holds one.
+        /// </summary>
+        public void ShowOnHud()
+        {
+            var display = MainHUDUI.IsReady() ? MainHUDUI.Instance.GetHUDElement<WarningDisplay>() : null;
+            if (display != null)
+            {
+                display.ShowWarning(Message, MessageType, display.messageDuration, display.blinkCount);
+            }
         }
 
         public override void Validate()
@@ -52,6 +66,7 @@ namespace SYSALIN.Game.Scenarios.Actions
         public void SendMessageTo(Player.Player p)
         {
             Message.Show();
+            ShowOnHud();
         }
 
         public enum EMessageType : byte
