@@ -38,7 +38,7 @@ namespace SYSALIN.Ship.Hull
         /// </summary>
         public void OnEnable()
         {
-            socket.OnAcquireCarryable.AddListener(OnAcquireCarryable);
+            socket.OnAcquireCarryable += OnAcquireCarryable;
 
             onPayloadInserted.AddListener(() => MicroLogger.Log($"onPayloadInserted", this.gameObject));
             onPayloadConsumed.AddListener(() => MicroLogger.Log($"onPayloadConsumed", this.gameObject));
@@ -47,7 +47,7 @@ namespace SYSALIN.Ship.Hull
 
         public void OnDisable()
         {
-            socket.OnAcquireCarryable.RemoveListener(OnAcquireCarryable);
+            socket.OnAcquireCarryable -= OnAcquireCarryable;
         }
 
         /// <summary>

@@ -17,7 +17,7 @@ namespace SYSALIN.Ship.Tracking
     /// Photon calls OnPhotonSerializeView only when this component is in a PhotonView's observed
     /// list.
     /// </summary>
-    public class TrackingComponent : MonoBehaviourPun, IPunObservable
+    public partial class TrackingComponent : MonoBehaviourPun, IPunObservable
     {
         public const float COLLISION_CHECK_RADIUS = 0.5f;
         public const int NUMBER_OF_TRIES_TO_SPAWN_TRACKER = 4;

@@ -183,7 +183,7 @@ namespace SYSALIN.Utils.SimpleFsm
         public TransitionDelegate Condition => condition;
     }
 
-    public abstract class AbstractStateLogic
+    public abstract partial class AbstractStateLogic
     {
         public readonly State state;
 

@@ -84,7 +84,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers.Scout
             scoutController.ShipMover.MoveShip(CurrentWaypointPosition);
 
             // The distance is already non-negative, so Math.Abs has no effect.
-            if (Math.Abs(Vector3.Distance(SpaceCraft.Position, CurrentWaypointPosition)) <
+            if (System.Math.Abs(Vector3.Distance(SpaceCraft.Position, CurrentWaypointPosition)) <
                 waypointCompletionDistance)
             {
                 SetTargetMovementPosition(++waypointIndex % scoutController.Waypoints.Length);

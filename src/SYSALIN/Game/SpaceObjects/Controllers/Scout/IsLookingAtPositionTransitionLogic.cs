@@ -27,6 +27,11 @@ namespace SYSALIN.Game.SpaceObjects.Controllers.Scout
             this.position = position;
         }
 
+        public IsLookingAtPositionTransitionLogic(ScoutController scoutController, Func<Vector3> position)
+            : this(scoutController.ThisShip, position)
+        {
+        }
+
         /// <summary>
         /// Checks if this scout is looking at its currently focused point.
         /// </summary>

@@ -1,4 +1,5 @@
 using SYSALIN.Space.SpaceObjects;
+using SYSALIN.Space.Utils;
 using UnityEngine;
 using SYSALIN.Utils.SimpleFsm;
 using System;

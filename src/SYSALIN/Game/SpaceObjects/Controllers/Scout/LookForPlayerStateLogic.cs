@@ -1,4 +1,6 @@
 using SYSALIN.Space.SpaceObjects;
+using SYSALIN.Space.Utils;
+using SYSALIN.Utils.Extension;
 using SYSALIN.Utils.SimpleFsm;
 using System;
 using System.Runtime.CompilerServices;

@@ -5,6 +5,6 @@ namespace SYSALIN.Game.SpaceObjects.Controllers.Scout
     /// </summary>
     public partial class ScoutController
     {
-        public Space.SpaceCraft ThisShip => OrbitObject;
+        public SYSALIN.Space.SpaceObjects.ISpaceCraft ThisShip => OrbitObject;
     }
 }

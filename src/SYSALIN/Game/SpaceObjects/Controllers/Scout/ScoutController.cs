@@ -554,7 +554,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers.Scout
         public bool IsAboveGround()
         {
             return ShipMover.CalculateHeightAboveGround(ThisShip.Position, ThisShip.Transform.position,
-                ThisShip.SpaceCraft.Hull.Hull.Radius, 0.5f / SYSALIN.Space.SpaceObjects.SpaceCraft.Scale);
+                ThisShip.SpaceCraft.Hull.Hull.Radius, 0.5f / SYSALIN.Space.SpaceCraft.Scale);
         }
     }
 }

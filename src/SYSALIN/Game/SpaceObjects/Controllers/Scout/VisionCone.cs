@@ -25,6 +25,13 @@ namespace SYSALIN.Game.SpaceObjects.Controllers.Scout
         /// The space ship currently being used.
         /// </summary>
         public readonly ISpaceCraft thisShip;
+
+        public VisionCone(ISpaceCraft playerShip, ScoutController scoutController, ISpaceCraft thisShip)
+        {
+            this.playerShip = playerShip;
+            this.scoutController = scoutController;
+            this.thisShip = thisShip;
+        }
         
         /// <summary>
         /// How large the angle of the vision cone is.
