@@ -5,9 +5,10 @@ namespace SYSALIN.Game.SpaceObjects.Controllers.Scout
 {
     /// <summary>
     /// The work behind the scout's properties and set-up: the player ship it watches, its mover,
-    /// its vision and waypoints, and the start of its state machine.
+    /// its vision and waypoints, and the start of its state machine. Its view observes it, so the
+    /// owner's tracker flag reaches the other clients (ScoutControllerPUN).
     /// </summary>
-    public partial class ScoutController
+    public partial class ScoutController : Photon.Pun.IPunObservable
     {
         /// <summary>
         /// Whether this instance runs the scout (the owner's); remote copies follow the network.

@@ -1,0 +1,194 @@
+using Gameplay.Carryables;
+using Photon.Pun;
+using SYSALIN.Game.SpaceObjects.Controllers;
+using SYSALIN.Game.SpaceObjects.Controllers.Scout;
+using SYSALIN.Objects;
+using SYSALIN.Ship.Hull;
+using SYSALIN.Ship.Modules;
+using SYSALIN.Ship.Object;
+using SYSALIN.Ship.Tracking;
+using SYSALIN.Space;
+using UnityEngine;
+using UnityEngine.Events;
+using Xunit;
+
+/// <summary>
+/// Ship job 39 (a scout spots the player ship, places a tracker, calls reinforcements and flies
+/// away) and ship job 5's socket payload consumer (an inserted power cell burns, cools down and
+/// is released).
+/// </summary>
+[Collection("Engine")]
+public class ScoutPayloadTests
+{
+    /// <summary>
+    /// The scout patrols while the player ship is behind it; once the ship flies into its cone it
+    /// is fully seen, the scout calls in a tracker beacon that attaches to the ship, flies away
+    /// from it, and after its fly-away time drops the beacon and goes back to patrolling.
+    /// </summary>
+    [Fact]
+    public void AScoutSpotsThePlayerShipPlacesATrackerFliesAwayAndPatrolsAgain()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var shipObject = new GameObject("PlayerShip");
+        shipObject.SetActive(false);
+        shipObject.AddComponent<PhotonView>();
+        var ship = shipObject.AddComponent<PlayerControlledShip>();
+        ship.SignatureRadius = 1000f;
+        ship.Velocity = new Vector3(0f, 0f, 50f);
+        shipObject.AddComponent<PlayerShip>();
+        var tracking = shipObject.AddComponent<TrackingComponent>();
+        shipObject.transform.position = new Vector3(0f, 0f, -300f);
+        shipObject.SetActive(true);
+        var beacon = new GameObject("Tracker");
+        beacon.SetActive(false);
+        beacon.AddComponent<PhotonView>();
+        beacon.AddComponent<CarryableObject>();
+        beacon.AddComponent<TrackingModule>();
+        ((DefaultPool)PhotonNetwork.PrefabPool).ResourceCache[SYSALIN.Game.SpaceObjects.Controllers.Scout.Resources.TrackerPath] = beacon;
+        var scoutObject = new GameObject("Scout");
+        scoutObject.SetActive(false);
+        scoutObject.AddComponent<PhotonView>();
+        scoutObject.AddComponent<Rigidbody>().useGravity = false;
+        scoutObject.AddComponent<SpaceCraft>().SignatureRadius = 1000f;
+        scoutObject.AddComponent<NpcShipMover>().speed = 100f;
+        var scout = scoutObject.AddComponent<ScoutController>();
+        scout.minVisualAngle = 0.2f;
+        scout.maxVisualAngle = 0.8f;
+        scout.detectionSpeed = 2f;
+        scout.timeToSpawnTracker = 1f;
+        scout.flyAwayTimeAfterTrackerPlaced = 1f;
+        scout.waypointCompletionDistance = 10f;
+        scoutObject.SetActive(true);
+
+        Engine.RunFrames(30);
+        var patrol = scout.fsm.CurrentState;
+        Assert.IsType<FollowWaypointsStateLogic>(patrol.node.State);
+        Assert.False(scout.IsPlayerFullySeen);
+        Assert.InRange(scout.Waypoints.Length, ScoutController.MIN_RANDOM_WAYPOINTS, ScoutController.MAX_RANDOM_WAYPOINTS);
+
+        shipObject.transform.position = new Vector3(0f, 0f, 300f);
+        Engine.RunFrames(2);
+        Assert.True(scout.IsPlayerFullySeen);
+        Assert.NotSame(patrol, scout.fsm.CurrentState);
+
+        for (int i = 0; i < 600 && !scout.callReinforcementsLogic.TrackerPlaced; i++)
+            Engine.RunFrame();
+        Assert.True(scout.callReinforcementsLogic.TrackerPlaced);
+        var placed = Assert.Single(tracking.Trackers);
+        Assert.Same(tracking.transform, placed.transform.parent);
+        Assert.Same(tracking, scout.PlayerTrackingComponent);
+
+        for (int i = 0; i < 600 && scout.fsm.CurrentState != scout.flyAwayLogic.stateNode; i++)
+            Engine.RunFrame();
+        Assert.Same(scout.flyAwayLogic.stateNode, scout.fsm.CurrentState);
+        Engine.RunFrames(5);
+        Assert.Equal(Vector3.back, scout.flyAwayLogic.directionOppositeToPlayer);
+        Assert.Equal(Vector3.back, scout.ShipMover.CurrentCommand.targetPosition);
+
+        for (int i = 0; i < 600 && scout.fsm.CurrentState == scout.flyAwayLogic.stateNode; i++)
+            Engine.RunFrame();
+        Assert.Empty(tracking.Trackers);
+        Assert.False(scout.callReinforcementsLogic.TrackerPlaced);
+        Assert.IsType<FollowWaypointsStateLogic>(scout.fsm.CurrentState.node.State);
+    }
+
+    static SocketPayloadConsumer MakeConsumer(out CarryablesSocket socket)
+    {
+        var go = new GameObject("CellSocket");
+        go.SetActive(false);
+        go.AddComponent<PhotonView>();
+        socket = go.AddComponent<CarryablesSocket>();
+        socket._carrier = go.AddComponent<Carrier>();
+        var consumer = go.AddComponent<SocketPayloadConsumer>();
+        consumer.consumptionDuration = 2f;
+        consumer.consumptionCooldown = 1f;
+        consumer.onPayloadInserted = new UnityEvent();
+        consumer.onPayloadConsumed = new UnityEvent();
+        consumer.onCooledDown = new UnityEvent();
+        go.SetActive(true);
+        Engine.RunFrame();
+        return consumer;
+    }
+
+    static CarryableObject MakeCarryable(string name)
+    {
+        var go = new GameObject(name);
+        go.SetActive(false);
+        go.AddComponent<PhotonView>();
+        var carryable = go.AddComponent<CarryableObject>();
+        go.SetActive(true);
+        return carryable;
+    }
+
+    /// <summary>
+    /// A power cell put into the socket powers its stat collection while it burns
+    /// (consumptionDuration), is then consumed, and after the cooldown is disposed of and the
+    /// socket emptied.
+    /// </summary>
+    [Fact]
+    public void AnInsertedPowerCellBurnsCoolsDownAndIsReleased()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var consumer = MakeConsumer(out var socket);
+        int inserted = 0, consumed = 0, cooled = 0;
+        consumer.onPayloadInserted.AddListener(() => inserted++);
+        consumer.onPayloadConsumed.AddListener(() => consumed++);
+        consumer.onCooledDown.AddListener(() => cooled++);
+        var cell = MakeCarryable("PowerCell");
+        cell.gameObject.AddComponent<PowerSourceContainer>();
+        var stats = cell.gameObject.AddComponent<AttributeStatCollection>();
+
+        socket.TryInsertCarryable(cell);
+
+        Assert.Equal(1, inserted);
+        Assert.True(stats.HasAbility(ResourceAssets.Attributes.Abilities.PowerSourcePowered));
+        Engine.RunFrames(100);
+        Assert.Equal(0, consumed);
+        Engine.RunFrames(30);
+        Assert.Equal(1, consumed);
+        Assert.False(stats.HasAbility(ResourceAssets.Attributes.Abilities.PowerSourcePowered));
+        Assert.Same(cell, socket.Payload);
+        Assert.Equal(0, cooled);
+        Engine.RunFrames(70);
+        Assert.Equal(1, cooled);
+        Assert.Null(socket.Payload);
+        Assert.True(cell == null);
+    }
+
+    /// <summary>
+    /// Something that is no power source put into the socket is heard as inserted, but nothing
+    /// burns and it stays in the socket.
+    /// </summary>
+    [Fact]
+    public void ACarryableThatIsNoPowerSourceIsNotConsumed()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var consumer = MakeConsumer(out var socket);
+        int inserted = 0, consumed = 0;
+        consumer.onPayloadInserted.AddListener(() => inserted++);
+        consumer.onPayloadConsumed.AddListener(() => consumed++);
+        var crate = MakeCarryable("Crate");
+        var logs = new System.Collections.Generic.List<LogType>();
+        void Collect(string message, string stack, LogType type) => logs.Add(type);
+        Application.logMessageReceived += Collect;
+        try
+        {
+            socket.TryInsertCarryable(crate);
+            Engine.RunFrames(300);
+        }
+        finally
+        {
+            Application.logMessageReceived -= Collect;
+        }
+
+        Assert.Equal(1, inserted);
+        Assert.Equal(0, consumed);
+        Assert.Same(crate, socket.Payload);
+        Assert.Contains(LogType.Warning, logs);
+        Assert.DoesNotContain(LogType.Exception, logs);
+        Assert.DoesNotContain(LogType.Error, logs);
+    }
+}
