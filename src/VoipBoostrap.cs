@@ -69,7 +69,7 @@ public class VoipBoostrap : MonoBehaviour, IMatchmakingCallbacks, IInRoomCallbac
 
     /// <summary>
     /// Makes the adapter the game's voice service and logs in to Vivox; in a room the channels are
-    /// joined at once, else on joining one.
+    /// joined at once, else on joining one. The adapter then takes the profile's microphone volume.
     /// </summary>
     public async void Login()
     {
@@ -89,6 +89,7 @@ public class VoipBoostrap : MonoBehaviour, IMatchmakingCallbacks, IInRoomCallbac
         {
             OnJoinedRoom();
         }
+        adapter.OnPlayerProfileInitialized();
     }
 
     /// <summary>

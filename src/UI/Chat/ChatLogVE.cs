@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using DG.Tweening;
+using Code.Utilities;
 using FMODUnity;
 using Gameplay.Chat;
 using ResourceAssets;
@@ -18,7 +19,7 @@ namespace UI.Chat
 			DisplayStyle display = (chatReference == ChatContext.GLOBAL || chatReference == ChatContext.PARTY) ? DisplayStyle.Flex : DisplayStyle.None;
 			this.Q<Label>("playername").style.display = display;
 			this.Q<Label>("playername").text = log.Sender;
-			this.Q<Label>("label").text = log.Message;
+			this.Q<Label>("label").text = WordFiltering.Censor(log.Message);
 			// When there are no emotes, the message shows as plain text and no sequence is built.
 			if (LiveResources.GetDefaultValue<List<EmotePreset>>(default(int)).Count == 0)
 			{
