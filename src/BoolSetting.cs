@@ -4,7 +4,7 @@ using System;
 /// An on/off setting: current value, memento and default, as the other settings keep them.
 /// </summary>
 [Serializable]
-public class BoolSetting : Setting<bool>
+public class BoolSetting : BooleanSetting
 {
     public BoolSetting(bool defaultValue = default)
     {

@@ -15,15 +15,30 @@ public class FloatSetting : ClampedSetting<float>
     {
     }
 
-    public float Value        { [MethodImpl(MethodImplOptions.NoInlining)] get { return 0; } }
-    public float DefaultValue { [MethodImpl(MethodImplOptions.NoInlining)] get { return 0; } }
+    public float Value        { [MethodImpl(MethodImplOptions.NoInlining)] get { return currentValue; } }
+    public float DefaultValue { [MethodImpl(MethodImplOptions.NoInlining)] get { return defaultValue; } }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
-    public override void SetValue(float value, bool skipBroadcast = false) { }
+    public override void SetValue(float value, bool skipBroadcast = false) => base.SetValue(value, skipBroadcast);
 
     [MethodImpl(MethodImplOptions.NoInlining)]
-    public override bool IsEqualTo(ISetting otherSetting) => false;
+    public override bool IsEqualTo(ISetting otherSetting) => otherSetting is FloatSetting other && currentValue == other.currentValue;
 
+    /// <summary>
+    /// Copies the current value, and unless onlyValues also the default and the range.
+    /// </summary>
     [MethodImpl(MethodImplOptions.NoInlining)]
-    public override void CopyFrom(ISetting otherSetting, bool onlyValues = true) { }
+    public override void CopyFrom(ISetting otherSetting, bool onlyValues = true)
+    {
+        if (!(otherSetting is FloatSetting other))
+            return;
+
+        currentValue = other.currentValue;
+        if (onlyValues)
+            return;
+
+        defaultValue = other.defaultValue;
+        min = other.min;
+        max = other.max;
+    }
 }

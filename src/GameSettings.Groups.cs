@@ -31,6 +31,20 @@ public partial class GameSettings
 [Serializable]
 public class GameplaySettingsGroup : SettingsBase
 {
+    /// <summary>
+    /// Applies the gameplay settings, then turns the chat's word censoring on or off as the
+    /// shipped setting says.
+    /// </summary>
+    public override void OnApplySettings()
+    {
+        base.OnApplySettings();
+        if (Settings.Count == 0)
+            return;
+
+        var model = new SettingsModel();
+        Save(model);
+        Code.Utilities.WordFiltering.CensorActive = model.WordCensoring != 0;
+    }
 }
 
 /// <summary>The visual settings group; reducedMotion slows menu transitions.</summary>
@@ -66,6 +80,28 @@ public class ControlsSettingsGroup : SettingsBase
 {
     public InputDeviceSettings mouse = new InputDeviceSettings();
     public InputDeviceSettings gamepad = new InputDeviceSettings();
+
+    /// <summary>
+    /// Applies the control settings, then hands the shipped ones on to the system settings that
+    /// the input processors read and to the aim assist.
+    /// </summary>
+    public override void OnApplySettings()
+    {
+        base.OnApplySettings();
+        if (Settings.Count == 0)
+            return;
+
+        var model = new SettingsModel();
+        Save(model);
+        var controls = (SystemSettingsData.Instance ??= new SystemSettingsData()).controlData;
+        controls.invertMouse.value = model.InvertMouse != 0;
+        controls.mouseSensitivityX.value = controls.mouseSensitivityY.value = model.MouseSensitivity;
+        controls.invertGamepad.value = model.GamepadInvertLook != 0;
+        controls.gamepadSensitivityMouseX.value = controls.gamepadSensitivityMouseY.value = model.GamepadSensitivity;
+        if (UI.Settings.SettingsAimAssistConfig.Instance != null)
+            UI.Settings.SettingsAimAssistConfig.Instance.AimAssistBehavior = (UI.Settings.AimAssistBehaviors)model.AimAssist;
+        SystemSettingsData.NotifyChanged();
+    }
 
     /// <summary>
     /// The settings of one input device.

@@ -34,20 +34,27 @@ public partial class StringListSetting
 
     /// <summary>
     /// Selects the entry at index without telling the listeners; true when the selection changed.
+    /// An index outside the choices is ignored, so the selection stays as it was.
     /// </summary>
     public bool SetWithoutBroadcast(int index)
     {
+        if (choices == null || index < 0 || index >= choices.Count)
+            return false;
+
         int before = Index;
         SetValue(index, true);
         return before != index;
     }
 
     /// <summary>
-    /// Replaces the choices and selects the given one (the first when it is not among them).
+    /// Replaces the choices and selects the given one (the first when it is not among them); a
+    /// default no longer among them becomes the first choice.
     /// </summary>
     public void SetList(List<string> values, string selected)
     {
         SetChoices(values);
+        if (!choices.Contains(defaultValue))
+            SetDefault(0);
         int index = choices.IndexOf(selected);
         SetValue(index < 0 ? 0 : index, !DoesBroadcast);
     }

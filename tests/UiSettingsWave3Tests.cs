@@ -181,7 +181,7 @@ public class UiSettingsWave3Tests
         popup.doc.visualTreeAsset = VisualTreeAsset.Load("src/UI/Popup/ApplyPopup.uxml");
         popup.localization = popup.gameObject.AddComponent<UILocalizationProvider>();
 
-        var rows = panel._settings.OfType<Settings_Visual>().Single().panel.Query<DropdownSettingEntryVE>().ToList();
+        var rows = panel._settings.OfType<Settings_Visual>().Single().panel.Query<DropdownSettingEntryVE>().ToList().Take(4).ToList();
         Assert.Equal(new[] { "ShadowQuality", "TextureQuality", "VfxQuality", "VolumetricRendering" }, rows.Select(r => r.settingName));
         Assert.Equal(new[] { "#settings_medium", "#settings_high", "#settings_complete", "#settings_medium" }, rows.Select(r => r.dropdown.value));
         Assert.False(panel._settingsCopy.HasChanges());

@@ -58,10 +58,18 @@ namespace UI.Settings
             SetValue((set as BooleanSetting).Value);
         }
 
+        /// <summary>
+        /// Shows the setting's value; a row that no setting was given to stays as it is.
+        /// </summary>
         public override void Reload()
         {
+            if (setting == null)
+                return;
+
             SetValue((setting as BooleanSetting).Value);
         }
+
+        public new class UxmlFactory : UxmlFactory<BooleanSettingsEntryVE, BooleanSettingsEntryTraits> { }
 
         public class BooleanSettingsEntryTraits : SettingEntryTraits
         {

@@ -31,7 +31,8 @@ namespace UI.Settings
 
         /// <summary>
         /// True the first time only, handing out the container the row's control goes into, so
-        /// the control is made once.
+        /// the control is made once; the holder with its value label (entry-value) and range label
+        /// (range_range) is made into it then.
         /// </summary>
         public bool TrySetupContainers(out VisualElement container)
         {
@@ -40,6 +41,10 @@ namespace UI.Settings
                 return false;
 
             _containersReady = true;
+            holder = new VisualElement();
+            holder.Add(new Label { name = "entry-value" });
+            holder.Add(new Label { name = "range_range" });
+            inputContainer.Add(holder);
             return true;
         }
 

@@ -124,11 +124,13 @@ namespace UI.Settings
         }
     }
 
-    /// <summary>The audio tab.</summary>
+    /// <summary>The audio tab: the group's volume sliders and its settings.</summary>
     public class Settings_Audio : Settings
     {
         public Settings_Audio(UIDocument doc, VisualTreeAsset template, NavigatorVE nav, TabsRibbon tabs, VolumeSettings audio)
         {
+            _settings.AddRange(new ISetting[] { audio.MusicVolumeSetting, audio.SoundFxVolumeSetting, audio.AmbianceVolumeSetting,
+                audio.VoipVolumeSetting, audio.MissionVolumeSetting, audio.EmoteWheelVolumeSetting });
             SettingsTabs.Build(this, "audio", doc, template, tabs, audio);
         }
     }

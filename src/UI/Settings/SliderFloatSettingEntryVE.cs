@@ -104,6 +104,7 @@ namespace UI.Settings
 
         public override void Init(ISetting s)
         {
+            SetupContainers();
             base.Init(s);
 
             if (s is not FloatSetting setting)
@@ -140,7 +141,11 @@ namespace UI.Settings
 
         public override void Reload()
         {
-            // The setting is pushed the saved value first. The slider is then set without notify,
+            if (_cachedSetting == null)
+                return;
+
+            // A row that no setting was given to stays as it is. The setting is pushed the saved
+            // value first. The slider is then set without notify,
             // so ValueChanged does not fire a second time.
             OnValueChanged(_cachedSetting.saveValue);
 
@@ -227,6 +232,8 @@ namespace UI.Settings
         /// Maps the UXML attributes onto the fields. Note that the culture attribute is named
         /// "display-norm-override".
         /// </summary>
+        public new class UxmlFactory : UxmlFactory<SliderFloatSettingEntryVE, SliderFloatSettingEntryVETraits> { }
+
         public class SliderFloatSettingEntryVETraits : SettingEntryTraits
         {
             public UxmlFloatAttributeDescription LowValue = new UxmlFloatAttributeDescription() { name = "low-value" };
