@@ -92,6 +92,7 @@ public partial class GameSettings
 
     private IEnumerable<ISetting> AllSettings()
     {
-        return Groups.SelectMany(group => group.Settings).SelectMany(function => function.settings);
+        return Groups.SelectMany(group => group.Settings).SelectMany(function => function.settings)
+            .Concat(Groups.OfType<VolumeSettings>().SelectMany(audio => audio.VolumeSliders));
     }
 }

@@ -15,19 +15,35 @@ public partial class IntSetting : ClampedSetting<int>
     {
     }
 
-    public int  Value        { [MethodImpl(MethodImplOptions.NoInlining)] get { return 0; } }
-    public int  DefaultValue { [MethodImpl(MethodImplOptions.NoInlining)] get { return 0; } }
+    public int  Value        { [MethodImpl(MethodImplOptions.NoInlining)] get { return currentValue; } }
+    public int  DefaultValue { [MethodImpl(MethodImplOptions.NoInlining)] get { return defaultValue; } }
     /// <summary>
     /// Reads the integer setting as a flag, for settings used as toggles.
     /// </summary>
-    public bool ValueAsBool  { [MethodImpl(MethodImplOptions.NoInlining)] get { return false; } }
+    public bool ValueAsBool  { [MethodImpl(MethodImplOptions.NoInlining)] get { return currentValue != 0; } }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
-    public override void SetValue(int value, bool skipBroadcast = false) { }
+    public override void SetValue(int value, bool skipBroadcast = false) => base.SetValue(value, skipBroadcast);
 
     [MethodImpl(MethodImplOptions.NoInlining)]
-    public override bool IsEqualTo(ISetting otherSetting) => false;
+    public override bool IsEqualTo(ISetting otherSetting) => otherSetting is IntSetting other && currentValue == other.currentValue;
 
+    /// <summary>
+    /// Copies the current value, and unless onlyValues also the default, the range and the step.
+    /// </summary>
     [MethodImpl(MethodImplOptions.NoInlining)]
-    public override void CopyFrom(ISetting otherSetting, bool onlyValues = true) { }
+    public override void CopyFrom(ISetting otherSetting, bool onlyValues = true)
+    {
+        if (!(otherSetting is IntSetting other))
+            return;
+
+        currentValue = other.currentValue;
+        if (onlyValues)
+            return;
+
+        defaultValue = other.defaultValue;
+        min = other.min;
+        max = other.max;
+        step = other.step;
+    }
 }

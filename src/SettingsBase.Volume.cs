@@ -9,4 +9,10 @@ public abstract partial class SettingsBase
     public VolumeSliderSetting VoipVolumeSetting = new VolumeSliderSetting();
     public VolumeSliderSetting MissionVolumeSetting = new VolumeSliderSetting();
     public VolumeSliderSetting EmoteWheelVolumeSetting = new VolumeSliderSetting();
+
+    /// <summary>
+    /// The six volume sliders, in the order of the fields above.
+    /// </summary>
+    public ISetting[] VolumeSliders => new ISetting[] { MusicVolumeSetting, SoundFxVolumeSetting, AmbianceVolumeSetting,
+        VoipVolumeSetting, MissionVolumeSetting, EmoteWheelVolumeSetting };
 }

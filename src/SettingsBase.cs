@@ -65,6 +65,8 @@ public abstract partial class SettingsBase
     {
         foreach (var setting in Settings)
             setting.SetAsMemento();
+        foreach (var slider in VolumeSliders)
+            slider.CreateMemento();
     }
 
     /// <summary>

@@ -28,7 +28,7 @@ public class SettingsIssue52Tests
         var panel = OpenSettings();
 
         Assert.Equal(new[] { "WordCensoring" }, Rows<Settings_Gameplay>(panel));
-        Assert.Equal(new[] { "ShadowQuality", "TextureQuality", "VfxQuality", "VolumetricRendering", "UpscaleKind", "UpscaleQuality", "Ssao", "ScreenMode", "VSync" },
+        Assert.Equal(new[] { "ShadowQuality", "TextureQuality", "VfxQuality", "VolumetricRendering", "UpscaleKind", "UpscaleQuality", "Ssao", "ScreenMode", "VSync", "TargetFramerate" },
             Rows<Settings_Visual>(panel));
         Assert.Equal(new[] { "MouseSensitivity", "InvertMouse", "GamepadSensitivity", "GamepadInvertLook", "AimAssist" }, Rows<Settings_Controls>(panel));
         Assert.Equal(new[] { "MusicVolume", "SfxVolume", "AmbienceVolume", "VoiceChatVolume", "MissionSpeechVolume", "PlayerEmotesVolume" },
@@ -38,6 +38,12 @@ public class SettingsIssue52Tests
         Assert.True(rows.OfType<BooleanSettingsEntryVE>().Single(r => r.settingName == "WordCensoring").toggle.value);
         Assert.Equal(1f, rows.OfType<SliderFloatSettingEntryVE>().Single(r => r.settingName == "MusicVolume").slider.value);
         Assert.Equal("#settings_window_mode_fullscreen", rows.OfType<DropdownSettingEntryVE>().Single(r => r.settingName == "ScreenMode").dropdown.value);
+        Assert.Equal(60, rows.OfType<SliderIntSettingEntryVE>().Single().slider.value);
+
+        rows.OfType<SliderFloatSettingEntryVE>().Single(r => r.settingName == "MusicVolume").slider.value = 0.5f;
+        Assert.True(panel._settingsCopy.HasChanges());
+        Click(panel._doc.rootVisualElement.Q<Button>("buttonApply"));
+        Assert.Equal(0.5f, Newtonsoft.Json.JsonConvert.DeserializeObject<SettingsModel>(PlatformServices.SavedFiles[SettingsManager.FILENAME]).MusicVolume);
         Resources.Unregister(GameSettings.DEFAULTS_PATH);
     }
 

@@ -1,10 +1,12 @@
 using System;
+using System.Linq;
 using UnityEngine;
 
 namespace UI.Settings
 {
     /// <summary>
-    /// The displays the settings can choose from, read again on RefreshDisplays.
+    /// The displays the settings can choose from, read again on RefreshDisplays; DisplaysRefreshed
+    /// tells when they changed.
     /// </summary>
     public static class ScreenSettings
     {
@@ -14,8 +16,11 @@ namespace UI.Settings
 
         public static void RefreshDisplays()
         {
-            Displays = Display.displays ?? Array.Empty<Display>();
-            DisplaysRefreshed?.Invoke();
+            var displays = Display.displays ?? Array.Empty<Display>();
+            bool changed = !displays.SequenceEqual(Displays);
+            Displays = displays;
+            if (changed)
+                DisplaysRefreshed?.Invoke();
         }
     }
 }

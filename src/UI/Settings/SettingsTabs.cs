@@ -129,8 +129,7 @@ namespace UI.Settings
     {
         public Settings_Audio(UIDocument doc, VisualTreeAsset template, NavigatorVE nav, TabsRibbon tabs, VolumeSettings audio)
         {
-            _settings.AddRange(new ISetting[] { audio.MusicVolumeSetting, audio.SoundFxVolumeSetting, audio.AmbianceVolumeSetting,
-                audio.VoipVolumeSetting, audio.MissionVolumeSetting, audio.EmoteWheelVolumeSetting });
+            _settings.AddRange(audio.VolumeSliders);
             SettingsTabs.Build(this, "audio", doc, template, tabs, audio);
         }
     }

@@ -94,6 +94,7 @@ namespace UI.Settings
 
         public override void Init(ISetting s)
         {
+            SetupContainers();
             base.Init(s);
             // There is no type check here, so a setting that is not an IntSetting leaves
             // _cachedSetting null and the accesses below throw.
@@ -123,8 +124,14 @@ namespace UI.Settings
             SettingsTooltipController.Register(this);
         }
 
+        /// <summary>
+        /// Shows the saved value again; a row that no setting was given to stays as it is.
+        /// </summary>
         public override void Reload()
         {
+            if (_cachedSetting == null)
+                return;
+
             OnValueChanged(_cachedSetting.saveValue);
             slider.SetValueWithoutNotify(_cachedSetting.saveValue);
 
@@ -239,6 +246,8 @@ namespace UI.Settings
                     break;
             }
         }
+
+        public new class UxmlFactory : UxmlFactory<SliderIntSettingEntryVE, IntSliderSettingEntryTraits> { }
 
         public class IntSliderSettingEntryTraits : SettingEntryTraits
         {
