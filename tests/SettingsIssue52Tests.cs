@@ -71,6 +71,27 @@ public class SettingsIssue52Tests
     }
 
     /// <summary>
+    /// Job 10: mouse inversion switched on in the controls tab and applied turns the look input
+    /// the other way.
+    /// </summary>
+    [Fact]
+    public void AnInvertedMouseAppliedOnTheControlsTabInvertsTheLook()
+    {
+        Engine.Reset();
+        var panel = OpenSettings();
+        var invert = panel._doc.rootVisualElement.Query<BooleanSettingsEntryVE>().ToList().Single(r => r.settingName == "InvertMouse");
+        Assert.Equal(0.7f, new PlayerSettingsMouseInvertProcessor().Process(0.7f, null));
+
+        invert.toggle.value = true;
+        Click(panel._doc.rootVisualElement.Q<Button>("buttonApply"));
+
+        Assert.Equal(-0.7f, new PlayerSettingsMouseInvertProcessor().Process(0.7f, null));
+        invert.toggle.value = false;
+        Click(panel._doc.rootVisualElement.Q<Button>("buttonApply"));
+        Resources.Unregister(GameSettings.DEFAULTS_PATH);
+    }
+
+    /// <summary>
     /// Job 14: after the voice login the microphone has the profile's volume, so unmuting shows
     /// the player unmuted in the room again.
     /// </summary>
