@@ -72,6 +72,8 @@ public static class Program
         if (servicesType != null)
         {
             new GameObject("Services").AddComponent(servicesType);
+            // The post-processing rig whose extra effects the graphics settings switch (SSAO), kept across loads.
+            UnityEngine.Object.DontDestroyOnLoad(new GameObject("PostFx", typeof(VolumetricExtras)));
         }
         else
         {

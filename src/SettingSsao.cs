@@ -28,14 +28,9 @@ public class SettingSsao : SettingFunction
         settingsModel.Ssao = GetSetting<BoolSetting>().Value ? 1 : 0;
     }
 
-    /// <summary>
-    /// Switches the scene's ambient occlusion, when the scene holds the extra effects (as
-    /// SettingUpscaling checks too).
-    /// </summary>
     public override void ApplySetting()
     {
-        if (VolumetricExtras.cache)
-            VolumetricExtras.cache.SetSsao(GetSetting<BoolSetting>().Value);
+        VolumetricExtras.cache.SetSsao(GetSetting<BoolSetting>().Value);
     }
 
     public override void DeletePlayerPrefs()

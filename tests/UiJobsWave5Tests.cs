@@ -259,6 +259,7 @@ public class UiJobsWave5Tests
     public void RestoringTheSettingsPutsAnAppliedChoiceBackToItsDefault()
     {
         Engine.Reset();
+        Object.DontDestroyOnLoad(new GameObject("PostFx", typeof(VolumetricExtras)));
         var dir = new System.IO.DirectoryInfo(System.AppContext.BaseDirectory);
         while (!System.IO.File.Exists(System.IO.Path.Combine(dir.FullName, "src/UI/Settings/Resources/GameSettings.json")))
         {

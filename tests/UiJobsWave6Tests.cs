@@ -71,6 +71,7 @@ public class UiJobsWave6Tests
     public void AppliedShadowQualityTurnsShadowsOffAndSetsTheCascades()
     {
         Engine.Reset();
+        Object.DontDestroyOnLoad(new GameObject("PostFx", typeof(VolumetricExtras)));
         Resources.Register(GameSettings.DEFAULTS_PATH, new TextAsset(System.IO.File.ReadAllText(ProjectFile("src/UI/Settings/Resources/GameSettings.json"))));
         SYSALIN.Services.IsInitialized = false;
         SceneManager.RegisterBuildScene(0, "Boot", () => new GameObject("Services").AddComponent<SYSALIN.Services>());

@@ -174,6 +174,7 @@ public class UiSettingsWave3Tests
     public void TheSettingsScreenShowsTheShippedRowsAndAnEditedChoiceIsAskedAboutAndSaved()
     {
         Engine.Reset();
+        Object.DontDestroyOnLoad(new GameObject("PostFx", typeof(VolumetricExtras)));
         Resources.Register(GameSettings.DEFAULTS_PATH, ProjectTextAsset("src/UI/Settings/Resources/GameSettings.json"));
         var panel = OpenSettings();
         var popup = panel.leavePopup;

@@ -34,6 +34,7 @@ public class UiWave4Tests
     public void SettingsSavedToTheFileComeBackAtTheNextStart()
     {
         Engine.Reset();
+        Object.DontDestroyOnLoad(new GameObject("PostFx", typeof(VolumetricExtras)));
         StartServices();
         Assert.True(SettingsManager.IsRunning);
         Assert.Equal(2, Shadows().Index);
@@ -92,6 +93,7 @@ public class UiWave4Tests
     public void AppliedVfxQualityShowsOnlyTheSwitchersObjectOfThatLevel()
     {
         Engine.Reset();
+        Object.DontDestroyOnLoad(new GameObject("PostFx", typeof(VolumetricExtras)));
         StartServices();
         var high = new GameObject("high");
         var mid = new GameObject("mid");
