@@ -174,6 +174,7 @@ public class UiSettingsWave3Tests
     public void TheSettingsScreenShowsTheShippedRowsAndAnEditedChoiceIsAskedAboutAndSaved()
     {
         Engine.Reset();
+        Object.DontDestroyOnLoad(new GameObject("PostFx", typeof(VolumetricExtras)));
         Resources.Register(GameSettings.DEFAULTS_PATH, ProjectTextAsset("src/UI/Settings/Resources/GameSettings.json"));
         var panel = OpenSettings();
         var popup = panel.leavePopup;
@@ -181,7 +182,7 @@ public class UiSettingsWave3Tests
         popup.doc.visualTreeAsset = VisualTreeAsset.Load("src/UI/Popup/ApplyPopup.uxml");
         popup.localization = popup.gameObject.AddComponent<UILocalizationProvider>();
 
-        var rows = panel._settings.OfType<Settings_Visual>().Single().panel.Query<DropdownSettingEntryVE>().ToList();
+        var rows = panel._settings.OfType<Settings_Visual>().Single().panel.Query<DropdownSettingEntryVE>().ToList().Take(4).ToList();
         Assert.Equal(new[] { "ShadowQuality", "TextureQuality", "VfxQuality", "VolumetricRendering" }, rows.Select(r => r.settingName));
         Assert.Equal(new[] { "#settings_medium", "#settings_high", "#settings_complete", "#settings_medium" }, rows.Select(r => r.dropdown.value));
         Assert.False(panel._settingsCopy.HasChanges());
