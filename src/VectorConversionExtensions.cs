@@ -12,12 +12,17 @@ public static class VectorConversionExtensions
     }
 
     /// <summary>
-    /// Where the world point shows on the screen of the main camera, in pixels; zero without a
-    /// main camera.
+    /// Where the world point shows on the screen of the main camera, in pixels with y counted down
+    /// from the top as UI layouts count it; zero without a main camera.
     /// </summary>
     public static Vector2 ToScreenPosition(this Vector3 worldPoint)
     {
         Camera camera = Camera.main;
-        return camera != null ? (Vector2)camera.WorldToScreenPoint(worldPoint) : Vector2.zero;
+        if (camera == null)
+        {
+            return Vector2.zero;
+        }
+        Vector3 screen = camera.WorldToScreenPoint(worldPoint);
+        return new Vector2(screen.x, Screen.height - screen.y);
     }
 }

@@ -22,8 +22,8 @@ public class MarkersPingsContextTests
 {
     /// <summary>
     /// Job 20: markers added to the repository are placed on the screen each frame: one ahead of
-    /// the camera where it shows, one far to the right clamped to the margin, and one beyond its
-    /// type's visibility distance hidden.
+    /// the camera where it shows, one above it higher on the screen (y counted down), one far to
+    /// the right clamped to the margin, and one beyond its type's visibility distance hidden.
     /// </summary>
     [Fact]
     public void TheMarkerViewerPlacesRepositoryMarkersAndClampsThoseOffScreen()
@@ -52,6 +52,7 @@ public class MarkersPingsContextTests
             return data;
         }
         var ahead = viewer._markerElements[Add(new Vector3(0f, 0f, 10f))];
+        var above = viewer._markerElements[Add(new Vector3(0f, 2f, 10f))];
         var right = viewer._markerElements[Add(new Vector3(100f, 0f, 10f))];
         var far = viewer._markerElements[Add(new Vector3(0f, 0f, 500f))];
         Engine.RunFrames(1);
@@ -59,6 +60,11 @@ public class MarkersPingsContextTests
         Assert.True(ahead.IsVisible);
         Assert.False(ahead.Clamped);
         Assert.Equal(960f, ahead.style.translate.value.x.value, 1);
+        Assert.Equal(540f, ahead.style.translate.value.y.value, 1);
+        Assert.False(above.Clamped);
+        Assert.Equal(960f, above.style.translate.value.x.value, 1);
+        // 2 up at 10 ahead with a 60° view is 0.173 of the height above the centre.
+        Assert.Equal(352.9f, above.style.translate.value.y.value, 1);
         Assert.True(right.Clamped);
         Assert.Equal(1920f - viewer.ClampMargin.x, right.style.translate.value.x.value, 1);
         Assert.False(far.IsVisible);
