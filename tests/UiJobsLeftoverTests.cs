@@ -33,12 +33,14 @@ public class UiJobsLeftoverTests
     /// Job 33, fabricator: the terminal opens its four tabs from its layout; the next-tab input
     /// switches the screen to the recycler; back on the fabricate tab, an affordable blueprint in
     /// the socket makes the action button queue its print on the terminal, an unaffordable one
-    /// queues nothing.
+    /// queues nothing; the recycle tab's auto-recycle toggle forbids and allows again the
+    /// auto-recycling the fabricator's tier unlocks.
     /// </summary>
     [Fact]
     public void TheFabricatorTerminalsActionButtonQueuesTheSocketedBlueprint()
     {
         Engine.Reset();
+        Rooms.JoinOfflineRoom();
         new GameObject("GameManager").AddComponent<GameManager>();
         var player = new GameObject("LocalPlayer");
         player.SetActive(false);
@@ -47,7 +49,12 @@ public class UiJobsLeftoverTests
 
         var fabricator = new GameObject("Fabricator");
         fabricator.SetActive(false);
+        fabricator.AddComponent<Photon.Pun.PhotonView>();
+        fabricator.AddComponent<SYSALIN.Ship.Hull.CarryablesSocket>()._carrier = fabricator.AddComponent<Gameplay.Carryables.Carrier>();
         var module = fabricator.AddComponent<FabricatorModule>();
+        module.PowerDrain = fabricator.AddComponent<Gameplay.Power.PowerDrain>();
+        module.OverridenUpgradeData = ScriptableObject.CreateInstance<FabricatorUpgradeData>();
+        fabricator.SetActive(true);
         var blueprint = ScriptableObject.CreateInstance<Fabricateable>();
         blueprint.Cost = 30;
         var dear = ScriptableObject.CreateInstance<Fabricateable>();
@@ -89,6 +96,16 @@ public class UiJobsLeftoverTests
         ui.Data.OnFabricatorSocketItemChanged(new PurchasableItem { itemDef = blueprint });
         Click(button);
         Assert.Equal(1, terminal.BlueprintQueue[blueprint]);
+
+        ui.OnPrev(default);
+        ui.OnPrev(default);
+        var autoRecycle = doc.rootVisualElement.Q("RecycleTab").Q<Toggle>("AutoRecycle");
+        Assert.True(autoRecycle.value);
+        Assert.True(module.CanAutoRecycleOnTier(0));
+        Click(autoRecycle);
+        Assert.False(module.CanAutoRecycleOnTier(0));
+        Click(autoRecycle);
+        Assert.True(module.CanAutoRecycleOnTier(0));
     }
     /// <summary>
     /// Job 23, context info: a provider on an object shows the context of the object's other

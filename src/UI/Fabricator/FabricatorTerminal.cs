@@ -104,10 +104,12 @@ namespace UI.Fabricator
             recycleTab = new RecycleTab { root = tabs.Tabs[2], data = Data, _alloy = alloy, fabricatorModeTabs = tabs };
             upgradeTab = new UpgradeTab { root = tabs.Tabs[3], data = Data, _alloyInfo = alloy, _module = Fabricator };
             recycleTab.OnValidItemInserted = ValidItemInserted;
+            recycleTab.SetAutoRecycleAllowance = Fabricator.SetAutoRecycleAllowance;
             Data.OnFabricatorSocketItemChanged += SocketItemChanged;
             fabricationTab.OnEnter();
             inscriptionTab.OnEnter();
             recycleTab.OnEnter();
+            recycleTab._autoRecycleToggle.SetValueWithoutNotify(Fabricator.AutoRecycleAllowed);
             upgradeTab.OnEnter();
         }
         public void PrintNow()

@@ -313,6 +313,10 @@ namespace SYSALIN.Ship.Modules
 
         public bool CanAutoRecycleOnTier(int tier)
         {
+            if (!AutoRecycleAllowed)
+            {
+                return false;
+            }
             var autoRecycleUnlockTierValid = AutoRecycleUnlockTier >= 0;
             var canAutoRecycleOnTier = tier >= AutoRecycleUnlockTier;
             return autoRecycleUnlockTierValid && canAutoRecycleOnTier;
