@@ -74,7 +74,7 @@ public class SocketClearOperation
                         continue;
                     }
 
-                    PhotonView viewRes = PhotonNetwork.GetPhotonView(carrier.photonView.ViewID);
+                    PhotonView viewRes = PhotonNetwork.GetPhotonView(carrier.Carryable.photonView.ViewID);
                     if (viewRes != null)
                     {
                         GameObject particles = CloneInstance.Instantiate(GameAssets.ObjectDestroyedParticles);

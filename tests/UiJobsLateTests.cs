@@ -318,7 +318,8 @@ public class UiJobsLateTests
 
     /// <summary>
     /// Job 48: pressing the relic destruction button with a relic in the socket starts the socket's
-    /// clear: after the pre-destroy wait the socket lets the relic go; the button springs back.
+    /// clear: after the pre-destroy wait the socket lets the relic go and the relic is destroyed
+    /// over the network, leaving the socket (and nothing logged); the button springs back.
     /// </summary>
     [Fact]
     public void PressingTheRelicDestructionButtonStartsTheSocketsClear()
@@ -326,9 +327,14 @@ public class UiJobsLateTests
         Engine.Reset();
         Rooms.JoinOfflineRoom();
         new GameObject("CarrierOperations").AddComponent<PhotonView>().gameObject.AddComponent<CarrierOperationController>();
+        new GameObject("Camera") { tag = "MainCamera" }.AddComponent<Camera>();
+        GameAssets.S = ScriptableObject.CreateInstance<GameAssets>();
+        GameAssets.S.objectDestroyedParticles = new GameObject("Destroyed particles");
+        GameAssets.S.objectDestroyedParticles.AddComponent<ParticleSystem>();
+        GameAssets.S.carryableDestroySFX = new FMODUnity.EventReference { Path = "event:/SFX/CarryableDestroy" };
         var socketObject = new GameObject("RelicSocket");
         socketObject.SetActive(false);
-        socketObject.AddComponent<PhotonView>();
+        socketObject.AddComponent<PhotonView>().ViewID = 40;
         var socket = socketObject.AddComponent<SYSALIN.Ship.Hull.ModSocket>();
         socket._carrier = socketObject.AddComponent<Carrier>();
         socket.CarryablesSocketActor = socketObject.AddComponent<SYSALIN.Client.Ship.Interactions.CarryablesSocketActor>();
@@ -338,20 +344,34 @@ public class UiJobsLateTests
         socketObject.SetActive(true);
         Engine.RunFrames(1);
         var relicObject = new GameObject("Relic");
-        relicObject.AddComponent<PhotonView>();
+        relicObject.AddComponent<PhotonView>().ViewID = 41;
         var relic = relicObject.AddComponent<SYSALIN.Objects.CarryableObject>();
         socket.TryInsertCarryable(relic);
         Assert.Same(relic, socket.Payload);
 
         Assert.False(relic.IsPlaced);
 
-        controller.DestroyRelicTrigger.Set(true);
-        Engine.RunFrames(60);
-        Assert.False(relic.IsPlaced);
-        Assert.False(controller.DestroyRelicTrigger.Value);
-        Engine.RunFrames(90);
+        var logs = new System.Collections.Generic.List<string>();
+        void Collect(string message, string stack, LogType type) => logs.Add(type + " " + message);
+        Application.logMessageReceived += Collect;
+        try
+        {
+            controller.DestroyRelicTrigger.Set(true);
+            Engine.RunFrames(60);
+            Assert.False(relic.IsPlaced);
+            Assert.False(controller.DestroyRelicTrigger.Value);
+            Engine.RunFrames(90);
+        }
+        finally
+        {
+            Application.logMessageReceived -= Collect;
+        }
 
         Assert.True(relic.IsPlaced);
+        Assert.True(relic == null);
+        Assert.True(socket.Payload == null);
+        Assert.True(socketObject != null);
+        Assert.Empty(logs);
     }
 
     /// <summary>
