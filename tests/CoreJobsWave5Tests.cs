@@ -366,8 +366,9 @@ public class CoreJobsWave5Tests
     }
 
     /// <summary>
-    /// Job 23: the airlock's switch brings it to the ship's pressure (here 70 %), and its outer
-    /// button, pressed with no local player about, does no harm.
+    /// Job 23: the airlock's switch brings it to the ship's pressure (here 70 %); its lock switch
+    /// locks the doors, so the outer button is refused, and a second flip unlocks them, so the
+    /// outer button, pressed with no local player about, opens the outer door.
     /// </summary>
     [Fact]
     public void J23TheAirlockTakesTheShipsPressureAndItsOuterButtonNeedsNoPlayer()
@@ -402,7 +403,14 @@ public class CoreJobsWave5Tests
 
         Assert.False(airlock.IsPressurizing);
         Assert.Equal(0.7f, airlock.Pressure, 2);
+
+        panel.doorLockSwitch.StartClick();
+        panel.toggleOuterDoorButton.StartClick();
+        Assert.False(airlock.IsExteriorDoorOpen());
+        Engine.RunFrames(60);
+        panel.doorLockSwitch.StartClick();
         Assert.Empty(Faults(() => panel.toggleOuterDoorButton.StartClick()));
+        Assert.True(airlock.IsExteriorDoorOpen());
     }
 
     /// <summary>

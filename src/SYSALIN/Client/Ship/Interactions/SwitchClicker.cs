@@ -52,15 +52,15 @@ namespace SYSALIN.Client.Ship.Interactions
 		}
 
 		/// <summary>
-		/// Asks the controlled value to take the new state, unless the blocker forbids it, and
-		/// raises the matching event.
+		/// Asks the controlled value (or, with none bound, the switch's own state indicator) to take
+		/// the new state, unless the blocker forbids it, and raises the matching event.
 		/// </summary>
 		public void UpdateState(bool newState)
 		{
 			var blocker = ChangeBlocker?.RetrieveAttribute();
 			if (blocker != null && blocker.Value != InverseBlocking)
 				return;
-			ControlledValue?.RetrieveAttribute()?.RequestChange(newState);
+			(ControlledValue?.RetrieveAttribute() ?? stateIndicator)?.RequestChange(newState);
 			if (newState)
 				OnSwitchedOn?.Invoke();
 			else
