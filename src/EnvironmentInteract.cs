@@ -40,6 +40,7 @@ using UnityEngine.InputSystem;
             }));
             
             _listeners.Register(LocalPlayer.OnDied, (System.Action<SYSALIN.Game.Player.Player>)PlayerDied);
+            _listeners.Add(interactAction?.action, PressInteraction, StopInteraction);
         }
         
         /// <summary>

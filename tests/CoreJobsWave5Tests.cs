@@ -315,8 +315,9 @@ public class CoreJobsWave5Tests
     }
 
     /// <summary>
-    /// Job 21: each frame the button nearest the player's view ray is highlighted; turning picks
-    /// the one now ahead, and looking away from both leaves none highlighted.
+    /// Job 21: each frame the button nearest the player's view ray is highlighted, and only the
+    /// interact input clicks it; turning picks the one now ahead, and looking away from both
+    /// leaves none highlighted.
     /// </summary>
     [Fact]
     public void J21TheHighlightFollowsTheButtonTheViewRayIsNearest()
@@ -331,28 +332,38 @@ public class CoreJobsWave5Tests
         playerObject.SetActive(false);
         playerObject.transform.SetParent(ship.transform);
         playerObject.AddComponent<PhotonView>();
+        playerObject.AddComponent<Opsive.Shared.Game.Character>();
         var locomotion = playerObject.AddComponent<CustomCharacterLocomotion>();
         playerObject.AddComponent<SYSALIN.Game.Player.PlayerParameters>();
         var player = playerObject.AddComponent<SYSALIN.Game.Player.LocalPlayer>();
         player.Locomotion = locomotion;
         playerObject.SetActive(true);
-        var interact = new EnvironmentInteract();
+        var interactInput = new UnityEngine.InputSystem.InputAction("Interact");
+        interactInput.Enable();
+        var interact = new EnvironmentInteract { interactAction = UnityEngine.InputSystem.InputActionReference.Create(interactInput) };
         locomotion.Abilities = new Opsive.UltimateCharacterController.Character.Abilities.Ability[] { interact };
         var camera = new GameObject("MainCamera") { tag = "MainCamera" }.AddComponent<Camera>();
         var ahead = new GameObject("Ahead").AddComponent<SYSALIN.Client.Ship.Interactions.ClickerInteractable>();
         ahead.transform.position = new Vector3(0f, 0f, 2.5f);
         var aside = new GameObject("Aside").AddComponent<SYSALIN.Client.Ship.Interactions.ClickerInteractable>();
         aside.transform.position = new Vector3(0.8f, 0f, 1f);
+        var clicks = new System.Collections.Generic.List<string>();
         foreach (var button in new[] { ahead, aside })
         {
             button.isClickable = true;
+            button.interactionBehaviour = button.gameObject.AddComponent<SYSALIN.Client.Ship.Interactions.InteractionBehaviour>();
+            button.ClickStarted += () => clicks.Add(button.name);
             ship.interactionPointsList.Add(button);
         }
         new GameObject("Raycaster").AddComponent<SYSALIN.Client.PlayerRaycastUpdater>().Player = player;
 
-        Engine.RunFrames(2);
+        Engine.RunFrames(6);
         Assert.Same(ahead, interact.currentInteractable);
-        Assert.False(aside.Activated);
+        Assert.True(interact.IsActive);
+        Assert.Empty(clicks);
+        interactInput.Press();
+        interactInput.Release();
+        Assert.Equal(new[] { "Ahead" }, clicks);
 
         camera.transform.rotation = Quaternion.Euler(0f, 90f, 0f);
         Engine.RunFrames(2);

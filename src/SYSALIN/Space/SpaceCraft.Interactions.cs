@@ -53,8 +53,8 @@ namespace SYSALIN.Space
 
         /// <summary>
         /// Returns the clickable point within reach in front of the camera nearest the view ray (the
-        /// smallest angle to it; null if none), highlights it and sets it as the ability's current
-        /// interactable, taking the highlight off the one before.
+        /// smallest angle to it; null if none), highlights it alone and sets it as the ability's
+        /// current interactable, stopping the ability held open on another.
         /// </summary>
         public ClickerInteractable GetClosestInteraction()
         {
@@ -89,15 +89,18 @@ namespace SYSALIN.Space
             var ability = UnityEngine.Object.FindObjectOfType<Opsive.UltimateCharacterController.Character.UltimateCharacterLocomotion>()?.GetAbility<EnvironmentInteract>();
             if (ability != null)
             {
-                if (ability.currentInteractable != null && ability.currentInteractable != closest)
+                if (ability.IsActive && ability.currentInteractable != closest)
                 {
-                    ability.currentInteractable.Activated = false;
+                    ability.StopAbility();
                 }
                 ability.currentInteractable = closest;
             }
-            if (closest != null)
+            foreach (var point in ship.interactionPointsList)
             {
-                closest.Activated = true;
+                if (point != null)
+                {
+                    point.Activated = point == closest;
+                }
             }
             return closest;
         }

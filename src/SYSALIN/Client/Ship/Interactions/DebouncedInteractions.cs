@@ -11,14 +11,14 @@ namespace SYSALIN.Client.Ship.Interactions
         [SerializeField] public float debounceTime = 0.25f;
         public float lastInteractTime = float.NegativeInfinity;
 
-        public override void Interact(IAbilityActivator abilityActivator)
+        public override void Press()
         {
             if (Time.time - lastInteractTime < debounceTime)
             {
                 return;
             }
             lastInteractTime = Time.time;
-            base.Interact(abilityActivator);
+            base.Press();
         }
     }
 
