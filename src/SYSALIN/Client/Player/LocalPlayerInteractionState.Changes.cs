@@ -10,6 +10,18 @@ namespace SYSALIN.Client.Player
     {
         public event Action<Interactions.InteractionMode> InteractionModeChanged;
 
+        public LocalPlayerInteractionState()
+        {
+        }
+
+        /// <summary>
+        /// The interaction state of the local player, which is told of each change of its modes.
+        /// </summary>
+        public LocalPlayerInteractionState(SYSALIN.Game.Player.LocalPlayer localPlayer)
+        {
+            _localPlayer = localPlayer;
+        }
+
         public void OnInteractionModeChanged(Interactions.InteractionMode mode)
         {
             InteractionModeChanged?.Invoke(mode);

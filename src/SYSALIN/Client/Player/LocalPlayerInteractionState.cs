@@ -38,6 +38,7 @@ namespace SYSALIN.Client.Player
         {
             if (add) ActiveModes |= mode;
             else ActiveModes &= ~mode;
+            ClientManager.SetInteractionMode(ActiveModes);
             OnInteractionModeChanged(mode);
         }
 

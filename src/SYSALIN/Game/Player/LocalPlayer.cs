@@ -192,6 +192,7 @@ namespace SYSALIN.Game.Player
             interactionInfoUpdater = GetComponent<InteractionInfoUpdater>();
 
             raycastHandler = GetComponent<RaycastHandler>();
+            interactionState = new LocalPlayerInteractionState(this);
 
             // Handlers are collected once, at registration; handlers added to the object later are
             // not in this list.
