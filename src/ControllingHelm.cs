@@ -118,6 +118,8 @@ using SYSALIN.Ship.Repair;
             m_Character.cruiseCamera.m_ExternalCameraInput = true;
             m_Character.cruiseCamera.m_ExternalCameraInput = true;
             EnableInput();
+            SYSALIN.Game.ShardPlayerScene.HelmController = _helm;
+            SYSALIN.MessageHub.GlobalInstance.Publish(ShipHelmController.ControlShipEvent);
             base.AbilityStarted();
         }
 
@@ -129,6 +131,8 @@ using SYSALIN.Ship.Repair;
             DisableInput();
             _cruiseControl.ExitCruiseIfActive();
             _listeners.Dispose();
+            SYSALIN.Game.ShardPlayerScene.HelmController = null;
+            SYSALIN.MessageHub.GlobalInstance.Publish(ShipHelmController.StopControlShipEvent);
             base.AbilityStopped(force);
         }
 
@@ -150,8 +154,14 @@ using SYSALIN.Ship.Repair;
             ToggleExternalView(ShipExternalCamera.CameraType.ThirdPersonCamera);
         }
 
+        /// <summary>
+        /// Switches the pilot's view to the camera type, or back to first person when it is shown
+        /// already, and tells the view's listeners.
+        /// </summary>
         public void ToggleExternalView(ShipExternalCamera.CameraType type)
         {
+            _currentcameraMode = _currentcameraMode == type ? ShipExternalCamera.CameraType.FirstPersonCamera : type;
+            SYSALIN.MessageHub.GlobalInstance.Publish(_currentcameraMode, ShipExternalCamera.EventShipExternalViewToggled);
         }
 
         /// <summary>

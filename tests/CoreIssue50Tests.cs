@@ -1,6 +1,11 @@
+using System.Reflection;
+using FMODUnity;
 using Photon.Pun;
+using SYSALIN.Client.Audio;
 using SYSALIN.Client.Player.Interactions;
+using SYSALIN.Space;
 using UnityEngine;
+using UnityEngine.InputSystem;
 using Xunit;
 
 /// <summary>
@@ -10,12 +15,14 @@ using Xunit;
 public class CoreIssue50Tests
 {
     /// <summary>A local player as the player prefab holds it.</summary>
-    static SYSALIN.Game.Player.LocalPlayer LocalPlayer()
+    static SYSALIN.Game.Player.LocalPlayer LocalPlayer(Transform ship = null)
     {
         new GameObject("Gameplay").AddComponent<SYSALIN.Game.GameplayManager>();
         var playerObject = new GameObject("LocalPlayer");
         playerObject.SetActive(false);
+        playerObject.transform.SetParent(ship);
         playerObject.AddComponent<PhotonView>();
+        playerObject.AddComponent<Opsive.Shared.Input.PlayerInput>();
         var locomotion = playerObject.AddComponent<CustomCharacterLocomotion>();
         playerObject.AddComponent<SYSALIN.Game.Player.PlayerParameters>();
         var player = playerObject.AddComponent<SYSALIN.Game.Player.LocalPlayer>();
@@ -34,6 +41,7 @@ public class CoreIssue50Tests
         Engine.Reset();
         Rooms.JoinOfflineRoom();
         var player = LocalPlayer();
+        player.gameObject.AddComponent<CustomCharacterHealth>().CharacterAttribute = new Opsive.UltimateCharacterController.Traits.Attribute("Health", 100f);
         var hud = new GameObject("IncomingDamage");
         hud.SetActive(false);
         var gizmo = hud.AddComponent<SYSALIN.Client.Player.HUD.HUD_PlayerIncomingDamage>();
@@ -48,5 +56,81 @@ public class CoreIssue50Tests
 
         player.InteractionState.DeactivateMode(InteractionMode.TerminalScreen);
         Assert.True(gizmo.gizmoGroup.activeSelf);
+    }
+
+    /// <summary>A parameter trigger of the mix, as its inspector slot holds it.</summary>
+    static StudioGlobalParameterTrigger Trigger(SnapshotController snapshots, string name)
+    {
+        var trigger = snapshots.gameObject.AddComponent<StudioGlobalParameterTrigger>();
+        typeof(SnapshotController).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(snapshots, trigger);
+        return trigger;
+    }
+
+    /// <summary>
+    /// Job 29: the local player cannot take a helm held on foot; taking the free helm of its ship
+    /// mutes the air-loss mix and gives the helm to the in-space check; the external-camera key
+    /// switches the pilot's view mix; leaving the helm brings the air loss back.
+    /// </summary>
+    [Fact]
+    public void J29TakingTheHelmSwitchesTheHelmMix()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var mix = new GameObject("Mix");
+        mix.SetActive(false);
+        var snapshots = mix.AddComponent<SnapshotController>();
+        var airLoss = Trigger(snapshots, "airLossParameterTrigger");
+        Trigger(snapshots, "inSpaceParameterTrigger");
+        Trigger(snapshots, "controllingTurretTrigger");
+        var externalView = Trigger(snapshots, "pilotExternalViewTrigger");
+        Trigger(snapshots, "pilotInternalViewTrigger");
+        typeof(SnapshotController).GetField("inGameMenuSnapshotEmitter", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(snapshots, mix.AddComponent<StudioEventEmitter>());
+        mix.SetActive(true);
+        var shipObject = new GameObject("Ship");
+        shipObject.SetActive(false);
+        shipObject.AddComponent<PhotonView>();
+        var ship = shipObject.AddComponent<PlayerControlledShip>();
+        var helmObject = new GameObject("Helm");
+        helmObject.transform.SetParent(shipObject.transform);
+        var helmModule = helmObject.AddComponent<SYSALIN.Ship.Modules.Helm>();
+        helmModule.PowerDrain = helmObject.AddComponent<Gameplay.Power.PowerDrain>();
+        var cruiseObject = new GameObject("Cruise");
+        cruiseObject.transform.SetParent(shipObject.transform);
+        helmModule.cruiseModeModule = cruiseObject.AddComponent<SYSALIN.Ship.Modules.CruiseControlModule>();
+        helmModule.cruiseModeModule.PowerDrain = cruiseObject.AddComponent<Gameplay.Power.PowerDrain>();
+        shipObject.SetActive(true);
+        var helmInput = ship.effectsDriver.HelmInputActionReferences;
+        foreach (var field in helmInput.GetType().GetFields())
+        {
+            var action = new InputAction(field.Name);
+            action.Enable();
+            field.SetValue(helmInput, InputActionReference.Create(action));
+        }
+        foreach (var field in ship.commandInput.GetType().GetFields())
+        {
+            if (field.GetValue(ship.commandInput) is CommandInputAction command)
+            {
+                command.Action = new InputAction(field.Name);
+            }
+        }
+        var player = LocalPlayer(shipObject.transform);
+        player.gameObject.AddComponent<Opsive.Shared.Game.Character>().cruiseCamera = new GameObject("CruiseCamera").AddComponent<Opsive.UltimateCharacterController.Camera.CameraController>();
+        var helm = new ControllingHelm { StartType = Opsive.UltimateCharacterController.Character.Abilities.Ability.AbilityStartType.Manual };
+        player.Locomotion.Abilities = new Opsive.UltimateCharacterController.Character.Abilities.Ability[] { helm };
+        Engine.RunFrames(2);
+        airLoss.Value = 1f;
+        ship.helmOperators.IsInfantry = true;
+        Assert.False(player.Locomotion.TryStartAbility(helm));
+        ship.helmOperators.IsInfantry = false;
+
+        Assert.True(player.Locomotion.TryStartAbility(helm));
+        Assert.Equal(0f, airLoss.Value);
+        Assert.Same(helmModule, SYSALIN.Game.ShardPlayerScene.HelmController);
+        helmInput.ExternalCamera.action.Press();
+        Assert.Equal(1f, externalView.Value);
+
+        player.Locomotion.TryStopAbility(helm);
+        Assert.Equal(1f, airLoss.Value);
+        Assert.Null(SYSALIN.Game.ShardPlayerScene.HelmController);
     }
 }

@@ -18,8 +18,8 @@ namespace SYSALIN.Space
         public bool IsInfantry;
 
         /// <summary>
-        /// The helm can be taken while the local player does not already hold it.
+        /// The infantry helm position is open while no operator on foot holds it.
         /// </summary>
-        public bool OpenInfantry => !Me;
+        public bool OpenInfantry => !IsInfantry;
     }
 }
