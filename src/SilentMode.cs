@@ -103,6 +103,7 @@ public partial class SilentMode : MonoBehaviour
         }
 
         onModeSwitched?.Invoke(_state);
+        SYSALIN.Client.ViewEventBus.Instance?.OnSilentModeChanged?.Publish(_state);
     }
 
     /// <summary>

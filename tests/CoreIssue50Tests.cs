@@ -133,4 +133,73 @@ public class CoreIssue50Tests
         Assert.Equal(1f, airLoss.Value);
         Assert.Null(SYSALIN.Game.ShardPlayerScene.HelmController);
     }
+
+    /// <summary>
+    /// Job 25: the ship's lights hear the buses: a power breaker tripping on its own sets the alarm
+    /// going, the bridge's pressure falling to a breach and back sets its alarm on and off, and
+    /// the silent-mode switch puts the lights on the silent style.
+    /// </summary>
+    [Fact]
+    public void J25TheShipsLightsFollowABreakerTripThePressureAndSilentMode()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        new GameObject("ModelBus").AddComponent<SYSALIN.Network.ModelEventBus>();
+        new GameObject("ViewBus").AddComponent<SYSALIN.Client.ViewEventBus>();
+        var makeShip = typeof(VoidJumpDisplaysTests).GetMethod("MakeShip", BindingFlags.NonPublic | BindingFlags.Static);
+        var arguments = new object[] { null, 3501 };
+        makeShip.Invoke(null, arguments);
+        var ship = (PlayerControlledShip)arguments[0];
+        ship.gameObject.AddComponent<SYSALIN.Ship.Hull.ShipHull>();
+        var controller = ship.gameObject.AddComponent<SYSALIN.Client.Ship.Hull.LightSourceController>();
+        controller.alarmCycleOnTime = 0.5f;
+        controller.alarmCycleOffTime = 0.5f;
+        var bridge = new GameObject("Bridge").AddComponent<Gameplay.Atmosphere.Room>();
+        bridge.Categories = Gameplay.Atmosphere.RoomCategory.HullAtmosphere;
+        bridge.transform.SetParent(ship.transform);
+        var lamp = new GameObject("Lamp");
+        lamp.SetActive(false);
+        lamp.transform.SetParent(bridge.transform);
+        var light = lamp.AddComponent<SYSALIN.Client.Ship.Hull.PoweredLightSource>();
+        light.Setting = ScriptableObject.CreateInstance<VFX.Lights.LightSourceSetting>();
+        light.lights = new[] { lamp.AddComponent<Light>() };
+        light.renders = new Renderer[0];
+        light._room = bridge;
+        lamp.SetActive(true);
+        var power = (Gameplay.Power.ProtectedPowerSystem)typeof(GameplayWave3Tests).GetMethod("MakeProtectedSystem", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { 1, 1f });
+        Engine.RunFrames(2);
+        Assert.NotEqual(SYSALIN.Client.Ship.Hull.LightEvent.AlarmStarted, light.lastEvent);
+
+        for (int i = 0; i < 100 && power.Breakers[0].isOn; i++)
+        {
+            power.FixedUpdate();
+        }
+        Engine.RunFrames(2);
+        Assert.Equal(SYSALIN.Client.Ship.Hull.LightEvent.AlarmStarted, light.lastEvent);
+        Engine.RunFrames(60 * 5);
+        Assert.Equal(SYSALIN.Client.Ship.Hull.LightEvent.AlarmEnded, light.lastEvent);
+
+        bridge._pressureLevel = 0f;
+        Assert.Equal(SYSALIN.Client.Ship.Hull.LightEvent.AlarmStarted, light.lastEvent);
+        bridge._pressureLevel = Gameplay.Atmosphere.Atmosphere.MAX_PRESSURE;
+        Assert.Equal(SYSALIN.Client.Ship.Hull.LightEvent.AlarmEnded, light.lastEvent);
+
+        ship.gameObject.AddComponent<SYSALIN.Ship.Modules.ThrusterBoosterController>();
+        var panel = new GameObject("SilentMode");
+        panel.SetActive(false);
+        panel.transform.SetParent(ship.transform);
+        var silentSwitch = panel.AddComponent<SYSALIN.Client.Ship.Interactions.SwitchClicker>();
+        silentSwitch.addButton = panel.AddComponent<SYSALIN.Client.Ship.Interactions.ModCheckButton>();
+        silentSwitch.switchButtonParent = new GameObject("SwitchButton");
+        silentSwitch.switchButtonParent.SetActive(false);
+        var drive = new GameObject("VoidDrive");
+        drive.transform.SetParent(panel.transform);
+        drive.AddComponent<PhotonView>();
+        drive.AddComponent<SYSALIN.Ship.Modules.VoidDriveModule>().PowerDrain = drive.AddComponent<Gameplay.Power.PowerDrain>();
+        panel.AddComponent<SilentMode>().switchClicker = silentSwitch;
+        panel.SetActive(true);
+        silentSwitch.StartClick();
+        Engine.RunFrames(1);
+        Assert.Equal(SYSALIN.Client.Ship.Hull.LightEvent.SilentMode, light.lastEvent);
+    }
 }

@@ -24,16 +24,30 @@ namespace Gameplay.Atmosphere
         /// </summary>
         public bool OnFire;
 
+        /// <summary>
+        /// The room's oxygen; each setting is told on the model bus.
+        /// </summary>
         public float _oxygenLevel
         {
             get => AtmosphereValues.Oxygen;
-            set => AtmosphereValues.Oxygen = value;
+            set
+            {
+                AtmosphereValues.Oxygen = value;
+                FindObjectOfType<SYSALIN.Network.ModelEventBus>()?.OnRoomOxygenLevelChanged?.Publish(this, value);
+            }
         }
 
+        /// <summary>
+        /// The room's pressure; each setting is told on the model bus.
+        /// </summary>
         public float _pressureLevel
         {
             get => AtmosphereValues.Pressure;
-            set => AtmosphereValues.Pressure = value;
+            set
+            {
+                AtmosphereValues.Pressure = value;
+                FindObjectOfType<SYSALIN.Network.ModelEventBus>()?.OnRoomPressureChanged?.Publish(this, value);
+            }
         }
 
         public float _temperatureLevel

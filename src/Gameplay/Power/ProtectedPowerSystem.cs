@@ -189,6 +189,7 @@ namespace Gameplay.Power
                             breaker.TurnOff();
                             breaker.Temperature = 1;
                             OnBreakerFlipDown?.Invoke();
+                            FindObjectOfType<SYSALIN.Network.ModelEventBus>()?.OnPowerBreakerFlipped?.Publish();
                             if (PhotonNetwork.IsMasterClient)
                             {
                                 photonView.RPC(nameof(NotifyForcedShutDown), RpcTarget.All);
