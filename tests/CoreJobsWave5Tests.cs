@@ -316,8 +316,9 @@ public class CoreJobsWave5Tests
 
     /// <summary>
     /// Job 21: each frame the button nearest the player's view ray is highlighted, and only the
-    /// interact input clicks it; turning picks the one now ahead, and looking away from both
-    /// leaves none highlighted.
+    /// interact input clicks it; turning while it is held keeps it, turning after its release
+    /// picks the one now ahead, and looking away from both leaves none highlighted, so the input
+    /// clicks nothing.
     /// </summary>
     [Fact]
     public void J21TheHighlightFollowsTheButtonTheViewRayIsNearest()
@@ -362,10 +363,12 @@ public class CoreJobsWave5Tests
         Assert.True(interact.IsActive);
         Assert.Empty(clicks);
         interactInput.Press();
-        interactInput.Release();
         Assert.Equal(new[] { "Ahead" }, clicks);
 
         camera.transform.rotation = Quaternion.Euler(0f, 90f, 0f);
+        Engine.RunFrames(2);
+        Assert.Same(ahead, interact.currentInteractable);
+        interactInput.Release();
         Engine.RunFrames(2);
         Assert.Same(aside, interact.currentInteractable);
         Assert.False(ahead.Activated);
@@ -374,6 +377,9 @@ public class CoreJobsWave5Tests
         Engine.RunFrames(2);
         Assert.Null(interact.currentInteractable);
         Assert.False(aside.Activated);
+        interactInput.Press();
+        interactInput.Release();
+        Assert.Single(clicks);
     }
 
     /// <summary>
