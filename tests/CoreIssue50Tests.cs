@@ -136,8 +136,9 @@ public class CoreIssue50Tests
 
     /// <summary>
     /// Job 25: the ship's lights hear the buses: a power breaker tripping on its own sets the alarm
-    /// going, the bridge's pressure falling to a breach and back sets its alarm on and off, and
-    /// the silent-mode switch puts the lights on the silent style.
+    /// going, the bridge's pressure falling to a breach and back sets its alarm on and off (a room
+    /// without lights losing its air is no fault), and the silent-mode switch puts the lights on
+    /// the silent style.
     /// </summary>
     [Fact]
     public void J25TheShipsLightsFollowABreakerTripThePressureAndSilentMode()
@@ -183,6 +184,10 @@ public class CoreIssue50Tests
         Assert.Equal(SYSALIN.Client.Ship.Hull.LightEvent.AlarmStarted, light.lastEvent);
         bridge._pressureLevel = Gameplay.Atmosphere.Atmosphere.MAX_PRESSURE;
         Assert.Equal(SYSALIN.Client.Ship.Hull.LightEvent.AlarmEnded, light.lastEvent);
+        var hold = new GameObject("Hold").AddComponent<Gameplay.Atmosphere.Room>();
+        hold.Categories = Gameplay.Atmosphere.RoomCategory.HullAtmosphere | Gameplay.Atmosphere.RoomCategory.Pressurized;
+        hold._pressureLevel = 0f;
+        hold._oxygenLevel = 0f;
 
         ship.gameObject.AddComponent<SYSALIN.Ship.Modules.ThrusterBoosterController>();
         var panel = new GameObject("SilentMode");

@@ -197,7 +197,7 @@ namespace SYSALIN.Client.Ship.Hull
                 {
                     // Toggles only when the room is not powered and its oxygen is below the
                     // threshold. A room that is already powered is left as it is.
-                    if (!this.locationStates[room].IsPowered)
+                    if (!GetOrAddLocationState(room).IsPowered)
                         this.Toggle(room);
                 }
             }
@@ -212,12 +212,12 @@ namespace SYSALIN.Client.Ship.Hull
                 // the toggles matched.
                 if (value <= Gameplay.Atmosphere.Atmosphere.SAFE_PRESSURE_THRESHOLD)
                 {
-                    if (!this.locationStates[room].AtmosphereBreached)
+                    if (!GetOrAddLocationState(room).AtmosphereBreached)
                         this.Toggle(room);
                 }
                 else
                 {
-                    if (locationStates[room].AtmosphereBreached)
+                    if (GetOrAddLocationState(room).AtmosphereBreached)
                         this.Toggle(room);
                 }
             }
