@@ -315,8 +315,10 @@ public class CoreJobsWave5Tests
     }
 
     /// <summary>
-    /// Job 21: each frame the button nearest the player's view ray is highlighted; turning picks
-    /// the one now ahead, and looking away from both leaves none highlighted.
+    /// Job 21: each frame the button nearest the player's view ray is highlighted, and only the
+    /// interact input clicks it; turning while it is held keeps it, turning after its release
+    /// picks the one now ahead, and looking away from both leaves none highlighted, so the input
+    /// clicks nothing.
     /// </summary>
     [Fact]
     public void J21TheHighlightFollowsTheButtonTheViewRayIsNearest()
@@ -331,30 +333,42 @@ public class CoreJobsWave5Tests
         playerObject.SetActive(false);
         playerObject.transform.SetParent(ship.transform);
         playerObject.AddComponent<PhotonView>();
+        playerObject.AddComponent<Opsive.Shared.Game.Character>();
         var locomotion = playerObject.AddComponent<CustomCharacterLocomotion>();
         playerObject.AddComponent<SYSALIN.Game.Player.PlayerParameters>();
         var player = playerObject.AddComponent<SYSALIN.Game.Player.LocalPlayer>();
         player.Locomotion = locomotion;
         playerObject.SetActive(true);
-        var interact = new EnvironmentInteract();
+        var interactInput = new UnityEngine.InputSystem.InputAction("Interact");
+        interactInput.Enable();
+        var interact = new EnvironmentInteract { interactAction = UnityEngine.InputSystem.InputActionReference.Create(interactInput) };
         locomotion.Abilities = new Opsive.UltimateCharacterController.Character.Abilities.Ability[] { interact };
         var camera = new GameObject("MainCamera") { tag = "MainCamera" }.AddComponent<Camera>();
         var ahead = new GameObject("Ahead").AddComponent<SYSALIN.Client.Ship.Interactions.ClickerInteractable>();
         ahead.transform.position = new Vector3(0f, 0f, 2.5f);
         var aside = new GameObject("Aside").AddComponent<SYSALIN.Client.Ship.Interactions.ClickerInteractable>();
         aside.transform.position = new Vector3(0.8f, 0f, 1f);
+        var clicks = new System.Collections.Generic.List<string>();
         foreach (var button in new[] { ahead, aside })
         {
             button.isClickable = true;
+            button.interactionBehaviour = button.gameObject.AddComponent<SYSALIN.Client.Ship.Interactions.InteractionBehaviour>();
+            button.ClickStarted += () => clicks.Add(button.name);
             ship.interactionPointsList.Add(button);
         }
         new GameObject("Raycaster").AddComponent<SYSALIN.Client.PlayerRaycastUpdater>().Player = player;
 
-        Engine.RunFrames(2);
+        Engine.RunFrames(6);
         Assert.Same(ahead, interact.currentInteractable);
-        Assert.False(aside.Activated);
+        Assert.True(interact.IsActive);
+        Assert.Empty(clicks);
+        interactInput.Press();
+        Assert.Equal(new[] { "Ahead" }, clicks);
 
         camera.transform.rotation = Quaternion.Euler(0f, 90f, 0f);
+        Engine.RunFrames(2);
+        Assert.Same(ahead, interact.currentInteractable);
+        interactInput.Release();
         Engine.RunFrames(2);
         Assert.Same(aside, interact.currentInteractable);
         Assert.False(ahead.Activated);
@@ -363,11 +377,15 @@ public class CoreJobsWave5Tests
         Engine.RunFrames(2);
         Assert.Null(interact.currentInteractable);
         Assert.False(aside.Activated);
+        interactInput.Press();
+        interactInput.Release();
+        Assert.Single(clicks);
     }
 
     /// <summary>
-    /// Job 23: the airlock's switch brings it to the ship's pressure (here 70 %), and its outer
-    /// button, pressed with no local player about, does no harm.
+    /// Job 23: the airlock's switch brings it to the ship's pressure (here 70 %); its lock switch
+    /// locks the doors, so the outer button is refused, and a second flip unlocks them, so the
+    /// outer button, pressed with no local player about, opens the outer door.
     /// </summary>
     [Fact]
     public void J23TheAirlockTakesTheShipsPressureAndItsOuterButtonNeedsNoPlayer()
@@ -402,7 +420,14 @@ public class CoreJobsWave5Tests
 
         Assert.False(airlock.IsPressurizing);
         Assert.Equal(0.7f, airlock.Pressure, 2);
+
+        panel.doorLockSwitch.StartClick();
+        panel.toggleOuterDoorButton.StartClick();
+        Assert.False(airlock.IsExteriorDoorOpen());
+        Engine.RunFrames(60);
+        panel.doorLockSwitch.StartClick();
         Assert.Empty(Faults(() => panel.toggleOuterDoorButton.StartClick()));
+        Assert.True(airlock.IsExteriorDoorOpen());
     }
 
     /// <summary>
