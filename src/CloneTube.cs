@@ -282,6 +282,7 @@ public partial class CloneTube : MonoBehaviourPun, IAbilityActivator, IPunObserv
     {
         CachedFacesAdaptation facesAdaptation = player.CachedComponents.Get<CachedFacesAdaptation>();
         facesAdaptation.Apply(healAmount);
+        player.CachedComponents.Get<CustomCharacterHealth>().Heal(healAmount);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
@@ -373,6 +374,7 @@ public partial class CloneTube : MonoBehaviourPun, IAbilityActivator, IPunObserv
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void ReleaseOccupant()
     {
+        _occupant?.ImmobilizePlayer(false);
         _occupant = null;
         OnTubeExited?.Invoke();
     }

@@ -203,6 +203,8 @@ public class CloneTubeHealing : CloneTubeState
     /// </summary>
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void DeductBiomass(int amount) {
+        CloneTube.CloneTubeModule._biomassAmount -= amount;
+        _totalBiomassConsumed += amount;
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]

@@ -15,10 +15,11 @@ public class JobsWave16Tests
     /// <summary>
     /// ui-code-client-root job 40, clone tube: the local player, once its character has started,
     /// asks to enter an open, free tube; the master takes it in as the tube's occupant and the
-    /// callback holds it still.
+    /// callback holds it still; the tube heals it, then lets it out free to move when it asks
+    /// from inside.
     /// </summary>
     [Fact]
-    public void AStartedPlayerEntersAnOpenFreeCloneTubeAndIsHeldInIt()
+    public void AStartedPlayerEntersAnOpenFreeCloneTubeIsHealedAndLeavesFree()
     {
         Engine.Reset();
         Rooms.JoinOfflineRoom();
@@ -28,7 +29,11 @@ public class JobsWave16Tests
         var moduleObject = new GameObject("CloneTubeModule");
         moduleObject.SetActive(false);
         moduleObject.AddComponent<PhotonView>();
-        moduleObject.AddComponent<CloneTubeModule>().PowerDrain = moduleObject.AddComponent<PowerDrain>();
+        var module = moduleObject.AddComponent<CloneTubeModule>();
+        module.PowerDrain = moduleObject.AddComponent<PowerDrain>();
+        module._biomassAmount = 100;
+        module.BaseHealSpeed = 0.01f;
+        module.RegenSpeed = new Gameplay.Utilities.ModifiableFloat(10f);
         var tubeObject = new GameObject("CloneTube");
         tubeObject.transform.SetParent(moduleObject.transform);
         tubeObject.AddComponent<PhotonView>();
@@ -47,6 +52,9 @@ public class JobsWave16Tests
         prefab.AddComponent<PlayerParameters>();
         prefab.AddComponent<Opsive.Shared.Input.PlayerInput>();
         prefab.AddComponent<CachedFacesAdaptation>();
+        prefab.AddComponent<CachedHealthReference>();
+        prefab.AddComponent<Opsive.UltimateCharacterController.Traits.AttributeManager>();
+        prefab.AddComponent<CustomCharacterHealth>();
         prefab.AddComponent<LocalPlayer>().Locomotion = locomotion;
         ((DefaultPool)PhotonNetwork.PrefabPool).ResourceCache[prefab.name] = prefab;
         var player = PhotonNetwork.Instantiate(prefab.name, tube.GetSpawnPosition(), tube.GetSpawnRotation()).GetComponent<LocalPlayer>();
@@ -57,5 +65,28 @@ public class JobsWave16Tests
         Assert.Same(player, tube.GetOccupant());
         Assert.Same(tube.StateOpenUnavailable, tube.CurrentState);
         Assert.Equal(1, player.ImmobilizationCount);
+        // Healing asked for while the door is still shutting is ignored.
+        tube.ActivateAbility();
+        Assert.Same(tube.StateOpenUnavailable, tube.CurrentState);
+
+        // Once TIME_TO_RELEASE_PLAYER has passed the tube is ready: the hurt occupant is healed
+        // to full, using biomass.
+        Engine.RunFrames(60);
+        var health = player.GetAttributeReference().GetAttribute("Health");
+        health.Value = 40f;
+        tube.ActivateAbility();
+        Assert.Same(tube.StateHealing, tube.CurrentState);
+        Engine.RunFrames(30);
+        Assert.Equal(100f, health.Value);
+        Assert.Equal(94, module._biomassAmount);
+        Assert.Same(tube.StateOpenAvailable, tube.CurrentState);
+
+        // Asking to open from inside lets the player out, free to move.
+        tube.RequestOpenDoorFromInside();
+        Engine.RunFrames(60);
+        Assert.Null(tube.GetOccupant());
+        Assert.Equal(0, player.ImmobilizationCount);
+        Assert.True(player.Locomotion.enabled);
+        Assert.Same(tube.StateOpenAvailable, tube.CurrentState);
     }
 }
