@@ -95,6 +95,7 @@ public class AutoShootingTurretController : MonoBehaviour, ITurretController, II
         {
             voidJumpSystem.OnVoidJumpStateEnter += PlayerShipVoidJumpStateChanged;
         }
+        targetFindingHandle = RepeatEventScheduler.Instance.AddRepeatEvent(nameof(UpdateTargeting), INTERVAL_LOOK_FOR_TARGETS, 0, UpdateTargeting, 0);
     }
 
     public void OnDisable()
@@ -103,6 +104,7 @@ public class AutoShootingTurretController : MonoBehaviour, ITurretController, II
         {
             voidJumpSystem.OnVoidJumpStateEnter -= PlayerShipVoidJumpStateChanged;
         }
+        RepeatEventScheduler.Instance.RemoveEvent(targetFindingHandle);
     }
 
     public void PlayerShipVoidJumpStateChanged(VoidJumpState voidJumpState)
@@ -129,22 +131,21 @@ public class AutoShootingTurretController : MonoBehaviour, ITurretController, II
 
         if (activeTarget == noTarget || activeTarget == default || currentTargetPriority == 0) // Have no target/default
         {
-            // Locked threats are searched on every call; the wider sphere search only runs when
-            // that finds nothing and no repeat search is already scheduled.
+            // Locked threats are searched on every call; the wider sphere search runs when that
+            // finds nothing (leaves only noTarget).
             TryFindTargetLockedPotentialTargets();
 
             // try find any other targets only every now and then when we aren't in combat with someone directly to give the player more time to take action
-            if (targetFindingHandle == null && potentialTargets.Count == 0)
+            if (potentialTargets[0] == noTarget)
             {
-                // TryFindTargetLockedPotentialTargets always leaves at least noTarget in the list,
-                // so this branch only runs when that method was not reached.
+                potentialTargets.Clear();
                 TryFindAnyPotentialTargets();
 
                 if (targetFindingHandle == null)
                 {
-                    // Repeats every INTERVAL_LOOK_FOR_TARGETS seconds and cancels itself once
-                    // there are targets. The handle field is never cleared here, so no new
-                    // schedule is created afterwards.
+                    // Reached only before OnEnable has scheduled this search (same handle):
+                    // repeats every INTERVAL_LOOK_FOR_TARGETS seconds and cancels itself once
+                    // there are targets.
                     targetFindingHandle = CallbackScheduler.ScheduleRepeat(() =>
                         {
                             // cancel the handle as soon as we have a viable target
