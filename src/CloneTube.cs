@@ -374,7 +374,11 @@ public partial class CloneTube : MonoBehaviourPun, IAbilityActivator, IPunObserv
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void ReleaseOccupant()
     {
-        _occupant?.ImmobilizePlayer(false);
+        if (_occupant != null)
+        {
+            _occupant.PlayerState.EnableComponentsLocal();
+            _occupant.ImmobilizePlayer(false);
+        }
         _occupant = null;
         OnTubeExited?.Invoke();
     }

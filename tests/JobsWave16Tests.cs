@@ -87,6 +87,7 @@ public class JobsWave16Tests
         Assert.Null(tube.GetOccupant());
         Assert.Equal(0, player.ImmobilizationCount);
         Assert.True(player.Locomotion.enabled);
+        Assert.True(player.GetComponent<Opsive.Shared.Input.PlayerInput>().enabled);
         Assert.Same(tube.StateOpenAvailable, tube.CurrentState);
     }
 }
