@@ -37,13 +37,13 @@ namespace SYSALIN.Utils.SimpleFsm
         }
 
         /// <summary>
-        /// Links the two states both ways under the same condition: from either one the machine
-        /// moves to the other when the condition holds.
+        /// Links the two states both ways under one condition: the machine moves from the first to
+        /// the second when it holds, and back when it no longer does.
         /// </summary>
         public void AddBidirectional(State first, State second, TransitionDelegate condition)
         {
             AddUnidirectional(first, second, condition);
-            AddUnidirectional(second, first, condition);
+            AddUnidirectional(second, first, () => !condition());
         }
 
         /// <summary>

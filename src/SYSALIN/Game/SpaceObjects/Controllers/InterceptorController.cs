@@ -45,6 +45,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers {
 
         public override void Awake() {
             base.Awake();
+            _targetSelector ??= new TargetSelector(OrbitObject);
             SetupFsm();
             // When the mover's command is cleared, the controller is notified with the Cleared
             // mode.
@@ -52,6 +53,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers {
         }
 
         public void Update() {
+            investigateLogic._target = _targetSelector.GetBestTarget();
             // The FSM advances only while there is no command or the command's priority is below
             // 1; higher-priority commands, such as investigate's 5, suspend state changes.
             if (!ShipMover.HasCommand || ShipMover.CurrentCommand.priority < 1)
@@ -67,7 +69,6 @@ namespace SYSALIN.Game.SpaceObjects.Controllers {
 
         public virtual void SetupFsm() {
             fsm = new SimpleFsm.SimpleFsm("Interceptor FSM");
-            _targetSelector ??= new TargetSelector(OrbitObject);
             patrolLogic = new PatrolStateLogic(ShipMover);
             investigateLogic = new InvestigateStateLogic(ShipMover, _targetSelector);
             aggressiveLogic = new AggressiveStateLogic(ShipMover, _targetSelector, escapeDistance, minEscapeAngle, maxEscapeAngle, minDistanceToTarget);
@@ -91,6 +92,10 @@ namespace SYSALIN.Game.SpaceObjects.Controllers {
             fsm.AddBidirectional(patrolState, checkForCollectableState, collectLogic.ShouldChangeToCollect);
             fsm.AddBidirectional(checkForCollectableState, aggressiveState, ShouldChangeToAggressive);
             fsm.AddBidirectional(checkForCollectableState, patrolState, () => !collectLogic.ShouldChangeToCollect());
+            fsm.stateChanged += s => CurrentState = (State)Enum.Parse(typeof(State), s.name);
+            fsm.stateChanged += StateChangedCallback;
+            fsm.stateChanged += s => OnFsmStateChanged();
+            fsm.RequestStateChange(patrolState);
         }
 
         public void StateChangedCallback(SimpleFsm.State s) => stateChanged?.Invoke(CurrentState);

@@ -193,7 +193,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
             OrbitObject magnetTarget = null;
             // The magnet scan runs only when this Owner's magnet mine is linked to a player; it
             // keeps the first match.
-            if(this._owner.CaptureUtility.magnetMine.isLinkedToPlayer)
+            if(this._owner.CaptureUtility.MagnetMine.isLinkedToPlayer)
             foreach (OrbitObject possibleTarget in this.GetValidOpponents())
             {
                 if (possibleTarget == best ||
