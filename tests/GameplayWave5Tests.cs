@@ -219,7 +219,7 @@ public class GameplayWave5Tests
     }
 
     // Job 31: an interceptor in reach fires its limited volleys, then leaves the attack step to
-    // anchor on its target.
+    // anchor on its target, turns around and closes on it again, with no error.
     [Fact]
     public void AnInterceptorAnchorsOnceItsVolleysAreFired()
     {
@@ -269,10 +269,17 @@ public class GameplayWave5Tests
         Assert.True(ai.ExecuteCommand(new Gameplay.NPC.AI.CommandAttack(raiderCraft)));
         var steps = new List<Gameplay.NPC.AI.BehIntercept.InterceptorAttackStep>();
         intercept.OnBehaviourStepChanged += steps.Add;
+        var errors = new List<System.Exception>();
+        Engine.ExceptionReported += errors.Add;
         Engine.RunFrames(1200);
+        Engine.ExceptionReported -= errors.Add;
 
+        Assert.Empty(errors);
         Assert.Equal(0, intercept.attackAction.ProjectilesToFire);
-        Assert.Contains(Gameplay.NPC.AI.BehIntercept.InterceptorAttackStep.AnchoringTarget, steps);
+        int turn = steps.IndexOf(Gameplay.NPC.AI.BehIntercept.InterceptorAttackStep.TurningAround);
+        Assert.Equal(Gameplay.NPC.AI.BehIntercept.InterceptorAttackStep.AnchoringTarget, steps[turn - 1]);
+        Assert.Equal(Gameplay.NPC.AI.BehIntercept.InterceptorAttackStep.MovingToTarget, steps[turn + 1]);
+        Assert.Equal(Gameplay.NPC.AI.BehIntercept.InterceptorAttackStep.AttackingTarget, steps[turn + 2]);
     }
 
     // Job 35: a departing NPC takes its jump order into a jump of its own and, once turned,

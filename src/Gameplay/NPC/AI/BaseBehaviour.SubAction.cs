@@ -3,10 +3,10 @@ namespace Gameplay.NPC.AI
     public abstract partial class BaseBehaviour
     {
         /// <summary>
-        /// The behaviour's action that runs now: the AI's active action when it is one of this
+        /// The action the behaviour last ran: the AI's active action when it is one of this
         /// behaviour's, else its first action; null when it has none.
         /// </summary>
-        public BaseAction ActiveSubAction
+        public virtual BaseAction ActiveSubAction
         {
             get
             {

@@ -50,6 +50,25 @@ namespace Gameplay.NPC.AI
 
         public InterceptorAttackStep ActiveBehaviourStep => activeBehaviourStep;
 
+        /// <summary>
+        /// The action of the step the interceptor runs, or, while it turns around (which runs no
+        /// action of its own), of the step before.
+        /// </summary>
+        public override BaseAction ActiveSubAction
+        {
+            get
+            {
+                switch (activeBehaviourStep == InterceptorAttackStep.TurningAround ? lastBehaviourStep : activeBehaviourStep)
+                {
+                    case InterceptorAttackStep.MovingToTarget: return moveToPointAction;
+                    case InterceptorAttackStep.AttackingTarget: return attackAction;
+                    case InterceptorAttackStep.AnchoringTarget: return anchorAction;
+                    case InterceptorAttackStep.FleeingTarget: return fleeAction;
+                    default: return null;
+                }
+            }
+        }
+
         public override void Initialize(NpcAI ai)
         {
             base.Initialize(ai);

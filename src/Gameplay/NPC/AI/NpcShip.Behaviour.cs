@@ -38,12 +38,12 @@ namespace Gameplay.NPC.AI
         public NpcShipRotationController RotationController => _rotationController ??= new NpcShipRotationController(ShipGameObject.transform);
 
         /// <summary>
-        /// The behaviour the AI ran before the active one.
+        /// The behaviour that last ran on the ship: the AI's active one.
         /// </summary>
-        public BaseBehaviour LastActiveBehaviour => npcAI != null ? npcAI.PreviousBehaviour : null;
+        public BaseBehaviour LastActiveBehaviour => npcAI != null ? npcAI.ActiveBehaviour : null;
 
         /// <summary>
-        /// The AI goes back to the behaviour it ran before the active one.
+        /// The AI starts the behaviour that last ran on the ship again.
         /// </summary>
         public void ResumeLastActiveBehaviour()
         {
