@@ -37,6 +37,7 @@ public partial class TurretChair : TakeoverChair, ITurretController
     public override void OnChairTakenLocal()
     {
         base.OnChairTakenLocal();
+        Turret.PlayerTakeoverLocal();
         SYSALIN.MessageController.WeaponControlToggle.Publish(Turret, true);
     }
 
@@ -46,6 +47,7 @@ public partial class TurretChair : TakeoverChair, ITurretController
     public override void OnChairFreedLocal()
     {
         base.OnChairFreedLocal();
+        Turret.PlayerFreeLocal();
         SYSALIN.MessageController.WeaponControlToggle.Publish(Turret, false);
     }
 }

@@ -29,7 +29,7 @@ public class GameplayEarlyJobsTests
     /// A one-barrel turret as a ship prefab holds it: its mounts under a tagged ship, a design
     /// listed with its parts and stat descriptors, and a gunner holding it.
     /// </summary>
-    static CompositeWeaponModule MakeTurret(float feederFireRate = 600f, SYSALIN.Ship.Modules.CarryablesSocketProvider ammoRack = null)
+    internal static CompositeWeaponModule MakeTurret(float feederFireRate = 600f, SYSALIN.Ship.Modules.CarryablesSocketProvider ammoRack = null)
     {
         Rooms.JoinOfflineRoom();
         var parts = ScriptableObject.CreateInstance<UnlockContainer>();

@@ -1,4 +1,6 @@
 using Photon.Pun;
+using SYSALIN.Input;
+using UnityEngine.InputSystem;
 using SYSALIN.Game.SpaceObjects.Controllers;
 using SYSALIN.Space;
 using UnityEngine;
@@ -82,5 +84,49 @@ public class NpcIssue51Tests
         Assert.Empty(errors);
         Assert.Same(ship, interceptor._targetSelector.LastTarget);
         Assert.Equal(new[] { InterceptorController.State.Patrol, InterceptorController.State.Investigate, InterceptorController.State.Aggressive }, states);
+    }
+
+    // Gameplay jobs 2-4: the gunner seated in the turret chair fires the turret with the fire key
+    // of the in-space map and turns it with the horizontal axis; a press before taking the seat
+    // fires nothing.
+    [Fact]
+    public void AKeyPressWhileSeatedFiresTheTurret()
+    {
+        Engine.Reset();
+        var controls = new InputActionMap("InSpaceControls");
+        var references = InputActionReferenceCache.GetReference<InSpaceControlsInputActionMap>();
+        var fire = controls.AddAction("Fire", InputActionType.Button);
+        references.Fire = InputActionReference.Create(fire);
+        var yaw = controls.AddAction("Horizontal", InputActionType.Value);
+        references.Horizontal = InputActionReference.Create(yaw);
+        controls.Enable();
+        var turret = GameplayEarlyJobsTests.MakeTurret();
+        int shots = 0;
+        turret.barrelList[0].OnFire.AddListener(() => shots++);
+        var seat = new GameObject("TurretSeat");
+        seat.transform.SetParent(turret.transform);
+        seat.AddComponent<PhotonView>().OwnershipTransfer = OwnershipOption.Request;
+        var chair = seat.AddComponent<TurretChair>();
+        chair._playerCarryableCarrier = seat.AddComponent<Gameplay.Carryables.Carrier>();
+        chair.Clicker = seat.AddComponent<HoldClickerInteractable>();
+        chair.Module = turret;
+        turret.Chair = chair;
+        var gunner = SpawnCrewman();
+        gunner.Locomotion.AddAbility<TurretAbility>().StartType = Opsive.UltimateCharacterController.Character.Abilities.Ability.AbilityStartType.Manual;
+        Engine.RunFrames(1);
+
+        fire.Press();
+        Engine.RunFrames(30);
+        fire.Release();
+        Assert.Equal(0, shots);
+
+        chair.TrySitInChair();
+        fire.Press();
+        Engine.RunFrames(120);
+        Assert.Equal(2, shots);
+        fire.Release();
+        Assert.False(turret.IsShooting);
+        yaw.Trigger(20f);
+        Assert.Equal(20f, turret.pivotRoot.QuatToPerspectiveRot(turret.pivotRoot.localRotation).y, 2);
     }
 }
