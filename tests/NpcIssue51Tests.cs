@@ -1,0 +1,132 @@
+using Photon.Pun;
+using SYSALIN.Input;
+using UnityEngine.InputSystem;
+using SYSALIN.Game.SpaceObjects.Controllers;
+using SYSALIN.Space;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Issue 51: the interceptor's targets, the NPC interceptor's turn-around and the gunner's keys.
+/// </summary>
+[Collection("Engine")]
+public class NpcIssue51Tests
+{
+    /// <summary>
+    /// The local player's character in the game scene, spawned over the network.
+    /// </summary>
+    static SYSALIN.Game.Player.LocalPlayer SpawnCrewman()
+    {
+        new GameObject("GameplayManager").AddComponent<SYSALIN.Game.GameplayManager>();
+        var crewObject = new GameObject("Crewman");
+        crewObject.SetActive(false);
+        crewObject.AddComponent<PhotonView>();
+        var locomotion = crewObject.AddComponent<CustomCharacterLocomotion>();
+        crewObject.AddComponent<SYSALIN.Game.Player.PlayerParameters>();
+        crewObject.AddComponent<Opsive.UltimateCharacterController.Inventory.Inventory>();
+        crewObject.AddComponent<Opsive.Shared.Input.PlayerInput>();
+        new GameObject("Model").AddComponent<Animator>().transform.SetParent(crewObject.transform);
+        crewObject.AddComponent<Opsive.UltimateCharacterController.Traits.AttributeManager>().Attributes =
+            new[] { new Opsive.UltimateCharacterController.Traits.Attribute("Health", 100) };
+        var health = crewObject.AddComponent<CustomCharacterHealth>();
+        health.DefenseType = ScriptableObject.CreateInstance<SYSALIN.Client.Combat.DefenseType>();
+        var prefab = crewObject.AddComponent<SYSALIN.Game.Player.LocalPlayer>();
+        prefab.Locomotion = locomotion;
+        prefab.characterHealth = health;
+        ((DefaultPool)PhotonNetwork.PrefabPool).ResourceCache["Crewman"] = crewObject;
+        return PhotonNetwork.Instantiate("Crewman", Vector3.zero, Quaternion.identity).GetComponent<SYSALIN.Game.Player.LocalPlayer>();
+    }
+
+    // Ship job 38: an interceptor on its way picks the local player's ship as its best target
+    // once the player is aboard, leaves Patrol to investigate it, then turns aggressive.
+    [Fact]
+    public void AnInterceptorWithAnEnemyShipInRangeInvestigatesThenTurnsAggressive()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        new GameObject("NumberUtil").AddComponent<NumberUtil>();
+        var sector = new GameSessionSector("Home", 0);
+        var star = new GameObject("Star");
+        star.AddComponent<PhotonView>();
+        sector.mainObject = star.AddComponent<OrbitObject>();
+        var guard = new GameObject("StarGuard");
+        guard.AddComponent<PhotonView>();
+        star.AddComponent<StarLogic>().SystemHandler = new StarSystemHandler { StarGuard = guard.AddComponent<OrbitObject>() };
+        var shipObject = new GameObject("PlayerShip");
+        shipObject.AddComponent<PhotonView>();
+        var ship = shipObject.AddComponent<SpaceCraft>();
+        ship.AlignmentGroup = SYSALIN.Game.SpaceObjects.AlignmentGroup.PlayerShips;
+        ship.SetSector(sector, new Vector3(600, 0, 0));
+        var crewman = SpawnCrewman();
+        var interceptorObject = new GameObject("Interceptor");
+        interceptorObject.SetActive(false);
+        interceptorObject.AddComponent<PhotonView>();
+        var craft = interceptorObject.AddComponent<SpaceCraft>();
+        craft.AlignmentGroup = SYSALIN.Game.SpaceObjects.AlignmentGroup.Enemies;
+        craft.SetSector(sector, new Vector3(100, 0, 0));
+        interceptorObject.AddComponent<Rigidbody>();
+        interceptorObject.AddComponent<NpcShipMover>().speed = 20f;
+        var interceptor = interceptorObject.AddComponent<InterceptorController>();
+        var states = new System.Collections.Generic.List<InterceptorController.State>();
+        interceptor.stateChanged += states.Add;
+        interceptorObject.SetActive(true);
+        interceptor.ShipMover.SetCommand(MovementMode.MoveTowards, new Vector3(100, 0, 300));
+        var errors = new System.Collections.Generic.List<System.Exception>();
+        Engine.ExceptionReported += errors.Add;
+
+        Engine.RunFrames(150);
+        Assert.Equal(new[] { InterceptorController.State.Patrol }, states);
+
+        crewman.transform.SetParent(shipObject.transform);
+        Engine.RunFrames(150);
+        Engine.ExceptionReported -= errors.Add;
+
+        Assert.Empty(errors);
+        Assert.Same(ship, interceptor._targetSelector.LastTarget);
+        Assert.Equal(new[] { InterceptorController.State.Patrol, InterceptorController.State.Investigate, InterceptorController.State.Aggressive }, states);
+    }
+
+    // Gameplay jobs 2-4: the gunner seated in the turret chair fires the turret with the fire key
+    // of the in-space map and turns it with the horizontal axis; a press before taking the seat
+    // fires nothing.
+    [Fact]
+    public void AKeyPressWhileSeatedFiresTheTurret()
+    {
+        Engine.Reset();
+        var controls = new InputActionMap("InSpaceControls");
+        var references = InputActionReferenceCache.GetReference<InSpaceControlsInputActionMap>();
+        var fire = controls.AddAction("Fire", InputActionType.Button);
+        references.Fire = InputActionReference.Create(fire);
+        var yaw = controls.AddAction("Horizontal", InputActionType.Value);
+        references.Horizontal = InputActionReference.Create(yaw);
+        controls.Enable();
+        var turret = GameplayEarlyJobsTests.MakeTurret();
+        int shots = 0;
+        turret.barrelList[0].OnFire.AddListener(() => shots++);
+        var seat = new GameObject("TurretSeat");
+        seat.transform.SetParent(turret.transform);
+        seat.AddComponent<PhotonView>().OwnershipTransfer = OwnershipOption.Request;
+        var chair = seat.AddComponent<TurretChair>();
+        chair._playerCarryableCarrier = seat.AddComponent<Gameplay.Carryables.Carrier>();
+        chair.Clicker = seat.AddComponent<HoldClickerInteractable>();
+        chair.Module = turret;
+        turret.Chair = chair;
+        var gunner = SpawnCrewman();
+        gunner.Locomotion.AddAbility<TurretAbility>().StartType = Opsive.UltimateCharacterController.Character.Abilities.Ability.AbilityStartType.Manual;
+        Engine.RunFrames(1);
+
+        fire.Press();
+        Engine.RunFrames(30);
+        fire.Release();
+        Assert.Equal(0, shots);
+
+        chair.TrySitInChair();
+        fire.Press();
+        Engine.RunFrames(120);
+        Assert.Equal(2, shots);
+        fire.Release();
+        Assert.False(turret.IsShooting);
+        yaw.Trigger(20f);
+        Assert.Equal(20f, turret.pivotRoot.QuatToPerspectiveRot(turret.pivotRoot.localRotation).y, 2);
+    }
+}
