@@ -21,15 +21,19 @@ using Xunit;
 public class ScoutPayloadTests
 {
     /// <summary>
-    /// The scout patrols while the player ship is behind it; once the ship flies into its cone it
-    /// is fully seen, the scout calls in a tracker beacon that attaches to the ship, flies away
-    /// from it, and after its fly-away time drops the beacon and goes back to patrolling.
+    /// The scout flies from patrol point to patrol point while the player ship is out of its
+    /// signature; once the ship flies into its cone it is fully seen, the scout calls in a tracker
+    /// beacon that attaches to the ship, turns toward the ship, flies away from it, and after its
+    /// fly-away time drops the beacon and goes back to patrolling.
     /// </summary>
     [Fact]
     public void AScoutSpotsThePlayerShipPlacesATrackerFliesAwayAndPatrolsAgain()
     {
         Engine.Reset();
         Rooms.JoinOfflineRoom();
+        // The patrol points are random; the seed makes the run repeatable.
+        Random.InitState(49);
+        new GameObject("NumberUtil").AddComponent<NumberUtil>();
         var shipObject = new GameObject("PlayerShip");
         shipObject.SetActive(false);
         shipObject.AddComponent<PhotonView>();
@@ -38,7 +42,7 @@ public class ScoutPayloadTests
         ship.Velocity = new Vector3(0f, 0f, 50f);
         shipObject.AddComponent<PlayerShip>();
         var tracking = shipObject.AddComponent<TrackingComponent>();
-        shipObject.transform.position = new Vector3(0f, 0f, -300f);
+        shipObject.transform.position = new Vector3(0f, 0f, -1500f);
         shipObject.SetActive(true);
         var beacon = new GameObject("Tracker");
         beacon.SetActive(false);
@@ -51,24 +55,30 @@ public class ScoutPayloadTests
         scoutObject.AddComponent<PhotonView>();
         scoutObject.AddComponent<Rigidbody>().useGravity = false;
         scoutObject.AddComponent<SpaceCraft>().SignatureRadius = 1000f;
-        scoutObject.AddComponent<NpcShipMover>().speed = 100f;
+        var mover = scoutObject.AddComponent<NpcShipMover>();
+        mover.speed = 20f;
+        mover.ySpeed = 180f;
+        mover.waypointReachedDistance = 0.5f;
         var scout = scoutObject.AddComponent<ScoutController>();
         scout.minVisualAngle = 0.2f;
         scout.maxVisualAngle = 0.8f;
         scout.detectionSpeed = 2f;
         scout.timeToSpawnTracker = 1f;
         scout.flyAwayTimeAfterTrackerPlaced = 1f;
-        scout.waypointCompletionDistance = 10f;
+        scout.waypointCompletionDistance = 3f;
         scoutObject.SetActive(true);
 
+        // Each patrol point lies one physics step ahead at the player ship's speed (3.6 units), so
+        // only flying brings the scout within its completion distance.
         Engine.RunFrames(30);
         var patrol = scout.fsm.CurrentState;
-        Assert.IsType<FollowWaypointsStateLogic>(patrol.node.State);
+        Assert.True(Assert.IsType<FollowWaypointsStateLogic>(patrol.node.State).waypointIndex > 2);
         Assert.False(scout.IsPlayerFullySeen);
         Assert.InRange(scout.Waypoints.Length, ScoutController.MIN_RANDOM_WAYPOINTS, ScoutController.MAX_RANDOM_WAYPOINTS);
 
-        shipObject.transform.position = new Vector3(0f, 0f, 300f);
-        Engine.RunFrames(2);
+        shipObject.transform.position = scoutObject.transform.position + scoutObject.transform.forward * 300f;
+        for (int i = 0; i < 60 && !scout.IsPlayerFullySeen; i++)
+            Engine.RunFrame();
         Assert.True(scout.IsPlayerFullySeen);
         Assert.NotSame(patrol, scout.fsm.CurrentState);
 
@@ -78,13 +88,17 @@ public class ScoutPayloadTests
         var placed = Assert.Single(tracking.Trackers);
         Assert.Same(tracking.transform, placed.transform.parent);
         Assert.Same(tracking, scout.PlayerTrackingComponent);
+        shipObject.transform.position = scoutObject.transform.position + scoutObject.transform.right * 300f;
+        Engine.RunFrames(3);
+        Assert.InRange(Vector3.Angle(scoutObject.transform.forward, shipObject.transform.position - scoutObject.transform.position), 0f, 85f);
 
         for (int i = 0; i < 600 && scout.fsm.CurrentState != scout.flyAwayLogic.stateNode; i++)
             Engine.RunFrame();
         Assert.Same(scout.flyAwayLogic.stateNode, scout.fsm.CurrentState);
+        var away = (scoutObject.transform.position - shipObject.transform.position).normalized;
         Engine.RunFrames(5);
-        Assert.Equal(Vector3.back, scout.flyAwayLogic.directionOppositeToPlayer);
-        Assert.Equal(Vector3.back, scout.ShipMover.CurrentCommand.targetPosition);
+        Assert.True(Vector3.Dot(away, scout.flyAwayLogic.directionOppositeToPlayer) > 0.99f);
+        Assert.Equal(scout.flyAwayLogic.directionOppositeToPlayer, scout.ShipMover.CurrentCommand.targetPosition);
 
         for (int i = 0; i < 600 && scout.fsm.CurrentState == scout.flyAwayLogic.stateNode; i++)
             Engine.RunFrame();

@@ -15,12 +15,20 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
         {
             while (true)
             {
-                var toTarget = CurrentCommand.targetPosition - transform.position;
-                if (toTarget != Vector3.zero)
-                {
-                    transform.rotation = Quaternion.RotateTowards(transform.rotation, Quaternion.LookRotation(toTarget), TurnSpeed * Time.deltaTime);
-                }
+                TurnTowardsTarget();
                 yield return null;
+            }
+        }
+
+        /// <summary>
+        /// Turns the ship one frame's worth toward its command's target at its turn speed.
+        /// </summary>
+        public void TurnTowardsTarget()
+        {
+            var toTarget = CurrentCommand.targetPosition - transform.position;
+            if (toTarget != Vector3.zero)
+            {
+                transform.rotation = Quaternion.RotateTowards(transform.rotation, Quaternion.LookRotation(toTarget), TurnSpeed * Time.deltaTime);
             }
         }
 

@@ -48,12 +48,20 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
         /// <summary>
         /// Heads for the target of a move-towards or waypoint command (the state logics' moves):
         /// round obstacles through the steerer when the ship has one, else straight; within
-        /// waypointReachedDistance of it the ship coasts to a stop. Other commands steer through
-        /// Seek, Slide_SetMoveDirection and Warp.
+        /// waypointReachedDistance of it the ship coasts to a stop. A look-at command lets the ship
+        /// coast to a stop while it turns toward its target at TurnSpeed. Other commands steer
+        /// through Seek, Slide_SetMoveDirection and Warp.
         /// </summary>
         public void Update()
         {
             var command = CurrentCommand;
+            if (command.mode == MovementMode.LookAt)
+            {
+                _goalDirection = Vector3.zero;
+                TurnTowardsTarget();
+                return;
+            }
+
             if (command.mode != MovementMode.MoveTowards && command.mode != MovementMode.Waypoint)
             {
                 return;
@@ -76,7 +84,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
 
         public void MoveShip(Vector3 position)
         {
-            SetCommand(MovementMode.GoTo, position, CurrentCommand.priority);
+            SetCommand(MovementMode.MoveTowards, position, CurrentCommand.priority);
         }
 
         /// <summary>
