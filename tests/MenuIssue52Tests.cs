@@ -74,7 +74,7 @@ public class MenuIssue52Tests
         new GameObject("GameStateMachine").AddComponent<GameStateMachine>();
         new GameObject("PhotonService").AddComponent<PhotonService>().timeBetweenReconnects = 60f;
         new GameObject("PlatformService").AddComponent<PlatformService>();
-        var controller = CreateMenus();
+        var controller = TallyEscapeMenuTests.CreateMenus();
         var invite = (GroupInvitePopup)controller.GroupInvitePopup;
         invite.doc = invite.gameObject.AddComponent<UIDocument>();
         invite.doc.visualTreeAsset = VisualTreeAsset.Load("src/UI/Popup/GroupInvitePopup.uxml");
@@ -108,7 +108,7 @@ public class MenuIssue52Tests
         var create = typeof(CoreStartJobsTests).GetMethod("CreateStartScene", BindingFlags.NonPublic | BindingFlags.Static);
         var machine = (GameStateMachine)create.Invoke(null, null);
         MenuScreenController._isInitialized = false;
-        var controller = CreateMenus();
+        var controller = TallyEscapeMenuTests.CreateMenus();
         var escapeObject = controller.EscapeMenu.gameObject;
         var toggleObject = new GameObject("ToggleInGameMenu");
         toggleObject.SetActive(false);
@@ -141,39 +141,5 @@ public class MenuIssue52Tests
             MenuScreenController._isInitialized = false;
             Main.firstMenuLoaded = false;
         }
-    }
-
-    /// <summary>
-    /// The menu screens the menu scene holds, each on its own inactive object; the escape menu on
-    /// its layout.
-    /// </summary>
-    static MenuScreenController CreateMenus()
-    {
-        var controller = new GameObject("Menus").AddComponent<MenuScreenController>();
-        var escapeObject = new GameObject(nameof(EscapeMenu));
-        escapeObject.SetActive(false);
-        escapeObject.AddComponent<UIDocument>().visualTreeAsset = VisualTreeAsset.Load("src/EscapeMenu.uxml");
-        controller.EscapeMenu = escapeObject.AddComponent<EscapeMenu>();
-        controller.TitleMenu = Screen<TitleMenu>();
-        controller.MatchMakingMenu = Screen<MatchMakingMenu>();
-        controller.Codex = Screen<PopupConfirmationScreen>();
-        controller.Settings = Screen<SettingsUIPanel>();
-        controller.LeavePopup = Screen<ApplyPopup>();
-        controller.ConfirmPopup = Screen<ConfirmPopup>();
-        controller.GroupInvitePopup = Screen<GroupInvitePopup>();
-        controller.EnterJoinCodePopup = Screen<EnterJoinCodePopup>();
-        controller.GetJoinCodePopup = Screen<GetJoinCodePopup>();
-        controller.ReportCodePopup = Screen<ReportPopup>();
-        controller.KeybindPopup = Screen<KeyBindPopup>();
-        controller.MessagePopup = Screen<UI.Popup.MessagePopup>();
-        controller.NoRoomsAvailablePopup = Screen<NoRoomsAvailablePopup>();
-        return controller;
-    }
-
-    static T Screen<T>() where T : MenuScreen
-    {
-        var screenObject = new GameObject(typeof(T).Name);
-        screenObject.SetActive(false);
-        return screenObject.AddComponent<T>();
     }
 }

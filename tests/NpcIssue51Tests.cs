@@ -12,31 +12,6 @@ using Xunit;
 [Collection("Engine")]
 public class NpcIssue51Tests
 {
-    /// <summary>
-    /// The local player's character in the game scene, spawned over the network.
-    /// </summary>
-    static SYSALIN.Game.Player.LocalPlayer SpawnCrewman()
-    {
-        new GameObject("GameplayManager").AddComponent<SYSALIN.Game.GameplayManager>();
-        var crewObject = new GameObject("Crewman");
-        crewObject.SetActive(false);
-        crewObject.AddComponent<PhotonView>();
-        var locomotion = crewObject.AddComponent<CustomCharacterLocomotion>();
-        crewObject.AddComponent<SYSALIN.Game.Player.PlayerParameters>();
-        crewObject.AddComponent<Opsive.UltimateCharacterController.Inventory.Inventory>();
-        crewObject.AddComponent<Opsive.Shared.Input.PlayerInput>();
-        new GameObject("Model").AddComponent<Animator>().transform.SetParent(crewObject.transform);
-        crewObject.AddComponent<Opsive.UltimateCharacterController.Traits.AttributeManager>().Attributes =
-            new[] { new Opsive.UltimateCharacterController.Traits.Attribute("Health", 100) };
-        var health = crewObject.AddComponent<CustomCharacterHealth>();
-        health.DefenseType = ScriptableObject.CreateInstance<SYSALIN.Client.Combat.DefenseType>();
-        var prefab = crewObject.AddComponent<SYSALIN.Game.Player.LocalPlayer>();
-        prefab.Locomotion = locomotion;
-        prefab.characterHealth = health;
-        ((DefaultPool)PhotonNetwork.PrefabPool).ResourceCache["Crewman"] = crewObject;
-        return PhotonNetwork.Instantiate("Crewman", Vector3.zero, Quaternion.identity).GetComponent<SYSALIN.Game.Player.LocalPlayer>();
-    }
-
     // Ship job 38: an interceptor on its way picks the local player's ship as its best target
     // once the player is aboard, leaves Patrol to investigate it, then turns aggressive.
     [Fact]
@@ -57,7 +32,7 @@ public class NpcIssue51Tests
         var ship = shipObject.AddComponent<SpaceCraft>();
         ship.AlignmentGroup = SYSALIN.Game.SpaceObjects.AlignmentGroup.PlayerShips;
         ship.SetSector(sector, new Vector3(600, 0, 0));
-        var crewman = SpawnCrewman();
+        var crewman = ShipJobsWave5Tests.SpawnCrewman();
         var interceptorObject = new GameObject("Interceptor");
         interceptorObject.SetActive(false);
         interceptorObject.AddComponent<PhotonView>();
@@ -111,7 +86,7 @@ public class NpcIssue51Tests
         chair.Clicker = seat.AddComponent<HoldClickerInteractable>();
         chair.Module = turret;
         turret.Chair = chair;
-        var gunner = SpawnCrewman();
+        var gunner = ShipJobsWave5Tests.SpawnCrewman();
         gunner.Locomotion.AddAbility<TurretAbility>().StartType = Opsive.UltimateCharacterController.Character.Abilities.Ability.AbilityStartType.Manual;
         Engine.RunFrames(1);
 

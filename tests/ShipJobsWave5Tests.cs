@@ -43,7 +43,7 @@ public class ShipJobsWave5Tests
     /// The local player's character in the game scene, spawned over the network as the clone tube
     /// spawns it.
     /// </summary>
-    static SYSALIN.Game.Player.LocalPlayer SpawnCrewman()
+    internal static SYSALIN.Game.Player.LocalPlayer SpawnCrewman()
     {
         new GameObject("GameplayManager").AddComponent<SYSALIN.Game.GameplayManager>();
         var crewObject = new GameObject("Crewman");

@@ -148,7 +148,7 @@ public class TallyEscapeMenuTests
     /// The menu screens the menu scene holds, each on its own inactive object; the escape menu on
     /// its layout.
     /// </summary>
-    private static MenuScreenController CreateMenus()
+    internal static MenuScreenController CreateMenus()
     {
         var controller = new GameObject("Menus").AddComponent<MenuScreenController>();
         var escapeObject = new GameObject(nameof(EscapeMenu));
