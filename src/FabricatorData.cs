@@ -15,8 +15,8 @@ using Sirenix.OdinInspector;
 using Gameplay.Carryables;
 
 /// <summary>
-/// Holds a fabricator's craft data, socket item and operating flag; most of the operations below
-/// have empty bodies, so calling them does nothing.
+/// Holds a fabricator's craft data, socket item and operating flag, hands on what enters or
+/// leaves the fabricator's socket and recycles it; most other operations below have empty bodies.
 /// </summary>
 public class FabricatorData
 {
@@ -26,6 +26,11 @@ public class FabricatorData
     public Action<PurchasableItem> OnFabricatorSocketItemChanged;
     public Action<bool> InsertedItemWasBlankCrate;
     public PurchasableItem SocketItem;
+
+    /// <summary>
+    /// The fabricator's socket the item in it was put into.
+    /// </summary>
+    public ICarrier Socket;
 
     /// <summary>
     /// Reveals the shop's items to the players as the fabricator unlocks them.
@@ -136,8 +141,17 @@ public class FabricatorData
         
     }
 
+    /// <summary>
+    /// Pays the local player the item's recycle value in alloy, as far as the inventory has room,
+    /// and takes the item out of the socket for good.
+    /// </summary>
     public void RecycleNow(PurchasableItem item)
     {
+        PlayerInventory inventory = GameManager.Instance.LocalPlayer.InventoryController.Inventory;
+        inventory.Amounts["Alloy"] = inventory.GetAmount("Alloy") + Mathf.Min(item.RecalculateAuctionProfit(), inventory.RemainingSpace("Alloy"));
+        CarryableObject carryable = Socket.Payload;
+        Socket.TryReleaseCarryable();
+        carryable.Destroy();
     }
 
     public void TryAddEntry(GUIDUnion carryableGuid)
@@ -147,9 +161,24 @@ public class FabricatorData
 
     public void OnSocketCarryableRemoved(ICarrier a, CarryableObject b)
     {
+        OnFabricatorSocketItemChanged?.Invoke(null);
     }
 
+    /// <summary>
+    /// Hands on the carryable put into the socket as the shop lists it, with the blueprint of the
+    /// same id among the loaded assets.
+    /// </summary>
     public void OnSocketCarryableAdded(ICarrier a, CarryableObject x, ICarrier b)
     {
+        Socket = a;
+        GUIDUnion guid = x.ContainerGuid;
+        OnFabricatorSocketItemChanged?.Invoke(new PurchasableItem
+        {
+            GUID = guid,
+            CraftingRules = ItemRevealer.GetOrCreateItemCraftRules(guid),
+            Context = ItemRevealer.GetOrCreateItemContext(guid),
+            Category = ItemRevealer.GetOrCreateItemCategory(guid),
+            itemDef = System.Array.Find(Resources.FindObjectsOfTypeAll<Fabricateable>(), blueprint => blueprint.AssetGUID == guid)
+        });
     }
 }

@@ -6,20 +6,23 @@ using UnityEngine.UIElements;
 public partial class RecycleTab
 {
     /// <summary>
-    /// Opens the tab and binds its auto-recycle toggle to AutoRecycleChanged.
+    /// Opens the tab, binds its socket display and its auto-recycle toggle to AutoRecycleChanged.
     /// </summary>
     public override void OnEnter()
     {
         base.OnEnter();
+        _socket ??= GenericContextInfoDisplayer.Of(root.Q<VisualElement>("Socket"));
+        _socketIcon ??= _socket.icon;
+        _alloyCost ??= _socket.body.Q<Label>("alloyCost");
         _autoRecycleToggle ??= root.Q<Toggle>("AutoRecycle");
         _autoRecycleToggle.RegisterValueChangedCallback(AutoRecycleChanged);
     }
 
     /// <summary>
-    /// Shows the item in the socket again, with its costs worked out anew.
+    /// The item in the socket can be recycled: the tab's action recycles it.
     /// </summary>
     public void Refresh()
     {
-        SocketChanged(_currentItem);
+        OnActionRequested = () => data.RecycleNow(_currentItem);
     }
 }

@@ -38,6 +38,7 @@ public partial class RecycleTab : FabricatorActionTab
         var inventory = GameManager.Instance.LocalPlayer.InventoryController;
         bool empty = item == null;
         ChangedWorking(!empty);
+        OnActionRequested = null;
 
         if (!empty)
             _currentItem = item;

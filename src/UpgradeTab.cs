@@ -60,6 +60,7 @@ public partial class UpgradeTab : FabricatorActionTab
         // upgrade cost is.
         ProcessDuration = 10;
         AnimateProgressBar();
+        _module.Upgrade();
     }
 
 
@@ -167,6 +168,9 @@ public partial class UpgradeTab : FabricatorActionTab
 
     public override void Dispose()
     {
+        base.Dispose();
+        _module.OnFabricatorUpgradeStarted -= OnUpgradeStarted;
+        _module.OnFabricatorUpgradeEnded -= OnUpgradeEnded;
     }
 
     #endregion

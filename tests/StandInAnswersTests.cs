@@ -135,8 +135,16 @@ public class StandInAnswersTests
         LocalPlayer.Instance.playerNetworkActions.Inventory.Amounts["Alloy"] = 50;
         var fabricator = new GameObject("Fabricator");
         fabricator.SetActive(false);
+        fabricator.AddComponent<PhotonView>();
+        fabricator.AddComponent<SYSALIN.Ship.Hull.CarryablesSocket>()._carrier = fabricator.AddComponent<Gameplay.Carryables.Carrier>();
+        var module = fabricator.AddComponent<FabricatorModule>();
+        module.PowerDrain = fabricator.AddComponent<Gameplay.Power.PowerDrain>();
+        module.upgradeTiers.Add(new FabricatorModule.FabricatorTier());
+        module.upgradeTiers.Add(new FabricatorModule.FabricatorTier());
+        fabricator.SetActive(true);
         var blueprint = ScriptableObject.CreateInstance<Fabricateable>();
         blueprint.Cost = 30;
+        blueprint.assetGuid = new GUIDUnion(4, 3305);
         var go = new GameObject("FabricatorTerminal");
         go.SetActive(false);
         var terminal = go.AddComponent<Terminal>();
@@ -148,7 +156,7 @@ public class StandInAnswersTests
         var ui = go.AddComponent<FabricatorTerminal>();
         ui.UIDoc = doc;
         ui.screen = screen;
-        ui.Fabricator = fabricator.AddComponent<FabricatorModule>();
+        ui.Fabricator = module;
         var localization = new GameObject("Localization");
         localization.SetActive(false);
         ui.Localization = localization.AddComponent<UILocalizationProvider>();
@@ -156,7 +164,7 @@ public class StandInAnswersTests
         go.SetActive(true);
         Engine.RunFrames(3);
         var button = doc.rootVisualElement.Q("FabricateTab").Q<Button>("BTN_Action");
-        ui.Data.OnFabricatorSocketItemChanged(new PurchasableItem { itemDef = blueprint });
+        module.Socket.InsertImmediate(FabricatorJob33Tests.Carryable(blueprint), true);
 
         ui.OnPrev(default);
         ui.OnPrev(default);

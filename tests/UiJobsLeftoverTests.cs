@@ -32,9 +32,9 @@ public class UiJobsLeftoverTests
     /// <summary>
     /// Job 33, fabricator: the terminal opens its four tabs from its layout; the next-tab input
     /// switches the screen to the recycler; back on the fabricate tab, an affordable blueprint in
-    /// the socket makes the action button queue its print on the terminal, an unaffordable one
-    /// queues nothing; the recycle tab's auto-recycle toggle forbids and allows again the
-    /// auto-recycling the fabricator's tier unlocks.
+    /// the fabricator's socket makes the action button queue its print on the terminal, an
+    /// unaffordable one queues nothing; the recycle tab's auto-recycle toggle forbids and allows
+    /// again the auto-recycling the fabricator's tier unlocks.
     /// </summary>
     [Fact]
     public void TheFabricatorTerminalsActionButtonQueuesTheSocketedBlueprint()
@@ -54,11 +54,14 @@ public class UiJobsLeftoverTests
         var module = fabricator.AddComponent<FabricatorModule>();
         module.PowerDrain = fabricator.AddComponent<Gameplay.Power.PowerDrain>();
         module.OverridenUpgradeData = ScriptableObject.CreateInstance<FabricatorUpgradeData>();
+        module.OverridenUpgradeData.FabricatorTiers = new List<FabricatorModule.FabricatorTier> { new FabricatorModule.FabricatorTier(), new FabricatorModule.FabricatorTier() };
         fabricator.SetActive(true);
         var blueprint = ScriptableObject.CreateInstance<Fabricateable>();
         blueprint.Cost = 30;
+        blueprint.assetGuid = new GUIDUnion(4, 3303);
         var dear = ScriptableObject.CreateInstance<Fabricateable>();
         dear.Cost = 80;
+        dear.assetGuid = new GUIDUnion(4, 3304);
 
         var go = new GameObject("FabricatorTerminal");
         go.SetActive(false);
@@ -89,11 +92,12 @@ public class UiJobsLeftoverTests
         Assert.Equal(TerminalScreen.EScreen.Cart, screens[screens.Count - 1]);
 
         var button = doc.rootVisualElement.Q("FabricateTab").Q<Button>("BTN_Action");
-        ui.Data.OnFabricatorSocketItemChanged(new PurchasableItem { itemDef = dear });
+        module.Socket.TryInsertCarryable(FabricatorJob33Tests.Carryable(dear));
         Click(button);
         Assert.Empty(terminal.BlueprintQueue);
 
-        ui.Data.OnFabricatorSocketItemChanged(new PurchasableItem { itemDef = blueprint });
+        module.Socket.TryReleaseCarryable();
+        module.Socket.TryInsertCarryable(FabricatorJob33Tests.Carryable(blueprint));
         Click(button);
         Assert.Equal(1, terminal.BlueprintQueue[blueprint]);
 

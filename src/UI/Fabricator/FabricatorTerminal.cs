@@ -39,6 +39,8 @@ namespace UI.Fabricator
             DisposeOfTabs();
             // Unsubscribes from the upgrade event that SetupNewData subscribed to.
             Fabricator.OnFabricatorUpgradeEnded -= OnFabricatorUpgradeEnded;
+            Fabricator.Socket.OnAcquireCarryable -= Data.OnSocketCarryableAdded;
+            Fabricator.Socket.OnRemoveCarryable -= Data.OnSocketCarryableRemoved;
         }
         public void DisposeOfTabs()
         {
@@ -95,6 +97,8 @@ namespace UI.Fabricator
             alloy = Localization.ProvideContextInfo("Materials/CommonAlloys");
             EmptyShelfInfo = Localization.ProvideContextInfo("Reveal/Empty");
             Fabricator.OnFabricatorUpgradeEnded += OnFabricatorUpgradeEnded;
+            Fabricator.Socket.OnAcquireCarryable += Data.OnSocketCarryableAdded;
+            Fabricator.Socket.OnRemoveCarryable += Data.OnSocketCarryableRemoved;
         }
         public void SetupNewTabs()
         {
