@@ -14,7 +14,7 @@ public partial class PlayerInventory
 
     public static PlayerInventory LocalPlayerInventory;
 
-    public const string Alloys = "Alloys";
+    public const string Alloys = "Alloy";
     public const string Biomass = "Biomass";
 
     public int UnlockedCarryableRank;
