@@ -8,7 +8,7 @@ public partial class UpgradeTab
 {
     /// <summary>
     /// Opens the tab: binds its labels, hears the fabricator's upgrades, shows the next upgrade
-    /// and binds the action when it can be afforded.
+    /// and binds the action whenever the player's alloy affords it.
     /// </summary>
     public override void OnEnter()
     {
@@ -22,6 +22,6 @@ public partial class UpgradeTab
         _module.OnFabricatorUpgradeStarted += OnUpgradeStarted;
         _module.OnFabricatorUpgradeEnded += OnUpgradeEnded;
         WriteUpgradeDescription();
-        CheckErrors();
+        ShopPanel.AddCommodityAmountListener(GameManager.Instance.LocalPlayer.InventoryController.Inventory, "Alloy", OnAlloysUpdated);
     }
 }

@@ -171,6 +171,7 @@ public partial class UpgradeTab : FabricatorActionTab
         base.Dispose();
         _module.OnFabricatorUpgradeStarted -= OnUpgradeStarted;
         _module.OnFabricatorUpgradeEnded -= OnUpgradeEnded;
+        ShopPanel.RemoveCommodityAmountListener(GameManager.Instance.LocalPlayer.InventoryController.Inventory, "Alloy", OnAlloysUpdated);
     }
 
     #endregion

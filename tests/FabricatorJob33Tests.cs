@@ -45,7 +45,8 @@ public class FabricatorJob33Tests
     /// <summary>
     /// On the recycle tab an item its blueprint keeps from recycling stays in the socket and pays
     /// nothing; a recyclable one leaves the socket and pays its recycle value in alloy. On the
-    /// upgrade tab the action raises the fabricator a tier.
+    /// upgrade tab the action, refused while the alloy falls short of the upgrade's cost, raises
+    /// the fabricator a tier once recycling has paid enough.
     /// </summary>
     [Fact]
     public void TheRecycleTabTurnsTheSocketedItemIntoAlloyAndTheUpgradeTabRaisesTheTier()
@@ -57,7 +58,7 @@ public class FabricatorJob33Tests
         player.SetActive(false);
         LocalPlayer.Instance = player.AddComponent<LocalPlayer>();
         var alloy = LocalPlayer.Instance.playerNetworkActions.Inventory.Amounts;
-        alloy["Alloy"] = 50;
+        alloy["Alloy"] = 30;
 
         var ship = new GameObject("Ship");
         ship.AddComponent<Photon.Pun.PhotonView>();
@@ -104,13 +105,17 @@ public class FabricatorJob33Tests
         go.SetActive(true);
         Engine.RunFrames(3);
 
+        var upgrade = doc.rootVisualElement.Q("UpgradeTab").Q<Button>("BTN_Action");
+        Click(upgrade);
+        Assert.Equal(0, module.CurrentTier);
+
         ui.OnPrev(default);
         ui.OnPrev(default);
         var recycle = doc.rootVisualElement.Q("RecycleTab").Q<Button>("BTN_Action");
         var junkItem = Carryable(junk);
         module.Socket.TryInsertCarryable(junkItem);
         Click(recycle);
-        Assert.Equal(50, alloy["Alloy"]);
+        Assert.Equal(30, alloy["Alloy"]);
         Assert.Same(junkItem, module.Socket.Payload);
 
         module.Socket.TryReleaseCarryable();
@@ -118,12 +123,12 @@ public class FabricatorJob33Tests
         module.Socket.TryInsertCarryable(scrapItem);
         Click(recycle);
         Engine.RunFrames(1);
-        Assert.Equal(70, alloy["Alloy"]);
+        Assert.Equal(50, alloy["Alloy"]);
         Assert.Null(module.Socket.Payload);
         Assert.True(scrapItem == null);
 
         ui.OnPrev(default);
-        Click(doc.rootVisualElement.Q("UpgradeTab").Q<Button>("BTN_Action"));
+        Click(upgrade);
         Assert.Equal(1, module.CurrentTier);
     }
 }

@@ -74,6 +74,15 @@ namespace UI.Fabricator
             PrintNow();
             InitInputManager(FindObjectOfType<InputManager>());
         }
+        /// <summary>
+        /// Tells the tabs' listeners of the player's commodity amounts that changed.
+        /// </summary>
+        public void Update()
+        {
+            fabricationTab?.ShopPanel.CheckCommodityAmounts();
+            inscriptionTab?.ShopPanel.CheckCommodityAmounts();
+            ShopPanel.CheckCommodityAmounts();
+        }
         public void OnTabSelected(int tabIndex)
         {
             switch (tabs.CurrentTabType)
