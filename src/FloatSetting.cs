@@ -30,15 +30,7 @@ public class FloatSetting : ClampedSetting<float>
     [MethodImpl(MethodImplOptions.NoInlining)]
     public override void CopyFrom(ISetting otherSetting, bool onlyValues = true)
     {
-        if (!(otherSetting is FloatSetting other))
-            return;
-
-        currentValue = other.currentValue;
-        if (onlyValues)
-            return;
-
-        defaultValue = other.defaultValue;
-        min = other.min;
-        max = other.max;
+        if (otherSetting is FloatSetting other)
+            CopyClampedFrom(other, onlyValues);
     }
 }

@@ -37,13 +37,8 @@ public partial class IntSetting : ClampedSetting<int>
         if (!(otherSetting is IntSetting other))
             return;
 
-        currentValue = other.currentValue;
-        if (onlyValues)
-            return;
-
-        defaultValue = other.defaultValue;
-        min = other.min;
-        max = other.max;
-        step = other.step;
+        CopyClampedFrom(other, onlyValues);
+        if (!onlyValues)
+            step = other.step;
     }
 }

@@ -112,6 +112,20 @@ public abstract partial class ClampedSetting<T> : Setting<T>
 
         _useDefaultValue = useDefaultValue;
     }
+
+    /// <summary>
+    /// Copies the other setting's current value, and unless onlyValues also its default and range.
+    /// </summary>
+    protected void CopyClampedFrom(ClampedSetting<T> other, bool onlyValues)
+    {
+        currentValue = other.currentValue;
+        if (onlyValues)
+            return;
+
+        defaultValue = other.defaultValue;
+        min = other.min;
+        max = other.max;
+    }
 }
 
 [Serializable]
