@@ -151,68 +151,68 @@ public class AnalyticsManager
     public void AddHeader(ref Dictionary<string, object> dict)
     {
         // Session ID for grouping your train of events
-        dict.Add("sessionId", _sessionID);
+        dict.TryAdd("sessionId", _sessionID);
 
         // Client Time
-        dict.Add("clientTime", Time.time);
+        dict.TryAdd("clientTime", Time.time);
 
         // Lobby info
         LobbyId(out var lobbyId);
         // The lobby is sent as the hash code of its GUID, not as the GUID string, and as "0" when
         // there is no lobby.
-        dict.Add("lobbyId", lobbyId.ToString());
+        dict.TryAdd("lobbyId", lobbyId.ToString());
 
         // Team Id
-        dict.Add("teamId", TeamID());
+        dict.TryAdd("teamId", TeamID());
 
         // Ship Id
         ShipIds(out var shipId, out var shipVariantId);
         // Both ship values read "NotInSpace" whenever the player or ship chain is incomplete.
-        dict.Add("shipId", shipId);
-        dict.Add("shipVariantId", shipVariantId);
+        dict.TryAdd("shipId", shipId);
+        dict.TryAdd("shipVariantId", shipVariantId);
 
         // Quest info
         // Quest name
         string questName = null;
         ActiveQuestName(out questName);
         // questName is "None" unless a quest is being attempted.
-        dict.Add("questName", questName);
+        dict.TryAdd("questName", questName);
 
         // Questing or quickplay mode
-        dict.Add("questType", GetQuestType());
+        dict.TryAdd("questType", GetQuestType());
 
         // Endless mode
-        dict.Add("endlessMode", IsEndlessMode());
+        dict.TryAdd("endlessMode", IsEndlessMode());
 
         // Current Mission/Objective info
         // Mission or objective GUID
         GameSessionId(out var gameSessionID);
         // Outside a scenario this is the string form of GUIDUnion.Empty.
-        dict.Add("gameSessionID", gameSessionID.ToString());
+        dict.TryAdd("gameSessionID", gameSessionID.ToString());
 
         // Sector ID
         SectorID(out var sectorID);
         // Empty string when there is no current scenario; the bool result is ignored here.
-        dict.Add("sectorId", sectorID);
+        dict.TryAdd("sectorId", sectorID);
 
         // Current objective list. This is a string value
         CurrentObjectiveList(out var currentObjList, out var mutatorName);
-        dict.Add("objectiveList", currentObjList);
+        dict.TryAdd("objectiveList", currentObjList);
         // mutatorName stays null without a mutator twist. A null value throws on GetType in the
         // filter, and the empty catch then drops it.
-        dict.Add("mutatorName", mutatorName);
+        dict.TryAdd("mutatorName", mutatorName);
 
         // Player count as a string, to help with Kusto simplification
-        dict.Add("playerCount", PlayerCount());
+        dict.TryAdd("playerCount", PlayerCount());
 
         // Time since quest start
-        dict.Add("timeSinceQuestStart", TimeSinceQuestStart());
+        dict.TryAdd("timeSinceQuestStart", TimeSinceQuestStart());
 
         // Current Platform
-        dict.Add("Platform", Application.platform.ToString());
+        dict.TryAdd("Platform", Application.platform.ToString());
 
         // Input device
-        dict.Add("inputDeviceType", InputDevice());
+        dict.TryAdd("inputDeviceType", InputDevice());
     }
 
     /// <summary>

@@ -123,7 +123,7 @@ public class CloneTubeHealing : CloneTubeState
             return;
         }
         if (!healthAttribute.IsFull) {
-            for (int i = 0; i < (int)(delta / CloneTube.CloneTubeModule.BaseHealSpeed); i++) {
+            for (_stepTimer -= delta; _stepTimer <= 0f; _stepTimer += CloneTube.CloneTubeModule.BaseHealSpeed) {
                 if (RemainingBiomass() <= 0) {
                     _stepTimer = CloneTube.CloneTubeModule.BaseHealSpeed;
                     break;

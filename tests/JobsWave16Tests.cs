@@ -32,7 +32,6 @@ public class JobsWave16Tests
         var module = moduleObject.AddComponent<CloneTubeModule>();
         module.PowerDrain = moduleObject.AddComponent<PowerDrain>();
         module._biomassAmount = 100;
-        module.BaseHealSpeed = 0.01f;
         module.RegenSpeed = new Gameplay.Utilities.ModifiableFloat(10f);
         var tubeObject = new GameObject("CloneTube");
         tubeObject.transform.SetParent(moduleObject.transform);
@@ -70,15 +69,18 @@ public class JobsWave16Tests
         Assert.Same(tube.StateOpenUnavailable, tube.CurrentState);
 
         // Once TIME_TO_RELEASE_PLAYER has passed the tube is ready: the hurt occupant is healed
-        // to full, using biomass.
+        // a step of the regeneration speed each second (the default BaseHealSpeed) to full, using
+        // biomass.
         Engine.RunFrames(60);
         var health = player.GetAttributeReference().GetAttribute("Health");
         health.Value = 40f;
         tube.ActivateAbility();
         Assert.Same(tube.StateHealing, tube.CurrentState);
-        Engine.RunFrames(30);
+        Engine.RunFrames(90);
+        Assert.Equal(50f, health.Value);
+        Engine.RunFrames(300);
         Assert.Equal(100f, health.Value);
-        Assert.Equal(94, module._biomassAmount);
+        Assert.Equal(40, module._biomassAmount);
         Assert.Same(tube.StateOpenAvailable, tube.CurrentState);
 
         // Asking to open from inside lets the player out, free to move.
