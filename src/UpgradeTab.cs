@@ -60,6 +60,10 @@ public partial class UpgradeTab : FabricatorActionTab
         // upgrade cost is.
         ProcessDuration = 10;
         AnimateProgressBar();
+        // The player's alloy goes into the fabricator's console, which Upgrade pays the tier from.
+        int owed = System.Math.Max(0, upgradeCost - _module.elementsModule.GetAmount(ElementType.Metals));
+        GameManager.Instance.LocalPlayer.playerNetworkActions.RpcDestroyInventoryItem("Alloy", owed);
+        _module.elementsModule.Release(new ElementBundle(ElementType.Metals, owed));
         _module.Upgrade();
     }
 

@@ -45,8 +45,9 @@ public class FabricatorJob33Tests
     /// <summary>
     /// On the recycle tab an item its blueprint keeps from recycling stays in the socket and pays
     /// nothing; a recyclable one leaves the socket and pays its recycle value in alloy. On the
-    /// upgrade tab the action, refused while the alloy falls short of the upgrade's cost, raises
-    /// the fabricator a tier once recycling has paid enough.
+    /// upgrade tab the action, refused while the alloy falls short of the upgrade's cost, pays the
+    /// cost through the fabricator's console and raises the fabricator a tier once recycling has
+    /// paid enough (the ship's fuel, which Upgrade checks, as the scene holds it).
     /// </summary>
     [Fact]
     public void TheRecycleTabTurnsTheSocketedItemIntoAlloyAndTheUpgradeTabRaisesTheTier()
@@ -63,6 +64,7 @@ public class FabricatorJob33Tests
         var ship = new GameObject("Ship");
         ship.AddComponent<Photon.Pun.PhotonView>();
         ship.AddComponent<ShipHull>().ship = ship.AddComponent<PlayerControlledShip>();
+        ship.GetComponent<PlayerControlledShip>().CommonModule.NodeResource.Amount.Value = 40;
         var fabricator = new GameObject("Fabricator");
         fabricator.SetActive(false);
         fabricator.transform.SetParent(ship.transform);
@@ -76,8 +78,8 @@ public class FabricatorJob33Tests
         module.OverridenUpgradeData = ScriptableObject.CreateInstance<FabricatorUpgradeData>();
         module.OverridenUpgradeData.FabricatorTiers = new List<FabricatorModule.FabricatorTier>
         {
-            new FabricatorModule.FabricatorTier(),
-            new FabricatorModule.FabricatorTier { AlloyCost = 40 }
+            new FabricatorModule.FabricatorTier { AlloyCost = 40 },
+            new FabricatorModule.FabricatorTier()
         };
         fabricator.SetActive(true);
         var junk = ScriptableObject.CreateInstance<Fabricateable>();
@@ -130,5 +132,7 @@ public class FabricatorJob33Tests
         ui.OnPrev(default);
         Click(upgrade);
         Assert.Equal(1, module.CurrentTier);
+        Assert.Equal(10, alloy["Alloy"]);
+        Assert.Equal(0, module.elementsModule.GetAmount(ElementType.Metals));
     }
 }

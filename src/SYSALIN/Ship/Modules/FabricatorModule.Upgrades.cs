@@ -63,13 +63,11 @@ namespace SYSALIN.Ship.Modules
         }
 
         /// <summary>
-        /// Alloy needed for the next tier, or 0 at the top tier.
+        /// Alloy Upgrade pays to leave the current tier (CurrentUpgradeCost), or 0 at the top tier.
         /// </summary>
         public int GetUpgradeCost()
         {
-            var tiers = ResolvedFabricatorTiers;
-            var next = CurrentTier + 1;
-            return next < tiers.Count ? tiers[next].AlloyCost : 0;
+            return IsFullyUpgraded() ? 0 : CurrentUpgradeCost;
         }
 
         public bool IsFullyUpgraded()
