@@ -74,12 +74,16 @@ public partial class GameSettings
     }
 
     /// <summary>
-    /// Puts every setting back to its default value (the settings screen's restore).
+    /// Puts every setting and its memento back to its default value (the settings screen's
+    /// restore), so the rows read the default as the saved value.
     /// </summary>
     public void Reset()
     {
         foreach (var setting in AllSettings())
+        {
             setting.ResetToDefault();
+            setting.CreateMemento();
+        }
     }
 
     /// <summary>

@@ -92,6 +92,30 @@ public class SettingsIssue52Tests
     }
 
     /// <summary>
+    /// Job 10 (issue 58): word censoring switched off and a mouse sensitivity raised to 2.5 are
+    /// applied; Restore then shows and saves the defaults, which the next load reads back.
+    /// </summary>
+    [Fact]
+    public void RestoreSavesTheDefaultsThatTheNextLoadReads()
+    {
+        Engine.Reset();
+        var panel = OpenSettings();
+        var root = panel._doc.rootVisualElement;
+        var censoring = root.Query<BooleanSettingsEntryVE>().ToList().Single(r => r.settingName == "WordCensoring");
+        censoring.toggle.value = false;
+        root.Query<SliderFloatSettingEntryVE>().ToList().Single(r => r.settingName == "MouseSensitivity").slider.value = 2.5f;
+        Click(root.Q<Button>("buttonApply"));
+        Assert.Equal(new Vector2(2.5f, 2.5f), new PlayerSettingsMouseSensitivityProcessorVec2().Process(Vector2.one, null));
+
+        Click(root.Q<Button>("buttonRestore"));
+        Assert.True(censoring.Q<Toggle>().value);
+        Routines.RunToEnd(SettingsManager.Instance.Initialize());
+
+        Assert.Equal(Vector2.one, new PlayerSettingsMouseSensitivityProcessorVec2().Process(Vector2.one, null));
+        Resources.Unregister(GameSettings.DEFAULTS_PATH);
+    }
+
+    /// <summary>
     /// Job 14: after the voice login the microphone has the profile's volume, so unmuting shows
     /// the player unmuted in the room again.
     /// </summary>

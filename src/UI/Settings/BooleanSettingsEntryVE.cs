@@ -51,7 +51,8 @@ namespace UI.Settings
         {
             // Containers are built before the setting is assigned, so the first SetValue has a
             // toggle to write into.
-            SetupContainers();
+            if (toggle == null)
+                SetupContainers();
 
             setting = set;
 

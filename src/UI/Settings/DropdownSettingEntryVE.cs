@@ -126,7 +126,8 @@ namespace UI.Settings
 
         public override void Init(ISetting s)
         {
-            SetupContainers();
+            if (dropdown == null)
+                SetupContainers();
 
             setting = s as StringListSetting;
 

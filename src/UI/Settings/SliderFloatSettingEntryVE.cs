@@ -104,7 +104,8 @@ namespace UI.Settings
 
         public override void Init(ISetting s)
         {
-            SetupContainers();
+            if (slider == null)
+                SetupContainers();
             base.Init(s);
 
             if (s is not FloatSetting setting)
@@ -116,6 +117,9 @@ namespace UI.Settings
             // This assignment is only reached once the pattern check above has passed, so
             // _cachedSetting is not null from here on.
             _cachedSetting = s as FloatSetting;
+
+            slider.lowValue = _low;
+            slider.highValue = _high;
 
             // If setting the saved value throws, the slider falls back to the setting's default so
             // the row still shows a value.

@@ -94,7 +94,8 @@ namespace UI.Settings
 
         public override void Init(ISetting s)
         {
-            SetupContainers();
+            if (slider == null)
+                SetupContainers();
             base.Init(s);
             // There is no type check here, so a setting that is not an IntSetting leaves
             // _cachedSetting null and the accesses below throw.
