@@ -43,7 +43,8 @@ public class AtmosphericVolume
 
     /// <summary>
     /// The volume's value of the attribute of that name (Temperature, Oxygen, Pressure,
-    /// Irradiation); 0 for any other name.
+    /// Irradiation); 0 for any other name. Oxygen also carries the rates and the safe limit that
+    /// a character's oxygen follows in the volume.
     /// </summary>
     public AtmosphericAttribute GetAtmosphericAttribute(string name)
     {
@@ -66,6 +67,16 @@ public class AtmosphericVolume
                 value = 0f;
                 break;
         }
-        return new AtmosphericAttribute { AtmosphericAttributeName = name, Value = value };
+        var attribute = new AtmosphericAttribute { AtmosphericAttributeName = name, Value = value };
+        if (name == "Oxygen")
+        {
+            // Air with any oxygen in it is breathable: it refills a character's oxygen a unit an
+            // update up to the full, and heals a hurt character with the topmost unit; airless air
+            // drains a unit an update.
+            attribute.DamageRate = value > 0f ? -1f : 1f;
+            attribute.HealingRate = 1f;
+            attribute.SafeLowerLimit = attribute.MaxValue - 1f;
+        }
+        return attribute;
     }
 }

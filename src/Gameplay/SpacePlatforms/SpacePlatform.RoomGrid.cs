@@ -16,6 +16,7 @@ namespace Gameplay.SpacePlatforms
 
         private Room[,] _grid;
         private Vector3 _gridOrigin;
+        private RoomPoint[,] _points;
 
         /// <summary>
         /// The room of each cell, by grid x and grid z; null cells lie outside every room. Built
@@ -60,6 +61,7 @@ namespace Gameplay.SpacePlatforms
             int width = Mathf.Max(1, Mathf.CeilToInt(max.x - _gridOrigin.x) + 1);
             int depth = Mathf.Max(1, Mathf.CeilToInt(max.z - _gridOrigin.z) + 1);
             _grid = new Room[width, depth];
+            _points = new RoomPoint[width, depth];
 
             foreach (Room room in rooms)
             {
@@ -80,7 +82,8 @@ namespace Gameplay.SpacePlatforms
         }
 
         /// <summary>
-        /// The grid point of a world position; null when the position lies off the grid.
+        /// The point of the grid cell a world position lies in, held in the cell's room and placed at
+        /// the cell under the platform; null when the position lies off the grid.
         /// </summary>
         public RoomPoint WorldPointToRoomPoint(Vector3 worldPoint)
         {
@@ -96,7 +99,19 @@ namespace Gameplay.SpacePlatforms
                 return null;
             }
 
-            return new RoomPoint { X = local.x, Y = local.z };
+            int x = (int)local.x;
+            int z = (int)local.z;
+            if (_points[x, z] == null)
+            {
+                _points[x, z] = new GameObject("RoomPoint").AddComponent<RoomPoint>();
+                _points[x, z].transform.SetParent(transform, false);
+                _points[x, z].transform.localPosition = _gridOrigin + new Vector3(x, 0f, z);
+                _points[x, z].X = x;
+                _points[x, z].Y = z;
+                _points[x, z]._cachedRoom = grid[x, z];
+            }
+
+            return _points[x, z];
         }
     }
 }

@@ -4,7 +4,7 @@ namespace SYSALIN.Game.Player
 {
     public partial class Player
     {
-        public EventVariable<IDamageable> _health;
+        [System.NonSerialized] public EventVariable<IDamageable> _health;
         public EventVariable<OrbitObject> _orbitObjectParent;
 
         /// <summary>
