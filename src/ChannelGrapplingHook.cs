@@ -216,6 +216,7 @@ public partial class ChannelGrapplingHook : FiniteDurationClassAbility
     Debug.DrawLine(mainCameraTransform.position, spawnForward, Color.red, 1);
 
     ActiveHeadProjectileInstance = Instantiate(headProjectilePrefab, spawnForward, ProjectileSpawnRotation);
+    ActiveHeadProjectileInstance.controller = controller;
     ActiveHeadProjectileInstance.SetBehavior(
       transform.position,
       mainCameraTransform.rotation,
@@ -245,6 +246,14 @@ public partial class ChannelGrapplingHook : FiniteDurationClassAbility
     }
 
     ActiveHeadProjectileInstance.ShootTick(CGNetworkManager.STATE_INTERPOLATION_TIME);
+  }
+
+  public override void FixedUpdate()
+  {
+    if (ActiveHeadProjectileInstance != null)
+    {
+      ShootHeadProjectileFixedUpdate();
+    }
   }
 
   public void OnProjectileAttachedToValidSurface(Transform surfaceTransform, Vector3 surfaceLocalOffset)
@@ -343,6 +352,7 @@ public partial class ChannelGrapplingHook : FiniteDurationClassAbility
     if (Time.time - lastKeyPressTimestamp > timeToConsiderHold && holdMode)
     {
       grapplingStop();
+      return;
     }
 
     ProjectileTick(ClientNetworkManager.ServerAuthCorrectionInterpolationTime);

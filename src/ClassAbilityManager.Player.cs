@@ -48,6 +48,15 @@ public partial class ClassAbilityManager
             ability.ActivationKeyLetGo(context);
     }
 
+    /// <summary>
+    /// Hands each physics step to the character's class abilities.
+    /// </summary>
+    public void FixedUpdate()
+    {
+        foreach (ClassAbility ability in ClassAbilities())
+            ability.FixedUpdate();
+    }
+
     private IEnumerable<ClassAbility> ClassAbilities()
     {
         return locomotion != null ? locomotion.Abilities.OfType<ClassAbility>().ToArray() : Enumerable.Empty<ClassAbility>();

@@ -86,10 +86,11 @@ public partial class GrapplingHookProjectile : SimulatedProjectile
   {
     UpdateAtmosphereData();
 
-    // Once lifetime runs out the projectile counts as impacted and stays put from then on.
+    // Once lifetime runs out the projectile counts as impacted and reports that it timed out.
     if (Time.time - initialTime > lifetime)
     {
       hasImpacted = true;
+      OnTimedOut?.Invoke(CollisionNormal);
     }
 
     // Position relative to the hit transform in its local space; zero until something is hit.

@@ -182,39 +182,7 @@ public class UiJobsWave3Tests
     public void TheClassAbilityKeyFiresTheGrapplingHookOnceWhileItsHookIsOut()
     {
         Engine.Reset();
-        var asset = ScriptableObject.CreateInstance<InputActionAsset>();
-        var key = asset.AddActionMap(InputService.INPUTMAP_GAMEPLAY).AddAction("UseClassAbility", binding: "<Keyboard>/q");
-        var references = ScriptableObject.CreateInstance<InputActionReferences>();
-        references.UseClassAbility = ScriptableObject.CreateInstance<InputActionReference>();
-        references.UseClassAbility.Set(key);
-        Resources.Register(InputService.INPUT_ACTION_ASSET_PATH, references);
-        InputService._instance = null;
-        Routines.RunToEnd(InputService.Instance.Initialize());
-        UltimateCharacterController.MainCameraTransform = new GameObject("MainCamera").transform;
-        new GameObject("Gameplay").AddComponent<SYSALIN.Game.GameplayManager>();
-        var crewShip = new GameObject("CrewShip");
-        crewShip.AddComponent<PhotonView>();
-        crewShip.AddComponent<SYSALIN.Space.PlayerControlledShip>();
-        var playerObject = new GameObject("LocalPlayer");
-        playerObject.SetActive(false);
-        playerObject.AddComponent<PhotonView>();
-        var locomotion = playerObject.AddComponent<CustomCharacterLocomotion>();
-        playerObject.AddComponent<PlayerParameters>();
-        playerObject.AddComponent<PlayerStatsComponent>();
-        playerObject.AddComponent<LocalPlayer>().Locomotion = locomotion;
-        playerObject.AddComponent<UltimateCharacterController>().createdCharacter = playerObject;
-        new GameObject("ClientLocomotion").AddComponent<ClientUltimateCharacterLocomotion>().transform.SetParent(playerObject.transform);
-        var projectile = new GameObject("HookProjectile");
-        projectile.SetActive(false);
-        var hook = new ChannelGrapplingHook
-        {
-            headProjectilePrefab = projectile.AddComponent<GrapplingHookProjectile>(),
-            range = new ModifiableFloat(30f),
-            projectileSpeed = 20f
-        };
-        locomotion.Abilities = new Ability[] { hook };
-        playerObject.AddComponent<ClassAbilityManager>().locomotion = locomotion;
-        playerObject.SetActive(true);
+        var hook = GrapplingPlayer(out var key);
         try
         {
             Engine.RunFrames(2);
@@ -232,6 +200,50 @@ public class UiJobsWave3Tests
         {
             InputService._instance = null;
         }
+    }
+
+    /// <summary>
+    /// The scene of job 46: a local player whose class ability is the grappling hook, and the
+    /// class-ability key bound in the input service (handed back in <paramref name="key"/>).
+    /// </summary>
+    internal static ChannelGrapplingHook GrapplingPlayer(out InputAction key)
+    {
+        var asset = ScriptableObject.CreateInstance<InputActionAsset>();
+        key = asset.AddActionMap(InputService.INPUTMAP_GAMEPLAY).AddAction("UseClassAbility", binding: "<Keyboard>/q");
+        var references = ScriptableObject.CreateInstance<InputActionReferences>();
+        references.UseClassAbility = ScriptableObject.CreateInstance<InputActionReference>();
+        references.UseClassAbility.Set(key);
+        Resources.Register(InputService.INPUT_ACTION_ASSET_PATH, references);
+        InputService._instance = null;
+        Routines.RunToEnd(InputService.Instance.Initialize());
+        UltimateCharacterController.MainCameraTransform = new GameObject("MainCamera").transform;
+        new GameObject("Gameplay").AddComponent<SYSALIN.Game.GameplayManager>();
+        var crewShip = new GameObject("CrewShip");
+        crewShip.AddComponent<PhotonView>();
+        crewShip.AddComponent<SYSALIN.Space.PlayerControlledShip>();
+        var playerObject = new GameObject("LocalPlayer");
+        playerObject.SetActive(false);
+        playerObject.AddComponent<PhotonView>();
+        playerObject.AddComponent<Opsive.Shared.Input.PlayerInput>();
+        var locomotion = playerObject.AddComponent<CustomCharacterLocomotion>();
+        playerObject.AddComponent<PlayerParameters>();
+        playerObject.AddComponent<PlayerStatsComponent>();
+        playerObject.AddComponent<LocalPlayer>().Locomotion = locomotion;
+        playerObject.AddComponent<UltimateCharacterController>().createdCharacter = playerObject;
+        new GameObject("ClientLocomotion").AddComponent<ClientUltimateCharacterLocomotion>().transform.SetParent(playerObject.transform);
+        var projectile = Engine.CreatePrefab("HookProjectile");
+        projectile.AddComponent<Rigidbody>();
+        var hook = new ChannelGrapplingHook
+        {
+            headProjectilePrefab = projectile.AddComponent<GrapplingHookProjectile>(),
+            range = new ModifiableFloat(30f),
+            projectileSpeed = 20f
+        };
+        hook.headProjectilePrefab.roomPoint = projectile.AddComponent<Gameplay.Atmosphere.RoomPoint>();
+        locomotion.Abilities = new Ability[] { hook };
+        playerObject.AddComponent<ClassAbilityManager>().locomotion = locomotion;
+        playerObject.SetActive(true);
+        return hook;
     }
 
     private static T AddState<T>(GameStateMachine machine) where T : GSBase
