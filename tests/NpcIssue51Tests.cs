@@ -61,9 +61,10 @@ public class NpcIssue51Tests
         Assert.Equal(new[] { InterceptorController.State.Patrol, InterceptorController.State.Investigate, InterceptorController.State.Aggressive }, states);
     }
 
-    // Gameplay jobs 2-4: the gunner seated in the turret chair fires the turret with the fire key
-    // of the in-space map and turns it with the horizontal axis; a press before taking the seat
-    // fires nothing.
+    // Gameplay jobs 2-4: the gunner seated in the turret chair turns the turret at its rotation
+    // speed while the horizontal key is held, zooms its scope with alternate fire and fires it
+    // with the fire key of the in-space map; a press before taking the seat fires nothing, and
+    // leaving the seat with fire held lets go of the trigger and frees the seat.
     [Fact]
     public void AKeyPressWhileSeatedFiresTheTurret()
     {
@@ -72,6 +73,8 @@ public class NpcIssue51Tests
         var references = InputActionReferenceCache.GetReference<InSpaceControlsInputActionMap>();
         var fire = controls.AddAction("Fire", InputActionType.Button);
         references.Fire = InputActionReference.Create(fire);
+        var zoom = controls.AddAction("AlternateFire", InputActionType.Button);
+        references.AlternateFire = InputActionReference.Create(zoom);
         var yaw = controls.AddAction("Horizontal", InputActionType.Value);
         references.Horizontal = InputActionReference.Create(yaw);
         controls.Enable();
@@ -86,8 +89,8 @@ public class NpcIssue51Tests
         chair.Clicker = seat.AddComponent<HoldClickerInteractable>();
         chair.Module = turret;
         turret.Chair = chair;
-        var gunner = ShipJobsWave5Tests.SpawnCrewman();
-        gunner.Locomotion.AddAbility<TurretAbility>().StartType = Opsive.UltimateCharacterController.Character.Abilities.Ability.AbilityStartType.Manual;
+        var gunner = ShipJobsWave5Tests.SpawnCrewman().Locomotion.AddAbility<TurretAbility>();
+        gunner.StartType = Opsive.UltimateCharacterController.Character.Abilities.Ability.AbilityStartType.Manual;
         Engine.RunFrames(1);
 
         fire.Press();
@@ -96,12 +99,18 @@ public class NpcIssue51Tests
         Assert.Equal(0, shots);
 
         chair.TrySitInChair();
+        zoom.Press();
+        yaw.Press();
+        Engine.RunFrames(60);
+        yaw.Release();
+        Engine.RunFrames(10);
+        Assert.True(turret.TopElementsCollection.Scope.IsZoomed);
+        Assert.Equal(turret.RotationSpeed.Value, turret.pivotRoot.QuatToPerspectiveRot(turret.pivotRoot.localRotation).y, 1);
         fire.Press();
         Engine.RunFrames(120);
         Assert.Equal(2, shots);
-        fire.Release();
+        gunner.LeaveChair(default);
         Assert.False(turret.IsShooting);
-        yaw.Trigger(20f);
-        Assert.Equal(20f, turret.pivotRoot.QuatToPerspectiveRot(turret.pivotRoot.localRotation).y, 2);
+        Assert.Null(chair.photonView.Owner);
     }
 }

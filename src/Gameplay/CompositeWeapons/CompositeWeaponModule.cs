@@ -393,6 +393,7 @@ namespace Gameplay.CompositeWeapons
 				Stats.RegisterStat(StatType.Damage, ref Damage);
 				Stats.RegisterStat(StatType.FireRate, ref FireRate);
 				Stats.RegisterStat(StatType.Range, ref Range);
+				Stats.RegisterStat(StatType.RotationSpeed, ref RotationSpeed);
 			}
 
 			StatCollection.AddOrModifyStat(ProjectileSpeed, data.PivotStats, GetPivotStats,
@@ -405,6 +406,9 @@ namespace Gameplay.CompositeWeapons
 			                               new StatCollectionScope(StatScope.Self));
 
 			StatCollection.AddOrModifyStat(Accuracy, data.PivotStats, GetPivotStats,
+			                               new StatCollectionScope(StatScope.Self));
+
+			StatCollection.AddOrModifyStat(RotationSpeed, data.PivotStats, GetPivotStats,
 			                               new StatCollectionScope(StatScope.Self));
 
 

@@ -51,6 +51,7 @@ namespace Gameplay.CompositeWeapons
         public override void Init(CompositeWeaponModule module)
         {
             base.Init(module);
+            Pivot = module.pivot;
             _defaultFov = ControlFeedCamera.m_Lens.FieldOfView;
 
             foreach (var mod in ZoomedInStatModifiers)
