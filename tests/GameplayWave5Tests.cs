@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Gameplay.NPC.AI;
 using Gameplay.TacticalTargeting;
 using Gameplay.Utilities;
 using Photon.Pun;
@@ -225,6 +226,55 @@ public class GameplayWave5Tests
     {
         Engine.Reset();
         Rooms.JoinOfflineRoom();
+        var raider = new GameObject("Raider");
+        raider.AddComponent<PhotonView>();
+        var raiderCraft = raider.AddComponent<SYSALIN.Space.SpaceCraft>();
+        raiderCraft.transform.position = new Vector3(0, 0, 400);
+        var intercept = new BehIntercept { AmountVolleysToFire = 2, ReachDistancePercentOffset = 0.5f, FlyByDistance = 150, ProjectileIndicesToFire = new List<int> { 0 } };
+        var steps = AttackWithAnInterceptor(intercept, raiderCraft);
+        var errors = new List<System.Exception>();
+        Engine.ExceptionReported += errors.Add;
+        Engine.RunFrames(1200);
+        Engine.ExceptionReported -= errors.Add;
+
+        Assert.Empty(errors);
+        Assert.Equal(0, intercept.attackAction.ProjectilesToFire);
+        int turn = steps.IndexOf(BehIntercept.InterceptorAttackStep.TurningAround);
+        Assert.Equal(BehIntercept.InterceptorAttackStep.AnchoringTarget, steps[turn - 1]);
+        Assert.Equal(BehIntercept.InterceptorAttackStep.MovingToTarget, steps[turn + 1]);
+        Assert.Equal(BehIntercept.InterceptorAttackStep.AttackingTarget, steps[turn + 2]);
+    }
+
+    // Job 31: an anchored interceptor whose forward ray hits its target flies past it for its
+    // limited time (the target's orbit radius in seconds), then turns around and closes again.
+    [Fact]
+    public void AnInterceptorWhoseRayHitsItsTargetFleesThenTurnsAroundAndClosesAgain()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var raider = new GameObject("Raider");
+        raider.layer = LayerMask.NameToLayer("Targetable");
+        raider.AddComponent<PhotonView>();
+        raider.AddComponent<Rigidbody>().useGravity = false;
+        raider.AddComponent<SphereCollider>().radius = 20f;
+        var raiderCraft = raider.AddComponent<SYSALIN.Space.SpaceCraft>();
+        raiderCraft.isTargetable = true;
+        raiderCraft.Radius = 1f;
+        raiderCraft.transform.position = new Vector3(0, 0, 400);
+        var intercept = new BehIntercept { AmountVolleysToFire = 2, ReachDistancePercentOffset = 0.5f, FlyByDistance = 150, TurningDistance = 300, MaxFleeingDistance = 300, ProjectileIndicesToFire = new List<int> { 0 } };
+        var steps = AttackWithAnInterceptor(intercept, raiderCraft);
+        Engine.RunFrames(600);
+
+        int flee = steps.IndexOf(BehIntercept.InterceptorAttackStep.FleeingTarget);
+        Assert.Equal(new[] { BehIntercept.InterceptorAttackStep.TurningAround, BehIntercept.InterceptorAttackStep.MovingToTarget, BehIntercept.InterceptorAttackStep.AttackingTarget }, steps.GetRange(flee + 1, 3));
+    }
+
+    /// <summary>
+    /// An interceptor (BehIntercept, then BehIdle) with one bolt weapon, sent to attack the
+    /// target; the steps it takes from then on are recorded.
+    /// </summary>
+    private static List<BehIntercept.InterceptorAttackStep> AttackWithAnInterceptor(BehIntercept intercept, SYSALIN.Space.SpaceCraft target)
+    {
         var boltObject = new GameObject("PROJ-NPC-BOLT");
         boltObject.SetActive(false);
         boltObject.AddComponent<PhotonView>();
@@ -255,31 +305,52 @@ public class GameplayWave5Tests
                 },
             },
         });
-        var intercept = new Gameplay.NPC.AI.BehIntercept { AmountVolleysToFire = 2, ReachDistancePercentOffset = 0.5f, FlyByDistance = 150, ProjectileIndicesToFire = new List<int> { 0 } };
-        var ai = npcObject.AddComponent<Gameplay.NPC.AI.NpcAI>();
+        var ai = npcObject.AddComponent<NpcAI>();
         ai.InsertBehaviour(0, intercept);
-        ai.InsertBehaviour(1, new Gameplay.NPC.AI.BehIdle());
-        ai.MovementController = new Gameplay.NPC.AI.MovementControllerHumanlike { MaxSpeed = 60f, Acceleration = 60f, MaxAngularVelocity = 180f };
-        var raider = new GameObject("Raider");
-        raider.AddComponent<PhotonView>();
-        var raiderCraft = raider.AddComponent<SYSALIN.Space.SpaceCraft>();
-        raiderCraft.transform.position = new Vector3(0, 0, 400);
+        ai.InsertBehaviour(1, new BehIdle());
+        ai.MovementController = new MovementControllerHumanlike { MaxSpeed = 60f, Acceleration = 60f, MaxAngularVelocity = 180f };
         Engine.RunFrames(1);
 
-        Assert.True(ai.ExecuteCommand(new Gameplay.NPC.AI.CommandAttack(raiderCraft)));
-        var steps = new List<Gameplay.NPC.AI.BehIntercept.InterceptorAttackStep>();
+        Assert.True(ai.ExecuteCommand(new CommandAttack(target)));
+        var steps = new List<BehIntercept.InterceptorAttackStep>();
         intercept.OnBehaviourStepChanged += steps.Add;
-        var errors = new List<System.Exception>();
-        Engine.ExceptionReported += errors.Add;
-        Engine.RunFrames(1200);
-        Engine.ExceptionReported -= errors.Add;
+        return steps;
+    }
 
-        Assert.Empty(errors);
-        Assert.Equal(0, intercept.attackAction.ProjectilesToFire);
-        int turn = steps.IndexOf(Gameplay.NPC.AI.BehIntercept.InterceptorAttackStep.TurningAround);
-        Assert.Equal(Gameplay.NPC.AI.BehIntercept.InterceptorAttackStep.AnchoringTarget, steps[turn - 1]);
-        Assert.Equal(Gameplay.NPC.AI.BehIntercept.InterceptorAttackStep.MovingToTarget, steps[turn + 1]);
-        Assert.Equal(Gameplay.NPC.AI.BehIntercept.InterceptorAttackStep.AttackingTarget, steps[turn + 2]);
+    // Job 32: a roaming NPC whose movement controller steers through its NpcSteerer turns to a
+    // roam point well off its nose and reaches it; told to flee a hunter that lies towards the
+    // world's origin, it flies straight away until it is its maximum flee distance off, then roams.
+    [Fact]
+    public void ARoamingNpcWithItsSteererReachesItsPointThenFleesAway()
+    {
+        Engine.Reset();
+        Random.InitState(11);
+        var npcObject = new GameObject("Npc");
+        npcObject.AddComponent<PhotonView>();
+        npcObject.AddComponent<SYSALIN.Space.SpaceCraft>();
+        var roam = new BehRoam { randomDistanceMin = 250f, randomDistanceMax = 300f, yWaypointMultiplier = 1f, moveAction = new ActMoveToPoint(), scanAction = new ActScanForTargets() };
+        var flee = new BehFleeFromTarget { MaximumFleeDistance = 300f, ModifiersWhenCloseBy = new List<StatMod>() };
+        var ai = npcObject.AddComponent<NpcAI>();
+        var steerer = npcObject.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.NpcSteerer>();
+        ai.MovementController = new MovementControllerHumanlike { MaxSpeed = 40f, Acceleration = 20f, MaxAngularVelocity = 90f, AngularVelocityAcceleration = 90f, Steerer = steerer };
+        ai.InsertBehaviour(0, flee);
+        ai.InsertBehaviour(1, roam);
+        Engine.RunFrames(2);
+        Vector3 point = roam.moveAction.TargetPoint;
+        while (Time.time < 30f && Vector3.Distance(npcObject.transform.position, point) > 10f)
+            Engine.RunFrame();
+        Assert.InRange(Vector3.Distance(npcObject.transform.position, point), 0f, 10f);
+
+        var hunter = new GameObject("Hunter");
+        hunter.AddComponent<PhotonView>();
+        var hunterCraft = hunter.AddComponent<SYSALIN.Space.SpaceCraft>();
+        hunterCraft.transform.position = npcObject.transform.position * 0.8f;
+        Assert.True(ai.ExecuteCommand(new CommandFleeFromTarget(hunterCraft)));
+        while (Time.time < 60f && ai.ActiveBehaviour == flee)
+            Engine.RunFrame();
+
+        Assert.Same(roam, ai.ActiveBehaviour);
+        Assert.InRange(Vector3.Distance(npcObject.transform.position, hunterCraft.transform.position), 300f, 310f);
     }
 
     // Job 35: a departing NPC takes its jump order into a jump of its own and, once turned,

@@ -55,6 +55,7 @@ public class ScoutPayloadTests
         scoutObject.AddComponent<PhotonView>();
         scoutObject.AddComponent<Rigidbody>().useGravity = false;
         scoutObject.AddComponent<SpaceCraft>().SignatureRadius = 1000f;
+        scoutObject.AddComponent<NpcSteerer>();
         var mover = scoutObject.AddComponent<NpcShipMover>();
         mover.speed = 20f;
         mover.ySpeed = 180f;
@@ -98,7 +99,8 @@ public class ScoutPayloadTests
         var away = (scoutObject.transform.position - shipObject.transform.position).normalized;
         Engine.RunFrames(5);
         Assert.True(Vector3.Dot(away, scout.flyAwayLogic.directionOppositeToPlayer) > 0.99f);
-        Assert.Equal(scout.flyAwayLogic.directionOppositeToPlayer, scout.ShipMover.CurrentCommand.targetPosition);
+        var flyAwayPoint = scout.ShipMover.CurrentCommand.targetPosition;
+        Assert.True(Vector3.Dot(away, flyAwayPoint - scoutObject.transform.position) > FlyAwayStateLogic.SafetyDistance - 10f);
 
         for (int i = 0; i < 600 && scout.fsm.CurrentState == scout.flyAwayLogic.stateNode; i++)
             Engine.RunFrame();

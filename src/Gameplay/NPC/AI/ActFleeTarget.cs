@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Photon.Pun;
 using SYSALIN.Space;
 using UnityEngine;
 
@@ -30,8 +31,8 @@ namespace Gameplay.NPC.AI
         public bool hasJitter = true;
 
         /// <summary>
-        /// Seconds the flight lasts; 0 for no limit. Kept as HasLimitedDuration and
-        /// MaximumFleeTime (milliseconds).
+        /// Seconds the flight lasts from when it is set (ActivationTime); 0 for no limit. Kept as
+        /// HasLimitedDuration and MaximumFleeTime (milliseconds).
         /// </summary>
         public float duration
         {
@@ -40,7 +41,18 @@ namespace Gameplay.NPC.AI
             {
                 HasLimitedDuration = value > 0f;
                 MaximumFleeTime = HasLimitedDuration ? Mathf.RoundToInt(value * 1000f) : 0;
+                ActivationTime = PhotonNetwork.ServerTimestamp;
             }
+        }
+
+        /// <summary>
+        /// True once a limited flight has lasted MaximumFleeTime since ActivationTime, or once the
+        /// NPC is maxDistanceToKeepFromTarget from the target.
+        /// </summary>
+        public override bool IsDone()
+        {
+            return HasLimitedDuration && PhotonNetwork.ServerTimestamp - ActivationTime >= MaximumFleeTime
+                || Target != null && Vector3.Distance(CurrentPosition, Target.transform.position) >= maxDistanceToKeepFromTarget;
         }
 
         /// <summary>

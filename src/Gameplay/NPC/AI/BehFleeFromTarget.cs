@@ -40,6 +40,7 @@ namespace Gameplay.NPC.AI
 
 		public override void Tick()
 		{
+			fleeAction.ResolveDestination();
 			fleeAction.Tick();
 		}
 

@@ -74,7 +74,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
                 return;
             }
 
-            _goalDirection = steerer != null ? steerer.GetDesiredDirection(command.targetPosition).direction : toTarget.normalized;
+            _goalDirection = steerer != null ? steerer.GetDesiredDirection(transform.position + transform.InverseTransformDirection(toTarget)).direction : toTarget.normalized;
         }
 
         public void LookAt(Vector3 position)

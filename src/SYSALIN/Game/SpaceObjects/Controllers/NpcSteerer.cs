@@ -107,11 +107,13 @@ namespace SYSALIN.Game.SpaceObjects.Controllers {
 
         /// <summary>
         /// Turns the rotation asked for away from obstacles: the point ahead along it, at the static
-        /// raycast distance, goes to GetDesiredDirection, and the rotation is made to face the
-        /// direction chosen there, keeping its own up; it stays as it was when none is chosen.
+        /// raycast distance, goes to GetDesiredDirection in the steerer's own frame (the one
+        /// CalculateInterest compares with the orientation directions), and the rotation is made
+        /// to face the direction chosen there, keeping its own up; it stays as it was when none is
+        /// chosen.
         /// </summary>
         public void Steer(Transform mover, ref Quaternion targetRotation) {
-            Vector3 targetPosition = mover.position + targetRotation * Vector3.forward * staticRaycastDistance;
+            Vector3 targetPosition = mover.position + transform.InverseTransformDirection(targetRotation * Vector3.forward) * staticRaycastDistance;
             var (direction, _) = GetDesiredDirection(targetPosition);
             if (direction.sqrMagnitude > 0f) {
                 targetRotation = Quaternion.LookRotation(direction, targetRotation * Vector3.up);

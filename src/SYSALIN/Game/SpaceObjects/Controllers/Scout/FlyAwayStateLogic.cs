@@ -97,7 +97,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers.Scout
                 }
             }
 
-            scoutController.ShipMover.MoveShip(directionOppositeToPlayer);
+            scoutController.ShipMover.MoveShip(scoutController.Position + directionOppositeToPlayer * SafetyDistance);
             // After FlyingAwayTime, the tracker object is destroyed and the reinforcement state is
             // reset so it can run again.
             if (logicEnterTime + FlyingAwayTime < Time.time)
