@@ -259,6 +259,7 @@ public partial class ChannelGrapplingHook : FiniteDurationClassAbility
   public void OnProjectileAttachedToValidSurface(Transform surfaceTransform, Vector3 surfaceLocalOffset)
   {
     attachedToValidSurface = true;
+    StartAbility();
     // The start is delayed by the round trip minus 50 ms; an RTT of 120 gives 70 ms, and an RTT of
     // 0 gives -50.
     grapplingStartHandle ??= Scheduler.Instance.ScheduleRepeatingEvent(nameof(EndGrapplingStart), EndGrapplingStart, (int)Mathf.Ceil((float)(Pun.RTTInMilliSeconds > 0 ? Pun.RTTInMilliSeconds : 0) - 50));

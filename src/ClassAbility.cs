@@ -6,6 +6,7 @@ using UnityEngine;
 /// The ability that comes with a player's class: it cools down after use, may be slotted with a
 /// capstone, and tells the HUD when it is used and when it becomes usable or not.
 /// </summary>
+[DefaultStartType(AbilityStartType.Manual)]
 public abstract partial class ClassAbility : Ability
 {
     /// <summary>

@@ -254,6 +254,7 @@ public abstract class FiniteDurationClassAbility : ClassAbility
     public override void AbilityStarted()
     {
         base.AbilityStarted();
+        CurrentActiveDuration = ResolvedTimeDuration;
         notified = false;
         // Only the class held in UIDStates[1] blocks the reset action and trigger. They are pushed
         // to MaxValue while it runs, and on stop they reopen after the cooldown: stopping at 100 s

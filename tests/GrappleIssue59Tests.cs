@@ -4,12 +4,13 @@ using Xunit;
 
 /// <summary>
 /// Issue 59, job 46: the grappling hook fired by the class-ability key flies each physics step,
-/// stops on the hull it hits, lets go when its lifetime runs out, and then a second hook fires.
+/// stops on the hull it hits and pulls the player towards it, lets go when its lifetime runs out,
+/// and then a second hook fires.
 /// </summary>
 public class GrappleIssue59Tests
 {
     [Fact]
-    public void TheHookFliesHitsTheHullTimesOutAndASecondHookFires()
+    public void TheHookFliesHitsTheHullPullsThePlayerTimesOutAndASecondHookFires()
     {
         Engine.Reset();
         BalanceData.IsReady = true;
@@ -25,6 +26,8 @@ public class GrappleIssue59Tests
         try
         {
             Engine.RunFrames(2);
+            var player = hook.Character.transform;
+            Assert.Equal(0f, player.position.z);
             key.Trigger(1f);
             key.Trigger(0f);
             var first = hook.ActiveHeadProjectileInstance;
@@ -32,9 +35,12 @@ public class GrappleIssue59Tests
             Assert.True(first.hasImpacted);
             Assert.Equal(1f, first.transform.position.z, 3);
             Assert.True(hook.attachedToValidSurface);
+            Assert.True(hook.IsActive);
+            Assert.InRange(player.position.z, 0.1f, 1f);
 
             Engine.RunFrames(20);
             Assert.True(first == null);
+            Assert.False(hook.IsActive);
             key.Trigger(1f);
             key.Trigger(0f);
             Assert.NotNull(hook.ActiveHeadProjectileInstance);

@@ -230,6 +230,8 @@ public class UiJobsWave3Tests
         playerObject.AddComponent<PlayerStatsComponent>();
         playerObject.AddComponent<LocalPlayer>().Locomotion = locomotion;
         playerObject.AddComponent<UltimateCharacterController>().createdCharacter = playerObject;
+        playerObject.AddComponent<Rigidbody>();
+        new GameObject("RepeatEventScheduler").AddComponent<RepeatEventScheduler>();
         new GameObject("ClientLocomotion").AddComponent<ClientUltimateCharacterLocomotion>().transform.SetParent(playerObject.transform);
         var projectile = Engine.CreatePrefab("HookProjectile");
         projectile.AddComponent<Rigidbody>();
@@ -237,7 +239,9 @@ public class UiJobsWave3Tests
         {
             headProjectilePrefab = projectile.AddComponent<GrapplingHookProjectile>(),
             range = new ModifiableFloat(30f),
-            projectileSpeed = 20f
+            projectileSpeed = 20f,
+            FiniteTimeDuration = new ModifiableFloat(5f),
+            characterGrappleAcceleration = 10f
         };
         hook.headProjectilePrefab.roomPoint = projectile.AddComponent<Gameplay.Atmosphere.RoomPoint>();
         locomotion.Abilities = new Ability[] { hook };
