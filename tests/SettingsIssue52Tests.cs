@@ -116,6 +116,22 @@ public class SettingsIssue52Tests
     }
 
     /// <summary>
+    /// Job 10 (issue 58): a row made by the tab layout shows its name, and the tooltip controller
+    /// puts its setting's tooltip on it.
+    /// </summary>
+    [Fact]
+    public void ALayoutRowShowsItsNameAndItsSettingsTooltip()
+    {
+        Engine.Reset();
+        var row = OpenSettings()._doc.rootVisualElement.Query<SliderIntSettingEntryVE>().ToList().Single();
+
+        Assert.Equal("#settings_target_framerate", row.Q<Label>(className: SettingEntryVE.SETTINGS_LABEL).text);
+        Assert.Same(row, row._tooltipManipulator.target);
+        Assert.Equal("Frames drawn each second", row._tooltipManipulator.Data.Text);
+        Resources.Unregister(GameSettings.DEFAULTS_PATH);
+    }
+
+    /// <summary>
     /// Job 14: after the voice login the microphone has the profile's volume, so unmuting shows
     /// the player unmuted in the room again.
     /// </summary>
@@ -187,7 +203,10 @@ public class SettingsIssue52Tests
         var panel = go.AddComponent<SettingsUIPanel>();
         panel.leavePopup = new GameObject("ApplyPopup").AddComponent<ApplyPopup>();
         panel.TooltipsList = ScriptableObject.CreateInstance<SettingsTooltipsList>();
-        panel.TooltipsList.TooltipsList = new List<SettingsTooltipsList.SettingTooltip>();
+        panel.TooltipsList.TooltipsList = new List<SettingsTooltipsList.SettingTooltip>
+        {
+            new SettingsTooltipsList.SettingTooltip { Key = "TargetFramerate", TooltipText = new DefaultableLocalizedString("Frames drawn each second", null) }
+        };
         go.SetActive(true);
         panel.Initialize();
         return panel;

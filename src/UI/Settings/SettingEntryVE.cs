@@ -67,7 +67,7 @@ namespace UI.Settings
 
         public virtual void SetupContainers()
         {
-            settingsLabel = new Label();
+            settingsLabel = new Label(displayName);
             settingsLabel.AddToClassList(SETTINGS_LABEL);
             AddToClassList(SETTINGS_ENTRY);
 
@@ -97,8 +97,18 @@ namespace UI.Settings
         public abstract void Reload();
         public virtual void Init(ISetting setting) => this.setting = setting;
 
+        /// <summary>
+        /// Attaches the row's tooltip once and shows in it the tooltip text kept under the given
+        /// setting name, titled with the row's name; a name without a tooltip text leaves the row
+        /// as it is.
+        /// </summary>
         public void AddOrUpdateTooltip(string settingName)
         {
+            if (!SettingsTooltipsList.Tooltips.TryGetValue(settingName, out var text))
+                return;
+
+            _tooltipManipulator ??= this.AttachTooltip(new ContextInfoTooltipVE());
+            _tooltipManipulator.hoverData = new ContextHoverData { Label = displayName, Text = text.String };
         }
 
         public void OnFocused(NavigatorVE nav)
