@@ -101,17 +101,18 @@ namespace Gameplay.SpacePlatforms
 
             int x = (int)local.x;
             int z = (int)local.z;
-            if (_points[x, z] == null)
+            ref RoomPoint point = ref _points[x, z];
+            if (point == null)
             {
-                _points[x, z] = new GameObject("RoomPoint").AddComponent<RoomPoint>();
-                _points[x, z].transform.SetParent(transform, false);
-                _points[x, z].transform.localPosition = _gridOrigin + new Vector3(x, 0f, z);
-                _points[x, z].X = x;
-                _points[x, z].Y = z;
-                _points[x, z]._cachedRoom = grid[x, z];
+                point = new GameObject("RoomPoint").AddComponent<RoomPoint>();
+                point.transform.SetParent(transform, false);
+                point.transform.localPosition = _gridOrigin + new Vector3(x, 0f, z);
+                point.X = x;
+                point.Y = z;
+                point._cachedRoom = grid[x, z];
             }
 
-            return _points[x, z];
+            return point;
         }
     }
 }
