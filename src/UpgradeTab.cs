@@ -60,6 +60,11 @@ public partial class UpgradeTab : FabricatorActionTab
         // upgrade cost is.
         ProcessDuration = 10;
         AnimateProgressBar();
+        if (_module.isUpgrading || _module.CachedBoundContext().Terminal.status.IsFlatlined
+            || _module.Module.Node.Ship.CommonModule.NodeResource.Amount.Value < upgradeCost)
+        {
+            return;
+        }
         // The player's alloy goes into the fabricator's console, which Upgrade pays the tier from.
         int owed = System.Math.Max(0, upgradeCost - _module.elementsModule.GetAmount(ElementType.Metals));
         GameManager.Instance.LocalPlayer.playerNetworkActions.RpcDestroyInventoryItem("Alloy", owed);

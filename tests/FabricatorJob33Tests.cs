@@ -47,7 +47,8 @@ public class FabricatorJob33Tests
     /// nothing; a recyclable one leaves the socket and pays its recycle value in alloy. On the
     /// upgrade tab the action, refused while the alloy falls short of the upgrade's cost, pays the
     /// cost through the fabricator's console and raises the fabricator a tier once recycling has
-    /// paid enough (the ship's fuel, which Upgrade checks, as the scene holds it).
+    /// paid enough (the ship's fuel, which Upgrade checks, held as the ship's serialized scene
+    /// data); a click while it upgrades is refused and leaves the player's alloy where it was.
     /// </summary>
     [Fact]
     public void TheRecycleTabTurnsTheSocketedItemIntoAlloyAndTheUpgradeTabRaisesTheTier()
@@ -61,10 +62,14 @@ public class FabricatorJob33Tests
         var alloy = LocalPlayer.Instance.playerNetworkActions.Inventory.Amounts;
         alloy["Alloy"] = 30;
 
-        var ship = new GameObject("Ship");
-        ship.AddComponent<Photon.Pun.PhotonView>();
-        ship.AddComponent<ShipHull>().ship = ship.AddComponent<PlayerControlledShip>();
-        ship.GetComponent<PlayerControlledShip>().CommonModule.NodeResource.Amount.Value = 40;
+        // The ship as the scene holds it, loaded through its serialized fields.
+        var shipData = new GameObject("Ship");
+        shipData.SetActive(false);
+        shipData.AddComponent<Photon.Pun.PhotonView>();
+        shipData.AddComponent<ShipHull>().ship = shipData.AddComponent<PlayerControlledShip>();
+        shipData.GetComponent<PlayerControlledShip>().CommonModule.NodeResource.Amount.value = 40;
+        var ship = Object.Instantiate(shipData);
+        ship.SetActive(true);
         var fabricator = new GameObject("Fabricator");
         fabricator.SetActive(false);
         fabricator.transform.SetParent(ship.transform);
@@ -79,6 +84,7 @@ public class FabricatorJob33Tests
         module.OverridenUpgradeData.FabricatorTiers = new List<FabricatorModule.FabricatorTier>
         {
             new FabricatorModule.FabricatorTier { AlloyCost = 40 },
+            new FabricatorModule.FabricatorTier { AlloyCost = 10 },
             new FabricatorModule.FabricatorTier()
         };
         fabricator.SetActive(true);
@@ -130,6 +136,11 @@ public class FabricatorJob33Tests
         Assert.True(scrapItem == null);
 
         ui.OnPrev(default);
+        Click(upgrade);
+        Assert.Equal(1, module.CurrentTier);
+        Assert.Equal(10, alloy["Alloy"]);
+        Assert.Equal(0, module.elementsModule.GetAmount(ElementType.Metals));
+
         Click(upgrade);
         Assert.Equal(1, module.CurrentTier);
         Assert.Equal(10, alloy["Alloy"]);

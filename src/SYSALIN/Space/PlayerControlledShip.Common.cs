@@ -1,3 +1,4 @@
+using System;
 using SYSALIN.Ship.Modules;
 using UnityEngine;
 
@@ -24,7 +25,7 @@ namespace SYSALIN.Space
         /// <summary>
         /// The resources every module of the ship draws on.
         /// </summary>
-        public readonly ShipCommonModule CommonModule = new ShipCommonModule();
+        [SerializeField] public ShipCommonModule CommonModule = new ShipCommonModule();
 
         /// <summary>
         /// Keeps the docking module's state; it starts idle, undocked.
@@ -37,20 +38,22 @@ namespace SYSALIN.Space
         /// <summary>
         /// The ship's shared resources: the fuel its nodes burn and the fabricator's alloy.
         /// </summary>
+        [Serializable]
         public class ShipCommonModule
         {
-            public readonly CommonResource NodeResource = new CommonResource();
-            public readonly CommonResource FabricatorAlloyResource = new CommonResource();
+            public CommonResource NodeResource = new CommonResource();
+            public CommonResource FabricatorAlloyResource = new CommonResource();
         }
 
         /// <summary>
         /// One shared resource: how much there is, and how much there is forecast to be in three
         /// steps' time.
         /// </summary>
+        [Serializable]
         public class CommonResource
         {
-            public readonly EventVariable<float> Amount = new EventVariable<float>();
-            public readonly EventVariable<float> FlatlineForecast3 = new EventVariable<float>();
+            public EventVariable<float> Amount = new EventVariable<float>();
+            public EventVariable<float> FlatlineForecast3 = new EventVariable<float>();
 
             /// <summary>
             /// True once nothing is left.
