@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Gameplay.MissionDifficulty;
+using SYSALIN.Client.UserData;
 using SYSALIN.GameLoopStateMachine.GameStates;
 using LocalPlayer = SYSALIN.Game.Player.LocalPlayer;
 
@@ -31,6 +32,8 @@ namespace SYSALIN.Client
             MissionTime = TimeSpan.FromMilliseconds(gameTime);
             EndReason = endReason;
             LocalPlayer = localPlayer;
+            PlayersQuestResult = SYSALIN.Game.ClientGame.Current != null ? SYSALIN.Game.ClientGame.Current.PlayersQuestResult : QuestResult.None;
+            Result = PlayersQuestResult;
 
             PlayerIndexRankAtStart = new Dictionary<Photon.Realtime.Player, int>();
             foreach (var player in allPlayers)
