@@ -36,7 +36,7 @@ public class TurretAbility : SittingInChair
 
     /// <summary>
     /// Turns the turret each frame by the held axes at its rotation speed, in degrees a second,
-    /// scaled by the pivot's zoom modifier while the scope zooms.
+    /// divided by the pivot's zoom modifier while the scope zooms.
     /// </summary>
     public override void Update()
     {
@@ -46,7 +46,7 @@ public class TurretAbility : SittingInChair
         }
         var turret = Turret;
         var zoom = turret.ActiveOutsideElementCollection.Scope.IsZoomed ? turret.pivot.RotationZoomModifier : 1f;
-        turret.SendInput(WeaponActionType.TorpedoWeapon, turn * (turret.RotationSpeed.Value * zoom * Time.deltaTime));
+        turret.SendInput(WeaponActionType.TorpedoWeapon, turn * (turret.RotationSpeed.Value / zoom * Time.deltaTime));
     }
 
     /// <summary>

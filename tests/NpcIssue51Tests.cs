@@ -62,9 +62,10 @@ public class NpcIssue51Tests
     }
 
     // Gameplay jobs 2-4: the gunner seated in the turret chair turns the turret at its rotation
-    // speed while the horizontal key is held, zooms its scope with alternate fire and fires it
-    // with the fire key of the in-space map; a press before taking the seat fires nothing, and
-    // leaving the seat with fire held lets go of the trigger and frees the seat.
+    // speed while the horizontal key is held, half as fast once alternate fire zooms its scope to
+    // half the view, and fires it with the fire key of the in-space map; a press before taking
+    // the seat fires nothing, and leaving the seat with fire held lets go of the trigger and
+    // frees the seat.
     [Fact]
     public void AKeyPressWhileSeatedFiresTheTurret()
     {
@@ -98,14 +99,18 @@ public class NpcIssue51Tests
         fire.Release();
         Assert.Equal(0, shots);
 
+        turret.TopElementsCollection.Scope.ZoomInModifier = new Gameplay.Utilities.ModifiableFloat(0.5f);
         chair.TrySitInChair();
-        zoom.Press();
         yaw.Press();
+        Engine.RunFrames(60);
+        var unzoomed = turret.pivotRoot.QuatToPerspectiveRot(turret.pivotRoot.localRotation).y;
+        Assert.Equal(turret.RotationSpeed.Value, unzoomed, 1);
+        zoom.Press();
         Engine.RunFrames(60);
         yaw.Release();
         Engine.RunFrames(10);
         Assert.True(turret.TopElementsCollection.Scope.IsZoomed);
-        Assert.Equal(turret.RotationSpeed.Value, turret.pivotRoot.QuatToPerspectiveRot(turret.pivotRoot.localRotation).y, 1);
+        Assert.Equal(unzoomed / 2, turret.pivotRoot.QuatToPerspectiveRot(turret.pivotRoot.localRotation).y - unzoomed, 1);
         fire.Press();
         Engine.RunFrames(120);
         Assert.Equal(2, shots);
