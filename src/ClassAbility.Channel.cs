@@ -32,6 +32,15 @@ public abstract partial class ClassAbility
     public ClassAbilityManager controller => m_GameObject != null ? m_GameObject.GetComponentInChildren<ClassAbilityManager>() : null;
 
     /// <summary>
+    /// The ability itself when it is a <typeparamref name="T"/> (such as its own ClassAbility), else
+    /// the component on its character.
+    /// </summary>
+    protected new T GetComponent<T>()
+    {
+        return this is T self ? self : base.GetComponent<T>();
+    }
+
+    /// <summary>
     /// Switches the named audio state of the ability on or off.
     /// </summary>
     public void ApplyStateAudio(string state, bool on)

@@ -10,11 +10,12 @@ public abstract partial class ClassAbility
     public UltimateCharacterController ultimateCharacterController => m_GameObject != null ? m_GameObject.GetComponentInParent<UltimateCharacterController>() : null;
 
     /// <summary>
-    /// Called when the ability's activation key goes down; abilities driven by the key itself
-    /// (rather than by starting and stopping) override it.
+    /// Called when the ability's activation key goes down: starts the ability; abilities driven by
+    /// the key itself (rather than by starting and stopping) override it.
     /// </summary>
     public virtual void ActivationKeyPressed(InputAction.CallbackContext obj)
     {
+        StartAbility();
     }
 
     /// <summary>

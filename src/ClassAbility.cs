@@ -76,6 +76,7 @@ public abstract partial class ClassAbility : Ability
         base.AbilityStarted();
         objLastActiveTime = Time.timeSinceLevelLoad;
         graceTimeStart = Time.time;
+        OnClassAbilitySelected();
         Used?.Invoke(this);
     }
 
@@ -83,5 +84,6 @@ public abstract partial class ClassAbility : Ability
     {
         base.AbilityStopped(force);
         objLastActiveTime = Time.timeSinceLevelLoad;
+        OnClassAbilityUnselected();
     }
 }
