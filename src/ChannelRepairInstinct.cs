@@ -95,6 +95,12 @@ public class ChannelRepairInstinct : FiniteDurationClassAbility, ISyncAbility
       RemoteUpdate();
       return;
     }
+
+    TryRechargeCarryables();
+    foreach (ResourceContainer resource in ResourceContainersBeingRecharged.ToArray())
+    {
+      resource.Amount = Mathf.Min(resource.Amount + RechargeAmountPerSecCarryablesSuperior * Time.deltaTime, resource.MaxAmount);
+    }
   }
 
   public void RemoteUpdate()
@@ -167,7 +173,7 @@ public class ChannelRepairInstinct : FiniteDurationClassAbility, ISyncAbility
     }
 
     // The container the player is carrying is never recharged.
-    if (controller.localPlayer.GetComponent<CarryableInteract>()
+    if (controller.localPlayer.CarryableInteract
      .Carrying == carryable)
     {
       return;

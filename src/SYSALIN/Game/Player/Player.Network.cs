@@ -2,7 +2,7 @@ using Photon.Pun;
 
 namespace SYSALIN.Game.Player
 {
-    public partial class Player
+    public partial class Player : IPhotonViewable
     {
         /// <summary>
         /// The player's name in the room.
