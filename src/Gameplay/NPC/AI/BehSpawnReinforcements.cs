@@ -122,6 +122,30 @@ namespace Gameplay.NPC.AI
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void OnEnable()
         {
+            // Fleeing or standing still starts with the behaviour once the enemy is within
+            // SummonDistance.
+            if(Target == null || Vector3.Distance(Target.Position, ai.world.position) > SummonDistance)
+                return;
+
+            if(FleeingWhileReinforcing)
+            {
+                fleeAction.Target = Target;
+                fleeAction.minDistanceToKeepFromTarget = CloseByDistance;
+                fleeAction.maxDistanceToKeepFromTarget = MaximumFleeDistance;
+                fleeAction.ResetModifiersWhenCloseToTarget();
+
+                foreach(var statMod in ModifiersWhenCloseBy)
+                {
+                    fleeAction.AddModifierWhenCloseToTarget(statMod.MaxDistanceToTarget, statMod.DistanceModifier, statMod.ModifierPerMeter);
+                }
+
+                fleeAction.ResolveDestination();
+                fleeAction.State = ActionState.Doing;
+            }
+            else
+            {
+                stopAction.State = ActionState.Doing;
+            }
         }
 
 

@@ -167,11 +167,13 @@ namespace Gameplay.NPC.AI
         {
             BaseBehaviour previous = ActiveBehaviour;
             previous?.OnBehaviourEnd();
+            previous?.OnDisable();
             ActiveBehaviour = next;
             if (next != null)
             {
                 next.StartTime = Time.time;
             }
+            next?.OnEnable();
             next?.OnBehaviourStart();
             if (previous != next)
             {
