@@ -5,7 +5,7 @@ namespace Gameplay.NPC.AI {
   [System.Serializable]
   public class ActStop : ActBaseMove {
 
-    public FIStop stopMovementInstuction;
+    public FIStop stopMovementInstuction = new FIStop();
 
     /// <summary>
     /// The stop instruction is added on every tick, so instructionData grows by one entry each time
