@@ -55,6 +55,23 @@ public class TitleMenu : MenuScreen
     {
         Instance = this;
     }
+
+    /// <summary>
+    /// Shown by the menu stack: takes the main and matchmaking menus as OnEnter does, since
+    /// OnInitialize expects them, sets the menu up once and enters.
+    /// </summary>
+    public void OnEnable()
+    {
+        _matchMakingMenu ??= MenuScreenManager.GetMenuScreenByNavType(NavType.MatchmakingMain) as MatchMakingMenu;
+        _mainMenu ??= MenuScreenManager.GetMenuScreenByNavType(NavType.Mainmenu) as MainMenu;
+        Initialize();
+        OnEnter();
+    }
+
+    /// <summary>
+    /// Hidden by the menu stack.
+    /// </summary>
+    public void OnDisable() => OnExit(true);
     
 
     /// <summary>

@@ -13,7 +13,7 @@ using Xunit;
 public class MenuFilesTests
 {
     /// <summary>
-    /// Job 2, title screen: navigating to the title menu signs the player in and loads the saved
+    /// Job 2, title screen: the title menu, once shown, signs the player in and loads the saved
     /// profile, the XP bar spans the player's level from the profile's XP, the server status shows
     /// connected with the matchmaking start enabled, the news slots take the listing's news in turn,
     /// and the play label opens the host panel.
@@ -53,7 +53,6 @@ public class MenuFilesTests
         menuObject.SetActive(true);
         try
         {
-            Assert.True(NavigationManager.NavigateTask(NavType.TitleMenu, true).Result);
             Engine.RunFrames(1);
 
             Assert.True(PlayFabPlayerManager.IsLoggedIn);

@@ -193,6 +193,16 @@ public class SettingsIssue52Tests
     /// </summary>
     static SettingsUIPanel OpenSettings()
     {
+        var panel = SettingsScreen();
+        panel.gameObject.SetActive(true);
+        return panel;
+    }
+
+    /// <summary>
+    /// The settings screen's object, inactive until shown, as the menu scene holds it.
+    /// </summary>
+    internal static SettingsUIPanel SettingsScreen()
+    {
         new GameObject("VolumetricExtras").AddComponent<VolumetricExtras>();
         Resources.Register(GameSettings.DEFAULTS_PATH, ProjectTextAsset("src/UI/Settings/Resources/GameSettings.json"));
         Routines.RunToEnd(SettingsManager.Instance.Initialize());
@@ -207,8 +217,6 @@ public class SettingsIssue52Tests
         {
             new SettingsTooltipsList.SettingTooltip { Key = "TargetFramerate", TooltipText = new DefaultableLocalizedString("Frames drawn each second", null) }
         };
-        go.SetActive(true);
-        panel.Initialize();
         return panel;
     }
 
@@ -220,7 +228,7 @@ public class SettingsIssue52Tests
         return new TextAsset(File.ReadAllText(Path.Combine(dir.FullName, path)));
     }
 
-    static void Click(VisualElement element)
+    internal static void Click(VisualElement element)
     {
         using (ClickEvent evt = ClickEvent.GetPooled())
         {

@@ -216,7 +216,6 @@ public class UiSettingsWave3Tests
         panel.TooltipsList = ScriptableObject.CreateInstance<SettingsTooltipsList>();
         panel.TooltipsList.TooltipsList = new List<SettingsTooltipsList.SettingTooltip>();
         go.SetActive(true);
-        panel.Initialize();
         return panel;
     }
 

@@ -63,8 +63,6 @@ public class UxmlLayoutTests
         panel.TooltipsList.TooltipsList = new System.Collections.Generic.List<SettingsTooltipsList.SettingTooltip>();
         go.SetActive(true);
 
-        panel.Initialize();
-
         var root = go.GetComponent<UIDocument>().rootVisualElement;
         Assert.Equal(5, panel._tabs.tabs.Count);
         Assert.Equal(5, root.Q(null, SettingsTabs.LAYOUT_CONTAINER).childCount);

@@ -28,6 +28,26 @@ namespace UI.Settings
         }
 
         /// <summary>
+        /// Shown by the menu stack: sets the screen up once, which enters it, or enters it again.
+        /// </summary>
+        public void OnEnable()
+        {
+            if (_hasInitialized)
+                OnEnter();
+            else
+                Initialize();
+        }
+
+        /// <summary>
+        /// Hidden by the menu stack: leaves, applying the settings.
+        /// </summary>
+        public void OnDisable()
+        {
+            if (_hasInitialized)
+                OnExit(true);
+        }
+
+        /// <summary>
         /// The tabs redraw their lists and the tooltips are read again in the new locale.
         /// </summary>
         public void OnLocaleChanged(Locale locale)

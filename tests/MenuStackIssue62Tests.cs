@@ -1,0 +1,71 @@
+using UI.Settings;
+using UnityEngine;
+using UnityEngine.UIElements;
+using Xunit;
+
+/// <summary>
+/// Issue 62: the title menu and the settings screen as the menu stack opens them
+/// (ui-code-client-root jobs 2, 3 and 10).
+/// </summary>
+[Collection("Engine")]
+public class MenuStackIssue62Tests
+{
+    /// <summary>
+    /// From the menu controller's start, the title menu opens set up; its settings button opens the
+    /// settings screen, where a change is applied and saved and the close button takes it off the
+    /// stack; the play button opens the host panel.
+    /// </summary>
+    [Fact]
+    public void TheTitleMenuOpensFromTheStartAndItsSettingsAndPlayButtonsOpenTheirScreens()
+    {
+        Engine.Reset();
+        MenuScreenController._isInitialized = false;
+        var controller = TallyEscapeMenuTests.CreateMenus();
+        foreach (MenuScreen bare in new[] { controller.TitleMenu, controller.MatchMakingMenu, controller.Settings })
+            Object.DestroyImmediate(bare.gameObject);
+        var fonts = new GameObject("LocalizationFonts").AddComponent<LocalizationFonts>();
+        fonts.specialFontSets = new LocalizationFonts.FontSet[0];
+        fonts.defaultFontSets = new LocalizationFonts.FontSet();
+        var titleObject = new GameObject("TitleMenu");
+        titleObject.SetActive(false);
+        var document = titleObject.AddComponent<UIDocument>();
+        document.visualTreeAsset = VisualTreeAsset.Load("src/TitleMenu.uxml");
+        titleObject.AddComponent<MainMenu>();
+        controller.MatchMakingMenu = titleObject.AddComponent<MatchMakingMenu>();
+        var title = titleObject.AddComponent<TitleMenu>();
+        title.UIDoc = document;
+        title.TitleMenuServerStatusInfo = new TitleMenuServerStatusInfo();
+        controller.TitleMenu = title;
+        controller.Settings = SettingsIssue52Tests.SettingsScreen();
+        try
+        {
+            Engine.RunFrames(100);
+            VisualElement root = document.rootVisualElement;
+            SettingsIssue52Tests.Click(root.Q<Label>("settingsButton"));
+            Assert.Same(controller.Settings, controller._openMenuScreens.TopScreen());
+            Assert.False(titleObject.activeSelf);
+
+            var panel = (SettingsUIPanel)controller.Settings;
+            var music = panel._doc.rootVisualElement.Query<SliderFloatSettingEntryVE>().ToList().Find(r => r.settingName == "MusicVolume");
+            music.slider.value = 0.5f;
+            SettingsIssue52Tests.Click(panel._doc.rootVisualElement.Q<Button>("buttonApply"));
+            Assert.Equal(0.5f, Newtonsoft.Json.JsonConvert.DeserializeObject<SettingsModel>(PlatformServices.SavedFiles[SettingsManager.FILENAME]).MusicVolume);
+            SettingsIssue52Tests.Click(panel._doc.rootVisualElement.Q<Button>("close"));
+            Assert.False(panel.gameObject.activeSelf);
+            Assert.Same(title, controller._openMenuScreens.TopScreen());
+            Assert.True(titleObject.activeSelf);
+
+            VisualElement hostPanel = root.Q("host-panel-container");
+            hostPanel.SetVisible(false);
+            SettingsIssue52Tests.Click(root.Q<Label>("playButton"));
+            Assert.True(hostPanel.IsVisible());
+        }
+        finally
+        {
+            MenuScreenController._isInitialized = false;
+            Main.firstMenuLoaded = false;
+            LocalizationFonts.Instance = null;
+            Resources.Unregister(GameSettings.DEFAULTS_PATH);
+        }
+    }
+}
