@@ -60,8 +60,7 @@ public partial class UpgradeTab : FabricatorActionTab
         // upgrade cost is.
         ProcessDuration = 10;
         AnimateProgressBar();
-        if (_module.isUpgrading || _module.CachedBoundContext().Terminal.status.IsFlatlined
-            || _module.Module.Node.Ship.CommonModule.NodeResource.Amount.Value < upgradeCost)
+        if (!_module.CanUpgrade())
         {
             return;
         }

@@ -70,6 +70,21 @@ namespace SYSALIN.Ship.Modules
             return IsFullyUpgraded() ? 0 : CurrentUpgradeCost;
         }
 
+        /// <summary>
+        /// True when Upgrade goes ahead to pay for the tier: no upgrade runs, the terminal is not
+        /// flatlined, a tier is left and the ship's fuel covers the tier's cost.
+        /// </summary>
+        public bool CanUpgrade()
+        {
+            if (isUpgrading || CachedBoundContext().Terminal.status.IsFlatlined || !MoreUpgradeTiersAvailable())
+            {
+                return false;
+            }
+
+            // Check if there's enough fuel for the upgrade!
+            return Module.Node.Ship.CommonModule.NodeResource.Amount.Value >= CurrentUpgradeCost;
+        }
+
         public bool IsFullyUpgraded()
         {
             return CurrentTier >= ResolvedFabricatorTiers.Count - 1;

@@ -240,16 +240,9 @@ namespace SYSALIN.Ship.Modules
 
         public void Upgrade()
         {
-            if (isUpgrading || CachedBoundContext().Terminal.status.IsFlatlined || !MoreUpgradeTiersAvailable())
+            // Not upgrading, the terminal alive, a tier left and enough fuel, or no upgrade!
+            if (!CanUpgrade())
             {
-                return;
-            }
-
-            // Check if there's enough fuel for the upgrade!
-            var isEnoughFuel = Module.Node.Ship.CommonModule.NodeResource.Amount.Value >= CurrentUpgradeCost;
-            if (!isEnoughFuel)
-            {
-                // Not enough fuel, no upgrade!
                 return;
             }
 
