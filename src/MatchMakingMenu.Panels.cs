@@ -7,7 +7,7 @@ public partial class MatchMakingMenu
     /// </summary>
     public void OnCreateGameStartButtonClicked(ClickEvent evt)
     {
-        ShowPanel(_hostPanel, _joinPanel);
+        ShowPanel(_hostPanel, _matchMakingJoinPanel.joinPanel);
     }
 
     /// <summary>
@@ -16,7 +16,7 @@ public partial class MatchMakingMenu
     /// </summary>
     public void OnShipListStartButtonClicked(ClickEvent evt)
     {
-        ShowPanel(_joinPanel, _hostPanel);
+        ShowPanel(_matchMakingJoinPanel.joinPanel, _hostPanel);
     }
 
     private static void ShowPanel(VisualElement show, VisualElement hide)

@@ -123,6 +123,7 @@ public partial class MatchMakingMenu : MenuScreen
         _root.Q<Button>(name: "solo-play-button")
             .RegisterCallback<ClickEvent>(_ => OnSoloPlayButtonPressed());
         _startButton.RegisterCallback<ClickEvent>(_ => OnStartGameButtonPressed());
+        _joinPanelBackButton.RegisterCallback<ClickEvent>(_ => ToggleJoinPanel());
     }
 
     /// <summary>

@@ -6,8 +6,8 @@ using System.Threading.Tasks;
 public static partial class NavigationManager
 {
     /// <summary>
-    /// Shows or hides the target's screen; false when no screen is registered for it, or when it
-    /// would not leave and force is off.
+    /// Shows or hides the target's screen (for MatchmakingJoin, the join panel that MatchMakingMenu
+    /// holds); false when no screen is registered for it, or when it would not leave and force is off.
     /// </summary>
     public static Task<bool> NavigateTask(NavType target, bool show, bool force = false)
     {
@@ -19,7 +19,7 @@ public static partial class NavigationManager
         {
             screen.Initialize();
             screen.OnEnter();
-            screen.SetVisibility(true);
+            SetVisibility(target, screen, true);
             screen.currentState = MenuState.Visible;
             MenuScreenManager.TransitionUIController.Entered(target);
             return Task.FromResult(true);
@@ -28,10 +28,18 @@ public static partial class NavigationManager
         if (!screen.OnExit(force) && !force)
             return Task.FromResult(false);
 
-        screen.SetVisibility(false);
+        SetVisibility(target, screen, false);
         screen.currentState = MenuState.Hidden;
         MenuScreenManager.TransitionUIController.Left(target);
         return Task.FromResult(true);
+    }
+
+    private static void SetVisibility(NavType target, MenuScreen screen, bool visible)
+    {
+        if (target == NavType.MatchmakingJoin)
+            ((MatchMakingMenu)screen)._matchMakingJoinPanel.joinPanel.SetVisible(visible);
+        else
+            screen.SetVisibility(visible);
     }
 
     /// <summary>
