@@ -62,6 +62,7 @@ namespace Gameplay.NPC.AI {
 
       this.instructionsStatuses.Clear();
       this.overrideSpeedDirection = false;
+      this.towardsTargetInstruction.DirectionOfTarget3D = this.Target.transform.position;
 
       SortNextInstructions(3);
       ProcessNextInstructions();

@@ -108,6 +108,9 @@ namespace Gameplay.NPC.AI {
 
 		public override void Initialize(NpcAI ai) {
 			base.Initialize(ai);
+			moveAction?.Initialize(ai, this);
+			scanAction?.Initialize(ai, this);
+			orbitAction?.Initialize(ai, this);
 
 			LookForAndAddNewWaypoints();
 		}
@@ -120,6 +123,8 @@ namespace Gameplay.NPC.AI {
 			// phase, which stops an orbit event from counting as a second arrival.
 			NpcAI.OnFinishedOrbiting += ArrivedOnCurrentWaypoint;
 			NpcAI.OnFinishedTravelling += ArrivedOnCurrentWaypoint;
+
+			currentTargetWayPoint = initialWayPoint = FindClosestWaypoint();
 		}
 
 		public override void OnDisable() {
@@ -177,16 +182,18 @@ namespace Gameplay.NPC.AI {
 				case PatrollingPhase.Travelling:
 
 					//Arrival is handled by ArrivedOnCurrentWaypoint
-					
+					if(currentTargetWayPoint != null)
+						moveAction.ExecuteBehaviour(currentTargetWayPoint.waypointWorldPosition);
 					break;
 			}
 		}
 
 		public void ArrivedOnCurrentWaypoint() {
 
-			// Only a travelling NPC can arrive. This also filters out the orbit-finished event,
-			// which uses the same handler.
-			if (currentPatrollingPhase != PatrollingPhase.Travelling) {
+			// Only a travelling NPC with a waypoint to reach can arrive. This also filters out the
+			// orbit-finished event, which uses the same handler, and another NPC's arrival while
+			// this one has no waypoint.
+			if (currentPatrollingPhase != PatrollingPhase.Travelling || currentTargetWayPoint == null) {
 				return;
 			}
 
