@@ -190,10 +190,9 @@ namespace Gameplay.NPC.AI {
 
 		public void ArrivedOnCurrentWaypoint() {
 
-			// Only a travelling NPC with a waypoint to reach can arrive. This also filters out the
-			// orbit-finished event, which uses the same handler, and another NPC's arrival while
-			// this one has no waypoint.
-			if (currentPatrollingPhase != PatrollingPhase.Travelling || currentTargetWayPoint == null) {
+			// Only a travelling NPC can arrive. This also filters out the orbit-finished event,
+			// which uses the same handler.
+			if (currentPatrollingPhase != PatrollingPhase.Travelling) {
 				return;
 			}
 
