@@ -108,6 +108,9 @@ namespace Gameplay.NPC.AI {
 
 		public override void Initialize(NpcAI ai) {
 			base.Initialize(ai);
+			moveAction?.Initialize(ai, this);
+			scanAction?.Initialize(ai, this);
+			orbitAction?.Initialize(ai, this);
 
 			LookForAndAddNewWaypoints();
 		}
@@ -120,6 +123,8 @@ namespace Gameplay.NPC.AI {
 			// phase, which stops an orbit event from counting as a second arrival.
 			NpcAI.OnFinishedOrbiting += ArrivedOnCurrentWaypoint;
 			NpcAI.OnFinishedTravelling += ArrivedOnCurrentWaypoint;
+
+			currentTargetWayPoint = initialWayPoint = FindClosestWaypoint();
 		}
 
 		public override void OnDisable() {
@@ -177,7 +182,8 @@ namespace Gameplay.NPC.AI {
 				case PatrollingPhase.Travelling:
 
 					//Arrival is handled by ArrivedOnCurrentWaypoint
-					
+					if(currentTargetWayPoint != null)
+						moveAction.ExecuteBehaviour(currentTargetWayPoint.waypointWorldPosition);
 					break;
 			}
 		}
