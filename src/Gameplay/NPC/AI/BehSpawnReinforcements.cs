@@ -122,9 +122,24 @@ namespace Gameplay.NPC.AI
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void OnEnable()
         {
-            // Fleeing or standing still starts with the behaviour once the enemy is within
-            // SummonDistance.
-            if(Target == null || Vector3.Distance(Target.Position, ai.world.position) > SummonDistance)
+            // A flight of an earlier activation ends at rest.
+            if(fleeAction.InProgress)
+                stopAction.ProcessTick();
+
+            fleeAction.State = ActionState.Idle;
+            stopAction.State = ActionState.Idle;
+            StartFleeingOrStopping();
+        }
+
+
+        /// <summary>
+        /// Fleeing or standing still starts once in an activation, when the enemy is within
+        /// SummonDistance.
+        /// </summary>
+        private void StartFleeingOrStopping()
+        {
+            if(fleeAction.State != ActionState.Idle || stopAction.State != ActionState.Idle
+               || Target == null || Vector3.Distance(Target.Position, ai.world.position) > SummonDistance)
                 return;
 
             if(FleeingWhileReinforcing)
@@ -171,6 +186,8 @@ namespace Gameplay.NPC.AI
 
                 currentIntensity += ai.profile.Intensity;
             }
+
+            StartFleeingOrStopping();
 
             if(fleeAction.InProgress)
             {
