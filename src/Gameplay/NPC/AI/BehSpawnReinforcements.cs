@@ -131,7 +131,6 @@ namespace Gameplay.NPC.AI
             StartFleeingOrStopping();
         }
 
-
         /// <summary>
         /// Fleeing or standing still starts once in an activation, when the enemy is within
         /// SummonDistance.
