@@ -19,6 +19,8 @@ namespace Gameplay.NPC.AI {
 
 		public override void Initialize(NpcAI ai) {
 			base.Initialize(ai);
+			orbitAction.Initialize(ai, this);
+			scanAction?.Initialize(ai, this);
 		}
 
 		public override void Tick() {
