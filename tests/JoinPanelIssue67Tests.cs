@@ -19,6 +19,8 @@ public class JoinPanelIssue67Tests
     {
         Engine.Reset();
         MenuScreenController._isInitialized = false;
+        MenuScreenManager.TransitionUIController.Left(NavType.MatchmakingHost);
+        MenuScreenManager.TransitionUIController.Left(NavType.MatchmakingJoin);
         var controller = TallyEscapeMenuTests.CreateMenus();
         foreach (MenuScreen bare in new[] { controller.TitleMenu, controller.MatchMakingMenu })
             Object.DestroyImmediate(bare.gameObject);
@@ -41,7 +43,8 @@ public class JoinPanelIssue67Tests
             VisualElement root = document.rootVisualElement;
             VisualElement hostPanel = root.Q("host-panel-container");
             VisualElement joinPanel = root.Q("join-panel-container");
-            joinPanel.SetVisible(false);
+            Assert.False(joinPanel.IsVisible());
+            Assert.False(hostPanel.IsVisible());
 
             SettingsIssue52Tests.Click(root.Q<Label>("joinButton"));
             Assert.True(joinPanel.IsVisible());

@@ -56,7 +56,7 @@ public class MenuStackIssue62Tests
             Assert.True(titleObject.activeSelf);
 
             VisualElement hostPanel = root.Q("host-panel-container");
-            hostPanel.SetVisible(false);
+            Assert.False(hostPanel.IsVisible());
             SettingsIssue52Tests.Click(root.Q<Label>("playButton"));
             Assert.True(hostPanel.IsVisible());
         }

@@ -34,6 +34,7 @@ public class UiJobsWave6Tests
         try
         {
             var menu = (MatchMakingMenu)MenuScreenManager.GetMenuScreenByNavType(NavType.MatchmakingMain);
+            menu.ToggleHostPanel();
             menu._privateGameToggle.value = true;
             menu._roomNameField.value = "Nebula";
             using (ChangeEvent<int> limit = ChangeEvent<int>.GetPooled(6, 4))

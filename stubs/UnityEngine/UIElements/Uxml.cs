@@ -256,7 +256,7 @@ namespace UnityEngine.UIElements
     {
         public class UxmlFactory : UxmlFactory<VisualElement, UxmlTraits> { }
 
-        /// <summary>The attributes every element has: name, picking mode, tooltip, focus, classes.</summary>
+        /// <summary>The attributes every element has: name, picking mode, tooltip, focus, classes, inline display.</summary>
         public class UxmlTraits : UnityEngine.UIElements.UxmlTraits
         {
             protected UxmlStringAttributeDescription m_Name = new UxmlStringAttributeDescription { name = "name" };
@@ -266,6 +266,7 @@ namespace UnityEngine.UIElements
             protected UxmlIntAttributeDescription m_TabIndex = new UxmlIntAttributeDescription { name = "tabindex", defaultValue = 0 };
             protected UxmlBoolAttributeDescription focusable = new UxmlBoolAttributeDescription { name = "focusable", defaultValue = false };
             protected UxmlStringAttributeDescription m_Class = new UxmlStringAttributeDescription { name = "class" };
+            protected UxmlStringAttributeDescription m_Style = new UxmlStringAttributeDescription { name = "style" };
 
             public override IEnumerable<UxmlChildElementDescription> uxmlChildElementsDescription
             {
@@ -289,6 +290,9 @@ namespace UnityEngine.UIElements
                 {
                     foreach (var c in classes.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries)) ve.AddToClassList(c);
                 }
+                // Of the inline style, only "display: none" is read: the element starts hidden.
+                var inline = m_Style.GetValueFromBag(bag, cc);
+                if (inline != null && inline.Replace(" ", "").Contains("display:none")) ve.style.display = DisplayStyle.None;
             }
         }
     }
