@@ -24,19 +24,7 @@ public class JoinPanelIssue67Tests
         var controller = TallyEscapeMenuTests.CreateMenus();
         foreach (MenuScreen bare in new[] { controller.TitleMenu, controller.MatchMakingMenu })
             Object.DestroyImmediate(bare.gameObject);
-        var fonts = new GameObject("LocalizationFonts").AddComponent<LocalizationFonts>();
-        fonts.specialFontSets = new LocalizationFonts.FontSet[0];
-        fonts.defaultFontSets = new LocalizationFonts.FontSet();
-        var titleObject = new GameObject("TitleMenu");
-        titleObject.SetActive(false);
-        var document = titleObject.AddComponent<UIDocument>();
-        document.visualTreeAsset = VisualTreeAsset.Load("src/TitleMenu.uxml");
-        titleObject.AddComponent<MainMenu>();
-        controller.MatchMakingMenu = titleObject.AddComponent<MatchMakingMenu>();
-        var title = titleObject.AddComponent<TitleMenu>();
-        title.UIDoc = document;
-        title.TitleMenuServerStatusInfo = new TitleMenuServerStatusInfo();
-        controller.TitleMenu = title;
+        UIDocument document = MenuStackIssue62Tests.TitleScreen(controller);
         try
         {
             Engine.RunFrames(100);

@@ -11,18 +11,11 @@ using Xunit;
 public class MenuStackIssue62Tests
 {
     /// <summary>
-    /// From the menu controller's start, the title menu opens set up; its settings button opens the
-    /// settings screen, where a change is applied and saved and the close button takes it off the
-    /// stack; the play button opens the host panel.
+    /// The title screen as a scene holds it (its document with the main menu, the matchmaking
+    /// menu and the title menu, inactive until the stack shows it), handed to the controller.
     /// </summary>
-    [Fact]
-    public void TheTitleMenuOpensFromTheStartAndItsSettingsAndPlayButtonsOpenTheirScreens()
+    internal static UIDocument TitleScreen(MenuScreenController controller)
     {
-        Engine.Reset();
-        MenuScreenController._isInitialized = false;
-        var controller = TallyEscapeMenuTests.CreateMenus();
-        foreach (MenuScreen bare in new[] { controller.TitleMenu, controller.MatchMakingMenu, controller.Settings })
-            Object.DestroyImmediate(bare.gameObject);
         var fonts = new GameObject("LocalizationFonts").AddComponent<LocalizationFonts>();
         fonts.specialFontSets = new LocalizationFonts.FontSet[0];
         fonts.defaultFontSets = new LocalizationFonts.FontSet();
@@ -36,6 +29,25 @@ public class MenuStackIssue62Tests
         title.UIDoc = document;
         title.TitleMenuServerStatusInfo = new TitleMenuServerStatusInfo();
         controller.TitleMenu = title;
+        return document;
+    }
+
+    /// <summary>
+    /// From the menu controller's start, the title menu opens set up; its settings button opens the
+    /// settings screen, where a change is applied and saved and the close button takes it off the
+    /// stack; the play button opens the host panel.
+    /// </summary>
+    [Fact]
+    public void TheTitleMenuOpensFromTheStartAndItsSettingsAndPlayButtonsOpenTheirScreens()
+    {
+        Engine.Reset();
+        MenuScreenController._isInitialized = false;
+        var controller = TallyEscapeMenuTests.CreateMenus();
+        foreach (MenuScreen bare in new[] { controller.TitleMenu, controller.MatchMakingMenu, controller.Settings })
+            Object.DestroyImmediate(bare.gameObject);
+        UIDocument document = TitleScreen(controller);
+        var title = (TitleMenu)controller.TitleMenu;
+        var titleObject = title.gameObject;
         controller.Settings = SettingsIssue52Tests.SettingsScreen();
         try
         {
