@@ -272,9 +272,19 @@ namespace FMODUnity
             return GetEventDescription(new EventReference { Guid = guid });
         }
 
+        /// <summary>As FMOD does, an event that can't be found logs a warning and plays nothing.</summary>
         public static void PlayOneShot(EventReference eventReference, Vector3 position = default)
         {
-            EventInstance instance = CreateInstance(eventReference);
+            EventInstance instance;
+            try
+            {
+                instance = CreateInstance(eventReference);
+            }
+            catch (EventNotFoundException e)
+            {
+                Debug.LogWarning("[FMOD] " + e.Message);
+                return;
+            }
             instance.set3DAttributes(position.To3DAttributes());
             instance.start();
             instance.release();
