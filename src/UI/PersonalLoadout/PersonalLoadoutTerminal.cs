@@ -96,6 +96,7 @@ namespace UI.PersonalLoadout
 
       //Assertion to test for the terminal screen
       Assert.IsNotNull(TerminalScreen);
+      TerminalScreen.OnPanelActivationChanged += OnPanelActivationChanged;
 
       // setup vanity
       var categories = from wrapper in ResourceAssetRegistry.Instance.All<VanityCategoryDef>()
@@ -340,6 +341,7 @@ namespace UI.PersonalLoadout
       }
 
       GameData.SettingsInstance.OnAnimsChanged -= expBar.SetLevelUpAnimation;
+      TerminalScreen.OnPanelActivationChanged -= OnPanelActivationChanged;
 
       //If destroyed, get rid of static player renderer reference, re-allowing camera to still be enabled properly。
       PlayerRenderer.Cleanup();
