@@ -13,7 +13,7 @@ using Xunit;
 [Collection("Engine")]
 public class PatrolIssue68Tests
 {
-    private static OrbitObject Waypoint(string name, Vector3 position)
+    internal static OrbitObject Waypoint(string name, Vector3 position)
     {
         var go = new GameObject(name);
         go.AddComponent<PhotonView>();
@@ -24,13 +24,12 @@ public class PatrolIssue68Tests
         return waypoint;
     }
 
-    [Fact]
-    public void APatrollerTravelsToTheNearerWaypointOrbitsItAndHeadsForTheOther()
+    /// <summary>
+    /// A patroller at (1000, 0, 0) over the faction-9 waypoints, as a scene's inspector sets it:
+    /// an NpcAI with its movement controller and the patrol as its behaviour.
+    /// </summary>
+    internal static BehPatrolThroughWaypoints Patroller(bool loopPatrolRoute)
     {
-        Engine.Reset();
-        Random.InitState(5);
-        var far = Waypoint("Far", new Vector3(1600, 0, 300));
-        var near = Waypoint("Near", new Vector3(1000, 0, 300));
         var npc = new GameObject("Patroller");
         npc.SetActive(false);
         npc.AddComponent<PhotonView>();
@@ -39,6 +38,7 @@ public class PatrolIssue68Tests
         {
             waypointObjectType = new CsObjectReference { compareMethod = CsObjectReference.Comparison.Faction, faction = 9 },
             timeToOrbitAroundWaypoint = 4,
+            loopPatrolRoute = loopPatrolRoute,
             moveAction = new ActMoveToPoint { toTargetPathData = new DataPathCalculatorToTarget { ReachDistance = 30f } },
             scanAction = new ActScanForTargets(),
             orbitAction = new ActOrbitTarget { orbitingPathData = new DataPathCalculatorOrbit() },
@@ -47,6 +47,18 @@ public class PatrolIssue68Tests
         ai.behaviours = new List<BaseBehaviour> { patrol };
         ai.MovementController = new MovementControllerHumanlike { MaxSpeed = 40f, Acceleration = 20f, MaxAngularVelocity = 90f, AngularVelocityAcceleration = 90f };
         npc.SetActive(true);
+        return patrol;
+    }
+
+    [Fact]
+    public void APatrollerTravelsToTheNearerWaypointOrbitsItAndHeadsForTheOther()
+    {
+        Engine.Reset();
+        Random.InitState(5);
+        var far = Waypoint("Far", new Vector3(1600, 0, 300));
+        var near = Waypoint("Near", new Vector3(1000, 0, 300));
+        var patrol = Patroller(false);
+        var npc = patrol.AI.gameObject;
 
         while (patrol.currentPatrollingPhase == BehPatrolThroughWaypoints.PatrollingPhase.Travelling && Time.time < 15f)
             Engine.RunFrame();

@@ -155,6 +155,13 @@ namespace Gameplay.NPC.AI {
 						//Find closest waypoint - because effectively we're continuing the patrol
 						PatrolWaypoint closestWaypoint = FindClosestWaypoint();
 
+						//Route completed - a looping route starts again from its closest waypoint
+						if(closestWaypoint == null && loopPatrolRoute) {
+							notVisitedWaypoints.AddRange(visitedWayPoints);
+							visitedWayPoints.Clear();
+							closestWaypoint = FindClosestWaypoint();
+						}
+
 						// Null means every known waypoint has been visited. The NPC then moves
 						// back toward its current target waypoint and stays in the Orbiting phase,
 						// so this branch runs again on later ticks.

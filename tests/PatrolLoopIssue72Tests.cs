@@ -1,0 +1,31 @@
+using SYSALIN.Space;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Issue 72, gameplay job 32: a patroller whose loopPatrolRoute is set starts its route again
+/// once every waypoint has been visited.
+/// </summary>
+[Collection("Engine")]
+public class PatrolLoopIssue72Tests
+{
+    [Fact]
+    public void ALoopingPatrollerComesBackToItsFirstWaypoint()
+    {
+        Engine.Reset();
+        Random.InitState(5);
+        var far = PatrolIssue68Tests.Waypoint("Far", new Vector3(1600, 0, 300));
+        var near = PatrolIssue68Tests.Waypoint("Near", new Vector3(1000, 0, 300));
+        var patrol = PatrolIssue68Tests.Patroller(true);
+        var npc = patrol.AI.transform;
+
+        while (Vector3.Distance(npc.position, far.transform.position) > 30f && Time.time < 40f)
+            Engine.RunFrame();
+        Assert.True(Time.time < 40f);
+
+        while (Vector3.Distance(npc.position, near.transform.position) > 30f && Time.time < 90f)
+            Engine.RunFrame();
+        Assert.True(Vector3.Distance(npc.position, near.transform.position) <= 30f);
+        Assert.Same(near, patrol.currentTargetWayPoint.WaypointObject);
+    }
+}
