@@ -8,6 +8,16 @@ namespace Gameplay.NPC.AI
         private bool modDestroyed;
 
         /// <summary>
+        /// The effect mods take this action as their source, by which the stats take them off
+        /// again when it removes them.
+        /// </summary>
+        public override void Initialize(NpcAI ai)
+        {
+            base.Initialize(ai);
+            EffectMods.ForEach(mod => mod.SetSource(this));
+        }
+
+        /// <summary>
         /// Puts the effect mods on the given stats, once; nothing after DestroyMod.
         /// </summary>
         public void Apply(ref StatTagCollection stats)

@@ -21,7 +21,8 @@ namespace Gameplay.NPC.AI {
 
 		public override void Initialize(NpcAI ai) {
 			base.Initialize(ai);
-
+			orbitAction.Initialize(ai, this);
+			statModAction.Initialize(ai, this);
 		}
 
 		public override void Tick() {
