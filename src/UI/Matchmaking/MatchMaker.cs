@@ -107,10 +107,18 @@ public static partial class MatchMaker
     }
 
     /// <summary>
-    /// Joins any open room.
+    /// Joins any open room; as a join does (GSJoinExternalGame), the room the client is in is
+    /// left first and the join follows once back on the master server.
     /// </summary>
     public static void QuickJoin()
     {
+        if (PhotonNetwork.InRoom)
+        {
+            PhotonNetwork.AddCallbackTarget(new QuickJoinOnMaster());
+            PhotonNetwork.LeaveRoom(false);
+            return;
+        }
+
         PhotonNetwork.JoinRandomRoom();
     }
 
@@ -178,6 +186,29 @@ public static partial class MatchMaker
         }
 
         public void OnLobbyStatisticsUpdate(List<TypedLobbyInfo> lobbyStatistics) { }
+    }
+
+    /// <summary>
+    /// Joins any open room once back on the master server after leaving a room, then stops
+    /// listening.
+    /// </summary>
+    private class QuickJoinOnMaster : IConnectionCallbacks
+    {
+        public void OnConnectedToMaster()
+        {
+            PhotonNetwork.RemoveCallbackTarget(this);
+            PhotonNetwork.JoinRandomRoom();
+        }
+
+        public void OnConnected() { }
+
+        public void OnDisconnected(DisconnectCause cause) { }
+
+        public void OnRegionListReceived(RegionHandler regionHandler) { }
+
+        public void OnCustomAuthenticationResponse(Dictionary<string, object> data) { }
+
+        public void OnCustomAuthenticationFailed(string debugMessage) { }
     }
 }
 

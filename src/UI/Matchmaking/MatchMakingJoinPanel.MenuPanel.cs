@@ -32,6 +32,8 @@ namespace UI.Matchmaking
             _joinButton = root?.Q<Button>("join-button");
             _quickJoinButton = root?.Q<Button>("quick-join-button");
             _refreshButton = root?.Q<Button>("refresh-button");
+            _joinWithCodeButton = root?.Q<Button>("join-with-code-button");
+            _showBlockedPlayersButton = root?.Q<Button>("show-blocked-players-button");
         }
     }
 }

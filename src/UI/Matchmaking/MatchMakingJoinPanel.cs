@@ -99,6 +99,7 @@ namespace UI.Matchmaking
     }
     public void OnUpdate()
     {
+      MatchList.OnUpdate();
     }
 
     public void RefreshMatchList()

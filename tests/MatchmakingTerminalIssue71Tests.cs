@@ -1,0 +1,136 @@
+using System.Collections.Generic;
+using System.Threading;
+using Cinemachine;
+using Gameplay.Terminals;
+using Photon.Pun;
+using SYSALIN.GameLoopStateMachine;
+using SYSALIN.GameLoopStateMachine.GameStates;
+using UI;
+using UI.Matchmaking;
+using UnityEngine;
+using UnityEngine.UIElements;
+using Xunit;
+
+/// <summary>
+/// Issue 71, UI 4: browsing and joining from the hub's matchmaking terminal, as its scene holds it
+/// (ui-code-client-root job 4).
+/// </summary>
+[Collection("Engine")]
+public class MatchmakingTerminalIssue71Tests
+{
+    /// <summary>
+    /// The hub room, and the terminal enabled on its layout with its inspector fields set, with the
+    /// lobby listing zulu, alpha and mike (in the connected region).
+    /// </summary>
+    static MatchmakingTerminal HubTerminal()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        new GameObject("Game").AddComponent<Client.Game>();
+        MatchMaker.matchmakingRooms.Clear();
+        foreach (var name in new[] { "zulu", "alpha", "mike" })
+        {
+            MatchMaker.matchmakingRooms.Add(new OpponentRoomInfo { RoomUid = name, Players = 1, MaxPlayers = 4, IsOpen = true, ServerRegionCode = MatchMaker.CurrentRegion.Code });
+        }
+
+        var go = new GameObject("MatchmakingTerminal");
+        go.SetActive(false);
+        go.AddComponent<SignTerminal>();
+        var document = go.AddComponent<UIDocument>();
+        document.panelSettings = ScriptableObject.CreateInstance<PanelSettings>();
+        document.visualTreeAsset = VisualTreeAsset.Load("src/UI/Matchmaking/MatchmakingTerminal.uxml");
+        var screen = go.AddComponent<TerminalScreen>();
+        screen.virtualCamera = go.AddComponent<CinemachineVirtualCamera>();
+        screen.interactClicker = go.AddComponent<SYSALIN.Client.Ship.Interactions.ClickerInteractable>();
+        screen.offlineOverlay = new GameObject("Offline");
+        var terminal = go.AddComponent<MatchmakingTerminal>();
+        terminal.document = document;
+        terminal.entryPrefab = ScriptableObject.CreateInstance<VisualTreeAsset>();
+        terminal.roomSettings = new MatchmakingRoomSetup();
+        terminal.terminal = screen;
+        terminal.tabs = document.rootVisualElement.Q<TabsRibbon>();
+        go.SetActive(true);
+        Engine.RunFrames(30);
+        return terminal;
+    }
+
+    static List<string> Rows(MatchmakingTerminal terminal)
+    {
+        return terminal.matchMakingJoinPanel.MatchList.scrollList.SortableData.ConvertAll(room => room.RoomId);
+    }
+
+    /// <summary>
+    /// A refresh lists the lobby's rooms, the name sort orders them, the join-with-code button
+    /// asks for the code, and the wheel moved down twice then the primary button raises the join
+    /// request for the second room.
+    /// </summary>
+    [Fact]
+    public void TheTerminalListsSortsAndJoinsThePickedRoom()
+    {
+        var loginRequest = NetworkController.OnLoginRequest;
+        var requests = new List<NetEventArgs>();
+        NetworkController.OnLoginRequest = requests.Add;
+        MatchmakingTerminal terminal = HubTerminal();
+        VisualElement root = terminal.document.rootVisualElement;
+        try
+        {
+            SettingsIssue52Tests.Click(root.Q<Button>("refresh-button"));
+            for (int i = 0; i < 300 && Rows(terminal).Count == 0; i++)
+            {
+                Thread.Sleep(10);
+                Engine.RunFrame();
+            }
+            Assert.Equal(new[] { "zulu", "alpha", "mike" }, Rows(terminal));
+            SettingsIssue52Tests.Click(root.Q<SortButtonVE>("name-button"));
+            Assert.Equal(new[] { "alpha", "mike", "zulu" }, Rows(terminal));
+
+            SettingsIssue52Tests.Click(root.Q<Button>("join-with-code-button"));
+            Assert.Equal("Join Room", UIBase.PendingTextField.Title);
+
+            terminal.OnEnterUI();
+            UIInput.ScrollWheel(-1f);
+            UIInput.ScrollWheel(-1f);
+            UIInput.ClickButtonOne(Time.time);
+            Assert.Equal("mike", Assert.IsType<NetEventArgs_MMCode>(Assert.Single(requests)).RoomName);
+        }
+        finally
+        {
+            terminal.OnLeaveUI();
+            Object.DestroyImmediate(terminal.gameObject);
+            NetworkController.OnLoginRequest = loginRequest;
+            MatchMaker.matchmakingRooms.Clear();
+        }
+    }
+
+    /// <summary>
+    /// The panel's quick join leaves the hub room and joins the open room the server holds; there,
+    /// the list's quick join with rooms listed takes the first one into the join state on the next
+    /// update.
+    /// </summary>
+    [Fact]
+    public void QuickJoinFromTheHubReachesARoomAndTheListsQuickJoinRunsOnTheNextUpdate()
+    {
+        MatchmakingTerminal terminal = HubTerminal();
+        VisualElement root = terminal.document.rootVisualElement;
+        var machine = new GameObject("GameStateMachine").AddComponent<GameStateMachine>();
+        new GameObject("GSJoinExternalGame").AddComponent<GSJoinExternalGame>();
+        try
+        {
+            PhotonNetwork.NetworkingClient.AddServerRoom("zulu", 1, 4);
+            SettingsIssue52Tests.Click(root.Q<Button>("quick-join-button"));
+            Engine.RunFrames(5);
+            Assert.Equal("zulu", PhotonNetwork.CurrentRoom.Name);
+
+            SettingsIssue52Tests.Click(root.Q<SortButtonVE>("name-button"));
+            SettingsIssue52Tests.Click(root.Q<ButtonVE>("list-ui__quick-join"));
+            Engine.RunFrame();
+            Assert.True(machine.IsInState<GSJoinExternalGame>());
+            Assert.Equal("alpha", machine.GetState<GSJoinExternalGame>()._roomToJoin);
+        }
+        finally
+        {
+            Object.DestroyImmediate(terminal.gameObject);
+            MatchMaker.matchmakingRooms.Clear();
+        }
+    }
+}
