@@ -93,6 +93,10 @@ public partial class MatchMakingMenu : MenuScreen
         _crossplayToggleJoin.RegisterValueChangedCallback(OnCrossplayToggled);
 
         _roomNameField = _matchMakingJoinPanel.lobbyNameTextField;
+        // The name and private controls are the host's choices: they sit in the host panel, shown
+        // with it.
+        _hostPanel.Add(_roomNameField);
+        _hostPanel.Add(_privateGameToggle);
 
         _playerLimitLabel = _hostPanel.Q<Label>(name: "player-limit-label");
         _playerLimitVE = _hostPanel.Q<SliderIntSettingEntryVE>();

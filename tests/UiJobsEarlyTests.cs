@@ -347,7 +347,7 @@ public class UiJobsEarlyTests
         // the main menu's root.
         matchMaking.Setup(doc.rootVisualElement);
         Engine.RunFrames(1);
-        var toggle = doc.rootVisualElement.Q<Toggle>("private-game-toggle");
+        var toggle = doc.rootVisualElement.Q("host-panel-container").Q<Toggle>("private-game-toggle");
 
         toggle.value = true;
         Assert.False(matchMaking.HostPublicGame);

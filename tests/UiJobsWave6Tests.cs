@@ -35,8 +35,8 @@ public class UiJobsWave6Tests
         {
             var menu = (MatchMakingMenu)MenuScreenManager.GetMenuScreenByNavType(NavType.MatchmakingMain);
             menu.ToggleHostPanel();
-            menu._privateGameToggle.value = true;
-            menu._roomNameField.value = "Nebula";
+            menu._hostPanel.Q<Toggle>("private-game-toggle").value = true;
+            menu._hostPanel.Q<TextField>("lobby-name-field").value = "Nebula";
             using (ChangeEvent<int> limit = ChangeEvent<int>.GetPooled(6, 4))
             {
                 limit.target = menu._playerLimitVE;

@@ -1,0 +1,76 @@
+using Photon.Pun;
+using Photon.Realtime;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UIElements;
+using Xunit;
+
+/// <summary>
+/// Issue 71: the main menu's host panel names the hosted game and makes it private, and its join
+/// panel lists the server's rooms (ui-code-client-root jobs 3 and 4).
+/// </summary>
+[Collection("Engine")]
+public class MainMenuIssue71Tests
+{
+    /// <summary>
+    /// From the menu controller's start, the title menu's play button shows the host panel with the
+    /// name field and the private toggle in it; a name typed there and the toggle set reach the room
+    /// that the start button creates.
+    /// </summary>
+    [Fact]
+    public void TheNameAndPrivacySetOnTheHostPanelReachTheCreatedRoom()
+    {
+        UIDocument document = TitleScreen(out _);
+        SceneManager.RegisterScene(GameRoot.NetworkService.HubScene);
+        try
+        {
+            Engine.RunFrames(100);
+            VisualElement root = document.rootVisualElement;
+            SettingsIssue52Tests.Click(root.Q<Label>("playButton"));
+            VisualElement hostPanel = root.Q("host-panel-container");
+            var name = hostPanel.Q<TextField>("lobby-name-field");
+            var privateGame = hostPanel.Q<Toggle>("private-game-toggle");
+            for (VisualElement shown = name; shown != null; shown = shown.parent)
+                Assert.True(shown.IsVisible(), shown.name);
+            for (VisualElement shown = privateGame; shown != null; shown = shown.parent)
+                Assert.True(shown.IsVisible(), shown.name);
+
+            name.value = "Crew Host";
+            privateGame.value = true;
+            SettingsIssue52Tests.Click(hostPanel.Q<Button>("start-game-button"));
+            Engine.RunFrames(5);
+
+            Room room = PhotonNetwork.CurrentRoom;
+            Assert.Equal("Crew Host", room?.Name);
+            Assert.False(room.IsVisible);
+            Assert.Equal(true, room.CustomProperties[RoomVariable.IsPrivate]);
+        }
+        finally
+        {
+            Reset();
+        }
+    }
+
+    private static UIDocument TitleScreen(out MatchMakingMenu menu)
+    {
+        Engine.Reset();
+        MenuScreenController._isInitialized = false;
+        MenuScreenManager.TransitionUIController.Left(NavType.MatchmakingHost);
+        MenuScreenManager.TransitionUIController.Left(NavType.MatchmakingJoin);
+        var controller = TallyEscapeMenuTests.CreateMenus();
+        foreach (MenuScreen bare in new[] { controller.TitleMenu, controller.MatchMakingMenu })
+            Object.DestroyImmediate(bare.gameObject);
+        UIDocument document = MenuStackIssue62Tests.TitleScreen(controller);
+        menu = (MatchMakingMenu)controller.MatchMakingMenu;
+        return document;
+    }
+
+    private static void Reset()
+    {
+        MenuScreenController._isInitialized = false;
+        Main.firstMenuLoaded = false;
+        LocalizationFonts.Instance = null;
+        GameStateManager.GameState.Paused = false;
+        SceneManager.ClearRegisteredScenes();
+    }
+}
