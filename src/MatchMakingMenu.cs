@@ -74,6 +74,8 @@ public partial class MatchMakingMenu : MenuScreen
             "TOOLTIP_NOT_SIGNED_INTO_EPIC_ONLINE_SERVICES";
 
         _matchMakingJoinPanel = new MatchMakingJoinPanel(mainMenuRoot.Q<VisualElement>(name: "join-panel-container"));
+        _matchMakingJoinPanel.entryPrefab = EntryPrefab;
+        _matchMakingJoinPanel.BlockedPlayersWindow = new MatchmakingBlockedPlayersWindow { _entryPrefab = BlockedPlayerPrefab };
 
         // Wraps the navigator found inside the join panel rather than querying the main root.
         _joinRoomNav = new NavigatorVE(_matchMakingJoinPanel.joinPanel.Q<NavigatorVE>(Constants.Class.JOIN_ROOM_NAV));
@@ -128,6 +130,7 @@ public partial class MatchMakingMenu : MenuScreen
             .RegisterCallback<ClickEvent>(_ => OnSoloPlayButtonPressed());
         _startButton.RegisterCallback<ClickEvent>(_ => OnStartGameButtonPressed());
         _joinPanelBackButton.RegisterCallback<ClickEvent>(_ => ToggleJoinPanel());
+        _matchMakingJoinPanel.Init();
     }
 
     /// <summary>
@@ -198,6 +201,7 @@ public partial class MatchMakingMenu : MenuScreen
         bool shouldShow = !_matchMakingJoinPanel.joinPanel.IsVisible();
         bool result = await NavigationManager.NavigateTask(NavType.MatchmakingJoin, shouldShow, force: !shouldShow);
         Debug.Log($"Join panel toggle: {result}");
+        _matchMakingJoinPanel.OnActiveChanged(_matchMakingJoinPanel.joinPanel.IsVisible());
         
         if (!GameRoot.TutorialManager.IsTutorialActive && shouldShow)
         {

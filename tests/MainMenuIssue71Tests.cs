@@ -1,5 +1,8 @@
+using System.Collections.Generic;
+using System.Reflection;
 using Photon.Pun;
 using Photon.Realtime;
+using UI.Matchmaking;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UIElements;
@@ -47,6 +50,48 @@ public class MainMenuIssue71Tests
         }
         finally
         {
+            Reset();
+        }
+    }
+
+    /// <summary>
+    /// From the menu controller's start, the title menu's join button shows the main menu's join
+    /// panel; its refresh button lists the rooms the server holds.
+    /// </summary>
+    [Fact]
+    public void TheMainMenusJoinPanelListsTheServersRoomsOnRefresh()
+    {
+        UIDocument document = TitleScreen(out MatchMakingMenu menu);
+        menu.EntryPrefab = ScriptableObject.CreateInstance<VisualTreeAsset>();
+        var listed = new List<OpponentRoomInfo>(MatchMaker.matchmakingRooms);
+        // The matchmaker subscribes its listener once a process; the engine's reset gave Photon a new client.
+        typeof(MatchMaker).GetField("_listener", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+        try
+        {
+            MatchMaker.matchmakingRooms.Clear();
+            // On the master server, as the boot's connect leaves the client.
+            PhotonNetwork.ConnectUsingSettings();
+            Engine.RunFrames(100);
+            foreach (var room in new[] { "zulu", "alpha", "mike" })
+                PhotonNetwork.NetworkingClient.AddServerRoom(room, 1, 4);
+            VisualElement root = document.rootVisualElement;
+            SettingsIssue52Tests.Click(root.Q<Label>("joinButton"));
+            VisualElement joinPanel = root.Q("join-panel-container");
+            Assert.True(joinPanel.IsVisible());
+            Engine.RunFrames(3);
+
+            SettingsIssue52Tests.Click(joinPanel.Q<Button>("refresh-button"));
+            // The refresh is debounced by a second of wall-clock time.
+            System.Threading.Thread.Sleep(1100);
+            Engine.RunFrames(3);
+
+            Assert.Equal(new[] { "zulu", "alpha", "mike" },
+                menu._matchMakingJoinPanel.MatchList.scrollList.SortableData.ConvertAll(room => room.RoomId));
+        }
+        finally
+        {
+            MatchMaker.matchmakingRooms.Clear();
+            MatchMaker.matchmakingRooms.AddRange(listed);
             Reset();
         }
     }
