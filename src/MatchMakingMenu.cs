@@ -134,10 +134,11 @@ public partial class MatchMakingMenu : MenuScreen
     }
 
     /// <summary>
-    /// Tutorial main-menu handling only runs while UI has focus.
+    /// Ticks the join panel; tutorial main-menu handling only runs while UI has focus.
     /// </summary>
     public void Update()
     {
+        _matchMakingJoinPanel.OnUpdate();
         if (!FocusManager.IsUIFocused)
         {
             return;

@@ -25,7 +25,10 @@ public partial class MatchmakingRoom
     public string ClusterRegion;
     public float ClusterPingTime;
     public float PeakPing;
-    public Sprite RegionIcon;
+    /// <summary>
+    /// The icon of the region the room is hosted in.
+    /// </summary>
+    public Sprite RegionIcon => Client.Game.Instance.Visuals.RegionIcons.Find(icon => icon.name == ServerRegion);
     public EActionType Action;
 
     public MatchmakingRoom()

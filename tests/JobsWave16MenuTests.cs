@@ -29,7 +29,10 @@ public class JobsWave16MenuTests
         menuObject.SetActive(true);
         try
         {
-            menu.StartAsTitleMenu(new GameObject("MatchMaking").AddComponent<MatchMakingMenu>());
+            // The matchmaking screen, not shown.
+            var matchMaking = new GameObject("MatchMaking");
+            matchMaking.SetActive(false);
+            menu.StartAsTitleMenu(matchMaking.AddComponent<MatchMakingMenu>());
             Engine.RunFrames(1);
             Assert.Null(GameLoopState.Instance);
 
@@ -65,7 +68,10 @@ public class JobsWave16MenuTests
         GlobalMatchStartEvent.OnMatchStart += onMatchStart;
         try
         {
-            new GameObject("MatchMaking").AddComponent<MatchMakingMenu>().OnStartGameButtonPressed();
+            // The matchmaking screen, not shown.
+            var matchMaking = new GameObject("MatchMaking");
+            matchMaking.SetActive(false);
+            matchMaking.AddComponent<MatchMakingMenu>().OnStartGameButtonPressed();
             Engine.RunFrames(3);
 
             Assert.Equal(MatchStart.MatchStartReason.StartHubLevel, started?.matchStartReason);

@@ -27,7 +27,8 @@ public class LoadoutIssue71Tests
         document.rootVisualElement.style.display = DisplayStyle.None;
         go.AddComponent<UI.Core.Audio.UIAudioProvider>();
         go.AddComponent<RewardExpBar>().OpenLogBookBtn = go.AddComponent<UnityEngine.UI.Button>();
-        new GameObject("RenderCamera").AddComponent<Camera>().transform.SetParent(go.transform);
+        // The render camera sits on the terminal's object, whose entering and leaving switch it.
+        go.AddComponent<Camera>();
         var screen = go.AddComponent<TerminalScreen>();
         screen.virtualCamera = go.AddComponent<Cinemachine.CinemachineVirtualCamera>();
         var terminal = go.AddComponent<PersonalLoadoutTerminal>();

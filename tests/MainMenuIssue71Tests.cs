@@ -56,13 +56,15 @@ public class MainMenuIssue71Tests
 
     /// <summary>
     /// From the menu controller's start, the title menu's join button shows the main menu's join
-    /// panel; its refresh button lists the rooms the server holds.
+    /// panel; its refresh button lists the rooms the server holds, and after the name sort the
+    /// list's quick join, run on the menu's next frame, joins the first.
     /// </summary>
     [Fact]
     public void TheMainMenusJoinPanelListsTheServersRoomsOnRefresh()
     {
         UIDocument document = TitleScreen(out MatchMakingMenu menu);
-        menu.EntryPrefab = ScriptableObject.CreateInstance<VisualTreeAsset>();
+        new GameObject("GameStateMachine").AddComponent<SYSALIN.GameLoopStateMachine.GameStateMachine>();
+        new GameObject("GSJoinExternalGame").AddComponent<SYSALIN.GameLoopStateMachine.GameStates.GSJoinExternalGame>();
         var listed = new List<OpponentRoomInfo>(MatchMaker.matchmakingRooms);
         // The matchmaker subscribes its listener once a process; the engine's reset gave Photon a new client.
         typeof(MatchMaker).GetField("_listener", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
@@ -87,6 +89,11 @@ public class MainMenuIssue71Tests
 
             Assert.Equal(new[] { "zulu", "alpha", "mike" },
                 menu._matchMakingJoinPanel.MatchList.scrollList.SortableData.ConvertAll(room => room.RoomId));
+
+            SettingsIssue52Tests.Click(joinPanel.Q<SortButtonVE>("name-button"));
+            SettingsIssue52Tests.Click(joinPanel.Q<ButtonVE>("list-ui__quick-join"));
+            Engine.RunFrames(3);
+            Assert.Equal("alpha", PhotonNetwork.CurrentRoom?.Name);
         }
         finally
         {

@@ -26,11 +26,15 @@ public class MatchmakingTerminalIssue71Tests
     {
         Engine.Reset();
         Rooms.JoinOfflineRoom();
-        new GameObject("Game").AddComponent<Client.Game>();
+        var game = new GameObject("Game").AddComponent<Client.Game>();
+        string region = MatchMaker.CurrentRegion.Code;
+        var icon = Sprite.Create(new Texture2D(1, 1) { name = region }, new Rect(0, 0, 1, 1), Vector2.zero);
+        icon.name = region;
+        game.Visuals.RegionIcons.Add(icon);
         MatchMaker.matchmakingRooms.Clear();
         foreach (var name in new[] { "zulu", "alpha", "mike" })
         {
-            MatchMaker.matchmakingRooms.Add(new OpponentRoomInfo { RoomUid = name, Players = 1, MaxPlayers = 4, IsOpen = true, ServerRegionCode = MatchMaker.CurrentRegion.Code });
+            MatchMaker.matchmakingRooms.Add(new OpponentRoomInfo { RoomUid = name, Players = 1, MaxPlayers = 4, IsOpen = true, ServerRegionCode = region });
         }
 
         var go = new GameObject("MatchmakingTerminal");
@@ -39,10 +43,13 @@ public class MatchmakingTerminalIssue71Tests
         var document = go.AddComponent<UIDocument>();
         document.panelSettings = ScriptableObject.CreateInstance<PanelSettings>();
         document.visualTreeAsset = VisualTreeAsset.Load("src/UI/Matchmaking/MatchmakingTerminal.uxml");
+        document.rootVisualElement.style.display = DisplayStyle.None;
         var screen = go.AddComponent<TerminalScreen>();
         screen.virtualCamera = go.AddComponent<CinemachineVirtualCamera>();
         screen.interactClicker = go.AddComponent<SYSALIN.Client.Ship.Interactions.ClickerInteractable>();
         screen.offlineOverlay = new GameObject("Offline");
+        // The prefab wires the clicker's press to the screen.
+        screen.interactClicker.buttonPressed.AddListener(screen.OnInteractClicked);
         var terminal = go.AddComponent<MatchmakingTerminal>();
         terminal.document = document;
         terminal.entryPrefab = ScriptableObject.CreateInstance<VisualTreeAsset>();
@@ -52,6 +59,17 @@ public class MatchmakingTerminalIssue71Tests
         go.SetActive(true);
         Engine.RunFrames(30);
         return terminal;
+    }
+
+    /// <summary>
+    /// The player uses the terminal: its screen opens, and the refresh that showing the join panel
+    /// starts (debounced by a second of wall-clock time) lands.
+    /// </summary>
+    static void Open(MatchmakingTerminal terminal)
+    {
+        terminal.terminal.interactClicker.StartClick();
+        Thread.Sleep(1100);
+        Engine.RunFrames(3);
     }
 
     static List<string> Rows(MatchmakingTerminal terminal)
@@ -74,12 +92,7 @@ public class MatchmakingTerminalIssue71Tests
         VisualElement root = terminal.document.rootVisualElement;
         try
         {
-            SettingsIssue52Tests.Click(root.Q<Button>("refresh-button"));
-            for (int i = 0; i < 300 && Rows(terminal).Count == 0; i++)
-            {
-                Thread.Sleep(10);
-                Engine.RunFrame();
-            }
+            Open(terminal);
             Assert.Equal(new[] { "zulu", "alpha", "mike" }, Rows(terminal));
             SettingsIssue52Tests.Click(root.Q<SortButtonVE>("name-button"));
             Assert.Equal(new[] { "alpha", "mike", "zulu" }, Rows(terminal));
@@ -87,7 +100,6 @@ public class MatchmakingTerminalIssue71Tests
             SettingsIssue52Tests.Click(root.Q<Button>("join-with-code-button"));
             Assert.Equal("Join Room", UIBase.PendingTextField.Title);
 
-            terminal.OnEnterUI();
             UIInput.ScrollWheel(-1f);
             UIInput.ScrollWheel(-1f);
             UIInput.ClickButtonOne(Time.time);
@@ -95,7 +107,7 @@ public class MatchmakingTerminalIssue71Tests
         }
         finally
         {
-            terminal.OnLeaveUI();
+            UIInput.ClickButtonTwo();
             Object.DestroyImmediate(terminal.gameObject);
             NetworkController.OnLoginRequest = loginRequest;
             MatchMaker.matchmakingRooms.Clear();
@@ -103,9 +115,9 @@ public class MatchmakingTerminalIssue71Tests
     }
 
     /// <summary>
-    /// The panel's quick join leaves the hub room and joins the open room the server holds; there,
-    /// the list's quick join with rooms listed takes the first one into the join state on the next
-    /// update.
+    /// Back at the terminal after closing it once, the panel's quick join leaves the hub room and
+    /// joins the open room the server holds, once, with no error; there, the list's quick join
+    /// with rooms listed takes the first one into the join state on the next update.
     /// </summary>
     [Fact]
     public void QuickJoinFromTheHubReachesARoomAndTheListsQuickJoinRunsOnTheNextUpdate()
@@ -114,12 +126,25 @@ public class MatchmakingTerminalIssue71Tests
         VisualElement root = terminal.document.rootVisualElement;
         var machine = new GameObject("GameStateMachine").AddComponent<GameStateMachine>();
         new GameObject("GSJoinExternalGame").AddComponent<GSJoinExternalGame>();
+        var errors = new List<string>();
+        Application.LogCallback collect = (condition, stackTrace, type) =>
+        {
+            if (type == LogType.Error)
+            {
+                errors.Add(condition);
+            }
+        };
+        Application.logMessageReceived += collect;
         try
         {
             PhotonNetwork.NetworkingClient.AddServerRoom("zulu", 1, 4);
+            Open(terminal);
+            UIInput.ClickButtonTwo();
+            Open(terminal);
             SettingsIssue52Tests.Click(root.Q<Button>("quick-join-button"));
             Engine.RunFrames(5);
             Assert.Equal("zulu", PhotonNetwork.CurrentRoom.Name);
+            Assert.Empty(errors);
 
             SettingsIssue52Tests.Click(root.Q<SortButtonVE>("name-button"));
             SettingsIssue52Tests.Click(root.Q<ButtonVE>("list-ui__quick-join"));
@@ -129,6 +154,8 @@ public class MatchmakingTerminalIssue71Tests
         }
         finally
         {
+            Application.logMessageReceived -= collect;
+            UIInput.ClickButtonTwo();
             Object.DestroyImmediate(terminal.gameObject);
             MatchMaker.matchmakingRooms.Clear();
         }

@@ -38,12 +38,14 @@ public class MenuFilesTests
         news.DefaultNews1 = NewsAsset("NEWS_PATCH");
         news.DefaultNews2 = NewsAsset("NEWS_EVENT");
         Engine.RunFrames(1);
+        new GameObject("Game").AddComponent<Client.Game>();
         var menuObject = new GameObject("TitleMenu");
         menuObject.SetActive(false);
         var document = menuObject.AddComponent<UIDocument>();
         document.visualTreeAsset = VisualTreeAsset.Load("src/TitleMenu.uxml");
         var mainMenu = menuObject.AddComponent<MainMenu>();
         var matchMaking = menuObject.AddComponent<MatchMakingMenu>();
+        matchMaking.EntryPrefab = ScriptableObject.CreateInstance<VisualTreeAsset>();
         var title = menuObject.AddComponent<TitleMenu>();
         title.UIDoc = document;
         title.TitleMenuServerStatusInfo = new TitleMenuServerStatusInfo();

@@ -12,10 +12,12 @@ public class MenuStackIssue62Tests
 {
     /// <summary>
     /// The title screen as a scene holds it (its document with the main menu, the matchmaking
-    /// menu and the title menu, inactive until the stack shows it), handed to the controller.
+    /// menu with its room row layout and the title menu, inactive until the stack shows it), handed
+    /// to the controller, beside the client's game.
     /// </summary>
     internal static UIDocument TitleScreen(MenuScreenController controller)
     {
+        new GameObject("Game").AddComponent<Client.Game>();
         var fonts = new GameObject("LocalizationFonts").AddComponent<LocalizationFonts>();
         fonts.specialFontSets = new LocalizationFonts.FontSet[0];
         fonts.defaultFontSets = new LocalizationFonts.FontSet();
@@ -24,7 +26,9 @@ public class MenuStackIssue62Tests
         var document = titleObject.AddComponent<UIDocument>();
         document.visualTreeAsset = VisualTreeAsset.Load("src/TitleMenu.uxml");
         titleObject.AddComponent<MainMenu>();
-        controller.MatchMakingMenu = titleObject.AddComponent<MatchMakingMenu>();
+        var matchMaking = titleObject.AddComponent<MatchMakingMenu>();
+        matchMaking.EntryPrefab = ScriptableObject.CreateInstance<VisualTreeAsset>();
+        controller.MatchMakingMenu = matchMaking;
         var title = titleObject.AddComponent<TitleMenu>();
         title.UIDoc = document;
         title.TitleMenuServerStatusInfo = new TitleMenuServerStatusInfo();

@@ -342,10 +342,12 @@ public class UiJobsEarlyTests
         var menu = menuObject.AddComponent<MainMenu>();
         menuObject.SetActive(true);
         var matchMaking = new GameObject("MatchMaking").AddComponent<MatchMakingMenu>();
+        matchMaking.EntryPrefab = ScriptableObject.CreateInstance<VisualTreeAsset>();
         menu.StartAsTitleMenu(matchMaking);
-        // The menu screen controller (left out of the build) sets the matchmaking screen up on
-        // the main menu's root.
+        // The matchmaking screen is set up on the main menu's root, as its OnInitialize sets it up
+        // on its own document.
         matchMaking.Setup(doc.rootVisualElement);
+        matchMaking.Init();
         Engine.RunFrames(1);
         var toggle = doc.rootVisualElement.Q("host-panel-container").Q<Toggle>("private-game-toggle");
 

@@ -28,9 +28,10 @@ public class UiJobsWave6Tests
     {
         Engine.Reset();
         SceneManager.RegisterScene(GameRoot.NetworkService.HubScene);
+        new GameObject("Game").AddComponent<Client.Game>();
         var menuObject = new GameObject("MatchMaking");
         menuObject.AddComponent<UIDocument>().visualTreeAsset = VisualTreeAsset.Load("src/MainMenu.uxml");
-        menuObject.AddComponent<MatchMakingMenu>();
+        menuObject.AddComponent<MatchMakingMenu>().EntryPrefab = ScriptableObject.CreateInstance<VisualTreeAsset>();
         try
         {
             var menu = (MatchMakingMenu)MenuScreenManager.GetMenuScreenByNavType(NavType.MatchmakingMain);

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using UnityEngine;
 using UnityEngine.UIElements;
 
 namespace Client
@@ -9,6 +11,11 @@ namespace Client
     public class GameVisuals
     {
         public VisualTreeAsset BlockedPlayerPrefab;
+
+        /// <summary>
+        /// The icon of each server region, named after the region's code.
+        /// </summary>
+        public List<Sprite> RegionIcons = new List<Sprite>();
     }
 
     public partial class Game

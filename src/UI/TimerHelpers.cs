@@ -57,7 +57,8 @@ namespace UI
     public static class UIHelpers
     {
         /// <summary>
-        /// A click on the button plays the sound, then runs the callback.
+        /// A click on the button plays the sound, then runs the callback; it takes the place of the
+        /// button's earlier callback.
         /// </summary>
         public static void SetButtonCallback(UnityEngine.UIElements.Button button, Action callback, FMODUnity.EventReference sound)
         {
@@ -66,11 +67,11 @@ namespace UI
                 return;
             }
 
-            button.clicked += () =>
+            button.clickable = new UnityEngine.UIElements.Clickable(() =>
             {
                 FMODUnity.RuntimeManager.PlayOneShot(sound);
                 callback?.Invoke();
-            };
+            });
         }
     }
 }

@@ -133,6 +133,12 @@ namespace Gameplay.Terminals {
             // Toggle panel navigation
             if (navigatableUI != null) {
                 navigatableUI.enabled = active;
+                if (active) {
+                    navigatableUI.OnEnterUI();
+                }
+                else {
+                    navigatableUI.OnLeaveUI();
+                }
             }
             
             // Listeners are told of the new state right away, before the fade has finished.

@@ -34,6 +34,7 @@ namespace UI.Matchmaking
         public void Awake()
         {
             InitInputManager(Object.FindObjectOfType<InputManager>());
+            terminal.OnPanelActivationChanged += PanelActiveChange;
         }
         public void OnEnable()
         {
@@ -135,6 +136,7 @@ namespace UI.Matchmaking
         }
         public void OnDestroy()
         {
+            terminal.OnPanelActivationChanged -= PanelActiveChange;
             // The null check guards teardown order when MatchMaker's target list is already gone.
             if (MatchMaker.InRoomCallbackTargets != null)
             {
