@@ -6,7 +6,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Issue 68, gameplay job 32: an NPC ordered to orbit an object flies around it.
+/// Issue 68, gameplay job 32: an NPC ordered to orbit an object flies around it, within 15 m of
+/// its orbitRadius (issue 72).
 /// </summary>
 [Collection("Engine")]
 public class OrbitIssue68Tests
@@ -33,13 +34,16 @@ public class OrbitIssue68Tests
         Engine.RunFrames(1);
 
         Assert.True(ai.ExecuteCommand(new OrbitCommand(null, target, 0f, 0f)));
-        float closest = float.MaxValue;
+        Engine.RunFrames(900);
+        float closest = float.MaxValue, farthest = 0f;
         for (int i = 0; i < 900; i++)
         {
             Engine.RunFrame();
             closest = Mathf.Min(closest, Vector3.Distance(npc.transform.position, target.transform.position));
+            farthest = Mathf.Max(farthest, Vector3.Distance(npc.transform.position, target.transform.position));
         }
         Assert.Same(orbit, ai.CurrentBeh);
-        Assert.InRange(closest, 0f, 100f);
+        Assert.InRange(closest, 45f, 75f);
+        Assert.InRange(farthest, 45f, 75f);
     }
 }

@@ -20,7 +20,6 @@ namespace Gameplay.NPC.AI
             if (Target != target || orbitingPathData.InterestPoints == null)
             {
                 TryActivateAction(target);
-                GenerateNewOrbit();
             }
 
             Tick();

@@ -31,6 +31,9 @@ namespace Gameplay.NPC.AI {
         this.towardsTargetInstruction = new FITowardsTarget();
       }
       this.towardsTargetInstruction.Initialize(ai);
+      if (this.orbitingPathData == null) {
+        this.orbitingPathData = new DataPathCalculatorOrbit();
+      }
 
       this.instructionData.Add(this.towardsTargetInstruction);
       this.instructionData.AddRange(this.orbitingPathData.ExecuteInstructions);
@@ -62,7 +65,9 @@ namespace Gameplay.NPC.AI {
 
       this.instructionsStatuses.Clear();
       this.overrideSpeedDirection = false;
-      this.towardsTargetInstruction.DirectionOfTarget3D = this.Target.transform.position;
+      // The controller flies the first instruction, so it heads where the path's own instruction
+      // (the second) steers: the orbit's current point.
+      this.towardsTargetInstruction.DirectionOfTarget3D = this.instructionData[1].NextNear;
 
       SortNextInstructions(3);
       ProcessNextInstructions();
@@ -115,6 +120,7 @@ namespace Gameplay.NPC.AI {
       };
       this.orbitingPathData.PathLeeway = radius * 1.3f;
       this.orbitingPathData.PathDiameter = 1;
+      this.orbitingPathData.OrbitWSPlaneNormal = Vector3.up;
     }
 
     /// <summary>
@@ -132,6 +138,7 @@ namespace Gameplay.NPC.AI {
       };
       this.orbitingPathData.PathLeeway = radius * 1.3f;
       this.orbitingPathData.PathDiameter = 1;
+      this.orbitingPathData.OrbitWSPlaneNormal = this.Target.transform.right;
     }
 
     public override void Reset() {
@@ -149,11 +156,16 @@ namespace Gameplay.NPC.AI {
     }
 
     /// <summary>
-    /// Starts orbiting the target; false without one.
+    /// Starts orbiting the target on a new orbit laid round it; false without one.
     /// </summary>
     public bool TryActivateAction(OrbitObject target) {
       this.Target = target;
-      return target != null;
+      if (target == null) {
+        return false;
+      }
+      Reset();
+      GenerateNewOrbit();
+      return true;
     }
   }
 }

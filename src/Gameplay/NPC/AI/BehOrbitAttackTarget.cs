@@ -49,7 +49,7 @@ namespace Gameplay.NPC.AI
 			// same command keeps action state.
 			if(Target != command.data.target)
 			{
-				orbitTargetAction.Target = command.data.target;
+				orbitTargetAction.TryActivateAction(command.data.target);
 				attackAction.Target = command.data.target;
 			}
 

@@ -81,7 +81,15 @@ namespace Gameplay.NPC.AI
             }
 
             _currentPoint = Mathf.Clamp(_currentPoint, 0, InterestPoints.Length - 1);
-            if (Vector3.Distance(FromPoint, InterestPoints[_currentPoint]) <= Mathf.Max(PathDiameter, 0.01f))
+            Vector3 axis = OrbitWSPlaneNormal.sqrMagnitude > 0f ? OrbitWSPlaneNormal : Vector3.up;
+            float step = OrbitForwardDegrees != 0f ? OrbitForwardDegrees : DEFAULT_STEP_DEGREES;
+            Vector3 nextPoint = InterestPoints.Length > 1
+                ? InterestPoints[(_currentPoint + 1) % InterestPoints.Length]
+                : center + Quaternion.AngleAxis(step, axis) * (InterestPoints[0] - center);
+            // A point is passed when the ship comes within PathDiameter of it, or is already as
+            // near the next point as the point itself is.
+            if (Vector3.Distance(FromPoint, InterestPoints[_currentPoint]) <= Mathf.Max(PathDiameter, 0.01f)
+                || Vector3.Distance(FromPoint, nextPoint) <= Vector3.Distance(InterestPoints[_currentPoint], nextPoint))
             {
                 if (InterestPoints.Length > 1)
                 {
@@ -89,10 +97,7 @@ namespace Gameplay.NPC.AI
                 }
                 else
                 {
-                    Vector3 radial = InterestPoints[0] - center;
-                    Vector3 axis = OrbitWSPlaneNormal.sqrMagnitude > 0f ? OrbitWSPlaneNormal : Vector3.up;
-                    float step = OrbitForwardDegrees != 0f ? OrbitForwardDegrees : DEFAULT_STEP_DEGREES;
-                    InterestPoints[0] = center + Quaternion.AngleAxis(step, axis) * radial;
+                    InterestPoints[0] = nextPoint;
                 }
             }
 

@@ -1,0 +1,143 @@
+using System.Collections.Generic;
+using Gameplay.NPC.AI;
+using Photon.Pun;
+using ResourceAssets;
+using SYSALIN.Space;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Issue 72, gameplay jobs 31 and 32: an orbit attacker circles its target while it fires, and an
+/// orbit command flies round the target at its orbitRadius, a new target on an orbit of its own.
+/// </summary>
+[Collection("Engine")]
+public class OrbitIssue72Tests
+{
+    private static OrbitObject Station(string name, float orbitRadius, Vector3 position)
+    {
+        var go = new GameObject(name);
+        go.AddComponent<PhotonView>();
+        var station = go.AddComponent<OrbitObject>();
+        station.Radius = orbitRadius;
+        station.transform.position = position;
+        return station;
+    }
+
+    /// <summary>
+    /// Runs the frames and returns the nearest and farthest the NPC was from the target, and the
+    /// degrees it went round it.
+    /// </summary>
+    private static (float Nearest, float Farthest, float Degrees) Fly(GameObject npc, OrbitObject target, int frames)
+    {
+        float nearest = float.MaxValue, farthest = 0f, degrees = 0f;
+        Vector3 last = npc.transform.position - target.transform.position;
+        for (int i = 0; i < frames; i++)
+        {
+            Engine.RunFrame();
+            Vector3 now = npc.transform.position - target.transform.position;
+            nearest = Mathf.Min(nearest, now.magnitude);
+            farthest = Mathf.Max(farthest, now.magnitude);
+            degrees += Vector3.Angle(last, now);
+            last = now;
+        }
+        return (nearest, farthest, degrees);
+    }
+
+    // Job 31: the attack order goes to the orbit attacker (the idle default listed after it is
+    // bound too); it flies out to the target's orbit, goes round it and fires its weapon.
+    [Fact]
+    public void AnAttackOrderToAnOrbitAttackerCirclesItsTargetWhileFiring()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        Random.InitState(3);
+        var boltObject = new GameObject("PROJ-NPC-BOLT");
+        boltObject.SetActive(false);
+        boltObject.AddComponent<PhotonView>();
+        var boltBody = boltObject.AddComponent<OrbitObject>();
+        boltObject.AddComponent<SYSALIN.Space.Projectiles.SyncedProjectile>();
+        Assert.True(ScriptableObject.CreateInstance<CloneStarObjectContainer>().TryRegisterAsset(boltBody));
+        var target = Station("Raider", 100f, new Vector3(0, 0, 400));
+        var npc = new GameObject("OrbitAttacker");
+        npc.SetActive(false);
+        npc.AddComponent<PhotonView>();
+        var craft = npc.AddComponent<SpaceCraft>();
+        npc.AddComponent<Rigidbody>().useGravity = false;
+        npc.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.NpcShipMover>();
+        var weapon = new Gameplay.NPC.NpcWeapon
+        {
+            FireRate = new Gameplay.Utilities.ModifiableFloat(2f),
+            Range = new Gameplay.Utilities.ModifiableFloat(500f),
+            Accuracy = new Gameplay.Utilities.ModifiableFloat(100f),
+            CanShootRangeMultiplier = 1f,
+            ProjectileConfig = new Gameplay.NPC.NpcWeapon.ProjectileSpawnConfig { FirePosition = craft.transform },
+            Projectile = new MonoBehaviourRef(),
+            Shots = new List<SYSALIN.Game.SpaceObjects.Controllers.ShotConfig>
+            {
+                new SYSALIN.Game.SpaceObjects.Controllers.ShotConfig
+                {
+                    projectileRef = new MonoBehaviourRef { guid = GUIDUnion.Parse("PROJ-NPC-BOLT") },
+                    SpreadVertical = new Gameplay.Utilities.ModifiableFloat(0f),
+                    SpreadHorizontal = new Gameplay.Utilities.ModifiableFloat(0f),
+                },
+            },
+        };
+        npc.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.NpcShooter>().Weapons.Add(weapon);
+        var shots = 0;
+        weapon.OnWeaponProjectileSpawned += _ => shots++;
+        var orbitAttack = new BehOrbitAttackTarget();
+        var idle = new BehIdle();
+        var ai = npc.AddComponent<NpcAI>();
+        ai.behaviours = new List<BaseBehaviour> { orbitAttack, idle };
+        ai.MovementController = new MovementControllerHumanlike { MaxSpeed = 40f, Acceleration = 20f, MaxAngularVelocity = 90f, AngularVelocityAcceleration = 90f };
+        npc.SetActive(true);
+        Engine.RunFrames(1);
+        Assert.Same(idle, ai.CurrentBeh);
+
+        Assert.True(ai.ExecuteCommand(new CommandAttack(target)));
+        Fly(npc, target, 900);
+        var round = Fly(npc, target, 1200);
+
+        Assert.Same(orbitAttack, ai.CurrentBeh);
+        Assert.InRange(round.Nearest, 70f, 130f);
+        Assert.InRange(round.Farthest, 70f, 130f);
+        Assert.True(round.Degrees > 360f);
+        Assert.True(shots > 10);
+    }
+
+    // Job 32: ordered to orbit a station, the NPC goes round it near the station's orbitRadius;
+    // ordered on to a second station with another orbitRadius, it orbits that one at its own.
+    [Fact]
+    public void AnOrbitCommandKeepsTheNpcNearTheTargetsOrbitRadiusAndANewTargetGetsItsOwnOrbit()
+    {
+        Engine.Reset();
+        Random.InitState(8);
+        var first = Station("Station", 200f, new Vector3(0, 0, 400));
+        var second = Station("Outpost", 100f, new Vector3(600, 0, 400));
+        var npc = new GameObject("Orbiter");
+        npc.SetActive(false);
+        npc.AddComponent<PhotonView>();
+        npc.AddComponent<SpaceCraft>();
+        var orbit = new BehOrbitAroundTarget { orbitAction = new ActOrbitTarget { orbitingPathData = new DataPathCalculatorOrbit() }, scanAction = new ActScanForTargets() };
+        var ai = npc.AddComponent<NpcAI>();
+        ai.behaviours = new List<BaseBehaviour> { orbit, new BehIdle() };
+        ai.MovementController = new MovementControllerHumanlike { MaxSpeed = 40f, Acceleration = 20f, MaxAngularVelocity = 90f, AngularVelocityAcceleration = 90f };
+        npc.SetActive(true);
+        Engine.RunFrames(1);
+
+        Assert.True(ai.ExecuteCommand(new OrbitCommand(null, first, 0f, 0f)));
+        Fly(npc, first, 1200);
+        var round = Fly(npc, first, 1800);
+        Assert.InRange(round.Nearest, 170f, 230f);
+        Assert.InRange(round.Farthest, 170f, 230f);
+        Assert.True(round.Degrees > 300f);
+
+        Assert.True(ai.ExecuteCommand(new OrbitCommand(null, second, 0f, 0f)));
+        Fly(npc, second, 1200);
+        round = Fly(npc, second, 1200);
+        Assert.Same(orbit, ai.CurrentBeh);
+        Assert.InRange(round.Nearest, 80f, 120f);
+        Assert.InRange(round.Farthest, 80f, 120f);
+        Assert.True(round.Degrees > 360f);
+    }
+}
