@@ -75,7 +75,7 @@ public partial class MatchMakingMenu : MenuScreen
 
         _matchMakingJoinPanel = new MatchMakingJoinPanel(mainMenuRoot.Q<VisualElement>(name: "join-panel-container"));
         _matchMakingJoinPanel.entryPrefab = EntryPrefab;
-        _matchMakingJoinPanel.BlockedPlayersWindow = new MatchmakingBlockedPlayersWindow { _entryPrefab = BlockedPlayerPrefab };
+        _matchMakingJoinPanel.BlockedPlayersWindow = new MatchmakingBlockedPlayersWindow(_matchMakingJoinPanel.joinPanel) { _entryPrefab = BlockedPlayerPrefab };
 
         // Wraps the navigator found inside the join panel rather than querying the main root.
         _joinRoomNav = new NavigatorVE(_matchMakingJoinPanel.joinPanel.Q<NavigatorVE>(Constants.Class.JOIN_ROOM_NAV));

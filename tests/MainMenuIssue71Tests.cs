@@ -96,7 +96,7 @@ public class MainMenuIssue71Tests
         }
     }
 
-    private static UIDocument TitleScreen(out MatchMakingMenu menu)
+    internal static UIDocument TitleScreen(out MatchMakingMenu menu)
     {
         Engine.Reset();
         MenuScreenController._isInitialized = false;
@@ -110,7 +110,7 @@ public class MainMenuIssue71Tests
         return document;
     }
 
-    private static void Reset()
+    internal static void Reset()
     {
         MenuScreenController._isInitialized = false;
         Main.firstMenuLoaded = false;

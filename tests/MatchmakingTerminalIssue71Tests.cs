@@ -22,7 +22,7 @@ public class MatchmakingTerminalIssue71Tests
     /// The hub room, and the terminal enabled on its layout with its inspector fields set, with the
     /// lobby listing zulu, alpha and mike (in the connected region).
     /// </summary>
-    static MatchmakingTerminal HubTerminal()
+    internal static MatchmakingTerminal HubTerminal()
     {
         Engine.Reset();
         Rooms.JoinOfflineRoom();

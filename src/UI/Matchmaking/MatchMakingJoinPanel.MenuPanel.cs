@@ -34,6 +34,7 @@ namespace UI.Matchmaking
             _refreshButton = root?.Q<Button>("refresh-button");
             _joinWithCodeButton = root?.Q<Button>("join-with-code-button");
             _showBlockedPlayersButton = root?.Q<Button>("show-blocked-players-button");
+            _regionSelection = new RegionDropdown { dropdown = root?.Q<DropdownField>("region-dropdown") };
         }
     }
 }

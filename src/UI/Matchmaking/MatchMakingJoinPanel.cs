@@ -135,9 +135,12 @@ namespace UI.Matchmaking
 
     public void OnJoinWithCodePressed()
     {
-      // JoinRequested reads _lastCode, so whatever the field returns has to be written there
-      // first.
-      UIBase.TextField(_lastCode!, "Join Room", "Join", JoinRequested);
+      // JoinRequested reads _lastCode, so the code typed in the field is written there first.
+      UIBase.TextField(_lastCode!, "Join Room", "Join", () =>
+      {
+        _lastCode = UIBase.PendingTextField.Text;
+        JoinRequested();
+      });
     }
 
     public void OnShowBlockedPlayersPressed()

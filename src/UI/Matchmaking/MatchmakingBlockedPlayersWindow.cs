@@ -12,7 +12,7 @@ namespace UI.Matchmaking
   /// <summary>
   /// Blocked-player list keyed by PlayFab ID, with at most one entry selected at a time.
   /// </summary>
-  public class MatchmakingBlockedPlayersWindow
+  public partial class MatchmakingBlockedPlayersWindow
   {
     public VisualElement _joinWindowRoot;
     public VisualElement _root;
@@ -150,6 +150,7 @@ namespace UI.Matchmaking
     public void TogglePanel()
     {
       _joinWindowRoot.visible = !_joinWindowRoot.visible;
+      SetDisplay(_joinWindowRoot.visible);
     }
 
     public void OnEntrySelected(BlockedPlayerEntry entry)

@@ -256,7 +256,7 @@ namespace UnityEngine.UIElements
     {
         public class UxmlFactory : UxmlFactory<VisualElement, UxmlTraits> { }
 
-        /// <summary>The attributes every element has: name, picking mode, tooltip, focus, classes, inline display.</summary>
+        /// <summary>The attributes every element has: name, picking mode, tooltip, focus, classes, inline display and visibility.</summary>
         public class UxmlTraits : UnityEngine.UIElements.UxmlTraits
         {
             protected UxmlStringAttributeDescription m_Name = new UxmlStringAttributeDescription { name = "name" };
@@ -290,9 +290,10 @@ namespace UnityEngine.UIElements
                 {
                     foreach (var c in classes.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries)) ve.AddToClassList(c);
                 }
-                // Of the inline style, only "display: none" is read: the element starts hidden.
+                // Of the inline style, only "display: none" and "visibility: hidden" are read: the element starts hidden.
                 var inline = m_Style.GetValueFromBag(bag, cc);
                 if (inline != null && inline.Replace(" ", "").Contains("display:none")) ve.style.display = DisplayStyle.None;
+                if (inline != null && inline.Replace(" ", "").Contains("visibility:hidden")) ve.style.visibility = Visibility.Hidden;
             }
         }
     }
