@@ -103,7 +103,7 @@ public class MainMenuIssue71Tests
         }
     }
 
-    private static UIDocument TitleScreen(out MatchMakingMenu menu)
+    internal static UIDocument TitleScreen(out MatchMakingMenu menu)
     {
         Engine.Reset();
         MenuScreenController._isInitialized = false;
@@ -117,7 +117,7 @@ public class MainMenuIssue71Tests
         return document;
     }
 
-    private static void Reset()
+    internal static void Reset()
     {
         MenuScreenController._isInitialized = false;
         Main.firstMenuLoaded = false;
