@@ -28,6 +28,9 @@ public class JoinPanelIssue71Tests
         MatchmakingTerminal terminal = MatchmakingTerminalIssue71Tests.HubTerminal();
         try
         {
+            // The player opens the terminal.
+            terminal.terminal.interactClicker.StartClick();
+            Engine.RunFrames(3);
             SettingsIssue52Tests.Click(terminal.document.rootVisualElement.Q<Button>("join-with-code-button"));
             UIBase.TextPrompt prompt = UIBase.PendingTextField;
             prompt.Text = "ABC123";
@@ -37,6 +40,7 @@ public class JoinPanelIssue71Tests
         }
         finally
         {
+            UIInput.ClickButtonTwo();
             Object.DestroyImmediate(terminal.gameObject);
             NetworkController.OnLoginRequest = loginRequest;
             MatchMaker.matchmakingRooms.Clear();

@@ -115,9 +115,10 @@ public class MatchmakingTerminalIssue71Tests
     }
 
     /// <summary>
-    /// Back at the terminal after closing it once, the panel's quick join leaves the hub room and
-    /// joins the open room the server holds, once, with no error; there, the list's quick join
-    /// with rooms listed takes the first one into the join state on the next update.
+    /// Back at the terminal after closing it once, the blocked-players window closes from its close
+    /// button, and the panel's quick join leaves the hub room and joins the open room the server
+    /// holds, once, with no error; there, the list's quick join with rooms listed takes the first
+    /// one into the join state on the next update.
     /// </summary>
     [Fact]
     public void QuickJoinFromTheHubReachesARoomAndTheListsQuickJoinRunsOnTheNextUpdate()
@@ -141,6 +142,10 @@ public class MatchmakingTerminalIssue71Tests
             Open(terminal);
             UIInput.ClickButtonTwo();
             Open(terminal);
+            VisualElement blocked = root.Q("blocked-players-window");
+            SettingsIssue52Tests.Click(root.Q<Button>("show-blocked-players-button"));
+            SettingsIssue52Tests.Click(blocked.Q<Button>("blocked-players-close-button"));
+            Assert.False(blocked.visible);
             SettingsIssue52Tests.Click(root.Q<Button>("quick-join-button"));
             Engine.RunFrames(5);
             Assert.Equal("zulu", PhotonNetwork.CurrentRoom.Name);

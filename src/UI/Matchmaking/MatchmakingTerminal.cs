@@ -39,7 +39,7 @@ namespace UI.Matchmaking
         public void OnEnable()
         {
             blockedPlayerPrefab = Client.Game.Instance.Visuals.BlockedPlayerPrefab;
-            matchMakingJoinPanel = new MatchMakingJoinPanel(document.rootVisualElement) { entryPrefab = entryPrefab, BlockedPlayersWindow = new MatchmakingBlockedPlayersWindow(document.rootVisualElement) { _entryPrefab = blockedPlayerPrefab } };
+            matchMakingJoinPanel ??= new MatchMakingJoinPanel(document.rootVisualElement) { entryPrefab = entryPrefab, BlockedPlayersWindow = new MatchmakingBlockedPlayersWindow(document.rootVisualElement) { _entryPrefab = blockedPlayerPrefab } };
             matchMakingJoinPanel.Init();
             tabs.Init();
             // Init runs in a coroutine so the 0.25 s delay before tab and callback registration
