@@ -34,11 +34,12 @@ namespace UI.Matchmaking
         public void Awake()
         {
             InitInputManager(Object.FindObjectOfType<InputManager>());
+            terminal.OnPanelActivationChanged += PanelActiveChange;
         }
         public void OnEnable()
         {
             blockedPlayerPrefab = Client.Game.Instance.Visuals.BlockedPlayerPrefab;
-            matchMakingJoinPanel = new MatchMakingJoinPanel(document.rootVisualElement) { entryPrefab = entryPrefab, BlockedPlayersWindow = new MatchmakingBlockedPlayersWindow(document.rootVisualElement) { _entryPrefab = blockedPlayerPrefab } };
+            matchMakingJoinPanel ??= new MatchMakingJoinPanel(document.rootVisualElement) { entryPrefab = entryPrefab, BlockedPlayersWindow = new MatchmakingBlockedPlayersWindow(document.rootVisualElement) { _entryPrefab = blockedPlayerPrefab } };
             matchMakingJoinPanel.Init();
             tabs.Init();
             // Init runs in a coroutine so the 0.25 s delay before tab and callback registration
@@ -135,6 +136,7 @@ namespace UI.Matchmaking
         }
         public void OnDestroy()
         {
+            terminal.OnPanelActivationChanged -= PanelActiveChange;
             // The null check guards teardown order when MatchMaker's target list is already gone.
             if (MatchMaker.InRoomCallbackTargets != null)
             {
