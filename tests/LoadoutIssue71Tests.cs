@@ -54,4 +54,32 @@ public class LoadoutIssue71Tests
         Assert.Equal(DisplayStyle.None, terminal.emotesPanel.style.display.value);
         Assert.False(terminal.emotesPanelToggle.Selected);
     }
+
+    /// <summary>
+    /// Opening the ship loadout terminal's screen enters its UI, which shows the terminal's
+    /// document (its root, taken from the document at Start).
+    /// </summary>
+    [Fact]
+    public void OpeningTheShipLoadoutTerminalShowsItsDocument()
+    {
+        Engine.Reset();
+        var go = new GameObject("ShipLoadoutTerminal");
+        go.SetActive(false);
+        var document = go.AddComponent<UIDocument>();
+        document.panelSettings = ScriptableObject.CreateInstance<PanelSettings>();
+        document.rootVisualElement.style.display = DisplayStyle.None;
+        go.AddComponent<UI.Core.Audio.UIAudioProvider>();
+        var screen = go.AddComponent<TerminalScreen>();
+        screen.virtualCamera = go.AddComponent<Cinemachine.CinemachineVirtualCamera>();
+        var terminal = go.AddComponent<UI.ShipLoadoutTerminal.ShipLoadoutTerminal>();
+        terminal.localizationProvider = go.AddComponent<UILocalizationProvider>();
+        go.SetActive(true);
+        Engine.RunFrames(3);
+
+        screen.OnInteractClicked();
+        Engine.RunFrames(60);
+
+        Assert.True(screen.isActive);
+        Assert.Equal(DisplayStyle.Flex, document.rootVisualElement.style.display.value);
+    }
 }

@@ -48,6 +48,8 @@ namespace UI.ShipLoadoutTerminal
 
         public IEnumerator Start()
         {
+            root = GetComponent<UIDocument>().rootVisualElement;
+
             // Wait for the loadout to be translated before continuing.
             while(localizationProvider.Localization == null || !localizationProvider.Localization.loadoutTranslationFinished)
             {
