@@ -22,6 +22,12 @@ public class PatrolLoopIssue72Tests
         while (Vector3.Distance(npc.position, far.transform.position) > 30f && Time.time < 40f)
             Engine.RunFrame();
         Assert.True(Time.time < 40f);
+        // The route starts again from the last waypoint, the one it is at: it heads for the first.
+        while (patrol.currentPatrollingPhase != Gameplay.NPC.AI.BehPatrolThroughWaypoints.PatrollingPhase.Orbiting && Time.time < 50f)
+            Engine.RunFrame();
+        while (patrol.currentPatrollingPhase == Gameplay.NPC.AI.BehPatrolThroughWaypoints.PatrollingPhase.Orbiting && Time.time < 60f)
+            Engine.RunFrame();
+        Assert.Same(near, patrol.currentTargetWayPoint.WaypointObject);
 
         while (Vector3.Distance(npc.position, near.transform.position) > 30f && Time.time < 90f)
             Engine.RunFrame();

@@ -155,10 +155,10 @@ namespace Gameplay.NPC.AI {
 						//Find closest waypoint - because effectively we're continuing the patrol
 						PatrolWaypoint closestWaypoint = FindClosestWaypoint();
 
-						//Route completed - a looping route starts again from its closest waypoint
+						//Route completed - a looping route starts again from its closest waypoint, the one it is at
 						if(closestWaypoint == null && loopPatrolRoute) {
-							notVisitedWaypoints.AddRange(visitedWayPoints);
-							visitedWayPoints.Clear();
+							notVisitedWaypoints.AddRange(visitedWayPoints.Where(w => w != currentTargetWayPoint));
+							visitedWayPoints.RemoveAll(w => w != currentTargetWayPoint);
 							closestWaypoint = FindClosestWaypoint();
 						}
 
