@@ -13,7 +13,7 @@ using Xunit;
 [Collection("Engine")]
 public class OrbitIssue72Tests
 {
-    private static OrbitObject Station(string name, float orbitRadius, Vector3 position)
+    internal static OrbitObject Station(string name, float orbitRadius, Vector3 position)
     {
         var go = new GameObject(name);
         go.AddComponent<PhotonView>();
@@ -21,6 +21,24 @@ public class OrbitIssue72Tests
         station.Radius = orbitRadius;
         station.transform.position = position;
         return station;
+    }
+
+    /// <summary>
+    /// An NPC with an orbit behaviour before its idle default, started.
+    /// </summary>
+    internal static (GameObject Npc, NpcAI Ai, BehOrbitAroundTarget Orbit) Orbiter()
+    {
+        var npc = new GameObject("Orbiter");
+        npc.SetActive(false);
+        npc.AddComponent<PhotonView>();
+        npc.AddComponent<SpaceCraft>();
+        var orbit = new BehOrbitAroundTarget { orbitAction = new ActOrbitTarget { orbitingPathData = new DataPathCalculatorOrbit() }, scanAction = new ActScanForTargets() };
+        var ai = npc.AddComponent<NpcAI>();
+        ai.behaviours = new List<BaseBehaviour> { orbit, new BehIdle() };
+        ai.MovementController = new MovementControllerHumanlike { MaxSpeed = 40f, Acceleration = 20f, MaxAngularVelocity = 90f, AngularVelocityAcceleration = 90f };
+        npc.SetActive(true);
+        Engine.RunFrames(1);
+        return (npc, ai, orbit);
     }
 
     /// <summary>
@@ -114,16 +132,7 @@ public class OrbitIssue72Tests
         Random.InitState(8);
         var first = Station("Station", 200f, new Vector3(0, 0, 400));
         var second = Station("Outpost", 100f, new Vector3(600, 0, 400));
-        var npc = new GameObject("Orbiter");
-        npc.SetActive(false);
-        npc.AddComponent<PhotonView>();
-        npc.AddComponent<SpaceCraft>();
-        var orbit = new BehOrbitAroundTarget { orbitAction = new ActOrbitTarget { orbitingPathData = new DataPathCalculatorOrbit() }, scanAction = new ActScanForTargets() };
-        var ai = npc.AddComponent<NpcAI>();
-        ai.behaviours = new List<BaseBehaviour> { orbit, new BehIdle() };
-        ai.MovementController = new MovementControllerHumanlike { MaxSpeed = 40f, Acceleration = 20f, MaxAngularVelocity = 90f, AngularVelocityAcceleration = 90f };
-        npc.SetActive(true);
-        Engine.RunFrames(1);
+        var (npc, ai, orbit) = Orbiter();
 
         Assert.True(ai.ExecuteCommand(new OrbitCommand(null, first, 0f, 0f)));
         Fly(npc, first, 1200);

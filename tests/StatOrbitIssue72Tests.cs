@@ -13,16 +13,12 @@ using Xunit;
 [Collection("Engine")]
 public class StatOrbitIssue72Tests
 {
-    [Fact]
-    public void AStatModifyingOrbitersModifierIsOnInRangeAndOffOutOfRange()
+    /// <summary>
+    /// An NPC craft of 100 hull points whose stat-modifying orbit (+25 hull points) comes before
+    /// its idle default, started.
+    /// </summary>
+    internal static (SpaceCraft Craft, NpcAI Ai, BehStatModifyWhileOrbiting StatOrbit) StatOrbiter()
     {
-        Engine.Reset();
-        Random.InitState(5);
-        var station = new GameObject("Station");
-        station.AddComponent<PhotonView>();
-        var target = station.AddComponent<OrbitObject>();
-        target.Radius = 60f;
-        target.transform.position = new Vector3(0, 0, 400);
         var npc = new GameObject("Orbiter");
         npc.SetActive(false);
         npc.AddComponent<PhotonView>();
@@ -38,6 +34,20 @@ public class StatOrbitIssue72Tests
         ai.MovementController = new MovementControllerHumanlike { MaxSpeed = 40f, Acceleration = 20f, MaxAngularVelocity = 90f, AngularVelocityAcceleration = 90f };
         npc.SetActive(true);
         Engine.RunFrames(1);
+        return (craft, ai, statOrbit);
+    }
+
+    [Fact]
+    public void AStatModifyingOrbitersModifierIsOnInRangeAndOffOutOfRange()
+    {
+        Engine.Reset();
+        Random.InitState(5);
+        var station = new GameObject("Station");
+        station.AddComponent<PhotonView>();
+        var target = station.AddComponent<OrbitObject>();
+        target.Radius = 60f;
+        target.transform.position = new Vector3(0, 0, 400);
+        var (craft, ai, statOrbit) = StatOrbiter();
 
         ai.Target = target;
         Assert.True(ai.ExecuteCommand(new OrbitCommand(null, 0f, 0f)));

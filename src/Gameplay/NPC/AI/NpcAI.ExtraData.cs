@@ -44,6 +44,7 @@ namespace Gameplay.NPC.AI
             var craft = SpaceCraft;
             if (craft != null && craft.Targeting != null && mods != null)
             {
+                craft.Targeting.FindAllTargets();
                 foreach (var target in craft.Targeting.Targets)
                 {
                     if (target != null && target != craft && !target.IsDead && target.Stats != null
@@ -70,6 +71,7 @@ namespace Gameplay.NPC.AI
             {
                 if (_channelledTargets.Add(target))
                 {
+                    mods.ForEach(mod => mod.SetSource(_channelledModSource));
                     target.Stats.ApplyModifiers(mods, _channelledModSource);
                 }
             }

@@ -172,6 +172,7 @@ namespace Gameplay.NPC.AI
             if (next != null)
             {
                 next.StartTime = Time.time;
+                next.IsComplete = false;
             }
             next?.OnEnable();
             next?.OnBehaviourStart();
@@ -210,7 +211,7 @@ namespace Gameplay.NPC.AI
             {
                 ActiveBehaviour.Tick();
             }
-            if (ActiveBehaviour != DefaultBehaviour && ActiveBehaviour.IsCompleted())
+            if (ActiveBehaviour != DefaultBehaviour && (ActiveBehaviour.IsComplete || ActiveBehaviour.IsCompleted()))
             {
                 CurrentCommand = null;
                 SwitchBehaviour(DefaultBehaviour);
