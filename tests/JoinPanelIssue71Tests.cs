@@ -40,7 +40,7 @@ public class JoinPanelIssue71Tests
         }
         finally
         {
-            UIInput.ClickButtonTwo();
+            MatchmakingTerminalIssue71Tests.Click(1);
             Object.DestroyImmediate(terminal.gameObject);
             NetworkController.OnLoginRequest = loginRequest;
             MatchMaker.matchmakingRooms.Clear();

@@ -19,8 +19,8 @@ using Xunit;
 public class MatchmakingTerminalIssue71Tests
 {
     /// <summary>
-    /// The hub room, and the terminal enabled on its layout with its inspector fields set, with the
-    /// lobby listing zulu, alpha and mike (in the connected region).
+    /// The hub room, the client's input manager, and the terminal enabled on its layout with its
+    /// inspector fields set, with the lobby listing zulu, alpha and mike (in the connected region).
     /// </summary>
     internal static MatchmakingTerminal HubTerminal()
     {
@@ -37,6 +37,7 @@ public class MatchmakingTerminalIssue71Tests
             MatchMaker.matchmakingRooms.Add(new OpponentRoomInfo { RoomUid = name, Players = 1, MaxPlayers = 4, IsOpen = true, ServerRegionCode = region });
         }
 
+        new GameObject("InputManager").AddComponent<InputManager>();
         var go = new GameObject("MatchmakingTerminal");
         go.SetActive(false);
         go.AddComponent<SignTerminal>();
@@ -52,35 +53,72 @@ public class MatchmakingTerminalIssue71Tests
         screen.interactClicker.buttonPressed.AddListener(screen.OnInteractClicked);
         var terminal = go.AddComponent<MatchmakingTerminal>();
         terminal.document = document;
-        terminal.entryPrefab = ScriptableObject.CreateInstance<VisualTreeAsset>();
+        terminal.entryPrefab = VisualTreeAsset.Load("src/UI/Matchmaking/MatchmakingRoomEntry.uxml");
         terminal.roomSettings = new MatchmakingRoomSetup();
         terminal.terminal = screen;
-        terminal.tabs = document.rootVisualElement.Q<TabsRibbon>();
         go.SetActive(true);
         Engine.RunFrames(30);
         return terminal;
     }
 
     /// <summary>
-    /// The player uses the terminal: its screen opens, and the refresh that showing the join panel
-    /// starts (debounced by a second of wall-clock time) lands.
+    /// The player uses the terminal: its screen opens, the refresh that showing the join panel
+    /// starts (debounced by a second of wall-clock time) lands, and the shown room list is laid
+    /// out three rows high (no layout engine runs: the test gives it the size).
     /// </summary>
     static void Open(MatchmakingTerminal terminal)
     {
         terminal.terminal.interactClicker.StartClick();
         Thread.Sleep(1100);
         Engine.RunFrames(3);
-    }
-
-    static List<string> Rows(MatchmakingTerminal terminal)
-    {
-        return terminal.matchMakingJoinPanel.MatchList.scrollList.SortableData.ConvertAll(room => room.RoomId);
+        var view = terminal.matchMakingJoinPanel.MatchList.scrollList.Ve;
+        view.ViewPort.layout = new Rect(0f, 0f, 800f, 150f);
+        view.layout = new Rect(0f, 0f, 800f, 150f);
     }
 
     /// <summary>
-    /// A refresh lists the lobby's rooms, the name sort orders them, the join-with-code button
-    /// asks for the code, and the wheel moved down twice then the primary button raises the join
-    /// request for the second room.
+    /// The room names the list's rows show, top to bottom.
+    /// </summary>
+    static List<string> Rows(MatchmakingTerminal terminal)
+    {
+        var rows = new List<string>();
+        foreach (VisualElement row in terminal.matchMakingJoinPanel.MatchList.scrollList.Ve.ContentContainer.Children())
+        {
+            string name = row.Q<Label>("RoomName").text;
+            if (!string.IsNullOrEmpty(name))
+            {
+                rows.Add(name);
+            }
+        }
+        return rows;
+    }
+
+    /// <summary>
+    /// The player clicks a mouse button (0 primary, 1 secondary): pressed for a frame, then
+    /// released.
+    /// </summary>
+    internal static void Click(int button)
+    {
+        Input.SetMouseButton(button, true);
+        Engine.RunFrame();
+        Input.SetMouseButton(button, false);
+        Engine.RunFrame();
+    }
+
+    /// <summary>
+    /// The player turns the mouse wheel for a frame.
+    /// </summary>
+    static void Scroll(float delta)
+    {
+        Input.mouseScrollDelta = new Vector2(0f, delta);
+        Engine.RunFrame();
+        Input.mouseScrollDelta = Vector2.zero;
+    }
+
+    /// <summary>
+    /// A refresh shows the lobby's rooms as rows, the name sort orders them, the join-with-code
+    /// button asks for the code, and the wheel moved down twice then the primary button raises the
+    /// join request for the second room.
     /// </summary>
     [Fact]
     public void TheTerminalListsSortsAndJoinsThePickedRoom()
@@ -100,14 +138,14 @@ public class MatchmakingTerminalIssue71Tests
             SettingsIssue52Tests.Click(root.Q<Button>("join-with-code-button"));
             Assert.Equal("Join Room", UIBase.PendingTextField.Title);
 
-            UIInput.ScrollWheel(-1f);
-            UIInput.ScrollWheel(-1f);
-            UIInput.ClickButtonOne(Time.time);
+            Scroll(-1f);
+            Scroll(-1f);
+            Click(0);
             Assert.Equal("mike", Assert.IsType<NetEventArgs_MMCode>(Assert.Single(requests)).RoomName);
         }
         finally
         {
-            UIInput.ClickButtonTwo();
+            Click(1);
             Object.DestroyImmediate(terminal.gameObject);
             NetworkController.OnLoginRequest = loginRequest;
             MatchMaker.matchmakingRooms.Clear();
@@ -140,7 +178,7 @@ public class MatchmakingTerminalIssue71Tests
         {
             PhotonNetwork.NetworkingClient.AddServerRoom("zulu", 1, 4);
             Open(terminal);
-            UIInput.ClickButtonTwo();
+            Click(1);
             Open(terminal);
             VisualElement blocked = root.Q("blocked-players-window");
             SettingsIssue52Tests.Click(root.Q<Button>("show-blocked-players-button"));
@@ -160,7 +198,7 @@ public class MatchmakingTerminalIssue71Tests
         finally
         {
             Application.logMessageReceived -= collect;
-            UIInput.ClickButtonTwo();
+            Click(1);
             Object.DestroyImmediate(terminal.gameObject);
             MatchMaker.matchmakingRooms.Clear();
         }

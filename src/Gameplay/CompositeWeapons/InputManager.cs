@@ -43,6 +43,18 @@ public partial class InputManager : MonoBehaviour
             Instance = null;
     }
 
+    /// <summary>
+    /// Tells the terminals' screens of this frame's mouse clicks and wheel movement (UIInput).
+    /// </summary>
+    public void Update()
+    {
+        if (Input.GetMouseButtonDown(0))
+            UIInput.ClickButtonOne(Time.time);
+        if (Input.GetMouseButtonDown(1))
+            UIInput.ClickButtonTwo();
+        UIInput.ScrollWheel(Input.mouseScrollDelta.y);
+    }
+
     public static bool ScopeActiveButton;
     public static bool BarrelCenterTemporaryRotationLimit;
 

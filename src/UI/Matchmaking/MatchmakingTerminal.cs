@@ -41,6 +41,7 @@ namespace UI.Matchmaking
             blockedPlayerPrefab = Client.Game.Instance.Visuals.BlockedPlayerPrefab;
             matchMakingJoinPanel ??= new MatchMakingJoinPanel(document.rootVisualElement) { entryPrefab = entryPrefab, BlockedPlayersWindow = new MatchmakingBlockedPlayersWindow(document.rootVisualElement) { _entryPrefab = blockedPlayerPrefab } };
             matchMakingJoinPanel.Init();
+            tabs ??= document.rootVisualElement.Q<TabsRibbon>();
             tabs.Init();
             // Init runs in a coroutine so the 0.25 s delay before tab and callback registration
             // does not block OnEnable.
