@@ -87,6 +87,7 @@ public partial class MatchMakingMenu : MenuScreen
 
         _privateGameToggle = _matchMakingJoinPanel.privateGameToggle;
         _privateGameToggle.RegisterValueChangedCallback(OnPrivateToggled);
+        _privateGameToggle.SetValueWithoutNotify(!HostPublicGame);
         _crossplayToggleMain = _hostPanel.Q<Toggle>(name: "crossplay-enable-toggle");
         // Both toggles share one handler, which keeps them showing the same EnableCrossPlay value.
         _crossplayToggleMain.RegisterValueChangedCallback(OnCrossplayToggled);

@@ -79,6 +79,7 @@ public class CoreStartWave3Tests
     public void J06RoomPickedInTheJoinPanelIsJoinedAndTheClientPlaysThere()
     {
         var machine = StartIntoTheGame();
+        new GameObject("Game").AddComponent<Client.Game>();
         var root = VisualTreeAsset.Load("src/UI/Matchmaking/MatchMakingJoinPanel.uxml").CloneTree();
         var panel = new MatchMakingJoinPanel(root) { entryPrefab = ScriptableObject.CreateInstance<VisualTreeAsset>() };
         panel.Init();

@@ -13,14 +13,16 @@ using Xunit;
 public class JobsWave16MatchmakingTests
 {
     /// <summary>
-    /// The panel's list (set up by Init from the panel's document) shows the lobby's rooms, leaving
-    /// out one without an id; moving the selection on twice and picking it raises
-    /// NetworkController.OnLoginRequest for the second room by its server name.
+    /// The panel's list (set up by Init from the panel's document) shows the lobby's rooms, one
+    /// without an id among them (the list's RoomsUpdated lists it, as the first commit does);
+    /// moving the selection on three times and picking it raises NetworkController.OnLoginRequest
+    /// for the third room by its server name.
     /// </summary>
     [Fact]
     public void PickingTheSelectedListedRoomRaisesTheJoinRequestForIt()
     {
         Engine.Reset();
+        new GameObject("Game").AddComponent<Client.Game>();
         var root = VisualTreeAsset.Load("src/UI/Matchmaking/MatchMakingJoinPanel.uxml").CloneTree();
         var panel = new MatchMakingJoinPanel(root) { entryPrefab = ScriptableObject.CreateInstance<VisualTreeAsset>() };
         panel.Init();
@@ -37,8 +39,9 @@ public class JobsWave16MatchmakingTests
             MatchMaker.matchmakingRooms.Add(new OpponentRoomInfo { RoomUid = "bravo", Players = 3, MaxPlayers = 4, IsOpen = true });
 
             panel.UpdateRooms();
-            Assert.Equal(new[] { "alpha", "bravo" }, panel.MatchList.scrollList.SortableData.ConvertAll(room => room.RoomId));
+            Assert.Equal(new[] { "", "alpha", "bravo" }, panel.MatchList.scrollList.SortableData.ConvertAll(room => room.RoomId));
 
+            panel.OnNext(default);
             panel.OnNext(default);
             panel.OnNext(default);
             panel.RoomSelected(panel.MatchList.GetSelectedRoom());

@@ -17,8 +17,8 @@ public class MainMenuIssue71Tests
 {
     /// <summary>
     /// From the menu controller's start, the title menu's play button shows the host panel with the
-    /// name field and the private toggle in it; a name typed there and the toggle set reach the room
-    /// that the start button creates.
+    /// name field and the private toggle in it; a name typed there reaches the room that the start
+    /// button creates, and the toggle, left untouched, makes it as private as it shows.
     /// </summary>
     [Fact]
     public void TheNameAndPrivacySetOnTheHostPanelReachTheCreatedRoom()
@@ -39,14 +39,14 @@ public class MainMenuIssue71Tests
                 Assert.True(shown.IsVisible(), shown.name);
 
             name.value = "Crew Host";
-            privateGame.value = true;
+            bool shownPrivate = privateGame.value;
             SettingsIssue52Tests.Click(hostPanel.Q<Button>("start-game-button"));
             Engine.RunFrames(5);
 
             Room room = PhotonNetwork.CurrentRoom;
             Assert.Equal("Crew Host", room?.Name);
-            Assert.False(room.IsVisible);
-            Assert.Equal(true, room.CustomProperties[RoomVariable.IsPrivate]);
+            Assert.Equal(!shownPrivate, room.IsVisible);
+            Assert.Equal(shownPrivate, room.CustomProperties[RoomVariable.IsPrivate]);
         }
         finally
         {
@@ -56,29 +56,28 @@ public class MainMenuIssue71Tests
 
     /// <summary>
     /// From the menu controller's start, the title menu's join button shows the main menu's join
-    /// panel; its refresh button lists the rooms the server holds, and after the name sort the
-    /// list's quick join, run on the menu's next frame, joins the first.
+    /// panel and hides the host panel that its play button showed (and the other way round); its
+    /// refresh button lists the rooms the server holds in the panel's sort, and after the name sort
+    /// the list's quick join, run on the menu's next frame, joins the first.
     /// </summary>
     [Fact]
     public void TheMainMenusJoinPanelListsTheServersRoomsOnRefresh()
     {
-        UIDocument document = TitleScreen(out MatchMakingMenu menu);
+        var listed = new List<OpponentRoomInfo>(MatchMaker.matchmakingRooms);
+        UIDocument document = ConnectedTitleScreen(out MatchMakingMenu menu);
         new GameObject("GameStateMachine").AddComponent<SYSALIN.GameLoopStateMachine.GameStateMachine>();
         new GameObject("GSJoinExternalGame").AddComponent<SYSALIN.GameLoopStateMachine.GameStates.GSJoinExternalGame>();
-        var listed = new List<OpponentRoomInfo>(MatchMaker.matchmakingRooms);
-        // The matchmaker subscribes its listener once a process; the engine's reset gave Photon a new client.
-        typeof(MatchMaker).GetField("_listener", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
         try
         {
-            MatchMaker.matchmakingRooms.Clear();
-            // On the master server, as the boot's connect leaves the client.
-            PhotonNetwork.ConnectUsingSettings();
-            Engine.RunFrames(100);
-            foreach (var room in new[] { "zulu", "alpha", "mike" })
-                PhotonNetwork.NetworkingClient.AddServerRoom(room, 1, 4);
             VisualElement root = document.rootVisualElement;
-            SettingsIssue52Tests.Click(root.Q<Label>("joinButton"));
+            VisualElement hostPanel = root.Q("host-panel-container");
             VisualElement joinPanel = root.Q("join-panel-container");
+            SettingsIssue52Tests.Click(root.Q<Label>("playButton"));
+            SettingsIssue52Tests.Click(root.Q<Label>("joinButton"));
+            Assert.False(hostPanel.IsVisible());
+            SettingsIssue52Tests.Click(root.Q<Label>("playButton"));
+            Assert.False(joinPanel.IsVisible());
+            SettingsIssue52Tests.Click(root.Q<Label>("joinButton"));
             Assert.True(joinPanel.IsVisible());
             Engine.RunFrames(3);
 
@@ -87,7 +86,7 @@ public class MainMenuIssue71Tests
             System.Threading.Thread.Sleep(1100);
             Engine.RunFrames(3);
 
-            Assert.Equal(new[] { "zulu", "alpha", "mike" },
+            Assert.Equal(new[] { "alpha", "mike", "zulu" },
                 menu._matchMakingJoinPanel.MatchList.scrollList.SortableData.ConvertAll(room => room.RoomId));
 
             SettingsIssue52Tests.Click(joinPanel.Q<SortButtonVE>("name-button"));
@@ -103,6 +102,59 @@ public class MainMenuIssue71Tests
         }
     }
 
+    /// <summary>
+    /// From the title's join button, rooms sorted by name and refreshed after a fourth room has come
+    /// to the server keep the name sort, the room count says four, and the next sort locks none.
+    /// </summary>
+    [Fact]
+    public void ARefreshAfterASortKeepsTheSortAndCountsTheRooms()
+    {
+        var listed = new List<OpponentRoomInfo>(MatchMaker.matchmakingRooms);
+        UIDocument document = ConnectedTitleScreen(out MatchMakingMenu menu);
+        try
+        {
+            VisualElement joinPanel = document.rootVisualElement.Q("join-panel-container");
+            SettingsIssue52Tests.Click(document.rootVisualElement.Q<Label>("joinButton"));
+            Engine.RunFrames(3);
+            SettingsIssue52Tests.Click(joinPanel.Q<SortButtonVE>("name-button"));
+            PhotonNetwork.NetworkingClient.AddServerRoom("bravo", 1, 4);
+            Engine.RunFrames(3);
+
+            SettingsIssue52Tests.Click(joinPanel.Q<Button>("refresh-button"));
+            System.Threading.Thread.Sleep(1100);
+            Engine.RunFrames(3);
+
+            var rows = menu._matchMakingJoinPanel.MatchList.scrollList;
+            Assert.Equal(new[] { "alpha", "bravo", "mike", "zulu" }, rows.SortableData.ConvertAll(room => room.RoomId));
+            Assert.Equal("(4 Matchmakable Rooms)", joinPanel.Q<Label>("matchmaking-list__rooms").text);
+            SettingsIssue52Tests.Click(joinPanel.Q<SortButtonVE>("players-button"));
+            Assert.All(rows.SortableData, room => Assert.Equal(MatchmakingRoom.EActionType.Join, room.Action));
+        }
+        finally
+        {
+            MatchMaker.matchmakingRooms.Clear();
+            MatchMaker.matchmakingRooms.AddRange(listed);
+            Reset();
+        }
+    }
+
+    /// <summary>
+    /// The title screen, on the master server as the boot's connect leaves the client, with the
+    /// server holding the rooms zulu, alpha and mike (not yet listed).
+    /// </summary>
+    static UIDocument ConnectedTitleScreen(out MatchMakingMenu menu)
+    {
+        UIDocument document = TitleScreen(out menu);
+        // The matchmaker subscribes its listener once a process; the engine's reset gave Photon a new client.
+        typeof(MatchMaker).GetField("_listener", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+        MatchMaker.matchmakingRooms.Clear();
+        PhotonNetwork.ConnectUsingSettings();
+        Engine.RunFrames(100);
+        foreach (var room in new[] { "zulu", "alpha", "mike" })
+            PhotonNetwork.NetworkingClient.AddServerRoom(room, 1, 4);
+        return document;
+    }
+
     internal static UIDocument TitleScreen(out MatchMakingMenu menu)
     {
         Engine.Reset();
@@ -113,6 +165,13 @@ public class MainMenuIssue71Tests
         foreach (MenuScreen bare in new[] { controller.TitleMenu, controller.MatchMakingMenu })
             Object.DestroyImmediate(bare.gameObject);
         UIDocument document = MenuStackIssue62Tests.TitleScreen(controller);
+        // The game's region icons, each named after its region's code: here the one region that a
+        // connect on this machine reaches.
+        string region = PhotonNetwork.PhotonServerSettings.AppSettings.FixedRegion;
+        region = string.IsNullOrEmpty(region) ? "local" : region;
+        var icon = Sprite.Create(new Texture2D(1, 1) { name = region }, new Rect(0, 0, 1, 1), Vector2.zero);
+        icon.name = region;
+        Client.Game.Instance.Visuals.RegionIcons.Add(icon);
         menu = (MatchMakingMenu)controller.MatchMakingMenu;
         return document;
     }

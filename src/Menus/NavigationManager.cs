@@ -7,7 +7,8 @@ public static partial class NavigationManager
 {
     /// <summary>
     /// Shows or hides the target's screen (for MatchmakingJoin, the join panel that MatchMakingMenu
-    /// holds); false when no screen is registered for it, or when it would not leave and force is off.
+    /// holds; showing the host or the join panel leaves the other); false when no screen is
+    /// registered for it, or when it would not leave and force is off.
     /// </summary>
     public static Task<bool> NavigateTask(NavType target, bool show, bool force = false)
     {
@@ -17,6 +18,8 @@ public static partial class NavigationManager
 
         if (show)
         {
+            if (target == NavType.MatchmakingHost || target == NavType.MatchmakingJoin)
+                NavigateTask(target == NavType.MatchmakingHost ? NavType.MatchmakingJoin : NavType.MatchmakingHost, false, true);
             screen.Initialize();
             screen.OnEnter();
             SetVisibility(target, screen, true);

@@ -3,19 +3,22 @@ namespace UI.Matchmaking
     public partial class MatchmakingList
     {
         /// <summary>
-        /// Empties the room list.
+        /// Lists the matchmaker's rooms afresh through RoomsUpdated (the chosen sort, the filters
+        /// and the room count with them) in place of those listed before; a list not set up stays
+        /// empty.
         /// </summary>
         public void ClearMatches()
         {
-            scrollList?.ClearItems();
+            if (scrollList != null)
+                RoomsUpdated();
         }
 
         /// <summary>
-        /// Adds one room to the list.
+        /// The room is listed already: ClearMatches listed the matchmaker's rooms, which
+        /// MatchmakingManager.CurrentMatches is made from.
         /// </summary>
         public void AddMatch(MatchmakingRoom room)
         {
-            scrollList?.AddItem(room);
         }
     }
 }
