@@ -32,9 +32,9 @@ public class MatchmakingTerminalIssue71Tests
         icon.name = region;
         game.Visuals.RegionIcons.Add(icon);
         MatchMaker.matchmakingRooms.Clear();
-        foreach (var name in new[] { "zulu", "alpha", "mike" })
+        foreach (var (name, players) in new[] { ("zulu", 1u), ("alpha", 3u), ("mike", 2u) })
         {
-            MatchMaker.matchmakingRooms.Add(new OpponentRoomInfo { RoomUid = name, Players = 1, MaxPlayers = 4, IsOpen = true, ServerRegionCode = region });
+            MatchMaker.matchmakingRooms.Add(new OpponentRoomInfo { RoomUid = name, Players = players, MaxPlayers = 4, IsOpen = true, ServerRegionCode = region });
         }
 
         new GameObject("InputManager").AddComponent<InputManager>();
@@ -116,7 +116,7 @@ public class MatchmakingTerminalIssue71Tests
     }
 
     /// <summary>
-    /// A refresh shows the lobby's rooms as rows, the name sort orders them, the join-with-code
+    /// A refresh shows the lobby's rooms as rows, the players sort orders them, the join-with-code
     /// button asks for the code, and the wheel moved down twice then the primary button raises the
     /// join request for the second room.
     /// </summary>
@@ -131,9 +131,9 @@ public class MatchmakingTerminalIssue71Tests
         try
         {
             Open(terminal);
-            Assert.Equal(new[] { "zulu", "alpha", "mike" }, Rows(terminal));
-            SettingsIssue52Tests.Click(root.Q<SortButtonVE>("name-button"));
             Assert.Equal(new[] { "alpha", "mike", "zulu" }, Rows(terminal));
+            SettingsIssue52Tests.Click(root.Q<SortButtonVE>("players-button"));
+            Assert.Equal(new[] { "zulu", "mike", "alpha" }, Rows(terminal));
 
             SettingsIssue52Tests.Click(root.Q<Button>("join-with-code-button"));
             Assert.Equal("Join Room", UIBase.PendingTextField.Title);

@@ -72,8 +72,8 @@ namespace UI.Matchmaking
     {
       MatchList.ClearMatches();
 
-      // Rebuilds the list from CurrentMatches straight after ListMatches, so it shows whatever
-      // that dictionary holds at this moment.
+      // ClearMatches relists the matchmaker's rooms, which CurrentMatches is made from, so the
+      // list shows whatever they hold at this moment.
       MatchmakingManager.ListMatches();
       foreach (MatchmakingRoom room in MatchmakingManager.CurrentMatches.Values)
       {
