@@ -154,9 +154,9 @@ public class MatchmakingTerminalIssue71Tests
 
     /// <summary>
     /// Back at the terminal after closing it once, the blocked-players window closes from its close
-    /// button, and the panel's quick join leaves the hub room and joins the open room the server
-    /// holds, once, with no error; there, the list's quick join with rooms listed takes the first
-    /// one into the join state on the next update.
+    /// button, and with no room listed the list's quick join leaves the hub room and joins the open
+    /// room the server holds, once, with no error; there, the list's quick join with rooms listed
+    /// takes the first one into the join state on the next update.
     /// </summary>
     [Fact]
     public void QuickJoinFromTheHubReachesARoomAndTheListsQuickJoinRunsOnTheNextUpdate()
@@ -184,11 +184,21 @@ public class MatchmakingTerminalIssue71Tests
             SettingsIssue52Tests.Click(root.Q<Button>("show-blocked-players-button"));
             SettingsIssue52Tests.Click(blocked.Q<Button>("blocked-players-close-button"));
             Assert.False(blocked.visible);
-            SettingsIssue52Tests.Click(root.Q<Button>("quick-join-button"));
+            // With no room listed, the list's quick join is the matchmaker's: once, however often
+            // the terminal was opened.
+            List<OpponentRoomInfo> listed = new List<OpponentRoomInfo>(MatchMaker.matchmakingRooms);
+            MatchMaker.matchmakingRooms.Clear();
+            SettingsIssue52Tests.Click(root.Q<Button>("refresh-button"));
+            Thread.Sleep(1100);
+            Engine.RunFrames(3);
+            SettingsIssue52Tests.Click(root.Q<ButtonVE>("list-ui__quick-join"));
             Engine.RunFrames(5);
             Assert.Equal("zulu", PhotonNetwork.CurrentRoom.Name);
             Assert.Empty(errors);
 
+            MatchMaker.matchmakingRooms.AddRange(listed);
+            Click(1);
+            Open(terminal);
             SettingsIssue52Tests.Click(root.Q<SortButtonVE>("name-button"));
             SettingsIssue52Tests.Click(root.Q<ButtonVE>("list-ui__quick-join"));
             Engine.RunFrame();

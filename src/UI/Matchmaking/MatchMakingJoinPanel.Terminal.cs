@@ -11,8 +11,8 @@ namespace UI.Matchmaking
         public VisualTreeAsset entryPrefab;
 
         /// <summary>
-        /// Readies the panel: its buttons, and the room list (picking a room joins it, opening it
-        /// shows its actions menu).
+        /// Readies the panel: its buttons, and the room list, set up once however often the panel is
+        /// readied (picking a room joins it, opening it shows its actions menu).
         /// </summary>
         public void Init()
         {
@@ -20,7 +20,7 @@ namespace UI.Matchmaking
             MatchList ??= new MatchmakingList();
             MatchList.OnRoomSelected = RoomSelected;
             MatchList.OnRoomOpened = OpenActionsMenu;
-            if (entryPrefab != null && _root != null)
+            if (entryPrefab != null && _root != null && MatchList.scrollList == null)
             {
                 MatchList.ListSetup(_root, entryPrefab);
             }
