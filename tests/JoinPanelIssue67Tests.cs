@@ -17,14 +17,7 @@ public class JoinPanelIssue67Tests
     [Fact]
     public void TheJoinButtonsOpenTheJoinPanelAndTheHostButtonSwitchesBack()
     {
-        Engine.Reset();
-        MenuScreenController._isInitialized = false;
-        MenuScreenManager.TransitionUIController.Left(NavType.MatchmakingHost);
-        MenuScreenManager.TransitionUIController.Left(NavType.MatchmakingJoin);
-        var controller = TallyEscapeMenuTests.CreateMenus();
-        foreach (MenuScreen bare in new[] { controller.TitleMenu, controller.MatchMakingMenu })
-            Object.DestroyImmediate(bare.gameObject);
-        UIDocument document = MenuStackIssue62Tests.TitleScreen(controller);
+        UIDocument document = MainMenuIssue71Tests.TitleScreen(out _);
         try
         {
             Engine.RunFrames(100);

@@ -15,6 +15,38 @@ using Xunit;
 [Collection("Engine")]
 public class NpcLeftoverTests
 {
+    /// <summary>
+    /// An NPC weapon (two shots a second, 500 m reach) whose one shot fires the PROJ-NPC-BOLT
+    /// projectile, registered here as an asset, from the fire position.
+    /// </summary>
+    internal static Gameplay.NPC.NpcWeapon BoltWeapon(Transform firePosition)
+    {
+        var boltObject = new GameObject("PROJ-NPC-BOLT");
+        boltObject.SetActive(false);
+        boltObject.AddComponent<PhotonView>();
+        var boltBody = boltObject.AddComponent<OrbitObject>();
+        boltObject.AddComponent<SYSALIN.Space.Projectiles.SyncedProjectile>();
+        Assert.True(ScriptableObject.CreateInstance<CloneStarObjectContainer>().TryRegisterAsset(boltBody));
+        return new Gameplay.NPC.NpcWeapon
+        {
+            FireRate = new Gameplay.Utilities.ModifiableFloat(2f),
+            Range = new Gameplay.Utilities.ModifiableFloat(500f),
+            Accuracy = new Gameplay.Utilities.ModifiableFloat(100f),
+            CanShootRangeMultiplier = 1f,
+            ProjectileConfig = new Gameplay.NPC.NpcWeapon.ProjectileSpawnConfig { FirePosition = firePosition },
+            Projectile = new MonoBehaviourRef(),
+            Shots = new List<SYSALIN.Game.SpaceObjects.Controllers.ShotConfig>
+            {
+                new SYSALIN.Game.SpaceObjects.Controllers.ShotConfig
+                {
+                    projectileRef = new MonoBehaviourRef { guid = GUIDUnion.Parse("PROJ-NPC-BOLT") },
+                    SpreadVertical = new Gameplay.Utilities.ModifiableFloat(0f),
+                    SpreadHorizontal = new Gameplay.Utilities.ModifiableFloat(0f),
+                },
+            },
+        };
+    }
+
     // Job 34: a reinforcer ordered against a raider brings in its entry's three units around
     // itself, on its side, sends them at the raider, and brings no more while
     // they live.
@@ -79,36 +111,13 @@ public class NpcLeftoverTests
     {
         Engine.Reset();
         Rooms.JoinOfflineRoom();
-        var boltObject = new GameObject("PROJ-NPC-BOLT");
-        boltObject.SetActive(false);
-        boltObject.AddComponent<PhotonView>();
-        var boltBody = boltObject.AddComponent<OrbitObject>();
-        boltObject.AddComponent<SYSALIN.Space.Projectiles.SyncedProjectile>();
-        Assert.True(ScriptableObject.CreateInstance<CloneStarObjectContainer>().TryRegisterAsset(boltBody));
         var npcObject = new GameObject("Interceptor");
         npcObject.AddComponent<PhotonView>();
         var npc = npcObject.AddComponent<SpaceCraft>();
         npcObject.AddComponent<Rigidbody>().useGravity = false;
         npcObject.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.NpcShipMover>();
         var shooter = npcObject.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.NpcShooter>();
-        var weapon = new Gameplay.NPC.NpcWeapon
-        {
-            FireRate = new Gameplay.Utilities.ModifiableFloat(2f),
-            Range = new Gameplay.Utilities.ModifiableFloat(500f),
-            Accuracy = new Gameplay.Utilities.ModifiableFloat(100f),
-            CanShootRangeMultiplier = 1f,
-            ProjectileConfig = new Gameplay.NPC.NpcWeapon.ProjectileSpawnConfig { FirePosition = npc.transform },
-            Projectile = new MonoBehaviourRef(),
-            Shots = new List<SYSALIN.Game.SpaceObjects.Controllers.ShotConfig>
-            {
-                new SYSALIN.Game.SpaceObjects.Controllers.ShotConfig
-                {
-                    projectileRef = new MonoBehaviourRef { guid = GUIDUnion.Parse("PROJ-NPC-BOLT") },
-                    SpreadVertical = new Gameplay.Utilities.ModifiableFloat(0f),
-                    SpreadHorizontal = new Gameplay.Utilities.ModifiableFloat(0f),
-                },
-            },
-        };
+        var weapon = BoltWeapon(npc.transform);
         shooter.Weapons.Add(weapon);
         var shots = 0;
         weapon.OnWeaponProjectileSpawned += _ => shots++;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Gameplay.NPC.AI;
 using Photon.Pun;
-using ResourceAssets;
 using SYSALIN.Space;
 using UnityEngine;
 using Xunit;
@@ -69,12 +68,6 @@ public class OrbitIssue72Tests
         Engine.Reset();
         Rooms.JoinOfflineRoom();
         Random.InitState(3);
-        var boltObject = new GameObject("PROJ-NPC-BOLT");
-        boltObject.SetActive(false);
-        boltObject.AddComponent<PhotonView>();
-        var boltBody = boltObject.AddComponent<OrbitObject>();
-        boltObject.AddComponent<SYSALIN.Space.Projectiles.SyncedProjectile>();
-        Assert.True(ScriptableObject.CreateInstance<CloneStarObjectContainer>().TryRegisterAsset(boltBody));
         var target = Station("Raider", 100f, new Vector3(0, 0, 400));
         var npc = new GameObject("OrbitAttacker");
         npc.SetActive(false);
@@ -82,24 +75,7 @@ public class OrbitIssue72Tests
         var craft = npc.AddComponent<SpaceCraft>();
         npc.AddComponent<Rigidbody>().useGravity = false;
         npc.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.NpcShipMover>();
-        var weapon = new Gameplay.NPC.NpcWeapon
-        {
-            FireRate = new Gameplay.Utilities.ModifiableFloat(2f),
-            Range = new Gameplay.Utilities.ModifiableFloat(500f),
-            Accuracy = new Gameplay.Utilities.ModifiableFloat(100f),
-            CanShootRangeMultiplier = 1f,
-            ProjectileConfig = new Gameplay.NPC.NpcWeapon.ProjectileSpawnConfig { FirePosition = craft.transform },
-            Projectile = new MonoBehaviourRef(),
-            Shots = new List<SYSALIN.Game.SpaceObjects.Controllers.ShotConfig>
-            {
-                new SYSALIN.Game.SpaceObjects.Controllers.ShotConfig
-                {
-                    projectileRef = new MonoBehaviourRef { guid = GUIDUnion.Parse("PROJ-NPC-BOLT") },
-                    SpreadVertical = new Gameplay.Utilities.ModifiableFloat(0f),
-                    SpreadHorizontal = new Gameplay.Utilities.ModifiableFloat(0f),
-                },
-            },
-        };
+        var weapon = NpcLeftoverTests.BoltWeapon(craft.transform);
         npc.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.NpcShooter>().Weapons.Add(weapon);
         var shots = 0;
         weapon.OnWeaponProjectileSpawned += _ => shots++;

@@ -42,11 +42,7 @@ public class StatOrbitIssue72Tests
     {
         Engine.Reset();
         Random.InitState(5);
-        var station = new GameObject("Station");
-        station.AddComponent<PhotonView>();
-        var target = station.AddComponent<OrbitObject>();
-        target.Radius = 60f;
-        target.transform.position = new Vector3(0, 0, 400);
+        var target = OrbitIssue72Tests.Station("Station", 60f, new Vector3(0, 0, 400));
         var (craft, ai, statOrbit) = StatOrbiter();
 
         ai.Target = target;
