@@ -203,7 +203,6 @@ public partial class MatchMakingMenu : MenuScreen
         bool shouldShow = !_matchMakingJoinPanel.joinPanel.IsVisible();
         bool result = await NavigationManager.NavigateTask(NavType.MatchmakingJoin, shouldShow, force: !shouldShow);
         Debug.Log($"Join panel toggle: {result}");
-        _matchMakingJoinPanel.OnActiveChanged(_matchMakingJoinPanel.joinPanel.IsVisible());
         
         if (!GameRoot.TutorialManager.IsTutorialActive && shouldShow)
         {

@@ -40,7 +40,12 @@ public static partial class NavigationManager
     private static void SetVisibility(NavType target, MenuScreen screen, bool visible)
     {
         if (target == NavType.MatchmakingJoin)
-            ((MatchMakingMenu)screen)._matchMakingJoinPanel.joinPanel.SetVisible(visible);
+        {
+            // The join panel is told when it is shown (it refreshes) or hidden.
+            var joinPanel = ((MatchMakingMenu)screen)._matchMakingJoinPanel;
+            joinPanel.joinPanel.SetVisible(visible);
+            joinPanel.OnActiveChanged(visible);
+        }
         else
             screen.SetVisibility(visible);
     }
