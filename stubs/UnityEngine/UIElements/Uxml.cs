@@ -291,9 +291,9 @@ namespace UnityEngine.UIElements
                     foreach (var c in classes.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries)) ve.AddToClassList(c);
                 }
                 // Of the inline style, only "display: none" and "visibility: hidden" are read: the element starts hidden.
-                var inline = m_Style.GetValueFromBag(bag, cc);
-                if (inline != null && inline.Replace(" ", "").Contains("display:none")) ve.style.display = DisplayStyle.None;
-                if (inline != null && inline.Replace(" ", "").Contains("visibility:hidden")) ve.style.visibility = Visibility.Hidden;
+                var inline = m_Style.GetValueFromBag(bag, cc)?.Replace(" ", "");
+                if (inline != null && inline.Contains("display:none")) ve.style.display = DisplayStyle.None;
+                if (inline != null && inline.Contains("visibility:hidden")) ve.style.visibility = Visibility.Hidden;
             }
         }
     }
