@@ -6,8 +6,8 @@ namespace Gameplay.NPC.AI
     public partial class NpcAI
     {
         /// <summary>
-        /// Offers every live object the craft's targeting knows of to the target listeners:
-        /// first as a possible attack target, then as something worth investigating.
+        /// Has the craft's targeting search round it, then offers every live object it found to the
+        /// target listeners: first as a possible attack target, then as something worth investigating.
         /// </summary>
         public void ScanForTargetsToAttack()
         {
@@ -17,6 +17,7 @@ namespace Gameplay.NPC.AI
                 return;
             }
 
+            craft.Targeting.FindAllTargets();
             foreach (var target in new List<OrbitObject>(craft.Targeting.Targets))
             {
                 if (target == null || target == craft || target.IsDead)
