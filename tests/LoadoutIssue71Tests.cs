@@ -6,7 +6,7 @@ using Xunit;
 
 /// <summary>
 /// Issue 71: the personal loadout terminal's emotes panel on leaving the terminal
-/// (ui-code-client-root job 34).
+/// (ui-code-client-root job 34); issue 76: the ship loadout terminal's lists and pick (job 35).
 /// </summary>
 [Collection("Engine")]
 public class LoadoutIssue71Tests
@@ -56,23 +56,51 @@ public class LoadoutIssue71Tests
     }
 
     /// <summary>
-    /// Opening the ship loadout terminal's screen enters its UI, which shows the terminal's
-    /// document (its root, taken from the document at Start).
+    /// Job 35: the player enters the hub's ship loadout terminal through its screen: it shows its
+    /// document and lists the loadouts of the player's current ship; a pick in that list chooses
+    /// the loadout's ship, which the hub's ship manager announces to the session.
     /// </summary>
     [Fact]
-    public void OpeningTheShipLoadoutTerminalShowsItsDocument()
+    public void TheShipLoadoutTerminalListsTheLoadoutsAndAPickSelectsThatShip()
     {
         Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        // A container an earlier test's scene left loaded would be found before this one.
+        foreach (var stale in System.Linq.Enumerable.ToArray(System.Linq.Enumerable.OfType<ResourceAssets.ShipLoadoutDataContainer>(ResourceAssets.ResourceAssetContainerBase.LoadedContainers)))
+            stale.OnDisable();
+        var ships = ScriptableObject.CreateInstance<ResourceAssets.ShipLoadoutDataContainer>();
+        var player = new SYSALIN.Game.Player.PlayerClusterManager();
+        foreach (string name in new[] { "HAULER", "SCOUT" })
+        {
+            var data = ScriptableObject.CreateInstance<ShipLoadoutData>();
+            data.name = "SHIP-" + name;
+            Assert.True(ships.TryRegisterAsset(data));
+            var loadout = ships.Get(GUIDUnion.Parse(data.name));
+            loadout.LoadoutContextInfo.shipGuid = GUIDUnion.Parse(name);
+            player.LoadoutInventory.Loadouts.Add(loadout);
+            player.ShipInventory.Ships.Add(new SYSALIN.Game.Player.ShipInventory.OwnedShip { Guid = loadout.ShipGuid });
+        }
+        var hauler = player.LoadoutInventory.Loadouts[0];
+        var scout = player.LoadoutInventory.Loadouts[1];
+        player.ShipInventory.CurrentShip = hauler.ShipGuid;
+        new GameObject("PlayerShipManager").AddComponent<PlayerShipManager>();
+        var hub = new GameObject("HubShipManager");
+        hub.AddComponent<Photon.Pun.PhotonView>();
+        var manager = hub.AddComponent<HubShipManager>();
         var go = new GameObject("ShipLoadoutTerminal");
         go.SetActive(false);
         var document = go.AddComponent<UIDocument>();
+        document.visualTreeAsset = VisualTreeAsset.Load("src/UI/ShipLoadoutTerminal/ShipLoadoutTerminal.uxml");
         document.panelSettings = ScriptableObject.CreateInstance<PanelSettings>();
         document.rootVisualElement.style.display = DisplayStyle.None;
         go.AddComponent<UI.Core.Audio.UIAudioProvider>();
+        go.AddComponent<TerminalAccessProvider>().PlayerClusterManager = player;
         var screen = go.AddComponent<TerminalScreen>();
         screen.virtualCamera = go.AddComponent<Cinemachine.CinemachineVirtualCamera>();
         var terminal = go.AddComponent<UI.ShipLoadoutTerminal.ShipLoadoutTerminal>();
-        terminal.localizationProvider = go.AddComponent<UILocalizationProvider>();
+        terminal.ListEntryPrefab = VisualTreeAsset.Load("src/UI/ShipLoadoutTerminal/ShipLoadoutListEntry.uxml");
+        terminal.localizationProvider = go.GetComponent<UILocalizationProvider>();
+        terminal.localizationProvider.localizationData = new UnityEngine.Localization.LocalizedStringTable("Menu");
         go.SetActive(true);
         Engine.RunFrames(3);
 
@@ -81,5 +109,27 @@ public class LoadoutIssue71Tests
 
         Assert.True(screen.isActive);
         Assert.Equal(DisplayStyle.Flex, document.rootVisualElement.style.display.value);
+        var list = document.rootVisualElement.Q<ScrollView>("loadouts");
+        Assert.Same(hauler, Assert.Single(list.Children()).userData);
+        var scoutEntry = document.rootVisualElement.Q("Ship_1");
+        using (var click = ClickEvent.GetPooled())
+        {
+            click.target = scoutEntry;
+            scoutEntry.SendEvent(click);
+        }
+        var row = Assert.Single(list.Children());
+        Assert.Same(scout, row.userData);
+        // The engine's layout gives the row its place; the player presses on it.
+        row.layout = new Rect(0, 0, 300, 40);
+        using (var press = PointerDownEvent.GetPooled(new Vector3(20, 20)))
+        {
+            press.target = row;
+            row.SendEvent(press);
+        }
+        Engine.RunFrames(2);
+
+        Assert.Same(scout, manager.CurrentShipSelected);
+        Assert.Equal(scout.ShipGuid, player.ShipInventory.CurrentShip);
+        Object.DestroyImmediate(ships);
     }
 }

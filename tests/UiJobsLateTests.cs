@@ -373,33 +373,4 @@ public class UiJobsLateTests
         Assert.True(socketObject != null);
         Assert.Empty(logs);
     }
-
-    /// <summary>
-    /// Job 35: a ship chosen at the hub's loadout terminal is announced to the session through the
-    /// hub's ship manager.
-    /// </summary>
-    [Fact]
-    public void AShipChosenAtTheLoadoutTerminalIsTheHubsSelectedShip()
-    {
-        Engine.Reset();
-        Rooms.JoinOfflineRoom();
-        var ships = ScriptableObject.CreateInstance<ResourceAssets.ShipLoadoutDataContainer>();
-        var data = ScriptableObject.CreateInstance<ShipLoadoutData>();
-        data.name = "SHIP-HAULER";
-        Assert.True(ships.TryRegisterAsset(data));
-        var hauler = ships.Get(GUIDUnion.Parse("SHIP-HAULER"));
-        var hub = new GameObject("HubShipManager");
-        hub.AddComponent<PhotonView>();
-        var manager = hub.AddComponent<HubShipManager>();
-        var terminalObject = new GameObject("ShipLoadoutTerminal");
-        terminalObject.SetActive(false);
-        terminalObject.AddComponent<TerminalAccessProvider>().PlayerClusterManager = new SYSALIN.Game.Player.PlayerClusterManager();
-        var terminal = terminalObject.AddComponent<UI.ShipLoadoutTerminal.ShipLoadoutTerminal>();
-
-        terminal.OnShipChosen(hauler);
-        Engine.RunFrames(1);
-
-        Assert.Same(hauler, manager.CurrentShipSelected);
-        Object.DestroyImmediate(ships);
-    }
 }

@@ -78,6 +78,8 @@ namespace UI.ShipLoadoutTerminal
                 entry.Icon.style.backgroundScaleMode = ScaleMode.ScaleToFit;
                 entry.ShipGuid = shipGuid;
                 entry.OnClicked = OnShipEntryClicked;
+                entry.Selectable.OnClick = entry.Clicked;
+                entry.Selectable.TabBehavior = true;
                 entry.Selectable.Add(entry.Icon);
                 shipEntryContainer.Add(entry.Selectable);
 

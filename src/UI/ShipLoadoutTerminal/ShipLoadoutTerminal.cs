@@ -49,6 +49,20 @@ namespace UI.ShipLoadoutTerminal
         public IEnumerator Start()
         {
             root = GetComponent<UIDocument>().rootVisualElement;
+            loadoutList = new ShipLoadoutList
+            {
+                shipEntryContainer = root.Q("ship-entries"),
+                ShipEntries = new List<ShipEntry>(),
+                loadouts = new LoadoutList
+                {
+                    header = root.Q<Label>("loadouts-header"),
+                    list = new ScrollList<ShipLoadoutDataDef> { ve = root.Q<ScrollView>("loadouts"), entryPrefab = ListEntryPrefab }
+                }
+            };
+            // A pick in the loadout list chooses that loadout's ship.
+            loadoutList.loadouts.list.OnEntryClicked += loadoutList.loadouts.EntryClicked;
+            loadoutList.loadouts.OnEntryClicked += OnShipChosen;
+            resources = new ResourceList { resourcesPanel = root.Q("resources"), entryList = root.Q<ListView>("resource-list"), listPrefab = ResourceListEntry, _manipulators = new() };
 
             // Wait for the loadout to be translated before continuing.
             while(localizationProvider.Localization == null || !localizationProvider.Localization.loadoutTranslationFinished)
