@@ -13,8 +13,8 @@ using UnityEngine.UIElements;
 using Xunit;
 
 /// <summary>
-/// UI job 33, the fabricator terminal's recycle and upgrade tabs, entered from their action
-/// buttons with an item put into the fabricator's socket.
+/// UI job 33, the fabricator terminal opened at its screen, its recycle and upgrade tabs entered
+/// from their action buttons with an item put into the fabricator's socket.
 /// </summary>
 [Collection("Engine")]
 public class FabricatorJob33Tests
@@ -49,6 +49,8 @@ public class FabricatorJob33Tests
     /// cost through the fabricator's console and raises the fabricator a tier once recycling has
     /// paid enough (the ship's fuel, which Upgrade checks, held as the ship's serialized scene
     /// data); a click while it upgrades is refused and leaves the player's alloy where it was.
+    /// Between the two a right click closes the panel, and the panel opened again at its screen
+    /// answers the mouse.
     /// </summary>
     [Fact]
     public void TheRecycleTabTurnsTheSocketedItemIntoAlloyAndTheUpgradeTabRaisesTheTier()
@@ -56,6 +58,7 @@ public class FabricatorJob33Tests
         Engine.Reset();
         Rooms.JoinOfflineRoom();
         new GameObject("GameManager").AddComponent<GameManager>();
+        new GameObject("InputManager").AddComponent<InputManager>();
         var player = new GameObject("LocalPlayer");
         player.SetActive(false);
         LocalPlayer.Instance = player.AddComponent<LocalPlayer>();
@@ -100,8 +103,15 @@ public class FabricatorJob33Tests
         go.AddComponent<Terminal>();
         var doc = go.AddComponent<UIDocument>();
         doc.visualTreeAsset = VisualTreeAsset.Load("src/UI/Fabricator/FabricatorTerminal.uxml");
+        doc.panelSettings = ScriptableObject.CreateInstance<PanelSettings>();
+        doc.rootVisualElement.style.display = DisplayStyle.None;
+        go.AddComponent<UI.Core.Audio.UIAudioProvider>();
         var screen = go.AddComponent<TerminalScreen>();
         screen.virtualCamera = go.AddComponent<CinemachineVirtualCamera>();
+        screen.interactClicker = go.AddComponent<SYSALIN.Client.Ship.Interactions.ClickerInteractable>();
+        screen.offlineOverlay = new GameObject("Offline");
+        // The prefab wires the clicker's press to the screen.
+        screen.interactClicker.buttonPressed.AddListener(screen.OnInteractClicked);
         var ui = go.AddComponent<FabricatorTerminal>();
         ui.UIDoc = doc;
         ui.screen = screen;
@@ -112,6 +122,8 @@ public class FabricatorJob33Tests
         new GameObject("Fonts").AddComponent<LocalizationFonts>();
         go.SetActive(true);
         Engine.RunFrames(3);
+        screen.interactClicker.StartClick();
+        Engine.RunFrame();
 
         var upgrade = doc.rootVisualElement.Q("UpgradeTab").Q<Button>("BTN_Action");
         Click(upgrade);
@@ -134,6 +146,15 @@ public class FabricatorJob33Tests
         Assert.Equal(50, alloy["Alloy"]);
         Assert.Null(module.Socket.Payload);
         Assert.True(scrapItem == null);
+
+        MatchmakingTerminalIssue71Tests.Click(1);
+        Assert.False(screen.IsOpenScreen);
+        screen.interactClicker.StartClick();
+        Assert.True(screen.IsOpenScreen);
+        var screens = new List<TerminalScreen.EScreen>();
+        screen.ScreenTriggered += (_, s) => screens.Add(s);
+        MatchmakingTerminalIssue71Tests.Click(0);
+        Assert.Contains(TerminalScreen.EScreen.Excavatory, screens);
 
         ui.OnPrev(default);
         Click(upgrade);

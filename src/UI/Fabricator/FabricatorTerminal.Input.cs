@@ -34,11 +34,6 @@ namespace UI.Fabricator
 
         public InputManager inputManager;
 
-        /// <summary>
-        /// Raised when the player closes the terminal.
-        /// </summary>
-        public System.Action OnCloseRequested;
-
         public void InitInputManager(InputManager manager)
         {
             inputManager = manager;
@@ -67,7 +62,7 @@ namespace UI.Fabricator
         public void CloseUI()
         {
             OnLeaveUI();
-            OnCloseRequested?.Invoke();
+            screen.DeActivate();
         }
 
         /// <summary>
