@@ -26,9 +26,10 @@ public partial class MatchmakingRoom
     public float ClusterPingTime;
     public float PeakPing;
     /// <summary>
-    /// The icon of the region the room is hosted in.
+    /// The icon of the region the room is hosted in; where the game sets none for the region, a
+    /// blank placeholder whose texture is named by the region's code.
     /// </summary>
-    public Sprite RegionIcon => Client.Game.Instance.Visuals.RegionIcons.Find(icon => icon.name == ServerRegion);
+    public Sprite RegionIcon => Client.Game.Instance.Visuals.RegionIcons.Find(icon => icon.name == ServerRegion) ?? Sprite.Create(new Texture2D(0, 0) { name = ServerRegion }, default, Vector2.zero);
     public EActionType Action;
 
     public MatchmakingRoom()

@@ -3,20 +3,21 @@ using PlatformAbstractionLayer;
 using SYSALIN.Profile;
 using UI;
 using UI.Matchmaking;
+using UI.Popup;
 using UnityEngine;
 using UnityEngine.UIElements;
 using Xunit;
 
 /// <summary>
-/// Issue 71, UI 4: the join panel's join-with-code prompt and blocked-players window, from the
-/// hub's matchmaking terminal and the main menu as their scenes hold them (ui-code-client-root
-/// job 4).
+/// Issue 71, UI 4: the main menu's join panel's join-with-code prompt and blocked-players window,
+/// as the menu scene holds them (ui-code-client-root job 4).
 /// </summary>
 [Collection("Engine")]
 public class JoinPanelIssue71Tests
 {
     /// <summary>
-    /// The terminal's join-with-code button asks for the code; the code typed and answered
+    /// The main menu's join panel's join-with-code button shows the join-code prompt with its
+    /// title and button; a code too short can't be confirmed, and the code typed and confirmed
     /// reaches the login request as a game code.
     /// </summary>
     [Fact]
@@ -25,25 +26,34 @@ public class JoinPanelIssue71Tests
         var loginRequest = NetworkController.OnLoginRequest;
         var requests = new List<NetEventArgs>();
         NetworkController.OnLoginRequest = requests.Add;
-        MatchmakingTerminal terminal = MatchmakingTerminalIssue71Tests.HubTerminal();
+        UIDocument document = MainMenuIssue71Tests.TitleScreen(out _);
         try
         {
-            // The player opens the terminal.
-            terminal.terminal.interactClicker.StartClick();
-            Engine.RunFrames(3);
-            SettingsIssue52Tests.Click(terminal.document.rootVisualElement.Q<Button>("join-with-code-button"));
-            UIBase.TextPrompt prompt = UIBase.PendingTextField;
-            prompt.Text = "ABC123";
-            prompt.OnConfirm();
+            Engine.RunFrames(100);
+            SettingsIssue52Tests.Click(document.rootVisualElement.Q<Label>("joinButton"));
+            SettingsIssue52Tests.Click(document.rootVisualElement.Q<Button>("join-with-code-button"));
+            var prompt = MenuScreenController.Instance.FindScreen<EnterJoinCodePopup>();
+            VisualElement shown = prompt.doc.rootVisualElement;
+            Assert.True(shown.visible);
+            Assert.Equal("Join Room", shown.Q<Label>("header").text);
+            Assert.Equal("Join", prompt.ConfirmButton.text);
+
+            var code = shown.Q<TextField>("TextField");
+            Assert.False(prompt.ConfirmButton.enabledSelf);
+            code.value = "ABC12";
+            SettingsIssue52Tests.Click(prompt.ConfirmButton);
+            Assert.Empty(requests);
+            Assert.True(shown.visible);
+            code.value = "ABC123";
+            SettingsIssue52Tests.Click(prompt.ConfirmButton);
 
             Assert.Equal("ABC123", Assert.IsType<NetEventArgs_GameCode>(Assert.Single(requests)).GameCode);
+            Assert.False(shown.visible);
         }
         finally
         {
-            MatchmakingTerminalIssue71Tests.Click(1);
-            Object.DestroyImmediate(terminal.gameObject);
             NetworkController.OnLoginRequest = loginRequest;
-            MatchMaker.matchmakingRooms.Clear();
+            MainMenuIssue71Tests.Reset();
         }
     }
 

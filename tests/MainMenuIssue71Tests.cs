@@ -56,12 +56,14 @@ public class MainMenuIssue71Tests
 
     /// <summary>
     /// From the menu controller's start, the title menu's join button shows the main menu's join
-    /// panel and hides the host panel that its play button showed (and the other way round); its
-    /// refresh button lists the rooms the server holds in the panel's sort, and after the name sort
-    /// the list's quick join, run on the menu's next frame, joins the first.
+    /// panel and hides the host panel that its play button showed (and the other way round); the
+    /// refresh that opening it starts lists the rooms the server holds in the panel's first sort
+    /// (the region sort, with no icon set for the region), each row showing its players out of the
+    /// room's limit, and after the name sort the list's quick join, run on the menu's next frame,
+    /// joins the first.
     /// </summary>
     [Fact]
-    public void TheMainMenusJoinPanelListsTheServersRoomsOnRefresh()
+    public void TheMainMenusJoinPanelListsTheServersRoomsOnOpening()
     {
         var listed = new List<OpponentRoomInfo>(MatchMaker.matchmakingRooms);
         UIDocument document = ConnectedTitleScreen(out MatchMakingMenu menu);
@@ -79,15 +81,22 @@ public class MainMenuIssue71Tests
             Assert.False(joinPanel.IsVisible());
             SettingsIssue52Tests.Click(root.Q<Label>("joinButton"));
             Assert.True(joinPanel.IsVisible());
-            Engine.RunFrames(3);
-
-            SettingsIssue52Tests.Click(joinPanel.Q<Button>("refresh-button"));
             // The refresh is debounced by a second of wall-clock time.
+            Engine.RunFrames(3);
             System.Threading.Thread.Sleep(1100);
             Engine.RunFrames(3);
+            var rows = menu._matchMakingJoinPanel.MatchList.scrollList;
+            Assert.Equal(new[] { "alpha", "mike", "zulu" }, rows.SortableData.ConvertAll(room => room.RoomId));
 
-            Assert.Equal(new[] { "alpha", "mike", "zulu" },
-                menu._matchMakingJoinPanel.MatchList.scrollList.SortableData.ConvertAll(room => room.RoomId));
+            // The shown list laid out three rows high (no layout engine runs: the test gives it the
+            // size).
+            rows.Ve.ViewPort.layout = new Rect(0f, 0f, 800f, 150f);
+            rows.Ve.layout = new Rect(0f, 0f, 800f, 150f);
+            var shown = new List<string>();
+            foreach (VisualElement row in rows.Ve.ContentContainer.Children())
+                if (!string.IsNullOrEmpty(row.Q<Label>("RoomName").text))
+                    shown.Add(row.Q<Label>("RoomName").text + " " + row.Q<Label>("CurrentPlayers").text);
+            Assert.Equal(new[] { "alpha 1/4", "mike 1/4", "zulu 1/4" }, shown);
 
             SettingsIssue52Tests.Click(joinPanel.Q<SortButtonVE>("name-button"));
             SettingsIssue52Tests.Click(joinPanel.Q<ButtonVE>("list-ui__quick-join"));
@@ -165,14 +174,15 @@ public class MainMenuIssue71Tests
         foreach (MenuScreen bare in new[] { controller.TitleMenu, controller.MatchMakingMenu })
             Object.DestroyImmediate(bare.gameObject);
         UIDocument document = MenuStackIssue62Tests.TitleScreen(controller);
-        // The game's region icons, each named after its region's code: here the one region that a
-        // connect on this machine reaches.
-        string region = PhotonNetwork.PhotonServerSettings.AppSettings.FixedRegion;
-        region = string.IsNullOrEmpty(region) ? "local" : region;
-        var icon = Sprite.Create(new Texture2D(1, 1) { name = region }, new Rect(0, 0, 1, 1), Vector2.zero);
-        icon.name = region;
-        Client.Game.Instance.Visuals.RegionIcons.Add(icon);
+        // The join-code prompt on its layout, and the room rows on theirs, as the menu scene holds
+        // them.
+        var joinCode = (UI.Popup.EnterJoinCodePopup)controller.EnterJoinCodePopup;
+        joinCode.doc = joinCode.gameObject.AddComponent<UIDocument>();
+        joinCode.doc.panelSettings = ScriptableObject.CreateInstance<PanelSettings>();
+        joinCode.doc.visualTreeAsset = VisualTreeAsset.Load("src/UI/Popup/EnterJoinCodePopup.uxml");
+        joinCode.localization = joinCode.gameObject.AddComponent<UILocalizationProvider>();
         menu = (MatchMakingMenu)controller.MatchMakingMenu;
+        menu.EntryPrefab = VisualTreeAsset.Load("src/UI/Matchmaking/MatchmakingRoomEntry.uxml");
         return document;
     }
 

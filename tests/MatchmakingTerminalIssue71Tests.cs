@@ -116,9 +116,8 @@ public class MatchmakingTerminalIssue71Tests
     }
 
     /// <summary>
-    /// A refresh shows the lobby's rooms as rows, the players sort orders them, the join-with-code
-    /// button asks for the code, and the wheel moved down twice then the primary button raises the
-    /// join request for the second room.
+    /// A refresh shows the lobby's rooms as rows, the players sort orders them, and the wheel moved
+    /// down twice then the primary button raises the join request for the second room.
     /// </summary>
     [Fact]
     public void TheTerminalListsSortsAndJoinsThePickedRoom()
@@ -134,9 +133,6 @@ public class MatchmakingTerminalIssue71Tests
             Assert.Equal(new[] { "alpha", "mike", "zulu" }, Rows(terminal));
             SettingsIssue52Tests.Click(root.Q<SortButtonVE>("players-button"));
             Assert.Equal(new[] { "zulu", "mike", "alpha" }, Rows(terminal));
-
-            SettingsIssue52Tests.Click(root.Q<Button>("join-with-code-button"));
-            Assert.Equal("Join Room", UIBase.PendingTextField.Title);
 
             Scroll(-1f);
             Scroll(-1f);

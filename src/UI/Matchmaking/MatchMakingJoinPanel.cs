@@ -136,9 +136,9 @@ namespace UI.Matchmaking
     public void OnJoinWithCodePressed()
     {
       // JoinRequested reads _lastCode, so the code typed in the field is written there first.
-      UIBase.TextField(_lastCode!, "Join Room", "Join", () =>
+      UIBase.TextField(_lastCode!, "Join Room", "Join", code =>
       {
-        _lastCode = UIBase.PendingTextField.Text;
+        _lastCode = code;
         JoinRequested();
       });
     }

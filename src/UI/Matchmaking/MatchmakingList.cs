@@ -247,6 +247,7 @@ namespace UI.Matchmaking
                 return Client.Game.Instance.ClientIsDev || Gameplay.CGPlayer.Local.HasPermissionToJoinRooms || ori.HostClasses.testing == "false" ? new MatchmakingRoom
                 {
                     CurrentPlayers = (int)ori.Players,
+                    MaxPlayers = (int)ori.MaxPlayers,
                     IsPrivate = ori.JoinType == JoinType.FriendsOnly,
                     RoomId = ori.RoomUid,
                     RoomName = ori.RoomUid,

@@ -35,6 +35,7 @@ namespace UI.Popup
 
 		public override void Show(string title, string body, Action acceptCallback, Action cancelCallback = null, UnityEngine.Sprite icon = null)
 		{
+			Initialize();
 			if(icon)
 				Debug.LogWarning("Attempting to change icon from invite popup. Not valid.");
 			
