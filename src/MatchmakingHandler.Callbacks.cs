@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Photon.Pun;
 using Photon.Realtime;
 using RoomInfo = Photon.Realtime.RoomInfo;
 
@@ -18,7 +19,8 @@ public partial class MatchmakingHandler
     }
 
     /// <summary>
-    /// Becoming the room source starts the connection: master server first, then the lobby.
+    /// Becoming the room source starts the connection, with the game's Photon settings in the region
+    /// the game is connected to: master server first, then the lobby.
     /// </summary>
     public void OnSetAsRoomSource()
     {
@@ -34,7 +36,18 @@ public partial class MatchmakingHandler
             return;
         }
         state = RoomFetchState.ConnectingToMasterServer;
-        client.ConnectToMasterServer();
+        AppSettings settings = PhotonNetwork.PhotonServerSettings.AppSettings.CopyTo(new AppSettings());
+        settings.AppVersion = PhotonNetwork.AppVersion;
+        settings.FixedRegion = PhotonNetwork.CloudRegion;
+        client.ConnectUsingSettings(settings);
+    }
+
+    /// <summary>
+    /// The own client is serviced each frame, as PUN services the main one.
+    /// </summary>
+    public void Update()
+    {
+        client?.Service();
     }
 
     public void OnConnected()

@@ -3,6 +3,7 @@ using System.Threading;
 using Cinemachine;
 using Gameplay.Terminals;
 using Photon.Pun;
+using Photon.Realtime;
 using SYSALIN.GameLoopStateMachine;
 using SYSALIN.GameLoopStateMachine.GameStates;
 using UI;
@@ -20,7 +21,8 @@ public class MatchmakingTerminalIssue71Tests
 {
     /// <summary>
     /// The hub room, the client's input manager, and the terminal enabled on its layout with its
-    /// inspector fields set, with the lobby listing zulu, alpha and mike (in the connected region).
+    /// inspector fields set, with other players' clients in rooms zulu, alpha and mike on the
+    /// server (in the connected region).
     /// </summary>
     internal static MatchmakingTerminal HubTerminal()
     {
@@ -32,10 +34,9 @@ public class MatchmakingTerminalIssue71Tests
         icon.name = region;
         game.Visuals.RegionIcons.Add(icon);
         MatchMaker.matchmakingRooms.Clear();
-        foreach (var (name, players) in new[] { ("zulu", 1u), ("alpha", 3u), ("mike", 2u) })
-        {
-            MatchMaker.matchmakingRooms.Add(new OpponentRoomInfo { RoomUid = name, Players = players, MaxPlayers = 4, IsOpen = true, ServerRegionCode = region });
-        }
+        OtherPlayersEnter("zulu", 1);
+        OtherPlayersEnter("alpha", 3);
+        OtherPlayersEnter("mike", 2);
 
         new GameObject("InputManager").AddComponent<InputManager>();
         var go = new GameObject("MatchmakingTerminal");
@@ -62,13 +63,31 @@ public class MatchmakingTerminalIssue71Tests
     }
 
     /// <summary>
-    /// The player uses the terminal: its screen opens, the refresh that showing the join panel
-    /// starts (debounced by a second of wall-clock time) lands, and the shown room list is laid
-    /// out three rows high (no layout engine runs: the test gives it the size).
+    /// Other players' clients enter the room of this name, one after another: the first makes it
+    /// (for 4 players) when the server holds none, the others join it.
+    /// </summary>
+    static void OtherPlayersEnter(string room, int players)
+    {
+        for (int i = 0; i < players; i++)
+        {
+            var client = new LoadBalancingClient();
+            client.ConnectUsingSettings(PhotonNetwork.PhotonServerSettings.AppSettings);
+            client.Service();
+            client.OpJoinOrCreateRoom(new EnterRoomParams { RoomName = room, RoomOptions = new RoomOptions { MaxPlayers = 4 } });
+            client.Service();
+        }
+    }
+
+    /// <summary>
+    /// The player uses the terminal: its screen opens, frames run while the refresh that showing
+    /// the join panel starts is debounced (a second of wall-clock time), the refresh lands, and the
+    /// shown room list is laid out three rows high (no layout engine runs: the test gives it the
+    /// size).
     /// </summary>
     static void Open(MatchmakingTerminal terminal)
     {
         terminal.terminal.interactClicker.StartClick();
+        Engine.RunFrames(3);
         Thread.Sleep(1100);
         Engine.RunFrames(3);
         var view = terminal.matchMakingJoinPanel.MatchList.scrollList.Ve;
@@ -116,24 +135,28 @@ public class MatchmakingTerminalIssue71Tests
     }
 
     /// <summary>
-    /// A refresh shows the lobby's rooms as rows, the players sort orders them, the join-with-code
-    /// button asks for the code, and the wheel moved down twice then the primary button raises the
-    /// join request for the second room.
+    /// From inside the hub room, a refresh shows the rooms that other players' clients made as rows
+    /// (not the hub room the player is in); three more players entering zulu while the terminal is
+    /// open are heard, so with a filter toggled (the rooms stay listed) the players sort orders the
+    /// rooms by their players now; the join-with-code button asks for the code, and the wheel moved
+    /// down twice then the primary button joins the second room.
     /// </summary>
     [Fact]
     public void TheTerminalListsSortsAndJoinsThePickedRoom()
     {
-        var loginRequest = NetworkController.OnLoginRequest;
-        var requests = new List<NetEventArgs>();
-        NetworkController.OnLoginRequest = requests.Add;
         MatchmakingTerminal terminal = HubTerminal();
+        new GameObject("GameStateMachine").AddComponent<GameStateMachine>();
+        new GameObject("GSJoinExternalGame").AddComponent<GSJoinExternalGame>();
         VisualElement root = terminal.document.rootVisualElement;
         try
         {
             Open(terminal);
             Assert.Equal(new[] { "alpha", "mike", "zulu" }, Rows(terminal));
+            OtherPlayersEnter("zulu", 3);
+            Engine.RunFrame();
+            SettingsIssue52Tests.Click(root.Q<Toggle>("PC-only"));
             SettingsIssue52Tests.Click(root.Q<SortButtonVE>("players-button"));
-            Assert.Equal(new[] { "zulu", "mike", "alpha" }, Rows(terminal));
+            Assert.Equal(new[] { "mike", "alpha", "zulu" }, Rows(terminal));
 
             SettingsIssue52Tests.Click(root.Q<Button>("join-with-code-button"));
             Assert.Equal("Join Room", UIBase.PendingTextField.Title);
@@ -141,22 +164,22 @@ public class MatchmakingTerminalIssue71Tests
             Scroll(-1f);
             Scroll(-1f);
             Click(0);
-            Assert.Equal("mike", Assert.IsType<NetEventArgs_MMCode>(Assert.Single(requests)).RoomName);
+            Engine.RunFrames(5);
+            Assert.Equal("alpha", PhotonNetwork.CurrentRoom.Name);
         }
         finally
         {
             Click(1);
             Object.DestroyImmediate(terminal.gameObject);
-            NetworkController.OnLoginRequest = loginRequest;
             MatchMaker.matchmakingRooms.Clear();
         }
     }
 
     /// <summary>
     /// Back at the terminal after closing it once, the blocked-players window closes from its close
-    /// button, and with no room listed the list's quick join leaves the hub room and joins the open
-    /// room the server holds, once, with no error; there, the list's quick join with rooms listed
-    /// takes the first one into the join state on the next update.
+    /// button, and with no room listed the list's quick join leaves the hub room and joins the
+    /// first open room the server holds (zulu), once, with no error; there, the list's quick join
+    /// with rooms listed takes the first one into the join state on the next update.
     /// </summary>
     [Fact]
     public void QuickJoinFromTheHubReachesARoomAndTheListsQuickJoinRunsOnTheNextUpdate()
@@ -176,7 +199,6 @@ public class MatchmakingTerminalIssue71Tests
         Application.logMessageReceived += collect;
         try
         {
-            PhotonNetwork.NetworkingClient.AddServerRoom("zulu", 1, 4);
             Open(terminal);
             Click(1);
             Open(terminal);

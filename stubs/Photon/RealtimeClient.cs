@@ -1,4 +1,4 @@
-// Stand-in for Photon Realtime (Photon.Realtime): the client, moved through connect, lobby and room on this machine; no socket is opened; the lobby lists the rooms that a test or the example says the server holds (AddServerRoom), and only those (and the rooms it created) can be joined.
+// Stand-in for Photon Realtime (Photon.Realtime): the client, moved through connect, lobby and room on this machine; no socket is opened; the lobby lists the rooms that a test or the example says the server holds (AddServerRoom) and those that clients created, the one server's rooms that every client sees, and only those can be joined.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -243,10 +243,23 @@ namespace Photon.Realtime
         private readonly HashSet<byte> interestGroups = new HashSet<byte>();
         private bool allInterestGroups;
         private ClientState state = ClientState.PeerCreated;
-        private readonly List<RoomInfo> serverRooms = new List<RoomInfo>();
+
+        /// <summary>The one server's rooms, which every client sees, and the clients; both forgotten on Engine.Reset.</summary>
+        private static readonly List<RoomInfo> serverRooms = new List<RoomInfo>();
+        private static readonly List<LoadBalancingClient> clients = new List<LoadBalancingClient>();
+
+        static LoadBalancingClient()
+        {
+            UnityEngine.Engine.Resetting += () =>
+            {
+                serverRooms.Clear();
+                clients.Clear();
+            };
+        }
 
         public LoadBalancingClient(ConnectionProtocol protocol = ConnectionProtocol.Udp)
         {
+            clients.Add(this);
             LoadBalancingPeer = new LoadBalancingPeer();
             LocalPlayer = new Player(string.Empty, -1, true);
         }
@@ -566,7 +579,7 @@ namespace Photon.Realtime
 
         /// <summary>
         /// Not Photon's: a room that other players hold on the server, as a test or the example says. The lobby lists it when
-        /// visible: OnRoomListUpdate on joining the lobby, and at once to a client already in it. The same name updates the room.
+        /// visible: OnRoomListUpdate on joining the lobby, and at once to each client already in it. The same name updates the room.
         /// </summary>
         public RoomInfo AddServerRoom(string roomName, int playerCount, int maxPlayers, Hashtable customProperties = null, bool isOpen = true, bool isVisible = true)
         {
@@ -574,24 +587,27 @@ namespace Photon.Realtime
             RoomInfo room = new RoomInfo(roomName, customProperties);
             room.SetListing(playerCount, maxPlayers, isOpen, isVisible);
             serverRooms.Add(room);
-            if (InLobby && isVisible)
-            {
-                Enqueue(() => Fire<ILobbyCallbacks>(c => c.OnRoomListUpdate(new List<RoomInfo> { room })));
-            }
+            Announce(room);
             return room;
         }
 
-        /// <summary>Not Photon's: the server closes the room; a client in the lobby gets it with RemovedFromList set.</summary>
+        /// <summary>Not Photon's: the server closes the room; each client in the lobby gets it with RemovedFromList set.</summary>
         public void RemoveServerRoom(string roomName)
         {
             foreach (RoomInfo room in serverRooms.Where(r => r.Name == roomName).ToArray())
             {
                 serverRooms.Remove(room);
                 room.RemovedFromList = true;
-                if (InLobby)
-                {
-                    Enqueue(() => Fire<ILobbyCallbacks>(c => c.OnRoomListUpdate(new List<RoomInfo> { room })));
-                }
+                Announce(room);
+            }
+        }
+
+        /// <summary>The change of a visible room, or its removal, reaches each client in the lobby, on its next dispatch.</summary>
+        private static void Announce(RoomInfo room)
+        {
+            foreach (LoadBalancingClient client in clients.Where(c => c.InLobby && (room.IsVisible || room.RemovedFromList)))
+            {
+                client.Enqueue(() => client.Fire<ILobbyCallbacks>(c => c.OnRoomListUpdate(new List<RoomInfo> { room })));
             }
         }
 
@@ -741,6 +757,7 @@ namespace Photon.Realtime
                     if (held != null)
                     {
                         held.SetListing(held.PlayerCount + 1, held.MaxPlayers, held.IsOpen, held.IsVisible);
+                        Announce(held);
                     }
                     else
                     {
@@ -830,6 +847,7 @@ namespace Photon.Realtime
                 else if (held != null)
                 {
                     held.SetListing(held.PlayerCount - 1, held.MaxPlayers, held.IsOpen, held.IsVisible);
+                    Announce(held);
                 }
             }
             CurrentRoom = null;

@@ -3,10 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using Photon.Pun;
 using Photon.Realtime;
+using UnityEngine;
 
 /// <summary>
 /// The room browser's link to the network: the rooms listed in the connected region (heard from
-/// the lobby's room list), the region and its ping, and joining a listed room or any room.
+/// the lobby's room list, or in a room from the active room source's), the region and its ping,
+/// and joining a listed room or any room.
 /// </summary>
 public static partial class MatchMaker
 {
@@ -134,7 +136,9 @@ public static partial class MatchMaker
     }
 
     /// <summary>
-    /// Asks for the room list: the lobby is joined (it sends the list and its updates).
+    /// Asks for the room list: the lobby is joined (it sends the list and its updates); a client in
+    /// a room is in no lobby, so there a MatchmakingHandler, with its own client, is made the active
+    /// room source.
     /// </summary>
     public static void RequestListOfRooms()
     {
@@ -144,24 +148,43 @@ public static partial class MatchMaker
             PhotonNetwork.AddCallbackTarget(_listener);
         }
 
-        if (PhotonNetwork.IsConnectedAndReady && !PhotonNetwork.InLobby && !PhotonNetwork.InRoom)
+        if (PhotonNetwork.InRoom)
+        {
+            SetRoomSource(MatchmakingHandler._instance ? MatchmakingHandler._instance : new GameObject(nameof(MatchmakingHandler)).AddComponent<MatchmakingHandler>());
+        }
+        else if (PhotonNetwork.IsConnectedAndReady && !PhotonNetwork.InLobby)
         {
             PhotonNetwork.JoinLobby();
         }
     }
 
     /// <summary>
-    /// Forgets the listed rooms and asks for the list again.
+    /// Makes the source the matchmaking controller's active room source, its rooms kept as the
+    /// lobby's are.
+    /// </summary>
+    private static void SetRoomSource(IPhotonRoomSource source)
+    {
+        MatchmakingController controller = MatchmakingController._instance ??= new MatchmakingController();
+        if (controller._photonRoomSource != source)
+        {
+            controller._photonRoomSource = source;
+            source.OnRoomsUpdated = _listener.OnRoomListUpdate;
+            source.OnSetAsRoomSource();
+        }
+    }
+
+    /// <summary>
+    /// Asks for the list again; the listed rooms are kept, since a lobby (the client's own, or the
+    /// room source's) sends its whole list only on joining it and after that only changes.
     /// </summary>
     public static void ForceRefreshOfRooms()
     {
-        matchmakingRooms.Clear();
         RequestListOfRooms();
     }
 
     /// <summary>
     /// Keeps matchmakingRooms as the lobby lists them: removed rooms go, others are replaced or
-    /// added by name.
+    /// added by name; the room the client is in is not one to join, so it goes too.
     /// </summary>
     private class LobbyListener : ILobbyCallbacks
     {
@@ -178,7 +201,7 @@ public static partial class MatchMaker
             foreach (RoomInfo info in roomList)
             {
                 matchmakingRooms.RemoveAll(room => room.RoomUid == info.Name);
-                if (!info.RemovedFromList)
+                if (!info.RemovedFromList && info.Name != PhotonNetwork.CurrentRoom?.Name)
                 {
                     matchmakingRooms.Add(new OpponentRoomInfo(info, region));
                 }
