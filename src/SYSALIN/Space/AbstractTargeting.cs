@@ -21,8 +21,15 @@ namespace SYSALIN.Space
         public TargetCollection GetTargetCollection() => TargetCollection;
 
         /// <summary>
-        /// The targets the last search found; empty before the first.
+        /// The targets round targettingPosition now: each read searches again (FindAllTargets).
         /// </summary>
-        public System.Collections.Generic.List<OrbitObject> Targets => TargetCollection?.targets ?? new System.Collections.Generic.List<OrbitObject>();
+        public System.Collections.Generic.List<OrbitObject> Targets
+        {
+            get
+            {
+                FindAllTargets();
+                return TargetCollection?.targets ?? new System.Collections.Generic.List<OrbitObject>();
+            }
+        }
     }
 }

@@ -126,10 +126,6 @@ namespace UI.ShipLoadoutTerminal
         {
             GUIDUnion shipGuid = shipDef.ShipGuid;
 
-            // The hub's ship manager tells every client of the session which ship is chosen.
-            if (HubShipManager.Instance != null)
-                HubShipManager.Instance.SelectShip(shipDef.guid.GetAsArray());
-
             var termProvider = GetComponent<TerminalAccessProvider>();
 
             Action<GUIDUnion> onSuccess = (shipG) =>
@@ -137,8 +133,15 @@ namespace UI.ShipLoadoutTerminal
                 Debug.Assert(termProvider != null);
                 
                 termProvider.PlayerClusterManager.ShipInventory.SetCurrentShip(shipG, 
-                    sg => PlayerManager.instance.localPlayer.manager.commandManager.RefreshProfile(
-                        CommandManager.RefreshProfileFlags.TRIGGER_RELOAD_HSV, sg),
+                    sg =>
+                    {
+                        PlayerManager.instance.localPlayer.manager.commandManager.RefreshProfile(
+                            CommandManager.RefreshProfileFlags.TRIGGER_RELOAD_HSV, sg);
+                        // Once the owned ship is set, the hub's ship manager tells every client of
+                        // the session which ship is chosen.
+                        if (HubShipManager.Instance != null)
+                            HubShipManager.Instance.SelectShip(shipDef.guid.GetAsArray());
+                    },
                     () => ErrorDisplayManager.DisplayError("Invalid Ship"));
             };
 

@@ -44,7 +44,6 @@ namespace Gameplay.NPC.AI
             var craft = SpaceCraft;
             if (craft != null && craft.Targeting != null && mods != null)
             {
-                craft.Targeting.FindAllTargets();
                 foreach (var target in craft.Targeting.Targets)
                 {
                     if (target != null && target != craft && !target.IsDead && target.Stats != null

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using SYSALIN.Space;
 
@@ -6,8 +7,8 @@ namespace Gameplay.NPC.AI
     public partial class NpcAI
     {
         /// <summary>
-        /// Has the craft's targeting search round it, then offers every live object it found to the
-        /// target listeners: first as a possible attack target, then as something worth investigating.
+        /// Offers every live object the craft's targeting finds round it to the target listeners:
+        /// first as a possible attack target, then as something worth investigating.
         /// </summary>
         public void ScanForTargetsToAttack()
         {
@@ -17,14 +18,20 @@ namespace Gameplay.NPC.AI
                 return;
             }
 
-            craft.Targeting.FindAllTargets();
             foreach (var target in new List<OrbitObject>(craft.Targeting.Targets))
             {
                 if (target == null || target == craft || target.IsDead)
                 {
                     continue;
                 }
-                if (OnTargetEngaged != null && OnTargetEngaged.Invoke(target))
+                // Every listener is asked (each behaviour's scan shares the attention data, so a later
+                // one answers false for the target an earlier one took); one taking it is enough.
+                bool engaged = false;
+                foreach (Func<OrbitObject, bool> listener in OnTargetEngaged?.GetInvocationList() ?? Array.Empty<Delegate>())
+                {
+                    engaged |= listener(target);
+                }
+                if (engaged)
                 {
                     SendSignal(new HostileDetectedSignal(target));
                 }
