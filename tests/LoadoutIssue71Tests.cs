@@ -58,7 +58,8 @@ public class LoadoutIssue71Tests
     /// <summary>
     /// Job 35: the player enters the hub's ship loadout terminal through its screen: it shows its
     /// document and lists the loadouts of the player's current ship; a pick in that list chooses
-    /// the loadout's ship, which the hub's ship manager announces to the session.
+    /// the loadout's ship, which the hub's ship manager announces to the session; a pick of a
+    /// loadout whose ship the player doesn't own chooses and announces nothing.
     /// </summary>
     [Fact]
     public void TheShipLoadoutTerminalListsTheLoadoutsAndAPickSelectsThatShip()
@@ -70,7 +71,7 @@ public class LoadoutIssue71Tests
             stale.OnDisable();
         var ships = ScriptableObject.CreateInstance<ResourceAssets.ShipLoadoutDataContainer>();
         var player = new SYSALIN.Game.Player.PlayerClusterManager();
-        foreach (string name in new[] { "HAULER", "SCOUT" })
+        foreach (string name in new[] { "HAULER", "SCOUT", "FREIGHTER" })
         {
             var data = ScriptableObject.CreateInstance<ShipLoadoutData>();
             data.name = "SHIP-" + name;
@@ -78,10 +79,12 @@ public class LoadoutIssue71Tests
             var loadout = ships.Get(GUIDUnion.Parse(data.name));
             loadout.LoadoutContextInfo.shipGuid = GUIDUnion.Parse(name);
             player.LoadoutInventory.Loadouts.Add(loadout);
-            player.ShipInventory.Ships.Add(new SYSALIN.Game.Player.ShipInventory.OwnedShip { Guid = loadout.ShipGuid });
+            if (name != "FREIGHTER")
+                player.ShipInventory.Ships.Add(new SYSALIN.Game.Player.ShipInventory.OwnedShip { Guid = loadout.ShipGuid });
         }
         var hauler = player.LoadoutInventory.Loadouts[0];
         var scout = player.LoadoutInventory.Loadouts[1];
+        var freighter = player.LoadoutInventory.Loadouts[2];
         player.ShipInventory.CurrentShip = hauler.ShipGuid;
         new GameObject("PlayerShipManager").AddComponent<PlayerShipManager>();
         var hub = new GameObject("HubShipManager");
@@ -111,23 +114,32 @@ public class LoadoutIssue71Tests
         Assert.Equal(DisplayStyle.Flex, document.rootVisualElement.style.display.value);
         var list = document.rootVisualElement.Q<ScrollView>("loadouts");
         Assert.Same(hauler, Assert.Single(list.Children()).userData);
-        var scoutEntry = document.rootVisualElement.Q("Ship_1");
-        using (var click = ClickEvent.GetPooled())
+        // The player clicks the loadout's ship in the ship list, then presses its row in the
+        // loadout list (the engine's layout gives the row its place).
+        void Pick(ResourceAssets.ShipLoadoutDataDef loadout)
         {
-            click.target = scoutEntry;
-            scoutEntry.SendEvent(click);
+            var shipEntry = document.rootVisualElement.Q("Ship_" + terminal.loadoutList.availableLoadouts.IndexOf(loadout));
+            using (var click = ClickEvent.GetPooled())
+            {
+                click.target = shipEntry;
+                shipEntry.SendEvent(click);
+            }
+            var row = Assert.Single(list.Children());
+            Assert.Same(loadout, row.userData);
+            row.layout = new Rect(0, 0, 300, 40);
+            using (var press = PointerDownEvent.GetPooled(new Vector3(20, 20)))
+            {
+                press.target = row;
+                row.SendEvent(press);
+            }
+            Engine.RunFrames(2);
         }
-        var row = Assert.Single(list.Children());
-        Assert.Same(scout, row.userData);
-        // The engine's layout gives the row its place; the player presses on it.
-        row.layout = new Rect(0, 0, 300, 40);
-        using (var press = PointerDownEvent.GetPooled(new Vector3(20, 20)))
-        {
-            press.target = row;
-            row.SendEvent(press);
-        }
-        Engine.RunFrames(2);
 
+        Pick(scout);
+        Assert.Same(scout, manager.CurrentShipSelected);
+        Assert.Equal(scout.ShipGuid, player.ShipInventory.CurrentShip);
+
+        Pick(freighter);
         Assert.Same(scout, manager.CurrentShipSelected);
         Assert.Equal(scout.ShipGuid, player.ShipInventory.CurrentShip);
         Object.DestroyImmediate(ships);

@@ -61,7 +61,8 @@ public class OrbitIssue72Tests
     }
 
     // Job 31: the attack order goes to the orbit attacker (the idle default listed after it is
-    // bound too); it flies out to the target's orbit, goes round it and fires its weapon.
+    // bound too); it flies out to the target's orbit, goes round it and fires its weapon; an
+    // auto-shooting weapon fires at the target its craft finds.
     [Fact]
     public void AnAttackOrderToAnOrbitAttackerCirclesItsTargetWhileFiring()
     {
@@ -76,9 +77,21 @@ public class OrbitIssue72Tests
         npc.AddComponent<Rigidbody>().useGravity = false;
         npc.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.NpcShipMover>();
         var weapon = NpcLeftoverTests.BoltWeapon(craft.transform);
-        npc.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.NpcShooter>().Weapons.Add(weapon);
+        var shooter = npc.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.NpcShooter>();
+        shooter.Weapons.Add(weapon);
         var shots = 0;
         weapon.OnWeaponProjectileSpawned += _ => shots++;
+        // A second weapon shoots by itself (its inspector values), at what the craft's targeting
+        // finds round it: the raider, whose collider the search meets.
+        var autoWeapon = NpcLeftoverTests.BoltWeapon(craft.transform);
+        autoWeapon.AutoShoot = true;
+        autoWeapon.ProjectileConfig.SpawnRelativeToTarget = true;
+        autoWeapon.ProjectileConfig.ArcAngleSize = 180f;
+        autoWeapon.parentSpaceCraft = craft;
+        shooter.Weapons.Add(autoWeapon);
+        var autoShots = 0;
+        autoWeapon.OnWeaponProjectileSpawned += _ => autoShots++;
+        target.gameObject.AddComponent<SphereCollider>().radius = 5f;
         var orbitAttack = new BehOrbitAttackTarget();
         var idle = new BehIdle();
         var ai = npc.AddComponent<NpcAI>();
@@ -97,6 +110,7 @@ public class OrbitIssue72Tests
         Assert.InRange(round.Farthest, 70f, 130f);
         Assert.True(round.Degrees > 360f);
         Assert.True(shots > 10);
+        Assert.True(autoShots > 10);
     }
 
     // Job 32: ordered to orbit a station, the NPC goes round it near the station's orbitRadius;

@@ -53,7 +53,8 @@ public class ScanIssue77Tests
     }
 
     // Job 31: ordered to orbit a station, the NPC ignores an enemy 1500 m away and
-    // detects one that comes within 102 m.
+    // detects one that comes within 102 m; a roam listed after the orbit scans too (its scan,
+    // asked last, finds the target already taken), and the orbit's detection still counts.
     [Fact]
     public void AnOrbitingNpcDetectsAnEnemyWithinItsSearchRadiusOnly()
     {
@@ -62,6 +63,8 @@ public class ScanIssue77Tests
         var station = OrbitIssue72Tests.Station("Station", 200f, new Vector3(0, 0, 400));
         var (npc, ai, orbit) = OrbitIssue72Tests.Orbiter();
         var watch = Watch(ai, orbit.scanAction);
+        var roamScan = new ActScanForTargets { targetSelector = new TargetSelector { AllowedAttackTargets = { AttackTargetType.PlayerShip } } };
+        ai.InsertBehaviour(1, new BehRoam { randomDistanceMin = 250f, randomDistanceMax = 300f, moveAction = new ActMoveToPoint(), scanAction = roamScan });
         Assert.True(ai.ExecuteCommand(new OrbitCommand(null, station, 0f, 0f)));
         var outside = Enemy("Outside", npc.transform.position + new Vector3(1500, 0, 0));
         Engine.RunFrames(300);
@@ -72,6 +75,39 @@ public class ScanIssue77Tests
         Assert.Same(orbit, ai.CurrentBeh);
         Assert.Equal(new List<OrbitObject> { inside }, watch.Hostiles);
         Assert.Same(inside, orbit.scanAction.attentionData.target);
+    }
+
+    // Job 31: an NPC roaming while it finds targets (each second, the default finder with a
+    // 500 m range, as the inspector sets it) finds an enemy 100 m away and not one 800 m away.
+    [Fact]
+    public void ARoamingNpcFindsTheEnemyWithinItsFindersRangeOnly()
+    {
+        Engine.Reset();
+        Random.InitState(4);
+        var near = Enemy("Near", new Vector3(100, 0, 0));
+        var far = Enemy("Far", new Vector3(0, 0, 800));
+        var npc = new GameObject("Roamer");
+        npc.SetActive(false);
+        npc.AddComponent<PhotonView>();
+        npc.AddComponent<SpaceCraft>();
+        var roam = new BehRoamWhileTargetFinding
+        {
+            randomDistanceMin = 250f,
+            randomDistanceMax = 300f,
+            yWaypointMultiplier = 1f,
+            moveAction = new ActMoveToPoint(),
+            scanAction = new ActScanForTargets(),
+            TargetFindingIntervalMs = 1000,
+            findTargetsAction = new ActFindTargets { TargetFindingMethod = new DefaultTargetFindingMethod { Range = new ModifiableFloat(500f) } },
+        };
+        var ai = npc.AddComponent<NpcAI>();
+        ai.behaviours = new List<BaseBehaviour> { roam };
+        ai.MovementController = new MovementControllerHumanlike { MaxSpeed = 40f, Acceleration = 20f, MaxAngularVelocity = 90f, AngularVelocityAcceleration = 90f };
+        npc.SetActive(true);
+        Engine.RunFrames(30);
+
+        Assert.Same(roam, ai.CurrentBeh);
+        Assert.Equal(new List<OrbitObject> { near }, roam.findTargetsAction.Targets);
     }
 
     // Job 32: orbiting its waypoint, the patroller ignores an enemy 1500 m away and
