@@ -18,15 +18,13 @@ public partial class MatchmakingRoom
 
     /// <summary>
     /// Shows this room in a list entry: the labels and icons named after the room's fields get its
-    /// values; with censor the host's name is hidden.
+    /// values (its listing carries no host name or rank, so none is shown).
     /// </summary>
     public void BindToVE(VisualElement elementRoot, Dictionary<string, VisualElement> ves, Dictionary<string, TextElement> labels, bool censor = false)
     {
         elementRoot.userData = this;
         SetLabel(labels, nameof(RoomName), RoomName);
-        SetLabel(labels, nameof(HostName), censor || HostBlocked ? string.Empty : HostName);
         SetLabel(labels, nameof(CurrentPlayers), $"{CurrentPlayers}/{MaxPlayers}");
-        SetLabel(labels, nameof(AverageRank), AverageRank.ToString());
         SetLabel(labels, nameof(InHub), Text(InHub ? "in-hub" : "in-mission"));
         SetShown(ves, nameof(IsPrivate), IsPrivate);
         SetShown(ves, nameof(IsCrossPlay), IsCrossPlay);

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using Photon.Pun;
 using Photon.Realtime;
@@ -58,9 +59,11 @@ public class MainMenuIssue71Tests
     /// From the menu controller's start, the title menu's join button shows the main menu's join
     /// panel and hides the host panel that its play button showed (and the other way round); the
     /// refresh that opening it starts lists the rooms the server holds in the panel's first sort
-    /// (the region sort, with no icon set for the region), each row showing its players out of the
-    /// room's limit, and after the name sort the list's quick join, run on the menu's next frame,
-    /// joins the first.
+    /// (the region sort, with no icon set for the region), each row showing what the room's listing
+    /// carries: its players out of its limit and whether it is in the hub; a full room in the hub,
+    /// which the in-hub filter hides, is listed as soon as that filter is turned off. After the name
+    /// sort the list's quick join, run on the menu's next frame, joins the first; a room closed
+    /// while the player was in it is no longer listed once he is back in the join panel.
     /// </summary>
     [Fact]
     public void TheMainMenusJoinPanelListsTheServersRoomsOnOpening()
@@ -69,6 +72,8 @@ public class MainMenuIssue71Tests
         UIDocument document = ConnectedTitleScreen(out MatchMakingMenu menu);
         new GameObject("GameStateMachine").AddComponent<SYSALIN.GameLoopStateMachine.GameStateMachine>();
         new GameObject("GSJoinExternalGame").AddComponent<SYSALIN.GameLoopStateMachine.GameStates.GSJoinExternalGame>();
+        var inHub = new ExitGames.Client.Photon.Hashtable { [RoomVariable.inHub] = true };
+        PhotonNetwork.NetworkingClient.AddServerRoom("mike", 1, 4, inHub);
         try
         {
             VisualElement root = document.rootVisualElement;
@@ -95,13 +100,33 @@ public class MainMenuIssue71Tests
             var shown = new List<string>();
             foreach (VisualElement row in rows.Ve.ContentContainer.Children())
                 if (!string.IsNullOrEmpty(row.Q<Label>("RoomName").text))
-                    shown.Add(row.Q<Label>("RoomName").text + " " + row.Q<Label>("CurrentPlayers").text);
-            Assert.Equal(new[] { "alpha 1/4", "mike 1/4", "zulu 1/4" }, shown);
+                    shown.Add(string.Join(" ", row.Query<Label>().ToList().ConvertAll(label => label.text)));
+            Assert.Equal(new[] { "alpha 1/4 in-mission", "mike 1/4 in-hub", "zulu 1/4 in-mission" }, shown);
+
+            PhotonNetwork.NetworkingClient.AddServerRoom("kilo", 4, 4, inHub);
+            Engine.RunFrames(3);
+            SettingsIssue52Tests.Click(joinPanel.Q<Toggle>("only-rooms-in-hub"));
+            Assert.Contains("kilo", rows.SortableData.ConvertAll(room => room.RoomId));
 
             SettingsIssue52Tests.Click(joinPanel.Q<SortButtonVE>("name-button"));
             SettingsIssue52Tests.Click(joinPanel.Q<ButtonVE>("list-ui__quick-join"));
             Engine.RunFrames(3);
             Assert.Equal("alpha", PhotonNetwork.CurrentRoom?.Name);
+
+            // Mike's players leave while the player is in alpha; he leaves it and opens the join
+            // panel again, whose refresh rejoins the lobby, then refreshes.
+            PhotonNetwork.NetworkingClient.RemoveServerRoom("mike");
+            PhotonNetwork.LeaveRoom();
+            Engine.RunFrames(5);
+            SettingsIssue52Tests.Click(root.Q<Label>("playButton"));
+            SettingsIssue52Tests.Click(root.Q<Label>("joinButton"));
+            Engine.RunFrames(3);
+            System.Threading.Thread.Sleep(1100);
+            Engine.RunFrames(3);
+            SettingsIssue52Tests.Click(joinPanel.Q<Button>("refresh-button"));
+            System.Threading.Thread.Sleep(1100);
+            Engine.RunFrames(3);
+            Assert.Equal(new[] { "alpha", "kilo", "zulu" }, rows.SortableData.ConvertAll(room => room.RoomId).OrderBy(id => id));
         }
         finally
         {
@@ -156,7 +181,6 @@ public class MainMenuIssue71Tests
         UIDocument document = TitleScreen(out menu);
         // The matchmaker subscribes its listener once a process; the engine's reset gave Photon a new client.
         typeof(MatchMaker).GetField("_listener", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-        MatchMaker.matchmakingRooms.Clear();
         PhotonNetwork.ConnectUsingSettings();
         Engine.RunFrames(100);
         foreach (var room in new[] { "zulu", "alpha", "mike" })

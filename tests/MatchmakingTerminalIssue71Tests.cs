@@ -9,6 +9,7 @@ using SYSALIN.GameLoopStateMachine.GameStates;
 using UI;
 using UI.Matchmaking;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UIElements;
 using Xunit;
 
@@ -28,16 +29,23 @@ public class MatchmakingTerminalIssue71Tests
     {
         Engine.Reset();
         Rooms.JoinOfflineRoom();
+        OtherPlayersEnter("zulu", 1);
+        OtherPlayersEnter("alpha", 3);
+        OtherPlayersEnter("mike", 2);
+        return Terminal();
+    }
+
+    /// <summary>
+    /// The hub scene's game (with the connected region's icon), input manager and terminal,
+    /// enabled on its layout with its inspector fields set.
+    /// </summary>
+    static MatchmakingTerminal Terminal()
+    {
         var game = new GameObject("Game").AddComponent<Client.Game>();
         string region = MatchMaker.CurrentRegion.Code;
         var icon = Sprite.Create(new Texture2D(1, 1) { name = region }, new Rect(0, 0, 1, 1), Vector2.zero);
         icon.name = region;
         game.Visuals.RegionIcons.Add(icon);
-        MatchMaker.matchmakingRooms.Clear();
-        OtherPlayersEnter("zulu", 1);
-        OtherPlayersEnter("alpha", 3);
-        OtherPlayersEnter("mike", 2);
-
         new GameObject("InputManager").AddComponent<InputManager>();
         var go = new GameObject("MatchmakingTerminal");
         go.SetActive(false);
@@ -168,6 +176,36 @@ public class MatchmakingTerminalIssue71Tests
         {
             Click(1);
             Object.DestroyImmediate(terminal.gameObject);
+            MatchMaker.matchmakingRooms.Clear();
+        }
+    }
+
+    /// <summary>
+    /// In the hub room, once the hub scene is loaded again (the terminal and the room source it made
+    /// go with the old scene) and mike's players have left meanwhile, the new scene's terminal lists
+    /// the rooms as they are now.
+    /// </summary>
+    [Fact]
+    public void TheTerminalOfAReloadedHubListsNoRoomClosedMeanwhile()
+    {
+        MatchmakingTerminal terminal = HubTerminal();
+        try
+        {
+            Open(terminal);
+            Assert.Equal(new[] { "alpha", "mike", "zulu" }, Rows(terminal));
+            Click(1);
+            SceneManager.RegisterScene("Hub");
+            SceneManager.LoadScene("Hub");
+            Engine.RunFrames(3);
+            PhotonNetwork.NetworkingClient.RemoveServerRoom("mike");
+            terminal = Terminal();
+            Open(terminal);
+            Assert.Equal(new[] { "alpha", "zulu" }, Rows(terminal));
+        }
+        finally
+        {
+            Click(1);
+            SceneManager.ClearRegisteredScenes();
             MatchMaker.matchmakingRooms.Clear();
         }
     }

@@ -602,6 +602,27 @@ namespace Photon.Realtime
             }
         }
 
+        /// <summary>
+        /// The server's part when the client in a room changes its player limit, open or visible flag or properties: the
+        /// server's listing of it takes them and each client in the lobby hears it, a room made hidden as removed from
+        /// the list. As in Photon, a closed room stays listed and can't be joined.
+        /// </summary>
+        internal static void UpdateListing(Room room)
+        {
+            RoomInfo held = serverRooms.FirstOrDefault(r => r.Name == room.Name);
+            if (held == null || room.LoadBalancingClient?.CurrentRoom != room)
+            {
+                return;
+            }
+            bool hidden = held.IsVisible && !room.IsVisible;
+            held.SetListing(held.PlayerCount, room.MaxPlayers, room.IsOpen, room.IsVisible);
+            foreach (KeyValuePair<object, object> pair in (IEnumerable<KeyValuePair<object, object>>)room.CustomProperties)
+            {
+                held.CustomProperties[pair.Key] = pair.Value;
+            }
+            Announce(hidden ? new RoomInfo(held.Name, held.CustomProperties) { RemovedFromList = true } : held);
+        }
+
         /// <summary>The change of a visible room, or its removal, reaches each client in the lobby, on its next dispatch.</summary>
         private static void Announce(RoomInfo room)
         {

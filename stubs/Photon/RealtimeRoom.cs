@@ -1,4 +1,4 @@
-// Stand-in for Photon Realtime (Photon.Realtime): players and rooms of an offline room on this machine, with their properties kept.
+// Stand-in for Photon Realtime (Photon.Realtime): players and rooms of an offline room on this machine, with their properties kept; a change that the client in a room makes to its limit, open or visible flag or properties reaches the server's listing of it.
 using System.Collections.Generic;
 using System.Linq;
 using ExitGames.Client.Photon;
@@ -199,19 +199,19 @@ namespace Photon.Realtime
         public new bool IsOpen
         {
             get { return isOpen; }
-            set { isOpen = value; }
+            set { isOpen = value; LoadBalancingClient.UpdateListing(this); }
         }
 
         public new bool IsVisible
         {
             get { return isVisible; }
-            set { isVisible = value; }
+            set { isVisible = value; LoadBalancingClient.UpdateListing(this); }
         }
 
         public new int MaxPlayers
         {
             get { return maxPlayers; }
-            set { maxPlayers = value; }
+            set { maxPlayers = value; LoadBalancingClient.UpdateListing(this); }
         }
 
         public new int PlayerCount => players.Count;
@@ -271,6 +271,7 @@ namespace Photon.Realtime
                 LoadBalancingClient client = LoadBalancingClient;
                 client.Enqueue(() => client.Fire<IInRoomCallbacks>(c => c.OnRoomPropertiesUpdate(changed)));
             }
+            LoadBalancingClient.UpdateListing(this);
             return true;
         }
 

@@ -160,13 +160,14 @@ public static partial class MatchMaker
 
     /// <summary>
     /// Makes the source the matchmaking controller's active room source, its rooms kept as the
-    /// lobby's are.
+    /// lobby's are; the rooms heard before are forgotten, since its lobby sends its whole list.
     /// </summary>
     private static void SetRoomSource(IPhotonRoomSource source)
     {
         MatchmakingController controller = MatchmakingController._instance ??= new MatchmakingController();
         if (controller._photonRoomSource != source)
         {
+            matchmakingRooms.Clear();
             controller._photonRoomSource = source;
             source.OnRoomsUpdated = _listener.OnRoomListUpdate;
             source.OnSetAsRoomSource();
@@ -183,12 +184,16 @@ public static partial class MatchMaker
     }
 
     /// <summary>
-    /// Keeps matchmakingRooms as the lobby lists them: removed rooms go, others are replaced or
-    /// added by name; the room the client is in is not one to join, so it goes too.
+    /// Keeps matchmakingRooms as the lobby lists them: a lobby joined sends its whole list, so the
+    /// rooms heard before are forgotten; then removed rooms go, others are replaced or added by
+    /// name; the room the client is in is not one to join, so it goes too.
     /// </summary>
     private class LobbyListener : ILobbyCallbacks
     {
-        public void OnJoinedLobby() { }
+        public void OnJoinedLobby()
+        {
+            matchmakingRooms.Clear();
+        }
 
         public void OnLeftLobby()
         {

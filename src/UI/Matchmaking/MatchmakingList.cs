@@ -125,6 +125,7 @@ namespace UI.Matchmaking
         public void FilterToggleChanged(ChangeEvent<bool> evt)
         {
             MatchMaker.ForceRefreshOfRooms();
+            RoomsUpdated();
         }
         public void SortChanged(SortButtonVE ve)
         {
@@ -248,6 +249,7 @@ namespace UI.Matchmaking
                 {
                     CurrentPlayers = (int)ori.Players,
                     MaxPlayers = (int)ori.MaxPlayers,
+                    InHub = ori.SystemUid.Derived == 7,
                     IsPrivate = ori.JoinType == JoinType.FriendsOnly,
                     RoomId = ori.RoomUid,
                     RoomName = ori.RoomUid,

@@ -43,7 +43,8 @@ public class OpponentRoomInfo
     }
 
     /// <summary>
-    /// The room as Photon lists it in the given region: a hidden room is for friends only.
+    /// The room as Photon lists it in the given region: a hidden room is for friends only, and a
+    /// room listed as in the hub has the hub's system (of kind 7, as the room list reads it).
     /// </summary>
     public OpponentRoomInfo(RoomInfo info, string regionCode)
     {
@@ -52,6 +53,7 @@ public class OpponentRoomInfo
         MaxPlayers = (uint)System.Math.Max(0, info.MaxPlayers);
         IsOpen = info.IsOpen;
         JoinType = info.IsVisible ? JoinType.Open : JoinType.FriendsOnly;
+        SystemUid = new GUIDUnion(info.CustomProperties[RoomVariable.inHub] is true ? 7 : 0, 0);
         ServerRegionCode = regionCode;
     }
 }
