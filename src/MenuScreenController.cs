@@ -102,11 +102,11 @@ public class MenuScreenController : MonoBehaviour, SYSALIN.Input.IShowCursorSour
         DisplayResolutions.DisplaysUpdated += OnDisplaysUpdated;
 
         // Gives other code 1.5 seconds to open a screen; if the stack is still empty, the main
-        // menu opens.
+        // menu opens (unless a game is running).
         yield return new WaitForSeconds(1.5f);
         
         if(_instance._openMenuScreens.Count == 0)
-            Open<TitleMenu>();
+            CheckIfStackEmpty();
         Main.firstMenuLoaded = true;
     }
     
@@ -249,12 +249,13 @@ public class MenuScreenController : MonoBehaviour, SYSALIN.Input.IShowCursorSour
     }
 
     /// <summary>
-    /// The pattern also matches a null GameHandler, so the title menu opens on an empty stack
-    /// unless a game, pause or respawn is running.
+    /// The title menu opens on an empty stack unless a game is running: the client has a room
+    /// (the hub or a mission, online or solo, even while leaving it for another), or the local
+    /// game loop is in the game or its run (the pattern also matches a null loop).
     /// </summary>
     public void CheckIfStackEmpty()
     {
-        if (_openMenuScreens.Count <= 0 && GameLoopState.Instance is not 
+        if (_openMenuScreens.Count <= 0 && PhotonNetwork.CurrentRoom == null && GameLoopState.Instance is not 
                 {
                     CurrentState: Client.Game or GameLoopState.Run
                 })

@@ -737,8 +737,13 @@ public partial class PhotonService : PunSingleton<PhotonService>, IOnEventCallba
     }
 
 
+    /// <summary>
+    /// No open room to join: quick play ends and the no-rooms popup says so.
+    /// </summary>
     public override void OnJoinRandomFailed(short returnCode, string message)
     {
+        MainMenuService.Instance.CancelQuickPlay();
+        MenuScreenController.Instance.ShowNoRoomsAvailablePopup(message);
     }
 
     public override void OnPlayerEnteredRoom(Photon.Realtime.Player newPlayer)

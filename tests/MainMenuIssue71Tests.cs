@@ -148,6 +148,34 @@ public class MainMenuIssue71Tests
     }
 
     /// <summary>
+    /// With no room on the server, the title's join panel lists none, and its quick join shows the
+    /// no-rooms popup with the server's answer.
+    /// </summary>
+    [Fact]
+    public void WithNoRoomOpenTheJoinPanelsQuickJoinShowsTheNoRoomsPopup()
+    {
+        UIDocument document = TitleScreen(out _);
+        new GameObject("PhotonService").AddComponent<PhotonService>().timeBetweenReconnects = 60f;
+        try
+        {
+            PhotonNetwork.ConnectUsingSettings();
+            Engine.RunFrames(100);
+            SettingsIssue52Tests.Click(document.rootVisualElement.Q<Label>("joinButton"));
+            SettingsIssue52Tests.Click(document.rootVisualElement.Q<ButtonVE>("list-ui__quick-join"));
+            Engine.RunFrames(3);
+
+            var popup = MenuScreenController.Instance.NoRoomsAvailablePopup;
+            Assert.Contains(popup, MenuScreenController.Instance._openMenuScreens._screenStack);
+            Assert.True(popup.doc.rootVisualElement.visible);
+            Assert.Equal("No match found", popup.header.text);
+        }
+        finally
+        {
+            Reset();
+        }
+    }
+
+    /// <summary>
     /// The title screen, on the master server as the boot's connect leaves the client, with the
     /// server holding the rooms zulu, alpha and mike (not yet listed).
     /// </summary>
@@ -174,16 +202,24 @@ public class MainMenuIssue71Tests
         foreach (MenuScreen bare in new[] { controller.TitleMenu, controller.MatchMakingMenu })
             Object.DestroyImmediate(bare.gameObject);
         UIDocument document = MenuStackIssue62Tests.TitleScreen(controller);
-        // The join-code prompt on its layout, and the room rows on theirs, as the menu scene holds
-        // them.
-        var joinCode = (UI.Popup.EnterJoinCodePopup)controller.EnterJoinCodePopup;
-        joinCode.doc = joinCode.gameObject.AddComponent<UIDocument>();
-        joinCode.doc.panelSettings = ScriptableObject.CreateInstance<PanelSettings>();
-        joinCode.doc.visualTreeAsset = VisualTreeAsset.Load("src/UI/Popup/EnterJoinCodePopup.uxml");
-        joinCode.localization = joinCode.gameObject.AddComponent<UILocalizationProvider>();
+        // The join-code prompt and the no-rooms popup on their layouts, and the room rows on
+        // theirs, as the menu scene holds them.
+        PopupOnItsLayout((UI.Popup.Popup)controller.EnterJoinCodePopup, "src/UI/Popup/EnterJoinCodePopup.uxml");
+        PopupOnItsLayout(controller.NoRoomsAvailablePopup, "src/UI/Popup/NoRoomsAvailablePopup.uxml");
         menu = (MatchMakingMenu)controller.MatchMakingMenu;
         menu.EntryPrefab = VisualTreeAsset.Load("src/UI/Matchmaking/MatchmakingRoomEntry.uxml");
         return document;
+    }
+
+    /// <summary>
+    /// The popup's document on the given layout, with its localization provider.
+    /// </summary>
+    internal static void PopupOnItsLayout(UI.Popup.Popup popup, string layout)
+    {
+        popup.doc = popup.gameObject.AddComponent<UIDocument>();
+        popup.doc.panelSettings = ScriptableObject.CreateInstance<PanelSettings>();
+        popup.doc.visualTreeAsset = VisualTreeAsset.Load(layout);
+        popup.localization = popup.gameObject.AddComponent<UILocalizationProvider>();
     }
 
     internal static void Reset()

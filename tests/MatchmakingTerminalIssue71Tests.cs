@@ -39,6 +39,9 @@ public class MatchmakingTerminalIssue71Tests
         OtherPlayersEnter("mike", 2);
 
         new GameObject("InputManager").AddComponent<InputManager>();
+        // The scene's menus (it holds the escape menu), with the join-code prompt on its layout.
+        MenuScreenController._isInitialized = false;
+        MainMenuIssue71Tests.PopupOnItsLayout((UI.Popup.Popup)TallyEscapeMenuTests.CreateMenus().EnterJoinCodePopup, "src/UI/Popup/EnterJoinCodePopup.uxml");
         var go = new GameObject("MatchmakingTerminal");
         go.SetActive(false);
         go.AddComponent<SignTerminal>();
@@ -136,10 +139,12 @@ public class MatchmakingTerminalIssue71Tests
 
     /// <summary>
     /// From inside the hub room, a refresh shows the rooms that other players' clients made as rows
-    /// (not the hub room the player is in); three more players entering zulu while the terminal is
-    /// open are heard, so with a filter toggled (the rooms stay listed) the players sort orders the
-    /// rooms by their players now; the wheel moved down twice then the primary button joins the
-    /// second room.
+    /// (not the hub room the player is in); a code of no room confirmed in the join-with-code
+    /// prompt closes it with no menu left open (none opened in the second the player has been in
+    /// the hub) and leaves the player in the hub room; three more players entering zulu while the
+    /// terminal is open are heard, so with a filter toggled (the rooms stay listed) the players
+    /// sort orders the rooms by their players now; the wheel moved down twice then the primary
+    /// button joins the second room.
     /// </summary>
     [Fact]
     public void TheTerminalListsSortsAndJoinsThePickedRoom()
@@ -148,10 +153,19 @@ public class MatchmakingTerminalIssue71Tests
         new GameObject("GameStateMachine").AddComponent<GameStateMachine>();
         new GameObject("GSJoinExternalGame").AddComponent<GSJoinExternalGame>();
         VisualElement root = terminal.document.rootVisualElement;
+        string hub = PhotonNetwork.CurrentRoom.Name;
         try
         {
             Open(terminal);
             Assert.Equal(new[] { "alpha", "mike", "zulu" }, Rows(terminal));
+            Engine.RunFrames(60);
+            SettingsIssue52Tests.Click(root.Q<Button>("join-with-code-button"));
+            var prompt = MenuScreenController.Instance.FindScreen<UI.Popup.EnterJoinCodePopup>();
+            prompt.doc.rootVisualElement.Q<TextField>("TextField").value = "ALPHA1";
+            SettingsIssue52Tests.Click(prompt.ConfirmButton);
+            Assert.Equal(0, MenuScreenController.Instance.OpenCount);
+            Engine.RunFrames(5);
+            Assert.Equal(hub, PhotonNetwork.CurrentRoom?.Name);
             OtherPlayersEnter("zulu", 3);
             Engine.RunFrame();
             SettingsIssue52Tests.Click(root.Q<Toggle>("PC-only"));
@@ -169,14 +183,17 @@ public class MatchmakingTerminalIssue71Tests
             Click(1);
             Object.DestroyImmediate(terminal.gameObject);
             MatchMaker.matchmakingRooms.Clear();
+            MainMenuIssue71Tests.Reset();
         }
     }
 
     /// <summary>
-    /// Back at the terminal after closing it once, the blocked-players window closes from its close
-    /// button, and with no room listed the list's quick join leaves the hub room and joins the
-    /// first open room the server holds (zulu), once, with no error; there, the list's quick join
-    /// with rooms listed takes the first one into the join state on the next update.
+    /// With every room on the server full and none listed, the list's quick join takes the player
+    /// back to the hub room. Back at the terminal after closing it once, the blocked-players window
+    /// closes from its close button, and with no room listed (zulu has room again) the list's quick
+    /// join leaves the hub room and joins the first open room the server holds (zulu), once, with
+    /// no error; there, the list's quick join with rooms listed takes the first one into the join
+    /// state on the next update.
     /// </summary>
     [Fact]
     public void QuickJoinFromTheHubReachesARoomAndTheListsQuickJoinRunsOnTheNextUpdate()
@@ -197,6 +214,20 @@ public class MatchmakingTerminalIssue71Tests
         try
         {
             Open(terminal);
+            string hub = PhotonNetwork.CurrentRoom.Name;
+            List<OpponentRoomInfo> listed = new List<OpponentRoomInfo>(MatchMaker.matchmakingRooms);
+            foreach (string room in new[] { "zulu", "alpha", "mike" })
+                PhotonNetwork.NetworkingClient.AddServerRoom(room, 4, 4);
+            Engine.RunFrame();
+            MatchMaker.matchmakingRooms.Clear();
+            SettingsIssue52Tests.Click(root.Q<Button>("refresh-button"));
+            Thread.Sleep(1100);
+            Engine.RunFrames(3);
+            SettingsIssue52Tests.Click(root.Q<ButtonVE>("list-ui__quick-join"));
+            Engine.RunFrames(5);
+            Assert.Equal(hub, PhotonNetwork.CurrentRoom?.Name);
+            PhotonNetwork.NetworkingClient.AddServerRoom("zulu", 1, 4);
+
             Click(1);
             Open(terminal);
             VisualElement blocked = root.Q("blocked-players-window");
@@ -205,7 +236,6 @@ public class MatchmakingTerminalIssue71Tests
             Assert.False(blocked.visible);
             // With no room listed, the list's quick join is the matchmaker's: once, however often
             // the terminal was opened.
-            List<OpponentRoomInfo> listed = new List<OpponentRoomInfo>(MatchMaker.matchmakingRooms);
             MatchMaker.matchmakingRooms.Clear();
             SettingsIssue52Tests.Click(root.Q<Button>("refresh-button"));
             Thread.Sleep(1100);
@@ -230,6 +260,7 @@ public class MatchmakingTerminalIssue71Tests
             Click(1);
             Object.DestroyImmediate(terminal.gameObject);
             MatchMaker.matchmakingRooms.Clear();
+            MainMenuIssue71Tests.Reset();
         }
     }
 }

@@ -73,22 +73,24 @@ public class StandInAnswersTests
     }
 
     /// <summary>
-    /// Core J06: a room code that no room on the server has fails to join (OnJoinRoomFailed), and
-    /// the player is taken back to the play menu.
+    /// Core J06: from the game's own room the start put the player in, a room code that no room on
+    /// the server has fails to join (OnJoinRoomFailed), and the player is taken back to that room,
+    /// where the game starts again.
     /// </summary>
     [Fact]
-    public void AnUnknownRoomCodeFailsToJoinAndTakesThePlayerBackToThePlayMenu()
+    public void AnUnknownRoomCodeFailsToJoinAndTakesThePlayerBackToHisRoomsGame()
     {
         var tests = typeof(CoreStartJobsTests);
         var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static;
         var machine = (GameStateMachine)tests.GetMethod("CreateStartScene", flags).Invoke(null, null);
         tests.GetMethod("RunStartIntoTheGame", flags).Invoke(null, new object[] { machine });
+        string room = PhotonNetwork.CurrentRoom.Name;
 
         GSJoinExternalGame.Join("NO-SUCH-ROOM", null);
         Engine.RunFrames(10);
 
-        Assert.True(machine.IsInState<GameStateCaptainLobby>());
-        Assert.False(PhotonNetwork.InRoom);
+        Assert.Equal(room, PhotonNetwork.CurrentRoom?.Name);
+        Assert.True(machine.IsInState<GSIngame>());
     }
 
     /// <summary>

@@ -110,13 +110,14 @@ public static partial class MatchMaker
 
     /// <summary>
     /// Joins any open room; as a join does (GSJoinExternalGame), the room the client is in is
-    /// left first and the join follows once back on the master server.
+    /// left first and the join follows once back on the master server; with no room open the
+    /// player goes back to the room he left.
     /// </summary>
     public static void QuickJoin()
     {
         if (PhotonNetwork.InRoom)
         {
-            PhotonNetwork.AddCallbackTarget(new QuickJoinOnMaster());
+            PhotonNetwork.AddCallbackTarget(new QuickJoinOnMaster { roomLeft = PhotonNetwork.CurrentRoom });
             PhotonNetwork.LeaveRoom(false);
             return;
         }
@@ -212,16 +213,38 @@ public static partial class MatchMaker
     }
 
     /// <summary>
-    /// Joins any open room once back on the master server after leaving a room, then stops
-    /// listening.
+    /// Joins any open room once back on the master server after leaving a room; when none is
+    /// open, goes back to the room left (made again with its settings if it closed when the
+    /// player left). Stops listening once the join is answered.
     /// </summary>
-    private class QuickJoinOnMaster : IConnectionCallbacks
+    private class QuickJoinOnMaster : IConnectionCallbacks, IMatchmakingCallbacks
     {
+        public Room roomLeft;
+
         public void OnConnectedToMaster()
         {
-            PhotonNetwork.RemoveCallbackTarget(this);
-            PhotonNetwork.JoinRandomRoom();
+            if (!PhotonNetwork.JoinRandomRoom())
+                PhotonNetwork.RemoveCallbackTarget(this);
         }
+
+        public void OnJoinedRoom() => PhotonNetwork.RemoveCallbackTarget(this);
+
+        public void OnJoinRandomFailed(short returnCode, string message)
+        {
+            PhotonNetwork.RemoveCallbackTarget(this);
+            PhotonNetwork.JoinOrCreateRoom(roomLeft.Name, new RoomOptions { MaxPlayers = roomLeft.MaxPlayers, IsVisible = roomLeft.IsVisible,
+                CustomRoomProperties = roomLeft.CustomProperties, CustomRoomPropertiesForLobby = roomLeft.PropertiesListedInLobby }, TypedLobby.Default);
+        }
+
+        public void OnFriendListUpdate(List<FriendInfo> friendList) { }
+
+        public void OnCreatedRoom() { }
+
+        public void OnCreateRoomFailed(short returnCode, string message) { }
+
+        public void OnJoinRoomFailed(short returnCode, string message) { }
+
+        public void OnLeftRoom() { }
 
         public void OnConnected() { }
 

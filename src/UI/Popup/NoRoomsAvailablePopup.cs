@@ -16,9 +16,21 @@ namespace UI.Popup
         
         public RegionDropdown regionSelection;
         
+        /// <summary>
+        /// The popup's layout holds its navigator, the header, the region and room count labels,
+        /// the confirm button and the box the region chooser goes in.
+        /// </summary>
         public override void OnInitialize()
         {
             base.OnInitialize();
+
+            var root = doc.rootVisualElement;
+            popupNav = root.Q<NavigatorVE>();
+            header = root.Q<Label>("header");
+            selectedRegionLabel = root.Q<Label>("selected-region");
+            roomsLabel = root.Q<Label>("rooms");
+            availableRoomsLabel = root.Q<Label>("available-rooms");
+            confirm = root.Q<Button>("confirm");
             
             regionSelection = new RegionDropdown();
             confirm.AddManipulator(new Clickable(Confirmed));
@@ -41,6 +53,7 @@ namespace UI.Popup
 
         public void Show(string title)
         {
+            Initialize();
             header.text = title;
             // The room counts are fixed at "25" and do not come from the selected region.
             selectedRegionLabel.text = $"SELECTED_REGION".Localize(regionSelection.RegionKey);

@@ -21,14 +21,17 @@ namespace SYSALIN.GameLoopStateMachine.GameStates
     {
         public string _roomToJoin;
         public string _regionToJoin;
+        public Room _roomLeft;
         /// <summary>
         /// Leaves the room the client is in, then joins the room of the code (in its region, when
-        /// one is set); once in it the game starts. An empty code or a failed join takes the
-        /// player back to the play menu.
+        /// one is set); once in it the game starts. A failed join takes the player back to the room
+        /// he left (made again with its settings if it closed when he left), where the game starts
+        /// as in a joined room; with no room left, or an empty code, to the play menu.
         /// </summary>
         public override void OnEnter(IState previous)
         {
             base.OnEnter(previous);
+            _roomLeft = PhotonNetwork.CurrentRoom;
 
             if (string.IsNullOrWhiteSpace(_roomToJoin))
             {
@@ -86,8 +89,15 @@ namespace SYSALIN.GameLoopStateMachine.GameStates
             {
                 return;
             }
-            // On failure the player returns to the play menu.
             CgDebug.Log("Failed to join PUN External Game: " + message);
+            if (_roomLeft != null && !PhotonNetwork.InRoom)
+            {
+                _roomToJoin = _roomLeft.Name;
+                PhotonNetwork.JoinOrCreateRoom(_roomToJoin, new RoomOptions { MaxPlayers = _roomLeft.MaxPlayers, IsVisible = _roomLeft.IsVisible,
+                    CustomRoomProperties = _roomLeft.CustomProperties, CustomRoomPropertiesForLobby = _roomLeft.PropertiesListedInLobby }, TypedLobby.Default);
+                _roomLeft = null;
+                return;
+            }
             StateUtils.ActiveFlow.EnterPlayMenu();
         }
 
