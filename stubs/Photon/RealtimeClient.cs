@@ -547,7 +547,7 @@ namespace Photon.Realtime
 
         private bool OnMaster(string operation)
         {
-            if (state == ClientState.ConnectedToMasterServer || state == ClientState.JoinedLobby)
+            if (state == ClientState.ConnectedToMasterServer || state == ClientState.JoiningLobby || state == ClientState.JoinedLobby)
             {
                 return true;
             }

@@ -218,6 +218,16 @@ public static partial class MatchMaker
     }
 
     /// <summary>
+    /// Goes back to the room left: joins it, or makes it again with its settings if it closed when
+    /// the player left.
+    /// </summary>
+    public static void Rejoin(Room room)
+    {
+        PhotonNetwork.JoinOrCreateRoom(room.Name, new RoomOptions { MaxPlayers = room.MaxPlayers, IsVisible = room.IsVisible,
+            CustomRoomProperties = room.CustomProperties, CustomRoomPropertiesForLobby = room.PropertiesListedInLobby }, TypedLobby.Default);
+    }
+
+    /// <summary>
     /// Joins any open room once back on the master server after leaving a room; when none is
     /// open, goes back to the room left (made again with its settings if it closed when the
     /// player left). Stops listening once the join is answered.
@@ -237,8 +247,7 @@ public static partial class MatchMaker
         public void OnJoinRandomFailed(short returnCode, string message)
         {
             PhotonNetwork.RemoveCallbackTarget(this);
-            PhotonNetwork.JoinOrCreateRoom(roomLeft.Name, new RoomOptions { MaxPlayers = roomLeft.MaxPlayers, IsVisible = roomLeft.IsVisible,
-                CustomRoomProperties = roomLeft.CustomProperties, CustomRoomPropertiesForLobby = roomLeft.PropertiesListedInLobby }, TypedLobby.Default);
+            Rejoin(roomLeft);
         }
 
         public void OnFriendListUpdate(List<FriendInfo> friendList) { }

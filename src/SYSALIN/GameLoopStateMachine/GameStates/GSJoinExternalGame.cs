@@ -93,8 +93,7 @@ namespace SYSALIN.GameLoopStateMachine.GameStates
             if (_roomLeft != null && !PhotonNetwork.InRoom)
             {
                 _roomToJoin = _roomLeft.Name;
-                PhotonNetwork.JoinOrCreateRoom(_roomToJoin, new RoomOptions { MaxPlayers = _roomLeft.MaxPlayers, IsVisible = _roomLeft.IsVisible,
-                    CustomRoomProperties = _roomLeft.CustomProperties, CustomRoomPropertiesForLobby = _roomLeft.PropertiesListedInLobby }, TypedLobby.Default);
+                MatchMaker.Rejoin(_roomLeft);
                 _roomLeft = null;
                 return;
             }
