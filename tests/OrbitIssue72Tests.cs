@@ -82,7 +82,8 @@ public class OrbitIssue72Tests
         var shots = 0;
         weapon.OnWeaponProjectileSpawned += _ => shots++;
         // A second weapon shoots by itself (its inspector values), at what the craft's targeting
-        // finds round it: the raider, whose collider the search meets.
+        // finds round it: the raider, whose collider the search meets, not the craft's own.
+        npc.AddComponent<SphereCollider>().radius = 5f;
         var autoWeapon = NpcLeftoverTests.BoltWeapon(craft.transform);
         autoWeapon.AutoShoot = true;
         autoWeapon.ProjectileConfig.SpawnRelativeToTarget = true;
@@ -111,6 +112,13 @@ public class OrbitIssue72Tests
         Assert.True(round.Degrees > 360f);
         Assert.True(shots > 10);
         Assert.True(autoShots > 10);
+
+        // With the raider gone nothing is left round it: it doesn't fire at its own craft.
+        Object.Destroy(target.gameObject);
+        Engine.RunFrames(1);
+        var autoShotsThen = autoShots;
+        Engine.RunFrames(300);
+        Assert.Equal(autoShotsThen, autoShots);
     }
 
     // Job 32: ordered to orbit a station, the NPC goes round it near the station's orbitRadius;

@@ -21,13 +21,15 @@ namespace SYSALIN.Space
         public TargetCollection GetTargetCollection() => TargetCollection;
 
         /// <summary>
-        /// The targets round targettingPosition now: each read searches again (FindAllTargets).
+        /// The targets round targettingPosition now, the searching object itself left out: each read
+        /// searches again (FindAllTargets).
         /// </summary>
         public System.Collections.Generic.List<OrbitObject> Targets
         {
             get
             {
                 FindAllTargets();
+                TargetCollection?.targets.Remove(sourceObject);
                 return TargetCollection?.targets ?? new System.Collections.Generic.List<OrbitObject>();
             }
         }
