@@ -249,6 +249,16 @@ public class MatchmakingTerminalIssue71Tests
             }
         };
         Application.logMessageReceived += collect;
+        // With no room listed, a refresh and the list's quick join.
+        void QuickJoinWithNoRoomListed()
+        {
+            MatchMaker.matchmakingRooms.Clear();
+            SettingsIssue52Tests.Click(root.Q<Button>("refresh-button"));
+            Thread.Sleep(1100);
+            Engine.RunFrames(3);
+            SettingsIssue52Tests.Click(root.Q<ButtonVE>("list-ui__quick-join"));
+            Engine.RunFrames(5);
+        }
         try
         {
             Open(terminal);
@@ -257,12 +267,7 @@ public class MatchmakingTerminalIssue71Tests
             foreach (string room in new[] { "zulu", "alpha", "mike" })
                 PhotonNetwork.NetworkingClient.AddServerRoom(room, 4, 4);
             Engine.RunFrame();
-            MatchMaker.matchmakingRooms.Clear();
-            SettingsIssue52Tests.Click(root.Q<Button>("refresh-button"));
-            Thread.Sleep(1100);
-            Engine.RunFrames(3);
-            SettingsIssue52Tests.Click(root.Q<ButtonVE>("list-ui__quick-join"));
-            Engine.RunFrames(5);
+            QuickJoinWithNoRoomListed();
             Assert.Equal(hub, PhotonNetwork.CurrentRoom?.Name);
             PhotonNetwork.NetworkingClient.AddServerRoom("zulu", 1, 4);
 
@@ -274,12 +279,7 @@ public class MatchmakingTerminalIssue71Tests
             Assert.False(blocked.visible);
             // With no room listed, the list's quick join is the matchmaker's: once, however often
             // the terminal was opened.
-            MatchMaker.matchmakingRooms.Clear();
-            SettingsIssue52Tests.Click(root.Q<Button>("refresh-button"));
-            Thread.Sleep(1100);
-            Engine.RunFrames(3);
-            SettingsIssue52Tests.Click(root.Q<ButtonVE>("list-ui__quick-join"));
-            Engine.RunFrames(5);
+            QuickJoinWithNoRoomListed();
             Assert.Equal("zulu", PhotonNetwork.CurrentRoom.Name);
             Assert.Empty(errors);
 
