@@ -26,10 +26,9 @@ public partial class MatchmakingRoom
     public float ClusterPingTime;
     public float PeakPing;
     /// <summary>
-    /// The icon of the region the room is hosted in; where the game sets none for the region, a
-    /// blank placeholder whose texture is named by the region's code.
+    /// The icon of the region the room is hosted in.
     /// </summary>
-    public Sprite RegionIcon => Client.Game.Instance.Visuals.RegionIcons.Find(icon => icon.name == ServerRegion) ?? Sprite.Create(new Texture2D(0, 0) { name = ServerRegion }, default, Vector2.zero);
+    public Sprite RegionIcon;
     public EActionType Action;
 
     public MatchmakingRoom()

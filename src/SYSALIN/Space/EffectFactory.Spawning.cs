@@ -13,7 +13,6 @@ namespace SYSALIN.Space
         {
             if (effect == null || targeting == null) return;
 
-            targeting.FindAllTargets();
             foreach (var target in targeting.Targets)
             {
                 if (target == null) continue;

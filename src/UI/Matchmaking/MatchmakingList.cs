@@ -258,6 +258,10 @@ namespace UI.Matchmaking
                     SystemUid = ori.SystemUid,
                     RegionName = $"Location:\n{Client.Game.RegionManager.GetClusterNameProper(MatchMaker.ServerClusterRegion)} {ori.ServerRegionCode}",
                     ServerRegion = ori.ServerRegionCode,
+                    // Where the game sets no icon for the region, a blank placeholder whose texture is
+                    // named by the region's code (the region sort compares those names).
+                    RegionIcon = Client.Game.Instance.Visuals.RegionIcons.Find(icon => icon.name == ori.ServerRegionCode)
+                        ?? Sprite.Create(new Texture2D(0, 0) { name = ori.ServerRegionCode }, default, Vector2.zero),
                     ClusterRegion = MatchMaker.ServerClusterRegion,
                     ClusterPingTime = MatchMaker.PingTimes,
                     Action = eActionType
