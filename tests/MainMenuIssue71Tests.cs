@@ -173,6 +173,49 @@ public class MainMenuIssue71Tests
     }
 
     /// <summary>
+    /// Issue 80: the title's join panel lists the rooms in rows; once the join-code prompt has been
+    /// opened and cancelled and the list is laid out again, a room that came to the server shows
+    /// among the rows after a refresh.
+    /// </summary>
+    [Fact]
+    public void ARoomAddedAfterTheListIsLaidOutAgainShowsAmongTheRows()
+    {
+        var listed = new List<OpponentRoomInfo>(MatchMaker.matchmakingRooms);
+        UIDocument document = ConnectedTitleScreen(out MatchMakingMenu menu);
+        try
+        {
+            VisualElement root = document.rootVisualElement;
+            VisualElement joinPanel = root.Q("join-panel-container");
+            SettingsIssue52Tests.Click(root.Q<Label>("joinButton"));
+            Engine.RunFrames(3);
+            System.Threading.Thread.Sleep(1100);
+            Engine.RunFrames(3);
+            var rows = menu._matchMakingJoinPanel.MatchList.scrollList;
+            rows.Ve.ViewPort.layout = new Rect(0f, 0f, 800f, 200f);
+            rows.Ve.layout = new Rect(0f, 0f, 800f, 200f);
+
+            SettingsIssue52Tests.Click(joinPanel.Q<Button>("join-with-code-button"));
+            var prompt = MenuScreenController.Instance.FindScreen<UI.Popup.EnterJoinCodePopup>();
+            SettingsIssue52Tests.Click(prompt.doc.rootVisualElement.Q<Button>("cancel"));
+            rows.Ve.layout = new Rect(0f, 0f, 800f, 210f);
+            PhotonNetwork.NetworkingClient.AddServerRoom("bravo", 2, 8);
+            Engine.RunFrames(3);
+            SettingsIssue52Tests.Click(joinPanel.Q<Button>("refresh-button"));
+            System.Threading.Thread.Sleep(1100);
+            Engine.RunFrames(3);
+
+            var shown = rows.Ve.ContentContainer.Children().Select(row => row.Q<Label>("RoomName").text).ToList();
+            Assert.Contains("bravo", shown);
+        }
+        finally
+        {
+            MatchMaker.matchmakingRooms.Clear();
+            MatchMaker.matchmakingRooms.AddRange(listed);
+            Reset();
+        }
+    }
+
+    /// <summary>
     /// With no room on the server, the title's join panel lists none, and its quick join shows the
     /// no-rooms popup with the server's answer.
     /// </summary>

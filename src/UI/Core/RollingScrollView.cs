@@ -494,10 +494,6 @@ namespace UI.Core
 
             _entriesFittingInViewport =
                 (int)Math.Ceiling(ViewPort.localBound.height / ElementHeight);
-            foreach (var el in _entryElements.Values)
-                el.Clear();
-
-            _entryLabels.Clear();
             var diff = ContentContainer.childCount - _pooledElements.Count;
             while (ContentContainer.childCount > diff)
             {
