@@ -216,6 +216,44 @@ public class MainMenuIssue71Tests
     }
 
     /// <summary>
+    /// The join panel laid out with no room on the server keeps no row; rooms made on the server
+    /// then and refreshed get rows of their own, as the new list sets up the rows for its count.
+    /// </summary>
+    [Fact]
+    public void RoomsMadeAfterAnEmptyListIsLaidOutAreAmongTheRows()
+    {
+        var listed = new List<OpponentRoomInfo>(MatchMaker.matchmakingRooms);
+        UIDocument document = ConnectedTitleScreen(out MatchMakingMenu menu, new string[0]);
+        try
+        {
+            VisualElement joinPanel = document.rootVisualElement.Q("join-panel-container");
+            SettingsIssue52Tests.Click(document.rootVisualElement.Q<Label>("joinButton"));
+            Engine.RunFrames(3);
+            var rows = menu._matchMakingJoinPanel.MatchList.scrollList;
+            rows.Ve.ViewPort.layout = new Rect(0f, 0f, 800f, 200f);
+            rows.Ve.layout = new Rect(0f, 0f, 800f, 200f);
+            Assert.Empty(rows.Ve.ContentContainer.Children());
+
+            foreach (var room in new[] { "zulu", "alpha", "golf" })
+                PhotonNetwork.NetworkingClient.AddServerRoom(room, 3, 6);
+            Engine.RunFrames(3);
+            System.Threading.Thread.Sleep(1100);
+            SettingsIssue52Tests.Click(joinPanel.Q<Button>("refresh-button"));
+            System.Threading.Thread.Sleep(1100);
+            Engine.RunFrames(3);
+
+            var shown = rows.Ve.ContentContainer.Children().Select(row => row.Q<Label>("RoomName").text).ToList();
+            Assert.Equal(new[] { "alpha", "golf", "zulu" }, shown.OrderBy(name => name));
+        }
+        finally
+        {
+            MatchMaker.matchmakingRooms.Clear();
+            MatchMaker.matchmakingRooms.AddRange(listed);
+            Reset();
+        }
+    }
+
+    /// <summary>
     /// With no room on the server, the title's join panel lists none, and its quick join shows the
     /// no-rooms popup with the server's answer.
     /// </summary>
@@ -247,14 +285,14 @@ public class MainMenuIssue71Tests
     /// The title screen, on the master server as the boot's connect leaves the client, with the
     /// server holding the rooms zulu, alpha and mike (not yet listed).
     /// </summary>
-    static UIDocument ConnectedTitleScreen(out MatchMakingMenu menu)
+    static UIDocument ConnectedTitleScreen(out MatchMakingMenu menu, string[] rooms = null)
     {
         UIDocument document = TitleScreen(out menu);
         // The matchmaker subscribes its listener once a process; the engine's reset gave Photon a new client.
         typeof(MatchMaker).GetField("_listener", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
         PhotonNetwork.ConnectUsingSettings();
         Engine.RunFrames(100);
-        foreach (var room in new[] { "zulu", "alpha", "mike" })
+        foreach (var room in rooms ?? new[] { "zulu", "alpha", "mike" })
             PhotonNetwork.NetworkingClient.AddServerRoom(room, 1, 4);
         return document;
     }

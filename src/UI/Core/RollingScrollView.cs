@@ -99,11 +99,12 @@ namespace UI.Core
         public SelectionType SelectionType = SelectionType.Single;
 
         /// <summary>
-        /// Shows the given entries: the list becomes the view's data and the rows are rebuilt.
+        /// Shows the given entries: the list becomes the view's data and the rows are set up for its count in the laid-out viewport and rebuilt.
         /// </summary>
         public void SetupCount(List<ElementType> data)
         {
             SortableData = data ?? new List<ElementType>();
+            Ve.FillViewport();
             Refresh();
         }
 
@@ -494,7 +495,7 @@ namespace UI.Core
 
             _entriesFittingInViewport =
                 (int)Math.Ceiling(ViewPort.localBound.height / ElementHeight);
-            var diff = ContentContainer.childCount - _pooledElements.Count;
+            var diff = Math.Max(0, ContentContainer.childCount - _pooledElements.Count);
             while (ContentContainer.childCount > diff)
             {
                 var element = ContentContainer[diff];
@@ -529,7 +530,7 @@ namespace UI.Core
                     var diff = ContentContainer.childCount - _controller.SortableData.Count;
                     for (int v = 0; v < diff; v++)
                     {
-                        var element = ContentContainer[ContentContainer.childCount - 2];
+                        var element = ContentContainer[ContentContainer.childCount - 1];
                         _pooledElements.Add(element);
                         ContentContainer.Remove(element);
                     }
