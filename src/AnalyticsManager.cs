@@ -93,10 +93,11 @@ public class AnalyticsManager
         {
             try
             {
-                // Only string, int, double, float and bool pass the filter. long, enums, GUIDUnion
+                // Only string, int, long, double, float and bool pass the filter. Enums, GUIDUnion
                 // and other types are dropped.
                 if (pair.Value.GetType() == typeof(string) ||
                     pair.Value.GetType() == typeof(int) ||
+                    pair.Value.GetType() == typeof(long) ||
                     pair.Value.GetType() == typeof(double) ||
                     pair.Value.GetType() == typeof(float) ||
                     pair.Value.GetType() == typeof(bool) ||
@@ -684,7 +685,7 @@ public class AnalyticsManager
     public void SendModuleInstallation(GUIDUnion moduleGuid, bool wasInstalled, int socketIndex)
     {
         var data = new Dictionary<string, object>();
-        data.Add("moduleId", moduleGuid);
+        data.Add("moduleId", moduleGuid.ToString());
         data.Add("moduleInstalled", wasInstalled);
         data.Add("socketIndex", socketIndex);
         SendPlayfabEvent("ItemInstalledChanged", data);
@@ -701,8 +702,8 @@ public class AnalyticsManager
     {
         var data = new Dictionary<string, object>();
         data.Add("cosmeticType", cosmeticType);
-        data.Add("oldItemGUID", oldItemId);
-        data.Add("newItemGUID", newItemId);
+        data.Add("oldItemGUID", oldItemId.ToString());
+        data.Add("newItemGUID", newItemId.ToString());
         SendPlayfabEvent("RankUpgrade", data);
     }
 

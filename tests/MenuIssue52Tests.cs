@@ -21,11 +21,11 @@ using Xunit;
 public class MenuIssue52Tests
 {
     /// <summary>
-    /// Job 31: an XP event is sent with its header; its two long entries are skipped, each with a
-    /// logged assertion, and the program goes on.
+    /// Job 31: an XP event is sent with its header and its two long entries, with no logged
+    /// assertion, and the program goes on.
     /// </summary>
     [Fact]
-    public void AnXpEventIsSentWithoutItsLongEntriesAndTheProgramGoesOn()
+    public void AnXpEventIsSentWithItsLongEntriesAndTheProgramGoesOn()
     {
         Engine.Reset();
         PlayFabClientAPI.LoginWithCustomID(new LoginWithCustomIDRequest { CustomId = "xp-event", CreateAccount = true }, _ => { }, _ => { });
@@ -48,10 +48,10 @@ public class MenuIssue52Tests
             Engine.RunFrames(2);
 
             var sent = PlayFabLocalAccount.TelemetryEvents.Last(e => e.EventName == "XPAdded");
-            Assert.False(sent.Body.ContainsKey("xpGained"));
-            Assert.False(sent.Body.ContainsKey("totalXpRemaining"));
+            Assert.Equal(250L, sent.Body["xpGained"]);
+            Assert.Equal(1750L, sent.Body["totalXpRemaining"]);
             Assert.True(sent.Body.ContainsKey("teamId"));
-            Assert.Equal(2, asserts.Count(a => a.Contains("System.Int64")));
+            Assert.Equal(0, asserts.Count(a => a.Contains("System.Int64")));
         }
         finally
         {
