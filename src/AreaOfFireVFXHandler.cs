@@ -14,6 +14,7 @@ public class AreaOfFireVFXHandler : MonoBehaviour
     [SerializeField] public GameObject castInside;
     [SerializeField] public GameObject beamActive;
     [SerializeField] public GameObject beamInside;
+    private GameObject castInsideInstance;
     public Animator channelingVfxAnimator;
     public const float CHANNEL_FADE_LENGTH = 1.0f;
     public Quaternion coneLookAt;
@@ -43,6 +44,7 @@ public class AreaOfFireVFXHandler : MonoBehaviour
 
         // Parented to the owner so it moves with the caster. It is lifted 0.02 along local up.
         GameObject channelBeamInsideVfx = Instantiate(castInside, ability.owner.transform);
+        castInsideInstance = channelBeamInsideVfx;
         channelBeamInsideVfx.transform.localPosition += (Vector3.up * 0.02f);
         VisualEffect channelBeamInsideVisualEffect = channelBeamInsideVfx.GetComponent<VisualEffect>();
         // Radius is three times the cylinder radius and Height is 15 less, the same as the active
@@ -59,20 +61,20 @@ public class AreaOfFireVFXHandler : MonoBehaviour
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public void StopCastingVFX(DamageCylinderNpcAbility ability)
     {
-        // Returns early when castInside is unassigned or already destroyed.
-        if (castInside == null) return;
+        // Returns early when no spawned cast effect exists or it is already destroyed.
+        if (castInsideInstance == null) return;
         
-        VisualEffect channelFadeOutVisualEffect = castInside.GetComponent<VisualEffect>();
+        VisualEffect channelFadeOutVisualEffect = castInsideInstance.GetComponent<VisualEffect>();
         channelFadeOutVisualEffect.SetBool("ChannelCancelled", true);
         // The fade waits CHANNEL_FADE_LENGTH plus one extra second, 2 s in total, before
-        // castInside is destroyed.
+        // the spawned cast effect is destroyed.
         StartCoroutine(FadeOutCastVFX(CHANNEL_FADE_LENGTH));
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public void PlayCylinderActiveVFX(DamageCylinderNpcAbility ability)
     {
-        Destroy(castInside.gameObject);
+        Destroy(castInsideInstance);
 
         // Parented to the owner like the cast effect. It uses the same Height and Radius offsets
         // so the two line up.
@@ -100,8 +102,9 @@ public class AreaOfFireVFXHandler : MonoBehaviour
     public IEnumerator FadeOutCastVFX(float channelingTime)
     {
         // Waits channelingTime plus one second. With CHANNEL_FADE_LENGTH that is 2 s.
+        GameObject fadingCastInside = castInsideInstance;
         yield return new WaitForSeconds(channelingTime + 1.0f);
 
-        Destroy(castInside);
+        Destroy(fadingCastInside);
     }
 }
