@@ -67,7 +67,7 @@ public partial class AreaStatEffectApplier : MonoBehaviour, IDescriptiveModifier
 
             // Creatures are not reference counted: each entering collider reapplies the mods and a
             // single exit removes them.
-            ApplyModsToShip(key.RetrieveAuthorativeObject().GetComponent<OrbitObject>());
+            ApplyModsToShip(creature.GetComponent<OrbitObject>());
             return;
 
         }
@@ -117,7 +117,7 @@ public partial class AreaStatEffectApplier : MonoBehaviour, IDescriptiveModifier
             }
 
             // Creatures leave on any single exit, with no collider count to check.
-            var target = key.RetrieveAuthorativeObject().GetComponent<OrbitObject>();
+            var target = creature.GetComponent<OrbitObject>();
 
             foreach (var mod in modsToApply)
             {
