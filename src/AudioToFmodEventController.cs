@@ -50,6 +50,7 @@ public class AudioToFmodEventController : MonoBehaviour
 			audioFmod.targetLatencySamples = AudioToFmodManager.cachedVivox.targetLatencySamples;
 
 			AudioToFmodManager.main.IsInitialized = false;
+			audioFmod.systemSampleRate = AudioToFmodManager.cachedVivox.systemSampleRate;
 			audioFmod.actualLatencySamples = (int)Ext.GetBestSampleBufferSize(audioFmod.systemSampleRate, audioFmod.targetLatencySamples);
 
 			// FMOD expects cbsize to equal the struct's marshalled size.
