@@ -50,18 +50,22 @@ public class BarFillVE : StateVE
         StopTracking();
 
         _tracking = oo;
-        _tracking.MaxBar.RegisterValueChangedCallback(evt => OnTrackedMaxValueUpdated());
-        _tracking.BarFillValue.RegisterValueChangedCallback(evt => OnTrackedValueUpdated(evt.previousValue, evt.newValue));
+        _tracking.MaxBar.RegisterValueChangedCallback(OnMaxBarChanged);
+        _tracking.BarFillValue.RegisterValueChangedCallback(OnBarFillValueChanged);
     }
+
+    private void OnMaxBarChanged(ChangeEvent<float> evt) => OnTrackedMaxValueUpdated();
+
+    private void OnBarFillValueChanged(ChangeEvent<float> evt) => OnTrackedValueUpdated(evt.previousValue, evt.newValue);
 
     public void StopTracking()
     {
         if (_tracking != null)
         {
-            // These are new lambdas, not the ones registered in StartTracking, so the callbacks
-            // registered there keep firing after StopTracking.
-            _tracking.MaxBar.UnregisterValueChangedCallback(x => OnTrackedMaxValueUpdated());
-            _tracking.BarFillValue.UnregisterValueChangedCallback(x => OnTrackedValueUpdated(x.previousValue, x.newValue));
+            // These are the same methods registered in StartTracking, so the callbacks
+            // registered there stop firing after StopTracking.
+            _tracking.MaxBar.UnregisterValueChangedCallback(OnMaxBarChanged);
+            _tracking.BarFillValue.UnregisterValueChangedCallback(OnBarFillValueChanged);
             _tracking = null;
         }
     }

@@ -268,7 +268,7 @@ namespace UI.Core
         public void UpdateTarget(PipModifiableFloat pipModifiable, CellModule module, StatCollection childCollection)
         {
             if (this.pipModifiable != null)
-                this.pipModifiable.OnBuff -= (x, y) => UpdatePips(this.pipModifiable);
+                this.pipModifiable.OnBuff -= OnPipModifiableBuff;
 
             this.pipModifiable = pipModifiable;
             this.stats = childCollection;
@@ -290,7 +290,7 @@ namespace UI.Core
             }
 
             if (this.pipModifiable != null)
-                this.pipModifiable.OnBuff += (x, y) => UpdatePips(this.pipModifiable);
+                this.pipModifiable.OnBuff += OnPipModifiableBuff;
 
             // Visibility is settled before Update so the bar is hidden or shown before its pips
             // are recoloured.
@@ -301,7 +301,7 @@ namespace UI.Core
         public void UpdateTarget(ModifiablePrimitive modifiablePrimitive, CellModule module, StatCollection childCollection)
         {
             if (this.modifiablePrimitive != null)
-                this.modifiablePrimitive.OnBuff -= (x) => UpdatePips(x as PipModifiableFloat);
+                this.modifiablePrimitive.OnBuff -= OnModifiablePrimitiveBuff;
 
             this.modifiablePrimitive = modifiablePrimitive;
             this.stats = childCollection;
@@ -319,11 +319,15 @@ namespace UI.Core
             }
             
             if (this.modifiablePrimitive != null)
-                this.modifiablePrimitive.OnBuff += (x) => UpdatePips(x as PipModifiableFloat);
+                this.modifiablePrimitive.OnBuff += OnModifiablePrimitiveBuff;
 
             UpdateVisibility();
             Update();
         }
+
+        private void OnPipModifiableBuff(int x, int y) => UpdatePips(this.pipModifiable);
+
+        private void OnModifiablePrimitiveBuff(ModifiablePrimitive x) => UpdatePips(x as PipModifiableFloat);
 
 
         /// <summary>
