@@ -23,12 +23,18 @@ namespace BufferedEvents.Impacts
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public PoolableImpactSound GetImpactSFX(SYSALIN.Client.Combat.DefenseType defenseType, ImpactSize impactSize)
         {
-            // A fresh key object is built for each lookup, so matching relies on
-            // DefenseCombination's value equality and hash code, not reference identity.
+            // A fresh key object is built for each lookup, so overrides are matched by
+            // their DefenseType and ImpactSize fields, not by reference identity.
             DefenseCombination key = new DefenseCombination(){DefenseType = defenseType,ImpactSize = impactSize};
-            if (_specializedSounds != null && _specializedSounds.ContainsKey(key))
+            if (_specializedSounds != null)
             {
-                return _specializedSounds[key].SFXToInstantiate;
+                foreach (KeyValuePair<DefenseCombination, EffectPoolData> pair in _specializedSounds)
+                {
+                    if (pair.Key.DefenseType == key.DefenseType && pair.Key.ImpactSize == key.ImpactSize)
+                    {
+                        return pair.Value.SFXToInstantiate;
+                    }
+                }
             }
             
             //No specified combination, use defaults!

@@ -24,12 +24,18 @@ namespace BufferedEvents.Impacts
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public PoolableImpactVisual GetImpactVFX(SYSALIN.Client.Combat.DefenseType defenseType, ImpactSize impactSize)
         {
-            // The key is created for each call, so dictionary hits depend on DefenseCombination
-            // comparing by value.
+            // The key is created for each call, so overrides are matched by their DefenseType
+            // and ImpactSize fields, not by reference identity.
             DefenseCombination key = new DefenseCombination(){DefenseType = defenseType,ImpactSize = impactSize};
-            if (_specializedVisuals != null && _specializedVisuals.ContainsKey(key))
+            if (_specializedVisuals != null)
             {
-                return _specializedVisuals[key].VFXToInstantiate;
+                foreach (KeyValuePair<DefenseCombination, EffectPoolData> pair in _specializedVisuals)
+                {
+                    if (pair.Key.DefenseType == key.DefenseType && pair.Key.ImpactSize == key.ImpactSize)
+                    {
+                        return pair.Value.VFXToInstantiate;
+                    }
+                }
             }
             
             //No specified combination, use defaults!
