@@ -301,8 +301,8 @@ namespace BufferedEvents.Impacts
 			screenPos.x *= layoutSize.x / screenW;
 			screenPos.y *= layoutSize.y / screenH;
 
-			screenPos.x = (screenPos.x - (screenW / 2)) * (layoutSize.x / screenW);
-			screenPos.y = (screenPos.y - (screenH / 2)) * (-1) * (layoutSize.y / screenH);
+			screenPos.x = screenPos.x - (layoutSize.x / 2);
+			screenPos.y = (screenPos.y - (layoutSize.y / 2)) * (-1);
 			
 			// Vertical offset is kept within half the layout height, horizontal within the full
 			// layout width.
