@@ -88,6 +88,7 @@ namespace BufferedEvents.Impacts
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public override void ProcessImpact(ImpactData impactData)
         {
+            if ((impactData.Target is UnityEngine.Object targetObject && targetObject == null) || impactData.Target.HitBoxRootTransform == null) return;
             Vector3 position = impactData.Target.HitBoxRootTransform.TransformPoint(impactData.Point);
             Quaternion rotation = Quaternion.LookRotation(position - impactData.Target.HitBoxRootTransform.position);
             DamageTypeFX damageTypeFX = GetDamageTypeFXFromType(impactData.DamageType);

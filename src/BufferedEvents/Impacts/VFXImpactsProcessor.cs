@@ -96,6 +96,7 @@ namespace BufferedEvents.Impacts
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public override void ProcessImpact(ImpactData impactData)
         {
+            if ((impactData.Target is UnityEngine.Object targetObject && targetObject == null) || impactData.Target.HitBoxRootTransform == null) return;
             // Point is local to the hit box root; the rotation faces outward from the root toward
             // the hit point.
             Vector3 position = impactData.Target.HitBoxRootTransform.TransformPoint(impactData.Point);
