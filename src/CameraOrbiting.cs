@@ -33,8 +33,8 @@ public class CameraOrbiting : MonoBehaviour
 
     public Vector3 GetCameraPosition()
     {
-        // The pitch goes on the Z axis of Euler, so it rolls the forward offset, not a true pitch
-        // about X.
-        return _lookAtTarget.position + (Quaternion.Euler(0, _currentYawAngle, pitchDegrees) * Vector3.forward * distance);
+        // The pitch goes on the X axis of Euler, negated so that a positive pitch raises the camera
+        // above the target and it looks down.
+        return _lookAtTarget.position + (Quaternion.Euler(-pitchDegrees, _currentYawAngle, 0) * Vector3.forward * distance);
     }
 }
