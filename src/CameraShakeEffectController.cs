@@ -99,7 +99,7 @@ public class CameraShakeEffectController : MonoBehaviour
             // end. A zero Duration divides by zero.
             var detailIntensity = w.Detail.Intensity * Easings.Interpolate((w.EndTime - Time.unscaledTime)/ w.Detail.Duration, Easings.Functions.ExpoEaseInOut);
             // The running total is clamped to the range 0 to 2 after each shake is added.
-            shakeForce = Mathf.Clamp(shakeForce + (w.Detail.Intensity * detailIntensity), 0, 2);
+            shakeForce = Mathf.Clamp(shakeForce + detailIntensity, 0, 2);
         }
         return shakeForce;
     }
