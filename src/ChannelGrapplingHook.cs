@@ -92,14 +92,14 @@ public partial class ChannelGrapplingHook : FiniteDurationClassAbility
           Debug.DrawRay(cameraSpawnPosition, origin.normalized * spawnDistance, Color.green);
           Physics.Raycast(projectileSpawnRay, out RaycastHit hit, spawnDistance, LayerMask.GetMask("Static", "Interactable", "Level"));
 
-          // Nothing hit leaves distance at 0, so this branch needs a hit farther than 4.25 units.
-          if (hit.distance > 4.25f)
+          // Nothing hit, or a hit farther than 4.25 units, keeps the unadjusted origin.
+          if (hit.collider == null || hit.distance > 4.25f)
           {
             return raycastOrigin;
           }
 
           // For a hit at 3 units the spawn point moves 1 unit along the look direction, i.e. 2
-          // units short of the hit; a miss gives a distance of 0 and a point 2 units behind.
+          // units short of the hit.
           Vector3 correctedSpawnpoint = raycastOrigin + origin.normalized * (hit.distance - 2);
           return correctedSpawnpoint;
         }
@@ -208,6 +208,7 @@ public partial class ChannelGrapplingHook : FiniteDurationClassAbility
     // Set on every shot; UpdatePosition stops the grapple once the press lasts past
     // timeToConsiderHold while this stays true.
     holdMode = true;
+    attachedToValidSurface = false;
     ClientUltimateCharacterLocomotion locomotion = LocalPlayer.Instance.ClientUltimateCharacterLocomotion;
     Transform mainCameraTransform = locomotion.MainCameraTransform;
 
@@ -337,7 +338,7 @@ public partial class ChannelGrapplingHook : FiniteDurationClassAbility
   {
     // The first tick after the start delay turns gravity off and gives a single impulse forward
     // and upward along the camera; the gravity check stops it repeating.
-    if (LocalPlayer.Instance != null && grapplingStartHandle == null && LocalPlayer.Instance.Rigidbody.IsGravityEnabled())
+    if (LocalPlayer.Instance != null && attachedToValidSurface && grapplingStartHandle == null && LocalPlayer.Instance.Rigidbody.IsGravityEnabled())
     {
       LocalPlayer.Instance.Rigidbody.DisableGravity();
 
