@@ -243,30 +243,39 @@ public class ChannelRepairInstinct : FiniteDurationClassAbility, ISyncAbility
 
   public override void ApplyClassAbilityEffect()
   {
+    currentUsageDurationAddition = 0;
     base.ApplyClassAbilityEffect();
 
     this.ApplyStateAudio(CAPSTONE_STATE, GetComponent<ClassAbility>().SlottedCapstone);
 
     repairMod = PlayerStatManager.RepairPerSecond.AddStatMod(repairMod);
-    // A new lambda is added on every Apply and none are removed in Unapply, so repeated uses stack
-    // minigame starts.
-    OnResourceContainerStartedRecharge += x => { MinigameRepair.Instance.StartRepairMinigameTransportable(x.merged.gameObject); };
-    OnResourceContainerStoppedRecharge += x =>
-    {
-      if (!MinigameRepair.Instance)
-      {
-        return;
-      }
-
-      MinigameRepair.Instance.StopIfCurrentMinigameIfObject(x.gameObject);
-    };
+    // The handlers added on Apply are removed again in Unapply.
+    OnResourceContainerStartedRecharge += StartMinigameForContainer;
+    OnResourceContainerStoppedRecharge += StopMinigameForContainer;
   }
 
   public override void UnapplyClassAbilityEffect()
   {
     base.UnapplyClassAbilityEffect();
 
+    OnResourceContainerStartedRecharge -= StartMinigameForContainer;
+    OnResourceContainerStoppedRecharge -= StopMinigameForContainer;
     this.ApplyStateAudio(CAPSTONE_STATE, false);
+  }
+
+  private void StartMinigameForContainer(ResourceContainer x)
+  {
+    MinigameRepair.Instance.StartRepairMinigameTransportable(x.merged.gameObject);
+  }
+
+  private void StopMinigameForContainer(ResourceContainer x)
+  {
+    if (!MinigameRepair.Instance || !x)
+    {
+      return;
+    }
+
+    MinigameRepair.Instance.StopIfCurrentMinigameIfObject(x.gameObject);
   }
 
   public void WriteData(PhotonStream stream)
