@@ -115,6 +115,7 @@ public partial class CharacterAtmosphericDataTracker : MonoBehaviour
         if (!ShouldUpdateRoom) return;
 
         UpdateRoom(ShouldUpdateRoom, overridePosition);
+        if (!ShouldUpdateRoom) return;
         
         // With no room the platform-wide atmosphere is used.
         AtmosphereData = Room == null ? ConnectedSpacePlatform.Atmosphere : Room.AtmosphereValues;
