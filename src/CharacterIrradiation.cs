@@ -46,6 +46,7 @@ public class CharacterIrradiation : CharacterAtmosphericAttribute
         {
             AttributeManager.GetAttribute("Irradiation").RecoverRate = irradiationSpeed * - 1.0f;
             AttributeManager.GetAttribute("Irradiation").RecoverDelay = 1.0f;
+            AttributeManager.GetAttribute("Irradiation").AutoUpdate = true;
         }
         else if (irradiationSpeed >= 0)
         {

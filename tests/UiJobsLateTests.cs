@@ -317,6 +317,45 @@ public class UiJobsLateTests
     }
 
     /// <summary>
+    /// Job 28: a platform's radiation that falls to zero holds the character's irradiation, and one
+    /// that then turns negative makes it recover again.
+    /// </summary>
+    [Fact]
+    public void ACharactersIrradiationRecoversWhenThePlatformsRadiationTurnsNegativeAfterZero()
+    {
+        Engine.Reset();
+        var platform = new GameObject("Wreck").AddComponent<Gameplay.SpacePlatforms.SpacePlatform>();
+        platform.gameObject.AddComponent<RoomAtmosphereController>();
+        platform.Atmosphere = new Gameplay.Atmosphere.AtmosphereValues { Irradiation = 0f };
+        var character = new GameObject("Character");
+        character.SetActive(false);
+        var attributes = character.AddComponent<AttributeManager>();
+        attributes.Attributes = new[] { new Opsive.UltimateCharacterController.Traits.Attribute("Irradiation", 0f) };
+        character.AddComponent<PhotonView>();
+        var locomotion = character.AddComponent<CustomCharacterLocomotion>();
+        character.AddComponent<SYSALIN.Game.Player.PlayerParameters>();
+        var player = character.AddComponent<SYSALIN.Game.Player.Player>();
+        player.Locomotion = locomotion;
+        var trackerObject = new GameObject("AtmosphereTracker");
+        trackerObject.transform.SetParent(character.transform);
+        trackerObject.AddComponent<CharacterAtmosphericDataTracker>();
+        var irradiation = character.AddComponent<CharacterIrradiation>();
+        irradiation.AtmosphereIrradiationIntakeMultiplier = 1.5f;
+        irradiation.EnvironmentAttributeUpdateInterval = 0.25f;
+        character.SetActive(true);
+        Engine.RunFrames(1);
+
+        player.SetConnectedSpacePlatform(3, platform);
+        Engine.RunFrames(20);
+        Assert.False(attributes.GetAttribute("Irradiation").AutoUpdate);
+
+        platform.Atmosphere = new Gameplay.Atmosphere.AtmosphereValues { Irradiation = -2f };
+        Engine.RunFrames(20);
+        Assert.Equal(3f, attributes.GetAttribute("Irradiation").RecoverRate);
+        Assert.True(attributes.GetAttribute("Irradiation").AutoUpdate);
+    }
+
+    /// <summary>
     /// Job 48: pressing the relic destruction button with a relic in the socket starts the socket's
     /// clear: after the pre-destroy wait the socket lets the relic go and the relic is destroyed
     /// over the network, leaving the socket (and nothing logged); the button springs back.
