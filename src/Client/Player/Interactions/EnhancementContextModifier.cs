@@ -54,7 +54,10 @@ namespace Client.Player.Interactions
 
                 // Runs before UpdateDurationString, so while playing the localized duration text
                 // replaces the "Active"/"Cooldown" text set here.
-                this.OnEnhancementChanged(activeState);
+                if (activeState != null)
+                {
+                    this.OnEnhancementChanged(activeState);
+                }
 
                 this.UpdateDurationString();
             }
