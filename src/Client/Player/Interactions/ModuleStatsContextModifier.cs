@@ -83,7 +83,7 @@ namespace Client.Player.Interactions
 
         /// <summary>
         /// Data on the same GameObject takes priority over an assigned one. GetTarget can return
-        /// null, in which case the TryGetComponent call fails.
+        /// null, in which case no stats are bound.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void Init(GameObject go)
@@ -100,7 +100,7 @@ namespace Client.Player.Interactions
 
             var target = this._data.GetTarget();
 
-            if (target.TryGetComponent<StatTagCollection>(out var stats))
+            if (target != null && target.TryGetComponent<StatTagCollection>(out var stats))
             {
                 this._targetStats = stats;
                 this._targetStats.OnChanged += this.OnChanged;
