@@ -32,7 +32,7 @@ namespace Client.Player.Interactions
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void Modify(ContextInfoViewModel contextInfo)
         {
-            if (this._mutator != null && this._mutator.BaseData != null)
+            if (!ReferenceEquals(this._mutator, null) && this._mutator.BaseData != null)
             {
                 contextInfo.Header = this._mutator.BaseData.Name;
                 contextInfo.Subtitle = this._mutator.BaseData.ContextInfoDescription;
