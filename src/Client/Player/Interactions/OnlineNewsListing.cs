@@ -99,6 +99,10 @@ namespace Client.Player.Interactions {
 						Callback(on);
 					}
 
+					if (data.Fallback != null)
+					{
+						data.Fallback.Image = null;
+					}
 					Callback(data.Fallback);
 				}
 			}
@@ -162,7 +166,8 @@ namespace Client.Player.Interactions {
 				foreach (var c in l.Config)
                 {
 					var index = l.Config.IndexOf(c);
-					CoroutineHelper.Download(c.DirectImageLink, (e) => OnImageDownloadCompleted(index, e));
+					var entryIndex = this._listing.IndexOf(l);
+					CoroutineHelper.Download(c.DirectImageLink, (e) => OnImageDownloadCompleted(entryIndex, index, e));
                 }
             }
 			this.OnUpdated?.Invoke();
@@ -172,6 +177,12 @@ namespace Client.Player.Interactions {
 		public void OnImageDownloadCompleted(int index, CoroutineHelper.DownloadHandle handle)
 		{
 			this._listing[0].Config[index].LoadImage(handle.data);
+			this.OnUpdated?.Invoke();
+		}
+
+		private void OnImageDownloadCompleted(int entryIndex, int index, CoroutineHelper.DownloadHandle handle)
+		{
+			this._listing[entryIndex].Config[index].LoadImage(handle.data);
 			this.OnUpdated?.Invoke();
 		}
 
