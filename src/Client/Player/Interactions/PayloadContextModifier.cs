@@ -45,13 +45,13 @@ namespace Client.Player.Interactions
 
         /// <summary>
         /// Loads the payload asset and reads the result right away; a later match replaces an
-        /// earlier one. The method returns false in every case, so a matched view is still reported
-        /// as not matched.
+        /// earlier one. The method returns true when a payload matched the GUID, otherwise false.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool TryModify(GUIDUnion guid, ContextInfoViewModel originalContextModel, out ContextInfoViewModel resultContextInfo)
         {
             resultContextInfo = originalContextModel;
+            bool found = false;
 
             ContextInfoDatabase db = ContextInfoDatabase.RuntimeDB;
 
@@ -61,10 +61,11 @@ namespace Client.Player.Interactions
                 {
                     payload.Load(Content.Content.PersistentService);
                     resultContextInfo = new ContextInfoViewModel(guid, originalContextModel.DataSource, new PayloadContextModifier { payloadEffect = payload.Reference.Result.GetComponent<PayloadMissileGameplayEffect>()});
+                    found = true;
                 }
             }
 
-            return false;
+            return found;
         }
     }
 }
