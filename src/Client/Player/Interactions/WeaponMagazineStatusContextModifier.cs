@@ -51,12 +51,13 @@ namespace Client.Player.Interactions
                 c2 = this._weaponModule.GetComponentInChildren<InventoryMagazine>();
             }
 
-            if (c2 != null)
+            if (c2 != null && this._weaponModule != null
+                && this._weaponModule.GetComponentInChildren<CompositeWeapon.WeaponStats>() != null)
             {
                 var bulletArray = c2.Capacity.RemovedAmount.ToString();
                 var bulletAmount = c2.Amount.ToString();
-                // The weapon stats are read from _weaponModule, so it must exist here even when
-                // the magazine came from the socket.
+                // The weapon stats are read from _weaponModule, so the check above asks for it
+                // even when the magazine came from the socket.
                 var optimalRange = _weaponModule.GetComponentInChildren<CompositeWeapon.WeaponStats>().OptimalRange;
                 var maxRange = _weaponModule.GetComponentInChildren<CompositeWeapon.WeaponStats>().MaxRange;
                 var bestCaseSpeed = _weaponModule.GetComponentInChildren<CompositeWeapon.WeaponStats>().BestCaseSpeed;
