@@ -105,7 +105,8 @@ namespace Client.Ship.Actor
                             this.SetButtonState(BuildBoxButtonState.Highlighted);
                     }
                     else if(this.OwningObject.Highlighted == false &&
-                            this.OwningObject.ButtonState is BuildBoxButtonState.Highlighted)
+                            (this.OwningObject.ButtonState is BuildBoxButtonState.Highlighted ||
+                             (this.OwningObject.ButtonState is BuildBoxButtonState.VisibleAndEnabled && this._highlightInstance.activeSelf)))
                     {
                         this.SetButtonState(BuildBoxButtonState.VisibleAndEnabled);
                     }
