@@ -123,6 +123,10 @@ public class ClonetubeRespawn : Ability, IInputActionMapRequest
     {
       CloneTube cloneTube = allCloneTubeData.CloneTubes[i];
       SetTargetCloneTube(cloneTube);
+      if (_respawnClonetube != null)
+      {
+        break;
+      }
     }
 
     ActivationKey();
