@@ -2,6 +2,7 @@ using SYSALIN.Network;
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.CompilerServices;
 using UnityEngine;
 using UnityEngine.Assertions;
@@ -144,15 +145,18 @@ public partial class ClonetubeUIController : MonoBehaviour
 		if (enabled && _localPlayerInClonetube != active)
 			_localPlayerInClonetube = active;
 
-		// ??= keeps only the first deferred action. Any later call to this or the other deferred
-		// handlers leaves it unchanged, and the slot is never cleared after it runs.
-		_onInitialized ??= () => SetAnimationState(active);
+		Action apply = () => SetAnimationState(active);
+
+		if (_hasLeftOnce)
+			apply();
+		else
+			_onInitialized += apply;
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public void OnHealthMeterUpdated(float normalizedValue)
 	{
-		_onInitialized ??= () =>
+		Action apply = () =>
 		{
 			// Maps health 0.05..1 inversely to fill 100%..0%. For example, 0.525 gives
 			// (0.525-0.05)/0.95 = 0.5, so 50% height, and anything at or below 0.05 fills fully.
@@ -163,12 +167,17 @@ public partial class ClonetubeUIController : MonoBehaviour
 			if (_meterFill is not null)
 				_meterFill.style.height = new StyleLength(Length.Percent(percentRemapped * 100f));		
 		};
+
+		if (_hasLeftOnce)
+			apply();
+		else
+			_onInitialized += apply;
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public void OnEfficiencyUpdated(int percent)
 	{
-		_onInitialized ??= () =>
+		Action apply = () =>
 		{
 			// _hasLeftOnce is set in Initialized just before the deferred action runs, so this
 			// check passes on that path.
@@ -178,6 +187,11 @@ public partial class ClonetubeUIController : MonoBehaviour
 			_efficiency.text = $"CAPTURE  {percent}%";
 			UpdateAnchor(_unlockAnchor, percent / 100f, ref _unlockPercent);
 		};
+
+		if (_hasLeftOnce)
+			apply();
+		else
+			_onInitialized += apply;
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
@@ -198,7 +212,7 @@ public partial class ClonetubeUIController : MonoBehaviour
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public void OnModifiersUpdated(List<FloatModifier> modifiers)
 	{
-		_onInitialized ??= () =>
+		Action apply = () =>
 		{
 			// Copies the list so later changes by the caller do not alter the cache.
 			cachedModifiers = modifiers is not null ? new List<FloatModifier>(modifiers) : new List<FloatModifier>();
@@ -218,17 +232,23 @@ public partial class ClonetubeUIController : MonoBehaviour
 				}
 			}
 		};
+
+		if (_hasLeftOnce)
+			apply();
+		else
+			_onInitialized += apply;
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public void Initialized()
 	{
 		_efficiency.text = ShipClonetube._currentEfficiency.ToString();
-		// Takes the last entry of the resource list as biomass. It throws if _localCircuit is null
-		// or the list is empty.
-		_biomass.text = CircuitManager._localCircuit.CircuitResources.CurrentResources[^1].ToString();
+		// Takes the last entry of the resource list as biomass. It is skipped if _localCircuit is
+		// null or the list is empty.
+		if (CircuitManager._localCircuit is not null && CircuitManager._localCircuit.CircuitResources.CurrentResources.Any())
+			_biomass.text = CircuitManager._localCircuit.CircuitResources.CurrentResources[^1].ToString();
 		_hasLeftOnce = true;
-		// Flushes the single deferred action captured before setup finished.
+		// Flushes the deferred actions captured before setup finished.
 		_onInitialized?.Invoke();
 	}
 
