@@ -43,9 +43,11 @@ namespace Code.Gameplay
                     var cellCoords = PositionToCoord(totalOffset);
                     // TryAdd keeps the existing object when a cell is already filled, so several
                     // spawns can land on one object and move it again.
-                    _gridCluster.TryAdd(cellCoords, Instantiate(prefabs[0].FetchAssetReferenceLocal()));
+                    var spawned = Instantiate(prefabs[0].FetchAssetReferenceLocal());
+                    _gridCluster.TryAdd(cellCoords, spawned);
                     
                     var focusedPrefab = (GameObject) _gridCluster[cellCoords];
+                    if (focusedPrefab != spawned) Destroy(spawned);
                     focusedPrefab.transform.SetParent(parentTranform);
                     
                     focusedPrefab.transform.localPosition = positionOffset + totalOffset;
