@@ -58,7 +58,9 @@ namespace Code.UI.BulletinNews
             this.mainNewsRect.sizeDelta =
                 this.defaultHeadlineDelta - new Vector2(0, reportRect.size.y);
 
-            // Each call replaces the reference to the previous sequence without killing it.
+            // Each call completes and kills the previous sequence before replacing it.
+            this.sequence?.Kill(true);
+            this.reportNewsTrans.transform.localScale = this.defaultReportScale;
             this.sequence = DOTween.Sequence();
             this.sequence.Append(this.textCanvasGroup.DOFade(1, 0.5f));
             // From() starts the headline 1920 units right of its anchor and slides it back in
@@ -78,6 +80,7 @@ namespace Code.UI.BulletinNews
             // default x back to 0.
             this.reportNewsTrans.transform.localScale = new Vector3(0, 1, 1);
 
+            this.sequence?.Kill(true);
             this.sequence = DOTween.Sequence();
             this.sequence.Append(this.textCanvasGroup.DOFade(1, 0.5f));
             this.sequence.Append(this.reportNewsTrans.DOScaleX(this.defaultReportScale.x, 0.5f).From());
