@@ -329,6 +329,25 @@ public class UiJobsEarlyTests
     }
 
     /// <summary>
+    /// Job 13, tags: a text's tags are replaced when the replace-tags event fires before the
+    /// server has sent any post-game results; the historical total then reads 0.
+    /// </summary>
+    [Fact]
+    public void ATextsTagsAreReplacedBeforeAnyPostGameResults()
+    {
+        Engine.Reset();
+        SYSALIN.Client.PostGameManager.Instance.ServerPostGameResults = null;
+        var go = new GameObject("Notice");
+        var text = go.AddComponent<TMPro.TextMeshProUGUI>();
+        text.text = "Games scored: {TOTAL_GAMES_SCORED}";
+        go.AddComponent<Code.UI.Localization.LocalizationTagReplacer>();
+
+        Opsive.Shared.Events.EventHandler.ExecuteEvent(go, "Loc__ReplaceTags", "");
+
+        Assert.Equal("Games scored: 0", text.text);
+    }
+
+    /// <summary>
     /// Job 3, main menu: the host panel's private toggle makes the hosted game private, and public again.
     /// </summary>
     [Fact]

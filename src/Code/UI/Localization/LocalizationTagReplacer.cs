@@ -45,12 +45,12 @@ namespace Code.UI.Localization
                 .GetPreUnlockLootEventByGameEvent(GameEvent.TotalSquandFevers)
                 .RequiredBaseValue;
 
-            // The TryGet result is ignored, so results is read even when no server results are
-            // available.
-            PostGameManager.Instance.TryGetServerPostGameResults(out var results);
+            // The historical values are read only when server results are available; otherwise
+            // they fall back to their default.
+            var hasResults = PostGameManager.Instance.TryGetServerPostGameResults(out var results) && results != null;
             
-            var historicalTotalScore = results._result.Result.HistoricalData[LootEvent.TotalGameScores];
-            var historicalTotalSquandFevers = results._result.Result.HistoricalData[LootEvent.TotalSquandFeversCompleted];
+            var historicalTotalScore = hasResults ? results._result.Result.HistoricalData[LootEvent.TotalGameScores] : default;
+            var historicalTotalSquandFevers = hasResults ? results._result.Result.HistoricalData[LootEvent.TotalSquandFeversCompleted] : default;
             
             // "N0" prints with group separators and no decimals, e.g. 12345 becomes "12,345" in an
             // en-US culture.
