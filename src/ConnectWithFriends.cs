@@ -48,6 +48,7 @@ using UnityEngine.InputSystem;
         {
             base.OnDestroy();
             _connectAction.action.performed -= Performed;
+            _listeners.Dispose();
             
         }
         
