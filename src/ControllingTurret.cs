@@ -122,7 +122,7 @@ using UnityEngine.Serialization;
             EventManager.Dispatch(FirstTimeUseCompleteTask.Id, FirstTimeUseTaskCompleteType.TurretEnter);
 
             var turret = turretChair.turret as Turret;
-            if (!turret) turret = turret.PitchPart as Turret;
+            if (!turret) turret = turretChair.turret.PitchPart as Turret;
             PointerCrosshairUIController.instance.Setup(turret, () =>
             {
                 if (localPlayer.AttachedSpacecraft is NPCSpaceCraft ||
