@@ -70,8 +70,6 @@ public class CraftData
         ShopUIContentLoader.CachedAllItems = default;
         ShopUIContentLoader._CachedDataList = null;
 
-        // Runs on lists just cleared above, so here it finds nothing to remove.
-        RemoveUnused();
         foreach (var craftable in UnlockedDataUtils.GetCraftables())
         {
             // Default GUIDs and boss items never reach the shop.
@@ -99,6 +97,8 @@ public class CraftData
 
         allItems.AddRange(listItems.Values);
         SetupCategories();
+        // Runs on the filled lists so unwanted entries are dropped from the shop.
+        RemoveUnused();
         OnShopUpdated?.Invoke();
     }
 
@@ -192,7 +192,7 @@ public class CraftData
             return  1;
         }
         else
-            return -1;
+            return 0;
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
@@ -305,7 +305,6 @@ public class CraftData
 
         // The copy is returned so the caller keeps a view of the item before unlocking.
         var itemCopy = item.DeepClone();
-        Craftables.Remove(guid);
         
         item.UnlockLocalPlayer();
 
@@ -324,6 +323,7 @@ public class CraftData
             return itemCopy;
         }
 
+        Craftables.Remove(guid);
         Craftables.Add(guid, item);
         UnlockedDataUtils.crafts?.Add(craftableItemDef.GUID);
 
