@@ -101,7 +101,7 @@ using UnityEngine.InputSystem;
             inputs.RotateRight.action.canceled += OnHorizontal;
 
             inputs.Out.action.performed += OnExitInput;
-            _cryptic.AttachedSpacecraft.helmOperators.ThrowCrypticEntryEvent();
+            _cryptic.AttachedSpacecraft?.helmOperators.ThrowCrypticEntryEvent();
             _cryptic.Activate();
 
         }
@@ -141,7 +141,7 @@ using UnityEngine.InputSystem;
             inputs.RotateRight.action.performed -= OnHorizontal;
             inputs.RotateRight.action.canceled -= OnHorizontal;
             
-            _cryptic.AttachedSpacecraft.helmOperators.ThrowCrypticExitEvent();
+            _cryptic.AttachedSpacecraft?.helmOperators.ThrowCrypticExitEvent();
         }
 
         // Called after the character stops the ability.
@@ -219,7 +219,7 @@ using UnityEngine.InputSystem;
             }
             else if (id == DIR_DOWN) // Turn camera downwards
             {
-                _cryptic.Crypyic.pitch = Mathf.Clamp(_cryptic.Crypyic.pitch - v, -90.0f, 0.0f);
+                _cryptic.Crypyic.pitch = Mathf.Clamp(_cryptic.Crypyic.pitch + v, -90.0f, 0.0f);
             }
             else if (id == DIR_LEFT) // Turn camera to the left
             {
@@ -227,7 +227,7 @@ using UnityEngine.InputSystem;
             }
             else // Turn camera to the right
             {
-                _cryptic.Crypyic.yaw = Mathf.Clamp(_cryptic.Crypyic.yaw - v, -180f, 180f);
+                _cryptic.Crypyic.yaw = Mathf.Clamp(_cryptic.Crypyic.yaw + v, -180f, 180f);
             }
         }
 
