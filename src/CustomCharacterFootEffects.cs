@@ -99,9 +99,9 @@ public class CustomCharacterFootEffects : Opsive.UltimateCharacterController.Cha
                         // The volume is treated as decibels and converted to a linear gain before
                         // playing.
                         emitter.Volume = Opsive.Shared.Audio.MixerUtility.ConvertDBToLinear(emitter.Volume);
-                        emitter.SetMixerGroup(m_FindAudioSource ? m_AudioSource.outputAudioMixerGroup : m_CharacterLayerManager.SoundMixerGroup);
+                        emitter.SetMixerGroup(m_FindAudioSource && m_AudioSource != null ? m_AudioSource.outputAudioMixerGroup : m_CharacterLayerManager.SoundMixerGroup);
                         emitter.SetRandomPitch(impactType.MinPitch, impactType.MaxPitch);
-                        emitter.SetSpatialBlend(m_FindAudioSource ? m_AudioSource.spatialBlend : m_CharacterLayerManager.SoundSpatialBlend);
+                        emitter.SetSpatialBlend(m_FindAudioSource && m_AudioSource != null ? m_AudioSource.spatialBlend : m_CharacterLayerManager.SoundSpatialBlend);
                         emitter.SetVolumeOverride(impactType.OverrideVolume);
                         // In space the earlier pitch and blend are overridden: a random pitch
                         // between 0.6 and 0.8, scaled by 0.6 to give about 0.36 to 0.48, and a
@@ -162,13 +162,12 @@ public class CustomCharacterFootEffects : Opsive.UltimateCharacterController.Cha
         _locomotion.Scale = 2;
         m_TestRaycastSurfaceEffect.DestroySpawnedObjects = !flipFootprint;
         RaycastHit groundHit = default;
-        if (m_TestRaycastSurfaceEffect.Invoke(footData) == false &&
-            (m_CheckForGround == false || !Physics.Raycast(m_Transform.position + ((_locomotion.Grounded ? 0.2f : 0.3f) * _locomotion.Up), -_locomotion.Up, out groundHit,
-                0.2f + ((_locomotion.Grounded ? 0.2f : 0.3f) * 2 * _locomotion.Scale), _locomotion.ImmunityLayers, QueryTriggerInteraction.Ignore)) ||
-            _locomotion.GetAbility<Opsive.UltimateCharacterController.Character.Abilities.Crouch>().IsActive)
+        if ((m_TestRaycastSurfaceEffect.Invoke(footData) == false ||
+            _locomotion.GetAbility<Opsive.UltimateCharacterController.Character.Abilities.Crouch>().IsActive) &&
+            (m_CheckForGround && Physics.Raycast(m_Transform.position + ((_locomotion.Grounded ? 0.2f : 0.3f) * _locomotion.Up), -_locomotion.Up, out groundHit,
+                0.2f + ((_locomotion.Grounded ? 0.2f : 0.3f) * 2 * _locomotion.Scale), _locomotion.ImmunityLayers, QueryTriggerInteraction.Ignore)))
         {
-            // groundHit stays default when the raycast is skipped or misses, and in that case the
-            // effector is placed near the origin.
+            // The effector is placed at the point where the ground raycast hit.
             m_ImpactEffector.transform.position = groundHit.point + (_locomotion.LocalLocationUp * (0.005f + (0.015f * _locomotion.Scale)));
             m_ImpactEffector.transform.rotation = QuaternionUtility.LookPositiveRotation(groundHit.normal);
         }
