@@ -69,11 +69,13 @@ public partial class CustomPunCharacterTransformMonitor : PunCharacterTransformM
                 // own data and is never added to the fixed-update list.
                 if (m_AbilityTransformMonitors.TryGetValue(abilities[i].Index, out var abilityTransformMonitor)) {
                     if (extendedActiveDataList == null) { extendedActiveDataList = new System.Collections.Generic.List<object>(); }
+                    while (extendedActiveDataList.Count < activeAbilityList.Count - 1) { extendedActiveDataList.Add(null); }
                     extendedActiveDataList.Add(abilityTransformMonitor.Record());
                     continue;
                 }
                 if (abilities[i] is IPunObject) {
                     if (extendedActiveDataList == null) { extendedActiveDataList = new System.Collections.Generic.List<object>(); }
+                    while (extendedActiveDataList.Count < activeAbilityList.Count - 1) { extendedActiveDataList.Add(null); }
                     extendedActiveDataList.Add(((IPunObject)abilities[i]).GetExtendedData());
                 }
 
@@ -88,10 +90,9 @@ public partial class CustomPunCharacterTransformMonitor : PunCharacterTransformM
             }
 
             var abilityData = new object[2];
-            abilityData[0] = activeAbilityList;
+            abilityData[0] = new List<object>(activeAbilityList);
             abilityData[1] = extendedActiveDataList.ToArray();
-            // The pooled list goes back to the pool while abilityData still refers to it, so later
-            // users of the pool can change what was recorded.
+            // abilityData holds its own copy of the list, so the pooled list can go back to the pool.
             ObjectPool.Return(activeAbilityList);
             return abilityData;
         });
@@ -131,11 +132,13 @@ public partial class CustomPunCharacterTransformMonitor : PunCharacterTransformM
 
                 if (m_AbilityTransformMonitors.TryGetValue(abilities[i].Index, out var abilityTransformMonitor)) {
                     if (extendedActiveDataList == null) { extendedActiveDataList = new System.Collections.Generic.List<object>(); }
+                    while (extendedActiveDataList.Count < activeAbilityList.Count - 1) { extendedActiveDataList.Add(null); }
                     extendedActiveDataList.Add(abilityTransformMonitor.Record());
                     continue;
                 }
                 if (abilities[i] is IPunObject) {
                     if (extendedActiveDataList == null) { extendedActiveDataList = new System.Collections.Generic.List<object>(); }
+                    while (extendedActiveDataList.Count < activeAbilityList.Count - 1) { extendedActiveDataList.Add(null); }
                     extendedActiveDataList.Add(((IPunObject)abilities[i]).GetExtendedData());
                 }
             }
@@ -176,10 +179,10 @@ public partial class CustomPunCharacterTransformMonitor : PunCharacterTransformM
             // An ability could be previously active but not active in the latest position. The active abilities need to be deactivated.
             var abilities = m_Character.GetAbilities();
             for (int i = 0; i < abilities.Length; ++i) {
-                // An ability that is neither active nor in the active list is stopped before the
+                // An ability that is running locally but not in the active list is stopped before the
                 // received ones are started.
-                if (!abilities[i].IsActive && ((abilities[i].StartType != Ability.AbilityStartType.DirectControl && abilities[i].Enabled) ||
-                                               (abilities[i].StartType == Ability.AbilityStartType.DirectControl && abilities[i].State))) {
+                if (ContainsAbilityIndex(abilities[i].Index) && !activeAbilities.Contains(GetAbilityIndex(abilities[i].Index)) &&
+                    (abilities[i].IsActive || (abilities[i].StartType == Ability.AbilityStartType.DirectControl && abilities[i].State))) {
                     m_CharacterLocomotion.TryStopAbility(abilities[i], true);
                 }
             }
