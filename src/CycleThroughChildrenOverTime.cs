@@ -58,14 +58,17 @@ public class CycleThroughChildrenOverTime : MonoBehaviour
         // current index without advancing it.
         if (firstTime || cycleTime <= 0.0f || timer >= cycleTime)
         {
-            timer = 0.0f;
+            if (!firstTime)
+            {
+                timer = 0.0f;
+            }
 
             if (firstTime)
             {
                 firstTime = false;
                 UpdateAndSetChildren();
             }
-            else if (index != 0 || !toggleOnce)
+            else if (index == 0 || !toggleOnce)
             {
                 // Wraps around to the start. With no children the index stays 0.
                 index = transform.childCount > 0 ? (index + 1) % transform.childCount : 0;
