@@ -41,12 +41,12 @@ public class CycleThroughChildrenRandomly : MonoBehaviour
         {
             var realCycleTime = cycleTime + Random.Range(0, randomTime);
 
-            timer = 0.0f;
+            timer = cycleTime - realCycleTime;
 
             // If there are more than 1 candidats the index needs to be chosen otherwise the first one will do
             if (_candidates.Count > 1)
             {
-                index = Random.Range(0, transform.childCount);
+                index = Random.Range(0, _candidates.Count);
 
                 // Landing on the last shown child bumps to the next, so no child is shown twice in
                 // a row.
