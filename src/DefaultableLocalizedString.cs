@@ -39,10 +39,10 @@ public partial class DefaultableLocalizedString
     public string FallBackString { get => _fallbackString; set => _fallbackString = value; }
     public LocalizedString LocalizedStr { get => _string; }
     /// <summary>
-    /// An empty LocalizedString falls back to the serialized text. Otherwise ToString resolves the
+    /// An empty LocalizedString falls back to the serialized text. Otherwise GetLocalizedString resolves the
     /// entry for the current locale.
     /// </summary>
-    public string String { get => _string.IsEmpty ? FallBackString : _string.ToString(); }
+    public string String { get => _string.IsEmpty ? FallBackString : _string.GetLocalizedString(); }
     public string FallbackString => FallBackString;
 
     /// <summary>

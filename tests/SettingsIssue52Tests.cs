@@ -132,6 +132,23 @@ public class SettingsIssue52Tests
     }
 
     /// <summary>
+    /// Job 10: a setting's tooltip that names a table entry shows the entry's text.
+    /// </summary>
+    [Fact]
+    public void ASettingsTooltipFromATableShowsTheEntrysText()
+    {
+        Engine.Reset();
+        UnityEngine.Localization.Settings.LocalizationSettings.StringDatabase.GetTable("Settings").AddEntry("TIP_FRAMERATE", "Images drawn each second");
+        var panel = SettingsScreen();
+        panel.TooltipsList.TooltipsList[0].TooltipText = new DefaultableLocalizedString("Frames drawn each second", new UnityEngine.Localization.LocalizedString("Settings", "TIP_FRAMERATE"));
+        panel.gameObject.SetActive(true);
+        var row = panel._doc.rootVisualElement.Query<SliderIntSettingEntryVE>().ToList().Single();
+
+        Assert.Equal("Images drawn each second", row._tooltipManipulator.Data.Text);
+        Resources.Unregister(GameSettings.DEFAULTS_PATH);
+    }
+
+    /// <summary>
     /// Job 14: after the voice login the microphone has the profile's volume, so unmuting shows
     /// the player unmuted in the room again.
     /// </summary>
