@@ -24,7 +24,7 @@ public class EmphasizedPriorityTargets : EmphasizedObjectiveUIBase
     {
         base.BehaviourStart(missionBeh);
 
-        _scanComponent = ((MissionRetrieveBC)missionBeh)._scanComponent;
+        _scanComponent = missionBeh is MissionRetrieveBC retrieveBeh ? retrieveBeh._scanComponent : null;
 
         // One icon per target, null entries included, so icon indexes line up with target indexes
         // in MissionUpdated.

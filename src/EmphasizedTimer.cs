@@ -25,10 +25,10 @@ public class EmphasizedTimer : EmphasizedObjectiveUIBase
         UpdateIconCount(1);
 
         // The cast happens before the null check below, so _wait is null whenever there is no
-        // timer.
-        _wait = _wait = (WaitDuration)((MissionProtectBC)missionBeh)._waitTimer;
+        // timer, as for a neutral protect behaviour.
+        _wait = _wait = (WaitDuration)(missionBeh as MissionProtectBC)?._waitTimer;
 
-        if (((MissionProtectBC)missionBeh)._waitTimer != null)
+        if ((missionBeh as MissionProtectBC)?._waitTimer != null)
         {
             _timer = IconContainer.Q<UnityEngine.UIElements.Label>(className: "emphasized-label-center");
             _timer.text = _wait.fTimer.ToString("F2");
