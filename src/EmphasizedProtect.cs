@@ -16,13 +16,15 @@ public class EmphasizedProtect : EmphasizedTimer
     {
         base.BehaviourEnd(missionBeh);
 
-        // Two icons per active target. The loop below steps through every target, inactive ones
-        // too, so inactive targets can push IconList[i + 1] out of range.
-        UpdateIconCount((missionBeh.params_.targets.Count(x => x.gameObject.activeSelf) * 2));
+        // Two icons per active target. The loop below skips inactive or destroyed targets,
+        // so the indices stay within the icon list.
+        UpdateIconCount((missionBeh.params_.targets.Count(x => x != null && x.gameObject.activeSelf) * 2));
 
         int i = 0;
         foreach (OrbitObject target in missionBeh.params_.targets)
         {
+            if (target == null || !target.gameObject.activeSelf)
+                continue;
             if (target != null)
                 IconList[i].SetInvisible();
             IconList[i + 1].SetDepleted();
