@@ -52,17 +52,18 @@ public class EmphasizedRaid : EmphasizedObjectiveUIBase
         int i = 0;
         foreach (var target in missionBeh.params_.targets)
         {
-            // Walks every target, destroyed ones too, while icons were made only for live targets,
-            // so a destroyed entry can move an icon index onto the alarm.
+            // Live targets take the first icons; the icons left before the alarm show as depleted.
             if (target == null)
             {
-                IconList[i].SetDepleted();
+                continue;
             }
             else 
                 IconList[i].SetInvisible();
 
             i++;
         }
+        for (; i < IconList.Count - 1; i++)
+            IconList[i].SetDepleted();
 
         _alarmIcon.RemoveFromClassList("emphasized-alarm-hidden");
         _alarmIcon.RemoveFromClassList("emphasized-alarm-active");
