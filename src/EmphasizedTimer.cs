@@ -61,10 +61,11 @@ public class EmphasizedTimer : EmphasizedObjectiveUIBase
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void EndTimer()
     {
-        _timer.text = "0.0";
-        // Adds two icons per active target on top of the icons already in IconList, then fills
+        if (_timer != null)
+            _timer.text = "0.0";
+        // Adds two icons per live target on top of the icons already in IconList, then fills
         // pairs from index 0.
-        UpdateIconCount((IconList[0].missionBehaviour.params_.targets.Count(x => x.gameObject.activeSelf) * 2));
+        UpdateIconCount((IconList[0].missionBehaviour.params_.targets.Count(x => x) * 2));
 
         int i = 0;
         foreach (OrbitObject target in IconList[0].missionBehaviour.params_.targets)
