@@ -72,7 +72,7 @@ public partial class EnumListSetting<T> : StringListSetting where T : Enum
             for (int i = 0; i < enums.Length; i++)
             {
                 // Matches currentValue against plain member names. A prefixed value matches no
-                // name and also fails TryParse, so it reaches the throw.
+                // name and also fails TryParse, so it is matched by its position in choices below.
                 if (enums.GetValue(i).ToString() == currentValue)
                     return (T)enums.GetValue(i);
             }
@@ -80,6 +80,12 @@ public partial class EnumListSetting<T> : StringListSetting where T : Enum
             if (Enum.TryParse(typeof(T), currentValue, out object result))
             {
                 return (T)result;
+            }
+
+            int index = choices.IndexOf(currentValue);
+            if (index >= 0 && choices.Count == enums.Length)
+            {
+                return (T)enums.GetValue(index);
             }
 
             throw new InvalidOperationException("Unable to parse this enum.");
