@@ -155,7 +155,8 @@ using UnityEngine.InputSystem;
             }
             else
             {
-                LogShipInteractions(localAttached.interactionPointsList);
+                if (localAttached != null)
+                    LogShipInteractions(localAttached.interactionPointsList);
                 //stop all the ui stations global position scalers
                 EventManager.Invoke(new NavComputerEventArgs(null, NavComputerType.None, null) { EventName = "StationScalingWithGlobeStop" });
                 m_CharacterLocomotion.TryStopAbility(this);
