@@ -45,6 +45,8 @@ public class EnvironmentalIrradiationEmitter : MonoBehaviour
         var playerPosition = player.transform.position;
 
         var distance = Vector3.Distance(transform.position, playerPosition);
+        if (distance > maxDistanceInSpace)
+            return;
 
         // Clamps the distance but never uses it afterwards; irradiationStrength acts as the lower
         // bound of the clamp.
@@ -55,17 +57,16 @@ public class EnvironmentalIrradiationEmitter : MonoBehaviour
         switch (player.Mode)
         {
             case PlayerMode.Sit:
-                // Overwrites irradiationStrength with the result, which also changes the clamp
-                // bound on the next frame.
-                irradiationStrength = playerState.AddResourceValue(0.05f);
+                // Adds to the resource; irradiationStrength keeps its configured value.
+                playerState.AddResourceValue(0.05f);
                 break;
 
             case PlayerMode.Interior:
-                irradiationStrength = playerState.AddResourceValue(0.07f);
+                playerState.AddResourceValue(0.07f);
                 break;
             
             default:
-                irradiationStrength = playerState.AddResourceValue(0.0f);
+                playerState.AddResourceValue(0.0f);
                 break;
         }
     }
