@@ -44,11 +44,11 @@ public static class EventExtensions
 
         unityEvent.Invoke();
 
-        // Restores each value through its label text, e.g. 0.5 becomes "0.5".
+        // Restores each saved numeric value directly.
         foreach ((string str, bool wasChanged, float value) in changedParams)
         {
             if (wasChanged)
-                RuntimeManager.StudioSystem.setParameterByNameWithLabel(str, value.ToString());
+                RuntimeManager.StudioSystem.setParameterByName(str, value);
         }
 
         // Re-linking parameter names re-adds the listeners that were detached above.
@@ -96,7 +96,7 @@ public static class EventExtensions
         foreach ((string str, bool wasChanged, float value) in changedParams)
         {
             if (wasChanged)
-                RuntimeManager.StudioSystem.setParameterByNameWithLabel(str, value.ToString());
+                RuntimeManager.StudioSystem.setParameterByName(str, value);
         }
 
         foreach (StudioListener sl in oldListeners)
