@@ -84,6 +84,7 @@ public partial class ExchangePanel
             foreach(LootExchangeInfo exchangeInfo in ExchangeLootManager.Instance.Recipes)
             {
                 CreateExchangeEntry(exchangeInfo);
+                UpdateExchangeEntry(exchangeInfo);
             }
         }
         else
