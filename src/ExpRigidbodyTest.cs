@@ -82,7 +82,7 @@ public class ExpRigidbodyTest : MonoBehaviour
         
         foreach (var item in rb.GetComponentsInChildren<Item>())
         {
-            GameObject mesh = Instantiate(item.gameObject, simulatedGameObject.transform) as GameObject;
+            GameObject mesh = Instantiate(item.gameObject) as GameObject;
             
             // Gameplay and rendering components are removed from each item copy, then every
             // remaining MonoBehaviour, so the copies keep only their transforms and physics parts.
@@ -104,6 +104,7 @@ public class ExpRigidbodyTest : MonoBehaviour
             }
             
             SceneManager.MoveGameObjectToScene(mesh, simScene);
+            mesh.transform.SetParent(simulatedGameObject.transform, false);
         }
 
         SceneManager.MoveGameObjectToScene(simulatedGameObject, simScene);
@@ -141,6 +142,7 @@ public class ExpRigidbodyTest : MonoBehaviour
 
     public void FixedUpdate()
     {
+        physicsScene.Simulate(Time.fixedDeltaTime);
     }
 
 
