@@ -20,8 +20,8 @@ public class ExplodeParticles : MonoBehaviour
     {
         foreach(var obj in partsList)
         {
-            // vector3 direction
-            Vector3 explosionDir = obj.transform.position + originPosition.position;
+            // vector3 explosion position
+            Vector3 explosionDir = originPosition.position;
             // apply explosion force to parts
             obj.AddExplosionForce(UnityEngine.Random.Range(explosionStrengthMinMax.x, explosionStrengthMinMax.y), explosionDir, 0, UnityEngine.Random.Range(0, 1f));
         }
