@@ -40,6 +40,10 @@ public partial class ExpressEmote : Ability
         {
             return false;
         }
+        if (activeEmote == null)
+        {
+            return false;
+        }
         return true;
     }
     public override void AbilityStarted()
@@ -126,6 +130,7 @@ public partial class ExpressEmote : Ability
                 // the duration.
                 if (toBePlayed != null)
                 {
+                    ApplyEmoteState(null);
                     PlayEmote(toBePlayed);
                 } 
                 else if (!voicePlayer.voiceSource.isPlaying)
