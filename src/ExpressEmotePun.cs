@@ -58,6 +58,10 @@ public class ExpressEmotePun : MonoBehaviourPun
     // must be below 6.
     if (!guid.Get(out Emote emote))
     {
+      if (index < 0 || index >= ability.Emotes.Length)
+      {
+        return;
+      }
       emote = ability.Emotes[index].Get<Emote>();
     }
 
