@@ -222,8 +222,8 @@ public class FabricationTab : FabricatorActionTab
     }
 
     /// <summary>
-    /// Checks the selection against the current Alloy amount and refreshes the label. Any non-blank
-    /// label text is treated as an error to record and display.
+    /// Checks the selection against the current Alloy amount and refreshes the label. Any non-blank,
+    /// non-numeric label text is treated as an error to record and display.
     /// </summary>
     public void CheckErrors()
     {
@@ -237,7 +237,7 @@ public class FabricationTab : FabricatorActionTab
         // can't-afford text written on an earlier pass is reported as an error on the next one.
         string originalError = alloyLabel.text;
         bool canAfford = CanAfford(ShopPanel.Selected);
-        bool noError = string.IsNullOrWhiteSpace(originalError);
+        bool noError = string.IsNullOrWhiteSpace(originalError) || double.TryParse(originalError, out _);
 
         if (!noError)
         {
@@ -335,7 +335,7 @@ public class FabricationTab : FabricatorActionTab
     /// <param name="item"></param>
     /// <returns></returns>
     public bool CanAfford(PurchasableItem item) =>
-        item == null ||
+        item == null || !item.FabricateableAsset ||
         GameManager.Instance.LocalPlayer.InventoryController.Inventory.GetAmount("Alloy") >=
             item.FabricateableAsset.Cost;
 }
