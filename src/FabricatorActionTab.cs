@@ -73,7 +73,7 @@ public abstract class FabricatorActionTab : IDisposable
         // Each tick adds 100 / (ProcessDuration * 30) percent to the bar. For example, a duration
         // of 10 adds about 0.33 per tick. A zero duration makes the step infinite.
         fillSchedule =
-            actionButton.schedule.Execute(() => SetProgress(currentBarFill + (100 / (ProcessDuration * 30))));
+            actionButton.schedule.Execute(() => SetProgress(currentBarFill + (100 / (ProcessDuration * 30)))).Every(1000 / 30);
         // The stop item also runs once right away. It is then re-queued by SetProgress when the
         // bar fills.
         stopSchedule = actionButton.schedule.Execute(StopProgressAnimation);
