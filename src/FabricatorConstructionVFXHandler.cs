@@ -109,7 +109,7 @@ public class FabricatorConstructionVFXHandler : MonoBehaviour
         if (_isFabricating)
         {
             SetLaserColors(recyclingColor);
-            StartMaterialization(_isFabricating);
+            StartMaterialization(!_isFabricating);
         }
     }
     
@@ -174,6 +174,8 @@ public class FabricatorConstructionVFXHandler : MonoBehaviour
     public void OnCarryableAdded(ICarrier _,CarryableObject carryable,ICarrier __)
     {
         // Uses isFabricating as it is now, not the value from when materialization began.
+        var srcInteractor = socket.transform.GetComponentInParent<HullSourceInteractor>();
+        if (srcInteractor != null) srcInteractor.enabled = true;
         StartMaterializationWithCarryable(isFabricating, carryable);
     }
 
