@@ -115,6 +115,8 @@ public partial class FlyJetpack : Ability, ISyncAbility
         environmentLayerMask = LayerMask.GetMask(STATICPLATFORM_LAYER_NAME, MOVINGPLATFORM_LAYER_NAME);
         base.Awake();
         localPlayer = LocalPlayer.INSTANCE;
+        localPlayer.onEnable += EnableInput;
+        localPlayer.onDisable += DisableInput;
     }
 
 
@@ -372,9 +374,9 @@ public partial class FlyJetpack : Ability, ISyncAbility
         localPlayer.Drain(Mathf.Max(0, attributeChange));
         if (attributeChange < 0) localPlayer.Restore(-attributeChange);
 
-        if (!CanStopAbility(false))
+        if (CanStopAbility(false))
         {
-            // The accumulated position is written only while the ability is not allowed to stop.
+            // The accumulated position is written only while the ability is allowed to stop.
             m_CharacterLocomotion.SetExternalPosition(_lastPosition, Time.deltaTime);
         }
     }

@@ -218,6 +218,45 @@ public class UiJobsLateTests
     }
 
     /// <summary>
+    /// Job 43: the jetpack is refused while a menu is open; with the menu closed it starts, and
+    /// holding forward thrust moves the character forward.
+    /// </summary>
+    [Fact]
+    public void TheJetpackWaitsForAClosedMenuAndItsThrustMovesTheCharacter()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        new GameObject("Gameplay").AddComponent<SYSALIN.Game.GameplayManager>();
+        var playerObject = new GameObject("LocalPlayer");
+        playerObject.SetActive(false);
+        playerObject.AddComponent<PhotonView>();
+        playerObject.AddComponent<Rigidbody>().isKinematic = true;
+        var locomotion = playerObject.AddComponent<CustomCharacterLocomotion>();
+        var player = playerObject.AddComponent<SYSALIN.Game.Player.LocalPlayer>();
+        player.Locomotion = locomotion;
+        var inputs = ScriptableObject.CreateInstance<InputActionReferences>();
+        foreach (var name in new[] { "EVAAscend", "EVADescend", "Horizontal", "Vertical", "EVADash" })
+        {
+            var action = new InputAction(name);
+            action.Enable();
+            typeof(InputActionReferences).GetField(name).SetValue(inputs, InputActionReference.Create(action));
+        }
+        player.inputActionReferences = inputs;
+        playerObject.SetActive(true);
+        var jetpack = locomotion.AddAbility<FlyJetpack>();
+        Engine.RunFrames(1);
+
+        player.OnMenuChanged(true);
+        Assert.False(locomotion.TryStartAbility(jetpack));
+        player.OnMenuChanged(false);
+        Assert.True(locomotion.TryStartAbility(jetpack));
+        inputs.Vertical.action.Press();
+        Engine.RunFrames(30);
+
+        Assert.True(playerObject.transform.position.z > 0.5f);
+    }
+
+    /// <summary>
     /// Job 38: a hub flow target (the loadout terminal) puts its marker on the hub flow display once
     /// its interaction info is set, and the display follows the players in the starting zone.
     /// </summary>
