@@ -120,6 +120,20 @@ public class FramerateDataExporter : MonoBehaviour
                 StartRecording();
             }
         }
+
+        if (isRecordingData)
+        {
+            frames.Add(new FrameData
+            {
+                CurrentFps = fpsMonitorLocalCopy.CurrentFPS,
+                AverageFps = fpsMonitorLocalCopy.AverageFPS,
+                Framerate1Pct = fpsMonitorLocalCopy.OnePercentFPS,
+                Framerate01Pct = fpsMonitorLocalCopy.Zero1PercentFps,
+                AllocatedRam = ramMonitorLocalCopy.AllocatedRam,
+                ReservedRam = ramMonitorLocalCopy.ReservedRam,
+                MonoRam = ramMonitorLocalCopy.MonoRam
+            });
+        }
     }
 
     /// <summary>

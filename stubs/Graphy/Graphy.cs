@@ -1,4 +1,4 @@
-// Stand-in for Graphy (the in-game FPS, RAM and audio monitor overlay): plain components that keep their settings; nothing is measured or drawn.
+// Stand-in for Graphy (the in-game FPS, RAM and audio monitor overlay): plain components that keep their settings and readings as set; nothing is measured or drawn.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -33,6 +33,10 @@ public class GraphyManager : MonoBehaviour
 /// </summary>
 public class G_FpsMonitor : MonoBehaviour
 {
+    public float CurrentFPS { get; set; }
+    public float AverageFPS { get; set; }
+    public float OnePercentFPS { get; set; }
+    public float Zero1PercentFps { get; set; }
 }
 
 /// <summary>
@@ -40,4 +44,7 @@ public class G_FpsMonitor : MonoBehaviour
 /// </summary>
 public class G_RamMonitor : MonoBehaviour
 {
+    public float AllocatedRam { get; set; }
+    public float ReservedRam { get; set; }
+    public float MonoRam { get; set; }
 }
