@@ -14,6 +14,8 @@ public class FramerateLimiter : MonoBehaviour
     /// </summary>
     public float _lastFrameTime = 0;
 
+    private long _lastTimestamp;
+
     /// <summary>
     /// Frame budget in seconds: MaxFPS 60 gives about 0.0167; MaxFPS 0 gives infinity.
     /// </summary>
@@ -22,13 +24,13 @@ public class FramerateLimiter : MonoBehaviour
     public void Update()
     {
         // Calculate the elapsed time since the last frame.
-        float elapsedTime = (float)Stopwatch.GetTimestamp() / Stopwatch.Frequency - _lastFrameTime;
+        float elapsedTime = (float)((double)(Stopwatch.GetTimestamp() - _lastTimestamp) / Stopwatch.Frequency);
 
         // Calculate how much time we should wait before the next frame.
         float timeToWait = (1.0f / MaxFPS) - elapsedTime;
 
         // If we should wait, wait.
-        if (timeToWait > 0)
+        if (timeToWait > 0 && !float.IsInfinity(timeToWait))
         {
             // Thread.Sleep takes whole milliseconds, so 16.7 ms of waiting becomes 16 and the
             // frame can run slightly fast.
@@ -36,6 +38,7 @@ public class FramerateLimiter : MonoBehaviour
         }
 
         // Store the current time for the next frame.
-        _lastFrameTime = (float)Stopwatch.GetTimestamp() / Stopwatch.Frequency;
+        _lastTimestamp = Stopwatch.GetTimestamp();
+        _lastFrameTime = (float)((double)_lastTimestamp / Stopwatch.Frequency);
     }
 }
