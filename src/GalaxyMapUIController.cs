@@ -244,9 +244,8 @@ public partial class GalaxyMapUIController : MonoBehaviour
 
         var interactable = FindFirstObjectByType<TerminalInteractableDefinition>();
         
-        // interactable is dereferenced here before the null check below, so a scene without a
-        // TerminalInteractableDefinition throws at this line.
-        ToggleUI(interactable.IsActive, false);
+        // A scene without a TerminalInteractableDefinition starts with the UI hidden.
+        ToggleUI(interactable && interactable.IsActive, false);
         
         if (GameManager.IsPhotonMultiplayerGame)
         {
