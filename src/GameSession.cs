@@ -518,7 +518,7 @@ public partial class GameSession {
 			}
 		}
 
-		if (achievements != null && achievements.Any()) {
+		if (localPlayer != null && achievements != null && achievements.Any()) {
 			foreach (var achievement in achievements) {
 				// One item is spawned per achievement and then gets that achievement; this needs a
 				// carried item.
