@@ -309,19 +309,19 @@ public class GameSessionSuppliesManager :  MonoBehaviourPun, IInRoomCallbacks
     }
 
     /// <summary>
-    /// Only the master sends this. Every client then runs ModifyAlloyCount, which adds the amount
-    /// and sends its own broadcast.
+    /// Only the master runs this. It calls ModifyAlloyCount locally, which adds the amount and
+    /// broadcasts the new total.
     /// </summary>
     public void SetAlloyAmountNoNotification(int alloyAmount, ResourceChangeAlloy changeCause)
     {
         if (PhotonNetwork.IsMasterClient)
-            photonView.RPC("ModifyAlloyCount", RpcTarget.All, alloyAmount, changeCause, GUIDUnion.EMPTY);
+            ModifyAlloyCount(alloyAmount, changeCause, GUIDUnion.EMPTY);
     }
 
     public void SetBiomassAmountNoNotification(int biomassAmount, ResourceChangeBiomass changeCause)
     {
         if (PhotonNetwork.IsMasterClient)
-            photonView.RPC("ModifyBiomassCount", RpcTarget.All, biomassAmount, changeCause , GUIDUnion.EMPTY);
+            ModifyBiomassCount(biomassAmount, changeCause, GUIDUnion.EMPTY);
     }
 
     public void OnPlayerEnteredRoom(Player newPlayer)
