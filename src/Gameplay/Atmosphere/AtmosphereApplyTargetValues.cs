@@ -21,12 +21,11 @@ namespace Gameplay.Atmosphere
 			{
 				if (this.atmospherePoint.TryGetAtmosphereValues(out AtmosphereValues atmosphereValues))
 				{
-					// The factor is percentPerSecond times frame time, not divided by 100;
-					// Mathf.Lerp clamps it to 1, so at 100 and 0.02 s a frame the room snaps to
-					// the targets.
-					atmosphereValues.Oxygen      = Mathf.Lerp(atmosphereValues.Oxygen,      this.values.Oxygen,      this.percentPerSecond * GameplayUtilities.DeltaTime());
-					atmosphereValues.Temperature = Mathf.Lerp(atmosphereValues.Temperature, this.values.Temperature, this.percentPerSecond * GameplayUtilities.DeltaTime());
-					atmosphereValues.Pressure    = Mathf.Lerp(atmosphereValues.Pressure,    this.values.Pressure,    this.percentPerSecond * GameplayUtilities.DeltaTime());
+					// The factor is percentPerSecond divided by 100 times frame time;
+					// Mathf.Lerp clamps it to 1.
+					atmosphereValues.Oxygen      = Mathf.Lerp(atmosphereValues.Oxygen,      this.values.Oxygen,      this.percentPerSecond / 100f * GameplayUtilities.DeltaTime());
+					atmosphereValues.Temperature = Mathf.Lerp(atmosphereValues.Temperature, this.values.Temperature, this.percentPerSecond / 100f * GameplayUtilities.DeltaTime());
+					atmosphereValues.Pressure    = Mathf.Lerp(atmosphereValues.Pressure,    this.values.Pressure,    this.percentPerSecond / 100f * GameplayUtilities.DeltaTime());
 					this.atmospherePoint.SetAtmosphereValues(atmosphereValues);
 				}
 			}
