@@ -142,6 +142,11 @@ namespace Gameplay.Carryables
 
 		public void OnOwnershipTransfered(PhotonView targetView, Player previousOwner)
 		{
+			if (targetView != photonView)
+			{
+				return;
+			}
+
 			OwnerChange?.Invoke(targetView.Owner);
 		}
 
@@ -211,7 +216,7 @@ namespace Gameplay.Carryables
 						{
 							Debug.Log("deserialization failed: component is null on view: " + photonView);
 						}
-						else
+						else if (component != networkedPayload)
 						{
 							// Placement happens before the event subscription and PayloadChanged,
 							// so listeners see the object already attached.
