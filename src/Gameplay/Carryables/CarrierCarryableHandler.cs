@@ -82,10 +82,11 @@ namespace Gameplay.Carryables
 			else
 			{
 				carryableEjectPromise = promise;
-				// Eject sends the carrier id at index 0 and velocity at index 1, while the
-				// host-side handler reads indices 1 and 2.
-				object[] param = new object[] {carrier.ObjRef.ViewID, velocity };
-				applicationNetwork.SendToMaster(EventCodes.CarryableEjectRequest, (int) PhotonNetwork.LocalPlayer.ActorNumber, param);
+				// Eject sends the actor number at index 0, the carrier id at index 1 and velocity
+				// at index 2, matching the host-side handler.
+				object[] param = new object[] {(int) PhotonNetwork.LocalPlayer.ActorNumber, carrier.ObjRef.ViewID, velocity };
+				PhotonNetwork.RaiseEvent(EventCodes.CarryableEjectRequest, param,
+					new RaiseEventOptions { Receivers = ReceiverGroup.MasterClient }, SendOptions.SendReliable);
 			}
 			return promise;
 		}
@@ -250,8 +251,8 @@ namespace Gameplay.Carryables
 		public void SendRequestResponse(int sender, int carrier, ResponseType responseType, bool success)
 		{
 			object[] param = new object[] {sender, carrier, responseType, success };
-			applicationNetwork.SendToMaster(EventCodes.CarryableRequestResponse,
-				(int) PhotonNetwork.LocalPlayer.ActorNumber, param);
+			PhotonNetwork.RaiseEvent(EventCodes.CarryableRequestResponse, param,
+				new RaiseEventOptions { TargetActors = new[] { sender } }, SendOptions.SendReliable);
 		}
 
 		// Clients call this to update their values.
