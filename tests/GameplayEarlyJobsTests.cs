@@ -160,7 +160,8 @@ public class GameplayEarlyJobsTests
     }
 
     // Job 4: the gunner's reload tops the magazine up from the ammo crate in its rack; a crate
-    // that holds no ammunition loads nothing, and the short reload costs a round.
+    // that holds no ammunition loads nothing, and the short reload costs a round. The reload
+    // takes its time before the magazine is loaded.
     [Theory]
     [InlineData(SYSALIN.Ship.Object.ResourceType.SmallAmmo, 4f, 8f)]
     [InlineData(SYSALIN.Ship.Object.ResourceType.Oxygen, 1f, 10f)]
@@ -190,7 +191,10 @@ public class GameplayEarlyJobsTests
         turret.PlayerTakeoverLocal();
 
         turret.SendInput(WeaponActionType.AltSecondary, true);
+        Assert.True(magazine.IsReloading);
+        Engine.RunFrames(90);
 
+        Assert.False(magazine.IsReloading);
         Assert.Equal(loaded, magazine.AmmoLoaded, 2);
         Assert.Equal(left, crate.Amount, 2);
     }

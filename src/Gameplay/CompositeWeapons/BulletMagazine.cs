@@ -104,6 +104,7 @@ namespace Gameplay.CompositeWeapons
 		public List<SocketCallbackProxy> _sockets = new List<SocketCallbackProxy>();
 		public Coroutine _socketCoroutine;
 		public float _refillFromReservoirTimeStamp;
+		private readonly HashSet<PayloadSocket> _consumeListenerSockets = new HashSet<PayloadSocket>();
 		
 		public float AmmoLoaded => ammoLoaded;
 		public bool IsReloading => _isReloading;
@@ -327,10 +328,16 @@ namespace Gameplay.CompositeWeapons
 		public void CompleteReload()
 		{
 			if (reservoirAmmoCount < Mathf.Epsilon)
+			{
+				_isReloading = false;
 				return;
+			}
 
 			if (!PhotonNetwork.IsMasterClient)
+			{
+				_isReloading = false;
 				return;
+			}
 
 			var availableSockets = GetSortedAmmoContainers();
 
@@ -357,7 +364,7 @@ namespace Gameplay.CompositeWeapons
 						consumeContainerWhenEmptied = true;
 					}
 					
-					if (consumeContainerWhenEmptied)
+					if (consumeContainerWhenEmptied && _consumeListenerSockets.Add(socket))
 					{
 						UnityEventHelper.AddRuntimePersistentListener(socket.ResourceEmptiedEvent, () =>
 						{
@@ -421,13 +428,14 @@ namespace Gameplay.CompositeWeapons
 			if (!(_reloadProgress >= defaultTickTime)) 
 				return;
 			
-			if (_succeededWithActiveReload)
-				_succeededWithActiveReload = false;
-
 			_reloadProgress = 0f;
 			_activeReloadMultiplier = 1f;
 
 			CompleteReload();
+
+			if (_succeededWithActiveReload)
+				_succeededWithActiveReload = false;
+			_currentActiveReloadState = ActiveReloadState.NoAttempt;
 		}
 
 		public void ReservoirUpdate()
@@ -528,7 +536,7 @@ namespace Gameplay.CompositeWeapons
 					}
 				}
 
-				CompleteReload();
+				_activeReloadMultiplier = 1f;
 			}
 		}
 
