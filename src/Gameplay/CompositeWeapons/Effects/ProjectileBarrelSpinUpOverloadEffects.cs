@@ -23,15 +23,19 @@ namespace Gameplay.CompositeWeapons.Effects
 
         public HeatsinkMagazine _heatSink;
 
+        private UnityEngine.Events.UnityAction _warningStartedListener;
+        private UnityEngine.Events.UnityAction _warningStoppedListener;
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void Start()
         {
             base.Start();
             _barrel.AssignedModule.SpinUpStarted.AddListener(OnOverloadStart);
-            // The lambdas are new delegate instances, so the RemoveListener calls in OnDestroy do
-            // not match these.
-            _barrel.AssignedModule.OverloadWarningStarted.AddListener(() => OnOverloadWarning(true));
-            _barrel.AssignedModule.OverloadWarningStopped.AddListener(() => OnOverloadWarning(false));
+            // The lambdas are kept in fields so OnDestroy can remove the same delegate instances.
+            _warningStartedListener = () => OnOverloadWarning(true);
+            _warningStoppedListener = () => OnOverloadWarning(false);
+            _barrel.AssignedModule.OverloadWarningStarted.AddListener(_warningStartedListener);
+            _barrel.AssignedModule.OverloadWarningStopped.AddListener(_warningStoppedListener);
             _barrel.AssignedModule.SpinUpStopped.AddListener(OnOverloadEnd);
         }
 
@@ -40,9 +44,12 @@ namespace Gameplay.CompositeWeapons.Effects
         {
             base.OnDestroy();
             _barrel.AssignedModule.SpinUpStarted.RemoveListener(OnOverloadStart);
-            // A newly created lambda does not equal the one added in Start.
-            _barrel.AssignedModule.OverloadWarningStarted.RemoveListener(() => OnOverloadWarning(true));
-            _barrel.AssignedModule.OverloadWarningStopped.RemoveListener(() => OnOverloadWarning(false));
+            // Removes the same delegate instances that were added in Start.
+            if (_warningStartedListener != null)
+            {
+                _barrel.AssignedModule.OverloadWarningStarted.RemoveListener(_warningStartedListener);
+                _barrel.AssignedModule.OverloadWarningStopped.RemoveListener(_warningStoppedListener);
+            }
             _barrel.AssignedModule.SpinUpStopped.RemoveListener(OnOverloadEnd);
         }
 
