@@ -38,9 +38,8 @@ namespace Gameplay.CompositeWeapons
 
 			var origin = transform.position + Body.linearVelocity * 0.0f;
 
-			// Cast length is velocity magnitude times the step distance, not the step distance
-			// alone.
-			if (CheckForCollision(origin, transform.forward, Body.linearVelocity.magnitude * (speed * Time.fixedDeltaTime)))
+			// Cast length is the step distance covered this physics step.
+			if (CheckForCollision(origin, transform.forward, speed * Time.fixedDeltaTime))
 				return;
 
 			Body.MovePosition(transform.position + transform.forward * (speed * Time.fixedDeltaTime));
