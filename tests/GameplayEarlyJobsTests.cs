@@ -159,6 +159,27 @@ public class GameplayEarlyJobsTests
         Assert.Equal(1, salvosEnded);
     }
 
+    // A barrel that spaces its volley out fires each shot once, and each volley costs one round.
+    [Fact]
+    public void ABarrelWithDelayedMultiFireFiresEachShotOnce()
+    {
+        Engine.Reset();
+        var turret = MakeTurret();
+        var barrel = turret.barrelList[0];
+        barrel.useDelayedMultiFire = true;
+        barrel.multiFireInterval = 0.05f;
+        var magazine = (BulletMagazine)turret.MagazineModule;
+        int shots = 0;
+        barrel.OnFire.AddListener(() => shots++);
+        turret.PlayerTakeoverLocal();
+
+        turret.SendInput(WeaponActionType.Shoot, true);
+        Engine.RunFrames(120);
+
+        Assert.Equal(2, shots);
+        Assert.Equal(0f, magazine.AmmoLoaded);
+    }
+
     // Job 4: the gunner's reload tops the magazine up from the ammo crate in its rack; a crate
     // that holds no ammunition loads nothing, and the short reload costs a round. The reload
     // takes its time before the magazine is loaded.

@@ -166,11 +166,11 @@ namespace Gameplay.CompositeWeapons {
             //Will never return a value lower than a shot is capable of providing (just means the bullet will use ammo without firing), so no lower bounds check needed
             int newProjectileCount = _projectileCount - (volleyProjectileCount - retrainedProjectileLimit);
 
-            // _projectileCount is swapped only for the duration of this Shoot call and then
+            // _projectileCount is swapped only for the duration of this shot and then
             // restored to the volley count.
             _projectileCount = newProjectileCount;
             // The elapsed time since the volley was issued is passed on as the prediction offset.
-            weaponFeeder.ConsumeMagazineAmmo(Shoot(newProjectileCount, Time.time - startTime));
+            ShootProjectile(Time.time - startTime);
             _projectileCount = volleyProjectileCount;
         }
 
@@ -188,7 +188,7 @@ namespace Gameplay.CompositeWeapons {
 
                 // In delayed mode every loop pass starts its own coroutine, each delayed by a
                 // further multiFireInterval (0, 1x, 2x ...), and the full limit is reported as
-                // fired at once.
+                // fired at once, so the caller consumes the ammo once and the delayed shots don't.
                 if (useDelayedMultiFire) { //If the barrel is supposed to manage fire rate extremely harshly (e.g. charged plasma mini gun), spawn a delay shot coroutine shoot
                     StartCoroutine(DelayedShoot((i * multiFireInterval), Time.time, projectileLimit));
                     projectilesFired = projectileLimit;
