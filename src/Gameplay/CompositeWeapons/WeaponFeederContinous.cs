@@ -172,8 +172,9 @@ namespace Gameplay.CompositeWeapons
 
 			// Retry is only wanted in continuous mode; otherwise the flag is cleared.
 			readyToFire &= ContinuousFire;
-			// Cooldown grows by one interval per call, e.g. FireRate 4 adds 0.25 seconds.
-			fireCooldown += 1f / Mathf.Max(FireRate, 0.05f);
+			// Cooldown grows by one interval per call that is not a retry, e.g. FireRate 4 adds 0.25 seconds.
+			if (!readyToFire)
+				fireCooldown += 1f / Mathf.Max(FireRate, 0.05f);
 		}
 
 		// Fires in alternating barrel 'pairs', left then right then left then right. Intended to be used with ContinuousFire mode clicked off
@@ -199,9 +200,8 @@ namespace Gameplay.CompositeWeapons
 				firingBarrelIndex = firingBarrelIndex + 2;
 			}
 
-			// Resetting to 1 or 0 is not 0 only on even volleys, so the next call keeps this value
-			// instead of recomputing a start.
-			firingBarrelIndex = fireEven ? 1 : 0;
+			// Resetting to 0 makes the next call recompute its start from fireEven.
+			firingBarrelIndex = 0;
 			fireEven = !fireEven;
 		}
 	}

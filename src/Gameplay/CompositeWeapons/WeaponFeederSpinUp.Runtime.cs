@@ -72,7 +72,8 @@ namespace Gameplay.CompositeWeapons
 				readyToFire = true;
 			}
 
-			fireCooldown += 1f / Mathf.Max(FireRate, 0.05f);
+			if (!readyToFire)
+				fireCooldown += 1f / Mathf.Max(FireRate, 0.05f);
 		}
 	}
 }

@@ -247,7 +247,7 @@ namespace Gameplay.CompositeWeapons
 				firingBarrelIndex = firingBarrelIndex + 2;
 			}
 
-			firingBarrelIndex = fireEven ? 1 : 0;
+			firingBarrelIndex = 0;
 			fireEven = !fireEven;
 		}
 
