@@ -134,6 +134,25 @@ public class GameplayEarlyJobsTests
         Assert.Equal(45f, pivot.QuatToPerspectiveRot(pivot.localRotation).y, 2);
     }
 
+    // A pivot with uneven yaw limits turns by the gunner's input alone and stops at its own limit.
+    [Fact]
+    public void APivotWithUnevenLimitsTurnsByTheInputAndStopsAtItsLimit()
+    {
+        Engine.Reset();
+        var turret = MakeTurret();
+        var pivot = turret.pivotRoot;
+        pivot.MinAngleYaw = -30;
+        pivot.MaxAngleYaw = 50;
+        turret.PlayerTakeoverLocal();
+
+        turret.SendInput(WeaponActionType.TorpedoWeaponYaw, new Vector2(0, 20));
+        Assert.Equal(20f, pivot.QuatToPerspectiveRot(pivot.localRotation).y, 2);
+        turret.SendInput(WeaponActionType.TorpedoWeaponYaw, new Vector2(0, 20));
+        Assert.Equal(40f, pivot.QuatToPerspectiveRot(pivot.localRotation).y, 2);
+        turret.SendInput(WeaponActionType.TorpedoWeaponYaw, new Vector2(0, 20));
+        Assert.Equal(50f, pivot.QuatToPerspectiveRot(pivot.localRotation).y, 2);
+    }
+
     // Job 3: pulling the trigger starts a salvo that fires the barrel and spends the magazine's
     // rounds; with the magazine empty the barrel stays quiet, and releasing ends the salvo.
     [Fact]

@@ -107,7 +107,7 @@ namespace Gameplay.CompositeWeapons
                         if (Mathf.Abs(perspRot.x) > Mathf.Abs(clampedRot.x))
                         {
                             // Center the clamp around the actual center of where the pitch can go, since min and max are not always symmetical.
-                            var clampAngle = Mathf.Abs(CenterFocusAngle(perspRot).x);
+                            var clampAngle = Mathf.Abs(CenterFocusAngle(clampedRot).x);
                             // Signum means that the angle will be either negative or positive, not 0.
                             // So, if there will be no rotation, we face angle 0.
                             if ((int)Mathf.Sign(clampedRot.x) != (int)Mathf.Sign(perspRot.x))
@@ -117,7 +117,7 @@ namespace Gameplay.CompositeWeapons
                                 clampAngle = 0;
                             }
                             // It needs to retain sign, otherwise pitching will be inverted.
-                            valueToSet = Quaternion.Euler(valueToSet.eulerAngles.x, valueToSet.eulerAngles.y, -Mathf.Sign(perspRot.x) * clampAngle);
+                            valueToSet = Quaternion.Euler(Mathf.Sign(perspRot.x) * clampAngle, valueToSet.eulerAngles.y, valueToSet.eulerAngles.z);
                         }
                     }
                     if (UnlockedYaw == false)
@@ -126,14 +126,14 @@ namespace Gameplay.CompositeWeapons
                         // here will only hit if it's been clamped down.
                         if (Mathf.Abs(perspRot.y) > Mathf.Abs(clampedRot.y))
                         {
-                            var clampAngle = Mathf.Abs(CenterFocusAngle(perspRot).y);
+                            var clampAngle = Mathf.Abs(CenterFocusAngle(clampedRot).y);
                             // Signum means that the angle will be either negative or positive, not 0.
                             // So, if there will be no rotation, we face angle 0.
                             if ((int)Mathf.Sign(clampedRot.y) != (int)Mathf.Sign(perspRot.y))
                             {
                                 clampAngle = 0;
                             }
-                            valueToSet = Quaternion.Euler(valueToSet.eulerAngles.x, valueToSet.eulerAngles.y, Mathf.Sign(perspRot.y) * clampAngle);
+                            valueToSet = Quaternion.Euler(valueToSet.eulerAngles.x, Mathf.Sign(perspRot.y) * clampAngle, valueToSet.eulerAngles.z);
                         }
                     }
 
@@ -206,7 +206,7 @@ namespace Gameplay.CompositeWeapons
         {
             // Reapplies the stored local rotation through the world setter, so the limited-axis
             // clamping path is used.
-            worldRotation = localRotation;
+            worldRotation = LocalToWorldRotation(localRotation);
         }
 
         public void OnDestroy()
@@ -244,6 +244,16 @@ namespace Gameplay.CompositeWeapons
         {
             // Averages the queued samples and divides by the fixed step, e.g. three samples
             // summing to (3,0,0) with a 0.02 s step give (50,0,0) per second.
+            var currentLocalEuler = PitchElement.transform.localEulerAngles;
+            localRotationHistory.Enqueue(new Vector3(
+                Mathf.DeltaAngle(previousLocalRotation.x, currentLocalEuler.x),
+                Mathf.DeltaAngle(previousLocalRotation.y, currentLocalEuler.y),
+                0));
+            while (localRotationHistory.Count > ROTATION_HISTORY_CAPACITY)
+            {
+                localRotationHistory.Dequeue();
+            }
+
             if (localRotationHistory.Count == ROTATION_HISTORY_CAPACITY)
             {
                 var linearAvg = Vector3.zero;
@@ -400,16 +410,16 @@ namespace Gameplay.CompositeWeapons
         {
             if (!UnlockedPitch)
             {
-                var centered = CenterFocusAngle(rot.x);
-                var updatedAngle = Mathf.Clamp(centered, -Mathf.Abs(MinAnglePitch), Mathf.Abs(MaxAnglePitch));
+                var centered = CenterFocusAngle(rot.x - (MinAnglePitch + MaxAnglePitch) / 2);
+                var updatedAngle = Mathf.Clamp(centered, -Mathf.Abs(MaxAnglePitch - MinAnglePitch) / 2, Mathf.Abs(MaxAnglePitch - MinAnglePitch) / 2);
                 var unCentered = updatedAngle + (MinAnglePitch + MaxAnglePitch) / 2;
                 if (unCentered > 180) unCentered -= 360;
                 rot.x = unCentered;
             }
             if (!UnlockedYaw)
             {
-                var centered = CenterFocusAngle(rot.y);
-                var updatedAngle = Mathf.Clamp(centered, -Mathf.Abs(MinAngleYaw), Mathf.Abs(MaxAngleYaw));
+                var centered = CenterFocusAngle(rot.y - (MinAngleYaw + MaxAngleYaw) / 2);
+                var updatedAngle = Mathf.Clamp(centered, -Mathf.Abs(MaxAngleYaw - MinAngleYaw) / 2, Mathf.Abs(MaxAngleYaw - MinAngleYaw) / 2);
                     var unCentered = updatedAngle + (MinAngleYaw + MaxAngleYaw) / 2;
                     if (unCentered > 180) unCentered -= 360;
                     rot.y = unCentered;
@@ -502,7 +512,6 @@ namespace Gameplay.CompositeWeapons
             // the same result.
             localRotation = ClampLocalRotation(localSpaceRotation);
             PitchElement.transform.localRotation = localRotation;
-            localRotationHistory.Clear();
         }
 
         public void SetRotationWorldSpace(Quaternion rotation)
@@ -665,8 +674,8 @@ namespace Gameplay.CompositeWeapons
                 worldRot = SharedData.PerspectiveWorldRotation;
             }
 
-            // Both angles are wrapped into [0,360) to match NormalizeDegrees, so the delta can
-            // reach ±360 across the wrap.
+            // Both angles are wrapped into [0,360) to match NormalizeDegrees, and the delta is
+            // taken as the shortest signed angle between them.
             var towards = new Vector2(
                 (worldRot.x % 360 + 360) % 360,
                 (worldRot.y % 360 + 360) % 360);
@@ -674,7 +683,9 @@ namespace Gameplay.CompositeWeapons
             var orbitObjectPerspectivePosition =
                 (AVQ.V3ToV2(WorldShipCamera.V3ToAng(position - PitchElement.transform.position))).NormalizeDegrees();
 
-            var angleDelta = orbitObjectPerspectivePosition - towards;
+            var angleDelta = new Vector2(
+                Mathf.DeltaAngle(towards.x, orbitObjectPerspectivePosition.x),
+                Mathf.DeltaAngle(towards.y, orbitObjectPerspectivePosition.y));
 
             return angleDelta;
         }
@@ -715,7 +726,9 @@ namespace Gameplay.CompositeWeapons
             orbitObjectPerspectivePosition =
                 orbitObjectPerspectivePosition.NormalizeDegrees();
 
-            var angleDelta = orbitObjectPerspectivePosition - towards;
+            var angleDelta = new Vector2(
+                Mathf.DeltaAngle(towards.x, orbitObjectPerspectivePosition.x),
+                Mathf.DeltaAngle(towards.y, orbitObjectPerspectivePosition.y));
             return angleDelta;
         }
 
