@@ -111,7 +111,9 @@ namespace Gameplay.CompositeWeapons
                 Target = target,
                 ImpactPoint = impactPoint,
                 Normal = normal,
-                hitForce = 100f
+                hitForce = 100f,
+                damage = Damage,
+                damageType = ResolvedDamageType
             };
 
             var ev = new WeaponEvent(params2, default, SourceWeapon.WeaponPropagator);
