@@ -128,6 +128,24 @@ public class SessionShipTests
         Assert.False(defect.HasBeenActivated);
     }
 
+    // A puzzle failed at the last stage keeps the defect's panel a target of that stage, so the
+    // repair can be tried again.
+    [Fact]
+    public void APuzzleFailedAtTheLastStageKeepsThePanelToTryAgain()
+    {
+        Engine.Reset();
+        var defect = MakeDefect(new GameObject("Coolant leak"), 2);
+        defect.clicker = new GameObject("Panel").AddComponent<SYSALIN.Client.Ship.Interactions.ClickerInteractable>();
+        Engine.RunFrames(1);
+        defect.StartDefectRepair();
+
+        defect.OnCrypticFail(null);
+        defect.OnCrypticFail(null);
+
+        Assert.True(defect.IsAtMaxStage);
+        Assert.True(defect.GetActiveStage().clickerInteraction.CheckTarget(defect.clicker.gameObject));
+    }
+
     [Fact]
     public void AShieldSegmentCollapsesUnderAHitAndRechargesOnlyAfterTheDelay()
     {

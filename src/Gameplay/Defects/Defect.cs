@@ -243,7 +243,7 @@ namespace Gameplay.Defects
 		{
 			this.CrypticFailed?.Invoke();
 
-			if (this.clicker is not null && 
+			if (this.clicker is not null && !this.IsAtMaxStage &&
 			    this.GetActiveStage().clickerInteraction.CheckTarget(this.clicker.gameObject))
 			{
 				// The clicker is removed from the current stage before escalating, and
