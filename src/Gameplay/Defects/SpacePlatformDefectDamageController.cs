@@ -31,7 +31,7 @@ namespace Gameplay.Defects
 		public void Start()
 		{
 			// Only the master client wires up node and damage events; every other client disables
-			// the component and never subscribes.
+			// the component and subscribes only if it later becomes master.
 			if (CachedNetworking.IsMasterClient)
 			{
 				compositeSpacePlatform.OnNodeAdded += OnNodeAdded;
@@ -54,7 +54,6 @@ namespace Gameplay.Defects
 		[Obfuscation(Exclude = true)]
 		public void OnDisable()
 		{
-			PhotonNetwork.RemoveCallbackTarget(this);
 		}
 
 		[Obfuscation(Exclude = true)]
@@ -68,6 +67,7 @@ namespace Gameplay.Defects
 			}
 
 			OnAttackerUpdated -= OnTurretDamageReceived;
+			PhotonNetwork.RemoveCallbackTarget(this);
 			base.OnDestroy();
 		}
 
@@ -109,9 +109,22 @@ namespace Gameplay.Defects
 		[Obfuscation(Exclude = true)]
 		public void OnMasterClientSwitched(Photon.Realtime.Player newMasterClient)
 		{
-			// After a master switch this client stops acting, but its event subscriptions stay in
-			// place until OnDestroy.
-			enabled = false;
+			// After a master switch only the new master keeps its event subscriptions and acts.
+			bool isMaster = newMasterClient != null && newMasterClient.IsLocal;
+			if (compositeSpacePlatform != null)
+			{
+				compositeSpacePlatform.OnNodeAdded -= OnNodeAdded;
+			}
+
+			OnAttackerUpdated -= OnTurretDamageReceived;
+			if (isMaster && compositeSpacePlatform != null)
+			{
+				compositeSpacePlatform.OnNodeAdded += OnNodeAdded;
+				TryRegisterTurrets(compositeSpacePlatform.Nodes.Values);
+				OnAttackerUpdated += OnTurretDamageReceived;
+			}
+
+			enabled = isMaster;
 		}
 
 		[Obfuscation(Exclude = true)]
