@@ -39,7 +39,7 @@ namespace Gameplay.Enhancements.AuxiliaryPowerManagement
             // calls remove this source's mods before adding the new set.
             if (target != null)
                 target.RemoveMods(this);
-            else if (transform.parent.TryGetComponent(out IStatCollectionHolder statCollectionHolder))
+            else if (transform.parent != null && transform.parent.TryGetComponent(out IStatCollectionHolder statCollectionHolder))
                 target = statCollectionHolder;
             else if (transform.TryGetComponent(out statCollectionHolder))
                 target = statCollectionHolder;
