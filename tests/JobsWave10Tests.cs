@@ -95,7 +95,8 @@ public class JobsWave10Tests
     }
 
     // A print pays its alloy first: paid, the copy waits in the output socket for the print time
-    // and is then handed out; unpaid, the print is called off and the copy dropped.
+    // and is then handed out, leaving the printer idle; unpaid, the print is called off and the copy
+    // dropped.
     [Fact]
     public void APrintIsPaidInAlloyAndCalledOffWhenTheAlloyIsShort()
     {
@@ -112,7 +113,8 @@ public class JobsWave10Tests
         Assert.Equal(CarryableFabricationState.States.Printed, copy.GetComponent<CarryableFabricationState>().State);
         Assert.Equal(10, logic.Fabricator.Alloy.Amount);
         Engine.RunFrames(60 * 10);
-        Assert.Equal(CarryableFactoryProcessState.Finishing, logic.PrintState);
+        Assert.Equal(CarryableFactoryProcessState.Idle, logic.PrintState);
+        Assert.Null(logic.ObjectToPrint);
         Assert.Null(logic.PrintSocket.Payload);
 
         logic.Print(original, 20);

@@ -247,6 +247,8 @@ namespace Gameplay.Factory
             state.CheckDataMatchesObject();
 
             PrintSocket.RemoveToCarrier();
+            PrintState = CarryableFactoryProcessState.Idle;
+            ObjectToPrint = null;
             yield return 0;
         }
 
