@@ -93,7 +93,7 @@ namespace Gameplay.Factory
                 }
             }
 
-            var speed = goalDuration / targetStateDuration;
+            var speed = targetStateDuration > 0f ? targetStateDuration / goalDuration : 1f;
 
             animator.SetFloat($"{triggerName}Speed", speed);
 
