@@ -80,8 +80,8 @@ namespace Gameplay.Helm
         {
             if (_currentCameraType == CameraType.ThirdPersonCamera)
             {
-                EulerRotation.x += mouseDelta.x * RotationSensitivity;
-                EulerRotation.y = Mathf.Clamp(EulerRotation.y - mouseDelta.y * RotationSensitivity, -XRotationLimit,
+                EulerRotation.y += mouseDelta.x * RotationSensitivity;
+                EulerRotation.x = Mathf.Clamp(EulerRotation.x - mouseDelta.y * RotationSensitivity, -XRotationLimit,
                     XRotationLimit);
 
                 thirdPersonShipCamera.transform.eulerAngles = EulerRotation;
