@@ -140,7 +140,10 @@ namespace Gameplay.Loot
 		{
 			var sector = GameSession.Instance.currentSectorIndex;
 			int ascensionLevel = PlayerDataManager.GetPlayerAccountable().Data.AscensionLevel;
-			SurvivorSessionLootDataTable.Instance.TryGetSurvivorsLootTable(waveIndex, sector, ascensionLevel, out var data);
+			if(!SurvivorSessionLootDataTable.Instance.TryGetSurvivorsLootTable(waveIndex, sector, ascensionLevel, out var data))
+			{
+				return;
+			}
 			LootTable lootTable = data.LootTable;
 			
 			SetupCurrentSectorLootLists(lootTable);
