@@ -66,27 +66,18 @@ namespace Gameplay.NPC.AI
 
             if (_behSpawnReinforcements != null)
             {
-                // A new anonymous handler is added on every behaviour change while the reference
-                // is held and is never removed, so later spawns can fire the event and pause
-                // coroutine several times.
-                _behSpawnReinforcements.BehRepSpawned += delegate(OrbitObject orbitObject, BehSpawnData spawnData)
-                {
-                    OnCallingReinforcementCall?.Invoke();
-                    _isPausing = true;
-                    StartCoroutine(PauseRotation());
-                };
+                // The handler is removed before it is added, so it stays registered only once
+                // while the reference is held.
+                _behSpawnReinforcements.BehRepSpawned -= OnReinforcementSpawned;
+                _behSpawnReinforcements.BehRepSpawned += OnReinforcementSpawned;
             }
             else if(ai.ActiveBehaviour.GetType() == typeof(BehAttackTarget))
             {
                 _behSpawnReinforcements = ai.ActiveBehaviour.GetComponent<BehSpawnReinforcements>();
                 if (_behSpawnReinforcements != null)
                 {
-                    _behSpawnReinforcements.BehRepSpawned += delegate (OrbitObject orbitObject, BehSpawnData spawnData)
-                    {
-                        OnCallingReinforcementCall?.Invoke();
-                        _isPausing = true;
-                        StartCoroutine(PauseRotation());
-                    };
+                    _behSpawnReinforcements.BehRepSpawned -= OnReinforcementSpawned;
+                    _behSpawnReinforcements.BehRepSpawned += OnReinforcementSpawned;
                 }
             }
         }
@@ -113,11 +104,11 @@ namespace Gameplay.NPC.AI
             {
                 _speedModifier = 1;
 
-                // Once the gaze is within maxAngle of the wander goal, the goal is reset to the
-                // current gaze.
-                if (Vector3.Angle(eyeInnerTransform.rotation * Vector3.forward, transform.rotation * _randomRotation) >= maxAngle)
+                // Once the gaze is within maxAngle of the wander goal, the goal is reset to a
+                // new random direction.
+                if (Vector3.Angle(eyeInnerTransform.rotation * Vector3.forward, transform.rotation * _randomRotation) < maxAngle)
                 {
-                    _randomRotation = eyeInnerTransform.rotation * Vector3.forward * 10;
+                    _randomRotation = GetRandomDirection();
                 }
             }
 
@@ -153,6 +144,13 @@ namespace Gameplay.NPC.AI
         {
             yield return new WaitForSeconds(pauseTime);
             _isPausing = false;
+        }
+
+        private void OnReinforcementSpawned(OrbitObject orbitObject, BehSpawnData spawnData)
+        {
+            OnCallingReinforcementCall?.Invoke();
+            _isPausing = true;
+            StartCoroutine(PauseRotation());
         }
 
         public Vector3 GetRandomDirection() 
