@@ -24,6 +24,10 @@ namespace Gameplay.NPC.AI
         }
         public override void OnDestroy()
         {
+            if (ai != null)
+            {
+                ai.GetComponent<OrbitObject>().Identity.OnThisObjectDestroyed -= OnOrbitObjectDestroyed;
+            }
             base.OnDestroy();
         }
     }
