@@ -36,10 +36,9 @@ namespace Gameplay.NPC.AI
                     AI.PushMoveTarget(towardsTargetInstruction.RelativePosition);
                 }
 
-                // The timestamp is stamped and the start index chosen only while onCooldown is
-                // set; the first wave has onCooldown false, so its first shot fires without the
-                // delay.
-                if (onCooldown && newWave)
+                // The timestamp is stamped and the start index chosen at the start of each wave,
+                // while onCooldown is not yet set.
+                if (!onCooldown && newWave)
                 {
                     lastShotTimestamp = PhotonNetwork.ServerTimestamp;
                     currentShotIndex = UnityEngine.Random.Range(0, ShotIndices.Count);
