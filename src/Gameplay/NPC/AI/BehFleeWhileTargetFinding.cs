@@ -23,12 +23,12 @@ namespace Gameplay.NPC.AI
 			findTargetsAction = new ActFindTargets();
 			findTargetsAction.Initialize(ai, null);
 			// Stores the phase within the interval so Tick can detect wraparound.
-			previousIntervalModule = PhotonNetwork.Time.ROUND() % TargetFindingIntervalMs;
+			previousIntervalModule = (int)((long)(PhotonNetwork.Time * 1000d) % TargetFindingIntervalMs);
 		}
 
 		public override void Tick()
 		{
-			int currentIntervalModule = PhotonNetwork.Time.ROUND() % TargetFindingIntervalMs;
+			int currentIntervalModule = (int)((long)(PhotonNetwork.Time * 1000d) % TargetFindingIntervalMs);
 
 			// If previous time is ahead of current time, we have passed the interval
 			if (previousIntervalModule > currentIntervalModule)
