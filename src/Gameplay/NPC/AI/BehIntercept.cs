@@ -290,7 +290,7 @@ namespace Gameplay.NPC.AI
 
             float targetReachPerimeter = target.OrbitRadius * (1f + ReachDistancePercentOffset);
             var directionToTarget = target.transform.position - ai.MyAgent.position;
-            var pointAtTargetPerimeter = directionToTarget * targetReachPerimeter;
+            var pointAtTargetPerimeter = target.transform.position - directionToTarget.normalized * targetReachPerimeter;
             OrbitObject secondaryTarget = command.data.secondaryTarget;
             OrbitObject endDestination = command.data.endDestination;
 
