@@ -182,8 +182,8 @@ namespace Gameplay.NPC.AI
             return npcShip.npcAI.Task?.type != ExternalNPCTaskRequest.TaskType.Assault ||
                    npcShip.npcAI.Task?.externalRequestSource == _ai.FriendlyFleet ||
                    _ai.Utilities.JumpConditionsViability() ||
-                   Vector3.Angle(ai.enemyToAttackEndOfJump.transform.position - position, ai.AgentPosition) <=
-                   Vector3.Angle(ai.enemyToAttackEndOfJump.transform.position - ai.AgentPosition, ai.AgentPosition);
+                   Vector3.Angle(enemyToAttackEndOfJump.transform.position - position, ai.AgentPosition) <=
+                   Vector3.Angle(enemyToAttackEndOfJump.transform.position - ai.AgentPosition, ai.AgentPosition);
         }
 
         public override bool TryActivateBehaviour(BaseCommand command)
