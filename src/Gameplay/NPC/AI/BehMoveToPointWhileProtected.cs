@@ -34,6 +34,8 @@ namespace Gameplay.NPC.AI
 
 		public int activeBuffsIndex = 0;	//specific for this behavior, with multiple buffs
 
+		private bool agentSpeedModified;
+
 		public override NPCState State => NPCState.MineResource;
 
 		public override void Initialize(NpcAI ai)
@@ -64,11 +66,11 @@ namespace Gameplay.NPC.AI
 			}
 			else
 			{
-				// Without a ship mover the boost compounds on the agent each tick instead of being
-				// set once.
-				agent.speedModifier *= (1f + calculatedStatBoost);
+				// Without a ship mover the boost is set on the agent and the move action each tick.
+				agent.speedModifier = 1f + calculatedStatBoost;
+				agentSpeedModified = true;
 
-				moveAction.speedModifier += calculatedStatBoost;
+				moveAction.speedModifier = calculatedStatBoost;
 			}
 
 			moveAction.Tick();
@@ -141,8 +143,16 @@ namespace Gameplay.NPC.AI
 
 			var shipAgent = ai.agent.GetComponent<NpcShip>();
 			// A default modifier replaces the boost on the ship when the behaviour ends.
-			StatModifier modifier = new StatModifier();
-			shipAgent.AddOrUpdateModifier(Stat.MoveSpeed, modifier);
+			if (shipAgent != null)
+			{
+				StatModifier modifier = new StatModifier();
+				shipAgent.AddOrUpdateModifier(Stat.MoveSpeed, modifier);
+			}
+			if (agentSpeedModified)
+			{
+				agent.speedModifier = 1f;
+				agentSpeedModified = false;
+			}
 
 			moveAction.speedModifier = 0;
 			base.OnBehaviourEnd();
