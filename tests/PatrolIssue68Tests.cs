@@ -79,4 +79,24 @@ public class PatrolIssue68Tests
         Assert.Same(far, patrol.currentTargetWayPoint.WaypointObject);
         Assert.True(Vector3.Distance(npc.transform.position, far.transform.position) < leaving - 100f);
     }
+
+    // A patroller whose waypoints are not there yet takes no part in another patroller's arrival.
+    [Fact]
+    public void APatrollerWithoutWaypointsLeavesAnotherPatrollersArrivalAlone()
+    {
+        Engine.Reset();
+        Random.InitState(5);
+        var waiting = Patroller(false);
+        Waypoint("Near", new Vector3(1000, 0, 300));
+        var patrol = Patroller(false);
+        var errors = new List<System.Exception>();
+        Engine.ExceptionReported += errors.Add;
+
+        while (patrol.currentPatrollingPhase == BehPatrolThroughWaypoints.PatrollingPhase.Travelling && Time.time < 15f)
+            Engine.RunFrame();
+        Engine.ExceptionReported -= errors.Add;
+        Assert.Empty(errors);
+        Assert.Equal(BehPatrolThroughWaypoints.PatrollingPhase.Orbiting, patrol.currentPatrollingPhase);
+        Assert.Null(waiting.currentTargetWayPoint);
+    }
 }

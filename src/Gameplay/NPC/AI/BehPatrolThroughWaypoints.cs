@@ -199,7 +199,7 @@ namespace Gameplay.NPC.AI {
 
 			// Only a travelling NPC can arrive. This also filters out the orbit-finished event,
 			// which uses the same handler.
-			if (currentPatrollingPhase != PatrollingPhase.Travelling) {
+			if (currentPatrollingPhase != PatrollingPhase.Travelling || currentTargetWayPoint == null) {
 				return;
 			}
 
@@ -302,7 +302,21 @@ namespace Gameplay.NPC.AI {
 		}
 
 		public override bool TryActivateBehaviour(BaseCommand command) {
-			return false;
+			if (!(command is PatrolTwoPointsCommand)) {
+				return false;
+			}
+
+			LookForAndAddNewWaypoints();
+			PatrolWaypoint closestWaypoint = FindClosestWaypoint();
+			if (closestWaypoint == null) {
+				return false;
+			}
+
+			initialWayPoint = closestWaypoint;
+			currentTargetWayPoint = closestWaypoint;
+			currentPatrollingPhase = PatrollingPhase.Travelling;
+			moveAction.ExecuteBehaviour(closestWaypoint.waypointWorldPosition);
+			return true;
 		}
 
 		public override void WriteData(PhotonStream stream, PhotonMessageInfo info) {
