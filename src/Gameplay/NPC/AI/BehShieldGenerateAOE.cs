@@ -117,6 +117,13 @@ namespace Gameplay.NPC.AI {
             FacadeController.Instance.SetMute(EffectID.NpcClosingDistance, false);
 		}
 
+        public override void OnDestroy() {
+            if (!StopsMovingWhileCasting) {
+                FacadeController.Instance.RemoveInstruction(stopInstruction);
+            }
+            base.OnDestroy();
+        }
+
         public override bool HandleSignal(BaseSignal signal) {
 			return false;
 		}
