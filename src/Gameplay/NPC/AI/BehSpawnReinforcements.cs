@@ -256,6 +256,10 @@ namespace Gameplay.NPC.AI
                 if(reinforceAction.IsActing)
                     return;
             }
+            else if(reinforceAction.IsActing)
+            {
+                return;
+            }
 
             // Squared distances avoid a square root; e.g. AppliedDistance 500 compares against
             // 250000.
