@@ -59,7 +59,6 @@ namespace Gameplay.NPC.AI {
 
             // Clearing these makes IsCompleted report true until SetTimestamps runs again.
             countdownEndTimestamp = 0;
-            waitSeconds = 0;
             hasBeenRanOnce = false;
         }
 
