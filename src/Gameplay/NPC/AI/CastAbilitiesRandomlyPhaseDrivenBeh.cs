@@ -24,11 +24,15 @@ namespace Gameplay.NPC.AI {
                 CacheCurrentPhaseAbilities();
             }
 
+            if (AI.CurrentTargetObject == null) {
+                return;
+            }
+
             foreach (var index in CurrentPhaseAbilitiesIndices) {
                 var module = AI.npcShip.ModuleBridge.Modules[index];
                 if (module is IActivatable activatableModule && !activatableModule.IsAbilityActive && activatableModule.IsReady) {
-                    // Throws when TargetableObject is null, since the cache check above does not
-                    // return early.
+                    // CurrentTargetObject is set here, since a tick without a target returns
+                    // early above.
                     activatableModule.ActivateAbility(AI.CurrentTargetObject.gameObject);
                 }
             }
