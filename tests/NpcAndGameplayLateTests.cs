@@ -172,6 +172,66 @@ public class NpcAndGameplayLateTests
         Assert.Equal(new BaseToggleableAbility[] { burst, shield }, started);
     }
 
+    // Job 33: a boss ordered to cast while its phase's first ability is ready casts that one
+    // first, not the one after it.
+    [Fact]
+    public void ABossOrderedToCastStartsWithItsPhasesFirstAbility()
+    {
+        Engine.Reset();
+        var boss = CreateCraft<SpaceCraft>("Boss", Vector3.zero);
+        var raider = CreateCraft<SpaceCraft>("Raider", new Vector3(0, 0, 300));
+        var burst = new ApplyStatModSelfAbility { Duration = 1f, Cooldown = 1f, CastTime = 0f, ChanneledEffectMods = new List<StatMod>() };
+        var shield = new ApplyStatModSelfAbility { Duration = 1f, Cooldown = 1f, CastTime = 0f, ChanneledEffectMods = new List<StatMod>() };
+        AddAbilityModule(boss, 7, burst);
+        AddAbilityModule(boss, 8, shield);
+        var cast = new CastAbilitiesSequentiallyPhaseDrivenBeh
+        {
+            abilitiesSetup = new List<PhaseDrivenAbilities> { new PhaseDrivenAbilities { PhaseIndex = 0, AbilityIndices = new List<int> { 7, 8 } } },
+        };
+        var ai = CreateNpc(boss, cast, new BehIdle());
+        var started = new List<BaseToggleableAbility>();
+        burst.OnAbilityStart += started.Add;
+        shield.OnAbilityStart += started.Add;
+        Engine.RunFrames(1);
+        ai.Target = raider;
+        RunUntil(2.5f);
+
+        Assert.True(ai.ExecuteCommand(new CommandAttack(raider)));
+        Engine.RunFrames(2);
+        Assert.Equal(new BaseToggleableAbility[] { burst }, started);
+    }
+
+    // Job 33: a boss whose target is gone casts nothing and keeps running, without an error.
+    [Fact]
+    public void ABossWhoseTargetIsGoneCastsNothing()
+    {
+        Engine.Reset();
+        var boss = CreateCraft<SpaceCraft>("Boss", Vector3.zero);
+        var raider = CreateCraft<SpaceCraft>("Raider", new Vector3(0, 0, 300));
+        var burst = new ApplyStatModSelfAbility { Duration = 1f, Cooldown = 1f, CastTime = 0f, ChanneledEffectMods = new List<StatMod>() };
+        AddAbilityModule(boss, 7, burst);
+        var cast = new CastAbilitiesSequentiallyPhaseDrivenBeh
+        {
+            SequentialLoop = true,
+            abilitiesSetup = new List<PhaseDrivenAbilities> { new PhaseDrivenAbilities { PhaseIndex = 0, AbilityIndices = new List<int> { 7 } } },
+        };
+        var ai = CreateNpc(boss, cast, new BehIdle());
+        var started = new List<BaseToggleableAbility>();
+        burst.OnAbilityStart += started.Add;
+        var errors = new List<System.Exception>();
+        Engine.RunFrames(1);
+        ai.Target = raider;
+        Assert.True(ai.ExecuteCommand(new CommandAttack(raider)));
+        ai.Target = null;
+
+        Engine.ExceptionReported += errors.Add;
+        RunUntil(3f);
+        Engine.ExceptionReported -= errors.Add;
+        Assert.Empty(errors);
+        Assert.Empty(started);
+        Assert.Same(cast, ai.ActiveBehaviour);
+    }
+
     // Job 35: a void jump order into the current sector puts the NPC on its jump behaviour, which
     // turns, charges (the rift opens) and jumps.
     [Fact]

@@ -41,6 +41,10 @@ namespace Gameplay.NPC.AI {
                 }
             }
 
+            if (AI.CurrentTargetObject == null) {
+                return;
+            }
+
             bool useNextAbility = false;
             if (CurrentPhaseAbilitiesIndices.Count > 0) {
                 // -1 means nothing has been cast yet, so the sequence advances straight to index
@@ -87,9 +91,9 @@ namespace Gameplay.NPC.AI {
         public override bool TryActivateBehaviour(BaseCommand command) {
             if (base.TryActivateBehaviour(command)) {
                 CacheCurrentPhaseAbilities();
-                // The index starts at 0, not -1, so the first ability can be cast on the first
-                // tick without advancing.
-                sequentialUseAbilityIndex = 0;
+                // The index starts at -1, so the first tick advances to index 0 and casts the
+                // first ability.
+                sequentialUseAbilityIndex = -1;
                 // for NPCs not at start point
                 foreach (var index in CurrentPhaseAbilitiesIndices) {
                     var module = AI.npcShip.ModuleBridge.Modules[index];
