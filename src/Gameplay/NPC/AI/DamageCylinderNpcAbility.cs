@@ -116,6 +116,7 @@ namespace Gameplay.NPC.AI
         {
             if (csTags == null)
                 csTags = transform.GetComponents<CsTag>();
+            npcEvent -= OnPostCooldown;
             npcEvent += OnPostCooldown;
             statCollection.AddOrReplace(ModifiableStatTag.Duration, this);
             this.RegisterWithParent();
@@ -221,13 +222,18 @@ namespace Gameplay.NPC.AI
             }
             else
             {
+                bool statInfoCleared = false;
                 foreach (KeyValuePair<AffectableProperty, StatCollection.StatData> stat in ai.Stats)
                 {
                     if (stat.Value.Dirty)
                     {
-                        // The stat info is cleared before each dirty stat is added, so at most the
-                        // last dirty stat found in this tick is kept for sending.
-                        phaseData.statInfo.Clear();
+                        // The stat info is cleared before the first dirty stat of this tick is added,
+                        // so every dirty stat found in this tick is kept for sending.
+                        if (!statInfoCleared)
+                        {
+                            phaseData.statInfo.Clear();
+                            statInfoCleared = true;
+                        }
                         phaseData.statInfo.AddOrReplace(stat.Key, stat.Value);
                         // The dirty flag is reset as soon as the stat is queued, so the same
                         // change is not sent again on the next tick.
@@ -269,9 +275,8 @@ namespace Gameplay.NPC.AI
             float cylinderRadius = data.Radius;
 
             Transform cylinderTransform = transform;
-            // Both points come from the same transform, so this direction is the normalised zero
-            // vector and the dot test in IsTargetInCylinder never passes with it.
-            Vector3 normalizedDirectionCylinderBeingCasted = (cylinderTransform.position - transform.position).normalized;
+            // The cylinder is cast along the transform's forward direction.
+            Vector3 normalizedDirectionCylinderBeingCasted = cylinderTransform.forward;
             //Since it's a cylinder, the y's need to be ignored when calculating distances.
             //This is a bit weird because you'll always hit in instant damage whatever enters the cylinder in y, but it's evaluated separatly from residual damage.
             normalizedDirectionCylinderBeingCasted.y = 0f;
@@ -302,7 +307,7 @@ namespace Gameplay.NPC.AI
             float cylinderRadius = data.Radius;
 
             Transform cylinderTransform = transform;
-            Vector3 normalizedDirectionCylinderBeingCasted = (cylinderTransform.position - transform.position).normalized;
+            Vector3 normalizedDirectionCylinderBeingCasted = cylinderTransform.forward;
             //Since it's a cylinder, the y's need to be ignored when calculating distances.
             //This is a bit weird because you'll always hit in instant damage whatever enters the cylinder in y, but it's evaluated separatly from residual damage.
             normalizedDirectionCylinderBeingCasted.y = 0f;
@@ -354,6 +359,11 @@ namespace Gameplay.NPC.AI
                 }
                 return true;
             }
+            if (targetIsStatModified)
+            {
+                Target.RemoveModifiers(ai);
+                targetIsStatModified = false;
+            }
             return false;
         }
         /// <summary>
@@ -379,9 +389,8 @@ namespace Gameplay.NPC.AI
                 // (y or UnityEngine.Vector3.Up) will never fall outside the cylinder.
                 Vector3 measuredDistanceBetweenCenterCylinderAndTarget = cylinderTransform.position - Target.transform.position;
                 measuredDistanceBetweenCenterCylinderAndTarget.y = 0f;
-                // The horizontal offset is projected onto the cylinder direction, so only distance
-                // along that axis is compared with the radius.
-                float distanceBetweenOriginalEvaluatedPointAndProjectedOnSphere = Vector3.Magnitude(Vector3.Project(measuredDistanceBetweenCenterCylinderAndTarget, normalizedDirectionCylinderBeingCasted));
+                // The whole horizontal offset is compared with the radius.
+                float distanceBetweenOriginalEvaluatedPointAndProjectedOnSphere = Vector3.Magnitude(measuredDistanceBetweenCenterCylinderAndTarget);
 
                 if (distanceBetweenOriginalEvaluatedPointAndProjectedOnSphere <= cylinderRadius)
                     return true;

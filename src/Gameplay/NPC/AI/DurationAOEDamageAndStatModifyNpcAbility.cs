@@ -64,6 +64,7 @@ namespace Gameplay.NPC.AI
         {
             if (csTags == null)
                 csTags = HolderTransform.GetComponents<CsTag>();
+            npcEvent -= OnPostCooldown;
             npcEvent += OnPostCooldown;
             statCollection.AddOrReplace(ModifiableStatTag.Duration, this);
             this.RegisterWithParent();
