@@ -38,14 +38,13 @@ namespace Gameplay.NPC.AI
 
                 case AnchorType.YRotated:
                 {
-                    // Only the yaw of the reference's up is kept, so the anchor turns about Y but
+                    // Only the yaw of the reference's rotation is kept, so the anchor turns about Y but
                     // never tilts.
-                    var upRef = ReferenceTransform?.up ?? Vector3.up;
-                    var eulerAng = Quaternion.FromToRotation(Vector3.up, upRef).eulerAngles;
+                    var eulerAng = (ReferenceTransform?.rotation ?? Quaternion.identity).eulerAngles;
                     var rot = Quaternion.Euler(0.0f, eulerAng.y, 0.0f);
 
-                    // ReferenceTransform must be set for YRotated; the ?. above only covers the up
-                    // lookup.
+                    // ReferenceTransform must be set for YRotated; the ?. above only covers the
+                    // rotation lookup.
                     randomPoint = ReferenceTransform.position + rot * AnchorPoint;
 
                     break;
@@ -87,8 +86,7 @@ namespace Gameplay.NPC.AI
 
                 case AnchorType.YRotated:
                 {
-                    var upRef = ReferenceTransform?.up ?? Vector3.up;
-                    var eulerAng = Quaternion.FromToRotation(Vector3.up, upRef).eulerAngles;
+                    var eulerAng = (ReferenceTransform?.rotation ?? Quaternion.identity).eulerAngles;
                     var rot = Quaternion.Euler(0.0f, eulerAng.y, 0.0f);
 
                     randomPoint = ReferenceTransform.position + rot * AnchorPoint;
