@@ -96,7 +96,7 @@ namespace Gameplay.NPC.AI
             get
             {
                 // AngleAxis takes degrees while AngToTangentPoint is in radians.
-                var point = Quaternion.AngleAxis(AngToTangentPoint, TargetCrossProduct) * PlaneVectorToTangentPoint;
+                var point = Quaternion.AngleAxis(AngToTangentPoint * Mathf.Rad2Deg, TargetCrossProduct) * PlaneVectorToTangentPoint;
 
                 return point;
             }
