@@ -49,7 +49,8 @@ namespace Gameplay.NPC.AI
                 spawnedUnits = SpawnGroup(unitsToSpawn, spawnPositions);
             }
             
-            SetupUnits(spawnedUnits, spawnPositions);
+            if(spawnedUnits != null)
+                SetupUnits(spawnedUnits, spawnPositions);
 
             return spawnedUnits;
         }
@@ -87,7 +88,7 @@ namespace Gameplay.NPC.AI
             if(unitsToSpawn.SpawnPrefabId is not (GroupableSpaceController or RopeGroupableSpaceController))
             {
                 Debug.LogError($"Attempted to spawn a pooled unit group none groupable unit. AssetId for single unit: {unitsToSpawn.SpawnPrefabId}");
-                // Returns null on failure; Spawn then passes it to SetupUnits, which reads Count.
+                // Returns null on failure; Spawn then skips SetupUnits.
                 return default;
             }
 
