@@ -81,6 +81,7 @@ namespace Gameplay.NPC.AI
             }
             else
             {
+                spawnedReinforcements.Clear();
                 if (networkedPhase.npcIds != null)
                 {
                     foreach (int id in networkedPhase.npcIds)
@@ -103,7 +104,7 @@ namespace Gameplay.NPC.AI
         /// <inheritdoc cref="BaseDurationAbility.OnAbilityActivated"/>
         public override void OnAbilityActivated()
         {
-            base.OnAbilityStarted();
+            base.OnAbilityActivated();
             LocalSpaceSpawnPositions = new List<Vector3>();
             //if we're spawning relative to the parent AI, we need to take the position at the time this ability has started.
             //so now in the first frame, we need to determine that position to keep it throughout the spawns lifetime.
