@@ -167,8 +167,8 @@ namespace Gameplay.NPC.AI {
     #region INTENSITY
 
     /// <summary>
-    /// Only the owner builds and fills the handle. Every client then sets spawnRange, which
-    /// requires spawnHandle to be non-null there.
+    /// Only the owner builds and fills the handle. Every client that has a handle then sets
+    /// spawnRange on it.
     /// </summary>
     public void SetDefaultSpawnerHandle() {
       if (this.IsMySpawn()) {
@@ -178,6 +178,7 @@ namespace Gameplay.NPC.AI {
         this.spawnHandle.spawnType = SpawnHandle.SpawnType.DEFAULT;
         this.AddSpawnerUnitEntry(possibleUnitsToSpawn[0]);
       }
+      if (this.spawnHandle == null) return;
       if (this.targetSector.circularPath is not null) {
         // Uses the larger of the sector radius and the height minus 100. With radius 800 and
         // height 1200, the range is 1100.
