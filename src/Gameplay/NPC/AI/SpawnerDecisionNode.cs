@@ -48,11 +48,11 @@ namespace Gameplay.NPC.AI {
                == null
           ) {
             child.Initialize(tree);
-            // Runs once per child initialized, so the null-branch repair can run more than once.
-            RelayInitialization(tree);
           }
         }
       }
+      // Runs once after all children are initialized, so the null-branch repair runs once.
+      RelayInitialization(tree);
     }
   }
 
@@ -70,7 +70,9 @@ namespace Gameplay.NPC.AI {
     }
 
     public override void RelayInitialization(SpawnerProfileTree tree) {
-      UnitEntry.Tree = tree;
+      if (UnitEntry != null) {
+        UnitEntry.Tree = tree;
+      }
     }
   }
 
