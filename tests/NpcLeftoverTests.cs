@@ -143,6 +143,94 @@ public class NpcLeftoverTests
         Assert.True(shots > 0);
     }
 
+    // An auto-firing weapon holds its fire while its shooter has no target, and fires once the
+    // shooter has one.
+    [Fact]
+    public void AnAutoFiringWeaponHoldsItsFireUntilItsShooterHasATarget()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var npcObject = new GameObject("Turret");
+        npcObject.AddComponent<PhotonView>();
+        var npc = npcObject.AddComponent<SpaceCraft>();
+        npcObject.AddComponent<Rigidbody>().useGravity = false;
+        npcObject.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.NpcShipMover>();
+        var shooter = npcObject.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.NpcShooter>();
+        var weapon = BoltWeapon(npc.transform);
+        weapon.AutoShoot = true;
+        shooter.Weapons.Add(weapon);
+        var shots = 0;
+        weapon.OnWeaponProjectileSpawned += _ => shots++;
+        var raider = new GameObject("Raider");
+        raider.AddComponent<PhotonView>();
+        var raiderCraft = raider.AddComponent<SpaceCraft>();
+        raiderCraft.transform.position = new Vector3(0, 0, 300);
+        var errors = new List<System.Exception>();
+        Engine.ExceptionReported += errors.Add;
+        try
+        {
+            Engine.RunFrames(60);
+            Assert.Empty(errors);
+            Assert.Equal(0, shots);
+
+            shooter.SetCurrentTarget(raiderCraft);
+            Engine.RunFrames(60);
+        }
+        finally
+        {
+            Engine.ExceptionReported -= errors.Add;
+        }
+
+        Assert.Empty(errors);
+        Assert.True(shots > 0);
+    }
+
+    // A shoot pattern set on the weapon at run time fires its shots around the aim at the
+    // target: a shot set 30 degrees off straight ahead leaves 30 degrees off the line to the
+    // target.
+    [Fact]
+    public void AWeaponsPatternOverrideFiresItsShotsAroundTheAimAtTheTarget()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var npcObject = new GameObject("Gunship");
+        npcObject.AddComponent<PhotonView>();
+        var npc = npcObject.AddComponent<SpaceCraft>();
+        npcObject.AddComponent<Rigidbody>().useGravity = false;
+        npcObject.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.NpcShipMover>();
+        var shooter = npcObject.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.NpcShooter>();
+        var weapon = BoltWeapon(npc.transform);
+        shooter.Weapons.Add(weapon);
+        weapon.customShootPatternOverride = new ListOfPositionsAndDirectionsToTargetShootPattern
+        {
+            positionsAndDirections = new List<ListOfPositionsAndDirectionsToTargetShootPattern.PositionAndDirection>
+            {
+                new ListOfPositionsAndDirectionsToTargetShootPattern.PositionAndDirection { Direction = Quaternion.Euler(0f, 30f, 0f) * Vector3.forward },
+            },
+        };
+        var raider = new GameObject("Raider");
+        raider.AddComponent<PhotonView>();
+        var raiderCraft = raider.AddComponent<SpaceCraft>();
+        raiderCraft.transform.position = new Vector3(300, 0, 0);
+        var directions = new List<Vector3>();
+        System.Action<SYSALIN.Game.SpaceObjects.Controllers.ShootCommand, SYSALIN.Space.Projectiles.SyncedProjectile> onSpawned =
+            (command, _) => directions.Add(command.FireDirection);
+        SYSALIN.Game.SpaceObjects.Controllers.CombatUtils.ProjectileSpawned += onSpawned;
+        try
+        {
+            Engine.RunFrames(1);
+            shooter.ShootTarget(0, raiderCraft);
+            Engine.RunFrames(2);
+        }
+        finally
+        {
+            SYSALIN.Game.SpaceObjects.Controllers.CombatUtils.ProjectileSpawned -= onSpawned;
+        }
+
+        var direction = Assert.Single(directions);
+        Assert.Equal(30f, Vector3.Angle(Vector3.right, direction), 1f);
+    }
+
     // Job 36: the director's tick has each spawner spawn what its decision tree picks for its
     // intensity: the picked unit is made, and its view kept with the spawner's entry.
     [Fact]

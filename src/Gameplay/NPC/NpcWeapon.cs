@@ -81,7 +81,8 @@ namespace Gameplay.NPC
 
         public Transform HolderTransform => ProjectileConfig.FirePosition;
 
-        public int ProjectilesShotCount => CurrentShootingPattern.ProjectileForceDirectionCount;
+        public int ProjectilesShotCount =>
+            CurrentShootingPattern != null ? CurrentShootingPattern.ProjectileForceDirectionCount : 1;
 
         public bool IsMultiShot => ProjectilesShotCount > 1;
 
@@ -243,10 +244,10 @@ namespace Gameplay.NPC
                 return ProjectileConfig.FirePosition.position;
             }
 
-            // For target-relative spawning the origin is this craft's position;
-            // LocalOffsetToTarget is rotated by YAngle about up and by a random roll within plus
-            // or minus ArcAngleSize.
-            var targetOrigin = parentSpaceCraft.Physics.Position;
+            // For target-relative spawning the origin is the target's position, or this craft's
+            // when there is no target; LocalOffsetToTarget is rotated by YAngle about up and by a
+            // random roll within plus or minus ArcAngleSize.
+            var targetOrigin = target != null ? target.Physics.Position : parentSpaceCraft.Physics.Position;
 
             var predict = PredictMovement && target != null;
             var target_unit_velocity = predict ? target.Physics.VelocityScaled.normalized : Vector3.zero;
@@ -325,8 +326,18 @@ namespace Gameplay.NPC
                 }
             }
 
-            // ShootWeapon dereferences the target, so it must be non-null by this point; a null
-            // override with SpawnRelativeToTarget off is not replaced.
+            // ShootWeapon dereferences the target, so a null override with SpawnRelativeToTarget
+            // off falls back to the shooter's current target, and no shot is taken without one.
+            if (targetOverride == null)
+            {
+                targetOverride = shooter.GetCurrentTarget();
+            }
+
+            if (targetOverride == null)
+            {
+                return false;
+            }
+
             ShootWeapon(targetOverride);
             fireCooldown -= 1f / FireRate.Value;
             return true;
@@ -361,21 +372,20 @@ namespace Gameplay.NPC
         }
 
         /// <summary>
-        /// A serialized pattern fires one projectile per entry, passing the entry itself as the
-        /// direction and ignoring the direction argument. This checks CustomShootPattern, not
-        /// CurrentShootingPattern, so runtime overrides have no effect here.
+        /// The current pattern fires one projectile per entry, each entry's direction (given for a
+        /// target straight ahead) turned to look along the direction argument.
         /// </summary>
         public void ShootWeapon(Vector3 position, Vector3 direction)
         {
             var shootPosition = position;
 
-            if (CustomShootPattern != null)
+            if (CurrentShootingPattern != null)
             {
-                foreach (var relativeDirection in CustomShootPattern.ProjectileForceDirections)
+                foreach (var relativeDirection in CurrentShootingPattern.ProjectileForceDirections)
                 {
                     shooter.FireDirectional(localIndex,
                         shootPosition,
-                        relativeDirection);
+                        Quaternion.LookRotation(direction) * relativeDirection);
                 }
 
                 return;
