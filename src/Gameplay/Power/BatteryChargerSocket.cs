@@ -23,6 +23,7 @@ namespace Gameplay.Power
         public                                     ModifiableFloat         BatteryRechargeRate;
         public StatMod                             _rechargeMod;
         public List<PowerResourceContainer>        _connectedBatteries;
+        private readonly Dictionary<PowerResourceContainer, StatMod> _batteryMods = new Dictionary<PowerResourceContainer, StatMod>();
         /// <summary>
         /// Powered means the drain amount is zero or less.
         /// </summary>
@@ -68,8 +69,13 @@ namespace Gameplay.Power
             {
                 this._connectedBatteries.Remove(battery?.PowerResourceContainer);
                 battery?.PowerResourceContainer.SetRechargeStatus(false);
-                // Removes the shared _rechargeMod, which holds the most recent battery's mod.
-                battery?.PowerResourceContainer.RemoveRechargeRateMod(this._rechargeMod);
+                // Removes the mod that was added for this battery.
+                StatMod batteryMod;
+                if (this._batteryMods.TryGetValue(battery.PowerResourceContainer, out batteryMod))
+                {
+                    this._batteryMods.Remove(battery.PowerResourceContainer);
+                    battery.PowerResourceContainer.RemoveRechargeRateMod(batteryMod);
+                }
             }
         }
 
@@ -90,9 +96,9 @@ namespace Gameplay.Power
             }
 
             this._connectedBatteries.Add(battery.PowerResourceContainer);
-            // Each insert overwrites _rechargeMod, so with two batteries only the last mod is
-            // kept.
+            // _rechargeMod holds the latest mod; each battery's own mod is kept in _batteryMods.
             this._rechargeMod = this.BatteryRechargeRate.AddMod(battery.PowerResourceContainer.PowerResourceRechargeRateCap);
+            this._batteryMods[battery.PowerResourceContainer] = this._rechargeMod;
             battery.PowerResourceContainer?.AddRechargeRateMod(this._rechargeMod);
 
             // Charging starts at once only if the drain is enabled; otherwise OnChange turns it on
