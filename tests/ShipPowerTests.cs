@@ -35,4 +35,29 @@ public class ShipPowerTests
         Assert.False(drain.IsOn.Get());
         Assert.True(shutdown);
     }
+
+    // A reactor taken off the running grid leaves too little power for its drains: the grid
+    // shuts down and its drains go off.
+    [Fact]
+    public void DisconnectingTheOnlyReactorShutsTheRunningGridDown()
+    {
+        Engine.Reset();
+        var system = new GameObject("PowerSystem").AddComponent<PowerSystem>();
+        var provider = new GameObject("Reactor").AddComponent<PowerProvider>();
+        provider.PowerProvided = new ModifiableInt(10);
+        provider.ConnectToSystem(system);
+        var propagator = new GameObject("Conduit").AddComponent<PowerPropagator>();
+        propagator.ConnectToPowerSystem(system);
+        var drain = new GameObject("Lights").AddComponent<PowerDrain>();
+        drain.PowerWanted = new ModifiableInt(4);
+        drain.ConnectToPowerSystem(propagator);
+        system.RequestPowerChange(true);
+        drain.RequestSetPowerState(true);
+        Assert.True(drain.IsOn.Get());
+
+        provider.DisconnectFromSystem(system);
+
+        Assert.False(system.IsOn.Get());
+        Assert.False(drain.IsOn.Get());
+    }
 }

@@ -160,7 +160,7 @@ namespace Gameplay.Power
                 return;
             Providers.Remove(powerProvider);
             if (IsOn.Get())
-                PowerGenerated();
+                CheckPowerState();
         }
 
         #endregion
