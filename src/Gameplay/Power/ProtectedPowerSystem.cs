@@ -217,7 +217,7 @@ namespace Gameplay.Power
             if (AllowsOverload)
             {
                 // Converts the overload into a value between 0 and 1 representing the chance of this happening
-                int overLoad = GetActiveBreakers() - supportMods.MinOverloadVal.RoundedValue;
+                int overLoad = Mathf.Max(0, GetActiveBreakers() - supportMods.MinOverloadVal.RoundedValue);
                 float overloadNormalized = overLoad * (overLoad * 0.01f);
                 // 255 * 0.683 truncates to 174, so when no increment happens there is about a 68%
                 // chance to decrement. The value never drops below 0.
@@ -349,11 +349,13 @@ namespace Gameplay.Power
             }
 
             PowerBreaker breakerToMark = Breakers[turnonIndexes[weightIndex]];
-            breakerToMark.Temperature = 0.01f;
+            breakerToMark.Temperature = 1f;
             
             if (breakerToMark.Temperature < 1) return;
 
             breakerToMark.Cooling = true;
+            breakerToMark.isOn = false;
+            breakerToMark.TurnOff();
             
             BreakerOverTime = GetActiveBreakers() * PowerBreakerConfig.BreakerTimePenalty;
         }
@@ -407,7 +409,7 @@ namespace Gameplay.Power
             }
             else if (lastPowerOverloadAmount != overload)
             {
-                Power.RemoveModifier(overloadVal);
+                Power.RemoveModifier((int)MinOverloadValLogic.Evaluate(lastPowerOverloadAmount));
 
                 Power.AddModifier((int)MinOverloadValLogic.Evaluate(overload));
 
