@@ -57,8 +57,8 @@ namespace Gameplay.Ship
 
         public Vector3 PlayerInputTorque => userInputsTorque
             ? new Vector3(FlightControlsHandler.GetOrCreateInput("Pitch"),
-                FlightControlsHandler.GetOrCreateInput("Roll"),
-                FlightControlsHandler.GetOrCreateInput("Yaw"))
+                FlightControlsHandler.GetOrCreateInput("Yaw"),
+                FlightControlsHandler.GetOrCreateInput("Roll"))
             : Vector3.zero;
 
         [NonSerialized]
