@@ -45,11 +45,15 @@ namespace Gameplay.SpacePlatforms
             {
                 CheckDynamicInitialization();
             }
-            // No matching unsubscribe exists here, so a destroyed object stays subscribed to the
-            // observed value.
+            // The matching unsubscribe happens in OnDestroy.
             ObservedValue.OnValueChange += UpdateState;
             
             UpdateState(ObservedValue.Value);
+        }
+
+        private void OnDestroy()
+        {
+            ObservedValue.OnValueChange -= UpdateState;
         }
 
         public void CheckDynamicInitialization()

@@ -36,6 +36,11 @@ namespace Gameplay.SpacePlatforms
             }
             ChangeResponsiveByte.OnValueChange += ChangeResponsiveByteChange;
         }
+
+        public void OnDestroy()
+        {
+            ChangeResponsiveByte.OnValueChange -= ChangeResponsiveByteChange;
+        }
     
         public void CheckDynamicInitialization()
         {

@@ -53,6 +53,13 @@ namespace Gameplay.SpacePlatforms
             UpdateAvailability(true);
             UpdateState(ObservedValue.Value);
         }
+
+        private void OnDestroy()
+        {
+            AvailabilityBlocker.OnValueChange -= UpdateAvailability;
+            ObservedValue.OnValueChange -= UpdateState;
+        }
+
         public void CheckDynamicInitialization()
         {
             if (!_initialized)
