@@ -24,7 +24,7 @@ namespace Gameplay.SpacePlatforms
             if (!isBlocked)
             {
                 // Quickly deactivate previously active diodes
-                if (value >= 0 && value <= targetDiodes.Count)
+                if (value >= 0)
                 {
                     if (currentActiveDiodeIndex >= 0 && currentActiveDiodeIndex < targetDiodes.Count)
                     {
@@ -57,15 +57,21 @@ namespace Gameplay.SpacePlatforms
         }
 
         /// <summary>
-        /// Whenever the blocker changes, every diode is reset to the blocked look, even if b means
-        /// unblocked.
+        /// Unblocking reapplies the current value so the right diode lights again.
         /// </summary>
         public override void UpdateAvailability(bool b)
         {
-            foreach (Diode d in targetDiodes)
+            if (isBlocked)
             {
-                d.SetAnimation(DiodeSetting.AnimState.Constant);
-                d.SetColor(negativeWhenBlocked ? DiodeSetting.ColorState.Negative : DiodeSetting.ColorState.PowerOff);
+                foreach (Diode d in targetDiodes)
+                {
+                    d.SetAnimation(DiodeSetting.AnimState.Constant);
+                    d.SetColor(negativeWhenBlocked ? DiodeSetting.ColorState.Negative : DiodeSetting.ColorState.PowerOff);
+                }
+            }
+            else
+            {
+                UpdateState(ObservedValue.Value);
             }
         }
     }

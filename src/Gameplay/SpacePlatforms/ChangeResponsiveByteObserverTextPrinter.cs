@@ -27,11 +27,11 @@ namespace Gameplay.SpacePlatforms
         }
 
         /// <summary>
-        /// Prints only when the blocker turns true, whatever the inverseBlocking setting is.
+        /// Prints only when the blocker blocks.
         /// </summary>
         public override void UpdateAvailability(bool b)
         {
-            if (b == true)
+            if (isBlocked)
             {
                 textPrinter.PrintText(unavailableMessage, unavailableMessage.messageType);
                 

@@ -18,7 +18,7 @@ namespace Gameplay.SpacePlatforms
             if (!isBlocked)
             {
                 // Quickly deactivate previously active sockets
-                if (b >= 0 && b <= targetSockets.Count)
+                if (b >= 0)
                 {
                     if (currentOpenSocketIndex >= 0 && currentOpenSocketIndex < targetSockets.Count)
                     {
@@ -52,7 +52,7 @@ namespace Gameplay.SpacePlatforms
         /// </summary>
         public override void UpdateAvailability(bool b)
         {
-            if (b == true)
+            if (isBlocked)
             {
                 foreach (CarryablesSocket cs in targetSockets)
                 {
