@@ -157,7 +157,6 @@ namespace Gameplay.SpacePlatforms {
             float friction = 1f - (PhysicalData.Friction * deltaTime);
             float minVelocity = PhysicalData.MinVelocityFriction * deltaTime;
             Velocity *= friction;
-            AngularVelocity *= friction;
             // The signs are taken after damping, so the floor is always subtracted toward zero.
             Vector3 sign = new Vector3(
                 Math.Sign(Velocity.x),
@@ -302,10 +301,9 @@ namespace Gameplay.SpacePlatforms {
                 foreach (var c in cols) {
                     if (c != null) {
                         IngameDebugConsole.DebugLogConsole.Log("Collider found");
-                        var pCol = c.GetComponent<Collider>();
+                        var pCol = c;
                         // Add throws on a duplicate key. Here the key and value are the same
-                        // collider, because GetComponent on a collider returns the first collider
-                        // on that object.
+                        // collider, so each collider on an object gets its own entry.
                         target.Add(pCol, c);
                     }
                 }
@@ -398,7 +396,7 @@ namespace Gameplay.SpacePlatforms {
                 obj.layer = IGNORE_COL_LAYER;
                 IngameDebugConsole.DebugLogConsole.Log("Colliders. " + PassiveColliders.Values.Count, true);
                 foreach (var p in PassiveColliders.Values) {
-                    var col = p.GetComponent<Collider>();
+                    var col = obj.GetComponent<Collider>();
                     if (col == null)
                         continue;
 
@@ -486,7 +484,7 @@ namespace Gameplay.SpacePlatforms {
             {
                 obj.layer = DEFAULT_LAYER;
                 foreach (var p in PassiveColliders.Values) {
-                    var col = p.GetComponent<Collider>();
+                    var col = obj.GetComponent<Collider>();
                     if (col != null)
                     {
                         Physics.IgnoreCollision(p, col, false);
