@@ -79,11 +79,11 @@ namespace Gameplay.SpacePlatforms {
                     ch.ExternalForcePush(OnGravityLossForceCharacters);
                 }
 
-                // Runs once per character, so the platform-wide push fires N times for N
-                // characters.
-                if (isOn && ApplyForceOnGravityLoss) {
-                    ExternalForcePush(OnGravityLossForceCharacters);
-                }
+            }
+
+            // Runs once after the loop, when at least one character is registered.
+            if (isOn && ApplyForceOnGravityLoss && RegisteredCharacters.Count > 0) {
+                ExternalForcePush(OnGravityLossForceCharacters);
             }
             
             foreach (var c in RegisteredCarryables) {
@@ -95,9 +95,10 @@ namespace Gameplay.SpacePlatforms {
                     c.Rigidbody.AddTorque(co.transform.TransformDirection(OnGravityLossForceCarryables));
                 }
                 
-                if (isOn && ApplyForceOnGravityLoss) {
-                    ExternalForcePush(OnGravityLossForceCarryables);
-                }
+            }
+
+            if (isOn && ApplyForceOnGravityLoss && RegisteredCarryables.Count > 0) {
+                ExternalForcePush(OnGravityLossForceCarryables);
             }
         }
 
