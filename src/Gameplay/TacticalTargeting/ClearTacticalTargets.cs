@@ -14,8 +14,8 @@ namespace Gameplay.TacticalTargeting {
         public override void AbilityStarted() {
             helm.GetCurrentMasterHelm(out var network);
             // Without a master helm network that has context, locks are left as they are and the
-            // ability is not stopped here.
-            if (!network.HasContext) return; // cannot unlock targets
+            // ability is stopped right away.
+            if (!network.HasContext) { StopAbility(); base.AbilityStarted(); return; } // cannot unlock targets
             if (targetLockComponent is not null) targetLockComponent.ClearAllLocks();
             // StopAbility is called before base.AbilityStarted, so the input listeners added by
             // the base are added after the stop.
