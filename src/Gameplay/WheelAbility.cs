@@ -89,6 +89,7 @@ namespace Gameplay
         {
             // Tracked so OnDestroy knows whether the input handlers and cursor state need undoing.
             actionSubscribed = true;
+            time = 0;
             Cursor.lockState = CursorLockMode.None;
             Cursor.visible = true;
             // Handlers are attached only while the ability runs and removed in AbilityStopped, so
