@@ -59,6 +59,7 @@ public partial class GrapplingHookProjectile : SimulatedProjectile
     if (BalanceData.IsReady)
     {
       lifetime = BalanceData.GrabLifetime;
+      CanAttractCarryables = PhotonView.group == BalanceData.CLASS_ABILITY_PUN_GROUP;
       return;
     }
 
