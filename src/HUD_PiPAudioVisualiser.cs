@@ -49,11 +49,12 @@ public class HUD_PiPAudioVisualiser : AbstractHUDGizmo
     public override void OnEnable()
     {
         // Reads waveRoot before its null check below, so a missing waveRoot throws here.
-        amnVisual = waveRoot.childCount;
+        if (waveRoot.childCount > 0)
+            amnVisual = waveRoot.childCount;
 
-        // The serialized count is overwritten, so with no children this spawns nothing, because
-        // amnVisual is already 0.
-        if (amnVisual == 0 && visualGizmoPrefab != null)
+        // The serialized count is overwritten only when children exist, so with no children
+        // the serialized count of bars is spawned.
+        if (waveRoot.childCount == 0 && visualGizmoPrefab != null)
         {
             SpawnVisualGizmos();
         }
