@@ -31,7 +31,7 @@ public class HintsController : MonoBehaviour
     public HintInfo shownHint;
     public float lastHintShowTimestamp = 0.0f;
     public List<Hint> Hints;
-    public Stack<HintInfo> stackedHints;
+    public Stack<HintInfo> stackedHints = new Stack<HintInfo>();
 
     public const float COOLDOWN_BETWEEN_HINTS = 0.5f;
 
@@ -147,7 +147,7 @@ public class HintsController : MonoBehaviour
                         RequestHideHint();
                         return;
                     }
-                    if (hint.TriggerCondition.CheckCondition(GameContext.Default) == false)
+                    if (shownHint.Hint.TriggerCondition.CheckCondition(GameContext.Default) == false)
                     {
                         RequestHideHint();
                         return;
