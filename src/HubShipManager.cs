@@ -57,7 +57,7 @@ public class HubShipManager : MonoBehaviourPun
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void OnEnable()
     {
-        PlayerShipManager.AvailableNewShipUnlocked += OnShipListUpdated;
+        PlayerShipManager.AvailableNewShipUnlocked += InvokeShipListUpdated;
         PlayerShipManager.AvailableNewShipUnlocked += UpdateShipSelection;
         
     }
@@ -65,8 +65,13 @@ public class HubShipManager : MonoBehaviourPun
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void OnDisable()
     {
-        PlayerShipManager.AvailableNewShipUnlocked -= OnShipListUpdated;
+        PlayerShipManager.AvailableNewShipUnlocked -= InvokeShipListUpdated;
         PlayerShipManager.AvailableNewShipUnlocked -= UpdateShipSelection;
+    }
+
+    private void InvokeShipListUpdated()
+    {
+        OnShipListUpdated?.Invoke();
     }
     
 	[MethodImpl(MethodImplOptions.NoInlining)]
@@ -125,6 +130,7 @@ public class HubShipManager : MonoBehaviourPun
             {
                 var availableShips = PlayerShipManager.Instance.PlayerOwnedShips();
                 SelectedShipGuid = (availableShips[0].guid);
+                SelectShip(SelectedShipGuid.GetAsArray());
             }
         }
     }

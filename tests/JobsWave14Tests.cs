@@ -80,6 +80,31 @@ public class JobsWave14Tests
         Assert.Equal(scoutId, manager.SelectedShipGuid);
     }
 
+    /// <summary>
+    /// Job 35: with no ship picked yet, as on a first join, the hub selects the player's owned ship.
+    /// </summary>
+    [Fact]
+    public void WithNoShipPickedTheHubSelectsTheOwnedShip()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        foreach (var stale in System.Linq.Enumerable.ToArray(System.Linq.Enumerable.OfType<ShipLoadoutDataContainer>(ResourceAssets.ResourceAssetContainerBase.LoadedContainers)))
+            stale.OnDisable();
+        var ships = ScriptableObject.CreateInstance<ShipLoadoutDataContainer>();
+        var data = ScriptableObject.CreateInstance<ShipLoadoutData>();
+        data.name = "SHIP-SCOUT";
+        Assert.True(ships.TryRegisterAsset(data));
+        var scoutId = GUIDUnion.Parse("SHIP-SCOUT");
+        new GameObject("PlayerShipManager").AddComponent<PlayerShipManager>().UnlockShip(scoutId);
+        var hub = new GameObject("HubShipManager");
+        hub.AddComponent<PhotonView>();
+        var manager = hub.AddComponent<HubShipManager>();
+
+        Engine.RunFrames(1);
+
+        Assert.Same(ships.Get(scoutId), manager.CurrentShipSelected);
+    }
+
     [Fact]
     public void ADelayedCameraShakeArrivesAfterItsDelayEndsAfterItsDurationAndAStopCancelsIt()
     {
