@@ -147,9 +147,8 @@ public class InputDeviceIconCollections : ScriptableObject
     {
         if (ControllerIconCollection.ActiveControllerType == ControllerTypes.KeyboardMouse)
         {
-            // The direct casts throw if the platform collection is of the other type, and a null
-            // result is skipped.
-            KeyboardMouseIconCollection kbmCollection = (KeyboardMouseIconCollection)FindIconCollectionByPlatform();
+            // A platform collection of the other type yields null, and a null result is skipped.
+            KeyboardMouseIconCollection kbmCollection = FindIconCollectionByPlatform() as KeyboardMouseIconCollection;
             if(kbmCollection)
             {
                 ControllerIconCollection.ActiveControllerType = kbmCollection.ControllerType;
@@ -157,7 +156,7 @@ public class InputDeviceIconCollections : ScriptableObject
         }
         else if (ControllerIconCollection.ActiveControllerType == ControllerTypes.Gamepad)
         {
-            GamepadIconCollection gamepadCollection = (GamepadIconCollection)FindIconCollectionByPlatform();
+            GamepadIconCollection gamepadCollection = FindIconCollectionByPlatform() as GamepadIconCollection;
             if (gamepadCollection)
             {
                 ControllerIconCollection.ActiveControllerType = gamepadCollection.ControllerType;
