@@ -72,9 +72,8 @@ public partial class InscriptionTab : FabricatorActionTab
         PlayerInventory playerInventory = GameManager.Instance.LocalPlayer.InventoryController.Inventory;
         
         ShopPanel.CommodityAmount.MaxAmount = 10;
-        // The lambda here is a new delegate, separate from the one created in Dispose. Removing
-        // the listener with a fresh lambda therefore does not match this one.
-        ShopPanel.AddCommodityAmountListener(playerInventory, "Circuit", p => { CheckErrors(); });
+        // The same method is passed in Dispose, so removing the listener there matches this one.
+        ShopPanel.AddCommodityAmountListener(playerInventory, "Circuit", OnCircuitAmountChanged);
         socket.tooltipManipulator.OnInfoModified.AddListener(CheckErrors);
     }
 
@@ -187,6 +186,7 @@ public partial class InscriptionTab : FabricatorActionTab
                 _screen.CurrentTerminal.UnloadCrates(new List<PackType> { _screen.CurrentTerminal.selectedCrate });
 
             PlayerNetworkActions playerNetworkActions = GameManager.Instance.LocalPlayer.playerNetworkActions;
+            crates.RemoveRange(1, crates.Count - 1);
 
             if (crate.crateType == CrateType.Unique)
             {
@@ -273,12 +273,17 @@ public partial class InscriptionTab : FabricatorActionTab
         ShopPanel.OnItemSelected -= OnSelected;
         ShopPanel.OnShopUpdated -= OnShopUpdated;
         
-        ShopPanel.RemoveCommodityAmountListener(playerInventory, "Circuit", p => { CheckErrors(); });
+        ShopPanel.RemoveCommodityAmountListener(playerInventory, "Circuit", OnCircuitAmountChanged);
         ShopPanel.Dispose();
         
         base.Dispose();
         
         socket.tooltipManipulator.OnInfoModified.RemoveListener(CheckErrors);
+    }
+
+    public void OnCircuitAmountChanged(int amount)
+    {
+        CheckErrors();
     }
 
     public void CheckErrors()
