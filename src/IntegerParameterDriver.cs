@@ -24,8 +24,8 @@ public class IntegerParameterDriver : StateMachineBehaviour
 
   public override void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
   {
-    // OnEnter is zero, and HasFlag of zero is always true, so this guard never skips entry.
-    if (!TriggerStates.HasFlag(TriggerStateTypes.OnEnter)) return;
+    // OnEnter is zero, and HasFlag of zero is always true, so compare the value directly.
+    if (TriggerStates != TriggerStateTypes.OnEnter) return;
     // Writes only to an enabled animator on an active object.
     if (!(animator is object && animator.enabled && animator.isActiveAndEnabled)) return;
     animator.SetInteger(ParameterName, Value);
@@ -35,7 +35,7 @@ public class IntegerParameterDriver : StateMachineBehaviour
 
   public override void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
   {
-    // Also true when both flags are set, so Value is written on entry and again on exit.
+    // OnEnter is zero, so this flag alone selects writing on exit instead of entry.
     if (!TriggerStates.HasFlag(TriggerStateTypes.OnExit)) return;
     if (!(animator is object && animator.enabled && animator.isActiveAndEnabled)) return;
     animator.SetInteger(ParameterName, Value);
