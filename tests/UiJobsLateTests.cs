@@ -184,6 +184,28 @@ public class UiJobsLateTests
     }
 
     /// <summary>
+    /// Job 42: a long-press switch left alone never reaches its threshold; held for its hold time,
+    /// it reaches it once.
+    /// </summary>
+    [Fact]
+    public void ALongPressSwitchReachesItsThresholdOnlyWhenHeldForItsHoldTime()
+    {
+        Engine.Reset();
+        var clicker = new GameObject("PowerSwitch").AddComponent<Interactions.LongPressSwitchClicker>();
+        clicker._autoCompleteThreshold = 0.9f;
+        clicker.OnResetReached = new UnityEngine.Events.UnityEvent();
+        var reached = 0;
+        clicker.OnAutoCompleteThresholdReached += () => reached++;
+
+        Engine.RunFrames(120);
+        Assert.Equal(0, reached);
+
+        clicker.StartClick();
+        Engine.RunFrames(90);
+        Assert.Equal(1, reached);
+    }
+
+    /// <summary>
     /// A sector edge as the scene holds it: registers its sphere with the controller.
     /// </summary>
     class SectorEdge : IPlayableAreaDefiner

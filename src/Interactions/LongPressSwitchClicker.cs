@@ -86,6 +86,7 @@ namespace Interactions
     {
       _timeClickStart = Time.time;
       _isBeingHeld = true;
+      isHandlingCompletion = false;
     }
 
     public void OnClickEnded()
@@ -93,12 +94,13 @@ namespace Interactions
       isCompleting = true;
       _timeClickEnd = Time.time;
       _isBeingHeld = false;
+      isHandlingCompletion = true;
     }
 
     // We still need this to update variables since we're also LERPING ON Player's Client Here
     public void Update()
     {
-      if (_isBeingHeld == false && GreaterOrEqualToOne(_normalizedHoldProgress) && GreaterOrEqualToZero(_normalizedHoldProgress) == false) return;
+      if (_isBeingHeld == false && isHandlingCompletion == false) return;
       // While activated and held, progress stays pinned at 1.
       if (_localActivationState == true && _isBeingHeld == true)
       {
@@ -131,6 +133,7 @@ namespace Interactions
       if (_normalizedHoldProgress >= _autoCompleteThreshold && holdProgress >= 1.0f)
       {
         OnThresholdReached.Invoke();
+        _timeClickStart = time;
         _normalizedHoldProgress = 0.0f;
         isCompleting = false;
         isHandlingCompletion = false;
