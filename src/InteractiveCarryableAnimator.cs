@@ -85,6 +85,10 @@ public class InteractiveCarryableAnimator : MonoBehaviour
 
   public void RemoveItemFromBone()
   {
+    if (itemAnimator == null)
+    {
+      return;
+    }
     // Remove from any bone attachments
     foreach (var bone in itemAnimator.GetComponentsInChildren<Attachment>())
     {
