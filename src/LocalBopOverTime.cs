@@ -26,6 +26,7 @@ public class LocalBopOverTime : MonoBehaviour
   public int frameCounter = 0;
   public float addedTime;
   public float phase;
+  private float speedJitterRoll;
   public Vector3 originalPosition;
 
   [BoolToggleButtons("Across Origin", "Away From Origin")]
@@ -35,7 +36,7 @@ public class LocalBopOverTime : MonoBehaviour
   public float BopSpeed
   {
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-    get => speed + speed * speedJitter * UnityEngine.Random.value;
+    get => speed + speed * speedJitter * speedJitterRoll;
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     set => speed = value;
   }
@@ -45,6 +46,7 @@ public class LocalBopOverTime : MonoBehaviour
   public void Start()
   {
     phase = UnityEngine.Random.value * 2 * Mathf.PI;
+    speedJitterRoll = UnityEngine.Random.value;
     addedTime = UnityEngine.Random.value * 20;
     originalPosition = transform.position;
   }
