@@ -118,7 +118,7 @@ public class LocalPlayerHUDView : BasePlayerHUD
         }
 
         // ox is a 0..1 fraction; 0.5 gives a half-height bar.
-        oxygenBar.style.height = Length.Percent(ox * 100);
+        if (!data.HasJetpack.Value) oxygenBar.style.height = Length.Percent(ox * 100);
     }
 
     public void UpdateOxygenTank(float ox)
