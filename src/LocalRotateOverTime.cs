@@ -62,9 +62,8 @@ public partial class LocalRotateOverTime : MonoBehaviour
     // Jitter is added per axis with a fresh random value each tick.
     var rotationVector = this.direction + new Vector3(UnityEngine.Random.value * this.directionJitter.x, UnityEngine.Random.value * this.directionJitter.y, UnityEngine.Random.value * this.directionJitter.z);
     // Speed counts turns per second: a speed of 1 with direction (0,1,0) turns 360 degrees a
-    // second on Y. The extra timeScale factor makes the rotation scale with the square of
-    // timeScale.
-    var rotationAmount = Time.deltaTime * time * 360 * Time.timeScale;
+    // second on Y.
+    var rotationAmount = Time.deltaTime * time * 360;
     var angle = rotationVector * (rotationAmount);
     transform.localRotation *= Quaternion.Euler(angle);
   }

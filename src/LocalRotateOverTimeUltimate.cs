@@ -7,8 +7,8 @@ using UnityEngine.Serialization;
 using Random = UnityEngine.Random;
 
 /// <summary>
-/// Like LocalRotateOverTime, but with currentSpeed as an extra multiplier that StartSpeedUp and
-/// WindDown switch on and off.
+/// Like LocalRotateOverTime, but it turns at currentSpeed, which StartSpeedUp and WindDown switch
+/// on and off.
 /// </summary>
 public class LocalRotateOverTimeUltimate : MonoBehaviour
 {
@@ -83,9 +83,9 @@ public class LocalRotateOverTimeUltimate : MonoBehaviour
     
     var time = RotationSpeed;
     var rotationVector = this.direction + new Vector3(UnityEngine.Random.value * this.directionJitter.x, UnityEngine.Random.value * this.directionJitter.y, UnityEngine.Random.value * this.directionJitter.z);
-    // currentSpeed multiplies the jittered speed, so a running object turns at about speed squared
+    // currentSpeed carries the jitter factor, so a running object turns at about speed
     // times 360 degrees per second.
-    var rotationAmount = Time.deltaTime * currentSpeed * time * 360 * Time.timeScale;
+    var rotationAmount = Time.deltaTime * currentSpeed * (1 + speedJitter * UnityEngine.Random.value) * 360;
     var angle = rotationVector * (rotationAmount);
     transform.localRotation *= Quaternion.Euler(angle);
   }
