@@ -171,8 +171,8 @@ public partial class MainMenu : IDisposable
 
             _joinGameButton.MyRegisterCallback<ClickEvent>(_matchMakingMenu.OnShipListStartButtonClicked);
             _soloPlayButton.MyRegisterCallback<ClickEvent>((_) => Game.Instance.BeginSingleplayerMode());
-            // The tutorial button starts singleplayer, the same as solo play.
-            _tutorialButton.MyRegisterCallback<ClickEvent>((_) => Game.Instance.BeginSingleplayerMode());
+            // The tutorial button launches the tutorial.
+            _tutorialButton.MyRegisterCallback<ClickEvent>((_) => LaunchAwakening());
         }
 
         bool isConnected = IsConnectedToLobby();
@@ -368,6 +368,7 @@ public partial class MainMenu : IDisposable
         if(GameLoopState.Instance != default)
         {
             SetAsEscapeMenu(Game.Instance.localPlayerInClonetube);
+            SetVisible();
         }
         else
         {

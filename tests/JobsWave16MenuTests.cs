@@ -54,6 +54,43 @@ public class JobsWave16MenuTests
     }
 
     /// <summary>
+    /// Ui-code-client-root job 3, main menu: on the title menu the tutorial button starts the
+    /// tutorial, a single-player run.
+    /// </summary>
+    [Fact]
+    public void TheTutorialButtonOnTheTitleMenuStartsTheTutorial()
+    {
+        Engine.Reset();
+        var game = new GameObject("Game").AddComponent<Client.Game>();
+        var menuObject = new GameObject("MainMenu");
+        menuObject.SetActive(false);
+        menuObject.AddComponent<UIDocument>().visualTreeAsset = VisualTreeAsset.Load("src/MainMenu.uxml");
+        var menu = menuObject.AddComponent<MainMenu>();
+        menuObject.SetActive(true);
+        try
+        {
+            var matchMaking = new GameObject("MatchMaking");
+            matchMaking.SetActive(false);
+            menu.StartAsTitleMenu(matchMaking.AddComponent<MatchMakingMenu>());
+            Engine.RunFrames(1);
+
+            using (ClickEvent evt = ClickEvent.GetPooled())
+            {
+                evt.target = menu._tutorialButton;
+                menu._tutorialButton.SendEvent(evt);
+            }
+
+            Assert.Same(game, GameLoopState.Instance.CurrentState);
+            Assert.True(game.IsSingleplayer);
+            Assert.True(game.InTutorial);
+        }
+        finally
+        {
+            GameLoopState.End();
+        }
+    }
+
+    /// <summary>
     /// Ui-code-client-root job 3, main menu: with the client connected (an offline room), the host
     /// panel's start-game starts the stage load: the hub match start is raised and the hub map loads.
     /// </summary>
