@@ -68,6 +68,8 @@ namespace MainMenuIntro
             _currentEventInstance.setCallback(_voiceCallback, EVENT_CALLBACK_TYPE.TIMELINE_MARKER);
             
             _currentEventInstance.setParameterByName("play", 1.0f);
+
+            _currentEventInstance.start();
         }
 
         /// <summary>
