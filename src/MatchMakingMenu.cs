@@ -77,8 +77,8 @@ public partial class MatchMakingMenu : MenuScreen
         _matchMakingJoinPanel.entryPrefab = EntryPrefab;
         _matchMakingJoinPanel.BlockedPlayersWindow = new MatchmakingBlockedPlayersWindow(_matchMakingJoinPanel.joinPanel) { _entryPrefab = BlockedPlayerPrefab };
 
-        // Wraps the navigator found inside the join panel rather than querying the main root.
-        _joinRoomNav = new NavigatorVE(_matchMakingJoinPanel.joinPanel.Q<NavigatorVE>(Constants.Class.JOIN_ROOM_NAV));
+        // Uses the navigator found inside the join panel rather than querying the main root.
+        _joinRoomNav = _matchMakingJoinPanel.joinPanel.Q<NavigatorVE>(Constants.Class.JOIN_ROOM_NAV);
 
 
         _hostButton = mainMenuRoot.Q<Button>(name: "create-game-button");
