@@ -26,16 +26,16 @@ public class MaterialReplacer : MonoBehaviour
     public void ReplaceRendererMaterial(Renderer rend, Material swapMaterial, Material materialToReplace)
     {
         // Every slot equal to materialToReplace is swapped. The array is copied and assigned back
-        // whole, because editing the array returned by materials does not change the renderer.
-        for (int rendMatIndex = 0; rendMatIndex < rend.materials.Length; ++rendMatIndex)
+        // whole, because editing the array returned by sharedMaterials does not change the renderer.
+        for (int rendMatIndex = 0; rendMatIndex < rend.sharedMaterials.Length; ++rendMatIndex)
         {
-            if (rend.materials[rendMatIndex] == materialToReplace)
+            if (rend.sharedMaterials[rendMatIndex] == materialToReplace)
             {
-                Material[] newMaterials = new Material[rend.materials.Length];
-                Array.Copy(rend.materials, newMaterials, rend.materials.Length);
+                Material[] newMaterials = new Material[rend.sharedMaterials.Length];
+                Array.Copy(rend.sharedMaterials, newMaterials, rend.sharedMaterials.Length);
 
                 newMaterials[rendMatIndex] = swapMaterial;
-                rend.materials = newMaterials;
+                rend.sharedMaterials = newMaterials;
             }
         }
     }
