@@ -66,9 +66,9 @@ public class MenuScreenController : MonoBehaviour, SYSALIN.Input.IShowCursorSour
 
     public IEnumerator Start()
     {
-        // The flag is static, so the screen table and stack are built only once while it stays
-        // set.
-        if(!_isInitialized)
+        // The flag is static, so the screen table and stack are also built when this instance
+        // has none yet.
+        if(!_isInitialized || _allScreens == null || _openMenuScreens == null)
         {
             // Keyed by each screen's runtime type name. Every field must be non-null and of a
             // distinct type, or this throws. Open<T> needs T to be that exact type, not a base
