@@ -96,7 +96,7 @@ public class MoveThroughPoints : Ability{
         }
         else
         {
-            m_CharacterTransform.localPosition = (Points[currentTargetIndex] - currentLocalPosition);
+            m_CharacterTransform.localPosition = currentLocalPosition;
         }
         if (Vector3.Distance(m_CharacterTransform.localPosition, Points[currentTargetIndex]) < distanceToChangeTarget)
         {
