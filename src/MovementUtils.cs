@@ -6,6 +6,6 @@ public static class MovementUtils
     {
         // The Lerp parameter clamps at 1, so longer vectors come back normalised. Shorter ones
         // move toward unit length: length 0.5 gives 0.75.
-        return Vector3.Lerp(v.normalized, v, v.magnitude);
+        return Vector3.Lerp(v, v.normalized, v.magnitude);
     }
 }
