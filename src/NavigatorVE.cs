@@ -209,7 +209,7 @@ public partial class NavigatorVE : VisualElement
 		// try get the most recently focused one
 		schedule.Execute(() =>
 		{
-			VisualElement nextFocus = GetNextFocusable(false);
+			VisualElement nextFocus = GetNextFocusable(false, false, true) ?? GetNextFocusable(false);
 			if (nextFocus == null) return;
 
 			FocusedElement = nextFocus;
@@ -451,7 +451,7 @@ public partial class NavigatorVE : VisualElement
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public void OnFocusLost(VisualElement ve)
 	{
-		if ((FocusedElement as FocusCallbackVE) is FocusCallbackVE fce)
+		if ((ve as FocusCallbackVE) is FocusCallbackVE fce)
 		{
 			fce.OnUnfocused(this);
 		}
