@@ -70,7 +70,7 @@ public class NetTimeService : MonoBehaviour
         time = time.AddHours(-DAY_START_HOUR);
         time = time.Date;
         time = time.AddHours(DAY_START_HOUR);
-        if (DateTime.UtcNow < time)
+        if (Instance.CurrentTime < time)
         {
             time = time.AddDays(-1);
         }
@@ -183,8 +183,13 @@ public class NetTimeService : MonoBehaviour
                         continue;
                     }
 
-                    // This has no timeout, so an unanswered request waits indefinitely.
-                    var readResult = await client.ReceiveAsync();
+                    // An unanswered request is abandoned after one update interval and the next address is tried.
+                    var receiveTask = client.ReceiveAsync();
+                    if (await Task.WhenAny(receiveTask, Task.Delay(TimeSpan.FromSeconds(UPDATE_INTERVAL))) != receiveTask)
+                    {
+                        continue;
+                    }
+                    var readResult = await receiveTask;
 
                     var serverResponse = readResult.Buffer;
                     client.Close();
