@@ -14,7 +14,7 @@ public class NukeFullScreenAnimatorProxy : MonoBehaviour
 
     public void Awake()
     {
-        gameObject.GetComponentInChildren<CustomPassVolume>();
+        if (customPassVol == null) customPassVol = gameObject.GetComponentInChildren<CustomPassVolume>();
         // Picks a FullScreenCustomPass named "Adjust By Layer". If several match, the last one
         // wins. If none match, the inspector-assigned pass and material stay.
         customPassVol.customPasses.ForEach(pass =>
