@@ -193,11 +193,14 @@ namespace Photobooth
                         DirectoryInfo info = new DirectoryInfo(DestinationFolder + "\\" + filePrefix);
                         FileInfo[] infos = info.GetFiles("*_0.png");
 
-                        infos[0].MoveTo(infos[0].FullName.Replace("_0", "__09"));
-                        infos[1].MoveTo(infos[1].FullName.Replace("_0", "__09"));
+                        if (infos.Length > 1)
+                        {
+                            infos[0].MoveTo(infos[0].FullName.Replace("_0", "__09"));
+                            infos[1].MoveTo(infos[1].FullName.Replace("_0", "__09"));
+                        }
                     }
 
-                    string icon = DestinationFolder + "\\" + filePrefix + "\\" + filePrefix + "__0" + (j + 1) + ".png";
+                    string icon = DestinationFolder + "\\" + filePrefix + "\\" + filePrefix + ((j < 9) ? "__0" : "__") + (j + 1) + ".png";
 #if UNITY_EDITOR
                     TextureImporter importer = AssetImporter.GetAtPath(icon) as TextureImporter;
                     importer.spriteBorder = Vector4.zero;
@@ -212,10 +215,13 @@ namespace Photobooth
                         DirectoryInfo info = new DirectoryInfo(DestinationFolder + "\\" + filePrefix);
                         FileInfo[] infos = info.GetFiles("*_00.png");
 
-                        infos[0].MoveTo(infos[0].FullName.Replace("_00", "__99"));
-                        infos[1].MoveTo(infos[1].FullName.Replace("_00", "__99"));
-                        infos[2].MoveTo(infos[2].FullName.Replace("_00", "__99"));
-                        infos[3].MoveTo(infos[3].FullName.Replace("_00", "__99"));
+                        if (infos.Length > 3)
+                        {
+                            infos[0].MoveTo(infos[0].FullName.Replace("_00", "__99"));
+                            infos[1].MoveTo(infos[1].FullName.Replace("_00", "__99"));
+                            infos[2].MoveTo(infos[2].FullName.Replace("_00", "__99"));
+                            infos[3].MoveTo(infos[3].FullName.Replace("_00", "__99"));
+                        }
                     }
                     
                     string icon = DestinationFolder + "\\" + filePrefix + "\\" + filePrefix + "_" + (j + 1) + ".png";
@@ -241,34 +247,36 @@ namespace Photobooth
                 setup = list[j];
 
                 int index = setup.Meshes.Length == 1 ? j : 0;
-
-                CosmeticsManager.Instance.PlayerCosmetics = CosmeticsManager.Instance.defaultPlayerCosmetics;
-
-                switch (listIndex)
-                {
-                    case SUIT_INDEX:
-                        CosmeticsManager.Instance.PlayerCosmetics.suitCosmetic = CosmeticsManager.SuitCosmetics.cosmetics[index];
-                        break;
-                    case TORSO_INDEX:
-                        CosmeticsManager.Instance.PlayerCosmetics.helmetCosmetic = CosmeticsManager.HelmetCosmetics.cosmetics[index];
-                        break;
-                    case DETAIL_INDEX:
-                        CosmeticsManager.Instance.PlayerCosmetics.shoulderCosmetic = CosmeticsManager.ShoulderCosmetics.cosmetics[index];
-                        break;
-                    case COLLAR_INDEX:
-                        CosmeticsManager.Instance.PlayerCosmetics.chestCosmetic = CosmeticsManager.ChestCosmetics.cosmetics[index];
-                        break;
-                }
-
-                CosmeticsManager.Instance.PlayerCosmetics.colorScheme = playerColorScheme;
-                
-                MeshesSetup.ConstructCosmetics(Parent, CosmeticsManager.Instance.PlayerCosmetics, isMaskedSuit: false, isPlayerBody: true, isFirstPerson: false);
+                int current = j;
+                PhotoBoothSetup currentSetup = setup;
 
                 StartCoroutine(CoroutineHelper.RunAfterDelay(() =>
                 {
-                    item = setup.gameObject;
+                    CosmeticsManager.Instance.PlayerCosmetics = CosmeticsManager.Instance.defaultPlayerCosmetics;
 
-                    camera.transform.SetPositionAndRotation(setup.CameraTransform.position, setup.CameraTransform.rotation);
+                    switch (listIndex)
+                    {
+                        case SUIT_INDEX:
+                            CosmeticsManager.Instance.PlayerCosmetics.suitCosmetic = CosmeticsManager.SuitCosmetics.cosmetics[index];
+                            break;
+                        case TORSO_INDEX:
+                            CosmeticsManager.Instance.PlayerCosmetics.helmetCosmetic = CosmeticsManager.HelmetCosmetics.cosmetics[index];
+                            break;
+                        case DETAIL_INDEX:
+                            CosmeticsManager.Instance.PlayerCosmetics.shoulderCosmetic = CosmeticsManager.ShoulderCosmetics.cosmetics[index];
+                            break;
+                        case COLLAR_INDEX:
+                            CosmeticsManager.Instance.PlayerCosmetics.chestCosmetic = CosmeticsManager.ChestCosmetics.cosmetics[index];
+                            break;
+                    }
+
+                    CosmeticsManager.Instance.PlayerCosmetics.colorScheme = playerColorScheme;
+                
+                    MeshesSetup.ConstructCosmetics(Parent, CosmeticsManager.Instance.PlayerCosmetics, isMaskedSuit: false, isPlayerBody: true, isFirstPerson: false);
+
+                    item = currentSetup.gameObject;
+
+                    camera.transform.SetPositionAndRotation(currentSetup.CameraTransform.position, currentSetup.CameraTransform.rotation);
                     item.SetActive(true);
 
                     StartCoroutine(CoroutineHelper.RunAfterDelay(() =>
@@ -277,7 +285,10 @@ namespace Photobooth
 
                         Translucency.RenderSignedLocalThickness();
 
-                        Graphics.CopyTexture(rtMSAA, 0, 0, rtTargetSize, 0, 0);
+                        if (rtMSAA.antiAliasing > 1)
+                            rtMSAA.ResolveAntiAliasedSurface(rtTargetSize);
+                        else
+                            Graphics.CopyTexture(rtMSAA, 0, 0, rtTargetSize, 0, 0);
 
                         output = ImageOperations.RenderTextureToTexture(rtTargetSize);
         
@@ -285,25 +296,27 @@ namespace Photobooth
 
                         Destroy(output);
 
-                        if (j > 98)
+                        if (current > 98)
                         {
-                            string p = DestinationFolder + "\\" + filePrefix + "\\" + filePrefix + "_" + (j + 1) + ".png";
+                            string p = DestinationFolder + "\\" + filePrefix + "\\" + filePrefix + "_" + (current + 1) + ".png";
                             System.IO.File.WriteAllBytes(p, pngOutput);
 
-                            ChangeImportSettings(listIndex, filePrefix);
+                            if (current == count - 1)
+                                ChangeImportSettings(listIndex, filePrefix);
                         }
                         else
                         {
-                            string p = DestinationFolder + "\\" + filePrefix + "\\" + filePrefix + ((j < 9) ? "__0" : "__") + (j + 1) + ".png";
+                            string p = DestinationFolder + "\\" + filePrefix + "\\" + filePrefix + ((current < 9) ? "__0" : "__") + (current + 1) + ".png";
                             System.IO.File.WriteAllBytes(p, pngOutput);
 
-                            ChangeImportSettings(listIndex, filePrefix);
+                            if (current == count - 1)
+                                ChangeImportSettings(listIndex, filePrefix);
                         }
 
                         item.SetActive(false);
 
                     }, 0.5f));
-                }, 0.1f));
+                }, 0.1f + current * 0.6f));
 
 
 
@@ -325,19 +338,24 @@ namespace Photobooth
                 if (item is IMeshCosmetic)
                 {
                     meshItem = item as IMeshCosmetic;
+                    PhotoBoothSetup meshSetup = Instantiate(PhotoboothSet, Parent).AddOrGetComponent<PhotoBoothSetup>();
                     switch (meshItem)
                     {
                         case SuitCosmetic suitCosmetic:
-                            SpawnSuit(suitCosmetic, null);
+                            SpawnSuit(suitCosmetic, meshSetup);
+                            GetPhotoBoothSetupList(SUIT_INDEX).Add(meshSetup);
                             break;
                         case HelmetCosmetic helmCosmetic:
-                            SpawnHelmet(helmCosmetic, null);
+                            SpawnHelmet(helmCosmetic, meshSetup);
+                            GetPhotoBoothSetupList(TORSO_INDEX).Add(meshSetup);
                             break;
                         case ShoulderCosmetic shoulder:
-                            SpawnShoulder(shoulder, null);
+                            SpawnShoulder(shoulder, meshSetup);
+                            GetPhotoBoothSetupList(DETAIL_INDEX).Add(meshSetup);
                             break;
                         case ChestCosmetic chest:
-                            SpawnChest(chest, null);
+                            SpawnChest(chest, meshSetup);
+                            GetPhotoBoothSetupList(COLLAR_INDEX).Add(meshSetup);
                             break;
                     }
 
@@ -352,7 +370,7 @@ namespace Photobooth
 
                 if (basePosition != null)
                 {
-                    gridPosition = basePosition;
+                    gridPosition += basePosition;
                 }
 
                 List<ResourceMeshRenderer> meshes = new List<ResourceMeshRenderer>();
