@@ -379,9 +379,8 @@ public class PlatformService : ToolClasses.Singleton<PlatformService>
 						playerWidget.UpdatePingDescription(PhotonService.Instance.pingSummary);
 					}
 
-					// With UIDebugMode on, this uses CurrentRoom without checking InRoom, so it
-					// throws while out of a room.
-					PlayerUnitVariables playerUnit = PlayerList.GetPlayerUnitVariablesFromPlayer(PhotonNetwork.CurrentRoom.GetPlayer(Utility_Photon.GetPlayerNumberFromUserID(friend.UserID)));
+					// With UIDebugMode on, this reads the room player only while in a room.
+					PlayerUnitVariables playerUnit = PhotonNetwork.InRoom ? PlayerList.GetPlayerUnitVariablesFromPlayer(PhotonNetwork.CurrentRoom.GetPlayer(Utility_Photon.GetPlayerNumberFromUserID(friend.UserID))) : null;
 
 					if (playerUnit != null)
 					{
@@ -391,7 +390,7 @@ public class PlatformService : ToolClasses.Singleton<PlatformService>
 
 						playerWidget.gameObject.SetActive(true);
 					}
-					else
+					else if (PhotonNetwork.InRoom)
 					{
 						playerWidget.gameObject.SetActive(false);
 					}
