@@ -7,8 +7,8 @@ using UnityEngine;
 public partial class PlayableArea
 {
     /// <summary>
-    /// The share of the outward speed added back when a body is pushed inside again; 0 stops it at
-    /// the edge.
+    /// Scales the push that brings a body back inside and adds this share of it again; with the
+    /// mission perk at its default, 0 gives no push.
     /// </summary>
     public float Bounciness;
 

@@ -103,7 +103,7 @@ public class PlayableAreaController : ToolClasses.Singleton<PlayableAreaControll
             // Pushes toward the origin. The world origin is taken to be the area centre here.
             var deltaLength = GetDeltaVelocity(area, Opsive.UltimateCharacterController.Character.MovementTypes.Flying.FlyingMovement.Velocity,
                 (-Opsive.UltimateCharacterController.Character.MovementTypes.Flying.FlyingMovement.transform.position).normalized);
-            Opsive.UltimateCharacterController.Character.MovementTypes.Flying.FlyingMovement.Velocity -=
+            Opsive.UltimateCharacterController.Character.MovementTypes.Flying.FlyingMovement.Velocity +=
                 (deltaLength + (deltaLength * area.Bounciness)) *
                 ((-Opsive.UltimateCharacterController.Character.MovementTypes.Flying.FlyingMovement.transform.position)
                     .normalized);
@@ -123,7 +123,7 @@ public class PlayableAreaController : ToolClasses.Singleton<PlayableAreaControll
         if (PlayerCharacter.LocalPlayerInstance.GetComponent<UltimateCharacterLocomotion>().ActiveMovementType
             is SYSALIN.Ship.Movement.FlyingInShip || !PlayerCharacter.LocalPlayerCharacterSpawned ||
             GameSessionManager.Instance.IsMultiplayerSession &&
-            !PhotonNetwork.IsMasterClient)
+            PhotonNetwork.IsMasterClient)
             return;
 
         if (!area.Sphere.Contains(PlayerCharacter.LocalPlayerInstance
@@ -151,7 +151,7 @@ public class PlayableAreaController : ToolClasses.Singleton<PlayableAreaControll
     {
         var projection = Vector3.Project(affectedUnitWspVelocity, toCenter).magnitude;
         // The perk value defaults to 1, which makes the perk term 0 and leaves only Bounciness.
-        var deltaLength = (((-ToolClasses.OdinsGarden.GetMissionPerkValue("MSN_BSC_2_04", 1f) - 1) * 0.1f) +
+        var deltaLength = ((-(ToolClasses.OdinsGarden.GetMissionPerkValue("MSN_BSC_2_04", 1f) - 1) * 0.1f) +
                            area.Bounciness) * ((-projection + area.Sphere.radius -
                                                 toCenter.magnitude) + Mathf.Abs(-projection + area.Sphere.radius -
                             toCenter.magnitude)) / 2;

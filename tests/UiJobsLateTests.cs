@@ -210,7 +210,7 @@ public class UiJobsLateTests
     /// </summary>
     class SectorEdge : IPlayableAreaDefiner
     {
-        public PlayableArea PlayableAreaDefinition { get; } = new PlayableArea { Center = Vector3.zero, Radius = 10f };
+        public PlayableArea PlayableAreaDefinition { get; } = new PlayableArea { Center = Vector3.zero, Radius = 10f, Bounciness = 0.5f };
     }
 
     /// <summary>
