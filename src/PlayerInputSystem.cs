@@ -125,9 +125,9 @@ public partial class PlayerInputSystem : Opsive.Shared.Input.PlayerInput
 
         foreach(CustomKeyBind keybind in customKeyBinds)
         {
-            // Throws if a saved action name no longer exists, which also stops the remaining
-            // overrides from being applied.
-            InputAction action = GetActionByName(keybind.Action);
+            // Saved action names that no longer exist in the asset are skipped.
+            InputAction action = m_characterInput.FindAction(keybind.Action);
+            if (action == null) continue;
             action.ApplyBindingOverride(keybind.Path);
         }
     }
