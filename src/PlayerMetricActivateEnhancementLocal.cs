@@ -15,7 +15,10 @@ public class PlayerMetricActivateEnhancementLocal : PlayerMetric
         var player = PlayerRef.Player;
         // With no player at load, nothing is subscribed, and nothing counts until the next load.
         if(player)
+        {
+            player.OnEnhancementActivated -= EnhancementActivated;
             player.OnEnhancementActivated += EnhancementActivated;
+        }
     }
 
     public void EnhancementActivated(Enhancement enh)

@@ -11,6 +11,7 @@ public class PlayerMetricActiveShips : PlayerMetric
         var sector = PlayerRef.Player?.CachedSector;
         if (sector != null)
         {
+            sector.SectorOrbitObjectAdded -= OnOrbitObjectAdded;
             sector.SectorOrbitObjectAdded += OnOrbitObjectAdded;
             // Ships already in the sector are counted at load, so every reload adds them again.
             EvaluateCurrentSectorShips();

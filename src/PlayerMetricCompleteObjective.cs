@@ -17,7 +17,10 @@ public class PlayerMetricCompleteObjective : PlayerMetric
         // Without a scenario at load, no objective events are received.
         CrewGame scenero = CrewGame.Instance;
         if (scenero != null)
+        {
+            scenero.Session.ObjectiveStateChanged -= OnObjectiveStateChanged;
             scenero.Session.ObjectiveStateChanged += OnObjectiveStateChanged;
+        }
     }
 
     public override void OnUnload()

@@ -11,6 +11,7 @@ public class PlayerMetricExist : PlayerMetric
 
     public override void OnLoad()
     {
+        CronixDataManager.Local.Quests.OnRefreshQuestsCompleted -= Tick;
         CronixDataManager.Local.Quests.OnRefreshQuestsCompleted += Tick;
 
         CheckProgress();

@@ -12,6 +12,7 @@ public class PlayerMetricFinishRunAlloys : PlayerMetric
 
     public override void OnLoad()
     {
+        GameEvents.OnGameEnding -= OnGameEnding;
         GameEvents.OnGameEnding += OnGameEnding;
     }
 

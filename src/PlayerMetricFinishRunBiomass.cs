@@ -12,6 +12,7 @@ public class PlayerMetricFinishRunBiomass : PlayerMetric
 
     public override void OnLoad()
     {
+        GameEvents.OnGameEnding -= OnGameEnding;
         GameEvents.OnGameEnding += OnGameEnding;
     }
 

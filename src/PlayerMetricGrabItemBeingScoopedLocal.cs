@@ -7,6 +7,7 @@ public class PlayerMetricGrabItemBeingScoopedLocal : PlayerMetric
 {
     public override void OnLoad()
     {
+        PlayerEvents.OnGrabbedItemBeingScooped -= OnGrabbedItemBeingScooped;
         PlayerEvents.OnGrabbedItemBeingScooped += OnGrabbedItemBeingScooped;
     }
 

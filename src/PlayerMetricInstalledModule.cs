@@ -24,7 +24,9 @@ public class PlayerMetricInstalledModule : PlayerMetric
     /// </summary>
     public override void OnLoad()
     {
+        PlayerSpaceCraft.Local.CellModuleCollection.OnCellModuleAdded -= ModuleChanged;
         PlayerSpaceCraft.Local.CellModuleCollection.OnCellModuleAdded += ModuleChanged;
+        PlayerSpaceCraft.Local.CellModuleCollection.OnCellModuleRemoved -= ModuleChanged;
         PlayerSpaceCraft.Local.CellModuleCollection.OnCellModuleRemoved += ModuleChanged;
     }
 

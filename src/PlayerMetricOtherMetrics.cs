@@ -15,6 +15,7 @@ public class PlayerMetricOtherMetrics : PlayerMetric
 
     public override void OnLoad()
     {
+        PlayerEvents.OnMetricProgressChange -= CheckTrackedMetrics;
         PlayerEvents.OnMetricProgressChange += CheckTrackedMetrics;
     }
 

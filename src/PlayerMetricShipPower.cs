@@ -16,6 +16,7 @@ public class PlayerMetricShipPower : PlayerMetric
 
     public override void OnLoad()
     {
+        PlayerEvents.OnPlayerShipSet -= OnPlayerShipSet;
         PlayerEvents.OnPlayerShipSet += OnPlayerShipSet;
     }
 

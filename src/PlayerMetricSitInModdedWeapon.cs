@@ -13,7 +13,9 @@ public class PlayerMetricSitInModdedWeapon : PlayerMetric
     
     public override void OnLoad()
     {
+        TakeoverChair.OnChairOccupied -= OnChairOccupied;
         TakeoverChair.OnChairOccupied += OnChairOccupied;
+        TakeoverChair.OnChairFreed -= OnChairFreed;
         TakeoverChair.OnChairFreed += OnChairFreed;
     }
     

@@ -12,7 +12,10 @@ public class PlayerMetricSoloSyncCharge : PlayerMetric
         // never observed.
         StarSystem.Charge currentCharge = SYSALIN.Game.Scenarios.GameSessionSectorManager.Instance.CurrentSector.StarSystem.CurrentCrisis.CurrentCharge;
         if (currentCharge != null)
+        {
+            currentCharge.OnSyncStatusChanged -= OnVoidDriveSyncStatusChanged;
             currentCharge.OnSyncStatusChanged += OnVoidDriveSyncStatusChanged;
+        }
     }
 
     public override void OnUnload()

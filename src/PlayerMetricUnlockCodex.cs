@@ -7,6 +7,7 @@ public class PlayerMetricUnlockCodex : PlayerMetric
 {
     public override void OnLoad()
     {
+        CronixDataManager.Local.Codex.OnEntryUnlocked -= OnEntryUnlocked;
         CronixDataManager.Local.Codex.OnEntryUnlocked += OnEntryUnlocked;
     }
 

@@ -7,6 +7,7 @@ public class PlayerMetricUseJetpackDashLocal : PlayerMetric
 {
     public override void OnLoad()
     {
+        PlayerEvents.OnJetpackDash -= OnJetpackDashLocal;
         PlayerEvents.OnJetpackDash += OnJetpackDashLocal;
     }
 

@@ -11,6 +11,7 @@ public class PlayerMetricVoidJump : PlayerMetric
 
     public override void OnLoad()
     {
+        PlayerControlledShip.OnVoidJumpStateChanged -= VoidJumpStateChanged;
         PlayerControlledShip.OnVoidJumpStateChanged += VoidJumpStateChanged;
     }
 
