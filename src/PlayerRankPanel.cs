@@ -81,7 +81,10 @@ public class PlayerRankPanel : IDisposable
         //There are no Unlocks for the current Rank
         if (unlocks.Count == 0)
         {
-            l             = container.Q<Label>("Unlock");
+            container.Clear();
+            TemplateContainer prefab = unlockItemPrefab.Instantiate();
+            container.Add(prefab);
+            l             = prefab.Q<Label>("Unlock");
             l.style.top   = new StyleLength(new Length(100, LengthUnit.Percent));
             l.style.left  = new StyleLength(new Length(25, LengthUnit.Percent));
             l.text        = "NONE";
