@@ -138,7 +138,10 @@ public class PlayerShipCollision : MonoBehaviour
             var unparentedCollider = PlayerShipColliders[i];
             var collision = other;
 
-            HandleShipCollision(unparentedCollider, collision);
+            if (i == 0)
+            {
+                HandleShipCollision(unparentedCollider, collision);
+            }
         }   
     }
 
@@ -224,11 +227,11 @@ public class PlayerShipCollision : MonoBehaviour
                 return;
             }
 
-            if (_spacePlatform.platformType != PlatformType.GROUP)
+            if (_spacePlatform.platformType != PlatformType.GROUP && i == 0)
             {
                 // The sweep length grows with speed. At a speed of 20, it reaches 20*0.3 = 6 units
-                // along the direction of travel. The same sweep is repeated once for each ship
-                // collider, so its hits are handled several times.
+                // along the direction of travel. The sweep covers the whole rigidbody, so it runs
+                // once per pass.
                 validColliderRaycastHits = _spacePlatform.Rigidbody.SweepTestAll(_spacePlatform.Rigidbody.velocity.normalized, _spacePlatform.Speed * CAST_RANGE_SPEED_MULTIPLIER);
                 validColliderRaycastCount = validColliderRaycastHits.Length;
 
@@ -405,8 +408,8 @@ public class PlayerShipCollision : MonoBehaviour
         var v_diff_2_o = -v_diff_1_o;
         var K_diff_old = 0.50f * m_1 * m_2 / (m_1 + m_2) * v_diff_1.sqrMagnitude;
 
-        v_1_new = v_2 + v_diff_1_o - v_diff_2_o * m_1 / m_2;
-        v_2_new = v_2 + v_diff_2_o - v_diff_1_o * m_2 / m_1;
+        v_1_new = v_1 - v_diff_1_o * (2f * m_2 / (m_1 + m_2));
+        v_2_new = v_2 - v_diff_2_o * (2f * m_1 / (m_1 + m_2));
 
         // Confirm conservation.
         var K_diff_new = 0.50f * m_1 * m_2 / (m_1 + m_2) * (v_1_new - v_2_new).sqrMagnitude;

@@ -282,6 +282,20 @@ public class ShipJobsWave3Tests
         Assert.False(cruise.VelocityLocked.Value);
     }
 
+    // A ship running head-on into a ship of the same mass at rest stops, and the other moves off
+    // with its speed: momentum and energy are kept.
+    [Fact]
+    public void ShipsOfTheSameMassExchangeTheirVelocitiesInAHeadOnCollision()
+    {
+        PlayerShipCollision.GetCollisionVelocities(
+            Vector3.zero, new Vector3(2f, 0f, 0f), 1f,
+            new Vector3(1f, 0f, 0f), Vector3.zero, 1f,
+            out var shipVelocity, out var otherVelocity, out _, out _);
+
+        Assert.Equal(Vector3.zero, shipVelocity);
+        Assert.Equal(new Vector3(2f, 0f, 0f), otherVelocity);
+    }
+
     /// <summary>
     /// The crew's ship with its jump system, helm and void drive of two engines, each with its
     /// charge lever, as the ship prefab holds them.
