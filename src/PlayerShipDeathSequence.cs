@@ -167,8 +167,14 @@ public partial class PlayerShipDeathSequence : MonoBehaviour
 
     public void DisableShipRenderers()
     {
-        // The delay runs on a DOTween call, not on this coroutine, and deactivates the whole
-        // GameObject when it fires.
-        DOVirtual.DelayedCall(disableRenderersDelay, () => gameObject.SetActive(false));
+        // The delay runs on a DOTween call, not on this coroutine, and turns off the ship's
+        // renderers when it fires, leaving the GameObject active.
+        DOVirtual.DelayedCall(disableRenderersDelay, () =>
+        {
+            foreach (Renderer shipRenderer in GetComponentsInChildren<Renderer>())
+            {
+                shipRenderer.enabled = false;
+            }
+        });
     }
 }
