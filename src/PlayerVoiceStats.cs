@@ -96,7 +96,7 @@ public class PlayerVoiceStats : MonoBehaviour
                     pos.y = 0;
                 }else if (inElevator)
                 {
-                    var stats = CoopBuddyStatsSync.Instance;
+                    var stats = coopStats;
                     int elevatorPos = stats.PlayerListPosition.Value + 1;
                     // Elevator origin per slot: x = -3.009 + 7.7 × (slot + 0.5), so slot 0 gives
                     // about 0.84 and slot 1 about 8.54.
