@@ -40,7 +40,7 @@ public class PositionedObject : MonoBehaviour, IPunObservable
             if ((updateMask & (int)UpdateStates.Rotation) != 0)
                 UpdateRotation(objTransform.localRotation);
 
-            if (objTransform.transform.parent != previousParent)
+            if (objTransform.transform.parent != null && objTransform.transform.parent != previousParent)
             {
                 PhotonView newParent = objTransform.transform.parent.GetComponent<PhotonView>();
                 UpdateParent(newParent);
