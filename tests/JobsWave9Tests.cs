@@ -117,6 +117,28 @@ public class JobsWave9Tests
         Assert.Throws<NotSupportedException>(() => effects.ActivateProfile(new UnhandledProfile()));
     }
 
+    // A profile switched off gives way to the newer one: the blur follows the profile still on.
+    [Fact]
+    public void AProfileSwitchedOffGivesWayToTheNewerOne()
+    {
+        Engine.Reset();
+        var effects = MakeEffectsController();
+
+        var older = effects.ActivateProfile(new PostEffectProfileBlur { Intensity = 1f });
+        older.IsTimed = true;
+        older.TimeRemaining = 10f;
+        var newer = effects.ActivateProfile(new PostEffectProfileBlur { Intensity = 1f });
+        newer.IsTimed = true;
+        newer.TimeRemaining = 10f;
+        newer.IntensityMultiplier = 0.25f;
+        Engine.RunFrames(1);
+        Assert.Equal(16f, effects._blur.gaussianStart.value, 3);
+
+        older.IsActive = false;
+        Engine.RunFrames(1);
+        Assert.Equal(4f, effects._blur.gaussianStart.value, 3);
+    }
+
     /// <summary>
     /// A hint shown when the local player takes a damage type, as the tutorial sets them up: its
     /// condition tells the hints controller of each change.

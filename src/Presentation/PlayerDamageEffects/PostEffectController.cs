@@ -119,13 +119,14 @@ namespace Presentation.PlayerDamageEffects
 
         public override void ProfileUpdate()
         {
-            // Only the first profile drives bloom. When the list empties, the last values written
-            // stay in place.
-            if (_activeProfiles.Count == 0) return;
+            // Only the first active profile drives bloom. When no active profile is left, the last
+            // values written stay in place.
+            var activeProfile = _activeProfiles.Find(p => p.IsActive);
+            if (activeProfile == null) return;
 
             // A multiplier of 0.5 gives an intensity of 0.155 and a scatter of 0.8.
-            var currentIntensityValue = Mathf.Lerp(BLOOM_INTENSITY_VALUES[0], BLOOM_INTENSITY_VALUES[1], _activeProfiles[0].intensityMultiplyer);
-            var currentScatterRadius = Mathf.Lerp(BLOOM_SCATTER_VALUES[0], BLOOM_SCATTER_VALUES[1], _activeProfiles[0].intensityMultiplyer);
+            var currentIntensityValue = Mathf.Lerp(BLOOM_INTENSITY_VALUES[0], BLOOM_INTENSITY_VALUES[1], activeProfile.intensityMultiplyer);
+            var currentScatterRadius = Mathf.Lerp(BLOOM_SCATTER_VALUES[0], BLOOM_SCATTER_VALUES[1], activeProfile.intensityMultiplyer);
             _bloom.intensity.value = currentIntensityValue;
             _bloom.scatter.value = currentScatterRadius;
         }
@@ -147,14 +148,15 @@ namespace Presentation.PlayerDamageEffects
 
         public override void ProfileUpdate()
         {
-            if (_activeProfiles.Count > 0)
+            var activeProfile = _activeProfiles.Find(p => p.IsActive);
+            if (activeProfile != null)
             {
-                var currentRadius = Mathf.Lerp(0, BLUR_RADIUS, _activeProfiles[0].intensityMultiplyer);
+                var currentRadius = Mathf.Lerp(0, BLUR_RADIUS, activeProfile.intensityMultiplyer);
                 _blur.gaussianStart.value = currentRadius;
             }
             else
             {
-                // With no profiles, gaussianStart is reset to 0 on every frame.
+                // With no active profiles, gaussianStart is reset to 0 on every frame.
                 _blur.gaussianStart.value = INACTIVE_BLUR_VALUE;
             }
         }

@@ -4,8 +4,8 @@ using ColorAdjustments = UnityEngine.Rendering.HighDefinition.ColorAdjustments;
 namespace Presentation.PlayerDamageEffects
 {
     /// <summary>
-    /// Drives the color filter of a ColorAdjustments override from the first color profile; with
-    /// none left the filter goes back to what it was when the controller was made.
+    /// Drives the color filter of a ColorAdjustments override from the first active color profile;
+    /// with none left the filter goes back to what it was when the controller was made.
     /// </summary>
     public class PostEffectControllerColor : PostEffectController<PostEffectProfileColor>
     {
@@ -27,8 +27,9 @@ namespace Presentation.PlayerDamageEffects
         {
             if (_colorAdjustments == null) return;
 
-            _colorAdjustments.colorFilter.value = _activeProfiles.Count > 0
-                ? Color.Lerp(_inactiveColor, _activeProfiles[0].Profile.Color, _activeProfiles[0].ActiveIntensity)
+            var activeProfile = _activeProfiles.Find(p => p.IsActive);
+            _colorAdjustments.colorFilter.value = activeProfile != null
+                ? Color.Lerp(_inactiveColor, activeProfile.Profile.Color, activeProfile.ActiveIntensity)
                 : _inactiveColor;
         }
     }

@@ -4,8 +4,8 @@ using UnityEngine.Rendering.HighDefinition;
 namespace Presentation.PlayerDamageEffects
 {
     /// <summary>
-    /// Drives a FilmGrain override's intensity from the first grain profile; with none left it
-    /// goes back to what it was when the controller was made.
+    /// Drives a FilmGrain override's intensity from the first active grain profile; with none left
+    /// it goes back to what it was when the controller was made.
     /// </summary>
     public class PostEffectControllerFilmGrain : PostEffectController<PostEffectProfileFilmGrain>
     {
@@ -27,8 +27,9 @@ namespace Presentation.PlayerDamageEffects
         {
             if (_filmGrain == null) return;
 
-            _filmGrain.intensity.value = _activeProfiles.Count > 0
-                ? Mathf.Lerp(_inactiveIntensity, 1f, _activeProfiles[0].ActiveIntensity)
+            var activeProfile = _activeProfiles.Find(p => p.IsActive);
+            _filmGrain.intensity.value = activeProfile != null
+                ? Mathf.Lerp(_inactiveIntensity, 1f, activeProfile.ActiveIntensity)
                 : _inactiveIntensity;
         }
     }

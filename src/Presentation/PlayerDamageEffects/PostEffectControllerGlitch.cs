@@ -1,8 +1,8 @@
 namespace Presentation.PlayerDamageEffects
 {
     /// <summary>
-    /// Sets every setting of a Kino glitch override to the first glitch profile's intensity, and
-    /// to 0 with none left.
+    /// Sets every setting of a Kino glitch override to the first active glitch profile's intensity,
+    /// and to 0 with none left.
     /// </summary>
     public class PostEffectControllerGlitch : PostEffectController<PostEffectProfileGlitch>
     {
@@ -22,7 +22,8 @@ namespace Presentation.PlayerDamageEffects
         {
             if (_glitch == null) return;
 
-            float intensity = _activeProfiles.Count > 0 ? _activeProfiles[0].ActiveIntensity : 0f;
+            var activeProfile = _activeProfiles.Find(p => p.IsActive);
+            float intensity = activeProfile != null ? activeProfile.ActiveIntensity : 0f;
             _glitch.block.value = intensity;
             _glitch.drift.value = intensity;
             _glitch.jitter.value = intensity;

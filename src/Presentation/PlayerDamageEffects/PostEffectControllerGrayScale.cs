@@ -4,8 +4,8 @@ using ColorAdjustments = UnityEngine.Rendering.HighDefinition.ColorAdjustments;
 namespace Presentation.PlayerDamageEffects
 {
     /// <summary>
-    /// Lowers a ColorAdjustments override's saturation toward gray (-100) from the first gray
-    /// profile; with none left it goes back to what it was when the controller was made.
+    /// Lowers a ColorAdjustments override's saturation toward gray (-100) from the first active
+    /// gray profile; with none left it goes back to what it was when the controller was made.
     /// </summary>
     public class PostEffectControllerGrayScale : PostEffectController<PostEffectProfileGrayScale>
     {
@@ -29,8 +29,9 @@ namespace Presentation.PlayerDamageEffects
         {
             if (_grayScale == null) return;
 
-            _grayScale.saturation.value = _activeProfiles.Count > 0
-                ? Mathf.Lerp(_inactiveSaturation, GRAY_SATURATION, _activeProfiles[0].ActiveIntensity)
+            var activeProfile = _activeProfiles.Find(p => p.IsActive);
+            _grayScale.saturation.value = activeProfile != null
+                ? Mathf.Lerp(_inactiveSaturation, GRAY_SATURATION, activeProfile.ActiveIntensity)
                 : _inactiveSaturation;
         }
     }
