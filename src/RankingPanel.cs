@@ -34,6 +34,8 @@ public partial class RankingPanel : MonoBehaviour
 
     public bool switchingToAscending;
 
+    private bool showingAscending;
+
 
     #region Favor Level Methods
 
@@ -64,9 +66,9 @@ public partial class RankingPanel : MonoBehaviour
     public void SetNextFavorLevel()
     {
         int rankIndex = this.GetLocalizedRank().Level;
-        // The rank is shifted down by one, clamped at 0. For example, level 3 builds the rewards
-        // for rank 2.
-        rankIndex = rankIndex == 0 ? 0 : rankIndex - 1;
+        // The rank is shifted up by one, clamped at the last rank. For example, level 3 builds the
+        // rewards for rank 4.
+        rankIndex = Math.Min(rankIndex + 1, Globals._MAX_RANK - 1);
 
         this.nextFavorLevelVe.Clear();
         var rewards = this.SetFavorLevelReward(rankIndex, this.nextFavorLevelVe);
@@ -108,17 +110,18 @@ public partial class RankingPanel : MonoBehaviour
             return;
         }
         this.switchingToAscending = true;
+        this.showingAscending     = !this.showingAscending;
 
-        // The flag is always true at this point, so panel is always leftPanel and oppositePanel is
-        // always rightPanel.
-        VisualElement panel          = this.switchingToAscending ? this.leftPanel : this.rightPanel;
-        VisualElement oppositePanel  = this.switchingToAscending ? this.rightPanel : this.leftPanel;
+        // The panels follow the order being shown: ascending uses leftPanel, descending uses
+        // rightPanel.
+        VisualElement panel          = this.showingAscending ? this.leftPanel : this.rightPanel;
+        VisualElement oppositePanel  = this.showingAscending ? this.rightPanel : this.leftPanel;
 
         this.rankListScrollViewElement.Clear();
 
         var unlocks = panel.Q<ScrollView>("UnlockedList");
         // The list is filled after 350 ms, partway through the 1 second tween.
-        unlocks.schedule.Execute(() => this.SetPanelAscended(panel, this.switchingToAscending)).ExecuteLater(350);
+        unlocks.schedule.Execute(() => this.SetPanelAscended(panel, this.showingAscending)).ExecuteLater(350);
 
         var sequence = DOTween.Sequence();
         sequence.Join(oppositePanel.transform.DOLocalMoveX(panel.transform.position.x, 1));
