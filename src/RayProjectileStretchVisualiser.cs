@@ -34,7 +34,7 @@ public class RayProjectileStretchVisualiser : MonoBehaviour
         hitPointEffect.Stop();
         projectile.onRayStarted.AddListener(() => RayActivationChange(true));
         projectile.onRayTick.AddListener(OnRayShoot);
-        projectile.onRayStopped.AddListener(() => hitPointEffect.Stop());
+        projectile.onRayStopped.AddListener(() => { hitPointEffect.Stop(); RayActivationChange(false); });
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
