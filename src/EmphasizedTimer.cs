@@ -25,10 +25,10 @@ public class EmphasizedTimer : EmphasizedObjectiveUIBase
         UpdateIconCount(1);
 
         // The cast happens before the null check below, so _wait is null whenever there is no
-        // timer.
-        _wait = _wait = (WaitDuration)((MissionProtectBC)missionBeh)._waitTimer;
+        // timer, as for a neutral protect behaviour.
+        _wait = _wait = (WaitDuration)(missionBeh as MissionProtectBC)?._waitTimer;
 
-        if (((MissionProtectBC)missionBeh)._waitTimer != null)
+        if ((missionBeh as MissionProtectBC)?._waitTimer != null)
         {
             _timer = IconContainer.Q<UnityEngine.UIElements.Label>(className: "emphasized-label-center");
             _timer.text = _wait.fTimer.ToString("F2");
@@ -61,10 +61,11 @@ public class EmphasizedTimer : EmphasizedObjectiveUIBase
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void EndTimer()
     {
-        _timer.text = "0.0";
-        // Adds two icons per active target on top of the icons already in IconList, then fills
+        if (_timer != null)
+            _timer.text = "0.0";
+        // Adds two icons per live target on top of the icons already in IconList, then fills
         // pairs from index 0.
-        UpdateIconCount((IconList[0].missionBehaviour.params_.targets.Count(x => x.gameObject.activeSelf) * 2));
+        UpdateIconCount((IconList[0].missionBehaviour.params_.targets.Count(x => x) * 2));
 
         int i = 0;
         foreach (OrbitObject target in IconList[0].missionBehaviour.params_.targets)

@@ -134,6 +134,25 @@ public class GameplayEarlyJobsTests
         Assert.Equal(45f, pivot.QuatToPerspectiveRot(pivot.localRotation).y, 2);
     }
 
+    // A pivot with uneven yaw limits turns by the gunner's input alone and stops at its own limit.
+    [Fact]
+    public void APivotWithUnevenLimitsTurnsByTheInputAndStopsAtItsLimit()
+    {
+        Engine.Reset();
+        var turret = MakeTurret();
+        var pivot = turret.pivotRoot;
+        pivot.MinAngleYaw = -30;
+        pivot.MaxAngleYaw = 50;
+        turret.PlayerTakeoverLocal();
+
+        turret.SendInput(WeaponActionType.TorpedoWeaponYaw, new Vector2(0, 20));
+        Assert.Equal(20f, pivot.QuatToPerspectiveRot(pivot.localRotation).y, 2);
+        turret.SendInput(WeaponActionType.TorpedoWeaponYaw, new Vector2(0, 20));
+        Assert.Equal(40f, pivot.QuatToPerspectiveRot(pivot.localRotation).y, 2);
+        turret.SendInput(WeaponActionType.TorpedoWeaponYaw, new Vector2(0, 20));
+        Assert.Equal(50f, pivot.QuatToPerspectiveRot(pivot.localRotation).y, 2);
+    }
+
     // Job 3: pulling the trigger starts a salvo that fires the barrel and spends the magazine's
     // rounds; with the magazine empty the barrel stays quiet, and releasing ends the salvo.
     [Fact]
@@ -159,8 +178,30 @@ public class GameplayEarlyJobsTests
         Assert.Equal(1, salvosEnded);
     }
 
+    // A barrel that spaces its volley out fires each shot once, and each volley costs one round.
+    [Fact]
+    public void ABarrelWithDelayedMultiFireFiresEachShotOnce()
+    {
+        Engine.Reset();
+        var turret = MakeTurret();
+        var barrel = turret.barrelList[0];
+        barrel.useDelayedMultiFire = true;
+        barrel.multiFireInterval = 0.05f;
+        var magazine = (BulletMagazine)turret.MagazineModule;
+        int shots = 0;
+        barrel.OnFire.AddListener(() => shots++);
+        turret.PlayerTakeoverLocal();
+
+        turret.SendInput(WeaponActionType.Shoot, true);
+        Engine.RunFrames(120);
+
+        Assert.Equal(2, shots);
+        Assert.Equal(0f, magazine.AmmoLoaded);
+    }
+
     // Job 4: the gunner's reload tops the magazine up from the ammo crate in its rack; a crate
-    // that holds no ammunition loads nothing, and the short reload costs a round.
+    // that holds no ammunition loads nothing, and the short reload costs a round. The reload
+    // takes its time before the magazine is loaded.
     [Theory]
     [InlineData(SYSALIN.Ship.Object.ResourceType.SmallAmmo, 4f, 8f)]
     [InlineData(SYSALIN.Ship.Object.ResourceType.Oxygen, 1f, 10f)]
@@ -190,7 +231,10 @@ public class GameplayEarlyJobsTests
         turret.PlayerTakeoverLocal();
 
         turret.SendInput(WeaponActionType.AltSecondary, true);
+        Assert.True(magazine.IsReloading);
+        Engine.RunFrames(90);
 
+        Assert.False(magazine.IsReloading);
         Assert.Equal(loaded, magazine.AmmoLoaded, 2);
         Assert.Equal(left, crate.Amount, 2);
     }

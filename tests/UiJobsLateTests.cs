@@ -184,11 +184,33 @@ public class UiJobsLateTests
     }
 
     /// <summary>
+    /// Job 42: a long-press switch left alone never reaches its threshold; held for its hold time,
+    /// it reaches it once.
+    /// </summary>
+    [Fact]
+    public void ALongPressSwitchReachesItsThresholdOnlyWhenHeldForItsHoldTime()
+    {
+        Engine.Reset();
+        var clicker = new GameObject("PowerSwitch").AddComponent<Interactions.LongPressSwitchClicker>();
+        clicker._autoCompleteThreshold = 0.9f;
+        clicker.OnResetReached = new UnityEngine.Events.UnityEvent();
+        var reached = 0;
+        clicker.OnAutoCompleteThresholdReached += () => reached++;
+
+        Engine.RunFrames(120);
+        Assert.Equal(0, reached);
+
+        clicker.StartClick();
+        Engine.RunFrames(90);
+        Assert.Equal(1, reached);
+    }
+
+    /// <summary>
     /// A sector edge as the scene holds it: registers its sphere with the controller.
     /// </summary>
     class SectorEdge : IPlayableAreaDefiner
     {
-        public PlayableArea PlayableAreaDefinition { get; } = new PlayableArea { Center = Vector3.zero, Radius = 10f };
+        public PlayableArea PlayableAreaDefinition { get; } = new PlayableArea { Center = Vector3.zero, Radius = 10f, Bounciness = 0.5f };
     }
 
     /// <summary>
@@ -215,6 +237,45 @@ public class UiJobsLateTests
         ship.position = new Vector3(12f, 0f, 0f);
         Engine.RunFrames(3);
         Assert.True(Opsive.UltimateCharacterController.Character.MovementTypes.Flying.FlyingMovement.Velocity.x < 0f);
+    }
+
+    /// <summary>
+    /// Job 43: the jetpack is refused while a menu is open; with the menu closed it starts, and
+    /// holding forward thrust moves the character forward.
+    /// </summary>
+    [Fact]
+    public void TheJetpackWaitsForAClosedMenuAndItsThrustMovesTheCharacter()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        new GameObject("Gameplay").AddComponent<SYSALIN.Game.GameplayManager>();
+        var playerObject = new GameObject("LocalPlayer");
+        playerObject.SetActive(false);
+        playerObject.AddComponent<PhotonView>();
+        playerObject.AddComponent<Rigidbody>().isKinematic = true;
+        var locomotion = playerObject.AddComponent<CustomCharacterLocomotion>();
+        var player = playerObject.AddComponent<SYSALIN.Game.Player.LocalPlayer>();
+        player.Locomotion = locomotion;
+        var inputs = ScriptableObject.CreateInstance<InputActionReferences>();
+        foreach (var name in new[] { "EVAAscend", "EVADescend", "Horizontal", "Vertical", "EVADash" })
+        {
+            var action = new InputAction(name);
+            action.Enable();
+            typeof(InputActionReferences).GetField(name).SetValue(inputs, InputActionReference.Create(action));
+        }
+        player.inputActionReferences = inputs;
+        playerObject.SetActive(true);
+        var jetpack = locomotion.AddAbility<FlyJetpack>();
+        Engine.RunFrames(1);
+
+        player.OnMenuChanged(true);
+        Assert.False(locomotion.TryStartAbility(jetpack));
+        player.OnMenuChanged(false);
+        Assert.True(locomotion.TryStartAbility(jetpack));
+        inputs.Vertical.action.Press();
+        Engine.RunFrames(30);
+
+        Assert.True(playerObject.transform.position.z > 0.5f);
     }
 
     /// <summary>
@@ -314,6 +375,45 @@ public class UiJobsLateTests
         platform.Atmosphere = new Gameplay.Atmosphere.AtmosphereValues { Irradiation = 4f };
         Engine.RunFrames(20);
         Assert.Equal(3f, attributes.GetAttribute("Irradiation").RecoverRate);
+    }
+
+    /// <summary>
+    /// Job 28: a platform's radiation that falls to zero holds the character's irradiation, and one
+    /// that then turns negative makes it recover again.
+    /// </summary>
+    [Fact]
+    public void ACharactersIrradiationRecoversWhenThePlatformsRadiationTurnsNegativeAfterZero()
+    {
+        Engine.Reset();
+        var platform = new GameObject("Wreck").AddComponent<Gameplay.SpacePlatforms.SpacePlatform>();
+        platform.gameObject.AddComponent<RoomAtmosphereController>();
+        platform.Atmosphere = new Gameplay.Atmosphere.AtmosphereValues { Irradiation = 0f };
+        var character = new GameObject("Character");
+        character.SetActive(false);
+        var attributes = character.AddComponent<AttributeManager>();
+        attributes.Attributes = new[] { new Opsive.UltimateCharacterController.Traits.Attribute("Irradiation", 0f) };
+        character.AddComponent<PhotonView>();
+        var locomotion = character.AddComponent<CustomCharacterLocomotion>();
+        character.AddComponent<SYSALIN.Game.Player.PlayerParameters>();
+        var player = character.AddComponent<SYSALIN.Game.Player.Player>();
+        player.Locomotion = locomotion;
+        var trackerObject = new GameObject("AtmosphereTracker");
+        trackerObject.transform.SetParent(character.transform);
+        trackerObject.AddComponent<CharacterAtmosphericDataTracker>();
+        var irradiation = character.AddComponent<CharacterIrradiation>();
+        irradiation.AtmosphereIrradiationIntakeMultiplier = 1.5f;
+        irradiation.EnvironmentAttributeUpdateInterval = 0.25f;
+        character.SetActive(true);
+        Engine.RunFrames(1);
+
+        player.SetConnectedSpacePlatform(3, platform);
+        Engine.RunFrames(20);
+        Assert.False(attributes.GetAttribute("Irradiation").AutoUpdate);
+
+        platform.Atmosphere = new Gameplay.Atmosphere.AtmosphereValues { Irradiation = -2f };
+        Engine.RunFrames(20);
+        Assert.Equal(3f, attributes.GetAttribute("Irradiation").RecoverRate);
+        Assert.True(attributes.GetAttribute("Irradiation").AutoUpdate);
     }
 
     /// <summary>
