@@ -147,10 +147,7 @@ public partial class ClonetubeUIController : MonoBehaviour
 
 		Action apply = () => SetAnimationState(active);
 
-		if (_hasLeftOnce)
-			apply();
-		else
-			_onInitialized += apply;
+		RunOnceInitialized(apply);
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
@@ -168,10 +165,7 @@ public partial class ClonetubeUIController : MonoBehaviour
 				_meterFill.style.height = new StyleLength(Length.Percent(percentRemapped * 100f));		
 		};
 
-		if (_hasLeftOnce)
-			apply();
-		else
-			_onInitialized += apply;
+		RunOnceInitialized(apply);
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
@@ -188,10 +182,7 @@ public partial class ClonetubeUIController : MonoBehaviour
 			UpdateAnchor(_unlockAnchor, percent / 100f, ref _unlockPercent);
 		};
 
-		if (_hasLeftOnce)
-			apply();
-		else
-			_onInitialized += apply;
+		RunOnceInitialized(apply);
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
@@ -233,6 +224,14 @@ public partial class ClonetubeUIController : MonoBehaviour
 			}
 		};
 
+		RunOnceInitialized(apply);
+	}
+
+	/// <summary>
+	/// Runs the update now once setup is done, or adds it to the actions that setup runs.
+	/// </summary>
+	private void RunOnceInitialized(Action apply)
+	{
 		if (_hasLeftOnce)
 			apply();
 		else

@@ -50,6 +50,11 @@ namespace Presentation.PlayerDamageEffects
         /// </summary>
         public List<ActivePostEffectProfile<T>> _activeProfiles = new List<ActivePostEffectProfile<T>>();
 
+        /// <summary>
+        /// The oldest profile that is still switched on, or null when none is.
+        /// </summary>
+        public ActivePostEffectProfile<T> FirstActiveProfile => _activeProfiles.Find(p => p.IsActive);
+
         public void AttachProfile(ActivePostEffectProfile<T> activePostEffectProfile)
         {
             // add to shared list
@@ -121,7 +126,7 @@ namespace Presentation.PlayerDamageEffects
         {
             // Only the first active profile drives bloom. When no active profile is left, the last
             // values written stay in place.
-            var activeProfile = _activeProfiles.Find(p => p.IsActive);
+            var activeProfile = FirstActiveProfile;
             if (activeProfile == null) return;
 
             // A multiplier of 0.5 gives an intensity of 0.155 and a scatter of 0.8.
@@ -148,7 +153,7 @@ namespace Presentation.PlayerDamageEffects
 
         public override void ProfileUpdate()
         {
-            var activeProfile = _activeProfiles.Find(p => p.IsActive);
+            var activeProfile = FirstActiveProfile;
             if (activeProfile != null)
             {
                 var currentRadius = Mathf.Lerp(0, BLUR_RADIUS, activeProfile.intensityMultiplyer);

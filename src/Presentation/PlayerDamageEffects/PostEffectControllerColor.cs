@@ -27,7 +27,7 @@ namespace Presentation.PlayerDamageEffects
         {
             if (_colorAdjustments == null) return;
 
-            var activeProfile = _activeProfiles.Find(p => p.IsActive);
+            var activeProfile = FirstActiveProfile;
             _colorAdjustments.colorFilter.value = activeProfile != null
                 ? Color.Lerp(_inactiveColor, activeProfile.Profile.Color, activeProfile.ActiveIntensity)
                 : _inactiveColor;

@@ -27,7 +27,7 @@ namespace Presentation.PlayerDamageEffects
         {
             if (_filmGrain == null) return;
 
-            var activeProfile = _activeProfiles.Find(p => p.IsActive);
+            var activeProfile = FirstActiveProfile;
             _filmGrain.intensity.value = activeProfile != null
                 ? Mathf.Lerp(_inactiveIntensity, 1f, activeProfile.ActiveIntensity)
                 : _inactiveIntensity;

@@ -22,7 +22,7 @@ namespace Presentation.PlayerDamageEffects
         {
             if (_glitch == null) return;
 
-            var activeProfile = _activeProfiles.Find(p => p.IsActive);
+            var activeProfile = FirstActiveProfile;
             float intensity = activeProfile != null ? activeProfile.ActiveIntensity : 0f;
             _glitch.block.value = intensity;
             _glitch.drift.value = intensity;

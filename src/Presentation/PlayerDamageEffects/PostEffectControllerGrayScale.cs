@@ -29,7 +29,7 @@ namespace Presentation.PlayerDamageEffects
         {
             if (_grayScale == null) return;
 
-            var activeProfile = _activeProfiles.Find(p => p.IsActive);
+            var activeProfile = FirstActiveProfile;
             _grayScale.saturation.value = activeProfile != null
                 ? Mathf.Lerp(_inactiveSaturation, GRAY_SATURATION, activeProfile.ActiveIntensity)
                 : _inactiveSaturation;
