@@ -47,6 +47,34 @@ public class NpcLeftoverTests
         };
     }
 
+    /// <summary>
+    /// An NPC craft (body, mover and shooter) whose shooter holds one BoltWeapon.
+    /// </summary>
+    static (GameObject npcObject, SYSALIN.Game.SpaceObjects.Controllers.NpcShooter shooter, Gameplay.NPC.NpcWeapon weapon) ArmedNpc(string name)
+    {
+        var npcObject = new GameObject(name);
+        npcObject.AddComponent<PhotonView>();
+        var npc = npcObject.AddComponent<SpaceCraft>();
+        npcObject.AddComponent<Rigidbody>().useGravity = false;
+        npcObject.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.NpcShipMover>();
+        var shooter = npcObject.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.NpcShooter>();
+        var weapon = BoltWeapon(npc.transform);
+        shooter.Weapons.Add(weapon);
+        return (npcObject, shooter, weapon);
+    }
+
+    /// <summary>
+    /// A craft at position for the NPCs to aim at.
+    /// </summary>
+    static SpaceCraft Raider(Vector3 position)
+    {
+        var raider = new GameObject("Raider");
+        raider.AddComponent<PhotonView>();
+        var raiderCraft = raider.AddComponent<SpaceCraft>();
+        raiderCraft.transform.position = position;
+        return raiderCraft;
+    }
+
     // Job 34: a reinforcer ordered against a raider brings in its entry's three units around
     // itself, on its side, sends them at the raider, and brings no more while
     // they live.
@@ -82,10 +110,7 @@ public class NpcLeftoverTests
         var ai = summonerObject.AddComponent<NpcAI>();
         ai.InsertBehaviour(0, reinforce);
         ai.InsertBehaviour(1, new BehIdle());
-        var raider = new GameObject("Raider");
-        raider.AddComponent<PhotonView>();
-        var raiderCraft = raider.AddComponent<SpaceCraft>();
-        raiderCraft.transform.position = new Vector3(0, 0, 300);
+        var raiderCraft = Raider(new Vector3(0, 0, 300));
         Engine.RunFrames(1);
 
         Assert.True(ai.ExecuteCommand(new CommandAttack(raiderCraft)));
@@ -111,14 +136,7 @@ public class NpcLeftoverTests
     {
         Engine.Reset();
         Rooms.JoinOfflineRoom();
-        var npcObject = new GameObject("Interceptor");
-        npcObject.AddComponent<PhotonView>();
-        var npc = npcObject.AddComponent<SpaceCraft>();
-        npcObject.AddComponent<Rigidbody>().useGravity = false;
-        npcObject.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.NpcShipMover>();
-        var shooter = npcObject.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.NpcShooter>();
-        var weapon = BoltWeapon(npc.transform);
-        shooter.Weapons.Add(weapon);
+        var (npcObject, shooter, weapon) = ArmedNpc("Interceptor");
         var shots = 0;
         weapon.OnWeaponProjectileSpawned += _ => shots++;
         var intercept = new BehIntercept { AmountVolleysToFire = 2, ReachDistancePercentOffset = 0.5f, FlyByDistance = 150, ProjectileIndicesToFire = new List<int> { 0 } };
@@ -126,10 +144,7 @@ public class NpcLeftoverTests
         ai.InsertBehaviour(0, intercept);
         ai.InsertBehaviour(1, new BehIdle());
         ai.MovementController = new MovementControllerHumanlike { MaxSpeed = 60f, Acceleration = 60f, MaxAngularVelocity = 180f };
-        var raider = new GameObject("Raider");
-        raider.AddComponent<PhotonView>();
-        var raiderCraft = raider.AddComponent<SpaceCraft>();
-        raiderCraft.transform.position = new Vector3(0, 0, 400);
+        var raiderCraft = Raider(new Vector3(0, 0, 400));
         Engine.RunFrames(1);
 
         Assert.True(ai.ExecuteCommand(new CommandAttack(raiderCraft)));
@@ -150,21 +165,11 @@ public class NpcLeftoverTests
     {
         Engine.Reset();
         Rooms.JoinOfflineRoom();
-        var npcObject = new GameObject("Turret");
-        npcObject.AddComponent<PhotonView>();
-        var npc = npcObject.AddComponent<SpaceCraft>();
-        npcObject.AddComponent<Rigidbody>().useGravity = false;
-        npcObject.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.NpcShipMover>();
-        var shooter = npcObject.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.NpcShooter>();
-        var weapon = BoltWeapon(npc.transform);
+        var (npcObject, shooter, weapon) = ArmedNpc("Turret");
         weapon.AutoShoot = true;
-        shooter.Weapons.Add(weapon);
         var shots = 0;
         weapon.OnWeaponProjectileSpawned += _ => shots++;
-        var raider = new GameObject("Raider");
-        raider.AddComponent<PhotonView>();
-        var raiderCraft = raider.AddComponent<SpaceCraft>();
-        raiderCraft.transform.position = new Vector3(0, 0, 300);
+        var raiderCraft = Raider(new Vector3(0, 0, 300));
         var errors = new List<System.Exception>();
         Engine.ExceptionReported += errors.Add;
         try
@@ -193,14 +198,7 @@ public class NpcLeftoverTests
     {
         Engine.Reset();
         Rooms.JoinOfflineRoom();
-        var npcObject = new GameObject("Gunship");
-        npcObject.AddComponent<PhotonView>();
-        var npc = npcObject.AddComponent<SpaceCraft>();
-        npcObject.AddComponent<Rigidbody>().useGravity = false;
-        npcObject.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.NpcShipMover>();
-        var shooter = npcObject.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.NpcShooter>();
-        var weapon = BoltWeapon(npc.transform);
-        shooter.Weapons.Add(weapon);
+        var (npcObject, shooter, weapon) = ArmedNpc("Gunship");
         weapon.customShootPatternOverride = new ListOfPositionsAndDirectionsToTargetShootPattern
         {
             positionsAndDirections = new List<ListOfPositionsAndDirectionsToTargetShootPattern.PositionAndDirection>
@@ -208,10 +206,7 @@ public class NpcLeftoverTests
                 new ListOfPositionsAndDirectionsToTargetShootPattern.PositionAndDirection { Direction = Quaternion.Euler(0f, 30f, 0f) * Vector3.forward },
             },
         };
-        var raider = new GameObject("Raider");
-        raider.AddComponent<PhotonView>();
-        var raiderCraft = raider.AddComponent<SpaceCraft>();
-        raiderCraft.transform.position = new Vector3(300, 0, 0);
+        var raiderCraft = Raider(new Vector3(300, 0, 0));
         var directions = new List<Vector3>();
         System.Action<SYSALIN.Game.SpaceObjects.Controllers.ShootCommand, SYSALIN.Space.Projectiles.SyncedProjectile> onSpawned =
             (command, _) => directions.Add(command.FireDirection);
@@ -288,10 +283,7 @@ public class NpcLeftoverTests
         var npcObject = new GameObject("Debuffer");
         npcObject.AddComponent<PhotonView>();
         npcObject.AddComponent<SpaceCraft>();
-        var raider = new GameObject("Raider");
-        raider.AddComponent<PhotonView>();
-        var raiderCraft = raider.AddComponent<SpaceCraft>();
-        raiderCraft.transform.position = new Vector3(0, 0, 400);
+        var raiderCraft = Raider(new Vector3(0, 0, 400));
         var hull = new Gameplay.Utilities.ModifiableFloat(100f);
         raiderCraft.Stats.RegisterStat((int)Gameplay.StatType.HullPoints, ref hull);
         var debuff = new BehDebuffApplier
