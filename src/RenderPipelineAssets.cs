@@ -47,7 +47,7 @@ public class HDRPResourceHandle
     }
 
     /// <summary>
-    /// Instantiates a clone so edits to its shared profile stay local to this copy; the clone is
+    /// Instantiates a clone so edits to its own profile stay local to this copy; the clone is
     /// kept across scene loads.
     /// </summary>
     public void Initialize()
@@ -55,7 +55,7 @@ public class HDRPResourceHandle
         //clone to locally modify externally loaded assets
         _gameObject = (GameObject)Object.Instantiate(GraphicsServiceConfig.Instance.HDRPGlobalVolume);
 
-        HDGlobalVolumeProfile = _gameObject.GetComponent<Volume>().sharedProfile;
+        HDGlobalVolumeProfile = _gameObject.GetComponent<Volume>().profile;
         Object.DontDestroyOnLoad(_gameObject);
     }
 
