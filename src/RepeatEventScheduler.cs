@@ -91,15 +91,18 @@ public partial class RepeatEventScheduler : MonoBehaviour
   {
     // Reads Time.time, not fixedTime, so calls line up with frame time.
     var currentTime = Time.time;
-    var indicesToRemove = new List<int>();
-    for (int i = 0; i < ToInvokeEvents.Count; ++i)
+    var handlesToRemove = new List<RepeatEventHandle>();
+    var snapshot = new List<RepeatEventHandle>(ToInvokeEvents);
+    for (int i = 0; i < snapshot.Count; ++i)
     {
-      var eventHandle = ToInvokeEvents[i];
-      // Dead handles are only collected here and removed after the loop, so indices stay valid
-      // while iterating.
+      var eventHandle = snapshot[i];
+      // Handles unregistered by an earlier callback in this tick are skipped.
+      if (!ToInvokeEvents.Contains(eventHandle)) continue;
+      // Dead handles are only collected here and removed after the loop, so the snapshot is not
+      // disturbed while iterating.
       if (!eventHandle.IsAlive())
       {
-        indicesToRemove.Add(i);
+        handlesToRemove.Add(eventHandle);
         continue;
       }
       if (eventHandle.NextExecutionTime > currentTime) continue;
@@ -108,11 +111,11 @@ public partial class RepeatEventScheduler : MonoBehaviour
       // never catch up in a burst.
       eventHandle.NextExecutionTime = currentTime + eventHandle.ExecutionInterval;
     }
-    // Removes in reverse order so earlier removals do not shift the indices still to be removed.
-    for (int i = indicesToRemove.Count - 1; i >= 0; --i)
+    // Removes by handle so entries shifted by callbacks during the loop are not hit.
+    for (int i = handlesToRemove.Count - 1; i >= 0; --i)
     {
-      var indexToRemove = indicesToRemove[i];
-      ToInvokeEvents.RemoveAt(indexToRemove);
+      var handleToRemove = handlesToRemove[i];
+      ToInvokeEvents.Remove(handleToRemove);
     }
   }
 
