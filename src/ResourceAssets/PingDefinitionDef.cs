@@ -25,8 +25,7 @@ namespace ResourceAssets
         }
 
         /// <summary>
-        /// Orders higher categories first; it never returns 0, so equal categories are not treated
-        /// as equal and their order is not stable.
+        /// Orders higher categories first; equal categories compare as equal.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public int CompareTo(PingDefinitionDef other)
@@ -37,7 +36,7 @@ namespace ResourceAssets
                 return -1;
             }
 
-            return 1;
+            return Asset.PingDefinitionCategory < other.Asset.PingDefinitionCategory ? 1 : 0;
         }
     }
 }

@@ -9,12 +9,14 @@ namespace ResourceAssets
         IComparable<ScriptableObjectDef>
     {
         /// <summary>
-        /// Always 1: no ordering between definitions.
+        /// All defs compare as equal (null sorts first): no ordering between definitions.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public int CompareTo(ScriptableObjectDef other)
         {
-            return 1;
+            if (ReferenceEquals(other, null))
+                return 1;
+            return 0;
         }
     }
 }

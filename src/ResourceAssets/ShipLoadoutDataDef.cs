@@ -41,7 +41,7 @@ namespace ResourceAssets
         }
         
         /// <summary>
-        /// Higher rarity sorts first; never returns 0, so equal rarities have no stable order.
+        /// Higher rarity sorts first; equal rarities compare as equal.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public int CompareTo(ShipLoadoutDataDef other)
@@ -51,7 +51,7 @@ namespace ResourceAssets
                 return -1;
             }
 
-            return 1;
+            return LoadoutContextInfo.ShipContextInfo.Rarity < other.LoadoutContextInfo.ShipContextInfo.Rarity ? 1 : 0;
         }
     }
 }

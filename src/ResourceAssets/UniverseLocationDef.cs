@@ -20,12 +20,14 @@ namespace ResourceAssets
         }
 
         /// <summary>
-        /// Always 1, so sorting leaves no defined order.
+        /// All defs compare as equal (null sorts first), so sorting leaves no defined order.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public int CompareTo(UniverseLocationDef other)
         {
-            return 1;
+            if (ReferenceEquals(other, null))
+                return 1;
+            return 0;
         }
     }
 }
