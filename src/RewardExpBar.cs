@@ -490,8 +490,8 @@ public partial class RewardExpBar : MonoBehaviour
         rankUpContainer.schedule.Execute(()=>totalXpAmount = (int)rankRewards.GetTotalValue());
         rankUpContainer.schedule.Execute(()=>GetComponent<RewardController>().AddDuplicateRewards(alreadyGivenRewards));
 
-        // When showSources is set, the rankRewards text must parse as an int at this point.
-        rankUpContainer.schedule.Execute(()=>rankRewards.text = showSources ? (int.Parse(rankRewards.text) + oldTotalXpAmount).ToString() : "0");
+        // When showSources is set, rankRewards text that does not parse as an int counts as 0.
+        rankUpContainer.schedule.Execute(()=>rankRewards.text = showSources ? ((int.TryParse(rankRewards.text, out var parsedRewards) ? parsedRewards : 0) + oldTotalXpAmount).ToString() : "0");
 
         this.sequence = slider;
         ShowSequence();
