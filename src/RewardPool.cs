@@ -114,8 +114,9 @@ public partial class RewardPool : ScriptableObject, ISelfReferencingResourceAsse
         UnlockItemRef sourceReward = null;
         int randIndex;
 
-        // If the container is not in PlayerData, duplicates are not filtered at all, and only the
-        // upgrade or default steps below can produce a reward.
+        // If the container is not in PlayerData, nothing is drawn here; the upgrade step below
+        // only climbs the rarities and, as the default step needs the container too, the result
+        // is null.
         if (PlayerData.metagameDataContainers.TryGetValue(this.ContainerGuid, out var container))
         {
             var unlockedRefs = container.UnlockedUnlockableItemRefs;
@@ -132,7 +133,7 @@ public partial class RewardPool : ScriptableObject, ISelfReferencingResourceAsse
             }
             
             // search up or down for a potential non duplicate reward
-            if (!forceNonDuplicate && nonDuplicatedRewards.Count <= 0)
+            if (nonDuplicatedRewards.Count <= 0)
             {
                 // The duplicate is picked once, here, and passed down through the recursive calls,
                 // so every fallback ends on that same item.
@@ -143,8 +144,8 @@ public partial class RewardPool : ScriptableObject, ISelfReferencingResourceAsse
                 }
                  
                 // With a tolerance of 0.5, the search for a non-duplicate runs about half the
-                // time. A tolerance of 1 never runs it.
-                if (duplicateTolerance < Random.Range(0, 1.0f))
+                // time. A tolerance of 1 never runs it unless forceNonDuplicate is set.
+                if (forceNonDuplicate || duplicateTolerance < Random.Range(0, 1.0f))
                 {
                     if (this.canSearchUpwardsForNonDuplicates)
                     {
@@ -231,7 +232,7 @@ public partial class RewardPool : ScriptableObject, ISelfReferencingResourceAsse
         }
 
         // If we still cannot find a reward to give, default it
-        if (rarity != AverageRarity)
+        if (rarity != AverageRarity && PlayerData.metagameDataContainers.TryGetValue(this.ContainerGuid, out _))
         {
             return SelectReward(AverageRarity, forceNonDuplicate, alreadyDecidedDuplicateReward);
         }
