@@ -41,7 +41,7 @@ public class RewardPoolItemUnlocker : MonoBehaviourPun
     public void DataShardsSocketOnAcquireCarryable(Gameplay.Carryables.ICarrier carrier, SYSALIN.Objects.CarryableObject carryable, Gameplay.Carryables.ICarrier previousCarrier)
     {
         //First, only run logic for host
-        if (DataShardsSocket && (PhotonNetwork.OfflineMode || PhotonNetwork.IsMasterClient == false))
+        if (DataShardsSocket && (PhotonNetwork.OfflineMode == false && PhotonNetwork.IsMasterClient == false))
             return;
 
         RewardableCarryable rewardableCarryable = carryable.GetComponent<RewardableCarryable>();

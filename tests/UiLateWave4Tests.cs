@@ -181,13 +181,22 @@ public class UiLateWave4Tests
     /// <summary>
     /// Job 48: a data shard of a valid reward pool placed in the host's shard socket draws the
     /// pool's reward once, and the ship it names is unlocked on every client; the scene's pool tag
-    /// is its own reference to the same pool.
+    /// is its own reference to the same pool. A solo run in offline mode is its own host.
     /// </summary>
-    [Fact]
-    public void ADataShardInTheHostsSocketUnlocksItsPoolsShip()
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void ADataShardInTheHostsSocketUnlocksItsPoolsShip(bool offline)
     {
         Engine.Reset();
-        Rooms.JoinOfflineRoom();
+        if (offline)
+        {
+            PhotonNetwork.Disconnect();
+            PhotonNetwork.OfflineMode = true;
+            PhotonNetwork.CreateRoom(null);
+        }
+        else
+            Rooms.JoinOfflineRoom();
         var unlocks = ScriptableObject.CreateInstance<ResourceAssets.UnlockContainer>();
         var warden = ScriptableObject.CreateInstance<Emote>();
         warden.name = "SHIP-SHARD-WARDEN";
