@@ -126,6 +126,8 @@ namespace SYSALIN.Client.Audio
 
 		public void OnDestroy()
 		{
+			LocalGameState.Instance.OnLocalGameStateChanged -= OnLocalGameStateChanged;
+			Objective.OnObjectiveStateChanged -= OnObjectiveStateChanged;
 			FadeOutAllMusic();
 		}
 
