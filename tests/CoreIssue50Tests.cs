@@ -115,6 +115,11 @@ public class CoreIssue50Tests
         }
         var player = LocalPlayer(shipObject.transform);
         player.gameObject.AddComponent<Opsive.Shared.Game.Character>().cruiseCamera = new GameObject("CruiseCamera").AddComponent<Opsive.UltimateCharacterController.Camera.CameraController>();
+        // The player's atmosphere tracker on the wreck finds no oxygen: the air loss is real.
+        var trackerObject = new GameObject("AtmosphereTracker");
+        trackerObject.transform.SetParent(player.transform);
+        trackerObject.AddComponent<CharacterAtmosphericDataTracker>();
+        Gameplay.SpacePlatforms.PlatformUtils.CurrentWreckPlatform = new GameObject("Wreck").AddComponent<Gameplay.SpacePlatforms.SpacePlatform>();
         var helm = new ControllingHelm { StartType = Opsive.UltimateCharacterController.Character.Abilities.Ability.AbilityStartType.Manual };
         player.Locomotion.Abilities = new Opsive.UltimateCharacterController.Character.Abilities.Ability[] { helm };
         Engine.RunFrames(2);

@@ -336,7 +336,7 @@ namespace SYSALIN.Client.Audio
             // value is currently 0.
             if (!_isBoardingInProgress && airLossParameterTrigger.Value == 0.0f)
             {
-                airLossParameterTrigger.Value = 1.0f;
+                UpdateAirLoss();
             }
         }
 
@@ -393,7 +393,7 @@ namespace SYSALIN.Client.Audio
         {
             // When the tracker was not yet available at Start, it is picked up once the spawn
             // sequence completes.
-            if (airLossParameterTrigger.Value > 0 && _atmosphereData == null)
+            if (_atmosphereData == null)
             {
                 _atmosphereData = CharacterAtmosphericDataTracker.Instance;
                 UpdateAirLoss();
