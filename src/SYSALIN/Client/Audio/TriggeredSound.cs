@@ -64,6 +64,7 @@ namespace SYSALIN.Client.Audio
             // instance is started again instead.
             if (pbState != PLAYBACK_STATE.PLAYING)
             {
+                soundEventInstance.release();
                 soundEventInstance = RuntimeManager.CreateInstance(soundEventReference);
             }
 
