@@ -76,6 +76,10 @@ namespace SYSALIN.Client.Audio
             {
                 return "";
             }
+            if (item.DescriptionId == null)
+            {
+                return item.Text ?? "";
+            }
             var localizationString = LocalizationSubtitleStringTable.GetTable().GetEntry(item.DescriptionId);
             if (localizationString == null)
             {
