@@ -100,9 +100,9 @@ namespace SYSALIN.Client.Modules
         {
             var candidatesSetup = PopulatePotentialEVATargets();
 
-            // Swarms are dropped from the end until candidates exist; with no EVA players this
-            // removes every registered swarm.
-            while (!candidatesSetup && _enemySwarms.Count > 0)
+            // Swarms are dropped from the end only while EVA players exist and candidates are
+            // still missing; with no EVA players the registered swarms are kept.
+            while (!candidatesSetup && _potentialTargets.Count > 0 && _enemySwarms.Count > 0)
             {
                 //1. Remove last swarm
                 _enemySwarms.RemoveAt(_enemySwarms.Count - 1);
@@ -177,9 +177,9 @@ namespace SYSALIN.Client.Modules
 
             var random = swarm.Seed;
 
-            // Seeding from the swarm seed gives the same roll on every call for that swarm, so the
-            // result changes only with distance.
-            var r = new System.Random(random);
+            // Seeding from the swarm seed combined with the server timestamp gives a new roll on
+            // each call for that swarm.
+            var r = new System.Random(unchecked(random * 31 + PhotonNetwork.ServerTimestamp));
 
             float diceRoll = (float)r.NextDouble();
 
