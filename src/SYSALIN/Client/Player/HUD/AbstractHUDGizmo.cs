@@ -25,8 +25,8 @@ namespace SYSALIN.Client.Player.HUD
         [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual void OnEnable()
         {
-            // This subscription is not added to _listeners, so the UnsubscribeAll in OnDisable
-            // does not remove it; each enable adds one more handler.
+            // This subscription is not added to _listeners, so OnDisable removes it explicitly
+            // alongside UnsubscribeAll.
             ClientManager.SClientEvent.InteractionModeChanged += OnInteractionModeChanged;
             UpdateGizmoVisibility();
         }
@@ -35,6 +35,7 @@ namespace SYSALIN.Client.Player.HUD
         public virtual void OnDisable()
         {
             _listeners.UnsubscribeAll();
+            ClientManager.SClientEvent.InteractionModeChanged -= OnInteractionModeChanged;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
