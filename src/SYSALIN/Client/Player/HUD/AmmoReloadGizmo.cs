@@ -225,6 +225,8 @@ namespace SYSALIN.Client.Player.HUD
         return;
       }
 
+      _isReloadingAnimationPlaying = false;
+
       // NOTE: We call this function early, we still need the threshold
 
       // Set to sucess
