@@ -72,8 +72,9 @@ namespace SYSALIN.Client.Player.HUD
             imageBackground.SetAlpha(1);
             
             var lifeform = BetterPlayerControl.LocalLifeform;
-            // Subscribed here on every enable, but never removed from the fates event, so each
-            // enable adds another handler.
+            // Subscribed here on every enable; any earlier subscription is removed first so only
+            // one handler stays attached.
+            lifeform._fates.OnLifeformStateChanged -= OnLifeformStateChanged;
             lifeform._fates.OnLifeformStateChanged += OnLifeformStateChanged;
         }
 
