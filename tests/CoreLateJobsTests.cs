@@ -499,4 +499,36 @@ public class CoreLateJobsTests
         Assert.True(hud.showDamageEffect);
         Assert.Equal(0.2f, hud.currentShownDamageIntensity, 2);
     }
+
+    [Fact]
+    public void AHeavyHitAfterALightOneReplacesTheLightHitsOverlay()
+    {
+        Engine.Reset();
+        var health = new GameObject("PlayerCharacter").AddComponent<CustomCharacterHealth>();
+        health.CharacterAttribute = new Opsive.UltimateCharacterController.Traits.Attribute("Health", 100f);
+        var physical = ScriptableObject.CreateInstance<Gameplay.Damage.DamageType>();
+        var hudObject = new GameObject("IncomingDamage");
+        hudObject.SetActive(false);
+        var hud = hudObject.AddComponent<HUD_PlayerIncomingDamage>();
+        hud._physicalDamageType = physical;
+        hud.gizmoGroup = new GameObject("Overlays");
+        var minor = new GameObject("MinorHit");
+        var major = new GameObject("MajorHit");
+        hud.minorPhysicalDamageEffects = new List<GameObject> { minor };
+        hud.mediumPhysicalDamageEffects = new List<GameObject>();
+        hud.majorPhysicalDamageEffects = new List<GameObject> { major };
+        hud.DurationOfPhysical = 5f;
+        hud.PhysicalFallOff = AnimationCurve.Linear(0f, 1f, 5f, 0f);
+        hudObject.SetActive(true);
+        Engine.RunFrames(1);
+
+        health.ApplyHitDamage(2f, null, physical, Vector3.zero, Quaternion.identity);
+        Engine.RunFrames(1);
+        Assert.True(minor.activeSelf);
+        health.ApplyHitDamage(40f, null, physical, Vector3.zero, Quaternion.identity);
+        Engine.RunFrames(1);
+
+        Assert.True(major.activeSelf);
+        Assert.False(minor.activeSelf);
+    }
 }

@@ -222,25 +222,35 @@ namespace SYSALIN.Client.Player.HUD
             {
                 case ImpactSize.Small:
                 {
-                    if (_physicalCoroutine != null) StopCoroutine(_physicalCoroutine);
+                    StopPhysicalCoroutine();
                     _physicalCoroutine = StartCoroutine(ApplyAnimationOnGizmos(minorPhysicalDamageEffects, DurationOfPhysical, PhysicalFallOff));
                     break;
                 }
                 case ImpactSize.Medium:
                 {
-                    if (_physicalCoroutine != null) StopCoroutine(_physicalCoroutine);
+                    StopPhysicalCoroutine();
                     _physicalCoroutine = StartCoroutine(ApplyAnimationOnGizmos(mediumPhysicalDamageEffects, DurationOfPhysical, PhysicalFallOff));
                     break;
                 }
                 case ImpactSize.Large:
                 {
-                    if (_physicalCoroutine != null) StopCoroutine(_physicalCoroutine);
+                    StopPhysicalCoroutine();
                     _physicalCoroutine = StartCoroutine(ApplyAnimationOnGizmos(majorPhysicalDamageEffects, DurationOfPhysical, PhysicalFallOff));
                     break;
                 }
             }
 
 
+        }
+
+        private void StopPhysicalCoroutine()
+        {
+            if (_physicalCoroutine == null) return;
+            StopCoroutine(_physicalCoroutine);
+            _physicalCoroutine = null;
+            foreach (GameObject g in minorPhysicalDamageEffects) g.SetActive(false);
+            foreach (GameObject g in mediumPhysicalDamageEffects) g.SetActive(false);
+            foreach (GameObject g in majorPhysicalDamageEffects) g.SetActive(false);
         }
         
         
@@ -328,9 +338,8 @@ namespace SYSALIN.Client.Player.HUD
         }
 
         /// <summary>
-        /// The yield is inside the per-object loop, so each pass over the list spans one frame per
-        /// gizmo while i only advances by the last frame's delta; a list of N gizmos runs about N
-        /// times longer than duration.
+        /// Each pass over the list updates every gizmo and then waits one frame, so the fade runs
+        /// for duration regardless of how many gizmos the list holds.
         /// </summary>
         public IEnumerator ApplyAnimationOnGizmos(List<GameObject> gizmosGameObjects, float duration, AnimationCurve curve)
         {
@@ -347,9 +356,9 @@ namespace SYSALIN.Client.Player.HUD
                     {
                         image.color = image.color.WithA(curve.Evaluate(i) * currentShownDamageIntensity);
                     }
-                    
-                    yield return null;
                 }
+                
+                yield return null;
             }
             
             foreach (GameObject gizmosGameObject in gizmosGameObjects)
