@@ -110,7 +110,7 @@ namespace SYSALIN.Client.Player.HUD
       }
 
       // :>
-      if (_heatsink.charge == _heatsink.capacity && _heatsink.chargeHeat < _heatsink.coolingThreshold)
+      if (_heatsink.charge == _heatsink.capacity)
       {
         heatSinkBarFill.color = fireCriticalColor;
       }
