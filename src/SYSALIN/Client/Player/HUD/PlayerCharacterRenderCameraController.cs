@@ -95,18 +95,10 @@ namespace SYSALIN.Client.Player.HUD
 
             if (HUD_WeaponInteractionGizmo.Instance)
             {
-                // This lambda is never removed in OnDestroy.
-                HUD_WeaponInteractionGizmo.Instance.OnWeaponChanged += weaponModule =>
-                {
-                    // Make this WeaponViewpoint the primary camera
-                    if (weaponModule && weaponModule.CompositeWeapon)
-                    {
-                        SecondaryCameras.CycleTo(cam);
-                    }
-                };
+                HUD_WeaponInteractionGizmo.Instance.OnWeaponChanged += OnWeaponChanged;
             }
 
-            // These two subscriptions are also left in place when the object is destroyed.
+            // These subscriptions are removed in OnDestroy.
             BetterPlayerControl.MyPlayer._characterController.OnPersonalLoadoutTerminalCloseUp += OnPersonalLoadoutTerminalCloseUp;
             PlayerClientEvent.PropertyUpdate += OnPlayerLocalCustomizationUpdate;
         }
@@ -118,8 +110,27 @@ namespace SYSALIN.Client.Player.HUD
             {
                 HUD_WeaponControlScreen.Instance.OnWeaponZoomActive -= SetVisibility;
             }
+            if (HUD_WeaponInteractionGizmo.Instance)
+            {
+                HUD_WeaponInteractionGizmo.Instance.OnWeaponChanged -= OnWeaponChanged;
+            }
+            if (BetterPlayerControl.MyPlayer != null)
+            {
+                BetterPlayerControl.MyPlayer._characterController.OnPersonalLoadoutTerminalCloseUp -= OnPersonalLoadoutTerminalCloseUp;
+            }
+            PlayerClientEvent.PropertyUpdate -= OnPlayerLocalCustomizationUpdate;
             this._listeners.UnsubscribeAll();
             this._tween?.Kill();
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void OnWeaponChanged(CompositeWeaponModule weaponModule)
+        {
+            // Make this WeaponViewpoint the primary camera
+            if (weaponModule && weaponModule.CompositeWeapon)
+            {
+                SecondaryCameras.CycleTo(cam);
+            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -221,7 +232,7 @@ namespace SYSALIN.Client.Player.HUD
                         }
                         case PlayerCustomProperties.PROP_EQUIPPED_COLOR:
                         {
-                            currentlyInstantiatedJetpackVisuals.RequiresRefresh = false;
+                            currentlyInstantiatedJetpackVisuals.RequiresRefresh = true;
                             break;
                         }
                         default:
