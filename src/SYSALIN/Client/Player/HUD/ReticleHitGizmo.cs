@@ -55,23 +55,24 @@ namespace SYSALIN.Client.Player.HUD
     {
       PlayerController playerController        = PlayerController.localInstance;
 
-      if (playerController == null && PlayerController.isClientDriving == false)
+      if (playerController == null)
       {
         return;
       }
       playerController.onProjectileHit         -= OnProjectileHit;
+      playerController.onProjectileHit         += OnProjectileHit;
     }
 
     public void OnDisable()
     {
       PlayerController playerController = PlayerController.localInstance;
+      PlayerController.onShipTargeted -= OnTargetDestroyed;
 
-      if (playerController == null && PlayerController.isClientDriving == false)
+      if (playerController == null)
       {
         return;
       }
 
-      PlayerController.onShipTargeted -= OnTargetDestroyed;
       playerController.onProjectileHit         -= OnProjectileHit;
     }
 
