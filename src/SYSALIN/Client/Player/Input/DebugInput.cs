@@ -800,7 +800,7 @@ namespace SYSALIN.Client.Player.Input
                 }
             }
 
-            EncapsulateChild(ship, ref bounds);
+            EncapsulateChild(shipold, ref bounds);
             // The temporary object is moved under the measured object and its original parent is
             // restored before the temporary object is destroyed. Destroy is deferred until the end
             // of the frame.
@@ -2814,18 +2814,21 @@ namespace SYSALIN.Client.Player.Input
             p.achievementScore += progress;
         }
 
+        private static Coroutine randomPilotingRoutine;
+
         [ConsoleMethod("random_pilot", "the ship will fly by itself")]
         public static void RandomPiloting()
         {
-            PlayerRef.Local.StartCoroutine(InputProvider.InputTester());
+            randomPilotingRoutine = PlayerRef.Local.StartCoroutine(InputProvider.InputTester());
         }
         
         [ConsoleMethod("random_pilot_stop", "the ship will NOT fly by itself")]
         public static void RandomPilotingStop()
         {
-            // StopCoroutine receives a new enumerator instead of the one that was started, so the
-            // routine started by random_pilot is not matched.
-            PlayerRef.Local.StopCoroutine(InputProvider.InputTester());
+            // Stops the routine that random_pilot started, if one is running.
+            if (randomPilotingRoutine != null)
+                PlayerRef.Local.StopCoroutine(randomPilotingRoutine);
+            randomPilotingRoutine = null;
         }
 
         [ConsoleMethod("engine_input", "set engine input for steering")]
@@ -3559,9 +3562,10 @@ namespace SYSALIN.Client.Player.Input
                         break;
                     }
 
-                    // The destroyed entry stays in the list, so the next pass looks at the same
-                    // object again.
+                    // The destroyed entry is removed from the list, so the next pass moves on to
+                    // the next object.
                     UnityEngine.Object.Destroy(enemies[j].gameObject);
+                    enemies.RemoveAt(j);
                     break;
                 }
                 yield return new WaitForSeconds(0);
