@@ -46,7 +46,7 @@ namespace SYSALIN.Client.Player.Input
             // When twistName is null or empty, the filter lets every SectorTwist asset through, so
             // each of them gets spawned.
             AssetLib.InstanceAssets<MonoBehaviourDef>(DefType.SectorTwist.FunctionalTypeName(), true, true)
-                .WhereIfElse(string.IsNullOrEmpty(twistName), row => true)
+                .WhereIfElse(string.IsNullOrEmpty(twistName), row => true, row => row.name == twistName)
                     .ForEach(CreateSectorTwist);
         }
 
