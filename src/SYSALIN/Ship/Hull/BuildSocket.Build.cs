@@ -84,7 +84,7 @@ namespace SYSALIN.Ship.Hull
         /// </summary>
         public string Serialize()
         {
-            Hull.GetOrCreateFromID(HullPlayerType, ModuleId).SetSocket(BuildMode, this);
+            Hull.GetOrCreateFromID(HullPlayerType, HullId).SetSocket(BuildMode, this);
             return string.Join(CodeSeparator.ToString(), (int)HullPlayerType, ModuleId ?? string.Empty, HullId ?? string.Empty, (int)BuildMode);
         }
 

@@ -288,7 +288,7 @@ namespace SYSALIN.Client.Player.Interactions.Build
                 
                 // socket
                 BuildSocket.ParseFromCode(serializedSocket, out PlayerType playerType, out string moduleId, out string hullId, out BuildMode buildMode);
-                Hull hull = Hull.GetOrCreateFromID(playerType, moduleId);
+                Hull hull = Hull.GetOrCreateFromID(playerType, hullId);
                 BuildSocket socket = hull.Sockets[(int) buildMode];
                 
                 // find the existing build process in the controller using the found build socket
