@@ -169,7 +169,7 @@ namespace SYSALIN.Client.Player.Interactions.Build
                 // ↓
                 // 
                 
-                stream.SendNext(this.Module.Serialize());
+                stream.SendNext(this.Module is null ? "" : this.Module.Serialize());
                 
                 stream.SendNext(this._createdBuildBox is null ? "" : this._createdBuildBox._itemView.Serialize());
                 
@@ -182,10 +182,13 @@ namespace SYSALIN.Client.Player.Interactions.Build
                 // 
 
                 string serializedModule = (string) stream.ReceiveNext();
-                this.Module = serializedModule.ToGameObject().GetComponent<CellModule>();
-                this.Module.transform.localPosition = Vector3.zero;
-                this.Module.transform.rotation = Quaternion.identity;
-                this.Module.gameObject.SetActive(false);
+                if (serializedModule != "")
+                {
+                    this.Module = serializedModule.ToGameObject().GetComponent<CellModule>();
+                    this.Module.transform.localPosition = Vector3.zero;
+                    this.Module.transform.rotation = Quaternion.identity;
+                    this.Module.gameObject.SetActive(false);
+                }
 
                 string payload = (string) stream.ReceiveNext();
                 
