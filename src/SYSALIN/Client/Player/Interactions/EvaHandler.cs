@@ -36,6 +36,7 @@ namespace SYSALIN.Client.Player.Interactions
         public float VoidDamagePerTick => Mathf.Lerp(MAX_VOID_DAMAGE_INTERVAL, MIN_VOID_DAMAGE_INTERVAL, _localPlayer.DistanceFromPlayerShip / MaxDistanceFromPlayerShip);
 
         public bool _isRunningKillRoutine = false;
+        private bool _lowOxygenSfxPlayed = false;
         public EventInstance _oxygenAlarmLoop;
         public EventInstance _tooFarFromShipAlarmLoop;
 
@@ -139,6 +140,7 @@ namespace SYSALIN.Client.Player.Interactions
         {
             StopAlarm(ref _tooFarFromShipAlarmLoop);
             StopAlarm(ref _oxygenAlarmLoop);
+            _lowOxygenSfxPlayed = false;
 
             EndKillRoutine();
         }
@@ -160,11 +162,14 @@ namespace SYSALIN.Client.Player.Interactions
             {
                 if (_localPlayer.CurrentUOfTotalOxygen / _localPlayer.DefaultUOfTotalOxygen <= OXYGEN_ALARM_THRESHOLD)
                 {
-                    RuntimeManager.PlayOneShotAttached(_localPlayer._loopOxygenAlarmSfx, _localPlayer.gameObject);
+                    if (_lowOxygenSfxPlayed is false)
+                        RuntimeManager.PlayOneShotAttached(_localPlayer._loopOxygenAlarmSfx, _localPlayer.gameObject);
+                    _lowOxygenSfxPlayed = true;
                     return;
                 }
 
-                else StopAlarm(ref _oxygenAlarmLoop);
+                else if (ratioCompletionOfReturningToShip > 1f) return;
+                else { _lowOxygenSfxPlayed = false; StopAlarm(ref _oxygenAlarmLoop); }
             }
 
             // The alarm fires once the time since the EVA began exceeds that budget, i.e. the
