@@ -26,7 +26,7 @@ namespace SYSALIN.Client.Player.Interactions
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void UpdateHover()
         {
-            if (this._lastHoveredSocket is not null)
+            if (this._lastHoveredSocket is null)
             {
                 return;
             }
