@@ -230,7 +230,7 @@ namespace SYSALIN.Client.Player
             {
                 projectionController.SetProjection(proj);
             }
-            (this as IPlayerControl).SynPlayerColor(colorPresetDef);
+            (this as IPlayerControl).SynPlayerColor(colorPresetDef ?? GetProjectionColor(PlayerCustomizationKeys.SHIP_PROJECTION_COLOR));
         }
 
         [ContextMenu("Dump Players' Variation IDs")]
@@ -505,7 +505,7 @@ namespace SYSALIN.Client.Player
                 for (int i = 0; i < _materials.Length; i++)
                 {
                     // With an index list only those slots are replaced. Without one, slots are
-                    // matched by name against the copy's name.
+                    // matched by name against the source material's name.
                     if (projectionCosmeticData.indexes != null)
                     {
                         if (projectionCosmeticData.indexes.Contains(i))
@@ -513,7 +513,7 @@ namespace SYSALIN.Client.Player
                     }
                     else
                     {
-                        if (_materials[i].name.Contains(projectionMaterialCopy.name))
+                        if (_materials[i].name.Contains(projectionCosmeticData.ProjectionMaterial.name))
                         {
                             _materials[i] = mat;
                         }
