@@ -126,9 +126,8 @@ namespace SYSALIN.Client.PlayerData
                 offset.y += (offsetMOdifier - _previousSineValue);
             }
 
-            // Stores the raw sine value without amplitude or tiling, while the subtraction above
-            // uses the scaled value. The two match only when amplitude divided by tiling equals 1.
-            _previousSineValue = sineValue;
+            // Stores the scaled value, as Initialize does; with Axis.Both it holds the Y-axis value.
+            _previousSineValue = amplitude * sineValue * 1f / (affectedAxis == Axis.X ? tiling.x : tiling.y);
             // Set the custom properties on the material
             material.SetVector("_OffsetTileScrollAnim", offset);
         }
@@ -141,10 +140,12 @@ namespace SYSALIN.Client.PlayerData
         [SerializeField] public Easings.Functions easingFunction;
         [SerializeField] public float speed;
         public float _cycleTime = 0;
+        [System.NonSerialized] private bool _hasBaseTiling;
+        [System.NonSerialized] private Vector2 _baseTiling;
 
         /// <summary>
-        /// Moves between tiling times scaleFactor and tiling divided by scaleFactor, reading the
-        /// tiling it wrote on the previous call, so the result builds up over calls. A scaleFactor
+        /// Moves between tiling times scaleFactor and tiling divided by scaleFactor, using the
+        /// tiling read on the first call, so the result does not build up over calls. A scaleFactor
         /// of 0 divides by zero.
         /// </summary>
         public override void Apply(ref Material material)
@@ -156,7 +157,12 @@ namespace SYSALIN.Client.PlayerData
             // get easing value between 0 and 1
             float easedLifeTime = cycleValue.SimpleAveaging(easingFunction);
 
-            Vector2 tiling = material.GetVector("_TilingTileScrollAnim");
+            if (!_hasBaseTiling)
+            {
+                _baseTiling = material.GetVector("_TilingTileScrollAnim");
+                _hasBaseTiling = true;
+            }
+            Vector2 tiling = _baseTiling;
 
             // With eased value e and tiling t this is t*f + e*(t/f - t*f). For t=1, f=2 and e=0.5
             // it gives 2 + 0.5*(0.5-2) = 1.25.
