@@ -111,10 +111,10 @@ namespace SYSALIN.Client.PlayerData
                 for (int i = 0; i < tdm.ColumnImages; i++)
                 for (int j = 0; j < tdm.RowImages; j++)
                 {
-                    // Row and column are taken from the outer index i only. The inner index j does
-                    // not change the rect, so each i repeats its rect RowImages times.
-                    var mat_x = -(float)(i % tdm.RowImages);
-                    var mat_y = (float)(i / tdm.RowImages);
+                    // Column is taken from the outer index i and row from the inner index j, so
+                    // each grid cell gets its own rect.
+                    var mat_x = (float)j;
+                    var mat_y = (float)i;
 
                     var frame   = Sprite.Create(ProjectionTexture,
                         new Rect(mat_y * tdm.ColumnImages, mat_x * tdm.RowImages, tdm.ColumnImages, tdm.RowImages),
