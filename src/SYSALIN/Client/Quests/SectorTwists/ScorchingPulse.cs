@@ -123,7 +123,7 @@ namespace SYSALIN.Client.Quests.SectorTwists
         public IEnumerator RunDamageToLocalPlayer()
         {
             var player = LocalPlayer.GameInstance;
-            // This per-tick value is computed, but the damage call below uses a fixed 18 instead.
+            // This per-tick value is computed once and used by the damage call below.
             var damagePerTic = LocalPlayer.Ship ?
                                    UnityEngine.Random.Range(damageTicMinimum, damageTicMaximum) :
                                    playerDamagePerTic;
@@ -139,7 +139,7 @@ namespace SYSALIN.Client.Quests.SectorTwists
                     // Logic to set layer state
                     OnDamageTick?.Invoke();
 
-                    LocalPlayer.ApplyDamage(18f,DamageType);
+                    LocalPlayer.ApplyDamage(damagePerTic,DamageType);
                 }
 
                 yield return new WaitForSeconds(ticInterval);
