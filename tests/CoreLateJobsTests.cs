@@ -125,6 +125,29 @@ public class CoreLateJobsTests
     }
 
     [Fact]
+    public void ATwistsStateAndSunDirectionReachAnotherClientsTwist()
+    {
+        Rooms.JoinOfflineRoom();
+        SectorTwist Twist(string name)
+        {
+            var go = new GameObject(name);
+            go.AddComponent<PhotonView>();
+            return go.AddComponent<ApplyPlayerShipModifier>();
+        }
+        var owner = Twist("OwnerTwist");
+        var client = Twist("ClientTwist");
+        owner.SetState(TwistState.Warning);
+        owner._sunDirection = Vector3.up;
+
+        var written = new PhotonStream(true, null);
+        owner.OnPhotonSerializeView(written, default);
+        client.OnPhotonSerializeView(new PhotonStream(false, written.ToArray()), default);
+
+        Assert.Equal(TwistState.Warning, client._currentState);
+        Assert.Equal(Vector3.up, client._sunDirection);
+    }
+
+    [Fact]
     public void ZoneTriggerHidesTheRoomsItsRuleNamesAndIgnoresUntaggedColliders()
     {
         var controller = new GameObject("Occlusion").AddComponent<LocalPlayerOcclusionController>();

@@ -122,7 +122,7 @@ namespace SYSALIN.Client.Quests.SectorTwists
             }
             else
             {
-                var receivedState = (TwistState)stream.ReceiveNext();
+                var receivedState = (TwistState)(int)stream.ReceiveNext();
                 var sunDirection = (Vector3)stream.ReceiveNext();
 
                 // SetState runs only on a change, so subclass work hooked to it is not repeated
