@@ -34,6 +34,9 @@ namespace SYSALIN.Client.Ship.Modules.Mediators
         {
             base.Start();
 
+            if (Module == null)
+                return;
+
             // Removing first stops a second subscription if Start runs again.
             Module.OnArrivedAtDestination -= OnOrbitObjectArrivedAtDestination;
             Module.OnArrivedAtDestination += OnOrbitObjectArrivedAtDestination;
