@@ -34,7 +34,7 @@ namespace SYSALIN.Client.UI.MarkerIcons
             // Moves the origin to the layout centre, e.g. in a 1920x1080 layout the point
             // (960,540) becomes (0,0).
             Vector2 pivotSpacePosition = (Vector2)screenPoint - layoutSize * 0.5f;
-            bool isBehindCamera = (1 == (int)math.ceil(Cache.MainCamera.WorldToViewportPoint(worldPosition).z));
+            bool isBehindCamera = Cache.MainCamera.WorldToViewportPoint(worldPosition).z < 0.0f;
 
             // A point behind the camera (z <= 0) never counts as on screen.
             if (IsPivotPositionOnScreen(pivotSpacePosition, screenPoint.z, layoutSize))
@@ -170,7 +170,7 @@ namespace SYSALIN.Client.UI.MarkerIcons
             }
             Vector3 screenPoint = RenderTextureSpaceUtility.WorldToScreenPoint(camera, worldPosition, false);
             Vector2 pivotSpacePosition = (Vector2)screenPoint - layoutSize * 0.5f;
-            bool isBehindCamera = (1 == (int)math.ceil(camera.WorldToViewportPoint(worldPosition).z));
+            bool isBehindCamera = camera.WorldToViewportPoint(worldPosition).z < 0.0f;
 
             if (IsPivotPositionOnScreen(pivotSpacePosition, screenPoint.z, layoutSize))
             {
