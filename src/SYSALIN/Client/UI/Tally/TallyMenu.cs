@@ -90,7 +90,8 @@ namespace SYSALIN.Client.UI.Tally
 				var playerCharacterAnimator = PlayerCharacterAnimators[index];
 				// Staggered speeds (1.0, 1.25, 1.5, …) so the characters do not move in step.
 				playerCharacterAnimator.speed = 1 + index * .25f;
-				StartCoroutine(PlayAnimationFromRandomTime(playerCharacterAnimator));
+				if (results.Win)
+					StartCoroutine(PlayAnimationFromRandomTime(playerCharacterAnimator));
 			}
 		}
 
