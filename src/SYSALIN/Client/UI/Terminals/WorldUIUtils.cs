@@ -27,13 +27,13 @@ namespace SYSALIN.Client.UI.Terminals
         {
             var scale = MathUtils.BiggestEdge(halfLayoutSize);
             // A zero scale divides by zero here.
-            var scaleMultiplier = 0.375f / scale;
+            var scaleMultiplier = 1f / (scale * 0.375f);
             
-            // Only x and y are set. The returned z is always 0.
-            var result = panelPos;
+            // Only x and z are set. The returned y is always 0.
+            var result = new Vector3();
 
             result.x = panelPos.x * scaleMultiplier;
-            result.y = panelPos.y * scaleMultiplier;
+            result.z = panelPos.y * scaleMultiplier;
             
             return result;
         }
