@@ -67,9 +67,10 @@ namespace SYSALIN.Client.UI.Terminals
 
             target.transform.position -= intermediaryPosition;
 
+            var oldScale = target.transform.scale.x;
             target.transform.scale -= new Vector3(zoomDelta, zoomDelta, zoomDelta);
 
-            target.transform.position += intermediaryPosition;
+            target.transform.position = target.transform.position * (target.transform.scale.x / oldScale) + intermediaryPosition;
             
             target.MarkDirtyRepaint();
             
