@@ -117,6 +117,24 @@ public class CoreLeftoverTests
     }
 
     [Fact]
+    public void J12AShipLoadoutRemovedFromTheCloudProfileIsNotReadBack()
+    {
+        var profile = LoadCloudProfile(0, out _);
+        profile.ShipLoadouts.CreateNewLoadout(new ShipLoadoutProfile(new ShipLoadoutDescription("Raider")));
+        Engine.RunFrames(2);
+
+        profile.ShipLoadouts.RemoveLoadout("Raider");
+        Engine.RunFrames(2);
+        var read = CloudProfileReader.LoadShipLoadouts();
+        for (int i = 0; i < 100 && !read.IsCompleted; i++)
+        {
+            Engine.RunFrame();
+        }
+
+        Assert.Empty(read.Result.Loadouts);
+    }
+
+    [Fact]
     public void J13AnEmoteChosenOnTheCloudProfileIsShownToTheRoom()
     {
         LoadCloudProfile(0, out var emotes);

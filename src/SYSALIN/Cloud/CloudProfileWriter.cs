@@ -66,9 +66,13 @@ namespace SYSALIN.Cloud
 
 		public static void WriteShipLoadouts(IShipLoadoutController shipController)
 		{
-			// With no loadouts, nothing is written, so the previously stored ID list and loadouts
-			// stay as they were.
-			if(!shipController.HasAnyLoadout) return;
+			// With no loadouts, only an empty ID list is written, so previously stored loadouts
+			// are no longer listed.
+			if(!shipController.HasAnyLoadout)
+			{
+				PushDataRequest(CloudPlayerKeys.ShipLoadoutProfileIDs, CloudSerializer.Serializer(new List<string>()));
+				return;
+			}
 			var ids = new List<string>();
 			foreach (var loadout in shipController.Loadouts)
 			{
