@@ -156,9 +156,8 @@ public partial class DebugCamera : IDebug, SYSALIN.Input.IInputActionMapRequest
 			);
 			rotationInput.RecordNewValue(vec2);
 
-			// Roll is applied about the Y axis here, and it is the start point of the Lerp below
-			// rather than an offset added to the look angles.
-			Quaternion bankRotation = Quaternion.Euler(0, _rollValue, 0);
+			// Roll is applied about the Z axis here, as a local bank on top of the look angles.
+			Quaternion bankRotation = Quaternion.Euler(0, 0, _rollValue);
 			Vector3 rotationInputVec3 = rotationInput.smoothedReadout;
 
 			// Pitch is negated unless _invertPitch is set, so pushing the mouse up tilts the view
@@ -181,9 +180,8 @@ public partial class DebugCamera : IDebug, SYSALIN.Input.IInputActionMapRequest
 				translationInputVec3.z,
 				translationInputVec3.y
 			);
-			// With a factor of 10 * deltaTime (about 0.17 at 60 fps) the result stays part way
-			// toward bankRotation, so the camera never fully reaches the look angles.
-			_virtualCamera.transform.rotation = Quaternion.Lerp(bankRotation, Quaternion.Euler(_cameraLookEulers), 10 * Time.deltaTime);
+			// The look angles are applied in full, with the bank added in the camera's local frame.
+			_virtualCamera.transform.rotation = Quaternion.Euler(_cameraLookEulers) * bankRotation;
 		}
 
 		// Update Grounding Values
