@@ -205,6 +205,9 @@ public partial class DebugConstructModule : IDebug
 			    // that is allowed depends on how the manager returns it.
 			    foreach(GUIDUnion spawned in EquipableManager.GetConstructedEquipablesConstructables())
 			    {
+				    if(spawned == ReferenceRegistry.WorldManager.LocalPlayer.Character.GUIDUnion)
+					    continue;
+
 				    EquipableManager.DeconstructItem(spawned);
 			    }
 		    }
