@@ -23,6 +23,8 @@ public partial class DebugMenu : MonoBehaviour, SYSALIN.Input.IShowCursorSource,
                 return;
 
             debugMenu._debugInputActions.SetDebugInputEnabled(value);
+            if(!value && debugMenu._showDebugMenu && debugMenu._currentSelectedMenu != null)
+                debugMenu.SetPlayerInputEnabled(true);
             debugMenu._showDebugMenu = value;
 
             if(value)
