@@ -44,9 +44,9 @@ namespace SYSALIN
             GUILayout.Label("Is Server? (only container-based methods)");
             GUILayout.Label(GameMasterService.Get.IsMasterClientMode.ToString());
             searchFilter = GUILayout.TextField(searchFilter);
-            // The list is rebuilt only on Repaint so the Layout and Repaint passes of one frame
+            // The list is rebuilt only on Layout so the Layout and Repaint passes of one frame
             // lay out the same entries.
-            if (Event.current.type == EventType.Repaint) PopulateList(targetContainer);
+            if (Event.current.type == EventType.Layout) PopulateList(targetContainer);
 
             unlockListScrollPosition = GUILayout.BeginScrollView(unlockListScrollPosition);
             {
