@@ -119,9 +119,8 @@ namespace SYSALIN
             GUILayout.Label($"Spawn Count: {_carryableSpawnOffset}");
             GUILayout.Space(10f);
             var curChosenPlacementLoc = InventoryService.Get.GameAssetContainer;
-            // This spawn call passes the space-object offset, not the carryable offset shown in
-            // the label above.
-            if (GUILayout.Button($"Spawn")) CreateObjectRequestProcessor.SpawnObjectRequest(_spaceObjectSpawnOffset, curChosenPlacementLoc);
+            // This spawn call passes the carryable offset shown in the label above.
+            if (GUILayout.Button($"Spawn")) CreateObjectRequestProcessor.SpawnObjectRequest(_carryableSpawnOffset, curChosenPlacementLoc);
             GUILayout.Space(3f);
             if (GUILayout.Button($"Despawn All")) PhotonNetwork.RemoveAllRuntimeSceneViews();
             GUILayout.Space(10f);
@@ -401,7 +400,7 @@ namespace SYSALIN
                 {
                     if (warpIn)
                     {
-                        if (_objectType == typeof(SpaceObject))
+                        if (_objectType == typeof(SpaceObject) || _objectType == typeof(ImportRotation))
                         {
                             SpawnRequestProcessor.SpawnOrbitalObjectWarpIn(_guidUnion.Guid.ToString());
                         }
@@ -412,7 +411,7 @@ namespace SYSALIN
                     }
                     else
                     {
-                        if (_objectType == typeof(SpaceObject))
+                        if (_objectType == typeof(SpaceObject) || _objectType == typeof(ImportRotation))
                         {
                             SpawnRequestProcessor.SpawnOrbitalObjectRequest(_guidUnion.Guid.ToString());
                         }
