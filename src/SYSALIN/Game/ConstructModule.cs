@@ -80,9 +80,9 @@ namespace SYSALIN.Game
             var buildingConstraint = PlayerData.Instance.GetMyPlayerBuildConstraint(factionType);
             bool cannotBuildMoreOfType = CannotBuildMoreOfType(cellModuleGameObject.GetType(), buildingConstraints);
 
-            // Being closer than BuildMature to the grid origin blocks placement; the grid-cell
-            // position is compared against a world position.
-            bool structUnderNeutralTerritoryHullMature = Vector3.Distance(placementCellGridPosition, consolidatedHull.grid.transform.position) < buildMature;
+            // Being closer than BuildMature to the grid origin blocks placement; the socket's
+            // world position is compared against the grid's world position.
+            bool structUnderNeutralTerritoryHullMature = Vector3.Distance(socket.transform.position, consolidatedHull.grid.transform.position) < buildMature;
             bool structBuildingAtMyTerritory = consolidatedHull.BoundScenario.SelectedResourceWidget.RezWidgetData.bodyTypeData == buildingConstraint.BodyTypeData;
 
             bool isGate = cellModuleGameObject is GateModuleCell;
