@@ -80,14 +80,14 @@ namespace SYSALIN.Game.Missions
             }
         }
         /// <summary>
-        /// Ends the objective and unhooks from every lever that still exists; the null check skips
-        /// destroyed Unity objects.
+        /// Ends the objective and, unless it passed, unhooks from every lever that still exists; the
+        /// null check skips destroyed Unity objects.
         /// </summary>
         public override void End(MissionResult result)
         {
             IsMissionComplete = true;
 
-            if (thrusterBoosterLevers != null)
+            if (thrusterBoosterLevers != null && result != MissionResult.PASS)
             {
                 foreach (var lever in thrusterBoosterLevers)
                 {
