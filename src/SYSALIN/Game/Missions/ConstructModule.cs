@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Code.Utilities.Attributes;
 using SYSALIN.Client.Utils;
 using SYSALIN.Game.SpaceObjects;
@@ -107,9 +108,9 @@ namespace SYSALIN.Game.Missions
 
         public void OnModuleAdded(ISpaceCraft spaceCraft, CellModule module)
         {
-            // This checks that the cell has any module at all, not that the new module belongs to
-            // this cell.
-            if (parentMission.cell.CellData.GetModules().IsNullOrEmpty() == false)
+            // This checks that the new module belongs to this cell.
+            if (parentMission.cell.CellData.GetModules().IsNullOrEmpty() == false
+                && parentMission.cell.CellData.GetModules().Contains(module))
             {
                 if(IsTargetModule(module))
                     End(MissionResult.PASS);
