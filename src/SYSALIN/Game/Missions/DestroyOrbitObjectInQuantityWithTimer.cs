@@ -31,19 +31,19 @@ namespace SYSALIN.Game.Missions
         
         public override void OnSectorSpaceObjectRemoved(GameSessionSector sector, OrbitObject orbitObject)
         {
-            if (!_timerStarted && startTimerOnFirstDestruction)
-            {
-                // The first destruction starts the timer before the base class counts it, so a
-                // refund for that same kill is added to the new deadline.
-                _completeTime = (float) (SDOSingleton<TimeManager>.Instance.UnpausedTimeSinceStart + timerDuration);
-                _timerStarted = true;
-            }
-
             // The count taken before the base call shows whether the base actually counted this
-            // removal, so a refund is given only for a counted kill.
+            // removal, so the timer starts and a refund is given only for a counted kill.
             int destroyedBefore = DestroyedCount;
 
             base.OnSectorSpaceObjectRemoved(sector, orbitObject);
+
+            if (!_timerStarted && startTimerOnFirstDestruction && DestroyedCount > destroyedBefore)
+            {
+                // The first counted destruction starts the timer, so a refund for that same kill
+                // is added to the new deadline.
+                _completeTime = (float) (SDOSingleton<TimeManager>.Instance.UnpausedTimeSinceStart + timerDuration);
+                _timerStarted = true;
+            }
 
             if (timeRefundOnDestruction > 0 && DestroyedCount > destroyedBefore)
             {
@@ -153,7 +153,7 @@ namespace SYSALIN.Game.Missions
             switch (secondsLeft)
             {
                 case <= 0:
-                    break;
+                    return;
                 case <= 1:
                     _previousSecondsLeft = secondsLeft;
                     SDOSingleton<SoundManager>.TryPlaySound("Mission_Countdown_10");
