@@ -42,15 +42,20 @@ namespace SYSALIN.Game.Missions
 		public override void End(MissionResult result)
 		{
 			base.End(result);
-			// The void jump listener added in Run is not removed here, so state changes keep
-			// updating lastReadState after End.
+			// The void jump listener added in Run is removed here as well.
 			GameEventDispatcher.RemoveListener<GameSessionSector>(GlobalEvents.Player_Ship_Destination_Sector_Set, OnDestinationSectorSet);
+			GameEventDispatcher.RemoveListener<PlayerControlledShip, VoidJumpState, VoidJumpState>
+				(ShipEvents.VoidJump_State_Changed,
+					OnPlayerShipVoidJumpStateChanged);
 		}
 
 		public override void OnDestroy()
 		{
 			base.OnDestroy();
 			GameEventDispatcher.RemoveListener<GameSessionSector>(GlobalEvents.Player_Ship_Destination_Sector_Set, OnDestinationSectorSet);
+			GameEventDispatcher.RemoveListener<PlayerControlledShip, VoidJumpState, VoidJumpState>
+				(ShipEvents.VoidJump_State_Changed,
+					OnPlayerShipVoidJumpStateChanged);
 		}
 
 		public void OnDestinationSectorSet(GameSessionSector destinationSector)
