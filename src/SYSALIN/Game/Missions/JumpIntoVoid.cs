@@ -8,8 +8,7 @@ using UnityEngine;
 namespace SYSALIN.Game.Missions
 {
 	/// <summary>
-	/// Completion follows the PRIMED state, but the event handler only ever sets it true;
-	/// CheckCompletionState can set it back to false.
+	/// Completion follows the PRIMED state; once set true it stays true.
 	/// </summary>
 	[Serializable]
 	public class JumpIntoVoid : MissionBehaviour
@@ -28,6 +27,14 @@ namespace SYSALIN.Game.Missions
 					OnPlayerShipVoidJumpStateChanged);
 		}
 
+		public override void End(MissionResult result)
+		{
+			base.End(result);
+			GameEventDispatcher.RemoveListener<PlayerControlledShip, VoidJumpState, VoidJumpState>
+				(ShipEvents.VoidJump_State_Changed,
+					OnPlayerShipVoidJumpStateChanged);
+		}
+
 		public void OnPlayerShipVoidJumpStateChanged(PlayerControlledShip playerShip, VoidJumpState voidJumpState,
 			VoidJumpState previousState)
 		{
@@ -39,6 +46,9 @@ namespace SYSALIN.Game.Missions
 
 		public override void CheckCompletionState()
 		{
+			if (IsComplete)
+				return;
+
 			PlayerControlledShip ship = MissionController.Instance._currentPlayerShip;
 
 			if (ship != null)
@@ -50,7 +60,7 @@ namespace SYSALIN.Game.Missions
 				}
 			}
 
-			// No ship or not primed both clear completion.
+			// No ship or not primed leaves it incomplete.
 			IsComplete = false;
 		}
 	}
