@@ -135,8 +135,8 @@ namespace SYSALIN.Game.Missions
                 }
 
                 // If the scenario was interrupted early, consider other results more important.
-                if (finalResult.Winner == QuestResult.Draw
-                    && localResult.Winner != QuestResult.Draw)
+                if (localResult.Winner == QuestResult.Draw
+                    && finalResult.Winner != default)
                 {
                     continue;
                 }
