@@ -141,6 +141,7 @@ namespace SYSALIN.Game.Missions
 				{
 					// Exceeded desired direction
 					shouldComplete = false;
+					_previousResourceCount = count1;
 					return;
 				}
 			}
