@@ -107,6 +107,35 @@ public class ShipJobsLateTests
     }
 
     [Fact]
+    public void AMissionWaitingForAnInputActionEndsOnlyOnceTheActionIsPerformed()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var managerObject = new GameObject("Missions");
+        managerObject.AddComponent<PhotonView>();
+        var manager = managerObject.AddComponent<MissionManager>();
+        var input = new UnityEngine.InputSystem.InputAction("Jump");
+        input.Enable();
+        var data = ScriptableObject.CreateInstance<MissionData>();
+        var perform = new PerformInputAction
+        {
+            InputActionReference = UnityEngine.InputSystem.InputActionReference.Create(input),
+            completionType = PerformInputAction.TypeOfCompletion.OnPerformed
+        };
+        data.MissionBehaviours = new List<MissionBehaviour> { perform };
+
+        new SYSALIN.Game.Scenarios.ActionActivateMission { mission = data }.Invoke(new SYSALIN.Game.Scenarios.Classifier.ClassifierContext());
+        Engine.RunFrames(4);
+        Assert.False(perform.IsComplete);
+        Assert.Single(manager.activeMissions);
+
+        input.Press();
+        Engine.RunFrames(4);
+        Assert.True(perform.IsComplete);
+        Assert.Empty(manager.activeMissions);
+    }
+
+    [Fact]
     public void AReinforcementCallSpawnsItsShipsOnceTheCallDurationHasPassed()
     {
         Engine.Reset();

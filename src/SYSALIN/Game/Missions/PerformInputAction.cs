@@ -29,10 +29,6 @@ namespace SYSALIN.Game.Missions
 
         public override void Run()
         {
-            // Checked once at start with a default context, so the objective can complete at once
-            // before any input arrives.
-            InputActionDone(default);
-
             switch (completionType)
             {
                 case TypeOfCompletion.OnStarted:
