@@ -66,9 +66,9 @@ namespace SYSALIN.Game.Missions
                 return IsMet;
             }
 
-            // The XOR flips the test: the toggle set to true yields true when the current zone is
-            // not in targetZones, and false yields true when it is.
-            return triggerInside ^ targetZones.Contains(GameService.PlayerCharacterAtmosphericDataTracker.CurrentOcclusionZoneType);
+            // The toggle set to true yields true when the current zone is in targetZones, and
+            // false yields true when it is not.
+            return triggerInside == targetZones.Contains(GameService.PlayerCharacterAtmosphericDataTracker.CurrentOcclusionZoneType);
         }
 
         public void OnPlayerZoneEnter(Game.Player.Player localPlayer, string zoneString)
