@@ -25,6 +25,11 @@ namespace SYSALIN.Game.Missions
         public override void Run()
         {
             FindMatchingModules();
+            matchingModules.ForEach(a =>
+            {
+                if (a.GetCapability<IPowerStateConsumer>() is IPowerStateProvider power)
+                    power.OnPowerChange += OnPowerStateChange;
+            });
         }
 
         public void FindMatchingModules()
@@ -95,12 +100,15 @@ namespace SYSALIN.Game.Missions
             });
 
             // Ending switches power off on every tracked module; a module with no power capability
-            // makes the cast return null and this call throw.
+            // is skipped.
             matchingModules.ForEach(a =>
             {
                 var power = a.GetCapability<IPowerStateConsumer>() as IPowerStateProvider;
-            power.IsPowerOn = false;
-            power.OnPowerChange -= OnPowerStateChange;
+            if (power != null)
+            {
+                power.IsPowerOn = false;
+                power.OnPowerChange -= OnPowerStateChange;
+            }
 
             });
         }
