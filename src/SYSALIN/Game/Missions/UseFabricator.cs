@@ -97,12 +97,12 @@ namespace SYSALIN.Game.Missions
 
         public void CheckRecyclerPayload()
         {
-            // Completes while the recycler is activating with a payload present, either tank
-            // contents in recycle mode or a carryable set in any mode.
+            // Completes in recycle mode while the recycler is activating with a payload present,
+            // either tank contents or a carryable set.
             if ((fabricationAction == FabricationAction.Recycle
                 && _factoryModule.carryableRecycler.State == CarryableFactoryProcessState.Activating
                 && _factoryModule.carryableRecycler.CarryablesInTank >= 1)
-                || (_recyclerHasPayload
+                || (fabricationAction == FabricationAction.Recycle && _recyclerHasPayload
                 && _factoryModule.carryableRecycler.State == CarryableFactoryProcessState.Activating))
             {
                 Complete();
