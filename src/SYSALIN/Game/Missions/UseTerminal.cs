@@ -48,6 +48,8 @@ namespace SYSALIN.Game.Missions
                     // screen counts as use.
                     if (fabTsc.IsOpenScreen)
                         Finish();
+                    else
+                        TriggerTask.CallOnceOnObs(TerminalScreen.GetObs(GameHashIDs.FABRICATOR), OnTerminalUsed);
                     break;
                 default:
                     WebLog.Print($"unhandled terminal {targetTerminal}");
@@ -72,12 +74,12 @@ namespace SYSALIN.Game.Missions
         public override IEnumerable<Transform> GetMarkerTargets()
         {
             // Once the screen is open, no marker is shown.
-            if (matchingTerminal.IsOpenScreen) yield break;
+            if (matchingTerminal?.IsOpenScreen == true) yield break;
 
             Transform targetTerminalParent = matchingTerminal?.Parent?.transform;
             // The marker points at a child named "TerminalPoi" under the terminal's parent;
             // without that child the yielded value is null.
-            Transform targetTerminalPoi = targetTerminalParent.Find("TerminalPoi")?.transform;
+            Transform targetTerminalPoi = targetTerminalParent?.Find("TerminalPoi")?.transform;
             yield return targetTerminalPoi;
         }
     }
