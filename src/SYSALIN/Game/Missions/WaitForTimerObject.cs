@@ -61,6 +61,8 @@ namespace SYSALIN.Game.Missions
             {
                 if (TimerObject)
                 {
+                    TimerObject.OnModifiersChanged += OnModifiersChanged;
+
                     if (scenario.waypointJumping)
                         TimerObject.AddTimeMultipliers += 0.75f;
 
@@ -112,8 +114,8 @@ namespace SYSALIN.Game.Missions
                 switch (countDirection)
                 {
                     case SliderDirection.Up:
-                        // Completes once the remaining time reaches the full duration.
-                        if (GetValue() >= TimerObject.GetDuration())
+                        // Completes once the elapsed time reaches the full duration.
+                        if (TimerObject.GetDuration() - GetValue() >= TimerObject.GetDuration())
                             RPCState = setsCompletionState;
                         break;
                     case SliderDirection.Down:
