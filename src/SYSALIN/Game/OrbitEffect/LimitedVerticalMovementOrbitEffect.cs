@@ -32,7 +32,8 @@ namespace SYSALIN.Game.OrbitEffect
 					// grace margin above the bound.
 					if (System.Math.Abs(distanceVector.y - verticalUpperLimit) < 100)
 						return;
-					TriggerInteractionEvent();
+					if (!_hasTriggeredUpperLimit)
+						TriggerInteractionEvent();
 					return;
 				}
 				// Below the band damage is applied every frame, so damage scales with frame rate.
