@@ -410,6 +410,12 @@ namespace SYSALIN.Game.Player
 
             RedeemStoreItem.OnItemRedeemed += OnItemRedeemed;
 
+            RealityManager.RealityMountain.OnRealityChanged -= OnRealityChanged;
+            RealityManager.RealityMountain.OnRealityChanged += OnRealityChanged;
+
+            CgGlobal.OnSystemMessageReceived -= OnSystemMessageReceived;
+            CgGlobal.OnSystemMessageReceived += OnSystemMessageReceived;
+
             DODebugSettings debugSettings = DOTween.debugSettings;
             // Sets DOTween's global debug log level, so it also affects tweens outside this
             // component.
