@@ -717,7 +717,7 @@ namespace SYSALIN.Game.Player
 
         public void OnTeleport(Vector3 pos, Quaternion rot, bool snapAnimator, bool stopAllAbilities)
         {
-            SimulationRigidbody.velocity = pos - SimulationRigidbody.position;
+            SimulationRigidbody.position = pos;
             SimulationRigidbody.rotation = rot;
             Character.Teleport(pos, rot, snapAnimator);
         }
