@@ -230,6 +230,28 @@ public class JobsWave12Tests
         Assert.Empty(asleep.spawnHandle.spawnEntries);
     }
 
+    [Fact]
+    public void AScenarioAddingToASpawnersIntensityRaisesItsCurrentTarget()
+    {
+        Engine.Reset();
+        var director = new GameObject("Director").AddComponent<AIDirector>();
+        director.spawners = new List<Spawner>();
+        var calm = MakeSpawner("Calm", 3, out _, out var calmHigh);
+        calm.Identifier = new ScriptableObjectRef { GUID = GUIDUnion.Parse("SPAWNER-CALM") };
+        director.RegisterSpawner(calm);
+
+        new DirectorSetSpawnerIntensity
+        {
+            SpawnerIdentifier = new ScriptableObjectRef { GUID = GUIDUnion.Parse("SPAWNER-CALM") },
+            SelectedOperation = Operation.Add,
+            Intensity = new ModifiableInt(3)
+        }.Invoke(new SYSALIN.Game.Scenarios.Classifier.ClassifierContext());
+        director.DirectorTick();
+
+        Assert.Equal(6, calm.TargetIntensity);
+        Assert.Same(calmHigh.ObjectRef, Assert.Single(calm.spawnHandle.spawnEntries).entry.ObjectRef);
+    }
+
     /// <summary>
     /// A HUD element as the HUD document holds one; it records what it was last shown as.
     /// </summary>

@@ -27,9 +27,9 @@ namespace SYSALIN.Game.Scenarios.Actions
 
 			foreach (Spawner spawner in GetAllSpawners(SpawnerIdentifier.ObjectRef))
 			{
-				// result starts at 0 and ignores the spawner's current value, so Increment 3 sets
-				// 3 and Decrement 3 sets -3.
-				int result = 0;
+				// result starts at the spawner's current value, so Increment and Decrement
+				// adjust it.
+				int result = spawner.TargetIntensity;
 
 				switch (SelectedOperation)
 				{
