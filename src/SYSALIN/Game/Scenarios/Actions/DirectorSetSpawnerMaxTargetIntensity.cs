@@ -27,9 +27,9 @@ namespace SYSALIN.Game.Scenarios.Actions
 
 			foreach (Spawner spawner in GetAllSpawners(SpawnerIdentifier.ObjectRef))
 			{
-				// result starts at 0, so Increment and Decrement yield plus or minus the value
-				// rather than adjusting the current maximum.
-				int result = 0;
+				// result starts at the current maximum, so Increment and Decrement adjust it
+				// by the value.
+				int result = spawner.maxTargetIntensity;
 
 				switch (SelectedOperation)
 				{
