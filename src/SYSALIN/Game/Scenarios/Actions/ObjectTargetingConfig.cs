@@ -124,7 +124,7 @@ namespace SYSALIN.Game.Scenarios.Actions
                 // in this lookup.
                 case ObjectTargetingMode.SpecificFaction: yield return context.Environment.m_id.GetOrbitObject(); break;
                 // SpecificTarget yields only the first resolved object, which may be null.
-                case ObjectTargetingMode.SpecificTarget: yield return objectRequired.GetFirst(context); break;
+                case ObjectTargetingMode.SpecificTarget: yield return objectRequired == null ? null : objectRequired.GetFirst(context); break;
             }
         }
 
@@ -217,6 +217,7 @@ namespace SYSALIN.Game.Scenarios.Actions
             Classifier.ClassifierContext context)
         {
             if (config.PositionMode != PositioningMode.TargetObject) return true;
+            if (config.ObjectRef == null) return false;
             var object1 = config.ObjectRef.GetFirst(context, false);
             return object1 != null;
         }
