@@ -323,9 +323,10 @@ namespace SYSALIN.Game.Scenarios.Actions
             };
             var world = sector.world;
 
-            this.distribution = new DistributionSettings(false,
-                                                     DistributionStyle.Uniform, 500
-                                                 );
+            if (!this.overrideDistributionSettings)
+                this.distribution = new DistributionSettings(false,
+                                                         DistributionStyle.Uniform, 500
+                                                     );
             var distributionSettings = this.overrideDistributionSettings ? this.distribution : null;
 
             void DoSpawn(AbstractCloneStarObject instantiatedObject)
@@ -366,13 +367,14 @@ namespace SYSALIN.Game.Scenarios.Actions
                     this.positioningConfig.GetObjectPosition(sector, context.RelevantObject as OrbitObject, out var groupSpawnPosition, out var parentObject);
 
                     var group = this.spawn.group.GetValue<CsObjectGroup>();
-                    var scenarioObjectReferences = (context.RelevantObject as OrbitObject).Registration.GetScenarioObjectReferences();
+                    var scenarioObjectReferences = (context.RelevantObject as OrbitObject)?.Registration.GetScenarioObjectReferences();
                     group.NestInWorld(sector.GetMainRoot(), groupSpawnPosition, 0, jumpIn, 1e9, jumpBeginsCharged,
                                       orbit =>
                                       {
                                           orientationConfig.ApplyObjectOrientation(this, sector,
                                                                                    context.RelevantObject as OrbitObject, orbit);
-                                          orbit.transform.parent = parentObject.transform;
+                                          if (parentObject != null)
+                                              orbit.transform.parent = parentObject.transform;
                                       },
                                       scenarioObjectReferences
                                      );
