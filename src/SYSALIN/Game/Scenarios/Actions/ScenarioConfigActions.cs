@@ -50,7 +50,7 @@ namespace SYSALIN.Game.Scenarios.Actions
                 return Vector3.zero;
             }
 
-            var co = context.RelevantObject as OrbitObject;
+            var co = context.RelevantObject.CSO() as OrbitObject;
             
             return positioningConfig.GetObjectPosition(sector, co);
         }
