@@ -86,11 +86,13 @@ namespace SYSALIN.Game.Scenarios.Actions
                 reactorSocket.SetInputOutputFlags((Gameplay.Carryables.DockInputOutputRouteFlags)(turnOn ? 0b11 : 0b00));
                 reactorSocket.ChangeShouldRefreshOptions();
 
-                // Reactor and cooling are forced toward running even when turnOn is false, because
-                // these three lines do not depend on it.
-                moduleTarget.asReactorModule.ManualColdStartRequired = false;
-                moduleTarget.asReactorModule.turnOnRequested = true;
-                moduleTarget.asReactorModule.ClearExtendedFunctionFlags();
+                // Reactor and cooling are pushed toward running only when turnOn is set.
+                if (turnOn)
+                {
+                    moduleTarget.asReactorModule.ManualColdStartRequired = false;
+                    moduleTarget.asReactorModule.turnOnRequested = true;
+                    moduleTarget.asReactorModule.ClearExtendedFunctionFlags();
+                }
             }
 
             if(moduleTarget.asCoolingModule != null)
@@ -100,9 +102,12 @@ namespace SYSALIN.Game.Scenarios.Actions
                 coolingSocket.SetInputOutputFlags((Gameplay.Carryables.DockInputOutputRouteFlags)(turnOn ? 0b11 : 0b00));
                 coolingSocket.ChangeShouldRefreshOptions();
 
-                moduleTarget.asCoolingModule.ManualColdStartRequired = false;
-                moduleTarget.asCoolingModule.turnOnRequested = true;
-                moduleTarget.asCoolingModule.ClearExtendedFunctionFlags();
+                if (turnOn)
+                {
+                    moduleTarget.asCoolingModule.ManualColdStartRequired = false;
+                    moduleTarget.asCoolingModule.turnOnRequested = true;
+                    moduleTarget.asCoolingModule.ClearExtendedFunctionFlags();
+                }
             }
 
             // Storage is dropped only after the sockets are locked, and only when turning off.
