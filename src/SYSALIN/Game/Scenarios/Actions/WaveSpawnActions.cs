@@ -108,8 +108,8 @@ namespace SYSALIN.Game.Scenarios.Actions {
 			GameSessionSector sessionSector,
 			CsObjectReference orientationObject
 		) {
-			// Stays at the origin unless an object reference supplies a position, so LookAtPlayer
-			// aims along the player's position from the origin.
+			// Stays at the origin unless an object reference supplies a position; LookAtPlayer
+			// aims from spawnPosition instead.
 			Vector3 position = Vector3.zero;
 			
 			switch(mode) {
@@ -124,7 +124,7 @@ namespace SYSALIN.Game.Scenarios.Actions {
 					       Quaternion.Euler(offset, 0, 0);
 
 				case OrientationMode.LookAtPlayer:
-					return (context.game.GameSession.Player.ActiveShip.Position - position).LookRotationToRotationOnly();
+					return (context.game.GameSession.Player.ActiveShip.Position - spawnPosition).LookRotationToRotationOnly();
 
 				case OrientationMode.ObjectRef:
 
