@@ -30,6 +30,13 @@ namespace SYSALIN.Game.Scenarios.Conditions
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
+        public override void Deactivate(bool gracefulShutdown)
+        {
+            LocalPlayerController.LocalPlayerChangedPlatforms -= PlatformChange;
+            base.Deactivate(gracefulShutdown);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public void PlatformChange(SpacePlatform newPlatform)
         {
             // A null platform means open space.
