@@ -15,8 +15,8 @@ namespace SYSALIN.Game.Scenarios.Conditions
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void Activate()
         {
-            // Plain += subscription, so Deactivate does not remove it.
-            SYSALIN.Client.ViewEventBus.Instance.OnContextInfoUpdated.actionEvent += ContextInfoUpdated;
+            // Subscribed with listeners, so Deactivate removes it.
+            SYSALIN.Client.ViewEventBus.Instance.OnContextInfoUpdated.Subscribe(ContextInfoUpdated, listeners);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

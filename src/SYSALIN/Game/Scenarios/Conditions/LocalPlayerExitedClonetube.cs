@@ -19,6 +19,13 @@ namespace SYSALIN.Game.Scenarios.Conditions
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
+        public override void Deactivate(bool gracefulShutdown)
+        {
+            Player.Player.LocalPlayerExitedClonetube -= PlayerExitedCloneTube;
+            base.Deactivate(gracefulShutdown);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public void PlayerExitedCloneTube(Player.Player player)
         {
             // Filters are checked in order; any failing filter drops the event without setting

@@ -24,6 +24,13 @@ namespace SYSALIN.Game.Scenarios.Conditions
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
+        public override void Deactivate(bool gracefulShutdown)
+        {
+            LocalPlayer.LocalPlayerExitedShip -= OnObjectEnteredSpace;
+            base.Deactivate(gracefulShutdown);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public void OnObjectEnteredSpace(IEnvironmentalObject environmentalObject)
         {
             // Only a matching jetpack state sets true; a mismatch is ignored.

@@ -20,6 +20,13 @@ namespace SYSALIN.Game.Scenarios.Conditions
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
+        public override void Deactivate(bool gracefulShutdown)
+        {
+            ToolsManager.LifeformOxygenDepositChanged -= LifeformOxygenDepositChanged;
+            base.Deactivate(gracefulShutdown);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public void LifeformOxygenDepositChanged(Ship.Object.ILifeform lifeform, float oxygenAmount)
         {
             if (lifeform == (object)LocalPlayer.LocalAvatar)

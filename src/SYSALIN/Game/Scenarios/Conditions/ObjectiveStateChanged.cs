@@ -33,6 +33,13 @@ namespace SYSALIN.Game.Scenarios.Conditions
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
+        public override void Deactivate(bool gracefulShutdown)
+        {
+            Objective.OnObjectiveStateChanged -= OnObjectiveStateChanged;
+            base.Deactivate(gracefulShutdown);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public override void Validate()
         {
             IsTrue = false;

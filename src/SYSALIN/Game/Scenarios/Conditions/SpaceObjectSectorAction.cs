@@ -43,6 +43,15 @@ namespace SYSALIN.Game.Scenarios.Conditions
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
+		public override void Deactivate(bool gracefulShutdown)
+		{
+			EventBus.OnSpaceObjectAdded -= OnOrbitObjectAdded;
+			if (sectorAction == SectorChangeAction.Changed)
+				EventBus.Get<IOrbitObjectListener>().OnSpaceObjectSectorChanged -= OnOrbitObjectSectorChanged;
+			base.Deactivate(gracefulShutdown);
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override void Validate()
 		{
 			base.Validate();

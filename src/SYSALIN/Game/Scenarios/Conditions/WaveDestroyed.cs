@@ -34,6 +34,13 @@ namespace SYSALIN.Game.Scenarios.Conditions
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
+		public override void Deactivate(bool gracefulShutdown)
+		{
+			EventBus.OnSpaceObjectDestroyed -= OnSpaceObjectDestroyed;
+			base.Deactivate(gracefulShutdown);
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override void Validate()
 		{
 			if (waves == null)
