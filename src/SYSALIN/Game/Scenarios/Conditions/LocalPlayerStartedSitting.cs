@@ -22,7 +22,11 @@ namespace SYSALIN.Game.Scenarios.Conditions
         {
             // Needs LocalPlayer.LocalAvatar to exist at activation. Any ability starting counts
             // unless a helm or weapon filter is set.
+            Opsive.Shared.Events.EventHandler.UnregisterEvent<Ability, bool>(LocalPlayer.LocalAvatar.gameObject, "OnCharacterAbilityActive", AbilityStartToggled);
             Opsive.Shared.Events.EventHandler.RegisterEvent<Ability, bool>(LocalPlayer.LocalAvatar.gameObject, "OnCharacterAbilityActive", AbilityStartToggled);
+            // Deactivate clears listeners, which unregisters it from the same avatar.
+            var avatar = LocalPlayer.LocalAvatar.gameObject;
+            listeners.Add(() => Opsive.Shared.Events.EventHandler.UnregisterEvent<Ability, bool>(avatar, "OnCharacterAbilityActive", AbilityStartToggled));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
