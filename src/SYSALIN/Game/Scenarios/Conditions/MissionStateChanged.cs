@@ -44,8 +44,16 @@ namespace SYSALIN.Game.Scenarios.Conditions
             if (TargetState.HasFlag(mission.State))
                 SetValue(true, BuildContext(this));
             
-            // Plain += subscription, so Deactivate does not remove it.
+            // Plain += subscription; Deactivate removes it.
             mission.onFlagChanged += OnMissionStateChanged;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public override void Deactivate(bool gracefulShutdown)
+        {
+            if (mission != null)
+                mission.onFlagChanged -= OnMissionStateChanged;
+            base.Deactivate(gracefulShutdown);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
