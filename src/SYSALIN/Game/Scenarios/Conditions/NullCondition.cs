@@ -54,24 +54,9 @@ namespace SYSALIN.Game.Scenarios.Conditions
                 if (player != null && player.IsAlive)
                     SetValue(true, BuildContext(this));
 
-                // Plain += subscription, so Deactivate does not remove it.
+                // Removed first so repeated activation keeps a single handler; Deactivate removes it.
+                SYSALIN.Game.Player.Player.LocalPlayerRelinquishedControlledCharacter -= OnControlLost;
                 SYSALIN.Game.Player.Player.LocalPlayerRelinquishedControlledCharacter += OnControlLost;
-            }
-
-            bool OnControlLost(SYSALIN.Game.Player.Player p)
-            {
-                // Only a server-side death resets the value; losing control for another reason
-                // keeps it.
-                if (p.LocalAvatar.DeathState.IsDeadServer())
-                {
-                    if (!triggerStaysTrue)
-                        SetValue(false, BuildContext(this));
-                }
-                else
-                    Debug.Log($"Not dead yet");
-
-                // Always returns true to the event.
-                return true;
             }
 
             // Read even when UsePlayerOrbit is off, so OrbitPhysicsManager.Instance must exist.
@@ -101,6 +86,29 @@ namespace SYSALIN.Game.Scenarios.Conditions
             Deactivate(true);
             // Unlike most conditions, Validate sends false through the event so listeners update.
             SetValue(false, BuildContext(this));
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public override void Deactivate(bool gracefulShutdown)
+        {
+            SYSALIN.Game.Player.Player.LocalPlayerRelinquishedControlledCharacter -= OnControlLost;
+            base.Deactivate(gracefulShutdown);
+        }
+
+        private bool OnControlLost(SYSALIN.Game.Player.Player p)
+        {
+            // Only a server-side death resets the value; losing control for another reason
+            // keeps it.
+            if (p.LocalAvatar.DeathState.IsDeadServer())
+            {
+                if (!triggerStaysTrue)
+                    SetValue(false, BuildContext(this));
+            }
+            else
+                Debug.Log($"Not dead yet");
+
+            // Always returns true to the event.
+            return true;
         }
     }
 }
