@@ -12,9 +12,16 @@ namespace SYSALIN.Game.Scenarios.Conditions
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void Activate()
         {
-            // Fires on any quest failing, not a particular quest. Plain += subscription, so
-            // Deactivate does not remove it.
+            // Fires on any quest failing, not a particular quest. Deactivate removes the
+            // subscription.
             QuestManager.OnQuestFailed += OnQuestFailed;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public override void Deactivate(bool gracefulShutdown)
+        {
+            QuestManager.OnQuestFailed -= OnQuestFailed;
+            base.Deactivate(gracefulShutdown);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
