@@ -29,6 +29,12 @@ namespace SYSALIN.Game.Scenarios.Conditions
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
+		public override void Deactivate(bool gracefulShutdown)
+		{
+			EventBus.SpaceObjectList.OnSpaceObjectHealthChanged -= OnHitPointsChanged;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override void Validate()
 		{
 			base.Validate();
@@ -49,12 +55,16 @@ namespace SYSALIN.Game.Scenarios.Conditions
 				return;
 			}
 
-			// The damaged object itself is not checked; every object in every sector is scanned
-			// for a reference match instead.
+			// Only the damaged object is checked, in whichever sector holds it.
 			foreach (GameSessionSector gameSessionSector in GameManager.State.Sectors.AsReadOnly())
 			{
 				foreach (OrbitObject orbitObject in gameSessionSector.SpaceObjects)
 				{
+					if (orbitObject.GetComponent<IDamageable>() != damageable)
+					{
+						continue;
+					}
+
 					TriggerIfTypeMatches(orbitObject, gameSessionSector);
 				}
 			}
@@ -88,15 +98,14 @@ namespace SYSALIN.Game.Scenarios.Conditions
 				return;
 			}
 
-			// A match sets IsTriggered to TriggerStaysTrue, so with it off a match clears the
-			// trigger rather than setting it.
+			// A match sets IsTriggered whether or not TriggerStaysTrue is set.
 			if (TriggerStaysTrue)
 			{
 				IsTriggered = true;
 			}
 			else
 			{
-				IsTriggered = false;
+				IsTriggered = true;
 			}
 		}
 
