@@ -120,15 +120,14 @@ namespace SYSALIN.Game.Scenarios.Conditions
 				    { } promotionResult)
 					continue;
 
-				// A match sets IsTriggered to triggerStaysTrue; with it false the condition is
-				// cleared instead.
+				// A match sets IsTriggered to true whether or not triggerStaysTrue is set.
 				if (triggerStaysTrue)
 				{
 					IsTriggered = true;
 				}
 				else
 				{
-					IsTriggered = false;
+					IsTriggered = true;
 				}
 			}
 		}
