@@ -48,17 +48,17 @@ namespace SYSALIN.Game.Scenarios
       {
          if (MultiplayerManager.Instance == null || !MultiplayerManager.Instance.InRoom) return null;
 
-         // Starts as a copy of the local skill lists, so matches found below are appended to those
-         // lists.
-         Dictionary<GUIDUnion, List<Player>> sharedMutators = new Dictionary<GUIDUnion, List<Player>>(MultiplayerManager.Instance.PlayerController.Skills.Instantiated.Dictionary);
+         // Starts as a copy of the local skill lists; matches found below are appended to the
+         // copied lists.
+         Dictionary<GUIDUnion, List<Player>> sharedMutators = MultiplayerManager.Instance.PlayerController.Skills.Instantiated.Dictionary.ToDictionary(p => p.Key, p => new List<Player>(p.Value));
          Dictionary<GUIDUnion, List<Player>> messagesToSend = CollectionExtensions.CreateDictionaryWithVRKeys<GUIDUnion, List<Player>>(false);
 
          foreach (KeyValuePair<GUIDUnion, List<Player>> pair in MultiplayerManager.Instance.PlayerController.Skills.Instantiated.Dictionary)
          {
             foreach (Player player in pair.Value)
             {
-               // A player with no PlayerMutators entry ends the search, and the unfiltered copy is
-               // returned, skipping the count check below.
+               // A player with no PlayerMutators entry is skipped, and the search goes on to the
+               // count check below.
                if (MultiplayerManager.Instance.PlayerMutators.TryGetValue(player.NickName, out Dictionary<GUIDUnion, List<Player>> mutators))
                {
                   foreach (KeyValuePair<GUIDUnion, List<Player>> pair2 in mutators)
@@ -72,7 +72,7 @@ namespace SYSALIN.Game.Scenarios
                }
                else
                {
-                  return sharedMutators;
+                  continue;
                }
             }
          }
