@@ -171,6 +171,23 @@ public class ShipJobsLateTests
         Assert.Equal(1, succeeded);
     }
 
+    // A sphere spread of one kind places that kind at every point of the spread.
+    [Fact]
+    public void ASphereSpawnOfOneKindPlacesAShipAtEveryPoint()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var container = ScriptableObject.CreateInstance<CloneStarObjectContainer>();
+        Assert.True(container.TryRegisterAsset(MakeCraft("SHIP-ENMY-RINGER", false)));
+        var spread = new DistributionSettings { distributionMode = DistributionMode.Sphere, distributionRadius = 50, distributionAmount = 3 };
+        var setup = new SpawnSetup { spawns = { new SpawnSetup.Spawn(new CloneStarObjectRef { guid = GUIDUnion.Parse("SHIP-ENMY-RINGER") }, 1) }, distributionSettings = spread };
+
+        var spawned = SpawnUtils.Spawn(setup, new SpawnHandle(null, spread, null));
+
+        Assert.Equal(4, spawned.Count);
+        Assert.All(spawned, s => Assert.StartsWith("SHIP-ENMY-RINGER", s.name));
+    }
+
     [Fact]
     public void StartedWavesSpawnTheirShipsAndAdvanceWhenEachWaveRunsOut()
     {

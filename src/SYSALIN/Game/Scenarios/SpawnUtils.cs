@@ -61,7 +61,7 @@ namespace SYSALIN.Game.Scenarios
                 // aligned with the remaining entries.
                 if (!spawn.spawns[spawnEntryIdx].spawnReference.IsValidRef())
                 {
-                    spawnEntryIdx++;
+                    spawnEntryIdx = (spawnEntryIdx + 1) % spawn.spawns.Count;
                     continue;
                 }
 
@@ -81,7 +81,7 @@ namespace SYSALIN.Game.Scenarios
                     // With distribution on, the scattered point is pushed further out by the
                     // craft's volume extent so neighbours do not overlap.
                     finalPosition += handle.distributionSettings.distributionMode != DistributionMode.None
-                        ? (Vector3)cloneStarObject.CraftWrapper.WorldVolumes.ExtentEncapsulating(finalPosition)
+                        ? (Vector3)cloneStarObject.CraftWrapper.WorldVolumes.ExtentEncapsulating(random)
                         : default;
 
                     cloneStarObject.SetReferenceCoordinates(
@@ -103,7 +103,7 @@ namespace SYSALIN.Game.Scenarios
                     spawnedObjects.Add(cloneStarObject);
                 }
 
-                spawnEntryIdx++;
+                spawnEntryIdx = (spawnEntryIdx + 1) % spawn.spawns.Count;
             }
 
             return spawnedObjects;
@@ -488,8 +488,8 @@ namespace SYSALIN.Game.Scenarios
 
                 Vector3 position;
 
-                // With blocking enabled this retries until a free point is found; the same
-                // rotation is tried again, so it exits only once IsBlocked reports the point free.
+                // With blocking enabled this retries until a free point is found; a blocked point
+                // picks a new random rotation, so it exits only once IsBlocked reports the point free.
                 do
                 {
                     Vector3 direction = (rotation * Vector3.forward).normalized;
@@ -503,6 +503,8 @@ namespace SYSALIN.Game.Scenarios
                         spawnPositions.Add(new SpawnEntry(spawns[objectIndex].spawnReference.GetRef(), position));
                         break;
                     }
+
+                    rotation = Quaternion.AngleAxis(UnityEngine.Random.Range(0, 360f), UnityEngine.Random.onUnitSphere);
                 }
                 while (useBlockedPositions);
 
