@@ -228,6 +228,7 @@ namespace SYSALIN.Game.Scenarios
             if (sectors.Count == 1)
             {
                 _shipToWaveInfo.Remove(ship);
+                StopTrackingWave(waveInfo);
                 _waveInfoToShips.Remove(waveInfo);
                 _waveArrived?.Invoke(waveInfo.WaveCollectionData, waveInfo.waveIndex);
                 return;
@@ -246,6 +247,7 @@ namespace SYSALIN.Game.Scenarios
                     _shipToWaveInfo.Remove(waveShip);
                 }
 
+                StopTrackingWave(waveInfo);
                 _waveInfoToShips.Remove(waveInfo);
                 _waveArrived?.Invoke(waveInfo.WaveCollectionData, waveInfo.waveIndex);
             }
@@ -253,6 +255,15 @@ namespace SYSALIN.Game.Scenarios
             static bool AllShipsAtBorder(List<SpaceCraft> waveShips)
             {
                 return waveShips.All(waveShip => waveShip.CurrentSectorsList.Count > 1);
+            }
+        }
+
+        private void StopTrackingWave(WaveInfo waveInfo)
+        {
+            var trackedShips = _shipToWaveInfo.Where(pair => pair.Value.Equals(waveInfo)).Select(pair => pair.Key).ToList();
+            foreach (var trackedShip in trackedShips)
+            {
+                _shipToWaveInfo.Remove(trackedShip);
             }
         }
 
