@@ -61,6 +61,35 @@ public class NpcIssue51Tests
         Assert.Equal(new[] { InterceptorController.State.Patrol, InterceptorController.State.Investigate, InterceptorController.State.Aggressive }, states);
     }
 
+    // Ship job 38, aggressive: the interceptor flies off from its target to a point
+    // escapeDistance away from the target, then back to a point escapeDistance around it.
+    [Fact]
+    public void AnAggressiveInterceptorsWaypointsLieAroundItsTarget()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var targetObject = new GameObject("PlayerShip");
+        targetObject.AddComponent<PhotonView>();
+        var target = targetObject.AddComponent<SpaceCraft>();
+        target.transform.position = new Vector3(5000, 0, 0);
+        var interceptorObject = new GameObject("Interceptor");
+        interceptorObject.AddComponent<PhotonView>();
+        interceptorObject.AddComponent<SpaceCraft>();
+        interceptorObject.AddComponent<Rigidbody>();
+        var mover = interceptorObject.AddComponent<NpcShipMover>();
+        interceptorObject.transform.position = new Vector3(4800, 0, 0);
+        var logic = new AggressiveStateLogic(mover, new TargetSelector { _target = target }, 500f, 20f, 40f, 50f);
+        logic.SetupFsm();
+
+        logic._aggressiveFsm.RequestStateChange(logic.goAwayFromShipState);
+        Vector3 away = mover.CurrentCommand.targetPosition;
+        Assert.InRange(Vector3.Distance(away, target.transform.position), 499f, 501f);
+        Assert.True(away.x < 4800f);
+
+        logic._aggressiveFsm.RequestStateChange(logic.goTowardsShipState);
+        Assert.InRange(Vector3.Distance(mover.CurrentCommand.targetPosition, target.transform.position), 499f, 501f);
+    }
+
     // Gameplay jobs 2-4: the gunner seated in the turret chair turns the turret at its rotation
     // speed while the horizontal key is held, half as fast once alternate fire zooms its scope to
     // half the view, and fires it with the fire key of the in-space map; a press before taking

@@ -17,6 +17,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers {
         public State goAwayFromShipState, goTowardsShipState;
         public bool useAvoidanceCorrection;
         public Vector3 previousVelocity;
+        private Vector3 goalWaypoint;
 
         public ISpaceCraft SpaceCraft => shipMover.Driver as ISpaceCraft;
 
@@ -64,12 +65,12 @@ namespace SYSALIN.Game.SpaceObjects.Controllers {
 
         // Avoidance calculation that pushes the waypoint away from obstacles found ahead of the ship
         public Vector3 GetAvoidanceCorrectedWaypoint() {
-            Vector3 shipToWaypoint = shipMover.CurrentCommand.targetPosition - shipMover.transform.position;
+            Vector3 shipToWaypoint = goalWaypoint - shipMover.transform.position;
             // Compares squared lengths to avoid a square root; within 50 units no avoidance is
             // applied, so the ship can still reach the waypoint.
             if (shipToWaypoint.sqrMagnitude <= WAYPOINT_COMPLETION_DISTANCE * WAYPOINT_COMPLETION_DISTANCE) {
                 // The waypoint is closer than our waypoint completion distance, return goalDestination directly
-                return shipMover.CurrentCommand.targetPosition;
+                return goalWaypoint;
             }
 
             var velocity = previousVelocity;
@@ -85,7 +86,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers {
             Vector3 forwardCenter = shipMover.transform.position + direction * (forwardMultiplier * 0.5f);
             Collider[] obstacles = Physics.OverlapSphere(forwardCenter, avoidanceRadius);
             // No overlaps means the waypoint is returned unchanged.
-            if (obstacles.Length == 0) return shipMover.CurrentCommand.targetPosition;
+            if (obstacles.Length == 0) return goalWaypoint;
             Vector3 avoidance = Vector3.zero;
 
             foreach (var obstacle in obstacles) {
@@ -114,7 +115,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers {
             }
 
             // Adjust the goal destination by adding the avoidance vector
-            Vector3 adjustedGoal = shipMover.CurrentCommand.targetPosition + avoidance * 2000f;
+            Vector3 adjustedGoal = goalWaypoint + avoidance * 2000f;
 
             return adjustedGoal;
         }
@@ -127,9 +128,10 @@ namespace SYSALIN.Game.SpaceObjects.Controllers {
             Vector3 awayDirection = (myPosition - targetPosition).normalized;
             Vector3 randomVariation = UnityEngine.Random.insideUnitSphere * 0.5f;
 
-            // The waypoint is the away direction times escapeDistance, with up to 0.5 units of
-            // random jitter.
-            Vector3 waypoint = awayDirection * escapeDistance + randomVariation;
+            // The waypoint is offset from the target along the away direction by escapeDistance,
+            // with up to 0.5 units of random jitter.
+            Vector3 waypoint = targetPosition + awayDirection * escapeDistance + randomVariation;
+            goalWaypoint = waypoint;
             shipMover.SetCommand(MovementMode.Waypoint, waypoint);
         }
 
@@ -149,7 +151,8 @@ namespace SYSALIN.Game.SpaceObjects.Controllers {
             // When already closer than minDistanceToTarget the ship is told to hold its current
             // position instead of picking a new point.
             if (distance < minDistanceToTarget) {
-                shipMover.SetCommand(MovementMode.Waypoint, shipMover.transform.position);
+                goalWaypoint = shipMover.transform.position;
+                shipMover.SetCommand(MovementMode.Waypoint, goalWaypoint);
                 return;
             }
 
@@ -187,10 +190,11 @@ namespace SYSALIN.Game.SpaceObjects.Controllers {
             var alphaGimbalRotation = Quaternion.AngleAxis(alpha, ToN);
 
             // Rotates the direction by beta about the side axis and then by alpha about itself,
-            // then scales it to escapeDistance.
+            // then scales it to escapeDistance; the waypoint is offset from the target by it.
             Vector3 desiredVector = alphaGimbalRotation * betaGimbalRotation * ToN * escapeDistance;
 
-            shipMover.SetCommand(MovementMode.Waypoint, desiredVector);
+            goalWaypoint = targetPosition + desiredVector;
+            shipMover.SetCommand(MovementMode.Waypoint, goalWaypoint);
         }
 
         public void GoTowardsTarget_Update() {
