@@ -360,6 +360,45 @@ public class ShipJobsLateTests
     }
 
     [Fact]
+    public void AnNpcOrderedToJumpToAnObjectFollowsItWhenItMovesSector()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var managerObject = new GameObject("NpcImpulseManager");
+        managerObject.AddComponent<PhotonView>();
+        managerObject.AddComponent<SYSALIN.Game.ImpulseJumping.NpcImpulseManager>();
+        var home = new GameSessionSector("Home", 0);
+        var far = new GameSessionSector("Far", 1);
+        var next = new GameSessionSector("Next", 2);
+        var target = MakeCraft("Beacon");
+        target.SetSector(far, Vector3.zero);
+        var craft = MakeCraft("Freighter", false);
+        craft.gameObject.AddComponent<Rigidbody>();
+        craft.gameObject.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.NpcShipMover>();
+        craft.SetSector(home, Vector3.zero);
+        var jumper = craft.gameObject.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.ImpulseJumping.NpcImpulseJumper>();
+        jumper.chargeDuration = 0.5f;
+        jumper.jumpDuration = 0.5f;
+        jumper.thinkInterval = 0.1f;
+        craft.gameObject.SetActive(true);
+
+        var command = SYSALIN.Game.SpaceObjects.Controllers.ImpulseJumping.ImpulseCommand.Default;
+        command.moveToJumpPointPriority = 0;
+        command.goal = SYSALIN.Game.SpaceObjects.Controllers.ImpulseJumping.ImpulseGoal.JumpToOrbitObject;
+        command.targetOrbitObject = new SYSALIN.Client.Utils.CsObjectReference(target);
+        jumper.AddCommand(command);
+        for (int i = 0; i < 600 && craft.GetSector() != far; i++)
+            Engine.RunFrame();
+        Assert.Same(far, craft.GetSector());
+
+        // The object moves on; the idle ship sets off after it instead of staying where it was.
+        target.SetSector(next, Vector3.zero);
+        for (int i = 0; i < 600 && craft.GetSector() != next; i++)
+            Engine.RunFrame();
+        Assert.Same(next, craft.GetSector());
+    }
+
+    [Fact]
     public void TheSetObjectiveStateActionMovesTheSessionsObjectiveAndTellsItsListeners()
     {
         Engine.Reset();

@@ -258,7 +258,8 @@ namespace SYSALIN.Game.SpaceObjects.Controllers.ImpulseJumping
                     else
                     {
                         // Don't set new target sector or starting MoveToJumpPoint state 
-                        if (state.targetOrbitObject != null && state.targetOrbitObject == targetOrbitObject)
+                        if (state.targetOrbitObject != null && state.targetOrbitObject == targetOrbitObject
+                            && SpaceCraft.Sector == targetOrbitObject.sector)
                             return;
 
                         state.targetOrbitObject = targetOrbitObject;
