@@ -16,10 +16,9 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool IsPointValid(Vector3 point, int layerMask = -1)
         {
-            // Casts from the point with a zero direction and a reach of 5 units; the point counts
-            // as valid only when that cast reports no hit on the given layers (-1 means every
-            // layer).
-            return !Physics.Raycast(point, Vector3.zero, 5, layerMask);
+            // Checks a sphere of 5 units around the point; the point counts as valid only when
+            // no collider on the given layers overlaps it (-1 means every layer).
+            return !Physics.CheckSphere(point, 5, layerMask);
         }
 
         /// <summary>
@@ -66,10 +65,12 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
         {
             // Width of the annulus band; for example, min 200 and max 500 gives 300.
             var distanceDifferenceFromMinToMax = patrolCmd.MaxMovementDist - patrolCmd.MinMovementDist;
-            // Both edge points lie along the direction of centerPoint from the world origin, not
-            // from the ship, so a zero centerPoint gives zero vectors here.
-            var closestPoint = centerPoint.normalized * patrolCmd.MinMovementDist;
-            var farthestPoint = centerPoint.normalized * patrolCmd.MaxMovementDist;
+            // Both edge points lie along a random horizontal direction, offset from centerPoint
+            // later.
+            var randomAngle = Random.Range(0, MathUtils.TAU);
+            var randomDirection = new Vector3(Mathf.Cos(randomAngle), 0, Mathf.Sin(randomAngle));
+            var closestPoint = randomDirection * patrolCmd.MinMovementDist;
+            var farthestPoint = randomDirection * patrolCmd.MaxMovementDist;
             // Midpoint of the band, where the inner half ends and the outer half begins.
             var closestFarthestMidPoint = (closestPoint + farthestPoint) / 2f;
 
