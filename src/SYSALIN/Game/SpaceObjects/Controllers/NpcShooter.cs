@@ -82,6 +82,8 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
         public LevelStatCollection levelStats;
         
         public bool ManualFireInvoke = false;
+
+        private ReferencePool projectilePool;
         
         #region Methods
 
@@ -120,26 +122,27 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
                         continue;
                     }
                     
-                    for (var i = 0; i < shot.ProjectileDamage.ModCount; i++)
+                    if (this.levelStats == null)
                     {
-                        Stat stat = shot.ProjectileDamage.levelModStats[i];
-                        // Unlike the Shots loop, this always replaces the slot and needs
-                        // levelStats, with no null check.
-                        stat = this.levelStats.GetLevelStat(shot.ProjectileDamage.levelModStatStringNames[i]);
-                        shot.ProjectileDamage.levelModStats[i] = stat;
+                        continue;
+                    }
 
-                        // Each stat change rebuilds damage from that stat's base value alone, so
-                        // with several mods the last change wins.
+                    ModifiableFloat damage = shot.ProjectileDamage;
+                    for (var i = 0; i < damage.ModCount; i++)
+                    {
+                        Stat stat = damage.levelModStats[i];
+                        // Unlike the Shots loop, this always replaces the slot.
+                        stat = this.levelStats.GetLevelStat(damage.levelModStatStringNames[i]);
+                        damage.levelModStats[i] = stat;
+
+                        // Each stat change rebuilds damage from the base values of all the stats.
                         stat.OnStatChangedLocal += (s) =>
                         {
-                            shot.ProjectileDamage = new ModifiableFloat(default, ModifiableFloat.ModOp.Multiply);
-                            shot.ProjectileDamage.Mul(s.BaseValue);
+                            shot.ProjectileDamage = BuildLevelDamage(damage);
                         };
-                        // Rebuilt on every mod index, so the final damage is the base value of the
-                        // last stat only.
-                        shot.ProjectileDamage = new ModifiableFloat(default, ModifiableFloat.ModOp.Multiply);
-                        shot.ProjectileDamage.Mul(stat.BaseValue);
                     }
+                    // Built once all slots are filled, from the base values of all the stats.
+                    shot.ProjectileDamage = BuildLevelDamage(damage);
                 }
             }
             #endregion new-level stats
@@ -194,22 +197,21 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
                         continue;
                     }
 
-                    for (var i = 0; i < shot.ProjectileDamage.ModCount; i++)
+                    ModifiableFloat damage = shot.ProjectileDamage;
+                    for (var i = 0; i < damage.ModCount; i++)
                     {
-                        Stat stat = shot.ProjectileDamage.levelModStats[i];
-                        stat = this.levelStats.GetLevelStat(shot.ProjectileDamage.levelModStatStringNames[i]);
-                        shot.ProjectileDamage.levelModStats[i] = stat;
+                        Stat stat = damage.levelModStats[i];
+                        stat = this.levelStats.GetLevelStat(damage.levelModStatStringNames[i]);
+                        damage.levelModStats[i] = stat;
 
                         // Unlike Awake, this uses the OnStatChanged event; calling it again adds a
                         // new listener each time.
                         stat.OnStatChanged.AddListener((s) =>
                         {
-                            shot.ProjectileDamage = new ModifiableFloat(default, ModifiableFloat.ModOp.Multiply);
-                            shot.ProjectileDamage.Mul(s.BaseValue);
+                            shot.ProjectileDamage = BuildLevelDamage(damage);
                         });
-                        shot.ProjectileDamage = new ModifiableFloat(default, ModifiableFloat.ModOp.Multiply);
-                        shot.ProjectileDamage.Mul(stat.BaseValue);
                     }
+                    shot.ProjectileDamage = BuildLevelDamage(damage);
                 }
             }
             #endregion level stats
@@ -273,11 +275,16 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
                 return;
             }
 
-            var go = new GameObject("ReferencePool for Projectiles");
-            var rdp = go.AddComponent<ReferencePool>();
-            // Builds a new pool of 10 for each shot.
-            rdp.PoolSize = 10;
-            rdp.Init();
+            if (this.projectilePool == null)
+            {
+                var go = new GameObject("ReferencePool for Projectiles");
+                var pool = go.AddComponent<ReferencePool>();
+                // Builds one pool of 10, reused for every shot.
+                pool.PoolSize = 10;
+                pool.Init();
+                this.projectilePool = pool;
+            }
+            var rdp = this.projectilePool;
             SyncedProjectile syncedProjectile = (SyncedProjectile)rdp.Spawn(shot.GetProjectilePrefab(), position, rotation);
             syncedProjectile.Configure(this.OrbitObject, this.Space.OrbitLogic.System.CreateOrbitDetached, null);
 
@@ -299,7 +306,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
         {
             // The new ID is sent to remote clients only; this client does not create the
             // projectile here.
-            uint granularProjectileId = OfflineProjectileountManager.Instance.Next();
+            int granularProjectileId = (int)OfflineProjectileountManager.Instance.Next();
             photonView.RPC(nameof(ShootWeaponInternal), RpcTarget.Others,
                 weaponIndex, position,
                 direction, granularProjectileId, targetId);
@@ -422,6 +429,18 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
             cmd.LocalFiredProjectile = false;
             cmd.PmiTimeStamp = info.SentServerTime;
             this.StartCoroutine(CombatUtils.DelaySpawn(cmd));
+        }
+
+        private static ModifiableFloat BuildLevelDamage(ModifiableFloat source)
+        {
+            // A damage with no level mods is kept as it is.
+            if (source.ModCount == 0) return source;
+            var damage = new ModifiableFloat(default, ModifiableFloat.ModOp.Multiply);
+            for (var i = 0; i < source.ModCount; i++)
+            {
+                damage.Mul(source.levelModStats[i].BaseValue);
+            }
+            return damage;
         }
 
         public static Quaternion GetRandomRotation(float angleSpreadVertical, float angleSpreadHorizontal)
