@@ -144,8 +144,8 @@ namespace SYSALIN.Game.SpaceObjects.Controllers {
         public void PerformDistanceCheck(Orientation orientation) {
             if (!orientationDirections.ContainsKey(orientation)) return;
 
-            // Get the corresponding local direction for the orientation
-            Vector3 directionLS = GetDirectionLS(orientation);
+            // Get the corresponding world direction for the orientation
+            Vector3 directionLS = GetDirectionWS(orientation);
 
             // Perform static obstacle check in this direction
             bool hasStaticObstruction = PerformStaticObstacleRaycast(
