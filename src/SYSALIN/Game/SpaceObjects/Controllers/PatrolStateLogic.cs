@@ -12,9 +12,9 @@ namespace SYSALIN.Game.SpaceObjects.Controllers {
         public SpaceCraft SpaceCraft => shipMover.Driver as SpaceCraft;
 
         public override void LogicEnter() {
-            // Falls back to patrolling around the ship's own craft when no orbit object has been
-            // set.
-            if (patrolCommand.orbitObject == null)
+            // Falls back to patrolling around the ship's own craft when neither an orbit object nor
+            // a patrol point has been set.
+            if (patrolCommand.orbitObject == null && patrolCommand.patrolPoint == Vector3.zero)
                 patrolCommand = PatrolCommand.AroundOrbitObject(SpaceCraft);
         }
 
@@ -22,7 +22,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers {
             // A new waypoint is issued only when the orbital direction differs from the patrol
             // point by 8 degrees or more, so commands are not re-sent every frame.
             if (Vector3.Angle(SpaceObjectOrbit.CalculateOrbitalDirection(SpaceCraft.SpaceObject.WorldPosition), patrolCommand.patrolPoint) >= 8f)
-                shipMover.SetCommand(MovementMode.Waypoint, PatrolCommand.AroundOrbitObject(SpaceCraft).patrolPoint);
+                shipMover.SetCommand(MovementMode.Waypoint, patrolCommand.patrolPoint);
         }
     }
 }
