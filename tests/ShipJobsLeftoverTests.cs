@@ -153,6 +153,44 @@ public class ShipJobsLeftoverTests
         Assert.Equal(300f - 100f * (1f - 10f / 50f), ship.HitPoints, 1);
     }
 
+    // Job 25: a mine that locks on long after it was laid starts homing at its starting speed
+    // and speeds up over its ramp time from the lock-on.
+    [Fact]
+    public void AProximityMineRampsItsSpeedFromLockOn()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var shipObject = new GameObject("Ship");
+        shipObject.transform.position = new Vector3(0, 0, 1000);
+        shipObject.AddComponent<PhotonView>().ViewID = 11203;
+        var ship = shipObject.AddComponent<SYSALIN.Space.SpaceCraft>();
+        var mineObject = new GameObject("Mine");
+        mineObject.SetActive(false);
+        mineObject.AddComponent<PhotonView>().ViewID = 11204;
+        mineObject.AddComponent<SYSALIN.Space.SpaceCraft>();
+        var mine = mineObject.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.ProximityMineController>();
+        mine.explosionTimerAfterTargetFound = 60f;
+        mine.distanceToTargetToExplode = 20f;
+        mine.rampSpeed = true;
+        mine.startingSpeed = 5f;
+        mine.maxSpeed = 50f;
+        mine.speedRampTime = 2f;
+        mine.speedRampCurve = AnimationCurve.Linear(0f, 0f, 1f, 1f);
+        mineObject.AddComponent<Rigidbody>();
+        mineObject.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.NpcShipMover>();
+        mineObject.SetActive(true);
+        while (Time.time < 5f)
+            Engine.RunFrame();
+
+        mine.ForceTarget(ship);
+        Engine.RunFrames(2);
+        Assert.InRange(mine._currentSpeed, 5f, 10f);
+        float lockOn = Time.time;
+        while (Time.time < lockOn + 2.5f)
+            Engine.RunFrame();
+        Assert.Equal(50f, mine._currentSpeed, 1);
+    }
+
     // Job 36: a scenario's atmosphere action warms the ship's rooms while the crew is in a session
     // sector, and does nothing outside one.
     [Fact]

@@ -275,6 +275,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
         public void SetTarget(OrbitObject target)
         {
             this._target = target;
+            this._speedRampEndTime = Time.time + this.speedRampTime;
 
             Vector3 position = this.Space.OrbitLogic.ObjectPosition;
             Vector3 targetPosition = this._target.OrbitLogic.ObjectPosition;
@@ -306,6 +307,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
         public void ForceTarget(OrbitObject newTarget)
         {
             _target = newTarget;
+            _speedRampEndTime = Time.time + this.speedRampTime;
             _autoDestructTimerEngaged = true;
             _autoDestructTime = Time.time + this.explosionTimerAfterTargetFound;
             photonView.RPC(nameof(NetworkNotifyTargetSet), RpcTarget.Others,
@@ -318,6 +320,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
         { 
             // The lookup is null-safe; an unknown view ID leaves _target null.
             _target = PhotonView.Find(targetViewId)?.GetComponent<OrbitObject>();
+            _speedRampEndTime = Time.time + this.speedRampTime;
             
             // Planets and stars stay stored as the target but do not start the fuse.
             if (_target == null || _target.PlanetLogic != null || _target.StarLogic != null)
