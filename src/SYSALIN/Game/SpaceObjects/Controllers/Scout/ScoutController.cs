@@ -351,11 +351,12 @@ namespace SYSALIN.Game.SpaceObjects.Controllers.Scout
         {
             // Patrol node with entry states that look at the current waypoint and search for the
             // player.
+            var patrolWaypointsLogic = new FollowWaypointsStateLogic(this);
             var followWaypointsState = new StateNode
                 {
-                    State = followWaypointsLogic = new FollowWaypointsStateLogic(this),
+                    State = followWaypointsLogic = patrolWaypointsLogic,
                 }
-                .Entry(lookAtWaypointLogic      = new LookAtPositionStateLogic(this, () => followWaypointsLogic.CurrentWaypointPosition))
+                .Entry(lookAtWaypointLogic      = new LookAtPositionStateLogic(this, () => patrolWaypointsLogic.CurrentWaypointPosition))
                 .Entry(lookForPlayerLogic       = new LookForPlayerStateLogic(this));
 
             // Second patrol node used once the player is lost. It overwrites followWaypointsLogic
@@ -370,7 +371,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers.Scout
             // -- Starting to look at player after fully seeing the player and subsequent transitions from one state to another.
             followWaypointsState
                 .As(StateType.Fallback)
-                .Transition(isLookingAtWaypoint = new IsLookingAtPositionTransitionLogic(this, () => followWaypointsLogic.CurrentWaypointPosition))
+                .Transition(isLookingAtWaypoint = new IsLookingAtPositionTransitionLogic(this, () => patrolWaypointsLogic.CurrentWaypointPosition))
                 .To(followWaypointsState);
 
             // Fallback from looking at the player to looking at waypoint
@@ -381,7 +382,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers.Scout
             // -- Starting to look for player if cannot detect the player anymore and subsequent transitions from one state to another.
             followWaypointsStateIfPlayerIsLost
                 .As(StateType.Fallback)
-                .Transition(isLookingAtWaypoint)
+                .Transition(new IsLookingAtPositionTransitionLogic(this, () => followWaypointsLogic.CurrentWaypointPosition))
                 .To(followWaypointsStateIfPlayerIsLost);
 
             // Fallback from looking for player to perform routine again.
@@ -411,9 +412,10 @@ namespace SYSALIN.Game.SpaceObjects.Controllers.Scout
                 State = flyAwayLogic
             }.Entry(lookAtWaypointLogic = new LookAtPositionStateLogic(this, () => flyAwayLogic.directionOppositeToPlayer));
 
-            // The fly-away exit timer is read from the reinforcement state's spawn time.
+            // Fly-away ends once its logic has dropped the tracker, flyAwayTimeAfterTrackerPlaced
+            // after it began.
             flyAwayState.As(StateType.Fallback)
-                .TransitionOnTimerStartingFromState(() => callReinforcementsLogic.nextTimeToSpawnTracker)
+                .TransitionOnCondition(() => !callReinforcementsLogic.TrackerPlaced)
                 .To(followWaypointsStateIfPlayerIsLost);
 
             // Override transitions out of the lost-player node, checked against the tracker flag
@@ -489,10 +491,9 @@ namespace SYSALIN.Game.SpaceObjects.Controllers.Scout
         {
             var forwardVector = -PlayerShip.Transform.forward;
             var directionVectorFromPlayerToThis = (Position - PlayerShip.Position).normalized;
-            var dotOfPlayerDirectionAndForwardVector = DirectionVectorToSpaceCraft(directionVectorFromPlayerToThis);
-            // forwardVector.sqrMagnitude is 1 for a unit forward vector, so this needs a dot
-            // product above 1.
-            return dotOfPlayerDirectionAndForwardVector > forwardVector.sqrMagnitude;
+            var dotOfPlayerDirectionAndForwardVector = Vector3.Dot(forwardVector, directionVectorFromPlayerToThis);
+            // Positive when the scout lies on the side opposite the player's forward.
+            return dotOfPlayerDirectionAndForwardVector > 0.0f;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -500,11 +501,11 @@ namespace SYSALIN.Game.SpaceObjects.Controllers.Scout
         {
             var directionVectorFromPlayerToThisNormalized = (Position - PlayerShip.Position).normalized;
 
-            var dotOfPlayerDirectionAndForwardVector = DirectionVectorToSpaceCraft(directionVectorFromPlayerToThisNormalized);
-            // The threshold is the camera forward's squared length, 1 for a normalized vector.
+            var dotOfPlayerDirectionAndForwardVector = Vector3.Dot(PlayerShip.SpaceCraft.Player.Camera.forward, directionVectorFromPlayerToThisNormalized);
+            // The camera forward's squared length, 1 for a normalized vector.
             var cameraMagnitude = PlayerShip.SpaceCraft.Player.Camera.forward.sqrMagnitude;
 
-            var isDotGreater = dotOfPlayerDirectionAndForwardVector > cameraMagnitude;
+            var isDotGreater = dotOfPlayerDirectionAndForwardVector > 0.0f;
 
             return isDotGreater;
         }
