@@ -109,6 +109,55 @@ public class ScoutPayloadTests
         Assert.IsType<FollowWaypointsStateLogic>(scout.fsm.CurrentState.node.State);
     }
 
+    /// <summary>
+    /// A scout that patrols for a long while with the player ship out of its cone still spots the
+    /// ship once it flies in front of it: the cone's angle shrinks only down to zero.
+    /// </summary>
+    [Fact]
+    public void AScoutThatLongMissedThePlayerShipStillSpotsItInFront()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        Random.InitState(49);
+        new GameObject("NumberUtil").AddComponent<NumberUtil>();
+        var shipObject = new GameObject("PlayerShip");
+        shipObject.SetActive(false);
+        shipObject.AddComponent<PhotonView>();
+        shipObject.AddComponent<PlayerControlledShip>().SignatureRadius = 1000f;
+        shipObject.AddComponent<PlayerShip>();
+        shipObject.AddComponent<TrackingComponent>();
+        shipObject.SetActive(true);
+        var scoutObject = new GameObject("Scout");
+        scoutObject.SetActive(false);
+        scoutObject.AddComponent<PhotonView>();
+        scoutObject.AddComponent<Rigidbody>().useGravity = false;
+        scoutObject.AddComponent<SpaceCraft>().SignatureRadius = 1000f;
+        var mover = scoutObject.AddComponent<NpcShipMover>();
+        mover.speed = 20f;
+        mover.ySpeed = 180f;
+        var scout = scoutObject.AddComponent<ScoutController>();
+        scout.minVisualAngle = 0.2f;
+        scout.maxVisualAngle = 0.8f;
+        scout.detectionSpeed = 2f;
+        scout.waypointCompletionDistance = 3f;
+        scoutObject.SetActive(true);
+
+        // Two seconds with the ship kept behind the scout.
+        for (int i = 0; i < 120; i++)
+        {
+            shipObject.transform.position = scoutObject.transform.position - scoutObject.transform.forward * 300f;
+            Engine.RunFrame();
+        }
+        Assert.False(scout.IsPlayerFullySeen);
+
+        for (int i = 0; i < 10 && !scout.IsPlayerFullySeen; i++)
+        {
+            shipObject.transform.position = scoutObject.transform.position + scoutObject.transform.forward * 300f;
+            Engine.RunFrame();
+        }
+        Assert.True(scout.IsPlayerFullySeen);
+    }
+
     static SocketPayloadConsumer MakeConsumer(out CarryablesSocket socket)
     {
         var go = new GameObject("CellSocket");

@@ -72,11 +72,11 @@ namespace SYSALIN.Game.SpaceObjects.Controllers.Scout
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void UpdateVision()
         {
-            // Out of the cone, the angle shrinks by DetectionSpeed per second with no lower bound;
+            // Out of the cone, the angle shrinks by DetectionSpeed per second down to zero;
             // in the cone it is recomputed.
             if (!IsPlayerShipInsideCone())
             {
-                Angle -= DetectionSpeed * Time.deltaTime;
+                Angle = Mathf.Max(Angle - DetectionSpeed * Time.deltaTime, 0f);
             }
             else
             {
