@@ -90,6 +90,46 @@ public class NpcIssue51Tests
         Assert.InRange(Vector3.Distance(mover.CurrentCommand.targetPosition, target.transform.position), 499f, 501f);
     }
 
+    // Ship job 38 in a system whose star has no guard: the interceptor still picks the local
+    // player's ship, with nothing thrown.
+    [Fact]
+    public void AnInterceptorInASystemWithoutAStarGuardStillPicksThePlayerShip()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        new GameObject("NumberUtil").AddComponent<NumberUtil>();
+        var sector = new GameSessionSector("Home", 0);
+        var star = new GameObject("Star");
+        star.AddComponent<PhotonView>();
+        sector.mainObject = star.AddComponent<OrbitObject>();
+        star.AddComponent<StarLogic>().SystemHandler = new StarSystemHandler();
+        var shipObject = new GameObject("PlayerShip");
+        shipObject.AddComponent<PhotonView>();
+        var ship = shipObject.AddComponent<SpaceCraft>();
+        ship.AlignmentGroup = SYSALIN.Game.SpaceObjects.AlignmentGroup.PlayerShips;
+        ship.SetSector(sector, new Vector3(600, 0, 0));
+        var crewman = ShipJobsWave5Tests.SpawnCrewman();
+        crewman.transform.SetParent(shipObject.transform);
+        var interceptorObject = new GameObject("Interceptor");
+        interceptorObject.SetActive(false);
+        interceptorObject.AddComponent<PhotonView>();
+        var craft = interceptorObject.AddComponent<SpaceCraft>();
+        craft.AlignmentGroup = SYSALIN.Game.SpaceObjects.AlignmentGroup.Enemies;
+        craft.SetSector(sector, new Vector3(100, 0, 0));
+        interceptorObject.AddComponent<Rigidbody>();
+        interceptorObject.AddComponent<NpcShipMover>().speed = 20f;
+        var interceptor = interceptorObject.AddComponent<InterceptorController>();
+        interceptorObject.SetActive(true);
+        var errors = new System.Collections.Generic.List<System.Exception>();
+        Engine.ExceptionReported += errors.Add;
+
+        Engine.RunFrames(150);
+        Engine.ExceptionReported -= errors.Add;
+
+        Assert.Empty(errors);
+        Assert.Same(ship, interceptor._targetSelector.LastTarget);
+    }
+
     // Gameplay jobs 2-4: the gunner seated in the turret chair turns the turret at its rotation
     // speed while the horizontal key is held, half as fast once alternate fire zooms its scope to
     // half the view, and fires it with the fire key of the in-space map; a press before taking

@@ -85,7 +85,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
                 bool stationaryDefense = this._owner.GetComponent<StationaryController>() != null;
 
                 OrbitObject closestOpponent = this.GetClosestOpponent();
-                if (closestOpponent != this._target)
+                if (closestOpponent != null && this._target != null && closestOpponent != this._target)
                 {
                     // Despite the name, this is the real distance, not the squared one.
                     float currentTargetSqrMag = (this._target.OrbitLogic.ObjectPosition -
@@ -136,12 +136,17 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
         {
             OrbitObject best = null;
 
-            OrbitObject starGuard =
-                this._owner.OrbitLogic.System.SystemOriginObject.StarLogic.SystemHandler.StarGuard
-                    .PV.GetComponent<OrbitObject>();
+            OrbitObject starGuard = null;
+            if (this._owner.OrbitLogic.System.SystemOriginObject.StarLogic.SystemHandler != null &&
+                this._owner.OrbitLogic.System.SystemOriginObject.StarLogic.SystemHandler.StarGuard != null)
+            {
+                starGuard =
+                    this._owner.OrbitLogic.System.SystemOriginObject.StarLogic.SystemHandler.StarGuard
+                        .PV.GetComponent<OrbitObject>();
+            }
 
             // prioritize star guard
-            if (this.IsHostileToTarget(starGuard))
+            if (starGuard != null && this.IsHostileToTarget(starGuard))
             {
                 best = starGuard;
             }
@@ -202,7 +207,8 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
                     continue;
                 }
 
-                if (possibleTarget.CaptureUtility.magnetMine.isLinkedToPlayer)
+                if (possibleTarget.CaptureUtility.magnetMine != null &&
+                    possibleTarget.CaptureUtility.magnetMine.isLinkedToPlayer)
                 {
                     magnetTarget = possibleTarget;
                 }
@@ -237,9 +243,13 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
                     return possibleTarget;
                 }
 
-                OrbitObject s2 =
-                    this._owner.OrbitLogic.System.SystemOriginObject.StarLogic.SystemHandler.StarGuard
-                        .PV.GetComponent<OrbitObject>();
+                // Without a star guard there is no distance to compare, so the first linked target
+                // is taken.
+                OrbitObject s2 = starGuard;
+                if (s2 == null)
+                {
+                    return possibleTarget;
+                }
 
                 float dStar = (s2.OrbitLogic.ObjectPosition - possibleTarget.OrbitLogic.ObjectPosition)
                     .magnitude;
@@ -284,7 +294,8 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
                     enemyShip ??= orbitObject.GetComponent<ISpaceCraft>();
 
                     // When the operator is required, the local ship's own Operator is skipped.
-                    if (requiresOperator && enemyShip == owner.LocalPlayer.CurrentShip.GetControllerInChildren<Operator>())
+                    if (requiresOperator && owner.LocalPlayer.CurrentShip != null &&
+                        enemyShip == owner.LocalPlayer.CurrentShip.GetControllerInChildren<Operator>())
                     {
                         continue;
                     }
@@ -307,7 +318,8 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
         {
             OrbitObject starGuard = null;
 
-            if (this._owner.OrbitLogic.System.SystemOriginObject.StarLogic.SystemHandler != null)
+            if (this._owner.OrbitLogic.System.SystemOriginObject.StarLogic.SystemHandler != null &&
+                this._owner.OrbitLogic.System.SystemOriginObject.StarLogic.SystemHandler.StarGuard != null)
             {
                 starGuard =
                     this._owner.OrbitLogic.System.SystemOriginObject.StarLogic.SystemHandler.StarGuard
