@@ -186,6 +186,40 @@ public class SessionStartWave4Tests
         }
     }
 
+    // Job 27, then a game started again: once the hub quest's session is played, entering the
+    // game again through the loading state starts it from its save with a new session id, as
+    // only the hub's transition carries its session over.
+    [Fact]
+    public void AGameEnteredAgainAfterTheHubQuestStartsFromItsSave()
+    {
+        var machine = StartTheGame();
+        var shipsObject = new GameObject("HubShipManager");
+        shipsObject.AddComponent<PhotonView>();
+        shipsObject.AddComponent<HubShipManager>();
+        new GameObject("GameSceneLoader").AddComponent<GameSceneLoader>();
+        var hub = new GameObject("HubQuestManager");
+        hub.AddComponent<PhotonView>();
+        var quests = hub.AddComponent<HubQuestManager>();
+        var unregister = RegisterQuest("QUEST-BARRAGE");
+        try
+        {
+            Engine.RunFrames(1);
+            quests.StartQuest(GUIDUnion.Parse("QUEST-BARRAGE").GetAsQuestRef(), HubQuestManager.SessionStartType.Fresh, 42);
+            Engine.RunFrames(2);
+            var questSessionId = ClientState.GameSession.GameSessionID;
+
+            machine.ChangeState<GSLoadingGame>();
+            Engine.RunFrames(2);
+
+            Assert.IsType<GSIngame>(machine.CurrentState);
+            Assert.NotEqual(questSessionId, ClientState.GameSession.GameSessionID);
+        }
+        finally
+        {
+            unregister();
+        }
+    }
+
     // Job 26: a scenario's SetObjectiveState completing an objective of the quest in play goes
     // through the quest manager on every client: the objective is completed and a classifier
     // waiting for its completion runs its action.

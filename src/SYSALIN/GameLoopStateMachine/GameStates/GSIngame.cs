@@ -62,6 +62,7 @@ namespace SYSALIN.GameLoopStateMachine.GameStates
             {
                 DialogSystem.Instance.ResetAllDialog();
                 StartCoroutine(DialogSystem.Instance.HideExternalDialog());
+                inTransition = false;
             }
 
             // Unregistered both in OnExit and in OnDestroy, so a destroyed state leaves no handler
