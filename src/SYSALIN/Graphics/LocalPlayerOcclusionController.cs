@@ -78,8 +78,8 @@ namespace SYSALIN.Graphics
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void OnLifeformStateChanged(ILifeform lifeform, LifeState state, DeathCause cause)
         {
-            // Reacts to any Player entering Dying, not only the local one.
-            if (lifeform is Player && state == LifeState.Dying)
+            // Reacts only to the local Player entering Dying.
+            if (lifeform is Player { IsLocalPlayer: true } && state == LifeState.Dying)
             {
                 ToggleOcclusion(false);
             }
@@ -149,8 +149,8 @@ namespace SYSALIN.Graphics
         {
             // Every registration republishes the current zone, which runs UpdateOcclusion over all
             // nodes, including the new one.
-            EventController.LocalPlayerShipZoneChanged.Publish(_currentZone);
             _occlusionNodes.Add(trigger);
+            EventController.LocalPlayerShipZoneChanged.Publish(_currentZone);
         }
 
         // Unregister an occlusion node
