@@ -50,6 +50,8 @@ namespace SYSALIN.Graphics
         
         public float m_tightStart = 0.0f;
 
+        private Vector2 m_WobbleRestValue;         // the resting wobble captured at start, used as the target when the beam is reset
+
         public static readonly int wobbleId;
         public static readonly int primaryColorId;
         public static readonly int pointDistanceId;
@@ -77,6 +79,8 @@ namespace SYSALIN.Graphics
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void Start()
         {
+            m_WobbleRestValue   = wobbleDefault;
+            m_WobbleTargetValue = wobbleDefault;
         }
 
 
@@ -104,7 +108,7 @@ namespace SYSALIN.Graphics
                 if (fadeRatio >= 1.0f)
                 {
                     wobbleDefault     = m_WobbleTargetValue;
-                    m_WobbleTargetValue = wobbleTight;
+                    m_WobbleTargetValue = wobbleDefault;
                 }
 
                 Vector3 wobble = Vector3.Lerp(wobbleDefault, m_WobbleTargetValue, tightCurve.Evaluate(fadeRatio));
@@ -185,9 +189,9 @@ namespace SYSALIN.Graphics
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void ResetBeam()
         {
-            // The target becomes the current default, so the fade finishes at the same wobble the
-            // beam rests at.
-            m_WobbleTargetValue = wobbleDefault;
+            // The target becomes the resting wobble captured at start, so the fade finishes at the
+            // loosened value.
+            m_WobbleTargetValue = m_WobbleRestValue;
             m_tightStart      = Time.time;
         }
     }
