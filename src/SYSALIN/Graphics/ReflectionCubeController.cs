@@ -265,7 +265,7 @@ namespace SYSALIN.Graphics
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public Cubemap FindCubemap(ReflectionCube reflectionCube, LightEvent e)
         {
-            return reflectionCube._hdProbe.bakedTexture;
+            return reflectionCube._hdProbe.bakedTexture as Cubemap;
         }
     }
 }
