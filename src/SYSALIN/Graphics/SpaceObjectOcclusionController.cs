@@ -72,7 +72,8 @@ namespace SYSALIN.Graphics
                 case LifeState.Alive:
                     // On respawn in the bridge, triggers are re-armed and the normal renderers
                     // restored.
-                    if (lifeForm.CurrentSpace.OcclusionZone == OcclusionZoneType.Bridge)
+                    if (lifeForm.IsLocalPlayer &&
+                        lifeForm.CurrentSpace.OcclusionZone == OcclusionZoneType.Bridge)
                     {
                         ResetTriggers();
                         renderers.SetActive(true);
