@@ -167,9 +167,9 @@ namespace SYSALIN.Input
                 // below.
                 UpdateCursorGraphic(OverlayEnabled && !forceHidden, true);
             }
-            // Visible only when both a show request exists and the current game state allows the
-            // mouse.
-            _virtualMouseVisible = showCursor && _gameStateAllowsMouse;
+            // Visible only when a show request exists, the current game state allows the
+            // mouse, and the cursor is not forced hidden.
+            _virtualMouseVisible = showCursor && _gameStateAllowsMouse && !forceHidden;
 
             UpdateCursorGraphic(_virtualMouseVisible);
         }
@@ -280,9 +280,10 @@ namespace SYSALIN.Input
             EventSystem eventSys = EventSystem.current;
             if(eventSys != null)
             {
-                // The pointer data keeps its default position, so the raycast is not taken at
-                // MousePosition.
+                // The pointer data is placed at the Unity mouse position, so the raycast is taken
+                // where the click happened.
                 PointerEventData data = new PointerEventData(eventSys);
+                data.position = UnityEngine.Input.mousePosition;
                 var raycast = new List<RaycastResult>();
 
                 eventSys.RaycastAll(data, raycast);
@@ -352,8 +353,8 @@ namespace SYSALIN.Input
         [MethodImpl(MethodImplOptions.NoInlining)]
         public int CurrentScreenWidth()
         {
-            // Always reports 1920, whatever the real screen size.
-            int width = 1920;
+            // Reports the cached window width.
+            int width = (int)SceneLoader.Instance._cachedWindowScreenWidth;
             return width;
         }
 
@@ -366,8 +367,8 @@ namespace SYSALIN.Input
         [MethodImpl(MethodImplOptions.NoInlining)]
         public int CurrentScreenHeight()
         {
-            // Always reports 1080, whatever the real screen size.
-            int height = 1080;
+            // Reports the cached window height.
+            int height = (int)SceneLoader.Instance._cachedWindowScreenHeight;
 
             return height;
         }
