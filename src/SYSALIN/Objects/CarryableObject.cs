@@ -40,8 +40,7 @@ namespace SYSALIN.Objects
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void CarrierChangeIsInSpace(bool carrierInSpace)
         {
-            if(carrierInSpace)
-                SetInSpace(false);    
+            SetInSpace(carrierInSpace);
         }
 
         public event Action<ICarrier> OnCarried
@@ -233,7 +232,7 @@ namespace SYSALIN.Objects
                     SetPlatform(supposedPlatform);
                 else
                 {
-                    if(!supposedPlatform.IsPointInPlatformBounds(transform.position))
+                    if(!SpacePlatformsMaster.instance.CurrentPlatform.IsPointInPlatformBounds(transform.position))
                         SetPlatform(supposedPlatform);
                 }
             }
