@@ -151,9 +151,20 @@ namespace SYSALIN.Profile
         public IReadOnlyList<GUIDUnion> GetItems(bool persistentOnly = false)
         {
             List<GUIDUnion> unionizedCategories = new();
-            // Only containers that have persistent entries are visited, so items held only in a
-            // session container are not returned.
-            foreach (var category in persistentItemCollection.Keys)
+            // Containers with persistent entries are visited first, then session-only containers
+            // unless persistentOnly is set.
+            var categories = new List<IResourceAssetContainer>(persistentItemCollection.Keys);
+            if (!persistentOnly)
+            {
+                foreach (var sessionCategory in sessionItemCollection.Keys)
+                {
+                    if (!persistentItemCollection.ContainsKey(sessionCategory))
+                    {
+                        categories.Add(sessionCategory);
+                    }
+                }
+            }
+            foreach (var category in categories)
             {
                 var relevantCategory = GetItemsInCategory(category, persistentOnly);
 
@@ -213,11 +224,17 @@ namespace SYSALIN.Profile
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void RemoveItem(GUIDUnion item)
         {
-            // Only containers with persistent entries are visited, so a session-only container
-            // keeps the item.
+            // Containers from both parts are visited, each once.
             foreach (var category in persistentItemCollection.Keys)
             {
                 RemoveItem(category, item);
+            }
+            foreach (var category in sessionItemCollection.Keys)
+            {
+                if (!persistentItemCollection.ContainsKey(category))
+                {
+                    RemoveItem(category, item);
+                }
             }
         }
         #endregion
