@@ -23,11 +23,11 @@ namespace SYSALIN.Profile
         public CollectionEvents Events => _successor?.Events;
 
         /// <summary>
-        /// The persistant flag is not forwarded, so the successor always gets its own default.
+        /// The persistant flag is forwarded to the successor.
         /// </summary>
         public void AddItem(IResourceAssetContainer container, GUIDUnion asset, bool persistant = true)
         {
-            _successor.AddItem(container, asset);
+            _successor.AddItem(container, asset, persistant);
         }
 
         public void RemoveItem(IResourceAssetContainer container, GUIDUnion asset)
