@@ -69,6 +69,7 @@ namespace SYSALIN.Profile
                             claimedAchievements.Add(achievement);
                             PlayerData.Instance.ActiveProfile.UnlockedItems.AddItem(ResourceAssetCollection.GetCollection<AchievementDef>(GDefCategory.ACHIEVEMENTS), achievement);
                             GameDatabase.Instance.unseenTrackerData.Update();
+                            Save();
                             return;
                         }
                         return;
@@ -89,6 +90,8 @@ namespace SYSALIN.Profile
                             PlayerData.Instance.ActiveProfile.Unseen.RemoveItem(achievement);
                         }
                         SaveCompeted = true;
+                        Save();
+                        GameDatabase.Instance.unseenTrackerData.Update();
                     });
 
                     if (achievementDef.ForceStartsUnlocked == false)
