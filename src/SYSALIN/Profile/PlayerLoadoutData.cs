@@ -141,10 +141,10 @@ namespace SYSALIN.Profile
         {
             var unionizedLoadout = new List<GUIDUnion>();
 
-            // Throws on a null entry in either dictionary, which ValidateLoadout allows.
+            // Null entries, which ValidateLoadout allows, are skipped in both dictionaries.
             foreach (var item in loadout.Values)
             {
-                if (!unionizedLoadout.Contains(item.AssetGUID))
+                if (item != null && !unionizedLoadout.Contains(item.AssetGUID))
                 {
                     unionizedLoadout.Add(item.AssetGUID);
                 }
@@ -154,7 +154,7 @@ namespace SYSALIN.Profile
             {
                 foreach (var i in item)
                 {
-                    if (!unionizedLoadout.Contains(i.AssetGUID))
+                    if (i != null && !unionizedLoadout.Contains(i.AssetGUID))
                     {
                         unionizedLoadout.Add(i.AssetGUID);
                     }
@@ -169,7 +169,10 @@ namespace SYSALIN.Profile
             var loadoutWithCat = new Dictionary<IUnlockableDataContainer, GUIDUnion>();
             foreach (var kvp in loadout)
             {
-                loadoutWithCat[kvp.Key] = kvp.Value.AssetGUID;
+                if (kvp.Value != null)
+                {
+                    loadoutWithCat[kvp.Key] = kvp.Value.AssetGUID;
+                }
             }
             return loadoutWithCat;
         }
@@ -184,7 +187,7 @@ namespace SYSALIN.Profile
                 var list = new List<GUIDUnion>();
                 foreach (var item in kvp.Value)
                 {
-                    list.Add(item.AssetGUID);
+                    list.Add(item != null ? item.AssetGUID : GUIDUnion.Empty);
                 }
                 loadoutWithCat[kvp.Key] = list;
             }
