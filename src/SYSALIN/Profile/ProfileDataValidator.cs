@@ -125,9 +125,8 @@ namespace SYSALIN.Profile
 					if (index >= ships.Count)
 						continue;
 
-					// The same default controller is reused for every loadout saved for that ship
-					// index.
-					LoadoutItemController controller = defaults[index];
+					// Each loadout gets its own default controller for that ship index.
+					LoadoutItemController controller = SetupDefaultShipLoadoutGuidV01(ships[index], playerLoadoutData);
 
 					foreach (LoadoutItemSaveData hardpoint in loadout.hardpointGuids)
 					{
