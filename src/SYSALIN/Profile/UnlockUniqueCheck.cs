@@ -14,13 +14,13 @@ namespace SYSALIN.Profile
 
         /// <summary>
         /// Check-then-add with no lock, so it only holds while calls do not interleave. A duplicate
-        /// is dropped silently, and the persistant flag is not forwarded.
+        /// is dropped silently; the persistant flag is forwarded.
         /// </summary>
         public void AddItem(IResourceAssetContainer container, GUIDUnion asset, bool persistant = true)
         {
             if (!_successor.HasItem(container, asset))
             {
-                _successor.AddItem(container, asset);
+                _successor.AddItem(container, asset, persistant);
             }
 
         }
