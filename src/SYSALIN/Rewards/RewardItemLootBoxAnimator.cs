@@ -72,6 +72,7 @@ namespace SYSALIN.Rewards
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Reveal(Color boxColor, Color rewardColor, Action finishCallback)
         {
+            animator?.SetFloat("Speed", 1);
             animator?.SetTrigger(RevealId);
 
             vfxOpenGlow?.SetVector3("RockColor", (Vector4)boxColor);
@@ -133,6 +134,7 @@ namespace SYSALIN.Rewards
         public void Stop()
         {
             finishCallback = null;
+            animator?.SetFloat("Speed", 1);
             animator?.SetTrigger("Reset");
             vfxOpenGlow?.Stop();
         }
