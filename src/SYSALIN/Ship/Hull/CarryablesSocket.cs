@@ -263,6 +263,14 @@ namespace SYSALIN.Ship.Hull {
       StopExpiryTimer();
       base.OnDestroy();
 
+      if (voidJumpSystem) {
+        voidJumpSystem.OnPlayerEnteredVoid -= PlayerShipEnteredVoid;
+
+        if (voidJumpSystem.shipHatch.ReferenceObject) {
+          voidJumpSystem.shipHatch.ReferenceObject.OnSectorEnterAction -= OnPlayerShipSectorEnter;
+        }
+      }
+
       CarryablesSocketActor.Focus?.OnPlayerLostFocus();
       VoltronUtils.Release(gameObject);
 
