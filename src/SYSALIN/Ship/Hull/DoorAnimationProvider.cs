@@ -67,8 +67,7 @@ namespace SYSALIN.Ship.Hull
 			//Create a new 'Sequence'. Allows for multiple animations to play in an order we specify.
 			animationSequence = DOTween.Sequence();
 
-			//Once the delay has elapsed, establish a new Tweener
-			DOVirtual.DelayedCall(delayClose, () =>
+			//Establish the tweens now; the delay is prepended to the sequence afterwards.
 			{
 				#region Animate The Doors
 				//If the door is using double doors, animate each door node. Otherwise, just animate the single door node.
@@ -99,7 +98,8 @@ namespace SYSALIN.Ship.Hull
 					animationSequence.Append(singleDoorNode.DOLocalRotate(singleNodeOriginalRotation, durationClose).SetEase(closeEase));
 				}
 				#endregion
-			});
+			}
+			animationSequence.PrependInterval(delayClose);
 
 			animationSequence.Play();
 			// targetState changes right away, before the delay or the tweens finish.
@@ -115,7 +115,6 @@ namespace SYSALIN.Ship.Hull
 
 			animationSequence = DOTween.Sequence();
 
-			DOVirtual.DelayedCall(delayOpen, () =>
 			{
 				#region Animate The Doors
 				if(useDoubleDoors)
@@ -142,10 +141,10 @@ namespace SYSALIN.Ship.Hull
 				}
 
 				#endregion
-			});
+			}
+			animationSequence.PrependInterval(delayOpen);
 
-			// The tweens are added only after delayOpen, so until then the sequence being played
-			// is still empty.
+			// The tweens wait out delayOpen inside the sequence, which is played now.
 			animationSequence.Play();
 
 			targetState = TargetState.Open;
