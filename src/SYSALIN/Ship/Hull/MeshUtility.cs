@@ -113,6 +113,16 @@ namespace SYSALIN.Ship.Hull
             var min_y = Mathf.Min(a.y, b.y, c.y);
             var min_z = Mathf.Min(a.z, b.z, c.z);
 
+            // Keep the origin off the triangle's plane so the determinant stays non-zero.
+            var corner = new Vector3(min_x, min_y, min_z);
+            if (Vector3.Dot(a - corner, Vector3.Cross(b - corner, c - corner)) == 0f)
+            {
+                var n = Vector3.Cross(b - a, c - a);
+                min_x -= n.x;
+                min_y -= n.y;
+                min_z -= n.z;
+            }
+
             // Move the triangle to the origin.
             a.x -= min_x;
             a.y -= min_y;
@@ -136,6 +146,9 @@ namespace SYSALIN.Ship.Hull
             var max_x = Mathf.Max(a.x, b.x, c.x, p.x);
             var max_y = Mathf.Max(a.y, b.y, c.y, p.y);
             var max_z = Mathf.Max(a.z, b.z, c.z, p.z);
+            if (max_x == 0f) max_x = 1f;
+            if (max_y == 0f) max_y = 1f;
+            if (max_z == 0f) max_z = 1f;
 
             // Divide all x, y and z components (of A, B, C, and P) by this
             // value to limit them to the range 0.0 to 1.0
@@ -168,7 +181,7 @@ namespace SYSALIN.Ship.Hull
             // Compute w
             var w = det(b.y, c.y, p.y, b.z, c.z, p.z, b.x, c.x, p.x) / det_T;
 
-            return new Vector3(u, v, w);
+            return new Vector3(w, u, v);
 
             // 3x3 determinant, row by row
             static float det(float m11, float m12, float m13, float m21, float m22, float m23, float m31, float m32, float m33)
