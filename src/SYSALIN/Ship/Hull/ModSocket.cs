@@ -65,7 +65,10 @@ namespace SYSALIN.Ship.Hull {
     /// <param name="carryable">   The carryable. </param>
     public void OnCarryableRemoved(ICarrier carrier, CarryableObject carryable) {
 
-      CarryableMod mod = carryable.GetComponent<CompositeWeaponAttachment>().Config;
+      var attachment = carryable.GetComponent<CompositeWeaponAttachment>();
+      if (attachment == null)
+        return;
+      CarryableMod mod = attachment.Config;
       SendAnalytics(mod, false);
       foreach (StatCollection stats in createOrbitObject ? new[] { statCollection } : Stats.GetStatContainers)
         stats?.RemoveModifier(mod);
