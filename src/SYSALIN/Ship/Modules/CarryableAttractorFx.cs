@@ -226,7 +226,7 @@ namespace SYSALIN.Ship.Modules
 
                     if (lineRendererFx.GlowBillboard)
                     {
-                        lineRendererFx.GlowBillboard.transform.localPosition =
+                        lineRendererFx.GlowBillboard.transform.position =
                             lineRendererFx.targetOrbitObject.transform.position +
                             ((transform.position - lineRendererFx.targetOrbitObject.transform.position) * 0.5f);
                     }
@@ -349,8 +349,8 @@ namespace SYSALIN.Ship.Modules
             }
                 
             if (!gravityScoopModule.Node || !gravityScoopModule.Node.Ship ||
-                !gravityScoopModule.Node.Ship.Crit.IsShipBreached() ||
-                gravityScoopModule.Node.Ship.Integrity.isCurved ||
+                (gravityScoopModule.Node.Ship.Crit.IsShipBreached() &&
+                 !gravityScoopModule.Node.Ship.Integrity.isCurved) ||
                 !ServiceRegistry.PlayerBootstrap.ownedPlayerGO)
                 StopAnimation();
             else if (gravityScoopModule.Node.Ship.CommonModule.NodeResource.IsExhausted)
