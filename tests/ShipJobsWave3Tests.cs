@@ -444,4 +444,26 @@ public class ShipJobsWave3Tests
         Assert.False(module.DefectSystem.ModifierUser.IsEffectorEnabled);
         Assert.Equal(new[] { true, false }, heard);
     }
+
+    // Job 4: a module without a defect system has nothing that stops it booting: it comes on with
+    // its power and goes off with it.
+    [Fact]
+    public void AModuleWithoutADefectSystemTurnsOnAndOffWithItsPower()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var moduleObject = new GameObject("Refinery");
+        moduleObject.SetActive(false);
+        moduleObject.AddComponent<PhotonView>().ViewID = 4302;
+        var module = moduleObject.AddComponent<CellModule>();
+        module.PowerDrain = moduleObject.AddComponent<PowerDrain>();
+        moduleObject.SetActive(true);
+        Engine.RunFrames(2);
+
+        PowerOn(module.PowerDrain);
+        Assert.Equal(ModuleState.On, module.CurrentState);
+
+        module.PowerDrain.RequestSetPowerState(false);
+        Assert.Equal(ModuleState.Off, module.CurrentState);
+    }
 }

@@ -97,7 +97,7 @@ namespace SYSALIN.Ship.Modules
         /// </summary>
         public bool PreventTurnOn(bool oldVal, bool newVal)
         {
-            return newVal == true && DefectSystem.CanBootUp == false;
+            return newVal == true && DefectSystem != null && DefectSystem.CanBootUp == false;
         }
 
         public ModuleState CurrentState
@@ -275,7 +275,10 @@ namespace SYSALIN.Ship.Modules
         /// </summary>
         public virtual void EnterStateOff()
         {
-            defectSystem.ModifierUser.IsEffectorEnabled = false;
+            if (defectSystem)
+            {
+                defectSystem.ModifierUser.IsEffectorEnabled = false;
+            }
             PowerDrain.enabled = false;
             OnStateChange();
         }
@@ -308,7 +311,7 @@ namespace SYSALIN.Ship.Modules
         {
             // The defect check comes first, so a module that cannot boot leaves both the drain and
             // the effector untouched.
-            if (DefectSystem.CanBootUp == false)
+            if (DefectSystem != null && DefectSystem.CanBootUp == false)
             {
                 return;
             }
