@@ -139,8 +139,8 @@ namespace SYSALIN.Ship.Modules
                                                       .NetworkCharacter?.NetworkCharacterController
                                                       .localReferences.player);
 
-            ServiceRegistry.NetworkCharacter.NetworkCharacterController.localReferences.player.unlockData.
-                BuffsUpdated += OnPerkBuffsUpdated;
+            if (GameServices.TryGetCurrentPlayer(out var player))
+                player.unlockData.BuffsUpdated += OnPerkBuffsUpdated;
         }
 
         public override void OnDisable()
@@ -383,7 +383,7 @@ namespace SYSALIN.Ship.Modules
                             )
                         {
                             // Don't recycle holiday items or quest items left in the dock.
-                            if (CarryableObjectMgr.Instance.currentSpawnItem?.ItemData.Guid !=
+                            if (CarryableObjectMgr.Instance.currentSpawnItem?.ItemData.Guid ==
                                 recyclable.ItemData.Guid)
                             {
                                 continue;
