@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.CompilerServices;
 using SYSALIN.Ship.Object;
 using SYSALIN.Ship.Shield;
@@ -151,7 +152,7 @@ namespace SYSALIN.Ship.Modules.Shield
 		public void ToggleBoosts(bool turnOn)
 		{
 			// doing this to prevent MakeProposal from activating the boost when no battery is inserted. 
-			if(GetInsertedBatteries() == null)
+			if(turnOn && !GetInsertedBatteries().Any())
 				return;
 				
 			// This enumerable is evaluated again in each loop and never cached.
