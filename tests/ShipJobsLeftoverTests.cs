@@ -117,6 +117,31 @@ public class ShipJobsLeftoverTests
         Assert.Equal(ShieldDirection.CounterClockwise, module.GetModuleShieldDirection());
     }
 
+    // Job 6: turning the switch off again is ruled through as well and clears the direction, so
+    // the switch can be turned on once more.
+    [Fact]
+    public void TurningTheShieldSwitchOffAgainClearsTheModulesDirection()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var moduleObject = new GameObject("ShieldModule");
+        moduleObject.SetActive(false);
+        moduleObject.AddComponent<PhotonView>().ViewID = 11102;
+        var module = moduleObject.AddComponent<ShieldModule>();
+        module.PowerDrain = moduleObject.AddComponent<PowerDrain>();
+        module.shieldConfig = moduleObject.AddComponent<ShieldComponent>();
+        module.shieldConfig.ShieldControllerType = ShieldComponent.ControllerType.DirectionalShield;
+        moduleObject.SetActive(true);
+        Engine.RunFrames(2);
+
+        module.ActivateShieldToCounterClockwise(true);
+        Engine.RunFrames(1);
+        module.ActivateShieldToCounterClockwise(false);
+        Engine.RunFrames(1);
+        Assert.False(module.IsCounterClockwise.Value);
+        Assert.False(module.shieldConfig.CounterClockwiseSelected);
+    }
+
     // Job 25: a proximity mine set on a ship homes in, explodes once within its blast distance,
     // hurting the ship, and is spent.
     [Fact]

@@ -84,8 +84,8 @@ namespace SYSALIN.Ship.Modules.Shield
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public bool ApplyClockwise(bool oldVal, bool newVal)
 		{
-			// Only switching on selects a direction; switching off changes nothing and returns
-			// false.
+			// Switching on selects a direction; switching off clears it, which may shut a
+			// directional shield off.
 			if (newVal)
 			{
 				if(false == shieldConfig.ClockwiseSelected)
@@ -103,7 +103,9 @@ namespace SYSALIN.Ship.Modules.Shield
 			}
 			else
 			{
-				return false;
+				shieldConfig.ClockwiseSelected = false;
+				CheckAllSwitchesOff();
+				return true;
 			}
 		}
 		
@@ -155,8 +157,9 @@ namespace SYSALIN.Ship.Modules.Shield
 			}
 			else
 			{
-				
-				return false;
+				shieldConfig.CounterClockwiseSelected = false;
+				CheckAllSwitchesOff();
+				return true;
 			}
 		}
 		
@@ -207,7 +210,9 @@ namespace SYSALIN.Ship.Modules.Shield
 			}
 			else
 			{
-				return false;
+				shieldConfig.ForwardSelected = false;
+				CheckAllSwitchesOff();
+				return true;
 			}
 		}
 		
@@ -366,7 +371,7 @@ namespace SYSALIN.Ship.Modules.Shield
 		public List<ShieldDirection> CustomDirections => _directions;
 
 		// Current state of the shield.
-		public ShieldDirection FacingDirection { get; }
+		public ShieldDirection FacingDirection => GetModuleShieldDirection();
 
 		[System.Serializable]
 		public enum ShieldSupplierDirectionType
