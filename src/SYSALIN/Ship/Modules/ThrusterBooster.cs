@@ -185,6 +185,14 @@ namespace SYSALIN.Ship.Modules
 
                 return;
             }
+            else if (State == ThrusterBoosterState.ChargingPaused)
+            {
+                ChangeState(ThrusterBoosterState.Charging);
+            }
+            else if (State == ThrusterBoosterState.DischargingPaused)
+            {
+                ChangeState(ThrusterBoosterState.Discharging);
+            }
         }
 
         public void ChangeState(ThrusterBoosterState state)
