@@ -401,7 +401,7 @@ namespace SYSALIN.Ship.Modules
                     float dt = Time.fixedDeltaTime;
 
                     var oldCharge = JumpCharge;
-                    if (IsChargingAllEngines == false)
+                    if (IsChargingAllEngines == true)
                     {
                         JumpCharge = Mathf.Clamp01(oldCharge + jumpChargeSpeed.value * CHARGE_INCREASE_MULTIPLIER * dt);
                     }
@@ -754,7 +754,7 @@ namespace SYSALIN.Ship.Modules
                 }
             }
             // We're trying to stop the initiation of a jump.
-            else if (IsChargingAnyEngine && voidJumpSystem.IsChargingState || voidJumpSystem.CurrentState.StateKind == VoidJumpStateKind.Relocating || voidJumpSystem.CurrentState.StateKind == VoidJumpStateKind.Arriving)
+            else if (IsChargingAnyEngine && voidJumpSystem.IsChargingState || voidJumpSystem.CurrentState is { StateKind: VoidJumpStateKind.Relocating or VoidJumpStateKind.Arriving })
             {
                 result = ImpulseJumpOutcome.DischargeEngines;
             }
