@@ -64,13 +64,13 @@ namespace SYSALIN.Ship.Object
         }
 
         /// <summary>
-        /// Does not call base, so IsInteracting stays true and OnStoppedInteraction is not raised
-        /// here.
+        /// Calls base, so IsInteracting is cleared and OnStoppedInteraction is raised.
         /// </summary>
         public override void StopInteraction()
         {
             if (player.CineCameraController)
                 player.CineCameraController.SetMouseSensitivityTemporary(1f, false, endInteraction: false);
+            base.StopInteraction();
         }
 
         public bool TryGetCarryableTarget(AbstractInteractable interactable, out CarryableObject carryableObject)
