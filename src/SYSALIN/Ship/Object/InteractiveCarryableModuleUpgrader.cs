@@ -51,10 +51,11 @@ namespace SYSALIN.Ship.Object
         }
 
         /// <summary>
-        /// Does not call base, so IsInteracting stays true after stopping.
+        /// Calls base, so IsInteracting is cleared after stopping.
         /// </summary>
         public override void StopInteraction()
         {
+            base.StopInteraction();
             OnCraftingHide();
         }
 
