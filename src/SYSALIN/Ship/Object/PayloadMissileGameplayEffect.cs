@@ -133,12 +133,10 @@ namespace SYSALIN.Ship.Object
             }
             else
             {
-                float maxRange = GetMaxRange();
-
-                // The offset is scaled by max range, so with an infinite range the aim direction
-                // is not finite.
+                // The offset rotates the direction to the enemy by a random spread.
+                Vector3 toEnemy = enemy.transform.position - transform.position;
                 Vector3 offset = GetRandomRotation(MaxSpreadVertical, MaxSpreadHorizontal) *
-                    (maxRange * transform.forward);
+                    toEnemy - toEnemy;
 
                 Vector3 targetPos = enemy.transform.position + offset;
 
@@ -175,9 +173,11 @@ namespace SYSALIN.Ship.Object
             var launcher = Payload.Launcher;
             if (launcher != null)
             {
-                // A null standings value here makes the call below throw.
+                // With no standings there are no targets to search.
                 var playerStanding =
                     launcher.OwnerController?.MyPlayer?.Standings;
+                if (playerStanding == null)
+                    return;
 
                 foreach (var spaceObject in playerStanding.GetNearbyEnemyShips(
                              transform.position,
