@@ -113,10 +113,10 @@ namespace SYSALIN.Ship.Object
             {
                 var spawnable = ReplacementObjects.GetRandomElement();
 
-                // A null entry repeats the loop without yielding, so a list holding only null
-                // entries never ends.
+                // A null entry is skipped after waiting one frame.
                 if (spawnable == null || spawnable.Get() == null)
                 {
+                    yield return null;
                     continue;
                 }
 
@@ -134,10 +134,19 @@ namespace SYSALIN.Ship.Object
 
                 yield return new WaitForSeconds(delayBetweenSpawns);
 
-                // Destruction is scheduled only when delayBeforeDestruction is positive.
-                if (spawnedObjects == ReplacementObjects.Count && delayBeforeDestruction > 0.0f)
+                // Destruction is delayed only when delayBeforeDestruction is positive.
+                if (spawnedObjects >= ReplacementObjects.Count)
                 {
-                    Destroy(gameObject, delayBeforeDestruction);
+                    if (delayBeforeDestruction > 0.0f)
+                    {
+                        Destroy(gameObject, delayBeforeDestruction);
+                    }
+                    else
+                    {
+                        DestroyCarryable();
+                    }
+
+                    yield break;
                 }
             }
         }
