@@ -134,10 +134,7 @@ namespace SYSALIN.Ship.Repair {
 		}
 		
 		public void OnDisable() {
-			if (PhotonNetwork.InRoom)
-			{
-				PhotonNetwork.RemoveCallbackTarget(this);
-			}
+			PhotonNetwork.RemoveCallbackTarget(this);
 			foreach (var breach in breaches) {
 				breach.Repaired -= OnRepairedBreach;
 			}

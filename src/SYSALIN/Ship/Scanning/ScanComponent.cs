@@ -94,10 +94,7 @@ namespace SYSALIN.Ship.Scanning
 
         public void OnDisable()
         {
-            if (PhotonNetwork.InRoom)
-            {
-                PhotonNetwork.RemoveCallbackTarget(this);
-            }
+            PhotonNetwork.RemoveCallbackTarget(this);
         }
 
         public void Update()
