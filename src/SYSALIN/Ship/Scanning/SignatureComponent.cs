@@ -74,6 +74,7 @@ namespace SYSALIN.Ship.Scanning
 
         public void SilentModeChange(SilentModeState obj)
         {
+            silentMode = obj;
             var modifiers = _signatureModifiers;
             
             for (int i = modifiers.Count-1; i >= 0; i--)
