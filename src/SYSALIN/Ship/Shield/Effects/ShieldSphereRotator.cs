@@ -100,7 +100,7 @@ namespace SYSALIN.Ship.Shield.Effects {
 		public float GetTargetSpeed() {
 			// Interpolates between the two speeds: all segments present gives
 			// rotationSpeedWhenFull, none gives maxRotationSpeed; e.g. 2 of 4 lands halfway.
-			return ( 1 - parentModule.ShieldEmitter.ShieldSegments.Count / ( float )parentModule.ShieldEmitter.MaxShields )
+			return ( parentModule.ShieldEmitter.ShieldSegments.Count / ( float )parentModule.ShieldEmitter.MaxShields )
 			       * ( rotationSpeedWhenFull - maxRotationSpeed )
 			       + maxRotationSpeed;
 		}
