@@ -87,9 +87,8 @@ namespace SYSALIN.Ship.Status
 
             // therefore, our object to trigger on must be set
             var refObject = objectToTriggerOn.GetActual<OrbitObject>();
-            // With a reference configured, the check is only that the reference resolves to some
-            // OrbitObject; the event's object is not compared with it.
-            return typeMatches && refObject != null;
+            // With a reference configured, the reference must resolve to the event's object itself.
+            return typeMatches && refObject != null && ReferenceEquals(refObject, orbitObject);
         }
     }
 
