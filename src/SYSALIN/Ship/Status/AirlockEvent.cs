@@ -8,6 +8,9 @@ namespace SYSALIN.Ship.Status
 {
     public class AirlockEvent : DoorEvent
     {
+        public AirlockEvent() : base(IsAirlock)
+        {}
+
         /// <summary>
         /// Only doors that are interior, exterior and airlock at the same time count as airlocks.
         /// </summary>

@@ -34,6 +34,8 @@ namespace SYSALIN.Ship.Status
 
         public void OnDoorChanged(AbstractDoor obj)
         {
+            if (filter != null && !filter(obj))
+                return;
             var state = mode switch
             {
                 DoorEventMode.Open => DoorState.Open,
