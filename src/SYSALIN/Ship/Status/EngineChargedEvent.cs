@@ -25,8 +25,8 @@ namespace SYSALIN.Ship.Status
             // of the drive module, and the charge threshold is never read.
             if (triggerToCheck == ShipStatusEventReplacement.TriggerOnPlayerShipJumpState)
             {
-                if (!CG_Client.IsIndividualClient)  vb.Connect<PlayerControlledShip, Gameplay.Ship.VoidJump.VoidJumpState, Gameplay.Ship.VoidJump.VoidJumpState>("player-ship-void-jump-state-changed", OnPlayerShipVoidJumpPhaseChanged);
-                else                                mb.Connect<PlayerControlledShip, Gameplay.Ship.VoidJump.VoidJumpState, Gameplay.Ship.VoidJump.VoidJumpState>("player-ship-void-jump-state-changed", OnPlayerShipVoidJumpPhaseChanged);
+                if (!CG_Client.IsIndividualClient)  mb.Connect<PlayerControlledShip, Gameplay.Ship.VoidJump.VoidJumpState, Gameplay.Ship.VoidJump.VoidJumpState>("player-ship-void-jump-state-changed", OnPlayerShipVoidJumpPhaseChanged);
+                else                                vb.Connect<PlayerControlledShip, Gameplay.Ship.VoidJump.VoidJumpState, Gameplay.Ship.VoidJump.VoidJumpState>("player-ship-void-jump-state-changed", OnPlayerShipVoidJumpPhaseChanged);
                 return;
             }
 

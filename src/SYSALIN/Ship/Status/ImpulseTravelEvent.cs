@@ -22,8 +22,8 @@ namespace SYSALIN.Ship.Status
             // drive module is not used.
             if (triggerToCheck == ShipStatusEventReplacement.TriggerOnPlayerShipJumpState)
             {
-                if (!CG_Client.IsIndividualClient)  vb.Connect<PlayerControlledShip, Gameplay.Ship.VoidJump.VoidJumpState, Gameplay.Ship.VoidJump.VoidJumpState>("player-ship-void-jump-state-changed", OnPlayerShipVoidJumpStateChanged);
-                else                                mb.Connect<PlayerControlledShip, Gameplay.Ship.VoidJump.VoidJumpState, Gameplay.Ship.VoidJump.VoidJumpState>("player-ship-void-jump-state-changed", OnPlayerShipVoidJumpStateChanged);
+                if (!CG_Client.IsIndividualClient)  mb.Connect<PlayerControlledShip, Gameplay.Ship.VoidJump.VoidJumpState, Gameplay.Ship.VoidJump.VoidJumpState>("player-ship-void-jump-state-changed", OnPlayerShipVoidJumpStateChanged);
+                else                                vb.Connect<PlayerControlledShip, Gameplay.Ship.VoidJump.VoidJumpState, Gameplay.Ship.VoidJump.VoidJumpState>("player-ship-void-jump-state-changed", OnPlayerShipVoidJumpStateChanged);
                 return;
             }
             
