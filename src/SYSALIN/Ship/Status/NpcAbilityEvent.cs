@@ -59,12 +59,12 @@ namespace SYSALIN.Ship.Status
                     CheckState(check, CheckResult.CheckTrue, true);
                     break;
                 case NpcAbilityEventType.ChannelStart:
-                    // Channel start fires on the null call, while channel end fires on any
-                    // non-null ability, whatever the match check says.
-                    CheckState(ability is null, CheckResult.CheckTrue);
+                    // Channel start fires on a matching non-null ability, while channel end fires
+                    // on the null call that marks an interruption.
+                    CheckState(ability is not null && check, CheckResult.CheckTrue);
                     break;
                 case NpcAbilityEventType.ChannelEnd:
-                    CheckState(ability is not null, CheckResult.CheckTrue);
+                    CheckState(ability is null, CheckResult.CheckTrue);
                     break;
             }
         }
