@@ -57,8 +57,7 @@ namespace SYSALIN.Ship.Status
         public void OnResourceChangedSilently(int newAmount)
         {
             
-            // savedAmount is never written in this class, so it stays at whatever the inspector or
-            // base class set.
+            // savedAmount is only updated by audible changes, so silent changes leave it as it was.
             switch (changeDirection)
             {
                 case ChangeDirection.Down:
@@ -175,6 +174,8 @@ namespace SYSALIN.Ship.Status
                     break;
                 }
             }
+
+            savedAmount = newAmount;
         }
         
         public enum ChangeDirection
