@@ -29,7 +29,7 @@ namespace SYSALIN.Ship.Status
         {
             bool checkCondition = triggerCondition == TriggerCondition.AllReady ? CheckAllReadyCondition() : CheckAllDepletedCondition();
 
-            if (checkCondition)
+            if (checkCondition && triggerCondition == TriggerCondition.AllReady)
             {
                 shipStatusNotificationController.Fire(this);
             }
@@ -41,6 +41,7 @@ namespace SYSALIN.Ship.Status
             {
                 var controller = _controller;
                 var _lockoutController = controller._lockoutController;
+                _lockoutController.OnDepleted -= CheckAllDepletedCondition;
                 _lockoutController.OnDepleted += CheckAllDepletedCondition;
             }
         }
