@@ -35,6 +35,8 @@ namespace SYSALIN.Space
             {
                 meshRenderer.enabled = false;
             }
+
+            timer = 0;
         }
 
 
@@ -52,6 +54,7 @@ namespace SYSALIN.Space
                     // Accessing material creates a separate copy of the material for each
                     // renderer.
                     meshRenderer.material.SetFloat("_XraySlash", animationCurve.Evaluate(timer / animationDuration));
+                    meshRenderer.enabled = true;
                 }
 
                 if (timer >= animationDuration)
