@@ -105,7 +105,8 @@ namespace SYSALIN.Space
             if (timeToReachTarget > 1f)
             {
                 TargetPosition = _evaShootingController.CalculateAimingPrediction();
-                randomTarget = Quaternion.Euler(Random.insideUnitSphere);
+                randomTarget = Quaternion.LookRotation(TargetPosition - _rigidbody.position) *
+                               Quaternion.Euler(Random.insideUnitSphere);
             } 
             else 
             {
@@ -130,8 +131,8 @@ namespace SYSALIN.Space
             }
 
             // Force along forward scales with 2 × the speed error. A positive error, meaning
-            // faster than TargetSpeed, pushes the drone forward further.
-            var currentSpeedDifference = currentVelocity - TargetSpeed;
+            // slower than TargetSpeed, pushes the drone forward; a negative one brakes it.
+            var currentSpeedDifference = TargetSpeed - currentVelocity;
             _rigidbody.AddForce(_rigidbody.transform.forward * (2 * _rigidbody.mass * currentSpeedDifference),
                 ForceMode.Acceleration);
 
