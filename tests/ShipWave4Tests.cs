@@ -134,6 +134,30 @@ public class ShipWave4Tests
         }
     }
 
+    // Job 25: a swarm's remote copy takes the sector the master's copy sends with its sync.
+    [Fact]
+    public void ARemoteSwarmTakesTheSectorTheMasterSends()
+    {
+        Engine.Reset();
+        var sectors = new[] { new GameSessionSector("Belt", 0), new GameSessionSector("Rift", 1) };
+        new GameObject("GameMode").AddComponent<GameModeController>().sectors = sectors;
+        Swarm MakeSwarm(string name)
+        {
+            var swarmObject = new GameObject(name);
+            swarmObject.SetActive(false);
+            swarmObject.AddComponent<PhotonView>();
+            return swarmObject.AddComponent<Swarm>();
+        }
+        var swarm = MakeSwarm("Swarm");
+        var remote = MakeSwarm("Remote swarm");
+        swarm.Sector = sectors[1];
+
+        var written = new PhotonStream(true, null);
+        swarm.OnPhotonSerializeView(written, default);
+        remote.OnPhotonSerializeView(new PhotonStream(false, written.ToArray()), default);
+        Assert.Same(sectors[1], remote.Sector);
+    }
+
     // Job 39: a scanning enemy in range of the crew's ship (in a loaded session) is listed among
     // the enemies scanning it, once, and taken off the list when the ship is out of its range.
     [Fact]

@@ -546,15 +546,30 @@ namespace SYSALIN.Space
 		public override void OnPhotonSerializeView(PhotonStream stream, PhotonMessageInfo info)
 		{
 			DebugLogger.Log(DebugLogger.FeatureFlag.PhotonDataSync, $"{GetType().Name}.OnPhotonSerializeView");;
-			if (sector == null)
+			if (stream.IsWriting)
 			{
-				// -1 marks "no sector" on the stream.
-				stream.SendNext(-1);
+				if (Sector == null)
+				{
+					// -1 marks "no sector" on the stream.
+					stream.SendNext(-1);
+				}
+				else
+				{
+					// send the sector (because the master client net tick group is very sensitive and full of race conditions with timing
+					stream.SendNext(GameModeController.Instance.GetSectorIndex(Sector));
+				}
 			}
 			else
 			{
-				// send the sector (because the master client net tick group is very sensitive and full of race conditions with timing
-				stream.SendNext(GameModeController.Instance.GetSectorIndex(sector));
+				int index = (int)stream.ReceiveNext();
+				if (index < 0)
+				{
+					Sector = null;
+				}
+				else if (index < GameModeController.Instance.sectors.Length)
+				{
+					Sector = GameModeController.Instance.GetSectorByIndex(index);
+				}
 			}
 
 		}
