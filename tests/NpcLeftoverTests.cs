@@ -226,6 +226,47 @@ public class NpcLeftoverTests
         Assert.Equal(30f, Vector3.Angle(Vector3.right, direction), 1f);
     }
 
+    // Job 24: a guided projectile a gunship fires at a raider flies on from where it was shot.
+    [Fact]
+    public void AGuidedProjectileFliesOnFromWhereItWasShot()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var missileObject = new GameObject("PROJ-NPC-GUIDED");
+        missileObject.SetActive(false);
+        missileObject.AddComponent<PhotonView>();
+        var missileBody = missileObject.AddComponent<OrbitObject>();
+        var guided = missileObject.AddComponent<SYSALIN.Space.Projectiles.GuidedProjectile>();
+        guided.Speed = new Gameplay.Utilities.ModifiableFloat(100f);
+        guided.MovementArcLength = 10f;
+        var collider = new GameObject("Hitbox").AddComponent<SphereCollider>();
+        collider.radius = 50f;
+        collider.transform.SetParent(missileObject.transform);
+        Assert.True(ScriptableObject.CreateInstance<CloneStarObjectContainer>().TryRegisterAsset(missileBody));
+        var (_, shooter, weapon) = ArmedNpc("Gunship");
+        weapon.Shots[0].projectileRef = new MonoBehaviourRef { guid = GUIDUnion.Parse("PROJ-NPC-GUIDED") };
+        var raiderCraft = Raider(new Vector3(0, 0, 300));
+        SYSALIN.Space.Projectiles.SyncedProjectile missile = null;
+        System.Action<SYSALIN.Game.SpaceObjects.Controllers.ShootCommand, SYSALIN.Space.Projectiles.SyncedProjectile> onSpawned =
+            (_, projectile) => missile = projectile;
+        SYSALIN.Game.SpaceObjects.Controllers.CombatUtils.ProjectileSpawned += onSpawned;
+        try
+        {
+            Engine.RunFrames(1);
+            shooter.ShootTarget(0, raiderCraft);
+            Engine.RunFrames(2);
+        }
+        finally
+        {
+            SYSALIN.Game.SpaceObjects.Controllers.CombatUtils.ProjectileSpawned -= onSpawned;
+        }
+
+        Assert.IsType<SYSALIN.Space.Projectiles.GuidedProjectile>(missile);
+        var shotFrom = missile.transform.position;
+        Engine.RunFrames(10);
+        Assert.True(Vector3.Distance(shotFrom, missile.transform.position) > 0.05f);
+    }
+
     // Job 36: the director's tick has each spawner spawn what its decision tree picks for its
     // intensity: the picked unit is made, and its view kept with the spawner's entry.
     [Fact]

@@ -116,7 +116,7 @@ namespace SYSALIN.Space.Projectiles
 
             if (_target != null)
             {
-                _nextSyncTime = TimestampReceivedDictionary[this] / 1000f +
+                _nextSyncTime = GameDef.Ticks.Value * fixedDeltaTime +
                                 Mathf.CeilToInt(AutoSyncIntervalSeconds / Time.fixedDeltaTime) * fixedDeltaTime;
                 QueueUpdate();
             }
@@ -172,7 +172,7 @@ namespace SYSALIN.Space.Projectiles
                 if(GameDef.Ticks.Value >= _shootStartTime)
                 {
                     transform.localPosition = Vector3.Lerp(_origin,
-                    _origin + (transform.forward * Speed * fixedDeltaTime), 1 / (LifeDurationTicks
+                    _origin + (transform.forward * Speed * fixedDeltaTime), 1f / (LifeDurationTicks
                         - (GameDef.Ticks.Value - _shootStartTime)));
                     _origin = transform.localPosition;   
                 }
@@ -180,7 +180,7 @@ namespace SYSALIN.Space.Projectiles
             else
             {
                 transform.localPosition = Vector3.Lerp(_origin,
-                    _origin + (transform.forward * Speed * fixedDeltaTime), 1 / (LifeDurationTicks
+                    _origin + (transform.forward * Speed * fixedDeltaTime), 1f / (LifeDurationTicks
                         - (GameDef.Ticks.Value - Shooter.NpcShooterCoroutinePhasedUpdate.CurrentExecutionTick)));
                 _origin = transform.localPosition;   
             }
