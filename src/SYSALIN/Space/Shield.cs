@@ -49,7 +49,7 @@ namespace SYSALIN.Space
             base.OnParentStatsLoaded();
 
             shieldRestoreDelay = new ModifiableFloat(parentObject.StatsPackage.ShieldGeneratorDowntime);
-            shieldRestoreDelay.AddModifier("ShieldRestoreDelay", ModifierType.Flat, ShieldRestoreDelayOverride,
+            shieldRestoreDelay.AddModifier("ShieldRestoreDelay", ModifierType.Flat, Mathf.Max(0f, ShieldRestoreDelayOverride),
                 shieldRestoreDelay.PermanentMods, 0, false);
             ShieldRestoreDelay = (int)parentObject.StatsPackage.ShieldGeneratorDowntime;
             Currenthp = (int)parentObject.StatsPackage.MaxShieldHP;
@@ -127,7 +127,7 @@ namespace SYSALIN.Space
                     }
                     
                     shieldRestoreDelay = new ModifiableFloat(parentObject.StatsPackage.ShieldGeneratorDowntime);
-                    shieldRestoreDelay.AddModifier("ShieldRestoreDelay", ModifierType.Flat, ShieldRestoreDelayOverride,
+                    shieldRestoreDelay.AddModifier("ShieldRestoreDelay", ModifierType.Flat, Mathf.Max(0f, shieldRestoreDelayOverride),
                         shieldRestoreDelay.PermanentMods, 0, false);
                     
                     MaxHp = (int)parentObject.StatsPackage.MaxShieldHP;
