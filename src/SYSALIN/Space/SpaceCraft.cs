@@ -297,7 +297,7 @@ namespace SYSALIN.Space
             var damageMessage = new DamageStringEvent(damage, this);
             EventHandler.ExecuteEvent<DamageStringEvent>(source.gameObject,
                 "DamageTargetEventName", damageMessage);
-            if (target.GetHealth() - (target.GetShields() + damage) <= 0 &&
+            if (target.GetHealth() + target.GetShields() - damage <= 0 &&
                 !((SpaceCraft)target).IsMine)
             {
                 EventHandler.ExecuteEvent(gameObject,
