@@ -189,6 +189,8 @@ public static partial class ScenarioAssetUtils
 
                 if (quest.Mission == null) continue;
 
+                if (quest.Classifier != anotherClassifierData) continue;
+
                 var mission = quest.Mission;
 
                 var objectives = mission.ObjectiveData;
@@ -337,9 +339,10 @@ public static partial class ScenarioAssetUtils
                 {
                     if (questAsset.Mission != missionData) continue;
 
-                    if (objectivesMetCounter < questAsset.Mission.ObjectiveData.Count)
+                    if (objectivesMetCounter >= questAsset.Mission.ObjectiveData.Count)
                     {
                         result.Add(anotherClassifierData);
+                        break;
                     }
                 }
             } else
@@ -358,7 +361,7 @@ public static partial class ScenarioAssetUtils
                     }
                 }
 
-                if (!orObjectiveFound)
+                if (!orObjectiveFound && objectivesMetCounter > 0)
                 {
                     result.Add(anotherClassifierData);
                 }
@@ -392,6 +395,9 @@ public static partial class ScenarioAssetUtils
 
                 if (mission.ObjectiveData == null) continue;
 
+                bool requiresClassifier = false;
+                bool requiresMission = false;
+
                 foreach (var potentialObjectiveData in mission.ObjectiveData)
                 {
                     if (potentialObjectiveData.RequiredClassifiers == null) continue;
@@ -402,7 +408,7 @@ public static partial class ScenarioAssetUtils
                         {
                             if (potentialClassifierData == anotherClassifierData)
                             {
-                                referencesMission = true;
+                                requiresClassifier = true;
                                 break;
                             }
                         }
@@ -413,7 +419,7 @@ public static partial class ScenarioAssetUtils
                         {
                             if (potentialMissionData == missionData)
                             {
-                                referencesMission = true;
+                                requiresMission = true;
                                 break;
                             }
                         }
@@ -423,6 +429,8 @@ public static partial class ScenarioAssetUtils
 
                     if (referencesMission) break;
                 }
+
+                referencesMission = requiresClassifier && requiresMission;
 
                 if (referencesMission) break;
             }
