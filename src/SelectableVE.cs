@@ -42,7 +42,7 @@ public partial class SelectableVE : StateVE
             _useFirstChildAsSelectable = value;
 
             // With no children yet, the first child is picked up by a delayed UIEvent; if still
-            // empty then, indexing this[0] throws.
+            // empty then, this element itself is used.
             if (value)
             {
                 if (childCount > 0)
@@ -53,7 +53,7 @@ public partial class SelectableVE : StateVE
                 {
                     New
                         .Add<UIEvent>(0.1f)
-                        .Then((UIEvent e) => Selectable = this[0]);
+                        .Then((UIEvent e) => Selectable = childCount > 0 ? this[0] : this);
                 }
             }
             else
@@ -188,7 +188,7 @@ public partial class SelectableVE : StateVE
         IsSelectable = true;
         this.RemoveManipulator(stateManager);
         stateManager.target = Selectable;
-        this.AddManipulator(stateManager);
+        Selectable.AddManipulator(stateManager);
         Selectable.Focus();
         Hovered = true;
         Interrupted = false;
