@@ -134,6 +134,8 @@ public partial class SettingScreen : SettingFunction
 
         Monitor.Index = index;
         _resolutionsAndRefreshRates.SetDisplay(Monitor.Index);
+        Resolution.Index = settingsModel.Resolution;
+        RefreshRate.Index = settingsModel.RefreshRate;
         TryApplySetting();
     }
 
