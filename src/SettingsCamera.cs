@@ -26,7 +26,7 @@ public class SettingsCamera : MonoBehaviour
     /// </summary>
     public static void SetTerminalModeEnabled(bool enabled)
     {
-        foreach (SettingsCamera camera in m_settingsCameras)
+        foreach (SettingsCamera camera in new List<SettingsCamera>(m_settingsCameras))
         {
             camera.enabled = !enabled;
         }
