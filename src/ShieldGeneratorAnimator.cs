@@ -22,6 +22,7 @@ public class ShieldGeneratorAnimator : MonoBehaviour
 
     public float currentSpeed;
     public float changeOverTime;
+    private bool turnedOn = true;
 
     public void Start()
     {
@@ -30,9 +31,10 @@ public class ShieldGeneratorAnimator : MonoBehaviour
 
     public void Update()
     {
-        // changeOverTime blends deceleration into acceleration: with acceleration 5, deceleration
+        // changeOverTime blends deceleration into acceleration (reversed while off): with acceleration 5, deceleration
         // 3 and a blend of 0.5, speed changes by 2.5 − 1.5 = +1 per frame.
-        float calculatedSpeed = (acceleration * changeOverTime) - (deacceleration * (1f - changeOverTime));
+        float blend = turnedOn ? changeOverTime : 1f - changeOverTime;
+        float calculatedSpeed = (acceleration * blend) - (deacceleration * (1f - blend));
         currentSpeed += calculatedSpeed;
         currentSpeed = Mathf.Clamp(currentSpeed, minSpeed, maxSpeed);
 
@@ -56,11 +58,13 @@ public class ShieldGeneratorAnimator : MonoBehaviour
     {
         // On and off both mirror the blend, so a switch midway starts from the same progress
         // point.
+        turnedOn = true;
         changeOverTime = Mathf.Clamp01(1f - changeOverTime);
     }
 
     public void TurnOff()
     {
+        turnedOn = false;
         changeOverTime = Mathf.Clamp01(1f - changeOverTime);
     }
 }
