@@ -230,7 +230,7 @@ public partial class ShipLoadout
 		if (shelvesOnly)
 			return allInfos;
 
-		foreach (var moduleSocketEntry in CoreSystemSockets)
+		foreach (var moduleSocketEntry in CoreSystemSockets ?? Enumerable.Empty<ShipSocketEntry>())
 		{
 			if (moduleSocketEntry is { Payload: not null, Payload: CarryableResourcePayload resourceModule })
 			{
@@ -253,7 +253,7 @@ public partial class ShipLoadout
 			}
 		}
 		
-		foreach (ShipSocketEntry coreSocket in CoreSystemSockets) {
+		foreach (ShipSocketEntry coreSocket in CoreSystemSockets ?? Enumerable.Empty<ShipSocketEntry>()) {
 			if (coreSocket.SocketId != -1)
 			{
 				if(coreSocket.Payload is CarryableModulePayload { ModuleSource: CarryableItemPickerAttribute sourceObject })
