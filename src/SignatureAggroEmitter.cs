@@ -56,6 +56,10 @@ public partial class SignatureAggroEmitter : MonoBehaviour
 
         if (isOn && ShouldAlwaysBeActive)
         {
+            if (aggroIncreaseHandle.IsValid)
+            {
+                RepeatEventScheduler.Instance.UnregisterEvent(this, aggroIncreaseHandle);
+            }
             aggroIncreaseHandle = RepeatEventScheduler.Instance.RegisterEvent(
                 this,
                 AGGRO_INCREASE_INTERVAL,
