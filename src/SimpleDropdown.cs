@@ -24,7 +24,7 @@ public class SimpleDropdown : DropdownField
         // if focused by controller
          focusable = true;
          RegisterCallback<PointerDownEvent>(OnDropdownPointerDown);
-         RegisterCallback<AttachToPanelEvent>(_ => OnDropdownClicked());
+         RegisterCallback<ClickEvent>(_ => OnDropdownClicked());
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
