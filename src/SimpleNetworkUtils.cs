@@ -33,11 +33,10 @@ public static class SimpleNetworkUtils
         var instantiateId = pv.InstantiationId;
         //1 bit max
         var isRoomV = pv.IsRoomView ? 0b1 : 0b0;
-        //32 bit max
-        var time = PhotonNetwork.ServerTimestamp;
 
-        // ServerTimestamp is folded in, so the seed also depends on when this is called.
-        return GetDeterministicSeed((int)viewId | (instantiateId << 40) | (isRoomV << 51) | (time << 52));
+        // Only view properties are combined, so every client gets the same seed for the same view.
+        long combined = (long)viewId | ((long)instantiateId << 40) | ((long)isRoomV << 51);
+        return GetDeterministicSeed((int)(combined ^ (combined >> 32)));
     }
 
     public static int GetDeterministicSeed(int seed)
