@@ -34,9 +34,9 @@ public class SpawnAndDestroy : MonoBehaviour
         }
         else if (Count < 999)
         {
-            // With Interval 1000 and offset 30, it spawns while the network time in ms modulo 1000
-            // is under 70.
-            if ((PhotonNetwork.Time * 1000) % Interval + offset < 100)
+            // With Interval 1000 and offset 30, it spawns while the network time in ms plus 30,
+            // modulo 1000, is under 100.
+            if ((PhotonNetwork.Time * 1000 + offset) % Interval < 100)
             {
                 // A fresh offset is rolled after each spawn.
                 offset = new Random().Next(0, 500);
