@@ -103,6 +103,8 @@ public partial class SubtitlesUIController : HUDElement
     public void OnDestroy()
     {
         _listeners.DestroyAndRemove();
+        VoiceEvents.OnVoiceStarted -= OnSpeakerEvent;
+        VoiceEvents.OnVoiceInterrupted -= OnSpeakerInterrupted;
     }
     #endregion
 }
