@@ -125,6 +125,29 @@ public class CoreLateJobsTests
     }
 
     [Fact]
+    public void ATwistsStateAndSunDirectionReachAnotherClientsTwist()
+    {
+        Rooms.JoinOfflineRoom();
+        SectorTwist Twist(string name)
+        {
+            var go = new GameObject(name);
+            go.AddComponent<PhotonView>();
+            return go.AddComponent<ApplyPlayerShipModifier>();
+        }
+        var owner = Twist("OwnerTwist");
+        var client = Twist("ClientTwist");
+        owner.SetState(TwistState.Warning);
+        owner._sunDirection = Vector3.up;
+
+        var written = new PhotonStream(true, null);
+        owner.OnPhotonSerializeView(written, default);
+        client.OnPhotonSerializeView(new PhotonStream(false, written.ToArray()), default);
+
+        Assert.Equal(TwistState.Warning, client._currentState);
+        Assert.Equal(Vector3.up, client._sunDirection);
+    }
+
+    [Fact]
     public void ZoneTriggerHidesTheRoomsItsRuleNamesAndIgnoresUntaggedColliders()
     {
         var controller = new GameObject("Occlusion").AddComponent<LocalPlayerOcclusionController>();
@@ -498,5 +521,37 @@ public class CoreLateJobsTests
         Assert.NotNull(hud._fireCoroutine);
         Assert.True(hud.showDamageEffect);
         Assert.Equal(0.2f, hud.currentShownDamageIntensity, 2);
+    }
+
+    [Fact]
+    public void AHeavyHitAfterALightOneReplacesTheLightHitsOverlay()
+    {
+        Engine.Reset();
+        var health = new GameObject("PlayerCharacter").AddComponent<CustomCharacterHealth>();
+        health.CharacterAttribute = new Opsive.UltimateCharacterController.Traits.Attribute("Health", 100f);
+        var physical = ScriptableObject.CreateInstance<Gameplay.Damage.DamageType>();
+        var hudObject = new GameObject("IncomingDamage");
+        hudObject.SetActive(false);
+        var hud = hudObject.AddComponent<HUD_PlayerIncomingDamage>();
+        hud._physicalDamageType = physical;
+        hud.gizmoGroup = new GameObject("Overlays");
+        var minor = new GameObject("MinorHit");
+        var major = new GameObject("MajorHit");
+        hud.minorPhysicalDamageEffects = new List<GameObject> { minor };
+        hud.mediumPhysicalDamageEffects = new List<GameObject>();
+        hud.majorPhysicalDamageEffects = new List<GameObject> { major };
+        hud.DurationOfPhysical = 5f;
+        hud.PhysicalFallOff = AnimationCurve.Linear(0f, 1f, 5f, 0f);
+        hudObject.SetActive(true);
+        Engine.RunFrames(1);
+
+        health.ApplyHitDamage(2f, null, physical, Vector3.zero, Quaternion.identity);
+        Engine.RunFrames(1);
+        Assert.True(minor.activeSelf);
+        health.ApplyHitDamage(40f, null, physical, Vector3.zero, Quaternion.identity);
+        Engine.RunFrames(1);
+
+        Assert.True(major.activeSelf);
+        Assert.False(minor.activeSelf);
     }
 }

@@ -61,6 +61,75 @@ public class NpcIssue51Tests
         Assert.Equal(new[] { InterceptorController.State.Patrol, InterceptorController.State.Investigate, InterceptorController.State.Aggressive }, states);
     }
 
+    // Ship job 38, aggressive: the interceptor flies off from its target to a point
+    // escapeDistance away from the target, then back to a point escapeDistance around it.
+    [Fact]
+    public void AnAggressiveInterceptorsWaypointsLieAroundItsTarget()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var targetObject = new GameObject("PlayerShip");
+        targetObject.AddComponent<PhotonView>();
+        var target = targetObject.AddComponent<SpaceCraft>();
+        target.transform.position = new Vector3(5000, 0, 0);
+        var interceptorObject = new GameObject("Interceptor");
+        interceptorObject.AddComponent<PhotonView>();
+        interceptorObject.AddComponent<SpaceCraft>();
+        interceptorObject.AddComponent<Rigidbody>();
+        var mover = interceptorObject.AddComponent<NpcShipMover>();
+        interceptorObject.transform.position = new Vector3(4800, 0, 0);
+        var logic = new AggressiveStateLogic(mover, new TargetSelector { _target = target }, 500f, 20f, 40f, 50f);
+        logic.SetupFsm();
+
+        logic._aggressiveFsm.RequestStateChange(logic.goAwayFromShipState);
+        Vector3 away = mover.CurrentCommand.targetPosition;
+        Assert.InRange(Vector3.Distance(away, target.transform.position), 499f, 501f);
+        Assert.True(away.x < 4800f);
+
+        logic._aggressiveFsm.RequestStateChange(logic.goTowardsShipState);
+        Assert.InRange(Vector3.Distance(mover.CurrentCommand.targetPosition, target.transform.position), 499f, 501f);
+    }
+
+    // Ship job 38 in a system whose star has no guard: the interceptor still picks the local
+    // player's ship, with nothing thrown.
+    [Fact]
+    public void AnInterceptorInASystemWithoutAStarGuardStillPicksThePlayerShip()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        new GameObject("NumberUtil").AddComponent<NumberUtil>();
+        var sector = new GameSessionSector("Home", 0);
+        var star = new GameObject("Star");
+        star.AddComponent<PhotonView>();
+        sector.mainObject = star.AddComponent<OrbitObject>();
+        star.AddComponent<StarLogic>().SystemHandler = new StarSystemHandler();
+        var shipObject = new GameObject("PlayerShip");
+        shipObject.AddComponent<PhotonView>();
+        var ship = shipObject.AddComponent<SpaceCraft>();
+        ship.AlignmentGroup = SYSALIN.Game.SpaceObjects.AlignmentGroup.PlayerShips;
+        ship.SetSector(sector, new Vector3(600, 0, 0));
+        var crewman = ShipJobsWave5Tests.SpawnCrewman();
+        crewman.transform.SetParent(shipObject.transform);
+        var interceptorObject = new GameObject("Interceptor");
+        interceptorObject.SetActive(false);
+        interceptorObject.AddComponent<PhotonView>();
+        var craft = interceptorObject.AddComponent<SpaceCraft>();
+        craft.AlignmentGroup = SYSALIN.Game.SpaceObjects.AlignmentGroup.Enemies;
+        craft.SetSector(sector, new Vector3(100, 0, 0));
+        interceptorObject.AddComponent<Rigidbody>();
+        interceptorObject.AddComponent<NpcShipMover>().speed = 20f;
+        var interceptor = interceptorObject.AddComponent<InterceptorController>();
+        interceptorObject.SetActive(true);
+        var errors = new System.Collections.Generic.List<System.Exception>();
+        Engine.ExceptionReported += errors.Add;
+
+        Engine.RunFrames(150);
+        Engine.ExceptionReported -= errors.Add;
+
+        Assert.Empty(errors);
+        Assert.Same(ship, interceptor._targetSelector.LastTarget);
+    }
+
     // Gameplay jobs 2-4: the gunner seated in the turret chair turns the turret at its rotation
     // speed while the horizontal key is held, half as fast once alternate fire zooms its scope to
     // half the view, and fires it with the fire key of the in-space map; a press before taking

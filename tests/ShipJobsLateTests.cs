@@ -107,6 +107,35 @@ public class ShipJobsLateTests
     }
 
     [Fact]
+    public void AMissionWaitingForAnInputActionEndsOnlyOnceTheActionIsPerformed()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var managerObject = new GameObject("Missions");
+        managerObject.AddComponent<PhotonView>();
+        var manager = managerObject.AddComponent<MissionManager>();
+        var input = new UnityEngine.InputSystem.InputAction("Jump");
+        input.Enable();
+        var data = ScriptableObject.CreateInstance<MissionData>();
+        var perform = new PerformInputAction
+        {
+            InputActionReference = UnityEngine.InputSystem.InputActionReference.Create(input),
+            completionType = PerformInputAction.TypeOfCompletion.OnPerformed
+        };
+        data.MissionBehaviours = new List<MissionBehaviour> { perform };
+
+        new SYSALIN.Game.Scenarios.ActionActivateMission { mission = data }.Invoke(new SYSALIN.Game.Scenarios.Classifier.ClassifierContext());
+        Engine.RunFrames(4);
+        Assert.False(perform.IsComplete);
+        Assert.Single(manager.activeMissions);
+
+        input.Press();
+        Engine.RunFrames(4);
+        Assert.True(perform.IsComplete);
+        Assert.Empty(manager.activeMissions);
+    }
+
+    [Fact]
     public void AReinforcementCallSpawnsItsShipsOnceTheCallDurationHasPassed()
     {
         Engine.Reset();
@@ -140,6 +169,23 @@ public class ShipJobsLateTests
         caller.StartCall();
         Engine.RunFrames(40);
         Assert.Equal(1, succeeded);
+    }
+
+    // A sphere spread of one kind places that kind at every point of the spread.
+    [Fact]
+    public void ASphereSpawnOfOneKindPlacesAShipAtEveryPoint()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var container = ScriptableObject.CreateInstance<CloneStarObjectContainer>();
+        Assert.True(container.TryRegisterAsset(MakeCraft("SHIP-ENMY-RINGER", false)));
+        var spread = new DistributionSettings { distributionMode = DistributionMode.Sphere, distributionRadius = 50, distributionAmount = 3 };
+        var setup = new SpawnSetup { spawns = { new SpawnSetup.Spawn(new CloneStarObjectRef { guid = GUIDUnion.Parse("SHIP-ENMY-RINGER") }, 1) }, distributionSettings = spread };
+
+        var spawned = SpawnUtils.Spawn(setup, new SpawnHandle(null, spread, null));
+
+        Assert.Equal(4, spawned.Count);
+        Assert.All(spawned, s => Assert.StartsWith("SHIP-ENMY-RINGER", s.name));
     }
 
     [Fact]
@@ -311,6 +357,45 @@ public class ShipJobsLateTests
         Assert.Same(far, craft.GetSector());
         Assert.Equal(SYSALIN.Game.SpaceObjects.Controllers.ImpulseJumping.StateType.Inactive, jumper.state.stateType);
         Assert.Equal(1, jumps);
+    }
+
+    [Fact]
+    public void AnNpcOrderedToJumpToAnObjectFollowsItWhenItMovesSector()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var managerObject = new GameObject("NpcImpulseManager");
+        managerObject.AddComponent<PhotonView>();
+        managerObject.AddComponent<SYSALIN.Game.ImpulseJumping.NpcImpulseManager>();
+        var home = new GameSessionSector("Home", 0);
+        var far = new GameSessionSector("Far", 1);
+        var next = new GameSessionSector("Next", 2);
+        var target = MakeCraft("Beacon");
+        target.SetSector(far, Vector3.zero);
+        var craft = MakeCraft("Freighter", false);
+        craft.gameObject.AddComponent<Rigidbody>();
+        craft.gameObject.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.NpcShipMover>();
+        craft.SetSector(home, Vector3.zero);
+        var jumper = craft.gameObject.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.ImpulseJumping.NpcImpulseJumper>();
+        jumper.chargeDuration = 0.5f;
+        jumper.jumpDuration = 0.5f;
+        jumper.thinkInterval = 0.1f;
+        craft.gameObject.SetActive(true);
+
+        var command = SYSALIN.Game.SpaceObjects.Controllers.ImpulseJumping.ImpulseCommand.Default;
+        command.moveToJumpPointPriority = 0;
+        command.goal = SYSALIN.Game.SpaceObjects.Controllers.ImpulseJumping.ImpulseGoal.JumpToOrbitObject;
+        command.targetOrbitObject = new SYSALIN.Client.Utils.CsObjectReference(target);
+        jumper.AddCommand(command);
+        for (int i = 0; i < 600 && craft.GetSector() != far; i++)
+            Engine.RunFrame();
+        Assert.Same(far, craft.GetSector());
+
+        // The object moves on; the idle ship sets off after it instead of staying where it was.
+        target.SetSector(next, Vector3.zero);
+        for (int i = 0; i < 600 && craft.GetSector() != next; i++)
+            Engine.RunFrame();
+        Assert.Same(next, craft.GetSector());
     }
 
     [Fact]

@@ -117,6 +117,31 @@ public class ShipJobsLeftoverTests
         Assert.Equal(ShieldDirection.CounterClockwise, module.GetModuleShieldDirection());
     }
 
+    // Job 6: turning the switch off again is ruled through as well and clears the direction, so
+    // the switch can be turned on once more.
+    [Fact]
+    public void TurningTheShieldSwitchOffAgainClearsTheModulesDirection()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var moduleObject = new GameObject("ShieldModule");
+        moduleObject.SetActive(false);
+        moduleObject.AddComponent<PhotonView>().ViewID = 11102;
+        var module = moduleObject.AddComponent<ShieldModule>();
+        module.PowerDrain = moduleObject.AddComponent<PowerDrain>();
+        module.shieldConfig = moduleObject.AddComponent<ShieldComponent>();
+        module.shieldConfig.ShieldControllerType = ShieldComponent.ControllerType.DirectionalShield;
+        moduleObject.SetActive(true);
+        Engine.RunFrames(2);
+
+        module.ActivateShieldToCounterClockwise(true);
+        Engine.RunFrames(1);
+        module.ActivateShieldToCounterClockwise(false);
+        Engine.RunFrames(1);
+        Assert.False(module.IsCounterClockwise.Value);
+        Assert.False(module.shieldConfig.CounterClockwiseSelected);
+    }
+
     // Job 25: a proximity mine set on a ship homes in, explodes once within its blast distance,
     // hurting the ship, and is spent.
     [Fact]
@@ -151,6 +176,44 @@ public class ShipJobsLeftoverTests
         Engine.RunFrames(10);
         Assert.True(mine == null);
         Assert.Equal(300f - 100f * (1f - 10f / 50f), ship.HitPoints, 1);
+    }
+
+    // Job 25: a mine that locks on long after it was laid starts homing at its starting speed
+    // and speeds up over its ramp time from the lock-on.
+    [Fact]
+    public void AProximityMineRampsItsSpeedFromLockOn()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var shipObject = new GameObject("Ship");
+        shipObject.transform.position = new Vector3(0, 0, 1000);
+        shipObject.AddComponent<PhotonView>().ViewID = 11203;
+        var ship = shipObject.AddComponent<SYSALIN.Space.SpaceCraft>();
+        var mineObject = new GameObject("Mine");
+        mineObject.SetActive(false);
+        mineObject.AddComponent<PhotonView>().ViewID = 11204;
+        mineObject.AddComponent<SYSALIN.Space.SpaceCraft>();
+        var mine = mineObject.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.ProximityMineController>();
+        mine.explosionTimerAfterTargetFound = 60f;
+        mine.distanceToTargetToExplode = 20f;
+        mine.rampSpeed = true;
+        mine.startingSpeed = 5f;
+        mine.maxSpeed = 50f;
+        mine.speedRampTime = 2f;
+        mine.speedRampCurve = AnimationCurve.Linear(0f, 0f, 1f, 1f);
+        mineObject.AddComponent<Rigidbody>();
+        mineObject.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.NpcShipMover>();
+        mineObject.SetActive(true);
+        while (Time.time < 5f)
+            Engine.RunFrame();
+
+        mine.ForceTarget(ship);
+        Engine.RunFrames(2);
+        Assert.InRange(mine._currentSpeed, 5f, 10f);
+        float lockOn = Time.time;
+        while (Time.time < lockOn + 2.5f)
+            Engine.RunFrame();
+        Assert.Equal(50f, mine._currentSpeed, 1);
     }
 
     // Job 36: a scenario's atmosphere action warms the ship's rooms while the crew is in a session

@@ -43,6 +43,15 @@ namespace SYSALIN.Game.Scenarios.Conditions
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
+		public override void Deactivate(bool gracefulShutdown)
+		{
+			EventBus.OnSpaceObjectAdded -= OnOrbitObjectAdded;
+			if (sectorAction == SectorChangeAction.Changed)
+				EventBus.Get<IOrbitObjectListener>().OnSpaceObjectSectorChanged -= OnOrbitObjectSectorChanged;
+			base.Deactivate(gracefulShutdown);
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override void Validate()
 		{
 			base.Validate();
@@ -111,15 +120,14 @@ namespace SYSALIN.Game.Scenarios.Conditions
 				    { } promotionResult)
 					continue;
 
-				// A match sets IsTriggered to triggerStaysTrue; with it false the condition is
-				// cleared instead.
+				// A match sets IsTriggered to true whether or not triggerStaysTrue is set.
 				if (triggerStaysTrue)
 				{
 					IsTriggered = true;
 				}
 				else
 				{
-					IsTriggered = false;
+					IsTriggered = true;
 				}
 			}
 		}
