@@ -13,9 +13,12 @@ using Xunit;
 public class NpcIssue51Tests
 {
     // Ship job 38: an interceptor on its way picks the local player's ship as its best target
-    // once the player is aboard, leaves Patrol to investigate it, then turns aggressive.
-    [Fact]
-    public void AnInterceptorWithAnEnemyShipInRangeInvestigatesThenTurnsAggressive()
+    // once the player is aboard, leaves Patrol to investigate it, then turns aggressive; the same
+    // in a system whose star has no guard.
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void AnInterceptorWithAnEnemyShipInRangeInvestigatesThenTurnsAggressive(bool starHasGuard)
     {
         Engine.Reset();
         Rooms.JoinOfflineRoom();
@@ -26,7 +29,7 @@ public class NpcIssue51Tests
         sector.mainObject = star.AddComponent<OrbitObject>();
         var guard = new GameObject("StarGuard");
         guard.AddComponent<PhotonView>();
-        star.AddComponent<StarLogic>().SystemHandler = new StarSystemHandler { StarGuard = guard.AddComponent<OrbitObject>() };
+        star.AddComponent<StarLogic>().SystemHandler = new StarSystemHandler { StarGuard = starHasGuard ? guard.AddComponent<OrbitObject>() : null };
         var shipObject = new GameObject("PlayerShip");
         shipObject.AddComponent<PhotonView>();
         var ship = shipObject.AddComponent<SpaceCraft>();
@@ -88,46 +91,6 @@ public class NpcIssue51Tests
 
         logic._aggressiveFsm.RequestStateChange(logic.goTowardsShipState);
         Assert.InRange(Vector3.Distance(mover.CurrentCommand.targetPosition, target.transform.position), 499f, 501f);
-    }
-
-    // Ship job 38 in a system whose star has no guard: the interceptor still picks the local
-    // player's ship, with nothing thrown.
-    [Fact]
-    public void AnInterceptorInASystemWithoutAStarGuardStillPicksThePlayerShip()
-    {
-        Engine.Reset();
-        Rooms.JoinOfflineRoom();
-        new GameObject("NumberUtil").AddComponent<NumberUtil>();
-        var sector = new GameSessionSector("Home", 0);
-        var star = new GameObject("Star");
-        star.AddComponent<PhotonView>();
-        sector.mainObject = star.AddComponent<OrbitObject>();
-        star.AddComponent<StarLogic>().SystemHandler = new StarSystemHandler();
-        var shipObject = new GameObject("PlayerShip");
-        shipObject.AddComponent<PhotonView>();
-        var ship = shipObject.AddComponent<SpaceCraft>();
-        ship.AlignmentGroup = SYSALIN.Game.SpaceObjects.AlignmentGroup.PlayerShips;
-        ship.SetSector(sector, new Vector3(600, 0, 0));
-        var crewman = ShipJobsWave5Tests.SpawnCrewman();
-        crewman.transform.SetParent(shipObject.transform);
-        var interceptorObject = new GameObject("Interceptor");
-        interceptorObject.SetActive(false);
-        interceptorObject.AddComponent<PhotonView>();
-        var craft = interceptorObject.AddComponent<SpaceCraft>();
-        craft.AlignmentGroup = SYSALIN.Game.SpaceObjects.AlignmentGroup.Enemies;
-        craft.SetSector(sector, new Vector3(100, 0, 0));
-        interceptorObject.AddComponent<Rigidbody>();
-        interceptorObject.AddComponent<NpcShipMover>().speed = 20f;
-        var interceptor = interceptorObject.AddComponent<InterceptorController>();
-        interceptorObject.SetActive(true);
-        var errors = new System.Collections.Generic.List<System.Exception>();
-        Engine.ExceptionReported += errors.Add;
-
-        Engine.RunFrames(150);
-        Engine.ExceptionReported -= errors.Add;
-
-        Assert.Empty(errors);
-        Assert.Same(ship, interceptor._targetSelector.LastTarget);
     }
 
     // Gameplay jobs 2-4: the gunner seated in the turret chair turns the turret at its rotation

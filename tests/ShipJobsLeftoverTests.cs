@@ -94,7 +94,8 @@ public class ShipJobsLeftoverTests
     }
 
     // Job 6: the crew turns the shield's counter-clockwise switch on; the master's ruling reaches
-    // the module, which then supplies the counter-clockwise side.
+    // the module, which then supplies the counter-clockwise side. Turning the switch off again is
+    // ruled through as well and clears the direction, so the switch can be turned on once more.
     [Fact]
     public void TurningTheShieldSwitchOnDirectsTheModulesShield()
     {
@@ -115,27 +116,7 @@ public class ShipJobsLeftoverTests
         Assert.True(module.IsCounterClockwise.Value);
         Assert.True(module.shieldConfig.CounterClockwiseSelected);
         Assert.Equal(ShieldDirection.CounterClockwise, module.GetModuleShieldDirection());
-    }
 
-    // Job 6: turning the switch off again is ruled through as well and clears the direction, so
-    // the switch can be turned on once more.
-    [Fact]
-    public void TurningTheShieldSwitchOffAgainClearsTheModulesDirection()
-    {
-        Engine.Reset();
-        Rooms.JoinOfflineRoom();
-        var moduleObject = new GameObject("ShieldModule");
-        moduleObject.SetActive(false);
-        moduleObject.AddComponent<PhotonView>().ViewID = 11102;
-        var module = moduleObject.AddComponent<ShieldModule>();
-        module.PowerDrain = moduleObject.AddComponent<PowerDrain>();
-        module.shieldConfig = moduleObject.AddComponent<ShieldComponent>();
-        module.shieldConfig.ShieldControllerType = ShieldComponent.ControllerType.DirectionalShield;
-        moduleObject.SetActive(true);
-        Engine.RunFrames(2);
-
-        module.ActivateShieldToCounterClockwise(true);
-        Engine.RunFrames(1);
         module.ActivateShieldToCounterClockwise(false);
         Engine.RunFrames(1);
         Assert.False(module.IsCounterClockwise.Value);
