@@ -136,14 +136,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
         {
             OrbitObject best = null;
 
-            OrbitObject starGuard = null;
-            if (this._owner.OrbitLogic.System.SystemOriginObject.StarLogic.SystemHandler != null &&
-                this._owner.OrbitLogic.System.SystemOriginObject.StarLogic.SystemHandler.StarGuard != null)
-            {
-                starGuard =
-                    this._owner.OrbitLogic.System.SystemOriginObject.StarLogic.SystemHandler.StarGuard
-                        .PV.GetComponent<OrbitObject>();
-            }
+            OrbitObject starGuard = this.FindStarGuard();
 
             // prioritize star guard
             if (starGuard != null && this.IsHostileToTarget(starGuard))
@@ -311,20 +304,21 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
         }
 
         /// <summary>
+        /// The star guard of the owner's system, or null when the system has no handler or guard.
+        /// </summary>
+        public OrbitObject FindStarGuard()
+        {
+            var systemHandler = this._owner.OrbitLogic.System.SystemOriginObject.StarLogic.SystemHandler;
+            return systemHandler?.StarGuard != null ? systemHandler.StarGuard.PV.GetComponent<OrbitObject>() : null;
+        }
+
+        /// <summary>
         /// Lazy sequence: the star guard or guard piece comes first if hostile and not
         /// player-owned, then the system targets.
         /// </summary>
         public IEnumerable<OrbitObject> GetValidOpponents()
         {
-            OrbitObject starGuard = null;
-
-            if (this._owner.OrbitLogic.System.SystemOriginObject.StarLogic.SystemHandler != null &&
-                this._owner.OrbitLogic.System.SystemOriginObject.StarLogic.SystemHandler.StarGuard != null)
-            {
-                starGuard =
-                    this._owner.OrbitLogic.System.SystemOriginObject.StarLogic.SystemHandler.StarGuard
-                        .PV.GetComponent<OrbitObject>();
-            }
+            OrbitObject starGuard = this.FindStarGuard();
 
             if (starGuard != null && this.IsHostileToTarget(starGuard) &&
                 starGuard.AlignmentGroup != AlignmentGroup.PlayerShips)
