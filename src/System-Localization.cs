@@ -253,7 +253,7 @@ public static class LocalizationExtensions {
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public static string ApplyGamepadTextOverride(Match match) {
 		if (CGInput.ActiveDevice == CGInput.InputDevice.Keyboard) return FetchDirect(match);
-		return match.Groups[2].Value;
+		return match.Groups[1].Value;
 	}
 	 
 	/// <summary>
@@ -434,9 +434,11 @@ public static class LocalizationExtensions {
 			localizedString.TableReference = table;
 			// A value already delivered through StringChanged is kept. Otherwise the string is
 			// fetched synchronously.
-			localizedString.StringChanged += (x) => {str = x; Logger.TUI($"[LocalizedString] Changed LocalizedString table \"{localizedString.TableReference}\" key \"{localizedString.TableEntryReference}\"");};
+			LocalizedString.ChangeHandler changeHandler = (x) => {str = x; Logger.TUI($"[LocalizedString] Changed LocalizedString table \"{localizedString.TableReference}\" key \"{localizedString.TableEntryReference}\"");};
+			localizedString.StringChanged += changeHandler;
 			if(str is null)
 				str = localizedString.GetLocalizedString();
+			localizedString.StringChanged -= changeHandler;
 		}
 
 		// The "Missing Key" text is cached like a real value. Cached results keep the

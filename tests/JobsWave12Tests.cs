@@ -344,6 +344,15 @@ public class JobsWave12Tests
 
         Assert.Equal("<color=#FFD700>Hold</color> to <color=#00AC4DFF>repair</color> (mouse)", replaced);
         Assert.Equal(string.Empty, "  ".ReplaceTagsInString());
+        CGInput.ActiveDevice = CGInput.InputDevice.Gamepad;
+        try
+        {
+            Assert.Equal("Press A", "<gamepadoverride=Press A>Click</gamepadoverride>".ReplaceTagsInString());
+        }
+        finally
+        {
+            CGInput.ActiveDevice = CGInput.InputDevice.Keyboard;
+        }
     }
 
     [Fact]
