@@ -163,8 +163,8 @@ public class TallyScreenPlayerUI : MonoBehaviour
     }
 
     /// <summary>
-    /// Vivox is only updated when the speaking flag changes, so a block toggle while the flag
-    /// already matches sends no mute call.
+    /// Vivox is told the current blocked state on every call, even when the speaking flag already
+    /// matches.
     /// </summary>
     public void SetSpeaking(Player player, bool isSpeaking)
     {
@@ -174,10 +174,10 @@ public class TallyScreenPlayerUI : MonoBehaviour
             SpeakerElements[player]
                 .AddToClassList(isSpeaking ? "speaker-on" : "speaker-off");
             PlayersSpeaking[player] = isSpeaking;
-            VivoxManager.Instance.LocallySetMutedOrUnmutedIndividualPlayer(
-                player.CloudId(),
-                BlockedStates[player]
-            );
         }
+        VivoxManager.Instance.LocallySetMutedOrUnmutedIndividualPlayer(
+            player.CloudId(),
+            BlockedStates[player]
+        );
     }
 }
