@@ -5,9 +5,9 @@ using Photon.Realtime;
 public partial class TallyScreenUIController : IInRoomCallbacks
 {
     /// <summary>
-    /// The count the tally's leave countdown starts from (UpdateCountdown lowers it once a frame).
+    /// The count the tally's leave countdown starts from (UpdateCountdown lowers it once a second).
     /// </summary>
-    public int LeaveCountdown = 1800;
+    public int LeaveCountdown = 30;
 
     /// <summary>
     /// Set once the room's game has ended and the tally is being left.

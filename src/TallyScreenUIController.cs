@@ -83,6 +83,7 @@ public partial class TallyScreenUIController : MonoBehaviour
     public Label xpCounter;
     public Label xpAddition;
     public Label countdownLabel;
+    private float _countdownTimer;
 
     // XP source data
     public List<XPSource> xpSources;
@@ -465,8 +466,8 @@ public partial class TallyScreenUIController : MonoBehaviour
     }
 
     /// <summary>
-    /// The master client that holds network authority lowers "countdown" by one every frame, not
-    /// every second, and sets "gameEnded" once it reaches zero.
+    /// The master client that holds network authority lowers "countdown" by one every second, and
+    /// sets "gameEnded" once it reaches zero.
     /// </summary>
     public void UpdateCountdown()
     {
@@ -479,11 +480,16 @@ public partial class TallyScreenUIController : MonoBehaviour
                 // int.
                 if ((int)PhotonNetwork.CurrentRoom.CustomProperties["countdown"] > 0)
                 {
-                    countdown = (int)PhotonNetwork.CurrentRoom.CustomProperties["countdown"] - 1;
-                    ExitGames.Client.Photon.Hashtable hash =
-                        new ExitGames.Client.Photon.Hashtable();
-                    hash.Add("countdown", countdown);
-                    PhotonNetwork.CurrentRoom.SetCustomProperties(hash);
+                    _countdownTimer += Time.deltaTime;
+                    if (_countdownTimer >= 1f)
+                    {
+                        _countdownTimer -= 1f;
+                        countdown = (int)PhotonNetwork.CurrentRoom.CustomProperties["countdown"] - 1;
+                        ExitGames.Client.Photon.Hashtable hash =
+                            new ExitGames.Client.Photon.Hashtable();
+                        hash.Add("countdown", countdown);
+                        PhotonNetwork.CurrentRoom.SetCustomProperties(hash);
+                    }
                 }
                 else
                 {

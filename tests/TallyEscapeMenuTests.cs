@@ -134,7 +134,7 @@ public class TallyEscapeMenuTests
             Assert.StartsWith("Leaving Mission in", root.Q<Label>("countdown-label").text);
             Assert.False(screen._leaving);
 
-            Engine.RunFrames(screen.LeaveCountdown);
+            Engine.RunFrames((int)(screen.LeaveCountdown / Engine.FrameDeltaTime) + 2);
             Assert.True(screen._leaving);
             Assert.True(machine.IsInState<GameStateCaptainLobby>());
         }
