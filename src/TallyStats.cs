@@ -149,9 +149,8 @@ public class TallyStats
                 (int)(KillCountInstance.Records["SPECIALIST_MINION"]?.Values.Sum() ?? 0)
                 + (int)(KillCountInstance.Records["SPECIALIST_MAIN"]?.Values.Sum() ?? 0);
           
-            // In boss-fight mode this shows swarmers + specialists + total, so those kills are
-            // counted twice.
-            _bosses.text = $"{(isBossFight ? swarmers + specialists + total : bosses)!}";
+            // In boss-fight mode this shows the total of all kills.
+            _bosses.text = $"{(isBossFight ? total : bosses)!}";
             _swarmers.text = $"{(isBossFight ? 0 : swarmers)!}";
             _specialists.text = $"{(isBossFight ? 0 : specialists)!}";
             _enemiesKilled.text = $"{(isBossFight ? 0 : total)!}";
