@@ -84,8 +84,9 @@ public class TemperatureObserver : ScreenEffectApplier
                         }
 
                         // Cold and hot profiles are checked independently. When both match, the
-                        // hot update runs second and sets the shared LP and the audio last.
-                        if(peT._hotEffectProfile.BaseEffectType == Presentation.PlayerDamageEffects.PlayerPostEffectsType.PlayerEffectType.HeatingRigidBody1)
+                        // hot update runs second and sets the shared LP last, except that the
+                        // hot updates, body 1's also setting the audio, are skipped in icy sections.
+                        if(!isIcyEvent && peT._hotEffectProfile.BaseEffectType == Presentation.PlayerDamageEffects.PlayerPostEffectsType.PlayerEffectType.HeatingRigidBody1)
                         {
                             _audioController.TemperatureDamageAudio.SetParameter("TemperatureIntensity", FireProgress() * 0.01f);
                             
@@ -93,24 +94,24 @@ public class TemperatureObserver : ScreenEffectApplier
                             peT._hotEffectProfile.UpdateIntensity(FireProgress());
                         }
             
-                        if(peT._hotEffectProfile.BaseEffectType == Presentation.PlayerDamageEffects.PlayerPostEffectsType.PlayerEffectType.HeatingRigidBody2)
+                        if(!isIcyEvent && peT._hotEffectProfile.BaseEffectType == Presentation.PlayerDamageEffects.PlayerPostEffectsType.PlayerEffectType.HeatingRigidBody2)
                         {
                             peT.temperatureRigidbody2LP.SetPostProcessIntensity(FireProgress());
                             peT._hotEffectProfile.UpdateIntensity(FireProgress());
                         }
                         
-                        if(peT._hotEffectProfile.BaseEffectType == Presentation.PlayerDamageEffects.PlayerPostEffectsType.PlayerEffectType.HeatingRigidBody3)
+                        if(!isIcyEvent && peT._hotEffectProfile.BaseEffectType == Presentation.PlayerDamageEffects.PlayerPostEffectsType.PlayerEffectType.HeatingRigidBody3)
                         {
                             peT.temperatureRigidbody3LP.SetPostProcessIntensity(FireProgress());
                             peT._hotEffectProfile.UpdateIntensity(FireProgress());
                         }
                         
-                        if(peT._hotEffectProfile.BaseEffectType == Presentation.PlayerDamageEffects.PlayerPostEffectsType.PlayerEffectType.HeatingRigidBody4)
+                        if(!isIcyEvent && peT._hotEffectProfile.BaseEffectType == Presentation.PlayerDamageEffects.PlayerPostEffectsType.PlayerEffectType.HeatingRigidBody4)
                         {
                             peT.temperatureRigidbody4LP.SetPostProcessIntensity(FireProgress());
                             peT._hotEffectProfile.UpdateIntensity(FireProgress());
                         }
-                        if(peT._hotEffectProfile.BaseEffectType == Presentation.PlayerDamageEffects.PlayerPostEffectsType.PlayerEffectType.HeatingRigidBody5)
+                        if(!isIcyEvent && peT._hotEffectProfile.BaseEffectType == Presentation.PlayerDamageEffects.PlayerPostEffectsType.PlayerEffectType.HeatingRigidBody5)
                         {
                             peT.temperatureRigidbody5LP.SetPostProcessIntensity(FireProgress());
                             peT._hotEffectProfile.UpdateIntensity(FireProgress());
