@@ -138,11 +138,11 @@ public partial class TerminalControls : Ability, IRequiresActivationSource, ISho
     {
         ConsoleProDebug.LogToFilter($"Terminal is going to set its state to: {enableTerminal}", "Terminal");
         
-        // Aim is stopped and disabled on both enter and exit; nothing here turns it back on.
+        // Aim is stopped on both enter and exit; it is disabled while in the terminal and re-enabled on exit.
         m_CharacterLocomotion.TryGetAbility(out AimAbility aim);
         aim?.ForceStopAbility(true);
         if (aim != null)
-            aim.enabled = false;
+            aim.enabled = !enableTerminal;
         
         if (_localPlayer != null)
         {

@@ -124,7 +124,7 @@ public partial class WorldUiTerminalControls : Ability, IRequiresActivationSourc
         m_CharacterLocomotion.TryGetAbility(out AimAbility aim);
         aim?.ForceStopAbility(true);
         if (aim != null)
-            aim.enabled = false;
+            aim.enabled = !enableTerminal;
         
         if (localPlayer != null)
         {

@@ -340,6 +340,22 @@ public class CoreLateJobsTests
     }
 
     [Fact]
+    public void LeavingATerminalGivesThePlayerBackTheAimThatUsingItTookAway()
+    {
+        Engine.Reset();
+        var locomotion = new GameObject("Crewman").AddComponent<CustomCharacterLocomotion>();
+        var aim = locomotion.AddAbility<AimAbility>();
+        var terminal = locomotion.AddAbility<TerminalControls>();
+        terminal.StartType = Opsive.UltimateCharacterController.Character.Abilities.Ability.AbilityStartType.Manual;
+        Engine.RunFrames(1);
+
+        Assert.True(terminal.StartAbility());
+        Assert.False(aim.enabled);
+        terminal.ForceStopAbility(true);
+        Assert.True(aim.enabled);
+    }
+
+    [Fact]
     public void MixSwitchesToTheTerminalSnapshotWhileThePlayerWorksAtATerminal()
     {
         var mix = new GameObject("Mix");
