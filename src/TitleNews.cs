@@ -53,15 +53,13 @@ public class TitleNews
             return;
         }
         
-        // Clears every slot's callback, not just this one, so each call leaves at most one slot
-        // wired.
-        foreach (KeyValuePair<VisualElement, EventCallback<ClickEvent>> keyValuePair in _newsCallbacks)
+        // Clears only this slot's callback, so the other slots stay wired.
+        if (_newsCallbacks.TryGetValue(_newsElements[index], out EventCallback<ClickEvent> previousCallback))
         {
-            keyValuePair.Key.Q<VisualElement>("NotLoadedState")?.RemoveFromClassList("news-load-in");
-            keyValuePair.Key.UnregisterCallback(keyValuePair.Value);
+            _newsElements[index].Q<VisualElement>("NotLoadedState")?.RemoveFromClassList("news-load-in");
+            _newsElements[index].UnregisterCallback(previousCallback);
+            _newsCallbacks.Remove(_newsElements[index]);
         }
-        
-        _newsCallbacks?.Clear();
         
         OnlineNewsInfo news = null;
         
@@ -128,6 +126,8 @@ public class TitleNews
             _loadedVE.Q<Label>("NewsDate").SetLocalizedText("--/--/--");
         }
             
+
+        ve.Query<VisualElement>(className: "tag-root").ForEach(tagVE => tagVE.RemoveFromClassList("tag--active"));
 
         switch (news.Tag)
         {
