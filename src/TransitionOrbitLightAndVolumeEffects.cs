@@ -69,7 +69,7 @@ public partial class TransitionOrbitLightAndVolumeEffects : MonoBehaviour
         _listeners.Clear();
         if (voidJumpState.IsTransition())
         {
-            _useHDRPVolume = volume.isActiveAndEnabled;
+            _useHDRPVolume = volume != null && volume.isActiveAndEnabled;
             _useDensityVolume = densityVolume != null && densityVolume.isActiveAndEnabled;
             if (_useHDRPVolume)
             {
@@ -79,7 +79,8 @@ public partial class TransitionOrbitLightAndVolumeEffects : MonoBehaviour
             System.Action<float> onStep = null;
             if (_useDensityVolume)
             {
-                _originalVolumeWeight = 2;
+                if (!_useHDRPVolume)
+                    _originalVolumeWeight = 2;
                 onStep = t =>
                 {
                     if (densityVolume.gameObject.isStatic)
