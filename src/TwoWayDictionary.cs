@@ -33,10 +33,12 @@ public partial class TwoWayDictionary<K, V>
 
   public void Add(K key, V value)
   {
-    // Only checks the forward key. A value already present in backward is overwritten, leaving a
-    // stale forward entry.
+    // Checks both the forward key and the backward key, so neither map is left with a
+    // stale entry.
     if(ContainsKey(key))
         throw new ArgumentException($"Can't add duplicate key {key}");
+    if(backward.ContainsKey(value))
+        throw new ArgumentException($"Can't add duplicate value {value}");
 
     forward[key] = value;
     backward[value] = key;
@@ -48,6 +50,8 @@ public partial class TwoWayDictionary<K, V>
   {
     if(ContainsKey(key))
         throw new ArgumentException($"Can't add duplicate key {key}");
+    if(forward.ContainsKey(value))
+        throw new ArgumentException($"Can't add duplicate value {value}");
 
     forward[value] = key;
     backward[key] = value;
