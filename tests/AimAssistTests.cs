@@ -52,5 +52,32 @@ public class AimAssistTests
 
         Assert.False(marker.Visible);
         Assert.Equal(0f, marker.style.opacity.value);
+
+        hudObject.SetActive(false);
+        var laterCraft = new GameObject("Late Raider");
+        laterCraft.AddComponent<PhotonView>();
+        Assert.False(viewer.markers.ContainsKey(laterCraft.AddComponent<SpaceCraft>()));
+    }
+
+    /// <summary>
+    /// A craft that wakes before the viewer's first frame gets its marker then, without a fault.
+    /// </summary>
+    [Fact]
+    public void ACraftWakingBeforeTheViewerStartsGetsItsMarker()
+    {
+        Engine.Reset();
+        var errors = new System.Collections.Generic.List<System.Exception>();
+        Engine.ExceptionReported += errors.Add;
+        var hudObject = new GameObject("AimAssist");
+        hudObject.AddComponent<UIDocument>();
+        var viewer = hudObject.AddComponent<AimAssistMarkerViewer>();
+        var craftObject = new GameObject("Raider");
+        craftObject.AddComponent<PhotonView>();
+        var craft = craftObject.AddComponent<SpaceCraft>();
+        Engine.RunFrames(1);
+        Engine.ExceptionReported -= errors.Add;
+
+        Assert.Empty(errors);
+        Assert.Same(viewer.container, viewer.markers[craft].parent);
     }
 }

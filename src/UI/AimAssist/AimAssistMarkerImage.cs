@@ -77,10 +77,10 @@ namespace UI.AimAssist
 
         public IEnumerator Start()
         {
-            markers = new Dictionary<SpaceCraft, AimAssistMarkerVE>();
+            markers ??= new Dictionary<SpaceCraft, AimAssistMarkerVE>();
             // The pool hands out markers through PoolCreateMarker, PoolGetMarker and
             // PoolReleaseMarker, which add them to the container and toggle them.
-            prefabPool = new ObjectPool<AimAssistMarkerVE>(PoolCreateMarker, PoolGetMarker, PoolReleaseMarker);
+            prefabPool ??= new ObjectPool<AimAssistMarkerVE>(PoolCreateMarker, PoolGetMarker, PoolReleaseMarker);
 
             activeScope = null;
             uiActive = false;
@@ -104,14 +104,19 @@ namespace UI.AimAssist
 
         public void OnEnable()
         {
-            // OnEnable can run before Start, so a craft created at that point reaches CreateMarker
-            // while markers is still null.
+            // OnEnable can run before Start, so the map and pool are created here as well.
+            markers ??= new Dictionary<SpaceCraft, AimAssistMarkerVE>();
+            prefabPool ??= new ObjectPool<AimAssistMarkerVE>(PoolCreateMarker, PoolGetMarker, PoolReleaseMarker);
+
             SpaceManager.Instance.SpaceCraftCreated += CreateMarker;
             SpaceManager.Instance.spaceCraftRemoved += MarkerRemoved;
         }
 
         public void OnDisable()
         {
+            SpaceManager.Instance.SpaceCraftCreated -= CreateMarker;
+            SpaceManager.Instance.spaceCraftRemoved -= MarkerRemoved;
+
             DisableAllTrackedLocks();
 
             // Every known craft is released through MarkerRemoved before the map is cleared, so
@@ -284,6 +289,10 @@ namespace UI.AimAssist
         /// </summary>
         public AimAssistMarkerVE CreateMarker(SpaceCraft spaceCraft)
         {
+            // Before Start has found the container, the craft is left to Start, which marks every known craft
+            if (_container == null)
+                return null;
+
             // If we already have a marker for the craft, return that marker
             if (markers.TryGetValue(spaceCraft, out AimAssistMarkerVE found))
                 return found;
