@@ -9,7 +9,7 @@ namespace UI.AstralMap
 {
     /// <summary>
     /// Creates, shows and finds the lines between sector markers. Lines come from a pool that
-    /// returns a single existing element of the container.
+    /// creates a new element in the container for each line.
     /// </summary>
     public class AstralTableLineController
     {
@@ -101,10 +101,9 @@ namespace UI.AstralMap
             _connections = new();
             _objectives = new();
 
-        // createFunc queries the container for one named element, so every Get without a release
-        // returns that same element.
+        // createFunc adds a new named line element to the container for each Get without a release.
         _linePool = new ObjectPool<Connection>(
-                createFunc: () => { return _container.Q<Connection>("lane-vectorline"); },
+                createFunc: () => { var line = new Connection { name = "lane-vectorline" }; _container.Add(line); return line; },
                 actionOnRelease: x => x.ResetSpline(),
                 collectionCheck: false
                 );
