@@ -130,7 +130,7 @@ namespace UI.AstralMap
                     Vector3Int.zero,
                     flag ? actionObjective.worldIndicator.transform.position : actionObjective.transform.position,
                     flag ? actionObjective.worldIndicator.transform.position : actionObjective.transform.position,
-                    (flag ? actionObjective.worldIndicator.transform.position : actionObjective.transform.position - actionObjective.transform.position).normalized,
+                    ((flag ? actionObjective.worldIndicator.transform.position : actionObjective.transform.position) - actionObjective.transform.position).normalized,
                     flag ? actionObjective.worldIndicator.transform.position : actionObjective.transform.position
                     );
                 }
