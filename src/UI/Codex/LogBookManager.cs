@@ -240,7 +240,7 @@ namespace UI.Codex
 				OpenFromMainMenu();
 				treeController.scheduler = doc.rootVisualElement.schedule.Execute(delegate()
 				{
-					Toggle();
+					openedFromMainMenu = false;
 					OnVisibilityChanged?.Invoke(true);
 				}).StartingIn(3L);
 			}
