@@ -64,13 +64,14 @@ namespace UI.Core
 
         public void RemoveMutator(GUIDUnion guid)
         {
-            // The icon is removed from the hierarchy and the tooltip unregistered, but the GUID
-            // stays in _listedMutatorGuids and the tooltip entry stays in MutatorTooltips.
+            // The icon is removed from the hierarchy, the tooltip unregistered and the GUID
+            // dropped from _listedMutatorGuids, but the tooltip entry stays in MutatorTooltips.
             if (!ListedMutators.TryGetValue(guid, out var listed) || listed == null) return;
 
             ListedMutators[guid].RemoveFromHierarchy();
             MutatorTooltips[ListedMutators[guid]].UnregisterTooltip();
             ListedMutators.Remove(guid);
+            _listedMutatorGuids.Remove(guid);
             return;
         }
 
