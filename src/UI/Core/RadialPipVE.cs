@@ -121,8 +121,9 @@ namespace UI.Core
         // Share of the gauge left after this pip, e.g. 4 pips gives 0.75, 0.5, 0.25, 0.
         stateVe.percentage = (float) (1.0 - (double) (index + 1) / (1.0 / (double) this.pipStep * (double) this.pipCount));
         // Fades later pips with currentOpacity: at 1 the opacity equals percentage; a smaller
-        // clamp makes the drop-off steeper and can go below zero.
-        stateVe.Opacity = (float) (((double) stateVe.percentage - 1.0 + (double) this.currentOpacity) / (double) this.currentOpacity);
+        // clamp makes the drop-off steeper and can go below zero. A zero clamp is treated as 1.
+        float opacityClamp = this.currentOpacity != 0f ? this.currentOpacity : 1f;
+        stateVe.Opacity = (float) (((double) stateVe.percentage - 1.0 + (double) opacityClamp) / (double) opacityClamp);
         stateVe.activeOpacity = this.activeOpacity;
         // Pip i is lit when (i+1) * pipStep is at most Value, so Value is read on a 0..1 scale
         // against pipStep.
@@ -140,6 +141,8 @@ namespace UI.Core
       this.label.text = this.labelValue;
     }
 
+    private float ValueRatio() => this.MaxValue != 0 ? (float) this.Value / (float) this.MaxValue : (this.Value > 0 ? 1f : 0f);
+
     public void SetValue(int value)
     {
       // The value shown is clamped to maxLevel, but the colours and lit state below are read from
@@ -147,13 +150,13 @@ namespace UI.Core
       this.currentValue = Mathf.Min(value, (int) this.maxLevel);
       this.LabelText = this.labelValue = this.currentValue.ToString();
       this.label.text = this.labelValue;
-      // Red at Value 0, blue at MaxValue. MaxValue 0 makes the division give infinity or NaN.
-      Color color1 = Color.Lerp(new Color(1f, 0.1004608f, 0.2028302f), new Color(0.0f, 0.3939625f, 0.8301887f), (float) this.Value / (float) this.MaxValue);
+      // Red at Value 0, blue at MaxValue. With MaxValue 0 any positive Value counts as full.
+      Color color1 = Color.Lerp(new Color(1f, 0.1004608f, 0.2028302f), new Color(0.0f, 0.3939625f, 0.8301887f), this.ValueRatio());
       if (this.label != null)
       {
         ColorUtility.TryParseHtmlString(StaticConsts.COLOR_LIGHT, out Color color2);
         // While recharging, the label colour is lerped further toward the light theme colour.
-        this.label.style.color = this.recharging == null ? color1 : Color.Lerp(color1, color2, (float) this.Value / (float) this.MaxValue);
+        this.label.style.color = this.recharging == null ? color1 : Color.Lerp(color1, color2, this.ValueRatio());
         this.label.style.unityTextOutlineColor = color1;
       }
       int num = -1;
@@ -162,9 +165,8 @@ namespace UI.Core
         int max = this.pipCount;
         int result1 = 0;
         int result2;
-        // activeIndex is the upper bound of the clamp, so only pips below activeIndex are touched.
-        // With activeIndex -1 no pip is updated.
-        Relational.Clamp(max + result1, 0, this.activeIndex, out result2);
+        // pipCount is the upper bound of the clamp, so every pip is touched.
+        Relational.Clamp(max + result1, 0, this.pipCount, out result2);
         int bias = index;
         int viewable = result2;
         if (bias < viewable)
@@ -173,7 +175,7 @@ namespace UI.Core
           pip.rechargeBlinking = this.rechargeBlinking;
           if ((double) this.maxLevel <= (double) this.Value || (double) Mathf.Abs(this.pipStep * (float) (index + 1)) <= (double) this.Value)
           {
-            Color color3 = Color.Lerp(new Color(1f, 0.1004608f, 0.2028302f), new Color(0.0f, 0.3939625f, 0.8301887f), (float) this.Value / (float) this.MaxValue);
+            Color color3 = Color.Lerp(new Color(1f, 0.1004608f, 0.2028302f), new Color(0.0f, 0.3939625f, 0.8301887f), this.ValueRatio());
             pip.base_value = this.MaxValue;
             pip.Value = this.Value;
             pip.SetState(true);
@@ -218,7 +220,7 @@ namespace UI.Core
       // Counts the pips turned fully lit, so activePip becomes the last of them, assuming they are
       // contiguous from index 0.
       int num = 0;
-      Color color1 = Color.Lerp(new Color(1f, 0.1004608f, 0.2028302f), new Color(0.0f, 0.3939625f, 0.8301887f), (float) this.Value / (float) this.MaxValue);
+      Color color1 = Color.Lerp(new Color(1f, 0.1004608f, 0.2028302f), new Color(0.0f, 0.3939625f, 0.8301887f), this.ValueRatio());
       if (this.label != null)
       {
         ColorUtility.TryParseHtmlString(StaticConsts.COLOR_LIGHT, out Color color2);
