@@ -25,5 +25,13 @@ public class RankDisplayTests
         Engine.RunFrames(3);
 
         Assert.True(medal.tier.ClassListContains(RankDisplayVE.ANIM_STATE));
+
+        // Ranks above 5 show the rank-5 style: ranking up from 5 keeps it, and a lower rank
+        // replaces it.
+        medal.Rank = 5;
+        medal.Apply(new XpSliderData { Rank = 6, AnimateRank = true });
+        Assert.True(medal.ClassListContains("rank-5"));
+        medal.Rank = 2;
+        Assert.False(medal.ClassListContains("rank-5"));
     }
 }

@@ -94,13 +94,13 @@ namespace UI.Core
             style.visibility = Visibility.Visible;
 
             IdleAnim();
-            var from = currentRank;
+            var from = Mathf.Clamp(currentRank, 0, 5);
             // Rank is clamped to 0 to 5, so 9 shows the "rank-5" style while currentRank may still
             // hold 9.
             var to = Mathf.Clamp(rank, 0, 5);
             UnityEngine.Profiling.Profiler.BeginSample("color 1");
-            // The new class is added before the old one is removed; when from equals to, the class
-            // just added is removed again.
+            // The new class is added before the old one is removed; when from equals to, the old
+            // class is kept.
             AddToClassList("rank-" + to.ToString());
             UnityEngine.Profiling.Profiler.EndSample();
             Set(isMaxRank);
@@ -112,7 +112,7 @@ namespace UI.Core
                 UnityEngine.Profiling.Profiler.BeginSample("color 2");
                 // With animation the old class goes at once while children shrink, then Set and
                 // AnimateIn run after the 0.25 second shrink.
-                RemoveFromClassList("rank-" + from.ToString());
+                if (from != to) RemoveFromClassList("rank-" + from.ToString());
                 UnityEngine.Profiling.Profiler.EndSample();
                   AnimateOut(() =>
                 {
@@ -124,7 +124,7 @@ namespace UI.Core
                 });
             }
             else {
-                RemoveFromClassList("rank-" + from.ToString());
+                if (from != to) RemoveFromClassList("rank-" + from.ToString());
             }
            
         }
