@@ -60,6 +60,7 @@ namespace UI.MainHUD
                 ReferenceHolder.Instance.playerCharacterBase != null &&
                 ReferenceHolder.Instance.playerEventHandler != null);
             _visualTreeReady = true;
+            OnEnable();
 
             FpsCharacterController.Instance.PrimaryItemMode.Subscribe(_listeners, mode =>
                 OnInteractionModeChanged(FpsCharacterController.Instance.PrimaryItemMode.Value));
@@ -68,6 +69,11 @@ namespace UI.MainHUD
 
         public override void OnEnable()
         {
+            if (!_visualTreeReady)
+            {
+                return;
+            }
+
             ReferenceHolder.Instance.spaceShuttleController.JetpackUsable.Subscribe(_listeners, (usable, _) =>
             {
                 Activate(usable);
