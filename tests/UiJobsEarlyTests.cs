@@ -119,6 +119,11 @@ public class UiJobsEarlyTests
         hud.ToggleHUDElementActivation(EHUDElement.Reticle, false);
 
         Assert.Equal(DisplayStyle.None, reticle.container.style.display.value);
+
+        // A destroyed HUD no longer answers a later game load.
+        UnityEngine.Object.Destroy(hudObject);
+        Engine.RunFrames(1);
+        GameSession.OnGameLoaded.Invoke(default);
         LocalPlayer.Instance = null;
     }
 

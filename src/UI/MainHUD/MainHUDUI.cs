@@ -200,6 +200,8 @@ namespace UI.MainHUD
 
         public void OnDestroy()
         {
+            GameSession.OnGameLoaded.RemoveListener(InitialBoot);
+            GameSession.Session_EnterSector.RemoveListener(OnSectorChanged);
             //Reset HUD Element Activation States to Default
             foreach (var hudElementKvp in HUDElements)
             {
