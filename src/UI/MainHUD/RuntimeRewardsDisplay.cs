@@ -58,13 +58,16 @@ namespace UI.MainHUD
             // Plain C# event, so it is unsubscribed in OnDestroy to avoid calling a destroyed HUD.
             MetaquestHandler.MetaquestCompleted_TookOver += OnMetaQuestCompleted;
             
-            PlayerControlledShip.OnPreviousStateRelevantJumpStateChanged.AddListener(OnVoidJumpStateChanged);
+            _listeners.Subscribe(PlayerControlledShip.OnPreviousStateRelevantJumpStateChanged, OnVoidJumpStateChanged);
         }
 
         public void OnDestroy()
         {
             RewardModelBase.OnRewardGrant.RemoveListener(DisplayRewards);
             MetaquestHandler.MetaquestCompleted_TookOver -= OnMetaQuestCompleted;
+            GameSession.OnUniverseLoadComplete.RemoveListener(_warningDisplay.OnUniverseLoadComplete);
+            GameSession.OnPlaythroughRewardUnlockAttempt.RemoveListener(OnPlaythroughRewardUnlockAttempt);
+            _listeners.UnsubscribeAll();
         }
 
         public void OnPlaythroughRewardUnlockAttempt(bool showImmediately, GUIDUnion entryGuid, int quantity)
@@ -245,6 +248,10 @@ namespace UI.MainHUD
         public void OnRewardHidden(RewardModel reward)
         {
             //Clean up
+            if (_displayedRewards.TryGetValue(reward, out var container))
+            {
+                container.RemoveFromHierarchy();
+            }
             _displayedRewards.Remove(reward);
         }
 
