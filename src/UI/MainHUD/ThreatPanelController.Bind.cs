@@ -28,8 +28,10 @@ namespace UI.MainHUD
 			if (system != null)
 			{
 				_jumpState = system.ActiveState;
-				_jumpState.evtOnStateChanged += (ship, nextState, previousState) => _jumpState = nextState;
+				_jumpState.evtOnStateChanged += OnBoundStateChanged;
 			}
 		}
+
+		private void OnBoundStateChanged(SYSALIN.Space.PlayerControlledShip ship, VoidJumpState nextState, VoidJumpState previousState) => _jumpState = nextState;
 	}
 }

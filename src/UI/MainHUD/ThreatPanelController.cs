@@ -51,6 +51,7 @@ namespace UI.MainHUD
 		public TunnelStabilityTextController _stabilityTextController;
 
 		public Spawner _patrolSpawner;
+		private Spawner _subscribedSpawner;
 
 		public TimerUIUpdater _missionTimer;
 
@@ -95,10 +96,15 @@ namespace UI.MainHUD
 			}
 			OnSpawnerAdded();
 			_patrolSpawner.onNumberOfNpcsChanged += OnSpawnerAdded;
+			_subscribedSpawner = _patrolSpawner;
 		}
 
 		public void OnDestroy()
 		{
+			if (_subscribedSpawner != null)
+			{
+				_subscribedSpawner.onNumberOfNpcsChanged -= OnSpawnerAdded;
+			}
 			if (_missionTimer != null)
 			{
 				DisposeTimer();
@@ -109,6 +115,11 @@ namespace UI.MainHUD
 				return;
 			}
 			this._jumpState.evtOnStateChanged -= StateChanged;
+			_jumpState.evtOnStateChanged -= OnBoundStateChanged;
+			_jumpState.evtOnIsSetChanged -= OnIsSetChangedSetup;
+			_jumpState.evtOnIsSetChanged -= OnIsSetChangedSector;
+			_jumpState.evtOnWaveCountIncremented -= OnWaveCountIncremented;
+			_jumpState.evtOnWaveCountIncremented -= OnSurvivorWaveCountIncremented;
 		}
 
 		public void DisposeTimer()
@@ -181,15 +192,16 @@ namespace UI.MainHUD
 				Debug.LogError("confirm exists");
 				return;
 			}
-			// Defers the first StateChanged until the jump state is set. The handler is never
-			// removed, so every later isSet change runs it again.
+			// Defers the first StateChanged until the jump state is set. The handler is added
+			// once, so every later isSet change runs it again once.
 			if (_jumpState.isSet)
 			{
 				InitialStateSetup(PlayerControlledShip.Instance);
 			}
 			else
 			{
-				_jumpState.evtOnIsSetChanged += InitialStateSetup;
+				_jumpState.evtOnIsSetChanged -= OnIsSetChangedSetup;
+				_jumpState.evtOnIsSetChanged += OnIsSetChangedSetup;
 			}
 		}
 
@@ -285,9 +297,9 @@ namespace UI.MainHUD
 			}
 			if(_jumpState.getWaveCount != 0)
 				UpdateWaveCount(_jumpState.getWaveCount);
-			// A new local handler is added on every call and never removed. Repeated calls stack
-			// handlers, and each one updates the wave count.
-			_jumpState.evtOnWaveCountIncremented += waveCountedChanged;
+			// A single member handler is kept subscribed, and it updates the wave count.
+			_jumpState.evtOnWaveCountIncremented -= OnWaveCountIncremented;
+			_jumpState.evtOnWaveCountIncremented += OnWaveCountIncremented;
 
 			//To setup mission timer.
 			_timerMissionObjectiveText = _jumpState.getWaitDurationPerSpawners[_jumpState.getCurrentSpawner].objective;
@@ -340,7 +352,8 @@ namespace UI.MainHUD
 				}
 			}
 			waveCountedChanged(_jumpState.getWaveCount);
-			_jumpState.evtOnWaveCountIncremented += waveCountedChanged;
+			_jumpState.evtOnWaveCountIncremented -= OnSurvivorWaveCountIncremented;
+			_jumpState.evtOnWaveCountIncremented += OnSurvivorWaveCountIncremented;
 
 			//Initiate check on tunnel stability.
 
@@ -444,6 +457,36 @@ namespace UI.MainHUD
 			}
 		}
 
+		private void OnIsSetChangedSetup(PlayerControlledShip playerControlledShip)
+		{
+			StateChanged(playerControlledShip, _jumpState, null);
+		}
+
+		private void OnIsSetChangedSector(PlayerControlledShip playerControlledShip)
+		{
+			_patrolSpawner = _jumpState.getSpawners[_jumpState.getCurrentSpawner].entitySpawner;
+			UpdateBodyText();
+		}
+
+		private void OnWaveCountIncremented(int waveCount)
+		{
+			UpdateWaveCount(waveCount);
+		}
+
+		private void OnSurvivorWaveCountIncremented(int waveCount)
+		{
+			var survivorTunnelStat = PlayerControlledShip.Instance != null ? PlayerControlledShip.Instance.GetSubsystem<SurvivorTunnelStat>() : null;
+			if (survivorTunnelStat == null)
+			{
+				Debug.LogError("Confirm exists");
+				return;
+			}
+			if (survivorTunnelStat.IsStarted)
+			{
+				UpdateWaveCount(waveCount);
+			}
+		}
+
 		public void UpdateWaveCount(int waveCount)
 		{
 			if (_jumpState == null)
@@ -478,13 +521,9 @@ namespace UI.MainHUD
 			}
 			else
 			{
-				// An anonymous handler that can never be removed. It sets the spawner and the text
-				// on every isSet change.
-				_jumpState.evtOnIsSetChanged += delegate
-				{
-					_patrolSpawner = _jumpState.getSpawners[_jumpState.getCurrentSpawner].entitySpawner;
-					UpdateBodyText();
-				};
+				// A single member handler. It sets the spawner and the text on every isSet change.
+				_jumpState.evtOnIsSetChanged -= OnIsSetChangedSector;
+				_jumpState.evtOnIsSetChanged += OnIsSetChangedSector;
 			}
 		}
 
