@@ -21,6 +21,21 @@ namespace UI.MainHUD
 
         public IVisualElementScheduledItem CurrentTextSchedule;
 
+        private VoidJumpTravellingStable _durationDrawnFor;
+        private int _durationDrawnAt;
+        private int _drawnDurationUntilUnstable;
+
+        private int GetDurationUntilUnstable(VoidJumpTravellingStable stable, int enteredAt, float min, float max)
+        {
+            if (!ReferenceEquals(_durationDrawnFor, stable) || _durationDrawnAt != enteredAt)
+            {
+                _durationDrawnFor = stable;
+                _durationDrawnAt = enteredAt;
+                _drawnDurationUntilUnstable = (int)UnityEngine.Random.Range(min, max);
+            }
+            return _drawnDurationUntilUnstable;
+        }
+
         public void SetEnabled(bool state) {
             _enabled = state;
         }
@@ -33,12 +48,12 @@ namespace UI.MainHUD
                 Debug.LogError("confirm exists");
                 return;
             }
-            // A new random duration is drawn on each call, so repeated calls can give different
-            // text for the same elapsed time.
+            // The random duration is drawn once per entry into the stable state and reused, so
+            // repeated calls give the same text for the same elapsed time.
             var timeSpentInVoidTunnel = (float)(PlayerControlledShip.Instance.NetworkManager.ServerTime.TimeAsDouble - stable.enteredUnstableTime);
             float min = Math.Min(stable.scenarioEvent.waitDuration.waitDurationBeh.minWaitTimeSecond, stable.scenarioEvent.waitDuration.waitDurationBeh.randomWaitBufferSecond);
             float max = Math.Max(stable.scenarioEvent.waitDuration.waitDurationBeh.minWaitTimeSecond, stable.scenarioEvent.waitDuration.waitDurationBeh.randomWaitBufferSecond);
-            int durationUntilUnstable = (int)UnityEngine.Random.Range(min, max);
+            int durationUntilUnstable = GetDurationUntilUnstable(stable, stable.enterTimestamp, min, max);
 
             var min2 = Math.Min(stable.scenarioEvent.waitDuration.waitDurationBeh.minWaitTimeSecond, stable.scenarioEvent.waitDuration.waitDurationBeh.randomWaitBufferSecond);
             // minWaitTimeSecond -1 with a minimum of 0 is the "no wait" case and shows 0 right
@@ -85,7 +100,7 @@ namespace UI.MainHUD
                 else
                 {
                     float max = Math.Max(unstable.VoidJumpTravellingStable.scenarioEvent.waitDuration.waitDurationBeh.minWaitTimeSecond, unstable.VoidJumpTravellingStable.scenarioEvent.waitDuration.waitDurationBeh.randomWaitBufferSecond);
-                    int durationUntilUnstable = (int)UnityEngine.Random.Range(min, max);
+                    int durationUntilUnstable = GetDurationUntilUnstable(unstable.VoidJumpTravellingStable, unstable.enterTimestamp, min, max);
                     if (timeSpentInVoidTunnel >= durationUntilUnstable * 0.75)
                     {
                         startingStability = 0;
