@@ -114,9 +114,9 @@ namespace UI.MainHUD
                 for (var i = 0; i < blinkCount; ++i)
                 {
                     EnableInClassList(WARNING_HIDDEN, false);
-                    yield return new WaitForSeconds(messageDurationMS / blinkCount * (1 - onRatio));
+                    yield return new WaitForSeconds(messageDurationMS / 1000f / blinkCount * (1 - onRatio));
                     EnableInClassList(WARNING_HIDDEN, true);
-                    yield return new WaitForSeconds(messageDurationMS / blinkCount * onRatio);
+                    yield return new WaitForSeconds(messageDurationMS / 1000f / blinkCount * onRatio);
                 }
 
                 endCallback?.Invoke();
