@@ -65,9 +65,10 @@ namespace UI.ObjectMarker
 
             focusable = false;
 
-            // Only runs on construction if already in a panel; nothing here registers it for later
+            // Runs on construction if already in a panel, and again on each later
             // attachment.
             if (panel != null) OnAttached(null);
+            RegisterCallback<AttachToPanelEvent>(OnAttached);
             // The distance label only shows while the pointer is over the marker.
             RegisterCallback<PointerOverEvent>(x => { distanceLabel.visible = true; });
             RegisterCallback<PointerOutEvent>(x => { distanceLabel.visible = false; });
