@@ -64,17 +64,19 @@ namespace UI.ObjectMarker
             {
                 if (player.IsPlayer())
                 {
-                    // Earlier callbacks are dropped without running, so listeners from a previous
-                    // threat stay registered.
+                    // Earlier callbacks run before being cleared, so listeners from a previous
+                    // threat are released.
+                    var pendingCallbacks = _onThreatLiftedCallbacks;
                     _onThreatLiftedCallbacks = null;
+                    pendingCallbacks?.Invoke();
                     EventHandler.ExecuteEvent<MarkerData>(ObjectMarkerViewer.ThreatIdentifiedForMarkerKey,
                         _viewer.ObjectMarkerFactory.CreateMarkerDataFromAggroTrigger(turret.NetworkObject));
 
                     _onThreatLiftedCallbacks += () =>
                     {
-                        // Removes by the key "DestroyedEvent"; the destroyed listener below was
-                        // added without that explicit key.
-                        _listener.Remove(nameof(DestroyedEvent));
+                        // Removes the selection and destroyed listeners below, both kept under
+                        // "OrbitObject".
+                        _listener.Remove(nameof(OrbitObject));
                         turret.NetworkObject.OnFocusLost(null);
                     };
 
@@ -82,7 +84,7 @@ namespace UI.ObjectMarker
                         target =>
                         {
                             if (target != turret.NetworkObject) OnThreatLifted();
-                        }));
+                        }), turret, nameof(OrbitObject));
 
                     _listener.Add<OrbitObject, DestroyedEvent>(turret.NetworkObject, (obj, _) =>
                     {
