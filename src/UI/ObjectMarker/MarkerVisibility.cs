@@ -193,7 +193,7 @@ namespace UI.ObjectMarker
             // While hiding, only structures stay visible, and then only when structures are not
             // set to hide.
             if (isHiding)
-                return !(MarkerType == ObjectMarkerData.EMarkerType.Structure && !SettingsHolder.Instance.MarkerToggles.HideStructures);
+                return MarkerType == ObjectMarkerData.EMarkerType.Structure && !SettingsHolder.Instance.MarkerToggles.HideStructures;
 
             if (MarkerType == ObjectMarkerData.EMarkerType.Structure && SettingsHolder.Instance.MarkerToggles.HideStructures)
                 return false;
