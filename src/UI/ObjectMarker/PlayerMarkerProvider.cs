@@ -194,7 +194,7 @@ namespace UI.ObjectMarker
             }
             else
             {
-                if (iPlayer.User.UserData.PlayerController.nameMarkerTransform == null  || iPlayer.User.UserData.PlayerController.gameObject != gameObject) return;
+                if (iPlayer.User.UserData.PlayerController?.nameMarkerTransform == null  || iPlayer.User.UserData.PlayerController.gameObject != gameObject) return;
             }
             
             if (_nameMarkers.ContainsKey(iPlayer))
