@@ -97,6 +97,8 @@ namespace UI.ObjectMarker
                 activePips.Add(pip);
                 pipCount++;
             }
+
+            SetValue(_value);
         }
 
         /// <summary>
