@@ -56,6 +56,25 @@ public class LoadoutIssue71Tests
     }
 
     /// <summary>
+    /// The player flips the loadout item panel's show-locked toggle: the panel keeps the new
+    /// value, and the saved setting it reloads on rebuilding is that value too.
+    /// </summary>
+    [Fact]
+    public void FlippingShowLockedKeepsTheNewValue()
+    {
+        Engine.Reset();
+        var panel = new ItemSelectionPanel { _cosmeticItems = new UI.Core.GridScrollView(), _showLockedToggle = new Toggle() };
+        panel.Show(ScriptableObject.CreateInstance<EmoteContainer>());
+        var wanted = !panel.ShowLocked;
+
+        using (var change = ChangeEvent<bool>.GetPooled(!wanted, wanted))
+            panel.OnShowLockedChanged(change);
+
+        Assert.Equal(wanted, panel.ShowLocked);
+        Assert.Equal(wanted, panel._showLockedToggle.value);
+    }
+
+    /// <summary>
     /// Job 35: the player enters the hub's ship loadout terminal through its screen: it shows its
     /// document and lists the loadouts of the player's current ship; a pick in that list chooses
     /// the loadout's ship, which the hub's ship manager announces to the session; a pick of a

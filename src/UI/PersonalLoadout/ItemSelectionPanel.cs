@@ -118,13 +118,13 @@ namespace UI.PersonalLoadout
                 iconContainer.style.backgroundScaleMode = ScaleMode.ScaleToFit;
                 
                 IPresentableResourceAsset item = items[i];
-                // Only items that are unlocked, or need no unlock, get an icon added; grid
-                // positions and item indices stop matching once any item is skipped.
+                // Only items that are unlocked, or need no unlock, get an icon image; every item
+                // gets a grid entry, so grid positions and item indices match.
                 if (item.UnlockableBehaviour.UnlockType == UnlockType.None || item.UnlockableBehaviour.Unlocked)
                 {
                     iconContainer.style.backgroundImage = new StyleBackground(item.Icon.Get());
-                    _cosmeticItems.AddItem(iconContainer);
                 }
+                _cosmeticItems.AddItem(iconContainer);
             }
 
             // Nothing is selected after a rebuild; callers pick the current item afterwards.
@@ -183,12 +183,13 @@ namespace UI.PersonalLoadout
         }
 
         /// <summary>
-        /// Refreshes the view first, then saves the new value.
+        /// Saves the new value first, then refreshes the view.
         /// </summary>
         public void OnShowLockedChanged(ChangeEvent<bool> evt)
         {
-            ShowLocked = evt.newValue;
+            _showLockedSetting = evt.newValue;
             SavePref();
+            ShowLocked = evt.newValue;
         }
 
         public void Dispose()
@@ -292,12 +293,13 @@ namespace UI.PersonalLoadout
             // Starts from a copy of the base drop chances, so the merges below never change the
             // asset's own table.
             var questDrops = new Dictionary<string, float>(resourceAsset.UnlockableBehaviour.BaseDropChances);
+            var rarities = new HashSet<RarityType>();
             foreach(var idql in AccountManager.Instance.Inventory.GetAllObjectsOfType<IDifficultyLevelsHolder>().Where(x => 
                 x.GUID != GUIDUnion.zero && (x as IGuidAssetBehaviour).IsUnlocked))
             {
                 foreach(var difficultyLevel in idql.DifficultyLevels)
                 {
-                    questDrops = MergeSourceAndDropChance(questDrops, GetSources(resourceAsset, difficultyLevel.ResourceFindModifier.Rarity));
+                    rarities.Add(difficultyLevel.ResourceFindModifier.Rarity);
                 }
             }
             foreach(var idql in AccountManager.Instance.Inventory.GetAllObjectsOfType<IDifficultyLevelsHolder>().Where(x => 
@@ -307,9 +309,13 @@ namespace UI.PersonalLoadout
                 {
                     if((resourceAsset as IGuidAssetBehaviour).IsUnlocked)
                     {
-                        questDrops = MergeSourceAndDropChance(questDrops, GetSources(resourceAsset, difficultyLevel.ResourceFindModifier.Rarity));
+                        rarities.Add(difficultyLevel.ResourceFindModifier.Rarity);
                     }
                 }
+            }
+            foreach(var rarity in rarities)
+            {
+                questDrops = MergeSourceAndDropChance(questDrops, GetSources(resourceAsset, rarity));
             }
             string info = "";
             foreach(var pair in questDrops)
