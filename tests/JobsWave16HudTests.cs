@@ -58,4 +58,33 @@ public class JobsWave16HudTests
             LocalPlayer.Instance = null;
         }
     }
+
+    /// <summary>
+    /// Pilot HUD modifier list: a modifier taken off the module leaves the list, and the
+    /// module's other modifiers stay shown.
+    /// </summary>
+    [Fact]
+    public void ARemovedModuleModifierLeavesTheListAndTheOthersStay()
+    {
+        Engine.Reset();
+        var moduleObject = new GameObject("Module");
+        moduleObject.SetActive(false);
+        var module = moduleObject.AddComponent<SYSALIN.Ship.Modules.CellModule>();
+        var stats = module.statCollection;
+        var kept = new GameplayTests.TestModifierSource();
+        var removed = new GameplayTests.TestModifierSource();
+        foreach (var source in new[] { kept, removed })
+        {
+            var mod = new StatMod { Mod = new Gameplay.Utilities.FloatModifier { Amount = 5f }, Type = (int)Gameplay.StatType.HullPoints };
+            mod.SetSource(source);
+            stats.ApplyModifier(mod);
+        }
+        var container = new VisualElement();
+        new ModifierDisplayer().Init(container, module);
+        Assert.Equal(2, container.childCount);
+
+        stats.RemoveModifier(removed);
+
+        Assert.Equal(1, container.childCount);
+    }
 }

@@ -18,8 +18,8 @@ namespace UI.PilotHUD
 		public List<StatTagCollection> trackedStatCollections = new List<StatTagCollection>();
 		/// <summary>
 		/// Rebuilds the tracking and adds pips for the new target, then drops pips whose hashes are
-		/// not found in the target's collection tree. Returns early when the collection has not
-		/// changed.
+		/// not found in the target's collection tree. Returns early when there is no collection
+		/// before or after.
 		/// </summary>
 		public void SetNewTarget(CellModule targetModule, bool includeChildStatCollections)
 		{
@@ -29,7 +29,7 @@ namespace UI.PilotHUD
 			Setup(targetModule, includeChildStatCollections);
 			
 			StatTagCollection targetStatCollection = this.module == null ? null : this.module.statCollection;
-			if (previousStatCollection == targetStatCollection)
+			if (previousStatCollection == targetStatCollection && targetStatCollection == null)
 				return;
 
 			// Only the keys are needed; the values stay null.
@@ -37,8 +37,8 @@ namespace UI.PilotHUD
 			foreach (var key in mods.Keys)
 				currentMods.Add(key, null);
 
-			// Compares pip keys (stat hashes) with collection hash codes. Pips are kept only where
-			// those two values happen to be equal.
+			// Compares pip keys (stat hashes) with the stat hashes in the target's collection tree.
+			// Pips are kept only where the stat is still present.
 			var modsToKeep = GetModsToKeep(currentMods, targetStatCollection, includeChildStatCollections);
 			Dictionary<int, PipModifierVE> keptMods = new Dictionary<int, PipModifierVE>();
 
@@ -97,11 +97,22 @@ namespace UI.PilotHUD
 				}
 			}
 
+			HashSet<int> targetStatHashes = new HashSet<int>();
+			string showCategory = HSStatics.MainUI.ModuleUI_StatList;
+			foreach (var collection in targetStatsDictionary.Values)
+			{
+				foreach (var stat in collection.modifiedCache)
+				{
+					if (!Skip(stat, showCategory))
+						targetStatHashes.Add(stat.hash);
+				}
+			}
+
 			Dictionary<int, StatTagCollection> keysToKeep = new Dictionary<int, StatTagCollection>();
 
 			foreach (var kvp in modsToKeep)
 			{
-				if(targetStatsDictionary.ContainsKey(kvp.Key))
+				if(targetStatHashes.Contains(kvp.Key))
 					keysToKeep.Add(kvp.Key, null);
 			}
 			
