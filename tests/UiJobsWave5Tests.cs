@@ -485,6 +485,14 @@ public class UiJobsWave5Tests
         Assert.Equal(DisplayStyle.Flex, root.Q("power-off").style.display.value);
         hud.PowerChanged(true);
         Assert.Equal(DisplayStyle.Flex, root.Q("power-on").style.display.value);
+
+        // A HUD shown while the ship is in the void comes up dimmed.
+        go.SetActive(false);
+        hud.modifierDisplayer = new UI.PilotHUD.ModifierDisplayer();
+        hud.ship.cachedLocalToGlobal = Vector3.one;
+        hud.ship.isInVoid.value = true;
+        go.SetActive(true);
+        Assert.Equal(0.25f, root.Q("areas-of-effect-container").style.opacity.value);
     }
 
     /// <summary>

@@ -313,7 +313,6 @@ namespace UI.PilotHUD
             if (this.ship.cachedLocalToGlobal == Vector3.zero)
                 return;
             PowerChanged(ship.IsPowered());
-            isDisplayed = true;
             EnableUI(true);
         }
 
@@ -355,7 +354,9 @@ namespace UI.PilotHUD
                     isDisplayed = true;
                     hudAspectController.style.display = DisplayStyle.Flex;
                     hudAspectController.display = true;
-                    ToggleVoidState(inVoid);
+                    var voidState = inVoid;
+                    inVoid = !voidState;
+                    ToggleVoidState(voidState);
                 }
             }
             else
