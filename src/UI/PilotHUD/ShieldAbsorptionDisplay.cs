@@ -67,6 +67,10 @@ namespace UI.PilotHUD
             _container.Clear();
             _valueLabel = targetDoc.rootVisualElement.Q<Label>("shield-absorption-display");
             _ready = true;
+            foreach (var shield in _shieldSystem.Shields)
+                ShieldAdded(shield);
+            if (isActiveAndEnabled)
+                _shieldSystem.ShieldAdded += ShieldAdded;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
