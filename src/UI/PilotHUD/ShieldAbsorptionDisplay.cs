@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using SYSALIN.Ship.Shield;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UIElements;
 
 namespace UI.PilotHUD
@@ -20,6 +21,7 @@ namespace UI.PilotHUD
         public Label _valueLabel;
         public readonly List<ShieldDamagable> _shields = new();
         public bool _ready;
+        public readonly Dictionary<ShieldDamagable, UnityAction> _destroyedHandlers = new();
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void OnEnable()
@@ -81,20 +83,24 @@ namespace UI.PilotHUD
             if (_shields.Contains(shield))
             {
                 _shields.Remove(shield);
-                // The removed delegate is a new instance, so the listener added earlier stays
-                // attached.
-                shield.onShieldDestroyed.RemoveListener(delegate { ShieldAdded(shield); });
-                shield.onShieldUpdated.RemoveListener(_ => UpdateAbsorptionLabel());
+                // The listeners removed here are the same instances that were added.
+                if (_destroyedHandlers.Remove(shield, out var destroyed))
+                    shield.onShieldDestroyed.RemoveListener(destroyed);
+                shield.onShieldUpdated.RemoveListener(ShieldUpdated);
             }
             else
             {
                 _shields.Add(shield);
-                shield.onShieldDestroyed.AddListener(delegate { ShieldAdded(shield); });
-                shield.onShieldUpdated.AddListener(_ => UpdateAbsorptionLabel());
+                UnityAction destroyed = delegate { ShieldAdded(shield); };
+                _destroyedHandlers[shield] = destroyed;
+                shield.onShieldDestroyed.AddListener(destroyed);
+                shield.onShieldUpdated.AddListener(ShieldUpdated);
             }
 
             UpdateAbsorptionLabel();
         }
+
+        public void ShieldUpdated(ShieldDamagable _) => UpdateAbsorptionLabel();
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void UpdateAbsorptionLabel()

@@ -6,6 +6,7 @@ using System.Runtime.CompilerServices;
 using SYSALIN.Ship.Shield;
 using UI.Core;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UIElements;
 
 namespace UI.PilotHUD
@@ -43,6 +44,8 @@ namespace UI.PilotHUD
         public UnityEngine.UIElements.VisualElement root;
         public List<ShieldDamagable> shields;
         public Dictionary<ShieldDirection, RadialPipVE> visuals;
+        private readonly Dictionary<ShieldDamagable, UnityAction> destroyedHandlers = new Dictionary<ShieldDamagable, UnityAction>();
+        private readonly Dictionary<ShieldDamagable, UnityAction<bool>> toggledHandlers = new Dictionary<ShieldDamagable, UnityAction<bool>>();
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public IEnumerator Start()
@@ -63,17 +66,28 @@ namespace UI.PilotHUD
             {
                 shields.Remove(obj);
                 Dispose();
-                // The delegates passed here are new instances and do not match the ones added, so
-                // they stay attached.
-                obj.onShieldDestroyed.RemoveListener(delegate { AddShield(obj); });
-                obj.onShieldToggled.RemoveListener(delegate (bool state) { ShieldToggle(state, obj); });
+                // The delegates removed here are the same instances that were added.
+                if (destroyedHandlers.TryGetValue(obj, out var oldDestroyed))
+                {
+                    obj.onShieldDestroyed.RemoveListener(oldDestroyed);
+                    destroyedHandlers.Remove(obj);
+                }
+                if (toggledHandlers.TryGetValue(obj, out var oldToggled))
+                {
+                    obj.onShieldToggled.RemoveListener(oldToggled);
+                    toggledHandlers.Remove(obj);
+                }
             }
             else
             {
                 shields.Add(obj);
                 Dispose();
-                obj.onShieldDestroyed.AddListener(delegate { AddShield(obj); });
-                obj.onShieldToggled.AddListener(delegate (bool state) { ShieldToggle(state, obj); });
+                UnityAction newDestroyed = delegate { AddShield(obj); };
+                UnityAction<bool> newToggled = delegate (bool state) { ShieldToggle(state, obj); };
+                destroyedHandlers[obj] = newDestroyed;
+                toggledHandlers[obj] = newToggled;
+                obj.onShieldDestroyed.AddListener(newDestroyed);
+                obj.onShieldToggled.AddListener(newToggled);
             }
 
             // Pip count equals the number of tracked shields, so an empty list gives zero.
