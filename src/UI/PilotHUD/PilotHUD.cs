@@ -339,7 +339,7 @@ namespace UI.PilotHUD
             }
             else
             {
-                pilotHUDVE.Remove(hudAspectController);
+                hudAspectController.RemoveFromHierarchy();
             }
         }
 

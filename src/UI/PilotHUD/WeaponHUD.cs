@@ -70,7 +70,7 @@ namespace UI.PilotHUD
             {
                 // Removing it detaches the controller from the document, so turning the UI back on
                 // needs it added again.
-                Doc.rootVisualElement.Remove(hudAspectController);
+                hudAspectController.RemoveFromHierarchy();
             }
         }
 
