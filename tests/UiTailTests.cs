@@ -57,5 +57,14 @@ public class UiTailTests
         Assert.Equal(0, container.GetSelectionIndex(-0.1f));
         Assert.Equal(2, container.GetSelectionIndex(Mathf.PI));
         Assert.Equal(-1, container.GetSelectionIndex(float.NaN));
+        container.Offset = Mathf.PI / 2;
+        Assert.Equal(3, container.GetSelectionIndex(0f));
+
+        // Placed on a 100-wide ring, the first child sits at the top middle.
+        container.Add(new VisualElement());
+        container.style.width = 100;
+        container.Offset = 0;
+        container.Reposition(null);
+        Assert.Equal(50f, container.items[0].style.left.value.value);
     }
 }

@@ -47,9 +47,9 @@ namespace UI.Ping
             for (var i = 0; i < childrenCount; i++)
                 items.Add(hierarchy[i]);
 
-            // The width is used as the radius. A zero width means layout has not resolved yet, so
+            // Half the width is used as the radius. A zero width means layout has not resolved yet, so
             // nothing is placed.
-            float radius = resolvedStyle.width;
+            float radius = resolvedStyle.width / 2;
 
             if (radius == 0)
                 return;
@@ -95,7 +95,9 @@ namespace UI.Ping
             // Adding half a section rounds to the nearest child. For example, with 4 items and
             // offset 0, an angle of 0.9 gives (0.9+0.785)/1.571 = 1.07, which is index 1. An empty
             // items list divides by zero.
-            var index = (int)((angle - Offset + sectionSize / 2) / sectionSize) % items.Count;
+            var index = Mathf.FloorToInt((angle - Offset + sectionSize / 2) / sectionSize) % items.Count;
+            if (index < 0)
+                index += items.Count;
 
             // Return the index for the angle section where the angle falls
             return index;
