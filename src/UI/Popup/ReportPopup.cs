@@ -50,8 +50,8 @@ namespace UI.Popup
 		}
 
 		/// <summary>
-		/// The selected dropdown text is used as a key into _cachedReportReasons, so the dropdown
-		/// labels and the dictionary keys have to stay matched.
+		/// The selected dropdown text is matched against the localized keys of _cachedReportReasons,
+		/// so the dropdown labels and the localized dictionary keys have to stay matched.
 		/// </summary>
 		public override void Confirmed()
 		{
@@ -63,7 +63,7 @@ namespace UI.Popup
 			{
 				{"ReportedPlayerID", _playerPlayfabID},
 				{"ReportedPlayerAuthID", _playerNickName},
-				{"ReportReasons", _cachedReportReasons[_reasonDropdown.choices[index]]},
+				{"ReportReasons", _cachedReportReasons[new List<string>(_cachedReportReasons.Keys).Find(x => x.Localize() == _reasonDropdown.choices[index])]},
 				{"ReportMessage", $"{_commentField.text} reported with options {_reasonDropdown.choices[index]} for {_playerPlayfabID} {_playerNickName}."},
 			};
 
