@@ -62,9 +62,9 @@ namespace UI.Settings
                     // Strength falls off with screen distance: with MaxDistance 0.5 and the target
                     // 0.2 away, t = 0.3, and at 0.5 or more t = 0.
                     float t = Mathf.Clamp01(MaxDistance - aimAssistScreenDir.magnitude);
-                    // A negative dot raised to a fractional power gives NaN, so input pointing
-                    // away from the target depends on SlowdownAlignmentPower.
-                    var a = Mathf.Pow(Vector2.Dot(dir, aimAssistScreenDir.normalized), SlowdownAlignmentPower);
+                    // The dot is floored at zero before the power, so input pointing away from
+                    // the target gets no alignment factor.
+                    var a = Mathf.Pow(Mathf.Max(0f, Vector2.Dot(dir, aimAssistScreenDir.normalized)), SlowdownAlignmentPower);
                     var aimVelocity = vector.magnitude * AimAssistTarget.magnitude / 8;
                     var slowInput = Vector2.Lerp(vector, aimVelocity * dir * a, InputSlowdown * t);
                     float currentInputMagnitude = slowInput.magnitude;
