@@ -83,9 +83,12 @@ namespace UI.ShipLoadoutTerminal
             for (int i = 0; i < entryList.childCount; i++)
             {
                 // Children are looked up by their index as a name; a child with no such name
-                // returns null here and throws.
-                entryList.Q(i.ToString()).style.unityTextAlign = new StyleEnum<TextAnchor>(TextAnchor.MiddleLeft);
-                var labelOpt = entryList.Q(i.ToString()).Q<Label>("label");
+                // returns null here and is skipped.
+                var child = entryList.Q(i.ToString());
+                if (child == null)
+                    continue;
+                child.style.unityTextAlign = new StyleEnum<TextAnchor>(TextAnchor.MiddleLeft);
+                var labelOpt = child.Q<Label>("label");
                 if(labelOpt != null && showHomunculusDesc)
                     labelOpt.style.unityTextAlign = new StyleEnum<TextAnchor>(TextAnchor.MiddleLeft);
             }
