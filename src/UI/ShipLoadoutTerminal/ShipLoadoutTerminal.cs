@@ -99,6 +99,13 @@ namespace UI.ShipLoadoutTerminal
             UnityEngine.Localization.Settings.LocalizationSettings.SelectedLocaleChanged -=
                 loadoutList.loadouts.Relocalize;
 
+            var termProvider = GetComponent<TerminalAccessProvider>();
+            if (termProvider != null && termProvider.PlayerClusterManager != null)
+            {
+                termProvider.PlayerClusterManager.PlayerInteractions.OnContextChange -= ContextInfoChanged;
+                termProvider.PlayerClusterManager.OnLogout -= OnLogout;
+            }
+
             loadoutList.Dispose();
 
             loadoutList.loadouts.Dispose();
