@@ -26,6 +26,8 @@ namespace UI.Token
         public PerkTreeVE treeVe;
         public Gameplay.Perks.PerkTree perkTreeClass;
 
+        private EventCallback<MouseUpEvent> _classTooltipMouseUp;
+
         public void Init(Gameplay.Perks.PerkTree perkTreeClass, PerkTreeVE treeVe, TokenTerminalEvents events, PopUpVE popup, bool lookup = false)
         {
             this.perkTreeClass = perkTreeClass;
@@ -55,7 +57,10 @@ namespace UI.Token
 
             // Trickle-down registration lets the class tooltip catch the mouse-up before its
             // children do.
-            treeVe.ClassTooltip.RegisterCallback<MouseUpEvent>(_ => popup.OpenSpendPerksOfTree(this, lookup), TrickleDown.TrickleDown);
+            if (_classTooltipMouseUp != null)
+                treeVe.ClassTooltip.UnregisterCallback(_classTooltipMouseUp, TrickleDown.TrickleDown);
+            _classTooltipMouseUp = _ => popup.OpenSpendPerksOfTree(this, lookup);
+            treeVe.ClassTooltip.RegisterCallback(_classTooltipMouseUp, TrickleDown.TrickleDown);
 
             treeVe.ClearTree();
 
