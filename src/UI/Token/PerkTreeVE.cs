@@ -137,10 +137,12 @@ namespace UI.Token
             _events = events;
 
             // 29 is the number of tiles SetupPerkMap creates (5 × 6 - 1 null slot). At that count
-            // the map already exists, so setup runs at once instead of being rebuilt and delayed.
+            // the map already exists, so setup runs at once, unless it already ran, instead of
+            // being rebuilt and delayed.
             if (_perksVEs.Count == 29)
             {
-                DelayedSetup();
+                if (_diamond == null)
+                    DelayedSetup();
                 return;
             }
 
@@ -156,7 +158,13 @@ namespace UI.Token
                 return;
 
             _events.SpendPerks.OnPerkLevelChanged -= PerkLevelChanged;
+            _events.SpendPerks.OnPerkLevelChanged -= RevalidateOnLevel;
             _events.SpendPerks.OnPointsChanged -= PerkLevelFinalValidateChanged;
+        }
+
+        private void RevalidateOnLevel(int level)
+        {
+            Revalidate();
         }
 
         public void Reset()
@@ -203,7 +211,7 @@ namespace UI.Token
 
         /// <summary>
         /// The first level change enables validation and swaps this handler for a Revalidate
-        /// lambda, which cannot be unsubscribed later.
+        /// handler, which Dispose unsubscribes.
         /// </summary>
         public void PerkLevelChanged(int level)
         {
@@ -212,7 +220,7 @@ namespace UI.Token
             _allowPerkValidation = true;
 
             _events.SpendPerks.OnPerkLevelChanged -= PerkLevelChanged;
-            _events.SpendPerks.OnPerkLevelChanged += _ => Revalidate();
+            _events.SpendPerks.OnPerkLevelChanged += RevalidateOnLevel;
         }
 
         public void Validate(PerkBuffItemVE updatedPerk = null)
@@ -278,13 +286,16 @@ namespace UI.Token
         /// <summary>
         /// The diamond is placed at a fraction of the frame height, topping out at 60 %. Example:
         /// with 15 of 30 max levels spent and a height of 400, top = 400 × 0.5 × 0.6 = 120. The
-        /// position is NaN or infinite when the tree's max levels sum to 0.
+        /// position is 0 when the tree's max levels sum to 0.
         /// </summary>
         public void UpdateGradient(PerkTreeUtility.PerkTreeValidationResult result)
         {
             var height = this.Q<VisualElement>(name: "frame").worldBound.height;
 
-            var pos = (height * (((float)_pointsSpent / _pointsToLastRow * 60f) / 100));
+            var total = _pointsToLastRow;
+            _pointsSpent = result.pointsSpent;
+
+            var pos = total > 0 ? (height * (((float)_pointsSpent / total * 60f) / 100)) : 0f;
 
             _diamond.style.top = new StyleLength(pos);
         }
