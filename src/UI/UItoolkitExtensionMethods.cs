@@ -292,6 +292,7 @@ namespace UI
                 var scheduledItem = targetElement.schedule.Execute(() =>
                 {
                     targetElement.style.visibility = Visibility.Visible;
+                    blinkingElements.Remove(targetElement);
                 }).StartingIn(1000L); // Delay for blink effect
 
                 // Store the scheduled item for future use
