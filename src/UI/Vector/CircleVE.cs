@@ -71,6 +71,7 @@ namespace UI.Vector
             set
             {
                 _angle.SetValue(value);
+                _vectorImageGenerated = false;
                 MarkDirtyRepaint();
             }
         }
@@ -84,6 +85,7 @@ namespace UI.Vector
             set
             {
                 _gapAngle = value;
+                _vectorImageGenerated = false;
 
                 MarkDirtyRepaint();
             }
@@ -95,6 +97,7 @@ namespace UI.Vector
             set
             {
                 _gapArcAngle = value;
+                _vectorImageGenerated = false;
 
                 MarkDirtyRepaint();
             }
@@ -106,12 +109,24 @@ namespace UI.Vector
             set
             {
                 _startAngle = value;
+                _vectorImageGenerated = false;
 
                 MarkDirtyRepaint();
             }
         }
 
-        public bool Fill { get; set; }
+        private bool _fill;
+
+        public bool Fill
+        {
+            get { return _fill; }
+            set
+            {
+                _fill = value;
+                _vectorImageGenerated = false;
+                MarkDirtyRepaint();
+            }
+        }
 
         public bool SaveToBackground { get; set; }
 
@@ -142,8 +157,8 @@ namespace UI.Vector
 
         public void GenerateVisualContent()
         {
-            // In play mode the image is built once and reused, so later changes to angle, gap or
-            // fill are not drawn. In the editor it is rebuilt on every repaint.
+            // In play mode the image is built once and reused until angle, gap or fill change.
+            // In the editor it is rebuilt on every repaint.
             if (_vectorImageGenerated && Application.isPlaying)
                 return;
 
@@ -166,7 +181,10 @@ namespace UI.Vector
             // The new image is created before this check, so with no layout size yet it stays
             // empty and is still drawn.
             if (width <= 0 || height <= 0)
+            {
+                _vectorImageGenerated = false;
                 return;
+            }
 
             Painter2D painter2D = new Painter2D();
             painter2D.lineWidth = LineWidth;
@@ -197,21 +215,19 @@ namespace UI.Vector
         {
             painter.lineCap = Cap;
             painter.lineWidth = LineWidth;
-            // The center uses a fixed 100 size, not the resolved width and height. With zero
-            // borders it sits at (50, 50).
-            Vector2 center = new Vector2(100 / 2 + resolvedStyle.borderLeftWidth,
-                100 / 2 + resolvedStyle.borderTopWidth);
+            // The center sits in the middle of the resolved width and height.
+            Vector2 center = new Vector2(resolvedStyle.width / 2,
+                resolvedStyle.height / 2);
 
-            // Radius is fixed at 1, so the element's size does not scale the shape.
-            float radius = 1;
+            // Radius follows the element's size so the stroke fits inside it.
+            float radius = Mathf.Min(resolvedStyle.width, resolvedStyle.height) / 2 - LineWidth / 2;
 
             // Zero degrees points up. For example, a start of 0 becomes -90 in the painter's
             // angles.
             float startAngle = Mathf.Clamp(StartAngle, 0, 360) - 90;
             float arcAngle = Mathf.Clamp(Angle, -360, 360);
-            // Start 300 and angle 360 give 210 + 360 = 570, which is clamped to 360, so the arc is
-            // shortened.
-            float stopAngle = Mathf.Clamp(startAngle + arcAngle, -360, 360);
+            // Start 300 and angle 360 give 210 + 360 = 570, so the arc is drawn in full.
+            float stopAngle = startAngle + arcAngle;
             float gapAngle = Mathf.Clamp(GapAngle, 0, 360);
             float gapArcAngle = Mathf.Clamp(GapArcAngle, 0, 360);
 
