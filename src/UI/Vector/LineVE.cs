@@ -46,6 +46,7 @@ namespace UI.Vector
         {
             pickingMode = PickingMode.Ignore;
             style.position = Position.Absolute;
+            generateVisualContent += GenerateVisualContent;
 
             RegisterCallback<AttachToPanelEvent>(OnAttachedToPanel);
         }
@@ -174,19 +175,21 @@ namespace UI.Vector
 
             float width = LineWidth;
 
-            // The dash count uses dottedElementLength, but dash spacing uses gapLength. With
-            // distance 100, width 2 and element 8, i runs from 0 to 10.
-            float elementalSize = width + dottedElementLength;
+            // The dash count and dash spacing both use gapLength. With distance 100, width 2 and
+            // gap 8, i runs from 0 to 10.
+            float elementalSize = width + gapLength;
+
+            Vector2 direction = (to - from).normalized;
 
             float segmentCount = h / elementalSize;
 
             painter.BeginPath();
             for (int i = 0; i <= segmentCount; i++)
             {
-                // Dashes are laid along the x axis from the origin and ignore from and to. With
-                // width 2 and gap 3, dash i covers 5i to 5i+2.
-                painter.MoveTo(new Vector2(i * width + i * gapLength, 0));
-                painter.LineTo(new Vector2(i * width + i * gapLength + width, 0));
+                // Dashes are laid along the line from `from` toward `to`. With width 2 and gap 3,
+                // dash i covers 5i to 5i+2 along it.
+                painter.MoveTo(from + direction * (i * width + i * gapLength));
+                painter.LineTo(from + direction * Mathf.Min(i * width + i * gapLength + width, h));
             }
             painter.ClosePath();
             painter.Stroke();
@@ -199,13 +202,14 @@ namespace UI.Vector
         {
             var painter = context.painter2D;
 
-            Vector2 arrowHead1 = new Vector2(arrowHeadLength, 0);
-            Vector2 arrowHead2 = new Vector2(arrowHeadLength, 0);
+            Vector2 back = (from - to).normalized;
+            Vector2 arrowHead1 = back * arrowHeadLength;
+            Vector2 arrowHead2 = back * arrowHeadLength;
 
             Debug.Log($"Arrow:{arrowHeadAngle}");
 
             // The two barbs are rotated by plus and minus half the angle, so 90 gives barbs at
-            // ±45°. They point along +x from `to`.
+            // ±45°. They point from `to` back toward `from`.
             arrowHead1 = Quaternion.Euler(0, 0, arrowHeadAngle / 2) * arrowHead1;
             arrowHead2 = Quaternion.Euler(0, 0, -arrowHeadAngle / 2) * arrowHead2;
 
