@@ -47,6 +47,7 @@ public partial class UILocalizationProvider : MonoBehaviour, ILocalizationProvid
     }
 
     public bool runTimeRootAdded;
+    private VisualElement _runTimeRoot;
 
     public static void AddUILocalizationProviderAtRuntime(GameObject obj, LocalizedStringTable table, VisualElement root = null)
     {
@@ -101,9 +102,9 @@ public partial class UILocalizationProvider : MonoBehaviour, ILocalizationProvid
         while (doc.rootVisualElement == null)
             yield return waiter;
 
-        if (runTimeRootAdded && root is not null)
+        if (runTimeRootAdded && (_runTimeRoot ??= root) is not null)
         {
-            doc.rootVisualElement.Add(root);
+            doc.rootVisualElement.Add(_runTimeRoot);
             root = doc.rootVisualElement;
         }
         else 

@@ -133,4 +133,25 @@ public class RootFilesMTests
         Assert.Same(SettingsManager.CurrentSettings, GameSettings.get);
         Assert.True(PlatformServices.SavedFiles.ContainsKey(SettingsManager.FILENAME));
     }
+
+    [Fact]
+    public void ALocalizationProviderAddedAtRuntimeKeepsItsRootAcrossAReEnable()
+    {
+        Engine.Reset();
+        var go = new GameObject("Menu");
+        go.SetActive(false);
+        var doc = go.AddComponent<UnityEngine.UIElements.UIDocument>();
+        doc.panelSettings = ScriptableObject.CreateInstance<UnityEngine.UIElements.PanelSettings>();
+        var runtimeRoot = new UnityEngine.UIElements.VisualElement();
+        UILocalizationProvider.AddUILocalizationProviderAtRuntime(go, new UnityEngine.Localization.LocalizedStringTable("Menu"), runtimeRoot);
+        go.SetActive(true);
+        Engine.RunFrames(3);
+
+        go.SetActive(false);
+        go.SetActive(true);
+        Engine.RunFrames(3);
+
+        Assert.Null(go.GetComponent<UILocalizationProvider>().initCoroutine);
+        Assert.Same(doc.rootVisualElement, runtimeRoot.parent);
+    }
 }
