@@ -346,6 +346,8 @@ public class UTKSceneEventRegister : MonoBehaviour
     [MethodImpl(MethodImplOptions.NoInlining)]
     public static void CleanDocumentSubscriptions(UIDocument doc)
     {
+        if (documentSubscriptions.TryGetValue(doc, out var collection))
+            collection.UnsubscribeAll();
         documentSubscriptions.Remove(doc);
     }
 
