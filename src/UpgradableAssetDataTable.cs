@@ -76,16 +76,9 @@ public class UpgradableAssetDataTable : DataTable<UpgradableAssetDataTable>
 	public GUIDUnion[] GetHigherTierUnlocks(GUIDUnion carryableGuid)
 	{
 		List<GUIDUnion> guids = new List<GUIDUnion>();
-		GUIDUnion[] allAssociated = GetAllAssociatedAssetGuids(carryableGuid);
-		foreach (GUIDUnion assetGuid in allAssociated)
-        {
-			GUIDUnion[] associatedChildrenGuids = GetAllAssociatedAssetGuids(assetGuid);
-			foreach (GUIDUnion childGuid in associatedChildrenGuids)
-            {
-				if (childGuid == assetGuid)
-					guids.Add(carryableGuid);
-            }
-        }
+		// Follows the upgrade steps up from the asset: with steps A->B and B->C, A gives B and C.
+		for (ResourceAssetRef upgraded = GetUpgradedAsset(carryableGuid); upgraded != null && !guids.Contains(upgraded.Guid); upgraded = GetUpgradedAsset(upgraded.Guid))
+			guids.Add(upgraded.Guid);
 		return guids.ToArray();
     }
 
