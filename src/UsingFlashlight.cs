@@ -132,7 +132,8 @@ public partial class UsingFlashlight : Opsive.UltimateCharacterController.Charac
 
             // Turns at most 0.075 degrees away from _lightWorldCurrentRotation toward the look
             // rotation.
-            flashlight.transform.rotation = Quaternion.RotateTowards(_lightWorldCurrentRotation, CharacterLookRotation(), 0.075f);
+            _lightWorldCurrentRotation = Quaternion.RotateTowards(_lightWorldCurrentRotation, CharacterLookRotation(), 0.075f);
+            flashlight.transform.rotation = _lightWorldCurrentRotation;
         }
     }
 

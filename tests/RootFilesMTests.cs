@@ -135,6 +135,28 @@ public class RootFilesMTests
     }
 
     [Fact]
+    public void AFlashlightInUseTurnsStepByStepTowardWhereTheCharacterLooks()
+    {
+        Engine.Reset();
+        var character = new GameObject("Character");
+        character.AddComponent<UnityEngine.Rendering.HighDefinition.HDAdditionalLightData>();
+        var locomotion = character.AddComponent<Opsive.UltimateCharacterController.Character.UltimateCharacterLocomotion>();
+        var ability = new UsingFlashlight
+        {
+            flashlight = new GameObject("Flashlight").AddComponent<Light>(),
+            flashlightOnSfx = character.AddComponent<FMODUnity.StudioEventEmitter>(),
+            StartType = Opsive.UltimateCharacterController.Character.Abilities.Ability.AbilityStartType.Manual
+        };
+        locomotion.AddAbility(ability);
+        locomotion.TryStartAbility(ability);
+        ability._lightWorldTargetRotation = Quaternion.Euler(0f, 90f, 0f);
+
+        Engine.RunFrames(100);
+
+        Assert.InRange(Quaternion.Angle(Quaternion.identity, ability.flashlight.transform.rotation), 7f, 8f);
+    }
+
+    [Fact]
     public void ALocalizationProviderAddedAtRuntimeKeepsItsRootAcrossAReEnable()
     {
         Engine.Reset();
