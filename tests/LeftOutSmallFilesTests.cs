@@ -89,4 +89,20 @@ public class LeftOutSmallFilesTests
             GameSessionSector.ClientSector = null;
         }
     }
+
+    [Fact]
+    public void ASynchedRotatorTurnsFromTheBodysOwnOrientation()
+    {
+        Engine.Reset();
+        var go = new GameObject("Fan");
+        go.transform.rotation = Quaternion.Euler(90f, 0f, 0f);
+        var body = go.AddComponent<Rigidbody>();
+        var rotator = go.AddComponent<Utilities.NetworkSynchedRotateOverTime>();
+        rotator.Axis = Vector3.up;
+        rotator.DegreesPerSecond = 10f;
+
+        Engine.RunFrames(2);
+
+        Assert.InRange(Quaternion.Angle(Quaternion.Euler(90f, 0f, 0f), body.rotation), 0f, 1f);
+    }
 }
