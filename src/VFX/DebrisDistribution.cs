@@ -52,7 +52,7 @@ namespace VFX
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void RandomizeSeed()
         {
-            overrideSeed = UnityEngine.Random.Range(int.MinValue, int.MaxValue);
+            overrideSeed = UnityEngine.Random.Range(1, int.MaxValue);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
