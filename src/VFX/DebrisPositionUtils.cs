@@ -74,10 +74,10 @@ namespace VFX
                 float u = (float)seed.NextDouble() *
                           2.0f * Mathf.PI; // parametric angle for the tube
 
-                // r ranges from radius up to radius plus tubeRadius; DistributionType.Torus passes
-                // torusInnerRingPercentage here, so for example 60 and 40 give r between 60 and
-                // 100.
-                float r = radius + (float)(seed.NextDouble() * tubeRadius);
+                // r ranges from 0 up to tubeRadius; DistributionType.Torus passes
+                // torusInnerRingPercentage here, so for example 60 and 40 give r between 0 and
+                // 40 around the ring.
+                float r = (float)(seed.NextDouble() * tubeRadius);
 
                 float x = Mathf.Cos(theta) * (radius + r * Mathf.Cos(u));
                 float y = r * Mathf.Sin(u);
