@@ -66,6 +66,8 @@ namespace VFX
             if (triggerLowerThresholdOnEnable == true)
                 OnDeactivateFirePlume.Invoke();
 
+            if (_atmospherePoint == null)
+                _atmospherePoint = GetComponentInParent<AtmospherePoint>();
             this.enabled = _atmospherePoint != null;
         }
 
