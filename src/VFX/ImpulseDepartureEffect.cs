@@ -50,10 +50,10 @@ namespace VFX
             var controller = Camera.main.GetComponent<CameraController>();
 
             // Shake weakens as the camera pulls back: at the default distance the ratio is 1 and
-            // the shake is 0.01; at twice the default the ratio is 0.5, about halfway to
-            // maxAttenuation. Lerp clamps ratios above 1.
+            // the shake is maxAttenuation; at twice the default the ratio is 0.5, about halfway
+            // down to 0.01. Lerp clamps ratios above 1.
             var attenuation =
-                Mathf.Lerp(maxAttenuation, 0.01f,
+                Mathf.Lerp(0.01f, maxAttenuation,
                     Game.Instance.GameplayController.DefaultCameraDistance / controller.TrackDistance);
 
             CameraController.StartShake(SHAKE_ID, attenuation, new Vector3(1f, 0.5f, 1.3f));
