@@ -12,12 +12,17 @@ namespace VFX
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.AggressiveInlining)]
         public void Start()
         {
-            // Subscribes only when the launch state is not reused, and this handler is never
-            // removed.
+            // Subscribes only when the launch state is not reused; the handler is removed
+            // when this object is destroyed.
             if (!GameControl.DebugLaunchState.Reuused)
             {
                 Malfunction.ToggleMalfunction += ToggleMalfunctionEffect;
             }
+        }
+
+        public void OnDestroy()
+        {
+            Malfunction.ToggleMalfunction -= ToggleMalfunctionEffect;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.AggressiveInlining)]
