@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using SYSALIN.Game.SpaceObjects.Controllers;
 using Cinemachine;
 using Gameplay.NPC.AI;
@@ -107,6 +108,8 @@ namespace VFX
         public float _initialScaleValue;
 
         public Coroutine     _jitterCoroutine;
+
+        private readonly List<Coroutine> _twinkleCoroutines = new();
 
         public NPCState currentNPCState;
         public bool aiInitialized = false;
@@ -298,34 +301,48 @@ namespace VFX
             
             if (setting.doFade)
             {
-                _jitterCoroutine = StartCoroutine(FadeLens(setting));
+                _jitterCoroutine = Track(StartCoroutine(FadeLens(setting)));
             }
             
             if (setting.doScale)
             {
-                _jitterCoroutine = StartCoroutine(ScaleLens(setting));
+                _jitterCoroutine = Track(StartCoroutine(ScaleLens(setting)));
             }
 
             if (setting.doBlink)
             {
-                _jitterCoroutine = StartCoroutine(BlinkLens(setting));
+                _jitterCoroutine = Track(StartCoroutine(BlinkLens(setting)));
             }
         }
 
         /// <summary>
-        /// Without stopAll, only the most recently stored coroutine stops; earlier ones started by
-        /// ApplyLensEffects keep running.
+        /// Without stopAll, every twinkle coroutine started by ApplyLensEffects and its steps
+        /// stops; state change coroutines keep running.
         /// </summary>
         public void StopCoroutines(bool stopAll = false)
         {
             if (stopAll)
             {
                 StopAllCoroutines();
+                _twinkleCoroutines.Clear();
                 return;
             }
 
             if (_jitterCoroutine is not null)
                 StopCoroutine(_jitterCoroutine);
+
+            foreach (var routine in _twinkleCoroutines)
+            {
+                if (routine is not null)
+                    StopCoroutine(routine);
+            }
+            _twinkleCoroutines.Clear();
+        }
+
+        private Coroutine Track(Coroutine routine)
+        {
+            _twinkleCoroutines.Add(routine);
+            return routine;
         }
 
         /// <summary>
@@ -365,7 +382,7 @@ namespace VFX
             lensFlare.SetFloat(IntensityID, end);
             
             if (setting.doBlink)
-                _jitterCoroutine = StartCoroutine(BlinkLens(setting));
+                _jitterCoroutine = Track(StartCoroutine(BlinkLens(setting)));
         }
 
         /// <summary>
@@ -391,7 +408,7 @@ namespace VFX
             lensFlare.SetFloat(ScaleID, end);
         
             if (setting.doBlink)
-                _jitterCoroutine = StartCoroutine(BlinkLens(setting));
+                _jitterCoroutine = Track(StartCoroutine(BlinkLens(setting)));
         }
 
         /// <summary>
