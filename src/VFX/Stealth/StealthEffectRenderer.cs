@@ -54,9 +54,12 @@ namespace VFX.Stealth
 
         public void UpdateStealthEffect(float value)
         {
-            // Writes to sharedMaterial, so every renderer that uses this material gets the same
-            // dissolve value.
-            _renderer.sharedMaterial.SetFloat("_dissolveThreshold", value);
+            // Writes to this renderer's property block, so other renderers that use this material
+            // keep their own dissolve value.
+            var block = new MaterialPropertyBlock();
+            _renderer.GetPropertyBlock(block);
+            block.SetFloat("_dissolveThreshold", value);
+            _renderer.SetPropertyBlock(block);
         }
 
     }
