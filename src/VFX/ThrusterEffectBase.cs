@@ -203,9 +203,10 @@ namespace VFX
             minMax = 1 - minMax;
             var strengthColor = scalingCurveBoosed.Evaluate(minMax);
 
-            // Unlike SetVisualEffects, null renderers are not skipped here.
+            // As in SetVisualEffects, null renderers are skipped here.
             foreach (var m in meshRenderers)
-                m.material.SetColor(COLOR_PROPERTY_ID, Color.Lerp(onColor, boostColor, strengthColor));
+                if (m)
+                    m.material.SetColor(COLOR_PROPERTY_ID, Color.Lerp(onColor, boostColor, strengthColor));
         }
 
         /// <summary>
