@@ -181,6 +181,20 @@ public class VoidJumpDisplaysTests
         Assert.IsType<VoidJumpInactive>(jumpSystem.ActiveState);
         Assert.False(tunnel.tunnelRenderer.enabled);
         Assert.False(tunnel.lightSource_Stable.gameObject.activeSelf);
+
+        // The 3 s hide left by the last exit must not hide a new spin-up, nor an interdiction
+        // out of the unstable tunnel.
+        Engine.RunFrames(60 * 2);
+        jumpSystem.EnterVoid();
+        Engine.RunFrames(60 * 2);
+        Assert.IsType<VoidJumpSpinningUp>(jumpSystem.ActiveState);
+        Assert.True(tunnel.tunnelRenderer.enabled);
+        jumpSystem.ChangeActiveState<VoidJumpTravellingUnstable>();
+        Engine.RunFrames(1);
+        jumpSystem.ChangeActiveState<VoidJumpInterdiction>();
+        Engine.RunFrames(60 * 4);
+        Assert.IsType<VoidJumpInterdiction>(jumpSystem.ActiveState);
+        Assert.True(tunnel.tunnelRenderer.enabled);
     }
 
     // Job 18: the threat panel follows the jump: its encounter texts in the void (void mode), and

@@ -152,6 +152,7 @@ namespace VFX
             tunnelAnimator.SetFloat(StableTunnelEaseInDuration, STABLE_EASE_IN_DURATION);
             tunnelRenderer.enabled = _isAnimationActive = true;
 
+            CancelInvoke(nameof(DelayAnimationDisabling));
             lightSource_Stable.SetActive(true);
             lightSource_Unstable.SetActive(false);
 
@@ -172,6 +173,7 @@ namespace VFX
         {
             tunnelRenderer.enabled = _isAnimationActive = true;
 
+            CancelInvoke(nameof(DelayAnimationDisabling));
             tunnelAnimator.SetTrigger(StableTunnel);
 
             lightSource_Stable.SetActive(true);
@@ -204,6 +206,7 @@ namespace VFX
 
             tunnelRenderer.enabled = _isAnimationActive = true;
 
+            CancelInvoke(nameof(DelayAnimationDisabling));
             tunnelAnimator.SetTrigger(SpinUp);
             tunnelAnimator.SetFloat(SpinUpDuration, DURATION);
 
@@ -242,6 +245,7 @@ namespace VFX
 
             tunnelRenderer.enabled = _isAnimationActive = true;
 
+            CancelInvoke(nameof(DelayAnimationDisabling));
             tunnelAnimator.SetTrigger(Approaching);
             tunnelAnimator.SetFloat(ApproachingDuration, DURATION);
 
@@ -278,6 +282,7 @@ namespace VFX
 
             tunnelRenderer.enabled = _isAnimationActive = true;
 
+            CancelInvoke(nameof(DelayAnimationDisabling));
             tunnelAnimator.SetTrigger(SpinDown);
             tunnelAnimator.SetFloat(SpinDownDuration, DURATION);
 
@@ -313,6 +318,7 @@ namespace VFX
         {
             tunnelRenderer.enabled = _isAnimationActive = true;
 
+            CancelInvoke(nameof(DelayAnimationDisabling));
             tunnelAnimator.SetTrigger(UnstableTunnel);
             tunnelAnimator.SetFloat(UnstableTunnelDuration, 2f);
 
@@ -386,6 +392,7 @@ namespace VFX
             float d = 3.0f;
             tunnelRenderer.enabled = _isAnimationActive = true;
 
+            CancelInvoke(nameof(DelayAnimationDisabling));
             tunnelAnimator.SetTrigger(Interdiction);
             tunnelAnimator.SetFloat(InterdictionDuration, d);
 
