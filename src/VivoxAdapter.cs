@@ -375,7 +375,7 @@ public partial class VivoxAdapter : IVoipService, IDisposable
 		try
 		{
 			Profiler.BeginSample("VivoxAdapter - IsVoiceMuted");
-			VivoxParticipant participant = GetParticipant(ThisPlayer.cloudID, player);
+			VivoxParticipant participant = GetParticipant(joinedAudioChannel, player);
 			if (participant != null && participant.IsMuted)
 				return true;
 			// The self-mute flag is reported for any player that ThisPlayer can resolve by cloud
@@ -399,7 +399,7 @@ public partial class VivoxAdapter : IVoipService, IDisposable
 		try
 		{
 			Profiler.BeginSample("VivoxAdapter - IsSpeaking");
-			VivoxParticipant participant = GetParticipant(ThisPlayer.cloudID, player);
+			VivoxParticipant participant = GetParticipant(joinedAudioChannel, player);
 			if (participant != null)
 				return participant.SpeechDetected;
 			return false;
@@ -420,7 +420,7 @@ public partial class VivoxAdapter : IVoipService, IDisposable
 			// channel is joined.
 			vivoxPhoton.SetVoiceVolume(playerID, mute ? -50 : 10);
 			string key = playerID;
-			VivoxParticipant participant = GetParticipant(ThisPlayer.cloudID, playerID);
+			VivoxParticipant participant = GetParticipant(joinedAudioChannel, playerID);
 			if (participant != null)
 			{
 				if (mute)
@@ -432,9 +432,9 @@ public partial class VivoxAdapter : IVoipService, IDisposable
 			if (_playerBlockStates.ContainsKey(playerID))
 				flag = _playerBlockStates[playerID];
 			// The previous value is read before it is overwritten. OnMuteChanged fires only when
-			// both the previous and the new state are unmuted.
+			// the new state differs from the previous one.
 			_playerBlockStates[playerID] = mute;
-			if (this.OnMuteChanged != null && !flag && !mute)
+			if (this.OnMuteChanged != null && flag != mute)
 				this.OnMuteChanged(key, mute);
 		}
 		finally
@@ -717,8 +717,9 @@ public partial class VivoxAdapter : IVoipService, IDisposable
 				if (!wasOutputMuted)
 					vivoxPhoton.UnmuteAll();
 			}
-			// Overwrites whatever MuteSelf set, so mutedSelf ends equal to the transition state.
-			mutedSelf = mutedTransition;
+			// Overwrites whatever MuteSelf set, so mutedSelf stays set during the transition and
+			// returns to its state from before the transition when it ends.
+			mutedSelf = mutedTransition || wasInputMuted;
 		}
 		finally
 		{
