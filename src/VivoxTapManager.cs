@@ -129,7 +129,7 @@ public class VivoxTapManager : MonoBehaviour
         Debug.Log("VivoxTaps: WAIT FOR PARTICIPANT: " + cloudID);
 
         // Waits up to 4 seconds for the participant before creating the tap.
-        AsyncHandler.CallWhenReady(4.0f, () => participant, WaitForPhotonPlayer);
+        AsyncHandler.CallWhenReady(4.0f, () => participant = VivoxCore.GetParticipantFromChannel(cloudID), WaitForPhotonPlayer);
 
         void WaitForPhotonPlayer()
         {
