@@ -102,12 +102,12 @@ public partial class VoidDriveEnginePart : MonoBehaviour
         _void = new System.Collections.Generic.List<VoidDriveModule>(FindObjectsOfType<VoidDriveModule>()).FindAll(module => module != null)[0];
 
         // Handlers are kept in fields so the same delegate instances can be removed in OnDisable.
-        _handleImpulseDriveEngineStartChargeDelegate = _ => onChargingStart.Play();
-        _handleImpulseDriveEngineStopChargeDelegate = _ => onChargingStart.Stop();
+        _handleImpulseDriveEngineStartChargeDelegate = index => { if (index == EngineIndex) onChargingStart.Play(); };
+        _handleImpulseDriveEngineStopChargeDelegate = index => { if (index == EngineIndex) onChargingStart.Stop(); };
 
-        _handleImpulseDriveEngineChargedDelegate = _ =>
+        _handleImpulseDriveEngineChargedDelegate = index =>
         {
-            if (chargeLever != null)
+            if (index == EngineIndex && chargeLever != null)
             {
                 // Reaching full charge pushes the lever back out.
                 chargeLever.PullStatus = PullStatus.Out;
@@ -123,7 +123,7 @@ public partial class VoidDriveEnginePart : MonoBehaviour
 
     /// <summary>
     /// These events forward to the drive module, so handlers are stored on _void and filtered by
-    /// nobody here.
+    /// engine index in the handlers.
     /// </summary>
     public event Action<int> OnEngineStartCharging
     {

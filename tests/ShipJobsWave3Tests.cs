@@ -385,7 +385,12 @@ public class ShipJobsWave3Tests
             int chargeEvents = 0;
             drive.OnJumpChargeChanged += () => chargeEvents++;
 
+            foreach (var engine in drive.Engines)
+                engine.onChargingStart.EventReference = EventReference.Find("event:/VoidEngine_Charging");
             drive.OnChargeLeverPulled(4);
+            // Only the pulled lever's engine plays its charging sound.
+            Assert.True(drive.Engines[0].onChargingStart.IsActive);
+            Assert.False(drive.Engines[1].onChargingStart.IsActive);
             drive.OnChargeLeverPulled(5);
             drive.OnChargeLeverPulled(7);
             Assert.True(drive.IsChargingAllEngines);
