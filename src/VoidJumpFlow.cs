@@ -217,6 +217,10 @@ public class VoidJumpFlow : MonoBehaviour
         // Disabling removes the markers from ObjectMarkersController through FlowMarker.OnDisable.
         if (AstralMapMarker != null) AstralMapMarker.enabled = false;
         if (VoidJumpLeverMarker != null) VoidJumpLeverMarker.enabled = false;
+
+        InteractionManager.ActiveMode.ValueChanged -= OnInteractionModeChanged;
+        RemoteEventSystem.RaceplotEvents -= this.OnSectorTargetChange;
+        LocalizationUtilities.ActiveLocale.ValueChanged -= Relocalize;
     }
 }
 
