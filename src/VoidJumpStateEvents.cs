@@ -30,6 +30,7 @@ public class VoidJumpStateEvents : MonoBehaviour
     /// Clear.
     /// </summary>
     public readonly AutoUnsubscribeCollection listeners = new();
+    private readonly AutoUnsubscribeCollection exitGameExitedListener = new();
     public VoidJumpSystem voidJumpSystem;
     public bool isFastEnough;
 
@@ -89,11 +90,22 @@ public class VoidJumpStateEvents : MonoBehaviour
         voidJumpSystem = jumpState.system;
     }
     [MethodImpl(MethodImplOptions.NoInlining)]
+    public void Awake()
+    {
+        exitGameExitedListener.Subscribe(UIMenu.OnExitGameExited, OnExitGameExited);
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public void OnDestroy()
+    {
+        exitGameExitedListener.Clear();
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
     public void OnEnable()
     {
         listeners.Subscribe(PlayerControlledShip.OnPreviousStateRelevantJumpStateChanged, OnPreviousStateRelevantJumpStateChanged);
         listeners.Subscribe(UIMenu.OnExitGameEntered, OnExitGameEntered);
-        listeners.Subscribe(UIMenu.OnExitGameExited, OnExitGameExited);
     }
     
     [MethodImpl(MethodImplOptions.NoInlining)]
@@ -105,8 +117,8 @@ public class VoidJumpStateEvents : MonoBehaviour
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void OnExitGameEntered()
     {
-        // Disabling runs OnDisable, which clears every listener, including the one that would
-        // re-enable this component on exit-game exit.
+        // Disabling runs OnDisable, which clears the listeners made in OnEnable; the one that
+        // re-enables this component on exit-game exit lives until destroy.
         enabled = false;
     } 
     
@@ -246,7 +258,7 @@ public class VoidJumpStateEvents : MonoBehaviour
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void OnSpinningDownEntered()
     {
-        OnSpinningDownExit?.Invoke();
+        OnSpinDown?.Invoke();
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
