@@ -137,6 +137,10 @@ public class VoipPanelController : MonoBehaviour, IInRoomCallbacks
     {
         SYSALIN.GameLoopStateMachine.LocalGameState.Instance.OnLocalGameStateChanged -= OnLocalGameStateChanged;
 
+        BlockList.Instance.OnPlayerBlocked -= PlayerBlockStateChanged;
+        BlockList.Instance.OnPlayerUnblocked -= PlayerBlockStateChanged;
+        PhotonNetwork.RemoveCallbackTarget(this);
+
         _listeners.UnsubscribeAll();
     }
 
@@ -322,9 +326,9 @@ public class VoipPanelController : MonoBehaviour, IInRoomCallbacks
     {
         object voipProp;
 
-        // A tracked player whose property change no longer carries a VoipID is removed from both
+        // A tracked player whose properties no longer carry a VoipID is removed from both
         // the voice table and the panel.
-        if (_playerVoipIDs.ContainsKey(targetPlayer) && !changedProps.TryGetValue(PlayerProperties.VoipID, out voipProp))
+        if (_playerVoipIDs.ContainsKey(targetPlayer) && !targetPlayer.CustomProperties.TryGetValue(PlayerProperties.VoipID, out voipProp))
         {
             Debug.LogWarning($"Player {targetPlayer.NickName} was in previous VoipID list but no longer sending ID.");
             _playerVoipIDs.Remove(targetPlayer);

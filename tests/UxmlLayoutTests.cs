@@ -197,6 +197,9 @@ public class UxmlLayoutTests
         Assert.Equal("ann", entry.Q<Label>("SpeakingPlayerLabel").text);
         panel.SpeechDetected(player, true);
         Assert.True(entry.Q("SpeakingPlayerIcon").ClassListContains(SpeakingPlayerLabel.SpeakingClass));
+        // A later update of another property keeps the crewmate listed.
+        panel.OnPlayerPropertiesUpdate(player, new ExitGames.Client.Photon.Hashtable { { SYSALIN.Utils.ClientNetwork.PlayFabProperty, "PF-ANN" } });
+        Assert.Same(entry, Assert.Single(go.GetComponent<UIDocument>().rootVisualElement.Q("PlayerList").Children()));
     }
 
     /// <summary>
