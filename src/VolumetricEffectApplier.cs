@@ -15,7 +15,7 @@ public class VolumetricEffectApplier : MonoBehaviour
     [MethodImpl(MethodImplOptions.NoInlining)]
     public virtual Vector3 GetVolumetricNoiseDirection() {
         if(DirectionOverrideRelativeToPlayerShip != null) {
-			return DirectionOverrideRelativeToPlayerShip.position - _sunDirection;
+			return DirectionOverrideRelativeToPlayerShip.forward;
         }
 
         return default;
