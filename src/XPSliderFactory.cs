@@ -56,9 +56,18 @@ public class XPSliderFactory
                 currentState.NextRank = ranks[i].RankNumber;
             }
 
-            // Indexed by rank position, so ranks must not outnumber xpAdditions.
-            currentState.Source = xpAdditions[i].Source;
-            currentState.SourceXP = xpAdditions[i].XP + " Faction Support Exp.";
+            // Indexed by rank position; ranks beyond the end of xpAdditions reuse the last addition.
+            if (xpAdditions.Count > 0)
+            {
+                XPSource addition = xpAdditions[Mathf.Min(i, xpAdditions.Count - 1)];
+                currentState.Source = addition.Source;
+                currentState.SourceXP = addition.XP + " Faction Support Exp.";
+            }
+            else
+            {
+                currentState.Source = "";
+                currentState.SourceXP = "";
+            }
 
             // A step is emitted only when the rank changes or favor levels are active. Other ranks
             // just update currentState.
