@@ -133,4 +133,47 @@ public class RootFilesMTests
         Assert.Same(SettingsManager.CurrentSettings, GameSettings.get);
         Assert.True(PlatformServices.SavedFiles.ContainsKey(SettingsManager.FILENAME));
     }
+
+    [Fact]
+    public void AFlashlightInUseTurnsStepByStepTowardWhereTheCharacterLooks()
+    {
+        Engine.Reset();
+        var character = new GameObject("Character");
+        character.AddComponent<UnityEngine.Rendering.HighDefinition.HDAdditionalLightData>();
+        var locomotion = character.AddComponent<Opsive.UltimateCharacterController.Character.UltimateCharacterLocomotion>();
+        var ability = new UsingFlashlight
+        {
+            flashlight = new GameObject("Flashlight").AddComponent<Light>(),
+            flashlightOnSfx = character.AddComponent<FMODUnity.StudioEventEmitter>(),
+            StartType = Opsive.UltimateCharacterController.Character.Abilities.Ability.AbilityStartType.Manual
+        };
+        locomotion.AddAbility(ability);
+        locomotion.TryStartAbility(ability);
+        ability._lightWorldTargetRotation = Quaternion.Euler(0f, 90f, 0f);
+
+        Engine.RunFrames(100);
+
+        Assert.InRange(Quaternion.Angle(Quaternion.identity, ability.flashlight.transform.rotation), 7f, 8f);
+    }
+
+    [Fact]
+    public void ALocalizationProviderAddedAtRuntimeKeepsItsRootAcrossAReEnable()
+    {
+        Engine.Reset();
+        var go = new GameObject("Menu");
+        go.SetActive(false);
+        var doc = go.AddComponent<UnityEngine.UIElements.UIDocument>();
+        doc.panelSettings = ScriptableObject.CreateInstance<UnityEngine.UIElements.PanelSettings>();
+        var runtimeRoot = new UnityEngine.UIElements.VisualElement();
+        UILocalizationProvider.AddUILocalizationProviderAtRuntime(go, new UnityEngine.Localization.LocalizedStringTable("Menu"), runtimeRoot);
+        go.SetActive(true);
+        Engine.RunFrames(3);
+
+        go.SetActive(false);
+        go.SetActive(true);
+        Engine.RunFrames(3);
+
+        Assert.Null(go.GetComponent<UILocalizationProvider>().initCoroutine);
+        Assert.Same(doc.rootVisualElement, runtimeRoot.parent);
+    }
 }
