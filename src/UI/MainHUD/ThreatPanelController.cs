@@ -118,7 +118,7 @@ namespace UI.MainHUD
 			_jumpState.evtOnStateChanged -= OnBoundStateChanged;
 			_jumpState.evtOnIsSetChanged -= OnIsSetChangedSetup;
 			_jumpState.evtOnIsSetChanged -= OnIsSetChangedSector;
-			_jumpState.evtOnWaveCountIncremented -= OnWaveCountIncremented;
+			_jumpState.evtOnWaveCountIncremented -= UpdateWaveCount;
 			_jumpState.evtOnWaveCountIncremented -= OnSurvivorWaveCountIncremented;
 		}
 
@@ -291,15 +291,11 @@ namespace UI.MainHUD
 			_topHeader.text = _jumpState.getSpawners[spawnIndex].header.getLocalizedValue();
 			_topBody.text = _jumpState.getSpawners[spawnIndex].body.getLocalizedValue();
 
-			void waveCountedChanged(int waveCount)
-			{
-				UpdateWaveCount(waveCount);
-			}
 			if(_jumpState.getWaveCount != 0)
 				UpdateWaveCount(_jumpState.getWaveCount);
-			// A single member handler is kept subscribed, and it updates the wave count.
-			_jumpState.evtOnWaveCountIncremented -= OnWaveCountIncremented;
-			_jumpState.evtOnWaveCountIncremented += OnWaveCountIncremented;
+			// UpdateWaveCount itself is kept subscribed, once.
+			_jumpState.evtOnWaveCountIncremented -= UpdateWaveCount;
+			_jumpState.evtOnWaveCountIncremented += UpdateWaveCount;
 
 			//To setup mission timer.
 			_timerMissionObjectiveText = _jumpState.getWaitDurationPerSpawners[_jumpState.getCurrentSpawner].objective;
@@ -338,20 +334,7 @@ namespace UI.MainHUD
 				Debug.LogError("confirm exists");
 				return;
 			}
-			void waveCountedChanged(int waveCount)
-			{
-				if (survivorTunnelStat == null)
-				{
-					Debug.LogError("Confirm exists");
-					return;
-				}
-				// The wave count is shown only once the survivor tunnel stat has started.
-				if (survivorTunnelStat.IsStarted)
-				{
-					UpdateWaveCount(waveCount);
-				}
-			}
-			waveCountedChanged(_jumpState.getWaveCount);
+			OnSurvivorWaveCountIncremented(_jumpState.getWaveCount);
 			_jumpState.evtOnWaveCountIncremented -= OnSurvivorWaveCountIncremented;
 			_jumpState.evtOnWaveCountIncremented += OnSurvivorWaveCountIncremented;
 
@@ -468,11 +451,6 @@ namespace UI.MainHUD
 			UpdateBodyText();
 		}
 
-		private void OnWaveCountIncremented(int waveCount)
-		{
-			UpdateWaveCount(waveCount);
-		}
-
 		private void OnSurvivorWaveCountIncremented(int waveCount)
 		{
 			var survivorTunnelStat = PlayerControlledShip.Instance != null ? PlayerControlledShip.Instance.GetSubsystem<SurvivorTunnelStat>() : null;
@@ -481,6 +459,7 @@ namespace UI.MainHUD
 				Debug.LogError("Confirm exists");
 				return;
 			}
+			// The wave count is shown only once the survivor tunnel stat has started.
 			if (survivorTunnelStat.IsStarted)
 			{
 				UpdateWaveCount(waveCount);
