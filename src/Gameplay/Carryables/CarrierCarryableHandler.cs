@@ -49,7 +49,7 @@ namespace Gameplay.Carryables
 				carryableInsertPromise = promise;
 				// Only one insert can wait at a time; a second call replaces the stored object and
 				// promise.
-				applicationNetwork.SendToMaster(EventCodes.CarryableInsertRequest, (int) PhotonNetwork.LocalPlayer.ActorNumber, carrier.ObjRef.ViewID);
+				applicationNetwork.SendToMaster(EventCodes.CarryableInsertRequest, PhotonNetwork.LocalPlayer.ActorNumber, carrier.ObjRef.ViewID);
 			}
 			return promise;
 		}
@@ -66,7 +66,7 @@ namespace Gameplay.Carryables
 			{
 				// Like insert, a new request overwrites any release promise still waiting.
 				carryableReleasePromise = promise;
-				applicationNetwork.SendToMaster(EventCodes.CarryableReleaseRequest, (int) PhotonNetwork.LocalPlayer.ActorNumber, carrier.ObjRef.ViewID);
+				applicationNetwork.SendToMaster(EventCodes.CarryableReleaseRequest, PhotonNetwork.LocalPlayer.ActorNumber, carrier.ObjRef.ViewID);
 			}
 			return promise;
 		}
@@ -84,7 +84,7 @@ namespace Gameplay.Carryables
 				carryableEjectPromise = promise;
 				// Eject sends the actor number at index 0, the carrier id at index 1 and velocity
 				// at index 2, matching the host-side handler.
-				object[] param = new object[] {(int) PhotonNetwork.LocalPlayer.ActorNumber, carrier.ObjRef.ViewID, velocity };
+				object[] param = new object[] {PhotonNetwork.LocalPlayer.ActorNumber, carrier.ObjRef.ViewID, velocity };
 				PhotonNetwork.RaiseEvent(EventCodes.CarryableEjectRequest, param,
 					new RaiseEventOptions { Receivers = ReceiverGroup.MasterClient }, SendOptions.SendReliable);
 			}

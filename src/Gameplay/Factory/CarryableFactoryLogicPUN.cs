@@ -174,7 +174,6 @@ namespace Gameplay.Factory
                     .Select(data => data.BundleSocket)
                     .Where(data => data != null)
                     .SelectMany(data => data.ContainedCarryableObjects)
-                    .Select(data => data as CarryableObject)
                     .ToList().ForEach(data => data.Destroy());
             }
 

@@ -205,7 +205,7 @@ using System.Reflection;
                      debug.Log("Spawning loot from sector of " + lootDrops.Count + " items");
                      foreach(var lootDrop in lootDrops)
                      {
-                         debug.Log((lootDrop.Header as CraftableItemHeader) + ": " + lootDrop.Name);
+                         debug.Log(lootDrop.Header + ": " + lootDrop.Name);
                      }
                      
                      lootToSpawn.AddRange(lootDrops);
@@ -225,7 +225,7 @@ using System.Reflection;
                  debug.Log("Spawning loot from customTables of " + customLootDrops.Count + " items");
                  foreach(var lootDrop in customLootDrops)
                  {
-                     debug.Log((lootDrop.Header as CraftableItemHeader) + ": " + lootDrop.Name);
+                     debug.Log(lootDrop.Header + ": " + lootDrop.Name);
                  }
                  
                  lootToSpawn.AddRange(customLootDrops);

@@ -77,7 +77,7 @@ namespace Gameplay.SpacePlatforms
             if (!_isTimerRunning)
             {
                 _isTimerRunning = true;
-                ((UnityEvent)Stats.TryGetStatValue<UnityEvent>("started")).Invoke();
+                Stats.TryGetStatValue<UnityEvent>("started").Invoke();
             }
             else
             {
@@ -94,7 +94,7 @@ namespace Gameplay.SpacePlatforms
             else if (_isTimerRunning && NormalizedProgress >= 1)
             {
                 _isTimerRunning = false;
-                ((UnityEvent)Stats.TryGetStatValue<UnityEvent>("completed")).Invoke();
+                Stats.TryGetStatValue<UnityEvent>("completed").Invoke();
             }
         }
 

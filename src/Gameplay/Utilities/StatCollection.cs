@@ -124,7 +124,7 @@ namespace Gameplay.Utilities
                 return mod.Source;
             }
 
-            ref var data = ref GetStatData<ModifiablePrimitive>((int)mod.StatType);
+            ref var data = ref GetStatData<ModifiablePrimitive>(mod.StatType);
 
             // Unlike ApplyModifiers, this does not add to ActiveModifiers or raise
             // OnModifiersChange.
@@ -139,7 +139,7 @@ namespace Gameplay.Utilities
             {
                 // Throws if the stat is missing or mod.Modifier is null; there is no null check
                 // here.
-                var dataStore = GetStatData<ModifiablePrimitive>((int)mod.StatType);
+                var dataStore = GetStatData<ModifiablePrimitive>(mod.StatType);
 
                 mod.Modifier.InformationSource = source;
                 dataStore.AddModifier(mod.Modifier, startEnabled);

@@ -39,7 +39,7 @@ namespace Gameplay.Utilities
                 //Apply Modifiers should be Check Based
                 if (TagsValid(mod.Configuration))
                 {
-                    ref var data = ref GetStatData<ModifiablePrimitive>((int)mod.StatType);
+                    ref var data = ref GetStatData<ModifiablePrimitive>(mod.StatType);
 
                     data?.AddModifier(mod.Modifier);
 
@@ -72,7 +72,7 @@ namespace Gameplay.Utilities
                 //Apply Modifiers should be Check Based
                 if (TagsValid(mod.Configuration))
                 {
-                    ref var dataStore = ref GetStatData<ModifiablePrimitive>((int)mod.StatType);
+                    ref var dataStore = ref GetStatData<ModifiablePrimitive>(mod.StatType);
 
                     mod.Modifier.InformationSource = source;
                     dataStore?.AddModifier(mod.Modifier, startEnabled);
@@ -127,7 +127,7 @@ namespace Gameplay.Utilities
             }
             else if (active)
             {
-                GetStatData<ModifiablePrimitive>((int)mod.StatType)?.MarkDirty();
+                GetStatData<ModifiablePrimitive>(mod.StatType)?.MarkDirty();
             }
             _handOnSuspended--;
 
@@ -175,7 +175,7 @@ namespace Gameplay.Utilities
         /// </summary>
         private void TakeModifierOffStat(StatMod mod)
         {
-            switch (GetStatData<ModifiablePrimitive>((int)mod.StatType))
+            switch (GetStatData<ModifiablePrimitive>(mod.StatType))
             {
                 case ModifiableFloat floatStat when mod.Modifier is FloatModifier floatModifier:
                     floatStat.RemoveFloatModifier(floatModifier);

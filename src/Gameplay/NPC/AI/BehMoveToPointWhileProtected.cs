@@ -59,7 +59,7 @@ namespace Gameplay.NPC.AI
 			
 			if(ai.agentAsNpcShip != null && ai.agentAsNpcShip.Mover != null)
 			{
-				NpcShip shipAgent = ai.agentAsNpcShip as NpcShip;
+				NpcShip shipAgent = ai.agentAsNpcShip;
 
 				StatModifier modifier = new StatModifier(calculatedStatBoost);
 				shipAgent.AddOrUpdateModifier(Stat.MoveSpeed, modifier);

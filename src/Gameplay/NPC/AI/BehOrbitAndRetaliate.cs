@@ -24,7 +24,7 @@ namespace Gameplay.NPC.AI {
 
 		public override void Tick() {
 			var hBeh = AI.CurrentBeh as BehHostile;
-			var target = hBeh.ActiveTarget as OrbitObject;
+			var target = hBeh.ActiveTarget;
 			// The attack fires only on ticks where the orbit action reports it is still running.
 			// ActiveTarget is checked again because the orbit call runs in between.
 			if (orbitAction.ExecuteBehaviour(target)) {
@@ -51,7 +51,7 @@ namespace Gameplay.NPC.AI {
 				return false;
 			}
 			var target = (AI.CurrentBeh as BehHostile).ActiveTarget;
-			return orbitAction.TryActivateAction(target as OrbitObject);
+			return orbitAction.TryActivateAction(target);
 		}
 
 		public override bool HandleSignal(BaseSignal signal) {

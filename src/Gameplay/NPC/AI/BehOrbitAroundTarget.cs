@@ -24,7 +24,7 @@ namespace Gameplay.NPC.AI {
 		}
 
 		public override void Tick() {
-			var asTargetableObject = AI.CurrentTargetObject as OrbitObject;
+			var asTargetableObject = AI.CurrentTargetObject;
 			// A failed orbit marks the behaviour complete, but scanning still runs for the rest of
 			// this tick.
 			if (!orbitAction.ExecuteBehaviour(asTargetableObject)) {
@@ -43,7 +43,7 @@ namespace Gameplay.NPC.AI {
 			if (command is OrbitCommand orbit && orbit.Target != null) {
 				AI.Target = orbit.Target;
 			}
-			var asTargetableObject = AI.CurrentTargetObject as OrbitObject;
+			var asTargetableObject = AI.CurrentTargetObject;
 			// Activation needs the current target to be an OrbitObject. Any other target type is
 			// refused.
 			if (asTargetableObject == null) {

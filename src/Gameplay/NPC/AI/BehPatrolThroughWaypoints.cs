@@ -232,7 +232,7 @@ namespace Gameplay.NPC.AI {
 			foreach (var obj in availableWaypoints) {
 
 				if(obj is OrbitObject) {
-					OrbitObject orbitObj = obj as OrbitObject;
+					OrbitObject orbitObj = obj;
 					// Waypoints are matched by object reference across both lists, so a waypoint
 					// that was already visited is never added as new again.
 					var listTargetCheck = notVisitedWaypoints.Concat(visitedWayPoints).Where(x => x.WaypointObject == orbitObj).ToList();

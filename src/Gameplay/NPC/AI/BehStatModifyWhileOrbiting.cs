@@ -26,7 +26,7 @@ namespace Gameplay.NPC.AI {
 		}
 
 		public override void Tick() {
-			var asTargetableObject = AI.CurrentTargetObject as OrbitObject;
+			var asTargetableObject = AI.CurrentTargetObject;
 			if (!orbitAction.ExecuteBehaviour(asTargetableObject)) {
 				IsComplete = true;
 			}
@@ -54,7 +54,7 @@ namespace Gameplay.NPC.AI {
 		}
 
 		public override bool TryActivateBehaviour(BaseCommand command) {
-			var asTargetableObject = AI.CurrentTargetObject as OrbitObject;
+			var asTargetableObject = AI.CurrentTargetObject;
 			if (asTargetableObject == null) {
 				return false;
 			}

@@ -161,11 +161,11 @@ namespace Gameplay.NPC.AI
             var candidateDamageable = candidateTarget.Owner.GetComponent<IDamageable>();
 
             // Only damageable targets whose IFF tags line up with this ability take the damage.
-            if (candidateDamageable == null || ((ITaggable)this).AreTypesMisaligned(candidateDamageable, ref ControllerOwner.IffTagsDict))
+            if (candidateDamageable == null || this.AreTypesMisaligned(candidateDamageable, ref ControllerOwner.IffTagsDict))
                 return;
 
             DamageInstance.Instantiate(
-                    ResidualDamagePerSecond * (float)DeterministicTickRate.DeltaTime,
+                    ResidualDamagePerSecond * DeterministicTickRate.DeltaTime,
                     ControllerOwner.NpcAI, this).ApplyDamageTo(candidateDamageable);
         }
     }
@@ -645,7 +645,7 @@ namespace Gameplay.NPC.AI
                 residualDamageStatCollection.ClearCollection();
                 var Instance = StatMod.CreateInstance<ScalarStatMod>();
                 Instance.Target = StatType.DamageTakenMod;
-                var copy = ScalarAbilityReference.CreateWithReference(ResidualDamage, Instance as ScalarStatMod);
+                var copy = ScalarAbilityReference.CreateWithReference(ResidualDamage, Instance);
                 Instance.AbilityReference = copy;
                 residualDamageStatCollection.RegisterToStats(Instance);
             }
@@ -732,7 +732,7 @@ namespace Gameplay.NPC.AI
             // tick.
             var candidateDamageable = AI.Target?.Owner.GetComponent<IDamageable>();
             targetIsStatModified = false;
-            if (candidateDamageable != null && ((ITaggable)this).AreTypesMisaligned(candidateDamageable, ref ControllerOwner.IffTagsDict))
+            if (candidateDamageable != null && this.AreTypesMisaligned(candidateDamageable, ref ControllerOwner.IffTagsDict))
                 AI.Target = null;
             if (Target != null)
             {

@@ -49,7 +49,7 @@ namespace Gameplay.NPC.AI
             {
                 return null;
             }
-            var instance = Object.Instantiate(prefab, position, rotation) as AbstractCloneStarObject;
+            var instance = Object.Instantiate(prefab, position, rotation);
             if (instance == null)
             {
                 return null;

@@ -254,7 +254,7 @@ namespace Gameplay.NPC.AI {
           }
           RemoveSpawnEntryUnit(
               unit,
-              (UnitEntry) entryToUnit.previous
+              entryToUnit.previous
           );
         }
       }

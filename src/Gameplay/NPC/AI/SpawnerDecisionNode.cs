@@ -97,11 +97,11 @@ namespace Gameplay.NPC.AI {
       ConditionArithmetic.Mode.And;
       foreach (SpawnerUnitDecisionNodeCompatibleLimiter limiter in Limiters) {
         if (this.ConditionArithmethicMode == ConditionArithmetic.Mode.And &&
-        (bool) limiter.HandleDecision() == false) {
+        limiter.HandleDecision() == false) {
           return false;
         } else if (this.ConditionArithmethicMode ==
           ConditionArithmetic.Mode.Or &&
-        (bool) limiter.HandleDecision() == true) {
+        limiter.HandleDecision() == true) {
           return true;
         }
       }
