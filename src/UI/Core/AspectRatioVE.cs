@@ -49,12 +49,12 @@ namespace UI.Core
     public void SetConstraintActive(bool state)
     {
       // Deferred so the panel and its layout width exist when it runs.
-      this.schedule.Execute((System.Action) (() =>
+      this.schedule.Execute(() =>
       {
         // Caps the width at half the panel width, or sets the cap to NaN when turned off.
         this.style.maxWidth = state ? (StyleLength) (this.panel.visualTree.layout.width * 0.5f) : (StyleLength) (float.NaN);
         this.SetRatio(this.AspectRatio);
-      }));
+      });
     }
 
     public enum EAspectDrive

@@ -46,27 +46,27 @@ namespace UI.Core
           viewDataKey = "dot_" + index.ToString()
         };
         visualElement.focusable = true;
-        visualElement.AddManipulator((IManipulator) new ActivationManipulator());
+        visualElement.AddManipulator(new ActivationManipulator());
         visualElement.Add(new VisualElement()
         {
           name = "dot_fill"
         });
-        visualElement.RegisterCallback<MouseDownEvent>((EventCallback<MouseDownEvent>) (evt => this.Select(dotIndex)));
+        visualElement.RegisterCallback<MouseDownEvent>(evt => this.Select(dotIndex));
         this.container.Add(visualElement);
         this.dots.Add(visualElement);
       }
       // The page label sits inside the dot container after the dots, so Spawn must run before
       // Select writes to it.
       this.amountLabel = new Label();
-      this.container.contentContainer.Add((VisualElement) this.amountLabel);
+      this.container.contentContainer.Add(this.amountLabel);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     public override void OnSetup()
     {
-      this.prev.AddManipulator((IManipulator) new ActivationManipulator());
+      this.prev.AddManipulator(new ActivationManipulator());
       this.prev.RegisterCallback<MouseDownEvent>(new EventCallback<MouseDownEvent>(this.SelectPrevious));
-      this.next.AddManipulator((IManipulator) new ActivationManipulator());
+      this.next.AddManipulator(new ActivationManipulator());
       this.next.RegisterCallback<MouseDownEvent>(new EventCallback<MouseDownEvent>(this.SelectNext));
       if (this.hasStartPage)
       {
@@ -76,7 +76,7 @@ namespace UI.Core
       {
         // current divided by 1/Divisions is current * Divisions, e.g. 2 * 5 = 10, which can be out
         // of range for dots.
-        int index = Mathf.RoundToInt((float) this.current / (1f / (float) this.Divisions));
+        int index = Mathf.RoundToInt((float) this.current / (1f / this.Divisions));
         this.Select(index);
       }
     }

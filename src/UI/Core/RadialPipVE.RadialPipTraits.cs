@@ -31,7 +31,7 @@ namespace UI.Core
         radialPipVe.pipCount = Mathf.Max(1, this.pipCapacity.GetValueFromBag(bag, cc));
         radialPipVe.maxLevel = this.maxValue.GetValueFromBag(bag, cc);
         radialPipVe.currentOpacity = this.opacityClamp.GetValueFromBag(bag, cc);
-        radialPipVe.pipStep = 1f / (float) radialPipVe.pipCount;
+        radialPipVe.pipStep = 1f / radialPipVe.pipCount;
         radialPipVe.labelValue = this.labelText.GetValueFromBag(bag, cc).ToString();
         radialPipVe.currentValue = Mathf.Min(this.value.GetValueFromBag(bag, cc), (int) radialPipVe.maxLevel);
         radialPipVe.BaseSize = (float) this.baseSize.GetValueFromBag(bag, cc);

@@ -75,8 +75,8 @@ namespace UI.Core
       this.container.contentContainer.AddToClassList("radial-pip-container");
       this.label = new Label();
       this.label.contentContainer.AddToClassList("radial-pip-label");
-      this.contentContainer.Add((VisualElement) this.container);
-      this.contentContainer.Add((VisualElement) this.label);
+      this.contentContainer.Add(this.container);
+      this.contentContainer.Add(this.label);
     }
 
     public void SetupPips()
@@ -87,7 +87,7 @@ namespace UI.Core
       float num1 = (float) (((double) this.Angle + (double) this.StartAngle) * ((double) this.pipStep / (double) this.pipCount));
       // Number of pipStep units in the swept angle, truncated, minus one. It scales the gap
       // subtracted from num1 before dividing by pipCount.
-      float percent = (float) ((int) ((double) (Mathf.Abs(this.StartAngle) + this.Angle) * (1.0 / (double) this.pipStep)) - 1);
+      float percent = (float) ((int) ((double) (Mathf.Abs(this.StartAngle) + this.Angle) * (1.0 / this.pipStep)) - 1);
       float num2 = this.Gap * this.pipStep;
       // Angular width of each pip in radians. Every pip uses the same aperture and is rotated by
       // index * aperture from the start.
@@ -105,7 +105,7 @@ namespace UI.Core
         stateVe.arc.contentContainer.AddToClassList("radial-pip");
         // Pip start angle in radians: StartAngle plus a quarter turn, stepping backwards one
         // aperture per index.
-        float a = (float) ((double) -((float) index * aperture) + (double) this.StartAngle + (double) Mathf.Deg2Rad * 90.0);
+        float a = (float) ((double) -((float) index * aperture) + (double) this.StartAngle + Mathf.Deg2Rad * 90.0);
         stateVe.rotationAngle = (float) ((double) Mathf.Rad2Deg * (double) a - 90.0);
         // Width and Height are the chord of this pip's arc on a circle of radius BaseSize/2,
         // projected onto each axis.
@@ -119,11 +119,11 @@ namespace UI.Core
         stateVe.arc.AxisOffset = this.BaseSize;
         stateVe.arc.ArcOffset = this.BaseSize;
         // Share of the gauge left after this pip, e.g. 4 pips gives 0.75, 0.5, 0.25, 0.
-        stateVe.percentage = (float) (1.0 - (double) (index + 1) / (1.0 / (double) this.pipStep * (double) this.pipCount));
+        stateVe.percentage = (float) (1.0 - (double) (index + 1) / (1.0 / this.pipStep * (double) this.pipCount));
         // Fades later pips with currentOpacity: at 1 the opacity equals percentage; a smaller
         // clamp makes the drop-off steeper and can go below zero. A zero clamp is treated as 1.
         float opacityClamp = this.currentOpacity != 0f ? this.currentOpacity : 1f;
-        stateVe.Opacity = (float) (((double) stateVe.percentage - 1.0 + (double) opacityClamp) / (double) opacityClamp);
+        stateVe.Opacity = (float) ((stateVe.percentage - 1.0 + (double) opacityClamp) / (double) opacityClamp);
         stateVe.activeOpacity = this.activeOpacity;
         // Pip i is lit when (i+1) * pipStep is at most Value, so Value is read on a 0..1 scale
         // against pipStep.
@@ -136,7 +136,7 @@ namespace UI.Core
           stateVe.State = false;
         }
         this.pips.Add((CircleVE) stateVe);
-        this.container.contentContainer.Add((VisualElement) stateVe);
+        this.container.contentContainer.Add(stateVe);
       }
       this.label.text = this.labelValue;
     }
@@ -171,7 +171,7 @@ namespace UI.Core
         int viewable = result2;
         if (bias < viewable)
         {
-          StateVE pip = (StateVE) this.pips[index];
+          StateVE pip = this.pips[index];
           pip.rechargeBlinking = this.rechargeBlinking;
           if ((double) this.maxLevel <= (double) this.Value || (double) Mathf.Abs(this.pipStep * (float) (index + 1)) <= (double) this.Value)
           {
@@ -192,7 +192,7 @@ namespace UI.Core
       // activePip keeps its old value when no pip lit; it is only cleared visually through
       // SetState(false).
       if (num != -1)
-        this.activePip = (StateVE) this.pips[num];
+        this.activePip = this.pips[num];
       else
         this.activePip?.SetState(false);
     }
@@ -202,7 +202,7 @@ namespace UI.Core
       this.ToggleBlink("radial-pip__damage-blink", true);
       // The class is removed after duration milliseconds via the panel scheduler, so DamageBlink
       // only works once the element is attached to a panel.
-      this.schedule.Execute(new Action(this.StopDamageBlink)).StartingIn((long) duration);
+      this.schedule.Execute(new Action(this.StopDamageBlink)).StartingIn(duration);
     }
 
     public void StartRecharging(float frequency)
@@ -210,7 +210,7 @@ namespace UI.Core
       this.chargingBlinkFrequency = frequency;
       // The period is frequency * 500 ms, e.g. 2 gives a tick every second. A second call replaces
       // the handle without pausing the earlier one.
-      this.recharging = this.schedule.Execute((Action) (() => this.ToggleBlinkWithOpacityChange("radial-pip__recharge-blink", false))).Every((long) ((double) this.chargingBlinkFrequency * 500.0));
+      this.recharging = this.schedule.Execute(() => this.ToggleBlinkWithOpacityChange("radial-pip__recharge-blink", false)).Every((long) (this.chargingBlinkFrequency * 500.0));
     }
 
     public void StopRecharging()
@@ -230,7 +230,7 @@ namespace UI.Core
       }
       for (int index = 0; index < this.pips.Count; ++index)
       {
-        StateVE pip = (StateVE) this.pips[index];
+        StateVE pip = this.pips[index];
         if ((double) pip.Opacity == 1.0 || pip.State)
         {
           pip.arc.LineColor = color1;
@@ -242,13 +242,13 @@ namespace UI.Core
         }
       }
       if (num > 0)
-        this.activePip = ((StateVE) this.pips[num - 1]);
+        this.activePip = this.pips[num - 1];
       // Reset the opacity and flag before pausing, so later SetupPips and SetValue calls see the
       // non-recharging state.
       this.rechargeBlinking = false;
       this.ToggleBlinkWithOpacityChange("radial-pip__recharge-blink", true);
       this.recharging.Pause();
-      this.recharging = (IVisualElementScheduledItem) null;
+      this.recharging = null;
     }
 
     public void ToggleBlinkWithOpacityChange(string uss, bool state)
