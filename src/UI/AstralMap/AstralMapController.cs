@@ -667,9 +667,9 @@ namespace UI.AstralMap
                             {
                                 ObjectiveEdge edge = candidate.edges[candidateEdgeIndex];
 
-                                if (current.progression.Sectors[key] == (GameSessionSector)edge.field)
+                                if (current.progression.Sectors[key] == edge.field)
                                 {
-                                    Debug.Log($"compared! {current.progression.Sectors[key]} == {(GameSessionSector)edge.field}");
+                                    Debug.Log($"compared! {current.progression.Sectors[key]} == {edge.field}");
                                     target = candidate;
                                     matched = true;
                                     break;

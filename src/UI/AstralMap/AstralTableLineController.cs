@@ -48,14 +48,14 @@ namespace UI.AstralMap
                         var edge = objective1.edges[i];
                         if(edge.field != null)
                         {
-                            if (objective1.Sector == (GameSessionSector)edge.field)
+                            if (objective1.Sector == edge.field)
                             {
                                 for (int j = 0; j < 8; j++)
                                 {
                                     var edge2 = objective2.edges[j];
                                     if (edge2.field != null || !objective1.posCandidateHistory.ContainsKey(j))
                                     {
-                                        if (objective2.Sector == (GameSessionSector)edge2.field)
+                                        if (objective2.Sector == edge2.field)
                                         {
                                             // Pairs that share the same original definition are
                                             // not linked.

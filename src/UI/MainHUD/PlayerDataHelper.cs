@@ -121,7 +121,7 @@ namespace UI.MainHUD
 
         public static string GetPlayerCloudID()
         {
-            return ((VoipManager)VoipManager.Instance).cloudID;
+            return VoipManager.Instance.cloudID;
         }
 
         public static string projectionColorKey;

@@ -105,7 +105,7 @@ namespace UI.MainHUD
 
             _currentInteractionMode = info.interactionMode;
 
-            reticle = vis as VisualElement;
+            reticle = vis;
             if (reticle != null)
             {
                 var container = this.Q<VisualElement>("ReticleContainer");

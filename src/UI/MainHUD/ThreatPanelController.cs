@@ -287,7 +287,7 @@ namespace UI.MainHUD
 			}
 			// The current spawner index selects the header, body and wait duration. An index
 			// outside getSpawners throws here.
-			int spawnIndex = (int)_jumpState.getCurrentSpawner;
+			int spawnIndex = _jumpState.getCurrentSpawner;
 			_topHeader.text = _jumpState.getSpawners[spawnIndex].header.getLocalizedValue();
 			_topBody.text = _jumpState.getSpawners[spawnIndex].body.getLocalizedValue();
 

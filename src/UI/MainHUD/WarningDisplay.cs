@@ -92,7 +92,7 @@ namespace UI.MainHUD
             warning.Show(null, blinkCount);
 
             // -1 means use the default. Example: a messageDuration of 4 gives 4000.
-            int duration = overridenDurationMs == -1 ? (int)(messageDuration * 1000) : overridenDurationMs;
+            int duration = overridenDurationMs == -1 ? messageDuration * 1000 : overridenDurationMs;
             if (duration == 0)
                 return;
 

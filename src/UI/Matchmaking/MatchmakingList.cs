@@ -156,7 +156,7 @@ namespace UI.Matchmaking
 
                 // Joins only when the room is in the current region and its peak ping is at most
                 // 0.2. Otherwise the request is dropped silently.
-                if (!(matchmakingRoom.ServerRegion != MatchMaker.CurrentRegion.Code) && !((double)matchmakingRoom.PeakPing > 0.2))
+                if (!(matchmakingRoom.ServerRegion != MatchMaker.CurrentRegion.Code) && !(matchmakingRoom.PeakPing > 0.2))
                 {
                     MatchMaker.JoinRoom(matchmakingRoom.RoomId);
                 }

@@ -426,7 +426,7 @@ namespace UI.PersonalLoadout
       {
         _ = this.playerLookup.root.Q("paged-options").style.display = DisplayStyle.None;
 
-        if (!((IUnlockableDataContainer)container).Lockable.IsUnlockedForPlayer)
+        if (!container.Lockable.IsUnlockedForPlayer)
         {
           return;
         }
@@ -524,7 +524,7 @@ namespace UI.PersonalLoadout
       }
       for (int i = 0; i < this.playerLookup.lookupButtonsSlotted[container as IUnlockableDataContainer].Count; i++)
       {
-        this._customizationChangesCacheMultiSlot[container as IDefaultableMultiSlotContainer][i] = container[i].Equals(container.DefaultContainer) ? GUIDUnion.Empty : container[i].ThisBackToGuid;
+        this._customizationChangesCacheMultiSlot[container][i] = container[i].Equals(container.DefaultContainer) ? GUIDUnion.Empty : container[i].ThisBackToGuid;
       }
     }
 

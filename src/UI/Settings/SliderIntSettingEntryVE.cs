@@ -187,7 +187,7 @@ namespace UI.Settings
                 if (_cachedSetting != null)
                 {
                     step = _cachedSetting.step;
-                    start = (int)_cachedSetting.min;
+                    start = _cachedSetting.min;
                 }
 
                 int index = 1;
