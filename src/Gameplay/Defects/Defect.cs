@@ -347,8 +347,7 @@ namespace Gameplay.Defects
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public DefectStage GetActiveStage()
 		{
-			var activeStage = this.defectStages[this.activeStageIndex];
-			return activeStage;
+			return this.defectStages[this.activeStageIndex];
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -386,9 +386,7 @@ namespace Gameplay.Enhancements
         {
             // Base duration scaled by the stat but without random jitter, so the telemetry
             // multiplier is repeatable.
-            var activationDuration = AppliedEnhancementEffect.ActiveDuration *  StatTargets.GetFloatStat(ModifiableEnhancementStat.DurationMultiplier) * DEFAULT_DURATION_MUL;
-
-            return activationDuration;
+            return AppliedEnhancementEffect.ActiveDuration *  StatTargets.GetFloatStat(ModifiableEnhancementStat.DurationMultiplier) * DEFAULT_DURATION_MUL;
         }
         public void SetActivationTimer(bool onlyImprovingTier = false)
         {

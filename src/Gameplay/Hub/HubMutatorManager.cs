@@ -148,8 +148,7 @@ namespace Gameplay.Hub
             {
                 for (int i = 0; i < SelectedMutators.Count; i++)
                 {
-                    bool mutatorFound = _previouslySelectedMutators.Contains(SelectedMutators[i]);
-                    if (!mutatorFound)
+                    if (!_previouslySelectedMutators.Contains(SelectedMutators[i]))
                     {
                         // Swap the lists without changing the values/reference of the lists passed to another script
                         SetSelectedMutatorsClear(newSelection);

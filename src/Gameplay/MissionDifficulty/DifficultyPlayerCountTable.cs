@@ -18,8 +18,7 @@ namespace Gameplay.MissionDifficulty
 		{
 			// Find returns null when no setup matches playerCount, and reading .config then
 			// throws; every player count in use needs an entry.
-			var config = this.setups.Find((setup) => setup.playerCount == playerCount).config;
-			return config;
+			return this.setups.Find((setup) => setup.playerCount == playerCount).config;
 		}
 
 		[Serializable]

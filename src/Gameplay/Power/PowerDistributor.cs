@@ -48,8 +48,7 @@ namespace Gameplay.Power
 
         public bool IsReceivingPower()
         {
-            bool isReceivingPower = IsPowered() && IsPowerUsedValid();
-            return isReceivingPower;
+            return IsPowered() && IsPowerUsedValid();
         }
 
         #endregion

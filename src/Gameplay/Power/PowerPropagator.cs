@@ -162,8 +162,7 @@ namespace Gameplay.Power
 
         public override bool HasEnoughPower(int powerWanted)
         {
-            bool hasEnoughPower = PowerUsed() + powerWanted <= ConnectedToSystem.PowerGenerated();
-            return hasEnoughPower;
+            return PowerUsed() + powerWanted <= ConnectedToSystem.PowerGenerated();
         }
         #endregion
 

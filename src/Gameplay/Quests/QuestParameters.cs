@@ -23,9 +23,7 @@ namespace Gameplay.Quests
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override string ToString()
         {
-            string result = $"Parameter for {QuestAssetGuid}";
-
-            return result;
+            return $"Parameter for {QuestAssetGuid}";
         }
 
         /// <summary>

@@ -117,8 +117,7 @@ namespace Gameplay.Utilities
             }
             else if (typeof(T) == typeof(IntModifier))
             {
-                bool isNegative = (mod as IntModifier).IsNegativeValue();
-                if (isNegative)
+                if ((mod as IntModifier).IsNegativeValue())
                 {
                     mod.Type = negativeValueIsGood ? ModifierType.Boost : ModifierType.Reduction;
                 }

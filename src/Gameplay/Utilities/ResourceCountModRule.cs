@@ -75,8 +75,7 @@ namespace Gameplay.Utilities {
         {
 
             var inv = LocalPlayer.Instance.ResourceInventory;
-            int amount = inv.GetAmount(ResourceType);
-            return amount;
+            return inv.GetAmount(ResourceType);
         }
     }
 }

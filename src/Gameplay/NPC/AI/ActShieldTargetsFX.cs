@@ -57,8 +57,7 @@ namespace Gameplay.NPC.AI
             }
 
             // Each call makes a new instance; the _instances list is created but never filled.
-            ZapFX newFXInstance = Instantiate(fxPrefab);
-            return newFXInstance;
+            return Instantiate(fxPrefab);
         }
     }
 }

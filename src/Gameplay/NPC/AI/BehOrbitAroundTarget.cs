@@ -49,8 +49,7 @@ namespace Gameplay.NPC.AI {
 			if (asTargetableObject == null) {
 				return false;
 			}
-			var found = orbitAction.TryActivateAction(asTargetableObject);
-			return found;
+			return orbitAction.TryActivateAction(asTargetableObject);
 		}
 
 		public override void WriteData(PhotonStream stream, PhotonMessageInfo info) {

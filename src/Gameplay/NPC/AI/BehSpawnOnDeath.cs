@@ -151,9 +151,7 @@ namespace Gameplay.NPC.AI
             // sphere surface, e.g. min 100 and max 300 puts spots 100 to 300 m away.
             var arrivalDistance = Random.Range(MinSpawnDistance, MaxSpawnDistance);
 
-            var arrivalSpot = referencePosition + arrivalDistance * forward;
-
-            return arrivalSpot;
+            return referencePosition + arrivalDistance * forward;
         }
 
 

@@ -58,8 +58,7 @@ namespace Gameplay.NPC.AI {
 			if (asTargetableObject == null) {
 				return false;
 			}
-			var found = orbitAction.TryActivateAction(asTargetableObject);
-			return found;
+			return orbitAction.TryActivateAction(asTargetableObject);
 		}
 
 		/// <summary>

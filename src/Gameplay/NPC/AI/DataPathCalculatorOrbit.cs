@@ -27,9 +27,7 @@ namespace Gameplay.NPC.AI
         public DataPathCalculatorOrbit CloneWithNewFrom(Vector3 from)
         {
             // Copies every setting but the start point.
-            var newData = new DataPathCalculatorOrbit(OrbitRadius, OrbitWSPlaneNormal, from, ToPoint, OrbitForwardDegrees, TangentFollowRange);
-
-            return newData;
+            return new DataPathCalculatorOrbit(OrbitRadius, OrbitWSPlaneNormal, from, ToPoint, OrbitForwardDegrees, TangentFollowRange);
         }
 
 
@@ -96,9 +94,7 @@ namespace Gameplay.NPC.AI
             get
             {
                 // AngleAxis takes degrees while AngToTangentPoint is in radians.
-                var point = Quaternion.AngleAxis(AngToTangentPoint * Mathf.Rad2Deg, TargetCrossProduct) * PlaneVectorToTangentPoint;
-
-                return point;
+                return Quaternion.AngleAxis(AngToTangentPoint * Mathf.Rad2Deg, TargetCrossProduct) * PlaneVectorToTangentPoint;
             }
         }
 
@@ -161,9 +157,7 @@ namespace Gameplay.NPC.AI
 
                 var dist = Vector3.SignedAngle(VectorToTangentPoint, ToVector, Vector3.up);
 
-                var ratio = dist / withSign;
-
-                return ratio;
+                return dist / withSign;
             }
         }
 
@@ -174,9 +168,7 @@ namespace Gameplay.NPC.AI
             get
             {
                 // Lerp clamps the ratio to 0..1 between origin and the forward orbit point.
-                var point = Vector3.Lerp(Vector3.zero, ForwardOrbitPoint, PointTargetRatio);
-
-                return point;
+                return Vector3.Lerp(Vector3.zero, ForwardOrbitPoint, PointTargetRatio);
             }
         }
 

@@ -15,17 +15,13 @@ namespace Gameplay.NPC.AI
         public override Vector3 GetNextNearDirection()
         {
             // FromPoint equal to ToPoint gives a zero vector.
-            var direction = (ToPoint - FromPoint).normalized;
-
-            return direction;
+            return (ToPoint - FromPoint).normalized;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override Vector3 GetNextFarDirection()
         {
-            var direction = (ToPoint - FromPoint).normalized;
-
-            return direction;
+            return (ToPoint - FromPoint).normalized;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

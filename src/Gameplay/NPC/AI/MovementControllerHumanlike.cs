@@ -237,8 +237,7 @@ namespace Gameplay.NPC.AI
         public static float SmoothedDot(float val)
         {
             var polarity = val >= 0 ? 1 : -1;
-            var squaredDot_pol = polarity * Mathf.Clamp01(val * val);
-            return squaredDot_pol;
+            return polarity * Mathf.Clamp01(val * val);
         }
     }
 }

@@ -848,8 +848,7 @@ namespace Gameplay.NPC.AI
             float clampedConeAngle = Mathf.Clamp(coneAngle, 0, 90);
             var cosHalfConeAngle = Mathf.Cos(clampedConeAngle * Mathf.Deg2Rad * 0.5f);
             var dot = Vector3.Dot(normalizedDirectionConeBeingCasted, Vector3.forward);
-            bool inCone = dot > cosHalfConeAngle;
-            return inCone;
+            return dot > cosHalfConeAngle;
         }
 
         /// <summary>
