@@ -79,8 +79,7 @@ namespace UI.MainHUD
                 return;
             }
             var plUnlockables = localPlayer.UnlockableRegistry;
-            var resUnlockableEntry = plUnlockables.TryGetEntry(entryGuid, out var unlockableEntry);
-            if (!resUnlockableEntry)
+            if (!plUnlockables.TryGetEntry(entryGuid, out var unlockableEntry))
             {
                 Debug.Log($"> No unlockable entry found for playthrough reward display!");
                 return;

@@ -85,8 +85,7 @@ namespace UI.MainHUD {
 		public void RemoveTwist(SectorTwist twist) {
 			// Removing an unknown or already removed twist does nothing, so the disable and
 			// cleared events can both fire safely.
-			bool successRemove = sectorVisuals.Remove(twist, out var ve);
-			if (successRemove) {
+			if (sectorVisuals.Remove(twist, out var ve)) {
 				ve.Dispose();
 				twistsLabelSizer.OnTextChanged();
 			}

@@ -55,8 +55,7 @@ namespace UI.ObjectMarker
         {
             get
             {
-                MarkerPosition tooltipData = Data;
-                return tooltipData;
+                return Data;
             }
         }
 

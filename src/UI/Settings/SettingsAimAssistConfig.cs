@@ -71,9 +71,7 @@ namespace UI.Settings
                     // A fuller stick raises the exponent less, so pull stays stronger: for vector
                     // magnitude 1 the exponent is just 1.
                     var ballBounce = Vector2.Lerp(slowInput, aimAssistVelocity + vector * currentInputMagnitude, MathF.Pow(TargetGravity * t, 1 + PowerOfDistanceFactor * Mathf.Clamp01(1 - vector.magnitude)));
-                    var result = ballBounce;
-
-                    return result;
+                    return ballBounce;
                 }
 
                 return vector;
