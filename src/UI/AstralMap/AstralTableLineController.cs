@@ -43,14 +43,14 @@ namespace UI.AstralMap
                         continue;
 
                     // Assumes every objective has at least 8 edges.
-                    for (int i = 0; i < 8; i++)
+                    for (int i = 0; i < UIObjective.EDGE_COUNT; i++)
                     {
                         var edge = objective1.edges[i];
                         if(edge.field != null)
                         {
                             if (objective1.Sector == edge.field)
                             {
-                                for (int j = 0; j < 8; j++)
+                                for (int j = 0; j < UIObjective.EDGE_COUNT; j++)
                                 {
                                     var edge2 = objective2.edges[j];
                                     if (edge2.field != null || !objective1.posCandidateHistory.ContainsKey(j))

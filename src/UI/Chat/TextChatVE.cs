@@ -27,7 +27,7 @@ namespace UI.Chat
 		public VisualElement logViewContent;
 
 		/// <summary>
-		/// TrimLogs also uses 11, written as a literal.
+		/// The most children TrimLogs leaves in the log view.
 		/// </summary>
 		public const int LOG_LIMIT = 11;
 
@@ -100,7 +100,7 @@ namespace UI.Chat
 
 		public void TrimLogs()
 		{
-			while (logView.childCount > 11)
+			while (logView.childCount > LOG_LIMIT)
 			{
 				// Removal starts at index 1, so the first child is always kept and the oldest log
 				// after it is dropped.
