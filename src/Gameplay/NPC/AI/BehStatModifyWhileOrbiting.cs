@@ -26,7 +26,7 @@ namespace Gameplay.NPC.AI {
 		}
 
 		public override void Tick() {
-			var asTargetableObject = AI.CurrentTargetObject as OrbitObject;
+			var asTargetableObject = AI.CurrentTargetObject;
 			if (!orbitAction.ExecuteBehaviour(asTargetableObject)) {
 				IsComplete = true;
 			}
@@ -54,12 +54,11 @@ namespace Gameplay.NPC.AI {
 		}
 
 		public override bool TryActivateBehaviour(BaseCommand command) {
-			var asTargetableObject = AI.CurrentTargetObject as OrbitObject;
+			var asTargetableObject = AI.CurrentTargetObject;
 			if (asTargetableObject == null) {
 				return false;
 			}
-			var found = orbitAction.TryActivateAction(asTargetableObject);
-			return found;
+			return orbitAction.TryActivateAction(asTargetableObject);
 		}
 
 		/// <summary>
