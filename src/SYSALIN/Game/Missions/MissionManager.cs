@@ -40,7 +40,7 @@ namespace SYSALIN.Game.Missions
             {
                 // Completion checks wait until at least one active sector is both active and
                 // loaded.
-                if (((GameSessionSector)sector).IsActive && ((GameSessionSector)sector).IsLoaded)
+                if (sector.IsActive && sector.IsLoaded)
                 {
                     sceneLoaded = true;
                 }

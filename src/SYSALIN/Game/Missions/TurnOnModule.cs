@@ -55,10 +55,9 @@ namespace SYSALIN.Game.Missions
                     var spaceObject = SpaceObjectTemplate.Find(a.Template.GetId()).OfType<ISpaceCraft>().ToList();
                     spaceObject.ForEach(v =>
                     {
-                        var ship = v as ISpaceCraft;
-                        ship.ModuleRemoveEvents += OnModuleRemoved;
-                        ship.ModuleAddEvents += OnModuleAdded;
-                        ship.ModuleDeconstructingEvents += OnModuleDeconstructing;
+                        v.ModuleRemoveEvents += OnModuleRemoved;
+                        v.ModuleAddEvents += OnModuleAdded;
+                        v.ModuleDeconstructingEvents += OnModuleDeconstructing;
                     });
                 }
             });

@@ -77,9 +77,8 @@ namespace SYSALIN.Game.SpaceObjects.Controllers.Scout
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void LogicUpdate()
         {
-            var typedScoutController = (ScoutController)scoutController;
-            typedScoutController.ShipMover.moveSpeed =
-                typedScoutController.ShipMover.originalMoveSpeed;
+            scoutController.ShipMover.moveSpeed =
+                scoutController.ShipMover.originalMoveSpeed;
             // Waypoints are rebuilt on every tick while any waypoints exist or the player is
             // within 1500 units.
             if (scoutController.Waypoints.Length != 0 ||

@@ -62,12 +62,11 @@ namespace SYSALIN.Game.SpaceObjects.Controllers.Scout
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void LogicEnter()
         {
-            var typedScoutController = (ScoutController)scoutController;
             // Post-increment compares the old index; reaching the last waypoint regenerates the
             // whole set.
             if (waypointIndex++ == scoutController.Waypoints.Length - 1)
             {
-                typedScoutController.Waypoints = typedScoutController.GenerateRandomWaypoints();
+                scoutController.Waypoints = scoutController.GenerateRandomWaypoints();
             }
 
             SetTargetMovementPosition(waypointIndex % scoutController.Waypoints.Length);
