@@ -64,8 +64,7 @@ namespace SYSALIN.Cloud
 		public static async Task<PlayerRewardsCollection> LoadRewards()
 		{
 			var result = await GetPlayerData<string>(CloudPlayerKeys.Rewards);
-			var cachedData = PlayerRewardsCollection.FromJson(result);
-			return cachedData;
+			return PlayerRewardsCollection.FromJson(result);
 		}
 
 		public static async Task<PlayerAchievements> LoadAchievements()
@@ -75,43 +74,37 @@ namespace SYSALIN.Cloud
 			// An empty achievements state yields an empty tag list instead of being passed to the
 			// JSON parser.
 			if (!string.IsNullOrEmpty(playerState)) sessionTags.AddRange(PlayerAchievements.FromJson(playerState));
-			var achievements = new PlayerAchievements(tags: sessionTags);
-			return achievements;
+			return new PlayerAchievements(tags: sessionTags);
 		}
 
 		public static async Task<PlayerTrackedMetrics_v2> LoadMetrics()
 		{
 			var result = await GetPlayerData<string>(CloudPlayerKeys.Metrics);
-			var metrics = PlayerTrackedMetrics_v2.FromJson(result);
-			return metrics;
+			return PlayerTrackedMetrics_v2.FromJson(result);
 		}
 		
 		public static async Task<PlayerMetaquestData> LoadMetaquests()
 		{
 			var result = await GetPlayerData<string>(CloudPlayerKeys.Metaquests);
-			var metaquests = PlayerMetaquestData.FromJson(result);
-			return metaquests;
+			return PlayerMetaquestData.FromJson(result);
 		}
 
 		public static async Task<PlayerPreservedSessionData> LoadPreservedSession()
 		{
 			var result = await GetPlayerData<string>(CloudPlayerKeys.PreservedSession);
-			var preservedSession = PlayerPreservedSessionData.FromJson(result);
-			return preservedSession;
+			return PlayerPreservedSessionData.FromJson(result);
 		}
 		
 		public static async Task<PlayerBlockListData> LoadPlayerBlockList()
 		{
             var result = await GetPlayerData<string>(CloudPlayerKeys.PlayerBlockList);
-            var blockList = PlayerBlockListData.FromJson(result);
-            return blockList;
+            return PlayerBlockListData.FromJson(result);
 		}
 
 		public static async Task<PlayerProfileData> LoadPlayerProfileData()
 		{
             var result = await GetPlayerData<string>(CloudPlayerKeys.PlayerData);
-            var profile = PlayerProfileData.FromJson(result);
-            return profile;
+            return PlayerProfileData.FromJson(result);
 		}
 
 		/// <summary>
@@ -154,8 +147,7 @@ namespace SYSALIN.Cloud
 		public static async Task<PlayerLoadoutData> LoadPlayerLoadout()
 		{
 			var output = await PlayFabResultHandler.GetPlayerData<string>(CloudPlayerKeys.PlayerLoadout);
-			var playerLoadouts = new PlayerLoadoutData(output);
-			return playerLoadouts;
+			return new PlayerLoadoutData(output);
 		}
 
 		/// <summary>
@@ -219,8 +211,7 @@ namespace SYSALIN.Cloud
 					shipLoadouts.Add(loadoutProfile);
 				}
 			
-			var shipLoadoutController = new PlayerShipLoadoutData(shipLoadouts);
-			return shipLoadoutController;
+			return new PlayerShipLoadoutData(shipLoadouts);
 		}
 	}
 }

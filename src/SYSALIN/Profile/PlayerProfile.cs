@@ -205,9 +205,7 @@ namespace SYSALIN.Profile
             }
 
             string inputStr = new string(newArray);
-            string returnStr = inputStr.Trim();
-
-            return returnStr;
+            return inputStr.Trim();
         }
 
         /// <summary>
@@ -224,9 +222,7 @@ namespace SYSALIN.Profile
             }
 
             string inputStr = new string(newArray);
-            string returnStr = inputStr.Trim();
-
-            return returnStr;
+            return inputStr.Trim();
         }
 
         public static Sprite UserAccountAvatar()
