@@ -278,8 +278,7 @@ namespace SYSALIN.Game.Scenarios
         public List<IQuestLogic> GetAllLogic()
         {
             // Returns a new list, so editing the result does not change Classifiers.
-            List<IQuestLogic> classifiers = this.Classifiers.ToList<IQuestLogic>();
-            return classifiers;
+            return this.Classifiers.ToList<IQuestLogic>();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

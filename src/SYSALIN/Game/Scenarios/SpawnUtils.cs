@@ -193,8 +193,7 @@ namespace SYSALIN.Game.Scenarios
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static OrbitObject SpawnObject(CloneStarObjectRef objectRef, SpawnHandle handle, bool useDistribution = false)
         {
-            var obj = GenericObjectSpawner.GetObject(objectRef);
-            return obj;
+            return GenericObjectSpawner.GetObject(objectRef);
         }
 
         /// <summary>
@@ -248,9 +247,7 @@ namespace SYSALIN.Game.Scenarios
             var prefabRef = triggerOrbitObject.CloneStarObjectRef;
 
             GenericObjectSpawner spawner = OrbitObject.IsDevelopmentStudioSpawned(triggerOrbitObject as OrbitObject) ? CloneStarSpawner.Instance : GameSpawner.Instance;
-            var spawnedObject = spawner.SpawnByGUID(prefabRef, handle.ReferenceCoordinates, handle.ReferenceRotation) as OrbitObject;
-
-            return spawnedObject;
+            return spawner.SpawnByGUID(prefabRef, handle.ReferenceCoordinates, handle.ReferenceRotation) as OrbitObject;
         }
 
         /// <summary>
@@ -417,8 +414,7 @@ namespace SYSALIN.Game.Scenarios
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static OrbitObject SpawnCarryable(GUIDUnion guid, Vector3 position, Quaternion rotation)
         {
-            OrbitObject obj = GameSessionSectorManager.Instance.CurrentSector.SpawnCompoundAtPosition(guid, position, rotation, false);
-            return obj;
+            return GameSessionSectorManager.Instance.CurrentSector.SpawnCompoundAtPosition(guid, position, rotation, false);
         }
 
         /// <summary>

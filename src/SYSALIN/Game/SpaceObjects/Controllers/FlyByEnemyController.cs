@@ -131,8 +131,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
         public bool HostilesInRange()
         {
             // The ship leaves only when it is not aggroed and its waypoints are used up.
-            var condition = !IsTargetHostile(Root, this._targetSelector) && !_waypointLogic.HasPoints();
-            return condition;
+            return !IsTargetHostile(Root, this._targetSelector) && !_waypointLogic.HasPoints();
         }
     }
 }

@@ -451,8 +451,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
             float vertical = Random.value  * angleSpreadVertical - angleSpreadVertical * 0.5f;
             // The spread is scaled by 0.7 (1 − 0.30). A 10° spread gives angles within ±3.5°
             // instead of ±5°.
-            var direction = Quaternion.Euler(vertical * guhInv, horizontal * guhInv, 0);
-            return direction;
+            return Quaternion.Euler(vertical * guhInv, horizontal * guhInv, 0);
         }
         
         #endregion Methods

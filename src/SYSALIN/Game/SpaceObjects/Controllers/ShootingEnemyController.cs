@@ -237,8 +237,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
             var randomHost = new System.Random();
             float horizontal = (float) randomHost.NextDouble() * angleSpreadHorizontal - angleSpreadHorizontal * 0.5f;
             float vertical = (float) randomHost.NextDouble() * angleSpreadVertical - angleSpreadVertical * 0.5f;
-            var direction = Quaternion.Euler(vertical, horizontal, 0);
-            return direction;
+            return Quaternion.Euler(vertical, horizontal, 0);
         }
         #endregion new
         #endregion Methods

@@ -505,9 +505,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers.Scout
             // The camera forward's squared length, 1 for a normalized vector.
             var cameraMagnitude = PlayerShip.SpaceCraft.Player.Camera.forward.sqrMagnitude;
 
-            var isDotGreater = dotOfPlayerDirectionAndForwardVector > 0.0f;
-
-            return isDotGreater;
+            return dotOfPlayerDirectionAndForwardVector > 0.0f;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
