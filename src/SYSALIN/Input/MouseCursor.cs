@@ -354,8 +354,7 @@ namespace SYSALIN.Input
         public int CurrentScreenWidth()
         {
             // Reports the cached window width.
-            int width = (int)SceneLoader.Instance._cachedWindowScreenWidth;
-            return width;
+            return (int)SceneLoader.Instance._cachedWindowScreenWidth;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -368,9 +367,7 @@ namespace SYSALIN.Input
         public int CurrentScreenHeight()
         {
             // Reports the cached window height.
-            int height = (int)SceneLoader.Instance._cachedWindowScreenHeight;
-
-            return height;
+            return (int)SceneLoader.Instance._cachedWindowScreenHeight;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -280,9 +280,7 @@ namespace SYSALIN.Network
         {
             var obj = (GameObject) Resources.Load(objectPath);
 
-            var tmp = Instantiate(obj, new Vector3(0, 0, 0), Quaternion.identity);
-
-            return tmp;
+            return Instantiate(obj, new Vector3(0, 0, 0), Quaternion.identity);
         }
         
         /// <summary>

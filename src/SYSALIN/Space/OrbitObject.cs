@@ -598,9 +598,7 @@ namespace SYSALIN.Space
 
 		public virtual float CalculateRawDamage(float damage, OrbitObject source, DamageType damageType, Vector3 point, Quaternion rotation, bool friendlyFire = false)
 		{
-			float rawDamage = damage;
-
-			return rawDamage;
+			return damage;
 		}
 
 		public virtual void Heal(float healAmount, OrbitObject source = null)

@@ -202,8 +202,7 @@ namespace SYSALIN.Galaxy.Orbits
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static GameObject CreateRootGameObject(EnvironmentTheme theme)
         {
-            GameObject root = FindOrCreateGameObject(InstanceName(theme));
-            return root;
+            return FindOrCreateGameObject(InstanceName(theme));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

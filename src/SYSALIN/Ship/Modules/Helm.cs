@@ -86,8 +86,7 @@ namespace SYSALIN.Ship.Modules
             get
 
             {
-                Type[] abiltyTypes = { typeof(Gameplay.TacticalTargeting.TacticalLock) };
-                return abiltyTypes;
+                return new[] { typeof(Gameplay.TacticalTargeting.TacticalLock) };
             }
         }
 

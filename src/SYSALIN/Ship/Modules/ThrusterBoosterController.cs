@@ -247,9 +247,7 @@ namespace SYSALIN.Ship.Modules
             
             int index2 = poweredAndUnreadyBooster.Random();
 
-            var readedUnchargedPoweredThrusterBooster = _thrusterBoosters[index2];
-
-            return readedUnchargedPoweredThrusterBooster;
+            return _thrusterBoosters[index2];
         }
 
 

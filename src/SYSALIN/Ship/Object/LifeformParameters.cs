@@ -172,8 +172,7 @@ namespace SYSALIN.Ship.Object
         /// </summary>
         public object Clone()
         {
-            var clone = (LifeformParameters)MemberwiseClone();
-            return clone;
+            return (LifeformParameters)MemberwiseClone();
         }
     }
 }

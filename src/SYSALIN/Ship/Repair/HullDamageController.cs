@@ -235,8 +235,7 @@ namespace SYSALIN.Ship.Repair {
 		}
 
 		public HullBreach GetRandomEligibleBreach(BreachCondition condition) {
-			var breach = breaches.Where(item => item.Condition == condition).ToArray().GetRandomElement();
-			return breach;
+			return breaches.Where(item => item.Condition == condition).ToArray().GetRandomElement();
 		}
 
 		/// <summary>
