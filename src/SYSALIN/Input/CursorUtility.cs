@@ -22,8 +22,7 @@ namespace SYSALIN.Input
         public static void ShowCursor(IShowCursorSource source, bool show)
         {
             // A null source is ignored for both showing and hiding.
-            bool sourceIsNotNull = source != null;
-            if (sourceIsNotNull)
+            if (source != null)
             {
                 var sourceShowRequests = source.ShowRequests;
                 if (show)

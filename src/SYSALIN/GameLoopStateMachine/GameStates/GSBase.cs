@@ -130,9 +130,7 @@ namespace SYSALIN.GameLoopStateMachine.GameStates
                 {
                     CgDebug.LogCall(gameObject,"OSES", "", $"Handling result for scene {sceneLoaderDefinition.SceneName} from OnEnter."
                                               +$" successful: {result.successful}");
-                    var makeActive = sceneLoaderDefinition.IsMakeActive;
-
-                    if (makeActive)
+                    if (sceneLoaderDefinition.IsMakeActive)
                     {
                         SceneManager.SetActiveScene(scene);
                     }

@@ -75,9 +75,7 @@ namespace SYSALIN.Ship.Repair {
 			var isUpgraded = _hullBreachPun.GetLocalCircuteOreUpgraded();
 			// TryConsume decides both whether there is enough ore and whether it is spent, so the
 			// ore is gone before the minigame starts.
-			var has = resourceData.TryConsume(_hullBreachPun.GetCirculeOreRequired(isUpgraded));
-
-			if( has ) {
+			if( resourceData.TryConsume(_hullBreachPun.GetCirculeOreRequired(isUpgraded)) ) {
 				cryptic._circuteOreUpgraded = isUpgraded;
 				// The player controller is set only for this profile type; other profiles leave
 				// the minigame's previous value.

@@ -180,8 +180,7 @@ namespace SYSALIN.Ship.TargetLocking
 
             Debug.LogError("this is warp point i was looking at: "+orbitObject);
 
-            var isTargetLocked = IsTargetLocked(orbitObject);
-            if (isTargetLocked)
+            if (IsTargetLocked(orbitObject))
             {
                 var targetLock = GetTargetLockOnObject(orbitObject);
                 TryClearTargetLock(targetLock.Index);

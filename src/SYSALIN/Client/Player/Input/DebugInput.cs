@@ -1700,8 +1700,7 @@ namespace SYSALIN.Client.Player.Input
         {
             foreach (var m in ShipPowerTarget.Instance.Mission)
             {
-                var md = m.TryGetComponent(out InteractUIDoor interactDoor);
-                if (md)
+                if (m.TryGetComponent(out InteractUIDoor interactDoor))
                 {
                     interactDoor.locked = lockedState;
                     // The trigger is activated and the power UI rebuilt after every lock change,
@@ -1723,8 +1722,7 @@ namespace SYSALIN.Client.Player.Input
 
             foreach (var r in ShipPowerTarget.Instance.Refinery)
             {
-                var rd = r.TryGetComponent(out InteractUIDoor interactDoor);
-                if (rd)
+                if (r.TryGetComponent(out InteractUIDoor interactDoor))
                 {
                     interactDoor.locked = lockedState;
                     interactDoor.ActivateTrigger();

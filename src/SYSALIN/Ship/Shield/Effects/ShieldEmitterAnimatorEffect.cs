@@ -65,9 +65,7 @@ namespace SYSALIN.Ship.Shield.Effects {
 
         public void Awake()
         {
-            var hasShieldModule = TryGetComponent<SYSALIN.Ship.Modules.Shield.ShieldModule>(out var shieldModule);
-
-            if (hasShieldModule)
+            if (TryGetComponent<SYSALIN.Ship.Modules.Shield.ShieldModule>(out var shieldModule))
             {
                 // A ShieldModule on this same GameObject marks it as a prop. OnDestroy then clears
                 // that module's segment list and removes the listener.
