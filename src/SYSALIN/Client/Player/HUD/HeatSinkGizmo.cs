@@ -130,7 +130,7 @@ namespace SYSALIN.Client.Player.HUD
       LeanTween.value(mainBarFill.gameObject, mainBarFill.fillAmount,
                       heatAmount, 0.575f)
                .setOnUpdate((float val) => { mainBarFill.fillAmount = val; });
-      temperatureLabel.text = $"{(int) (heatAmount * 600)}°F";
+      temperatureLabel.text = $"{(int) (heatAmount * HEAT_TO_TEMPERATURE_FACTOR)}°F";
     }
   }
 }
