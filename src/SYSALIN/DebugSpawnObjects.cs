@@ -364,8 +364,7 @@ namespace SYSALIN
                     if (_objectType == typeof(SpawnableLink)) return locktastic + name;
                     if (_objectType == typeof(SpaceObject)) return locktastic + name;
                     
-                    var name2 = $"[{filename}] " + name;
-                    return locktastic + name2;
+                    return locktastic + $"[{filename}] " + name;
                 }
             }
             

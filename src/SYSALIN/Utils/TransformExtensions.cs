@@ -35,15 +35,13 @@ namespace SYSALIN.Utils
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static T GetComponentInOrOnChildren<T>(this GameObject g)
         {
-            var t = g.transform;
-            return t.GetComponentInOrOnChildren<T>();
+            return g.transform.GetComponentInOrOnChildren<T>();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static T GetComponentInOrOnChildren<T>(this Component c)
         {
-            var t = c.transform;
-            return t.GetComponentInOrOnChildren<T>();
+            return c.transform.GetComponentInOrOnChildren<T>();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -60,15 +58,13 @@ namespace SYSALIN.Utils
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static T GetComponentInOrOnParent<T>(this GameObject g)
         {
-            var t = g.transform;
-            return t.GetComponentInOrOnParent<T>();
+            return g.transform.GetComponentInOrOnParent<T>();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static T GetComponentInOrOnParent<T>(this Component c)
         {
-            var t = c.transform;
-            return t.GetComponentInOrOnParent<T>();
+            return c.transform.GetComponentInOrOnParent<T>();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

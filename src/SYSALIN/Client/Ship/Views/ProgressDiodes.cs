@@ -52,8 +52,7 @@ namespace SYSALIN.Client.Ship.Views
         public void UpdateProgression(float value)
         {
             // Example: 5 diodes and progress 0.5 give 2.5, rounded up to stage 3.
-            float temp = Mathf.Lerp(0, stages, value);
-            int stage = Mathf.CeilToInt(temp);
+            int stage = Mathf.CeilToInt(Mathf.Lerp(0, stages, value));
 
             if (stage != lastStage)
             {

@@ -218,8 +218,7 @@ namespace SYSALIN.Game.Scenarios.Actions
         {
             if (config.PositionMode != PositioningMode.TargetObject) return true;
             if (config.ObjectRef == null) return false;
-            var object1 = config.ObjectRef.GetFirst(context, false);
-            return object1 != null;
+            return config.ObjectRef.GetFirst(context, false) != null;
         }
     }
 }
