@@ -73,22 +73,22 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
             }
         }
 
-        private IEnumerable<SYSALIN.Client.Ship.Airlock> ezo()
+        private IEnumerable<SYSALIN.Client.Ship.Airlock> GetAirlocksOrEmpty()
         {
             return airlocks ?? Enumerable.Empty<SYSALIN.Client.Ship.Airlock>();
         }
 
-        private void ezq()
+        private void AddPhotonCallbackTarget()
         {
             PhotonNetwork.AddCallbackTarget(this);
         }
 
-        private void ezr()
+        private void RemovePhotonCallbackTarget()
         {
             PhotonNetwork.RemoveCallbackTarget(this);
         }
 
-        private void ezs(SYSALIN.Client.Ship.Airlock airlock)
+        private void RegisterAirlockCore(SYSALIN.Client.Ship.Airlock airlock)
         {
             if (airlock == null)
             {
@@ -102,7 +102,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
             airlock.airlockController = this;
         }
 
-        private void ezt(SYSALIN.Client.Ship.Airlock airlock, bool safetyOn)
+        private void RequestAirlockSafetyCore(SYSALIN.Client.Ship.Airlock airlock, bool safetyOn)
         {
             int index = IndexOf(airlock);
             if (index >= 0)
@@ -111,7 +111,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
             }
         }
 
-        private void ezu(SYSALIN.Client.Ship.Airlock airlock, AirlockDoorType type, bool open)
+        private void RequestAirlockDoorOpenCore(SYSALIN.Client.Ship.Airlock airlock, AirlockDoorType type, bool open)
         {
             int index = IndexOf(airlock);
             if (index >= 0)
@@ -120,7 +120,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
             }
         }
 
-        private void ezv(SYSALIN.Client.Ship.Airlock airlock, AirlockPressurizationType type)
+        private void RequestStartPressurizationCore(SYSALIN.Client.Ship.Airlock airlock, AirlockPressurizationType type)
         {
             int index = IndexOf(airlock);
             if (index >= 0)
@@ -133,7 +133,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
         /// A door may open only while the airlock is not pressurizing and every other door is
         /// closed; closing is always allowed.
         /// </summary>
-        private void ezw(int index, AirlockDoorType type, bool open, PhotonMessageInfo info)
+        private void NetworkAirlockOpenRequestCore(int index, AirlockDoorType type, bool open, PhotonMessageInfo info)
         {
             var airlock = AirlockAt(index);
             if (airlock == null || !PhotonNetwork.IsMasterClient)
@@ -156,7 +156,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
             airlock.SetDoorOpen(type, open);
         }
 
-        private void ezx(int index, bool safetyOn, PhotonMessageInfo info)
+        private void NetworkSafetyRequestCore(int index, bool safetyOn, PhotonMessageInfo info)
         {
             var airlock = AirlockAt(index);
             if (airlock != null && PhotonNetwork.IsMasterClient)
@@ -168,7 +168,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
         /// <summary>
         /// Pressurization starts only with every door closed and none already running.
         /// </summary>
-        private void ezy(int index, AirlockPressurizationType type, PhotonMessageInfo info)
+        private void NetworkStartPressurizationCore(int index, AirlockPressurizationType type, PhotonMessageInfo info)
         {
             var airlock = AirlockAt(index);
             if (airlock == null || !PhotonNetwork.IsMasterClient || airlock.IsPressurizing || !airlock.AreAllDoorsClosed())
@@ -178,7 +178,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
             airlock.StartPressurization(type);
         }
 
-        private void ezz(PhotonStream stream, PhotonMessageInfo info)
+        private void OnPhotonSerializeViewCore(PhotonStream stream, PhotonMessageInfo info)
         {
             if (stream.IsWriting)
             {
@@ -194,9 +194,9 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
         /// Per airlock, in list order: pressurizing, the last pressurization, pressure,
         /// temperature, safety, then each door's open state.
         /// </summary>
-        private void eza(PhotonStream stream)
+        private void WriteStreamCore(PhotonStream stream)
         {
-            var list = ezo().ToList();
+            var list = GetAirlocksOrEmpty().ToList();
             stream.SendNext(list.Count);
             foreach (var airlock in list)
             {
@@ -214,7 +214,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
             }
         }
 
-        private void ezb(PhotonStream stream)
+        private void ReadStreamCore(PhotonStream stream)
         {
             int count = (int)stream.ReceiveNext();
             var own = OwnAirlock;

@@ -23,14 +23,14 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
         public IEnumerable<SYSALIN.Client.Ship.Airlock> Airlocks
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return ezo(); }
+            get { return GetAirlocksOrEmpty(); }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Awake()
         {
-            // Non-owners stop here before OnEnable runs, so they never register whatever ezq sets
-            // up.
+            // Non-owners stop here before OnEnable runs, so they never register whatever
+            // AddPhotonCallbackTarget sets up.
             if (!photonView.IsMine)
             {
                 enabled = false;
@@ -41,25 +41,25 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void OnEnable()
         {
-            ezq();
+            AddPhotonCallbackTarget();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void OnDisable()
         {
-            ezr();
+            RemovePhotonCallbackTarget();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void RegisterAirlock(SYSALIN.Client.Ship.Airlock airlock)
         {
-            ezs(airlock);
+            RegisterAirlockCore(airlock);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void RequestAirlockSafety(SYSALIN.Client.Ship.Airlock airlock, bool safetyOn)
         {
-            ezt(airlock, safetyOn);
+            RequestAirlockSafetyCore(airlock, safetyOn);
         }
 
         /// <summary>
@@ -68,13 +68,13 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void RequestAirlockDoorOpen(SYSALIN.Client.Ship.Airlock airlock, AirlockDoorType type, bool open)
         {
-            ezu(airlock, type, open);
+            RequestAirlockDoorOpenCore(airlock, type, open);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void RequestStartPressurization(SYSALIN.Client.Ship.Airlock airlock, AirlockPressurizationType type)
         {
-            ezv(airlock, type);
+            RequestStartPressurizationCore(airlock, type);
         }
 
         /// <summary>
@@ -85,39 +85,39 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
         [PunRPC]
         public void NetworkAirlockOpenRequest(int index, AirlockDoorType type, bool open, PhotonMessageInfo info)
         {
-            ezw(index, type, open, info);
+            NetworkAirlockOpenRequestCore(index, type, open, info);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         [PunRPC]
         public void NetworkSafetyRequest(int index, bool safetyOn, PhotonMessageInfo info)
         {
-            ezx(index, safetyOn, info);
+            NetworkSafetyRequestCore(index, safetyOn, info);
         }
         
         [MethodImpl(MethodImplOptions.NoInlining)]
         [PunRPC]
         public void NetworkStartPressurization(int index, AirlockPressurizationType type, PhotonMessageInfo info)
         {
-            ezy(index, type, info);
+            NetworkStartPressurizationCore(index, type, info);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void OnPhotonSerializeView(PhotonStream stream, PhotonMessageInfo info)
         {
-            ezz(stream, info);
+            OnPhotonSerializeViewCore(stream, info);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void WriteStream(PhotonStream stream)
         {
-            eza(stream);
+            WriteStreamCore(stream);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void ReadStream(PhotonStream stream)
         {
-            ezb(stream);
+            ReadStreamCore(stream);
         }
 
         /// <summary>
