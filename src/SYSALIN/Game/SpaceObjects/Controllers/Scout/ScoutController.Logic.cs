@@ -15,12 +15,12 @@ namespace SYSALIN.Game.SpaceObjects.Controllers.Scout
         /// </summary>
         public bool IsLocal => IsMine;
 
-        private SYSALIN.Space.SpaceObjects.ISpaceCraft ezg()
+        private SYSALIN.Space.SpaceObjects.ISpaceCraft GetLocalPlayerShip()
         {
             return SYSALIN.Space.PlayerControlledShip.LocalPlayerShip;
         }
 
-        private NpcShipMover ezh()
+        private NpcShipMover GetShipMover()
         {
             return GetComponent<NpcShipMover>();
         }
@@ -28,7 +28,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers.Scout
         /// <summary>
         /// Opens the vision cone at its widest and nearest, and hands the ship that looks through it.
         /// </summary>
-        private SYSALIN.Space.SpaceObjects.ISpaceCraft ezi()
+        private SYSALIN.Space.SpaceObjects.ISpaceCraft OpenVisionCone()
         {
             VisualConeAngle = minVisualAngle;
             VisualConeRange = minVisualRange;
@@ -36,7 +36,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers.Scout
             return ThisShip;
         }
 
-        private Vector3[] eyj()
+        private Vector3[] GenerateInitialWaypoints()
         {
             return GenerateRandomWaypoints();
         }
@@ -44,7 +44,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers.Scout
         /// <summary>
         /// Binds the player ship's tracking component, which the states read.
         /// </summary>
-        private void ezj()
+        private void BindPlayerTrackingComponent()
         {
             PlayerTrackingComponent = PlayerShip.GameObject.GetComponentInChildren<TrackingComponent>();
         }
@@ -52,12 +52,12 @@ namespace SYSALIN.Game.SpaceObjects.Controllers.Scout
         /// <summary>
         /// Builds and starts the state machine once every component of the scout is awake.
         /// </summary>
-        private void ezk()
+        private void StartCore()
         {
             SetupFsm();
         }
 
-        private bool eyl()
+        private bool IsPlayerHeardCore()
         {
             return IsWithinSignatureOfPlayer() && RollHearingChance();
         }
@@ -66,7 +66,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers.Scout
         /// Between MIN_RANDOM_WAYPOINTS and MAX_RANDOM_WAYPOINTS points around the scout, within the
         /// horizontal and vertical limits.
         /// </summary>
-        private Vector3[] ezm()
+        private Vector3[] GenerateRandomWaypointsCore()
         {
             var result = new Vector3[Random.Range(MIN_RANDOM_WAYPOINTS, MAX_RANDOM_WAYPOINTS + 1)];
             for (var i = 0; i < result.Length; i++)
@@ -82,7 +82,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers.Scout
         /// <summary>
         /// Whether the waypoint lies within the scout's signature of the player ship.
         /// </summary>
-        private bool ezn(Vector3 waypoint)
+        private bool IsWaypointWithinSignatureOfPlayer(Vector3 waypoint)
         {
             return Vector3.Distance(waypoint, PlayerShip.Position) < ThisShip.Signature;
         }

@@ -271,7 +271,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers.Scout
         public ISpaceCraft PlayerShip
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return ezg(); }
+            get { return GetLocalPlayerShip(); }
         }
 
         /// <summary>
@@ -280,7 +280,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers.Scout
         public NpcShipMover ShipMover
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return ezh(); }
+            get { return GetShipMover(); }
         }
 
         /// <summary>
@@ -296,10 +296,10 @@ namespace SYSALIN.Game.SpaceObjects.Controllers.Scout
             if (IsLocal)
             {
                 fsm         = new SYSALIN.Utils.SimpleFsm.SimpleFsm();
-                visionCone  = new VisionCone(PlayerShip, this, ezi());
-                Waypoints   = eyj();
+                visionCone  = new VisionCone(PlayerShip, this, OpenVisionCone());
+                Waypoints   = GenerateInitialWaypoints();
 
-                ezj();
+                BindPlayerTrackingComponent();
             }
             else
             {
@@ -331,7 +331,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers.Scout
             // fsm and visionCone stay null on remote instances.
             if(!IsLocal) return;
 
-            ezk();
+            StartCore();
         }
 
         /// <summary>
@@ -340,7 +340,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers.Scout
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool IsPlayerHeard()
         {
-            return eyl();
+            return IsPlayerHeardCore();
         }
 
         /// <summary>
@@ -445,7 +445,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers.Scout
         [MethodImpl(MethodImplOptions.NoInlining)]
         public Vector3[] GenerateRandomWaypoints()
         {
-            return ezm();
+            return GenerateRandomWaypointsCore();
         }
         
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -465,7 +465,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers.Scout
             for (var waypointIndex = 0; waypointIndex < callReinforcementsLogic.scoutController.Waypoints.Length; waypointIndex++)
             {
                 var waypoint = callReinforcementsLogic.scoutController.Waypoints[waypointIndex];
-                if (ezn(waypoint))
+                if (IsWaypointWithinSignatureOfPlayer(waypoint))
                     followWaypointsLogic.SetTargetMovementPosition(waypointIndex);
             }
 
