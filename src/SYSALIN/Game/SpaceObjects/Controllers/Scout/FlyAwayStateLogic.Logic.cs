@@ -7,13 +7,13 @@ namespace SYSALIN.Game.SpaceObjects.Controllers.Scout
         /// <summary>
         /// Turns away from where the player ship is now and notes when the flight began.
         /// </summary>
-        private void eyt()
+        private void TurnAwayFromPlayer()
         {
             directionOppositeToPlayer = (ThisShipPosition - PlayerShipPosition).normalized;
             logicEnterTime = Time.time;
         }
 
-        private Vector3 eyu()
+        private Vector3 RandomPointInUnitSphere()
         {
             return Random.insideUnitSphere;
         }

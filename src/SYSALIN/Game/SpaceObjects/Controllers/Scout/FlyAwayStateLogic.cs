@@ -68,7 +68,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers.Scout
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void LogicEnter()
         {
-            eyt();
+            TurnAwayFromPlayer();
         }
 
         /// <summary>
@@ -93,7 +93,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers.Scout
                     // Each waypoint lies 1500 units opposite the player plus a random offset
                     // scaled by 1000.
                     scoutController.Waypoints[waypointIndex] =
-                        directionOppositeToPlayer * SafetyDistance + scoutController.Position + eyu() * 1000.0f;
+                        directionOppositeToPlayer * SafetyDistance + scoutController.Position + RandomPointInUnitSphere() * 1000.0f;
                 }
             }
 
