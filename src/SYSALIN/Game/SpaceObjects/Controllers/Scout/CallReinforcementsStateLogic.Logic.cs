@@ -5,7 +5,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers.Scout
         /// <summary>
         /// Heads for the player ship, at the scout's own height, to place the tracker.
         /// </summary>
-        private void ezl()
+        private void HeadForPlayer()
         {
             scoutController.ShipMover.MoveShip(scoutController.GetPositionNearPlayer());
         }

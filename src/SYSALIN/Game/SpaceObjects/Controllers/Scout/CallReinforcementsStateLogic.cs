@@ -51,7 +51,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers.Scout
         public override void LogicEnter()
         {
             // Clearing the waypoint index makes the next FollowWaypoints enter step to index 0.
-            ezl();
+            HeadForPlayer();
             scoutController.followWaypointsLogic.waypointIndex = -1;
             // Each entry cuts speed by 10%, compounding: 100 becomes 90, then 81.
             scoutController.ShipMover.moveSpeed -= scoutController.ShipMover.moveSpeed * 0.1f;
