@@ -12,7 +12,7 @@ namespace SYSALIN
         /// <summary>
         /// Waits <paramref name="seconds"/>, then calls <paramref name="callback"/>.
         /// </summary>
-        public static IEnumerator yw(float seconds, Action callback)
+        public static IEnumerator CallAfterSeconds(float seconds, Action callback)
         {
             yield return new WaitForSeconds(seconds);
             callback();

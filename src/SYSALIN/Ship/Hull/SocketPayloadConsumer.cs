@@ -91,7 +91,7 @@ namespace SYSALIN.Ship.Hull
         public void ConsumePayload()
         {
             onPayloadConsumed.Invoke();
-            StartCoroutine(TimeUtility.yw(consumptionCooldown, ReleasePayload));
+            StartCoroutine(TimeUtility.CallAfterSeconds(consumptionCooldown, ReleasePayload));
         }
 
         public void NotifyCooledDown()
