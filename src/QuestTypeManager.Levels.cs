@@ -5,12 +5,12 @@ using Unity.Mathematics;
 /// </summary>
 public abstract partial class QuestTypeManager
 {
-    protected static int mx(int2 range)
+    protected static int LevelMin(int2 range)
     {
         return range.x;
     }
 
-    protected static int my(int2 range)
+    protected static int LevelMax(int2 range)
     {
         return range.y;
     }

@@ -92,7 +92,7 @@ public class SurvivorQuestManager : QuestTypeManager, IPunObservable
 			return;
 		}
 
-		currentSectorLevelOverride = int2(clamp((int)mx(currentSectorLevelOverride) + 1, 1, 30000), clamp((int)my(currentSectorLevelOverride).RoundToNearest(2) + 2, 1, 30000));
+		currentSectorLevelOverride = int2(clamp((int)LevelMin(currentSectorLevelOverride) + 1, 1, 30000), clamp((int)LevelMax(currentSectorLevelOverride).RoundToNearest(2) + 2, 1, 30000));
 		UpdateSectorSpawnLevel();
 	}
 	
@@ -152,16 +152,16 @@ public class SurvivorQuestManager : QuestTypeManager, IPunObservable
 		if(GameSession.Instance.ActiveSector != null)
 		{
 			var levelSettings = GameSession.Instance.ActiveSector.LevelSettings;
-			levelSettings.MinBossDeathPlacementLevel = mx(syncedNumber);
-			levelSettings.MaxBossDeathPlacementLevel = my(syncedNumber);
-			levelSettings.AsteroidLootLevelMin = mx(syncedNumber);
-			levelSettings.AsteroidLootLevelMax = my(syncedNumber);
+			levelSettings.MinBossDeathPlacementLevel = LevelMin(syncedNumber);
+			levelSettings.MaxBossDeathPlacementLevel = LevelMax(syncedNumber);
+			levelSettings.AsteroidLootLevelMin = LevelMin(syncedNumber);
+			levelSettings.AsteroidLootLevelMax = LevelMax(syncedNumber);
 			levelSettings.AsteroidLootLevelOverride = syncedNumber;
-			levelSettings.GateLootLevelMin = mx(syncedNumber);
-			levelSettings.GateLootLevelMax = my(syncedNumber);
+			levelSettings.GateLootLevelMin = LevelMin(syncedNumber);
+			levelSettings.GateLootLevelMax = LevelMax(syncedNumber);
 			levelSettings.LootLevelOverride = syncedNumber;
-			levelSettings.NpcLevelMin = mx(syncedNumber);
-			levelSettings.NpcLevelMax = my(syncedNumber);
+			levelSettings.NpcLevelMin = LevelMin(syncedNumber);
+			levelSettings.NpcLevelMax = LevelMax(syncedNumber);
 
 			foreach (var o in GameSession.Instance.ActiveSector.spaceObjects)
 			{
