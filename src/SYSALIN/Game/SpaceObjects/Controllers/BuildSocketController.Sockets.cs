@@ -111,7 +111,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
         /// <summary>
         /// Start-up: index the sockets.
         /// </summary>
-        public void ezq()
+        public void StartCore()
         {
             UpdateSocketIndexFromResources();
         }
@@ -119,7 +119,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
         /// <summary>
         /// A socket reported its item idle.
         /// </summary>
-        public void ezr(object item)
+        public void OnSocketItemIdle(object item)
         {
             LastItemInState[SocketState.Idle] = item;
         }
@@ -127,7 +127,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
         /// <summary>
         /// A socket reported its item equipped.
         /// </summary>
-        public void ezs(object item)
+        public void OnSocketItemEquipped(object item)
         {
             LastItemInState[SocketState.Equipped] = item;
         }
@@ -135,7 +135,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
         /// <summary>
         /// A socket reported itself empty.
         /// </summary>
-        public void ezt(object item)
+        public void OnSocketEmpty(object item)
         {
             LastItemInState[SocketState.Empty] = item;
         }

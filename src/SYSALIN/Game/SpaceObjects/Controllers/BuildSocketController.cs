@@ -26,7 +26,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
             {
                 return;
             }
-            ezq();
+            StartCore();
             // This handler does nothing, so NotifyCarryableState has no effect as written.
             Action<SYSALIN.Ship.Hull.CarryablesSocket, SocketState> onCarryableStateChanged = (carryablesSocket, state) => { };
             BuildSocketController refToBSC = this;
@@ -38,13 +38,13 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
                     switch (item.SocketState)
                     {
                         case SocketState.Idle:
-                            refToBSC.ezr(item);
+                            refToBSC.OnSocketItemIdle(item);
                             break;
                         case SocketState.Equipped:
-                            refToBSC.ezs(item);
+                            refToBSC.OnSocketItemEquipped(item);
                             break;
                         case SocketState.Empty:
-                            refToBSC.ezt(item);
+                            refToBSC.OnSocketEmpty(item);
                             break;
 
                         default:
