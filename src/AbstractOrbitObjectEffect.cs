@@ -68,7 +68,7 @@ public abstract class AbstractOrbitObjectEffect : MonoBehaviour
                 bubble = VFXSpawnProps.BubbleInheritence.BubbleOfOrigin,
             };
 
-            var fft = (AbstractFollowTarget)SpawnRegistry.Instance.SpawnPrefab(effectPrefab, targetTransform.position, Quaternion.identity, fftProps);
+            var fft = SpawnRegistry.Instance.SpawnPrefab(effectPrefab, targetTransform.position, Quaternion.identity, fftProps);
             // The target is set after spawning. The cast assumes SpawnPrefab returns the prefab's
             // type.
             fft.FollowTarget = targetTransform;

@@ -41,7 +41,7 @@ public class AnimateUIImageOnEnable : MonoBehaviour
             // The getter and setter check image each frame, since it may be destroyed while the
             // tween runs.
             tween = DOTween.To
-            (() => image ? image.color : Color.white, (x) => { if(image!=null) image.color = x; }, new Color(image.color.r, image.color.g, image.color.b, setting.targetfloat0To1), setting.TransitionDuration).SetDelay(setting.StartDelay).SetLoops(setting.loops, (LoopType)setting.loopType);
+            (() => image ? image.color : Color.white, (x) => { if(image!=null) image.color = x; }, new Color(image.color.r, image.color.g, image.color.b, setting.targetfloat0To1), setting.TransitionDuration).SetDelay(setting.StartDelay).SetLoops(setting.loops, setting.loopType);
         }
     }
 }

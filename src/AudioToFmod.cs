@@ -268,7 +268,7 @@ public class AudioToFmod : MonoBehaviour
 				return 0;
 			uint readIndex = ReadIndex;
 			uint readAmount = readIndex - lastReadPosition;
-			int latencyAdustmentSamples = (int)targetLatencySamples - ((int)loadedSamples.Count + (int)readAmount);
+			int latencyAdustmentSamples = (int)targetLatencySamples - (loadedSamples.Count + (int)readAmount);
 			float latencyAdjustmentMS = 1000f / systemSampleRate * latencyAdustmentSamples;
 
 			lastReadPosition = (uint)(readIndex % systemSampleRate);

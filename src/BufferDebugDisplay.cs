@@ -86,8 +86,8 @@ public class BufferDebugDisplay : MonoBehaviour
 				return;
 			// Latency position is 2×length − (read position + target latency), wrapped into
 			// 2×length. For example, with length 48000, read 1000 and target 2400, it gives 92600.
-			uint latencyPosition = (uint)(((uint)(fmod.soundInfo.length * 2) - (fmod.lastReadPosition + fmod.targetLatencySamples)) % (fmod.soundInfo.length * 2));
-			uint reversePosition = (uint)(((int)Mathf.Min((float)(fmod.systemSampleRate - 1), DebugLogTextAlt.timing.totalMilliSeconds * 47.5f) + (int)fmod.loadedSamples.Count) - (int)fmod.targetLatencySamples) % (fmod.soundInfo.length * 2);
+			uint latencyPosition = (fmod.soundInfo.length * 2 - (fmod.lastReadPosition + fmod.targetLatencySamples)) % (fmod.soundInfo.length * 2);
+			uint reversePosition = (uint)(((int)Mathf.Min((float)(fmod.systemSampleRate - 1), DebugLogTextAlt.timing.totalMilliSeconds * 47.5f) + fmod.loadedSamples.Count) - (int)fmod.targetLatencySamples) % (fmod.soundInfo.length * 2);
 			// Positions are scaled 1/200 and drawn leftward from 100 px in from the right edge.
 			writing.rectTransform.localPosition = new Vector3((float)Screen.width - ((float)fmod.writeSampleIndex / 200f + 100f), 0, 0);
 			reading.rectTransform.localPosition = new Vector3((float)Screen.width - ((float)fmod.lastReadPosition / 200f + 100f), 0, 0);

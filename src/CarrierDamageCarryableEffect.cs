@@ -62,6 +62,6 @@ public class CarrierDamageCarryableEffect : MonoBehaviour
     {
         // Damage is only dealt if the carrier's last known site resolves to an orbit object.
         if (OrbitObjectResolverPal.Default.TryResolveSpaceObject(carryable.LastKnownCarrierSite.SpObj, out OrbitObject orbitobject))
-            NetworkEvents.DealDamageToLocal(new UnidentifiedEventData(orbitobject.NetworkId, PlayerSpaceCraft.LocalPossession as Agent, damageType, carryable.ConsumePowerPerSecond * orbitobject.DistancePower, 0, 0));
+            NetworkEvents.DealDamageToLocal(new UnidentifiedEventData(orbitobject.NetworkId, PlayerSpaceCraft.LocalPossession, damageType, carryable.ConsumePowerPerSecond * orbitobject.DistancePower, 0, 0));
     }
 }

@@ -121,8 +121,8 @@ using UnityEngine.Serialization;
             startData = IUseStartData.NextStart();
             EventManager.Dispatch(FirstTimeUseCompleteTask.Id, FirstTimeUseTaskCompleteType.TurretEnter);
 
-            var turret = turretChair.turret as Turret;
-            if (!turret) turret = turretChair.turret.PitchPart as Turret;
+            var turret = turretChair.turret;
+            if (!turret) turret = turretChair.turret.PitchPart;
             PointerCrosshairUIController.instance.Setup(turret, () =>
             {
                 if (localPlayer.AttachedSpacecraft is NPCSpaceCraft ||

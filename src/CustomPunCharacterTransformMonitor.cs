@@ -202,7 +202,7 @@ public partial class CustomPunCharacterTransformMonitor : PunCharacterTransformM
                     if (ability is IPunObject) {
                         ((IPunObject)ability).ReceiveExtendedData(extendedActiveData[i]);
                     } else if (m_AbilityTransformMonitors.TryGetValue(ability.Index, out var abilityTransformMonitor)) {
-                        ((ExtendedPunCharacterMonitor)abilityTransformMonitor).ReceiveExtendedData(extendedActiveData[i]);
+                        abilityTransformMonitor.ReceiveExtendedData(extendedActiveData[i]);
                     }
                 }
 

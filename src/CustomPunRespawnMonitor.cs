@@ -17,7 +17,7 @@ public class CustomPunRespawnMonitor : MonoBehaviour
     /// </summary>
     public void Respawn()
     {
-        EventHandler.ExecuteEvent<bool>((GameObject)this.gameObject, "OnDeath", true);
+        EventHandler.ExecuteEvent<bool>(this.gameObject, "OnDeath", true);
         this._photonView.RPC("RespawnRPC", RpcTarget.All);
     }
 

@@ -88,7 +88,7 @@ public class DropBucket : ScriptableObject
             var amount = dropbucketEntry.Amount.Start;
             if (dropbucketEntry.Amount.End > dropbucketEntry.Amount.Start)
             {
-                amount = rnd.Next((int)dropbucketEntry.Amount.Start, (int)dropbucketEntry.Amount.End + 1);
+                amount = rnd.Next(dropbucketEntry.Amount.Start, dropbucketEntry.Amount.End + 1);
             }
 
             return (dropbucketEntry.Options[rnd.Next(0, dropbucketEntry.Options.Count)], amount);

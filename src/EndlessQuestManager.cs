@@ -80,7 +80,7 @@ public class EndlessQuestManager : QuestTypeManager, IPunObservable
         var nextSectionIndex = currentlyViewing.SectorDataBySector.FirstKeyByValue(sector);
 
         var nextSectionData =
-            (EndlessQuestSectionData) gameSession.endlessQuest.Data.GetNextSectionData(nextSectionIndex);
+            gameSession.endlessQuest.Data.GetNextSectionData(nextSectionIndex);
 
         if (gameSession.nextSection != null && gameSession.nextSection is HostableEndlessQuestSection hostableSection)
         {

@@ -106,7 +106,7 @@ public partial class ExchangePanel
         }
 
         // The count is truncated to int before the comparison below.
-        int numberOfRequiredItems = (int)PlayerInventoryManager.CalculatePlayerItemCount(exchangeInfo.RequiredItem);
+        int numberOfRequiredItems = PlayerInventoryManager.CalculatePlayerItemCount(exchangeInfo.RequiredItem);
         entry.RequiredQuantity.text = exchangeInfo.RequiredQuantity.ToString();
         entry.RequiredAvailable.text = $"x {numberOfRequiredItems}";
 

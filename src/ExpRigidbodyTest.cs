@@ -82,7 +82,7 @@ public class ExpRigidbodyTest : MonoBehaviour
         
         foreach (var item in rb.GetComponentsInChildren<Item>())
         {
-            GameObject mesh = Instantiate(item.gameObject) as GameObject;
+            GameObject mesh = Instantiate(item.gameObject);
             
             // Gameplay and rendering components are removed from each item copy, then every
             // remaining MonoBehaviour, so the copies keep only their transforms and physics parts.

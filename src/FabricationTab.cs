@@ -44,12 +44,12 @@ public class FabricationTab : FabricatorActionTab
         base.OnEnter();
         socket ??= GenericContextInfoDisplayer.Of(root.Q<VisualElement>("Socket"));
         output ??= GenericContextInfoDisplayer.Of(root.Q<VisualElement>("Output"));
-        _screen = ((VisualElement)root).panel.visualTree.GetScreenUI<Gameplay.Terminals.TerminalScreen>();
+        _screen = root.panel.visualTree.GetScreenUI<Gameplay.Terminals.TerminalScreen>();
         alloyLabel = output.body.Q<Label>("alloyLabel");
         alloyCost = socket.body.Q<Label>("alloyCost");
-        fabricationTabs = ((VisualElement)root).Q<TabsRibbon>("FabricationTabs");
+        fabricationTabs = root.Q<TabsRibbon>("FabricationTabs");
 
-        ShopPanel = new ShopPanelController(((VisualElement)root).Q<VisualElement>("FabricationPanel"),
+        ShopPanel = new ShopPanelController(root.Q<VisualElement>("FabricationPanel"),
             GameManager.Instance.LocalPlayer, FabricatorMode.Fabricator, _screen.CurrentTerminal);
 
         ShopPanel.OnItemSelected += OnSelected;

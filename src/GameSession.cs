@@ -636,7 +636,7 @@ public partial class GameSession {
 		PlayerShipManager.ShipSystemStatus.OxygenOverrideEnabled         = ship.Oxygen.Settings.OverrideOfflineState;
 		PlayerShipManager.ShipSystemStatus.ShieldOverrideEnabled         = ship.ShipShield.Settings.OverrideOfflineState;
 		PlayerShipManager.ShipSystemStatus.PlayerVisionStatus            = (int)ship.DroneDisplayWarningState;
-		PlayerShipManager.ShipSystemStatus.ShipSilhouetteStatus          = (int)ship.ActiveHull.Silhouette;
+		PlayerShipManager.ShipSystemStatus.ShipSilhouetteStatus          = ship.ActiveHull.Silhouette;
 		PlayerShipManager.ShipSystemStatus.ShipStatus                    = ship.ShipStatus;
 		PlayerShipManager.ShipSystemStatus.LightConditionStatus          = (int)ship.LightCondition;
 		PlayerShipManager.ShipSystemStatus.DamageStressStatus            = ship.DamageStress;
@@ -653,7 +653,7 @@ public partial class GameSession {
 		PlayerShipManager.ShipSystemStatus.ShipOxygenStepLevel           = ship.Oxygen.Settings.OverloadLevel; //Players Current Oxygen Level
 		PlayerShipManager.ShipSystemStatus.ShipCurrentO2                 = ship.Oxygen.CurrentOxygen;
 		PlayerShipManager.ShipSystemStatus.HasReverseThrusters           = ship.Config.ReverseThrusters;
-		PlayerShipManager.ShipSystemStatus.HomunculusState               = (int)PlayerShipManager.GetPlayerData().HomunculusCarryState;
+		PlayerShipManager.ShipSystemStatus.HomunculusState               = PlayerShipManager.GetPlayerData().HomunculusCarryState;
 		return ship;
 	}
 

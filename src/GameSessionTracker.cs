@@ -142,11 +142,11 @@ public class GameSessionTracker : MonoBehaviourPun, IInRoomCallbacks
 
     public static void OnAlloyCollected(int amount)
     {
-        GameSessionTracker.Instance._statistics.TotalAlloysCollected += (int)amount;
+        GameSessionTracker.Instance._statistics.TotalAlloysCollected += amount;
     }
     public static void OnBiomassCollected(int amount)
     {
-        GameSessionTracker.Instance._statistics.TotalBiomassCollected += (int)amount;
+        GameSessionTracker.Instance._statistics.TotalBiomassCollected += amount;
     }
 
     public void OnPlayerEnteredRoom(Player newPlayer)

@@ -50,9 +50,9 @@ public partial class InscriptionTab : FabricatorActionTab
         base.OnEnter();
         socket ??= GenericContextInfoDisplayer.Of(root.Q<VisualElement>("Socket"));
         output ??= GenericContextInfoDisplayer.Of(root.Q<VisualElement>("Output"));
-        _screen = ((VisualElement)root).panel.visualTree.GetScreenUI<Gameplay.Terminals.TerminalScreen>();
+        _screen = root.panel.visualTree.GetScreenUI<Gameplay.Terminals.TerminalScreen>();
 
-        ShopPanel = new ShopPanelController(((VisualElement)root).Q<VisualElement>("InscriptionPanel"),
+        ShopPanel = new ShopPanelController(root.Q<VisualElement>("InscriptionPanel"),
             GameManager.Instance.LocalPlayer, FabricatorMode.Inscription, _screen.CurrentTerminal);
 
         ShopPanel.OnItemSelected += OnSelected;

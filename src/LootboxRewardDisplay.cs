@@ -255,7 +255,7 @@ public partial class LootboxRewardDisplay : MonoBehaviour
                 }
                 else
                 {
-                    var value = tokenReimbursementOverrideExp == 0 ? reward.Costs.DuplicateReward.Value.Amount : (int)tokenReimbursementOverrideExp;
+                    var value = tokenReimbursementOverrideExp == 0 ? reward.Costs.DuplicateReward.Value.Amount : tokenReimbursementOverrideExp;
                     duplicateXp = new XPSource() { XP = value, Source = "duplicate_token" };
                     root.schedule.Execute(() => ShowXp(duplicateXp)).ExecuteLater(600);
                     SoundSystem.Instance.PlayEvent(UISounds.LvlUnlocked, .6f);

@@ -61,7 +61,7 @@ public class MissionDisplay
     public void BehStateChanged(MissionBehaviourState missionBeh) 
     {
         StateVE behBG = missionBehs[missionBeh.Behaviour];
-        MissionBehaviourResult behResult = (MissionBehaviourResult)missionBeh.result;
+        MissionBehaviourResult behResult = missionBeh.result;
         // A final result sets the colour and replaces the blink classes. Any other state change
         // only refreshes the HUD.
         if (behResult != MissionBehaviourResult.none)

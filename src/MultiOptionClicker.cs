@@ -34,7 +34,7 @@ public class MultiOptionClicker : ClickerInteractable
         // The initial visual state is pushed only on the first dynamic initialization.
         if (_hasDoneFirstInvoke == false)
         {
-            UpdateSwitchVisualState((byte)MemberValue.Value);
+            UpdateSwitchVisualState(MemberValue.Value);
             _hasDoneFirstInvoke = true;
         }
 
@@ -72,7 +72,7 @@ public class MultiOptionClicker : ClickerInteractable
 
     public byte NextClickValue()
     {
-        byte value = (byte)MemberValue.Value;
+        byte value = MemberValue.Value;
         if (decreaseValue)
         {
             // Decreasing mode only toggles between 0 and 1; any nonzero value goes to 0.

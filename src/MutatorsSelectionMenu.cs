@@ -164,7 +164,7 @@ public partial class MutatorsSelectionMenu : IInRoomCallbacks
             
             // A mutator is locked when its GUID is not in the shown quest's MutatorHolder.
             var locked = Array.IndexOf(_shownQuest.MutatorHolder.Guids.ToArray(),
-                (GUIDUnion) availableMutator.AssetRef.GUID) == -1;
+                availableMutator.AssetRef.GUID) == -1;
             
             // This reads as (toggle.value && locked) || unseen, so an unseen mutator is always
             // unselected even when it is unlocked.
@@ -201,7 +201,7 @@ public partial class MutatorsSelectionMenu : IInRoomCallbacks
                 toggle.parent.AddToClassList(MUTATOR_UNSEEN_STYLE);
             
             var locked = Array.IndexOf(_shownQuest.MutatorHolder.Guids.ToArray(),
-                (GUIDUnion) mutatorRef.GUID) == -1;
+                mutatorRef.GUID) == -1;
             
             if (toggle.value && locked || unseen)
                 _selectedMutatorsList.UnselectElement(mutatorRef.GUID);
@@ -419,12 +419,12 @@ public partial class MutatorsSelectionMenu : IInRoomCallbacks
                 return;
             
             if (!evt.target.TryQuery(out VisualElement element)
-                || ((VisualElement)element.parent).name == MUTATOR_OVERLAYS)
+                || element.parent.name == MUTATOR_OVERLAYS)
             {
                 return;
             }
 
-            var svve = (SelectableVE)((VisualElement)element.parent).parent;
+            var svve = (SelectableVE)element.parent.parent;
 
             if (evt.newValue)
             {

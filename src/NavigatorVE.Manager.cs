@@ -122,8 +122,8 @@ partial class NavigatorVE
 
 			// Each axis becomes its sign. For example (0.7, -0.3) becomes (1, -1), which Move
 			// treats as a step right.
-			int x = (int)(value.x > 0 ? 1 : value.x < 0 ? -1 : 0);
-			int y = (int)(value.y > 0 ? 1 : value.y < 0 ? -1 : 0);
+			int x = value.x > 0 ? 1 : value.x < 0 ? -1 : 0;
+			int y = value.y > 0 ? 1 : value.y < 0 ? -1 : 0;
 			OnMove(new Vector2Int(x, y));
 		}
 

@@ -53,7 +53,7 @@ public class HDRPResourceHandle
     public void Initialize()
     {
         //clone to locally modify externally loaded assets
-        _gameObject = (GameObject)Object.Instantiate(GraphicsServiceConfig.Instance.HDRPGlobalVolume);
+        _gameObject = Object.Instantiate(GraphicsServiceConfig.Instance.HDRPGlobalVolume);
 
         HDGlobalVolumeProfile = _gameObject.GetComponent<Volume>().profile;
         Object.DontDestroyOnLoad(_gameObject);

@@ -28,7 +28,7 @@ public class SectorObjects
     {
         if (All.TryRegister(orbitObject))
         {
-            ObjectAdded?.Invoke((IBaseObject)(object)orbitObject);
+            ObjectAdded?.Invoke((IBaseObject)orbitObject);
         }
     }
 
@@ -36,7 +36,7 @@ public class SectorObjects
     {
         if (All.TryUnregister(orbitObject))
         {
-            ObjectRemoved?.Invoke((IBaseObject)(object)orbitObject);
+            ObjectRemoved?.Invoke((IBaseObject)orbitObject);
         }
     }
 }

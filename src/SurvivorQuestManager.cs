@@ -92,7 +92,7 @@ public class SurvivorQuestManager : QuestTypeManager, IPunObservable
 			return;
 		}
 
-		currentSectorLevelOverride = int2(clamp((int)mx(currentSectorLevelOverride) + 1, 1, 30000), clamp((int)my(currentSectorLevelOverride).RoundToNearest(2) + 2, 1, 30000));
+		currentSectorLevelOverride = int2(clamp(mx(currentSectorLevelOverride) + 1, 1, 30000), clamp(my(currentSectorLevelOverride).RoundToNearest(2) + 2, 1, 30000));
 		UpdateSectorSpawnLevel();
 	}
 	

@@ -362,7 +362,7 @@ namespace Photobooth
                     continue;
                 }
 
-                gridCalcBase = new Vector3(0, (float)(int)(i / 7) * -0.14f, 0);
+                gridCalcBase = new Vector3(0, (float)(i / 7) * -0.14f, 0);
 
                 gridCalcIt = new Vector3(Right.x + ((float)i % 7) * 0.04f, Right.y + ((float)i % 7) * 0.09f, Right.z + ((float)i % 7) * 0.04f);
 

@@ -31,7 +31,7 @@ namespace ResourceAssets
 
         public void Start()
         {
-            Promise.All(assetPaths.Select(path => (IPromise)Loader.Load(path).Then(asset => { LoadedAssets[path] = asset; })))
+            Promise.All(assetPaths.Select(path => Loader.Load(path).Then(asset => { LoadedAssets[path] = asset; })))
                 .Then(() => IsComplete.Done());
         }
 

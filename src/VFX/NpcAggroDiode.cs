@@ -72,8 +72,8 @@ namespace VFX
                 return;
 
             _interceptorController = GetComponentInChildren<InterceptorController>();
-            NpcShipMover npcShipMover = _interceptorController.ShipMover as NpcShipMover;
-            npcAI = npcShipMover.NpcAI as NpcAI;
+            NpcShipMover npcShipMover = _interceptorController.ShipMover;
+            npcAI = npcShipMover.NpcAI;
             aiInitialized = true;
         }
     }

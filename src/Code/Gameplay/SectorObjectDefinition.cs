@@ -46,7 +46,7 @@ namespace Code.Gameplay
                     var spawned = Instantiate(prefabs[0].FetchAssetReferenceLocal());
                     _gridCluster.TryAdd(cellCoords, spawned);
                     
-                    var focusedPrefab = (GameObject) _gridCluster[cellCoords];
+                    var focusedPrefab = _gridCluster[cellCoords];
                     if (focusedPrefab != spawned) Destroy(spawned);
                     focusedPrefab.transform.SetParent(parentTranform);
                     

@@ -121,7 +121,7 @@ namespace Experimental.Movement
             // Blends the obstacle direction and current up by the ratio above, so the weights
             // always sum to 1.
             TargetUp = (OptimalUp*target_near_target_global_ratio) + (transform.up * (1-target_near_target_global_ratio));
-            OptimalUpWeight = (30+Mathf.Clamp01((float)(SmoothedDot((1-Vector3.Dot(orbitForwardVectorLocal, OptimalRotationDirectionLocal))) + OptimalRotationBoost))*15)/15;
+            OptimalUpWeight = (30+Mathf.Clamp01(SmoothedDot((1-Vector3.Dot(orbitForwardVectorLocal, OptimalRotationDirectionLocal))) + OptimalRotationBoost)*15)/15;
             // Reads the queue before it is created, so the first frame yields 0 and only later
             // frames feed samples.
             float cw = SmoothedOptimalUpWeight?.Avg?.Add(OptimalUpWeight * Time.deltaTime * 5) ?? 0;
