@@ -40,7 +40,7 @@ using UnityEngine.InputSystem;
             _connectAction.action.performed += Performed;
             // Entering character select stops this ability through the shared listener collection.
             _listeners.Register(CgServer.InCharacterSelect,
-                (Action)(() => m_CharacterLocomotion.TryStopAbility(this)));
+                () => m_CharacterLocomotion.TryStopAbility(this));
             
         }
 

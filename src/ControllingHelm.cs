@@ -74,16 +74,16 @@ using SYSALIN.Ship.Repair;
             _localPlayer.AttachedSpacecraft.helmOperators.IsInfantry = false;
             
             _listeners.Register(CgServer.InCharacterSelect,
-                (Action)(() => {
+                () => {
                     m_CharacterLocomotion.TryStopAbility(this);
-                }));
+                });
             // Hull destruction, a jump or a dock state change all drop the ship out of cruise.
             _listeners.Register(_localPlayer.AttachedSpacecraft.OnHullDestroyed,
-                (Action)(() => _cruiseControl.ExitCruiseIfActive()));
+                () => _cruiseControl.ExitCruiseIfActive());
             _listeners.Register(_localPlayer.AttachedSpacecraft.OnJump,
-                (Action)(() => _cruiseControl.ExitCruiseIfActive()));
+                () => _cruiseControl.ExitCruiseIfActive());
             _listeners.Register(_localPlayer.AttachedSpacecraft.OnDockedChange,
-                (Action<bool>)(isDocked => _cruiseControl.ExitCruiseIfActive()));
+                isDocked => _cruiseControl.ExitCruiseIfActive());
             var deathShip = _localPlayer.AttachedSpacecraft;
             Action<SpaceCraft> onShipDeath = _ => {
                     m_CharacterLocomotion.TryStopAbility(this);

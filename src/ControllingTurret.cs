@@ -53,9 +53,9 @@ using UnityEngine.Serialization;
             base.Awake();
             localPlayer = (LocalPlayer)CgGame.Player;
             _networkTransformMonitor = m_Character.GetComponent<CustomPunCharacterTransformMonitor>();
-            _listeners.Register(CgServer.InCharacterSelect, (Action)(() => {
+            _listeners.Register(CgServer.InCharacterSelect, () => {
                 m_CharacterLocomotion.TryStopAbility(this);
-            }));
+            });
             turretChair.OnPlayerConnected += TurretChair_OnPlayerConnected;
             turretChair.OnPlayerDebounced += TurretChair_OnPlayerDisconnected;
             turretChair.OnPlayerDisconnected += TurretChair_OnPlayerDisconnected;

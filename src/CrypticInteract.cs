@@ -50,9 +50,9 @@ using UnityEngine.InputSystem;
             // Opening the helm here is paired with the close event in OnDestroy. Both are skipped
             // when the console has no spacecraft.
             _cryptic.AttachedSpacecraft?.helmOperators.ThrowOpenHelmEvent();
-            _listeners.Register(CgServer.InCharacterSelect, (System.Action)(() => {
+            _listeners.Register(CgServer.InCharacterSelect, () => {
                 m_CharacterLocomotion.TryStopAbility(this);
-            }));
+            });
         }
 
         public override void OnDestroy()

@@ -35,11 +35,11 @@ using UnityEngine.InputSystem;
 
         public override void Start() {
             base.Start();
-            _listeners.Register(CgServer.InCharacterSelect, (System.Action)(() => {
+            _listeners.Register(CgServer.InCharacterSelect, () => {
             	m_CharacterLocomotion.TryStopAbility(this);
-            }));
+            });
             
-            _listeners.Register(LocalPlayer.OnDied, (System.Action<SYSALIN.Game.Player.Player>)PlayerDied);
+            _listeners.Register(LocalPlayer.OnDied, PlayerDied);
             _listeners.Add(interactAction?.action, PressInteraction, StopInteraction);
         }
         

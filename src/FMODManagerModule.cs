@@ -73,7 +73,7 @@ public partial class FMODManagerModule : AudioManagerModule
             if (!fmodAudioSourceData.IsPlaying)
             {
                 // Load sample data and register a callback to start playing once the sample data is loaded.
-                fmodAudioSourceData.Instance.setCallback((EVENT_CALLBACK)AudioEventCallback, EVENT_CALLBACK_TYPE.ALL);
+                fmodAudioSourceData.Instance.setCallback(AudioEventCallback, EVENT_CALLBACK_TYPE.ALL);
                 fmodAudioSourceData.Instance.loadSampleData();
                 return new PlayResult(duration);
             }
@@ -88,7 +88,7 @@ public partial class FMODManagerModule : AudioManagerModule
                 if (!fmodAudioSourceData.IsPlaying)
                 {
                     // Load sample data and register a callback to start playing once the sample data is loaded.
-                    fmodAudioSourceData.Instance.setCallback((EVENT_CALLBACK)AudioEventCallback, EVENT_CALLBACK_TYPE.ALL);
+                    fmodAudioSourceData.Instance.setCallback(AudioEventCallback, EVENT_CALLBACK_TYPE.ALL);
                     fmodAudioSourceData.Instance.loadSampleData();
                     return new PlayResult(duration);
                 }

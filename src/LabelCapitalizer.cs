@@ -49,7 +49,7 @@ public partial class LabelCapitalizer : VisualElement
 
             // The lambda is kept in the dictionary because UnregisterCallback needs the same
             // delegate instance.
-            _capitalizeCallbacks[label] = (EventCallback<ChangeEvent<string>>)(e => CapitalizeLabel(e, label));
+            _capitalizeCallbacks[label] = e => CapitalizeLabel(e, label);
             label.RegisterCallback(_capitalizeCallbacks[label], TrickleDown.TrickleDown);
         }
     }
@@ -66,7 +66,7 @@ public partial class LabelCapitalizer : VisualElement
         {
             ListenForUpdate(new ChangeEvent<string>(), label);
 
-            _updateCallbacks[label] = (EventCallback<ChangeEvent<string>>)(e => ListenForUpdate(e, label));
+            _updateCallbacks[label] = e => ListenForUpdate(e, label);
             label.RegisterCallback(_updateCallbacks[label], TrickleDown.TrickleDown);
         }
     }
