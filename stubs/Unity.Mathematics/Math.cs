@@ -566,11 +566,11 @@ namespace Unity.Mathematics
         public static float2 normalize(float2 v) => v / length(v);
         public static float2 normalizesafe(float2 v, float2 defaultvalue = default) { var l = dot(v, v); return l > 1.175494351e-38 ? v / (float)Math.Sqrt(l) : defaultvalue; }
         public static double lengthsq(double2 v) => dot(v, v);
-        public static double length(double2 v) => (double)Math.Sqrt(dot(v, v));
+        public static double length(double2 v) => Math.Sqrt(dot(v, v));
         public static double distancesq(double2 a, double2 b) => lengthsq(b - a);
         public static double distance(double2 a, double2 b) => length(b - a);
         public static double2 normalize(double2 v) => v / length(v);
-        public static double2 normalizesafe(double2 v, double2 defaultvalue = default) { var l = dot(v, v); return l > 1.175494351e-38 ? v / (double)Math.Sqrt(l) : defaultvalue; }
+        public static double2 normalizesafe(double2 v, double2 defaultvalue = default) { var l = dot(v, v); return l > 1.175494351e-38 ? v / Math.Sqrt(l) : defaultvalue; }
         public static bool any(bool3 v) => v.x || v.y || v.z;
         public static bool all(bool3 v) => v.x && v.y && v.z;
         public static bool any(float3 v) => v.x != 0 || v.y != 0 || v.z != 0;
@@ -604,11 +604,11 @@ namespace Unity.Mathematics
         public static float3 normalize(float3 v) => v / length(v);
         public static float3 normalizesafe(float3 v, float3 defaultvalue = default) { var l = dot(v, v); return l > 1.175494351e-38 ? v / (float)Math.Sqrt(l) : defaultvalue; }
         public static double lengthsq(double3 v) => dot(v, v);
-        public static double length(double3 v) => (double)Math.Sqrt(dot(v, v));
+        public static double length(double3 v) => Math.Sqrt(dot(v, v));
         public static double distancesq(double3 a, double3 b) => lengthsq(b - a);
         public static double distance(double3 a, double3 b) => length(b - a);
         public static double3 normalize(double3 v) => v / length(v);
-        public static double3 normalizesafe(double3 v, double3 defaultvalue = default) { var l = dot(v, v); return l > 1.175494351e-38 ? v / (double)Math.Sqrt(l) : defaultvalue; }
+        public static double3 normalizesafe(double3 v, double3 defaultvalue = default) { var l = dot(v, v); return l > 1.175494351e-38 ? v / Math.Sqrt(l) : defaultvalue; }
         public static bool any(bool4 v) => v.x || v.y || v.z || v.w;
         public static bool all(bool4 v) => v.x && v.y && v.z && v.w;
         public static bool any(float4 v) => v.x != 0 || v.y != 0 || v.z != 0 || v.w != 0;
@@ -642,11 +642,11 @@ namespace Unity.Mathematics
         public static float4 normalize(float4 v) => v / length(v);
         public static float4 normalizesafe(float4 v, float4 defaultvalue = default) { var l = dot(v, v); return l > 1.175494351e-38 ? v / (float)Math.Sqrt(l) : defaultvalue; }
         public static double lengthsq(double4 v) => dot(v, v);
-        public static double length(double4 v) => (double)Math.Sqrt(dot(v, v));
+        public static double length(double4 v) => Math.Sqrt(dot(v, v));
         public static double distancesq(double4 a, double4 b) => lengthsq(b - a);
         public static double distance(double4 a, double4 b) => length(b - a);
         public static double4 normalize(double4 v) => v / length(v);
-        public static double4 normalizesafe(double4 v, double4 defaultvalue = default) { var l = dot(v, v); return l > 1.175494351e-38 ? v / (double)Math.Sqrt(l) : defaultvalue; }
+        public static double4 normalizesafe(double4 v, double4 defaultvalue = default) { var l = dot(v, v); return l > 1.175494351e-38 ? v / Math.Sqrt(l) : defaultvalue; }
         public static float isnan(float v) => float.IsNaN(v) ? 1 : 0;
         public static float lengthsq(float v) => v * v;
         public static float length(float v) => Math.Abs(v);

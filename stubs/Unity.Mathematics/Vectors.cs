@@ -38,7 +38,7 @@ namespace Unity.Mathematics
         public int2(int x, int y) { this.x = x; this.y = y; }
         public int2(int v) { x = v; y = v; }
         public static readonly int2 zero = default;
-        public static int2 one => new int2((int)1);
+        public static int2 one => new int2(1);
         public static implicit operator int2(int v) => new int2(v);
         public static implicit operator UnityEngine.Vector2Int(int2 v) => new UnityEngine.Vector2Int(v.x, v.y);
         public static implicit operator int2(UnityEngine.Vector2Int v) => new int2(v.x, v.y);
@@ -60,8 +60,8 @@ namespace Unity.Mathematics
         public static int2 operator %(int2 a, int b) => new int2(a.x % b, a.y % b);
         public static int2 operator %(int a, int2 b) => new int2(a % b.x, a % b.y);
         public static int2 operator -(int2 a) => new int2(-a.x, -a.y);
-        public static int2 operator ++(int2 a) => a + (int)1;
-        public static int2 operator --(int2 a) => a - (int)1;
+        public static int2 operator ++(int2 a) => a + 1;
+        public static int2 operator --(int2 a) => a - 1;
         public static bool2 operator <(int2 a, int2 b) => new bool2(a.x < b.x, a.y < b.y);
         public static bool2 operator >(int2 a, int2 b) => new bool2(a.x > b.x, a.y > b.y);
         public static bool2 operator <=(int2 a, int2 b) => new bool2(a.x <= b.x, a.y <= b.y);
@@ -87,7 +87,7 @@ namespace Unity.Mathematics
         public uint2(uint x, uint y) { this.x = x; this.y = y; }
         public uint2(uint v) { x = v; y = v; }
         public static readonly uint2 zero = default;
-        public static uint2 one => new uint2((uint)1);
+        public static uint2 one => new uint2(1u);
         public static implicit operator uint2(uint v) => new uint2(v);
         public static explicit operator uint2(int2 v) => new uint2((uint)v.x, (uint)v.y);
         public static uint2 operator +(uint2 a, uint2 b) => new uint2(a.x + b.x, a.y + b.y);
@@ -105,8 +105,8 @@ namespace Unity.Mathematics
         public static uint2 operator %(uint2 a, uint2 b) => new uint2(a.x % b.x, a.y % b.y);
         public static uint2 operator %(uint2 a, uint b) => new uint2(a.x % b, a.y % b);
         public static uint2 operator %(uint a, uint2 b) => new uint2(a % b.x, a % b.y);
-        public static uint2 operator ++(uint2 a) => a + (uint)1;
-        public static uint2 operator --(uint2 a) => a - (uint)1;
+        public static uint2 operator ++(uint2 a) => a + 1u;
+        public static uint2 operator --(uint2 a) => a - 1u;
         public static bool2 operator <(uint2 a, uint2 b) => new bool2(a.x < b.x, a.y < b.y);
         public static bool2 operator >(uint2 a, uint2 b) => new bool2(a.x > b.x, a.y > b.y);
         public static bool2 operator <=(uint2 a, uint2 b) => new bool2(a.x <= b.x, a.y <= b.y);
@@ -132,7 +132,7 @@ namespace Unity.Mathematics
         public float2(float x, float y) { this.x = x; this.y = y; }
         public float2(float v) { x = v; y = v; }
         public static readonly float2 zero = default;
-        public static float2 one => new float2((float)1);
+        public static float2 one => new float2(1f);
         public static implicit operator float2(float v) => new float2(v);
         public static implicit operator UnityEngine.Vector2(float2 v) => new UnityEngine.Vector2(v.x, v.y);
         public static implicit operator float2(UnityEngine.Vector2 v) => new float2(v.x, v.y);
@@ -156,8 +156,8 @@ namespace Unity.Mathematics
         public static float2 operator %(float2 a, float b) => new float2(a.x % b, a.y % b);
         public static float2 operator %(float a, float2 b) => new float2(a % b.x, a % b.y);
         public static float2 operator -(float2 a) => new float2(-a.x, -a.y);
-        public static float2 operator ++(float2 a) => a + (float)1;
-        public static float2 operator --(float2 a) => a - (float)1;
+        public static float2 operator ++(float2 a) => a + 1f;
+        public static float2 operator --(float2 a) => a - 1f;
         public static bool2 operator <(float2 a, float2 b) => new bool2(a.x < b.x, a.y < b.y);
         public static bool2 operator >(float2 a, float2 b) => new bool2(a.x > b.x, a.y > b.y);
         public static bool2 operator <=(float2 a, float2 b) => new bool2(a.x <= b.x, a.y <= b.y);
@@ -183,7 +183,7 @@ namespace Unity.Mathematics
         public double2(double x, double y) { this.x = x; this.y = y; }
         public double2(double v) { x = v; y = v; }
         public static readonly double2 zero = default;
-        public static double2 one => new double2((double)1);
+        public static double2 one => new double2(1.0);
         public static implicit operator double2(double v) => new double2(v);
         public static implicit operator double2(float2 v) => new double2(v.x, v.y);
         public static implicit operator double2(int2 v) => new double2(v.x, v.y);
@@ -205,8 +205,8 @@ namespace Unity.Mathematics
         public static double2 operator %(double2 a, double b) => new double2(a.x % b, a.y % b);
         public static double2 operator %(double a, double2 b) => new double2(a % b.x, a % b.y);
         public static double2 operator -(double2 a) => new double2(-a.x, -a.y);
-        public static double2 operator ++(double2 a) => a + (double)1;
-        public static double2 operator --(double2 a) => a - (double)1;
+        public static double2 operator ++(double2 a) => a + 1.0;
+        public static double2 operator --(double2 a) => a - 1.0;
         public static bool2 operator <(double2 a, double2 b) => new bool2(a.x < b.x, a.y < b.y);
         public static bool2 operator >(double2 a, double2 b) => new bool2(a.x > b.x, a.y > b.y);
         public static bool2 operator <=(double2 a, double2 b) => new bool2(a.x <= b.x, a.y <= b.y);
@@ -268,7 +268,7 @@ namespace Unity.Mathematics
         public int3(int v) { x = v; y = v; z = v; }
         public int3(int2 xy, int z) { x = xy.x; y = xy.y; this.z = z; }
         public static readonly int3 zero = default;
-        public static int3 one => new int3((int)1);
+        public static int3 one => new int3(1);
         public static implicit operator int3(int v) => new int3(v);
         public static implicit operator UnityEngine.Vector3Int(int3 v) => new UnityEngine.Vector3Int(v.x, v.y, v.z);
         public static implicit operator int3(UnityEngine.Vector3Int v) => new int3(v.x, v.y, v.z);
@@ -290,8 +290,8 @@ namespace Unity.Mathematics
         public static int3 operator %(int3 a, int b) => new int3(a.x % b, a.y % b, a.z % b);
         public static int3 operator %(int a, int3 b) => new int3(a % b.x, a % b.y, a % b.z);
         public static int3 operator -(int3 a) => new int3(-a.x, -a.y, -a.z);
-        public static int3 operator ++(int3 a) => a + (int)1;
-        public static int3 operator --(int3 a) => a - (int)1;
+        public static int3 operator ++(int3 a) => a + 1;
+        public static int3 operator --(int3 a) => a - 1;
         public static bool3 operator <(int3 a, int3 b) => new bool3(a.x < b.x, a.y < b.y, a.z < b.z);
         public static bool3 operator >(int3 a, int3 b) => new bool3(a.x > b.x, a.y > b.y, a.z > b.z);
         public static bool3 operator <=(int3 a, int3 b) => new bool3(a.x <= b.x, a.y <= b.y, a.z <= b.z);
@@ -326,7 +326,7 @@ namespace Unity.Mathematics
         public uint3(uint v) { x = v; y = v; z = v; }
         public uint3(uint2 xy, uint z) { x = xy.x; y = xy.y; this.z = z; }
         public static readonly uint3 zero = default;
-        public static uint3 one => new uint3((uint)1);
+        public static uint3 one => new uint3(1u);
         public static implicit operator uint3(uint v) => new uint3(v);
         public static explicit operator uint3(int3 v) => new uint3((uint)v.x, (uint)v.y, (uint)v.z);
         public static uint3 operator +(uint3 a, uint3 b) => new uint3(a.x + b.x, a.y + b.y, a.z + b.z);
@@ -344,8 +344,8 @@ namespace Unity.Mathematics
         public static uint3 operator %(uint3 a, uint3 b) => new uint3(a.x % b.x, a.y % b.y, a.z % b.z);
         public static uint3 operator %(uint3 a, uint b) => new uint3(a.x % b, a.y % b, a.z % b);
         public static uint3 operator %(uint a, uint3 b) => new uint3(a % b.x, a % b.y, a % b.z);
-        public static uint3 operator ++(uint3 a) => a + (uint)1;
-        public static uint3 operator --(uint3 a) => a - (uint)1;
+        public static uint3 operator ++(uint3 a) => a + 1u;
+        public static uint3 operator --(uint3 a) => a - 1u;
         public static bool3 operator <(uint3 a, uint3 b) => new bool3(a.x < b.x, a.y < b.y, a.z < b.z);
         public static bool3 operator >(uint3 a, uint3 b) => new bool3(a.x > b.x, a.y > b.y, a.z > b.z);
         public static bool3 operator <=(uint3 a, uint3 b) => new bool3(a.x <= b.x, a.y <= b.y, a.z <= b.z);
@@ -380,7 +380,7 @@ namespace Unity.Mathematics
         public float3(float v) { x = v; y = v; z = v; }
         public float3(float2 xy, float z) { x = xy.x; y = xy.y; this.z = z; }
         public static readonly float3 zero = default;
-        public static float3 one => new float3((float)1);
+        public static float3 one => new float3(1f);
         public static implicit operator float3(float v) => new float3(v);
         public static implicit operator UnityEngine.Vector3(float3 v) => new UnityEngine.Vector3(v.x, v.y, v.z);
         public static implicit operator float3(UnityEngine.Vector3 v) => new float3(v.x, v.y, v.z);
@@ -404,8 +404,8 @@ namespace Unity.Mathematics
         public static float3 operator %(float3 a, float b) => new float3(a.x % b, a.y % b, a.z % b);
         public static float3 operator %(float a, float3 b) => new float3(a % b.x, a % b.y, a % b.z);
         public static float3 operator -(float3 a) => new float3(-a.x, -a.y, -a.z);
-        public static float3 operator ++(float3 a) => a + (float)1;
-        public static float3 operator --(float3 a) => a - (float)1;
+        public static float3 operator ++(float3 a) => a + 1f;
+        public static float3 operator --(float3 a) => a - 1f;
         public static bool3 operator <(float3 a, float3 b) => new bool3(a.x < b.x, a.y < b.y, a.z < b.z);
         public static bool3 operator >(float3 a, float3 b) => new bool3(a.x > b.x, a.y > b.y, a.z > b.z);
         public static bool3 operator <=(float3 a, float3 b) => new bool3(a.x <= b.x, a.y <= b.y, a.z <= b.z);
@@ -440,7 +440,7 @@ namespace Unity.Mathematics
         public double3(double v) { x = v; y = v; z = v; }
         public double3(double2 xy, double z) { x = xy.x; y = xy.y; this.z = z; }
         public static readonly double3 zero = default;
-        public static double3 one => new double3((double)1);
+        public static double3 one => new double3(1.0);
         public static implicit operator double3(double v) => new double3(v);
         public static implicit operator double3(float3 v) => new double3(v.x, v.y, v.z);
         public static implicit operator double3(int3 v) => new double3(v.x, v.y, v.z);
@@ -462,8 +462,8 @@ namespace Unity.Mathematics
         public static double3 operator %(double3 a, double b) => new double3(a.x % b, a.y % b, a.z % b);
         public static double3 operator %(double a, double3 b) => new double3(a % b.x, a % b.y, a % b.z);
         public static double3 operator -(double3 a) => new double3(-a.x, -a.y, -a.z);
-        public static double3 operator ++(double3 a) => a + (double)1;
-        public static double3 operator --(double3 a) => a - (double)1;
+        public static double3 operator ++(double3 a) => a + 1.0;
+        public static double3 operator --(double3 a) => a - 1.0;
         public static bool3 operator <(double3 a, double3 b) => new bool3(a.x < b.x, a.y < b.y, a.z < b.z);
         public static bool3 operator >(double3 a, double3 b) => new bool3(a.x > b.x, a.y > b.y, a.z > b.z);
         public static bool3 operator <=(double3 a, double3 b) => new bool3(a.x <= b.x, a.y <= b.y, a.z <= b.z);
@@ -536,7 +536,7 @@ namespace Unity.Mathematics
         public int4(int2 xy, int z, int w) { x = xy.x; y = xy.y; this.z = z; this.w = w; }
         public int4(int2 xy, int2 zw) { x = xy.x; y = xy.y; z = zw.x; w = zw.y; }
         public static readonly int4 zero = default;
-        public static int4 one => new int4((int)1);
+        public static int4 one => new int4(1);
         public static implicit operator int4(int v) => new int4(v);
         public static explicit operator int4(float4 v) => new int4((int)v.x, (int)v.y, (int)v.z, (int)v.w);
         public static explicit operator int4(uint4 v) => new int4((int)v.x, (int)v.y, (int)v.z, (int)v.w);
@@ -556,8 +556,8 @@ namespace Unity.Mathematics
         public static int4 operator %(int4 a, int b) => new int4(a.x % b, a.y % b, a.z % b, a.w % b);
         public static int4 operator %(int a, int4 b) => new int4(a % b.x, a % b.y, a % b.z, a % b.w);
         public static int4 operator -(int4 a) => new int4(-a.x, -a.y, -a.z, -a.w);
-        public static int4 operator ++(int4 a) => a + (int)1;
-        public static int4 operator --(int4 a) => a - (int)1;
+        public static int4 operator ++(int4 a) => a + 1;
+        public static int4 operator --(int4 a) => a - 1;
         public static bool4 operator <(int4 a, int4 b) => new bool4(a.x < b.x, a.y < b.y, a.z < b.z, a.w < b.w);
         public static bool4 operator >(int4 a, int4 b) => new bool4(a.x > b.x, a.y > b.y, a.z > b.z, a.w > b.w);
         public static bool4 operator <=(int4 a, int4 b) => new bool4(a.x <= b.x, a.y <= b.y, a.z <= b.z, a.w <= b.w);
@@ -593,7 +593,7 @@ namespace Unity.Mathematics
         public uint4(uint2 xy, uint z, uint w) { x = xy.x; y = xy.y; this.z = z; this.w = w; }
         public uint4(uint2 xy, uint2 zw) { x = xy.x; y = xy.y; z = zw.x; w = zw.y; }
         public static readonly uint4 zero = default;
-        public static uint4 one => new uint4((uint)1);
+        public static uint4 one => new uint4(1u);
         public static implicit operator uint4(uint v) => new uint4(v);
         public static explicit operator uint4(int4 v) => new uint4((uint)v.x, (uint)v.y, (uint)v.z, (uint)v.w);
         public static uint4 operator +(uint4 a, uint4 b) => new uint4(a.x + b.x, a.y + b.y, a.z + b.z, a.w + b.w);
@@ -611,8 +611,8 @@ namespace Unity.Mathematics
         public static uint4 operator %(uint4 a, uint4 b) => new uint4(a.x % b.x, a.y % b.y, a.z % b.z, a.w % b.w);
         public static uint4 operator %(uint4 a, uint b) => new uint4(a.x % b, a.y % b, a.z % b, a.w % b);
         public static uint4 operator %(uint a, uint4 b) => new uint4(a % b.x, a % b.y, a % b.z, a % b.w);
-        public static uint4 operator ++(uint4 a) => a + (uint)1;
-        public static uint4 operator --(uint4 a) => a - (uint)1;
+        public static uint4 operator ++(uint4 a) => a + 1u;
+        public static uint4 operator --(uint4 a) => a - 1u;
         public static bool4 operator <(uint4 a, uint4 b) => new bool4(a.x < b.x, a.y < b.y, a.z < b.z, a.w < b.w);
         public static bool4 operator >(uint4 a, uint4 b) => new bool4(a.x > b.x, a.y > b.y, a.z > b.z, a.w > b.w);
         public static bool4 operator <=(uint4 a, uint4 b) => new bool4(a.x <= b.x, a.y <= b.y, a.z <= b.z, a.w <= b.w);
@@ -648,7 +648,7 @@ namespace Unity.Mathematics
         public float4(float2 xy, float z, float w) { x = xy.x; y = xy.y; this.z = z; this.w = w; }
         public float4(float2 xy, float2 zw) { x = xy.x; y = xy.y; z = zw.x; w = zw.y; }
         public static readonly float4 zero = default;
-        public static float4 one => new float4((float)1);
+        public static float4 one => new float4(1f);
         public static implicit operator float4(float v) => new float4(v);
         public static implicit operator UnityEngine.Vector4(float4 v) => new UnityEngine.Vector4(v.x, v.y, v.z, v.w);
         public static implicit operator float4(UnityEngine.Vector4 v) => new float4(v.x, v.y, v.z, v.w);
@@ -674,8 +674,8 @@ namespace Unity.Mathematics
         public static float4 operator %(float4 a, float b) => new float4(a.x % b, a.y % b, a.z % b, a.w % b);
         public static float4 operator %(float a, float4 b) => new float4(a % b.x, a % b.y, a % b.z, a % b.w);
         public static float4 operator -(float4 a) => new float4(-a.x, -a.y, -a.z, -a.w);
-        public static float4 operator ++(float4 a) => a + (float)1;
-        public static float4 operator --(float4 a) => a - (float)1;
+        public static float4 operator ++(float4 a) => a + 1f;
+        public static float4 operator --(float4 a) => a - 1f;
         public static bool4 operator <(float4 a, float4 b) => new bool4(a.x < b.x, a.y < b.y, a.z < b.z, a.w < b.w);
         public static bool4 operator >(float4 a, float4 b) => new bool4(a.x > b.x, a.y > b.y, a.z > b.z, a.w > b.w);
         public static bool4 operator <=(float4 a, float4 b) => new bool4(a.x <= b.x, a.y <= b.y, a.z <= b.z, a.w <= b.w);
@@ -711,7 +711,7 @@ namespace Unity.Mathematics
         public double4(double2 xy, double z, double w) { x = xy.x; y = xy.y; this.z = z; this.w = w; }
         public double4(double2 xy, double2 zw) { x = xy.x; y = xy.y; z = zw.x; w = zw.y; }
         public static readonly double4 zero = default;
-        public static double4 one => new double4((double)1);
+        public static double4 one => new double4(1.0);
         public static implicit operator double4(double v) => new double4(v);
         public static implicit operator double4(float4 v) => new double4(v.x, v.y, v.z, v.w);
         public static implicit operator double4(int4 v) => new double4(v.x, v.y, v.z, v.w);
@@ -733,8 +733,8 @@ namespace Unity.Mathematics
         public static double4 operator %(double4 a, double b) => new double4(a.x % b, a.y % b, a.z % b, a.w % b);
         public static double4 operator %(double a, double4 b) => new double4(a % b.x, a % b.y, a % b.z, a % b.w);
         public static double4 operator -(double4 a) => new double4(-a.x, -a.y, -a.z, -a.w);
-        public static double4 operator ++(double4 a) => a + (double)1;
-        public static double4 operator --(double4 a) => a - (double)1;
+        public static double4 operator ++(double4 a) => a + 1.0;
+        public static double4 operator --(double4 a) => a - 1.0;
         public static bool4 operator <(double4 a, double4 b) => new bool4(a.x < b.x, a.y < b.y, a.z < b.z, a.w < b.w);
         public static bool4 operator >(double4 a, double4 b) => new bool4(a.x > b.x, a.y > b.y, a.z > b.z, a.w > b.w);
         public static bool4 operator <=(double4 a, double4 b) => new bool4(a.x <= b.x, a.y <= b.y, a.z <= b.z, a.w <= b.w);

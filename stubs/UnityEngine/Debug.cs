@@ -199,7 +199,7 @@ namespace UnityEngine
         public static void LogException(Exception exception) { s_Logger.LogException(exception, null); }
         public static void LogException(Exception exception, Object context) { s_Logger.LogException(exception, context); }
         public static void LogAssertion(object message) { s_Logger.Log(LogType.Assert, message); }
-        public static void LogAssertion(object message, Object context) { s_Logger.Log(LogType.Assert, (object)message, context); }
+        public static void LogAssertion(object message, Object context) { s_Logger.Log(LogType.Assert, message, context); }
         public static void LogAssertionFormat(string format, params object[] args) { s_Logger.LogFormat(LogType.Assert, format, args); }
 
         public static void Assert(bool condition)
@@ -238,7 +238,7 @@ namespace UnityEngine
         {
             if (!condition)
             {
-                s_Logger.Log(LogType.Assert, (object)message, context);
+                s_Logger.Log(LogType.Assert, message, context);
             }
         }
 

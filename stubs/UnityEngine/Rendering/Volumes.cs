@@ -312,7 +312,7 @@ namespace UnityEngine.Rendering
                         foreach (var c in sharedProfile.components)
                         {
                             if (c == null) continue;
-                            var copy = (VolumeComponent)ScriptableObject.Instantiate(c);
+                            var copy = ScriptableObject.Instantiate(c);
                             _profile.components.Add(copy);
                         }
                     }
