@@ -163,7 +163,7 @@ public partial class FlyJetpack : Ability, ISyncAbility
         if (indices != null && indices.Length > 0)
         {
             ushort equipmentSetIndex = (ushort)indices[(int)slot];
-            ushort equipmentModelIndex = (ushort)0;
+            ushort equipmentModelIndex = 0;
             bool enable = false;
             bool force = false;
             _ = AvatarManager.INSTANCE.Toggle(localPlayer.m_Player.info.Id, slot, equipmentTypeIndex, equipmentSetIndex, equipmentModelIndex, enable, force);

@@ -42,7 +42,7 @@ public static class SimpleNetworkUtils
     public static int GetDeterministicSeed(int seed)
     {
         //We want different seeds for different levels of a quest, this numeric conversion is to help scramble the dispersal of seeds a little
-        long multiplied = ((long)seed * (long)0x1945) & 0x7fffffff;
+        long multiplied = ((long)seed * 0x1945L) & 0x7fffffff;
         int scrambled = (int)((multiplied >> 15) | ((multiplied & 0x7111) << 17)) ^ 0x1ABC;
 
         return scrambled;
