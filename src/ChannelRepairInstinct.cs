@@ -52,8 +52,7 @@ public class ChannelRepairInstinct : FiniteDurationClassAbility, ISyncAbility
         return BalanceData.CapstoneChannelRepairInstinctDuration;
       }
 
-      float result = base.ResolvedTimeDuration + currentUsageDurationAddition;
-      return result;
+      return base.ResolvedTimeDuration + currentUsageDurationAddition;
     }
   }
 

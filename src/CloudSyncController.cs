@@ -121,15 +121,13 @@ public class CloudSyncController : MonoBehaviour
     [MethodImpl(MethodImplOptions.NoInlining)]
     public static async Task<List<String>> GetKeys()
     {
-        var keys = await PALPlayFab.PlayFabCloud.Cloud.GetAllKeys();
-        return keys;
+        return await PALPlayFab.PlayFabCloud.Cloud.GetAllKeys();
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     public static async Task<String> ReadFromCloud(string key)
     {
-        var results = await PALPlayFab.PlayFabCloud.Cloud.Load<string>(key);
-        return results;
+        return await PALPlayFab.PlayFabCloud.Cloud.Load<string>(key);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]

@@ -44,8 +44,7 @@ public class CompositeSpacePlatformNetworkedNode : CompositeSpacePlatformNode, I
         }
 
         // Returns null when the touching part has no networked node component.
-        var parentComponent = scene.GetComponent<CompositeSpacePlatformNetworkedNode>();
-        return parentComponent;
+        return scene.GetComponent<CompositeSpacePlatformNetworkedNode>();
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]

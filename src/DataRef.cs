@@ -45,11 +45,7 @@ public class DataRef : ScriptableObject
             Logger.AtWarning(null, "Load Detected: Loading Manually DataRef, AntiPattern: fix");
 #endif
 
-            var loader = Resources.Load<DataRef>("DataTables/DataRef");
-
-            var val = loader;
-
-            return val;
+            return Resources.Load<DataRef>("DataTables/DataRef");
         }
     }
 

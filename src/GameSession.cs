@@ -498,8 +498,7 @@ public partial class GameSession {
 			ObjectCreationHandling = ObjectCreationHandling.Replace
 		};
 
-		var shipLoadout = jObj.ToObject<GameSession>(JsonSerializer.Create(jsonSettings));
-		return shipLoadout;
+		return jObj.ToObject<GameSession>(JsonSerializer.Create(jsonSettings));
 	}
 
 	public void OnSessionEnd(){

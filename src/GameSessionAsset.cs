@@ -59,8 +59,7 @@ public partial class GameSessionAsset
 			ObjectCreationHandling = ObjectCreationHandling.Replace
 		};
 
-		var sessionAsset = jObj.ToObject<GameSessionAsset>(JsonSerializer.Create(jsonSettings));
-		return sessionAsset;
+		return jObj.ToObject<GameSessionAsset>(JsonSerializer.Create(jsonSettings));
 	}
 
 	public GameObject InstantiateLocal(Vector3? position = null, Quaternion? rotation = null)

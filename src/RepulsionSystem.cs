@@ -108,10 +108,8 @@ public class RepulsionSystem : MonoBehaviour
 
     public Vector3 GetRepulsionForce()
     {
-        var velocity = Settings.ConvertForceToVelocity(
+        return Settings.ConvertForceToVelocity(
             force: rb.velocity);
-
-        return velocity;
     }
 
     public void OnCollisionEnter(Collision collision)

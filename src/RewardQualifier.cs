@@ -64,13 +64,11 @@ public partial class RewardQualifier: ICloneable
     /// </summary>
     public object Clone()
     {
-        var clone = new RewardQualifier()
+        return new RewardQualifier()
         {
             useDifficultyCheck = useDifficultyCheck,
             ObjectiveWinImmediate = ObjectiveWinImmediate,
             difficultyConditions = difficultyConditions,
         };
-
-        return clone;
     }
 }

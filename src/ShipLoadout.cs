@@ -129,9 +129,7 @@ public partial class ShipLoadout
 
 		var shipData = JObject.Parse(json);
 
-		var shipLoadout = FromJObject(shipData);
-
-		return shipLoadout;
+		return FromJObject(shipData);
 	}
 	
 	public JObject AsJObject()
@@ -157,8 +155,7 @@ public partial class ShipLoadout
 			ObjectCreationHandling = ObjectCreationHandling.Replace
 		};
 
-		var shipLoadout = jObj.ToObject<ShipLoadout>(JsonSerializer.Create(jsonSettings));
-		return shipLoadout;
+		return jObj.ToObject<ShipLoadout>(JsonSerializer.Create(jsonSettings));
 	}
 
 	public IEnumerable<ShipSocketEntry> GetAllShelves()

@@ -356,9 +356,7 @@ public class TitleMenuServerStatusInfo
         // key.
         LocalizedString localizedString = new LocalizedString("Connection_State", status);
 
-        string localizedStatus = localizedString.GetLocalizedString();
-
-        return localizedStatus;
+        return localizedString.GetLocalizedString();
     }
 
     public bool SetConnectionState(SERVER_CONNECTION_STATE state)

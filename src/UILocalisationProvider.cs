@@ -209,8 +209,7 @@ public partial class UILocalizationProvider : MonoBehaviour, ILocalizationProvid
     public string GetLocalised(string key)
     {
         // Returns null when the key has no entry in the table.
-        string value = table.GetEntry(key)?.LocalizedValue;
-        return value;
+        return table.GetEntry(key)?.LocalizedValue;
     }
 
     public string ReplaceTagsInStringWithGamepadDetect(string text)

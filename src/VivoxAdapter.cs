@@ -814,8 +814,7 @@ public partial class VivoxAdapter : IVoipService, IDisposable
 			{
 				RoomConnection.Instance.RoomProperties.Clear();
 				Player player = ThisPlayer.TryGetPlayer();
-				string obj = vivoxPhoton.JoinChannelName(player?.AudioChannel ?? "");
-				RoomConnection.Instance.TrySetRoomProperty(obj, PhotonNetwork.LocalPlayer.ActorNumber);
+				RoomConnection.Instance.TrySetRoomProperty(vivoxPhoton.JoinChannelName(player?.AudioChannel ?? ""), PhotonNetwork.LocalPlayer.ActorNumber);
 				JoinChannels();
 			}
 			Reconnecting = false;

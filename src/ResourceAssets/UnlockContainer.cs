@@ -183,9 +183,7 @@ namespace ResourceAssets
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override bool TryRegisterAsset(UnityEngine.Object targetObject)
         {
-            bool val = base.TryRegisterAsset(targetObject);
-
-            if (val == false)
+            if (!base.TryRegisterAsset(targetObject))
             {
                 return false;
             }

@@ -59,11 +59,10 @@ namespace Client.Player.Interactions
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static ContextInfoInstance CopyWithNewBody(ContextInfo sourceInfo, string newBody)
         {
-            var result = ContextInfoInstance.Create(
+            return ContextInfoInstance.Create(
                 icon: sourceInfo.icon,
                 headerText: sourceInfo.headerTextDefaultable,
                 bodyText: new DefaultableLocalizedString(newBody, sourceInfo.bodyTextDefaultable.localizedHash));
-            return result;
         }
 
         public DefaultableLocalizedString HeaderDefaultableLocalizedString { [MethodImpl(MethodImplOptions.NoInlining)] get => this.headerTextDefaultable; }

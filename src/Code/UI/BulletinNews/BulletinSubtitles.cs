@@ -20,8 +20,7 @@ namespace Code.UI.BulletinNews
         public void Hide()
         {
             // Unity's == null also catches a destroyed component, which can happen in edit mode.
-            bool flag = this == null || this.subtitleText == null;
-            if (flag)
+            if (this == null || this.subtitleText == null)
                 return;
             this.subtitleText.text = "";
             this.subtitleRoot.SetActive(false);
@@ -30,8 +29,7 @@ namespace Code.UI.BulletinNews
         public void UpdateSubtitles(string voiceKey)
         {
             // An empty key leaves the current subtitle as it is.
-            bool flag2 = string.IsNullOrEmpty(voiceKey);
-            if (flag2)
+            if (string.IsNullOrEmpty(voiceKey))
                 return;
             // Looks up the voice key in the string table.
             this.subtitleText.SetText(this.voiceSubtitleStringTable.GetTable().GetEntry(voiceKey).GetLocalizedString());
