@@ -132,8 +132,7 @@ namespace UnityEngine
             }
             catch (MissingMethodException)
             {
-                Object o = (Object)FormatterServices.GetUninitializedObject(type);
-                return o;
+                return (Object)FormatterServices.GetUninitializedObject(type);
             }
         }
 

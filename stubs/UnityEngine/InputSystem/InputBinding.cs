@@ -166,10 +166,9 @@ namespace UnityEngine.InputSystem
         public string ToDisplayString(out string deviceLayoutName, out string controlPath, DisplayStringOptions options = default, InputControl control = null)
         {
             var pathToShow = (options & DisplayStringOptions.IgnoreBindingOverrides) != 0 ? m_Path : effectivePath;
-            var text = InputControlPath.ToHumanReadableString(pathToShow, out deviceLayoutName, out controlPath,
+            return InputControlPath.ToHumanReadableString(pathToShow, out deviceLayoutName, out controlPath,
                 (options & DisplayStringOptions.DontOmitDevice) != 0 ? InputControlPath.HumanReadableStringOptions.None : InputControlPath.HumanReadableStringOptions.OmitDevice,
                 control);
-            return text;
         }
 
         public bool Equals(InputBinding other)
