@@ -114,7 +114,7 @@ partial class NavigatorVE
 			Vector2 value = ctx.ReadValue<Vector2>();
 
 			// see if its not moving
-			if (value.magnitude < 0.6f)
+			if (value.magnitude < _stickMoveThreshold)
 			{
 				OnMoveCancelled();
 				return;

@@ -436,7 +436,7 @@ public partial class PhotonService : PunSingleton<PhotonService>, IOnEventCallba
     }
 
     /// <summary>
-    /// Falls back to 6, the same as MaxPlayers, when the room never stored a limit. A non-int value
+    /// Falls back to MaxPlayers when the room never stored a limit. A non-int value
     /// would make the cast throw.
     /// </summary>
     public int GetCurrentPlayerLimit()
@@ -444,7 +444,7 @@ public partial class PhotonService : PunSingleton<PhotonService>, IOnEventCallba
         if (!PhotonNetwork.CurrentRoom.CustomProperties.TryGetValue(RoomVariable.PlayerLimit, out var value) || value == null)
         {
             Debug.Log("PlayerLimit: " + value);
-            return 6;
+            return MaxPlayers;
         }
 
         Debug.Log("PlayerLimit: " + value);

@@ -92,19 +92,19 @@ public partial class SettingScreen : SettingFunction
     }
 
     /// <summary>
-    /// Slot numbers here must match the ID_ constants declared above.
+    /// Each setting is read from its slot, the ID_ constant named after it.
     /// </summary>
-    public StringListSetting Monitor => GetSetting<StringListSetting>(0);
+    public StringListSetting Monitor => GetSetting<StringListSetting>(ID_MONITOR);
 
-    public StringListSetting ScreenMode => GetSetting<StringListSetting>(1);
+    public StringListSetting ScreenMode => GetSetting<StringListSetting>(ID_SCREEN_MODE);
 
-    public StringListSetting Resolution => GetSetting<StringListSetting>(3);
+    public StringListSetting Resolution => GetSetting<StringListSetting>(ID_RESOLUTION);
 
-    public StringListSetting RefreshRate => GetSetting<StringListSetting>(4);
+    public StringListSetting RefreshRate => GetSetting<StringListSetting>(ID_REFRESH_RATE);
 
-    public StringListSetting VSync => GetSetting<StringListSetting>(2);
+    public StringListSetting VSync => GetSetting<StringListSetting>(ID_VSYNC);
 
-    public IntSetting TargetFramerate => GetSetting<IntSetting>(5);
+    public IntSetting TargetFramerate => GetSetting<IntSetting>(ID_TARGET_FRAMERATE);
 
     /// <summary>
     /// The display list is filled before the resolution list, because resolutions are looked up for

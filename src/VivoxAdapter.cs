@@ -298,7 +298,7 @@ public partial class VivoxAdapter : IVoipService, IDisposable
 			// connected. The volume is -50 when muted and 10 otherwise.
 			if (!channelUsers[participant.ChannelName].ContainsValue(participant) || !(participant.ChannelName == ThisPlayer.AudioChannel) || Status != IVoipService.VoiceChatConnectionState.Connected)
 				return;
-			vivoxPhoton.SetVoiceVolume(participant.PlayerId.Substring("player.".Length), participant.IsMuted ? -50 : 10);
+			vivoxPhoton.SetVoiceVolume(participant.PlayerId.Substring("player.".Length), participant.IsMuted ? MUTE_VOLUME : 10);
 		}
 		finally
 		{
@@ -418,7 +418,7 @@ public partial class VivoxAdapter : IVoipService, IDisposable
 			Profiler.BeginSample("VivoxAdapter - MuteVoice");
 			// The volume is applied even when no participant is found, for example before the
 			// channel is joined.
-			vivoxPhoton.SetVoiceVolume(playerID, mute ? -50 : 10);
+			vivoxPhoton.SetVoiceVolume(playerID, mute ? MUTE_VOLUME : 10);
 			string key = playerID;
 			VivoxParticipant participant = GetParticipant(joinedAudioChannel, playerID);
 			if (participant != null)
