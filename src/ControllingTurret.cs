@@ -53,9 +53,9 @@ using UnityEngine.Serialization;
             base.Awake();
             localPlayer = (LocalPlayer)CgGame.Player;
             _networkTransformMonitor = m_Character.GetComponent<CustomPunCharacterTransformMonitor>();
-            _listeners.Register(CgServer.InCharacterSelect, (Action)(() => {
+            _listeners.Register(CgServer.InCharacterSelect, () => {
                 m_CharacterLocomotion.TryStopAbility(this);
-            }));
+            });
             turretChair.OnPlayerConnected += TurretChair_OnPlayerConnected;
             turretChair.OnPlayerDebounced += TurretChair_OnPlayerDisconnected;
             turretChair.OnPlayerDisconnected += TurretChair_OnPlayerDisconnected;
@@ -121,8 +121,8 @@ using UnityEngine.Serialization;
             startData = IUseStartData.NextStart();
             EventManager.Dispatch(FirstTimeUseCompleteTask.Id, FirstTimeUseTaskCompleteType.TurretEnter);
 
-            var turret = turretChair.turret as Turret;
-            if (!turret) turret = turretChair.turret.PitchPart as Turret;
+            var turret = turretChair.turret;
+            if (!turret) turret = turretChair.turret.PitchPart;
             PointerCrosshairUIController.instance.Setup(turret, () =>
             {
                 if (localPlayer.AttachedSpacecraft is NPCSpaceCraft ||

@@ -92,7 +92,7 @@ public class SurvivorQuestManager : QuestTypeManager, IPunObservable
 			return;
 		}
 
-		currentSectorLevelOverride = int2(clamp((int)LevelMin(currentSectorLevelOverride) + 1, 1, 30000), clamp((int)LevelMax(currentSectorLevelOverride).RoundToNearest(2) + 2, 1, 30000));
+		currentSectorLevelOverride = int2(clamp(LevelMin(currentSectorLevelOverride) + 1, 1, 30000), clamp(LevelMax(currentSectorLevelOverride).RoundToNearest(2) + 2, 1, 30000));
 		UpdateSectorSpawnLevel();
 	}
 	
