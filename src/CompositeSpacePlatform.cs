@@ -7,7 +7,7 @@ using Gameplay.Defects;
 using Gameplay.Power;
 using Gameplay.Ship.VoidJump;
 using Gameplay.SpacePlatforms;
-using Opsive.UltimateCharacterController.AddOns.Multiplayer.PhotonPUN;
+using Opsive.UltimateCharacterController.AddOns.Multiplayer.PhotonPun;
 using Photon.Pun;
 using UI;
 using UI.Ping;

@@ -1,7 +1,7 @@
 using System.Runtime.CompilerServices;
 using SYSALIN.Game.Player;
 using Opsive.UltimateCharacterController;
-using Opsive.UltimateCharacterController.AddOns.Multiplayer.PhotonPUN;
+using Opsive.UltimateCharacterController.AddOns.Multiplayer.PhotonPun;
 using Opsive.UltimateCharacterController.Character;
 using Opsive.UltimateCharacterController.Items;
 using ResourceAssets;

@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using Cinemachine.Utility;
 using SYSALIN.Game;
-using Opsive.UltimateCharacterController.AddOns.Multiplayer.PhotonPUN;
+using Opsive.UltimateCharacterController.AddOns.Multiplayer.PhotonPun;
 using Photon.Pun;
 using Photon.Realtime;
 using PlayFab;

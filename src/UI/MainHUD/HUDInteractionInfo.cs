@@ -5,7 +5,7 @@ using SYSALIN.Client.Player.Interactions;
 using SYSALIN.Network;
 using Client.Player.Interactions;
 using Gameplay.Helm;
-using Opsive.UltimateCharacterController.AddOns.Multiplayer.PhotonPUN;
+using Opsive.UltimateCharacterController.AddOns.Multiplayer.PhotonPun;
 using Sirenix.OdinInspector;
 using Sirenix.Utilities;
 using UI.Core;

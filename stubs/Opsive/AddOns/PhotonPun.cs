@@ -298,16 +298,3 @@ namespace Opsive.UltimateCharacterController.AddOns.Multiplayer.PhotonPun.Game
         }
     }
 }
-
-namespace Opsive.UltimateCharacterController.AddOns.Multiplayer.PhotonPUN
-{
-    /// <summary>
-    /// The network identity of a character under PUN (on this machine: always the local, authoritative player).
-    /// </summary>
-    public class PunNetworkInfo : Photon.Pun.MonoBehaviourPun, Opsive.Shared.Networking.INetworkInfo
-    {
-        public bool IsServer() { return true; }
-        public bool IsLocalPlayer() { return true; }
-        public bool HasAuthority() { return true; }
-    }
-}

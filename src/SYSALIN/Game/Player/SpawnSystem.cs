@@ -8,7 +8,7 @@ using ExitGames.Client.Photon;
 using UnityEngine;
 using ResourceAssets;
 using SYSALIN.Network;
-using Opsive.UltimateCharacterController.AddOns.Multiplayer.PhotonPUN;
+using Opsive.UltimateCharacterController.AddOns.Multiplayer.PhotonPun;
 using ThirdPersonController = Opsive.UltimateCharacterController.ThirdPersonController;
 
 namespace SYSALIN.Game.Player

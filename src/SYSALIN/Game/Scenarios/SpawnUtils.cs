@@ -11,7 +11,7 @@ using SYSALIN.Game.SpaceObjects;
 using SYSALIN.Game.SpaceObjects.Controllers.ImpulseJumping;
 using SYSALIN.Input;
 using SYSALIN.Objects;
-using Opsive.UltimateCharacterController.AddOns.Multiplayer.PhotonPUN;
+using Opsive.UltimateCharacterController.AddOns.Multiplayer.PhotonPun;
 using SYSALIN.Game.Scenarios.Actions;
 
 namespace SYSALIN.Game.Scenarios

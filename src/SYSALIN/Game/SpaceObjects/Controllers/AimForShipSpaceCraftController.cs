@@ -1,7 +1,7 @@
 using SYSALIN.Space;
 using Gameplay;
 using Gameplay.Damage;
-using Opsive.UltimateCharacterController.AddOns.Multiplayer.PhotonPUN;
+using Opsive.UltimateCharacterController.AddOns.Multiplayer.PhotonPun;
 using Photon.Pun;
 #if UNITY_EDITOR
 using UnityEditor;

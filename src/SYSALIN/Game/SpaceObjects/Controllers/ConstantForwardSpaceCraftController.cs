@@ -1,5 +1,5 @@
 using ExitGames.Client.Photon;
-using Opsive.UltimateCharacterController.AddOns.Multiplayer.PhotonPUN;
+using Opsive.UltimateCharacterController.AddOns.Multiplayer.PhotonPun;
 using Photon.Pun;
 using UnityEngine;
 
