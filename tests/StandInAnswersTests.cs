@@ -166,7 +166,7 @@ public class StandInAnswersTests
         go.SetActive(true);
         Engine.RunFrames(3);
         var button = doc.rootVisualElement.Q("FabricateTab").Q<Button>("BTN_Action");
-        module.Socket.InsertImmediate(FabricatorJob33Tests.Carryable(blueprint), true);
+        module.Socket.InsertImmediate(FabricatorTabsTests.Carryable(blueprint), true);
 
         ui.OnPrev(default);
         ui.OnPrev(default);

@@ -92,12 +92,12 @@ public class UiJobsLeftoverTests
         Assert.Equal(TerminalScreen.EScreen.Cart, screens[screens.Count - 1]);
 
         var button = doc.rootVisualElement.Q("FabricateTab").Q<Button>("BTN_Action");
-        module.Socket.TryInsertCarryable(FabricatorJob33Tests.Carryable(dear));
+        module.Socket.TryInsertCarryable(FabricatorTabsTests.Carryable(dear));
         Click(button);
         Assert.Empty(terminal.BlueprintQueue);
 
         module.Socket.TryReleaseCarryable();
-        module.Socket.TryInsertCarryable(FabricatorJob33Tests.Carryable(blueprint));
+        module.Socket.TryInsertCarryable(FabricatorTabsTests.Carryable(blueprint));
         Click(button);
         Assert.Equal(1, terminal.BlueprintQueue[blueprint]);
 
