@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Issue 53's device jobs (ui-code-client-root): the auto-shooting turret (47).
+/// The device jobs of ui-code-client-root: the auto-shooting turret (47).
 /// </summary>
 [Collection("Engine")]
 public class AutoTurretTests

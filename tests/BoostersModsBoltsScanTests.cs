@@ -13,8 +13,8 @@ using UnityEngine.InputSystem;
 using Xunit;
 
 /// <summary>
-/// Jobs of the ship and space part (sysalin-ship-space-game) tried again on issue 44's second
-/// pass, each from its entry.
+/// Jobs of the ship and space part (sysalin-ship-space-game) tried again, each from its
+/// entry.
 /// </summary>
 [Collection("Engine")]
 public class BoostersModsBoltsScanTests

@@ -18,7 +18,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs whose files came in with wave 12: power breakers (gameplay job 11), NPC roaming (gameplay job 32), the
+/// Power breakers (gameplay job 11), NPC roaming (gameplay job 32), the
 /// helm's tactical scan (gameplay job 9), the enemy spawn director (gameplay job 36),
 /// the HUD shell's extended info (ui-code-client-root job 15), the bulletin news
 /// list (ui-code-client-root job 39), localized text's tags (ui-code-client-root job 13), hazard volumes (gameplay job 22).

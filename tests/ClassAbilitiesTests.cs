@@ -7,7 +7,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Issue 64, job 46: the class-ability key starts repair instinct, which recharges a container on
+/// Job 46: the class-ability key starts repair instinct, which recharges a container on
 /// the ground beside the player until its duration ends (a second press while it runs changes
 /// nothing), and empower weapon, whose fire-rate buff
 /// lasts as long as it runs.

@@ -7,7 +7,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs whose files came in with wave 16: the clone tube (ui-code-client-root job 40).
+/// The clone tube (ui-code-client-root job 40).
 /// </summary>
 [Collection("Engine")]
 public class CloneTubeTests

@@ -12,7 +12,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// SYSALIN core's jobs of issue 43, each through the gap that stopped it, from its entry.
+/// SYSALIN core's jobs, each through the gap that stopped it, from its entry.
 /// </summary>
 [Collection("Engine")]
 public class CoreJobGapsTests

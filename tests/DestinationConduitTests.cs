@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Ship jobs 1-20, fourth pass: the void drive's destination as the pilot's choice reaches the
+/// Ship jobs 1-20: the void drive's destination as the pilot's choice reaches the
 /// jump system, and the power grid switched on after its conduits are laid.
 /// </summary>
 [Collection("Engine")]

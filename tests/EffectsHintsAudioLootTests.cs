@@ -22,7 +22,7 @@ using UnityEngine.UIElements;
 using Xunit;
 
 /// <summary>
-/// Jobs of wave 9: the player's damage screen effects (job 28), tutorial hints (job 24), the audio
+/// The player's damage screen effects (job 28), tutorial hints (job 24), the audio
 /// settings' apply and save (job 10), voiced subtitles (job 26), and of the gameplay jobs the loot
 /// tables that drops are drawn from (17 and 18) and auxiliary power routing (15).
 /// </summary>

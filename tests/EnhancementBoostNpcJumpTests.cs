@@ -6,8 +6,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Gameplay jobs of issue 45, second pass, from their entries: the gaps that showed once the
-/// first pass's were mended.
+/// Gameplay jobs from their entries: the gaps that showed once the earlier ones were
+/// mended.
 /// </summary>
 [Collection("Engine")]
 public class EnhancementBoostNpcJumpTests

@@ -16,7 +16,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs of wave 10: the fabricator's print and recycle (gameplay job 20), the gunner's weapon
+/// The fabricator's print and recycle (gameplay job 20), the gunner's weapon
 /// control screen (sysalin-core J26) and composite space platforms assembled from nodes
 /// (ui-code-client-root job 49).
 /// </summary>

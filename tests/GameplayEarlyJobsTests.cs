@@ -8,7 +8,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Gameplay jobs 1 to 20 (issue 33): turrets built from a design, crewed, aimed and fired, their
+/// Gameplay jobs 1 to 20: turrets built from a design, crewed, aimed and fired, their
 /// ammunition, and the player's perks.
 /// </summary>
 [Collection("Engine")]

@@ -10,7 +10,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Gameplay jobs of issue 45 from their entries: the mended gaps of the scan lock, the gates,
+/// Gameplay jobs from their entries: the mended gaps of the scan lock, the gates,
 /// defects, enhancements, atmosphere, quests, NPC volleys and jumps, the chat and the wheel.
 /// </summary>
 [Collection("Engine")]

@@ -9,7 +9,7 @@ using UnityEngine.InputSystem;
 using Xunit;
 
 /// <summary>
-/// SYSALIN core's jobs of issue 50, each through its mended gap, from the job's entry.
+/// SYSALIN core's jobs, each through its mended gap, from the job's entry.
 /// </summary>
 [Collection("Engine")]
 public class GizmoHelmMixLightsTests

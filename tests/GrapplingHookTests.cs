@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Issue 59, job 46: the grappling hook fired by the class-ability key flies each physics step,
+/// Job 46: the grappling hook fired by the class-ability key flies each physics step,
 /// stops on the hull it hits and pulls the player towards it, lets go when its lifetime runs out,
 /// and then a second hook fires.
 /// </summary>

@@ -16,7 +16,7 @@ using UnityEngine.UIElements;
 using Xunit;
 
 /// <summary>
-/// UI jobs, third wave: hosting a Photon room, a platform invite, the in-game menu key, the
+/// UI jobs: hosting a Photon room, a platform invite, the in-game menu key, the
 /// class-ability key.
 /// </summary>
 public class HostInviteMenuKeyTests

@@ -13,7 +13,7 @@ using UnityEngine.UIElements;
 using Xunit;
 
 /// <summary>
-/// Issue 46, the rest: the jobs of shared/jobs/ui-code-client-root.md, each from its entry.
+/// The jobs of shared/jobs/ui-code-client-root.md, each from its entry.
 /// </summary>
 [Collection("Engine")]
 public class HostShadowsCarryPanelTests

@@ -10,7 +10,7 @@ using Xunit;
 using Random = System.Random;
 
 /// <summary>
-/// Jobs whose files came in with wave 14: run progression's supplies (ui-code-client-root job 45),
+/// Run progression's supplies (ui-code-client-root job 45),
 /// the hub's ship selection (35), camera shakes (51), hosting a preserved session (9), the block
 /// list (7), NPC void rifts (gameplay job 35) and remote emotes (ui 22); and the quest objectives'
 /// sector roles that the generators hand to the game (gameplay job 25).

@@ -11,7 +11,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs of wave 11: hull damage opening breaches and their repair (sysalin-ship-space-game job 13)
+/// Hull damage opening breaches and their repair (sysalin-ship-space-game job 13)
 /// and shared pings with their clear conditions (ui-code-client-root job 21).
 /// </summary>
 [Collection("Engine")]

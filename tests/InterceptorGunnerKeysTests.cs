@@ -7,7 +7,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Issue 51: the interceptor's targets, the NPC interceptor's turn-around and the gunner's keys.
+/// The interceptor's targets, the NPC interceptor's turn-around and the gunner's keys.
 /// </summary>
 [Collection("Engine")]
 public class InterceptorGunnerKeysTests

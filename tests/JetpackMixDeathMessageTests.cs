@@ -6,7 +6,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// SYSALIN core's jobs of issue 43, second pass: each further gap, from the job's entry.
+/// SYSALIN core's jobs, each through a gap found once the earlier ones were mended, from the job's
+/// entry.
 /// </summary>
 [Collection("Engine")]
 public class JetpackMixDeathMessageTests

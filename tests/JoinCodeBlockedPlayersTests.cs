@@ -9,7 +9,7 @@ using UnityEngine.UIElements;
 using Xunit;
 
 /// <summary>
-/// Issue 71, UI 4: the main menu's join panel's join-with-code prompt and blocked-players window,
+/// UI 4: the main menu's join panel's join-with-code prompt and blocked-players window,
 /// as the menu scene holds them (ui-code-client-root job 4).
 /// </summary>
 [Collection("Engine")]

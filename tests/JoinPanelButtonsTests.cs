@@ -3,7 +3,7 @@ using UnityEngine.UIElements;
 using Xunit;
 
 /// <summary>
-/// Issue 67: the join buttons of the title menu and the main menu open the join panel
+/// The join buttons of the title menu and the main menu open the join panel
 /// (ui-code-client-root job 3).
 /// </summary>
 [Collection("Engine")]

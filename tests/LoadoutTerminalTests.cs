@@ -5,8 +5,8 @@ using UnityEngine.UIElements;
 using Xunit;
 
 /// <summary>
-/// Issue 71: the personal loadout terminal's emotes panel on leaving the terminal
-/// (ui-code-client-root job 34); issue 76: the ship loadout terminal's lists and pick (job 35).
+/// The personal loadout terminal's emotes panel on leaving the terminal
+/// (ui-code-client-root job 34); the ship loadout terminal's lists and pick (job 35).
 /// </summary>
 [Collection("Engine")]
 public class LoadoutTerminalTests

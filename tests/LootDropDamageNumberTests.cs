@@ -9,7 +9,7 @@ using UnityEngine.UIElements;
 using Xunit;
 
 /// <summary>
-/// Jobs whose files came in with wave 15: loot dropped by destroyed NPCs (gameplay job 17), area
+/// Loot dropped by destroyed NPCs (gameplay job 17), area
 /// loot in stations and wrecks (gameplay job 18), hit feedback (ui-code-client-root job 27) and
 /// the mission tracker (ui-code-client-root job 25).
 /// </summary>

@@ -10,7 +10,7 @@ using UnityEngine.UIElements;
 using Xunit;
 
 /// <summary>
-/// Issue 71: the main menu's host panel names the hosted game and makes it private, and its join
+/// The main menu's host panel names the hosted game and makes it private, and its join
 /// panel lists the server's rooms (ui-code-client-root jobs 3 and 4).
 /// </summary>
 [Collection("Engine")]
@@ -173,7 +173,7 @@ public class MainMenuHostJoinPanelsTests
     }
 
     /// <summary>
-    /// Issue 80: the title's join panel lists the rooms in rows; once the join-code prompt has been
+    /// The title's join panel lists the rooms in rows; once the join-code prompt has been
     /// opened and cancelled and the list is laid out again, a room that came to the server shows
     /// among the rows after a refresh.
     /// </summary>

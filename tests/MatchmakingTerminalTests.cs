@@ -14,7 +14,7 @@ using UnityEngine.UIElements;
 using Xunit;
 
 /// <summary>
-/// Issue 71, UI 4: browsing and joining from the hub's matchmaking terminal, as its scene holds it
+/// UI 4: browsing and joining from the hub's matchmaking terminal, as its scene holds it
 /// (ui-code-client-root job 4).
 /// </summary>
 [Collection("Engine")]

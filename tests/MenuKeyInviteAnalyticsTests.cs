@@ -14,7 +14,7 @@ using UnityEngine.UIElements;
 using Xunit;
 
 /// <summary>
-/// Issue 52: analytics that skip what they can't send (UI job 31), the invite popup's sender (UI
+/// Analytics that skip what they can't send (UI job 31), the invite popup's sender (UI
 /// job 7) and the in-game menu's states (UI job 8).
 /// </summary>
 [Collection("Engine")]

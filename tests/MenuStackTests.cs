@@ -4,7 +4,7 @@ using UnityEngine.UIElements;
 using Xunit;
 
 /// <summary>
-/// Issue 62: the title menu and the settings screen as the menu stack opens them
+/// The title menu and the settings screen as the menu stack opens them
 /// (ui-code-client-root jobs 2, 3 and 10).
 /// </summary>
 [Collection("Engine")]

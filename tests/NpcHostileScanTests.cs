@@ -8,7 +8,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Issue 77, gameplay jobs 31 and 32: an orbiting and a patrolling NPC scan as they fly and send a
+/// Gameplay jobs 31 and 32: an orbiting and a patrolling NPC scan as they fly and send a
 /// HostileDetectedSignal for an enemy within their search radius, not for one outside it.
 /// </summary>
 [Collection("Engine")]

@@ -8,7 +8,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The NPC jobs left after the first passes: reinforcements spawning their units, NPC weapons
+/// The NPC jobs left: reinforcements spawning their units, NPC weapons
 /// firing their volleys, and the other late NPC and gameplay jobs, through the game's own classes as
 /// a scene holds them.
 /// </summary>

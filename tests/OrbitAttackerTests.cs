@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Issue 72, gameplay jobs 31 and 32: an orbit attacker circles its target while it fires, and an
+/// Gameplay jobs 31 and 32: an orbit attacker circles its target while it fires, and an
 /// orbit command flies round the target at its orbitRadius, a new target on an orbit of its own.
 /// </summary>
 [Collection("Engine")]

@@ -7,7 +7,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Issue 72, gameplay jobs 32 and 33: an orbit ends when its target is destroyed, and a
+/// Gameplay jobs 32 and 33: an orbit ends when its target is destroyed, and a
 /// stat-modifying orbiter's channelled modifier reaches an ally in range and comes off again.
 /// </summary>
 [Collection("Engine")]

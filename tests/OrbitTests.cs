@@ -6,8 +6,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Issue 68, gameplay job 32: an NPC ordered to orbit an object flies around it, within 15 m of
-/// its orbitRadius (issue 72).
+/// Gameplay job 32: an NPC ordered to orbit an object flies around it, within 15 m of
+/// its orbitRadius.
 /// </summary>
 [Collection("Engine")]
 public class OrbitTests

@@ -8,8 +8,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs of the ship and space part (sysalin-ship-space-game) whose gaps issue 51 mends, each
-/// from its entry.
+/// Jobs of the ship and space part (sysalin-ship-space-game), each through its mended
+/// gap, from its entry.
 /// </summary>
 [Collection("Engine")]
 public class OreWarningTests

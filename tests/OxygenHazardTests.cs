@@ -10,7 +10,7 @@ using UnityEngine.Rendering;
 using Xunit;
 
 /// <summary>
-/// Ui-code-client-root job 28, environmental hazards (issue 59): oxygen in the rooms of a platform.
+/// Ui-code-client-root job 28, environmental hazards: oxygen in the rooms of a platform.
 /// </summary>
 [Collection("Engine")]
 public class OxygenHazardTests

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Issue 72, gameplay job 32: a patroller whose loopPatrolRoute is set starts its route again
+/// Gameplay job 32: a patroller whose loopPatrolRoute is set starts its route again
 /// once every waypoint has been visited.
 /// </summary>
 [Collection("Engine")]

@@ -7,7 +7,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Issue 68, gameplay job 32: a patroller heads for the nearest of its waypoints, orbits it for
+/// Gameplay job 32: a patroller heads for the nearest of its waypoints, orbits it for
 /// timeToOrbitAroundWaypoint and then travels to the next one.
 /// </summary>
 [Collection("Engine")]

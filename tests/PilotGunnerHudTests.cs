@@ -8,7 +8,7 @@ using UnityEngine.UIElements;
 using Xunit;
 
 /// <summary>
-/// Jobs whose files came in with wave 16: the pilot and gunner HUD (ui-code-client-root job 19).
+/// The pilot and gunner HUD (ui-code-client-root job 19).
 /// </summary>
 [Collection("Engine")]
 public class PilotGunnerHudTests

@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Ship, space and game jobs 21-40 (sysalin-ship-space-game) left by the wave 3 tests: the
+/// Ship, space and game jobs 21-40 (sysalin-ship-space-game) left by RadiationTrackingSwarmTests: the
 /// swarm's flight after its first think (25), the hazard warnings' way to the crew (21, 40) and
 /// the scanners' scan of the crew's ship (39), the jetpack outside the ship (27) and the
 /// scenario's portrait messages (36).

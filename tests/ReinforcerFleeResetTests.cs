@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Issue 68, gameplay job 34: a reinforcer starts to flee once its enemy comes within
+/// Gameplay job 34: a reinforcer starts to flee once its enemy comes within
 /// SummonDistance, and a new attack with the enemy far away does not carry the old flight over.
 /// </summary>
 [Collection("Engine")]

@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Issue 63, gameplay job 34: a reinforcer ordered against an enemy within its SummonDistance
+/// Gameplay job 34: a reinforcer ordered against an enemy within its SummonDistance
 /// flees from it while summoning, or stands still when it is set to.
 /// </summary>
 [Collection("Engine")]

@@ -14,7 +14,7 @@ using UnityEngine.UIElements;
 using Xunit;
 
 /// <summary>
-/// Jobs whose files came in with wave 15: text chat (gameplay job 37), context info, prompts and
+/// Text chat (gameplay job 37), context info, prompts and
 /// reticle (ui-code-client-root job 23) and the screen effects of environmental hazards (28).
 /// </summary>
 [Collection("Engine")]

@@ -13,7 +13,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The files of issue 41 brought in for the hub's quest start (gameplay 27, core J33), enemy waves
+/// The files brought in for the hub's quest start (gameplay 27, core J33), enemy waves
 /// (ship 34) and scenario NPC orders (ship 35), run from their entries.
 /// </summary>
 [Collection("Engine")]

@@ -11,7 +11,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs whose files came in with wave 13: applying the screen settings (ui-code-client-root job 11),
+/// Applying the screen settings (ui-code-client-root job 11),
 /// the survivor quest's generation (gameplay job 25), the quest manager's objective and failure
 /// messages (gameplay job 26), the hub's quest selection (gameplay job 27) and projectile damage
 /// batched to the host (ui-code-client-root job 47).

@@ -7,7 +7,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Issue 63, core job J05: the session's results carry the quest result the game ended with.
+/// Core job J05: the session's results carry the quest result the game ended with.
 /// </summary>
 [Collection("Engine")]
 public class SessionResultsTests

@@ -11,7 +11,7 @@ using UnityEngine.UIElements;
 using Xunit;
 
 /// <summary>
-/// Issue 52: the settings screen's tabs and the saved display settings (ui-code-client-root jobs
+/// The settings screen's tabs and the saved display settings (ui-code-client-root jobs
 /// 10 and 11), the voice chat's microphone after unmuting and the chat's word censoring (job 14).
 /// </summary>
 [Collection("Engine")]
@@ -92,7 +92,7 @@ public class SettingsMenuTests
     }
 
     /// <summary>
-    /// Job 10 (issue 58): word censoring switched off and a mouse sensitivity raised to 2.5 are
+    /// Job 10: word censoring switched off and a mouse sensitivity raised to 2.5 are
     /// applied; Restore then shows and saves the defaults, which the next load reads back.
     /// </summary>
     [Fact]
@@ -116,7 +116,7 @@ public class SettingsMenuTests
     }
 
     /// <summary>
-    /// Job 10 (issue 58): a row made by the tab layout shows its name, and the tooltip controller
+    /// Job 10: a row made by the tab layout shows its name, and the tooltip controller
     /// puts its setting's tooltip on it.
     /// </summary>
     [Fact]

@@ -13,7 +13,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Gaps that many jobs share (issue 28, points 1, 2, 3 and 6): the state values behind doors and
+/// Gaps that many jobs share: the state values behind doors and
 /// switches, socket inserts on the host, the player's profile collections, and first-commit code
 /// whose meaning had changed.
 /// </summary>

@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Issue 58, core job J05: a failed analytics event is sent again with its header.
+/// Core job J05: a failed analytics event is sent again with its header.
 /// </summary>
 [Collection("Engine")]
 public class SignedInAnalyticsResendTests

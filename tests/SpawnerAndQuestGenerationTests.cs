@@ -9,7 +9,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Gameplay jobs 21-40, third pass: the spawn director's profiles, unit tracking and limiters, and
+/// Gameplay jobs 21-40: the spawn director's profiles, unit tracking and limiters, and
 /// quest generation, through the game's own classes as a scene holds them.
 /// </summary>
 [Collection("Engine")]

@@ -18,7 +18,7 @@ using UnityEngine.UIElements;
 using Xunit;
 
 /// <summary>
-/// Jobs whose result or error path hangs on an answer of the engine or Photon (issue 40): the
+/// Jobs whose result or error path hangs on an answer of the engine or Photon: the
 /// serializer leaves a RaycastHit[] null, the server refuses a room it does not hold, a hidden
 /// element gets no click, and an unknown resource loads as null.
 /// </summary>

@@ -15,7 +15,7 @@ using UnityEngine.InputSystem;
 using Xunit;
 
 /// <summary>
-/// Issue 26: the points where a job asks a stand-in about the scene (a view ray, a radius, a trigger, a GUI click, an
+/// The points where a job asks a stand-in about the scene (a view ray, a radius, a trigger, a GUI click, an
 /// event's end, the lobby's rooms) and now gets the scene's answer, each through the project's code at that point.
 /// </summary>
 [Collection("Engine")]

@@ -7,7 +7,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Issue 72, gameplay job 33: an NPC that modifies its stats while orbiting has the modifier on
+/// Gameplay job 33: an NPC that modifies its stats while orbiting has the modifier on
 /// while it is within orbit range of its target, and off again once the target has left range.
 /// </summary>
 [Collection("Engine")]

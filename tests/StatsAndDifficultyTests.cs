@@ -3,7 +3,7 @@ using Gameplay.Utilities;
 using Xunit;
 
 /// <summary>
-/// The stats and difficulty pieces that came in with the space cluster's foundations: modifiable
+/// The stats and difficulty pieces: modifiable
 /// values recomputed from their base and enabled modifiers, and the difficulty state built from a
 /// config.
 /// </summary>

@@ -6,7 +6,7 @@ using UnityEngine.UIElements;
 using Xunit;
 
 /// <summary>
-/// The job whose files came in with wave 16: the main menu's host panel, solo play and region
+/// The main menu's host panel, solo play and region
 /// choice (ui-code-client-root job 3).
 /// </summary>
 [Collection("Engine")]
