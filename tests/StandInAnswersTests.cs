@@ -18,7 +18,7 @@ using UnityEngine.UIElements;
 using Xunit;
 
 /// <summary>
-/// Jobs whose result or error path hangs on an answer of the engine or Photon (issue 40): the
+/// Jobs whose result or error path hangs on an answer of the engine or Photon: the
 /// serializer leaves a RaycastHit[] null, the server refuses a room it does not hold, a hidden
 /// element gets no click, and an unknown resource loads as null.
 /// </summary>
@@ -166,7 +166,7 @@ public class StandInAnswersTests
         go.SetActive(true);
         Engine.RunFrames(3);
         var button = doc.rootVisualElement.Q("FabricateTab").Q<Button>("BTN_Action");
-        module.Socket.InsertImmediate(FabricatorJob33Tests.Carryable(blueprint), true);
+        module.Socket.InsertImmediate(FabricatorTabsTests.Carryable(blueprint), true);
 
         ui.OnPrev(default);
         ui.OnPrev(default);
