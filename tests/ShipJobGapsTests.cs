@@ -306,7 +306,7 @@ public class ShipJobGapsTests
         Engine.Reset();
         Rooms.JoinOfflineRoom();
         var container = ScriptableObject.CreateInstance<ResourceAssets.CloneStarObjectContainer>();
-        foreach (var (name, isCraft) in new[] { ("SHIP-ENMY-WAVE44", true), ("CRATE-WAVE44", false) })
+        foreach (var (name, isCraft) in new[] { ("SHIP-ENMY-SPAWNED", true), ("CRATE-SPAWNED", false) })
         {
             var asset = new GameObject(name);
             asset.SetActive(false);
@@ -324,8 +324,8 @@ public class ShipJobGapsTests
                 duration = 5f,
                 spawnReferences = new List<SYSALIN.Game.Scenarios.SpawnReference>
                 {
-                    new SYSALIN.Game.Scenarios.SpawnReference { objectRef = new ResourceAssets.CloneStarObjectRef { guid = GUIDUnion.Parse("SHIP-ENMY-WAVE44") } },
-                    new SYSALIN.Game.Scenarios.SpawnReference { objectRef = new ResourceAssets.CloneStarObjectRef { guid = GUIDUnion.Parse("CRATE-WAVE44") } },
+                    new SYSALIN.Game.Scenarios.SpawnReference { objectRef = new ResourceAssets.CloneStarObjectRef { guid = GUIDUnion.Parse("SHIP-ENMY-SPAWNED") } },
+                    new SYSALIN.Game.Scenarios.SpawnReference { objectRef = new ResourceAssets.CloneStarObjectRef { guid = GUIDUnion.Parse("CRATE-SPAWNED") } },
                 },
                 config = new SYSALIN.Game.Scenarios.WaveCollectionData.WaveConfig { arrivalPositioning = SYSALIN.Game.SpaceObjects.Controllers.ImpulseJumping.ArrivalPositioning.RandomlyInSector, positioningConfig = new SYSALIN.Game.Scenarios.Actions.PositioningConfig() }
             }

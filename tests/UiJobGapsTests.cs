@@ -42,12 +42,12 @@ public class UiJobGapsTests
     public void ADebugLineShowsItsLastValueOnScreen()
     {
         Engine.Reset();
-        ScreenDebug.UpdateDebugLine("wave5-fps", 60);
-        ScreenDebug.UpdateDebugLine("wave5-fps", 58);
+        ScreenDebug.UpdateDebugLine("debug-fps", 60);
+        ScreenDebug.UpdateDebugLine("debug-fps", 58);
         Engine.RunFrames(1);
 
-        Assert.Contains("wave5-fps: 58", GUI.DrawnLabels);
-        Assert.DoesNotContain("wave5-fps: 60", GUI.DrawnLabels);
+        Assert.Contains("debug-fps: 58", GUI.DrawnLabels);
+        Assert.DoesNotContain("debug-fps: 60", GUI.DrawnLabels);
     }
 
     /// <summary>
@@ -98,13 +98,13 @@ public class UiJobGapsTests
         Engine.Reset();
         var emotes = ScriptableObject.CreateInstance<EmoteContainer>();
         var wave = ScriptableObject.CreateInstance<Emote>();
-        wave.name = "W5-WAVE";
+        wave.name = "LOADOUT-WAVE";
         wave.customVoice = new[] { new AudioClip() };
         var mute = ScriptableObject.CreateInstance<Emote>();
-        mute.name = "W5-MUTE";
+        mute.name = "LOADOUT-MUTE";
         emotes.TryRegisterAsset(wave);
         emotes.TryRegisterAsset(mute);
-        var waveDef = emotes.Get(GUIDUnion.Parse("W5-WAVE"));
+        var waveDef = emotes.Get(GUIDUnion.Parse("LOADOUT-WAVE"));
         var vanity = ScriptableObject.CreateInstance<UI.PersonalLoadout.VanityCategoryContainer>();
         vanity.Assets.Add(new UI.PersonalLoadout.VanityCategoryDef
         {
