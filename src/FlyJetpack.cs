@@ -124,7 +124,7 @@ public partial class FlyJetpack : Ability, ISyncAbility
     {
         base.OnDestroy();
 
-        localPlayer.RemoveAjr(ajr);
+        localPlayer.RemoveAbilityStats(ajr);
         localPlayer.onEnable -= EnableInput;
         localPlayer.onDisable -= DisableInput;
 
@@ -170,7 +170,7 @@ public partial class FlyJetpack : Ability, ISyncAbility
         }
 
         // The tag collection is added on every start and removed only in OnDestroy.
-        localPlayer.AddAJR(ajr);
+        localPlayer.AddAbilityStats(ajr);
 
     }
 

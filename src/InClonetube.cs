@@ -59,8 +59,8 @@ public class InClonetube : Ability, IRequiresActivationSource, IInputActionMapRe
         _mayExitCloneTube = false;
         localPlayer.onDisable += DisableInput;
 
-        localPlayer.RemoveAjr("ImRunning");
-        localPlayer.RemoveAjr("ImHovering");
+        localPlayer.RemoveAbilityStats("ImRunning");
+        localPlayer.RemoveAbilityStats("ImHovering");
         // This stun holds while the player is inside; AbilityStopped clears it with
         // TriggerStun(0).
         localPlayer.rollSystem.TriggerStun(10000);

@@ -54,11 +54,11 @@ namespace SYSALIN.Game.Player
         [NonSerialized] public bool HasIRLInput = true;
 
         /// <summary>
-        /// Takes off the action-joined stat collections tagged with the tag of that name.
+        /// Takes off the ability stat collections tagged with the tag of that name.
         /// </summary>
-        public void RemoveAjr(string tagName)
+        public void RemoveAbilityStats(string tagName)
         {
-            ajrs.RemoveAll(collection => collection != null && collection.LocalTags().Exists(tag => tag != null && tag.name == tagName));
+            abilityStats.RemoveAll(collection => collection != null && collection.LocalTags().Exists(tag => tag != null && tag.name == tagName));
         }
     }
 }

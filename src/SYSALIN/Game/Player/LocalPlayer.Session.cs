@@ -53,7 +53,7 @@ namespace SYSALIN.Game.Player
         public bool MenuOpen;
         public readonly List<SYSALIN.Game.Missions.Mission> ActiveMissions = new List<SYSALIN.Game.Missions.Mission>();
         public readonly List<string> RedeemedItems = new List<string>();
-        public readonly List<StatTagCollection> ajrs = new List<StatTagCollection>();
+        public readonly List<StatTagCollection> abilityStats = new List<StatTagCollection>();
 
         public event Action onEnable;
         public event Action onDisable;
@@ -223,17 +223,17 @@ namespace SYSALIN.Game.Player
             LootSpawned = true;
         }
 
-        public void AddAJR(StatTagCollection collection)
+        public void AddAbilityStats(StatTagCollection collection)
         {
-            if (!ajrs.Contains(collection))
+            if (!abilityStats.Contains(collection))
             {
-                ajrs.Add(collection);
+                abilityStats.Add(collection);
             }
         }
 
-        public void RemoveAjr(StatTagCollection collection)
+        public void RemoveAbilityStats(StatTagCollection collection)
         {
-            ajrs.Remove(collection);
+            abilityStats.Remove(collection);
         }
 
         public bool IsBusyEmotting()
