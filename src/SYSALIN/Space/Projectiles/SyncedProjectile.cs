@@ -170,7 +170,7 @@ namespace SYSALIN.Space.Projectiles {
 		/// </summary>
 		public int LifetimeTicks => (int) (Lifetime / World.TICK_RATE);
 
-		public StatTagCollection Stats => eae;
+		public StatTagCollection Stats => stats;
 
 		#endregion
 
@@ -183,7 +183,7 @@ namespace SYSALIN.Space.Projectiles {
 
 		#region Protected
 
-		public readonly StatTagCollection eae = new StatTagCollection();
+		public readonly StatTagCollection stats = new StatTagCollection();
 
 		#endregion
 
