@@ -294,18 +294,18 @@ namespace UI.PersonalLoadout
             // asset's own table.
             var questDrops = new Dictionary<string, float>(resourceAsset.UnlockableBehaviour.BaseDropChances);
             var rarities = new HashSet<RarityType>();
-            foreach(var idql in AccountManager.Instance.Inventory.GetAllObjectsOfType<IDifficultyLevelsHolder>().Where(x => 
+            foreach(var difficultyLevelsHolder in AccountManager.Instance.Inventory.GetAllObjectsOfType<IDifficultyLevelsHolder>().Where(x => 
                 x.GUID != GUIDUnion.zero && (x as IGuidAssetBehaviour).IsUnlocked))
             {
-                foreach(var difficultyLevel in idql.DifficultyLevels)
+                foreach(var difficultyLevel in difficultyLevelsHolder.DifficultyLevels)
                 {
                     rarities.Add(difficultyLevel.ResourceFindModifier.Rarity);
                 }
             }
-            foreach(var idql in AccountManager.Instance.Inventory.GetAllObjectsOfType<IDifficultyLevelsHolder>().Where(x => 
+            foreach(var difficultyLevelsHolder in AccountManager.Instance.Inventory.GetAllObjectsOfType<IDifficultyLevelsHolder>().Where(x => 
                 x.GUID != GUIDUnion.zero && !(x as IGuidAssetBehaviour).IsUnlocked))
             {
-                foreach(var difficultyLevel in idql.DifficultyLevels)
+                foreach(var difficultyLevel in difficultyLevelsHolder.DifficultyLevels)
                 {
                     if((resourceAsset as IGuidAssetBehaviour).IsUnlocked)
                     {
@@ -338,11 +338,11 @@ namespace UI.PersonalLoadout
         {
             var questDrops = new Dictionary<string, float>();
 
-            foreach(var idql in AccountManager.Instance.Inventory.GetAllObjectsOfType<IDifficultyLevelsHolder>().Where(x => x is IGuidAssetBehaviour && 
+            foreach(var difficultyLevelsHolder in AccountManager.Instance.Inventory.GetAllObjectsOfType<IDifficultyLevelsHolder>().Where(x => x is IGuidAssetBehaviour && 
                 x.GUID != GUIDUnion.zero && (x as IGuidAssetBehaviour).IsUnlocked))
             {
-                var qda = GetSourceAndDropChance(cc, idql.RewardGroup.Get(), new Dictionary<RarityType, float> { { rarity, 1f } }, rarity, 1);
-                if(qda != null) questDrops = MergeSourceAndDropChance(questDrops, qda);
+                var sourceDropChances = GetSourceAndDropChance(cc, difficultyLevelsHolder.RewardGroup.Get(), new Dictionary<RarityType, float> { { rarity, 1f } }, rarity, 1);
+                if(sourceDropChances != null) questDrops = MergeSourceAndDropChance(questDrops, sourceDropChances);
             }
 
             return questDrops;
