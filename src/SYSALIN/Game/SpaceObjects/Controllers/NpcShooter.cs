@@ -445,13 +445,13 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
 
         public static Quaternion GetRandomRotation(float angleSpreadVertical, float angleSpreadHorizontal)
         {
-            const float guh = 0.30f;
-            const float guhInv = 1 - guh;
+            const float spreadReduction = 0.30f;
+            const float spreadScale = 1 - spreadReduction;
             float horizontal = Random.value * angleSpreadHorizontal - angleSpreadHorizontal * 0.5f;
             float vertical = Random.value  * angleSpreadVertical - angleSpreadVertical * 0.5f;
             // The spread is scaled by 0.7 (1 − 0.30). A 10° spread gives angles within ±3.5°
             // instead of ±5°.
-            var direction = Quaternion.Euler(vertical * guhInv, horizontal * guhInv, 0);
+            var direction = Quaternion.Euler(vertical * spreadScale, horizontal * spreadScale, 0);
             return direction;
         }
         
