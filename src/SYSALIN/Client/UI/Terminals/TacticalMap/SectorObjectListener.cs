@@ -43,8 +43,8 @@ namespace SYSALIN.Client.UI.Terminals.TacticalMap
         /// <summary>
         /// These keep the handlers added on entry so that exit removes the same ones.
         /// </summary>
-        Action<IBaseObject> fax;
-        Action<IBaseObject> fay;
+        Action<IBaseObject> objectAddedHandler;
+        Action<IBaseObject> objectRemovedHandler;
 
         public void OnLocalGameStateChanged(IState a, IState __)
         {
@@ -54,11 +54,11 @@ namespace SYSALIN.Client.UI.Terminals.TacticalMap
         public void OnSectorEntered(GameSessionSector sector)
         {
             this.sector = sector;
-            fax = OnSectorObjectAdded;
-            fay = OnSectorObjectRemoved;
+            objectAddedHandler = OnSectorObjectAdded;
+            objectRemovedHandler = OnSectorObjectRemoved;
 
-            ObjectAdded += fax;
-            ObjectRemoved += fay;
+            ObjectAdded += objectAddedHandler;
+            ObjectRemoved += objectRemovedHandler;
         }
 
         /// <summary>
@@ -67,11 +67,11 @@ namespace SYSALIN.Client.UI.Terminals.TacticalMap
         /// </summary>
         public void OnSectorExited(GameSessionSector sector)
         {
-            ObjectAdded -= fax;
-            ObjectRemoved -= fay;
+            ObjectAdded -= objectAddedHandler;
+            ObjectRemoved -= objectRemovedHandler;
 
-            fax = null;
-            fay = null;
+            objectAddedHandler = null;
+            objectRemovedHandler = null;
 
             this.sector = null;
         }
