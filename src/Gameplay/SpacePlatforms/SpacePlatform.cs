@@ -47,7 +47,7 @@ namespace Gameplay.SpacePlatforms {
         public Vector3 OnGravityLossForceCarryables = new Vector3(0, 0, 0);
         public Vector3 OnGravityLossForceCharacters = new Vector3(0, 0, 0);
         
-        private Action<Vector3> ctt;
+        private Action<Vector3> onExternalForcePush;
         /// <summary>
         /// Pushes the new gravity state to the controller, every character's behaviours and every
         /// carryable. Forces are only applied when gravity turns on and ApplyForceOnGravityLoss is
@@ -104,14 +104,14 @@ namespace Gameplay.SpacePlatforms {
 
         public event Action<Vector3> OnExternalForcePush {
             add {
-                ctt += value;
+                onExternalForcePush += value;
             }
-            remove { ctt -= value; }
+            remove { onExternalForcePush -= value; }
         }
 
         public void ExternalForcePush(Vector3 force) {
-            ctt?.Invoke(force);
-            UnityEngine.Debug.Log("External force. " + ctt + " " + force);
+            onExternalForcePush?.Invoke(force);
+            UnityEngine.Debug.Log("External force. " + onExternalForcePush + " " + force);
         }
 
         /// <summary>
