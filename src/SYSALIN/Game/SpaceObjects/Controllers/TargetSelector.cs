@@ -213,7 +213,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
             }
 
             Owner owner = Space.Owner.Instance;
-            OrbitObject bestILoveYouTp = null;
+            OrbitObject furthestLinkedTarget = null;
             float highestDist = 0;
             foreach (OrbitObject possibleTarget in this.GetValidOpponents())
             {
@@ -254,12 +254,12 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
                 }
 
                 highestDist = dStar;
-                bestILoveYouTp = possibleTarget;
+                furthestLinkedTarget = possibleTarget;
             }
 
-            if (bestILoveYouTp != null)
+            if (furthestLinkedTarget != null)
             {
-                return bestILoveYouTp;
+                return furthestLinkedTarget;
             }
 
             // When MobileResistance is not available, the local player's ship is taken directly.
