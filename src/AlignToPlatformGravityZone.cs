@@ -55,7 +55,7 @@ public partial class AlignToPlatformGravityZone : AlignToGravityZone
                 !ExcludeRotationOverrides() &&
                 Vector3.SqrMagnitude(customLocomotion.RotationNormal - customLocomotion.rotationNormalPrev) >= 0.001f)
             {
-                RRR(customLocomotion.RotationNormal);
+                RotateToNormal(customLocomotion.RotationNormal);
             }
 
             return;
@@ -96,8 +96,8 @@ public partial class AlignToPlatformGravityZone : AlignToGravityZone
         customLocomotion.RotationNormal = Vector3.Lerp(customLocomotion.RotationNormal, sumeOfAllRotsClone,
             customLocomotion.transRotationRate / 5);
 
-        // Stored for the next frame's relative normals and shared globally so that RRR uses the
-        // same frame.
+        // Stored for the next frame's relative normals and shared globally so that RotateToNormal
+        // uses the same frame.
         transrRotationNormalClone = weightIn.normalized;
         customLocomotion.transrRotationNormalCloneGlobal = transrRotationNormalClone;
 
@@ -105,7 +105,7 @@ public partial class AlignToPlatformGravityZone : AlignToGravityZone
             !ExcludeRotationOverrides() &&
             Vector3.SqrMagnitude(customLocomotion.RotationNormal - customLocomotion.rotationNormalPrev) >= 0.001f)
         {
-            RRR(customLocomotion.RotationNormal);
+            RotateToNormal(customLocomotion.RotationNormal);
         }
     }
 
@@ -113,7 +113,7 @@ public partial class AlignToPlatformGravityZone : AlignToGravityZone
     ///     Rotates the character to align with a target normal.
     /// </summary>
     /// <param name="targetNormal">The desired orientation normal to which the character should align.</param>
-    public void RRR(Vector3 targetNormal) 
+    public void RotateToNormal(Vector3 targetNormal) 
     {
         // Tilt the character toward the target up, then slerp part of the way at the rotation
         // rate.
