@@ -13,7 +13,7 @@ public class VivoxReconnect : IDisposable
     public float[] intervals;
     public int intervalCounter = 0;
 
-    public void RECC()
+    public void StartReconnect()
     {
         coroutineObject.StartCoroutine(ReconnectCoroutine());
     }
