@@ -1146,8 +1146,8 @@ namespace UI.AstralMap
                 // The warper is turned off right away; the terminal is hidden one frame later.
                 if (_voidJumpSystem && _voidJumpSystem._warper)
                     _voidJumpSystem._warper.Deactivate();
-                StartCoroutine(VctSet());
-                IEnumerator VctSet()
+                StartCoroutine(HideTerminalNextFrame());
+                IEnumerator HideTerminalNextFrame()
                 {
                     yield return null;
 
