@@ -12,13 +12,13 @@ namespace Client.Ship.Actor
     /// </summary>
     public partial class BuildBoxActor
     {
-        private DelayedEventRunner _basher;
+        private DelayedEventRunner _delayedEvents;
 
         public GameObject contextInfoGO;
 
         public object target => this.OwningObject?.Target;
 
-        public DelayedEventRunner basher => _basher ??= new DelayedEventRunner(this);
+        public DelayedEventRunner delayedEvents => _delayedEvents ??= new DelayedEventRunner(this);
 
         public VisualEffectRegistry simulation => VisualEffectRegistry.Shared;
     }

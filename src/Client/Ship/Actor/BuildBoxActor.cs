@@ -73,8 +73,8 @@ namespace Client.Ship.Actor
             this._highlightInstance.SetActive(false);
             // Each call draws its own value between 0.01 and 1, so the two initial states are
             // applied separately.
-            basher.AddEvent(() => this.SetRenderState(o.RenderState), Random.Range(0.01f, 1f));
-            basher.AddEvent(() => this.SetButtonState(o.ButtonState), Random.Range(0.01f, 1f));
+            delayedEvents.AddEvent(() => this.SetRenderState(o.RenderState), Random.Range(0.01f, 1f));
+            delayedEvents.AddEvent(() => this.SetButtonState(o.ButtonState), Random.Range(0.01f, 1f));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
