@@ -9,7 +9,7 @@ using UnityEngine.SceneManagement;
 using SYSALIN.UI;
 using Debug = System.Diagnostics.Debug;
 using Hashtable = ExitGames.Client.Photon.Hashtable;
-using Gags = SYSALIN.Game.GameplaySettings;
+using GameplaySettings = SYSALIN.Game.GameplaySettings;
 using ClientState = SYSALIN.Client.ClientState;
 
 namespace SYSALIN.GameLoopStateMachine.GameStates

@@ -16,7 +16,7 @@ using UnityEngine;
 using UnityEngine.Localization.Settings;
 using UnityEngine.SceneManagement;
 using Debug = UnityEngine.Debug;
-using Gags = SYSALIN.Game.GameplaySettings;
+using GameplaySettings = SYSALIN.Game.GameplaySettings;
 using SYSALIN.Ship;
 using SYSALIN.Ship.Modules;
 using Opsive.Shared.Utility;
@@ -67,7 +67,7 @@ namespace SYSALIN.GameLoopStateMachine.GameStates
 
             // Unregistered both in OnExit and in OnDestroy, so a destroyed state leaves no handler
             // behind.
-            EventHandler.RegisterEvent<ClientGameState>(Gags.Instance.EVENTGROUPRECORDCHANGED, OnGameEnded);
+            EventHandler.RegisterEvent<ClientGameState>(GameplaySettings.Instance.EVENTGROUPRECORDCHANGED, OnGameEnded);
 
             DataAnalyticsManager.SendGameStartedEvent(ClientState.GameSession);
             
@@ -117,13 +117,13 @@ namespace SYSALIN.GameLoopStateMachine.GameStates
         public override void OnExit(IState next)
         {
             base.OnExit(next);
-            EventHandler.UnregisterEvent<ClientGameState>(Gags.Instance.EVENTGROUPRECORDCHANGED,
+            EventHandler.UnregisterEvent<ClientGameState>(GameplaySettings.Instance.EVENTGROUPRECORDCHANGED,
                 OnGameEnded);
         }
 
         public void OnDestroy()
         {
-            EventHandler.UnregisterEvent<ClientGameState>(Gags.Instance.EVENTGROUPRECORDCHANGED, OnGameEnded);
+            EventHandler.UnregisterEvent<ClientGameState>(GameplaySettings.Instance.EVENTGROUPRECORDCHANGED, OnGameEnded);
         }
         
         public void EnableCursorControl()

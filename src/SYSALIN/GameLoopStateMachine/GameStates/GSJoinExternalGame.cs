@@ -7,7 +7,7 @@ using SYSALIN.Ship.Modules;
 using SYSALIN.UI;
 using Debug = System.Diagnostics.Debug;
 using Hashtable = ExitGames.Client.Photon.Hashtable;
-using Gags = SYSALIN.Game.GameplaySettings;
+using GameplaySettings = SYSALIN.Game.GameplaySettings;
 using RSG;
 using UnityEngine.Localization.Settings;
 using UnityEngine.SceneManagement;
