@@ -1104,15 +1104,15 @@ namespace SYSALIN.Client.Player.Input
             AssetTable assetTable = AssetStore.FindAsset<AssetTableMetaData>(z => z.displayName == "Pilot Assets")
                 .component
                 .GetComponent<AssetTable>();
-            CarryableDef couldabeba = assetTable.Lookup<CarryableAssetTable>().carryables.Find(z => z.component.GetComponent<Carryable>().name == carryable);
+            CarryableDef carryableDef = assetTable.Lookup<CarryableAssetTable>().carryables.Find(z => z.component.GetComponent<Carryable>().name == carryable);
             // The name search runs before the whitespace check, so an empty name simply fails to
             // match and reaches the same error.
-            if (!couldabeba || carryable.IsNullOrWhitespace())
+            if (!carryableDef || carryable.IsNullOrWhitespace())
             {
                 Debug.LogError("Couldnt find carryable!");
                 return;
             }
-            InsertAmmoIntoSockets(couldabeba, Player.PlayerRef.Player.GetComponentsInChildren<SocketCallbackProxy>().AsEnumerable());
+            InsertAmmoIntoSockets(carryableDef, Player.PlayerRef.Player.GetComponentsInChildren<SocketCallbackProxy>().AsEnumerable());
             Player.PlayerRef.Player.GetComponentInChildren<SocketPanel>().RefreshSockets();
         }
 
@@ -1122,8 +1122,8 @@ namespace SYSALIN.Client.Player.Input
             AssetTable assetTable = AssetStore.FindAsset<AssetTableMetaData>(z => z.displayName == "Pilot Assets")
                 .component
                 .GetComponent<AssetTable>();
-            CarryableDef couldabeba = assetTable.Lookup<CarryableAssetTable>().carryables.Find(z => z.component.GetComponent<Carryable>().name == carryable);
-            if (!couldabeba || carryable.IsNullOrWhitespace())
+            CarryableDef carryableDef = assetTable.Lookup<CarryableAssetTable>().carryables.Find(z => z.component.GetComponent<Carryable>().name == carryable);
+            if (!carryableDef || carryable.IsNullOrWhitespace())
             {
                 Debug.LogError("Couldnt find carryable!");
                 return;
@@ -1132,7 +1132,7 @@ namespace SYSALIN.Client.Player.Input
             // Without a selected object in the socket panel, nothing is filled.
             if (!Player.PlayerRef.Player.GetComponentInChildren<SocketPanel>().SelectedObject) return;
 
-            InsertAmmoIntoSockets(couldabeba,
+            InsertAmmoIntoSockets(carryableDef,
                 Player.PlayerRef.Player.GetComponentInChildren<SocketPanel>().SelectedObject
                     .GetComponentsInChildren<SocketCallbackProxy>().AsEnumerable());
             Player.PlayerRef.Player.GetComponentInChildren<SocketPanel>().RefreshSockets();
