@@ -61,9 +61,9 @@ public class DataRef : ScriptableObject
     public void StartPreloadingTables()
     {
         // Preloading Detection
-        var whovarr = StackTraceUtility.ExtractStackTrace();
+        var stackTrace = StackTraceUtility.ExtractStackTrace();
 
-        if (!whovarr.Contains("CheckPulse"))
+        if (!stackTrace.Contains("CheckPulse"))
         {
             Logger.AtWarning(null, "DataRef force preloaded without pulse check, AntiPattern: fix");
         }
