@@ -360,12 +360,12 @@ namespace SYSALIN
                     // Locked entries lose their [LOCKED] prefix and filename when locked items are
                     // hidden.
                     if (IsLocked && _hideLockedItems) return name;
-                    var locktastic = IsLocked ? "[LOCKED] " : "";
-                    if (_objectType == typeof(SpawnableLink)) return locktastic + name;
-                    if (_objectType == typeof(SpaceObject)) return locktastic + name;
+                    var lockedPrefix = IsLocked ? "[LOCKED] " : "";
+                    if (_objectType == typeof(SpawnableLink)) return lockedPrefix + name;
+                    if (_objectType == typeof(SpaceObject)) return lockedPrefix + name;
                     
                     var name2 = $"[{filename}] " + name;
-                    return locktastic + name2;
+                    return lockedPrefix + name2;
                 }
             }
             
