@@ -466,9 +466,9 @@ public partial class MutatorsSelectionMenu : IInRoomCallbacks
 
         var unlocked = new VisualElement();
         
-        var lokd = new VisualElement();
+        var locked = new VisualElement();
         
-        lokd.AddToClassList(MUTATOR_LOCKED_ICON_STYLE);
+        locked.AddToClassList(MUTATOR_LOCKED_ICON_STYLE);
         
         svve.Add(sve);
 
@@ -476,7 +476,7 @@ public partial class MutatorsSelectionMenu : IInRoomCallbacks
         
         overlay.Add(unlocked);
 
-        overlay.Add(lokd);
+        overlay.Add(locked);
 
         overlay.Add(icon);
 
