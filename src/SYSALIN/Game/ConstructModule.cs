@@ -260,8 +260,8 @@ namespace SYSALIN.Game
         /// </summary>
         public static bool GirdPositionsAreAdjacent(Vector3Int a, Vector3Int b)
         {
-            var glob = a - b;
-            var manhattanDistance = Mathf.Abs(glob.x) + Mathf.Abs(glob.y) + Mathf.Abs(glob.z);
+            var offset = a - b;
+            var manhattanDistance = Mathf.Abs(offset.x) + Mathf.Abs(offset.y) + Mathf.Abs(offset.z);
             return manhattanDistance == 1;
         }
     }
