@@ -360,11 +360,11 @@ namespace SYSALIN
                     // Locked entries lose their [LOCKED] prefix and filename when locked items are
                     // hidden.
                     if (IsLocked && _hideLockedItems) return name;
-                    var locktastic = IsLocked ? "[LOCKED] " : "";
-                    if (_objectType == typeof(SpawnableLink)) return locktastic + name;
-                    if (_objectType == typeof(SpaceObject)) return locktastic + name;
+                    var lockedPrefix = IsLocked ? "[LOCKED] " : "";
+                    if (_objectType == typeof(SpawnableLink)) return lockedPrefix + name;
+                    if (_objectType == typeof(SpaceObject)) return lockedPrefix + name;
                     
-                    return locktastic + $"[{filename}] " + name;
+                    return lockedPrefix + $"[{filename}] " + name;
                 }
             }
             
