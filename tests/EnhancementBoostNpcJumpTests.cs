@@ -6,8 +6,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Gameplay jobs from their entries: the gaps that showed once the earlier ones were
-/// mended.
+/// Gameplay jobs from their entries, each through a gap on its path.
 /// </summary>
 [Collection("Engine")]
 public class EnhancementBoostNpcJumpTests

@@ -6,8 +6,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// SYSALIN core's jobs, each through a gap found once the earlier ones were mended, from the job's
-/// entry.
+/// SYSALIN core's jobs, each through a gap on its path, from the job's entry.
 /// </summary>
 [Collection("Engine")]
 public class JetpackMixDeathMessageTests
