@@ -46,10 +46,10 @@ namespace UI.Matchmaking
             enableCrossplay.SetValueWithoutNotify(true);
             enableCrossplay.RegisterValueChangedCallback(FilterToggleChanged);
             availableRoomsLabel.visible = false;
-            ButtonVE vE = root.Q<ButtonVE>("list-ui__quick-join");
+            ButtonVE quickJoinButton = root.Q<ButtonVE>("list-ui__quick-join");
             // With rooms listed, the join is deferred to OnUpdate through PopUpNextUpdate. With an
             // empty list it falls back to MatchMaker.QuickJoin.
-            vE.OnClicked = (System.Action)System.Delegate.Combine(vE.OnClicked, new System.Action(delegate
+            quickJoinButton.OnClicked = (System.Action)System.Delegate.Combine(quickJoinButton.OnClicked, new System.Action(delegate
             {
                 if (scrollList.SortableData.Count > 0)
                 {
@@ -167,19 +167,19 @@ namespace UI.Matchmaking
             // unavailable.
             if (Client.Game.Instance.ClientIsDev)
             {
-                string text;
+                string newRoomsStatus;
                 if (MatchMaker.CanCreateNewRooms)
                 {
-                    text = "N";
+                    newRoomsStatus = "N";
                 }
                 else
                 {
-                    text = "<color=red>N</color>";
+                    newRoomsStatus = "<color=red>N</color>";
                     availableRoomsLabel.visible = false;
                 }
 
-                string text2 = (availableRoomsLabel.visible ? "List" : "<color=red>List</color>");
-                availableRoomsLabel.text = text + text2;
+                string listStatus = (availableRoomsLabel.visible ? "List" : "<color=red>List</color>");
+                availableRoomsLabel.text = newRoomsStatus + listStatus;
             }
             else if (!MatchMaker.CanCreateNewRooms)
             {
@@ -201,7 +201,7 @@ namespace UI.Matchmaking
         /// </summary>
         public void RoomsUpdated()
         {
-            List<MatchmakingRoom> list = MatchMaker.matchmakingRooms.ConvertToSerializable(delegate (OpponentRoomInfo ori)
+            List<MatchmakingRoom> rooms = MatchMaker.matchmakingRooms.ConvertToSerializable(delegate (OpponentRoomInfo ori)
             {
                 // Later checks override earlier ones: a full room is Spectate, a reservation-only
                 // room is Locked, and a rank above the player's gives NoRank. Items already added,
@@ -267,63 +267,63 @@ namespace UI.Matchmaking
                     Action = eActionType
                 } : null;
             });
-            int num2 = 0;
-            foreach (MatchmakingRoom item in list)
+            int matchmakableCount = 0;
+            foreach (MatchmakingRoom item in rooms)
             {
                 // The count covers only joinable, rank-eligible rooms with cluster ping at most
                 // 0.25. It is taken before filtering, so hidden rooms still count.
                 if (item != null && !item.IsSpectate && item.Action != MatchmakingRoom.EActionType.NoRank && !(item.ClusterPingTime > 0.25))
                 {
-                    num2++;
+                    matchmakableCount++;
                 }
             }
 
-            int num3 = 0;
+            int removedInHubCount = 0;
             if (inHubToggle.value)
             {
-                for (int num4 = 0; num4 < list.Count; num4++)
+                for (int i = 0; i < rooms.Count; i++)
                 {
-                    if (list[num4] != null && list[num4].SystemUid.Derived == 7 && list[num4].IsSpectate)
+                    if (rooms[i] != null && rooms[i].SystemUid.Derived == 7 && rooms[i].IsSpectate)
                     {
-                        list.RemoveAt(num4);
-                        num3++;
+                        rooms.RemoveAt(i);
+                        removedInHubCount++;
                         // Steps back after a removal so the element shifted into this index is not
                         // skipped.
-                        num4--;
+                        i--;
                     }
                 }
             }
 
             // Sorts by name, then by action. List.Sort is unstable, so the name order within an
             // action group is not guaranteed.
-            list.Sort((MatchmakingRoom a, MatchmakingRoom b) => SortByName(a, b));
-            list.Sort((MatchmakingRoom a, MatchmakingRoom b) => a.Action.CompareTo(b.Action));
+            rooms.Sort((MatchmakingRoom a, MatchmakingRoom b) => SortByName(a, b));
+            rooms.Sort((MatchmakingRoom a, MatchmakingRoom b) => a.Action.CompareTo(b.Action));
             if (similarRank.value)
             {
-                for (int num5 = 0; num5 < list.Count; num5++)
+                for (int i = 0; i < rooms.Count; i++)
                 {
                     if (!Client.Game.Instance.ClientIsDev && !Gameplay.CGPlayer.Local.HasPermissionToJoinRooms)
                     {
-                        if (num5 + 3 < list.Count)
+                        if (i + 3 < rooms.Count)
                         {
-                            list.RemoveAt(num5 + 3);
+                            rooms.RemoveAt(i + 3);
                         }
 
-                        if (num5 < list.Count)
+                        if (i < rooms.Count)
                         {
-                            list.RemoveAt(num5);
+                            rooms.RemoveAt(i);
                         }
 
-                        if (num5 - 3 >= 0)
+                        if (i - 3 >= 0)
                         {
-                            list.RemoveAt(num5 - 3);
+                            rooms.RemoveAt(i - 3);
                         }
 
-                        num5 = 0;
+                        i = 0;
                     }
-                    else if (num5 + 10 < list.Count)
+                    else if (i + 10 < rooms.Count)
                     {
-                        list.RemoveAt(num5 + 10);
+                        rooms.RemoveAt(i + 10);
                     }
                 }
             }
@@ -331,12 +331,12 @@ namespace UI.Matchmaking
             // The user's chosen sort is applied last and overrides the two sorts above.
             if (activeSort != null)
             {
-                list.Sort(activeSort);
+                rooms.Sort(activeSort);
             }
 
-            roomsLabel.text = $"({num2} Matchmakable {((num2 == 1) ? "Room" : "Rooms")})";
+            roomsLabel.text = $"({matchmakableCount} Matchmakable {((matchmakableCount == 1) ? "Room" : "Rooms")})";
             selectedRegionLabel.text = MatchMaker.CurrentRegion.Code;
-            scrollList.SetupCount(list);
+            scrollList.SetupCount(rooms);
             if (!CursorLock.IsLocked)
             {
                 // Clears the selection only while the cursor is free, so a locked-cursor selection
