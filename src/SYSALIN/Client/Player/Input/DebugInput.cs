@@ -251,13 +251,13 @@ namespace SYSALIN.Client.Player.Input
             foreach (var s in CursorVisibilityManager.currentVisibilityRequests)
                 Debug.Log($"[InGame Console] Show Cursor Requester: {s}");
 
-            var num = 0;
+            var index = 0;
             foreach (var s in ModalManager.Instance.Interactables)
             {
                 if (s.ForceDisplaysCursor)
                 {
-                    Debug.Log($"[InGame Console] Force Displays Cursor {num}: {s.gameObject.name}");
-                    num++;
+                    Debug.Log($"[InGame Console] Force Displays Cursor {index}: {s.gameObject.name}");
+                    index++;
                 }
             }
         }
@@ -929,15 +929,15 @@ namespace SYSALIN.Client.Player.Input
         /// </summary>
         public static AbstractCloneStarObject SpawnByGUID(GUIDUnion guid, int distanceOffset, Vector3 vectorOffset = default)
         {
-            AbstractCloneStarObject obj = null;
+            AbstractCloneStarObject spawnedObject = null;
             SpaceBuildBox sbb = UnityEngine.Object.FindObjectOfType<SpaceBuildBox>();
             var spot = PlayerRef.PlayerRefs[0].CurrentlySittingSpot;
             var gun = spot ? spot.GetComponentInParent<CompositeWeaponModule>() : null;
             // A default offset of zero is replaced by 75 units up, so passing Vector3.zero
             // explicitly also gets the upward offset.
             vectorOffset = vectorOffset == default ? Vector3.up * 75 : vectorOffset;
-            if (!spot || !gun) return obj;
-            obj = UnityEngine.Object.Instantiate(sbb.compositeWeapon.prefabSelectable);
+            if (!spot || !gun) return spawnedObject;
+            spawnedObject = UnityEngine.Object.Instantiate(sbb.compositeWeapon.prefabSelectable);
 
             var sockets = gun.socketContainer.ResolveSockets(true);
             BuildSocket sock = sockets.Find(z =>
@@ -947,7 +947,7 @@ namespace SYSALIN.Client.Player.Input
             int idx = sockets.IndexOf(sock) == -1
                 ? UnityEngine.Random.Range(0, sockets.Count)
                 : sockets.IndexOf(sock);
-            Carryable tag = sockets[idx].Load(obj.component);
+            Carryable tag = sockets[idx].Load(spawnedObject.component);
             ToggleButton button = spot.PowerToggleUI.GetComponent<ToggleButton>();
             // Powers the seat on only when it is off, so that repeated spawns do not toggle it
             // back off.
@@ -991,7 +991,7 @@ namespace SYSALIN.Client.Player.Input
             Debug.DrawRay(go.transform.position, bnds.extents, Color.yellow, float.MaxValue);
             Debug.DrawRay(go.transform.position + bnds.extents, Vector3.up * 5, Color.cyan, float.MaxValue);
 
-            return obj;
+            return spawnedObject;
         }
 
         /// <summary>
@@ -1000,7 +1000,7 @@ namespace SYSALIN.Client.Player.Input
         /// </summary>
         public static AbstractCloneStarObject SpawnByGUIDOffWorld(GUIDUnion guid, int distanceOffset)
         {
-            AbstractCloneStarObject obj = null;
+            AbstractCloneStarObject spawnedObject = null;
             var spot = PlayerRef.PlayerRefs[0];
             ResourceAssets.ResourceAssets.LoadOrFetchGameAsset(guid, a =>
             {
@@ -1008,15 +1008,15 @@ namespace SYSALIN.Client.Player.Input
                 spawnTagGuid = assetDef.guid;
                 Debug.LogError("GUIDTEST ON SPAWN: " + spawnTagGuid);
 
-                obj = assetDef.component.gameObject.GetComponent<ResourceAssets.CloneStarObject>();
-                Debug.Log($"Spawning Object: {obj.name}");
+                spawnedObject = assetDef.component.gameObject.GetComponent<ResourceAssets.CloneStarObject>();
+                Debug.Log($"Spawning Object: {spawnedObject.name}");
                 // logicalParent is set on the local player before the object is spawned
                 // everywhere, one unit diagonal times distanceOffset from the player; for example
                 // 250 places it 250 units along each axis.
                 spot.logicalParent = true;
-                spot.CurrentSector.SpawnObjectEverywhere(obj, spot.transform.position +
+                spot.CurrentSector.SpawnObjectEverywhere(spawnedObject, spot.transform.position +
                                                               Vector3.one * distanceOffset);
-                if (obj.TryGetComponent(out Orbitable orb))
+                if (spawnedObject.TryGetComponent(out Orbitable orb))
                 {
                     orb.TryStopAutomaticOrbit(PlayerPropertyUtility.DefaultPropertyAccesses);
 
@@ -1030,7 +1030,7 @@ namespace SYSALIN.Client.Player.Input
                         }
                 }
             }, status => { Debug.LogError(status); });
-            return obj;
+            return spawnedObject;
         }
 
         [ConsoleMethod("spawn_composite_bb", "Spawns Composite Weapon BuildBox by name")]
@@ -2089,13 +2089,13 @@ namespace SYSALIN.Client.Player.Input
 
             // Doors in the scenario are removed from the list, so the second loop only reaches
             // switches that are not doors; the doors get the full setup above.
-            var list = UnityEngine.Object.FindObjectsOfType<LongPressSwitchClicker>().ToList();
+            var switchClickers = UnityEngine.Object.FindObjectsOfType<LongPressSwitchClicker>().ToList();
             foreach (var scenarioGameInterfaceDoor in
                 SectorPhysicsManager.Instance.scenarioGameInterface.doors)
             {
                 if (scenarioGameInterfaceDoor.SwitchClicker)
                 {
-                    list.Remove(scenarioGameInterfaceDoor.SwitchClicker);
+                    switchClickers.Remove(scenarioGameInterfaceDoor.SwitchClicker);
                     scenarioGameInterfaceDoor.SwitchClicker.canBeActivated = true;
                     scenarioGameInterfaceDoor.SwitchClicker.ThisBase.infinitePower = true;
                     scenarioGameInterfaceDoor.SwitchClicker.ThisBase.Power = 0.5f;
@@ -2112,15 +2112,15 @@ namespace SYSALIN.Client.Player.Input
                 }
             }
 
-            foreach (var l in list)
+            foreach (var clicker in switchClickers)
             {
-                l.ThisBase.infinitePower = true;
-                l.ThisBase.Power = 0.5f;
-                l.ThisBase.broken = false;
+                clicker.ThisBase.infinitePower = true;
+                clicker.ThisBase.Power = 0.5f;
+                clicker.ThisBase.broken = false;
                 PlayerRef.PlayerRefs[0].Player.SendMessage("PullUp",
-                        l.transform.position,
+                        clicker.transform.position,
                         SendMessageOptions.DontRequireReceiver);                
-                foreach (var LatchAnim in l
+                foreach (var LatchAnim in clicker
                              .GetComponentsInChildren<LatchAnimationMap>())
                 {
                     LatchAnim.refDoor.DoorAnim.Play();
@@ -2386,10 +2386,10 @@ namespace SYSALIN.Client.Player.Input
             cc.center = Vector3.zero;
 
             GameObject localObject = new GameObject();
-            var obj = UnityEngine.Object.Instantiate(PlayerRef.PlayerRefs[0].VisualRepresentation);
+            var visualCopy = UnityEngine.Object.Instantiate(PlayerRef.PlayerRefs[0].VisualRepresentation);
 
             localObject.transform.rotation = player.VisualRepresentation.transform.rotation;
-            obj.transform.parent = localObject.transform;
+            visualCopy.transform.parent = localObject.transform;
             localObject.transform.position = player.VisualRepresentation.transform.position;
             localObject.transform.parent = ship.gameObject.transform;
 
@@ -2698,12 +2698,12 @@ namespace SYSALIN.Client.Player.Input
         {
             storedPersistEnemies.Clear();
 
-            OrbitTarget[] list = PlanetSystem.Instance.activeOrbit.allChildren.FindAll(z =>
+            OrbitTarget[] enemies = PlanetSystem.Instance.activeOrbit.allChildren.FindAll(z =>
                     z.OrbitTarget && z.IsActive && !z.name.Contains("swarm") &&
                     SectorPhysicsManager.Instance.activePlayerShip.FactionData.IsEnemy(z.OrbitTarget.FactionData))
                 .Select(z => z.OrbitTarget).ToArray();
 
-            foreach (OrbitTarget target in list)
+            foreach (OrbitTarget target in enemies)
             {
                 storedPersistEnemies.Add(new PersistEnemy
                 {
