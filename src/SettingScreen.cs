@@ -212,7 +212,7 @@ public partial class SettingScreen : SettingFunction
             return;
         }
 
-        bool flag = false;
+        bool monitorSet = false;
         // Only the iteration whose index equals the memento's monitor runs the body; every other
         // index is skipped.
         for (int i = 0; i < Display.displays.Length; i++)
@@ -223,20 +223,20 @@ public partial class SettingScreen : SettingFunction
             }
 
             index = i;
-            flag = Monitor.Set(_resolutionsAndRefreshRates.GetDisplayNames());
-            if (flag)
+            monitorSet = Monitor.Set(_resolutionsAndRefreshRates.GetDisplayNames());
+            if (monitorSet)
             {
                 break;
             }
         }
 
-        if (!flag)
+        if (!monitorSet)
         {
             for (int i = 0; i < Display.displays.Length; i++)
             {
                 index = i;
-                flag = Monitor.Set(_resolutionsAndRefreshRates.GetDisplayNames());
-                if (flag)
+                monitorSet = Monitor.Set(_resolutionsAndRefreshRates.GetDisplayNames());
+                if (monitorSet)
                 {
                     break;
                 }
@@ -345,14 +345,14 @@ public partial class SettingScreen : SettingFunction
             RefreshRate.DoesBroadcast = false;
             string originalValue = RefreshRate.ListValues[RefreshRate.Index];
             List<int> refreshRates = _resolutionsAndRefreshRates.GetRefreshRates(Monitor.Index, Screen.currentResolution, FullScreenMode.FullScreenWindow);
-            List<int> list = new List<int>();
+            List<int> highRateIndices = new List<int>();
             // Only the leading run of rates above 120 is removed; the loop stops at the first rate
             // of 120 or lower.
             for (int i = 0; i < refreshRates.Count; i++)
             {
                 if (refreshRates[i] > 120)
                 {
-                    list.Add(i);
+                    highRateIndices.Add(i);
                     continue;
                 }
 
@@ -360,19 +360,19 @@ public partial class SettingScreen : SettingFunction
             }
 
             // Removed from the back so earlier indices stay valid while deleting.
-            for (int num = list.Count - 1; num >= 0; num--)
+            for (int i = highRateIndices.Count - 1; i >= 0; i--)
             {
-                refreshRates.RemoveAt(list[num]);
+                refreshRates.RemoveAt(highRateIndices[i]);
             }
 
-            List<string> list2 = new List<string>();
+            List<string> rateLabels = new List<string>();
             for (int i = 0; i < refreshRates.Count; i++)
             {
                 // Rates are stored scaled by 100; for example 14400 becomes "144.00".
-                list2.Add(string.Format("{0:F2}", (double)refreshRates[i] * 0.01));
+                rateLabels.Add(string.Format("{0:F2}", (double)refreshRates[i] * 0.01));
             }
 
-            RefreshRate.SetList(list2, originalValue);
+            RefreshRate.SetList(rateLabels, originalValue);
             RefreshRate.DoesBroadcast = true;
             Resolution.DoesBroadcast = true;
         }
@@ -396,19 +396,19 @@ public partial class SettingScreen : SettingFunction
         RefreshRate.DoesBroadcast = false;
         string originalValue = RefreshRate.ListValues[RefreshRate.Index];
         List<int> refreshRates = _resolutionsAndRefreshRates.GetRefreshRates(Monitor.Index, Resolution.Index, CurrentFullScreenMode);
-        List<string> list = new List<string>();
-        int num = 0;
+        List<string> rateLabels = new List<string>();
+        int selectedIndex = 0;
         for (int i = 0; i < refreshRates.Count; i++)
         {
-            list.Add(string.Format("{0:F2}", (double)refreshRates[i] * 0.01));
-            if (list[i] == originalValue)
+            rateLabels.Add(string.Format("{0:F2}", (double)refreshRates[i] * 0.01));
+            if (rateLabels[i] == originalValue)
             {
-                num = i;
+                selectedIndex = i;
             }
         }
 
-        // An empty rate list makes list[0] throw here.
-        RefreshRate.SetList(list, list[num]);
+        // An empty rate list makes rateLabels[0] throw here.
+        RefreshRate.SetList(rateLabels, rateLabels[selectedIndex]);
         RefreshRate.DoesBroadcast = true;
         Resolution.DoesBroadcast = true;
     }
@@ -421,18 +421,18 @@ public partial class SettingScreen : SettingFunction
     {
         string value = Resolution.ListValues[Resolution.Index];
         List<RectInt> resolutions = _resolutionsAndRefreshRates.GetResolutions(Monitor.Index);
-        List<string> list = new List<string>();
-        int num = 0;
+        List<string> resolutionLabels = new List<string>();
+        int selectedIndex = 0;
         for (int i = 0; i < resolutions.Count; i++)
         {
-            list.Add(resolutions[i].width + "x" + resolutions[i].height);
-            if (list[i] == value)
+            resolutionLabels.Add(resolutions[i].width + "x" + resolutions[i].height);
+            if (resolutionLabels[i] == value)
             {
-                num = i;
+                selectedIndex = i;
             }
         }
 
-        Resolution.SetList(list, list[num]);
+        Resolution.SetList(resolutionLabels, resolutionLabels[selectedIndex]);
     }
 
     public void SetResolution()
