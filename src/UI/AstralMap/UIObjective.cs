@@ -124,14 +124,14 @@ namespace UI.AstralMap
                     // When the indicator radius is used and an indicator exists, every position in
                     // the context comes from the indicator instead of the objective's own
                     // transform.
-                    bool flag = actionObjective.useIndicatorRadius && actionObjective.worldIndicator != null;
+                    bool useIndicator = actionObjective.useIndicatorRadius && actionObjective.worldIndicator != null;
 
                     _context = new PreviewContextInfo(
                     Vector3Int.zero,
-                    flag ? actionObjective.worldIndicator.transform.position : actionObjective.transform.position,
-                    flag ? actionObjective.worldIndicator.transform.position : actionObjective.transform.position,
-                    ((flag ? actionObjective.worldIndicator.transform.position : actionObjective.transform.position) - actionObjective.transform.position).normalized,
-                    flag ? actionObjective.worldIndicator.transform.position : actionObjective.transform.position
+                    useIndicator ? actionObjective.worldIndicator.transform.position : actionObjective.transform.position,
+                    useIndicator ? actionObjective.worldIndicator.transform.position : actionObjective.transform.position,
+                    ((useIndicator ? actionObjective.worldIndicator.transform.position : actionObjective.transform.position) - actionObjective.transform.position).normalized,
+                    useIndicator ? actionObjective.worldIndicator.transform.position : actionObjective.transform.position
                     );
                 }
 
