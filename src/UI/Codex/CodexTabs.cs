@@ -83,25 +83,25 @@ namespace UI.Codex
 
 		public VisualElement CreateHeader(DefaultableLocalizedString defaultableLocalizedString)
 		{
-			VisualElement visualElement = new VisualElement();
-			visualElement.AddToClassList("tab-container");
-			VisualElement visualElement2 = new VisualElement();
-			visualElement2.AddToClassList("codex-cat-unlocked-marker");
-			visualElement2.Add(new VisualElement
+			VisualElement header = new VisualElement();
+			header.AddToClassList("tab-container");
+			VisualElement unlockedMarker = new VisualElement();
+			unlockedMarker.AddToClassList("codex-cat-unlocked-marker");
+			unlockedMarker.Add(new VisualElement
 			{
 				name = "codex-cat-unlocked-indicator"
 			});
-			visualElement.Add(visualElement2);
-			visualElement.Add(new LabelTranslate(defaultableLocalizedString.TranslationKey)
+			header.Add(unlockedMarker);
+			header.Add(new LabelTranslate(defaultableLocalizedString.TranslationKey)
 			{
 				name = defaultableLocalizedString.TranslationKey.GetAttributeString()
 			});
-			return visualElement;
+			return header;
 		}
 
 		public void UpdateUnseen()
 		{
-			VisualElement visualElement = mainUnseenMarker;
+			VisualElement totalUnseenElement = mainUnseenMarker;
 			foreach (Tab tab in mainCategory.tabs)
 			{
 				if (tab.userData != null && tab.userData is CodexCategory)
@@ -111,32 +111,32 @@ namespace UI.Codex
 					// loop.
 					if (category == default(CodexCategory))
 					{
-						visualElement = tab;
+						totalUnseenElement = tab;
 						continue;
 					}
-					int num = CodexHelper.GetUnseenCountByCategory(category);
+					int unseenCount = CodexHelper.GetUnseenCountByCategory(category);
 					List<CodexCategory> subCategoryList = LiveResources.GetDefaultValue<List<CodexCategory>>(category);
 					if (category != default(CodexCategory) && subCategoryList.Count != 0)
 					{
 						for (int i = 0; i < subCategoryList.Count; i++)
 						{
-							num += CodexHelper.GetUnseenCountByCategory(subCategoryList[i]);
+							unseenCount += CodexHelper.GetUnseenCountByCategory(subCategoryList[i]);
 						}
 					}
-					SetUnseen(tab, num);
+					SetUnseen(tab, unseenCount);
 				}
 			}
 			// This total sums only the main categories' own counts, not their sub-categories. Each
 			// sub-category is counted in its own tab.
-			int num2 = 0;
+			int totalUnseen = 0;
 			for (int j = 0; j < mainCategory.tabs.Count; j++)
 			{
-				if (mainCategory.tabs[j] != visualElement && mainCategory.tabs[j].userData != null)
+				if (mainCategory.tabs[j] != totalUnseenElement && mainCategory.tabs[j].userData != null)
 				{
-					num2 += CodexHelper.GetUnseenCountByCategory((CodexCategory)mainCategory.tabs[j].userData);
+					totalUnseen += CodexHelper.GetUnseenCountByCategory((CodexCategory)mainCategory.tabs[j].userData);
 				}
 			}
-			SetUnseen(visualElement, num2);
+			SetUnseen(totalUnseenElement, totalUnseen);
 		}
 
 		public void SetUnseen(VisualElement header, int value)
