@@ -82,16 +82,16 @@ namespace UI.Core
     public void SetupPips()
     {
       this.container.contentContainer.Clear();
-      // Angles are in radians (the traits convert from degrees). With pipStep = 1/pipCount, num1
+      // Angles are in radians (the traits convert from degrees). With pipStep = 1/pipCount, scaledSweep
       // is (Angle + StartAngle) / pipCount squared, e.g. 4 pips over pi gives pi/16.
-      float num1 = (float) (((double) this.Angle + (double) this.StartAngle) * ((double) this.pipStep / (double) this.pipCount));
+      float scaledSweep = (float) (((double) this.Angle + (double) this.StartAngle) * ((double) this.pipStep / (double) this.pipCount));
       // Number of pipStep units in the swept angle, truncated, minus one. It scales the gap
-      // subtracted from num1 before dividing by pipCount.
+      // subtracted from scaledSweep before dividing by pipCount.
       float percent = (float) ((int) ((double) (Mathf.Abs(this.StartAngle) + this.Angle) * (1.0 / this.pipStep)) - 1);
-      float num2 = this.Gap * this.pipStep;
+      float scaledGap = this.Gap * this.pipStep;
       // Angular width of each pip in radians. Every pip uses the same aperture and is rotated by
       // index * aperture from the start.
-      float aperture = (num1 - num2 * percent) / (float) this.pipCount;
+      float aperture = (scaledSweep - scaledGap * percent) / (float) this.pipCount;
       // Stays -1 when every pip is lit; otherwise it is set below to the index before the first
       // unlit pip.
       this.activeIndex = -1;
@@ -105,17 +105,17 @@ namespace UI.Core
         stateVe.arc.contentContainer.AddToClassList("radial-pip");
         // Pip start angle in radians: StartAngle plus a quarter turn, stepping backwards one
         // aperture per index.
-        float a = (float) ((double) -((float) index * aperture) + (double) this.StartAngle + Mathf.Deg2Rad * 90.0);
-        stateVe.rotationAngle = (float) ((double) Mathf.Rad2Deg * (double) a - 90.0);
+        float pipStartAngle = (float) ((double) -((float) index * aperture) + (double) this.StartAngle + Mathf.Deg2Rad * 90.0);
+        stateVe.rotationAngle = (float) ((double) Mathf.Rad2Deg * (double) pipStartAngle - 90.0);
         // Width and Height are the chord of this pip's arc on a circle of radius BaseSize/2,
         // projected onto each axis.
-        stateVe.Width = (float) ((double) Mathf.Sin(a) * ((double) this.BaseSize / 2.0) - ((double) Mathf.Sin(a + aperture) * ((double) this.BaseSize / 2.0))) * -1f;
-        stateVe.Height = (float) ((double) Mathf.Cos(a) * ((double) this.BaseSize / 2.0) - ((double) Mathf.Cos(a + aperture) * ((double) this.BaseSize / 2.0))) * -1f;
+        stateVe.Width = (float) ((double) Mathf.Sin(pipStartAngle) * ((double) this.BaseSize / 2.0) - ((double) Mathf.Sin(pipStartAngle + aperture) * ((double) this.BaseSize / 2.0))) * -1f;
+        stateVe.Height = (float) ((double) Mathf.Cos(pipStartAngle) * ((double) this.BaseSize / 2.0) - ((double) Mathf.Cos(pipStartAngle + aperture) * ((double) this.BaseSize / 2.0))) * -1f;
         stateVe.StartAngle = -Mathf.Rad2Deg * aperture;
         stateVe.Angle = Mathf.Rad2Deg * aperture;
         stateVe.arc.LineWidth = this.LineWidth;
-        num2 = this.Gap * this.pipStep;
-        stateVe.arc.LineOffset = (float) ((double) stateVe.Width / 2.0 - (double) this.BaseSize / 2.0) + num2;
+        scaledGap = this.Gap * this.pipStep;
+        stateVe.arc.LineOffset = (float) ((double) stateVe.Width / 2.0 - (double) this.BaseSize / 2.0) + scaledGap;
         stateVe.arc.AxisOffset = this.BaseSize;
         stateVe.arc.ArcOffset = this.BaseSize;
         // Share of the gauge left after this pip, e.g. 4 pips gives 0.75, 0.5, 0.25, 0.
@@ -151,15 +151,15 @@ namespace UI.Core
       this.LabelText = this.labelValue = this.currentValue.ToString();
       this.label.text = this.labelValue;
       // Red at Value 0, blue at MaxValue. With MaxValue 0 any positive Value counts as full.
-      Color color1 = Color.Lerp(new Color(1f, 0.1004608f, 0.2028302f), new Color(0.0f, 0.3939625f, 0.8301887f), this.ValueRatio());
+      Color valueColor = Color.Lerp(new Color(1f, 0.1004608f, 0.2028302f), new Color(0.0f, 0.3939625f, 0.8301887f), this.ValueRatio());
       if (this.label != null)
       {
-        ColorUtility.TryParseHtmlString(StaticConsts.COLOR_LIGHT, out Color color2);
+        ColorUtility.TryParseHtmlString(StaticConsts.COLOR_LIGHT, out Color lightColor);
         // While recharging, the label colour is lerped further toward the light theme colour.
-        this.label.style.color = this.recharging == null ? color1 : Color.Lerp(color1, color2, this.ValueRatio());
-        this.label.style.unityTextOutlineColor = color1;
+        this.label.style.color = this.recharging == null ? valueColor : Color.Lerp(valueColor, lightColor, this.ValueRatio());
+        this.label.style.unityTextOutlineColor = valueColor;
       }
-      int num = -1;
+      int lastLitIndex = -1;
       for (int index = 0; index < this.pips.Count; ++index)
       {
         int max = this.pipCount;
@@ -175,12 +175,12 @@ namespace UI.Core
           pip.rechargeBlinking = this.rechargeBlinking;
           if ((double) this.maxLevel <= (double) this.Value || (double) Mathf.Abs(this.pipStep * (float) (index + 1)) <= (double) this.Value)
           {
-            Color color3 = Color.Lerp(new Color(1f, 0.1004608f, 0.2028302f), new Color(0.0f, 0.3939625f, 0.8301887f), this.ValueRatio());
+            Color litColor = Color.Lerp(new Color(1f, 0.1004608f, 0.2028302f), new Color(0.0f, 0.3939625f, 0.8301887f), this.ValueRatio());
             pip.base_value = this.MaxValue;
             pip.Value = this.Value;
             pip.SetState(true);
-            pip.arc.LineColor = pip.arc.FillColor = color3;
-            num = index;
+            pip.arc.LineColor = pip.arc.FillColor = litColor;
+            lastLitIndex = index;
           }
           else
           {
@@ -191,8 +191,8 @@ namespace UI.Core
       }
       // activePip keeps its old value when no pip lit; it is only cleared visually through
       // SetState(false).
-      if (num != -1)
-        this.activePip = this.pips[num];
+      if (lastLitIndex != -1)
+        this.activePip = this.pips[lastLitIndex];
       else
         this.activePip?.SetState(false);
     }
@@ -219,30 +219,30 @@ namespace UI.Core
         return;
       // Counts the pips turned fully lit, so activePip becomes the last of them, assuming they are
       // contiguous from index 0.
-      int num = 0;
-      Color color1 = Color.Lerp(new Color(1f, 0.1004608f, 0.2028302f), new Color(0.0f, 0.3939625f, 0.8301887f), this.ValueRatio());
+      int litCount = 0;
+      Color valueColor = Color.Lerp(new Color(1f, 0.1004608f, 0.2028302f), new Color(0.0f, 0.3939625f, 0.8301887f), this.ValueRatio());
       if (this.label != null)
       {
-        ColorUtility.TryParseHtmlString(StaticConsts.COLOR_LIGHT, out Color color2);
+        ColorUtility.TryParseHtmlString(StaticConsts.COLOR_LIGHT, out Color lightColor);
         Label label = this.label;
-        label.style.color = new Color(color1.r, color1.g, color1.b, 1f);
-        label.style.unityTextOutlineColor = color1;
+        label.style.color = new Color(valueColor.r, valueColor.g, valueColor.b, 1f);
+        label.style.unityTextOutlineColor = valueColor;
       }
       for (int index = 0; index < this.pips.Count; ++index)
       {
         StateVE pip = this.pips[index];
         if ((double) pip.Opacity == 1.0 || pip.State)
         {
-          pip.arc.LineColor = color1;
-          pip.arc.FillColor = color1;
+          pip.arc.LineColor = valueColor;
+          pip.arc.FillColor = valueColor;
           pip.Opacity = 1f;
           if (!pip.State)
             pip.SetState(true);
-          ++num;
+          ++litCount;
         }
       }
-      if (num > 0)
-        this.activePip = this.pips[num - 1];
+      if (litCount > 0)
+        this.activePip = this.pips[litCount - 1];
       // Reset the opacity and flag before pausing, so later SetupPips and SetValue calls see the
       // non-recharging state.
       this.rechargeBlinking = false;
