@@ -399,10 +399,10 @@ namespace UI.HUD
 			// The sample strings stand for typical content. Their heights divided by the popup
 			// height decide the layout. For example, 30+20+10 over a height of 100 gives 0.6,
 			// which is under 0.78, so the larger layouts are tried.
-			float num = body.GetTextSize("*This is a body text with the expected body text and some extra text")[1];
-			float num2 = header.Q<TextElement>("label-header").GetTextSize("Expected Header Text")[1];
-			float num3 = subTitle.Q<TextElement>("label-header").GetTextSize("Subtitle Title Expected")[1];
-			if (!((num + num2 + num3) / base.resolvedStyle.height < 0.78f))
+			float bodyHeight = body.GetTextSize("*This is a body text with the expected body text and some extra text")[1];
+			float headerHeight = header.Q<TextElement>("label-header").GetTextSize("Expected Header Text")[1];
+			float subtitleHeight = subTitle.Q<TextElement>("label-header").GetTextSize("Subtitle Title Expected")[1];
+			if (!((bodyHeight + headerHeight + subtitleHeight) / base.resolvedStyle.height < 0.78f))
 			{
 				return;
 			}
@@ -424,12 +424,12 @@ namespace UI.HUD
 			// Clearing isConstrained here stops a nested Show pass from forcing the narrow layout
 			// again.
 			isConstrained = false;
-			float num4 = body.GetTextSize("This is a body text with the expected body text and some extra text [Surveillance]")[1];
-			float num5 = header.Q<TextElement>("label-header").GetTextSize("Expected Header Text")[1];
-			float num6 = subTitle.Q<TextElement>("label-header").GetTextSize("Subtitle Title Expected")[1];
+			float longBodyHeight = body.GetTextSize("This is a body text with the expected body text and some extra text [Surveillance]")[1];
+			float largestHeaderHeight = header.Q<TextElement>("label-header").GetTextSize("Expected Header Text")[1];
+			float largestSubtitleHeight = subTitle.Q<TextElement>("label-header").GetTextSize("Subtitle Title Expected")[1];
 			// The second sample is longer. A ratio of at least 0.82 upgrades "largest" to
 			// "widest".
-			if ((num4 + num5 + num6) / base.resolvedStyle.height >= 0.82f)
+			if ((longBodyHeight + largestHeaderHeight + largestSubtitleHeight) / base.resolvedStyle.height >= 0.82f)
 			{
 				SetItemCategory(Current.ItemSubCategory);
 				SetRarity(Current.Rarity);
