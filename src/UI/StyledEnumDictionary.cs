@@ -34,17 +34,17 @@ namespace UI
 
         public void UpdateStyle(VisualElement ve, TEnum flags)
         {
-            foreach (var flag in this)
+            foreach (var entry in this)
             {
                 // HasFlag would always be true for a zero value, which is the effect of none being
                 // skipped. Values that share bits with flags also match.
-                if (flags.HasFlag(flag.Key))
+                if (flags.HasFlag(entry.Key))
                 {
-                    ve.AddToClassList(flag.Value);
+                    ve.AddToClassList(entry.Value);
                 }
                 else
                 {
-                    ve.RemoveFromClassList(flag.Value);
+                    ve.RemoveFromClassList(entry.Value);
                 }
             }
         }
