@@ -428,13 +428,13 @@ public partial class VivoxAdapter : IVoipService, IDisposable
 				else
 					participant.UnmutePlayerLocally();
 			}
-			bool flag = false;
+			bool wasMuted = false;
 			if (_playerBlockStates.ContainsKey(playerID))
-				flag = _playerBlockStates[playerID];
+				wasMuted = _playerBlockStates[playerID];
 			// The previous value is read before it is overwritten. OnMuteChanged fires only when
 			// the new state differs from the previous one.
 			_playerBlockStates[playerID] = mute;
-			if (this.OnMuteChanged != null && flag != mute)
+			if (this.OnMuteChanged != null && wasMuted != mute)
 				this.OnMuteChanged(key, mute);
 		}
 		finally
