@@ -97,9 +97,9 @@ public partial class AchievementsUIController : CareerUIBase<ResourceAssets.Achi
 
     public override AchievementEntry InstantiateNewEntry()
     {
-        VisualElement visualElement = template.Instantiate();
+        VisualElement entryElement = template.Instantiate();
         return new AchievementEntry(this,
-            visualElement.Q<VisualElement>("Panel"));
+            entryElement.Q<VisualElement>("Panel"));
     }
 
     public override bool TryGetContextInfo(ResourceAssets.AchievementDef taskDef, out ResourceAssets.IResourceAssetContextInfo info)
