@@ -39,46 +39,46 @@ public class BufferDebugDisplay : MonoBehaviour
 			// The four bars are built lazily on the first Update and then reused.
 			if (writing == null)
 			{
-				GameObject gameObject = new GameObject("image", typeof(RectTransform), typeof(Image));
-				gameObject.transform.parent = transform;
-				RectTransform component = gameObject.GetComponent<RectTransform>();
-				writing = gameObject.GetComponent<Image>();
+				GameObject writingObject = new GameObject("image", typeof(RectTransform), typeof(Image));
+				writingObject.transform.parent = transform;
+				RectTransform writingRect = writingObject.GetComponent<RectTransform>();
+				writing = writingObject.GetComponent<Image>();
 				writing.raycastTarget = false;
 				writing.color = Color.green;
-				component.localPosition = Vector3.zero;
-				component.sizeDelta = new Vector2(1, 100);
-				component.pivot = new Vector2(0.5f, 0);
-				GameObject gameObject2 = new GameObject("image", typeof(RectTransform), typeof(Image));
-				gameObject2.transform.parent = transform;
-				reading = gameObject2.GetComponent<Image>();
+				writingRect.localPosition = Vector3.zero;
+				writingRect.sizeDelta = new Vector2(1, 100);
+				writingRect.pivot = new Vector2(0.5f, 0);
+				GameObject readingObject = new GameObject("image", typeof(RectTransform), typeof(Image));
+				readingObject.transform.parent = transform;
+				reading = readingObject.GetComponent<Image>();
 				reading.raycastTarget = false;
 				reading.color = Color.yellow;
-				RectTransform component2 = gameObject2.GetComponent<RectTransform>();
-				component2.localPosition = Vector3.zero;
-				component2.sizeDelta = new Vector2(1, 100);
-				component2.pivot = new Vector2(0.5f, 0);
-				GameObject gameObject3 = new GameObject("image", typeof(RectTransform), typeof(Image));
-				gameObject3.transform.parent = transform;
-				latency = gameObject3.GetComponent<Image>();
+				RectTransform readingRect = readingObject.GetComponent<RectTransform>();
+				readingRect.localPosition = Vector3.zero;
+				readingRect.sizeDelta = new Vector2(1, 100);
+				readingRect.pivot = new Vector2(0.5f, 0);
+				GameObject latencyObject = new GameObject("image", typeof(RectTransform), typeof(Image));
+				latencyObject.transform.parent = transform;
+				latency = latencyObject.GetComponent<Image>();
 				latency.raycastTarget = false;
 				latency.color = new Color(1, 0.5f, 0.5f, 0.65f);
-				RectTransform component3 = gameObject3.GetComponent<RectTransform>();
-				component3.localPosition = Vector3.zero;
-				component3.sizeDelta = new Vector2(1, 100);
-				component3.pivot = new Vector2(0.5f, 0);
-				GameObject gameObject4 = new GameObject("image", typeof(RectTransform), typeof(Image));
-				gameObject4.transform.parent = transform;
-				latencyReverse = gameObject4.GetComponent<Image>();
+				RectTransform latencyRect = latencyObject.GetComponent<RectTransform>();
+				latencyRect.localPosition = Vector3.zero;
+				latencyRect.sizeDelta = new Vector2(1, 100);
+				latencyRect.pivot = new Vector2(0.5f, 0);
+				GameObject latencyReverseObject = new GameObject("image", typeof(RectTransform), typeof(Image));
+				latencyReverseObject.transform.parent = transform;
+				latencyReverse = latencyReverseObject.GetComponent<Image>();
 				latencyReverse.raycastTarget = false;
 				latencyReverse.color = new Color(1, 0.5f, 0.5f, 0.45f);
-				RectTransform component4 = gameObject4.GetComponent<RectTransform>();
-				component4.localPosition = Vector3.zero;
-				component4.sizeDelta = new Vector2(1, 100);
-				component4.pivot = new Vector2(0.5f, 0);
-				gameObject2.SetActive(true);
-				gameObject3.SetActive(true);
-				gameObject4.SetActive(true);
-				gameObject.SetActive(true);
+				RectTransform latencyReverseRect = latencyReverseObject.GetComponent<RectTransform>();
+				latencyReverseRect.localPosition = Vector3.zero;
+				latencyReverseRect.sizeDelta = new Vector2(1, 100);
+				latencyReverseRect.pivot = new Vector2(0.5f, 0);
+				readingObject.SetActive(true);
+				latencyObject.SetActive(true);
+				latencyReverseObject.SetActive(true);
+				writingObject.SetActive(true);
 			}
 			// Nothing is drawn until a sound length is set, which also avoids taking a modulo by
 			// zero.
