@@ -99,7 +99,7 @@ namespace Gameplay.Factory
             
             var bundle = InventoryManager.Instance.CreateBundleWithUniqueId(BundleIdentity.All);
             
-            var item1 = item;
+            var printedItem = item;
             var ingredientSlots = bundle.carryablesSockets.Select(data => data as BundleIngredientSlot)
                 .Where(data => data != null)
                 .ToList();
@@ -126,23 +126,23 @@ namespace Gameplay.Factory
                         .gameObject.SetIfNeededComponent(out PreventBundleInsertionWhenInventoryDropping _);
                     carryableObject.carriedTransform.gameObject
                         .Attach();
-                    if (OwnershipManager.Instance.TryRemovePlayerItem(item1.data.guid, slot.SlotInfo.Name))
+                    if (OwnershipManager.Instance.TryRemovePlayerItem(printedItem.data.guid, slot.SlotInfo.Name))
                     {
-                        print("Removed Item from player! " + item1.data.guid + " from " + slot.SlotInfo.Name);
+                        print("Removed Item from player! " + printedItem.data.guid + " from " + slot.SlotInfo.Name);
                     }
 
-                    if (item1 is not { autoCraftable: true })
+                    if (printedItem is not { autoCraftable: true })
                     {
-                        if (OwnershipManager.Instance.TryAddPlayerItem(item1.data.guid, slot.SlotInfo.Name))
+                        if (OwnershipManager.Instance.TryAddPlayerItem(printedItem.data.guid, slot.SlotInfo.Name))
                         {
-                            print("Added Item to Locked Inventory! " + item1.data.guid + " to " + slot.SlotInfo.Name);
+                            print("Added Item to Locked Inventory! " + printedItem.data.guid + " to " + slot.SlotInfo.Name);
                         }
                     }
                     else
                     {
-                        if (OwnershipManager.Instance.TryAddPlayerItem(item1.data.guid, slot.SlotInfo.Name))
+                        if (OwnershipManager.Instance.TryAddPlayerItem(printedItem.data.guid, slot.SlotInfo.Name))
                         {
-                            print("Added Item to Locked Inventory! " + item1.data.guid + " to " + slot.SlotInfo.Name);
+                            print("Added Item to Locked Inventory! " + printedItem.data.guid + " to " + slot.SlotInfo.Name);
                         }
                     }
                 }
