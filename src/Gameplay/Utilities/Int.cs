@@ -31,14 +31,14 @@ namespace Gameplay.Utilities
         public override string FormattedValue(int val, int stacks = 1, StatStructure.EStatDisplayType statStructureDisplayType = StatStructure.EStatDisplayType.Value)
         {
             // With Reduction the sign is + for zero or positive stacks; any other type flips it.
-            var _int_id_char = Type == ModifierType.Reduction ? (stacks < 0 ? "-" : "+") : (stacks < 0 ? "+" : "-");
+            var sign = Type == ModifierType.Reduction ? (stacks < 0 ? "-" : "+") : (stacks < 0 ? "+" : "-");
 
-            int val2 = val;
+            int scaledValue = val;
 
             // Example: val 4 with stacks -3 gives 12 with its sign from the line above.
-            val2 *= Mathf.Abs(stacks);
+            scaledValue *= Mathf.Abs(stacks);
 
-            return $"{_int_id_char}{val2}";
+            return $"{sign}{scaledValue}";
         }
 
         [NonSerialized] private ModifiableInt _valueSource;
