@@ -18,9 +18,9 @@ namespace SYSALIN.Client.Player.HUD
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Awake()
         {
-            var transform1 = transform;
+            var parentTransform = transform;
             screens = inWorldHudPrefabs
-                .Select(row => Instantiate(row, transform1))
+                .Select(row => Instantiate(row, parentTransform))
                 .ToArray();
         }
 

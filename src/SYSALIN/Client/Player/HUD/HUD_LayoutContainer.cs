@@ -51,10 +51,10 @@ namespace SYSALIN.Client.Player.HUD
         public void InstantiateHudElements()
         {
             // Each call adds another full set of elements; earlier ones are not cleared.
-            var transform1 = transform;
+            var parentTransform = transform;
             foreach (var element in hudElementPrefabs)
             {
-                Instantiate(element, transform1);
+                Instantiate(element, parentTransform);
             }
         }
     }
