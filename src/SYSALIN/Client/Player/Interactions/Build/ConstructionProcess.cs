@@ -52,8 +52,8 @@ namespace SYSALIN.Client.Player.Interactions.Build
             if (this._buildBox is not null)
             {
                 this._buildBox.Weight = 0f;
-                UnityEngine.Rigidbody component = this._buildBox.GetComponent<UnityEngine.Rigidbody>();
-                component.isKinematic = true;
+                UnityEngine.Rigidbody rigidbody = this._buildBox.GetComponent<UnityEngine.Rigidbody>();
+                rigidbody.isKinematic = true;
             }
 
             this.SetState(ConstructionState.Working);
@@ -110,16 +110,16 @@ namespace SYSALIN.Client.Player.Interactions.Build
                 this.previousResult = default;
             }
             
-            float num = BuildProcessController.POST_CONSTRUCT_DURATION;
+            float completeDuration = BuildProcessController.POST_CONSTRUCT_DURATION;
             if (this._buildBox is not null)
             {
-                num *= 2f;
+                completeDuration *= 2f;
                 this._buildBox.Destroy(BuildBox.BuildBoxDestroyType.Construct);
             }
             
             this.StateTimer += UnityEngine.Time.deltaTime;
             
-            if (this.StateTimer <= num)
+            if (this.StateTimer <= completeDuration)
                 return;
             
             this.ProcessController.FinishProcess(this);
@@ -157,8 +157,8 @@ namespace SYSALIN.Client.Player.Interactions.Build
                     {
                         this._buildBox = (BuildBox) itemView.Component;
                         this._buildBox.Weight = 0f;
-                        UnityEngine.Rigidbody component = (this._buildBox.GetComponent<UnityEngine.Rigidbody>());
-                        component.isKinematic = true;
+                        UnityEngine.Rigidbody rigidbody = (this._buildBox.GetComponent<UnityEngine.Rigidbody>());
+                        rigidbody.isKinematic = true;
                     }
                 }
                 
