@@ -209,16 +209,16 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
                 currenPoint = newPoint;
             }
 
-            Color color1 = Color.red;
-            color1.a = 0.5f;
+            Color radiusLineColor = Color.red;
+            radiusLineColor.a = 0.5f;
             
             Draw.Line(centre, centre + Quaternion.LookRotation(radiusDir) * Vector3.forward * radius,
-                color1);
+                radiusLineColor);
             
-            Color color2 = Color.cyan;
-            color2.a = 0.5f;
+            Color rightLineColor = Color.cyan;
+            rightLineColor.a = 0.5f;
             Draw.Line(centre, centre + Quaternion.LookRotation(radiusDir) * Vector3.right * 100,
-                color2);
+                rightLineColor);
         }
 
         public virtual bool IsTargetInAttackCone(IOrbitObject target)
