@@ -403,24 +403,24 @@ namespace SYSALIN.Ship.Modules {
 			if (_targetProjectile == null)
 				return false;
 
-			var transform1 = _targetProjectile.Transform;
+			var targetTransform = _targetProjectile.Transform;
 
-			if (transform1 == null)
+			if (targetTransform == null)
 				return false;
 
-			var transform2 = transform;
-			var position1 = transform1.position;
-			var position2 = transform2.position;
+			var ownTransform = transform;
+			var targetPosition = targetTransform.position;
+			var ownPosition = ownTransform.position;
 
 			var predictedPosition = GetPredictedPosition( _targetProjectile);
-			var transform3 = Mount.transform;
+			var mountTransform = Mount.transform;
 
-			if (TurretManager.FireController(transform3, transform2.up, predictedPosition, TurretTrackingAngularSpeed))
+			if (TurretManager.FireController(mountTransform, ownTransform.up, predictedPosition, TurretTrackingAngularSpeed))
 				UpdateTargetTracking( _targetProjectile);
 
 			// Readiness means the turret is aimed within the projectile's physical radius of its
 			// predicted position.
-			return TurretManager.IsPointingAtPlanet(transform3, transform2.up, predictedPosition, _targetProjectile.physicalRadius );
+			return TurretManager.IsPointingAtPlanet(mountTransform, ownTransform.up, predictedPosition, _targetProjectile.physicalRadius );
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
