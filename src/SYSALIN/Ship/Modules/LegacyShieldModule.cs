@@ -193,10 +193,10 @@ namespace SYSALIN.Ship.Modules
 
 		public static int GetAbilityGuid(CellModule module, int abilityIndex)
 		{
-			int key = module.GetInstanceID();
-			int key2 = abilityIndex;
-			int num = key ^ key2;
-			return num == -1 ? 1 : num;
+			int moduleId = module.GetInstanceID();
+			int abilityId = abilityIndex;
+			int guid = moduleId ^ abilityId;
+			return guid == -1 ? 1 : guid;
 		}
 	}
 }
