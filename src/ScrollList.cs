@@ -243,8 +243,8 @@ public partial class ScrollList<T>
         if (this.selectedItem != null)
         {
             // Get the old selected item if one, and apply the selected style
-            VisualElement item2 = this.GetItem(this.selectedItem);
-            item2?.AddToClassList(SELECT_STYLE);
+            VisualElement selectedEntry = this.GetItem(this.selectedItem);
+            selectedEntry?.AddToClassList(SELECT_STYLE);
         }
 
         // Because we removed the VE and added new ones
