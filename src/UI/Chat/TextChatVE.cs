@@ -43,12 +43,12 @@ namespace UI.Chat
 			}
 			textInputField = inputContainer.Q("text-entry");
 			inputField = textInputField.Q<TextField>();
-			List<EmotePreset> list = LiveResources.GetDefaultValue<List<EmotePreset>>(default(int)).ToList();
-			List<string> list2 = new List<string>();
-			list2.AddRange(list.Select((EmotePreset e) => $"[{e.description.ToLower()}]"));
+			List<EmotePreset> emotePresets = LiveResources.GetDefaultValue<List<EmotePreset>>(default(int)).ToList();
+			List<string> emoteTags = new List<string>();
+			emoteTags.AddRange(emotePresets.Select((EmotePreset e) => $"[{e.description.ToLower()}]"));
 			// Autocomplete offers every emote as "[description]", lowercased to match what
 			// ChatLogVE looks for.
-			inputField.AddRule<ChatField>(new AutocompleteRule(list2, 1, 0L));
+			inputField.AddRule<ChatField>(new AutocompleteRule(emoteTags, 1, 0L));
 		}
 
 		public void SendClicked()
