@@ -21,7 +21,7 @@ namespace UI.Codex
 
 		public void Show(ContextInfo info)
 		{
-			string text = info.BodyText;
+			string bodyText = info.BodyText;
 			List<TagModifier> tagModifiers = info.TagModifiers;
 			if (tagModifiers != null && tagModifiers.Count > 0)
 			{
@@ -29,20 +29,20 @@ namespace UI.Codex
 				{
 					// A body may contain <TagName/> placeholders. Each one is replaced
 					// case-insensitively with the tag label and, when present, its perk value.
-					string old = "<" + tagModifier.tag.name + "/>";
-					string text2 = "[" + tagModifier.tag.name + "]";
+					string placeholder = "<" + tagModifier.tag.name + "/>";
+					string tagLabel = "[" + tagModifier.tag.name + "]";
 					if (tagModifier.isModifying != null)
 					{
-						text2 = text2 + "\n" + tagModifier.GetPerkDescription() + ((tagModifier.isModifying.DefaultValue >= 0f) ? " <sprite name=\"green-plus-sm\" tint=1>" : " <sprite name=\"flat-up\" tint=1>");
+						tagLabel = tagLabel + "\n" + tagModifier.GetPerkDescription() + ((tagModifier.isModifying.DefaultValue >= 0f) ? " <sprite name=\"green-plus-sm\" tint=1>" : " <sprite name=\"flat-up\" tint=1>");
 						// The int cast truncates, so 2.7 shows as "+ 2".
-						text2 = text2 + "<color=green><b>+ " + (int)tagModifier.isModifying.DefaultValue + tagModifier.isModifying.unit + "</b></color>";
+						tagLabel = tagLabel + "<color=green><b>+ " + (int)tagModifier.isModifying.DefaultValue + tagModifier.isModifying.unit + "</b></color>";
 					}
-					text = Regex.Replace(text, old, text2, RegexOptions.IgnoreCase);
+					bodyText = Regex.Replace(bodyText, placeholder, tagLabel, RegexOptions.IgnoreCase);
 				}
 			}
 			img.style.backgroundImage = info.icon;
 			header.text = info.HeaderText;
-			body.text = text;
+			body.text = bodyText;
 			// The returned string is discarded. body.text stays as set above.
 			CodexTextFormatting.FormatText(body.text);
 			scrollView.scrollOffset = default(Vector2);
