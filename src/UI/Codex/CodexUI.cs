@@ -79,19 +79,19 @@ namespace UI.Codex
 				where !isDebug
 				select c).ToList())
 			{
-				VisualElement visualElement = new Tab();
+				VisualElement tab = new Tab();
 				if (TabButton != null)
 				{
-					TabButton.CloneTree(visualElement);
+					TabButton.CloneTree(tab);
 				}
 				else
 				{
-					visualElement.Add(new LabelTranslate(item.headerString.GetDefaultableLocalizedKey())
+					tab.Add(new LabelTranslate(item.headerString.GetDefaultableLocalizedKey())
 					{
 						name = "label-header"
 					});
 				}
-				codexTabs.mainCategory.AddTab(visualElement, item);
+				codexTabs.mainCategory.AddTab(tab, item);
 			}
 			codexTabs.Populate();
 			codexTabs.UpdateUnseen();
