@@ -40,20 +40,20 @@ namespace UI.Core
       {
         // The loop variable is copied so each click handler captures its own index.
         int dotIndex = index;
-        VisualElement visualElement = new VisualElement()
+        VisualElement dot = new VisualElement()
         {
           name = "dot_" + index.ToString(),
           viewDataKey = "dot_" + index.ToString()
         };
-        visualElement.focusable = true;
-        visualElement.AddManipulator(new ActivationManipulator());
-        visualElement.Add(new VisualElement()
+        dot.focusable = true;
+        dot.AddManipulator(new ActivationManipulator());
+        dot.Add(new VisualElement()
         {
           name = "dot_fill"
         });
-        visualElement.RegisterCallback<MouseDownEvent>(evt => this.Select(dotIndex));
-        this.container.Add(visualElement);
-        this.dots.Add(visualElement);
+        dot.RegisterCallback<MouseDownEvent>(evt => this.Select(dotIndex));
+        this.container.Add(dot);
+        this.dots.Add(dot);
       }
       // The page label sits inside the dot container after the dots, so Spawn must run before
       // Select writes to it.
@@ -94,13 +94,13 @@ namespace UI.Core
       // setting it.
       if (!this.Looping && index == this.Divisions - 1)
       {
-        VisualElement visualElement = this.prev;
-        visualElement.SetEnabled(!visualElement.enabledSelf);
+        VisualElement prevButton = this.prev;
+        prevButton.SetEnabled(!prevButton.enabledSelf);
       }
-      VisualElement visualElement1 = this.next;
+      VisualElement nextButton = this.next;
       // Moving back always re-enables next if it was disabled.
-      if (!visualElement1.enabledSelf)
-        visualElement1.SetEnabled(!visualElement1.enabledSelf);
+      if (!nextButton.enabledSelf)
+        nextButton.SetEnabled(!nextButton.enabledSelf);
       // Only current and the event change here; the dot highlight and label are updated only by
       // Select.
       this.current = index;
@@ -121,12 +121,12 @@ namespace UI.Core
         index = this.Divisions - 1;
       if (!this.Looping && index == 0)
       {
-        VisualElement visualElement = this.next;
-        visualElement.SetEnabled(!visualElement.enabledSelf);
+        VisualElement nextButton = this.next;
+        nextButton.SetEnabled(!nextButton.enabledSelf);
       }
-      VisualElement visualElement1 = this.prev;
-      if (!visualElement1.enabledSelf)
-        visualElement1.SetEnabled(!visualElement1.enabledSelf);
+      VisualElement prevButton = this.prev;
+      if (!prevButton.enabledSelf)
+        prevButton.SetEnabled(!prevButton.enabledSelf);
       this.current = index;
       Action<int> onPageChanged = this.OnPageChanged;
       if (onPageChanged == null)
