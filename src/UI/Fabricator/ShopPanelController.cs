@@ -85,9 +85,9 @@ namespace UI.Fabricator
 
                     return 0;
                 };
-                List<PurchasableItem> list = new List<PurchasableItem>();
-                List<ItemDescriptor> list2 = new List<ItemDescriptor>(ResourceLink.Global.carryableResources.ItemDescriptors);
-                foreach (ItemDescriptor item in list2)
+                List<PurchasableItem> modsItems = new List<PurchasableItem>();
+                List<ItemDescriptor> itemDescriptors = new List<ItemDescriptor>(ResourceLink.Global.carryableResources.ItemDescriptors);
+                foreach (ItemDescriptor item in itemDescriptors)
                 {
                     PurchasableItemSubCategory purchasableItemSubCategory = ItemRevealer.GetOrCreateItemCategory(item.CreateGUID());
                     if (!categoriesIndexedByItems.ContainsKey(purchasableItemSubCategory))
@@ -95,7 +95,7 @@ namespace UI.Fabricator
                         categoriesIndexedByItems[purchasableItemSubCategory] = new List<PurchasableItem>();
                     }
 
-                    PurchasableItem item2 = new PurchasableItem
+                    PurchasableItem descriptorItem = new PurchasableItem
                     {
                         CraftingRules = ItemRevealer.GetOrCreateItemCraftRules(item.CreateGUID()),
                         Context = ItemRevealer.GetOrCreateItemContext(item.CreateGUID()),
@@ -107,16 +107,16 @@ namespace UI.Fabricator
                     // and 1.
                     if ((fabricatorData.tierHandlers.Count <= i || !fabricatorData.tierHandlers[i].state.IsDefaultItem) && (fabricatorData.tierHandlers.Count <= i + 1 || !fabricatorData.tierHandlers[i + 1].state.IsDefaultItem))
                     {
-                        list.Add(item2);
+                        modsItems.Add(descriptorItem);
                     }
 
-                    categoriesIndexedByItems[purchasableItemSubCategory].Add(item2);
+                    categoriesIndexedByItems[purchasableItemSubCategory].Add(descriptorItem);
                 }
 
-                list.Sort((PurchasableItem a, PurchasableItem b) => a.GUID.Instance.CompareTo(b.GUID.Instance));
+                modsItems.Sort((PurchasableItem a, PurchasableItem b) => a.GUID.Instance.CompareTo(b.GUID.Instance));
                 // All filtered descriptor items replace the mods category contents, sorted by
                 // instance id.
-                categoriesIndexedByItems[ItemRevealer.ModsCategory] = list;
+                categoriesIndexedByItems[ItemRevealer.ModsCategory] = modsItems;
                 List<PurchasableItem> startingItems = new List<PurchasableItem>();
                 foreach (int tierCarryableResource in ResourceLink.Global.playervisualResources.TierCarryableResources)
                 {
@@ -131,46 +131,46 @@ namespace UI.Fabricator
                 }
 
                 i = 0;
-                foreach (int item3 in ResourceLink.Carryable.fabricator.carryableGuids.Resource)
+                foreach (int carryableGuid in ResourceLink.Carryable.fabricator.carryableGuids.Resource)
                 {
-                    PurchasableItemSubCategory orCreateItemCategory = ItemRevealer.GetOrCreateItemCategory(new GUIDUnion(4, item3));
+                    PurchasableItemSubCategory orCreateItemCategory = ItemRevealer.GetOrCreateItemCategory(new GUIDUnion(4, carryableGuid));
                     if (!categoriesIndexedByItems.ContainsKey(orCreateItemCategory))
                     {
                         categoriesIndexedByItems[orCreateItemCategory] = new List<PurchasableItem>();
                     }
 
-                    PurchasableItem item4 = new PurchasableItem
+                    PurchasableItem fabricatorItem = new PurchasableItem
                     {
-                        CraftingRules = ResourceLink.Carryable.fabricator.fabricatorCraftData.GetCraftRules(new GUIDUnion(4, item3)),
-                        Context = ContextInfoBank.Instance.vars.ChoosePurchasableItem[item3],
-                        GUID = new GUIDUnion(4, item3),
+                        CraftingRules = ResourceLink.Carryable.fabricator.fabricatorCraftData.GetCraftRules(new GUIDUnion(4, carryableGuid)),
+                        Context = ContextInfoBank.Instance.vars.ChoosePurchasableItem[carryableGuid],
+                        GUID = new GUIDUnion(4, carryableGuid),
                         Category = orCreateItemCategory,
                         IsUnlocked = false
                     };
                     if ((fabricatorData.tierHandlers.Count <= i || !fabricatorData.tierHandlers[i].state.IsDefaultItem) && (fabricatorData.tierHandlers.Count <= i + 1 || !fabricatorData.tierHandlers[i + 1].state.IsDefaultItem))
                     {
-                        startingItems.Add(item4);
+                        startingItems.Add(fabricatorItem);
                     }
 
-                    categoriesIndexedByItems[orCreateItemCategory].Add(item4);
+                    categoriesIndexedByItems[orCreateItemCategory].Add(fabricatorItem);
                     i++;
                 }
 
                 // Starting items are removed from every category and reinserted at the front of
                 // their own. Inserting each one at index 0 reverses the sorted order.
                 startingItems.Sort((PurchasableItem a, PurchasableItem b) => sorter(ItemRevealer.GetDescriptorForCraftData(a.GUID.Base)).CompareTo(sorter(ItemRevealer.GetDescriptorForCraftData(b.GUID.Base))));
-                foreach (PurchasableItem item5 in startingItems)
+                foreach (PurchasableItem startingItem in startingItems)
                 {
                     foreach (List<PurchasableItem> value in categoriesIndexedByItems.Values)
                     {
-                        if (value.Contains(item5))
+                        if (value.Contains(startingItem))
                         {
-                            value.Remove(item5);
+                            value.Remove(startingItem);
                             continue;
                         }
                     }
 
-                    categoriesIndexedByItems[item5.Category].Insert(0, item5);
+                    categoriesIndexedByItems[startingItem.Category].Insert(0, startingItem);
                 }
 
                 foreach (PurchasableItemSubCategory key in categoriesIndexedByItems.Keys)
@@ -179,12 +179,12 @@ namespace UI.Fabricator
                     {
                         // Iterates a copy because type 8 items are moved to the end of the same
                         // list.
-                        foreach (PurchasableItem item6 in new List<PurchasableItem>(categoriesIndexedByItems[key]))
+                        foreach (PurchasableItem modItem in new List<PurchasableItem>(categoriesIndexedByItems[key]))
                         {
-                            if (item6.GUID.Derived == 8)
+                            if (modItem.GUID.Derived == 8)
                             {
-                                categoriesIndexedByItems[key].Remove(item6);
-                                categoriesIndexedByItems[key].Add(item6);
+                                categoriesIndexedByItems[key].Remove(modItem);
+                                categoriesIndexedByItems[key].Add(modItem);
                             }
                         }
 
@@ -192,15 +192,15 @@ namespace UI.Fabricator
                     }
                 }
 
-                foreach (KeyValuePair<PurchasableItemSubCategory, List<PurchasableItem>> item7 in categoriesIndexedByItems)
+                foreach (KeyValuePair<PurchasableItemSubCategory, List<PurchasableItem>> categoryItems in categoriesIndexedByItems)
                 {
-                    PurchasableItemSubCategory key2 = item7.Key;
+                    PurchasableItemSubCategory category = categoryItems.Key;
                     PurchasableListVE purchasableListVE = Games.CreateList<PurchasableItem, VisualElement>("scroll-view", itemAsset);
                     // Items whose context has Override are never affordable here. BindItem
                     // separately shows Override items as affordable.
-                    purchasableListVE.Init(itemAsset, item7.Value, fabricatorData, (PurchasableItem item) => CanAffordFunc(item) && !item.Context.Override);
+                    purchasableListVE.Init(itemAsset, categoryItems.Value, fabricatorData, (PurchasableItem item) => CanAffordFunc(item) && !item.Context.Override);
                     purchasableListVE.OnSelected = (Action<PurchasableItem>)Delegate.Combine(purchasableListVE.OnSelected, new Action<PurchasableItem>(ItemSelected));
-                    shopCategories[key2] = purchasableListVE;
+                    shopCategories[category] = purchasableListVE;
                 }
             }
         }
@@ -220,13 +220,13 @@ namespace UI.Fabricator
         }
         public int OfferedItemCount()
         {
-            int num = 0;
+            int count = 0;
             foreach (PurchasableListVE value in shopCategories.Values)
             {
-                num += value.Items.Count;
+                count += value.Items.Count;
             }
 
-            return num;
+            return count;
         }
         public void Dispose()
         {
