@@ -95,7 +95,7 @@ namespace UI.HUD
 				// The power-state handler is only hooked when a modifier provider exists.
 				// ClearSubscriptions relies on hasModuleSubscription to know whether to unhook it.
 				bool hasModifierProvider = TryGetModifierProvider(out element);
-				VisualElement visualElement = modifierContainer.Q("divider-mini");
+				VisualElement divider = modifierContainer.Q("divider-mini");
 				VisualElement visual = modifierContainer.Q("modifier-v-group");
 				if (hasModifierProvider)
 				{
@@ -117,7 +117,7 @@ namespace UI.HUD
 				{
 					modifierContainer.style.display = DisplayStyle.None;
 					modifierContainer.style.height = 0;
-					visualElement.style.display = DisplayStyle.None;
+					divider.style.display = DisplayStyle.None;
 				}
 			}
 		}
