@@ -104,9 +104,9 @@ namespace UI.Ping
                     // Rotating Vector3.left by the angle about Vector3.back flips the map
                     // direction into the element's screen frame before the angle is measured again
                     // in degrees.
-                    Vector3 vector3 = Quaternion.AngleAxis(angle, Vector3.back) * Vector3.left;
+                    Vector3 arrowDirection = Quaternion.AngleAxis(angle, Vector3.back) * Vector3.left;
 
-                    pair.Value.arrow.style.rotate = new StyleRotate(new Rotate(Mathf.Atan2(vector3.y, vector3.x) * Mathf.Rad2Deg + rot.y));
+                    pair.Value.arrow.style.rotate = new StyleRotate(new Rotate(Mathf.Atan2(arrowDirection.y, arrowDirection.x) * Mathf.Rad2Deg + rot.y));
                 }
             }
 
