@@ -57,22 +57,22 @@ namespace UI.Ping
             // Compute the angle that separates each child
             float angle = 2 * Mathf.PI / items.Count;
 
-            // Place and rotate each visualElement
+            // Place and rotate each child
             for (int i = 0; i < items.Count; i++)
             {
-                VisualElement visualElement = items[i];
-                visualElement.style.position = Position.Absolute;
+                VisualElement child = items[i];
+                child.style.position = Position.Absolute;
 
                 // Place the child at the correct location
                 // Note: to place an element, modify left and top, not translate which keeps an element's original transform
-                visualElement.style.left = radius + radius * Mathf.Sin(angle * i - Offset) - visualElement.resolvedStyle.width / 2;
-                visualElement.style.top = radius - radius * Mathf.Cos(angle * i - Offset) - visualElement.resolvedStyle.height / 2;
+                child.style.left = radius + radius * Mathf.Sin(angle * i - Offset) - child.resolvedStyle.width / 2;
+                child.style.top = radius - radius * Mathf.Cos(angle * i - Offset) - child.resolvedStyle.height / 2;
 
                 if (!CounterRotateChildren)
                     continue;
 
                 // Rotate the child so their top always face to the center
-                visualElement.style.rotate = new StyleRotate(new Rotate((angle * i - Offset) * Mathf.Rad2Deg));
+                child.style.rotate = new StyleRotate(new Rotate((angle * i - Offset) * Mathf.Rad2Deg));
             }
         }
 
