@@ -168,10 +168,10 @@ public partial class BasePlayerHUD : IDisposable
     {
         // Looks under root, so SetupVE must have run first and the button must exist or the
         // callback registration fails.
-        Button b = root.Q<Button>(k);
-        b.MyRegisterCallback<ClickEvent>((_) => a());
+        Button button = root.Q<Button>(k);
+        button.MyRegisterCallback<ClickEvent>((_) => a());
 
-        return b;
+        return button;
     }
 
     public void UpdateProjection(ProjectionCosmetic projection)
