@@ -13,16 +13,16 @@ public class ChangeResponsiveBoolEvent : MonoBehaviour
 
     public void Start()
     {
-        var val = ChangeResponsiveBool.RetrieveAttribute();
+        var responsiveBool = ChangeResponsiveBool.RetrieveAttribute();
 
-        if (val == null)
+        if (responsiveBool == null)
         {
             Debug.LogWarning("Failed to assign registered ChangeResponsiveBool");
             return;
         }
 
-        OnChange(val.Value);
-        val.OnChange += OnChange;
+        OnChange(responsiveBool.Value);
+        responsiveBool.OnChange += OnChange;
     }
 
     public void OnChange(bool obj)
