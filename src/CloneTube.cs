@@ -437,13 +437,13 @@ public partial class CloneTube : MonoBehaviourPun, IAbilityActivator, IPunObserv
                  return item != null && x.Value.ItemCategory == ResourceAssets.PurchasableItemParentCategory.Crafting && x.Value.ItemSubCategory == ResourceAssets.PurchasableItemSubCategory.Data;
              });
 
-             var list = diPossibleGuids.Select(x => x.Key).ToList();
+             var possibleGuids = diPossibleGuids.Select(x => x.Key).ToList();
 
             var neededIndex = GetOccupant().PlayerState.HealingsCompleted-1;
 
-            if(neededIndex < list.Count)
+            if(neededIndex < possibleGuids.Count)
             {
-                iCachedCharacterInventory.AddItem(list[neededIndex]);
+                iCachedCharacterInventory.AddItem(possibleGuids[neededIndex]);
                 GetOccupant().PlayerState.Integrity = 0f;
             }
             else
