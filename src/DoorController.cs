@@ -233,11 +233,11 @@ public partial class DoorController : MonoBehaviour, Photon.Pun.IPunObservable
                 continue;
             }
 
-            var b = _shipDoors[i].DoorLocker.IsOpen;
+            var isOpen = _shipDoors[i].DoorLocker.IsOpen;
 
-            // Reads as (open == b) == Inverted; the toggle only runs when the request differs from
+            // Reads as (open == isOpen) == Inverted; the toggle only runs when the request differs from
             // the current state, adjusted for inverted doors.
-            if (open == b == _shipDoors[i].InvertedStartingPosition)
+            if (open == isOpen == _shipDoors[i].InvertedStartingPosition)
             {
                 door.ManualTriggerToggleDoor(open, OnDoorTransitionFinished);
 
@@ -266,9 +266,9 @@ public partial class DoorController : MonoBehaviour, Photon.Pun.IPunObservable
                 continue;
             }
 
-            var b = _shipDoors[i].DoorLocker.IsOpen;
+            var isOpen = _shipDoors[i].DoorLocker.IsOpen;
 
-            if (open == b == _shipDoors[i].InvertedStartingPosition)
+            if (open == isOpen == _shipDoors[i].InvertedStartingPosition)
             {
                 door.ManualTriggerToggleDoor(open, OnDoorTransitionFinished);
 
