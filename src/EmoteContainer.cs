@@ -23,12 +23,12 @@ public class EmoteContainer : ResourceAssets.ResourceAssetContainer<EmoteContain
     [MethodImpl(MethodImplOptions.NoInlining)]
     public List<(string, GUIDUnion, string)> GetItemEntries()
     {
-        List<(string, GUIDUnion, string)> list = new List<(string, GUIDUnion, string)>();
+        List<(string, GUIDUnion, string)> entries = new List<(string, GUIDUnion, string)>();
         foreach (EmoteDef itemDef in Assets)
         {
-            list.Add((itemDef.Name, itemDef.GUID, itemDef.Context.Description));
+            entries.Add((itemDef.Name, itemDef.GUID, itemDef.Context.Description));
         }
-        return list;
+        return entries;
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
@@ -40,26 +40,26 @@ public class EmoteContainer : ResourceAssets.ResourceAssetContainer<EmoteContain
     [MethodImpl(MethodImplOptions.NoInlining)]
     public List<IPresentableResourceAsset> GetDefaultAssets()
     {
-        List<IPresentableResourceAsset> list = new List<IPresentableResourceAsset>();
+        List<IPresentableResourceAsset> defaultAssets = new List<IPresentableResourceAsset>();
         foreach (EmoteDef itemDef in Assets)
         {
             itemDef.IsDefault = false;
         }
         if (DefaultEmoteSlots == null)
         {
-            return list;
+            return defaultAssets;
         }
         foreach (Emote defaultEmoteSlot in DefaultEmoteSlots)
         {
-            EmoteDef itemDef2 = Get(defaultEmoteSlot.GUID.GUID);
-            if (itemDef2.Context == null)
+            EmoteDef defaultEmoteDef = Get(defaultEmoteSlot.GUID.GUID);
+            if (defaultEmoteDef.Context == null)
             {
                 Debug.LogError("Tried to access emote default asset without context. " + defaultEmoteSlot.GUID.GUID + " - " + defaultEmoteSlot.Name + " - unlock source: " + defaultEmoteSlot.UnlockSourceFriendlyName + " - " + GetType().Name);
             }
-            itemDef2.SetIsDefault(value: true);
-            list.Add(itemDef2);
+            defaultEmoteDef.SetIsDefault(value: true);
+            defaultAssets.Add(defaultEmoteDef);
         }
-        return list;
+        return defaultAssets;
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
