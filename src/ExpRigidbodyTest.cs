@@ -71,13 +71,13 @@ public class ExpRigidbodyTest : MonoBehaviour
     public void TransferObject(Rigidbody rb)
     {
         GameObject simulatedGameObject = Instantiate(rb.gameObject);
-        var b = simulatedGameObject.GetComponent<Rigidbody>();
+        var simulatedBody = simulatedGameObject.GetComponent<Rigidbody>();
         simulatedGameObject.GetComponent<ForcedHighlight>().Destroy();
         CopyComponent(rb, simulatedGameObject);
         
         // This removes the first MeshFilter child of the clone. Fresh copies of the items are
         // added below.
-        GameObject old_mesh = b.GetComponentInChildren<MeshFilter>().gameObject;
+        GameObject old_mesh = simulatedBody.GetComponentInChildren<MeshFilter>().gameObject;
         Destroy(old_mesh);
         
         foreach (var item in rb.GetComponentsInChildren<Item>())
@@ -109,7 +109,7 @@ public class ExpRigidbodyTest : MonoBehaviour
 
         SceneManager.MoveGameObjectToScene(simulatedGameObject, simScene);
 
-        SimulatedBody bse = new() { ReferencedBody = rb, SimulationBody = b };
+        SimulatedBody bse = new() { ReferencedBody = rb, SimulationBody = simulatedBody };
         simulatedBodies.Add(bse);
         // The original is reset to its parent's origin, while the clone keeps its pose in the
         // simulation scene.
