@@ -274,7 +274,7 @@ public partial class GameSession {
 		{
 			// Shown at once: the list wraps RewardsGiven and stays up until closed, playing a
 			// sound on completion.
-			ListReward<RewardModel> list = new ListReward<RewardModel>(RewardsGiven)
+			ListReward<RewardModel> rewardList = new ListReward<RewardModel>(RewardsGiven)
 			{
 				Duration = -1f, // Infinite duration 
 				ListSectionHeaders = new List<string>()
@@ -282,12 +282,12 @@ public partial class GameSession {
 					"REWARDS_OBTAINED"
 				}
 			};
-			reward.Add(list);
-			list.Complete(() =>
+			reward.Add(rewardList);
+			rewardList.Complete(() =>
 			{
 				FMODUnity.RuntimeManager.PlayOneShot("event:/SFX/FE/UI_REWARD_NOTIF_A");
 			});
-			list.Start();
+			rewardList.Start();
 		}
 		else
 		{
