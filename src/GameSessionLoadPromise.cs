@@ -85,8 +85,8 @@ public class GameSessionLoadPromise : Promise
 	
         //There's a "Press [F] to start" that is present in the lobby but it coincidentally or deliberately is under the MP namespace
         //so it's not available for playfab mp runs and will need to be manually disabled through the presence of an SP lobby carryable
-        var component = GameObject.FindObjectOfType<PressToStartController>(true);
-        component.gameObject.SetActive(false);
+        var pressToStart = GameObject.FindObjectOfType<PressToStartController>(true);
+        pressToStart.gameObject.SetActive(false);
         
         return gameSession;
     }
