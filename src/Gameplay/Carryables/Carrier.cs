@@ -210,24 +210,24 @@ namespace Gameplay.Carryables
 					}
 					else
 					{
-						var component = photonView.GetComponent<CarryableObject>();
+						var receivedPayload = photonView.GetComponent<CarryableObject>();
 
-						if (component == null)
+						if (receivedPayload == null)
 						{
 							Debug.Log("deserialization failed: component is null on view: " + photonView);
 						}
-						else if (component != networkedPayload)
+						else if (receivedPayload != networkedPayload)
 						{
 							// Placement happens before the event subscription and PayloadChanged,
 							// so listeners see the object already attached.
-							component.PlaceCarryableWithoutBeginPlace(this);
-							networkedPayload = component;
-							component.EntityDestroyed += OnPayloadDestroyed;
-							payload = component;
-							PayloadChanged?.Invoke(component);
+							receivedPayload.PlaceCarryableWithoutBeginPlace(this);
+							networkedPayload = receivedPayload;
+							receivedPayload.EntityDestroyed += OnPayloadDestroyed;
+							payload = receivedPayload;
+							PayloadChanged?.Invoke(receivedPayload);
 							// Runs the payload's carry collider as a trigger for 0.1 s so it does
 							// not push against the carrier while snapping into place.
-							StartCoroutine(DelayedAdjust(component));
+							StartCoroutine(DelayedAdjust(receivedPayload));
 						}
 					}
 				}
