@@ -251,7 +251,7 @@ namespace Gameplay.Loot
 			// Collects the indices that are still valid, but the result is not used further.
 			if(CurrentSectorLootRetrievalIndices.Values.Any(v => !v.ValidIndex))
 			{
-				var list = new List<LootIndex>();
+				var validIndices = new List<LootIndex>();
 				foreach(var kvp in CurrentSectorLootRetrievalIndices)
 				{
 					var  index = kvp.Value;
@@ -260,7 +260,7 @@ namespace Gameplay.Loot
 						continue;
 					}
 					
-					list.Add(index);
+					validIndices.Add(index);
 				}
 			}
 		}
