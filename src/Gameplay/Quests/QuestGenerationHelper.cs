@@ -99,12 +99,12 @@ namespace Gameplay.Quests
         public static List<QuestParameters> IntArrayToParameters(int[] intArray)
         {
             const int n = 5;
-            var list = new List<QuestParameters>(intArray.Length / n);
+            var questParameters = new List<QuestParameters>(intArray.Length / n);
             int counter = 0;
 
             while (counter * n < intArray.Length)
             {
-                list.Add(new QuestParameters()
+                questParameters.Add(new QuestParameters()
                 {
                     QuestAssetGuid = new[]
                     {
@@ -117,7 +117,7 @@ namespace Gameplay.Quests
                 });
                 counter++;
             }
-            return list;
+            return questParameters;
         }
     }
 }
