@@ -128,12 +128,12 @@ namespace Gameplay.TacticalTargeting {
         public bool CanScan(OrbitObjectMarker data) {
             if ( data == null ) return false;
 
-            OrbitObject obj = data.AssociatedOrbitObject;
+            OrbitObject orbitObject = data.AssociatedOrbitObject;
             // Objects already scanned and satellites are never scannable; ScanNode objects always
             // are.
-            if (obj.IsScanned) return false;
-            if ( obj.Type == OrbitObjectType.Satellite ) return false;
-            if ( obj is ScanNode ) return true;
+            if (orbitObject.IsScanned) return false;
+            if ( orbitObject.Type == OrbitObjectType.Satellite ) return false;
+            if ( orbitObject is ScanNode ) return true;
             // Other objects are scannable only on the frame the interact key goes down.
             if ( Input.GetKeyDown( ControlSettings.Def.interactKey ) ) {
                 return true;
