@@ -81,12 +81,12 @@ public partial class InscriptionTab : FabricatorActionTab
 
     public override void SecondaryInteraction()
     {
-        var list = ShopPanel.Queue.List;
+        var queueItems = ShopPanel.Queue.List;
         // Walks backwards and removes only the last non-crate entry that has a positive quantity,
         // then stops.
-        for (int i = list.Count - 1; i >= 0; i--)
+        for (int i = queueItems.Count - 1; i >= 0; i--)
         {
-            FabricationQueueItem item = list[i];
+            FabricationQueueItem item = queueItems[i];
             if (item.item.Type != "Crate" && item.quantity > 0)
             {
                 ShopPanel.Queue.Remove(item.item);
