@@ -46,10 +46,10 @@ public class MaterialReplacer : MonoBehaviour
         renderers = new MeshRenderer[0];
         
         List<MeshRenderer> renderersList = GetComponentsInChildren<MeshRenderer>().ToList();
-        MeshRenderer component = GetComponent<MeshRenderer>();
-        if (component != null)
+        MeshRenderer ownRenderer = GetComponent<MeshRenderer>();
+        if (ownRenderer != null)
         {
-            renderersList.Add(component);
+            renderersList.Add(ownRenderer);
         }
 
         renderers = renderersList.ToArray();
