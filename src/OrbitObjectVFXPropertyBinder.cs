@@ -24,16 +24,16 @@ public class OrbitObjectVFXPropertyBinder : MonoBehaviour
         // radius from Initialize or the inspector is kept.
         if (AutomaticallyRetrieveOrbitObjectProperties == true)
         {
-            OrbitObject obj;
-            if (!transform.parent.TryGetComponent<OrbitObject>(out obj))
+            OrbitObject parentOrbitObject;
+            if (!transform.parent.TryGetComponent<OrbitObject>(out parentOrbitObject))
             {
-                if (!transform.parent.parent.TryGetComponent(out obj))
+                if (!transform.parent.parent.TryGetComponent(out parentOrbitObject))
                 {
                     Debug.LogError("No orbit object Found in transforms for OrbitObjectVFX!");
                 }
             }
 
-            if (obj is OrbitObject orbitObj)
+            if (parentOrbitObject is OrbitObject orbitObj)
             {
                 // Kilometers to meters. For example, 2.5 becomes 2500.
                 radius = orbitObj.RadiusKilometers * 1000;
