@@ -20,16 +20,16 @@ public class OutputdeviceController
 
     public List<string> GetOutputDevices()
     {
-        List<string> list = new List<string>();
+        List<string> deviceNames = new List<string>();
         RuntimeManager.CoreSystem.getNumDrivers(out var numdrivers);
         for (int i = 0; i < numdrivers; i++)
         {
             // Device names are read into a buffer of 256 bytes.
             RuntimeManager.CoreSystem.getDriverInfo(i, out var name, 256, out var guid, out var _, out var _, out var _);
-            list.Add(name);
+            deviceNames.Add(name);
         }
 
-        return list;
+        return deviceNames;
     }
 
     /// <summary>
