@@ -13,8 +13,8 @@ public partial class PrefabSpawner : MonoBehaviour
     {
         foreach (GameObject prefab in prefabs)
         {
-            GameObject obj = Instantiate(prefab, transform);
-            obj.transform.localPosition = offset;
+            GameObject instance = Instantiate(prefab, transform);
+            instance.transform.localPosition = offset;
         }
     }
 }
