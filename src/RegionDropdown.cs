@@ -152,14 +152,14 @@ public partial class RegionDropdown : IDisposable
 
     public void EvaluateRegion()
     {
-        List<string> list = GetRegionStrings();
-        dropdown.BindingSetup(list);
+        List<string> regionStrings = GetRegionStrings();
+        dropdown.BindingSetup(regionStrings);
     
         SelectLastSelectedIndex();
     }
     public List<string> GetRegionStrings()
     {
-        List<string> list = new()
+        List<string> regionStrings = new()
         {
         };
 
@@ -179,8 +179,8 @@ public partial class RegionDropdown : IDisposable
             }
         }
 
-        list.AddRange(builtList);
-        return list;
+        regionStrings.AddRange(builtList);
+        return regionStrings;
     }
 
     public VisualElement GetActiveDropdownElement()
