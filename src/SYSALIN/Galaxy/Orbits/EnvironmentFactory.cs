@@ -123,17 +123,17 @@ namespace SYSALIN.Galaxy.Orbits
                 if (prefab == null) continue;
 
                 // Perform the disabled instantiation and setup position
-                GameObject obj = GameObject.Instantiate(prefab, parentTransform);
+                GameObject instance = GameObject.Instantiate(prefab, parentTransform);
                 // Each instance is left inactive so it stays hidden until whoever owns the parent
                 // enables it.
-                obj.SetActive(false);
+                instance.SetActive(false);
 
                 // The stored position is used as-is, unlike background objects, which are
                 // projected onto a fixed radius.
-                obj.transform.localPosition = entryPosition.position;
-                obj.transform.localScale = Vector3.one;
+                instance.transform.localPosition = entryPosition.position;
+                instance.transform.localScale = Vector3.one;
 
-                obj.name = entryPosition.objectName;
+                instance.name = entryPosition.objectName;
             }
 
         }
@@ -292,9 +292,9 @@ namespace SYSALIN.Galaxy.Orbits
             var parentTransform = parent.transform;
             foreach (var prefab in entry.objectListB)
             {
-                GameObject obj = InstantiateBackgroundObjectPrefab(prefab, parentTransform);
-                if (obj != null)
-                    obj.SetActive(false);
+                GameObject instance = InstantiateBackgroundObjectPrefab(prefab, parentTransform);
+                if (instance != null)
+                    instance.SetActive(false);
             }
         }
         /// <summary>
