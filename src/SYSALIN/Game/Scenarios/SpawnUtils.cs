@@ -424,9 +424,9 @@ namespace SYSALIN.Game.Scenarios
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static OrbitObject SpawnCarePackage(GUIDUnion guid, int amount, Vector3 position)
         {
-            OrbitObject obj = SpawnCarryable(guid, position, Quaternion.identity);
-            ((ICarryable)obj)?.Wrapper?.SetResource(guid.assetGUID, amount);
-            return obj;
+            OrbitObject carePackage = SpawnCarryable(guid, position, Quaternion.identity);
+            ((ICarryable)carePackage)?.Wrapper?.SetResource(guid.assetGUID, amount);
+            return carePackage;
         }
 
         /// <summary>
@@ -437,11 +437,11 @@ namespace SYSALIN.Game.Scenarios
         public static OrbitObject SpawnCompositeWeaponBuildBox(CompositeWeaponDataDef weaponDataDef, Vector3 pos, Quaternion rotation)
         {
             GUIDUnion assetGuid = WeaponTypesHandler.Instance.Weapon.buildBoxPrefab.assetGUID;
-            OrbitObject obj = SpawnCarryable(assetGuid, pos, Quaternion.identity);
-            CompositeWeaponBuildBoxWrapper wrapper = (CompositeWeaponBuildBoxWrapper)obj.CraftWrapper;
+            OrbitObject buildBox = SpawnCarryable(assetGuid, pos, Quaternion.identity);
+            CompositeWeaponBuildBoxWrapper wrapper = (CompositeWeaponBuildBoxWrapper)buildBox.CraftWrapper;
             CompositeWeaponWrapper compositeWrapper = new(WeaponLibrary.SpawnCompositeWeapon(weaponDataDef));
             wrapper.StoreWeapon(compositeWrapper);
-            return obj;
+            return buildBox;
         }
 
         /// <summary>
