@@ -352,10 +352,10 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
                 return;
             }
             
-            OrbitObject obj = this._target;
+            OrbitObject target = this._target;
             Vector3 position = this.Space.OrbitLogic.ObjectPosition;
-            Vector3 objPosition = obj.OrbitLogic.ObjectPosition;
-            float d = (objPosition - position).magnitude;
+            Vector3 targetPosition = target.OrbitLogic.ObjectPosition;
+            float d = (targetPosition - position).magnitude;
             if (d > this.distanceToTargetToExplode)
             {
                 return;
