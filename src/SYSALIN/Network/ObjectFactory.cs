@@ -257,11 +257,11 @@ namespace SYSALIN.Network
             }
             else
             {
-                var obj = InstantiateResourceAssetByGUID(toInstantiate.Guid, toInstantiate.WorldPos, toInstantiate.Rot,
+                var assetInstance = InstantiateResourceAssetByGUID(toInstantiate.Guid, toInstantiate.WorldPos, toInstantiate.Rot,
                     toInstantiate.InstantiationData);
                 // newInstance stays null when the asset lacks a clone star object, and the
                 // callback still fires with null.
-                obj.TryGetComponent(out newInstance);
+                assetInstance.TryGetComponent(out newInstance);
             }
 
             toInstantiate.Callback.OnInstantiated?.Invoke(newInstance);
@@ -278,9 +278,9 @@ namespace SYSALIN.Network
         /// </summary>
         public static GameObject InstantiateSimpleGameObject(string objectPath)
         {
-            var obj = (GameObject) Resources.Load(objectPath);
+            var prefab = (GameObject) Resources.Load(objectPath);
 
-            return Instantiate(obj, new Vector3(0, 0, 0), Quaternion.identity);
+            return Instantiate(prefab, new Vector3(0, 0, 0), Quaternion.identity);
         }
         
         /// <summary>
