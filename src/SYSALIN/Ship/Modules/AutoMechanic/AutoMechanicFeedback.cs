@@ -66,10 +66,10 @@ namespace SYSALIN.Ship.Modules.AutoMechanic
 
             // Casts to float so the result is a fraction from 0 to 1 rather than integer division.
             // A MaxMaterialCount of zero gives NaN or infinity.
-            var val = autoMechanicModule.RefillMaterialCount / (float)autoMechanicModule.MaxMaterialCount;
+            var fillFraction = autoMechanicModule.RefillMaterialCount / (float)autoMechanicModule.MaxMaterialCount;
 
             progressionIndicatingDiode.UpdateValue(
-                val);
+                fillFraction);
         }
 
         public void OnDestroy()
