@@ -22,8 +22,8 @@ namespace SYSALIN.Ship.Status
         {
             // A reference that resolves to null never matches a consumed carryable unless that is
             // null too.
-            var obj = objectToTriggerOn.GetActual<CarryableObject>();
-            if (orbitObject != obj)
+            var triggerCarryable = objectToTriggerOn.GetActual<CarryableObject>();
+            if (orbitObject != triggerCarryable)
                 return;
 
             Fire();
