@@ -1000,20 +1000,20 @@ namespace SYSALIN.Space
 		public void MakeDebugSphere(Effect effect) {
 			if (!GlobalToggles.ENABLE_EFFECT_DEBUG)
 				return;
-			GameObject obj = new GameObject("Effect Debug Sphere");
-			var mesh = obj.AddComponent<MeshFilter>();
-			var renderer = obj.AddComponent<MeshRenderer>();
+			GameObject sphere = new GameObject("Effect Debug Sphere");
+			var mesh = sphere.AddComponent<MeshFilter>();
+			var renderer = sphere.AddComponent<MeshRenderer>();
 			renderer.material = new Material(Shader.Find("Standard"));
 			mesh.mesh = PrimitiveHelper.GetPrimitiveMesh(PrimitiveType.Sphere);
 			renderer.material.color = effect.Color;
-			_debugGameObjectList.Add(obj);
+			_debugGameObjectList.Add(sphere);
 		}
 
 		public void RemoveDebugSphere(int i) {
 			if (!GlobalToggles.ENABLE_EFFECT_DEBUG)
 				return;
-			var obj = _debugGameObjectList[i];
-			Destroy(obj);
+			var sphere = _debugGameObjectList[i];
+			Destroy(sphere);
 			_debugGameObjectList.RemoveAt(i);
 		}
     }
