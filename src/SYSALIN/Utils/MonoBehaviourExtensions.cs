@@ -10,7 +10,7 @@ namespace SYSALIN.Utils
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static T InstantiateTemplate<T>(this MonoBehaviour behaviour, T template, Transform parent = null) where T : Component
         {
-            T obj = null;
+            T copy = null;
 
             var pos = Vector3.zero;
             var rot = Quaternion.identity;
@@ -20,28 +20,28 @@ namespace SYSALIN.Utils
             template.gameObject.SetActive(false);
 
             if (parent != null)
-                obj = UnityEngine.Object.Instantiate(template, parent);
+                copy = UnityEngine.Object.Instantiate(template, parent);
             else
-                obj = UnityEngine.Object.Instantiate(template, pos, rot);
+                copy = UnityEngine.Object.Instantiate(template, pos, rot);
 
-            obj.gameObject.SetActive(true);
-            return obj;
+            copy.gameObject.SetActive(true);
+            return copy;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static GameObject InstantiateTemplate(this MonoBehaviour behaviour, GameObject template, Transform parent = null)
         {
-            GameObject obj = null;
+            GameObject copy = null;
             var pos = Vector3.zero;
             var rot = Quaternion.identity;
             // As in the generic overload, the template stays inactive after this call.
             template.SetActive(false);
             if (parent != null)
-                obj = UnityEngine.Object.Instantiate(template, parent);
+                copy = UnityEngine.Object.Instantiate(template, parent);
             else
-                obj = UnityEngine.Object.Instantiate(template, pos, rot);
-            obj.SetActive(true);
-            return obj;
+                copy = UnityEngine.Object.Instantiate(template, pos, rot);
+            copy.SetActive(true);
+            return copy;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
