@@ -11,12 +11,12 @@ namespace SYSALIN.Utils {
 	public static class PhotonUtil {
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static byte PackBoolValues(params bool[] values) {
-			byte b = 0;
+			byte packed = 0;
 			for (int i = 0; i < values.Length; i++) {
 				byte bit = values[i] ? (byte)1 : (byte)0;
-				b |= (byte)(bit << i);
+				packed |= (byte)(bit << i);
 			}
-			return b;
+			return packed;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
