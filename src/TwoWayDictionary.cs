@@ -76,9 +76,9 @@ public partial class TwoWayDictionary<K, V>
   public void Remove (K key)
   {
     // A missing key throws KeyNotFoundException before anything is removed.
-    var val = forward[key];
+    var value = forward[key];
     forward.Remove(key);
-    backward.Remove(val);
+    backward.Remove(value);
   }
 
   [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
