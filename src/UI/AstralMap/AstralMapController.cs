@@ -615,9 +615,9 @@ namespace UI.AstralMap
 
             ProgressionPlaceholderInfos.Clear();
 
-            foreach(QuestProgressionPanel.DisplayVisual val in _progressionPanel._sectionComponentList)
+            foreach(QuestProgressionPanel.DisplayVisual sectionVisual in _progressionPanel._sectionComponentList)
             {
-                ProgressionPlaceholderInfos.Add(val._progressionPlaceHolderInfo);
+                ProgressionPlaceholderInfos.Add(sectionVisual._progressionPlaceHolderInfo);
             }
 
             QuestProgressService.Get.Initialize(_progressionPanel._sectionComponentList);
