@@ -52,18 +52,18 @@ namespace UI.LoadoutTerminal
         {
             CarryableInteraction item = ItemManager.GetItem<ItemModule>(guid).GetComponent<Inventory>().GetCarryableInteraction();
             ResourceAssets.PurchasableItemSubCategory orCreateItemCategory = ItemRevealer.GetOrCreateItemCategory(guid);
-            PurchasableItem obj = new PurchasableItem
+            PurchasableItem purchasable = new PurchasableItem
             {
                 GUID = guid,
                 Category = orCreateItemCategory,
                 IsUnlocked = true
             };
             ContextInfoViewModel contextInfoViewModel = new ContextInfoViewModel(item.Context);
-            obj.Context = contextInfoViewModel;
+            purchasable.Context = contextInfoViewModel;
             ResourceAssets.CraftingRules orCreateItemCraftRules = ItemRevealer.GetOrCreateItemCraftRules(guid);
             Assert.AreEqual(orCreateItemCraftRules.Cost.Count, 1);
-            obj.CraftingRules = orCreateItemCraftRules;
-            return obj;
+            purchasable.CraftingRules = orCreateItemCraftRules;
+            return purchasable;
         }
     }
 }
