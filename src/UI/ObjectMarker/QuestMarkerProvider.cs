@@ -293,8 +293,8 @@ namespace UI.ObjectMarker
             {
                 if (data.FollowTarget == null) return;
                 
-                PlatformUniqueIDComponent obj = data.FollowTarget != null ? data.FollowTarget.GetComponentInChildren<PlatformUniqueIDComponent>() : null;
-                data.Id = obj != null ? obj.UID : -1;
+                PlatformUniqueIDComponent uniqueId = data.FollowTarget != null ? data.FollowTarget.GetComponentInChildren<PlatformUniqueIDComponent>() : null;
+                data.Id = uniqueId != null ? uniqueId.UID : -1;
             }
             
             // Two yields give the marker manager time to create the marker for this data before it
