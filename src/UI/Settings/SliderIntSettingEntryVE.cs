@@ -198,7 +198,7 @@ namespace UI.Settings
                     // The loop value is copied so that each click closure captures its own step
                     // value.
                     int stepValue = i;
-                    Button b = new Button(() =>
+                    Button stepButton = new Button(() =>
                     {
                         // The slider is set without notify, then a pooled ChangeEvent is sent to
                         // ValueChanged by hand, so the setting and labels update exactly once.
@@ -212,19 +212,19 @@ namespace UI.Settings
                     // forming a bar.
                     if (i <= slider.value)
                     {
-                        b.text = "<size=135%>■</size>";
+                        stepButton.text = "<size=135%>■</size>";
                     }
                     else
                     {
-                        b.text = "<size=135%>□</size>";
+                        stepButton.text = "<size=135%>□</size>";
                     }
 
-                    b.name = $"bp_{index}";
-                    b.AddToClassList("base-button-nobackground");
-                    b.AddToClassList("base-button-nobackground-focusable");
-                    b.AddToClassList("base-button-no-colour");
+                    stepButton.name = $"bp_{index}";
+                    stepButton.AddToClassList("base-button-nobackground");
+                    stepButton.AddToClassList("base-button-nobackground-focusable");
+                    stepButton.AddToClassList("base-button-no-colour");
 
-                    holder.Q("range_slider").Add(b);
+                    holder.Q("range_slider").Add(stepButton);
                     index++;
                 }
             }
