@@ -731,10 +731,10 @@ public class AnalyticsManager
                     var dataLog = cargo.GetComponentInParent<Datalog>();
                     if (dataLog)
                     {
-                        var data2 = new Dictionary<string, object>();
-                        data2.Add("datalogName", cargo.Name);
-                        data2.Add("file_id", cargo.ContainerGuid.ToString());
-                        SendPlayfabEvent("DatalogAcquired", data2);
+                        var datalogData = new Dictionary<string, object>();
+                        datalogData.Add("datalogName", cargo.Name);
+                        datalogData.Add("file_id", cargo.ContainerGuid.ToString());
+                        SendPlayfabEvent("DatalogAcquired", datalogData);
                     }
                 }
             }
