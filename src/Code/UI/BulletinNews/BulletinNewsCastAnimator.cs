@@ -35,13 +35,13 @@ namespace Code.UI.BulletinNews
                 {
                     // Lightness is 1,1 only when the caster is enabled and the headline is not
                     // "Offline"; otherwise 0,0.
-                    var vector = this.newsCaster.enabled
+                    var lightness = this.newsCaster.enabled
                         ? entry.Headline.Equals("Offline")
                             ? new Vector2(0.0f, 0.0f)
                             : new Vector2(1f, 1f)
                         : new Vector2(0.0f, 0.0f);
-                    Debug.Log($"[BulletinRewindController] I just updated DIM ICON material value with {vector} and its enabled bool is: {newsCaster.enabled}");
-                    this.newsCaster.material.SetVector("_LightnessValueIn", vector);
+                    Debug.Log($"[BulletinRewindController] I just updated DIM ICON material value with {lightness} and its enabled bool is: {newsCaster.enabled}");
+                    this.newsCaster.material.SetVector("_LightnessValueIn", lightness);
                 }
 
                 Debug.Log("[BulletinRewindController] Apply Animation mode: " + entry.AnimateType);
