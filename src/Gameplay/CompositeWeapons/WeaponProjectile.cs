@@ -106,7 +106,7 @@ namespace Gameplay.CompositeWeapons
 
         public void ImpactHitReceiver(IHitReceiver target, Vector3 impactPoint, Vector3 normal)
         {
-            var params2 = new WEHitParams
+            var hitParams = new WEHitParams
             {
                 Target = target,
                 ImpactPoint = impactPoint,
@@ -116,7 +116,7 @@ namespace Gameplay.CompositeWeapons
                 damageType = ResolvedDamageType
             };
 
-            var ev = new WeaponEvent(params2, default, SourceWeapon.WeaponPropagator);
+            var ev = new WeaponEvent(hitParams, default, SourceWeapon.WeaponPropagator);
 
             SourceWeapon.ApplyWeaponEvent(
                 ev
@@ -124,10 +124,10 @@ namespace Gameplay.CompositeWeapons
 
             OnImpact(
                 target as IDamageReceiver,
-                params2.damage,
-                params2.Sender,
-                params2.damageType,
-                params2.ImpactPoint,
+                hitParams.damage,
+                hitParams.Sender,
+                hitParams.damageType,
+                hitParams.ImpactPoint,
                 Quaternion.LookRotation(transform.forward),
                 LocalOwned
             );
