@@ -91,8 +91,8 @@ public class OutputdeviceController
     public void Load(string guid, bool skipBroadcast = false)
     {
         // Guid.Parse throws on a string that is not a GUID.
-        Guid guid2 = Guid.Parse(guid);
-        int outputDeviceIndex = GetOutputDeviceIndex(guid2);
+        Guid parsedGuid = Guid.Parse(guid);
+        int outputDeviceIndex = GetOutputDeviceIndex(parsedGuid);
         UnityEngine.Debug.Log("Set driver by guid: " + guid + " | " + outputDeviceIndex);
         // A GUID not in the current driver list falls back to driver 0.
         if (outputDeviceIndex == -1)
