@@ -40,9 +40,9 @@ public partial class PlusShapeNpcWeaponShootPattern
     public override int TotalProjectilesToShoot()
     {
         int arms = 0;
-        foreach (var flag in new[] { Directions.Up, Directions.Down, Directions.Left, Directions.Right })
+        foreach (var direction in new[] { Directions.Up, Directions.Down, Directions.Left, Directions.Right })
         {
-            if ((ActiveDirections & flag) != 0)
+            if ((ActiveDirections & direction) != 0)
             {
                 arms++;
             }
