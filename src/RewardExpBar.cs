@@ -323,12 +323,12 @@ public partial class RewardExpBar : MonoBehaviour
                     ve.RemoveFromClassList("claimed");
                     ve.AddToClassList("new");
 
-                    var ve2 = new UnlockVE(
+                    var newUnlockVE = new UnlockVE(
                         reward,
                         temp,
                         DisplayStyle.None);
 
-                    shownRewards[guid] = ve2;
+                    shownRewards[guid] = newUnlockVE;
                 }
                 ).ExecuteLater(850);
                 
