@@ -2004,9 +2004,9 @@ namespace SYSALIN.Client.Player.Input
         {
             if (SectorPhysicsManager.Instance.playerShip)
             {
-                foreach (var lock2 in SectorPhysicsManager.Instance.playerShip.AirLocks)
+                foreach (var airlock in SectorPhysicsManager.Instance.playerShip.AirLocks)
                 {
-                    lock2.SetToClose();
+                    airlock.SetToClose();
                 }
             }
         }
