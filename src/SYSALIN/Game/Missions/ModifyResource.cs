@@ -77,13 +77,13 @@ namespace SYSALIN.Game.Missions
 
 			// Reads the abundance of resourceType, not the changed count; any of the five watched
 			// slots triggers a check.
-			float count1 = _factoryModule.FactoryLogic.GetResourceOfType(resourceType).abundance;
+			float abundance = _factoryModule.FactoryLogic.GetResourceOfType(resourceType).abundance;
 
 			// If we have any thresholds to satisfy, check them
 			if (useThresholds != Thresholds.None)
 			{
 				// Check 1: Ensure the last check was actually a different value
-				if (Mathf.Approximately(_previousResourceCount, count1))
+				if (Mathf.Approximately(_previousResourceCount, abundance))
 				{
 					return;
 				}
@@ -92,7 +92,7 @@ namespace SYSALIN.Game.Missions
 				if ((useThresholds & Thresholds.Above) == Thresholds.Above)
 				{
 					// Check 3: Greater than upper threshold
-					if (count1 <= upperThreshold)
+					if (abundance <= upperThreshold)
 					{
 						shouldComplete = false;
 						return;
@@ -103,7 +103,7 @@ namespace SYSALIN.Game.Missions
 				if ((useThresholds & Thresholds.Below) == Thresholds.Below)
 				{
 					// Check 4: Lower than lower threshold
-					if (count1 >= lowerThreshold)
+					if (abundance >= lowerThreshold)
 					{
 						shouldComplete = false;
 						return;
@@ -127,7 +127,7 @@ namespace SYSALIN.Game.Missions
 			// Check for changes direction
 			if (changeDirection == ChangeDirection.Up)
 			{
-				if (count1 < _previousResourceCount)
+				if (abundance < _previousResourceCount)
 				{
 					// Dropped below desired direction
 					shouldComplete = false;
@@ -137,11 +137,11 @@ namespace SYSALIN.Game.Missions
 			
 			if (changeDirection == ChangeDirection.Down)
 			{
-				if (count1 > _previousResourceCount)
+				if (abundance > _previousResourceCount)
 				{
 					// Exceeded desired direction
 					shouldComplete = false;
-					_previousResourceCount = count1;
+					_previousResourceCount = abundance;
 					return;
 				}
 			}
@@ -160,7 +160,7 @@ namespace SYSALIN.Game.Missions
 				_homunculusDispenser.carryableInventory.slots.First().ItemCount.Changed -= OnResourceChanged;
 			}
 
-			_previousResourceCount = count1;
+			_previousResourceCount = abundance;
 		}
 		
 		public override IEnumerable<Transform> GetMarkerTargets()
