@@ -173,14 +173,14 @@ namespace SYSALIN.Game.Scenarios.Actions
                 case PositioningMode.TargetObject:
                 {
                     Vector3 position;
-                    var object1 = config.ObjectRef.GetFirst(context);
+                    var targetObject = config.ObjectRef.GetFirst(context);
                     
-                    if (object1 != null)
+                    if (targetObject != null)
                     {
                         // The world position is made sector-relative by subtracting the sector
                         // origin. For example, an object at (110, 0, 0) in a sector at (100, 0, 0)
                         // gives (10, 0, 0).
-                        position = object1.transform.position;
+                        position = targetObject.transform.position;
                         if (targetSector != null)
                         {
                             position -= targetSector.GetMainRoot()?.position ?? Vector3.zero;

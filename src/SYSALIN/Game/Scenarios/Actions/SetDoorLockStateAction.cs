@@ -51,11 +51,11 @@ namespace SYSALIN.Game.Scenarios.Actions
 
             // A lockState outside Locked and Unlocked changes no door.
             if (lockState == LockState.Locked)
-                foreach (var doorCollection1 in doorCollection)
-                    doorCollection1.Lock();
+                foreach (var collection in doorCollection)
+                    collection.Lock();
             else if (lockState == LockState.Unlocked)
-                foreach (var doorCollection1 in doorCollection)
-                    doorCollection1.Unlock();
+                foreach (var collection in doorCollection)
+                    collection.Unlock();
         }
     }
 }

@@ -131,12 +131,12 @@ namespace SYSALIN.Game.Scenarios.Actions
                         if (module is ICarryableConsumerComposite composite)
                         {
                             int index = socketIndex - directSockets.Length - wrappedSockets.Length;
-                            foreach (var module1 in composite.attachedModules)
+                            foreach (var attachedModule in composite.attachedModules)
                             {
                                 // An attached module yields all its sockets, not one.
                                 if (index == 0)
                                 {
-                                    foreach (var moduleSocket in module1.GetComponentsInChildren<CarryablesSocket>())
+                                    foreach (var moduleSocket in attachedModule.GetComponentsInChildren<CarryablesSocket>())
                                         yield return moduleSocket;
                                     yield break;
                                 }
