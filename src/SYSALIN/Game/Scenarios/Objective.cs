@@ -239,11 +239,11 @@ namespace SYSALIN.Game.Scenarios
                 case ObjectiveState.Waiting:
                 {
                     OffWorldSector.InitializePatrolSpawners();
-                    foreach (GameSessionSector gameSessionSector2 in ObjectiveSectors)
+                    foreach (GameSessionSector sector in ObjectiveSectors)
                     {
-                        if (gameSessionSector2 != null)
+                        if (sector != null)
                         {
-                            gameSessionSector2.JumpCancelled();
+                            sector.JumpCancelled();
                         }
                     }
                     break;
