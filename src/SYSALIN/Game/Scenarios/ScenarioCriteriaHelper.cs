@@ -61,12 +61,12 @@ namespace SYSALIN.Game.Scenarios
                // count check below.
                if (MultiplayerManager.Instance.PlayerMutators.TryGetValue(player.NickName, out Dictionary<GUIDUnion, List<Player>> mutators))
                {
-                  foreach (KeyValuePair<GUIDUnion, List<Player>> pair2 in mutators)
+                  foreach (KeyValuePair<GUIDUnion, List<Player>> mutatorPair in mutators)
                   {
                      // Keep track of each time we find this skill, but don't re-count the local player here, which will always exist
-                     if (pair.Key.Equals(pair2.Key) && player != PhotonNetwork.LocalPlayer)
+                     if (pair.Key.Equals(mutatorPair.Key) && player != PhotonNetwork.LocalPlayer)
                      {
-                        sharedMutators.IncrementListCount(pair2.Key, player);
+                        sharedMutators.IncrementListCount(mutatorPair.Key, player);
                      }
                   }
                }
