@@ -208,9 +208,9 @@ namespace SYSALIN.Objects
 
                             if (child.isActiveAndEnabled)
                             {
-                                GameSessionSector closestSectorFor2 = GameSession.instance.GetClosestSectorFor(child);
-                                if (child.Sector != closestSectorFor2 && child.Sector == Sector)
-                                    child.SetSectorLocal(closestSectorFor2);
+                                GameSessionSector closestSector = GameSession.instance.GetClosestSectorFor(child);
+                                if (child.Sector != closestSector && child.Sector == Sector)
+                                    child.SetSectorLocal(closestSector);
                             }
                         }
                     }
