@@ -429,8 +429,8 @@ namespace SYSALIN.Profile
 		public static void ValidateProfileData(IPlayerProfile data)
 		{
 			SaveDataAsset loadoutData = SaveDataUtility.LoadAssetData("playerLoadout");
-			PlayerLoadoutData def1 = new();
-			loadoutData.Populate(def1);
+			PlayerLoadoutData defaultLoadoutData = new();
+			loadoutData.Populate(defaultLoadoutData);
 
 			PlayerLoadoutData current = data.PlayerLoadout.LoadoutData;
 
@@ -444,15 +444,15 @@ namespace SYSALIN.Profile
 			ShoulderCosmetic shoulder;
 			PlayerFlashlight flashLight;
 
-			helmet = (HelmetCosmetic) ValidateLoadoutGuid(current.helmet, def1.helmet);
-			suit = (SuitCosmetic) ValidateLoadoutGuid(current.suit, def1.suit);
-			projection = (SYSALIN.Client.PlayerData.ProjectionCosmetic) ValidateLoadoutGuid(current.projection, def1.projection);
-			jetPack = (JetpackItem) ValidateLoadoutGuid(GUIDUnion.Of(current.jetPack), GUIDUnion.Of(def1.jetPack));
-			jetpackTrail = (PlayerJetpackTrail) ValidateLoadoutGuid(GUIDUnion.Of(current.jetpackTrail), GUIDUnion.Of(def1.jetpackTrail));
-			chest = (ChestCosmetic) ValidateLoadoutGuid(current.chest, def1.chest);
-			colorScheme = (ColorSchemeCosmetic) ValidateLoadoutGuid(current.colorScheme, def1.colorScheme);
-			shoulder = (ShoulderCosmetic) ValidateLoadoutGuid(current.shoulder, def1.shoulder);
-			flashLight = (PlayerFlashlight) ValidateLoadoutGuid(current.flashLight, def1.flashLight);
+			helmet = (HelmetCosmetic) ValidateLoadoutGuid(current.helmet, defaultLoadoutData.helmet);
+			suit = (SuitCosmetic) ValidateLoadoutGuid(current.suit, defaultLoadoutData.suit);
+			projection = (SYSALIN.Client.PlayerData.ProjectionCosmetic) ValidateLoadoutGuid(current.projection, defaultLoadoutData.projection);
+			jetPack = (JetpackItem) ValidateLoadoutGuid(GUIDUnion.Of(current.jetPack), GUIDUnion.Of(defaultLoadoutData.jetPack));
+			jetpackTrail = (PlayerJetpackTrail) ValidateLoadoutGuid(GUIDUnion.Of(current.jetpackTrail), GUIDUnion.Of(defaultLoadoutData.jetpackTrail));
+			chest = (ChestCosmetic) ValidateLoadoutGuid(current.chest, defaultLoadoutData.chest);
+			colorScheme = (ColorSchemeCosmetic) ValidateLoadoutGuid(current.colorScheme, defaultLoadoutData.colorScheme);
+			shoulder = (ShoulderCosmetic) ValidateLoadoutGuid(current.shoulder, defaultLoadoutData.shoulder);
+			flashLight = (PlayerFlashlight) ValidateLoadoutGuid(current.flashLight, defaultLoadoutData.flashLight);
 
 			current = new PlayerLoadoutData
 			{
