@@ -134,9 +134,9 @@ namespace SYSALIN.Ship.Modules
 
             const float breatheThreshold = 16.85f;
             GetRoomsWhere(r => r._temperatureLevel > breatheThreshold, out roomSizeTotal, true);
-            float energySum2 = roomSizeTotal * Mathf.Abs(TemperatureChangePerSec) * Time.deltaTime * Effectivity * 500f;
+            float breathingEnergySum = roomSizeTotal * Mathf.Abs(TemperatureChangePerSec) * Time.deltaTime * Effectivity * 500f;
 
-            _atmosphere.AddHeat(breatheThreshold - _atmosphere.Temperature, energySum2 / _atmosphere.Volume);
+            _atmosphere.AddHeat(breatheThreshold - _atmosphere.Temperature, breathingEnergySum / _atmosphere.Volume);
         }
 
         public List<Room> GetRoomsWhere(Func<Room, bool> condition, out float roomSizeTotal,
