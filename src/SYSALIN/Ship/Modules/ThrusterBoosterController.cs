@@ -245,9 +245,9 @@ namespace SYSALIN.Ship.Modules
                 return null;
             }
             
-            int index2 = poweredAndUnreadyBooster.Random();
+            int boosterIndex = poweredAndUnreadyBooster.Random();
 
-            return _thrusterBoosters[index2];
+            return _thrusterBoosters[boosterIndex];
         }
 
 
