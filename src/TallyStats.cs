@@ -58,8 +58,8 @@ public class TallyStats
         _specialists = widgetContainer.Q<VisualElement>("specialists-value").Q<Label>();
         _bosses = widgetContainer.Q<VisualElement>("bosses-value").Q<Label>();
 
-        var results2 = results;
-        if (results2.Win)
+        var currentResults = results;
+        if (currentResults.Win)
         {
             _root.AddToClassList("alternate-success-colors");
         }
