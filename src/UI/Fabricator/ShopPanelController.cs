@@ -133,10 +133,10 @@ namespace UI.Fabricator
                 i = 0;
                 foreach (int carryableGuid in ResourceLink.Carryable.fabricator.carryableGuids.Resource)
                 {
-                    PurchasableItemSubCategory orCreateItemCategory = ItemRevealer.GetOrCreateItemCategory(new GUIDUnion(4, carryableGuid));
-                    if (!categoriesIndexedByItems.ContainsKey(orCreateItemCategory))
+                    PurchasableItemSubCategory itemCategory = ItemRevealer.GetOrCreateItemCategory(new GUIDUnion(4, carryableGuid));
+                    if (!categoriesIndexedByItems.ContainsKey(itemCategory))
                     {
-                        categoriesIndexedByItems[orCreateItemCategory] = new List<PurchasableItem>();
+                        categoriesIndexedByItems[itemCategory] = new List<PurchasableItem>();
                     }
 
                     PurchasableItem fabricatorItem = new PurchasableItem
@@ -144,7 +144,7 @@ namespace UI.Fabricator
                         CraftingRules = ResourceLink.Carryable.fabricator.fabricatorCraftData.GetCraftRules(new GUIDUnion(4, carryableGuid)),
                         Context = ContextInfoBank.Instance.vars.ChoosePurchasableItem[carryableGuid],
                         GUID = new GUIDUnion(4, carryableGuid),
-                        Category = orCreateItemCategory,
+                        Category = itemCategory,
                         IsUnlocked = false
                     };
                     if ((fabricatorData.tierHandlers.Count <= i || !fabricatorData.tierHandlers[i].state.IsDefaultItem) && (fabricatorData.tierHandlers.Count <= i + 1 || !fabricatorData.tierHandlers[i + 1].state.IsDefaultItem))
@@ -152,7 +152,7 @@ namespace UI.Fabricator
                         startingItems.Add(fabricatorItem);
                     }
 
-                    categoriesIndexedByItems[orCreateItemCategory].Add(fabricatorItem);
+                    categoriesIndexedByItems[itemCategory].Add(fabricatorItem);
                     i++;
                 }
 
