@@ -51,18 +51,18 @@ namespace UI.LoadoutTerminal
         public static PurchasableItem GetNonFabricatorItem(GUIDUnion guid)
         {
             CarryableInteraction item = ItemManager.GetItem<ItemModule>(guid).GetComponent<Inventory>().GetCarryableInteraction();
-            ResourceAssets.PurchasableItemSubCategory orCreateItemCategory = ItemRevealer.GetOrCreateItemCategory(guid);
+            ResourceAssets.PurchasableItemSubCategory itemCategory = ItemRevealer.GetOrCreateItemCategory(guid);
             PurchasableItem purchasable = new PurchasableItem
             {
                 GUID = guid,
-                Category = orCreateItemCategory,
+                Category = itemCategory,
                 IsUnlocked = true
             };
             ContextInfoViewModel contextInfoViewModel = new ContextInfoViewModel(item.Context);
             purchasable.Context = contextInfoViewModel;
-            ResourceAssets.CraftingRules orCreateItemCraftRules = ItemRevealer.GetOrCreateItemCraftRules(guid);
-            Assert.AreEqual(orCreateItemCraftRules.Cost.Count, 1);
-            purchasable.CraftingRules = orCreateItemCraftRules;
+            ResourceAssets.CraftingRules craftRules = ItemRevealer.GetOrCreateItemCraftRules(guid);
+            Assert.AreEqual(craftRules.Cost.Count, 1);
+            purchasable.CraftingRules = craftRules;
             return purchasable;
         }
     }
