@@ -76,11 +76,11 @@ namespace VFX
             float maxDistance, 
             out bool hitSomething)
         {
-            var layerMask1 = LayerMask.GetMask(SPACEOBJECTS_LAYER_NAME);
-            var layerMask2 = LayerMask.GetMask(STATICPLATFORM_LAYER_NAME);
-            var layerMask3 = LayerMask.GetMask("Characters");
+            var spaceObjectsMask = LayerMask.GetMask(SPACEOBJECTS_LAYER_NAME);
+            var staticPlatformMask = LayerMask.GetMask(STATICPLATFORM_LAYER_NAME);
+            var charactersMask = LayerMask.GetMask("Characters");
 
-            var layerMask = layerMask1 | layerMask2 | layerMask3;
+            var layerMask = spaceObjectsMask | staticPlatformMask | charactersMask;
 
             Ray ray = new Ray(rayCastPoint, direction);
             // Layer masks are looked up on every call; only space objects, static platforms and
@@ -106,10 +106,10 @@ namespace VFX
             float maxDistance,
             out Transform hitObject)
         {
-            var layerMask1 = LayerMask.GetMask(SPACEOBJECTS_LAYER_NAME);
-            var layerMask2 = LayerMask.GetMask(STATICPLATFORM_LAYER_NAME);
-            var layerMask3 = LayerMask.GetMask("Characters");
-            var layerMask = layerMask1 | layerMask2 | layerMask3;
+            var spaceObjectsMask = LayerMask.GetMask(SPACEOBJECTS_LAYER_NAME);
+            var staticPlatformMask = LayerMask.GetMask(STATICPLATFORM_LAYER_NAME);
+            var charactersMask = LayerMask.GetMask("Characters");
+            var layerMask = spaceObjectsMask | staticPlatformMask | charactersMask;
 
             Ray ray = new Ray(rayCastPoint, direction);
             
