@@ -19,7 +19,7 @@ public static class Changelog
             return 0f;
 
         string[] parts = version.Split('.');
-        string text = parts.Length > 1 ? parts[0] + "." + parts[1] : parts[0];
-        return float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out float value) ? value : 0f;
+        string majorMinor = parts.Length > 1 ? parts[0] + "." + parts[1] : parts[0];
+        return float.TryParse(majorMinor, NumberStyles.Float, CultureInfo.InvariantCulture, out float value) ? value : 0f;
     }
 }
