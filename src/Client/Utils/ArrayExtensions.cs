@@ -62,9 +62,9 @@ namespace Client.Utils
             // An empty array never calls action.
             if (array.LongLength == 0) return ; // No items to iterate
             
-            var color = new ArrayTraverse(array);
-            do action(array, color.Position); 
-            while (color.Step());
+            var traverse = new ArrayTraverse(array);
+            do action(array, traverse.Position); 
+            while (traverse.Step());
         }
 
         public partial class ArrayTraverse
