@@ -19,11 +19,11 @@ namespace Code.Gameplay
             for (var i = 0; i < sectorPoints.Length; i++)
             {
                 var reference = sectorPoints[i];
-                var gameObject = new GameObject($"SectorPoint_{reference.sectorPoint.name}");
+                var pointObject = new GameObject($"SectorPoint_{reference.sectorPoint.name}");
                 
-                gameObject.transform.parent = parent.transform;
-                gameObject.transform.localPosition = reference.position;
-                var handle = gameObject.AddComponent<SectorPointHandle>();
+                pointObject.transform.parent = parent.transform;
+                pointObject.transform.localPosition = reference.position;
+                var handle = pointObject.AddComponent<SectorPointHandle>();
                 handle.sectorPoint = reference.sectorPoint;
             }
         }
