@@ -45,12 +45,12 @@ namespace Gameplay
 
             for (int i = 0; i < shuffledItems.Count; i++)
             {
-                var gameObject = shuffledItems[i];
+                var candidate = shuffledItems[i];
                 var toSpawn = i < numberOfSpawns;
                 // Hidden objects are also excluded from saving, so unspawned choices are not
                 // written into the scene.
-                gameObject.hideFlags = toSpawn ? HideFlags.None : HideFlags.HideAndDontSave;
-                gameObject.SetActive(toSpawn);
+                candidate.hideFlags = toSpawn ? HideFlags.None : HideFlags.HideAndDontSave;
+                candidate.SetActive(toSpawn);
             }
         }
 
