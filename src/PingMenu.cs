@@ -137,8 +137,8 @@ public class PingMenu : MonoBehaviour, SYSALIN.Input.IInputActionMapRequest, IWh
         InputControlsManager.EnableInputActionMaps(ECustomInputActionMap.PlayerWheelMenu, this);
     }
 
-    private void OnSteeringPerformed(InputAction.CallbackContext obj)
+    private void OnSteeringPerformed(InputAction.CallbackContext context)
     {
-        radialMenu.Steer(obj.ReadValue<Vector2>());
+        radialMenu.Steer(context.ReadValue<Vector2>());
     }
 }
