@@ -102,9 +102,9 @@ namespace SYSALIN.Client
         {
             if (ClientGame.Current == null)
             {
-                var gameObject = new GameObject(nameof(ClientGame));
-                PhotonNetwork.AllocateViewID(gameObject.AddComponent<PhotonView>());
-                gameObject.AddComponent<ClientGame>();
+                var clientGameObject = new GameObject(nameof(ClientGame));
+                PhotonNetwork.AllocateViewID(clientGameObject.AddComponent<PhotonView>());
+                clientGameObject.AddComponent<ClientGame>();
             }
 
             var spawner = SpawnSystem.Instance;
