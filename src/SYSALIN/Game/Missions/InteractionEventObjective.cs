@@ -56,9 +56,9 @@ namespace SYSALIN.Game.Missions {
 		{
 			GameObject[] gameObjects = GetMarkerTransforms();
 
-			foreach (var gameObject in gameObjects)
+			foreach (var marker in gameObjects)
 			{
-				yield return gameObject.transform;
+				yield return marker.transform;
 			}		
 		}
 	}
