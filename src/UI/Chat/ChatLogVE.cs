@@ -28,12 +28,12 @@ namespace UI.Chat
 			Sequence sequence = DOTween.Sequence();
 			foreach (EmotePreset item in LiveResources.GetDefaultValue<List<EmotePreset>>(default(int)))
 			{
-				string text = "[" + item.description.ToLower() + "]";
-				if (log.Message.ToLower().Contains(text))
+				string emoteTag = "[" + item.description.ToLower() + "]";
+				if (log.Message.ToLower().Contains(emoteTag))
 				{
 					// The whole label is lowercased to strip the tag, so original casing is lost
 					// once an emote matches.
-					this.Q<Label>("label").text = this.Q<Label>("label").text.ToLower().Replace(text, "");
+					this.Q<Label>("label").text = this.Q<Label>("label").text.ToLower().Replace(emoteTag, "");
 					this.Q<Label>("label").text = this.Q<Label>("label").text.Trim();
 					VisualElement emoteElement = this.Q("right");
 					sequence.AppendCallback(delegate
