@@ -72,8 +72,8 @@ namespace UI.LoadoutTerminal
                         icon = this.Q<VisualElement>("purchasable-item-icon");
                         icon.pickingMode = PickingMode.Ignore;
                         icon.style.backgroundImage = new StyleBackground(Data.GUID.AppearanceData.Icon);
-                        string text = "purchasable-rarity__" + Data.GUID.AppearanceData.RarityLevel;
-                        EnableInClassList(text, true);
+                        string rarityClass = "purchasable-rarity__" + Data.GUID.AppearanceData.RarityLevel;
+                        EnableInClassList(rarityClass, true);
                     }
                 }
 
