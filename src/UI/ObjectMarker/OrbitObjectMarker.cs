@@ -222,15 +222,15 @@ namespace UI.ObjectMarker
             if (!obj.TryGetComponent(out Stats stats)) 
                 return;
 
-            if (stats.AdditionalValues.TryGetValue(Stats.AdditionalValue.AbilityChannelTimeMS, out var val))
+            if (stats.AdditionalValues.TryGetValue(Stats.AdditionalValue.AbilityChannelTimeMS, out var channelTime))
             {
-                AbilityChannelTimeMS = (long)val;
+                AbilityChannelTimeMS = (long)channelTime;
             }
 
-            if (stats.AdditionalValues.TryGetValue(Stats.AdditionalValue.AbilityDirectionInverted, out var val2))
+            if (stats.AdditionalValues.TryGetValue(Stats.AdditionalValue.AbilityDirectionInverted, out var directionInverted))
             {
                 // Only an exact 1 counts as inverted.
-                AbilityDirectionInverted = val2 == 1;
+                AbilityDirectionInverted = directionInverted == 1;
             }
         }
 
