@@ -74,23 +74,23 @@ namespace UI.Settings
         {
             // When a label is passed and its holder is already known, the tooltip is handed off to
             // that holder.
-            if (tooltipHolder is Label holderLabel && _labelTooltipHolder.TryGetValue(holderLabel, out var val))
+            if (tooltipHolder is Label holderLabel && _labelTooltipHolder.TryGetValue(holderLabel, out var knownHolder))
             {
                 // If the holder is not resolved yet but userData holds one, it is stored on the
                 // next frame and this build is skipped.
-                if (tooltipHolder.userData != null && val == null)
+                if (tooltipHolder.userData != null && knownHolder == null)
                 {
                     schedule.Execute(() => { _labelTooltipHolder[holderLabel] = tooltipHolder.userData as VisualElement; });
                     return;
                 }
 
-                if (val == null) return;
+                if (knownHolder == null) return;
 
                 // The old tooltip of the holder is removed before rebuilding. This runs only for
                 // labels that already have a holder.
-                if (_currentTooltips.TryGetValue(val, out var existingTooltip))
+                if (_currentTooltips.TryGetValue(knownHolder, out var existingTooltip))
                     existingTooltip?.Dispose();
-                _currentTooltips.Remove(val);
+                _currentTooltips.Remove(knownHolder);
             }
 
             bool oneOrMoreLabelsOverflow = false;
