@@ -100,7 +100,7 @@ namespace UI.Settings
 
             // When a device is plugged in or removed, the layout and help texts switch to the new
             // platform. This handler is never unsubscribed.
-            InputSystem.onDeviceChange += (InputDevice arg1, InputDeviceChange arg2) =>
+            InputSystem.onDeviceChange += (InputDevice device, InputDeviceChange change) =>
             {
                 SetLayoutBasedOnPlatform();
                 SetLocalizedPlatformStrings();
