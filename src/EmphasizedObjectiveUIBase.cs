@@ -168,7 +168,7 @@ public class EmphasizedObjectiveUIBase : IDisposable
     public List<Sprite> GetEmphasizedSprites(List<OrbitObject> targets)
     {
         // Keeps the same order as the targets, so sprite i belongs to target i.
-        return targets.Select(obj => obj.GetSprite()).ToList();
+        return targets.Select(target => target.GetSprite()).ToList();
     }
     
     [MethodImpl(MethodImplOptions.NoInlining)]
