@@ -18,12 +18,12 @@ public class ExplodeParticles : MonoBehaviour
     /// </summary>
     public void Explode()
     {
-        foreach(var obj in partsList)
+        foreach(var part in partsList)
         {
             // vector3 explosion position
             Vector3 explosionDir = originPosition.position;
             // apply explosion force to parts
-            obj.AddExplosionForce(UnityEngine.Random.Range(explosionStrengthMinMax.x, explosionStrengthMinMax.y), explosionDir, 0, UnityEngine.Random.Range(0, 1f));
+            part.AddExplosionForce(UnityEngine.Random.Range(explosionStrengthMinMax.x, explosionStrengthMinMax.y), explosionDir, 0, UnityEngine.Random.Range(0, 1f));
         }
     }
 
