@@ -229,10 +229,10 @@ namespace Gameplay.NPC.AI {
 
 			//Scan for objects of the given waypoint type - if we find new ones, add them to unvisited waypoints
 			IReadOnlyList<OrbitObject> availableWaypoints = UnityEngine.Object.FindObjectsOfType<OrbitObject>().Where(o => waypointObjectType != null && waypointObjectType.Matches(o)).ToList();
-			foreach (var obj in availableWaypoints) {
+			foreach (var waypoint in availableWaypoints) {
 
-				if(obj is OrbitObject) {
-					OrbitObject orbitObj = obj;
+				if(waypoint is OrbitObject) {
+					OrbitObject orbitObj = waypoint;
 					// Waypoints are matched by object reference across both lists, so a waypoint
 					// that was already visited is never added as new again.
 					var listTargetCheck = notVisitedWaypoints.Concat(visitedWayPoints).Where(x => x.WaypointObject == orbitObj).ToList();
