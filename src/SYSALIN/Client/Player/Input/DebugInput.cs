@@ -2490,7 +2490,7 @@ namespace SYSALIN.Client.Player.Input
             }, ret =>
             {
                 CloudPrinter.Log("SUCCESS");
-            }, obj =>
+            }, error =>
             {
                 CloudPrinter.Log("FAILED");
             });
