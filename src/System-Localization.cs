@@ -417,7 +417,7 @@ public static class LocalizationExtensions {
 		if(CGPlayerPrefs.User.Experimental.Settings.localizationStringCache && LocalizationStringCache.ContainsKey($"{entry}:{table}") && cache)
 			return LocalizationStringCache[$"{entry}:{table}"];
 
-		string str = null;
+		string localized = null;
 		
 		// A direct table lookup comes first so emphasis metadata can apply. The LocalizedString
 		// path is used when no locale is selected or the table or entry is not found.
@@ -425,25 +425,25 @@ public static class LocalizationExtensions {
 			StringTable stringTable = LocalizationSettings.StringDatabase.GetTable(table);
 			StringTableEntry stringTableEntry = stringTable != null ? stringTable.GetEntry(entry) : null;
 			if(stringTableEntry != null) {
-				str = stringTableEntry.TryGetEmphasizedLocalizedString();
+				localized = stringTableEntry.TryGetEmphasizedLocalizedString();
 			}
 		}
 		
-		if(str == null) {
+		if(localized == null) {
 			LocalizedString localizedString = new LocalizedString(LocalizationSettings.StringDatabase.DefaultTable, entry.ToString());
 			localizedString.TableReference = table;
 			// A value already delivered through StringChanged is kept. Otherwise the string is
 			// fetched synchronously.
-			LocalizedString.ChangeHandler changeHandler = (x) => {str = x; Logger.TUI($"[LocalizedString] Changed LocalizedString table \"{localizedString.TableReference}\" key \"{localizedString.TableEntryReference}\"");};
+			LocalizedString.ChangeHandler changeHandler = (x) => {localized = x; Logger.TUI($"[LocalizedString] Changed LocalizedString table \"{localizedString.TableReference}\" key \"{localizedString.TableEntryReference}\"");};
 			localizedString.StringChanged += changeHandler;
-			if(str is null)
-				str = localizedString.GetLocalizedString();
+			if(localized is null)
+				localized = localizedString.GetLocalizedString();
 			localizedString.StringChanged -= changeHandler;
 		}
 
 		// The "Missing Key" text is cached like a real value. Cached results keep the
 		// device-specific tag output from the time they were made.
-		string result = str is not null ? str.ReplaceTagsInString() : $"Missing Key \"{entry}\"";
+		string result = localized is not null ? localized.ReplaceTagsInString() : $"Missing Key \"{entry}\"";
 		if(CGPlayerPrefs.User.Experimental.Settings.localizationStringCache && cache)
 			LocalizationStringCache[$"{entry}:{table}"] = result;
 
