@@ -58,8 +58,7 @@ public class TallyStats
         _specialists = widgetContainer.Q<VisualElement>("specialists-value").Q<Label>();
         _bosses = widgetContainer.Q<VisualElement>("bosses-value").Q<Label>();
 
-        var currentResults = results;
-        if (currentResults.Win)
+        if (results.Win)
         {
             _root.AddToClassList("alternate-success-colors");
         }

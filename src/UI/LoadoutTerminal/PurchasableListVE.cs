@@ -134,10 +134,9 @@ namespace UI.LoadoutTerminal
             }
             else
             {
-                PurchasableVE purchasableVE2 = purchasableVE;
-                if (purchasableVE2 != null)
+                if (purchasableVE != null)
                 {
-                    purchasableVE2.Init(null);
+                    purchasableVE.Init(null);
                 }
             }
         }

@@ -55,10 +55,9 @@ namespace UI.MainHUD
             float max = Math.Max(stable.scenarioEvent.waitDuration.waitDurationBeh.minWaitTimeSecond, stable.scenarioEvent.waitDuration.waitDurationBeh.randomWaitBufferSecond);
             int durationUntilUnstable = GetDurationUntilUnstable(stable, stable.enterTimestamp, min, max);
 
-            var min2 = Math.Min(stable.scenarioEvent.waitDuration.waitDurationBeh.minWaitTimeSecond, stable.scenarioEvent.waitDuration.waitDurationBeh.randomWaitBufferSecond);
             // minWaitTimeSecond -1 with a minimum of 0 is the "no wait" case and shows 0 right
             // away.
-            if (stable.scenarioEvent.waitDuration.waitDurationBeh.minWaitTimeSecond == -1 && min2 == 0) // no wait time (needed to end)
+            if (stable.scenarioEvent.waitDuration.waitDurationBeh.minWaitTimeSecond == -1 && min == 0) // no wait time (needed to end)
             {
                 UpdateVoidTunnelStability(0);
             }
