@@ -85,8 +85,11 @@ public class AutoShootingTurretController : MonoBehaviour, ITurretController, II
             targetLockComponent = target.Target.GetComponent<TargetLockComponent>();
         }
 
-        // point the entire module towards the target
-        turret.SetLookDirection(target.GetDirection(turret.transform));
+        // point the entire module towards the target; a target without a transform leaves the aim as it is
+        if (target.Target != null)
+        {
+            turret.SetLookDirection(target.GetDirection(turret.transform));
+        }
     }
 
     public void OnEnable()
@@ -118,8 +121,8 @@ public class AutoShootingTurretController : MonoBehaviour, ITurretController, II
         if (!IsAThreat(turret.Blackboard.CachedSelfSpaceCraft))
         {
             activeTarget = noTarget;
-            // This assumes noTarget has a Target transform; otherwise this line throws.
-            targetLockComponent = noTarget.Target.GetComponent<TargetLockComponent>();
+            // A noTarget without a Target transform leaves no lock component.
+            targetLockComponent = noTarget.Target != null ? noTarget.Target.GetComponent<TargetLockComponent>() : null;
             SetActiveTarget(noTarget);
 
             return;

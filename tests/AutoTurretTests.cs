@@ -80,4 +80,27 @@ public class AutoTurretTests
         new GameObject("ThreatData").AddComponent<SpaceShipThreatData>().transform.SetParent(craftObject.transform);
         return craft;
     }
+
+    /// <summary>
+    /// An auto turret whose idle target has no transform goes idle without a fault while its ship
+    /// holds no hostile lock.
+    /// </summary>
+    [Fact]
+    public void AnAutoTurretWithAnIdleTargetWithoutTransformGoesIdle()
+    {
+        Engine.Reset();
+        var makeTurret = typeof(GameplayEarlyJobsTests).GetMethod("MakeTurret", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+        var turret = (CompositeWeaponModule)makeTurret.Invoke(null, new object[] { 600f, null });
+        var controller = turret.gameObject.AddComponent<AutoShootingTurretController>();
+        controller.turret = turret;
+        controller.noTarget = new WeaponTarget(null);
+        var errors = new System.Collections.Generic.List<System.Exception>();
+        Engine.ExceptionReported += errors.Add;
+
+        Engine.RunFrames(70);
+        Engine.ExceptionReported -= errors.Add;
+
+        Assert.Empty(errors);
+        Assert.Same(controller.noTarget, controller.activeTarget);
+    }
 }
