@@ -364,4 +364,21 @@ public class GameplayEarlyJobsTests
         Engine.RunFrames(2);
         Assert.False(engine.CruiseControlActive);
     }
+
+    // Releasing the trigger of a turret that is not firing starts no salvo.
+    [Fact]
+    public void ReleasingTheTriggerWhileIdleStartsNoSalvo()
+    {
+        Engine.Reset();
+        var turret = MakeTurret();
+        int shots = 0;
+        turret.barrelList[0].OnFire.AddListener(() => shots++);
+        turret.PlayerTakeoverLocal();
+
+        turret.SendInput(WeaponActionType.Shoot, false);
+        Engine.RunFrames(60);
+
+        Assert.False(turret.IsShooting);
+        Assert.Equal(0, shots);
+    }
 }

@@ -200,8 +200,7 @@ namespace Gameplay.CompositeWeapons {
                 //save for later
                 UnityAction OnStarted, OnFinished;
 
-                // If the value has not changed, the opposite handler runs instead of the matching
-                // one (for example, setting true while already true calls StopShoot).
+                // Only a change runs a handler; setting the value it already has runs neither.
                 if (value) {
                     OnStarted = StartShoot;
                     OnFinished = StopShoot;
@@ -214,8 +213,6 @@ namespace Gameplay.CompositeWeapons {
                 if (value != shootingEngaged) {
                     OnStarted();
                     shootingEngaged = value;
-                } else {
-                    OnFinished();
                 }
             }
         }
