@@ -381,4 +381,27 @@ public class GameplayEarlyJobsTests
         Assert.False(turret.IsShooting);
         Assert.Equal(0, shots);
     }
+
+    // A barrel's heat glow, made before its weapon sets the barrel up, finds the weapon's heatsink.
+    [Fact]
+    public void ABarrelsHeatGlowFindsTheHeatsinkOfItsWeapon()
+    {
+        Engine.Reset();
+        var barrel = new GameObject("Barrel").AddComponent<WeaponBarrelProjectile>();
+        barrel.OnFire = new UnityEngine.Events.UnityEvent();
+        barrel.OnFireEngaged = new UnityEngine.Events.UnityEvent();
+        barrel.OnFireDissengage = new UnityEngine.Events.UnityEvent();
+        var glowObject = new GameObject("Glow");
+        glowObject.transform.SetParent(barrel.transform);
+        var glow = glowObject.AddComponent<Gameplay.CompositeWeapons.Effects.ProjectileBarrelHeatmapEffect>();
+        var weaponObject = new GameObject("Weapon");
+        weaponObject.SetActive(false);
+        var weapon = weaponObject.AddComponent<CompositeWeaponModule>();
+        weapon.InsideElementsCollection.Magazine = weaponObject.AddComponent<HeatsinkMagazine>();
+
+        barrel.Init(weapon, null);
+        Engine.RunFrames(1);
+
+        Assert.True(glow.useHeatsink);
+    }
 }

@@ -28,10 +28,11 @@ namespace Gameplay.CompositeWeapons.Effects
         public bool shouldStopOverheating;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void Awake()
+        public void FindHeatsink()
         {
-            // Runs in Awake, before Start, and reads _barrel, which only the base Start assigns.
-            heatsinkMagazine = _barrel.AssignedModule.AssignedAmmoModule.AssignedMountPoint.ConsumableProvider.GetComponent<HeatsinkMagazine>();
+            // Called from Start once the base Start has assigned _barrel; a module without a
+            // magazine has no heatsink.
+            heatsinkMagazine = _barrel.AssignedModule.AssignedAmmoModule.AssignedMountPoint.ConsumableProvider?.GetComponent<HeatsinkMagazine>();
             useHeatsink = heatsinkMagazine != null;
         }
 
@@ -39,6 +40,7 @@ namespace Gameplay.CompositeWeapons.Effects
         public override void Start()
         {
             base.Start();
+            FindHeatsink();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
