@@ -351,4 +351,35 @@ public class NpcLeftoverTests
         Assert.True(Vector3.Distance(npcObject.transform.position, raiderCraft.transform.position) <= 150f);
         Assert.Equal(60f, hull.Value);
     }
+
+    // A debuffer whose attack order is dropped while its mod is on the target takes the mod off.
+    [Fact]
+    public void ADebufferWhoseOrderIsDroppedTakesItsModOffTheTarget()
+    {
+        Engine.Reset();
+        var npcObject = new GameObject("Debuffer");
+        npcObject.AddComponent<PhotonView>();
+        npcObject.AddComponent<SpaceCraft>();
+        var raiderCraft = Raider(new Vector3(0, 0, 100));
+        var hull = new Gameplay.Utilities.ModifiableFloat(100f);
+        raiderCraft.Stats.RegisterStat((int)Gameplay.StatType.HullPoints, ref hull);
+        var debuff = new BehDebuffApplier
+        {
+            orbitAction = new ActOrbitTarget { orbitingPathData = new DataPathCalculatorOrbit() },
+            ChanneledEffectRange = 150f,
+            OrbitingTime = 30f,
+            ChanneledEffectMods = new List<StatMod> { new StatMod { Mod = new Gameplay.Utilities.FloatModifier { Amount = -40f }, Type = (int)Gameplay.StatType.HullPoints } },
+        };
+        var ai = npcObject.AddComponent<NpcAI>();
+        ai.InsertBehaviour(0, debuff);
+        ai.InsertBehaviour(1, new BehIdle());
+        ai.MovementController = new MovementControllerHumanlike { MaxSpeed = 60f, Acceleration = 60f, MaxAngularVelocity = 180f };
+        Engine.RunFrames(1);
+        Assert.True(ai.ExecuteCommand(new CommandAttack(raiderCraft)));
+        Engine.RunFrames(5);
+        Assert.Equal(60f, hull.Value);
+
+        ai.CancelCurrentCommand();
+        Assert.Equal(100f, hull.Value);
+    }
 }

@@ -76,9 +76,8 @@ namespace Gameplay.NPC.AI
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void OnActionEnd()
         {
-            // Stats are removed only when the action finished normally; otherwise the applied mods
-            // stay on the target.
-            if (State != ActionState.Done)
+            // Stats are removed only while they are on the target.
+            if (EffectApplied == false)
             {
                 return;
             }
@@ -93,6 +92,7 @@ namespace Gameplay.NPC.AI
                 return;
             }
 
+            effectApplied = false;
             Target.Stats.Remove(this);
         }
 
