@@ -627,4 +627,32 @@ public class NpcAndGameplayLateTests
         Assert.Contains(spawner, sessions.orphanedSpawners);
         SectorController.ExitSector();
     }
+
+    // A damage cone ability's network write carries the cast cone's damage in that cone's slot
+    // only, so a client's other cones stay without it.
+    [Fact]
+    public void ADamageConesNetworkWriteGivesTheCastDamageToTheCastConeOnly()
+    {
+        Engine.Reset();
+        DamageConeNpcAbility Cones() => new DamageConeNpcAbility
+        {
+            phaseDrivenConeDatas = new List<PhaseDrivenConeData> { new PhaseDrivenConeData(), new PhaseDrivenConeData() },
+            InstancedCones = new List<DamageConeData> { new DamageConeData(), new DamageConeData() },
+            phaseData = new DataNetworkedPhase(2),
+        };
+        var owner = Cones();
+        var client = Cones();
+        foreach (var ability in new[] { owner, client })
+        {
+            ability.InstancedCones.ForEach(cone => cone.residualAreaCollection = new StatTagCollection(cone));
+        }
+        owner.InstancedCones[0].InstantDamage = 50f;
+        owner.ConeBeingCastedData = owner.InstancedCones[0];
+
+        var written = new PhotonStream(true, null);
+        owner.WriteData(written, default);
+        client.ReadData(new PhotonStream(false, written.ToArray()), default);
+        Assert.Equal(50f, client.InstancedCones[0].InstantDamage);
+        Assert.Equal(0f, client.InstancedCones[1].InstantDamage);
+    }
 }

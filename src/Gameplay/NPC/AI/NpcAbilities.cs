@@ -873,7 +873,7 @@ namespace Gameplay.NPC.AI
             stream.SendNext(phaseData.CurrentPhase);
             for (int i = 0; i < phaseDrivenConeDatas.Count; i++)
             {
-                DamageConeData forData = InstancedCones[phaseData.CurrentPhase];
+                DamageConeData forData = InstancedCones[i];
 
                 if (forData == ConeBeingCastedData)
                 {
