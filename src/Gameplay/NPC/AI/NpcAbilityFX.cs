@@ -15,20 +15,28 @@ namespace Gameplay.NPC.AI
         public int abilityIndex;
 
         public List<T> Abilities;
+        /// <summary>
+        /// The collected ability that Ability gives while each one is subscribed or unsubscribed.
+        /// </summary>
+        private T boundAbility;
         public abstract void SubscribeToAbility();
         public abstract void UnsubscribeToAbility();
         public T Ability
         {
             get
             {
-                // A single-ability effect uses the ability on its own GameObject, otherwise one is
-                // searched for on the AI's abilities.
+                // A single-ability effect uses the ability on its own GameObject, otherwise the one
+                // being bound, else one searched for on the AI's abilities.
                 if (!SubscribesToAllAbilitiesOfType)
                 {
                     return GetComponent<T>();
                 }
                 else
                 {
+                    if (boundAbility != null)
+                    {
+                        return boundAbility;
+                    }
                     ai.Abilities.TryGetComponentInBothDirections(out T ability);
                     return ability;
                 }
@@ -60,10 +68,13 @@ namespace Gameplay.NPC.AI
                 Abilities.Clear();
                 Abilities.Add(ai.Abilities.GetComponent<T>());
             }
-            // SubscribeToAbility is called once per collected ability but always binds through
-            // Ability, so several entries subscribe the same handlers repeatedly.
+            // SubscribeToAbility binds through Ability, which gives each collected ability in turn.
             foreach (T ability in Abilities)
+            {
+                boundAbility = ability;
                 SubscribeToAbility();
+            }
+            boundAbility = null;
         }
         public void Reset()
         {
@@ -81,7 +92,11 @@ namespace Gameplay.NPC.AI
             if (Abilities != null)
             {
                 foreach (T ability in Abilities)
+                {
+                    boundAbility = ability;
                     UnsubscribeToAbility();
+                }
+                boundAbility = null;
             }
         }
     }
