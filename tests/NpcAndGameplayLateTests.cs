@@ -655,4 +655,34 @@ public class NpcAndGameplayLateTests
         Assert.Equal(50f, client.InstancedCones[0].InstantDamage);
         Assert.Equal(0f, client.InstancedCones[1].InstantDamage);
     }
+
+    // A damage cone ability without residual area mods is activated on a client by its sync.
+    [Fact]
+    public void ADamageConeWithoutResidualAreaModsSyncsItsActivation()
+    {
+        Engine.Reset();
+        DamageConeNpcAbility Cones() => new DamageConeNpcAbility
+        {
+            CastTime = 1f,
+            InstantDamage = 10f,
+            ResidualDamage = 0f,
+            ResidualAreaMods = new List<StatMod>(),
+            phaseDrivenConeDatas = new List<PhaseDrivenConeData> { new PhaseDrivenConeData(), new PhaseDrivenConeData() },
+        };
+        var owner = Cones();
+        var client = Cones();
+        foreach (var (name, ability) in new[] { ("Owner", owner), ("Client", client) })
+        {
+            var craft = CreateCraft<SpaceCraft>(name, Vector3.zero);
+            AddAbilityModule(craft, 7, ability);
+            CreateNpc(craft, new BehIdle());
+        }
+        Engine.RunFrames(1);
+        owner.ActivateAbility();
+
+        var written = new PhotonStream(true, null);
+        owner.WriteData(written, default);
+        client.ReadData(new PhotonStream(false, written.ToArray()), default);
+        Assert.True(client.IsActive);
+    }
 }

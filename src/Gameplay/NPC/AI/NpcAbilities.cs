@@ -667,6 +667,9 @@ namespace Gameplay.NPC.AI
             InstantDamage.AbilityReference = InstantDamage.ClearAbility(this);
             foreach(var cone in InstancedCones)
             {
+                // Without residual area mods the loop above makes no collection; ReadData and
+                // WriteData use it.
+                cone.residualAreaCollection ??= new StatTagCollection(this);
                 foreach (var rad in phaseDrivenConeDatas)
                 {
                     cone.InstantDamage = InstantDamage;
