@@ -627,4 +627,62 @@ public class NpcAndGameplayLateTests
         Assert.Contains(spawner, sessions.orphanedSpawners);
         SectorController.ExitSector();
     }
+
+    // A damage cone ability's network write carries the cast cone's damage in that cone's slot
+    // only, so a client's other cones stay without it.
+    [Fact]
+    public void ADamageConesNetworkWriteGivesTheCastDamageToTheCastConeOnly()
+    {
+        Engine.Reset();
+        DamageConeNpcAbility Cones() => new DamageConeNpcAbility
+        {
+            phaseDrivenConeDatas = new List<PhaseDrivenConeData> { new PhaseDrivenConeData(), new PhaseDrivenConeData() },
+            InstancedCones = new List<DamageConeData> { new DamageConeData(), new DamageConeData() },
+            phaseData = new DataNetworkedPhase(2),
+        };
+        var owner = Cones();
+        var client = Cones();
+        foreach (var ability in new[] { owner, client })
+        {
+            ability.InstancedCones.ForEach(cone => cone.residualAreaCollection = new StatTagCollection(cone));
+        }
+        owner.InstancedCones[0].InstantDamage = 50f;
+        owner.ConeBeingCastedData = owner.InstancedCones[0];
+
+        var written = new PhotonStream(true, null);
+        owner.WriteData(written, default);
+        client.ReadData(new PhotonStream(false, written.ToArray()), default);
+        Assert.Equal(50f, client.InstancedCones[0].InstantDamage);
+        Assert.Equal(0f, client.InstancedCones[1].InstantDamage);
+    }
+
+    // A damage cone ability without residual area mods is activated on a client by its sync.
+    [Fact]
+    public void ADamageConeWithoutResidualAreaModsSyncsItsActivation()
+    {
+        Engine.Reset();
+        DamageConeNpcAbility Cones() => new DamageConeNpcAbility
+        {
+            CastTime = 1f,
+            InstantDamage = 10f,
+            ResidualDamage = 0f,
+            ResidualAreaMods = new List<StatMod>(),
+            phaseDrivenConeDatas = new List<PhaseDrivenConeData> { new PhaseDrivenConeData(), new PhaseDrivenConeData() },
+        };
+        var owner = Cones();
+        var client = Cones();
+        foreach (var (name, ability) in new[] { ("Owner", owner), ("Client", client) })
+        {
+            var craft = CreateCraft<SpaceCraft>(name, Vector3.zero);
+            AddAbilityModule(craft, 7, ability);
+            CreateNpc(craft, new BehIdle());
+        }
+        Engine.RunFrames(1);
+        owner.ActivateAbility();
+
+        var written = new PhotonStream(true, null);
+        owner.WriteData(written, default);
+        client.ReadData(new PhotonStream(false, written.ToArray()), default);
+        Assert.True(client.IsActive);
+    }
 }

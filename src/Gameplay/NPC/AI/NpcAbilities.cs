@@ -667,6 +667,9 @@ namespace Gameplay.NPC.AI
             InstantDamage.AbilityReference = InstantDamage.ClearAbility(this);
             foreach(var cone in InstancedCones)
             {
+                // Without residual area mods the loop above makes no collection; ReadData and
+                // WriteData use it.
+                cone.residualAreaCollection ??= new StatTagCollection(this);
                 foreach (var rad in phaseDrivenConeDatas)
                 {
                     cone.InstantDamage = InstantDamage;
@@ -873,7 +876,7 @@ namespace Gameplay.NPC.AI
             stream.SendNext(phaseData.CurrentPhase);
             for (int i = 0; i < phaseDrivenConeDatas.Count; i++)
             {
-                DamageConeData forData = InstancedCones[phaseData.CurrentPhase];
+                DamageConeData forData = InstancedCones[i];
 
                 if (forData == ConeBeingCastedData)
                 {
