@@ -25,9 +25,6 @@ public class CentralShipComputerPowerSlider : MonoBehaviour
         {
             isUsage = true;
         }
-
-        ShipNetworkAuthorityController.OnPowerStateChange += OnPowerStateChange;
-        listeners.Add(() => ShipNetworkAuthorityController.OnPowerStateChange -= OnPowerStateChange);
     }
 
     public void OnDisable()
@@ -39,6 +36,9 @@ public class CentralShipComputerPowerSlider : MonoBehaviour
 
     public void OnEnable()
     {
+        // Subscribed on each enable, as OnDisable clears every subscription.
+        ShipNetworkAuthorityController.OnPowerStateChange += OnPowerStateChange;
+        listeners.Add(() => ShipNetworkAuthorityController.OnPowerStateChange -= OnPowerStateChange);
         // myModule must be assigned before the component is enabled; this line dereferences it
         // without a check.
         listeners.Subscribe(myModule.PowerCategory.UsageChanged.On(OnGridPowerStateUpdated));

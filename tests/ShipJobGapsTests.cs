@@ -528,4 +528,26 @@ public class ShipJobGapsTests
         Engine.RunFrames(2);
         Assert.Same(ship, gun.TargetSpaceObject);
     }
+
+    // The computer's power slider, disabled and enabled again, still follows the ship's power.
+    [Fact]
+    public void ThePowerSliderFollowsTheShipsPowerAfterItIsEnabledAgain()
+    {
+        Engine.Reset();
+        var computerObject = new GameObject("Computer");
+        computerObject.AddComponent<PhotonView>();
+        var computer = computerObject.AddComponent<CentralShipComputerModule>();
+        var sliderObject = new GameObject("PowerSlider");
+        sliderObject.SetActive(false);
+        var slider = sliderObject.AddComponent<CentralShipComputerPowerSlider>();
+        slider.myModule = computer;
+        sliderObject.SetActive(true);
+        Engine.RunFrames(1);
+
+        sliderObject.SetActive(false);
+        sliderObject.SetActive(true);
+        Assert.Equal(0f, computer.PowerSliderAngle);
+        SYSALIN.Ship.ShipNetworkAuthorityController.SetPowerState(true);
+        Assert.Equal(360f, computer.PowerSliderAngle);
+    }
 }
