@@ -70,4 +70,19 @@ public class OxygenHazardTests
         Engine.RunFrames(60);
         Assert.Equal(100f, attributes.GetAttribute("Oxygen").Value);
     }
+
+    /// <summary>
+    /// A new room's editor init stores the volume of its collider's size.
+    /// </summary>
+    [Fact]
+    public void ARoomsEditorInitStoresTheVolumeOfItsCollider()
+    {
+        Engine.Reset();
+        var roomObject = new GameObject("Cargo");
+        roomObject.AddComponent<BoxCollider>().size = new Vector3(2f, 3f, 4f);
+        var room = roomObject.AddComponent<Room>();
+
+        room.OnEditorInit();
+        Assert.Equal(24f, room._volume);
+    }
 }

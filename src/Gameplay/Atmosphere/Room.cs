@@ -170,11 +170,10 @@ namespace Gameplay.Atmosphere
 		{
 			Collider myCollider = this.GetComponent<Collider>();
 			this._bounds   = myCollider.bounds;
-			// Volume reads _size, which is assigned below, so this stores the previous size's
-			// volume.
-			this._volume   = this.Volume;
 			this._center   = myCollider.bounds.center;
 			this._size     = myCollider.bounds.size;
+			// Volume reads _size, so it is stored once the new size is in.
+			this._volume   = this.Volume;
 			// Any collider that is not a BoxCollider is tagged Sphere.
 			this._colliderType = myCollider is BoxCollider ? ColliderType.AABB : ColliderType.Sphere;
 		}
