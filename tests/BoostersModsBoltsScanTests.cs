@@ -409,4 +409,32 @@ public class BoostersModsBoltsScanTests
 
         Assert.Same(crewman, Assert.Single(game.Players));
     }
+
+    // A temperature rule on a module's mod turns on once its power system runs past the
+    // threshold during play.
+    [Fact]
+    public void ATemperatureRuleTurnsOnWhenThePowerSystemHeatsPastItsThreshold()
+    {
+        Engine.Reset();
+        new GameObject("RepeatEventScheduler").AddComponent<RepeatEventScheduler>();
+        var system = new GameObject("PowerSystem").AddComponent<PowerSystem>();
+        system.AtmosphereValues = new AtmosphereValues { BaseTemperature = 20f, RateTemperature = 20f, OptimalPower = 10f };
+        var moduleObject = Child(system.gameObject, "Scanner");
+        moduleObject.SetActive(false);
+        moduleObject.AddComponent<PhotonView>();
+        var module = moduleObject.AddComponent<CellModule>();
+        module.PowerDrain = moduleObject.AddComponent<PowerDrain>();
+        moduleObject.SetActive(true);
+        var mod = new StatMod((int)Gameplay.StatType.Range, StatModType.Flat, 25f, null);
+        var rule = new CellModuleTemperatureThresholdModRule { targetCellModule = module, _attributeCheckInterval = 0.5f };
+        mod.DynamicCondition = rule;
+        rule.Init(mod);
+        Engine.RunFrames(60);
+        Assert.False(rule.IsActive());
+
+        system.AtmosphereValues.RateTemperature = 40f;
+        Engine.RunFrames(60);
+        Assert.True(rule.IsActive());
+        rule.Destroy();
+    }
 }

@@ -24,6 +24,13 @@ namespace Gameplay.Utilities {
         public override void OnInitialize()
         {
             UpdateData();
+            // The atmosphere values are a copy, so each check reads them again before the owner
+            // re-evaluates.
+            attributeCheckHandle = RepeatEventScheduler.RegisterEvent(_attributeCheckInterval, () =>
+            {
+                UpdateData();
+                RuleOwner.UpdateCondition();
+            });
         }
         public override void OnDestroy()
         {
