@@ -72,24 +72,6 @@ using SYSALIN.Ship.Repair;
             // exists. Other abilities read these flags to decide whether to stop the helm.
             _localPlayer.AttachedSpacecraft.helmOperators.Me = true;
             _localPlayer.AttachedSpacecraft.helmOperators.IsInfantry = false;
-            
-            _listeners.Register(CgServer.InCharacterSelect,
-                () => {
-                    m_CharacterLocomotion.TryStopAbility(this);
-                });
-            // Hull destruction, a jump or a dock state change all drop the ship out of cruise.
-            _listeners.Register(_localPlayer.AttachedSpacecraft.OnHullDestroyed,
-                () => _cruiseControl.ExitCruiseIfActive());
-            _listeners.Register(_localPlayer.AttachedSpacecraft.OnJump,
-                () => _cruiseControl.ExitCruiseIfActive());
-            _listeners.Register(_localPlayer.AttachedSpacecraft.OnDockedChange,
-                isDocked => _cruiseControl.ExitCruiseIfActive());
-            var deathShip = _localPlayer.AttachedSpacecraft;
-            Action<SpaceCraft> onShipDeath = _ => {
-                    m_CharacterLocomotion.TryStopAbility(this);
-                };
-            deathShip.OnDeath += onShipDeath;
-            _listeners.Add(() => deathShip.OnDeath -= onShipDeath);
         }
 
         /// <summary>
@@ -118,6 +100,24 @@ using SYSALIN.Ship.Repair;
             m_Character.cruiseCamera.m_ExternalCameraInput = true;
             m_Character.cruiseCamera.m_ExternalCameraInput = true;
             EnableInput();
+            // Registered on each start, as AbilityStopped disposes the listeners.
+            _listeners.Register(CgServer.InCharacterSelect,
+                () => {
+                    m_CharacterLocomotion.TryStopAbility(this);
+                });
+            // Hull destruction, a jump or a dock state change all drop the ship out of cruise.
+            _listeners.Register(_localPlayer.AttachedSpacecraft.OnHullDestroyed,
+                () => _cruiseControl.ExitCruiseIfActive());
+            _listeners.Register(_localPlayer.AttachedSpacecraft.OnJump,
+                () => _cruiseControl.ExitCruiseIfActive());
+            _listeners.Register(_localPlayer.AttachedSpacecraft.OnDockedChange,
+                isDocked => _cruiseControl.ExitCruiseIfActive());
+            var deathShip = _localPlayer.AttachedSpacecraft;
+            Action<SpaceCraft> onShipDeath = _ => {
+                    m_CharacterLocomotion.TryStopAbility(this);
+                };
+            deathShip.OnDeath += onShipDeath;
+            _listeners.Add(() => deathShip.OnDeath -= onShipDeath);
             SYSALIN.Game.ShardPlayerScene.HelmController = _helm;
             SYSALIN.MessageHub.GlobalInstance.Publish(ShipHelmController.ControlShipEvent);
             base.AbilityStarted();
@@ -127,7 +127,8 @@ using SYSALIN.Ship.Repair;
         public override void AbilityStopped(bool force)
         {
             // Input is removed before cruise is exited, so no late input can re-enter cruise. The
-            // listeners are disposed here too, so the Awake subscriptions do not survive a stop.
+            // listeners are disposed here too, so the subscriptions made on start do not survive a
+            // stop.
             DisableInput();
             _cruiseControl.ExitCruiseIfActive();
             _listeners.Dispose();

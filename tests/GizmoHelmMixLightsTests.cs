@@ -212,4 +212,47 @@ public class GizmoHelmMixLightsTests
         Engine.RunFrames(1);
         Assert.Equal(SYSALIN.Client.Ship.Hull.LightEvent.SilentMode, light.lastEvent);
     }
+
+    /// <summary>
+    /// The helm taken a second time still stops when its ship dies.
+    /// </summary>
+    [Fact]
+    public void TheHelmTakenAgainStopsWhenItsShipDies()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var shipObject = new GameObject("Ship");
+        shipObject.SetActive(false);
+        shipObject.AddComponent<PhotonView>();
+        var ship = shipObject.AddComponent<PlayerControlledShip>();
+        var helmObject = new GameObject("Helm");
+        helmObject.transform.SetParent(shipObject.transform);
+        helmObject.AddComponent<SYSALIN.Ship.Modules.Helm>().PowerDrain = helmObject.AddComponent<Gameplay.Power.PowerDrain>();
+        var cruiseObject = new GameObject("Cruise");
+        cruiseObject.transform.SetParent(shipObject.transform);
+        cruiseObject.AddComponent<SYSALIN.Ship.Modules.CruiseControlModule>().PowerDrain = cruiseObject.AddComponent<Gameplay.Power.PowerDrain>();
+        shipObject.SetActive(true);
+        foreach (var field in ship.effectsDriver.HelmInputActionReferences.GetType().GetFields())
+        {
+            field.SetValue(ship.effectsDriver.HelmInputActionReferences, InputActionReference.Create(new InputAction(field.Name)));
+        }
+        foreach (var field in ship.commandInput.GetType().GetFields())
+        {
+            if (field.GetValue(ship.commandInput) is CommandInputAction command)
+            {
+                command.Action = new InputAction(field.Name);
+            }
+        }
+        var player = LocalPlayer(shipObject.transform);
+        player.gameObject.AddComponent<Opsive.Shared.Game.Character>().cruiseCamera = new GameObject("CruiseCamera").AddComponent<Opsive.UltimateCharacterController.Camera.CameraController>();
+        var helm = new ControllingHelm { StartType = Opsive.UltimateCharacterController.Character.Abilities.Ability.AbilityStartType.Manual };
+        player.Locomotion.Abilities = new Opsive.UltimateCharacterController.Character.Abilities.Ability[] { helm };
+        Engine.RunFrames(2);
+        Assert.True(player.Locomotion.TryStartAbility(helm));
+        player.Locomotion.TryStopAbility(helm);
+
+        Assert.True(player.Locomotion.TryStartAbility(helm));
+        ship.OnDeath?.Invoke(ship);
+        Assert.False(helm.IsActive);
+    }
 }
