@@ -32,6 +32,7 @@ public class GameSessionTracker : MonoBehaviourPun, IInRoomCallbacks
     public void Start()
     {
         SYSALIN.Game.Player.Player.OnLifeformDeath += OnLifeformDeath;
+        PhotonNetwork.AddCallbackTarget(this);
         CheckMasterStatus();
     }
 
@@ -69,6 +70,7 @@ public class GameSessionTracker : MonoBehaviourPun, IInRoomCallbacks
     public void OnDestroy()
     {
         SYSALIN.Game.Player.Player.OnLifeformDeath -= OnLifeformDeath;
+        PhotonNetwork.RemoveCallbackTarget(this);
         Unsubscribe();
     }
 

@@ -235,4 +235,25 @@ public class SessionFlowTests
         Assert.Single(playing);
         GameSessionLoadPromise.UnloadGameSessionScene();
     }
+
+    // A client that becomes master during the session takes over the statistics: it stamps the
+    // session's start time in the room for the others.
+    [Fact]
+    public void AClientThatBecomesMasterTakesOverTheSessionStatistics()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var other = new Photon.Realtime.Player("Bob", 2, false);
+        PhotonNetwork.CurrentRoom.AddPlayer(other);
+        PhotonNetwork.SetMasterClient(other);
+        var session = new GameObject("GameSession");
+        session.AddComponent<PhotonView>();
+        session.AddComponent<GameSessionTracker>()._statistics = new GameSessionStatistics();
+        Engine.RunFrame();
+        Assert.False(PhotonNetwork.CurrentRoom.CustomProperties.ContainsKey("GameSessionTracker_StartTime"));
+
+        PhotonNetwork.SetMasterClient(PhotonNetwork.LocalPlayer);
+
+        Assert.True(PhotonNetwork.CurrentRoom.CustomProperties.ContainsKey("GameSessionTracker_StartTime"));
+    }
 }
