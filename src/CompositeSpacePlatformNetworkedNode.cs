@@ -20,8 +20,8 @@ public class CompositeSpacePlatformNetworkedNode : CompositeSpacePlatformNode, I
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void OnDestroy()
     {
-        // Only the loot initializer is released here, and it is the platform's shared one.
-        if (Platform)
+        // The loot initializer is the platform's shared one, so it is released only when the platform dies.
+        if (Platform && Platform.IsDead)
             Platform.lootInitializer?.Dispose();
     }
 

@@ -473,4 +473,31 @@ public class UiJobsLateTests
         Assert.True(socketObject != null);
         Assert.Empty(logs);
     }
+
+    // A networked node destroyed while its wreck lives on leaves the wreck setting up the loot
+    // locations of the nodes added after it.
+    [Fact]
+    public void ANodeDestroyedWhileItsWreckLivesLeavesLaterNodesLootSetUp()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var wreckObject = new GameObject("CompositeWreck");
+        wreckObject.AddComponent<PhotonView>();
+        var wreck = wreckObject.AddComponent<CompositeSpacePlatform>();
+        wreck.SimulateGeneration();
+        var lostNode = new GameObject("Node1").AddComponent<CompositeSpacePlatformNetworkedNode>();
+        lostNode.transform.SetParent(wreckObject.transform);
+        lostNode.Platform = wreck;
+        Object.Destroy(lostNode.gameObject);
+        Engine.RunFrames(1);
+
+        var node = new GameObject("Node2").AddComponent<CompositeSpacePlatformNetworkedNode>();
+        node.transform.SetParent(wreckObject.transform);
+        node.NodePosition = 2;
+        var location = new GameObject("LootSpot").AddComponent<Gameplay.Loot.LootSpawnLocation>();
+        location.transform.SetParent(node.transform);
+        wreck.AddNode(node);
+
+        Assert.Contains(location, wreck.SelectNodesToSpawnWith.GetLoot(wreck).LootSpawnLocations);
+    }
 }
