@@ -233,4 +233,11 @@ public class QuestFailMutatorsStatsTests
         Assert.Empty(turret.ActiveModifiers);
         Assert.Empty(hull.InactiveModifiers);
     }
+
+    [Fact]
+    public void AnIntBoostShowsAPlusAndAReductionAMinus()
+    {
+        Assert.Equal("+12", new IntModifier { Type = ModifierType.Boost }.FormattedValue(4, 3));
+        Assert.Equal("-12", new IntModifier { Type = ModifierType.Reduction }.FormattedValue(4, 3));
+    }
 }

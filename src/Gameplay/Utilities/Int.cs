@@ -30,8 +30,8 @@ namespace Gameplay.Utilities
 
         public override string FormattedValue(int val, int stacks = 1, StatStructure.EStatDisplayType statStructureDisplayType = StatStructure.EStatDisplayType.Value)
         {
-            // With Reduction the sign is + for zero or positive stacks; any other type flips it.
-            var sign = Type == ModifierType.Reduction ? (stacks < 0 ? "-" : "+") : (stacks < 0 ? "+" : "-");
+            // With Reduction the sign is - for zero or positive stacks; any other type flips it.
+            var sign = Type == ModifierType.Reduction ? (stacks < 0 ? "+" : "-") : (stacks < 0 ? "-" : "+");
 
             int scaledValue = val;
 
