@@ -33,12 +33,12 @@ public partial class FocusCircleAnimation
         if (animation == null)
         {
             animation = _markerRoot.schedule.Execute(Show);
-            // Stop is scheduled only on the first Start, at animationShowTime + AnimationHideTime.
-            // With the defaults that is 100 + 150 = 250 ms.
-            _markerRoot.schedule.Execute(Stop).ExecuteLater(animationShowTime + AnimationHideTime);
         } else
             animation.Resume();
         animation.ExecuteLater(animationShowTime);
+        // Stop is scheduled on each Start, at animationShowTime + AnimationHideTime.
+        // With the defaults that is 100 + 150 = 250 ms.
+        _markerRoot.schedule.Execute(Stop).ExecuteLater(animationShowTime + AnimationHideTime);
     }
 
     public void Show()

@@ -187,4 +187,21 @@ public class MarkersPingsContextTests
         collection.items = new List<PingableItem> { item };
         return item;
     }
+
+    [Fact]
+    public void AFocusPulseStartedAgainHidesItsRingAgain()
+    {
+        Engine.Reset();
+        var doc = new GameObject("Markers").AddComponent<UIDocument>();
+        var marker = new VisualElement();
+        doc.rootVisualElement.Add(marker);
+        var focus = new FocusCircleAnimation(marker);
+        focus.Start();
+        Engine.RunFrames(60);
+        focus.Start();
+        Engine.RunFrames(60);
+
+        Assert.False(focus.running);
+        Assert.Contains(BaseMarkerVE.MARKER_CONTAINER_HIDDEN, marker.GetClasses());
+    }
 }
