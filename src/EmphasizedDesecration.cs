@@ -26,6 +26,7 @@ public class EmphasizedDesecration : EmphasizedObjectiveUIBase
         // IconList.
         UpdateIcons(sprites, 52);
         UpdateIconCount(1);
+        IconList[0].missionBehaviour = missionBeh;
 
         MissionDesecrationBC desecrationBeh = (MissionDesecrationBC)missionBeh;
 
