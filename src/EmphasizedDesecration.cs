@@ -22,10 +22,9 @@ public class EmphasizedDesecration : EmphasizedObjectiveUIBase
         base.BehaviourStart(missionBeh);
         
         var sprites = GetEmphasizedSprites(missionBeh.params_.targets);
-        // UpdateIcons runs before UpdateIconCount, so it styles only icons that already exist in
-        // IconList.
-        UpdateIcons(sprites, 52);
+        // UpdateIconCount runs first, so UpdateIcons also styles the icon it creates.
         UpdateIconCount(1);
+        UpdateIcons(sprites, 52);
         IconList[0].missionBehaviour = missionBeh;
 
         MissionDesecrationBC desecrationBeh = (MissionDesecrationBC)missionBeh;

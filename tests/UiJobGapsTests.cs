@@ -539,4 +539,28 @@ public class UiJobGapsTests
         player.ManualInteractableHoverUpdate(null);
         Assert.Equal("", display.hoverContextVe.ttTitle.text);
     }
+
+    [Fact]
+    public void ADesecrationPanelStylesItsIconAndCountsTheSpawnersWaves()
+    {
+        Engine.Reset();
+        var target = new GameObject("Shrine").AddComponent<SYSALIN.Space.OrbitObject>();
+        target.presentation.MarkerIcon = Sprite.Create(new Texture2D(8, 8), new Rect(0, 0, 8, 8), Vector2.zero);
+        var beh = new MissionDesecrationBC();
+        beh.params_.targets.Add(target);
+        beh.SetTargetSpawner(new GameObject("Spawner").AddComponent<Gameplay.NPC.AI.Spawner>());
+        var panel = new EmphasizedDesecration { IconContainer = new VisualElement() };
+        panel.IconContainer.Add(new BarFillVE { BarFill = new VisualElement() });
+        var count = new Label();
+        count.AddToClassList("emphasized-label-center");
+        panel.IconContainer.Add(count);
+
+        panel.BehaviourStart(beh);
+        beh._targetSpawner.NewWavePeriod(3, 12);
+
+        var icon = panel.IconList[0].Q(className: EmphasizedObjectiveUIBase.EMPHASIZED_ICON);
+        Assert.Equal(52f, panel.IconList[0].style.height.value.value);
+        Assert.Same(target.presentation.MarkerIcon.texture, icon.style.backgroundImage.value.texture);
+        Assert.Equal(0.25f, panel._progressBar.FillValue);
+    }
 }
