@@ -206,15 +206,18 @@ public class EndlessQuestManager : QuestTypeManager, IPunObservable
             {
                 var section = new HostableEndlessQuestSection(endlessQuest);
                 section.LoadSectionData(currentSection);
-                CurrentQuestBank.AddSection(section, sectorIndex);
+                // A section the bank already holds (added before this call recursed) is not added
+                // again.
+                if (!CurrentQuestBank.Sections.Exists(added => added.SectionData == currentSection))
+                    CurrentQuestBank.AddSection(section, sectorIndex);
 
-                if (gameSession.hostSection.data.SectorDataBySector.ContainsKey(sectorIndex))
+                if (section.data.SectorDataBySector.ContainsKey(sectorIndex))
                 {
-                    if (gameSession.hostSection.data.SectorDataBySector.MultiKeyByValue(sectorIndex) is StaticSectorSection staticSectorSection)
+                    if (section.data.SectorDataBySector.MultiKeyByValue(sectorIndex) is StaticSectorSection staticSectorSection)
                     {
-                        // The mission id is copied from the host's mission before it is marked
-                        // completed, so both refer to the same network mission.
-                        section.MissionsBySector[staticSectorSection][staticSectorSection.ExploreMissionName][0].pvMissionId = gameSession.hostSection.data.MissionsBySector[staticSectorSection][staticSectorSection.ExploreMissionName][0].pvMissionId;
+                        // The mission id is copied from the section data's mission before it is
+                        // marked completed, so both refer to the same network mission.
+                        section.MissionsBySector[staticSectorSection][staticSectorSection.ExploreMissionName][0].pvMissionId = section.data.MissionsBySector[staticSectorSection][staticSectorSection.ExploreMissionName][0].pvMissionId;
                         section.MissionsBySector[staticSectorSection][staticSectorSection.ExploreMissionName][0].TrySetMissionStatus(MissionStatus.Completed);
 
                         for (int index = 0; index < section.MissionsBySector[staticSectorSection].Values.Count; index++)

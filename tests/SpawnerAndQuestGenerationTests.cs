@@ -255,4 +255,42 @@ public class SpawnerAndQuestGenerationTests
             SectorController.ExitSector();
         }
     }
+
+    [Fact]
+    public void AnEndlessRunResumedPastItsFirstSectionBanksEachSectionOnce()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var session = new GameSession();
+        new GameObject("GameSessionManager").AddComponent<GameSessionManager>().GameSession = session;
+        var manager = new GameObject("EndlessQuestManager").AddComponent<EndlessQuestManager>();
+        manager.gameSession = session;
+        var sectorAsset = ScriptableObject.CreateInstance<Code.Gameplay.Sector>();
+        sectorAsset.name = "SECTOR-RESUMED";
+        Assert.True(ScriptableObject.CreateInstance<UniverseLocationContainer>().TryRegisterAsset(sectorAsset));
+        var asset = ScriptableObject.CreateInstance<QuestAsset>();
+        asset.SectorAssets = new List<ScriptableObjectRef> { ScriptableObjectRef.GetReferenceImmediate("SECTOR-RESUMED") };
+        manager.endlessQuest = new EndlessQuest(new EndlessQuestGenerationParameters { QuestAsset = asset, Configuration = ScriptableObject.CreateInstance<EndlessQuestConfiguration>() });
+        for (int i = 0; i < 3; i++)
+        {
+            var data = new EndlessQuestSectionData { currentSpaceSector = new StaticSectorSection { SectorIndex = i } };
+            data.SectorDataBySector.Add(0, data.currentSpaceSector);
+            data.MissionsBySector[data.currentSpaceSector] = new SectorMissions();
+            data.MissionsBySector[data.currentSpaceSector]["EXPLORE_SECTOR"].Add(new SectionMission());
+            manager.endlessQuest.Data.Sections.Add(data);
+        }
+        int banked = CurrentQuestBank.Sections.Count;
+
+        try
+        {
+            manager.LoadUntilSectorIsInLocalSection(2);
+
+            Assert.Equal(banked + 3, CurrentQuestBank.Sections.Count);
+            Assert.Same(manager.endlessQuest.Data.Sections[2], session.hostSection.SectionData);
+        }
+        finally
+        {
+            CurrentQuestBank.Sections.RemoveRange(banked, CurrentQuestBank.Sections.Count - banked);
+        }
+    }
 }
