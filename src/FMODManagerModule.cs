@@ -28,16 +28,6 @@ public partial class FMODManagerModule : AudioManagerModule
         // Non-FMOD source data skips the start below, but later branches still read
         // fmodAudioSourceData and assume it is set.
         var fmodAudioSourceData = audioClipInfo.AudioSourceData as FMODAudioSourceData;
-        if (fmodAudioSourceData != null)
-        {
-            // The FMOD instance is started before the history checks, so it plays even when the
-            // history then returns early.
-            fmodAudioSourceData.Instance.start();
-            fmodAudioSourceData.IsPlaying = true;
-            fmodAudioSourceData.Instance.getPlaybackState(out var currentPlaybackState);
-            Debug.LogError("PLAYING INSTANCE " + audioClipInfo.FullName + " : " + (currentPlaybackState == PLAYBACK_STATE.PLAYING));
-
-        }
 
         // Loop the audio clip if the duration is specified.
         float duration = HasValidDuration(audioClipInfo, source.clip) ? audioClipInfo.Duration : source.clip.length;
@@ -107,6 +97,16 @@ public partial class FMODManagerModule : AudioManagerModule
         if (historyEntry == null)
         {
             return null;
+        }
+
+        if (fmodAudioSourceData != null)
+        {
+            // The FMOD instance is started only once the history has let the clip play.
+            fmodAudioSourceData.Instance.start();
+            fmodAudioSourceData.IsPlaying = true;
+            fmodAudioSourceData.Instance.getPlaybackState(out var currentPlaybackState);
+            Debug.LogError("PLAYING INSTANCE " + audioClipInfo.FullName + " : " + (currentPlaybackState == PLAYBACK_STATE.PLAYING));
+
         }
 
         // The stop is scheduled after NextPlayTime divided by pitchUsedForEstimation, so higher

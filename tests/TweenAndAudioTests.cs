@@ -58,4 +58,21 @@ public class TweenAndAudioTests
         emitter.EventInstance.getParameterByName("Radiation", out float value);
         Assert.Equal(0.8f, value);
     }
+
+    [Fact]
+    public void FmodModuleDoesNotStartAClipItRefuses()
+    {
+        var module = ScriptableObject.CreateInstance<FMODManagerModule>();
+        var source = new GameObject("Speaker").AddComponent<AudioSource>();
+        source.clip = AudioClip.Create("Beep", 44100, 1, 44100, false);
+        FMODAudioSourceData Data() => new FMODAudioSourceData { Source = source, Instance = RuntimeManager.CreateInstance("event:/SFX/Beep") };
+        module.PlayAudio(source.gameObject, new Opsive.Shared.Audio.AudioClipInfo { FullName = "Beep", AudioSourceData = Data() });
+        var second = Data();
+
+        var result = module.PlayAudio(source.gameObject, new Opsive.Shared.Audio.AudioClipInfo { FullName = "Beep", AudioSourceData = second });
+
+        Assert.Null(result);
+        second.Instance.getPlaybackState(out var state);
+        Assert.NotEqual(PLAYBACK_STATE.PLAYING, state);
+    }
 }
