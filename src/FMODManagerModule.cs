@@ -104,6 +104,7 @@ public partial class FMODManagerModule : AudioManagerModule
             // The FMOD instance is started only once the history has let the clip play.
             fmodAudioSourceData.Instance.start();
             fmodAudioSourceData.IsPlaying = true;
+            playResult.AudioSourceData = fmodAudioSourceData;
             fmodAudioSourceData.Instance.getPlaybackState(out var currentPlaybackState);
             Debug.LogError("PLAYING INSTANCE " + audioClipInfo.FullName + " : " + (currentPlaybackState == PLAYBACK_STATE.PLAYING));
 

@@ -75,4 +75,19 @@ public class TweenAndAudioTests
         second.Instance.getPlaybackState(out var state);
         Assert.NotEqual(PLAYBACK_STATE.PLAYING, state);
     }
+
+    [Fact]
+    public void FmodModuleStopsTheClipItPlayed()
+    {
+        var module = ScriptableObject.CreateInstance<FMODManagerModule>();
+        var source = new GameObject("Speaker").AddComponent<AudioSource>();
+        source.clip = AudioClip.Create("Hum", 44100, 1, 44100, false);
+        var data = new FMODAudioSourceData { Source = source, Instance = RuntimeManager.CreateInstance("event:/SFX/Hum") };
+        var result = module.PlayAudio(source.gameObject, new Opsive.Shared.Audio.AudioClipInfo { FullName = "Hum", AudioSourceData = data });
+
+        module.Stop(source.gameObject, result);
+
+        data.Instance.getPlaybackState(out var state);
+        Assert.Equal(PLAYBACK_STATE.STOPPED, state);
+    }
 }
