@@ -24,8 +24,6 @@ public class FabricatorUpgradeVisualHandler : MonoBehaviour
     public void Start()
     {
         fabricatorModule.OnFabricatorTierForceSet += FabricatorForceTierSet;
-        // FabricationStarted fires once on Start, before any upgrade has run.
-        FabricationStarted.Invoke();
     }
 
     public void OnDestroy()
@@ -41,6 +39,7 @@ public class FabricatorUpgradeVisualHandler : MonoBehaviour
 
     public void FabricatorUpgradeStarted(int tierLevel)
     {
+        FabricationStarted.Invoke();
         StartCoroutine(UpgradeGraphics(tierLevel));
     }
     public void FabricatorUpgradeEnded(int tierLevel)

@@ -414,4 +414,39 @@ public class ShipJobsEarlyTests
         Engine.RunFrames(150);
         Assert.Equal(0f, airlock.Pressure, 3);
     }
+
+    [Fact]
+    public void TheFabricatorUpgradeVisualsRaiseTheirStartWhenAForcedTierUpgradeBegins()
+    {
+        Engine.Reset();
+        var shipObject = new GameObject("Ship");
+        shipObject.AddComponent<PhotonView>();
+        shipObject.AddComponent<ShipHull>().ship = shipObject.AddComponent<PlayerControlledShip>();
+        var fabricator = new GameObject("Fabricator");
+        fabricator.SetActive(false);
+        fabricator.transform.SetParent(shipObject.transform);
+        fabricator.AddComponent<PhotonView>();
+        var module = fabricator.AddComponent<FabricatorModule>();
+        module.PowerDrain = fabricator.AddComponent<PowerDrain>();
+        var socket = fabricator.AddComponent<CarryablesSocket>();
+        socket._carrier = fabricator.AddComponent<Gameplay.Carryables.Carrier>();
+        socket._carryableStoreTransform = new GameObject("Store").transform;
+        module.upgradeTiers.Add(new FabricatorModule.FabricatorTier());
+        fabricator.SetActive(true);
+        var visuals = new GameObject("Chamber").AddComponent<FabricatorUpgradeVisualHandler>();
+        visuals.fabricatorModule = module;
+        visuals.chamberAnimator = visuals.gameObject.AddComponent<Animator>();
+        visuals.scarabTier2 = new GameObject("Scarab2");
+        visuals.scarabTier3 = new GameObject("Scarab3");
+        visuals.FabricationStarted = new UnityEngine.Events.UnityEvent();
+        visuals.FabricationEnded = new UnityEngine.Events.UnityEvent();
+        int started = 0;
+        visuals.FabricationStarted.AddListener(() => started++);
+        Engine.RunFrames(1);
+        Assert.Equal(0, started);
+
+        module.SetFabricatorTier(1);
+
+        Assert.Equal(1, started);
+    }
 }
