@@ -239,4 +239,55 @@ public class HubSessionRiftEmoteTests
         Assert.Equal(new[] { wave }, played);
         Assert.True(voice.IsPlaying());
     }
+
+    [Fact]
+    public void AStableVoidRiftDamagesAPlayerStandingInIt()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var table = ScriptableObject.CreateInstance<Gameplay.Damage.DamageTypesTable>();
+        table.DamageTypes = new List<Gameplay.Damage.DamageType> { ScriptableObject.CreateInstance<Gameplay.Damage.DamageType>() };
+        Gameplay.Damage.DamageTypesTable.Current = table;
+        new GameObject("RepeatEventScheduler").AddComponent<RepeatEventScheduler>();
+        var riftObject = new GameObject("VoidRift");
+        riftObject.SetActive(false);
+        var riftCollider = riftObject.AddComponent<CapsuleCollider>();
+        riftObject.AddComponent<PhotonView>();
+        var jump = new Gameplay.NPC.AI.BehJumpToSector { objectToSpawnOnEntryPosition = new ResourceAssets.GameObjectRef() };
+        var ai = riftObject.AddComponent<Gameplay.NPC.AI.NpcAI>();
+        ai.InsertBehaviour(0, jump);
+        ai.InsertBehaviour(1, new Gameplay.NPC.AI.BehIdle());
+        var rift = riftObject.AddComponent<Gameplay.SectorGameplay.VoidRift>();
+        rift.riftDamageCollider = riftCollider;
+        rift.damagePerSec = 20f;
+        riftObject.SetActive(true);
+        var crewman = new GameObject("Crewman");
+        crewman.SetActive(false);
+        crewman.AddComponent<PhotonView>();
+        var crewmanCollider = crewman.AddComponent<CapsuleCollider>();
+        var locomotion = crewman.AddComponent<CustomCharacterLocomotion>();
+        crewman.AddComponent<SYSALIN.Game.Player.PlayerParameters>();
+        crewman.AddComponent<Opsive.UltimateCharacterController.Inventory.Inventory>();
+        crewman.AddComponent<Opsive.Shared.Input.PlayerInput>();
+        new GameObject("Model").AddComponent<Animator>().transform.SetParent(crewman.transform);
+        crewman.AddComponent<Opsive.UltimateCharacterController.Traits.AttributeManager>().Attributes =
+            new[] { new Opsive.UltimateCharacterController.Traits.Attribute("Health", 100) };
+        var health = crewman.AddComponent<CustomCharacterHealth>();
+        health.DefenseType = ScriptableObject.CreateInstance<SYSALIN.Client.Combat.DefenseType>();
+        var player = crewman.AddComponent<SYSALIN.Game.Player.LocalPlayer>();
+        player.Locomotion = locomotion;
+        player.characterHealth = health;
+        health._player = player;
+        crewman.AddComponent<Gameplay.Perks.PlayerPerkLoader>();
+        crewman.SetActive(true);
+        Engine.RunFrames(1);
+
+        jump.ChangeBehaviourStep(Gameplay.NPC.AI.BehJumpToSector.JumpToSectorStep.Charging);
+        Engine.RunFrames((int)(rift.OpeningDuration / Engine.FrameDeltaTime) + 3);
+        Assert.Equal(Gameplay.SectorGameplay.VoidRift.RiftState.Stable, rift.State);
+        rift.OnTriggerEnter(crewmanCollider);
+        Engine.RunFrames((int)(1f / Engine.FrameDeltaTime) + 2);
+
+        Assert.True(health.currentHealth < 100f);
+    }
 }

@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
+using Gameplay.Damage;
 using SYSALIN.Game.Player;
 using SYSALIN.Objects;
 using SYSALIN.Space;
@@ -152,6 +153,14 @@ namespace Gameplay.SectorGameplay
                 else
                 {
                     this.carryablesInRift[i].OnRiftGrab();
+                }
+            }
+            // Each 0.5 s tick deals half the damage per second to every player inside.
+            for (int i = this.playersInRift.Count - 1; i >= 0; i--)
+            {
+                if (this.playersInRift[i] != null)
+                {
+                    this.playersInRift[i].ApplyHitDamage(this.damagePerSec * 0.5f, this.jumper, DamageType.None, this.playersInRift[i].transform.position, this.playersInRift[i].transform.rotation);
                 }
             }
         }
