@@ -198,15 +198,13 @@ namespace Gameplay.CompositeWeapons {
             }
             set {
                 //save for later
-                UnityAction OnStarted, OnFinished;
+                UnityAction OnStarted;
 
                 // Only a change runs a handler; setting the value it already has runs neither.
                 if (value) {
                     OnStarted = StartShoot;
-                    OnFinished = StopShoot;
                 } else {
                     OnStarted = StopShoot;
-                    OnFinished = StartShoot;
                 }
 
                 //setup our decorator
