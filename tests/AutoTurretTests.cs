@@ -27,8 +27,7 @@ public class AutoTurretTests
         FactionData.s_Instance.FactionysLUTintoMbType[3].FactionType = FactionEnum.Pirate;
         // The crew's ship with its target locks, carrying a built turret whose pivot holds a
         // sensor barrel, and the turret's auto controller resting towards its idle point.
-        var makeTurret = typeof(GameplayEarlyJobsTests).GetMethod("MakeTurret", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
-        var turret = (CompositeWeaponModule)makeTurret.Invoke(null, new object[] { 600f, null });
+        var turret = GameplayEarlyJobsTests.MakeTurret();
         var shipObject = turret.transform.parent.gameObject;
         shipObject.AddComponent<PhotonView>();
         var ship = shipObject.AddComponent<PlayerControlledShip>();
@@ -89,8 +88,7 @@ public class AutoTurretTests
     public void AnAutoTurretWithAnIdleTargetWithoutTransformGoesIdle()
     {
         Engine.Reset();
-        var makeTurret = typeof(GameplayEarlyJobsTests).GetMethod("MakeTurret", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
-        var turret = (CompositeWeaponModule)makeTurret.Invoke(null, new object[] { 600f, null });
+        var turret = GameplayEarlyJobsTests.MakeTurret();
         var controller = turret.gameObject.AddComponent<AutoShootingTurretController>();
         controller.turret = turret;
         controller.noTarget = new WeaponTarget(null);
