@@ -93,6 +93,16 @@ public class SysalinCoreTests
     }
 
     [Fact]
+    public void FilesSavedUnderTwoNamesAreEachLoadedBackByTheirName()
+    {
+        PlayerProfileLocalSave.SaveFile("colorDefaults", "{\"hue\":1}");
+        PlayerProfileLocalSave.SaveFile("hudLayout", "{\"scale\":2}");
+
+        Assert.Equal("{\"hue\":1}", SaveDataUtility.LoadAssetData("colorDefaults").json);
+        Assert.Equal("{\"scale\":2}", SaveDataUtility.LoadAssetData("hudLayout").json);
+    }
+
+    [Fact]
     public void MainMenuTurnsTheMusicToItsStateEachTimeItIsEnabled()
     {
         var music = new GameObject("Music").AddComponent<CGOnwards_MusicHandler>();

@@ -136,15 +136,12 @@ namespace SYSALIN.Profile
 			PlayerPrefs.SetString("_SAVE_customKeybinds", serializedData);
 		}
 
-		/// <summary>
-		/// The name argument is ignored; every call writes the same key.
-		/// </summary>
 		public static void SaveFile(string name, string text)
 		{
 			SaveDataAsset save = SaveDataUtility.CreateJsonData(text);
 
 			string serializedData = JsonUtility.ToJson(save, true);
-			PlayerPrefs.SetString("_SAVE_colorDefaults", serializedData);
+			PlayerPrefs.SetString("_SAVE_" + name, serializedData);
 		}
 	}
 }
