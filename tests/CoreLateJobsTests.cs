@@ -295,6 +295,29 @@ public class CoreLateJobsTests
         input.Shutdown();
     }
 
+    [Fact]
+    public void InputConfigTableChangesTheStateOfEachListedAction()
+    {
+        var asset = ScriptableObject.CreateInstance<InputActionAsset>();
+        var fire = asset.AddActionMap(InputService.INPUTMAP_GAMEPLAY).AddAction("Fire", binding: "<Mouse>/leftButton");
+        var references = ScriptableObject.CreateInstance<InputActionReferences>();
+        references.Fire = ScriptableObject.CreateInstance<InputActionReference>();
+        references.Fire.Set(fire);
+        Resources.Register(InputService.INPUT_ACTION_ASSET_PATH, references);
+        InputService._instance = null;
+        var input = InputService.Instance;
+        Routines.RunToEnd(input.Initialize());
+
+        var table = input.InputActionsGameConfigTable;
+        table.list.Add(new InputActionsGameConfigTable.InputActionEntry { Id = "Gameplay/Fire", Active = InputStateRequestType.Active });
+        fire.Enable();
+        table.ChangeState(InputStateRequestType.Inactive);
+        Assert.False(fire.enabled);
+        table.ChangeState(InputStateRequestType.Active);
+        Assert.True(fire.enabled);
+        input.Shutdown();
+    }
+
     private static TerminalModuleMediator PoweredTerminal()
     {
         new GameObject("Hull").AddComponent<HullManager>();

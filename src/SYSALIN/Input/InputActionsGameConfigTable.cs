@@ -23,7 +23,7 @@ namespace SYSALIN.Input
         //Creates a list of InputActionEntries where Input actions are listed by ID.
         [FormerlySerializedAs("List")]
         [SerializeField]
-        public List<InputActionEntry> list;
+        public List<InputActionEntry> list = new List<InputActionEntry>();
 
         /// <summary>
         /// This is called to set up the assets and apply the correct states after awake is finished.

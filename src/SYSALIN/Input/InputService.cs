@@ -111,9 +111,9 @@ namespace SYSALIN.Input
 
             _inputDeviceIconCollections = new InputDeviceIconCollections();
 
-            // A ScriptableObject created with new has no asset or list assigned, so Initialize on
-            // it would log an error and return.
-            _inputActionsGameConfigTable = new InputActionsGameConfigTable();
+            // Holds the asset the loaded references belong to; its list starts empty.
+            _inputActionsGameConfigTable = ScriptableObject.CreateInstance<InputActionsGameConfigTable>();
+            _inputActionsGameConfigTable.inputActionAsset = _inputActionReferences != null ? _inputActionReferences.actionMap.asset : null;
 
             _inputKeyBinding = new InputKeyBinding();
             _inputKeyBinding.Initialize();
