@@ -176,10 +176,10 @@ namespace SYSALIN.Cloud.Authenticate
                 {
                     logInTask.SetResult(false);
                 }
-                else if (error.ErrorCode == 502)
+                else if (error.ErrorCode == 502 && signInAttempts < 3)
                 {
-                    // A 502 starts a new attempt; the attempt count rises each time, so repeated
-                    // 502s keep adding to it.
+                    // A 502 starts a new attempt while fewer than 3 have been made; after that it
+                    // ends the attempt as failed like other errors.
                     SignInToCloud();
                 }
                 else
