@@ -136,6 +136,27 @@ public class ShipJobsLateTests
     }
 
     [Fact]
+    public void AnAggressiveTargetCheckMatchesOnlyTheObjectNamedAsTheTarget()
+    {
+        Engine.Reset();
+        var prefab = new GameObject("RAIDER-448");
+        prefab.SetActive(false);
+        var prefabObject = prefab.AddComponent<OrbitObject>();
+        Assert.True(ScriptableObject.CreateInstance<CloneStarObjectContainer>().TryRegisterAsset(prefabObject));
+        SYSALIN.Utils.SDOSingleton<SaveValue>.Instance.languageTexts[prefabObject.GetGuid()] = "Raider Ship";
+        SYSALIN.Game.Player.LocalPlayer.Instance = new GameObject("Player").AddComponent<SYSALIN.Game.Player.LocalPlayer>();
+        var reference = new SYSALIN.Client.Utils.CsObjectReference
+        {
+            compareMethod = SYSALIN.Client.Utils.CsObjectReference.Comparison.Prefab,
+            orbitObjectRef = new CloneStarObjectRef { guid = GUIDUnion.Parse("RAIDER-448") }
+        };
+        var objective = new DestroyOrbitObjectAggressive();
+
+        Assert.True(objective.HasTarget(new GameObject("Raider  Ship").AddComponent<OrbitObject>(), reference));
+        Assert.False(objective.HasTarget(new GameObject("Trade Station").AddComponent<OrbitObject>(), reference));
+    }
+
+    [Fact]
     public void AReinforcementCallSpawnsItsShipsOnceTheCallDurationHasPassed()
     {
         Engine.Reset();

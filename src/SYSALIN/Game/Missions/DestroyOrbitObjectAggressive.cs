@@ -172,8 +172,8 @@ namespace SYSALIN.Game.Missions
 
         /// <summary>
         /// Tests whether sourceObject's ship type, ship name, base names or entity type equal the
-        /// guid of targetType. If none does, it compares the localised key with a localised default
-        /// name. External requests set noGuid and always return false.
+        /// guid of targetType. If none does, it compares sourceObject's localised display name with
+        /// the localised name of targetType. External requests set noGuid and always return false.
         /// </summary>
         public bool HasTarget(IOrbitObject sourceObject, CsObjectReference targetType)
         {
@@ -308,6 +308,8 @@ namespace SYSALIN.Game.Missions
                                 }
                             }
                         }
+
+                        key = sourceObject.DisplayName;
 
                         if (SDOSingleton<SaveValue>.HasInstance)
                         {
