@@ -136,6 +136,27 @@ public class ShipJobsLateTests
     }
 
     [Fact]
+    public void AStartRequestByIdStartsAMissionKeptInARegisteredContainer()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var managerObject = new GameObject("Missions");
+        managerObject.AddComponent<PhotonView>();
+        var manager = managerObject.AddComponent<MissionManager>();
+        var data = ScriptableObject.CreateInstance<MissionData>();
+        var input = new UnityEngine.InputSystem.InputAction("Jump");
+        data.MissionBehaviours = new List<MissionBehaviour> { new PerformInputAction { InputActionReference = UnityEngine.InputSystem.InputActionReference.Create(input) } };
+        var mission = new Mission(data);
+        ScriptableObject.CreateInstance<MissionContainerAsset>().missions.Add(mission);
+
+        manager.StartMission(mission.Id);
+        Engine.RunFrames(2);
+
+        Assert.Contains(mission, manager.activeMissions);
+        Assert.Equal(MissionPhase.Active, mission.GetBehaviourState(0));
+    }
+
+    [Fact]
     public void AnAggressiveTargetCheckMatchesOnlyTheObjectNamedAsTheTarget()
     {
         Engine.Reset();

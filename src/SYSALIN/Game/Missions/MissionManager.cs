@@ -167,7 +167,7 @@ namespace SYSALIN.Game.Missions
         [PunRPC]
         public void StartMission(int missionId)
         {
-            StartCoroutine(StartMissionDelayed(GetActiveMission(missionId)));
+            StartCoroutine(StartMissionDelayed(GetActiveMission(missionId) ?? MissionDataCreator.FindContainer(missionId)?.missions.Find(x => x != null && x.Id == missionId)));
         }
 
         [PunRPC]
