@@ -304,6 +304,48 @@ public class MotionScanPowerCarrierTests
         Assert.False(lamp.powered);
     }
 
+    [Fact]
+    public void ASwitchPowerObjectiveOverAllItsObjectsCompletesOnlyOnceTheLastIsPowered()
+    {
+        Engine.Reset();
+        var system = new GameObject("PowerSystem").AddComponent<PowerSystem>();
+        var provider = new GameObject("Reactor").AddComponent<PowerProvider>();
+        provider.PowerProvided = new ModifiableInt(10);
+        provider.ConnectedToSystem = system;
+        var propagator = new GameObject("Conduit").AddComponent<PowerPropagator>();
+        propagator.ConnectToPowerSystem(system);
+        var platform = new GameObject("Platform");
+        platform.AddComponent<PhotonView>();
+        platform.AddComponent<SYSALIN.Space.OrbitObject>();
+        var drains = new List<PowerDrain>();
+        for (var i = 0; i < 2; i++)
+        {
+            var engineObject = new GameObject("Engine" + i);
+            engineObject.transform.SetParent(platform.transform);
+            var drain = engineObject.AddComponent<PowerDrain>();
+            drain.PowerWanted = new ModifiableInt(4);
+            var engine = engineObject.AddComponent<SpacePlatformPoweredObject>();
+            engine.PowerDrain = drain;
+            engine.onPoweredOn = new UnityEngine.Events.UnityEvent();
+            engine.onPoweredOff = new UnityEngine.Events.UnityEvent();
+            drains.Add(drain);
+        }
+        Engine.RunFrames(2);
+        drains.ForEach(d => d.cell = propagator);
+        system.RequestPowerChange(true);
+        var objective = new SYSALIN.Game.Missions.SwitchPowerObject
+        {
+            target = new SYSALIN.Client.Utils.CsObjectReference { compareMethod = SYSALIN.Client.Utils.CsObjectReference.Comparison.Any },
+            targetScope = SYSALIN.Game.Missions.SwitchPowerObject.ObjectScope.All
+        };
+        objective.Run();
+
+        drains[0].RequestSetPowerState(true);
+        Assert.False(objective.IsComplete);
+        drains[1].RequestSetPowerState(true);
+        Assert.True(objective.IsComplete);
+    }
+
     // Job 19: on the host a hand takes a crate at once (its listeners hear it come), ejects it
     // with a velocity (they hear it leave) and, empty, has nothing more to let go of.
     [Fact]

@@ -17,8 +17,8 @@ using LocalizationSettings = UnityEngine.Localization.Settings.LocalizationSetti
 namespace SYSALIN.Game.Missions
 {
     /// <summary>
-    /// Objective that completes once the tagged powered objects have power, as soon as one of them
-    /// reports power on.
+    /// Objective that completes once the tagged powered objects have power: with Any as soon as one
+    /// of them reports power on, with All once the last of them does.
     /// </summary>
     [Serializable]
     public class SwitchPowerObject : MissionBehaviour
@@ -107,7 +107,7 @@ namespace SYSALIN.Game.Missions
                 poweredObject.OnPowerChangeHandler += (isPowered) =>
                 {
                     Debug.Log("The Engines are: " + (isPowered ? "on" : "off"));
-                    if (isPowered)
+                    if (isPowered && (targetScope == ObjectScope.Any || targetPoweredObjects.TrueForAll(o => o.IsPowered)))
                     {
                         Complete();
                     }
