@@ -472,6 +472,26 @@ public class ShipJobsLateTests
     }
 
     [Fact]
+    public void TheMainObjectiveCountCriteriaCountsTheSessionsCompletedMainObjectives()
+    {
+        Engine.Reset();
+        ScenarioSinglePlayerRecorder.Reset();
+        var data = ScriptableObject.CreateInstance<ObjectiveData>();
+        data.ObjectiveMood = ObjectiveMood.Primary;
+        var objective = new Objective { Asset = data, State = ObjectiveState.Completed };
+        var session = CrewGame.Instance.Session;
+        session.Objectives.Add(objective);
+        try
+        {
+            Assert.True(new MainObjectiveCountCriteria { type = ScenarioCriteria.MeasurementType.GreaterThanOrEqual, value = 1, onlyCountCompleted = true }.IsCriteriaMet());
+        }
+        finally
+        {
+            session.Objectives.Remove(objective);
+        }
+    }
+
+    [Fact]
     public void TheDisableHintsActionHidesTheShownHintAndKeepsHintsOff()
     {
         Engine.Reset();

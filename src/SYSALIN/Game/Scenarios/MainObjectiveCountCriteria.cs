@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 
 namespace SYSALIN.Game.Scenarios
@@ -28,8 +29,9 @@ namespace SYSALIN.Game.Scenarios
          // With no comparison chosen the criteria never passes.
          if (type == MeasurementType.Undefined) return false;
 
-         // Every comparison below is made against this count.
-         int stagesPassed = 0;
+         // Every comparison below is made against this count: the session's main objectives
+         // completed, or with onlyCountCompleted off also those failed.
+         int stagesPassed = CrewGame.Instance.Session.Objectives.Count(o => ObjectiveType.Primary.IsValid(o) && (o.State.GetCompletedState() || !onlyCountCompleted && o.State.IsFail()));
 
          if (onlyCountCompleted)
          {
