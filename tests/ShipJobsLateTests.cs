@@ -136,6 +136,48 @@ public class ShipJobsLateTests
     }
 
     [Fact]
+    public void AStartRequestByIdStartsAMissionKeptInARegisteredContainer()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var managerObject = new GameObject("Missions");
+        managerObject.AddComponent<PhotonView>();
+        var manager = managerObject.AddComponent<MissionManager>();
+        var data = ScriptableObject.CreateInstance<MissionData>();
+        var input = new UnityEngine.InputSystem.InputAction("Jump");
+        data.MissionBehaviours = new List<MissionBehaviour> { new PerformInputAction { InputActionReference = UnityEngine.InputSystem.InputActionReference.Create(input) } };
+        var mission = new Mission(data);
+        ScriptableObject.CreateInstance<MissionContainerAsset>().missions.Add(mission);
+
+        manager.StartMission(mission.Id);
+        Engine.RunFrames(2);
+
+        Assert.Contains(mission, manager.activeMissions);
+        Assert.Equal(MissionPhase.Active, mission.GetBehaviourState(0));
+    }
+
+    [Fact]
+    public void AnAggressiveTargetCheckMatchesOnlyTheObjectNamedAsTheTarget()
+    {
+        Engine.Reset();
+        var prefab = new GameObject("RAIDER-448");
+        prefab.SetActive(false);
+        var prefabObject = prefab.AddComponent<OrbitObject>();
+        Assert.True(ScriptableObject.CreateInstance<CloneStarObjectContainer>().TryRegisterAsset(prefabObject));
+        SYSALIN.Utils.SDOSingleton<SaveValue>.Instance.languageTexts[prefabObject.GetGuid()] = "Raider Ship";
+        SYSALIN.Game.Player.LocalPlayer.Instance = new GameObject("Player").AddComponent<SYSALIN.Game.Player.LocalPlayer>();
+        var reference = new SYSALIN.Client.Utils.CsObjectReference
+        {
+            compareMethod = SYSALIN.Client.Utils.CsObjectReference.Comparison.Prefab,
+            orbitObjectRef = new CloneStarObjectRef { guid = GUIDUnion.Parse("RAIDER-448") }
+        };
+        var objective = new DestroyOrbitObjectAggressive();
+
+        Assert.True(objective.HasTarget(new GameObject("Raider  Ship").AddComponent<OrbitObject>(), reference));
+        Assert.False(objective.HasTarget(new GameObject("Trade Station").AddComponent<OrbitObject>(), reference));
+    }
+
+    [Fact]
     public void AReinforcementCallSpawnsItsShipsOnceTheCallDurationHasPassed()
     {
         Engine.Reset();
@@ -426,6 +468,26 @@ public class ShipJobsLateTests
         {
             Objective.OnObjectiveStateChanged -= onChange;
             session.WorldEncounter.RemoveEncounter(objective);
+        }
+    }
+
+    [Fact]
+    public void TheMainObjectiveCountCriteriaCountsTheSessionsCompletedMainObjectives()
+    {
+        Engine.Reset();
+        ScenarioSinglePlayerRecorder.Reset();
+        var data = ScriptableObject.CreateInstance<ObjectiveData>();
+        data.ObjectiveMood = ObjectiveMood.Primary;
+        var objective = new Objective { Asset = data, State = ObjectiveState.Completed };
+        var session = CrewGame.Instance.Session;
+        session.Objectives.Add(objective);
+        try
+        {
+            Assert.True(new MainObjectiveCountCriteria { type = ScenarioCriteria.MeasurementType.GreaterThanOrEqual, value = 1, onlyCountCompleted = true }.IsCriteriaMet());
+        }
+        finally
+        {
+            session.Objectives.Remove(objective);
         }
     }
 
