@@ -250,6 +250,25 @@ public class ShipJobsEarlyTests
         Assert.Equal(module.assetGuid, box.moduleRef.GUID);
     }
 
+    // A module that cannot take its sockets is refused: for being out of reach only when the
+    // socket lies beyond the hull's disc, else as an invalid placement, and never allowed.
+    [Fact]
+    public void AMultiCellModuleWithoutItsNeighbourSocketsIsRefusedAndOnlyOutOfReachIsOutsideTheSphere()
+    {
+        Engine.Reset();
+        var hull = new GameObject("Hull").AddComponent<ShipHull>();
+        var socket = new GameObject("CellSocket").AddComponent<BuildSocket>();
+        socket.transform.SetParent(hull.transform);
+        var prefabObject = new GameObject("Reactor");
+        prefabObject.SetActive(false);
+        var prefab = prefabObject.AddComponent<MultiCellModule>();
+
+        socket.transform.position = new Vector3(10, 0, 0);
+        Assert.Equal(ConstructResult.InvalidPlacement, SYSALIN.Game.ConstructModule.CanPlaceModule(prefab, socket));
+        socket.transform.position = new Vector3(hull.DiscRadius + 10, 0, 0);
+        Assert.Equal(ConstructResult.OutsideSphere, SYSALIN.Game.ConstructModule.CanPlaceModule(prefab, socket));
+    }
+
     // Job 5: a battery being carried recharges at its rate up to its capacity, and stops when the
     // carrier lets go.
     [Fact]

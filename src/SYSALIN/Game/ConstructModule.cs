@@ -206,8 +206,10 @@ namespace SYSALIN.Game
                     }
                 }
             }
-            else if (discFromHull <= consolidatedHull.DiscRadius)
+            else if (discFromHull > consolidatedHull.DiscRadius)
                 return ConstructResult.OutsideSphere;
+            else
+                return cannotBuildMoreOfType ? ConstructResult.CellModule_BuildLimitReached : ConstructResult.InvalidPlacement;
 
             return ConstructResult.None;
         }
