@@ -399,6 +399,30 @@ public class ShipJobsLateTests
     }
 
     [Fact]
+    public void TheNpcJumperManagerOfTheOwnerWritesItsJumpersStateWhenSerialized()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var managerObject = new GameObject("NpcImpulseManager");
+        managerObject.AddComponent<PhotonView>();
+        var manager = managerObject.AddComponent<SYSALIN.Game.ImpulseJumping.NpcImpulseManager>();
+        var craft = MakeCraft("Freighter", false);
+        craft.gameObject.AddComponent<Rigidbody>();
+        craft.gameObject.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.NpcShipMover>();
+        craft.gameObject.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.ImpulseJumping.NpcImpulseJumper>();
+        craft.gameObject.SetActive(true);
+        // A near, idle jumper goes out on every fourth fixed step.
+        while (manager.sceneRouteRunnerFixedTimestep % 4 != 0)
+            Engine.RunFrame();
+        craft.GetComponent<Rigidbody>().position = new Vector3(30, 0, 0);
+
+        var written = new PhotonStream(true, null);
+        ((IPunObservable)manager).OnPhotonSerializeView(written, new PhotonMessageInfo(null, 0, manager.photonView));
+        Assert.Equal(4, written.Count);
+        Assert.Equal(new Vector3(30, 0, 0), written.ToArray()[1]);
+    }
+
+    [Fact]
     public void TheSetObjectiveStateActionMovesTheSessionsObjectiveAndTellsItsListeners()
     {
         Engine.Reset();

@@ -107,8 +107,8 @@ namespace SYSALIN.Game.ImpulseJumping
 
         void IPunObservable.OnPhotonSerializeView(PhotonStream stream, PhotonMessageInfo info)
         {
-            // XOR means exactly one of these holds: the owner writes, everyone else reads.
-            Assert.IsTrue(photonView.IsMine ^ stream.IsWriting, $"Can't write when not owner, and can't read when owner! {photonView.IsMine} ^ {stream.IsWriting}");
+            // The owner writes, everyone else reads.
+            Assert.IsTrue(photonView.IsMine == stream.IsWriting, $"Can't write when not owner, and can't read when owner! {photonView.IsMine} ^ {stream.IsWriting}");
 
             if (stream.IsWriting)
             {
