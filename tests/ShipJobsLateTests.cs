@@ -422,6 +422,44 @@ public class ShipJobsLateTests
         Assert.Equal(new Vector3(30, 0, 0), written.ToArray()[1]);
     }
 
+    // Each client has its own copy of an NPC, with its own instance but the same network view:
+    // the owner's send puts the other client's copy where the owner's is.
+    [Fact]
+    public void AnNpcJumpersStateSentByItsOwnerMovesTheSameNpcOnAnotherClient()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        new GameObject("SceneRoutineRunner").AddComponent<SceneRoutineRunner>();
+        SYSALIN.Game.SpaceObjects.Controllers.ImpulseJumping.NpcImpulseJumper MakeJumper()
+        {
+            var craft = MakeCraft("Freighter", false);
+            craft.GetComponent<PhotonView>().ViewID = 1001;
+            craft.gameObject.AddComponent<Rigidbody>();
+            craft.gameObject.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.NpcShipMover>();
+            var jumper = craft.gameObject.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.ImpulseJumping.NpcImpulseJumper>();
+            craft.gameObject.SetActive(true);
+            return jumper;
+        }
+        var ownerObject = new GameObject("NpcImpulseManager");
+        ownerObject.AddComponent<PhotonView>();
+        var owner = ownerObject.AddComponent<SYSALIN.Game.ImpulseJumping.NpcImpulseManager>();
+        var sent = MakeJumper();
+        while (owner.sceneRouteRunnerFixedTimestep % 4 != 0)
+            Engine.RunFrame();
+        sent.Rigidbody.position = new Vector3(30, 0, 0);
+        var written = new PhotonStream(true, null);
+        ((IPunObservable)owner).OnPhotonSerializeView(written, new PhotonMessageInfo(null, 0, owner.photonView));
+        Object.DestroyImmediate(sent.gameObject);
+        Object.DestroyImmediate(ownerObject);
+
+        var readerObject = new GameObject("NpcImpulseManager");
+        readerObject.AddComponent<PhotonView>().OwnerActorNr = 2;
+        var reader = readerObject.AddComponent<SYSALIN.Game.ImpulseJumping.NpcImpulseManager>();
+        var received = MakeJumper();
+        ((IPunObservable)reader).OnPhotonSerializeView(new PhotonStream(false, written.ToArray()), new PhotonMessageInfo(null, 0, reader.photonView));
+        Assert.Equal(new Vector3(30, 0, 0), received.Rigidbody.position);
+    }
+
     [Fact]
     public void TheSetObjectiveStateActionMovesTheSessionsObjectiveAndTellsItsListeners()
     {

@@ -30,8 +30,8 @@ namespace SYSALIN.Game.ImpulseJumping
         private Action<IExternallyUpdateable> _OnJumperRemoved;
 
         /// <summary>
-        /// Keyed by the instance ID of the jumper's root. The reader looks jumpers up by the same
-        /// ID, so both peers must register the same roots.
+        /// Keyed by the network view ID of the jumper's space object. The reader looks jumpers up
+        /// by the same ID, which is the same on every client.
         /// </summary>
         public readonly Dictionary<int, IExternallyUpdateable> _npcJumpers = new();
 
@@ -85,8 +85,8 @@ namespace SYSALIN.Game.ImpulseJumping
         public void RegisterJumper(IExternallyUpdateable npcImpulseJumper)
         {
             // TryAdd ignores a jumper that is already registered, so JumperAdded fires only once
-            // per root.
-            if (_npcJumpers.TryAdd(npcImpulseJumper.SpaceObject.Root.GetInstanceID(), npcImpulseJumper))
+            // per view.
+            if (_npcJumpers.TryAdd(npcImpulseJumper.SpaceObject.GetViewID(), npcImpulseJumper))
             {
                 _OnJumperAdded?.Invoke(npcImpulseJumper);
 
@@ -97,7 +97,7 @@ namespace SYSALIN.Game.ImpulseJumping
         public void UnregisterJumper(IExternallyUpdateable npcImpulseJumper)
         {
             // JumperRemoved fires only when the jumper was actually present.
-            if (_npcJumpers.Remove(npcImpulseJumper.SpaceObject.Root.GetInstanceID()))
+            if (_npcJumpers.Remove(npcImpulseJumper.SpaceObject.GetViewID()))
             {
                 _OnJumperRemoved?.Invoke(npcImpulseJumper);
 
@@ -176,7 +176,7 @@ namespace SYSALIN.Game.ImpulseJumping
             var results = new List<int>();
             foreach (var jumper in jumpers)
             {
-                var jumperInstanceId = jumper.SpaceObject.Root.GetInstanceID();
+                var jumperViewId = jumper.SpaceObject.GetViewID();
 
                 var distanceFromMaster = net.Instance.DistanceFromClientShipTorpedoBay(jumper.Root.position);
 
@@ -215,7 +215,7 @@ namespace SYSALIN.Game.ImpulseJumping
 
                 if (result > 0)
                 {
-                    stream.SendNext(jumperInstanceId);
+                    stream.SendNext(jumperViewId);
                     SerializeJumper(stream, jumper);
 
                     Debug.Log($"Sending {nameof(NpcImpulseJumper)}.{nameof(IPunObservable.OnPhotonSerializeView)}[{serialized}]...".ToYellowText()
@@ -260,7 +260,7 @@ namespace SYSALIN.Game.ImpulseJumping
                     continue;
                 }
 
-                stream.SendNext(jumper.SpaceObject.Root.GetInstanceID());
+                stream.SendNext(jumper.SpaceObject.GetViewID());
                 SerializeJumper(stream, jumper);
 
                 foreach (var property in unserializedKeys)
