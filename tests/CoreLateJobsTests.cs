@@ -249,6 +249,38 @@ public class CoreLateJobsTests
         Assert.Same(player, died);
     }
 
+    [Fact]
+    public void AVoidJumpStartsTheKillClockOfACrewMemberLeftOutsideTheShip()
+    {
+        Rooms.JoinOfflineRoom();
+        PhotonNetwork.NetworkingClient.LoadBalancingPeer.RoundTripTime = 50;
+        var ship = new GameObject("PlayerShip").AddComponent<PlayerShip>();
+        ship.ShipGenerationProperties.activeAreaRadius = 50f;
+        var crew = new GameObject("Crew");
+        crew.SetActive(false);
+        crew.AddComponent<Player>();
+        crew.transform.SetParent(ship.transform);
+        new GameObject("Gameplay").AddComponent<GameplayManager>().currentShip = ship;
+        var playerObject = new GameObject("LocalPlayer");
+        playerObject.AddComponent<PhotonView>();
+        var hud = new GameObject("Hud").AddComponent<LocalPlayerHudReference>();
+        hud.OxygenCanvasParent = hud.gameObject.AddComponent<Canvas>();
+        var player = playerObject.AddComponent<LocalPlayer>();
+        player._hudReference = hud;
+        player.MyHealth = 100;
+        playerObject.AddComponent<EvaHandler>();
+        playerObject.transform.position = new Vector3(30f, 0f, 0f);
+        Player died = null;
+        LocalPlayer.OnDied.Subscribe(p => died = p);
+        Engine.RunFrames(1);
+
+        new GameObject("Jumper").AddComponent<PlayerControlledShip>().SetVoidJumpState(new VoidJumpTravellingStable());
+        Engine.RunFrames(180);
+        playerObject.transform.position = new Vector3(5000f, 0f, 0f);
+        Engine.RunFrames(150);
+        Assert.Same(player, died);
+    }
+
     private class MenuSource : IInputActionMapRequest, IShowCursorSource
     {
     }

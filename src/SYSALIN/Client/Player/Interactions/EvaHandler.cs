@@ -244,7 +244,7 @@ namespace SYSALIN.Client.Player.Interactions
             if (_localPlayer.IsHost is false || _localPlayer.clientShip.HasNoCrew)
                 return;
 
-            if (_localPlayer.OnShip is false)
+            if (_localPlayer.OnShip)
             {
             }
             else
