@@ -125,6 +125,26 @@ public class CoreLateJobsTests
     }
 
     [Fact]
+    public void AShipModifierTwistPutsItsModifiersBackOnWhenEnabledAgain()
+    {
+        var go = new GameObject("Twist");
+        go.SetActive(false);
+        go.AddComponent<PhotonView>();
+        var twist = go.AddComponent<ApplyPlayerShipModifier>();
+        var speed = ScriptableObject.CreateInstance<ShipModifierTarget>();
+        twist.ShipSpeedModifier = speed;
+        twist.ShipModifiers.Add(new StatMod(0, Gameplay.Utilities.StatModType.Flat, 0.5f, null) { targetMod = speed });
+        go.SetActive(true);
+        float modified = speed.Value;
+        Assert.NotEqual(1f, modified);
+
+        twist.enabled = false;
+        Assert.Equal(1f, speed.Value);
+        twist.enabled = true;
+        Assert.Equal(modified, speed.Value);
+    }
+
+    [Fact]
     public void ATwistsStateAndSunDirectionReachAnotherClientsTwist()
     {
         Rooms.JoinOfflineRoom();

@@ -16,16 +16,10 @@ namespace SYSALIN.Client.Quests.SectorTwists
     {
         public List<StatMod> ShipModifiers = new List<StatMod>();
 
-        public void Awake()
-        {
-            // Modifiers go on in Awake but come off in OnDisable, so a disable followed by a
-            // re-enable leaves the ship without them.
-            RunModifierToPlayerShip();
-        }
-
         public override void OnEnable()
         {
             base.OnEnable();
+            RunModifierToPlayerShip();
         }
 
         public override void RunEffect()
