@@ -145,6 +145,28 @@ public class CoreLateJobsTests
     }
 
     [Fact]
+    public void AScorchingPulsePutsItsModifiersBackOnWhenEnabledAgain()
+    {
+        LocalPlayer.Instance = new GameObject("LocalPlayer").AddComponent<PhotonView>().gameObject.AddComponent<LocalPlayer>();
+        var go = new GameObject("Pulse");
+        go.SetActive(false);
+        go.AddComponent<PhotonView>();
+        var twist = go.AddComponent<ScorchingPulse>();
+        var routing = ScriptableObject.CreateInstance<ShipModifierTarget>();
+        twist.ShipRoutingModifier = routing;
+        twist.ShipModifiers.Add(new StatMod(0, Gameplay.Utilities.StatModType.Flat, 0.5f, null) { targetMod = routing });
+        go.SetActive(true);
+        float modified = routing.Value;
+        Assert.NotEqual(1f, modified);
+
+        twist.enabled = false;
+        Assert.Equal(1f, routing.Value);
+        twist.enabled = true;
+        Assert.Equal(modified, routing.Value);
+        LocalPlayer.Instance = null;
+    }
+
+    [Fact]
     public void ATwistsStateAndSunDirectionReachAnotherClientsTwist()
     {
         Rooms.JoinOfflineRoom();

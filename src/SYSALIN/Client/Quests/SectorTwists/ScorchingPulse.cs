@@ -31,10 +31,9 @@ namespace SYSALIN.Client.Quests.SectorTwists
         public bool _isPlayerTakingDamage;
         public Action _endOfEffect;
 
-        public void Awake()
+        public override void OnEnable()
         {
-            // The modifiers are applied in Awake and removed in OnDisable, so they are not applied
-            // again after a re-enable.
+            base.OnEnable();
             RunModifierToPlayerShip();
         }
 
