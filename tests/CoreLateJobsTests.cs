@@ -453,6 +453,24 @@ public class CoreLateJobsTests
     }
 
     [Fact]
+    public void ADoorRecordsThePressureGapBetweenItsTwoSides()
+    {
+        new GameObject("Hull").AddComponent<HullManager>();
+        var doorObject = new GameObject("Door");
+        doorObject.SetActive(false);
+        var actor = doorObject.AddComponent<DoorActor>();
+        actor.airFlowAudioEmitter = doorObject.AddComponent<ParameterAudioEmitter>();
+        actor._atmospherePointA = new GameObject("Inside").AddComponent<AtmospherePoint>();
+        actor._atmospherePointA.SetMoles(100f);
+        actor._atmospherePointB = new GameObject("Outside").AddComponent<AtmospherePoint>();
+        actor._atmospherePointB.SetMoles(20f);
+        doorObject.SetActive(true);
+
+        Engine.RunFrames(1);
+        Assert.Equal(80f, actor._lastFramePressureDiff, 3);
+    }
+
+    [Fact]
     public void AirlockPanelPressurizesToTheShipHoldingTheDoorsShutAndTheLockSwitchLocksThem()
     {
         Rooms.JoinOfflineRoom();

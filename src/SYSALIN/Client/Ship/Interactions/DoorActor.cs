@@ -78,7 +78,7 @@ namespace SYSALIN.Client.Ship.Interactions
                 return;
             }
 
-            float pressureDiffSinceLastFrame = Mathf.Abs(_atmospherePointA.Pressure + _atmospherePointB.Pressure);
+            float pressureDiffSinceLastFrame = Mathf.Abs(_atmospherePointA.Pressure - _atmospherePointB.Pressure);
 
             _lastFramePressureDiff = pressureDiffSinceLastFrame;
         }
