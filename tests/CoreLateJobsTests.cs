@@ -125,6 +125,48 @@ public class CoreLateJobsTests
     }
 
     [Fact]
+    public void AShipModifierTwistPutsItsModifiersBackOnWhenEnabledAgain()
+    {
+        var go = new GameObject("Twist");
+        go.SetActive(false);
+        go.AddComponent<PhotonView>();
+        var twist = go.AddComponent<ApplyPlayerShipModifier>();
+        var speed = ScriptableObject.CreateInstance<ShipModifierTarget>();
+        twist.ShipSpeedModifier = speed;
+        twist.ShipModifiers.Add(new StatMod(0, Gameplay.Utilities.StatModType.Flat, 0.5f, null) { targetMod = speed });
+        go.SetActive(true);
+        float modified = speed.Value;
+        Assert.NotEqual(1f, modified);
+
+        twist.enabled = false;
+        Assert.Equal(1f, speed.Value);
+        twist.enabled = true;
+        Assert.Equal(modified, speed.Value);
+    }
+
+    [Fact]
+    public void AScorchingPulsePutsItsModifiersBackOnWhenEnabledAgain()
+    {
+        LocalPlayer.Instance = new GameObject("LocalPlayer").AddComponent<PhotonView>().gameObject.AddComponent<LocalPlayer>();
+        var go = new GameObject("Pulse");
+        go.SetActive(false);
+        go.AddComponent<PhotonView>();
+        var twist = go.AddComponent<ScorchingPulse>();
+        var routing = ScriptableObject.CreateInstance<ShipModifierTarget>();
+        twist.ShipRoutingModifier = routing;
+        twist.ShipModifiers.Add(new StatMod(0, Gameplay.Utilities.StatModType.Flat, 0.5f, null) { targetMod = routing });
+        go.SetActive(true);
+        float modified = routing.Value;
+        Assert.NotEqual(1f, modified);
+
+        twist.enabled = false;
+        Assert.Equal(1f, routing.Value);
+        twist.enabled = true;
+        Assert.Equal(modified, routing.Value);
+        LocalPlayer.Instance = null;
+    }
+
+    [Fact]
     public void ATwistsStateAndSunDirectionReachAnotherClientsTwist()
     {
         Rooms.JoinOfflineRoom();
@@ -246,6 +288,38 @@ public class CoreLateJobsTests
         Assert.Null(died);
 
         Engine.RunFrames(400);
+        Assert.Same(player, died);
+    }
+
+    [Fact]
+    public void AVoidJumpStartsTheKillClockOfACrewMemberLeftOutsideTheShip()
+    {
+        Rooms.JoinOfflineRoom();
+        PhotonNetwork.NetworkingClient.LoadBalancingPeer.RoundTripTime = 50;
+        var ship = new GameObject("PlayerShip").AddComponent<PlayerShip>();
+        ship.ShipGenerationProperties.activeAreaRadius = 50f;
+        var crew = new GameObject("Crew");
+        crew.SetActive(false);
+        crew.AddComponent<Player>();
+        crew.transform.SetParent(ship.transform);
+        new GameObject("Gameplay").AddComponent<GameplayManager>().currentShip = ship;
+        var playerObject = new GameObject("LocalPlayer");
+        playerObject.AddComponent<PhotonView>();
+        var hud = new GameObject("Hud").AddComponent<LocalPlayerHudReference>();
+        hud.OxygenCanvasParent = hud.gameObject.AddComponent<Canvas>();
+        var player = playerObject.AddComponent<LocalPlayer>();
+        player._hudReference = hud;
+        player.MyHealth = 100;
+        playerObject.AddComponent<EvaHandler>();
+        playerObject.transform.position = new Vector3(30f, 0f, 0f);
+        Player died = null;
+        LocalPlayer.OnDied.Subscribe(p => died = p);
+        Engine.RunFrames(1);
+
+        new GameObject("Jumper").AddComponent<PlayerControlledShip>().SetVoidJumpState(new VoidJumpTravellingStable());
+        Engine.RunFrames(180);
+        playerObject.transform.position = new Vector3(5000f, 0f, 0f);
+        Engine.RunFrames(150);
         Assert.Same(player, died);
     }
 
@@ -399,6 +473,24 @@ public class CoreLateJobsTests
         Assert.True(terminalSnapshot.IsPlaying());
         mediator.clicker.StartClick();
         Assert.False(terminalSnapshot.IsPlaying());
+    }
+
+    [Fact]
+    public void ADoorRecordsThePressureGapBetweenItsTwoSides()
+    {
+        new GameObject("Hull").AddComponent<HullManager>();
+        var doorObject = new GameObject("Door");
+        doorObject.SetActive(false);
+        var actor = doorObject.AddComponent<DoorActor>();
+        actor.airFlowAudioEmitter = doorObject.AddComponent<ParameterAudioEmitter>();
+        actor._atmospherePointA = new GameObject("Inside").AddComponent<AtmospherePoint>();
+        actor._atmospherePointA.SetMoles(100f);
+        actor._atmospherePointB = new GameObject("Outside").AddComponent<AtmospherePoint>();
+        actor._atmospherePointB.SetMoles(20f);
+        doorObject.SetActive(true);
+
+        Engine.RunFrames(1);
+        Assert.Equal(80f, actor._lastFramePressureDiff, 3);
     }
 
     [Fact]
