@@ -255,6 +255,29 @@ public class RadiationTrackingSwarmTests
         Assert.Equal(10f, swarmShooter._currentBurstDamage);
     }
 
+    // Job 25: a swarm drone aims its shots at the target ship, not away from it.
+    [Fact]
+    public void AnEvaDroneAimsItsShotsAtTheTargetShip()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var droneObject = new GameObject("Drone");
+        droneObject.SetActive(false);
+        droneObject.AddComponent<PhotonView>();
+        droneObject.AddComponent<Rigidbody>();
+        droneObject.AddComponent<SpaceCraft>();
+        var shooter = droneObject.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.EVAShootingController>();
+        droneObject.SetActive(true);
+        var shipObject = new GameObject("Player ship");
+        shipObject.AddComponent<PhotonView>();
+        var ship = shipObject.AddComponent<PlayerControlledShip>();
+        shipObject.transform.position = new Vector3(0, 0, 100);
+        Engine.RunFrames(1);
+
+        var aim = shooter.GetTargetVector(ship, Vector3.zero, 200f, out _);
+        Assert.True(aim.z > 0.9f, aim.ToString());
+    }
+
     // Job 25: a mine locking onto the crew's ship warns the crew (its status event writes its log
     // line); a mine locking onto another ship does not.
     [Fact]

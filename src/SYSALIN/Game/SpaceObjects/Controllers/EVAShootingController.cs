@@ -222,7 +222,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers
         public override Vector3 GetTargetVector(IOrbitObject target, Vector3 targetVelocity, in float defaultSpeed, out float correctedSpeed)
         {
             correctedSpeed = defaultSpeed + targetVelocity.magnitude;
-            return (SpaceObject.Position - target.Position + PredictShipMovement(target as ISpaceCraft, 0.3f)).normalized;
+            return (target.Position - SpaceObject.Position + PredictShipMovement(target as ISpaceCraft, 0.3f)).normalized;
         }
 
         public override Vector3 GetTargetVelocity(IOrbitObject orbitObject)
