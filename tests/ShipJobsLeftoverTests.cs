@@ -291,6 +291,34 @@ public class ShipJobsLeftoverTests
         Assert.Equal(Vector3.zero, npcObject.GetComponent<Rigidbody>().velocity);
     }
 
+    // Job 38: an NPC ship whose goal lies at 180 degrees of yaw flies with the mover's quarter
+    // turn about world up applied to its velocity.
+    [Fact]
+    public void AnNpcShipWithItsGoalAt180DegreesYawFliesTheTurnedVelocity()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        new GameObject("NumberUtil").AddComponent<SYSALIN.Game.SpaceObjects.Controllers.NumberUtil>();
+        var npcObject = new GameObject("Raider");
+        npcObject.SetActive(false);
+        npcObject.transform.position = new Vector3(50, 0, 0);
+        npcObject.transform.rotation = Quaternion.LookRotation(Vector3.left);
+        npcObject.AddComponent<PhotonView>().ViewID = 11402;
+        npcObject.AddComponent<SYSALIN.Space.SpaceCraft>();
+        npcObject.AddComponent<BoxCollider>();
+        npcObject.AddComponent<Rigidbody>();
+        var mover = npcObject.AddComponent<SYSALIN.Game.SpaceObjects.Controllers.NpcShipMover>();
+        mover.speed = 20f;
+        npcObject.SetActive(true);
+        Engine.RunFrames(1);
+
+        mover.Slide_SetMoveDirection(Vector3.left);
+        Engine.RunFrames(1);
+        var velocity = npcObject.GetComponent<Rigidbody>().velocity;
+        Assert.Equal(0f, velocity.x, 1);
+        Assert.Equal(20f, velocity.z, 1);
+    }
+
     // Job 31: an active classifier whose condition watches for a failed objective runs its
     // actions when the scenario abandons the objective, and not on another state change.
     [Fact]

@@ -67,7 +67,6 @@ namespace SYSALIN.Game.SpaceObjects.Controllers {
             UpdateAcceleration();
 
             var orbitalRefSystem = new OrbitRef(Vector3.zero, OrbitObject.WorldPosition);
-            OrbitState orbitState = new(_goalVelocity, orbitalRefSystem);
             
             // Order matters: face the goal first, then measure the yaw change for roll, then apply
             // the bank.
@@ -75,6 +74,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers {
             UpdateRoll();
             AlignWithWorldUp();
             ApplyAngularVelocity();
+            OrbitState orbitState = new(_goalVelocity, orbitalRefSystem);
 
             // Only the tangential part of the goal velocity relative to the orbit frame is
             // applied, keeping the ship moving around the centre.
