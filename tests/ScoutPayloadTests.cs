@@ -158,6 +158,36 @@ public class ScoutPayloadTests
         Assert.True(scout.IsPlayerFullySeen);
     }
 
+    /// <summary>
+    /// A scout entering a look-at state stops its mover's per-frame turn, so the ship no longer
+    /// turns toward its mover's command target once that command is cleared.
+    /// </summary>
+    [Fact]
+    public void EnteringALookAtStateStopsTheMoversPerFrameTurn()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        new GameObject("NumberUtil").AddComponent<NumberUtil>();
+        var scoutObject = new GameObject("Scout");
+        scoutObject.SetActive(false);
+        scoutObject.transform.position = new Vector3(100f, 0f, 0f);
+        scoutObject.AddComponent<PhotonView>();
+        scoutObject.AddComponent<Rigidbody>().useGravity = false;
+        scoutObject.AddComponent<SpaceCraft>();
+        var mover = scoutObject.AddComponent<NpcShipMover>();
+        mover.ySpeed = 90f;
+        var scout = scoutObject.AddComponent<ScoutController>();
+        scout.enabled = false;
+        scoutObject.SetActive(true);
+        mover.StartCoroutine(nameof(NpcShipMover.RotatePerFrame));
+
+        new LookAtPositionStateLogic(scout, () => new Vector3(100f, 0f, 100f)).LogicEnter();
+        mover.ClearCommand();
+        var facing = scoutObject.transform.forward;
+        Engine.RunFrames(30);
+        Assert.Equal(0f, Vector3.Angle(facing, scoutObject.transform.forward), 1);
+    }
+
     static SocketPayloadConsumer MakeConsumer(out CarryablesSocket socket)
     {
         var go = new GameObject("CellSocket");

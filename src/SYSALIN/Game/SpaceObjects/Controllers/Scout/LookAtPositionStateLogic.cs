@@ -36,7 +36,7 @@ namespace SYSALIN.Game.SpaceObjects.Controllers.Scout
         {
             // Snaps straight to the target on entry, then stops the per-frame rotation.
             scoutController.ShipMover.LookAt(positionToLookAt());
-            scoutController.ShipMover.StopCoroutine(scoutController.ShipMover.RotatePerFrame());
+            scoutController.ShipMover.StopCoroutine(nameof(NpcShipMover.RotatePerFrame));
         }
 
         /// <summary>
