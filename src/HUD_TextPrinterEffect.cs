@@ -125,6 +125,10 @@ public partial class HUD_TextPrinterEffect : MonoBehaviour
         else
         {
             IsRunning = true;
+            if (_currentSettings.clear)
+            {
+                _mainText = null;
+            }
             _changeCursorCoroutine = StartCoroutine(ChangeCursor());
             _updateTextCoroutine = StartCoroutine(UpdateText());
         }
@@ -219,8 +223,9 @@ public partial class HUD_TextPrinterEffect : MonoBehaviour
     }
 
     /// <summary>
-    /// This coroutine waits until _mainText is non-null before doing anything. OnEnable and Clear()
-    /// reset it to null, and UpdateLine only fills it at the end of each line.
+    /// This coroutine waits until _mainText is non-null before doing anything. OnEnable, Clear() and
+    /// a print with the clear setting reset it to null, and UpdateLine only fills it at the end of
+    /// each line.
     /// </summary>
     public IEnumerator ChangeCursor()
     {

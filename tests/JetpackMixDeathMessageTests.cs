@@ -100,6 +100,26 @@ public class JetpackMixDeathMessageTests
     }
 
     /// <summary>
+    /// A second message printed with the clear setting shows alone, without the first one.
+    /// </summary>
+    [Fact]
+    public void J27ASecondClearingPrintDropsTheFirstMessage()
+    {
+        Engine.Reset();
+        var printer = new GameObject("Printer").AddComponent<HUD_TextPrinterEffect>();
+        printer.ObjectToUpdate = printer.gameObject.AddComponent<UnityEngine.UI.Text>();
+        var settings = new PrintTextSettings { startOfTextWait = 0, letterInterval = 0, endOfTextWait = 0 };
+        printer.Run("FIRST", null, settings);
+        Engine.RunFrames(30);
+        Assert.False(printer.IsRunning);
+
+        printer.Run("SECOND", null, settings);
+        Engine.RunFrames(30);
+
+        Assert.Equal("\nSECOND", printer._mainText);
+    }
+
+    /// <summary>
     /// Job 29: respawning in one's clone tube clears the air-loss mix and stops the dying snapshot.
     /// </summary>
     [Fact]
