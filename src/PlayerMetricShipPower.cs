@@ -21,13 +21,13 @@ public class PlayerMetricShipPower : PlayerMetric
     }
 
     /// <summary>
-    /// The first ship seen is cached, so a later ship-set event keeps that old ship and subscribes
-    /// to it again.
+    /// Each ship-set event leaves the ship seen before and follows the local player's ship now.
     /// </summary>
     public void OnPlayerShipSet()
     {
-        if (playerShip == null)
-            playerShip = PlayerControlledShip.LocalPlayerShip;
+        if (playerShip != null)
+            playerShip.OnPowerUpdated -= PowerChanged;
+        playerShip = PlayerControlledShip.LocalPlayerShip;
 
         if (playerShip == null)
             return;

@@ -79,6 +79,26 @@ public class RootFilesMTests
     }
 
     [Fact]
+    public void ShipPowerMetricStopsFollowingTheShipOnUnloadAfterASecondShipSet()
+    {
+        Engine.Reset();
+        var metric = new PlayerMetricShipPower { CheckAvailablePower = true };
+        metric.OnLoad();
+        var shipObject = new GameObject("Ship");
+        shipObject.AddComponent<Photon.Pun.PhotonView>();
+        var ship = shipObject.AddComponent<SYSALIN.Space.PlayerControlledShip>();
+        shipObject.AddComponent<Gameplay.Power.PowerSystem>();
+        PlayerEvents.OnPlayerShipSet?.Invoke();
+        PlayerEvents.OnPlayerShipSet?.Invoke();
+        metric.OnUnload();
+
+        metric.Progress = -1;
+        ship.ControlledPowerSystem.OnPowerStateRefresh?.Invoke();
+
+        Assert.Equal(-1, metric.Progress);
+    }
+
+    [Fact]
     public void SequentialShootPatternFiresFromEachShootPointInTurn()
     {
         Engine.Reset();
