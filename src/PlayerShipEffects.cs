@@ -83,13 +83,11 @@ public class PlayerShipEffects : MonoBehaviour
 
     public void OnPlayerShipHit(Damage damage)
     {
-        // The shake is triggered before this hit's intensity and duration are written to the
-        // trigger.
-        CameraShakeEffectTrigger.Shake(hullHitShakeTrigger);
         // Damage is mapped from the clamp range onto the intensity range through the curve. The
         // duration below uses the same mapping.
         hullHitShakeTrigger.intensity = (float)Utils.Map(damage.Amount, minDamageClamp, maxDamageClamp, minShakeIntensity, maxShakeIntensity, shakeIntensityCurve);
         hullHitShakeTrigger.duration = (float)Utils.Map(damage.Amount, minDamageClamp, maxDamageClamp, minShakeDuration, maxShakeDuration, shakeDurationCurve);
+        CameraShakeEffectTrigger.Shake(hullHitShakeTrigger);
     }
 
     public void OnDisable()
