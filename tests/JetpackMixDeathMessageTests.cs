@@ -100,6 +100,35 @@ public class JetpackMixDeathMessageTests
     }
 
     /// <summary>
+    /// The heartbeat hears the local player go down as a death and come back as a revival.
+    /// </summary>
+    [Fact]
+    public void TheHeartbeatTakesIncapacitationAsDeathAndLifeAsRevival()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var playerObject = new GameObject("LocalPlayer");
+        playerObject.SetActive(false);
+        playerObject.AddComponent<PhotonView>();
+        var locomotion = playerObject.AddComponent<CustomCharacterLocomotion>();
+        playerObject.AddComponent<SYSALIN.Game.Player.PlayerParameters>();
+        var player = playerObject.AddComponent<SYSALIN.Game.Player.LocalPlayer>();
+        player.Locomotion = locomotion;
+        playerObject.SetActive(true);
+        var heartbeat = new GameObject("Heartbeat").AddComponent<HeartbeatAudioEffect>();
+        heartbeat.OnPlayerDied = new UnityEngine.Events.UnityEvent();
+        heartbeat.OnPlayerRevived = new UnityEngine.Events.UnityEvent();
+        var heard = "";
+        heartbeat.OnPlayerDied.AddListener(() => heard += "died ");
+        heartbeat.OnPlayerRevived.AddListener(() => heard += "revived ");
+
+        heartbeat.OnLifeformStateChanged(player, SYSALIN.Ship.Object.LifeState.Incapacitated, SYSALIN.Game.DeathCause.Asphyxiation);
+        heartbeat.OnLifeformStateChanged(player, SYSALIN.Ship.Object.LifeState.Alive, SYSALIN.Game.DeathCause.Asphyxiation);
+
+        Assert.Equal("died revived ", heard);
+    }
+
+    /// <summary>
     /// A second message printed with the clear setting shows alone, without the first one.
     /// </summary>
     [Fact]

@@ -34,8 +34,8 @@ namespace SYSALIN.Client.Audio
 			// Events from other lifeforms are ignored.
 			if (lifeform.IsLocalPlayerAssigned)
 			{
-				// Incapacitated raises OnPlayerRevived and any other state raises OnPlayerDied.
-				if (state == LifeState.Incapacitated)
+				// Alive raises OnPlayerRevived and any other state raises OnPlayerDied.
+				if (state == LifeState.Alive)
 				{
 					OnPlayerRevived?.Invoke();
 				}
