@@ -293,7 +293,7 @@ public partial class HUD_TextPrinterEffect : MonoBehaviour
     public IEnumerator UpdateText()
     {
         int lineCount = 0;
-        foreach (string line in _fullText)
+        foreach (string line in _fullText.ToArray())
         {
             _updateLineCoroutine = StartCoroutine(UpdateLine(line, lineCount));
             yield return _updateLineCoroutine;

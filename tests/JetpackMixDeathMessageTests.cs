@@ -100,6 +100,24 @@ public class JetpackMixDeathMessageTests
     }
 
     /// <summary>
+    /// A message given while another prints does not leave the printer stuck: the print ends.
+    /// </summary>
+    [Fact]
+    public void J27APrintStartedDuringAnotherStillEnds()
+    {
+        Engine.Reset();
+        var printer = new GameObject("Printer").AddComponent<HUD_TextPrinterEffect>();
+        printer.ObjectToUpdate = printer.gameObject.AddComponent<UnityEngine.UI.Text>();
+        var settings = new PrintTextSettings { startOfTextWait = 0, letterInterval = 0.05f, endOfTextWait = 0 };
+        printer.Run("FIRST\nLINE", null, settings);
+        Engine.RunFrames(2);
+        printer.Run("SECOND", null, settings);
+        Engine.RunFrames(300);
+
+        Assert.False(printer.IsRunning);
+    }
+
+    /// <summary>
     /// The heartbeat hears the local player go down as a death and come back as a revival.
     /// </summary>
     [Fact]
