@@ -125,6 +125,10 @@ public partial class HUD_TextPrinterEffect : MonoBehaviour
         else
         {
             IsRunning = true;
+            if (_currentSettings.clear)
+            {
+                _mainText = null;
+            }
             _changeCursorCoroutine = StartCoroutine(ChangeCursor());
             _updateTextCoroutine = StartCoroutine(UpdateText());
         }
@@ -219,8 +223,9 @@ public partial class HUD_TextPrinterEffect : MonoBehaviour
     }
 
     /// <summary>
-    /// This coroutine waits until _mainText is non-null before doing anything. OnEnable and Clear()
-    /// reset it to null, and UpdateLine only fills it at the end of each line.
+    /// This coroutine waits until _mainText is non-null before doing anything. OnEnable, Clear() and
+    /// a print with the clear setting reset it to null, and UpdateLine only fills it at the end of
+    /// each line.
     /// </summary>
     public IEnumerator ChangeCursor()
     {
@@ -288,7 +293,7 @@ public partial class HUD_TextPrinterEffect : MonoBehaviour
     public IEnumerator UpdateText()
     {
         int lineCount = 0;
-        foreach (string line in _fullText)
+        foreach (string line in _fullText.ToArray())
         {
             _updateLineCoroutine = StartCoroutine(UpdateLine(line, lineCount));
             yield return _updateLineCoroutine;

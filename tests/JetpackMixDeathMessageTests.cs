@@ -100,6 +100,73 @@ public class JetpackMixDeathMessageTests
     }
 
     /// <summary>
+    /// A message given while another prints does not leave the printer stuck: the print ends.
+    /// </summary>
+    [Fact]
+    public void J27APrintStartedDuringAnotherStillEnds()
+    {
+        Engine.Reset();
+        var printer = new GameObject("Printer").AddComponent<HUD_TextPrinterEffect>();
+        printer.ObjectToUpdate = printer.gameObject.AddComponent<UnityEngine.UI.Text>();
+        var settings = new PrintTextSettings { startOfTextWait = 0, letterInterval = 0.05f, endOfTextWait = 0 };
+        printer.Run("FIRST\nLINE", null, settings);
+        Engine.RunFrames(2);
+        printer.Run("SECOND", null, settings);
+        Engine.RunFrames(300);
+
+        Assert.False(printer.IsRunning);
+    }
+
+    /// <summary>
+    /// The heartbeat hears the local player go down as a death and come back as a revival.
+    /// </summary>
+    [Fact]
+    public void TheHeartbeatTakesIncapacitationAsDeathAndLifeAsRevival()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var playerObject = new GameObject("LocalPlayer");
+        playerObject.SetActive(false);
+        playerObject.AddComponent<PhotonView>();
+        var locomotion = playerObject.AddComponent<CustomCharacterLocomotion>();
+        playerObject.AddComponent<SYSALIN.Game.Player.PlayerParameters>();
+        var player = playerObject.AddComponent<SYSALIN.Game.Player.LocalPlayer>();
+        player.Locomotion = locomotion;
+        playerObject.SetActive(true);
+        var heartbeat = new GameObject("Heartbeat").AddComponent<HeartbeatAudioEffect>();
+        heartbeat.OnPlayerDied = new UnityEngine.Events.UnityEvent();
+        heartbeat.OnPlayerRevived = new UnityEngine.Events.UnityEvent();
+        var heard = "";
+        heartbeat.OnPlayerDied.AddListener(() => heard += "died ");
+        heartbeat.OnPlayerRevived.AddListener(() => heard += "revived ");
+
+        heartbeat.OnLifeformStateChanged(player, SYSALIN.Ship.Object.LifeState.Incapacitated, SYSALIN.Game.DeathCause.Asphyxiation);
+        heartbeat.OnLifeformStateChanged(player, SYSALIN.Ship.Object.LifeState.Alive, SYSALIN.Game.DeathCause.Asphyxiation);
+
+        Assert.Equal("died revived ", heard);
+    }
+
+    /// <summary>
+    /// A second message printed with the clear setting shows alone, without the first one.
+    /// </summary>
+    [Fact]
+    public void J27ASecondClearingPrintDropsTheFirstMessage()
+    {
+        Engine.Reset();
+        var printer = new GameObject("Printer").AddComponent<HUD_TextPrinterEffect>();
+        printer.ObjectToUpdate = printer.gameObject.AddComponent<UnityEngine.UI.Text>();
+        var settings = new PrintTextSettings { startOfTextWait = 0, letterInterval = 0, endOfTextWait = 0 };
+        printer.Run("FIRST", null, settings);
+        Engine.RunFrames(30);
+        Assert.False(printer.IsRunning);
+
+        printer.Run("SECOND", null, settings);
+        Engine.RunFrames(30);
+
+        Assert.Equal("\nSECOND", printer._mainText);
+    }
+
+    /// <summary>
     /// Job 29: respawning in one's clone tube clears the air-loss mix and stops the dying snapshot.
     /// </summary>
     [Fact]
