@@ -111,6 +111,51 @@ public class ShipSystemsTests
         Assert.True(atmosphere.GetAtmosphereValues(tank).Oxygen < 1f);
     }
 
+    // A powered life support in auto-oxygen mode with the radiation scrubber on gives a joined
+    // radiation room half the oxygen of a normal room of the same size (it was scaled by the frame
+    // time twice more, so the radiation room gained next to nothing).
+    [Fact]
+    public void LifeSupportGivesAJoinedRadiationRoomHalfTheOxygen()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var ship = new GameObject("Ship");
+        ship.SetActive(false);
+        var rooms = ship.AddComponent<RoomCollection>();
+        var atmosphere = ship.AddComponent<Atmosphere>();
+        atmosphere.RoomAtmospheres = new DictionarySerializable<Room, AtmosphereValues>();
+        var engineRoom = MakeRoom(ship, "EngineRoom", new Vector3(-5, 0, 0));
+        var reactorRoom = MakeRoom(ship, "ReactorRoom", new Vector3(5, 0, 0));
+        reactorRoom._spaceRoomType = SpaceRoomType.Radiation;
+        var tank = MakeRoom(ship, "Tank", new Vector3(-50, 0, 0));
+        var portal = Child(ship, "Door").AddComponent<RoomPortal>();
+        portal.Opening = 1f;
+        portal.OpeningRadius = 1f;
+        var moduleObject = Child(ship, "LifeSupport");
+        moduleObject.transform.position = new Vector3(-5, 0, 0);
+        moduleObject.AddComponent<PhotonView>();
+        var lifeSupport = moduleObject.AddComponent<LifeSupportModule>();
+        lifeSupport.PowerDrain = moduleObject.AddComponent<PowerDrain>();
+        lifeSupport.DefectSystem = moduleObject.AddComponent<Gameplay.Defects.DefectSystem>();
+        lifeSupport.TemperatureSwitch = new ChangeResponsiveByte { currentValue = (byte)LifeSupportModule.SwitchMode.AutoOxygen, MaxValue = 4 };
+        lifeSupport.RadiationScrubberSwitch = true;
+        ship.SetActive(true);
+        rooms.ReConnectPortal(portal);
+        atmosphere.SetAtmosphereValues(tank, new AtmosphereValues { Pressure = 101325f, Oxygen = 1f, Temperature = 20f });
+        foreach (var room in new[] { engineRoom, reactorRoom })
+        {
+            room.AtmosphereValues = new AtmosphereValues { Pressure = 50000f, Oxygen = 0.5f, Temperature = 20f };
+        }
+        Engine.RunFrames(10);
+
+        PowerOn(lifeSupport.PowerDrain);
+        Engine.RunFrames(30);
+
+        float normalGain = engineRoom._oxygenLevel - 0.5f;
+        Assert.True(normalGain > 0f);
+        Assert.InRange(reactorRoom._oxygenLevel - 0.5f, normalGain * 0.4f, normalGain * 0.6f);
+    }
+
     // Job 10: the scoop is off while the crew's ship is between sectors and while unpowered; once
     // the ship is in a sector and the scoop powered, it pulls the ore floating in front of it into
     // its socket, and leaves a floating item of another kind alone.

@@ -100,7 +100,7 @@ namespace SYSALIN.Ship.Modules
                 {
                     r._oxygenLevel +=
                         r._spaceRoomType == SpaceRoomType.Radiation
-                            ? oxygenIncreaseVolume / 2f / r.Volume * Time.deltaTime * Time.deltaTime
+                            ? oxygenIncreaseVolume / 2f / r.Volume
                             : oxygenIncreaseVolume / r.Volume;
                 }
             }
