@@ -140,6 +140,32 @@ public class PointDefenseTests
         Assert.InRange(Quaternion.Angle(Quaternion.identity, barrel.localRotation), 80f, 95f);
     }
 
+    // A client whose clock started later than the owner's reads the same time left until the
+    // weapon's next shot (it took the owner's clock value as is, so the cooldown was off by the
+    // clocks' difference).
+    [Fact]
+    public void AClientReadsTheTimeLeftUntilTheNextShotOnItsOwnClock()
+    {
+        Engine.Reset();
+        var ownerObject = new GameObject("Weapon");
+        ownerObject.SetActive(false);
+        var owner = ownerObject.AddComponent<WeaponModule>();
+        owner.cooldownDuration = 2f;
+        Engine.RunFrames(600);
+        owner.SetNextShotTime();
+        var written = new PhotonStream(true, null);
+        owner.OnPhotonSerializeView(written, default);
+
+        Engine.Reset();
+        Engine.RunFrames(60);
+        var clientObject = new GameObject("Weapon");
+        clientObject.SetActive(false);
+        var client = clientObject.AddComponent<WeaponModule>();
+        client.OnPhotonSerializeView(new PhotonStream(false, written.ToArray()), default);
+
+        Assert.InRange(client.nextShotTime - Time.time, 1.99f, 2.01f);
+    }
+
     // A turret never shares a projectile with another while it is locked on, and one switched
     // off lets the projectile go to the others (it left it blocked for every turret).
     [Fact]

@@ -91,12 +91,12 @@ namespace SYSALIN.Ship.Modules.Weapons
         {
             if (stream.IsWriting)
             {
-                // nextShotTime comes from Time.time on the writer and is taken as is by readers.
-                stream.SendNext(nextShotTime);
+                // The time left until the next shot is sent, as each client's Time.time differs.
+                stream.SendNext(nextShotTime - Time.time);
             }
             else
             {
-                nextShotTime = (float)stream.ReceiveNext();
+                nextShotTime = Time.time + (float)stream.ReceiveNext();
             }
         }
 
