@@ -113,7 +113,7 @@ namespace SYSALIN.Input
 
             // Holds the asset the loaded references belong to; its list starts empty.
             _inputActionsGameConfigTable = ScriptableObject.CreateInstance<InputActionsGameConfigTable>();
-            _inputActionsGameConfigTable.inputActionAsset = _inputActionReferences != null ? _inputActionReferences.actionMap.asset : null;
+            _inputActionsGameConfigTable.inputActionAsset = InputActionAsset;
 
             _inputKeyBinding = new InputKeyBinding();
             _inputKeyBinding.Initialize();
