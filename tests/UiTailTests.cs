@@ -67,4 +67,15 @@ public class UiTailTests
         container.Reposition(null);
         Assert.Equal(50f, container.items[0].style.left.value.value);
     }
+
+    [Fact]
+    public void RadialMenuWithTheDefaultCancelRangeDoesNotRotateOnAMove()
+    {
+        Engine.Reset();
+        RadialSelectionMenuVE menu = new RadialSelectionMenuVE { radialContainer = new RadialContainerVE(), CancelRange = int.MaxValue };
+
+        menu.MouseMoved(MouseMoveEvent.GetPooled(new Vector2(30f, 40f)));
+
+        Assert.Equal(default(StyleRotate), menu.style.rotate);
+    }
 }

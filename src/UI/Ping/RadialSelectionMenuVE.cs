@@ -112,7 +112,7 @@ namespace UI.Ping
             Vector2 distance = position - center;
 
             // If we are close to the middle, we don't want to select anything
-            if (distance.sqrMagnitude > CancelRange * CancelRange)
+            if (distance.sqrMagnitude > (float)CancelRange * CancelRange)
             {
                 // SignedAngle from up gives degrees. For example, a pointer straight to the right
                 // gives -90.
