@@ -505,14 +505,14 @@ namespace UI.Token
         }
 
         /// <summary>
-        /// Clears the type classes and applies the lowercase state name as a class, for example
+        /// Clears the old state classes and applies the lowercase state name as a class, for example
         /// Available becomes "available". The tooltip is rebuilt so that it reflects the new state.
         /// </summary>
         public void OnPerkStateChanged(PerkState state)
         {
             TooltipManipulator?.ForceRemake();
 
-            _perkType.RemoveFromClassList();
+            _state.RemoveFromClassList();
 
             switch (state)
             {
@@ -554,7 +554,7 @@ namespace UI.Token
         /// </summary>
         public void OnPerkTypeChanged(PerkDisplayType t)
         {
-            _state.RemoveFromClassList();
+            _perkType.RemoveFromClassList();
 
             switch (t)
             {
