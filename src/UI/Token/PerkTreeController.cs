@@ -47,9 +47,9 @@ namespace UI.Token
             if(tree.InCodex)
                 return;
             
-            // Codex trees return before this check, so the ready event waits until the number of
-            // loaded trees equals the number of trees owned.
-            if (TreeStates.Count(kvp => kvp.Value) != trees.Count)
+            // Codex trees return before this check and are not counted, so the ready event waits
+            // until the number of loaded non-codex trees equals the number of trees owned.
+            if (TreeStates.Count(kvp => kvp.Value && !kvp.Key.InCodex) != trees.Count)
                 return;
 
             foreach (var t in trees)
