@@ -30,7 +30,7 @@ public class MissionFXEvents : MonoBehaviour
 
     public void MissionStarted(Mission mission)
     {
-        if (mission.Asset == ObservedMission.Target().IsNotNull())
+        if (mission.Asset == ObservedMission.Target())
         {
             // The hook runs before the UnityEvent, so subclass state is ready for its listeners.
             OnMissionStarted(mission);
@@ -44,7 +44,7 @@ public class MissionFXEvents : MonoBehaviour
     
     public void MissionEnded(Mission mission, MissionResult missionResult)
     {
-        if (mission.Asset == ObservedMission.Target().IsNotNull())
+        if (mission.Asset == ObservedMission.Target())
         {
             OnMissionEnded(mission);
             OnObservedMissionEnded.Invoke();

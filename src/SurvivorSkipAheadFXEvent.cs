@@ -25,7 +25,7 @@ public class SurvivorSkipAheadFXEvent : MonoBehaviour
     
     public void DoSkipAheadFX(Mission mission)
     {
-        if (mission.Asset == SurviveWaveMission.Target().IsNotNull())
+        if (mission.Asset == SurviveWaveMission.Target())
         {
             Animator.SetTrigger(SkipAhead);
         }   

@@ -386,4 +386,23 @@ public class EffectsHintsAudioLootTests
         Assert.Equal(80f, shield.Value);
         Assert.Equal(100f, hull.Value);
     }
+
+    [Fact]
+    public void TheSkipAheadEffectFiresOnlyForItsOwnMission()
+    {
+        Engine.Reset();
+        var surviveWave = ScriptableObject.CreateInstance<MissionData>();
+        surviveWave.name = "MISSION-SURVIVE-WAVE";
+        // Any container of ScriptableObjects lists the asset under its name for the reference.
+        ScriptableObject.CreateInstance<UI.PersonalLoadout.VanityCategoryContainer>().TryRegisterAsset(surviveWave);
+        var fx = new GameObject("SkipAhead").AddComponent<SurvivorSkipAheadFXEvent>();
+        fx.SurviveWaveMission = new ScriptableObjectRef { GUID = GUIDUnion.Parse("MISSION-SURVIVE-WAVE") };
+        fx.Animator = fx.gameObject.AddComponent<Animator>();
+
+        fx.DoSkipAheadFX(new SYSALIN.Game.Missions.Mission(ScriptableObject.CreateInstance<MissionData>()));
+        Assert.False(fx.Animator.GetBool(SurvivorSkipAheadFXEvent.SkipAhead));
+
+        fx.DoSkipAheadFX(new SYSALIN.Game.Missions.Mission(surviveWave));
+        Assert.True(fx.Animator.GetBool(SurvivorSkipAheadFXEvent.SkipAhead));
+    }
 }
