@@ -116,4 +116,25 @@ public class AstralMapTests
         Assert.Equal("Outpost", map._progressionPanel.Q<Label>("name").text);
         GameLoopState.End();
     }
+
+    // A map left in the active scene disables itself in Start; destroying it then throws nothing.
+    [Fact]
+    public void AMapThatDisabledItselfIsDestroyedWithoutAFault()
+    {
+        Engine.Reset();
+        var screen = new GameObject("AstralMap");
+        screen.AddComponent<AstralMapController>();
+        Engine.RunFrames(1);
+        Assert.False(screen.activeSelf);
+
+        Engine.RethrowExceptions = true;
+        try
+        {
+            Object.DestroyImmediate(screen);
+        }
+        finally
+        {
+            Engine.RethrowExceptions = false;
+        }
+    }
 }

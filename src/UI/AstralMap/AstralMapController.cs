@@ -229,6 +229,11 @@ namespace UI.AstralMap
         /// </summary>
         public void OnDestroy()
         {
+            // A copy that disabled itself in Start set nothing up (Start makes the history list
+            // only past that check), so there is nothing to undo.
+            if (SectorsVisitedHistory == null)
+                return;
+
             _listeners.Dispose();
 
             _interdictionRiskPercent.text = "0.00%";
