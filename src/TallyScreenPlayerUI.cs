@@ -97,9 +97,9 @@ public class TallyScreenPlayerUI : MonoBehaviour
             VisualElement speaker = VE.Q<VisualElement>("speaker");
             speaker.AddToClassList("speaker-off");
 
-            // This is true whenever the template contains a "player-dead-icon" element, whatever
-            // the player's state.
-            bool playerIsDead = VE.Q<VisualElement>("player-dead-icon") != null;
+            // The row is marked dead only when the player's character is present and recorded as
+            // dead.
+            bool playerIsDead = SYSALIN.Game.Player.Player.GetByActorId(v.Value.ActorNumber)?.IsDead == true;
             if (playerIsDead)
                 VE.AddToClassList("tally-player-dead");
 

@@ -184,4 +184,27 @@ public class TallyEscapeMenuTests
         stateObject.transform.SetParent(machine.transform);
         return stateObject.AddComponent<T>();
     }
+
+    // A living player's row on the team panel is not marked dead, though its template holds the
+    // dead icon.
+    [Fact]
+    public void TheTeamPanelMarksALivingPlayerAsAlive()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        new GameObject("Teams").AddComponent<Photon.Pun.UtilityScripts.PhotonTeamsManager>();
+        Photon.Pun.UtilityScripts.PhotonTeamExtensions.JoinTeam(Photon.Pun.PhotonNetwork.LocalPlayer, 2);
+        var row = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "TallyPlayerRow.uxml");
+        System.IO.File.WriteAllText(row, "<ui:UXML xmlns:ui=\"UnityEngine.UIElements\"><ui:Label name=\"player-name\" /><ui:VisualElement name=\"speaker\" /><ui:VisualElement name=\"player-dead-icon\" /></ui:UXML>");
+        new GameObject("PlayerDesign").AddComponent<PlayerDesignRoot>().TallyScreenPlayerVisualTreeAsset = VisualTreeAsset.Load(row);
+        var tally = new GameObject("Tally");
+        tally.AddComponent<UIDocument>().visualTreeAsset = VisualTreeAsset.Load("src/TallyScreenUIController.uxml");
+        tally.AddComponent<CG_Root>();
+        tally.AddComponent<TallyScreenPlayerUI>();
+        Engine.RunFrames(1);
+
+        var rows = CG_Root.UIRoot.Q("player-list");
+        Assert.Equal(1, rows.childCount);
+        Assert.False(rows[0].ClassListContains("tally-player-dead"));
+    }
 }
