@@ -195,4 +195,16 @@ public class HullBreachPingTests
         Assert.Same(BreachState.NoBreach, breach.State);
         Assert.Empty(pings.pings);
     }
+
+    // The hull has already lost a hit's points when the breach roll runs; the roll takes no more.
+    [Fact]
+    public void ABreachRollOverTheRemainderTakesNoMoreOffTheHull()
+    {
+        Engine.Reset();
+        var controller = MakeHull(out _);
+        controller.playerShip.HitPoints = 40f;
+        controller.UpdateHp(100f, 70f);
+        controller.UpdateHp(70f, 40f);
+        Assert.Equal(40f, controller.playerShip.HitPoints);
+    }
 }

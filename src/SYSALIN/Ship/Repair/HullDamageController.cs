@@ -106,9 +106,10 @@ namespace SYSALIN.Ship.Repair {
 				accumulatedDamage += delta;
 				// Breach rolls only happen once accumulated damage passes the remainder; e.g. with
 				// a remainder of 50, hits of 30 and 30 trigger on the second hit, and every later
-				// hit rolls again until healing lowers the total.
+				// hit rolls again until healing lowers the total. The hull has already lost these
+				// points, so the roll passes no damage of its own.
 				if( accumulatedDamage > damageConfig.repairableDamageRemainder ) {
-					OnDamageReceived(accumulatedDamage, playerShip.SpaceCraft.Position, null, null);
+					OnDamageReceived(0, playerShip.SpaceCraft.Position, null, null);
 				}
 			} else {
 				// Clamped at zero so healing never banks credit against future damage, then
