@@ -184,4 +184,26 @@ public class SessionShipTests
         // Up, down and up again: each change of state is announced once.
         Assert.Equal(new[] { true, false, true }, toggles);
     }
+
+    // The default speed is 20 points a second: one second past the 5 s delay gives back about 20.
+    [Fact]
+    public void AShieldSegmentRechargesItsSpeedEachSecond()
+    {
+        Engine.Reset();
+        var go = new GameObject("Front shield");
+        go.SetActive(false);
+        go.AddComponent<PhotonView>();
+        var shield = go.AddComponent<ShieldDamagable>();
+        shield.maxAbsorption = 100f;
+        shield.MaxHitPoints = new ModifiableFloat(100f);
+        shield.RechargeSpeed = new ModifiableFloat(0f);
+        shield.RechargeDelay = new ModifiableFloat(0f);
+        shield.Absorption = new ModifiableFloat(0f);
+        go.SetActive(true);
+        Engine.RunFrames(1);
+
+        shield.ApplyHitDamage(60f, null, null, Vector3.zero, Quaternion.identity);
+        Engine.RunFrames(360);
+        Assert.InRange(shield.Hull.Hp, 55f, 65f);
+    }
 }

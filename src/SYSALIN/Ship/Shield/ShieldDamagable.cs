@@ -109,8 +109,8 @@ namespace SYSALIN.Ship.Shield {
 				return;
 			}
             
-			// Recharge the shields
-			Hull.ApplyHitDamage(-RechargeSpeed.Value);
+			// Recharge the shields; the speed is per second, so each step adds its share of it
+			Hull.ApplyHitDamage(-RechargeSpeed.Value * Time.fixedDeltaTime);
 			UpdateShieldState();
 		}
 
