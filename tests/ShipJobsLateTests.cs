@@ -644,4 +644,17 @@ public class ShipJobsLateTests
         Assert.Equal(SYSALIN.Game.ClientGameState.Ended, game.GameState);
         Assert.Equal(SYSALIN.Client.UserData.QuestResult.Defeat, game.PlayersQuestResult);
     }
+
+    // A departure effect with its default settings lives out its 4 s destruction delay, not the
+    // 1 s of its particles.
+    [Fact]
+    public void AnImpulseDepartureEffectLastsItsDestructionDelay()
+    {
+        Engine.Reset();
+        var effect = new GameObject("Departure").AddComponent<VFX.ImpulseDepartureEffect>();
+        Engine.RunFrames(120);
+        Assert.True(effect != null);
+        Engine.RunFrames(150);
+        Assert.True(effect == null);
+    }
 }

@@ -8,7 +8,7 @@ using Opsive.UltimateCharacterController.Camera;
 namespace VFX
 {
     /// <summary>
-    /// Short-lived departure effect that removes its own object once the particle time has passed,
+    /// Short-lived departure effect that removes its own object once the destruction delay has passed,
     /// with an optional camera shake.
     /// </summary>
     public class ImpulseDepartureEffect : MonoBehaviour
@@ -34,8 +34,8 @@ namespace VFX
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.AggressiveInlining)]
         public IEnumerator Start()
         {
-            // The object lives for particleDuration seconds; destructionDelay is not read here.
-            yield return new WaitForSeconds(particleDuration);
+            // The object lives for destructionDelay seconds, so its visuals play out in full.
+            yield return new WaitForSeconds(destructionDelay);
             Destroy(this.gameObject);
         }
 
