@@ -27,14 +27,15 @@ public class UpwardsPropagatorToPropagatorInitializer : MonoBehaviour
         
         if (seekNearestParent)
         {
-            // This seeks self
-            parentEntry = entry.GetComponentInParent<CellModule>();
+            // Seeks from the parent up, so self is skipped
+            parentEntry = entry.transform.parent != null ? entry.transform.parent.GetComponentInParent<CellModule>() : null;
             if (parentEntry == entry) parentEntry = null;
         }
         else
         {
-            // This seeks self as well
-            parentEntry = gameObject.GetComponentInParent<CellModule>();
+            // The outermost module up the hierarchy; self only when none is above it
+            var entries = gameObject.GetComponentsInParent<CellModule>();
+            parentEntry = entries[entries.Length - 1];
             if (parentEntry == entry) parentEntry = null;
         }
 

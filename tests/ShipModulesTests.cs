@@ -69,4 +69,40 @@ public class ShipModulesTests
         Engine.RunFrames(70);
         Assert.Equal(4.5f, ship.Trait<SystemHealth>().Temperature);
     }
+
+    // An upwards propagator's module finds the module above it, nearest or outermost, so no
+    // warning is raised.
+    [Fact]
+    public void AnUpwardsPropagatorFindsTheModuleAboveItsOwn()
+    {
+        Engine.Reset();
+        var warnings = new System.Collections.Generic.List<string>();
+        Application.LogCallback collect = (condition, trace, type) =>
+        {
+            if (type == LogType.Warning) warnings.Add(condition);
+        };
+        Application.logMessageReceived += collect;
+        try
+        {
+            var room = new GameObject("Room");
+            foreach (var go in new[] { room, new GameObject("Conduit"), new GameObject("Relay") })
+            {
+                go.SetActive(false);
+                go.AddComponent<PhotonView>();
+                go.AddComponent<CellModule>().PowerDrain = go.AddComponent<PowerDrain>();
+                if (go != room)
+                {
+                    go.transform.SetParent(room.transform);
+                    go.AddComponent<UpwardsPropagatorToPropagatorInitializer>().seekNearestParent = go.name == "Conduit";
+                }
+                go.SetActive(true);
+            }
+            Engine.RunFrames(1);
+        }
+        finally
+        {
+            Application.logMessageReceived -= collect;
+        }
+        Assert.DoesNotContain(warnings, w => w.StartsWith("Upwards propagator"));
+    }
 }
