@@ -3,6 +3,7 @@ using Gameplay.NPC.AI;
 using Photon.Pun;
 using SYSALIN.Space;
 using UnityEngine;
+using VFX.Stealth;
 using Xunit;
 
 /// <summary>
@@ -45,5 +46,29 @@ public class OrbitTests
         Assert.Same(orbit, ai.CurrentBeh);
         Assert.InRange(closest, 45f, 75f);
         Assert.InRange(farthest, 45f, 75f);
+    }
+
+    [Fact]
+    public void AStealthEffectWithRandomRevealStillDissolvesIntoStealth()
+    {
+        Engine.Reset();
+        var ship = new GameObject("Stealthed");
+        var effect = ship.AddComponent<OrbitObjectStealthEffect>();
+        effect.useStealthRandomRevealHint = true;
+        effect.stealthRechargeSpeed = 2f;
+        effect.ConsideredVisibleAmount = 0.5;
+        effect.dissolveCurve = AnimationCurve.Linear(0f, 0f, 1f, 1f);
+        var hull = new GameObject("Hull");
+        hull.AddComponent<MeshRenderer>();
+        effect.StealthRenderers = new List<StealthEffectRenderer> { hull.AddComponent<StealthEffectRenderer>() };
+        Engine.RunFrames(1);
+        Assert.False(effect.IsTrulyActive);
+
+        effect.UpdateStealthEffect(1f);
+        Engine.RunFrames(90);
+        var block = new MaterialPropertyBlock();
+        hull.GetComponent<MeshRenderer>().GetPropertyBlock(block);
+        Assert.Equal(1f, block.GetFloat("_dissolveThreshold"));
+        Assert.True(effect.IsTrulyActive);
     }
 }

@@ -84,7 +84,7 @@ namespace VFX.Stealth
 
         public int timeTimeStampGotSet = 0;
 
-        public bool isRevealing = false;
+        public bool isRevealing = true;
 
         public void UpdateRandomReveal()
         {
@@ -125,8 +125,10 @@ namespace VFX.Stealth
 
         public void Update()
         {
-            // While random reveal is on and nothing is revealing, this path returns early and
-            // skips the dissolve update below.
+            // isRevealing holds from a change of the stealth value until the value has settled
+            // (and on the first frame). While random reveal is on and nothing is revealing, this
+            // path returns early and skips the dissolve update below.
+            isRevealing |= !Mathf.Approximately(_currentStealthValue, _lastStealthValue);
             if (useStealthRandomRevealHint && !isRevealing)
             {
                 SetTimeStampForRandomReveal();
@@ -139,6 +141,7 @@ namespace VFX.Stealth
             if (Mathf.Approximately(_currentStealthValue, _lastStealthValue))
             {
                 visible = _currentStealthValue <= ConsideredVisibleAmount;
+                isRevealing = false;
                 return;
             }
 
@@ -157,7 +160,9 @@ namespace VFX.Stealth
             
             _lastStealthValue = Mathf.MoveTowards(_lastStealthValue, _currentStealthValue, fraction);
             
-            // The curve is evaluated before the clamp below.
+            // The curve is evaluated before the clamp below. Renderers hidden by the random
+            // reveal are shown again, so the dissolve can be seen.
+            StealthRenderers?.ForEach(i => i._renderer.enabled = true);
             StealthRenderers?.ForEach(i => i.UpdateStealthEffect(dissolveCurve.Evaluate(_lastStealthValue)));
 
             _lastStealthValue = Mathf.Clamp01(_lastStealthValue);
