@@ -177,11 +177,12 @@ namespace VFX
             // 3 groups.
             _cmb.DispatchCompute(_instanceRenderLodCS, computeLodKern, (_fullMatrixList.Count + 63) / 64, 1, 1);
 
-            // The counter is reset to the full count after the dispatch, inside the same command
-            // buffer, so the next frame's pass starts from a known value.
+            // The pass's per-LOD counts are read back first; then the counter is reset to the full
+            // count, inside the same command buffer, so the next frame's pass starts from a known
+            // value.
+            _cmb.RequestAsyncReadback(_matrixBufferCount, MatrixCountReadback);
             _cmb.SetComputeBufferData(_matrixBufferCount, new int[] { _fullMatrixList.Count, 0, 0 });
             
-            _cmb.RequestAsyncReadback(_matrixBufferCount, MatrixCountReadback);
             _cmb.RequestAsyncReadback(_matrixListBufferLod0, MatrixLod0Readback);
             _cmb.RequestAsyncReadback(_matrixListBufferLod1, MatrixLod1Readback);
             _cmb.RequestAsyncReadback(_matrixListBufferLod2, MatrixLod2Readback);
@@ -368,7 +369,7 @@ namespace VFX
             g._fullMatrixListBuffer = new ComputeBuffer(g._objectList.Count, 4 * 4 * sizeof(float),
                 ComputeBufferType.Structured, ComputeBufferMode.Dynamic);
 
-            // Holds three ints; the first is set to the full matrix count before the readback.
+            // Holds three ints; the first is set to the full matrix count after each readback.
             g._matrixBufferCount =
                 new ComputeBuffer(3, sizeof(int), ComputeBufferType.IndirectArguments);
 
