@@ -87,4 +87,26 @@ public class PilotGunnerHudTests
 
         Assert.Equal(1, container.childCount);
     }
+
+    /// <summary>
+    /// Stat row modifier labels: a modifier added to the row's float stat rebuilds the labels,
+    /// and every source shows again, the earlier ones included.
+    /// </summary>
+    [Fact]
+    public void AnAddedStatModifierRebuildsTheLabelsOfEverySource()
+    {
+        Engine.Reset();
+        var stats = new Gameplay.Utilities.StatCollection();
+        var hull = new Gameplay.Utilities.ModifiableFloat { BaseValue = 10f };
+        stats.RegisterStat(Gameplay.StatType.HullPoints, ref hull);
+        var row = new PipModifierVE { stats = stats, statModifiers = new VisualElement() };
+        row.liveUpdateInfo.StatName = nameof(Gameplay.StatType.HullPoints);
+        hull.AddModifier("Plating", Gameplay.Utilities.ModifierType.PrimaryAddend, 2f, null);
+        row.UpdateStatModifierLabels();
+
+        hull.AddModifier("Reactor", Gameplay.Utilities.ModifierType.PrimaryAddend, 3f, null);
+        row.UpdateStatModifierLabels();
+
+        Assert.Equal(2, row.statModifiers.childCount);
+    }
 }

@@ -534,6 +534,7 @@ namespace UI.Core
                     if (_statModifierElements.Count != f.modifiers.Count)
                     {
                         statModifiers.Clear();
+                        _statModifierElements.Clear();
                         MakeStatModifierLabels(f.modifiers, true);
                     }
 
@@ -545,6 +546,7 @@ namespace UI.Core
                     if (_statModifierElements.Count != i.modifiers.Count)
                     {
                         statModifiers.Clear();
+                        _statModifierElements.Clear();
                         MakeStatModifierLabels(i.modifiers, true);
                     }
 
