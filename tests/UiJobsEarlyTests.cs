@@ -542,4 +542,23 @@ public class UiJobsEarlyTests
             SYSALIN.Profile.PlayerProfile.instance = null;
         }
     }
+
+    /// <summary>
+    /// Jetpack HUD element: once attached to a panel it finds its dash bar, so a dash percent
+    /// sets the bar's width.
+    /// </summary>
+    [Fact]
+    public void AnAttachedJetpackElementSizesItsDashBar()
+    {
+        Engine.Reset();
+        var doc = new GameObject("Jetpack").AddComponent<UIDocument>();
+        var jetpack = new JetpackVE();
+        var bar = new VisualElement { name = JetpackVE.DASH_BAR };
+        jetpack.Add(bar);
+        doc.rootVisualElement.Add(jetpack);
+
+        jetpack.DashPercent.Value = 0.35f;
+
+        Assert.Equal(35f, bar.style.width.value.value);
+    }
 }

@@ -101,6 +101,8 @@ namespace UI.MainHUD
 
         public JetpackVE()
         {
+            RegisterCallback<AttachToPanelEvent>(Setup);
+
             // Handlers are registered here so every later change to these variables restyles the
             // element.
             HUDState.SubscribeAndCall(SetHUDState);
