@@ -561,4 +561,22 @@ public class UiJobsEarlyTests
 
         Assert.Equal(35f, bar.style.width.value.value);
     }
+
+    /// <summary>
+    /// Crew role: a perk sent with its numeric catalog id gives the role of that perk's module.
+    /// </summary>
+    [Fact]
+    public void APerkSentByItsCatalogNumberGivesItsModulesRole()
+    {
+        var perks = SYSALIN.Client.PlayerData.PlayerProgressManager.instance.PerkModules;
+        perks[new GUIDUnion(4242L)] = SYSALIN.Ship.Modules.EModuleType.DAMAGE;
+        try
+        {
+            Assert.Equal(EPlayerRole.DAMAGE, PlayerDataHelper.GetPlayerRole("{\"catalogItemID\":4242,\"level\":1}"));
+        }
+        finally
+        {
+            perks.Remove(new GUIDUnion(4242L));
+        }
+    }
 }

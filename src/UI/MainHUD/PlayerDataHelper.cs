@@ -55,7 +55,7 @@ namespace UI.MainHUD
             Dictionary<GUIDUnion, int> currentPerks = new()
             {
                 {
-                    new GUIDUnion(perks.trainingCatalogItemID != default ? perks.catalogItemID.ToString() : perks.stringCatalogItemID), perks.level
+                    new GUIDUnion(perks.catalogItemID != default ? perks.catalogItemID.ToString() : perks.stringCatalogItemID), perks.level
                 }
             };
 
