@@ -249,9 +249,10 @@ namespace UI.MainHUD {
 										item.style.visibility = Visibility.Visible;
 									}
 								}
-							});
-							// The flicker on the start and end decorations is paused after 6 s.
-							// Other children toggle every 333 ms until the disposal clears them.
+							}).Every(16);
+							// The flicker on the start and end decorations runs about once a frame
+							// (16 ms) and is paused after 6 s. Other children toggle every 333 ms
+							// until the disposal clears them.
 							item.schedule.Execute(() => p.Pause()).StartingIn(6000);
 						}
 						else if (item == decoEnd) {
@@ -266,7 +267,7 @@ namespace UI.MainHUD {
 										item.style.visibility = Visibility.Visible;
 									}
 								}
-							});
+							}).Every(16);
 							item.schedule.Execute(() => p.Pause()).StartingIn(6000);
 						}
 						else {
