@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UI.ObjectMarker;
 using UnityEngine;
+using UnityEngine.UIElements;
 using Xunit;
 using EMarkerType = UI.ObjectMarker.ObjectMarkerData.EMarkerType;
 
@@ -105,5 +106,32 @@ public class UiMarkerTests
         Assert.Equal(new[] { beacon, stranger }, removed);
         Assert.Empty(repository.GetMarkers());
         Assert.Null(repository.GetMarker(target));
+    }
+
+    // Hovering a scanned, lockable marker and then an exit marker: the exit marker's tooltip
+    // shows neither the scan nor the lock prompt.
+    [Fact]
+    public void TooltipOnExitMarkerAfterScannedMarkerShowsNoScanOrLockPrompt()
+    {
+        Engine.Reset();
+        var root = new GameObject("ui").AddComponent<UIDocument>().rootVisualElement;
+        var tooltip = new ObjectMarkerTooltip
+        {
+            mainLabel = new Label(), additionalLabel = new Label(),
+            distanceLabel = new Label(), levelLabel = new Label(),
+            scanKeybind = new UI.KeyBindVE(), lockKeybind = new UI.KeyBindVE(),
+            ShowScan = true, ShowLock = true,
+        };
+        root.Add(tooltip.container);
+        tooltip.DisplayObjectMarker(new ObjectMarkerData
+            { shouldScan = true, Scanned = new EventVariable<bool>(true), Level = new EventVariable<int>(3) });
+        tooltip.SetVisibility(true);
+        Assert.Equal(DisplayStyle.Flex, tooltip.lockKeybind.style.display.value);
+
+        Resources.Register("UI/ExitMarkerVE", ScriptableObject.CreateInstance<VisualTreeAsset>());
+        tooltip.Display(new ExitMarkerVE { title = "EXIT" });
+
+        Assert.Equal(DisplayStyle.None, tooltip.scanKeybind.style.display.value);
+        Assert.Equal(DisplayStyle.None, tooltip.lockKeybind.style.display.value);
     }
 }

@@ -158,6 +158,7 @@ namespace UI.ObjectMarker
                 else
                 {
                     scanKeybind.SetActive(false);
+                    lockKeybind.SetActive(false);
                 }
 
                 DOVirtual.Float(container.opacity, 1f, 0.2f, (w) => container.opacity = w).SetEase(Ease.Linear).SetUpdate(true);
@@ -219,13 +220,15 @@ namespace UI.ObjectMarker
         }
 
         /// <summary>
-        /// Exit markers carry no ObjectMarkerData, so data is cleared. The text switches between a
-        /// distance warning and the return instruction.
+        /// Exit markers carry no ObjectMarkerData, so data and currentData are cleared and no scan or
+        /// lock prompt shows. The text switches between a distance warning and the return
+        /// instruction.
         /// </summary>
         public void Display(ExitMarkerVE exitMarker)
         {
             MoveTo(exitMarker);
             data = null;
+            currentData = null;
             DisplayBase(exitMarker.title, (exitMarker.shouldWarn ? exitMarker.distanceString : "RETURN TO SHIP"), exitMarker.shouldWarn ? "BETWEEN YOU AND THE SHIP" : "TRAVEL TO THIS LOCATION TO RETURN TO YOUR SHIP");
             SetVisibility(true);
         }
