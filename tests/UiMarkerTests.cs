@@ -134,4 +134,29 @@ public class UiMarkerTests
         Assert.Equal(DisplayStyle.None, tooltip.scanKeybind.style.display.value);
         Assert.Equal(DisplayStyle.None, tooltip.lockKeybind.style.display.value);
     }
+
+    // Two crewmates' markers listen for voice: when one speaks, only that player's marker shows
+    // the speaking indicator.
+    [Fact]
+    public void PlayerMarkerShowsSpeakingOnlyForItsOwnPlayer()
+    {
+        Engine.Reset();
+        PlayerMarkerVE MarkerFor(string cloudId, int actor)
+        {
+            var player = new Photon.Realtime.Player("P" + actor, actor, false);
+            player.CustomProperties[CloneStarConstants.UNITY_CLOUD_ID] = cloudId;
+            var marker = new PlayerMarkerVE { _player = player, _speaking = new VisualElement() };
+            marker._speaking.style.visibility = Visibility.Hidden;
+            marker.SubscribeToVoip();
+            return marker;
+        }
+        PlayerMarkerVE alice = MarkerFor("cloud-a", 2), bob = MarkerFor("cloud-b", 3);
+
+        VivoxManager.RaiseSpeechDetected("cloud-a", true);
+        alice.UnSubscribeToVoip();
+        bob.UnSubscribeToVoip();
+
+        Assert.Equal(Visibility.Visible, alice._speaking.style.visibility.value);
+        Assert.Equal(Visibility.Hidden, bob._speaking.style.visibility.value);
+    }
 }

@@ -289,7 +289,7 @@ namespace UI.ObjectMarker
 
         /// <summary>
         /// Each call adds another handler, so it must be paired one-for-one with UnSubscribeToVoip.
-        /// The handler does not filter by cloudID, so any player's speech toggles this indicator.
+        /// The handler ignores other players' cloud ids, so only this marker's player toggles it.
         /// </summary>
         public void SubscribeToVoip()
         {
@@ -297,6 +297,7 @@ namespace UI.ObjectMarker
         }
         public void SpeechDetected(string cloudID, bool isSpeaking)
         {
+            if (_player.CloudId() != cloudID) return;
             _speaking.style.visibility = isSpeaking ? (StyleEnum<Visibility>) Visibility.Visible : (StyleEnum<Visibility>) Visibility.Hidden;
         }
         public void UnSubscribeToVoip()
