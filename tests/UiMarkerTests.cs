@@ -159,4 +159,21 @@ public class UiMarkerTests
         Assert.Equal(Visibility.Visible, alice._speaking.style.visibility.value);
         Assert.Equal(Visibility.Hidden, bob._speaking.style.visibility.value);
     }
+
+    // A mission behaviour whose marker list holds a null entry still has its markers taken over:
+    // the null is skipped and the real marker is tracked for the mission.
+    [Fact]
+    public void QuestMarkersSkipANullEntryInTheBehavioursMarkerList()
+    {
+        Engine.Reset();
+        var provider = new QuestMarkerProvider();
+        var behaviour = new SYSALIN.Game.Missions.OpenDoor();
+        ObjectMarkerData crate = Marker(EMarkerType.Item);
+        behaviour.markerData.Add(null);
+        behaviour.markerData.Add(crate);
+
+        provider.UpdateMarkers(behaviour);
+
+        Assert.Equal(new[] { crate }, provider.missionMementos[behaviour]);
+    }
 }

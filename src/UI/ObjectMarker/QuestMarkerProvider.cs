@@ -166,7 +166,7 @@ namespace UI.ObjectMarker
             var markerDatas = obj.markerData.ToList();
             var flagged = new ConcurrentBag<ObjectMarkerData>();
             
-            markerDatas.RemoveAll(x => !string.Equals(x.Sector, activeSector));
+            markerDatas.RemoveAll(x => x == null || !string.Equals(x.Sector, activeSector));
 
             foreach (var markerData in markerDatas)
             {
