@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UI.ObjectMarker;
 using UnityEngine;
+using UnityEngine.UIElements;
 using Xunit;
 using EMarkerType = UI.ObjectMarker.ObjectMarkerData.EMarkerType;
 
@@ -105,5 +106,74 @@ public class UiMarkerTests
         Assert.Equal(new[] { beacon, stranger }, removed);
         Assert.Empty(repository.GetMarkers());
         Assert.Null(repository.GetMarker(target));
+    }
+
+    // Hovering a scanned, lockable marker and then an exit marker: the exit marker's tooltip
+    // shows neither the scan nor the lock prompt.
+    [Fact]
+    public void TooltipOnExitMarkerAfterScannedMarkerShowsNoScanOrLockPrompt()
+    {
+        Engine.Reset();
+        var root = new GameObject("ui").AddComponent<UIDocument>().rootVisualElement;
+        var tooltip = new ObjectMarkerTooltip
+        {
+            mainLabel = new Label(), additionalLabel = new Label(),
+            distanceLabel = new Label(), levelLabel = new Label(),
+            scanKeybind = new UI.KeyBindVE(), lockKeybind = new UI.KeyBindVE(),
+            ShowScan = true, ShowLock = true,
+        };
+        root.Add(tooltip.container);
+        tooltip.DisplayObjectMarker(new ObjectMarkerData
+            { shouldScan = true, Scanned = new EventVariable<bool>(true), Level = new EventVariable<int>(3) });
+        tooltip.SetVisibility(true);
+        Assert.Equal(DisplayStyle.Flex, tooltip.lockKeybind.style.display.value);
+
+        Resources.Register("UI/ExitMarkerVE", ScriptableObject.CreateInstance<VisualTreeAsset>());
+        tooltip.Display(new ExitMarkerVE { title = "EXIT" });
+
+        Assert.Equal(DisplayStyle.None, tooltip.scanKeybind.style.display.value);
+        Assert.Equal(DisplayStyle.None, tooltip.lockKeybind.style.display.value);
+    }
+
+    // Two crewmates' markers listen for voice: when one speaks, only that player's marker shows
+    // the speaking indicator.
+    [Fact]
+    public void PlayerMarkerShowsSpeakingOnlyForItsOwnPlayer()
+    {
+        Engine.Reset();
+        PlayerMarkerVE MarkerFor(string cloudId, int actor)
+        {
+            var player = new Photon.Realtime.Player("P" + actor, actor, false);
+            player.CustomProperties[CloneStarConstants.UNITY_CLOUD_ID] = cloudId;
+            var marker = new PlayerMarkerVE { _player = player, _speaking = new VisualElement() };
+            marker._speaking.style.visibility = Visibility.Hidden;
+            marker.SubscribeToVoip();
+            return marker;
+        }
+        PlayerMarkerVE alice = MarkerFor("cloud-a", 2), bob = MarkerFor("cloud-b", 3);
+
+        VivoxManager.RaiseSpeechDetected("cloud-a", true);
+        alice.UnSubscribeToVoip();
+        bob.UnSubscribeToVoip();
+
+        Assert.Equal(Visibility.Visible, alice._speaking.style.visibility.value);
+        Assert.Equal(Visibility.Hidden, bob._speaking.style.visibility.value);
+    }
+
+    // A mission behaviour whose marker list holds a null entry still has its markers taken over:
+    // the null is skipped and the real marker is tracked for the mission.
+    [Fact]
+    public void QuestMarkersSkipANullEntryInTheBehavioursMarkerList()
+    {
+        Engine.Reset();
+        var provider = new QuestMarkerProvider();
+        var behaviour = new SYSALIN.Game.Missions.OpenDoor();
+        ObjectMarkerData crate = Marker(EMarkerType.Item);
+        behaviour.markerData.Add(null);
+        behaviour.markerData.Add(crate);
+
+        provider.UpdateMarkers(behaviour);
+
+        Assert.Equal(new[] { crate }, provider.missionMementos[behaviour]);
     }
 }
