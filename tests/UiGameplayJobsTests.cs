@@ -66,4 +66,17 @@ public class UiGameplayJobsTests
         Assert.Equal(3, built.Count);
         Assert.Equal(built, supplier.NewsEntries);
     }
+
+    [Fact]
+    public void EndingABulletinVoiceLineReleasesItsEventInstance()
+    {
+        Engine.Reset();
+        var voice = new GameObject("Voice").AddComponent<BulletinVoiceController>();
+        var instance = FMODUnity.RuntimeManager.CreateInstance("event:/VO/News");
+        voice._currentEventInstance = instance;
+
+        voice.EndMessage();
+
+        Assert.False(instance.isValid());
+    }
 }

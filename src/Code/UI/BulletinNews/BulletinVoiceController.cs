@@ -97,10 +97,10 @@ namespace Code.UI.BulletinNews
         {
             if (_voiceRoutine != null) 
                 StopCoroutine(_voiceRoutine);
-            // Clearing the handle before release makes release act on an empty handle.
+            // Released before its handle is cleared, so release acts on the instance.
+            _currentEventInstance.release();
             if(!ignoreCallback)
                 _currentEventInstance.clearHandle();
-            _currentEventInstance.release();
         }
         
         /// <summary>
