@@ -550,4 +550,32 @@ public class ShipJobGapsTests
         SYSALIN.Ship.ShipNetworkAuthorityController.SetPowerState(true);
         Assert.Equal(360f, computer.PowerSliderAngle);
     }
+
+    // A build box starting to construct shows its own timeline and plays the construct timeline on
+    // it.
+    [Fact]
+    public void AConstructingBuildBoxPlaysItsOwnConstructTimeline()
+    {
+        Engine.Reset();
+        var boxObject = new GameObject("BuildBox");
+        boxObject.SetActive(false);
+        var actor = boxObject.AddComponent<Client.Ship.Actor.BuildBoxActor>();
+        actor.buildBoxVisualSettings = ScriptableObject.CreateInstance<VFX.BuildBoxVisualSettings>();
+        actor.buildBoxVisualSettings.meshSetup.buildBoxMesh = Child(boxObject, "BoxMesh");
+        var timelineObject = Child(boxObject, "Timeline");
+        timelineObject.SetActive(false);
+        timelineObject.AddComponent<UnityEngine.Playables.PlayableDirector>();
+        actor._timelineInstance = timelineObject.AddComponent<BuildBoxTimelineController>();
+        actor._timelineInstance.timelineAsset = new List<UnityEngine.Timeline.TimelineAsset>();
+        for (int i = 0; i < 4; i++)
+        {
+            actor._timelineInstance.timelineAsset.Add(ScriptableObject.CreateInstance<UnityEngine.Timeline.TimelineAsset>());
+        }
+
+        actor.SetRenderState(Client.Ship.Actor.BuildBoxRenderState.Constructing);
+
+        Assert.True(timelineObject.activeSelf);
+        Assert.Same(actor._timelineInstance.timelineAsset[2], actor._timelineInstance.Director.playableAsset);
+        Assert.Equal(UnityEngine.Playables.PlayState.Playing, actor._timelineInstance.Director.state);
+    }
 }

@@ -6,7 +6,7 @@ namespace VFX
 {
     /// <summary>
     /// What a build box's actor takes from the settings: the timeline and highlight prefabs with
-    /// the timeline's local pose, the box's own mesh setup and the timeline it replays.
+    /// the timeline's local pose and the box's own mesh setup.
     /// </summary>
     public partial class BuildBoxVisualSettings
     {

@@ -56,10 +56,11 @@ namespace Client.Ship.Actor
             // The lambdas below read RenderState and ButtonState when they run, not when Start
             // runs.
             var o = this.OwningObject;
-            // Both instances are parented to this box; the timeline takes its local pose from the
-            // settings, the highlight sits at zero offset.
+            // Both instances are parented to this box; the timeline calls back to this actor at its
+            // markers and takes its local pose from the settings, the highlight sits at zero offset.
             this._timelineInstance = Instantiate(this.buildBoxVisualSettings.timelinePrefab, this.transform, false)
                                          .GetComponent<BuildBoxTimelineController>();
+            this._timelineInstance.Initialize(this);
             this._timelineInstance.transform.localPosition = this.buildBoxVisualSettings.timelinePos;
             this._timelineInstance.transform.localRotation = Quaternion.Euler(this.buildBoxVisualSettings.timelineRot);
 
@@ -210,8 +211,8 @@ namespace Client.Ship.Actor
 
                     this.diodes.SwitchToDefault();
                     break;
-                // The timeline is rewound to zero and unmuted before Play, so every construct or
-                // deconstruct plays from the start.
+                // The box's own timeline is shown and rewound to zero before it plays the construct
+                // or deconstruct timeline, so every construct or deconstruct plays from the start.
                 case BuildBoxRenderState.Constructing:
                 case BuildBoxRenderState.Deconstructing:
                     foreach (var boxMesh in this.buildBoxVisualSettings.meshSetup.buildBoxMesh.GetComponentsInChildren<MeshRenderer>())
@@ -219,9 +220,9 @@ namespace Client.Ship.Actor
                         boxMesh.enabled = false;
                     }
 
-                    this.buildBoxVisualSettings.timelineTimeline.time = 0;
-                    this.buildBoxVisualSettings.timelineTimeline.muted = false;
-                    this.buildBoxVisualSettings.timelineTimeline.Play();
+                    this._timelineInstance.gameObject.SetActive(true);
+                    this._timelineInstance.Director.time = 0;
+                    this._timelineInstance.PlayFromTimelines(renderState == BuildBoxRenderState.Constructing ? BuildBoxTimelineController.PlayableType.Construct : BuildBoxTimelineController.PlayableType.Deconstruct);
                     break;
                 // ModuleBuilt shows only the preview mesh and ModuleRemoved only the box mesh;
                 // neither touches the diodes.
