@@ -82,6 +82,11 @@ public class CodexContainer : ResourceAssets.ResourceAssetContainer<CodexContain
 
         foreach (CodexItem itemDef in Assets)
         {
+            if (itemDef.InitialUnlock || ((IPresentableResourceAsset)itemDef).IsLocked)
+            {
+                continue;
+            }
+
             if (itemDef.Context.MinimalGameMode == EGameModeOverride.None)
             {
                 result++;

@@ -129,4 +129,24 @@ public class CodexAstralGalaxyTests
         Assert.Same(quest, MainSingleton.Instance.QuestManager.ActiveQuestAsset);
         Assert.Contains("active", entry.state.value);
     }
+
+    // The codex counts as unlocked only the unlockable entries the player's profile holds.
+    [Fact]
+    public void TheCodexCountsOnlyTheEntriesTheProfileUnlocked()
+    {
+        Engine.Reset();
+        var container = ScriptableObject.CreateInstance<CodexContainer>();
+        foreach (string name in new[] { "CODEX-STORMS", "CODEX-RAIN", "CODEX-START" })
+        {
+            container.Assets.Add(new global::CodexItem { assetGuid = GUIDUnion.Parse(name), resource = Lore<CodexEntry>(name), InitialUnlock = name == "CODEX-START" });
+        }
+        var profile = SYSALIN.Profile.PlayerProfile.instance;
+        SYSALIN.Profile.PlayerProfile.instance = new SYSALIN.Profile.LocalPlayerProfile();
+        SYSALIN.Profile.PlayerProfile.Unlocks.AddItem(container, GUIDUnion.Parse("CODEX-STORMS"));
+        SYSALIN.Profile.PlayerProfile.Unlocks.AddItem(container, GUIDUnion.Parse("CODEX-START"));
+
+        Assert.Equal(2, container.GetTotalAmountUnlockableEntries());
+        Assert.Equal(1, container.GetLocalAmountUnlockedEntries());
+        SYSALIN.Profile.PlayerProfile.instance = profile;
+    }
 }
