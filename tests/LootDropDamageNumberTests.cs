@@ -148,4 +148,40 @@ public class LootDropDamageNumberTests
         Assert.Equal(Vector3.up, number.DamageWorldSpacePosition);
         Assert.Empty(buffer.Buffer);
     }
+
+    /// <summary>
+    /// Gameplay job 17: a death rolls every rarity of the sector's rolls, not only uncommon, and the
+    /// uncommon drops come first.
+    /// </summary>
+    [Fact]
+    public void ANpcDeathDropsEveryRolledRarityWithUncommonFirst()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var medkit = new CraftableItemRef { guid = GUIDUnion.Parse("ITEM-MEDKIT") };
+        var relic = new CraftableItemRef { guid = GUIDUnion.Parse("ITEM-RELIC") };
+        var table = ScriptableObject.CreateInstance<LootTable>();
+        table.MaxDropsPerSectorPerRarity = new Dictionary<LootRarities, MaxDropConfig> { [LootRarities.UNCOMMON] = new MaxDropConfig(), [LootRarities.Rare] = new MaxDropConfig() };
+        table.Loot = new List<LootTableEntry>
+        {
+            new LootTableEntry { ItemRef = medkit, Amount = 1, LootRarity = LootRarities.UNCOMMON },
+            new LootTableEntry { ItemRef = relic, Amount = 1, LootRarity = LootRarities.Rare },
+        };
+        var sector = new GameSessionSector("Wreck", 0);
+        sector.CompiledSectorData.Settings.deathLootTable = table;
+        sector.CompiledSectorData.Settings.deathLootRollConfigs.Add(new LootRollConfig { Rarity = LootRarities.Rare });
+        sector.CompiledSectorData.Settings.deathLootRollConfigs.Add(new LootRollConfig { Rarity = LootRarities.UNCOMMON });
+        var session = new GameSession();
+        session.AvailableSectors[0] = sector;
+        new GameObject("GameSessionManager").AddComponent<GameSessionManager>().GameSession = session;
+        var tracker = new GameObject("RoomPlayersTracker").AddComponent<RoomPlayersTracker>();
+        tracker.Players[PhotonNetwork.LocalPlayer.ActorNumber] = new RoomPlayer { Player = PhotonNetwork.LocalPlayer };
+        var managerObject = new GameObject("LootManager");
+        managerObject.AddComponent<PhotonView>();
+        managerObject.AddComponent<LootManager>();
+        var dropper = new GameObject("Drone").AddComponent<LootOnDeathDropper>();
+        Engine.RunFrames(1);
+
+        Assert.Equal(new[] { medkit, relic }, LootManager.Instance.AttemptSpawnLootOnDeath(dropper));
+    }
 }

@@ -190,18 +190,22 @@ namespace Gameplay.Loot
 				return allDropsFromNpc;
 			}
 
-			bool uncommonFirst = true;
-			
-
 			bool hasSpawnedSpecialLootInWave = GameSession.Instance.HasSpawnedSpecialLootInWave;
 			
+			// Two passes: the uncommon rolls first, then every other rarity.
+			foreach(var uncommonFirst in new[] { true, false })
 			foreach(var lootRollConfig in lootRollEntries)
 			{
+				// Each pass skips the other pass's rolls before they roll or take a retrieval slot.
+				if(uncommonFirst && lootRollConfig.Rarity != LootRarities.UNCOMMON || (!uncommonFirst && lootRollConfig.Rarity == LootRarities.UNCOMMON))
+				{
+					continue;
+				}
+
 				debug.Log($"Rolling for chances {lootRollConfig.ChanceToRollLoot}");
 				if(lootRollConfig.AttemptRoll())
 				{
-					// The retrieval index is consumed before the uncommon filter, so skipped rolls
-					// still advance it; a rarity missing from the dictionary throws.
+					// A rarity missing from the dictionary throws.
 					var attempt = LootManager.Instance.CurrentSectorLootRetrievalIndices[lootRollConfig.Rarity].Retrieve();
 
 					// both the server fetches and the client fetches
@@ -212,12 +216,6 @@ namespace Gameplay.Loot
 						hasSpawnedSpecialLootInWave = true;
 					}
 
-					// uncommonFirst never changes, so only UNCOMMON rolls get past here.
-					if(uncommonFirst && lootRollConfig.Rarity != LootRarities.UNCOMMON || (!uncommonFirst && lootRollConfig.Rarity == LootRarities.UNCOMMON))
-					{
-						continue;
-					}
-				
 					if(attempt.Item != null)
 					{
 						debug.Log($"Attempting spawn of {attempt.Item}, canSpawn: [{attempt.CanRetieve}]");
