@@ -184,4 +184,23 @@ public class LootDropDamageNumberTests
 
         Assert.Equal(new[] { medkit, relic }, LootManager.Instance.AttemptSpawnLootOnDeath(dropper));
     }
+
+    /// <summary>
+    /// Gameplay job 17: a dropper without an NPC faction keeps the predefined item and amount set
+    /// on it when its object is destroyed.
+    /// </summary>
+    [Fact]
+    public void ADropperWithoutAFactionKeepsItsPredefinedItem()
+    {
+        Engine.Reset();
+        var dropper = new GameObject("Crate").AddComponent<LootOnDeathDropper>();
+        dropper.spawnPredefinedItems = true;
+        dropper.predefinedItemsToSpawn = GUIDUnion.Parse("ITEM-CRATE-KEY");
+        dropper.predefinedItemsSpawnAmount = 3;
+
+        dropper.OrbitObjectDestroyed(null);
+
+        Assert.Equal(GUIDUnion.Parse("ITEM-CRATE-KEY"), dropper.predefinedItemsToSpawn);
+        Assert.Equal(3, dropper.predefinedItemsSpawnAmount);
+    }
 }

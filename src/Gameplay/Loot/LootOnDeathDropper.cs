@@ -94,7 +94,7 @@ using System.Reflection;
              var faction_customLootTablesRolls = factionNpcBehavior != null ? factionNpcBehavior.npcAgentData.Value.lootTablesRolls : null;
              var faction_spawnPredefinedItems = factionNpcBehavior != null && factionNpcBehavior.npcAgentData.Value.spawnPredefinedItems;
              var faction_predefinedItemsToSpawn = factionNpcBehavior != null ? factionNpcBehavior.npcAgentData.Value.predefinedItemsToSpawn : null;
-             var faction_predefinedItemsSpawnAmount = factionNpcBehavior != null ? factionNpcBehavior.npcAgentData.Value.predefinedItemsSpawnAmount : 1;
+             var faction_predefinedItemsSpawnAmount = factionNpcBehavior != null ? factionNpcBehavior.npcAgentData.Value.predefinedItemsSpawnAmount : predefinedItemsSpawnAmount;
              
              // Faction flags can only turn features on, never off, because they are OR-ed with the
              // serialized values.
@@ -102,12 +102,10 @@ using System.Reflection;
              spawnsLootFromCustomTables = spawnsLootFromCustomTables || faction_spawnsLootFromCustomTables;
              spawnPredefinedItems = spawnPredefinedItems || faction_spawnPredefinedItems;
 
-             // Always rebuilt from faction data, even without a faction, where a null GUID is
-             // passed.
+             // Rebuilt from faction data; without a faction item the inspector's item is kept.
              predefinedItemsToSpawn = new ContainerAssetRef<ContainerAsset>(GuidCache.Instance.GUIDSnapshotDatabase,
-                 faction_predefinedItemsToSpawn);
-             // Overwritten unconditionally, so without a faction the amount becomes 1 regardless
-             // of inspector settings.
+                 faction_predefinedItemsToSpawn ?? predefinedItemsToSpawn);
+             // Without a faction the inspector's amount is kept.
              predefinedItemsSpawnAmount = faction_predefinedItemsSpawnAmount;
              if(faction_customLootTables?.Count > 0)
              {
