@@ -203,4 +203,35 @@ public class LootDropDamageNumberTests
         Assert.Equal(GUIDUnion.Parse("ITEM-CRATE-KEY"), dropper.predefinedItemsToSpawn);
         Assert.Equal(3, dropper.predefinedItemsSpawnAmount);
     }
+
+    /// <summary>
+    /// Gameplay job 17: a remarkable roll whose sector list holds no item drops nothing, so the
+    /// death's drops hold no empty entry.
+    /// </summary>
+    [Fact]
+    public void ARemarkableRollWithNoItemLeftAddsNoEmptyDrop()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var medkit = new CraftableItemRef { guid = GUIDUnion.Parse("ITEM-MEDKIT") };
+        var table = ScriptableObject.CreateInstance<LootTable>();
+        table.MaxDropsPerSectorPerRarity = new Dictionary<LootRarities, MaxDropConfig> { [LootRarities.UNCOMMON] = new MaxDropConfig(), [LootRarities.REMARKABLE] = new MaxDropConfig() };
+        table.Loot = new List<LootTableEntry> { new LootTableEntry { ItemRef = medkit, Amount = 1, LootRarity = LootRarities.UNCOMMON } };
+        var sector = new GameSessionSector("Wreck", 0);
+        sector.CompiledSectorData.Settings.deathLootTable = table;
+        sector.CompiledSectorData.Settings.deathLootRollConfigs.Add(new LootRollConfig { Rarity = LootRarities.UNCOMMON });
+        sector.CompiledSectorData.Settings.deathLootRollConfigs.Add(new LootRollConfig { Rarity = LootRarities.REMARKABLE });
+        var session = new GameSession();
+        session.AvailableSectors[0] = sector;
+        new GameObject("GameSessionManager").AddComponent<GameSessionManager>().GameSession = session;
+        var tracker = new GameObject("RoomPlayersTracker").AddComponent<RoomPlayersTracker>();
+        tracker.Players[PhotonNetwork.LocalPlayer.ActorNumber] = new RoomPlayer { Player = PhotonNetwork.LocalPlayer };
+        var managerObject = new GameObject("LootManager");
+        managerObject.AddComponent<PhotonView>();
+        managerObject.AddComponent<LootManager>();
+        var dropper = new GameObject("Drone").AddComponent<LootOnDeathDropper>();
+        Engine.RunFrames(1);
+
+        Assert.Equal(new[] { medkit }, LootManager.Instance.AttemptSpawnLootOnDeath(dropper));
+    }
 }

@@ -231,8 +231,11 @@ namespace Gameplay.Loot
 						// has a drop from commons+
 						hasSpecialDrops |= CurrentSectorLootRetrievalIndices[lootRollConfig.Rarity].RetrievedItems >= 1;
 							
-						// Special loot can pass with a null Item, so the list may contain nulls.
-						allDropsFromNpc.Add(attempt.Item);
+						// Special loot can pass with a null Item, which is not added as a drop.
+						if(attempt.Item != null)
+						{
+							allDropsFromNpc.Add(attempt.Item);
+						}
 					}
 				}
 			}
