@@ -161,4 +161,34 @@ public class EnhancementBoostNpcJumpTests
         Assert.Equal(Gameplay.Enhancements.EnhancementState.Active, enhancement.State);
         Assert.Equal(150f + boost, ship.MaxHitPoints.Value);
     }
+
+    // Find 77: an activator disabled and enabled again hears the clicker once, not twice.
+    [Fact]
+    public void AReenabledCrypticActivatorStartsThePuzzleOncePerClick()
+    {
+        Engine.Reset();
+        var go = new GameObject("Enhancement");
+        go.SetActive(false);
+        go.AddComponent<PhotonView>();
+        var enhancement = go.AddComponent<Gameplay.Enhancements.Enhancement>();
+        enhancement.AppliedEnhancementEffect = ScriptableObject.CreateInstance<Gameplay.Enhancements.EnhancementEffectAsset>();
+        var cryptic = go.AddComponent<Gameplay.Cryptic.CrypticKeyCombo>();
+        var clicker = go.AddComponent<SYSALIN.Client.Ship.Interactions.ClickerInteractable>();
+        var activator = go.AddComponent<Gameplay.Enhancements.EnhancementCrypticActivator>();
+        var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+        typeof(Gameplay.Enhancements.EnhancementCrypticActivator).GetField("cryptic", flags).SetValue(activator, cryptic);
+        typeof(Gameplay.Enhancements.EnhancementCrypticActivator).GetField("crypticClicker", flags).SetValue(activator, clicker);
+        var started = 0;
+        var onStarted = new UnityEngine.Events.UnityEvent();
+        onStarted.AddListener(() => started++);
+        typeof(Gameplay.Enhancements.EnhancementCrypticActivator).GetField("OnCrypticStarted", flags).SetValue(activator, onStarted);
+        go.SetActive(true);
+        Engine.RunFrames(2);
+
+        activator.enabled = false;
+        activator.enabled = true;
+        clicker.StartClick();
+
+        Assert.Equal(1, started);
+    }
 }

@@ -38,6 +38,17 @@ namespace Gameplay.Enhancements
             crypticClicker.OnClicked += OnClicked;
         }
 
+        public void OnDisable()
+        {
+            if (_enhancement == null)
+                return;
+            _enhancement.Unregister(this, OnStateChanged, nameof(_enhancement.CurrentState));
+            EventHandler.UnregisterEvent<bool>(gameObject, "OnPowerChanged", OnPowerChanged);
+            cryptic.OnFail -= OnCrypticFail;
+            cryptic.OnSuccess -= OnCrypticSuccess;
+            crypticClicker.OnClicked -= OnClicked;
+        }
+
         public override void OnStateChanged(EnhancementState state)
         
         {
