@@ -420,6 +420,35 @@ public class MotionScanPowerCarrierTests
     /// The fabricator as the ship holds it: the module with a recycle input and a print output
     /// under its socket provider, the factory logic and its networked half.
     /// </summary>
+    // Find 79: a carrying condition activated again after Deactivate hears a drop once.
+    [Fact]
+    public void ACarryingConditionActivatedAgainHearsADropOnce()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var socket = MakeSocket(new GameObject("Socket"), true);
+        var crateObject = new GameObject("Crate");
+        crateObject.AddComponent<PhotonView>();
+        var crate = crateObject.AddComponent<CarryableObject>();
+        Engine.RunFrames(1);
+        var condition = new SYSALIN.Game.Scenarios.Conditions.CarryableHandling
+        {
+            carrierRequired = new SYSALIN.Client.Utils.CsObjectReference { compareMethod = SYSALIN.Client.Utils.CsObjectReference.Comparison.Any },
+            action = SYSALIN.Game.Scenarios.Conditions.CarryableHandling.HandlingAction.Dropped,
+            classifierOwner = ScriptableObject.CreateInstance<ClassifierData>()
+        };
+        var changes = 0;
+        condition.OnConditionChanged += (_, __, ___) => changes++;
+        condition.Activate();
+        condition.Deactivate(true);
+        condition.Activate();
+
+        socket.TryInsertCarryable(crate);
+        socket.TryEjectCarryable(Vector3.up);
+
+        Assert.Equal(1, changes);
+    }
+
     static CarryableFactoryLogic MakeFabricator()
     {
         var go = new GameObject("Fabricator");

@@ -38,11 +38,21 @@ namespace SYSALIN.Game.Scenarios.Conditions
         {
             // Both branches call carrierRequired.GetObject, so carrierRequired must be set here
             // even though CarrierIsCorrect accepts null.
+            // Deactivate clears listeners, which removes each handler from the same carrier.
             if ((action & HandlingAction.PickedUp) > 0)
-                carrierRequired.GetObject<ICarrier>().OnAcquireCarryable += (carrier, carryable, _) => OnCarryablePickUp(carrier, carryable);
+            {
+                var pickUpCarrier = carrierRequired.GetObject<ICarrier>();
+                Action<ICarrier, CarryableObject, ICarrier> onPickUp = (carrier, carryable, _) => OnCarryablePickUp(carrier, carryable);
+                pickUpCarrier.OnAcquireCarryable += onPickUp;
+                listeners.Add(() => pickUpCarrier.OnAcquireCarryable -= onPickUp);
+            }
 
             if ((action & HandlingAction.Dropped) > 0)
-                carrierRequired.GetObject<ICarrier>().OnRemoveCarryable += OnCarryableDropped;
+            {
+                var dropCarrier = carrierRequired.GetObject<ICarrier>();
+                dropCarrier.OnRemoveCarryable += OnCarryableDropped;
+                listeners.Add(() => dropCarrier.OnRemoveCarryable -= OnCarryableDropped);
+            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
