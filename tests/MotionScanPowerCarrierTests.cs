@@ -449,6 +449,32 @@ public class MotionScanPowerCarrierTests
         Assert.Equal(1, changes);
     }
 
+    // Find 88: a client that hears the same payload again within the 0.1 s adjust puts its
+    // collider back as it was, not as a trigger.
+    [Fact]
+    public void AReceivedPayloadHeardTwiceQuicklyKeepsItsColliderSolid()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        var hand = new GameObject("Hand");
+        hand.AddComponent<PhotonView>();
+        var carrier = hand.AddComponent<Carrier>();
+        var crateObject = new GameObject("Crate");
+        var view = crateObject.AddComponent<PhotonView>();
+        view.ViewID = 5001;
+        crateObject.AddComponent<CarryableObject>();
+        var collider = crateObject.AddComponent<BoxCollider>();
+        Engine.RunFrames(1);
+
+        carrier.OnPhotonSerializeView(new PhotonStream(false, new object[] { view.ViewID }), default);
+        carrier.OnPhotonSerializeView(new PhotonStream(false, new object[] { -1 }), default);
+        carrier.OnPhotonSerializeView(new PhotonStream(false, new object[] { view.ViewID }), default);
+        Assert.True(collider.isTrigger);
+        Engine.RunFrames(30);
+
+        Assert.False(collider.isTrigger);
+    }
+
     static CarryableFactoryLogic MakeFabricator()
     {
         var go = new GameObject("Fabricator");

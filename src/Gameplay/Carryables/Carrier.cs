@@ -239,11 +239,18 @@ namespace Gameplay.Carryables
 			carryableHandler.TryInsertCarryable(carryable);
 		}
 
+		// The object whose collider an adjust holds as a trigger, and its value from before.
+		private CarryableObject adjustingCarryable;
+		private bool adjustingPreviousValue;
+
 		public IEnumerator DelayedAdjust(CarryableObject carryable)
 		{
 			// Reads from payload, not the argument; the caller sets payload to the same object
-			// first.
-			bool previousValue = payload.CarryCollider.isTrigger;
+			// first. While an earlier adjust still holds the same object, its value from before
+			// is kept instead of the forced trigger.
+			bool previousValue = carryable == adjustingCarryable ? adjustingPreviousValue : payload.CarryCollider.isTrigger;
+			adjustingCarryable = carryable;
+			adjustingPreviousValue = previousValue;
 
 			carryable.CarryCollider.ChangeIsTrigger(true);
 
@@ -256,6 +263,8 @@ namespace Gameplay.Carryables
 				carryable.CarryCollider.ChangeIsTrigger(previousValue);
 				Debug.Log("adjusting3 "+carryable);
 			}
+			if (adjustingCarryable == carryable)
+				adjustingCarryable = null;
 		}
 
 		// from OrbitObject
