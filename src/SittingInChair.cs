@@ -37,6 +37,7 @@ public partial class SittingInChair : Ability, IRequiresActivationSource, ISyncA
   public object[] StartData { get => startData; set => startData = value; }
 
   public Action<TakeoverChair> OnChairChanged;
+  private Action<PlayerGridPosition> _positionChangedHandler;
 
   public override void Awake()
   {
@@ -103,9 +104,8 @@ public partial class SittingInChair : Ability, IRequiresActivationSource, ISyncA
     sittingInModule = chair.GetComponent<CellModule>();
     
     
-    // This handler is added on every start and never removed in the code here, so repeated sits
-    // add more handlers.
-    player.OnPlayerPositionChanged += position =>
+    // Added on every start and removed again when the ability stops.
+    _positionChangedHandler = position =>
     {
       // Leaving the chair's grid cell, by platform, row or column, ends the sit.
       if (sittingInModule.OccupiedSpacePlatform.SpacePlatformId != position.RoomPoint.SpacePlatformId || sittingInModule.shipPointRow != position.RoomPoint.X || sittingInModule.shipPointCol != position.RoomPoint.Y)
@@ -113,6 +113,7 @@ public partial class SittingInChair : Ability, IRequiresActivationSource, ISyncA
         ForceStopAbility(true);
       }
     };
+    player.OnPlayerPositionChanged += _positionChangedHandler;
     
     _listeners.Listen(OnDestroyed, builder => builder
     .WithEnableCheck(() => chair != null)
@@ -137,8 +138,7 @@ public partial class SittingInChair : Ability, IRequiresActivationSource, ISyncA
       ForceStopAbility(true);
     }));
 
-    // Added here and removed only in DisableInput, which only OnDestroy calls; the stop path does
-    // not remove it.
+    // Added here and removed by DisableInput when the ability stops, or on destroy while seated.
     EnableInput();
 
     OnChairChanged?.Invoke(chair);
@@ -154,6 +154,7 @@ public partial class SittingInChair : Ability, IRequiresActivationSource, ISyncA
   {
     if (chair != null)
     {
+      DisableInput();
       // Releases the chair before the reference is cleared so the chair no longer lists this user.
       chair.UnsetUser(m_ItemUser, gameObject);
       chair = null;
@@ -162,6 +163,12 @@ public partial class SittingInChair : Ability, IRequiresActivationSource, ISyncA
     if (_listeners != null)
     {
       _listeners.UnsubscribeChildren();
+    }
+
+    if (_positionChangedHandler != null)
+    {
+      player.OnPlayerPositionChanged -= _positionChangedHandler;
+      _positionChangedHandler = null;
     }
 
     if (m_ItemUser.TryGetComponent(out CharacterIKUCC ikCCC))

@@ -53,4 +53,45 @@ public class ChairLeaveTests
         chair.RequestSitInChair(new PhotonMessageInfo(bob, 0, chair.photonView));
         Assert.Same(bob, chair.photonView.Owner);
     }
+
+    /// <summary>
+    /// Sitting down and getting up again twice leaves no grid-cell watch behind: a move on the
+    /// grid after leaving does not reach the sitting ability.
+    /// </summary>
+    [Fact]
+    public void AMoveAfterLeavingTheChairNoLongerReachesTheSittingAbility()
+    {
+        Engine.Reset();
+        Rooms.JoinOfflineRoom();
+        new GameObject("GameplayManager").AddComponent<SYSALIN.Game.GameplayManager>();
+        var crewObject = new GameObject("Crewman");
+        crewObject.SetActive(false);
+        crewObject.AddComponent<PhotonView>();
+        var locomotion = crewObject.AddComponent<CustomCharacterLocomotion>();
+        crewObject.AddComponent<SYSALIN.Game.Player.LocalPlayer>().Locomotion = locomotion;
+        ((DefaultPool)PhotonNetwork.PrefabPool).ResourceCache["Crewman"] = crewObject;
+        var character = PhotonNetwork.Instantiate("Crewman", Vector3.zero, Quaternion.identity);
+        var sitting = character.GetComponent<CustomCharacterLocomotion>().AddAbility<SittingInChair>();
+        sitting.StartType = Opsive.UltimateCharacterController.Character.Abilities.Ability.AbilityStartType.Manual;
+        var seat = new GameObject("Seat");
+        seat.SetActive(false);
+        seat.AddComponent<PhotonView>().OwnershipTransfer = OwnershipOption.Request;
+        var chair = seat.AddComponent<TakeoverChair>();
+        chair._playerCarryableCarrier = seat.AddComponent<Gameplay.Carryables.Carrier>();
+        seat.SetActive(true);
+        Engine.RunFrames(1);
+        for (int i = 0; i < 2; i++)
+        {
+            chair.TrySitInChair();
+            Assert.True(sitting.IsActive);
+            sitting.LeaveChair(default);
+            Assert.False(sitting.IsActive);
+        }
+
+        var moved = Record.Exception(() => character.GetComponent<SYSALIN.Game.Player.Player>().GridPosition =
+            new SYSALIN.Game.Player.PlayerGridPosition(new Gameplay.Atmosphere.RoomPoint { X = 4, Y = 2 }));
+
+        Assert.Null(moved);
+        Assert.False(sitting.IsActive);
+    }
 }
