@@ -176,4 +176,24 @@ public class UiMarkerTests
 
         Assert.Equal(new[] { crate }, provider.missionMementos[behaviour]);
     }
+
+    // A disposed orbit-object marker lets go of its object: the object going out of the scene
+    // afterwards no longer updates the marker.
+    [Fact]
+    public void ADisposedOrbitObjectMarkerIsNoLongerUpdatedByItsObject()
+    {
+        Engine.Reset();
+        var nodeObject = new GameObject("Wreck");
+        nodeObject.AddComponent<Photon.Pun.PhotonView>();
+        var node = nodeObject.AddComponent<SYSALIN.Ship.Scanning.ScanNode>();
+        Engine.RunFrames(1);
+        var marker = new OrbitObjectMarker { AssociatedOrbitObject = node };
+        marker.SubscribeEvents();
+        Assert.True(marker.Enabled.Value);
+
+        marker.Dispose();
+        nodeObject.SetActive(false);
+
+        Assert.True(marker.Enabled.Value);
+    }
 }

@@ -26,6 +26,8 @@ namespace UI.ObjectMarker
         public OrbitObject AssociatedOrbitObject;
         public ScanComponent scanComponent;
         public OrbitObjectStealthEffect stealthEffect;
+        private Action<bool> _onActiveChanged;
+        private UnityEngine.Events.UnityAction<TargetLockState> _onLockStatusChanged;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Initialize(OrbitObject obj)
@@ -88,8 +90,10 @@ namespace UI.ObjectMarker
             // Starts from embodiment alone; IsActive is only folded in once an embodiment or
             // activation change fires.
             Enabled = new EventVariable<bool>(AssociatedOrbitObject.embodiment, Ve.TargetDestroyed.Set);
-            AssociatedOrbitObject.OnEmbodimentChange += OnActiveChanged;
-            AssociatedOrbitObject.OnActivationChange += OnActiveChanged;
+            // Kept in a field so UnsubscribeEvents removes the same delegate.
+            _onActiveChanged = OnActiveChanged;
+            AssociatedOrbitObject.OnEmbodimentChange += _onActiveChanged;
+            AssociatedOrbitObject.OnActivationChange += _onActiveChanged;
             void OnActiveChanged(bool _) => Enabled.Value = AssociatedOrbitObject.embodiment && AssociatedOrbitObject.IsActive;
 
             AssociatedOrbitObject.OnDestroyed += Dispose;
@@ -123,14 +127,14 @@ namespace UI.ObjectMarker
                 
                 TargetLock = addition.TargetLocking.TargetLock;
                 TargetLock.OnStatusChange.AddListener(Ve.LockOnStatusChanged);
-                // Anonymous listener, so UnsubscribeEvents cannot remove it; only the Ve listener
-                // is removed there.
-                TargetLock.OnStatusChange.AddListener((status) =>
+                // Kept in a field so UnsubscribeEvents removes it along with the Ve listener.
+                _onLockStatusChanged = (status) =>
                 {
                     ShowHealthBarCondition.OnTrueOrFalse(() => ShowHealthBar.Value = true, () => ShowHealthBar.Value = false);
                     ShowLockOnStyles = LockedOn;
                     Ve.TargetLockChanged(status);
-                });
+                };
+                TargetLock.OnStatusChange.AddListener(_onLockStatusChanged);
             }
 
             if (AssociatedOrbitObject.TryGetComponent(out QuestAffiliated quest))
@@ -568,11 +572,8 @@ namespace UI.ObjectMarker
 
             AssociatedOrbitObject.IsInStealth.OnChanged -= ChangeStealth;
             AssociatedOrbitObject.Marking.OnChanged -= Relocalize;
-            AssociatedOrbitObject.OnEmbodimentChange -= OnActiveChanged;
-            AssociatedOrbitObject.OnActivationChange -= OnActiveChanged;
-            // A new local function is a different delegate from the one added in SubscribeEvents,
-            // so these two removals detach nothing.
-            void OnActiveChanged(bool _) => Enabled.Value = AssociatedOrbitObject.embodiment && AssociatedOrbitObject.IsActive;
+            AssociatedOrbitObject.OnEmbodimentChange -= _onActiveChanged;
+            AssociatedOrbitObject.OnActivationChange -= _onActiveChanged;
 
             AssociatedOrbitObject.OnDestroyed -= Dispose;
 
@@ -592,7 +593,10 @@ namespace UI.ObjectMarker
                 AssociatedOrbitObject.Damage.OnChange -= UpdateIcon;
             
             if (TargetLock != null)
+            {
                 TargetLock.OnStatusChange.RemoveListener(Ve.LockOnStatusChanged);
+                TargetLock.OnStatusChange.RemoveListener(_onLockStatusChanged);
+            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
