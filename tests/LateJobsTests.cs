@@ -205,4 +205,29 @@ public class LateJobsTests
         Assert.Equal(DisplayStyle.Flex, document.rootVisualElement.style.display.value);
         Assert.Equal(1f, document.rootVisualElement.style.opacity.value, 2);
     }
+
+    /// <summary>
+    /// Gameplay job 37, text chat: a chat disabled and enabled again still shows the global log
+    /// events sent afterwards.
+    /// </summary>
+    [Fact]
+    public void AChatEnabledAgainStillShowsGlobalLogEvents()
+    {
+        Engine.Reset();
+        var go = new GameObject("TextChat");
+        go.SetActive(false);
+        var chat = go.AddComponent<TextChat>();
+        chat.Doc = go.AddComponent<UIDocument>();
+        chat.Doc.visualTreeAsset = VisualTreeAsset.Load("src/Gameplay/Chat/TextChat.uxml");
+        chat.LogPrefab = VisualTreeAsset.Load("src/UI/Chat/ChatLog.uxml");
+        go.SetActive(true);
+        Engine.RunFrames(1);
+
+        chat.enabled = false;
+        chat.enabled = true;
+        SYSALIN.Ship.LogEvents.LogEvent.Send(new SYSALIN.Ship.LogEvents.LogEvent { Message = "hull breach" });
+
+        var row = Assert.Single(chat.Doc.rootVisualElement.Q<ScrollView>("log-view").Query<ChatLogVE>().ToList());
+        Assert.Equal("hull breach", row.Q<Label>("label").text);
+    }
 }

@@ -25,6 +25,7 @@ namespace Gameplay.Chat {
         [SerializeField] public UIDocument Doc;
         [SerializeField] public List<Log> _logs;
         [SerializeField] public AutoUnsubscribeCollection _listener;
+        [SerializeField] public AutoUnsubscribeCollection _enabledListener;
         [SerializeField] public bool _textingEnabled;
         [SerializeField] public bool _terminalInUse;
         [SerializeField] public TextChatVE _chatUI;
@@ -59,6 +60,7 @@ namespace Gameplay.Chat {
             _logs = new List<Log>();
             _chatUI.Setup(LogPrefab, _logs);
             _listener = AutoUnsubscribeCollection.Create(gameObject);
+            _enabledListener = AutoUnsubscribeCollection.Create(gameObject);
             Hide();
             _chatAspectDriver = new AspectRatioVE();
             _chatAspectDriver.SetDocument(Doc);
@@ -143,11 +145,11 @@ namespace Gameplay.Chat {
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void OnEnable()
         {
-            // Subscriptions go into _listener, which OnDisable clears, so re-enabling subscribes
-            // again without duplicates.
-            InputAPI.Events.OnInputSeedUpdated._On(ChatInput.ChatInputSubscriber.ChatInputRequestModifier, SetInput, _listener);
-            InputAPI.Events.OnInputSeedRemoved._On(ChatInput.ChatInputSubscriber.ChatInputRequestModifier, RemoveInput, _listener);
-            PlayerPreferencesEvents.PreferencesChanged.On(PlayerPreferences.Events.Notify, OnSettingsChanged, _listener);
+            // Subscriptions go into _enabledListener, which OnDisable clears, so re-enabling
+            // subscribes again without duplicates; those made in Start stay in _listener.
+            InputAPI.Events.OnInputSeedUpdated._On(ChatInput.ChatInputSubscriber.ChatInputRequestModifier, SetInput, _enabledListener);
+            InputAPI.Events.OnInputSeedRemoved._On(ChatInput.ChatInputSubscriber.ChatInputRequestModifier, RemoveInput, _enabledListener);
+            PlayerPreferencesEvents.PreferencesChanged.On(PlayerPreferences.Events.Notify, OnSettingsChanged, _enabledListener);
         }
         
         /// <summary>
@@ -156,7 +158,7 @@ namespace Gameplay.Chat {
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void OnDisable()
         {
-            _listener?.UnsubscribeAll();
+            _enabledListener?.UnsubscribeAll();
         }
 
 
