@@ -60,7 +60,6 @@ namespace Gameplay.Chat {
             _logs = new List<Log>();
             _chatUI.Setup(LogPrefab, _logs);
             _listener = AutoUnsubscribeCollection.Create(gameObject);
-            _enabledListener = AutoUnsubscribeCollection.Create(gameObject);
             Hide();
             _chatAspectDriver = new AspectRatioVE();
             _chatAspectDriver.SetDocument(Doc);
