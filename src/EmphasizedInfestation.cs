@@ -22,8 +22,9 @@ public class EmphasizedInfestation : EmphasizedObjectiveUIBase
         base.BehaviourStart(missionBeh);
         
         var sprites = GetEmphasizedSprites(missionBeh.params_.targets);
-        UpdateIcons(sprites, 52);
+        // UpdateIconCount runs first, so UpdateIcons also styles the icon it creates.
         UpdateIconCount(1);
+        UpdateIcons(sprites, 52);
 
         _spawner = ((MissionInfestationBC)missionBeh).Spawner;
 

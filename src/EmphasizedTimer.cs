@@ -21,8 +21,9 @@ public class EmphasizedTimer : EmphasizedObjectiveUIBase
         base.BehaviourStart(missionBeh);
 
         var sprites = GetEmphasizedSprites(missionBeh.params_.targets);
-        UpdateIcons(sprites, 52);
+        // UpdateIconCount runs first, so UpdateIcons also styles the icon it creates.
         UpdateIconCount(1);
+        UpdateIcons(sprites, 52);
 
         // The cast happens before the null check below, so _wait is null whenever there is no
         // timer, as for a neutral protect behaviour.
