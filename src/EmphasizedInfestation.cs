@@ -25,6 +25,7 @@ public class EmphasizedInfestation : EmphasizedObjectiveUIBase
         // UpdateIconCount runs first, so UpdateIcons also styles the icon it creates.
         UpdateIconCount(1);
         UpdateIcons(sprites, 52);
+        IconList[0].missionBehaviour = missionBeh;
 
         _spawner = ((MissionInfestationBC)missionBeh).Spawner;
 

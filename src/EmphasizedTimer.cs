@@ -24,6 +24,7 @@ public class EmphasizedTimer : EmphasizedObjectiveUIBase
         // UpdateIconCount runs first, so UpdateIcons also styles the icon it creates.
         UpdateIconCount(1);
         UpdateIcons(sprites, 52);
+        IconList[0].missionBehaviour = missionBeh;
 
         // The cast happens before the null check below, so _wait is null whenever there is no
         // timer, as for a neutral protect behaviour.

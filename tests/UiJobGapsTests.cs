@@ -584,4 +584,25 @@ public class UiJobGapsTests
         Assert.Equal(52f, panel.IconList[0].style.height.value.value);
         Assert.Same(target.presentation.MarkerIcon.texture, icon.style.backgroundImage.value.texture);
     }
+
+    [Fact]
+    public void AnInfestationPanelEndsAndStopsFollowingItsSpawner()
+    {
+        Engine.Reset();
+        var target = new GameObject("Hive").AddComponent<SYSALIN.Space.OrbitObject>();
+        target.presentation.MarkerIcon = Sprite.Create(new Texture2D(8, 8), new Rect(0, 0, 8, 8), Vector2.zero);
+        var beh = new MissionInfestationBC { Spawner = new GameObject("Spawner").AddComponent<Gameplay.NPC.AI.Spawner>() };
+        beh.params_.targets.Add(target);
+        var panel = new EmphasizedInfestation { IconContainer = new VisualElement() };
+        panel.IconContainer.Add(new BarFillVE { BarFill = new VisualElement() });
+        var count = new Label();
+        count.AddToClassList("emphasized-label-center");
+        panel.IconContainer.Add(count);
+        panel.BehaviourStart(beh);
+
+        panel.BehaviourEnd(beh);
+        beh.Spawner.NewWavePeriod(3, 12);
+
+        Assert.NotEqual(0.25f, panel._progressBar.FillValue);
+    }
 }
