@@ -123,9 +123,13 @@ public class EmphasizedUIElementsDisplay
         {
             EmphasizedObjectiveUI = new EmphasizedProtect();
         }
+        else
+        {
+            // Unmatched behaviour types get no panel, and the one made earlier for another
+            // behaviour is left as it is.
+            return;
+        }
 
-        // Unmatched behaviour types get no new panel, but the static keeps any earlier one, so
-        // setup goes on with that one.
         if (EmphasizedObjectiveUI == null) return;
         
         //Add hp bars manually for Ambush mission since it spawns targets based on trigger activated

@@ -605,4 +605,39 @@ public class UiJobGapsTests
 
         Assert.NotEqual(0.25f, panel._progressBar.FillValue);
     }
+
+    [Fact]
+    public void AnObjectiveWithNoPanelLeavesTheEarlierPanelAlone()
+    {
+        Engine.Reset();
+        var shipObject = new GameObject("Ship");
+        shipObject.AddComponent<PhotonView>();
+        var ship = shipObject.AddComponent<SYSALIN.Space.PlayerControlledShip>();
+        var tracker = new GameObject("MissionsHUD").AddComponent<MissionListUIController>();
+        tracker.transform.SetParent(new GameObject("Canvas").AddComponent<Canvas_HUD>().transform);
+        tracker.emphasizedElementsRoot = new VisualElement();
+        var display = new EmphasizedUIElementsDisplay
+        {
+            prefabs = new MissionEmphasizedDisplayPrefabs { emphasizedHolder = ScriptableObject.CreateInstance<VisualTreeAsset>() }
+        };
+        var earlier = new EmphasizedDesecration { PrefabRoot = new VisualElement(), IconContainer = new VisualElement() };
+        EmphasizedUIElementsDisplay.EmphasizedObjectiveUI = earlier;
+        var targetObject = new GameObject("Door");
+        targetObject.AddComponent<PhotonView>();
+        var target = targetObject.AddComponent<SYSALIN.Space.OrbitObject>();
+        target.sector = ship.sector;
+        var beh = new OpenDoor();
+        beh.params_.targets.Add(target);
+        try
+        {
+            display.BehaviourStart(beh);
+
+            Assert.Same(earlier, EmphasizedUIElementsDisplay.EmphasizedObjectiveUI);
+            Assert.Equal(0, tracker.emphasizedElementsRoot.childCount);
+        }
+        finally
+        {
+            EmphasizedUIElementsDisplay.EmphasizedObjectiveUI = null;
+        }
+    }
 }
