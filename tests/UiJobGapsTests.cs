@@ -563,4 +563,81 @@ public class UiJobGapsTests
         Assert.Same(target.presentation.MarkerIcon.texture, icon.style.backgroundImage.value.texture);
         Assert.Equal(0.25f, panel._progressBar.FillValue);
     }
+
+    [Fact]
+    public void AnInfestationPanelStylesItsIcon()
+    {
+        Engine.Reset();
+        var target = new GameObject("Hive").AddComponent<SYSALIN.Space.OrbitObject>();
+        target.presentation.MarkerIcon = Sprite.Create(new Texture2D(8, 8), new Rect(0, 0, 8, 8), Vector2.zero);
+        var beh = new MissionInfestationBC { Spawner = new GameObject("Spawner").AddComponent<Gameplay.NPC.AI.Spawner>() };
+        beh.params_.targets.Add(target);
+        var panel = new EmphasizedInfestation { IconContainer = new VisualElement() };
+        panel.IconContainer.Add(new BarFillVE { BarFill = new VisualElement() });
+        var count = new Label();
+        count.AddToClassList("emphasized-label-center");
+        panel.IconContainer.Add(count);
+
+        panel.BehaviourStart(beh);
+
+        var icon = panel.IconList[0].Q(className: EmphasizedObjectiveUIBase.EMPHASIZED_ICON);
+        Assert.Equal(52f, panel.IconList[0].style.height.value.value);
+        Assert.Same(target.presentation.MarkerIcon.texture, icon.style.backgroundImage.value.texture);
+    }
+
+    [Fact]
+    public void AnInfestationPanelEndsAndStopsFollowingItsSpawner()
+    {
+        Engine.Reset();
+        var target = new GameObject("Hive").AddComponent<SYSALIN.Space.OrbitObject>();
+        target.presentation.MarkerIcon = Sprite.Create(new Texture2D(8, 8), new Rect(0, 0, 8, 8), Vector2.zero);
+        var beh = new MissionInfestationBC { Spawner = new GameObject("Spawner").AddComponent<Gameplay.NPC.AI.Spawner>() };
+        beh.params_.targets.Add(target);
+        var panel = new EmphasizedInfestation { IconContainer = new VisualElement() };
+        panel.IconContainer.Add(new BarFillVE { BarFill = new VisualElement() });
+        var count = new Label();
+        count.AddToClassList("emphasized-label-center");
+        panel.IconContainer.Add(count);
+        panel.BehaviourStart(beh);
+
+        panel.BehaviourEnd(beh);
+        beh.Spawner.NewWavePeriod(3, 12);
+
+        Assert.NotEqual(0.25f, panel._progressBar.FillValue);
+    }
+
+    [Fact]
+    public void AnObjectiveWithNoPanelLeavesTheEarlierPanelAlone()
+    {
+        Engine.Reset();
+        var shipObject = new GameObject("Ship");
+        shipObject.AddComponent<PhotonView>();
+        var ship = shipObject.AddComponent<SYSALIN.Space.PlayerControlledShip>();
+        var tracker = new GameObject("MissionsHUD").AddComponent<MissionListUIController>();
+        tracker.transform.SetParent(new GameObject("Canvas").AddComponent<Canvas_HUD>().transform);
+        tracker.emphasizedElementsRoot = new VisualElement();
+        var display = new EmphasizedUIElementsDisplay
+        {
+            prefabs = new MissionEmphasizedDisplayPrefabs { emphasizedHolder = ScriptableObject.CreateInstance<VisualTreeAsset>() }
+        };
+        var earlier = new EmphasizedDesecration { PrefabRoot = new VisualElement(), IconContainer = new VisualElement() };
+        EmphasizedUIElementsDisplay.EmphasizedObjectiveUI = earlier;
+        var targetObject = new GameObject("Door");
+        targetObject.AddComponent<PhotonView>();
+        var target = targetObject.AddComponent<SYSALIN.Space.OrbitObject>();
+        target.sector = ship.sector;
+        var beh = new OpenDoor();
+        beh.params_.targets.Add(target);
+        try
+        {
+            display.BehaviourStart(beh);
+
+            Assert.Same(earlier, EmphasizedUIElementsDisplay.EmphasizedObjectiveUI);
+            Assert.Equal(0, tracker.emphasizedElementsRoot.childCount);
+        }
+        finally
+        {
+            EmphasizedUIElementsDisplay.EmphasizedObjectiveUI = null;
+        }
+    }
 }
