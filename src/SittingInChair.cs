@@ -37,7 +37,6 @@ public partial class SittingInChair : Ability, IRequiresActivationSource, ISyncA
   public object[] StartData { get => startData; set => startData = value; }
 
   public Action<TakeoverChair> OnChairChanged;
-  private Action<PlayerGridPosition> _positionChangedHandler;
 
   public override void Awake()
   {
@@ -104,8 +103,8 @@ public partial class SittingInChair : Ability, IRequiresActivationSource, ISyncA
     sittingInModule = chair.GetComponent<CellModule>();
     
     
-    // Added on every start and removed again when the ability stops.
-    _positionChangedHandler = position =>
+    // Added on every start; _listeners removes it again when the ability stops.
+    Action<PlayerGridPosition> onPositionChanged = position =>
     {
       // Leaving the chair's grid cell, by platform, row or column, ends the sit.
       if (sittingInModule.OccupiedSpacePlatform.SpacePlatformId != position.RoomPoint.SpacePlatformId || sittingInModule.shipPointRow != position.RoomPoint.X || sittingInModule.shipPointCol != position.RoomPoint.Y)
@@ -113,7 +112,8 @@ public partial class SittingInChair : Ability, IRequiresActivationSource, ISyncA
         ForceStopAbility(true);
       }
     };
-    player.OnPlayerPositionChanged += _positionChangedHandler;
+    player.OnPlayerPositionChanged += onPositionChanged;
+    _listeners.Add(() => player.OnPlayerPositionChanged -= onPositionChanged);
     
     _listeners.Listen(OnDestroyed, builder => builder
     .WithEnableCheck(() => chair != null)
@@ -163,12 +163,6 @@ public partial class SittingInChair : Ability, IRequiresActivationSource, ISyncA
     if (_listeners != null)
     {
       _listeners.UnsubscribeChildren();
-    }
-
-    if (_positionChangedHandler != null)
-    {
-      player.OnPlayerPositionChanged -= _positionChangedHandler;
-      _positionChangedHandler = null;
     }
 
     if (m_ItemUser.TryGetComponent(out CharacterIKUCC ikCCC))
